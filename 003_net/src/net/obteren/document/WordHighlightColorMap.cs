@@ -1,0 +1,56 @@
+using System;
+using System.Runtime.Serialization;
+using IKVM.Attributes;
+using IKVM.Runtime;
+using java.lang;
+using net.obteren.env;
+using net.obteren.util;
+using String = java.lang.String;
+namespace net.obteren.document
+{
+	[Serializable]
+	internal class WordHighlightColorMap : ColorMap
+	{
+		/// <summary>
+		/// Entries go into the shared table baqs inherited from ColorMap, so they are added once
+		/// per type load and a matching name already there would be replaced.
+		/// </summary>
+		static WordHighlightColorMap()
+		{
+            ColorMap.baqs.put("black", new RgbColor(0, 0, 0));
+            ColorMap.baqs.put("blue", new RgbColor(0, 0, 255));
+            ColorMap.baqs.put("cyan", new RgbColor(0, 255, 255));
+            ColorMap.baqs.put("darkBlue", new RgbColor(0, 0, 139));
+            ColorMap.baqs.put("darkCyan", new RgbColor(0, 139, 139));
+            ColorMap.baqs.put("darkGray", new RgbColor(169, 169, 169));
+            ColorMap.baqs.put("darkGreen", new RgbColor(0, 100, 0));
+            ColorMap.baqs.put("darkMagenta", new RgbColor(128, 0, 128));
+            ColorMap.baqs.put("darkRed", new RgbColor(139, 0, 0));
+            ColorMap.baqs.put("darkYellow", new RgbColor(128, 128, 0));
+            ColorMap.baqs.put("green", new RgbColor(0, 255, 0));
+            ColorMap.baqs.put("lightGray", new RgbColor(211, 211, 211));
+            ColorMap.baqs.put("magenta", new RgbColor(255, 0, 255));
+            ColorMap.baqs.put("red", new RgbColor(255, 0, 0));
+            ColorMap.baqs.put("white", new RgbColor(255, 255, 255));
+            ColorMap.baqs.put("yellow", new RgbColor(255, 255, 0));
+		}
+
+	    [LineNumberTable((ushort) 17)]
+	    internal WordHighlightColorMap()
+	    {
+	    }
+
+	    [LineNumberTable((ushort) 40)]
+	    internal override string use(string a)
+	    {
+	        // Names are trimmed of surrounding whitespace; case is left as is, so the camel-case
+	        // keys must match exactly.
+	        return String.instancehelper_trim(a);
+	    }
+
+	    [HideFromJava]
+		protected WordHighlightColorMap(SerializationInfo info, StreamingContext context):base(info, context)
+		{
+		}
+	}
+}

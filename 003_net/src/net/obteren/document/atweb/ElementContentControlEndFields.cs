@@ -1,0 +1,9 @@
+namespace net.obteren.document.atweb
+{
+	/// <summary>
+	/// Adds no members; it ends a content control.
+	/// </summary>
+	public class ElementContentControlEndFields : ElementPsuedoEndFields
+	{
+	}
+}

@@ -1,0 +1,22 @@
+using System.Runtime.CompilerServices;
+using ikvm.@internal;
+using ikvm.runtime;
+using cli;
+using j = global::java;
+using System.Runtime.Versioning;
+using IKVM.Attributes;
+
+namespace net.obteren.document.atweb
+{
+	/// <summary>
+	/// Section number field. It adds nothing to the inherited numbering state.
+	/// </summary>
+	public class ElementFieldSectionNumFields : ElementFieldNumberFields
+	{
+		[LineNumberTable((ushort)3)]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ElementFieldSectionNumFields()
+		{
+		}
+	}
+}

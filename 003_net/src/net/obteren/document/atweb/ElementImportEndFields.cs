@@ -1,0 +1,22 @@
+using System.Runtime.CompilerServices;
+using ikvm.@internal;
+using ikvm.runtime;
+using cli;
+using j = global::java;
+using System.Runtime.Versioning;
+using IKVM.Attributes;
+
+namespace net.obteren.document.atweb
+{
+	/// <summary>
+	/// End marker of an imported region. It adds no fields.
+	/// </summary>
+	public class ElementImportEndFields : ElementFields
+	{
+		[LineNumberTable((ushort)3)]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ElementImportEndFields()
+		{
+		}
+	}
+}

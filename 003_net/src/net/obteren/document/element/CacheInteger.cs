@@ -1,0 +1,28 @@
+using System;
+
+namespace net.obteren.document.element
+{
+    /// <summary>Used in ElementContentControl to allow it to be cached with int values.</summary>
+    [Serializable]
+    public class CacheInteger : Object
+    {
+        /// <summary>Construct new instance of CacheInteger. </summary>
+        /// <param name="value">The value to cache.</param>
+        public CacheInteger( int? value )
+        {
+            this.value = value;
+        }
+
+        /// <summary>
+        /// Nullable so that "no value" can be cached as distinct from 0.
+        /// </summary>
+        private int? value;
+
+        /// <summary>Returns the value cached in this.</summary>
+        /// <returns> A int.</returns>
+        public virtual int? getValue()
+        {
+            return value;
+        }
+    }
+}

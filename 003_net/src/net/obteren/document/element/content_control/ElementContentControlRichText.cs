@@ -1,0 +1,46 @@
+using IKVM.Attributes;
+using System;
+using System.Runtime.CompilerServices;
+
+namespace net.obteren.document.element.content_control
+{
+	/// <summary>
+	/// Rich-text variant of the plain-text control; it differs only in the text format it reports
+	/// and in copying the text field itself.
+	/// </summary>
+	[Serializable]
+	public class ElementContentControlRichText : ElementContentControlPlainText
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(39)]
+		public virtual ElementContentControlRichText duplicate(int copyProps, int copyBody)
+		{
+			return new ElementContentControlRichText(this, copyBody);
+		}
+		
+		public override int getTextFormat()
+		{
+			// Rich text reports format 1.
+			return 1;
+		}
+		
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[]
+		{
+			159, 168, 106, 108
+		})]
+		public ElementContentControlRichText(ElementContentControlRichText src, int copyBody) : 
+			base(src, copyBody)
+		{
+			// The text is assigned after the base copy, so this value replaces whatever the base
+			// constructor set.
+			this.text = src.text;
+		}
+		
+		[HideFromJava]
+		protected ElementContentControlRichText(global::System.Runtime.Serialization.SerializationInfo a, global::System.Runtime.Serialization.StreamingContext b) : 
+			base(a, b)
+		{
+		}
+	}
+}

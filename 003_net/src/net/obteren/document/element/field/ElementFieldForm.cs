@@ -1,0 +1,111 @@
+using System;
+using System.ComponentModel;using System.Runtime.Serialization;
+using System.Text;
+using net.obteren.env;
+using net.obteren.env.xml;
+using net.obteren.format;
+using net.obteren.util;
+
+namespace net.obteren.document.element.field
+{
+    [Serializable]
+    public partial class ElementFieldForm : ElementField, IElementForm
+    {
+		/// <summary>
+		/// Reads a WordprocessingML on/off property at the given path. Returns the default when the
+		/// element is missing or its value is empty; "1", "on" and "true" in any case mean true,
+		/// anything else means false.
+		/// </summary>
+		protected internal static bool readProperty(TinyDocument xml, System.String xpath, bool defaultValue)
+        {
+            TinyElement el = (TinyElement) xml.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", xpath);
+            
+            if (el == null)
+            {
+                TRAP.trap();
+                return defaultValue;
+            }
+            System.String c = el.getAttribute("w:val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            if (c == null || c.Length == 0)
+                return defaultValue;
+            c = c.Trim();
+            return (c.ToLower().Equals("1") || c.ToLower().Equals("on") || c.ToLower().Equals("true") ? true : false);
+        }
+
+        public ElementFieldForm(ElementFieldForm src, int copyMode)
+            : base(src, copyMode)
+        {
+            // Enabled starts true so a field with no settings XML counts as enabled.
+            this.enabled = true;
+            this.enabled = src.enabled;
+            this.name = src.name;
+            this.ffData = src.ffData;
+            this.bbab = src.bbab;
+        }
+
+        public virtual ElementFieldForm duplicate(int copyProps, int copyBody)
+        {
+            return new ElementFieldForm(this, copyBody);
+        }
+
+        /// <summary>
+        /// Settings come from the field-settings XML. With null XML the field stays enabled with no
+        /// name; an I/O failure while loading is rethrown as a template parse error.
+        /// </summary>
+        protected internal ElementFieldForm(System.String ffData, ElementChar charField, System.String instrText, ListBody body) : base(false, charField, instrText, body)
+        {
+            this.enabled = true;
+            this.ffData = ffData;
+            this.bbab = false;
+            if (ffData == null)
+                return;
+
+			try
+			{
+                TinyDocument xml = TinyDocument.load(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(ffData)));
+                // A missing enabled element keeps the current value, so the field defaults to
+                // enabled.
+                this.enabled = readProperty(xml, "/w:ffData/w:enabled", this.enabled);
+                TRAP.trap(!this.enabled);
+                // The name is the val attribute of the name element; without it the name stays
+                // unset.
+                TinyNode node = xml.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "/w:ffData/w:name/@w:val");
+                if (node != null)
+                {
+                    this.name = node.getText();
+                }
+                else
+                    TRAP.trap();
+			}
+			catch (System.IO.IOException e)
+			{
+                throw new TemplateParseException(e, 2, ffData, 0);
+			}
+        }
+
+        public virtual bool isEnabled()
+        {
+            return this.enabled;
+        }
+
+        public virtual System.String getName()
+        {
+            return this.name;
+        }
+
+        public virtual void setName(System.String name)
+        {
+            this.name = name;
+        }
+
+        public virtual System.String getFfData()
+        {
+            return this.ffData;
+        }
+
+        public virtual bool isPsuedoText()
+        {
+            return this.bbab;
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using IKVM.Attributes;
+using IKVM.Runtime;
+using java.lang;
+using java.text;
+using java.util;
+
+namespace net.obteren.document.element.field
+{
+	/// <summary>
+	/// Shows how many pages the current section has, formatted by the ElementFieldNumber rules.
+	/// </summary>
+	[Serializable]
+	public class ElementFieldSectionNumPages : ElementFieldNumber
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[SpecialName]
+		public static void bbak()
+		{
+		}
+
+		public ElementFieldSectionNumPages(ElementFieldSectionNumPages src, int copyMode) : base((ElementFieldNumber) src, copyMode)
+		{
+		}
+
+		[LineNumberTable(57)]
+		public virtual ElementFieldSectionNumPages duplicate(int copyProps, int copyBody)
+		{
+			return new ElementFieldSectionNumPages(this, copyBody);
+		}
+
+		/// <summary>
+		/// fd.getSection() must not be null here, or the page count call fails; chr and document
+		/// are unused.
+		/// </summary>
+		[LineNumberTable(new byte[] {20, 121})]
+		public override void setResult(ElementField.FieldData fd, ElementChar chr, Document document)
+		{
+			setResultText(formatNumber(fd.getSection().getNumPages()));
+		}
+
+		[LineNumberTable(80)]
+		public override string toString()
+		{
+			return new StringBuilder().append("field-numpages{").append(base.toString()).append("}").toString();
+		}
+
+		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic), EditorBrowsable(EditorBrowsableState.Never)]
+		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
+		}
+		/// <summary>
+		/// Runs bbag() once when the type is first used, before any instance exists.
+		/// </summary>
+		[HideFromJava]
+		static ElementFieldSectionNumPages()
+		{
+			bbag();
+		}
+
+		[HideFromJava]
+		protected ElementFieldSectionNumPages(global::System.Runtime.Serialization.SerializationInfo a0, global::System.Runtime.Serialization.StreamingContext a1)
+			: base(a0, a1)
+		{
+		}
+	}
+}

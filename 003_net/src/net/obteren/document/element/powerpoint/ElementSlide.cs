@@ -1,0 +1,18 @@
+using System;
+using System.Runtime.Serialization;
+using IKVM.Attributes;
+
+namespace net.obteren.document.element.powerpoint;
+
+[Serializable]
+public class ElementSlide : ElementSection
+{
+	/// <summary>
+	/// Deserialization constructor; a slide is restored the same way as its section base.
+	/// </summary>
+	[HideFromJava]
+	protected ElementSlide(SerializationInfo a, StreamingContext b)
+		: base(a, b)
+	{
+	}
+}

@@ -1,0 +1,300 @@
+namespace net.obteren.document.element.word {
+    [System.Serializable]
+    [IKVM.Attributes.ImplementsAttribute(new string[] { "java.io.Serializable" })]
+    public sealed class ColumnsProperty : java.lang.Object, java.io.Serializable.__Interface, System.Runtime.Serialization.ISerializable {
+        [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
+        private java.lang.Boolean equalWidths;
+
+        [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
+        private java.lang.Integer num;
+
+        [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
+        private java.lang.Boolean sep;
+
+        [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
+        private java.lang.Integer space;
+
+        [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
+        [IKVM.Attributes.SignatureAttribute("Ljava/util/List<Lnet/obteren/document/element/word/ColumnsProperty$ColumnProps;>;")]
+        private java.util.List columns;
+
+        [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
+        private bool calculatedColumns;
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(175)]
+        public bool isColumns() {
+            return this.columns.size() > 0;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(new byte[] {112, 109, 98})]
+        public int getNumColumns() {
+            return this.columns.size() == 0 ? 1 : this.columns.size();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(192)]
+        public ColumnsProperty.ColumnProps getColumn(int index) {
+            return (ColumnsProperty.ColumnProps) this.columns.get(index);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 175, 104, 114, 114, 103, 112})]
+        public ColumnsProperty() {
+            ColumnsProperty columnsProperty = this;
+            ColumnsProperty columns = this;
+            this.sep = (java.lang.Boolean) null;
+            columns.equalWidths = (java.lang.Boolean) null;
+            ColumnsProperty columnsProperty1 = this;
+            this.space = (java.lang.Integer) null;
+            columnsProperty1.num = (java.lang.Integer) null;
+            this.calculatedColumns = false;
+            this.columns = (java.util.List) java.util.Collections.unmodifiableList((java.util.List) new java.util.ArrayList());
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.SignatureAttribute("(Ljava/lang/Boolean;Ljava/lang/Integer;Ljava/lang/Boolean;Ljava/lang/Integer;Ljava/util/List<Lnet" +
+        "/obteren/document/element/word/ColumnsProperty$ColumnProps;>;)V")]
+        [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 182, 104, 103, 103, 103, 104, 103, 110, 99, 115, 108})]
+        public ColumnsProperty(java.lang.Boolean equalWidths, java.lang.Integer num, java.lang.Boolean sep, java.lang.Integer space, java.util.List columns) {
+            ColumnsProperty columnsProperty = this;
+            this.equalWidths = equalWidths;
+            this.num = num;
+            this.sep = sep;
+            this.space = space;
+            this.calculatedColumns = false;
+            if (columns != null && columns.size() == 1)
+                columns = (java.util.List) null;
+            java.util.ArrayList arrayList;
+            if (columns == null) {
+                arrayList = new java.util.ArrayList();
+            } else {
+                arrayList = new java.util.ArrayList((java.util.Collection) columns);
+            }
+            this.columns = (java.util.List) java.util.Collections.unmodifiableList((java.util.List) arrayList);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.SignatureAttribute("(I)Ljava/util/List<Lnet/obteren/document/element/word/ColumnsProperty$ColumnProps;>;")]
+        [IKVM.Attributes.LineNumberTableAttribute(new byte[] {39, 127, 17, 102, 112, 56, 134})]
+        private java.util.List calculateColumns(int totalWidth) {
+            int num1 = totalWidth - (this.num.intValue() - 1) * this.space.intValue();
+            int num2 = this.num.intValue();
+            int num3 = num2 != -1 ? num1 / num2 : -num1;
+            java.util.ArrayList arrayList = new java.util.ArrayList();
+            for (int index = 0; index < this.num.intValue(); ++index)
+                ((java.util.List) arrayList).add((object) new ColumnsProperty.ColumnProps(num3, this.space.intValue()));
+            return (java.util.List) arrayList;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.SignatureAttribute("(Ljava/lang/Boolean;Ljava/lang/Integer;Ljava/lang/Boolean;Ljava/lang/Integer;ZLja" +
+        "va/util/List<Lnet/obteren/document/element/word/ColumnsProperty$ColumnProps;>" +
+        ";)V")]
+        [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 123, 102, 104, 103, 103, 103, 104, 103, 118, 102, 127, 0})]
+        private ColumnsProperty(java.lang.Boolean equalWidths, java.lang.Integer num, java.lang.Boolean sep, java.lang.Integer space, bool useCalc, java.util.List columns) {
+            java.util.List list1 = columns;
+            int num1 = useCalc ? 1 : 0;
+            this.equalWidths = equalWidths;
+            this.num = num;
+            this.sep = sep;
+            this.space = space;
+            this.calculatedColumns = num1 != 0;
+            if (list1 != null && list1.size() == 1)
+                list1 = (java.util.List) new java.util.ArrayList();
+            this.columns = (java.util.List) java.util.Collections.unmodifiableList(list1);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.SignatureAttribute("(Ljava/lang/Boolean;Ljava/lang/Integer;Ljava/lang/Boolean;Ljava/lang/Integer;Ljava/util/Lis" +
+        "t<Lnet/obteren/document/element/word/ColumnsProperty$ColumnProps;>;)Lnet/windwar" +
+        "d/document/element/word/ColumnsProperty;")]
+        [IKVM.Attributes.LineNumberTableAttribute(new byte[] {4, 110, 131, byte.MaxValue, 25, 69, 244, 59})]
+        public ColumnsProperty dupWithOverrides(java.lang.Boolean equalWidths, java.lang.Integer num, java.lang.Boolean sep, java.lang.Integer space, java.util.List columns) {
+            if (columns != null && columns.size() == 1)
+                columns = (java.util.List) null;
+            return new ColumnsProperty(equalWidths == null ? this.equalWidths : equalWidths, num == null ? this.num : num, sep == null ? this.sep : sep, space == null ? this.space : space, columns == null ? this.columns : (java.util.List) java.util.Collections.unmodifiableList(columns));
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(new byte[] {22, 127, 1, 98})]
+        public ColumnsProperty calculateIfNeeded(int totalWidth) {
+            if (this.num == null || this.num.intValue() <= this.columns.size())
+                return this;
+            else
+                return new ColumnsProperty(this.equalWidths, this.num, this.sep, this.space, true, this.calculateColumns(totalWidth));
+        }
+
+        public java.lang.Boolean getEqualWidths() {
+            return this.equalWidths;
+        }
+
+        public java.lang.Integer getNum() {
+            return this.num;
+        }
+
+        public java.lang.Boolean getSep() {
+            return this.sep;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(126)]
+        public bool isSeparator() {
+            return this.sep != null && this.sep.booleanValue();
+        }
+
+        public java.lang.Integer getSpace() {
+            return this.space;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(142)]
+        public java.util.Iterator iterator() {
+            return this.columns.iterator();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(153)]
+        public bool isSet() {
+            return this.equalWidths != null || this.num != null || this.sep != null || this.space != null || this.columns.size() > 0;
+        }
+
+        public bool isCalculatedColumns() {
+            return this.calculatedColumns;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(new byte[] {160, 89, 110, 98, 112, 122, 2, 166})]
+        public bool isColumnsEqual() {
+            if (this.columns.size() <= 1)
+                return true;
+            for (int index = 1; index < this.columns.size(); ++index) {
+                if (this.getColumn(0).getWidth() != this.getColumn(index).getWidth())
+                    return false;
+            }
+            return true;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(new byte[] {160, 105, 98, 102, 60, 134})]
+        public int getColumnLeft(int col) {
+            int num = 0;
+            for (int index = 0; index < col; ++index)
+                num += this.getColumn(index).getWidth() + this.getColumn(index).getSpace();
+            return num;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(new byte[] {160, 112, 102, 147, 135, 117, 117, 117, 149})]
+        public override bool equals(object o) {
+            ColumnsProperty columnsProperty1 = this;
+            if ((object) this == o)
+                return true;
+            if (o == null || this.GetType() != o.GetType())
+                return false;
+            ColumnsProperty columnsProperty2 = (ColumnsProperty) o;
+            if (this.equalWidths != null ? !this.equalWidths.equals((object) columnsProperty2.equalWidths) : columnsProperty2.equalWidths != null)
+                return false;
+            if (this.num != null ? !this.num.equals((object) columnsProperty2.num) : columnsProperty2.num != null)
+                return false;
+            if (this.sep != null ? !this.sep.equals((object) columnsProperty2.sep) : columnsProperty2.sep != null)
+                return false;
+            return this.space != null ? this.space.equals((object) columnsProperty2.space) : columnsProperty2.space == null;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(new byte[] {160, 126, 108, 113, 113, 113})]
+        public override int hashCode() {
+            int num1 = this.equalWidths == null ? 0 : this.equalWidths.hashCode();
+            int num2 = 31 * num1 + (this.num == null ? 0 : this.num.hashCode());
+            java.lang.Boolean boolean1 = this.sep;
+            int num3 = boolean1 == null ? 0 : boolean1.hashCode();
+            int num4 = 31 * num2 + num3;
+            java.lang.Integer integer = this.space;
+            int num5 = integer == null ? 0 : integer.hashCode();
+            return 31 * num4 + num5;
+        }
+
+        [IKVM.Attributes.HideFromJavaAttribute]
+        public static implicit operator java.io.Serializable(ColumnsProperty c) {
+            java.io.Serializable serializable;
+            serializable.__n419d09ce27d40ccf8a2fb2a7 = c;
+            return serializable;
+        }
+
+        [System.Security.SecurityCritical]
+        [IKVM.Attributes.HideFromJavaAttribute]
+        void System.Runtime.Serialization.ISerializable.GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
+            ikvm.@internal.Serialization.writeObject((object) this, info);
+        }
+
+        [IKVM.Attributes.HideFromJavaAttribute]
+        protected ColumnsProperty(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
+            ikvm.@internal.Serialization.readObject((object) this, info);
+        }
+
+        [System.Serializable]
+        [IKVM.Attributes.ImplementsAttribute(new string[] { "java.io.Serializable" })]
+        public sealed class ColumnProps : java.lang.Object, java.io.Serializable.__Interface, System.Runtime.Serialization.ISerializable {
+            [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
+            private int width;
+
+            [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
+            private int space;
+
+            public int getWidth() {
+                return this.width;
+            }
+
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            [IKVM.Attributes.LineNumberTableAttribute(new byte[] {160, 146, 104, 103, 103})]
+            public ColumnProps(int width, int space) {
+                ColumnsProperty.ColumnProps columnProps = this;
+                this.width = width;
+                this.space = space;
+            }
+
+            public int getSpace() {
+                return this.space;
+            }
+
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            [IKVM.Attributes.LineNumberTableAttribute(new byte[] {160, 169, 102, 147, 135, 112, 144})]
+            public override bool equals(object o) {
+                ColumnsProperty.ColumnProps columnProps1 = this;
+                if ((object) this == o)
+                    return true;
+                if (o == null || this.GetType() != o.GetType())
+                    return false;
+                ColumnsProperty.ColumnProps columnProps2 = (ColumnsProperty.ColumnProps) o;
+                if (this.space != columnProps2.space)
+                    return false;
+                return this.width == columnProps2.width;
+            }
+
+            public override int hashCode() {
+                int num = this.width;
+                return 31 * num + this.space;
+            }
+
+            [IKVM.Attributes.HideFromJavaAttribute]
+            public static implicit operator java.io.Serializable(ColumnsProperty.ColumnProps c) {
+                java.io.Serializable serializable;
+                serializable.__n419d09ce27d40ccf8a2fb2a7 = c;
+                return serializable;
+            }
+
+            [System.Security.SecurityCritical]
+            [IKVM.Attributes.HideFromJavaAttribute]
+            void System.Runtime.Serialization.ISerializable.GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
+                ikvm.@internal.Serialization.writeObject((object) this, info);
+            }
+
+            [IKVM.Attributes.HideFromJavaAttribute]
+            protected ColumnProps(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
+                ikvm.@internal.Serialization.readObject((object) this, info);
+            }
+        }
+    }
+}

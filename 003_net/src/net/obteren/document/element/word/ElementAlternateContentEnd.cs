@@ -1,0 +1,45 @@
+namespace net.obteren.document.element.word {
+    [System.Serializable]
+    public class ElementAlternateContentEnd : net.obteren.document.element.ElementPsuedoEnd {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 173, 104, 103})]
+        public ElementAlternateContentEnd(net.obteren.document.element.word.ElementAlternateContent content) {
+            ElementAlternateContentEnd alternateContentEnd = this;
+            this.content = (net.obteren.document.element.ElementStart) content;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 183, 105, 108})]
+        public ElementAlternateContentEnd(net.obteren.document.element.word.ElementAlternateContentEnd src) : base((net.obteren.document.element.Element) src) {
+            ElementAlternateContentEnd alternateContentEnd = this;
+            this.content = src.content;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTableAttribute(54)]
+        public override net.obteren.document.element.Element duplicate(int copyProps, int copyBody) {
+            return (net.obteren.document.element.Element) new net.obteren.document.element.word.ElementAlternateContentEnd(this);
+        }
+
+        public override net.obteren.document.element.Element getStartElement() {
+            return this.content;
+        }
+
+        [IKVM.Attributes.LineNumberTableAttribute(77)]
+        public override bool equals(object obj) {
+            return obj is net.obteren.document.element.word.ElementAlternateContentEnd;
+        }
+
+        public override int getType() {
+            return 40;
+        }
+
+        public override string toString() {
+            return "alternateContentEnd";
+        }
+
+        [IKVM.Attributes.HideFromJavaAttribute]
+        protected ElementAlternateContentEnd(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) {
+        }
+    }
+}

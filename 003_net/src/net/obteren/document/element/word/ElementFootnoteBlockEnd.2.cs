@@ -1,0 +1,66 @@
+namespace net.obteren.document.element.word
+{
+	using System;
+	using System.Runtime.CompilerServices;
+	using System.Runtime.Serialization;
+	using IKVM.Attributes;
+	using IKVM.Runtime;
+	using net.obteren.document.atweb;
+	/// <summary>
+	/// End marker of a footnote block; getStartElement returns the block it was built with.
+	/// </summary>
+	[Serializable]
+	public class ElementFootnoteBlockEnd : ElementPsuedoEnd
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 159, 165, 104, 103 })]
+		public ElementFootnoteBlockEnd(ElementFootnoteBlock block)
+		{
+			this.block = block;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 159, 175, 105, 108 })]
+		public ElementFootnoteBlockEnd(ElementFootnoteBlockEnd src) : base((Element)src)
+		{
+			// The copy shares the same block reference, so both ends report the same start
+			// element.
+			block = src.block;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(46)]
+		public virtual ElementFootnoteBlockEnd duplicate(int copyProps, int copyBody)
+		{
+			// copyProps and copyBody have no effect; every duplicate is a plain copy that shares
+			// the block.
+			return new ElementFootnoteBlockEnd(this);
+		}
+
+		public override Element getStartElement()
+		{
+			return (Element)block;
+		}
+
+		public override int getType()
+		{
+			return 57;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 18, 105, 116 })]
+		public ElementFootnoteBlockEnd(ElementFootnoteBlockEndFields fields)  : base((ElementPsuedoEndFields)fields)
+		{
+			// When the fields carry no block, the block field is left unset and getStartElement
+			// can return null.
+			if ((object)fields.block != null)
+				block = fields.block;
+		}
+
+		[HideFromJava]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected ElementFootnoteBlockEnd(SerializationInfo a, StreamingContext b)  : base(a, b)
+		{
+		}
+	}
+}

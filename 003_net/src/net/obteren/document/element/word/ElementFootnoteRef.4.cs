@@ -1,0 +1,86 @@
+namespace net.obteren.document.element.word
+{
+	using System;
+	using System.Runtime.CompilerServices;
+	using System.Runtime.Serialization;
+	using EditorBrowsableAttribute = System.ComponentModel.EditorBrowsableAttribute;
+	using EditorBrowsableState = System.ComponentModel.EditorBrowsableState;
+	using IKVM.Attributes;
+	using IKVM.Runtime;
+	using net.obteren.document.atweb;
+	/// <summary>
+	/// Reference to a footnote by id; its text is that footnote's marker, looked up through the
+	/// document header.
+	/// </summary>
+	[Serializable]
+	public class ElementFootnoteRef : ElementDisplay
+	{
+		public virtual void setId(int id)
+		{
+			this.id = id;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 159, 178, 105, 108 })]
+		public ElementFootnoteRef(ElementFootnoteRef src) : base((ElementDisplay)src)
+		{
+			// Only the id is copied; the marker is looked up again each time the text is read.
+			id = src.id;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(49)]
+		public virtual ElementFootnoteRef duplicate(int copyProps, int copyBody)
+		{
+			// Both flags have no effect here.
+			return new ElementFootnoteRef(this);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 159, 168, 104, 103 })]
+		public ElementFootnoteRef(int id)
+		{
+			this.id = id;
+		}
+
+		public virtual int getId()
+		{
+			return id;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 23, 114 })]
+		public override string getText()
+		{
+			// Needs a document header that holds a footnote with this id; if the lookup finds
+			// none, getMarker is then called on whatever it returned.
+			ElementFootnote footnote = findDocHeader().getFootnote(id);
+			return footnote.getMarker();
+		}
+
+		public override string queryableName()
+		{
+			return "footnoteref";
+		}
+
+		public override int getType()
+		{
+			return 49;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 44, 105, 121 })]
+		public ElementFootnoteRef(ElementFootnoteRefFields fields)  : base((ElementDisplayFields)fields)
+		{
+			// fields.id is a boxed integer; when it is null, id keeps its default of 0.
+			if ((object)fields.id != null)
+				id = fields.id.intValue();
+		}
+
+		[HideFromJava]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected ElementFootnoteRef(SerializationInfo a, StreamingContext b)  : base(a, b)
+		{
+		}
+	}
+}

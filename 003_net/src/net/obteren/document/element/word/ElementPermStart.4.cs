@@ -1,0 +1,96 @@
+namespace net.obteren.document.element.word
+{
+	using System;
+	using System.Runtime.CompilerServices;
+	using System.Runtime.Serialization;
+	using EditorBrowsableAttribute = System.ComponentModel.EditorBrowsableAttribute;
+	using EditorBrowsableState = System.ComponentModel.EditorBrowsableState;
+	using IKVM.Attributes;
+	using IKVM.Runtime;
+	using net.obteren.document.atweb;
+	/// <summary>
+	/// Start of an editable range; the column span and the editor fields are kept here, while the
+	/// location is kept in ElementPerm.
+	/// </summary>
+	[Serializable]
+	public class ElementPermStart : ElementPerm
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 159, 175, 105, 113, 113, 113, 113 })]
+		public ElementPermStart(ElementPermStart src) : base((ElementPerm)src)
+		{
+			// Each property is rebuilt from the source, so setting one on the copy leaves the
+			// source unchanged.
+			colFirst = new IntProperty(src.colFirst);
+			colLast = new IntProperty(src.colLast);
+			ed = new StringProperty(src.ed);
+			edGrp = new StringProperty(src.edGrp);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(49)]
+		public virtual ElementPermStart duplicate(int copyProps, int copyBody)
+		{
+			// Both flags have no effect here.
+			return new ElementPermStart(this);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 159, 163, 105, 107, 107, 107, 107 })]
+		public ElementPermStart(int location)  : base(location)
+		{
+			// All four properties start as new, empty objects, so the getters never return null
+			// for a start built from a location.
+			colFirst = new IntProperty();
+			colLast = new IntProperty();
+			ed = new StringProperty();
+			edGrp = new StringProperty();
+		}
+
+		public override int getType()
+		{
+			return 53;
+		}
+
+		public virtual IntProperty getColFirst()
+		{
+			return colFirst;
+		}
+
+		public virtual IntProperty getColLast()
+		{
+			return colLast;
+		}
+
+		public virtual StringProperty getEd()
+		{
+			return ed;
+		}
+
+		public virtual StringProperty getEdGrp()
+		{
+			return edGrp;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 49, 105, 116, 116, 116, 116 })]
+		public ElementPermStart(ElementPermStartFields fields)  : base((ElementPermFields)fields)
+		{
+			// A field the fields object leaves out stays unset, and its getter then returns null.
+			if ((object)fields.colFirst != null)
+				colFirst = fields.colFirst;
+			if ((object)fields.colLast != null)
+				colLast = fields.colLast;
+			if ((object)fields.ed != null)
+				ed = fields.ed;
+			if ((object)fields.edGrp != null)
+				edGrp = fields.edGrp;
+		}
+
+		[HideFromJava]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected ElementPermStart(SerializationInfo a, StreamingContext b)  : base(a, b)
+		{
+		}
+	}
+}

@@ -1,0 +1,406 @@
+using System;
+using System.Runtime.Serialization;
+using net.obteren.xmlProps;
+using net.obteren.document.element.drawing;
+using net.obteren.env.xml;
+using net.obteren.format.pptx;
+
+namespace net.obteren.document.element.word {
+	[Serializable]
+	public partial class ElementTextbox : ElementBlock, IElementBody {
+
+		/// <summary>
+		/// Previous box in the linked text chain, or null when this box starts the chain or has not
+		/// been linked.
+		/// </summary>
+		public virtual ElementTextbox getLinkPrevTextbox() {
+			return linkPrevTextbox;
+		}
+
+		public virtual ElementTextbox getLinkNextTextbox() {
+			return linkNextTextbox;
+		}
+
+		/// <summary>
+		/// Copies the properties but not the body: the body starts empty and the slide break number
+		/// is reset to -1. The chain links are shared with the source, not cloned.
+		/// </summary>
+		public ElementTextbox(ElementTextbox src) : base(src, false) {
+			slideBreakNumber = -1;
+			body = new ListBody(this);
+			id = new StringProperty(src.id);
+			nextTextbox = new StringProperty(src.nextTextbox);
+			inset = new net.obteren.document.element.drawing.EdgeProperty(src.inset);
+			insetModeAuto = new BoolProperty(src.insetModeAuto);
+			fitShapeToText = new BoolProperty(src.fitShapeToText);
+			textAnchor = src.textAnchor;
+			layoutFlow = src.layoutFlow;
+			linkNextTextbox = src.linkNextTextbox;
+			linkPrevTextbox = src.linkPrevTextbox;
+			textPastEndOfBox = src.textPastEndOfBox;
+			_id = src._id;
+			firstInChainId = src.firstInChainId;
+			sequence = src.sequence;
+			idx = new StringProperty(src.idx);
+			type = new StringProperty(src.type);
+			// The shape tree and text body are cleared here and only carried over by the copy-mode
+			// constructor.
+			spTree = null;
+			txBody = null;
+		}
+
+		/// <summary>
+		/// Runs the property copy first, then restores the shape tree, text body and slide break
+		/// number, and copies the body according to copyMode.
+		/// </summary>
+		public ElementTextbox(ElementTextbox src, int copyMode) : this(src) {
+			spTree = src.spTree;
+			txBody = src.txBody;
+			slideBreakNumber = src.slideBreakNumber;
+			body = net.obteren.document.element.Element.copyBody(this, src.body, copyMode);
+		}
+
+		public virtual LayoutFlowProperty getLayoutFlow() {
+			if (layoutFlow == null)
+				return DEFAULT_LAYOUT_FLOW;
+			return layoutFlow;
+		}
+
+		/// <summary>
+		/// copyProps is not used; the body is always copied using copyBody as the copy mode.
+		/// </summary>
+		public virtual ElementTextbox duplicate(int copyProps, int copyBody) {
+			return new ElementTextbox(this, copyBody);
+		}
+
+		/// <summary>
+		/// Default insets are 144 left and right and 72 top and bottom, in the units EdgeProperty
+		/// uses.
+		/// </summary>
+		public ElementTextbox() {
+			slideBreakNumber = -1;
+			body = new ListBody(this);
+			id = new StringProperty();
+			nextTextbox = new StringProperty();
+			inset = new net.obteren.document.element.drawing.EdgeProperty(java.lang.Integer.valueOf(144), java.lang.Integer.valueOf(72), java.lang.Integer.valueOf(144), java.lang.Integer.valueOf(72));
+			insetModeAuto = new BoolProperty();
+			fitShapeToText = new BoolProperty();
+			linkPrevTextbox = null;
+			linkNextTextbox = null;
+			textPastEndOfBox = false;
+			idx = new StringProperty();
+			type = new StringProperty();
+			spTree = null;
+			txBody = null;
+		}
+
+		/// <summary>
+		/// Converts a generic block into a textbox. It gives the box a black border built with
+		/// Border.fromTwips(1, 15, ...) and the same default insets as the no-argument constructor.
+		/// </summary>
+		public ElementTextbox(ElementBlock src) : base(src, false) {
+			slideBreakNumber = -1;
+			border = Border.fromTwips(1, 15, ColorProperty.BLACK);
+			inset = new net.obteren.document.element.drawing.EdgeProperty(java.lang.Integer.valueOf(144), java.lang.Integer.valueOf(72), java.lang.Integer.valueOf(144), java.lang.Integer.valueOf(72));
+			body = new ListBody(this);
+			id = new StringProperty();
+			nextTextbox = new StringProperty();
+			insetModeAuto = new BoolProperty();
+			fitShapeToText = new BoolProperty();
+			textPastEndOfBox = false;
+			idx = new StringProperty();
+			type = new StringProperty();
+			spTree = null;
+			txBody = null;
+		}
+
+		public virtual int get_Id() {
+			// Returns 0 when no id has been set; call has_Id to tell an unset id from a real 0.
+			return _id == null ? 0 : _id.intValue();
+		}
+
+		public virtual void set_Id(int id) {
+			_id = java.lang.Integer.valueOf(id);
+		}
+
+		public virtual bool has_Id() {
+			return _id != null;
+		}
+
+		public virtual int getFirstInChainId() {
+			// Returns 0 when unset; call hasFirstInChainId to tell this apart from a real 0.
+			return firstInChainId == null ? 0 : firstInChainId.intValue();
+		}
+
+		public virtual void setFirstInChainId(int id) {
+			firstInChainId = java.lang.Integer.valueOf(id);
+		}
+
+		public virtual bool hasFirstInChainId() {
+			return firstInChainId != null;
+		}
+
+		public virtual int getSequence() {
+			// Returns 0 when no sequence has been set.
+			return sequence == null ? 0 : sequence.intValue();
+		}
+
+		public virtual void setSequence(int seq) {
+			sequence = java.lang.Integer.valueOf(seq);
+		}
+
+		protected internal override net.obteren.document.element.drawing.WrapProperty defaultWrap() {
+			return WRAP_NONE;
+		}
+
+		public virtual Element createElementEnd() {
+			return new ElementTextboxEnd(this);
+		}
+
+		public virtual StringProperty getId() {
+			return id;
+		}
+
+		public virtual StringProperty getNextTextbox() {
+			return nextTextbox;
+		}
+
+		public virtual net.obteren.document.element.drawing.EdgeProperty getInset() {
+			return inset;
+		}
+
+		public virtual BoolProperty getInsetModeAuto() {
+			return insetModeAuto;
+		}
+
+		public virtual TextAnchorProperty getTextAnchor() {
+			// When no anchor has been set, the shared default (value 0) is returned, so this never
+			// returns null.
+			if (textAnchor == null)
+				return DEFAULT_TEXT_ANCHOR;
+			return textAnchor;
+		}
+
+		public virtual void setLayoutFlow(LayoutFlowProperty layoutFlow) {
+			this.layoutFlow = layoutFlow;
+		}
+
+		public virtual void setLinkNextTextbox(ElementTextbox linkNextTextbox) {
+			this.linkNextTextbox = linkNextTextbox;
+		}
+
+		public virtual void setLinkPrevTextbox(ElementTextbox linkPrevTextbox) {
+			this.linkPrevTextbox = linkPrevTextbox;
+		}
+
+		public virtual bool isTextPastEndOfBox() {
+			return textPastEndOfBox;
+		}
+
+		public virtual void setTextPastEndOfBox(bool textPastEndOfBox) {
+			this.textPastEndOfBox = textPastEndOfBox;
+		}
+
+		public virtual void setTxBody(TinyElement _txBody) {
+			txBody = _txBody;
+		}
+
+		public virtual TinyElement getTxBody() {
+			return txBody;
+		}
+
+		public virtual int getSlideBreakNumber() {
+			return slideBreakNumber;
+		}
+
+		/// <summary>
+		/// -1 means no slide break has been assigned; every constructor except the serialization
+		/// one starts with this value.
+		/// </summary>
+		public virtual void setSlideBreakNumber(int i) {
+			slideBreakNumber = i;
+		}
+
+		public virtual void setSpTree(ShapeTree _spTree) {
+			spTree = _spTree;
+		}
+
+		public virtual ShapeTree getSpTree() {
+			return spTree;
+		}
+
+		public virtual StringProperty getPHIdx() {
+			return idx;
+		}
+
+		public virtual StringProperty getPHType() {
+			return type;
+		}
+
+		public override int getType() {
+			return 29;
+		}
+
+		public virtual ListBody getElementBody() {
+			return body;
+		}
+
+		public virtual bool isDynamic() {
+			return false;
+		}
+
+		public virtual BoolProperty getFitShapeToText() {
+			return fitShapeToText;
+		}
+
+		public override string toString() {
+			return "textbox{vAlign:" + (textAnchor != null ? textAnchor.ToString() : "null") + ", " + base.toString() + "}";
+		}
+
+		public override string queryableName() {
+			return "textboxes";
+		}
+
+		public virtual bool isLayoutVertical() {
+			// Layout flow values 1 and 3 count as vertical; every other value, including the
+			// default 0, is horizontal.
+			int _val = (sbyte)getLayoutFlow().getValue();
+			return _val == 1 || _val == 3;
+		}
+
+		/// <summary> 
+		/// This will look through the body to see the min/max of their rectangles. It then returns the union of those rectangles. 
+		/// If we have no body we return the middle of our rectangle. 
+		/// 
+		/// </summary>
+		/// <returns> This will never return null. 
+		/// </returns>
+		public virtual RectangleInt getBodyRect() {
+			// Only paragraphs (type 6) and tables (type 15) contribute to the union. Other element
+			// types, and children with a null rectangle, are skipped.
+			RectangleInt rct = null;
+			java.util.Iterator it = body.iterator();
+			while (it.hasNext()) {
+				Element rec = (Element)it.next();
+				RectangleInt rct2 = null;
+				switch (rec.getType()) {
+				case 6:
+					rct2 = ((ElementPara)rec).getRect();
+					break;
+				case 15:
+					net.obteren.env.TRAP.trap();
+					rct2 = ((net.obteren.document.element.table.ElementTable)rec).getRect();
+					break;
+				}
+				if (rct2 == null)
+					continue;
+				if (rct == null) {
+					rct = rct2;
+				} else {
+					// union returns the bounding rectangle of both. For example, (0,0,10,10) and
+					// (20,5,10,10) give (0,0,30,15).
+					rct = rct.union(rct2);
+				}
+			}
+
+			if (rct != null)
+				return rct;
+			net.obteren.env.TRAP.trap();
+			// With no sized children, the result is a zero-size rectangle at the box centre. For
+			// example, (100,200,40,60) becomes (120,230,0,0). This changes the rectangle returned
+			// by getRect, not a copy of it.
+			rct = getRect();
+			rct.x += rct.width / 2;
+			rct.y += rct.height / 2;
+			rct.width = rct.height = 0;
+			return rct;
+		}
+
+		/// <summary> 
+		/// This is called at the end of the document. For each para in the body it limits the right of the para's rectangle to the right of its computed rectangle. 
+		/// 
+		/// </summary>
+		public virtual void tightenBodyRects() {
+			// Only paragraph children are adjusted; their right edges can only move left, never
+			// right.
+			java.util.Iterator it = body.iterator();
+			while (it.hasNext()) {
+				Element el = (Element)it.next();
+				if (el.getType() != 6)
+					continue;
+				ElementPara para = (ElementPara)el;
+				// We never had the relative right computed correctly, so at this point all we know is an estimate. We do know the left. So take the distance the para is away from the 
+				// textbox left and limit it to the right of the textbox. 
+				RectangleInt rctCalc = para.getElementBody().calcRectangle(para, 0, true);
+				para.getRect().setRight(java.lang.Math.min(para.getRect().getRight(), rctCalc.getRight()));
+
+			}
+		}
+
+		/// <summary>
+		/// Fields that are null keep the declared defaults; the body is always created new and
+		/// empty.
+		/// </summary>
+		public ElementTextbox(net.obteren.document.atweb.ElementTextboxFields fields) : base(fields) {
+			slideBreakNumber = -1;
+			if (fields.id != null) {
+				id = fields.id;
+			}
+			if (fields.inset != null) {
+				inset = fields.inset;
+			}
+			if (fields.insetModeAuto != null) {
+				insetModeAuto = fields.insetModeAuto;
+			}
+			if (fields.fitShapeToText != null) {
+				fitShapeToText = fields.fitShapeToText;
+			}
+			if (fields.textAnchor != null) {
+				textAnchor = fields.textAnchor;
+			}
+			if (fields.layoutFlow != null) {
+				layoutFlow = fields.layoutFlow;
+			}
+			if (fields.nextTextbox != null) {
+				nextTextbox = fields.nextTextbox;
+			}
+			if (fields.linkNextTextbox != null) {
+				linkNextTextbox = fields.linkNextTextbox;
+			}
+			if (fields.linkPrevTextbox != null) {
+				linkPrevTextbox = fields.linkPrevTextbox;
+			}
+			if (fields.textPastEndOfBox != null) {
+				textPastEndOfBox = fields.textPastEndOfBox.booleanValue();
+			}
+			if (fields.idx != null) {
+				idx = fields.idx;
+			}
+			if (fields.type != null) {
+				type = fields.type;
+			}
+			if (fields.spTree != null) {
+				spTree = fields.spTree;
+			}
+			if (fields.txBody != null) {
+				txBody = fields.txBody;
+			}
+			if (fields.slideBreakNumber != null) {
+				slideBreakNumber = fields.slideBreakNumber.intValue();
+			}
+			body = new ListBody(this);
+		}
+
+		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1,int i2) { return duplicate(i1,i2); }
+		protected ElementTextbox(SerializationInfo info, StreamingContext context) : base(info, context) {}
+		/// <summary>
+		/// These defaults are shared instances, so callers should not change the objects that the
+		/// getters return.
+		/// </summary>
+		static ElementTextbox() {
+			WRAP_NONE = new net.obteren.document.element.drawing.WrapProperty((byte)110);
+			DEFAULT_TEXT_ANCHOR = new TextAnchorProperty((byte)0);
+			DEFAULT_LAYOUT_FLOW = new LayoutFlowProperty((byte)0);
+		}
+	}
+}

@@ -1,0 +1,134 @@
+using IKVM.Attributes;
+using java.lang;
+using System.Runtime.CompilerServices;
+
+namespace net.obteren.document.element.word
+{
+  /// <summary>
+  /// Vertical text anchor. TOP, MIDDLE and BOTTOM can be read from Word or PowerPoint. JUSTIFY (10)
+  /// can only be read from PowerPoint.
+  /// </summary>
+  public sealed class TextAnchorProperty : Object
+  {
+    public const byte TOP = 0;
+    public const byte MIDDLE = 1;
+    public const byte BOTTOM = 2;
+    public const byte JUSTIFY = 10;
+    [Modifiers(Modifiers.Private | Modifiers.Final)]
+    private byte value;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    [LineNumberTable(new byte[] {159, 128, 131, 104, 103})]
+    public TextAnchorProperty(byte value)
+      : base()
+    {
+      // The sbyte round trip keeps the bit pattern unchanged, so any byte value is stored as
+      // given.
+      int num = (int) (sbyte) value;
+      this.value = (byte) (sbyte) num;
+    }
+
+    public byte getValue()
+    {
+      return (byte) (sbyte) this.value;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    [LineNumberTable(new byte[] {17, 104, 109})]
+    public TextAnchorProperty(TextAnchorProperty src)
+      : base()
+    {
+      this.value = (byte) (sbyte) src.value;
+    }
+
+    /// <summary>
+    /// Parses a Word vertical anchor. Unknown or null input hits the trap and falls back to TOP.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    [LineNumberTable(new byte[] {25, 168, 109, 103, 129, 109, 103, 129, 109, 103, 225, 98, 101, 103})]
+    public TextAnchorProperty(string val)
+      : base()
+    {
+      if (String.instancehelper_equals(val, (object) "top"))
+      {
+        this.value = (byte) 0;
+      }
+      else
+      {
+        // These branches return early, so the trap below runs only when nothing matched.
+        if (String.instancehelper_equals(val, (object) "middle"))
+        {
+          this.value = (byte) 1;
+          return;
+        }
+        if (String.instancehelper_equals(val, (object) "bottom"))
+        {
+          this.value = (byte) 2;
+          return;
+        }
+        net.obteren.env.TRAP.trap();
+        this.value = (byte) 0;
+      }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    [LineNumberTable(new byte[] {88, 154, 134, 134, 230, 82, 101})]
+    public string getDocxAnchor()
+    {
+      // JUSTIFY and any other value have no Word form. They trap and give "none", a string the
+      // string constructor does not accept back.
+      switch ((int) (sbyte) this.value)
+      {
+        case 0:
+          return "top";
+        case 1:
+          return "middle";
+        case 2:
+          return "bottom";
+        default:
+          net.obteren.env.TRAP.trap();
+          return "none";
+      }
+    }
+
+    /// <summary>
+    /// Parses a PowerPoint anchor attribute. Unknown input fails the assertion and, if that
+    /// returns, gives TOP.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    [LineNumberTable(new byte[] {122, 109, 98, 109, 98, 109, 99, 109, 130, 102})]
+    public static byte parsePptxTextAlign(string anchor)
+    {
+      if (String.instancehelper_equals("b", (object) anchor))
+        return (byte) 2;
+      if (String.instancehelper_equals("ctr", (object) anchor))
+        return (byte) 1;
+      if (String.instancehelper_equals("just", (object) anchor))
+        return (byte) 10;
+      if (String.instancehelper_equals("t", (object) anchor))
+        return (byte) 0;
+      net.obteren.util.AssertException._assert(false);
+      return (byte) 0;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    [LineNumberTable(new byte[] {160, 76, 159, 8, 134, 134, 134, 166, 102})]
+    public string getPptxTextAlign()
+    {
+      switch ((int) (sbyte) this.getValue())
+      {
+        case 0:
+          return "t";
+        case 1:
+          return "ctr";
+        case 2:
+          return "b";
+        case 10:
+          return "just";
+        default:
+          net.obteren.util.AssertException._assert(false);
+          return "t";
+      }
+    }
+  }
+}

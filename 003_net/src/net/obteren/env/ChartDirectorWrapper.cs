@@ -1,0 +1,205 @@
+using ChartDirector;
+using IKVM.Attributes;
+using ikvm.@internal;
+using ikvm.lang;
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using java.io;
+using java.lang;
+using java.util;
+using net.obteren.function;
+using net.obteren.util;
+using net.obteren.util.datetime;
+namespace net.obteren.env
+{
+  /// <summary>
+  /// Static helpers that turn report-side values and image bytes into ChartDirector calls and chart
+  /// output.
+  /// </summary>
+  public class ChartDirectorWrapper
+  {
+    public static Logger log;
+
+    static ChartDirectorWrapper()
+    {
+      ChartDirectorWrapper.log = Logger.getLogger(ClassLiteral<ChartDirectorWrapper>.Value);
+    }
+
+    public ChartDirectorWrapper()
+      : base()
+    {
+    }
+
+    public static void setXAxisDateLabels(XYChart xyc, IxriZa[] wdtarr)
+    {
+      DateTime[] dateTimeArray = new DateTime[wdtarr.Length];
+      int index = 0;
+      while (index < wdtarr.Length)
+      {
+        // Only the wall-clock part of the offset time is kept, so values with different offsets
+        // are compared by local clock time on the axis.
+        dateTimeArray[index] = ObjectFactory.toDateTimeOffset(wdtarr[index].getOffsetDateTime()).DateTime;
+        checked { ++index;}
+      }
+      // Labels keep the input order; an empty array gives an axis with no labels.
+      xyc.xAxis().setLabels2(dateTimeArray);
+    }
+
+    public static void setXAxisDateData(Layer l, IxriZa[] wdtarr)
+    {
+      DateTime[] dateTimeArray = new DateTime[wdtarr.Length];
+      int index = 0;
+      while (index < wdtarr.Length)
+      {
+        dateTimeArray[index] = ObjectFactory.toDateTimeOffset(wdtarr[index].getOffsetDateTime()).DateTime;
+        checked { ++index;}
+      }
+      // The array must line up index for index with the layer's y values.
+      l.setXData(dateTimeArray);
+    }
+
+    public static void setDateScale(Axis a, IxriZa wdt1, IxriZa wdt2, double d1, double d2)
+    {
+      Axis axis = a;
+      DateTime dateTime1 = ObjectFactory.toDateTimeOffset(wdt1.getOffsetDateTime()).DateTime;
+      DateTime dateTime2 = ObjectFactory.toDateTimeOffset(wdt2.getOffsetDateTime()).DateTime;
+      axis.setDateScale(dateTime1, dateTime2, d1, d2);
+    }
+
+    /// <summary>
+    /// i1 picks the output: 10 gives SVG, 11 gives a 300 dpi image, and any other value gives PNG
+    /// rescaled to i2.
+    /// </summary>
+    public static ByteArrayInputStream makeChart(BaseChart bc, int i1, int i2)
+    {
+      try
+      {
+        // Exceptions are switched on so drawing failures surface here instead of producing an
+        // empty image.
+        bc.getDrawArea().setEnableExceptions(true);
+        byte[] bytes;
+        switch (i1)
+        {
+          case 10:
+            try
+            {
+              bytes = bc.makeChart2(5);
+              string str1 = java.lang.String.newhelper(bytes, "UTF-8");
+              // The end of the DOCTYPE declaration is found by searching for the first '>' after
+              // "<!DOCTYPE", so the trimmed rest starts at the root element.
+              int end = java.lang.String.instancehelper_indexOf(str1, ">", java.lang.String.instancehelper_indexOf(str1, "<!DOCTYPE"));
+              string str2 = java.lang.String.instancehelper_trim(java.lang.String.instancehelper_substring(str1, checked (end + 1)));
+              bytes = java.lang.String.instancehelper_getBytes(str2, "UTF-8");
+            }
+            catch (UnsupportedEncodingException ex)
+            {
+              throw new ObterenRuntimeException("Couldn't encode SVG file", (System.Exception) ex);
+            }
+            break;
+          case 11:
+            bc.setOutputOptions("dpi=300");
+            bytes = bc.makeChart2(7);
+            break;
+          default:
+            bytes = bc.makeChart2(0);
+            try
+            {
+              // When rescaling fails, the warning is logged and the unscaled PNG from the line
+              // above is still returned.
+              bytes = ImageUtils.rescalePNG(bytes, i2).toByteArray();
+              break;
+            }
+            catch (java.io.IOException ex)
+            {
+              log.warn("Could not rescale PNG for chart.", (System.Exception) ex);
+              break;
+            }
+        }
+        return new ByteArrayInputStream(bytes);
+      }
+      catch (System.Exception ex) when (ex is NullPointerException || ex is NullReferenceException)
+      {
+        throw new ObterenRuntimeException("Unknown chart director error while creating chart.", ex);
+      }
+    }
+
+    public static int imageToIntArray(byte[] barr, BaseChart bc)
+    {
+      Bitmap bitmap1 = (Bitmap) Image.FromStream((Stream) new MemoryStream(barr));
+      Bitmap bitmap2 = ChartDirectorWrapper.CreateNonIndexedImage((Image) bitmap1);
+      // The pixels are stored row-major: index = x + y * width, so for a 4×3 image pixel (1,2)
+      // lands at 9.
+      int[] numArray = new int[checked (bitmap2.Width * bitmap2.Height)];
+      int num1 = 0;
+      while (num1 < bitmap2.Width)
+      {
+        int num2 = 0;
+        while (num2 < bitmap2.Height)
+        {
+          Color pixel = bitmap2.GetPixel(num1, num2);
+          string html = ColorTranslator.ToHtml(pixel);
+          // The HTML form is parsed back as hex, so this yields 0xRRGGBB without alpha.
+          int num3 = Convert.ToInt32(html.Replace("#", ""), 16);
+          numArray[checked (num1 + num2 * bitmap2.Width)] = num3;
+          checked { ++num2;}
+        }
+        checked { ++num1;}
+      }
+      return bc.patternColor(numArray, bitmap2.Height);
+    }
+
+    /// <summary>
+    /// Drawing onto a new Bitmap gives a non-indexed copy, because GetPixel is used on the result
+    /// and the source may be palette-based.
+    /// </summary>
+    public static Bitmap CreateNonIndexedImage(Image i)
+    {
+      Bitmap bitmap = new Bitmap(i.Width, i.Height);
+      Graphics graphics = Graphics.FromImage((Image) bitmap);
+      graphics.DrawImage(i, 0, 0);
+      return bitmap;
+    }
+
+    public static byte[] rescalePNG(byte[] barr, int i)
+    {
+      MemoryStream memoryStream1 = new MemoryStream(barr);
+      Bitmap bitmap = new Bitmap((Stream) memoryStream1);
+      // Only the stored DPI changes; the pixel data and size stay as they are.
+      bitmap.SetResolution((float) i, (float) i);
+      MemoryStream memoryStream2 = new MemoryStream();
+      ((Image) bitmap).Save((Stream) memoryStream2, ImageFormat.Png);
+      return memoryStream2.ToArray();
+    }
+
+    public static Date cdDateToJavaDate(double d)
+    {
+      DateTime dateTime1 = Chart.NTime(d);
+      DateTime dateTime2 = dateTime1.ToUniversalTime();
+      // 621355968000000000 is the tick count of 1970-01-01 UTC, and dividing by 10000 turns 100 ns
+      // ticks into milliseconds for java.util.Date.
+      long ticks = (dateTime2.Ticks - 621355968000000000L) / 10000L;
+      Date date = new Date(ticks);
+      return date;
+    }
+
+    [Throws(new string[] {"java.io.IOException"})]
+    public static void setScatterLayerSymbol(LineLayer ll, int i1, byte[] barr, int i2, double d)
+    {
+      MemoryStream memoryStream1 = new MemoryStream(barr);
+      Bitmap bitmap = new Bitmap((Stream) memoryStream1);
+      // d scales both sides; for example, 0.5 on a 40×20 bitmap gives 20×10, and the casts
+      // truncate fractions.
+      int num1 = (int) (bitmap.Width * d);
+      int num2 = (int) (bitmap.Height * d);
+      bitmap = new Bitmap((Image) bitmap, num1, num2);
+      MemoryStream memoryStream2 = new MemoryStream();
+      ((Image) bitmap).Save((Stream) memoryStream2, ImageFormat.Png);
+      DrawArea drawArea = new DrawArea();
+      // i1 selects the data set inside the layer that gets this bitmap as its point symbol.
+      drawArea.loadPNG((Stream) memoryStream2);
+      ((Layer)ll).getDataSet(i1).setDataSymbol(drawArea);
+    }
+  }
+}

@@ -1,0 +1,621 @@
+using ikvm.lang;
+using java.math;
+using java.time;
+using java.util;
+using net.obteren.chart;
+using net.obteren.chart.chartdirector;
+using net.obteren.datasource;
+using net.obteren.env.xml;
+using net.obteren.format;
+using net.obteren.morph;
+using net.obteren.util;
+using net.obteren.util.datetime;
+using net.obteren.xmlreport;
+using Microsoft.Win32;
+using System;
+using System.Collections.Specialized;
+using System.Configuration;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Xml;
+using System.Xml.XPath;
+namespace net.obteren.env
+{
+	public partial class ObterenWrapper : java.lang.Object
+	{
+		public static string NO_MERGE_PATH = "/../../NoMerge/";
+
+		private const string REG_KEY = "Software\\Obteren Studios\\Reporting Engine";
+
+		private static Assembly assDrivers;
+
+		private static Assembly assOData;
+
+		private static Assembly assIxberia;
+
+		private static Assembly assSql;
+
+		private static Properties prop = new Properties();
+
+		private static Stack savedProps = new Stack();
+
+		private const string ObterenSectionName = "ObriTro";
+
+		private static readonly BigDecimal MAX_DECIMAL = decimalToBigDecimal(decimal.MaxValue);
+
+		private static readonly BigDecimal MIN_DECIMAL = decimalToBigDecimal(decimal.MinValue);
+
+		public static void bbis()
+		{
+		}
+
+		public static bool getBooleanProperty(string str)
+		{
+			return getBooleanPropertyBySection(str, "ObriTro");
+		}
+
+		public static ChartProvider createDefaultChartProvider(ReportProperties rp)
+		{
+			loadDriversAssembly();
+			return new ChartDirectorChartProvider(rp);
+		}
+
+		public static Map getAllDefindedProperties()
+		{
+			HashMap hashMap = new HashMap();
+			NameValueCollection nameValueCollection = (NameValueCollection)ConfigurationManager.GetSection("ObriTro");
+			Map result;
+			if (nameValueCollection == null)
+			{
+				result = hashMap;
+			}
+			else
+			{
+				for (int i = 0; i < nameValueCollection.Count; i++)
+				{
+					hashMap.put(nameValueCollection.GetKey(i), nameValueCollection.Get(i));
+				}
+				result = hashMap;
+			}
+			return result;
+		}
+
+		public static void addProperties(Properties p)
+		{
+			prop.putAll(p);
+		}
+
+		public static DataSourceProvider createXmlDatasource(java.io.InputStream @is)
+		{
+			return (DataSourceProvider)getDriversAssembly().CreateInstance("OblaLor.net.obteren.datasource.xml.XPathDataSource", false, BindingFlags.Default, null, new object[]
+			{
+				new DotNetInputStream(@is),
+				true
+			}, null, new object[0]);
+		}
+
+		public static string getProperty(string str)
+		{
+			return getPropertyBySection(str, "ObriTro");
+		}
+
+		public static object box(object obj)
+		{
+			object result;
+			if (!(obj is java.lang.Number))
+			{
+				if (obj is IxriZa)
+				{
+					obj = ((IxriZa)obj).getTemporal();
+				}
+				if (obj is Date)
+				{
+					result = ObjectFactory.toDateTimeOffset((Date)obj);
+					return result;
+				}
+				else if (obj is ZonedDateTime)
+				{
+					ZonedDateTime zonedDateTime = (ZonedDateTime)obj;
+					if (zonedDateTime.getZone().equals(ZoneId.systemDefault()))
+					{
+						result = ObjectFactory.toDateTime(zonedDateTime);
+						return result;
+					}
+					obj = zonedDateTime.toOffsetDateTime();
+				}
+				if (obj is LocalDateTime)
+				{
+					TRAP.trap();
+					result = ObjectFactory.toDateTime((LocalDateTime)obj);
+				}
+				else if (obj is OffsetDateTime)
+				{
+					OffsetDateTime offsetDateTime = (OffsetDateTime)obj;
+					if (offsetDateTime.getOffset().getTotalSeconds() == 0)
+					{
+						result = ObjectFactory.toDateTime(offsetDateTime);
+					}
+					else
+					{
+						result = ObjectFactory.toDateTimeOffset(offsetDateTime);
+					}
+				}
+				else if (obj is java.lang.Boolean)
+				{
+					result = ((java.lang.Boolean)obj).booleanValue();
+				}
+				else if (obj is java.lang.Character)
+				{
+					result = ((java.lang.Character)obj).charValue();
+				}
+				else
+				{
+					result = obj;
+				}
+			}
+			else if (obj is BigDecimal)
+			{
+				result = bigDecimalToDecimal((BigDecimal)obj);
+			}
+			else if (obj is java.lang.Integer)
+			{
+				result = ((java.lang.Integer)obj).intValue();
+			}
+			else if (obj is java.lang.Long)
+			{
+				result = ((java.lang.Long)obj).longValue();
+			}
+			else if (obj is java.lang.Double)
+			{
+				result = ((java.lang.Double)obj).doubleValue();
+			}
+			else if (obj is java.lang.Float)
+			{
+				result = ((java.lang.Float)obj).floatValue();
+			}
+			else if (obj is java.lang.Byte)
+			{
+				result = ((java.lang.Byte)obj).byteValue();
+			}
+			else if (obj is java.lang.Short)
+			{
+				result = ((java.lang.Short)obj).shortValue();
+			}
+			else
+			{
+				result = obj;
+			}
+			return result;
+		}
+
+		public static Assembly getDriversAssembly()
+		{
+			loadDriversAssembly();
+			return assDrivers;
+		}
+
+		public static Assembly getIxberiaAssembly()
+		{
+			loadIxberiaAssembly();
+			return assIxberia;
+		}
+
+		public static int getIntValue(object obj)
+		{
+			return CIL.unbox_int(obj);
+		}
+
+		public static bool getBooleanValue(object obj)
+		{
+			return CIL.unbox_boolean(obj);
+		}
+
+		public static string getPropertyBySection(string str1, string str2)
+		{
+			string text = getPropertyFromSection(str1, str2);
+			string result;
+			if (text != null)
+			{
+				result = text;
+			}
+			else
+			{
+				text = getPropertyFromRegistry(str1);
+				if (text != null)
+				{
+					result = text;
+				}
+				else
+				{
+					result = prop.getProperty(str1);
+				}
+			}
+			return result;
+		}
+
+		private static string getPropertyFromSection(string str1, string str2)
+		{
+			NameValueCollection nameValueCollection = (NameValueCollection)ConfigurationManager.GetSection(str2);
+			string result;
+			if (nameValueCollection != null)
+			{
+				string text = nameValueCollection[str1];
+				if (text != null)
+				{
+					result = text;
+					return result;
+				}
+			}
+			result = null;
+			return result;
+		}
+
+		private static string getPropertyFromRegistry(string str)
+		{
+			RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("Software\\Obteren Studios\\Reporting Engine");
+			string result;
+			if (registryKey != null)
+			{
+				object value = registryKey.GetValue(str);
+				registryKey.Close();
+				if (value != null)
+				{
+					result = Convert.ToString(value);
+					return result;
+				}
+			}
+			registryKey = Registry.LocalMachine.OpenSubKey("Software\\Obteren Studios\\Reporting Engine");
+			if (registryKey != null)
+			{
+				object value = registryKey.GetValue(str);
+				registryKey.Close();
+				if (value != null)
+				{
+					result = Convert.ToString(value);
+					return result;
+				}
+			}
+			result = null;
+			return result;
+		}
+
+		public static bool getBooleanPropertyBySection(string str1, string str2)
+		{
+			string text = getPropertyBySection(str1, str2);
+			if (text == null)
+			{
+				text = "";
+			}
+			else
+			{
+				text = text.ToLower();
+			}
+			return "true".Equals(text) || "1".Equals(text) || "yes".Equals(text);
+		}
+
+		private static void loadDriversAssembly()
+		{
+			bool flag = null == assDrivers;
+			if (flag)
+			{
+				try
+				{
+					AssemblyName assemblyName = new AssemblyName("OblaLor, Culture=neutral, PublicKeyToken=adf7e40e645242d1");
+					assemblyName.Version = new AssemblyName(Assembly.GetExecutingAssembly().FullName).Version;
+					assDrivers = Assembly.Load(assemblyName);
+				}
+				catch (BadImageFormatException)
+				{
+				}
+				catch (FileNotFoundException)
+				{
+				}
+			}
+		}
+
+		private static void loadODataAssembly()
+		{
+			bool flag = null == assOData;
+			if (flag)
+			{
+				try
+				{
+					AssemblyName assemblyName = new AssemblyName("LorriNex, Culture=neutral, PublicKeyToken=d3bc1f5a00857bfd");
+					assemblyName.Version = new AssemblyName(Assembly.GetExecutingAssembly().FullName).Version;
+					assOData = Assembly.Load(assemblyName);
+				}
+				catch (BadImageFormatException)
+				{
+				}
+				catch (FileNotFoundException)
+				{
+				}
+			}
+		}
+
+		private static void loadIxberiaAssembly()
+		{
+			bool flag = null == assIxberia;
+			if (flag)
+			{
+				try
+				{
+					AssemblyName assemblyName = new AssemblyName("Ixberia, Culture=neutral, PublicKeyToken=86d340ffca32cc5b");
+					assemblyName.Version = new AssemblyName(Assembly.GetExecutingAssembly().FullName).Version;
+					assIxberia = Assembly.Load(assemblyName);
+				}
+				catch (BadImageFormatException)
+				{
+				}
+				catch (FileNotFoundException)
+				{
+				}
+			}
+		}
+
+		private static void loadSqlDriverAssembly()
+		{
+			bool flag = null == assSql;
+			if (flag)
+			{
+				try
+				{
+					AssemblyName assemblyName = new AssemblyName("Microsoft.Data.SqlClient, Version=6.1.1.0, Culture=neutral, PublicKeyToken=23ec7fc2d6eaa4a5");
+					assSql = Assembly.Load(assemblyName);
+				}
+				catch (BadImageFormatException)
+				{
+				}
+				catch (FileNotFoundException)
+				{
+				}
+			}
+		}
+
+		private static BigDecimal decimalToBigDecimal(decimal d)
+		{
+			int[] bits = decimal.GetBits(d);
+			int num = ((bits[3] & -2147483648) == 0) ? 1 : -1;
+			int scale = bits[3] >> 16 & 127;
+			byte[] array = new byte[12];
+			int num2 = 0;
+			for (int i = 2; i >= 0; i--)
+			{
+				array[num2++] = (byte)((bits[i] & -16777216) >> 24);
+				array[num2++] = (byte)((bits[i] & 16711680) >> 16);
+				array[num2++] = (byte)((bits[i] & 65280) >> 8);
+				array[num2++] = (byte)(bits[i] & 255);
+			}
+			return new BigDecimal(new BigInteger(num, array), scale);
+		}
+
+		private static decimal bigDecimalToDecimal(BigDecimal bd)
+		{
+			int scale = bd.scale();
+			int num = bd.signum();
+			BigInteger bigInteger = bd.unscaledValue();
+			bool flag = num < 0;
+			if (flag)
+			{
+				bigInteger = bigInteger.negate();
+			}
+			byte[] array = bigInteger.toByteArray();
+			int num2 = array.Length;
+			int[] array2 = new int[4];
+			array2[2] = (array2[1] = (array2[0] = 0));
+			bool flag2 = num2 > 12;
+			if (flag2)
+			{
+				bool flag3 = scale > 0;
+				if (flag3)
+				{
+					bd = bd.round(MathContext.DECIMAL64);
+					scale = bd.scale();
+					bigInteger = bd.unscaledValue();
+					array = bigInteger.toByteArray();
+					num2 = array.Length;
+				}
+				else
+				{
+					bool flag4 = bd.compareTo(ObterenWrapper.MAX_DECIMAL) == 1 || bd.compareTo(ObterenWrapper.MIN_DECIMAL) == -1;
+					if (flag4)
+					{
+						string message = "BigDecimal does not fit into Decimal (" + bd + ")";
+						throw new java.lang.IllegalArgumentException(message);
+					}
+				}
+			}
+			for (int i = 0; i < num2; i++)
+			{
+				int num3 = i / 4;
+				for (int j = num3; j > 0; j--)
+				{
+					array2[j] <<= 8;
+					array2[j] |= (int)((array2[j - 1] & -16777216) >> 24 & 255);
+				}
+				array2[0] <<= 8;
+				array2[0] |= (int)array[i];
+			}
+			array2[3] = 0;
+			array2[3] |= (scale & 255) << 16;
+			bool flag5 = num == -1;
+			if (flag5)
+			{
+				array2[3] |= -2147483648;
+			}
+			return new decimal(array2);
+		}
+
+		public ObterenWrapper()
+		{
+		}
+
+		public static string getProperty(string str1, string str2)
+		{
+			string property = getProperty(str1);
+			string result;
+			if (!StringUtils.isNullOrEmpty(property))
+			{
+				result = property.Trim();
+			}
+			else
+			{
+				result = java.lang.System.getProperty(str1, str2);
+			}
+			return result;
+		}
+
+		public static bool containsProperty(string str)
+		{
+			bool result;
+			if (getPropertyFromSection(str, "ObriTro") == null && getPropertyFromRegistry(str) == null)
+			{
+				result = prop.containsKey(str);
+			}
+			else
+			{
+				result = true;
+			}
+			return result;
+		}
+
+		public static void addProperty(string str1, string str2)
+		{
+			prop.setProperty(str1, str2);
+		}
+
+		public static void removeProperty(string str)
+		{
+			prop.remove(str);
+		}
+
+		public static void removeProperties()
+		{
+			savedProps.push(prop);
+			prop = new Properties();
+		}
+
+		public static void restoreProperties()
+		{
+			prop = (Properties)savedProps.pop();
+		}
+
+		public static Assembly getODataAssembly()
+		{
+			loadODataAssembly();
+			return assOData;
+		}
+
+		public static Assembly getSqlDriverAssembly()
+		{
+			loadSqlDriverAssembly();
+			return assSql;
+		}
+
+		public static string encodeUTF8(byte[] barr)
+		{
+			Encoding encoding = Encoding.GetEncoding("utf-8");
+			return encoding.GetString(barr, 0, barr.Length);
+		}
+
+		public static string adjustEncoding(string str)
+		{
+			string text = str.ToLower();
+			string result;
+			if ("utf-8".Equals(text))
+			{
+				result = "UTF8";
+			}
+			else if (text.StartsWith("windows-"))
+			{
+				result = "Cp" + str.Substring(8);
+			}
+			else if ("ascii".Equals(text))
+			{
+				result = "ASCII";
+			}
+			else
+			{
+				result = str;
+			}
+			return result;
+		}
+
+		public static DataSourceProvider nodeReader(string xpath, string xml)
+		{
+			XmlDocument xmlDocument = TinyDocument.createXmlDocument();
+			xmlDocument.LoadXml(xml);
+			XPathNavigator xPathNavigator = xmlDocument.CreateNavigator();
+			xPathNavigator = xPathNavigator.SelectSingleNode(xpath);
+			loadDriversAssembly();
+			return (DataSourceProvider)assDrivers.CreateInstance("OblaLor.net.obteren.datasource.xml.XPathDataSource", false, BindingFlags.Default, null, new object[]
+			{
+				xPathNavigator
+			}, null, new object[0]);
+		}
+
+		public static DataSourceProvider xmlDocument(string xml)
+		{
+			loadDriversAssembly();
+			return (DataSourceProvider)assDrivers.CreateInstance("OblaLor.net.obteren.datasource.xml.XPathDataSource", false, BindingFlags.Default, null, new object[]
+			{
+				new XPathDocument(XmlReader.Create(new StringReader(xml), new XmlReaderSettings { DtdProcessing = DtdProcessing.Parse, XmlResolver = null }))
+			}, null, new object[0]);
+		}
+
+		public static DataSourceProvider createXml20Datasource(string name)
+		{
+			return (DataSourceProvider)getDriversAssembly().CreateInstance("OblaLor.net.obteren.datasource.xml.saxon.SaxonDataSourceDotNet", false, BindingFlags.Default, null, new object[]
+			{
+				name
+			}, null, new object[0]);
+		}
+
+		public static string replace(string str1, string str2, string str3)
+		{
+			return str1.Replace(str2, str3);
+		}
+
+		public static string decodeURLforPPT(string str)
+		{
+			return Uri.UnescapeDataString(str);
+		}
+
+		public static string encodeURLforPPT(string str)
+		{
+			return Uri.EscapeDataString(str);
+		}
+
+		public static OutputBuilder createDocxOutputBuilder(net.obteren.document.Document d, ProcessDocx pd, java.io.OutputStream os)
+		{
+			return OutputBuilder.getInstance(d, pd, os);
+		}
+
+		public static OutputBuilder createXlsxOutputBuilder(net.obteren.document.Document d, ProcessXlsx px, java.io.OutputStream os)
+		{
+			return OutputBuilder.getInstance(d, px, os);
+		}
+
+		public static bool _isInstance(object obj, java.lang.Class c)
+		{
+			return c.isInstance(obj);
+		}
+
+		public static void unbox(object[] objarr)
+		{
+			for (int i = 0; i < objarr.Length; i++)
+			{
+				objarr[i] = ObterenWrapper.unbox(objarr[i]);
+			}
+		}
+
+		public static void box(object[] objarr)
+		{
+			for (int i = 0; i < objarr.Length; i++)
+			{
+				objarr[i] = ObterenWrapper.box(objarr[i]);
+			}
+		}
+	}
+}

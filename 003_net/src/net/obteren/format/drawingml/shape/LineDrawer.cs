@@ -1,0 +1,60 @@
+namespace net.obteren.format.drawingml.shape
+{
+	internal class LineDrawer : global::net.obteren.format.drawingml.shape.ShapeDrawer
+	{
+		[global::System.Runtime.CompilerServices.MethodImpl(
+			global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		internal LineDrawer()
+		{
+		}
+
+		[global::System.Runtime.CompilerServices.MethodImpl(
+			global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public override void draw(global::net.obteren.rendering.Graphics2DObject g)
+		{
+			var path2D = new global::java.awt.geom.Path2D.Double();
+			double left = (double) getLeftToUse();
+			double top = (double) getTopToUse();
+			double right = (double) getRightToUse();
+			double bottom = (double) getBottomToUse();
+			var elementShape = getShape();
+			// Each offset shortens the line at its end so the stroke does not run past an
+			// arrowhead drawn over it.
+			int tailOffset = 0;
+			if (!object.ReferenceEquals(elementShape.getTailArrow(), global::net.obteren.document.element.drawing.LineArrow.NONE))
+			{
+				if (object.ReferenceEquals(elementShape.getTailArrow().getType(), global::net.obteren.document.element.drawing.LineArrow.Type.STEALTH))
+				{
+					// Stealth heads pull back two thirds of the arrow width; width 30000 gives
+					// 20000.
+					tailOffset = 2 * elementShape.getTailArrow().getWidth() / 3;
+				}
+				else
+				{
+					// Other head types pull back width minus 10000, so a width below 10000
+					// lengthens the line.
+					tailOffset = elementShape.getTailArrow().getWidth() - 10000;
+				}
+			}
+			int headOffset = 0;
+			if (!object.ReferenceEquals(elementShape.getHeadArrow(), global::net.obteren.document.element.drawing.LineArrow.NONE))
+			{
+				if (object.ReferenceEquals(elementShape.getHeadArrow().getType(), global::net.obteren.document.element.drawing.LineArrow.Type.STEALTH))
+				{
+					headOffset = 2 * elementShape.getHeadArrow().getWidth() / 3;
+				}
+				else
+				{
+					headOffset = elementShape.getHeadArrow().getWidth() - 10000;
+				}
+			}
+			// The head offset moves the start right and the tail offset moves the end left along x
+			// only, so y is unchanged at both ends.
+			path2D.moveTo(left + headOffset, top);
+			path2D.lineTo(right - tailOffset, bottom);
+			render(g, path2D);
+			// Arrowheads are drawn after the line, from the full unshortened end points.
+			global::net.obteren.format.drawingml.shape.Arrow.render(g, getShape(), left, top, right, bottom);
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using System;
+
+using System.Runtime.Serialization;
+
+using IKVM.Attributes;
+using IKVM.Runtime;
+
+using s = System;
+
+namespace net.obteren.format.htm.parse
+{
+	using LineNumberTableAttribute = IKVM.Attributes.LineNumberTableAttribute;
+	using SourceFileAttribute = IKVM.Attributes.SourceFileAttribute;
+
+	/// <summary>
+	/// This class represents a superscript close tag.  This is equivalent to <sup> without the
+	/// optional attributes listed at http://www.w3.org/TR/REC-html40/present/graphics.html#edef-SUP.
+	/// 
+	/// @date Jan 22, 2007
+	/// @version 1.0
+	/// </summary>
+	[SourceFile("HtmlTokenizer.java"), Serializable]
+    internal class HtmlSuperscriptCloseTag : HtmlCloseTag
+	{
+        /// <summary>
+        /// Deserialization constructor. The "sup" tag name is restored by the base from serialized
+        /// state.
+        /// </summary>
+        [IKVM.Attributes.HideFromJavaAttribute]
+        protected HtmlSuperscriptCloseTag(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
+        /// <summary>
+        /// Constructs a standard sup close tag.
+        /// </summary>
+        [LineNumberTable(new byte[] { 167, 214, 109 })]
+		public HtmlSuperscriptCloseTag()
+			: base("sup")
+		{
+		}
+	}
+}

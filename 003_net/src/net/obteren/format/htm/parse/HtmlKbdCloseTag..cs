@@ -1,0 +1,18 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace net.obteren.format.htm.parse
+{
+	[Serializable]
+	[IKVM.Attributes.SourceFile("HtmlTokenizer.java")]
+	internal class HtmlKbdCloseTag : HtmlCloseTag
+	{
+		public HtmlKbdCloseTag() : base("kbd")
+		{
+		}
+		
+		protected HtmlKbdCloseTag(SerializationInfo _param1, StreamingContext _param2) : base(_param1, _param2)
+		{
+		}
+	}
+}

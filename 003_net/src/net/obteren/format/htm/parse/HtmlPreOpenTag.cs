@@ -1,0 +1,40 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using IKVM.Attributes;
+using IKVM.Runtime;
+using net.obteren.format.htm.parse;
+
+#pragma warning disable 1591
+
+namespace net.obteren.format.htm.parse
+{
+	[SourceFile("HtmlTokenizer.java")]
+	[Serializable]
+	internal class HtmlPreOpenTag : net.obteren.format.htm.parse.HtmlOpenTag
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public HtmlPreOpenTag(string attributes)
+			: base("pre", attributes)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[SpecialName]
+		public static void bbqs()
+		{
+		}
+
+		[HideFromJava]
+		static HtmlPreOpenTag()
+		{
+			global::net.obteren.format.htm.parse.HtmlOpenTag.bbql();
+		}
+
+		[HideFromJava]
+		protected HtmlPreOpenTag(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using IKVM.Attributes;
+using IKVM.Runtime;
+using net.obteren.format.htm.parse;
+
+#pragma warning disable 1591
+
+namespace net.obteren.format.htm.parse
+{
+	[SourceFile("HtmlTokenizer.java")]
+	[Serializable]
+	internal class HtmlRootTag : net.obteren.format.htm.parse.HtmlOpenTag
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public HtmlRootTag()
+			: base("#root", null)
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[SpecialName]
+		public static void bbqv()
+		{
+		}
+
+		[HideFromJava]
+		static HtmlRootTag()
+		{
+			global::net.obteren.format.htm.parse.HtmlOpenTag.bbql();
+		}
+
+		[HideFromJava]
+		protected HtmlRootTag(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

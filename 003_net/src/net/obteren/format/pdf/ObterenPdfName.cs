@@ -1,0 +1,86 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace net.obteren.format.pdf
+{
+	[Serializable]
+	public class ObterenPdfName : com.itextpdf.text.pdf.PdfName
+	{
+		internal static com.itextpdf.text.pdf.PdfName placementName;
+
+		internal static com.itextpdf.text.pdf.PdfName blockName;
+
+		internal static com.itextpdf.text.pdf.PdfName headerName;
+
+		internal static com.itextpdf.text.pdf.PdfName footerName;
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[System.Runtime.CompilerServices.SpecialName]
+		public static void bbxg()
+		{
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 165, 105 })]
+		public ObterenPdfName(string name)
+			: base(name)
+		{
+		}
+
+		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 138, 101, 111, 111, 111 })]
+		static ObterenPdfName()
+		{
+			com.itextpdf.text.pdf.PdfName.aiag();
+			placementName = new com.itextpdf.text.pdf.PdfName("Placement");
+			blockName = new com.itextpdf.text.pdf.PdfName("Block");
+			headerName = new com.itextpdf.text.pdf.PdfName("Header");
+			footerName = new com.itextpdf.text.pdf.PdfName("Footer");
+		}
+
+		[IKVM.Attributes.HideFromJava]
+		protected ObterenPdfName(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Final)]
+		public static com.itextpdf.text.pdf.PdfName PLACEMENT
+		{
+			[IKVM.Attributes.HideFromJava]
+			get
+			{
+				return placementName;
+			}
+		}
+
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Final)]
+		public static com.itextpdf.text.pdf.PdfName BLOCK
+		{
+			[IKVM.Attributes.HideFromJava]
+			get
+			{
+				return blockName;
+			}
+		}
+
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Final)]
+		public static com.itextpdf.text.pdf.PdfName HEADER
+		{
+			[IKVM.Attributes.HideFromJava]
+			get
+			{
+				return headerName;
+			}
+		}
+
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Final)]
+		public static com.itextpdf.text.pdf.PdfName FOOTER
+		{
+			[IKVM.Attributes.HideFromJava]
+			get
+			{
+				return footerName;
+			}
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using net.obteren.document;
+using OfficeMLParserBase = net.obteren.mlconvert.OfficeMLParserBase;
+namespace net.obteren.format.pptx
+{
+	internal class ppt_band1VControl : PptxControl
+	{	
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		internal ppt_band1VControl()
+		{
+		}
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		internal override void startElement(PptxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+		{
+			// A new style replaces any previous tableStyleOn, so children handled through
+			// ppt_bandedMap fill this band's style.
+			parser.tableStyleOn = new TableStyle(parser.doc, "Normal");
+			parser.tableStyleOn.setName("band1Vert");
+			parser.setProcessControl(PptxParser.ppt_bandedMap);
+		}
+
+                [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		internal override void endElement(PptxParser parser, string name)
+		{
+			// Stored only at the end, after the children have filled it in; it must use the same
+			// key "band1Vert" that startElement gave the style as its name.
+			parser.tableStylesOn.setTableStyle("band1Vert", parser.tableStyleOn);
+		}
+	}
+
+}

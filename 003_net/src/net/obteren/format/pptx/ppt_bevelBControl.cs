@@ -1,0 +1,18 @@
+using OfficeMLParserBase = net.obteren.mlconvert.OfficeMLParserBase;
+namespace net.obteren.format.pptx
+{
+	internal class ppt_bevelBControl : PptxControl
+	{
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		internal ppt_bevelBControl()
+		{
+		}
+
+		/// <summary>
+		/// Does nothing, so the element and its attributes have no effect on the output.
+		/// </summary>
+		internal override void startElement(PptxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+		{
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using IKVM.Attributes;
+using net.obteren.format.pptx;
+using System.Runtime.CompilerServices;
+
+#pragma warning disable 1591
+
+namespace net.obteren.format.pptx
+{
+    /// <summary>
+    /// Handler for an hsl colour element; all behaviour comes from _ClrControl, and this type adds
+    /// none of its own.
+    /// </summary>
+    [SourceFile("PptxControl.java")]
+    internal class ppt_hslClrControl : _ClrControl
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [SpecialName]
+        public static void bccx()
+        {
+        }
+
+        [HideFromJava]
+        static ppt_hslClrControl()
+        {
+            // Runs the base class's static setup before this handler is first used.
+            _ClrControl.bchz();
+        }
+
+        [LineNumberTable(3607)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal ppt_hslClrControl()
+        {
+        }
+    }
+}

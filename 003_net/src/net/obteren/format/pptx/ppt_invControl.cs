@@ -1,0 +1,42 @@
+using IKVM.Attributes;
+using net.obteren.format.pptx;
+using System.Runtime.CompilerServices;
+
+#pragma warning disable 1591
+
+namespace net.obteren.format.pptx
+{
+    /// <summary>
+    /// Handler for an inv element; it reads nothing, so an inverse adjustment leaves the current
+    /// colour unchanged.
+    /// </summary>
+    [SourceFileAttribute("PptxControl.java")]
+    internal class ppt_invControl : PptxControl
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [SpecialName]
+        public static void bcdd()
+        {
+        }
+
+        [HideFromJava]
+        static ppt_invControl()
+        {
+            // Runs the base class's static setup before this handler is first used.
+            PptxControl.bbzg();
+        }
+
+        [LineNumberTable(3725)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal ppt_invControl()
+        {
+        }
+
+        /// <summary>
+        /// Left empty, so the element has no effect.
+        /// </summary>
+        internal override void startElement(net.obteren.format.pptx.PptxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
+        {
+        }
+    }
+}

@@ -1,0 +1,46 @@
+namespace net.obteren.format.pptx{
+	using TemplateParseException = net.obteren.format.TemplateParseException;
+	using ListBody = net.obteren.document.ListBody;
+	using ElementPict = net.obteren.document.element.ElementPict;
+	using TinyDocument = net.obteren.env.xml.TinyDocument;
+	using TinyElement = net.obteren.env.xml.TinyElement;
+	using XmlElement = net.obteren.util.xml.XmlElement;
+	using ikvm.@internal;
+	using IKVM.Attributes;
+	using System.Runtime.CompilerServices;
+
+	[SourceFile("PptxControl.java")]
+	internal class ppt_moveToControl : PptxControl
+	{
+		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
+		public static void bcdx()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(4064)]
+		internal ppt_moveToControl()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), Throws(new string[]{
+			"net.obteren.format.TemplateParseException"}), LineNumberTable(new byte[]{175, 
+			112, 109})]
+		internal override void startElement(PptxParser pptxParser, string tagName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			// Children of moveTo are parsed with the same map as the children of a path, not with
+			// a map of their own.
+			pptxParser.setProcessControl(PptxParser.ppt_pathChildrenMap);
+		}
+
+		[Throws(new string[]{
+			"net.obteren.format.TemplateParseException"})]
+		internal override void endElement(PptxParser pptxParser, string tagName)
+		{
+		}
+
+		static ppt_moveToControl()
+		{
+			PptxControl.bbzg();
+		}
+	}
+}

@@ -1,0 +1,39 @@
+namespace net.obteren.format.pptx{
+	using ListBody = net.obteren.document.ListBody;
+	using ElementPict = net.obteren.document.element.ElementPict;
+	using TinyDocument = net.obteren.env.xml.TinyDocument;
+	using TinyElement = net.obteren.env.xml.TinyElement;
+	using XmlElement = net.obteren.util.xml.XmlElement;
+	using ikvm.@internal;
+	using IKVM.Attributes;
+	using System.Runtime.CompilerServices;
+
+	[SourceFile("PptxControl.java")]
+	internal class ppt_otherStyleControl : PptxControl
+	{
+		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
+		public static void bcec()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(2758)]
+		internal ppt_otherStyleControl()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[]{170, 86, 109})]
+		internal override void startElement(PptxParser pptxParser, string tagName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			pptxParser.setProcessControl(PptxParser.ppt_otherStyleMap);
+		}
+
+		internal override void endElement(PptxParser pptxParser, string tagName)
+		{
+		}
+
+		static ppt_otherStyleControl()
+		{
+			PptxControl.bbzg();
+		}
+	}
+}

@@ -1,0 +1,33 @@
+namespace net.obteren.format.pptx{
+	using ListBody = net.obteren.document.ListBody;
+	using ElementPict = net.obteren.document.element.ElementPict;
+	using TinyDocument = net.obteren.env.xml.TinyDocument;
+	using TinyElement = net.obteren.env.xml.TinyElement;
+	using XmlElement = net.obteren.util.xml.XmlElement;
+	using ikvm.@internal;
+	using IKVM.Attributes;
+	using System.Runtime.CompilerServices;
+
+	[SourceFile("PptxControl.java")]
+	internal class ppt_pPrbuFontControl : PptxControl
+	{
+		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
+		public static void bcel()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(2459)]
+		internal ppt_pPrbuFontControl()
+		{
+		}
+
+		internal override void startElement(PptxParser pptxParser, string tagName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+		}
+
+		static ppt_pPrbuFontControl()
+		{
+			PptxControl.bbzg();
+		}
+	}
+}

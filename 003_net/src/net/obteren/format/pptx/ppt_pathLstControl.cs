@@ -1,0 +1,36 @@
+namespace net.obteren.format.pptx{
+	using ListBody = net.obteren.document.ListBody;
+	using ElementPict = net.obteren.document.element.ElementPict;
+	using TinyDocument = net.obteren.env.xml.TinyDocument;
+	using TinyElement = net.obteren.env.xml.TinyElement;
+	using XmlElement = net.obteren.util.xml.XmlElement;
+	using ikvm.@internal;
+	using IKVM.Attributes;
+	using System.Runtime.CompilerServices;
+
+	[SourceFile("PptxControl.java")]
+	internal class ppt_pathLstControl : PptxControl
+	{
+		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
+		public static void bcef()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(3901)]
+		internal ppt_pathLstControl()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[]{174, 
+			205, 109})]
+		internal override void startElement(PptxParser pptxParser, string tagName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			pptxParser.setProcessControl(PptxParser.ppt_pathLstMap);
+		}
+
+		static ppt_pathLstControl()
+		{
+			PptxControl.bbzg();
+		}
+	}
+}

@@ -1,0 +1,33 @@
+namespace net.obteren.format.pptx{
+	using ListBody = net.obteren.document.ListBody;
+	using ElementPict = net.obteren.document.element.ElementPict;
+	using TinyDocument = net.obteren.env.xml.TinyDocument;
+	using TinyElement = net.obteren.env.xml.TinyElement;
+	using XmlElement = net.obteren.util.xml.XmlElement;
+	using ikvm.@internal;
+	using IKVM.Attributes;
+	using System.Runtime.CompilerServices;
+
+	[SourceFile("PptxControl.java")]
+	internal class ppt_pattFillControl : PptxControl
+	{
+		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
+		public static void bceg()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(1340)]
+		internal ppt_pattFillControl()
+		{
+		}
+
+		internal override void startElement(PptxParser pptxParser, string tagName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+		}
+
+		static ppt_pattFillControl()
+		{
+			PptxControl.bbzg();
+		}
+	}
+}

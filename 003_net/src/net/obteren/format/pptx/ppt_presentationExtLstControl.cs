@@ -1,0 +1,50 @@
+namespace net.obteren.format.pptx{
+	using TemplateParseException = net.obteren.format.TemplateParseException;
+	using ListBody = net.obteren.document.ListBody;
+	using ElementPict = net.obteren.document.element.ElementPict;
+	using TinyDocument = net.obteren.env.xml.TinyDocument;
+	using TinyElement = net.obteren.env.xml.TinyElement;
+	using XmlElement = net.obteren.util.xml.XmlElement;
+	using ikvm.@internal;
+	using IKVM.Attributes;
+	using System.Runtime.CompilerServices;
+
+	[SourceFile("PptxControl.java")]
+	internal class ppt_presentationExtLstControl : PptxControl
+	{
+		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
+		public static void bceo()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(1922)]
+		internal ppt_presentationExtLstControl()
+		{
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), Throws(new string[]{
+			"net.obteren.format.TemplateParseException"}), LineNumberTable(new byte[]{167, 
+			18, 103, 109})]
+		internal override void startElement(PptxParser pptxParser, string tagName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			startFragment(pptxParser);
+			pptxParser.setProcessControl(PptxParser.ppt_presentationExtLstMap);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining), Throws(new string[]{
+			"net.obteren.env.xml.TinyException", 
+			"net.obteren.format.TemplateParseException"}), LineNumberTable(new byte[]{167, 
+			23, 104})]
+		internal override void endElement(PptxParser pptxParser, string tagName)
+		{
+			// The result is discarded, but this call closes the fragment opened at start and must
+			// stay paired with it.
+			endFragment(pptxParser);
+		}
+
+		static ppt_presentationExtLstControl()
+		{
+			PptxControl.bbzg();
+		}
+	}
+}

@@ -1,0 +1,202 @@
+using net.obteren.formats.rtf;
+using System.Runtime.CompilerServices;
+using net.obteren.format;
+using net.obteren.env.xml;
+using net.obteren.document;
+using net.obteren.document.element.word;
+using net.obteren.document.element;
+using net.obteren;
+using IKVM.Attributes;
+using net.obteren.util;
+using System.Resources;
+
+namespace net.obteren.format.pptx
+{
+	/// <summary>
+	/// This is called when the <a:txBody> is found.
+	/// </summary>
+	[SourceFile("PptxControl.java")]
+	internal class txBodyControl : PptxControl
+	{
+
+		/// <summary>
+		/// Creates a new instance of txBodyControl  
+		/// </summary>
+		[LineNumberTable(3388), MethodImpl(MethodImplOptions.NoInlining)]
+		internal txBodyControl()
+		{
+		}
+
+		[LineNumberTable(new byte[] {172, 204, 135, 203, 147, 108, 182, 120, 108, 126, 104, 108, 108, 105, 103, 159, 5, 197, 135, 109}), MethodImpl(MethodImplOptions.NoInlining)]
+		internal override void startElement(PptxParser PptxParser_Renamed, string elemName, OfficeMLParserBase.OfficeMLAttributes attrs)
+		{
+			// Starts capturing the raw txBody XML, which endElement reads back as the text body.
+			startFragment(PptxParser_Renamed);
+			PptxParser_Renamed.textboxOn = new ElementTextbox();
+			PptxParser_Renamed.textboxOn.border = new Border(0, 0, (ColorProperty)null);
+			// Saves the current position so that endElement's popPos restores the outer body after
+			// the textbox body was made current.
+			PptxParser_Renamed.pushPos(PptxParser_Renamed.posOn());
+			PptxParser_Renamed.posOn().bodyOn = PptxParser_Renamed.textboxOn.getElementBody();
+			// Outside PPT report processing, pictures from the slide's shape tree go into the root
+			// body ahead of the text, at increasing indexes.
+			if (PptxParser_Renamed.proc == null || !PptxParser_Renamed.proc.isReportTypePpt())
+			{
+				ShapeTree shapetree = PptxParser_Renamed.slideBaseOn.getRootShapeTree();
+				java.util.Iterator iterator1 = shapetree.getShapes().iterator();
+				while (iterator1.hasNext())
+				{
+					object obj = iterator1.next();
+					if (obj is Picture)
+					{
+						ElementPict elementpict = ((Picture)obj).getContainerPict();
+						elementpict.setShapeTreeElement((Picture)obj);
+						// An index of -1 means no picture has been inserted yet, so insertion
+						// starts at the front of the root body.
+						if (PptxParser_Renamed.pictInsertInd == -1)
+						{
+							PptxParser_Renamed.pictInsertInd = 0;
+						}
+						ListBody _ListBody = PptxParser_Renamed.rootBody();
+						_ListBody.add(PptxParser_Renamed.pictInsertInd++, elementpict);
+					}
+				}
+			}
+			PptxParser_Renamed.usePicZLevel = false;
+			PptxParser_Renamed.setProcessControl(PptxParser.ppt_txBodyMap);
+		}
+
+		/// <summary>
+		/// Ends the txBody: sets the position, rotation, anchor, insets, line border and fill, then
+		/// adds the textbox to the slide body.
+		/// </summary>
+		[LineNumberTable(new byte[] {172, 236, 104, 135, 172, 108, 214, 109, 120, 127, 4, 100, 138, 135, 99, 147, 127, 5, 100, 232, 69, 99, 99, 99, 99, 103, 102, 119, 115, 115, 119, 115, 147, 141, 110, 200, 127, 2, 200, 127, 2, 127, 2, 127, 2, 127, 2, 238, 71, 172, 99, 99, 183, 103, 127, 5, 127, 4, 138, 127, 11, 223, 5, 99, 105, 100, 103, 109, 141, 255, 4, 69, 145, 159, 5, 102, 109, 153, 156, 145, 103}), MethodImpl(MethodImplOptions.NoInlining)]
+		internal override void endElement(PptxParser PptxParser_Renamed, string elemName)
+		{
+			TinyDocument tinydocument = endFragment(PptxParser_Renamed);
+			TinyElement tinyelement = tinydocument.getRootElement();
+			PptxParser_Renamed.textboxOn.setTxBody(tinyelement);
+			TinyElement tinyelement2 = PptxParser_Renamed.shapeOn.getNdXfrm();
+			// A placeholder with no own transform takes its transform from the matching layout
+			// placeholder, or failing that from the master placeholder.
+			if (tinyelement2 == null && PptxParser_Renamed.shapeOn.isPlaceholder())
+			{
+				SlideLayout slidelayout;
+				if (PptxParser_Renamed.slideBaseOn is SlideNormal)
+				{
+					slidelayout = PptxParser_Renamed.presentationOn.getLayout(PptxParser_Renamed.getRelLayoutOn(PptxParser_Renamed.slideNormalOn));
+					TextBox textbox = (TextBox)slidelayout.getPlaceholder(PptxParser_Renamed.shapeOn.getPHtype(), PptxParser_Renamed.shapeOn.getPHidx());
+					if (textbox != null)
+					{
+						tinyelement2 = textbox.getNdXfrm();
+					}
+				}
+				else
+				{
+					// On a layout, or any slide that is not a normal slide, the master lookup goes
+					// straight to the current layout.
+					slidelayout = PptxParser_Renamed.slideLayoutOn;
+				}
+				if (tinyelement2 == null)
+				{
+					SlideMaster slidemaster = PptxParser_Renamed.presentationOn.getMaster(slidelayout.getMasterName());
+					TextBox textbox = (TextBox)slidemaster.getPlaceholder(PptxParser_Renamed.shapeOn.getPHtype(), PptxParser_Renamed.shapeOn.getPHidx());
+					if (textbox != null)
+					{
+						tinyelement2 = textbox.getNdXfrm();
+					}
+				}
+			}
+			// With no transform anywhere, the textbox gets position 0,0, size 0 and rotation "0".
+			int num = 0;
+			int num2 = 0;
+			int num3 = 0;
+			int num4 = 0;
+			string val = "0";
+			if (tinyelement2 != null)
+			{
+				// This assumes an xfrm always has a:off and a:ext children; parseInt throws if x,
+				// y, cx or cy is missing.
+				TinyElement tinyelement3 = (TinyElement)tinyelement2.selectSingleNode(PptxControl.pptxNamespaces, "./a:off");
+				num = java.lang.Integer.parseInt(tinyelement3.getAttribute("x"));
+				num2 = java.lang.Integer.parseInt(tinyelement3.getAttribute("y"));
+				TinyElement tinyelement4 = (TinyElement)tinyelement2.selectSingleNode(PptxControl.pptxNamespaces, "./a:ext");
+				num3 = java.lang.Integer.parseInt(tinyelement4.getAttribute("cx"));
+				num4 = java.lang.Integer.parseInt(tinyelement4.getAttribute("cy"));
+				val = tinyelement2.getAttribute("rot");
+			}
+			PptxParser_Renamed.setTextboxPosition(num, num2, num3, num4);
+			PptxParser_Renamed.setTBoxRotation(val);
+			string val2 = ((TinyElement)tinyelement.selectSingleNode(PptxControl.pptxNamespaces, "./a:bodyPr")).getAttribute("anchor");
+			PptxParser_Renamed.setTBoxJustification(val2);
+			val2 = ((TinyElement)tinyelement.selectSingleNode(PptxControl.pptxNamespaces, "./a:bodyPr")).getAttribute("bIns");
+			string val3 = ((TinyElement)tinyelement.selectSingleNode(PptxControl.pptxNamespaces, "./a:bodyPr")).getAttribute("rIns");
+			string val4 = ((TinyElement)tinyelement.selectSingleNode(PptxControl.pptxNamespaces, "./a:bodyPr")).getAttribute("lIns");
+			string val5 = ((TinyElement)tinyelement.selectSingleNode(PptxControl.pptxNamespaces, "./a:bodyPr")).getAttribute("tIns");
+			PptxParser_Renamed.setTBoxInset(val2, val3, val4, val5);
+			tinyelement2 = PptxParser_Renamed.shapeOn.getNdSpPr();
+			TinyElement tinyelement5 = null;
+			if (tinyelement2 != null)
+			{
+				tinyelement5 = (TinyElement)tinyelement2.selectSingleNode(PptxControl.pptxNamespaces, "./a:ln");
+			}
+			if (tinyelement5 != null)
+			{
+				// A line without a w attribute gets a width of 0.
+				if (tinyelement5.containsAttribute("w"))
+				{
+					num2 = java.lang.Integer.parseInt(tinyelement5.getAttribute("w"));
+				}
+				else
+				{
+					num2 = 0;
+				}
+				val4 = tinyelement5.containsAttribute("cmpd") ? tinyelement5.getAttribute("cmpd") : "";
+				num = PptxParser_Renamed.borderTypeFromST_CompoundLine(val4);
+				// Width, converted from EMU to twips, and compound type are applied in two steps,
+				// each keeping the other border fields.
+				PptxParser_Renamed.textboxOn.border = PptxParser_Renamed.textboxOn.border.dupWithOverrides((java.lang.Integer)null, java.lang.Integer.valueOf(Convert.emuToTwips(num2)), (ColorProperty)null);
+				PptxParser_Renamed.textboxOn.border = PptxParser_Renamed.textboxOn.border.dupWithOverrides(java.lang.Integer.valueOf(num), (java.lang.Integer)null, (ColorProperty)null);
+			}
+			if (tinyelement2 != null)
+			{
+				RgbColor rgbColor = PptxParser_Renamed.getColorFromElement(tinyelement2);
+				if (rgbColor != null)
+				{
+					Background background = new Background();
+					// A fill starts from the section background when there is one, so its other
+					// settings carry through with the shape's colour on top.
+					if (PptxParser_Renamed.sectOn.background != null)
+					{
+						background = PptxParser_Renamed.sectOn.background;
+					}
+					PptxParser_Renamed.textboxOn.background = background.dupWithOverrides((ColorProperty)null, new ColorProperty(rgbColor), (string)null, (java.lang.Integer)null, java.lang.Integer.valueOf(0), (java.lang.Integer)null);
+				}
+			}
+			PptxParser_Renamed.textboxOn.setSpTree(PptxParser_Renamed.shapeTreeOn);
+			// Each textbox takes the current z level, and the parser's level then goes up by one.
+			int num5 = PptxParser_Renamed.zLevel;
+			PptxParser parser = PptxParser_Renamed;
+			int num6 = num5;
+			PptxParser parser2 = parser;
+			int zIndex = num5;
+			parser2.zLevel = num6 + 1;
+			PptxParser_Renamed.textboxOn.setZIndex(zIndex);
+			PptxParser_Renamed.popPos();
+			// Normal slides put the textbox in the restored body; layouts and masters put it in
+			// their static content.
+			if (PptxParser_Renamed.slideBaseOn is SlideNormal)
+			{
+				PptxParser_Renamed.posOn().bodyOn.add(PptxParser_Renamed.textboxOn);
+			}
+			else
+			{
+				((SlideWithPH)PptxParser_Renamed.slideBaseOn).getStaticContentBody().add(PptxParser_Renamed.textboxOn);
+			}
+			PptxParser_Renamed.textboxOn.setShapeTreeElement(PptxParser_Renamed.shapeOn);
+			// Cleared so that a later fragment does not add to this finished textbox.
+			PptxParser_Renamed.textboxOn = null;
+		}
+	}
+
+}

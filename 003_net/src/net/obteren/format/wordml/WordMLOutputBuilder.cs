@@ -1,0 +1,791 @@
+using System;
+using net.obteren.document;
+using net.obteren.document.element;
+using net.obteren.document.element.@field;
+using net.obteren.document.element.drawing;
+using net.obteren.document.element.word;
+using net.obteren.util;
+using net.obteren.util.xml;
+using net.obteren.env;
+using net.obteren.env.xml;
+using net.obteren.format.htm;
+using net.obteren.xmlreport;
+
+namespace net.obteren.format.wordml
+{
+/**
+ * This class generates a Word document using OpenXML (repacked via zip as Docx).
+ */
+public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
+{
+    /**
+     * Regenerator object; used to create unique IDs.
+     */
+    private static java.util.Random rnd;
+
+    private const int VAR_BLK_SIZE = 64000;
+
+    private bool paraElemIsSdtContent = false;
+
+    private int reportType;
+
+    private bool writingHeader = false;
+
+    /**
+     * It the root tag, equiv to: w:wordDocument
+     */
+    private ITinyWriteDocument wordMlDoc;
+
+    /**
+     * Body tag, within wordDocument: w:body
+     */
+    private ITinyWriteElement bodyElem;
+
+    /**
+     * The current section element; w:sectPr (this is the last one seen - we wait until after
+     * end section or para before writing).
+     */
+    private ITinyWriteElement sectElem;
+
+    /**
+     * Output word para element (_either_ paraelem and paraPropElem _must_ be null or not null).
+     */
+    private ITinyWriteElement paraElem;
+
+    /**
+     * this is basically a cache containing the things we need to write after
+     * the end of the run and before the end of the para things like
+     * w:commentReference.
+     */
+    private ITinyWriteElement paraPropElem;
+
+    private ITinyWriteElement shapeElem;
+
+    private ITinyWriteElement hdrElem;
+
+    private ITinyWriteElement xmlWsp;
+
+    private java.util.Deque xmlWgp = new java.util.ArrayDeque();
+
+    /******************************************
+     *
+     *          Variables that DORM
+     *
+     *  have had methods to transfer as DORM passes.
+     *
+     */
+
+    /**
+     * Current alt cont (w:AlternateContent) element. Really a flag that
+     * altCont is on or null.
+     */
+    private ListWrapper altContElem = new ListWrapper();
+
+    /**
+     * Current run/field (tag w:r) or permanent mark (w:permStart) element. And really flag
+     * for run or perm on (or null). We must know the tag _before_ we have anything to write
+     * (as we need to write it on the first time) so we must cache it until we hit something
+     * like an w:hyperlink.
+     */
+    private ListWrapper runElem = new ListWrapper();
+
+    /**
+     * Alt Content (w:AlternateContent) we are ignoring (really a flag for not on).
+     */
+    private int altContIgnoreDepth;
+
+    /**
+     * Block elements (tables, sections, paras) that are forcing paras to be nested.
+     */
+    private java.util.List blockElem = new java.util.ArrayList();
+
+    /**
+     * List of paras we are temporarily disabling due to blocks (tables inside
+     * hyperlink, etc.) List contains the block and the saved paragraph to restart.
+     * When first block ends, we pop back out the paras.
+     */
+    private java.util.List paraStack = new java.util.ArrayList();
+
+    /**
+     * Number of Sdt elements we are nested inside.
+     */
+    private int sdtLevel = 0;
+
+    /******************************************
+     *
+     *         Footnote variables
+     *
+     *  Thse are variables dealing with footnotes.
+     */
+
+    /**
+     * It the root footnote tag (equiv to: w:footnotes).
+     */
+    private ITinyWriteDocument footnoteDoc;
+    private ITinyWriteElement footnotesElem;
+    bool restartLink = false;
+    /**
+     * Current active permanent ranges we are within (recorded so we can recreate on each run).
+     * The runLevel is the run level when we hit the tag, so we will write it at that level in the run.
+     */
+    private java.util.ArrayList marksOn;
+
+    /**
+     * Next unique id to use for markup.
+     */
+    private int nextMarkId;
+
+    /**
+     * Tells if we have written any characters of a para. Begins and ends as true.
+     */
+    private bool paraChar = true;
+
+    /**
+     * Tells if we have written a section of a para (3 brother sections in a text). Begins and Ends as false.
+     */
+    private bool paraSect = false;
+
+    /**
+     * Tells if we are inside a header/footer.
+     */
+    private bool inHeader = false;
+
+    /**
+     * Tells if we are forcing an empty para (some shut off highly unusual option).
+     */
+    private bool emptyPara = true;
+
+    /**
+     * Tells if we are forcing a new para for the next para following a line break.
+     */
+    private bool forceParaNext = false;
+
+    /**
+     * Current saved string to be used in run (either for one character or a ear mark).
+     */
+    private java.lang.StringBuffer textRun;
+
+    /**
+     * Number 1+ times we have seen a textblock (used to check dup sections).
+     */
+    private int textblockNum;
+
+    /**
+     * Field data to go with ElementFieldStart, GotoButton,etc. We need to cache this on a per FieldBegin to a per FieldEnd
+     * basis, since not all the information has become avaiable yet at the start. Acutally invalid at the end, as at the
+     * end we have generatted tge text content info.
+     */
+    private ElementField.FieldData fieldData;
+
+    /**
+     * How deeply nested we are in a psuedo-form (id added to bookmark id to make unique).
+     */
+    private int psuedoFormDepth;
+
+    /**
+     * How deeply nested we are in a field (field takes over from looksLike!)
+     */
+    private int fieldIgnoreDepth;
+
+    /******************************************
+     *
+     *    Last state (what to load when returning to parent)
+     *
+     *  These are variables where the child needs to pass his state when he
+     *  is done... and we need to restore it.
+     *
+     */
+
+    /**
+     * Saved (cached) character styles since last change.
+     */
+    private java.util.Map binInfo;
+
+    /**
+     * Current element stack to pass to our caller. Note: in the new DORM version of this they
+     * will pass the stack itself so we can query what the parent is ("isInsideTable()" - Flow).
+     */
+    private java.util.Deque stack;
+
+    /**
+     * If true, we have already issued a exceeds tag error for this table.
+     */
+    private bool loggedTableWidthError = false;
+
+    // contains tags and their content controls
+    private java.util.Map tagContentControl;
+
+    /**
+     * Storys within the Word document.
+     */
+    private java.util.Map mapStoryInfo = new java.util.HashMap();
+    /**
+     * Current story info block (mirrored by storyInfoOn in WriteDocument).
+     */
+    private StoryInfo storyInfoOn;
+
+    /**
+     * List of embeds with [listEmbed] list to ones on this page (mirrored by storyInfoOn in WriteDocument).
+     */
+    private java.util.Map mapEmbedsUsed = new java.util.HashMap();
+
+    /**
+     * Current drawings used within Document (mirrored by storyInfoOn in WriteDocument).
+     */
+    private java.util.Map mapDrawingsUsed = new java.util.HashMap();
+
+    /**
+     * Current shape names to W:ids
+     */
+    private java.util.Map mapShapeNames = new java.util.HashMap();
+
+    /**
+     * Default image DPI.
+     */
+    private int defaultDPI = 96;
+
+    /**
+     * If set, we are wrapping atrs around hidden text to stop spell checker software from spell checking inside the document.
+     */
+    private bool setHiddenAroundTags = true;
+
+    /**
+     * Our logging object.
+     */
+    private static net.obteren.env.Logger log;
+
+    private XmlElement contentTypeInfo;
+    // this is used to create the rels document rels folder. It has a list of rels files to rels target obejct mapping which that file 
+    // maps into. So: theme1.xml-> "officeDocument/2006/relationships/theme"
+    // used only for chart items right now....  
+    private RelationshipsPart relInfoTheme;
+    /**
+     * Linker namespace.
+     */
+    private static XmlAttribute relLinkerNamespace;
+
+    /**
+     * DrawingML namespace.
+     */
+    private static XmlAttribute dmlNamespace;
+
+    /**
+     * Contents of the rels file within the main directory.
+     */
+    private const string relsFile =
+        "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?>\n" +
+        "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\">\n" +
+        "\t<Relationship Id=\"rId3\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/extended-properties\" Target=\"docProps/app.xml\"/>\n" +
+        "\t<Relationship Id=\"rId2\" Type=\"http://schemas.openxmlformats.org/package/2006/relationships/metadata/core-properties\" Target=\"docProps/core.xml\"/>\n" +
+        "\t<Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"word/document.xml\"/>\n" +
+        "</Relationships>";
+
+    /**
+     * List of well known default styles.
+     */
+    internal static string[] wellKnownDefaultId;
+
+    /**
+     * List of well known default style names.
+     */
+    internal static string[] wellKnownName;
+
+    /**
+     * List of well known default style types.
+     */
+    internal static int[] wellKnownTypes;
+
+    /**
+     * List of well known basedOn default styles.
+     */
+    internal static string[] wellKnownBasedOn;
+
+    private ListWrapper _wmlState = new ListWrapper();
+
+    /************************************************************************
+     *
+     *       Table support object...
+     *
+     ***********************************************************************/
+    const int TABLE_PROP_MODE_TABLE = 0;
+
+    const int TABLE_PROP_MODE_ROW = 1;
+
+    const int TABLE_PROP_MODE_FULL_STYLE = 2;
+
+    const int TABLE_PROP_MODE_CONDITIONAL_STYLE = 3;
+
+    private static int[] formats;
+
+    private static int nextDocPrId;
+
+    public WordMLOutputBuilder(Document wrSrcDoc, java.io.OutputStream file, ProcessDocx process)
+        : base(process, wrSrcDoc, "word", "")
+    {
+        docHdr = wrSrcDoc.getHeader();
+        reportType = 8;
+        defaultDPI = process.getProperties().getInt("default.image.dpi");
+
+        sectState = docHdr.getSection();
+        paraState = new ElementPara();
+        paraState.getProps().setWidowsOn(java.lang.Boolean.valueOf(true));
+        charPlain = new ElementChar(wrSrcDoc.getHeader());
+        charState = new ElementChar(charPlain);
+        charOut = new ElementChar(charPlain);
+        linkOn = null;
+        restartLink = false;
+
+        paraChar = true;
+        paraSect = false;
+        inHeader = false;
+        emptyPara = true;
+        forceParaNext = false;
+
+        binInfo = new java.util.HashMap();
+        textRun = new java.lang.StringBuffer();
+
+        stack = new java.util.ArrayDeque();
+
+        fieldData = new ElementField.FieldData(wrSrcDoc.getHeader());
+
+        marksOn = new java.util.ArrayList();
+        nextMarkId = 0;
+
+        textblockNum = 1;
+        loggedTableWidthError = false;
+
+        tagContentControl = new java.util.HashMap();
+
+        ctorWord_12(wrSrcDoc, file, process);
+    }
+
+    /**
+     * The element paragraphs are written into.
+     * @return The body element.
+     */
+    private ITinyWriteElement getParaContainer()
+    {
+        return bodyElem;
+    }
+
+    /**
+     * Writes the package relationships, support parts and headers/footers, then starts the document.
+     * @param wrSrcDoc The document being written.
+     * @param file The stream the package is written to.
+     * @param process The process generating this document.
+     */
+    private void ctorWord_12(Document wrSrcDoc, java.io.OutputStream file, ProcessDocx process)
+    {
+        zipWriter = new ZipWriter(file);
+        bool hasTheme = docHdr.isDocxTemplate() && wrSrcDoc.getHeader().getTheme().hasTheme();
+
+        //	first, create relocation table for all images within document so header/footer/chart widths sync up.
+        storyInfoOn = new StoryInfo();
+        // The body story is registered first under the identity hash of the source document, so
+        // header stories found later can switch back to it by the same key.
+        mapStoryInfo.put(java.lang.Integer.valueOf(java.lang.System.identityHashCode(wrSrcDoc)), storyInfoOn);
+        DocIterator itr = new DocIterator(wrSrcDoc);
+        while (itr.hasNext())
+        {
+            Element el = itr.next();
+
+            if (el is ElementHeader)
+            {
+                // Each header/footer gets its own StoryInfo, keyed by the identity hash of its
+                // header object, so its relationship ids are numbered independently of the body
+                // and of other headers.
+                storyInfoOn = new StoryInfo();
+                mapStoryInfo.put(java.lang.Integer.valueOf(java.lang.System.identityHashCode(((ElementHeader)el).getHeader())), storyInfoOn);
+            }
+            else if (el is ElementHeaderEnd)
+            {
+                // Ids of a finished header story are normalized here, before switching back to the
+                // body story, because later elements belong to the body again.
+                storyInfoOn.normalize_rIdValues();
+                storyInfoOn = (StoryInfo)mapStoryInfo.get(java.lang.Integer.valueOf(java.lang.System.identityHashCode(wrSrcDoc)));
+            }
+            else if (el is ElementDrawing && docHdr.isDocxTemplate())
+            {
+                ElementDrawing ed = (ElementDrawing)el;
+                storyInfoOn.listDrawings.add(ed);
+                java.util.Iterator itFiles = ed.getDrawingFiles().iterator();
+                while (itFiles.hasNext())
+                {
+                    ElementDrawing.DrawingFile file1 = (ElementDrawing.DrawingFile)itFiles.next();
+                    // Drawings, objects and choices keep the ids they already carry; marking them
+                    // in use stops getRId from handing the same id to anything else in this story.
+                    storyInfoOn.rId_InUse(file1.getId());
+                }
+
+                java.util.Iterator itMedia = ed.getMedia().iterator();
+                while (itMedia.hasNext())
+                {
+                    ElementDrawing.DrawingImage di = (ElementDrawing.DrawingImage)itMedia.next();
+                    storyInfoOn.rId_InUse(di.get_rId());
+                    addExtension(wrSrcDoc, imageExt, di.getImageIndex());
+                }
+            }
+            else
+            {
+                if (el is ElementObject)
+                {
+                    // Embedded objects are skipped entirely when embedded processing mode is 0, so
+                    // they take no id and add no entry to any story list.
+                    if (process.getModeProcessEmbedded() == 0)
+                        continue;
+                    if (docHdr.isDocxTemplate())
+                    {
+                        ElementObject eo = (ElementObject)el;
+                        storyInfoOn.listObjects.add(eo);
+                        storyInfoOn.rId_InUse(eo.getOleId());
+                        storyInfoOn.rId_InUse(eo.getId());
+                    }
+                }
+                if (el is ElementChartBase)
+                {
+                    arrCharts.add((ElementChartBase)el);
+                    storyInfoOn.listCharts.add((ElementChartBase)el);
+                }
+                else if (el is ElementGroupShape)
+                {
+                    // Group shapes and plain shapes take no relationship id at this stage;
+                    // createShapeIds handles shape ids once the body story is complete.
+                    continue;
+                }
+                else if (el is ElementShape)
+                {
+                    continue;
+                }
+                else if (el is ElementPict)
+                {
+                    ElementPict pict = (ElementPict)el;
+                    // Outside a template the picture's own id is cleared, though a fresh id from
+                    // getRId is assigned straight after either way.
+                    if (!(docHdr.isDocxTemplate()))
+                        pict.setId(null);
+
+                    String rId = storyInfoOn.getRId();
+                    pict.setId(rId);
+                    storyInfoOn.listPictures.add(el);
+                    storyInfoOn.rId_InUse(pict.getId());
+                    addExtension(wrSrcDoc, imageExt, pict.getImageIndex());
+                }
+                else if (el is ElementLink)
+                {
+                    ElementLink link = (ElementLink)el;
+                    // Links of type 1 take no relationship id and are not listed as hyperlinks of
+                    // the story.
+                    if (link.getLinkType() == 1)
+                        continue;
+                    if (!(docHdr.isDocxTemplate()))
+                        link.set_rId(null);
+                    String rId = storyInfoOn.getRId();
+                    link.set_rId(rId);
+                    storyInfoOn.listHyperlinks.add(link);
+                    storyInfoOn.rId_InUse(link.get_rId());
+                }
+                else
+                {
+                    if (el is ElementChoice)
+                    {
+                        ElementChoice ec = (ElementChoice)el;
+                        storyInfoOn.listChoices.add(ec);
+                        java.util.Iterator itIds = ec.getAllIds().keySet().iterator();
+                        while (itIds.hasNext())
+                        {
+                            string id = (string)itIds.next();
+                            storyInfoOn.rId_InUse(id);
+                        }
+                    }
+                    if (el is ElementFallback)
+                    {
+                        addFallbackToStoryInfo((ElementFallback)el, storyInfoOn, wrSrcDoc, imageExt);
+                    }
+                }
+            }
+        }
+
+        RelationshipsPart rp = wrSrcDoc.getHeader().getTheme().getRelsFile();
+        // Theme relationships may point at images; their extensions must reach imageExt so the
+        // content-type part later declares them.
+        if (rp != null && !rp.isEmpty()) // check for any images rels in theme and edd to imageExt
+        {
+            java.util.Iterator itRels = rp.iterator();
+            while (itRels.hasNext())
+            {
+                Relationship rel = (Relationship)itRels.next();
+                String trg = rel.getTarget();
+                if (trg != null)
+                {
+                    // An empty target carries no file name and is skipped; a name without a dot
+                    // adds nothing.
+                    if (trg.Length == 0)
+                        continue;
+                    trg = new java.io.File(trg).getName();
+                    int x = trg.LastIndexOf('.');
+                    if (x != -1)
+                        imageExt.put(trg.Substring(x + 1).ToLower(), trg);
+                }
+            }
+        }
+
+        // storyInfoOn may still point at a header story if the walk ended oddly, so the body story
+        // is fetched again by its key before its ids are normalized.
+        storyInfoOn = (StoryInfo)mapStoryInfo.get(java.lang.Integer.valueOf(java.lang.System.identityHashCode(wrSrcDoc)));
+        // Normalizing happens only after every in-use id has been recorded, so newly generated ids
+        // cannot clash with ones already taken.
+        storyInfoOn.normalize_rIdValues();
+        storyInfoOn.createSdtIds();
+        storyInfoOn.createShapeIds();
+
+        wrSrcDoc.getHeader().normalizePictureCache();
+        wrSrcDoc.getHeader().normalizeEmbedCache();
+        // The package-level relationships are fixed text: rId1 to rId3 name the main document and
+        // the two property parts.
+        zipWriter.createEntry("_rels\\.rels");
+        zipWriter.write(StringUtils.getUTF8Bytes(relsFile));
+        zipWriter.closeEntry();
+
+        // create the charting files and update the relat element of storyInfo with the correct ref to the chart content
+        createChartExcelDataFile();
+        // Chart relationships are updated before the document relationships are written, so the
+        // chart ids written into this part match the chart files.
+        updateChartRelationships(storyInfoOn);
+        zipWriter.createEntry("word\\_rels\\document.xml.rels");
+        ITinyWriteDocument relsDoc = TinyWriteDocument.createDocument(zipWriter, false);
+        ITinyWriteElement relsRoot =
+            relsDoc.addElement("Relationships", "http://schemas.openxmlformats.org/package/2006/relationships");
+        // Each getRId call hands out the next id of the body story, so the order of these optional
+        // entries decides which rId each part receives.
+        relsRoot.addElement("Relationship")
+            .addAttribute("Id", storyInfoOn.getRId())
+            .addAttribute("Type", "http://schemas.openxmlformats.org/officeDocument/2006/relationships/settings")
+            .addAttribute("Target", "settings.xml");
+
+        // The font, style and numbering parts are only referenced when their collection holds at
+        // least one entry, matching whether those parts are filled.
+        if (wrSrcDoc.getHeader().fontCollection().size() > 0)
+        {
+            relsRoot.addElement("Relationship")
+                .addAttribute("Id", storyInfoOn.getRId())
+                .addAttribute("Type", "http://schemas.openxmlformats.org/officeDocument/2006/relationships/fontTable")
+                .addAttribute("Target", "fontTable.xml");
+        }
+
+        if (wrSrcDoc.getHeader().styleCollection().size() > 0)
+        {
+            relsRoot.addElement("Relationship")
+                .addAttribute("Id", storyInfoOn.getRId())
+                .addAttribute("Type", "http://schemas.openxmlformats.org/officeDocument/2006/relationships/styles")
+                .addAttribute("Target", "styles.xml");
+        }
+
+        if (wrSrcDoc.getHeader().listCollection().size() > 0)
+        {
+            relsRoot.addElement("Relationship")
+                .addAttribute("Id", storyInfoOn.getRId())
+                .addAttribute("Type", "http://schemas.openxmlformats.org/officeDocument/2006/relationships/numbering")
+                .addAttribute("Target", "numbering.xml");
+        }
+
+        if (hasTheme)
+        {
+            relsRoot.addElement("Relationship")
+                .addAttribute("Id", storyInfoOn.getRId())
+                .addAttribute("Type", "http://schemas.openxmlformats.org/officeDocument/2006/relationships/theme")
+                .addAttribute("Target", "theme/theme1.xml");
+        }
+
+        if (wrSrcDoc.getHeader().hasFootnotes())
+        {
+            relsRoot.addElement("Relationship")
+                .addAttribute("Id", storyInfoOn.getRId())
+                .addAttribute("Type", "http://schemas.openxmlformats.org/officeDocument/2006/relationships/footnotes")
+                .addAttribute("Target", "footnotes.xml");
+        }
+
+        // Detect all the headers and footers, and assign them unique rIds.
+        java.util.ArrayList hdrs = new java.util.ArrayList();
+        processSection(wrSrcDoc.getHeader().getSection(), hdrs);
+        java.util.Iterator it2 = wrSrcDoc.getBody().iterator();
+        while (it2.hasNext())
+        {
+            Element el = (Element)it2.next();
+            if (el is ElementSection)
+                processSection((ElementSection)el, hdrs);
+            else if (el is ElementPara)
+            {
+                java.util.Iterator it3 = ((ElementPara)el).getElementBody().iterator();
+                while (it3.hasNext())
+                {
+                    Element el2 = (Element)it3.next();
+                    if (el2 is ElementSection)
+                        processSection((ElementSection)el2, hdrs);
+                }
+            }
+        }
+
+        // Headers and footers are numbered separately, both from 1, in list order; types below 4
+        // are headers and the rest footers.
+        int headerNum = 1;
+        int footerNum = 1;
+        for (int i = 0; i < hdrs.size(); i++)
+        {
+            HeaderInfo hi = (HeaderInfo)hdrs.get(i);
+            ITinyWriteElement relItem = relsRoot.addElement("Relationship").addAttribute("Id", hi.getId());
+            // With types, for example, [1, 4, 2], the targets are header1.xml, footer1.xml and
+            // header2.xml.
+            if (hi.getType() < 4)
+                relItem.addAttribute("Type",
+                    "http://schemas.openxmlformats.org/officeDocument/2006/relationships/header")
+                    .addAttribute("Target", "header" + (headerNum++) + ".xml");
+            else
+                relItem.addAttribute("Type",
+                    "http://schemas.openxmlformats.org/officeDocument/2006/relationships/footer")
+                    .addAttribute("Target", "footer" + (footerNum++) + ".xml");
+        }
+
+
+        // check for macros and mark them as used in this storyinfo...(must happen before we createRels
+        if (docHdr.isDocxTemplate())
+        {
+            // Macro relationships must be added before createRels so their ids are taken before
+            // the remaining story ids are used.
+            java.util.Iterator itMacros = wrSrcDoc.getHeader().getMacros().iterator();
+            while (itMacros.hasNext())
+            {
+                OfficeMLMacro om = (OfficeMLMacro)itMacros.next();
+                string rId = storyInfoOn.getRId();
+                relsRoot.addElement("Relationship")
+                    .addAttribute("Id", rId)
+                    .addAttribute("Type",
+                        "http://schemas.microsoft.com/office/2006/relationships/vbaProject")
+                    .addAttribute("Target", om.getFilename());
+            }
+        }
+        createRels(storyInfoOn, relsRoot);
+        // Bit 16 of the data mode adds a relationship to the embedded data part.
+        if ((process.getDataMode() & 16) != 0)
+            relsRoot.addElement("Relationship")
+                .addAttribute("Id", storyInfoOn.getRId())
+                .addAttribute("Type", "http://docgen.example")
+                .addAttribute("Target", "../obteren/data.xml");
+
+        // The relationships part is finished and its zip entry closed before any other entry is
+        // opened, since the zip writer holds one entry open at a time.
+        relsDoc.complete();
+        zipWriter.closeEntry();
+
+        writeCharts();
+        writeChartEmbededFiles();
+        saveChartContentTypes();
+
+        // Content types are written after all images, charts and headers/footers are known,
+        // because they need every extension and part name.
+        createContentTypes(wrSrcDoc, hasTheme, imageExt, hdrs);
+        createApp(process);
+        createCore(process);
+        if (hasTheme)
+            createTheme(wrSrcDoc);
+        createFontTable(wrSrcDoc);
+        createStyles(wrSrcDoc);
+        createNumbering();
+        createDrawings(storyInfoOn);
+
+        // h/f.
+        writingHeader = true;
+        // The numbering is reset and repeated in the same order as the relationship loop above, so
+        // every header/footer file name matches its relationship target.
+        headerNum = 1;
+        footerNum = 1;
+        for (int i = 0; i < hdrs.size(); i++)
+        {
+            HeaderInfo hi = (HeaderInfo)hdrs.get(i);
+            String name = (hi.getType() < 4) ? ("header" + (headerNum++)) : ("footer" + (footerNum++));
+            String fn = "word\\" + name + ".xml";
+            zipWriter.createEntry(fn);
+            wordMlDoc = TinyWriteDocument.createDocument(zipWriter, false);
+            bodyElem = wordMlDoc.addElement(
+                (hi.getType() < 4) ? "w:hdr" : "w:ftr",
+                "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            // Character and paragraph state is reset for each header/footer so formatting from the
+            // previous story does not carry over into this one.
+            addStoryNamespaces(bodyElem);
+            //we do not reset storyInfoOn since it should be the same no matter what.
+            //reset all the state when needed
+            charState = new ElementChar(charPlain);
+            charOut = new ElementChar(charPlain);
+
+            paraElem = null;
+            hdrElem = null;
+
+            // Open block elements from an earlier story would otherwise force paragraph nesting in
+            // this header.
+            blockElem.clear();
+
+            // The header body is built through this builder itself, so its output goes to the
+            // wordMlDoc and bodyElem just set.
+            OutputDirector bld = new OutputDirector(hi.getHdr().getBody(), this, sectState);
+            bld.build(true);
+            writeHeaderRels(hi, name);
+        }
+
+        writingHeader = false;
+
+        // startup the document output, ignore it if we have footnotes. in which case this document gets created at end
+        storyInfoOn = (StoryInfo)mapStoryInfo.get(java.lang.Integer.valueOf(java.lang.System.identityHashCode(wrSrcDoc)));
+        // When footnotes are present the main document is not started here but created at the end.
+        if (!docHdr.hasFootnotes())
+            startDocument();
+    }
+
+    /**
+     * Add an extension to the expected extension list.
+     * @param doc The document these extensions being added to.
+     * @param map The list of extensions we expect
+     * @param key The index into the picture cache of the extension.
+     */
+    private void addExtension(Document doc, java.util.Map map, int key)
+    {
+        DocHeader.PictData pd = doc.getHeader().getPicture(key);
+        string str = pd.getFilename();
+        // A picture without a file name gets an extension taken from its bitmap type.
+        if (str == null || str.Length == 0)
+            str = "." + HtmlImage.typeToStr(pd.getBitmapType());
+        // For bitmap types 9 and 7 the last character of the name is replaced with "f".
+        if (pd.getBitmapType() == 9 || pd.getBitmapType() == 7)
+            str = str.Substring(0, str.Length - 1) + "f";
+        str = correctJPGExtension(str);
+        int x = str.LastIndexOf('.');
+        // The map is keyed by the lower-cased extension, so repeated extensions collapse into one
+        // entry and the last name seen wins.
+        if (x != -1)
+            map.put(str.Substring(x + 1).ToLower(), str);
+    }
+
+    /**
+     * Add/update the story which holds this field with relationship information for Word ml.
+     * @param fallback The fallback field
+     * @param storyInfoOn the current story we are on.
+     * @param wrSrcDoc The document this belongs to.
+     * @param map a map of defined extensions to content types.
+     */
+    private void addFallbackToStoryInfo(ElementFallback fallback, StoryInfo storyInfoOn, Document wrSrcDoc, java.util.Map map)
+    {
+        java.util.Map ids = fallback.getAllIds();
+        // A fallback with no ids is not recorded in the story at all.
+        if (ids.size() <= 0) return;
+        storyInfoOn.listFallbacks.add(fallback);
+        java.util.Iterator itKeys = ids.keySet().iterator();
+        while (itKeys.hasNext())
+        {
+            string key = (string)itKeys.next();
+            // Each fallback id is marked in use and its image extension is registered, as for
+            // drawings.
+            storyInfoOn.rId_InUse(key);
+            ElementChoice.Relationship rel = (ElementChoice.Relationship)ids.get(key);
+            addExtension(wrSrcDoc, map, rel.getImageIndex());
+        }
+    }
+}
+}

@@ -1,0 +1,472 @@
+using java.lang;
+using java.util;
+using net.obteren.document.element.drawing;
+using net.obteren.document.element.word;
+using net.obteren.format;
+using net.obteren.util;
+
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal class imprintControl : WordMLControl
+		{
+			/// <summary>
+			/// Constructors taking a dkt marker only delegate to the parameterless one; the marker
+			/// is not used.
+			/// </summary>
+			internal imprintControl(dkt marker) : this()
+			{
+			}
+
+			imprintControl() : base(null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				string text = attributes.getValue("w:val");
+				if (text != null)
+				{
+					// A missing w:val means on; otherwise only "off" and "0" turn the setting off,
+					// so any other value, including "false", counts as on.
+					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setEngrave(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text)));
+				}
+				else
+				{
+					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setEngrave(Boolean.valueOf(true));
+				}
+			}
+		}
+
+		internal class linkedTxbxControl : WordMLControl
+		{
+			internal linkedTxbxControl(dkt marker) : this()
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				ElementShape eltShape = WordMLParser.bcqz(parser);
+				ElementTextbox textbox = new ElementTextbox(eltShape);
+				// Both id and seq must be present and numeric; parseInt throws on a missing or
+				// malformed value.
+				textbox.setFirstInChainId(Integer.parseInt(attributes.getValue("id")));
+				textbox.setSequence(Integer.parseInt(attributes.getValue("seq")));
+				eltShape.getElementBody().add(textbox);
+			}
+
+			linkedTxbxControl() : base(null)
+			{
+			}
+		}
+
+		internal partial class listControl : WordMLControl
+		{
+			listControl() : base(null)
+			{
+			}
+		}
+
+		internal class indControl : WordMLControl
+		{
+			internal indControl(dkt marker) : this()
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				Integer left = null;
+				Integer right = null;
+				Integer hanging = null;
+				Integer firstLine = null;
+				string value = attributes.getValue("w:left");
+				if (value != null)
+				{
+					left = Integer.valueOf(value);
+				}
+				value = attributes.getValue("w:right");
+				if (value != null)
+				{
+					right = Integer.valueOf(value);
+				}
+				value = attributes.getValue("w:firstLine");
+				if (value != null)
+				{
+					firstLine = Integer.valueOf(value);
+				}
+				value = attributes.getValue("w:hanging");
+				if (value != null)
+				{
+					// w:hanging overrides w:firstLine: once a hanging value is read, any
+					// first-line value from the same element is dropped, so the indent never
+					// carries both.
+					hanging = Integer.valueOf(value);
+					// Clearing firstLine here relies on w:firstLine having been read first; moving
+					// this block above the firstLine read would let firstLine win instead.
+					firstLine = null;
+				}
+				WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setIndent(new net.obteren.document.IndentProperty(left, right, firstLine, hanging));
+			}
+
+			indControl() : base(null)
+			{
+			}
+		}
+
+		internal class insideHControl : WordMLControl
+		{
+			internal insideHControl(dkt marker) : this()
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				WordMLParser.bcog(parser, WordMLParser.bcoq(parser, attributes));
+			}
+
+			internal override void endElement(WordMLParser parser, string name)
+			{
+				base.endElement(parser, name);
+				// The border is applied to the first entry of the status list, which is cast to
+				// IBorderProps; base.endElement runs before this.
+				net.obteren.document.IBorderProps iBorderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
+				iBorderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+			}
+
+			insideHControl() : base(null)
+			{
+			}
+		}
+
+		internal class insideVControl : WordMLControl
+		{
+			internal insideVControl(dkt marker) : this()
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				WordMLParser.bcoh(parser, WordMLParser.bcoq(parser, attributes));
+			}
+
+			internal override void endElement(WordMLParser parser, string name)
+			{
+				base.endElement(parser, name);
+				// Same handling as insideH: the border collected in startElement is applied to the
+				// first entry of the status list on close.
+				net.obteren.document.IBorderProps iBorderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
+				iBorderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+			}
+
+			insideVControl() : base(null)
+			{
+			}
+		}
+
+		internal class inlineControl : WordMLControl
+		{
+			internal inlineControl(dkt marker) : this()
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				string value = attributes.getValue("distL");
+				Integer left = (value == null) ? null : Integer.valueOf(Convert.emuToTwips(value));
+				value = attributes.getValue("distR");
+				Integer right = (value == null) ? null : Integer.valueOf(Convert.emuToTwips(value));
+				value = attributes.getValue("distT");
+				Integer top = (value == null) ? null : Integer.valueOf(Convert.emuToTwips(value));
+				value = attributes.getValue("distB");
+				Integer bottom = (value == null) ? null : Integer.valueOf(Convert.emuToTwips(value));
+				// Padding is set only when at least one distance is given; each present distance
+				// is converted from EMU to twips, absent sides stay null.
+				if (left != null || top != null || right != null || bottom != null)
+				{
+					WordMLParser.bcqf(parser).blockOn.setPadding(left, top, right, bottom);
+				}
+				WordMLParser.bclw(parser, WordMLParser.bcqn());
+			}
+
+			inlineControl() : base(null)
+			{
+			}
+		}
+
+		internal class isLglControl : WordMLControl
+		{
+			internal isLglControl(dkt marker) : this()
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				WordMLParser.bcnj(parser).isLegal().setValue(true);
+			}
+
+			isLglControl() : base(null)
+			{
+			}
+		}
+
+		internal class keepLinesControl : WordMLControl
+		{
+			internal keepLinesControl(dkt marker) : this()
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				string text = attributes.getValue("w:val");
+				if (text == null)
+				{
+					// No w:val means the flag is on, as with other toggle elements.
+					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setKeepTogether(Boolean.valueOf(true));
+				}
+				else
+				{
+					// Only "off" and "0" count as false; every other value sets the flag.
+					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setKeepTogether(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text)));
+				}
+			}
+
+			keepLinesControl() : base(null)
+			{
+			}
+		}
+
+		internal class keepNextControl : WordMLControl
+		{
+			internal keepNextControl(dkt marker) : this()
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				string text = attributes.getValue("w:val");
+				if (text == null)
+				{
+					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setKeepWithNext(Boolean.valueOf(true));
+				}
+				else
+				{
+					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setKeepWithNext(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text)));
+				}
+			}
+
+			keepNextControl() : base(null)
+			{
+			}
+		}
+
+		internal class kernControl : WordMLControl
+		{
+			internal kernControl(dkt marker) : this()
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				string value = attributes.getValue("w:val");
+				// An empty w:val is skipped rather than passed to parseInt, which would throw; a
+				// non-numeric value still throws.
+				if (value != null && value.Length > 0)
+				{
+					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setKern(Integer.valueOf(Integer.parseInt(value)));
+				}
+			}
+
+			kernControl() : base(null)
+			{
+			}
+		}
+
+		internal class langControl : WordMLControl
+		{
+			internal langControl(dkt marker) : this()
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				string value = attributes.getValue("w:val");
+				Locale locale = (value == null) ? null : CharsetTranslate.getLocale(value);
+				value = attributes.getValue("w:bidi");
+				Locale bidiLocale = (value == null) ? null : CharsetTranslate.getLocale(value);
+				value = attributes.getValue("w:fareast");
+				// w:fareast is preferred; w:eastAsia is read only when it is absent.
+				if (value == null)
+				{
+					value = attributes.getValue("w:eastAsia");
+				}
+				Locale eastAsiaLocale = (value == null) ? null : CharsetTranslate.getLocale(value);
+				// A LangProperty is always set, even when all three locales are null, replacing
+				// any earlier language on the run.
+				WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setLang(new net.obteren.document.LangProperty(locale, bidiLocale, eastAsiaLocale));
+			}
+
+			langControl() : base(null)
+			{
+			}
+		}
+
+		internal class latentStylesControl : WordMLControl
+		{
+			internal latentStylesControl(dkt marker) : this()
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				string defLockedState = attributes.getValue("w:defLockedState");
+				string defUIPriority = attributes.getValue("w:defUIPriority");
+				// Semi-hidden and unhide-when-used defaults are turned into booleans; the other
+				// defaults are kept as raw strings, possibly null.
+				bool defSemiHidden = WordMLParser.bcnm(attributes.getValue("w:defSemiHidden"));
+				bool defUnhideWhenUsed = WordMLParser.bcnm(attributes.getValue("w:defUnhideWhenUsed"));
+				string defQFormat = attributes.getValue("w:defQformat");
+				net.obteren.document.LatentStyles latentStyles = new net.obteren.document.LatentStyles();
+				latentStyles.setDeflockedState(defLockedState);
+				latentStyles.setDefUIPriority(defUIPriority);
+				latentStyles.setDefSemiHidden(Boolean.valueOf(defSemiHidden));
+				latentStyles.setDefUnhideWhenUsed(Boolean.valueOf(defUnhideWhenUsed));
+				latentStyles.setDefQFormat(defQFormat);
+				// Each latentStyles element replaces any latent styles already stored on the
+				// header.
+				parser.doc.getHeader().setLatentStyles(latentStyles);
+				WordMLParser.bclw(parser, WordMLParser.bcnq());
+			}
+
+			internal override void endElement(WordMLParser parser, string name)
+			{
+			}
+
+			latentStylesControl() : base(null)
+			{
+			}
+		}
+
+		internal class linkControl : WordMLControl
+		{
+			internal linkControl(dkt marker) : this()
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				WordMLParser.bcnt(parser).setLinkStyle(attributes.getValue("w:val"));
+			}
+
+			linkControl() : base(null)
+			{
+			}
+		}
+
+		internal class lineToControl : WordMLControl
+		{
+			lineToControl() : base(null)
+			{
+			}
+		}
+
+		internal partial class imagedataControl : WordMLControl
+		{
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				string text = attributes.getValue("r:id");
+				// A picture reference without a relationship id cannot be resolved, so the current
+				// picture, if any, is marked not legit and no title or crop is read.
+				if (text == null || text.Length == 0)
+				{
+					if (WordMLParser.bcqf(parser).pictOn != null)
+					{
+						WordMLParser.bcqf(parser).pictOn.setLegit(false);
+					}
+					return;
+				}
+				WordMLParser.bcre(parser, text);
+				text = attributes.getValue("o:title");
+				if (text != null && text.Length > 0)
+				{
+					WordMLParser.bcqf(parser).pictOn.setName(text);
+				}
+				Integer left = null;
+				Integer top = null;
+				Integer right = null;
+				Integer bottom = null;
+				string @value = attributes.getValue("croptop");
+				if (@value != null)
+				{
+					top = Integer.valueOf(WordMLParser.bcrt(@value));
+				}
+				@value = attributes.getValue("cropleft");
+				if (@value != null)
+				{
+					left = Integer.valueOf(WordMLParser.bcrt(@value));
+				}
+				@value = attributes.getValue("cropright");
+				if (@value != null)
+				{
+					right = Integer.valueOf(WordMLParser.bcrt(@value));
+				}
+				@value = attributes.getValue("cropbottom");
+				if (@value != null)
+				{
+					bottom = Integer.valueOf(WordMLParser.bcrt(@value));
+				}
+				// Crop is set only when at least one side is present, so an element with no crop
+				// attributes leaves any earlier crop untouched.
+				if (left != null || top != null || right != null || bottom != null)
+				{
+					WordMLParser.bcqf(parser).pictOn.setCrop(left, top, right, bottom);
+				}
+			}
+		}
+
+		internal class instrTextControl : WordMLControl
+		{
+			internal instrTextControl(dkt marker) : this()
+			{
+			}
+
+			internal override void addText(WordMLParser parser, string name, string text)
+			{
+				// The field's calculated language is captured before the run status may be
+				// reassigned below, so it reflects the state before this chunk of instruction
+				// text.
+				WordMLParser.FieldStatus.bcud(WordMLParser.bcpf(parser), WordMLParser.FieldStatus.bctw(WordMLParser.bcpf(parser)).getCalculatedLang());
+				// Run properties are copied only when the instruction buffer is still empty, so a
+				// field split across several instrText elements keeps the formatting of its first
+				// chunk.
+				if (WordMLParser.FieldStatus.bctu(WordMLParser.bcpf(parser)).length() == 0)
+				{
+					WordMLParser.FieldStatus.bctw(WordMLParser.bcpf(parser)).assign(WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)));
+				}
+				WordMLParser.FieldStatus.bctu(WordMLParser.bcpf(parser)).append(text);
+			}
+
+			instrTextControl() : base(null)
+			{
+			}
+		}
+
+		internal class KeywordsControl : WordMLControl
+		{
+			internal KeywordsControl(dkt marker) : this()
+			{
+			}
+
+			internal override void addText(WordMLParser parser, string name, string text)
+			{
+				// Keywords text may arrive in several pieces; each piece is appended to what is
+				// already stored rather than replacing it.
+				parser.doc.getHeader().setKeywords(new StringBuilder().append(parser.doc.getHeader().getKeywords()).append(text).toString());
+			}
+
+			KeywordsControl() : base(null)
+			{
+			}
+		}
+	}
+}

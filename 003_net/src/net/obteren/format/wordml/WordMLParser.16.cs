@@ -1,0 +1,512 @@
+using System;
+using net.obteren.document;
+using net.obteren.document.element;
+
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal class pageBreakBeforeControl : WordMLParser.WordMLControl
+		{
+			internal pageBreakBeforeControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private pageBreakBeforeControl() : base(null)
+			{
+			}
+
+			/// <summary>
+			/// Assumes a current paragraph exists; getParaOn returns whatever paraOn holds, with no
+			/// check here.
+			/// </summary>
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				string value = attrs.getValue("w:val");
+				if (value == null)
+				{
+					// A bare element with no w:val is treated as on, so the break is set to true.
+					WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().setPageBreakBefore(java.lang.Boolean.valueOf(true));
+					return;
+				}
+				// A missing w:val means on. Only "off" and "0" turn the break off; any other
+				// value, including ones not listed here, turns it on.
+				WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().setPageBreakBefore(java.lang.Boolean.valueOf(!(java.lang.String.instancehelper_equals(value, "off") || java.lang.String.instancehelper_equals(value, "0"))));
+			}
+		}
+
+		internal class panoseControl : WordMLParser.WordMLControl
+		{
+			internal panoseControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private panoseControl() : base(null)
+			{
+			}
+
+			/// <summary>
+			/// Stores the raw w:val text on the current font entry without parsing it; a missing
+			/// attribute passes null through.
+			/// </summary>
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				WordMLParser.bcmq(parser).setPanose(attrs.getValue("w:val"));
+			}
+		}
+
+		internal class paperSrcControl : WordMLParser.WordMLControl
+		{
+			internal paperSrcControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private paperSrcControl() : base(null)
+			{
+			}
+
+			/// <summary>
+			/// Each attribute is applied only when present. A value that is not an integer makes
+			/// Integer.parseInt throw NumberFormatException, which leaves this method.
+			/// </summary>
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				string value = attrs.getValue("w:first");
+				if (value != null)
+				{
+					WordMLParser.bcsx(parser).getPrintBinFirstPage().setValue(java.lang.Integer.parseInt(value));
+				}
+				value = attrs.getValue("w:other");
+				if (value != null)
+				{
+					WordMLParser.bcsx(parser).getPrintBinFirstPage().setValue(java.lang.Integer.parseInt(value));
+				}
+			}
+		}
+
+		internal partial class ParaStatus : java.lang.Object
+		{
+			/// <summary>
+			/// Copy constructor. The new borderStack list holds the same entries, so pushing or
+			/// popping on the copy leaves the original's stack unchanged. listAddToPara is shared
+			/// by reference, so additions through either status show up in both. fieldStatus,
+			/// charSave, hitRunInPara and fontThemeAttrs are not copied and keep their field
+			/// defaults (null or false).
+			/// </summary>
+			private ParaStatus(WordMLParser.ParaStatus other)
+			{
+				this.paraOn = other.paraOn;
+				this.inParaProps = other.inParaProps;
+				this.charPara = other.charPara;
+				this.charLast = other.charLast;
+				this.charOn = other.charOn;
+				this.bodyOn = other.bodyOn;
+				this.tableOn = other.tableOn;
+				this.rowOn = other.rowOn;
+				this.cellOn = other.cellOn;
+				this.tablePropsOn = other.tablePropsOn;
+				this.rowPropsOn = other.rowPropsOn;
+				this.cellPropsOn = other.cellPropsOn;
+				this.haveRunChar = other.haveRunChar;
+				this.hdrType = other.hdrType;
+				this.header = other.header;
+				this.borderStack = new net.obteren.document.ListWrapper();
+				this.borderStack.addAll(other.borderStack);
+				this.mode = other.mode;
+				this.listAddToPara = other.listAddToPara;
+			}
+
+			/// <summary>
+			/// Fresh state: no open paragraph, run, table or header, and mode is MODE_NONE.
+			/// </summary>
+			private ParaStatus()
+			{
+				this.paraOn = null;
+				this.inParaProps = false;
+				this.charOn = null;
+				this.charLast = null;
+				this.charPara = null;
+				this.tableOn = null;
+				this.rowOn = null;
+				this.cellOn = null;
+				this.tablePropsOn = null;
+				this.rowPropsOn = null;
+				this.cellPropsOn = null;
+				this.haveRunChar = false;
+				this.bodyOn = null;
+				// -1 marks that no header type has been chosen yet.
+				this.hdrType = -1;
+				this.header = null;
+				this.borderStack = new net.obteren.document.ListWrapper();
+				this.mode = 0;
+				this.fieldStatus = null;
+				// Starts empty but non-null, so callers can add to it without a null check.
+				this.listAddToPara = new java.util.ArrayList();
+			}
+
+			internal ParaStatus(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			internal ParaStatus(WordMLParser.ParaStatus other, WordMLParser.dkt marker) : this(other)
+			{
+			}
+
+			/// <summary>
+			/// Static accessors take the status as an argument, and each setter returns the value
+			/// it stored so a caller can chain it.
+			/// </summary>
+			internal static WordMLParser.FieldStatus getFieldStatus(WordMLParser.ParaStatus status)
+			{
+				return status.fieldStatus;
+			}
+
+			internal static net.obteren.document.ListBody setBodyOn(WordMLParser.ParaStatus status, net.obteren.document.ListBody body)
+			{
+				status.bodyOn = body;
+				return body;
+			}
+
+			internal static net.obteren.document.element.ElementPara getParaOn(WordMLParser.ParaStatus status)
+			{
+				return status.paraOn;
+			}
+
+			internal static net.obteren.document.element.ElementChar getCharOn(WordMLParser.ParaStatus status)
+			{
+				return status.charOn;
+			}
+
+			internal static net.obteren.document.element.ElementChar getCharLast(WordMLParser.ParaStatus status)
+			{
+				return status.charLast;
+			}
+
+			internal static net.obteren.document.element.ElementChar setCharOn(WordMLParser.ParaStatus status, net.obteren.document.element.ElementChar elementChar)
+			{
+				status.charOn = elementChar;
+				return elementChar;
+			}
+
+			internal static net.obteren.document.ListBody getBodyOn(WordMLParser.ParaStatus status)
+			{
+				return status.bodyOn;
+			}
+
+			internal static net.obteren.document.element.ElementChar setCharLast(WordMLParser.ParaStatus status, net.obteren.document.element.ElementChar elementChar)
+			{
+				status.charLast = elementChar;
+				return elementChar;
+			}
+
+			internal static int getMode(WordMLParser.ParaStatus status)
+			{
+				return status.mode;
+			}
+
+			internal static net.obteren.document.element.ElementPara setParaOn(WordMLParser.ParaStatus status, net.obteren.document.element.ElementPara elementPara)
+			{
+				status.paraOn = elementPara;
+				return elementPara;
+			}
+
+			internal static net.obteren.document.element.ElementChar setCharPara(WordMLParser.ParaStatus status, net.obteren.document.element.ElementChar elementChar)
+			{
+				status.charPara = elementChar;
+				return elementChar;
+			}
+
+			internal static net.obteren.document.element.ElementChar getCharPara(WordMLParser.ParaStatus status)
+			{
+				return status.charPara;
+			}
+
+			internal static java.util.ArrayList getListAddToPara(WordMLParser.ParaStatus status)
+			{
+				return status.listAddToPara;
+			}
+
+			internal static bool getHaveRunChar(WordMLParser.ParaStatus status)
+			{
+				return status.haveRunChar;
+			}
+
+			internal static bool setHaveRunChar(WordMLParser.ParaStatus status, bool flag)
+			{
+				status.haveRunChar = flag;
+				return flag;
+			}
+
+			internal static net.obteren.document.element.ElementChar getCharSave(WordMLParser.ParaStatus status)
+			{
+				return status.charSave;
+			}
+
+			internal static bool setHitRunInPara(WordMLParser.ParaStatus status, bool flag)
+			{
+				status.hitRunInPara = flag;
+				return flag;
+			}
+
+			internal static net.obteren.document.ListWrapper getBorderStack(WordMLParser.ParaStatus status)
+			{
+				return status.borderStack;
+			}
+
+			internal static net.obteren.document.element.table.ElementTableProps getTablePropsOn(WordMLParser.ParaStatus status)
+			{
+				return status.tablePropsOn;
+			}
+
+			internal static net.obteren.document.element.table.ElementTable getTableOn(WordMLParser.ParaStatus status)
+			{
+				return status.tableOn;
+			}
+
+			internal static net.obteren.document.element.table.ElementRowProps getRowPropsOn(WordMLParser.ParaStatus status)
+			{
+				return status.rowPropsOn;
+			}
+
+			internal static net.obteren.document.element.table.ElementCellProps getCellPropsOn(WordMLParser.ParaStatus status)
+			{
+				return status.cellPropsOn;
+			}
+
+			internal static WordMLParser.FieldStatus setFieldStatus(WordMLParser.ParaStatus status, WordMLParser.FieldStatus fieldStatus)
+			{
+				status.fieldStatus = fieldStatus;
+				return fieldStatus;
+			}
+
+			internal static net.obteren.document.PageHeader setHeader(WordMLParser.ParaStatus status, net.obteren.document.PageHeader pageHeader)
+			{
+				status.header = pageHeader;
+				return pageHeader;
+			}
+
+			internal static net.obteren.document.PageHeader getHeader(WordMLParser.ParaStatus status)
+			{
+				return status.header;
+			}
+
+			internal static int setMode(WordMLParser.ParaStatus status, int val)
+			{
+				status.mode = val;
+				return val;
+			}
+
+			internal static int setHdrType(WordMLParser.ParaStatus status, int i)
+			{
+				status.hdrType = i;
+				return i;
+			}
+
+			internal static int getHdrType(WordMLParser.ParaStatus status)
+			{
+				return status.hdrType;
+			}
+
+			internal static net.obteren.document.element.table.ElementCell getCellOn(WordMLParser.ParaStatus status)
+			{
+				return status.cellOn;
+			}
+
+			internal static bool setInParaProps(WordMLParser.ParaStatus status, bool flag)
+			{
+				status.inParaProps = flag;
+				return flag;
+			}
+
+			internal static net.obteren.document.element.ElementChar setCharSave(WordMLParser.ParaStatus status, net.obteren.document.element.ElementChar charPropsSave)
+			{
+				status.charSave = charPropsSave;
+				return charPropsSave;
+			}
+
+			internal static bool getInParaProps(WordMLParser.ParaStatus status)
+			{
+				return status.inParaProps;
+			}
+
+			internal static OfficeMLParserBase.OfficeMLAttributes getFontThemeAttrs(WordMLParser.ParaStatus status)
+			{
+				return status.fontThemeAttrs;
+			}
+
+			internal static OfficeMLParserBase.OfficeMLAttributes setFontThemeAttrs(WordMLParser.ParaStatus status, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
+			{
+				status.fontThemeAttrs = officeMLAttributes;
+				return officeMLAttributes;
+			}
+
+			internal static bool getHitRunInPara(WordMLParser.ParaStatus status)
+			{
+				return status.hitRunInPara;
+			}
+
+			internal static net.obteren.document.element.table.ElementRow getRowOn(WordMLParser.ParaStatus status)
+			{
+				return status.rowOn;
+			}
+
+			internal static net.obteren.document.element.table.ElementTable setTableOn(WordMLParser.ParaStatus status, net.obteren.document.element.table.ElementTable elementTable)
+			{
+				status.tableOn = elementTable;
+				return elementTable;
+			}
+
+			internal static net.obteren.document.element.table.ElementTableProps setTablePropsOn(WordMLParser.ParaStatus status, net.obteren.document.element.table.ElementTableProps elementTableProps)
+			{
+				status.tablePropsOn = elementTableProps;
+				return elementTableProps;
+			}
+
+			internal static net.obteren.document.element.table.ElementRow setRowOn(WordMLParser.ParaStatus status, net.obteren.document.element.table.ElementRow elementRow)
+			{
+				status.rowOn = elementRow;
+				return elementRow;
+			}
+
+			internal static net.obteren.document.element.table.ElementRowProps setRowPropsOn(WordMLParser.ParaStatus status, net.obteren.document.element.table.ElementRowProps elementRowProps)
+			{
+				status.rowPropsOn = elementRowProps;
+				return elementRowProps;
+			}
+
+			internal static net.obteren.document.element.table.ElementCell setCellOn(WordMLParser.ParaStatus status, net.obteren.document.element.table.ElementCell elementCell)
+			{
+				status.cellOn = elementCell;
+				return elementCell;
+			}
+
+			internal static net.obteren.document.element.table.ElementCellProps setCellPropsOn(WordMLParser.ParaStatus status, net.obteren.document.element.table.ElementCellProps elementCellProps)
+			{
+				status.cellPropsOn = elementCellProps;
+				return elementCellProps;
+			}
+
+			private bool inParaProps;
+
+			private bool hitRunInPara;
+
+			private net.obteren.document.ListBody bodyOn;
+
+			private net.obteren.document.element.table.ElementTableProps tablePropsOn;
+
+			private net.obteren.document.element.table.ElementRowProps rowPropsOn;
+
+			private net.obteren.document.element.table.ElementCellProps cellPropsOn;
+
+			/// <summary>
+			/// Values stored in mode through setMode; MODE_NONE (0) is the starting state.
+			/// </summary>
+			private const int MODE_NONE = 0;
+
+			private const int MODE_HEADER = 1;
+
+			private const int MODE_CELL = 2;
+
+			private const int MODE_SDT = 3;
+
+			private const int MODE_FOOTNOTE = 4;
+
+			private int mode;
+
+			private WordMLParser.FieldStatus fieldStatus;
+
+			private java.util.ArrayList listAddToPara;
+
+			private OfficeMLParserBase.OfficeMLAttributes fontThemeAttrs;
+
+			/// <summary>
+			/// Owned by this status. The copy constructor gives each copy its own list.
+			/// </summary>
+			private net.obteren.document.ListWrapper borderStack;
+
+			private bool haveRunChar;
+
+			private int hdrType;
+
+			private net.obteren.document.PageHeader header;
+		}
+
+		internal class para_jcControl : WordMLParser.WordMLControl
+		{
+			/// <summary>
+			/// Stores the parsed justification first, then mirrors left and right when the
+			/// paragraph's calculated direction is right-to-left. With bidi on, "l" becomes 'r' and
+			/// "r" becomes 'l', and any other alignment such as centre is kept as parsed.
+			/// </summary>
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				string text = attrs.getValue("w:val");
+				ElementParaProps props = WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps();
+				HorzAlignProperty.bbdk();
+				props.setAlignment(new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(text)));
+				// The mirror reads the calculated alignment after the setAlignment above, so it
+				// acts on the value just stored.
+				if (WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().getCalculatedBidi())
+				{
+					if (WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().getCalculatedAlignment().getValue() == 'l')
+					{
+						WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().setAlignment(new HorzAlignProperty('r'));
+					}
+					else
+					{
+						// Only left and right are mirrored; every other value returns with the
+						// parsed alignment unchanged.
+						if (WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().getCalculatedAlignment().getValue() != 'r')
+						{
+							return;
+						}
+						WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().setAlignment(new HorzAlignProperty('l'));
+					}
+				}
+			}
+
+			internal para_jcControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private para_jcControl() : base(null)
+			{
+			}
+		}
+
+		internal class para_shdControl : WordMLParser.WordMLControl
+		{
+			/// <summary>
+			/// The first shading wins. Once the paragraph has a background, later shading elements
+			/// for it are ignored.
+			/// </summary>
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				if (WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().getBackground() != null)
+				{
+					return;
+				}
+				WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().setBackground(WordMLParser.bcor(parser, attrs));
+			}
+
+			internal para_shdControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private para_shdControl() : base(null)
+			{
+			}
+		}
+
+		internal partial class pathControl : WordMLParser.WordMLControl
+		{
+			internal pathControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private pathControl() : base(null)
+			{
+			}
+		}
+	}
+}

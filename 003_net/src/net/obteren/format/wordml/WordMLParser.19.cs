@@ -1,0 +1,711 @@
+using IKVM.Attributes;
+using java.lang;
+using net.obteren.document;
+using net.obteren.document.element;
+using net.obteren.document.element.drawing;
+using net.obteren.document.element.table;
+using net.obteren.document.element.word;
+using net.obteren.env;
+using net.obteren.format;
+using net.obteren.util;
+using System.Runtime.CompilerServices;
+
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal partial class prstClrControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[] {
+				208, 35, 10, 108, 107, 113, 110
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			[Throws(new string[] {
+				"net.obteren.env.xml.TinyException",
+				"net.obteren.format.TemplateParseException"
+			})]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				string value = attrs.getValue("val");
+				// prstClr: an empty or missing val traps; the top of the bctl stack must implement
+				// Colorable or the cast throws.
+				TRAP.trap(StringUtils.isNullOrEmpty(value));
+				Colorable colorable = (Colorable)WordMLParser.bctl(parser).peek();
+				colorable.setColor(new PresetColor(value));
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class pStyleControl : WordMLParser.WordMLControl
+		{
+			[Modifiers(Modifiers.Synthetic), LineNumberTable(2867)]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal pStyleControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[LineNumberTable(2867)]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private pStyleControl() : base(null)
+			{
+			}
+
+			[LineNumberTable(new byte[] {
+				170, 196, 108, 178, 99, 127,
+				17, 193, 107, 123, 109, 118,
+				104, 118, 152, 161, 123, 150,
+				104
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				string value = attrs.getValue("w:val");
+				ParaStyle style = parser.doc.getHeader().getStyle(value);
+				bool flag = style == null;
+				if (flag)
+				{
+					// An unknown style name is only logged; the paragraph keeps whatever style it
+					// had and no exception is raised, so a document referencing a missing style
+					// still loads.
+					WordMLParser.bcms().warn("Document uses style " + value + " that does not exist in the style table");
+				}
+				else
+				{
+					bool flag2 = WordMLParser.bcnt(parser) != null;
+					if (flag2)
+					{
+						WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setStyle(style.getId());
+						bool flag3 = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)) != null;
+						if (flag3)
+						{
+							WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).assign(style.getRunProps());
+						}
+						bool flag4 = WordMLParser.bcnt(parser) == null;
+						if (flag4)
+						{
+							WordMLParser.ParaStatus.bcuo(WordMLParser.bcme(parser)).assign(style.getRunProps());
+							WordMLParser.ParaStatus.bcuh(WordMLParser.bcme(parser)).assign(style.getRunProps());
+						}
+					}
+					else
+					{
+						// When no named handler is active, the paragraph picks up the style id and
+						// the current run state is overwritten with the style's run props before
+						// bcnx runs, so anything bcnx reads already reflects the style.
+						WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setStyle(style.getId());
+						WordMLParser.ParaStatus.bcus(WordMLParser.bcme(parser)).assign(style.getRunProps());
+						WordMLParser.bcnx(parser);
+					}
+				}
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class ptabControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[]
+			{
+				180, 15, 134, 108, 108, 151,
+				103, 135, 109, 110, 106, 110,
+				136, 114
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				// ptab: bcqh is called before the tab is built, as in r_tabControl, so pending
+				// state is handled before the tab joins the body.
+				WordMLParser.bcqh(parser);
+				string value = attrs.getValue("w:leader");
+				string value2 = attrs.getValue("w:alignment");
+				// The tab stop position is fixed at 720; only alignment and leader come from the
+				// attributes. Absolute positioning is set on every ptab.
+				TabAttributes tabAttributes = new TabAttributes(720, TabAttributes.parseDocxTabStop(value2), TabAttributes.parseDocxLeader(value));
+				ElementTab elementTab = new ElementTab(tabAttributes);
+				elementTab.setAbsolute(true);
+				string value3 = attrs.getValue("w:relativeTo");
+				// Only "margin" and "indent" set a relative origin ('m' or 'i'); any other value,
+				// including a missing one, leaves the element's default.
+				bool flag = String.instancehelper_equals(value3, "margin");
+				if (flag)
+				{
+					elementTab.setRelativeTo('m');
+				}
+				else
+				{
+					bool flag2 = String.instancehelper_equals(value3, "indent");
+					if (flag2)
+					{
+						elementTab.setRelativeTo('i');
+					}
+				}
+				WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).@add(elementTab);
+			}
+
+			[LineNumberTable(5245)]
+			[Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining)]
+			internal ptabControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[LineNumberTable(5245)]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			private ptabControl() : base(null)
+			{
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class ptControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[]
+			{
+				208, 36, 181, 113, 117, 20,
+				199
+			})]
+			[Throws(new string[] {
+				"net.obteren.env.xml.TinyException",
+				"net.obteren.format.TemplateParseException"
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				// Shape point: x and y must be integer strings; a missing or non-numeric attribute
+				// throws from Integer.valueOf, and the point goes on the current path of bcqz.
+				WordMLParser.bcqz(parser).currentPath().addOpPoint(new ElementShape.Path.Point(Integer.valueOf(attrs.getValue("x")).intValue(), Integer.valueOf(attrs.getValue("y")).intValue()));
+			}
+
+			[Modifiers(Modifiers.Synthetic), LineNumberTable(9508)]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal ptControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(9508)]
+			private ptControl() : base(null)
+			{
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class p_permEndControl : WordMLParser.WordMLControl
+		{
+			[Modifiers(Modifiers.Synthetic), LineNumberTable(7106)]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal p_permEndControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(7106)]
+			private p_permEndControl() : base(null)
+			{
+			}
+
+			[LineNumberTable(new byte[]
+			{
+				187, 84, 104, 108, 117, 104
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				ElementPermEnd element = WordMLParser.bcse(attrs, 1);
+				ListBody listBody = WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser));
+				// permEnd requires a list body with at least two entries, otherwise the assertion
+				// fails; permStart has no such check and appends directly.
+				bool condition = listBody != null && listBody.size() >= 2;
+				AssertException._assert(condition);
+				listBody.@add(element);
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class p_permStartControl : WordMLParser.WordMLControl
+		{
+			[Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(7020)]
+			internal p_permStartControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(7020)]
+			private p_permStartControl() : base(null)
+			{
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[]
+			{
+				186, 253, 104, 114
+			})]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				ElementPermStart element = WordMLParser.bcsd(attrs, 1);
+				WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).@add(element);
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class qFormatControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[]
+			{
+				190, 20, 109
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				// qFormat assumes a named handler is active; with none, bcnt returns null and this
+				// call throws.
+				WordMLParser.bcnt(parser).setPrimary();
+			}
+
+			[LineNumberTable(7811), Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining)]
+			internal qFormatControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(7811)]
+			private qFormatControl() : base(null)
+			{
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class rControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[]
+			{
+				179, 35, 104, 161, 114, 134,
+				134, 107, 109, 109
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				// rControl: runs inside a link tag skip all setup; otherwise the paragraph style
+				// is applied lazily on the first run when not yet applied, before bcqd and the
+				// control switch.
+				bool flag = parser.onLinkTag;
+				if (!flag)
+				{
+					bool flag2 = !WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).isStyleApplied();
+					if (flag2)
+					{
+						WordMLParser.bcnx(parser);
+					}
+					WordMLParser.bcqd(parser);
+					WordMLParser.bclw(parser, WordMLParser.bcoz());
+					// Each new run clears the run-props-seen flag and sets bcuu, so a run without
+					// its own rPr does not inherit that state from the previous run.
+					WordMLParser.ParaStatus.bcur(WordMLParser.bcme(parser), false);
+					WordMLParser.ParaStatus.bcuu(WordMLParser.bcme(parser), true);
+				}
+			}
+
+			[LineNumberTable(5010), MethodImpl(MethodImplOptions.NoInlining), Modifiers(Modifiers.Synthetic)]
+			internal rControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[LineNumberTable(5010), MethodImpl(MethodImplOptions.NoInlining)]
+			private rControl() : base(null)
+			{
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class rFontsControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[]
+			{
+				173, 237, 109
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				WordMLParser.ParaStatus.bcvl(WordMLParser.bcme(parser), attrs);
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(3676)]
+			[Modifiers(Modifiers.Synthetic)]
+			internal rFontsControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[LineNumberTable(3676), MethodImpl(MethodImplOptions.NoInlining)]
+			private rFontsControl() : base(null)
+			{
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class row_jcControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[]
+			{
+				190, 119, 108, 127, 3
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				string value = attrs.getValue("w:val");
+				ElementRowProps elementRowProps = WordMLParser.ParaStatus.bcuy(WordMLParser.bcme(parser));
+				// bbdk is called before parseDocxJustify is used to build the row alignment.
+				HorzAlignProperty.bbdk();
+				elementRowProps.setAlign(new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(value)));
+			}
+
+			[Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(7910)]
+			internal row_jcControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(7910)]
+			private row_jcControl() : base(null)
+			{
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class row_tblCellSpacingControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[]
+			{
+				190, 94, 108, 109, 103, 129,
+				108, 127, 3
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				string value = attrs.getValue("w:type");
+				// Cell spacing is only read for type "dxa"; any other type traps. The width is
+				// parsed as a float and truncated toward zero, so "10.9" becomes 10.
+				bool flag = !String.instancehelper_equals("dxa", value);
+				if (flag)
+				{
+					TRAP.trap();
+				}
+				else
+				{
+					string value2 = attrs.getValue("w:w");
+					WordMLParser.ParaStatus.bcuy(WordMLParser.bcme(parser)).setCellSpacing(Integer.valueOf(Float.valueOf(value2).intValue()));
+				}
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), Modifiers(Modifiers.Synthetic), LineNumberTable(7884)]
+			internal row_tblCellSpacingControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[LineNumberTable(7884), MethodImpl(MethodImplOptions.NoInlining)]
+			private row_tblCellSpacingControl() : base(null)
+			{
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class rPrControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[]
+			{
+				173, 122, 104, 193, 104, 119,
+				156, 156, 104, 121, 104, 222,
+				109, 113, 173, 109
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				// rPr start: while onLinkTag is set, run properties are ignored entirely, matching
+				// rControl, so start and end must keep the same guard or the run-prop target set
+				// here and cleared in endElement get out of step.
+				bool flag = parser.onLinkTag;
+				if (!flag)
+				{
+					bool flag2 = WordMLParser.bcnt(parser) != null;
+					if (flag2)
+					{
+						// Inside a style definition the run-prop target depends on the first entry
+						// of bcuv: a TableStyle routes run props to bcnw's run props, any other
+						// style to bcnt's own.
+						bool flag3 = WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst() is TableStyle;
+						if (flag3)
+						{
+							WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), WordMLParser.bcnw(parser).getRunProps());
+						}
+						else
+						{
+							WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), WordMLParser.bcnt(parser).getRunProps());
+						}
+					}
+					else
+					{
+						bool flag4 = WordMLParser.bcnj(parser) != null;
+						if (flag4)
+						{
+							WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), WordMLParser.bcnj(parser).getChar());
+						}
+						else
+						{
+							bool flag5 = WordMLParser.bcnu(parser);
+							if (flag5)
+							{
+								WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), parser.getDocument().getHeader().getCharProps());
+							}
+							else
+							{
+								// Outside any style, a fresh ElementChar is only created when bcvj
+								// reports false; otherwise the existing run-prop target is kept,
+								// and the flag set next marks that run props were seen.
+								bool flag6 = !WordMLParser.ParaStatus.bcvj(WordMLParser.bcme(parser));
+								if (flag6)
+								{
+									WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), new ElementChar());
+								}
+								WordMLParser.ParaStatus.bcur(WordMLParser.bcme(parser), true);
+							}
+						}
+					}
+					// The control for the nested rPr children is switched only after the target
+					// has been chosen, so child handlers write into the object picked above.
+					WordMLParser.bclw(parser, WordMLParser.bcpc());
+				}
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[]
+			{
+				173, 149, 104, 193, 109, 113,
+				173, 112, 109, 161, 104, 161,
+				109, 135, 109, 157
+			})]
+			internal override void endElement(WordMLParser parser, string name)
+			{
+				bool flag = parser.onLinkTag;
+				if (!flag)
+				{
+					// rPr end: pending font attributes stored by rFontsControl are applied first
+					// and then cleared, so they are applied once and do not leak into the next
+					// run.
+					bool flag2 = WordMLParser.ParaStatus.bcvk(WordMLParser.bcme(parser)) != null;
+					if (flag2)
+					{
+						WordMLParser.bcpd(parser, WordMLParser.ParaStatus.bcvk(WordMLParser.bcme(parser)));
+						WordMLParser.ParaStatus.bcvl(WordMLParser.bcme(parser), null);
+					}
+					// Inside a style or bcnj context the run-prop target is dropped, so later run
+					// elements do not write into the style's run props.
+					bool flag3 = WordMLParser.bcnt(parser) != null || WordMLParser.bcnj(parser) != null;
+					if (flag3)
+					{
+						WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), null);
+					}
+					else
+					{
+						bool flag4 = WordMLParser.bcnu(parser);
+						if (!flag4)
+						{
+							bool flag5 = !WordMLParser.ParaStatus.bcvj(WordMLParser.bcme(parser));
+							if (flag5)
+							{
+								WordMLParser.bcpe(parser, false);
+							}
+							// When a field is open, its run props take a copy of the run props
+							// just closed, so field results keep the run's formatting.
+							bool flag6 = WordMLParser.FieldStatus.bctw(WordMLParser.bcpf(parser)) != null;
+							if (flag6)
+							{
+								WordMLParser.FieldStatus.bctw(WordMLParser.bcpf(parser)).assign(WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)));
+							}
+						}
+					}
+				}
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(3561), Modifiers(Modifiers.Synthetic)]
+			internal rPrControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[LineNumberTable(3561), MethodImpl(MethodImplOptions.NoInlining)]
+			private rPrControl() : base(null)
+			{
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class rPrDefaultControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[]
+			{
+				169, 247, 109
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				WordMLParser.bclw(parser, WordMLParser.bcnp());
+			}
+
+			[LineNumberTable(new byte[]
+			{
+				169, 251, 108, 168, 109, 143
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void endElement(WordMLParser parser, string name)
+			{
+				ElementChar charProps = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
+				// rPrDefault end: when the document defaults give no size, both font size and
+				// complex-script size fall back to 20, applied together so they never differ by
+				// default.
+				bool flag = charProps.getFontSize() == null;
+				if (flag)
+				{
+					charProps.setFontSize(Integer.valueOf(20));
+					charProps.setFontSizeCs(Integer.valueOf(20));
+				}
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(2662), Modifiers(Modifiers.Synthetic)]
+			internal rPrDefaultControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(2662)]
+			private rPrDefaultControl() : base(null)
+			{
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class rPr_spacingControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[]
+			{
+				175, 100, 108, 108, 125
+			}), Throws(new string[]
+			{
+				"net.obteren.env.xml.TinyException"
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				string value = attrs.getValue("w:val");
+				// Character spacing is set only for a non-empty val; an empty value leaves spacing
+				// unchanged, while a non-integer one throws from parseInt.
+				bool flag = value != null && String.instancehelper_length(value) > 0;
+				if (flag)
+				{
+					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setSpacing(Integer.valueOf(Integer.parseInt(value)));
+				}
+			}
+
+			[LineNumberTable(4051), Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining)]
+			internal rPr_spacingControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(4051)]
+			private rPr_spacingControl() : base(null)
+			{
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class rStyleControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[]
+			{
+				173, 226, 108, 114, 99, 120
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				string value = attrs.getValue("w:val");
+				ParaStyle style = parser.doc.getHeader().getStyle(value);
+				// An unknown character style name is ignored silently, unlike paragraph styles,
+				// which log a warning.
+				bool flag = style != null;
+				if (flag)
+				{
+					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setStyle(style.getId());
+				}
+			}
+
+			[Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(3665)]
+			internal rStyleControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(3665)]
+			private rStyleControl() : base(null)
+			{
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class rtlControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[]
+			{
+				175, 159, 108, 99, 159, 22,
+				118
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				string value = attrs.getValue("w:val");
+				bool flag = value != null;
+				if (flag)
+				{
+					// rtl: any val other than "off" or "0" sets ltr to true, and a missing val
+					// sets it to false, so the stored flag is not a plain negation of the
+					// attribute.
+					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).ltr = Boolean.valueOf(!String.instancehelper_equals(value, "off") && !String.instancehelper_equals(value, "0"));
+				}
+				else
+				{
+					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).ltr = Boolean.valueOf(false);
+				}
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(4110), Modifiers(Modifiers.Synthetic)]
+			internal rtlControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[LineNumberTable(4110), MethodImpl(MethodImplOptions.NoInlining)]
+			private rtlControl() : base(null)
+			{
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal class r_tabControl : WordMLParser.WordMLControl
+		{
+			[LineNumberTable(new byte[]
+			{
+				180, 4, 134, 118
+			})]
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				WordMLParser.bcqh(parser);
+				// A plain tab adds a default ElementTab after the same bcqh step used for ptab.
+				WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).@add(new ElementTab());
+			}
+
+			[MethodImpl(MethodImplOptions.NoInlining), Modifiers(Modifiers.Synthetic), LineNumberTable(5234)]
+			internal r_tabControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+
+			[LineNumberTable(5234), MethodImpl(MethodImplOptions.NoInlining)]
+			private r_tabControl() : base(null)
+			{
+			}
+		}
+
+		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+		internal partial class schemeClrControl : WordMLParser.WordMLControl
+		{
+			[Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(9062)]
+			internal schemeClrControl(WordMLParser.dkt valueType) : this()
+			{
+			}
+		}
+	}
+}

@@ -1,0 +1,389 @@
+using java.io;
+using java.lang;
+using net.obteren.document;
+using net.obteren.document.element;
+using net.obteren.document.element.drawing;
+using net.obteren.document.element.word;
+using net.obteren.env.image;
+using net.obteren.env.xml;
+using net.obteren.env.xml.sax;
+using net.obteren.format;
+using net.obteren.tags;
+using net.obteren.tags.tp;
+using net.obteren.util;
+
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal partial class separatorControl : WordMLControl
+		{
+			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
+			{
+				a.paraStatus.contentOn.add(new ElementSymbol(3));
+			}
+		}
+
+		internal class shadeControl : WordMLControl
+		{
+			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
+			{
+				net.obteren.document.element.drawing.Colorable colorable =
+					(net.obteren.document.element.drawing.Colorable)a.propStack.peek();
+				string text = c.getValue("val");
+				// A val that is not an integer makes Integer.valueOf throw and stops parsing.
+				colorable.getColor().setShade(Integer.valueOf(text).intValue());
+			}
+		}
+
+		internal class shadowControl : WordMLControl
+		{
+			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
+			{
+				string value = c.getValue("w:val");
+				// Any value other than off or 0 turns shadow on; with no value, shadow is on.
+				if (value != null)
+					a.paraStatus.charOn.setShadow(new ToggleProp(value != "off" && value != "0"));
+				else
+					a.paraStatus.charOn.setShadow(ToggleProp.TRUE);
+			}
+		}
+
+		internal class shapeControl : WordMLControl
+		{
+			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
+			{
+				a.sectClear(shapeSection);
+				string text = c.getValue("alt");
+				// Only alt text starting with a tag prefix is parsed, and only when tags are not
+				// ignored.
+				if (text != null && text.Length > 0 &&
+				    (text.StartsWith("<wr:", System.StringComparison.Ordinal) ||
+				     text.StartsWith("</wr:", System.StringComparison.Ordinal)) && !a.isIgnoreTags())
+				{
+					try
+					{
+						BaseTag baseTag = BaseTag.factory(text, 0, true);
+						baseTag.reduceToObjectAttributes();
+						a.blockItem.pictOn.setTag(baseTag);
+					}
+					catch (TagException)
+					{
+						// alt text that is not a valid tag leaves the picture untagged
+					}
+				}
+				int num = 0;
+				int horz = 1;
+				RgbProperty rgbProperty = null;
+				string value = c.getValue("type");
+				if (value != null)
+				{
+					// t75 marks a picture; t202 turns the pending picture into a text box, which
+					// then becomes the current block with pictOn cleared.
+					if (value == "#_x0000_t75")
+						a.blockItem.pictOn.setLegit(true);
+					else if (value == "#_x0000_t202")
+					{
+						ElementTextbox textboxOn = new ElementTextbox(a.blockItem.pictOn);
+						a.blockItem.textboxOn = textboxOn;
+						a.blockItem.blockOn = textboxOn;
+						a.blockItem.pictOn = null;
+						// Text boxes default to a border of 20 with black, which strokeweight and
+						// strokecolor below can override.
+						num = 20;
+						rgbProperty = RgbProperty.BLACK;
+					}
+				}
+				if (a.blockItem.textboxOn != null)
+				{
+					string value2 = c.getValue("id");
+					if (value2 != null)
+						a.blockItem.textboxOn.getId().setValue(value2);
+				}
+				string value3 = c.getValue("stroked");
+				// stroked="f" switches the border style to 26, while the weight and colour are
+				// still applied.
+				if (value3 != null && value3 == "f")
+					horz = 26;
+				string value4;
+				if ((value4 = c.getValue("filled")) != null && value4 == "f")
+					a.blockItem.blockOn.background = new Background("none", null, null);
+				string value5;
+				if ((value5 = c.getValue("strokecolor")) != null && value5.Length > 0)
+					rgbProperty = new RgbProperty(value5);
+				string value6;
+				if ((value6 = c.getValue("strokeweight")) != null && value6.Length > 0)
+					num = WordMLParser.twipsFromPoints(value6);
+				// Border is built after every stroke attribute has been read, so its order
+				// matters.
+				a.blockItem.blockOn.border = Border.fromTwips(horz, num, new ColorProperty(rgbProperty));
+				string value7;
+				if ((value7 = c.getValue("fillcolor")) != null && value7.Length > 0)
+				{
+					ColorProperty colorProperty;
+					// A fill colour that fails to parse leaves any earlier background in place,
+					// including the none set by filled="f".
+					try
+					{
+						colorProperty = new ColorProperty(new RgbProperty(value7));
+					}
+					catch (NumberFormatException)
+					{
+						colorProperty = null;
+					}
+					if (colorProperty != null)
+						a.blockItem.blockOn.background = new Background("solid", null, colorProperty);
+				}
+				// The style is applied after border and background, so values it sets take
+				// precedence.
+				a.vmlStyle(a.blockItem.blockOn, c.getValue("style"));
+				string value8;
+				if ((value8 = c.getValue("o:gfxdata")) != null && value8.Length > 0)
+					a.blockItem.blockOn.getGfxdata().setValue(value8);
+			}
+
+			internal override void endElement(WordMLParser a, string b)
+			{
+				if (a.blockItem.blockOn is ElementPict)
+				{
+					ElementPict pictOn = a.blockItem.pictOn;
+					// Inside a paragraph, a picture with no vertical anchor gets relative position
+					// 20.
+					if (pictOn.getPositionVerticalRelative() == null && a.paraStatus.paraOn != null)
+						pictOn.positionVerticalRelative = new VertPositionRelativeProperty(20);
+					// A nonzero top margin with zero top is moved into top and the margin zeroed,
+					// so the offset is not applied twice.
+					if (pictOn.getTop() == 0 && pictOn.getMargin().getTop() != 0)
+					{
+						pictOn.top = Integer.valueOf(pictOn.getMargin().getTop());
+						pictOn.setMargin(null, Integer.valueOf(0), null, null);
+					}
+					if (pictOn.getLeft() == 0 && pictOn.getMargin().getLeft() != 0)
+					{
+						pictOn.left = Integer.valueOf(pictOn.getMargin().getLeft());
+						pictOn.setMargin(Integer.valueOf(0), null, null, null);
+					}
+					// A picture with no image index is marked not legit, so the size and scale
+					// steps below are skipped for it.
+					if (pictOn.getImageIndex() == -1)
+						pictOn.setLegit(false);
+					if (!pictOn.isLegit())
+						return;
+					// Wrap type 110 zeroes the top and bottom padding only; left and right are
+					// passed as null.
+					if (a.blockItem.blockOn.getWrap().getType() == 110)
+						a.blockItem.blockOn.setPadding(Integer.valueOf(0), null, Integer.valueOf(0), null);
+					try
+					{
+						DocHeader.PictData picture = a.doc.getHeader().getPicture(pictOn.getImageIndex());
+						if (picture.getBitmapType() == 9 || picture.getBitmapType() == 7)
+						{
+							// Bitmap types 9 and 7 skip header decoding: pixel size comes from the
+							// block size in twips, scaled by unitConversion and rounded to nearest
+							// (the +720 is half of 1440). E.g. width 2880 at 96 gives
+							// (276480+720)/1440 = 192.
+							pictOn.setPixelWidth((a.blockItem.blockOn.getWidth() * a.unitConversion + 720) /
+							                     1440);
+							pictOn.setPixelHeight((a.blockItem.blockOn.getHeight() * a.unitConversion + 720) /
+							                      1440);
+							return;
+						}
+						ImageInfo imageInfo = ImageHandler.readBitmapHeader(picture.getData(), picture.getBitmapType(),
+						                                                    a.unitConversion, a.unitConversion);
+						pictOn.setPixelWidth(imageInfo.getSizeX());
+						pictOn.setPixelHeight(imageInfo.getSizeY());
+						// Scale compares the uncropped extent (shown size plus both crop margins)
+						// with the bitmap's pixel count at its own DPI, falling back to
+						// unitConversion when the header reports -1.
+						int num = pictOn.getWidth() + pictOn.getCrop().getLeft() +
+						          pictOn.getCrop().getRight();
+						// Example: width 1440, no crop, 96 dpi, 192 px gives 1440/1440*96/192 =
+						// 0.5.
+						float xScale = num / 1440f *
+						               ((imageInfo.getDpiX() != -1)
+							                ? imageInfo.getDpiX()
+							                : a.unitConversion) / imageInfo.getSizeX();
+						pictOn.setxScale(xScale);
+						// Height is read from blockOn while width is read from pictOn; both refer
+						// to the same picture in this branch.
+						num = a.blockItem.blockOn.getHeight() + pictOn.getCrop().getTop() +
+						      pictOn.getCrop().getBottom();
+						xScale = num / 1440f *
+						         ((imageInfo.getDpiY() != -1)
+							          ? imageInfo.getDpiY()
+							          : a.unitConversion) / imageInfo.getSizeY();
+						pictOn.setyScale(xScale);
+						// Only v:shape elements get crop mode 1.
+						if (b == "v:shape")
+							pictOn.setCropMode(1);
+					}
+					catch (IOException ex)
+					{
+						throw new TemplateParseException(ex, 2, a.getStackPath(), a.getLineNumber());
+					}
+				}
+			}
+		}
+
+		internal class simplePosControl : WordMLControl
+		{
+		}
+
+		internal class smallCapsControl : WordMLControl
+		{
+			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
+			{
+				string value = c.getValue("w:val");
+				// Any value other than off or 0 turns small caps on; with no value, small caps are
+				// on.
+				if (value != null)
+					a.paraStatus.charOn.setSmallCaps(new ToggleProp(value != "off" && value != "0"));
+				else
+					a.paraStatus.charOn.setSmallCaps(new ToggleProp(true));
+			}
+		}
+
+		internal class softHyphenControl : WordMLControl
+		{
+			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
+			{
+				a.paraStatus.contentOn.add(new ElementSymbol(1));
+			}
+		}
+
+		internal class solidFillControl : WordMLControl
+		{
+			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
+			{
+				SolidFill solidFill = new SolidFill();
+				((Fillable)a.fillStack.peek()).setSolidFill(solidFill);
+				// The fill stays on propStack until endElement pops it, so nested colour elements
+				// such as shade find it through peek.
+				a.propStack.push(solidFill);
+				a.sectClear(solidFillSection);
+			}
+
+			internal override void endElement(WordMLParser a, string b)
+			{
+				a.propStack.pop();
+			}
+		}
+
+		internal class spacingControl : WordMLControl
+		{
+			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
+			{
+				Integer before = null;
+				Integer line = null;
+				Integer lineRule = null;
+				Integer after = null;
+				string value;
+				if ((value = c.getValue("w:before")) != null)
+					before = Integer.valueOf(value);
+				if ((value = c.getValue("w:after")) != null)
+					after = Integer.valueOf(value);
+				// lineRule is read only when w:line is present, and the hyphenated attribute wins
+				// over w:lineRule. Exact maps to -1, at-least to 1, any other value to 0.
+				if ((value = c.getValue("w:line")) != null)
+				{
+					line = Integer.valueOf(value);
+					string value2;
+					if ((value2 = c.getValue("w:line-rule")) != null)
+					{
+						switch (value2)
+						{
+							case "exact":
+								lineRule = Integer.valueOf(-1);
+								break;
+							case "at-least":
+								lineRule = Integer.valueOf(1);
+								break;
+							default:
+								lineRule = Integer.valueOf(0);
+								break;
+						}
+					}
+					else if ((value2 = c.getValue("w:lineRule")) != null)
+					{
+						switch (value2)
+						{
+							case "exact":
+								lineRule = Integer.valueOf(-1);
+								break;
+							case "atLeast":
+								lineRule = Integer.valueOf(1);
+								break;
+							default:
+								lineRule = Integer.valueOf(0);
+								break;
+						}
+					}
+				}
+				string text2 = c.getValue("w:beforeAutospacing");
+				string text3 = c.getValue("w:afterAutospacing");
+				Boolean beforeAutospacing = null;
+				Boolean afterAutospacing = null;
+				if (text2 != null)
+				{
+					// Only "1" turns autospacing on; any other present value gives false, and an
+					// absent attribute leaves it null.
+					if (text2 == "1")
+						beforeAutospacing = Boolean.valueOf(true);
+					else
+						beforeAutospacing = Boolean.valueOf(false);
+				}
+				if (text3 != null)
+				{
+					if (text3 == "1")
+						afterAutospacing = Boolean.valueOf(true);
+					else
+						afterAutospacing = Boolean.valueOf(false);
+				}
+				// Assumes a paragraph is open; paraOn being null here throws.
+				a.paraStatus.paraOn.getProps().setSpacing(new SpacingProperty(before, line, lineRule, after, beforeAutospacing, afterAutospacing));
+			}
+		}
+
+		internal class spAutoFitControl : WordMLControl
+		{
+			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
+			{
+				ElementShape elementShape = a.getElementShape();
+				ElementTextbox textbox = elementShape.getTextbox();
+				// No textbox means the auto-fit flag is ignored.
+				if (textbox != null)
+					textbox.getFitShapeToText().setValue(true);
+			}
+		}
+
+		internal class spPrControl : WordMLControl
+		{
+			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
+			{
+				try
+				{
+					// Child output goes into a fragment that endElement stores on the picture as
+					// raw spPr.
+					a.output.startFragment();
+					a.sectClear(spPrSection);
+				}
+				catch (IOException ex)
+				{
+					throw new TemplateParseException(ex, 2, a.getStackPath(), a.getLineNumber());
+				}
+			}
+
+			internal override void endElement(WordMLParser a, string b)
+			{
+				try
+				{
+					a.blockItem.pictOn.getSpPr().setValue(a.output.completeFragment());
+				}
+				catch (IOException ex)
+				{
+					throw new TemplateParseException(ex, 2, a.getStackPath(), a.getLineNumber());
+				}
+			}
+		}
+	}
+}

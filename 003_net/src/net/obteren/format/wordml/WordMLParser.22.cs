@@ -1,0 +1,410 @@
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : net.obteren.format.wordml.OfficeMLParserBase
+	{
+		internal partial class szControl : WordMLParser.WordMLControl
+		{
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			{
+				float num = java.lang.Float.parseFloat(c.getValue("w:val"));
+				// Half-up rounding: 23.5 becomes 24, and 23.4 becomes 23.
+				a.curPara().runProps.setFontSize(java.lang.Integer.valueOf((int)(num + 0.5)));
+			}
+		}
+
+		internal class szcsControl : WordMLParser.WordMLControl
+		{
+			internal szcsControl()
+			{
+			}
+
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			{
+				float num = java.lang.Float.parseFloat(c.getValue("w:val"));
+				// Same rounding as the main font size: 23.5 becomes 24.
+				a.curPara().runProps.setFontSizeCs(java.lang.Integer.valueOf((int)(num + 0.5)));
+			}
+		}
+
+		internal class tabsControl : WordMLParser.WordMLControl
+		{
+			internal tabsControl()
+			{
+			}
+
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			{
+				// The parser's tab list is reused and cleared for each tabs element instead of
+				// being allocated again.
+				a.pushControls(WordMLParser.tabsControls);
+				if (a.tabList == null)
+				{
+					a.tabList = new java.util.ArrayList();
+				}
+				else
+				{
+					a.tabList.clear();
+				}
+			}
+
+			internal override void endElement(net.obteren.format.wordml.WordMLParser a, string b)
+			{
+				base.endElement(a, b);
+				a.curPara().paragraph.getProps().setTabList(a.tabList);
+				a.tabList.clear();
+			}
+		}
+
+		internal class tabs_tabControl : WordMLParser.WordMLControl
+		{
+			internal tabs_tabControl()
+			{
+			}
+
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			{
+				string text = c.getValue("w:val");
+				// These defaults are used when the attribute is absent.
+				int num = ((text == null) ? 108 : net.obteren.document.TabAttributes.parseDocxTabStop(text));
+				text = c.getValue("w:leader");
+				int num2 = ((text == null) ? 32 : net.obteren.document.TabAttributes.parseDocxLeader(text));
+				int num3 = java.lang.Integer.parseInt(c.getValue("w:pos"));
+				a.tabList.add((object)new net.obteren.document.TabAttributes(num3, (char)num, (char)num2));
+			}
+		}
+
+		internal class tagControl : WordMLParser.WordMLControl
+		{
+			internal tagControl()
+			{
+			}
+
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			{
+				string text = c.getValue("w:val");
+				if (text == null)
+				{
+					return;
+				}
+
+				text = text.Trim();
+				string text2 = (string)a.tagValues.get(text);
+				// Only a value that starts with "<wr:" or "</wr:" and ends with ">" becomes a tag;
+				// any other value, or a missing one, is ignored.
+				int num = ((text2 == null || (!text2.StartsWith("<wr:", System.StringComparison.Ordinal) && !text2.StartsWith("</wr:", System.StringComparison.Ordinal)) || !text2.EndsWith(">", System.StringComparison.Ordinal)) ? 1 : 0);
+				if (num != 0 || a.isIgnoreTags())
+				{
+					return;
+				}
+
+				try
+				{
+					a.currentTag = net.obteren.tags.BaseTag.factory(text2, 0, false);
+				}
+				catch (net.obteren.tags.TagException ex)
+				{
+					// The tag error is rethrown with the element path and line number so that
+					// template errors point to their source.
+					throw new TemplateParseException(ex, 2, a.getStackPath(), a.getLineNumber());
+				}
+			}
+		}
+
+		internal class tblBordersControl : WordMLParser.WordMLControl
+		{
+			internal tblBordersControl()
+			{
+			}
+
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			{
+				// All seven sides are reset so that a side missing from this element does not
+				// inherit a border left over from an earlier one.
+				a.borderTop = a.borderLeft = a.borderBottom = a.borderRight = a.borderInsideH = a.borderInsideV = a.borderBetween = null;
+				a.pushControls(WordMLParser.tblBordersControls);
+			}
+
+			internal override void endElement(net.obteren.format.wordml.WordMLParser a, string b)
+			{
+				// The borders go to whichever properties object is at the front of the stack, so
+				// the same handler serves tables and other owners.
+				net.obteren.document.IBorderProps borderProps = (net.obteren.document.IBorderProps)a.curPara().propsStack.getFirst();
+				borderProps.setBorder(a.borderTop, a.borderLeft, a.borderBottom, a.borderRight, a.borderInsideH, a.borderInsideV, a.borderBetween);
+			}
+		}
+
+		internal class tblCellMarControl : WordMLParser.WordMLControl
+		{
+			internal tblCellMarControl()
+			{
+			}
+
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			{
+				a.pushControls(WordMLParser.tblCellMarControls);
+			}
+		}
+
+		internal class tblCellSpacingControl : WordMLParser.WordMLControl
+		{
+			internal tblCellSpacingControl()
+			{
+			}
+
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			{
+				string text = c.getValue("w:type");
+				// Only twentieths of a point are handled; other width types leave the spacing
+				// unchanged.
+				if (!"dxa".Equals(text))
+				{
+					return;
+				}
+
+				string text2 = c.getValue("w:w");
+				// The value is parsed as a float and truncated, so "12.7" gives 12.
+				a.curPara().tableProps.setCellSpacing(java.lang.Integer.valueOf(java.lang.Float.valueOf(text2).intValue()));
+			}
+		}
+
+		internal class tblControl : WordMLParser.WordMLControl
+		{
+			internal tblControl()
+			{
+			}
+
+			private int getNextColWidth(net.obteren.document.element.table.ElementTable a, int b)
+			{
+				if (b < a.getProps().getGridCols().size())
+				{
+					return ((java.lang.Integer)a.getProps().getGridCols().get(b)).intValue();
+				}
+
+				return 0;
+			}
+
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			{
+				a.pushControls(WordMLParser.tblControls);
+				// A fresh paragraph status is pushed so that row, cell and paragraph tracking
+				// inside the table do not disturb the enclosing content.
+				a.pushParaStatus(a.curPara());
+				a.curPara().rowIndex = 0;
+				a.curPara().lastPara = null;
+				a.curPara().table = new net.obteren.document.element.table.ElementTable();
+				a.curPara().table.setLevel(a.getTableLevel());
+				a.curPara().table.setParent(a.doc);
+				a.curPara().propsStack.addFirst(a.curPara().table.getProps());
+			}
+
+			internal override void endElement(net.obteren.format.wordml.WordMLParser a, string b)
+			{
+				// Mirrors the addFirst in startElement, so nested properties resolve to the
+				// enclosing owner again.
+				a.curPara().propsStack.removeFirst();
+				net.obteren.document.element.table.ElementTable elementTable = a.curPara().table;
+				// A table with no rows is dropped without normalizing or being added.
+				if (elementTable.getNumRows() == 0)
+				{
+					return;
+				}
+
+				int num = 1;
+				if (!elementTable.isAbsPositioned() && a.getParaStatus(1).elements.size() > 0)
+				{
+					net.obteren.document.element.Element element = (net.obteren.document.element.Element)a.getParaStatus(1).elements.getLast();
+					if (element is net.obteren.document.element.table.ElementTable)
+					{
+						net.obteren.document.element.table.ElementTable elementTable2 = (net.obteren.document.element.table.ElementTable)element;
+						// Merge only when neither table is absolutely positioned, both have a
+						// column grid, widths are equal and non-null, and styles match (both null
+						// or equal); otherwise the new table stays separate.
+						if (!elementTable2.isAbsPositioned() && elementTable.getProps().getGridCols().size() > 0 && elementTable2.getProps().getGridCols().size() > 0 && elementTable.getProps().width != null && elementTable.getProps().width.equals(elementTable2.getProps().width) && ((elementTable.getProps().getStyleOrDefault() == null && elementTable2.getProps().getStyleOrDefault() == null) || (elementTable.getProps().getStyleOrDefault() != null && elementTable.getProps().getStyleOrDefault().Equals(elementTable2.getProps().getStyleOrDefault()))))
+						{
+							// These arrays count, per original grid column, how many extra columns
+							// the merged grid splits it into; the first belongs to the previous
+							// table, the second to the new one.
+							int[] array = new int[elementTable2.getProps().getGridCols().size()];
+							int[] array2 = new int[elementTable.getProps().getGridCols().size()];
+							java.util.ArrayList arrayList = new java.util.ArrayList();
+							int i = 0;
+							int num2 = 0;
+							int num3 = ((java.lang.Integer)elementTable.getProps().getGridCols().get(0)).intValue();
+							int num4 = ((java.lang.Integer)elementTable2.getProps().getGridCols().get(0)).intValue();
+							// This walks both grids at once, splitting whichever current column is
+							// wider so that each column edge of either grid becomes an edge of the
+							// merged grid. For example, a previous grid [100, 200] and a new grid
+							// [300] give a merged grid [100, 200], with the new table's single
+							// column counted as split once (array2 = [1]).
+							while (i < elementTable.getProps().getGridCols().size() && num2 < elementTable2.getProps().getGridCols().size())
+							{
+								if (num3 == num4)
+								{
+									arrayList.add((object)java.lang.Integer.valueOf(num3));
+									i++;
+									// Past the end this returns 0, but the loop condition stops on
+									// the same index, so the 0 is never compared.
+									num3 = getNextColWidth(elementTable, i);
+									num2++;
+									num4 = getNextColWidth(elementTable2, num2);
+								}
+								else if (num4 < num3)
+								{
+									net.obteren.env.TRAP.trap();
+									arrayList.add((object)java.lang.Integer.valueOf(num4));
+									array2[i]++;
+									num3 -= num4;
+									num2++;
+									num4 = getNextColWidth(elementTable2, num2);
+								}
+								else
+								{
+									arrayList.add((object)java.lang.Integer.valueOf(num3));
+									array[num2]++;
+									num4 -= num3;
+									i++;
+									num3 = getNextColWidth(elementTable, i);
+								}
+							}
+
+							// Leftover new-table columns extend past the previous grid and are
+							// counted against the previous table's last column.
+							while (i < elementTable.getProps().getGridCols().size())
+							{
+								net.obteren.env.TRAP.trap();
+								num3 = ((java.lang.Integer)elementTable.getProps().getGridCols().get(i)).intValue();
+								array[array.Length - 1]++;
+								arrayList.add((object)java.lang.Integer.valueOf(num3));
+								i++;
+							}
+
+							// Leftover previous-table columns are counted against the new table's
+							// last column.
+							while (num2 < elementTable2.getProps().getGridCols().size())
+							{
+								net.obteren.env.TRAP.trap();
+								num4 = ((java.lang.Integer)elementTable2.getProps().getGridCols().get(num2)).intValue();
+								array2[array2.Length - 1]++;
+								arrayList.add((object)java.lang.Integer.valueOf(num4));
+								num2++;
+							}
+
+							// The previous table's rows are adjusted before the new rows are
+							// appended, so each row is widened only by the counts of its own grid.
+							for (int j = 0; j < elementTable2.getNumRows(); j++)
+							{
+								net.obteren.document.element.table.ElementRow row = elementTable2.getRow(j);
+								row.adjustHorizMerge(array);
+							}
+
+							for (int j = 0; j < elementTable.getNumRows(); j++)
+							{
+								net.obteren.document.element.table.ElementRow row2 = elementTable.getRow(j);
+								row2.adjustHorizMerge(array2);
+								elementTable2.addRow(row2);
+							}
+
+							elementTable2.getProps().setGridCols(arrayList);
+							// From here on the merged table is the current one; it is already in
+							// the parent's element list, so it is not added again.
+							elementTable = a.curPara().table = elementTable2;
+							num = 0;
+						}
+					}
+				}
+
+				elementTable.normalize();
+				a.curPara().lastCell = null;
+				// The status is popped first so that the table is added to the enclosing paragraph
+				// status, not to the one pushed for this table.
+				a.popParaStatus();
+				if (num != 0)
+				{
+					a.curPara().elements.add(elementTable);
+				}
+
+				a.endTable();
+			}
+		}
+
+		internal class tblGridControl : WordMLParser.WordMLControl
+		{
+			internal tblGridControl()
+			{
+			}
+
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			{
+				a.pushControls(WordMLParser.tblGridControls);
+			}
+		}
+
+		internal class tblHeaderControl : WordMLParser.WordMLControl
+		{
+			internal tblHeaderControl()
+			{
+			}
+
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			{
+				string text = c.getValue("w:val");
+				// Outside a row there are no row properties, so the setting is ignored.
+				if (a.curPara().rowProps != null)
+				{
+					a.curPara().rowProps.setHeader(WordMLParser.parseOnOff(text));
+				}
+			}
+		}
+
+		internal class tblIndControl : WordMLParser.WordMLControl
+		{
+			internal tblIndControl()
+			{
+			}
+
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			{
+				string text = c.getValue("w:type");
+				if (!"dxa".Equals(text))
+				{
+					return;
+				}
+
+				string text2 = c.getValue("w:w");
+				if (text2 != null)
+				{
+					// Truncated like cell spacing: "12.7" gives 12.
+					a.curPara().tableProps.setLeftMargin(java.lang.Integer.valueOf(java.lang.Float.valueOf(text2).intValue()));
+				}
+			}
+		}
+
+		internal class tblLayoutControl : WordMLParser.WordMLControl
+		{
+			internal tblLayoutControl()
+			{
+			}
+
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			{
+				string text = c.getValue("w:type");
+				// A missing type means auto-fit; only "fixed" or "Fixed" turns it off.
+				if (text == null)
+				{
+					a.curPara().tableProps.setAutoFit(true);
+				}
+				else
+				{
+					a.curPara().tableProps.setAutoFit(!"Fixed".Equals(text) && !"fixed".Equals(text));
+				}
+			}
+		}
+
+		internal partial class tblLookControl : WordMLParser.WordMLControl
+		{
+			internal tblLookControl()
+			{
+			}
+		}
+	}
+}

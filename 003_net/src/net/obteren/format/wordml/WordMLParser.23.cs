@@ -1,0 +1,454 @@
+using java.lang;
+using net.obteren.document;
+using net.obteren.document.element;
+using net.obteren.document.element.content_control;
+using net.obteren.document.element.table;
+using net.obteren.document.element.word;
+using net.obteren.env;
+using net.obteren.util;
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal class tbl_permEndControl : WordMLParser.WordMLControl
+		{
+			/// <summary>
+			/// The marker argument is ignored; this overload only forwards to the private
+			/// constructor.
+			/// </summary>
+			internal tbl_permEndControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tbl_permEndControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				// A permission end inside a table is attached to the body of the last cell of the
+				// last row, so it stays beside the content it closes.
+				ElementPermEnd elementPermEnd = WordMLParser.bcse(attribs, 2);
+				if (WordMLParser.ParaStatus.bcux(WordMLParser.bcme(parser)).getNumRows() > 0 && WordMLParser.ParaStatus.bcux(WordMLParser.bcme(parser)).getLastRow().getNumCells() > 0)
+				{
+					WordMLParser.ParaStatus.bcux(WordMLParser.bcme(parser)).getLastRow().getLastCell().addBody(elementPermEnd);
+					return;
+				}
+				// If the table has no rows yet, or its last row has no cells, the marker goes to
+				// the list returned by bcup instead.
+				TRAP.trap();
+				WordMLParser.ParaStatus.bcup(WordMLParser.bcme(parser)).add((object)elementPermEnd);
+			}
+		}
+
+		internal class tbl_permStartControl : WordMLParser.WordMLControl
+		{
+			internal tbl_permStartControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tbl_permStartControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				TRAP.trap();
+				ElementPermStart elementPermStart = WordMLParser.bcsd(attribs, 2);
+				WordMLParser.ParaStatus.bcup(WordMLParser.bcme(parser)).add((object)elementPermStart);
+			}
+		}
+
+		internal class tbl_rightControl : WordMLParser.WordMLControl
+		{
+			internal tbl_rightControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tbl_rightControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				string width = attribs.getValue("w:w");
+				if (width == null)
+				{
+					// A missing w:w means zero right padding, not an unset value.
+					WordMLParser.ParaStatus.bcuw(WordMLParser.bcme(parser)).setPadding((Integer)null, (Integer)null, Integer.valueOf(0), (Integer)null);
+				}
+				else
+				{
+					// Float parsing accepts decimals and intValue truncates, so "108.7" gives 108.
+					// A non-numeric value throws NumberFormatException.
+					WordMLParser.ParaStatus.bcuw(WordMLParser.bcme(parser)).setPadding((Integer)null, (Integer)null, Integer.valueOf(Float.valueOf(width).intValue()), (Integer)null);
+				}
+			}
+		}
+
+		internal class tbl_shdControl : WordMLParser.WordMLControl
+		{
+			internal tbl_shdControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tbl_shdControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				// Table shading ignores every attribute and always sets the background to null.
+				WordMLParser.ParaStatus.bcuw(WordMLParser.bcme(parser)).setBackground(null);
+			}
+		}
+
+		internal class tbl_topControl : WordMLParser.WordMLControl
+		{
+			internal tbl_topControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tbl_topControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				string width = attribs.getValue("w:w");
+				if (width == null)
+				{
+					// A missing w:w means zero top padding, not an unset value.
+					WordMLParser.ParaStatus.bcuw(WordMLParser.bcme(parser)).setPadding((Integer)null, Integer.valueOf(0), (Integer)null, (Integer)null);
+				}
+				else
+				{
+					WordMLParser.ParaStatus.bcuw(WordMLParser.bcme(parser)).setPadding((Integer)null, Integer.valueOf(Float.valueOf(width).intValue()), (Integer)null, (Integer)null);
+				}
+			}
+		}
+
+		internal class tbstyle_tcprControl : WordMLParser.WordMLControl
+		{
+			internal tbstyle_tcprControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tbstyle_tcprControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				WordMLParser.bclw(parser, WordMLParser.bcst());
+				// A style's cell properties become the current target, but unlike tcPrControl
+				// nothing is pushed onto the bcuv stack.
+				WordMLParser.ParaStatus.bcvt(WordMLParser.bcme(parser), ((TableStyle)(object)WordMLParser.bcnt(parser)).getCellProps());
+			}
+		}
+
+		internal class tcBordersControl : WordMLParser.WordMLControl
+		{
+			internal tcBordersControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tcBordersControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				// The seven border values are reset to null before the child border elements are
+				// read, so borders from an earlier block do not carry over.
+				WordMLParser.bcoc(parser, WordMLParser.bcod(parser, WordMLParser.bcoe(parser, WordMLParser.bcof(parser, WordMLParser.bcog(parser, WordMLParser.bcoh(parser, WordMLParser.bcoi(parser, null)))))));
+				WordMLParser.bclw(parser, WordMLParser.bcob());
+			}
+
+			internal override void endElement(WordMLParser parser, string nsUri)
+			{
+				// The target is the entry tcPrControl pushed to the front of the bcuv stack.
+				IBorderProps caPP = (IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
+				caPP.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+				if (caPP is TableStyle)
+				{
+					TableStyle tableStyle = (TableStyle)caPP;
+					// For a table style the same borders are also copied to its table properties.
+					tableStyle.getTableProps().setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+					// This runs after the copy, so any side the style left null becomes "none" at
+					// table level.
+					tableStyle.getTableProps().setBorder(tableStyle.getTableProps().getBorder().setNullBordersToNone());
+				}
+			}
+		}
+
+		internal class tcControl : WordMLParser.WordMLControl
+		{
+			internal tcControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tcControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				WordMLParser.bclw(parser, WordMLParser.bcsr());
+				ElementCell elementCell = new ElementCell();
+				// The cell is added to the current row before it becomes the current cell.
+				WordMLParser.ParaStatus.bcvn(WordMLParser.bcme(parser)).addCell(elementCell);
+				WordMLParser.ParaStatus.bcvs(WordMLParser.bcme(parser), elementCell);
+				// Unless bcul is 3, body content is redirected into the new cell. With 3, only the
+				// content control state is set to 3.
+				if (WordMLParser.ParaStatus.bcul(WordMLParser.bcme(parser)) != 3)
+				{
+					WordMLParser.bcoy(parser, WordMLParser.bcme(parser));
+					WordMLParser.ParaStatus.bcue(WordMLParser.bcme(parser), elementCell.getBody());
+				}
+				else
+				{
+					WordMLParser.SdtStatus.bcvv(WordMLParser.bcpt(parser), 3);
+				}
+				WordMLParser.ParaStatus.bcvd(WordMLParser.bcme(parser), 2);
+			}
+
+			internal override void endElement(WordMLParser parser, string nsUri)
+			{
+				ListBody listBody = WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser));
+				// A cell counted as -1 vertical merges keeps no content. At most two elements are
+				// expected, and they are dropped.
+				if (WordMLParser.ParaStatus.bcvg(WordMLParser.bcme(parser)).getNumVertMerged() == -1)
+				{
+					AssertException._assert(WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).size() <= 2);
+					listBody.clear();
+				}
+				// When a cell ends with table, paragraph and character style, the last two are
+				// removed so the cell ends with the table.
+				if (listBody.size() >= 3 && listBody.getLast() is ElementChar && listBody.get(listBody.size() - 2) is ElementPara && listBody.get(listBody.size() - 3) is ElementTable)
+				{
+					listBody.removeLast();
+					listBody.removeLast();
+				}
+				// This mirrors the redirect in startElement and is skipped when the content
+				// control state is 3.
+				if (WordMLParser.SdtStatus.bcvu(WordMLParser.bcpt(parser)) != 3)
+				{
+					WordMLParser.bcmi(parser);
+				}
+				WordMLParser.ParaStatus.bcvs(WordMLParser.bcme(parser), null);
+			}
+		}
+
+		internal class tcFitTextControl : WordMLParser.WordMLControl
+		{
+			internal tcFitTextControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tcFitTextControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				WordMLParser.ParaStatus.bcuz(WordMLParser.bcme(parser)).setFitText(Boolean.valueOf(WordMLParser.bcnm(attribs.getValue("w:val"))));
+			}
+		}
+
+		internal class tcMarControl : WordMLParser.WordMLControl
+		{
+			internal tcMarControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tcMarControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				WordMLParser.bclw(parser, WordMLParser.bcsu());
+			}
+		}
+
+		internal class tControl : WordMLParser.WordMLControl
+		{
+			internal tControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void addText(WordMLParser parser, string nsUri, string text)
+			{
+				// Text inside a link tag is dropped.
+				if (parser.onLinkTag)
+				{
+					return;
+				}
+				WordMLParser.bcqh(parser);
+				Element element = WordMLParser.bcqi(parser);
+				ElementChar cp = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
+				int charSet = WordMLParser.calculateFontRegion(text, cp);
+				// Type 9 is treated as ElementText. Text joins the previous text only while the
+				// script region stays the same.
+				if (element != null && element.getType() == 9)
+				{
+					if (charSet == cp.getCharset())
+					{
+						((ElementText)(object)element).append(text);
+					}
+					else
+					{
+						// On a region change, a copy of the character style starts a new run, so
+						// the earlier text keeps its charset.
+						cp = cp.duplicate(1, 1);
+						cp.setCharset(charSet);
+						WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add((Element)cp);
+						WordMLParser.ParaStatus.bcuk(WordMLParser.bcme(parser), WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), cp));
+						WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add((Element)new ElementText(text));
+					}
+				}
+				else
+				{
+					if (WordMLParser.bcqj(parser))
+					{
+						// Only the first major theme font is used. If it is null, no new style is
+						// started.
+						string value = parser.getTheme().getFontMajor()[0];
+						if (value != null)
+						{
+							ElementChar ep = cp.duplicate(1, 1);
+							ep.setFont(new FontProperty(value));
+							cp = ep;
+							WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add((Element)ep);
+							WordMLParser.ParaStatus.bcuk(WordMLParser.bcme(parser), WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), ep));
+						}
+					}
+					else if (element is ElementContentControl)
+					{
+						// After a content control, the text gets its own copy of the character
+						// style.
+						cp = cp.duplicate(1, 1);
+						WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add((Element)cp);
+						WordMLParser.ParaStatus.bcuk(WordMLParser.bcme(parser), WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), cp));
+					}
+					WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add((Element)new ElementText(text));
+					// When no new style was started, the charset is written onto the current
+					// style.
+					cp.setCharset(charSet);
+				}
+			}
+		}
+
+		internal class tcPrControl : WordMLParser.WordMLControl
+		{
+			internal tcPrControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tcPrControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				WordMLParser.bclw(parser, WordMLParser.bcss());
+				if ((object)WordMLParser.bcnt(parser) != null)
+				{
+					// A table style supplies its cell properties. Otherwise the current cell's
+					// properties are used.
+					WordMLParser.ParaStatus.bcvt(WordMLParser.bcme(parser), ((TableStyle)(object)WordMLParser.bcnt(parser)).getCellProps());
+				}
+				else
+				{
+					WordMLParser.ParaStatus.bcvt(WordMLParser.bcme(parser), WordMLParser.ParaStatus.bcvg(WordMLParser.bcme(parser)).getProps());
+				}
+				// Pushed so tcBordersControl.endElement finds it at the front. endElement pops it,
+				// so start and end must stay paired.
+				WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).addFirst(WordMLParser.ParaStatus.bcuz(WordMLParser.bcme(parser)));
+			}
+
+			internal override void endElement(WordMLParser parser, string nsUri)
+			{
+				WordMLParser.ParaStatus.bcvt(WordMLParser.bcme(parser), null);
+				WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).removeFirst();
+			}
+		}
+
+		internal class tcWControl : WordMLParser.WordMLControl
+		{
+			internal tcWControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tcWControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				string type = attribs.getValue("w:type");
+				string width = attribs.getValue("w:w");
+				// A missing w:w gives width 0. The type is passed on as read, even when it is
+				// null.
+				double value = (width == null) ? 0f : Double.parseDouble(width);
+				// Math.round rounds half up, so "1440.5" gives 1441. The padding handlers truncate
+				// instead.
+				int integer = (int)Math.round(value);
+				WordMLParser.ParaStatus.bcuz(WordMLParser.bcme(parser)).width = new TableWidthProperty(type, Integer.valueOf(integer));
+			}
+		}
+
+		internal class tc_bottomControl : WordMLParser.WordMLControl
+		{
+			internal tc_bottomControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tc_bottomControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				string value = attribs.getValue("w:w");
+				// A missing w:w means zero; decimals are truncated, so "55.9" gives 55.
+				Integer integer = Integer.valueOf((value == null) ? 0 : Float.valueOf(value).intValue());
+				WordMLParser.ParaStatus.bcuz(WordMLParser.bcme(parser)).setPadding((Integer)null, (Integer)null, (Integer)null, integer);
+			}
+		}
+
+		internal class tc_leftControl : WordMLParser.WordMLControl
+		{
+			internal tc_leftControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tc_leftControl() : base((WordMLParser.dkt)null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
+			{
+				string value = attribs.getValue("w:w");
+				Integer integer = Integer.valueOf((value == null) ? 0 : Float.valueOf(value).intValue());
+				WordMLParser.ParaStatus.bcuz(WordMLParser.bcme(parser)).setPadding(integer, (Integer)null, (Integer)null, (Integer)null);
+			}
+		}
+
+		internal partial class tc_permEndControl : WordMLParser.WordMLControl
+		{
+			internal tc_permEndControl(WordMLParser.dkt marker) : this()
+			{
+			}
+
+			private tc_permEndControl() : base((WordMLParser.dkt)null)
+			{
+			}
+		}
+	}
+}

@@ -1,0 +1,367 @@
+using net.obteren.env.xml;
+using net.obteren.tags;
+
+namespace net.obteren.format.wordml
+{
+
+public partial class WordMLParser : OfficeMLParserBase
+{
+	internal class bdrControl : WordMLParser.WordMLControl
+	{
+		internal bdrControl(WordMLParser.dkt access) : this()
+		{
+		}
+
+		private bdrControl() : base((WordMLParser.dkt)null)
+		{
+		}
+
+		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			try
+			{
+				WordMLParser.bclu(parser).startFragment();
+			}
+			catch(java.io.IOException ex)
+			{
+				// The IOException is wrapped in an unchecked exception so it can leave the
+				// override without a declared throw.
+				throw new TinyException(ex);
+			}
+		}
+
+		internal override void endElement(WordMLParser parser, string elementName)
+		{
+			try
+			{
+				// The border fragment begun in startElement is closed here and kept on the
+				// paragraph status, so start and end must stay paired for each border element.
+				WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).bdr = WordMLParser.bclu(parser).completeFragment();
+			}
+			catch(java.io.IOException ex)
+			{
+				throw new TinyException(ex);
+			}
+		}
+	}
+
+	internal class bdr_betweenControl : WordMLParser.WordMLControl
+	{
+		internal bdr_betweenControl(WordMLParser.dkt access) : this()
+		{
+		}
+
+		private bdr_betweenControl() : base((WordMLParser.dkt)null)
+		{
+		}
+
+		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			// Each side control stores the parsed attributes through its own setter, while the
+			// endElement code that applies them is the same in all sides.
+			WordMLParser.bcoi(parser, WordMLParser.bcoq(parser, attributes));
+		}
+
+		internal override void endElement(WordMLParser parser, string elementName)
+		{
+			// The base handler runs first, then the collected border values are applied to the
+			// first border-properties object on the paragraph status.
+			base.endElement(parser, elementName);
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+		}
+	}
+
+	internal class bdr_bottomControl : WordMLParser.WordMLControl
+	{
+		internal bdr_bottomControl(WordMLParser.dkt access) : this()
+		{
+		}
+
+		private bdr_bottomControl() : base((WordMLParser.dkt)null)
+		{
+		}
+
+		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			WordMLParser.bcof(parser, WordMLParser.bcoq(parser, attributes));
+		}
+
+		internal override void endElement(WordMLParser parser, string elementName)
+		{
+			base.endElement(parser, elementName);
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+		}
+	}
+
+	internal class bdr_leftControl : WordMLParser.WordMLControl
+	{
+		internal bdr_leftControl(WordMLParser.dkt access) : this()
+		{
+		}
+
+		private bdr_leftControl() : base((WordMLParser.dkt)null)
+		{
+		}
+
+		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			WordMLParser.bcoc(parser, WordMLParser.bcoq(parser, attributes));
+		}
+
+		internal override void endElement(WordMLParser parser, string elementName)
+		{
+			base.endElement(parser, elementName);
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+		}
+	}
+
+	internal class bdr_rightControl : WordMLParser.WordMLControl
+	{
+		internal bdr_rightControl(WordMLParser.dkt access) : this()
+		{
+		}
+
+		private bdr_rightControl() : base((WordMLParser.dkt)null)
+		{
+		}
+
+		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			WordMLParser.bcoe(parser, WordMLParser.bcoq(parser, attributes));
+		}
+
+		internal override void endElement(WordMLParser parser, string elementName)
+		{
+			base.endElement(parser, elementName);
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+		}
+	}
+
+	internal class bdr_topControl : WordMLParser.WordMLControl
+	{
+		internal bdr_topControl(WordMLParser.dkt access) : this()
+		{
+		}
+
+		private bdr_topControl() : base((WordMLParser.dkt)null)
+		{
+		}
+
+		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			WordMLParser.bcod(parser, WordMLParser.bcoq(parser, attributes));
+		}
+
+		internal override void endElement(WordMLParser parser, string elementName)
+		{
+			base.endElement(parser, elementName);
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+		}
+	}
+
+	internal class bidiControl : WordMLParser.WordMLControl
+	{
+		internal bidiControl(WordMLParser.dkt access) : this()
+		{
+		}
+
+		private bidiControl() : base((WordMLParser.dkt)null)
+		{
+		}
+
+		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			// When w:val marks the paragraph right-to-left, it is also aligned right; otherwise it
+			// is aligned left, so this replaces any alignment set earlier for the paragraph.
+			int num = WordMLParser.bcnm(attributes.getValue("w:val")) ? 1 : 0;
+			WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setBidi(java.lang.Boolean.valueOf(num != 0));
+			net.obteren.document.element.ElementParaProps props = WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps();
+			net.obteren.document.HorzAlignProperty.bbdk();
+			props.setAlignment(new net.obteren.document.HorzAlignProperty(num == 0 ? 'l' : 'r'));
+		}
+	}
+
+	internal class bidiVisualControl : WordMLParser.WordMLControl
+	{
+		internal bidiVisualControl(WordMLParser.dkt access) : this()
+		{
+		}
+
+		private bidiVisualControl() : base((WordMLParser.dkt)null)
+		{
+		}
+
+		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			// The stored flag is the inverse of w:val: ltr becomes true when the value does not
+			// mark the text as visual right-to-left.
+			WordMLParser.ParaStatus.bcuw(WordMLParser.bcme(parser)).ltr = java.lang.Boolean.valueOf(WordMLParser.bcnm(attributes.getValue("w:val")) != true);
+		}
+	}
+
+	internal class binDataControl : WordMLParser.WordMLControl
+	{
+		internal binDataControl(WordMLParser.dkt access) : this()
+		{
+		}
+
+		private binDataControl() : base((WordMLParser.dkt)null)
+		{
+		}
+
+		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			WordMLParser.bcqs(parser, attributes.getValue("w:name"));
+			// A fresh buffer per element keeps text from an earlier binData out of this picture.
+			WordMLParser.bcro(parser, new java.io.ByteArrayOutputStream());
+		}
+
+		internal override void endElement(WordMLParser parser, string elementName)
+		{
+			try
+			{
+				// The stream holds the element's text as written, so the base64 is decoded here in
+				// one piece; the picture name also serves as the format hint and as the key in the
+				// name-to-index map filled below.
+				int image = parser.doc.getHeader().addPicture(WordMLParser.bcrp(parser), net.obteren.format.htm.HtmlImage.stringToTypeNoError(WordMLParser.bcrp(parser)), net.obteren.env.Base64Encoder.decode(WordMLParser.bcrq(parser).toByteArray()), false);
+				WordMLParser.bcqf(parser).pictOn.setImageIndex(image);
+				// The buffer is closed and cleared so text arriving after this element cannot be
+				// written into it.
+				WordMLParser.bcrq(parser).close();
+				WordMLParser.bcro(parser, null);
+				WordMLParser.bcrr(parser).put(WordMLParser.bcrp(parser), java.lang.Integer.valueOf(image));
+			}
+			catch(java.io.IOException ex)
+			{
+				throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.bcpa(parser));
+			}
+		}
+
+		internal override void addText(WordMLParser parser, string elementName, string text)
+		{
+			// Text may arrive in several chunks; each is appended to the buffer, and decoding
+			// waits until the element ends.
+			try
+			{
+				((java.io.OutputStream)WordMLParser.bcrq(parser)).write(java.lang.String.instancehelper_getBytes(text));
+			}
+			catch(java.io.IOException ex)
+			{
+				throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.bcpa(parser));
+			}
+		}
+	}
+
+	internal class bitMapAExtControl : WordMLParser.WordMLControl
+	{
+		internal bitMapAExtControl(WordMLParser.dkt access) : this()
+		{
+		}
+
+		private bitMapAExtControl() : base((WordMLParser.dkt)null)
+		{
+		}
+
+		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			WordMLParser.bclw(parser, WordMLParser.bcqu());
+		}
+	}
+
+	internal class bitMapAExtLstControl : WordMLParser.WordMLControl
+	{
+		internal bitMapAExtLstControl(WordMLParser.dkt access) : this()
+		{
+		}
+
+		private bitMapAExtLstControl() : base((WordMLParser.dkt)null)
+		{
+		}
+
+		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			WordMLParser.bclw(parser, WordMLParser.bcqt());
+		}
+	}
+
+	internal class bitmap_docPrControl : WordMLParser.WordMLControl
+	{
+		internal bitmap_docPrControl(WordMLParser.dkt access) : this()
+		{
+		}
+
+		private bitmap_docPrControl() : base((WordMLParser.dkt)null)
+		{
+		}
+
+		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			WordMLParser.bclw(parser, WordMLParser.bcqr());
+			string value = attributes.getValue("descr");
+			WordMLParser.bcqf(parser).pictOn.setDescription(value);
+			string text = attributes.getValue("name");
+			if(text == null)
+			{
+				// With no name attribute, the name is built from the count of pictures already in
+				// the header, so with three pictures it is "Image4".
+				text = new java.lang.StringBuilder().append("Image").append(parser.getDocument().getHeader().getNumPictures() + 1).toString();
+			}
+			WordMLParser.bcqs(parser, text);
+			WordMLParser.bcqf(parser).pictOn.setName(text);
+			if(value != null)
+			{
+				// Only a description opening with a wr: start or end tag is read as a template
+				// tag; any other text stays a plain description.
+				if(java.lang.String.instancehelper_startsWith(value, "<wr:") || java.lang.String.instancehelper_startsWith(value, "</wr:"))
+				{
+					try
+					{
+						// A description that cannot be parsed as a tag stops the whole parse with
+						// a template error rather than being kept as text.
+						BaseTag baseTag = BaseTag.factory(value, 0, true);
+						baseTag.reduceToObjectAttributes();
+						WordMLParser.bcqf(parser).pictOn.setTag(baseTag);
+					}
+					catch(TagException ex)
+					{
+						throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.bcpa(parser));
+					}
+				}
+			}
+		}
+	}
+
+	internal partial class blipControl : WordMLParser.WordMLControl
+	{
+		internal blipControl(WordMLParser.dkt access) : this()
+		{
+		}
+
+		private blipControl() : base((WordMLParser.dkt)null)
+		{
+		}
+
+		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
+		{
+			// An embedded reference wins over a linked one; the link is read only when r:embed is
+			// absent, and nothing is recorded when both are missing.
+			string value = attributes.getValue("r:embed");
+			if(value != null)
+			{
+				WordMLParser.bcre(parser, value);
+				return;
+			}
+			value = attributes.getValue("r:link");
+			if(value != null)
+			{
+				WordMLParser.bcrf(parser, value);
+			}
+		}
+	}
+}
+}

@@ -1,0 +1,496 @@
+using com.itextpdf.text.pdf;
+using java.io;
+using java.lang;
+using net.obteren.document;
+using net.obteren.document.element;
+using net.obteren.document.element.drawing;
+using net.obteren.document.element.word;
+using net.obteren.env;
+using net.obteren.format;
+using net.obteren.tags;
+using net.obteren.util;
+
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal partial class drawingControl : net.obteren.format.wordml.WordMLParser.WordMLControl
+		{
+			/// <summary>
+			/// Runs when a drawing element closes. Exactly one kind of content is added, checked in
+			/// this order: chart, drawing, shape, then picture.
+			/// </summary>
+			internal override void endElement(WordMLParser wordMLParser, string text)
+			{
+				BlockItem blockItem;
+				try
+				{
+					blockItem = WordMLParser.bcqf(wordMLParser);
+					bool flag = blockItem == null;
+					if (flag)
+					{
+						// With no open block item, this returns before line 81, so nothing later
+						// in this method runs.
+						TRAP.trap();
+						return;
+					}
+				}
+				catch (IOException ex)
+				{
+					string stackPath = wordMLParser.getStackPath();
+					int paraAt = WordMLParser.bcpa(wordMLParser);
+					// I/O and tag failures are rethrown as TemplateParseException with code 2, the
+					// element stack path and the paragraph position, so the caller can locate the
+					// bad element.
+					throw new TemplateParseException(ex, 2, stackPath, paraAt);
+				}
+				catch (TagException ex)
+				{
+					string stackPath = wordMLParser.getStackPath();
+					int paraAt = WordMLParser.bcpa(wordMLParser);
+					throw new TemplateParseException(ex, 2, stackPath, paraAt);
+				}
+				try
+				{
+					bool flag2 = blockItem.isChart();
+					if (flag2)
+					{
+						this.endChart(wordMLParser, blockItem.chartOn);
+					}
+					else
+					{
+						bool flag3 = blockItem.isDrawing();
+						if (flag3)
+						{
+							this.endDrawing(wordMLParser, blockItem.drawingOn);
+						}
+						else
+						{
+							bool flag4 = blockItem.shapeOn != null;
+							if (flag4)
+							{
+								// The open fragment is closed before the shape is added to the
+								// paragraph.
+								WordMLParser.bclu(wordMLParser).closeFragment();
+								WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(wordMLParser)).add(blockItem.shapeOn);
+							}
+							else
+							{
+								WordMLParser.bclu(wordMLParser).closeFragment();
+								// Only a picture that passes isLegit is added. Otherwise the
+								// picture is dropped, but line 81 still runs.
+								bool flag5 = blockItem.pictOn.isLegit();
+								if (flag5)
+								{
+									WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(wordMLParser)).add(blockItem.pictOn);
+								}
+							}
+						}
+					}
+					// This runs after every branch above has finished adding its content.
+					WordMLParser.bcqm(wordMLParser);
+				}
+				catch (IOException ex3)
+				{
+					string stackPath = wordMLParser.getStackPath();
+					int paraAt = WordMLParser.bcpa(wordMLParser);
+					throw new TemplateParseException(ex3, 2, stackPath, paraAt);
+				}
+				catch (TagException ex3)
+				{
+					string stackPath = wordMLParser.getStackPath();
+					int paraAt = WordMLParser.bcpa(wordMLParser);
+					throw new TemplateParseException(ex3, 2, stackPath, paraAt);
+				}
+			}
+		}
+
+		internal class dstrikeControl : net.obteren.format.wordml.WordMLParser.WordMLControl
+		{
+			internal dstrikeControl(dkt marker) : this()
+			{
+			}
+
+			private dstrikeControl() : base(null)
+			{
+			}
+
+			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
+			{
+				string value = officeMLAttributes.getValue("w:val");
+				// A missing w:val counts as on. Only "off" or "0" turns it off.
+				bool flag = value != null && (value.Equals("off") || value.Equals("0"));
+				int num = flag ? 0 : 1;
+				if (num != 0)
+				{
+					// Strike-through value 2 is used for the double line.
+					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).setStrikeThrough(Integer.valueOf(2));
+				}
+				else
+				{
+					// Turning double strike off clears the value only when it is currently 2. This
+					// way a strike-through of another kind set by another element is kept.
+					bool flag2 = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).getStrikeThrough() != null && WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).getStrikeThrough().intValue() == 2;
+					if (flag2)
+					{
+						WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).setStrikeThrough(Integer.valueOf(0));
+					}
+				}
+			}
+		}
+
+		internal class effectExtentControl : net.obteren.format.wordml.WordMLParser.WordMLControl
+		{
+			internal effectExtentControl(dkt marker) : this()
+			{
+			}
+
+			private effectExtentControl() : base(null)
+			{
+			}
+
+			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
+			{
+				// All four edges are converted from EMU to twips. One inch is 914400 EMU and 1440
+				// twips, so an edge of 914400 gives 1440.
+				WordMLParser.bcqf(wordMLParser).blockOn.setEffectExtent(new EdgeProperty(Integer.valueOf(Convert.emuToTwips(officeMLAttributes.getValue("l"))), Integer.valueOf(Convert.emuToTwips(officeMLAttributes.getValue("t"))), Integer.valueOf(Convert.emuToTwips(officeMLAttributes.getValue("r"))), Integer.valueOf(Convert.emuToTwips(officeMLAttributes.getValue("b")))));
+			}
+		}
+
+		/// <summary>
+		/// Bold variant of the embedded-font handler. It uses style 1.
+		/// </summary>
+		internal class embedBoldControl : net.obteren.format.wordml.WordMLParser.embedRegularControl
+		{
+			internal embedBoldControl(dkt marker) : this()
+			{
+			}
+
+			private embedBoldControl() : base(null)
+			{
+			}
+
+			protected internal override void setFontEmbedded(WordMLParser parser, EmbeddedFont font)
+			{
+				WordMLParser.bcmq(parser).setBoldEmbedded(true);
+				WordMLParser.bcmq(parser).setBoldEmbeddedDetails(font);
+			}
+
+			protected internal override int getFontStyle()
+			{
+				// The style number becomes part of the font key, for example "Arial:1".
+				return 1;
+			}
+		}
+
+		internal class embedBoldItalicControl : net.obteren.format.wordml.WordMLParser.embedRegularControl
+		{
+			internal embedBoldItalicControl(dkt marker) : this()
+			{
+			}
+
+			private embedBoldItalicControl() : base(null)
+			{
+			}
+
+			protected internal override void setFontEmbedded(WordMLParser parser, EmbeddedFont font)
+			{
+				WordMLParser.bcmq(parser).setBoldItalicsEmbedded(true);
+				WordMLParser.bcmq(parser).setBoldItalicsEmbeddedDetails(font);
+			}
+
+			protected internal override int getFontStyle()
+			{
+				// Style 3 means bold plus italic, the sum of bold (1) and italic (2).
+				return 3;
+			}
+		}
+
+		internal class embedItalicControl : net.obteren.format.wordml.WordMLParser.embedRegularControl
+		{
+			internal embedItalicControl(dkt marker) : this()
+			{
+			}
+
+			private embedItalicControl() : base(null)
+			{
+			}
+
+			protected internal override void setFontEmbedded(WordMLParser parser, EmbeddedFont font)
+			{
+				WordMLParser.bcmq(parser).setItalicsEmbedded(true);
+				WordMLParser.bcmq(parser).setItalicsEmbeddedDetails(font);
+			}
+
+			protected internal override int getFontStyle()
+			{
+				return 2;
+			}
+		}
+
+		/// <summary>
+		/// Base handler for embedded fonts. Subclasses override only the style number and the
+		/// setter that records which variant is embedded.
+		/// </summary>
+		internal class embedRegularControl : net.obteren.format.wordml.WordMLParser.WordMLControl
+		{
+			internal embedRegularControl(dkt marker) : this()
+			{
+			}
+
+			private embedRegularControl() : base(null)
+			{
+			}
+
+			protected internal virtual int getFontStyle()
+			{
+				return 0;
+			}
+
+			protected internal virtual void setFontEmbedded(WordMLParser parser, EmbeddedFont font)
+			{
+				WordMLParser.bcmq(parser).setRegularEmbedded(true);
+				WordMLParser.bcmq(parser).setRegularEmbeddedDetails(font);
+			}
+
+			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
+			{
+				// r:id selects the embedded font data. w:fontKey is passed with the bytes to
+				// DeObfuFontUtils.getFontFromObfuBytes.
+				string value = officeMLAttributes.getValue("r:id");
+				string value2 = officeMLAttributes.getValue("w:fontKey");
+				bool flag = WordMLParser.bcmr(wordMLParser);
+				// The font is loaded only when this flag is set. Otherwise the element is ignored.
+				if (flag)
+				{
+					EmbeddedFont embedFont = wordMLParser.getEmbedFont(value);
+					embedFont.setFontKey(value2);
+					byte[] data = embedFont.getData();
+					string text2 = WordMLParser.bcmq(wordMLParser).getName();
+					try
+					{
+						BaseFont fontFromObfuBytes = DeObfuFontUtils.getFontFromObfuBytes(data, value2, text2 + ".ttf");
+						// Fonts are registered in the header under "name:style", so each style of
+						// one family gets its own entry.
+						wordMLParser.doc.getHeader().addEmbedFont(text2 + ":" + this.getFontStyle(), fontFromObfuBytes);
+						// The font is marked as embedded only after it loads and registers.
+						this.setFontEmbedded(wordMLParser, embedFont);
+					}
+					catch (System.Exception)
+					{
+						// A font that fails to load is logged and skipped, and parsing carries on.
+						// That variant is not marked as embedded.
+						WordMLParser.bcms().error(string.Format("Error parsing embedded font [{0}].", new object[]
+						{
+							text2
+						}));
+					}
+				}
+			}
+		}
+
+		internal class embossControl : net.obteren.format.wordml.WordMLParser.WordMLControl
+		{
+			internal embossControl(dkt marker) : this()
+			{
+			}
+
+			private embossControl() : base(null)
+			{
+			}
+
+			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
+			{
+				string value = officeMLAttributes.getValue("w:val");
+				bool flag = value != null;
+				if (flag)
+				{
+					// Any w:val other than "off" or "0" turns emboss on.
+					bool flag2 = (value.Equals("off") || value.Equals("0")) ? false : true;
+					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).setEmboss(new ToggleProp(flag2));
+				}
+				else
+				{
+					// When w:val is missing, the shared ToggleProp.bbcv is used instead of a new
+					// instance.
+					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).setEmboss(ToggleProp.bbcv);
+				}
+			}
+		}
+
+		internal class evenAndOddHeadersControl : net.obteren.format.wordml.WordMLParser.WordMLControl
+		{
+			internal evenAndOddHeadersControl(dkt marker) : this()
+			{
+			}
+
+			private evenAndOddHeadersControl() : base(null)
+			{
+			}
+
+			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
+			{
+				string value = officeMLAttributes.getValue("w:val");
+				bool flag = value == null;
+				// A bare element with no w:val turns facing pages on.
+				if (flag)
+				{
+					wordMLParser.doc.getHeader().setFacingPages(true);
+				}
+				else
+				{
+					wordMLParser.doc.getHeader().setFacingPages(WordMLParser.bcnm(value));
+				}
+			}
+		}
+
+		internal class extControl : net.obteren.format.wordml.WordMLParser.WordMLControl
+		{
+			internal extControl(dkt marker) : this()
+			{
+			}
+
+			private extControl() : base(null)
+			{
+			}
+
+			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
+			{
+				ElementBlock elementBlock = WordMLParser.bcti(wordMLParser);
+				// An extent that is already set is kept, so the first extent found wins. A later
+				// ext element does not overwrite it.
+				bool flag = elementBlock != null && (elementBlock.getExtent() == null || !elementBlock.getExtent().isSet());
+				if (flag)
+				{
+					// cx and cy are parsed as integers before conversion. A non-numeric or missing
+					// value throws here.
+					int num = Convert.emuToTwips((float)Integer.valueOf(officeMLAttributes.getValue("cx")).intValue());
+					int num2 = Convert.emuToTwips((float)Integer.valueOf(officeMLAttributes.getValue("cy")).intValue());
+					elementBlock.setExtent(new ExtentProperty(Integer.valueOf(num), Integer.valueOf(num2)));
+				}
+			}
+		}
+
+		internal class extentControl : net.obteren.format.wordml.WordMLParser.WordMLControl
+		{
+			internal extentControl(dkt marker) : this()
+			{
+			}
+
+			private extentControl() : base(null)
+			{
+			}
+
+			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
+			{
+				// Unlike ext, this always overwrites the block's extent.
+				int width = Convert.emuToTwips(officeMLAttributes.getValue("cx"));
+				int height = Convert.emuToTwips(officeMLAttributes.getValue("cy"));
+				WordMLParser.bcqf(wordMLParser).blockOn.setExtent(new ExtentProperty(Integer.valueOf(width), Integer.valueOf(height)));
+			}
+		}
+
+		internal class extLstControl : net.obteren.format.wordml.WordMLParser.WordMLControl
+		{
+			internal extLstControl(dkt marker) : this()
+			{
+			}
+
+			private extLstControl() : base(null)
+			{
+			}
+
+			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
+			{
+				// Start and end must choose the same target. The bcqz check is repeated in
+				// endElement, so its result must not change while the list is open.
+				bool flag = WordMLParser.bcqz(wordMLParser) != null;
+				if (flag)
+				{
+					WordMLParser.bcqz(wordMLParser).setExtensionList(new ExtensionList());
+				}
+				else
+				{
+					WordMLParser.bcra(wordMLParser).setExtensionList(new ExtensionList());
+				}
+				// The fragment is started after the list is created, so endElement can store the
+				// captured XML on it.
+				this.startFragment(wordMLParser);
+			}
+
+			internal override void endElement(WordMLParser wordMLParser, string text)
+			{
+				bool flag = WordMLParser.bcqz(wordMLParser) != null;
+				if (flag)
+				{
+					WordMLParser.bcqz(wordMLParser).getExtensionList().setXml(this.completeFragment(wordMLParser));
+				}
+				else
+				{
+					WordMLParser.bcra(wordMLParser).getExtensionList().setXml(this.completeFragment(wordMLParser));
+				}
+			}
+		}
+
+		internal class ExtendedFilePropertiesControl : net.obteren.format.wordml.WordMLParser.WordMLControl
+		{
+			internal ExtendedFilePropertiesControl(dkt marker) : this()
+			{
+			}
+
+			private ExtendedFilePropertiesControl() : base(null)
+			{
+			}
+
+			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
+			{
+				base.startElement(wordMLParser, text, officeMLAttributes);
+				WordMLParser.bclw(wordMLParser, WordMLParser.bclv());
+			}
+		}
+
+		internal partial class FallbackControl : net.obteren.format.wordml.WordMLParser.WordMLControl
+		{
+			/// <summary>
+			/// Handles the fallback branch of alternate content.
+			/// </summary>
+			internal FallbackControl(dkt marker) : this()
+			{
+			}
+
+			private FallbackControl() : base(null)
+			{
+			}
+
+			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
+			{
+				try
+				{
+					// The fallback is added before the choice is read, and both come from the same
+					// container.
+					ElementFallback fallback = WordMLParser.bcox(wordMLParser).addFallback();
+					ElementChoice choice = WordMLParser.bcox(wordMLParser).getChoice();
+					// When the preceding choice is not recognized, the paragraph body is
+					// redirected to the fallback's body, so its content is parsed in place of the
+					// choice.
+					bool flag = !choice.isRecognizedChoice();
+					if (flag)
+					{
+						WordMLParser.bcoy(wordMLParser, WordMLParser.bcme(wordMLParser));
+						WordMLParser.ParaStatus.bcue(WordMLParser.bcme(wordMLParser), fallback.getElementBody());
+						WordMLParser.bclw(wordMLParser, WordMLParser.bcoz());
+					}
+					// The fragment is started in both cases, whether or not the choice was
+					// recognized.
+					WordMLParser.bclu(wordMLParser).startFragment();
+				}
+				catch (IOException ex)
+				{
+					string stackPath = wordMLParser.getStackPath();
+					int paraAt = WordMLParser.bcpa(wordMLParser);
+					throw new TemplateParseException(ex, 2, stackPath, paraAt);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,24 @@
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal partial class schemeClrControl : WordMLControl
+		{
+			private schemeClrControl() : base(null)
+			{
+			}
+
+			/// <summary>
+			/// Requires the top of currControl to implement Colorable; any other element there
+			/// makes the cast throw InvalidCastException.
+			/// </summary>
+			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				string val = attrs.getValue("val");
+				net.obteren.document.element.drawing.Colorable colorable = (net.obteren.document.element.drawing.Colorable) parser.currControl.peek();
+				colorable.setColor(new net.obteren.document.element.drawing.SchemeColor(val));
+				parser.parseState = schemeClrState;
+			}
+		}
+	}
+}

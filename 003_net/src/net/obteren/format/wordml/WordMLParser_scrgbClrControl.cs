@@ -1,0 +1,15 @@
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		/// <summary>
+		/// Registers the element without overriding any start or end handling.
+		/// </summary>
+		internal class scrgbClrControl : WordMLControl
+		{
+			private scrgbClrControl() : base(null)
+			{
+			}
+		}
+	}
+}

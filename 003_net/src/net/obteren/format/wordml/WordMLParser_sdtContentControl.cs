@@ -1,0 +1,25 @@
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		/// <summary>
+		/// Only switches the parse state; the content is collected by the enclosing sdt handler.
+		/// </summary>
+		internal class sdtContentControl : WordMLControl
+		{
+			internal sdtContentControl(dkt unused) : this()
+			{
+			}
+
+			private sdtContentControl() : base(null)
+			{
+			}
+
+			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				// Child elements are then read in sdtContentState.
+				parser.parseState = sdtContentState;
+			}
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using net.obteren.format;
+using java.io;
+
+
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal class sdtEndPrControl : WordMLControl
+		{
+			internal sdtEndPrControl(dkt unused) : this()
+			{
+			}
+
+			private sdtEndPrControl() : base(null)
+			{
+			}
+
+			/// <summary>
+			/// Starts capturing the raw XML of the end properties; I/O failures become template
+			/// parse errors tied to the sdtPr position.
+			/// </summary>
+			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				try
+				{
+					parser.fragments.startFragment();
+				}
+				catch (IOException ex)
+				{
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.sdtPrPosition);
+				}
+			}
+
+			internal override void endElement(WordMLParser parser, string s)
+			{
+				try
+				{
+					// Stores the captured text in the slot added for the current sdt.
+					parser.sdtEndPrText.set(parser.sdtEndPrText.size() - 1, parser.fragments.completeFragment());
+				}
+				catch (IOException ex)
+				{
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.sdtPrPosition);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,49 @@
+using net.obteren.format;
+using java.io;
+
+
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal class sdtPrControl : WordMLControl
+		{
+			internal sdtPrControl(dkt unused) : this()
+			{
+			}
+
+			private sdtPrControl() : base(null)
+			{
+			}
+
+			/// <summary>
+			/// Starts capturing the raw sdtPr XML before its children are read in sdtPrState.
+			/// </summary>
+			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				try
+				{
+					parser.fragments.startFragment();
+					parser.parseState = sdtPrState;
+				}
+				catch (IOException ex)
+				{
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.sdtPrPosition);
+				}
+			}
+
+			internal override void endElement(WordMLParser parser, string s)
+			{
+				try
+				{
+					// Fills the last sdtPrText slot, which belongs to the innermost open sdt.
+					parser.sdtPrText.set(parser.sdtPrText.size() - 1, parser.fragments.completeFragment());
+				}
+				catch (IOException ex)
+				{
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.sdtPrPosition);
+				}
+			}
+		}
+	}
+}

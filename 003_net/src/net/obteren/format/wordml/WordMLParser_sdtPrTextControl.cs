@@ -1,0 +1,28 @@
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal class sdtPrTextControl : WordMLControl
+		{
+			internal sdtPrTextControl(dkt unused) : this()
+			{
+			}
+
+			private sdtPrTextControl() : base(null)
+			{
+			}
+
+			/// <summary>
+			/// An absent or empty multiLine attribute leaves the current value unchanged.
+			/// </summary>
+			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				string value = attrs.getValue("w:multiLine");
+				if (value != null && value.Length != 0)
+				{
+					parser.sdtStatus.multiLine = toBool(value);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,39 @@
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal class sectPrControl : WordMLControl
+		{
+			internal sectPrControl(dkt unused) : this()
+			{
+			}
+
+			private sectPrControl() : base(null)
+			{
+			}
+
+			/// <summary>
+			/// The section properties are queued while the element is open and dequeued at its end.
+			/// </summary>
+			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				parser.paraStatus.secPropsQueue.addFirst(parser.sp);
+				parser.parseState = sectPrState;
+			}
+
+			internal override void endElement(WordMLParser parser, string s)
+			{
+				if (parser.sp.getColumns().isSet())
+				{
+					// Usable text width is paper width minus both margins, e.g. 12240 - 1440 -
+					// 1440 = 9360, used to size columns.
+					int value = parser.sp.getPaperWidth().getValue() - parser.sp.getMarginLeft() - parser.sp.getMarginRight();
+					parser.sp.setColumns(parser.sp.getColumns().calculateIfNeeded(value));
+				}
+				// Marks that a section properties element has been fully read.
+				parser.isMainSecPr = true;
+				parser.paraStatus.secPropsQueue.removeFirst();
+			}
+		}
+	}
+}

@@ -1,0 +1,24 @@
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal class sect_bidiControl : WordMLControl
+		{
+			internal sect_bidiControl(dkt unused) : this()
+			{
+			}
+
+			private sect_bidiControl() : base(null)
+			{
+			}
+
+			/// <summary>
+			/// Sets section bidirectional layout from w:val through toBool.
+			/// </summary>
+			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				parser.sp.bidi.setValue(toBool(attrs.getValue("w:val")));
+			}
+		}
+	}
+}

@@ -1,0 +1,24 @@
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal class sect_textDirectionControl : WordMLControl
+		{
+			internal sect_textDirectionControl(dkt unused) : this()
+			{
+			}
+
+			private sect_textDirectionControl() : base(null)
+			{
+			}
+
+			/// <summary>
+			/// Maps w:val to the section text direction through textDirections.
+			/// </summary>
+			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				parser.sp.textDirection = textDirections(attrs.getValue("w:val"));
+			}
+		}
+	}
+}

@@ -1,0 +1,24 @@
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal class semiHiddenControl : WordMLControl
+		{
+			internal semiHiddenControl(dkt unused) : this()
+			{
+			}
+
+			private semiHiddenControl() : base(null)
+			{
+			}
+
+			/// <summary>
+			/// Records whether the style being read is semi-hidden, from w:val.
+			/// </summary>
+			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
+			{
+				parser.styleActionProps.setSemiHidden(toBool(attrs.getValue("w:val")));
+			}
+		}
+	}
+}

@@ -1,0 +1,19 @@
+namespace net.obteren.format.wordml
+{
+	public partial class WordMLParser : OfficeMLParserBase
+	{
+		internal partial class separatorControl : WordMLControl
+		{
+			/// <summary>
+			/// Registers the element without overriding any start or end handling.
+			/// </summary>
+			internal separatorControl(dkt unused) : this()
+			{
+			}
+
+			private separatorControl() : base(null)
+			{
+			}
+		}
+	}
+}

@@ -1,0 +1,51 @@
+using net.obteren.document;
+using net.obteren.document.element;
+
+namespace net.obteren.format.xlsx
+{
+	public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
+	{
+		internal class ExcelChart : ExcelPict
+		{
+			public ExcelChart(ElementPict pict, int column, int row, PointInt cellOrig) : base(pict, column, row, cellOrig)
+			{
+			}
+		}
+
+		internal partial class ExcelPict : ExcelDrawingBase
+		{
+			internal static ElementPict getPict(ExcelPict excelPict)
+			{
+				return excelPict.pict;
+			}
+
+			internal static PointInt getCellFrom(ExcelPict excelPict)
+			{
+				return excelPict.cellFrom;
+			}
+
+			public virtual string getOleObjectXml()
+			{
+				// The cast throws InvalidCastException when pict is not an ElementObject, so call
+				// this only for embedded objects.
+				return ((ElementObject) pict).getXmlObject();
+			}
+
+			public ExcelPict(ElementPict pict, int column, int row, PointInt cellOrig) : base()
+			{
+				this.pict = pict;
+				cellFrom = new PointInt(column, row);
+				// Copied rather than stored so later changes to the caller's point do not move
+				// this drawing's original position.
+				this.cellOrig = new PointInt(cellOrig);
+			}
+		}
+
+		internal class ExcelPicture : ExcelPict
+		{
+			public ExcelPicture(ElementPict pict, int column, int row, PointInt cellOrig) : base(pict, column, row, cellOrig)
+			{
+			}
+		}
+	}
+}

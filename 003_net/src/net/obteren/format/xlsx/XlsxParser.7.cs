@@ -1,0 +1,790 @@
+#pragma warning disable 1591
+using System;
+namespace net.obteren.format.xlsx
+{
+	public partial class XlsxParser : net.obteren.format.ExcelParser
+	{
+		internal partial class protectionControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			/// <summary>
+			/// The parser passed in is kept on the instance so later handler calls can reach its
+			/// state.
+			/// </summary>
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(3613)]
+			private protectionControl(net.obteren.format.xlsx.XlsxParser parser) : 
+					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+			{
+				this.bdks = parser;
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					173, 174, 104, 147, 145, 108, 99, 113, 108, 99, 
+					113
+				})]
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				// The target depends on which style list is being read. When the condition holds,
+				// the most recent cell-style format is used; otherwise the most recent cell format
+				// is used. The matching format must already exist before this element is seen.
+				net.obteren.document.element.excel.CellProtectionProperty protection;
+				if (net.obteren.format.xlsx.XlsxParser.bdbx(parser))
+				{
+					protection = net.obteren.format.xlsx.XlsxParser.bcxd(parser).getLastCellStyleXfs().getProtection();
+				}
+				else
+				{
+					protection = net.obteren.format.xlsx.XlsxParser.bcxd(parser).getLastCellXfs().getProtection();
+				}
+				// An absent attribute leaves the property as it was. Only an attribute that is
+				// present overwrites it, so a missing "hidden" is not read as false.
+				string value = attributes.getValue("hidden");
+				if (value != null)
+				{
+					protection.hidden = global::java.lang.Boolean.valueOf(net.obteren.format.ofc.OfficeMLParserBase.isTrueAttribute(value));
+				}
+				// "locked" follows the same rule as "hidden": present values overwrite, absent
+				// ones leave the existing value.
+				value = attributes.getValue("locked");
+				if (value != null)
+				{
+					protection.locked = global::java.lang.Boolean.valueOf(net.obteren.format.ofc.OfficeMLParserBase.isTrueAttribute(value));
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Handles a rich-text run in a shared string. It marks that a run character has been seen
+		/// before the run's contents are parsed.
+		/// </summary>
+		[global::IKVM.Attributes.InnerClass(null, global::IKVM.Attributes.Modifiers.Private)]
+		internal class rControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Final)]
+			internal net.obteren.format.xlsx.XlsxParser outer;
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
+			[global::IKVM.Attributes.LineNumberTable(1860)]
+			internal rControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+					this(parser)
+			{
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(1860)]
+			private rControl(net.obteren.format.xlsx.XlsxParser parser) : 
+					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+			{
+				this.outer = parser;
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					166, 213, 113, 108
+				})]
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bcxe(this.outer));
+				// Set on every run so that later run-property handling knows this string has
+				// explicit runs.
+				net.obteren.format.xlsx.XlsxParser.bcwy(parser).haveRunChar = true;
+			}
+		}
+		
+		/// <summary>
+		/// Runs the base handling first, then switches to its own child handling.
+		/// </summary>
+		[global::IKVM.Attributes.InnerClass(null, global::IKVM.Attributes.Modifiers.Private)]
+		internal class RichValueStructureControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Final)]
+			internal net.obteren.format.xlsx.XlsxParser outer;
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
+			[global::IKVM.Attributes.LineNumberTable(5635)]
+			internal RichValueStructureControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+					this(parser)
+			{
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(5635)]
+			private RichValueStructureControl(net.obteren.format.xlsx.XlsxParser parser) : 
+					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+			{
+				this.outer = parser;
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Throws(new string[]
+				{
+					"net.obteren.format.TemplateParseException", 
+					"net.obteren.env.xml.TinyException"
+				})]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					181, 148, 137, 115
+				})]
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				base.startElement(parser, name, attributes);
+				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bdew(this.outer));
+			}
+		}
+		
+		/// <summary>
+		/// Builds one table row from a row element: its index, height, optional row style and
+		/// hidden flag.
+		/// </summary>
+		[global::IKVM.Attributes.InnerClass(null, global::IKVM.Attributes.Modifiers.Private)]
+		internal class rowControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Final)]
+			internal net.obteren.format.xlsx.XlsxParser outer;
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
+			[global::IKVM.Attributes.LineNumberTable(5071)]
+			internal rowControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+					this(parser)
+			{
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(5071)]
+			private rowControl(net.obteren.format.xlsx.XlsxParser parser) : 
+					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+			{
+				this.outer = parser;
+			}
+			
+			/// <summary>
+			/// Only the exact value "1" counts as custom. Other truthy spellings such as "true" and
+			/// "on" are not accepted here, unlike customFormat.
+			/// </summary>
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					179, 143, 127, 5, 226, 73
+				})]
+			private bool isCustomHeight(net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				if (attributes.contains("customHeight") && global::java.lang.String.instancehelper_equals(attributes.getValue("customHeight"), (object) "1"))
+				{
+					return true;
+				}
+				return false;
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					179, 97, 115, 135, 127, 1, 187, 140, 108, 149, 
+					209, 105, 158, 187, 108, 125, 109, 110, 105, 220, 
+					109, 110, 151, 115
+				})]
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				// The "r" attribute is 1-based and is stored 0-based, so r="1" becomes 0. A
+				// missing or non-numeric value makes parseInt throw.
+				int rowIndex = global::java.lang.Integer.parseInt(attributes.getValue("r")) - 1;
+				net.obteren.format.xlsx.XlsxParser.bdeb(parser, rowIndex);
+				// The row is created with the table's current column count and is added to the
+				// table right away. Later steps in this method change the row after it is already
+				// in the table.
+				net.obteren.format.xlsx.XlsxParser.bcwy(parser).rowOn = new net.obteren.document.element.table.ElementRow(net.obteren.format.xlsx.XlsxParser.bcwy(parser).tableOn.getTrueNumColumns());
+				net.obteren.format.xlsx.XlsxParser.bcwy(parser).tableOn.addRow(net.obteren.format.xlsx.XlsxParser.bcwy(parser).rowOn);
+				string heightText = attributes.getValue("ht");
+				int height;
+				// An empty "ht" is handled the same as a missing one and falls back to the sheet's
+				// default height.
+				if (heightText != null && global::java.lang.String.instancehelper_length(heightText) > 0)
+				{
+					// The height is converted from points to twentieths of a point and truncated
+					// toward zero. For example, 15 becomes 300 and 12.75 becomes 255.
+					height = global::IKVM.Runtime.ByteCodeHelper.f2i(global::java.lang.Float.parseFloat(heightText) * 20f);
+				}
+				else
+				{
+					height = net.obteren.format.xlsx.XlsxParser.bcxi(parser).getHeight().getValue();
+				}
+				// A custom height is stored as a negative number, for example -300. The sign
+				// records the custom flag, so code that reads the height must use the absolute
+				// value.
+				if (this.isCustomHeight(attributes))
+				{
+					net.obteren.format.xlsx.XlsxParser.bcwy(parser).rowOn.getProps().setHeight(global::java.lang.Integer.valueOf(-height));
+				}
+				else
+				{
+					net.obteren.format.xlsx.XlsxParser.bcwy(parser).rowOn.getProps().setHeight(global::java.lang.Integer.valueOf(height));
+				}
+				string customFormat = attributes.getValue("customFormat");
+				string value;
+				// The row style is used only when customFormat is "1" or "on". When customFormat
+				// is absent or has any other value, "s" is ignored.
+				if (customFormat != null)
+				{
+					if (global::java.lang.String.instancehelper_equals(customFormat, (object) "1") || global::java.lang.String.instancehelper_equals(customFormat, (object) "on"))
+					{
+						value = attributes.getValue("s");
+						if (value != null && global::java.lang.String.instancehelper_length(value) > 0)
+						{
+							// A non-numeric "s" throws here. An empty "s" is skipped.
+							int style = global::java.lang.Integer.parseInt(value);
+							net.obteren.format.xlsx.XlsxParser.bcwy(parser).rowOn.getProps().setRowStyle(global::java.lang.Integer.valueOf(style));
+						}
+					}
+				}
+				value = attributes.getValue("hidden");
+				// An empty "hidden" leaves the row's visibility as it was.
+				if (value != null && global::java.lang.String.instancehelper_length(value) > 0)
+				{
+					net.obteren.format.xlsx.XlsxParser.bcwy(parser).rowOn.setHidden(net.obteren.format.ofc.OfficeMLParserBase.isTrueAttribute(value));
+				}
+				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bdec(this.outer));
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					179, 158, 108
+				})]
+			internal override void endElement(net.obteren.format.xlsx.XlsxParser parser, string name)
+			{
+				// Clearing the current row after the row element ends means content outside a row
+				// cannot attach to this one.
+				net.obteren.format.xlsx.XlsxParser.bcwy(parser).rowOn = null;
+			}
+		}
+		
+		/// <summary>
+		/// Marks a page break after the row named by a break entry.
+		/// </summary>
+		[global::IKVM.Attributes.InnerClass(null, global::IKVM.Attributes.Modifiers.Private)]
+		internal class row_brkControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Final)]
+			internal net.obteren.format.xlsx.XlsxParser outer;
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
+			[global::IKVM.Attributes.LineNumberTable(4556)]
+			internal row_brkControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+					this(parser)
+			{
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(4556)]
+			private row_brkControl(net.obteren.format.xlsx.XlsxParser parser) : 
+					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+			{
+				this.outer = parser;
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					177, 92, 140, 103, 132, 110, 100, 109, 233, 69
+				})]
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				string id = attributes.getValue("id");
+				// "id" is 1-based, so id="5" refers to row index 4. A missing id makes parseInt
+				// throw.
+				int rowIndex = global::java.lang.Integer.parseInt(id);
+				rowIndex += -1;
+				int lastRow = net.obteren.format.xlsx.XlsxParser.bcxo(parser).getNumRows() - 1;
+				// A break that points past the last row built so far is ignored, so the breaks
+				// must come after the rows they refer to.
+				if (rowIndex <= lastRow)
+				{
+					net.obteren.document.element.table.ElementRow row = net.obteren.format.xlsx.XlsxParser.bcxo(parser).getRow(rowIndex);
+					row.setBreakAfter(1);
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Handles run properties. It starts a new character run from the paragraph character and
+		/// decides, when the element ends, whether that run is kept, merged or added.
+		/// </summary>
+		[global::IKVM.Attributes.InnerClass(null, global::IKVM.Attributes.Modifiers.Private)]
+		internal class rPrControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Final)]
+			internal net.obteren.format.xlsx.XlsxParser outer;
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
+			[global::IKVM.Attributes.LineNumberTable(1686)]
+			internal rPrControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+					this(parser)
+			{
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(1686)]
+			private rPrControl(net.obteren.format.xlsx.XlsxParser parser) : 
+					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+			{
+				this.outer = parser;
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					166, 40, 127, 1, 150, 104, 140, 115
+				})]
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				net.obteren.format.xlsx.XlsxParser.DocPos pos = net.obteren.format.xlsx.XlsxParser.bcwy(parser);
+				net.obteren.document.element.ElementChar.baua();
+				// Every run starts from a copy based on the paragraph-level character, so run
+				// formatting is layered over it.
+				pos.charOn = new net.obteren.document.element.ElementChar(net.obteren.format.xlsx.XlsxParser.bcwy(parser).charPara);
+				// Runs are always marked left-to-right here.
+				net.obteren.format.xlsx.XlsxParser.bcwy(parser).charOn.ltr = global::java.lang.Boolean.valueOf(true);
+				if (net.obteren.format.xlsx.XlsxParser.bcwz(parser))
+				{
+					net.obteren.format.xlsx.XlsxParser.bcwy(parser).haveRunChar = true;
+				}
+				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bcxa(this.outer));
+			}
+
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					166, 51, 116, 104, 127, 1, 200, 127, 6, 118, 
+					193, 103, 108, 123, 118, 193, 124, 118
+				})]
+			internal override void endElement(net.obteren.format.xlsx.XlsxParser parser, string name)
+			{
+				// A pending font is applied only in these two parser states. It is then cleared so
+				// it cannot carry over into the next run.
+				if (net.obteren.format.xlsx.XlsxParser.bcww(parser) == 9 || net.obteren.format.xlsx.XlsxParser.bcww(parser) == 11)
+				{
+					if (net.obteren.format.xlsx.XlsxParser.bcwx(parser) != null)
+					{
+						net.obteren.format.xlsx.XlsxParser.bcwy(parser).charOn.setFont(new net.obteren.document.FontProperty(net.obteren.format.xlsx.XlsxParser.bcwx(parser).getName()));
+					}
+					net.obteren.format.xlsx.XlsxParser.bcwt(parser, null);
+				}
+				// When no run flag is set and the new run's formatting equals the previous run,
+				// the previous run object is reused. This keeps identical adjacent runs from being
+				// added twice.
+				if (!net.obteren.format.xlsx.XlsxParser.bcwz(parser) && net.obteren.format.xlsx.XlsxParser.bcwy(parser).charOn.equals(net.obteren.format.xlsx.XlsxParser.bcwy(parser).charLast))
+				{
+					net.obteren.format.xlsx.XlsxParser.bcwy(parser).charOn = net.obteren.format.xlsx.XlsxParser.bcwy(parser).charLast;
+				}
+				else
+				{
+					net.obteren.document.element.Element lastElement = net.obteren.format.xlsx.XlsxParser.bcxb(parser);
+					// If the last element is of type 3, the previous run takes on the new
+					// formatting in place instead of a new run being added.
+					if (lastElement != null && lastElement.getType() == 3)
+					{
+						net.obteren.format.xlsx.XlsxParser.bcwy(parser).charLast.assign(net.obteren.format.xlsx.XlsxParser.bcwy(parser).charOn);
+						net.obteren.format.xlsx.XlsxParser.bcwy(parser).charOn = net.obteren.format.xlsx.XlsxParser.bcwy(parser).charLast;
+					}
+					else
+					{
+						// Otherwise the run is added to the body and becomes the reference for the
+						// next comparison.
+						net.obteren.format.xlsx.XlsxParser.bcwy(parser).bodyOn.add(net.obteren.format.xlsx.XlsxParser.bcwy(parser).charOn);
+						net.obteren.format.xlsx.XlsxParser.bcwy(parser).charLast = net.obteren.format.xlsx.XlsxParser.bcwy(parser).charOn;
+					}
+				}
+			}
+		}
+		
+		[global::IKVM.Attributes.InnerClass(null, global::IKVM.Attributes.Modifiers.Private)]
+		internal class sControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Final)]
+			internal net.obteren.format.xlsx.XlsxParser outer;
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
+			[global::IKVM.Attributes.LineNumberTable(5542)]
+			internal sControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+					this(parser)
+			{
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(5542)]
+			private sControl(net.obteren.format.xlsx.XlsxParser parser) : 
+					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+			{
+				this.outer = parser;
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Throws(new string[]
+				{
+					"net.obteren.format.TemplateParseException", 
+					"net.obteren.env.xml.TinyException"
+				})]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					181, 55, 107
+				})]
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				base.startElement(parser, name, attributes);
+			}
+		}
+		
+		/// <summary>
+		/// Covers the shared string table. The flag is set for the table's lifetime and cleared
+		/// after the base end handling.
+		/// </summary>
+		[global::IKVM.Attributes.InnerClass(null, global::IKVM.Attributes.Modifiers.Private)]
+		internal class SharedStringTableControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Final)]
+			internal net.obteren.format.xlsx.XlsxParser outer;
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
+			[global::IKVM.Attributes.LineNumberTable(5587)]
+			internal SharedStringTableControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+					this(parser)
+			{
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(5587)]
+			private SharedStringTableControl(net.obteren.format.xlsx.XlsxParser parser) : 
+					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+			{
+				this.outer = parser;
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Throws(new string[]
+				{
+					"net.obteren.format.TemplateParseException", 
+					"net.obteren.env.xml.TinyException"
+				})]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					181, 100, 137, 104, 108, 115
+				})]
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				base.startElement(parser, name, attributes);
+				net.obteren.format.xlsx.XlsxParser.bdes(parser, true);
+				// Each table starts with a new, empty list, so entries from an earlier table are
+				// not kept.
+				net.obteren.format.xlsx.XlsxParser.bdet(parser, new global::java.util.ArrayList());
+				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bdeu(this.outer));
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Throws(new string[]
+				{
+					"net.obteren.env.xml.TinyException", 
+					"net.obteren.format.TemplateParseException"
+				})]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					181, 109, 136, 104
+				})]
+			internal override void endElement(net.obteren.format.xlsx.XlsxParser parser, string name)
+			{
+				base.endElement(parser, name);
+				// This is cleared after the base end handling runs, so that handling still sees
+				// the flag as set.
+				net.obteren.format.xlsx.XlsxParser.bdes(parser, false);
+			}
+		}
+		
+		/// <summary>
+		/// Registers each workbook sheet, except a sheet named "WR_DATA", which gets separate
+		/// handling.
+		/// </summary>
+		[global::IKVM.Attributes.InnerClass(null, global::IKVM.Attributes.Modifiers.Private)]
+		internal class sheetControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Final)]
+			internal net.obteren.format.xlsx.XlsxParser outer;
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
+			[global::IKVM.Attributes.LineNumberTable(2206)]
+			internal sheetControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+					this(parser)
+			{
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(2206)]
+			private sheetControl(net.obteren.format.xlsx.XlsxParser parser) : 
+					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+			{
+				this.outer = parser;
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					168, 48, 108, 119, 141, 110, 103, 110, 103, 161, 
+					127, 10, 109, 54, 135
+				})]
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				string sheetName = attributes.getValue("name");
+				// The "WR_DATA" name is matched exactly and is case-sensitive. The separate
+				// handling is skipped when bit 1 of the parse flags is set, and the sheet is then
+				// registered like any other.
+				if (global::java.lang.String.instancehelper_equals(sheetName, (object) "WR_DATA") && (parser.parseFlags & 1) == 0)
+				{
+					net.obteren.format.xlsx.XlsxParser.bcxx(parser, net.obteren.format.xlsx.XlsxParser.bcxy(parser));
+					if (net.obteren.format.xlsx.XlsxParser.bcxz(parser) >= net.obteren.format.xlsx.XlsxParser.bcya(parser))
+					{
+						net.obteren.format.xlsx.XlsxParser.bcyb(parser);
+					}
+					if (net.obteren.format.xlsx.XlsxParser.bcyc(parser) >= net.obteren.format.xlsx.XlsxParser.bcya(parser))
+					{
+						net.obteren.format.xlsx.XlsxParser.bcyd(parser);
+					}
+				}
+				else
+				{
+					// Only the exact state "hidden" marks a sheet as hidden. Any other state, such
+					// as "veryHidden", is registered as visible.
+					int hidden = (attributes.getValue("state") != null && global::java.lang.String.instancehelper_equals(attributes.getValue("state"), (object) "hidden")) ? 1 : 0;
+					// A missing or non-numeric sheetId makes parseInt throw.
+					net.obteren.format.xlsx.XlsxParser.bcxd(parser).addSheet(sheetName, global::java.lang.Integer.parseInt(attributes.getValue("sheetId")), attributes.getValue("r:id"), hidden != 0);
+				}
+			}
+		}
+		
+		[global::IKVM.Attributes.InnerClass(null, global::IKVM.Attributes.Modifiers.Private)]
+		internal class sheetProtectionControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Final)]
+			internal net.obteren.format.xlsx.XlsxParser outer;
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
+			[global::IKVM.Attributes.LineNumberTable(4884)]
+			internal sheetProtectionControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+					this(parser)
+			{
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(4884)]
+			private sheetProtectionControl(net.obteren.format.xlsx.XlsxParser parser) : 
+					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+			{
+				this.outer = parser;
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Throws(new string[]
+				{
+					"net.obteren.format.TemplateParseException"
+				})]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					178, 166, 189, 2, 97, 153
+				})]
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				// The protection element is captured as a fragment. It starts here and is
+				// completed in endElement.
+				try
+				{
+					net.obteren.format.xlsx.XlsxParser.bcxf(parser).startFragment();
+				}
+				catch (global::java.io.IOException ex)
+				{
+					// I/O failures are rethrown as template parse errors that carry the element
+					// path.
+					throw new net.obteren.format.TemplateParseException(ex, 2, parser.getStackPath(), net.obteren.format.xlsx.XlsxParser.bcxg(parser));
+				}
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Throws(new string[]
+				{
+					"net.obteren.env.xml.TinyException", 
+					"net.obteren.format.TemplateParseException"
+				})]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					178, 174, 191, 14, 2, 97, 153
+				})]
+			internal override void endElement(net.obteren.format.xlsx.XlsxParser parser, string name)
+			{
+				try
+				{
+					// The completed fragment is stored as the sheet's protection setting.
+					net.obteren.format.xlsx.XlsxParser.bcxi(parser).getSheetProtection().setValue(net.obteren.format.xlsx.XlsxParser.bcxf(parser).completeFragment());
+				}
+				catch (global::java.io.IOException ex)
+				{
+					throw new net.obteren.format.TemplateParseException(ex, 2, parser.getStackPath(), net.obteren.format.xlsx.XlsxParser.bcxg(parser));
+				}
+			}
+		}
+		
+		[global::IKVM.Attributes.InnerClass(null, global::IKVM.Attributes.Modifiers.Private)]
+		internal class sheetsControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Final)]
+			internal net.obteren.format.xlsx.XlsxParser outer;
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
+			[global::IKVM.Attributes.LineNumberTable(2192)]
+			internal sheetsControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+					this(parser)
+			{
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(2192)]
+			private sheetsControl(net.obteren.format.xlsx.XlsxParser parser) : 
+					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+			{
+				this.outer = parser;
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					168, 33, 115
+				})]
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bcxw(this.outer));
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					168, 37, 184
+				})]
+			internal override void endElement(net.obteren.format.xlsx.XlsxParser parser, string name)
+			{
+				// Theme images are saved only after the whole sheet list has been read.
+				parser.saveThemeImages(net.obteren.format.xlsx.XlsxParser.bcws(parser).getHeader().getTheme());
+			}
+		}
+		
+		/// <summary>
+		/// Starts one shared-string entry with a new paragraph, paragraph character, current run
+		/// and body list.
+		/// </summary>
+		[global::IKVM.Attributes.InnerClass(null, global::IKVM.Attributes.Modifiers.Private)]
+		internal class siControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Final)]
+			internal net.obteren.format.xlsx.XlsxParser outer;
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
+			[global::IKVM.Attributes.LineNumberTable(3756)]
+			internal siControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+					this(parser)
+			{
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(3756)]
+			private siControl(net.obteren.format.xlsx.XlsxParser parser) : 
+					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+			{
+				this.outer = parser;
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					174, 61, 145, 112, 112, 114, 127, 1, 150, 112, 
+					119, 108
+				})]
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bdcj(this.outer));
+				net.obteren.format.xlsx.XlsxParser.bcwy(parser).paraOn = new net.obteren.document.element.ElementPara();
+				net.obteren.format.xlsx.XlsxParser.bcwy(parser).charPara = new net.obteren.document.element.ElementChar();
+				// The paragraph character is prepared before any run is copied from it, so every
+				// run inherits this setup.
+				net.obteren.format.xlsx.XlsxParser.bdck(parser, net.obteren.format.xlsx.XlsxParser.bcwy(parser).charPara, 0);
+				net.obteren.format.xlsx.XlsxParser.DocPos pos = net.obteren.format.xlsx.XlsxParser.bcwy(parser);
+				net.obteren.document.element.ElementChar.baua();
+				pos.charOn = new net.obteren.document.element.ElementChar(net.obteren.format.xlsx.XlsxParser.bcwy(parser).charPara);
+				// The first run is also the last run, so the first run-properties comparison has
+				// something to compare against.
+				net.obteren.format.xlsx.XlsxParser.bcwy(parser).charLast = net.obteren.format.xlsx.XlsxParser.bcwy(parser).charOn;
+				net.obteren.format.xlsx.XlsxParser.bcwy(parser).bodyOn = new net.obteren.document.ListBody();
+				// The body is added to the list when the entry begins, so the list position
+				// matches the entry's order even before the body is filled.
+				net.obteren.format.xlsx.XlsxParser.bdcl(parser).add(net.obteren.format.xlsx.XlsxParser.bcwy(parser).bodyOn);
+				// Set at the start so the first run-properties element is not merged into the
+				// initial run.
+				net.obteren.format.xlsx.XlsxParser.bcwy(parser).haveRunChar = true;
+			}
+		}
+		
+		[global::IKVM.Attributes.InnerClass(null, global::IKVM.Attributes.Modifiers.Private)]
+		internal class spPrControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Final)]
+			internal net.obteren.format.xlsx.XlsxParser outer;
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
+			[global::IKVM.Attributes.LineNumberTable(2660)]
+			internal spPrControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+					this(parser)
+			{
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(2660)]
+			private spPrControl(net.obteren.format.xlsx.XlsxParser parser) : 
+					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+			{
+				this.outer = parser;
+			}
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.LineNumberTable(new byte[]
+				{
+					169, 244, 115
+				})]
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			{
+				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bczn(this.outer));
+			}
+		}
+		
+		[global::IKVM.Attributes.InnerClass(null, global::IKVM.Attributes.Modifiers.Private)]
+		internal partial class srcRectControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
+		{
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Final)]
+			internal net.obteren.format.xlsx.XlsxParser outer;
+			
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
+			[global::IKVM.Attributes.LineNumberTable(2652)]
+			internal srcRectControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+					this(parser)
+			{
+			}
+		}
+	}
+}

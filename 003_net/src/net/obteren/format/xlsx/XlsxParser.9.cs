@@ -1,0 +1,106 @@
+using System;
+using NetSupport.IO;
+using net.obteren.format;
+namespace net.obteren.format.xlsx
+{
+	public partial class XlsxParser:net.obteren.format.ExcelParser
+	{
+		
+		internal partial class wsDr_AlternateContentControl:XlsxParser.XlsxControl
+		{
+			internal override void  endElement(XlsxParser parser, System.String localName)
+			{
+				try
+				{
+					// Completing the fragment yields the floater name; the fragment is cleared
+					// first so the next drawing element starts without it.
+					parser.pictureName = parser.curFragment.completeFragment();
+					parser.curFragment = null;
+					parser.preProcessSheet.addFloater(parser.pictureName);
+					// Reset so a later element cannot register the same floater twice.
+					parser.pictureName = null;
+				}
+				catch (java.io.IOException ioe)
+				{
+					// Parse failures are rethrown with the element stack path and last element
+					// line so the template location can be reported.
+					String path = parser.getStackPath();
+					throw new TemplateParseException(ioe, 2, path, parser.lastElemLine);
+				}
+			}
+		}
+
+		internal class xfrmControl:XlsxParser.XlsxControl
+		{
+			internal xfrmControl(XlsxParser enclosingInstance):base(enclosingInstance)
+			{
+				InitBlock(enclosingInstance);
+			}
+
+			private void  InitBlock(XlsxParser enclosingInstance)
+			{
+				this.enclosingInstance = enclosingInstance;
+			}
+			private XlsxParser enclosingInstance;
+
+			internal override void  startElement(XlsxParser parser, System.String qname, OfficeMLParserBase.OfficeMLAttributes atts)
+			{
+				// Each transform attribute is optional; an absent attribute leaves the shape's
+				// current value untouched.
+				if (atts.contains("rot"))
+					parser.curShape.setRotation(java.lang.Integer.valueOf(atts.getValue("rot")));
+				if (atts.contains("flipH"))
+					parser.curShape.setFlipH(java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(atts.getValue("flipH"))));
+				if (atts.contains("flipV"))
+					parser.curShape.setFlipV(java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(atts.getValue("flipV"))));
+				// Child elements of the transform are handled by a dedicated parser from here on.
+				parser.switchParser(parser.new_xfrmXForm());
+			}
+		}
+
+		internal class wsDr_ChoiceControl:XlsxParser.XlsxControl
+		{
+			internal override void  startElement(XlsxParser parser, System.String qname, OfficeMLParserBase.OfficeMLAttributes atts)
+			{
+				// Any choice element hands the following content to the graphic frame parser,
+				// whatever its attributes.
+				parser.switchParser(enclosingInstance.new_graphicFrameXForm());
+			}
+			internal wsDr_ChoiceControl(XlsxParser enclosingInstance):base(enclosingInstance)
+			{
+				InitBlock(enclosingInstance);
+			}
+
+			private void  InitBlock(XlsxParser enclosingInstance)
+			{
+				this.enclosingInstance = enclosingInstance;
+			}
+			private XlsxParser enclosingInstance;
+		}
+
+		/// <summary>
+		/// Base handler for one element; every callback is a no-op unless a subclass overrides it.
+		/// </summary>
+		internal class XlsxControl:java.lang.Object
+		{
+			virtual internal void  startElement(XlsxParser parser, System.String qname, OfficeMLParserBase.OfficeMLAttributes atts)
+			{
+			}
+			virtual internal void  endElement(XlsxParser parser, System.String qname)
+			{
+			}
+			virtual internal void  addText(XlsxParser parser, System.String localName, System.String text)
+			{
+			}
+			internal XlsxControl(XlsxParser enclosingInstance)
+			{
+				InitBlock(enclosingInstance);
+			}
+			private void  InitBlock(XlsxParser enclosingInstance)
+			{
+				this.enclosingInstance = enclosingInstance;
+			}
+			private XlsxParser enclosingInstance;
+		}
+	}
+}

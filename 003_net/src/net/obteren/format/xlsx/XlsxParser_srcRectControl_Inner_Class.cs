@@ -1,0 +1,646 @@
+using IKVM.Attributes;
+using IKVM.Runtime;
+using System.Runtime.CompilerServices;
+using net.obteren.document;
+using net.obteren.document.element;
+using net.obteren.format;
+using net.obteren.util;
+
+namespace net.obteren.format.xlsx
+{
+  public partial class XlsxParser : ExcelParser
+  {
+    internal partial class srcRectControl : XlsxParser.XlsxControl
+    {
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(2652)]
+      private srcRectControl(XlsxParser thisf) : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.bdlf = thisf;
+      }
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(new byte[] {169, 237, 127, 0})]
+      internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+      {
+        XlsxParser.bcyw(parser).setCrop(XlsxParser.bczm(this.bdlf, XlsxParser.bcys(parser), attrs));
+      }
+    }
+
+    [InnerClass((string)null, Modifiers.Private)]
+    internal class stretchControl : XlsxParser.XlsxControl
+    {
+      [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+      internal XlsxParser outer;
+
+      [Modifiers(Modifiers.Synthetic)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(2703)]
+      internal stretchControl(XlsxParser param0, XlsxParser.dkv param1)
+        : this(param0)
+      {
+      }
+
+      [LineNumberTable(2703)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      private stretchControl(XlsxParser thisf)
+        : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.outer = thisf;
+      }
+
+      [LineNumberTable(new byte[] {170, 31, 115})]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+      {
+        XlsxParser.bcwv(parser, XlsxParser.bczp(this.outer));
+      }
+
+      [LineNumberTable(new byte[] {170, 37, 109, 115})]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [Throws(new string[] {"net.windward.env.xml.TinyException", "net.windward.format.TemplateParseException"})]
+      internal override void endElement(XlsxParser parser, string name)
+      {
+        // A stretch is only created when none was set by a child element, so an explicit stretch
+        // is never overwritten.
+        if (XlsxParser.bcyw(parser).getStretch() != null)
+          return;
+        XlsxParser.bcyw(parser).setStretch(new net.obteren.document.element.ElementPict.ElementStretch(null));
+      }
+    }
+
+    [InnerClass((string)null, Modifiers.Private)]
+    internal class StylesControl : XlsxParser.XlsxControl
+    {
+      [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+      internal XlsxParser outer;
+
+      [Modifiers(Modifiers.Synthetic)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(5560)]
+      internal StylesControl(XlsxParser param0, XlsxParser.dkv param1)
+        : this(param0)
+      {
+      }
+
+      [LineNumberTable(5560)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      private StylesControl(XlsxParser thisf)
+        : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.outer = thisf;
+      }
+
+      [Throws(new string[] {"net.windward.format.TemplateParseException", "net.windward.env.xml.TinyException"})]
+      [LineNumberTable(new byte[] {181, 73, 137, 104, 115})]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+      {
+        // The flag is turned on after the base start handling and turned off after the base end
+        // handling. This keeps it set for everything nested inside the style sheet.
+        base.startElement(parser, name, attrs);
+        XlsxParser.bdeo(parser, true);
+        XlsxParser.bcwv(parser, XlsxParser.bdep(this.outer));
+      }
+
+      [Throws(new string[] {"net.windward.env.xml.TinyException", "net.windward.format.TemplateParseException"})]
+      [LineNumberTable(new byte[] {181, 81, 136, 104})]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal override void endElement(XlsxParser parser, string name)
+      {
+        base.endElement(parser, name);
+        XlsxParser.bdeo(parser, false);
+      }
+    }
+
+    [InnerClass((string)null, Modifiers.Private)]
+    internal class SubjectControl : XlsxParser.XlsxControl
+    {
+      [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+      internal XlsxParser outer;
+
+      [Modifiers(Modifiers.Synthetic)]
+      [LineNumberTable(1608)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal SubjectControl(XlsxParser param0, XlsxParser.dkv param1)
+        : this(param0)
+      {
+      }
+
+      [LineNumberTable(1608)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      private SubjectControl(XlsxParser thisf)
+        : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.outer = thisf;
+      }
+
+      [LineNumberTable(new byte[] {165, 217, 159, 24})]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal override void addText(XlsxParser parser, string name, string value)
+      {
+        // Appends to the existing subject, because text may arrive in several chunks. The subject
+        // is expected to start as non-null, or the StringBuilder appends "null".
+        XlsxParser.bcws(parser).getHeader().setSubject(new java.lang.StringBuilder().append(XlsxParser.bcws(parser).getHeader().getSubject()).append(value).toString());
+      }
+    }
+
+    [InnerClass((string)null, Modifiers.Private)]
+    internal class szControl : XlsxParser.XlsxControl
+    {
+      [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+      internal XlsxParser outer;
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [Modifiers(Modifiers.Synthetic)]
+      [LineNumberTable(1809)]
+      internal szControl(XlsxParser param0, XlsxParser.dkv param1)
+        : this(param0)
+      {
+      }
+
+      [LineNumberTable(1809)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      private szControl(XlsxParser thisf)
+        : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.outer = thisf;
+      }
+
+      [LineNumberTable(new byte[] {166, 162, 113, 116, 105, 127, 9})]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+      {
+        // The font size is parsed as a float, so fractional sizes are accepted.
+        float num = java.lang.Float.parseFloat(attrs.getValue("val"));
+        // For modes 9 and 11 the size is doubled before rounding.
+        if (XlsxParser.bcww(parser) == (short) 9 || XlsxParser.bcww(parser) == (short) 11)
+          num = (float) ((double) num * 2.0);
+        // Rounds half up to a whole size, for example 10.5 becomes 11, or 21 after doubling.
+        XlsxParser.bcwy(parser).charOn.setFontSize(java.lang.Integer.valueOf(ByteCodeHelper.d2i((double) num + 0.5)));
+      }
+    }
+
+    [InnerClass((string)null, Modifiers.Private)]
+    internal class tableControl : XlsxParser.XlsxControl
+    {
+      [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+      internal XlsxParser outer;
+
+      [Modifiers(Modifiers.Synthetic)]
+      [LineNumberTable(2078)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal tableControl(XlsxParser param0, XlsxParser.dkv param1)
+        : this(param0)
+      {
+      }
+
+      [LineNumberTable(2078)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      private tableControl(XlsxParser thisf)
+        : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.outer = thisf;
+      }
+
+      [LineNumberTable(new byte[] {167, 174, 104, 147, 108, 122, 115, 103, 104, 104, 145, 117})]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+      {
+        // A table paragraph style is created only when none exists yet. TableDefinitionControl
+        // always replaces it.
+        if (XlsxParser.bcxk(parser) == null)
+          XlsxParser.bcxl(parser, ParaStyle.createStyle(XlsxParser.bcxc(parser), 1));
+        // The "ref" value must have the form "start:end". Without a colon, indexOf returns -1, so
+        // the end becomes the whole string and the start substring call fails.
+        string cellRange = attrs.getValue("ref");
+        string rangeEnd = java.lang.String.instancehelper_substring(cellRange, java.lang.String.instancehelper_indexOf(cellRange, ":") + 1, java.lang.String.instancehelper_length(cellRange));
+        string rangeStart = java.lang.String.instancehelper_substring(cellRange, 0, java.lang.String.instancehelper_indexOf(cellRange, ":"));
+        PointInt cell = net.obteren.util.ExcelReference.Cell.ConvertToCellPosition(rangeStart);
+        PointInt cellPosition = net.obteren.util.ExcelReference.Cell.ConvertToCellPosition(rangeEnd);
+        // When table style props already exist, they are copied and only the cell range is
+        // overridden. This keeps flags set earlier.
+        if (XlsxParser.bcxm(parser) == null)
+          XlsxParser.bcxn(parser, new TableStyleProps(cell, cellPosition));
+        else
+          XlsxParser.bcxn(parser, XlsxParser.bcxm(parser).dupWithOverrides(cell, cellPosition));
+      }
+    }
+
+    [InnerClass((string)null, Modifiers.Private)]
+    internal class TableDefinitionControl : XlsxParser.XlsxControl
+    {
+      [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+      internal XlsxParser outer;
+
+      [LineNumberTable(5605)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [Modifiers(Modifiers.Synthetic)]
+      internal TableDefinitionControl(XlsxParser param0, XlsxParser.dkv param1)
+        : this(param0)
+      {
+      }
+
+      [LineNumberTable(5605)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      private TableDefinitionControl(XlsxParser thisf)
+        : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.outer = thisf;
+      }
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [Throws(new string[] {"net.windward.format.TemplateParseException", "net.windward.env.xml.TinyException"})]
+      [LineNumberTable(new byte[] {181, 118, 137, 113, 115, 108, 122, 115, 108, 102, 99, 104, 108, 108, 104, 108, 42, 134})]
+      internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+      {
+        base.startElement(parser, name, attrs);
+        XlsxParser.bcwv(parser, XlsxParser.bdev(this.outer));
+        XlsxParser.bcxl(parser, ParaStyle.createStyle(XlsxParser.bcxc(parser), 1));
+        string cellRange = attrs.getValue("ref");
+        string rangeEnd = java.lang.String.instancehelper_substring(cellRange, java.lang.String.instancehelper_indexOf(cellRange, ":") + 1, java.lang.String.instancehelper_length(cellRange));
+        string rangeStart = java.lang.String.instancehelper_substring(cellRange, 0, java.lang.String.instancehelper_indexOf(cellRange, ":"));
+        string str1 = attrs.getValue("headerRowCount");
+        java.lang.Boolean headerRow = (java.lang.Boolean) null;
+        java.lang.Boolean totalsRow = (java.lang.Boolean) null;
+        // Only a missing headerRowCount sets the header flag to true. Any present value, including
+        // "0", leaves it null, which means unspecified.
+        if (str1 == null)
+          headerRow = java.lang.Boolean.valueOf(true);
+        string str2 = attrs.getValue("totalsRowCount");
+        // A totalsRowCount greater than zero marks a totals row. Zero or a missing value leaves it
+        // null.
+        if (str2 != null && java.lang.Integer.parseInt(str2) > 0)
+          totalsRow = java.lang.Boolean.valueOf(true);
+        PointInt cell = net.obteren.util.ExcelReference.Cell.ConvertToCellPosition(rangeStart);
+        PointInt cellPosition = net.obteren.util.ExcelReference.Cell.ConvertToCellPosition(rangeEnd);
+        // Always starts a fresh TableStyleProps for this table, replacing any earlier one.
+        XlsxParser.bcxn(parser, new TableStyleProps(headerRow, totalsRow, cell, cellPosition));
+      }
+    }
+
+    [InnerClass((string)null, Modifiers.Private)]
+    internal class tablePartControl : XlsxParser.XlsxControl
+    {
+      [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+      internal XlsxParser outer;
+
+      [Modifiers(Modifiers.Synthetic)]
+      [LineNumberTable(2071)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal tablePartControl(XlsxParser param0, XlsxParser.dkv param1)
+        : this(param0)
+      {
+      }
+
+      [LineNumberTable(2071)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      private tablePartControl(XlsxParser thisf)
+        : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.outer = thisf;
+      }
+
+      [LineNumberTable(new byte[] {167, 167, 120})]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+      {
+        // Records the relationship id of each table part, so the table definitions can be found
+        // and read later.
+        XlsxParser.bcxi(parser).addTbPart(attrs.getValue("r:id"));
+      }
+    }
+
+    [InnerClass((string)null, Modifiers.Private)]
+    internal class tablePartsControl : XlsxParser.XlsxControl
+    {
+      [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+      internal XlsxParser outer;
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(2065)]
+      [Modifiers(Modifiers.Synthetic)]
+      internal tablePartsControl(XlsxParser param0, XlsxParser.dkv param1)
+        : this(param0)
+      {
+      }
+
+      [LineNumberTable(2065)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      private tablePartsControl(XlsxParser thisf)
+        : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.outer = thisf;
+      }
+
+      [LineNumberTable(new byte[] {167, 161, 115})]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+      {
+        XlsxParser.bcwv(parser, XlsxParser.bcxj(this.outer));
+      }
+    }
+
+    [InnerClass((string)null, Modifiers.Private)]
+    internal class tableStyleInfoControl : XlsxParser.XlsxControl
+    {
+      [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+      internal XlsxParser outer;
+
+      [Modifiers(Modifiers.Synthetic)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(2116)]
+      internal tableStyleInfoControl(XlsxParser param0, XlsxParser.dkv param1)
+        : this(param0)
+      {
+      }
+
+      [LineNumberTable(2116)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      private tableStyleInfoControl(XlsxParser thisf)
+        : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.outer = thisf;
+      }
+
+      [LineNumberTable(new byte[] {167, 213, 127, 1, 136, 109, 100, 109, 109, 100, 109, 109, 100, 109, 109, 100, 141, 109, 104, 148, 122, 118, 104})]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+      {
+        // The style name is recorded even when it is null, so the names list stays parallel to the
+        // props list added below.
+        XlsxParser.bcxo(parser).getProps().addToTblStylesList(new StringProperty(attrs.getValue("name")));
+        java.lang.Boolean showFirstColumn = (java.lang.Boolean) null;
+        java.lang.Boolean showLastColumn = (java.lang.Boolean) null;
+        java.lang.Boolean showRowStripes = (java.lang.Boolean) null;
+        java.lang.Boolean showColumnStripes = (java.lang.Boolean) null;
+        // Each flag stays null when its attribute is missing, so "not stated" can be told apart
+        // from false when overrides are merged.
+        string str1 = attrs.getValue("showFirstColumn");
+        if (str1 != null)
+          showFirstColumn = java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(str1));
+        string str2 = attrs.getValue("showLastColumn");
+        if (str2 != null)
+          showLastColumn = java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(str2));
+        string str3 = attrs.getValue("showRowStripes");
+        if (str3 != null)
+          showRowStripes = java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(str3));
+        string str4 = attrs.getValue("showColumnStripes");
+        if (str4 != null)
+          showColumnStripes = java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(str4));
+        string styleName = attrs.getValue("name");
+        // When props already exist from the table range, the show flags and name are merged into a
+        // copy of them. The two null arguments leave those settings unchanged.
+        if (XlsxParser.bcxm(parser) == null)
+          XlsxParser.bcxn(parser, new TableStyleProps(showFirstColumn, showLastColumn, showRowStripes, showColumnStripes, styleName));
+        else
+          XlsxParser.bcxn(parser, XlsxParser.bcxm(parser).dupWithOverrides(showFirstColumn, (java.lang.Boolean) null, showLastColumn, (java.lang.Boolean) null, showRowStripes, showColumnStripes, styleName));
+        // The finished props are stored and then cleared, so the next table starts without stale
+        // state.
+        XlsxParser.bcxo(parser).getProps().addToTblStylesPropsList(XlsxParser.bcxm(parser));
+        XlsxParser.bcxn(parser, (TableStyleProps) null);
+      }
+    }
+
+    [InnerClass((string)null, Modifiers.Private)]
+    internal class tabStyleElement_Control : XlsxParser.XlsxControl
+    {
+      [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+      internal XlsxParser outer;
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(3689)]
+      [Modifiers(Modifiers.Synthetic)]
+      internal tabStyleElement_Control(XlsxParser param0, XlsxParser.dkv param1)
+        : this(param0)
+      {
+      }
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(3689)]
+      private tabStyleElement_Control(XlsxParser thisf)
+        : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.outer = thisf;
+      }
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(new byte[] {173, 249, 108, 99, 113, 223, 10})]
+      internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+      {
+        // Elements without a dxfId are ignored. Otherwise the id is an index into dxfTbs and must
+        // be in range, or the get call throws.
+        string str = attrs.getValue("dxfId");
+        if (str == null)
+          return;
+        int index = java.lang.Integer.parseInt(attrs.getValue("dxfId"));
+        XlsxParser.bdcf(parser).setTableStyle(attrs.getValue("type"), (TableStyle) parser.dxfTbs.@get(index));
+      }
+
+      internal override void endElement(XlsxParser parser, string name)
+      {
+      }
+    }
+
+    [InnerClass((string)null, Modifiers.Private)]
+    internal class tabStyles_Control : XlsxParser.XlsxControl
+    {
+      [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+      internal XlsxParser outer;
+
+      [LineNumberTable(3661)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [Modifiers(Modifiers.Synthetic)]
+      internal tabStyles_Control(XlsxParser param0, XlsxParser.dkv param1)
+        : this(param0)
+      {
+      }
+
+      [LineNumberTable(3661)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      private tabStyles_Control(XlsxParser thisf)
+        : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.outer = thisf;
+      }
+
+      [LineNumberTable(new byte[] {173, 221, 115})]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+      {
+        XlsxParser.bcwv(parser, XlsxParser.bdcb(this.outer));
+      }
+    }
+
+    [InnerClass((string)null, Modifiers.Private)]
+    internal class tControl : XlsxParser.XlsxControl
+    {
+      [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+      internal XlsxParser outer;
+      private java.lang.StringBuffer buf;
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(1869)]
+      [Modifiers(Modifiers.Synthetic)]
+      internal tControl(XlsxParser param0, XlsxParser.dkv param1)
+        : this(param0)
+      {
+      }
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(1869)]
+      private tControl(XlsxParser thisf)
+        : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.outer = thisf;
+      }
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(new byte[] {166, 224, 104, 141, 120})]
+      internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
+      {
+        // The buffer is reused between elements. It is cleared at each start so the text of one
+        // element never carries over into the next.
+        if (this.buf == null)
+          this.buf = new java.lang.StringBuffer();
+        else
+          this.buf.delete(0, this.buf.length());
+      }
+
+      /// <summary>
+      /// Text can arrive in several chunks, so it is accumulated here and only processed at the end
+      /// of the element.
+      /// </summary>
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(new byte[] {166, 231, 109})]
+      internal override void addText(XlsxParser parser, string name, string value)
+      {
+        this.buf.append(value);
+      }
+
+      /// <summary>
+      /// Splits the collected run text at each '\n'. Text before the first break goes into the
+      /// first ElementText, each later segment gets a new ElementText, and each newline adds its
+      /// own ElementEoln. Example: "ab\n\ncd" gives text "ab", two ElementEoln(1), then text "cd".
+      /// </summary>
+      [Throws(new string[] {"net.windward.env.xml.TinyException", "net.windward.format.TemplateParseException"})]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(new byte[] {166, 236, 118, 172, 127, 17, 127, 1, 182, 103, 108, 118, 159, 4, 124, 182, 135, 109, 109, 104, 104, 138, 104, 147, 149, 107, 129, 104, 99, 99, 105, 108, 101, 100, 142, 103, 108, 147, 161, 100, 108, 133, 103, 108, 179, 114, 119, 168, 102, 97, 100, 101})]
+      internal override void endElement(XlsxParser parser, string name)
+      {
+        AssertException._assert(XlsxParser.bcwy(parser).mode != 2);
+        string val = this.buf.toString();
+        // A character element is only created when the run has no run-level formatting of its own
+        // and the current format differs from the paragraph format. This avoids adding a redundant
+        // char element for every run.
+        if (!XlsxParser.bcwy(parser).haveRunChar && !XlsxParser.bcwy(parser).charOn.equals((object) XlsxParser.bcwy(parser).charPara))
+        {
+          ElementChar.baua();
+          XlsxParser.bcwy(parser).charOn = new net.obteren.document.element.ElementChar(XlsxParser.bcwy(parser).charPara);
+          XlsxParser.bcwy(parser).charOn.ltr = java.lang.Boolean.valueOf(true);
+          Element byCell = XlsxParser.bcxb(parser);
+          // A type-3 element from the cell is reused by copying the new formatting into it,
+          // instead of adding a second char element to the body.
+          if (byCell != null && byCell.getType() == (ushort) 3)
+          {
+            ((ElementChar) byCell).assign(XlsxParser.bcwy(parser).charOn);
+            XlsxParser.bcwy(parser).charOn = XlsxParser.bcwy(parser).charLast = (ElementChar) byCell;
+          }
+          else
+            XlsxParser.bcwy(parser).bodyOn.add((Element) XlsxParser.bcwy(parser).charOn);
+          XlsxParser.bcwy(parser).charLast = XlsxParser.bcwy(parser).charOn;
+        }
+        Element element = XlsxParser.bcxb(parser);
+        ElementChar charOn = XlsxParser.bcwy(parser).charOn;
+        ElementText elementText;
+        // When the current cell element is a type-9 element, the new text is appended to it. The
+        // whole combined text is then used for font-region detection and line splitting.
+        if (element != null && element.getType() == (ushort) 9)
+        {
+          elementText = (ElementText) element;
+          elementText.append(val);
+          // From here on, val holds the merged text, not only this run, so the splitting below
+          // covers the earlier text as well.
+          val = elementText.getText();
+        }
+        else
+        {
+          elementText = new ElementText(val);
+          XlsxParser.bcwy(parser).bodyOn.add((Element) elementText);
+        }
+        // The charset is chosen from the final text, so it reflects everything appended to the
+        // cell so far.
+        charOn.setCharset(this.outer.calculateFontRegion(val, charOn));
+        // With no newline, the whole value stays as one ElementText and nothing more is added.
+        if (java.lang.String.instancehelper_indexOf(val, 10) == -1)
+          return;
+        int length = java.lang.String.instancehelper_length(val);
+        int start = 0;
+        int first = 1;
+        while (start < length)
+        {
+          int pos = java.lang.String.instancehelper_indexOf(val, 10, start);
+          if (pos == -1)
+          {
+            // When the value holds no earlier break, the existing element is reused rather than a
+            // new one added.
+            if (first != 0)
+              elementText.setText(val, start, length);
+            else
+            {
+              elementText = new ElementText();
+              elementText.setText(val, start, length);
+              XlsxParser.bcwy(parser).bodyOn.add((Element) elementText);
+            }
+            return;
+          }
+          if (first != 0)
+          {
+            elementText.setText(val, start, pos);
+            first = 0;
+          }
+          else
+          {
+            elementText = new ElementText();
+            elementText.setText(val, start, pos);
+            XlsxParser.bcwy(parser).bodyOn.add((Element) elementText);
+          }
+          // Consecutive newlines each add a separate ElementEoln, so blank lines are kept. A
+          // trailing newline ends the loop with no empty text element after it.
+          while (pos < length && java.lang.String.instancehelper_charAt(val, pos) == '\n')
+          {
+            XlsxParser.bcwy(parser).bodyOn.add((Element) new ElementEoln(1));
+            ++pos;
+          }
+          // Stops once the string ends in newlines, so no zero-length ElementText is created.
+          if (pos >= length)
+            break;
+          start = pos;
+        }
+      }
+    }
+
+    [InnerClass((string)null, Modifiers.Private)]
+    internal partial class ThreadedCommentControl : XlsxParser.XlsxControl
+    {
+      [Modifiers(Modifiers.Final | Modifiers.Synthetic)]
+      internal XlsxParser outer;
+
+      [LineNumberTable(5654)]
+      [Modifiers(Modifiers.Synthetic)]
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      internal ThreadedCommentControl(XlsxParser param0, XlsxParser.dkv param1)
+        : this(param0)
+      {
+      }
+
+      [MethodImpl(MethodImplOptions.NoInlining)]
+      [LineNumberTable(5654)]
+      private ThreadedCommentControl(XlsxParser thisf)
+        : base(thisf, (XlsxParser.dkv) null)
+      {
+        this.outer = thisf;
+      }
+    }
+  }
+}

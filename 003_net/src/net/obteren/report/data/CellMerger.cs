@@ -1,0 +1,606 @@
+using java.lang;
+using java.util;
+using net.obteren.document.element.table;
+using net.obteren.report.data.expansion;
+using net.obteren.tags;
+
+namespace net.obteren.report.data
+{
+    /// <summary>
+    /// This tracks vertical merges while template rows are repeated. It keeps a stack of levels,
+    /// each mapping a source reference id to its output parent cell, plus per-source deques of
+    /// output children.
+    /// </summary>
+    public class CellMerger : Object
+    {
+        /// <summary>
+        /// Each level is a map from a source reference id to the output parent cell. The top of the
+        /// stack is the current level.
+        /// </summary>
+        private Deque srcParentMaps;
+
+        /// <summary>
+        /// Maps a source parent's reference id to a deque of output children, with the newest at
+        /// the head.
+        /// </summary>
+        private Map destMergeMap;
+
+        /// <summary>
+        /// Maps a skipped source parent to its replacement output cell, or to null while no
+        /// replacement has been set.
+        /// </summary>
+        private Map skippedFirstMergeCells;
+
+        private Map forEachGroupMergeMap;
+
+        private Map pendingRemovals;
+
+        internal virtual void merge(ElementCell srcCell, ElementCell dstCell, ForEachGroup group, Context context)
+        {
+            // A child whose parent was skipped must be rehomed. The first such child is promoted
+            // to be the parent, and every later child is pointed at that promoted cell.
+            if (srcCell.isVertMerged() && !srcCell.isFirstVertMerged() && isVertMergeParentSkipped(srcCell))
+            {
+                if (!isVertMergeReplacementAssigned(srcCell))
+                {
+                    transferVertMergeParentToNext(srcCell, dstCell);
+                }
+                else
+                {
+                    assignNewVertMergeParentToCell(srcCell, dstCell);
+                }
+            }
+
+            // This needs at least one level pushed with push().
+            ElementCell elementCell = (ElementCell)((Map)srcParentMaps.peek()).get((object)Integer.valueOf(srcCell.getReferenceId()));
+
+            if (elementCell != null)
+            {
+                // A merge started earlier continues only if the output row directly above has a
+                // vertically merged cell in this column. Otherwise the stale parent entry is
+                // dropped and this cell starts over below.
+                if (continueMergeWithThisCell(dstCell, context))
+                {
+                    update(dstCell, elementCell);
+                    if (context != null && ((Map)srcParentMaps.peek()).containsKey((object)Integer.valueOf(srcCell.getReferenceId())))
+                    {
+                        context.setSkipCell(srcCell);
+                    }
+                    return;
+                }
+                else
+                {
+                    ((Map)srcParentMaps.peek()).remove((object)Integer.valueOf(srcCell.getReferenceId()));
+                }
+            }
+
+            if (srcCell.isFirstVertMerged())
+            {
+                // When no group was passed in, it is looked up from the parent cell's foreach tag.
+                // This path dereferences the context.
+                if (group == null && srcCell.containsTagOfType(6))
+                {
+                    ForEachTag t = (ForEachTag)srcCell.getTagOfType(new int[] { 6 });
+                    group = context.getCurrentTableForEachExpansionHandler().findGroupWithForeach(t);
+                }
+
+                handleVertMergeParent(srcCell, dstCell, group, context);
+
+            }
+            else if (srcCell.isChildVertMerged())
+            {
+                handleVertMergeChild(srcCell, dstCell, group, false, context);
+            }
+        }
+
+        public virtual bool isVertMergeParentSkipped(ElementCell srcCell)
+        {
+            return skippedFirstMergeCells.containsKey((object)srcCell.getVertMergeParent());
+        }
+
+        public virtual bool isVertMergeReplacementAssigned(ElementCell srcCell)
+        {
+            return skippedFirstMergeCells.get((object)srcCell.getVertMergeParent()) != null;
+        }
+
+        public virtual void transferVertMergeParentToNext(ElementCell srcCell, ElementCell dstCell)
+        {
+            ElementCell vertMergeParent = srcCell.getVertMergeParent();
+            srcCell.setVertMergeParent((ElementCell)null);
+            // The promoted cell takes over the skipped parent's span count, so the merge keeps its
+            // length.
+            srcCell.setNumVertMerged(vertMergeParent.getNumVertMerged());
+            dstCell.assign(srcCell, false, true);
+            // Storing the promoted cell makes isVertMergeReplacementAssigned true. Later children
+            // of the same skipped parent then go through assignNewVertMergeParentToCell instead of
+            // being promoted again.
+            skippedFirstMergeCells.put((object)vertMergeParent, (object)dstCell);
+        }
+
+        public virtual void assignNewVertMergeParentToCell(ElementCell srcCell, ElementCell dstCell)
+        {
+            ElementCell elementCell = (ElementCell)skippedFirstMergeCells.get((object)srcCell.getVertMergeParent());
+
+            // Reached only if this method runs before transferVertMergeParentToNext has set a
+            // replacement for this parent.
+            if (elementCell == null)
+            {
+                System.String text = "No replacement vert merge parent assigned";
+                throw new IllegalStateException(text);
+            }
+
+            srcCell.setVertMergeParent(elementCell);
+            dstCell.assign(srcCell, false, true);
+        }
+
+        private bool continueMergeWithThisCell(ElementCell elementCell, Context context)
+        {
+            int num = context.getCurrentTableForEachExpansionHandler().getBodyStateHandler().currentDestRowIndex();
+
+            // The first output row has no row above it, so it can never continue a merge.
+            if (num == 0)
+            {
+                return false;
+            }
+
+            ElementRow row = context.getDestBody().getTable().getRow(num - 1);
+
+            if (row.getNumCells() <= elementCell.getColumnIndex())
+            {
+                return false;
+            }
+
+            ElementCell trueCell = row.getTrueCell(elementCell.getColumnIndex());
+            return trueCell.isVertMerged();
+        }
+
+        /// <summary>
+        /// This makes the first cell a child of the second, with its own span set to 0, and grows
+        /// the parent's span by one. For example, a parent spanning 2 rows now spans 3.
+        /// </summary>
+        private void update(ElementCell elementCell, ElementCell elementCell2)
+        {
+            elementCell.setVertMergeParent(elementCell2);
+            elementCell.setNumVertMerged(0);
+            elementCell2.setNumVertMerged(elementCell2.getNumVertMerged() + 1);
+            updateLastVertMerged(elementCell, elementCell2.getReferenceId());
+        }
+
+        private void handleVertMergeParent(ElementCell srcElt, ElementCell dstCell, ForEachGroup group, Context context)
+        {
+            if (group != null)
+            {
+                List mergeCellsForGroup = getMergeCellsForGroup(group);
+                Iterator iterator = mergeCellsForGroup.iterator();
+
+                while (true)
+                {
+                    if (!iterator.hasNext())
+                    {
+                        CellMerger cellMerger = this;
+                        cellMerger.createVertMergeParent(srcElt, dstCell);
+
+                        // The source parent is recorded for the group only if its merge ends
+                        // inside the group's initial bounds. For example, row index 4 with span 3
+                        // ends at row 6: it is recorded when endRow is 6 and not when endRow is 5.
+                        // Math.max keeps the value from going below 0.
+                        if (group.getInitialExpansionBounds().endRow >= Math.max(0, srcElt.getRow().getRowIndex() + srcElt.getNumVertMerged() - 1))
+                        {
+                            cellMerger.addMergeCellToForEachGroup(group, srcElt);
+                        }
+
+                        return;
+                    }
+
+                    // This is an identity check. If the group already recorded this parent in an
+                    // earlier repetition, the cell is handled as a child, so the merge carries on
+                    // across repeated groups.
+                    if ((ElementCell)iterator.next() != srcElt)
+                    {
+                        continue;
+                    }
+
+                    handleVertMergeChild(srcElt, dstCell, group, true, context);
+
+                    return;
+                }
+            }
+
+            createVertMergeParent(srcElt, dstCell);
+        }
+
+        private void handleVertMergeChild(ElementCell elementCell, ElementCell dstCell, ForEachGroup group, bool parentAlreadyMerged, Context context)
+        {
+            int parentAlreadyMerged2 = parentAlreadyMerged ? 1 : 0;
+            // When the parent was already merged, the cell itself is the lookup key. Otherwise its
+            // source parent is used.
+            ElementCell parent = ((parentAlreadyMerged2 != 0) ? elementCell : elementCell.getVertMergeParent());
+            ElementCell elementCell2 = findMergeParent(parent.getReferenceId());
+            ElementTable table = context.getDestBody().getTable();
+            int columnIndex = dstCell.getColumnIndex();
+            int rowInd = context.getDestBody().getRowInd();
+            // The row index is clamped at 0, so the first output row compares against itself
+            // rather than index -1.
+            int index = ((rowInd <= 0) ? 0 : (rowInd - 1));
+            ElementRow row = table.getRow(index);
+            int cellsBefore = elementCell.getRow().getProps().getCellsBefore();
+            ElementCell trueCell = (((row.getTrueNumCells() <= columnIndex) ? null : row.getTrueCell(columnIndex + cellsBefore)));
+            ElementCell elementCell3 = null;
+
+            if (trueCell != null && trueCell.isVertMerged())
+            {
+                elementCell3 = (trueCell.isFirstVertMerged() ? trueCell : trueCell.getVertMergeParent());
+            }
+
+            if (elementCell2 == null)
+            {
+                // No level holds a parent. The cell joins the merge in the row above only if that
+                // merge spans the same number of columns; otherwise it becomes a new parent with
+                // span 1.
+                if (rowInd > 0 && trueCell != null && trueCell.isVertMerged() && trueCell.getNumHorzMerge() == dstCell.getNumHorzMerge())
+                {
+                    ElementCell elementCell4 = (trueCell.isFirstVertMerged() ? trueCell : trueCell.getVertMergeParent());
+                    update(dstCell, elementCell4);
+                }
+                else
+                {
+                    dstCell.setNotVertMerged();
+                    dstCell.setNumVertMerged(1);
+                    handleVertMergeParent(elementCell, dstCell, group, context);
+                }
+            }
+            else if (elementCell3 != elementCell2)
+            {
+                dstCell.setNotVertMerged();
+                dstCell.setNumVertMerged(1);
+                handleVertMergeParent(elementCell, dstCell, group, context);
+            }
+            else
+            {
+                update(dstCell, elementCell2);
+            }
+        }
+
+        private void createVertMergeParent(ElementCell elementCell, ElementCell elementCell2)
+        {
+            // A new parent starts at span 1 and is registered in the top level under the source
+            // cell's reference id.
+            elementCell2.setNumVertMerged(1);
+            ((Map)srcParentMaps.peek()).put((object)Integer.valueOf(elementCell.getReferenceId()), (object)elementCell2);
+        }
+
+        internal virtual List getMergeCellsForGroup(ForEachGroup group)
+        {
+            // The empty list returned here is not stored, so anything added to it is lost.
+            if (group == null)
+            {
+                return new ArrayList();
+            }
+
+            if (!forEachGroupMergeMap.containsKey((object)group))
+            {
+                return new ArrayList();
+            }
+
+            return (List)forEachGroupMergeMap.get((object)group);
+        }
+
+        internal virtual void addMergeCellToForEachGroup(ForEachGroup group, ElementCell srcCell)
+        {
+            if (!forEachGroupMergeMap.containsKey((object)group))
+            {
+                forEachGroupMergeMap.put((object)group, (object)new ArrayList());
+            }
+
+            // The group entry is created even when the cell is null, which registers the group
+            // with no cells.
+            if (srcCell == null)
+            {
+                return;
+            }
+
+            ((List)forEachGroupMergeMap.get((object)group)).add((object)srcCell);
+        }
+
+        /// <summary>
+        /// The search runs from the most recently pushed level downward, and the first level
+        /// holding the id wins.
+        /// </summary>
+        private ElementCell findMergeParent(int id)
+        {
+            Iterator iterator = srcParentMaps.iterator();
+
+            while (true)
+            {
+                if (!((Iterator)iterator).hasNext())
+                {
+                    return null;
+                }
+
+                Map map = (Map)((Iterator)iterator).next();
+
+                if (map.containsKey((object)Integer.valueOf(id)))
+                {
+                    return (ElementCell)map.get((object)Integer.valueOf(id));
+                }
+            }
+        }
+
+        private void cleanupLevel(Map map)
+        {
+            Iterator iterator = map.values().iterator();
+
+            while (true)
+            {
+                if (!((Iterator)iterator).hasNext())
+                {
+                    return;
+                }
+
+                ElementCell elementCell = (ElementCell)((Iterator)iterator).next();
+
+                // A parent still spanning a single row never gained children, so its merge flag is
+                // cleared.
+                if (elementCell.getNumVertMerged() == 1)
+                {
+                    elementCell.setNotVertMerged();
+                }
+            }
+        }
+
+        internal virtual void removeCellFromMergeMaps(ElementCell cell)
+        {
+            Iterator iterator = srcParentMaps.iterator();
+
+            while (((Iterator)iterator).hasNext())
+            {
+                Map map = (Map)((Iterator)iterator).next();
+
+                if (map.containsKey((object)Integer.valueOf(cell.getReferenceId())))
+                {
+                    map.remove((object)Integer.valueOf(cell.getReferenceId()));
+
+                    break;
+                }
+            }
+
+            destMergeMap.remove((object)Integer.valueOf(cell.getReferenceId()));
+        }
+
+        /// <summary>
+        /// Only the newest output cell for a source id stays flagged as last. The previous head of
+        /// the deque is cleared before the new cell is pushed in front of it.
+        /// </summary>
+        private void updateLastVertMerged(ElementCell dstCell, int srcCellId)
+        {
+            dstCell.setLastVertMerged(true);
+
+            if (destMergeMap.containsKey((object)Integer.valueOf(srcCellId)))
+            {
+                ((ElementCell)((Deque)destMergeMap.get((object)Integer.valueOf(srcCellId))).peek()).setLastVertMerged(false);
+                ((Deque)destMergeMap.get((object)Integer.valueOf(srcCellId))).push((object)dstCell);
+            }
+            else
+            {
+                LinkedList linkedList = new LinkedList();
+                linkedList.push((object)dstCell);
+
+                destMergeMap.put((object)Integer.valueOf(srcCellId), (object)linkedList);
+            }
+        }
+
+        private void removeDestMergeEntry(ElementCell cell)
+        {
+            destMergeMap.remove((object)Integer.valueOf(cell.getReferenceId()));
+        }
+
+        public CellMerger()
+        {
+            srcParentMaps = (Deque)new LinkedList();
+            destMergeMap = (Map)new HashMap();
+            skippedFirstMergeCells = (Map)new HashMap();
+            forEachGroupMergeMap = (Map)new HashMap();
+            pendingRemovals = (Map)new HashMap();
+        }
+
+        internal virtual void resetGroupMergeMap(ForEachGroup group)
+        {
+            forEachGroupMergeMap.put((object)group, (object)new ArrayList());
+        }
+
+        /// <summary>
+        /// Opens a new, empty level for parent lookups.
+        /// </summary>
+        internal virtual void push()
+        {
+            srcParentMaps.push((object)new HashMap());
+        }
+
+        internal virtual void pop()
+        {
+            Map map = (Map)srcParentMaps.pop();
+
+            Iterator iterator = map.entrySet().iterator();
+            if (iterator.hasNext())
+            {
+                Map.Entry entry = (Map.Entry)iterator.next();
+                ElementCell cell = (ElementCell)entry.getValue();
+                if (cell != null)
+                {
+                    removeDestMergeEntry(cell);
+                }
+            }
+        }
+
+        internal virtual void merge(ElementCell srcCell, ElementCell dstCell)
+        {
+            merge(srcCell, dstCell, null, null);
+        }
+
+        internal virtual void addCellToSrcMergeParent(ElementCell srcCell, ElementCell destCell)
+        {
+            HashMap hashMap = null;
+            Iterator iterator = srcParentMaps.iterator();
+
+            while (true)
+            {
+                if (!((Iterator)iterator).hasNext())
+                {
+                    break;
+                }
+
+                HashMap hashMap2 = (HashMap)((Map)((Iterator)iterator).next());
+
+                if (!hashMap2.isEmpty() && hashMap2.containsKey((object)Integer.valueOf(srcCell.getReferenceId())))
+                {
+                    hashMap = hashMap2;
+                    break;
+                }
+            }
+
+            if (hashMap == null)
+            {
+                return;
+            }
+
+            ElementCell elementCell = (ElementCell)((Map)hashMap).get((object)Integer.valueOf(srcCell.getReferenceId()));
+
+            // The cell is attached only if the parent already has output children recorded. Using
+            // add appends at the tail, so the head that updateLastVertMerged treats as newest is
+            // not replaced.
+            if (destMergeMap.containsKey((object)Integer.valueOf(elementCell.getReferenceId())))
+            {
+                ((Deque)destMergeMap.get((object)Integer.valueOf(elementCell.getReferenceId()))).add((object)destCell);
+
+                destCell.setVertMergeParent(elementCell);
+                elementCell.setNumVertMerged(elementCell.getNumVertMerged() + 1);
+            }
+        }
+
+        internal virtual void cleanup()
+        {
+            Iterator iterator = srcParentMaps.iterator();
+
+            while (((Iterator)iterator).hasNext())
+            {
+                Map map = (Map)((Iterator)iterator).next();
+
+                cleanupLevel(map);
+            }
+
+            ((Collection)srcParentMaps).clear();
+            // Each level is cleaned before the stack is cleared, so single-row parents lose their
+            // merge flag first.
+            skippedFirstMergeCells.clear();
+            destMergeMap.clear();
+        }
+
+        internal virtual void removeParentFromMergeMaps(ElementCell srcCell)
+        {
+            Iterator iterator = srcParentMaps.iterator();
+
+            while (((Iterator)iterator).hasNext())
+            {
+                Map map = (Map)((Iterator)iterator).next();
+                ArrayList arrayList = new ArrayList();
+                Iterator iterator2 = ((Set)map.entrySet()).iterator();
+
+                while (true)
+                {
+                    if (!iterator2.hasNext())
+                    {
+                        break;
+                    }
+
+                    Map.Entry entry = (Map.Entry)iterator2.next();
+
+                    // Entries are matched by identity. The keys are gathered first and removed
+                    // afterwards, because removing from the map while iterating its entry set
+                    // would fail.
+                    if (entry.getValue() == (object)srcCell)
+                    {
+                        ((List)arrayList).add((object)entry.getKey());
+                    }
+                }
+
+                iterator2 = ((List)arrayList).iterator();
+
+                while (true)
+                {
+                    if (!iterator2.hasNext())
+                    {
+                        break;
+                    }
+
+                    Integer key = (Integer)iterator2.next();
+                    map.remove((object)key);
+                }
+            }
+
+            destMergeMap.remove((object)Integer.valueOf(srcCell.getReferenceId()));
+        }
+
+        /// <summary>
+        /// Removals are collected per foreach group id and applied only when removePendingCells is
+        /// called for that id.
+        /// </summary>
+        internal virtual void markCellAsPendingRemoval(ElementCell srcCell, int forEachGroupId)
+        {
+            if (pendingRemovals.containsKey((object)Integer.valueOf(forEachGroupId))) 
+            {
+                ((List)pendingRemovals.get((object)Integer.valueOf(forEachGroupId))).add((object)srcCell);
+            }
+            else
+            {
+                ArrayList arrayList = new ArrayList();
+                ((List)arrayList).add((object)srcCell);
+
+                pendingRemovals.put((object)Integer.valueOf(forEachGroupId), (object)arrayList);
+            }
+        }
+
+        internal virtual void removePendingCells(int forEachGroupId)
+        {
+            if (!pendingRemovals.containsKey((object)Integer.valueOf(forEachGroupId)))
+            {
+                return;
+            }
+
+            List list = (List)pendingRemovals.get((object)Integer.valueOf(forEachGroupId));
+            Iterator iterator = list.iterator();
+
+            while (((Iterator)iterator).hasNext())
+            {
+                ElementCell cell = (ElementCell)((Iterator)iterator).next();
+
+                removeCellFromMergeMaps(cell);
+            }
+
+            // The list is dropped after use, so a second call for the same id does nothing.
+            pendingRemovals.remove((object)Integer.valueOf(forEachGroupId));
+        }
+
+        internal virtual void cleanupLevel()
+        {
+            cleanupLevel((Map)srcParentMaps.peek());
+        }
+
+        internal virtual bool srcParentMapEmpty()
+        {
+            return ((Collection)srcParentMaps).isEmpty();
+        }
+
+        public virtual void removeTopSrcMergeParent()
+        {
+            srcParentMaps.remove((object)srcParentMaps.peek());
+        }
+
+        public virtual void addSkippedFirstVertMergeCell(ElementCell srcCell)
+        {
+            // A null value means the parent was skipped and no replacement exists yet.
+            // isVertMergeParentSkipped uses containsKey, so the null entry still counts as
+            // skipped.
+            skippedFirstMergeCells.put((object)srcCell, (object)null);
+        }
+    }
+}

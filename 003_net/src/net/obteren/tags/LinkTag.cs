@@ -1,0 +1,98 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using java.util;
+using IKVM.Attributes;
+
+namespace net.obteren.tags
+{
+  /// <summary>
+  /// Hyperlink tag. Its constructor moves url into the select attribute.
+  /// </summary>
+  [Serializable]
+  public class LinkTag : BaseTag
+  {
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    [LineNumberTable(new byte[] {85, 107, 42})]
+    public virtual bool isBookmark()
+    {
+      // The type is lowercased before the comparison, so the match ignores the case of the
+      // attribute.
+      return LinkTag.LINK_BOOKMARK.Equals((object) this.getAttribute(LinkTag.PROP_TYPE).ToLower());
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    [Throws(new string[] { "net.obteren.tags.TagException" })]
+    [LineNumberTable(new byte[] {159, 128, 133, 172, 109, 124, 177, 102, 110})]
+    public LinkTag(Map map, bool selfContained, int nestLevel, bool ignoreErrors)
+      : base(map, 10, nestLevel)
+    {
+      int num1 = selfContained ? 1 : 0;
+      int num2 = ignoreErrors ? 1 : 0;
+      if (this.containsAttribute("url"))
+      {
+        // The url is copied unchanged; unlike the import tag, no "!" prefix is added.
+        this.attributes.put((object) LinkTag.PROP_SELECT, (object) this.getAttribute("url"));
+        this.attributes.remove((object) "url");
+      }
+      // A self-contained link throws error 11 unless errors are ignored.
+      if (num1 == 0 || num2 != 0)
+        return;
+      throw new TagException(11, (BaseTag) this);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    [LineNumberTable(new byte[] {159, 187, 105})]
+    internal LinkTag(LinkTag src)
+      : base((BaseTag) src)
+    {
+    }
+
+    /// <summary>
+    /// Both flags are ignored; the copy is always full.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    [LineNumberTable((ushort) 79)]
+    public virtual LinkTag duplicate(int copyProps, int copyBody)
+    {
+      return new LinkTag(this);
+    }
+
+    public override string tagNodeName()
+    {
+      return "Link";
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    [Throws(new string[] { "net.obteren.tags.TagException" })]
+    [LineNumberTable((ushort) 98)]
+    protected internal override string toText(bool obfuscatePasswords)
+    {
+      int num = obfuscatePasswords ? 1 : 0;
+      return this.toTagText("<wr:link", 10, false, num != 0);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    [LineNumberTable((ushort) 108)]
+    public override string toDisplay(int type)
+    {
+      return this.toDisplay(type, "[link:");
+    }
+
+    public override int getXmlType()
+    {
+      return 10;
+    }
+
+    public override string toString()
+    {
+      return "<wr:link >";
+    }
+
+    [HideFromJava]
+    protected LinkTag(SerializationInfo info, StreamingContext context)
+      : base(info, context)
+    {
+    }
+  }
+}

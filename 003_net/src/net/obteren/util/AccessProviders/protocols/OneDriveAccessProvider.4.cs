@@ -1,0 +1,87 @@
+namespace net.obteren.util.AccessProviders.protocols
+{
+    public partial class OneDriveAccessProvider : HttpAccessProvider
+    {
+        /// <summary>
+        /// Returns the drive identifier, or null when the request fails, the status is neither 200
+        /// nor 401, or no identifier is found; errors are logged, never thrown.
+        /// </summary>
+        private string getDriveID()
+        {
+            try
+            {
+                org.apache.http.client.methods.HttpGet httpGet = new org.apache.http.client.methods.HttpGet(new java.net.URI(new java.lang.StringBuilder().append(GRAPH_BASE_URI).append(DRIVE_RESOURCE).toString()));
+                httpGet.setHeader("Authorization", new java.lang.StringBuilder().append("Bearer ").append(ONEDRIVE_TOKEN).toString());
+                try
+                {
+                    org.apache.http.impl.client.CloseableHttpClient closeableHttpClient = org.apache.http.impl.client.HttpClients.createDefault();
+                    try
+                    {
+                        org.apache.http.client.methods.CloseableHttpResponse closeableHttpResponse = closeableHttpClient.execute(httpGet);
+                        try
+                        {
+                            int statusCode = closeableHttpResponse.getStatusLine().getStatusCode();
+                            if (statusCode == 401)
+                            {
+                                getOneDriveToken(CLIENT_ID, TENANT_ID, CLIENT_SECRET);
+                                // Retries by recursion with no limit, so a service that keeps
+                                // answering 401 after each new token keeps recursing.
+                                return getDriveID();
+                            }
+                            // Any status other than 200 or 401 falls through the finally blocks to
+                            // the null return.
+                            if (statusCode == 200)
+                            {
+                                string driveId = parseResponseForID(org.apache.http.util.EntityUtils.toString(closeableHttpResponse.getEntity()));
+                                if (driveId == null)
+                                {
+                                    // Thrown inside the outer try so the catch below logs it and
+                                    // the method returns null.
+                                    throw new java.lang.Exception("Could not find drive.");
+                                }
+                                // The parsed value keeps its surrounding quote characters;
+                                // dropping the first and last character removes them, so "\"abc\""
+                                // becomes "abc".
+                                driveId = driveId.Substring(1, driveId.Length - 2);
+                                return driveId;
+                            }
+                        }
+                        finally
+                        {
+                            if (closeableHttpResponse != null)
+                            {
+                                // The finally blocks close the response and then the client even
+                                // on the early returns above.
+                                closeableHttpResponse.close();
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        if (closeableHttpClient != null)
+                        {
+                            closeableHttpClient.close();
+                        }
+                    }
+                }
+                catch (org.apache.http.client.ClientProtocolException baseException)
+                {
+                    log.error("An error occured trying to retrieve the drive", baseException);
+                }
+                catch (java.io.IOException baseException2)
+                {
+                    log.error("An error occured trying to retrieve the drive", baseException2);
+                }
+                catch (java.lang.Exception baseException3)
+                {
+                    log.error("An error occured trying to retrieve the drive", baseException3);
+                }
+            }
+            catch (java.net.URISyntaxException baseException4)
+            {
+                log.error("An error occured trying to retrieve the drive", baseException4);
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,517 @@
+using System;
+
+namespace net.obteren.util.image
+{
+    public class ImageGraphics : global::java.lang.Object
+    {
+                [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        
+        [global::IKVM.Attributes.ThrowsAttribute(new string[] {
+            "java.io.IOException"})]
+        
+        [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
+            39, 166, 103, 135, 102, 130, 135, 107, 111, 207, 106, 137, 209, 134, 103, 103, 
+            104, 200, 104, 109, 115, 101, 104, 148, 104, 113, 104, 145, 104, 165, 175, 127, 
+            4, 100, 109, 169, 99, 100, 108, 175, 104, 103, 121, 169, 103, 159, 4, 100, 109, 
+            188, 100, 109, 188, 131, 108, 187, 108, 181, 175, 135})]
+        public static byte[] render(global::net.obteren.format.drawingml.Picture picture, int imgType) {
+            int num = global::net.obteren.format.drawingml.DrawingMLGraphics.getDPI();
+            int num1 = picture.getWidth();
+            int height = picture.getHeight();
+            // Returning null marks an empty picture; callers get no bitmap for a zero width or
+            // height.
+            if (num1 == 0 || height == 0) {
+                return null;
+            }
+            global::net.obteren.format.drawingml.Picture.Shape shape = picture.getShape();
+            if (shape != null && shape.hasArrows()) {
+                // Arrowheads reach up to 8 units past the path ends. The canvas grows by 16 here,
+                // and the drawing moves by (8,8) further down, so an arrowhead at any edge still
+                // fits. The value 16 must stay at twice the translation.
+                num1 = (int)(num1 + 16f);
+                height = (int)(height + 16f);
+            }
+            global::java.awt.image.BufferedImage bufferedImage = new global::java.awt.image.BufferedImage(num1, height, 2);
+            global::java.awt.Graphics2D graphics2D = bufferedImage.createGraphics();
+            graphics2D.setRenderingHint(global::java.awt.RenderingHints.KEY_ANTIALIASING, global::java.awt.RenderingHints.VALUE_ANTIALIAS_ON);
+            if (shape != null) {
+                float single = 0f;
+                float single1 = 0f;
+                float width = shape.getWidth();
+                float height1 = shape.getHeight();
+                object rectangle;
+                // RoundRectangle is tested before Rectangle. If it is a subtype of Rectangle,
+                // swapping the order would drop the rounded corners.
+                if (shape is global::net.obteren.format.drawingml.Picture.RoundRectangle) {
+                    float arcSize = ((global::net.obteren.format.drawingml.Picture.RoundRectangle)shape).getArcSize();
+                    rectangle = new global::java.awt.geom.RoundRectangle2D.Float(single, single1, width, height1, arcSize, arcSize);
+                }
+                else if (shape is global::net.obteren.format.drawingml.Picture.Rectangle) {
+                    rectangle = new global::java.awt.geom.Rectangle2D.Float(single, single1, width, height1);
+                }
+                else if (shape is global::net.obteren.format.drawingml.Picture.Oval) {
+                    rectangle = new global::java.awt.geom.Ellipse2D.Float(single, single1, width, height1);
+                }
+                else if (shape is global::net.obteren.format.drawingml.Picture.Line) {
+                    // Line2D takes two end points, so this draws from the origin to (width,
+                    // height), a diagonal across the box.
+                    rectangle = new global::java.awt.geom.Line2D.Float(single, single1, width, height1);
+                }
+                else if (!picture.hasPath()) {
+                    rectangle = new global::java.awt.geom.Rectangle2D.Float(single, single1, width, height1);
+                }
+                else {
+                    rectangle = null;
+                }
+                int num2 = (picture.getShapeType() != null && picture.getShapeType().isNoStroke() || shape.isNoStroke() ? 1 : 0);
+                if (num2 == 0) {
+                    global::java.awt.BasicStroke basicStroke = new global::java.awt.BasicStroke(shape.getStrokeWeight());
+                    graphics2D.setStroke(basicStroke);
+                }
+                global::java.util.ArrayList arrayLists = null;
+                if (rectangle == null) {
+                    arrayLists = ImageGraphics.makePath(picture, width, height1);
+                    rectangle = (global::java.awt.Shape)arrayLists.get(0);
+                }
+                if (shape.hasArrows()) {
+                    global::java.awt.geom.AffineTransform affineTransform = new global::java.awt.geom.AffineTransform();
+                    // This must stay half of the 16 added to the canvas size above. The
+                    // translation is applied after the stroke is set, and before the fill, outline
+                    // and arrows are drawn, so all of them move together.
+                    affineTransform.setToTranslation(8, 8);
+                    graphics2D.transform(affineTransform);
+                }
+                if (rectangle != null) {
+                    int num3 = (picture.getShapeType() != null && picture.getShapeType().isNoFill() || shape.isNoFill() ? 1 : 0);
+                    if (num3 == 0) {
+                        graphics2D.setPaint(shape.getFillColor());
+                        graphics2D.fill((global::java.awt.Shape)rectangle);
+                    }
+                    if (num2 == 0) {
+                        graphics2D.setPaint(shape.getStrokeColor());
+                    }
+                    // The outline is drawn even when there is no stroke. In that case it keeps the
+                    // default stroke and whichever paint was last set, which is the fill colour if
+                    // a fill ran.
+                    graphics2D.draw((global::java.awt.Shape)rectangle);
+                }
+                // Index 0 of the list from makePath is always the GeneralPath. Arrows follow it,
+                // with the start arrow first when there is one. So the end arrow is at index 1 or
+                // 2 depending on num4.
+                int num4 = 1;
+                // These arrows exist only for custom paths. The built-in rectangle, oval and line
+                // shapes leave arrayLists null, and so they get no arrowheads even when arrows are
+                // set.
+                if (shape.getStartArrow() != null && arrayLists != null) {
+                    ImageGraphics.drawArrow(graphics2D, (ImageGraphics.Arrow)arrayLists.get(num4++));
+                }
+                if (shape.getEndArrow() != null && arrayLists != null) {
+                    ImageGraphics.drawArrow(graphics2D, (ImageGraphics.Arrow)arrayLists.get(num4));
+                }
+                // The flip runs on the finished bitmap and not on the graphics, so fill, outline
+                // and arrows all flip together. It can return a new image, and the graphics from
+                // line 34 still refer to the old one until dispose.
+                bufferedImage = ImageGraphics.flipImage(bufferedImage, shape.getFlip());
+            }
+            graphics2D.dispose();
+            return global::net.obteren.env.image.ImageHandler.imageToBitmap(bufferedImage, num, imgType);
+        }
+
+                [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        
+        [global::IKVM.Attributes.ThrowsAttribute(new string[] {
+            "java.io.IOException"})]
+        
+        [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
+            159, 177, 166, 103, 114, 178, 110, 105, 177, 104, 106, 172, 105, 140, 170, 234, 
+            54, 232, 77, 135})]
+        public static byte[] render(global::net.obteren.format.drawingml.Drawing drawing, int imgType) {
+            int num = global::net.obteren.format.drawingml.DrawingMLGraphics.getDPI();
+            global::net.obteren.format.drawingml.Drawing.Transform2D.Extents extents = drawing.getExtents();
+            int num1 = (int)global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extents.getCx(), num);
+            int num2 = (int)global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extents.getCy(), num);
+            // Two extra pixels on each axis leave room for outline and dashed strokes that sit on
+            // the right and bottom edges of the extents.
+            global::java.awt.image.BufferedImage bufferedImage = new global::java.awt.image.BufferedImage(num1 + 2, num2 + 2, 2);
+            global::java.awt.Graphics2D graphics2D = bufferedImage.createGraphics();
+            graphics2D.setRenderingHint(global::java.awt.RenderingHints.KEY_ANTIALIASING, global::java.awt.RenderingHints.VALUE_ANTIALIAS_ON);
+            object[] shapes = drawing.getShapes();
+            for (int i = 0; i < shapes.Length; i++) {
+                global::net.obteren.format.drawingml.Drawing.Shape shape = (global::net.obteren.format.drawingml.Drawing.Shape)shapes[i];
+                // Shapes without a preset become dashed placeholders. Text is drawn over every
+                // shape either way, after its geometry, so text stays on top.
+                if (shape.getPresetShape() == null) {
+                    ImageGraphics.drawDummyShape(shape, graphics2D, num);
+                }
+                else {
+                    ImageGraphics.drawPresetShape(shape, graphics2D, num);
+                }
+                ImageGraphics.drawText(shape, graphics2D, num);
+            }
+            graphics2D.dispose();
+            return global::net.obteren.env.image.ImageHandler.imageToBitmap(bufferedImage, num, imgType);
+        }
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        
+        [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
+            160, 203, 103, 103, 167, 109, 110, 110, 142, 131, 104, 112, 104, 144, 168, 103, 
+            139, 104, 136, 100, 104, 138, 100, 143, 105, 136, 105, 136, 170})]
+        private static void drawPresetShape(global::net.obteren.format.drawingml.Drawing.Shape shape, global::java.awt.Graphics2D graphic2D, int imgDPI) {
+            global::net.obteren.format.drawingml.Drawing.PresetGeometry.PresetShape presetShape = shape.getPresetShape();
+            global::net.obteren.format.drawingml.Drawing.Transform2D.Offset offset = shape.getOffset();
+            global::net.obteren.format.drawingml.Drawing.Transform2D.Extents extent = shape.getExtents();
+            float single = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getX(), imgDPI);
+            float single1 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getY(), imgDPI);
+            float single2 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCx(), imgDPI);
+            float single3 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCy(), imgDPI);
+            global::java.awt.geom.RectangularShape rectangle2D = null;
+            if (presetShape is global::net.obteren.format.drawingml.Drawing.PresetGeometry.RectangleShape) {
+                rectangle2D = new global::java.awt.geom.Rectangle2D.Float(single, single1, single2, single3);
+            }
+            else if (presetShape is global::net.obteren.format.drawingml.Drawing.PresetGeometry.EllipseShape) {
+                rectangle2D = new global::java.awt.geom.Ellipse2D.Float(single, single1, single2, single3);
+            }
+            else {
+                ImageGraphics.drawDummyShape(shape, graphic2D, imgDPI);
+            }
+            if (rectangle2D != null) {
+                graphic2D.setColor(global::java.awt.Color.black);
+                global::net.obteren.format.drawingml.Drawing.SolidFill fill = shape.getFill();
+                global::net.obteren.format.drawingml.Drawing.Outline outline = shape.getOutline();
+                // Fill and outline are exclusive: a filled shape gets no outline even if it has
+                // one. When neither is set, nothing is drawn.
+                if (fill != null) {
+                    ImageGraphics.setFill(fill, graphic2D);
+                    graphic2D.fill((global::java.awt.Shape)rectangle2D);
+                }
+                else if (outline != null) {
+                    // The outline width is in EMU and is converted with the image DPI, the same as
+                    // the geometry.
+                    float single4 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(outline.getLineWidth(), imgDPI);
+                    global::java.awt.BasicStroke basicStroke = new global::java.awt.BasicStroke(single4);
+                    graphic2D.setStroke(basicStroke);
+                    fill = outline.getFill();
+                    // A null outline fill leaves the colour at the black set above.
+                    ImageGraphics.setFill(fill, graphic2D);
+                    graphic2D.draw((global::java.awt.Shape)rectangle2D);
+                }
+            }
+        }
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        
+        [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
+            160, 251, 103, 135, 140, 109, 109, 110, 142, 141, 104, 105, 105, 122, 136, 139, 
+            138})]
+        private static void drawDummyShape(global::net.obteren.format.drawingml.Drawing.Shape shape, global::java.awt.Graphics2D graphic2D, int imgDPI) {
+            global::net.obteren.format.drawingml.Drawing.Transform2D.Offset offset = shape.getOffset();
+            global::net.obteren.format.drawingml.Drawing.Transform2D.Extents extent = shape.getExtents();
+            // Shapes with no position or size are skipped without drawing anything.
+            if (offset != null && extent != null) {
+                float single = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getX(), imgDPI);
+                float single1 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getY(), imgDPI);
+                float single2 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCx(), imgDPI);
+                float single3 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCy(), imgDPI);
+                global::java.awt.geom.Rectangle2D.Float single4 = new global::java.awt.geom.Rectangle2D.Float(single, single1, single2, single3);
+                float[] singleArray = new float[] { (float)5, (float)5 };
+                // This is a 1-unit stroke with butt caps, miter joins and a 5-on, 5-off dash. It
+                // is not reset afterwards, so later draws inherit it.
+                global::java.awt.BasicStroke basicStroke = new global::java.awt.BasicStroke((float)1, 0, 0, (float)10, singleArray, (float)0);
+                graphic2D.setStroke(basicStroke);
+                graphic2D.setColor(global::java.awt.Color.gray);
+                graphic2D.draw((global::java.awt.Shape)single4);
+            }
+        }
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
+            161, 31, 103, 99, 193, 103, 99, 137, 167, 109, 142, 163, 103, 112, 111, 113, 
+            112, 108, 105, 107, 111, 140, 102, 228, 55, 11, 235, 80, 139, 112, 143, 135, 
+            103, 142, 113, 144, 108, 105, 148, 169, 104, 118, 137, 140, 242, 48, 235, 56, 
+            235, 91})]
+        private static void drawText(global::net.obteren.format.drawingml.Drawing.Shape shape, global::java.awt.Graphics2D graphic2D, int imgDPI) {
+            global::java.util.ArrayList arrayLists = shape.getText();
+            if (arrayLists == null) {
+                return;
+            }
+            // Fonts are cached by whole point size. The sizes are in hundredths, so 1150 becomes
+            // 11, and fractions are dropped. The largest size seen sets the height of every line.
+            global::java.util.HashMap size = new global::java.util.HashMap();
+            global::net.obteren.format.drawingml.Drawing.Transform2D transform2D = shape.getTextTransform2D();
+            global::net.obteren.format.drawingml.Drawing.Transform2D.Offset offset;
+            if (transform2D != null)
+                offset = (global::net.obteren.format.drawingml.Drawing.Transform2D.Offset)transform2D.getOffset();
+            else
+                offset = (global::net.obteren.format.drawingml.Drawing.Transform2D.Offset)shape.getOffset();
+            float single = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getX(), imgDPI);
+            float single1 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getY(), imgDPI);
+            int num = 0;
+            for (int i = 0; i < arrayLists.size(); i++) {
+                global::java.util.ArrayList arrayLists1 = (global::java.util.ArrayList)arrayLists.get(i);
+                for (int j = 0; j < arrayLists1.size(); j++) {
+                    global::net.obteren.format.drawingml.Drawing.TextRun textRun = (global::net.obteren.format.drawingml.Drawing.TextRun)arrayLists1.get(j);
+                    int size1 = textRun.getSize() / 100;
+                    global::java.lang.Integer num1 = global::java.lang.Integer.valueOf(size1);
+                    if (!size.containsKey(num1)) {
+                        global::java.awt.Font font = new global::java.awt.Font("Helvetica", 0, size1);
+                        size.put(num1, font);
+                        if (num < size1) {
+                            num = size1;
+                        }
+                    }
+                }
+            }
+            graphic2D.setColor(global::java.awt.Color.black);
+            for (int k = 0; k < arrayLists.size(); k++) {
+                global::java.util.ArrayList arrayLists2 = (global::java.util.ArrayList)arrayLists.get(k);
+                float single2 = 3f;
+                float single3 = (float)((double)single + (double)single2);
+                // Baselines are evenly spaced by the largest font size. For example, with a top of
+                // 10 and a maximum size of 12, paragraph k = 0 sits at 22 and k = 1 at 34,
+                // whatever the smaller runs in it are.
+                float single4 = (float)((double)single1 + (double)num * (double)(k + 1));
+                for (int l = 0; l < arrayLists2.size(); l++) {
+                    global::net.obteren.format.drawingml.Drawing.TextRun textRun1 = (global::net.obteren.format.drawingml.Drawing.TextRun)arrayLists2.get(l);
+                    int size2 = textRun1.getSize() / 100;
+                    global::java.lang.Integer num2 = global::java.lang.Integer.valueOf(size2);
+                    graphic2D.setFont((global::java.awt.Font)size.get(num2));
+                    string text = textRun1.getText();
+                    global::java.awt.font.FontRenderContext fontRenderContext = graphic2D.getFontRenderContext();
+                    global::java.awt.Font font1 = graphic2D.getFont();
+                    global::java.awt.font.TextLayout textLayout = new global::java.awt.font.TextLayout(text, font1, fontRenderContext);
+                    global::java.awt.geom.Rectangle2D bounds = textLayout.getBounds();
+                    textLayout.draw(graphic2D, single3, single4);
+                    // Each run advances by its ink-bounds width plus a 3-unit gap. Leading and
+                    // trailing spaces add nothing to the bounds, so the gap is what keeps runs
+                    // apart.
+                    single3 = (float)((double)single3 + (((global::java.awt.geom.RectangularShape)bounds).getWidth() + (double)single2));
+                }
+            }
+        }
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
+            160, 119, 134, 103, 135, 134, 136, 110, 174, 104, 113, 112, 137, 110, 111, 143, 
+            143, 127, 0, 113, 100, 132, 112, 178, 110, 100, 166, 104, 136, 138, 108, 149, 
+            117, 245, 42, 237, 90, 110, 234, 26, 235, 109})]
+        private static global::java.util.ArrayList makePath(global::net.obteren.format.drawingml.Picture picture, float width, float height) {
+            // The result list has the GeneralPath at index 0. It is followed by an Arrow for the
+            // first segment of each l/r command when a start arrow is set, and one for the last
+            // segment when an end arrow is set.
+            global::java.util.ArrayList arrayLists = new global::java.util.ArrayList();
+            global::net.obteren.format.drawingml.Picture.ShapeType shapeType = picture.getShapeType();
+            global::net.obteren.format.drawingml.Picture.Shape shape = picture.getShape();
+            global::java.awt.geom.GeneralPath generalPath = new global::java.awt.geom.GeneralPath();
+            arrayLists.add(generalPath);
+            float single = 0f;
+            float single1 = 0f;
+            float single2 = 0f;
+            float single3 = 0f;
+            global::java.util.ArrayList path = shapeType.getPath();
+            for (int i = 0; i < path.size(); i++) {
+                global::net.obteren.format.drawingml.Picture.PathCommand pathCommand = (global::net.obteren.format.drawingml.Picture.PathCommand)path.get(i);
+                string command = pathCommand.getCommand();
+                if ((string)command == "m") {
+                    // Param values are fractions of the shape box; for example, 0.5 with width 200
+                    // gives x = 100. The last move point (single, single1) is kept so that "x" can
+                    // close back to it.
+                    single = (float)(pathCommand.getParam(0, true) * width);
+                    single1 = (float)(pathCommand.getParam(1, false) * height);
+                    generalPath.moveTo(single, single1);
+                }
+                else {
+                    if ((string)command == "l" || (string)command == "r") {
+                        // Params are read in x,y pairs. An odd count would read one index past the
+                        // last param.
+                        for (int j = 0; j < pathCommand.getParamCount(); j = j + 2) {
+                            float single4 = single2;
+                            float single5 = single3;
+                            single2 = (float)(pathCommand.getParam(j, true) * width);
+                            single3 = (float)(pathCommand.getParam(j + 1, false) * height);
+                            float single6;
+                            float single7;
+                            if ((string)command == "l") {
+                                single6 = single2;
+                                single7 = single3;
+                            }
+                            else {
+                                // For "r", each point is an offset from the previous raw point
+                                // (single4, single5) and not from the last drawn point. The raw
+                                // value, not the summed one, is what carries into the next pair.
+                                single6 = (float)(single4 + single2);
+                                single7 = (float)(single5 + single3);
+                            }
+                            generalPath.lineTo(single6, single7);
+                            // The start arrow points from the first line point back toward the
+                            // last move point.
+                            if (shape.getStartArrow() != null && j == 0) {
+                                arrayLists.add(ImageGraphics.createArrow(single2, single3, single, single1, true));
+                            }
+                            // The end arrow is taken from the final pair of a command. An end
+                            // arrow is therefore added for every l/r command that has one set, not
+                            // only the last command in the path.
+                            if (shape.getEndArrow() != null && j == pathCommand.getParamCount() - 2) {
+                                arrayLists.add(ImageGraphics.createArrow(single4, single5, single2, single3, false));
+                            }
+                        }
+                    }
+                    else if (command == "x") {
+                        generalPath.lineTo(single, single1);
+                    }
+                }
+            }
+            return arrayLists;
+        }
+
+		/// <summary>
+		/// Rotates about the arrow tip and never restores the transform, so every later draw on
+		/// this Graphics2D is also rotated; the end arrow is drawn after the start arrow's
+		/// rotation, so the two rotations add.
+		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        
+        [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
+            160, 114, 122, 110})]
+        private static void drawArrow(global::java.awt.Graphics2D graphic2D, ImageGraphics.Arrow arrow) {
+            graphic2D.rotate(arrow.angle, (double)arrow.x, (double)arrow.y);
+            graphic2D.draw((global::java.awt.Shape)arrow.path);
+        }
+        
+        [global::IKVM.Attributes.InnerClassAttribute((string)null, (global::IKVM.Attributes.Modifiers)10)]
+        internal class Arrow : global::java.lang.Object
+        {
+            public const float length = 8f;
+
+            public const float ratio = 0.5f;
+
+            public global::java.awt.geom.Path2D.Float path;
+
+            public double angle;
+
+            public float x;
+
+            public float y;
+
+
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
+            26, 104, 107})]
+            public Arrow() {
+                this.path = new global::java.awt.geom.Path2D.Float();
+            }
+        }
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        
+        [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
+            160, 78, 104, 130, 109, 106, 109, 106, 109, 104, 138, 109, 104, 168})]
+        private static global::java.awt.image.BufferedImage flipImage(global::java.awt.image.BufferedImage img, string flip) {
+            // This runs before the comparisons, so a null flip is not allowed. Values other than
+            // "", "x", "y", "xy" or "yx" leave the image unchanged.
+            if (flip.Length == 0) {
+                return img;
+            }
+            if ((string)flip == "x") {
+                img = ImageGraphics.flipGraphicsAlongYAxis(img);
+            }
+            else if ((string)flip == "y") {
+                img = ImageGraphics.flipGraphicsAlongXAxis(img);
+            }
+            else if ((string)flip == "xy") {
+                img = ImageGraphics.flipGraphicsAlongYAxis(img);
+                img = ImageGraphics.flipGraphicsAlongXAxis(img);
+            }
+            else if ((string)flip == "yx") {
+                img = ImageGraphics.flipGraphicsAlongXAxis(img);
+                img = ImageGraphics.flipGraphicsAlongYAxis(img);
+            }
+            return img;
+        }
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        
+        [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
+            160, 107, 116, 116, 104})]
+        private static global::java.awt.image.BufferedImage flipGraphicsAlongYAxis(global::java.awt.image.BufferedImage img) {
+            // Mirrors across the vertical centre line: x goes to width - x. The translate is
+            // applied before the scale, so the result stays in the positive range.
+            global::java.awt.geom.AffineTransform instanceX = global::java.awt.geom.AffineTransform.getScaleInstance(-1, 1);
+            instanceX.translate((double)(-img.getWidth((global::java.awt.image.ImageObserver)null)), (double)0f);
+            // Type 1 is nearest-neighbour, so pixels are moved and not resampled. A null
+            // destination lets the op create a new image.
+            global::java.awt.image.AffineTransformOp affineTransformOp = new global::java.awt.image.AffineTransformOp(instanceX, 1);
+            return affineTransformOp.filter(img, (global::java.awt.image.BufferedImage)null);
+        }
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        
+        [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
+            160, 99, 116, 116, 104})]
+        private static global::java.awt.image.BufferedImage flipGraphicsAlongXAxis(global::java.awt.image.BufferedImage img) {
+            // Mirrors across the horizontal centre line: y goes to height - y.
+            global::java.awt.geom.AffineTransform instanceX = global::java.awt.geom.AffineTransform.getScaleInstance(1, -1);
+            instanceX.translate((double)0f, (double)(-img.getHeight((global::java.awt.image.ImageObserver)null)));
+            global::java.awt.image.AffineTransformOp affineTransformOp = new global::java.awt.image.AffineTransformOp(instanceX, 1);
+            return affineTransformOp.filter(img, (global::java.awt.image.BufferedImage)null);
+        }
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
+            159, 68, 131, 134, 152, 117, 111, 149, 114, 146, 112, 104, 136})]
+        private static ImageGraphics.Arrow createArrow(float fromX, float fromY, float toX, float toY, bool isStart) {
+            // Builds a chevron that points along +x, with its tip at (toX, toY), and an angle that
+            // drawArrow uses to turn it onto the segment. The chevron is 8 units long with a
+            // half-width of 4, so length times ratio gives 8 * 0.5 = 4.
+            ImageGraphics.Arrow arrow = new ImageGraphics.Arrow();
+            // A start arrow opens toward +x, so its tail sits at toX + 8. An end arrow opens
+            // toward -x, so its tail sits at toX - 8.
+            float single = (float)((double)toX + 8);
+            if (!isStart) {
+                single = (float)((double)toX - 8);
+            }
+            arrow.path.moveTo(single, (float)((double)toY - 4));
+            arrow.path.lineTo(toX, toY);
+            arrow.path.lineTo(single, (float)((double)toY + 4));
+            // The direction is reversed for start arrows so that the same +x chevron, once
+            // rotated, points away from the line. For example, if from = (10,0) and to = (0,0)
+            // with isStart set, then dx = 10, dy = 0 and the angle is 0. The tail lands at x = 8,
+            // back along the segment, and the tip points outward at the origin.
+            single = (float)((double)fromX - (double)toX);
+            if (!isStart) {
+                single = (float)((double)toX - (double)fromX);
+            }
+            float length = (float)((double)fromY - (double)toY);
+            if (!isStart) {
+                length = (float)((double)toY - (double)fromY);
+            }
+            arrow.angle = global::java.lang.Math.atan2((double)length, (double)single);
+            arrow.x = toX;
+            arrow.y = toY;
+            return arrow;
+        }
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        
+        [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
+            161, 20, 99, 103, 127, 4, 137})]
+        private static void setFill(global::net.obteren.format.drawingml.Drawing.SolidFill fill, global::java.awt.Graphics2D graphic2D) {
+            // A null fill leaves the current colour unchanged. Callers rely on this to keep the
+            // black default.
+            if (fill != null) {
+                global::net.obteren.format.drawingml.Drawing.RgbColor color = fill.getColor();
+                // The colour components are taken as ints in the range 0 to 255, with alpha last.
+                global::java.awt.Color color1 = new global::java.awt.Color(color.getR(), color.getG(), color.getB(), color.getA());
+                graphic2D.setColor(color1);
+            }
+        }
+
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [global::IKVM.Attributes.LineNumberTableAttribute(32)]
+        public ImageGraphics() {
+        }
+
+
+    }
+}

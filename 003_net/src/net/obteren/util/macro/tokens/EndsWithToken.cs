@@ -1,0 +1,52 @@
+using IKVM.Attributes;
+using java.lang;
+using java.util;
+using net.obteren.datasource;
+using net.obteren.env;
+using net.obteren.xmlreport;
+
+namespace net.obteren.util.macro.tokens
+{
+    public class EndsWithToken : FuncToken
+    {
+        public EndsWithToken() : base(1)
+        {
+            this.functionName = "EndsWith";
+            this.functionFullName = "EndsWith(within_text,final_text)";
+            this.functionDescription = "Returns whether one text string ends with another text string.";
+            this.numberOfArguments = Integer.valueOf(2);
+            this.argumentName = new string[] { "Within_text", "Final_text" };
+            this.argumentDescription = new string[] { "is the full text that is checked.", "is the text you verify is at the end." };
+            this.argumentType = new string[] { "text", "text" };
+            this.category = "Text";
+        }
+
+        /// <summary>
+        /// EndsWith(within_text, final_text): the test is case-sensitive and applies to the text
+        /// form of both values.
+        /// </summary>
+        internal override object evalIn(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
+        {
+            // Only zero arguments is checked, so a call with one argument fails when get(1) is
+            // called.
+            if (this.tokens.size() == 0)
+                throw new EquationException("Missing parameter for contains()", 1);
+            object obj1 = ((Token)this.tokens.get(0)).evalScalar(topNode, nodeStack, locale, properties);
+            // A null value for either argument gives "#N/A" rather than false.
+            if (obj1 == null)
+                return (object)"#N/A";
+            string str1 = obj1.ToString();
+            object obj2 = ((Token)this.tokens.get(1)).evalScalar(topNode, nodeStack, locale, properties);
+            if (obj2 == null)
+                return (object)"#N/A";
+            string str2 = obj2.ToString();
+            // An empty final_text always matches, so the result is TRUE.
+            return !java.lang.String.instancehelper_endsWith(str1, str2) ? (object)Boolean.FALSE : (object)Boolean.TRUE;
+        }
+
+        public override bool isUnary()
+        {
+            return false;
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using java.util;
+using net.obteren.datasource;
+using net.obteren.env;
+using net.obteren.xmlreport;
+
+namespace net.obteren.util.macro.tokens
+{
+	/// <summary>
+	/// Returns TRUE if the number is odd.
+	/// </summary>
+	public class IsOddToken : FuncToken
+	{
+		public IsOddToken() : 
+				base(1)
+		{
+			functionName = "ISODD";
+
+			functionFullName = "ISODD(number)";
+
+			functionDescription = "Returns TRUE if number is odd, or FALSE if number is even.";
+
+			numberOfArguments = java.lang.Integer.valueOf(1);
+
+			argumentName = (new string[]{"Number"});
+
+			argumentDescription = (new string[]{"is the number, any real number."});
+
+			argumentType = (new string[]{"number"});
+
+			category = "Math & Trig";
+		}
+		
+		public override bool isUnary()
+		{
+			return true;
+		}
+
+		internal override object evalIn(DataSourceNode n, DataSourceNode[] parms, Locale l, ReportProperties rep) // throws EquationException
+		{
+			if (tokens.size() < 1)
+				throw new EquationException("Missing parameter for ISODD()", 1);
+
+			object o = getToken(0).evalScalar(n, parms, l, rep);
+			string p = isErrorParams(o);
+			if (p != null)
+				return p;
+			if (o is java.lang.Number)
+				return java.lang.Boolean.valueOf(((java.lang.Number)o).longValue() % 2 != 0);
+
+			return "#VALUE!";
+		}
+	}
+}

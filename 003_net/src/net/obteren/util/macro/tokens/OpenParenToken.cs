@@ -1,0 +1,32 @@
+using IKVM.Runtime;
+using java.lang;
+using java.util;
+using net.obteren.datasource;
+using net.obteren.env;
+using net.obteren.util.number;
+using net.obteren.util.macro;
+using net.obteren.util.macro.ast;
+using net.obteren.xmlreport;
+#pragma warning disable 1591
+
+namespace net.obteren.util.macro.tokens
+{
+	public class OpenParenToken : Token
+	{
+		public OpenParenToken() : base(0)
+		{
+		}
+
+		internal override object evalIn(DataSourceNode node, DataSourceNode[] aux, Locale local, ReportProperties rprops)
+		{
+			string m = "ObterenMacroEvaluatoruator:OpenParenToken - Illegal paranthesis usage";
+			int num = 1;
+			throw new EquationException(m, num);
+		}
+
+		public override string toString()
+		{
+			return "(";
+		}
+	}
+}

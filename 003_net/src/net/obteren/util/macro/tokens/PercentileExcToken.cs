@@ -1,0 +1,113 @@
+using IKVM.Runtime;
+using java.lang;
+using java.util;
+using net.obteren.datasource;
+using net.obteren.env;
+using net.obteren.util.datetime;
+using net.obteren.util.number;
+using net.obteren.util.macro;
+using net.obteren.util.macro.ast;
+using net.obteren.xmlreport;
+#pragma warning disable 1591
+
+namespace net.obteren.util.macro.tokens
+{
+    public class PercentileExcToken : FuncToken
+    {
+        private int numTerms;
+
+        public PercentileExcToken() : base(1)
+        {
+            this.numTerms = 0;
+            this.functionName = "PERCENTILE.EXC";
+            this.functionFullName = "PERCENTILE.EXC(number1,number2,...,k)";
+            this.functionDescription = "Returns the k-th percentile of values in a range, where k is in the range 0..1, exclusive.";
+            this.numberOfArguments = Integer.valueOf(-255);
+            this.argumentName = new string[]
+        {
+            "Number",
+            "Number"
+        };
+            this.argumentDescription = new string[]
+        {
+            "number1,number2,... are 1 to 255 numeric arguments.",
+            "The percentile value in the range 0..1, exclusive."
+        };
+            this.argumentType = new string[]
+        {
+            "number",
+            "number"
+        };
+            this.category = "Statistical";
+        }
+
+        public override bool isUnary()
+        {
+            return true;
+        }
+
+        internal override object evalIn(DataSourceNode node, DataSourceNode[] aux, Locale local, ReportProperties rprops)
+        {
+            if (this.tokens.size() < 2)
+            {
+                string m = "Missing parameter for PERCENTILE.EXC()";
+                int num = 1;
+                throw new EquationException(m, num);
+            }
+            ArrayList arrayList = new ArrayList();
+            for (int i = 0; i < this.tokens.size() - 1; i++)
+            {
+                Token token = (Token)this.tokens.get(i);
+                if (!(token is NullToken))
+                {
+                    object[] array = token.evalArray(node, aux, local, rprops);
+                    for (int j = 0; j < array.Length; j++)
+                    {
+                        object obj = array[j];
+                        string text;
+                        if ((text = isErrorParams(obj)) != null)
+                        {
+                            return text;
+                        }
+                        if (obj is Number)
+                        {
+                            arrayList.add(Double.valueOf(((Number)obj).doubleValue()));
+                        }
+                    }
+                }
+            }
+            Collections.sort(arrayList);
+            object obj2 = ((Token)this.tokens.get(this.tokens.size() - 1)).evalScalar(node, aux, local, rprops);
+            if (!(obj2 is Number))
+            {
+                return "#VALUE!";
+            }
+            double num3 = (double)((Number)obj2).doubleValue();
+            if (num3 <= 0.0 || num3 >= 1.0)
+            {
+                return "#NUM!";
+            }
+            double num4 = num3 * (double)(((object[])arrayList.toArray()).Length + 1);
+            return Double.valueOf(num4);
+        }
+
+        internal virtual double excelPercentile(object[] array, double x)
+        {
+            Arrays.sort(array);
+            double num = (double)(x * (double)(array.Length + 1));
+            java.lang.System.@out.println(num);
+            int num2 = ByteCodeHelper.d2i(Math.floor(num));
+            if (num2 < 0)
+            {
+                return ((Double)array[0]).doubleValue();
+            }
+            if (num2 >= array.Length - 1)
+            {
+                return ((Double)array[array.Length - 1]).doubleValue();
+            }
+            double num3 = (double)(num - (double)num2);
+            double result = (double)(((Double)array[num2]).doubleValue() + num3 * (((Double)array[num2 + 1]).doubleValue() - ((Double)array[num2]).doubleValue()));
+            return result;
+        }
+    }
+}

@@ -1,0 +1,158 @@
+using System;
+
+using java.util;
+using net.obteren.datasource;
+using net.obteren.env;
+using net.obteren.xmlreport;
+
+namespace net.obteren.util.macro.tokens
+{
+	public class PercentileRankIncToken : FuncToken
+	{
+		private int numTerms;
+
+		/// <summary>
+		/// Rank is count below / (count below + count above); equal values count on neither side.
+		/// For {1,2,3} and x=3 this gives 2/2 = 1.0, so the ends reach 0 and 1 inclusively.
+		/// </summary>
+		public virtual double getRank(ArrayList valuesPrec, double x)
+		{
+			int numGreater = 0;
+			int numLess = 0;
+			for (int i = 0; i < valuesPrec.size(); i++)
+			{
+				if (((java.lang.Double)valuesPrec.get(i)).doubleValue() > x)
+					numGreater++;
+				else if (((java.lang.Double)valuesPrec.get(i)).doubleValue() < x)
+					numLess++;
+			}
+			return ((double)numLess / (double)(numLess + numGreater));
+		}
+
+		public override bool isUnary()
+		{
+			return true;
+		}
+
+		internal override object evalIn(DataSourceNode ctx, DataSourceNode[] locs, Locale locale, ReportProperties props)
+		{
+			if (tokens.size() < 2)
+			{
+				throw new EquationException("Missing parameter for PERCENTILE.INC()", 1);
+			}
+			ArrayList valuesPrec = new ArrayList();
+			int numTerms = 0;
+			for (int i = 0; i < tokens.size() - 1; i++)
+			{
+				Token token = (Token)tokens.get(i);
+				// *** Not in formal listing but works and lets you specify empty cells to skip.
+				if (token is NullToken)
+				{
+					continue;
+				}
+				object[] tmpVs = token.evalArray(ctx, locs, locale, props);
+				for (int j = 0; j < tmpVs.Length; j++)
+				{
+					object o = tmpVs[j];
+					string err = isErrorParams(o);
+					if (err != null)
+					{
+						return err;
+					}
+					if (o is java.lang.Number)
+					{
+						valuesPrec.add((object)new java.lang.Double(((java.lang.Number)o).doubleValue()));
+						numTerms++;
+					}
+				}
+			}
+			// The last argument is always x; all earlier arguments make up the data set.
+			object xo = getToken((tokens.size() - 1)).evalScalar(ctx, locs, locale, props);
+			if (!(xo is java.lang.Number))
+			{
+				return new object[]
+				{
+					"#VALUE!"
+				};
+			}
+			double x = (double)((java.lang.Number)xo).doubleValue();
+			// Both boundary scans below depend on ascending order.
+			Collections.sort(valuesPrec);
+			bool inBetween = false;
+			double bottom = -1.0;
+			// topFound stays 1 until a value below x appears; bottomFound stays 1 until a value
+			// above x appears.
+			int topFound = 1;
+			double top = -1.0;
+			int bottomFound = 1;
+			for (int k = 0; k < valuesPrec.size(); k++)
+			{
+				if (((java.lang.Double)valuesPrec.get(k)).doubleValue() < x)
+				{
+					bottom = (double)((java.lang.Double)valuesPrec.get(k)).doubleValue();
+					topFound = 0;
+				}
+				else
+				{
+					if (((java.lang.Double)valuesPrec.get(k)).doubleValue() == x)
+					{
+						inBetween = true;
+					}
+					break;
+				}
+			}
+			for (int k2 = valuesPrec.size() - 1; k2 >= 0; k2--)
+			{
+				if (((java.lang.Double)valuesPrec.get(k2)).doubleValue() > x)
+				{
+					top = (double)((java.lang.Double)valuesPrec.get(k2)).doubleValue();
+					bottomFound = 0;
+				}
+				else
+				{
+					if (((java.lang.Double)valuesPrec.get(k2)).doubleValue() == x)
+					{
+						inBetween = true;
+					}
+					break;
+				}
+			}
+			// Unlike the exclusive version, an x outside the data range is not an error: it is
+			// ranked directly, giving 0 below the minimum and 1 above the maximum. With no numeric
+			// data the division is 0/0.
+			if (inBetween || bottomFound != 0 || topFound != 0)
+				return new java.lang.Double((double)getRank(valuesPrec, x));
+			double bRank = (double)getRank(valuesPrec, bottom);
+			double tRank = (double)getRank(valuesPrec, top);
+			// Linear interpolation between neighbour ranks. For {1,3} and x=2: 0 + (1-0)*(1/2) =
+			// 0.5.
+			double rank = (double)(bRank + (tRank - bRank) * (x - bottom) / (top - bottom));
+			return new java.lang.Double(rank);
+		}
+
+		public PercentileRankIncToken() : base(1)
+		{
+			numTerms = 0;
+			functionName = "PERCENTILERANK.INC";
+			functionFullName = "PERCENTILERANK.INC(number1,number2,...,x)";
+			functionDescription = "Returns the rank of a value in a data set as a percentage (0..1, inclusive) of the data set.";
+			numberOfArguments = new java.lang.Integer(-255);
+			argumentName = new string[]
+			{
+				"Number",
+				"Number"
+			};
+			argumentDescription = new string[]
+			{
+				"number1,number2,... are 1 to 255 numeric arguments.",
+				"The value for which you want to know the rank."
+			};
+			argumentType = new string[]
+			{
+				"number",
+				"number"
+			};
+			category = "Statistical";
+		}
+	}
+}

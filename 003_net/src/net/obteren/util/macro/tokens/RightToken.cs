@@ -1,0 +1,75 @@
+using java.util;
+using net.obteren.datasource;
+using net.obteren.env;
+using net.obteren.xmlreport;
+
+namespace net.obteren.util.macro.tokens
+{
+/**
+ * Implements the Right(num) function.
+ */
+public class RightToken : FuncToken
+{
+    /** Set up. */
+    public RightToken()
+        : base(1)
+    {
+        this.functionName = "RIGHT";
+        this.functionFullName = "RIGHT(text,num_chars)";
+        this.functionDescription = "Returns the characters from the right of a text string, given a length.";
+        this.numberOfArguments = java.lang.Integer.valueOf(2);
+
+        this.argumentName = new string[2]{"Text", "Num_chars"};
+        this.argumentDescription = new string[2]
+                                       {
+                                           "is the text string from which you want to extract characters.",
+                                           "specifies how many characters to return from the right of Text."
+                                       };
+        this.argumentType = new string[2]{"text", "number"};
+        this.category = "Text";
+    }
+
+    public
+        override bool isUnary()
+    {
+            return (false);
+        }
+
+        /** Returns the given number of characters from the right of the text. */
+    internal override object evalIn(DataSourceNode n, DataSourceNode[] context, Locale locale, ReportProperties reportProperties)
+    {
+        // Only an empty argument list is rejected; a missing num_chars defaults to 1, as in
+        // spreadsheet RIGHT.
+        if (this.tokens.size() == 0)
+                throw new EquationException("Missing parameter for RIGHT()", 1);
+            Token token = getToken(0);
+            token.setUseStringVal(true);
+            object obj1 = token.evalScalar(n, context, locale, reportProperties);
+            if (obj1 == null)
+                return (object) "#N/A";
+            string s = java.lang.Object.instancehelper_toString(obj1);
+            int num = 1;
+            // A third argument is ignored, and num_chars is read only when exactly two arguments
+            // are given.
+            if (this.tokens.size() == 2)
+            {
+                token = getToken(1);
+                token.setUseStringVal(true);
+                object obj2 = token.evalScalar(n, context, locale, reportProperties);
+                // A non-numeric count, including a numeric-looking string, gives "#N/A".
+                if (obj2 == null || !(obj2 is java.lang.Number))
+                    return (object) "#N/A";
+                java.lang.Number number = (java.lang.Number) obj2;
+                // The count is truncated to int, so 2.9 takes 2 characters.
+                num = number.intValue();
+            }
+            // Clamped to the text length, so RIGHT("ab", 5) returns "ab".
+            if (num > java.lang.String.instancehelper_length(s))
+                num = java.lang.String.instancehelper_length(s);
+            else if (num < 0)
+                return (object) "#N/A";
+            // Example: "hello" with a count of 3 gives the substring from index 2, "llo".
+            return (object) java.lang.String.instancehelper_substring(s, java.lang.String.instancehelper_length(s) - num);
+        }
+}
+}

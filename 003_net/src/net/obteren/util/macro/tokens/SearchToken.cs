@@ -1,0 +1,110 @@
+using System;
+using net.obteren.datasource;
+using net.obteren.env;
+using net.obteren.util.number;
+using IKVM.Attributes;
+using System.Runtime.CompilerServices;
+
+namespace net.obteren.util.macro.tokens
+{
+    /// <summary>
+    /// SEARCH(find, within, [start]) formula function. Case-insensitive, and it returns a 1-based
+    /// position or #N/A.
+    /// </summary>
+    public class SearchToken : net.obteren.util.macro.tokens.FuncToken
+    {
+        [LineNumberTable(new byte[] { 159, 159, 105, 107, 107, 107, 108, 127, 5, 127, 5, 127, 5, 107 })]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public SearchToken()
+            : base(1)
+        {
+            functionName = "SEARCH";
+            functionFullName = "SEARCH(text,text,number)";
+            functionDescription = "SEARCH returns the number of the character at which a specific character or text string is first found, beginning with start_num(optional).";
+            numberOfArguments = java.lang.Integer.valueOf(3);
+            argumentName = new string[3] { "Text", "Text", "Number" };
+            argumentDescription = new string[3]
+            {
+                "is the text string you want to find",
+                "is the text in which you want to search for find first text.",
+                "is number index to start searching from (optional)."
+            };
+            argumentType = new string[3] { "text", "text", "number" };
+            category = "Text";
+        }
+
+        /// <summary>
+        /// Numeric literal tokens give back their text as written, so 1.50 stays "1.50" rather than
+        /// being reformatted. Other tokens are evaluated with default report properties.
+        /// </summary>
+        [LineNumberTable(new byte[] { 34, 104, 108, 104, 108, 104, 108 })]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Throws(new string[] { "net.obteren.env.EquationException" })]
+        public static string getStringToken(net.obteren.util.macro.Token tok, net.obteren.datasource.DataSourceNode topNode, net.obteren.datasource.DataSourceNode[] nodeStack, java.util.Locale locale)
+        {
+            if (tok is net.obteren.util.macro.tokens.LongToken)
+                return ((net.obteren.util.macro.tokens.LongToken) tok).stringVal;
+            if (tok is net.obteren.util.macro.tokens.DoubleToken)
+                return ((net.obteren.util.macro.tokens.DoubleToken) tok).stringVal;
+            if (tok is net.obteren.util.macro.tokens.BigDecimalToken)
+                return ((net.obteren.util.macro.tokens.BigDecimalToken) tok).stringVal;
+            return java.lang.Object.instancehelper_toString(tok.evalScalar(topNode, nodeStack, locale, new net.obteren.xmlreport.ReportProperties()));
+        }
+
+        public override bool isUnary()
+        {
+            return false;
+        }
+
+        [LineNumberTable(new byte[] { 159, 175, 110, 145, 166, 104, 135, 106, 99, 134, 135, 104, 135, 106, 99, 134, 135, 99, 113, 105, 104, 110, 105, 102, 105, 121, 102, 113, 134, 104, 156, 137, 146 })]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Throws(new string[] { "net.obteren.env.EquationException" })]
+        internal override object evalIn(net.obteren.datasource.DataSourceNode topNode, net.obteren.datasource.DataSourceNode[] nodeStack, java.util.Locale locale, net.obteren.xmlreport.ReportProperties reportProperties)
+        {
+            if (tokens.size() < 2)
+            {
+                string obj = "Missing parameter for SEARCH()";
+                int num = 1;
+                throw new net.obteren.env.EquationException(obj, num);
+            }
+            net.obteren.util.macro.Token obj1 = getToken(0);
+            // Asks the token for its text form so numeric literals keep their original spelling.
+            obj1.setUseStringVal(true);
+            string obj2 = getStringToken(obj1, topNode, nodeStack, locale);
+            if (obj2 == null)
+                return (object) "#N/A";
+            // Both strings are lower-cased so that the match ignores case.
+            string lower1 = java.lang.String.instancehelper_toLowerCase(obj2);
+            obj1 = getToken(1);
+            obj1.setUseStringVal(true);
+            string str;
+            if ((str = getStringToken(obj1, topNode, nodeStack, locale)) == null)
+                return (object) "#N/A";
+            string lower2 = java.lang.String.instancehelper_toLowerCase(str);
+            // This offset turns the 0-based match index into a 1-based position. It is 1 when no
+            // start is given.
+            int num1 = 1;
+            if (tokens.size() > 2)
+            {
+                net.obteren.util.macro.Token obj3 = getToken(2);
+                obj3.setUseStringVal(true);
+                object obj4;
+                if (!((obj4 = obj3.evalScalar(topNode, nodeStack, locale, reportProperties)) is java.lang.Number))
+                    return (object) "#N/A";
+                java.lang.Number obj5 = (java.lang.Number) obj4;
+                // The start must lie strictly between 0 and the text length, otherwise #N/A is
+                // returned.
+                if (obj5.intValue() <= 0 || obj5.intValue() >= lower2.Length)
+                    return (object) "#N/A";
+                // This skips `start` characters. After the increment the offset is start+1, so a
+                // match at index k of the remainder reports k+start+1. With start 2 and a match at
+                // 0, the result is 3.
+                lower2 = lower2.Substring(num1 = obj5.intValue());
+                ++num1;
+            }
+            // The lower-cased search text is compiled as a regular expression pattern.
+            java.util.regex.Matcher matcher = java.util.regex.Pattern.compile(lower1).matcher(java.lang.CharSequence.Cast(lower2));
+            return !matcher.find() ? (object) "#N/A" : (object) java.lang.Integer.valueOf(matcher.start() + num1);
+        }
+    }
+}

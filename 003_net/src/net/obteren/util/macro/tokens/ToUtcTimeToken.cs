@@ -1,0 +1,97 @@
+using System;
+using System.Runtime.CompilerServices;
+using ikvm.@internal;
+using java.lang;
+using java.time;
+using java.util;
+using net.obteren.api.csharpjava;
+using net.obteren.datasource;
+using net.obteren.env;
+using net.obteren.util.datetime;
+using net.obteren.xmlreport;
+using IKVM.Attributes;
+using IKVM.Runtime;
+
+namespace net.obteren.util.macro.tokens
+{
+	public class ToUtcTimeToken : FuncToken
+	{
+		public static void beci()
+		{
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 172, 105, 107, 107, 107, 116, 116, 116, 114,
+			107
+		})]
+		public ToUtcTimeToken() : base(1)
+		{
+			functionName = "TOUTCTIME";
+			functionFullName = "ToUtcTime(date)";
+			functionDescription = "Converts a local DateTimeToken to a UTC DateTimeToken.";
+			argumentName = new string[] { "date" };
+			argumentDescription = new string[] { "A datetime that is in the local timezone." };
+			argumentType = new string[] { "date" };
+			numberOfArguments = Integer.valueOf(argumentName.Length);
+			category = "Date & Time";
+		}
+
+		public override bool isUnary()
+		{
+			return false;
+		}
+
+		[Throws(new string[] { "net.obteren.env.EquationException" })]
+		[LineNumberTable(new byte[]
+		{
+			159, 189, 110, 191, 27, 114, 99, 168,
+			145, 108, 159, 19, 98
+		})]
+		internal override object evalIn(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
+		{
+			if (tokens.size() != 1)
+			{
+				string text = new StringBuilder().append("Invalid number of parameters for ToUtcTime() (need 1; found ").append(tokens.size()).append(")")
+					.toString();
+				int num = 1;
+				Throwable.__n350b49d78442d68bfb57f494();
+				throw new EquationException(text, num);
+			}
+			try
+			{
+				object obj = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
+				if (obj == null)
+				{
+					return "#N/A";
+				}
+				OffsetDateTime offsetDateTime = ((IxriZa)IxriZa.tryParse(obj)).getOffsetDateTime();
+				ZonedDateTime zonedDateTime = offsetDateTime.atZoneSameInstant(ZoneOffset.UTC);
+				IxriZa.bduc();
+				IxriZa ixriZa = new IxriZa(zonedDateTime.toOffsetDateTime());
+				return ixriZa;
+			}
+			catch (global::System.Exception ex)
+			{
+				global::java.lang.Exception ex2 = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (ex2 == null)
+				{
+					throw;
+				}
+				string text2 = new StringBuilder().append("Problem evaluating ToUtcTime function for expression: ")
+					.append(tokens.get(0))
+					.toString();
+				global::java.lang.Exception ex3 = ex2;
+				int num2 = 0;
+				Throwable.__n350b49d78442d68bfb57f494();
+				throw new EquationException(text2, ex3, num2);
+			}
+		}
+
+		[HideFromJava]
+		static ToUtcTimeToken()
+		{
+			FuncToken.bdzc();
+		}
+	}
+}

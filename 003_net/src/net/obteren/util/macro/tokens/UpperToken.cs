@@ -1,0 +1,84 @@
+using System;
+using System.Runtime.CompilerServices;
+using ikvm.@internal;
+using java.lang;
+using java.util;
+using net.obteren.api.csharpjava;
+using net.obteren.datasource;
+using net.obteren.env;
+using net.obteren.xmlreport;
+using IKVM.Attributes;
+using IKVM.Runtime;
+
+namespace net.obteren.util.macro.tokens
+{
+	public class UpperToken : FuncToken
+	{
+		public static void becl()
+		{
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 155, 105, 107, 107, 107, 108, 116, 116, 116,
+			107
+		})]
+		public UpperToken() : base(1)
+		{
+			functionName = "UPPER";
+			functionFullName = "UPPER(text)";
+			functionDescription = "Converts a text string to all uppercase letters.";
+			numberOfArguments = Integer.valueOf(1);
+			argumentName = new string[] { "Text" };
+			argumentDescription = new string[] { "is the text you want to convert to uppercase." };
+			argumentType = new string[] { "text" };
+			category = "Text";
+		}
+
+		public override bool isUnary()
+		{
+			return false;
+		}
+
+		[Throws(new string[] { "net.obteren.env.EquationException" })]
+		[LineNumberTable(new byte[]
+		{
+			159, 171, 109, 145, 114, 99, 102, 135,
+			104, 109, 136, 109, 208
+		})]
+		internal override object evalIn(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
+		{
+			if (tokens.size() == 0)
+			{
+				string text = "Missing parameter for UPPER()";
+				int num = 1;
+				Throwable.__n350b49d78442d68bfb57f494();
+				throw new EquationException(text, num);
+			}
+			object obj = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
+			if (obj == null)
+			{
+				return "";
+			}
+			string text2 = obj.ToString();
+			if (obj is ArrayList)
+			{
+				if (java.lang.String.instancehelper_startsWith(text2, "["))
+				{
+					text2 = java.lang.String.instancehelper_substring(text2, 1);
+				}
+				if (java.lang.String.instancehelper_endsWith(text2, "]"))
+				{
+					text2 = java.lang.String.instancehelper_substring(text2, 0, java.lang.String.instancehelper_length(text2) - 1);
+				}
+			}
+			return java.lang.String.instancehelper_toUpperCase(text2);
+		}
+
+		[HideFromJava]
+		static UpperToken()
+		{
+			FuncToken.bdzc();
+		}
+	}
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Runtime.CompilerServices;
+using ikvm.@internal;
+using java.io;
+using java.lang;
+using java.net;
+using java.util;
+using net.obteren.api.csharpjava;
+using net.obteren.datasource;
+using net.obteren.env;
+using net.obteren.xmlreport;
+using IKVM.Attributes;
+using IKVM.Runtime;
+
+namespace net.obteren.util.macro.tokens
+{
+	public class UrlDecodeToken : FuncToken
+	{
+		public static void becm()
+		{
+		}
+
+		[LineNumberTable(new byte[]
+		{
+			159, 162, 137, 107, 127, 6, 107, 116,
+			116, 116, 114, 107
+		})]
+		public UrlDecodeToken() : base(1)
+		{
+			functionName = "URLDECODE";
+			functionFullName = new StringBuilder().append(functionName).append("(url)").toString();
+			functionDescription = "Decodes the URL according to RFC2396. Returns the decoded URL.";
+			argumentName = new string[] { "url" };
+			argumentDescription = new string[] { "the URL to be decoded." };
+			argumentType = new string[] { "text" };
+			numberOfArguments = Integer.valueOf(argumentName.Length);
+			category = "Text";
+		}
+
+		[Throws(new string[] { "net.obteren.env.EquationException" })]
+		[LineNumberTable(new byte[]
+		{
+			159, 176, 134, 108, 115, 143, 141, 134,
+			135, 134, 145, 104, 100, 159, 13, byte.MaxValue,
+			39, 70, 226, 60, 98, 117, 98, 181
+		})]
+		internal override object evalIn(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
+		{
+			checkNumberOfParameters();
+			List list = readParameters(topNode, nodeStack, locale, properties);
+			if (list.size() != numberOfArguments.intValue())
+			{
+				return new object[] { "#N/A" };
+			}
+			string text = (string)list.get(0);
+			try
+			{
+				URL url = new URL(text);
+				string text2 = URLDecoder.decode(url.getFile(), "UTF-8");
+				string @ref = url.getRef();
+				if (@ref != null)
+				{
+					text2 = new StringBuilder().append(text2).append("#").append(URLDecoder.decode(@ref, "UTF-8"))
+						.toString();
+				}
+				URL.__n3f1040d18b54b1c2cd1e4b5e();
+				return new URL(url.getProtocol(), url.getHost(), url.getPort(), text2).toString();
+			}
+			catch (MalformedURLException ex) when ((ex = global::IKVM.Runtime.ByteCodeHelper.MapException<MalformedURLException>((global::System.Exception)ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
+			{
+				MalformedURLException ex2 = ex;
+				string text3 = ((Throwable)ex2).getMessage();
+				MalformedURLException ex3 = ex2;
+				int num = 0;
+				Throwable.__n350b49d78442d68bfb57f494();
+				throw new EquationException(text3, (global::System.Exception)ex3, num);
+			}
+			catch (UnsupportedEncodingException ex4) when ((ex4 = global::IKVM.Runtime.ByteCodeHelper.MapException<UnsupportedEncodingException>((global::System.Exception)ex4, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
+			{
+				UnsupportedEncodingException ex5 = ex4;
+				string text4 = ((Throwable)ex5).getMessage();
+				UnsupportedEncodingException ex6 = ex5;
+				int num2 = 0;
+				Throwable.__n350b49d78442d68bfb57f494();
+				throw new EquationException(text4, (global::System.Exception)ex6, num2);
+			}
+		}
+
+		[HideFromJava]
+		static UrlDecodeToken()
+		{
+			FuncToken.bdzc();
+		}
+	}
+}

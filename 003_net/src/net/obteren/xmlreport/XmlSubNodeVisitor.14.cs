@@ -1,0 +1,551 @@
+namespace net.obteren.xmlreport
+{
+    using System;
+    using global::net.obteren.datasource;
+    using global::net.obteren.document;
+    using global::net.obteren.document.element;
+    using global::net.obteren.document.element.content_control;
+    using global::net.obteren.document.element.drawing;
+    using global::net.obteren.document.element.field;
+    using global::net.obteren.document.element.table;
+    using global::net.obteren.document.props;
+    using global::net.obteren.env;
+    using global::net.obteren.format;
+    using global::net.obteren.format.css;
+    using global::net.obteren.format.docx;
+    using global::net.obteren.format.htm;
+    using global::net.obteren.format.numbering;
+    using global::net.obteren.report.data;
+    using global::net.obteren.report.data.exception;
+    using global::net.obteren.tags;
+    using global::net.obteren.util;
+    using global::net.obteren.util.macro;
+    using global::net.obteren.xmlreport.xsnv;
+    using global::net.obteren.xmlreport.xsnv.@foreach;
+    using global::java.lang;
+    using global::java.util;
+    using global::java.io;
+    using Morph.Collections;
+
+    public partial class XmlSubNodeVisitor : java.lang.Object, net.obteren.report.data.DataProcessor, net.obteren.report.data.DataContext, NodeVisitor
+    {
+        private TagStart prepareForIf()
+        {
+            TagStart start = new TagStart(null);
+            // With fewer than two levels on the destination stack, the last element is pushed so
+            // the body two levels down can be searched for the enclosing paragraph.
+            if (this.destBody.getDepth() < 2)
+            {
+                this.destBody.push(this.destBody.getLast());
+                this.destBody.setSkipNextPsuedoEnd(false);
+            }
+            if (this.destBody.getDepth() >= 2)
+            {
+                net.obteren.document.ListBody body = this.destBody.getBody(this.destBody.getDepth() - 2);
+                // Walks backwards from the end of the outer body so that the nearest preceding
+                // paragraph supplies the para and run formatting copied later by completeIf.
+                java.util.ListIterator iterator = body.listIterator(body.size());
+                while (iterator.hasPrevious())
+                {
+                    net.obteren.document.element.Element element = (net.obteren.document.element.Element) iterator.previous();
+                    if (element is ElementPara)
+                    {
+                        start.topPara = (ElementPara) element;
+                        java.util.Iterator iterator2 = start.topPara.getElementBody().iterator();
+                        while (iterator2.hasNext())
+                        {
+                            net.obteren.document.element.Element element2 = (net.obteren.document.element.Element) iterator2.next();
+                            if (element2 is ElementChar)
+                            {
+                                start.topChar = (ElementChar) element2;
+                                break;
+                            }
+                        }
+                        break;
+                    }
+                    if (element is ElementTable)
+                    {
+                        net.obteren.env.TRAP.trap();
+                        break;
+                    }
+                }
+            }
+            else
+            {
+                net.obteren.env.TRAP.trap();
+            }
+            // Both a paragraph and a character run are expected. A paragraph with no ElementChar
+            // child, or a table reached first, trips the trap.
+            net.obteren.env.TRAP.trap((start.topPara == null) || (start.topChar == null));
+            return start;
+        }
+
+        private void completeIf(DocIterator it, TagStart ts)
+        {
+            // Runs only when the destination is not currently inside an element body. Trailing
+            // ElementMark entries are skipped when scanning backwards.
+            if ((ts.topPara != null) && (this.destBody.getElementBody() == null))
+            {
+                net.obteren.document.ListBody body = this.destBody.getBody();
+                int index = body.size();
+                java.util.ListIterator iterator = body.listIterator(body.size());
+                while (iterator.hasPrevious())
+                {
+                    net.obteren.document.element.Element element = (net.obteren.document.element.Element) iterator.previous();
+                    if (element is ElementMark)
+                    {
+                        continue;
+                    }
+                    if (element is ElementPara)
+                    {
+                        index = -1;
+                    }
+                    else if (element is ElementContentControlBase)
+                    {
+                        index = -1;
+                    }
+                    else if (element is ElementTable)
+                    {
+                        index = -1;
+                    }
+                    else
+                    {
+                        // The last non-mark element is loose content, so the insertion point is
+                        // just after it. A paragraph, content control or table at the end means no
+                        // wrapper is needed, and index becomes -1.
+                        index = iterator.nextIndex();
+                    }
+                    break;
+                }
+                if (index >= 0)
+                {
+                    net.obteren.document.element.Element element2 = it.peek();
+                    // The duplicated paragraph and run are added only when more non-paragraph
+                    // content follows, so that this content has a paragraph to land in.
+                    if ((element2 != null) && !(element2 is ElementPara))
+                    {
+                        body.add(index, (net.obteren.document.element.Element) ts.topPara.duplicate(3, 0));
+                        ((ElementPara) body.get(index)).getElementBody().add((net.obteren.document.element.Element) ts.topChar.duplicate(3, 0));
+                    }
+                }
+            }
+            if (this.destBody.getElementBody() == null)
+            {
+                // If the last element can hold children it is reopened. Otherwise a fresh
+                // paragraph copied from the if's start is added. When no run was captured, a new
+                // run with the paragraph's style is built.
+                bool flag = this.destBody.getLast() is IElementBody;
+                if (flag)
+                {
+                    this.destBody.push(this.destBody.getLast());
+                    this.destBody.setSkipNextPsuedoEnd(false);
+                }
+                else
+                {
+                    this.destBody.add((net.obteren.document.element.Element) ts.topPara.duplicate(3, 0));
+                    ElementChar element = (ts.topChar == null) ? new ElementChar(this.getDestHeader().getStyle(ts.topPara.getProps().getStyle())) : ts.topChar.duplicate(3, 0);
+                    this.destBody.add(element);
+                }
+            }
+        }
+
+        public virtual DocHeader getDestHeader()
+        {
+            return this.destHdr;
+        }
+
+        private bool deleteRowForEach(net.obteren.tags.BaseTag tag)
+        {
+            if (!net.obteren.tags.EndForEachTag.isEndForEachTag(tag.getXmlType()))
+            {
+                return false;
+            }
+            net.obteren.tags.EndForEachTag endTag = (net.obteren.tags.EndForEachTag) tag;
+            // Rows are deleted on a delete-row end tag only inside a table and only when some
+            // non-legacy forEach is on the tag stack. In every other case the result falls back to
+            // ifRemoveEmptyRow.
+            if (endTag.isDeleteRow() && this.destBody.isInsideTable())
+            {
+                foreach (DocumentPosition.TagPosition position in this.getDocumentPosition().getTagStack())
+                {
+                    net.obteren.tags.BaseTag tagOn = position.getTagOn();
+                    if (net.obteren.tags.ForEachTag.isForEachTag(tagOn.getXmlType()) && !((net.obteren.tags.ForEachTag) tagOn).isLegacy())
+                    {
+                        return true;
+                    }
+                }
+            }
+            return this.ifRemoveEmptyRow;
+        }
+
+        private string makeBookmarkSafeName(string name)
+        {
+            // Only letters and digits are kept and spaces become underscores, so "Total Sales!"
+            // becomes "Total_Sales". A name made only of punctuation ends up empty.
+            name = name.Trim();
+            java.lang.StringBuffer builder = new java.lang.StringBuffer();
+            for (int i = 0; i < name.Length; i++)
+            {
+                char ch = name[i];
+                if (Character.isLetterOrDigit(ch))
+                {
+                    builder.append(ch);
+                }
+                else if (ch == ' ')
+                {
+                    builder.append('_');
+                }
+            }
+            // A name that parses as an int gets an "N" prefix, so "123" becomes "N123". Otherwise
+            // leading digits are stripped, so "2nd Total" becomes "nd_Total", because the name
+            // must not start with a digit.
+            try
+            {
+                Integer.parseInt(builder.toString());
+                builder.insert(0, "N");
+            }
+            catch (java.lang.Exception)
+            {
+                while ((builder.length() > 0) && Character.isDigit(builder.charAt(0)))
+                {
+                    builder.deleteCharAt(0);
+                }
+            }
+            // Word accepts at most 40 characters in a bookmark name, so longer results are cut to
+            // the first 40.
+            string text = builder.length() <= 40 ? builder.toString() : builder.substring(0, 40);
+            // The comparison is against the trimmed name, so surrounding whitespace alone does not
+            // trigger the rename warning.
+            if (!text.Equals(name))
+            {
+                log.warn("The bookmark '" + name + "' was renamed '" + text + "' due to Word naming requirements");
+            }
+            return text;
+        }
+
+        private string psuedoOut(string sValue, string datasource, bool xpath)
+        {
+            // An empty expression short-circuits to an empty string without querying the data
+            // source.
+            if (sValue.Length == 0)
+            {
+                return "";
+            }
+            HashMap map = new HashMap();
+            // The xpath flag decides whether the expression is treated as a select query or a
+            // literal value for the synthesized out tag.
+            if (xpath)
+            {
+                map.put("select", sValue);
+            }
+            else
+            {
+                map.put("value", sValue);
+            }
+            if (datasource.Length > 0)
+            {
+                map.put("datasource", datasource);
+            }
+            try
+            {
+                OutTag outTag = new OutTag(map, true, false);
+                ObterenMacroState state = this.getMacroState();
+                object obj2 = this.nodeStack.getTopNode(datasource).getOut(outTag, this.nodeStack.getArray(), this.locale, state);
+                this.releaseMacroState(state);
+                // Dates go through the visitor's date format. Every other value uses ToString and
+                // then the out tag's own text formatting.
+                string text = (obj2 is Date) ? this.format.format((Date) obj2) : obj2.ToString();
+                if (text != null)
+                {
+                    text = outTag.formatText(text, null, this.locale, false, false).getText();
+                }
+                return text;
+            }
+            catch (TagException exception)
+            {
+                log.warn("psuedoOut", exception);
+                // Tag errors are logged and rethrown as a DataSourceException, carrying the
+                // original as the cause.
+                throw new net.obteren.env.DataSourceException(exception.Message, exception, 0);
+            }
+        }
+
+        private TwoTuple getCachedResourceFilename(net.obteren.tags.ImportTag tag, DataSourceNode topNode, string path, ObterenMacroState state)
+        {
+            // The import path is re-resolved through the data source only when the provider has
+            // parameters. Otherwise the passed path is used as is.
+            if (!topNode.getDataSourceProvider().getParameters().isEmpty())
+            {
+                path = topNode.getImport(tag, this.nodeStack.getArray(), net.obteren.util.LocaleUtils.getSpecifiedLocaleForDataRetrieval(this.procReport, this.locale), state);
+            }
+            string cachDir = net.obteren.xmlreport.ProcessReport.cacheHandler.getCachDir();
+            string paths = path.Substring("file://resources/".Length) + ".resourceCache";
+            string fileExtension = net.obteren.xmlreport.ProcessReport.cacheHandler.getFileExtension(paths);
+            string str3 = global::java.nio.@file.Paths.get(cachDir, new string[] { paths }).ToString();
+            XmlSubNodeVisitor.log.info("processImport() - CACHE PATH: " + str3);
+            return new TwoTuple(str3, fileExtension);
+        }
+
+        private ElementPict addToOrCreateElementPict(net.obteren.tags.BaseTag tag, InputStream inp, string imgType, NodeStack topNode, ObterenMacroState state)
+        {
+            ElementPict pict;
+            // A picture template is reused when the tag carries one. For an out tag the type comes
+            // from its "type" attribute, otherwise from imgType.
+            if (tag.getData() is ElementPict)
+            {
+                if (tag is OutTag)
+                {
+                    pict = new ElementPict(this.destHdr, inp, (ElementPict) tag.getData(), tag.getAttribute("type"));
+                }
+                else
+                {
+                    pict = new ElementPict(this.destHdr, inp, (ElementPict) tag.getData(), HtmlImage.stringToTypeNoError(imgType));
+                }
+            }
+            else
+            {
+                // Without a picture template, the picture is stretched and a warning is logged.
+                log.warn("The tag " + tag.safeToText() + " should have type='BITMAP' set");
+                pict = new ElementPict(this.destHdr, inp, tag, HtmlImage.stringToTypeNoError(imgType));
+                pict.setStretch(new ElementPict.ElementStretch(new EdgeProperty()));
+            }
+            pict.setPopulated(true);
+            string altText = tag.getAttribute("image-alt-text");
+            // A non-empty alt text attribute is evaluated as a select against the data. If the
+            // evaluation yields null, the raw attribute text is used as the description.
+            if (!StringUtils.isNullOrEmpty(tag.getAttribute("image-alt-text")))
+            {
+                HashMap map = new HashMap();
+                map.put("select", tag.getAttribute("image-alt-text"));
+                map.put("datasource", tag.getAttribute("datasource"));
+                OutTag tag2 = new OutTag(map, true, false);
+                object obj2 = topNode.getTopNode(tag.getDatasource()).getOut(tag2, topNode.getArray(), this.locale, state);
+                altText = (obj2 != null) ? obj2.ToString() : tag.getAttribute("image-alt-text");
+            }
+            pict.setDescription(altText);
+            return pict;
+        }
+
+        private net.obteren.tags.BaseTag skipBlockSwitch(net.obteren.tags.BaseTag tag, DocIterator b, bool dec)
+        {
+            SwitchTag tag2;
+            int level = tag.getLevel();
+            ElementPara prevPara = this.documentStack.getTopRunStack().getPrevPara();
+            ElementChar prevChar = this.documentStack.getTopRunStack().getPrevChar();
+            // Skipped content is copied into a snapshot of the destination. The finally block
+            // closes it even when an end tag returns early.
+            DocBody body = this.destBody.snapshot();
+            if (tag is SwitchTag)
+            {
+                tag2 = (SwitchTag) tag;
+            }
+            else
+            {
+                tag2 = (SwitchTag) this.documentStack.getTopRunStack().getTopTagState().getTag();
+            }
+            bool flag = this.destBody.isInsideTable();
+            try
+            {
+                while (b.hasNext())
+                {
+                    net.obteren.document.element.Element o = b.next();
+                    net.obteren.tags.BaseTag tag3 = (o is net.obteren.tags.BaseTag) ? ((net.obteren.tags.BaseTag) o) : null;
+                    if (o is IElementWithTag)
+                    {
+                        tag3 = ((IElementWithTag) o).getTag();
+                    }
+                    if (o is ElementCell)
+                    {
+                        flag = false;
+                    }
+                    if (tag3 == null)
+                    {
+                        int type = o.getType();
+                        if (type == 3)
+                        {
+                            prevChar = (ElementChar) o;
+                        }
+                        else if (type == 6)
+                        {
+                            prevPara = (ElementPara) o;
+                        }
+                        if (o is ElementCell)
+                        {
+                            body.add(XmlSubNodeVisitor.dupCell(b, o, true));
+                        }
+                        else if (!((o is ElementParaEnd) && dec && (body.getDepth() == 1)))
+                        {
+                            body.add((net.obteren.document.element.Element) o.duplicate(1, 0));
+                        }
+                        continue;
+                    }
+                    switch (tag3.getXmlType())
+                    {
+                        case 0x16:
+                            // Only an end or case tag at the switch's own nesting level ends the
+                            // skip. Nested switches at other levels are copied through.
+                            if (tag3.getLevel() == level)
+                            {
+                                TagState tagStateOfType = this.documentStack.getTagStateOfType(0x15, level);
+                                if (tagStateOfType != null)
+                                {
+                                    this.previouslyEndedSwitch = (SwitchTag) tagStateOfType.getTag();
+                                }
+                                this.adjustEnd(body, b, prevPara, prevChar, dec, flag);
+                                return tag3;
+                            }
+                            break;
+                        case 0x17:
+                            if (tag3.getLevel() == level)
+                            {
+                                this.adjustEnd(body, b, prevPara, prevChar, dec, flag);
+                                return tag3;
+                            }
+                            break;
+                    }
+                }
+            }
+            finally
+            {
+                body.close();
+            }
+            // Running out of elements without a matching end or case tag is asserted as an error.
+            net.obteren.util.AssertException._assert(false);
+            return null;
+        }
+
+        private bool isCaseTagTrue(CaseTag ct, object theValue, SwitchTag swTag)
+        {
+            string s = ct.getAttribute("defaultCase");
+            // A defaultCase value of true, on or yes, in any case, makes the case match before the
+            // data is queried.
+            if ((s != null) && !s.Equals(""))
+            {
+                if (s.ToLower().Equals("true"))
+                {
+                    return true;
+                }
+                if (s.ToLower().Equals("on"))
+                {
+                    return true;
+                }
+                if (s.ToLower().Equals("yes"))
+                {
+                    return true;
+                }
+            }
+            object obj2;
+            try
+            {
+                ObterenMacroState macroState = this.getMacroState();
+                // The switch's data source takes precedence over the case's own when a switch tag
+                // is given.
+                obj2 = this.nodeStack.getTopNode((swTag == null) ? ct.getDatasource() : swTag.getDatasource()).getCase(ct, this.nodeStack.getArray(), this.locale, macroState);
+                this.releaseMacroState(macroState);
+            }
+            catch (net.obteren.env.DataSourceException exception)
+            {
+                log.warn("processSwitch", exception);
+                throw;
+            }
+            catch (TagException exception)
+            {
+                log.warn("processSwitch", exception);
+                throw;
+            }
+            // Values of the same runtime type are compared with Equals. Otherwise the case value
+            // alone decides by truthiness: true, a nonzero int value, or any text other than
+            // "false" or "0" matches. A null value never matches.
+            if ((theValue != null) && (obj2 != null) && (theValue.GetType() == obj2.GetType()))
+            {
+                return theValue.Equals(obj2);
+            }
+            if (obj2 != null)
+            {
+                if ((obj2 is java.lang.Boolean) && ((java.lang.Boolean) obj2).booleanValue())
+                {
+                    return true;
+                }
+                if ((obj2 is Number) && (((Number) obj2).intValue() != 0))
+                {
+                    return true;
+                }
+                if (!obj2.ToString().ToLower().Equals("false") && !obj2.ToString().ToLower().Equals("0"))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static void failIfNotInSwitch(StackRun runStack, CaseTag newCaseTag)
+        {
+            if (!runStack.hasTagState() || !(runStack.getTopTagState().getTag() is SwitchTag))
+            {
+                throw new TagException(0x1a, "Case tag must be in a switch block", newCaseTag);
+            }
+        }
+
+        private void purgeTagState(DocIterator body)
+        {
+            java.util.ArrayList tagStack = this.documentStack.getTopRunStack().getTagStack();
+            int num = 0;
+            java.util.Iterator iterator = tagStack.iterator();
+            while (iterator.hasNext())
+            {
+                TagState state = (TagState) iterator.next();
+                net.obteren.tags.BaseTag tag = state.getTag();
+                if (net.obteren.tags.ForEachTag.isForEachTag(tag.getXmlType()) && ((net.obteren.tags.ForEachTag) tag).isLegacy())
+                {
+                    num = 1;
+                    break;
+                }
+            }
+            // Unwinding happens only when a legacy forEach is on the run stack. It pops tag states
+            // that belong to the innermost table, stopping at a forEach or at a tag outside that
+            // table.
+            if (num != 0)
+            {
+                while (true)
+                {
+                    TagState state2 = this.documentStack.getTopTagState();
+                    if (state2 == null)
+                    {
+                        break;
+                    }
+                    net.obteren.tags.BaseTag tag2 = state2.getTag();
+                    if (net.obteren.tags.ForEachTag.isForEachTag(tag2.getXmlType()))
+                    {
+                        break;
+                    }
+                    ElementTable parentOfType = (ElementTable) tag2.getParentOfType(15);
+                    if (parentOfType == null)
+                    {
+                        break;
+                    }
+                    if (parentOfType != body.getInnermostTable())
+                    {
+                        break;
+                    }
+                    this.documentStack.popTagStack();
+                }
+            }
+        }
+
+        private bool isEndForEachInSameTable(net.obteren.tags.ForEachTag topForEachTag, java.util.List tableForEachPosList)
+        {
+            java.util.Iterator iterator = tableForEachPosList.iterator();
+            while (iterator.hasNext())
+            {
+                TwoTuple tuple = (TwoTuple) iterator.next();
+                // Matches by tag equality against the first item of each recorded table forEach
+                // position.
+                if (((IterPos) tuple.getA()).tag.equals(topForEachTag))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+}

@@ -1,0 +1,292 @@
+using System;
+using System.Runtime.CompilerServices;
+using IKVM.Attributes;
+
+#pragma warning disable 1591
+
+namespace org.bouncycastle.pqc.jcajce.provider.ntruplus
+{
+	#region NTRUPlusCipherSpi
+	/// <summary>
+	/// Exposes NTRUPlusCipherSpi$NTRUPlus1152 as a top-level .NET type. It is a cipher bound to one
+	/// fixed parameter set, not chosen by algorithm name.
+	/// </summary>
+	[NonNestedOuterClass("org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi")]
+	[InnerClass("org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi$NTRUPlus1152", Modifiers.Public | Modifiers.Static)]
+	[SourceFile(null)]
+	public class NTRUPlus1152CipherSpi : global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi
+	{
+		/// <summary>
+		/// NoInlining keeps this constructor as its own frame for stack-walking code.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public NTRUPlus1152CipherSpi() : base(global::org.bouncycastle.pqc.crypto.ntruplus.NTRUPlusParameters.sej)
+		{
+		}
+
+		/// <summary>
+		/// Access stub that lets .NET callers in the assembly reach the protected Java method.
+		/// HideFromJava hides it from Java reflection, stack walks and traces.
+		/// </summary>
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>0|engineSetMode", "(Ljava.lang.String;)V")]
+		protected internal void engineSetMode(string arg1)
+		{
+			((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineSetMode(arg1);
+		}
+
+		/// <summary>
+		/// Calls the base implementation non-virtually, so a subclass override of engineSetMode is
+		/// bypassed.
+		/// </summary>
+		[HideFromJava]
+		protected internal void baseEngineSetMode(string arg1)
+		{
+			// base. binds statically and never re-enters an override.
+			base.engineSetMode(arg1);
+		}
+
+
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>1|engineSetPadding", "(Ljava.lang.String;)V")]
+		protected internal void engineSetPadding(string arg1)
+		{
+			((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineSetPadding(arg1);
+		}
+
+		[HideFromJava]
+		protected internal void baseEngineSetPadding(string arg1)
+		{
+			base.engineSetPadding(arg1);
+		}
+
+
+		/// <summary>
+		/// The cast to the base type is what avoids infinite recursion. Without it, the call would
+		/// bind to this hiding method.
+		/// </summary>
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>2|engineGetKeySize", "(Ljava.security.Key;)I")]
+		protected internal int engineGetKeySize(global::java.security.Key arg1)
+		{
+			// The base method is still virtual, so the call reaches any override.
+			return ((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineGetKeySize(arg1);
+		}
+
+		[HideFromJava]
+		protected internal int baseEngineGetKeySize(global::java.security.Key arg1)
+		{
+			return base.engineGetKeySize(arg1);
+		}
+
+
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>3|engineGetBlockSize", "()I")]
+		protected internal int engineGetBlockSize()
+		{
+			return ((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineGetBlockSize();
+		}
+
+		[HideFromJava]
+		protected internal int baseEngineGetBlockSize()
+		{
+			return base.engineGetBlockSize();
+		}
+
+
+		/// <summary>
+		/// The NameSig descriptor "(I)I" and the ordinal 4 must match the base method. The ordinals
+		/// keep the stubs unique.
+		/// </summary>
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>4|engineGetOutputSize", "(I)I")]
+		protected internal int engineGetOutputSize(int arg1)
+		{
+			return ((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineGetOutputSize(arg1);
+		}
+
+		[HideFromJava]
+		protected internal int baseEngineGetOutputSize(int arg1)
+		{
+			return base.engineGetOutputSize(arg1);
+		}
+
+
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>5|engineGetIV", "()[B")]
+		protected internal byte[] engineGetIV()
+		{
+			return ((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineGetIV();
+		}
+
+		[HideFromJava]
+		protected internal byte[] baseEngineGetIV()
+		{
+			return base.engineGetIV();
+		}
+
+
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>6|engineGetParameters", "()Ljava.security.AlgorithmParameters;")]
+		protected internal global::java.security.AlgorithmParameters engineGetParameters()
+		{
+			return ((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineGetParameters();
+		}
+
+		[HideFromJava]
+		protected internal global::java.security.AlgorithmParameters baseEngineGetParameters()
+		{
+			return base.engineGetParameters();
+		}
+
+
+		/// <summary>
+		/// The three engineInit overloads are told apart only by their third parameter type and
+		/// their NameSig descriptors.
+		/// </summary>
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>7|engineInit", "(ILjava.security.Key;Ljava.security.SecureRandom;)V")]
+		protected internal void engineInit(int arg1,  global::java.security.Key arg2, global::java.security.SecureRandom arg3)
+		{
+			((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineInit(arg1, arg2, arg3);
+		}
+
+		/// <summary>
+		/// Use this form when the base init must run without going through overrides.
+		/// </summary>
+		[HideFromJava]
+		protected internal void baseEngineInit(int arg1,  global::java.security.Key arg2, global::java.security.SecureRandom arg3)
+		{
+			base.engineInit(arg1, arg2, arg3);
+		}
+
+
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>8|engineInit", "(ILjava.security.Key;Ljava.security.spec.AlgorithmParameterSpec;Ljava.security.SecureRandom;)V")]
+		protected internal void engineInit(int arg1,  global::java.security.Key arg2, global::java.security.spec.AlgorithmParameterSpec arg3, global::java.security.SecureRandom arg4)
+		{
+			((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineInit(arg1, arg2, arg3, arg4);
+		}
+
+		[HideFromJava]
+		protected internal void baseEngineInit(int arg1,  global::java.security.Key arg2, global::java.security.spec.AlgorithmParameterSpec arg3, global::java.security.SecureRandom arg4)
+		{
+			base.engineInit(arg1, arg2, arg3, arg4);
+		}
+
+
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>9|engineInit", "(ILjava.security.Key;Ljava.security.AlgorithmParameters;Ljava.security.SecureRandom;)V")]
+		protected internal void engineInit(int arg1,  global::java.security.Key arg2, global::java.security.AlgorithmParameters arg3, global::java.security.SecureRandom arg4)
+		{
+			((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineInit(arg1, arg2, arg3, arg4);
+		}
+
+		[HideFromJava]
+		protected internal void baseEngineInit(int arg1,  global::java.security.Key arg2, global::java.security.AlgorithmParameters arg3, global::java.security.SecureRandom arg4)
+		{
+			base.engineInit(arg1, arg2, arg3, arg4);
+		}
+
+
+		/// <summary>
+		/// engineUpdate has an array-returning form and a form that writes into a caller's buffer,
+		/// with ordinals 10 and 11. Renumbering one would collide with the other.
+		/// </summary>
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>10|engineUpdate", "([BII)[B")]
+		protected internal byte[] engineUpdate(byte[] arg1, int arg2, int arg3)
+		{
+			return ((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineUpdate(arg1, arg2, arg3);
+		}
+
+		[HideFromJava]
+		protected internal byte[] baseEngineUpdate(byte[] arg1, int arg2, int arg3)
+		{
+			return base.engineUpdate(arg1, arg2, arg3);
+		}
+
+
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>11|engineUpdate", "([BII[BI)I")]
+		protected internal int engineUpdate(byte[] arg1, int arg2, int arg3, byte[] arg4, int arg5)
+		{
+			return ((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineUpdate(arg1, arg2, arg3, arg4, arg5);
+		}
+
+		[HideFromJava]
+		protected internal int baseEngineUpdate(byte[] arg1, int arg2, int arg3, byte[] arg4, int arg5)
+		{
+			return base.engineUpdate(arg1, arg2, arg3, arg4, arg5);
+		}
+
+
+		/// <summary>
+		/// The two engineDoFinal forms mirror the two engineUpdate forms and have their own
+		/// descriptors.
+		/// </summary>
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>12|engineDoFinal", "([BII)[B")]
+		protected internal byte[] engineDoFinal(byte[] arg1, int arg2, int arg3)
+		{
+			return ((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineDoFinal(arg1, arg2, arg3);
+		}
+
+		[HideFromJava]
+		protected internal byte[] baseEngineDoFinal(byte[] arg1, int arg2, int arg3)
+		{
+			return base.engineDoFinal(arg1, arg2, arg3);
+		}
+
+
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>13|engineDoFinal", "([BII[BI)I")]
+		protected internal int engineDoFinal(byte[] arg1, int arg2, int arg3, byte[] arg4, int arg5)
+		{
+			return ((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineDoFinal(arg1, arg2, arg3, arg4, arg5);
+		}
+
+		[HideFromJava]
+		protected internal int baseEngineDoFinal(byte[] arg1, int arg2, int arg3, byte[] arg4, int arg5)
+		{
+			return base.engineDoFinal(arg1, arg2, arg3, arg4, arg5);
+		}
+
+
+		/// <summary>
+		/// Wrap and unwrap are forwarded unchanged. All checks on the key or the wrapped bytes are
+		/// left to the base.
+		/// </summary>
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>14|engineWrap", "(Ljava.security.Key;)[B")]
+		protected internal byte[] engineWrap(global::java.security.Key arg1)
+		{
+			return ((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineWrap(arg1);
+		}
+
+		[HideFromJava]
+		protected internal byte[] baseEngineWrap(global::java.security.Key arg1)
+		{
+			return base.engineWrap(arg1);
+		}
+
+
+		/// <summary>
+		/// arg1 to arg3 reach the base engineUnwrap untouched.
+		/// </summary>
+		[HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
+		[NameSig("<accessstub>15|engineUnwrap", "([BLjava.lang.String;I)Ljava.security.Key;")]
+		protected internal global::java.security.Key engineUnwrap(byte[] arg1, string arg2, int arg3)
+		{
+			return ((global::org.bouncycastle.pqc.jcajce.provider.ntruplus.NTRUPlusCipherSpi)this).engineUnwrap(arg1, arg2, arg3);
+		}
+
+		[HideFromJava]
+		protected internal global::java.security.Key baseEngineUnwrap(byte[] arg1, string arg2, int arg3)
+		{
+			return base.engineUnwrap(arg1, arg2, arg3);
+		}
+
+	}
+	#endregion
+}

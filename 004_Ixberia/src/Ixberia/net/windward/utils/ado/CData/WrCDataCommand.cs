@@ -1,0 +1,88 @@
+using System.Data;
+using System.Data.Common;
+
+namespace Ixberia.net.windward.utils.ado.CData {
+    /// <summary>
+    /// This interfaces with command (the recordset) that uses the connector from CData.
+    /// </summary>
+    public class WrCDataCommand : global::net.obteren.utils.ado.WrCommand {
+        private readonly DbProviderFactory provider;
+        private readonly global::net.obteren.utils.ado.WrSyntax syntax;
+        #region constructors
+
+        public WrCDataCommand(DbProviderFactory provider) {
+            this.provider = provider;
+            syntax = new WrCDataSyntax();
+            // The command has no connection assigned here.
+            cmd = provider.CreateCommand();
+            cmd.CommandType = CommandType.Text;
+        }
+        #endregion constructors
+
+        #region WrCommand Members
+        /// <summary>
+        /// Set a field within the parameters to the query to the given value. The parameters
+        /// MUST be set before calling ExecuteReader or the last parameters could not be set.
+        /// </summary>
+        /// <param name="ind">The index of the string to set (NOT a 0-based index).</param>
+        /// <param name="value">The value to set it to.</param>
+        public override void Set(int ind, object value) {
+            // The index is used as given in the name, so Set(1, x) creates "@p1"; parameters are
+            // added in call order, never replaced, so setting the same index twice adds a
+            // duplicate.
+            Trap.trap();
+            // ADO.NET providers expect DBNull rather than null for SQL NULL.
+            if (value == null)
+                value = System.DBNull.Value;
+
+            IDbDataParameter param = provider.CreateParameter();
+            param.ParameterName = "@p" + ind;
+            param.Value = value;
+            cmd.Parameters.Add(param);
+        }
+        /// <summary>
+        /// Execute a SQL command that performs an INSERT. Returning the new primary key
+        /// is not supported by this connector.
+        /// </summary>
+        /// <param name="pkName">(optional) The name of the primary key column to get the value of after the execute.</param>
+        /// <returns>Never returns; always throws NotSupportedException after executing the command.</returns>
+        public override long ExecuteInsert(string pkName) {
+            Trap.trap();
+            // The statement is executed before the exception, so the insert takes effect even
+            // though the caller gets an error.
+            cmd.ExecuteScalar();
+            throw new System.NotSupportedException();
+        }
+
+        /// <summary>
+        /// Get or set the command text.
+        /// </summary>
+        public override string CommandText {
+            get {
+                return cmd.CommandText;
+            }
+            set {
+                cmd.CommandText = value;
+            }
+        }
+
+        /// <summary>
+        /// Execute the current command.
+        /// </summary>
+        public override IDataReader ExecuteReader() {
+            // Wraps the provider reader so callers get the CData reader type.
+            WrCDataDataReader rdr = new WrCDataDataReader(cmd.ExecuteReader());
+            return rdr;
+        }
+
+        /// <summary>
+        /// Execute the current command.
+        /// </summary>
+        /// <param name="behavior">Description of how to execute the SQL command.</param>
+        public override IDataReader ExecuteReader(CommandBehavior behavior) {
+            WrCDataDataReader rdr = new WrCDataDataReader(cmd.ExecuteReader(behavior));
+            return rdr;
+        }
+        #endregion
+    }
+}
