@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -18,9 +19,43 @@ namespace ListServers
         {
             Console.WriteLine("Broadcasting on network for Stormline engines.");
             Console.WriteLine("press Ctrl-C to exit");
-            using (var client = new UdpClient())
+            using (var client = Query())
             {
-                client.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+                // now get answers
+                while (true)
+                {
+                    var client_ep = new IPEndPoint(IPAddress.Any, groupPort);
+                    // Blocks until a datagram arrives; the loop only ends when the process is
+                    // stopped.
+                    var rdata = client.Receive(ref client_ep);
+                    var info = ReadServer(rdata, client_ep);
+                    if (info == null)
+                        continue;
+
+                    Console.WriteLine(info.Product + " ver: " + info.Version + " at " + info.IpAddress + " (" + info.Name + ")");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Opens the socket that listens for answers and sends the query. The setting
+        /// "ListServers.QueryAddress" ("address:port") sends the query to that endpoint and binds the
+        /// listener to its address instead of joining the group and broadcasting.
+        /// </summary>
+        private static UdpClient Query()
+        {
+            var client = new UdpClient();
+            client.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+            var queryAddress = ConfigurationManager.AppSettings["ListServers.QueryAddress"];
+            IPEndPoint target;
+            if (!string.IsNullOrEmpty(queryAddress))
+            {
+                var colon = queryAddress.LastIndexOf(':');
+                target = new IPEndPoint(IPAddress.Parse(queryAddress.Substring(0, colon)), int.Parse(queryAddress.Substring(colon + 1)));
+                client.Client.Bind(new IPEndPoint(target.Address, groupPort));
+            }
+            else
+            {
                 try
                 {
                     client.JoinMulticastGroup(groupAddress);
@@ -42,41 +77,41 @@ namespace ListServers
                 // Binding to the group port on any address receives both the group traffic and
                 // direct replies; ReuseAddress lets other listeners share the port.
                 client.Client.Bind(new IPEndPoint(IPAddress.Any, groupPort));
-
-                var cmd = "XWR cmd=QUERY";
-                var bcastbytes = asciiEncoding.GetBytes(cmd);
                 // The query goes to the limited broadcast address, not the multicast group, on the
                 // same port.
-                client.Send(bcastbytes, bcastbytes.Length, new IPEndPoint(IPAddress.Broadcast, groupPort));
-
-                // now get answers
-                while (true)
-                {
-                    var client_ep = new IPEndPoint(IPAddress.Any, groupPort);
-                    // Blocks until a datagram arrives; the loop only ends when the process is
-                    // stopped.
-                    var rdata = client.Receive(ref client_ep);
-                    var s = asciiEncoding.GetString(rdata);
-                    ServerInfo info;
-                    if (s.StartsWith("WR:SERVER:"))
-                        // old server
-                        info = new ServerInfo("", "", s.Substring(10), client_ep.Address.ToString(), Dns.GetHostEntry(client_ep.Address).HostName);
-                    else if (s.StartsWith("XWR "))
-                    {
-                        // Drops the 4-character "XWR " prefix before the key=value pairs are
-                        // parsed.
-                        s = s.Substring(4).Trim();
-                        if (GetParam(s, "cmd") != "SERVER")
-                            continue; // should not happen
-                        info = new ServerInfo(GetParam(s, "ex-product"), GetParam(s, "ex-platform"), GetParam(s, "version"),
-                                              client_ep.Address.ToString(), Dns.GetHostEntry(client_ep.Address).HostName);
-                    }
-                    else
-                        continue; // should not happen
-
-                    Console.WriteLine(info.Product + " ver: " + info.Version + " at " + info.IpAddress + " (" + info.Name + ")");
-                }
+                target = new IPEndPoint(IPAddress.Broadcast, groupPort);
             }
+
+            var cmd = "XWR cmd=QUERY";
+            var bcastbytes = asciiEncoding.GetBytes(cmd);
+            client.Send(bcastbytes, bcastbytes.Length, target);
+            return client;
+        }
+
+        /// <summary>
+        /// The server that an answer names, or null when the datagram is not an answer (our own query).
+        /// </summary>
+        private static ServerInfo ReadServer(byte[] rdata, IPEndPoint client_ep)
+        {
+            var s = asciiEncoding.GetString(rdata);
+            ServerInfo info;
+            if (s.StartsWith("WR:SERVER:"))
+                // old server
+                info = new ServerInfo("", "", s.Substring(10), client_ep.Address.ToString(), Dns.GetHostEntry(client_ep.Address).HostName);
+            else if (s.StartsWith("XWR "))
+            {
+                // Drops the 4-character "XWR " prefix before the key=value pairs are
+                // parsed.
+                s = s.Substring(4).Trim();
+                if (GetParam(s, "cmd") != "SERVER")
+                    return null; // should not happen
+                info = new ServerInfo(GetParam(s, "ex-product"), GetParam(s, "ex-platform"), GetParam(s, "version"),
+                                      client_ep.Address.ToString(), Dns.GetHostEntry(client_ep.Address).HostName);
+            }
+            else
+                return null; // should not happen
+
+            return info;
         }
 
         public static string GetParam(string cmd, string param)
@@ -104,9 +139,36 @@ namespace ListServers
             return cmd.Substring(idx, idxEnd - idx);
         }
 
+        /// <summary>
+        /// The servers that answer the query within wait milliseconds.
+        /// </summary>
         public static List<ServerInfo> GetServers(int wait)
         {
-            return null;
+            var servers = new List<ServerInfo>();
+            using (var client = Query())
+            {
+                var end = DateTime.Now.AddMilliseconds(wait);
+                while (true)
+                {
+                    var left = (int)(end - DateTime.Now).TotalMilliseconds;
+                    if (left <= 0)
+                        return servers;
+                    client.Client.ReceiveTimeout = left;
+                    var client_ep = new IPEndPoint(IPAddress.Any, groupPort);
+                    byte[] rdata;
+                    try
+                    {
+                        rdata = client.Receive(ref client_ep);
+                    }
+                    catch (SocketException)
+                    {
+                        return servers;
+                    }
+                    var info = ReadServer(rdata, client_ep);
+                    if (info != null)
+                        servers.Add(info);
+                }
+            }
         }
 
         public class ServerInfo

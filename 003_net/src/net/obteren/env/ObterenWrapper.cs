@@ -301,7 +301,7 @@ namespace net.obteren.env
 			{
 				try
 				{
-					AssemblyName assemblyName = new AssemblyName("OblaLor, Culture=neutral, PublicKeyToken=adf7e40e645242d1");
+					AssemblyName assemblyName = new AssemblyName("OblaLor, Culture=neutral, PublicKeyToken=788bdf42377d2683");
 					assemblyName.Version = new AssemblyName(Assembly.GetExecutingAssembly().FullName).Version;
 					assDrivers = Assembly.Load(assemblyName);
 				}
@@ -321,7 +321,7 @@ namespace net.obteren.env
 			{
 				try
 				{
-					AssemblyName assemblyName = new AssemblyName("LorriNex, Culture=neutral, PublicKeyToken=d3bc1f5a00857bfd");
+					AssemblyName assemblyName = new AssemblyName("LorriNex, Culture=neutral, PublicKeyToken=788bdf42377d2683");
 					assemblyName.Version = new AssemblyName(Assembly.GetExecutingAssembly().FullName).Version;
 					assOData = Assembly.Load(assemblyName);
 				}
@@ -341,7 +341,7 @@ namespace net.obteren.env
 			{
 				try
 				{
-					AssemblyName assemblyName = new AssemblyName("Ixberia, Culture=neutral, PublicKeyToken=86d340ffca32cc5b");
+					AssemblyName assemblyName = new AssemblyName("Ixberia, Culture=neutral, PublicKeyToken=788bdf42377d2683");
 					assemblyName.Version = new AssemblyName(Assembly.GetExecutingAssembly().FullName).Version;
 					assIxberia = Assembly.Load(assemblyName);
 				}
