@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-namespace Ixberia.net.windward.controls
+namespace Ixberia.net.obteren.controls
 {
     public class BufferedTreeView : TreeView
     {

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Ixberia.net.windward.controls
+namespace Ixberia.net.obteren.controls
 {
     public class LinkTreeNode : TreeNode
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace Ixberia.net.windward.utils
+namespace Ixberia.net.obteren.utils
 {
     /// <summary>
     /// Splits on any character in delim while skipping the character after each backslash; the

@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 using log4net;
 using net.obteren.util;
 
-namespace Ixberia.net.windward.utils; 
+namespace Ixberia.net.obteren.utils; 
 
 public static class FileUtils
 {

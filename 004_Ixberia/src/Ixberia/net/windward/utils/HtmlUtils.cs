@@ -4,9 +4,9 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using net.obteren.util;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 
-namespace Ixberia.net.windward.utils; 
+namespace Ixberia.net.obteren.utils; 
 
 public static class HtmlUtils
 {

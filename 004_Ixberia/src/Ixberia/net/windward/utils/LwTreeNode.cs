@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Ixberia.net.windward.utils;
+namespace Ixberia.net.obteren.utils;
 
 /// <summary>
 /// very lightweight tree node. Good for in-memory stuff.

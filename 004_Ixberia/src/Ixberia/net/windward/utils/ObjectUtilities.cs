@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 
-namespace Ixberia.net.windward.utils
+namespace Ixberia.net.obteren.utils
 {
     /// <summary>
     /// Reflection helpers that reach public and non-public members by name; every lookup failure

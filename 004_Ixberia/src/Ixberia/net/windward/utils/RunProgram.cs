@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using System.Threading;
 
-namespace Ixberia.net.windward.utils
+namespace Ixberia.net.obteren.utils
 {
     /// <summary>
     /// Holds the results of a program execution (program name, commandline used, results, etc).

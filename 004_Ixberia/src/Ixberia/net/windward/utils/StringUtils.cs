@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 
-namespace Ixberia.net.windward.utils
+namespace Ixberia.net.obteren.utils
 {
     public static class StringUtils
     {

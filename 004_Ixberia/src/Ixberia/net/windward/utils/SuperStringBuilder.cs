@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-namespace Ixberia.net.windward.utils
+namespace Ixberia.net.obteren.utils
 {
     /// <summary>
     /// StringBuilder versions of the string search helpers, comparing char by char with ordinal

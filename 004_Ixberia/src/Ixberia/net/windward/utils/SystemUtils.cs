@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using log4net;
 
-namespace Ixberia.net.windward.utils
+namespace Ixberia.net.obteren.utils
 {
     public static class SystemUtils
     {

@@ -4,7 +4,7 @@ using log4net.Core;
 using log4net.Layout.Pattern;
 using log4net.Util;
 
-namespace Ixberia.net.windward.utils {
+namespace Ixberia.net.obteren.utils {
   public class ThrowablePatternConverter : PatternLayoutConverter {
     protected override void Convert(TextWriter writer, LoggingEvent loggingEvent) {
       // Only java.lang.Throwable errors are written; any other exception, or none, makes the cast

@@ -1,4 +1,4 @@
-namespace Ixberia.net.windward.utils
+namespace Ixberia.net.obteren.utils
 {
     /// <summary>
     /// A useful class for debugging. Just set a break at trap(tue) and be able to turn off and on breaking by

@@ -1,4 +1,4 @@
-namespace Ixberia.net.windward.utils
+namespace Ixberia.net.obteren.utils
 {
     using System;
     using System.Net;

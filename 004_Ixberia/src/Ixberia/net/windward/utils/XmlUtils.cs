@@ -1,7 +1,7 @@
 using System.IO;
 using System.Xml;
 
-namespace Ixberia.net.windward.utils;
+namespace Ixberia.net.obteren.utils;
 
 public static class XmlUtils
 {

@@ -2,10 +2,10 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Threading.Tasks;
-using Ixberia.net.windward.utils;
-using Ixberia.net.windward.utils.ado;
-using Ixberia.net.windward.utils.ado.CData;
-using Ixberia.net.windward.utils.ado.Sqlite;
+using Ixberia.net.obteren.utils;
+using Ixberia.net.obteren.utils.ado;
+using Ixberia.net.obteren.utils.ado.CData;
+using Ixberia.net.obteren.utils.ado.Sqlite;
 using log4net;
 using WindwardPlatform.net.windward.config;
 
@@ -28,7 +28,7 @@ namespace net.obteren.utils.ado {
 		if (val != null) {
 		  if (val.ProviderName == "System.Data.SQLite")
 			return new WrSqliteConnection(connStrName);
-		  Ixberia.net.windward.utils.Trap.trap();
+		  Ixberia.net.obteren.utils.Trap.trap();
 		  if (val.ProviderName.ToLower().Contains(".cdata.")) {
 			// A CData vendor is built here only to pick the OAuth or plain connection class. Its
 			// name and description are left empty because they are never read.

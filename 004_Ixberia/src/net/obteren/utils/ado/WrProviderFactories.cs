@@ -14,10 +14,12 @@ using net.obteren.utils.ado.PostgreSql;
 using net.obteren.utils.ado.Redshift;
 using net.obteren.utils.ado.Sqlite;
 using net.obteren.utils.ado.SqlServer;
+using net.obteren.utils.ado.Teradata;
 using net.obteren.utils.ado.Unknown;
-using Ixberia.net.windward.utils;
-using Ixberia.net.windward.utils.ado.DevArt;
-using Ixberia.net.windward.utils.ado.CData;
+using Ixberia.net.obteren.utils;
+using Ixberia.net.obteren.utils.ado.DevArt;
+using Ixberia.net.obteren.utils.ado.CData;
+using Ixberia.net.obteren.utils.ado.SPList.custom;
 using WindwardPlatform.net.windward.data;
 
 namespace net.obteren.utils.ado
@@ -390,6 +392,10 @@ namespace net.obteren.utils.ado
                         return (WrVendor)new WrSqlServerVendor(name, description, "Microsoft.Data.SqlClient");
                     case "DevArt":
                         return (WrVendor)new WrDevArtVendor(name, description, providerClass);
+                    case "Teradata":
+                        return (WrVendor)new WrTeradataVendor(name, description, providerClass);
+                    case "SPList":
+                        return (WrVendor)new WrSPListVendor2(name, description, providerClass);
                     case "CData":
                         return (WrVendor)new WrCDataVendor(name, description, providerClass);
                     default:
@@ -446,6 +452,10 @@ namespace net.obteren.utils.ado
                 return providerClass.ToLower().Contains("microsoft.data") ? "SqlServer" : "SqlServerLegacy";
             if (WrProviderFactories.Contains(providerClass, "devart.data.salesforce"))
                 return "DevArt";
+            if (WrProviderFactories.Contains(providerClass, "teradata"))
+                return "Teradata";
+            if (providerClass.ToLower() == WrSPListVendor2.FactoryClass.ToLower())
+                return "SPList";
             Trap.trap();
             return "";
         }
@@ -491,6 +501,10 @@ namespace net.obteren.utils.ado
                 return providerClass.ToLower().Contains("microsoft.data") ? "SqlServer" : "SqlServerLegacy";
             if (WrProviderFactories.Contains(providerClass, "devart.data.salesforce"))
                 return "DevArt";
+            if (WrProviderFactories.Contains(providerClass, "teradata"))
+                return "Teradata";
+            if (providerClass.ToLower() == WrSPListVendor2.FactoryClass.ToLower())
+                return "SPList";
             Trap.trap();
             return "";
         }
@@ -549,6 +563,10 @@ namespace net.obteren.utils.ado
                         return (WrVendor)new WrSqlServerLegacyVendor("Sql Server (Legacy)", (string)null, "System.Data.SqlClient");
                     case "DevArt":
                         return (WrVendor)new WrDevArtVendor("SalesForce (devart)", (string)null, providerClass);
+                    case "Teradata":
+                        return (WrVendor)new WrTeradataVendor(WrTeradataVendor.FactoryName, (string)null, providerClass);
+                    case "SPList":
+                        return (WrVendor)new WrSPListVendor2();
                     case "CData":
                         // Names the entry after the last dotted segment, e.g.
                         // "System.Data.CData.Salesforce" gives "CData (Salesforce)"; a class with

@@ -1,6 +1,6 @@
 using System.Data;
 
-namespace Ixberia.net.windward.utils.ado;
+namespace Ixberia.net.obteren.utils.ado;
 
 /// <summary>
 /// Extends the connection functionality of IDbConnection to include timeout and provide

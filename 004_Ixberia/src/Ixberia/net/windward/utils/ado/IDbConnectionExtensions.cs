@@ -1,6 +1,6 @@
 using System.Data;
 
-namespace Ixberia.net.windward.utils.ado;
+namespace Ixberia.net.obteren.utils.ado;
 
 public static class IDbConnectionExtensions
 {

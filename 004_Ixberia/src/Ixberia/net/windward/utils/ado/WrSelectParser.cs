@@ -3,7 +3,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using net.obteren.utils;
 
-namespace Ixberia.net.windward.utils.ado;
+namespace Ixberia.net.obteren.utils.ado;
 
 /// <summary>
 /// Break a full select statement into it's primary parts.

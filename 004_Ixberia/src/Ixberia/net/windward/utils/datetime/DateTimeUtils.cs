@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 
-namespace Ixberia.net.windward.utils.datetime;
+namespace Ixberia.net.obteren.utils.datetime;
 
 public class DateTimeUtils
 {

@@ -5,7 +5,7 @@ using System.ComponentModel;
 // - PropertySpecificationEventArgs
 // - PropertySpecificationValuesListTypeConverter
 
-namespace Ixberia.net.windward.utils.forms
+namespace Ixberia.net.obteren.utils.forms
 {
     /// <summary>
     /// Event argument class for handling Property events that an

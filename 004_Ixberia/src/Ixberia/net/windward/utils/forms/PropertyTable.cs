@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Diagnostics.CodeAnalysis;
 
-namespace Ixberia.net.windward.utils.forms
+namespace Ixberia.net.obteren.utils.forms
 {
     /// <summary>
     /// This class provides a unique implementation of a PropertyBag,

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using net.obteren.utils.ado;
 
-namespace Ixberia.net.windward.utils.salesforce;
+namespace Ixberia.net.obteren.utils.salesforce;
 
 /// <summary>
 /// Query syntax for the Salesforce dialect: rewrites count and top selects, escapes LIKE patterns,

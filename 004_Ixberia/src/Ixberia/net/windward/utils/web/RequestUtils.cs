@@ -1,7 +1,7 @@
 using System;
 using System.Web.UI;
 
-namespace Ixberia.net.windward.utils.web
+namespace Ixberia.net.obteren.utils.web
 {
 	/// <summary>
 	/// Utilities for working with HttpWebRequest and similar.

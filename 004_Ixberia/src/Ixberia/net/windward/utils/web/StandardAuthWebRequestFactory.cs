@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using System.Text;
 
-namespace Ixberia.net.windward.utils.web
+namespace Ixberia.net.obteren.utils.web
 {
 	/// <summary>
 	/// Provider of HTTP web requests with associated authentication.

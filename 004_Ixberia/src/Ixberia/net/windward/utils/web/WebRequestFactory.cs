@@ -1,6 +1,6 @@
 using System.Net;
 
-namespace Ixberia.net.windward.utils.web
+namespace Ixberia.net.obteren.utils.web
 {
 	/// <summary>
 	/// Factory for creating HTTP web requests using authentication credentials.

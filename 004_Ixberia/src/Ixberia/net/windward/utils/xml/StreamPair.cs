@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.IO.Compression;
 
-namespace Ixberia.net.windward.utils.xml;
+namespace Ixberia.net.obteren.utils.xml;
 
 /// <summary>
 /// Stream + File Objects.

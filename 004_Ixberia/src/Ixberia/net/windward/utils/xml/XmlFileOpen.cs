@@ -5,10 +5,10 @@ using System.Security.Principal;
 using System.Text;
 using System.Xml;
 using System.Xml.XPath;
-using Ixberia.net.windward.utils.web;
-using Trap = Ixberia.net.windward.utils.Trap;
+using Ixberia.net.obteren.utils.web;
+using Trap = Ixberia.net.obteren.utils.Trap;
 
-namespace Ixberia.net.windward.utils.xml {
+namespace Ixberia.net.obteren.utils.xml {
     public static class XmlFileOpen {
         /// <summary>
         /// Returns an XPathNavigator for the file pointed to by filename.

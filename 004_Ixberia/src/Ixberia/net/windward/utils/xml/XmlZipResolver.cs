@@ -5,7 +5,7 @@ using System.Net;
 using System.Text.RegularExpressions;
 using System.Xml;
 
-namespace Ixberia.net.windward.utils.xml;
+namespace Ixberia.net.obteren.utils.xml;
 
 /// <summary>
 /// Loads XML from inside a zip file within a zip uri -- to be plugged in as an XmlUrlResolver.

@@ -1,5 +1,5 @@
-using Ixberia.net.windward.utils;
-using Ixberia.net.windward.utils.ado;
+using Ixberia.net.obteren.utils;
+using Ixberia.net.obteren.utils.ado;
 using log4net;
 using System;
 using System.Collections;

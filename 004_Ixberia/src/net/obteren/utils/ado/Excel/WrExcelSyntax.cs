@@ -1,5 +1,5 @@
 using System.Collections;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 
 namespace net.obteren.utils.ado.Excel
 {

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 
 namespace net.obteren.utils.ado.Excel
 {

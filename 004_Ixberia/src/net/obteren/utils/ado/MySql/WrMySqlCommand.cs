@@ -48,7 +48,7 @@ namespace net.obteren.utils.ado.MySql {
 			}
 			set {
 				// The trap fires on text that has a bare '?' and no ?pN marker.
-				Ixberia.net.windward.utils.Trap.trap(value.Contains("?") && !value.Contains("?p"));
+				Ixberia.net.obteren.utils.Trap.trap(value.Contains("?") && !value.Contains("?p"));
 				cmd.CommandText = syntax.ConvertSelect(value);
 			}
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
+using Ixberia.net.obteren.utils;
 
 namespace net.obteren.utils.ado.ODBC
 {

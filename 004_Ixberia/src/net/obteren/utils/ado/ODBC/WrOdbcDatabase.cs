@@ -3,9 +3,10 @@ using System.Data.Common;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using net.obteren.config;
-using net.obteren.data;
+using WindwardPlatform.net.windward.config;
+using WindwardPlatform.net.windward.data;
 using log4net;
+using Ixberia.net.obteren.utils;
 
 namespace net.obteren.utils.ado.ODBC
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Data.Common;
+using Ixberia.net.obteren.utils;
 
 namespace net.obteren.utils.ado.ODBC
 {

@@ -4,7 +4,7 @@ using System.Data.Common;
 using System.IO;
 using System.Net;
 using log4net;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 using WindwardPlatform.net.windward.config;
 using net.obteren.utils.ado.Access;
 using net.obteren.utils.ado.DB2;
@@ -264,9 +264,9 @@ namespace net.obteren.utils.ado.ODBC {
 					return csb.ConnectionString;
 				}
 				if (prov.Contains ("excel")) {
-					Ixberia.net.windward.utils.Trap.trap ();
+					Ixberia.net.obteren.utils.Trap.trap ();
 					if (!string.IsNullOrEmpty (server)) {
-						string dfName = Ixberia.net.windward.utils.FileUtils.FullPath (server);
+						string dfName = Ixberia.net.obteren.utils.FileUtils.FullPath (server);
 						csb.Add ("Dbq", dfName);
 						csb.Add ("DefaultDir", Path.GetDirectoryName(dfName));
 					}
@@ -276,9 +276,9 @@ namespace net.obteren.utils.ado.ODBC {
 					return csb.ConnectionString;
 				}
 				if (prov.Contains ("firebird")) {
-					Ixberia.net.windward.utils.Trap.trap ();
+					Ixberia.net.obteren.utils.Trap.trap ();
 					if (!string.IsNullOrEmpty (server))
-						csb.Add ("DbName", Ixberia.net.windward.utils.FileUtils.FullPath (server));
+						csb.Add ("DbName", Ixberia.net.obteren.utils.FileUtils.FullPath (server));
 					if (null != credentials) {
 						if (!credentials.UseWindowsIdentity) {
 							if (!string.IsNullOrEmpty (credentials.Username))
@@ -290,7 +290,7 @@ namespace net.obteren.utils.ado.ODBC {
 					return csb.ConnectionString;
 				}
 				if (prov.Contains ("informix")) {
-					Ixberia.net.windward.utils.Trap.trap ();
+					Ixberia.net.obteren.utils.Trap.trap ();
 					if (!string.IsNullOrEmpty (server))
 						csb.Add ("Server", server);
 					if (!string.IsNullOrEmpty (database))
@@ -340,7 +340,7 @@ namespace net.obteren.utils.ado.ODBC {
 					return csb.ConnectionString;
 				}
 				if (prov.Contains ("progress")) {
-					Ixberia.net.windward.utils.Trap.trap ();
+					Ixberia.net.obteren.utils.Trap.trap ();
 					if (!string.IsNullOrEmpty (server))
 						csb.Add ("HOST", server);
 					if (!string.IsNullOrEmpty (database))
@@ -352,7 +352,7 @@ namespace net.obteren.utils.ado.ODBC {
 					return csb.ConnectionString;
 				}
 				if (prov.Contains ("sybase")) {
-					Ixberia.net.windward.utils.Trap.trap ();
+					Ixberia.net.obteren.utils.Trap.trap ();
 					if (!string.IsNullOrEmpty (server))
 						csb.Add ("Srvr", server);
 					if (!string.IsNullOrEmpty (database))
@@ -368,8 +368,8 @@ namespace net.obteren.utils.ado.ODBC {
 				// host name. An existing file is attached by full path; anything else, such as
 				// "db.example.local", is used as the server.
 				if (string.IsNullOrEmpty(database) && server != null && server.IndexOf('.') != -1) {
-					if (File.Exists(Ixberia.net.windward.utils.FileUtils.FullPath(server)))
-						csb.Add("AttachDbFilename", Ixberia.net.windward.utils.FileUtils.FullPath(server));
+					if (File.Exists(Ixberia.net.obteren.utils.FileUtils.FullPath(server)))
+						csb.Add("AttachDbFilename", Ixberia.net.obteren.utils.FileUtils.FullPath(server));
 					else
 						csb.Add("Server", server);
 				} else {

@@ -1,5 +1,5 @@
 using System.Data.Common;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 
 namespace net.obteren.utils.ado.OleDb
 {

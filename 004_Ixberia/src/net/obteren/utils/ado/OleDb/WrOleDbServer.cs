@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.Common;
 using log4net;
 using WindwardPlatform.net.windward.data;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 
 namespace net.obteren.utils.ado.OleDb
 {

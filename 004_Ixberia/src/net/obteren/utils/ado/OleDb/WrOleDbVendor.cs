@@ -6,9 +6,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Text;
-using net.obteren.config;
-using net.obteren.data;
+using WindwardPlatform.net.windward.config;
+using WindwardPlatform.net.windward.data;
 using log4net;
+using Ixberia.net.obteren.utils;
 
 namespace net.obteren.utils.ado.OleDb
 {

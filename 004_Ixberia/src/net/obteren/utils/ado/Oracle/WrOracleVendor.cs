@@ -5,7 +5,7 @@ using System.Data.Common;
 using System.Diagnostics;
 using log4net;
 using WindwardPlatform.net.windward.config;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 
 namespace net.obteren.utils.ado.Oracle
 {

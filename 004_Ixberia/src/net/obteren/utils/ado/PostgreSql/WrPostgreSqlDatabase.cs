@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 
 namespace net.obteren.utils.ado.PostgreSql
 {

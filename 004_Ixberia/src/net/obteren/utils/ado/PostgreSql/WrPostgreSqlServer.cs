@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.Data.Common;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 
 namespace net.obteren.utils.ado.PostgreSql
 {

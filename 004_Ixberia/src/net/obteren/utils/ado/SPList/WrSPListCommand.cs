@@ -116,7 +116,7 @@ namespace net.obteren.utils.ado.SPList
         /// <returns></returns>
         public override IDataReader ExecuteReader(CommandBehavior behavior)
         {
-            Ixberia.net.windward.utils.Trap.trap();
+            Ixberia.net.obteren.utils.Trap.trap();
             return new WrSPListDataReader(cmd.ExecuteReader(behavior));
         }
     }

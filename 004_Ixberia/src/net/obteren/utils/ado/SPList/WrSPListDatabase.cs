@@ -4,6 +4,7 @@ using System.Data.Common;
 using System.Data.OleDb;
 using System.Collections;
 using net.obteren.utils.ado;
+using Ixberia.net.obteren.utils;
 
 namespace net.obteren.utils.ado.SPList {
     /// <summary>

@@ -8,6 +8,7 @@ using log4net;
 
 using Ixberia.WSSLists;
 using net.obteren.utils.ado;
+using Ixberia.net.obteren.utils;
 
 
 namespace net.obteren.utils.ado.SPList
@@ -87,7 +88,7 @@ namespace net.obteren.utils.ado.SPList
         /// </summary>
         /// <param name="database">The database.</param>
         /// <returns></returns>
-        public IWrDatabase CreateDatabase(string database)
+        public IWrDatabase CreateDatabase(string database, WrCredentials credentials)
         {
             return new WrSPListDatabase(provider, odbcProvider, Name, database);
         }

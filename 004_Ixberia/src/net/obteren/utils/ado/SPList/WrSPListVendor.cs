@@ -4,6 +4,7 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.IO;
 using System.Windows.Forms;
+using Ixberia.net.obteren.utils;
 
 
 namespace net.obteren.utils.ado.SPList
@@ -200,7 +201,7 @@ namespace net.obteren.utils.ado.SPList
             {
                 return new WrConnectionParams();
             }
-            Ixberia.net.windward.utils.Trap.trap();
+            Ixberia.net.obteren.utils.Trap.trap();
             DbConnectionStringBuilder builder = providerFactory.CreateConnectionStringBuilder();
             builder.ConnectionString = connectionString;
 
@@ -240,7 +241,7 @@ namespace net.obteren.utils.ado.SPList
 
             //== If no OfficeVersion installed, no OBDC shareList provider
             bool has64Version = false;
-            OfficeVersion officeVersion = OfficeVersion.getOfficeVersion();
+            int officeVersion = OfficeVersion.getOfficeVersion();
             string sovStr = officeVersion.ToString();
             // On a 64-bit OS the file is looked for under ProgramFiles(x86), otherwise under
             // ProgramFiles; the path is built from the OfficeVersion text, e.g. "...\Microsoft

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 using net.obteren.utils;
 using net.obteren.utils.ado;
 using WindwardPlatform.net.windward.data;

@@ -6,7 +6,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Text;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 using net.obteren.utils;
 using WindwardPlatform.net.windward.config;
 using WindwardPlatform.net.windward.data;

@@ -1,6 +1,6 @@
 using System;
 using System.Data.Common;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 using System.Data;
 
 namespace net.obteren.utils.ado.Unknown

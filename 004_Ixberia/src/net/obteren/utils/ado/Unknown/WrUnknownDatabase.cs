@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data;
 using log4net;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 using WindwardPlatform.net.windward.config;
 
 

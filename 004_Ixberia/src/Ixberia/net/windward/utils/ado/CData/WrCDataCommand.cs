@@ -1,7 +1,7 @@
 using System.Data;
 using System.Data.Common;
 
-namespace Ixberia.net.windward.utils.ado.CData {
+namespace Ixberia.net.obteren.utils.ado.CData {
     /// <summary>
     /// This interfaces with command (the recordset) that uses the connector from CData.
     /// </summary>

@@ -4,7 +4,7 @@ using System.Data.Common;
 using log4net;
 using System;
 
-namespace Ixberia.net.windward.utils.ado.CData {
+namespace Ixberia.net.obteren.utils.ado.CData {
     /// <summary>
     /// This interfaces with connection to the data using the connector from CData.
     /// </summary>

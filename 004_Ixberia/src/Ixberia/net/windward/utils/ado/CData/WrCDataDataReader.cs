@@ -1,7 +1,7 @@
 using System.Data;
 using net.obteren.utils.ado;
 
-namespace Ixberia.net.windward.utils.ado.CData
+namespace Ixberia.net.obteren.utils.ado.CData
 {
     class WrCDataDataReader : WrDataReader
     {

@@ -13,7 +13,7 @@ using net.obteren.utils.ado;
 
 #endregion usings
 
-namespace Ixberia.net.windward.utils.ado.CData
+namespace Ixberia.net.obteren.utils.ado.CData
 {
     ///<summary>
     /// CData metadata.

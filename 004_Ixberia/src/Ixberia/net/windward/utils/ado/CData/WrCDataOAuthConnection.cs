@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using log4net;
 using net.obteren.utils.ado;
 
-namespace Ixberia.net.windward.utils.ado.CData
+namespace Ixberia.net.obteren.utils.ado.CData
 {
     public class WrCDataOAuthConnection : WrConnection
     {

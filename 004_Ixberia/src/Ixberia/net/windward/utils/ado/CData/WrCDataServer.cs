@@ -2,7 +2,7 @@ using System;
 using System.Data.Common;
 using net.obteren.utils.ado;
 
-namespace Ixberia.net.windward.utils.ado.CData
+namespace Ixberia.net.obteren.utils.ado.CData
 {
     public class WrCDataServer : IWrServer, IComparable
     {

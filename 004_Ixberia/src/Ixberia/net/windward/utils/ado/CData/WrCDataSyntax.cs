@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using net.obteren.utils.ado;
-namespace Ixberia.net.windward.utils.ado.CData
+namespace Ixberia.net.obteren.utils.ado.CData
 {
   /// <summary>
   /// Syntax rules for CData connectors: rewrites count and top queries and brackets table and
@@ -29,7 +29,7 @@ namespace Ixberia.net.windward.utils.ado.CData
     }
 
 	override public string EncodeSelect(string select) {
-	  Ixberia.net.windward.utils.Trap.trap();
+	  Ixberia.net.obteren.utils.Trap.trap();
 	  // SQL escape characters
 	  select = select.Replace("[", "[[]");
       // JavaScript escape characters

@@ -7,7 +7,7 @@ using net.obteren.utils.ado;
 // For a summary of all CData functions, see:
 // https://cdn.cdata.com/help/DXC/exl/pg_excelconnectorlib.htm, https://cdn.cdata.com/help/DXC/drprkv3/pg_getstarted.htm?tocpath=Power%20BI%20Connectors%20by%20CData%7C_____2#Exampleofconnectingtoanexternaldata
 
-namespace Ixberia.net.windward.utils.ado.CData {
+namespace Ixberia.net.obteren.utils.ado.CData {
   /// <summary>
   /// Vendor for CData ADO.NET providers. It picks a connection type, and with it the authentication
   /// prompt, from the connector name in the provider class.
@@ -138,7 +138,7 @@ namespace Ixberia.net.windward.utils.ado.CData {
             // An unknown connector falls back to the API type, which prompts for user and
             // password, and a warning is logged.
             default:
-                Ixberia.net.windward.utils.Trap.trap();
+                Ixberia.net.obteren.utils.Trap.trap();
                 this.ConnectionType = CONNECTION.API;
                 if (log.IsWarnEnabled)
                     log.Warn("Unknown CData connector class " + providerClass);
@@ -214,17 +214,17 @@ namespace Ixberia.net.windward.utils.ado.CData {
     public override bool IsJdbcCredentialsInConnectionString => true;
 
     public override IWrServer[] GetServers() {
-      Ixberia.net.windward.utils.Trap.trap();
+      Ixberia.net.obteren.utils.Trap.trap();
       return new WrCDataServer[0];
     }
 
     public override bool RunScript(string server, string database, StreamReader script, WrCredentials credentials) {
-      Ixberia.net.windward.utils.Trap.trap();
+      Ixberia.net.obteren.utils.Trap.trap();
       return false;
     }
 
     public override bool RunScript(string connStr, StreamReader script) {
-      Ixberia.net.windward.utils.Trap.trap();
+      Ixberia.net.obteren.utils.Trap.trap();
       return false;
     }
 
@@ -245,10 +245,10 @@ namespace Ixberia.net.windward.utils.ado.CData {
 	  switch (ConnectionType) {
 		case CONNECTION.OAUTH_EMBEDDED:
 		case CONNECTION.OAUTH_STANDARD:
-		  Ixberia.net.windward.utils.Trap.trap();
+		  Ixberia.net.obteren.utils.Trap.trap();
 		  return new WrCDataOAuthConnection(connStr);
 	  }
-	  Ixberia.net.windward.utils.Trap.trap();
+	  Ixberia.net.obteren.utils.Trap.trap();
 	  return new WrCDataConnection(connStr);
 	}
 
@@ -262,7 +262,7 @@ namespace Ixberia.net.windward.utils.ado.CData {
 	}
 
 	public override WrCommand CreateCommand() {
-	  Ixberia.net.windward.utils.Trap.trap();
+	  Ixberia.net.obteren.utils.Trap.trap();
 	  return new WrCDataCommand(providerFactory);
 	}
 

@@ -2,7 +2,7 @@ using System;
 using System.Data.Common;
 using net.obteren.utils.ado.Unknown;
 
-namespace Ixberia.net.windward.utils.ado.DevArt;
+namespace Ixberia.net.obteren.utils.ado.DevArt;
 
 class WrDevArtCommand : WrUnknownCommand
 {

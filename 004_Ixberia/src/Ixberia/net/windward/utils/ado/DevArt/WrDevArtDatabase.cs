@@ -5,7 +5,7 @@ using System.Data;
 using System.Data.Common;
 using net.obteren.utils.ado;
 
-namespace Ixberia.net.windward.utils.ado.DevArt {
+namespace Ixberia.net.obteren.utils.ado.DevArt {
     /// <summary>
     /// A data base.
     /// </summary>

@@ -1,6 +1,6 @@
 using System.Data.Common;
 
-namespace Ixberia.net.windward.utils.ado.DevArt {
+namespace Ixberia.net.obteren.utils.ado.DevArt {
     /// <summary>
     /// DevArt server implementation of IWrServer.
     /// </summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 
-namespace Ixberia.net.windward.utils.ado.DevArt {
+namespace Ixberia.net.obteren.utils.ado.DevArt {
     /// <summary>
     /// A vendor that connects using the connector from DevArt.
     /// </summary>

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using net.obteren.utils.ado;
 using net.obteren.utils.ado.Sqlite;
 
-namespace Ixberia.net.windward.utils.ado.Sqlite;
+namespace Ixberia.net.obteren.utils.ado.Sqlite;
 
 /// <summary>
 /// A connection to a database.

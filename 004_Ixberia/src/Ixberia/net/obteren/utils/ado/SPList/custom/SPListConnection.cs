@@ -12,7 +12,7 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom
   /// <summary>
   /// Connection to a SharePoint list through the Lists web service.
   /// </summary>
-  public class SPListConnection : ado.DbConnection
+  public class SPListConnection : System.Data.Common.DbConnection
   {
     /// <summary>
     /// One logger is shared by all connections. It records only failures that are not SOAP faults.
@@ -21,6 +21,11 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom
     /// <summary>
     /// State of the connection, could be Open, Closed and others.
     /// </summary>
+    /// <summary>
+    /// The keys of the connection string: the site, the list, the login.
+    /// </summary>
+    public const string URL = "URL", LIST = "LIST", USER = "USER", PASSWORD = "PASSWORD";
+
     private ConnectionState state ;		
 		
     /// <summary>
@@ -240,16 +245,16 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom
     /// This method not applicable.
     /// </summary>
     /// <param name="isolationLevel">Isolation Level.</param>
-    protected override ado.DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) {
+    protected override System.Data.Common.DbTransaction BeginDbTransaction(IsolationLevel isolationLevel) {
       throw new NotSupportedException();
     }
 
     /// <summary>
     /// Creates and returns a Command object associated with the connection.
     /// </summary>
-    protected override ado.DbCommand CreateDbCommand() {
+    protected override System.Data.Common.DbCommand CreateDbCommand() {
       // The command returned is already bound to this connection.
-      return (ado.DbCommand) CreateCommand();
+      return (System.Data.Common.DbCommand) CreateCommand();
     }
 
     /// <summary>

@@ -1,7 +1,6 @@
 using net.obteren.utils.ado;
 using System.Data.Common;
 using Ixberia.WSSLists;
-using Ixberia.STSUsers;
 using System.Web.Services.Protocols;
 
 namespace Ixberia.net.obteren.utils.ado.SPList.custom
@@ -19,8 +18,9 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom
 		/// </summary>
 		public WrSPListCommand2(DbProviderFactory providerFactory) 
         {
-			// The factory is only stored here. Nothing in this class reads it yet.
+			// The command runs as the factory's own command (an SPListCommand).
 			this.providerFactory=providerFactory;
+			cmd = providerFactory.CreateCommand();
 		}
 		#endregion
 	}

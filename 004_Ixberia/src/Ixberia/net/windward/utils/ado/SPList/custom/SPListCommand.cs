@@ -9,7 +9,7 @@ using System.Web.Services.Protocols;
 
 using log4net;
 
-namespace Ixberia.net.windward.utils.ado.SPList.custom {
+namespace Ixberia.net.obteren.utils.ado.SPList.custom {
     /// <summary>
     /// ADO.NET command that sends a CAML query to the SharePoint Lists web service and returns the
     /// list items as a DataSet, a reader or a single value. Only reads are supported; the other

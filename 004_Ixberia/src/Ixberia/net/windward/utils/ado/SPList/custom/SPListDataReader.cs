@@ -4,7 +4,7 @@ using System.Data.Common;
 using System.Collections;
 
 
-namespace Ixberia.net.windward.utils.ado.SPList.custom
+namespace Ixberia.net.obteren.utils.ado.SPList.custom
 {
     /// <summary>
     /// Thin DbDataReader over a DataTableReader: every member forwards to the wrapped reader and

@@ -6,7 +6,7 @@ using System.Net;
 using Ixberia.WSSLists;
 
 
-namespace Ixberia.net.windward.utils.ado.SPList.custom
+namespace Ixberia.net.obteren.utils.ado.SPList.custom
 {
     /// <summary>
     /// Calls the SharePoint Lists GetListItems service and follows ListItemCollectionPositionNext

@@ -1,7 +1,7 @@
 using System.Data;
 using net.obteren.utils.ado;
 
-namespace Ixberia.net.windward.utils.ado.SPList.custom
+namespace Ixberia.net.obteren.utils.ado.SPList.custom
 {
     /// <summary>
     /// A SharePoint List column. The user sees the display title in the Data Connection Editor, otherwise the raw name is used.

@@ -11,7 +11,7 @@ using net.obteren.utils.ado;
 using Ixberia.WSSLists;
 
 
-namespace Ixberia.net.windward.utils.ado.SPList.custom
+namespace Ixberia.net.obteren.utils.ado.SPList.custom
 {
     /// <summary>
     /// The SharePoint lists database.

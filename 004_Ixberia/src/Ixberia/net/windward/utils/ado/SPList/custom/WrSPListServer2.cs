@@ -7,7 +7,7 @@ using System.Net;
 using Ixberia.WSSLists;
 using log4net;
 
-namespace Ixberia.net.windward.utils.ado.SPList.custom {
+namespace Ixberia.net.obteren.utils.ado.SPList.custom {
     /// <summary>
     /// SharePoint list syntax
     /// </summary>
@@ -43,7 +43,7 @@ namespace Ixberia.net.windward.utils.ado.SPList.custom {
 
         public String Name { get { return spWebUrl; } }
 
-        public IWrDatabase CreateDatabase(string database) {
+        public IWrDatabase CreateDatabase(string database, WrCredentials credentials) {
             return new WrSPListDatabase2(spWebUrl, database);
         }
 

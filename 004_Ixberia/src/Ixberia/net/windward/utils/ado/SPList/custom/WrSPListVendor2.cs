@@ -4,7 +4,7 @@ using System.Data.Common;
 using net.obteren.utils.ado;
 
 
-namespace Ixberia.net.windward.utils.ado.SPList.custom
+namespace Ixberia.net.obteren.utils.ado.SPList.custom
 {
     /// <summary>
     /// Vendor for the web-service route to SharePoint lists: commands go through
@@ -12,7 +12,7 @@ namespace Ixberia.net.windward.utils.ado.SPList.custom
     /// </summary>
     public class WrSPListVendor2 : WrVendor
     {
-        public const string FactoryClass = "net.windward.utils.ado.SPList.custom.SPListProviderFactory";
+        public const string FactoryClass = "Ixberia.net.obteren.utils.ado.SPList.custom.SPListProviderFactory";
         public const string FactoryDispName = "SharePoint List";
         public const string PROVIDER_SUBTYPE = "SPList";
 
@@ -25,11 +25,10 @@ namespace Ixberia.net.windward.utils.ado.SPList.custom
         }
 
         /// <summary>
-        /// The providerClass argument is not passed on to the base; the factory always comes from
-        /// loadSPListProviderFactory.
+        /// The factory always comes from loadSPListProviderFactory.
         /// </summary>
         public WrSPListVendor2(string name, string description, string providerClass) 
-            : base(name, description)
+            : base(name, description, providerClass)
         {
             syntax = new WrSPListSyntax2();
             loadSPListProviderFactory();
