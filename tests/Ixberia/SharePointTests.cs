@@ -1,8 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Net;
 using System.Xml.Linq;
-using Ixberia.net.obteren.utils.ado.SPList.custom;
+using global::Ixberia.net.obteren.utils.ado.SPList.custom;
 using SharePointLists;
 using Xunit;
 
@@ -32,28 +33,45 @@ namespace Tests.Ixberia
             return new ListsService(url + "/", site);
         }
 
-        private static IDataReader Read(string url, string password, string list, string query)
+        // url, password, list, query: the "Title/Status" of each row read.
+        private static string[] Read(string[] args)
         {
             var conn = (SPListConnection)SPListProviderFactory.Instance.CreateConnection();
-            conn.ConnectionString = "URL=" + url + ";LIST=" + list + ";USER=alice;PASSWORD=" + password + ";";
+            conn.ConnectionString = "URL=" + args[0] + ";LIST=" + args[2] + ";USER=alice;PASSWORD=" + args[1] + ";";
             conn.Open();
             var cmd = conn.CreateCommand();
-            cmd.CommandText = query;
-            return cmd.ExecuteReader();
+            cmd.CommandText = args[3];
+            var rows = new List<string>();
+            using (IDataReader reader = cmd.ExecuteReader())
+                while (reader.Read())
+                    rows.Add(reader.FieldCount + ":" + reader["Title"] + "/" + reader["Status"]);
+            return rows.ToArray();
+        }
+
+        // The same arguments: how reading fails ("HTTP status" for an HTTP error, else the message).
+        private static string Failure(string[] args)
+        {
+            try
+            {
+                Read(args);
+                return null;
+            }
+            catch (WebException e) when (e.Response is HttpWebResponse response)
+            {
+                return "HTTP " + (int)response.StatusCode;
+            }
+            catch (Exception e)
+            {
+                return e.Message;
+            }
         }
 
         [Fact]
         public void ReadsAllPagesOfTheList()
         {
             using (StartSite(out var url))
-            using (var reader = Read(url, "secret", ListId, "<listq><Query/><ViewFields><FieldRef Name='Title'/><FieldRef Name='Status'/></ViewFields></listq>"))
-            {
-                var rows = new System.Collections.Generic.List<string>();
-                while (reader.Read())
-                    rows.Add(reader["Title"] + "/" + reader["Status"]);
-                Assert.Equal(new[] { "Write/Open", "Test/Done", "Ship/Open" }, rows);
-                Assert.Equal(2, reader.FieldCount);
-            }
+                Assert.Equal(new[] { "2:Write/Open", "2:Test/Done", "2:Ship/Open" },
+                    OwnAppDomain.Run(Read, url, "secret", ListId, "<listq><Query/><ViewFields><FieldRef Name='Title'/><FieldRef Name='Status'/></ViewFields></listq>"));
         }
 
         [Fact]
@@ -61,10 +79,8 @@ namespace Tests.Ixberia
         {
             using (StartSite(out var url))
             {
-                var e = Assert.ThrowsAny<Exception>(() => Read(url, "secret", "{00000000-0000-0000-0000-000000000000}", "<listq><Query/></listq>"));
-                Assert.Contains("List does not exist", e.Message);
-                var w = Assert.Throws<WebException>(() => Read(url, "wrong", ListId, "<listq><Query/></listq>"));
-                Assert.Equal(HttpStatusCode.Unauthorized, ((HttpWebResponse)w.Response).StatusCode);
+                Assert.Contains("List does not exist", OwnAppDomain.Run(Failure, url, "secret", "{00000000-0000-0000-0000-000000000000}", "<listq><Query/></listq>"));
+                Assert.Equal("HTTP 401", OwnAppDomain.Run(Failure, url, "wrong", ListId, "<listq><Query/></listq>"));
             }
         }
     }
