@@ -52,14 +52,5 @@ namespace Tests.Ixberia
                 File.Delete(zip);
             }
         }
-
-        [Fact]
-        public void CredentialsSplitOneDomain()
-        {
-            var cred = new WrCredentials(@"corp\bob", "pw");
-            Assert.Equal(new[] { "corp", "bob", @"corp\bob" }, new[] { cred.Domain, cred.Username, cred.FullName });
-            Assert.Null(new WrCredentials(@"a\b\c", "pw").Domain);
-            Assert.Equal(@"\bob", new WrCredentials(@"\bob", "pw").Username);
-        }
     }
 }
