@@ -1,0 +1,22 @@
+// Replacement for the Java runtime (IKVM + JDK): IKVM.Attributes.DynamicAnnotationAttribute, a Java annotation kept as its encoded values.
+
+using System;
+
+namespace IKVM.Attributes
+{
+	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+	public sealed class DynamicAnnotationAttribute : Attribute
+	{
+		private readonly object[] definition;
+
+		public DynamicAnnotationAttribute(object[] definition)
+		{
+			this.definition = definition;
+		}
+
+		public object[] Definition
+		{
+			get { return definition; }
+		}
+	}
+}

@@ -1,0 +1,29 @@
+// Replacement for the Java runtime (IKVM + JDK): IKVM.Attributes.InnerClassAttribute, the Java name and modifiers of a nested class.
+
+using System;
+
+namespace IKVM.Attributes
+{
+	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Interface | AttributeTargets.Enum | AttributeTargets.Delegate, AllowMultiple = false)]
+	public sealed class InnerClassAttribute : Attribute
+	{
+		private readonly string innerClassName;
+		private readonly Modifiers modifiers;
+
+		public InnerClassAttribute(string innerClassName, Modifiers modifiers)
+		{
+			this.innerClassName = innerClassName;
+			this.modifiers = modifiers;
+		}
+
+		public string InnerClassName
+		{
+			get { return innerClassName; }
+		}
+
+		public Modifiers Modifiers
+		{
+			get { return modifiers; }
+		}
+	}
+}

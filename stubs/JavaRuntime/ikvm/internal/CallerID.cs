@@ -1,0 +1,17 @@
+// Replacement for the Java runtime (IKVM + JDK): ikvm.internal.CallerID, names the class that makes a reflective call.
+
+namespace ikvm.@internal
+{
+	public abstract class CallerID
+	{
+		protected CallerID()
+		{
+		}
+
+		public java.lang.Class getCallerClass()
+		{
+			System.Type outer = GetType().DeclaringType;
+			return outer ?? GetType();
+		}
+	}
+}

@@ -1,0 +1,88 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.Boolean, the boxed Java boolean.
+
+namespace java.lang
+{
+	[System.Serializable]
+	public sealed class Boolean : Object, java.io.Serializable.__Interface, Comparable
+	{
+		public static readonly Boolean TRUE = new Boolean(true);
+		public static readonly Boolean FALSE = new Boolean(false);
+
+		private readonly bool value;
+
+		public Boolean(bool value)
+		{
+			this.value = value;
+		}
+
+		public Boolean(string s)
+			: this(parseBoolean(s))
+		{
+		}
+
+		public static Boolean valueOf(bool b)
+		{
+			return b ? TRUE : FALSE;
+		}
+
+		public static Boolean valueOf(string s)
+		{
+			return parseBoolean(s) ? TRUE : FALSE;
+		}
+
+		public static bool parseBoolean(string s)
+		{
+			return s != null && String.instancehelper_equalsIgnoreCase(s, "true");
+		}
+
+		public static string toString(bool b)
+		{
+			return b ? "true" : "false";
+		}
+
+		public static int compare(bool x, bool y)
+		{
+			return x == y ? 0 : (x ? 1 : -1);
+		}
+
+		public static int hashCode(bool value)
+		{
+			return value ? 1231 : 1237;
+		}
+
+		public bool booleanValue()
+		{
+			return value;
+		}
+
+		public override bool equals(object obj)
+		{
+			return obj is Boolean other && other.value == value;
+		}
+
+		public override int hashCode()
+		{
+			return hashCode(value);
+		}
+
+		public override string toString()
+		{
+			return toString(value);
+		}
+
+		public int compareTo(Boolean other)
+		{
+			return compare(value, other.value);
+		}
+
+		public int compareTo(object o)
+		{
+			return compareTo((Boolean)o);
+		}
+
+		int System.IComparable.CompareTo(object o)
+		{
+			return compareTo(o);
+		}
+	}
+}

@@ -1,0 +1,29 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.ClassNotFoundException, thrown when a class is not found by name.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class ClassNotFoundException : ReflectiveOperationException
+	{
+		public ClassNotFoundException()
+		{
+		}
+
+		public ClassNotFoundException(string message)
+			: base(message)
+		{
+		}
+
+		public ClassNotFoundException(string message, System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		protected ClassNotFoundException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.Comparable, also a System.IComparable so .NET sorting sees the same order.
+
+namespace java.lang
+{
+	public interface Comparable : System.IComparable
+	{
+		int compareTo(object o);
+	}
+}

@@ -1,0 +1,39 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.Error, the root of the errors.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class Error : Throwable
+	{
+		public Error()
+		{
+		}
+
+		public Error(string message)
+			: base(message)
+		{
+		}
+
+		public Error(string message, System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public Error(System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected Error(string message, System.Exception cause, bool enableSuppression, bool writableStackTrace)
+			: base(message, cause, enableSuppression, writableStackTrace)
+		{
+		}
+
+		protected Error(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

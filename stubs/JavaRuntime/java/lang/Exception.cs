@@ -1,0 +1,39 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.Exception, the root of the checked exceptions.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class Exception : Throwable
+	{
+		public Exception()
+		{
+		}
+
+		public Exception(string message)
+			: base(message)
+		{
+		}
+
+		public Exception(string message, System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public Exception(System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected Exception(string message, System.Exception cause, bool enableSuppression, bool writableStackTrace)
+			: base(message, cause, enableSuppression, writableStackTrace)
+		{
+		}
+
+		protected Exception(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

@@ -1,0 +1,184 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.Float, the boxed Java float with Java parsing and text.
+
+using System.Globalization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public sealed class Float : Number, Comparable
+	{
+		public const float POSITIVE_INFINITY = float.PositiveInfinity;
+		public const float NEGATIVE_INFINITY = float.NegativeInfinity;
+		public const float NaN = float.NaN;
+		public const float MAX_VALUE = float.MaxValue;
+		public const float MIN_VALUE = float.Epsilon;
+
+		private readonly float value;
+
+		public Float(float value)
+		{
+			this.value = value;
+		}
+
+		public Float(double value)
+		{
+			this.value = (float)value;
+		}
+
+		public Float(string s)
+		{
+			this.value = parseFloat(s);
+		}
+
+		public static Float valueOf(float f)
+		{
+			return new Float(f);
+		}
+
+		public static Float valueOf(string s)
+		{
+			return new Float(parseFloat(s));
+		}
+
+		public static float parseFloat(string s)
+		{
+			return (float)Double.parseDouble(s);
+		}
+
+		public static bool isNaN(float v)
+		{
+			return float.IsNaN(v);
+		}
+
+		public static bool isInfinite(float v)
+		{
+			return float.IsInfinity(v);
+		}
+
+		public static int compare(float f1, float f2)
+		{
+			if (f1 < f2)
+			{
+				return -1;
+			}
+			if (f1 > f2)
+			{
+				return 1;
+			}
+			int bits1 = floatToIntBits(f1);
+			int bits2 = floatToIntBits(f2);
+			return bits1 == bits2 ? 0 : (bits1 < bits2 ? -1 : 1);
+		}
+
+		public static int floatToIntBits(float value)
+		{
+			return float.IsNaN(value) ? 0x7fc00000 : floatToRawIntBits(value);
+		}
+
+		public static int floatToRawIntBits(float value)
+		{
+			return System.BitConverter.ToInt32(System.BitConverter.GetBytes(value), 0);
+		}
+
+		public static float intBitsToFloat(int bits)
+		{
+			return System.BitConverter.ToSingle(System.BitConverter.GetBytes(bits), 0);
+		}
+
+		public static float max(float a, float b)
+		{
+			return Math.max(a, b);
+		}
+
+		public static float min(float a, float b)
+		{
+			return Math.min(a, b);
+		}
+
+		// Java's text: the fewest digits that give the float back; plain from 10^-3 up to 10^7, else d.dddE±n.
+		public static string toString(float f)
+		{
+			if (float.IsNaN(f))
+			{
+				return "NaN";
+			}
+			if (float.IsPositiveInfinity(f))
+			{
+				return "Infinity";
+			}
+			if (float.IsNegativeInfinity(f))
+			{
+				return "-Infinity";
+			}
+			if (f == 0)
+			{
+				return floatToRawIntBits(f) < 0 ? "-0.0" : "0.0";
+			}
+			string e = null;
+			for (int precision = 6; precision <= 9; precision++)
+			{
+				e = ((double)f).ToString("E" + (precision - 1), CultureInfo.InvariantCulture);
+				if ((float)double.Parse(e, NumberStyles.Float, CultureInfo.InvariantCulture) == f)
+				{
+					break;
+				}
+			}
+			return Double.javaText(e, System.Math.Abs(f) >= 1e-3f && System.Math.Abs(f) < 1e7f);
+		}
+
+		public override int intValue()
+		{
+			return IKVM.Runtime.ByteCodeHelper.f2i(value);
+		}
+
+		public override long longValue()
+		{
+			return IKVM.Runtime.ByteCodeHelper.d2l(value);
+		}
+
+		public override float floatValue()
+		{
+			return value;
+		}
+
+		public override double doubleValue()
+		{
+			return value;
+		}
+
+		public bool isNaN()
+		{
+			return float.IsNaN(value);
+		}
+
+		public override bool equals(object obj)
+		{
+			return obj is Float other && floatToIntBits(other.value) == floatToIntBits(value);
+		}
+
+		public override int hashCode()
+		{
+			return floatToIntBits(value);
+		}
+
+		public override string toString()
+		{
+			return toString(value);
+		}
+
+		public int compareTo(Float other)
+		{
+			return compare(value, other.value);
+		}
+
+		public int compareTo(object o)
+		{
+			return compareTo((Float)o);
+		}
+
+		int System.IComparable.CompareTo(object o)
+		{
+			return compareTo(o);
+		}
+	}
+}

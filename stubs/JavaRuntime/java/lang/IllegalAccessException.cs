@@ -1,0 +1,24 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.IllegalAccessException, thrown when reflection may not reach a member.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class IllegalAccessException : ReflectiveOperationException
+	{
+		public IllegalAccessException()
+		{
+		}
+
+		public IllegalAccessException(string message)
+			: base(message)
+		{
+		}
+
+		protected IllegalAccessException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

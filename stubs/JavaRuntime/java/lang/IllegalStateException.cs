@@ -1,0 +1,34 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.IllegalStateException, thrown when a call comes at the wrong time.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class IllegalStateException : RuntimeException
+	{
+		public IllegalStateException()
+		{
+		}
+
+		public IllegalStateException(string message)
+			: base(message)
+		{
+		}
+
+		public IllegalStateException(string message, System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public IllegalStateException(System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected IllegalStateException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

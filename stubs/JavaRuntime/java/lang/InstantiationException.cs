@@ -1,0 +1,24 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.InstantiationException, thrown when a class cannot be instantiated.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class InstantiationException : ReflectiveOperationException
+	{
+		public InstantiationException()
+		{
+		}
+
+		public InstantiationException(string message)
+			: base(message)
+		{
+		}
+
+		protected InstantiationException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

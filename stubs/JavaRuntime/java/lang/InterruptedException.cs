@@ -1,0 +1,24 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.InterruptedException, thrown when a waiting thread is interrupted.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class InterruptedException : Exception
+	{
+		public InterruptedException()
+		{
+		}
+
+		public InterruptedException(string message)
+			: base(message)
+		{
+		}
+
+		protected InterruptedException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

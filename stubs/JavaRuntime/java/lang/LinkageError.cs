@@ -1,0 +1,29 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.LinkageError, the root of the class linkage errors.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class LinkageError : Error
+	{
+		public LinkageError()
+		{
+		}
+
+		public LinkageError(string message)
+			: base(message)
+		{
+		}
+
+		public LinkageError(string message, System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		protected LinkageError(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

@@ -1,0 +1,24 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.NoClassDefFoundError, thrown when a class is missing at run time.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class NoClassDefFoundError : LinkageError
+	{
+		public NoClassDefFoundError()
+		{
+		}
+
+		public NoClassDefFoundError(string message)
+			: base(message)
+		{
+		}
+
+		protected NoClassDefFoundError(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

@@ -1,0 +1,24 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.NoSuchFieldError, thrown when a field is missing at link time.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class NoSuchFieldError : IncompatibleClassChangeError
+	{
+		public NoSuchFieldError()
+		{
+		}
+
+		public NoSuchFieldError(string message)
+			: base(message)
+		{
+		}
+
+		protected NoSuchFieldError(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

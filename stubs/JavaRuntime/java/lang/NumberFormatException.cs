@@ -1,0 +1,24 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.NumberFormatException, thrown for text that is not a number.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class NumberFormatException : IllegalArgumentException
+	{
+		public NumberFormatException()
+		{
+		}
+
+		public NumberFormatException(string message)
+			: base(message)
+		{
+		}
+
+		protected NumberFormatException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

@@ -1,0 +1,128 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.Object, handing on to the .NET Framework.
+
+using System.Runtime.CompilerServices;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class Object
+	{
+		public Object()
+		{
+		}
+
+		public virtual string toString()
+		{
+			return getClass().getName() + "@" + Integer.toHexString(hashCode());
+		}
+
+		public virtual bool equals(object obj)
+		{
+			return ReferenceEquals(this, obj);
+		}
+
+		public virtual int hashCode()
+		{
+			return RuntimeHelpers.GetHashCode(this);
+		}
+
+		public Class getClass()
+		{
+			return Class.of(GetType());
+		}
+
+		protected virtual object clone()
+		{
+			if (!(this is Cloneable.__Interface))
+			{
+				throw new CloneNotSupportedException(getClass().getName());
+			}
+			return MemberwiseClone();
+		}
+
+		protected virtual void finalize()
+		{
+		}
+
+		public override string ToString()
+		{
+			return toString();
+		}
+
+		public override bool Equals(object obj)
+		{
+			return equals(obj);
+		}
+
+		public override int GetHashCode()
+		{
+			return hashCode();
+		}
+
+		// The Java view of any object, whether a converted Java class, a string or a .NET object.
+		public static string instancehelper_toString(object obj)
+		{
+			if (obj is string s)
+			{
+				return s;
+			}
+			if (obj is Object o)
+			{
+				return o.toString();
+			}
+			if (obj is Throwable t)
+			{
+				return t.toString();
+			}
+			if (obj is System.Exception e)
+			{
+				return Throwable.instancehelper_toString(e);
+			}
+			return obj.ToString();
+		}
+
+		public static bool instancehelper_equals(object obj, object other)
+		{
+			if (obj is Object o)
+			{
+				return o.equals(other);
+			}
+			return obj.Equals(other);
+		}
+
+		public static int instancehelper_hashCode(object obj)
+		{
+			if (obj is string s)
+			{
+				return String.instancehelper_hashCode(s);
+			}
+			if (obj is Object o)
+			{
+				return o.hashCode();
+			}
+			if (obj is System.Exception)
+			{
+				return RuntimeHelpers.GetHashCode(obj);
+			}
+			return obj.GetHashCode();
+		}
+
+		public static Class instancehelper_getClass(object obj)
+		{
+			return Class.of(obj.GetType());
+		}
+
+		public static object instancehelper_clone(object obj)
+		{
+			if (obj is System.Array a)
+			{
+				return a.Clone();
+			}
+			if (obj is Object o)
+			{
+				return o.clone();
+			}
+			throw new CloneNotSupportedException(obj.GetType().FullName);
+		}
+	}
+}

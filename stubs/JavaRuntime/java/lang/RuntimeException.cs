@@ -1,0 +1,39 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.RuntimeException, the root of the unchecked exceptions.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class RuntimeException : Exception
+	{
+		public RuntimeException()
+		{
+		}
+
+		public RuntimeException(string message)
+			: base(message)
+		{
+		}
+
+		public RuntimeException(string message, System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public RuntimeException(System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected RuntimeException(string message, System.Exception cause, bool enableSuppression, bool writableStackTrace)
+			: base(message, cause, enableSuppression, writableStackTrace)
+		{
+		}
+
+		protected RuntimeException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

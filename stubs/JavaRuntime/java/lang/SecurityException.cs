@@ -1,0 +1,34 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.SecurityException, thrown on a security violation.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class SecurityException : RuntimeException
+	{
+		public SecurityException()
+		{
+		}
+
+		public SecurityException(string message)
+			: base(message)
+		{
+		}
+
+		public SecurityException(string message, System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public SecurityException(System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected SecurityException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

@@ -1,0 +1,103 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.Short, the boxed Java short.
+
+namespace java.lang
+{
+	[System.Serializable]
+	public sealed class Short : Number, Comparable
+	{
+		public const short MIN_VALUE = short.MinValue;
+		public const short MAX_VALUE = short.MaxValue;
+
+		private readonly short value;
+
+		public Short(short value)
+		{
+			this.value = value;
+		}
+
+		public static Short valueOf(short s)
+		{
+			return new Short(s);
+		}
+
+		public static Short valueOf(string s)
+		{
+			return new Short(parseShort(s));
+		}
+
+		public static short parseShort(string s)
+		{
+			return parseShort(s, 10);
+		}
+
+		public static short parseShort(string s, int radix)
+		{
+			int i = Integer.parseInt(s, radix);
+			if (i < MIN_VALUE || i > MAX_VALUE)
+			{
+				throw new NumberFormatException("Value out of range. Value:\"" + s + "\" Radix:" + radix);
+			}
+			return (short)i;
+		}
+
+		public static string toString(short s)
+		{
+			return Integer.toString(s);
+		}
+
+		public static int compare(short x, short y)
+		{
+			return x - y;
+		}
+
+		public override int intValue()
+		{
+			return value;
+		}
+
+		public override long longValue()
+		{
+			return value;
+		}
+
+		public override float floatValue()
+		{
+			return value;
+		}
+
+		public override double doubleValue()
+		{
+			return value;
+		}
+
+		public override short shortValue()
+		{
+			return value;
+		}
+
+		public override bool equals(object obj)
+		{
+			return obj is Short other && other.value == value;
+		}
+
+		public override int hashCode()
+		{
+			return value;
+		}
+
+		public override string toString()
+		{
+			return Integer.toString(value);
+		}
+
+		public int compareTo(object o)
+		{
+			return compare(value, ((Short)o).value);
+		}
+
+		int System.IComparable.CompareTo(object o)
+		{
+			return compareTo(o);
+		}
+	}
+}

@@ -1,0 +1,495 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.String, the Java members of System.String as IKVM's instancehelper_* statics.
+
+using System.Text.RegularExpressions;
+
+namespace java.lang
+{
+	public static partial class String
+	{
+		public static int instancehelper_length(string s)
+		{
+			return s.Length;
+		}
+
+		public static bool instancehelper_isEmpty(string s)
+		{
+			return s.Length == 0;
+		}
+
+		public static char instancehelper_charAt(string s, int index)
+		{
+			if (index < 0 || index >= s.Length)
+			{
+				throw new StringIndexOutOfBoundsException(index);
+			}
+			return s[index];
+		}
+
+		public static bool instancehelper_equals(string s, object other)
+		{
+			return other is string t && string.Equals(s, t, System.StringComparison.Ordinal);
+		}
+
+		public static bool instancehelper_equalsIgnoreCase(string s, string other)
+		{
+			return other != null && s.Length == other.Length && compareIgnoringCase(s, other) == 0;
+		}
+
+		// Java's hash: s[0]*31^(n-1) + ... + s[n-1], wrapping in 32 bits.
+		public static int instancehelper_hashCode(string s)
+		{
+			int h = 0;
+			foreach (char c in s)
+			{
+				h = unchecked(31 * h + c);
+			}
+			return h;
+		}
+
+		// Lexicographic order of the UTF-16 code units, then of the lengths.
+		public static int instancehelper_compareTo(string s, string other)
+		{
+			int n = System.Math.Min(s.Length, other.Length);
+			for (int i = 0; i < n; i++)
+			{
+				if (s[i] != other[i])
+				{
+					return s[i] - other[i];
+				}
+			}
+			return s.Length - other.Length;
+		}
+
+		public static int instancehelper_compareTo(string s, object other)
+		{
+			return instancehelper_compareTo(s, (string)other);
+		}
+
+		public static int instancehelper_compareToIgnoreCase(string s, string other)
+		{
+			return compareIgnoringCase(s, other);
+		}
+
+		internal static int compareIgnoringCase(string s, string other)
+		{
+			int n = System.Math.Min(s.Length, other.Length);
+			for (int i = 0; i < n; i++)
+			{
+				char c1 = s[i];
+				char c2 = other[i];
+				if (c1 != c2)
+				{
+					c1 = char.ToUpperInvariant(c1);
+					c2 = char.ToUpperInvariant(c2);
+					if (c1 != c2)
+					{
+						c1 = char.ToLowerInvariant(c1);
+						c2 = char.ToLowerInvariant(c2);
+						if (c1 != c2)
+						{
+							return c1 - c2;
+						}
+					}
+				}
+			}
+			return s.Length - other.Length;
+		}
+
+		public static string instancehelper_concat(string s, string other)
+		{
+			return other.Length == 0 ? s : s + other;
+		}
+
+		public static bool instancehelper_contains(string s, CharSequence sequence)
+		{
+			return s.IndexOf(sequence.toString(), System.StringComparison.Ordinal) >= 0;
+		}
+
+		public static bool instancehelper_startsWith(string s, string prefix)
+		{
+			return s.StartsWith(prefix, System.StringComparison.Ordinal);
+		}
+
+		public static bool instancehelper_startsWith(string s, string prefix, int offset)
+		{
+			return offset >= 0 && offset <= s.Length - prefix.Length && string.CompareOrdinal(s, offset, prefix, 0, prefix.Length) == 0;
+		}
+
+		public static bool instancehelper_endsWith(string s, string suffix)
+		{
+			return s.EndsWith(suffix, System.StringComparison.Ordinal);
+		}
+
+		public static int instancehelper_indexOf(string s, int ch)
+		{
+			return instancehelper_indexOf(s, ch, 0);
+		}
+
+		public static int instancehelper_indexOf(string s, int ch, int fromIndex)
+		{
+			if (fromIndex < 0)
+			{
+				fromIndex = 0;
+			}
+			if (fromIndex >= s.Length)
+			{
+				return -1;
+			}
+			if (ch < char.MinValue || ch > char.MaxValue)
+			{
+				return s.IndexOf(char.ConvertFromUtf32(ch), fromIndex, System.StringComparison.Ordinal);
+			}
+			return s.IndexOf((char)ch, fromIndex);
+		}
+
+		public static int instancehelper_indexOf(string s, string str)
+		{
+			return s.IndexOf(str, System.StringComparison.Ordinal);
+		}
+
+		public static int instancehelper_indexOf(string s, string str, int fromIndex)
+		{
+			if (fromIndex < 0)
+			{
+				fromIndex = 0;
+			}
+			if (fromIndex > s.Length)
+			{
+				return str.Length == 0 ? s.Length : -1;
+			}
+			return s.IndexOf(str, fromIndex, System.StringComparison.Ordinal);
+		}
+
+		public static int instancehelper_lastIndexOf(string s, int ch)
+		{
+			return instancehelper_lastIndexOf(s, ch, s.Length - 1);
+		}
+
+		public static int instancehelper_lastIndexOf(string s, int ch, int fromIndex)
+		{
+			if (fromIndex < 0)
+			{
+				return -1;
+			}
+			if (fromIndex >= s.Length)
+			{
+				fromIndex = s.Length - 1;
+			}
+			if (s.Length == 0)
+			{
+				return -1;
+			}
+			return s.LastIndexOf((char)ch, fromIndex);
+		}
+
+		public static int instancehelper_lastIndexOf(string s, string str)
+		{
+			return instancehelper_lastIndexOf(s, str, s.Length);
+		}
+
+		// The last occurrence starting at or before fromIndex.
+		public static int instancehelper_lastIndexOf(string s, string str, int fromIndex)
+		{
+			if (fromIndex < 0)
+			{
+				return -1;
+			}
+			int start = System.Math.Min(fromIndex, s.Length - str.Length);
+			for (int i = start; i >= 0; i--)
+			{
+				if (string.CompareOrdinal(s, i, str, 0, str.Length) == 0)
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
+		public static string instancehelper_substring(string s, int beginIndex)
+		{
+			return instancehelper_substring(s, beginIndex, s.Length);
+		}
+
+		public static string instancehelper_substring(string s, int beginIndex, int endIndex)
+		{
+			if (beginIndex < 0)
+			{
+				throw new StringIndexOutOfBoundsException(beginIndex);
+			}
+			if (endIndex > s.Length)
+			{
+				throw new StringIndexOutOfBoundsException(endIndex);
+			}
+			if (endIndex < beginIndex)
+			{
+				throw new StringIndexOutOfBoundsException(endIndex - beginIndex);
+			}
+			return s.Substring(beginIndex, endIndex - beginIndex);
+		}
+
+		public static CharSequence instancehelper_subSequence(string s, int beginIndex, int endIndex)
+		{
+			return instancehelper_substring(s, beginIndex, endIndex);
+		}
+
+		public static char[] instancehelper_toCharArray(string s)
+		{
+			return s.ToCharArray();
+		}
+
+		public static void instancehelper_getChars(string s, int srcBegin, int srcEnd, char[] dst, int dstBegin)
+		{
+			if (srcBegin < 0 || srcEnd > s.Length || srcBegin > srcEnd)
+			{
+				throw new StringIndexOutOfBoundsException(srcBegin < 0 ? srcBegin : srcEnd);
+			}
+			s.CopyTo(srcBegin, dst, dstBegin, srcEnd - srcBegin);
+		}
+
+		// Java trims every char up to and including the space, not the Unicode white space .NET trims.
+		public static string instancehelper_trim(string s)
+		{
+			int start = 0;
+			int end = s.Length;
+			while (start < end && s[start] <= ' ')
+			{
+				start++;
+			}
+			while (end > start && s[end - 1] <= ' ')
+			{
+				end--;
+			}
+			return start == 0 && end == s.Length ? s : s.Substring(start, end - start);
+		}
+
+		public static string instancehelper_toLowerCase(string s)
+		{
+			return s.ToLowerInvariant();
+		}
+
+		public static string instancehelper_toUpperCase(string s)
+		{
+			return s.ToUpperInvariant();
+		}
+
+		public static string instancehelper_replace(string s, char oldChar, char newChar)
+		{
+			return s.Replace(oldChar, newChar);
+		}
+
+		public static string instancehelper_replace(string s, CharSequence target, CharSequence replacement)
+		{
+			string from = target.toString();
+			string to = replacement.toString();
+			if (from.Length == 0)
+			{
+				// Java puts the replacement before every char and at the end.
+				var text = new System.Text.StringBuilder(to);
+				foreach (char c in s)
+				{
+					text.Append(c).Append(to);
+				}
+				return text.ToString();
+			}
+			return s.Replace(from, to);
+		}
+
+		public static bool instancehelper_matches(string s, string regex)
+		{
+			return javaRegex(regex, true).IsMatch(s);
+		}
+
+		public static string instancehelper_replaceAll(string s, string regex, string replacement)
+		{
+			return javaRegex(regex, false).Replace(s, netReplacement(replacement));
+		}
+
+		public static string instancehelper_replaceFirst(string s, string regex, string replacement)
+		{
+			return javaRegex(regex, false).Replace(s, netReplacement(replacement), 1);
+		}
+
+		public static string[] instancehelper_split(string s, string regex)
+		{
+			return instancehelper_split(s, regex, 0);
+		}
+
+		// Java's split: a zero-width match at the start gives no leading empty string; limit 0 drops trailing empty strings.
+		public static string[] instancehelper_split(string s, string regex, int limit)
+		{
+			var parts = new System.Collections.Generic.List<string>();
+			bool limited = limit > 0;
+			int index = 0;
+			for (Match match = javaRegex(regex, false).Match(s); match.Success; match = match.NextMatch())
+			{
+				if (!limited || parts.Count < limit - 1)
+				{
+					if (index == 0 && match.Index == 0 && match.Length == 0)
+					{
+						continue;
+					}
+					parts.Add(s.Substring(index, match.Index - index));
+					index = match.Index + match.Length;
+				}
+				else if (parts.Count == limit - 1)
+				{
+					parts.Add(s.Substring(index));
+					index = match.Index + match.Length;
+				}
+			}
+			if (index == 0)
+			{
+				return new string[] { s };
+			}
+			if (!limited || parts.Count < limit)
+			{
+				parts.Add(s.Substring(index));
+			}
+			if (limit == 0)
+			{
+				int size = parts.Count;
+				while (size > 0 && parts[size - 1].Length == 0)
+				{
+					size--;
+				}
+				parts.RemoveRange(size, parts.Count - size);
+			}
+			return parts.ToArray();
+		}
+
+		private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, Regex> regexes = new System.Collections.Concurrent.ConcurrentDictionary<string, Regex>();
+
+		// The Java pattern as a .NET regex (the syntax the project uses is common to both).
+		private static Regex javaRegex(string regex, bool whole)
+		{
+			return regexes.GetOrAdd((whole ? "W" : "P") + regex, key => new Regex(whole ? "\\A(?:" + regex + ")\\z" : regex, RegexOptions.CultureInvariant));
+		}
+
+		// A Java replacement string as a .NET one: "\x" is a literal x, "$n" a group, and other '$' are doubled.
+		private static string netReplacement(string replacement)
+		{
+			var text = new System.Text.StringBuilder();
+			for (int i = 0; i < replacement.Length; i++)
+			{
+				char c = replacement[i];
+				if (c == '\\')
+				{
+					i++;
+					if (i >= replacement.Length)
+					{
+						throw new IllegalArgumentException("character to be escaped is missing");
+					}
+					text.Append(replacement[i] == '$' ? "$$" : replacement[i].ToString());
+				}
+				else if (c == '$')
+				{
+					if (i + 1 >= replacement.Length)
+					{
+						throw new IllegalArgumentException("Illegal group reference: group index is missing");
+					}
+					text.Append('$');
+				}
+				else
+				{
+					text.Append(c);
+				}
+			}
+			return text.ToString();
+		}
+
+		public static string valueOf(object obj)
+		{
+			return obj == null ? "null" : Object.instancehelper_toString(obj);
+		}
+
+		public static string valueOf(int i)
+		{
+			return Integer.toString(i);
+		}
+
+		public static string valueOf(long l)
+		{
+			return Long.toString(l);
+		}
+
+		public static string valueOf(double d)
+		{
+			return Double.toString(d);
+		}
+
+		public static string valueOf(float f)
+		{
+			return Float.toString(f);
+		}
+
+		public static string valueOf(bool b)
+		{
+			return b ? "true" : "false";
+		}
+
+		public static string valueOf(char c)
+		{
+			return c.ToString();
+		}
+
+		public static string valueOf(char[] data)
+		{
+			return new string(data);
+		}
+
+		public static string valueOf(char[] data, int offset, int count)
+		{
+			return new string(data, offset, count);
+		}
+
+		public static string copyValueOf(char[] data)
+		{
+			return new string(data);
+		}
+
+		// The Java constructors of String.
+		public static string newhelper(char[] value)
+		{
+			return new string(value);
+		}
+
+		public static string newhelper(char[] value, int offset, int count)
+		{
+			if (offset < 0 || count < 0 || offset > value.Length - count)
+			{
+				throw new StringIndexOutOfBoundsException(offset < 0 ? offset : offset + count);
+			}
+			return new string(value, offset, count);
+		}
+
+		public static string newhelper(string original)
+		{
+			return original;
+		}
+
+		public static string newhelper(StringBuilder builder)
+		{
+			return builder.toString();
+		}
+
+		public static string newhelper(StringBuffer buffer)
+		{
+			return buffer.toString();
+		}
+
+		public static string newhelper(byte[] bytes)
+		{
+			return System.Text.Encoding.UTF8.GetString(bytes);
+		}
+
+		public static string newhelper(byte[] bytes, int offset, int length)
+		{
+			return System.Text.Encoding.UTF8.GetString(bytes, offset, length);
+		}
+
+		public static byte[] instancehelper_getBytes(string s)
+		{
+			return System.Text.Encoding.UTF8.GetBytes(s);
+		}
+	}
+}

@@ -1,0 +1,337 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.StringBuffer, handing on to System.Text.StringBuilder with Java texts of values.
+
+namespace java.lang
+{
+	[System.Serializable]
+	public sealed class StringBuffer : Object, CharSequence.__Interface, java.io.Serializable.__Interface
+	{
+		private readonly System.Text.StringBuilder text;
+
+		public StringBuffer()
+		{
+			text = new System.Text.StringBuilder(16);
+		}
+
+		public StringBuffer(int capacity)
+		{
+			if (capacity < 0)
+			{
+				throw new NegativeArraySizeException(Integer.toString(capacity));
+			}
+			text = new System.Text.StringBuilder(capacity);
+		}
+
+		public StringBuffer(string str)
+		{
+			text = new System.Text.StringBuilder(str);
+		}
+
+		public StringBuffer(CharSequence seq)
+		{
+			text = new System.Text.StringBuilder(seq.toString());
+		}
+
+		public StringBuffer append(object obj)
+		{
+			text.Append(String.valueOf(obj));
+			return this;
+		}
+
+		public StringBuffer append(string str)
+		{
+			text.Append(str ?? "null");
+			return this;
+		}
+
+		public StringBuffer append(StringBuilder sb)
+		{
+			text.Append(sb == null ? "null" : sb.toString());
+			return this;
+		}
+
+		public StringBuffer append(CharSequence s)
+		{
+			text.Append(s.__ref == null ? "null" : s.toString());
+			return this;
+		}
+
+		public StringBuffer append(CharSequence s, int start, int end)
+		{
+			string str = s.__ref == null ? "null" : s.toString();
+			text.Append(String.instancehelper_substring(str, start, end));
+			return this;
+		}
+
+		public StringBuffer append(char[] str)
+		{
+			text.Append(str);
+			return this;
+		}
+
+		public StringBuffer append(char[] str, int offset, int len)
+		{
+			text.Append(str, offset, len);
+			return this;
+		}
+
+		public StringBuffer append(bool b)
+		{
+			text.Append(b ? "true" : "false");
+			return this;
+		}
+
+		public StringBuffer append(char c)
+		{
+			text.Append(c);
+			return this;
+		}
+
+		public StringBuffer append(int i)
+		{
+			text.Append(Integer.toString(i));
+			return this;
+		}
+
+		public StringBuffer append(long l)
+		{
+			text.Append(Long.toString(l));
+			return this;
+		}
+
+		public StringBuffer append(float f)
+		{
+			text.Append(Float.toString(f));
+			return this;
+		}
+
+		public StringBuffer append(double d)
+		{
+			text.Append(Double.toString(d));
+			return this;
+		}
+
+		public StringBuffer insert(int offset, string str)
+		{
+			checkOffset(offset);
+			text.Insert(offset, str ?? "null");
+			return this;
+		}
+
+		public StringBuffer insert(int offset, object obj)
+		{
+			return insert(offset, String.valueOf(obj));
+		}
+
+		public StringBuffer insert(int offset, CharSequence s)
+		{
+			return insert(offset, s.__ref == null ? "null" : s.toString());
+		}
+
+		public StringBuffer insert(int offset, char[] str)
+		{
+			return insert(offset, new string(str));
+		}
+
+		public StringBuffer insert(int index, char[] str, int offset, int len)
+		{
+			return insert(index, new string(str, offset, len));
+		}
+
+		public StringBuffer insert(int offset, bool b)
+		{
+			return insert(offset, b ? "true" : "false");
+		}
+
+		public StringBuffer insert(int offset, char c)
+		{
+			return insert(offset, c.ToString());
+		}
+
+		public StringBuffer insert(int offset, int i)
+		{
+			return insert(offset, Integer.toString(i));
+		}
+
+		public StringBuffer insert(int offset, long l)
+		{
+			return insert(offset, Long.toString(l));
+		}
+
+		public StringBuffer insert(int offset, float f)
+		{
+			return insert(offset, Float.toString(f));
+		}
+
+		public StringBuffer insert(int offset, double d)
+		{
+			return insert(offset, Double.toString(d));
+		}
+
+		private void checkOffset(int offset)
+		{
+			if (offset < 0 || offset > text.Length)
+			{
+				throw new StringIndexOutOfBoundsException("offset " + offset + ", length " + text.Length);
+			}
+		}
+
+		// Removes start up to end (clipped to the length).
+		public StringBuffer delete(int start, int end)
+		{
+			if (end > text.Length)
+			{
+				end = text.Length;
+			}
+			if (start < 0 || start > end)
+			{
+				throw new StringIndexOutOfBoundsException(start);
+			}
+			text.Remove(start, end - start);
+			return this;
+		}
+
+		public StringBuffer deleteCharAt(int index)
+		{
+			checkIndex(index);
+			text.Remove(index, 1);
+			return this;
+		}
+
+		public StringBuffer replace(int start, int end, string str)
+		{
+			if (start < 0 || start > text.Length || start > end)
+			{
+				throw new StringIndexOutOfBoundsException(start);
+			}
+			if (end > text.Length)
+			{
+				end = text.Length;
+			}
+			text.Remove(start, end - start).Insert(start, str);
+			return this;
+		}
+
+		public StringBuffer reverse()
+		{
+			char[] chars = text.ToString().ToCharArray();
+			System.Array.Reverse(chars);
+			// Keep surrogate pairs in order, as Java does.
+			for (int i = 0; i < chars.Length - 1; i++)
+			{
+				if (char.IsLowSurrogate(chars[i]) && char.IsHighSurrogate(chars[i + 1]))
+				{
+					char c = chars[i];
+					chars[i] = chars[i + 1];
+					chars[i + 1] = c;
+					i++;
+				}
+			}
+			text.Clear().Append(chars);
+			return this;
+		}
+
+		private void checkIndex(int index)
+		{
+			if (index < 0 || index >= text.Length)
+			{
+				throw new StringIndexOutOfBoundsException(index);
+			}
+		}
+
+		public char charAt(int index)
+		{
+			checkIndex(index);
+			return text[index];
+		}
+
+		public void setCharAt(int index, char ch)
+		{
+			checkIndex(index);
+			text[index] = ch;
+		}
+
+		public int length()
+		{
+			return text.Length;
+		}
+
+		public void setLength(int newLength)
+		{
+			if (newLength < 0)
+			{
+				throw new StringIndexOutOfBoundsException(newLength);
+			}
+			if (newLength < text.Length)
+			{
+				text.Length = newLength;
+			}
+			else
+			{
+				text.Append('\0', newLength - text.Length);
+			}
+		}
+
+		public int capacity()
+		{
+			return text.Capacity;
+		}
+
+		public int indexOf(string str)
+		{
+			return String.instancehelper_indexOf(text.ToString(), str);
+		}
+
+		public int indexOf(string str, int fromIndex)
+		{
+			return String.instancehelper_indexOf(text.ToString(), str, fromIndex);
+		}
+
+		public int lastIndexOf(string str)
+		{
+			return String.instancehelper_lastIndexOf(text.ToString(), str);
+		}
+
+		public int lastIndexOf(string str, int fromIndex)
+		{
+			return String.instancehelper_lastIndexOf(text.ToString(), str, fromIndex);
+		}
+
+		public string substring(int start)
+		{
+			return substring(start, text.Length);
+		}
+
+		public string substring(int start, int end)
+		{
+			if (start < 0 || end > text.Length || start > end)
+			{
+				throw new StringIndexOutOfBoundsException(start < 0 ? start : end);
+			}
+			return text.ToString(start, end - start);
+		}
+
+		public CharSequence subSequence(int start, int end)
+		{
+			return substring(start, end);
+		}
+
+		public void getChars(int srcBegin, int srcEnd, char[] dst, int dstBegin)
+		{
+			if (srcBegin < 0 || srcEnd > text.Length || srcBegin > srcEnd)
+			{
+				throw new StringIndexOutOfBoundsException(srcBegin < 0 ? srcBegin : srcEnd);
+			}
+			text.CopyTo(srcBegin, dst, dstBegin, srcEnd - srcBegin);
+		}
+
+		// Called by converted code before some appends; there is nothing to prepare here.
+		public static void __n3f1040d18b54b1c2cd1e4b5e()
+		{
+		}
+
+		public override string toString()
+		{
+			return text.ToString();
+		}
+	}
+}

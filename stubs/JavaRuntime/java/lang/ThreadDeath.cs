@@ -1,0 +1,19 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.ThreadDeath, thrown to stop a thread.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class ThreadDeath : Error
+	{
+		public ThreadDeath()
+		{
+		}
+
+		protected ThreadDeath(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

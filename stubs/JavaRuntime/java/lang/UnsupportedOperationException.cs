@@ -1,0 +1,34 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.UnsupportedOperationException, thrown for an operation an object does not support.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class UnsupportedOperationException : RuntimeException
+	{
+		public UnsupportedOperationException()
+		{
+		}
+
+		public UnsupportedOperationException(string message)
+			: base(message)
+		{
+		}
+
+		public UnsupportedOperationException(string message, System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public UnsupportedOperationException(System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected UnsupportedOperationException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

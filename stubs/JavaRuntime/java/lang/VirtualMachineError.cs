@@ -1,0 +1,34 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.VirtualMachineError, the root of the runtime failures.
+
+using System.Runtime.Serialization;
+
+namespace java.lang
+{
+	[System.Serializable]
+	public class VirtualMachineError : Error
+	{
+		public VirtualMachineError()
+		{
+		}
+
+		public VirtualMachineError(string message)
+			: base(message)
+		{
+		}
+
+		public VirtualMachineError(string message, System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public VirtualMachineError(System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected VirtualMachineError(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}
