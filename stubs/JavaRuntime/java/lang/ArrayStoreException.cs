@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class ArrayStoreException : RuntimeException
 	{
 		public ArrayStoreException()

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class AssertionError : Error
 	{
 		public AssertionError()
@@ -13,7 +13,7 @@ namespace java.lang
 
 		// The detail is the text of the object; an exception given as the detail is also the cause.
 		public AssertionError(object detailMessage)
-			: base(detailMessage == null ? "null" : Object.instancehelper_toString(detailMessage), detailMessage as System.Exception)
+			: base(detailMessage == null ? "null" : Object.instancehelper_toString(detailMessage), detailMessage as global::System.Exception)
 		{
 		}
 
@@ -37,7 +37,7 @@ namespace java.lang
 		{
 		}
 
-		public AssertionError(string message, System.Exception cause)
+		public AssertionError(string message, global::System.Exception cause)
 			: base(message, cause)
 		{
 		}

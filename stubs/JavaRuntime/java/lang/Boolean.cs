@@ -2,7 +2,7 @@
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public sealed class Boolean : Object, java.io.Serializable.__Interface, Comparable
 	{
 		public static readonly Boolean TRUE = new Boolean(true);
@@ -80,7 +80,7 @@ namespace java.lang
 			return compareTo((Boolean)o);
 		}
 
-		int System.IComparable.CompareTo(object o)
+		int global::System.IComparable.CompareTo(object o)
 		{
 			return compareTo(o);
 		}

@@ -2,7 +2,7 @@
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public sealed class Byte : Number, Comparable
 	{
 		public const sbyte MIN_VALUE = sbyte.MinValue;
@@ -90,7 +90,7 @@ namespace java.lang
 			return (sbyte)value - (sbyte)((Byte)o).value;
 		}
 
-		int System.IComparable.CompareTo(object o)
+		int global::System.IComparable.CompareTo(object o)
 		{
 			return compareTo(o);
 		}

@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public sealed class Character : Object, java.io.Serializable.__Interface, Comparable
 	{
 		public const char MIN_VALUE = '\u0000';
@@ -324,7 +324,7 @@ namespace java.lang
 			return compare(value, ((Character)o).value);
 		}
 
-		int System.IComparable.CompareTo(object o)
+		int global::System.IComparable.CompareTo(object o)
 		{
 			return compareTo(o);
 		}

@@ -6,37 +6,37 @@ using ikvm.@internal;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public sealed class Class : Object
 	{
-		private static readonly ConcurrentDictionary<System.Type, Class> classes = new ConcurrentDictionary<System.Type, Class>();
+		private static readonly ConcurrentDictionary<global::System.Type, Class> classes = new ConcurrentDictionary<global::System.Type, Class>();
 
 		private const BindingFlags DeclaredMembers = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
-		private readonly System.Type type;
+		private readonly global::System.Type type;
 
-		private Class(System.Type type)
+		private Class(global::System.Type type)
 		{
 			this.type = type;
 		}
 
 		// The one Class of a .NET type, so that classes compare by reference as in Java.
-		internal static Class of(System.Type type)
+		internal static Class of(global::System.Type type)
 		{
 			return type == null ? null : classes.GetOrAdd(type, t => new Class(t));
 		}
 
-		public static implicit operator Class(System.Type type)
+		public static implicit operator Class(global::System.Type type)
 		{
 			return of(type);
 		}
 
-		public static implicit operator System.Type(Class clazz)
+		public static implicit operator global::System.Type(Class clazz)
 		{
 			return clazz == null ? null : clazz.type;
 		}
 
-		internal System.Type Type
+		internal global::System.Type Type
 		{
 			get { return type; }
 		}
@@ -52,7 +52,7 @@ namespace java.lang
 			{
 				return "java.lang.Object";
 			}
-			if (type == typeof(System.Exception))
+			if (type == typeof(global::System.Exception))
 			{
 				return "java.lang.Throwable";
 			}
@@ -67,24 +67,24 @@ namespace java.lang
 			return (type.FullName ?? type.Name).Replace('+', '$');
 		}
 
-		private static string primitiveName(System.Type type)
+		private static string primitiveName(global::System.Type type)
 		{
-			switch (System.Type.GetTypeCode(type))
+			switch (global::System.Type.GetTypeCode(type))
 			{
-				case System.TypeCode.Boolean: return "boolean";
-				case System.TypeCode.Char: return "char";
-				case System.TypeCode.SByte:
-				case System.TypeCode.Byte: return "byte";
-				case System.TypeCode.Int16: return "short";
-				case System.TypeCode.Int32: return "int";
-				case System.TypeCode.Int64: return "long";
-				case System.TypeCode.Single: return "float";
-				case System.TypeCode.Double: return "double";
+				case global::System.TypeCode.Boolean: return "boolean";
+				case global::System.TypeCode.Char: return "char";
+				case global::System.TypeCode.SByte:
+				case global::System.TypeCode.Byte: return "byte";
+				case global::System.TypeCode.Int16: return "short";
+				case global::System.TypeCode.Int32: return "int";
+				case global::System.TypeCode.Int64: return "long";
+				case global::System.TypeCode.Single: return "float";
+				case global::System.TypeCode.Double: return "double";
 				default: return type.FullName;
 			}
 		}
 
-		private static string arrayDescriptor(System.Type element)
+		private static string arrayDescriptor(global::System.Type element)
 		{
 			if (element.IsArray)
 			{
@@ -92,17 +92,17 @@ namespace java.lang
 			}
 			if (element.IsPrimitive)
 			{
-				switch (System.Type.GetTypeCode(element))
+				switch (global::System.Type.GetTypeCode(element))
 				{
-					case System.TypeCode.Boolean: return "Z";
-					case System.TypeCode.Char: return "C";
-					case System.TypeCode.SByte:
-					case System.TypeCode.Byte: return "B";
-					case System.TypeCode.Int16: return "S";
-					case System.TypeCode.Int32: return "I";
-					case System.TypeCode.Int64: return "J";
-					case System.TypeCode.Single: return "F";
-					case System.TypeCode.Double: return "D";
+					case global::System.TypeCode.Boolean: return "Z";
+					case global::System.TypeCode.Char: return "C";
+					case global::System.TypeCode.SByte:
+					case global::System.TypeCode.Byte: return "B";
+					case global::System.TypeCode.Int16: return "S";
+					case global::System.TypeCode.Int32: return "I";
+					case global::System.TypeCode.Int64: return "J";
+					case global::System.TypeCode.Single: return "F";
+					case global::System.TypeCode.Double: return "D";
 				}
 			}
 			return "L" + of(element).getName() + ";";
@@ -185,7 +185,7 @@ namespace java.lang
 		// Finds a class by its Java name among the loaded assemblies.
 		public static Class forName(string className)
 		{
-			System.Type found = findType(className);
+			global::System.Type found = findType(className);
 			if (found == null)
 			{
 				throw new ClassNotFoundException(className);
@@ -198,7 +198,7 @@ namespace java.lang
 			return forName(className);
 		}
 
-		private static System.Type findType(string className)
+		private static global::System.Type findType(string className)
 		{
 			if (className == null)
 			{
@@ -208,15 +208,15 @@ namespace java.lang
 			{
 				case "java.lang.String": return typeof(string);
 				case "java.lang.Object": return typeof(object);
-				case "java.lang.Throwable": return typeof(System.Exception);
+				case "java.lang.Throwable": return typeof(global::System.Exception);
 			}
 			string netName = className.Replace('$', '+');
-			System.Type found = System.Type.GetType(netName, false);
+			global::System.Type found = global::System.Type.GetType(netName, false);
 			if (found != null)
 			{
 				return found;
 			}
-			foreach (Assembly assembly in System.AppDomain.CurrentDomain.GetAssemblies())
+			foreach (Assembly assembly in global::System.AppDomain.CurrentDomain.GetAssemblies())
 			{
 				found = assembly.GetType(netName, false);
 				if (found != null)
@@ -270,10 +270,10 @@ namespace java.lang
 		public reflect.Field[] getDeclaredFields()
 		{
 			FieldInfo[] fields = type.GetFields(DeclaredMembers);
-			var result = new System.Collections.Generic.List<reflect.Field>();
+			var result = new global::System.Collections.Generic.List<reflect.Field>();
 			foreach (FieldInfo field in fields)
 			{
-				if (!field.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false))
+				if (!field.IsDefined(typeof(global::System.Runtime.CompilerServices.CompilerGeneratedAttribute), false))
 				{
 					result.Add(new reflect.Field(field));
 				}
@@ -301,13 +301,13 @@ namespace java.lang
 			return getDeclaredMethod(name, parameterTypes);
 		}
 
-		private static System.Type[] toTypes(Class[] classes)
+		private static global::System.Type[] toTypes(Class[] classes)
 		{
 			if (classes == null)
 			{
-				return System.Type.EmptyTypes;
+				return global::System.Type.EmptyTypes;
 			}
-			System.Type[] types = new System.Type[classes.Length];
+			global::System.Type[] types = new global::System.Type[classes.Length];
 			for (int i = 0; i < classes.Length; i++)
 			{
 				types[i] = classes[i].type;
@@ -317,7 +317,7 @@ namespace java.lang
 
 		private static string describe(Class[] classes)
 		{
-			var text = new System.Text.StringBuilder("(");
+			var text = new global::System.Text.StringBuilder("(");
 			for (int i = 0; classes != null && i < classes.Length; i++)
 			{
 				text.Append(i == 0 ? "" : ", ").Append(classes[i] == null ? "null" : classes[i].getName());

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class ClassNotFoundException : ReflectiveOperationException
 	{
 		public ClassNotFoundException()
@@ -16,7 +16,7 @@ namespace java.lang
 		{
 		}
 
-		public ClassNotFoundException(string message, System.Exception cause)
+		public ClassNotFoundException(string message, global::System.Exception cause)
 			: base(message, cause)
 		{
 		}

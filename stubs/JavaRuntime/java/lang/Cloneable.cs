@@ -23,7 +23,7 @@ namespace java.lang
 
 		public static bool IsInstance(object obj)
 		{
-			return obj is __Interface || obj is System.Array;
+			return obj is __Interface || obj is global::System.Array;
 		}
 
 		public object ToObject()

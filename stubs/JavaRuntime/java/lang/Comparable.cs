@@ -2,7 +2,7 @@
 
 namespace java.lang
 {
-	public interface Comparable : System.IComparable
+	public interface Comparable : global::System.IComparable
 	{
 		int compareTo(object o);
 	}

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public sealed class Double : Number, Comparable
 	{
 		public const double POSITIVE_INFINITY = double.PositiveInfinity;
@@ -106,17 +106,17 @@ namespace java.lang
 
 		public static long doubleToLongBits(double value)
 		{
-			return double.IsNaN(value) ? 0x7ff8000000000000L : System.BitConverter.DoubleToInt64Bits(value);
+			return double.IsNaN(value) ? 0x7ff8000000000000L : global::System.BitConverter.DoubleToInt64Bits(value);
 		}
 
 		public static long doubleToRawLongBits(double value)
 		{
-			return System.BitConverter.DoubleToInt64Bits(value);
+			return global::System.BitConverter.DoubleToInt64Bits(value);
 		}
 
 		public static double longBitsToDouble(long bits)
 		{
-			return System.BitConverter.Int64BitsToDouble(bits);
+			return global::System.BitConverter.Int64BitsToDouble(bits);
 		}
 
 		public static int hashCode(double value)
@@ -167,7 +167,7 @@ namespace java.lang
 					break;
 				}
 			}
-			return javaText(e, System.Math.Abs(d) >= 1e-3 && System.Math.Abs(d) < 1e7);
+			return javaText(e, global::System.Math.Abs(d) >= 1e-3 && global::System.Math.Abs(d) < 1e7);
 		}
 
 		// From .NET "E" text (-d.ddddE+xxx) to the Java form.
@@ -185,7 +185,7 @@ namespace java.lang
 			{
 				digits = "0";
 			}
-			var text = new System.Text.StringBuilder();
+			var text = new global::System.Text.StringBuilder();
 			if (negative)
 			{
 				text.Append('-');
@@ -267,7 +267,7 @@ namespace java.lang
 			return compareTo((Double)o);
 		}
 
-		int System.IComparable.CompareTo(object o)
+		int global::System.IComparable.CompareTo(object o)
 		{
 			return compareTo(o);
 		}

@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public abstract class Enum : Object, Comparable, java.io.Serializable.__Interface
 	{
 		private readonly string enumName;
@@ -52,14 +52,14 @@ namespace java.lang
 			return enumOrdinal - other.enumOrdinal;
 		}
 
-		int System.IComparable.CompareTo(object o)
+		int global::System.IComparable.CompareTo(object o)
 		{
 			return compareTo(o);
 		}
 
 		public Class getDeclaringClass()
 		{
-			System.Type type = GetType();
+			global::System.Type type = GetType();
 			return type.BaseType != typeof(Enum) ? type.BaseType : type;
 		}
 
@@ -70,7 +70,7 @@ namespace java.lang
 			{
 				throw new NullPointerException("Name is null");
 			}
-			System.Type type = enumType;
+			global::System.Type type = enumType;
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
 			{
 				if (type.IsAssignableFrom(field.FieldType) && field.GetValue(null) is Enum constant && constant.enumName == name)

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class Error : Throwable
 	{
 		public Error()
@@ -16,17 +16,17 @@ namespace java.lang
 		{
 		}
 
-		public Error(string message, System.Exception cause)
+		public Error(string message, global::System.Exception cause)
 			: base(message, cause)
 		{
 		}
 
-		public Error(System.Exception cause)
+		public Error(global::System.Exception cause)
 			: base(cause)
 		{
 		}
 
-		protected Error(string message, System.Exception cause, bool enableSuppression, bool writableStackTrace)
+		protected Error(string message, global::System.Exception cause, bool enableSuppression, bool writableStackTrace)
 			: base(message, cause, enableSuppression, writableStackTrace)
 		{
 		}

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class Exception : Throwable
 	{
 		public Exception()
@@ -16,17 +16,17 @@ namespace java.lang
 		{
 		}
 
-		public Exception(string message, System.Exception cause)
+		public Exception(string message, global::System.Exception cause)
 			: base(message, cause)
 		{
 		}
 
-		public Exception(System.Exception cause)
+		public Exception(global::System.Exception cause)
 			: base(cause)
 		{
 		}
 
-		protected Exception(string message, System.Exception cause, bool enableSuppression, bool writableStackTrace)
+		protected Exception(string message, global::System.Exception cause, bool enableSuppression, bool writableStackTrace)
 			: base(message, cause, enableSuppression, writableStackTrace)
 		{
 		}

@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public sealed class Float : Number, Comparable
 	{
 		public const float POSITIVE_INFINITY = float.PositiveInfinity;
@@ -77,12 +77,12 @@ namespace java.lang
 
 		public static int floatToRawIntBits(float value)
 		{
-			return System.BitConverter.ToInt32(System.BitConverter.GetBytes(value), 0);
+			return global::System.BitConverter.ToInt32(global::System.BitConverter.GetBytes(value), 0);
 		}
 
 		public static float intBitsToFloat(int bits)
 		{
-			return System.BitConverter.ToSingle(System.BitConverter.GetBytes(bits), 0);
+			return global::System.BitConverter.ToSingle(global::System.BitConverter.GetBytes(bits), 0);
 		}
 
 		public static float max(float a, float b)
@@ -123,7 +123,7 @@ namespace java.lang
 					break;
 				}
 			}
-			return Double.javaText(e, System.Math.Abs(f) >= 1e-3f && System.Math.Abs(f) < 1e7f);
+			return Double.javaText(e, global::System.Math.Abs(f) >= 1e-3f && global::System.Math.Abs(f) < 1e7f);
 		}
 
 		public override int intValue()
@@ -176,7 +176,7 @@ namespace java.lang
 			return compareTo((Float)o);
 		}
 
-		int System.IComparable.CompareTo(object o)
+		int global::System.IComparable.CompareTo(object o)
 		{
 			return compareTo(o);
 		}

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class IllegalArgumentException : RuntimeException
 	{
 		public IllegalArgumentException()
@@ -16,12 +16,12 @@ namespace java.lang
 		{
 		}
 
-		public IllegalArgumentException(string message, System.Exception cause)
+		public IllegalArgumentException(string message, global::System.Exception cause)
 			: base(message, cause)
 		{
 		}
 
-		public IllegalArgumentException(System.Exception cause)
+		public IllegalArgumentException(global::System.Exception cause)
 			: base(cause)
 		{
 		}

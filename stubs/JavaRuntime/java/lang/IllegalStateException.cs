@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class IllegalStateException : RuntimeException
 	{
 		public IllegalStateException()
@@ -16,12 +16,12 @@ namespace java.lang
 		{
 		}
 
-		public IllegalStateException(string message, System.Exception cause)
+		public IllegalStateException(string message, global::System.Exception cause)
 			: base(message, cause)
 		{
 		}
 
-		public IllegalStateException(System.Exception cause)
+		public IllegalStateException(global::System.Exception cause)
 			: base(cause)
 		{
 		}

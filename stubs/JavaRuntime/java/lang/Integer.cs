@@ -2,7 +2,7 @@
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public sealed class Integer : Number, Comparable
 	{
 		public const int MIN_VALUE = int.MinValue;
@@ -67,7 +67,7 @@ namespace java.lang
 
 		public static string toString(int i)
 		{
-			return i.ToString(System.Globalization.CultureInfo.InvariantCulture);
+			return i.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		public static string toString(int i, int radix)
@@ -97,17 +97,17 @@ namespace java.lang
 
 		public static int signum(int i)
 		{
-			return System.Math.Sign(i);
+			return global::System.Math.Sign(i);
 		}
 
 		public static int max(int a, int b)
 		{
-			return System.Math.Max(a, b);
+			return global::System.Math.Max(a, b);
 		}
 
 		public static int min(int a, int b)
 		{
-			return System.Math.Min(a, b);
+			return global::System.Math.Min(a, b);
 		}
 
 		public static int sum(int a, int b)
@@ -175,7 +175,7 @@ namespace java.lang
 			return compareTo((Integer)o);
 		}
 
-		int System.IComparable.CompareTo(object o)
+		int global::System.IComparable.CompareTo(object o)
 		{
 			return compareTo(o);
 		}

@@ -2,7 +2,7 @@
 
 namespace java.lang
 {
-	public interface Iterable : System.Collections.IEnumerable
+	public interface Iterable : global::System.Collections.IEnumerable
 	{
 		java.util.Iterator iterator();
 

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class LinkageError : Error
 	{
 		public LinkageError()
@@ -16,7 +16,7 @@ namespace java.lang
 		{
 		}
 
-		public LinkageError(string message, System.Exception cause)
+		public LinkageError(string message, global::System.Exception cause)
 			: base(message, cause)
 		{
 		}

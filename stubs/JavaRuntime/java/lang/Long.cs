@@ -2,7 +2,7 @@
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public sealed class Long : Number, Comparable
 	{
 		public const long MIN_VALUE = long.MinValue;
@@ -154,7 +154,7 @@ namespace java.lang
 
 		public static string toString(long l)
 		{
-			return l.ToString(System.Globalization.CultureInfo.InvariantCulture);
+			return l.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		public static string toString(long l, int radix)
@@ -171,11 +171,11 @@ namespace java.lang
 			{
 				return "0";
 			}
-			var text = new System.Text.StringBuilder();
+			var text = new global::System.Text.StringBuilder();
 			bool negative = l < 0;
 			while (l != 0)
 			{
-				int digit = (int)System.Math.Abs(l % radix);
+				int digit = (int)global::System.Math.Abs(l % radix);
 				text.Insert(0, Character.forDigit(digit, radix));
 				l /= radix;
 			}
@@ -193,7 +193,7 @@ namespace java.lang
 			{
 				return "0";
 			}
-			var text = new System.Text.StringBuilder();
+			var text = new global::System.Text.StringBuilder();
 			ulong mask = (1UL << shift) - 1;
 			while (value != 0)
 			{
@@ -225,7 +225,7 @@ namespace java.lang
 
 		public static int signum(long l)
 		{
-			return System.Math.Sign(l);
+			return global::System.Math.Sign(l);
 		}
 
 		public static int hashCode(long value)
@@ -278,7 +278,7 @@ namespace java.lang
 			return compareTo((Long)o);
 		}
 
-		int System.IComparable.CompareTo(object o)
+		int global::System.IComparable.CompareTo(object o)
 		{
 			return compareTo(o);
 		}

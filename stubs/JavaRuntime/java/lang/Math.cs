@@ -4,10 +4,10 @@ namespace java.lang
 {
 	public static class Math
 	{
-		public const double E = System.Math.E;
-		public const double PI = System.Math.PI;
+		public const double E = global::System.Math.E;
+		public const double PI = global::System.Math.PI;
 
-		private static readonly System.Random generator = new System.Random();
+		private static readonly global::System.Random generator = new global::System.Random();
 
 		public static int abs(int a)
 		{
@@ -21,12 +21,12 @@ namespace java.lang
 
 		public static float abs(float a)
 		{
-			return System.Math.Abs(a);
+			return global::System.Math.Abs(a);
 		}
 
 		public static double abs(double a)
 		{
-			return System.Math.Abs(a);
+			return global::System.Math.Abs(a);
 		}
 
 		public static int max(int a, int b)
@@ -105,32 +105,32 @@ namespace java.lang
 
 		public static double sin(double a)
 		{
-			return System.Math.Sin(a);
+			return global::System.Math.Sin(a);
 		}
 
 		public static double cos(double a)
 		{
-			return System.Math.Cos(a);
+			return global::System.Math.Cos(a);
 		}
 
 		public static double tan(double a)
 		{
-			return System.Math.Tan(a);
+			return global::System.Math.Tan(a);
 		}
 
 		public static double atan(double a)
 		{
-			return System.Math.Atan(a);
+			return global::System.Math.Atan(a);
 		}
 
 		public static double atan2(double y, double x)
 		{
-			return System.Math.Atan2(y, x);
+			return global::System.Math.Atan2(y, x);
 		}
 
 		public static double sqrt(double a)
 		{
-			return System.Math.Sqrt(a);
+			return global::System.Math.Sqrt(a);
 		}
 
 		public static double pow(double a, double b)
@@ -144,38 +144,38 @@ namespace java.lang
 			{
 				return double.NaN;
 			}
-			return System.Math.Pow(a, b);
+			return global::System.Math.Pow(a, b);
 		}
 
 		public static double log(double a)
 		{
-			return System.Math.Log(a);
+			return global::System.Math.Log(a);
 		}
 
 		public static double log10(double a)
 		{
-			return System.Math.Log10(a);
+			return global::System.Math.Log10(a);
 		}
 
 		public static double exp(double a)
 		{
-			return System.Math.Exp(a);
+			return global::System.Math.Exp(a);
 		}
 
 		public static double ceil(double a)
 		{
-			return System.Math.Ceiling(a);
+			return global::System.Math.Ceiling(a);
 		}
 
 		public static double floor(double a)
 		{
-			return System.Math.Floor(a);
+			return global::System.Math.Floor(a);
 		}
 
 		// The nearest integer value, ties to even.
 		public static double rint(double a)
 		{
-			return System.Math.Round(a, System.MidpointRounding.ToEven);
+			return global::System.Math.Round(a, global::System.MidpointRounding.ToEven);
 		}
 
 		// floor(a + 1/2) as a long: ties towards positive infinity, NaN gives 0, out of range gives the bound.
@@ -185,7 +185,7 @@ namespace java.lang
 			{
 				return 0;
 			}
-			double floor = System.Math.Floor(a);
+			double floor = global::System.Math.Floor(a);
 			double rounded = a - floor >= 0.5 ? floor + 1 : floor;
 			return IKVM.Runtime.ByteCodeHelper.d2l(rounded);
 		}
@@ -196,7 +196,7 @@ namespace java.lang
 			{
 				return 0;
 			}
-			double floor = System.Math.Floor((double)a);
+			double floor = global::System.Math.Floor((double)a);
 			double rounded = a - floor >= 0.5 ? floor + 1 : floor;
 			return IKVM.Runtime.ByteCodeHelper.d2i(rounded);
 		}

@@ -2,7 +2,7 @@
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public abstract class Number : Object, java.io.Serializable.__Interface
 	{
 		public abstract int intValue();

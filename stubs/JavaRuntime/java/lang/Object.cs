@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class Object
 	{
 		public Object()
@@ -74,7 +74,7 @@ namespace java.lang
 			{
 				return t.toString();
 			}
-			if (obj is System.Exception e)
+			if (obj is global::System.Exception e)
 			{
 				return Throwable.instancehelper_toString(e);
 			}
@@ -100,7 +100,7 @@ namespace java.lang
 			{
 				return o.hashCode();
 			}
-			if (obj is System.Exception)
+			if (obj is global::System.Exception)
 			{
 				return RuntimeHelpers.GetHashCode(obj);
 			}
@@ -114,7 +114,7 @@ namespace java.lang
 
 		public static object instancehelper_clone(object obj)
 		{
-			if (obj is System.Array a)
+			if (obj is global::System.Array a)
 			{
 				return a.Clone();
 			}

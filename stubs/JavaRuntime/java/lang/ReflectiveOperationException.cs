@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class ReflectiveOperationException : Exception
 	{
 		public ReflectiveOperationException()
@@ -16,12 +16,12 @@ namespace java.lang
 		{
 		}
 
-		public ReflectiveOperationException(string message, System.Exception cause)
+		public ReflectiveOperationException(string message, global::System.Exception cause)
 			: base(message, cause)
 		{
 		}
 
-		public ReflectiveOperationException(System.Exception cause)
+		public ReflectiveOperationException(global::System.Exception cause)
 			: base(cause)
 		{
 		}

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class RuntimeException : Exception
 	{
 		public RuntimeException()
@@ -16,17 +16,17 @@ namespace java.lang
 		{
 		}
 
-		public RuntimeException(string message, System.Exception cause)
+		public RuntimeException(string message, global::System.Exception cause)
 			: base(message, cause)
 		{
 		}
 
-		public RuntimeException(System.Exception cause)
+		public RuntimeException(global::System.Exception cause)
 			: base(cause)
 		{
 		}
 
-		protected RuntimeException(string message, System.Exception cause, bool enableSuppression, bool writableStackTrace)
+		protected RuntimeException(string message, global::System.Exception cause, bool enableSuppression, bool writableStackTrace)
 			: base(message, cause, enableSuppression, writableStackTrace)
 		{
 		}

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class SecurityException : RuntimeException
 	{
 		public SecurityException()
@@ -16,12 +16,12 @@ namespace java.lang
 		{
 		}
 
-		public SecurityException(string message, System.Exception cause)
+		public SecurityException(string message, global::System.Exception cause)
 			: base(message, cause)
 		{
 		}
 
-		public SecurityException(System.Exception cause)
+		public SecurityException(global::System.Exception cause)
 			: base(cause)
 		{
 		}

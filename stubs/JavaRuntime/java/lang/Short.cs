@@ -2,7 +2,7 @@
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public sealed class Short : Number, Comparable
 	{
 		public const short MIN_VALUE = short.MinValue;
@@ -95,7 +95,7 @@ namespace java.lang
 			return compare(value, ((Short)o).value);
 		}
 
-		int System.IComparable.CompareTo(object o)
+		int global::System.IComparable.CompareTo(object o)
 		{
 			return compareTo(o);
 		}

@@ -4,7 +4,7 @@ using System.Diagnostics;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public sealed class StackTraceElement : Object
 	{
 		private readonly string declaringClass;
@@ -20,13 +20,18 @@ namespace java.lang
 			this.lineNumber = lineNumber;
 		}
 
-		internal static StackTraceElement[] of(System.Exception e)
+		internal static StackTraceElement[] of(global::System.Exception e)
 		{
-			StackFrame[] frames = new StackTrace(e, true).GetFrames() ?? new StackFrame[0];
-			var elements = new System.Collections.Generic.List<StackTraceElement>();
+			return of(new StackTrace(e, true));
+		}
+
+		internal static StackTraceElement[] of(StackTrace trace)
+		{
+			StackFrame[] frames = trace.GetFrames() ?? new StackFrame[0];
+			var elements = new global::System.Collections.Generic.List<StackTraceElement>();
 			foreach (StackFrame frame in frames)
 			{
-				System.Reflection.MethodBase method = frame.GetMethod();
+				global::System.Reflection.MethodBase method = frame.GetMethod();
 				if (method == null)
 				{
 					continue;
@@ -60,7 +65,7 @@ namespace java.lang
 
 		public override string toString()
 		{
-			string where = fileName == null ? "Unknown Source" : (lineNumber >= 0 ? System.IO.Path.GetFileName(fileName) + ":" + lineNumber : System.IO.Path.GetFileName(fileName));
+			string where = fileName == null ? "Unknown Source" : (lineNumber >= 0 ? global::System.IO.Path.GetFileName(fileName) + ":" + lineNumber : global::System.IO.Path.GetFileName(fileName));
 			return declaringClass + "." + methodName + "(" + where + ")";
 		}
 

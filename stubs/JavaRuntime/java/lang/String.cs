@@ -27,7 +27,7 @@ namespace java.lang
 
 		public static bool instancehelper_equals(string s, object other)
 		{
-			return other is string t && string.Equals(s, t, System.StringComparison.Ordinal);
+			return other is string t && string.Equals(s, t, global::System.StringComparison.Ordinal);
 		}
 
 		public static bool instancehelper_equalsIgnoreCase(string s, string other)
@@ -49,7 +49,7 @@ namespace java.lang
 		// Lexicographic order of the UTF-16 code units, then of the lengths.
 		public static int instancehelper_compareTo(string s, string other)
 		{
-			int n = System.Math.Min(s.Length, other.Length);
+			int n = global::System.Math.Min(s.Length, other.Length);
 			for (int i = 0; i < n; i++)
 			{
 				if (s[i] != other[i])
@@ -72,7 +72,7 @@ namespace java.lang
 
 		internal static int compareIgnoringCase(string s, string other)
 		{
-			int n = System.Math.Min(s.Length, other.Length);
+			int n = global::System.Math.Min(s.Length, other.Length);
 			for (int i = 0; i < n; i++)
 			{
 				char c1 = s[i];
@@ -102,12 +102,12 @@ namespace java.lang
 
 		public static bool instancehelper_contains(string s, CharSequence sequence)
 		{
-			return s.IndexOf(sequence.toString(), System.StringComparison.Ordinal) >= 0;
+			return s.IndexOf(sequence.toString(), global::System.StringComparison.Ordinal) >= 0;
 		}
 
 		public static bool instancehelper_startsWith(string s, string prefix)
 		{
-			return s.StartsWith(prefix, System.StringComparison.Ordinal);
+			return s.StartsWith(prefix, global::System.StringComparison.Ordinal);
 		}
 
 		public static bool instancehelper_startsWith(string s, string prefix, int offset)
@@ -117,7 +117,7 @@ namespace java.lang
 
 		public static bool instancehelper_endsWith(string s, string suffix)
 		{
-			return s.EndsWith(suffix, System.StringComparison.Ordinal);
+			return s.EndsWith(suffix, global::System.StringComparison.Ordinal);
 		}
 
 		public static int instancehelper_indexOf(string s, int ch)
@@ -137,14 +137,14 @@ namespace java.lang
 			}
 			if (ch < char.MinValue || ch > char.MaxValue)
 			{
-				return s.IndexOf(char.ConvertFromUtf32(ch), fromIndex, System.StringComparison.Ordinal);
+				return s.IndexOf(char.ConvertFromUtf32(ch), fromIndex, global::System.StringComparison.Ordinal);
 			}
 			return s.IndexOf((char)ch, fromIndex);
 		}
 
 		public static int instancehelper_indexOf(string s, string str)
 		{
-			return s.IndexOf(str, System.StringComparison.Ordinal);
+			return s.IndexOf(str, global::System.StringComparison.Ordinal);
 		}
 
 		public static int instancehelper_indexOf(string s, string str, int fromIndex)
@@ -157,7 +157,7 @@ namespace java.lang
 			{
 				return str.Length == 0 ? s.Length : -1;
 			}
-			return s.IndexOf(str, fromIndex, System.StringComparison.Ordinal);
+			return s.IndexOf(str, fromIndex, global::System.StringComparison.Ordinal);
 		}
 
 		public static int instancehelper_lastIndexOf(string s, int ch)
@@ -194,7 +194,7 @@ namespace java.lang
 			{
 				return -1;
 			}
-			int start = System.Math.Min(fromIndex, s.Length - str.Length);
+			int start = global::System.Math.Min(fromIndex, s.Length - str.Length);
 			for (int i = start; i >= 0; i--)
 			{
 				if (string.CompareOrdinal(s, i, str, 0, str.Length) == 0)
@@ -284,7 +284,7 @@ namespace java.lang
 			if (from.Length == 0)
 			{
 				// Java puts the replacement before every char and at the end.
-				var text = new System.Text.StringBuilder(to);
+				var text = new global::System.Text.StringBuilder(to);
 				foreach (char c in s)
 				{
 					text.Append(c).Append(to);
@@ -317,7 +317,7 @@ namespace java.lang
 		// Java's split: a zero-width match at the start gives no leading empty string; limit 0 drops trailing empty strings.
 		public static string[] instancehelper_split(string s, string regex, int limit)
 		{
-			var parts = new System.Collections.Generic.List<string>();
+			var parts = new global::System.Collections.Generic.List<string>();
 			bool limited = limit > 0;
 			int index = 0;
 			for (Match match = javaRegex(regex, false).Match(s); match.Success; match = match.NextMatch())
@@ -357,7 +357,7 @@ namespace java.lang
 			return parts.ToArray();
 		}
 
-		private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, Regex> regexes = new System.Collections.Concurrent.ConcurrentDictionary<string, Regex>();
+		private static readonly global::System.Collections.Concurrent.ConcurrentDictionary<string, Regex> regexes = new global::System.Collections.Concurrent.ConcurrentDictionary<string, Regex>();
 
 		// The Java pattern as a .NET regex (the syntax the project uses is common to both).
 		private static Regex javaRegex(string regex, bool whole)
@@ -368,7 +368,7 @@ namespace java.lang
 		// A Java replacement string as a .NET one: "\x" is a literal x, "$n" a group, and other '$' are doubled.
 		private static string netReplacement(string replacement)
 		{
-			var text = new System.Text.StringBuilder();
+			var text = new global::System.Text.StringBuilder();
 			for (int i = 0; i < replacement.Length; i++)
 			{
 				char c = replacement[i];
@@ -479,17 +479,17 @@ namespace java.lang
 
 		public static string newhelper(byte[] bytes)
 		{
-			return System.Text.Encoding.UTF8.GetString(bytes);
+			return global::System.Text.Encoding.UTF8.GetString(bytes);
 		}
 
 		public static string newhelper(byte[] bytes, int offset, int length)
 		{
-			return System.Text.Encoding.UTF8.GetString(bytes, offset, length);
+			return global::System.Text.Encoding.UTF8.GetString(bytes, offset, length);
 		}
 
 		public static byte[] instancehelper_getBytes(string s)
 		{
-			return System.Text.Encoding.UTF8.GetBytes(s);
+			return global::System.Text.Encoding.UTF8.GetBytes(s);
 		}
 	}
 }

@@ -2,14 +2,14 @@
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public sealed class StringBuilder : Object, CharSequence.__Interface, java.io.Serializable.__Interface
 	{
-		private readonly System.Text.StringBuilder text;
+		private readonly global::System.Text.StringBuilder text;
 
 		public StringBuilder()
 		{
-			text = new System.Text.StringBuilder(16);
+			text = new global::System.Text.StringBuilder(16);
 		}
 
 		public StringBuilder(int capacity)
@@ -18,17 +18,17 @@ namespace java.lang
 			{
 				throw new NegativeArraySizeException(Integer.toString(capacity));
 			}
-			text = new System.Text.StringBuilder(capacity);
+			text = new global::System.Text.StringBuilder(capacity);
 		}
 
 		public StringBuilder(string str)
 		{
-			text = new System.Text.StringBuilder(str);
+			text = new global::System.Text.StringBuilder(str);
 		}
 
 		public StringBuilder(CharSequence seq)
 		{
-			text = new System.Text.StringBuilder(seq.toString());
+			text = new global::System.Text.StringBuilder(seq.toString());
 		}
 
 		public StringBuilder append(object obj)
@@ -214,7 +214,7 @@ namespace java.lang
 		public StringBuilder reverse()
 		{
 			char[] chars = text.ToString().ToCharArray();
-			System.Array.Reverse(chars);
+			global::System.Array.Reverse(chars);
 			// Keep surrogate pairs in order, as Java does.
 			for (int i = 0; i < chars.Length - 1; i++)
 			{

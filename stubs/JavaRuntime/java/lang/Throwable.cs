@@ -5,16 +5,16 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
-	public class Throwable : System.Exception
+	[global::System.Serializable]
+	public class Throwable : global::System.Exception
 	{
 		private readonly string detailMessage;
 
 		// The cause; "this" until a constructor or initCause sets it, as in Java.
-		[System.NonSerialized]
-		private System.Exception cause;
+		[global::System.NonSerialized]
+		private global::System.Exception cause;
 
-		[System.NonSerialized]
+		[global::System.NonSerialized]
 		private StackTraceElement[] stackTrace;
 
 		public Throwable()
@@ -30,21 +30,21 @@ namespace java.lang
 			this.cause = this;
 		}
 
-		public Throwable(string message, System.Exception cause)
+		public Throwable(string message, global::System.Exception cause)
 			: base(message, cause)
 		{
 			this.detailMessage = message;
 			this.cause = cause;
 		}
 
-		public Throwable(System.Exception cause)
+		public Throwable(global::System.Exception cause)
 			: base(cause == null ? null : instancehelper_toString(cause), cause)
 		{
 			this.detailMessage = cause == null ? null : instancehelper_toString(cause);
 			this.cause = cause;
 		}
 
-		protected Throwable(string message, System.Exception cause, bool enableSuppression, bool writableStackTrace)
+		protected Throwable(string message, global::System.Exception cause, bool enableSuppression, bool writableStackTrace)
 			: this(message, cause)
 		{
 		}
@@ -71,12 +71,12 @@ namespace java.lang
 			return getMessage();
 		}
 
-		public virtual System.Exception getCause()
+		public virtual global::System.Exception getCause()
 		{
 			return ReferenceEquals(cause, this) ? null : cause;
 		}
 
-		public virtual System.Exception initCause(System.Exception cause)
+		public virtual global::System.Exception initCause(global::System.Exception cause)
 		{
 			if (!ReferenceEquals(this.cause, this))
 			{
@@ -121,7 +121,7 @@ namespace java.lang
 			this.stackTrace = (StackTraceElement[])stackTrace.Clone();
 		}
 
-		public virtual System.Exception fillInStackTrace()
+		public virtual global::System.Exception fillInStackTrace()
 		{
 			return this;
 		}
@@ -132,22 +132,22 @@ namespace java.lang
 		}
 
 		// The Java members on any exception, converted Java or .NET.
-		public static string instancehelper_getMessage(System.Exception e)
+		public static string instancehelper_getMessage(global::System.Exception e)
 		{
 			return e is Throwable t ? t.getMessage() : e.Message;
 		}
 
-		public static string instancehelper_getLocalizedMessage(System.Exception e)
+		public static string instancehelper_getLocalizedMessage(global::System.Exception e)
 		{
 			return e is Throwable t ? t.getLocalizedMessage() : e.Message;
 		}
 
-		public static System.Exception instancehelper_getCause(System.Exception e)
+		public static global::System.Exception instancehelper_getCause(global::System.Exception e)
 		{
 			return e is Throwable t ? t.getCause() : e.InnerException;
 		}
 
-		public static System.Exception instancehelper_initCause(System.Exception e, System.Exception cause)
+		public static global::System.Exception instancehelper_initCause(global::System.Exception e, global::System.Exception cause)
 		{
 			if (e is Throwable t)
 			{
@@ -156,7 +156,7 @@ namespace java.lang
 			throw new IllegalStateException("Can't overwrite cause of " + e.GetType().FullName);
 		}
 
-		public static string instancehelper_toString(System.Exception e)
+		public static string instancehelper_toString(global::System.Exception e)
 		{
 			if (e is Throwable t)
 			{
@@ -166,12 +166,12 @@ namespace java.lang
 			return e.Message != null ? name + ": " + e.Message : name;
 		}
 
-		public static StackTraceElement[] instancehelper_getStackTrace(System.Exception e)
+		public static StackTraceElement[] instancehelper_getStackTrace(global::System.Exception e)
 		{
 			return e is Throwable t ? t.getStackTrace() : StackTraceElement.of(e);
 		}
 
-		public static void instancehelper_setStackTrace(System.Exception e, StackTraceElement[] stackTrace)
+		public static void instancehelper_setStackTrace(global::System.Exception e, StackTraceElement[] stackTrace)
 		{
 			if (e is Throwable t)
 			{
@@ -179,15 +179,15 @@ namespace java.lang
 			}
 		}
 
-		public static void instancehelper_printStackTrace(System.Exception e)
+		public static void instancehelper_printStackTrace(global::System.Exception e)
 		{
-			System.IO.TextWriter err = System.Console.Error;
+			global::System.IO.TextWriter err = global::System.Console.Error;
 			err.WriteLine(instancehelper_toString(e));
 			foreach (StackTraceElement element in instancehelper_getStackTrace(e))
 			{
 				err.WriteLine("\tat " + element.toString());
 			}
-			System.Exception c = instancehelper_getCause(e);
+			global::System.Exception c = instancehelper_getCause(e);
 			for (int depth = 0; c != null && depth < 100; depth++)
 			{
 				err.WriteLine("Caused by: " + instancehelper_toString(c));

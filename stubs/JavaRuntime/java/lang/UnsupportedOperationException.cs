@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class UnsupportedOperationException : RuntimeException
 	{
 		public UnsupportedOperationException()
@@ -16,12 +16,12 @@ namespace java.lang
 		{
 		}
 
-		public UnsupportedOperationException(string message, System.Exception cause)
+		public UnsupportedOperationException(string message, global::System.Exception cause)
 			: base(message, cause)
 		{
 		}
 
-		public UnsupportedOperationException(System.Exception cause)
+		public UnsupportedOperationException(global::System.Exception cause)
 			: base(cause)
 		{
 		}

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace java.lang
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class VirtualMachineError : Error
 	{
 		public VirtualMachineError()
@@ -16,12 +16,12 @@ namespace java.lang
 		{
 		}
 
-		public VirtualMachineError(string message, System.Exception cause)
+		public VirtualMachineError(string message, global::System.Exception cause)
 			: base(message, cause)
 		{
 		}
 
-		public VirtualMachineError(System.Exception cause)
+		public VirtualMachineError(global::System.Exception cause)
 			: base(cause)
 		{
 		}

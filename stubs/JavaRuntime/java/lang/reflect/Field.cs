@@ -53,7 +53,7 @@ namespace java.lang.reflect
 			{
 				field.SetValue(field.IsStatic ? null : obj, value);
 			}
-			catch (System.ArgumentException e)
+			catch (global::System.ArgumentException e)
 			{
 				throw new IllegalArgumentException(e.Message);
 			}

@@ -4,20 +4,20 @@ using System.Runtime.Serialization;
 
 namespace java.lang.reflect
 {
-	[System.Serializable]
+	[global::System.Serializable]
 	public class InvocationTargetException : ReflectiveOperationException
 	{
 		public InvocationTargetException()
-			: base((System.Exception)null)
+			: base((global::System.Exception)null)
 		{
 		}
 
-		public InvocationTargetException(System.Exception target)
+		public InvocationTargetException(global::System.Exception target)
 			: base(null, target)
 		{
 		}
 
-		public InvocationTargetException(System.Exception target, string s)
+		public InvocationTargetException(global::System.Exception target, string s)
 			: base(s, target)
 		{
 		}
@@ -27,7 +27,7 @@ namespace java.lang.reflect
 		{
 		}
 
-		public System.Exception getTargetException()
+		public global::System.Exception getTargetException()
 		{
 			return getCause();
 		}

@@ -44,7 +44,7 @@ namespace java.lang.reflect
 			{
 				throw new InvocationTargetException(e.InnerException);
 			}
-			catch (System.ArgumentException e)
+			catch (global::System.ArgumentException e)
 			{
 				throw new IllegalArgumentException(e.Message);
 			}
