@@ -1,0 +1,8 @@
+// Replacement for the Java runtime (JDK): java.util.Set.
+
+namespace java.util
+{
+	public interface Set : Collection
+	{
+	}
+}

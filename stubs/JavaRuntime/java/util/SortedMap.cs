@@ -1,0 +1,11 @@
+// Replacement for the Java runtime (JDK): java.util.SortedMap.
+
+namespace java.util
+{
+	public interface SortedMap : Map
+	{
+		object firstKey();
+
+		object lastKey();
+	}
+}

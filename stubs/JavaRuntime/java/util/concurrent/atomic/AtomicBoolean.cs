@@ -1,0 +1,27 @@
+// Replacement for the Java runtime (JDK): java.util.concurrent.atomic.AtomicBoolean, handing on to Interlocked.
+
+using System.Threading;
+
+namespace java.util.concurrent.atomic
+{
+	[global::System.Serializable]
+	public class AtomicBoolean : java.lang.Object, java.io.Serializable.__Interface
+	{
+		private int value;
+
+		public AtomicBoolean(bool initialValue)
+		{
+			value = initialValue ? 1 : 0;
+		}
+
+		public bool getAndSet(bool newValue)
+		{
+			return Interlocked.Exchange(ref value, newValue ? 1 : 0) != 0;
+		}
+
+		public override string toString()
+		{
+			return Volatile.Read(ref value) != 0 ? "true" : "false";
+		}
+	}
+}

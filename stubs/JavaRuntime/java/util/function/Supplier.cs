@@ -1,0 +1,9 @@
+// Replacement for the Java runtime (JDK): java.util.function.Supplier.
+
+namespace java.util.function
+{
+	public interface Supplier
+	{
+		object get();
+	}
+}

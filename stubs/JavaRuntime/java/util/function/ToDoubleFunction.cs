@@ -1,0 +1,9 @@
+// Replacement for the Java runtime (JDK): java.util.function.ToDoubleFunction.
+
+namespace java.util.function
+{
+	public interface ToDoubleFunction
+	{
+		double applyAsDouble(object value);
+	}
+}
