@@ -12,7 +12,7 @@ using net.obteren.util.number;
 
 namespace net.obteren.format
 {
-	public partial class ChartUtils : java.lang.Object
+	public partial class ChartUtils
 	{
 		public static DataGraph[] buildDataGraphs(ChartDataSet chartData, bool isDate1904)
 		{

@@ -4,7 +4,7 @@ using net.obteren.env.xml;
 
 namespace net.obteren.format
 {
-    public partial class ChartUtils : Object
+    public partial class ChartUtils
     {
         /// <summary>
         /// Prefix-to-namespace table for chart markup, built once in the static constructor.

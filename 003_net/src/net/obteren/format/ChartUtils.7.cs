@@ -10,7 +10,7 @@ using net.obteren.tags;
 
 namespace net.obteren.format
 {
-    public partial class ChartUtils : java.lang.Object
+    public partial class ChartUtils
     {
         public partial class ChartBuilder : java.lang.Object
         {

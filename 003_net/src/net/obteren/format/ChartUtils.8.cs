@@ -18,7 +18,7 @@ using TinyList = net.obteren.env.xml.TinyList;
 /// <summary>
 /// Litte chart helpers used by both docx and odt.
 /// </summary>
-public partial class ChartUtils : java.lang.Object
+public partial class ChartUtils
 {
     /// <summary>
     /// Holds a series within a chart.

@@ -3,7 +3,7 @@ namespace net.obteren.format {
     using global::net.obteren.env.xml;
     using global::net.obteren.util;
 
-    public partial class ChartUtils : java.lang.Object {
+    public partial class ChartUtils {
         internal partial class ScatterAxisSetFactory : net.obteren.format.ChartUtils.AxisSetFactory {
             /// <summary>
             /// Private so instances come only from inside ChartUtils.

@@ -4,7 +4,7 @@ namespace net.obteren.xmlreport
 	/// Base type that handles the logic common to all report types, such as loading the
 	/// template, checking the license and handling timeouts.
 	/// </summary>
-	public abstract partial class ProcessReport : global::net.obteren.xmlreport.ProcessReportAPI, global::net.obteren.xmlreport.ProcessReportAPIBase
+	public abstract partial class ProcessReport
 	{
 		public virtual bool isTemplateTypeOpenXml() {
 			return this.docToken.getHeader().isOpenXmlTemplate();

@@ -22,7 +22,7 @@ using net.obteren.env.phoneHome;
 
 namespace net.obteren.xmlreport
 {
-    public abstract partial class ProcessReport : java.lang.Object, ProcessReportAPI, ProcessReportAPIBase {
+    public abstract partial class ProcessReport {
         /// <summary>
         /// Runs the end of a report once: it finishes the licence handshake, adds any watermark,
         /// lays out the pages, makes form names unique, writes the output and reports usage. It

@@ -31,7 +31,7 @@ using FinalFormat = net.obteren.xmlreport.layout.FinalFormat;
 
 namespace net.obteren.xmlreport
 {
-    public abstract partial class ProcessReport : java.lang.Object, ProcessReportAPI, ProcessReportAPIBase
+    public abstract partial class ProcessReport
     {
         /// <summary>
         /// Minor version number. </summary>

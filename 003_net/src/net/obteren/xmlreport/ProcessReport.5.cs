@@ -23,7 +23,7 @@ namespace net.obteren.xmlreport
     /// Handles the tasks to be done for all report types, defining how the parts communicate with each other. This is
     /// the class to give the data and template to and it draws the report.
     /// </summary>
-    public abstract partial class ProcessReport : Object, ProcessReportAPI, ProcessReportAPIBase
+    public abstract partial class ProcessReport
     {
         /// <summary>
         /// This will finalize this class and all classes it calls. Note that this removes the Obteren license key and

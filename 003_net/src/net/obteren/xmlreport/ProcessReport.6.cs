@@ -32,7 +32,7 @@ using Math = System.Math;
 
 namespace net.obteren.xmlreport {
 
-public abstract partial class ProcessReport : global::java.lang.Object, ProcessReportAPI, ProcessReportAPIBase
+public abstract partial class ProcessReport
 {
     /// <summary>
     /// Every field is reset to its default before ctor() runs, so setup always starts from the same

@@ -11,7 +11,7 @@ using net.obteren.xmlreport.xsnv;
 
 namespace net.obteren.xmlreport
 {
-    public partial class XmlSubNodeVisitor : global::java.lang.Object, global::net.obteren.report.data.DataProcessor, global::net.obteren.report.data.DataContext, global::net.obteren.xmlreport.NodeVisitor
+    public partial class XmlSubNodeVisitor
     {
         /// <summary>
         /// Skips the template elements of a branch not taken, copying only the structural elements

@@ -4,7 +4,7 @@ using net.obteren.env;
 
 namespace net.obteren.xmlreport
 {
-    public partial class XmlSubNodeVisitor : java.lang.Object, net.obteren.report.data.DataProcessor, net.obteren.report.data.DataContext, NodeVisitor
+    public partial class XmlSubNodeVisitor
     {
         /// <summary>
         /// Resolves an import tag to a source, reads it through an access provider and inserts it

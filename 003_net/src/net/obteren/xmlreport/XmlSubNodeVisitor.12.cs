@@ -19,7 +19,7 @@ using net.obteren.xmlreport.xsnv;
 
 namespace net.obteren.xmlreport
 {
-    public partial class XmlSubNodeVisitor : java.lang.Object, DataProcessor, DataContext, NodeVisitor
+    public partial class XmlSubNodeVisitor
     {
         private DocIterator processQuery(DocIterator docIt, QueryTag tag)
         {

@@ -15,7 +15,7 @@ namespace net.obteren.xmlreport {
     /// <summary>
     ///The main reporting engine node visitor class.
     /// </summary>
-    public partial class XmlSubNodeVisitor : global::java.lang.Object, global::net.obteren.report.data.DataProcessor, global::net.obteren.report.data.DataContext, global::NodeVisitor {
+    public partial class XmlSubNodeVisitor {
         
         private void handlePendingImports(global::net.obteren.document.DocIterator docIterator, global::net.obteren.document.element.ElementSection section) {
             if (pendingImports.isEmpty()) {

@@ -27,7 +27,7 @@ namespace net.obteren.xmlreport
     using global::java.io;
     using Morph.Collections;
 
-    public partial class XmlSubNodeVisitor : java.lang.Object, net.obteren.report.data.DataProcessor, net.obteren.report.data.DataContext, NodeVisitor
+    public partial class XmlSubNodeVisitor
     {
         private TagStart prepareForIf()
         {

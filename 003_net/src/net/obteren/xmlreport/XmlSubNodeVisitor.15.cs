@@ -47,7 +47,7 @@ namespace net.obteren.xmlreport
 	/// <para>This version processes the XML a node at a time. It shares much of the code with XSNV because it generates
 	/// the IterableXML and then does the XSNV logic.</para>
 	/// </summary>
-	public partial class XmlSubNodeVisitor : DataProcessor, DataContext, NodeVisitor
+	public partial class XmlSubNodeVisitor
 	{
 		/// <summary>
 		/// Replace the ForEach table expansion method with a handler for DataProcessor..

@@ -2,7 +2,7 @@
 
 namespace net.obteren.xmlreport
 {
-	public partial class XmlSubNodeVisitor : global::java.lang.Object, global::net.obteren.report.data.DataProcessor, global::net.obteren.report.data.DataContext, global::net.obteren.xmlreport.xsnv.NodeVisitor
+	public partial class XmlSubNodeVisitor
 	{
 		[global::System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.Throws(new string[] {

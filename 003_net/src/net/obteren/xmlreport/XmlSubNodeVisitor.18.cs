@@ -34,7 +34,7 @@ using System.Runtime.CompilerServices;
 /// Visitor to build the template DOM (MIX) from a "normalized" template document.
 namespace net.obteren.xmlreport
 {
-    public partial class XmlSubNodeVisitor : Object, DataProcessor, DataContext, NodeVisitor
+    public partial class XmlSubNodeVisitor
     {
         public virtual DocIterator visit(Element elem, DocIterator li, int level)
         {

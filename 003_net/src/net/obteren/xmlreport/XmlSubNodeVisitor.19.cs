@@ -23,7 +23,7 @@ using net.obteren.xmlreport.xsnv;
 
 namespace net.obteren.xmlreport
 {
-	public partial class XmlSubNodeVisitor : Object, DataProcessor, DataContext, NodeVisitor
+	public partial class XmlSubNodeVisitor
 	{
 		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
 		internal partial class TagStart : Object

@@ -1,7 +1,7 @@
 using System;
 namespace net.obteren.xmlreport
 {
-	public partial class XmlSubNodeVisitor : global::java.lang.Object, global::net.obteren.report.data.DataProcessor, global::net.obteren.report.data.DataContext, NodeVisitor
+	public partial class XmlSubNodeVisitor
 	{
 		/// <summary>
 		/// Renders value as a barcode image sized widthTwips by heightTwips at dpi and returns it

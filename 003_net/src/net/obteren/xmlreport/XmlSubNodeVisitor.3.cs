@@ -84,7 +84,7 @@ using net.obteren.xmlreport.errorhandling;
 
 namespace net.obteren.xmlreport
 {
-    public partial class XmlSubNodeVisitor : Object, DataProcessor, DataContext, NodeVisitor
+    public partial class XmlSubNodeVisitor
     {
         /// <summary>
         /// Copies one template element into the output body and returns the iterator to continue

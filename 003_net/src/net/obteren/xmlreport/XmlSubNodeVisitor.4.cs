@@ -13,7 +13,7 @@ using net.obteren.env.xml;
 
 namespace net.obteren.xmlreport
 {
-    public partial class XmlSubNodeVisitor : java.lang.Object, net.obteren.report.data.DataProcessor, net.obteren.report.data.DataContext, NodeVisitor
+    public partial class XmlSubNodeVisitor
     {
         /// <summary>
         /// Builds the visitor that merges the given data providers into destDoc. Each provider is

@@ -10,7 +10,7 @@ using net.obteren.xmlreport.errorhandling;
 
 namespace net.obteren.xmlreport
 {
-    public partial class XmlSubNodeVisitor : java.lang.Object, net.obteren.report.data.DataProcessor, net.obteren.report.data.DataContext, NodeVisitor {
+    public partial class XmlSubNodeVisitor {
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[ThrowsAttribute(new[] { "net.obteren.tags.TagException", "net.obteren.env.InvalidImportException", "net.obteren.env.DataSourceException", "java.io.IOException", "net.obteren.format.TemplateParseException", "net.obteren.env.OutputLimitationException", "net.obteren.env.xml.TinyException", "java.lang.IllegalArgumentException", "net.obteren.report.data.exception.TableForEachExpansionHandlerException" })]

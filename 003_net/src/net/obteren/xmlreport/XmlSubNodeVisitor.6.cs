@@ -12,7 +12,7 @@ using net.obteren.xmlreport.xsnv.processor;
 
 namespace net.obteren.xmlreport
 {
-	public partial class XmlSubNodeVisitor : java.lang.Object, DataProcessor, DataContext, NodeVisitor
+	public partial class XmlSubNodeVisitor
 	{
 		/// <summary>
 		/// Data nodes are closed before iterators; both lists are emptied here so nothing stays

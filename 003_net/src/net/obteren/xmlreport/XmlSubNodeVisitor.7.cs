@@ -20,7 +20,7 @@ namespace net.obteren.xmlreport
 
 	using ObterenWrapper = net.obteren.env.ObterenWrapper;
 
-	public partial class XmlSubNodeVisitor : Object, DataProcessor, DataContext, NodeVisitor
+	public partial class XmlSubNodeVisitor
 	{
 
 		private DocIterator processOut(DocIterator iterIn, OutTag outTag)

@@ -24,7 +24,7 @@ using StringBuilder = java.lang.StringBuilder;
 namespace net.obteren.xmlreport
 {
 
-	public partial class XmlSubNodeVisitor : Object, DataProcessor, DataContext, NodeVisitor
+	public partial class XmlSubNodeVisitor
 	{
 		/// <summary>
 		/// Renders an out tag's value as a barcode picture; on a DataSourceException with

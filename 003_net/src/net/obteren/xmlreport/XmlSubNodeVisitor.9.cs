@@ -15,7 +15,7 @@ using net.obteren.xmlreport.xsnv.@foreach;
 namespace net.obteren.xmlreport
 {
 	/// <summary> Based on a ForEachTag, go through every iteration of a node of it's datasource.</summary>
-	public partial class XmlSubNodeVisitor : java.lang.Object, net.obteren.report.data.DataProcessor, net.obteren.report.data.DataContext, NodeVisitor
+	public partial class XmlSubNodeVisitor
 	{
 		/// <summary> Here we are processing an XMLSubnode.</summary>
 		/// <returns> false to stop

@@ -8,7 +8,7 @@ using net.obteren.util.xml;
 
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
+	public partial class WordMLOutputBuilder
 	{
 		private partial class DocState : Object
 		{

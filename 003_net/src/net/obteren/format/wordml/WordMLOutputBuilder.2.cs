@@ -20,7 +20,7 @@ using StringBuilder = java.lang.StringBuilder;
 
 namespace net.obteren.format.wordml
 {
-    public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
+    public partial class WordMLOutputBuilder
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void processSection(ElementSection sect, java.util.ArrayList hdrList)

@@ -18,7 +18,7 @@ namespace net.obteren.format.wordml
 	/// <summary>
 	/// WordML (.docx) output builder.
 	/// </summary>
-	public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
+	public partial class WordMLOutputBuilder
 	{
 		private void  createNumbering()
 		{

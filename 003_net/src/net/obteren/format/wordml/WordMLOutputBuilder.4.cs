@@ -9,7 +9,7 @@ using java.lang;
 
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLOutputBuilder:OpenXmlOutputBuilder
+	public partial class WordMLOutputBuilder
 	{
 		private void  writeLsdException(net.obteren.util.xml.ITinyWriteElement tlsdElem, net.obteren.document.LsdException lsd)
 		{

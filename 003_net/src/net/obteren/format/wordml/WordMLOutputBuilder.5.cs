@@ -16,7 +16,7 @@ namespace net.obteren.format.wordml {
 	/// a MS Word 97 or higher document. It uses fonts and parahraph styles where it can for formating,
 	/// but keeps most of the formating "by hand".
 	/// </summary>
-	public partial class WordMLOutputBuilder :  OpenXmlOutputBuilder {
+	public partial class WordMLOutputBuilder {
 
 		/// <summary>
 		/// Called to save teh state of the style sheet generation

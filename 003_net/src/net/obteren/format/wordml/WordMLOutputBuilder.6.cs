@@ -10,7 +10,7 @@ using net.obteren.util;
 
 namespace net.obteren.format.wordml
 {
-    public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
+    public partial class WordMLOutputBuilder
     {
 
         private void buildPict2007(ElementPict pict)

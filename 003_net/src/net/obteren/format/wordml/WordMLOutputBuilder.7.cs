@@ -26,7 +26,7 @@ namespace net.obteren.format.wordml
 {
     /// <summary> Serializes Word/Open-XML XML to the WordML file building it through a series of event calls.
     ///  </summary>
-    public partial class WordMLOutputBuilder:net.obteren.format.openxml.OpenXmlOutputBuilder
+    public partial class WordMLOutputBuilder
     {
 
         /// <exception cref="TinyException">java.io.IOException, OutputLimitationException, TinyException

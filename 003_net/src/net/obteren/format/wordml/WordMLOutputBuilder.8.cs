@@ -1,7 +1,7 @@
 using cli = System;
 
 namespace net.obteren.format.wordml {
-    public partial class WordMLOutputBuilder : net.obteren.format.openxml.OpenXmlOutputBuilder {
+    public partial class WordMLOutputBuilder {
         public override void buildContentControlTag(net.obteren.document.element.content_control.ElementContentControlTag elem) {
             try {
                 var name = elem.getTag().toText();

@@ -1,6 +1,6 @@
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLOutputBuilder : net.obteren.format.openxml.OpenXmlOutputBuilder
+	public partial class WordMLOutputBuilder
 	{
 		public override void buildFootnoteReference(net.obteren.document.element.word.ElementFootnoteReference elem)
 		{

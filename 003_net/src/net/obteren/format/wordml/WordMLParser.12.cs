@@ -6,7 +6,7 @@ using net.obteren.tags;
 
 namespace net.obteren.format.wordml {
     /// <summary> A basic Word parser. </summary>
-    public partial class WordMLParser : OfficeMLParserBase {
+    public partial class WordMLParser {
 
         internal class grpSpPrControl : WordMLControl {
 

@@ -7,7 +7,7 @@ using net.obteren.util;
 
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		internal class imprintControl : WordMLControl
 		{

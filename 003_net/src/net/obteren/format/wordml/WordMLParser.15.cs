@@ -5,7 +5,7 @@ using net.obteren.document.element.word;
 
 namespace net.obteren.format.wordml
 {
-    public partial class WordMLParser : OfficeMLParserBase
+    public partial class WordMLParser
     {
         internal partial class MarkPair : java.lang.Object
         {

@@ -4,7 +4,7 @@ using net.obteren.document.element;
 
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		internal class pageBreakBeforeControl : WordMLParser.WordMLControl
 		{

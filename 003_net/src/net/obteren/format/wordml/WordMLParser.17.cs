@@ -2,7 +2,7 @@ using System;
 
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		internal partial class pathControl : WordMLParser.WordMLControl
 		{

@@ -12,7 +12,7 @@ using System.Runtime.CompilerServices;
 
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		internal partial class prstClrControl : WordMLParser.WordMLControl
 		{

@@ -15,7 +15,7 @@ namespace net.obteren.format.wordml
 {    /// <summary>
 	/// This handles parsing a Microsoft Word WordML document.
 	/// </summary>
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		/// <summary>
 		/// Runs once, before the first use of WordMLParser. Every map below is filled here and only

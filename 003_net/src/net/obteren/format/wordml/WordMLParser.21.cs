@@ -15,7 +15,7 @@ using net.obteren.gui;
 
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
 		internal class startControl : WordMLParser.WordMLControl

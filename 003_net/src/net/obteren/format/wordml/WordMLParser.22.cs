@@ -1,6 +1,6 @@
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLParser : net.obteren.format.wordml.OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		internal partial class szControl : WordMLParser.WordMLControl
 		{

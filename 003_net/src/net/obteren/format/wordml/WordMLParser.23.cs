@@ -8,7 +8,7 @@ using net.obteren.env;
 using net.obteren.util;
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		internal class tbl_permEndControl : WordMLParser.WordMLControl
 		{

@@ -2,10 +2,10 @@ using System;
 
 namespace net.obteren.format.wordml
 {
-    public partial class WordMLParser : OfficeMLParserBase
+    public partial class WordMLParser
     {
         // <w:permEnd w:id="1" w:edGrp="everyone"/>
-        private sealed partial class tc_permEndControl : WordMLControl
+        internal sealed partial class tc_permEndControl : WordMLControl
         {
             internal override void startElement(WordMLParser parser, string name, net.obteren.format.wordml.WordMLParser.OfficeMLAttributes attrs)
             {
@@ -471,7 +471,7 @@ namespace net.obteren.format.wordml
             }
         }
 
-        private sealed partial class trHeightControl : WordMLControl
+        internal sealed partial class trHeightControl : WordMLControl
         {
         }
     }

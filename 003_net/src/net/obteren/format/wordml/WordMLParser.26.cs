@@ -14,7 +14,7 @@ using Image = net.obteren.document.element.drawing.Image;
 namespace net.obteren.format.wordml
 {
 	/// <summary>Parses a Word ML document.</summary>
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		internal abstract class WordMLControl
 		{

@@ -6,7 +6,7 @@ using net.obteren.document.element;
 using net.obteren.env.xml;
 
 namespace net.obteren.format.wordml {
-    public partial class WordMLParser : OfficeMLParserBase {
+    public partial class WordMLParser {
         internal partial class xfrmControl : WordMLParser.WordMLControl {
             [LineNumberTable(new byte[] {208, 34, 202, 103, 102, 109, 118, 104, 103, 109, 123, 109, 219, 109})]
             [Throws(new string[] {

@@ -22,7 +22,7 @@ namespace net.obteren.format.wordml{
     /// Parses the template, and creates an document model.  All information about the document
     /// (except binary elements such as images) are stored in the document object.
     /// </summary>
-    public partial class WordMLParser : OfficeMLParserBase
+    public partial class WordMLParser
     {
         /// <summary>
         /// These controls are used to process events, typically sets of events that start/end an element in the template code. 

@@ -4,7 +4,7 @@ using net.obteren.tags;
 namespace net.obteren.format.wordml
 {
 
-public partial class WordMLParser : OfficeMLParserBase
+public partial class WordMLParser
 {
 	internal class bdrControl : WordMLParser.WordMLControl
 	{

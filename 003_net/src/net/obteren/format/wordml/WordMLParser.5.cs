@@ -22,7 +22,7 @@ using java.lang;
 
 namespace net.obteren.format.wordml
 {
-    public partial class WordMLParser : OfficeMLParserBase
+    public partial class WordMLParser
     {
         internal partial class blipControl : WordMLParser.WordMLControl
         {

@@ -19,7 +19,7 @@ namespace net.obteren.format.wordml
     /// <summary>
     /// XDocument; WordML (docx) output from Microsoft Word 2007 and 2010 parser
     /// </summary>
-    public partial class WordMLParser : OfficeMLParserBase
+    public partial class WordMLParser
 	{
 		internal partial class brControl : WordMLParser.WordMLControl
 		{

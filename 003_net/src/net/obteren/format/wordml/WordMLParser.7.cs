@@ -10,7 +10,7 @@ using net.obteren.tags;
 
 namespace net.obteren.format.wordml {
 
-public partial class WordMLParser : net.obteren.format.officeml.OfficeMLParserBase {
+public partial class WordMLParser {
 	internal partial class cNvGraphicFramePrControl : WordMLParser.WordMLControl {
 	}
 

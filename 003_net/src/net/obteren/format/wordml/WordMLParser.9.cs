@@ -12,7 +12,7 @@ using net.obteren.util;
 
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		internal partial class drawingControl : net.obteren.format.wordml.WordMLParser.WordMLControl
 		{

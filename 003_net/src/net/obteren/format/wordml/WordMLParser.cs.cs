@@ -33,7 +33,7 @@ using net.obteren.utils;
 
 namespace net.obteren.format.wordml
 {
-    public partial class WordMLParser:OfficeMLParserBase
+    public partial class WordMLParser
 	{
 		internal partial class tblLookControl:WordMLControl
 		{

@@ -3,7 +3,7 @@ using java.lang;
 
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		/// <summary>
 		/// Per-control state saved and restored around nested content controls; the copy

@@ -1,6 +1,6 @@
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		/// <summary>
 		/// Only switches the parse state; the content is collected by the enclosing sdt handler.

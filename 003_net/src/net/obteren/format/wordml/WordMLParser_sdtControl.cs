@@ -7,7 +7,7 @@ using net.obteren.env;
 
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		internal class sdtControl : WordMLControl
 		{

@@ -4,7 +4,7 @@ using java.io;
 
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		internal class sdtPrControl : WordMLControl
 		{

@@ -1,6 +1,6 @@
 namespace net.obteren.format.wordml
 {
-	public partial class WordMLParser : OfficeMLParserBase
+	public partial class WordMLParser
 	{
 		internal class sect_bidiControl : WordMLControl
 		{

@@ -10,7 +10,7 @@ using System;
 
 namespace net.obteren.format.wordml
 {
-    public partial class WordMLParser : OfficeMLParserBase
+    public partial class WordMLParser
     {
         /// <summary>
         /// Handles a footer reference. It picks the header slot from w:type and facing-pages mode

@@ -27,7 +27,7 @@ namespace net.obteren.format.xlsx
 
 	/// <summary>
 	/// Convert a Obteren Intermediate Document into a .xlsx (Excel 2007,  2010, and 2013) report. </summary>
-	public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
+	public partial class XlsxOutputBuilder
 	{
 		/// <summary>
 		/// Returns true as soon as any file of this drawing is already recorded, and stops there,

@@ -12,7 +12,7 @@ using ikvm.runtime;
 
 namespace net.obteren.format.xlsx
 {
-	public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
+	public partial class XlsxOutputBuilder
 	{
 		private void writeStyleDxfs(ITinyWriteElement xmlExcel)
 		{

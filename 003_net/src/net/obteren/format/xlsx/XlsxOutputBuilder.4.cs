@@ -24,7 +24,7 @@ namespace net.obteren.format.xlsx
 {
     /// <summary> builds .XLSX files.
     /// </summary>
-    public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
+    public partial class XlsxOutputBuilder
     {
         /// <summary>
         /// Closes the worksheet document we are currently building (sheetOn).

@@ -26,7 +26,7 @@ using InterruptedException = System.Threading.ThreadInterruptedException;
 using Logger = net.obteren.env.Logger;
 
 namespace net.obteren.format.xlsx {
-    public partial class XlsxOutputBuilder : OpenXmlOutputBuilder {
+    public partial class XlsxOutputBuilder {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void writeWorkbookRels()  {

@@ -13,20 +13,8 @@ using net.obteren.util.xml;
 
 namespace net.obteren.format.xlsx
 {
-	public class XlsxOutputBuilder : OpenXmlOutputBuilder
+	public partial class XlsxOutputBuilder
 	{
-		[Signature("Ljava/util/ArrayList<Lnet/windward/format/Relationship;>;")]
-		private ArrayList arrPivotTableRelInfo;
-
-		private int rowIndOn;
-
-		private int cellIndOn;
-
-		[Signature("Ljava/util/Map<Ljava/lang/String;Ljava/lang/String;>;")]
-		private Map rIdPivotTableMap;
-
-		private int rIdPivotTableNum;
-
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Throws(new string[] {
 			"net.windward.env.xml.TinyException"

@@ -1,7 +1,7 @@
 namespace net.obteren.format.xlsx
 {
 	
-	public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
+	public partial class XlsxOutputBuilder
 	{
 		internal partial class SheetRidMaps : java.lang.Object, OpenXmlOutputBuilder.IReferenceId
 		{

@@ -3,7 +3,7 @@ using net.obteren.document.element;
 
 namespace net.obteren.format.xlsx
 {
-	public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
+	public partial class XlsxOutputBuilder
 	{
 		internal class ExcelChart : ExcelPict
 		{

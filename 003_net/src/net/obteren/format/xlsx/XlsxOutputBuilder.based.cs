@@ -12,7 +12,7 @@ using net.obteren.format;
 using ikvm.@internal;
 namespace net.obteren.format.xlsx
 {
-	public partial class XlsxOutputBuilder:net.obteren.format.OpenXmlOutputBuilder
+	public partial class XlsxOutputBuilder
 	{
 		/// <summary>
 		/// Calculates the integer height of a row.

@@ -10,7 +10,7 @@ namespace net.obteren.format.xlsx
  * Main class for parsing XLSX Excel files.
  */
 
-  public partial class XlsxParser : ExcelParser
+  public partial class XlsxParser
     {
         /* record source for parser data */
         private static readonly Logger log = Logger.getLogger(typeof (XlsxParser));

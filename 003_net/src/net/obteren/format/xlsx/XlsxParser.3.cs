@@ -17,7 +17,7 @@ using ikvm.runtime;
 
 namespace net.obteren.format.xlsx
 {
-    public partial class XlsxParser : ExcelParser
+    public partial class XlsxParser
     {
         private TinyReadDocument reader;
         /** The XML created (thus far) */

@@ -35,7 +35,7 @@ using java.util;
 using java.lang;
 
 namespace net.obteren.format.xlsx {
-    public partial class XlsxParser : ExcelParser {
+    public partial class XlsxParser {
 
 		/// <summary>
 		/// This is called when the Document's processing is complete. 

@@ -11,7 +11,7 @@ namespace net.obteren.format.xlsx
     /**
      * Parser for *.XLSX (Office 2007) template files (Excel workbook, short 'sheet').
      */
-    public partial class XlsxParser : ExcelParser
+    public partial class XlsxParser
     {
 
         /**

@@ -8,7 +8,7 @@ using net.obteren.format.officeml;
 
 namespace net.obteren.format.xlsx
 {
-	public partial class XlsxParser : ExcelParser
+	public partial class XlsxParser
 	{
 		internal class pivotCacheControl : XlsxParser.XlsxControl
 		{

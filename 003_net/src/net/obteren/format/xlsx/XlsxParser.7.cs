@@ -2,7 +2,7 @@
 using System;
 namespace net.obteren.format.xlsx
 {
-	public partial class XlsxParser : net.obteren.format.ExcelParser
+	public partial class XlsxParser
 	{
 		internal partial class protectionControl : net.obteren.format.xlsx.XlsxParser.XlsxControl
 		{

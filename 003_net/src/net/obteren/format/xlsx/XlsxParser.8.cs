@@ -10,7 +10,7 @@ using IKVM.Runtime;
 
 namespace net.obteren.format.xlsx
 {
-	public partial class XlsxParser : ExcelParser
+	public partial class XlsxParser
 	{
 		internal partial class ThreadedCommentControl : XlsxParser.XlsxControl
 		{

@@ -3,7 +3,7 @@ using NetSupport.IO;
 using net.obteren.format;
 namespace net.obteren.format.xlsx
 {
-	public partial class XlsxParser:net.obteren.format.ExcelParser
+	public partial class XlsxParser
 	{
 		
 		internal partial class wsDr_AlternateContentControl:XlsxParser.XlsxControl

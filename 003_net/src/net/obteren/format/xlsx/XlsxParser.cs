@@ -103,9 +103,6 @@ namespace net.obteren.format.xlsx
 		/// </summary>
 		public java.util.ArrayList dxfTbs;
 		public TableStyle dxfTableStyleOn;
-		private TinyReadDocument reader;
-		private Document doc;
-		private int version;
 		private bool onTheme;
 		private bool onStyles;
 		private java.util.Map cellProps;
@@ -115,7 +112,6 @@ namespace net.obteren.format.xlsx
 		private ListWrapper prElementStructure;
 		private net.obteren.document.ParaStyle ParaStyleOn;
 		private int defaultDPI;
-		private Logger log;
 		private int sheetNumber;
 		/// <summary>
 		/// This is a raw java.util.ArrayList, so its elements are untyped objects and must be cast
@@ -138,12 +134,9 @@ namespace net.obteren.format.xlsx
 		private string headerText;
 		private java.util.ArrayList colBreaks;
 		private int tableLevel;
-		private net.obteren.document.element.ElementBlock blockOn;
 		public Relationship relationshipDrawing;
-		private ExcelDrawing drawingOn;
 		private java.util.Map pictCacheNames;
 		private bool processingSharedStrings;
-		private int numElements;
 		private int skipLevel;
 		private XlsxControl ctrlOn;
 		private string nameOn;
@@ -182,13 +175,11 @@ namespace net.obteren.format.xlsx
 		private java.lang.Boolean fontUnderline;
 		private string fontScheme;
 		private java.lang.Integer fontCharset;
-		private ListWrapper posStack;
 		/// <summary>
 		/// This field is protected internal, so subclasses and other code in the same assembly can
 		/// read and set it.
 		/// </summary>
 		protected internal int parseFlags;
-		private OfficeZipParser xlsxFile;
 		private ProcessReport proc;
 		private float spaceWidth;
 		private TextFormatter formatter;
@@ -198,13 +189,6 @@ namespace net.obteren.format.xlsx
 		private int drawingColOff;
 		private int drawingRow;
 		private int drawingRowOff;
-		/// <summary>
-		/// Being static readonly, these arrays are shared by every parser instance, and only the
-		/// references are fixed. Their elements can still be written, so a change by one parser
-		/// would be seen by all the others.
-		/// </summary>
-		private static readonly int[] EXCEL_PAPER_WIDTH;
-		private static readonly int[] EXCEL_PAPER_HEIGHT;
         /// <summary>
         /// Reports the flag held in hasNativeCondForm. The method is virtual, so a subclass can
         /// replace this answer without touching the field.

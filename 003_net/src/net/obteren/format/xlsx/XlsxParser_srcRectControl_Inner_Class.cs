@@ -8,7 +8,7 @@ using net.obteren.util;
 
 namespace net.obteren.format.xlsx
 {
-  public partial class XlsxParser : ExcelParser
+  public partial class XlsxParser
   {
     internal partial class srcRectControl : XlsxParser.XlsxControl
     {

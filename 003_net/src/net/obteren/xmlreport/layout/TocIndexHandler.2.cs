@@ -4,7 +4,7 @@ using net.obteren.util;
 
 
 namespace net.obteren.xmlreport.layout {
-    public class TocIndexHandler {
+    public partial class TocIndexHandler {
         /// <summary>
         /// Holds an index field with the paragraph it was found in; the base TwoTuple carries both
         /// values and adds no typing of its own.

@@ -7,7 +7,7 @@ using org.apache.http.impl.client;
 
 namespace net.obteren.util.AccessProviders.protocols
 {
-	public class OneDriveAccessProvider : net.obteren.util.AccessProviders.HttpAccessProvider
+	public partial class OneDriveAccessProvider
 	{
 		private HttpAccessProvider.HttpResponse getTemplateStream(string filePath, string urlFilename)
 		{

@@ -8,7 +8,7 @@ namespace net.obteren.util.AccessProviders.protocols
     using StringUtils = net.obteren.util.data.StringUtils;
     using java.net;
 
-    public partial class OneDriveAccessProvider : HttpAccessProvider
+    public partial class OneDriveAccessProvider
     {
 
         /// <summary>

@@ -1,6 +1,6 @@
 namespace net.obteren.util.AccessProviders.protocols
 {
-    public partial class OneDriveAccessProvider : HttpAccessProvider
+    public partial class OneDriveAccessProvider
     {
         /// <summary>
         /// Returns the drive identifier, or null when the request fails, the status is neither 200

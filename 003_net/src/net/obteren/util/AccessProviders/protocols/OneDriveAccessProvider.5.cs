@@ -9,7 +9,7 @@ using StringBuilder = java.lang.StringBuilder;
 
 namespace net.obteren.util.AccessProviders.protocols
 {
-	public partial class OneDriveAccessProvider : HttpAccessProvider
+	public partial class OneDriveAccessProvider
 	{
 		private String getFileID(String @name, String driveID)
 		{
