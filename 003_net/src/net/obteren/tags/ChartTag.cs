@@ -784,5 +784,13 @@ namespace net.obteren.tags
 		protected ChartTag(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
 		}
+
+		private static readonly global::java.util.HashMap subtypeAliasMap;
+
+		private static readonly global::java.util.HashMap defaultSubtypeMap;
+
+		private static readonly global::java.util.ArrayList v4Types;
+
+		private static readonly global::java.util.HashMap v4TypeMap;
 	}
 }

@@ -2,6 +2,8 @@ using System;
 using System.Runtime.CompilerServices;
 
 using net.obteren.xmlreport;
+using System.Runtime.Serialization;
+using IKVM.Attributes;
 
 namespace net.obteren.tags
 {
@@ -149,6 +151,12 @@ namespace net.obteren.tags
 		{
 
 			FOREACH_TAG_TYPES = new int[]{6, 27, 29, 31};
+		}
+
+		[HideFromJava]
+		protected ForEachTag(SerializationInfo info, StreamingContext context)
+		  : base(info, context)
+		{
 		}
 	}
 }

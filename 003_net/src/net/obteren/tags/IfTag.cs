@@ -2,6 +2,8 @@ using System;
 using System.Runtime.CompilerServices;
 
 using net.obteren.xmlreport;
+using System.Runtime.Serialization;
+using IKVM.Attributes;
 
 namespace net.obteren.tags
 {
@@ -99,6 +101,12 @@ namespace net.obteren.tags
 			string order = this.getAttribute(PROP_ORDER);
 			// Content order is the default: a null, empty or "content" order all select it.
 			return (null == order || string.IsNullOrEmpty(order) || "content".Equals(order));
+		}
+
+		[HideFromJava]
+		protected IfTag(SerializationInfo info, StreamingContext context)
+		  : base(info, context)
+		{
 		}
 	}
 }

@@ -4,6 +4,8 @@ using System.Runtime.CompilerServices;
 using net.obteren.env.image;
 using net.obteren.xmlreport;
 using net.obteren.env;
+using System.Runtime.Serialization;
+using IKVM.Attributes;
 
 namespace net.obteren.tags
 {
@@ -238,6 +240,25 @@ namespace net.obteren.tags
 		{
 			// All entries are lowercase to match the lowercased type attribute.
 			extDocs = new string[]{"docx", "htm", "html", "rtf", "xlsx", "xml"};
+		}
+
+		/// <summary>
+		/// Extensions treated as templates, compared after lowercasing the type.
+		/// </summary>
+		internal static readonly string[] extDocs = new string[6]
+		{
+		  "docx",
+		  "htm",
+		  "html",
+		  "rtf",
+		  "xlsx",
+		  "xml"
+		};
+
+		[HideFromJava]
+		protected ImportTag(SerializationInfo info, StreamingContext context)
+		  : base(info, context)
+		{
 		}
 	}
 }
