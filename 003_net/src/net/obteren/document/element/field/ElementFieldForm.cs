@@ -5,6 +5,8 @@ using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.format;
 using net.obteren.util;
+using System.Runtime.CompilerServices;
+using IKVM.Attributes;
 
 namespace net.obteren.document.element.field
 {
@@ -107,5 +109,37 @@ namespace net.obteren.document.element.field
         {
             return this.bbab;
         }
+
+		// Each property is taken only when it is present in the transfer object; otherwise the
+		// constructor default stays. Enabled defaults to true.
+		[LineNumberTable(new byte[] { 91, 233, 159, 132, 231, 160, 125, 121, 116, 116, 121 }), MethodImpl(MethodImplOptions.NoInlining)]
+		public ElementFieldForm(atweb.ElementFieldFormFields fields)
+		  : base(fields)
+		{
+		      
+		    enabled = true;
+		    if (fields.enabled != null)
+		    {
+		        enabled = fields.enabled.booleanValue();
+		    }
+		    if (fields.name != null)
+		    {
+		        name = fields.name;
+		    }
+		    if (fields.ffData != null)
+		    {
+		        ffData = fields.ffData;
+		    }
+		    if (fields.isPsuedoText != null)
+		    {
+		        bbab = fields.isPsuedoText.booleanValue();
+		    }
+		}
+
+		[HideFromJava]
+		protected ElementFieldForm(SerializationInfo info, StreamingContext context)
+		  : base(info, context)
+		{
+		}
     }
 }

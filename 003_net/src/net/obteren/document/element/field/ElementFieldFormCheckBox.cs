@@ -6,6 +6,9 @@ using net.obteren.format.@params;
 using net.obteren.util;
 using net.obteren.format;
 using net.obteren.xmlreport;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using IKVM.Attributes;
 
 namespace net.obteren.document.element.field
 {
@@ -194,6 +197,40 @@ namespace net.obteren.document.element.field
         public virtual int getSize()
         {
             return this.size;
+        }
+
+        // Each value is taken only when present; otherwise the constructor default stays, with
+        // @checked at 2 (follow the default) and the size at 20 with auto-size on.
+        [LineNumberTable(new byte[] { 160, 133, 233, 159, 48, 103, 103, 104, 231, 160, 206, 121, 121, 121, 121 }), MethodImpl(MethodImplOptions.NoInlining)]
+        public ElementFieldFormCheckBox(atweb.ElementFieldFormCheckBoxFields fields)
+          : base(fields)
+        {
+            this.@checked = 2;
+            this.defaultState = false;
+            this.size = 20;
+            this.sizeAuto = true;
+            if (fields.@checked != null)
+            {
+                this.@checked = fields.@checked.intValue();
+            }
+            if (fields.defaultState != null)
+            {
+                this.defaultState = fields.defaultState.booleanValue();
+            }
+            if (fields.size != null)
+            {
+                this.size = fields.size.intValue();
+            }
+            if (fields.sizeAuto != null)
+            {
+                this.sizeAuto = fields.sizeAuto.booleanValue();
+            }
+        }
+
+        [HideFromJava]
+        protected ElementFieldFormCheckBox(SerializationInfo info, StreamingContext context)
+          : base(info, context)
+        {
         }
 	}
 }

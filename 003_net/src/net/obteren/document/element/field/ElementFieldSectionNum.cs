@@ -6,6 +6,7 @@ using IKVM.Runtime;
 using java.lang;
 using java.text;
 using java.util;
+using net.obteren.document.atweb;
 
 namespace net.obteren.document.element.field
 {
@@ -68,6 +69,12 @@ namespace net.obteren.document.element.field
 		[HideFromJava]
 		protected ElementFieldSectionNum(global::System.Runtime.Serialization.SerializationInfo a0, global::System.Runtime.Serialization.StreamingContext a1)
 			: base(a0, a1)
+		{
+		}
+
+		[LineNumberTable(new byte[] { 32, 105 })]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ElementFieldSectionNum(ElementFieldSectionNumFields fields) : base(fields)
 		{
 		}
 	}

@@ -247,5 +247,17 @@ namespace net.obteren.document.element.word
 		protected ElementAlternateContent(SerializationInfo serialInfo, StreamingContext contex) : base(serialInfo, contex)
 		{
 		}
+
+		// Children are not taken from the field set; the body starts empty and must be filled
+		// afterwards.
+		[LineNumberTable(new byte[]
+		{
+		    101, 137, 108
+		})]
+		public ElementAlternateContent(net.obteren.document.atweb.ElementAlternateContentFields fields) : base(
+		    (net.obteren.document.atweb.ElementFields) fields)
+		{
+		    body = new net.obteren.document.ListBody((net.obteren.document.element.Element) this);
+		}
 	}
 }

@@ -314,5 +314,24 @@ namespace net.obteren.document.element.word
 				this.imageIndex = imageIndex;
 			}
 		}
+
+		// Null stored fields keep the defaults set by field initialisers, if any; a stored map is
+		// used as is, not copied. Children are not restored here.
+		[LineNumberTable(new byte[]
+		{
+		    160, 74, 105, 116,
+		    116, 148, 108
+		})]
+		public ElementChoice(net.obteren.document.atweb.ElementChoiceFields fields) : base(
+		    (net.obteren.document.atweb.ElementFields) fields)
+		{
+		    if (fields.choiceRequires != null)
+		        choiceRequires = fields.choiceRequires;
+		    if (fields.xml != null)
+		        xml = fields.xml;
+		    if (fields.mapIds != null)
+		        mapIds = fields.mapIds;
+		    body = new net.obteren.document.ListBody((net.obteren.document.element.Element) this);
+		}
 	}
 }

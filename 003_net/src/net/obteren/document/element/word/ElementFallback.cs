@@ -178,5 +178,19 @@ namespace net.obteren.document.element.word
 		protected ElementFallback(SerializationInfo serialInfo, StreamingContext contex) : base(serialInfo, contex)
 		{
 		}
+
+		// Only the markup is restored; the link map is not read from the field set, and the body
+		// starts empty.
+		[LineNumberTable(new byte[]
+		{
+		    71, 105, 148, 108
+		})]
+		public ElementFallback(net.obteren.document.atweb.ElementFallbackFields fields) : base(
+		    (net.obteren.document.atweb.ElementFields) fields)
+		{
+		    if (fields.xml != null)
+		        xml = fields.xml;
+		    body = new net.obteren.document.ListBody((net.obteren.document.element.Element) this);
+		}
 	}
 }

@@ -4,6 +4,7 @@ using net.obteren.xmlProps;
 using net.obteren.document.element.drawing;
 using net.obteren.env.xml;
 using net.obteren.format.pptx;
+using IKVM.Attributes;
 
 namespace net.obteren.document.element.word {
 	[Serializable]
@@ -401,6 +402,195 @@ namespace net.obteren.document.element.word {
 			WRAP_NONE = new net.obteren.document.element.drawing.WrapProperty((byte)110);
 			DEFAULT_TEXT_ANCHOR = new TextAnchorProperty((byte)0);
 			DEFAULT_LAYOUT_FLOW = new LayoutFlowProperty((byte)0);
+		}
+
+		// meta data on this element
+		private ElementTextbox linkNextTextbox;
+
+		private ElementTextbox linkPrevTextbox;
+
+		private bool textPastEndOfBox = false;
+
+		internal static readonly WrapProperty WRAP_NONE = new WrapProperty((byte)110);
+
+		internal static readonly TextAnchorProperty DEFAULT_TEXT_ANCHOR = new TextAnchorProperty((byte)0);
+
+		internal static readonly LayoutFlowProperty DEFAULT_LAYOUT_FLOW = new LayoutFlowProperty((byte)0);
+
+		[LineNumberTable(new byte[] {
+			161, 66, 127, 1, 104, 109,
+			130, 104, 115, 130, 98
+		})]
+		public virtual bool isEmpty()
+		{
+			java.util.Iterator iter = getElementBody().iterator();
+			while (iter.hasNext())
+			{
+				Element ele = (Element)iter.next();
+				// A paragraph decides its own emptiness, so a paragraph holding only non-text content
+				// can still count as non-empty. Other elements count only when they are text with a
+				// length above zero.
+				if ((object) ele is ElementPara)
+				{
+					if (!((ElementPara) ele).isEmpty())
+						return false;
+					continue;
+				}
+				if ((object) ele is ElementText && java.lang.String.instancehelper_length(((ElementText) ele).getText()) > 0)
+					return false;
+			}
+			return true;
+		}
+
+		[LineNumberTable(new byte[] {
+			161, 80, 127, 1, 104, 115,
+			130, 104, 115, 130, 98
+		})]
+		public virtual bool containsText()
+		{
+			java.util.Iterator iter = getElementBody().iterator();
+			while (iter.hasNext())
+			{
+				Element ele = (Element)iter.next();
+				// Unlike isEmpty, this looks only at the paragraph's text, so a paragraph with
+				// non-text content and no characters does not count here.
+				if ((object) ele is ElementPara)
+				{
+					if (java.lang.String.instancehelper_length(((ElementPara) ele).getAllText()) > 0)
+						return true;
+					continue;
+				}
+				if ((object) ele is ElementText && java.lang.String.instancehelper_length(((ElementText) ele).getText()) > 0)
+					return true;
+			}
+			return false;
+		}
+
+		[LineNumberTable(new byte[] {
+			161, 94, 127, 1, 105, 98,
+			98
+		})]
+		public virtual bool containsElementOfType(int type)
+		{
+			java.util.Iterator iter = getElementBody().iterator();
+			while (iter.hasNext())
+			{
+				if (((Element) iter.next()).getType() == type)
+					return true;
+			}
+			// Only the element's type is compared, so nested elements inside a paragraph or table with
+			// the requested type are not found.
+			return false;	
+		}
+
+		[LineNumberTable(new byte[] {
+			161, 102, 98, 127, 1, 105,
+			98, 98
+		})]
+		public virtual Element getLastElementOfType(int type)
+		{
+			Element last = null;
+			java.util.Iterator iter = getElementBody().iterator();
+			while (iter.hasNext())
+			{
+				Element e = (Element)iter.next();
+				if (e.getType() == type)
+					last = e;
+			}
+			return last;
+		}
+
+		[LineNumberTable(565)]
+		public virtual bool isInHeader()
+		{
+			// A box inside a footer counts as well as one inside a header.
+			return getParentOfType(Element.TYPE_HEADER)!=null || getParentOfType(Element.TYPE_FOOTER)!=null;
+		}
+
+		public virtual bool isProcessedEndElementEarly()
+		{
+			return processedEndElementEarly;
+		}
+
+		public virtual void setProcessedEndElementEarly(bool processedEndElementEarly)
+		{
+			this.processedEndElementEarly = processedEndElementEarly;
+		}
+
+		[LineNumberTable(new byte[] {
+			161, 208, 104, 130, 100, 130,
+			103, 115, 98, 104, 104, 98,
+			115, 98, 104, 104, 98, 115,
+			98, 104, 104, 98, 115, 98,
+			104, 104, 98, 115, 98, 104,
+			104, 98, 115, 98
+		})]
+		public override bool equals(object obj)
+		{
+			// The type test comes before the reference check, so a null argument returns false. Links,
+			// ids, chain data, slide data and the placeholder strings are not compared. Two boxes in
+			// different chains can therefore be equal.
+			if (!(obj is ElementTextbox))
+				return false;
+			if (this == obj)
+				return true;
+			ElementTextbox other = (ElementTextbox) obj;
+			if (!body.equals(other.body))
+				return false;
+			if (inset == null)
+			{
+				if (other.inset != null)
+					return false;
+			}
+			else if (!inset.equals(other.inset))
+				return false;
+			if (insetModeAuto == null)
+			{
+				if (other.insetModeAuto != null)
+					return false;
+			}
+			else if (!insetModeAuto.equals(other.insetModeAuto))
+				return false;
+			if (fitShapeToText == null)
+			{
+				if (other.fitShapeToText != null)
+					return false;
+			}
+			else if (!fitShapeToText.equals(other.fitShapeToText))
+				return false;
+			if (textAnchor == null)
+			{
+				if (other.textAnchor != null)
+					return false;
+			}
+			else if (!java.lang.Object.instancehelper_equals(textAnchor, other.textAnchor))
+				return false;
+			if (layoutFlow == null)
+			{
+				if (other.layoutFlow != null)
+					return false;
+			}
+			else if (!java.lang.Object.instancehelper_equals(layoutFlow, other.layoutFlow))
+				return false;
+			return true;
+		}
+
+		[LineNumberTable(new byte[] {
+			161, 247, 103, 113, 124, 124,
+			124, 124, 124
+		})]
+		public override int hashCode()
+		{
+			// This folds in the same fields that equals compares, using 31 as the multiplier, and adds
+			// the base hash on top.
+			int result = base.hashCode();
+			result = 31 * result + body.hashCode();
+			result = 31 * result + (inset == null?0:inset.hashCode());
+			result = 31 * result + (insetModeAuto == null?0:insetModeAuto.hashCode());
+			result = 31 * result + (fitShapeToText == null?0:fitShapeToText.hashCode());
+			result = 31 * result + (textAnchor == null?0:java.lang.Object.instancehelper_hashCode(textAnchor));
+			result = 31 * result + (layoutFlow == null?0:java.lang.Object.instancehelper_hashCode(layoutFlow));
+			return result;
 		}
 	}
 }

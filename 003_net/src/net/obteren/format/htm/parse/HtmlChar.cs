@@ -48,5 +48,14 @@ namespace net.obteren.format.htm.parse {
 			return s;
 		}
 		protected HtmlChar(SerializationInfo info, StreamingContext context) : base(info, context) {}
+
+		// meta data
+		private HtmlTag creatorTag;
+
+		/// <summary>
+		/// This is set only when the char is built from an existing char; the para constructor leaves
+		/// it null.
+		/// </summary>
+		private net.obteren.document.element.ElementChar prevChar;
 	}
 }
