@@ -201,5 +201,20 @@ namespace net.obteren.document.element
 			: base(a, b)
 		{
 		}
+
+		/// <summary>Constructs a Data object from the deserialized fields.</summary>
+		/// <param name="fields">the deserialized values.</param>
+		public ElementBreak(atweb.ElementBreakFields fields)
+		    : base(fields)
+		{
+		    // A null field leaves the corresponding value at its default, so partially stored data
+		    // still builds an object.
+		    if (fields.breakType != null)
+		        breakType = fields.breakType.intValue();
+		    if (fields.inPrevPara != null)
+		        inPrevPara = fields.inPrevPara.booleanValue();
+		    if (fields.inNextPara != null)
+		        inNextPara = fields.inNextPara.booleanValue();
+		}
 	}
 }

@@ -151,5 +151,37 @@ namespace net.obteren.document.element
 		protected ElementEoln(SerializationInfo a, StreamingContext b) : base(a, b)
 		{
 		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[]
+		    {
+		        122,
+		        233,
+		        159,
+		        129,
+		        135,
+		        231,
+		        160,
+		        126,
+		        121,
+		        121
+		    })]
+		public ElementEoln(net.obteren.document.atweb.ElementEolnFields fields)
+		    : base((net.obteren.document.atweb.ElementLineFields)fields)
+		{
+		    // Defaults apply first, and each value from fields overrides them only when it is not
+		    // null.
+		    net.obteren.document.element.ElementEoln _ = this;
+		    breakType = 2;
+		    clear = 0;
+		    if (fields.breakType != null)
+		    {
+		        breakType = fields.breakType.intValue();
+		    }
+		    if (fields.clear != null)
+		    {
+		        clear = fields.clear.intValue();
+		    }
+		}
 	}
 }

@@ -94,5 +94,27 @@ namespace net.obteren.document.element
 		protected ElementHeader(SerializationInfo a, StreamingContext b) : base(a, b)
 		{
 		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[]
+		    {
+		        64,
+		        105,
+		        116,
+		        121
+		    })]
+		public ElementHeader(net.obteren.document.atweb.ElementHeaderFields fields) : base((net.obteren.document.atweb.ElementFields) fields)
+		{
+		    net.obteren.document.element.ElementHeader _ = this;
+		    // Null fields leave header null and headerInd 0.
+		    if (fields.header != null)
+		    {
+		        header = fields.header;
+		    }
+		    if (fields.headerInd != null)
+		    {
+		        headerInd = fields.headerInd.intValue();
+		    }
+		}
 	}
 }

@@ -69,5 +69,15 @@ namespace net.obteren.document.element
 		protected ElementHeaderEnd(SerializationInfo a, StreamingContext b) : base(a, b)
 		{
 		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[]
+		    {
+		        31,
+		        105
+		    })]
+		public ElementHeaderEnd(net.obteren.document.atweb.ElementHeaderEndFields fields) : base((net.obteren.document.atweb.ElementFields) fields)
+		{
+		}
 	}
 }

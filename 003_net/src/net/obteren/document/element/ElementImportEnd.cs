@@ -74,5 +74,15 @@ namespace net.obteren.document.element
 		protected ElementImportEnd(SerializationInfo a, StreamingContext b) : base(a, b)
 		{
 		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[]
+		    {
+		        38,
+		        105
+		    })]
+		public ElementImportEnd(net.obteren.document.atweb.ElementImportEndFields fields) : base((net.obteren.document.atweb.ElementFields) fields)
+		{
+		}
 	}
 }

@@ -90,5 +90,24 @@ namespace net.obteren.document.element
 		protected ElementImportStart(SerializationInfo a, StreamingContext b) : base(a, b)
 		{
 		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[]
+		    {
+		        46,
+		        105,
+		        116
+		    })]
+		public ElementImportStart(net.obteren.document.atweb.ElementImportStartFields fields) : base(
+		    (net.obteren.document.atweb.ElementFields) fields)
+		{
+		    net.obteren.document.element.ElementImportStart _ = this;
+		    // A null filename in fields leaves filename null, which equals and hashCode cannot
+		    // handle.
+		    if (fields.filename != null)
+		    {
+		        filename = fields.filename;
+		    }
+		}
 	}
 }

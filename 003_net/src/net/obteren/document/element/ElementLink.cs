@@ -270,5 +270,33 @@ namespace net.obteren.document.element
 		protected ElementLink(SerializationInfo a, StreamingContext b) : base(a, b)
 		{
 		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[]
+		    {
+		        160,
+		        119,
+		        105,
+		        116,
+		        121,
+		        116
+		    })]
+		public ElementLink(net.obteren.document.atweb.ElementLinkFields fields) : base((net.obteren.document.atweb.ElementFields) fields)
+		{
+		    // Unlike the other constructors, the url from fields is stored without trimming.
+		    net.obteren.document.element.ElementLink _ = this;
+		    if (fields.url != null)
+		    {
+		        url = fields.url;
+		    }
+		    if (fields.linkType != null)
+		    {
+		        linkType = fields.linkType.intValue();
+		    }
+		    if (fields.rId != null)
+		    {
+		        rId = fields.rId;
+		    }
+		}
 	}
 }

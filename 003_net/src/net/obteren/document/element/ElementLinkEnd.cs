@@ -76,5 +76,15 @@ namespace net.obteren.document.element
 		protected ElementLinkEnd(SerializationInfo a, StreamingContext b) : base(a, b)
 		{
 		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[]
+		    {
+		        49,
+		        105
+		    })]
+		public ElementLinkEnd(net.obteren.document.atweb.ElementLinkEndFields fields) : base((net.obteren.document.atweb.ElementFields) fields)
+		{
+		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using IKVM.Attributes;
 using IKVM.Runtime;
+using net.obteren.document.atweb;
 
 namespace net.obteren.document.element
 {
@@ -31,6 +32,11 @@ namespace net.obteren.document.element
 		{
 			// Runs the base paragraph class's static setup before this subclass is used.
 			ElementPara.bawf();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 170, 105 })]
+		public ElementParaCopy(ElementParaCopyFields fields) : base(fields) {
 		}
 	}
 }

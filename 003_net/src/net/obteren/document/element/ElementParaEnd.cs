@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using IKVM.Attributes;
 using IKVM.Runtime;
+using net.obteren.document.atweb;
 
 namespace net.obteren.document.element
 {
@@ -84,6 +85,15 @@ namespace net.obteren.document.element
 		protected ElementParaEnd(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context)
 			: base(info, context)
 		{
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[] { 57, 105, 116 })]
+		public ElementParaEnd(ElementParaEndFields fields) : base(fields) {
+			// A null paragraph in the fields leaves the field unchanged instead of clearing it.
+			if ((object)fields.para != null) {
+				para = fields.para;
+			}
 		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using IKVM.Attributes;
 using IKVM.Runtime;
+using net.obteren.document.atweb;
 
 namespace net.obteren.document.element
 {
@@ -133,6 +134,34 @@ namespace net.obteren.document.element
 		protected ElementPdf(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context)
 			: base(info, context)
 		{
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[IKVM.Attributes.LineNumberTable(new byte[] { 87, 105, 116, 116, 121, 116, 116, 121, 121 })]
+		public ElementPdf(ElementPdfFields fields) : base(fields) {
+			// Each field is copied only when present, so absent values keep their defaults: zero
+			// pages, false flags, null references.
+			if ((object)fields.data != null) {
+				data = fields.data;
+			}
+			if ((object)fields.reader != null) {
+				reader = fields.reader;
+			}
+			if ((object)fields.numPages != null) {
+				numPages = fields.numPages.intValue();
+			}
+			if ((object)fields.bookmarks != null) {
+				bookmarks = fields.bookmarks;
+			}
+			if ((object)fields.tag != null) {
+				tag = fields.tag;
+			}
+			if ((object)fields.inPrevPara != null) {
+				inPrevPara = fields.inPrevPara.booleanValue();
+			}
+			if ((object)fields.inNextPara != null) {
+				inNextPara = fields.inNextPara.booleanValue();
+			}
 		}
 	}
 }
