@@ -1709,5 +1709,59 @@ namespace net.obteren.document.element.table {
                 return add((ElementCell)obj);
             }
         }
+
+        /// <summary>
+        /// Create a new Element for a "DOM going into Java".
+        /// </summary>
+        /// <param name="fields"> the fields from the DOM Element. </param>
+        public ElementRow(net.obteren.document.atweb.ElementRowFields fields) : base((net.obteren.document.atweb.ElementFields) fields)
+        {
+        	if (fields.rowIndex != null)
+        	{
+        		rowIndex = fields.rowIndex.intValue();
+        	}
+        	if (fields.duplicatedHeader != null)
+        	{
+        		duplicatedHeader = fields.duplicatedHeader.booleanValue();
+        	}
+        	if (fields.breakWithin != null)
+        	{
+        		breakWithin = fields.breakWithin.booleanValue();
+        	}
+        	if (fields.pageBreak != null)
+        	{
+        		pageBreak = fields.pageBreak.intValue();
+        	}
+        	if (fields.rect != null)
+        	{
+        		rect = fields.rect;
+        	}
+        	if (fields.hidden != null)
+        	{
+        		hidden = fields.hidden.booleanValue();
+        	}
+        	if (fields.previousPage != null)
+        	{
+        		previousPage = fields.previousPage;
+        	}
+        	if (fields.nextPage != null)
+        	{
+        		nextPage = fields.nextPage;
+        	}
+        	if (fields.isRemovePending != null)
+        	{
+        		removePending = fields.isRemovePending.booleanValue();
+        	}
+        	// Props are always created bound to this row. When no props are given, defaults are
+        	// used.
+        	props = fields.props != null ? new ElementRowProps(this, fields.props) : new ElementRowProps(this);
+        	// The cell list always starts empty here. Cells are added afterwards.
+        	cellTable = new CellList(this);
+        }
+
+        [IKVM.Attributes.HideFromJava]
+        protected ElementRow(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
     }
 }
