@@ -3031,6 +3031,111 @@ namespace net.obteren.document.element
 				return ((ElementChar)parent).hidden;
 			}
 		}
+
+		public virtual void checkHLink(net.obteren.format.RelationshipsPart srcRels, net.obteren.format.RelationshipsPart destRels)
+		{
+		    if (rPr != null)
+		    {
+		        var hlinkNode = (TinyElement) rPr.selectSingleNode(PptxControl.pptxNamespaces, "./a:hlinkClick");
+		        if (hlinkNode != null)
+		        {
+		            var rid = hlinkNode.getAttribute("r:id", (string) PptxControl.pptxNamespaces.get("r"));
+		            if (!net.obteren.util.StringUtils.isNullOrEmpty(rid))
+		            {
+		                var rel = srcRels.getRelationship(rid);
+		                if (rel == null)
+		                    hlinkNode.remove();
+		                else if (rel.getType().Equals("http://schemas.openxmlformats.org/officeDocument/2006/relationships/hyperlink"))
+		                {
+		                    if (rel.getTarget().ToLower().StartsWith("wrdp://", System.StringComparison.Ordinal))
+		                    {
+		                        hlinkNode.remove();
+		                        return;
+		                    }
+		                    var add = destRels.addRelationship("http://schemas.openxmlformats.org/officeDocument/2006/relationships/hyperlink", rel.getTarget(), "External");
+		                    var t = add.generateOpenXML().getRootElement();
+
+		                    // get the new RID
+		                    int destRIDnum = Integer.parseInt(t.getAttribute("Id").Substring(3));
+
+		                    hlinkNode.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", "rId" + destRIDnum);
+		                }
+		            }
+		        }
+		    }
+		}
+
+		protected ElementChar(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context): base(info, context)
+		{
+		}
+
+		public ElementChar(net.obteren.document.atweb.ElementCharFields fields): base(fields)
+		{
+		    if (fields.font != null)
+		        this.font = fields.font;
+		    if (fields.charset != null)
+		        this.charset = fields.charset.intValue();
+		    if (fields.fontname != null)
+		        this.fontname = fields.fontname;
+		    if (fields.fontSize != null)
+		        this.fontSize = fields.fontSize;
+		    if (fields.fontSizeCs != null)
+		        this.fontSizeCs = fields.fontSizeCs;
+		    if (fields.bold != null)
+		        this.bold = fields.bold;
+		    if (fields.boldCs != null)
+		        this.boldCs = fields.boldCs;
+		    if (fields.italic != null)
+		        this.italic = fields.italic;
+		    if (fields.italicCs != null)
+		        this.italicCs = fields.italicCs;
+		    if (fields.underline != null)
+		        this.underline = fields.underline;
+		    if (fields.lang != null)
+		        this.lang = fields.lang;
+		    if (fields.backColor != null)
+		        this.background = fields.backColor;
+		    if (fields.foreColor != null)
+		        this.foreColor = fields.foreColor;
+		    if (fields.hidden != null)
+		        this.hidden = fields.hidden;
+		    if (fields.allCaps != null)
+		        this.allCaps = fields.allCaps;
+		    if (fields.smallCaps != null)
+		        this.smallCaps = fields.smallCaps;
+		    if (fields.ltr != null)
+		        this.ltr = fields.ltr;
+		    if (fields.cs != null)
+		        this.cs = fields.cs;
+		    if (fields.shadow != null)
+		        this.shadow = fields.shadow;
+		    if (fields.emboss != null)
+		        this.emboss = fields.emboss;
+		    if (fields.outline != null)
+		        this.outline = fields.outline;
+		    if (fields.engrave != null)
+		        this.engrave = fields.engrave;
+		    if (fields.scaleChars != null)
+		        this.scaleChars = fields.scaleChars;
+		    if (fields.strikeThrough != null)
+		        this.strikeThrough = fields.strikeThrough;
+		    if (fields.position != null)
+		        this.position = fields.position;
+		    if (fields.vertAlign != null)
+		        this.vertAlign = fields.vertAlign;
+		    if (fields.rPr != null)
+		        this.rPr = fields.rPr.toTiny();
+		    if (fields.style != null)
+		        this.style = fields.style;
+		    if (fields.bdr != null)
+		        this.bdr = fields.bdr;
+		    if (fields.fitText != null)
+		        this.fitText = fields.fitText;
+		    if (fields.kern != null)
+		        this.kern = fields.kern;
+		    if (fields.spacing != null)
+		        this.spacing = fields.spacing;
+		}
 	}
 
 }

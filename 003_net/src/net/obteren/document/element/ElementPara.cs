@@ -1536,6 +1536,129 @@ namespace net.obteren.document.element
                 base(info, context)
         {
         }
+
+        /// <summary> <b>Internal Use Only</b>.
+        /// The log for this class.
+        /// </summary>
+        protected static net.obteren.env.Logger log;
+
+        private net.obteren.document.IntProperty startAt;
+
+        /// <summary>
+        /// The paragraph element's properties - alignment etc, starting with defaults.
+        /// </summary>
+        private ElementParaProps props;
+
+        /// <summary>
+        /// The text for this element as stored using the Unicode character set if this is a string
+        /// or a list of child elements if this element is composite. If it is composite, this will be either a ListBody.
+        /// </summary>
+        private net.obteren.document.ListBody body;
+
+        /// <summary>
+        /// Is this element collapsed (meta data). If false, it is displayed normally, if true, it is displayed as zero height
+        /// and width not displayed.
+        /// </summary>
+        private bool collapsed;
+
+        /// <summary>
+        /// The bounds of this paragraph on the resulting document.
+        /// </summary>
+        private net.obteren.document.RectangleInt rect;
+
+        /// <summary>
+        /// If we manufactured this para as the result of an OL list, this is the bullet.  If we manufactured this para as
+        /// the result of an UL list, this is the width. Or when isStyleApplied is true, this is the numbering value
+        /// (e.g. 3rd).
+        /// </summary>
+        private string bullet;
+
+        /// <summary>
+        /// The xPos to display the bullet at (from xPos rect)
+        /// </summary>
+        private int bulletX;
+
+        /// <summary>
+        /// The number of display lines this para takes up INCLUDING wrapping
+        /// </summary>
+        private int numLines;
+
+        /// <summary>
+        /// The page this section is on.
+        /// </summary>
+        private int pageNum;
+
+        private bool styleApplied;
+
+        private bool styleSetFromImport;
+
+        private net.obteren.env.xml.TinyElementProperty pPr;
+
+        private net.obteren.env.xml.TinyElementProperty endParaRPr;
+
+        private ElementPara nextPage;
+
+        private ElementPara previousPage;
+
+        /// <summary> Constructs a paragraph using the fields that have been set. Not normally called by WR users. </summary>
+        /// <param name="fields">Passed in fields. Any that are undefined (null) are treated the same as if they were not defined.
+        /// </param> 
+        public  ElementPara(net.obteren.document.atweb.ElementParaFields fields) : base(fields)
+        {
+        	startAt = new IntProperty(1);
+
+        	this.body = new ListBody(this);
+        	if (fields.props != null)
+        	{
+        		ElementParaProps.bawh();
+        		this.props = new ElementParaProps(this, fields.props);
+        	}
+        	else
+        		this.props = new ElementParaProps(this);
+        	if (fields.bullet != null)
+        		bullet = fields.bullet;
+        	else
+        		bullet = "*";
+
+        	if (fields.pPr != null)
+        	{
+        		lazyCreatePropProp();
+        		pPr.setValue(fields.pPr.getValue().toTiny());
+        	}
+        	else
+        		pPr = null;
+        	if (fields.endParaRPr != null)
+        	{
+        		lazyCreatePropProp();
+        		endParaRPr.setValue(fields.endParaRPr.getValue().toTiny());
+        	}
+        	else
+        		endParaRPr = null;
+        	if (fields.numLines != null)
+        		numLines = fields.numLines.intValue();
+        	else
+        		numLines = 1;
+        	if (fields.pageNum != null)
+        		pageNum = fields.pageNum.intValue();
+        	else
+        		pageNum = 1;
+        	if (fields.rect != null)
+        		rect = fields.rect;
+        	else
+        		rect = new RectangleInt();
+        	if (fields.styleApplied != null)
+        		styleApplied = fields.styleApplied.booleanValue();
+        	else
+        		styleApplied = false;
+        	if (fields.bulletX != null)
+        		bulletX = fields.bulletX.intValue();
+        	if (fields.collapsed != null)
+        		collapsed = fields.collapsed.booleanValue();
+        	if (fields.previousPage != null)
+        		previousPage = fields.previousPage;
+        	if (fields.nextPage != null)
+        		nextPage = fields.nextPage;
+        }
     }
 }
 
