@@ -371,14 +371,6 @@ namespace net.obteren.document.element
 		[LineNumberTable(22)]
 		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		public virtual ElementPict __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-		{
-			return this.duplicate(i1, i2);
-		}
-
-		[LineNumberTable(22)]
-		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
-		[EditorBrowsable(EditorBrowsableState.Never)]
 		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			return this.duplicate(i1, i2);

@@ -38,15 +38,6 @@ namespace net.obteren.document.element.content_control
         {
             9
         })]
-        public virtual net.obteren.document.element.content_control.ElementContentControl __nc300ce21ddeb9bdf232e1829(int copyProps, int copyBody)
-        {
-            return this.duplicate(copyProps, copyBody);
-        }
-
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic), global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never), global::IKVM.Attributes.LineNumberTable(new byte[]
-        {
-            9
-        })]
         public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int copyProps, int copyBody)
         {
             return this.duplicate(copyProps, copyBody);

@@ -68,15 +68,6 @@ namespace net.obteren.document.element.field
 			}
 		}
 
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		[LineNumberTable(22)]
-		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual ElementFieldForm __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-		{
-			return duplicate(i1, i2);
-		}
-
 		[LineNumberTable(22)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]

@@ -34,15 +34,6 @@ namespace net.obteren.document.element.field
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		[LineNumberTable(13)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual ElementFieldText __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-		{
-			return duplicate(i1, i2);
-		}
-
-		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		[LineNumberTable(13)]
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			return duplicate(i1, i2);

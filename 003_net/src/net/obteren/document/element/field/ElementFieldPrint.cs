@@ -28,16 +28,6 @@ namespace net.obteren.document.element.field
 			return new ElementFieldPrint(this, copyBody);
 		}
 
-		/// <summary>
-		/// Bridge overload so callers typed as ElementFieldText get an ElementFieldPrint back; it
-		/// only forwards to duplicate.
-		/// </summary>
-		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic), EditorBrowsable(EditorBrowsableState.Never)]
-		public virtual ElementFieldText __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-		{
-			return duplicate(i1, i2);
-		}
-
 		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic), EditorBrowsable(EditorBrowsableState.Never)]
 		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
