@@ -27,7 +27,7 @@ namespace net.obteren.document.element
         public ElementPara()
         {
             // startAt is set before ctor() runs so that every construction path leaves it at 1.
-            startAt = new global::net.obteren.document.element.IntProperty(1);
+            startAt = new global::net.obteren.document.IntProperty(1);
             // ctor() builds body, props and rect and then calls reset(), which puts the bullet,
             // counters and flags back to their import defaults.
             ctor();
@@ -46,7 +46,7 @@ namespace net.obteren.document.element
         /// <code>null</code> will be returned.
         /// </returns>
         //----------------------------------------------
-        public virtual global::net.obteren.document.element.ListBody getElementBody()
+        public virtual global::net.obteren.document.ListBody getElementBody()
         {
             return body;
         }
@@ -89,12 +89,12 @@ namespace net.obteren.document.element
             base(src)
         {
             // The copy constructor does not copy startAt; the copy always starts at 1.
-            startAt = new global::net.obteren.document.element.IntProperty(1);
+            startAt = new global::net.obteren.document.IntProperty(1);
             bullet = src.bullet;
             bulletX = src.bulletX;
             // The rectangle is copied, not shared, so later layout of the copy cannot move the
             // source's bounding box.
-            rect = new global::net.obteren.document.element.RectangleInt(src.rect);
+            rect = new global::net.obteren.document.RectangleInt(src.rect);
             collapsed = src.collapsed;
             numLines = src.numLines;
             pageNum = src.pageNum;
@@ -153,7 +153,7 @@ namespace net.obteren.document.element
         /// 
         /// </summary> <returns>the bounding box
         /// </returns>
-        public virtual global::net.obteren.document.element.RectangleInt getRect()
+        public virtual global::net.obteren.document.RectangleInt getRect()
         {
             // The rectangle is live, not a copy. Callers that change it change this paragraph's
             // layout.
@@ -206,9 +206,9 @@ namespace net.obteren.document.element
 
             // The body is created with this paragraph as its parent element, so elements added
             // later can reach the paragraph.
-            body = new global::net.obteren.document.element.ListBody((global::net.obteren.document.element.Element)this);
+            body = new global::net.obteren.document.ListBody((global::net.obteren.document.element.Element)this);
             props = new global::net.obteren.document.element.ElementParaProps(this);
-            rect = new global::net.obteren.document.element.RectangleInt();
+            rect = new global::net.obteren.document.RectangleInt();
             cacheValuesSaved = false;
             // reset() runs last because it replaces props and zeroes rect, so both must already
             // exist.
@@ -237,7 +237,7 @@ namespace net.obteren.document.element
             styleApplied = src.styleApplied;
             collapsed = src.collapsed;
             // The rect is copied, never shared, just as in the copy constructor.
-            rect = new global::net.obteren.document.element.RectangleInt(src.rect);
+            rect = new global::net.obteren.document.RectangleInt(src.rect);
         }
 
         /// <summary> Find the first occurance of a particular Tag in this paragraph.
@@ -438,7 +438,7 @@ namespace net.obteren.document.element
         /// </summary> <returns>the current starting
         /// points in use
         /// </returns>
-        public virtual global::net.obteren.document.element.IntProperty getStartAt()
+        public virtual global::net.obteren.document.IntProperty getStartAt()
         {
             return startAt;
         }
@@ -471,15 +471,15 @@ namespace net.obteren.document.element
             // This copy constructor builds fresh members with defaults. It sizes the body to the
             // source body but does not copy the body's elements. It then overlays the source's
             // values through assign().
-            startAt = new global::net.obteren.document.element.IntProperty(1);
+            startAt = new global::net.obteren.document.IntProperty(1);
             bullet = "*";
             numLines = 1;
             pageNum = 1;
-            global::net.obteren.document.element.ListBody.bbdp();
+            global::net.obteren.document.ListBody.bbdp();
             // The new body starts with room for as many elements as the source body has, and with
             // this paragraph as its parent. It is still empty after construction.
-            body = new global::net.obteren.document.element.ListBody(src.body.size(), (global::net.obteren.document.element.Element)this);
-            rect = new global::net.obteren.document.element.RectangleInt();
+            body = new global::net.obteren.document.ListBody(src.body.size(), (global::net.obteren.document.element.Element)this);
+            rect = new global::net.obteren.document.RectangleInt();
             global::net.obteren.document.element.ElementParaProps.bawh();
             // Props are copied from the source here and then merged again by assign(); both steps
             // use this paragraph's own props object.
@@ -498,7 +498,7 @@ namespace net.obteren.document.element
         })]
         public ElementPara(global::net.obteren.document.element.ElementParaProps paraProps)
         {
-            startAt = new global::net.obteren.document.element.IntProperty(1);
+            startAt = new global::net.obteren.document.IntProperty(1);
             // ctor() creates default props, which are then replaced by a copy of paraProps owned
             // by this paragraph. The caller's object is not stored.
             ctor();
@@ -608,7 +608,7 @@ namespace net.obteren.document.element
         public virtual void  recalcRect(bool calculateX)
         {
             // The rectangle is measured from the body with this paragraph as the owner.
-            global::net.obteren.document.element.RectangleInt newRect = body.calcRectangle(this, 0, false);
+            global::net.obteren.document.RectangleInt newRect = body.calcRectangle(this, 0, false);
             if (calculateX)
             {
                 // With calculateX the whole rect is replaced, including x and width.
@@ -704,7 +704,7 @@ namespace net.obteren.document.element
                     // The cell's own rect is used only for the first cell of a vertical merge that
                     // already has a rect. In every other case the rect is computed from the table
                     // using the row and cell indexes.
-                    global::net.obteren.document.element.RectangleInt cellRect = (!cell.isFirstVertMerged() || cell.getRect() == null) ? table.getCellRect(table.rowToInd(row), row.cellToInd(cell), global::net.obteren.document.element.table.ElementTable.RECT_AREA.bbce) : cell.getRect();
+                    global::net.obteren.document.RectangleInt cellRect = (!cell.isFirstVertMerged() || cell.getRect() == null) ? table.getCellRect(table.rowToInd(row), row.cellToInd(cell), global::net.obteren.document.element.table.ElementTable.RECT_AREA.bbce) : cell.getRect();
                     width = cellRect.height;
                 }
             }

@@ -12,7 +12,7 @@ namespace net.obteren.format.wordml
     {
 		internal partial class listControl : WordMLControl
 		{
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				paramWordMLParser.pushControl(listChildControls);
 				// Each w:ilfo number is mapped to the index the header assigned, so later
@@ -37,7 +37,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				paramWordMLParser.pushControl(listDefChildControls);
                 // The new list is created against the document header that it is then added to.
@@ -64,7 +64,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				paramWordMLParser.pushControl(listPicBulletChildControls);
 			}
@@ -76,7 +76,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				paramWordMLParser.pushControl(listPrChildControls);
 			}
@@ -95,7 +95,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
                 paramWordMLParser.currentList.setNumStyleLink(paramOfficeMLAttributes.getValue("w:val"));
 			}
@@ -107,7 +107,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
                 paramWordMLParser.currentList.setName(paramOfficeMLAttributes.getValue("w:val"));
 			}
@@ -119,7 +119,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				try
 				{
@@ -155,7 +155,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				// The line-to operation is appended before its children are handled, so they apply
 				// to the path's last operation.
@@ -170,7 +170,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				paramWordMLParser.currentStyle.setLocked(java.lang.Boolean.valueOf(isOnOff(paramOfficeMLAttributes.getValue("w:val"))));
 			}
@@ -182,7 +182,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				String text1 = paramOfficeMLAttributes.getValue("w:name");
 				// w:locked and w:semiHidden stay null when absent, keeping "not given" distinct
@@ -223,7 +223,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				// Integer.parseInt throws NumberFormatException when w:ilvl is absent or not
 				// numeric.
@@ -258,7 +258,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
                 paramWordMLParser.currentListLvl.align = new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(paramOfficeMLAttributes.getValue("w:val")));
 			}
@@ -270,7 +270,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				paramWordMLParser.pushControl(lvlOverrideChildControls);
                 String text1 = paramOfficeMLAttributes.getValue("w:ilvl");
@@ -291,7 +291,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				String text1 = paramOfficeMLAttributes.getValue("w:val");
 				// Records the style name against the level now being read.
@@ -305,7 +305,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
                 paramWordMLParser.currentListLvl.getLvlRestart().setValue(java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:val")));
 			}
@@ -317,7 +317,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				String text = paramOfficeMLAttributes.getValue("w:val");
 
@@ -393,7 +393,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
+            internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				// The base handling runs first, then the document begins, and only then are body
 				// children accepted.

@@ -9,7 +9,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Throws(new string[] { "net.obteren.env.xml.TinyException", "net.obteren.format.TemplateParseException" })]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 208, 36, 135, 127, 2, 127, 2, 109, 109 })]
-			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				// w and h are optional and are passed as null when absent. A value that is present
 				// but not numeric throws NumberFormatException from Integer.valueOf.
@@ -53,7 +53,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Throws(new string[] { "net.obteren.env.xml.TinyException", "net.obteren.format.TemplateParseException" })]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 208, 36, 128, 109 })]
-			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				WordMLParser.bclw(parser, WordMLParser.bctr());
 			}
@@ -81,7 +81,7 @@ namespace net.obteren.format.wordml
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 171, 112, 107, 104, 47, 149 })]
-			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				WordMLParser.bclw(parser, WordMLParser.bcob());
 				// Clears the seven border values to null before the child elements fill them, so a
@@ -129,7 +129,7 @@ namespace net.obteren.format.wordml
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 177, 203, 102, 141, 107, 127, 3 })]
-			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				WordMLParser.bcpo(parser);
 				WordMLParser.ParaStatus.bcuu(WordMLParser.bcme(parser), false);
@@ -207,7 +207,7 @@ namespace net.obteren.format.wordml
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 208, 32, 133, 114, 114, 109 })]
-			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				// Both attributes may be null. endElement treats null and empty alike when it
 				// decides whether to apply the border.
@@ -263,7 +263,7 @@ namespace net.obteren.format.wordml
 					113, 140, 109, 113, 172, 109, 113, 140, 109, 113, 
 					140, 109, 113, 147
 				})]
-			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				int twips;
 				// Each margin changes only when its attribute is present, so any margin left out
@@ -332,7 +332,7 @@ namespace net.obteren.format.wordml
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 208, 32, 154, 108, 99, 113, 152, 115 })]
-			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				// Page numbering restarts only when w:start is given. Without it, the restart flag
 				// is set to false explicitly, so it never keeps a true value from before.
@@ -375,7 +375,7 @@ namespace net.obteren.format.wordml
 				{
 					208, 32, 82, 113, 113, 113, 113, 108, 108, 125
 				})]
-			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				// Unlike the margins, w:w and w:h are required. Integer.parseInt(null) throws
 				// NumberFormatException when either one is missing.
@@ -416,7 +416,7 @@ namespace net.obteren.format.wordml
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 181, 202, 109 })]
-			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				WordMLParser.bclw(parser, WordMLParser.bcqx());
 			}
@@ -448,7 +448,7 @@ namespace net.obteren.format.wordml
 				{
 					182, 232, 103, 118, 203, 189, 2, 98, 154
 				})]
-			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				// One ElementPict is used as both the picture and the current block.
 				WordMLParser.BlockItem blockItem = WordMLParser.bcqk(parser);

@@ -4,7 +4,7 @@ namespace net.obteren.format.wordml
 	{
 		internal partial class szControl : WordMLParser.WordMLControl
 		{
-			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
 				float num = java.lang.Float.parseFloat(c.getValue("w:val"));
 				// Half-up rounding: 23.5 becomes 24, and 23.4 becomes 23.
@@ -18,7 +18,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
 				float num = java.lang.Float.parseFloat(c.getValue("w:val"));
 				// Same rounding as the main font size: 23.5 becomes 24.
@@ -32,7 +32,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
 				// The parser's tab list is reused and cleared for each tabs element instead of
 				// being allocated again.
@@ -61,7 +61,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
 				string text = c.getValue("w:val");
 				// These defaults are used when the attribute is absent.
@@ -79,7 +79,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
 				string text = c.getValue("w:val");
 				if (text == null)
@@ -116,7 +116,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
 				// All seven sides are reset so that a side missing from this element does not
 				// inherit a border left over from an earlier one.
@@ -139,7 +139,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
 				a.pushControls(WordMLParser.tblCellMarControls);
 			}
@@ -151,7 +151,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
 				string text = c.getValue("w:type");
 				// Only twentieths of a point are handled; other width types leave the spacing
@@ -183,7 +183,7 @@ namespace net.obteren.format.wordml
 				return 0;
 			}
 
-			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
 				a.pushControls(WordMLParser.tblControls);
 				// A fresh paragraph status is pushed so that row, cell and paragraph tracking
@@ -333,7 +333,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
 				a.pushControls(WordMLParser.tblGridControls);
 			}
@@ -345,7 +345,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
 				string text = c.getValue("w:val");
 				// Outside a row there are no row properties, so the setting is ignored.
@@ -362,7 +362,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
 				string text = c.getValue("w:type");
 				if (!"dxa".Equals(text))
@@ -385,7 +385,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.wordml.OfficeMLParserBase.OfficeMLAttributes c)
+			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
 				string text = c.getValue("w:type");
 				// A missing type means auto-fit; only "fixed" or "Fixed" turns it off.

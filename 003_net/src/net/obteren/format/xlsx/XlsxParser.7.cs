@@ -24,7 +24,7 @@ namespace net.obteren.format.xlsx
 					173, 174, 104, 147, 145, 108, 99, 113, 108, 99, 
 					113
 				})]
-			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				// The target depends on which style list is being read. When the condition holds,
 				// the most recent cell-style format is used; otherwise the most recent cell format
@@ -43,14 +43,14 @@ namespace net.obteren.format.xlsx
 				string value = attributes.getValue("hidden");
 				if (value != null)
 				{
-					protection.hidden = global::java.lang.Boolean.valueOf(net.obteren.format.ofc.OfficeMLParserBase.isTrueAttribute(value));
+					protection.hidden = global::java.lang.Boolean.valueOf(net.obteren.format.OfficeMLParserBase.isTrueAttribute(value));
 				}
 				// "locked" follows the same rule as "hidden": present values overwrite, absent
 				// ones leave the existing value.
 				value = attributes.getValue("locked");
 				if (value != null)
 				{
-					protection.locked = global::java.lang.Boolean.valueOf(net.obteren.format.ofc.OfficeMLParserBase.isTrueAttribute(value));
+					protection.locked = global::java.lang.Boolean.valueOf(net.obteren.format.OfficeMLParserBase.isTrueAttribute(value));
 				}
 			}
 		}
@@ -86,7 +86,7 @@ namespace net.obteren.format.xlsx
 				{
 					166, 213, 113, 108
 				})]
-			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bcxe(this.outer));
 				// Set on every run so that later run-property handling knows this string has
@@ -130,7 +130,7 @@ namespace net.obteren.format.xlsx
 				{
 					181, 148, 137, 115
 				})]
-			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				base.startElement(parser, name, attributes);
 				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bdew(this.outer));
@@ -172,7 +172,7 @@ namespace net.obteren.format.xlsx
 				{
 					179, 143, 127, 5, 226, 73
 				})]
-			private bool isCustomHeight(net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			private bool isCustomHeight(net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				if (attributes.contains("customHeight") && global::java.lang.String.instancehelper_equals(attributes.getValue("customHeight"), (object) "1"))
 				{
@@ -188,7 +188,7 @@ namespace net.obteren.format.xlsx
 					209, 105, 158, 187, 108, 125, 109, 110, 105, 220, 
 					109, 110, 151, 115
 				})]
-			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				// The "r" attribute is 1-based and is stored 0-based, so r="1" becomes 0. A
 				// missing or non-numeric value makes parseInt throw.
@@ -245,7 +245,7 @@ namespace net.obteren.format.xlsx
 				// An empty "hidden" leaves the row's visibility as it was.
 				if (value != null && global::java.lang.String.instancehelper_length(value) > 0)
 				{
-					net.obteren.format.xlsx.XlsxParser.bcwy(parser).rowOn.setHidden(net.obteren.format.ofc.OfficeMLParserBase.isTrueAttribute(value));
+					net.obteren.format.xlsx.XlsxParser.bcwy(parser).rowOn.setHidden(net.obteren.format.OfficeMLParserBase.isTrueAttribute(value));
 				}
 				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bdec(this.outer));
 			}
@@ -293,7 +293,7 @@ namespace net.obteren.format.xlsx
 				{
 					177, 92, 140, 103, 132, 110, 100, 109, 233, 69
 				})]
-			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				string id = attributes.getValue("id");
 				// "id" is 1-based, so id="5" refers to row index 4. A missing id makes parseInt
@@ -342,7 +342,7 @@ namespace net.obteren.format.xlsx
 				{
 					166, 40, 127, 1, 150, 104, 140, 115
 				})]
-			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				net.obteren.format.xlsx.XlsxParser.DocPos pos = net.obteren.format.xlsx.XlsxParser.bcwy(parser);
 				net.obteren.document.element.ElementChar.baua();
@@ -436,7 +436,7 @@ namespace net.obteren.format.xlsx
 				{
 					181, 55, 107
 				})]
-			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				base.startElement(parser, name, attributes);
 			}
@@ -478,7 +478,7 @@ namespace net.obteren.format.xlsx
 				{
 					181, 100, 137, 104, 108, 115
 				})]
-			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				base.startElement(parser, name, attributes);
 				net.obteren.format.xlsx.XlsxParser.bdes(parser, true);
@@ -539,7 +539,7 @@ namespace net.obteren.format.xlsx
 					168, 48, 108, 119, 141, 110, 103, 110, 103, 161, 
 					127, 10, 109, 54, 135
 				})]
-			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				string sheetName = attributes.getValue("name");
 				// The "WR_DATA" name is matched exactly and is case-sensitive. The separate
@@ -599,7 +599,7 @@ namespace net.obteren.format.xlsx
 				{
 					178, 166, 189, 2, 97, 153
 				})]
-			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				// The protection element is captured as a fragment. It starts here and is
 				// completed in endElement.
@@ -666,7 +666,7 @@ namespace net.obteren.format.xlsx
 				{
 					168, 33, 115
 				})]
-			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bcxw(this.outer));
 			}
@@ -715,7 +715,7 @@ namespace net.obteren.format.xlsx
 					174, 61, 145, 112, 112, 114, 127, 1, 150, 112, 
 					119, 108
 				})]
-			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bdcj(this.outer));
 				net.obteren.format.xlsx.XlsxParser.bcwy(parser).paraOn = new net.obteren.document.element.ElementPara();
@@ -766,7 +766,7 @@ namespace net.obteren.format.xlsx
 				{
 					169, 244, 115
 				})]
-			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.ofc.OfficeMLParserBase.OfficeMLAttributes attributes)
+			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				net.obteren.format.xlsx.XlsxParser.bcwv(parser, net.obteren.format.xlsx.XlsxParser.bczn(this.outer));
 			}

@@ -17,7 +17,7 @@ namespace net.obteren.document.element.content_control
             105, 105, 105, 98, 127, 5, 98, 110, 114, 104, 
             226, 61, 251, 74, 226, 60, 129, 101, 140
         })]
-        public ElementContentControlComboBox(int mode, string sdtPr, string sdtEndPr, global::net.obteren.document.element.content_control.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
+        public ElementContentControlComboBox(int mode, string sdtPr, string sdtEndPr, global::net.obteren.document.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
         {
 
             try
@@ -224,9 +224,9 @@ namespace net.obteren.document.element.content_control
             115, 110, 55, 200, 99, 101, 118, 183, 119, 153, 
             99, 101, 137, 176, 190
         })]
-        public override net.obteren.document.element.RectangleInt getExtent(net.obteren.document.element.ElementLine line)
+        public override net.obteren.document.RectangleInt getExtent(net.obteren.document.element.ElementLine line)
         {
-            net.obteren.document.element.RectangleInt extent = base.getExtent(line);
+            net.obteren.document.RectangleInt extent = base.getExtent(line);
             // For example, a base height of 240 becomes 300.
             extent.height = global::IKVM.Runtime.ByteCodeHelper.f2i((float)((float)extent.height * 1.25f));
             net.obteren.document.element.ElementText elementText = null;

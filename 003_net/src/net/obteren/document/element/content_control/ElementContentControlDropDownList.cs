@@ -21,7 +21,7 @@ namespace net.obteren.document.element.content_control
             110, 105, 98, 127, 5, 98, 110, 114, 104, 226, 
             61, 251, 74, 226, 60, 129, 101, 140
         })]
-        public ElementContentControlDropDownList(int mode, string sdtPr, string sdtEndPr, global::net.obteren.document.element.content_control.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
+        public ElementContentControlDropDownList(int mode, string sdtPr, string sdtEndPr, global::net.obteren.document.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
         {
 
             try

@@ -30,7 +30,7 @@ namespace net.obteren.document.element.content_control
         {
             159, 162, 109
         })]
-        public ElementContentControlForm(int mode, string sdtPr, string sdtEndPr, net.obteren.document.element.content_control.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
+        public ElementContentControlForm(int mode, string sdtPr, string sdtEndPr, net.obteren.document.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
         {
         }
 

@@ -14,7 +14,7 @@ namespace net.obteren.document.element.content_control
             159, 135, 162, 142, 107, 135, 115, 108, 104, 127, 
             18, 130, 104, 127, 9, 133, 101
         })]
-        public ElementContentControlPlainText(int mode, bool multiLine, string sdtPr, string sdtEndPr, global::net.obteren.document.element.content_control.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
+        public ElementContentControlPlainText(int mode, bool multiLine, string sdtPr, string sdtEndPr, global::net.obteren.document.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
         {
             bool flag = multiLine;
 
