@@ -1462,7 +1462,7 @@ namespace net.obteren.chart {
             if (a == null || b == null)
 	            return 0;
 
-	        return ((IxriZa)WindwardWrapper.unbox(a.getColumnActualVal(0))).compareTo(WindwardWrapper.unbox(b.getColumnActualVal(0)));
+	        return ((IxriZa)ObterenWrapper.unbox(a.getColumnActualVal(0))).compareTo(ObterenWrapper.unbox(b.getColumnActualVal(0)));
 		}
 
 	  }

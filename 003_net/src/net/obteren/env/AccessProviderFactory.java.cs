@@ -68,7 +68,7 @@ namespace net.obteren.env
             System.String typeName = "OblaLor.net.windward.AccessProviders.FullAccessProviderFactory";
             // Falls back to the calling assembly when the drivers assembly is missing, so the
             // factory type can still be found there.
-            Assembly assembly = WindwardWrapper.getDriversAssembly();
+            Assembly assembly = ObterenWrapper.getDriversAssembly();
             if (assembly == null)
             {
                 TRAP.trap();

@@ -12,7 +12,6 @@ using System;
 using java.io;
 using java.lang;
 using java.util;
-using net.obteren.function;
 using net.obteren.util;
 using net.obteren.util.datetime;
 namespace net.obteren.env

@@ -7,7 +7,6 @@ using java.util;
 using net.obteren.chart;
 using net.obteren.chart.chartdirector;
 using net.obteren.datasource.xml;
-using net.obteren.function;
 using net.obteren.morph;
 using net.obteren.util;
 using net.obteren.xmlreport;

@@ -2,8 +2,6 @@ namespace net.obteren.tags
 {
     using global::java.lang;
     using global::java.util;
-    using global::net.obteren.formatter;
-    using global::net.obteren.tuple;
     
     [global::System.Serializable]
     public partial class EndForEachTag : BaseTag

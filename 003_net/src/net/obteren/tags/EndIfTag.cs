@@ -2,8 +2,6 @@ namespace net.obteren.tags
 {
     using global::java.lang;
     using global::java.util;
-    using global::net.obteren.formatter;
-    using global::net.obteren.tuple;
     
     /// <summary>
     /// Closes an if block. Unlike forEach, a self-closed form may pass when errors are ignored.

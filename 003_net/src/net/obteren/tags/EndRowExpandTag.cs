@@ -2,8 +2,6 @@ namespace net.obteren.tags
 {
     using global::java.lang;
     using global::java.util;
-    using global::net.obteren.formatter;
-    using global::net.obteren.tuple;
     
     /// <summary>
     /// Closes a rowExpand block. It inherits forEach end behaviour, including the attribute-based

@@ -271,7 +271,7 @@ public abstract partial class ProcessReport : global::java.lang.Object, ProcessR
         // Created on first use from the current properties and cached, so property changes made
         // after the first call do not reach it.
         if (chartProvider == null) {
-            chartProvider = WindwardWrapper.createDefaultChartProvider(properties);
+            chartProvider = ObterenWrapper.createDefaultChartProvider(properties);
         }
         return chartProvider;
     }
@@ -424,11 +424,11 @@ public abstract partial class ProcessReport : global::java.lang.Object, ProcessR
         GetSchemaVisitor.process(docToken, xmlSchema);
     }
 
-    public virtual void setEventHandler(WindwardEventHandler eventHandler) {
+    public virtual void setEventHandler(ObterenEventHandler eventHandler) {
         this.eventHandler = eventHandler;
     }
 
-    public virtual WindwardEventHandler getEventHandler() {
+    public virtual ObterenEventHandler getEventHandler() {
         return eventHandler;
     }
 

@@ -100,7 +100,7 @@ namespace net.obteren.xmlreport {
 					byte[] inflated = new byte[(int)inflatedLength];
 					inflater.inflate(inflated);
 					inflater.end();
-					autotagXml = WindwardWrapper.encodeUTF8(inflated);
+					autotagXml = ObterenWrapper.encodeUTF8(inflated);
 					tinyDocument = TinyDocument.load(org.apache.commons.io.IOUtils.toInputStream(autotagXml, "UTF-8"));
 					if (tinyDocument.getRootElement().containsAttribute("root-path")) {
 						rootPath = tinyDocument.getRootElement().getAttribute("root-path");

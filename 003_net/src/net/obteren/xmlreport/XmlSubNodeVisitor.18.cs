@@ -226,7 +226,7 @@ namespace net.obteren.xmlreport
                     // The handler returns the next command; execute value 0 stops the report by
                     // throwing.
                     debugCommand = procReport.getDebugHandler().datasourceBreakpointHit(
-                        nodeStack.getTopNode(tag.getDatasource()).getDatasourceState(nodeStack.getArray()), importStack, new WindwardDocument.Tag(tagOn), debugTemplate, new WindwardDocument(destDoc));
+                        nodeStack.getTopNode(tag.getDatasource()).getDatasourceState(nodeStack.getArray()), importStack, new ObterenDocument.Tag(tagOn), debugTemplate, new ObterenDocument(destDoc));
                     if (debugCommand.getExecute() == 0)
                         throw new DebugException(0);
                 }

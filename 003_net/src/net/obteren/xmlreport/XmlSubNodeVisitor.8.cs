@@ -37,7 +37,7 @@ namespace net.obteren.xmlreport
 			ElementPict elementPict1;
 			try
 			{
-				WindwardMacroState macroState = getMacroState();
+				ObterenMacroState macroState = getMacroState();
 				object obj;
 				if (tag.getAttribute("equation") != null && tag.getAttribute("equation").Length > 0)
 				{
@@ -162,12 +162,12 @@ namespace net.obteren.xmlreport
 			return false;
 		}
 
-		public virtual void releaseMacroState(WindwardMacroState macroState)
+		public virtual void releaseMacroState(ObterenMacroState macroState)
 		{
 			// Attributes are cleared before pooling so the next user of this state does not see
 			// the previous tag's attributes.
 			macroState.setAttributes(null);
-			macroStatePool.push((WindwardMacroState)macroState);
+			macroStatePool.push((ObterenMacroState)macroState);
 		}
 
 		/// <summary>
@@ -210,7 +210,7 @@ namespace net.obteren.xmlreport
 					log.debug("tag ignored - display=notEmpty");
 				return i;
 			}
-			WindwardMacroState macroState = getMacroState();
+			ObterenMacroState macroState = getMacroState();
 			if (nodeStack.getTopNode(datasource).evaluate(display, nodeStack.getArray(), macroState))
 			{
 				releaseMacroState(macroState);
@@ -312,7 +312,7 @@ namespace net.obteren.xmlreport
 							// prefix is added, e.g. "x>5" becomes "=x>5".
 							strCondition = "=" + strCondition;
 						}
-						WindwardMacroState macroStateCondition = getMacroState();
+						ObterenMacroState macroStateCondition = getMacroState();
 						bool bResult = MacroEvaluator.evaluateBoolean((string) strCondition, null, this.nodeStack.getTopNode(tag.getDatasource()), this.nodeStack.getArray(), this.locale, (IMacroState) macroStateCondition, properties);
 						releaseMacroState(macroStateCondition);
 						if (bResult)

@@ -1,11 +1,10 @@
-using Obteren.XmlReport;
-using Obteren.DataSource;
-using Obteren.Env;
-using Obteren.Utils.Arrays;
-using Obteren.Utils.DateTime;
-using Obteren.Utils.Macro;
+using net.obteren.xmlreport;
+using net.obteren.datasource;
+using net.obteren.env;
+using net.obteren.util.datetime;
+using net.obteren.util.macro;
 
-namespace Obteren.Utils.Macro.Tokens
+namespace net.obteren.util.macro.tokens
 {
     /// <summary>
     /// Returns the month of a date (January=1...December=12)

@@ -1,11 +1,10 @@
 using System;
-using Obteren.XmlReport;
-using Obteren.DataSource;
-using Obteren.Utils.Arrays;
-using Obteren.Utils.Macro;
-using Obteren.Utils.Number;
+using net.obteren.xmlreport;
+using net.obteren.datasource;
+using net.obteren.util.macro;
+using net.obteren.util.number;
 
-namespace Obteren.Utils.Macro.Tokens
+namespace net.obteren.util.macro.tokens
 {
     /// <summary>
     /// This token is used for evaluation

@@ -1,10 +1,10 @@
 using System;
-using Obteren.XmlReport;
-using Obteren.DataSource;
-using Obteren.Env;
-using Obteren.Utils.Macro;
+using net.obteren.xmlreport;
+using net.obteren.datasource;
+using net.obteren.env;
+using net.obteren.util.macro;
 
-namespace Obteren.Utils.Macro.Tokens
+namespace net.obteren.util.macro.tokens
 {
     /// <summary>
     /// Token for performing a logical not on a boolean.

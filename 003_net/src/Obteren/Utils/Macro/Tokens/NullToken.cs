@@ -1,10 +1,9 @@
 using System;
-using Obteren.XmlReport;
-using Obteren.DataSource;
-using Obteren.Utils.Arrays;
-using Obteren.Utils.Macro;
+using net.obteren.xmlreport;
+using net.obteren.datasource;
+using net.obteren.util.macro;
 
-namespace Obteren.Utils.Macro.Tokens
+namespace net.obteren.util.macro.tokens
 {
     /// <summary>
     /// This token is used for evaluation

@@ -1,12 +1,11 @@
 using System;
-using Obteren.DataSource;
-using Obteren.Env;
-using Obteren.Utils.Macro;
-using Obteren.Utils.Number;
-using Obteren.Utils.Parameters;
-using Obteren.XmlReport;
+using net.obteren.datasource;
+using net.obteren.env;
+using net.obteren.util.macro;
+using net.obteren.util.number;
+using net.obteren.xmlreport;
 
-namespace Obteren.Utils.Macro.Tokens
+namespace net.obteren.util.macro.tokens
 {
     /// <summary>
     /// Spells out a number as a word in the specified locale (e.g. NumberToWord(123) -> "one hundred twenty-three").

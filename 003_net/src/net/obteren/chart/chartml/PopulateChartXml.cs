@@ -204,7 +204,7 @@ namespace net.obteren.chart.chartml
                             object field = plotPointObject.getObject(offset);
                             // Element 0 of each boxed list is the X value and the elements after
                             // it are the Y fields. writeData depends on this layout.
-                            arrayList1.add(WindwardWrapper.box(field));
+                            arrayList1.add(ObterenWrapper.box(field));
                         }
                         seriesData.plotPointData
                             .set(i, new ChartConvert.PlotPointData(arrayList1, plotPointObject
@@ -520,7 +520,7 @@ namespace net.obteren.chart.chartml
                 ElementRow currentRow = new ElementRow();
                 sourceSpreadsheet.addRow(currentRow);
 
-                currentRow.addCell(new ElementCell(WindwardWrapper.unbox(val2)));
+                currentRow.addCell(new ElementCell(ObterenWrapper.unbox(val2)));
             }
 
             // Series columns begin after the last column the header row already has. On the first
@@ -848,7 +848,7 @@ namespace net.obteren.chart.chartml
                 TRAP.trap();
             }
 
-            value = WindwardWrapper.unbox(value);
+            value = ObterenWrapper.unbox(value);
             
             if (colNum >= row.getNumCells())
             {
@@ -945,7 +945,7 @@ namespace net.obteren.chart.chartml
 
                 for (int i = 0; i < dataObject.size(); ++i)
                 {
-                    object k = WindwardWrapper.unbox(dataObject.get(i));
+                    object k = ObterenWrapper.unbox(dataObject.get(i));
                     // Null values are written only for category data, and as empty text, so the
                     // category labels keep their positions. For value data, nulls are left out.
                     if (k == null)
@@ -972,7 +972,7 @@ namespace net.obteren.chart.chartml
                     {
                         // For Y data, idx is the data position i, and it is set only when the
                         // matching X value was recorded. A point whose X is unknown gets no idx.
-                        object xVal = WindwardWrapper.unbox(((YPlotData) dataObject).getXVal(i));
+                        object xVal = ObterenWrapper.unbox(((YPlotData) dataObject).getXVal(i));
 
                         if (objectToRow.containsKey(xVal))
                         {
@@ -1045,7 +1045,7 @@ namespace net.obteren.chart.chartml
                     for (int i = 0; i < points.Length; ++i)
                     {
                         IChartPlotPoint point = points[i];
-                        object text = WindwardWrapper.box(point.getObject(0));
+                        object text = ObterenWrapper.box(point.getObject(0));
 
                         java.util.List pointsAtX;
                         if (hasMarkers || !xCoords.contains(text))
@@ -1232,8 +1232,8 @@ namespace net.obteren.chart.chartml
                     return 0;
                 }
 
-                left = WindwardWrapper.unbox(left);
-                right = WindwardWrapper.unbox(right);
+                left = ObterenWrapper.unbox(left);
+                right = ObterenWrapper.unbox(right);
 
                 if (left is Number && right is Number)
                 {

@@ -1,7 +1,6 @@
 using ikvm.runtime;
 using net.obteren.datasource.abstract_datasource;
 using net.obteren.tags;
-using Util = net.obteren.util.Util;
 
 namespace net.obteren.datasource.json
 {

@@ -18,8 +18,8 @@ namespace net.obteren.report.data
         /// </summary>
         protected internal abstract object get();
 
-        private WindwardMacroState newMacroState() {
-            return new WindwardMacroState((BaseTag)this.tag, this.ctx.getReport().getEventHandler());
+        private ObterenMacroState newMacroState() {
+            return new ObterenMacroState((BaseTag)this.tag, this.ctx.getReport().getEventHandler());
         }
 
         protected internal TagEval(BaseTag tag, NodeStack nodes, Context ctx) {
@@ -70,6 +70,6 @@ namespace net.obteren.report.data
         /// <summary>
         /// Macro state.
         /// </summary>
-        protected internal WindwardMacroState wms;
+        protected internal ObterenMacroState wms;
     }
 }

@@ -5,7 +5,6 @@ using java.time.format;
 using java.util;
 using net.obteren.env;
 using net.obteren.util.number;
-using net.obteren.util.text;
 
 namespace net.obteren.util.datetime
 {

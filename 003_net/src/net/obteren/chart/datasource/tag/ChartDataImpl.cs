@@ -23,14 +23,14 @@ namespace net.obteren.chart.datasource.tag
 			try
 			{
 				// try a simple read first
-				return net.obteren.env.WindwardWrapper.unbox(net.obteren.chart.datasource.tag.ChartDataImpl._convertSelect(node, datasource, select, stack, dataType, locale));
+				return net.obteren.env.ObterenWrapper.unbox(net.obteren.chart.datasource.tag.ChartDataImpl._convertSelect(node, datasource, select, stack, dataType, locale));
 			}
 			catch (net.obteren.env.DataSourceException )
 			{
 			}
 
 			// If that fails, try a string read
-			return net.obteren.env.WindwardWrapper.unbox(net.obteren.chart.datasource.tag.ChartDataImpl._convertSelect(node, datasource, new System.Text.StringBuilder().Append("'").Append(select).ToString(), stack, dataType, locale));
+			return net.obteren.env.ObterenWrapper.unbox(net.obteren.chart.datasource.tag.ChartDataImpl._convertSelect(node, datasource, new System.Text.StringBuilder().Append("'").Append(select).ToString(), stack, dataType, locale));
 		}
 
 		/// <summary>
@@ -57,7 +57,7 @@ namespace net.obteren.chart.datasource.tag
 				locale = net.obteren.xmlreport.ObriTro.getDefaultLocale();
 			try
 			{
-				object stringtaggable = net.obteren.env.WindwardWrapper.unbox(node.getOut(new net.obteren.tags.OutTag(hashmap, true, false), stack, locale, null));
+				object stringtaggable = net.obteren.env.ObterenWrapper.unbox(node.getOut(new net.obteren.tags.OutTag(hashmap, true, false), stack, locale, null));
 				if (stringtaggable == null || dataType == null || dataType.Length == 0)
 				{
 					return stringtaggable;

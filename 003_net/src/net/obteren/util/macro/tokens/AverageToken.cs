@@ -2,7 +2,6 @@ using System;
 using net.obteren.util.number;
 using net.obteren.datasource;
 using net.obteren.xmlreport;
-using net.obteren.util.time;
 
 using Number = java.lang.Number;
 

@@ -6,7 +6,6 @@ using net.obteren.env;
 using net.obteren.util.datetime;
 using net.obteren.util.number;
 using net.obteren.util.macro;
-using net.obteren.util.macro.ast;
 using net.obteren.xmlreport;
 #pragma warning disable 1591
 

@@ -1,7 +1,6 @@
 using System;
 
 using net.obteren.datasource;
-using net.obteren.resource;
 using net.obteren.util.datetime;
 using net.obteren.xmlreport;
 

@@ -4,7 +4,6 @@ using ikvm.@internal;
 using java.lang;
 using java.text;
 using java.util;
-using net.obteren.api.csharpjava;
 using net.obteren.datasource;
 using net.obteren.env;
 using net.obteren.util.datetime;

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using ikvm.@internal;
 using java.lang;
 using java.util;
-using net.obteren.api.csharpjava;
 using net.obteren.datasource;
 using net.obteren.env;
 using net.obteren.xmlreport;

@@ -5,7 +5,6 @@ using java.io;
 using java.lang;
 using java.net;
 using java.util;
-using net.obteren.api.csharpjava;
 using net.obteren.datasource;
 using net.obteren.env;
 using net.obteren.xmlreport;
