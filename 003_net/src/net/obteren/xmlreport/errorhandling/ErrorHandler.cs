@@ -18,7 +18,7 @@ namespace net.obteren.xmlreport.errorhandling
 	/// formatting errors, and a final verification pass over data sources, tags and element
 	/// placement.
 	/// </summary>
-	public class ErrorHandler : java.lang.Object, ErrorInfo
+	public class ErrorHandler : ErrorInfo
 	{
 		public ErrorHandler()
 		{

@@ -14,6 +14,7 @@ using net.obteren.util.datetime;
 using net.obteren.util.ExcelReference;
 using net.obteren.xmlreport.layout;
 using org.apache.commons.lang3;
+using ArrayUtils = org.apache.commons.lang3.ArrayUtils;
 
 namespace net.obteren.document.element.table
 {
