@@ -84,6 +84,13 @@ namespace net.obteren.util.macro.tokens
 			category = "";
 		}
 
+		/// <summary>
+		/// A function of the priority all functions have (1).
+		/// </summary>
+		public FuncToken() : this(1)
+		{
+		}
+
 		public virtual string getCategory()
 		{
 			return category;
