@@ -159,6 +159,26 @@ namespace net.obteren.tags
 
 		public const string POS_COLUMN = "column";
 
+		// Attribute names of the loop, if, import and picture tags (their display names are in
+		// TagPropNamesUtil), and the reference-type value of a direct image or document.
+		public const string PROP_ORDER = "order";
+
+		public const string PROP_BLOCK = "block";
+
+		public const string PROP_STEP = "step";
+
+		public const string PROP_RESTART = "restart";
+
+		public const string PROP_BREAK = "break";
+
+		public const string PROP_DELETE_ROW = "deleteRow";
+
+		public const string PROP_LOCALE = "locale";
+
+		public const string PROP_REFERENCE = "reference-type";
+
+		public const string DIRECT = "direct";
+
 		public const string POS_INLINE = "inline";
 
 		public const string POS_LINE = "line";
@@ -1633,9 +1653,22 @@ namespace net.obteren.tags
 				return new net.obteren.tags.EndColumnExpandTag((net.obteren.tags.EndColumnExpandTag)src);
 			case 34:
 				return new net.obteren.tags.NumberTag((net.obteren.tags.NumberTag)src);
+			case 36:
+			case 37:
+				return new net.obteren.tags.ImageTag((net.obteren.tags.ImageTag)src);
+			case 38:
+			case 39:
+				return new net.obteren.tags.DocumentTag((net.obteren.tags.DocumentTag)src);
 			default:
 				throw new net.obteren.tags.TagException(13, "type = " + src.getXmlType(), src);
 			}
+		}
+
+		// An element copy of the tag: the copy constructor of its class, chosen by type code (the
+		// classes' own duplicate methods return their narrower type).
+		public override net.obteren.document.element.Element duplicate(int copyProps, int copyBody)
+		{
+			return net.obteren.tags.BaseTag.factory(this);
 		}
 
 		// Returns the XML-decoded value. When decoding fails the raw value is returned, and a

@@ -45,7 +45,7 @@ namespace net.obteren.tags
 		}
 
 		[Throws(new string[] {"net.obteren.tags.TagException"}), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(51)]
-		public override string toText(bool obfuscatePasswords)
+		protected internal override string toText(bool obfuscatePasswords)
 		{
 			int num = obfuscatePasswords ? 1 : 0;
 			// 31 must match getXmlType; false is passed where DateTag and DocumentTag pass true,

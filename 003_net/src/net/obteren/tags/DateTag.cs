@@ -44,7 +44,7 @@ namespace net.obteren.tags
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), Throws(new string[] {"net.obteren.tags.TagException"}), LineNumberTable(39)]
-		public override string toText(bool obfuscatePasswords)
+		protected internal override string toText(bool obfuscatePasswords)
 		{
 			int num = obfuscatePasswords ? 1 : 0;
 			// 35 must stay equal to getXmlType; true writes the tag as self-contained, matching

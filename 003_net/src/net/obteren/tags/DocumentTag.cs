@@ -59,7 +59,7 @@ namespace net.obteren.tags
 		}
 
 		[Throws(new string[] {"net.obteren.tags.TagException"}), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(44)]
-		public override string toText(bool obfuscatePasswords)
+		protected internal override string toText(bool obfuscatePasswords)
 		{
 			int num = obfuscatePasswords ? 1 : 0;
 			// The type code is computed, not fixed, so the written tag follows the current

@@ -65,7 +65,7 @@ namespace net.obteren.tags
 		}
 
 		[Throws(new string[] {"net.obteren.tags.TagException"}), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(45)]
-		public override string toText(bool obfuscatePasswords)
+		protected internal override string toText(bool obfuscatePasswords)
 		{
 			int num = obfuscatePasswords ? 1 : 0;
 			// 32 is the opening tag's code 31 plus one and must match getXmlType.

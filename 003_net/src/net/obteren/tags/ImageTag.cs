@@ -39,7 +39,7 @@ namespace net.obteren.tags
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override string toText(bool obfuscatePasswords)
+		protected internal override string toText(bool obfuscatePasswords)
 		{
 			bool impl = obfuscatePasswords;
 			// The xml type is passed through, so the markup follows the current reference mode.

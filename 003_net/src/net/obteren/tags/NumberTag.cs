@@ -1,0 +1,61 @@
+using System;
+using System.Runtime.Serialization;
+using IKVM.Attributes;
+
+namespace net.obteren.tags
+{
+	/// <summary>
+	/// Self-contained output tag that writes a number (an out tag of type NUMBER):
+	/// &lt;wr:number select='...'/&gt;.
+	/// </summary>
+	[Serializable]
+	public class NumberTag : OutTag
+	{
+		public NumberTag(java.util.Map map, bool selfContained, bool ignoreErrors)
+			: base(map, selfContained, ignoreErrors)
+		{
+			attributes.put("type", "NUMBER");
+		}
+
+		public NumberTag(NumberTag src)
+			: base((OutTag)src)
+		{
+		}
+
+		public new virtual NumberTag duplicate(int copyProps, int copyBody)
+		{
+			return new NumberTag(this);
+		}
+
+		public override string tagNodeName()
+		{
+			return "Number";
+		}
+
+		protected internal override string toText(bool obfuscatePasswords)
+		{
+			return toTagText("<wr:number", 34, true, obfuscatePasswords);
+		}
+
+		public override string toDisplay(int type)
+		{
+			return toDisplay(type, "[number]");
+		}
+
+		public override int getXmlType()
+		{
+			return 34;
+		}
+
+		public override string toString()
+		{
+			return "<wr:number ... />";
+		}
+
+		[HideFromJava]
+		protected NumberTag(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

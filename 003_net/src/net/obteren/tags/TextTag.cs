@@ -1,0 +1,61 @@
+using System;
+using System.Runtime.Serialization;
+using IKVM.Attributes;
+
+namespace net.obteren.tags
+{
+	/// <summary>
+	/// Self-contained output tag that writes its value as text (an out tag of type TXT):
+	/// &lt;wr:text select='...'/&gt;.
+	/// </summary>
+	[Serializable]
+	public class TextTag : OutTag
+	{
+		public TextTag(java.util.Map map, bool selfContained, bool ignoreErrors)
+			: base(map, selfContained, ignoreErrors)
+		{
+			attributes.put("type", "TXT");
+		}
+
+		public TextTag(TextTag src)
+			: base((OutTag)src)
+		{
+		}
+
+		public new virtual TextTag duplicate(int copyProps, int copyBody)
+		{
+			return new TextTag(this);
+		}
+
+		public override string tagNodeName()
+		{
+			return "Text";
+		}
+
+		protected internal override string toText(bool obfuscatePasswords)
+		{
+			return toTagText("<wr:text", 33, true, obfuscatePasswords);
+		}
+
+		public override string toDisplay(int type)
+		{
+			return toDisplay(type, "[text]");
+		}
+
+		public override int getXmlType()
+		{
+			return 33;
+		}
+
+		public override string toString()
+		{
+			return "<wr:text ... />";
+		}
+
+		[HideFromJava]
+		protected TextTag(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}
