@@ -1,0 +1,35 @@
+// Replacement for the Java runtime (IKVM + JDK): java.lang.reflect.InvocationTargetException, wraps what a reflected call threw.
+
+using System.Runtime.Serialization;
+
+namespace java.lang.reflect
+{
+	[global::System.Serializable]
+	public class InvocationTargetException : ReflectiveOperationException
+	{
+		public InvocationTargetException()
+			: base((global::System.Exception)null)
+		{
+		}
+
+		public InvocationTargetException(global::System.Exception target)
+			: base(null, target)
+		{
+		}
+
+		public InvocationTargetException(global::System.Exception target, string s)
+			: base(s, target)
+		{
+		}
+
+		protected InvocationTargetException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+
+		public global::System.Exception getTargetException()
+		{
+			return getCause();
+		}
+	}
+}
