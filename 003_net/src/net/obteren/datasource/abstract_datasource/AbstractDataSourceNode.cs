@@ -185,7 +185,7 @@ namespace net.obteren.datasource.abstract_datasource
 					// Only loops driven by this same data source provider can supply the variable.
 					if (stack[i].getDataSourceProvider() != getDataSourceProvider())
 						continue;
-					DataSourceIterator iter = stack[i].getIterator();
+					AbstractDataSourceIterator iter = stack[i].getIterator() as AbstractDataSourceIterator;
 					if (iter == null)
 						continue;
 					ForEachTag forEach = iter.getTag();
