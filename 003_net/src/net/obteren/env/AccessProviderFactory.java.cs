@@ -30,7 +30,7 @@ namespace net.obteren.env
             // property.
             if (connStr.Contains("App_Data\\cache"))
             {
-                return new WindwardCacheAccessProvider();
+                return new ObterenCacheAccessProvider();
             }
 
             System.String name = StringUtils.getConnectionStringProperty(connStr, "AccessProvider");
@@ -65,7 +65,7 @@ namespace net.obteren.env
 
         private static MethodInfo loadFactory()
         {
-            System.String typeName = "OblaLor.net.windward.AccessProviders.FullAccessProviderFactory";
+            System.String typeName = "OblaLor.net.obteren.AccessProviders.FullAccessProviderFactory";
             // Falls back to the calling assembly when the drivers assembly is missing, so the
             // factory type can still be found there.
             Assembly assembly = ObterenWrapper.getDriversAssembly();
@@ -119,7 +119,7 @@ namespace net.obteren.env
         {
             if (connStr.Contains("App_Data\\cache"))
             {
-                return new WindwardCacheAccessProvider();
+                return new ObterenCacheAccessProvider();
             }
 
             System.String name = StringUtils.getConnectionStringProperty(connStr, "AccessProvider");

@@ -69,6 +69,17 @@ namespace net.obteren.env
 			this.subType = 0;
 		}
 
+		/// <summary>An equation error of unknown subtype (the form the data and custom function tokens use).</summary>
+		public EquationException(string message)
+			: this(message, UNKNOWN)
+		{
+		}
+
+		public EquationException(string message, Exception cause)
+			: this(message, cause, UNKNOWN)
+		{
+		}
+
 		[HideFromJava]
 		protected EquationException(SerializationInfo info, StreamingContext context)
 			: base(info, context)
