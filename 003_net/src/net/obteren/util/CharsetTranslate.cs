@@ -18,8 +18,8 @@ namespace net.obteren.util
 				return 1033;
 			string language = locale.getLanguage();
 			string country = locale.getCountry();
-			CultureInfo culture = culture(string.IsNullOrEmpty(country) ? language : language + "-" + country) ?? culture(language);
-			return culture == null || culture.LCID == 4096 || culture.LCID == 127 ? 1033 : culture.LCID;
+			CultureInfo info = culture(string.IsNullOrEmpty(country) ? language : language + "-" + country) ?? culture(language);
+			return info == null || info.LCID == 4096 || info.LCID == 127 ? 1033 : info.LCID;
 		}
 
 		/// <summary>The locale of a Windows language code; en-US when the code is unknown.</summary>
