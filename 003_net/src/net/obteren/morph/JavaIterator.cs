@@ -32,6 +32,13 @@ namespace net.obteren.morph
 			return enumerator.Current;
 		}
 
+		/// <summary>Hands each remaining element to the action.</summary>
+		public virtual void forEachRemaining(java.util.function.Consumer action)
+		{
+			while (hasNext())
+				action.accept(next());
+		}
+
 		/// <summary>A .NET enumerator cannot remove from its collection.</summary>
 		public virtual void remove()
 		{

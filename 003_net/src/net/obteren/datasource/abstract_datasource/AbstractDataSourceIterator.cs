@@ -69,6 +69,13 @@ namespace net.obteren.datasource.abstract_datasource
 			return cursor.hasNext();
 		}
 
+		/// <summary>Hands each remaining element to the action.</summary>
+		public virtual void forEachRemaining(java.util.function.Consumer action)
+		{
+			while (hasNext())
+				action.accept(next());
+		}
+
 		public virtual ForEachTag getTag()
 		{
 			return tag;
@@ -187,6 +194,13 @@ namespace net.obteren.datasource.abstract_datasource
 			{
 				throw new java.lang.UnsupportedOperationException("remove");
 			}
+
+			/// <summary>Hands each remaining element to the action.</summary>
+			public virtual void forEachRemaining(java.util.function.Consumer action)
+			{
+				while (hasNext())
+						action.accept(next());
+			}
 		}
 
 		/// <summary>hasNext(): the row the cursor read last was a row of the set.</summary>
@@ -212,6 +226,13 @@ namespace net.obteren.datasource.abstract_datasource
 			public virtual void remove()
 			{
 				throw new java.lang.UnsupportedOperationException("remove");
+			}
+
+			/// <summary>Hands each remaining element to the action.</summary>
+			public virtual void forEachRemaining(java.util.function.Consumer action)
+			{
+				while (hasNext())
+						action.accept(next());
 			}
 		}
 	}
