@@ -25,7 +25,11 @@ namespace net.obteren.util.macro.tokens
 			xmlSimpleDateFormat = new SimpleDateFormat("yyyy-MM-dd\'T\'HH:mm:ss");
 		}
 
-		public abstract override string toString();
+		// The token's text: tokens give it by overriding either toString or ToString.
+		public override string toString()
+		{
+			return ToString();
+		}
 
 		[Throws(new string[] { "net.obteren.env.EquationException" })]
 		[LineNumberTable((ushort)124)]
