@@ -359,10 +359,14 @@ namespace java.lang
 
 		private static readonly global::System.Collections.Concurrent.ConcurrentDictionary<string, Regex> regexes = new global::System.Collections.Concurrent.ConcurrentDictionary<string, Regex>();
 
-		// The Java pattern as a .NET regex (the syntax the project uses is common to both).
+		// The Java pattern as a .NET regex (translated where the two syntaxes differ, as java.util.regex.Pattern does).
 		private static Regex javaRegex(string regex, bool whole)
 		{
-			return regexes.GetOrAdd((whole ? "W" : "P") + regex, key => new Regex(whole ? "\\A(?:" + regex + ")\\z" : regex, RegexOptions.CultureInvariant));
+			return regexes.GetOrAdd((whole ? "W" : "P") + regex, key =>
+			{
+				string translated = java.util.regex.Pattern.Translate(regex, false, false);
+				return new Regex(whole ? "\\A(?:" + translated + ")\\z" : translated, RegexOptions.CultureInvariant);
+			});
 		}
 
 		// A Java replacement string as a .NET one: "\x" is a literal x, "$n" a group, and other '$' are doubled.
