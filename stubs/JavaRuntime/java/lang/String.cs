@@ -364,7 +364,7 @@ namespace java.lang
 		{
 			return regexes.GetOrAdd((whole ? "W" : "P") + regex, key =>
 			{
-				string translated = java.util.regex.Pattern.Translate(regex, false, false);
+				string translated = java.util.regex.Pattern.Translate(regex);
 				return new Regex(whole ? "\\A(?:" + translated + ")\\z" : translated, RegexOptions.CultureInvariant);
 			});
 		}

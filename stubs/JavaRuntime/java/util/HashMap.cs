@@ -208,21 +208,6 @@ namespace java.util
 			return new EntryView(this);
 		}
 
-		// A shallow copy: the keys and values themselves are not copied.
-		public new virtual object clone()
-		{
-			var copy = (HashMap)MemberwiseClone();
-			copy.table = new Dictionary<object, Node>(Elements.Equality.Instance);
-			copy.head = copy.tail = null;
-			for (Node node = head; node != null; node = node.after)
-			{
-				var added = new Node(node.getKey(), node.getValue());
-				copy.table.Add(KeyOf(added.getKey()), added);
-				copy.Link(added);
-			}
-			return copy;
-		}
-
 		private void Link(Node node)
 		{
 			node.before = tail;

@@ -12,11 +12,6 @@ namespace java.util
 			map = new HashMap();
 		}
 
-		public Hashtable(int initialCapacity)
-		{
-			map = new HashMap(initialCapacity);
-		}
-
 		public override int size()
 		{
 			return map.size();

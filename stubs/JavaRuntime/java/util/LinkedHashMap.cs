@@ -11,20 +11,10 @@ namespace java.util
 		{
 		}
 
-		public LinkedHashMap(int initialCapacity)
-			: base(initialCapacity)
-		{
-		}
-
 		public LinkedHashMap(int initialCapacity, float loadFactor, bool accessOrder)
 			: base(initialCapacity, loadFactor)
 		{
 			this.accessOrder = accessOrder;
-		}
-
-		public LinkedHashMap(Map m)
-			: base(m)
-		{
 		}
 
 		protected LinkedHashMap(SerializationInfo info, StreamingContext context)

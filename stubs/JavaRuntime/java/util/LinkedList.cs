@@ -158,15 +158,6 @@ namespace java.util
 			return array;
 		}
 
-		// A shallow copy: the elements themselves are not copied.
-		public new virtual object clone()
-		{
-			var copy = (LinkedList)MemberwiseClone();
-			copy.items = new LinkedList<object>(items);
-			copy.modCount = 0;
-			return copy;
-		}
-
 		[global::System.Serializable]
 		private sealed class Itr : java.lang.Object, ListIterator
 		{

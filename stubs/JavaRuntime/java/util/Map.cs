@@ -50,10 +50,6 @@ namespace java.util
 
 			object setValue(object value);
 
-			bool equals(object o);
-
-			int hashCode();
-
 			// Orders entries by the natural order of their keys.
 			public static Comparator comparingByKey()
 			{

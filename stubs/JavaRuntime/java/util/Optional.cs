@@ -27,43 +27,9 @@ namespace java.util
 			return new Optional(value);
 		}
 
-		public static Optional ofNullable(object value)
-		{
-			return value == null ? EMPTY : new Optional(value);
-		}
-
-		public bool isPresent()
-		{
-			return value != null;
-		}
-
-		public object get()
-		{
-			if (value == null)
-			{
-				throw new NoSuchElementException("No value present");
-			}
-			return value;
-		}
-
 		public object orElse(object other)
 		{
 			return value ?? other;
-		}
-
-		public override bool equals(object obj)
-		{
-			return obj is Optional other && Elements.Equal(value, other.value);
-		}
-
-		public override int hashCode()
-		{
-			return Elements.Hash(value);
-		}
-
-		public override string toString()
-		{
-			return value == null ? "Optional.empty" : "Optional[" + Elements.Text(value) + "]";
 		}
 	}
 }

@@ -4,8 +4,5 @@ namespace java.util
 {
 	public interface SortedMap : Map
 	{
-		object firstKey();
-
-		object lastKey();
 	}
 }

@@ -20,16 +20,6 @@ namespace java.util
 			this.order = comparator;
 		}
 
-		public TreeMap(Map m)
-		{
-			putAll(m);
-		}
-
-		public virtual Comparator comparator()
-		{
-			return order;
-		}
-
 		// The index of the key, or the complement of where it would go.
 		private int Search(object key)
 		{
@@ -111,15 +101,6 @@ namespace java.util
 		public virtual Map.Entry firstEntry()
 		{
 			return entries.Count == 0 ? null : new SimpleEntry(entries[0].getKey(), entries[0].getValue());
-		}
-
-		public virtual object firstKey()
-		{
-			if (entries.Count == 0)
-			{
-				throw new NoSuchElementException();
-			}
-			return entries[0].getKey();
 		}
 
 		public virtual object lastKey()

@@ -5,13 +5,8 @@ namespace java.util.concurrent
 	[global::System.Serializable]
 	public sealed class TimeUnit : java.lang.Enum
 	{
-		public static readonly TimeUnit NANOSECONDS = new TimeUnit("NANOSECONDS", 0, 1L);
-		public static readonly TimeUnit MICROSECONDS = new TimeUnit("MICROSECONDS", 1, 1000L);
 		public static readonly TimeUnit MILLISECONDS = new TimeUnit("MILLISECONDS", 2, 1000000L);
 		public static readonly TimeUnit SECONDS = new TimeUnit("SECONDS", 3, 1000000000L);
-		public static readonly TimeUnit MINUTES = new TimeUnit("MINUTES", 4, 60000000000L);
-		public static readonly TimeUnit HOURS = new TimeUnit("HOURS", 5, 3600000000000L);
-		public static readonly TimeUnit DAYS = new TimeUnit("DAYS", 6, 86400000000000L);
 
 		// The length of the unit in nanoseconds.
 		private readonly long nanos;

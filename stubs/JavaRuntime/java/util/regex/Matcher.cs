@@ -89,17 +89,10 @@ namespace java.util.regex
 			return Current().Index;
 		}
 
-		public int end()
-		{
-			Match m = Current();
-			return m.Index + m.Length;
-		}
-
-		public Matcher reset()
+		private void reset()
 		{
 			match = null;
 			position = 0;
-			return this;
 		}
 
 		// Replaces every match in the whole input, from the start.

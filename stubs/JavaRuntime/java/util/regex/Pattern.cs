@@ -5,44 +5,23 @@ using System.Text.RegularExpressions;
 
 namespace java.util.regex
 {
-	[global::System.Serializable]
-	public sealed class Pattern : java.lang.Object, java.io.Serializable.__Interface
+	public sealed class Pattern : java.lang.Object
 	{
-		public const int UNIX_LINES = 1;
 		public const int CASE_INSENSITIVE = 2;
-		public const int COMMENTS = 4;
-		public const int MULTILINE = 8;
 		public const int LITERAL = 16;
-		public const int DOTALL = 32;
-		public const int UNICODE_CASE = 64;
 
-		private readonly string source;
-		private readonly int patternFlags;
-
-		[global::System.NonSerialized]
-		private Regex regex;
+		private readonly Regex regex;
 
 		// The same pattern anchored at both ends, for matches().
-		[global::System.NonSerialized]
-		private Regex whole;
+		private readonly Regex whole;
 
 		private Pattern(string source, int flags)
 		{
-			this.source = source;
-			this.patternFlags = flags;
-			string translated = (flags & LITERAL) != 0 ? Regex.Escape(source) : Translate(source, (flags & DOTALL) != 0, (flags & UNIX_LINES) != 0);
+			string translated = (flags & LITERAL) != 0 ? Regex.Escape(source) : Translate(source);
 			var options = RegexOptions.CultureInvariant;
 			if ((flags & CASE_INSENSITIVE) != 0)
 			{
 				options |= RegexOptions.IgnoreCase;
-			}
-			if ((flags & MULTILINE) != 0)
-			{
-				options |= RegexOptions.Multiline;
-			}
-			if ((flags & COMMENTS) != 0)
-			{
-				options |= RegexOptions.IgnorePatternWhitespace;
 			}
 			try
 			{
@@ -79,16 +58,6 @@ namespace java.util.regex
 			return new Matcher(this, input.toString());
 		}
 
-		public string pattern()
-		{
-			return source;
-		}
-
-		public int flags()
-		{
-			return patternFlags;
-		}
-
 		// Java's split: a zero-width match at the start gives no leading empty string; trailing empty strings are dropped.
 		public string[] split(java.lang.CharSequence input)
 		{
@@ -117,11 +86,6 @@ namespace java.util.regex
 			return parts.GetRange(0, size).ToArray();
 		}
 
-		public override string toString()
-		{
-			return source;
-		}
-
 		internal Regex Regex
 		{
 			get { return regex; }
@@ -130,14 +94,6 @@ namespace java.util.regex
 		internal Regex Whole
 		{
 			get { return whole; }
-		}
-
-		[global::System.Runtime.Serialization.OnDeserialized]
-		private void Rebuild(global::System.Runtime.Serialization.StreamingContext context)
-		{
-			var copy = new Pattern(source, patternFlags);
-			regex = copy.regex;
-			whole = copy.whole;
 		}
 
 		// Java's POSIX and java* classes, which .NET names otherwise or not at all.
@@ -190,9 +146,12 @@ namespace java.util.regex
 		// Translates a Java pattern to .NET: \Q..\E quoting, possessive quantifiers (as atomic groups), the POSIX and java
 		// property classes, \h, \R, \x{...}, and '.' that stops at every Java line terminator. The rest of the syntax is
 		// common to both.
-		internal static string Translate(string pattern, bool dotAll, bool unixLines)
+		internal static string Translate(string pattern)
 		{
 			var output = new StringBuilder();
+			// Set by the inline flags (?s) and (?d).
+			bool dotAll = false;
+			bool unixLines = false;
 			// Where the last atom began in the output, and where each open group began.
 			int atomStart = -1;
 			var groups = new global::System.Collections.Generic.Stack<int>();

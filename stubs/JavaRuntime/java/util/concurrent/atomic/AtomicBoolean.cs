@@ -18,10 +18,5 @@ namespace java.util.concurrent.atomic
 		{
 			return Interlocked.Exchange(ref value, newValue ? 1 : 0) != 0;
 		}
-
-		public override string toString()
-		{
-			return Volatile.Read(ref value) != 0 ? "true" : "false";
-		}
 	}
 }

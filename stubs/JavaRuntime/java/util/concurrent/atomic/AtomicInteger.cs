@@ -39,10 +39,5 @@ namespace java.util.concurrent.atomic
 		{
 			return intValue();
 		}
-
-		public override string toString()
-		{
-			return java.lang.Integer.toString(intValue());
-		}
 	}
 }
