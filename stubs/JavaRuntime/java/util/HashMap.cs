@@ -9,7 +9,7 @@ namespace java.util
 	public class HashMap : AbstractMap, Map, java.lang.Cloneable.__Interface, java.io.Serializable.__Interface
 	{
 		// The dictionary key that stands for a null key.
-		private static readonly object NullKey = new object();
+		private static readonly object NullKey = new NullKeyType();
 
 		private Dictionary<object, Node> table;
 
@@ -251,6 +251,20 @@ namespace java.util
 				Unlink(node);
 				node.removed = false;
 				Link(node);
+			}
+		}
+
+		[global::System.Serializable]
+		private sealed class NullKeyType
+		{
+			public override bool Equals(object obj)
+			{
+				return obj is NullKeyType;
+			}
+
+			public override int GetHashCode()
+			{
+				return 0;
 			}
 		}
 
