@@ -53,6 +53,7 @@ namespace Tests.ListServers
                 finally
                 {
                     program.Kill();
+                    program.WaitForExit();
                 }
             }
         }
