@@ -76,7 +76,7 @@ namespace java.text
 		{
 			NumberFormatInfo info = inLocale.toCulture().NumberFormat;
 			string[] positive = { "n %", "n%", "%n", "% n" };
-			string pattern = positive[info.PercentPositivePattern % positive.Length].Replace("n", numberPattern(inLocale, "#,##0"));
+			string pattern = inLocale.getLanguage() == "en" ? "#,##0%" : positive[info.PercentPositivePattern % positive.Length].Replace("n", numberPattern(inLocale, "#,##0"));
 			return new DecimalFormat(pattern, DecimalFormatSymbols.getInstance(inLocale));
 		}
 
