@@ -1,7 +1,4 @@
-// Replacement for the Java runtime (JDK): java.util.NoSuchElementException, thrown past the last element.
-// minimal; owned by slice B
-
-using System.Runtime.Serialization;
+// Replacement for the Java runtime (JDK): java.util.NoSuchElementException.
 
 namespace java.util
 {
@@ -14,11 +11,6 @@ namespace java.util
 
 		public NoSuchElementException(string message)
 			: base(message)
-		{
-		}
-
-		protected NoSuchElementException(SerializationInfo info, StreamingContext context)
-			: base(info, context)
 		{
 		}
 	}
