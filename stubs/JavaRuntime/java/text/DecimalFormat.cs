@@ -935,10 +935,6 @@ namespace java.text
 							break;
 					}
 				}
-				if (j == 0 && phase == 0)
-				{
-					// a negative subpattern of a prefix only
-				}
 				if (zeroDigitCount == 0 && digitLeftCount > 0 && decimalPos >= 0)
 				{
 					// "###.###", "###." and ".###"

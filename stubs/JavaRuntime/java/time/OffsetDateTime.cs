@@ -99,6 +99,11 @@ namespace java.time
 			return dateTime.getYear();
 		}
 
+		public Month getMonth()
+		{
+			return dateTime.toLocalDate().getMonth();
+		}
+
 		public int getDayOfMonth()
 		{
 			return dateTime.getDayOfMonth();

@@ -131,9 +131,29 @@ namespace java.util
 			return gmtText(getOffset(millis));
 		}
 
+		// Java's long names of the common zone abbreviations (Mono's zone data has only the abbreviations).
+		private static readonly global::System.Collections.Generic.Dictionary<string, string> longNames = new global::System.Collections.Generic.Dictionary<string, string>
+		{
+			{ "UTC", "Coordinated Universal Time" }, { "GMT", "Greenwich Mean Time" }, { "BST", "British Summer Time" },
+			{ "CET", "Central European Time" }, { "CEST", "Central European Summer Time" },
+			{ "EET", "Eastern European Time" }, { "EEST", "Eastern European Summer Time" },
+			{ "WET", "Western European Time" }, { "WEST", "Western European Summer Time" },
+			{ "EST", "Eastern Standard Time" }, { "EDT", "Eastern Daylight Time" }, { "CST", "Central Standard Time" }, { "CDT", "Central Daylight Time" },
+			{ "MST", "Mountain Standard Time" }, { "MDT", "Mountain Daylight Time" }, { "PST", "Pacific Standard Time" }, { "PDT", "Pacific Daylight Time" },
+		};
+
 		internal string getLongName(long millis)
 		{
 			string name = inDaylightTime(millis) ? info.DaylightName : info.StandardName;
+			if (id == "UTC" || id == "GMT")
+			{
+				name = id;
+			}
+			string longName;
+			if (name != null && longNames.TryGetValue(name, out longName))
+			{
+				return longName;
+			}
 			return string.IsNullOrEmpty(name) || name.StartsWith("+") || name.StartsWith("-") ? gmtText(getOffset(millis)) : name;
 		}
 
