@@ -570,6 +570,11 @@ namespace java.time.format
 					string pm = string.IsNullOrEmpty(info.PMDesignator) ? "PM" : info.PMDesignator;
 					return new[] { am, pm };
 				}
+				else if (field == IsoFields.QUARTER_OF_YEAR)
+				{
+					full = new[] { "1st quarter", "2nd quarter", "3rd quarter", "4th quarter" };
+					shortNames = new[] { "Q1", "Q2", "Q3", "Q4" };
+				}
 				else if (field == ChronoField.ERA)
 				{
 					full = new[] { "Before Christ", "Anno Domini" };
@@ -597,7 +602,7 @@ namespace java.time.format
 
 			private long firstValue()
 			{
-				return field == ChronoField.MONTH_OF_YEAR || field == ChronoField.DAY_OF_WEEK ? 1 : 0;
+				return field == ChronoField.MONTH_OF_YEAR || field == ChronoField.DAY_OF_WEEK || field == IsoFields.QUARTER_OF_YEAR ? 1 : 0;
 			}
 
 			internal override bool format(PrintContext context, StringBuilder buf)
@@ -1036,6 +1041,49 @@ namespace java.time.format
 				int successPos = pos;
 				successPos = context.setField(ChronoField.INSTANT_SECONDS, seconds, position, successPos);
 				return successPos < 0 ? successPos : context.setField(ChronoField.NANO_OF_SECOND, nano, position, successPos);
+			}
+		}
+
+		// A field of the locale's week rules (e/c: day of week, W: week of month, w: week of week-based year, Y: week-based year).
+		internal sealed class WeekBasedElement : Element
+		{
+			private readonly char letter;
+			private readonly int count;
+
+			internal WeekBasedElement(char letter, int count)
+			{
+				this.letter = letter;
+				this.count = count;
+			}
+
+			private Element element(java.util.Locale locale)
+			{
+				WeekFields rules = WeekFields.of(locale);
+				switch (letter)
+				{
+					case 'e':
+						return new NumberElement(rules.dayOfWeek, count, count, SignStyle.NOT_NEGATIVE);
+					case 'W':
+						return new NumberElement(rules.weekOfMonth, 1, 1, SignStyle.NOT_NEGATIVE);
+					case 'w':
+						return new NumberElement(rules.weekOfWeekBasedYear, count, 2, SignStyle.NOT_NEGATIVE);
+					default:
+						if (count == 2)
+						{
+							return new ReducedElement(rules.weekBasedYear, 2, 2, 2000);
+						}
+						return new NumberElement(rules.weekBasedYear, count, 19, count < 4 ? SignStyle.NORMAL : SignStyle.EXCEEDS_PAD);
+				}
+			}
+
+			internal override bool format(PrintContext context, StringBuilder buf)
+			{
+				return element(context.locale).format(context, buf);
+			}
+
+			internal override int parse(ParseContext context, string text, int position)
+			{
+				return element(context.locale).parse(context, text, position);
 			}
 		}
 

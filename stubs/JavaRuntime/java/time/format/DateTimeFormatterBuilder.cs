@@ -275,7 +275,28 @@ namespace java.time.format
 					return;
 				case 'Q':
 				case 'q':
-					throw new java.lang.IllegalArgumentException("Unsupported pattern letter: " + cur);
+					if (count <= 2)
+					{
+						appendValue(IsoFields.QUARTER_OF_YEAR, count, 2, SignStyle.NOT_NEGATIVE);
+					}
+					else if (count <= 5)
+					{
+						appendText(IsoFields.QUARTER_OF_YEAR, count == 3 ? TextStyle.SHORT : count == 4 ? TextStyle.FULL : TextStyle.NARROW);
+					}
+					else
+					{
+						throw tooMany(cur);
+					}
+					return;
+				case 'w':
+				case 'W':
+				case 'Y':
+					if ((cur == 'w' && count > 2) || (cur == 'W' && count > 1))
+					{
+						throw tooMany(cur);
+					}
+					appendInternal(new WeekBasedElement(cur, count));
+					return;
 				case 'E':
 					if (count > 5)
 					{
@@ -287,7 +308,7 @@ namespace java.time.format
 				case 'c':
 					if (count <= 2)
 					{
-						appendValue(ChronoField.DAY_OF_WEEK, count);
+						appendInternal(new WeekBasedElement('e', count));
 					}
 					else
 					{

@@ -6,6 +6,8 @@ namespace java.time.temporal
 	{
 		public static readonly TemporalField WEEK_OF_WEEK_BASED_YEAR = new WeekOfWeekBasedYear();
 
+		internal static readonly TemporalField QUARTER_OF_YEAR = new QuarterOfYear();
+
 		private IsoFields()
 		{
 		}
@@ -15,6 +17,28 @@ namespace java.time.temporal
 		{
 			LocalDate thursday = date.plusDays(4 - date.getDayOfWeek().getValue());
 			return (thursday.getDayOfYear() - 1) / 7 + 1;
+		}
+
+		private sealed class QuarterOfYear : java.lang.Object, TemporalField
+		{
+			public bool isSupportedBy(TemporalAccessor temporal)
+			{
+				return temporal.isSupported(ChronoField.MONTH_OF_YEAR);
+			}
+
+			public long getFrom(TemporalAccessor temporal)
+			{
+				if (!isSupportedBy(temporal))
+				{
+					throw new UnsupportedTemporalTypeException("Unsupported field: QuarterOfYear");
+				}
+				return (temporal.getLong(ChronoField.MONTH_OF_YEAR) + 2) / 3;
+			}
+
+			public override string toString()
+			{
+				return "QuarterOfYear";
+			}
 		}
 
 		private sealed class WeekOfWeekBasedYear : java.lang.Object, TemporalField
