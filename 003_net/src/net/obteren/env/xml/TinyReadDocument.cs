@@ -268,6 +268,18 @@ namespace net.obteren.env.xml
 			XmlFragment.getWriter(trdxf).WriteEndElement();
 		}
 
+		/// <summary>
+		/// Starts capturing the element the handler is being told about (called from its
+		/// startElement): its start tag, then all it holds, until completeFragment or closeFragment.
+		/// </summary>
+		[Throws(new string[] { "java.io.IOException" })]
+		public virtual void startFragment()
+		{
+			XmlFragment fragment = new XmlFragment();
+			this.fragmentAddElement(fragment, this.uriOn, this.qNameOn, this.attributeOn);
+			this.fragmentStack.add(fragment);
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining), Throws(new string[] { "java.io.IOException" }), LineNumberTable(new byte[] { 160, 0x93, 0x7e })]
 		public virtual string completeFragment()
 		{

@@ -1,5 +1,4 @@
 using System;
-using net.obteren.env.xml.impl;
 
 using net.obteren.env.xml;
 using net.obteren.document;
@@ -24,6 +23,9 @@ public class Picture : ShapeNonTable
 	/// <seealso cref= #getRid </seealso>
 	/// <seealso cref= #setRid </seealso>
 	private string rId;
+	/// <summary>
+	/// the picture element of the document that shows this shape. </summary>
+	private ElementPict containerPict;
 	
 	/// <summary>
 	/// Copy constructor. </summary>

@@ -20,6 +20,11 @@ public partial class PptxCharApplicator : System.Object
 	
 	private TinyElement runProps;
 	
+	/// <summary>
+	/// The character whose properties are written into runProps.
+	/// </summary>
+	private ElementChar charProps;
+	
 	public PptxCharApplicator(TinyElement rPr, ElementChar chr)
 	{
 		this.runProps = rPr;

@@ -44,6 +44,22 @@ public class PptxControl : java.lang.Object
 		pptxNamespaces.put("v", "urn:schemas-microsoft-com:vml");
 	}
 
+	/// <summary>
+	/// Called from the static constructors of the controls so that this class's static setup
+	/// (the namespace table) runs first.
+	/// </summary>
+	[System.Runtime.CompilerServices.SpecialName]
+	public static void bbzg()
+	{
+	}
+
+	/// <summary>
+	/// The same trigger, under the name some of the controls call it by.
+	/// </summary>
+	internal static void preinit()
+	{
+	}
+
 	///
 	/// <summary>
 	/// Creates a new instance of PptxControl

@@ -12,7 +12,6 @@ using net.obteren.document.element.table;
 using net.obteren.document.element.word;
 using net.obteren.env;
 using net.obteren.env.image;
-using net.obteren.env.math;
 using net.obteren.env.xml;
 using net.obteren.format.chart;
 using net.obteren.util;
@@ -123,6 +122,18 @@ namespace net.obteren.format.pptx
 		private TinyElement ndP = null;
 
 		private TinyElement ndR = null;
+
+		/// <summary>The text box being written, while its body is written.</summary>
+		private ElementTextbox textboxOn = null;
+
+		/// <summary>The hyperlink the text being written is in.</summary>
+		private ElementLink linkOn = null;
+
+		/// <summary>The run that follows the start of the hyperlink, written when the link ends.</summary>
+		private ElementChar endLinkChar = null;
+
+		/// <summary>The run whose properties the run being written has.</summary>
+		private ElementChar charOn = null;
 
 		private bool inTable = false;
 

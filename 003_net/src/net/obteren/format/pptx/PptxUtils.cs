@@ -16,11 +16,11 @@ namespace net.obteren.format.pptx
 		/// </summary>
 		public static void deleteLastRun(TinyElement ndP)
 		{
-			System.Collections.IEnumerator ienum = ndP.children().GetEnumerator();
+			java.util.Iterator ienum = ndP.children().iterator();
 			TinyElement lastNdR = null;
-			while (ienum.MoveNext())
+			while (ienum.hasNext())
 			{
-				TinyElement ele = (TinyElement)ienum.Current;
+				TinyElement ele = (TinyElement)ienum.next();
 				if (ele.getQualifiedName().Equals("a:r"))
 					lastNdR = ele;
 			}
@@ -33,11 +33,11 @@ namespace net.obteren.format.pptx
 		/// </summary>
 		public static TinyElement getLastRun(TinyElement ndP)
 		{
-			System.Collections.IEnumerator ienum = ndP.children().GetEnumerator();
+			java.util.Iterator ienum = ndP.children().iterator();
 			TinyElement lastNdR = null;
-			while (ienum.MoveNext())
+			while (ienum.hasNext())
 			{
-				TinyElement ele = (TinyElement)ienum.Current;
+				TinyElement ele = (TinyElement)ienum.next();
 				if (ele.getQualifiedName().Equals("a:r"))
 					lastNdR = ele;
 			}

@@ -1035,7 +1035,7 @@ namespace net.obteren.format.pptx
                     break;
                 }
                 SlideLayout slideLayout = (SlideLayout)listIterator.next();
-                text = text + slideLayout.toString();
+                text = text + slideLayout.ToString();
             }
             listIterator = templateSlides.listIterator();
             for (; ; )
@@ -1045,7 +1045,7 @@ namespace net.obteren.format.pptx
                     break;
                 }
                 SlideNormal slideGeneratorTemplate = (SlideNormal)listIterator.next();
-                text = text + slideGeneratorTemplate.toString();
+                text = text + slideGeneratorTemplate.ToString();
             }
             return text;
         }

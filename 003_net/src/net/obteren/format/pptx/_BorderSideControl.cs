@@ -1,10 +1,8 @@
 using net.obteren.format;
 using net.obteren.format.pptx;
 using System.Runtime.CompilerServices;
-using net.obteren.formats.rtf.docx;
 using net.obteren.document.element;
 using net.obteren.env.xml;
-using net.obteren.formats.rtf;
 using net.obteren.document;
 using net.obteren.document.element.word;
 using net.obteren;
@@ -19,6 +17,14 @@ namespace net.obteren.format.pptx
 	[SourceFile("PptxControl.java")]
 	internal abstract class _BorderSideControl : PptxControl
 	{
+		/// <summary>
+		/// Called from the static constructors of the subclasses so that the static setup of the
+		/// base classes runs first.
+		/// </summary>
+		[SpecialName]
+		public static void bchy()
+		{
+		}
 
 		/// <summary>
 		/// Creates a new instance of <code>left/right/top/_BorderSideControl</code> 

@@ -16,6 +16,14 @@ namespace net.obteren.format.pptx
 	[SourceFile("PptxControl.java")]
 	internal abstract class _ClrControl : PptxControl
 	{
+		/// <summary>
+		/// Called from the static constructors of the subclasses so that the static setup of the
+		/// base classes runs first.
+		/// </summary>
+		[SpecialName]
+		public static void bchz()
+		{
+		}
 
 		/// <summary>
 		/// Creates a new instance of _ClrControl </summary>

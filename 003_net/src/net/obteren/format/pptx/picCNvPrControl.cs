@@ -1,3 +1,4 @@
+using IKVM.Attributes;
 using net.obteren.env.xml;
 
 

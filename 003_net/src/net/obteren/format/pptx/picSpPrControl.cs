@@ -1,6 +1,6 @@
 using System;
-using net.obteren.env.xml.impl;
 
+using IKVM.Attributes;
 using net.obteren.env.xml;
 using net.obteren.document;
 using net.obteren.document.element;

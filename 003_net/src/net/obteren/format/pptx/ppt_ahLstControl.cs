@@ -1,4 +1,4 @@
-using OfficeMLParserBase = net.obteren.mlconvert.OfficeMLParserBase;
+using OfficeMLParserBase = net.obteren.format.OfficeMLParserBase;
 namespace net.obteren.format.pptx
 {
 	internal class ppt_ahLstControl : PptxControl

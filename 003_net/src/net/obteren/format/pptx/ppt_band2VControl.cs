@@ -1,5 +1,5 @@
 using net.obteren.document;
-using OfficeMLParserBase = net.obteren.mlconvert.OfficeMLParserBase;
+using OfficeMLParserBase = net.obteren.format.OfficeMLParserBase;
 namespace net.obteren.format.pptx
 {
 	internal class ppt_band2VControl : PptxControl

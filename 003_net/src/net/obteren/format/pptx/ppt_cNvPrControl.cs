@@ -338,7 +338,7 @@ namespace net.obteren.format.pptx
             // tint again.
             if (parser.colorOn.getThemeTint() != null)
             {
-                HSLColor hsl = new HSLColor(parser.colorOn.getRgbColor(parser.doc.getHeader().getTheme(), null));
+                net.obteren.document.HSLColor hsl = new net.obteren.document.HSLColor(parser.colorOn.getRgbColor(parser.doc.getHeader().getTheme(), null));
                 hsl.tint(parser.colorOn.getDrawingMLThemeTintPct());
                 parser.colorOn = new ColorProperty(hsl.getRGBColor());
             }

@@ -34,10 +34,10 @@ internal class ppt_gf_rPrControl : PptxControl {
             }
             // Only "1" turns bold or italic on; other values leave them unchanged.
             if (rootElement.containsAttribute("b") && java.lang.String.instancehelper_equals(rootElement.getAttribute("b"), "1")) {
-                pptxParser.posOn().charOn.setBold(ToggleProp.on);
+                pptxParser.posOn().charOn.setBold(ToggleProp.ON);
             }
             if (rootElement.containsAttribute("i") && java.lang.String.instancehelper_equals(rootElement.getAttribute("i"), "1")) {
-                pptxParser.posOn().charOn.setItalic(ToggleProp.on);
+                pptxParser.posOn().charOn.setItalic(ToggleProp.ON);
             }
             if (rootElement.containsAttribute("strike")) {
                 string attribute = rootElement.getAttribute("strike");

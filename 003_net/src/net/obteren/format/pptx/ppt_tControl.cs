@@ -3,10 +3,8 @@ using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using net.obteren.document;
 using net.obteren.document.element;
-using net.obteren.document.element.art;
 using net.obteren.document.element.table;
 using net.obteren.env.xml;
-using net.obteren.env.xml.tinyxpath;
 using ikvm.runtime;
 
 namespace net.obteren.format.pptx

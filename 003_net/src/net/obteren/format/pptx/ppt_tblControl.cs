@@ -1,12 +1,10 @@
 using System;
-using Font = net.obteren.document.Font;
 namespace net.obteren.format.pptx
 {
 using TinyElement = net.obteren.env.xml.TinyElement;
 using TinyException = net.obteren.env.xml.TinyException;
 using AssertException = net.obteren.util.AssertException;
 using Convert = net.obteren.util.Convert;
-using ElementBody = net.obteren.document.element.ElementBody;
 using ElementCell = net.obteren.document.element.table.ElementCell;
 using ElementTable = net.obteren.document.element.table.ElementTable;
 using ElementTableProps = net.obteren.document.element.table.ElementTableProps;

@@ -1,10 +1,8 @@
 using System;
-using Font = net.obteren.document.Font;
 namespace net.obteren.format.pptx
 {
 using TinyException = net.obteren.env.xml.TinyException;
 using TinyDocument = net.obteren.env.xml.TinyDocument;
-using XSLPrs = net.obteren.env.xml.XSLPrs;
 
 /// <summary>
 /// <g:source path="format/pptx/PptxControl.java" />

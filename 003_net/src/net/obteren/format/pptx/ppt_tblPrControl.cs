@@ -1,5 +1,4 @@
 using System;
-using Font = net.obteren.document.Font;
 namespace net.obteren.format.pptx
 {
 using TinyElement = net.obteren.env.xml.TinyElement;

@@ -1,5 +1,4 @@
 using System;
-using Font = net.obteren.document.Font;
 namespace net.obteren.format.pptx
 {
 using TinyException = net.obteren.env.xml.TinyException;

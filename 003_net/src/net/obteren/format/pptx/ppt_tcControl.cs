@@ -1,11 +1,9 @@
 using System;
-using Font = net.obteren.document.Font;
 namespace net.obteren.format.pptx
 {
 using TinyDocument = net.obteren.env.xml.TinyDocument;
 using TinyException = net.obteren.env.xml.TinyException;
 using AssertException = net.obteren.util.AssertException;
-using ElementBody = net.obteren.document.element.ElementBody;
 using ElementCell = net.obteren.document.element.table.ElementCell;
 using ParaStyle = net.obteren.document.ParaStyle;
 using Integer = java.lang.Integer;

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
-using net.obteren.document.element.art;
 using net.obteren.format;
 using net.obteren.util.xml;
 using ikvm.runtime;

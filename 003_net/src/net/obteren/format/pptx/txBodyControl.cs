@@ -1,4 +1,3 @@
-using net.obteren.formats.rtf;
 using System.Runtime.CompilerServices;
 using net.obteren.format;
 using net.obteren.env.xml;
