@@ -481,6 +481,11 @@ namespace net.obteren.format.pptx
 			map.put("a:noFill", noFill);
 			map.put("a:solidFill", solidFill);
 			map.put("a:pattFill", pattFill);
+			// A gradient fill sets no map, so the children of its a:gsLst, a:path and a:lin are
+			// looked up in the map it is in.
+			map.put("a:lin", new ppt_linControl());
+			map.put("a:tileRect", new ppt_tileRectControl());
+			map.put("a:fillToRect", new ppt_fillToRectControl());
 			return map;
 		}
 
@@ -568,7 +573,6 @@ namespace net.obteren.format.pptx
 			{
 				TinyDocument frag = endFragment(parser);
 				parser.shapeOn.setContentDoc(frag);
-				((GraphicFrame)parser.shapeOn).getGraphic().setContentDoc(frag);
 				if (parser.pictOn is ElementChartBase)
 				{
 					parser.pictOn.setSpTree(parser.shapeTreeOn);
@@ -584,12 +588,19 @@ namespace net.obteren.format.pptx
 			}
 		}
 
-		/// <summary>a:graphic of a graphic frame.</summary>
+		/// <summary>a:graphic of a graphic frame: its markup is kept with the frame.</summary>
 		internal class graphicControl : PptxControl
 		{
 			internal override void startElement(PptxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
+				startFragment(parser);
 				parser.setProcessControl(ppt_graphicMap);
+			}
+
+			internal override void endElement(PptxParser parser, string name)
+			{
+				TinyDocument frag = endFragment(parser);
+				((GraphicFrame)parser.shapeOn).getGraphic().setContentDoc(frag);
 			}
 		}
 

@@ -114,9 +114,16 @@ namespace net.obteren.format.pptx
 
 		/// <summary>
 		/// The colour of a scheme colour: the master's colour map names the theme colour (bg1 is
-		/// lt1...), which the current theme gives.
+		/// lt1...), which the current theme gives; black if the theme has no such colour.
 		/// </summary>
 		internal virtual RgbColor getThemeColor(TinyElement schemeClr)
+		{
+			RgbColor rgb = resolveSchemeColor(schemeClr);
+			return rgb == null ? new RgbColor() : rgb;
+		}
+
+		/// <returns> the theme colour of a scheme colour, null if the theme has none. </returns>
+		private RgbColor resolveSchemeColor(TinyElement schemeClr)
 		{
 			string val = schemeClr.getAttribute("val");
 			if (val == null)
@@ -141,7 +148,7 @@ namespace net.obteren.format.pptx
 			if ("a:sysClr".Equals(tag))
 				return RgbColor.fromHexCode(clr.getAttribute("lastClr"));
 			if ("a:schemeClr".Equals(tag))
-				return getThemeColor(clr);
+				return resolveSchemeColor(clr);
 			return null;
 		}
 
