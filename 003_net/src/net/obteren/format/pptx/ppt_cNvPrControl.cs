@@ -327,7 +327,8 @@ namespace net.obteren.format.pptx
         internal override void startElement(PptxParser parser, System.String elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
         {
             // The child elements set parser.colorOn and colorOnNoFill, and endElement applies them
-            // to the current table style's cell background.
+            // to the current table style's cell background; each fill starts as not empty.
+            parser.colorOnNoFill = false;
             parser.setProcessControl(PptxParser.ppt_fillMap);
         }
 

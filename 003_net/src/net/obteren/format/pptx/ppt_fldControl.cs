@@ -61,9 +61,11 @@ internal class ppt_fldControl : PptxControl {
     
     internal override void endElement(PptxParser pptxParser, string name) {
         // Only a recognised slide-number field is emitted; other field types add nothing here.
+        // It is emitted once: the next field starts without one.
         if (pptxParser.fieldOn != null) {
             pptxParser.posOn().paraOn.getElementBody().add(pptxParser.posOn().charPara);
             pptxParser.posOn().paraOn.getElementBody().add(pptxParser.fieldOn);
+            pptxParser.fieldOn = null;
         }
     }
 }
