@@ -447,8 +447,8 @@ namespace net.obteren.format.pptx
 		}
 
 		/// <summary>
-		/// Gives the run what it inherits and does not set itself: size, bold and italic from the
-		/// run defaults of its layout, master and presentation.
+		/// Gives the run its size, bold and italic: what its own run properties set, else what the
+		/// run defaults of its shape, layout, master and presentation give.
 		/// </summary>
 		internal virtual void buildInheritedCharNonTable()
 		{
@@ -457,14 +457,23 @@ namespace net.obteren.format.pptx
 				return;
 			TinyElement rPr = ndR == null ? null : (TinyElement)ndR.selectSingleNode(PptxControl.pptxNamespaces, "./a:rPr");
 			TinyElement defRPr = getAppliedDefRPr();
-			if (rPr == null || !rPr.containsAttribute("sz"))
-				posOn().setCharOnFontSize(getTextSizeForShape());
-			if (defRPr == null)
-				return;
-			if ((rPr == null || !rPr.containsAttribute("b")) && defRPr.containsAttribute("b"))
-				chr.setBold(OfficeMLParserBase.isTrueAttribute(defRPr.getAttribute("b")) ? ToggleProp.ON : ToggleProp.OFF);
-			if ((rPr == null || !rPr.containsAttribute("i")) && defRPr.containsAttribute("i"))
-				chr.setItalic(OfficeMLParserBase.isTrueAttribute(defRPr.getAttribute("i")) ? ToggleProp.ON : ToggleProp.OFF);
+			string sz = runAttribute(rPr, defRPr, "sz");
+			posOn().setCharOnFontSize(sz == null ? presentationOn.get_defaultTextStyle_lvl1pPr_defaultFontSize() : java.lang.Integer.parseInt(sz));
+			string b = runAttribute(rPr, defRPr, "b");
+			if (b != null)
+				chr.setBold(OfficeMLParserBase.isTrueAttribute(b) ? ToggleProp.ON : ToggleProp.OFF);
+			string i = runAttribute(rPr, defRPr, "i");
+			if (i != null)
+				chr.setItalic(OfficeMLParserBase.isTrueAttribute(i) ? ToggleProp.ON : ToggleProp.OFF);
+		}
+
+		private static string runAttribute(TinyElement rPr, TinyElement defRPr, string name)
+		{
+			if (rPr != null && rPr.containsAttribute(name))
+				return rPr.getAttribute(name);
+			if (defRPr != null && defRPr.containsAttribute(name))
+				return defRPr.getAttribute(name);
+			return null;
 		}
 
 		/// <summary>
