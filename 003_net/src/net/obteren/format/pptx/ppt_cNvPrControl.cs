@@ -327,7 +327,8 @@ namespace net.obteren.format.pptx
         internal override void startElement(PptxParser parser, System.String elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
         {
             // The child elements set parser.colorOn and colorOnNoFill, and endElement applies them
-            // to the current table style's cell background.
+            // to the current table style's cell background; each fill starts as not empty.
+            parser.colorOnNoFill = false;
             parser.setProcessControl(PptxParser.ppt_fillMap);
         }
 
@@ -338,7 +339,7 @@ namespace net.obteren.format.pptx
             // tint again.
             if (parser.colorOn.getThemeTint() != null)
             {
-                HSLColor hsl = new HSLColor(parser.colorOn.getRgbColor(parser.doc.getHeader().getTheme(), null));
+                net.obteren.document.HSLColor hsl = new net.obteren.document.HSLColor(parser.colorOn.getRgbColor(parser.doc.getHeader().getTheme(), null));
                 hsl.tint(parser.colorOn.getDrawingMLThemeTintPct());
                 parser.colorOn = new ColorProperty(hsl.getRGBColor());
             }
