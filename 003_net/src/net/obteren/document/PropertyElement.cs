@@ -16,7 +16,7 @@ namespace net.obteren.document
 		{
 		}
 
-		public abstract object getElement(global::net.obteren.document.therest.IPropParent ipp);
+		public abstract object getElement(global::net.obteren.document.IPropParent ipp);
 
 		/// <summary>
 		/// False by default; only a subclass that overrides it reports a list index.

@@ -109,7 +109,20 @@ namespace net.obteren.document.element
 
 		public abstract int getType();
 
-		public abstract Element duplicate(int copyMode, int copyFlags);
+		// Java declares duplicate abstract here and each class returns its own type; the converted
+		// classes hold that narrower duplicate beside an IKVM bridge under a hashed name, which is
+		// the override of this one. A class may instead override duplicate itself.
+		public virtual Element duplicate(int copyMode, int copyFlags)
+		{
+			return __nc300ce21ddeb9bdf232e1829(copyMode, copyFlags);
+		}
+
+		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+		[Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]
+		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			throw new IncompatibleClassChangeError(new StringBuilder().append(getClass().getName()).append(".duplicate is abstract").toString());
+		}
 
 		public virtual Element getParent()
 		{
@@ -364,6 +377,20 @@ namespace net.obteren.document.element
 			this.status = src.status;
 			this.parent = src.parent;
 			this.docHeader = src.docHeader;
+		}
+
+		// Builds an element from its stored state. A null field keeps the default, except that an
+		// element stored with no id gets a fresh one.
+		protected internal Element(net.obteren.document.atweb.ElementFields fields)
+		{
+			this.referenceId = fields.referenceId != null ? fields.referenceId.intValue() : (nextReferenceId++);
+			if (fields.status != null)
+			{
+				this.status = fields.status.byteValue();
+			}
+			this.prev = fields.prev;
+			this.next = fields.next;
+			this.parent = fields.parent;
 		}
 
 		internal virtual void assign(Element a)

@@ -190,7 +190,7 @@ namespace net.obteren.document.element
 		[Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]
 		[LineNumberTable(20)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			// Forwards to duplicate so callers typed against Element get the same copy.
 			return duplicate(i1, i2);

@@ -270,6 +270,13 @@ namespace net.obteren.document.element
 		    }
 		}
 
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
+		}
+
 		/// <summary>
 		/// Test two elements for equality (for the purpose of eliminating unneeded duplicates).
 		/// </summary>

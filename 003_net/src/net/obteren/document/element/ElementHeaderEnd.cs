@@ -59,7 +59,7 @@ namespace net.obteren.document.element
 		}
 
 		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic), EditorBrowsable(EditorBrowsableState.Never), LineNumberTable(19), MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			// Forwards to duplicate so callers holding an Element get an ElementHeaderEnd.
 			return duplicate(i1, i2);

@@ -64,7 +64,7 @@ namespace net.obteren.document.element
 		}
 
 		[LineNumberTable(21), Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic), EditorBrowsable(EditorBrowsableState.Never), MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			// Forwards to duplicate so callers holding an Element get an ElementImportEnd.
 			return duplicate(i1, i2);

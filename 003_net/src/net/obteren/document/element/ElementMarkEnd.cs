@@ -72,7 +72,7 @@ namespace net.obteren.document.element {
 		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic)]
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		[global::IKVM.Attributes.LineNumberTable((ushort)21)]
-		public virtual net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2) {
+		public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2) {
 			return duplicate(i1, i2);
 		}
 		

@@ -1487,7 +1487,7 @@ namespace net.obteren.document.element
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic)]
         [global::IKVM.Attributes.LineNumberTable(48)]
-        public virtual global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
         {
             // This bridge lets callers typed against Element reach the typed duplicate().
             return this.duplicate(i1, i2);

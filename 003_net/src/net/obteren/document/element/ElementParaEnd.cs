@@ -75,7 +75,7 @@ namespace net.obteren.document.element
 		[LineNumberTable(21)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		[Modifiers(Modifiers.Synthetic | Modifiers.Bridge | Modifiers.Public)]
-		public virtual net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			// Forwards the base-typed duplicate call to the typed overload.
 			return duplicate(i1, i2);

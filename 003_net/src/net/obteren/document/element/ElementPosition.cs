@@ -92,6 +92,18 @@ namespace net.obteren.document.element
 			yPos = src.yPos;
 		}
 
+		protected internal ElementPosition(net.obteren.document.atweb.ElementPositionFields fields) : base(fields)
+		{
+			if (fields.xPos != null)
+				xPos = fields.xPos.intValue();
+			if (fields.yPos != null)
+				yPos = fields.yPos.intValue();
+		}
+
+		protected ElementPosition(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+		{
+		}
+
 		/// <summary>hashes the position.</summary>
 		/// <remarks>hashes the position.</remarks>
 		public override int hashCode()

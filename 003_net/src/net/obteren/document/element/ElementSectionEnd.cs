@@ -62,7 +62,7 @@ namespace net.obteren.document.element
 		[Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		[LineNumberTable(22)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			// Lets callers holding an Element get the same copy that duplicate returns.
 			return duplicate(i1, i2);

@@ -107,6 +107,13 @@ namespace net.obteren.document.element.content_control
 			// copyProps is not used; only copyBody controls how much is copied.
 			return new net.obteren.document.element.content_control.ElementContentControl(this, copyBody);
 		}
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
+		}
 		
 		/// <summary>
 		/// This returns the next page break element in this document. We need this method as all header/footers used together should

@@ -64,6 +64,13 @@ namespace net.obteren.document.element.content_control
 		{
 			return new net.obteren.document.element.content_control.ElementContentControlCheckBox(this, copyBody);
 		}
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
+		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(new byte[] { 28, 104, 99, 162, 121, 103, 104, 103, 107, 152, 130, 194, 110, 108, 194, 111, 113, 111 })]

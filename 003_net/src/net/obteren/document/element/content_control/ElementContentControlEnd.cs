@@ -67,7 +67,7 @@ namespace net.obteren.document.element.content_control
         {
             22
         })]
-        public virtual net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int copyProps, int copyBody)
+        public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int copyProps, int copyBody)
         {
             return this.duplicate(copyProps, copyBody);
         }

@@ -50,6 +50,13 @@ namespace net.obteren.document.element.field
             return new ElementFieldForm(this, copyBody);
         }
 
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+        [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+        public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        {
+        	return duplicate(i1, i2);
+        }
+
         /// <summary>
         /// Settings come from the field-settings XML. With null XML the field stays enabled with no
         /// name; an I/O failure while loading is rethrown as a template parse error.

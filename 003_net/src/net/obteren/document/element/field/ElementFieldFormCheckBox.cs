@@ -116,6 +116,13 @@ namespace net.obteren.document.element.field
             return new ElementFieldFormCheckBox(this, copyBody);
         }
 
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+        [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+        public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        {
+        	return duplicate(i1, i2);
+        }
+
         /// <summary>
         /// Builds a box from the symbol text: height is half the font ascent, converted from points
         /// to twips, and width equals height. The box is then squared around its middle; with width

@@ -20,7 +20,7 @@ namespace net.obteren.document.element.field
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		[LineNumberTable(24)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			return duplicate(i1, i2);
 		}

@@ -36,6 +36,13 @@ public virtual ElementFieldUnknown duplicate(int copyProps, int copyBody)
         return new ElementFieldUnknown(this, copyBody);
     }
 
+[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+{
+	return duplicate(i1, i2);
+}
+
     [LineNumberTable(68)]
 [MethodImpl(MethodImplOptions.NoInlining)]
 public override string toString()

@@ -78,7 +78,7 @@ namespace net.obteren.document.element.table
         [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Bridge | IKVM.Attributes.Modifiers.Synthetic)]
         [IKVM.Attributes.LineNumberTable(25)]
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
         {
             // Forwards to duplicate so callers of the base signature get an ElementCellEnd.
             return this.duplicate(i1, i2);

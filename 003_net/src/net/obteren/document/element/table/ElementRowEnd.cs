@@ -82,7 +82,7 @@ namespace net.obteren.document.element.table
         }
 
         [MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(0x19), Modifiers(Modifiers.Synthetic | Modifiers.Bridge | Modifiers.Public), EditorBrowsable(EditorBrowsableState.Never)]
-        public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
         {
             // Forwards to duplicate so callers typed against Element get a row end copy.
             return this.duplicate(i1, i2);

@@ -102,7 +102,7 @@ namespace net.obteren.document.element.table
         [Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]
         [EditorBrowsable(EditorBrowsableState.Never)]
         [LineNumberTable(27)]
-        public virtual net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
         {
             return (net.obteren.document.element.Element) duplicate(i1, i2);
         }

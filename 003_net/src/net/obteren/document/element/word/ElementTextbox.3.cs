@@ -392,7 +392,7 @@ namespace net.obteren.document.element.word {
 			body = new ListBody(this);
 		}
 
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1,int i2) { return duplicate(i1,i2); }
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1,int i2) { return duplicate(i1,i2); }
 		protected ElementTextbox(SerializationInfo info, StreamingContext context) : base(info, context) {}
 		/// <summary>
 		/// These defaults are shared instances, so callers should not change the objects that the
