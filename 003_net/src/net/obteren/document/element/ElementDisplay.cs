@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.Serialization;
 using IKVM.Attributes;
 using java.lang;

@@ -8,6 +8,14 @@ namespace net.obteren.document.element.powerpoint;
 public class ElementSlide : ElementSection
 {
 	/// <summary>
+	/// A slide with the page setup of the section src (its headers copied when copyHeaders).
+	/// </summary>
+	public ElementSlide(ElementSection src, bool copyHeaders)
+		: base(src, copyHeaders)
+	{
+	}
+
+	/// <summary>
 	/// Deserialization constructor; a slide is restored the same way as its section base.
 	/// </summary>
 	[HideFromJava]
