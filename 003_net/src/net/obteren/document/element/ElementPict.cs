@@ -624,7 +624,7 @@ namespace net.obteren.document.element
 		/// stretched bitmap from the box's edges, null for the whole box).
 		/// </summary>
 		[System.Serializable]
-		public class ElementStretch : Object, Serializable.__Interface, ISerializable
+		public class ElementStretch : Object, java.io.Serializable.__Interface, ISerializable
 		{
 			private EdgeProperty fillRect;
 
