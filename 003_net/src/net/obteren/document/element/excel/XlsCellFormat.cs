@@ -16,7 +16,7 @@ namespace net.obteren.document.element.excel
     /// </summary>
     [Implements(new string[] { "java.io.Serializable" })]
     [Serializable]
-    public class XlsCellFormat : java.lang.Object, java.io.Serializable.__Interface, ISerializable
+    public class XlsCellFormat : java.lang.Object, Serializable.__Interface, ISerializable
     {
         private IntProperty fill;
 

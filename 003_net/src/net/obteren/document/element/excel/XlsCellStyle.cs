@@ -16,7 +16,7 @@ namespace net.obteren.document.element.excel
     /// </summary>
     [Implements(new string[] { "java.io.Serializable" })]
     [Serializable]
-    public sealed class XlsCellStyle : java.lang.Object, java.io.Serializable.__Interface, ISerializable
+    public sealed class XlsCellStyle : java.lang.Object, Serializable.__Interface, ISerializable
     {
         [Modifiers(Modifiers.Private | Modifiers.Final)]
         private string name;

@@ -19,7 +19,7 @@ namespace net.obteren.document.element.excel
     {
         "java.io.Serializable"
     })]
-    public sealed class XlsFont : java.lang.Object, java.io.Serializable.__Interface, ISerializable
+    public sealed class XlsFont : java.lang.Object, Serializable.__Interface, ISerializable
     {
         internal FontAttributes fontValue;
 
