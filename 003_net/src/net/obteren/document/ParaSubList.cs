@@ -68,7 +68,7 @@ namespace net.obteren.document
 
 		private net.obteren.document.element.ElementParaProps paraProps;
 
-		public net.obteren.document.element.HorzAlignProperty align;
+		public net.obteren.document.HorzAlignProperty align;
 
 		private IntProperty suffix;
 
@@ -594,7 +594,7 @@ namespace net.obteren.document
 			return numFmt;
 		}
 		
-		public virtual net.obteren.document.element.HorzAlignProperty getJustify()
+		public virtual net.obteren.document.HorzAlignProperty getJustify()
 		{
 			return align;
 		}
@@ -610,7 +610,7 @@ namespace net.obteren.document
 			return legal;
 		}
 		
-		public virtual net.obteren.document.element.IntProperty getLvlRestart()
+		public virtual net.obteren.document.IntProperty getLvlRestart()
 		{
 			return lvlRestart;
 		}

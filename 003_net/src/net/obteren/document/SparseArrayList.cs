@@ -4,7 +4,6 @@ using ikvm.runtime;
 using IKVM.Attributes;
 
 using net.obteren.env;
-using net.obteren.document.style;
 using net.obteren.util;
 using net.obteren.document.element;
 using net.obteren.document.element.table;

@@ -1,6 +1,5 @@
 using net.obteren.env;
 using net.obteren.util;
-using net.obteren.document.style;
 using IKVM.Attributes;
 
 namespace net.obteren.document

@@ -30,7 +30,7 @@ namespace net.obteren.document
 
 		private int sectInd;
 
-		private net.obteren.document.element.IElementBody elemBody;
+		private net.obteren.document.IElementBody elemBody;
 
 		private net.obteren.document.TableIterator.BODY_MODE bodyMode;
 
@@ -189,7 +189,7 @@ namespace net.obteren.document
 			bodyMode = mode;
 		}
 
-		public virtual net.obteren.document.element.IElementBody getElemBody()
+		public virtual net.obteren.document.IElementBody getElemBody()
 		{
 			return elemBody;
 		}
@@ -256,7 +256,7 @@ namespace net.obteren.document
 
 		[LineNumberTable(new byte[] {160, 75, 232, 159, 147, 231, 86, 231, 160, 89, 103, 
 			113, 145, 103, 114, 103, 103, 107, 107})]
-		public TableIterator(net.obteren.document.element.IElementBody elem)
+		public TableIterator(net.obteren.document.IElementBody elem)
 		{
 			sectInd = MODE_MAIN_BODY;
 			sectMode = MODE_MAIN_BODY;

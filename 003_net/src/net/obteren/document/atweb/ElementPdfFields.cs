@@ -17,7 +17,7 @@ namespace net.obteren.document.atweb
 	public class ElementPdfFields : ElementFields
 	{
 		public java.io.InputStream data;
-		public net.obteren.format.pdf.output.pdf.PdfReader reader;
+		public com.itextpdf.text.pdf.PdfReader reader;
 		public java.lang.Integer numPages;
 		public java.util.List bookmarks;
 		public net.obteren.tags.BaseTag tag;

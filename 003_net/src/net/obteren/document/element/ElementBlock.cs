@@ -8,7 +8,6 @@ using java.io;
 using java.lang;
 using net.obteren.document.element.drawing;
 using net.obteren.env;
-using net.obteren.env.util;
 using net.obteren.env.xml;
 using net.obteren.format.pptx;
 using org.apache.commons.lang3.builder;

@@ -13,6 +13,10 @@ namespace net.obteren.document.element
 	[Serializable]
 	public partial class ElementBreak : Element, IElementParaBreak
 	{
+		internal int breakType;
+		internal bool inNextPara;
+		internal bool inPrevPara;
+
 		public virtual int getBreakType()
 		{
 			return breakType;

@@ -10,6 +10,9 @@ namespace net.obteren.document.element
 	[Serializable]
 	public partial class ElementEoln : ElementLine
 	{
+		internal int breakType;
+		internal int clear;
+
 		/// <summary>
 		/// Break kind; 2 means soft, and toString prints every other value as hard.
 		/// </summary>

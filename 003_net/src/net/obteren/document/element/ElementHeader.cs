@@ -11,6 +11,9 @@ namespace net.obteren.document.element
 	[Serializable]
 	public partial class ElementHeader : Element
 	{
+		internal global::net.obteren.document.PageHeader header;
+		internal int headerInd;
+
 		public virtual int getHeaderInd()
 		{
 			return headerInd;

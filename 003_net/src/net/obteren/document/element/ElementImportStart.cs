@@ -11,6 +11,8 @@ namespace net.obteren.document.element
 	[Serializable]
 	public partial class ElementImportStart : Element
 	{
+		internal string filename;
+
 		[LineNumberTable(new byte[]
 		{
 			159,

@@ -14,6 +14,10 @@ namespace net.obteren.document.element
 	[Serializable]
 	public partial class ElementLink : Element
 	{
+		internal int linkType;
+		internal string rId;
+		internal string url;
+
 		[LineNumberTable(new byte[]
 		{
 			64,

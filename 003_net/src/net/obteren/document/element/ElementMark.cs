@@ -1,6 +1,9 @@
 namespace net.obteren.document.element {
 	[System.Serializable]
 	public partial class ElementMark : net.obteren.document.element.Element {
+		internal string name;
+		internal string text;
+
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]

@@ -8,18 +8,18 @@ using java.io;
 using java.lang;
 using java.util;
 using net.obteren.env;
-using net.obteren.env.io;
-using net.obteren.env.sys;
 using net.obteren.env.xml;
-using net.obteren.sys;
 using net.obteren.util;
-using net.obteren.xml;
 
 namespace net.obteren.document.element
 {
 	[Serializable]
 	public partial class ElementObject : ElementPict
 	{
+		internal int embedIndex;
+		internal int templateType;
+		internal string xmlObject;
+
 		[SpecialName]
 		public static void awyi()
 		{

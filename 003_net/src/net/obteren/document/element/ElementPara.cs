@@ -175,8 +175,8 @@ namespace net.obteren.document.element
             // The text is built by walking the whole body with DocIterator, so text inside nested
             // elements is included in document order.
             global::java.lang.StringBuilder t = new global::java.lang.StringBuilder();
-            global::net.obteren.document.element.DocIterator.barg();
-            for (var it = new global::net.obteren.document.element.DocIterator(body); it.hasNext(); )
+            global::net.obteren.document.DocIterator.barg();
+            for (var it = new global::net.obteren.document.DocIterator(body); it.hasNext(); )
             {
                 global::net.obteren.document.element.Element elem = it.next();
                 // Text runs are added exactly as stored.
@@ -1021,8 +1021,8 @@ namespace net.obteren.document.element
         })]
         public virtual bool matchingBackground(global::net.obteren.document.element.ElementPara paraBrdr)
         {
-            global::net.obteren.document.element.Background my = getProps().getCalculatedBackground();
-            global::net.obteren.document.element.Background them = paraBrdr.getProps().getCalculatedBackground();
+            global::net.obteren.document.Background my = getProps().getCalculatedBackground();
+            global::net.obteren.document.Background them = paraBrdr.getProps().getCalculatedBackground();
             // This is false when this paragraph has no background color or pattern, even if the
             // other one also has none. Two unset backgrounds therefore never match.
             return (my.getColorBackground() != null && my.getColorBackground().equals(them.getColorBackground()) && my.getColorPattern() != null && my.getColorPattern().equals(them.getColorPattern()));
@@ -1061,8 +1061,8 @@ namespace net.obteren.document.element
             // non-text, non-tag elements are dropped.
             var b = new global::java.lang.StringBuilder();
             b.append("<p>");
-            global::net.obteren.document.element.DocIterator.barg();
-            for (var it = new global::net.obteren.document.element.DocIterator(body); it.hasNext(); )
+            global::net.obteren.document.DocIterator.barg();
+            for (var it = new global::net.obteren.document.DocIterator(body); it.hasNext(); )
             {
                 global::net.obteren.document.element.Element elem = it.next();
                 // Text is added exactly as stored, while tag text is passed through
@@ -1143,9 +1143,9 @@ namespace net.obteren.document.element
             // An empty or missing body has no blocks.
             if (body == null || body.size() == 0)
                 return false;
-            global::net.obteren.document.element.DocIterator.barg();
+            global::net.obteren.document.DocIterator.barg();
             // DocIterator also reaches nested elements, so blocks inside other elements are found.
-            for (var it = new global::net.obteren.document.element.DocIterator(body); it.hasNext(); )
+            for (var it = new global::net.obteren.document.DocIterator(body); it.hasNext(); )
             {
                 global::net.obteren.document.element.Element elem = it.next();
                 if (elem is global::net.obteren.document.element.ElementBlock)
@@ -1168,8 +1168,8 @@ namespace net.obteren.document.element
         {
             if (body == null || body.size() == 0)
                 return false;
-            global::net.obteren.document.element.DocIterator.barg();
-            for (var it = new global::net.obteren.document.element.DocIterator(body); it.hasNext(); )
+            global::net.obteren.document.DocIterator.barg();
+            for (var it = new global::net.obteren.document.DocIterator(body); it.hasNext(); )
             {
                 global::net.obteren.document.element.Element elem = it.next();
                 if (elem is global::net.obteren.document.element.ElementBlock)
@@ -1202,8 +1202,8 @@ namespace net.obteren.document.element
             // When the paragraph has a parent of type 58, blocks with status 1 are skipped.
             bool noTBOnDynamicSect = getParentOfType(58) != null;
             global::net.obteren.document.element.ElementBlock block = null;
-            global::net.obteren.document.element.DocIterator.barg();
-            for (var it = new global::net.obteren.document.element.DocIterator(body); it.hasNext(); )
+            global::net.obteren.document.DocIterator.barg();
+            for (var it = new global::net.obteren.document.DocIterator(body); it.hasNext(); )
             {
                 global::net.obteren.document.element.Element elem = it.next();
                 if (elem is global::net.obteren.document.element.ElementBlock)

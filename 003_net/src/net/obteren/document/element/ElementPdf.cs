@@ -10,6 +10,14 @@ namespace net.obteren.document.element
 	[Implements(new[] { "net.obteren.document.element.IElementParaBreak" })]
 	public partial class ElementPdf : net.obteren.document.element.Element, IElementParaBreak
 	{
+		internal global::java.util.List bookmarks;
+		internal global::java.io.InputStream data;
+		internal bool inNextPara;
+		internal bool inPrevPara;
+		internal int numPages;
+		internal global::com.itextpdf.text.pdf.PdfReader reader;
+		internal global::net.obteren.tags.BaseTag tag;
+
 		[Throws(new[] { "java.io.IOException", "net.obteren.env.InvalidImportException" })]
 		[LineNumberTable(new byte[] { 159, 176, 104, 103, 135, 118, 107, 113, 191, 9, 2, 97, 146 })]
 		public ElementPdf(net.obteren.tags.BaseTag tag, global::java.io.InputStream @is)

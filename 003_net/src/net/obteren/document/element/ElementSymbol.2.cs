@@ -8,6 +8,9 @@ namespace net.obteren.document.element
 	[Serializable]
 public partial class ElementSymbol:ElementDisplay
 	{
+	internal bool display;
+	internal int symbol;
+
 		
 		/// <summary> Get the type of symbol being used (see content.dataitem.ElementSymbolFields.setSymbol for a
 		/// list of symbol types.

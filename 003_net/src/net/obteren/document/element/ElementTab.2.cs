@@ -6,6 +6,10 @@ namespace net.obteren.document.element
 	[Serializable]
 public partial class ElementTab:Element
 	{
+	internal bool absolute;
+	internal char relativeTo;
+	internal int width;
+
 		public ElementTab(ElementTab src) : base(src)
 		{
 			

@@ -5,9 +5,14 @@ namespace net.obteren.document.element.content_control
 	[IKVM.Attributes.Implements(new string[] { "net.obteren.document.IElementBody", "net.obteren.document.element.IElementPageBreak" })]
 	public partial class ElementContentControl : net.obteren.document.element.content_control.ElementContentControlBase, net.obteren.document.IElementBody, net.obteren.document.element.IElementPageBreak
 	{
+		internal global::net.obteren.document.ListBody body;
+		internal bool enabled;
+		internal string name;
+		internal string udtGuid;
+
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 183, 235, 46, 231, 83, 104, 140, 103, 134, 150, 123, 99, 182, 123, 127, 7, 116, 123, 127, 2, 113, 114, 148, 252, 70, 226, 60, 129, 101, 167 })]
-		public ElementContentControl(int mode, string sdtPr, string sdtEndPr, net.obteren.document.element.ListBody body) : base(mode, sdtPr, sdtEndPr)
+		public ElementContentControl(int mode, string sdtPr, string sdtEndPr, net.obteren.document.ListBody body) : base(mode, sdtPr, sdtEndPr)
 		{
 			enabled = true;
 			this.body = body;
@@ -77,12 +82,12 @@ namespace net.obteren.document.element.content_control
 			switch (copyBody)
 			{
 				
-				case 0:  body = new net.obteren.document.element.ListBody(this); break;
+				case 0:  body = new net.obteren.document.ListBody(this); break;
 				
 				
 				// The new list holds the same Element objects as the source, so changing one of
 				// those elements changes it in both copies.
-				case 1:  body = new net.obteren.document.element.ListBody(src.body, this); break;
+				case 1:  body = new net.obteren.document.ListBody(src.body, this); break;
 				
 				
 				case 3:  
@@ -150,7 +155,7 @@ namespace net.obteren.document.element.content_control
 		/// <returns> the element corresponding to this.</returns>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 121, 162, 118, 123, 102, 123, 99, 113, 123, 99, 113, 123, 99, 113, 123, 99, 113, 123, 99, 113, 123, 99, 114, 123, 99, 207, 159, 28, 97, 133 })]
-		public static net.obteren.document.element.content_control.ElementContentControl factory(int mode, bool multiLine, string sdtPr, string sdtEndPr, net.obteren.document.element.ListBody body)
+		public static net.obteren.document.element.content_control.ElementContentControl factory(int mode, bool multiLine, string sdtPr, string sdtEndPr, net.obteren.document.ListBody body)
 		{
 			// Only text and rich-text controls take the multi-line flag.
 			int multiLineFlag = multiLine ? 1 : 0;
@@ -251,7 +256,7 @@ namespace net.obteren.document.element.content_control
 		/// </summary>
 		/// <returns> the body.
 		/// @throws XmlReportException Any error processing the request. </returns>
-		public virtual net.obteren.document.element.ListBody getElementBody()
+		public virtual net.obteren.document.ListBody getElementBody()
 		{
 			return this.body;
 		}
@@ -310,7 +315,7 @@ namespace net.obteren.document.element.content_control
 			// extent.
 			RectangleInt r = null;
 			// get bounds of items within contentcontrol...
-			net.obteren.document.element.DocIterator iter = new net.obteren.document.element.DocIterator(body);
+			net.obteren.document.DocIterator iter = new net.obteren.document.DocIterator(body);
 			while (iter.hasNext())
 			{
 				net.obteren.document.element.Element el = iter.next();

@@ -5,9 +5,11 @@ namespace net.obteren.document.element.content_control
 	[IKVM.Attributes.Implements(new string[] { "net.obteren.document.element.IElementFormCheckBox" })]
 	public partial class ElementContentControlCheckBox : net.obteren.document.element.content_control.ElementContentControlForm, net.obteren.document.element.IElementFormCheckBox
 	{
+		internal bool @checked;
+
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 172, 173, 150, 123, 102, 123, 102, 113, 107, 98, 108, 255, 40, 70, 226, 61, 129, 133 })]
-		public ElementContentControlCheckBox(int mode, string sdtPr, string sdtEndPr, net.obteren.document.element.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
+		public ElementContentControlCheckBox(int mode, string sdtPr, string sdtEndPr, net.obteren.document.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
 		{
 			try
 			{
@@ -82,7 +84,7 @@ namespace net.obteren.document.element.content_control
 			if (r == null)
 				return null;
 			// checkbox is full width...
-			net.obteren.document.element.DocIterator iter = new net.obteren.document.element.DocIterator(body);
+			net.obteren.document.DocIterator iter = new net.obteren.document.DocIterator(body);
 			while (iter.hasNext())
 			{
 				net.obteren.document.element.Element el = iter.next();

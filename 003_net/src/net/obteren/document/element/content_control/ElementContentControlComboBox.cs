@@ -7,6 +7,9 @@ namespace net.obteren.document.element.content_control
     [global::IKVM.Attributes.Implements(new string[] { "net.obteren.document.element.IElementFormDropDown" })]
     public partial class ElementContentControlComboBox : ElementContentControlForm, net.obteren.document.element.IElementFormDropDown, net.obteren.document.element.IElementForm
     {
+        internal int indexResult;
+        internal string[] items;
+
         // Reads the combo box choices from the w:comboBox list items in sdtPr, then finds which
         // choice equals the text the body currently holds. On any mapped Java exception the
         // control ends up with no choices; other exceptions propagate.
@@ -55,7 +58,7 @@ namespace net.obteren.document.element.content_control
                 // Text runs are joined with no separator, so runs "Ap" and "ple" match a choice
                 // "Apple".
                 string text = "";
-                net.obteren.document.element.content_control.DocIterator docIterator = new net.obteren.document.element.content_control.DocIterator(body);
+                net.obteren.document.DocIterator docIterator = new net.obteren.document.DocIterator(body);
                 while (docIterator.hasNext())
                 {
                     net.obteren.document.element.Element element = docIterator.next();
@@ -231,8 +234,8 @@ namespace net.obteren.document.element.content_control
             extent.height = global::IKVM.Runtime.ByteCodeHelper.f2i((float)((float)extent.height * 1.25f));
             net.obteren.document.element.ElementText elementText = null;
             net.obteren.document.element.ElementChar elementChar = null;
-            net.obteren.document.element.content_control.DocIterator.barg();
-            net.obteren.document.element.content_control.DocIterator docIterator = new net.obteren.document.element.content_control.DocIterator(this.body);
+            net.obteren.document.DocIterator.barg();
+            net.obteren.document.DocIterator docIterator = new net.obteren.document.DocIterator(this.body);
             while (docIterator.hasNext())
             {
                 net.obteren.document.element.Element element = docIterator.next();

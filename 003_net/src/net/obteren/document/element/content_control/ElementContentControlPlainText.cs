@@ -7,6 +7,8 @@ namespace net.obteren.document.element.content_control
     [global::IKVM.Attributes.Implements(new string[] { "net.obteren.document.element.IElementFormText" })]
     public partial class ElementContentControlPlainText : net.obteren.document.element.content_control.ElementContentControlForm, net.obteren.document.element.IElementFormText, net.obteren.document.element.IElementForm
     {
+        internal string text;
+
         // The default text is the body's top-level text runs joined in order, with '\n' for each
         // line element, e.g. runs "a", line, "b" give "a\nb".
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.LineNumberTable(new byte[]

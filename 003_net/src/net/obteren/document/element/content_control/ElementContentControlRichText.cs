@@ -11,6 +11,8 @@ namespace net.obteren.document.element.content_control
 	[Serializable]
 	public class ElementContentControlRichText : ElementContentControlPlainText
 	{
+		internal string text;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(39)]
 		public virtual ElementContentControlRichText duplicate(int copyProps, int copyBody)

@@ -3,7 +3,6 @@ using java.lang;
 using net.obteren.document.element.drawing;
 using net.obteren.env;
 using net.obteren.tags;
-using net.obteren.tags.docx;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
@@ -14,6 +13,8 @@ namespace net.obteren.document.element.content_control
 	[Serializable]
 	public partial class ElementContentControlTag : ElementContentControlBase, IElementWithTag
 	{
+		internal global::net.obteren.tags.BaseTag tag;
+
 		// The copy shares the same tag object as the source, not a copy of it.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]

@@ -9,7 +9,6 @@ using net.obteren.chart;
 using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.xmlreport;
-using net.obteren.xmlreport.exp;
 using ikvm.@internal;
 using IKVM.Attributes;
 using IKVM.Runtime;

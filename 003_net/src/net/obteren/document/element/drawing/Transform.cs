@@ -5,7 +5,6 @@ using net.obteren.chart;
 
 using java.lang;
 
-using net.obteren.document.shape;
 
 using net.obteren.document.element.drawing;
 

@@ -7,7 +7,7 @@ namespace net.obteren.document.element.excel
 	/// unspecified so that merges can skip it.
 	/// </summary>
 	[Serializable]
-	public class CellProtectionProperty : net.obteren.document.element.excel.Property
+	public class CellProtectionProperty : net.obteren.document.Property
 	{
 		//////////////////////////////////////////////////////////////////////
 		// ATTRIBUTES

@@ -17,6 +17,8 @@ namespace net.obteren.document.element.field
     public partial class ElementFieldEnd 
       : ElementPsuedoEnd
     {
+        internal global::net.obteren.document.element.field.ElementField field;
+
         /// <summary>
         /// Marks where a field ends and points back to the field that opened it, so the end can be
         /// paired with its start.

@@ -13,6 +13,10 @@ namespace net.obteren.document.element.field
     [Serializable]
     public partial class ElementFieldForm : ElementField, IElementForm
     {
+        internal bool enabled;
+        internal string ffData;
+        internal string name;
+
 		/// <summary>
 		/// Reads a WordprocessingML on/off property at the given path. Returns the default when the
 		/// element is missing or its value is empty; "1", "on" and "true" in any case mean true,

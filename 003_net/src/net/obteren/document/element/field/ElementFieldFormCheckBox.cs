@@ -15,6 +15,11 @@ namespace net.obteren.document.element.field
 	[Serializable]
 	public partial class ElementFieldFormCheckBox : ElementFieldForm, IElementFormCheckBox
 	{
+		internal int @checked;
+		internal bool defaultState;
+		internal int size;
+		internal bool sizeAuto;
+
         protected internal ElementFieldFormCheckBox(System.String ffData, ElementChar charField, System.String instrText, ListBody body) : base(ffData, charField, instrText, body)
 		{
 			// State 2 means the XML gave no checked element, so isChecked falls back to the

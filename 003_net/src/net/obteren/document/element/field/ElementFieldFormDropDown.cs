@@ -16,6 +16,10 @@ namespace net.obteren.document.element.field
 	[Serializable]
 	public class ElementFieldFormDropDown : ElementFieldForm, IElementFormDropDown
 	{
+		internal int indexDefault;
+		internal int indexResult;
+		internal string[] listEntries;
+
 		[LineNumberTable(new byte[]
 		{
 		159, 175, 109, 99, 108, 193, 118, 150, 121, 113,

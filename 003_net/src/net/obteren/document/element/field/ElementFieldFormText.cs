@@ -16,6 +16,11 @@ namespace net.obteren.document.element.field
 	[Serializable]
 	public class ElementFieldFormText : ElementFieldForm, IElementFormText
 	{
+		internal string defaultText;
+		internal string fieldType;
+		internal string format;
+		internal int maxLength;
+
 		[LineNumberTable(new byte[]
 		{
 		159, 181, 109, 99, 129, 118, 150, 99, 108, 150,

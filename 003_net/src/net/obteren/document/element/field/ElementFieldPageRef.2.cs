@@ -12,7 +12,6 @@ using IKVM.Runtime;
 using net.obteren.document.element;
 using net.obteren.document.element.field;
 using net.obteren.util;
-using net.obteren.xmlreport.data;
 using System.Runtime.Serialization;
 using Exception=System.Exception;
 using String=System.String;
@@ -27,6 +26,9 @@ namespace net.obteren.document.element.field
 	[Serializable]
 	public class ElementFieldPageRef : ElementField 
 	{
+		internal bool hyperlink;
+		internal string name;
+
 		/// <summary>
 		/// Copies the destination name, hyperlink flag and paragraph from the source. The paragraph
 		/// reference is shared with the source rather than duplicated, so both fields point at the

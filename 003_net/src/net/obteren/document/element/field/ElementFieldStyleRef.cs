@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using net.obteren.document.model;
 using IKVM.Attributes;
 using IKVM.Runtime;
 using java.lang;

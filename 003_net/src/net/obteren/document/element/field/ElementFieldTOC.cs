@@ -5,6 +5,14 @@ namespace net.obteren.document.element.field
 	public partial class ElementFieldTOC:
 		ElementField
 	{
+		internal int headingEndLevel;
+		internal int headingStartLevel;
+		internal bool hyperlink;
+		internal global::java.util.Map mapStyles;
+		internal int method;
+		internal string sepText;
+		internal bool showPageNum;
+
 
 		public ElementFieldTOC(ElementFieldTOC src, int copyMode):
 			base(src, copyMode)

@@ -12,7 +12,6 @@ using IKVM.Runtime;
 using net.obteren.document.element;
 using net.obteren.document.element.field;
 using net.obteren.util;
-using net.obteren.xmlreport.data;
 using System.Runtime.Serialization;
 using Exception=System.Exception;
 using String=System.String;
@@ -27,6 +26,8 @@ namespace net.obteren.document.element.field
 	[Serializable]
 	public class ElementFieldTag : ElementField 
 	{
+		internal global::java.lang.StringBuffer tag;
+
 		/// <summary>
 		/// Returns null when no tag is set; otherwise returns the tag's string form.
 		/// </summary>

@@ -12,7 +12,6 @@ using IKVM.Runtime;
 using net.obteren.document.element;
 using net.obteren.document.element.field;
 using net.obteren.util;
-using net.obteren.xmlreport.data;
 using System.Runtime.Serialization;
 using Exception=System.Exception;
 using String=System.String;
@@ -26,6 +25,9 @@ namespace net.obteren.document.element.field
 	[Serializable]
 	public class ElementFieldText : ElementField 
 	{
+		internal string format;
+		internal string text;
+
 		/// <summary>
 		/// Copies the text and format strings from the source; the base class copies the rest.
 		/// </summary>

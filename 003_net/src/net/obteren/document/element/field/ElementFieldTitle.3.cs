@@ -12,7 +12,6 @@ using IKVM.Runtime;
 using net.obteren.document.element;
 using net.obteren.document.element.field;
 using net.obteren.util;
-using net.obteren.xmlreport.data;
 using System.Runtime.Serialization;
 using Exception=System.Exception;
 using String=System.String;

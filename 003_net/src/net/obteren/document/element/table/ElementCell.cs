@@ -11,7 +11,7 @@ using net.obteren.env.xml;
 using net.obteren.tags;
 using net.obteren.util;
 using net.obteren.util.datetime;
-using net.obteren.util.ExcelReference;
+using Range = net.obteren.util.ExcelReference.Range;
 using net.obteren.xmlreport.layout;
 using org.apache.commons.lang3;
 
@@ -20,6 +20,26 @@ namespace net.obteren.document.element.table
 	[System.Serializable]
 	public partial class ElementCell : Element, IElementPageBreak, ICachePropParent
 	{
+		internal global::net.obteren.document.ListBody body;
+		internal byte cellType;
+		internal int columnIndex;
+		internal global::net.obteren.document.RectangleInt crop;
+		internal bool firstCell;
+		internal string formula;
+		internal global::net.obteren.document.Hyperlink hyperlink;
+		internal bool lastCell;
+		internal bool lastVertMerged;
+		internal short numHorzMerge;
+		internal short numVertMerge;
+		internal global::net.obteren.document.element.table.ElementCellProps props;
+		internal global::net.obteren.util.ExcelReference.Range range;
+		internal global::net.obteren.document.RectangleInt rect;
+		internal global::net.obteren.document.PointInt sourceCell;
+		internal global::net.obteren.env.xml.TinyElement tcPr;
+		internal global::net.obteren.env.xml.TinyElement txBody;
+		internal object value;
+		internal int yMaxLineOn;
+
 		public virtual int getColumnIndex()
 		{
 			return columnIndex;

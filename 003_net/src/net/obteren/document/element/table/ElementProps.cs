@@ -96,7 +96,7 @@ namespace net.obteren.document.element.table
         public abstract bool isSubList();
 
         [HideFromJava]
-        public abstract net.obteren.document.element.ParaSubList getSubList();
+        public abstract net.obteren.document.ParaSubList getSubList();
 
         public virtual void setWidthTwips(int twipsWidth)
         {

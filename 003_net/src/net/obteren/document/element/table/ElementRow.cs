@@ -11,6 +11,14 @@ namespace net.obteren.document.element.table {
 
     [Serializable]
     public partial class ElementRow : Element, IElementPageBreak, ICachePropParent {
+        internal bool breakWithin;
+        internal bool duplicatedHeader;
+        internal bool hidden;
+        internal int pageBreak;
+        internal global::net.obteren.document.element.table.ElementRowProps props;
+        internal global::net.obteren.document.RectangleInt rect;
+        internal int rowIndex;
+
         //=================================================================
         // Public Methods
 

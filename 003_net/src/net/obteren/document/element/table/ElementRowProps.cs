@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 namespace net.obteren.document.element.table
 {
 	[Serializable]
-	public class ElementRowProps : net.obteren.document.ElementProps, net.obteren.document.IPropParent
+	public class ElementRowProps : net.obteren.document.element.table.ElementProps, net.obteren.document.IPropParent
 	{
 		private static readonly net.obteren.document.HorzAlignProperty DEFAULT_HORZ_ALIG;
 		private java.lang.Boolean keepTogether;
@@ -18,12 +18,12 @@ namespace net.obteren.document.element.table
 		private int cellsAfter;
 		private int twipsAfter;
 		private java.lang.Integer cellSpacing;
-		private net.obteren.document.element.table.ConditionalStyleProps conditionalStyleProps;
-		private net.obteren.util.CacheBoolean cacheKeepTogether;
-		private net.obteren.util.CacheBoolean cacheKeepWithNext;
-		private net.obteren.util.CacheBoolean cacheHeader;
+		private net.obteren.document.ConditionalStyleProps conditionalStyleProps;
+		private net.obteren.document.element.CacheBoolean cacheKeepTogether;
+		private net.obteren.document.element.CacheBoolean cacheKeepWithNext;
+		private net.obteren.document.element.CacheBoolean cacheHeader;
 		private net.obteren.document.HorzAlignProperty cacheAlign;
-		private net.obteren.util.CacheInteger cacheCellSpacing;
+		private net.obteren.document.element.CacheInteger cacheCellSpacing;
 
 		public ElementRowProps(net.obteren.document.element.table.ElementRow parent)
 		{
@@ -31,7 +31,7 @@ namespace net.obteren.document.element.table
 			ctor();
 		}
 
-		public ElementRowProps(net.obteren.document.element.table.ElementRow parent, net.obteren.document.element.table.ElementRowProps src) : base((net.obteren.document.ElementProps)src)
+		public ElementRowProps(net.obteren.document.element.table.ElementRow parent, net.obteren.document.element.table.ElementRowProps src) : base((net.obteren.document.element.table.ElementProps)src)
 		{
 			this.parent = parent;
 			ctor();
@@ -43,14 +43,14 @@ namespace net.obteren.document.element.table
 			// This constructor takes a plain property parent, so elements and other props objects
 			// are rejected here; they go through the ElementRow constructors, which set parent
 			// instead.
-			net.obteren.util.AssertException._assert(!(propParent is net.obteren.document.element.Element || propParent is net.obteren.document.ElementProps));
+			net.obteren.util.AssertException._assert(!(propParent is net.obteren.document.element.Element || propParent is net.obteren.document.element.table.ElementProps));
 			this.propParent = propParent;
 			ctor();
 		}
 
-		public ElementRowProps(net.obteren.document.IPropParent propParent, net.obteren.document.element.table.ElementRowProps src) : base((net.obteren.document.ElementProps)src)
+		public ElementRowProps(net.obteren.document.IPropParent propParent, net.obteren.document.element.table.ElementRowProps src) : base((net.obteren.document.element.table.ElementProps)src)
 		{
-			net.obteren.util.AssertException._assert(!(propParent is net.obteren.document.element.Element || propParent is net.obteren.document.ElementProps));
+			net.obteren.util.AssertException._assert(!(propParent is net.obteren.document.element.Element || propParent is net.obteren.document.element.table.ElementProps));
 			this.propParent = propParent;
 			ctor();
 			assign(src);
@@ -67,7 +67,7 @@ namespace net.obteren.document.element.table
 				return cacheHeader.getValue().booleanValue();
 
 			java.lang.Boolean header = (java.lang.Boolean)getObjectProperty(new HeaderElement(this), java.lang.Boolean.FALSE);
-			cacheHeader = new net.obteren.util.CacheBoolean(header);
+			cacheHeader = new net.obteren.document.element.CacheBoolean(header);
 			return header.booleanValue();
 		}
 
@@ -195,12 +195,12 @@ namespace net.obteren.document.element.table
 			cacheCellSpacing = null;
 		}
 
-		public virtual net.obteren.document.element.table.ConditionalStyleProps getConditionalStyleProps()
+		public virtual net.obteren.document.ConditionalStyleProps getConditionalStyleProps()
 		{
 			return conditionalStyleProps;
 		}
 
-		public virtual void setConditionalStyleProps(net.obteren.document.element.table.ConditionalStyleProps conditionalStyleProps)
+		public virtual void setConditionalStyleProps(net.obteren.document.ConditionalStyleProps conditionalStyleProps)
 		{
 			this.conditionalStyleProps = conditionalStyleProps;
 		}
@@ -485,7 +485,7 @@ namespace net.obteren.document.element.table
 				return cacheKeepWithNext.getValue().booleanValue();
 
 			java.lang.Boolean keepWithNext = (java.lang.Boolean)getObjectProperty(new KeepWithNextElement(this), java.lang.Boolean.FALSE);
-			cacheKeepWithNext = new net.obteren.util.CacheBoolean(keepWithNext);
+			cacheKeepWithNext = new net.obteren.document.element.CacheBoolean(keepWithNext);
 			return keepWithNext.booleanValue();
 		}
 
@@ -495,7 +495,7 @@ namespace net.obteren.document.element.table
 				return cacheKeepTogether.getValue().booleanValue();
 
 			java.lang.Boolean keepTogether = (java.lang.Boolean)getObjectProperty(new KeepTogetherElement(this), java.lang.Boolean.FALSE);
-			cacheKeepTogether = new net.obteren.util.CacheBoolean(keepTogether);
+			cacheKeepTogether = new net.obteren.document.element.CacheBoolean(keepTogether);
 			return keepTogether.booleanValue();
 		}
 
@@ -616,7 +616,7 @@ namespace net.obteren.document.element.table
 				return cacheCellSpacing.getValue().intValue();
 
 			java.lang.Integer cellSpacing = (java.lang.Integer)getObjectProperty(new CellSpacingElement(this), java.lang.Integer.valueOf(0));
-			cacheCellSpacing = new net.obteren.util.CacheInteger(cellSpacing);
+			cacheCellSpacing = new net.obteren.document.element.CacheInteger(cellSpacing);
 			return cellSpacing.intValue();
 		}
 

@@ -30,6 +30,17 @@ namespace net.obteren.document.element.table
     [Serializable]
     public partial class ElementTable : ElementAbsPosition, IElementPageBreak, ICachePropParent
     {
+        internal global::java.util.List columnAutoWidths;
+        internal int level;
+        internal bool needsFix;
+        internal int numHeaderRows;
+        internal global::net.obteren.env.xml.TinyElement nvGraphicFramePr;
+        internal global::net.obteren.document.element.table.ElementTableProps props;
+        internal bool rowsReversed;
+        internal int slideBreakNumber;
+        internal global::net.obteren.format.pptx.ShapeTree spTree;
+        internal global::net.obteren.env.xml.TinyElement tableProps;
+
 
         #region methods
         /// Returns the last row in the table.

@@ -6,7 +6,7 @@ using org.apache.commons.lang3.builder;
 namespace net.obteren.document.element.table
 {
     [Serializable]
-    public partial class ElementTableEnd : net.obteren.document.element.table.ElementPsuedoEnd
+    public partial class ElementTableEnd : net.obteren.document.element.ElementPsuedoEnd
     {
         /// <summary>
         /// Links this end marker to the table it closes; getStartElement returns that table.

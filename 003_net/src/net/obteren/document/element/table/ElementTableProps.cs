@@ -5,12 +5,9 @@ using net.obteren.document;
 using net.obteren.document.element;
 using net.obteren.document.element.drawing;
 using net.obteren.document.element.table;
-using net.obteren.document.element.xml;
 using net.obteren.env;
 using net.obteren.util;
 using net.obteren.xmlreport;
-using net.obteren.xmlreport.drawing;
-using net.obteren.xmlreport.paramtype;
 
 namespace net.obteren.document.element.table
 {

@@ -19,6 +19,8 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public partial class ElementAlternateContent : Element, IElementBody
 	{
+		internal global::net.obteren.document.ListBody body;
+
 		// A body that starts empty; the choice is expected at index 0 and the fallback at index 1.
 		[LineNumberTable(new byte[]
 		{

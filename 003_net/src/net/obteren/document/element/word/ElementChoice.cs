@@ -19,6 +19,11 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public partial class ElementChoice : Element, IElementBody
 	{
+		internal global::net.obteren.document.ListBody body;
+		internal string choiceRequires;
+		internal global::java.util.Map mapIds;
+		internal string xml;
+
 		[LineNumberTable(new byte[]
 		{
 			159, 175, 104, 107,

@@ -5,7 +5,7 @@ using IKVM.Attributes;
 namespace net.obteren.document.element.word
 {
     [Serializable]
-    public partial class ElementChoiceEnd : net.obteren.document.element.table.ElementPsuedoEnd
+    public partial class ElementChoiceEnd : net.obteren.document.element.ElementPsuedoEnd
     {
         /// <summary>
         /// Links this end marker to the choice it closes; getStartElement returns that choice.

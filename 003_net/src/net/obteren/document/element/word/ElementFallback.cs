@@ -19,6 +19,9 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public partial class ElementFallback : Element, IElementBody
 	{
+		internal global::net.obteren.document.ListBody body;
+		internal string xml;
+
 		[LineNumberTable(new byte[]
 		{
 			159, 170, 104, 108,

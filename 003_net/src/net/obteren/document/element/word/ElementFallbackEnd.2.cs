@@ -5,7 +5,7 @@ using IKVM.Attributes;
 namespace net.obteren.document.element.word
 {
     [Serializable]
-    public partial class ElementFallbackEnd : net.obteren.document.element.table.ElementPsuedoEnd
+    public partial class ElementFallbackEnd : net.obteren.document.element.ElementPsuedoEnd
     {
         /// <summary>
         /// Links this end marker to the fallback it closes; getStartElement returns that fallback.

@@ -10,6 +10,10 @@ namespace net.obteren.document.element.word
     [Implements(new string[] { "net.obteren.document.IElementBody" })]
     public partial class ElementFootnote : net.obteren.document.element.Element, net.obteren.document.IElementBody
     {
+        internal global::net.obteren.document.ListBody body;
+        internal int id;
+        internal global::java.lang.Integer type;
+
         public virtual bool isClaimed()
         {
             return claimed;
@@ -36,7 +40,7 @@ namespace net.obteren.document.element.word
             this.id = id;
         }
 
-        public virtual net.obteren.document.element.ListBody getElementBody()
+        public virtual net.obteren.document.ListBody getElementBody()
         {
             return body;
         }
@@ -68,7 +72,7 @@ namespace net.obteren.document.element.word
         {
             this.id = id;
             type = Integer.valueOf(3);
-            body = new net.obteren.document.element.ListBody((net.obteren.document.element.Element) this);
+            body = new net.obteren.document.ListBody((net.obteren.document.element.Element) this);
             marker = Integer.toString(id);
         }
 
@@ -181,7 +185,7 @@ namespace net.obteren.document.element.word
                 id = fields.id.intValue();
             if (fields.type != null)
                 type = fields.type;
-            body = new net.obteren.document.element.ListBody((net.obteren.document.element.Element) this);
+            body = new net.obteren.document.ListBody((net.obteren.document.element.Element) this);
         }
 
         [Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]

@@ -18,6 +18,8 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public class ElementFootnoteBlock : Element, IElementBody
 	{
+		internal global::net.obteren.document.ListBody body;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 181, 105, 101, 115 })]
 		public ElementFootnoteBlock(ElementFootnoteBlock src) : base((Element)src)

@@ -15,6 +15,8 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public class ElementFootnoteRef : ElementDisplay
 	{
+		internal int id;
+
 		public virtual void setId(int id)
 		{
 			this.id = id;

@@ -13,6 +13,9 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public class ElementFootnoteReference : ElementDisplay
 	{
+		internal global::net.obteren.document.BoolProperty customMarkFollow;
+		internal int id;
+
 		public virtual int getId()
 		{
 			return id;

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using IKVM.Runtime;
 using net.obteren.env;
-using net.obteren.utility;
 namespace net.obteren.document.element.word
 {
 	[Serializable]

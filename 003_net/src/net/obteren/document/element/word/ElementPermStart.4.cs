@@ -15,6 +15,11 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public class ElementPermStart : ElementPerm
 	{
+		internal global::net.obteren.document.IntProperty colFirst;
+		internal global::net.obteren.document.IntProperty colLast;
+		internal global::net.obteren.document.StringProperty ed;
+		internal global::net.obteren.document.StringProperty edGrp;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 175, 105, 113, 113, 113, 113 })]
 		public ElementPermStart(ElementPermStart src) : base((ElementPerm)src)

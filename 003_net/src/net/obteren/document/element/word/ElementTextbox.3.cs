@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using net.obteren.xmlProps;
 using net.obteren.document.element.drawing;
 using net.obteren.env.xml;
 using net.obteren.format.pptx;
@@ -9,6 +8,20 @@ using IKVM.Attributes;
 namespace net.obteren.document.element.word {
 	[Serializable]
 	public partial class ElementTextbox : ElementBlock, IElementBody {
+		internal global::net.obteren.document.ListBody body;
+		internal global::net.obteren.document.BoolProperty fitShapeToText;
+		internal global::net.obteren.document.StringProperty id;
+		internal global::net.obteren.document.StringProperty idx;
+		internal global::net.obteren.document.element.drawing.EdgeProperty inset;
+		internal global::net.obteren.document.BoolProperty insetModeAuto;
+		internal global::net.obteren.document.element.word.LayoutFlowProperty layoutFlow;
+		internal global::net.obteren.document.StringProperty nextTextbox;
+		internal int slideBreakNumber;
+		internal global::net.obteren.format.pptx.ShapeTree spTree;
+		internal global::net.obteren.document.element.word.TextAnchorProperty textAnchor;
+		internal global::net.obteren.env.xml.TinyElement txBody;
+		internal global::net.obteren.document.StringProperty type;
+
 
 		/// <summary>
 		/// Previous box in the linked text chain, or null when this box starts the chain or has not
