@@ -270,6 +270,24 @@ namespace net.obteren.document
     [global::IKVM.Attributes.Implements(new string[] { "java.io.Serializable" })]
     public sealed class TableStyleProps : BaseStyleProps, global::java.io.Serializable.__Interface
     {
+        // The first/last row/column flags of the base, under the hashed names this class reads them by.
+        private global::java.lang.Boolean baqe
+        {
+        	get { return firstCol; }
+        }
+        private global::java.lang.Boolean baqf
+        {
+        	get { return firstRow; }
+        }
+        private global::java.lang.Boolean baqg
+        {
+        	get { return lastCol; }
+        }
+        private global::java.lang.Boolean baqh
+        {
+        	get { return lastRow; }
+        }
+
         [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Private)]
         // ReSharper disable once InconsistentNaming
         private global::java.lang.Boolean dontRowBand;

@@ -16,6 +16,12 @@ namespace net.obteren.tags
 	[Serializable]
 	public abstract class BaseTag : net.obteren.document.element.Element, Tag
 	{
+		// Class initialisation (the IKVM static-init hook callers trigger).
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Static)]
+		public static void bdqp()
+		{
+		}
+
 		internal static net.obteren.env.Logger logger;
 
 		public const int PARAM_MODE_UNKNOWN = -1;

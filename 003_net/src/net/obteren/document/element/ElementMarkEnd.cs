@@ -1,6 +1,8 @@
 namespace net.obteren.document.element {
 	[System.Serializable]
 	public partial class ElementMarkEnd : net.obteren.document.element.Element {
+		internal net.obteren.document.element.ElementMark mark;
+
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 

@@ -9,6 +9,8 @@ namespace net.obteren.document.element
 	[Serializable]
 	public partial class ElementParaEnd : net.obteren.document.element.ElementPsuedoEnd
 	{
+		internal net.obteren.document.element.ElementPara para;
+
 		/// <summary>
 		/// May return null, because the constructor stores whatever paragraph it is given.
 		/// </summary>

@@ -43,6 +43,12 @@ namespace net.obteren.document.element {
 	 */
 	[Serializable]
 	public partial class ElementParaProps : java.lang.Object, IPropParent, IBorderProps {
+		// Class initialisation (the IKVM static-init hook callers trigger).
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Static)]
+		public static void bawh()
+		{
+		}
+
 
 		#region Constants
 

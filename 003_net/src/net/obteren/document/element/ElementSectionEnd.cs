@@ -8,6 +8,8 @@ namespace net.obteren.document.element
 	[Serializable]
 	public class ElementSectionEnd : ElementPsuedoEnd
 	{
+		internal ElementSection section;
+
 		[LineNumberTable(new byte[] { 159, 173, 104, 103 })]
 		public ElementSectionEnd(ElementSection section)
 		{

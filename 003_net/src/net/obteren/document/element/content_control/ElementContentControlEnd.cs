@@ -6,6 +6,8 @@ namespace net.obteren.document.element.content_control
     [Serializable]
     public partial class ElementContentControlEnd : net.obteren.document.element.ElementPsuedoEnd
     {
+        internal net.obteren.document.element.content_control.ElementContentControl control;
+
         /// <summary>
         /// End marker of a content control. It holds a reference to the start control and does not
         /// copy it.

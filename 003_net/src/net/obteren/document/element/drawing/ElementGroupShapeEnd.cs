@@ -11,6 +11,8 @@ namespace net.obteren.document.element.drawing
     public class ElementGroupShapeEnd
         : ElementPsuedoEnd
     {
+        internal ElementGroupShape start;
+
         /// <summary>
         /// Create an instance for a marker element denoting where a group shape (e.g., array) is completed.
         /// </summary>

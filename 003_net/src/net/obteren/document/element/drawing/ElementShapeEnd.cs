@@ -12,6 +12,8 @@ namespace net.obteren.document.element.drawing
 	[Serializable]
 	public class ElementShapeEnd : ElementPsuedoEnd
 	{
+		internal ElementShape startElement;
+
 		/// <summary>
 		/// Holds a reference to the start element rather than a copy, so the end tag always
 		/// resolves to the same shape object as its start.

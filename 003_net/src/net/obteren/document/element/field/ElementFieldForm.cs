@@ -13,6 +13,9 @@ namespace net.obteren.document.element.field
     [Serializable]
     public partial class ElementFieldForm : ElementField, IElementForm
     {
+        // Whether the form field shows placeholder (pseudo) text rather than a result.
+        internal bool bbab;
+
         internal bool enabled;
         internal string ffData;
         internal string name;

@@ -24,6 +24,12 @@ namespace net.obteren.document.element.field
     [Serializable]
     public abstract class ElementFieldNumber : ElementField
     {
+        // Class initialisation (the IKVM static-init hook callers trigger).
+        [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Static)]
+        public static void bbag()
+        {
+        }
+
         public ElementFieldNumber() :
         base()
         {

@@ -13,6 +13,8 @@ namespace net.obteren.document.element.table
     [Serializable]
     public class ElementCellEnd : net.obteren.document.element.ElementPsuedoEnd
     {
+        internal ElementCell cell;
+
         [IKVM.Attributes.LineNumberTable(new byte[] { 159, 186, 105, 108 })]
         public ElementCellEnd(ElementCellEnd src)
             : base((Element)src)

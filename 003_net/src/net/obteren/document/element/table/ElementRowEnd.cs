@@ -11,6 +11,8 @@ namespace net.obteren.document.element.table
     [Serializable]
     public partial class ElementRowEnd : ElementPsuedoEnd
     {
+        internal ElementRow row;
+
         [MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[] { 
             159, 186, 105, 108
          })]

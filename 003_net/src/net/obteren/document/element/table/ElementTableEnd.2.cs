@@ -8,6 +8,8 @@ namespace net.obteren.document.element.table
     [Serializable]
     public partial class ElementTableEnd : net.obteren.document.element.ElementPsuedoEnd
     {
+        internal net.obteren.document.element.table.ElementTable table;
+
         /// <summary>
         /// Links this end marker to the table it closes; getStartElement returns that table.
         /// </summary>

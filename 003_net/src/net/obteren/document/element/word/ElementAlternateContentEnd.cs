@@ -1,6 +1,8 @@
 namespace net.obteren.document.element.word {
     [System.Serializable]
     public class ElementAlternateContentEnd : net.obteren.document.element.ElementPsuedoEnd {
+        internal net.obteren.document.element.word.ElementAlternateContent content;
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 173, 104, 103})]
         public ElementAlternateContentEnd(net.obteren.document.element.word.ElementAlternateContent content) {

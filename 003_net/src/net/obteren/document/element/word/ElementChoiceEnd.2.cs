@@ -7,6 +7,8 @@ namespace net.obteren.document.element.word
     [Serializable]
     public partial class ElementChoiceEnd : net.obteren.document.element.ElementPsuedoEnd
     {
+        internal net.obteren.document.element.word.ElementChoice choice;
+
         /// <summary>
         /// Links this end marker to the choice it closes; getStartElement returns that choice.
         /// </summary>

@@ -7,6 +7,8 @@ namespace net.obteren.document.element.word
     [Serializable]
     public partial class ElementFallbackEnd : net.obteren.document.element.ElementPsuedoEnd
     {
+        internal net.obteren.document.element.word.ElementFallback fallback;
+
         /// <summary>
         /// Links this end marker to the fallback it closes; getStartElement returns that fallback.
         /// </summary>

@@ -12,6 +12,8 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public class ElementFootnoteBlockEnd : ElementPsuedoEnd
 	{
+		internal ElementFootnoteBlock block;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 165, 104, 103 })]
 		public ElementFootnoteBlockEnd(ElementFootnoteBlock block)

@@ -12,6 +12,8 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public class ElementFootnoteEnd : ElementPsuedoEnd
 	{
+		internal ElementFootnote footnote;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 173, 104, 103 })]
 		public ElementFootnoteEnd(ElementFootnote footnote)

@@ -13,6 +13,8 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public class ElementFootnotesDocEnd : ElementPsuedoEnd
 	{
+		internal ElementFootnotesDoc doc;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 165, 104, 103 })]
 		public ElementFootnotesDocEnd(ElementFootnotesDoc doc)

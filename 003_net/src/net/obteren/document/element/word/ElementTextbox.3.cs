@@ -8,6 +8,12 @@ using IKVM.Attributes;
 namespace net.obteren.document.element.word {
 	[Serializable]
 	public partial class ElementTextbox : ElementBlock, IElementBody {
+		// The textbox ids of a linked chain (null when unset) and whether its end element was handled before the layout reached it.
+		internal java.lang.Integer _id;
+		internal java.lang.Integer firstInChainId;
+		internal java.lang.Integer sequence;
+		internal bool processedEndElementEarly;
+
 		internal global::net.obteren.document.ListBody body;
 		internal global::net.obteren.document.BoolProperty fitShapeToText;
 		internal global::net.obteren.document.StringProperty id;

@@ -4,6 +4,8 @@ using System.Runtime.Serialization;
 namespace net.obteren.document.element.word {
 	[Serializable]
 	public partial class ElementTextboxEnd : ElementPsuedoEnd {
+		internal ElementTextbox textbox;
+
 
 		/// <summary>
 		/// Closing marker that is paired with the textbox it ends; getStartElement returns that
