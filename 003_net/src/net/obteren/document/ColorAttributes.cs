@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using java = global::java;
 
 namespace net.obteren.document
 {

@@ -93,7 +93,7 @@ namespace net.obteren.document
 		/// all parent tabs).
 		/// </remarks>
 		/// <returns>the list (null if not set).</returns>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[LineNumberTable((ushort)242)]
 		public virtual TabsProperty getTabList()
 		{
@@ -114,7 +114,7 @@ namespace net.obteren.document
 		/// necessarily want to use the text formatting at that position so we leave it unchanged.
 		/// </remarks>
 		/// <returns>The bullet string for this paragraph (null if not set).</returns>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 			{
 				159, 44, 132, 104, 103, 227, 72, 103, 144, 99, 
@@ -195,7 +195,7 @@ namespace net.obteren.document
 		
 		/// <summary>Debug version.</summary>
 		/// <remarks>Debug version.</remarks>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
 			{
 				161, 162, 127, 42, 112, 63, 3, 134, 127, 22, 

@@ -434,5 +434,10 @@ namespace net.obteren.document
 			// A non-TabAttributes argument makes the cast throw.
 			return compareTo((TabAttributes) obj);
 		}
+
+		int global::System.IComparable.CompareTo(object obj)
+		{
+			return compareTo(obj);
+		}
 	}
 }

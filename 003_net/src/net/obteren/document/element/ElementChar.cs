@@ -10,7 +10,6 @@ using net.obteren.env.xml;
 using net.obteren.format.pptx;
 using net.obteren.xmlreport.layout;
 using net.obteren.xmlreport.xsnv;
-using v2;
 
 namespace net.obteren.document.element
 {

@@ -8,7 +8,7 @@ using net.obteren.document;
 
 namespace net.obteren.document.element
 {
-	[Serializable]
+	[System.Serializable]
 	public partial class ElementHeader : Element
 	{
 		internal global::net.obteren.document.PageHeader header;

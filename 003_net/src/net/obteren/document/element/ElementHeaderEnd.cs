@@ -11,7 +11,7 @@ namespace net.obteren.document.element
 	/// <summary>
 	/// Marks where a page-header's content ends; it holds no state of its own.
 	/// </summary>
-	[Serializable]
+	[System.Serializable]
 	public class ElementHeaderEnd : Element
 	{
 		[LineNumberTable(new byte[]

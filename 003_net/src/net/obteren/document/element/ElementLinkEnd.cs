@@ -8,7 +8,7 @@ using Serializable = System.SerializableAttribute;
 
 namespace net.obteren.document.element
 {
-	[Serializable]
+	[System.Serializable]
 	public class ElementLinkEnd : Element
 	{
 		[LineNumberTable(new byte[]

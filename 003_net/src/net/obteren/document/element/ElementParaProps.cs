@@ -108,6 +108,8 @@ namespace net.obteren.document.element {
 		private TabsProperty tabList;						// paragraph custom tabs
 
 		private IPropParent propParent;						// parent of this properties
+		private ElementPara parent;							// the paragraph these properties belong to, or null
+		private ElementChar rPr;							// run properties of the paragraph mark (bullet)
 
 		#endregion
 

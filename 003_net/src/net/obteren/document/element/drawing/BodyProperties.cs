@@ -6,7 +6,7 @@ namespace net.obteren.document.element.drawing
     /// Raw body-properties XML for a shape text body, kept as a verbatim string that may be null.
     /// </summary>
     [Serializable]
-    public class BodyProperties : Object
+    public class BodyProperties : java.lang.Object
     {
         string xml;
 

@@ -111,6 +111,54 @@ namespace net.obteren.document.element.excel
 			return builder.build();
 		}
 
+		/// <summary>The definition that covers the column index (from 0), or null.</summary>
+		public virtual Column tryGetColumn(int index)
+		{
+			return getColumn(index);
+		}
+
+		/// <summary>The number of the rightmost column a definition covers (counted from 1), 0 with none.</summary>
+		public virtual int getRightmostColumn()
+		{
+			return getMaxColumn() + 1;
+		}
+
+		/// <summary>The number of columns the definitions reach.</summary>
+		public virtual int size()
+		{
+			return getRightmostColumn();
+		}
+
+		/// <summary>
+		/// Deletes the column index (from 0): the definition that covers it shrinks by one column
+		/// (or goes), and the definitions right of it move one column left.
+		/// </summary>
+		public virtual void deleteColumn(int index)
+		{
+			int col = index + 1;
+			List result = new ArrayList();
+			Iterator it = columns.iterator();
+			while (it.hasNext())
+			{
+				Column column = (Column)it.next();
+				int min = column.getMin();
+				int max = column.getMax();
+				if (max < col)
+				{
+					result.add(column);
+				}
+				else if (min > col)
+				{
+					result.add(copy(column, min - 1, max - 1));
+				}
+				else if (min < max)
+				{
+					result.add(copy(column, min, max - 1));
+				}
+			}
+			columns = result;
+		}
+
 		/// <summary>Writes the cols element, when there are column definitions.</summary>
 		public virtual void writeTo(ITinyWriteElement worksheet)
 		{

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using net.obteren.env;
 using net.obteren.env.xml;
-using net.obteren.format.@params;
 using net.obteren.util;
 using net.obteren.format;
 using net.obteren.xmlreport;

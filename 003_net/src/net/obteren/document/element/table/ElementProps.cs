@@ -59,6 +59,15 @@ namespace net.obteren.document.element.table
         [HideFromJava]
         public abstract DocHeader getDocHeader();
 
+        // The elements these properties belong to (as far as they belong to one).
+        public abstract ElementCell getCell();
+
+        public abstract ElementRow getRow();
+
+        public abstract ElementTable getTable();
+
+        public abstract net.obteren.document.element.ElementPara getPara();
+
         [LineNumberTable(new byte[] {
             31, 109, 103, 127, 13, 63, 7
         }), MethodImpl(MethodImplOptions.NoInlining)]

@@ -5,6 +5,8 @@ namespace net.obteren.document.element.table
 	[Serializable]
 	public class ElementRowProps : net.obteren.document.element.table.ElementProps, net.obteren.document.IPropParent
 	{
+		internal net.obteren.document.element.table.ElementRow parent;
+
 		private static readonly net.obteren.document.HorzAlignProperty DEFAULT_HORZ_ALIG;
 		private java.lang.Boolean keepTogether;
 		private java.lang.Boolean keepWithNext;

@@ -2547,7 +2547,7 @@ namespace net.obteren.document.element.table
         /// @param numCols Number of columns to hide.
         /// @param colWidths The column grid.
         /// @param printRange The print range, or null.
-        public virtual void deleteHiddenRowsAndColumns(int rowStart, int numRows, int colStart, int numCols, TableGrid colWidths, ExcelReference.Range printRange)
+        public virtual void deleteHiddenRowsAndColumns(int rowStart, int numRows, int colStart, int numCols, net.obteren.document.element.excel.TableGrid colWidths, ExcelReference.Range printRange)
         {
             for (int r = rowStart; r < java.lang.Math.min(rowStart + numRows, getNumRows()); r++)
             {
