@@ -8,9 +8,12 @@ using net.obteren.document;
 
 namespace net.obteren.document.element
 {
-	[Serializable]
+	[System.Serializable]
 	public partial class ElementHeader : Element
 	{
+		internal global::net.obteren.document.PageHeader header;
+		internal int headerInd;
+
 		public virtual int getHeaderInd()
 		{
 			return headerInd;
@@ -85,7 +88,7 @@ namespace net.obteren.document.element
 		}
 
 		[LineNumberTable(21), Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic), EditorBrowsable(EditorBrowsableState.Never), MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			return duplicate(i1, i2);
 		}

@@ -43,6 +43,12 @@ namespace net.obteren.document.element {
 	 */
 	[Serializable]
 	public partial class ElementParaProps : java.lang.Object, IPropParent, IBorderProps {
+		// Class initialisation (the IKVM static-init hook callers trigger).
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Static)]
+		public static void bawh()
+		{
+		}
+
 
 		#region Constants
 
@@ -102,6 +108,8 @@ namespace net.obteren.document.element {
 		private TabsProperty tabList;						// paragraph custom tabs
 
 		private IPropParent propParent;						// parent of this properties
+		private ElementPara parent;							// the paragraph these properties belong to, or null
+		private ElementChar rPr;							// run properties of the paragraph mark (bullet)
 
 		#endregion
 

@@ -9,7 +9,6 @@ using net.obteren.chart;
 using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.xmlreport;
-using net.obteren.xmlreport.exp;
 using ikvm.@internal;
 using IKVM.Attributes;
 using IKVM.Runtime;
@@ -474,6 +473,13 @@ namespace net.obteren.document.element.drawing
         {
             // copyProps and copyBody are ignored, and a full copy is always made.
             return new ElementShape(this);
+        }
+
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+        [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+        public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        {
+        	return duplicate(i1, i2);
         }
 
         [Modifiers(Modifiers.Public | Modifiers.Super)]

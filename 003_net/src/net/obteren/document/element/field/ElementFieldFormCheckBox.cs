@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using net.obteren.env;
 using net.obteren.env.xml;
-using net.obteren.format.@params;
 using net.obteren.util;
 using net.obteren.format;
 using net.obteren.xmlreport;
@@ -15,6 +14,11 @@ namespace net.obteren.document.element.field
 	[Serializable]
 	public partial class ElementFieldFormCheckBox : ElementFieldForm, IElementFormCheckBox
 	{
+		internal int @checked;
+		internal bool defaultState;
+		internal int size;
+		internal bool sizeAuto;
+
         protected internal ElementFieldFormCheckBox(System.String ffData, ElementChar charField, System.String instrText, ListBody body) : base(ffData, charField, instrText, body)
 		{
 			// State 2 means the XML gave no checked element, so isChecked falls back to the
@@ -114,6 +118,13 @@ namespace net.obteren.document.element.field
         public virtual ElementFieldFormCheckBox duplicate(int copyProps, int copyBody)
         {
             return new ElementFieldFormCheckBox(this, copyBody);
+        }
+
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+        [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+        public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        {
+        	return duplicate(i1, i2);
         }
 
         /// <summary>

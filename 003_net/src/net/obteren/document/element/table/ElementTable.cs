@@ -30,6 +30,17 @@ namespace net.obteren.document.element.table
     [Serializable]
     public partial class ElementTable : ElementAbsPosition, IElementPageBreak, ICachePropParent
     {
+        internal global::java.util.List columnAutoWidths;
+        internal int level;
+        internal bool needsFix;
+        internal int numHeaderRows;
+        internal global::net.obteren.env.xml.TinyElement nvGraphicFramePr;
+        internal global::net.obteren.document.element.table.ElementTableProps props;
+        internal bool rowsReversed;
+        internal int slideBreakNumber;
+        internal global::net.obteren.format.pptx.ShapeTree spTree;
+        internal global::net.obteren.env.xml.TinyElement tableProps;
+
 
         #region methods
         /// Returns the last row in the table.
@@ -1568,6 +1579,13 @@ namespace net.obteren.document.element.table
             return new ElementTable(this, copyProps, copyBody, 0);
         }
 
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+        [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+        public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        {
+        	return duplicate(i1, i2);
+        }
+
         public virtual int getNumRowsPending()
         {
             return numRowsPending;
@@ -2529,7 +2547,7 @@ namespace net.obteren.document.element.table
         /// @param numCols Number of columns to hide.
         /// @param colWidths The column grid.
         /// @param printRange The print range, or null.
-        public virtual void deleteHiddenRowsAndColumns(int rowStart, int numRows, int colStart, int numCols, TableGrid colWidths, ExcelReference.Range printRange)
+        public virtual void deleteHiddenRowsAndColumns(int rowStart, int numRows, int colStart, int numCols, net.obteren.document.element.excel.TableGrid colWidths, ExcelReference.Range printRange)
         {
             for (int r = rowStart; r < java.lang.Math.min(rowStart + numRows, getNumRows()); r++)
             {

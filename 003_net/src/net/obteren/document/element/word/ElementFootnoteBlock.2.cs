@@ -18,6 +18,8 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public class ElementFootnoteBlock : Element, IElementBody
 	{
+		internal global::net.obteren.document.ListBody body;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 181, 105, 101, 115 })]
 		public ElementFootnoteBlock(ElementFootnoteBlock src) : base((Element)src)
@@ -39,6 +41,13 @@ namespace net.obteren.document.element.word
 			// the body even though the constructor already copied it with 0.
 			copy.body = Element.copyBody(copy, this.body, copyBody);
 			return copy;
+		}
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

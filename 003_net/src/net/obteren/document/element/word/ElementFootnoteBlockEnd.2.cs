@@ -12,6 +12,8 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public class ElementFootnoteBlockEnd : ElementPsuedoEnd
 	{
+		internal ElementFootnoteBlock block;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 165, 104, 103 })]
 		public ElementFootnoteBlockEnd(ElementFootnoteBlock block)
@@ -35,6 +37,13 @@ namespace net.obteren.document.element.word
 			// copyProps and copyBody have no effect; every duplicate is a plain copy that shares
 			// the block.
 			return new ElementFootnoteBlockEnd(this);
+		}
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
 		}
 
 		public override Element getStartElement()

@@ -13,6 +13,8 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public class ElementFootnotesDocEnd : ElementPsuedoEnd
 	{
+		internal ElementFootnotesDoc doc;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 165, 104, 103 })]
 		public ElementFootnotesDocEnd(ElementFootnotesDoc doc)
@@ -34,6 +36,13 @@ namespace net.obteren.document.element.word
 		{
 			// Both flags have no effect here.
 			return new ElementFootnotesDocEnd(this);
+		}
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
 		}
 
 		public override Element getStartElement()
