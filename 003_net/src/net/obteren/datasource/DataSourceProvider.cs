@@ -4,6 +4,20 @@ using IKVM.Attributes;
 namespace net.obteren.datasource {
     public interface DataSourceProvider {
 
+        /// <summary>
+        /// Provider names. NAME_XML and NAME_XML_1_0 are distinct values, so a lookup must use the
+        /// full string.
+        /// </summary>
+        public const string NAME_SQL = "sql";
+        public const string NAME_JSON = "json";
+        public const string NAME_JSON_XPATH = "json-xpath";
+        public const string NAME_LITERAL = "literal";
+        public const string NAME_ODATA = "odata";
+        public const string NAME_SFDC = "sfdc";
+        public const string NAME_XML = "xml";
+        public const string NAME_XML_1_0 = "xml_1_0";
+        public const string NAME_DATASET = "dataset";
+
         void setProperties(net.obteren.xmlreport.ReportProperties rp);
 
         /// <summary>
@@ -54,9 +68,8 @@ namespace net.obteren.datasource {
         int getQueryMode(string str, net.obteren.tags.BaseTag bt);
 
         /// <summary>
-        /// Provider names (the constants of the Java interface; a .NET interface for net48 cannot
-        /// hold them). NAME_XML and NAME_XML_1_0 are distinct values, so a lookup must use the full
-        /// string.
+        /// Copy of the provider names, hidden from Java callers. Each value must equal its namesake
+        /// above, or lookups by name diverge.
         /// </summary>
         [HideFromJava]
         public static class __Fields {
