@@ -88,5 +88,20 @@ namespace ikvm.extensions
 		{
 			return java.lang.String.instancehelper_compareToIgnoreCase(s, other);
 		}
+
+		public static int lastIndexOf(this string s, int ch)
+		{
+			return java.lang.String.instancehelper_lastIndexOf(s, ch);
+		}
+
+		public static bool equals(this object obj, object other)
+		{
+			return java.lang.Object.instancehelper_equals(obj, other);
+		}
+
+		public static bool matches(this string s, string regex)
+		{
+			return java.lang.String.instancehelper_matches(s, regex);
+		}
 	}
 }

@@ -491,5 +491,302 @@ namespace java.lang
 		{
 			return global::System.Text.Encoding.UTF8.GetBytes(s);
 		}
+
+		public static string format(string format, params object[] args)
+		{
+			return formatWith(global::System.Globalization.CultureInfo.CurrentCulture, format, args);
+		}
+
+		private static readonly Regex formatSpecifier = new Regex("%(\\d+\\$)?([-#+ 0,(<]*)?(\\d+)?(\\.\\d+)?([tT])?([a-zA-Z%])", RegexOptions.CultureInvariant);
+
+		// Java's Formatter: %[index$][flags][width][.precision]conversion, with the number symbols of the culture.
+		internal static string formatWith(global::System.Globalization.CultureInfo culture, string format, object[] args)
+		{
+			if (format == null)
+			{
+				throw new NullPointerException();
+			}
+			args = args ?? new object[] { null };
+			var text = new global::System.Text.StringBuilder();
+			int ordinary = 0;
+			int last = -1;
+			int index = 0;
+			while (index < format.Length)
+			{
+				int percent = format.IndexOf('%', index);
+				if (percent < 0)
+				{
+					text.Append(format, index, format.Length - index);
+					break;
+				}
+				text.Append(format, index, percent - index);
+				Match m = formatSpecifier.Match(format, percent);
+				if (!m.Success || m.Index != percent)
+				{
+					string rest = percent + 1 < format.Length ? format.Substring(percent + 1, 1) : "%";
+					throw new IllegalArgumentException("Unknown format conversion: '" + rest + "'");
+				}
+				index = m.Index + m.Length;
+				string flags = m.Groups[2].Value;
+				int width = m.Groups[3].Success ? int.Parse(m.Groups[3].Value, global::System.Globalization.CultureInfo.InvariantCulture) : -1;
+				int precision = m.Groups[4].Success ? int.Parse(m.Groups[4].Value.Substring(1), global::System.Globalization.CultureInfo.InvariantCulture) : -1;
+				char conversion = m.Groups[6].Value[0];
+				if (m.Groups[5].Success)
+				{
+					throw new IllegalArgumentException("Unknown format conversion: '" + m.Groups[5].Value + conversion + "'");
+				}
+				string value;
+				if (conversion == '%')
+				{
+					value = "%";
+				}
+				else if (conversion == 'n')
+				{
+					text.Append(global::System.Environment.NewLine);
+					continue;
+				}
+				else
+				{
+					int argIndex;
+					if (flags.IndexOf('<') >= 0)
+					{
+						argIndex = last;
+					}
+					else if (m.Groups[1].Success)
+					{
+						argIndex = int.Parse(m.Groups[1].Value.TrimEnd('$'), global::System.Globalization.CultureInfo.InvariantCulture) - 1;
+					}
+					else
+					{
+						argIndex = ordinary++;
+					}
+					if (argIndex < 0 || argIndex >= args.Length)
+					{
+						throw new IllegalArgumentException("Format specifier '" + m.Value + "'");
+					}
+					last = argIndex;
+					value = formatOne(culture, args[argIndex], char.ToLowerInvariant(conversion), flags, width, precision);
+					if (char.IsUpper(conversion))
+					{
+						value = value.ToUpperInvariant();
+					}
+				}
+				if (width > value.Length)
+				{
+					bool zeroPad = flags.IndexOf('0') >= 0 && flags.IndexOf('-') < 0 && "doxXeEfgG".IndexOf(conversion) >= 0;
+					if (zeroPad)
+					{
+						int signLength = value.Length > 0 && (value[0] == '-' || value[0] == '+' || value[0] == ' ' || value[0] == '(') ? 1 : 0;
+						if (value.StartsWith("0x") || value.StartsWith("0X"))
+						{
+							signLength = 2;
+						}
+						value = value.Substring(0, signLength) + new string('0', width - value.Length) + value.Substring(signLength);
+					}
+					else if (flags.IndexOf('-') >= 0)
+					{
+						value = value.PadRight(width);
+					}
+					else
+					{
+						value = value.PadLeft(width);
+					}
+				}
+				text.Append(value);
+			}
+			return text.ToString();
+		}
+
+		private static string formatOne(global::System.Globalization.CultureInfo culture, object arg, char conversion, string flags, int width, int precision)
+		{
+			switch (conversion)
+			{
+				case 'b':
+					{
+						string b = arg == null ? "false" : (arg is bool v ? (v ? "true" : "false") : (arg is Boolean w ? w.toString() : "true"));
+						return precision >= 0 && precision < b.Length ? b.Substring(0, precision) : b;
+					}
+				case 'h':
+					{
+						string h = arg == null ? "null" : Integer.toHexString(Object.instancehelper_hashCode(arg));
+						return precision >= 0 && precision < h.Length ? h.Substring(0, precision) : h;
+					}
+				case 's':
+					{
+						string str = valueOf(arg);
+						return precision >= 0 && precision < str.Length ? str.Substring(0, precision) : str;
+					}
+				case 'c':
+					{
+						if (arg == null)
+						{
+							return "null";
+						}
+						switch (arg)
+						{
+							case char c: return c.ToString();
+							case Character ch: return ch.charValue().ToString();
+							case int i: return char.ConvertFromUtf32(i);
+							case Integer ii: return char.ConvertFromUtf32(ii.intValue());
+							case byte y: return ((char)y).ToString();
+							case short sh: return ((char)sh).ToString();
+						}
+						throw badConversion(conversion, arg);
+					}
+				case 'd':
+				case 'o':
+				case 'x':
+					{
+						if (arg == null)
+						{
+							return "null";
+						}
+						long l;
+						int bits;
+						switch (arg)
+						{
+							case int i: l = i; bits = 32; break;
+							case long lv: l = lv; bits = 64; break;
+							case short sh: l = sh; bits = 16; break;
+							case byte y: l = (sbyte)y; bits = 8; break;
+							case sbyte sy: l = sy; bits = 8; break;
+							case Integer ii: l = ii.intValue(); bits = 32; break;
+							case Long ll: l = ll.longValue(); bits = 64; break;
+							case Short ss: l = ss.shortValue(); bits = 16; break;
+							case Byte bb: l = (sbyte)bb.byteValue(); bits = 8; break;
+							default: throw badConversion(conversion, arg);
+						}
+						if (conversion == 'd')
+						{
+							return formatInteger(culture, l, flags);
+						}
+						ulong u = bits == 64 ? unchecked((ulong)l) : unchecked((ulong)l) & ((1UL << bits) - 1);
+						string digits = conversion == 'x' ? Long.toUnsignedString(u, 4) : Long.toUnsignedString(u, 3);
+						if (flags.IndexOf('#') >= 0)
+						{
+							digits = (conversion == 'x' ? "0x" : "0") + digits;
+						}
+						return digits;
+					}
+				case 'e':
+				case 'f':
+				case 'g':
+					{
+						if (arg == null)
+						{
+							return "null";
+						}
+						double d;
+						switch (arg)
+						{
+							case double dv: d = dv; break;
+							case float fv: d = fv; break;
+							case Double dd: d = dd.doubleValue(); break;
+							case Float ff: d = ff.doubleValue(); break;
+							case Number n when !(n is Integer || n is Long || n is Short || n is Byte): d = n.doubleValue(); break;
+							default: throw badConversion(conversion, arg);
+						}
+						return formatFloating(culture, d, conversion, flags, precision < 0 ? 6 : precision);
+					}
+				default:
+					throw new IllegalArgumentException("Conversion = '" + conversion + "'");
+			}
+		}
+
+		private static IllegalArgumentException badConversion(char conversion, object arg)
+		{
+			return new IllegalArgumentException(conversion + " != " + Class.of(arg.GetType()).getName());
+		}
+
+		// Sign, grouping and parentheses of a Java integral conversion.
+		private static string formatInteger(global::System.Globalization.CultureInfo culture, long l, string flags)
+		{
+			bool negative = l < 0;
+			string digits = negative ? (l == long.MinValue ? "9223372036854775808" : (-l).ToString(global::System.Globalization.CultureInfo.InvariantCulture)) : l.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
+			if (flags.IndexOf(',') >= 0)
+			{
+				digits = group(digits, culture.NumberFormat.NumberGroupSeparator);
+			}
+			return sign(negative, digits, flags);
+		}
+
+		private static string sign(bool negative, string digits, string flags)
+		{
+			if (negative)
+			{
+				return flags.IndexOf('(') >= 0 ? "(" + digits + ")" : "-" + digits;
+			}
+			if (flags.IndexOf('+') >= 0)
+			{
+				return "+" + digits;
+			}
+			return flags.IndexOf(' ') >= 0 ? " " + digits : digits;
+		}
+
+		private static string group(string digits, string separator)
+		{
+			var grouped = new global::System.Text.StringBuilder();
+			for (int i = 0; i < digits.Length; i++)
+			{
+				if (i > 0 && (digits.Length - i) % 3 == 0)
+				{
+					grouped.Append(separator);
+				}
+				grouped.Append(digits[i]);
+			}
+			return grouped.ToString();
+		}
+
+		private static string formatFloating(global::System.Globalization.CultureInfo culture, double d, char conversion, string flags, int precision)
+		{
+			if (double.IsNaN(d))
+			{
+				return "NaN";
+			}
+			if (double.IsInfinity(d))
+			{
+				return d > 0 ? (flags.IndexOf('+') >= 0 ? "+Infinity" : "Infinity") : (flags.IndexOf('(') >= 0 ? "(Infinity)" : "-Infinity");
+			}
+			bool negative = d < 0 || (d == 0 && Double.doubleToRawLongBits(d) < 0);
+			double magnitude = global::System.Math.Abs(d);
+			if (conversion == 'g')
+			{
+				if (precision == 0)
+				{
+					precision = 1;
+				}
+				double rounded = magnitude == 0 ? 0 : double.Parse(magnitude.ToString("E" + (precision - 1), global::System.Globalization.CultureInfo.InvariantCulture), global::System.Globalization.CultureInfo.InvariantCulture);
+				if (rounded != 0 && (rounded < 1e-4 || rounded >= global::System.Math.Pow(10, precision)))
+				{
+					conversion = 'e';
+					precision = precision - 1;
+				}
+				else
+				{
+					int exponent = rounded == 0 ? 0 : (int)global::System.Math.Floor(global::System.Math.Log10(rounded));
+					conversion = 'f';
+					precision = global::System.Math.Max(0, precision - exponent - 1);
+				}
+			}
+			string body;
+			if (conversion == 'e')
+			{
+				string e = magnitude.ToString((precision == 0 ? "0" : "0." + new string('0', precision)) + "e+00", global::System.Globalization.CultureInfo.InvariantCulture);
+				body = e.Replace(".", culture.NumberFormat.NumberDecimalSeparator);
+			}
+			else
+			{
+				body = magnitude.ToString("F" + precision, global::System.Globalization.CultureInfo.InvariantCulture);
+				int point = body.IndexOf('.');
+				string whole = point < 0 ? body : body.Substring(0, point);
+				string fraction = point < 0 ? "" : body.Substring(point + 1);
+				if (flags.IndexOf(',') >= 0)
+				{
+					whole = group(whole, culture.NumberFormat.NumberGroupSeparator);
+				}
+				body = fraction.Length > 0 || flags.IndexOf('#') >= 0 ? whole + culture.NumberFormat.NumberDecimalSeparator + fraction : whole;
+			}
+			return sign(negative, body, flags);
+		}
 	}
 }
