@@ -74,9 +74,16 @@ namespace java.lang
 			{
 				return t.toString();
 			}
-			if (obj is global::System.Exception e)
+			switch (obj)
 			{
-				return Throwable.instancehelper_toString(e);
+				case global::System.Exception e:
+					return Throwable.instancehelper_toString(e);
+				case bool b:
+					return b ? "true" : "false";
+				case double d:
+					return Double.toString(d);
+				case float f:
+					return Float.toString(f);
 			}
 			return obj.ToString();
 		}
