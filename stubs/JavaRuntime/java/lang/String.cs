@@ -65,6 +65,9 @@ namespace java.lang
 			return instancehelper_compareTo(s, (string)other);
 		}
 
+		// Orders strings as compareToIgnoreCase does.
+		public static readonly java.util.Comparator CASE_INSENSITIVE_ORDER = new java.util.Comparator.Lambda((a, b) => compareIgnoringCase((string)a, (string)b));
+
 		public static int instancehelper_compareToIgnoreCase(string s, string other)
 		{
 			return compareIgnoringCase(s, other);
