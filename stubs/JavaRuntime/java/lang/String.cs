@@ -404,101 +404,6 @@ namespace java.lang
 			return text.ToString();
 		}
 
-		public static string valueOf(object obj)
-		{
-			return obj == null ? "null" : Object.instancehelper_toString(obj);
-		}
-
-		public static string valueOf(int i)
-		{
-			return Integer.toString(i);
-		}
-
-		public static string valueOf(long l)
-		{
-			return Long.toString(l);
-		}
-
-		public static string valueOf(double d)
-		{
-			return Double.toString(d);
-		}
-
-		public static string valueOf(float f)
-		{
-			return Float.toString(f);
-		}
-
-		public static string valueOf(bool b)
-		{
-			return b ? "true" : "false";
-		}
-
-		public static string valueOf(char c)
-		{
-			return c.ToString();
-		}
-
-		public static string valueOf(char[] data)
-		{
-			return new string(data);
-		}
-
-		public static string valueOf(char[] data, int offset, int count)
-		{
-			return new string(data, offset, count);
-		}
-
-		public static string copyValueOf(char[] data)
-		{
-			return new string(data);
-		}
-
-		// The Java constructors of String.
-		public static string newhelper(char[] value)
-		{
-			return new string(value);
-		}
-
-		public static string newhelper(char[] value, int offset, int count)
-		{
-			if (offset < 0 || count < 0 || offset > value.Length - count)
-			{
-				throw new StringIndexOutOfBoundsException(offset < 0 ? offset : offset + count);
-			}
-			return new string(value, offset, count);
-		}
-
-		public static string newhelper(string original)
-		{
-			return original;
-		}
-
-		public static string newhelper(StringBuilder builder)
-		{
-			return builder.toString();
-		}
-
-		public static string newhelper(StringBuffer buffer)
-		{
-			return buffer.toString();
-		}
-
-		public static string newhelper(byte[] bytes)
-		{
-			return global::System.Text.Encoding.UTF8.GetString(bytes);
-		}
-
-		public static string newhelper(byte[] bytes, int offset, int length)
-		{
-			return global::System.Text.Encoding.UTF8.GetString(bytes, offset, length);
-		}
-
-		public static byte[] instancehelper_getBytes(string s)
-		{
-			return global::System.Text.Encoding.UTF8.GetBytes(s);
-		}
-
 		public static string format(string format, params object[] args)
 		{
 			return formatWith(global::System.Globalization.CultureInfo.CurrentCulture, format, args);
@@ -794,6 +699,101 @@ namespace java.lang
 				body = fraction.Length > 0 || flags.IndexOf('#') >= 0 ? whole + culture.NumberFormat.NumberDecimalSeparator + fraction : whole;
 			}
 			return sign(negative, body, flags);
+		}
+
+		public static string valueOf(object obj)
+		{
+			return obj == null ? "null" : Object.instancehelper_toString(obj);
+		}
+
+		public static string valueOf(int i)
+		{
+			return Integer.toString(i);
+		}
+
+		public static string valueOf(long l)
+		{
+			return Long.toString(l);
+		}
+
+		public static string valueOf(double d)
+		{
+			return Double.toString(d);
+		}
+
+		public static string valueOf(float f)
+		{
+			return Float.toString(f);
+		}
+
+		public static string valueOf(bool b)
+		{
+			return b ? "true" : "false";
+		}
+
+		public static string valueOf(char c)
+		{
+			return c.ToString();
+		}
+
+		public static string valueOf(char[] data)
+		{
+			return new string(data);
+		}
+
+		public static string valueOf(char[] data, int offset, int count)
+		{
+			return new string(data, offset, count);
+		}
+
+		public static string copyValueOf(char[] data)
+		{
+			return new string(data);
+		}
+
+		// The Java constructors of String.
+		public static string newhelper(char[] value)
+		{
+			return new string(value);
+		}
+
+		public static string newhelper(char[] value, int offset, int count)
+		{
+			if (offset < 0 || count < 0 || offset > value.Length - count)
+			{
+				throw new StringIndexOutOfBoundsException(offset < 0 ? offset : offset + count);
+			}
+			return new string(value, offset, count);
+		}
+
+		public static string newhelper(string original)
+		{
+			return original;
+		}
+
+		public static string newhelper(StringBuilder builder)
+		{
+			return builder.toString();
+		}
+
+		public static string newhelper(StringBuffer buffer)
+		{
+			return buffer.toString();
+		}
+
+		public static string newhelper(byte[] bytes)
+		{
+			return global::System.Text.Encoding.UTF8.GetString(bytes);
+		}
+
+		public static string newhelper(byte[] bytes, int offset, int length)
+		{
+			return global::System.Text.Encoding.UTF8.GetString(bytes, offset, length);
+		}
+
+		public static byte[] instancehelper_getBytes(string s)
+		{
+			return global::System.Text.Encoding.UTF8.GetBytes(s);
 		}
 	}
 }
