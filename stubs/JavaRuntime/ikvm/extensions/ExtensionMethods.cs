@@ -94,6 +94,11 @@ namespace ikvm.extensions
 			return java.lang.String.instancehelper_lastIndexOf(s, ch);
 		}
 
+		public static int lastIndexOf(this string s, int ch, int fromIndex)
+		{
+			return java.lang.String.instancehelper_lastIndexOf(s, ch, fromIndex);
+		}
+
 		public static bool equals(this object obj, object other)
 		{
 			return java.lang.Object.instancehelper_equals(obj, other);
