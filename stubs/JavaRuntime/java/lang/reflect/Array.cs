@@ -18,7 +18,7 @@ namespace java.lang.reflect
 			return toArray(array).Length;
 		}
 
-		// The element at an index; Java boxes primitive elements into their wrapper classes.
+		// The element at an index, a primitive one in its wrapper class as Java gives it.
 		public static object get(object array, int index)
 		{
 			global::System.Array a = toArray(array);
@@ -26,19 +26,7 @@ namespace java.lang.reflect
 			{
 				throw new ArrayIndexOutOfBoundsException(index);
 			}
-			object value = a.GetValue(index);
-			switch (value)
-			{
-				case int i: return Integer.valueOf(i);
-				case long l: return Long.valueOf(l);
-				case double d: return Double.valueOf(d);
-				case float f: return Float.valueOf(f);
-				case bool b: return Boolean.valueOf(b);
-				case char c: return Character.valueOf(c);
-				case short s: return Short.valueOf(s);
-				case byte y: return Byte.valueOf(y);
-				default: return value;
-			}
+			return AccessibleObject.box(a.GetValue(index));
 		}
 
 		private static global::System.Array toArray(object array)

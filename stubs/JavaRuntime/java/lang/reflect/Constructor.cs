@@ -18,7 +18,7 @@ namespace java.lang.reflect
 		{
 			try
 			{
-				return constructor.Invoke(initargs);
+				return constructor.Invoke(unbox(initargs ?? new object[0], constructor.GetParameters()));
 			}
 			catch (TargetInvocationException e)
 			{

@@ -35,7 +35,7 @@ namespace java.lang.reflect
 			{
 				throw new NullPointerException();
 			}
-			return field.GetValue(field.IsStatic ? null : obj);
+			return box(field.GetValue(field.IsStatic ? null : obj));
 		}
 
 		public object get(object obj, CallerID callerID)
@@ -51,7 +51,7 @@ namespace java.lang.reflect
 			}
 			try
 			{
-				field.SetValue(field.IsStatic ? null : obj, value);
+				field.SetValue(field.IsStatic ? null : obj, unbox(value, field.FieldType));
 			}
 			catch (global::System.ArgumentException e)
 			{

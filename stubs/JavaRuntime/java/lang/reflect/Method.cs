@@ -38,7 +38,7 @@ namespace java.lang.reflect
 			}
 			try
 			{
-				return method.Invoke(method.IsStatic ? null : obj, args);
+				return box(method.Invoke(method.IsStatic ? null : obj, unbox(args ?? new object[0], method.GetParameters())));
 			}
 			catch (TargetInvocationException e)
 			{
