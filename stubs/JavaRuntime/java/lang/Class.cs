@@ -227,9 +227,16 @@ namespace java.lang
 			return null;
 		}
 
+		// A new object through the nullary constructor; the converted code's callers sit in the class's own package,
+		// so a constructor that is not public (package access in Java, internal here) is used too.
 		public object newInstance()
 		{
-			return getConstructor(new Class[0]).newInstance(new object[0]);
+			ConstructorInfo constructor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, global::System.Type.EmptyTypes, null);
+			if (constructor == null || type.IsAbstract || type.IsInterface)
+			{
+				throw new InstantiationException(getName());
+			}
+			return new reflect.Constructor(constructor).newInstance(new object[0]);
 		}
 
 		public object newInstance(CallerID callerID)
