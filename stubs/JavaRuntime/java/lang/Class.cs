@@ -236,7 +236,16 @@ namespace java.lang
 			{
 				throw new InstantiationException(getName());
 			}
-			return new reflect.Constructor(constructor).newInstance(new object[0]);
+			try
+			{
+				return constructor.Invoke(new object[0]);
+			}
+			catch (TargetInvocationException e)
+			{
+				// Class.newInstance throws what the constructor threw, unwrapped.
+				global::System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				throw;
+			}
 		}
 
 		public object newInstance(CallerID callerID)
