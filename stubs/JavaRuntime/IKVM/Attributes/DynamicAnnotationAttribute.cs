@@ -7,16 +7,8 @@ namespace IKVM.Attributes
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
 	public sealed class DynamicAnnotationAttribute : Attribute
 	{
-		private readonly object[] definition;
-
 		public DynamicAnnotationAttribute(object[] definition)
 		{
-			this.definition = definition;
-		}
-
-		public object[] Definition
-		{
-			get { return definition; }
 		}
 	}
 }

@@ -7,21 +7,12 @@ namespace IKVM.Attributes
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
 	public sealed class HideFromJavaAttribute : Attribute
 	{
-		private readonly HideFromJavaFlags flags;
-
 		public HideFromJavaAttribute()
-			: this(HideFromJavaFlags.All)
 		{
 		}
 
 		public HideFromJavaAttribute(HideFromJavaFlags flags)
 		{
-			this.flags = flags;
-		}
-
-		public HideFromJavaFlags Flags
-		{
-			get { return flags; }
 		}
 	}
 }

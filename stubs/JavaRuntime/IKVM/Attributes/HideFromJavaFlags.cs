@@ -5,7 +5,6 @@ namespace IKVM.Attributes
 	[System.Flags]
 	public enum HideFromJavaFlags
 	{
-		All = -1,
 		Code = 1,
 		Reflection = 2,
 		StackWalk = 4,

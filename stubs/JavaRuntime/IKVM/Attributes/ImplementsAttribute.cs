@@ -7,16 +7,8 @@ namespace IKVM.Attributes
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Interface | AttributeTargets.Enum, AllowMultiple = false)]
 	public sealed class ImplementsAttribute : Attribute
 	{
-		private readonly string[] interfaces;
-
 		public ImplementsAttribute(string[] interfaces)
 		{
-			this.interfaces = interfaces;
-		}
-
-		public string[] Interfaces
-		{
-			get { return interfaces; }
 		}
 	}
 }

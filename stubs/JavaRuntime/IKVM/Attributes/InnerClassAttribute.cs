@@ -7,23 +7,8 @@ namespace IKVM.Attributes
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Interface | AttributeTargets.Enum | AttributeTargets.Delegate, AllowMultiple = false)]
 	public sealed class InnerClassAttribute : Attribute
 	{
-		private readonly string innerClassName;
-		private readonly Modifiers modifiers;
-
 		public InnerClassAttribute(string innerClassName, Modifiers modifiers)
 		{
-			this.innerClassName = innerClassName;
-			this.modifiers = modifiers;
-		}
-
-		public string InnerClassName
-		{
-			get { return innerClassName; }
-		}
-
-		public Modifiers Modifiers
-		{
-			get { return modifiers; }
 		}
 	}
 }

@@ -7,16 +7,8 @@ namespace IKVM.Attributes
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
 	public sealed class ModifiersAttribute : Attribute
 	{
-		private readonly Modifiers modifiers;
-
 		public ModifiersAttribute(Modifiers modifiers)
 		{
-			this.modifiers = modifiers;
-		}
-
-		public Modifiers Modifiers
-		{
-			get { return modifiers; }
 		}
 	}
 }

@@ -7,16 +7,8 @@ namespace IKVM.Attributes
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Interface | AttributeTargets.Enum, AllowMultiple = true)]
 	public sealed class NonNestedInnerClassAttribute : Attribute
 	{
-		private readonly string className;
-
 		public NonNestedInnerClassAttribute(string className)
 		{
-			this.className = className;
-		}
-
-		public string ClassName
-		{
-			get { return className; }
 		}
 	}
 }

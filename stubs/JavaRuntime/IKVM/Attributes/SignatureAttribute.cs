@@ -7,16 +7,8 @@ namespace IKVM.Attributes
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
 	public sealed class SignatureAttribute : Attribute
 	{
-		private readonly string value;
-
 		public SignatureAttribute(string value)
 		{
-			this.value = value;
-		}
-
-		public string Value
-		{
-			get { return value; }
 		}
 	}
 }

@@ -7,16 +7,8 @@ namespace IKVM.Attributes
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
 	public sealed class SourceFileAttribute : Attribute
 	{
-		private readonly string value;
-
 		public SourceFileAttribute(string value)
 		{
-			this.value = value;
-		}
-
-		public string Value
-		{
-			get { return value; }
 		}
 	}
 }

@@ -80,12 +80,6 @@ namespace IKVM.Runtime
 			return mapped;
 		}
 
-		public static System.Exception DynamicMapException(System.Exception x, MapFlags mode, java.lang.Class exceptionClass)
-		{
-			System.Exception mapped = (mode & MapFlags.NoRemapping) != 0 ? x : Remap(x);
-			return exceptionClass.isInstance(mapped) ? mapped : null;
-		}
-
 		public static java.lang.Class GetClassLiteral<T>()
 		{
 			return ikvm.@internal.ClassLiteral<T>.Value;
@@ -131,11 +125,6 @@ namespace IKVM.Runtime
 			return (long)d;
 		}
 
-		public static long f2l(float f)
-		{
-			return d2l(f);
-		}
-
 		// System.arraycopy: overlapping copies within one array work, type mismatches throw ArrayStoreException.
 		public static void arraycopy(object src, int srcPos, object dest, int destPos, int length)
 		{
@@ -167,27 +156,7 @@ namespace IKVM.Runtime
 			}
 		}
 
-		public static void arraycopy_fast(System.Array src, int srcPos, System.Array dest, int destPos, int length)
-		{
-			arraycopy(src, srcPos, dest, destPos, length);
-		}
-
-		public static void arraycopy_primitive_1(System.Array src, int srcPos, System.Array dest, int destPos, int length)
-		{
-			arraycopy(src, srcPos, dest, destPos, length);
-		}
-
-		public static void arraycopy_primitive_2(System.Array src, int srcPos, System.Array dest, int destPos, int length)
-		{
-			arraycopy(src, srcPos, dest, destPos, length);
-		}
-
 		public static void arraycopy_primitive_4(System.Array src, int srcPos, System.Array dest, int destPos, int length)
-		{
-			arraycopy(src, srcPos, dest, destPos, length);
-		}
-
-		public static void arraycopy_primitive_8(System.Array src, int srcPos, System.Array dest, int destPos, int length)
 		{
 			arraycopy(src, srcPos, dest, destPos, length);
 		}

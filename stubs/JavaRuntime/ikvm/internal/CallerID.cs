@@ -7,11 +7,5 @@ namespace ikvm.@internal
 		protected CallerID()
 		{
 		}
-
-		public java.lang.Class getCallerClass()
-		{
-			System.Type outer = GetType().DeclaringType;
-			return outer ?? GetType();
-		}
 	}
 }

@@ -19,11 +19,6 @@ namespace ikvm.runtime
 			return type;
 		}
 
-		public static System.Type getInstanceTypeFromClass(java.lang.Class clazz)
-		{
-			return clazz;
-		}
-
 		public static System.Exception mapException(System.Exception x)
 		{
 			return IKVM.Runtime.ByteCodeHelper.MapException<System.Exception>(x, IKVM.Runtime.ByteCodeHelper.MapFlags.None);

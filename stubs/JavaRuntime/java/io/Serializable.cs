@@ -36,11 +36,6 @@ namespace java.io
 			return serializable;
 		}
 
-		public object ToObject()
-		{
-			return __n419d09ce27d40ccf8a2fb2a7;
-		}
-
 		public override string ToString()
 		{
 			return __n419d09ce27d40ccf8a2fb2a7 == null ? "null" : java.lang.Object.instancehelper_toString(__n419d09ce27d40ccf8a2fb2a7);

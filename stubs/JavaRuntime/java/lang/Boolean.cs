@@ -15,11 +15,6 @@ namespace java.lang
 			this.value = value;
 		}
 
-		public Boolean(string s)
-			: this(parseBoolean(s))
-		{
-		}
-
 		public static Boolean valueOf(bool b)
 		{
 			return b ? TRUE : FALSE;
@@ -38,11 +33,6 @@ namespace java.lang
 		public static string toString(bool b)
 		{
 			return b ? "true" : "false";
-		}
-
-		public static int compare(bool x, bool y)
-		{
-			return x == y ? 0 : (x ? 1 : -1);
 		}
 
 		public static int hashCode(bool value)
@@ -70,14 +60,10 @@ namespace java.lang
 			return toString(value);
 		}
 
-		public int compareTo(Boolean other)
-		{
-			return compare(value, other.value);
-		}
-
 		public int compareTo(object o)
 		{
-			return compareTo((Boolean)o);
+			bool other = ((Boolean)o).value;
+			return value == other ? 0 : (value ? 1 : -1);
 		}
 
 		int global::System.IComparable.CompareTo(object o)

@@ -40,11 +40,6 @@ namespace java.lang
 			return unchecked((byte)(sbyte)i);
 		}
 
-		public static string toString(byte b)
-		{
-			return Integer.toString((sbyte)b);
-		}
-
 		public override int intValue()
 		{
 			return (sbyte)value;

@@ -9,12 +9,6 @@ namespace java.lang
 
 		public interface __Interface
 		{
-			char charAt(int index);
-
-			int length();
-
-			CharSequence subSequence(int start, int end);
-
 			string toString();
 		}
 
@@ -41,54 +35,18 @@ namespace java.lang
 			return sequence;
 		}
 
-		public object ToObject()
-		{
-			return __ref;
-		}
-
-		public char charAt(int index)
-		{
-			if (__ref is string s)
-			{
-				if (index < 0 || index >= s.Length)
-				{
-					throw new StringIndexOutOfBoundsException(index);
-				}
-				return s[index];
-			}
-			return Interface.charAt(index);
-		}
-
-		public int length()
-		{
-			return __ref is string s ? s.Length : Interface.length();
-		}
-
-		public CharSequence subSequence(int start, int end)
-		{
-			return __ref is string s ? String.instancehelper_substring(s, start, end) : Interface.subSequence(start, end);
-		}
-
 		public string toString()
 		{
-			return __ref is string s ? s : Interface.toString();
+			if (__ref == null)
+			{
+				throw new NullPointerException();
+			}
+			return __ref is string s ? s : ((__Interface)__ref).toString();
 		}
 
 		public override string ToString()
 		{
 			return toString();
-		}
-
-		private __Interface Interface
-		{
-			get
-			{
-				if (__ref == null)
-				{
-					throw new NullPointerException();
-				}
-				return (__Interface)__ref;
-			}
 		}
 	}
 }

@@ -7,8 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public sealed class Character : Object, java.io.Serializable.__Interface, Comparable
 	{
-		public const char MIN_VALUE = '\u0000';
-		public const char MAX_VALUE = '\uffff';
 		public const int MIN_RADIX = 2;
 		public const int MAX_RADIX = 36;
 
@@ -107,19 +105,9 @@ namespace java.lang
 			return isLetter(ch) || isDigit(ch);
 		}
 
-		public static bool isLetterOrDigit(int codePoint)
-		{
-			return isLetter(codePoint) || isDigit(codePoint);
-		}
-
 		public static bool isLowerCase(char ch)
 		{
 			return category(ch) == UnicodeCategory.LowercaseLetter;
-		}
-
-		public static bool isUpperCase(char ch)
-		{
-			return category(ch) == UnicodeCategory.UppercaseLetter;
 		}
 
 		public static bool isSpaceChar(char ch)
@@ -157,21 +145,6 @@ namespace java.lang
 		public static char toUpperCase(char ch)
 		{
 			return char.ToUpperInvariant(ch);
-		}
-
-		public static int toUpperCase(int codePoint)
-		{
-			return codePoint <= 0xFFFF ? char.ToUpperInvariant((char)codePoint) : codePoint;
-		}
-
-		public static char toLowerCase(char ch)
-		{
-			return char.ToLowerInvariant(ch);
-		}
-
-		public static int toLowerCase(int codePoint)
-		{
-			return codePoint <= 0xFFFF ? char.ToLowerInvariant((char)codePoint) : codePoint;
 		}
 
 		// The value of a digit in a radix (ASCII and full-width Latin letters, and Unicode decimal digits), or -1.
@@ -221,11 +194,6 @@ namespace java.lang
 				return '\0';
 			}
 			return digit < 10 ? (char)('0' + digit) : (char)('a' - 10 + digit);
-		}
-
-		public static string toString(char c)
-		{
-			return c.ToString();
 		}
 
 		public static int compare(char x, char y)
@@ -360,11 +328,6 @@ namespace java.lang
 					}
 				}
 				return null;
-			}
-
-			public static UnicodeBlock of(char c)
-			{
-				return of((int)c);
 			}
 
 			public override string toString()

@@ -147,31 +147,6 @@ namespace java.lang
 			return type.IsArray;
 		}
 
-		public bool isInterface()
-		{
-			return type.IsInterface;
-		}
-
-		public bool isPrimitive()
-		{
-			return type.IsPrimitive;
-		}
-
-		public bool isEnum()
-		{
-			return typeof(Enum).IsAssignableFrom(type) && type != typeof(Enum);
-		}
-
-		public Class getSuperclass()
-		{
-			return type.IsInterface ? null : of(type.BaseType);
-		}
-
-		public Class getComponentType()
-		{
-			return type.IsArray ? of(type.GetElementType()) : null;
-		}
-
 		public bool desiredAssertionStatus()
 		{
 			return false;

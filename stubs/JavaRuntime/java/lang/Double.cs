@@ -8,11 +8,7 @@ namespace java.lang
 	[global::System.Serializable]
 	public sealed class Double : Number, Comparable
 	{
-		public const double POSITIVE_INFINITY = double.PositiveInfinity;
-		public const double NEGATIVE_INFINITY = double.NegativeInfinity;
 		public const double NaN = double.NaN;
-		public const double MAX_VALUE = double.MaxValue;
-		public const double MIN_VALUE = double.Epsilon;
 
 		// What Double.parseDouble accepts, after trimming: decimal with optional exponent and f/d suffix, NaN, Infinity.
 		private static readonly Regex javaDecimal = new Regex("^[+-]?(NaN|Infinity|(([0-9]+\\.?[0-9]*|\\.[0-9]+)([eE][+-]?[0-9]+)?[fFdD]?))$", RegexOptions.CultureInvariant);
@@ -83,11 +79,6 @@ namespace java.lang
 			return double.IsInfinity(v);
 		}
 
-		public static bool isFinite(double d)
-		{
-			return !double.IsNaN(d) && !double.IsInfinity(d);
-		}
-
 		// Java's order: -0.0 before 0.0, NaN after everything and equal to itself.
 		public static int compare(double d1, double d2)
 		{
@@ -114,29 +105,9 @@ namespace java.lang
 			return global::System.BitConverter.DoubleToInt64Bits(value);
 		}
 
-		public static double longBitsToDouble(long bits)
-		{
-			return global::System.BitConverter.Int64BitsToDouble(bits);
-		}
-
 		public static int hashCode(double value)
 		{
 			return Long.hashCode(doubleToLongBits(value));
-		}
-
-		public static double max(double a, double b)
-		{
-			return Math.max(a, b);
-		}
-
-		public static double min(double a, double b)
-		{
-			return Math.min(a, b);
-		}
-
-		public static double sum(double a, double b)
-		{
-			return a + b;
 		}
 
 		// Java's text: the fewest digits that give the value back; plain from 10^-3 up to 10^7, else d.dddE±n.

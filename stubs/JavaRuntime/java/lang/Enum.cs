@@ -57,12 +57,6 @@ namespace java.lang
 			return compareTo(o);
 		}
 
-		public Class getDeclaringClass()
-		{
-			global::System.Type type = GetType();
-			return type.BaseType != typeof(Enum) ? type.BaseType : type;
-		}
-
 		// The constant of an enum class by name: a public static field of the class holding it.
 		public static Enum valueOf(Class enumType, string name)
 		{

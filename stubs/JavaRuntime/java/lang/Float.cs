@@ -7,27 +7,12 @@ namespace java.lang
 	[global::System.Serializable]
 	public sealed class Float : Number, Comparable
 	{
-		public const float POSITIVE_INFINITY = float.PositiveInfinity;
-		public const float NEGATIVE_INFINITY = float.NegativeInfinity;
-		public const float NaN = float.NaN;
-		public const float MAX_VALUE = float.MaxValue;
-		public const float MIN_VALUE = float.Epsilon;
 
 		private readonly float value;
 
 		public Float(float value)
 		{
 			this.value = value;
-		}
-
-		public Float(double value)
-		{
-			this.value = (float)value;
-		}
-
-		public Float(string s)
-		{
-			this.value = parseFloat(s);
 		}
 
 		public static Float valueOf(float f)
@@ -43,16 +28,6 @@ namespace java.lang
 		public static float parseFloat(string s)
 		{
 			return (float)Double.parseDouble(s);
-		}
-
-		public static bool isNaN(float v)
-		{
-			return float.IsNaN(v);
-		}
-
-		public static bool isInfinite(float v)
-		{
-			return float.IsInfinity(v);
 		}
 
 		public static int compare(float f1, float f2)
@@ -83,16 +58,6 @@ namespace java.lang
 		public static float intBitsToFloat(int bits)
 		{
 			return global::System.BitConverter.ToSingle(global::System.BitConverter.GetBytes(bits), 0);
-		}
-
-		public static float max(float a, float b)
-		{
-			return Math.max(a, b);
-		}
-
-		public static float min(float a, float b)
-		{
-			return Math.min(a, b);
 		}
 
 		// Java's text: the fewest digits that give the float back; plain from 10^-3 up to 10^7, else d.dddE±n.
@@ -144,11 +109,6 @@ namespace java.lang
 		public override double doubleValue()
 		{
 			return value;
-		}
-
-		public bool isNaN()
-		{
-			return float.IsNaN(value);
 		}
 
 		public override bool equals(object obj)

@@ -7,7 +7,6 @@ namespace java.lang
 	{
 		public const int MIN_VALUE = int.MinValue;
 		public const int MAX_VALUE = int.MaxValue;
-		public const int SIZE = 32;
 
 		// valueOf hands out one object per value from -128 to 127, as in Java.
 		private static readonly Integer[] cache = makeCache();
@@ -80,44 +79,9 @@ namespace java.lang
 			return Long.toUnsignedString(unchecked((uint)i), 4);
 		}
 
-		public static string toOctalString(int i)
-		{
-			return Long.toUnsignedString(unchecked((uint)i), 3);
-		}
-
-		public static string toBinaryString(int i)
-		{
-			return Long.toUnsignedString(unchecked((uint)i), 1);
-		}
-
 		public static int compare(int x, int y)
 		{
 			return x < y ? -1 : (x == y ? 0 : 1);
-		}
-
-		public static int signum(int i)
-		{
-			return global::System.Math.Sign(i);
-		}
-
-		public static int max(int a, int b)
-		{
-			return global::System.Math.Max(a, b);
-		}
-
-		public static int min(int a, int b)
-		{
-			return global::System.Math.Min(a, b);
-		}
-
-		public static int sum(int a, int b)
-		{
-			return unchecked(a + b);
-		}
-
-		public static int hashCode(int value)
-		{
-			return value;
 		}
 
 		public override int intValue()

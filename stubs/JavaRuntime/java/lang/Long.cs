@@ -7,7 +7,6 @@ namespace java.lang
 	{
 		public const long MIN_VALUE = long.MinValue;
 		public const long MAX_VALUE = long.MaxValue;
-		public const int SIZE = 64;
 
 		private static readonly Long[] cache = makeCache();
 
@@ -16,11 +15,6 @@ namespace java.lang
 		public Long(long value)
 		{
 			this.value = value;
-		}
-
-		public Long(string s)
-		{
-			this.value = parseLong(s, 10);
 		}
 
 		private static Long[] makeCache()
@@ -208,24 +202,9 @@ namespace java.lang
 			return toUnsignedString(unchecked((ulong)l), 4);
 		}
 
-		public static string toOctalString(long l)
-		{
-			return toUnsignedString(unchecked((ulong)l), 3);
-		}
-
-		public static string toBinaryString(long l)
-		{
-			return toUnsignedString(unchecked((ulong)l), 1);
-		}
-
 		public static int compare(long x, long y)
 		{
 			return x < y ? -1 : (x == y ? 0 : 1);
-		}
-
-		public static int signum(long l)
-		{
-			return global::System.Math.Sign(l);
 		}
 
 		public static int hashCode(long value)

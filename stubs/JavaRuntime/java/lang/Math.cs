@@ -4,7 +4,6 @@ namespace java.lang
 {
 	public static class Math
 	{
-		public const double E = global::System.Math.E;
 		public const double PI = global::System.Math.PI;
 
 		private static readonly global::System.Random generator = new global::System.Random();
@@ -113,11 +112,6 @@ namespace java.lang
 			return global::System.Math.Cos(a);
 		}
 
-		public static double tan(double a)
-		{
-			return global::System.Math.Tan(a);
-		}
-
 		public static double atan(double a)
 		{
 			return global::System.Math.Atan(a);
@@ -150,16 +144,6 @@ namespace java.lang
 		public static double log(double a)
 		{
 			return global::System.Math.Log(a);
-		}
-
-		public static double log10(double a)
-		{
-			return global::System.Math.Log10(a);
-		}
-
-		public static double exp(double a)
-		{
-			return global::System.Math.Exp(a);
 		}
 
 		public static double ceil(double a)
@@ -217,11 +201,6 @@ namespace java.lang
 		public static double toRadians(double angdeg)
 		{
 			return angdeg / 180.0 * PI;
-		}
-
-		public static double signum(double d)
-		{
-			return d == 0 || double.IsNaN(d) ? d : (d > 0 ? 1.0 : -1.0);
 		}
 	}
 }

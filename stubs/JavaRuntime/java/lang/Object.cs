@@ -40,10 +40,6 @@ namespace java.lang
 			return MemberwiseClone();
 		}
 
-		protected virtual void finalize()
-		{
-		}
-
 		public override string ToString()
 		{
 			return toString();
@@ -117,19 +113,6 @@ namespace java.lang
 		public static Class instancehelper_getClass(object obj)
 		{
 			return Class.of(obj.GetType());
-		}
-
-		public static object instancehelper_clone(object obj)
-		{
-			if (obj is global::System.Array a)
-			{
-				return a.Clone();
-			}
-			if (obj is Object o)
-			{
-				return o.clone();
-			}
-			throw new CloneNotSupportedException(obj.GetType().FullName);
 		}
 	}
 }

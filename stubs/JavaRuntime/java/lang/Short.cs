@@ -40,11 +40,6 @@ namespace java.lang
 			return (short)i;
 		}
 
-		public static string toString(short s)
-		{
-			return Integer.toString(s);
-		}
-
 		public static int compare(short x, short y)
 		{
 			return x - y;

@@ -48,16 +48,6 @@ namespace java.lang
 			return declaringClass;
 		}
 
-		public string getMethodName()
-		{
-			return methodName;
-		}
-
-		public string getFileName()
-		{
-			return fileName;
-		}
-
 		public int getLineNumber()
 		{
 			return lineNumber;

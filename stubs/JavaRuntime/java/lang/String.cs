@@ -230,11 +230,6 @@ namespace java.lang
 			return s.Substring(beginIndex, endIndex - beginIndex);
 		}
 
-		public static CharSequence instancehelper_subSequence(string s, int beginIndex, int endIndex)
-		{
-			return instancehelper_substring(s, beginIndex, endIndex);
-		}
-
 		public static char[] instancehelper_toCharArray(string s)
 		{
 			return s.ToCharArray();
@@ -744,11 +739,6 @@ namespace java.lang
 		public static string valueOf(char[] data, int offset, int count)
 		{
 			return new string(data, offset, count);
-		}
-
-		public static string copyValueOf(char[] data)
-		{
-			return new string(data);
 		}
 
 		// The Java constructors of String.

@@ -211,25 +211,6 @@ namespace java.lang
 			return this;
 		}
 
-		public StringBuffer reverse()
-		{
-			char[] chars = text.ToString().ToCharArray();
-			global::System.Array.Reverse(chars);
-			// Keep surrogate pairs in order, as Java does.
-			for (int i = 0; i < chars.Length - 1; i++)
-			{
-				if (char.IsLowSurrogate(chars[i]) && char.IsHighSurrogate(chars[i + 1]))
-				{
-					char c = chars[i];
-					chars[i] = chars[i + 1];
-					chars[i + 1] = c;
-					i++;
-				}
-			}
-			text.Clear().Append(chars);
-			return this;
-		}
-
 		private void checkIndex(int index)
 		{
 			if (index < 0 || index >= text.Length)
@@ -271,11 +252,6 @@ namespace java.lang
 			}
 		}
 
-		public int capacity()
-		{
-			return text.Capacity;
-		}
-
 		public int indexOf(string str)
 		{
 			return String.instancehelper_indexOf(text.ToString(), str);
@@ -308,20 +284,6 @@ namespace java.lang
 				throw new StringIndexOutOfBoundsException(start < 0 ? start : end);
 			}
 			return text.ToString(start, end - start);
-		}
-
-		public CharSequence subSequence(int start, int end)
-		{
-			return substring(start, end);
-		}
-
-		public void getChars(int srcBegin, int srcEnd, char[] dst, int dstBegin)
-		{
-			if (srcBegin < 0 || srcEnd > text.Length || srcBegin > srcEnd)
-			{
-				throw new StringIndexOutOfBoundsException(srcBegin < 0 ? srcBegin : srcEnd);
-			}
-			text.CopyTo(srcBegin, dst, dstBegin, srcEnd - srcBegin);
 		}
 
 		// Called by converted code before some appends; there is nothing to prepare here.

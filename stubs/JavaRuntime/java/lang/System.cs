@@ -65,19 +65,6 @@ namespace java.lang
 			}
 		}
 
-		public static string clearProperty(string key)
-		{
-			checkKey(key);
-			lock (properties)
-			{
-				if (properties.TryGetValue(key, out string previous))
-				{
-					properties.Remove(key);
-				}
-				return previous;
-			}
-		}
-
 		private static void checkKey(string key)
 		{
 			if (key == null)
@@ -93,11 +80,6 @@ namespace java.lang
 		public static string getenv(string name)
 		{
 			return global::System.Environment.GetEnvironmentVariable(name);
-		}
-
-		public static string lineSeparator()
-		{
-			return global::System.Environment.NewLine;
 		}
 
 		public static long currentTimeMillis()

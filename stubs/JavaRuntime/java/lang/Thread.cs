@@ -103,59 +103,9 @@ namespace java.lang
 			}
 		}
 
-		public void join()
-		{
-			global::System.Threading.Thread t = thread;
-			if (t != null)
-			{
-				try
-				{
-					t.Join();
-				}
-				catch (ThreadInterruptedException)
-				{
-					throw new InterruptedException();
-				}
-			}
-		}
-
-		public void interrupt()
-		{
-			global::System.Threading.Thread t = thread;
-			if (t != null)
-			{
-				t.Interrupt();
-			}
-		}
-
-		public bool isAlive()
-		{
-			global::System.Threading.Thread t = thread;
-			return t != null && t.IsAlive;
-		}
-
-		public void setDaemon(bool on)
-		{
-			daemon = on;
-			if (thread != null)
-			{
-				thread.IsBackground = on;
-			}
-		}
-
-		public bool isDaemon()
-		{
-			return daemon;
-		}
-
 		public string getName()
 		{
 			return name;
-		}
-
-		public void setName(string name)
-		{
-			this.name = name;
 		}
 
 		public long getId()

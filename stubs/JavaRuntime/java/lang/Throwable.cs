@@ -121,11 +121,6 @@ namespace java.lang
 			this.stackTrace = (StackTraceElement[])stackTrace.Clone();
 		}
 
-		public virtual global::System.Exception fillInStackTrace()
-		{
-			return this;
-		}
-
 		// Marks where converted code suppresses the stack trace capture of the next throw; nothing to do here.
 		public static void __n350b49d78442d68bfb57f494()
 		{
@@ -145,15 +140,6 @@ namespace java.lang
 		public static global::System.Exception instancehelper_getCause(global::System.Exception e)
 		{
 			return e is Throwable t ? t.getCause() : e.InnerException;
-		}
-
-		public static global::System.Exception instancehelper_initCause(global::System.Exception e, global::System.Exception cause)
-		{
-			if (e is Throwable t)
-			{
-				return t.initCause(cause);
-			}
-			throw new IllegalStateException("Can't overwrite cause of " + e.GetType().FullName);
 		}
 
 		public static string instancehelper_toString(global::System.Exception e)

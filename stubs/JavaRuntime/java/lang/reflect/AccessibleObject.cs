@@ -15,11 +15,6 @@ namespace java.lang.reflect
 			accessible = flag;
 		}
 
-		public virtual bool isAccessible()
-		{
-			return accessible;
-		}
-
 		// A .NET primitive value as Java reflection gives it: in its wrapper class.
 		internal static object box(object value)
 		{

@@ -13,11 +13,6 @@ namespace java.lang.reflect
 			return global::System.Array.CreateInstance(componentType, length);
 		}
 
-		public static int getLength(object array)
-		{
-			return toArray(array).Length;
-		}
-
 		// The element at an index, a primitive one in its wrapper class as Java gives it.
 		public static object get(object array, int index)
 		{

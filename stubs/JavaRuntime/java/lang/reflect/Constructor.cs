@@ -31,11 +31,6 @@ namespace java.lang.reflect
 			return newInstance(initargs);
 		}
 
-		public Class getDeclaringClass()
-		{
-			return Class.of(constructor.DeclaringType);
-		}
-
 		public override string toString()
 		{
 			return constructor.ToString();

@@ -19,16 +19,6 @@ namespace java.lang.reflect
 			return field.Name;
 		}
 
-		public Class getType()
-		{
-			return Class.of(field.FieldType);
-		}
-
-		public Class getDeclaringClass()
-		{
-			return Class.of(field.DeclaringType);
-		}
-
 		public object get(object obj)
 		{
 			if (!field.IsStatic && obj == null)

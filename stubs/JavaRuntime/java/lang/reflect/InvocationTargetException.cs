@@ -26,10 +26,5 @@ namespace java.lang.reflect
 			: base(info, context)
 		{
 		}
-
-		public global::System.Exception getTargetException()
-		{
-			return getCause();
-		}
 	}
 }

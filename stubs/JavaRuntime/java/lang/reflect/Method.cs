@@ -19,16 +19,6 @@ namespace java.lang.reflect
 			return method.Name;
 		}
 
-		public Class getReturnType()
-		{
-			return Class.of(method.ReturnType);
-		}
-
-		public Class getDeclaringClass()
-		{
-			return Class.of(method.DeclaringType);
-		}
-
 		// Exceptions thrown by the method come wrapped in InvocationTargetException, as in Java.
 		public object invoke(object obj, object[] args)
 		{
