@@ -15,7 +15,6 @@ namespace java.lang
 		private readonly Runnable target;
 		private string name;
 		private global::System.Threading.Thread thread;
-		private bool daemon;
 
 		public Thread()
 			: this(null, null)
@@ -96,7 +95,6 @@ namespace java.lang
 						Throwable.instancehelper_printStackTrace(e);
 					}
 				});
-				thread.IsBackground = daemon;
 				thread.Name = name;
 				threads.Add(thread, this);
 				thread.Start();
