@@ -133,7 +133,7 @@ namespace java.lang
 			for (int precision = 15; precision <= 17; precision++)
 			{
 				e = d.ToString("E" + (precision - 1), CultureInfo.InvariantCulture);
-				if (double.Parse(e, NumberStyles.Float, CultureInfo.InvariantCulture) == d)
+				if (double.TryParse(e, NumberStyles.Float, CultureInfo.InvariantCulture, out double back) && back == d)
 				{
 					break;
 				}

@@ -83,7 +83,7 @@ namespace java.lang
 			for (int precision = 6; precision <= 9; precision++)
 			{
 				e = ((double)f).ToString("E" + (precision - 1), CultureInfo.InvariantCulture);
-				if ((float)double.Parse(e, NumberStyles.Float, CultureInfo.InvariantCulture) == f)
+				if (double.TryParse(e, NumberStyles.Float, CultureInfo.InvariantCulture, out double back) && (float)back == f)
 				{
 					break;
 				}
