@@ -15,7 +15,6 @@ namespace java.lang
 		private readonly Runnable target;
 		private string name;
 		private global::System.Threading.Thread thread;
-		private bool daemon;
 
 		public Thread()
 			: this(null, null)
@@ -96,66 +95,15 @@ namespace java.lang
 						Throwable.instancehelper_printStackTrace(e);
 					}
 				});
-				thread.IsBackground = daemon;
 				thread.Name = name;
 				threads.Add(thread, this);
 				thread.Start();
 			}
 		}
 
-		public void join()
-		{
-			global::System.Threading.Thread t = thread;
-			if (t != null)
-			{
-				try
-				{
-					t.Join();
-				}
-				catch (ThreadInterruptedException)
-				{
-					throw new InterruptedException();
-				}
-			}
-		}
-
-		public void interrupt()
-		{
-			global::System.Threading.Thread t = thread;
-			if (t != null)
-			{
-				t.Interrupt();
-			}
-		}
-
-		public bool isAlive()
-		{
-			global::System.Threading.Thread t = thread;
-			return t != null && t.IsAlive;
-		}
-
-		public void setDaemon(bool on)
-		{
-			daemon = on;
-			if (thread != null)
-			{
-				thread.IsBackground = on;
-			}
-		}
-
-		public bool isDaemon()
-		{
-			return daemon;
-		}
-
 		public string getName()
 		{
 			return name;
-		}
-
-		public void setName(string name)
-		{
-			this.name = name;
 		}
 
 		public long getId()
