@@ -9,6 +9,22 @@ namespace net.obteren.xmlreport
     public interface ProcessOpenXmlAPI : ProcessReportAPI
     {
         /// <summary>
+        /// Values of getCopyMetadata (the openxml.copy-metadata property "no-datasource" and
+        /// "yes"): copy the template's metadata when no data source was applied, or always.
+        /// </summary>
+        public const int COPY_METADATA_NO_DATASOURCE = 1;
+
+        public const int COPY_METADATA_YES = 2;
+
+        /// <summary>
+        /// Whether the template's metadata (document properties) is copied to the report: 0 never,
+        /// COPY_METADATA_NO_DATASOURCE or COPY_METADATA_YES.
+        /// </summary>
+        int getCopyMetadata();
+
+        void setCopyMetadata(int copy);
+
+        /// <summary>
         /// These switches decide whether drawings, shapes and charts from the template are copied
         /// over, with charts kept as native charts.
         /// </summary>

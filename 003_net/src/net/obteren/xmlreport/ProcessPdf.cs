@@ -55,7 +55,7 @@ namespace net.obteren.xmlreport
 						throw;
 					}
 				}
-				string fontFiles = SystemProperties.ht.getString("font.files");
+				string fontFiles = SystemProperties.beit.getString("font.files");
 				if (fontFiles != null && fontFiles.Length > 0)
 				{
 					StringTokenizer tokenizer = new StringTokenizer(fontFiles, ";");
