@@ -235,10 +235,10 @@ namespace net.obteren.report.data
 
 			ForEachGroupType groupType = scope.foreachGroup.getType();
 			// delete-row on a ROW_FOR_EACH group is not applied here.
-			if (tag.isDeleteRow() && groupType != ForEachGroupType.ROW_FOR_EACH)
+			if (tag.isDeleteRow() && groupType != ForEachGroupType.LEGACY)
 			{
 				deleteCurrentRow();
-				if (groupType == ForEachGroupType.ROW_FORWARD || groupType == ForEachGroupType.ROW_REVERSE)
+				if (groupType == ForEachGroupType.ROW || groupType == ForEachGroupType.ROW_BLOCK)
 				{
 					destNavigator.currentDestRow().setForceDelete(true);
 				}
@@ -1824,7 +1824,7 @@ namespace net.obteren.report.data
 		private void createLegacyForEachGroup(Scope scope, ForEachTag tag)
 		{
 			// A foreach outside a table is a ROW_FOR_EACH group with bounds outside the table.
-			scope.foreachGroup = new ForEachGroup(tag, ForEachGroupType.ROW_FOR_EACH, forEachBreakHandler);
+			scope.foreachGroup = new ForEachGroup(tag, ForEachGroupType.LEGACY, forEachBreakHandler);
 			scope.foreachGroup.setInitialIterationBounds(GroupBounds.OUTSIDE_OF_TABLE);
 		}
 
@@ -1839,7 +1839,7 @@ namespace net.obteren.report.data
 		{
 			ForEachGroup curGroup = scope.foreachGroup;
 
-			if (type == ForEachGroupType.ROW_REVERSE || type == ForEachGroupType.ROW_FORWARD)
+			if (type == ForEachGroupType.ROW_BLOCK || type == ForEachGroupType.ROW)
 			{
 				// Row groups keep the first row iterator they were given. A later start tag for
 				// the same group does not move the restart point.
@@ -1917,7 +1917,7 @@ namespace net.obteren.report.data
 			{
 				// Row groups continue in the row logic. Other groups restart the body from the
 				// saved iterator.
-				if (group.getType() == ForEachGroupType.ROW_REVERSE || group.getType() == ForEachGroupType.ROW_FORWARD)
+				if (group.getType() == ForEachGroupType.ROW_BLOCK || group.getType() == ForEachGroupType.ROW)
 				{
 					return startRowForEachNextIteration(docIt, group);
 				}
@@ -1925,11 +1925,11 @@ namespace net.obteren.report.data
 				return startGeneralNextForEachIteration(scope, startTag, cell);
 			}
 
-			if (group.getType() == ForEachGroupType.COLUMN_FOR_EACH)
+			if (group.getType() == ForEachGroupType.COLUMN)
 			{
 				tableEEH.setEndForEachColumnExpandCol(true);
 			}
-			else if (group.getType() != ForEachGroupType.ROW_FOR_EACH)
+			else if (group.getType() != ForEachGroupType.LEGACY)
 			{
 				java.util.List groupsAdjacentForExpand = scopeManager.getCurrentTableForEachExpansionHandler().findAllAdjacentBlockForeachGroupsToLeft(destNavigator.currentDestRowIndex(), group.getCurrentIterationBounds().startCol, true);
 				if (!groupsAdjacentForExpand.isEmpty())
@@ -1998,7 +1998,7 @@ namespace net.obteren.report.data
 		{
 			scopeManager.getForEachMergeHandler().endForEachIteration(group, destNavigator.currentDestRowIndex());
 
-			if (group.getType() == ForEachGroupType.ROW_FORWARD)
+			if (group.getType() == ForEachGroupType.ROW)
 			{
 				// A forward row group asks for its row to be expanded at once.
 				scopeManager.setEndForEachRowExpandRowGroup(group);
@@ -2013,7 +2013,7 @@ namespace net.obteren.report.data
 			{
 				scopeManager.setEndForEachRowExpandRowGroup(group);
 			}
-			if (group.getType() == ForEachGroupType.ROW_REVERSE)
+			if (group.getType() == ForEachGroupType.ROW_BLOCK)
 			{
 				destNavigator.adjustDestBodyIteratorToLastParaEndInCell(docIt);
 			}
@@ -2171,7 +2171,7 @@ namespace net.obteren.report.data
 				// Nothing is subtracted only when the group is not a same-cell ROW_FOR_EACH and
 				// its bounds lie in one row. In every other case 1 is subtracted, so a row with 4
 				// true cells gives index 3.
-				int numForThisIteration = (group == null || group.getType() != ForEachGroupType.ROW_FOR_EACH || !group.getInitialExpansionBounds().isSameCell() ? 0 : 1);
+				int numForThisIteration = (group == null || group.getType() != ForEachGroupType.LEGACY || !group.getInitialExpansionBounds().isSameCell() ? 0 : 1);
 				int numForThisLogicIteration = (numForThisIteration == 0 && group.getInitialExpansionBounds().isSameRow() ? 0 : 1);
 
 				int numToSubtract = (numForThisLogicIteration == 0 ? 0 : 1);

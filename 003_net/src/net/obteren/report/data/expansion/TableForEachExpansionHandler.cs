@@ -30,7 +30,7 @@ namespace net.obteren.report.data.expansion {
         /**
          * The tree structure of the foreach groups in the table.
          */
-        private Tree<ForEachGroup> forEachGroupTree;
+        private Tree forEachGroupTree;
 
         /**
          * The context of the main report.
@@ -56,11 +56,11 @@ namespace net.obteren.report.data.expansion {
             ctx = nodeHandler.getContext();
             bodyStateHandler = nodeHandler.getBodyStateHandler();
             forEachBreakHandler = nodeHandler.getForEachBreakHandler();
-            forEachGroupTree = new Tree<ForEachGroup>(new ForEachGroup());
+            forEachGroupTree = new Tree(new ForEachGroup());
             // The row expansion mode is fixed per handler, based on whether the destination is an
             // Excel template. It decides column validation and whether row-legacy groups may
             // expand to the right.
-            rowExpansionMode = ctx.getDestHeader().isExcelTemplate() ? RowExpansionMode.EXCEL_TEMPLATE : RowExpansionMode.LEGACY;
+            rowExpansionMode = ctx.getDestHeader().isExcelTemplate() ? RowExpansionMode.ANY_COLUMN : RowExpansionMode.FIRST_COLUMN;
         }
 
 
@@ -74,8 +74,8 @@ namespace net.obteren.report.data.expansion {
             ctx = null;
             bodyStateHandler = null;
             forEachBreakHandler = null;
-            forEachGroupTree = new Tree<ForEachGroup>(new ForEachGroup());
-            rowExpansionMode = RowExpansionMode.LEGACY;
+            forEachGroupTree = new Tree(new ForEachGroup());
+            rowExpansionMode = RowExpansionMode.FIRST_COLUMN;
         }
 
         public TableForEachExpansionHandler(ElementTable table, RowExpansionMode rowExpansionMode) {
@@ -83,7 +83,7 @@ namespace net.obteren.report.data.expansion {
             ctx = null;
             bodyStateHandler = null;
             forEachBreakHandler = null;
-            forEachGroupTree = new Tree<ForEachGroup>(new ForEachGroup());
+            forEachGroupTree = new Tree(new ForEachGroup());
             this.rowExpansionMode = rowExpansionMode;
         }
 
@@ -125,7 +125,7 @@ namespace net.obteren.report.data.expansion {
         }
 
         public virtual ForEachGroup findGroupWithForeach(ForEachTag tag) {
-            TreeNode<ForEachGroup> root = forEachGroupTree.getRoot();
+            TreeNode root = forEachGroupTree.getRoot();
             return findGroupWithTagHelper(tag, root);
         }
 
@@ -133,7 +133,7 @@ namespace net.obteren.report.data.expansion {
             return bodyStateHandler;
         }
 
-        public virtual Tree<ForEachGroup> getForEachGroupTree() {
+        public virtual Tree getForEachGroupTree() {
             return forEachGroupTree;
         }
 
@@ -223,7 +223,7 @@ namespace net.obteren.report.data.expansion {
         public virtual List<ForEachGroup> findAllRowForeachGroupsToLeft(int rowIndex, int colIndex) {
             return findAllAdjacentForeachGroups(
                     new List<ForEachGroupType> {
-                            ForEachGroupType.ROW_LEGACY,
+                            ForEachGroupType.ROW,
                             ForEachGroupType.ROW_BLOCK,
                             ForEachGroupType.COLUMN
                     },
@@ -293,11 +293,11 @@ namespace net.obteren.report.data.expansion {
         /// </summary>
         public virtual List<ForEachGroup> findRightAdjacentRowForeachGroups(int rowIndex, int colIndex, bool nonFinishedOnly) {
             // Only valid in the Excel template mode where rows can be extended
-            if (!assertionsDisabled && rowExpansionMode != RowExpansionMode.EXCEL_TEMPLATE) {
+            if (!assertionsDisabled && rowExpansionMode != RowExpansionMode.ANY_COLUMN) {
                 throw new java.lang.AssertionError();
             }
             return findAllAdjacentForeachGroups(
-                    ForEachGroupType.ROW_LEGACY,
+                    ForEachGroupType.ROW,
                     SearchDirection.RIGHT,
                     rowIndex,
                     colIndex, nonFinishedOnly, false);
@@ -434,7 +434,7 @@ namespace net.obteren.report.data.expansion {
 
             // Row-legacy groups to the right only affect cell actions in EXCEL_TEMPLATE mode.
             // findRightAdjacentRowForeachGroups asserts this mode.
-            if (rowExpansionMode == RowExpansionMode.EXCEL_TEMPLATE) {
+            if (rowExpansionMode == RowExpansionMode.ANY_COLUMN) {
                 allBlockGroups.AddRange(findRightAdjacentRowForeachGroups(rowInd, columnInd, !includeFinishedGroups));
             }
 
@@ -540,8 +540,8 @@ namespace net.obteren.report.data.expansion {
 
             foreach (ForEachGroup group in blockGroups) {
                 bool isRowExpand = group.getType() == ForEachGroupType.ROW_BLOCK
-                                   || (group.getType() == ForEachGroupType.ROW_LEGACY
-                                       && rowExpansionMode == RowExpansionMode.EXCEL_TEMPLATE);
+                                   || (group.getType() == ForEachGroupType.ROW
+                                       && rowExpansionMode == RowExpansionMode.ANY_COLUMN);
                 // The cell is handed to the adjacent-row rule only when a row-expanding group is a
                 // direct child of the current group.
                 if (group.getParentForeachGroup() == currentGroup && isRowExpand) {
@@ -594,7 +594,7 @@ namespace net.obteren.report.data.expansion {
                     || (cellLeftOfAny && !anyEndsOnRow)) {
                     // In EXCEL_TEMPLATE mode, a merge that runs into a block keeps its content.
                     // Blanking it would drop the visible merged text.
-                    if (rowExpansionMode == RowExpansionMode.EXCEL_TEMPLATE && mergeRunsIntoAny) {
+                    if (rowExpansionMode == RowExpansionMode.ANY_COLUMN && mergeRunsIntoAny) {
                         return ElementAction.PROCESS;
                     }
                     return ElementAction.PROCESS_EMPTY;
@@ -776,11 +776,11 @@ namespace net.obteren.report.data.expansion {
 
             // Only row-legacy and legacy groups are checked. Block and column groups never report
             // block children here.
-            if (currentGroup.getType() != ForEachGroupType.ROW_LEGACY && currentGroup.getType() != ForEachGroupType.LEGACY) {
+            if (currentGroup.getType() != ForEachGroupType.ROW && currentGroup.getType() != ForEachGroupType.LEGACY) {
                 return false;
             }
 
-            return currentGroup.getChildrenGroups().Any(group => group.getType() == ForEachGroupType.ROW_BLOCK || group.getType() == ForEachGroupType.COLUMN);
+            return currentGroup.getChildrenGroups().Cast<ForEachGroup>().Any(group => group.getType() == ForEachGroupType.ROW_BLOCK || group.getType() == ForEachGroupType.COLUMN);
         }
 
         public virtual void setEndForEachColumnExpandCol(bool endCol) {
@@ -810,7 +810,7 @@ namespace net.obteren.report.data.expansion {
         /// </summary>
         public virtual void printForEachGroupTree() {
             java.lang.System.@out.println("TREE START");
-            TreeNode<ForEachGroup> root = forEachGroupTree.getRoot();
+            TreeNode root = forEachGroupTree.getRoot();
             printForEachGroupTreeHelper(root);
             java.lang.System.@out.println("TREE END");
         }
@@ -818,8 +818,8 @@ namespace net.obteren.report.data.expansion {
         /// <summary>
         /// For debugging purposes.
         /// </summary>
-        public virtual void printForEachGroupTreeHelper(TreeNode<ForEachGroup> node) {
-            ForEachGroup foreachGroup = node.getValue();
+        public virtual void printForEachGroupTreeHelper(TreeNode node) {
+            ForEachGroup foreachGroup = (ForEachGroup)node.getValue();
             if (!foreachGroup.isTreeRoot()) {
                 java.lang.System.@out.println("GROUP : " + foreachGroup.getForEachTag().getReferenceId());
                 java.lang.System.@out.println("startRow: " + foreachGroup.getCurrentIterationBounds().startRow);
@@ -828,7 +828,7 @@ namespace net.obteren.report.data.expansion {
                 java.lang.System.@out.println("endCol: " + foreachGroup.getCurrentIterationBounds().endCol);
                 java.lang.System.@out.println();
             }
-            foreach (TreeNode<ForEachGroup> childNode in node.getChildren()) {
+            foreach (TreeNode childNode in node.getChildren()) {
                 printForEachGroupTreeHelper(childNode);
             }
         }
@@ -847,7 +847,7 @@ namespace net.obteren.report.data.expansion {
         public virtual bool allGroupsFinishedProcessing() {
             // Skipped groups count as finished, so a skipped LEGACY group does not hold up the
             // delayed pop.
-            TreeNode<ForEachGroup> root = forEachGroupTree.getRoot();
+            TreeNode root = forEachGroupTree.getRoot();
             return groupsFinishedProcessing(root);
         }
 
@@ -988,7 +988,7 @@ namespace net.obteren.report.data.expansion {
         /// call level, since none of the child nodes have been created yet.
         /// </summary>
         private void buildForEachGroupTree(List<ForEachGroup> forEachGroups) {
-            TreeNode<ForEachGroup> root = forEachGroupTree.getRoot();
+            TreeNode root = forEachGroupTree.getRoot();
             foreach (ForEachGroup group in forEachGroups) {
                 // Only level-0 groups are attached to the root here. The helper adds their
                 // descendants through getChildrenGroups, so deeper groups are never attached
@@ -1000,9 +1000,9 @@ namespace net.obteren.report.data.expansion {
         }
 
         private void checkForInvalidChildBounds() {
-            TreeNode<ForEachGroup> root = forEachGroupTree.getRoot();
+            TreeNode root = forEachGroupTree.getRoot();
 
-            foreach (TreeNode<ForEachGroup> child in root.getChildren()) {
+            foreach (TreeNode child in root.getChildren()) {
                 checkForInvalidChildBoundsHelper(child);
             }
         }
@@ -1032,7 +1032,7 @@ namespace net.obteren.report.data.expansion {
 
         private void checkForInvalidMergesWithGroups() {
             List<ForEachGroup> groupsThatCanCreateMerge = getForEachGroupsByType(new List<ForEachGroupType> {
-                    ForEachGroupType.ROW_LEGACY,
+                    ForEachGroupType.ROW,
                     ForEachGroupType.LEGACY
             });
 
@@ -1215,7 +1215,7 @@ namespace net.obteren.report.data.expansion {
         /// Update all the column expansion bounds if the empty column expand does not contain any src cell content.
         /// </summary>
         private void updateColumnExpansionBoundsForEmpty(ForEachGroup changedGroup, int startIndExclusive, int shiftCount) {
-            Tree<ForEachGroup> groupTree = getForEachGroupTree();
+            Tree groupTree = getForEachGroupTree();
             updateColumnExpansionBoundsForEmptyHelper(groupTree.getRoot(), changedGroup, startIndExclusive, shiftCount);
         }
 
@@ -1287,12 +1287,12 @@ namespace net.obteren.report.data.expansion {
             int initBoundRowShift = initBounds.endRow - initBounds.startRow;
             int initBoundColShift = initBounds.endCol - initBounds.startCol;
 
-            switch (group.getType()) {
-                case ForEachGroupType.LEGACY:
-                case ForEachGroupType.ROW_LEGACY:
+            switch ((ForEachGroupType.__Enum)group.getType().ordinal()) {
+                case ForEachGroupType.__Enum.LEGACY:
+                case ForEachGroupType.__Enum.ROW:
                     updateRowExpansionBounds(group, rowIndex, initBoundRowShift, true);
                     break;
-                case ForEachGroupType.ROW_BLOCK:
+                case ForEachGroupType.__Enum.ROW_BLOCK:
                     updateRowExpansionBounds(
                         group,
                         rowIndex,
@@ -1300,7 +1300,7 @@ namespace net.obteren.report.data.expansion {
                         allAdjacentBlockGroupsWillFinishThisIteration(rowIndex, colIndex)
                     );
                     break;
-                case ForEachGroupType.COLUMN:
+                case ForEachGroupType.__Enum.COLUMN:
                     // The next iteration starts in the column after the current cell and keeps the
                     // template width.
                     updateColumnExpansionBounds(group, colIndex + 1, initBoundColShift);
@@ -1310,13 +1310,13 @@ namespace net.obteren.report.data.expansion {
         }
 
         public virtual ForEachGroup findGroupWithEndForeach(EndForEachTag tag) {
-            TreeNode<ForEachGroup> root = forEachGroupTree.getRoot();
+            TreeNode root = forEachGroupTree.getRoot();
             return findGroupWithTagHelper(tag, root);
         }
 
         private void updateRowExpansionBounds(ForEachGroup changedGroup, int iterEndRow, int groupInitRowChange, bool shouldFinish) {
             int indValue = shouldFinish ? 1 : 0;
-            Tree<ForEachGroup> groupTree = getForEachGroupTree();
+            Tree groupTree = getForEachGroupTree();
             updateRowExpansionBoundsHelper(groupTree.getRoot(), changedGroup, iterEndRow, groupInitRowChange,
                     indValue != 0);
         }
@@ -1348,7 +1348,7 @@ namespace net.obteren.report.data.expansion {
         /// This will skip over the firstCell that started the group.
         /// </summary>
         private void updateColumnExpansionBounds(ForEachGroup changedGroup, int startIndInclusive, int groupColCount) {
-            Tree<ForEachGroup> groupTree = getForEachGroupTree();
+            Tree groupTree = getForEachGroupTree();
             updateColumnExpansionBoundsHelper(groupTree.getRoot(), changedGroup, startIndInclusive, groupColCount);
         }
 
@@ -1480,15 +1480,15 @@ namespace net.obteren.report.data.expansion {
         /// are in the tree. An empty column for each means that a Column foreach tag was declared, but
         /// there was no data source data to expand into.
         /// </summary>
-        public virtual List<ForEachGroup> getAllCurrentEmptyColumnExpands(TreeNode<ForEachGroup> currentNode) {
-            ForEachGroup currentGroup = currentNode.getValue();
+        public virtual List<ForEachGroup> getAllCurrentEmptyColumnExpands(TreeNode currentNode) {
+            ForEachGroup currentGroup = (ForEachGroup)currentNode.getValue();
             List<ForEachGroup> groups = new List<ForEachGroup>();
 
             if (!currentGroup.isTreeRoot() && currentGroup.isEmpty()) {
                 groups.Add(currentGroup);
             }
 
-            foreach (TreeNode<ForEachGroup> childNode in currentNode.getChildren()) {
+            foreach (TreeNode childNode in currentNode.getChildren()) {
                 groups.AddRange(getAllCurrentEmptyColumnExpands(childNode));
             }
 
@@ -1508,9 +1508,9 @@ namespace net.obteren.report.data.expansion {
             return groups;
         }
 
-        private void findAllFinishedAdjacentBlockTypeForeachGroupsHelper(TreeNode<ForEachGroup> node, int startRowIndex,
+        private void findAllFinishedAdjacentBlockTypeForeachGroupsHelper(TreeNode node, int startRowIndex,
             List<ForEachGroup> groups) {
-            ForEachGroup group = node.getValue();
+            ForEachGroup group = (ForEachGroup)node.getValue();
 
             if (group.getType() == ForEachGroupType.ROW_BLOCK || group.getType() == ForEachGroupType.COLUMN) {
                 if (group.isFinished()) {
@@ -1521,7 +1521,7 @@ namespace net.obteren.report.data.expansion {
                 }
             }
 
-            foreach (TreeNode<ForEachGroup> childNode in node.getChildren()) {
+            foreach (TreeNode childNode in node.getChildren()) {
                 findAllFinishedAdjacentBlockTypeForeachGroupsHelper(childNode, startRowIndex, groups);
             }
         }
@@ -1965,13 +1965,13 @@ namespace net.obteren.report.data.expansion {
             return true;
         }
 
-        private void updateRowExpansionBoundsHelper(TreeNode<ForEachGroup> node, ForEachGroup changedGroup, int iterEndRow, int groupInitRowChange, bool shouldFinishAll) {
+        private void updateRowExpansionBoundsHelper(TreeNode node, ForEachGroup changedGroup, int iterEndRow, int groupInitRowChange, bool shouldFinishAll) {
             int indValue = shouldFinishAll ? 1 : 0;
-            List<TreeNode<ForEachGroup>> children = node.getChildren();
+            java.util.List children = node.getChildren();
             GroupBounds changedGroupInitBounds = changedGroup.getInitialExpansionBounds();
 
-            foreach (TreeNode<ForEachGroup> child in children) {
-                ForEachGroup group = child.getValue();
+            foreach (TreeNode child in children) {
+                ForEachGroup group = (ForEachGroup)child.getValue();
                 GroupBounds currIterBounds = group.getCurrentIterationBounds();
                 GroupBounds initBounds = group.getInitialExpansionBounds();
                 // The group that changed
@@ -1985,7 +1985,7 @@ namespace net.obteren.report.data.expansion {
                     updateRowExpansionBoundsHelper(child, changedGroup, iterEndRow, groupInitRowChange, indValue != 0);
 
                 }
-                else if (group.getAllParentGroups().Contains(changedGroup)) {
+                else if (group.getAllParentGroups().contains(changedGroup)) {
                     int rowShift = initBounds.endRow - initBounds.startRow;
                     int rowOffset = initBounds.startRow - changedGroupInitBounds.startRow;
                     // A child that starts in the parent's cell keeps the same offset. Otherwise it
@@ -2006,10 +2006,10 @@ namespace net.obteren.report.data.expansion {
                     updateRowExpansionBoundsHelper(child, changedGroup, iterEndRow, groupInitRowChange, indValue != 0);
                 }
                 else if ((changedGroup.getType() != ForEachGroupType.ROW_BLOCK ||
-                          changedGroup.getAllParentGroups().Contains(group))
+                          changedGroup.getAllParentGroups().contains(group))
                          && initBounds.startRow <= changedGroupInitBounds.startRow
                          && initBounds.endRow >= changedGroupInitBounds.startRow
-                         && !group.getAllParentGroups().Contains(changedGroup))
+                         && !group.getAllParentGroups().contains(changedGroup))
                 {
                     // A group that spans the changed group's start row without being nested in it gets its
                     // end bounds extended by the number of shifted rows.
@@ -2044,12 +2044,12 @@ namespace net.obteren.report.data.expansion {
             }
         }
 
-        private void updateColumnExpansionBoundsHelper(TreeNode<ForEachGroup> node, ForEachGroup changedGroup, int startIndInclusive, int groupColShift) {
-            List<TreeNode<ForEachGroup>> children = node.getChildren();
+        private void updateColumnExpansionBoundsHelper(TreeNode node, ForEachGroup changedGroup, int startIndInclusive, int groupColShift) {
+            java.util.List children = node.getChildren();
             GroupBounds changedBounds = changedGroup.getInitialExpansionBounds();
 
-            foreach (TreeNode<ForEachGroup> child in children) {
-                ForEachGroup group = child.getValue();
+            foreach (TreeNode child in children) {
+                ForEachGroup group = (ForEachGroup)child.getValue();
                 bool isBlockType =
                         group.getType() == ForEachGroupType.ROW_BLOCK
                         || group.getType() == ForEachGroupType.COLUMN;
@@ -2118,12 +2118,12 @@ namespace net.obteren.report.data.expansion {
             }
         }
 
-        private void updateColumnExpansionBoundsForEmptyHelper(TreeNode<ForEachGroup> node, ForEachGroup changedGroup, int startIndInclusive, int groupColShift) {
-            List<TreeNode<ForEachGroup>> children = node.getChildren();
+        private void updateColumnExpansionBoundsForEmptyHelper(TreeNode node, ForEachGroup changedGroup, int startIndInclusive, int groupColShift) {
+            java.util.List children = node.getChildren();
             GroupBounds changedBounds = changedGroup.getInitialExpansionBounds();
 
-            foreach (TreeNode<ForEachGroup> child in children) {
-                ForEachGroup group = child.getValue();
+            foreach (TreeNode child in children) {
+                ForEachGroup group = (ForEachGroup)child.getValue();
                 GroupBounds currIterBounds = group.getCurrentIterationBounds();
                 GroupBounds groupInit = group.getInitialExpansionBounds();
 
@@ -2165,14 +2165,14 @@ namespace net.obteren.report.data.expansion {
             return groups;
         }
 
-        private void getForEachGroupsByTypeHelper(List<ForEachGroupType> types, TreeNode<ForEachGroup> node, List<ForEachGroup> groups) {
-            ForEachGroup group = node.getValue();
+        private void getForEachGroupsByTypeHelper(List<ForEachGroupType> types, TreeNode node, List<ForEachGroup> groups) {
+            ForEachGroup group = (ForEachGroup)node.getValue();
 
             if (types.Contains(group.getType())) {
                 groups.Add(group);
             }
 
-            foreach (TreeNode<ForEachGroup> childNode in node.getChildren()) {
+            foreach (TreeNode childNode in node.getChildren()) {
                 getForEachGroupsByTypeHelper(types, childNode, groups);
             }
         }
@@ -2213,8 +2213,8 @@ namespace net.obteren.report.data.expansion {
         /// <para>This will skip tree nodes where the foreach group is finished and will not search those child nodes.
         /// The search also will not return the group that contains the args if it is finished.</para>
         /// </summary>
-        private ForEachGroup determineForEachGroupHelper(TreeNode<ForEachGroup> node, ExpansionGroupSearchCriteria criteria) {
-            ForEachGroup group = node.getValue();
+        private ForEachGroup determineForEachGroupHelper(TreeNode node, ExpansionGroupSearchCriteria criteria) {
+            ForEachGroup group = (ForEachGroup)node.getValue();
             if (!group.isTreeRoot()) {
                 bool isGroupWithinBounds;
 
@@ -2270,7 +2270,7 @@ namespace net.obteren.report.data.expansion {
             // A non-empty matching child wins over an empty one. The empty one is used only when
             // nothing else matches.
             ForEachGroup emptySameCellGroup = null;
-            foreach (TreeNode<ForEachGroup> child in node.getChildren()) {
+            foreach (TreeNode child in node.getChildren()) {
                 ForEachGroup resultGroup = determineForEachGroupHelper(child, criteria);
                 if (resultGroup != null) {
                     if (resultGroup.isCompletelyEmpty()) {
@@ -2327,10 +2327,10 @@ namespace net.obteren.report.data.expansion {
         /// Searches the foreach group tree and returns all foreach groups whose type is contained with the
         /// List of the specified types.
         /// </summary>
-        private void findAllAdjacentForeachGroupsHelper(TreeNode<ForEachGroup> node, List<ForEachGroupType> types, SearchDirection direction, int rowIndex, int colIndex, bool nonFinishedOnly, bool isFirstCall, List<ForEachGroup> groups) {
+        private void findAllAdjacentForeachGroupsHelper(TreeNode node, List<ForEachGroupType> types, SearchDirection direction, int rowIndex, int colIndex, bool nonFinishedOnly, bool isFirstCall, List<ForEachGroup> groups) {
             int indValue = nonFinishedOnly ? 1 : 0;
             int indValue1 = isFirstCall ? 1 : 0;
-            ForEachGroup group = node.getValue();
+            ForEachGroup group = (ForEachGroup)node.getValue();
             bool isAdjacent = false;
 
             if (!group.isTreeRoot()) {
@@ -2362,7 +2362,7 @@ namespace net.obteren.report.data.expansion {
 
             // Descendants are searched before this group is added, so deeper groups appear first
             // in the list.
-            foreach (TreeNode<ForEachGroup> childNode in node.getChildren()) {
+            foreach (TreeNode childNode in node.getChildren()) {
                 findAllAdjacentForeachGroupsHelper(childNode, types, direction, rowIndex, colIndex, indValue != 0,  indValue1 != 0, groups);
             }
 
@@ -2381,19 +2381,19 @@ namespace net.obteren.report.data.expansion {
             groups.Add(group);
         }
 
-        private bool groupsFinishedProcessing(TreeNode<ForEachGroup> node) {
+        private bool groupsFinishedProcessing(TreeNode node) {
             if (node == null) {
                 return true;
             }
 
-            if (!node.getValue().isTreeRoot()) {
+            if (!((ForEachGroup)node.getValue()).isTreeRoot()) {
                 ForEachGroup group = (ForEachGroup)node.getValue();
                 if (!group.isFinished() && !group.isSkipped()) {
                     return false;
                 }
             }
 
-            foreach (TreeNode<ForEachGroup> tempNode in node.getChildren()) {
+            foreach (TreeNode tempNode in node.getChildren()) {
                 bool childFinished = groupsFinishedProcessing(tempNode);
                 if (!childFinished) {
                     return false;
@@ -2432,8 +2432,8 @@ namespace net.obteren.report.data.expansion {
         /// Searches the foreach group tree and returns the foreach group that has its start or end foreach tag
         /// equal to the parameter given.
         /// </summary>
-        private ForEachGroup findGroupWithTagHelper(BaseTag tag, TreeNode<ForEachGroup> node) {
-            if (!node.getValue().isTreeRoot()) {
+        private ForEachGroup findGroupWithTagHelper(BaseTag tag, TreeNode node) {
+            if (!((ForEachGroup)node.getValue()).isTreeRoot()) {
                 if (node == null) {
                     return null;
                 }
@@ -2446,7 +2446,7 @@ namespace net.obteren.report.data.expansion {
                 }
             }
 
-            foreach (TreeNode<ForEachGroup> child in node.getChildren()) {
+            foreach (TreeNode child in node.getChildren()) {
                 ForEachGroup found = findGroupWithTagHelper(tag, child);
                 if (found != null) {
                     return found;
@@ -2459,14 +2459,14 @@ namespace net.obteren.report.data.expansion {
         /// <summary>
         /// Helper method to find the all column foreach groups in the tree structure.
         /// </summary>
-        private void getColumnForeachGroupsHelper(TreeNode<ForEachGroup> node, List<ForEachGroup> groups) {
+        private void getColumnForeachGroupsHelper(TreeNode node, List<ForEachGroup> groups) {
             ForEachGroup group = (ForEachGroup)node.getValue();
 
             if (group.getType() == ForEachGroupType.COLUMN) {
                 groups.Add(group);
             }
 
-            foreach (TreeNode<ForEachGroup> childNode in node.getChildren()) {
+            foreach (TreeNode childNode in node.getChildren()) {
                 getColumnForeachGroupsHelper(childNode, groups);
             }
         }
@@ -2534,10 +2534,10 @@ namespace net.obteren.report.data.expansion {
 
             // A non-block row tag must start in a valid column. In LEGACY mode that is column 0.
             // In EXCEL_TEMPLATE mode it is the parent's start column.
-            if (type == ForEachGroupType.ROW_LEGACY && !tag.isBlock() && !isValidRowExpandStartColumn(rowInd,
+            if (type == ForEachGroupType.ROW && !tag.isBlock() && !isValidRowExpandStartColumn(rowInd,
                     colInd, currentGroup, tag.getLevel(), foreachGroups)) {
 
-                if (rowExpansionMode == RowExpansionMode.EXCEL_TEMPLATE &&
+                if (rowExpansionMode == RowExpansionMode.ANY_COLUMN &&
                     currentGroup != null)
                 {
                     throw new ForeachTagException("Row Foreach tag must be in the same start column as the " +
@@ -2593,12 +2593,12 @@ namespace net.obteren.report.data.expansion {
             if (type == ForEachGroupType.LEGACY && !group.isContaintedToOneCell() &&
                 !isValidRowExpandStartColumn(rowInd, colInd, currentGroup, tag.getLevel(), foreachGroups))
             {
-                if (rowExpansionMode == RowExpansionMode.EXCEL_TEMPLATE) {
+                if (rowExpansionMode == RowExpansionMode.ANY_COLUMN) {
                     throw new ForeachTagException("Legacy Foreach tag must be in the same start column as the " +
                                                   "parent group's foreach tag", 100, tag);
                 }
 
-                if (rowExpansionMode == RowExpansionMode.LEGACY) {
+                if (rowExpansionMode == RowExpansionMode.FIRST_COLUMN) {
                     throw new ForeachTagException("Legacy ForEach tags must either start in the first " +
                             "column, or have the start and end tags in the same cell.", 100, tag);
                 }
@@ -2615,7 +2615,7 @@ namespace net.obteren.report.data.expansion {
             if (tag.isLegacy()) type = ForEachGroupType.LEGACY;
             else if (tag.isColumnOrder()) type = ForEachGroupType.COLUMN;
             else if (tag.isBlock()) type = ForEachGroupType.ROW_BLOCK;
-            else type = ForEachGroupType.ROW_LEGACY;
+            else type = ForEachGroupType.ROW;
             return type;
         }
 
@@ -2626,7 +2626,7 @@ namespace net.obteren.report.data.expansion {
         private bool isValidRowExpandStartColumn(int rowInd, int colInd, ForEachGroup currentGroup, int level,
             List<ForEachGroup> foreachGroups) {
 
-            if (rowExpansionMode == RowExpansionMode.LEGACY) {
+            if (rowExpansionMode == RowExpansionMode.FIRST_COLUMN) {
                 return colInd == 0;
             }
 
@@ -3036,8 +3036,8 @@ namespace net.obteren.report.data.expansion {
                     "group.",  107, cell.getTagOfType(ForEachTag.FOREACH_TAG_TYPES));
         }
 
-        private void buildForEachGroupTreeHelper(TreeNode<ForEachGroup> parentNode, ForEachGroup group) {
-            TreeNode<ForEachGroup> childNode = new TreeNode<ForEachGroup>(group);
+        private void buildForEachGroupTreeHelper(TreeNode parentNode, ForEachGroup group) {
+            TreeNode childNode = new TreeNode(group);
             parentNode.addChild(childNode);
 
             foreach (ForEachGroup child in group.getChildrenGroups()) {
@@ -3049,12 +3049,12 @@ namespace net.obteren.report.data.expansion {
         /// Checks to ensure that the given group is a valid nesting inside of the parent and is within the parent
         /// bounds.
         /// </summary>
-        private void checkForInvalidChildBoundsHelper(TreeNode<ForEachGroup> parentNode) {
-            ForEachGroup parentGroup = parentNode.getValue();
+        private void checkForInvalidChildBoundsHelper(TreeNode parentNode) {
+            ForEachGroup parentGroup = (ForEachGroup)parentNode.getValue();
             GroupBounds parentExpansion = parentGroup.getFullExpansionBounds();
 
-            foreach (TreeNode<ForEachGroup> childNode in parentNode.getChildren()) {
-                ForEachGroup group = childNode.getValue();
+            foreach (TreeNode childNode in parentNode.getChildren()) {
+                ForEachGroup group = (ForEachGroup)childNode.getValue();
                 GroupBounds childExpansion = group.getFullExpansionBounds();
 
 

@@ -1817,19 +1817,19 @@ namespace net.obteren.report.data.logic
 
 		private bool isValidGroupNesting(ForEachGroup group, LogicBlock block)
 		{
-			if ((object)group.getType() == ForEachGroupType.ROW_EXPAND)
+			if ((object)group.getType() == ForEachGroupType.ROW)
 			{
 				return isValidLogicGroupNestingRowExpand(group, block);
 			}
-			if ((object)group.getType() == ForEachGroupType.LEGACY_EXPAND)
+			if ((object)group.getType() == ForEachGroupType.LEGACY)
 			{
 				return isValidLogicGroupNestingLegacyExpand(group, block);
 			}
-			if ((object)group.getType() == ForEachGroupType.COLUMN_EXPAND)
+			if ((object)group.getType() == ForEachGroupType.COLUMN)
 			{
 				return isValidLogicGroupNestingColumnExpand(group, block);
 			}
-			if ((object)group.getType() == ForEachGroupType.BLOCK_EXPAND && isValidLogicGroupNestingBlockExpand(group, block))
+			if ((object)group.getType() == ForEachGroupType.ROW_BLOCK && isValidLogicGroupNestingBlockExpand(group, block))
 			{
 				return true;
 			}
@@ -2357,7 +2357,7 @@ namespace net.obteren.report.data.logic
 			if ((object)group.getType() == LogicGroupType.Blocks && group.getParentForeachGroup() != null)
 			{
 				ForEachGroup parentGroup = group.getParentForeachGroup();
-				if ((object)parentGroup.getType() == ForEachGroupType.COLUMN_EXPAND)
+				if ((object)parentGroup.getType() == ForEachGroupType.COLUMN)
 				{
 					// Without padding, the block's own column is also removed. Example: a block at
 					// columns 2..4 with no padding gives a width of 3, taken from the parent
@@ -2605,7 +2605,7 @@ namespace net.obteren.report.data.logic
 
 		private static bool isFinishedColumnExpandGroup(ForEachGroup group)
 		{
-			return (object)group.getType() == ForEachGroupType.COLUMN_EXPAND && group.isFinished();
+			return (object)group.getType() == ForEachGroupType.COLUMN && group.isFinished();
 		}
 
 		private static bool hasGroupStartTag(BaseTag tag, LogicGroup group)
