@@ -4,6 +4,13 @@ namespace net.obteren.env {
     /// adds no filtering or formatting of its own.
     /// </summary>
     public class Logger : java.lang.Object {
+        // The ordinals of Configuration, as configure() reports them: no configuration found,
+        // logging off, configured from the application's config file (the platform's own
+        // configuration) or from the named file.
+        public const int DEFAULT = 0;
+        public const int OFF = 1;
+        public const int LOG_4_J = 2;
+        public const int DOT_NET = 3;
         [IKVM.Attributes.ModifiersAttribute((IKVM.Attributes.Modifiers)18)]
         private object logger;
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -306,6 +306,67 @@ namespace net.obteren.tags
 
 		public const int DOCUMENT_INDIRECT = 39;
 
+		// The tag types as getXmlType gives them, under the names the template visitors use. The
+		// older XML-report tags (resize, tableRows, forEachAll, the x tags, qrCode) have no tag
+		// class, so no tag reports their types; they only need values of their own.
+		public const int XML_ENDFOREACH = END_FOREACH;
+
+		public const int XML_ENDIF = END_IF;
+
+		public const int XML_ENDLINK = END_LINK;
+
+		public const int XML_FOREACH = FOREACH;
+
+		public const int XML_IF = IF;
+
+		public const int XML_LINK = LINK;
+
+		public const int XML_QUERY = QUERY;
+
+		public const int XML_OUT = OUT;
+
+		public const int XML_SET = SET;
+
+		public const int XML_GRAPH = CHART;
+
+		public const int XML_SWITCH = SWITCH;
+
+		public const int XML_XENDSWITCH = END_SWITCH;
+
+		public const int XML_TEXT = TEXT;
+
+		public const int XML_IMAGE = IMAGE_DIRECT;
+
+		public const int XML_RESIZE = 40;
+
+		public const int XML_ENDRESIZE = 41;
+
+		public const int XML_FOREACHALL = 42;
+
+		public const int XML_XEND = 43;
+
+		public const int XML_TABLEROWS = 44;
+
+		public const int XML_ENDTABLEROWS = 45;
+
+		public const int XML_XFOREACH = 46;
+
+		public const int XML_ENDXFOREACH = 47;
+
+		public const int XML_XREAD = 48;
+
+		public const int XML_XGROUP = 49;
+
+		public const int XML_XFIELD = 50;
+
+		public const int XML_XFIELDS = 51;
+
+		public const int XML_XMETA = 52;
+
+		public const int XML_XOUT = 53;
+
+		public const int XML_QRCODE = 54;
+
 		private static bool tagValueIsSelect;
 
 		private net.obteren.tags.ErrorHandling errorHandling;
@@ -1839,6 +1900,13 @@ namespace net.obteren.tags
 
 		// tag.value.is.select is read once when the class loads. Later changes to the property
 		// have no effect.
+		/// <summary>
+		/// Empty static hook: calling it runs the static initializer (ChartTag's calls it).
+		/// </summary>
+		public static void bdqp()
+		{
+		}
+
 		static BaseTag()
 		{
 			net.obteren.tags.BaseTag.logger = net.obteren.env.Logger.getLogger(ikvm.@internal.ClassLiteral<net.obteren.tags.BaseTag>.Value);

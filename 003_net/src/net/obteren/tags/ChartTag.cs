@@ -785,6 +785,90 @@ namespace net.obteren.tags
 		{
 		}
 
+		// Attribute names; {0} is the graph index and {1} the data (coordinate) index.
+		public const string PROP_GRAPH_TYPE = "graph{0}-type";
+
+		public const string PROP_GRAPH_SELECT = "graph{0}-select";
+
+		public const string PROP_GRAPH_AXIS = "graph{0}-axis";
+
+		public const string PROP_GRAPH_XAXIS = "graph{0}-x-axis";
+
+		public const string PROP_GRAPH_COORD_TYPE = "graph{0}-data{1}-type";
+
+		public const string PROP_STYLE = "style";
+
+		// The loop variables of a chart's series and data selects.
+		public const string ROW_VAR = "series";
+
+		public const string COLUMN_VAR = "data";
+
+		// Chart types ("base:subtype") and subtypes.
+		public const string TYPE_CHART_AREA = "area";
+
+		public const string TYPE_CHART_BUBBLE = "bubble";
+
+		public const string TYPE_CHART_DOUGHNUT = "doughnut";
+
+		public const string TYPE_CHART_PIE = "pie";
+
+		public const string TYPE_CHART_RADAR = "radar";
+
+		public const string TYPE_CHART_STOCK = "stock";
+
+		public const string TYPE_CHART_SURFACE = "surface";
+
+		public const string TYPE_CHART_XY = "xy";
+
+		public const string TYPE_CHART_SCATTER = "scatter";
+
+		public const string SUBTYPE_LINE_MARKERS = "line-markers";
+
+		public const string SUBTYPE_PIE_PIE = "pie-pie";
+
+		public const string SUBTYPE_STOCK_HLC = "hlc";
+
+		public const string SUBTYPE_XY_SMOOTH = "smooth";
+
+		public const string SUBTYPE_XY_STRAIGHT = "straight";
+
+		public const string SUBTYPE_XY_MARKERS_SMOOTH = "markers-smooth";
+
+		public const string FULLTYPE_BAR_STANDARD = "bar:standard";
+
+		public const string FULLTYPE_COL_STANDARD = "column:standard";
+
+		public const string FULLTYPE_BAR_3D_CLUSTERED = "bar:3d-clustered";
+
+		public const string FULLTYPE_COL_3D_CLUSTERED = "column:3d-clustered";
+
+		public const string FULLTYPE_LINE_3D_STANDARD = "line:3d-standard";
+
+		public const string FULLTYPE_PIE_3D_STANDARD = "pie:3d-standard";
+
+		public const string FULLTYPE_PIE_EXPLODED = "pie:exploded";
+
+		public const string FULLTYPE_PIE_3D_EXPLODED = "pie:3d-exploded";
+
+		public const string FULLTYPE_DOUGHNUT_EXPLODED = "doughnut:exploded";
+
+		// The "type" and "orient" attributes of version 2 charts.
+		public const string V4PROP_ORIENT = "orient";
+
+		public const string TYPEV4_AREA = "AREA";
+
+		public const string TYPEV4_BAR = "BAR";
+
+		public const string TYPEV4_BAR3D = "BAR3D";
+
+		public const string TYPEV4_LINE = "LINE";
+
+		public const string TYPEV4_LINE3D = "LINE3D";
+
+		public const string TYPEV4_PIE = "PIE";
+
+		public const string TYPEV4_PIE3D = "PIE3D";
+
 		private static readonly global::java.util.HashMap subtypeAliasMap;
 
 		private static readonly global::java.util.HashMap defaultSubtypeMap;

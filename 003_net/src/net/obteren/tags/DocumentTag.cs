@@ -35,6 +35,11 @@ namespace net.obteren.tags
 			return 39;
 		}
 
+		public DocumentTag(java.util.Map map, bool selfContained, bool ignoreErrors)
+			: base(map, selfContained, ignoreErrors)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[]
 	   {
 		159,

@@ -21,6 +21,10 @@ namespace net.obteren.tags
 			return 37;
 		}
 
+		public ImageTag(java.util.Map map, bool selfContained, bool ignoreErrors) : base(map, selfContained, ignoreErrors)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal ImageTag(ImageTag src) : base(src)
 		{

@@ -322,7 +322,7 @@ namespace net.obteren.xmlreport {
         [MethodImpl(MethodImplOptions.NoInlining)]
         static private String configureLogger() {
             String fn = SystemProperties.instance.getString("logging.filename");
-            switch (net.obteren.env.Logger.configure(fn)) {
+            switch (net.obteren.env.Logger.configure(fn).ordinal()) {
             case net.obteren.env.Logger.DOT_NET: {
                 return ObriTro.getResource("main.log4jFilename", fn);
             }
