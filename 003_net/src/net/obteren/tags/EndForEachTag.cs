@@ -171,6 +171,8 @@ namespace net.obteren.tags
             return _this.duplicate(i1, i2);
         }
         
+        public static int[] END_FOREACH_TAG_TYPES;
+
         [global::IKVM.Attributes.LineNumberTableAttribute(133)]
         static EndForEachTag()
         {

@@ -147,6 +147,8 @@ namespace net.obteren.tags
 			return result;
 		}
 
+		public static int[] FOREACH_TAG_TYPES;
+
 		static ForEachTag()
 		{
 

@@ -256,5 +256,33 @@ namespace net.obteren.report.data
         /// Handles tags that appear more than once.
         /// </summary>
         DuplicateTagHandler getDuplicateTagHandler();
+
+        Scope getForeachScope(ForEachTag tag);
+
+        Scope getEndForeachScope(EndForEachTag tag);
+
+        ForEachTag getSkipTillForeachTag();
+
+        void setSkipTillForeach(ForEachTag foreachTag);
+
+        net.obteren.document.element.table.ElementCell getSkipCell();
+
+        void setSkipCell(net.obteren.document.element.table.ElementCell cell);
+
+        ElementSection getSection();
+
+        void setSection(ElementSection sect);
+
+        void setBookmark(ElementMark mark);
+
+        CellMerger getCellMerger(net.obteren.document.element.table.ElementTable table);
+
+        CellMerger removeCellMerger(net.obteren.document.element.table.ElementTable table);
+
+        void restoreCellMerger(net.obteren.document.element.table.ElementTable table, CellMerger merger);
+
+        net.obteren.report.data.expansion.ForEachGroup currentColumnExpansion(int row, int col, net.obteren.document.element.table.ElementCell destCell);
+
+        void finishTable(net.obteren.document.element.table.ElementTable srcTable);
     }
 }

@@ -29,6 +29,14 @@ namespace net.obteren.report.data {
         
         private bool skipFlag;
         
+        private net.obteren.document.element.ElementSection sectOn;
+        
+        private net.obteren.document.element.ElementMark bookmarkOn;
+        
+        private net.obteren.document.element.table.ElementCell skipCell;
+        
+        private net.obteren.tags.ForEachTag skipTillForeach;
+        
         [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
         [IKVM.Attributes.SignatureAttribute("Ljava/util/Deque<Lnet/obteren/report/data/Scope;>;")]
         private java.util.Deque scopes;
@@ -645,7 +653,7 @@ namespace net.obteren.report.data {
                 // Only FOREACH scopes match; scopes of other types that carry the same foreach
                 // group are passed over. Iteration starts at the top of the deque, so the
                 // innermost match wins.
-                if (((object)scope.foreachGroup != null) && ((net.obteren.tags.BaseTag)scope.foreachGroup.getForEachTag()).equals((object)tag) && ((object)scope.scopeType == (object)net.obteren.report.data.ScopeType.FOREACH)) {
+                if (((object)scope.foreachGroup != null) && ((net.obteren.tags.BaseTag)scope.foreachGroup.getForEachTag()).equals((object)tag) && ((object)scope.scopeType == (object)net.obteren.report.data.ScopeType.EXPANSION)) {
                     return scope;
                 }
             }
@@ -658,7 +666,7 @@ namespace net.obteren.report.data {
         public virtual Scope getEndForeachScope(net.obteren.tags.EndForEachTag tag) {
             for (java.util.Iterator iterator = this.scopes.iterator(); iterator.hasNext();) {
                 Scope scope = (Scope)iterator.next();
-                if (((object)scope.foreachGroup != null) && ((net.obteren.tags.BaseTag)scope.foreachGroup.getEndForEachTag()).equals((object)tag) && ((object)scope.scopeType == (object)net.obteren.report.data.ScopeType.FOREACH)) {
+                if (((object)scope.foreachGroup != null) && ((net.obteren.tags.BaseTag)scope.foreachGroup.getEndForEachTag()).equals((object)tag) && ((object)scope.scopeType == (object)net.obteren.report.data.ScopeType.EXPANSION)) {
                     return scope;
                 }
             }
@@ -819,7 +827,7 @@ namespace net.obteren.report.data {
                 case "trim":
                     return net.obteren.util.enums.TextModeSetting.TRIM;
                 default:
-                    return net.obteren.util.enums.TextModeSetting.PRESERVE;
+                    return net.obteren.util.enums.TextModeSetting.PARAGRAPH;
             }
         }
         

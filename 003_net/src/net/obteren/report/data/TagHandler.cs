@@ -62,6 +62,11 @@ namespace net.obteren.report.data
 
 		private ErrorHandler errorHandler;
 
+		// The handler's code names the context and the body state handler of NodeHandler so.
+		private Context scopeManager => ctx;
+
+		private BodyStateHandler destNavigator => bodyStateHandler;
+
 		//------------------------------------------------------------------
 		/// <summary>
 		/// Create a node handler. </summary>
@@ -499,7 +504,7 @@ namespace net.obteren.report.data
 			// The position is not moved before the if tags only for a cell or group-less if,
 			// outside a paragraph body, when at the last paragraph end. In that case no extra char
 			// is forced into a paragraph either.
-			bool updatePosBeforeIfTags = !((logicGroup == null || logicGroup.getType() == LogicGroupType.CELL_LOGIC) && !scopeManager.getDestBody().isParagraph() && isPrevPara);
+			bool updatePosBeforeIfTags = !((logicGroup == null || logicGroup.getType() == LogicGroupType.BLOCK) && !scopeManager.getDestBody().isParagraph() && isPrevPara);
 			destNavigator.adjustDestBodyIterator(docIt, updatePosBeforeIfTags);
 			if (updatePosBeforeIfTags)
 			{
@@ -1160,7 +1165,7 @@ namespace net.obteren.report.data
 					errorText = String.Format("Invalid barcode '{0}'", str);
 				}
 
-				errorHandler.getErrors().add(Issue.newInstance(Issue.Type.CUSTOM_GENERAL_EXCEPTION_WARNING, tag, errorText));
+				errorHandler.getErrors().add(Issue.newInstance(Issue.Type.VERIFY, tag, errorText));
 
 				return docIt;
 			}
@@ -1196,7 +1201,7 @@ namespace net.obteren.report.data
 			string overwriteParentHeaders = TagPropUtil.getOverwriteParentHeaderValue(tag.getAttribute("overwrite-parent-headers"));
 			// Out templates are always in memory and use Footer strip mode. Child styles follow
 			// the tag and report properties.
-			return importTemplate(docIt, null, iis, ImportTag.StripMode.Footer, null, encoding, BaseTag.useChildStyles(tag, scopeManager.getReport().getProperties()), useParentFormating, true, inline, overwriteParentHeaders);
+			return importTemplate(docIt, null, iis, ImportTag.StripMode.FULL, null, encoding, BaseTag.useChildStyles(tag, scopeManager.getReport().getProperties()), useParentFormating, true, inline, overwriteParentHeaders);
 		}
 
 		//------------------------------------------------------------------
@@ -1503,7 +1508,7 @@ namespace net.obteren.report.data
 					throw;
 				}
 				string str = "Error generating out text: " + ex.Message;
-				errorHandler.getErrors().add(Issue.newInstance(Issue.Type.CUSTOM_GENERAL_EXCEPTION_WARNING, tag, str));
+				errorHandler.getErrors().add(Issue.newInstance(Issue.Type.VERIFY, tag, str));
 				return docIt;
 			}
 		}
@@ -1523,7 +1528,7 @@ namespace net.obteren.report.data
 				log.warn(methodName, de);
 				throw de;
 			}
-			errorHandler.getErrors().add(Issue.newInstance(Issue.Type.CUSTOM_GENERAL_EXCEPTION_WARNING, tag, warningMsg + de.Message));
+			errorHandler.getErrors().add(Issue.newInstance(Issue.Type.VERIFY, tag, warningMsg + de.Message));
 		}
 
 		//------------------------------------------------------------------
@@ -1590,7 +1595,7 @@ namespace net.obteren.report.data
 			if (excelTemplate)
 			{
 				// In Excel templates, tabs and line breaks in out text are never expanded.
-				expCrLfTab = TextModeSetting.Ignore;
+				expCrLfTab = TextModeSetting.IGNORE;
 			}
 
 			if (!TextRegionUtil.needsComplexScriptHandling(str))
@@ -2067,7 +2072,7 @@ namespace net.obteren.report.data
 
 			bool allTablesProcessed = scopeManager.getCurrentTableForEachExpansionHandler() == null || !scopeManager.getCurrentTableForEachExpansionHandler().allGroupsFinishedProcessing() ? false : true;
 			TwoTuple @out = scopeManager.getDelayTableExpansionHandlerPopTillRow();
-			bool delayPop = ((java.lang.Boolean)@out.One).booleanValue();
+			bool delayPop = ((java.lang.Boolean)@out.first).booleanValue();
 			bool foreachHasInitialBounds = scope.foreachGroup != null && scope.foreachGroup.getInitialExpansionBounds() != null && scope.foreachGroup.getInitialExpansionBounds().endRow != GroupBounds.OUTSIDE_OF_TABLE ? false : true;
 			bool checksLogicHandler = scopeManager.getCurrentLogicHandler() != null && (scopeManager.getCurrentLogicHandler() == null || !scopeManager.getCurrentLogicHandler().allGroupsFinished());
 
@@ -2274,7 +2279,7 @@ namespace net.obteren.report.data
 		{
 			scopeManager.pushScope();
 			scopeManager.scope().startTag = tag;
-			scopeManager.scope().scopeType = ScopeType.CONDITIONAL;
+			scopeManager.scope().scopeType = ScopeType.LOGIC;
 
 			if (logicHandler != null)
 			{
@@ -2290,7 +2295,7 @@ namespace net.obteren.report.data
 		/// <returns> whether to remove dest entry or not </returns>
 		private bool checkIfGroupTypeContentAndHasContentBeforeAfter(LogicGroup logicGroup)
 		{
-			if (logicGroup.getType() != LogicGroupType.CONDITIONAL_LOGIC)
+			if (logicGroup.getType() != LogicGroupType.CONTENT)
 			{
 				return false;
 			}
@@ -2325,7 +2330,7 @@ namespace net.obteren.report.data
 			}
 
 			ElementCell cell = scopeManager.getDestBody().getInnerMostCell();
-			int groupTypeAndHasElemOnBeginOrEnd = block.getType() == LogicGroupType.CELL_LOGIC && block.hasContentBeforeOrAfterBlock() ? 1 : 0;
+			int groupTypeAndHasElemOnBeginOrEnd = block.getType() == LogicGroupType.BLOCK && block.hasContentBeforeOrAfterBlock() ? 1 : 0;
 
 			// Only cells that are empty, counting as isEmpty(true) sees it, are marked. A
 			// cell-logic block with content around it keeps its cell.
@@ -2356,9 +2361,9 @@ namespace net.obteren.report.data
 			ElementTable srcTable = scopeManager.getCurrentTableForEachExpansionHandler().getSrcTable();
 			GroupBounds bounds = block.getInitialBounds();
 
-			int groupHasElemOnBeginOrEnd = block.getType() == LogicGroupType.CELL_LOGIC && !block.hasContentBeforeOrAfterBlock() ? 1 : 0;
+			int groupHasElemOnBeginOrEnd = block.getType() == LogicGroupType.BLOCK && !block.hasContentBeforeOrAfterBlock() ? 1 : 0;
 
-			int hasContentOnBeginOrEnd = block.getType() == LogicGroupType.CONDITIONAL_LOGIC && !block.hasContentBeforeStart() && !block.hasContentAfterEnd() ? 1 : 0;
+			int hasContentOnBeginOrEnd = block.getType() == LogicGroupType.CONTENT && !block.hasContentBeforeStart() && !block.hasContentAfterEnd() ? 1 : 0;
 			// Full width means the block starts at column 0 and ends at the table's last true
 			// column. For a table of 4 columns that is 0 to 3.
 			int startStartColumnEndEndTableColumnFullWidth = hasContentOnBeginOrEnd != 0 && bounds.startCol == 0 && bounds.endCol == srcTable.getTrueNumColumns() - 1 ? 1 : 0;
@@ -2426,7 +2431,7 @@ namespace net.obteren.report.data
 		/// <returns> true if we should copy </returns>
 		private bool shouldCopyCellPropsOnEndIf(LogicGroup group)
 		{
-			if (group.getType() != LogicGroupType.CONDITIONAL_LOGIC)
+			if (group.getType() != LogicGroupType.CONTENT)
 			{
 				return false;
 			}
@@ -2451,7 +2456,7 @@ namespace net.obteren.report.data
 			scopeManager.pushScope();
 			scopeManager.scope().switchResult = switchResult;
 			scopeManager.scope().startTag = tag;
-			scopeManager.scope().scopeType = ScopeType.CONDITIONAL;
+			scopeManager.scope().scopeType = ScopeType.LOGIC;
 			// Skipping starts at the switch, so content between the switch and its first case is
 			// never output.
 			scopeManager.setSkip(true);
@@ -2577,7 +2582,7 @@ namespace net.obteren.report.data
 
 			// In Ignore mode the whole text is added as one text element, and the iterator is
 			// returned unchanged.
-			if (mode == TextModeSetting.Ignore)
+			if (mode == TextModeSetting.IGNORE)
 			{
 				scopeManager.getDestBody().add(new ElementText(text));
 				return docIt;
@@ -2599,7 +2604,7 @@ namespace net.obteren.report.data
 				else if (ch == '\n')
 				{
 					docIt = scopeManager.handle(new ElementText(text.Substring(start, i - start)), docIt);
-					if (mode == TextModeSetting.Newline)
+					if (mode == TextModeSetting.NEWLINE)
 					{
 						docIt = scopeManager.handle(new ElementEoln(1), docIt);
 					}
@@ -2631,14 +2636,14 @@ namespace net.obteren.report.data
 			switch (scopeManager.getReport().getProperties().getString("expand.out.text"))
 			{
 				case "newline":
-					return TextModeSetting.Newline;
+					return TextModeSetting.NEWLINE;
 				case "ignore":
-					return TextModeSetting.Ignore;
+					return TextModeSetting.IGNORE;
 				case "trim":
-					return TextModeSetting.Trim;
+					return TextModeSetting.TRIM;
 				default:
 					// Any value not listed, including no property, gives Tab_Crlf.
-					return TextModeSetting.Tab_Crlf;
+					return TextModeSetting.PARAGRAPH;
 			}
 		}
 
@@ -2662,7 +2667,7 @@ namespace net.obteren.report.data
 		private DocIterator renderClassicChart(ElementChart chartElement, ChartTag tag, IChartDataSet chartData, DocIterator docIt)
 		{
 			TwoTuple dimensions = calculateChartDimensions(chartElement);
-			IChartMLCarrier chartMl = generateChartMl(tag, chartData, ((java.lang.Integer)dimensions.One).intValue(), ((java.lang.Integer)dimensions.Two).intValue());
+			IChartMLCarrier chartMl = generateChartMl(tag, chartData, ((java.lang.Integer)dimensions.first).intValue(), ((java.lang.Integer)dimensions.second).intValue());
 			// The duplicate is made after the ChartML is built from the original's size. Changes
 			// to it do not affect the template element.
 			chartElement = (ElementChart)Element.dup(chartElement);
@@ -2702,8 +2707,8 @@ namespace net.obteren.report.data
 
 				int renderType = scopeManager.getReport().getChartRenderType();
 				java.util.Locale locale = tag.getLocale(scopeManager.getLocale());
-				ElementPict pict = new ElementPict(header, provider.buildChart(chartMl, chartData, ((java.lang.Integer)dimensions.One).intValue(), ((java.lang.Integer)dimensions.Two).intValue(), locale, header.getTheme(), renderType, header).getStream(), tag, renderType);
-				pict.setExtent(new ExtentProperty((java.lang.Integer)dimensions.One, (java.lang.Integer)dimensions.Two));
+				ElementPict pict = new ElementPict(header, provider.buildChart(chartMl, chartData, ((java.lang.Integer)dimensions.first).intValue(), ((java.lang.Integer)dimensions.second).intValue(), locale, header.getTheme(), renderType, header).getStream(), tag, renderType);
+				pict.setExtent(new ExtentProperty((java.lang.Integer)dimensions.first, (java.lang.Integer)dimensions.second));
 				if (header.isExcelTemplate())
 				{
 					// In Excel templates the picture is given a fixed wrap and z-index 1.
@@ -3069,7 +3074,7 @@ namespace net.obteren.report.data
 				// processing continues. All others are rethrown with the tag attached.
 				if (errorHandler.isVerifyOn() && de.getSubType() == 2)
 				{
-					errorHandler.getErrors().add(Issue.newWarning(Issue.Type.CUSTOM_GENERAL_EXCEPTION_ERROR, baseTag, de.Message));
+					errorHandler.getErrors().add(Issue.newWarning(Issue.Type.VERIFY, baseTag, de.Message));
 				}
 				else
 				{

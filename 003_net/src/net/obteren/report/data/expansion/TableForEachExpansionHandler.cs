@@ -33,6 +33,11 @@ namespace net.obteren.report.data.expansion {
         private Tree forEachGroupTree;
 
         /**
+         * The source table of the groups.
+         */
+        private readonly ElementTable srcTable;
+
+        /**
          * The context of the main report.
          */
         private Context ctx;
@@ -314,7 +319,7 @@ namespace net.obteren.report.data.expansion {
                     return ElementAction.SKIP;
                 }
             }
-            return ElementAction.PROCESS;
+            return ElementAction.ADD_ALL;
         }
 
         public virtual ForEachGroup isSrcCellInEmptyColumnExpand(ElementCell srcCell) {
@@ -424,7 +429,7 @@ namespace net.obteren.report.data.expansion {
             // current row or legacy group holds block children. Otherwise only unfinished groups
             // count.
             bool includeFinishedGroups =
-                    ctx.getDelayTableExpansionHandlerPopTillRow().Item1 ||
+                    ((java.lang.Boolean)ctx.getDelayTableExpansionHandlerPopTillRow().first).booleanValue() ||
                     currentGroupContainsBlockChildren(currentGroup);
 
             List<ForEachGroup> allBlockGroups = findAllAdjacentRowBlockForeachGroups(
@@ -439,12 +444,12 @@ namespace net.obteren.report.data.expansion {
             }
 
             if (currentGroup != null) {
-                ElementAction? action = handleCellStartWithCurrentGroup(currentGroup, rowInd, columnInd, srcCell,
+                ElementAction action = handleCellStartWithCurrentGroup(currentGroup, rowInd, columnInd, srcCell,
                         allBlockGroups);
                 // A null result means the current group gave no decision. The merge and
                 // indentation checks below then decide.
                 if (action != null) {
-                    return action.Value;
+                    return action;
                 }
             } else if (allBlockGroups.Count != 0) {
                 return handleRowExpandWithStrictStartCellCellStart(rowInd, columnInd, allBlockGroups, srcCell);
@@ -486,17 +491,17 @@ namespace net.obteren.report.data.expansion {
             // very cell.
             if (currentGroup != null && currentGroup.isBoundsStartCell(rowInd, columnInd) &&
                     currentGroup.parentBoundsStartsInSameCell()) {
-                return ElementAction.PROCESS_SAME_CELL_FOREACH_INDENTED;
+                return ElementAction.SKIP_TILL_FOREACH;
             }
 
-            return ElementAction.PROCESS;
+            return ElementAction.ADD_ALL;
         }
 
         /// <summary>
         /// Determines the action for a cell that lies in a current foreach group. Returns null if no decision
         /// could be made from the group.
         /// </summary>
-        private ElementAction? handleCellStartWithCurrentGroup(ForEachGroup currentGroup, int rowInd, int columnInd,
+        private ElementAction handleCellStartWithCurrentGroup(ForEachGroup currentGroup, int rowInd, int columnInd,
             ElementCell srcCell, List<ForEachGroup> blockGroups) {
 
             // Cells of a completely empty column group that lie outside its source columns are
@@ -504,7 +509,7 @@ namespace net.obteren.report.data.expansion {
             if (currentGroup.isFinished() || currentGroup.isCompletelyEmpty()) {
                 if (currentGroup.isCompletelyEmpty() &&
                     srcCellIsNotContainedInEmptyGroupColumnBounds(srcCell, currentGroup)) {
-                    return ElementAction.PROCESS;
+                    return ElementAction.ADD_ALL;
                 }
 
                 // A group that is empty but not finished, and not a column group, falls through to
@@ -520,11 +525,11 @@ namespace net.obteren.report.data.expansion {
                 if (currentGroup.isBoundsStartCell(rowInd, columnInd)
                     && currentGroup.getType() == ForEachGroupType.ROW_BLOCK
                     && currentGroup.getNumIterations() > 0) {
-                    return ElementAction.PROCESS_SAME_CELL_FOREACH_INDENTED;
+                    return ElementAction.SKIP_TILL_FOREACH;
                 }
 
                 if (currentGroup.isEmptyWithContent()) {
-                    return ElementAction.PROCESS_EMPTY;
+                    return ElementAction.ADD_NO_BODY;
                 }
             }
 
@@ -595,9 +600,9 @@ namespace net.obteren.report.data.expansion {
                     // In EXCEL_TEMPLATE mode, a merge that runs into a block keeps its content.
                     // Blanking it would drop the visible merged text.
                     if (rowExpansionMode == RowExpansionMode.ANY_COLUMN && mergeRunsIntoAny) {
-                        return ElementAction.PROCESS;
+                        return ElementAction.ADD_ALL;
                     }
-                    return ElementAction.PROCESS_EMPTY;
+                    return ElementAction.ADD_NO_BODY;
                 }
             }
 
@@ -610,7 +615,7 @@ namespace net.obteren.report.data.expansion {
                 foreach (ForEachGroup group in finishedBlockGroups) {
                     if (columnInd >= group.getFullExpansionBounds().startCol
                         && columnInd <= group.getFullExpansionBounds().endCol) {
-                        return ElementAction.PROCESS_EMPTY;
+                        return ElementAction.ADD_NO_BODY;
                     }
                 }
             }
@@ -621,7 +626,7 @@ namespace net.obteren.report.data.expansion {
                 int srcCol = bodyStateHandler.currentDestCell().getSourceCell().getX() + 1;
                 foreach (ForEachGroup group in finishedBlockGroups) {
                     if (group.getInitialExpansionBounds().isWithinBounds(group, srcRow, srcCol, rowExpansionMode)) {
-                        return ElementAction.PROCESS_EMPTY;
+                        return ElementAction.ADD_NO_BODY;
                     }
                 }
             }
@@ -638,7 +643,7 @@ namespace net.obteren.report.data.expansion {
                 return ElementAction.SKIP;
             }
 
-            return ElementAction.PROCESS;
+            return ElementAction.ADD_ALL;
         }
 
         /// <summary>

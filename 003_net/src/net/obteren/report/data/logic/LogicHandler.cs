@@ -28,6 +28,8 @@ namespace net.obteren.report.data.logic
 
 		private readonly Tree logicGroupTree;
 
+		private readonly ElementTable srcTable;
+
 		private readonly Context ctx;
 
 		private readonly BodyStateHandler bodyStateHandler;
@@ -59,21 +61,21 @@ namespace net.obteren.report.data.logic
 			LogicBlock block = getCurrentLogicBlock(row);
 			if (block == null)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			// A block group that stops short of the table's last column shares its rows with other
 			// content, so a skipped block must not stop the whole row.
-			if ((object)block.getType() == LogicGroupType.Blocks && block.getInitialBounds().endCol < srcTable.getNumColumns() - 1)
+			if ((object)block.getType() == LogicGroupType.BLOCK && block.getInitialBounds().endCol < srcTable.getNumColumns() - 1)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			// Padding content before or after the block lives in the same row, so the row has to
 			// keep running even when the block is skipped.
-			if ((object)block.getType() == LogicGroupType.Blocks && block.hasContentBeforeOrAfterBlock())
+			if ((object)block.getType() == LogicGroupType.BLOCK && block.hasContentBeforeOrAfterBlock())
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
-			return (!block.shouldProcess()) ? LogicAction.Stop : LogicAction.Continue;
+			return (!block.shouldProcess()) ? LogicAction.SKIP : LogicAction.CONTINUE;
 		}
 
 		public virtual LogicAction onRowEnd(ElementRowEnd rowEnd)
@@ -81,14 +83,14 @@ namespace net.obteren.report.data.logic
 			LogicBlock block = getCurrentLogicBlock(rowEnd);
 			if (block == null)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			Scope scope = ctx.getScopeForLogicGroup(block.getLogicGroup());
 			bool delayedLogicBlockEnd = false;
 			// Ending a row-type block is deferred until its row ends, so the skipped row can be
 			// dropped as a whole. The block, and the group if this is its final block, are
 			// finished here, and the delay and skip flags are cleared.
-			if ((object)block.getType() == LogicGroupType.SwitchRows && ctx.isDelayEndLogicBlockTillRowEnd(block))
+			if ((object)block.getType() == LogicGroupType.ROW && ctx.isDelayEndLogicBlockTillRowEnd(block))
 			{
 				ctx.getCurrentLogicHandler().finishLogicBlock(block);
 				if (block.isFinalBlock())
@@ -103,17 +105,17 @@ namespace net.obteren.report.data.logic
 			// either.
 			if (ctx.isOnSkipRow(scope))
 			{
-				return LogicAction.Stop;
+				return LogicAction.SKIP;
 			}
 			// The last source row always closes normally, so the destination table is not left
 			// with an open row.
 			if (rowEnd.getRow().getRowIndex() == srcTable.getNumRows() - 1)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
-			if ((object)block.getType() == LogicGroupType.Blocks && block.hasContentBeforeOrAfterBlock())
+			if ((object)block.getType() == LogicGroupType.BLOCK && block.hasContentBeforeOrAfterBlock())
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			// After a deferred finish, destination body levels are popped until the current level
 			// is the table itself again, dropping any levels the skipped row left inside the
@@ -129,13 +131,13 @@ namespace net.obteren.report.data.logic
 			{
 				// In Excel output, an empty destination row left by a skipped row-type block is
 				// queued for removal rather than written as a blank row.
-				if (ctx.getReport().isReportTypeExcel() && (object)block.getType() == LogicGroupType.SwitchRows && bodyStateHandler.currentDestRow().isEmpty(true))
+				if (ctx.getReport().isReportTypeExcel() && (object)block.getType() == LogicGroupType.ROW && bodyStateHandler.currentDestRow().isEmpty(true))
 				{
 					ctx.pendingRemoval(bodyStateHandler.currentDestRow());
 				}
-				return LogicAction.Stop;
+				return LogicAction.SKIP;
 			}
-			return LogicAction.Continue;
+			return LogicAction.CONTINUE;
 		}
 
 		public virtual LogicAction onCellStart(ElementCell cell)
@@ -143,23 +145,23 @@ namespace net.obteren.report.data.logic
 			LogicBlock block = getCurrentLogicBlock(cell);
 			if (block == null)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			// In a skipped block group with padding, the start-column cells of inner rows and the
 			// end cell of the end row are still opened, because they carry the padding content
 			// that surrounds the block.
-			if ((object)block.getType() == LogicGroupType.Blocks && !block.shouldProcess() && block.hasContentBeforeOrAfterBlock())
+			if ((object)block.getType() == LogicGroupType.BLOCK && !block.shouldProcess() && block.hasContentBeforeOrAfterBlock())
 			{
 				if (cell.getRow().getRowIndex() != block.getInitialBounds().startRow && cell.getRow().getRowIndex() != block.getInitialBounds().endRow && cell.getColumnIndex() == block.getInitialBounds().startCol)
 				{
-					return LogicAction.Continue;
+					return LogicAction.CONTINUE;
 				}
 				if (cell.getRow().getRowIndex() == block.getInitialBounds().endRow && cell.getColumnIndex() == block.getInitialBounds().endCol)
 				{
-					return LogicAction.Continue;
+					return LogicAction.CONTINUE;
 				}
 			}
-			return (!block.shouldProcess()) ? LogicAction.Stop : LogicAction.Continue;
+			return (!block.shouldProcess()) ? LogicAction.SKIP : LogicAction.CONTINUE;
 		}
 
 		public virtual LogicAction onCellEnd(ElementCellEnd cellEnd)
@@ -167,24 +169,24 @@ namespace net.obteren.report.data.logic
 			LogicBlock block = getCurrentLogicBlock(cellEnd);
 			if (block == null)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			Scope scope = ctx.getScopeForLogicGroup(block.getLogicGroup());
 			if (ctx.isOnSkipRow(scope))
 			{
-				return LogicAction.Stop;
+				return LogicAction.SKIP;
 			}
 			ElementCell cell = cellEnd.getCell();
 			bool lastCell = cell.getColumnIndex() == srcTable.getTrueNumColumns() - 1;
-			if (ctx.isOnSkipRow(scope) && (object)block.getType() == LogicGroupType.SwitchRows && lastCell)
+			if (ctx.isOnSkipRow(scope) && (object)block.getType() == LogicGroupType.ROW && lastCell)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			// The cell in the start row at the block's end column is closed normally. This is the
 			// cell where the block's tag sits.
-			if ((object)block.getType() == LogicGroupType.Blocks && cell.getColumnIndex() == block.getInitialBounds().endCol && cell.getRow().getRowIndex() == block.getInitialBounds().startRow)
+			if ((object)block.getType() == LogicGroupType.BLOCK && cell.getColumnIndex() == block.getInitialBounds().endCol && cell.getRow().getRowIndex() == block.getInitialBounds().startRow)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			// When the final block is skipped and the group's start block owns a finished
 			// column-expand group, the caller is told to continue only after the delayed end tags,
@@ -195,16 +197,16 @@ namespace net.obteren.report.data.logic
 				bool containsForEachGroup = ((java.util.Collection)startBlock.getChildForEachGroups()).stream().anyMatch(new FinishedColumnExpandPredicate());
 				if (containsForEachGroup)
 				{
-					return LogicAction.ContinueAfterDelayedEndTags;
+					return LogicAction.SKIP_TENTATIVE;
 				}
 			}
 			// Padding cells in the inner rows of a skipped block group are closed, to match how
 			// onCellStart opened them.
-			if ((object)block.getType() == LogicGroupType.Blocks && !block.shouldProcess() && block.hasContentBeforeOrAfterBlock() && cell.getRow().getRowIndex() != block.getInitialBounds().startRow && cell.getRow().getRowIndex() != block.getInitialBounds().endRow && cell.getColumnIndex() == block.getInitialBounds().startCol)
+			if ((object)block.getType() == LogicGroupType.BLOCK && !block.shouldProcess() && block.hasContentBeforeOrAfterBlock() && cell.getRow().getRowIndex() != block.getInitialBounds().startRow && cell.getRow().getRowIndex() != block.getInitialBounds().endRow && cell.getColumnIndex() == block.getInitialBounds().startCol)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
-			return (!block.shouldProcess()) ? LogicAction.Stop : LogicAction.Continue;
+			return (!block.shouldProcess()) ? LogicAction.SKIP : LogicAction.CONTINUE;
 		}
 
 		public virtual LogicBlock getCurrentLogicBlock(Element element)
@@ -304,18 +306,18 @@ namespace net.obteren.report.data.logic
 			LogicBlock block = getCurrentLogicBlock(para);
 			if (block == null)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			ElementCell cell = (ElementCell)para.getParentOfType(2);
 			if (addParaElementsForBlockPadding(block, para, cell, isStart: true))
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			if (!block.shouldProcess())
 			{
-				return LogicAction.Stop;
+				return LogicAction.SKIP;
 			}
-			return LogicAction.Continue;
+			return LogicAction.CONTINUE;
 		}
 
 		public virtual LogicAction onParaEnd(ElementParaEnd paraEnd)
@@ -323,7 +325,7 @@ namespace net.obteren.report.data.logic
 			LogicBlock block = getCurrentLogicBlock(paraEnd);
 			if (block == null)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			ElementPara para = paraEnd.getPara();
 			ElementCell cell = (ElementCell)para.getParentOfType(2);
@@ -331,36 +333,36 @@ namespace net.obteren.report.data.logic
 			bool lastCell = cell != null && cell.getColumnIndex() == srcTable.getTrueNumColumns() - 1;
 			// On a skip row, the last paragraph of the last cell in the row-type block's end row
 			// is still closed, so the row the deferred finish works on stays well formed.
-			if (ctx.isOnSkipRow(scope) && (object)block.getType() == LogicGroupType.SwitchRows && cell.getRow().getRowIndex() == block.getInitialBounds().endRow && lastCell)
+			if (ctx.isOnSkipRow(scope) && (object)block.getType() == LogicGroupType.ROW && cell.getRow().getRowIndex() == block.getInitialBounds().endRow && lastCell)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			// The last-cell paragraph is kept while a block end is deferred to the row end.
 			if (ctx.isDelayEndLogicBlockTillRowEnd(block) && lastCell)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			bool isFinalPara = para.getNext() == null;
 			// The final paragraph of the cell holding the block group's tag is always closed.
-			if ((object)block.getType() == LogicGroupType.Blocks && cell.getColumnIndex() == block.getInitialBounds().endCol && cell.getRow().getRowIndex() == block.getInitialBounds().startRow && isFinalPara)
+			if ((object)block.getType() == LogicGroupType.BLOCK && cell.getColumnIndex() == block.getInitialBounds().endCol && cell.getRow().getRowIndex() == block.getInitialBounds().startRow && isFinalPara)
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			// A content block whose end is deferred to the row end keeps its paragraphs until that
 			// row end.
-			if ((object)block.getType() == LogicGroupType.Content && ctx.isDelayEndLogicBlockTillRowEnd(block))
+			if ((object)block.getType() == LogicGroupType.CONTENT && ctx.isDelayEndLogicBlockTillRowEnd(block))
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			if (addParaElementsForBlockPadding(block, para, cell, isStart: false))
 			{
-				return LogicAction.Continue;
+				return LogicAction.CONTINUE;
 			}
 			if (!block.shouldProcess())
 			{
-				return LogicAction.Stop;
+				return LogicAction.SKIP;
 			}
-			return LogicAction.Continue;
+			return LogicAction.CONTINUE;
 		}
 
 		public virtual void resetForNewSheet(ForEachGroup breakingGroup, int rowOffset)
@@ -480,7 +482,7 @@ namespace net.obteren.report.data.logic
 			{
 				foreach (LogicGroup group2 in logicGroups)
 				{
-					if (group1 != group2 && (object)group1.getType() == LogicGroupType.Blocks && (object)group2.getParentLogicGroup() == group1)
+					if (group1 != group2 && (object)group1.getType() == LogicGroupType.BLOCK && (object)group2.getParentLogicGroup() == group1)
 					{
 						assertValidLogicGroupNesting(group1, group2);
 					}
@@ -499,7 +501,7 @@ namespace net.obteren.report.data.logic
 		/// </summary>
 		private bool addParaElementsForBlockPadding(LogicBlock block, ElementPara para, ElementCell cell, bool isStart)
 		{
-			if ((object)block.getType() == LogicGroupType.Blocks && block.hasContentBeforeOrAfterBlock())
+			if ((object)block.getType() == LogicGroupType.BLOCK && block.hasContentBeforeOrAfterBlock())
 			{
 				if (para.containsTag(block.getBlockEndTag()))
 				{
@@ -558,7 +560,7 @@ namespace net.obteren.report.data.logic
 				return null;
 			}
 			// Row-type groups must start in column 0 because they keep or drop whole rows.
-			if ((object)type == LogicGroupType.SwitchRows && colIndex != 0)
+			if ((object)type == LogicGroupType.ROW && colIndex != 0)
 			{
 				throw new LogicTagException("Row logic tag must start in the first column", 100, thisTag);
 			}
@@ -572,7 +574,7 @@ namespace net.obteren.report.data.logic
 				// A group that starts in the parent block group's start row but in another column
 				// does not sit inside the parent block group. It is attached to the grandparent
 				// instead, or left without a parent if there is none.
-				if (rowIndex == parentBounds.startRow && colIndex != parentBounds.startCol && (object)parentGroup.getType() == LogicGroupType.Blocks)
+				if (rowIndex == parentBounds.startRow && colIndex != parentBounds.startCol && (object)parentGroup.getType() == LogicGroupType.BLOCK)
 				{
 					LogicGroup newParent = parentGroup.getParentLogicGroup();
 					if (newParent != null)
@@ -593,7 +595,7 @@ namespace net.obteren.report.data.logic
 			EndTagPosition endTagPos = findGroupEndTag(currentGroup, thisTag, type, rowIndex, colIndex, visited, takenEndLogicTags, currentStartLogicTags, logicGroups);
 			currentGroup.setGroupEndTag(endTagPos.endTag);
 			currentGroup.setInitialBounds(rowIndex, colIndex, endTagPos.row, endTagPos.col);
-			if ((object)currentGroup.getType() == LogicGroupType.Blocks)
+			if ((object)currentGroup.getType() == LogicGroupType.BLOCK)
 			{
 				java.util.Iterator iterator = currentGroup.getLogicBlocks().iterator();
 				while (iterator.hasNext())
@@ -637,13 +639,13 @@ namespace net.obteren.report.data.logic
 			}
 			if (tag is IfTag && ((IfTag)tag).isOrderRow())
 			{
-				return LogicGroupType.SwitchRows;
+				return LogicGroupType.ROW;
 			}
 			if (tag is IfTag && ((IfTag)tag).isOrderBlock())
 			{
-				return LogicGroupType.Blocks;
+				return LogicGroupType.BLOCK;
 			}
-			return LogicGroupType.Content;
+			return LogicGroupType.CONTENT;
 		}
 
 		/// <summary>
@@ -665,7 +667,7 @@ namespace net.obteren.report.data.logic
 			{
 				// Non-block groups continue from column 0 on every row after the first. Block
 				// groups keep scanning only from the start column rightward on every row.
-				if ((object)type != LogicGroupType.Blocks && i > minRow)
+				if ((object)type != LogicGroupType.BLOCK && i > minRow)
 				{
 					minCol = 0;
 					maxCol = srcTable.getTrueNumColumns();
@@ -769,7 +771,7 @@ namespace net.obteren.report.data.logic
 			}
 			// Only Content groups may end after the table. For the other types, running past the
 			// last row is an error.
-			if ((object)type != LogicGroupType.Content)
+			if ((object)type != LogicGroupType.CONTENT)
 			{
 				throw new LogicTagException("End tag must be inside the table for logic group type: " + type, 100, startTag);
 			}
@@ -935,14 +937,14 @@ namespace net.obteren.report.data.logic
 			if (inSameCell && !takenEndLogicTags.contains(tag))
 			{
 				LogicGroupType groupType = determineType(startTag);
-				if ((object)groupType == LogicGroupType.SwitchRows)
+				if ((object)groupType == LogicGroupType.ROW)
 				{
 					if (j != 0)
 					{
 						throw new LogicTagException("Row logic tag must start/end in the first column", 100, tag);
 					}
 				}
-				else if ((object)groupType == LogicGroupType.Blocks)
+				else if ((object)groupType == LogicGroupType.BLOCK)
 				{
 					// A block group's end tag may not be left of the start column, and its mid
 					// tags must stay in the start row.
@@ -970,7 +972,7 @@ namespace net.obteren.report.data.logic
 		private void finalizeLogicBlock(LogicGroup group, LogicBlock current, LogicBlock last, int minRow, int minCol, int i, int j, BaseTag tag)
 		{
 			current.setLogicBlock(current);
-			if ((object)group.getType() == LogicGroupType.Blocks && ArrayUtils.contains(MID_LOGIC_GROUP_TAG_TYPES, tag.getXmlType()))
+			if ((object)group.getType() == LogicGroupType.BLOCK && ArrayUtils.contains(MID_LOGIC_GROUP_TAG_TYPES, tag.getXmlType()))
 			{
 				// A mid tag in a block group starts the next block in its own cell, so the closing
 				// block ends one column to the left. Example: an else in column 3 makes the if
@@ -981,7 +983,7 @@ namespace net.obteren.report.data.logic
 			{
 				minRow = last.getInitialBounds().endRow;
 				minCol = last.getInitialBounds().endCol;
-				if ((object)group.getType() == LogicGroupType.Blocks)
+				if ((object)group.getType() == LogicGroupType.BLOCK)
 				{
 					// Block groups lie side by side, so the next block starts one column past the
 					// previous block's end column.
@@ -1170,7 +1172,7 @@ namespace net.obteren.report.data.logic
 
 		private void assertValidLogicGroupNesting(LogicGroup parentGroup, LogicGroup childGroup)
 		{
-			if ((object)parentGroup.getType() == LogicGroupType.Blocks)
+			if ((object)parentGroup.getType() == LogicGroupType.BLOCK)
 			{
 				java.util.List blocks = parentGroup.getLogicBlocks();
 				GroupBounds childBounds = childGroup.getInitialBounds();
@@ -1179,21 +1181,21 @@ namespace net.obteren.report.data.logic
 				while (iterator.hasNext())
 				{
 					LogicBlock block = (LogicBlock)iterator.next();
-					if ((object)childGroup.getType() == LogicGroupType.SwitchRows)
+					if ((object)childGroup.getType() == LogicGroupType.ROW)
 					{
 						if (isValidRowGroupNesting(block.getCurrentBounds(), childBounds))
 						{
 							isValid = true;
 						}
 					}
-					else if ((object)childGroup.getType() == LogicGroupType.Content)
+					else if ((object)childGroup.getType() == LogicGroupType.CONTENT)
 					{
 						if (isValidLegacyGroupNesting(block.getCurrentBounds(), childBounds))
 						{
 							isValid = true;
 						}
 					}
-					else if ((object)childGroup.getType() == LogicGroupType.Blocks && isValidBlockGroupNesting(block.getCurrentBounds(), childBounds, (object)block.getType() == LogicGroupType.Content))
+					else if ((object)childGroup.getType() == LogicGroupType.BLOCK && isValidBlockGroupNesting(block.getCurrentBounds(), childBounds, (object)block.getType() == LogicGroupType.CONTENT))
 					{
 						isValid = true;
 					}
@@ -1211,7 +1213,7 @@ namespace net.obteren.report.data.logic
 		/// </summary>
 		private void assertValidLogicBlockPlacement(LogicGroup group1, LogicGroup group2)
 		{
-			if ((object)group1.getType() != LogicGroupType.Blocks || (object)group2.getType() != LogicGroupType.Blocks)
+			if ((object)group1.getType() != LogicGroupType.BLOCK || (object)group2.getType() != LogicGroupType.BLOCK)
 			{
 				return;
 			}
@@ -1301,7 +1303,7 @@ namespace net.obteren.report.data.logic
 			{
 				return true;
 			}
-			bool isBlockGroup = block.getLogicGroup() != null && (object)block.getLogicGroup().getType() == LogicGroupType.Blocks;
+			bool isBlockGroup = block.getLogicGroup() != null && (object)block.getLogicGroup().getType() == LogicGroupType.BLOCK;
 			if (isValidRowGroupNesting(expansionBounds, logicBounds, isBlockGroup))
 			{
 				block.getLogicGroup().setParentForeachGroup(group);
@@ -1363,15 +1365,15 @@ namespace net.obteren.report.data.logic
 			{
 				return true;
 			}
-			if ((object)block.getType() == LogicGroupType.Content)
+			if ((object)block.getType() == LogicGroupType.CONTENT)
 			{
 				return isValidContentGroupWithColumnExpand(logicBounds, expansionBounds, block, group);
 			}
-			if ((object)block.getType() == LogicGroupType.SwitchRows)
+			if ((object)block.getType() == LogicGroupType.ROW)
 			{
 				return isValidRowGroupWithColumnExpand(logicBounds, expansionBounds, block, group);
 			}
-			return (object)block.getType() == LogicGroupType.Blocks && isValidBlockGroupWithColumnExpand(logicBounds, expansionBounds, block, group);
+			return (object)block.getType() == LogicGroupType.BLOCK && isValidBlockGroupWithColumnExpand(logicBounds, expansionBounds, block, group);
 		}
 
 		private bool isValidLogicGroupNestingBlockExpand(ForEachGroup group, LogicBlock block)
@@ -1380,7 +1382,7 @@ namespace net.obteren.report.data.logic
 			GroupBounds logicBounds = block.getInitialBounds();
 			if (isValidBlockGroupNesting(expansionBounds, logicBounds, false))
 			{
-				if ((object)block.getType() != LogicGroupType.Content)
+				if ((object)block.getType() != LogicGroupType.CONTENT)
 				{
 					return false;
 				}
@@ -1392,7 +1394,7 @@ namespace net.obteren.report.data.logic
 				block.getLogicGroup().setParentForeachGroup(group);
 				return true;
 			}
-			if (isValidBlockGroupNesting(logicBounds, expansionBounds, (object)block.getType() == LogicGroupType.Content))
+			if (isValidBlockGroupNesting(logicBounds, expansionBounds, (object)block.getType() == LogicGroupType.CONTENT))
 			{
 				if (!isValidTagOrder(logicBounds, expansionBounds, srcTable, group, block))
 				{
@@ -1401,11 +1403,11 @@ namespace net.obteren.report.data.logic
 				block.addChildForEachGroup(group);
 				return true;
 			}
-			if ((object)block.getType() == LogicGroupType.Content)
+			if ((object)block.getType() == LogicGroupType.CONTENT)
 			{
 				return isContentLogicGroupValidWithBlockExpand(logicBounds, expansionBounds);
 			}
-			return (object)block.getType() != LogicGroupType.SwitchRows || isRowLogicGroupValidWithBlockExpand(logicBounds, expansionBounds);
+			return (object)block.getType() != LogicGroupType.ROW || isRowLogicGroupValidWithBlockExpand(logicBounds, expansionBounds);
 		}
 
 		/// <summary>
@@ -1576,7 +1578,7 @@ namespace net.obteren.report.data.logic
 			{
 				// A non-final block of a block group ends where a mid tag begins the next block,
 				// so end order in the shared cell is not checked.
-				if (!isOuterExpansionGroup && (object)block.getType() == LogicGroupType.Blocks && !block.isFinalBlock())
+				if (!isOuterExpansionGroup && (object)block.getType() == LogicGroupType.BLOCK && !block.isFinalBlock())
 				{
 					return true;
 				}
@@ -1904,11 +1906,11 @@ namespace net.obteren.report.data.logic
 			if (group.getCurrentIterationBounds() != null)
 			{
 				LogicGroupType type = block.getType();
-				if ((object)type == LogicGroupType.Blocks)
+				if ((object)type == LogicGroupType.BLOCK)
 				{
 					adjustBoundsForBlock(group, block);
 				}
-				else if ((object)type == LogicGroupType.SwitchRows || (object)type == LogicGroupType.Content)
+				else if ((object)type == LogicGroupType.ROW || (object)type == LogicGroupType.CONTENT)
 				{
 					adjustBoundsForRow(group, block);
 				}
@@ -1936,11 +1938,11 @@ namespace net.obteren.report.data.logic
 				return;
 			}
 			LogicGroupType type = group.getType();
-			if ((object)type == LogicGroupType.Blocks)
+			if ((object)type == LogicGroupType.BLOCK)
 			{
 				adjustBoundsForBlock(group, block);
 			}
-			else if ((object)type == LogicGroupType.SwitchRows || (object)type == LogicGroupType.Content)
+			else if ((object)type == LogicGroupType.ROW || (object)type == LogicGroupType.CONTENT)
 			{
 				adjustBoundsForRow(group, block);
 			}
@@ -2275,7 +2277,7 @@ namespace net.obteren.report.data.logic
 		/// </summary>
 		private bool checkIfContentAndExtendsRow(LogicBlock block)
 		{
-			if ((object)block.getType() != LogicGroupType.Content)
+			if ((object)block.getType() != LogicGroupType.CONTENT)
 			{
 				return false;
 			}
@@ -2312,7 +2314,7 @@ namespace net.obteren.report.data.logic
 		/// </summary>
 		private void updateChildForEachGroupBounds(bool evaluationResult, LogicBlock ifBlock, LogicBlock elseBlock)
 		{
-			if (!evaluationResult || elseBlock.getChildForEachGroups().isEmpty() || (object)elseBlock.getType() != LogicGroupType.Blocks)
+			if (!evaluationResult || elseBlock.getChildForEachGroups().isEmpty() || (object)elseBlock.getType() != LogicGroupType.BLOCK)
 			{
 				return;
 			}
@@ -2354,7 +2356,7 @@ namespace net.obteren.report.data.logic
 
 		private void adjustParentForeachGroupBounds(LogicGroup group, LogicBlock block)
 		{
-			if ((object)group.getType() == LogicGroupType.Blocks && group.getParentForeachGroup() != null)
+			if ((object)group.getType() == LogicGroupType.BLOCK && group.getParentForeachGroup() != null)
 			{
 				ForEachGroup parentGroup = group.getParentForeachGroup();
 				if ((object)parentGroup.getType() == ForEachGroupType.COLUMN)
@@ -2418,7 +2420,7 @@ namespace net.obteren.report.data.logic
 		public virtual void onIf(IfTag tag, LogicGroup group, bool evalResult)
 		{
 			int activeLogicGroup = (evalResult ? 1 : 0);
-			if ((object)group.getType() == LogicGroupType.Content)
+			if ((object)group.getType() == LogicGroupType.CONTENT)
 			{
 				bodyStateHandler.currentDestTable().setContainedContentLogicTag(true);
 				if (activeLogicGroup == 0)
@@ -2433,7 +2435,7 @@ namespace net.obteren.report.data.logic
 			// The block that will not be processed is the one whose removal shifts the bounds: the
 			// end block when the start block runs, otherwise the start block.
 			LogicBlock relevantBlock = (group.getStartLogicBlock().shouldProcess() ? group.getEndLogicBlock() : group.getStartLogicBlock());
-			if (!relevantBlock.shouldProcess() && (object)relevantBlock.getType() == LogicGroupType.Blocks)
+			if (!relevantBlock.shouldProcess() && (object)relevantBlock.getType() == LogicGroupType.BLOCK)
 			{
 				adjustGroupBounds(relevantBlock);
 			}
@@ -2468,7 +2470,7 @@ namespace net.obteren.report.data.logic
 			}
 			// In a block group the if block is left active, because its columns continue in the
 			// same rows as the else block.
-			if ((object)ifBlock.getType() != LogicGroupType.Blocks)
+			if ((object)ifBlock.getType() != LogicGroupType.BLOCK)
 			{
 				finishLogicBlock(ifBlock);
 			}
@@ -2512,18 +2514,18 @@ namespace net.obteren.report.data.logic
 				return null;
 			}
 			LogicBlock blockToCheck = (group.getStartLogicBlock().shouldProcess() ? group.getEndLogicBlock() : group.getStartLogicBlock());
-			if (!blockToCheck.shouldProcess() && ((object)blockToCheck.getType() == LogicGroupType.SwitchRows || (object)blockToCheck.getType() == LogicGroupType.Content))
+			if (!blockToCheck.shouldProcess() && ((object)blockToCheck.getType() == LogicGroupType.ROW || (object)blockToCheck.getType() == LogicGroupType.CONTENT))
 			{
 				adjustGroupBounds(blockToCheck);
 			}
 			// An active, skipped row-type block, or a content block that fills its row, deletes
 			// the current destination row. A row-type group is finished at the row end by
 			// onRowEnd, not here.
-			if (endIfBlock.isActive() && ((object)endIfBlock.getType() == LogicGroupType.SwitchRows || checkIfContentAndExtendsRow(endIfBlock)) && !endIfBlock.shouldProcess())
+			if (endIfBlock.isActive() && ((object)endIfBlock.getType() == LogicGroupType.ROW || checkIfContentAndExtendsRow(endIfBlock)) && !endIfBlock.shouldProcess())
 			{
 				forceDeleteCurrentRow();
 				ctx.setDelayEndLogicBlockTillRowEnd(endIfBlock, true);
-				if ((object)endIfBlock.getType() == LogicGroupType.SwitchRows)
+				if ((object)endIfBlock.getType() == LogicGroupType.ROW)
 				{
 					return group;
 				}
