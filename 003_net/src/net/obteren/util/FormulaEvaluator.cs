@@ -14,6 +14,8 @@ namespace net.obteren.util
 	public partial class FormulaEvaluator : java.lang.Object, MacroEvaluator.VariableEval
 	{
 		private net.obteren.document.DocHeader docHdr;
+		private net.obteren.document.element.excel.ElementWorksheet sheet;
+		private net.obteren.document.element.table.ElementTable table;
 		private java.util.Map allSheets = java.util.Collections.emptyMap();
 		private java.util.Map allTables = java.util.Collections.emptyMap();
 		private java.util.Map mapFormulaComponents;

@@ -25,6 +25,7 @@ namespace net.obteren.env.printer
 		private float xpos;
 		private float ypos;
 		private string fontName;
+		private ElementChar chr;
 		private ElementLine line;
 		private int length;
 		private float rotation;
@@ -112,6 +113,61 @@ namespace net.obteren.env.printer
 			// The displayed font size is halved, so it is taken to be in half-points.
 			System.Drawing.Font font = new System.Drawing.Font(fontName, (float)(chr.getDisplayedFontSize(unicode) / 2f), style);
 			return font;
+		}
+
+		/// <summary>
+		/// Underlines the text halfway down its descent, in the underline colour if it has one. Heavy
+		/// and thick lines are two points wide, double ones two lines 40 twips apart; a words
+		/// underline leaves the spaces out.
+		/// </summary>
+		private void drawUnderline(Graphics a, string str, System.Drawing.Font font, float width)
+		{
+			UnderlineProperty underline = chr.getUnderline();
+			int type = underline == null ? UnderlineProperty.UNDER_NONE : underline.getType();
+			if (type == UnderlineProperty.UNDER_NONE)
+				return;
+			RgbColor rgb = underline.getColor() != null ? underline.getColor().getRgbColor(null, null) : null;
+			rgb = rgb ?? foreClr;
+			Pen pen = new Pen(Color.FromArgb(rgb.getRed(), rgb.getGreen(), rgb.getBlue()));
+			bool heavy = type == UnderlineProperty.UNDER_THICK || type == UnderlineProperty.UNDER_DASH_DOT_HEAVY || type == UnderlineProperty.UNDER_DASH_LONG_HEAVY || type == UnderlineProperty.UNDER_DASHED_HEAVY || type == UnderlineProperty.UNDER_DOT_DOT_DASH_HEAVY || type == UnderlineProperty.UNDER_DOTTED_HEAVY || type == UnderlineProperty.UNDER_WAVY_HEAVY;
+			pen.Width = heavy ? 40f : 20f;
+			if (type == UnderlineProperty.UNDER_DOTTED || type == UnderlineProperty.UNDER_DOTTED_HEAVY)
+				pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
+			else if (type == UnderlineProperty.UNDER_DASH || type == UnderlineProperty.UNDER_DASHED_HEAVY || type == UnderlineProperty.UNDER_DASH_LONG || type == UnderlineProperty.UNDER_DASH_LONG_HEAVY)
+				pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
+			else if (type == UnderlineProperty.UNDER_DOT_DASH || type == UnderlineProperty.UNDER_DASH_DOT_HEAVY)
+				pen.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
+			else if (type == UnderlineProperty.UNDER_DOT_DOT_DASH || type == UnderlineProperty.UNDER_DOT_DOT_DASH_HEAVY)
+				pen.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDotDot;
+			float underY = (float)(ypos + line.getDescent() / 2f);
+			bool twoLines = type == UnderlineProperty.UNDER_DOUBLE || type == UnderlineProperty.UNDER_WAVY_DOUBLE;
+			// Each run of non-space characters is its own line for a words underline; the runs are
+			// placed by measuring the text before them and scaled to the drawn length.
+			float textWidth = str.Length == 0 ? 0 : a.MeasureString(str, font).Width;
+			int start = 0;
+			while (start < str.Length)
+			{
+				int end = start;
+				if (type == UnderlineProperty.UNDER_WORDS)
+				{
+					while (start < str.Length && str[start] == ' ')
+						start++;
+					end = start;
+					while (end < str.Length && str[end] != ' ')
+						end++;
+				}
+				else
+					end = str.Length;
+				if (end > start)
+				{
+					float x1 = textWidth <= 0 ? 0 : a.MeasureString(str.Substring(0, start), font).Width * width / textWidth;
+					float x2 = textWidth <= 0 ? width : a.MeasureString(str.Substring(0, end), font).Width * width / textWidth;
+					a.DrawLine(pen, xpos + x1, underY, xpos + x2, underY);
+					if (twoLines)
+						a.DrawLine(pen, xpos + x1, underY + 40f, xpos + x2, underY + 40f);
+				}
+				start = end;
+			}
 		}
 
 		private void drawStrikethrough(Graphics a, float width)

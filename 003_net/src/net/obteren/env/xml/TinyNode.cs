@@ -407,5 +407,8 @@ namespace net.obteren.env.xml
         }
 
         protected internal XmlNode xmlNode;
+
+        // The wrapping classes read the node under this name.
+        protected internal XmlNode bbiu => xmlNode;
     }
 }
