@@ -4,7 +4,6 @@ using java.util;
 using net.obteren.util;
 using net.obteren.util.AccessProviders;
 using net.obteren.util.AccessProviders.protocols;
-using org.apache.log4j;
 using System;
 using System.Reflection;
 

@@ -140,7 +140,7 @@ namespace net.obteren.env
           Color pixel = bitmap2.GetPixel(num1, num2);
           string html = ColorTranslator.ToHtml(pixel);
           // The HTML form is parsed back as hex, so this yields 0xRRGGBB without alpha.
-          int num3 = Convert.ToInt32(html.Replace("#", ""), 16);
+          int num3 = System.Convert.ToInt32(html.Replace("#", ""), 16);
           numArray[checked (num1 + num2 * bitmap2.Width)] = num3;
           checked { ++num2;}
         }

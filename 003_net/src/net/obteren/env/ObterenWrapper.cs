@@ -38,7 +38,7 @@ namespace net.obteren.env
 
 		private static Properties prop = new Properties();
 
-		private static Stack savedProps = new Stack();
+		private static net.obteren.util.Stack savedProps = new net.obteren.util.Stack();
 
 		private const string ObterenSectionName = "ObriTro";
 
@@ -261,7 +261,7 @@ namespace net.obteren.env
 				registryKey.Close();
 				if (value != null)
 				{
-					result = Convert.ToString(value);
+					result = System.Convert.ToString(value);
 					return result;
 				}
 			}
@@ -272,7 +272,7 @@ namespace net.obteren.env
 				registryKey.Close();
 				if (value != null)
 				{
-					result = Convert.ToString(value);
+					result = System.Convert.ToString(value);
 					return result;
 				}
 			}

@@ -5,7 +5,7 @@ namespace net.obteren.env
 	public class PDFTronOutputBuilder : global::java.lang.Object, net.obteren.format.IOutputBuilderEngine
 	{
 		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Private | global::IKVM.Attributes.Modifiers.Static | global::IKVM.Attributes.Modifiers.Final)]
-		private static global::org.apache.log4j.Logger log;
+		private static global::net.obteren.env.Logger log;
 		private int pageCount;
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::System.Runtime.CompilerServices.SpecialName]
@@ -157,7 +157,7 @@ namespace net.obteren.env
 		[global::IKVM.Attributes.LineNumberTable(32)]
 		static PDFTronOutputBuilder()
 		{
-			global::net.obteren.env.PDFTronOutputBuilder.log = global::org.apache.log4j.Logger.getLogger((global::java.lang.Class)ikvm.@internal.ClassLiteral<net.obteren.env.PDFTronOutputBuilder>.Value);
+			global::net.obteren.env.PDFTronOutputBuilder.log = global::net.obteren.env.Logger.getLogger((global::java.lang.Class)ikvm.@internal.ClassLiteral<net.obteren.env.PDFTronOutputBuilder>.Value);
 		}
 	}
 }

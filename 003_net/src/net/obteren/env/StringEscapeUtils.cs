@@ -9,7 +9,6 @@ namespace net.obteren.env
 {
 
 
-	using Logger = org.apache.log4j.Logger;
 
 	public class StringEscapeUtils : Object
 	{

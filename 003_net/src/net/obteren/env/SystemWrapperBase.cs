@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using net.obteren.util.callback;
-using Logger = org.apache.log4j.Logger;
 namespace net.obteren.env
 {
 	
