@@ -1,4 +1,5 @@
 using System;
+using ikvm.extensions;
 using System.Collections.Generic;
 using System.Text;
 using System.Linq;

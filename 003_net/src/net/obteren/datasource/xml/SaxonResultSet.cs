@@ -344,7 +344,7 @@ namespace net.obteren.datasource.xml
 		/// Compares by a child element, a relative path or an attribute. It tries number order
 		/// first, then date order, then ordinal text.
 		/// </summary>
-		internal class NodeComparator : Comparator
+		internal class NodeComparator : java.lang.Object, Comparator
 		{
 			private static readonly bool assertionsDisabled = !ClassLiteral<SaxonResultSet>.Value.desiredAssertionStatus();
 
