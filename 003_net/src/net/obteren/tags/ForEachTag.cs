@@ -147,6 +147,8 @@ namespace net.obteren.tags
 			return result;
 		}
 
+		public const string FORMULA_EXPANSION = "formula-expansion";
+
 		public static int[] FOREACH_TAG_TYPES;
 
 		static ForEachTag()

@@ -3,6 +3,7 @@ using net.obteren.datasource;
 using net.obteren.env;
 using net.obteren.util.macro;
 using net.obteren.util.number;
+using net.obteren.util.parameters;
 using net.obteren.xmlreport;
 
 namespace net.obteren.util.macro.tokens

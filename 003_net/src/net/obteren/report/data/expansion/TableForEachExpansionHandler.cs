@@ -910,7 +910,7 @@ namespace net.obteren.report.data.expansion {
             int tableRows = srcTable.getNumRows();
             int tableCols = srcTable.getTrueNumColumns();
 
-            bool[][] visited = RectangularArrays.ReturnRectangularBoolArray(tableRows, tableCols);
+            bool[][] visited = Enumerable.Range(0, tableRows).Select(row => new bool[tableCols]).ToArray();
 
             for (int i = 0; i < srcTable.getNumRows(); ++i) {
                 ElementRow row = srcTable.getRow(i);

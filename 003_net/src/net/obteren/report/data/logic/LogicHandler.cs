@@ -1138,6 +1138,43 @@ namespace net.obteren.report.data.logic
 		}
 
 		/// <summary>
+		/// Puts the logic groups inside the breaking foreach (and the groups nested in them) back on
+		/// their template rows moved by rowOffset, with their blocks, for the new sheet.
+		/// </summary>
+		private void resetForNewSheetHelper(TreeNode node, int rowOffset, ForEachGroup breakingGroup)
+		{
+			java.util.Iterator iterator = node.getChildren().iterator();
+			while (iterator.hasNext())
+			{
+				TreeNode childNode = (TreeNode)iterator.next();
+				LogicGroup group = (LogicGroup)childNode.getValue();
+				if (isWithinBreakingScope(group.getParentForeachGroup(), breakingGroup))
+				{
+					resetGroupForNewSheet(childNode, rowOffset);
+				}
+				else
+				{
+					resetForNewSheetHelper(childNode, rowOffset, breakingGroup);
+				}
+			}
+		}
+
+		private void resetGroupForNewSheet(TreeNode node, int rowOffset)
+		{
+			LogicGroup group = (LogicGroup)node.getValue();
+			resetBounds(group.getInitialBounds(), rowOffset, new GroupCurrentBoundsSetter(group));
+			foreach (LogicBlock block in group.getLogicBlocks())
+			{
+				resetBounds(block.getInitialBounds(), rowOffset, new BlockCurrentBoundsSetter(block));
+			}
+			java.util.Iterator iterator = node.getChildren().iterator();
+			while (iterator.hasNext())
+			{
+				resetGroupForNewSheet((TreeNode)iterator.next(), rowOffset);
+			}
+		}
+
+		/// <summary>
 		/// Shifts only the rows. OUTSIDE_OF_TABLE row values are left as they are by shiftRow.
 		/// </summary>
 		private void resetBounds(GroupBounds bounds, int rowOffset, BoundsSetter setter)

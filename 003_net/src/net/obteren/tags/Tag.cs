@@ -1,0 +1,9 @@
+namespace net.obteren.tags
+{
+	/// <summary>
+	/// A template tag (BaseTag and the tag classes built on it).
+	/// </summary>
+	public interface Tag
+	{
+	}
+}
