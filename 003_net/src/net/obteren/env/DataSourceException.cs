@@ -18,6 +18,13 @@ namespace net.obteren.env
 	public partial class DataSourceException : ObterenException
 	{
 		/// <summary>
+		/// Empty static hook: calling it runs the static initializer.
+		/// </summary>
+		public static void bbgm()
+		{
+		}
+
+		/// <summary>
 		/// Copies the entries of map1 into map2. A null map1 copies nothing. Entries with a null
 		/// key are skipped, and null values are kept. Only references are copied: values are
 		/// shared, not cloned.

@@ -1907,6 +1907,13 @@ namespace net.obteren.tags
 		{
 		}
 
+		/// <summary>
+		/// Empty static hook of the tag classes (their static initializers call it).
+		/// </summary>
+		public static void ClassInit()
+		{
+		}
+
 		static BaseTag()
 		{
 			net.obteren.tags.BaseTag.logger = net.obteren.env.Logger.getLogger(ikvm.@internal.ClassLiteral<net.obteren.tags.BaseTag>.Value);

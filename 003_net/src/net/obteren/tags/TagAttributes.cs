@@ -40,7 +40,7 @@ namespace net.obteren.tags
                 // The comparison is case-sensitive and uses the raw value, so type='bitmap' or a
                 // missing type both make wrap illegal.
                 if (oTag.containsAttribute("wrap") && !"BITMAP".Equals(oTag.getAttribute("type")))
-                    throw new TagException(TagException.INVALID_ATTRIBUTE_VALUE, "Wrap can only be used with type='BITMAP'", xmlTag);
+                    throw new TagException(TagException.WRONG_ATTRIBUTES, "Wrap can only be used with type='BITMAP'", xmlTag);
             }
         }
 
@@ -78,7 +78,7 @@ namespace net.obteren.tags
                         // A select attribute whose value is null counts as absent here, so it is
                         // neither a conflict nor a valid choice.
                         if (selected != null)
-                            throw new TagException(TagException.INVALID_ATTRIBUTE, "Cannot have both " + selected + " and " + ta.getSelect().getAllowed()[i], xmlTag);
+                            throw new TagException(TagException.WRONG_ATTRIBUTES, "Cannot have both " + selected + " and " + ta.getSelect().getAllowed()[i], xmlTag);
 
                         selected = ta.getSelect().getAllowed()[i];
                     }
@@ -92,7 +92,7 @@ namespace net.obteren.tags
                     // select attribute built by indexProperty for index 0. When that key is
                     // present, no error is thrown.
                     if (xmlTag is ChartTag && !atts.containsKey(BaseTag.indexProperty("graph{0}-select", 0)))
-                        throw new TagException(TagException.MISSING_ATTRIBUTE, "Must have a select attribute", xmlTag);
+                        throw new TagException(TagException.WRONG_ATTRIBUTES, "Must have a select attribute", xmlTag);
                     else
                         if (xmlTag is CaseTag)
                         {
@@ -101,10 +101,10 @@ namespace net.obteren.tags
                             // does not.
                             string sDef = (string)atts.get("defaultCase");
                             if (sDef == null || !"true".Equals((sDef.ToLower().Trim())))
-                                throw new TagException(TagException.MISSING_ATTRIBUTE, "Must have a select attribute", xmlTag);
+                                throw new TagException(TagException.WRONG_ATTRIBUTES, "Must have a select attribute", xmlTag);
                         }
                         else
-                            throw new TagException(TagException.MISSING_ATTRIBUTE, "Must have a select attribute", xmlTag);
+                            throw new TagException(TagException.WRONG_ATTRIBUTES, "Must have a select attribute", xmlTag);
                 }
             }
 
@@ -117,13 +117,13 @@ namespace net.obteren.tags
                 // constructor that leaves templateType unset count as TYPE_INT in this test and in
                 // the enum check below.
                 if (ti.isRequired() && ti.getTemplateType() == TagItem.TYPE_INT && atts.get(ti.getName()) == null)
-                    throw new TagException(TagException.MISSING_ATTRIBUTE, "Missing attribute " + ti.getName(), xmlTag);
+                    throw new TagException(TagException.WRONG_ATTRIBUTES, "Missing attribute " + ti.getName(), xmlTag);
             }
 
             // In strict mode, datasource is rejected unless the descriptor allows it; when it is
             // allowed, the loop below skips it without checking its type.
             if (strict && atts.get("datasource") != null && !ta.isUseDatasource())
-                throw new TagException(TagException.INVALID_ATTRIBUTE, "Datasource is not a legal attribute for this tag", xmlTag);
+                throw new TagException(TagException.WRONG_ATTRIBUTES, "Datasource is not a legal attribute for this tag", xmlTag);
 
             // Each present attribute is checked once. The checks are: skip bean and datasource,
             // skip select names, match the attribute against the descriptor items, then decide
@@ -199,7 +199,7 @@ namespace net.obteren.tags
                                     // value at once. Other items instead mark the value illegal
                                     // and keep looking for another item with the same name.
                                     if (ti.getTemplateType() == TagItem.TYPE_INT)
-                                        throw new TagException(TagException.INVALID_ATTRIBUTE_VALUE, "Attribute " + attrName + " has an illegal value", xmlTag);
+                                        throw new TagException(TagException.WRONG_ATTRIBUTES, "Attribute " + attrName + " has an illegal value", xmlTag);
                                     bolFound = false;
                                     bolIllegal = true;
                                 }
@@ -214,14 +214,14 @@ namespace net.obteren.tags
                                 }
                                 catch (java.lang.NumberFormatException)
                                 {
-                                    throw new TagException(TagException.INVALID_ATTRIBUTE_TYPE, "Attribute " + attrName + " requires an integer for it's value", xmlTag);
+                                    throw new TagException(TagException.WRONG_ATTRIBUTES, "Attribute " + attrName + " requires an integer for it's value", xmlTag);
                                 }
                                 break;
                             case TagItem.TYPE_VARIABLE:
                                 // The rule for a legal variable name belongs to isVariableName;
                                 // the error text describes that rule for the user.
                                 if (!net.obteren.util.StringUtils.isVariableName(attrValue))
-                                    throw new TagException(TagException.INVALID_ATTRIBUTE_TYPE, "Attribute " + attrName + " name is limited to a-z, 0-9, & -_", xmlTag);
+                                    throw new TagException(TagException.WRONG_ATTRIBUTES, "Attribute " + attrName + " name is limited to a-z, 0-9, & -_", xmlTag);
                                 break;
                         }
                         // The search stops at the first item that accepts the value. After a
@@ -233,7 +233,7 @@ namespace net.obteren.tags
                 // This throws whether or not strict is set. It runs only when no item with this
                 // name accepted the value and at least one lenient enum item rejected it.
                 if (bolIllegal && !bolFound)
-                    throw new TagException(TagException.INVALID_ATTRIBUTE_VALUE, "Attribute " + me.getKey() + " has an illegal value", xmlTag);
+                    throw new TagException(TagException.WRONG_ATTRIBUTES, "Attribute " + me.getKey() + " has an illegal value", xmlTag);
 
                 // extra attribute is legal on charttag (graphics)
                 if (xmlTag is ChartTag)
@@ -249,7 +249,7 @@ namespace net.obteren.tags
                 // Unknown attributes are ignored unless strict is set, and even then a tag with a
                 // bean is exempt.
                 if (strict && !bolFound && !isBean)
-                    throw new TagException(TagException.INVALID_ATTRIBUTE, "The attribute " + me.getKey() + " is not recognized", xmlTag);
+                    throw new TagException(TagException.WRONG_ATTRIBUTES, "The attribute " + me.getKey() + " is not recognized", xmlTag);
             }
         }
 

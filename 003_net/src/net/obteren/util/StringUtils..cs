@@ -838,7 +838,7 @@ namespace net.obteren.util
 
 					var num = buf.ToString().Trim();
 					if (isNonNegIntNoFrac(num))
-						nums.add(Convert.ToInt32(num));
+						nums.add(System.Convert.ToInt32(num));
 
 					buf = new java.lang.StringBuffer();
 				}
@@ -1281,7 +1281,7 @@ namespace net.obteren.util
 			{
 				// Parts compare as numbers, so "1.10" is greater than "1.9". A part that is not an
 				// integer throws.
-				var i = Convert.ToInt32(s1[cnt]) - Convert.ToInt32(s2[cnt]);
+				var i = System.Convert.ToInt32(s1[cnt]) - System.Convert.ToInt32(s2[cnt]);
 				if (i < 0)
 					return -1;
 				if (i > 0)

@@ -21,7 +21,7 @@ namespace net.obteren.util
 		/// <returns> encoded String.
 		/// </returns>
 		
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTableAttribute(new byte[]{159, 87, 98, 102, 142, 136, 107, 105, 119, 102, 100, 165, 159, 49, 108, 133, 108, 133, 108, 133, 108, 133, 108, 133, 108, 130, 108, 130, 108, 162, 101, 159, 4, 232, 22, 233, 111})]
 		public static System.String encode(System.String src, bool compressWhitespace)
 		{
@@ -78,7 +78,7 @@ namespace net.obteren.util
 		/// </param>
 		/// <returns> decoded String.
 		/// </returns>
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.ThrowsAttribute(new System.String[]{"java.io.UnsupportedEncodingException"})]
 		[IKVM.Attributes.LineNumberTableAttribute(new byte[]{105, 102, 110, 107, 110, 197, 106, 100, 159, 12, 107, 98, 109, 142, 109, 142, 109, 142, 109, 142, 109, 142, 141, 121, 116, 98, 129, 162, 141, 121, 116, 98, 129, 162, 232, 16, 233, 116})]
 		public static System.String decode(System.String src)
@@ -149,7 +149,7 @@ namespace net.obteren.util
 			private System.String key;
 			private System.String value;
 
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[IKVM.Attributes.LineNumberTableAttribute(new byte[]{159, 179, 104, 108, 108})]
 			public AttribPair(System.String key, System.String value):base()
 			{
@@ -161,7 +161,7 @@ namespace net.obteren.util
 		private int pos;
 		private AttribPair nextPair;
 
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.ThrowsAttribute(new System.String[]{"java.io.UnsupportedEncodingException"})]
 		[IKVM.Attributes.LineNumberTableAttribute(new byte[]{13, 232, 53, 103, 231, 76, 108, 104})]
 		public XmlParser(System.String attributes):base()
@@ -177,7 +177,7 @@ namespace net.obteren.util
 			return nextPair == null?false:true;
 		}
 		
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.ThrowsAttribute(new System.String[]{"java.util.NoSuchElementException"})]
 		[IKVM.Attributes.LineNumberTableAttribute(new byte[]{78, 104, 107, 135, 184, 2, 97, 145})]
 		public virtual object next()
@@ -197,7 +197,7 @@ namespace net.obteren.util
 			return returnValue;
 		}
 		
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.ThrowsAttribute(new System.String[]{"java.io.UnsupportedEncodingException"})]
 		[IKVM.Attributes.LineNumberTableAttribute(new byte[]{22, 199, 103, 127, 2, 134, 110, 101, 127, 4, 102, 179, 115, 102, 112, 127, 17, 164, 115, 102, 109, 106, 127, 17, 112, 100, 159, 17, 127, 1, 191, 0, 2, 97, 159, 22})]
 		private void parse()
@@ -246,7 +246,7 @@ namespace net.obteren.util
 		
 		// remove from iterator - not implemented but required since we implement
 		// iterator.
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.ThrowsAttribute(new System.String[]{"java.lang.UnsupportedOperationException"})]
 		[IKVM.Attributes.LineNumberTableAttribute(new byte[]{143})]
 		public virtual void  remove()

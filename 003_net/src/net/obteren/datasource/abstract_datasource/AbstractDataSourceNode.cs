@@ -155,7 +155,7 @@ namespace net.obteren.datasource.abstract_datasource
 					// A query whose tag had no select is stored with a null row and resolves to
 					// NULL instead of raising an error.
 					if (pair.queryRow == null)
-						return new VarResults(abstractDataSource, VarResults.VarResultsMode.NULL, null, this, tagType, var);
+						return new VarResults(abstractDataSource, VarResults.VarResultsMode.NODE_NOT_EXISTS, null, this, tagType, var);
 					object value = pair.queryRow;
 					if (fieldName != null && !fieldName.StartsWith("columnNames", StringComparison.Ordinal))
 						value = pair.queryRow.getFieldEx(fieldName, defaultMode, tagType).getValue();
@@ -172,7 +172,7 @@ namespace net.obteren.datasource.abstract_datasource
 					if (value is System.String && !isSelectQuery)
 						isSelectQuery = standalone && isSelect((System.String) value, false);
 					if (isSelectQuery && defaultMode != 1 || object.Equals(pair.tag.getAttribute("select"), value) || defaultMode == 0 && value is IDataSourceResultSet)
-						return new VarResults(abstractDataSource, VarResults.VarResultsMode.SELECT, value, this, tagType, var);
+						return new VarResults(abstractDataSource, VarResults.VarResultsMode.QUERY, value, this, tagType, var);
 					return new VarResults(abstractDataSource, VarResults.VarResultsMode.VALUE, value, this, tagType, var);
 				}
 
@@ -264,8 +264,8 @@ namespace net.obteren.datasource.abstract_datasource
 							// A missing indexed row (index above 0) yields EMPTY, while a missing
 							// current row yields NULL. Callers treat these two differently.
 							if (index1 > 0)
-								return new VarResults(abstractDataSource, VarResults.VarResultsMode.EMPTY, null, this, tagType, "");
-							return new VarResults(abstractDataSource, VarResults.VarResultsMode.NULL, null, this, tagType, "");
+								return new VarResults(abstractDataSource, VarResults.VarResultsMode.INDEX_PAST_END, null, this, tagType, "");
+							return new VarResults(abstractDataSource, VarResults.VarResultsMode.NODE_NOT_EXISTS, null, this, tagType, "");
 						}
 						if (index2 != -1)
 						{
@@ -314,7 +314,7 @@ namespace net.obteren.datasource.abstract_datasource
 										result = parsed.getResult(false);
 									parsed.close();
 								}
-								VarResults.VarResultsMode mode = !(result is System.String) || !result.ToString().StartsWith("=", StringComparison.Ordinal) ? VarResults.VarResultsMode.SELECT : VarResults.VarResultsMode.EQUATION;
+								VarResults.VarResultsMode mode = !(result is System.String) || !result.ToString().StartsWith("=", StringComparison.Ordinal) ? VarResults.VarResultsMode.QUERY : VarResults.VarResultsMode.EVAL;
 								return new VarResults(abstractDataSource, mode, result, this, tagType, "");
 							}
 							result = cursor;
@@ -327,11 +327,11 @@ namespace net.obteren.datasource.abstract_datasource
 
 						if (defaultMode == 1)
 							return new VarResults(abstractDataSource, VarResults.VarResultsMode.VALUE, result, node, tagType, name);
-						return new VarResults(abstractDataSource, VarResults.VarResultsMode.SELECT, result, node, tagType, name);
+						return new VarResults(abstractDataSource, VarResults.VarResultsMode.QUERY, result, node, tagType, name);
 					}
 
 					if (node == null)
-						return new VarResults(abstractDataSource, VarResults.VarResultsMode.NULL, null, this, tagType, var);
+						return new VarResults(abstractDataSource, VarResults.VarResultsMode.NODE_NOT_EXISTS, null, this, tagType, var);
 				}
 			}
 			catch (DataSourceException ex)
@@ -397,7 +397,7 @@ namespace net.obteren.datasource.abstract_datasource
 							vr = new VarResults(abstractDataSource, VarResults.VarResultsMode.VALUE, ((LiteralResultRow) value).getValue(1, ""), this, tagType, varName);
 						// EMPTY and NULL become an empty result set so that downstream row
 						// iteration sees zero rows and not null.
-						if (vr.getMode() == VarResults.VarResultsMode.EMPTY || vr.getMode() == VarResults.VarResultsMode.NULL)
+						if (vr.getMode() == VarResults.VarResultsMode.INDEX_PAST_END || vr.getMode() == VarResults.VarResultsMode.NODE_NOT_EXISTS)
 							vr = new VarResults(abstractDataSource, vr.getMode(), new DataSourceResultSetEmpty(), vr.getNode(), vr.getTagType(), vr.getVarName());
 						else if (value == null)
 							vr = new VarResults(abstractDataSource, VarResults.VarResultsMode.VALUE, vr.getResultValue(), this, tagType, varName);
@@ -809,7 +809,7 @@ namespace net.obteren.datasource.abstract_datasource
 					// By default a condition is true whenever the query produced something that is
 					// not EMPTY. Only notEmpty="true" also requires a non-empty text.
 					if (tag.getAttribute("notEmpty") != "true")
-						return parsed.mode != VarResults.VarResultsMode.EMPTY;
+						return parsed.mode != VarResults.VarResultsMode.INDEX_PAST_END;
 					return result != null && result.ToString().Length != 0;
 				}
 				catch (java.lang.IllegalArgumentException ex)

@@ -148,7 +148,7 @@ namespace net.obteren.datasource.json
 				161})]
 		private object read(string valueExpression, net.obteren.datasource.json.JsonDataSource.QueryMode mode)
 		{
-			if (mode == net.obteren.datasource.json.JsonDataSource.QueryMode.FULLPATH)
+			if (mode == net.obteren.datasource.json.JsonDataSource.QueryMode.PATH_LIST)
 			{
 				try
 				{
@@ -417,8 +417,8 @@ namespace net.obteren.datasource.json
 			java.util.ArrayList pathArray = new java.util.ArrayList();
 			try
 			{
-				this.ExecuteJsonPathQuery(tagType_, valueArray, query, net.obteren.datasource.json.JsonDataSource.QueryMode.VALUES);
-				this.ExecuteJsonPathQuery(tagType_, pathArray, query, net.obteren.datasource.json.JsonDataSource.QueryMode.FULLPATH);
+				this.ExecuteJsonPathQuery(tagType_, valueArray, query, net.obteren.datasource.json.JsonDataSource.QueryMode.RESULTS);
+				this.ExecuteJsonPathQuery(tagType_, pathArray, query, net.obteren.datasource.json.JsonDataSource.QueryMode.PATH_LIST);
 				// The values query flattens an array into one entry per element, while the path
 				// query returns the array's own path once. Per-element paths are built here so
 				// each value keeps a unique path; for example, $['items'] with three values

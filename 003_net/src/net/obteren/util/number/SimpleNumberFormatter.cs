@@ -26,8 +26,8 @@ namespace net.obteren.util.number
 
         private static string[] colorNames = new string[] { "Black", "Blue", "Cyan", "Green", "Magenta", "Red", "White", "Yellow" };
 
-        private static RgbColor[] colorValues = new RgbColor[] { RgbColor.Black
-			, RgbColor.Blue, RgbColor.Cyan, RgbColor.Green, RgbColor.Magenta, RgbColor.Red, RgbColor.White, RgbColor.Yellow };
+        private static RgbColor[] colorValues = new RgbColor[] { RgbColor.BLACK
+			, RgbColor.BLUE, RgbColor.CYAN, RgbColor.GREEN, RgbColor.MAGENTA, RgbColor.RED, RgbColor.WHITE, RgbColor.YELLOW };
 
         /// <summary>Format a number using a specific format.</summary>
         /// <remarks>Format a number using a specific format. This format is an Excel one.</remarks>

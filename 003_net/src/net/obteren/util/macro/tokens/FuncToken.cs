@@ -15,6 +15,13 @@ namespace net.obteren.util.macro.tokens
 	/// </summary>
 	public abstract class FuncToken : Token
 	{
+		/// <summary>
+		/// Empty static hook: calling it runs the static initializer (the function tokens call it).
+		/// </summary>
+		public static void bdzc()
+		{
+		}
+
 		public IMacroState macroState;
 
 		protected internal string functionName;
