@@ -9,6 +9,10 @@ namespace java.lang
 	{
 		private static readonly Dictionary<string, string> properties = initialProperties();
 
+		public static readonly java.io.PrintStream @out = java.io.PrintStream.console(global::System.Console.OpenStandardOutput());
+
+		public static readonly java.io.PrintStream err = java.io.PrintStream.console(global::System.Console.OpenStandardError());
+
 		// The Java system properties, from what .NET knows of the machine and the process.
 		private static Dictionary<string, string> initialProperties()
 		{

@@ -1,0 +1,9 @@
+// Replacement for the Java runtime (JDK): java.io.Flushable.
+
+namespace java.io
+{
+	public interface Flushable
+	{
+		void flush();
+	}
+}

@@ -1,0 +1,207 @@
+// Replacement for the Java runtime (JDK): java.io.PrintStream, text printed to an output stream (System.out and System.err among them).
+
+namespace java.io
+{
+	public class PrintStream : FilterOutputStream
+	{
+		private readonly bool autoFlush;
+
+		private readonly global::System.Text.Encoding encoding;
+
+		private bool trouble;
+
+		public PrintStream(OutputStream @out)
+			: this(@out, false)
+		{
+		}
+
+		public PrintStream(OutputStream @out, bool autoFlush)
+			: base(@out)
+		{
+			if (@out == null)
+			{
+				throw new java.lang.NullPointerException("Null output stream");
+			}
+			this.autoFlush = autoFlush;
+			this.encoding = new global::System.Text.UTF8Encoding(false);
+		}
+
+		public PrintStream(OutputStream @out, bool autoFlush, string encoding)
+			: base(@out)
+		{
+			if (@out == null)
+			{
+				throw new java.lang.NullPointerException("Null output stream");
+			}
+			this.autoFlush = autoFlush;
+			this.encoding = java.nio.charset.Charset.encodingFor(encoding);
+		}
+
+		// The console streams of System.out and System.err, flushed at each line.
+		internal static PrintStream console(global::System.IO.Stream stream)
+		{
+			return new PrintStream(new Streams.StreamOutputStream(stream), true);
+		}
+
+		public virtual bool checkError()
+		{
+			if (@out != null)
+			{
+				flush();
+			}
+			return trouble;
+		}
+
+		public override void write(int b)
+		{
+			try
+			{
+				lock (this)
+				{
+					@out.write(b);
+					if (b == '\n' && autoFlush)
+					{
+						@out.flush();
+					}
+				}
+			}
+			catch (IOException)
+			{
+				trouble = true;
+			}
+		}
+
+		public override void write(byte[] buf, int off, int len)
+		{
+			try
+			{
+				lock (this)
+				{
+					@out.write(buf, off, len);
+					if (autoFlush)
+					{
+						@out.flush();
+					}
+				}
+			}
+			catch (IOException)
+			{
+				trouble = true;
+			}
+		}
+
+		public override void flush()
+		{
+			try
+			{
+				lock (this)
+				{
+					@out.flush();
+				}
+			}
+			catch (IOException)
+			{
+				trouble = true;
+			}
+		}
+
+		public override void close()
+		{
+			try
+			{
+				lock (this)
+				{
+					@out.close();
+				}
+			}
+			catch (IOException)
+			{
+				trouble = true;
+			}
+		}
+
+		private void printText(string s, bool newLine)
+		{
+			if (newLine)
+			{
+				s += global::System.Environment.NewLine;
+			}
+			byte[] bytes = encoding.GetBytes(s);
+			try
+			{
+				lock (this)
+				{
+					@out.write(bytes, 0, bytes.Length);
+					if (autoFlush && (newLine || s.IndexOf('\n') >= 0))
+					{
+						@out.flush();
+					}
+				}
+			}
+			catch (IOException)
+			{
+				trouble = true;
+			}
+		}
+
+		public virtual void print(string s)
+		{
+			printText(s ?? "null", false);
+		}
+
+		public virtual void print(object obj)
+		{
+			printText(java.lang.String.valueOf(obj), false);
+		}
+
+		public virtual void println()
+		{
+			printText("", true);
+		}
+
+		public virtual void println(string x)
+		{
+			printText(x ?? "null", true);
+		}
+
+		public virtual void println(object x)
+		{
+			printText(java.lang.String.valueOf(x), true);
+		}
+
+		public virtual void println(bool x)
+		{
+			printText(java.lang.String.valueOf(x), true);
+		}
+
+		public virtual void println(char x)
+		{
+			printText(java.lang.String.valueOf(x), true);
+		}
+
+		public virtual void println(int x)
+		{
+			printText(java.lang.String.valueOf(x), true);
+		}
+
+		public virtual void println(long x)
+		{
+			printText(java.lang.String.valueOf(x), true);
+		}
+
+		public virtual void println(float x)
+		{
+			printText(java.lang.String.valueOf(x), true);
+		}
+
+		public virtual void println(double x)
+		{
+			printText(java.lang.String.valueOf(x), true);
+		}
+
+		public virtual void println(char[] x)
+		{
+			printText(new string(x), true);
+		}
+	}
+}

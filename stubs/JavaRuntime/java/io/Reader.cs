@@ -1,0 +1,38 @@
+// Replacement for the Java runtime (JDK): java.io.Reader, the abstract character source.
+
+namespace java.io
+{
+	public abstract class Reader : java.lang.Object, Closeable
+	{
+		protected object @lock;
+
+		protected Reader()
+		{
+			this.@lock = this;
+		}
+
+		protected Reader(object @lock)
+		{
+			if (@lock == null)
+			{
+				throw new java.lang.NullPointerException();
+			}
+			this.@lock = @lock;
+		}
+
+		public virtual int read()
+		{
+			char[] cb = new char[1];
+			return read(cb, 0, 1) == -1 ? -1 : cb[0];
+		}
+
+		public virtual int read(char[] cbuf)
+		{
+			return read(cbuf, 0, cbuf.Length);
+		}
+
+		public abstract int read(char[] cbuf, int off, int len);
+
+		public abstract void close();
+	}
+}

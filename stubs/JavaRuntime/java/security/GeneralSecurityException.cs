@@ -1,0 +1,34 @@
+// Replacement for the Java runtime (JDK): java.security.GeneralSecurityException, the root of the security exceptions.
+
+using System.Runtime.Serialization;
+
+namespace java.security
+{
+	[global::System.Serializable]
+	public class GeneralSecurityException : java.lang.Exception
+	{
+		public GeneralSecurityException()
+		{
+		}
+
+		public GeneralSecurityException(string message)
+			: base(message)
+		{
+		}
+
+		public GeneralSecurityException(string message, global::System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public GeneralSecurityException(global::System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected GeneralSecurityException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

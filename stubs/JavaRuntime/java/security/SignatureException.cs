@@ -1,0 +1,34 @@
+// Replacement for the Java runtime (JDK): java.security.SignatureException, thrown when a signature cannot be checked.
+
+using System.Runtime.Serialization;
+
+namespace java.security
+{
+	[global::System.Serializable]
+	public class SignatureException : GeneralSecurityException
+	{
+		public SignatureException()
+		{
+		}
+
+		public SignatureException(string message)
+			: base(message)
+		{
+		}
+
+		public SignatureException(string message, global::System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public SignatureException(global::System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected SignatureException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

@@ -1,0 +1,34 @@
+// Replacement for the Java runtime (JDK): java.security.cert.CertificateException, thrown for a certificate that cannot be read.
+
+using System.Runtime.Serialization;
+
+namespace java.security.cert
+{
+	[global::System.Serializable]
+	public class CertificateException : java.security.GeneralSecurityException
+	{
+		public CertificateException()
+		{
+		}
+
+		public CertificateException(string message)
+			: base(message)
+		{
+		}
+
+		public CertificateException(string message, global::System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public CertificateException(global::System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected CertificateException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

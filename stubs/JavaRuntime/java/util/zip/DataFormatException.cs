@@ -1,0 +1,34 @@
+// Replacement for the Java runtime (JDK): java.util.zip.DataFormatException, thrown for compressed data that is not valid.
+
+using System.Runtime.Serialization;
+
+namespace java.util.zip
+{
+	[global::System.Serializable]
+	public class DataFormatException : java.lang.Exception
+	{
+		public DataFormatException()
+		{
+		}
+
+		public DataFormatException(string message)
+			: base(message)
+		{
+		}
+
+		public DataFormatException(string message, global::System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public DataFormatException(global::System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected DataFormatException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}
