@@ -277,12 +277,16 @@ namespace java.io
 
 		public virtual java.net.URI toURI()
 		{
-			string p = getAbsolutePath();
-			if (isDirectory() && !p.EndsWith(separator))
+			string p = getAbsolutePath().Replace(separatorChar, '/');
+			if (!p.StartsWith("/"))
 			{
-				p += separator;
+				p = "/" + p;
 			}
-			return new java.net.URI(new global::System.Uri(p).AbsoluteUri);
+			if (!p.EndsWith("/") && isDirectory())
+			{
+				p += "/";
+			}
+			return new java.net.URI("file", null, null, -1, p, null, null);
 		}
 
 

@@ -19,9 +19,21 @@ namespace java.io
 		{
 			private readonly InputStream input;
 
-			internal InputStreamAdapter(InputStream input)
+			private readonly bool closeInput;
+
+			internal InputStreamAdapter(InputStream input, bool closeInput)
 			{
 				this.input = input;
+				this.closeInput = closeInput;
+			}
+
+			protected override void Dispose(bool disposing)
+			{
+				if (disposing && closeInput)
+				{
+					input.close();
+				}
+				base.Dispose(disposing);
 			}
 
 			public override bool CanRead
@@ -257,6 +269,58 @@ namespace java.io
 			public override void close()
 			{
 				stream.Dispose();
+			}
+		}
+			// A java.io.Reader read as a .NET TextReader (for System.Xml).
+		internal sealed class ReaderAdapter : global::System.IO.TextReader
+		{
+			private readonly Reader reader;
+
+			private int peeked = -2;
+
+			internal ReaderAdapter(Reader reader)
+			{
+				this.reader = reader;
+			}
+
+			public override int Peek()
+			{
+				if (peeked == -2)
+				{
+					peeked = reader.read();
+				}
+				return peeked;
+			}
+
+			public override int Read()
+			{
+				if (peeked != -2)
+				{
+					int c = peeked;
+					peeked = -2;
+					return c;
+				}
+				return reader.read();
+			}
+
+			public override int Read(char[] buffer, int index, int count)
+			{
+				if (count == 0)
+				{
+					return 0;
+				}
+				if (peeked != -2)
+				{
+					if (peeked == -1)
+					{
+						return 0;
+					}
+					buffer[index] = (char)peeked;
+					peeked = -2;
+					return 1;
+				}
+				int n = reader.read(buffer, index, count);
+				return n < 0 ? 0 : n;
 			}
 		}
 	}

@@ -1,0 +1,11 @@
+// Replacement for the Java runtime (JDK): org.w3c.dom.Document.
+
+namespace org.w3c.dom
+{
+	public interface Document : Node
+	{
+		Element getDocumentElement();
+
+		NodeList getElementsByTagName(string tagname);
+	}
+}

@@ -1,0 +1,11 @@
+// Replacement for the Java runtime (JDK): org.w3c.dom.Element.
+
+namespace org.w3c.dom
+{
+	public interface Element : Node
+	{
+		string getAttribute(string name);
+
+		NodeList getElementsByTagName(string name);
+	}
+}

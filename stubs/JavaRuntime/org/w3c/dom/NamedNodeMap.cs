@@ -1,0 +1,13 @@
+// Replacement for the Java runtime (JDK): org.w3c.dom.NamedNodeMap, the attributes of an element by name.
+
+namespace org.w3c.dom
+{
+	public interface NamedNodeMap
+	{
+		int getLength();
+
+		Node getNamedItem(string name);
+
+		Node item(int index);
+	}
+}

@@ -1,0 +1,15 @@
+// Replacement for the Java runtime (JDK): org.w3c.dom.Node, a node of a DOM tree (over System.Xml.XmlNode).
+
+namespace org.w3c.dom
+{
+	public interface Node
+	{
+		string getNodeName();
+
+		string getNodeValue();
+
+		string getTextContent();
+
+		NamedNodeMap getAttributes();
+	}
+}

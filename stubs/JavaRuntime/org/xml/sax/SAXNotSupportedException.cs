@@ -1,0 +1,34 @@
+// Replacement for the Java runtime (JDK): org.xml.sax.SAXNotSupportedException, thrown for a feature value that a parser cannot take.
+
+using System.Runtime.Serialization;
+
+namespace org.xml.sax
+{
+	[global::System.Serializable]
+	public class SAXNotSupportedException : SAXException
+	{
+		public SAXNotSupportedException()
+		{
+		}
+
+		public SAXNotSupportedException(string message)
+			: base(message)
+		{
+		}
+
+		public SAXNotSupportedException(string message, global::System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public SAXNotSupportedException(global::System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected SAXNotSupportedException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}
