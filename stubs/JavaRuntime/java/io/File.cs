@@ -289,7 +289,6 @@ namespace java.io
 			return new java.net.URI("file", null, null, -1, p, null, null);
 		}
 
-
 		public override bool equals(object obj)
 		{
 			return obj is File other && other.path == path;
