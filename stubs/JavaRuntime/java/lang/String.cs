@@ -495,5 +495,25 @@ namespace java.lang
 		{
 			return global::System.Text.Encoding.UTF8.GetBytes(s);
 		}
+
+		public static string newhelper(byte[] bytes, string charsetName)
+		{
+			return java.nio.charset.Charset.encodingFor(charsetName).GetString(bytes);
+		}
+
+		public static string newhelper(byte[] bytes, java.nio.charset.Charset charset)
+		{
+			return charset.Encoding.GetString(bytes);
+		}
+
+		public static byte[] instancehelper_getBytes(string s, string charsetName)
+		{
+			return java.nio.charset.Charset.encodingFor(charsetName).GetBytes(s);
+		}
+
+		public static byte[] instancehelper_getBytes(string s, java.nio.charset.Charset charset)
+		{
+			return charset.Encoding.GetBytes(s);
+		}
 	}
 }
