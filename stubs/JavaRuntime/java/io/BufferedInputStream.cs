@@ -15,18 +15,9 @@ namespace java.io
 		protected int marklimit;
 
 		public BufferedInputStream(InputStream @in)
-			: this(@in, 8192)
-		{
-		}
-
-		public BufferedInputStream(InputStream @in, int size)
 			: base(@in)
 		{
-			if (size <= 0)
-			{
-				throw new java.lang.IllegalArgumentException("Buffer size <= 0");
-			}
-			buf = new byte[size];
+			buf = new byte[8192];
 		}
 
 		private InputStream getInIfOpen()

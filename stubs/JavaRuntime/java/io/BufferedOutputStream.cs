@@ -9,18 +9,9 @@ namespace java.io
 		protected int count;
 
 		public BufferedOutputStream(OutputStream @out)
-			: this(@out, 8192)
-		{
-		}
-
-		public BufferedOutputStream(OutputStream @out, int size)
 			: base(@out)
 		{
-			if (size <= 0)
-			{
-				throw new java.lang.IllegalArgumentException("Buffer size <= 0");
-			}
-			buf = new byte[size];
+			buf = new byte[8192];
 		}
 
 		private void flushBuffer()

@@ -15,19 +15,9 @@ namespace java.io
 		private bool skipLF;
 
 		public BufferedReader(Reader @in)
-			: this(@in, 8192)
 		{
-		}
-
-		public BufferedReader(Reader @in, int sz)
-			: base(@in)
-		{
-			if (sz <= 0)
-			{
-				throw new java.lang.IllegalArgumentException("Buffer size <= 0");
-			}
 			this.@in = @in;
-			cb = new char[sz];
+			cb = new char[8192];
 		}
 
 		private void ensureOpen()

@@ -16,7 +16,6 @@ namespace java.io
 		}
 
 		public BufferedWriter(Writer @out, int sz)
-			: base(@out)
 		{
 			if (sz <= 0)
 			{
@@ -99,11 +98,6 @@ namespace java.io
 					len -= d;
 				}
 			}
-		}
-
-		public virtual void newLine()
-		{
-			write(global::System.Environment.NewLine);
 		}
 
 		public override void flush()

@@ -9,17 +9,8 @@ namespace java.io
 		protected int count;
 
 		public ByteArrayOutputStream()
-			: this(32)
 		{
-		}
-
-		public ByteArrayOutputStream(int size)
-		{
-			if (size < 0)
-			{
-				throw new java.lang.IllegalArgumentException("Negative initial size: " + size);
-			}
-			buf = new byte[size];
+			buf = new byte[32];
 		}
 
 		private void ensureCapacity(int minCapacity)
@@ -87,25 +78,12 @@ namespace java.io
 			}
 		}
 
-		public virtual int size()
-		{
-			return count;
-		}
-
 		// The bytes decoded with the platform's default charset (UTF-8 here, as String(byte[]) decodes).
 		public override string toString()
 		{
 			lock (this)
 			{
 				return global::System.Text.Encoding.UTF8.GetString(buf, 0, count);
-			}
-		}
-
-		public virtual string toString(string charsetName)
-		{
-			lock (this)
-			{
-				return java.nio.charset.Charset.encodingFor(charsetName).GetString(buf, 0, count);
 			}
 		}
 

@@ -9,26 +9,7 @@ namespace java.io
 		{
 		}
 
-		public void readFully(byte[] b)
-		{
-			readFully(b, 0, b.Length);
-		}
-
-		public void readFully(byte[] b, int off, int len)
-		{
-			int n = 0;
-			while (n < len)
-			{
-				int count = @in.read(b, off + n, len - n);
-				if (count < 0)
-				{
-					throw new EOFException();
-				}
-				n += count;
-			}
-		}
-
-		public int readInt()
+		private int readInt()
 		{
 			int ch1 = @in.read();
 			int ch2 = @in.read();

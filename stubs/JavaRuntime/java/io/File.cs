@@ -8,12 +8,6 @@ namespace java.io
 	{
 		public static readonly char separatorChar = IOPath.DirectorySeparatorChar;
 
-		public static readonly string separator = separatorChar.ToString();
-
-		public static readonly char pathSeparatorChar = IOPath.PathSeparator;
-
-		public static readonly string pathSeparator = pathSeparatorChar.ToString();
-
 		private readonly string path;
 
 		public File(string pathname)
@@ -34,24 +28,6 @@ namespace java.io
 			path = parent == null ? normalize(child) : join(normalize(parent), normalize(child));
 		}
 
-		public File(File parent, string child)
-		{
-			if (child == null)
-			{
-				throw new java.lang.NullPointerException();
-			}
-			path = parent == null ? normalize(child) : join(parent.path, normalize(child));
-		}
-
-		public File(java.net.URI uri)
-		{
-			if (!"file".Equals(uri.getScheme(), global::System.StringComparison.OrdinalIgnoreCase))
-			{
-				throw new java.lang.IllegalArgumentException("URI scheme is not \"file\"");
-			}
-			path = normalize(new global::System.Uri(uri.toString()).LocalPath);
-		}
-
 		// Java keeps paths with the platform separator and no trailing one.
 		private static string normalize(string p)
 		{
@@ -70,21 +46,16 @@ namespace java.io
 		{
 			if (parent.Length == 0)
 			{
-				return child.Length > 0 && child[0] == separatorChar ? child : separator + child;
+				return child.Length > 0 && child[0] == separatorChar ? child : separatorChar + child;
 			}
 			if (child.Length > 0 && child[0] == separatorChar)
 			{
 				child = child.Substring(1);
 			}
-			return parent[parent.Length - 1] == separatorChar ? parent + child : parent + separator + child;
+			return parent[parent.Length - 1] == separatorChar ? parent + child : parent + separatorChar + child;
 		}
 
 		public static File createTempFile(string prefix, string suffix)
-		{
-			return createTempFile(prefix, suffix, null);
-		}
-
-		public static File createTempFile(string prefix, string suffix, File directory)
 		{
 			if (prefix == null)
 			{
@@ -94,7 +65,7 @@ namespace java.io
 			{
 				throw new java.lang.IllegalArgumentException("Prefix string too short");
 			}
-			string dir = directory == null ? IOPath.GetTempPath() : directory.path;
+			string dir = IOPath.GetTempPath();
 			string ext = suffix ?? ".tmp";
 			try
 			{
@@ -125,22 +96,6 @@ namespace java.io
 			return index < 0 ? path : path.Substring(index + 1);
 		}
 
-		public virtual string getParent()
-		{
-			int index = path.LastIndexOf(separatorChar);
-			if (index < 0)
-			{
-				return null;
-			}
-			return index == 0 ? (path.Length > 1 ? separator : null) : path.Substring(0, index);
-		}
-
-		public virtual File getParentFile()
-		{
-			string parent = getParent();
-			return parent == null ? null : new File(parent);
-		}
-
 		public virtual string getPath()
 		{
 			return path;
@@ -158,11 +113,6 @@ namespace java.io
 		public virtual string getAbsolutePath()
 		{
 			return isAbsolute() ? path : join(global::System.Environment.CurrentDirectory, path);
-		}
-
-		public virtual File getAbsoluteFile()
-		{
-			return new File(getAbsolutePath());
 		}
 
 		public virtual string getCanonicalPath()
@@ -192,11 +142,6 @@ namespace java.io
 			return global::System.IO.Directory.Exists(path);
 		}
 
-		public virtual long length()
-		{
-			return isFile() ? new global::System.IO.FileInfo(path).Length : 0L;
-		}
-
 		public virtual bool delete()
 		{
 			try
@@ -216,23 +161,6 @@ namespace java.io
 			{
 			}
 			return false;
-		}
-
-		public virtual bool mkdirs()
-		{
-			if (exists())
-			{
-				return false;
-			}
-			try
-			{
-				global::System.IO.Directory.CreateDirectory(path);
-				return true;
-			}
-			catch (global::System.Exception)
-			{
-				return false;
-			}
 		}
 
 		// The names of the entries in this directory, or null when it is not one.

@@ -13,7 +13,7 @@ namespace java.io
 		{
 		}
 
-		public FileOutputStream(string name, bool append)
+		private FileOutputStream(string name, bool append)
 		{
 			if (name == null)
 			{
@@ -31,11 +31,6 @@ namespace java.io
 
 		public FileOutputStream(File file)
 			: this(file.getPath(), false)
-		{
-		}
-
-		public FileOutputStream(File file, bool append)
-			: this(file.getPath(), append)
 		{
 		}
 

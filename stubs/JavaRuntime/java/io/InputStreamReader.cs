@@ -20,11 +20,6 @@ namespace java.io
 
 		private bool eof;
 
-		public InputStreamReader(InputStream @in)
-			: this(@in, java.nio.charset.StandardCharsets.UTF_8.Encoding)
-		{
-		}
-
 		public InputStreamReader(InputStream @in, string charsetName)
 			: this(@in, java.nio.charset.Charset.encodingFor(charsetName))
 		{
@@ -36,7 +31,6 @@ namespace java.io
 		}
 
 		private InputStreamReader(InputStream @in, Encoding encoding)
-			: base(@in)
 		{
 			this.@in = @in;
 			this.decoder = encoding.GetDecoder();

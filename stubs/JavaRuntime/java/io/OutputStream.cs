@@ -2,7 +2,7 @@
 
 namespace java.io
 {
-	public abstract class OutputStream : java.lang.Object, Closeable, Flushable
+	public abstract class OutputStream : java.lang.Object, Closeable
 	{
 		public OutputStream()
 		{

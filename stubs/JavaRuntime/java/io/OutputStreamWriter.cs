@@ -32,17 +32,11 @@ namespace java.io
 		}
 
 		private OutputStreamWriter(OutputStream @out, Encoding encoding, string encodingName)
-			: base(@out)
 		{
 			this.@out = @out;
 			this.encoding = encoding;
 			this.encoder = encoding.GetEncoder();
 			this.encodingName = encodingName;
-		}
-
-		public virtual string getEncoding()
-		{
-			return closed ? null : encodingName;
 		}
 
 		private void ensureOpen()

@@ -10,12 +10,7 @@ namespace java.io
 
 		private bool trouble;
 
-		public PrintStream(OutputStream @out)
-			: this(@out, false)
-		{
-		}
-
-		public PrintStream(OutputStream @out, bool autoFlush)
+		private PrintStream(OutputStream @out, bool autoFlush)
 			: base(@out)
 		{
 			if (@out == null)
@@ -26,30 +21,10 @@ namespace java.io
 			this.encoding = new global::System.Text.UTF8Encoding(false);
 		}
 
-		public PrintStream(OutputStream @out, bool autoFlush, string encoding)
-			: base(@out)
-		{
-			if (@out == null)
-			{
-				throw new java.lang.NullPointerException("Null output stream");
-			}
-			this.autoFlush = autoFlush;
-			this.encoding = java.nio.charset.Charset.encodingFor(encoding);
-		}
-
 		// The console streams of System.out and System.err, flushed at each line.
 		internal static PrintStream console(global::System.IO.Stream stream)
 		{
 			return new PrintStream(new Streams.StreamOutputStream(stream), true);
-		}
-
-		public virtual bool checkError()
-		{
-			if (@out != null)
-			{
-				flush();
-			}
-			return trouble;
 		}
 
 		public override void write(int b)

@@ -8,11 +8,6 @@ namespace java.io
 
 		protected int pos;
 
-		public PushbackInputStream(InputStream @in)
-			: this(@in, 1)
-		{
-		}
-
 		public PushbackInputStream(InputStream @in, int size)
 			: base(@in)
 		{
@@ -65,15 +60,6 @@ namespace java.io
 				return avail + len;
 			}
 			return avail;
-		}
-
-		public virtual void unread(int b)
-		{
-			if (pos == 0)
-			{
-				throw new IOException("Push back buffer is full");
-			}
-			buf[--pos] = (byte)b;
 		}
 
 		public virtual void unread(byte[] b, int off, int len)

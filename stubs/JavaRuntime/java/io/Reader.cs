@@ -11,15 +11,6 @@ namespace java.io
 			this.@lock = this;
 		}
 
-		protected Reader(object @lock)
-		{
-			if (@lock == null)
-			{
-				throw new java.lang.NullPointerException();
-			}
-			this.@lock = @lock;
-		}
-
 		public virtual int read()
 		{
 			char[] cb = new char[1];

@@ -14,7 +14,7 @@ namespace java.io
 			return new IOException(e.Message, e);
 		}
 
-		// A java.io.InputStream read as a .NET stream (for System.Xml and System.IO.Compression).
+		// A java.io.InputStream read as a .NET stream (for System.Xml).
 		internal sealed class InputStreamAdapter : global::System.IO.Stream
 		{
 			private readonly InputStream input;
@@ -94,73 +94,6 @@ namespace java.io
 			public override void Write(byte[] buffer, int offset, int count)
 			{
 				throw new global::System.NotSupportedException();
-			}
-		}
-
-		// A java.io.OutputStream written as a .NET stream (for System.Xml and System.IO.Compression); closing it leaves the Java stream open.
-		internal sealed class OutputStreamAdapter : global::System.IO.Stream
-		{
-			private readonly OutputStream output;
-
-			internal OutputStreamAdapter(OutputStream output)
-			{
-				this.output = output;
-			}
-
-			public override bool CanRead
-			{
-				get { return false; }
-			}
-
-			public override bool CanSeek
-			{
-				get { return false; }
-			}
-
-			public override bool CanWrite
-			{
-				get { return true; }
-			}
-
-			public override long Length
-			{
-				get { throw new global::System.NotSupportedException(); }
-			}
-
-			public override long Position
-			{
-				get { throw new global::System.NotSupportedException(); }
-				set { throw new global::System.NotSupportedException(); }
-			}
-
-			public override int Read(byte[] buffer, int offset, int count)
-			{
-				throw new global::System.NotSupportedException();
-			}
-
-			public override void Flush()
-			{
-				output.flush();
-			}
-
-			public override long Seek(long offset, global::System.IO.SeekOrigin origin)
-			{
-				throw new global::System.NotSupportedException();
-			}
-
-			public override void SetLength(long value)
-			{
-				throw new global::System.NotSupportedException();
-			}
-
-			public override void Write(byte[] buffer, int offset, int count)
-			{
-				output.write(buffer, offset, count);
-			}
-
-			public override void WriteByte(byte value)
-			{
-				output.write(value);
 			}
 		}
 
@@ -269,58 +202,6 @@ namespace java.io
 			public override void close()
 			{
 				stream.Dispose();
-			}
-		}
-			// A java.io.Reader read as a .NET TextReader (for System.Xml).
-		internal sealed class ReaderAdapter : global::System.IO.TextReader
-		{
-			private readonly Reader reader;
-
-			private int peeked = -2;
-
-			internal ReaderAdapter(Reader reader)
-			{
-				this.reader = reader;
-			}
-
-			public override int Peek()
-			{
-				if (peeked == -2)
-				{
-					peeked = reader.read();
-				}
-				return peeked;
-			}
-
-			public override int Read()
-			{
-				if (peeked != -2)
-				{
-					int c = peeked;
-					peeked = -2;
-					return c;
-				}
-				return reader.read();
-			}
-
-			public override int Read(char[] buffer, int index, int count)
-			{
-				if (count == 0)
-				{
-					return 0;
-				}
-				if (peeked != -2)
-				{
-					if (peeked == -1)
-					{
-						return 0;
-					}
-					buffer[index] = (char)peeked;
-					peeked = -2;
-					return 1;
-				}
-				int n = reader.read(buffer, index, count);
-				return n < 0 ? 0 : n;
 			}
 		}
 	}

@@ -12,16 +12,6 @@ namespace java.io
 			@lock = buf;
 		}
 
-		public StringWriter(int initialSize)
-		{
-			if (initialSize < 0)
-			{
-				throw new java.lang.IllegalArgumentException("Negative buffer size");
-			}
-			buf = new global::System.Text.StringBuilder(initialSize);
-			@lock = buf;
-		}
-
 		public override void write(int c)
 		{
 			buf.Append((char)c);

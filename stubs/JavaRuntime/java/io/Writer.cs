@@ -2,22 +2,13 @@
 
 namespace java.io
 {
-	public abstract class Writer : java.lang.Object, Closeable, Flushable
+	public abstract class Writer : java.lang.Object, Closeable
 	{
 		protected object @lock;
 
 		protected Writer()
 		{
 			this.@lock = this;
-		}
-
-		protected Writer(object @lock)
-		{
-			if (@lock == null)
-			{
-				throw new java.lang.NullPointerException();
-			}
-			this.@lock = @lock;
 		}
 
 		public virtual void write(int c)

@@ -21,18 +21,13 @@ namespace java.net
 		{
 			if (connected)
 			{
-				throw new ProtocolException("Can't reset method: already connected");
+				throw new java.io.IOException("Can't reset method: already connected");
 			}
 			if (global::System.Array.IndexOf(Methods, method) < 0)
 			{
-				throw new ProtocolException("Invalid HTTP method: " + method);
+				throw new java.io.IOException("Invalid HTTP method: " + method);
 			}
 			this.method = method;
-		}
-
-		public virtual string getRequestMethod()
-		{
-			return method;
 		}
 
 		// The status code of the response (sending the request first), or -1 when the answer is not HTTP.
@@ -41,8 +36,6 @@ namespace java.net
 			connect();
 			return responseCode;
 		}
-
-		public abstract void disconnect();
 
 		internal sealed class WebRequestConnection : HttpURLConnection
 		{
@@ -72,8 +65,8 @@ namespace java.net
 				}
 				request.Method = method;
 				request.AllowAutoRedirect = true;
-				request.Timeout = getConnectTimeout() == 0 ? global::System.Threading.Timeout.Infinite : getConnectTimeout() + getReadTimeout();
-				request.ReadWriteTimeout = getReadTimeout() == 0 ? global::System.Threading.Timeout.Infinite : getReadTimeout();
+				request.Timeout = connectTimeout == 0 ? global::System.Threading.Timeout.Infinite : connectTimeout + readTimeout;
+				request.ReadWriteTimeout = readTimeout == 0 ? global::System.Threading.Timeout.Infinite : readTimeout;
 				try
 				{
 					response = (HttpWebResponse)request.GetResponse();
@@ -87,9 +80,7 @@ namespace java.net
 				}
 				catch (WebException e)
 				{
-					throw e.Status == WebExceptionStatus.Timeout
-						? new SocketTimeoutException(e.Message)
-						: new java.io.IOException(e.Message, e);
+					throw new java.io.IOException(e.Message, e);
 				}
 				catch (global::System.Exception e) when (e is global::System.IO.IOException || e is global::System.Net.ProtocolViolationException)
 				{
@@ -107,11 +98,6 @@ namespace java.net
 					throw failure;
 				}
 				return new java.io.Streams.StreamInputStream(response.GetResponseStream(), response);
-			}
-
-			public override void disconnect()
-			{
-				response?.Close();
 			}
 		}
 	}

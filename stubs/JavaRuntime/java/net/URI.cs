@@ -81,18 +81,6 @@ namespace java.net
 			parse();
 		}
 
-		public static URI create(string str)
-		{
-			try
-			{
-				return new URI(str);
-			}
-			catch (URISyntaxException e)
-			{
-				throw new java.lang.IllegalArgumentException(e.getMessage(), e);
-			}
-		}
-
 		private static bool isAlphaNum(char c)
 		{
 			return (c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || (c >= '0' && c <= '9');
@@ -319,46 +307,6 @@ namespace java.net
 		}
 
 
-		public string getScheme()
-		{
-			return scheme;
-		}
-
-		public string getHost()
-		{
-			return host;
-		}
-
-		public int getPort()
-		{
-			return port;
-		}
-
-		public string getPath()
-		{
-			return path;
-		}
-
-
-		public string getQuery()
-		{
-			return query;
-		}
-
-		public string getFragment()
-		{
-			return fragment;
-		}
-
-		public string getUserInfo()
-		{
-			return userInfo;
-		}
-
-		public bool isAbsolute()
-		{
-			return scheme != null;
-		}
 
 		public string toASCIIString()
 		{
@@ -376,15 +324,6 @@ namespace java.net
 				}
 			}
 			return sb.ToString();
-		}
-
-		public URL toURL()
-		{
-			if (scheme == null)
-			{
-				throw new java.lang.IllegalArgumentException("URI is not absolute");
-			}
-			return new URL(str);
 		}
 
 

@@ -26,29 +26,9 @@ namespace java.net
 			this.index = index;
 		}
 
-		public URISyntaxException(string input, string reason)
-			: this(input, reason, -1)
-		{
-		}
-
 		protected URISyntaxException(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{
-		}
-
-		public virtual string getInput()
-		{
-			return input;
-		}
-
-		public virtual string getReason()
-		{
-			return base.getMessage();
-		}
-
-		public virtual int getIndex()
-		{
-			return index;
 		}
 
 		public override string getMessage()

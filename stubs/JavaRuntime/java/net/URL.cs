@@ -274,11 +274,6 @@ namespace java.net
 			return port;
 		}
 
-		public string getAuthority()
-		{
-			return authority;
-		}
-
 		public string getUserInfo()
 		{
 			return userInfo;

@@ -8,9 +8,10 @@ namespace java.net
 
 		protected bool connected;
 
-		private int connectTimeout;
+		// Milliseconds; 0 waits as long as it takes.
+		internal int connectTimeout;
 
-		private int readTimeout;
+		internal int readTimeout;
 
 		protected URLConnection(URL url)
 		{
@@ -19,12 +20,6 @@ namespace java.net
 
 		public abstract void connect();
 
-		public virtual URL getURL()
-		{
-			return url;
-		}
-
-		// Milliseconds; 0 waits as long as it takes.
 		public virtual void setConnectTimeout(int timeout)
 		{
 			if (timeout < 0)
@@ -32,11 +27,6 @@ namespace java.net
 				throw new java.lang.IllegalArgumentException("timeout can not be negative");
 			}
 			connectTimeout = timeout;
-		}
-
-		public virtual int getConnectTimeout()
-		{
-			return connectTimeout;
 		}
 
 		public virtual void setReadTimeout(int timeout)
@@ -48,15 +38,7 @@ namespace java.net
 			readTimeout = timeout;
 		}
 
-		public virtual int getReadTimeout()
-		{
-			return readTimeout;
-		}
-
-		public virtual java.io.InputStream getInputStream()
-		{
-			throw new java.net.UnknownServiceException("protocol doesn't support input");
-		}
+		public abstract java.io.InputStream getInputStream();
 
 		// A file: URL, read from the file system.
 		internal sealed class FileConnection : URLConnection

@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 namespace java.security
 {
 	[global::System.Serializable]
-	public class InvalidKeyException : KeyException
+	public class InvalidKeyException : GeneralSecurityException
 	{
 		public InvalidKeyException()
 		{

@@ -6,15 +6,10 @@ namespace java.security
 {
 	public class MessageDigest : java.lang.Object
 	{
-		private readonly string algorithm;
-
 		private readonly HashAlgorithm hash;
 
-		private readonly global::System.IO.MemoryStream pending = new global::System.IO.MemoryStream();
-
-		private MessageDigest(string algorithm, HashAlgorithm hash)
+		private MessageDigest(HashAlgorithm hash)
 		{
-			this.algorithm = algorithm;
 			this.hash = hash;
 		}
 
@@ -43,41 +38,12 @@ namespace java.security
 				default:
 					throw new NoSuchAlgorithmException(algorithm + " MessageDigest not available");
 			}
-			return new MessageDigest(algorithm, hash);
-		}
-
-		public string getAlgorithm()
-		{
-			return algorithm;
-		}
-
-		public void update(byte[] input)
-		{
-			pending.Write(input, 0, input.Length);
-		}
-
-		public void update(byte[] input, int offset, int len)
-		{
-			pending.Write(input, offset, len);
-		}
-
-		// The hash of everything given since the last digest; the digest starts over after it.
-		public byte[] digest()
-		{
-			byte[] result = hash.ComputeHash(pending.GetBuffer(), 0, (int)pending.Length);
-			pending.SetLength(0);
-			return result;
+			return new MessageDigest(hash);
 		}
 
 		public byte[] digest(byte[] input)
 		{
-			update(input);
-			return digest();
-		}
-
-		public void reset()
-		{
-			pending.SetLength(0);
+			return hash.ComputeHash(input);
 		}
 	}
 }

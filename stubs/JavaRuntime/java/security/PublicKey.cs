@@ -2,7 +2,7 @@
 
 namespace java.security
 {
-	public interface PublicKey : Key
+	public interface PublicKey : java.io.Serializable.__Interface
 	{
 	}
 
@@ -14,19 +14,6 @@ namespace java.security
 		internal DotNetPublicKey(global::System.Security.Cryptography.AsymmetricAlgorithm key)
 		{
 			this.key = key;
-		}
-
-		public string getAlgorithm()
-		{
-			if (key is global::System.Security.Cryptography.RSA)
-			{
-				return "RSA";
-			}
-			if (key is global::System.Security.Cryptography.DSA)
-			{
-				return "DSA";
-			}
-			return key.SignatureAlgorithm;
 		}
 	}
 }

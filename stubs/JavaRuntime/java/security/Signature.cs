@@ -55,11 +55,6 @@ namespace java.security
 			return new Signature(algorithm, hashName);
 		}
 
-		public string getAlgorithm()
-		{
-			return algorithm;
-		}
-
 		public void initVerify(PublicKey publicKey)
 		{
 			if (!(publicKey is DotNetPublicKey k) || !(k.key is RSA || k.key is DSA))

@@ -16,11 +16,6 @@ namespace java.util
 			return get(key) as string;
 		}
 
-		public virtual string getProperty(string key, string defaultValue)
-		{
-			return getProperty(key) ?? defaultValue;
-		}
-
 		public virtual object setProperty(string key, string value)
 		{
 			return put(key, value);
@@ -32,7 +27,7 @@ namespace java.util
 			load(new java.io.InputStreamReader(inStream, java.nio.charset.StandardCharsets.ISO_8859_1));
 		}
 
-		public virtual void load(java.io.Reader reader)
+		private void load(java.io.Reader reader)
 		{
 			var text = new StringBuilder();
 			char[] buffer = new char[4096];

@@ -21,21 +21,6 @@ namespace java.nio.charset
 			get { return encoding; }
 		}
 
-		public static Charset forName(string charsetName)
-		{
-			Encoding e = lookup(charsetName);
-			if (e == null)
-			{
-				throw new UnsupportedCharsetException(charsetName);
-			}
-			return new Charset(javaName(e), e);
-		}
-
-		public static Charset defaultCharset()
-		{
-			return StandardCharsets.UTF_8;
-		}
-
 		internal static Charset of(string canonicalName, Encoding encoding)
 		{
 			return new Charset(canonicalName, encoding);
@@ -120,7 +105,7 @@ namespace java.nio.charset
 			return e.WebName;
 		}
 
-		public string name()
+		internal string name()
 		{
 			return canonicalName;
 		}

@@ -4,8 +4,6 @@ namespace java.nio.file
 {
 	public interface Path
 	{
-		bool isAbsolute();
-
 		Path relativize(Path other);
 
 		string toString();
@@ -46,7 +44,7 @@ namespace java.nio.file
 			return new NamePath(root, names);
 		}
 
-		public bool isAbsolute()
+		internal bool isAbsolute()
 		{
 			return root.Length > 0 && root[root.Length - 1] == Separator;
 		}

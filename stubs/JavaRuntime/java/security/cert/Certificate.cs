@@ -17,15 +17,5 @@ namespace java.security.cert
 		{
 			return new java.security.DotNetPublicKey(certificate.PublicKey.Key);
 		}
-
-		public override bool equals(object obj)
-		{
-			return obj is Certificate other && other.certificate.Equals(certificate);
-		}
-
-		public override int hashCode()
-		{
-			return certificate.GetHashCode();
-		}
 	}
 }

@@ -37,27 +37,13 @@ namespace java.util.zip
 			return ~c;
 		}
 
-		public virtual void update(int b)
-		{
-			crc = update(crc, new[] { (byte)b }, 0, 1);
-		}
-
-		public virtual void update(byte[] b, int off, int len)
+		public virtual void update(byte[] b)
 		{
 			if (b == null)
 			{
 				throw new java.lang.NullPointerException();
 			}
-			if (off < 0 || len < 0 || off > b.Length - len)
-			{
-				throw new java.lang.ArrayIndexOutOfBoundsException();
-			}
-			crc = update(crc, b, off, len);
-		}
-
-		public virtual void update(byte[] b)
-		{
-			update(b, 0, b.Length);
+			crc = update(crc, b, 0, b.Length);
 		}
 
 		public virtual long getValue()

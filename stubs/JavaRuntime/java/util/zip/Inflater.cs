@@ -1,4 +1,4 @@
-// Replacement for the Java runtime (JDK): java.util.zip.Inflater, decompressing zlib data (or raw deflate with nowrap) through System.IO.Compression.DeflateStream.
+// Replacement for the Java runtime (JDK): java.util.zip.Inflater, decompressing zlib data through System.IO.Compression.DeflateStream.
 
 using System.IO;
 using System.IO.Compression;
@@ -7,8 +7,6 @@ namespace java.util.zip
 {
 	public class Inflater : java.lang.Object
 	{
-		private readonly bool nowrap;
-
 		private readonly MemoryStream input = new MemoryStream();
 
 		private DeflateStream inflater;
@@ -18,13 +16,7 @@ namespace java.util.zip
 		private bool ended;
 
 		public Inflater()
-			: this(false)
 		{
-		}
-
-		public Inflater(bool nowrap)
-		{
-			this.nowrap = nowrap;
 		}
 
 		private void ensureOpen()
@@ -53,11 +45,6 @@ namespace java.util.zip
 			input.Position = read;
 		}
 
-		public virtual void setInput(byte[] b)
-		{
-			setInput(b, 0, b.Length);
-		}
-
 		public virtual int inflate(byte[] b)
 		{
 			return inflate(b, 0, b.Length);
@@ -81,22 +68,19 @@ namespace java.util.zip
 			}
 			if (inflater == null)
 			{
-				if (!nowrap)
+				if (input.Length - input.Position < 2)
 				{
-					if (input.Length - input.Position < 2)
-					{
-						return 0;
-					}
-					int cmf = input.ReadByte();
-					int flg = input.ReadByte();
-					if ((cmf & 0x0f) != 8 || ((cmf << 8) | flg) % 31 != 0)
-					{
-						throw new DataFormatException("incorrect header check");
-					}
-					if ((flg & 0x20) != 0)
-					{
-						throw new DataFormatException("need dictionary");
-					}
+					return 0;
+				}
+				int cmf = input.ReadByte();
+				int flg = input.ReadByte();
+				if ((cmf & 0x0f) != 8 || ((cmf << 8) | flg) % 31 != 0)
+				{
+					throw new DataFormatException("incorrect header check");
+				}
+				if ((flg & 0x20) != 0)
+				{
+					throw new DataFormatException("need dictionary");
 				}
 				inflater = new DeflateStream(input, CompressionMode.Decompress, true);
 			}

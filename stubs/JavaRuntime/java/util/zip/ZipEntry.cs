@@ -4,9 +4,9 @@ namespace java.util.zip
 {
 	public class ZipEntry : java.lang.Object
 	{
-		public const int STORED = 0;
+		internal const int STORED = 0;
 
-		public const int DEFLATED = 8;
+		internal const int DEFLATED = 8;
 
 		internal string name;
 
@@ -46,16 +46,6 @@ namespace java.util.zip
 			return name.EndsWith("/");
 		}
 
-		public virtual void setTime(long time)
-		{
-			this.time = time;
-		}
-
-		public virtual long getTime()
-		{
-			return time;
-		}
-
 		public virtual void setSize(long size)
 		{
 			if (size < 0)
@@ -65,19 +55,9 @@ namespace java.util.zip
 			this.size = size;
 		}
 
-		public virtual long getSize()
-		{
-			return size;
-		}
-
 		public virtual void setCompressedSize(long csize)
 		{
 			this.csize = csize;
-		}
-
-		public virtual long getCompressedSize()
-		{
-			return csize;
 		}
 
 		public virtual void setCrc(long crc)
@@ -89,11 +69,6 @@ namespace java.util.zip
 			this.crc = crc;
 		}
 
-		public virtual long getCrc()
-		{
-			return crc;
-		}
-
 		public virtual void setMethod(int method)
 		{
 			if (method != STORED && method != DEFLATED)
@@ -103,19 +78,9 @@ namespace java.util.zip
 			this.method = method;
 		}
 
-		public virtual int getMethod()
-		{
-			return method;
-		}
-
 		public override string toString()
 		{
 			return name;
-		}
-
-		public override int hashCode()
-		{
-			return java.lang.String.instancehelper_hashCode(name);
 		}
 
 		// DOS date and time of a Java time (milliseconds since 1970, local time as zip tools read it).

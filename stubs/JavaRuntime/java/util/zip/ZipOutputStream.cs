@@ -7,9 +7,9 @@ namespace java.util.zip
 {
 	public class ZipOutputStream : DeflaterOutputStream
 	{
-		public const int STORED = ZipEntry.STORED;
+		private const int STORED = ZipEntry.STORED;
 
-		public const int DEFLATED = ZipEntry.DEFLATED;
+		private const int DEFLATED = ZipEntry.DEFLATED;
 
 		private sealed class Written
 		{
@@ -49,15 +49,6 @@ namespace java.util.zip
 			{
 				throw new java.io.IOException("Stream closed");
 			}
-		}
-
-		public virtual void setMethod(int method)
-		{
-			if (method != DEFLATED && method != STORED)
-			{
-				throw new java.lang.IllegalArgumentException("invalid compression method");
-			}
-			this.method = method;
 		}
 
 		private static bool needsUtf8Flag(string name)

@@ -15,7 +15,7 @@ namespace javax.xml.parsers
 			this.features = features;
 		}
 
-		public virtual org.w3c.dom.Document parse(org.xml.sax.InputSource input)
+		private org.w3c.dom.Document parse(org.xml.sax.InputSource input)
 		{
 			if (input == null)
 			{

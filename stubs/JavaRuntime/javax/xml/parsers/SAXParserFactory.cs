@@ -11,8 +11,6 @@ namespace javax.xml.parsers
 
 		private bool namespaceAware;
 
-		private bool xIncludeAware;
-
 		protected SAXParserFactory()
 		{
 		}
@@ -27,11 +25,6 @@ namespace javax.xml.parsers
 			namespaceAware = awareness;
 		}
 
-		public virtual bool isNamespaceAware()
-		{
-			return namespaceAware;
-		}
-
 		// Only false can be had: System.Xml does not process XInclude.
 		public virtual void setXIncludeAware(bool state)
 		{
@@ -39,19 +32,12 @@ namespace javax.xml.parsers
 			{
 				throw new java.lang.UnsupportedOperationException("XInclude is not supported");
 			}
-			xIncludeAware = state;
 		}
 
 		public virtual void setFeature(string name, bool value)
 		{
 			SystemXmlReader.checkFeature(name, value);
 			features[name] = value;
-		}
-
-		public virtual bool getFeature(string name)
-		{
-			SystemXmlReader.checkFeature(name, false);
-			return features.TryGetValue(name, out bool value) ? value : SystemXmlReader.defaultFeatures(namespaceAware)[name];
 		}
 
 		public virtual SAXParser newSAXParser()

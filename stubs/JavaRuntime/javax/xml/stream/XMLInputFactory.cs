@@ -48,11 +48,7 @@ namespace javax.xml.stream
 			org.xml.sax.InputSource input;
 			if (source is javax.xml.transform.stream.StreamSource streamSource)
 			{
-				if (streamSource.getReader() != null)
-				{
-					input = new org.xml.sax.InputSource(streamSource.getReader());
-				}
-				else if (streamSource.getInputStream() != null)
+				if (streamSource.getInputStream() != null)
 				{
 					input = new org.xml.sax.InputSource(streamSource.getInputStream());
 				}

@@ -5,7 +5,5 @@ namespace org.w3c.dom
 	public interface Document : Node
 	{
 		Element getDocumentElement();
-
-		NodeList getElementsByTagName(string tagname);
 	}
 }

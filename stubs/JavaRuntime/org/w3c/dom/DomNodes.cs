@@ -30,7 +30,7 @@ namespace org.w3c.dom
 			return new DomNode(node);
 		}
 
-		public string getNodeName()
+		private string getNodeName()
 		{
 			switch (node.NodeType)
 			{
@@ -85,11 +85,6 @@ namespace org.w3c.dom
 		{
 		}
 
-		public string getAttribute(string name)
-		{
-			return ((XmlElement)node).GetAttribute(name);
-		}
-
 		public NodeList getElementsByTagName(string name)
 		{
 			return new DomNodeList(((XmlElement)node).GetElementsByTagName(name));
@@ -106,11 +101,6 @@ namespace org.w3c.dom
 		public Element getDocumentElement()
 		{
 			return (Element)wrap(((XmlDocument)node).DocumentElement);
-		}
-
-		public NodeList getElementsByTagName(string tagname)
-		{
-			return new DomNodeList(((XmlDocument)node).GetElementsByTagName(tagname));
 		}
 	}
 
@@ -143,19 +133,9 @@ namespace org.w3c.dom
 			this.attributes = attributes;
 		}
 
-		public int getLength()
-		{
-			return attributes.Count;
-		}
-
 		public Node getNamedItem(string name)
 		{
 			return DomNode.wrap(attributes[name]);
-		}
-
-		public Node item(int index)
-		{
-			return index >= 0 && index < attributes.Count ? DomNode.wrap(attributes[index]) : null;
 		}
 	}
 }

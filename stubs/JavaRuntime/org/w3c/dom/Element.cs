@@ -4,7 +4,6 @@ namespace org.w3c.dom
 {
 	public interface Element : Node
 	{
-		string getAttribute(string name);
 
 		NodeList getElementsByTagName(string name);
 	}

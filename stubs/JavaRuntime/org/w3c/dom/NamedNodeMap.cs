@@ -4,10 +4,7 @@ namespace org.w3c.dom
 {
 	public interface NamedNodeMap
 	{
-		int getLength();
 
 		Node getNamedItem(string name);
-
-		Node item(int index);
 	}
 }

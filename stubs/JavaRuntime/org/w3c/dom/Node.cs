@@ -4,7 +4,6 @@ namespace org.w3c.dom
 {
 	public interface Node
 	{
-		string getNodeName();
 
 		string getNodeValue();
 

@@ -12,11 +12,7 @@ namespace org.xml.sax
 
 		string getQName(int index);
 
-		string getType(int index);
-
 		string getValue(int index);
-
-		int getIndex(string qName);
 
 		string getValue(string qName);
 	}

@@ -6,16 +6,7 @@ namespace org.xml.sax
 	{
 		private java.io.InputStream byteStream;
 
-		private java.io.Reader characterStream;
-
 		private string systemId;
-
-		private string encoding;
-
-		public InputSource()
-		{
-		}
-
 		public InputSource(string systemId)
 		{
 			this.systemId = systemId;
@@ -26,34 +17,14 @@ namespace org.xml.sax
 			this.byteStream = byteStream;
 		}
 
-		public InputSource(java.io.Reader characterStream)
-		{
-			this.characterStream = characterStream;
-		}
-
 		public virtual java.io.InputStream getByteStream()
 		{
 			return byteStream;
 		}
 
-		public virtual java.io.Reader getCharacterStream()
-		{
-			return characterStream;
-		}
-
 		public virtual string getSystemId()
 		{
 			return systemId;
-		}
-
-		public virtual void setEncoding(string encoding)
-		{
-			this.encoding = encoding;
-		}
-
-		public virtual string getEncoding()
-		{
-			return encoding;
 		}
 	}
 }

@@ -26,21 +26,6 @@ namespace org.xml.sax
 		{
 		}
 
-		public virtual string getSystemId()
-		{
-			return systemId;
-		}
-
-		public virtual int getLineNumber()
-		{
-			return lineNumber;
-		}
-
-		public virtual int getColumnNumber()
-		{
-			return columnNumber;
-		}
-
 		public override string toString()
 		{
 			return java.lang.Class.of(GetType()).getName() + "; " + (systemId != null ? "systemId: " + systemId + "; " : "") + "lineNumber: " + lineNumber + "; columnNumber: " + columnNumber + "; " + getMessage();

@@ -8,18 +8,9 @@ namespace javax.xml.transform.sax
 
 		private org.xml.sax.InputSource inputSource;
 
-		public SAXSource()
-		{
-		}
-
 		public SAXSource(org.xml.sax.XMLReader reader, org.xml.sax.InputSource inputSource)
 		{
 			this.reader = reader;
-			this.inputSource = inputSource;
-		}
-
-		public SAXSource(org.xml.sax.InputSource inputSource)
-		{
 			this.inputSource = inputSource;
 		}
 

@@ -6,27 +6,11 @@ namespace javax.xml.transform.stream
 	{
 		private java.io.InputStream inputStream;
 
-		private java.io.Reader reader;
-
 		private string systemId;
-
-		public StreamSource()
-		{
-		}
 
 		public StreamSource(java.io.InputStream inputStream)
 		{
 			this.inputStream = inputStream;
-		}
-
-		public StreamSource(java.io.Reader reader)
-		{
-			this.reader = reader;
-		}
-
-		public StreamSource(string systemId)
-		{
-			this.systemId = systemId;
 		}
 
 		public StreamSource(java.io.File f)
@@ -37,11 +21,6 @@ namespace javax.xml.transform.stream
 		public virtual java.io.InputStream getInputStream()
 		{
 			return inputStream;
-		}
-
-		public virtual java.io.Reader getReader()
-		{
-			return reader;
 		}
 
 		public virtual string getSystemId()

@@ -70,12 +70,6 @@ namespace org.xml.sax.helpers
 			}
 		}
 
-		public bool getFeature(string name)
-		{
-			checkFeature(name, false);
-			return features[name];
-		}
-
 		public void setFeature(string name, bool value)
 		{
 			checkFeature(name, value);
@@ -85,16 +79,6 @@ namespace org.xml.sax.helpers
 		public void setContentHandler(ContentHandler handler)
 		{
 			contentHandler = handler;
-		}
-
-		public ContentHandler getContentHandler()
-		{
-			return contentHandler;
-		}
-
-		public void parse(string systemId)
-		{
-			parse(new InputSource(systemId));
 		}
 
 		// The System.Xml settings for a set of SAX features.
@@ -113,10 +97,6 @@ namespace org.xml.sax.helpers
 		internal static XmlReader open(InputSource input, XmlReaderSettings settings)
 		{
 			string systemId = input.getSystemId();
-			if (input.getCharacterStream() != null)
-			{
-				return XmlReader.Create(new java.io.Streams.ReaderAdapter(input.getCharacterStream()), settings, systemId);
-			}
 			java.io.InputStream stream = input.getByteStream();
 			if (stream == null)
 			{
@@ -128,13 +108,7 @@ namespace org.xml.sax.helpers
 				settings = settings.Clone();
 				settings.CloseInput = true;
 			}
-			global::System.IO.Stream adapter = new java.io.Streams.InputStreamAdapter(stream, settings.CloseInput);
-			if (input.getEncoding() != null)
-			{
-				var text = new global::System.IO.StreamReader(adapter, java.nio.charset.Charset.encodingFor(input.getEncoding()));
-				return XmlReader.Create(text, settings, systemId);
-			}
-			return XmlReader.Create(adapter, settings, systemId);
+			return XmlReader.Create(new java.io.Streams.InputStreamAdapter(stream, settings.CloseInput), settings, systemId);
 		}
 
 		private static java.io.InputStream openSystemId(string systemId)
@@ -289,31 +263,21 @@ namespace org.xml.sax.helpers
 				return part(index, 2);
 			}
 
-			public string getType(int index)
-			{
-				return index >= 0 && index < list.Count ? "CDATA" : null;
-			}
-
 			public string getValue(int index)
 			{
 				return part(index, 3);
 			}
 
-			public int getIndex(string qName)
+			public string getValue(string qName)
 			{
 				for (int i = 0; i < list.Count; i++)
 				{
 					if (list[i][2] == qName)
 					{
-						return i;
+						return list[i][3];
 					}
 				}
-				return -1;
-			}
-
-			public string getValue(string qName)
-			{
-				return getValue(getIndex(qName));
+				return null;
 			}
 		}
 	}

@@ -8,23 +8,9 @@ namespace org.xml.sax.helpers
 
 		private ContentHandler contentHandler;
 
-		public XMLFilterImpl()
-		{
-		}
-
 		public XMLFilterImpl(XMLReader parent)
 		{
 			this.parent = parent;
-		}
-
-		public virtual void setParent(XMLReader parent)
-		{
-			this.parent = parent;
-		}
-
-		public virtual XMLReader getParent()
-		{
-			return parent;
 		}
 
 		public virtual void setFeature(string name, bool value)
@@ -36,23 +22,9 @@ namespace org.xml.sax.helpers
 			parent.setFeature(name, value);
 		}
 
-		public virtual bool getFeature(string name)
-		{
-			if (parent == null)
-			{
-				throw new SAXNotRecognizedException("Feature: " + name);
-			}
-			return parent.getFeature(name);
-		}
-
 		public virtual void setContentHandler(ContentHandler handler)
 		{
 			contentHandler = handler;
-		}
-
-		public virtual ContentHandler getContentHandler()
-		{
-			return contentHandler;
 		}
 
 		// Parses through the parent, receiving its events here.
@@ -64,11 +36,6 @@ namespace org.xml.sax.helpers
 			}
 			parent.setContentHandler(this);
 			parent.parse(input);
-		}
-
-		public virtual void parse(string systemId)
-		{
-			parse(new InputSource(systemId));
 		}
 
 		public virtual void startDocument()
