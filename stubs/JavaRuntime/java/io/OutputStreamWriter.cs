@@ -8,11 +8,7 @@ namespace java.io
 	{
 		private readonly OutputStream @out;
 
-		private readonly Encoding encoding;
-
 		private readonly Encoder encoder;
-
-		private readonly string encodingName;
 
 		private bool closed;
 
@@ -22,21 +18,19 @@ namespace java.io
 		}
 
 		public OutputStreamWriter(OutputStream @out, string charsetName)
-			: this(@out, java.nio.charset.Charset.encodingFor(charsetName), charsetName)
+			: this(@out, java.nio.charset.Charset.encodingFor(charsetName))
 		{
 		}
 
 		public OutputStreamWriter(OutputStream @out, java.nio.charset.Charset cs)
-			: this(@out, cs.Encoding, cs.name())
+			: this(@out, cs.Encoding)
 		{
 		}
 
-		private OutputStreamWriter(OutputStream @out, Encoding encoding, string encodingName)
+		private OutputStreamWriter(OutputStream @out, Encoding encoding)
 		{
 			this.@out = @out;
-			this.encoding = encoding;
 			this.encoder = encoding.GetEncoder();
-			this.encodingName = encodingName;
 		}
 
 		private void ensureOpen()
@@ -69,7 +63,7 @@ namespace java.io
 			}
 		}
 
-		// Writes out what the encoder holds back (a pending high surrogate), then flushes the stream.
+		// The encoder keeps back only a high surrogate waiting for its low half; the rest is already in the stream.
 		public override void flush()
 		{
 			lock (@lock)

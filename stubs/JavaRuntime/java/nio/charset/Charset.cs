@@ -43,10 +43,6 @@ namespace java.nio.charset
 
 		private static Encoding lookup(string charsetName)
 		{
-			if (charsetName == null)
-			{
-				throw new java.lang.IllegalArgumentException("Null charset name");
-			}
 			string name = charsetName.Trim().ToUpperInvariant();
 			switch (name)
 			{
@@ -85,29 +81,6 @@ namespace java.nio.charset
 			{
 				return null;
 			}
-		}
-
-		private static string javaName(Encoding e)
-		{
-			switch (e.CodePage)
-			{
-				case 65001:
-					return "UTF-8";
-				case 20127:
-					return "US-ASCII";
-				case 28591:
-					return "ISO-8859-1";
-				case 1201:
-					return "UTF-16BE";
-				case 1200:
-					return "UTF-16LE";
-			}
-			return e.WebName;
-		}
-
-		internal string name()
-		{
-			return canonicalName;
 		}
 
 		public override string toString()
