@@ -91,6 +91,11 @@ namespace java.util.zip
 		{
 			deflater.Dispose();
 			deflater = null;
+			if (counter.written == 0)
+			{
+				// DeflateStream writes nothing for no input; a deflate stream needs at least its final empty block.
+				counter.Write(new byte[] { 3, 0 }, 0, 2);
+			}
 			return counter.written;
 		}
 
