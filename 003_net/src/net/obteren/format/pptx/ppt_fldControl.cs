@@ -46,7 +46,7 @@ internal class ppt_fldControl : PptxControl {
         try {
             // The field's XML is kept as a node so later child handlers can query and extend its
             // run properties.
-            pptxParser.ndR = (TinyElement)xmlElement1.toTiny(-9223372036854775808L);
+            pptxParser.ndR = (TinyElement)xmlElement1.toTiny();
         }
         catch (TinyException ex) {
             // Rethrown unchanged; the finally block still logs the conversion time.
@@ -61,9 +61,11 @@ internal class ppt_fldControl : PptxControl {
     
     internal override void endElement(PptxParser pptxParser, string name) {
         // Only a recognised slide-number field is emitted; other field types add nothing here.
+        // It is emitted once: the next field starts without one.
         if (pptxParser.fieldOn != null) {
             pptxParser.posOn().paraOn.getElementBody().add(pptxParser.posOn().charPara);
             pptxParser.posOn().paraOn.getElementBody().add(pptxParser.fieldOn);
+            pptxParser.fieldOn = null;
         }
     }
 }

@@ -6,8 +6,10 @@ using org.apache.commons.lang3.builder;
 namespace net.obteren.document.element.table
 {
     [Serializable]
-    public partial class ElementTableEnd : net.obteren.document.element.table.ElementPsuedoEnd
+    public partial class ElementTableEnd : net.obteren.document.element.ElementPsuedoEnd
     {
+        internal net.obteren.document.element.table.ElementTable table;
+
         /// <summary>
         /// Links this end marker to the table it closes; getStartElement returns that table.
         /// </summary>
@@ -102,7 +104,7 @@ namespace net.obteren.document.element.table
         [Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]
         [EditorBrowsable(EditorBrowsableState.Never)]
         [LineNumberTable(27)]
-        public virtual net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
         {
             return (net.obteren.document.element.Element) duplicate(i1, i2);
         }

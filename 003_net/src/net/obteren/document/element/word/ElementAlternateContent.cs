@@ -19,6 +19,8 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public partial class ElementAlternateContent : Element, IElementBody
 	{
+		internal global::net.obteren.document.ListBody body;
+
 		// A body that starts empty; the choice is expected at index 0 and the fallback at index 1.
 		[LineNumberTable(new byte[]
 		{
@@ -238,7 +240,7 @@ namespace net.obteren.document.element.word
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Modifiers(Modifiers.Public | Modifiers.Final | Modifiers.Synthetic)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			return duplicate(i1, i2);
 		}

@@ -5,8 +5,10 @@ using IKVM.Attributes;
 namespace net.obteren.document.element.word
 {
     [Serializable]
-    public partial class ElementFallbackEnd : net.obteren.document.element.table.ElementPsuedoEnd
+    public partial class ElementFallbackEnd : net.obteren.document.element.ElementPsuedoEnd
     {
+        internal net.obteren.document.element.word.ElementFallback fallback;
+
         /// <summary>
         /// Links this end marker to the fallback it closes; getStartElement returns that fallback.
         /// </summary>
@@ -81,7 +83,7 @@ namespace net.obteren.document.element.word
         [Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]
         [EditorBrowsable(EditorBrowsableState.Never)]
         [LineNumberTable(22)]
-        public virtual net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
         {
             return (net.obteren.document.element.Element) duplicate(i1, i2);
         }

@@ -15,6 +15,11 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public class ElementPermStart : ElementPerm
 	{
+		internal global::net.obteren.document.IntProperty colFirst;
+		internal global::net.obteren.document.IntProperty colLast;
+		internal global::net.obteren.document.StringProperty ed;
+		internal global::net.obteren.document.StringProperty edGrp;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 175, 105, 113, 113, 113, 113 })]
 		public ElementPermStart(ElementPermStart src) : base((ElementPerm)src)
@@ -33,6 +38,13 @@ namespace net.obteren.document.element.word
 		{
 			// Both flags have no effect here.
 			return new ElementPermStart(this);
+		}
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
