@@ -147,31 +147,6 @@ namespace java.lang
 			return type.IsArray;
 		}
 
-		public bool isInterface()
-		{
-			return type.IsInterface;
-		}
-
-		public bool isPrimitive()
-		{
-			return type.IsPrimitive;
-		}
-
-		public bool isEnum()
-		{
-			return typeof(Enum).IsAssignableFrom(type) && type != typeof(Enum);
-		}
-
-		public Class getSuperclass()
-		{
-			return type.IsInterface ? null : of(type.BaseType);
-		}
-
-		public Class getComponentType()
-		{
-			return type.IsArray ? of(type.GetElementType()) : null;
-		}
-
 		public bool desiredAssertionStatus()
 		{
 			return false;
@@ -227,9 +202,25 @@ namespace java.lang
 			return null;
 		}
 
+		// A new object through the nullary constructor; the converted code's callers sit in the class's own package,
+		// so a constructor that is not public (package access in Java, internal here) is used too.
 		public object newInstance()
 		{
-			return getConstructor(new Class[0]).newInstance(new object[0]);
+			ConstructorInfo constructor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, global::System.Type.EmptyTypes, null);
+			if (constructor == null || type.IsAbstract || type.IsInterface)
+			{
+				throw new InstantiationException(getName());
+			}
+			try
+			{
+				return constructor.Invoke(new object[0]);
+			}
+			catch (TargetInvocationException e)
+			{
+				// Class.newInstance throws what the constructor threw, unwrapped.
+				global::System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				throw;
+			}
 		}
 
 		public object newInstance(CallerID callerID)

@@ -18,7 +18,7 @@ namespace java.lang.reflect
 		{
 			try
 			{
-				return constructor.Invoke(initargs);
+				return constructor.Invoke(unbox(initargs ?? new object[0], constructor.GetParameters()));
 			}
 			catch (TargetInvocationException e)
 			{
@@ -29,11 +29,6 @@ namespace java.lang.reflect
 		public object newInstance(object[] initargs, CallerID callerID)
 		{
 			return newInstance(initargs);
-		}
-
-		public Class getDeclaringClass()
-		{
-			return Class.of(constructor.DeclaringType);
 		}
 
 		public override string toString()
