@@ -129,6 +129,13 @@ namespace java.io
 			printText(java.lang.String.valueOf(obj), false);
 		}
 
+		// Java's Formatter syntax (%s, %d ...), as String.format.
+		public virtual PrintStream printf(string format, params object[] args)
+		{
+			printText(java.lang.String.format(format, args), false);
+			return this;
+		}
+
 		public virtual void println()
 		{
 			printText("", true);
