@@ -40,10 +40,6 @@ namespace java.lang
 			return MemberwiseClone();
 		}
 
-		protected virtual void finalize()
-		{
-		}
-
 		public override string ToString()
 		{
 			return toString();
@@ -74,9 +70,16 @@ namespace java.lang
 			{
 				return t.toString();
 			}
-			if (obj is global::System.Exception e)
+			switch (obj)
 			{
-				return Throwable.instancehelper_toString(e);
+				case global::System.Exception e:
+					return Throwable.instancehelper_toString(e);
+				case bool b:
+					return b ? "true" : "false";
+				case double d:
+					return Double.toString(d);
+				case float f:
+					return Float.toString(f);
 			}
 			return obj.ToString();
 		}
@@ -110,19 +113,6 @@ namespace java.lang
 		public static Class instancehelper_getClass(object obj)
 		{
 			return Class.of(obj.GetType());
-		}
-
-		public static object instancehelper_clone(object obj)
-		{
-			if (obj is global::System.Array a)
-			{
-				return a.Clone();
-			}
-			if (obj is Object o)
-			{
-				return o.clone();
-			}
-			throw new CloneNotSupportedException(obj.GetType().FullName);
 		}
 	}
 }

@@ -19,23 +19,13 @@ namespace java.lang.reflect
 			return field.Name;
 		}
 
-		public Class getType()
-		{
-			return Class.of(field.FieldType);
-		}
-
-		public Class getDeclaringClass()
-		{
-			return Class.of(field.DeclaringType);
-		}
-
 		public object get(object obj)
 		{
 			if (!field.IsStatic && obj == null)
 			{
 				throw new NullPointerException();
 			}
-			return field.GetValue(field.IsStatic ? null : obj);
+			return box(field.GetValue(field.IsStatic ? null : obj));
 		}
 
 		public object get(object obj, CallerID callerID)
@@ -51,7 +41,7 @@ namespace java.lang.reflect
 			}
 			try
 			{
-				field.SetValue(field.IsStatic ? null : obj, value);
+				field.SetValue(field.IsStatic ? null : obj, unbox(value, field.FieldType));
 			}
 			catch (global::System.ArgumentException e)
 			{

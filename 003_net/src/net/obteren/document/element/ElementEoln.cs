@@ -10,6 +10,9 @@ namespace net.obteren.document.element
 	[Serializable]
 	public partial class ElementEoln : ElementLine
 	{
+		internal int breakType;
+		internal int clear;
+
 		/// <summary>
 		/// Break kind; 2 means soft, and toString prints every other value as hard.
 		/// </summary>
@@ -142,7 +145,7 @@ namespace net.obteren.document.element
 		/// Forwards to duplicate so callers holding an Element receive an ElementEoln copy.
 		/// </summary>
 		[LineNumberTable(21), Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic), EditorBrowsable(EditorBrowsableState.Never), MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			return duplicate(i1, i2);
 		}

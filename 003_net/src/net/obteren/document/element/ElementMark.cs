@@ -1,6 +1,9 @@
 namespace net.obteren.document.element {
 	[System.Serializable]
 	public partial class ElementMark : net.obteren.document.element.Element {
+		internal string name;
+		internal string text;
+
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
@@ -190,7 +193,7 @@ namespace net.obteren.document.element {
 		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic)]
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		[global::IKVM.Attributes.LineNumberTable((ushort)23)]
-		public virtual net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2) {
+		public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2) {
 			return duplicate(i1, i2);
 		}
 		

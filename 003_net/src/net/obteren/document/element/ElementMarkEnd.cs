@@ -1,6 +1,8 @@
 namespace net.obteren.document.element {
 	[System.Serializable]
 	public partial class ElementMarkEnd : net.obteren.document.element.Element {
+		internal net.obteren.document.element.ElementMark mark;
+
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::IKVM.Attributes.LineNumberTable(new byte[] { 
@@ -72,7 +74,7 @@ namespace net.obteren.document.element {
 		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic)]
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		[global::IKVM.Attributes.LineNumberTable((ushort)21)]
-		public virtual net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2) {
+		public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2) {
 			return duplicate(i1, i2);
 		}
 		

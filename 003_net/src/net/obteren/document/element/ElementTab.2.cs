@@ -6,6 +6,10 @@ namespace net.obteren.document.element
 	[Serializable]
 public partial class ElementTab:Element
 	{
+	internal bool absolute;
+	internal char relativeTo;
+	internal int width;
+
 		public ElementTab(ElementTab src) : base(src)
 		{
 			
@@ -21,6 +25,13 @@ public partial class ElementTab:Element
 		public virtual ElementTab duplicate(int copyProps, int copyBody)
 		{
 			return new ElementTab(this);
+		}
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
 		}
 
 		public ElementTab()

@@ -3,7 +3,6 @@ using java.lang;
 using net.obteren.document.element.drawing;
 using net.obteren.env;
 using net.obteren.tags;
-using net.obteren.tags.docx;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
@@ -14,6 +13,8 @@ namespace net.obteren.document.element.content_control
 	[Serializable]
 	public partial class ElementContentControlTag : ElementContentControlBase, IElementWithTag
 	{
+		internal global::net.obteren.tags.BaseTag tag;
+
 		// The copy shares the same tag object as the source, not a copy of it.
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]
@@ -37,6 +38,13 @@ namespace net.obteren.document.element.content_control
 		{
 			// Both copy flags are ignored; every duplicate shares the source's tag.
 			return new ElementContentControlTag(this);
+		}
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -19,6 +19,9 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public partial class ElementFallback : Element, IElementBody
 	{
+		internal global::net.obteren.document.ListBody body;
+		internal string xml;
+
 		[LineNumberTable(new byte[]
 		{
 			159, 170, 104, 108,
@@ -169,7 +172,7 @@ namespace net.obteren.document.element.word
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Modifiers(Modifiers.Public | Modifiers.Final | Modifiers.Synthetic)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			return duplicate(i1, i2);
 		}

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using net.obteren.xmlProps;
 using net.obteren.document.element.drawing;
 using net.obteren.env.xml;
 using net.obteren.format.pptx;
@@ -9,6 +8,26 @@ using IKVM.Attributes;
 namespace net.obteren.document.element.word {
 	[Serializable]
 	public partial class ElementTextbox : ElementBlock, IElementBody {
+		// The textbox ids of a linked chain (null when unset) and whether its end element was handled before the layout reached it.
+		internal java.lang.Integer _id;
+		internal java.lang.Integer firstInChainId;
+		internal java.lang.Integer sequence;
+		internal bool processedEndElementEarly;
+
+		internal global::net.obteren.document.ListBody body;
+		internal global::net.obteren.document.BoolProperty fitShapeToText;
+		internal global::net.obteren.document.StringProperty id;
+		internal global::net.obteren.document.StringProperty idx;
+		internal global::net.obteren.document.element.drawing.EdgeProperty inset;
+		internal global::net.obteren.document.BoolProperty insetModeAuto;
+		internal global::net.obteren.document.element.word.LayoutFlowProperty layoutFlow;
+		internal global::net.obteren.document.StringProperty nextTextbox;
+		internal int slideBreakNumber;
+		internal global::net.obteren.format.pptx.ShapeTree spTree;
+		internal global::net.obteren.document.element.word.TextAnchorProperty textAnchor;
+		internal global::net.obteren.env.xml.TinyElement txBody;
+		internal global::net.obteren.document.StringProperty type;
+
 
 		/// <summary>
 		/// Previous box in the linked text chain, or null when this box starts the chain or has not
@@ -392,7 +411,7 @@ namespace net.obteren.document.element.word {
 			body = new ListBody(this);
 		}
 
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1,int i2) { return duplicate(i1,i2); }
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1,int i2) { return duplicate(i1,i2); }
 		protected ElementTextbox(SerializationInfo info, StreamingContext context) : base(info, context) {}
 		/// <summary>
 		/// These defaults are shared instances, so callers should not change the objects that the
