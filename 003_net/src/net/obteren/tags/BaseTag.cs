@@ -1907,13 +1907,6 @@ namespace net.obteren.tags
 		// tag.value.is.select is read once when the class loads. Later changes to the property
 		// have no effect.
 		/// <summary>
-		/// Empty static hook: calling it runs the static initializer (ChartTag's calls it).
-		/// </summary>
-		public static void bdqp()
-		{
-		}
-
-		/// <summary>
 		/// Empty static hook of the tag classes (their static initializers call it).
 		/// </summary>
 		public static void ClassInit()

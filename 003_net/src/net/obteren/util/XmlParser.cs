@@ -23,7 +23,7 @@ namespace net.obteren.util
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTableAttribute(new byte[]{159, 87, 98, 102, 142, 136, 107, 105, 119, 102, 100, 165, 159, 49, 108, 133, 108, 133, 108, 133, 108, 133, 108, 133, 108, 130, 108, 130, 108, 162, 101, 159, 4, 232, 22, 233, 111})]
-		public static System.String encode(System.String src, bool compressWhitespace)
+		public static global::System.String encode(global::System.String src, bool compressWhitespace)
 		{
 			int compress = compressWhitespace?1:0;
 			StringBuffer sb = new StringBuffer();
@@ -79,9 +79,9 @@ namespace net.obteren.util
 		/// <returns> decoded String.
 		/// </returns>
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		[IKVM.Attributes.ThrowsAttribute(new System.String[]{"java.io.UnsupportedEncodingException"})]
+		[IKVM.Attributes.ThrowsAttribute(new global::System.String[]{"java.io.UnsupportedEncodingException"})]
 		[IKVM.Attributes.LineNumberTableAttribute(new byte[]{105, 102, 110, 107, 110, 197, 106, 100, 159, 12, 107, 98, 109, 142, 109, 142, 109, 142, 109, 142, 109, 142, 141, 121, 116, 98, 129, 162, 141, 121, 116, 98, 129, 162, 232, 16, 233, 116})]
-		public static System.String decode(System.String src)
+		public static global::System.String decode(global::System.String src)
 		{
 			StringBuffer sb = new StringBuffer();
 			for (int ii = 0; ii < src.Length; ii++)
@@ -94,7 +94,7 @@ namespace net.obteren.util
 					if (end == - 1)
 						throw new UnsupportedEncodingException("unknown &*; sequence: " + src.Substring(ii));
 					
-					System.String esc = src.Substring(ii, (end + 1) - ii);
+					global::System.String esc = src.Substring(ii, (end + 1) - ii);
 					ii = end;
 					
 					if (esc.Equals("&lt;"))							sb.append('<');
@@ -136,35 +136,35 @@ namespace net.obteren.util
 		
 		public class AttribPair:java.lang.Object
 		{
-			public virtual System.String getKey()
+			public virtual global::System.String getKey()
 			{
 				return key;
 			}
 			
-			public virtual System.String getValue()
+			public virtual global::System.String getValue()
 			{
 				return value;
 			}
 			
-			private System.String key;
-			private System.String value;
+			private global::System.String key;
+			private global::System.String value;
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[IKVM.Attributes.LineNumberTableAttribute(new byte[]{159, 179, 104, 108, 108})]
-			public AttribPair(System.String key, System.String value):base()
+			public AttribPair(global::System.String key, global::System.String value):base()
 			{
 				this.key = key.Trim();
 				this.value = value.Trim();
 			}
 		}
-		private System.String attribString;
+		private global::System.String attribString;
 		private int pos;
 		private AttribPair nextPair;
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		[IKVM.Attributes.ThrowsAttribute(new System.String[]{"java.io.UnsupportedEncodingException"})]
+		[IKVM.Attributes.ThrowsAttribute(new global::System.String[]{"java.io.UnsupportedEncodingException"})]
 		[IKVM.Attributes.LineNumberTableAttribute(new byte[]{13, 232, 53, 103, 231, 76, 108, 104})]
-		public XmlParser(System.String attributes):base()
+		public XmlParser(global::System.String attributes):base()
 		{
 			this.pos = 0;
 			this.nextPair = null;
@@ -178,7 +178,7 @@ namespace net.obteren.util
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		[IKVM.Attributes.ThrowsAttribute(new System.String[]{"java.util.NoSuchElementException"})]
+		[IKVM.Attributes.ThrowsAttribute(new global::System.String[]{"java.util.NoSuchElementException"})]
 		[IKVM.Attributes.LineNumberTableAttribute(new byte[]{78, 104, 107, 135, 184, 2, 97, 145})]
 		public virtual object next()
 		{
@@ -198,7 +198,7 @@ namespace net.obteren.util
 		}
 		
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		[IKVM.Attributes.ThrowsAttribute(new System.String[]{"java.io.UnsupportedEncodingException"})]
+		[IKVM.Attributes.ThrowsAttribute(new global::System.String[]{"java.io.UnsupportedEncodingException"})]
 		[IKVM.Attributes.LineNumberTableAttribute(new byte[]{22, 199, 103, 127, 2, 134, 110, 101, 127, 4, 102, 179, 115, 102, 112, 127, 17, 164, 115, 102, 109, 106, 127, 17, 112, 100, 159, 17, 127, 1, 191, 0, 2, 97, 159, 22})]
 		private void parse()
 		{
@@ -215,7 +215,7 @@ namespace net.obteren.util
 				
 				while (!Character.isWhitespace(attribString[trimPos]) && attribString[trimPos] != '=')
 					trimPos++;
-				System.String key = attribString.Substring(pos, trimPos - pos);
+				global::System.String key = attribString.Substring(pos, trimPos - pos);
 				
 				while (Character.isWhitespace(attribString[trimPos]))
 					trimPos++;
@@ -238,7 +238,7 @@ namespace net.obteren.util
 				nextPair = new AttribPair(key, decode(attribString.Substring(trimPos + 1, end - trimPos - 1)));
 				pos = end + 1;
 			}
-			catch (System.IndexOutOfRangeException)
+			catch (global::System.IndexOutOfRangeException)
 			{
 				throw new UnsupportedEncodingException("unknown entity: " + attribString.Substring(pos));
 			}
@@ -247,7 +247,7 @@ namespace net.obteren.util
 		// remove from iterator - not implemented but required since we implement
 		// iterator.
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		[IKVM.Attributes.ThrowsAttribute(new System.String[]{"java.lang.UnsupportedOperationException"})]
+		[IKVM.Attributes.ThrowsAttribute(new global::System.String[]{"java.lang.UnsupportedOperationException"})]
 		[IKVM.Attributes.LineNumberTableAttribute(new byte[]{143})]
 		public virtual void  remove()
 		{

@@ -1,4 +1,4 @@
-namespace net.obteren.tags
+namespace net.obteren.xmlreport
 {
 	/// <summary>
 	/// A template tag (BaseTag and the tag classes built on it).
