@@ -161,9 +161,17 @@ namespace java.awt
 			return font;
 		}
 
-		public virtual string getName()
+		// The same font with underline and strikethrough as text attributes ask.
+		internal Font decorated(bool underline, bool strikethrough)
 		{
-			return name;
+			if (this.underline == underline && this.strikethrough == strikethrough)
+			{
+				return this;
+			}
+			Font font = new Font(this);
+			font.underline = underline;
+			font.strikethrough = strikethrough;
+			return font;
 		}
 
 		public virtual string getFamily()

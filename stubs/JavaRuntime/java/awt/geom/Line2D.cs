@@ -1,6 +1,7 @@
 // Replacement for the Java runtime (JDK): java.awt.geom.Line2D and its Double and Float forms.
 
 using global::System.Drawing.Drawing2D;
+using global::System.Runtime.Serialization;
 
 namespace java.awt.geom
 {
@@ -45,7 +46,7 @@ namespace java.awt.geom
 		}
 
 		[global::System.Serializable]
-		public class Double : Line2D
+		public class Double : Line2D, java.io.Serializable.__Interface, ISerializable
 		{
 			public double x1;
 			public double y1;
@@ -64,6 +65,23 @@ namespace java.awt.geom
 			public Double(Point2D p1, Point2D p2)
 			{
 				setLine(p1.getX(), p1.getY(), p2.getX(), p2.getY());
+			}
+
+			// .NET serialization of a Java serializable class, field by field as IKVM does it.
+			protected Double(SerializationInfo info, StreamingContext context)
+			{
+				ikvm.@internal.Serialization.readObject(this, info);
+			}
+
+			[global::System.Security.SecurityCritical]
+			protected virtual void GetObjectData(SerializationInfo info, StreamingContext context)
+			{
+				ikvm.@internal.Serialization.writeObject(this, info);
+			}
+
+			void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+			{
+				GetObjectData(info, context);
 			}
 
 			public override double getX1()

@@ -19,16 +19,6 @@ namespace java.awt.geom
 
 		public abstract double getHeight();
 
-		public virtual double getCenterX()
-		{
-			return getX() + getWidth() / 2.0;
-		}
-
-		public virtual double getCenterY()
-		{
-			return getY() + getHeight() / 2.0;
-		}
-
 		public virtual Rectangle2D getBounds2D()
 		{
 			return new Rectangle2D.Double(getX(), getY(), getWidth(), getHeight());
