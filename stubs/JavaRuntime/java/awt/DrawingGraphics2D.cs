@@ -223,6 +223,26 @@ namespace java.awt
 			return hints.get(hintKey);
 		}
 
+		// The hints of a map whose keys are rendering hint keys; other entries are left out.
+		public override void addRenderingHints(java.util.Map hints)
+		{
+			for (java.util.Iterator keys = hints.keySet().iterator(); keys.hasNext(); )
+			{
+				RenderingHints.Key key = keys.next() as RenderingHints.Key;
+				if (key != null)
+				{
+					this.hints.put(key, hints.get(key));
+				}
+			}
+			applyHints();
+		}
+
+		public override void setRenderingHints(java.util.Map hints)
+		{
+			this.hints.hints.Clear();
+			addRenderingHints(hints);
+		}
+
 		public override RenderingHints getRenderingHints()
 		{
 			RenderingHints copy = new RenderingHints();
@@ -235,7 +255,7 @@ namespace java.awt
 
 		public override font.FontRenderContext getFontRenderContext()
 		{
-			return new font.FontRenderContext(hints.get(RenderingHints.KEY_FRACTIONALMETRICS) == RenderingHints.VALUE_FRACTIONALMETRICS_ON);
+			return new java.awt.font.FontRenderContext(hints.get(RenderingHints.KEY_FRACTIONALMETRICS) == RenderingHints.VALUE_FRACTIONALMETRICS_ON);
 		}
 
 		public override GraphicsConfiguration getDeviceConfiguration()
@@ -616,6 +636,24 @@ namespace java.awt
 			{
 				TextSupport.draw(g, str, font, brush, x, y);
 			}
+		}
+
+		public override void drawString(java.text.AttributedCharacterIterator iterator, int x, int y)
+		{
+			drawString(iterator, (float)x, (float)y);
+		}
+
+		public override void drawString(java.text.AttributedCharacterIterator iterator, float x, float y)
+		{
+			if (iterator == null)
+			{
+				throw new java.lang.NullPointerException("AttributedCharacterIterator is null");
+			}
+			if (iterator.getBeginIndex() == iterator.getEndIndex())
+			{
+				return;
+			}
+			new java.awt.font.TextLayout(java.awt.font.TextLayout.readRuns(iterator), getFontRenderContext()).draw(this, x, y);
 		}
 
 		// Nothing here lays out glyph vectors, so none can reach this graphics.

@@ -43,7 +43,7 @@ namespace java.awt
 		private bool logical;
 		// The style of the face the name picks (e.g. BOLD for "Arial Bold"), added to style when drawing.
 		private int faceStyle;
-		// Text attributes a Font derived from a map carries for text layout.
+		// Lines a Font derived from text attributes draws with its text.
 		internal bool underline;
 		internal bool strikethrough;
 
@@ -174,6 +174,35 @@ namespace java.awt
 			return font;
 		}
 
+		// Weight, posture, underline and strikethrough from text attributes; those absent stay as they are.
+		public virtual Font deriveFont(java.util.Map attributes)
+		{
+			Font font = new Font(this);
+			if (attributes == null)
+			{
+				return font;
+			}
+			if (attributes.get(java.awt.font.TextAttribute.WEIGHT) != null)
+			{
+				font.style = java.awt.font.TextAttribute.floatOf(attributes, java.awt.font.TextAttribute.WEIGHT, 1.0f) >= 2.0f ? font.style | BOLD : font.style & ~BOLD;
+			}
+			if (attributes.get(java.awt.font.TextAttribute.POSTURE) != null)
+			{
+				font.style = java.awt.font.TextAttribute.floatOf(attributes, java.awt.font.TextAttribute.POSTURE, 0.0f) >= 0.2f ? font.style | ITALIC : font.style & ~ITALIC;
+			}
+			java.lang.Integer underline = attributes.get(java.awt.font.TextAttribute.UNDERLINE) as java.lang.Integer;
+			if (underline != null)
+			{
+				font.underline = underline.intValue() == 0;
+			}
+			java.lang.Boolean strikethrough = attributes.get(java.awt.font.TextAttribute.STRIKETHROUGH) as java.lang.Boolean;
+			if (strikethrough != null)
+			{
+				font.strikethrough = strikethrough.booleanValue();
+			}
+			return font;
+		}
+
 		public virtual string getFamily()
 		{
 			return familyName;
@@ -215,14 +244,6 @@ namespace java.awt
 				}
 				int s = style | faceStyle;
 				FontStyle fontStyle = ((s & BOLD) != 0 ? FontStyle.Bold : FontStyle.Regular) | ((s & ITALIC) != 0 ? FontStyle.Italic : FontStyle.Regular);
-				if (underline)
-				{
-					fontStyle |= FontStyle.Underline;
-				}
-				if (strikethrough)
-				{
-					fontStyle |= FontStyle.Strikeout;
-				}
 				float emSize = global::System.Math.Max(pointSize, 0.001f);
 				try
 				{
@@ -231,7 +252,7 @@ namespace java.awt
 				catch (global::System.ArgumentException)
 				{
 					// The family lacks that style: draw its regular face.
-					drawingFont = new global::System.Drawing.Font(family, emSize, fontStyle & (FontStyle.Underline | FontStyle.Strikeout), GraphicsUnit.Pixel);
+					drawingFont = new global::System.Drawing.Font(family, emSize, FontStyle.Regular, GraphicsUnit.Pixel);
 				}
 			}
 			return drawingFont;

@@ -145,6 +145,8 @@ namespace java.awt
 
 		public abstract void drawString(string str, int x, int y);
 
+		public abstract void drawString(java.text.AttributedCharacterIterator iterator, int x, int y);
+
 		public virtual void drawChars(char[] data, int offset, int length, int x, int y)
 		{
 			drawString(new string(data, offset, length), x, y);

@@ -59,6 +59,8 @@ namespace java.awt
 
 		public abstract void drawString(string str, float x, float y);
 
+		public abstract void drawString(java.text.AttributedCharacterIterator iterator, float x, float y);
+
 		public abstract void drawGlyphVector(font.GlyphVector g, float x, float y);
 
 		public abstract void fill(Shape s);
@@ -76,6 +78,10 @@ namespace java.awt
 		public abstract void setRenderingHint(RenderingHints.Key hintKey, object hintValue);
 
 		public abstract object getRenderingHint(RenderingHints.Key hintKey);
+
+		public abstract void setRenderingHints(java.util.Map hints);
+
+		public abstract void addRenderingHints(java.util.Map hints);
 
 		public abstract RenderingHints getRenderingHints();
 

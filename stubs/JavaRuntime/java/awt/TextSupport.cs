@@ -66,6 +66,27 @@ namespace java.awt
 			{
 				g.DrawString(text, font.toDrawing(), brush, x, y - ascent(font), format);
 			}
+			if (font.underline || font.strikethrough)
+			{
+				// Lines of a twentieth of the size (at least a pixel), the underline a tenth below the baseline, the strikethrough a third of the ascent above it.
+				float size = font.getSize2D();
+				float[] m;
+				using (global::System.Drawing.Drawing2D.Matrix transform = g.Transform)
+				{
+					m = transform.Elements;
+				}
+				float pixel = 1f / global::System.Math.Max((float)global::System.Math.Sqrt(m[2] * m[2] + m[3] * m[3]), 1e-6f);
+				float thickness = global::System.Math.Max(size / 20f, pixel);
+				float width = advance(font, text);
+				if (font.underline)
+				{
+					g.FillRectangle(brush, x, y + size / 10f, width, thickness);
+				}
+				if (font.strikethrough)
+				{
+					g.FillRectangle(brush, x, y - ascent(font) / 3f - thickness / 2f, width, thickness);
+				}
+			}
 		}
 	}
 }

@@ -19,6 +19,13 @@ namespace java.awt.font
 			internal bool strikethrough;
 			// 1 raised (superscript), -1 lowered (subscript), 0 on the baseline.
 			internal int superscript;
+
+			internal Run with(string text)
+			{
+				Run run = (Run)MemberwiseClone();
+				run.text = text;
+				return run;
+			}
 		}
 
 		private readonly List<Run> runs;
@@ -52,6 +59,43 @@ namespace java.awt.font
 		{
 			this.runs = runs;
 			this.frc = frc;
+		}
+
+		// The runs of an attributed text, each in the font its attributes give (FONT, or one made from the other attributes).
+		internal static List<Run> readRuns(java.text.AttributedCharacterIterator text)
+		{
+			List<Run> runs = new List<Run>();
+			int end = text.getEndIndex();
+			int pos = text.getBeginIndex();
+			while (pos < end)
+			{
+				text.setIndex(pos);
+				int limit = global::System.Math.Min(text.getRunLimit(), end);
+				if (limit <= pos)
+				{
+					limit = end;
+				}
+				java.util.Map attributes = text.getAttributes();
+				char[] chars = new char[limit - pos];
+				for (int i = pos; i < limit; i++)
+				{
+					chars[i - pos] = text.setIndex(i);
+				}
+				Run run = new Run();
+				run.text = new string(chars);
+				run.font = attributes.get(TextAttribute.FONT) as java.awt.Font ?? new java.awt.Font("Default", java.awt.Font.PLAIN, 12).deriveFont(attributes);
+				run.foreground = attributes.get(TextAttribute.FOREGROUND) as java.awt.Paint;
+				run.background = attributes.get(TextAttribute.BACKGROUND) as java.awt.Paint;
+				java.lang.Integer underline = attributes.get(TextAttribute.UNDERLINE) as java.lang.Integer;
+				run.underline = underline != null && underline.intValue() == 0;
+				java.lang.Boolean strikethrough = attributes.get(TextAttribute.STRIKETHROUGH) as java.lang.Boolean;
+				run.strikethrough = strikethrough != null && strikethrough.booleanValue();
+				java.lang.Integer superscript = attributes.get(TextAttribute.SUPERSCRIPT) as java.lang.Integer;
+				run.superscript = superscript == null ? 0 : global::System.Math.Sign(superscript.intValue());
+				runs.Add(run);
+				pos = limit;
+			}
+			return runs;
 		}
 
 		// The font a run is drawn in: super- and subscripts are two thirds of the size.
@@ -147,21 +191,10 @@ namespace java.awt.font
 			return new java.awt.geom.Rectangle2D.Float(bounds.X, bounds.Y, bounds.Width, bounds.Height);
 		}
 
-		// Spreads the room left up to justificationWidth over the spaces between words.
-		public TextLayout getJustifiedLayout(float justificationWidth)
+		// The advance up to the last visible character, and the spaces before it.
+		internal float visibleAdvance(out int spaces)
 		{
-			if (justificationWidth <= 0f)
-			{
-				throw new java.lang.IllegalArgumentException("justificationWidth <= 0 passed to TextLayout.getJustifiedLayout()");
-			}
-			if (justified)
-			{
-				throw new java.lang.Error("Can't justify again.");
-			}
-			TextLayout layout = new TextLayout(runs, frc);
-			layout.justified = true;
-			// The spaces before the last visible character, and the advance up to it.
-			int spaces = 0;
+			spaces = 0;
 			int pendingSpaces = 0;
 			float visible = 0f;
 			float x = 0f;
@@ -178,6 +211,24 @@ namespace java.awt.font
 				pendingSpaces += countSpaces(run.text.Substring(trimmed.Length));
 				x += measure(font, run.text);
 			}
+			return visible;
+		}
+
+		// Spreads the room left up to justificationWidth over the spaces between words.
+		public TextLayout getJustifiedLayout(float justificationWidth)
+		{
+			if (justificationWidth <= 0f)
+			{
+				throw new java.lang.IllegalArgumentException("justificationWidth <= 0 passed to TextLayout.getJustifiedLayout()");
+			}
+			if (justified)
+			{
+				throw new java.lang.Error("Can't justify again.");
+			}
+			TextLayout layout = new TextLayout(runs, frc);
+			layout.justified = true;
+			int spaces;
+			float visible = visibleAdvance(out spaces);
 			float room = justificationWidth - visible;
 			layout.spaceExtra = spaces > 0 && room > 0f ? room / spaces : 0f;
 			return layout;

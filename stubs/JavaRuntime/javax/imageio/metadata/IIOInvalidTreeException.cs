@@ -3,7 +3,7 @@
 namespace javax.imageio.metadata
 {
 	[global::System.Serializable]
-	public class IIOInvalidTreeException : java.lang.Exception
+	public class IIOInvalidTreeException : java.io.IOException
 	{
 		public IIOInvalidTreeException(string message, IIOMetadataNode offendingNode)
 			: base(message)
