@@ -1,8 +1,8 @@
-// Replacement for the Java runtime (JDK): java.util.Set (minimal; owned by slice B).
+// Replacement for the Java runtime (JDK): java.util.Set.
 
 namespace java.util
 {
-	public interface Set : java.lang.Iterable
+	public interface Set : Collection
 	{
 	}
 }

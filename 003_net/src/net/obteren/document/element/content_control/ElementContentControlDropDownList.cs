@@ -21,7 +21,7 @@ namespace net.obteren.document.element.content_control
             110, 105, 98, 127, 5, 98, 110, 114, 104, 226, 
             61, 251, 74, 226, 60, 129, 101, 140
         })]
-        public ElementContentControlDropDownList(int mode, string sdtPr, string sdtEndPr, global::net.obteren.document.element.content_control.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
+        public ElementContentControlDropDownList(int mode, string sdtPr, string sdtEndPr, global::net.obteren.document.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
         {
 
             try
@@ -110,33 +110,6 @@ namespace net.obteren.document.element.content_control
         public override bool isListOnly()
         {
             return true;
-        }
-
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic), global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never), global::IKVM.Attributes.LineNumberTable(new byte[]
-        {
-            16
-        })]
-        public virtual net.obteren.document.element.content_control.ElementContentControlComboBox __nc300ce21ddeb9bdf232e1829(int copyProps, int copyBody)
-        {
-            return this.duplicate(copyProps, copyBody);
-        }
-
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic), global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never), global::IKVM.Attributes.LineNumberTable(new byte[]
-        {
-            16
-        })]
-        public override net.obteren.document.element.content_control.ElementContentControlForm __nc300ce21ddeb9bdf232e1829(int copyProps, int copyBody)
-        {
-            return this.duplicate(copyProps, copyBody);
-        }
-
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic), global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never), global::IKVM.Attributes.LineNumberTable(new byte[]
-        {
-            16
-        })]
-        public override net.obteren.document.element.content_control.ElementContentControl __nc300ce21ddeb9bdf232e1829(int copyProps, int copyBody)
-        {
-            return this.duplicate(copyProps, copyBody);
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic), global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never), global::IKVM.Attributes.LineNumberTable(new byte[]

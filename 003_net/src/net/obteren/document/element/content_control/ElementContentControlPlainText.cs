@@ -14,7 +14,7 @@ namespace net.obteren.document.element.content_control
             159, 135, 162, 142, 107, 135, 115, 108, 104, 127, 
             18, 130, 104, 127, 9, 133, 101
         })]
-        public ElementContentControlPlainText(int mode, bool multiLine, string sdtPr, string sdtEndPr, global::net.obteren.document.element.content_control.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
+        public ElementContentControlPlainText(int mode, bool multiLine, string sdtPr, string sdtEndPr, global::net.obteren.document.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
         {
             bool flag = multiLine;
 
@@ -140,24 +140,6 @@ namespace net.obteren.document.element.content_control
         public virtual int getTextFormat()
         {
             return 0;
-        }
-
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic), global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never), global::IKVM.Attributes.LineNumberTable(new byte[]
-        {
-            16
-        })]
-        public virtual net.obteren.document.element.content_control.ElementContentControlForm __nc300ce21ddeb9bdf232e1829(int copyProps, int copyBody)
-        {
-            return this.duplicate(copyProps, copyBody);
-        }
-
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic), global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never), global::IKVM.Attributes.LineNumberTable(new byte[]
-        {
-            16
-        })]
-        public override net.obteren.document.element.content_control.ElementContentControl __nc300ce21ddeb9bdf232e1829(int copyProps, int copyBody)
-        {
-            return this.duplicate(copyProps, copyBody);
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic), global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never), global::IKVM.Attributes.LineNumberTable(new byte[]
