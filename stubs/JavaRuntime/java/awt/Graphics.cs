@@ -177,6 +177,8 @@ namespace java.awt
 
 		public abstract void dispose();
 
+		// Deprecated in Java, as IKVM marks it.
+		[global::System.Obsolete]
 		public virtual Rectangle getClipRect()
 		{
 			return getClipBounds();
