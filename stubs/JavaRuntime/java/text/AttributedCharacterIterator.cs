@@ -2,11 +2,19 @@
 
 namespace java.text
 {
-	public interface AttributedCharacterIterator : CharacterIterator
+	public interface AttributedCharacterIterator
 	{
-		int getRunLimit();
+		char current();
 
-		java.util.Map getAttributes();
+		char setIndex(int position);
+
+		int getBeginIndex();
+
+		int getEndIndex();
+
+		object getAttribute(Attribute attribute);
+
+		int getRunLimit(Attribute attribute);
 
 		[global::System.Serializable]
 		public class Attribute : java.lang.Object, java.io.Serializable.__Interface
@@ -21,11 +29,6 @@ namespace java.text
 			protected virtual string getName()
 			{
 				return name;
-			}
-
-			public override string toString()
-			{
-				return getClass().getName() + "(" + name + ")";
 			}
 		}
 	}

@@ -61,7 +61,14 @@ namespace java.awt.font
 			this.frc = frc;
 		}
 
-		// The runs of an attributed text, each in the font its attributes give (FONT, or one made from the other attributes).
+		// The text attributes a layout draws by.
+		private static readonly TextAttribute[] layoutAttributes =
+		{
+			TextAttribute.FONT, TextAttribute.WEIGHT, TextAttribute.POSTURE, TextAttribute.FOREGROUND, TextAttribute.BACKGROUND,
+			TextAttribute.UNDERLINE, TextAttribute.STRIKETHROUGH, TextAttribute.SUPERSCRIPT,
+		};
+
+		// The runs of an attributed text, each in the font its attributes give (FONT, or one made from weight and posture).
 		internal static List<Run> readRuns(java.text.AttributedCharacterIterator text)
 		{
 			List<Run> runs = new List<Run>();
@@ -70,12 +77,21 @@ namespace java.awt.font
 			while (pos < end)
 			{
 				text.setIndex(pos);
-				int limit = global::System.Math.Min(text.getRunLimit(), end);
+				int limit = end;
+				java.util.HashMap attributes = new java.util.HashMap();
+				foreach (TextAttribute key in layoutAttributes)
+				{
+					limit = global::System.Math.Min(limit, text.getRunLimit(key));
+					object value = text.getAttribute(key);
+					if (value != null)
+					{
+						attributes.put(key, value);
+					}
+				}
 				if (limit <= pos)
 				{
 					limit = end;
 				}
-				java.util.Map attributes = text.getAttributes();
 				char[] chars = new char[limit - pos];
 				for (int i = pos; i < limit; i++)
 				{
