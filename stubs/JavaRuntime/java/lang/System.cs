@@ -9,6 +9,10 @@ namespace java.lang
 	{
 		private static readonly Dictionary<string, string> properties = initialProperties();
 
+		public static readonly java.io.PrintStream @out = java.io.PrintStream.console(global::System.Console.OpenStandardOutput());
+
+		public static readonly java.io.PrintStream err = java.io.PrintStream.console(global::System.Console.OpenStandardError());
+
 		// The Java system properties, from what .NET knows of the machine and the process.
 		private static Dictionary<string, string> initialProperties()
 		{
@@ -65,19 +69,6 @@ namespace java.lang
 			}
 		}
 
-		public static string clearProperty(string key)
-		{
-			checkKey(key);
-			lock (properties)
-			{
-				if (properties.TryGetValue(key, out string previous))
-				{
-					properties.Remove(key);
-				}
-				return previous;
-			}
-		}
-
 		private static void checkKey(string key)
 		{
 			if (key == null)
@@ -93,11 +84,6 @@ namespace java.lang
 		public static string getenv(string name)
 		{
 			return global::System.Environment.GetEnvironmentVariable(name);
-		}
-
-		public static string lineSeparator()
-		{
-			return global::System.Environment.NewLine;
 		}
 
 		public static long currentTimeMillis()

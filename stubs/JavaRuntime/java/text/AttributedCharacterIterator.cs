@@ -1,10 +1,14 @@
-// Replacement for the Java runtime (JDK): java.text.AttributedCharacterIterator and its Attribute (minimal; owned by slice C).
+// Replacement for the Java runtime (JDK): java.text.AttributedCharacterIterator, iteration over text with attributes (with its Attribute keys).
 
 namespace java.text
 {
 	public interface AttributedCharacterIterator
 	{
+		char first();
+
 		char current();
+
+		char next();
 
 		char setIndex(int position);
 
@@ -12,8 +16,12 @@ namespace java.text
 
 		int getEndIndex();
 
+		int getIndex();
+
+		// The value of an attribute at the current character, or null.
 		object getAttribute(Attribute attribute);
 
+		// The end of the run over which the attribute keeps its value at the current character.
 		int getRunLimit(Attribute attribute);
 
 		[global::System.Serializable]
@@ -29,6 +37,21 @@ namespace java.text
 			protected virtual string getName()
 			{
 				return name;
+			}
+
+			public sealed override bool equals(object obj)
+			{
+				return ReferenceEquals(this, obj);
+			}
+
+			public sealed override int hashCode()
+			{
+				return base.hashCode();
+			}
+
+			public override string toString()
+			{
+				return GetType().FullName + "(" + name + ")";
 			}
 		}
 	}

@@ -10,7 +10,6 @@ using net.obteren.env.xml;
 using net.obteren.format.pptx;
 using net.obteren.xmlreport.layout;
 using net.obteren.xmlreport.xsnv;
-using v2;
 
 namespace net.obteren.document.element
 {
@@ -268,6 +267,13 @@ namespace net.obteren.document.element
                     string str = "unknown copyProps = " + copyProps;
                     throw new IllegalArgumentException(str);
 		    }
+		}
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
 		}
 
 		/// <summary>

@@ -14,6 +14,10 @@ namespace net.obteren.document.element
 	[Serializable]
 	public partial class ElementLink : Element
 	{
+		internal int linkType;
+		internal string rId;
+		internal string url;
+
 		[LineNumberTable(new byte[]
 		{
 			64,
@@ -261,7 +265,7 @@ namespace net.obteren.document.element
 		}
 
 		[LineNumberTable(25), Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic), EditorBrowsable(EditorBrowsableState.Never), MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			return duplicate(i1, i2);
 		}

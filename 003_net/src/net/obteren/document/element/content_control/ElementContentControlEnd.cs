@@ -6,6 +6,8 @@ namespace net.obteren.document.element.content_control
     [Serializable]
     public partial class ElementContentControlEnd : net.obteren.document.element.ElementPsuedoEnd
     {
+        internal net.obteren.document.element.content_control.ElementContentControl control;
+
         /// <summary>
         /// End marker of a content control. It holds a reference to the start control and does not
         /// copy it.
@@ -67,7 +69,7 @@ namespace net.obteren.document.element.content_control
         {
             22
         })]
-        public virtual net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int copyProps, int copyBody)
+        public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int copyProps, int copyBody)
         {
             return this.duplicate(copyProps, copyBody);
         }

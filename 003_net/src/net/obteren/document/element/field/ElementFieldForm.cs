@@ -13,6 +13,13 @@ namespace net.obteren.document.element.field
     [Serializable]
     public partial class ElementFieldForm : ElementField, IElementForm
     {
+        // Whether the form field shows placeholder (pseudo) text rather than a result.
+        internal bool bbab;
+
+        internal bool enabled;
+        internal string ffData;
+        internal string name;
+
 		/// <summary>
 		/// Reads a WordprocessingML on/off property at the given path. Returns the default when the
 		/// element is missing or its value is empty; "1", "on" and "true" in any case mean true,
@@ -48,6 +55,13 @@ namespace net.obteren.document.element.field
         public virtual ElementFieldForm duplicate(int copyProps, int copyBody)
         {
             return new ElementFieldForm(this, copyBody);
+        }
+
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+        [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+        public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        {
+        	return duplicate(i1, i2);
         }
 
         /// <summary>

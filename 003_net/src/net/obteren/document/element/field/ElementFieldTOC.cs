@@ -5,6 +5,14 @@ namespace net.obteren.document.element.field
 	public partial class ElementFieldTOC:
 		ElementField
 	{
+		internal int headingEndLevel;
+		internal int headingStartLevel;
+		internal bool hyperlink;
+		internal global::java.util.Map mapStyles;
+		internal int method;
+		internal string sepText;
+		internal bool showPageNum;
+
 
 		public ElementFieldTOC(ElementFieldTOC src, int copyMode):
 			base(src, copyMode)
@@ -345,6 +353,13 @@ namespace net.obteren.document.element.field
 		{
 			net.obteren.util.AssertException._assert(copyBody == 0);
 			return new ElementFieldTOC(this, copyBody);
+		}
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
 		}
 
 		public ElementFieldTOC(ElementFieldTOC src):

@@ -12,6 +12,8 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public class ElementFootnoteEnd : ElementPsuedoEnd
 	{
+		internal ElementFootnote footnote;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 173, 104, 103 })]
 		public ElementFootnoteEnd(ElementFootnote footnote)
@@ -34,6 +36,13 @@ namespace net.obteren.document.element.word
 		{
 			// Both flags have no effect here.
 			return new ElementFootnoteEnd(this);
+		}
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
 		}
 
 		[LineNumberTable(68)]

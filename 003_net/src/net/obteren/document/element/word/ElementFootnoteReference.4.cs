@@ -13,6 +13,9 @@ namespace net.obteren.document.element.word
 	[Serializable]
 	public class ElementFootnoteReference : ElementDisplay
 	{
+		internal global::net.obteren.document.BoolProperty customMarkFollow;
+		internal int id;
+
 		public virtual int getId()
 		{
 			return id;
@@ -37,6 +40,13 @@ namespace net.obteren.document.element.word
 		{
 			// copyProps has no effect; copyBody is passed on to the copy constructor.
 			return new ElementFootnoteReference(this, copyBody);
+		}
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
