@@ -101,7 +101,7 @@ namespace net.obteren.xmlreport
 				bon.debugCommand = proc.getDebugHandler().breakoutNodesStart(importStack, bon.debugTemplate);
 				if (bon.debugCommand.getExecute() == net.obteren.debug.DebugCommand.STOP)
 				{
-					throw new net.obteren.debug.DebugException(net.obteren.debug.DebugException.ERROR_STOP);
+					throw new net.obteren.debug.DebugException(net.obteren.debug.DebugException.STOP);
 				}
 			}
 			// The text boxes are put in order before the walk, so the tags inside them are met in
@@ -673,12 +673,12 @@ namespace net.obteren.xmlreport
 			{
 				this.debugTagOn = tag;
 				TRAP.trap(this.proc.getDebugHandler().isPaused());
-				if (this.debugCommand.getExecute() == net.obteren.debug.DebugCommand.BREAKPOINT || proc.getDebugHandler().isPaused())
+				if (this.debugCommand.getExecute() == net.obteren.debug.DebugCommand.STEP || proc.getDebugHandler().isPaused())
 				{
 					this.debugCommand = proc.getDebugHandler().breakoutBreakpointHit(importStack, new net.obteren.debug.ObterenDocument.Tag(tag), this.debugTemplate, new net.obteren.debug.ObterenDocument(this.destDoc));
 					if (debugCommand.getExecute() == net.obteren.debug.DebugCommand.STOP)
 					{
-						throw new DebugException(DebugException.ERROR_STOP);
+						throw new DebugException(DebugException.STOP);
 					}
 				}
 			}

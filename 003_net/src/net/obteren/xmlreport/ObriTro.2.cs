@@ -307,7 +307,7 @@ namespace net.obteren.xmlreport
         {
             161, 35, 127, 14, 97, 127, 12, 98
         })]
-        [Throws("java.io.IOException")]
+        [Throws(new string[] { "java.io.IOException" })]
         public static byte[] createBarcode(int dpi, string barcodeFormat, string value, int widthTwips, int heightTwips)
         {
             byte[] array;

@@ -10,6 +10,11 @@ namespace net.obteren.xmlreport
 	/// </summary>
 	public abstract class ProcessGraphics2D : ProcessReport
 	{
+		/// <summary>Runs the class initialiser before a subclass uses this class.</summary>
+		public static void behn()
+		{
+		}
+
 		/// <summary>
 		/// The no-argument constructor passes nothing to the base; subclasses must supply a
 		/// template some other way.

@@ -8,6 +8,11 @@ namespace net.obteren.xmlreport
 	[Implements(new string[] { "net.obteren.xmlreport.ProcessOpenXmlAPI" })]
 	public abstract class ProcessOpenXml : ProcessReport, ProcessOpenXmlAPI
 	{
+		/// <summary>Runs the class initialiser before a subclass uses this class.</summary>
+		public static void behq()
+		{
+		}
+
 		public abstract override int getReportType();
 
 		public abstract override string getReportTypeString();

@@ -13,6 +13,11 @@ namespace net.obteren.xmlreport
 	[Implements(new string[] { "net.obteren.xmlreport.ProcessPdfAPI" })]
 	public class ProcessPdf : ProcessReport, ProcessPdfAPI
 	{
+		/// <summary>Runs the class initialiser before a subclass uses this class.</summary>
+		public static void behr()
+		{
+		}
+
 		[LineNumberTable(new byte[]
 		{
 			96, 108, 106, 107, 102, 239, 69, 230, 70, 107,

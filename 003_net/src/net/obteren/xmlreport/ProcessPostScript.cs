@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using IKVM.Attributes;
 using net.obteren.datasource;
 using net.obteren.env;
-using net.obteren.model;
 using net.obteren.util;
 using net.obteren.xmlreport;
 using global::java.lang;

@@ -5,7 +5,6 @@ using IKVM.Attributes;
 using net.obteren.datasource;
 using net.obteren.env;
 using net.obteren.format.pptx;
-using net.obteren.model;
 using net.obteren.util;
 using global::java.lang;
 using global::java.io;

@@ -5,7 +5,6 @@ using IKVM.Attributes;
 using net.obteren.datasource;
 using net.obteren.env;
 using net.obteren.env.printer;
-using net.obteren.model;
 using net.obteren.util;
 using net.obteren.xmlreport;
 using global::java.lang;

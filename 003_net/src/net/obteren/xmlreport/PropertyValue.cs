@@ -129,6 +129,14 @@ namespace net.obteren.xmlreport
 			this.max = max;
 		}
 
+		/// <summary>
+		/// A value from a list; with allowedAreFlags the value is a ';' separated set of entries of
+		/// the list (a bit mask for getApiInt).
+		/// </summary>
+		public PropertyValue(string value, bool allowedAreFlags, string[] allowedValues) : this(value, allowedAreFlags, allowedValues, -2147483648, 2147483647)
+		{
+		}
+
 		[global::IKVM.Attributes.LineNumberTable(new byte[]
 		{
 			19,

@@ -95,8 +95,8 @@ namespace net.obteren.xmlreport
                             // reason.
                             bodySnapshot.add((Element)this.dupCell(iter, elem, true));
                             if (cell.isVertMerged())
-                                (this.getVertMergInfo(iter)).addCell(cell);
-                            (this.getVertMergInfo(iter)).lastCellWasRegular(true);
+                                (getVertMergInfo(iter)).addCell(cell);
+                            (getVertMergInfo(iter)).lastCellWasRegular(true);
                         }
                         else if (this.destHdr.isPowerPointTemplate() && elem is ElementSectionEnd && ((ElementSectionEnd)elem).getSection().getPageBreak() == 1 && slideSection == null && !sectionFollowsTextbox)
                         {

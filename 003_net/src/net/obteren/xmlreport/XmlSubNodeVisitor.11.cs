@@ -450,7 +450,7 @@ namespace net.obteren.xmlreport
                     }
 
                     errorHandler.getErrors()
-                        .add(net.obteren.xmlreport.errorhandling.Issue.newInstance(net.obteren.xmlreport.errorhandling.Issue.Type.ERROR, tag, "invalid bitmap"));
+                        .add(net.obteren.xmlreport.errorhandling.Issue.newInstance(net.obteren.xmlreport.errorhandling.Issue.Type.FORMATTING, tag, "invalid bitmap"));
                     return iterator;
                 }
             }

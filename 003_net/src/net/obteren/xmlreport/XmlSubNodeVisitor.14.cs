@@ -25,7 +25,6 @@ namespace net.obteren.xmlreport
     using global::java.lang;
     using global::java.util;
     using global::java.io;
-    using Morph.Collections;
 
     public partial class XmlSubNodeVisitor
     {

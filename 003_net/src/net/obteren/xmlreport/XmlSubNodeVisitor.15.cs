@@ -41,7 +41,7 @@ namespace net.obteren.xmlreport
 	using ListIterator = java.util.ListIterator;
 	using AssertionError = java.lang.AssertionError;
 
-	using LineNumberTable = IKVM.Attributes.LineNumberTable;
+	using LineNumberTable = IKVM.Attributes.LineNumberTableAttribute;
 
 	/// <summary>
 	/// <para>This version processes the XML a node at a time. It shares much of the code with XSNV because it generates
@@ -973,7 +973,7 @@ namespace net.obteren.xmlreport
 					{
 						// Each table gets fresh merge info, and each row resets the cells-added
 						// flag.
-						reader.setObject(new VertMergeInfo());
+						reader.setObject(new VertMergeInfo((dly)null));
 						break;
 					}
 

@@ -7,8 +7,6 @@ using net.obteren.datasource.xml;
 using net.obteren.document;
 using net.obteren.document.element;
 using net.obteren.document.element.table;
-using net.obteren.document.elementoptions;
-using net.obteren.document.style;
 using net.obteren.env;
 using net.obteren.report.data.exception;
 using net.obteren.tags;
@@ -505,14 +503,14 @@ public partial class XmlSubNodeVisitor
                             // look thru the last row and expand it to have the next cell. Note that it could be a vmerged cell
                             int skip = destLastColumn > 0 &&
                                        destTable.getRow(destRow).getCell(destLastColumn - 1).isHorzMerged() ? 1 : 0;
-                            int maxCol = forEachTableData.lastColumnWithData[cellDataIterator.startRow] - 1;
+                            int maxCol = forEachTableData.lastColumnWithData[cellDataIterator.rowStart] - 1;
                             while (skip == 0)
                             {
                                 ++destLastColumn;
                                 if (destLastColumn > maxCol)
                                     break;
                                 appendElementCell(forEachTableData.cellData, forEachTableData, lowerCellsDocIterator,
-                                    cellDataIterator.startRow, destLastColumn, destRow, destLastColumn, false, true, false, false);
+                                    cellDataIterator.rowStart, destLastColumn, destRow, destLastColumn, false, true, false, false);
                                 // The index is clamped to the row length. A destination column
                                 // equal to the length would still reach past the end of the array.
                                 int lastCell = Math.Min(destLastColumn, forEachTableData.cellData[curLowerCellRow].Length);

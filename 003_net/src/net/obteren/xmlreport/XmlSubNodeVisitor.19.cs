@@ -7,15 +7,11 @@ using java.util.function;
 using java.util.stream;
 using net.obteren.document;
 using net.obteren.document.element;
-using net.obteren.document.element.shape;
 using net.obteren.document.element.table;
-using net.obteren.document.element.text;
-using net.obteren.document.element.text.field;
 using net.obteren.env;
 using net.obteren.report;
 using net.obteren.report.data;
 using net.obteren.tags;
-using net.obteren.xmlreport.exceptions;
 using net.obteren.xmlreport.xsnv;
 
 

@@ -10,12 +10,7 @@ using java.net;
 using java.util;
 using IKVM.Attributes;
 using javax.imageio;
-using net.obteren.tags.spe;
 using org.apache.commons.io;
-using net.obteren.ITextOnObriTro;
-using net.obteren.json.windreport;
-using net.obteren.realtime;
-using net.obteren.util.metrics;
 using Console = System.Console;
 using Math = System.Math;
 using Object = java.lang.Object;
@@ -23,62 +18,20 @@ using ArrayList = java.util.ArrayList;
 
 using net.obteren.chart;
 using net.obteren.chart.chartml;
-using net.obteren.csv;
-using net.obteren.datadefinition;
-using net.obteren.datadefinition.monitor;
 using net.obteren.document;
-using net.obteren.document.fonts;
-using net.obteren.document.meta;
 using net.obteren.document.element;
-using net.obteren.document.element.edit;
 using net.obteren.document.element.excel;
-using net.obteren.document.element.edit.formula;
-using net.obteren.document.element.cell;
-using net.obteren.document.element.edit.formula.swing;
-using net.obteren.document.element.excel.meta;
 using net.obteren.document.element.table;
 using net.obteren.document.element.word;
-using net.obteren.draw;
-using net.obteren.draw.geometry;
-using net.obteren.draw.drawml;
-using net.obteren.draw.vml;
-using net.obteren.draw.word;
-using net.obteren.draw.words;
 using net.obteren.env;
 using net.obteren.format;
-using net.obteren.ooxml;
-using net.obteren.ooxml.chart;
-using net.obteren.ooxml.excel;
-using net.obteren.ooxml.powerpoint;
-using net.obteren.ooxml.word;
-using net.obteren.pdf;
-using net.obteren.pdf.font;
-using net.obteren.pdf.image;
 using net.obteren.report;
-using net.obteren.report.excel;
-using net.obteren.report.db;
-using net.obteren.report.word;
-using net.obteren.report.pdf;
-using net.obteren.report.xml;
-using net.obteren.report.xml.dom;
 using net.obteren.report.data;
-using net.obteren.report.data.function;
 using net.obteren.report.data.exception;
-using net.obteren.report.data.source.field;
-using net.obteren.rtf;
-using net.obteren.rtf.excel;
-using net.obteren.rtf.word;
 using net.obteren.tags;
 using net.obteren.util;
 using net.obteren.util.AccessProviders;
-using net.obteren.util.datasource;
-using net.obteren.util.datasource.detained;
-using net.obteren.util.json;
 using net.obteren.util.macro;
-using net.obteren.util.tif;
-using net.obteren.util.zip;
-using net.obteren.xmlreport.data;
-using net.obteren.xmlreport.html;
 using net.obteren.xmlreport.xsnv;
 using net.obteren.xmlreport.errorhandling;
 
@@ -143,7 +96,7 @@ namespace net.obteren.xmlreport
                     destDoc.setMostRecentPara(para);
                     break;
                 case 9:
-                    if (this.log.isDebugEnabled())
+                    if (log.isDebugEnabled())
                     {
                         this.documentStack.getTopRunStack().appendParaText(((ElementText) o).getText());
                     }
@@ -329,7 +282,7 @@ namespace net.obteren.xmlreport
                     {
                         isNotLastColumn = I.getCellInd() != this.destBody.getRow().getNumCells();
                     }
-                    var ecVertMergInfo = this.getVertMergInfo(I);
+                    var ecVertMergInfo = getVertMergInfo(I);
                     ecVertMergInfo.checkCell((ElementCell) o);
                     var ecSource = (ElementCell) o;
                     o = this.dupCell(I, o, isNotLastColumn);
@@ -447,7 +400,7 @@ namespace net.obteren.xmlreport
                                         var connStr = buildConnectionString(new ImportTag(new HashMap(), true, true), fileName,
                                             this.procReport.getBaseDirectory());
                                         if (log.isDebugEnabled())
-                                            this.log.debug("read linked embedded file. connection string = " + StringUtils.scrubPassword(connStr));
+                                            log.debug("read linked embedded file. connection string = " + StringUtils.scrubPassword(connStr));
                                         var provider = this.getAccessProvider(connStr, this.procReport.getBaseDirectory());
                                         if (provider == null)
                                             throw new DataSourceException("Embedded file uses unsupported connection string " + StringUtils.scrubPassword(connStr), 12);

@@ -301,7 +301,7 @@ namespace net.obteren.xmlreport
                         this.docPosOn.pushTableStack();
                     // Each table start attaches fresh VertMergeInfo to the iterator. Types 17 and
                     // 18 later read it back through getVertMergInfo.
-                    i.setObject(new XmlSubNodeVisitor.VertMergeInfo());
+                    i.setObject(new XmlSubNodeVisitor.VertMergeInfo((XmlSubNodeVisitor.dly)null));
                     break;
                 case 16:
                     if (this.docPosOn.getTableDepth() < i.getTableDepth())
@@ -317,10 +317,10 @@ namespace net.obteren.xmlreport
                     // Vertical merge info is applied to the output table only when the innermost
                     // tag is not a for-each. Inside a for-each the table is still being expanded.
                     if (this.documentStack.getTopTagState() == null || !ForEachTag.isForEachTag(this.documentStack.getTopTagState().getTag().getXmlType()))
-                        XmlSubNodeVisitor.VertMergeInfo.bekq(this.getVertMergInfo(i), this.destBody.getTable());
+                        XmlSubNodeVisitor.VertMergeInfo.bekq(getVertMergInfo(i), this.destBody.getTable());
                     break;
                 case 18:
-                    XmlSubNodeVisitor.VertMergeInfo.bekr(this.getVertMergInfo(i), false);
+                    XmlSubNodeVisitor.VertMergeInfo.bekr(getVertMergInfo(i), false);
                     break;
                 case 20:
                     // A section change also clears prevForm, as the header start and end do.

@@ -72,7 +72,7 @@ namespace net.obteren.xmlreport
 					if (baseTag.getAttribute("type").Equals("BARCODE"))
 						return this.processBarcode(iter, (OutTag)baseTag);
 					bool isTemplate = baseTag.getAttribute("type").Equals("TEMPLATE") || baseTag.getAttribute("type").Equals("BASE64_TEMPLATE") || baseTag.getAttribute("type").Equals("HEX_TEMPLATE");
-					if (!isTemplate && !this.isDoc(baseTag.getAttribute("type")))
+					if (!isTemplate && !isDoc(baseTag.getAttribute("type")))
 						return this.processOut(iter, (OutTag)baseTag);
 					try {
 						ObterenMacroState macroState = this.getMacroState();
@@ -113,7 +113,7 @@ namespace net.obteren.xmlreport
 						if (this.handleDisplay(vis, fake, iter, baseTag.getDatasource()) == null) {
 							this.writeDataXml(baseTag, null);
 							bool useParent = baseTag.containsAttribute("use-parent-format") ? baseTag.getAttribute("use-parent-format").Equals("true") : this.useParentFormat;
-							bool inline = baseTag.containsAttribute("inline") ? baseTag.getAttribute("inline").Equals("true") : this.isInline;
+							bool inline = baseTag.containsAttribute("inline") ? baseTag.getAttribute("inline").Equals("true") : isInline;
 							if (baseTag.containsAttribute("condition")) {
 								iter = this.applyConditionalFormatting(iter, (OutTag)baseTag, "", null, true);
 								// Conditional formatting forces use of the parent format, whatever

@@ -589,7 +589,7 @@ namespace net.obteren.xmlreport
 					string s = IOUtils.toString(data);
 					strData = java.lang.String.format("invalid bitmap '%s'", new object[] { (s.Length <= 27) ? s : s.Substring(0, 27) + " ..." });
 				}
-				errorHandler.getErrors().add(Issue.newInstance(Issue.Type.INVALID_BITMAP, outTag, strData));
+				errorHandler.getErrors().add(Issue.newInstance(Issue.Type.FORMATTING, outTag, strData));
 				return iterIn;
 			}
 

@@ -108,7 +108,7 @@ namespace net.obteren.xmlreport
 				}
 				try
 				{
-					byte[] buffer = this.createBarcode(this.dpiImages, tag.getAttribute("barcode-format"), (string) str, cx, cy);
+					byte[] buffer = createBarcode(this.dpiImages, tag.getAttribute("barcode-format"), (string) str, cx, cy);
 					byteArrayInputStream = new ByteArrayInputStream(buffer);
 					ElementPict.baxt();
 					elementPict1 = new ElementPict(this.destHdr, (InputStream) byteArrayInputStream, (BaseTag) tag, 0);

@@ -134,9 +134,9 @@ namespace net.obteren.xmlreport
 
 		private BaseTag tagOn;
 
-		private Stack pptxSectionToReplace;
+		private java.util.Stack pptxSectionToReplace;
 
-		private Stack pptxSectionToReplaceItWith;
+		private java.util.Stack pptxSectionToReplaceItWith;
 
 		private IElementForm prevForm;
 
@@ -162,7 +162,7 @@ namespace net.obteren.xmlreport
 
 		public DocumentStack documentStack;
 
-		private Stack switchResultOn;
+		private java.util.Stack switchResultOn;
 
 		private Map switchSections;
 

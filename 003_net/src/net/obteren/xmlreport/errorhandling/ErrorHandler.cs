@@ -576,7 +576,7 @@ namespace net.obteren.xmlreport.errorhandling
 							attribute
 						};
 						string text = java.lang.String.format(format, args);
-						handler.errors.add(Issue.newInstance(Issue.Type.TYPE_MISMATCH, tag, text));
+						handler.errors.add(Issue.newInstance(Issue.Type.TYPE, tag, text));
 					}
 				}
 				return true;
@@ -672,7 +672,7 @@ namespace net.obteren.xmlreport.errorhandling
 				if (!exists)
 				{
 					string text = "The tag returned no nodes";
-					Issue.Type type = Issue.Type.NODE_MUST_EXIST;
+					Issue.Type type = Issue.Type.NODE_DOES_NOT_EXIST;
 					handler.errors.add(Issue.newInstance(type, tag, text));
 					// Returning false stops the empty-value and type checks for this result, so
 					// one problem gives one issue.
@@ -698,7 +698,7 @@ namespace net.obteren.xmlreport.errorhandling
 				if (result == null || (result is string && java.lang.String.instancehelper_length((string)result) == 0))
 				{
 					string text = "The tag is empty";
-					Issue.Type type = Issue.Type.NODE_MUST_NOT_RETURN_NULL;
+					Issue.Type type = Issue.Type.NODE_NULL;
 					if (handler.isMandatory(tag))
 					{
 						handler.errors.add(Issue.newInstance(type, tag, text));

@@ -21,7 +21,7 @@ namespace net.obteren.xmlreport.errorhandling
 			107
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public Warning(global::net.obteren.xmlreport.errorhandling.Issue.Type type, global::net.obteren.xmlreport.errorhandling.Tag tag, string message) : base(type, tag, message)
+		public Warning(global::net.obteren.xmlreport.errorhandling.Issue.Type type, global::net.obteren.xmlreport.Tag tag, string message) : base(type, tag, message)
 		{
 		}
 
@@ -36,7 +36,7 @@ namespace net.obteren.xmlreport.errorhandling
 			106
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public Warning(global::net.obteren.xmlreport.errorhandling.Issue.Type type, global::net.obteren.xmlreport.errorhandling.Tag tag) : base(type, tag)
+		public Warning(global::net.obteren.xmlreport.errorhandling.Issue.Type type, global::net.obteren.xmlreport.Tag tag) : base(type, tag)
 		{
 		}
 	}

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
-using net.obteren.xmlreport.feature;
 
 namespace net.obteren.xmlreport.errorhandling.officefeature
 {
@@ -334,12 +333,12 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			// One feature carries a different status per format: limited support for format 9 and
 			// no support for formats 2 and 3. Either trigger element reports this same feature.
 			setCompositeFeatureSupport(compositeFeature,
-				FeatureSupportResult.SupportStatus.SUPPORTED_WITH_LIMITATIONS,
+				FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED,
 				"Only Data Validation Lists are supported", new int[1]
 				{
 					9
 				});
-			setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.NOT_SUPPORTED,
+			setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.UNSUPPORTED,
 				"Data Validation not supported", new int[2]
 				{
 					2,

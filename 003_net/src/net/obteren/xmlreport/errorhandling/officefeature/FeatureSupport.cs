@@ -35,7 +35,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < unsupportedFormats.Length; i++)
 			{
 				int format = unsupportedFormats[i];
-				unsupportedDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.Unsupported, (String)null));
+				unsupportedDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.UNSUPPORTED, (String)null));
 			}
 			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
 			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, unsupportedDetail, (String)null, (String)null));
@@ -64,7 +64,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < partiallySupportedFormats.Length; i++)
 			{
 				int format = partiallySupportedFormats[i];
-				partialDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PartiallySupported, additionalInfo));
+				partialDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED, additionalInfo));
 			}
 			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
 			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, partialDetail, (String)null, (String)null));
@@ -77,7 +77,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < formats.Length; i++)
 			{
 				int format = formats[i];
-				partialDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PartiallySupported, additionalInfo));
+				partialDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED, additionalInfo));
 			}
 			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
 			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, partialDetail, attribute, attributeValue));
@@ -90,7 +90,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < formats.Length; i++)
 			{
 				int format = formats[i];
-				supportedDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.Supported, additionalInfo));
+				supportedDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.SUPPORTED, additionalInfo));
 			}
 			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
 			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, supportedDetail, attribute, attributeValue));
@@ -111,7 +111,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < unsupportedFormats.Length; i++)
 			{
 				int format = unsupportedFormats[i];
-				unsupportedDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.Unsupported, (String)null));
+				unsupportedDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.UNSUPPORTED, (String)null));
 			}
 			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
 			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, unsupportedDetail, attribute, attributeValue));
@@ -399,7 +399,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < unsupportedFormats.Length; i++)
 			{
 				int format = unsupportedFormats[i];
-				detail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.Unsupported, (String)null));
+				detail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.UNSUPPORTED, (String)null));
 			}
 		}
 
@@ -412,7 +412,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < partiallySupportedFormats.Length; i++)
 			{
 				int format = partiallySupportedFormats[i];
-				detail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PartiallySupported, additionalInfo));
+				detail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED, additionalInfo));
 			}
 		}
 
@@ -445,7 +445,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < supportedFormats.Length; i++)
 			{
 				int format = supportedFormats[i];
-				supportedDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.Supported, (String)null));
+				supportedDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.SUPPORTED, (String)null));
 			}
 			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
 			List parentNodes = Collections.singletonList((object)parentNode);
@@ -501,7 +501,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < unsupportedFormats.Length; i++)
 			{
 				int format = unsupportedFormats[i];
-				detail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.Unsupported, (String)null));
+				detail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.UNSUPPORTED, (String)null));
 			}
 		}
 
@@ -514,7 +514,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < supportedFormats.Length; i++)
 			{
 				int format = supportedFormats[i];
-				detail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.Supported, (String)null));
+				detail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.SUPPORTED, (String)null));
 			}
 		}
 

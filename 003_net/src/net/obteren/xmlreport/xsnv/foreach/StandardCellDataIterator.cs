@@ -6,19 +6,19 @@ namespace net.obteren.xmlreport.xsnv.@foreach {
     public class StandardCellDataIterator : net.obteren.xmlreport.xsnv.@foreach.CellDataIterator {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 153, 105 })]
-        public StandardCellDataIterator(net.obteren.xmlreport.TableCellData[][] cellData)
+        public StandardCellDataIterator(net.obteren.xmlreport.xsnv.@foreach.TableCellData[][] cellData)
             : base(cellData) {
         }
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 149, 111 })]
-        public StandardCellDataIterator(net.obteren.xmlreport.TableCellData[][] cellData, int rowStart, int columnStart, int rowEnd, int columnEnd)
+        public StandardCellDataIterator(net.obteren.xmlreport.xsnv.@foreach.TableCellData[][] cellData, int rowStart, int columnStart, int rowEnd, int columnEnd)
             : base(cellData, rowStart, columnStart, rowEnd, columnEnd) {
         }
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 172, 114, 108, 108, 181, 127, 5, 139, 120, 110, 103, 213, 110 })]
-        public override object next() {
+        public override net.obteren.xmlreport.xsnv.@foreach.TableCellData next() {
             // The first call returns the start cell without any bounds check.
             if (row == -1 && column == -1) {
                 row = rowStart;

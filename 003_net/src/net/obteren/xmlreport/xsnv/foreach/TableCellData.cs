@@ -8,6 +8,8 @@ namespace net.obteren.xmlreport.xsnv.@foreach
 
     public partial class TableCellData : global::java.lang.Object
     {
+        /// <summary>The cell of the table (null for a place no cell fills).</summary>
+        public ElementCell cell;
         public ListBody body;
         public int row;
         public int column;

@@ -1,0 +1,163 @@
+using System;
+using IKVM.Attributes;
+using java.util.function;
+using net.obteren.document;
+using net.obteren.document.element;
+using net.obteren.document.element.excel;
+using net.obteren.document.element.table;
+using net.obteren.format;
+using net.obteren.tags;
+using net.obteren.xmlreport.xsnv;
+
+namespace net.obteren.xmlreport
+{
+	/// <summary>
+	/// The output position of the visitor (section, worksheet, open bookmark...) and what the
+	/// data processor interfaces ask of it.
+	/// </summary>
+	public partial class XmlSubNodeVisitor
+	{
+		/// <summary>True: the visitor's assertions are off (as they are when the engine runs).</summary>
+		internal static readonly bool bejy = true;
+
+		/// <summary>The section of the report being written.</summary>
+		private ElementSection sectOn;
+
+		/// <summary>The worksheet being written (a spreadsheet template), else null.</summary>
+		private ElementWorksheet sheetOn;
+
+		/// <summary>A bookmark opened for a tag whose end mark is still to be written.</summary>
+		private ElementMark bookmarkOn;
+
+		/// <summary>The switch whose end tag was met last (its sections are pruned when empty).</summary>
+		private SwitchTag previouslyEndedSwitch;
+
+		/// <summary>The end mark of a table of contents bookmark, held until the bookmark's own end.</summary>
+		private ElementMarkEnd tocMarkEnd;
+
+		public virtual DocumentStack getDocumentStack()
+		{
+			return documentStack;
+		}
+
+		public virtual DocumentPosition getDocumentPosition()
+		{
+			return docPosOn;
+		}
+
+		/// <summary>The tag being processed.</summary>
+		public virtual BaseTag getTagOn()
+		{
+			return tagOn;
+		}
+
+		public virtual DocBody getDestBody()
+		{
+			return destBody;
+		}
+
+		private ProcessReport getProcReport()
+		{
+			return procReport;
+		}
+
+		/// <summary>The vertical merge state kept on the iterator at a table level (created on first use).</summary>
+		private XmlSubNodeVisitor.VertMergeInfo getVertMergInfo(DocIterator ds, int level)
+		{
+			object obj = ds.getObject(level);
+			if (obj is XmlSubNodeVisitor.VertMergeInfo)
+				return (XmlSubNodeVisitor.VertMergeInfo)obj;
+			XmlSubNodeVisitor.VertMergeInfo vertMergeInfo = new XmlSubNodeVisitor.VertMergeInfo(null);
+			ds.setObject(level, vertMergeInfo);
+			return vertMergeInfo;
+		}
+
+		/// <summary>
+		/// True for what a tag leaves in its paragraph when it stands alone there: the tag itself
+		/// (or the element that carries it), run properties and empty text.
+		/// </summary>
+		private bool isControlTagContent(Element elem)
+		{
+			if (elem is BaseTag || elem is IElementWithTag || elem is ElementChar)
+				return true;
+			return elem is ElementText && string.IsNullOrEmpty(((ElementText)elem).getText());
+		}
+
+		/// <summary>True when the two tables are different tables (a foreach in another table uses its own iterator).</summary>
+		private static bool notSameTables(ElementTable table1, ElementTable table2)
+		{
+			return table1 != table2;
+		}
+
+		/// <summary>True when an end-if tag comes right before the end-foreach tag.</summary>
+		private static bool isPreviousElemAnEndIf(EndForEachTag endForEach)
+		{
+			return endForEach.getPrev() is EndIfTag;
+		}
+
+		/// <summary>The predicate of an open tag state: does it hold this tag (same reference id).</summary>
+		internal static bool bekb(BaseTag tag, TagState state)
+		{
+			return state.getTag().getReferenceId() == tag.getReferenceId();
+		}
+
+		/// <summary>The predicate of a tag: is it this element (same reference id).</summary>
+		internal static bool bekc(Element elem, BaseTag tag)
+		{
+			return tag.getReferenceId() == elem.getReferenceId();
+		}
+
+		/// <summary>Marks the constructors that only the enclosing class calls (the synthetic access marker).</summary>
+		internal sealed class dly : java.lang.Object
+		{
+			private dly()
+			{
+			}
+		}
+
+		internal partial class TagStart
+		{
+			/// <summary>The paragraph and run the tag started in, copied to where the tag's content goes.</summary>
+			internal ElementPara topPara;
+
+			internal ElementChar topChar;
+		}
+
+		internal partial class VertMergeCellInfo
+		{
+			/// <summary>The cell heading the vertical merge in this column, null when none is open.</summary>
+			internal ElementCell firstVertParent;
+		}
+
+		/// <summary>Is the tag state one of this tag (same reference id): a tag already in process.</summary>
+		private sealed class SameTagIdPredicate : java.lang.Object, Predicate
+		{
+			private readonly BaseTag tag;
+
+			internal SameTagIdPredicate(BaseTag tag)
+			{
+				this.tag = tag;
+			}
+
+			public bool test(object obj)
+			{
+				return bekb(tag, (TagState)obj);
+			}
+
+			public Predicate and(Predicate predicate)
+			{
+				return Predicate.__n25bf7eae7cd432260432898c((Predicate)(object)this, predicate);
+			}
+
+			public Predicate negate()
+			{
+				return Predicate.__nb80c15481f5b7b3aabb3d495((Predicate)(object)this);
+			}
+
+			public Predicate or(Predicate predicate)
+			{
+				return Predicate.__n5ac97d0c1e6e613eb5ff74ff((Predicate)(object)this, predicate);
+			}
+		}
+	}
+}
