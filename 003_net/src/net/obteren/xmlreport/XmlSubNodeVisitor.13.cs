@@ -391,11 +391,9 @@ namespace net.obteren.xmlreport {
                 }
                 // Each chunk goes back through processText, so chunk text is trimmed again when
                 // the trim setting is on.
-                return net.obteren.xmlreport.layout.TextRegionUtil.processChunkList(chunkList, docIterator, charOn, this.documentStack.getTopRunStack().getPrevPara(), expandOutSetting, new System.Func<global::net.obteren.document.DocIterator, string, global::net.obteren.document.DocIterator>((dnp, _lhs_1) => {
-                    return processText(dnp, _lhs_1);
-                }));
+                return net.obteren.xmlreport.layout.TextRegionUtil.processChunkList(chunkList, docIterator, charOn, this.documentStack.getTopRunStack().getPrevPara(), expandOutSetting, new ProcessTextChunkWriter(this));
             } catch (global::System.Exception ex) {
-                this.errorHandler.handleException("Error processing Out Tag text with complex script characters", this.tagOn, ex);
+                this.errorHandler.handleException("Error processing Out Tag text with complex script characters", this.tagOn, global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None));
             }
             return docIterator;
         }

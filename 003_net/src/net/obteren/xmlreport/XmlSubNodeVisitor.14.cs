@@ -8,13 +8,10 @@ namespace net.obteren.xmlreport
     using global::net.obteren.document.element.drawing;
     using global::net.obteren.document.element.field;
     using global::net.obteren.document.element.table;
-    using global::net.obteren.document.props;
     using global::net.obteren.env;
     using global::net.obteren.format;
-    using global::net.obteren.format.css;
     using global::net.obteren.format.docx;
     using global::net.obteren.format.htm;
-    using global::net.obteren.format.numbering;
     using global::net.obteren.report.data;
     using global::net.obteren.report.data.exception;
     using global::net.obteren.tags;
@@ -370,7 +367,7 @@ namespace net.obteren.xmlreport
                         }
                         if (o is ElementCell)
                         {
-                            body.add(XmlSubNodeVisitor.dupCell(b, o, true));
+                            body.add(this.dupCell(b, o, true));
                         }
                         else if (!((o is ElementParaEnd) && dec && (body.getDepth() == 1)))
                         {

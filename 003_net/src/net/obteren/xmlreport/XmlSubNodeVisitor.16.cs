@@ -128,7 +128,7 @@ namespace net.obteren.xmlreport
 					if (isIf)
 					{
 						bool hasEndIf = false;
-						global::net.obteren.xmlreport.xsnv.ObterenMacroState macroState = getMacroState();
+						global::net.obteren.xmlreport.ObterenMacroState macroState = getMacroState();
 						// A false condition turns on skipping until the matching else or endif at
 						// the same level, and records the tag so the row can be removed if it ends
 						// up empty.

@@ -13,7 +13,6 @@ using net.obteren.tags;
 using net.obteren.util;
 using net.obteren.xmlreport.xsnv;
 using net.obteren.xmlreport.xsnv.@foreach;
-using Hdr = net.obteren.document.Header;
 using Array = System.Array;
 using Double = System.Double;
 using Exception = System.Exception;
@@ -1041,7 +1040,7 @@ public partial class XmlSubNodeVisitor
 
                         block3.next();
                         appendElementCell(forEachTableData.cellData, forEachTableData, lowerCellsDocIterator, block3.row,
-                            block3.column, row, curDestLastCol + block3.column - block3.startColumn, false, rowOrder, false,
+                            block3.column, row, curDestLastCol + block3.column - block3.columnStart, false, rowOrder, false,
                             false);
                     }
                 }

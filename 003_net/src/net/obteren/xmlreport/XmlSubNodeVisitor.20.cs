@@ -129,6 +129,19 @@ namespace net.obteren.xmlreport
 			internal ElementCell firstVertParent;
 		}
 
+		/// <summary>Writes the chunks of a text region: their text goes through processText (trimmed as the tag's text is).</summary>
+		internal sealed class ProcessTextChunkWriter : TextChunkWriter
+		{
+			internal ProcessTextChunkWriter(XmlSubNodeVisitor visitor) : base(visitor)
+			{
+			}
+
+			public override DocIterator writeText(string text, DocIterator li)
+			{
+				return visitor.processText(li, text);
+			}
+		}
+
 		/// <summary>Is the tag state one of this tag (same reference id): a tag already in process.</summary>
 		private sealed class SameTagIdPredicate : java.lang.Object, Predicate
 		{

@@ -317,7 +317,7 @@ namespace net.obteren.xmlreport
                                     TRAP.trap();
                                     break;
                                 }
-                                totalWidthForMergedCells += this.sheetOn.getColWidth(index);
+                                totalWidthForMergedCells = (int)(totalWidthForMergedCells + this.sheetOn.getColWidth(index));
                             }
                             ecDest.getProps().setWidth(null, Integer.valueOf(totalWidthForMergedCells));
                             ecDest.getProps().setWidthAndTwips(totalWidthForMergedCells);

@@ -8,14 +8,14 @@ using ElementText = net.obteren.document.element.ElementText;
 using Logger = net.obteren.env.Logger;
 using StringBuilder = java.lang.StringBuilder;
 using String = java.lang.String;
-using ObterenMacroState = net.obteren.util.macro.ObterenMacroState;
+using ObterenMacroState = net.obteren.xmlreport.ObterenMacroState;
 
 
 namespace net.obteren.xmlreport.xsnv.conditionalformatter
 {
 
     using Context = net.obteren.report.data.Context;
-    using NodeStack = net.obteren.report.data.NodeStack;
+    using NodeStack = net.obteren.xmlreport.xsnv.NodeStack;
     using ProcessFormatState = net.obteren.report.data.ProcessFormatState;
     using ElementChar = net.obteren.document.element.ElementChar;
     using ElementCell = net.obteren.document.element.table.ElementCell;

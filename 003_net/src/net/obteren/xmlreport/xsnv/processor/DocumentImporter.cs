@@ -15,6 +15,8 @@ namespace net.obteren.xmlreport.xsnv.processor
 		private net.obteren.report.data.DataProcessor xsnv;
 		private static java.util.ArrayList addedChartRefferenceFiles = new java.util.ArrayList();
 		private bool logParentFormatIssues;
+		/// <summary>The paragraph of the master document the import starts in (its text before the import tag).</summary>
+		private net.obteren.document.element.ElementPara startingMasterPara;
 		private static net.obteren.env.Logger log = net.obteren.env.Logger.getLogger(typeof(DocumentImporter));
 		public DocumentImporter(net.obteren.report.data.DataProcessor xsnv)
 		{
