@@ -270,6 +270,18 @@ namespace net.obteren.xmlreport
 		{
 		}
 
+		/// <summary>The font the report writes a font as (the layout measures text in it); the font itself here.</summary>
+		public virtual string adjustFontName(DocHeader docHeader, string fontName)
+		{
+			return fontName;
+		}
+
+		/// <summary>The size the report writes a font size as (the layout measures text in it); the size itself here.</summary>
+		public virtual int adjustFontSize(int fontSize)
+		{
+			return fontSize;
+		}
+
 		public virtual bool isTemplateTypePPTX()
 		{
 			return docToken.getHeader().isPowerPointTemplate();

@@ -15,6 +15,19 @@ namespace net.obteren.xmlreport.layout
 	{
 		private DocState docState = null;
 
+		/// <summary>
+		/// the paragraph, run (character properties) and table row being laid out, the previous
+		/// paragraph, and the tab element the text is aligned to </summary>
+		internal ElementPara paraOn;
+
+		internal ElementPara prevPara;
+
+		internal ElementChar charOn;
+
+		internal ElementRow rowOn;
+
+		internal ElementTab elemTabOn;
+
 		private bool noTextBreak = false;
 
 		private bool firstSheet = false;

@@ -7,6 +7,10 @@ namespace net.obteren.xmlreport.layout
 		private int headerOn;
 		private bool emptyDocument;
 		private int maxYPos;
+		/// <summary>the section being laid out, and the section that sets the page (a worksheet for
+		/// a spreadsheet) </summary>
+		internal net.obteren.document.element.ElementSection sectOn;
+		internal net.obteren.document.element.ElementSection sectPageOn;
 		private java.util.HashMap listNumbers;
 		internal net.obteren.document.element.@field.ElementField.FieldData fieldData;
 		internal STORY story;

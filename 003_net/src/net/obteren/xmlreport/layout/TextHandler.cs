@@ -774,6 +774,11 @@ namespace net.obteren.xmlreport.layout
     {
       internal int currentSpaceWidth;
 
+      /// <summary>The run (character properties) of the text written, and the text element written last.</summary>
+      internal ElementChar charOn;
+
+      internal ElementText prevTextElement;
+
       internal EmitState(ElementChar ch, ElementText prev, int spaceWidth)
       {
         this.charOn = ch;

@@ -11,6 +11,9 @@ namespace net.obteren.xmlreport.layout
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
 		private java.util.LinkedList elements;
 
+		/// <summary>The run formatting the buffered text is written with.</summary>
+		private ElementChar charTextRun;
+
 		[LineNumberTable(new byte[]
 		{
 			159,

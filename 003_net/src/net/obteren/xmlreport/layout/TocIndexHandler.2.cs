@@ -13,6 +13,11 @@ namespace net.obteren.xmlreport.layout {
             public IndexParaPair(ElementFieldIndex ele, ElementPara para)
                 : base(ele, para) {
             }
+
+            /// <summary>The index field.</summary>
+            internal object index {
+                get { return first; }
+            }
         }
 
         /// <summary>
@@ -25,6 +30,19 @@ namespace net.obteren.xmlreport.layout {
             /// </summary>
             public TOCParaTuple(ElementFieldTOC fld, ElementSection sec, ElementPara par)
                 : base(fld, sec, par) {
+            }
+
+            /// <summary>The field, its section and its paragraph.</summary>
+            internal object toc {
+                get { return first; }
+            }
+
+            internal object sect {
+                get { return second; }
+            }
+
+            internal object para {
+                get { return third; }
             }
         }
     }

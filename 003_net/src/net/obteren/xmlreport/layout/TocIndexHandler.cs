@@ -23,6 +23,11 @@ namespace net.obteren.xmlreport.layout
         }
         
         private global::net.obteren.xmlreport.layout.DocState docState;
+        /// <summary>The section, paragraph and bookmark the walk is in, and the paragraph before it.</summary>
+        private global::net.obteren.document.element.ElementSection sectOn;
+        private global::net.obteren.document.element.ElementPara paraOn;
+        private global::net.obteren.document.element.ElementPara prevPara;
+        private global::net.obteren.document.element.ElementMark markOn;
         private global::java.util.List toc;
         private global::java.util.List index;
         private global::java.util.TreeSet indexEntry;
