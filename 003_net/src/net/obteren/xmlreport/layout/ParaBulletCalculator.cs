@@ -111,7 +111,7 @@ namespace net.obteren.xmlreport.layout
 		internal virtual void calculateBullet(StoryState state, ElementPara para)
 		{
 			net.obteren.document.ParaList list = docState.getDocHeader().getListByIndex(para.getProps().getCalculatedListIndex().getIndex());
-			var numbers = ((dlt)state.getListNumbers().get(java.lang.Integer.valueOf(list.getId()))).getListNumbers();
+			var numbers = ((ListNumberState)state.getListNumbers().get(java.lang.Integer.valueOf(list.getId()))).getListNumbers();
             int lastIndex = (numbers.Length-1);
 			// listStart carries over between calls until resetForNewParagraph sets it back to -1.
 			int[] idxAndBase = computeListNumberOffsetAndBase(numbers, listStart);

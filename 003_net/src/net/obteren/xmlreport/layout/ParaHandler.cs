@@ -80,7 +80,7 @@ namespace net.obteren.xmlreport.layout
             return;
         }
         
-        public ParaHandler(DocState docState, net.obteren.xmlreport.layout.ReportProperties props)
+        public ParaHandler(DocState docState, net.obteren.xmlreport.ReportProperties props)
         {
             this.docState = docState;
             writeFieldsAsFields = props.get("report.write-fields-as-fields").boolValue();

@@ -218,7 +218,7 @@ namespace net.obteren.xmlreport.layout
       while (iterator.hasNext())
       {
         ElementAbsPosition current = (ElementAbsPosition) iterator.next();
-        if (!doc.isInStack((Element) current) && (objInBody == null || current.getParentOfType(objInBody.getType()) == objInBody))
+        if (!doc.isInStack(current) && (objInBody == null || current.getParentOfType(objInBody.getType()) == objInBody))
         {
           RectangleInt takenPosition = current.getTakenPosition();
           EdgeProperty padding = current.getPadding();
