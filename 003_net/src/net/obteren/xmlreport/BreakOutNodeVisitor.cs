@@ -17,7 +17,6 @@ namespace net.obteren.xmlreport
 	using Prop = net.obteren.document.Prop;
 	using RgbProperty = net.obteren.document.RgbProperty;
 	using DataSourceException = net.obteren.env.DataSourceException;
-	using LoadStream = net.obteren.env.LoadStream;
 	using Logger = net.obteren.env.Logger;
 	using SystemWrapper = net.obteren.env.SystemWrapper;
 	using TRAP = net.obteren.env.TRAP;

@@ -79,7 +79,7 @@ namespace net.obteren.xmlreport
 
             this._defaultValues = new java.util.ArrayList();
             if (defValue != null)
-                this._defaultValues.add(new TemplateVariableValue(TemplateVariableValue.VALUE_REFERENCE.DEFAULT, defValue));
+                this._defaultValues.add(new TemplateVariableValue(TemplateVariableValue.VALUE_REFERENCE.LITERAL, defValue));
 
 
             this._allowedValues = new java.util.ArrayList();
@@ -115,7 +115,7 @@ namespace net.obteren.xmlreport
 
             this._defaultValues = new java.util.ArrayList();
             if (defValue != null)
-                this._defaultValues.add(new TemplateVariableValue(TemplateVariableValue.VALUE_REFERENCE.DEFAULT, defValue));
+                this._defaultValues.add(new TemplateVariableValue(TemplateVariableValue.VALUE_REFERENCE.LITERAL, defValue));
 
             this._allowedValues = new java.util.ArrayList();
             this._calOffset = CAL_OFFSET.FIXED;
@@ -276,7 +276,7 @@ namespace net.obteren.xmlreport
         public static java.util.ArrayList FromXml(net.obteren.env.xml.TinyElement xml)
         {
             // A missing template-vars element gives an empty list rather than null.
-            net.obteren.env.xml.TinyElement tempVars = xml.selectSingleNode("./template-vars");
+            net.obteren.env.xml.TinyElement tempVars = (net.obteren.env.xml.TinyElement)xml.selectSingleNode("./template-vars");
             if (tempVars == null)
                 return new java.util.ArrayList();
             java.util.ArrayList ret = new java.util.ArrayList();
@@ -393,7 +393,7 @@ namespace net.obteren.xmlreport
                 {
                     string @type = (xml.getAttribute("default-type") == null ? "" : xml.getAttribute("default-type"));
                     defValues = new java.util.ArrayList();
-                    ((java.util.ArrayList)defValues).add(new TemplateVariableValue(TemplateVariableValue.VALUE_REFERENCE.DEFAULT, GetValue(value, type)));
+                    ((java.util.ArrayList)defValues).add(new TemplateVariableValue(TemplateVariableValue.VALUE_REFERENCE.LITERAL, GetValue(value, type)));
                     allowedValues = new java.util.ArrayList();
 
                 }
@@ -531,7 +531,7 @@ namespace net.obteren.xmlreport
                     if (isNullOrWhitespace(value))
                         continue;
                     string type = (temp.getAttribute("default-type")==null ? "" : temp.getAttribute("default-type"));
-                    numbers.add(new TemplateVariableValue(TemplateVariableValue.VALUE_REFERENCE.DEFAULT, GetValue(value, type)));
+                    numbers.add(new TemplateVariableValue(TemplateVariableValue.VALUE_REFERENCE.LITERAL, GetValue(value, type)));
                 }
             }
             return numbers;
