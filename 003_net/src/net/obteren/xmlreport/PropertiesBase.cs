@@ -48,6 +48,19 @@ namespace net.obteren.xmlreport
 		{
 		}
 
+		/// <summary>The values set on this store (name to PropertyValue), without the global settings and defaults.</summary>
+		[Signature("()Ljava/util/Map<Ljava/lang/String;Lnet/obteren/xmlreport/PropertyValue;>;")]
+		public virtual Map getCurrent()
+		{
+			return bein;
+		}
+
+		/// <summary>True if a value of that name was set on this store.</summary>
+		public virtual bool isCurrentlyDefined(string name)
+		{
+			return bein.containsKey(name);
+		}
+
 		/// <summary>True if name is one of the properties of this store.</summary>
 		public virtual bool isDefinedName(string name)
 		{

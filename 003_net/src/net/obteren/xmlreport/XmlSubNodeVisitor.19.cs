@@ -95,7 +95,7 @@ namespace net.obteren.xmlreport
 		}
 
 		[InnerClass(null, Modifiers.Private | Modifiers.Static)]
-		internal class VertMergeInfo : Object
+		internal partial class VertMergeInfo : Object
 		{
 			[Signature("Ljava/util/Map<Ljava/lang/Integer;Lnet/obteren/document/element/table/ElementCell;>;")]
 			private Map vertCellParents;

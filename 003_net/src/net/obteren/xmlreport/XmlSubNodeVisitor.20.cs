@@ -83,6 +83,29 @@ namespace net.obteren.xmlreport
 			return elem is ElementText && string.IsNullOrEmpty(((ElementText)elem).getText());
 		}
 
+		/// <summary>
+		/// The page setup of a section break that was skipped (in a block not written) goes to the
+		/// section being written: that section is replaced by a copy of the skipped one. False
+		/// when the section being written is not in the output.
+		/// </summary>
+		private bool fixDocxSectionBreakMetadata(ElementSection skippedSection, DocIterator sectionIter)
+		{
+			ListBody body = this.destDoc.getElementBody();
+			Element lastElement = body.getMostRecentElem();
+			for (int i = body.size() - 1; i >= 0; i--)
+			{
+				if (body.get(i) != (object)sectOn)
+					continue;
+				ElementSection replacement = new ElementSection(skippedSection, true);
+				body.remove(i);
+				body.add(i, replacement);
+				body.setMostRecentElem(lastElement);
+				sectOn = replacement;
+				return true;
+			}
+			return false;
+		}
+
 		/// <summary>True when the two tables are different tables (a foreach in another table uses its own iterator).</summary>
 		private static bool notSameTables(ElementTable table1, ElementTable table2)
 		{
@@ -121,6 +144,69 @@ namespace net.obteren.xmlreport
 			internal ElementPara topPara;
 
 			internal ElementChar topChar;
+		}
+
+		/// <summary>
+		/// The vertical merges of a table as its cells are copied: the copy of each merge's first
+		/// cell is kept under the template cell's reference id, so the copies of the cells below it
+		/// join it. A cell below a merge whose first cell was not copied (the copy started inside
+		/// the merge) is written unmerged. applyVertMerge sets the merge counts when the table is
+		/// complete.
+		/// </summary>
+		internal partial class VertMergeInfo
+		{
+			/// <summary>True once a cell of the current row was copied.</summary>
+			internal bool cellsAdded;
+
+			/// <summary>The template cell checkCell was given last is below a merge whose first cell was not copied.</summary>
+			private bool newMerge;
+
+			/// <summary>Looks at the template cell about to be copied.</summary>
+			internal virtual void checkCell(ElementCell src)
+			{
+				newMerge = src.isChildVertMerged() && src.getVertMergeParent() != null && !this.vertCellParents.containsKey(java.lang.Integer.valueOf(src.getVertMergeParent().getReferenceId()));
+			}
+
+			internal virtual bool isNewMerge()
+			{
+				return newMerge;
+			}
+
+			/// <summary>The cell checked starts no merge of its own: its copy is written unmerged.</summary>
+			internal virtual void startMerge(ElementCell src)
+			{
+				newMerge = false;
+			}
+
+			/// <summary>The copy of a cell below the merge whose first template cell has the id parentId joins that merge.</summary>
+			internal virtual void addChild(int parentId, ElementCell dest)
+			{
+				ElementCell head = (ElementCell)this.vertCellParents.get(java.lang.Integer.valueOf(parentId));
+				if (head == null)
+					return;
+				dest.setVertMergeParent(head);
+				head.setNumVertMerged(head.getNumVertMerged() + 1);
+			}
+
+			/// <summary>A merged template cell was copied as it is (its row is kept).</summary>
+			internal virtual void addCell(ElementCell cell)
+			{
+				cellsAdded = true;
+				if (cell.isFirstVertMerged())
+					this.vertCellParents.put(java.lang.Integer.valueOf(cell.getReferenceId()), cell);
+			}
+
+			/// <summary>Whether the row's last cell was copied as it is; otherwise the row breaks the merges.</summary>
+			internal virtual void lastCellWasRegular(bool regular)
+			{
+				this.noVertMergeRowOn = !regular;
+			}
+
+			/// <summary>Sets the merges of a table once all its rows are written.</summary>
+			internal static void applyVertMerge(VertMergeInfo info, ElementTable table)
+			{
+				info.processEndOfTable(table);
+			}
 		}
 
 		internal partial class VertMergeCellInfo
