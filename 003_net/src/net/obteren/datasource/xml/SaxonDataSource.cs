@@ -10,8 +10,6 @@ using javax.xml.@namespace;
 using javax.xml.transform;
 using javax.xml.transform.sax;
 using javax.xml.transform.stream;
-using net.sf.saxon.expr.instruct;
-using net.sf.saxon.expr.sort;
 using net.sf.saxon.s9api;
 using net.sf.saxon.type;
 using net.obteren.datasource.abstract_datasource;
