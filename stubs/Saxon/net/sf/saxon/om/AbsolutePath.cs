@@ -50,7 +50,7 @@ namespace net.sf.saxon.om
 				case XPathNodeType.Attribute:
 					return "@" + nameTest(node);
 				case XPathNodeType.Namespace:
-					return "namespace::" + (node.LocalName.Length == 0 ? "*[not(name())]" : node.LocalName);
+					return "namespace::node()[" + (node.LocalName.Length == 0 ? "not(name())" : "name()='" + node.LocalName + "'") + "]";
 				case XPathNodeType.Comment:
 					return "comment()[" + position(node) + "]";
 				case XPathNodeType.ProcessingInstruction:

@@ -94,11 +94,13 @@ namespace net.sf.saxon.s9api
 			return copy;
 		}
 
-		// XPath2 tests the name wildcard on the namespace axis against elements and so selects nothing with
-		// namespace::*; namespace::node() selects the same namespace nodes.
+		// XPath2 tests names on the namespace axis against elements and so selects nothing with namespace::* or
+		// namespace::prefix; namespace::node(), with a test of name() for a prefix, selects the same namespace nodes.
 		private static string rewriteNamespaceWildcard(string source)
 		{
-			return XPathText.mapOutsideLiterals(source, part => Regex.Replace(part, "(?<![\\w.\\-])namespace\\s*::\\s*\\*", "namespace::node()"));
+			return XPathText.mapOutsideLiterals(source, part => namespaceStep.Replace(part, step => step.Groups[1].Value == "*" ? "namespace::node()" : "namespace::node()[name()='" + step.Groups[1].Value + "']"));
 		}
+
+		private static readonly Regex namespaceStep = new Regex("(?<![\\w.\\-])namespace\\s*::\\s*(\\*|[A-Za-z_][\\w.\\-]*(?![\\w.\\-]|\\s*\\())");
 	}
 }
