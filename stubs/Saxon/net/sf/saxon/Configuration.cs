@@ -6,8 +6,6 @@ namespace net.sf.saxon
 {
 	public class Configuration : java.lang.Object
 	{
-		private readonly java.util.HashMap properties = new java.util.HashMap();
-
 		// The schemas documents are validated against (those a licensed edition has taken in); empty here.
 		internal readonly XmlSchemaSet schemas = new XmlSchemaSet();
 
@@ -15,15 +13,14 @@ namespace net.sf.saxon
 		{
 		}
 
-		// Sets a feature by its URI (http://saxon.sf.net/feature/...). XPath2 reports no warnings, so
-		// suppressXPathWarnings holds whatever its value.
+		// Sets a feature by its URI (http://saxon.sf.net/feature/...). The one the engine sets,
+		// suppressXPathWarnings, holds whatever its value: XPath2 reports no warnings.
 		public virtual void setConfigurationProperty(string name, object value)
 		{
 			if (name == null || !name.StartsWith("http://saxon.sf.net/feature/", global::System.StringComparison.Ordinal))
 			{
 				throw new java.lang.IllegalArgumentException("Unknown configuration property " + name);
 			}
-			properties.put(name, value);
 		}
 
 		// HE: the edition without schema processing.

@@ -54,7 +54,7 @@ namespace net.sf.saxon.s9api
 			{
 				reader.parse(input);
 			}
-			catch (org.xml.sax.SAXException e)
+			catch (java.lang.Exception e) when (e is org.xml.sax.SAXException || e is java.io.IOException)
 			{
 				throw new SaxonApiException(e.getMessage(), e);
 			}
