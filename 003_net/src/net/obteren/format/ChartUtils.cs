@@ -11,6 +11,24 @@ namespace net.obteren.format {
 
     public partial class ChartUtils {
 
+        /// <summary>
+        /// The synthetic parameter of the package-access constructors of the nested classes (always
+        /// null); it keeps them apart from the private constructors they call.
+        /// </summary>
+        internal sealed class AccessMarker : java.lang.Object {
+            private AccessMarker() {
+            }
+        }
+
+        /// <summary>
+        /// The synthetic parameter of the package-access constructors of the nested value classes
+        /// (always null).
+        /// </summary>
+        internal sealed class SyntheticAccess : java.lang.Object {
+            private SyntheticAccess() {
+            }
+        }
+
         // Returns chart tag, given existing/original chart tag (copied, not modified) and the desired xml for
         // the chart (which is usually also the chart, but with changes in <ser> and <dPt> nodes).
         // This allows as much of the existing workbook tag to be preserved as possible (and replace only the

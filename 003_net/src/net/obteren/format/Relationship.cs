@@ -26,6 +26,11 @@ namespace net.obteren.format
 	  /// </summary>
 	  public static readonly string TARGET_MODE_UNDEFINED = null;
 
+	  /// <summary>
+	  /// The mode of a relationship made without one: internal, as the three-argument constructor gives.
+	  /// </summary>
+	  public const string DEFAULT_TARGET_MODE = TARGET_MODE_INTERNAL;
+
 	  public const string TARGET_METADATA = "metadata";
 
 	  public const string TYPE_CHART = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/chart";

@@ -12,12 +12,12 @@ namespace net.obteren.format
         /// <summary>
         /// No parse flags.
         /// </summary>
-        public const int PARSE_FLAG_NONE = 0;
+        const int PARSE_FLAG_NONE = 0;
 
         /// <summary>
         /// Parse the report data.
         /// </summary>
-        public const int PARSE_FLAG_WR_DATA = 1;
+        const int PARSE_FLAG_WR_DATA = 1;
 
         void setProc(ProcessReport pr);
 

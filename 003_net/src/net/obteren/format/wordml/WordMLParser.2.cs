@@ -1,15 +1,3 @@
-using System.Collections.Generic;
-using Obteren.Culture;
-using Obteren.Drawing;
-using Obteren.Graphics;
-using Obteren.IO;
-using Obteren.Report;
-using Obteren.Report.Elements;
-using Obteren.Report.FlashDb;
-using Obteren.Report.Legacy;
-using Obteren.Report.Legacy.Elements;
-using Obteren.Util;
-using Obteren.Xml;
 
 namespace net.obteren.format.wordml
 {    /// <summary>
@@ -19,653 +7,651 @@ namespace net.obteren.format.wordml
 	{
 		/// <summary>
 		/// Runs once, before the first use of WordMLParser. Every map below is filled here and only
-		/// read afterwards. Dictionary.Add throws on a repeated key, so a duplicate key in any map
-		/// makes the type initializer fail, and the whole parser becomes unusable. Check for an
-		/// existing key before adding one.
+		/// read afterwards. A key put twice into one map keeps the control put last.
 		/// </summary>
 		static WordMLParser()
 		{
 			// The logger is assigned before anything else, so every later step in this constructor
 			// can already use it.
-			log = DebugLogger.getLogger(typeof(WordMLParser));
+			log = net.obteren.env.Logger.getLogger(typeof(WordMLParser));
 			initContentTypeMap();
-			word12DocumentMap = new Dictionary<string, Control>();
+			word12DocumentMap = new java.util.HashMap();
 			// The root map only recognises the body and the background. Anything deeper is looked
 			// up in the map for its parent element.
-			word12DocumentMap.Add("w:body", new bodyControl());
+			word12DocumentMap.put("w:body", new bodyControl());
 
 			// Some Word 12 documents use <w:background> instead of <v:background>,
 			// So just map it if it comes up.
-			word12DocumentMap.Add("w:background", new backgroundControl());
+			word12DocumentMap.put("w:background", new backgroundControl());
 
 			// Document property maps. Each one is keyed by a qualified element name, so the prefix
 			// is part of the key.
-			appPropertiesMap = new Dictionary<string, Control>();
-			appPropertiesMap.Add("prop:AppVersion", new AppVersionControl());
+			appPropertiesMap = new java.util.HashMap();
+			appPropertiesMap.put("prop:AppVersion", new AppVersionControl());
 
-			corePropertiesMap = new Dictionary<string, Control>();
-			corePropertiesMap.Add("dc:creator", new AuthorControl());
-			corePropertiesMap.Add("dc:description", new DescriptionControl());
-			corePropertiesMap.Add("dc:subject", new SubjectControl());
-			corePropertiesMap.Add("dc:title", new TitleControl());
-			corePropertiesMap.Add("cp:keywords", new KeywordsControl());
+			corePropertiesMap = new java.util.HashMap();
+			corePropertiesMap.put("dc:creator", new AuthorControl());
+			corePropertiesMap.put("dc:description", new DescriptionControl());
+			corePropertiesMap.put("dc:subject", new SubjectControl(null));
+			corePropertiesMap.put("dc:title", new TitleControl());
+			corePropertiesMap.put("cp:keywords", new KeywordsControl(null));
 
-			fontsMap = new Dictionary<string, Control>();
-			fontsMap.Add("w:defaultFonts", new defaultFontsControl());
-			fontsMap.Add("w:font", new fontControl());
+			fontsMap = new java.util.HashMap();
+			fontsMap.put("w:defaultFonts", new defaultFontsControl());
+			fontsMap.put("w:font", new fontControl());
 
 			// Both "w:panose1" and "w:panose-1" go to panoseControl, so either spelling is read
 			// the same way.
-			fontMap = new Dictionary<string, Control>();
-			fontMap.Add("w:panose1", new panoseControl());
-			fontMap.Add("w:altName", new altNameControl());
-			fontMap.Add("w:panose-1", new panoseControl());
-			fontMap.Add("w:charset", new charsetControl());
-			fontMap.Add("w:family", new familyControl());
-			fontMap.Add("w:pitch", new pitchControl());
-			fontMap.Add("w:embedRegular", new embedRegularControl());
-			fontMap.Add("w:embedBold", new embedBoldControl());
-			fontMap.Add("w:embedItalic", new embedItalicControl());
-			fontMap.Add("w:embedBoldItalic", new embedBoldItalicControl());
+			fontMap = new java.util.HashMap();
+			fontMap.put("w:panose1", new panoseControl(null));
+			fontMap.put("w:altName", new altNameControl());
+			fontMap.put("w:panose-1", new panoseControl(null));
+			fontMap.put("w:charset", new charsetControl(null));
+			fontMap.put("w:family", new familyControl());
+			fontMap.put("w:pitch", new pitchControl(null));
+			fontMap.put("w:embedRegular", new embedRegularControl(null));
+			fontMap.put("w:embedBold", new embedBoldControl(null));
+			fontMap.put("w:embedItalic", new embedItalicControl(null));
+			fontMap.put("w:embedBoldItalic", new embedBoldItalicControl(null));
 
-			numberingMap = new Dictionary<string, Control>();
-			numberingMap.Add("w:abstractNum", new abstractNumControl());
-			numberingMap.Add("w:num", new numControl());
+			numberingMap = new java.util.HashMap();
+			numberingMap.put("w:abstractNum", new abstractNumControl());
+			numberingMap.put("w:num", new numControl(null));
 
 			// "w:lvlOverride" appears in both numMap and listMap with the same control type, so an
 			// override is handled the same way under either parent.
-			numMap = new Dictionary<string, Control>();
-			numMap.Add("w:abstractNumId", new abstractNumIdControl());
-			numMap.Add("w:lvlOverride", new lvlOverrideControl());
+			numMap = new java.util.HashMap();
+			numMap.put("w:abstractNumId", new abstractNumIdControl());
+			numMap.put("w:lvlOverride", new lvlOverrideControl());
 
-            listPicBulletMap = new Dictionary<string, Control>();
-            listPicBulletMap.Add("w:pict", new pictControl());
+            listPicBulletMap = new java.util.HashMap();
+            listPicBulletMap.put("w:pict", new pictControl(null));
 
-			listMap = new Dictionary<string, Control>();
-			listMap.Add("w:ilst", new ilstControl());
-			listMap.Add("w:lvlOverride", new lvlOverrideControl());
+			listMap = new java.util.HashMap();
+			listMap.put("w:ilst", new ilstControl(null));
+			listMap.put("w:lvlOverride", new lvlOverrideControl());
 
-			lvlOverrideMap = new Dictionary<string, Control>();
-			lvlOverrideMap.Add("w:startOverride", new startOverrideControl());
-			lvlOverrideMap.Add("w:lvl", new lvlControl());
+			lvlOverrideMap = new java.util.HashMap();
+			lvlOverrideMap.put("w:startOverride", new startOverrideControl(null));
+			lvlOverrideMap.put("w:lvl", new lvlControl());
 
 			// Several keys share one control type here. "w:multiLevelType" and "w:plt" both use
 			// pltControl. "w:numStyleLink" and "w:listStyleLink" both use listStyleLinkControl.
 			// Keep each pair pointing at the same type if either one changes.
-			listDefMap = new Dictionary<string, Control>();
-			listDefMap.Add("w:lvl", new lvlControl());
-			listDefMap.Add("w:multiLevelType", new pltControl());
-			listDefMap.Add("w:name", new list_nameControl());
-			listDefMap.Add("w:numStyleLink", new listStyleLinkControl());
-			listDefMap.Add("w:styleLink", new styleLinkControl());
-			listDefMap.Add("w:tmpl", new tmplControl());
-			listDefMap.Add("w:listStyleLink", new listStyleLinkControl());
-			listDefMap.Add("w:plt", new pltControl());
+			listDefMap = new java.util.HashMap();
+			listDefMap.put("w:lvl", new lvlControl());
+			listDefMap.put("w:multiLevelType", new pltControl(null));
+			listDefMap.put("w:name", new list_nameControl());
+			listDefMap.put("w:numStyleLink", new listStyleLinkControl());
+			listDefMap.put("w:styleLink", new styleLinkControl(null));
+			listDefMap.put("w:tmpl", new tmplControl());
+			listDefMap.put("w:listStyleLink", new listStyleLinkControl());
+			listDefMap.put("w:plt", new pltControl(null));
 
-			lvlMap = new Dictionary<string, Control>();
-			lvlMap.Add("w:isLgl", new isLglControl());
-			lvlMap.Add("w:lvlJc", new lvlJcControl());
-			lvlMap.Add("w:lvlRestart", new lvlRestartControl());
-			lvlMap.Add("w:lvlText", new lvlTextControl());
-			lvlMap.Add("w:numFmt", new numFmtControl());
-			lvlMap.Add("w:pPr", new pPrControl());
+			lvlMap = new java.util.HashMap();
+			lvlMap.put("w:isLgl", new isLglControl(null));
+			lvlMap.put("w:lvlJc", new lvlJcControl());
+			lvlMap.put("w:lvlRestart", new lvlRestartControl());
+			lvlMap.put("w:lvlText", new lvlTextControl());
+			lvlMap.put("w:numFmt", new numFmtControl(null));
+			lvlMap.put("w:pPr", new pPrControl(null));
 			// A level's paragraph style uses lvlpStyleControl rather than the pStyleControl used
 			// in pPrMap. The two element names are the same, but they are handled differently.
-			lvlMap.Add("w:pStyle", new lvlpStyleControl());
-			lvlMap.Add("w:rPr", new rPrControl());
-			lvlMap.Add("w:start", new startControl());
-			lvlMap.Add("w:suff", new suffControl());
-			lvlMap.Add("w:nfc", new nfcControl());
+			lvlMap.put("w:pStyle", new lvlpStyleControl());
+			lvlMap.put("w:rPr", new rPrControl(null));
+			lvlMap.put("w:start", new startControl(null));
+			lvlMap.put("w:suff", new suffControl(null));
+			lvlMap.put("w:nfc", new nfcControl(null));
                     
 
-			stylesMap = new Dictionary<string, Control>();
-			stylesMap.Add("w:style", new styleControl());
-			stylesMap.Add("w:docDefaults", new docDefaultsControl());
-			stylesMap.Add("w:latentStyles", new latentStylesControl());
+			stylesMap = new java.util.HashMap();
+			stylesMap.put("w:style", new styleControl(null));
+			stylesMap.put("w:docDefaults", new docDefaultsControl());
+			stylesMap.put("w:latentStyles", new latentStylesControl(null));
 
-			latentStylesMap = new Dictionary<string, Control>();
-			latentStylesMap.Add("w:lsdException", new lsdExceptionControl());
+			latentStylesMap = new java.util.HashMap();
+			latentStylesMap.put("w:lsdException", new lsdExceptionControl());
 
-			docDefaultsMap = new Dictionary<string, Control>();
-			docDefaultsMap.Add("w:rPrDefault", new rPrDefaultControl());
-			docDefaultsMap.Add("w:pPrDefault", new pPrDefaultControl());
+			docDefaultsMap = new java.util.HashMap();
+			docDefaultsMap.put("w:rPrDefault", new rPrDefaultControl(null));
+			docDefaultsMap.put("w:pPrDefault", new pPrDefaultControl(null));
 
-			styleMap = new Dictionary<string, Control>();
-			styleMap.Add("w:basedOn", new basedOnControl());
-			styleMap.Add("w:link", new linkControl());
-			styleMap.Add("w:locked", new lockedControl());
-			styleMap.Add("w:semiHidden", new semiHiddenControl());
-			styleMap.Add("w:unhideWhenUsed", new unhideWhenUsedControl());
-			styleMap.Add("w:name", new style_nameControl());
-			styleMap.Add("w:uiPriority", new style_uiPriorityControl());
-			styleMap.Add("w:pPr", new pPrControl());
-			styleMap.Add("w:rPr", new rPrControl());
-			styleMap.Add("w:tblPr", new tblPrControl());
+			styleMap = new java.util.HashMap();
+			styleMap.put("w:basedOn", new basedOnControl());
+			styleMap.put("w:link", new linkControl(null));
+			styleMap.put("w:locked", new lockedControl());
+			styleMap.put("w:semiHidden", new semiHiddenControl(null));
+			styleMap.put("w:unhideWhenUsed", new unhideWhenUsedControl());
+			styleMap.put("w:name", new style_nameControl(null));
+			styleMap.put("w:uiPriority", new style_uiPriorityControl(null));
+			styleMap.put("w:pPr", new pPrControl(null));
+			styleMap.put("w:rPr", new rPrControl(null));
+			styleMap.put("w:tblPr", new tblPrControl());
 			// Inside a style definition, "w:tcPr" goes to tbstyle_tcprControl, whose child map is
 			// tcprTbStyleMap. That map leaves out gridSpan, vMerge and cnfStyle, which tcPrMap
 			// does include.
-			styleMap.Add("w:tcPr", new tbstyle_tcprControl());
-			styleMap.Add("w:tblStylePr", new tblStylePrControl());
-			styleMap.Add("w:trPr", new trPrControl());
-            styleMap.Add("w:qFormat", new qFormatControl());
+			styleMap.put("w:tcPr", new tbstyle_tcprControl(null));
+			styleMap.put("w:tblStylePr", new tblStylePrControl());
+			styleMap.put("w:trPr", new trPrControl());
+            styleMap.put("w:qFormat", new qFormatControl(null));
 
 
 			// This is a subset of tcPrMap. Cell properties that only make sense on a real cell are
 			// not listed here.
-			tcprTbStyleMap = new Dictionary<string, Control>(); 
-			tcprTbStyleMap.Add("w:noWrap", new noWrapControl());
-			tcprTbStyleMap.Add("w:shd", new tc_shdControl());
-			tcprTbStyleMap.Add("w:tcBorders", new tcBordersControl());
-			tcprTbStyleMap.Add("w:tcFitText", new tcFitTextControl());
-			tcprTbStyleMap.Add("w:tcMar", new tcMarControl());
-			tcprTbStyleMap.Add("w:tcW", new tcWControl());
-			tcprTbStyleMap.Add("w:textDirection", new textDirectionControl());
-			tcprTbStyleMap.Add("w:vAlign", new vAlignControl());
+			tcprTbStyleMap = new java.util.HashMap(); 
+			tcprTbStyleMap.put("w:noWrap", new noWrapControl(null));
+			tcprTbStyleMap.put("w:shd", new tc_shdControl());
+			tcprTbStyleMap.put("w:tcBorders", new tcBordersControl(null));
+			tcprTbStyleMap.put("w:tcFitText", new tcFitTextControl(null));
+			tcprTbStyleMap.put("w:tcMar", new tcMarControl(null));
+			tcprTbStyleMap.put("w:tcW", new tcWControl(null));
+			tcprTbStyleMap.put("w:textDirection", new textDirectionControl());
+			tcprTbStyleMap.put("w:vAlign", new vAlignControl());
 
-			pPrMap = new Dictionary<string, Control>();
-			pPrMap.Add("w:bidi", new bidiControl());
-			pPrMap.Add("w:contextualSpacing", new contextualSpacingControl());
-			pPrMap.Add("w:ind", new indControl());
-			pPrMap.Add("w:jc", new para_jcControl());
-			pPrMap.Add("w:keepLines", new keepLinesControl());
-			pPrMap.Add("w:keepNext", new keepNextControl());
+			pPrMap = new java.util.HashMap();
+			pPrMap.put("w:bidi", new bidiControl(null));
+			pPrMap.put("w:contextualSpacing", new contextualSpacingControl());
+			pPrMap.put("w:ind", new indControl(null));
+			pPrMap.put("w:jc", new para_jcControl(null));
+			pPrMap.put("w:keepLines", new keepLinesControl(null));
+			pPrMap.put("w:keepNext", new keepNextControl(null));
 			// "w:listPr" and "w:numPr" are two routes to list membership. Their child maps both
 			// use ilvlControl, and both send the list id ("w:ilfo" or "w:numId") to ilfoControl.
-			pPrMap.Add("w:listPr", new listPrControl()); // Word 12
-			pPrMap.Add("w:mirrorIndents", new mirrorIndentsControl());
-			pPrMap.Add("w:numPr", new numPrControl());
-			pPrMap.Add("w:outlineLvl", new outlineLvlControl());
-			pPrMap.Add("w:pageBreakBefore", new pageBreakBeforeControl());
-			pPrMap.Add("w:pBdr", new pBdrControl());
-			pPrMap.Add("w:pStyle", new pStyleControl());
-			pPrMap.Add("w:rPr", new rPrControl());
-			pPrMap.Add("w:sectPr", new sectPrControl());
-			pPrMap.Add("w:shd", new para_shdControl());
-			pPrMap.Add("w:spacing", new spacingControl());
-			pPrMap.Add("w:tabs", new tabsControl());
-			pPrMap.Add("w:textAlignment", new textAlignmentControl());
-			pPrMap.Add("w:textboxTightWrap", new textboxTightWrapControl());
-			pPrMap.Add("w:widowControl", new widowControlControl());
+			pPrMap.put("w:listPr", new listPrControl()); // Word 12
+			pPrMap.put("w:mirrorIndents", new mirrorIndentsControl(null));
+			pPrMap.put("w:numPr", new numPrControl(null));
+			pPrMap.put("w:outlineLvl", new outlineLvlControl(null));
+			pPrMap.put("w:pageBreakBefore", new pageBreakBeforeControl(null));
+			pPrMap.put("w:pBdr", new pBdrControl(null));
+			pPrMap.put("w:pStyle", new pStyleControl(null));
+			pPrMap.put("w:rPr", new rPrControl(null));
+			pPrMap.put("w:sectPr", new sectPrControl(null));
+			pPrMap.put("w:shd", new para_shdControl(null));
+			pPrMap.put("w:spacing", new spacingControl());
+			pPrMap.put("w:tabs", new tabsControl());
+			pPrMap.put("w:textAlignment", new textAlignmentControl());
+			pPrMap.put("w:textboxTightWrap", new textboxTightWrapControl());
+			pPrMap.put("w:widowControl", new widowControlControl());
 
 			// "w:numId" is deliberately mapped to ilfoControl, so a numbering id is read through
 			// the same path as the id in listPrMap.
-			numPrMap = new Dictionary<string, Control>();
-			numPrMap.Add("w:ilvl", new ilvlControl());
-			numPrMap.Add("w:numId", new ilfoControl());
+			numPrMap = new java.util.HashMap();
+			numPrMap.put("w:ilvl", new ilvlControl(null));
+			numPrMap.put("w:numId", new ilfoControl(null));
 
-			listPrMap = new Dictionary<string, Control>();
-			listPrMap.Add("w:ilvl", new ilvlControl());
-			listPrMap.Add("w:ilfo", new ilfoControl());
+			listPrMap = new java.util.HashMap();
+			listPrMap.put("w:ilvl", new ilvlControl(null));
+			listPrMap.put("w:ilfo", new ilfoControl(null));
 
-			pBdrMap = new Dictionary<string, Control>();
-			pBdrMap.Add("w:top", new bdr_topControl());
-			pBdrMap.Add("w:left", new bdr_leftControl());
-			pBdrMap.Add("w:bottom", new bdr_bottomControl());
-			pBdrMap.Add("w:right", new bdr_rightControl());
-			pBdrMap.Add("w:between", new bdr_betweenControl());
-			pBdrMap.Add("w:insideH", new insideHControl());
-			pBdrMap.Add("w:insideV", new insideVControl());
+			pBdrMap = new java.util.HashMap();
+			pBdrMap.put("w:top", new bdr_topControl(null));
+			pBdrMap.put("w:left", new bdr_leftControl(null));
+			pBdrMap.put("w:bottom", new bdr_bottomControl(null));
+			pBdrMap.put("w:right", new bdr_rightControl(null));
+			pBdrMap.put("w:between", new bdr_betweenControl(null));
+			pBdrMap.put("w:insideH", new insideHControl(null));
+			pBdrMap.put("w:insideV", new insideVControl(null));
 
-			tabsMap = new Dictionary<string, Control>();
-			tabsMap.Add("w:tab", new tabs_tabControl());
+			tabsMap = new java.util.HashMap();
+			tabsMap.put("w:tab", new tabs_tabControl());
 
 			// Several keys are paired aliases sharing one control type. "w:bCs" goes with
 			// "w:b-cs", "w:iCs" with "w:i-cs", and "w:szCs" with "w:sz-cs". "w:hidden" and
 			// "w:vanish" both use vanishControl. When changing one key of a pair, change the other
 			// as well.
-			rPrMap = new Dictionary<string, Control>();
-			rPrMap.Add("w:b", new bControl());
-			rPrMap.Add("w:bCs", new bcsControl());
-            rPrMap.Add("w:b-cs", new bcsControl());
-			rPrMap.Add("w:bdr", new bdrControl());
-			rPrMap.Add("w:caps", new capsControl());
-			rPrMap.Add("w:color", new colorControl());
-			rPrMap.Add("w:cs", new csControl());
-			rPrMap.Add("w:dstrike", new dstrikeControl());
-			rPrMap.Add("w:emboss", new embossControl());
-			rPrMap.Add("w:fitText", new fitTextControl());
+			rPrMap = new java.util.HashMap();
+			rPrMap.put("w:b", new bControl());
+			rPrMap.put("w:bCs", new bcsControl());
+            rPrMap.put("w:b-cs", new bcsControl());
+			rPrMap.put("w:bdr", new bdrControl(null));
+			rPrMap.put("w:caps", new capsControl(null));
+			rPrMap.put("w:color", new colorControl());
+			rPrMap.put("w:cs", new csControl());
+			rPrMap.put("w:dstrike", new dstrikeControl(null));
+			rPrMap.put("w:emboss", new embossControl(null));
+			rPrMap.put("w:fitText", new fitTextControl());
 			// This key uses the "wx" prefix, unlike its neighbours. It is the only run property
 			// here that is not under "w:".
-			rPrMap.Add("wx:font", new wxfontControl());
-			rPrMap.Add("w:hidden", new vanishControl());
-			rPrMap.Add("w:highlight", new highlightControl());
-            rPrMap.Add("w:i", new iControl());
-			rPrMap.Add("w:iCs", new icsControl());
-            rPrMap.Add("w:i-cs", new icsControl());
-			rPrMap.Add("w:imprint", new imprintControl());
-			rPrMap.Add("w:kern", new kernControl());
-			rPrMap.Add("w:lang", new langControl());
-			rPrMap.Add("w:outline", new outlineControl());
-			rPrMap.Add("w:position", new positionControl());
-			rPrMap.Add("w:rFonts", new rFontsControl());
-			rPrMap.Add("w:rStyle", new rStyleControl());
-			rPrMap.Add("w:rtl", new rtlControl());
-			rPrMap.Add("w:shadow", new shadowControl());
-			rPrMap.Add("w:shd", new char_shdControl());
-			rPrMap.Add("w:smallCaps", new smallCapsControl());
-			rPrMap.Add("w:spacing", new rPr_spacingControl());
-			rPrMap.Add("w:strike", new strikeControl());
-			rPrMap.Add("w:sz", new szControl());
-            rPrMap.Add("w:sz-cs", new szcsControl());
-			rPrMap.Add("w:szCs", new szcsControl());
-			rPrMap.Add("w:u", new uControl());
-            rPrMap.Add("w:vanish", new vanishControl());
-			rPrMap.Add("w:vertAlign", new vertAlignControl());
-			rPrMap.Add("w:w", new wControl());
+			rPrMap.put("wx:font", new wxfontControl());
+			rPrMap.put("w:hidden", new vanishControl());
+			rPrMap.put("w:highlight", new highlightControl(null));
+            rPrMap.put("w:i", new iControl(null));
+			rPrMap.put("w:iCs", new icsControl(null));
+            rPrMap.put("w:i-cs", new icsControl(null));
+			rPrMap.put("w:imprint", new imprintControl(null));
+			rPrMap.put("w:kern", new kernControl(null));
+			rPrMap.put("w:lang", new langControl(null));
+			rPrMap.put("w:outline", new outlineControl(null));
+			rPrMap.put("w:position", new positionControl(null));
+			rPrMap.put("w:rFonts", new rFontsControl(null));
+			rPrMap.put("w:rStyle", new rStyleControl(null));
+			rPrMap.put("w:rtl", new rtlControl(null));
+			rPrMap.put("w:shadow", new shadowControl());
+			rPrMap.put("w:shd", new char_shdControl(null));
+			rPrMap.put("w:smallCaps", new smallCapsControl());
+			rPrMap.put("w:spacing", new rPr_spacingControl(null));
+			rPrMap.put("w:strike", new strikeControl(null));
+			rPrMap.put("w:sz", new szControl(null));
+            rPrMap.put("w:sz-cs", new szcsControl());
+			rPrMap.put("w:szCs", new szcsControl());
+			rPrMap.put("w:u", new uControl());
+            rPrMap.put("w:vanish", new vanishControl());
+			rPrMap.put("w:vertAlign", new vertAlignControl());
+			rPrMap.put("w:w", new wControl());
 
 			// Some entries in this map use control classes without the Control suffix. They are
 			// registered the same way as the others.
-			docPrMap = new Dictionary<string, Control>();
-			docPrMap.Add("w:attachedTemplate", new attachedTemplateControl());
-			docPrMap.Add("w:autoHyphenation", new autoHyphenation());
-			docPrMap.Add("w:bordersDoNotSurroundFooter", new bordersDoNotSurroundFooter());
-			docPrMap.Add("w:bordersDoNotSurroundHeader", new bordersDoNotSurroundHeader());
-			docPrMap.Add("w:clrSchemeMapping", new clrSchemeMappingControl());
-			docPrMap.Add("w:compat", new compatControl());
-			docPrMap.Add("w:consecutiveHyphenLimit", new consecutiveHyphenLimit());
-			docPrMap.Add("w:defaultTabStop", new defaultTabStopControl());
-			docPrMap.Add("w:displayBackgroundShape", new displayBackgroundShapeControl());
-			docPrMap.Add("w:documentProtection", new documentProtectionControl());
-			docPrMap.Add("w:docVars", new docVarsControl());
-			docPrMap.Add("w:doNotHyphenateCaps", new doNotHyphenateCaps());
-			docPrMap.Add("w:evenAndOddHeaders", new evenAndOddHeadersControl());
-			docPrMap.Add("w:footnotePr", new footnotePrControl());
-			docPrMap.Add("w:hyphenationZone", new hyphenationZone());
-			docPrMap.Add("w:mirrorMargins", new mirrorMarginsControl());
-			docPrMap.Add("w:trackRevisions", new trackRevisionsControl());
+			docPrMap = new java.util.HashMap();
+			docPrMap.put("w:attachedTemplate", new attachedTemplateControl());
+			docPrMap.put("w:autoHyphenation", new autoHyphenation());
+			docPrMap.put("w:bordersDoNotSurroundFooter", new bordersDoNotSurroundFooter());
+			docPrMap.put("w:bordersDoNotSurroundHeader", new bordersDoNotSurroundHeader());
+			docPrMap.put("w:clrSchemeMapping", new clrSchemeMappingControl(null));
+			docPrMap.put("w:compat", new compatControl());
+			docPrMap.put("w:consecutiveHyphenLimit", new consecutiveHyphenLimit());
+			docPrMap.put("w:defaultTabStop", new defaultTabStopControl());
+			docPrMap.put("w:displayBackgroundShape", new displayBackgroundShapeControl());
+			docPrMap.put("w:documentProtection", new documentProtectionControl());
+			docPrMap.put("w:docVars", new docVarsControl());
+			docPrMap.put("w:doNotHyphenateCaps", new doNotHyphenateCaps());
+			docPrMap.put("w:evenAndOddHeaders", new evenAndOddHeadersControl(null));
+			docPrMap.put("w:footnotePr", new footnotePrControl(null));
+			docPrMap.put("w:hyphenationZone", new hyphenationZone());
+			docPrMap.put("w:mirrorMargins", new mirrorMarginsControl(null));
+			docPrMap.put("w:trackRevisions", new trackRevisionsControl());
 
 			// The same "w:footnotePr" element can appear in both document settings and section
 			// properties. Both parents register footnotePrControl, and both lead to this map.
-			footnotePrMap = new Dictionary<string, Control>();
-			footnotePrMap.Add("w:footnote", new footnote_footnoteControl());
-			footnotePrMap.Add("w:numFmt", new footnote_numFmtControl());
-			footnotePrMap.Add("w:numRestart", new footnote_numRestartControl());
-			footnotePrMap.Add("w:numStart", new footnote_numStartControl());
-			footnotePrMap.Add("w:pos", new footnote_posControl());
+			footnotePrMap = new java.util.HashMap();
+			footnotePrMap.put("w:footnote", new footnote_footnoteControl(null));
+			footnotePrMap.put("w:numFmt", new footnote_numFmtControl(null));
+			footnotePrMap.put("w:numRestart", new footnote_numRestartControl(null));
+			footnotePrMap.put("w:numStart", new footnote_numStartControl(null));
+			footnotePrMap.put("w:pos", new footnote_posControl(null));
 
-			docVarsMap = new Dictionary<string, Control>();
-			docVarsMap.Add("w:docVar", new docVarControl());
+			docVarsMap = new java.util.HashMap();
+			docVarsMap.put("w:docVar", new docVarControl());
 
-			compatMap = new Dictionary<string, Control>();
-			compatMap.Add("w:doNotUseIndentAsNumberingTabStop", new doNotUseIndentAsNumberingTabStopControl());
-            compatMap.Add("w:doNotUseHTMLParagraphAutoSpacing", new doNotUseHTMLParagraphAutoSpacing());
-			compatMap.Add("w:noColumnBalance", new noColumnBalanceControl());
-			compatMap.Add("w:compatSetting", new compatSettingControl());
+			compatMap = new java.util.HashMap();
+			compatMap.put("w:doNotUseIndentAsNumberingTabStop", new doNotUseIndentAsNumberingTabStopControl());
+            compatMap.put("w:doNotUseHTMLParagraphAutoSpacing", new doNotUseHTMLParagraphAutoSpacing());
+			compatMap.put("w:noColumnBalance", new noColumnBalanceControl(null));
+			compatMap.put("w:compatSetting", new compatSettingControl());
 
 			// footnotesMap holds the footnote elements themselves. footnotePrMap, above, holds
 			// footnote settings. The two share the "w:footnote" key but use different controls.
-			footnotesMap = new Dictionary<string, Control>();
-			footnotesMap.Add("w:footnote", new footnoteControl());
+			footnotesMap = new java.util.HashMap();
+			footnotesMap.put("w:footnote", new footnoteControl(null));
 
 			// The content allowed in a footnote mirrors bodyMap, minus section properties,
 			// permission ranges and nested bodies.
-			footnoteMap = new Dictionary<string, Control>();
-			footnoteMap.Add("w:p", new pControl());
-			footnoteMap.Add("w:sdt", new sdtControl()); // Word 12
-			footnoteMap.Add("aml:annotation", new annotationControl());
-            footnoteMap.Add("w:bookmarkStart", new bookmarkStartControl());
-            footnoteMap.Add("w:bookmarkEnd", new bookmarkEndControl());
-            footnoteMap.Add("w:tbl", new tblControl());
+			footnoteMap = new java.util.HashMap();
+			footnoteMap.put("w:p", new pControl(null));
+			footnoteMap.put("w:sdt", new sdtControl(null)); // Word 12
+			footnoteMap.put("aml:annotation", new annotationControl());
+            footnoteMap.put("w:bookmarkStart", new bookmarkStartControl());
+            footnoteMap.put("w:bookmarkEnd", new bookmarkEndControl());
+            footnoteMap.put("w:tbl", new tblControl());
 
 			// bodyMap maps "w:body" to itself, so a body nested inside a body is parsed with this
 			// same map.
-			bodyMap = new Dictionary<string, Control>();
-			bodyMap.Add("w:p", new pControl());
-			bodyMap.Add("w:sdt", new sdtControl()); // Word 12
-			bodyMap.Add("aml:annotation", new annotationControl());
-            bodyMap.Add("w:bookmarkStart", new bookmarkStartControl());
-            bodyMap.Add("w:bookmarkEnd", new bookmarkEndControl());
+			bodyMap = new java.util.HashMap();
+			bodyMap.put("w:p", new pControl(null));
+			bodyMap.put("w:sdt", new sdtControl(null)); // Word 12
+			bodyMap.put("aml:annotation", new annotationControl());
+            bodyMap.put("w:bookmarkStart", new bookmarkStartControl());
+            bodyMap.put("w:bookmarkEnd", new bookmarkEndControl());
             // Permission markers use a separate control type for each container: body_, p_, tbl_,
             // tr_ and tc_. Each container's own map picks the right one.
-            bodyMap.Add("w:permStart", new body_permStartControl());
-            bodyMap.Add("w:permEnd", new body_permEndControl());
-            bodyMap.Add("w:tbl", new tblControl());
-			bodyMap.Add("w:sectPr", new sectPrControl());
-			bodyMap.Add("w:body", new bodyControl());
+            bodyMap.put("w:permStart", new body_permStartControl());
+            bodyMap.put("w:permEnd", new body_permEndControl());
+            bodyMap.put("w:tbl", new tblControl());
+			bodyMap.put("w:sectPr", new sectPrControl(null));
+			bodyMap.put("w:body", new bodyControl());
 
-			pMap = new Dictionary<string, Control>();
-			pMap.Add("w:pPr", new pPrControl());
-			pMap.Add("w:r", new rControl());
-			pMap.Add("w:sdt", new sdtControl()); // Word 12
-			pMap.Add("w:fldSimple", new fldSimpleControl());
-			pMap.Add("w:hlink", new hlinkControl());
-			pMap.Add("w:hyperlink", new hyperlinkControl());
-			pMap.Add("aml:annotation", new annotationControl());
-            pMap.Add("w:bookmarkStart", new bookmarkStartControl());
-            pMap.Add("w:bookmarkEnd", new bookmarkEndControl());
-            pMap.Add("w:permStart", new p_permStartControl());
-            pMap.Add("w:permEnd", new p_permEndControl());
+			pMap = new java.util.HashMap();
+			pMap.put("w:pPr", new pPrControl(null));
+			pMap.put("w:r", new rControl(null));
+			pMap.put("w:sdt", new sdtControl(null)); // Word 12
+			pMap.put("w:fldSimple", new fldSimpleControl());
+			pMap.put("w:hlink", new hlinkControl(null));
+			pMap.put("w:hyperlink", new hyperlinkControl(null));
+			pMap.put("aml:annotation", new annotationControl());
+            pMap.put("w:bookmarkStart", new bookmarkStartControl());
+            pMap.put("w:bookmarkEnd", new bookmarkEndControl());
+            pMap.put("w:permStart", new p_permStartControl(null));
+            pMap.put("w:permEnd", new p_permEndControl(null));
 
-			sdtMap = new Dictionary<string, Control>();
+			sdtMap = new java.util.HashMap();
 			// Only the tag and the plain-text flag of a content control's properties are
 			// recognised. Every other child of "w:sdtPr" has no entry here.
-			sdtMap.Add("w:sdtPr", new sdtPrControl());
-			sdtMap.Add("w:sdtEndPr", new sdtEndPrControl());
-			sdtMap.Add("w:sdtContent", new sdtContentControl());
+			sdtMap.put("w:sdtPr", new sdtPrControl(null));
+			sdtMap.put("w:sdtEndPr", new sdtEndPrControl(null));
+			sdtMap.put("w:sdtContent", new sdtContentControl(null));
 
-			sdtPrMap = new Dictionary<string, Control>();
-			sdtPrMap.Add("w:tag", new tagControl());
-			sdtPrMap.Add("w:text", new sdtPrTextControl());
+			sdtPrMap = new java.util.HashMap();
+			sdtPrMap.put("w:tag", new tagControl());
+			sdtPrMap.put("w:text", new sdtPrTextControl(null));
 
-			rMap = new Dictionary<string, Control>();
+			rMap = new java.util.HashMap();
 			// "mc:AlternateContent" is given a Choice and a Fallback through alternateContentMap.
-			rMap.Add("mc:AlternateContent", new AlternateContentControl());			
-			rMap.Add("w:br", new brControl());
-			rMap.Add("w:continuationSeparator", new continuationSeparatorControl());
-			rMap.Add("w:drawing", new drawingControl());
-			rMap.Add("w:fldChar", new fldCharControl());	
-			rMap.Add("w:footnoteRef", new footnoteRefControl());
-			rMap.Add("w:footnoteReference", new footnoteReferenceControl());
-			rMap.Add("w:instrText", new instrTextControl());
-			rMap.Add("w:noBreakHyphen", new noBreakHyphenControl());
-			rMap.Add("w:object", new objectControl()); // olePackage in word12
-			rMap.Add("w:pict", new pictControl()); // movie inserts show up as this
-			rMap.Add("w:ptab", new ptabControl());
-			rMap.Add("w:rPr", new rPrControl());
-			rMap.Add("w:separator", new separatorControl());
-			rMap.Add("w:softHyphen", new softHyphenControl());
-			rMap.Add("w:sym", new symControl());
-			rMap.Add("w:t", new tControl());
-			rMap.Add("w:tab", new r_tabControl());
+			rMap.put("mc:AlternateContent", new AlternateContentControl());			
+			rMap.put("w:br", new brControl());
+			rMap.put("w:continuationSeparator", new continuationSeparatorControl());
+			rMap.put("w:drawing", new drawingControl());
+			rMap.put("w:fldChar", new fldCharControl());	
+			rMap.put("w:footnoteRef", new footnoteRefControl(null));
+			rMap.put("w:footnoteReference", new footnoteReferenceControl(null));
+			rMap.put("w:instrText", new instrTextControl(null));
+			rMap.put("w:noBreakHyphen", new noBreakHyphenControl(null));
+			rMap.put("w:object", new objectControl(null)); // olePackage in word12
+			rMap.put("w:pict", new pictControl(null)); // movie inserts show up as this
+			rMap.put("w:ptab", new ptabControl(null));
+			rMap.put("w:rPr", new rPrControl(null));
+			rMap.put("w:separator", new separatorControl(null));
+			rMap.put("w:softHyphen", new softHyphenControl());
+			rMap.put("w:sym", new symControl(null));
+			rMap.put("w:t", new tControl(null));
+			rMap.put("w:tab", new r_tabControl(null));
 
-			fldCharMap = new Dictionary<string, Control>();
-			fldCharMap.Add("w:ffData", new ffDataControl());
+			fldCharMap = new java.util.HashMap();
+			fldCharMap.put("w:ffData", new ffDataControl());
 
-			objectMap = new Dictionary<string, Control>();
-			objectMap.Add("v:shape", new shapeControl());
-			objectMap.Add("o:OLEObject", new OLEObjectControl());
+			objectMap = new java.util.HashMap();
+			objectMap.put("v:shape", new shapeControl());
+			objectMap.put("o:OLEObject", new OLEObjectControl(null));
 
-			drawingMap = new Dictionary<string, Control>();
-			drawingMap.Add("wp:inline", new inlineControl());
-			drawingMap.Add("wp:anchor", new anchorControl());
+			drawingMap = new java.util.HashMap();
+			drawingMap.put("wp:inline", new inlineControl(null));
+			drawingMap.put("wp:anchor", new anchorControl());
 
-			inlineMap = new Dictionary<string, Control>();
-			inlineMap.Add("wp:effectExtent", new effectExtentControl());
-			inlineMap.Add("wp:extent", new extentControl());
+			inlineMap = new java.util.HashMap();
+			inlineMap.put("wp:effectExtent", new effectExtentControl(null));
+			inlineMap.put("wp:extent", new extentControl(null));
 			// Both inline and anchored drawings route "wp:docPr" to bitmap_docPrControl. Its
 			// alt-text extension chain runs through wpDocPrMap, then aExtLstMap, then aExtMap.
-			inlineMap.Add("wp:docPr", new bitmap_docPrControl());
-			inlineMap.Add("a:graphic", new graphicControl());
+			inlineMap.put("wp:docPr", new bitmap_docPrControl(null));
+			inlineMap.put("a:graphic", new graphicControl(null));
 
 			// An anchored drawing has everything an inline one has, plus position, wrap and frame
 			// properties. Keep effectExtent, extent, docPr and graphic the same in both maps.
-			anchorMap = new Dictionary<string, Control>();
-			anchorMap.Add("wp:simplePos", new simplePosControl());
-			anchorMap.Add("wp:positionH", new positionHControl());
-			anchorMap.Add("wp:positionV", new positionVControl());
-			anchorMap.Add("wp:effectExtent", new effectExtentControl());
-			anchorMap.Add("wp:extent", new extentControl());
-			anchorMap.Add("wp:wrapNone", new wrapNoneControl());
-			anchorMap.Add("wp:wrapSquare", new wrapSquareControl());
-			anchorMap.Add("wp:wrapThrough", new wrapThroughControl());
-			anchorMap.Add("wp:wrapTight", new wrapTightControl());
-			anchorMap.Add("wp:wrapTopAndBottom", new wrapTopAndBottomControl());
-			anchorMap.Add("wp:docPr", new bitmap_docPrControl());
-			anchorMap.Add("wp:cNvGraphicFramePr", new cNvGraphicFramePrControl());
-			anchorMap.Add("a:graphic", new graphicControl());
+			anchorMap = new java.util.HashMap();
+			anchorMap.put("wp:simplePos", new simplePosControl());
+			anchorMap.put("wp:positionH", new positionHControl(null));
+			anchorMap.put("wp:positionV", new positionVControl(null));
+			anchorMap.put("wp:effectExtent", new effectExtentControl(null));
+			anchorMap.put("wp:extent", new extentControl(null));
+			anchorMap.put("wp:wrapNone", new wrapNoneControl());
+			anchorMap.put("wp:wrapSquare", new wrapSquareControl());
+			anchorMap.put("wp:wrapThrough", new wrapThroughControl());
+			anchorMap.put("wp:wrapTight", new wrapTightControl());
+			anchorMap.put("wp:wrapTopAndBottom", new wrapTopAndBottomControl());
+			anchorMap.put("wp:docPr", new bitmap_docPrControl(null));
+			anchorMap.put("wp:cNvGraphicFramePr", new cNvGraphicFramePrControl(null));
+			anchorMap.put("a:graphic", new graphicControl(null));
 
-			wpDocPrMap = new Dictionary<string, Control>();
-			wpDocPrMap.Add("a:extLst", new bitMapAExtLstControl());
+			wpDocPrMap = new java.util.HashMap();
+			wpDocPrMap.put("a:extLst", new bitMapAExtLstControl(null));
 
-			aExtLstMap = new Dictionary<string, Control>();
-			aExtLstMap.Add("a:ext", new bitMapAExtControl());
+			aExtLstMap = new java.util.HashMap();
+			aExtLstMap.put("a:ext", new bitMapAExtControl(null));
 
-			aExtMap = new Dictionary<string, Control>();
-			aExtMap.Add("adec:decorative", new adecDecorativeControl());
+			aExtMap = new java.util.HashMap();
+			aExtMap.put("adec:decorative", new adecDecorativeControl());
 
-			positionHMap = new Dictionary<string, Control>();
-			positionHMap.Add("wp:posOffset", new positionH_posOffsetControl());
-			positionHMap.Add("wp:align", new positionH_alignControl());
+			positionHMap = new java.util.HashMap();
+			positionHMap.put("wp:posOffset", new positionH_posOffsetControl(null));
+			positionHMap.put("wp:align", new positionH_alignControl(null));
 
-			positionVMap = new Dictionary<string, Control>();
-			positionVMap.Add("wp:posOffset", new positionV_posOffsetControl());
-			positionVMap.Add("wp:align", new positionV_alignControl());
+			positionVMap = new java.util.HashMap();
+			positionVMap.put("wp:posOffset", new positionV_posOffsetControl(null));
+			positionVMap.put("wp:align", new positionV_alignControl(null));
 
-			graphicMap = new Dictionary<string, Control>();
-			graphicMap.Add("a:graphicData", new graphicDataControl());
+			graphicMap = new java.util.HashMap();
+			graphicMap.put("a:graphicData", new graphicDataControl(null));
 
 			// One graphicData element may hold a picture, a chart, a diagram reference, a shape or
 			// a group. Each of these gets its own control.
-			graphicDataMap = new Dictionary<string, Control>();
-			graphicDataMap.Add("pic:pic", new picControl());
-			graphicDataMap.Add("c:chart", new chartControl());
-			graphicDataMap.Add("dgm:relIds", new chartDgmRelIdsControl());
-			graphicDataMap.Add("wps:wsp", new wspControl());
-            graphicDataMap.Add("wpg:wgp", new wgpControl());
+			graphicDataMap = new java.util.HashMap();
+			graphicDataMap.put("pic:pic", new picControl(null));
+			graphicDataMap.put("c:chart", new chartControl(null));
+			graphicDataMap.put("dgm:relIds", new chartDgmRelIdsControl(null));
+			graphicDataMap.put("wps:wsp", new wspControl());
+            graphicDataMap.put("wpg:wgp", new wgpControl());
 
-			picMap = new Dictionary<string, Control>();
-			picMap.Add("pic:nvPicPr", new nvPicPrControl());
-			picMap.Add("pic:blipFill", new blipFillControl());
-			picMap.Add("pic:spPr", new spPrControl());
+			picMap = new java.util.HashMap();
+			picMap.put("pic:nvPicPr", new nvPicPrControl(null));
+			picMap.put("pic:blipFill", new blipFillControl());
+			picMap.put("pic:spPr", new spPrControl());
 
-			nvPicPrMap = new Dictionary<string, Control>();
-			nvPicPrMap.Add("pic:cNvPr", new cNvPrControl());
+			nvPicPrMap = new java.util.HashMap();
+			nvPicPrMap.put("pic:cNvPr", new cNvPrControl());
 
-			blipFillMap = new Dictionary<string, Control>();
-			blipFillMap.Add("a:blip", new blipControl());
-			blipFillMap.Add("a:srcRect", new srcRectControl());
-			blipFillMap.Add("a:stretch", new stretchControl());
+			blipFillMap = new java.util.HashMap();
+			blipFillMap.put("a:blip", new blipControl(null));
+			blipFillMap.put("a:srcRect", new srcRectControl(null));
+			blipFillMap.put("a:stretch", new stretchControl(null));
 
-			stretchMap = new Dictionary<string, Control>();
-			stretchMap.Add("a:fillRect", new fillRectControl());
+			stretchMap = new java.util.HashMap();
+			stretchMap.put("a:fillRect", new fillRectControl());
 
 			// VML pictures can hold their image data either directly under "w:pict" or under
 			// "v:shape". For that reason, binDataControl is registered in both maps.
-			pictMap = new Dictionary<string, Control>();
-			pictMap.Add("w:binData", new binDataControl());
-			pictMap.Add("v:shape", new shapeControl());
+			pictMap = new java.util.HashMap();
+			pictMap.put("w:binData", new binDataControl(null));
+			pictMap.put("v:shape", new shapeControl());
 
-			shapeMap = new Dictionary<string, Control>();
-			shapeMap.Add("w:binData", new binDataControl());
-			shapeMap.Add("v:imagedata", new imagedataControl());
-			shapeMap.Add("v:stroke", new strokeControl());
-			shapeMap.Add("v:textbox", new textboxControl());
-			shapeMap.Add("w10:wrap", new wrapControl());
+			shapeMap = new java.util.HashMap();
+			shapeMap.put("w:binData", new binDataControl(null));
+			shapeMap.put("v:imagedata", new imagedataControl(null));
+			shapeMap.put("v:stroke", new strokeControl(null));
+			shapeMap.put("v:textbox", new textboxControl());
+			shapeMap.put("w10:wrap", new wrapControl());
 
-			textboxMap = new Dictionary<string, Control>();
-			textboxMap.Add("w:txbxContent", new txbxContentControl());
+			textboxMap = new java.util.HashMap();
+			textboxMap.put("w:txbxContent", new txbxContentControl());
 
-			tblMap = new Dictionary<string, Control>();
-			tblMap.Add("w:tblPr", new tblPrControl());
-			tblMap.Add("w:tblGrid", new tblGridControl());
-			tblMap.Add("w:tr", new trControl());
-			tblMap.Add("w:bookmarkStart", new bookmarkStartControl());
-			tblMap.Add("w:bookmarkEnd", new bookmarkEndControl());
-			tblMap.Add("w:permStart", new tbl_permStartControl());
-			tblMap.Add("w:permEnd", new tbl_permEndControl());
+			tblMap = new java.util.HashMap();
+			tblMap.put("w:tblPr", new tblPrControl());
+			tblMap.put("w:tblGrid", new tblGridControl());
+			tblMap.put("w:tr", new trControl());
+			tblMap.put("w:bookmarkStart", new bookmarkStartControl());
+			tblMap.put("w:bookmarkEnd", new bookmarkEndControl());
+			tblMap.put("w:permStart", new tbl_permStartControl(null));
+			tblMap.put("w:permEnd", new tbl_permEndControl(null));
 
-			tblPrMap = new Dictionary<string, Control>();
-			tblPrMap.Add("w:bidiVisual", new bidiVisualControl());
-			tblPrMap.Add("w:jc", new tbl_jcControl());
-			tblPrMap.Add("w:shd", new tbl_shdControl());
-			tblPrMap.Add("w:tblBorders", new tblBordersControl());
-			tblPrMap.Add("w:tblCellMar", new tblCellMarControl());
-			tblPrMap.Add("w:tblCellSpacing", new tblCellSpacingControl());
-			tblPrMap.Add("w:tblInd", new tblIndControl());
-			tblPrMap.Add("w:tblLayout", new tblLayoutControl());
-			tblPrMap.Add("w:tblLook", new tblLookControl());
-			tblPrMap.Add("w:tblOverlap", new tblOverlapControl());
-			tblPrMap.Add("w:tblpPr", new tblpPrControl());
-			tblPrMap.Add("w:tblStyle", new tblStyleControl());
-			tblPrMap.Add("w:tblStyleColBandSize", new tblStyleColBandSizeControl());
-			tblPrMap.Add("w:tblStyleRowBandSize", new tblStyleRowBandSizeControl());
-			tblPrMap.Add("w:tblW", new tblWControl());
+			tblPrMap = new java.util.HashMap();
+			tblPrMap.put("w:bidiVisual", new bidiVisualControl(null));
+			tblPrMap.put("w:jc", new tbl_jcControl());
+			tblPrMap.put("w:shd", new tbl_shdControl(null));
+			tblPrMap.put("w:tblBorders", new tblBordersControl());
+			tblPrMap.put("w:tblCellMar", new tblCellMarControl());
+			tblPrMap.put("w:tblCellSpacing", new tblCellSpacingControl());
+			tblPrMap.put("w:tblInd", new tblIndControl());
+			tblPrMap.put("w:tblLayout", new tblLayoutControl());
+			tblPrMap.put("w:tblLook", new tblLookControl());
+			tblPrMap.put("w:tblOverlap", new tblOverlapControl());
+			tblPrMap.put("w:tblpPr", new tblpPrControl());
+			tblPrMap.put("w:tblStyle", new tblStyleControl());
+			tblPrMap.put("w:tblStyleColBandSize", new tblStyleColBandSizeControl());
+			tblPrMap.put("w:tblStyleRowBandSize", new tblStyleRowBandSizeControl());
+			tblPrMap.put("w:tblW", new tblWControl());
 
-			tblStylePrMap = new Dictionary<string, Control>();
-			tblStylePrMap.Add("w:tblPr", new tblPrControl());
-			tblStylePrMap.Add("w:trPr", new trPrControl());
-			tblStylePrMap.Add("w:tcPr", new tblStyles_tcPrControl());
-			tblStylePrMap.Add("w:pPr", new pPrControl());
-			tblStylePrMap.Add("w:rPr", new rPrControl());
+			tblStylePrMap = new java.util.HashMap();
+			tblStylePrMap.put("w:tblPr", new tblPrControl());
+			tblStylePrMap.put("w:trPr", new trPrControl());
+			tblStylePrMap.put("w:tcPr", new tblStyles_tcPrControl());
+			tblStylePrMap.put("w:pPr", new pPrControl(null));
+			tblStylePrMap.put("w:rPr", new rPrControl(null));
 
-			tblCellMarMap = new Dictionary<string, Control>();
-			tblCellMarMap.Add("w:top", new tbl_topControl());
-			tblCellMarMap.Add("w:left", new tbl_leftControl());
-			tblCellMarMap.Add("w:bottom", new tbl_bottomControl());
-			tblCellMarMap.Add("w:right", new tbl_rightControl());
+			tblCellMarMap = new java.util.HashMap();
+			tblCellMarMap.put("w:top", new tbl_topControl(null));
+			tblCellMarMap.put("w:left", new tbl_leftControl());
+			tblCellMarMap.put("w:bottom", new tbl_bottomControl());
+			tblCellMarMap.put("w:right", new tbl_rightControl(null));
 
-			tblGridMap = new Dictionary<string, Control>();
-			tblGridMap.Add("w:gridCol", new gridColControl());
+			tblGridMap = new java.util.HashMap();
+			tblGridMap.put("w:gridCol", new gridColControl(null));
 
-			trMap = new Dictionary<string, Control>();
-			trMap.Add("w:tblPrEx", new tblPrExControl());
-			trMap.Add("w:trPr", new trPrControl());
-			trMap.Add("w:tc", new tcControl());
-			trMap.Add("w:permStart", new tr_permStartControl());
-			trMap.Add("w:permEnd", new tr_permEndControl());
-			trMap.Add("w:sdt", new sdtControl()); // Word 12
+			trMap = new java.util.HashMap();
+			trMap.put("w:tblPrEx", new tblPrExControl());
+			trMap.put("w:trPr", new trPrControl());
+			trMap.put("w:tc", new tcControl(null));
+			trMap.put("w:permStart", new tr_permStartControl());
+			trMap.put("w:permEnd", new tr_permEndControl());
+			trMap.put("w:sdt", new sdtControl(null)); // Word 12
 
-			trPrMap = new Dictionary<string, Control>();
-			trPrMap.Add("w:cantSplit", new cantSplitControl());
-			trPrMap.Add("w:gridAfter", new gridAfterControl());
-			trPrMap.Add("w:gridBefore", new gridBeforeControl());
-			trPrMap.Add("w:jc", new row_jcControl());
-			trPrMap.Add("w:tblCellSpacing", new row_tblCellSpacingControl());
-			trPrMap.Add("w:tblHeader", new tblHeaderControl());
-			trPrMap.Add("w:trHeight", new trHeightControl());
-			trPrMap.Add("w:wAfter", new wAfterControl());
-			trPrMap.Add("w:wBefore", new wBeforeControl());
-			trPrMap.Add("w:cnfStyle", new cellStylePrControl());
-			trPrMap.Add("w:tblBorders", new tblBordersControl());
+			trPrMap = new java.util.HashMap();
+			trPrMap.put("w:cantSplit", new cantSplitControl(null));
+			trPrMap.put("w:gridAfter", new gridAfterControl(null));
+			trPrMap.put("w:gridBefore", new gridBeforeControl(null));
+			trPrMap.put("w:jc", new row_jcControl(null));
+			trPrMap.put("w:tblCellSpacing", new row_tblCellSpacingControl(null));
+			trPrMap.put("w:tblHeader", new tblHeaderControl());
+			trPrMap.put("w:trHeight", new trHeightControl());
+			trPrMap.put("w:wAfter", new wAfterControl());
+			trPrMap.put("w:wBefore", new wBeforeControl());
+			trPrMap.put("w:cnfStyle", new cellStylePrControl(null));
+			trPrMap.put("w:tblBorders", new tblBordersControl());
 
-			tcMap = new Dictionary<string, Control>();
-			tcMap.Add("w:tcPr", new tcPrControl());
-			tcMap.Add("w:sdt", new sdtControl()); // Word 12
-			tcMap.Add("w:bookmarkStart", new bookmarkStartControl());
-			tcMap.Add("w:bookmarkEnd", new bookmarkEndControl());
-			tcMap.Add("w:p", new pControl());
-			tcMap.Add("w:permStart", new tc_permStartControl());
-			tcMap.Add("w:permEnd", new tc_permEndControl());
-			tcMap.Add("w:tbl", new tblControl());
+			tcMap = new java.util.HashMap();
+			tcMap.put("w:tcPr", new tcPrControl(null));
+			tcMap.put("w:sdt", new sdtControl(null)); // Word 12
+			tcMap.put("w:bookmarkStart", new bookmarkStartControl());
+			tcMap.put("w:bookmarkEnd", new bookmarkEndControl());
+			tcMap.put("w:p", new pControl(null));
+			tcMap.put("w:permStart", new tc_permStartControl());
+			tcMap.put("w:permEnd", new tc_permEndControl(null));
+			tcMap.put("w:tbl", new tblControl());
 
-			tcPrMap = new Dictionary<string, Control>();
-			tcPrMap.Add("w:gridSpan", new gridSpanControl());
-			tcPrMap.Add("w:noWrap", new noWrapControl());
-			tcPrMap.Add("w:shd", new tc_shdControl());
-			tcPrMap.Add("w:tcBorders", new tcBordersControl());
-			tcPrMap.Add("w:tcFitText", new tcFitTextControl());
-			tcPrMap.Add("w:tcMar", new tcMarControl());
-			tcPrMap.Add("w:tcW", new tcWControl());
-			tcPrMap.Add("w:textDirection", new textDirectionControl());
-			tcPrMap.Add("w:vAlign", new vAlignControl());
+			tcPrMap = new java.util.HashMap();
+			tcPrMap.put("w:gridSpan", new gridSpanControl(null));
+			tcPrMap.put("w:noWrap", new noWrapControl(null));
+			tcPrMap.put("w:shd", new tc_shdControl());
+			tcPrMap.put("w:tcBorders", new tcBordersControl(null));
+			tcPrMap.put("w:tcFitText", new tcFitTextControl(null));
+			tcPrMap.put("w:tcMar", new tcMarControl(null));
+			tcPrMap.put("w:tcW", new tcWControl(null));
+			tcPrMap.put("w:textDirection", new textDirectionControl());
+			tcPrMap.put("w:vAlign", new vAlignControl());
 			// "w:vmerge" and "w:vMerge" both go to vmergeControl, because one producer writes the
 			// name in lowercase. Keep both keys.
-			tcPrMap.Add("w:vmerge", new vmergeControl()); // Word 2008 for Mac spells it all lowercase					 
-			tcPrMap.Add("w:vMerge", new vmergeControl());
-			tcPrMap.Add("w:cnfStyle", new cellStylePrControl());
+			tcPrMap.put("w:vmerge", new vmergeControl()); // Word 2008 for Mac spells it all lowercase					 
+			tcPrMap.put("w:vMerge", new vmergeControl());
+			tcPrMap.put("w:cnfStyle", new cellStylePrControl(null));
 
-			tcMarMap = new Dictionary<string, Control>();
-			tcMarMap.Add("w:top", new tc_topControl());
-			tcMarMap.Add("w:left", new tc_leftControl());
-			tcMarMap.Add("w:bottom", new tc_bottomControl());
-			tcMarMap.Add("w:right", new tc_rightControl());
+			tcMarMap = new java.util.HashMap();
+			tcMarMap.put("w:top", new tc_topControl());
+			tcMarMap.put("w:left", new tc_leftControl(null));
+			tcMarMap.put("w:bottom", new tc_bottomControl(null));
+			tcMarMap.put("w:right", new tc_rightControl());
 
-			sectPrMap = new Dictionary<string, Control>();
-			sectPrMap.Add("w:bidi", new sect_bidiControl());
-			sectPrMap.Add("w:cols", new colsControl());
-			sectPrMap.Add("w:footnotePr", new footnotePrControl());
-			sectPrMap.Add("w:footerReference", new footerReferenceControl());
-			sectPrMap.Add("w:formProt", new formProtControl());
-			sectPrMap.Add("w:headerReference", new headerReferenceControl());
-			sectPrMap.Add("w:lnNumType", new lnNumTypeControl());
-			sectPrMap.Add("w:paperSrc", new paperSrcControl());
-			sectPrMap.Add("w:pgBorders", new pgBordersControl());
-			sectPrMap.Add("w:pgMar", new pgMarControl());
-			sectPrMap.Add("w:pgNumType", new pgNumTypeControl());
-			sectPrMap.Add("w:pgSz", new pgSzControl());
-			sectPrMap.Add("w:textDirection", new sect_textDirectionControl());
-			sectPrMap.Add("w:titlePg", new titlePgControl());
-			sectPrMap.Add("w:type", new typeControl());
-			sectPrMap.Add("w:ftr", new ftrControl());
+			sectPrMap = new java.util.HashMap();
+			sectPrMap.put("w:bidi", new sect_bidiControl(null));
+			sectPrMap.put("w:cols", new colsControl());
+			sectPrMap.put("w:footnotePr", new footnotePrControl(null));
+			sectPrMap.put("w:footerReference", new footerReferenceControl(null));
+			sectPrMap.put("w:formProt", new formProtControl(null));
+			sectPrMap.put("w:headerReference", new headerReferenceControl(null));
+			sectPrMap.put("w:lnNumType", new lnNumTypeControl());
+			sectPrMap.put("w:paperSrc", new paperSrcControl(null));
+			sectPrMap.put("w:pgBorders", new pgBordersControl(null));
+			sectPrMap.put("w:pgMar", new pgMarControl(null));
+			sectPrMap.put("w:pgNumType", new pgNumTypeControl(null));
+			sectPrMap.put("w:pgSz", new pgSzControl(null));
+			sectPrMap.put("w:textDirection", new sect_textDirectionControl(null));
+			sectPrMap.put("w:titlePg", new titlePgControl());
+			sectPrMap.put("w:type", new typeControl());
+			sectPrMap.put("w:ftr", new ftrControl(null));
 			// Headers and footers can appear inline in section properties as "w:hdr" and "w:ftr",
 			// besides the reference elements. Their content is read through hdrMap.
-			sectPrMap.Add("w:hdr", new hdrControl()); // Word 12
+			sectPrMap.put("w:hdr", new hdrControl(null)); // Word 12
 
-			colsMap = new Dictionary<string, Control>();
-			colsMap.Add("w:col", new colControl());
+			colsMap = new java.util.HashMap();
+			colsMap.put("w:col", new colControl());
 
-			hdrMap = new Dictionary<string, Control>();
-			hdrMap.Add("w:p", new pControl());
-			hdrMap.Add("w:tbl", new tblControl());
-			hdrMap.Add("w:sdt", new sdtControl());
+			hdrMap = new java.util.HashMap();
+			hdrMap.put("w:p", new pControl(null));
+			hdrMap.put("w:tbl", new tblControl());
+			hdrMap.put("w:sdt", new sdtControl(null));
 
-			fldSimpleMap = new Dictionary<string, Control>();
-			fldSimpleMap.Add("w:r", new rControl());
+			fldSimpleMap = new java.util.HashMap();
+			fldSimpleMap.put("w:r", new rControl(null));
 
-			alternateContentMap = new Dictionary<string, Control>();
-			alternateContentMap.Add("mc:Choice", new ChoiceControl());
-			alternateContentMap.Add("mc:Fallback", new FallbackControl());
+			alternateContentMap = new java.util.HashMap();
+			alternateContentMap.put("mc:Choice", new ChoiceControl(null));
+			alternateContentMap.put("mc:Fallback", new FallbackControl(null));
 
-			wspMap = new Dictionary<string, Control>();
-			wspMap.Add("wps:cNvPr", new cNvPrControl());
-			wspMap.Add("wps:cNvSpPr", new cNvSpPrControl());
-			wspMap.Add("wps:cNvCnPr", new cNvCnPrControl());
-			wspMap.Add("wps:spPr", new wpsSpPrControl());
-			wspMap.Add("wps:extLst", new extLstControl());
-			wspMap.Add("wps:style", new wpsStyleControl());
-			wspMap.Add("wps:txbx", new txbxControl());
-			wspMap.Add("wps:linkedTxbx", new linkedTxbxControl());
-			wspMap.Add("wps:bodyPr", new bodyPrControl());
+			wspMap = new java.util.HashMap();
+			wspMap.put("wps:cNvPr", new cNvPrControl());
+			wspMap.put("wps:cNvSpPr", new cNvSpPrControl());
+			wspMap.put("wps:cNvCnPr", new cNvCnPrControl(null));
+			wspMap.put("wps:spPr", new wpsSpPrControl());
+			wspMap.put("wps:extLst", new extLstControl(null));
+			wspMap.put("wps:style", new wpsStyleControl());
+			wspMap.put("wps:txbx", new txbxControl());
+			wspMap.put("wps:linkedTxbx", new linkedTxbxControl(null));
+			wspMap.put("wps:bodyPr", new bodyPrControl());
 
-			cNvPrMap = new Dictionary<string, Control>();
+			cNvPrMap = new java.util.HashMap();
 			// cNvPr reuses the same alt-text extension path as bitmap docPr. Both register
 			// bitMapAExtLstControl for "a:extLst".
-			cNvPrMap.Add("a:extLst", new bitMapAExtLstControl());
+			cNvPrMap.put("a:extLst", new bitMapAExtLstControl(null));
 
-			spPrMap = new Dictionary<string, Control>();
-			spPrMap.Add("a:xfrm", new xfrmControl());
-			spPrMap.Add("a:custGeom", new custGeomControl());
+			spPrMap = new java.util.HashMap();
+			spPrMap.put("a:xfrm", new xfrmControl());
+			spPrMap.put("a:custGeom", new custGeomControl());
 
-			xfrmMap = new Dictionary<string, Control>();
-			xfrmMap.Add("a:off", new offControl());
-			xfrmMap.Add("a:ext", new extControl());
+			xfrmMap = new java.util.HashMap();
+			xfrmMap.put("a:off", new offControl(null));
+			xfrmMap.put("a:ext", new extControl(null));
 
-			pathLstMap = new Dictionary<string, Control>();
-			pathLstMap.Add("a:path", new pathControl());
+			pathLstMap = new java.util.HashMap();
+			pathLstMap.put("a:path", new pathControl(null));
 
-			pathMap = new Dictionary<string, Control>();
-			pathMap.Add("a:moveTo", new moveToControl());
-			pathMap.Add("a:cubicBezTo", new cubicBezToControl());
-			pathMap.Add("a:lnTo", new lnToControl());
-			pathMap.Add("a:close", new closeControl());
+			pathMap = new java.util.HashMap();
+			pathMap.put("a:moveTo", new moveToControl(null));
+			pathMap.put("a:cubicBezTo", new cubicBezToControl());
+			pathMap.put("a:lnTo", new lnToControl());
+			pathMap.put("a:close", new closeControl(null));
 
-			ptMap = new Dictionary<string, Control>();
-			ptMap.Add("a:pt", new ptControl());
+			ptMap = new java.util.HashMap();
+			ptMap.put("a:pt", new ptControl(null));
 			
-			custGeomMap = new Dictionary<string, Control>();
-			custGeomMap.Add("a:pathLst", new pathLstControl());
+			custGeomMap = new java.util.HashMap();
+			custGeomMap.put("a:pathLst", new pathLstControl(null));
 
-			schemeClrMap = new Dictionary<string, Control>();
-			schemeClrMap.Add("a:shade", new shadeControl());
-			schemeClrMap.Add("a:alpha", new alphaControl());
+			schemeClrMap = new java.util.HashMap();
+			schemeClrMap.put("a:shade", new shadeControl());
+			schemeClrMap.put("a:alpha", new alphaControl());
 
-			bodyPrMap = new Dictionary<string, Control>();
-			bodyPrMap.Add("a:spAutoFit", new spAutoFitControl());
+			bodyPrMap = new java.util.HashMap();
+			bodyPrMap.put("a:spAutoFit", new spAutoFitControl());
 			
-			solidFillMap = new Dictionary<string, Control>();
-			solidFillMap.Add("a:schemeClr", new schemeClrControl());
-			solidFillMap.Add("a:prstClr", new prstClrControl());
+			solidFillMap = new java.util.HashMap();
+			solidFillMap.put("a:schemeClr", new schemeClrControl(null));
+			solidFillMap.put("a:prstClr", new prstClrControl(null));
 			
-			wgpMap = new Dictionary<string, Control>();
-			wgpMap.Add("wpg:cNvPr", new cNvPrControl());
-			wgpMap.Add("wpg:cNvGrpSpPr", new cNvGrpSpPrControl());
-			wgpMap.Add("wpg:grpSpPr", new grpSpPrControl());
+			wgpMap = new java.util.HashMap();
+			wgpMap.put("wpg:cNvPr", new cNvPrControl());
+			wgpMap.put("wpg:cNvGrpSpPr", new cNvGrpSpPrControl());
+			wgpMap.put("wpg:grpSpPr", new grpSpPrControl(null));
 			// A group may contain further groups. "wpg:grpSp" is sent back to wgpControl, so
 			// nesting of any depth is parsed with this same map.
-			wgpMap.Add("wpg:grpSp", new wgpControl());
-			wgpMap.Add("wps:wsp", new wspControl());
-			wgpMap.Add("wgp:extLst", new extLstControl());
+			wgpMap.put("wpg:grpSp", new wgpControl());
+			wgpMap.put("wps:wsp", new wspControl());
+			wgpMap.put("wgp:extLst", new extLstControl(null));
 
             // Content inside a structured document tag can be block-level, inline, run-level or
             // row-level. So this map is the union of bodyMap, pMap, rMap and trMap. The indexer
             // overwrites duplicate keys, so the order of the loops decides which control wins. For
             // example, "w:permStart" ends up as tr_permStartControl, because trMap is copied last.
             // These loops must run after all four source maps are filled.
-            sdtContentMap = new Dictionary<string, Control>();
-            foreach (KeyValuePair<string, Control> entry in bodyMap) sdtContentMap[entry.Key] = entry.Value;
-            foreach (KeyValuePair<string, Control> entry in pMap) sdtContentMap[entry.Key] = entry.Value;
-            foreach (KeyValuePair<string, Control> entry in rMap) sdtContentMap[entry.Key] = entry.Value;
-            foreach (KeyValuePair<string, Control> entry in trMap) sdtContentMap[entry.Key] = entry.Value;
+            sdtContentMap = new java.util.HashMap();
+            sdtContentMap.putAll(bodyMap);
+            sdtContentMap.putAll(pMap);
+            sdtContentMap.putAll(rMap);
+            sdtContentMap.putAll(trMap);
 
                // These are VML style property names listed as ignored. ignoredStyles2 is kept as a
                // separate list from ignoredStyles.

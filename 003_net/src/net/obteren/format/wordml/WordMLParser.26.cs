@@ -18,6 +18,14 @@ namespace net.obteren.format.wordml
 	{
 		internal abstract class WordMLControl
 		{
+			internal WordMLControl()
+			{
+			}
+
+			internal WordMLControl(WordMLParser.dkt marker)
+			{
+			}
+
 			virtual internal void startElement(WordMLParser parser, string name, OfficeMLAttributes attrs)
 			{
 			}

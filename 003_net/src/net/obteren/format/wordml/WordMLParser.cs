@@ -320,6 +320,28 @@ namespace net.obteren.format.wordml
 		/// </summary>
 		private static System.String[] ignoredStyles2 = new System.String[] { "w:jc" };
 
+		/// <summary>
+		/// The synthetic parameter of the package-access constructors of the nested classes (always
+		/// null); it keeps them apart from the private constructors they call.
+		/// </summary>
+		internal class dkt : java.lang.Object
+		{
+			private dkt()
+			{
+			}
+		}
+
+		/// <summary>
+		/// The synthetic parameter of the package-access constructors of the later nested classes (always
+		/// null).
+		/// </summary>
+		internal sealed class AccessMarker : dkt
+		{
+			private AccessMarker()
+			{
+			}
+		}
+
 		/// <summary> When true, we are to ignore the next onText as it is part of a hyperlink.</summary>
 		internal bool onLinkTag = false;
 

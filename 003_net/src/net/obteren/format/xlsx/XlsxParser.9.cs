@@ -96,6 +96,9 @@ namespace net.obteren.format.xlsx
 			{
 				InitBlock(enclosingInstance);
 			}
+			internal XlsxControl(XlsxParser enclosingInstance, XlsxParser.dkv marker) : this(enclosingInstance)
+			{
+			}
 			private void  InitBlock(XlsxParser enclosingInstance)
 			{
 				this.enclosingInstance = enclosingInstance;

@@ -197,5 +197,16 @@ namespace net.obteren.format.xlsx
         {
             return this.hasNativeCondForm;
         }
+
+		/// <summary>
+		/// The synthetic parameter of the package-access constructors of the nested classes (always
+		/// null); it keeps them apart from the private constructors they call.
+		/// </summary>
+		internal sealed class dkv : java.lang.Object
+		{
+			private dkv()
+			{
+			}
+		}
 	}
 }
