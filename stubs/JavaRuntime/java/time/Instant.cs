@@ -53,17 +53,17 @@ namespace java.time
 			throw Temporals.unable("Instant", temporal);
 		}
 
-		internal long getEpochSecond()
+		public long getEpochSecond()
 		{
 			return seconds;
 		}
 
-		internal int getNano()
+		public int getNano()
 		{
 			return nanos;
 		}
 
-		internal long toEpochMilli()
+		public long toEpochMilli()
 		{
 			return checked(seconds * 1000L + nanos / 1000000);
 		}

@@ -113,7 +113,7 @@ namespace java.time
 			return time.getSecond();
 		}
 
-		internal int getNano()
+		public int getNano()
 		{
 			return time.getNano();
 		}

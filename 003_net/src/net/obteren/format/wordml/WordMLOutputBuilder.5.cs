@@ -6,7 +6,6 @@ using net.obteren.document.element.table;
 using net.obteren.document.element.word;
 using net.obteren.env;
 using net.obteren.env.xml;
-using net.obteren.util.bookmark;
 using net.obteren.util.xml;
 
 namespace net.obteren.format.wordml {

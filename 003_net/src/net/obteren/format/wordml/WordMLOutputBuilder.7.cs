@@ -1,25 +1,15 @@
 using System;
-using net.obteren.Mappings;
 using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.util.xml;
 using net.obteren.document;
 using System.Collections.Generic;
 using net.obteren.document.element;
-using net.obteren.document.element.complex;
 using net.obteren.document.element.content_control;
 using net.obteren.document.element.excel;
 using net.obteren.document.element.@field;
 using net.obteren.document.element.table;
 using net.obteren.document.element.word;
-using net.obteren.document.element.note;
-using net.obteren.document.element.resource;
-using net.obteren.document.element.shape;
-using net.obteren.document.expr;
-using net.obteren.document.query;
-using net.obteren.document.report;
-using net.obteren.document.service;
-using net.obteren.format.@base;
 using net.obteren.util;
 
 namespace net.obteren.format.wordml

@@ -6,10 +6,8 @@ using net.obteren.document.element.drawing;
 using net.obteren.document.element.word;
 using net.obteren.env.image;
 using net.obteren.env.xml;
-using net.obteren.env.xml.sax;
 using net.obteren.format;
 using net.obteren.tags;
-using net.obteren.tags.tp;
 using net.obteren.util;
 
 namespace net.obteren.format.wordml

@@ -11,7 +11,6 @@ using net.obteren.document;
 using net.obteren.document.element;
 using net.obteren.env;
 using net.obteren.env.xml;
-using net.obteren.gui;
 
 namespace net.obteren.format.wordml
 {

@@ -7,7 +7,6 @@ using net.obteren.document.element.drawing;
 using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.format;
-using net.obteren.format.odml;
 using net.obteren.tags;
 using Image = net.obteren.document.element.drawing.Image;
 

@@ -8,13 +8,10 @@ using net.obteren.document;
 using net.obteren.document.element;
 using net.obteren.document.element.drawing;
 using net.obteren.document.element.word;
-using net.obteren.document.element.section;
 using net.obteren.document.element.table;
 using net.obteren.format;
 using net.obteren.format.pptx;
 using net.obteren.util;
-using net.obteren.util.crypto;
-using net.obteren.reports;
 using net.obteren.xmlreport;
 
 namespace net.obteren.format.wordml{

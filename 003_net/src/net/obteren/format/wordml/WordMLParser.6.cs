@@ -10,7 +10,6 @@ using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.format;
 using net.obteren.format.drawingml;
-using net.obteren.format.tika.html;
 using System;
 using System.Runtime.CompilerServices;
 

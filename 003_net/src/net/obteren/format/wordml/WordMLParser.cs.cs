@@ -11,25 +11,10 @@ using Byte = java.lang.Byte;
 
 using net.obteren.document;
 using net.obteren.document.element;
-using net.obteren.document.element.check;
 using net.obteren.document.element.drawing;
-using net.obteren.document.element.header;
-using net.obteren.document.element.page;
-using net.obteren.document.element.reference;
-using net.obteren.document.element.section;
-using net.obteren.document.element.std;
 using net.obteren.document.element.table;
-using net.obteren.document.field;
-using net.obteren.document.field.formula;
-using net.obteren.document.image;
-using net.obteren.document.phrase;
 using net.obteren.env;
 using net.obteren.format;
-using net.obteren.format.doc;
-using net.obteren.format.ooml;
-using net.obteren.format.ooml.doc;
-using net.obteren.format.xwpf;
-using net.obteren.utils;
 
 namespace net.obteren.format.wordml
 {

@@ -5,9 +5,7 @@ using net.obteren.document.element.excel;
 using net.obteren.util.xml;
 using System.Collections.Generic;
 using net.obteren.env;
-using net.obteren.format.zip;
 using net.obteren.util;
-using net.obteren.util.screen;
 using ikvm.runtime;
 
 namespace net.obteren.format.xlsx

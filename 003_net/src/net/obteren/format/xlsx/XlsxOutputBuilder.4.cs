@@ -4,7 +4,6 @@ using java.lang;
 using java.util;
 using java.util.zip;
 using net.obteren.util;
-using net.obteren.env.io;
 using net.obteren.env.xml;
 using ZipOutputStream = java.util.zip.ZipOutputStream;
 using net.obteren.util.xml;

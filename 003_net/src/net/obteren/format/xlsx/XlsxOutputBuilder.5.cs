@@ -11,13 +11,10 @@ using net.obteren;
 using net.obteren.document.element;
 using net.obteren.document.element.drawing;
 using net.obteren.document.element.excel;
-using net.obteren.document.element.pict;
 using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.format;
 using net.obteren.util;
-using net.obteren.util.svg.dom;
-using net.obteren.util.svg.renderer;
 using net.obteren.util.xml;
 
 using Exception = System.Exception;

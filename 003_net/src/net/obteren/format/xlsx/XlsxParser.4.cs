@@ -6,29 +6,17 @@ using net.obteren;
 
 using net.obteren.document;
 using net.obteren.document.element;
-using net.obteren.document.element.anchor;
 using net.obteren.document.element.excel;
-using net.obteren.document.element.excel.field;
-using net.obteren.document.element.excel.page;
-using net.obteren.document.element.excel.png;
-using net.obteren.document.element.shape;
 using net.obteren.document.element.table;
 using net.obteren.document.element.field;
-using net.obteren.document.element.page;
-using net.obteren.document.element.media;
 using net.obteren.env;
-using net.obteren.env.mime;
 using net.obteren.env.xml;
 using net.obteren.util;
 using net.obteren.util.xml;
 using net.obteren.format.docx;
-using net.obteren.format.doc;
 using net.obteren.format.pdf;
 
-using Morph.Element;
-using Morph.Element.csharp;
 
-using Svg;
 
 
 using java.util;

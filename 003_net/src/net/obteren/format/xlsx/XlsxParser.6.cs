@@ -4,7 +4,6 @@ using net.obteren.document;
 using net.obteren.document.element.drawing;
 using net.obteren.document.element.excel;
 using net.obteren.format;
-using net.obteren.format.officeml;
 
 namespace net.obteren.format.xlsx
 {

@@ -1,5 +1,4 @@
 using System;
-using NetSupport.IO;
 using net.obteren.format;
 namespace net.obteren.format.xlsx
 {

@@ -2,7 +2,6 @@ using net.obteren.document;
 using net.obteren.document.element;
 using net.obteren.document.element.field;
 using net.obteren.document.element.table;
-using net.obteren.encryption;
 using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.util.xml;
