@@ -4,6 +4,7 @@ using net.obteren.document;
 using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.format.chartml;
+using net.obteren.chart.chartml;
 using net.obteren.tags;
 
 namespace net.obteren.format
@@ -390,7 +391,7 @@ namespace net.obteren.format
 		/// updated markup as a string.
 		/// </summary>
 		public static string updateChart(string chartXmlString, net.obteren.tags.ChartTag tag,
-			net.obteren.chart.ChartDataSet chartData, int templateOfficeVersion)
+			net.obteren.chart.IChartDataSet chartData, int templateOfficeVersion)
 		{
 			return
 				new ChartUtils.ChartBuilder().setChartXml(chartXmlString).setTag(tag).setChartDataSet(chartData)

@@ -14,24 +14,24 @@ namespace net.obteren.format
 {
 	public partial class ChartUtils
 	{
-		public static DataGraph[] buildDataGraphs(ChartDataSet chartData, bool isDate1904)
+		public static DataGraph[] buildDataGraphs(IChartDataSet chartData, bool isDate1904)
 		{
 			int num = isDate1904 ? 1 : 0;
 			DataGraph[] array = new DataGraph[chartData.graphs().Length];
 			for (int num2 = 0; num2 < chartData.graphs().Length; num2++)
 			{
-				GraphDataSet graphDataSet = chartData.graphs()[num2];
+				IGraphDataSet graphDataSet = chartData.graphs()[num2];
 				int numColumns = graphDataSet.getNumColumns();
 				array[num2] = new DataGraph(graphDataSet, null);
 				Iterator series = graphDataSet.getSeries();
 				while (series.hasNext())
 				{
-					ChartSeries chartSeries = (ChartSeries)series.next();
+					IChartSeries chartSeries = (IChartSeries)series.next();
 					DataSeries dataSeries = new DataSeries(chartSeries.getTitle(), chartSeries.getOHLCV(), null);
 					array[num2].addSeries(dataSeries);
 					for (int num3 = 0; num3 < chartSeries.getPlotPoints().Length; num3++)
 					{
-						ChartPlotPoint chartPlotPoint = chartSeries.getPlotPoints()[num3];
+						IChartPlotPoint chartPlotPoint = chartSeries.getPlotPoints()[num3];
 						DataRow dataRow = new DataRow(numColumns - 1, null);
 						dataSeries.addRow(dataRow);
 						dataRow.setErrorBars(chartPlotPoint.getErrUp(), chartPlotPoint.getErrDown());

@@ -568,6 +568,19 @@ namespace net.obteren.format
 
             private int seriesOn;
 
+            /// <summary>The chart type element (the same as elementChart).</summary>
+            internal TinyElement ndChart
+            {
+                get { return elementChart; }
+                set { elementChart = value; }
+            }
+
+            /// <summary>The SeriesInfo of the chart type element (the same list as serInfoList).</summary>
+            internal List series
+            {
+                get { return serInfoList; }
+            }
+
             [LineNumberTable((ushort) 492), MethodImpl(MethodImplOptions.NoInlining), Modifiers(Modifiers.Synthetic)]
             internal ChartInfo(TinyElement elementChart, ChartUtils.SyntheticAccess access)
                 : this(elementChart)

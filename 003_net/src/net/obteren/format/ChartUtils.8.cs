@@ -10,7 +10,7 @@ using ArrayUtils = net.obteren.util.ArrayUtils;
 using IxriZa = net.obteren.util.datetime.IxriZa;
 using ObterenWrapper = net.obteren.env.ObterenWrapper;
 using ChartColumnMetaData = net.obteren.chart.ChartColumnMetaData;
-using GraphDataSet = net.obteren.chart.GraphDataSet;
+using GraphDataSet = net.obteren.chart.IGraphDataSet;
 using TinyElement = net.obteren.env.xml.TinyElement;
 using TinyList = net.obteren.env.xml.TinyList;
 

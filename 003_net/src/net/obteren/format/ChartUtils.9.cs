@@ -10,6 +10,10 @@ namespace net.obteren.format {
             /// </summary>
             [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [global::IKVM.Attributes.LineNumberTable(773)]
+            internal ScatterAxisSetFactory(net.obteren.format.ChartUtils.AccessMarker marker)
+                : this() {
+            }
+
             private ScatterAxisSetFactory()
                 : base((net.obteren.format.ChartUtils.AccessMarker) null) {
             }

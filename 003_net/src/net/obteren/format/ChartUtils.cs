@@ -29,6 +29,93 @@ namespace net.obteren.format {
             }
         }
 
+        // Namespaces of the chart markup and the parts around it.
+        public const string CHART_NAMESPACE = "http://schemas.openxmlformats.org/drawingml/2006/chart";
+        public const string DRAWING_MAIN_NAMESPACE = "http://schemas.openxmlformats.org/drawingml/2006/main";
+        public const string DRAWING_WORDML_NAMESPACE = "http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing";
+        public const string COMPATIBILITY_NAMESPACE = "http://schemas.openxmlformats.org/markup-compatibility/2006";
+        public const string CHART_C14_Style_NAMESPACE = "http://schemas.microsoft.com/office/drawing/2007/8/2/chart";
+        /// <summary>The namespace of mc:AlternateContent (set with the other tables).</summary>
+        public static string ALT_CONTEXT_NAMESPACE;
+
+        // The chart type elements of the plot area (local names).
+        public const string CHARTML_TYPE_AREA = "areaChart";
+        public const string CHARTML_TYPE_AREA3D = "area3DChart";
+        public const string CHARTML_TYPE_BAR = "barChart";
+        public const string CHARTML_TYPE_BAR3D = "bar3DChart";
+        public const string CHARTML_TYPE_BUBBLE = "bubbleChart";
+        public const string CHARTML_TYPE_DOUGHNUT = "doughnutChart";
+        public const string CHARTML_TYPE_LINE = "lineChart";
+        public const string CHARTML_TYPE_LINE3D = "line3DChart";
+        public const string CHARTML_TYPE_OFPIE = "ofPieChart";
+        public const string CHARTML_TYPE_PIE = "pieChart";
+        public const string CHARTML_TYPE_PIE3D = "pie3DChart";
+        public const string CHARTML_TYPE_RADAR = "radarChart";
+        public const string CHARTML_TYPE_SCATTER = "scatterChart";
+        public const string CHARTML_TYPE_STOCK = "stockChart";
+        public const string CHARTML_TYPE_SURFACE = "surfaceChart";
+        public const string CHARTML_TYPE_SURFACE3D = "surface3DChart";
+
+        // The axis elements (local names).
+        public const string CHARTML_AX_CAT = "catAx";
+        public const string CHARTML_AX_DATE = "dateAx";
+        public const string CHARTML_AX_VAL = "valAx";
+
+        // The values of c:dLblPos.
+        public const string CHARTML_DATALABEL_BEST = "bestFit";
+        public const string CHARTML_DATALABEL_CTR = "ctr";
+        public const string CHARTML_DATALABEL_INBASE = "inBase";
+        public const string CHARTML_DATALABEL_INEND = "inEnd";
+        public const string CHARTML_DATALABEL_OUTEND = "outEnd";
+
+        // The values of c:grouping.
+        public const string CHARTML_GROUPING_CLUSTERED = "clustered";
+        public const string CHARTML_GROUPING_PCTSTACKED = "percentStacked";
+        public const string CHARTML_GROUPING_STACKED = "stacked";
+        public const string CHARTML_GROUPING_STANDARD = "standard";
+
+        // The tables filled by the static constructor.
+        private static java.util.Random rnd;
+        private static java.util.ArrayList chartmlIndDep;
+        private static java.util.ArrayList chartmlXisCategory;
+        private static java.util.ArrayList chartmlScat;
+        private static java.util.HashMap adrv;
+        private static java.text.SimpleDateFormat sdf;
+        private static ChartType area3DChart;
+        private static ChartType areaChart;
+        private static ChartType bar3DChart;
+        private static ChartType barChart;
+        private static ChartType bubbleChart;
+        private static ChartType doughnutChart;
+        private static ChartType line3DChart;
+        private static ChartType lineChart;
+        private static ChartType pie3DChart;
+        private static ChartType pieChart;
+        private static ChartType radarChart;
+        private static ChartType scatterChart;
+        private static ChartType stockChart;
+        private static ChartType surface3DChart;
+        private static ChartType surfaceChart;
+        /// <summary>Chart type element name to its ChartType.</summary>
+        private static java.util.HashMap allChartTypes;
+        /// <summary>c:dLblPos value to the report's label position, and back.</summary>
+        private static java.util.HashMap allDataLabelPos;
+        private static java.util.HashMap allDataLabelPos2;
+        /// <summary>c:legendPos value to the report's legend position, and back.</summary>
+        private static java.util.HashMap allLegendPos;
+        private static java.util.HashMap allLegendPos2;
+        /// <summary>c:builtInUnit value to its multiplier.</summary>
+        private static java.util.HashMap allDispUnits;
+        private static java.util.HashMap barLineTypes;
+        private static java.util.HashMap barShapes;
+        private static java.util.HashMap radarStyles;
+        private static java.util.HashMap scatterStyles;
+        /// <summary>Chart type element name to its default data label position.</summary>
+        private static java.util.HashMap labelDefaults;
+        /// <summary>Report chart type (type or type:subtype) to its ChartTagToChartmlTypeMappingInfo.</summary>
+        private static java.util.HashMap chartTypeMap;
+        private static ChartTagToChartmlTypeMappingInfo ofPieElement;
+
         // Returns chart tag, given existing/original chart tag (copied, not modified) and the desired xml for
         // the chart (which is usually also the chart, but with changes in <ser> and <dPt> nodes).
         // This allows as much of the existing workbook tag to be preserved as possible (and replace only the
