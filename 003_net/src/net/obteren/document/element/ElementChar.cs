@@ -497,15 +497,25 @@ namespace net.obteren.document.element
 		/// </summary>
 		private Integer spacing;
 
+		/// <summary>Values of the strike-through: none, single, double.</summary>
+		public const int STRIKE_NONE = 0;
+		public const int STRIKE_SINGLE = 1;
+		public const int STRIKE_DOUBLE = 2;
+
+		/// <summary>Values of the vertical alignment of the run.</summary>
+		public const int ALIGN_BASELINE = 0;
+		public const int ALIGN_SUPERSCRIPT = 1;
+		public const int ALIGN_SUBSCRIPT = 2;
+
 		/// <summary>
 		/// If true, text left-to-right, else right-to-left.
 		/// </summary>
-		private Boolean ltr;
+		internal Boolean ltr;
 
 		/// <summary>
 		/// If true, text uses Complex Script, else not.
 		/// </summary>
-		private Boolean cs;
+		internal Boolean cs;
 
 		/// <summary>
 		/// Explicitly set font name. If set, it is used instead of the font name for the character set.
@@ -515,12 +525,12 @@ namespace net.obteren.document.element
 		/// <summary>
 		/// If the fitText is in effect for this run.
 		/// </summary>
-		private net.obteren.document.element.word.FitTextProperty fitText;
+		internal net.obteren.document.element.word.FitTextProperty fitText;
 
 		/// <summary>
 		/// Char borders.
 		/// </summary>
-		private string bdr;
+		internal string bdr;
 
         /// <summary>
         /// Scaling factor applied to the displayed font size.

@@ -22,47 +22,52 @@ namespace net.obteren.format.wordml
 			private bool _forceParaNext;
 			private StringBuffer _textRun;
 			private List _blockElem; // List<ITinyWriteElement>
+			private ElementSection _sectState;
+			private ElementPara _paraState;
+			private ElementChar _charState;
+			private ElementChar _charOut;
+			private ElementLink _linkOn;
 			internal WordMLOutputBuilder builder;
 
 			/// <summary>
 			/// Puts the saved writing state back onto the builder, including the link flags.
 			/// </summary>
 			public virtual void restore() {
-				builder._bodyElem = _bodyElem;
-				builder._sectElem = _sectElem;
-				builder._paraElem = _paraElem;
-				builder._paraPropElem = _paraPropElem;
-				builder._sectState = _sectState;
-				builder._paraState = _paraState;
-				builder._charState = _charState;
-				builder._charOut = _charOut;
-				builder._paraChar = _paraChar;
-				builder._emptyPara = _emptyPara;
-				builder._forceParaNext = _forceParaNext;
-				builder._linkOn = _linkOn;
-				builder._restartLink = _restartLink;
-				builder._textRun = _textRun;
+				builder.bodyElem = _bodyElem;
+				builder.sectElem = _sectElem;
+				builder.paraElem = _paraElem;
+				builder.paraPropElem = _paraPropElem;
+				builder.sectState = _sectState;
+				builder.paraState = _paraState;
+				builder.charState = _charState;
+				builder.charOut = _charOut;
+				builder.paraChar = _paraChar;
+				builder.emptyPara = _emptyPara;
+				builder.forceParaNext = _forceParaNext;
+				builder.linkOn = _linkOn;
+				builder.restartLink = _restartLink;
+				builder.textRun = _textRun;
 				builder.blockElem = _blockElem;
 			}
 
 			public DocState(WordMLOutputBuilder builder) {
 				this.builder = builder;
-				_bodyElem = builder._bodyElem;
-				_sectElem = builder._sectElem;
-				_paraElem = builder._paraElem;
-				_paraPropElem = builder._paraPropElem;
-				_sectState = builder._sectState;
-				_paraState = builder._paraState;
+				_bodyElem = builder.bodyElem;
+				_sectElem = builder.sectElem;
+				_paraElem = builder.paraElem;
+				_paraPropElem = builder.paraPropElem;
+				_sectState = builder.sectState;
+				_paraState = builder.paraState;
 				// The char states are built anew, while the other fields keep the builder's
 				// references, so the text run buffer and block list stay shared with the builder.
-				_charState = new ElementChar(builder._charState);
-				_charOut = new ElementChar(builder._charOut);
-				_paraChar = builder._paraChar;
-				_emptyPara = builder._emptyPara;
-				_forceParaNext = builder._forceParaNext;
-				_linkOn = builder._linkOn;
-				_restartLink = builder._restartLink;
-				_textRun = builder._textRun;
+				_charState = new ElementChar(builder.charState);
+				_charOut = new ElementChar(builder.charOut);
+				_paraChar = builder.paraChar;
+				_emptyPara = builder.emptyPara;
+				_forceParaNext = builder.forceParaNext;
+				_linkOn = builder.linkOn;
+				_restartLink = builder.restartLink;
+				_textRun = builder.textRun;
 				_blockElem = builder.blockElem;
 			}
 		}
@@ -81,6 +86,7 @@ namespace net.obteren.format.wordml
 				markEnd = false;
 			}
 
+			public ElementMark mark;
 			public int id;
 			public bool markStart;
 			public bool markEnd;
@@ -186,6 +192,42 @@ namespace net.obteren.format.wordml
 				it = listDrawings.iterator();
 				while (it.hasNext()) {
 					normalizeDrawing((ElementDrawing)it.next());
+				}
+			}
+
+			/// <summary>
+			/// Gives the content controls kept as XML (in the choices and fallbacks of the story) fresh
+			/// w:id values, so copies of one control do not share an id.
+			/// </summary>
+			internal void createSdtIds() {
+				Iterator it = listChoices.iterator();
+				while (it.hasNext()) {
+					net.obteren.document.element.word.ElementChoice choice = (net.obteren.document.element.word.ElementChoice)it.next();
+					choice.setXml(newSdtIds(choice.getXml()));
+				}
+				it = listFallbacks.iterator();
+				while (it.hasNext()) {
+					net.obteren.document.element.word.ElementFallback fallback = (net.obteren.document.element.word.ElementFallback)it.next();
+					fallback.setXml(newSdtIds(fallback.getXml()));
+				}
+			}
+
+			private static string newSdtIds(string xml) {
+				if (xml == null)
+					return null;
+				return global::System.Text.RegularExpressions.Regex.Replace(xml, "(<w:sdtPr\\b[^>]*>\\s*(?:<[^>]*>\\s*)*?<w:id\\s+w:val=\")(-?\\d+)(\")",
+					m => m.Groups[1].Value + WordMLOutputBuilder.rnd.nextInt() + m.Groups[3].Value);
+			}
+
+			/// <summary>
+			/// Gives the drawings of the story fresh wp:docPr ids, so a drawing repeated by the report
+			/// keeps ids unique in the document.
+			/// </summary>
+			internal void createShapeIds() {
+				Iterator it = listDrawings.iterator();
+				while (it.hasNext()) {
+					ElementDrawing drawing = (ElementDrawing)it.next();
+					drawing.setXmlDrawing(WordMLOutputBuilder.ensureUniqueDocPrId(drawing.getXmlDrawing()));
 				}
 			}
 

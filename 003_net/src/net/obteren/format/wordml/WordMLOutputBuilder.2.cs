@@ -310,7 +310,7 @@ namespace net.obteren.format.wordml
             ITinyWriteElement eleRoot = tinyWriteDocument.addElement("Properties", "http://schemas.openxmlformats.org/officeDocument/2006/extended-properties");
             eleRoot.addNamespace("vt", "http://schemas.openxmlformats.org/officeDocument/2006/docPropsVTypes");
             // The page count comes from the finished report, so this runs after pagination.
-            eleRoot.addElement("Pages").setText(Convert.ToString(report.getNumPages()));
+            eleRoot.addElement("Pages").setText(global::System.Convert.ToString(report.getNumPages()));
             eleRoot.addElement("Application").setText("Microsoft Office Word");
             eleRoot.addElement("Company").setText(proc.getCompany());
             eleRoot.addElement("AppVersion").setText("15.0000");

@@ -167,10 +167,10 @@ namespace net.obteren.format.wordml
 				// Any other list type writes no w:multiLevelType element.
 				switch (list.getListType())
 				{
-					case ParaList.HYBRID_MULTILEVEL:
+					case ParaList.HYBRID_MULTI_LEVEL:
 						a.addElement("w:multiLevelType").addAttribute("w:val", "hybridMultilevel");
 						break;
-					case ParaList.MULTIPLE_LEVEL:
+					case ParaList.MULTI_LEVEL:
 						a.addElement("w:multiLevelType").addAttribute("w:val", "multilevel");
 						break;
 					case ParaList.SINGLE_LEVEL:
@@ -390,7 +390,7 @@ namespace net.obteren.format.wordml
 				string name = pict.getFilename();
 				// DIB and metafile pictures have the last character of the file name replaced with
 				// 'f'. This assumes the stored name ends in a one-character slot to replace.
-				if (pict.getBitmapType() == OLE2File.BITMAP_TYPE_DIB || pict.getBitmapType() == OLE2File.BITMAP_TYPE_METAFILE)
+				if (pict.getBitmapType() == 9 || pict.getBitmapType() == 7)
 					// make sure it has the correct extension
 					name = name.Substring(0, name.Length - 1) + 'f';
 				StringBuilder buf = new StringBuilder();
@@ -433,13 +433,13 @@ namespace net.obteren.format.wordml
 			{
 				switch (sub.getSuffix().getValue())
 				{
-					case ValueEnum.EnumType.TAB:
+					case 0:
 						b.addElement("w:suff").addAttribute("w:val", "tab");
 						break;
-					case ValueEnum.EnumType.SPACE:
+					case 1:
 						b.addElement("w:suff").addAttribute("w:val", "space");
 						break;
-					case ValueEnum.EnumType.NOTHING:
+					case 2:
 						b.addElement("w:suff").addAttribute("w:val", "nothing");
 						break;
 				}

@@ -72,7 +72,7 @@ namespace net.obteren.format.wordml
 			buildStyleCellWidth(props, style2, elem.getProps(), false);
 			string elemName = "w:vMerge";
             if (elem.isHorzMerged())
-                props.addElement("w:gridSpan").addAttribute("w:val", Convert.ToString(elem.getNumHorzMerge()));
+                props.addElement("w:gridSpan").addAttribute("w:val", global::System.Convert.ToString(elem.getNumHorzMerge()));
 
             // "restart" marks the top cell of a vertical merge and "continue" marks the cells
             // below it. A cell that is neither gets no vMerge.
@@ -415,7 +415,7 @@ namespace net.obteren.format.wordml
             // also returns early, so nothing is pushed or saved for it.
             if (xmlWsp != null && textBox.hasFirstInChainId())
             {
-                xmlWsp.addElement("wps:linkedTxbx").addAttribute("id", Convert.ToString(textBox.getFirstInChainId())).addAttribute("seq", Convert.ToString(textBox.getSequence()));
+                xmlWsp.addElement("wps:linkedTxbx").addAttribute("id", global::System.Convert.ToString(textBox.getFirstInChainId())).addAttribute("seq", global::System.Convert.ToString(textBox.getSequence()));
                 return ;
             }
 
@@ -459,7 +459,7 @@ namespace net.obteren.format.wordml
             {
                 relem = shapeElem.addElement("wps:txbx");
                 if (textBox.has_Id())
-                    relem.addAttribute("id", Convert.ToString(textBox.get_Id()));
+                    relem.addAttribute("id", global::System.Convert.ToString(textBox.get_Id()));
             }
             else
             {

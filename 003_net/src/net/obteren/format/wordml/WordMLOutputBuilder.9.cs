@@ -187,40 +187,40 @@ namespace net.obteren.format.wordml
 						shdElem.addAttribute("w:val", "pct-" + java.lang.Integer.toString(back_.getShadingPercent().intValue() / 100));
 					}
 				break;
-			case net.obteren.document.Background.PATTERN_DARK_HORIZ:
+			case net.obteren.document.Background.HORZ:
 				shdElem.addAttribute("w:val", "thin-horz-stripe");
 				break;
-			case net.obteren.document.Background.PATTERN_DARK_VERT:
+			case net.obteren.document.Background.VERT:
 				shdElem.addAttribute("w:val", "thin-vert-stripe");
 				break;
-			case net.obteren.document.Background.PATTERN_DARK_DIAG_DOWN:
+			case net.obteren.document.Background.FWD_DIAG:
 				shdElem.addAttribute("w:val", "thin-reverse-diag-stripe");
 				break;
-			case net.obteren.document.Background.PATTERN_DARK_DIAG_UP:
+			case net.obteren.document.Background.BACK_DIAG:
 				shdElem.addAttribute("w:val", "thin-diag-stripe");
 				break;
-			case net.obteren.document.Background.PATTERN_DARK_GRID:
+			case net.obteren.document.Background.CROSS:
 				shdElem.addAttribute("w:val", "thin-horz-cross");
 				break;
-			case net.obteren.document.Background.PATTERN_DARK_DIAG:
+			case net.obteren.document.Background.DIAG_CROSS:
 				shdElem.addAttribute("w:val", "thin-diag-cross");
 				break;
-			case net.obteren.document.Background.PATTERN_LITE_HORIZ:
+			case net.obteren.document.Background.DK_HORZ:
 				shdElem.addAttribute("w:val", "horz-stripe");
 				break;
-			case net.obteren.document.Background.PATTERN_LITE_VERT:
+			case net.obteren.document.Background.DK_VERT:
 				shdElem.addAttribute("w:val", "vert-stripe");
 				break;
-			case net.obteren.document.Background.PATTERN_LITE_DIAG_DOWN:
+			case net.obteren.document.Background.DK_FWD_DIAG:
 				shdElem.addAttribute("w:val", "reverse-diag-stripe");
 				break;
-			case net.obteren.document.Background.PATTERN_LITE_DIAG_UP:
+			case net.obteren.document.Background.DK_BACK_DIAG:
 				shdElem.addAttribute("w:val", "diag-stripe");
 				break;
-			case net.obteren.document.Background.PATTERN_LITE_GRID:
+			case net.obteren.document.Background.DK_CROSS:
 				shdElem.addAttribute("w:val", "horz-cross");
 				break;
-			case net.obteren.document.Background.PATTERN_LITE_DIAG:
+			case net.obteren.document.Background.DK_DIAG_CROSS:
 				shdElem.addAttribute("w:val", "diag-cross");
 				break;
 			}

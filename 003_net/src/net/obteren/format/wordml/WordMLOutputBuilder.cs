@@ -380,7 +380,7 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
         bool hasTheme = docHdr.isDocxTemplate() && wrSrcDoc.getHeader().getTheme().hasTheme();
 
         //	first, create relocation table for all images within document so header/footer/chart widths sync up.
-        storyInfoOn = new StoryInfo();
+        storyInfoOn = new StoryInfo(this);
         // The body story is registered first under the identity hash of the source document, so
         // header stories found later can switch back to it by the same key.
         mapStoryInfo.put(java.lang.Integer.valueOf(java.lang.System.identityHashCode(wrSrcDoc)), storyInfoOn);
@@ -394,7 +394,7 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
                 // Each header/footer gets its own StoryInfo, keyed by the identity hash of its
                 // header object, so its relationship ids are numbered independently of the body
                 // and of other headers.
-                storyInfoOn = new StoryInfo();
+                storyInfoOn = new StoryInfo(this);
                 mapStoryInfo.put(java.lang.Integer.valueOf(java.lang.System.identityHashCode(((ElementHeader)el).getHeader())), storyInfoOn);
             }
             else if (el is ElementHeaderEnd)
@@ -786,6 +786,410 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
             ElementChoice.Relationship rel = (ElementChoice.Relationship)ids.get(key);
             addExtension(wrSrcDoc, map, rel.getImageIndex());
         }
+    }
+
+    // The run and paragraph state the build methods share.
+    /// <summary>The section being written.</summary>
+    private ElementSection sectState;
+    /// <summary>The paragraph whose properties the next paragraph starts from.</summary>
+    private ElementPara paraState;
+    /// <summary>The document's default run properties.</summary>
+    private ElementChar charPlain;
+    /// <summary>The run properties in effect for the next text.</summary>
+    private ElementChar charState;
+    /// <summary>The run properties last written.</summary>
+    private ElementChar charOut;
+    /// <summary>The hyperlink open, or null.</summary>
+    private ElementLink linkOn;
+
+    /// <returns> the element the next paragraph goes into: the innermost open block (a cell, a text box
+    /// or a content control), else the body. </returns>
+    private ITinyWriteElement getParaParent()
+    {
+        if (blockElem.size() > 0)
+            return (ITinyWriteElement)blockElem.get(blockElem.size() - 1);
+        return getParaContainer();
+    }
+
+    /// <returns> true if mc:AlternateContent is written: only a Word template carries it. </returns>
+    private bool hasAlternateContent()
+    {
+        return docHdr.isDocxTemplate();
+    }
+
+    /// <summary>
+    /// Writes the bookmark starts and ends that are pending into the element; a bookmark whose end was
+    /// written leaves the list.
+    /// </summary>
+    private void insertBookmarkStartAndEnd(ITinyWriteElement parent)
+    {
+        for (int i = 0; i < marksOn.size(); i++)
+        {
+            MarkPair pair = (MarkPair)marksOn.get(i);
+            if (pair.markStart)
+            {
+                parent.addElement("w:bookmarkStart").addAttribute("w:id", java.lang.Integer.toString(pair.id)).addAttribute("w:name", pair.mark.getName());
+                pair.markStart = false;
+            }
+            if (pair.markEnd)
+            {
+                parent.addElement("w:bookmarkEnd").addAttribute("w:id", java.lang.Integer.toString(pair.id));
+                marksOn.remove(i);
+                i--;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Opens a w:hyperlink in the paragraph; the runs that follow go into it until the link ends. An
+    /// external link points at its relationship, an internal one at its bookmark.
+    /// </summary>
+    private void writeHyperlink(ElementLink link)
+    {
+        ITinyWriteElement parent = paraElem != null ? paraElem : getParaParent();
+        ITinyWriteElement hyperlink = parent.addElement("w:hyperlink");
+        string url = link.getUrl();
+        if (link.get_rId() != null && link.get_rId().Length > 0)
+            hyperlink.addAttribute("r:id", link.get_rId());
+        else if (url != null && url.StartsWith("#"))
+            hyperlink.addAttribute("w:anchor", url.Substring(1));
+        else if (url != null)
+            hyperlink.addAttribute("w:anchor", url);
+        paraElem = hyperlink;
+    }
+
+    /// <returns> the value of an on/off property. </returns>
+    private static string attrOnOff(bool on)
+    {
+        return on ? "1" : "0";
+    }
+
+    /// <summary>Writes a toggle run property (w:b, w:i...): nothing if it is not set.</summary>
+    private static void writeToggleElement(ITinyWriteElement parent, string name, ToggleProp prop)
+    {
+        if (prop == null)
+            return;
+        ITinyWriteElement elem = parent.addElement(name);
+        if (prop.getState() == ToggleProp.STATE_OFF)
+            elem.addAttribute("w:val", "0");
+    }
+
+    /// <returns> the twips as points (a twentieth of a point each), as text. </returns>
+    private static string TwipsToPoints(int twips)
+    {
+        return (twips / 20.0).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>Writes the attributes of a border side (w:top, w:left...).</summary>
+    private void attrBorder(ITinyWriteElement elem, Border border)
+    {
+        if (border == null || border.isNil())
+        {
+            elem.addAttribute("w:val", "nil");
+            return;
+        }
+        elem.addAttribute("w:val", border.getDocxBorderType());
+        elem.addAttribute("w:sz", java.lang.Integer.toString(border.getWidth8ths()));
+        elem.addAttribute("w:space", java.lang.Integer.toString(border.getSpaceOrDefault()));
+        ColorProperty color = border.getColor();
+        if (color != null && color.getRgbProperty() != null)
+        {
+            elem.addAttribute("w:color", color.getRgbProperty().getValue());
+            if (docHdr.isDocxTemplate() && color.getThemeColor() != null)
+                elem.addAttribute("w:themeColor", color.getThemeColor());
+        }
+        else
+            elem.addAttribute("w:color", "auto");
+        if (border.isShadow() != null && border.isShadow().booleanValue())
+            elem.addAttribute("w:shadow", "1");
+        if (border.isFrame() != null && border.isFrame().booleanValue())
+            elem.addAttribute("w:frame", "1");
+    }
+
+    /// <summary>Writes the shading (w:shd) of a paragraph, run, cell or table.</summary>
+    private void attrBackground(ITinyWriteElement parent, Background back)
+    {
+        if (back == null)
+            return;
+        ITinyWriteElement shd = parent.addElement("w:shd");
+        shd.addAttribute("w:val", back.getDocxVal());
+        ColorProperty pattern = back.getColorPattern();
+        shd.addAttribute("w:color", pattern != null && pattern.getRgbProperty() != null ? pattern.getRgbProperty().getValue() : "auto");
+        ColorProperty fill = back.getColorBackground();
+        shd.addAttribute("w:fill", fill != null && fill.getRgbProperty() != null ? fill.getRgbProperty().getValue() : "auto");
+        if (docHdr.isDocxTemplate() && fill != null && fill.getThemeColor() != null)
+        {
+            shd.addAttribute("w:themeFill", fill.getThemeColor());
+            if (fill.getThemeTint() != null)
+                shd.addAttribute("w:themeFillTint", fill.getDocxThemeTint());
+            if (fill.getThemeShade() != null)
+                shd.addAttribute("w:themeFillShade", fill.getDocxThemeShade());
+        }
+    }
+
+    /// <summary>Writes the fonts (w:rFonts) and the sizes (w:sz, w:szCs, half points) of a run.</summary>
+    private void attrFont(ITinyWriteElement parent, ElementChar chr, bool inStyle)
+    {
+        FontProperty font = chr.getFont();
+        if (font != null && !font.isNil())
+        {
+            ITinyWriteElement rFonts = parent.addElement("w:rFonts");
+            if (font.getAscii() != null)
+                rFonts.addAttribute("w:ascii", font.getAscii());
+            if (font.gethAnsi() != null)
+                rFonts.addAttribute("w:hAnsi", font.gethAnsi());
+            if (font.getEastAsia() != null)
+                rFonts.addAttribute("w:eastAsia", font.getEastAsia());
+            if (font.getCs() != null)
+                rFonts.addAttribute("w:cs", font.getCs());
+            if (docHdr.isDocxTemplate())
+            {
+                if (font.getAsciiTheme() != null)
+                    rFonts.addAttribute("w:asciiTheme", font.getAsciiTheme());
+                if (font.gethAnsiTheme() != null)
+                    rFonts.addAttribute("w:hAnsiTheme", font.gethAnsiTheme());
+                if (font.getEastAsiaTheme() != null)
+                    rFonts.addAttribute("w:eastAsiaTheme", font.getEastAsiaTheme());
+                if (font.getCsTheme() != null)
+                    rFonts.addAttribute("w:cstheme", font.getCsTheme());
+            }
+        }
+        if (chr.getFontSize() != null)
+            parent.addElement("w:sz").addAttribute("w:val", java.lang.Integer.toString(chr.getFontSize().intValue()));
+        if (chr.getFontSizeCs() != null)
+            parent.addElement("w:szCs").addAttribute("w:val", java.lang.Integer.toString(chr.getFontSizeCs().intValue()));
+    }
+
+    /// <summary>Writes the languages (w:lang) of a run.</summary>
+    private static void writeLang(ITinyWriteElement parent, LangProperty lang)
+    {
+        ITinyWriteElement elem = parent.addElement("w:lang");
+        if (lang.getLatin() != null)
+            elem.addAttribute("w:val", LangProperty.getOpenXmlLocale(lang.getLatin()));
+        if (lang.getEastAsia() != null)
+            elem.addAttribute("w:eastAsia", LangProperty.getOpenXmlLocale(lang.getEastAsia()));
+        if (lang.getBidi() != null)
+            elem.addAttribute("w:bidi", LangProperty.getOpenXmlLocale(lang.getBidi()));
+    }
+
+    /// <returns> the table width (w:tblW w:w) in the unit its type (w:type) names. </returns>
+    private static string convertWidth(net.obteren.document.element.table.ElementTableProps props)
+    {
+        return java.lang.Integer.toString(props.getCalculatedWidth().getWidth().intValue());
+    }
+
+    /// <returns> the w:vAlign value of a cell alignment (t, c, b). </returns>
+    private static string convertVertAlign(char align)
+    {
+        switch (align)
+        {
+            case 'c':
+                return "center";
+            case 'b':
+                return "bottom";
+            default:
+                return "top";
+        }
+    }
+
+    /// <summary>
+    /// Gives each wp:docPr of the drawing XML a new id, so a drawing written more than once keeps ids
+    /// unique in the document.
+    /// </summary>
+    private static string ensureUniqueDocPrId(string xml)
+    {
+        if (xml == null)
+            return null;
+        return System.Text.RegularExpressions.Regex.Replace(xml, "(<wp:docPr\\b[^>]*?\\bid=\")(\\d+)(\")",
+            m => m.Groups[1].Value + genDocPrId() + m.Groups[3].Value);
+    }
+
+    /// <returns> true if embedded (OLE) files are written to the package. </returns>
+    private bool hasBinFiles()
+    {
+        return mapEmbedsUsed.size() > 0;
+    }
+
+    /// <summary>Writes the pictures and the embedded (OLE) files used to the package.</summary>
+    private void writeDocxBinaryFiles()
+    {
+        writeBinaryFiles();
+        java.util.Iterator it = mapEmbedsUsed.values().iterator();
+        while (it.hasNext())
+        {
+            DocHeader.EmbedData embed = (DocHeader.EmbedData)it.next();
+            zipWriter.createEntry("word\\embeddings\\" + embed.getFilename());
+            zipWriter.write(embed.getData());
+            zipWriter.closeEntry();
+        }
+    }
+
+    /// <summary>Writes the files of the drawings used (diagrams, their data and colours) to the package.</summary>
+    private void writeDrawingFiles()
+    {
+        java.util.Iterator it = mapDrawingsUsed.values().iterator();
+        while (it.hasNext())
+        {
+            ElementDrawing.DrawingFile file = (ElementDrawing.DrawingFile)it.next();
+            zipWriter.createEntry("word\\" + file.getFilename());
+            zipWriter.write(file.getFileContents());
+            zipWriter.closeEntry();
+        }
+    }
+
+    /// <summary>
+    /// Writes the relationships of a drawing file: the pictures of the drawing, each pointing at the
+    /// media folder.
+    /// </summary>
+    private void writeDrawingDataRels(ElementDrawing drawing, ElementDrawing.DrawingFile file)
+    {
+        string name = file.getFilename();
+        int slash = System.Math.Max(name.LastIndexOf('\\'), name.LastIndexOf('/'));
+        string folder = slash < 0 ? "" : name.Substring(0, slash + 1);
+        zipWriter.createEntry("word\\" + folder + "_rels\\" + name.Substring(slash + 1) + ".rels");
+        ITinyWriteDocument relsDoc = TinyWriteDocument.createDocument(zipWriter, false);
+        ITinyWriteElement root = relsDoc.addElement("Relationships", "http://schemas.openxmlformats.org/package/2006/relationships");
+        java.util.Iterator it = drawing.getMedia().iterator();
+        while (it.hasNext())
+        {
+            ElementDrawing.DrawingImage media = (ElementDrawing.DrawingImage)it.next();
+            DocHeader.PictData pict = docHdr.getPicture(media.getImageIndex());
+            writeMediaRels(root, media.get_rId(), pict, 1);
+        }
+        relsDoc.complete();
+        zipWriter.closeEntry();
+    }
+
+    /// <summary>Writes the levels (w:lvl) of a list definition.</summary>
+    private void writeSubListTable(ParaList list, ITinyWriteElement parent)
+    {
+        for (int num = 0; num < list.getNumSublist(); num++)
+            writeLevel(parent, num, list.getSublist(num));
+    }
+
+    /// <summary>Writes the theme part.</summary>
+    private void constructZipEntry_theme(string contents, ZipWriter zip, string filename)
+    {
+        if (contents == null)
+            return;
+        zip.createEntry("word\\theme\\" + filename);
+        zip.write(StringUtils.getUTF8Bytes(contents));
+        zip.closeEntry();
+    }
+
+    /// <summary>
+    /// Writes a chart: a run holding its drawing element, whose chart reference points at the chart
+    /// part's relationship.
+    /// </summary>
+    private void buildChartBase(ElementChartBase chart)
+    {
+        if (paraElem == null)
+            buildPara(paraState, charState);
+        string drawing = chart.getOoxmlDrawingElement();
+        if (drawing == null)
+            return;
+        try
+        {
+            paraElem.addElement("w:r").addInnerXml(ensureUniqueDocPrId(drawing));
+        }
+        catch (TinyException ex)
+        {
+            throw new OutputLimitationException(0, "tag " + java.lang.Object.instancehelper_toString(chart), ex);
+        }
+    }
+
+    /// <summary>Writes the fonts the document uses (w:font).</summary>
+    private void writeFontTable(ITinyWriteElement root)
+    {
+        java.util.Iterator it = docHdr.fontCollection().iterator();
+        while (it.hasNext())
+        {
+            FontAttributes font = (FontAttributes)it.next();
+            ITinyWriteElement elem = root.addElement("w:font").addAttribute("w:name", font.getName());
+            if (font.getAltName() != null)
+                elem.addElement("w:altName").addAttribute("w:val", font.getAltName());
+            if (font.getPanose() != null)
+                elem.addElement("w:panose1").addAttribute("w:val", font.getPanose());
+            elem.addElement("w:charset").addAttribute("w:val", java.lang.Integer.toHexString(font.getCharset()).ToUpper().PadLeft(2, '0'));
+            switch (font.getFamily())
+            {
+                case 1:
+                    elem.addElement("w:family").addAttribute("w:val", "roman");
+                    break;
+                case 2:
+                    elem.addElement("w:family").addAttribute("w:val", "swiss");
+                    break;
+                case 3:
+                    elem.addElement("w:family").addAttribute("w:val", "modern");
+                    break;
+                case 4:
+                    elem.addElement("w:family").addAttribute("w:val", "script");
+                    break;
+                case 5:
+                    elem.addElement("w:family").addAttribute("w:val", "decorative");
+                    break;
+                default:
+                    elem.addElement("w:family").addAttribute("w:val", "auto");
+                    break;
+            }
+            elem.addElement("w:pitch").addAttribute("w:val", font.getPitch() == 1 ? "fixed" : font.getPitch() == 2 ? "variable" : "default");
+        }
+    }
+
+    /// <summary>Writes the document defaults, the latent styles and every style of the document.</summary>
+    private void writeStyleTable(ITinyWriteElement root, Document doc)
+    {
+        ITinyWriteElement defaults = root.addElement("w:docDefaults");
+        buildStyleChar(defaults.addElement("w:rPrDefault").addElement("w:rPr"), docHdr.getCharProps(), false);
+        buildStylePara(defaults.addElement("w:pPrDefault").addElement("w:pPr"), docHdr.getParaProps(), false);
+        if (docHdr.getLatentStyles() != null)
+            writeLatentStyles(root, docHdr.getLatentStyles());
+        java.util.Iterator it = docHdr.styleCollection().iterator();
+        while (it.hasNext())
+            setStyleNode(root, (ParaStyle)it.next());
+    }
+
+    /// <summary>
+    /// Ends the section: its properties (w:sectPr: headers and footers, break, page size, margins,
+    /// columns) are written into the element given.
+    /// </summary>
+    private void endSection(ITinyWriteElement parent, ElementSection sect, int pageBreak)
+    {
+        ITinyWriteElement sectPr = parent.addElement("w:sectPr");
+        writeHeaders2007(sect, sectPr);
+        string type = getSectionBreak(pageBreak);
+        if (type != null)
+            sectPr.addElement("w:type").addAttribute("w:val", type);
+        int width = sect.getPaperWidth().getValue();
+        int height = sect.getPaperHeight().getValue();
+        ITinyWriteElement pgSz = sectPr.addElement("w:pgSz").addAttribute("w:w", java.lang.Integer.toString(width)).addAttribute("w:h", java.lang.Integer.toString(height));
+        if (width > height)
+            pgSz.addAttribute("w:orient", "landscape");
+        sectPr.addElement("w:pgMar")
+            .addAttribute("w:top", java.lang.Integer.toString(sect.getMarginTop()))
+            .addAttribute("w:right", java.lang.Integer.toString(sect.getMarginRight()))
+            .addAttribute("w:bottom", java.lang.Integer.toString(sect.getMarginBottom()))
+            .addAttribute("w:left", java.lang.Integer.toString(sect.getMarginLeft()))
+            .addAttribute("w:header", java.lang.Integer.toString(sect.getMarginHeader()))
+            .addAttribute("w:footer", java.lang.Integer.toString(sect.getMarginFooter()))
+            .addAttribute("w:gutter", java.lang.Integer.toString(sect.getGutterWidth().getValue()));
+        if (sect.getHeader(1).exists() || sect.getHeader(5).exists())
+            sectPr.addElement("w:titlePg");
+    }
+
+    /// <summary>Writes the settings part (word/settings.xml).</summary>
+    private void createSettings()
+    {
+        zipWriter.createEntry("word\\settings.xml");
+        ITinyWriteDocument settingsDoc = TinyWriteDocument.createDocument(zipWriter, false);
+        ITinyWriteElement root = settingsDoc.addElement("w:settings", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+        root.addNamespace("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
+        if (docHdr.isMirrorMargins())
+            root.addElement("w:mirrorMargins");
+        if (docHdr.isFacingPages())
+            root.addElement("w:evenAndOddHeaders");
+        settingsDoc.complete();
+        zipWriter.closeEntry();
     }
 }
 }
