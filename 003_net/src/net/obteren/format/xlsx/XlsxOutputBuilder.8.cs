@@ -14,6 +14,19 @@ namespace net.obteren.format.xlsx
 
 		internal partial class ExcelPict : ExcelDrawingBase
 		{
+			/// <summary>The picture (or embedded object, or chart).</summary>
+			internal ElementPict pict;
+			/// <summary>The cell of the sheet where the picture starts.</summary>
+			internal PointInt cellFrom;
+			/// <summary>The cell of the template the picture came from.</summary>
+			internal PointInt cellOrig;
+
+			/// <summary>The element holding the picture's relationship id and image (the picture itself).</summary>
+			internal ElementPict wrPicrCntnr
+			{
+				get { return pict; }
+			}
+
 			internal static ElementPict getPict(ExcelPict excelPict)
 			{
 				return excelPict.pict;

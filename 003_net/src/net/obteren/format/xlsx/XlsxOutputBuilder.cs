@@ -65,6 +65,14 @@ public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
 	private bool writeMetaData = false;
 	private bool inMetaData = false;
 	private int defaultDPI = 96;
+	/// <summary>The worksheet being written.</summary>
+	private net.obteren.document.element.excel.ElementWorksheet sheetOn;
+	/// <summary>The table (the sheet's cells) being written.</summary>
+	private net.obteren.document.element.table.ElementTable tableOn;
+	/// <summary>The cell being written.</summary>
+	private net.obteren.document.element.table.ElementCell cellOn;
+	/// <summary>The run properties in effect in the cell.</summary>
+	private net.obteren.document.element.ElementChar charOn;
 	private static Logger log;
 	private const string relsFile = "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?>\n<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\">\n\t<Relationship Id=\"rId3\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/extended-properties\" Target=\"docProps/app.xml\"/>\n\t<Relationship Id=\"rId2\" Type=\"http://schemas.openxmlformats.org/package/2006/relationships/metadata/core-properties\" Target=\"docProps/core.xml\"/>\n\t<Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"xl/workbook.xml\"/>\n</Relationships>";
 	private static XmlAttribute relLinkerNamespace;

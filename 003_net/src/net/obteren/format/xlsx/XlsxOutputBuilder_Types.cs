@@ -32,7 +32,7 @@ public partial class XlsxOutputBuilder {
 		if (tableDepth > 1)
 			return;
 
-		cellText.Length = 0;
+		cellText.setLength(0);
 		charOn = null;
 		elemIs = null;
 		cellOn = cell;
@@ -46,7 +46,7 @@ public partial class XlsxOutputBuilder {
 		{
 			int extraRows = cell.isFirstVertMerged() ? cell.getNumVertMerged() - 1 : 0;
 			string range = ExcelReference.Range.convert(cellIndOn, rowIndOn, cellIndOn + cell.getNumHorzMerge() - 1, rowIndOn + extraRows);
-			mergeCells.Add(range);
+			mergeCells.add(range);
 		}
 		// Lower cells of a vertical merge write nothing themselves; their merge was recorded by
 		// the first cell.
@@ -57,14 +57,14 @@ public partial class XlsxOutputBuilder {
 		if (cell.getHyperlink() != null)
 		{
 			if (cell.getHyperlink().getType() == 1)
-				arrWorksheetRelInfo.Add(new RelInfo(SheetRidMaps.nextSheetRid(getSheetRidMap()), "http://schemas.openxmlformats.org/officeDocument/2006/relationships/hyperlink", cell.getHyperlink().getUrl(), cellRef));
+				arrWorksheetRelInfo.add(new RelInfo(SheetRidMaps.nextSheetRid(getSheetRidMap()), "http://schemas.openxmlformats.org/officeDocument/2006/relationships/hyperlink", cell.getHyperlink().getUrl(), cellRef));
 		}
 		else if (linkOn != null)
-			arrWorksheetRelInfo.Add(new RelInfo(SheetRidMaps.nextSheetRid(getSheetRidMap()), "http://schemas.openxmlformats.org/officeDocument/2006/relationships/hyperlink", linkOn, cellRef));
+			arrWorksheetRelInfo.add(new RelInfo(SheetRidMaps.nextSheetRid(getSheetRidMap()), "http://schemas.openxmlformats.org/officeDocument/2006/relationships/hyperlink", linkOn, cellRef));
 
 		// A cell with no formula, value or body is written only when it has a style, and never for
 		// cell type 7.
-		if (cell.getFormula() == null && cell.getValue() == null && cell.getBody().Count == 0)
+		if (cell.getFormula() == null && cell.getValue() == null && cell.getBody().size() == 0)
 		{
 			if (cell.getProps().getCellStyle(0) == null || cell.getCellType() == 7)
 				return;
@@ -86,7 +86,7 @@ public partial class XlsxOutputBuilder {
 				string num = formula.Substring(open + 1, close - open - 1).Trim();
 				int linkNum;
 				bool isExternal = int.TryParse(num, NumberStyles.Integer, CultureInfo.InvariantCulture, out linkNum)
-						&& 1 <= linkNum && linkNum <= wrSrcDoc.getHeader().getExternalLinks().Count;
+						&& 1 <= linkNum && linkNum <= wrSrcDoc.getHeader().getExternalLinks().size();
 				if (!isExternal)
 					formula = formula.Substring(close + 2);
 			}
@@ -95,7 +95,7 @@ public partial class XlsxOutputBuilder {
 		// Error strings and non-finite doubles are typed as errors, and the order matters: an
 		// error check wins over inline strings and formula result types.
 		if ((cell.getValue() != null && MacroEvaluator.isErrorString(cell.getValueAsString()))
-				|| (cell.getValue() is double && !isValidNumber((double) cell.getValue())))
+				|| (cell.getValue() is java.lang.Double && !isValidNumber((java.lang.Double) cell.getValue())))
 			elemCell.addAttribute("t", "e");
 		else if (isInlineString(cell))
 			elemCell.addAttribute("t", "inlineStr");
@@ -103,7 +103,7 @@ public partial class XlsxOutputBuilder {
 		{
 			// A formula whose result is text or boolean, or that starts with a quote, is marked as
 			// a string result.
-			if (formula.Trim().StartsWith("\"", StringComparison.Ordinal) || cell.getValue() is string || cell.getValue() is bool)
+			if (formula.Trim().StartsWith("\"", StringComparison.Ordinal) || cell.getValue() is string || cell.getValue() is java.lang.Boolean)
 				elemCell.addAttribute("t", "str");
 		}
 
@@ -124,24 +124,24 @@ public partial class XlsxOutputBuilder {
 		if (cell.getValue() != null && !isInlineString(cell))
 		{
 			object value = cell.getValue();
-			if (value is double || value is float || value is int || value is long || value is short || value is byte || value is decimal)
+			if (value is java.lang.Number)
 			{
-				double number = Convert.ToDouble(value, CultureInfo.InvariantCulture);
+				java.lang.Double number = java.lang.Double.valueOf(((java.lang.Number) value).doubleValue());
 				// Values that are not valid numbers are written as #NUM! so the sheet stays
 				// readable.
 				if (!isValidNumber(number))
 					elemCell.addElement("v").setText("#NUM!");
 				else
-					elemCell.addElement("v").setText(Convert.ToString(toNumber(number), CultureInfo.InvariantCulture));
+					elemCell.addElement("v").setText(java.lang.Object.instancehelper_toString(toNumber(number)));
 			}
 			else if (value is IxriZa)
 			{
 				double serial = ((IxriZa) value).getExcelDatetime(true);
 				elemCell.addElement("v").setText(serial.ToString("R", CultureInfo.InvariantCulture));
 			}
-			else if (value is DateTime)
+			else if (value is java.util.Calendar)
 			{
-				double serial = new IxriZa((DateTime) value).getExcelDatetime(true);
+				double serial = new IxriZa((java.util.Calendar) value).getExcelDatetime(true);
 				elemCell.addElement("v").setText(serial.ToString("R", CultureInfo.InvariantCulture));
 			}
 			else
@@ -151,8 +151,8 @@ public partial class XlsxOutputBuilder {
 		// Each rule is added once even when several cells share it.
 		foreach (ConditionalFormattingRule rule in cell.getCfRules())
 		{
-			if (!allConditionalFormattingRules.Contains(rule))
-				allConditionalFormattingRules.Add(rule);
+			if (!allConditionalFormattingRules.contains(rule))
+				allConditionalFormattingRules.add(rule);
 		}
 	}
 
@@ -162,7 +162,7 @@ public partial class XlsxOutputBuilder {
 		// become spreadsheet cells.
 		if (tableDepth > 1)
 		{
-			cellText.Append('\t');
+			cellText.append('\t');
 			return;
 		}
 
@@ -178,9 +178,9 @@ public partial class XlsxOutputBuilder {
 		{
 			string cellRef = new ExcelReference.Cell(col, rowIndOn).toExcelString();
 			ITinyWriteElement elemMerged = elemRow.addElement("c").addAttribute("r", cellRef);
-			int? style = cell.getProps().getCellStyle(col - cellIndOn);
+			java.lang.Integer style = cell.getProps().getCellStyle(col - cellIndOn);
 			if (style != null)
-				elemMerged.addAttribute("s", style.ToString());
+				elemMerged.addAttribute("s", style.toString());
 		}
 
 		// The column index moves by the whole merge width so the next cell lands after the merged
@@ -199,7 +199,7 @@ public partial class XlsxOutputBuilder {
 		{
 			string rid = SheetRidMaps.nextSheetRid(getSheetRidMap());
 			string cellRef = ExcelReference.Cell.createRef(cellIndOn, rowIndOn);
-			arrWorksheetRelInfo.Add(new RelInfo(rid, "http://schemas.openxmlformats.org/officeDocument/2006/relationships/hyperlink", linkOn, cellRef));
+			arrWorksheetRelInfo.add(new RelInfo(rid, "http://schemas.openxmlformats.org/officeDocument/2006/relationships/hyperlink", linkOn, cellRef));
 		}
 	}
 
@@ -302,7 +302,7 @@ public partial class XlsxOutputBuilder {
 	public override void buildEoln(ElementEoln elem)
 	{
 		if (elem.getBreak() == 1)
-			cellText.Append("\n");
+			cellText.append("\n");
 	}
 
 	public override void buildPara(ElementPara elem, ElementChar nextChar)
@@ -319,7 +319,7 @@ public partial class XlsxOutputBuilder {
 		{
 			// The first paragraph in a cell adds no newline; later ones are separated by newlines.
 			if (!cellStart)
-				cellText.Append("\n");
+				cellText.append("\n");
 			cellStart = false;
 			return;
 		}
@@ -335,7 +335,7 @@ public partial class XlsxOutputBuilder {
 			elemRow.addAttribute("ht", (height / 20f).ToString(CultureInfo.InvariantCulture)).addAttribute("customHeight", "1");
 
 		cellIndOn = 0;
-		cellText.Length = 0;
+		cellText.setLength(0);
 		charOn = null;
 		elemIs = null;
 		elemCell = elemRow.addElement("c").addAttribute("r", ExcelReference.Cell.createRef(cellIndOn, rowIndOn));
@@ -345,7 +345,7 @@ public partial class XlsxOutputBuilder {
 
 	public override void buildText(ElementDisplay elem)
 	{
-		cellText.Append(elem.getText());
+		cellText.append(elem.getText());
 	}
 
 	public override void buildDrawing(ElementDrawing elem)
@@ -353,7 +353,7 @@ public partial class XlsxOutputBuilder {
 		if (!wrSrcDoc.getHeader().isExcelTemplate())
 			return;
 
-		bool hasFiles = elem.getDrawingFiles().Count > 0;
+		bool hasFiles = elem.getDrawingFiles().size() > 0;
 		// Drawings with files and shapes without files are each controlled by their own copy
 		// setting on the processor.
 		if (hasFiles && proc is ProcessOpenXmlAPI && !((ProcessOpenXmlAPI) proc).isCopyDrawings())
@@ -362,8 +362,8 @@ public partial class XlsxOutputBuilder {
 			return;
 
 		ExcelDrawing drawing = new ExcelDrawing(elem, cellIndOn, rowIndOn);
-		arrDrawings.Add(drawing);
-		allDrawings.Add(drawing);
+		arrDrawings.add(drawing);
+		allDrawings.add(drawing);
 	}
 
 	public override void buildObject(ElementObject elem)
@@ -381,13 +381,13 @@ public partial class XlsxOutputBuilder {
 		// Relationship ids already present are not added again, so an object seen twice keeps one
 		// entry.
 		if (!containsId(arrWorksheetRelInfo, elem.getOleId()))
-			arrWorksheetRelInfo.Add(new RelInfo(elem.getOleId(), "http://schemas.openxmlformats.org/officeDocument/2006/relationships/package", "../embeddings/" + embed.getFilename()));
+			arrWorksheetRelInfo.add(new RelInfo(elem.getOleId(), "http://schemas.openxmlformats.org/officeDocument/2006/relationships/package", "../embeddings/" + embed.getFilename()));
 
 		DocHeader.PictData pict = wrSrcDoc.getHeader().getPicture(elem.getImageIndex());
 		if (!containsId(arrWorksheetRelInfo, elem.getId()))
-			arrWorksheetRelInfo.Add(new RelInfo(elem.getId(), "http://schemas.openxmlformats.org/officeDocument/2006/relationships/image", "../media/" + pict.getFilename()));
+			arrWorksheetRelInfo.add(new RelInfo(elem.getId(), "http://schemas.openxmlformats.org/officeDocument/2006/relationships/image", "../media/" + pict.getFilename()));
 
-		arrOleObjects.Add(new ExcelPict(elem, cellIndOn, rowIndOn, cellOrig));
+		arrOleObjects.add(new ExcelPict(elem, cellIndOn, rowIndOn, cellOrig));
 	}
 
 	private int getNewChartID()
@@ -413,6 +413,21 @@ public partial class XlsxOutputBuilder {
 		internal ElementDrawing Drawing
 		{
 			get { return _drawing; }
+		}
+
+		internal ElementDrawing drawing
+		{
+			get { return _drawing; }
+		}
+
+		internal ElementDrawing wrDrawing
+		{
+			get { return _drawing; }
+		}
+
+		internal PointInt from
+		{
+			get { return _cellFrom; }
 		}
 
 		internal PointInt CellFrom
@@ -447,19 +462,82 @@ public partial class XlsxOutputBuilder {
 	{
 		private int rIdNumSheet;
 
-		private Dictionary<string, string> rIdMapSheet;
+		private java.util.HashMap rIdMapSheet;
 
 		private int rIdNumDrawing;
 
-		private Dictionary<string, string> rIdMapDrawing;
+		private java.util.HashMap rIdMapDrawing;
 
-		internal readonly Dictionary<int, int> mapObjectIds;
+		internal readonly java.util.HashMap mapObjectIds;
 
-		private readonly List<ElementDrawing> listDrawings;
+		private readonly java.util.ArrayList listDrawings;
 
-		private readonly List<ElementPict> listPictures;
+		private readonly java.util.ArrayList listPictures;
 
-		private readonly List<ElementObject> listOleObjects;
+		private readonly java.util.ArrayList listOleObjects;
+
+		/// <summary>The builder the sheet belongs to.</summary>
+		private XlsxOutputBuilder bcwg;
+
+		/// <summary>The relationship ids of the sheet's pictures (the sheet's ids in use).</summary>
+		internal java.util.HashMap mapPicIds
+		{
+			get { return rIdMapSheet; }
+		}
+
+		/// <summary>The relationship ids of the sheet's drawing part.</summary>
+		internal java.util.HashMap mapDrawingIds
+		{
+			get { return rIdMapDrawing; }
+		}
+
+		/// <summary>The drawings of the sheet (ElementDrawing).</summary>
+		internal java.util.ArrayList arrDrawings
+		{
+			get { return listDrawings; }
+		}
+
+		/// <summary>The pictures of the sheet that are copied into it (ElementPict).</summary>
+		internal java.util.ArrayList arrPictsToCopy
+		{
+			get { return listPictures; }
+		}
+
+		/// <summary>The embedded objects of the sheet that are copied into it (ElementObject).</summary>
+		internal java.util.ArrayList arrObjectsToCopy
+		{
+			get { return listOleObjects; }
+		}
+
+		/// <summary>The embedded objects of the sheet (ElementObject).</summary>
+		internal java.util.ArrayList eObjects
+		{
+			get { return listOleObjects; }
+		}
+
+		/// <returns> the drawings of the sheet (ElementDrawing). </returns>
+		internal java.util.List getElementDrawings()
+		{
+			return listDrawings;
+		}
+
+		/// <returns> a new relationship id of the sheet's drawing part. </returns>
+		internal string getNewId()
+		{
+			return getRId();
+		}
+
+		/// <returns> a new relationship id of the sheet. </returns>
+		internal string nextId()
+		{
+			return nextSheet_rId();
+		}
+
+		/// <returns> a new relationship id of the sheet. </returns>
+		internal string nextRId()
+		{
+			return nextSheet_rId();
+		}
 
 		internal static string nextSheetRid(SheetRidMaps maps)
 		{
