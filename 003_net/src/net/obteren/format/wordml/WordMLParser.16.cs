@@ -390,6 +390,27 @@ namespace net.obteren.format.wordml
 
 			private bool hitRunInPara;
 
+			/// <summary>The paragraph being read, or null between paragraphs.</summary>
+			private net.obteren.document.element.ElementPara paraOn;
+
+			/// <summary>The run properties of the paragraph mark, which each run starts from.</summary>
+			private net.obteren.document.element.ElementChar charPara;
+
+			/// <summary>The run properties of the last run added.</summary>
+			private net.obteren.document.element.ElementChar charLast;
+
+			/// <summary>The run properties being read.</summary>
+			private net.obteren.document.element.ElementChar charOn;
+
+			/// <summary>The run properties saved while a nested property element is read.</summary>
+			private net.obteren.document.element.ElementChar charSave;
+
+			private net.obteren.document.element.table.ElementTable tableOn;
+
+			private net.obteren.document.element.table.ElementRow rowOn;
+
+			private net.obteren.document.element.table.ElementCell cellOn;
+
 			private net.obteren.document.ListBody bodyOn;
 
 			private net.obteren.document.element.table.ElementTableProps tablePropsOn;

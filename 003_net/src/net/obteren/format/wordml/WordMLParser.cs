@@ -326,7 +326,7 @@ namespace net.obteren.format.wordml
 		/// </summary>
 		internal class dkt : java.lang.Object
 		{
-			private dkt()
+			internal dkt()
 			{
 			}
 		}
@@ -502,5 +502,530 @@ namespace net.obteren.format.wordml
 			}
 			return permStart;
 		}
-	}
+	
+		/// <summary>The chart parser the chart controls hand c:chart references to.</summary>
+		internal net.obteren.chart.chartml.parse.ChartParser chartParser;
+
+		/// <summary>
+		/// Creates a parser of a WordprocessingML package.
+		/// </summary>
+		/// <param name="docxFile"> the package (null when a stream is parsed later). </param>
+		/// <param name="version"> the template format (8 for docx). </param>
+		/// <param name="parseFlags"> a combination of the PARSE_FLAG values. </param>
+		/// <param name="properties"> the report properties. </param>
+		public WordMLParser(net.obteren.format.OfficeZipParser docxFile, int version, int parseFlags, net.obteren.xmlreport.ReportProperties properties) : base(properties)
+		{
+			this.docxFile = docxFile;
+			this.version = version;
+			this.parseFlags = parseFlags;
+			doc = new net.obteren.document.Document();
+			doc.getHeader().setTemplateFormat(docxFile == null ? version : docxFile.getFileType());
+			elementStructure = new java.util.ArrayList();
+			tocRelatedBookmarkIndicators = new java.util.HashSet();
+			tocHyperLinksInUse = new java.util.ArrayList();
+			embedFontMap = new java.util.HashMap();
+			skipLevel = -1;
+			defaultDPI = properties.getInt("default.image.dpi");
+			parseEmbeddedFonts = properties.getBoolean("use.embedded-fonts");
+			// The first paragraph state writes into the document body.
+			ParaStatus status = new ParaStatus((dkt)null);
+			ParaStatus.setBodyOn(status, doc.getBody());
+			paraStatusStack.add(status);
+			chartParser = new net.obteren.chart.chartml.parse.ChartParser(this);
+		}
+
+		/// <summary>
+		/// The root element of each part (by its content type) and the control that reads it.
+		/// </summary>
+		private static void initContentTypeMap()
+		{
+			contentTypeMap = new java.util.HashMap();
+			WordMLControl main = new MainDocumentControl();
+			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml", "w:document", main);
+			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.template.main+xml", "w:document", main);
+			putRoot("application/vnd.ms-word.document.macroEnabled.main+xml", "w:document", main);
+			putRoot("application/vnd.ms-word.template.macroEnabledTemplate.main+xml", "w:document", main);
+			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.styles+xml", "w:styles", new stylesControl(null));
+			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.numbering+xml", "w:numbering", new NumberingDefinitionsControl(null));
+			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.settings+xml", "w:settings", new DocumentSettingsControl(null));
+			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.fontTable+xml", "w:fonts", new FontTableControl());
+			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.footnotes+xml", "w:footnotes", new FootnotesControl(null));
+			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.header+xml", "w:hdr", new hdrControl(null));
+			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.footer+xml", "w:ftr", new ftrControl(null));
+			putRoot("application/vnd.openxmlformats-package.core-properties+xml", "cp:coreProperties", new CoreFilePropertiesControl(null));
+			putRoot("application/vnd.openxmlformats-officedocument.extended-properties+xml", "prop:Properties", new ExtendedFilePropertiesControl(null));
+		}
+
+		private static void putRoot(string contentType, string rootName, WordMLControl control)
+		{
+			java.util.Map map = new java.util.HashMap();
+			map.put(rootName, control);
+			contentTypeMap.put(contentType, map);
+		}
+
+		// IOfficeML / TemplateParser
+
+		public override net.obteren.xmlreport.ProcessReport getProc()
+		{
+			return proc;
+		}
+
+		public override void setProc(net.obteren.xmlreport.ProcessReport proc)
+		{
+			this.proc = proc;
+		}
+
+		public override net.obteren.format.OfficeZipParser getZipParser()
+		{
+			return docxFile;
+		}
+
+		public override net.obteren.document.Document getDocument()
+		{
+			return doc;
+		}
+
+		public override net.obteren.document.Theme getTheme()
+		{
+			return doc.getHeader().getTheme();
+		}
+
+		public override int getNumElements()
+		{
+			return numElements;
+		}
+
+		/// <summary>
+		/// Adds an image of the package to the document's pictures, once per name.
+		/// </summary>
+		/// <param name="imagePath"> path of the image in the package ("word/media/image2.png"). </param>
+		/// <param name="type"> the bitmap type. </param>
+		/// <param name="bytes"> the image; null to read it from the package. </param>
+		/// <param name="deleteOriginal"> true if the image is a link rather than embedded. </param>
+		/// <returns> the index of the picture in the document header. </returns>
+		public override int addPicture(string imagePath, int type, byte[] bytes, bool deleteOriginal)
+		{
+			java.lang.Integer cached = (java.lang.Integer)pictCacheNames.get(imagePath);
+			if (cached != null)
+				return cached.intValue();
+			if (bytes == null)
+				bytes = docxFile.getFile(imagePath);
+			int index = doc.getHeader().addPicture(imagePath, type, bytes, deleteOriginal);
+			pictCacheNames.put(imagePath, java.lang.Integer.valueOf(index));
+			return index;
+		}
+
+		/// <summary>
+		/// Reads a whole package from the stream into this parser's document.
+		/// </summary>
+		public override void parse(java.io.InputStream @in)
+		{
+			net.obteren.format.OfficeZipParser old = docxFile;
+			try
+			{
+				net.obteren.format.OfficeZipParser zip = new net.obteren.format.OfficeZipParser(version, @in, getProperties());
+				docxFile = zip;
+				zip.parse(this);
+				zip.close();
+				doc.normalize();
+			}
+			catch (net.obteren.env.xml.TinyException te)
+			{
+				if (te.getCause() is TemplateParseException)
+					throw (TemplateParseException)te.getCause();
+				throw new TemplateParseException(te, 2, getStackPath(), numElements);
+			}
+			finally
+			{
+				docxFile = old;
+			}
+		}
+
+		public override void close()
+		{
+			nodeStack.clear();
+		}
+
+		/// <summary>
+		/// A font embedded in the package (word/fonts/...): kept by its relationship id until the font
+		/// table names it.
+		/// </summary>
+		public virtual void addEmbedFont(string rId, byte[] content, string target)
+		{
+			embedFontMap.put(rId, new net.obteren.document.EmbeddedFont(content, target, rId));
+		}
+
+		/// <returns> the embedded font of the relationship id, or null. </returns>
+		internal virtual net.obteren.document.EmbeddedFont getEmbedFont(string rId)
+		{
+			return (net.obteren.document.EmbeddedFont)embedFontMap.get(rId);
+		}
+
+		// The SAX handler
+
+		/// <summary>
+		/// A part starts: its root element is looked up in the map for the part's content type.
+		/// </summary>
+		public override void startDocument(net.obteren.env.xml.TinyReadDocument reader)
+		{
+			this.reader = reader;
+			skipLevel = -1;
+			ctrlOn = null;
+			nodeStack.add(new OfficeMLParserBase.StackVars(""));
+			java.util.Map map = (java.util.Map)contentTypeMap.get(getContentType());
+			if (map != null)
+				setProcessControl(map);
+		}
+
+		public override void endDocument()
+		{
+			nodeStack.removeLast();
+			ctrlOn = null;
+		}
+
+		public override void startPrefixMapping(string prefix, string uri)
+		{
+		}
+
+		public override void endPrefixMapping(string prefix)
+		{
+		}
+
+		/// <summary>
+		/// An element starts: it goes on the node stack, then the control found in the map of the
+		/// nearest element above it that set one handles it (and may set the map of its children). An
+		/// unknown VML or Office element is skipped with everything it holds.
+		/// </summary>
+		public override void startElement(string namespaceURI, string lName, string qName, net.obteren.env.xml.TinyReadAttributes attrs)
+		{
+			try
+			{
+				string eName = getElementName(namespaceURI, lName);
+				numElements++;
+				nodeStack.add(new OfficeMLParserBase.StackVars(eName));
+				ctrlOn = null;
+				if (skipLevel != -1 && nodeStack.size() >= skipLevel)
+					return;
+				OfficeMLParserBase.OfficeMLAttributes attributes = new OfficeMLParserBase.OfficeMLAttributes(attrs);
+				if (shouldCheckUnsupportedFeature(qName))
+					checkUnsupportedFeature(qName, attrs.toMap(), createParentNodeList());
+				for (java.util.ListIterator it = nodeStack.listIterator(nodeStack.size() - 1); it.hasPrevious(); )
+				{
+					OfficeMLParserBase.StackVars st = (OfficeMLParserBase.StackVars)it.previous();
+					if (st.map == null)
+						continue;
+					ctrlOn = (WordMLControl)st.map.get(eName);
+					if (ctrlOn == null)
+					{
+						int ind = eName.IndexOf(':');
+						if (ind > 0)
+						{
+							string ns = eName.Substring(0, ind);
+							if (ns.Equals("v") || ns.Equals("o"))
+								skipLevel = nodeStack.size();
+						}
+						return;
+					}
+					nameOn = eName;
+					ctrlOn.startElement(this, eName, attributes);
+					return;
+				}
+			}
+			catch (TemplateParseException ex)
+			{
+				throw new net.obteren.env.xml.TinyException(ex);
+			}
+		}
+
+		/// <summary>
+		/// An element ends: its control (found as in startElement) handles the end, then it leaves the
+		/// node stack.
+		/// </summary>
+		public override void endElement(string namespaceURI, string lName, string qName)
+		{
+			try
+			{
+				string eName = getElementName(namespaceURI, lName);
+				if (skipLevel == -1)
+				{
+					for (java.util.ListIterator it = nodeStack.listIterator(nodeStack.size() - 1); it.hasPrevious(); )
+					{
+						OfficeMLParserBase.StackVars st = (OfficeMLParserBase.StackVars)it.previous();
+						if (st.map == null)
+							continue;
+						WordMLControl control = (WordMLControl)st.map.get(eName);
+						if (control != null)
+							control.endElement(this, eName);
+						break;
+					}
+				}
+				nodeStack.removeLast();
+				ctrlOn = null;
+				if (nodeStack.size() < skipLevel)
+					skipLevel = -1;
+			}
+			catch (TemplateParseException ex)
+			{
+				throw new net.obteren.env.xml.TinyException(ex);
+			}
+		}
+
+		/// <summary>
+		/// Text goes to the control of the element that started last.
+		/// </summary>
+		public override void characters(char[] buf, int offset, int len)
+		{
+			try
+			{
+				if (ctrlOn != null)
+					ctrlOn.addText(this, nameOn, new string(buf, offset, len));
+			}
+			catch (TemplateParseException ex)
+			{
+				throw new net.obteren.env.xml.TinyException(ex);
+			}
+		}
+
+		/// <summary>
+		/// Sets the controls for the children of the element being started.
+		/// </summary>
+		internal virtual void setProcessControl(java.util.Map map)
+		{
+			((OfficeMLParserBase.StackVars)nodeStack.getLast()).map = map;
+		}
+
+		/// <returns> the path of the current element, for error messages. </returns>
+		public override string getStackPath()
+		{
+			java.lang.StringBuilder sb = new java.lang.StringBuilder();
+			for (java.util.Iterator it = nodeStack.iterator(); it.hasNext(); )
+				sb.append(((OfficeMLParserBase.StackVars)it.next()).name).append('/');
+			return sb.toString();
+		}
+
+		// The accessors the controls use (the names they call them by).
+
+		/// <summary>Sets the controls of the children of the element being started.</summary>
+		internal static java.util.Map bclw(WordMLParser parser, java.util.Map map)
+		{
+			parser.setProcessControl(map);
+			return map;
+		}
+
+		internal virtual void pushControl(java.util.Map map)
+		{
+			setProcessControl(map);
+		}
+
+		internal virtual void pushControls(java.util.Map map)
+		{
+			setProcessControl(map);
+		}
+
+		internal virtual void updateControl(java.util.Map map)
+		{
+			setProcessControl(map);
+		}
+
+		internal static void setControls(WordMLParser parser, java.util.Map map)
+		{
+			parser.setProcessControl(map);
+		}
+
+		/// <returns> the paragraph state in effect (the top of the stack). </returns>
+		internal static ParaStatus bcme(WordMLParser parser)
+		{
+			return parser.paraStatusOn(0);
+		}
+
+		internal static ParaStatus getParaStatus(WordMLParser parser)
+		{
+			return parser.paraStatusOn(0);
+		}
+
+		/// <returns> the reader of the part, which captures fragments of its XML. </returns>
+		internal static net.obteren.env.xml.TinyReadDocument bclu(WordMLParser parser)
+		{
+			return parser.reader;
+		}
+
+		internal net.obteren.env.xml.TinyReadDocument buffer
+		{
+			get { return reader; }
+		}
+
+		internal net.obteren.env.xml.TinyReadDocument fragment
+		{
+			get { return reader; }
+		}
+
+		internal net.obteren.env.xml.TinyReadDocument fragments
+		{
+			get { return reader; }
+		}
+
+		internal net.obteren.env.xml.TinyReadDocument output
+		{
+			get { return reader; }
+		}
+
+		internal net.obteren.env.xml.TinyReadDocument xmlContentParser
+		{
+			get { return reader; }
+		}
+
+		internal static net.obteren.env.xml.TinyReadDocument getFragment(WordMLParser parser)
+		{
+			return parser.reader;
+		}
+
+		internal static net.obteren.env.xml.TinyReadDocument getFragmentBuilder(WordMLParser parser)
+		{
+			return parser.reader;
+		}
+
+		internal static net.obteren.env.xml.TinyReadDocument getFragmentWriter(WordMLParser parser)
+		{
+			return parser.reader;
+		}
+
+		/// <returns> the number of elements read (the position reported in errors). </returns>
+		internal static int bcpa(WordMLParser parser)
+		{
+			return parser.numElements;
+		}
+
+		internal static int getLineNumber(WordMLParser parser)
+		{
+			return parser.numElements;
+		}
+
+		internal int lineNbr
+		{
+			get { return numElements; }
+		}
+
+		internal int lineNumber
+		{
+			get { return numElements; }
+		}
+
+		internal int sdtPrPosition
+		{
+			get { return numElements; }
+		}
+
+		internal static net.obteren.env.Logger bcms()
+		{
+			return log;
+		}
+
+		internal static net.obteren.env.Logger getLogger()
+		{
+			return log;
+		}
+
+		/// <returns> true unless the value is an off value (false, off, 0); a missing value is on. </returns>
+		internal static bool bcnm(string val)
+		{
+			return val == null || !(val.Equals("false") || val.Equals("off") || val.Equals("0"));
+		}
+
+		internal static bool isOn(string val)
+		{
+			return bcnm(val);
+		}
+
+		internal static bool isTrue(string val)
+		{
+			return bcnm(val);
+		}
+
+		internal static bool parseOnOff(string val)
+		{
+			return bcnm(val);
+		}
+
+		internal static bool parseBoolean(string val)
+		{
+			return bcnm(val);
+		}
+
+		internal static bool convWordmlBool(string val)
+		{
+			return bcnm(val);
+		}
+
+		internal static bool val(string val)
+		{
+			return bcnm(val);
+		}
+
+		// The borders collected from a border element (pBdr, tcBorders, pgBorders...) until it ends.
+		internal static net.obteren.document.Border bcoc(WordMLParser p, net.obteren.document.Border b) { p.brdrLeft = b; return b; }
+		internal static net.obteren.document.Border bcod(WordMLParser p, net.obteren.document.Border b) { p.brdrTop = b; return b; }
+		internal static net.obteren.document.Border bcoe(WordMLParser p, net.obteren.document.Border b) { p.brdrRight = b; return b; }
+		internal static net.obteren.document.Border bcof(WordMLParser p, net.obteren.document.Border b) { p.brdrBottom = b; return b; }
+		internal static net.obteren.document.Border bcog(WordMLParser p, net.obteren.document.Border b) { p.brdrHorizontal = b; return b; }
+		internal static net.obteren.document.Border bcoh(WordMLParser p, net.obteren.document.Border b) { p.brdrVertical = b; return b; }
+		internal static net.obteren.document.Border bcoi(WordMLParser p, net.obteren.document.Border b) { p.brdrBetween = b; return b; }
+		internal static net.obteren.document.Border bcoj(WordMLParser p) { return p.brdrLeft; }
+		internal static net.obteren.document.Border bcok(WordMLParser p) { return p.brdrTop; }
+		internal static net.obteren.document.Border bcol(WordMLParser p) { return p.brdrRight; }
+		internal static net.obteren.document.Border bcom(WordMLParser p) { return p.brdrBottom; }
+		internal static net.obteren.document.Border bcon(WordMLParser p) { return p.brdrHorizontal; }
+		internal static net.obteren.document.Border bcoo(WordMLParser p) { return p.brdrVertical; }
+		internal static net.obteren.document.Border bcop(WordMLParser p) { return p.brdrBetween; }
+		internal static string bctd(WordMLParser p, string display) { p.brdrDisplay = display; return display; }
+		internal static string bcte(WordMLParser p, string offsetFrom) { p.brdrOffsetFrom = offsetFrom; return offsetFrom; }
+		internal static string bctf(WordMLParser p) { return p.brdrDisplay; }
+		internal static string bctg(WordMLParser p) { return p.brdrOffsetFrom; }
+
+		/// <summary>Reads a border side (w:top, w:left...): style, width (eighths of a point), colour, space, shadow and frame.</summary>
+		internal static net.obteren.document.Border bcoq(WordMLParser parser, OfficeMLParserBase.OfficeMLAttributes attrs)
+		{
+			string val = attrs.getValue("w:val");
+			string sz = attrs.getValue("w:sz");
+			string color = attrs.getValue("w:color");
+			string space = attrs.getValue("w:space");
+			net.obteren.document.ColorProperty colorProp = null;
+			if (color != null || attrs.getValue("w:themeColor") != null)
+				colorProp = new net.obteren.document.ColorProperty(color == null || color.Equals("auto") ? "000000" : color, attrs.getValue("w:themeColor"),
+					net.obteren.document.ColorProperty.convertDocxThemeTint(attrs.getValue("w:themeTint")), net.obteren.document.ColorProperty.convertDocxThemeShade(attrs.getValue("w:themeShade")));
+			java.lang.Boolean frame = attrs.getValue("w:frame") == null ? null : java.lang.Boolean.valueOf(bcnm(attrs.getValue("w:frame")));
+			java.lang.Boolean shadow = attrs.getValue("w:shadow") == null ? null : java.lang.Boolean.valueOf(bcnm(attrs.getValue("w:shadow")));
+			java.lang.Integer spaceVal = space == null ? null : java.lang.Integer.valueOf(java.lang.Integer.parseInt(space));
+			return net.obteren.document.Border.fromDocx(val == null ? "none" : val, sz == null ? 0 : java.lang.Integer.parseInt(sz), colorProp, frame, shadow, spaceVal);
+		}
+
+		// The static control maps, by the names the controls call them.
+		internal static java.util.Map bcmf() { return hdrMap; }
+		internal static java.util.Map bclz() { return numberingMap; }
+		internal static java.util.Map bcmx() { return listMap; }
+		internal static java.util.Map bcnb() { return numMap; }
+		internal static java.util.Map bcqn() { return inlineMap; }
+		internal static java.util.Map bcnq() { return latentStylesMap; }
+		internal static java.util.Map bcny() { return numPrMap; }
+		internal static java.util.Map bcqy() { return nvPicPrMap; }
+		internal static java.util.Map bcrk() { return objectMap; }
+		internal static java.util.Map bcts() { return pathMap; }
+		internal static java.util.Map bctr() { return pathLstMap; }
+		internal static java.util.Map bcob() { return pBdrMap; }
+		internal static java.util.Map bcpp() { return pMap; }
+		internal static java.util.Map bcqx() { return picMap; }
+		internal static java.util.Map bcrm() { return pictMap; }
+		internal static java.util.Map bcoz() { return rMap; }
+		internal static java.util.Map bcpc() { return rPrMap; }
+		internal static java.util.Map bcnp() { return rPrMap; }
+		internal static java.util.Map bcst() { return tcprTbStyleMap; }
+		internal static java.util.Map bcsr() { return tcMap; }
+		internal static java.util.Map bcsu() { return tcMarMap; }
+		internal static java.util.Map bcss() { return tcPrMap; }
+		internal static java.util.Map bctj() { return xfrmMap; }
+		internal static java.util.Map bcqu() { return aExtMap; }
+		internal static java.util.Map bcqt() { return aExtLstMap; }
+		internal static java.util.Map bcqr() { return wpDocPrMap; }
+		internal static java.util.Map bclv() { return appPropertiesMap; }
+		internal static java.util.Map bctt() { return ptMap; }
+}
 }
