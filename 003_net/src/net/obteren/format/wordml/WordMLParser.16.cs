@@ -152,6 +152,65 @@ namespace net.obteren.format.wordml
 			{
 			}
 
+			// The accessors by the names the controls call them (each setter returns what it stored).
+			internal static net.obteren.document.ListBody bcue(ParaStatus s, net.obteren.document.ListBody v) { s.bodyOn = v; return v; }
+			internal static net.obteren.document.element.ElementPara bcuf(ParaStatus s) { return s.paraOn; }
+			internal static net.obteren.document.element.ElementChar bcug(ParaStatus s) { return s.charOn; }
+			internal static net.obteren.document.element.ElementChar bcuh(ParaStatus s) { return s.charLast; }
+			internal static net.obteren.document.element.ElementChar bcui(ParaStatus s, net.obteren.document.element.ElementChar v) { s.charOn = v; return v; }
+			internal static net.obteren.document.ListBody bcuj(ParaStatus s) { return s.bodyOn; }
+			internal static net.obteren.document.element.ElementChar bcuk(ParaStatus s, net.obteren.document.element.ElementChar v) { s.charLast = v; return v; }
+			internal static int bcul(ParaStatus s) { return s.mode; }
+			internal static WordMLParser.FieldStatus bcum(ParaStatus s, WordMLParser.FieldStatus v) { s.fieldStatus = v; return v; }
+			internal static net.obteren.document.element.ElementChar bcun(ParaStatus s, net.obteren.document.element.ElementChar v) { s.charPara = v; return v; }
+			internal static net.obteren.document.element.ElementChar bcuo(ParaStatus s) { return s.charSave; }
+			internal static java.util.ArrayList bcup(ParaStatus s) { return s.listAddToPara; }
+			internal static bool bcur(ParaStatus s, bool v) { s.haveRunChar = v; return v; }
+			internal static net.obteren.document.element.ElementChar bcus(ParaStatus s) { return s.charPara; }
+			internal static WordMLParser.FieldStatus bcut(ParaStatus s) { return s.fieldStatus; }
+			internal static bool bcuu(ParaStatus s, bool v) { s.hitRunInPara = v; return v; }
+			internal static net.obteren.document.ListWrapper bcuv(ParaStatus s) { return s.borderStack; }
+			internal static net.obteren.document.element.table.ElementTableProps bcuw(ParaStatus s) { return s.tablePropsOn; }
+			internal static net.obteren.document.element.table.ElementTable bcux(ParaStatus s) { return s.tableOn; }
+			internal static net.obteren.document.element.table.ElementRowProps bcuy(ParaStatus s) { return s.rowPropsOn; }
+			internal static net.obteren.document.element.table.ElementCellProps bcuz(ParaStatus s) { return s.cellPropsOn; }
+			internal static net.obteren.document.PageHeader bcvb(ParaStatus s, net.obteren.document.PageHeader v) { s.header = v; return v; }
+			internal static net.obteren.document.PageHeader bcvc(ParaStatus s) { return s.header; }
+			internal static int bcvd(ParaStatus s, int v) { s.mode = v; return v; }
+			internal static int bcve(ParaStatus s, int v) { s.hdrType = v; return v; }
+			internal static int bcvf(ParaStatus s) { return s.hdrType; }
+			internal static net.obteren.document.element.ElementChar bcvi(ParaStatus s, net.obteren.document.element.ElementChar v) { s.charPara = v; return v; }
+			internal static bool bcvj(ParaStatus s) { return s.inParaProps; }
+			internal static OfficeMLParserBase.OfficeMLAttributes bcvk(ParaStatus s) { return s.fontThemeAttrs; }
+			internal static OfficeMLParserBase.OfficeMLAttributes bcvl(ParaStatus s, OfficeMLParserBase.OfficeMLAttributes v) { s.fontThemeAttrs = v; return v; }
+			internal static bool bcvm(ParaStatus s) { return s.hitRunInPara; }
+			internal static net.obteren.document.element.table.ElementRow bcvn(ParaStatus s) { return s.rowOn; }
+			internal static net.obteren.document.element.table.ElementCell bcvs(ParaStatus s, net.obteren.document.element.table.ElementCell v) { s.cellOn = v; return v; }
+			internal static net.obteren.document.element.table.ElementCellProps bcvt(ParaStatus s, net.obteren.document.element.table.ElementCellProps v) { s.cellPropsOn = v; return v; }
+			internal static net.obteren.document.ListWrapper paraPropsStack(ParaStatus s) { return s.borderStack; }
+			internal static net.obteren.document.ListBody runElements(ParaStatus s) { return s.bodyOn; }
+			internal static bool setRunStarted(ParaStatus s, bool v) { s.haveRunChar = v; return v; }
+			internal static net.obteren.document.element.ElementPara getPara(ParaStatus s) { return s.paraOn; }
+			internal static net.obteren.document.element.ElementPara setPara(ParaStatus s, net.obteren.document.element.ElementPara v) { s.paraOn = v; return v; }
+			internal static net.obteren.document.ListWrapper getParaPropsStack(ParaStatus s) { return s.borderStack; }
+			internal static net.obteren.document.ListBody getParagraph(ParaStatus s) { return s.bodyOn; }
+			internal static net.obteren.document.ListBody getElements(ParaStatus s) { return s.bodyOn; }
+			internal static net.obteren.document.ListBody setBody(ParaStatus s, net.obteren.document.ListBody v) { s.bodyOn = v; return v; }
+			internal static int setBodyType(ParaStatus s, int v) { s.mode = v; return v; }
+			internal static int setHeaderType(ParaStatus s, int v) { s.hdrType = v; return v; }
+			internal static int getHeaderType(ParaStatus s) { return s.hdrType; }
+			internal static net.obteren.document.PageHeader setPageHeader(ParaStatus s, net.obteren.document.PageHeader v) { s.header = v; return v; }
+			internal static net.obteren.document.PageHeader getPageHeader(ParaStatus s) { return s.header; }
+			internal static net.obteren.document.element.table.ElementRow getRow(ParaStatus s) { return s.rowOn; }
+			internal static net.obteren.document.element.table.ElementCell getCell(ParaStatus s) { return s.cellOn; }
+			internal static net.obteren.document.element.table.ElementTable getTable(ParaStatus s) { return s.tableOn; }
+			internal static net.obteren.document.element.ElementChar getCharProps(ParaStatus s) { return s.charOn; }
+			internal static net.obteren.document.element.ElementChar getRunProps(ParaStatus s) { return s.charOn; }
+			internal static net.obteren.document.element.ElementChar setRunProps(ParaStatus s, net.obteren.document.element.ElementChar v) { s.charOn = v; return v; }
+			internal static net.obteren.document.element.ElementChar getSavedRunProps(ParaStatus s) { return s.charSave; }
+			internal static net.obteren.document.element.ElementChar setSavedRunProps(ParaStatus s, net.obteren.document.element.ElementChar v) { s.charSave = v; return v; }
+			internal static net.obteren.document.element.ElementPara setParaProps(ParaStatus s, net.obteren.document.element.ElementPara v) { s.paraOn = v; return v; }
+
 			/// <summary>
 			/// Static accessors take the status as an argument, and each setter returns the value
 			/// it stored so a caller can chain it.

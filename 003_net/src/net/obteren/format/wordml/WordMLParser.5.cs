@@ -107,6 +107,21 @@ namespace net.obteren.format.wordml
         {
             public ElementBlock blockOn;
 
+            /// <summary>The picture (or the picture holding a shape, chart or object) of the block.</summary>
+            public net.obteren.document.element.ElementPict pictOn;
+
+            /// <summary>The shape of the block, or null.</summary>
+            public ElementShape shapeOn;
+
+            /// <summary>The group shape of the block, or null.</summary>
+            public net.obteren.document.element.drawing.ElementGroupShape groupShapeOn;
+
+            /// <summary>The chart of the block, or null.</summary>
+            public net.obteren.document.element.ElementChartBase chartOn;
+
+            /// <summary>The embedded object of the block, or null.</summary>
+            public net.obteren.document.element.ElementObject oleObject;
+
             public net.obteren.document.element.drawing.ElementDrawing drawingOn;
 
             public virtual bool isChart()

@@ -1027,5 +1027,132 @@ namespace net.obteren.format.wordml
 		internal static java.util.Map bcqr() { return wpDocPrMap; }
 		internal static java.util.Map bclv() { return appPropertiesMap; }
 		internal static java.util.Map bctt() { return ptMap; }
+
+		// The parser state the controls read, by the names they call it.
+
+		/// <summary>The section whose properties are being read (the document's section until a sectPr starts a new one).</summary>
+		private net.obteren.document.element.ElementSection sectOn;
+
+		internal static net.obteren.document.element.ElementSection bcsx(WordMLParser p) { return p.sectOn != null ? p.sectOn : p.doc.getHeader().getSection(); }
+		internal static net.obteren.document.element.ElementSection getCurrentSection(WordMLParser p) { return bcsx(p); }
+		internal static net.obteren.document.element.ElementSection getSectionCursor(WordMLParser p) { return bcsx(p); }
+		internal net.obteren.document.element.ElementSection mSection { get { return bcsx(this); } }
+		internal net.obteren.document.element.ElementSection curSection { get { return bcsx(this); } }
+		internal net.obteren.document.element.ElementSection currentSection { get { return bcsx(this); } }
+
+		internal static net.obteren.document.FontAttributes bcmq(WordMLParser p) { return p.fontOn; }
+		internal static net.obteren.document.FontAttributes getFont(WordMLParser p) { return p.fontOn; }
+		internal static net.obteren.document.FontAttributes getFontOn(WordMLParser p) { return p.fontOn; }
+		internal net.obteren.document.FontAttributes curFont { get { return fontOn; } set { fontOn = value; } }
+		internal static bool bcmr(WordMLParser p) { return p.parseEmbeddedFonts; }
+		internal static bool setEmbedFonts(WordMLParser p, bool v) { p.parseEmbeddedFonts = v; return v; }
+
+		internal static net.obteren.document.ParaSubList bcnj(WordMLParser p) { return p.subListOn; }
+		internal static net.obteren.document.ParaSubList currentLevel(WordMLParser p) { return p.subListOn; }
+		internal net.obteren.document.ParaSubList currentListLvl { get { return subListOn; } set { subListOn = value; } }
+		internal static net.obteren.document.ParaListIndex bcmy(WordMLParser p, net.obteren.document.ParaListIndex v) { p.listIndexOn = v; return v; }
+		internal static net.obteren.document.ParaListIndex bcmz(WordMLParser p) { return p.listIndexOn; }
+		internal net.obteren.document.ParaListIndex currentListIndex { get { return listIndexOn; } set { listIndexOn = value; } }
+		internal static net.obteren.document.ParaListIndex currentListOverride(WordMLParser p) { return p.listIndexOn; }
+		internal static java.util.Map bcmw(WordMLParser p) { return p.listIdMap; }
+		internal static java.util.Map bcna(WordMLParser p) { return p.listIlfoMap; }
+		internal static net.obteren.document.ParaList getListOn(WordMLParser p) { return p.listOn; }
+		internal static net.obteren.document.ParaList currentAbstractList(WordMLParser p) { return p.listOn; }
+		internal net.obteren.document.ParaList currentList { get { return listOn; } set { listOn = value; } }
+		internal virtual net.obteren.document.ParaList getParaList() { return listOn; }
+		internal virtual void setParaList(net.obteren.document.ParaList list) { listOn = list; }
+
+		internal static net.obteren.document.ParaStyle bcnt(WordMLParser p) { return p.styleOn; }
+		internal static net.obteren.document.ParaStyle getStyleOn(WordMLParser p) { return p.styleOn; }
+		internal static net.obteren.document.ParaStyle getCurrentStyle(WordMLParser p) { return p.styleOn; }
+		internal static net.obteren.document.ParaStyle setCurrentStyle(WordMLParser p, net.obteren.document.ParaStyle v) { p.styleOn = v; return v; }
+		internal net.obteren.document.ParaStyle currentStyle { get { return styleOn; } }
+		internal net.obteren.document.ParaStyle mCurStyle { get { return styleOn; } }
+		internal static net.obteren.document.TableStyle bcnw(WordMLParser p) { return p.tableStyleOn; }
+		internal static bool bcnu(WordMLParser p) { return p.inDocDefaults; }
+		internal static bool isInDocDefaults(WordMLParser p) { return p.inDocDefaults; }
+		internal static bool setInDocDefaults(WordMLParser p, bool v) { p.inDocDefaults = v; return v; }
+		internal static net.obteren.document.element.word.FootnoteProperty getFootnoteProperty(WordMLParser p) { return p.footnotePropOn; }
+
+		/// <returns> the field being read (the top of the field stack), or null. </returns>
+		internal static FieldStatus bcpf(WordMLParser p) { return p.fieldStatusStack.size() == 0 ? null : (FieldStatus)p.fieldStatusStack.getLast(); }
+		internal FieldStatus fieldStatus { get { return bcpf(this); } }
+		internal virtual void pushFieldStatus(FieldStatus status) { fieldStatusStack.add(new FieldStatus(status)); }
+		internal static java.util.LinkedList bcpr(WordMLParser p) { return p.paraStatusStack; }
+		internal ParaStatus paraStatus { get { return paraStatusOn(0); } }
+		internal virtual void pushParaStatus(ParaStatus status) { paraStatusStack.add(new ParaStatus(status, (dkt)null)); }
+		internal virtual void popStatus() { paraStatusStack.removeLast(); }
+		internal static void popParaStatus(WordMLParser p) { p.paraStatusStack.removeLast(); }
+		internal virtual void popParaStatus() { paraStatusStack.removeLast(); }
+		/// <returns> the content control being read (the top of the stack), or null. </returns>
+		internal static SdtStatus bcpt(WordMLParser p) { return p.sdtStatusStack.size() == 0 ? null : (SdtStatus)p.sdtStatusStack.getLast(); }
+		internal SdtStatus sdtStatus { get { return bcpt(this); } }
+		internal virtual void pushSdtStatus(SdtStatus status) { sdtStatusStack.add(status == null ? new SdtStatus((dkt)null) : new SdtStatus(status, (dkt)null)); }
+
+		/// <summary>A header, footer or footnote starts: the paragraph state is saved and a copy of it used.</summary>
+		internal static void bcmb(WordMLParser p) { p.paraStatusStack.add(new ParaStatus(p.paraStatusOn(0), (dkt)null)); }
+		internal static void pushParagraphState(WordMLParser p) { bcmb(p); }
+		/// <summary>The saved paragraph state is put back.</summary>
+		internal static void bcmi(WordMLParser p) { p.paraStatusStack.removeLast(); }
+		internal static void popParagraphState(WordMLParser p) { bcmi(p); }
+		/// <summary>The table level is saved with the paragraph state; a story starts outside tables.</summary>
+		internal static void bcmc(WordMLParser p) { p.tableLevelSaved.push(java.lang.Integer.valueOf(p.tableLevel)); p.tableLevel = 0; }
+		internal static void pushTableState(WordMLParser p) { bcmc(p); }
+		internal static void bcmh(WordMLParser p) { p.tableLevel = ((java.lang.Integer)p.tableLevelSaved.pop()).intValue(); }
+		internal static void popTableState(WordMLParser p) { bcmh(p); }
+		/// <summary>The open marks are saved with the paragraph state; a story starts with none.</summary>
+		internal static void bcmd(WordMLParser p) { p.marksSaved.push(new java.util.ArrayList(p.marksOn)); }
+		internal static void pushRunState(WordMLParser p) { bcmd(p); }
+		internal static void bcmg(WordMLParser p) { p.marksOn = (java.util.ArrayList)p.marksSaved.pop(); }
+		internal static void popRunState(WordMLParser p) { bcmg(p); }
+		private readonly java.util.Stack tableLevelSaved = new java.util.Stack();
+		private readonly java.util.Stack marksSaved = new java.util.Stack();
+		internal int getTableLevel() { return tableLevel; }
+
+		/// <returns> the block (picture, shape, chart...) being read, or null. </returns>
+		internal virtual BlockItem getTopBlock() { return blocks.size() == 0 ? null : (BlockItem)blocks.get(blocks.size() - 1); }
+		internal virtual net.obteren.document.element.drawing.ElementShape getTopShape() { BlockItem b = getTopBlock(); return b == null ? null : b.shapeOn; }
+		internal static BlockItem bcqf(WordMLParser p) { return p.getTopBlock(); }
+		internal static BlockItem getBlockItem(WordMLParser p) { return p.getTopBlock(); }
+		internal static BlockItem getPictStatus(WordMLParser p) { return p.getTopBlock(); }
+		internal static BlockItem shapeState(WordMLParser p) { return p.getTopBlock(); }
+		internal BlockItem blockItem { get { return getTopBlock(); } }
+		internal BlockItem blockItemOn { get { return getTopBlock(); } }
+		internal BlockItem shaping { get { return getTopBlock(); } }
+		internal BlockItem pic { get { return getTopBlock(); } }
+		internal BlockItem pictStatus { get { return getTopBlock(); } }
+		/// <summary>A block starts: it is pushed and returned.</summary>
+		internal static BlockItem bcqk(WordMLParser p) { BlockItem b = new BlockItem(); p.blocks.add(b); return b; }
+		/// <summary>The block ends.</summary>
+		internal static void bcqm(WordMLParser p) { p.blocks.remove(p.blocks.size() - 1); }
+		internal static net.obteren.document.element.drawing.ElementShape bcqz(WordMLParser p) { return p.getTopShape(); }
+		internal static net.obteren.document.element.drawing.ElementShape getShape(WordMLParser p) { return p.getTopShape(); }
+		internal net.obteren.document.element.drawing.ElementShape shape { get { return getTopShape(); } }
+		internal net.obteren.document.element.drawing.ElementShape curShape { get { return getTopShape(); } }
+		internal net.obteren.document.element.drawing.ElementShape shapeOn { get { return getTopShape(); } }
+		internal static net.obteren.document.element.drawing.ElementGroupShape bcra(WordMLParser p) { BlockItem b = p.getTopBlock(); return b == null ? null : b.groupShapeOn; }
+		internal static net.obteren.document.element.ElementBlock bcti(WordMLParser p) { return p.getElementBlock(); }
+		internal static java.util.Stack bctl(WordMLParser p) { return p.colorables; }
+		internal java.util.Stack currControl { get { return colorables; } }
+		internal java.util.Stack colorableProps { get { return colorables; } }
+		internal java.util.Stack propStack { get { return colorables; } }
+		internal java.util.Stack fillStack { get { return fillables; } }
+		internal int dpi { get { return defaultDPI; } }
+		internal int unitConversion { get { return defaultDPI; } }
+
+		// The picture being read from binary data (w:binData) or a blip.
+		internal static string bcqs(WordMLParser p, string name) { p.pictName = name; return name; }
+		internal static string bcrp(WordMLParser p) { return p.pictName; }
+		internal static java.io.ByteArrayOutputStream bcro(WordMLParser p, java.io.ByteArrayOutputStream v) { p.pictData = v; return v; }
+		internal static java.io.ByteArrayOutputStream bcrq(WordMLParser p) { return p.pictData; }
+		internal static java.util.Map bcrr(WordMLParser p) { return p.pictCacheNames; }
+
+		/// <returns> the permission start or end read from the attributes (recalc tells where it is). </returns>
+		internal static net.obteren.document.element.word.ElementPermStart bcsd(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermStart(atts, recalc); }
+		internal static net.obteren.document.element.word.ElementPermEnd bcse(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermEnd(atts, recalc); }
+		internal static net.obteren.document.element.word.ElementPermStart parsePermStart(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermStart(atts, recalc); }
+		internal static net.obteren.document.element.word.ElementPermEnd parsePermEnd(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermEnd(atts, recalc); }
+		internal static net.obteren.document.element.word.ElementPermStart ToPermStart(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermStart(atts, recalc); }
+		internal static net.obteren.document.element.word.ElementPermEnd ToPermEnd(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermEnd(atts, recalc); }
 }
 }

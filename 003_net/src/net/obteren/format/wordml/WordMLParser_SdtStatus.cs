@@ -24,6 +24,9 @@ namespace net.obteren.format.wordml
 
 			internal int mode;
 
+			internal static int bcvu(SdtStatus s) { return s.mode; }
+			internal static int bcvv(SdtStatus s, int v) { s.mode = v; return v; }
+
 			internal bool multiLine;
 
 			internal SdtStatus(dkt unused) : this()
