@@ -1,0 +1,35 @@
+// Replacement for Apache Commons Codec: org.apache.commons.codec.DecoderException, thrown when encoded data cannot be
+// decoded.
+
+using System.Runtime.Serialization;
+
+namespace org.apache.commons.codec
+{
+	[global::System.Serializable]
+	public class DecoderException : java.lang.Exception
+	{
+		public DecoderException()
+		{
+		}
+
+		public DecoderException(string message)
+			: base(message)
+		{
+		}
+
+		public DecoderException(string message, global::System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public DecoderException(global::System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected DecoderException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

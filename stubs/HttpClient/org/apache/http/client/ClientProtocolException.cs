@@ -1,0 +1,35 @@
+// Replacement for Apache HttpClient 4: org.apache.http.client.ClientProtocolException, a violation of the HTTP
+// protocol.
+
+using System.Runtime.Serialization;
+
+namespace org.apache.http.client
+{
+	[global::System.Serializable]
+	public class ClientProtocolException : java.io.IOException
+	{
+		public ClientProtocolException()
+		{
+		}
+
+		public ClientProtocolException(string message)
+			: base(message)
+		{
+		}
+
+		public ClientProtocolException(string message, global::System.Exception cause)
+			: base(message, cause)
+		{
+		}
+
+		public ClientProtocolException(global::System.Exception cause)
+			: base(cause)
+		{
+		}
+
+		protected ClientProtocolException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+	}
+}

@@ -1,0 +1,11 @@
+// Replacement for Apache HttpClient 4: org.apache.http.client.methods.HttpUriRequest, a request with its method and URI.
+
+namespace org.apache.http.client.methods
+{
+	public interface HttpUriRequest : org.apache.http.HttpRequest
+	{
+		string getMethod();
+
+		java.net.URI getURI();
+	}
+}
