@@ -17,7 +17,7 @@ namespace java.text
 			return index;
 		}
 
-		internal void setIndex(int index)
+		public void setIndex(int index)
 		{
 			this.index = index;
 		}
@@ -27,7 +27,7 @@ namespace java.text
 			return errorIndex;
 		}
 
-		internal void setErrorIndex(int errorIndex)
+		public void setErrorIndex(int errorIndex)
 		{
 			this.errorIndex = errorIndex;
 		}
