@@ -27,8 +27,11 @@ namespace org.apache.http.impl.client
 			global::System.Uri uri;
 			try
 			{
-				uri = new global::System.Uri(requestBase.getURI().toString(), global::System.UriKind.RelativeOrAbsolute);
-				if (!uri.IsAbsoluteUri)
+				// A URI with a scheme is absolute (Mono would take "/path" for a file URI).
+				string text = requestBase.getURI().toString();
+				bool absolute = global::System.Text.RegularExpressions.Regex.IsMatch(text, "^[A-Za-z][A-Za-z0-9+.-]*:");
+				uri = new global::System.Uri(text, absolute ? global::System.UriKind.Absolute : global::System.UriKind.Relative);
+				if (!absolute)
 				{
 					if (target == null)
 					{

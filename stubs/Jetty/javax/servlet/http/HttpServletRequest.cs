@@ -1,0 +1,13 @@
+// Replacement for the servlet API: javax.servlet.http.HttpServletRequest, a received request.
+
+namespace javax.servlet.http
+{
+	public interface HttpServletRequest
+	{
+		string getMethod();
+
+		string getHeader(string name);
+
+		javax.servlet.ServletInputStream getInputStream();
+	}
+}
