@@ -9,11 +9,9 @@ namespace net.obteren.env
 {
 
 
-	using Logger = org.apache.log4j.Logger;
-
 	public class StringEscapeUtils : Object
 	{
-		private static Logger log = Logger.getLogger(ikvm.runtime.Util.getClassFromTypeHandle(typeof(StringEscapeUtils).TypeHandle));
+		private static org.apache.log4j.Logger log = org.apache.log4j.Logger.getLogger(ikvm.runtime.Util.getClassFromTypeHandle(typeof(StringEscapeUtils).TypeHandle));
 
 		public StringEscapeUtils()
 		{

@@ -1579,11 +1579,11 @@ namespace net.obteren.format.htm
 		/// <exception cref="TemplateParseException"> if there is a problem parsing the input file. </exception>
 		public override void buildPict(ElementPict pict)
 		{
-			if(pict.Svg != null)
+			if(pict.getSvg() != null)
 			{
 				try
 				{
-					string svgResult = pict.Svg.buildString(true);
+					string svgResult = pict.getSvg().buildString(true);
 					@out.write(svgResult);
 				}
 				catch (TinyException e)

@@ -34,7 +34,7 @@ namespace net.obteren.report.data
 
 		internal static byte[] createBarcode(int dpi, string type, string code, int w, int h)
 		{
-			Writer writer;
+			com.google.zxing.Writer writer;
 			BarcodeFormat barcodeFormat;
 			switch (type)
 			{

@@ -55,6 +55,28 @@ namespace org.apache.commons.lang3.builder
 			return append(fieldName, (object)value);
 		}
 
+		// The fields of a superclass's text ("Name@hash[a=1,b=2]" adds "a=1,b=2"); null adds nothing.
+		public virtual ToStringBuilder appendSuper(string superToString)
+		{
+			if (superToString == null)
+			{
+				return this;
+			}
+			int start = superToString.IndexOf('[');
+			int end = superToString.LastIndexOf(']');
+			string fields = start < 0 || end <= start ? superToString : superToString.Substring(start + 1, end - start - 1);
+			if (fields.Length > 0)
+			{
+				if (hasFields)
+				{
+					buffer.Append(',');
+				}
+				hasFields = true;
+				buffer.Append(fields);
+			}
+			return this;
+		}
+
 		// An array is written as {a,b,c}.
 		private void appendValue(object value)
 		{
