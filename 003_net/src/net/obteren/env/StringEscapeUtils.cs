@@ -9,9 +9,10 @@ namespace net.obteren.env
 {
 
 
+
 	public class StringEscapeUtils : Object
 	{
-		private static org.apache.log4j.Logger log = org.apache.log4j.Logger.getLogger(ikvm.runtime.Util.getClassFromTypeHandle(typeof(StringEscapeUtils).TypeHandle));
+		private static Logger log = Logger.getLogger(ikvm.runtime.Util.getClassFromTypeHandle(typeof(StringEscapeUtils).TypeHandle));
 
 		public StringEscapeUtils()
 		{
