@@ -158,7 +158,7 @@ namespace net.obteren.chart.chartdirector
                 // ChartDirector loads picture symbols from a file path, so the image is written to
                 // a temp file. The file is queued on the base driver for removal after rendering.
                 file = java.io.File.createTempFile("Marker_", "." + HtmlImage.typeToStr(pictData.getBitmapType()));
-                FileUtils.writeByteArrayToFile(file, fullImage.getData());
+                org.apache.commons.io.FileUtils.writeByteArrayToFile(file, fullImage.getData());
                 baseDriver.filesToRemove.add(file);
                 string str = file.getAbsolutePath();
                 ds.setDataSymbol2(str);

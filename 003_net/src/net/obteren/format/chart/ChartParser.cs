@@ -19,6 +19,7 @@ using net.obteren.util;
 using net.obteren.xmlreport;
 using net.obteren.xmlreport.office.extract;
 using org.apache.commons.io;
+using FileUtils = net.obteren.util.FileUtils;
 using StringReader = java.io.StringReader;
 using URL = java.net.URL;
 using URLEncoder = java.net.URLEncoder;
