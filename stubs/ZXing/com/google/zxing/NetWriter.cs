@@ -23,7 +23,7 @@ namespace com.google.zxing
 				{
 					java.util.Map.Entry entry = (java.util.Map.Entry)it.next();
 					EncodeHintType type = (EncodeHintType)entry.getKey();
-					netHints[type.hint] = toNet(type, entry.getValue());
+					netHints[type.hint] = toNet(entry.getValue());
 				}
 			}
 			try
@@ -41,7 +41,7 @@ namespace com.google.zxing
 		}
 
 		// Java boxes as .NET values; ZXing.Net reads each hint's value as it reads its own.
-		private static object toNet(EncodeHintType type, object value)
+		private static object toNet(object value)
 		{
 			if (value is java.lang.Integer i)
 			{
