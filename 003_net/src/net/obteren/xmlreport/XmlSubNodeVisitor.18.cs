@@ -6,23 +6,18 @@ using java.text;
 using java.util;
 using java.util.concurrent;
 using java.util.function;
-using net.obteren.api;
 using net.obteren.chart;
 using net.obteren.chart.chartml;
-using net.obteren.chart.data;
 using net.obteren.datasource;
 using net.obteren.debug;
 using net.obteren.document;
 using net.obteren.document.element;
 using net.obteren.document.element.@field;
 using net.obteren.document.element.table;
-using net.obteren.document.sparkline;
 using net.obteren.format;
-using net.obteren.image;
 using net.obteren.util;
 using net.obteren.env;
 using net.obteren.env.xml;
-using net.obteren.font;
 using net.obteren.report.data;
 using net.obteren.report.data.exception;
 using net.obteren.tags;
@@ -319,8 +314,8 @@ namespace net.obteren.xmlreport
             findPodsMode = false;
             tocFieldDepth = 0;
             indexFieldDepth = 0;
-            pptxSectionToReplace = new Stack();
-            pptxSectionToReplaceItWith = new Stack();
+            pptxSectionToReplace = new java.util.Stack();
+            pptxSectionToReplaceItWith = new java.util.Stack();
             docPosBody = new DocumentPosition();
             docPosHeader = new DocumentPosition();
             // The body position is the active one until a header is entered.
@@ -331,7 +326,7 @@ namespace net.obteren.xmlreport
             bookmarkOn = null;
             timeCheck = TIME_CHECK_ITER;
             documentStack = new DocumentStack();
-            switchResultOn = new Stack();
+            switchResultOn = new java.util.Stack();
             switchSections = new HashMap();
             previouslyEndedSwitch = null;
             endOuterLegacyFE = false;
@@ -436,7 +431,7 @@ namespace net.obteren.xmlreport
         {
             log = Logger.getLogger(ikvm.@internal.ClassLiteral<XmlSubNodeVisitor>.Value);
             isInline = false;
-            selectTestClassic = SystemProperties.instance.getBoolean("select.test-classic");
+            selectTestClassic = SystemProperties.beit.getBoolean("select.test-classic");
             // A timeout check runs about once per 1000 visited elements.
             TIME_CHECK_ITER = 1000;
             extDocs = new string[] { "docx", "docm", "htm", "html", "rtf", "xlsx", "xlsm", "xml" };
@@ -521,6 +516,36 @@ namespace net.obteren.xmlreport
                 {
                     return linkEmpty;
                 }
+            }
+
+            /// <summary>
+            /// The states under the names the visitor reads them by: no link open (NONE, and beke
+            /// for a new run), a link element open (ACTIVE, and DRILL_DOWN for a drill-down link,
+            /// both closed by a link end), a link with no target (EMPTY).
+            /// </summary>
+            internal static LinkType NONE
+            {
+                get { return linkNone; }
+            }
+
+            internal static LinkType beke
+            {
+                get { return linkNone; }
+            }
+
+            internal static LinkType ACTIVE
+            {
+                get { return linkGood; }
+            }
+
+            internal static LinkType DRILL_DOWN
+            {
+                get { return linkGood; }
+            }
+
+            internal static LinkType EMPTY
+            {
+                get { return linkEmpty; }
             }
 
             internal static LinkType linkNone;
@@ -617,6 +642,37 @@ namespace net.obteren.xmlreport
                 {
                     return removeYes;
                 }
+            }
+
+            /// <summary>
+            /// The settings under the names the visitor reads them by: None (REMOVE_NADA, a tag of
+            /// the paragraph was written, so it stays), NO and bekl (REMOVE_NO, the state a
+            /// paragraph starts in), Had and bekn (REMOVE_YES, the paragraph only held suppressed
+            /// tags or an import, so an empty one is removed).
+            /// </summary>
+            internal static RemoveParaSetting None
+            {
+                get { return removeNada; }
+            }
+
+            internal static RemoveParaSetting NO
+            {
+                get { return removeNo; }
+            }
+
+            internal static RemoveParaSetting bekl
+            {
+                get { return removeNo; }
+            }
+
+            internal static RemoveParaSetting Had
+            {
+                get { return removeYes; }
+            }
+
+            internal static RemoveParaSetting bekn
+            {
+                get { return removeYes; }
             }
 
             internal static RemoveParaSetting removeNada;
