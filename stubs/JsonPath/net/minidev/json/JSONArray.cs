@@ -10,6 +10,14 @@ namespace net.minidev.json
 		{
 		}
 
+		// The JSON text of any list.
+		public static string toJSONString(java.util.List list)
+		{
+			global::System.Text.StringBuilder sb = new global::System.Text.StringBuilder();
+			JSONValue.write(sb, list);
+			return sb.ToString();
+		}
+
 		public virtual string toJSONString()
 		{
 			global::System.Text.StringBuilder sb = new global::System.Text.StringBuilder();
