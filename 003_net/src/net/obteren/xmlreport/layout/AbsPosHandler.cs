@@ -194,7 +194,7 @@ namespace net.obteren.xmlreport.layout
                 marginRightPage = storyOn.stateOn.rightEdge;
                 pageWidth = marginRightPage - marginLeftPage;
                 int tableInd = docIterator.getInnerTableInd();
-                var cellRect = ((global::net.obteren.document.element.table.ElementTable) docIterator.getTable(tableInd)).getCellRect(docIterator.getRowInd(tableInd), docIterator.getCellInd(tableInd), global::net.obteren.document.element.table.ElementTable.RECT_AREA.bbce);
+                var cellRect = ((global::net.obteren.document.element.table.ElementTable) docIterator.getTable(tableInd)).getCellRect(docIterator.getRowInd(tableInd), docIterator.getCellInd(tableInd), global::net.obteren.document.element.table.ElementTable.RECT_AREA.TEXT);
                 return new global::net.obteren.xmlreport.layout.AbsPosHandler.PageReferenceFrame(marginLeftPage, marginRightPage, pageWidth, cellRect.x, cellRect.y);
             }
             else
@@ -274,7 +274,7 @@ namespace net.obteren.xmlreport.layout
                     }
                     else
                     {
-                        var cellRect = tableIterator.getTable().getCellRect(tableIterator.getRowInd(), tableIterator.getCellInd(), global::net.obteren.document.element.table.ElementTable.RECT_AREA.bbcb);
+                        var cellRect = tableIterator.getTable().getCellRect(tableIterator.getRowInd(), tableIterator.getCellInd(), global::net.obteren.document.element.table.ElementTable.RECT_AREA.SPACING);
                         position = cellRect.getX();
                         range = 0;
                     }
@@ -813,13 +813,12 @@ namespace net.obteren.xmlreport.layout
                 return;
             }
             // Removes the inset offsets of the parent text box that were already applied to this
-            // picture. The inset's bar l value is taken from y and bar k from x, exactly as
-            // written.
+            // picture: the top inset is taken from y and the left inset from x.
             if (element is global::net.obteren.document.element.ElementPict && element.getParentOfType(29) != null && ((global::net.obteren.document.element.ElementPict) element).isUnshiftTextboxParent())
             {
                 var parentTextboxOfPict = (global::net.obteren.document.element.word.ElementTextbox) element.getParentOfType(29);
-                int shiftDownAmount = parentTextboxOfPict.getInset().barl.intValue();
-                int shiftRightAmount = parentTextboxOfPict.getInset().bark.intValue();
+                int shiftDownAmount = parentTextboxOfPict.getInset().getTop();
+                int shiftRightAmount = parentTextboxOfPict.getInset().getLeft();
                 element.setYPos(element.getYPos() - shiftDownAmount);
                 element.setXPos(element.getXPos() - shiftRightAmount);
             }

@@ -6,7 +6,7 @@ namespace net.obteren.xmlreport.layout
 	using ElementBlock = net.obteren.document.element.ElementBlock;
 	using ElementBreak = net.obteren.document.element.ElementBreak;
 	using ElementLine = net.obteren.document.element.ElementLine;
-	using WrapType = net.obteren.document.wrap.WrapType;
+	using WrapProperty = net.obteren.document.element.drawing.WrapProperty;
 
 	internal sealed class InlinePictureCollector : java.lang.Object
 	{
@@ -56,7 +56,7 @@ namespace net.obteren.xmlreport.layout
 				else if (element is ElementBlock)
 				{
 					var elementBlock = (ElementBlock) element;
-					if (elementBlock.getWrap().getType() == WrapType.Type.inline)
+					if (elementBlock.getWrap().getType() == WrapProperty.TYPE_INLINE)
 					{
 						inlinePict.add(elementBlock);
 					}

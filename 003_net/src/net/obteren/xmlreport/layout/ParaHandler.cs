@@ -599,23 +599,23 @@ namespace net.obteren.xmlreport.layout
             ParaList trueParentList = header.getTrueList(actualList.getId());
 
             java.lang.Integer numKey = java.lang.Integer.valueOf(parentList.getId());
-            NumberingArray np = (NumberingArray)numbering.get(numKey);
+            ListNumberState np = (ListNumberState)numbering.get(numKey);
 
             // The stored numbering for a list id is shared by all list indexes that point to that
             // list. Switching to a different list index resets the levels that have start
             // overrides.
-            int listChanged = (np == null || np.index == actualList.getIndex()) ? 0 : 1;
+            int listChanged = (np == null || np.listIndex == actualList.getIndex()) ? 0 : 1;
             int anyChanges = 0;
 
-            if (listChanged != 0 && np != null && np.num.Length > 0)
+            if (listChanged != 0 && np != null && np.listNumbers.Length > 0)
             {
-                for (int k = 0; k < np.num.Length; ++ k)
+                for (int k = 0; k < np.listNumbers.Length; ++ k)
                 {
                     // user set the starting point for this numbering (it's the only thing allowed as the actual numbering style is part of 
                     // the shared ParaList
                     if (actualList.hasStartOverride(k))
                     {
-                        np.num[k] = null;
+                        np.listNumbers[k] = null;
                         anyChanges = 1;
                     }
                 }
@@ -624,68 +624,68 @@ namespace net.obteren.xmlreport.layout
             // The level array is rebuilt when start overrides were reset, when the list is new, or
             // when this paragraph's level is deeper than any level seen so far. Unset slots take
             // the override, then the level's start value, then 1.
-            if (anyChanges != 0 || np == null || np.num.Length <= para.getProps().getCalculatedListLevel())
+            if (anyChanges != 0 || np == null || np.listNumbers.Length <= para.getProps().getCalculatedListLevel())
             {
                 if (np == null)
                 {
-                    np = new NumberingArray();
-                    np.num = new java.lang.Integer[para.getProps().getCalculatedListLevel() + 1];
+                    np = new ListNumberState();
+                    np.listNumbers = new java.lang.Integer[para.getProps().getCalculatedListLevel() + 1];
                     numbering.put(numKey, np);
                 }
-                else if (para.getProps().getCalculatedListLevel() >= np.num.Length)
+                else if (para.getProps().getCalculatedListLevel() >= np.listNumbers.Length)
                 {
                     //create a longer array with the old data
                     java.lang.Integer[] newArray = new java.lang.Integer[para.getProps().getCalculatedListLevel() + 1];
-                    for (int j = 0; j < np.num.Length; j++)
+                    for (int j = 0; j < np.listNumbers.Length; j++)
                     {
-                        newArray[j] = np.num[j];
+                        newArray[j] = np.listNumbers[j];
                     }
-                    np.num = newArray;
+                    np.listNumbers = newArray;
                 }
 
-                for (int i = 0; i < np.num.Length; i++)
+                for (int i = 0; i < np.listNumbers.Length; i++)
                 {
-                    if (np.num[i] != null)
+                    if (np.listNumbers[i] != null)
                     {
                     }
                     else if (actualList.hasStartOverride(i))
                     {
-                        np.num[i] = java.lang.Integer.valueOf(actualList.getStartOverride(i));
+                        np.listNumbers[i] = java.lang.Integer.valueOf(actualList.getStartOverride(i));
                     }
                     else if (i < actualList.getMergedNumSublist(trueParentList))
                     {
-                        np.num[i] = java.lang.Integer.valueOf(actualList.getStartAtForLevel(trueParentList, i));
+                        np.listNumbers[i] = java.lang.Integer.valueOf(actualList.getStartAtForLevel(trueParentList, i));
                     }
                     else
                     {
-                        np.num[i] = java.lang.Integer.valueOf(1);
+                        np.listNumbers[i] = java.lang.Integer.valueOf(1);
                     }
                 }
 
                 // The current level is stored one below its start, because the common increment at
                 // the end brings it back. For example, start 1 is stored as 0 and then becomes 1.
-                np.num[para.getProps().getCalculatedListLevel()] = java.lang.Integer.valueOf(np.num[para.getProps().getCalculatedListLevel()].intValue() - 1);
+                np.listNumbers[para.getProps().getCalculatedListLevel()] = java.lang.Integer.valueOf(np.listNumbers[para.getProps().getCalculatedListLevel()].intValue() - 1);
             }
 
             // Levels deeper than this paragraph are cut off, so a later deeper item restarts its
             // numbering. For example, 1.2.3 followed by a level-1 item and then a level-2 item
             // gives 2.1.
-            if (np.num.Length > para.getProps().getCalculatedListLevel() + 1)
+            if (np.listNumbers.Length > para.getProps().getCalculatedListLevel() + 1)
             {
                 java.lang.Integer[] arr = new java.lang.Integer[para.getProps().getCalculatedListLevel() + 1];
                 int length = arr.Length;
                 for (int slot = 0; slot < length; ++slot)
                 {
-                    arr[slot] = np.num[slot];
+                    arr[slot] = np.listNumbers[slot];
                 }
-                np.num = arr;
+                np.listNumbers = arr;
             }
 
-            // This relies on np.num holding a non-null value at this level. That holds because
+            // This relies on np.listNumbers holding a non-null value at this level. That holds because
             // every slot was filled above when the array was created or grown.
-            np.num[para.getProps().getCalculatedListLevel()] = java.lang.Integer.valueOf(np.num[para.getProps().getCalculatedListLevel()].intValue() + 1);
+            np.listNumbers[para.getProps().getCalculatedListLevel()] = java.lang.Integer.valueOf(np.listNumbers[para.getProps().getCalculatedListLevel()].intValue() + 1);
 
-            np.index = actualList.getIndex();
+            np.listIndex = actualList.getIndex();
         }
 
         /// <summary>  Applyies border space to para - which affects size of box.
@@ -1772,15 +1772,6 @@ namespace net.obteren.xmlreport.layout
             ((Element)container).setStatus((byte)newStatus);
 
             return ;
-        }
-
-        /// <summary>  The running numbers of one list, one entry per list level.
-        /// </summary>
-        internal class NumberingArray
-        {
-            internal java.lang.Integer[] num;
-
-            internal int index;
         }
     }
 }

@@ -755,7 +755,7 @@ namespace net.obteren.xmlreport.layout
 			{
 				cellIndex = row.getNumCells() - 1;
 			}
-			RectangleInt outer = table.getCellRect(rowIndex, cellIndex, ElementTable.RECT_AREA.bbce);
+			RectangleInt outer = table.getCellRect(rowIndex, cellIndex, ElementTable.RECT_AREA.TEXT);
 
 			if (!(cell.getProps().getCalculatedTextDirection().isVertical()))
 			{

@@ -257,9 +257,9 @@ namespace net.obteren.xmlreport.layout
 			while (iterator.hasNext())
 			{
 				var chunk = (TextRegionUtil.TextChunk)iterator.next();
-				// Under NO_EXPAND or RAW, tab and line-break chunks fall to the else branch and
+				// Under IGNORE (not expanded), tab and line-break chunks fall to the else branch and
 				// are written out as text.
-				bool flag = chunk.controlCharValue && expandOutSetting != TextModeSetting.NO_EXPAND && expandOutSetting != TextModeSetting.RAW;
+				bool flag = chunk.controlCharValue && expandOutSetting != TextModeSetting.IGNORE;
 				if (flag)
 				{
 					int controlChar = (int)chunk.textValue[0];
@@ -269,13 +269,13 @@ namespace net.obteren.xmlreport.layout
 					}
 					else
 					{
-						if (expandOutSetting == TextModeSetting.LINE_BREAK)
+						if (expandOutSetting == TextModeSetting.NEWLINE)
 						{
 							docIterator = handler.writeElement(new ElementEoln(1), docIterator, true);
 						}
 						else
 						{
-							// Outside LINE_BREAK mode a line break ends the paragraph and reopens
+							// Outside NEWLINE mode a line break ends the paragraph and reopens
 							// it with copies of the previous paragraph and character formatting,
 							// so the new paragraph looks the same.
 							docIterator = handler.writeElement(new ElementParaEnd(prevPara), docIterator, true);

@@ -48,6 +48,14 @@ namespace net.obteren.document.element.drawing
 		{
 		}
 
+		/**
+		 * Create a positioning relative location with the coordinate system given (a POSITION_ value).
+		 */
+		public HorzPositionRelativeProperty(byte position)
+			: base(position)
+		{
+		}
+
         /**
 		 * Create a copy of a source property.
 		 *

@@ -28,6 +28,11 @@ namespace net.obteren.document.element.drawing
 		public VertPositionRelativeProperty(net.obteren.document.element.drawing.PositionRelativeProperty src) : base(src)
 		{
 		}
+
+		/// <summary>A positioning relative location with the coordinate system given (a POSITION_ value).</summary>
+		public VertPositionRelativeProperty(byte position) : base(position)
+		{
+		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(71)]
 		public bool isAbsolute()
