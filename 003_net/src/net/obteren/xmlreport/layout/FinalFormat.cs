@@ -83,6 +83,13 @@ namespace net.obteren.xmlreport.layout
 		private readonly bool openXml;
 
 		/// <summary>
+		/// The list numbers of the main text before each element of the page was laid out, by the
+		/// element's index in the main body: an element laid out again on the next page numbers
+		/// its lists from there, not twice.
+		/// </summary>
+		private java.util.HashMap numbersBefore = new java.util.HashMap();
+
+		/// <summary>
 		/// Lay out the document in pages.
 		/// </summary>
 		/// <param name="proc">the report the document is laid out for</param>
@@ -208,6 +215,10 @@ namespace net.obteren.xmlreport.layout
 		private void dispatch(DocIterator it, Element el, bool mainFlow)
 		{
 			State st = storyOn.stateOn;
+			if (mainFlow && storyOn == storyDoc && it.getDepth() <= 2 && (it.getDepth() == 1 || it.isJustAdded()))
+			{
+				numbersBefore.put(java.lang.Integer.valueOf(topIndex(it)), copyNumbers(storyDoc.getListNumbers()));
+			}
 			if (el is ElementFootnotesDoc)
 			{
 				// Footnotes are not laid out.
@@ -545,6 +556,15 @@ namespace net.obteren.xmlreport.layout
 			{
 				((Element)body.get(i)).setStatus(STATUS_OFF_PAGE);
 			}
+			if (status == STATUS_OFF_PAGE)
+			{
+				java.util.HashMap numbers = (java.util.HashMap)numbersBefore.get(java.lang.Integer.valueOf(first));
+				if (numbers != null)
+				{
+					storyDoc.getListNumbers().clear();
+					storyDoc.getListNumbers().putAll(copyNumbers(numbers));
+				}
+			}
 
 			bool column = hasNextColumn();
 			int reason = column ? BREAK_SOFT_COLUMN : BREAK_SOFT_PAGE;
@@ -585,6 +605,23 @@ namespace net.obteren.xmlreport.layout
 			it.setIndex(next);
 		}
 
+		/// <summary>A copy of list numbers (by list, the number of each level).</summary>
+		private static java.util.HashMap copyNumbers(java.util.HashMap numbers)
+		{
+			java.util.HashMap copy = new java.util.HashMap();
+			java.util.Iterator it = numbers.entrySet().iterator();
+			while (it.hasNext())
+			{
+				java.util.Map.Entry entry = (java.util.Map.Entry)it.next();
+				ListNumberState src = (ListNumberState)entry.getValue();
+				ListNumberState dst = new ListNumberState();
+				dst.listNumbers = src.listNumbers == null ? null : (java.lang.Integer[])src.listNumbers.Clone();
+				dst.listIndex = src.listIndex;
+				copy.put(entry.getKey(), dst);
+			}
+			return copy;
+		}
+
 		/// <summary>The section of the main text has a column after the one being laid out.</summary>
 		private bool hasNextColumn()
 		{
@@ -602,6 +639,7 @@ namespace net.obteren.xmlreport.layout
 			storyDoc.justBrokePage = true;
 			pageStart = next;
 			columnTop = new State(storyDoc.stateOn);
+			numbersBefore.clear();
 		}
 
 		/// <summary>The main text goes on at the top of the next column, with element next of the main body.</summary>
@@ -614,6 +652,7 @@ namespace net.obteren.xmlreport.layout
 			}
 			storyDoc.newColumn(columnTop);
 			pageStart = next;
+			numbersBefore.clear();
 		}
 
 		/// <summary>An element moved to the next page is laid out again: its layout and statuses are cleared.</summary>
