@@ -957,6 +957,27 @@ namespace net.obteren.xmlreport
 		}
 
 		/// <summary>
+		/// The destination cell destCell was written for the first cell of a vertical merge of the
+		/// template, the cell iterableXml is in: the copies of the template cells below it in the
+		/// merge join destCell (the merge state of the template table keeps the copy under the
+		/// template cell's reference id).
+		/// </summary>
+		private void updateVertCellParent(ElementCell destCell, DocIterator iterableXml)
+		{
+			int level = iterableXml.getInnerTableInd();
+			if (level < 0)
+			{
+				return;
+			}
+			ElementCell srcCell = iterableXml.getCell(level);
+			if (srcCell == null || !srcCell.isFirstVertMerged())
+			{
+				return;
+			}
+			XmlSubNodeVisitor.VertMergeInfo.bekw(getVertMergInfo(iterableXml, level)).put(java.lang.Integer.valueOf(srcCell.getReferenceId()), destCell);
+		}
+
+		/// <summary>
 		/// Moves start of vertical merge elements to the elementbody of the DocIterator object
 		/// </summary>
 		/// @param <param name="element">

@@ -1231,5 +1231,80 @@ public partial class XmlSubNodeVisitor
 
             return new net.obteren.xmlreport.xsnv.@foreach.TableContinueData(oldAllCellDataIterator, oldAllDocIterator, destRow, destLastColumn);
         }
+
+        /// <summary>The start and end positions of a foreach tag of the table (null when the tag ends outside it).</summary>
+        private static net.obteren.util.TwoTuple findTagPair(ForEachTag forEachTag, ForEachTableData forEachTableData)
+        {
+            for (int index = 0; index < forEachTableData.tagPairs.size(); ++index)
+            {
+                net.obteren.util.TwoTuple tagPair = (net.obteren.util.TwoTuple) forEachTableData.tagPairs.get(index);
+                if (((IterPos) tagPair.first).tag == forEachTag)
+                    return tagPair;
+            }
+            return null;
+        }
+
+        /// <summary>Where a tag is in the body of its template cell (-1 when it is not there).</summary>
+        private static int indexInCell(ForEachTableData forEachTableData, IterPos pos)
+        {
+            net.obteren.document.ListBody body = forEachTableData.cellData[pos.rowOn][pos.colOn].body;
+            for (int index = 0; index < body.size(); ++index)
+            {
+                if (body.get(index) == (object) pos.tag)
+                    return index;
+            }
+            return -1;
+        }
+
+        /// <summary>Does position a come after position b in the table (by row, by column, then in the cell)?</summary>
+        private static bool isAfter(ForEachTableData forEachTableData, IterPos a, IterPos b)
+        {
+            if (a.rowOn != b.rowOn)
+                return a.rowOn > b.rowOn;
+            if (a.colOn != b.colOn)
+                return a.colOn > b.colOn;
+            return indexInCell(forEachTableData, a) > indexInCell(forEachTableData, b);
+        }
+
+        /// <summary>
+        /// True when the foreach tag is nested in a block foreach that starts in the same template
+        /// cell: the outer tag comes before it in the cell and ends after it.
+        /// </summary>
+        private static bool isSameCellNestedForeaches(ForEachTag forEachTag, ForEachTableData forEachTableData)
+        {
+            net.obteren.util.TwoTuple pair = findTagPair(forEachTag, forEachTableData);
+            if (pair == null)
+                return false;
+            IterPos start = (IterPos) pair.first;
+            IterPos end = (IterPos) pair.second;
+            for (int index = 0; index < forEachTableData.tagPairs.size(); ++index)
+            {
+                net.obteren.util.TwoTuple other = (net.obteren.util.TwoTuple) forEachTableData.tagPairs.get(index);
+                IterPos otherStart = (IterPos) other.first;
+                IterPos otherEnd = (IterPos) other.second;
+                if (otherStart.tag == forEachTag || otherStart.rowOn != start.rowOn || otherStart.colOn != start.colOn)
+                    continue;
+                if (!((ForEachTag) otherStart.tag).isBlock())
+                    continue;
+                if (isAfter(forEachTableData, start, otherStart) && isAfter(forEachTableData, otherEnd, end))
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// True when the foreach's expansion ends its table row: no template cell to the right of
+        /// the cell its end tag is in holds anything (for the row it starts in, row).
+        /// </summary>
+        private static bool isTagLastColumnExpandInTable(ForEachTag forEachTag, ForEachTableData forEachTableData, int row, int column)
+        {
+            net.obteren.util.TwoTuple pair = findTagPair(forEachTag, forEachTableData);
+            if (pair == null)
+                return false;
+            IterPos end = (IterPos) pair.second;
+            if (forEachTableData.lastColumnWithData != null && row >= 0 && row < forEachTableData.lastColumnWithData.Length)
+                return end.colOn + 1 >= forEachTableData.lastColumnWithData[row];
+            return end.colOn >= forEachTableData.cellData[end.rowOn].Length - 1;
+        }
     }
 }

@@ -487,7 +487,14 @@ namespace net.obteren.xmlreport.layout
 				return;
 			}
 			ListBody body = para.getElementBody();
-			int at = body.indexOf(brk);
+			int at = -1;
+			for (int i = 0; i < body.size(); i++)
+			{
+				if (body.get(i) == (object)brk)
+				{
+					at = i;
+				}
+			}
 			if (at < 0 || at == body.size() - 1)
 			{
 				return;

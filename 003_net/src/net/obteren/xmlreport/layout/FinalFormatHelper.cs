@@ -88,7 +88,15 @@ namespace net.obteren.xmlreport.layout
 				{
 					return;
 				}
-				start = outer.indexOf(owner) - 1;
+				start = -1;
+				for (int i = 0; i < outer.size(); i++)
+				{
+					if (outer.get(i) == (object)owner)
+					{
+						start = i - 1;
+						break;
+					}
+				}
 			}
 		}
 
