@@ -89,6 +89,9 @@ namespace net.obteren.xmlreport.layout
 		/// </summary>
 		private java.util.HashMap numbersBefore = new java.util.HashMap();
 
+		/// <summary>The text boxes and shapes being laid out, the innermost last.</summary>
+		private java.util.ArrayList containers = new java.util.ArrayList();
+
 		/// <summary>
 		/// Lay out the document in pages.
 		/// </summary>
@@ -323,27 +326,36 @@ namespace net.obteren.xmlreport.layout
 			}
 			else if (el is ElementTextbox)
 			{
+				State before = new State(st);
 				absPosHandler.processTextbox(it, storyOn, (ElementTextbox)el);
+				startContainer(before, (ElementBlock)el);
 			}
 			else if (el is ElementTextboxEnd)
 			{
 				absPosHandler.processTextboxEnd(this, it, storyOn.stateOn, (ElementTextboxEnd)el);
+				endContainer();
 			}
 			else if (el is ElementGroupShape)
 			{
+				State before = new State(st);
 				absPosHandler.processGroupShape(it, storyOn, (ElementGroupShape)el);
+				startContainer(before, (ElementBlock)el);
 			}
 			else if (el is ElementGroupShapeEnd)
 			{
 				absPosHandler.processGroupShapeEnd(storyOn.stateOn, (ElementGroupShapeEnd)el);
+				endContainer();
 			}
 			else if (el is ElementShape)
 			{
+				State before = new State(st);
 				absPosHandler.processShape(it, storyOn, (ElementShape)el);
+				startContainer(before, (ElementBlock)el);
 			}
 			else if (el is ElementShapeEnd)
 			{
 				absPosHandler.processShapeEnd(storyOn.stateOn, (ElementShapeEnd)el);
+				endContainer();
 			}
 			else if (el is ElementPict)
 			{
@@ -359,6 +371,65 @@ namespace net.obteren.xmlreport.layout
 				absPosHandler.processBlock(it, storyOn, (ElementBlock)el);
 				absPosHandler.processBlockEnd(storyOn, (ElementBlock)el);
 			}
+		}
+
+		/// <summary>
+		/// A text box or shape was placed and its content starts at its top, between its edges. The
+		/// state of the text around it is kept (with the line the placing ended on) to go on with
+		/// after its end.
+		/// </summary>
+		private void startContainer(State before, ElementBlock block)
+		{
+			ContainerOn on = new ContainerOn();
+			on.before = before;
+			on.line = storyOn.stateOn.lineOn;
+			on.block = block;
+			containers.add(on);
+		}
+
+		/// <summary>
+		/// A text box or shape ends: the text around it goes on where it was, past the block when
+		/// the block is in the line (on the next line when placing it broke the line).
+		/// </summary>
+		private void endContainer()
+		{
+			if (containers.isEmpty())
+			{
+				return;
+			}
+			ContainerOn on = (ContainerOn)containers.remove(containers.size() - 1);
+			State st = storyOn.stateOn;
+			bool hadContent = !st.emptyPage;
+			st.containerStack.clear();
+			st.assign(on.before);
+			st.lineOn = on.line;
+			if (hadContent)
+			{
+				st.emptyPage = false;
+				st.emptyColumn = false;
+			}
+			if (on.block.getWrap().getType() == WrapProperty.TYPE_INLINE)
+			{
+				RectangleInt taken = on.block.getTakenPosition();
+				if (on.line != on.before.lineOn)
+				{
+					st.yPos = on.block.getYPos();
+				}
+				st.xPos = taken.getRight();
+				st.yMaxLineOn = java.lang.Math.max(st.yMaxLineOn, taken.getBottom());
+				st.hasContent = true;
+				st.setTextState(State.TEXT_STATE.CAN_BREAK);
+			}
+		}
+
+		/// <summary>A text box or shape being laid out, and the state of the text around it.</summary>
+		private sealed class ContainerOn
+		{
+			internal State before;
+
+			internal ElementLine line;
+
+			internal ElementBlock block;
 		}
 
 		/// <summary>
