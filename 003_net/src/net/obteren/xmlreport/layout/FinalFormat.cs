@@ -89,6 +89,12 @@ namespace net.obteren.xmlreport.layout
 		/// </summary>
 		private java.util.HashMap numbersBefore = new java.util.HashMap();
 
+		/// <summary>The pages the licence allows in a report (0 for any number, -1 until asked).</summary>
+		private int maxPages = -1;
+
+		/// <summary>true for the layout of the report written, false for one that only measures</summary>
+		private bool complete;
+
 		/// <summary>The text boxes and shapes being laid out, the innermost last.</summary>
 		private java.util.ArrayList containers = new java.util.ArrayList();
 
@@ -130,6 +136,7 @@ namespace net.obteren.xmlreport.layout
 
 		private void run(bool complete)
 		{
+			this.complete = complete;
 			header.setNumPages(1);
 			TocIndexHandler tocHandler = FinalFormatSetup.buildTocAndIndex(docState, doc);
 
@@ -479,6 +486,7 @@ namespace net.obteren.xmlreport.layout
 			sectionHandler.processSection(it, storyDoc, sect, absPosHandler, miscHandler, pageStart);
 			if (header.getNumPages() != pages)
 			{
+				checkPageLimit();
 				pageStart = topIndex(it);
 			}
 			storyOn = storyDoc;
@@ -491,7 +499,7 @@ namespace net.obteren.xmlreport.layout
 			if (!storyDoc.isFirstSheet())
 			{
 				miscHandler.completePage(it, pageStart, storyDoc.stateOn, false);
-				header.setNumPages(header.getNumPages() + 1);
+				addPage();
 				storyDoc.getFieldData().pageBreak(true);
 				absPosHandler.startNewPage();
 				pageStart = topIndex(it);
@@ -706,10 +714,38 @@ namespace net.obteren.xmlreport.layout
 			return storyDoc.isColumnable() && storyDoc.sectOn.getColumns().isColumns() && storyDoc.stateOn.colOn < storyDoc.sectOn.getColumns().getNumColumns() - 1;
 		}
 
+		/// <summary>The document gets one more page, as far as its licence allows.</summary>
+		private void addPage()
+		{
+			header.setNumPages(header.getNumPages() + 1);
+			checkPageLimit();
+		}
+
+		/// <summary>
+		/// A report has no more pages than its licence allows (0 allows any number): the layout
+		/// of the report stops at the first page past that.
+		/// </summary>
+		private void checkPageLimit()
+		{
+			// A layout that only measures (a copy) is not the report written.
+			if (proc == null || !complete)
+			{
+				return;
+			}
+			if (maxPages < 0)
+			{
+				maxPages = proc.getMaxReportPages();
+			}
+			if (maxPages > 0 && header.getNumPages() > maxPages)
+			{
+				throw new OutputLimitationException(2, "The license allows " + maxPages + " pages in a report; this report has more.");
+			}
+		}
+
 		/// <summary>The main text goes on at the top of the next page, with element next of the main body.</summary>
 		private void startPage(int next)
 		{
-			header.setNumPages(header.getNumPages() + 1);
+			addPage();
 			storyDoc.getFieldData().pageBreak(false);
 			absPosHandler.startNewPage();
 			storyDoc.sectPageOn = storyDoc.sectOn;
