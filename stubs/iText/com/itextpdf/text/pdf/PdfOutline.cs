@@ -1,0 +1,8 @@
+// Replacement for iText 5 (com.itextpdf.text.pdf.PdfOutline) over iTextSharp.LGPLv2.Core: the members the project calls.
+
+namespace com.itextpdf.text.pdf
+{
+	public class PdfOutline : PdfDictionary
+	{
+	}
+}

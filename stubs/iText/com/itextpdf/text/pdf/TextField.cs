@@ -1,0 +1,8 @@
+// Replacement for iText 5 (com.itextpdf.text.pdf.TextField) over iTextSharp.LGPLv2.Core: the members the project calls.
+
+namespace com.itextpdf.text.pdf
+{
+	public class TextField : java.lang.Object
+	{
+	}
+}
