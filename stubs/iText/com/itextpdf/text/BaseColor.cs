@@ -1,8 +1,59 @@
-// Replacement for iText 5 (com.itextpdf.text.BaseColor) over iTextSharp.LGPLv2.Core: the members the project calls.
+// Replacement for iText 5 (com.itextpdf.text.BaseColor) over iTextSharp.LGPLv2.Core: an RGB colour with alpha.
+
+using I = iTextSharp.text;
 
 namespace com.itextpdf.text
 {
 	public class BaseColor : java.lang.Object
 	{
+		public static readonly BaseColor WHITE = new BaseColor(255, 255, 255);
+		public static readonly BaseColor BLACK = new BaseColor(0, 0, 0);
+
+		internal readonly I.BaseColor color;
+
+		public BaseColor(int red, int green, int blue, int alpha)
+		{
+			color = new I.BaseColor(red, green, blue, alpha);
+		}
+
+		public BaseColor(int red, int green, int blue)
+			: this(red, green, blue, 255)
+		{
+		}
+
+		public virtual int getRed()
+		{
+			return color.R;
+		}
+
+		public virtual int getGreen()
+		{
+			return color.G;
+		}
+
+		public virtual int getBlue()
+		{
+			return color.B;
+		}
+
+		public virtual int getAlpha()
+		{
+			return (color.ToArgb() >> 24) & 0xff;
+		}
+
+		public override bool equals(object obj)
+		{
+			return obj is BaseColor other && other.color.ToArgb() == color.ToArgb();
+		}
+
+		public override int hashCode()
+		{
+			return color.ToArgb();
+		}
+
+		internal static I.BaseColor of(BaseColor c)
+		{
+			return c == null ? null : c.color;
+		}
 	}
 }
