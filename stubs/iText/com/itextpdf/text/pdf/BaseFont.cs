@@ -60,6 +60,12 @@ namespace com.itextpdf.text.pdf
 			}
 		}
 
+		/// <summary>Whether the font is a symbol font whose codes are its own (not a text encoding).</summary>
+		public virtual bool isFontSpecific()
+		{
+			return font.IsFontSpecific();
+		}
+
 		public virtual bool charExists(int c)
 		{
 			return font.CharExists(c);

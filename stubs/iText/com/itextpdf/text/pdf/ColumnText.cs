@@ -220,14 +220,16 @@ namespace com.itextpdf.text.pdf
 			}
 			bool spread = wordSpace != 0 || charSpace != 0;
 			bool rtl = runDirection == PdfWriter.RUN_DIRECTION_RTL;
-			// Pieces: runs of one chunk; single characters when the line is spread or the chunk is spaced.
+			// Pieces: runs of one chunk, cut at spaces when words are spread apart, and single characters when
+			// the characters are spread apart or the chunk is spaced.
 			var pieces = new global::System.Collections.Generic.List<int[]>();
 			int pieceStart = start;
 			for (int i = start; i <= end; i++)
 			{
 				Chunk chunk = layout.chunkAt[i];
-				bool single = spread || chunk.getCharacterSpacing() != 0;
-				bool last = i == end || layout.chunkAt[i + 1] != chunk || single;
+				bool single = charSpace > 0.001f || chunk.getCharacterSpacing() != 0;
+				bool last = i == end || layout.chunkAt[i + 1] != chunk || single
+					|| (wordSpace != 0 && (layout.text[i] == ' ' || layout.text[i + 1] == ' '));
 				if (single && char.IsHighSurrogate(layout.text[i]) && i < end)
 					last = false;
 				if (last)
@@ -259,6 +261,14 @@ namespace com.itextpdf.text.pdf
 			if (text.Length == 0)
 				return;
 			iTextSharp.text.Chunk c = chunk.toChunk();
+			// Spaces that end a piece would be trimmed when drawn: they are kept (with their underline or
+			// background) as no-break spaces where the font has one.
+			int keep = text.Length;
+			while (keep > 0 && text[keep - 1] == ' ')
+				keep--;
+			I.BaseFont bf = c.Font.BaseFont ?? c.Font.GetCalculatedBaseFont(false);
+			if (keep < text.Length && bf.CharExists(0xA0))
+				text = text.Substring(0, keep) + new string('\u00A0', text.Length - keep);
 			c = new iTextSharp.text.Chunk(text, c.Font) { Attributes = c.Attributes };
 			object action = null;
 			if (c.Attributes != null && c.Attributes.TryGetValue(iTextSharp.text.Chunk.ACTION, out action))
