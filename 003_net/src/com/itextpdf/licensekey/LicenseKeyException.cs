@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using ikvm.@internal;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using JavaAttribute;
 using java.lang;
 using java.util;
 

@@ -4,7 +4,6 @@ using ikvm.@internal;
 using java.lang;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using JavaAttribute;
 using java.io;
 using java.security;
 using java.security.cert;

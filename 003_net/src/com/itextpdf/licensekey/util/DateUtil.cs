@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using ikvm.@internal;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using JavaAttribute;
 using java.util;
 
 namespace com.itextpdf.licensekey.util

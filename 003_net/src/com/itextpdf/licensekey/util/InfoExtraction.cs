@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using ikvm.@internal;
 using IKVM.Attributes;
 using IKVM.Runtime;
-using JavaAttribute;
 using java.lang;
 using org.w3c.dom;
 using LicenseKeyException = com.itextpdf.licensekey.LicenseKeyException;

@@ -381,12 +381,12 @@ namespace com.itextpdf.licensekey.validators
 		{
 			// The flag becomes set if the licensee type, or the type of any product, is in the
 			// cloud/read-only set. Once set, it stays set.
-			int num = global::com.itextpdf.licensekey.LicenseKeyTags.LICENSE_TYPES_CLOUD_READYONLY.contains(licenseKeyLicensee.getType()) ? 1 : 0;
+			int num = global::com.itextpdf.licensekey.LicenseKeyTags.VOLUME_TYPES.contains(licenseKeyLicensee.getType()) ? 1 : 0;
 			global::java.util.Iterator iterator = licenseKeyProducts.iterator();
 			while (iterator.hasNext())
 			{
 				global::com.itextpdf.licensekey.LicenseKeyProduct product = (global::com.itextpdf.licensekey.LicenseKeyProduct)iterator.next();
-				num = (!global::com.itextpdf.licensekey.LicenseKeyTags.LICENSE_TYPES_CLOUD_READYONLY.contains(product.getType()) && num == 0) ? 0 : 1;
+				num = (!global::com.itextpdf.licensekey.LicenseKeyTags.VOLUME_TYPES.contains(product.getType()) && num == 0) ? 0 : 1;
 			}
 			// The volume counter update always runs. The warning appears only when the update
 			// fails and the license type needs it.

@@ -180,9 +180,9 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 		/// <exception cref="ObterenRuntimeException"> If cannot read the license.</exception>
 		private static void loadITextLicense(ProcessReport process)
 		{
-			// getAndSet makes only the first caller across all threads load the license. It is
-			// marked as loaded even when the process skips it, or when loading throws.
-			if (isLicenseLoaded.getAndSet(true) || process.isSkipITextLicense())
+			// The license is marked as loaded only once it has loaded, so a failed load is tried
+			// again (and fails again) on the next report; no report property skips it.
+			if (isLicenseLoaded.get())
 			{
 				return;
 			}
@@ -191,6 +191,10 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 			try
 			{
 				LoadStream stm = SystemWrapper.loadResource("itextkey.uue", 31);
+				if (stm == null)
+				{
+					throw new IOException("itextkey.uue not found");
+				}
 				InputStream inStream = stm.getStream();
 				byte[] aszIn = FileUtils.readStream(inStream);
 
@@ -208,7 +212,8 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 						break;
 					}
 				}
-				LicenseKey.loadLicenseFile(new ByteArrayInputStream(aszKey));
+				com.itextpdf.licensekey.LicenseKey.loadLicenseFile(new ByteArrayInputStream(aszKey));
+				isLicenseLoaded.set(true);
 			}
 			catch (IOException)
 			{
