@@ -97,7 +97,7 @@ public sealed partial class PrinterDocument : Object {
             pmsg += "Requested printer: " + this.printer + "\n";
             pmsg += "Installed printers:\n";
             for (int i = 0; i < installedPrinters.Count; i++) {
-                pmsg += "  " + Convert.ToString(Convert.ToInt32(i + 1)) + ". " + installedPrinters[i] + "\n";
+                pmsg += "  " + global::System.Convert.ToString(global::System.Convert.ToInt32(i + 1)) + ". " + installedPrinters[i] + "\n";
             }
 
             throw new PrinterException(pmsg);
@@ -168,7 +168,7 @@ public sealed partial class PrinterDocument : Object {
                 pmsg += "Requested printer: " + this.printer + "\n";
                 pmsg += "Installed printers:\n";
                 for (int i = 0; i < installedPrinters.Count; i++) {
-                    pmsg += "  " + Convert.ToString(Convert.ToInt32(i + 1)) + ". " + installedPrinters[i] + "\n";
+                    pmsg += "  " + global::System.Convert.ToString(global::System.Convert.ToInt32(i + 1)) + ". " + installedPrinters[i] + "\n";
                 }
 
                 throw new PrinterException(pmsg);

@@ -1,0 +1,42 @@
+// Stand-in for PDFTron PDFNet for Java (com.pdftron.pdf.PDFDoc): a PDF document and its pages (read through
+// iTextSharp).
+
+namespace com.pdftron.pdf
+{
+	public class PDFDoc : java.lang.Object
+	{
+		private readonly java.util.List pages = new java.util.ArrayList();
+
+		/// <summary>The document in <paramref name="pdf"/>.</summary>
+		public PDFDoc(byte[] pdf)
+		{
+			try
+			{
+				var reader = new iTextSharp.text.pdf.PdfReader(pdf);
+				for (int i = 1; i <= reader.NumberOfPages; i++)
+				{
+					iTextSharp.text.Rectangle size = reader.GetPageSizeWithRotation(i);
+					pages.add(new Page(size.Width, size.Height));
+				}
+				reader.Close();
+			}
+			catch (System.Exception e) when (!(e is java.lang.Throwable))
+			{
+				throw new common.PDFNetException("Not a PDF document: " + e.Message);
+			}
+		}
+
+		public virtual int getPageCount()
+		{
+			return pages.size();
+		}
+
+		/// <summary>Page <paramref name="number"/> (from 1).</summary>
+		public virtual Page getPage(int number)
+		{
+			if (number < 1 || number > pages.size())
+				throw new common.PDFNetException("No page " + number);
+			return (Page)pages.get(number - 1);
+		}
+	}
+}
