@@ -43,10 +43,26 @@ namespace com.itextpdf.text
 			return I.FontFactory.RegisterDirectory(dir);
 		}
 
-		/// <summary>Registers the fonts of the system's font folders.</summary>
+		/// <summary>Registers the fonts of the system's font folders (Windows, Unix and macOS ones, with their
+		/// subfolders); the number of fonts registered.</summary>
 		public static int registerDirectories()
 		{
-			return I.FontFactory.RegisterDirectories();
+			int count = I.FontFactory.RegisterDirectories();
+			string home = global::System.Environment.GetFolderPath(global::System.Environment.SpecialFolder.UserProfile);
+			string[] folders =
+			{
+				"/usr/share/fonts", "/usr/local/share/fonts", "/usr/X11R6/lib/X11/fonts", "/Library/Fonts", "/System/Library/Fonts",
+				global::System.IO.Path.Combine(home, ".fonts"), global::System.IO.Path.Combine(home, ".local/share/fonts")
+			};
+			foreach (string folder in folders)
+			{
+				if (!global::System.IO.Directory.Exists(folder))
+					continue;
+				count += I.FontFactory.RegisterDirectory(folder);
+				foreach (string sub in global::System.IO.Directory.GetDirectories(folder, "*", global::System.IO.SearchOption.AllDirectories))
+					count += I.FontFactory.RegisterDirectory(sub);
+			}
+			return count;
 		}
 	}
 }
