@@ -13,6 +13,11 @@ namespace net.obteren.xmlreport
 	[Implements(new string[] { "net.obteren.xmlreport.ProcessPdfAPI" })]
 	public class ProcessPdf : ProcessReport, ProcessPdfAPI
 	{
+		/// <summary>Runs the class initialiser before a subclass uses this class.</summary>
+		public static void behr()
+		{
+		}
+
 		[LineNumberTable(new byte[]
 		{
 			96, 108, 106, 107, 102, 239, 69, 230, 70, 107,
@@ -55,7 +60,7 @@ namespace net.obteren.xmlreport
 						throw;
 					}
 				}
-				string fontFiles = SystemProperties.ht.getString("font.files");
+				string fontFiles = SystemProperties.beit.getString("font.files");
 				if (fontFiles != null && fontFiles.Length > 0)
 				{
 					StringTokenizer tokenizer = new StringTokenizer(fontFiles, ";");
