@@ -146,7 +146,7 @@ namespace com.itextpdf.text.pdf
 						bool justify = align == ALIGN_JUSTIFIED_ALL || (align == ALIGN_JUSTIFIED && !lastOfParagraph);
 						if (paragraphElement != null)
 							canvas.cb.BeginMarkedContentSequence(paragraphElement.element);
-						drawLine(canvas, layout, start, trimmed, llx, urx - llx, yLine, justify ? ALIGN_JUSTIFIED : align, spaceCharRatio, runDirection, paragraphElement == null);
+						drawLine(canvas, layout, start, trimmed, llx, urx - llx, yLine, justify ? ALIGN_JUSTIFIED : align == ALIGN_JUSTIFIED || align == ALIGN_JUSTIFIED_ALL ? ALIGN_LEFT : align, spaceCharRatio, runDirection, paragraphElement == null);
 						if (paragraphElement != null)
 							canvas.cb.EndMarkedContentSequence();
 					}
