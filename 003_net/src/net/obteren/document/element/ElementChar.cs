@@ -500,7 +500,7 @@ namespace net.obteren.document.element
 		/// <summary>
 		/// If true, text left-to-right, else right-to-left.
 		/// </summary>
-		private Boolean ltr;
+		internal Boolean ltr;
 
 		/// <summary>
 		/// If true, text uses Complex Script, else not.

@@ -3,7 +3,6 @@
 namespace net.obteren.format.htm.parse
 {
 	using net.obteren.env;
-	using PlusMinus = net.obteren.util.math.PlusMinus;
 	using NumberUtils = net.obteren.util.number.NumberUtils;
 	using StringUtils = net.obteren.util.StringUtils;
 	using BigDecimal = java.math.BigDecimal;

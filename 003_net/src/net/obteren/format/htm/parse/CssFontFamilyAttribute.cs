@@ -2,7 +2,6 @@
 
 namespace net.obteren.format.htm.parse
 {
-	using PlusMinus = net.obteren.util.math.PlusMinus;
 	using NumberUtils = net.obteren.util.number.NumberUtils;
 	using BigDecimal = java.math.BigDecimal;
 	using java.lang;

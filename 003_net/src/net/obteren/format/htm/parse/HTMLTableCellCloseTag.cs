@@ -31,6 +31,12 @@ namespace net.obteren.format.htm.parse
         {
         }
 
+        // Class initialisation (the IKVM static-init hook callers trigger).
+        [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Static)]
+        public static void bbrm()
+        {
+        }
+
         /// <summary>
         /// Constructs an close cell tag that represent <code></TD></code>.
         /// </summary>

@@ -31,6 +31,12 @@ namespace net.obteren.format.htm.parse
         {
         }
 
+        // Class initialisation (the IKVM static-init hook callers trigger).
+        [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Static)]
+        public static void bbrn()
+        {
+        }
+
 		/// <summary>
 		/// Constructs a table cell open tag that represents <code><TD></code>.
 		/// </summary>

@@ -243,6 +243,11 @@ namespace net.obteren.format.htm.parse
 			}
 		}
 
+		[IKVM.Attributes.HideFromJava]
+		protected HtmlCellSpanAttribute(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+		{
+		}
+
 		public virtual int getSpanValue()
 		{
 			return spanVal;
@@ -299,6 +304,17 @@ namespace net.obteren.format.htm.parse
 		/// A close tag carries no style, so it is built with a null style.
 		/// </summary>
 		protected internal HtmlCloseTag(string tag) : base(tag, (string)null)
+		{
+		}
+
+		// Class initialisation (the IKVM static-init hook callers trigger).
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Protected | IKVM.Attributes.Modifiers.Static)]
+		protected internal static void bbor()
+		{
+		}
+
+		[IKVM.Attributes.HideFromJava]
+		protected HtmlCloseTag(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
 		{
 		}
 

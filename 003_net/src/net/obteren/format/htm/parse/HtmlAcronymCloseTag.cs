@@ -5,7 +5,6 @@ namespace net.obteren.format.htm.parse
 	using java.lang;
 	using System.Runtime.Serialization;
 	using Serializable = java.io.Serializable;
-	using PlusMinus = net.obteren.util.math.PlusMinus;
 	using NumberUtils = net.obteren.util.number.NumberUtils;
 	using BigDecimal = java.math.BigDecimal;
 	using IKVM.Attributes;

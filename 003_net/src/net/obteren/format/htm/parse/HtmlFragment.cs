@@ -1,9 +1,6 @@
 using System;
-using Logger = net.obteren.util.Logger;
+using Logger = net.obteren.env.Logger;
 using net.obteren.env;
-using net.obteren.format.htm.css;
-using net.obteren.format.htm.css.datatype;
-using net.obteren.format.htm.css.sac;
 using java.awt.color;
 using java.awt.font;
 using java.awt.geom;

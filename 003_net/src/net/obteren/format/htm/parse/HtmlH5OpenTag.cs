@@ -2,10 +2,7 @@ using System.Runtime.Serialization;
 using net.obteren.document.element;
 
 using System;
-using Logger = net.obteren.util.Logger;
-using net.obteren.format.htm.css;
-using net.obteren.format.htm.css.datatype;
-using net.obteren.format.htm.css.sac;
+using Logger = net.obteren.env.Logger;
 using java.awt.color;
 using java.awt.font;
 using java.awt.geom;

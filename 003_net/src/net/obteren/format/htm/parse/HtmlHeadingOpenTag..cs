@@ -20,7 +20,7 @@ namespace net.obteren.format.htm.parse
 		/// </summary>
 		public static void applyDefaultStyleToChar(ElementChar chars)
 		{
-			chars.setBold(ToggleProp.TRUE);
+			chars.setBold(ToggleProp.ON);
 		}
 		
 		protected HtmlHeadingOpenTag(SerializationInfo _param1, StreamingContext _param2) : base(_param1, _param2)

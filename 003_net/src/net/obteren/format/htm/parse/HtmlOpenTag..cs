@@ -60,6 +60,12 @@ namespace net.obteren.format.htm.parse
 			return (HtmlElement)this.ht_childElements.get(index);
 		}
 		
+		// Class initialisation (the IKVM static-init hook callers trigger).
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Protected | IKVM.Attributes.Modifiers.Static)]
+		protected internal static void bbql()
+		{
+		}
+
 		protected HtmlOpenTag(SerializationInfo _param1, StreamingContext _param2) : base(_param1, _param2)
 		{
 		}

@@ -14,6 +14,10 @@ namespace net.obteren.format.htm.parse
 		private static readonly java.util.Set invalidTextNodeParents;
 		private readonly System.String encoding;
 		private net.obteren.xmlreport.ProcessReport proc;
+		/// <summary>
+		/// The parsed document; set by parse and walked by extractTags.
+		/// </summary>
+		private org.jsoup.nodes.Document jDoc;
 
 		/// <summary>
 		/// The encoding falls back to utf-8 when null; it is used both to read the stream and as

@@ -446,6 +446,21 @@ namespace net.obteren.format.htm.parse
             /// </summary>
             internal net.obteren.document.ListBody bodyElements;
 
+            /// <summary>
+            /// The paragraph this level was opened for; null on other levels.
+            /// </summary>
+            internal net.obteren.document.element.ElementPara paraOn;
+
+            /// <summary>
+            /// The table this level was opened for, with its current row and cell; null on other
+            /// levels, and the row and cell null outside a row or cell.
+            /// </summary>
+            internal net.obteren.document.element.table.ElementTable tableOn;
+
+            internal net.obteren.document.element.table.ElementRow rowOn;
+
+            internal net.obteren.document.element.table.ElementCell cellOn;
+
             [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [LineNumberTable(new byte[] { 172, 229, 104, 103 })]
             public BodyElements(net.obteren.document.ListBody theList)

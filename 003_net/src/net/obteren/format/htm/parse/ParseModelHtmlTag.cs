@@ -848,6 +848,12 @@ namespace net.obteren.format.htm.parse
 			ParseModelHtmlTag.excludedTags.add((object)"var");
 		}
 
+		// Class initialisation (the IKVM static-init hook callers trigger).
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Protected | global::IKVM.Attributes.Modifiers.Static)]
+		protected internal static void bbte()
+		{
+		}
+
 		/// <summary>
 		/// Deserialization constructor required by the Serializable pattern. It only forwards to
 		/// the base type and restores none of the fields declared here.
