@@ -55,7 +55,7 @@ namespace net.obteren.format.htm
 		private static readonly int[] formats = new int[] {1, 5, 2};
 
 		private java.util.Map parentPropMap = new java.util.HashMap();
-		private ParaType[] special = new ParaType[] {new ParaType(null, paraTag, "p"), new ParaType(null, h1Tag, "h1"), new ParaType(null, h2Tag, "h2"), new ParaType(null, h3Tag, "h3"), new ParaType(null, h4Tag, "h4"), new ParaType(null, h5Tag, "h5"), new ParaType(null, h6Tag, "h6"), new ParaType(null, h7Tag, "h7"), new ParaType(null, h8Tag, "h8"), new ParaType(null, h9Tag, "h9")};
+		private ParaType[] special;
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="CssOutputBuilder"/> class.
@@ -71,7 +71,8 @@ namespace net.obteren.format.htm
 		/// <exception cref="TemplateParseException">  if there is a problem parsing the input file. </exception>
 		public CssOutputBuilder(Document document, java.io.OutputStream file, ProcessHtml process) : base(document, file, process)
 		{
-			AssertException._assert(process.CssType != 0);
+			AssertException._assert(process.getCssType() != 0);
+			special = new ParaType[] {new ParaType(null, paraTag, "p"), new ParaType(null, h1Tag, "h1"), new ParaType(null, h2Tag, "h2"), new ParaType(null, h3Tag, "h3"), new ParaType(null, h4Tag, "h4"), new ParaType(null, h5Tag, "h5"), new ParaType(null, h6Tag, "h6"), new ParaType(null, h7Tag, "h7"), new ParaType(null, h8Tag, "h8"), new ParaType(null, h9Tag, "h9")};
 		}
 
 		/// <summary>
@@ -79,10 +80,10 @@ namespace net.obteren.format.htm
 		/// <exception cref="java.io.IOException"> if the input file cannot be read. </exception>
 		private void writeStyle(java.io.Writer @out)
 		{
-			ParaStyle defStyle = doc.Header.getDefStyle(1);
+			ParaStyle defStyle = doc.getHeader().getDefStyle(1);
 			string styleOut = "";
 
-			special[0].style = defStyle.Name;
+			special[0].style = defStyle.getName();
 
 			if ((elementsContainedMask & 1) == 1)
 			{
@@ -100,12 +101,12 @@ namespace net.obteren.format.htm
 			{
 				styleOut += buildHeadListStyle(defStyle, new StringBuilder(""), "ol, li");
 			}
-			foreach (ParaStyle style in doc.Header.styleValues())
+			foreach (ParaStyle style in doc.getHeader().styleValues())
 			{
-				switch (style.StyleType)
+				switch (style.getStyleType())
 				{
 					case 1:
-							styleOut += buildHeadParaStyle(style, new StringBuilder(""), "p.s" + style.Num);
+							styleOut += buildHeadParaStyle(style, new StringBuilder(""), "p.s" + style.getNum());
 							break;
 					case 3:
 							if ((elementsContainedMask & 8) != 8)
@@ -137,8 +138,8 @@ namespace net.obteren.format.htm
 			}
 
 			buf.append(selector).append(" {").append(newLine);
-			buildHeadCharStyle(style.RunProps, buf, lineBreaks);
-			buildParaStyle(style.ParaProps, null, buf, lineBreaks);
+			buildHeadCharStyle(style.getRunProps(), buf, lineBreaks);
+			buildParaStyle(style.getParaProps(), null, buf, lineBreaks);
 			buf.append("}").append(newLine);
 
 			return buf.toString();
@@ -154,7 +155,7 @@ namespace net.obteren.format.htm
 			}
 
 			buf.append(selector).append(" {").append(newLine);
-			buildHeadCharStyle(style.RunProps, buf, lineBreaks);
+			buildHeadCharStyle(style.getRunProps(), buf, lineBreaks);
 
 			// Eliminate list item indent
 			buf.append("list-style-position:inside;").append(newLine);
@@ -162,7 +163,7 @@ namespace net.obteren.format.htm
 			buf.append("margin-top:4.0pt;").append(newLine);
 			buf.append("padding-left:0;").append(newLine);
 
-			buildListStyle(style.ParaProps, buf, lineBreaks);
+			buildListStyle(style.getParaProps(), buf, lineBreaks);
 			buf.append("}\n");
 
 			return buf.toString();
@@ -178,7 +179,7 @@ namespace net.obteren.format.htm
 			}
 			buf.append(selector).append(" {").append(newLine);
 
-			buildTableStyle(((TableStyle) style).TableProps, buf, lineBreaks);
+			buildTableStyle(((TableStyle) style).getTableProps(), buf, lineBreaks);
 
 			buf.append("}").append(newLine);
 			return buf.toString();
@@ -194,7 +195,7 @@ namespace net.obteren.format.htm
 			}
 			buf.append(selector).append(" {").append(newLine);
 
-			buildCellStyle(((TableStyle) style).CellProps, buf, lineBreaks);
+			buildCellStyle(((TableStyle) style).getCellProps(), buf, lineBreaks);
 
 			buf.append("}").append(newLine);
 			return buf.toString();
@@ -252,11 +253,11 @@ namespace net.obteren.format.htm
 			}
 
 			StringBuilder decorationBuf = new StringBuilder();
-			if (chr.Underline != null && chr.Underline.Type != 0)
+			if (chr.getUnderline() != null && chr.getUnderline().getType() != 0)
 			{
 				decorationBuf.append("underline ");
 			}
-			if (chr.StrikeThrough != null && chr.StrikeThrough.Value != 0)
+			if (chr.getStrikeThrough() != null && chr.getStrikeThrough().intValue() != 0)
 			{
 				decorationBuf.append("line-through ");
 			}
@@ -267,7 +268,7 @@ namespace net.obteren.format.htm
 
 			if (chr.getBackground() != null)
 			{
-				styleBuf.append("background-color:#").append(chr.getBackground().getAsSolidColor(doc.Header.Theme, null).Value).append(";").append(newLine);
+				styleBuf.append("background-color:#").append(chr.getBackground().getAsSolidColor(doc.getHeader().getTheme(), null).getValue()).append(";").append(newLine);
 			}
 			if (chr.isSmallCaps())
 			{
@@ -277,13 +278,13 @@ namespace net.obteren.format.htm
 			{
 				styleBuf.append("text-transform:uppercase;").append(newLine);
 			}
-			if (chr.Spacing != null)
+			if (chr.getSpacing() != null)
 			{
-				styleBuf.append("letter-spacing:").append(HtmlFontSizeConverters.TwipsToPts(chr.Spacing.Value)).append(";").append(newLine);
+				styleBuf.append("letter-spacing:").append(HtmlFontSizeConverters.TwipsToPts(chr.getSpacing().intValue())).append(";").append(newLine);
 			}
-			if (chr.Position != null)
+			if (chr.getPosition() != null)
 			{
-				styleBuf.append("vertical-align:").append(HtmlFontSizeConverters.TwipsToPts(chr.Position.Value * 10)).append(";").append(newLine);
+				styleBuf.append("vertical-align:").append(HtmlFontSizeConverters.TwipsToPts(chr.getPosition().intValue() * 10)).append(";").append(newLine);
 			}
 		}
 
@@ -299,14 +300,14 @@ namespace net.obteren.format.htm
 			{
 				newLine = "\n";
 			}
-			if (compare == null || props.CalculatedSpacing.Before.Value != compare.CalculatedSpacing.Before.Value)
+			if (compare == null || props.getCalculatedSpacing().getBefore().intValue() != compare.getCalculatedSpacing().getBefore().intValue())
 			{
 				string val;
 
 				// Before
-				if (props.Para != null && props.CalculatedSpacing.AutoBefore != null && props.CalculatedSpacing.AutoBefore.Value)
+				if (props.getPara() != null && props.getCalculatedSpacing().getAutoBefore() != null && props.getCalculatedSpacing().getAutoBefore().booleanValue())
 				{
-					if ((props.Para.getParentOfType(15) != null && !(props.Para.Prev is ElementPara)) || props.Para.Prev == null)
+					if ((props.getPara().getParentOfType(15) != null && !(props.getPara().getPrev() is ElementPara)) || props.getPara().getPrev() == null)
 					{
 						val = "0em";
 					}
@@ -318,7 +319,7 @@ namespace net.obteren.format.htm
 				}    // end for auto before
 				else
 				{
-					val = HtmlFontSizeConverters.TwipsToPts(Math.Abs(props.CalculatedSpacing.Before.Value));
+					val = HtmlFontSizeConverters.TwipsToPts(Math.Abs(props.getCalculatedSpacing().getBefore().intValue()));
 				}
 				bu.append("margin-top:").append(val).append(";").append(newLine);
 				if (styleNeedUpdate(selector, bu))
@@ -327,14 +328,14 @@ namespace net.obteren.format.htm
 				}
 				bu.setLength(0);
 			}
-			if (compare == null || props.CalculatedSpacing.After.Value != compare.CalculatedSpacing.After.Value)
+			if (compare == null || props.getCalculatedSpacing().getAfter().intValue() != compare.getCalculatedSpacing().getAfter().intValue())
 			{
 				string val;
 
 				// After            
-				if (props.CalculatedSpacing.AutoAfter != null && props.CalculatedSpacing.AutoAfter.Value)
+				if (props.getCalculatedSpacing().getAutoAfter() != null && props.getCalculatedSpacing().getAutoAfter().booleanValue())
 				{
-					if (props.Para != null && props.Para.getParentOfType(15) != null && !(props.Para.Prev is ElementPara))
+					if (props.getPara() != null && props.getPara().getParentOfType(15) != null && !(props.getPara().getPrev() is ElementPara))
 					{
 						val = "0em";
 					}
@@ -346,7 +347,7 @@ namespace net.obteren.format.htm
 				} // end auto after
 				else
 				{
-					val = HtmlFontSizeConverters.TwipsToPts(Math.Abs(props.CalculatedSpacing.After.Value));
+					val = HtmlFontSizeConverters.TwipsToPts(Math.Abs(props.getCalculatedSpacing().getAfter().intValue()));
 				}
 				bu.append("margin-bottom:").append(val).append(";").append(newLine);
 				if (styleNeedUpdate(selector, bu))
@@ -355,9 +356,9 @@ namespace net.obteren.format.htm
 				}
 				bu.setLength(0);
 			}
-			if (compare == null || props.CalculatedSpacing.Line != compare.CalculatedSpacing.Line)
+			if (compare == null || props.getCalculatedSpacing().getLine() != compare.getCalculatedSpacing().getLine())
 			{
-				string lineVal = HtmlFontSizeConverters.TwipsToPts(Math.Abs(props.CalculatedSpacing.Line.Value));
+				string lineVal = HtmlFontSizeConverters.TwipsToPts(Math.Abs(props.getCalculatedSpacing().getLine().intValue()));
 				string ptString = "pt";
 				string empty = "";
 				lineVal = lineVal.Replace(ptString, empty);
@@ -366,9 +367,9 @@ namespace net.obteren.format.htm
 			}
 
 			// Indent right
-			if (compare == null || props.CalculatedIndent.Right.Value != compare.CalculatedIndent.Right.Value)
+			if (compare == null || props.getCalculatedIndent().getRight().intValue() != compare.getCalculatedIndent().getRight().intValue())
 			{
-				bu.append("margin-right:").append(HtmlFontSizeConverters.TwipsToPts(props.CalculatedIndent.Right.Value)).append(";").append(newLine);
+				bu.append("margin-right:").append(HtmlFontSizeConverters.TwipsToPts(props.getCalculatedIndent().getRight().intValue())).append(";").append(newLine);
 				if (styleNeedUpdate(selector, bu))
 				{
 					styleBuf.append(bu.toString());
@@ -378,9 +379,9 @@ namespace net.obteren.format.htm
 			writeBorders(props as IBorderProps, compare as IBorderProps, styleBuf, lineBreaks);
 
 			// Background
-			if ((compare != null && !props.CalculatedBackground.ColorBackground.equals(compare.CalculatedBackground.ColorBackground)) || (compare == null && props.getBackground() != null))
+			if ((compare != null && !props.getCalculatedBackground().getColorBackground().equals(compare.getCalculatedBackground().getColorBackground())) || (compare == null && props.getBackground() != null))
 			{
-				bu.append("background: #").append(props.CalculatedBackground.getRgbBackground(doc.Header.Theme).Value).append(";").append(newLine);
+				bu.append("background: #").append(props.getCalculatedBackground().getRgbBackground(doc.getHeader().getTheme()).getValue()).append(";").append(newLine);
 				if (styleNeedUpdate(selector, bu))
 				{
 					styleBuf.append(bu.toString());
@@ -389,9 +390,9 @@ namespace net.obteren.format.htm
 			}
 
 			// Alignment
-			if (compare == null || props.CalculatedAlignment != compare.CalculatedAlignment)
+			if (compare == null || props.getCalculatedAlignment() != compare.getCalculatedAlignment())
 			{
-				char align = props.CalculatedAlignment.Value;
+				char align = props.getCalculatedAlignment().getValue();
 				if (align == 'c')
 				{
 					bu.append("text-align:center;").append(newLine);
@@ -441,21 +442,21 @@ namespace net.obteren.format.htm
 			buildParaStyleShared(props, compare, styleBuf, lineBreaks, "p");
 
 			bool flog = true;
-			int firstOfft = props.CalculatedIndent.Left == null ? 0 : props.CalculatedIndent.Left.Value;
-			int firstIndt = props.CalculatedIndent.FirstLine == null ? 0 : props.CalculatedIndent.FirstLine.Value;
+			int firstOfft = props.getCalculatedIndent().getLeft() == null ? 0 : props.getCalculatedIndent().getLeft().intValue();
+			int firstIndt = props.getCalculatedIndent().getFirstLine() == null ? 0 : props.getCalculatedIndent().getFirstLine().intValue();
 			int firstStart = firstIndt - firstOfft;
 			if (compare != null)
 			{
 				flog = false;
-				int compOfft = compare.CalculatedIndent.Left == null ? 0 : compare.CalculatedIndent.Left.Value;
-				int compIndt = compare.CalculatedIndent.FirstLine == null ? 0 : compare.CalculatedIndent.FirstLine.Value;
+				int compOfft = compare.getCalculatedIndent().getLeft() == null ? 0 : compare.getCalculatedIndent().getLeft().intValue();
+				int compIndt = compare.getCalculatedIndent().getFirstLine() == null ? 0 : compare.getCalculatedIndent().getFirstLine().intValue();
 				int compStart = compIndt - compOfft;
 				if (compStart != firstStart)
 				{
 					flog = true;
 				}
 			}
-			if (Math.Abs(firstStart) == firstOfft && props.CalculatedIndent.Hanging == null)
+			if (Math.Abs(firstStart) == firstOfft && props.getCalculatedIndent().getHanging() == null)
 			{
 				firstStart = 0;
 			}
@@ -509,20 +510,20 @@ namespace net.obteren.format.htm
 					newLine = "\n";
 				}
 
-				BorderProperty border = props.CalculatedBorder;
-				BorderProperty compBorder = compare == null ? null : compare.CalculatedBorder;
+				BorderProperty border = props.getCalculatedBorder();
+				BorderProperty compBorder = compare == null ? null : compare.getCalculatedBorder();
 
-				Border left = border.Left;
-				Border top = border.Top;
-				Border right = border.Right;
-				Border bottom = border.Bottom;
+				Border left = border.getLeft();
+				Border top = border.getTop();
+				Border right = border.getRight();
+				Border bottom = border.getBottom();
 
-				Border compLeft = compBorder == null ? null : compBorder.Left;
-				Border compTop = compBorder == null ? null : compBorder.Top;
-				Border compRight = compBorder == null ? null : compBorder.Right;
-				Border compBottom = compBorder == null ? null : compBorder.Bottom;
+				Border compLeft = compBorder == null ? null : compBorder.getLeft();
+				Border compTop = compBorder == null ? null : compBorder.getTop();
+				Border compRight = compBorder == null ? null : compBorder.getRight();
+				Border compBottom = compBorder == null ? null : compBorder.getBottom();
 
-				if (left.Type == 3 || right.Type == 3 || top.Type == 3 || bottom.Type == 3)
+				if (left.getType() == 3 || right.getType() == 3 || top.getType() == 3 || bottom.getType() == 3)
 				{
 					updateStylesBuf.append("border-collapse: separate;");
 					if (styleNeedUpdate(selector, updateStylesBuf))
@@ -595,20 +596,20 @@ namespace net.obteren.format.htm
 			}
 
 			StringBuilder updateStylesBuf = new StringBuilder();
-			if (tableProps.width.Width != null && tableProps.width.Width.Value > 0)            // we ignore tableProps.width.type == 'a'  (auto)
+			if (tableProps.width.getWidth() != null && tableProps.width.getWidth().intValue() > 0)            // we ignore tableProps.width.type == 'a'  (auto)
 			{
-				if (tableProps.width.Type.Value == 'd')       // 'dxa'
+				if (tableProps.width.getType().charValue() == 'd')       // 'dxa'
 				{
-					updateStylesBuf.append("width:").append(HtmlFontSizeConverters.TwipsToPixels(tableProps.WidthTwips, screenDPI)).append("px;").append(newLine);
+					updateStylesBuf.append("width:").append(HtmlFontSizeConverters.TwipsToPixels(tableProps.getWidthTwips(), screenDPI)).append("px;").append(newLine);
 					if (styleNeedUpdate(selector, updateStylesBuf))
 					{
 						styleBuf.append(updateStylesBuf.toString());
 					}
 					updateStylesBuf.setLength(0);
 				}
-				else if (tableProps.width.Type.Value == 'p')
+				else if (tableProps.width.getType().charValue() == 'p')
 				{
-					updateStylesBuf.append("width:").append(tableProps.width.Width.Value / 50).append("%;").append(newLine);            // units are fiftieths of a percent.
+					updateStylesBuf.append("width:").append(tableProps.width.getWidth().intValue() / 50).append("%;").append(newLine);            // units are fiftieths of a percent.
 					if (styleNeedUpdate(selector, updateStylesBuf))
 					{
 						styleBuf.append(updateStylesBuf.toString());
@@ -617,9 +618,9 @@ namespace net.obteren.format.htm
 				}
 			}
 
-			if (tableProps.CalculatedBackground != null)
+			if (tableProps.getCalculatedBackground() != null)
 			{
-				updateStylesBuf.append("background-color:#").append(tableProps.CalculatedBackground.getRgbBackground(doc.Header.Theme).Value).append(";").append(newLine);
+				updateStylesBuf.append("background-color:#").append(tableProps.getCalculatedBackground().getRgbBackground(doc.getHeader().getTheme()).getValue()).append(";").append(newLine);
 				if (styleNeedUpdate(selector, updateStylesBuf))
 				{
 					styleBuf.append(updateStylesBuf.toString());
@@ -627,9 +628,9 @@ namespace net.obteren.format.htm
 				updateStylesBuf.setLength(0);
 			}
 
-			if (tableProps.CalculatedLeftMargin != 0)
+			if (tableProps.getCalculatedLeftMargin() != 0)
 			{
-				updateStylesBuf.append("margin-left:").append(HtmlFontSizeConverters.TwipsToPts(tableProps.CalculatedLeftMargin)).append(";").append(newLine);
+				updateStylesBuf.append("margin-left:").append(HtmlFontSizeConverters.TwipsToPts(tableProps.getCalculatedLeftMargin())).append(";").append(newLine);
 				if (styleNeedUpdate(selector, updateStylesBuf))
 				{
 					styleBuf.append(updateStylesBuf.toString());
@@ -637,7 +638,7 @@ namespace net.obteren.format.htm
 				updateStylesBuf.setLength(0);
 			}
 
-			if (tableProps.CalculatedCellSpacing == 0)
+			if (tableProps.getCalculatedCellSpacing() == 0)
 			{
 				updateStylesBuf.append("border-collapse:collapse;").append(newLine);
 				if (styleNeedUpdate(selector, updateStylesBuf))
@@ -654,7 +655,7 @@ namespace net.obteren.format.htm
 					styleBuf.append(updateStylesBuf.toString());
 				}
 				updateStylesBuf.setLength(0);
-				updateStylesBuf.append("border-spacing:").append(HtmlFontSizeConverters.TwipsToPts(tableProps.CalculatedCellSpacing)).append(";").append(newLine);
+				updateStylesBuf.append("border-spacing:").append(HtmlFontSizeConverters.TwipsToPts(tableProps.getCalculatedCellSpacing())).append(";").append(newLine);
 				if (styleNeedUpdate(selector, updateStylesBuf))
 				{
 					styleBuf.append(updateStylesBuf.toString());
@@ -682,21 +683,21 @@ namespace net.obteren.format.htm
 				newLine = "\n";
 			}
 
-			if (cellProps.width.Type != null)            // we ignore cellProps.width.type == 'a'  (auto)
+			if (cellProps.width.getType() != null)            // we ignore cellProps.width.type == 'a'  (auto)
 			{
-				if (cellProps.width.Type.Value == 'p')
+				if (cellProps.width.getType().charValue() == 'p')
 				{
-					styleBuf.append("width:").append(cellProps.width.Width.Value / 50).append("%;").append(newLine);
+					styleBuf.append("width:").append(cellProps.width.getWidth().intValue() / 50).append("%;").append(newLine);
 				}
-				else if (cellProps.width.Type.Value == 'd' && cellProps.WidthTwips > 0)
+				else if (cellProps.width.getType().charValue() == 'd' && cellProps.getWidthTwips() > 0)
 				{
-					styleBuf.append("width:").append(HtmlFontSizeConverters.TwipsToPts(cellProps.WidthTwips - cellProps.CalculatedPadding.Left - cellProps.CalculatedPadding.Right)).append(";").append(newLine);
+					styleBuf.append("width:").append(HtmlFontSizeConverters.TwipsToPts(cellProps.getWidthTwips() - cellProps.getCalculatedPadding().getLeft() - cellProps.getCalculatedPadding().getRight())).append(";").append(newLine);
 				}
 			}
 
 			if (!object.ReferenceEquals(rowOn, null))
 			{
-				string height = HtmlFontSizeConverters.TwipsToPts(rowOn.Props.CalculatedHeight - cellProps.CalculatedPadding.Top - cellProps.CalculatedPadding.Bottom);
+				string height = HtmlFontSizeConverters.TwipsToPts(rowOn.getProps().getCalculatedHeight() - cellProps.getCalculatedPadding().getTop() - cellProps.getCalculatedPadding().getBottom());
 				if (height.Contains("-"))
 				{
 					height = height.Replace("-", "").Trim();
@@ -709,32 +710,32 @@ namespace net.obteren.format.htm
 				}
 			}
 			writeBorders(cellProps, styleBuf, lineBreaks);
-			if (cellProps.CalculatedTextDirection.Angle != 0)
+			if (cellProps.getCalculatedTextDirection().getAngle() != 0)
 			{
-				int angle = cellProps.CalculatedTextDirection.Angle;
+				int angle = cellProps.getCalculatedTextDirection().getAngle();
 				string rotation = "transform:rotate(" + angle + "deg);" + newLine;
 				styleBuf.append(rotation);
 				styleBuf.append("-ms-" + rotation);
 				styleBuf.append("-webkit-" + rotation);
 			}
 
-			if (cellProps.CalculatedPadding.Left == cellProps.CalculatedPadding.Top && cellProps.CalculatedPadding.Left == cellProps.CalculatedPadding.Right && cellProps.CalculatedPadding.Left == cellProps.CalculatedPadding.Bottom)
+			if (cellProps.getCalculatedPadding().getLeft() == cellProps.getCalculatedPadding().getTop() && cellProps.getCalculatedPadding().getLeft() == cellProps.getCalculatedPadding().getRight() && cellProps.getCalculatedPadding().getLeft() == cellProps.getCalculatedPadding().getBottom())
 			{
-				if (cellProps.CalculatedPadding.Left != 0)
+				if (cellProps.getCalculatedPadding().getLeft() != 0)
 				{
-					this.writePoints(styleBuf, "padding:", cellProps.CalculatedPadding.Left, newLine);
+					this.writePoints(styleBuf, "padding:", cellProps.getCalculatedPadding().getLeft(), newLine);
 				}
 			}
 			else
 			{
-				this.writePoints(styleBuf, "padding-left:", cellProps.CalculatedPadding.Left, newLine);
-				this.writePoints(styleBuf, "padding-top:", cellProps.CalculatedPadding.Top, newLine);
-				this.writePoints(styleBuf, "padding-right:", cellProps.CalculatedPadding.Right, newLine);
-				this.writePoints(styleBuf, "padding-bottom:", cellProps.CalculatedPadding.Bottom, newLine);
+				this.writePoints(styleBuf, "padding-left:", cellProps.getCalculatedPadding().getLeft(), newLine);
+				this.writePoints(styleBuf, "padding-top:", cellProps.getCalculatedPadding().getTop(), newLine);
+				this.writePoints(styleBuf, "padding-right:", cellProps.getCalculatedPadding().getRight(), newLine);
+				this.writePoints(styleBuf, "padding-bottom:", cellProps.getCalculatedPadding().getBottom(), newLine);
 			}
 
 			styleBuf.append("vertical-align:");
-			char valign = cellProps.CalculatedVerticalAlignment.Value;
+			char valign = cellProps.getCalculatedVerticalAlignment().getValue();
 			if (valign == 'b')
 			{
 				styleBuf.append("bottom;").append(newLine);
@@ -748,7 +749,7 @@ namespace net.obteren.format.htm
 				styleBuf.append("top;").append(newLine);
 			}
 
-			char hAlign = cellProps.CalculatedAlignment.Value;
+			char hAlign = cellProps.getCalculatedAlignment().getValue();
 			if (hAlign == 'c')
 			{
 				styleBuf.append("text-align:center;").append(newLine);
@@ -765,11 +766,11 @@ namespace net.obteren.format.htm
 			{
 				styleBuf.append("text-align:justify;").append(newLine);
 			}
-			if (cellProps.CalculatedBackground != null && !cellProps.CalculatedBackground.isNull() && cellProps.getCell() != null) // we ignore when background value is nil/blank
+			if (cellProps.getCalculatedBackground() != null && !cellProps.getCalculatedBackground().isNull() && cellProps.getCell() != null) // we ignore when background value is nil/blank
 			{
 				ElementChar fChar = ElementChar.getFirstChar(cellProps.getCell());
 
-				styleBuf.append("background-color: #").append(cellProps.CalculatedBackground.getAsSolidColor(doc.Header.Theme, fChar).Value).append(";").append(newLine);
+				styleBuf.append("background-color: #").append(cellProps.getCalculatedBackground().getAsSolidColor(doc.getHeader().getTheme(), fChar).getValue()).append(";").append(newLine);
 			}
 		}
 		private void writePoints(StringBuilder tempBuf, string style, int twips, string newLine)
@@ -806,15 +807,15 @@ namespace net.obteren.format.htm
 				newLine = "\n";
 			}
 			styleBuf.append(prefix).append(" {").append(newLine);
-			if (tableStyle.CalculatedBackground != null)
+			if (tableStyle.getCalculatedBackground() != null)
 			{
-				styleBuf.append("background-color:#").append(tableStyle.CalculatedBackground.getRgbBackground(doc.Header.Theme).Value).append(";").append(newLine);
+				styleBuf.append("background-color:#").append(tableStyle.getCalculatedBackground().getRgbBackground(doc.getHeader().getTheme()).getValue()).append(";").append(newLine);
 			}
 			writeBorders(tableStyle, styleBuf, lineBreaks);
-			buildHeadCharStyle(tableStyle.RunProps, styleBuf, lineBreaks);
-			if (tableStyle.ParaProps.Alignment != null)
+			buildHeadCharStyle(tableStyle.getRunProps(), styleBuf, lineBreaks);
+			if (tableStyle.getParaProps().getAlignment() != null)
 			{
-				styleBuf.append("text-align: ").append(tableStyle.ParaProps.CalculatedAlignment.HtmlJustify).append(";").append(newLine);
+				styleBuf.append("text-align: ").append(tableStyle.getParaProps().getCalculatedAlignment().getHtmlJustify()).append(";").append(newLine);
 			}
 			styleBuf.append("}").append(newLine);
 			string prefixP = prefix + " p," + prefix + " li";
@@ -829,9 +830,9 @@ namespace net.obteren.format.htm
 				newLine = "\n";
 			}
 			styleBuf.append(prefix).append(" {").append(newLine);
-			if (tableStyle.ParaProps.Alignment != null)
+			if (tableStyle.getParaProps().getAlignment() != null)
 			{
-				styleBuf.append("text-align: ").append(tableStyle.ParaProps.CalculatedAlignment.HtmlJustify).append(";").append(newLine);
+				styleBuf.append("text-align: ").append(tableStyle.getParaProps().getCalculatedAlignment().getHtmlJustify()).append(";").append(newLine);
 			}
 			styleBuf.append("}").append(newLine);
 		}
@@ -844,8 +845,8 @@ namespace net.obteren.format.htm
 				tempBuf.append("0 none;").append(newLine);
 				return;
 			}
-			tempBuf.append(HtmlFontSizeConverters.TwipsToPts(border.WidthTwips)).append(" ");
-			switch (border.Type)
+			tempBuf.append(HtmlFontSizeConverters.TwipsToPts(border.getWidthTwips())).append(" ");
+			switch (border.getType())
 			{
 				case 1:
 				case 2:
@@ -871,12 +872,12 @@ namespace net.obteren.format.htm
 					tempBuf.append("dashed ");
 					break;
 				default:
-					log.warn("Ignored an unhandled border type: " + border.Type);
+					log.warn("Ignored an unhandled border type: " + border.getType());
 					break;
 			}
-			if (border.Color != null)
+			if (border.getColor() != null)
 			{
-					tempBuf.append("#").append(border.Color.getRgbColor(doc.Header.Theme, null).Value);
+					tempBuf.append("#").append(border.getColor().getRgbColor(doc.getHeader().getTheme(), null).getValue());
 			}
 			else
 			{
@@ -893,19 +894,19 @@ namespace net.obteren.format.htm
 		/// </summary>
 		private void clearTableBordersIfNeeded(ElementTable elem)
 		{
-			ElementTableProps tableProp = elem.Props;
-			if (tableProp.Border != null)
+			ElementTableProps tableProp = elem.getProps();
+			if (tableProp.getBorder() != null)
 			{
 				return;
 			}
 
 			int anyBorders = 0;
-			for (int rowIndex = 0; rowIndex < elem.NumRows; rowIndex++)
+			for (int rowIndex = 0; rowIndex < elem.getNumRows(); rowIndex++)
 			{
-				for (int cellIndex = 0; cellIndex < elem.getRow(rowIndex).NumCells; cellIndex++)
+				for (int cellIndex = 0; cellIndex < elem.getRow(rowIndex).getNumCells(); cellIndex++)
 				{
-					ElementCellProps cellProps = elem.getRow(rowIndex).getCell(cellIndex).Props;
-					if (cellProps.Border != null && !cellProps.Border.isNil())
+					ElementCellProps cellProps = elem.getRow(rowIndex).getCell(cellIndex).getProps();
+					if (cellProps.getBorder() != null && !cellProps.getBorder().isNil())
 					{
 						anyBorders = 1;
 						break;
@@ -914,7 +915,7 @@ namespace net.obteren.format.htm
 			}
 			if (anyBorders == 0)
 			{
-				tableProp.Border = BorderProperty.DEFAULT_NONE;
+				tableProp.setBorder(BorderProperty.DEFAULT_NONE);
 			}
 		}
 
@@ -971,7 +972,7 @@ namespace net.obteren.format.htm
 			string listStyle = "";
 			if (isList)
 			{
-				switch (subList.NumFmt.Value)
+				switch (subList.getNumFmt().getValue())
 				{
 					case 2:
 						listStyle = "decimal";
@@ -1025,7 +1026,7 @@ namespace net.obteren.format.htm
 				styleBuf.append("list-style-type:").append(listStyle).append(";").append(newLine);
 			}
 
-			this.buildListStyle(para.Props, styleBuf, lineBreaks);
+			this.buildListStyle(para.getProps(), styleBuf, lineBreaks);
 		}
 
 		/// <summary>
@@ -1036,7 +1037,7 @@ namespace net.obteren.format.htm
 		/// <exception cref="IOException"> if the input file cannot be read. </exception>
 		private void buildParaList(ElementPara para, ElementPara paraReal, ParaSubList subList)
 		{
-			this.doc.Header.getStyle(paraReal.Props.StyleOrDefault);
+			this.doc.getHeader().getStyle(paraReal.getProps().getStyleOrDefault());
 
 			StringBuilder buf = new StringBuilder();
 
@@ -1062,11 +1063,11 @@ namespace net.obteren.format.htm
 				newLine = "\n";
 			}
 
-			this.buildParaStyleShared(para.Props, paraReal.Props, styleBuf, lineBreaks, "li");
+			this.buildParaStyleShared(para.getProps(), paraReal.getProps(), styleBuf, lineBreaks, "li");
 			styleBuf.append("list-style-position: outside;");
 
-			int end = para.Props.CalculatedIndent.Left.Value;
-			int start = para.Props.CalculatedIndent.calculateFirst();
+			int end = para.getProps().getCalculatedIndent().getLeft().intValue();
+			int start = para.getProps().getCalculatedIndent().calculateFirst();
 			int dif = end - start;
 			int offset = dif / 2;
 
@@ -1094,23 +1095,23 @@ namespace net.obteren.format.htm
 			{
 				scoped = " scoped";
 			}
-			if (doc.Header.styleValues().size() > 0)
+			if (doc.getHeader().styleValues().size() > 0)
 			{
-				int type = getProcess().CssType;
+				int type = getProcess().getCssType();
 				if (type == 2)
 				{
 					if (fullDoc)
 					{
-						bldr.append("<link rel=stylesheet type=\"text/css\" href=\"" + getProcess().CssFilename + "\">\r\n");
+						bldr.append("<link rel=stylesheet type=\"text/css\" href=\"" + getProcess().getCssFilename() + "\">\r\n");
 					}
 					else
 					{
 						// Better/more explicit to specify text/css
-						bldr.append("<style type=\"text/css\"" + scoped + ">\r\n@import url(\"" + getProcess().CssFilename + "\");\r\n</style>\r\n");
+						bldr.append("<style type=\"text/css\"" + scoped + ">\r\n@import url(\"" + getProcess().getCssFilename() + "\");\r\n</style>\r\n");
 					}
 
 					//write style to cssFile
-					java.io.OutputStreamWriter cssWriter = new java.io.OutputStreamWriter(getProcess().CssStream);
+					java.io.OutputStreamWriter cssWriter = new java.io.OutputStreamWriter(getProcess().getCssStream());
 					writeStyle(cssWriter);
 					cssWriter.flush();
 				}
@@ -1120,12 +1121,12 @@ namespace net.obteren.format.htm
 					if (fullDoc)
 					{
 						// Better/more explicit to specify text/css
-						bldr.append("<link rel=stylesheet type=\"text/css\" href=\"" + getProcess().CssFilename + "\">\r\n");
+						bldr.append("<link rel=stylesheet type=\"text/css\" href=\"" + getProcess().getCssFilename() + "\">\r\n");
 					}
 					else
 					{
 						// Better/more explicit to specify text/css
-						bldr.append("<style type=\"text/css\"" + scoped + ">\r\n@import url(\"" + getProcess().CssFilename + "\");\r\n</style>\r\n");
+						bldr.append("<style type=\"text/css\"" + scoped + ">\r\n@import url(\"" + getProcess().getCssFilename() + "\");\r\n</style>\r\n");
 					}
 
 				}
@@ -1134,13 +1135,13 @@ namespace net.obteren.format.htm
 				{
 					bldr.append("<style type=\"text/css\"" + scoped + ">\r\n");
 					writeStyle(new StringBuilderWriter(bldr));
-					bldr.append("#container {\r\n\twidth:" + HtmlFontSizeConverters.TwipsToPixels(doc.Header.Section.PaperWidth.Value - doc.Header.Section.MarginRight - doc.Header.Section.MarginLeft, screenDPI) + "px;\r\n\tmargin:0px auto;\r\n}\r\n</style>\r\n");
+					bldr.append("#container {\r\n\twidth:" + HtmlFontSizeConverters.TwipsToPixels(doc.getHeader().getSection().getPaperWidth().getValue() - doc.getHeader().getSection().getMarginRight() - doc.getHeader().getSection().getMarginLeft(), screenDPI) + "px;\r\n\tmargin:0px auto;\r\n}\r\n</style>\r\n");
 				}
 			}
 			else
 			{
 				bldr.append("<style type=\"text/css\"" + scoped + ">\r\n");
-				bldr.append("#container {\r\nwidth:" + HtmlFontSizeConverters.TwipsToPixels(doc.Header.Section.PaperWidth.Value - doc.Header.Section.MarginRight - doc.Header.Section.MarginLeft, screenDPI) + "px;\r\nmargin:0px auto;}\r\n</style>\r\n");
+				bldr.append("#container {\r\nwidth:" + HtmlFontSizeConverters.TwipsToPixels(doc.getHeader().getSection().getPaperWidth().getValue() - doc.getHeader().getSection().getMarginRight() - doc.getHeader().getSection().getMarginLeft(), screenDPI) + "px;\r\nmargin:0px auto;}\r\n</style>\r\n");
 			}
 		}
 
@@ -1157,10 +1158,10 @@ namespace net.obteren.format.htm
 			base.buildHeadEnd(bldr);
 
 			// only main doc outputs header
-			if (fullDoc && getProcess().HeadersFooters)
+			if (fullDoc && getProcess().getHeadersFooters())
 			{
-				PageHeader head = doc.Header.Section.getHeader(0);
-				OutputDirector director = new OutputDirector(head.Body, this, null);
+				PageHeader head = doc.getHeader().getSection().getHeader(0);
+				OutputDirector director = new OutputDirector(head.getBody(), this, null);
 				director.buildNoEof(true);
 			}
 		}
@@ -1170,9 +1171,9 @@ namespace net.obteren.format.htm
 		/// <exception cref="java.io.IOException"> if the input file cannot be read. </exception>
 		protected internal override void buildBodyAttributes(StringBuilder bldr)
 		{
-			if (fullDoc && doc.Header.getBackground() != null)
+			if (fullDoc && doc.getHeader().getBackground() != null)
 			{
-				bldr.append(" style=\"background-color:#" + doc.Header.getBackground().getRgbBackground(doc.Header.Theme).Value);
+				bldr.append(" style=\"background-color:#" + doc.getHeader().getBackground().getRgbBackground(doc.getHeader().getTheme()).getValue());
 				bldr.append("\"");
 			}
 		}
@@ -1182,7 +1183,7 @@ namespace net.obteren.format.htm
 		/// <exception cref="java.io.IOException"> if the input file cannot be read. </exception>
 		protected internal override void buildContainerStart(StringBuilder bldr)
 		{
-			if (fullDoc && getProcess().UseTemplatePageWidth)
+			if (fullDoc && getProcess().getUseTemplatePageWidth())
 			{
 				bldr.append("<div id=\"container\">\r\n");
 			}
@@ -1219,7 +1220,7 @@ namespace net.obteren.format.htm
 			}
 
 			buf.append(selector).append(" {").append(newLine);
-			this.buildParaStyleShared(style.ParaProps, null, buf, lineBreaks, "li");
+			this.buildParaStyleShared(style.getParaProps(), null, buf, lineBreaks, "li");
 			buf.append("}").append(newLine);
 
 			return buf.toString();
@@ -1235,7 +1236,7 @@ namespace net.obteren.format.htm
 			}
 
 			buf.append(selector).append(" {").append(newLine);
-			buildParaStyle(style.ParaProps, null, buf, lineBreaks);
+			buildParaStyle(style.getParaProps(), null, buf, lineBreaks);
 			buf.append("}").append(newLine);
 
 			return buf.toString();
@@ -1251,7 +1252,7 @@ namespace net.obteren.format.htm
 			}
 
 			buf.append(selector).append(" {").append(newLine);
-			buildHeadCharStyle(style.RunProps, buf, lineBreaks);
+			buildHeadCharStyle(style.getRunProps(), buf, lineBreaks);
 			buf.append("}").append(newLine);
 
 			return buf.toString();
@@ -1275,142 +1276,142 @@ namespace net.obteren.format.htm
 			StringBuilder bu = null;
 			int offset;
 
-			if (tableStyles.Band1Horz != null)
+			if (tableStyles.getBand1Horz() != null)
 			{
 				prefix = "table." + selector + ".band1Horz>tbody>tr:nth-child(";
 
 				bu = new StringBuilder();
-				if (tableStyles.HorzBandSize == 1)
+				if (tableStyles.getHorzBandSize() == 1)
 				{
 					bu.append(prefix + "even)");
 				}
 				else
 				{
-					offset = 2 * tableStyles.HorzBandSize;
-					for (int i = 1; i <= tableStyles.HorzBandSize; i++)
+					offset = 2 * tableStyles.getHorzBandSize();
+					for (int i = 1; i <= tableStyles.getHorzBandSize(); i++)
 					{
 						bu.append(prefix + offset + "n+" + i + ")");
-						if (i < tableStyles.HorzBandSize)
+						if (i < tableStyles.getHorzBandSize())
 						{
 							bu.append("," + newLine);
 						}
 					}
 				}
-				buildSelectorTableStyle(tableStyles.Band1Horz, buf, bu.toString(), true);
+				buildSelectorTableStyle(tableStyles.getBand1Horz(), buf, bu.toString(), true);
 			}
-			if (tableStyles.Band2Horz != null)
+			if (tableStyles.getBand2Horz() != null)
 			{
 				prefix = "table." + selector + ".band2Horz>tbody>tr:nth-child(";
 
 				bu = new StringBuilder();
-				if (tableStyles.HorzBandSize == 1)
+				if (tableStyles.getHorzBandSize() == 1)
 				{
 					bu.append(prefix + "odd)");
 				}
 				else
 				{
-					offset = 2 * tableStyles.HorzBandSize;
-					for (int i = 1 + tableStyles.HorzBandSize; i <= tableStyles.HorzBandSize * 2; i++)
+					offset = 2 * tableStyles.getHorzBandSize();
+					for (int i = 1 + tableStyles.getHorzBandSize(); i <= tableStyles.getHorzBandSize() * 2; i++)
 					{
 						bu.append(prefix + offset + "n+" + i + ")");
-						if (i < tableStyles.HorzBandSize * 2)
+						if (i < tableStyles.getHorzBandSize() * 2)
 						{
 							bu.append("," + newLine);
 						}
 					}
 				}
-				buildSelectorTableStyle(tableStyles.Band2Horz, buf, bu.toString(), true);
+				buildSelectorTableStyle(tableStyles.getBand2Horz(), buf, bu.toString(), true);
 			}
-			if (tableStyles.Band1Vert != null)
+			if (tableStyles.getBand1Vert() != null)
 			{
 				prefix = "table." + selector + ".band1Vert>tbody>tr>td:nth-child(";
 
 				bu = new StringBuilder();
-				if (tableStyles.VertBandSize == 1)
+				if (tableStyles.getVertBandSize() == 1)
 				{
 					bu.append(prefix + "even)");
 				}
 				else
 				{
-					offset = 2 * tableStyles.VertBandSize;
-					for (int i = 1; i <= tableStyles.VertBandSize; i++)
+					offset = 2 * tableStyles.getVertBandSize();
+					for (int i = 1; i <= tableStyles.getVertBandSize(); i++)
 					{
 						bu.append(prefix + offset + "n+" + i + ")");
-						if (i < tableStyles.VertBandSize)
+						if (i < tableStyles.getVertBandSize())
 						{
 							bu.append("," + newLine);
 						}
 					}
 				}
-				buildSelectorTableStyle(tableStyles.Band1Vert, buf, bu.toString(), true);
+				buildSelectorTableStyle(tableStyles.getBand1Vert(), buf, bu.toString(), true);
 			}
-			if (tableStyles.Band2Vert != null)
+			if (tableStyles.getBand2Vert() != null)
 			{
 				prefix = "table." + selector + ".band2Vert>tbody>tr>td:nth-child(";
 
 				bu = new StringBuilder();
-				if (tableStyles.VertBandSize == 1)
+				if (tableStyles.getVertBandSize() == 1)
 				{
 					bu.append(prefix + "odd)");
 				}
 				else
 				{
-					offset = 2 * tableStyles.VertBandSize;
-					for (int i = 1 + tableStyles.VertBandSize; i <= tableStyles.VertBandSize * 2; i++)
+					offset = 2 * tableStyles.getVertBandSize();
+					for (int i = 1 + tableStyles.getVertBandSize(); i <= tableStyles.getVertBandSize() * 2; i++)
 					{
 						bu.append(prefix + offset + "n+" + i + ")");
-						if (i < tableStyles.VertBandSize * 2)
+						if (i < tableStyles.getVertBandSize() * 2)
 						{
 							bu.append("," + newLine);
 						}
 					}
 				}
-				buildSelectorTableStyle(tableStyles.Band2Vert, buf, bu.toString(), true);
+				buildSelectorTableStyle(tableStyles.getBand2Vert(), buf, bu.toString(), true);
 			}
-			if (tableStyles.FirstCol != null)
+			if (tableStyles.getFirstCol() != null)
 			{
 				prefix = "table." + selector + ".firstCol>tbody>tr>td:first-child";
-				buildSelectorTableStyle(tableStyles.FirstCol, buf, prefix, true);
+				buildSelectorTableStyle(tableStyles.getFirstCol(), buf, prefix, true);
 			}
-			if (tableStyles.LastCol != null)
+			if (tableStyles.getLastCol() != null)
 			{
 				prefix = "table." + selector + ".lastCol>tbody>tr>td:last-child";
-				buildSelectorTableStyle(tableStyles.LastCol, buf, prefix, true);
+				buildSelectorTableStyle(tableStyles.getLastCol(), buf, prefix, true);
 			}
-			if (tableStyles.FirstRow != null)
+			if (tableStyles.getFirstRow() != null)
 			{
 				prefix = "table." + selector + ".firstRow>tbody>tr:first-child>td";
-				buildSelectorTableStyle(tableStyles.FirstRow, buf, prefix, true);
+				buildSelectorTableStyle(tableStyles.getFirstRow(), buf, prefix, true);
 			}
-			if (tableStyles.LastRow != null)
+			if (tableStyles.getLastRow() != null)
 			{
 				prefix = "table." + selector + ".lastRow>tbody>tr:last-child>td";
-				buildSelectorTableStyle(tableStyles.LastRow, buf, prefix, true);
+				buildSelectorTableStyle(tableStyles.getLastRow(), buf, prefix, true);
 			}
-			if (tableStyles.NeCell != null)
+			if (tableStyles.getNeCell() != null)
 			{
 				prefix = "table." + selector + ".neCell>tbody>tr:first-child>td:last-child";
-				buildSelectorTableStyle(tableStyles.NeCell, buf, prefix, true);
+				buildSelectorTableStyle(tableStyles.getNeCell(), buf, prefix, true);
 			}
-			if (tableStyles.NwCell != null)
+			if (tableStyles.getNwCell() != null)
 			{
 				prefix = "table." + selector + ".nwCell>tbody>tr:first-child>td:first-child";
-				buildSelectorTableStyle(tableStyles.NwCell, buf, prefix, true);
+				buildSelectorTableStyle(tableStyles.getNwCell(), buf, prefix, true);
 			}
-			if (tableStyles.SeCell != null)
+			if (tableStyles.getSeCell() != null)
 			{
 				prefix = "table." + selector + ".seCell>tbody>tr:last-child>td:last-child";
-				buildSelectorTableStyle(tableStyles.SeCell, buf, prefix, true);
+				buildSelectorTableStyle(tableStyles.getSeCell(), buf, prefix, true);
 			}
-			if (tableStyles.SwCell != null)
+			if (tableStyles.getSwCell() != null)
 			{
 				prefix = "table." + selector + ".swCell>tbody>tr:last-child>td:first-child";
-				buildSelectorTableStyle(tableStyles.SwCell, buf, prefix, true);
+				buildSelectorTableStyle(tableStyles.getSwCell(), buf, prefix, true);
 			}
-			if (tableStyles.WholeTable != null)
+			if (tableStyles.getWholeTable() != null)
 			{
 				prefix = "table." + selector + ".wholeTable>tbody>tr>td";
-				buildSelectorTableStyle(tableStyles.WholeTable, buf, prefix, true);
+				buildSelectorTableStyle(tableStyles.getWholeTable(), buf, prefix, true);
 			}
 			return buf.toString();
 		}
@@ -1423,7 +1424,7 @@ namespace net.obteren.format.htm
 			StringBuilder bu = new StringBuilder();
 
 			string tag = "";
-			if (chr.Parent is ElementPara)
+			if (chr.getParent() is ElementPara)
 			{
 				tag = "p";
 			}
@@ -1436,7 +1437,7 @@ namespace net.obteren.format.htm
 
 			if ((skipStyles & 1) == 0)
 			{
-				bu.append("font-family:").append(cssEscape(chr.FontName)).append(";").append(newLine);
+				bu.append("font-family:").append(cssEscape(chr.getFontName())).append(";").append(newLine);
 				if (styleNeedUpdate(tag, bu))
 				{
 					styleBuf.append(bu.toString());
@@ -1445,7 +1446,7 @@ namespace net.obteren.format.htm
 			}
 			if ((skipStyles & 2) == 0)
 			{
-				bu.append("font-size:").append(HtmlFontSizeConverters.TwipsToPts(chr.CalculatedFontSize * 10)).append(";").append(newLine);
+				bu.append("font-size:").append(HtmlFontSizeConverters.TwipsToPts(chr.getCalculatedFontSize() * 10)).append(";").append(newLine);
 				if (styleNeedUpdate(tag, bu))
 				{
 					styleBuf.append(bu.toString());
@@ -1454,7 +1455,7 @@ namespace net.obteren.format.htm
 			}
 			if ((skipStyles & 4) == 0)
 			{
-				bu.append("color:#").append(chr.CalculatedForeColor.Value).append(";").append(newLine);
+				bu.append("color:#").append(chr.getCalculatedForeColor().getValue()).append(";").append(newLine);
 				if (styleNeedUpdate(tag, bu))
 				{
 					styleBuf.append(bu.toString());
@@ -1467,19 +1468,19 @@ namespace net.obteren.format.htm
 		/// Build the text of a table.  Usually includes: &lt;table&gt; </summary>
 		public override void buildTable(ElementTable elem)
 		{
-			doc.Header.getStyle(elem.Props.StyleOrDefault);
+			doc.getHeader().getStyle(elem.getProps().getStyleOrDefault());
 
 			if (prevPara != null)
 			{
-				if (prevPara.Props.List)
+				if (prevPara.getProps().isList())
 				{
 					popStack(7, false);
 					@out.write("</li>");
 					int firstLev = -1;
 					int lstLevel;
-					for (lstLevel = prevPara.Props.CalculatedListLevel; lstLevel > firstLev; lstLevel--)
+					for (lstLevel = prevPara.getProps().getCalculatedListLevel(); lstLevel > firstLev; lstLevel--)
 					{
-						bool isNumbers = doc.Header.getSubListByIndex(prevPara.Props.CalculatedListIndex.Index, lstLevel).Numbers;
+						bool isNumbers = doc.getHeader().getSubListByIndex(prevPara.getProps().getCalculatedListIndex().getIndex(), lstLevel).isNumbers();
 						if (isNumbers)
 						{
 							popStack(8, false);
@@ -1500,25 +1501,25 @@ namespace net.obteren.format.htm
 			StringBuilder bldr = new StringBuilder("<table ");
 			if(elem.positionHorizontal != null)
 			{
-				bldr.append("align=\"").append(elem.positionHorizontal.HtmlJustify).append("\"");
-			} else if(elem.Props.Alignment != null)
+				bldr.append("align=\"").append(elem.positionHorizontal.getHtmlJustify()).append("\"");
+			} else if(elem.getProps().getAlignment() != null)
 			{
-				bldr.append("align=\"").append(elem.Props.Alignment.HtmlJustify).append("\"");
+				bldr.append("align=\"").append(elem.getProps().getAlignment().getHtmlJustify()).append("\"");
 			}
 
 			StringBuilder bu = new StringBuilder();
 			// Table borders
 			clearTableBordersIfNeeded(elem);
-			buildTableStyle(elem.Props, bu, false);
+			buildTableStyle(elem.getProps(), bu, false);
 			if (bu.length() > 0)
 			{
 				bldr.append("style='").append(bu.toString()).append("'");
 			}
-				if (!doc.Header.Bidi)
+				if (!doc.getHeader().isBidi())
 				{
 					bldr.append(">");
 				}
-				else if (elem.Props.ltr.Value)
+				else if (elem.getProps().ltr.booleanValue())
 				{
 				bldr.append(" dir='LTR'>");
 				}
@@ -1539,23 +1540,23 @@ namespace net.obteren.format.htm
 		public override void buildCell(ElementCell elem)
 		{
 			// if we have vertical merged cells, we do the first but leave out the rest
-			if (elem.VertMergeParent != null)
+			if (elem.getVertMergeParent() != null)
 			{
 				return;
 			}
 			@out.write("\r\n");
 			StringBuilder bldr = new StringBuilder("<td ");
-			if (elem.NumHorzMerge != 1)
+			if (elem.getNumHorzMerge() != 1)
 			{
-				bldr.append(" colspan=\"").append(elem.NumHorzMerge).append("\"");
+				bldr.append(" colspan=\"").append(elem.getNumHorzMerge()).append("\"");
 			}
-			if (elem.NumVertMerged > 0)
+			if (elem.getNumVertMerged() > 0)
 			{
-				bldr.append(" rowspan=\"").append(elem.NumVertMerged).append("\"");
+				bldr.append(" rowspan=\"").append(elem.getNumVertMerged()).append("\"");
 			}
 
 			StringBuilder bu = new StringBuilder();
-			buildCellStyle(elem.Props, bu, false);
+			buildCellStyle(elem.getProps(), bu, false);
 			if (bu.length() > 0)
 			{
 				bldr.append("style='").append(bu.toString()).append("'");
@@ -1566,7 +1567,7 @@ namespace net.obteren.format.htm
 			pushTag(new net.obteren.format.htm.BaseOutputBuilder.HtmTag(cellTag, bldr.toString()));
 			 emptyPara = true;
 			// when writing tags, the top level cell content goes to its own buffer
-			if(proc.WriteTags!=0 && getDepth() == 1)
+			if(proc.getWriteTags()!=0 && getDepth() == 1)
 			{
 				mainOut = @out;
 				cellOut = new java.io.StringWriter();
@@ -1579,11 +1580,11 @@ namespace net.obteren.format.htm
 		/// <exception cref="TemplateParseException"> if there is a problem parsing the input file. </exception>
 		public override void buildPict(ElementPict pict)
 		{
-			if(pict.Svg != null)
+			if(pict.getSvg() != null)
 			{
 				try
 				{
-					string svgResult = pict.Svg.buildString(true);
+					string svgResult = pict.getSvg().buildString(true);
 					@out.write(svgResult);
 				}
 				catch (TinyException e)
@@ -1599,7 +1600,7 @@ namespace net.obteren.format.htm
 			@out.write(imageSource + "\"");
 
 			// CSS positioning.
-			switch(pict.PositionHorizontal.Value)
+			switch(pict.getPositionHorizontal().getValue())
 			{
 				case 'c':
 					@out.write(" class=\"centered\"");
@@ -1611,8 +1612,8 @@ namespace net.obteren.format.htm
 					@out.write(" class=\"right\"");
 					break;
 			}
-		  RectangleInt nPos = pict.BlockPosition;
-			@out.write(" width=\"" + HtmlFontSizeConverters.TwipsToPixels(nPos.Width, screenDPI) + "\" height=\"" + HtmlFontSizeConverters.TwipsToPixels(nPos.Height, screenDPI) + "\" />");
+		  RectangleInt nPos = pict.getBlockPosition();
+			@out.write(" width=\"" + HtmlFontSizeConverters.TwipsToPixels(nPos.getWidth(), screenDPI) + "\" height=\"" + HtmlFontSizeConverters.TwipsToPixels(nPos.getHeight(), screenDPI) + "\" />");
 		}
 
 		/// <summary>
@@ -1620,24 +1621,24 @@ namespace net.obteren.format.htm
 		public override void buildChar(ElementChar elem)
 		{
 			ElementCell elemCell = (ElementCell) elem.getParentOfType(2);
-			if (elemCell != null && elemCell.VertMergeParent != null)
+			if (elemCell != null && elemCell.getVertMergeParent() != null)
 			{
 				return;
 			}
 
 			string tagType = "";
-			if (elem.Parent is ElementPara)
+			if (elem.getParent() is ElementPara)
 			{
 				tagType = "p";
-				if (((ElementPara) elem.Parent).Props.List)
+				if (((ElementPara) elem.getParent()).getProps().isList())
 				{
 					tagType = "li";
 				}
 			}
 
-			if (object.ReferenceEquals(charState.Parent, null))
+			if (object.ReferenceEquals(charState.getParent(), null))
 			{
-				charState.Parent = elem.Parent;
+				charState.setParent(elem.getParent());
 			}
 
 			buildCharBefore(elem);
@@ -1646,7 +1647,7 @@ namespace net.obteren.format.htm
 			StringBuilder bu = new StringBuilder();
 
 			popCharSpan();
-			ParaStyle elemStyle = doc.Header.getStyle(elem.getStyle());
+			ParaStyle elemStyle = doc.getHeader().getStyle(elem.getStyle());
 			//found a style we should treat as defined, not scoped
 			if (elemStyle != null)
 			{
@@ -1666,22 +1667,22 @@ namespace net.obteren.format.htm
 
 				if (specialStyle == -1)
 				{
-					@out.write("<span class='s" + elemStyle.Num + "'");
+					@out.write("<span class='s" + elemStyle.getNum() + "'");
 				}
 
 				if (elemStyle != null)
 				{
-					charState.setFont(elemStyle.RunProps.FullyPopulatedFont.Ascii, null, null, null, null, null, null, null, null);
-					charState.setFontSize(elemStyle.RunProps.CalculatedFontSize);
+					charState.setFont(elemStyle.getRunProps().getFullyPopulatedFont().getAscii(), null, null, null, null, null, null, null, null);
+					charState.setFontSize(java.lang.Integer.valueOf(elemStyle.getRunProps().getCalculatedFontSize()));
 				}
 
-				if (!doc.Header.Bidi)
+				if (!doc.getHeader().isBidi())
 				{
 					@out.write(">");
 				}
 				else
 				{
-					@out.write((!elem.ltr.Value) ? " dir='RTL'>" : " dir='LTR'>");
+					@out.write((!elem.ltr.booleanValue()) ? " dir='RTL'>" : " dir='LTR'>");
 				}
 
 				if (specialStyle == -1)
@@ -1694,9 +1695,9 @@ namespace net.obteren.format.htm
 				}
 			}
 
-			if (elem.FontSize != null)
+			if (elem.getFontSize() != null)
 			{
-				bu.append("font-size:").append(HtmlFontSizeConverters.TwipsToPts(elem.CalculatedFontSize * 10)).append("; ");
+				bu.append("font-size:").append(HtmlFontSizeConverters.TwipsToPts(elem.getCalculatedFontSize() * 10)).append("; ");
 				if (styleNeedUpdate(tagType, bu))
 				{
 					styleBuf.append(bu.toString());
@@ -1705,12 +1706,12 @@ namespace net.obteren.format.htm
 			}
 
 			//test that the font is different from the parent font - if not skip it - (just ascii fonts for now)
-			FontProperty font = elem.FullyPopulatedFont;
-			FontProperty prevFont = charState.FullyPopulatedFont;
-			if (!font.Ascii.Equals(prevFont.Ascii))
+			FontProperty font = elem.getFullyPopulatedFont();
+			FontProperty prevFont = charState.getFullyPopulatedFont();
+			if (!font.getAscii().Equals(prevFont.getAscii()))
 			{
-				FontAttributes fa = doc.Header.getFont(font.Ascii);
-				styleBuf.append("font-family:'").append(cssEscape(fa.Name)).append("'");
+				FontAttributes fa = doc.getHeader().getFont(font.getAscii());
+				styleBuf.append("font-family:'").append(cssEscape(fa.getName())).append("'");
 				switch (fa.getFamily())
 				{
 					case 3:
@@ -1734,9 +1735,9 @@ namespace net.obteren.format.htm
 				}
 			}
 
-			if (elem.CalculatedForeColor != null)
+			if (elem.getCalculatedForeColor() != null)
 			{
-				bu.append("color: #").append(elem.CalculatedForeColor.Value).append("; ");
+				bu.append("color: #").append(elem.getCalculatedForeColor().getValue()).append("; ");
 				if (styleNeedUpdate(tagType, bu))
 				{
 					styleBuf.append(bu.toString());
@@ -1744,26 +1745,26 @@ namespace net.obteren.format.htm
 				bu.setLength(0);
 			}
 
-			RgbColor bColor = elem.CalculatedBackColor;
-			RgbColor charBackground = charState.CalculatedBackColor;
+			RgbColor bColor = elem.getCalculatedBackColor();
+			RgbColor charBackground = charState.getCalculatedBackColor();
 			if ((bColor != null ? 0 : 1) != (charBackground != null ? 0 : 1) || (bColor != null && !bColor.equals(charBackground)))
 			{
 				RgbColor color = null;
-				if (elem.CalculatedBackColor != null)
+				if (elem.getCalculatedBackColor() != null)
 				{
-					color = elem.CalculatedBackColor;
+					color = elem.getCalculatedBackColor();
 				}
-				else if (prevPara != null && prevPara.Props.CalculatedBackground != null && prevPara.Props.CalculatedBackground.ColorBackground != null)
+				else if (prevPara != null && prevPara.getProps().getCalculatedBackground() != null && prevPara.getProps().getCalculatedBackground().getColorBackground() != null)
 				{
-					color = prevPara.Props.CalculatedBackground.getAsSolidColor(doc.Header.Theme, elem);
+					color = prevPara.getProps().getCalculatedBackground().getAsSolidColor(doc.getHeader().getTheme(), elem);
 				}
-				else if (this.isTable() && this.Cell.Props.CalculatedBackground.ColorBackground != null)
+				else if (this.isTable() && this.getCell().getProps().getCalculatedBackground().getColorBackground() != null)
 				{
-					color = this.Cell.Props.CalculatedBackground.getAsSolidColor(doc.Header.Theme, elem);
+					color = this.getCell().getProps().getCalculatedBackground().getAsSolidColor(doc.getHeader().getTheme(), elem);
 				}
 				if (color != null)
 				{
-					bu.append("background-color: #").append(this.hex00(color.Red)).append(this.hex00(color.Green)).append(this.hex00(color.Blue)).append("; ");
+					bu.append("background-color: #").append(this.hex00(color.getRed())).append(this.hex00(color.getGreen())).append(this.hex00(color.getBlue())).append("; ");
 					if (styleNeedUpdate(tagType, bu))
 					{
 						styleBuf.append(bu.toString());
@@ -1772,9 +1773,9 @@ namespace net.obteren.format.htm
 				}
 			}
 
-			if (elem.SmallCaps != charState.SmallCaps)
+			if (elem.isSmallCaps() != charState.isSmallCaps())
 			{
-				if (elem.SmallCaps)
+				if (elem.isSmallCaps())
 				{
 					bu.append("font-variant: small-caps; ");
 					if (styleNeedUpdate(tagType, bu))
@@ -1794,9 +1795,9 @@ namespace net.obteren.format.htm
 				}
 			}
 
-			if (elem.AllCaps != charState.AllCaps)
+			if (elem.isAllCaps() != charState.isAllCaps())
 			{
-				if (elem.AllCaps)
+				if (elem.isAllCaps())
 				{
 					bu.append("text-transform: uppercase; ");
 					if (styleNeedUpdate(tagType, bu))
@@ -1816,18 +1817,18 @@ namespace net.obteren.format.htm
 				}
 			}
 
-			if (elem.Spacing != charState.Spacing)
+			if (elem.getSpacing() != charState.getSpacing())
 			{
-				bu.append("letter-spacing: ").append(HtmlFontSizeConverters.TwipsToPts(elem.Spacing.Value)).append("; ");
+				bu.append("letter-spacing: ").append(HtmlFontSizeConverters.TwipsToPts(elem.getSpacing().intValue())).append("; ");
 				if (styleNeedUpdate(tagType, bu))
 				{
 					styleBuf.append(bu.toString());
 				}
 				bu.setLength(0);
 			}
-			if (elem.Position != charState.Position)
+			if (elem.getPosition() != charState.getPosition())
 			{
-				bu.append("vertical-align: ").append(HtmlFontSizeConverters.TwipsToPts(elem.Position.Value * 10)).append("; ");
+				bu.append("vertical-align: ").append(HtmlFontSizeConverters.TwipsToPts(elem.getPosition().intValue() * 10)).append("; ");
 				if (styleNeedUpdate(tagType, bu))
 				{
 					styleBuf.append(bu.toString());
@@ -1841,9 +1842,9 @@ namespace net.obteren.format.htm
 			}
 			if (prevPara != null)
 			{
-				if (elem.ltr.Value == prevPara.Props.CalculatedBidi)
+				if (elem.ltr.booleanValue() == prevPara.getProps().getCalculatedBidi())
 				{
-					spanHead.append(" dir='" + ((!elem.ltr.Value) ? "RTL" : "LTR") + "'");
+					spanHead.append(" dir='" + ((!elem.ltr.booleanValue()) ? "RTL" : "LTR") + "'");
 				}
 			}
 
@@ -1853,16 +1854,16 @@ namespace net.obteren.format.htm
 				@out.write("<span " + spanHead.toString() + ">");
 			}
 
-			if (elem.Para.EmptyHTML)
+			if (elem.getPara().isEmptyHTML())
 			{
 				@out.write("<br/>");
-				if (elem.Para.Prev is ElementTable)
+				if (elem.getPara().getPrev() is ElementTable)
 				{
-					ElementTable t = (ElementTable) elem.Para.Prev;
+					ElementTable t = (ElementTable) elem.getPara().getPrev();
 
 					if (t.positionHorizontal != null)
 					{
-						char position = t.positionHorizontal.Value;
+						char position = t.positionHorizontal.getValue();
 						if (position == 'l' || position == 'r')
 						{
 							@out.write("<br/>\r\n<br/>");
@@ -1879,33 +1880,33 @@ namespace net.obteren.format.htm
 		public override void buildPara(ElementPara elem, ElementChar nextChar)
 		{
 			ElementCell elemCell = (ElementCell) elem.getParentOfType(2);
-			if (elemCell != null && elemCell.VertMergeParent != null)
+			if (elemCell != null && elemCell.getVertMergeParent() != null)
 			{
 				return;
 			}
 
 			// Skip paragraphs without line height whose spacing is not determined automatically.
-			if (elem.LineHeight == 0 && elem.Props.CalculatedSpacing.AutoBefore != null && !elem.Props.CalculatedSpacing.AutoBefore.Value && elem.Props.CalculatedSpacing.AutoAfter != null && !elem.Props.CalculatedSpacing.AutoAfter.Value)
+			if (elem.getLineHeight() == 0 && elem.getProps().getCalculatedSpacing().getAutoBefore() != null && !elem.getProps().getCalculatedSpacing().getAutoBefore().booleanValue() && elem.getProps().getCalculatedSpacing().getAutoAfter() != null && !elem.getProps().getCalculatedSpacing().getAutoAfter().booleanValue())
 			{
 				return;
 			}
 
-			ParaStyle style = doc.Header.getStyle(elem.Props.StyleOrDefault);
+			ParaStyle style = doc.getHeader().getStyle(elem.getProps().getStyleOrDefault());
 
 			if (prevPara != null)
 			{
-				if (prevPara.Props.List)
+				if (prevPara.getProps().isList())
 				{
 					popStack(7, false);
 
 					int firstLev = -1;
-					if (elem.Props.List && prevPara.Props.CalculatedListIndex.Index == elem.Props.CalculatedListIndex.Index)
+					if (elem.getProps().isList() && prevPara.getProps().getCalculatedListIndex().getIndex() == elem.getProps().getCalculatedListIndex().getIndex())
 					{
-						firstLev = elem.Props.CalculatedListLevel+ 1;
+						firstLev = elem.getProps().getCalculatedListLevel()+ 1;
 					}
-					for (int i = prevPara.Props.CalculatedListLevel; i > firstLev; i--)
+					for (int i = prevPara.getProps().getCalculatedListLevel(); i > firstLev; i--)
 					{
-						bool isNumbers = doc.Header.getSubListByIndex(prevPara.Props.CalculatedListIndex.Index, i).Numbers;
+						bool isNumbers = doc.getHeader().getSubListByIndex(prevPara.getProps().getCalculatedListIndex().getIndex(), i).isNumbers();
 						if (isNumbers)
 						{
 							popStack(8, false);
@@ -1927,18 +1928,18 @@ namespace net.obteren.format.htm
 			int prevlstType = -1, lstType = -1;
 			int prevListLevel= 0, listLevel = 0;
 			int startingLevel = 0;
-			if (elem.Props.List)
+			if (elem.getProps().isList())
 			{
-				if (prevPara != null && prevPara.Props.List)
+				if (prevPara != null && prevPara.getProps().isList())
 				{
 					int closePrevList = 0;
 					//if we're going from list to no list or list of one index to a list of another index, we want to have all list levels closed,
 					//all the way until we're at the start of the next list (0).
-					if (prevPara.Props.CalculatedListIndex.Index != elem.Props.CalculatedListIndex.Index)
-						closePrevList = prevPara.Props.CalculatedListLevel - elem.Props.CalculatedListLevel + 1;
+					if (prevPara.getProps().getCalculatedListIndex().getIndex() != elem.getProps().getCalculatedListIndex().getIndex())
+						closePrevList = prevPara.getProps().getCalculatedListLevel() - elem.getProps().getCalculatedListLevel() + 1;
 					//if we're going from a nested list to higher levels of same index (2->1->0), close UL/ol tags based on level (1)
-					else if (prevPara.Props.CalculatedListLevel > elem.Props.CalculatedListLevel)
-						closePrevList = prevPara.Props.CalculatedListLevel - elem.Props.CalculatedListLevel;
+					else if (prevPara.getProps().getCalculatedListLevel() > elem.getProps().getCalculatedListLevel())
+						closePrevList = prevPara.getProps().getCalculatedListLevel() - elem.getProps().getCalculatedListLevel();
 					
 					while (closePrevList > 0 && tagStack.size() > 0)
 					{
@@ -1959,10 +1960,10 @@ namespace net.obteren.format.htm
 						closePrevList--;
 					}
 				}
-				lstType = (prevPara != null && prevPara.Props.List) ? prevPara.Props.CalculatedListIndex.Index : -1;
-				prevlstType = (elem.Props.List) ? elem.Props.CalculatedListIndex.Index : -1;
-				prevListLevel = (prevPara != null && prevPara.Props.List) ? prevPara.Props.CalculatedListLevel : -1;
-				listLevel = (elem.Props.List) ? elem.Props.CalculatedListLevel : -1;
+				lstType = (prevPara != null && prevPara.getProps().isList()) ? prevPara.getProps().getCalculatedListIndex().getIndex() : -1;
+				prevlstType = (elem.getProps().isList()) ? elem.getProps().getCalculatedListIndex().getIndex() : -1;
+				prevListLevel = (prevPara != null && prevPara.getProps().isList()) ? prevPara.getProps().getCalculatedListLevel() : -1;
+				listLevel = (elem.getProps().isList()) ? elem.getProps().getCalculatedListLevel() : -1;
 				if (prevPara == null || -1 == lstType || prevlstType != lstType || prevListLevel < listLevel)
 				{
 					int beginningList = 1;
@@ -1974,8 +1975,8 @@ namespace net.obteren.format.htm
 					}
 					for (int lvl = 0; lvl < beginningList; lvl++)
 					{
-						ParaSubList subList = doc.Header.getSubListByIndex(prevlstType, prevTagLevel ? (prevListLevel+1)+lvl : listLevel);
-						bool isListOfNumbers = subList.Numbers;
+						ParaSubList subList = doc.getHeader().getSubListByIndex(prevlstType, prevTagLevel ? (prevListLevel+1)+lvl : listLevel);
+						bool isListOfNumbers = subList.isNumbers();
 
 						StringBuilder lsObtStg = new StringBuilder();
 
@@ -1984,10 +1985,10 @@ namespace net.obteren.format.htm
 						if (isListOfNumbers)
 						{
 							lsObtStg.append("<ol");
-							IntProperty startAtNo = elem.StartAt;
-							if (startAtNo.Set && startAtNo.Value != 1)
+							IntProperty startAtNo = elem.getStartAt();
+							if (startAtNo.isSet() && startAtNo.getValue() != 1)
 							{
-								lsObtStg.append(string.Format(" start=\"{0:D}\"", startAtNo.Value));
+								lsObtStg.append(string.Format(" start=\"{0:D}\"", startAtNo.getValue()));
 							}
 						}
 						else
@@ -2009,9 +2010,9 @@ namespace net.obteren.format.htm
 				}
 
 				// We need to actually build the para items
-				ElementPara artificialPara = new ElementPara(doc.Header.getDefStyle(1).ParaProps); // blank properties
-				ParaSubList itemSubList = doc.Header.getSubListByIndex((elem.Props.CalculatedListIndex).Index, elem.Props.CalculatedListLevel);
-				artificialPara.Props.setIndent(itemSubList.Indent.Left, null, null, null); // We simulate the left indent because it is used when calculating indents and it's not part of the para's
+				ElementPara artificialPara = new ElementPara(doc.getHeader().getDefStyle(1).getParaProps()); // blank properties
+				ParaSubList itemSubList = doc.getHeader().getSubListByIndex((elem.getProps().getCalculatedListIndex()).getIndex(), elem.getProps().getCalculatedListLevel());
+				artificialPara.getProps().setIndent(itemSubList.getIndent().getLeft(), null, null, null); // We simulate the left indent because it is used when calculating indents and it's not part of the para's
 				buildParaList(artificialPara, elem, itemSubList);
 			}
 
@@ -2027,7 +2028,7 @@ namespace net.obteren.format.htm
 				{
 					if (special[i].style != null)
 					{
-						if ((elem.Props.getStyle() == null) || elem.Props.getStyle().ToLower().Equals(special[i].style.ToLower()))
+						if ((elem.getProps().getStyle() == null) || elem.getProps().getStyle().ToLower().Equals(special[i].style.ToLower()))
 						{
 							specialStyle = i;
 							@out.write('<' + special[i].tag);
@@ -2038,29 +2039,29 @@ namespace net.obteren.format.htm
 
 				if (style != null)
 				{
-					if (specialStyle == -1 && !doc.Header.PowerPointTemplate)
+					if (specialStyle == -1 && !doc.getHeader().isPowerPointTemplate())
 					{
-						@out.write("<p class='s" + style.Num + "'");
+						@out.write("<p class='s" + style.getNum() + "'");
 					}
 
 					StringBuilder bu = new StringBuilder();
-					buildParaStyle(elem.Props, style.ParaProps, bu, false);
+					buildParaStyle(elem.getProps(), style.getParaProps(), bu, false);
 					if (bu.length() > 0)
 					{
 						@out.write(" style='" + bu.toString() + "'");
 					}
 
-					charState.setFont(new net.obteren.document.FontProperty(style.RunProps.FullyPopulatedFont.Ascii));
-					charState.setFontSize(style.RunProps.CalculatedFontSize);
+					charState.setFont(new net.obteren.document.FontProperty(style.getRunProps().getFullyPopulatedFont().getAscii()));
+					charState.setFontSize(java.lang.Integer.valueOf(style.getRunProps().getCalculatedFontSize()));
 				}
 
-				if (!doc.Header.Bidi)
+				if (!doc.getHeader().isBidi())
 				{
 					@out.write(">");
 				}
 				else
 				{
-					@out.write((!elem.Props.CalculatedBidi) ? " dir='LTR'>" : " dir='RTL'>");
+					@out.write((!elem.getProps().getCalculatedBidi()) ? " dir='LTR'>" : " dir='RTL'>");
 				}
 				if (specialStyle == -1)
 				{

@@ -3,7 +3,6 @@ using java.io;
 using java.lang;
 using net.obteren.document;
 using net.obteren.document.element;
-using net.obteren.document.element.chart;
 using net.obteren.document.element.table;
 using net.obteren.env;
 using net.obteren.env.xml;
