@@ -1,5 +1,7 @@
 using net.obteren.document;
 using net.obteren.document.element;
+using net.obteren.document.element.drawing;
+using net.obteren.document.element.table;
 using net.obteren.env;
 using net.obteren.xmlreport;
 using java.io;
@@ -105,6 +107,54 @@ namespace net.obteren.format
         void startPath();
 
         void endPath();
+
+        /// <summary>
+        /// Draws one laid-out line: its chars (which switch the formatting of the text after
+        /// them), texts, tabs and symbols, at the positions layout gave them.
+        /// </summary>
+        void writeLineBuffer(java.util.ArrayList elements, ElementSection sect, ElementMark markOn, RectangleInt crop, ElementPara para, ElementLine line, ElementChar chrOn, int mode, float rotation, ElementCell cellOn, ElementRow rowOn, ElementTable tableOn, bool inHeader, bool inFooter);
+
+        void writeBookmark(ElementMark elem, int xMark, int yMark, int tocOn, string[] tocText);
+
+        void writePict(int height, RectangleInt crop, ElementPict elem, int defaultDPI, ElementLink linkOn, int level, bool inHeader, bool inFooter);
+
+        void writeShape(ElementShape shape, Theme theme, bool inHeader, bool inFooter);
+
+        void writePdf(ElementPdf elem, ElementSection sectOn, bool insertNewPage, java.lang.Runnable handleHeaderAndFooter);
+
+        void writeTextBox(RectangleInt extent, ElementParaProps paraProps, ElementChar charProps, string name, string text, bool multiLine, bool enabled);
+
+        void writeList(RectangleInt extent, string name, int indexSelected, string[] choices, string defaultText, bool enabled, ElementChar formatting);
+
+        void writeCheckBoxText(RectangleInt extent, ElementText text);
+
+        void setBackgroundImage(int defaultDPI, ElementSection sectOn);
+
+        /// <returns> the width of the text in the char's font, in twips. </returns>
+        int getTextWidth(ElementChar bulletChar, string text);
+
+        /// <summary>
+        /// The bodies of the members a writer may leave as they are (Java default methods): they
+        /// do nothing.
+        /// </summary>
+        public static class __DefaultMethods
+        {
+            public static void addRemainingPagePara(IPageWriter writer)
+            {
+            }
+
+            public static void startPath(IPageWriter writer)
+            {
+            }
+
+            public static void endPath(IPageWriter writer)
+            {
+            }
+
+            public static void fixPdfUaPageAnnotations(IPageWriter writer)
+            {
+            }
+        }
     }
 
 }

@@ -2,6 +2,12 @@ namespace net.obteren.format.graphics2D
 {
 	public class Graphics2DOutputBuilder : PageOutputBuilder
 	{
+		// Class initialisation (the IKVM static-init hook callers trigger).
+		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Static)]
+		public static void bbmf()
+		{
+		}
+
 		/// <summary>
 		/// Refuses to build on Android, where java.awt is not available.
 		/// </summary>

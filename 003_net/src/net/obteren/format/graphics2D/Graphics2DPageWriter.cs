@@ -27,6 +27,11 @@ namespace net.obteren.format.graphics2D
 
 		protected internal bool[] renderPages = null;
 
+		/// <summary>
+		/// The section the page's graphics were made for (its paper size and margins).
+		/// </summary>
+		protected internal net.obteren.document.element.ElementSection sectCreatedGraphics;
+
 		protected internal int renderExtent = (int)(0);
 
 		public abstract void closeDocument();
@@ -479,22 +484,22 @@ namespace net.obteren.format.graphics2D
 
 		public virtual void addRemainingPagePara()
 		{
-			IPageWriter.addRemainingPageParaDefault(this);
+			IPageWriter.__DefaultMethods.addRemainingPagePara(this);
 		}
 
 		public virtual void startPath()
 		{
-			IPageWriter.startPathDefault(this);
+			IPageWriter.__DefaultMethods.startPath(this);
 		}
 
 		public virtual void endPath()
 		{
-			IPageWriter.endPathDefault(this);
+			IPageWriter.__DefaultMethods.endPath(this);
 		}
 
 		public virtual void fixPdfUaPageAnnotations()
 		{
-			IPageWriter.fixPdfUaPageAnnotationsDefault(this);
+			IPageWriter.__DefaultMethods.fixPdfUaPageAnnotations(this);
 		}
 
 		private void applyFormatting(global::java.text.AttributedString alltext, net.obteren.document.element.ElementChar chr, int pos, int len)
