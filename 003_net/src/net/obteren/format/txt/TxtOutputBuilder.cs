@@ -31,6 +31,18 @@ namespace net.obteren.format.txt
 		private net.obteren.document.Document doc;
 		
 		private net.obteren.document.element.ElementLine lineOn;
+
+		/// <summary>the section in force (its headers and footers) </summary>
+		private net.obteren.document.element.ElementSection sectOn;
+
+		/// <summary>the paragraph being written </summary>
+		private net.obteren.document.element.ElementPara paraOn;
+
+		/// <summary>the tab the text after it is aligned on; null when none </summary>
+		private net.obteren.document.element.ElementTab tabOn;
+
+		/// <summary>the char formatting in force </summary>
+		private net.obteren.document.element.ElementChar charState;
 		
 		private int tableDepth;
 		
@@ -209,6 +221,9 @@ namespace net.obteren.format.txt
 				this._tableDepth = builder.tableDepth;
 			}
 			
+			private net.obteren.document.element.ElementPara _paraOn;
+			private net.obteren.document.element.ElementTab _tabOn;
+			private net.obteren.document.element.ElementChar _charState;
 			private net.obteren.document.element.ElementLine _lineOn;
 			private int _pageOn, _tableDepth;
 			internal TxtOutputBuilder builder;
