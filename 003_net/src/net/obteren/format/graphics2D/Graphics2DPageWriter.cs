@@ -219,28 +219,28 @@ namespace net.obteren.format.graphics2D
 				{
 					case 'c':
 					{
-						align = net.obteren.document.HorzAlignProperty.CENTER;
+						align = net.obteren.document.HorzAlignProperty.CENTER_HORZ_ALIG;
 						mode = 0;
 						break;
 					}
 
 					case 'l':
 					{
-						align = net.obteren.document.HorzAlignProperty.LEFT;
+						align = net.obteren.document.HorzAlignProperty.LEFT_HORZ_ALIG;
 						mode = 0;
 						break;
 					}
 
 					case 'r':
 					{
-						align = net.obteren.document.HorzAlignProperty.RIGHT;
+						align = net.obteren.document.HorzAlignProperty.RIGHT_HORZ_ALIG;
 						mode = 0;
 						break;
 					}
 
 					default:
 					{
-						align = net.obteren.document.HorzAlignProperty.DEFAULT;
+						align = net.obteren.document.HorzAlignProperty.DEFAULT_HORZ_ALIG;
 						mode = 0;
 						break;
 					}

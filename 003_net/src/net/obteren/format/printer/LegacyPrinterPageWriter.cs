@@ -18,7 +18,7 @@ using Runnable = java.lang.Runnable;
 namespace net.obteren.format.printer
 {
     /// <remarks>Sep 24, 2007</remarks>
-    public class LegacyPrinterPageWriter : Object, IPageWriter
+    public class LegacyPrinterPageWriter : java.lang.Object, IPageWriter
     {
         /// <summary>
         /// Logger is keyed on PrinterPageWriter's class, so log output from this class is filed
@@ -489,6 +489,26 @@ namespace net.obteren.format.printer
         public virtual bool isPdfUA()
         {
             return false;
+        }
+
+        public virtual void addRemainingPagePara()
+        {
+            IPageWriter.__DefaultMethods.addRemainingPagePara(this);
+        }
+
+        public virtual void startPath()
+        {
+            IPageWriter.__DefaultMethods.startPath(this);
+        }
+
+        public virtual void endPath()
+        {
+            IPageWriter.__DefaultMethods.endPath(this);
+        }
+
+        public virtual void fixPdfUaPageAnnotations()
+        {
+            IPageWriter.__DefaultMethods.fixPdfUaPageAnnotations(this);
         }
 
         /// <exception cref="IOException"><code>IOException</code>.</exception>

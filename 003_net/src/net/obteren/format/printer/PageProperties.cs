@@ -6,7 +6,7 @@ using java.lang;
 namespace net.obteren.format.printer
 {
     /// <remarks>Sep 12, 2007</remarks>
-    public class PageProperties : Object
+    public class PageProperties : java.lang.Object
     {
         /// <summary>
         /// Sizes and margins are in twips, as set by the page writer.

@@ -8,7 +8,7 @@ using net.obteren.document.element;
 namespace net.obteren.format.printer
 {
     /// <summary>Acts according to the input order of logically stored characters and outputs it with an appropriate order for drawing.</summary>
-    internal class PhraseBuilder : Object
+    internal class PhraseBuilder : java.lang.Object
     {
         /// <summary>
         /// Reorders a logically ordered line into drawing order, keeping left-to-right runs as they
@@ -165,7 +165,7 @@ namespace net.obteren.format.printer
         /// A run of elements sharing one direction; a new block is left-to-right until a format
         /// element says otherwise.
         /// </summary>
-        internal class Block : Object
+        internal class Block : java.lang.Object
         {
             internal bool isLtr;
 
