@@ -140,6 +140,22 @@ namespace ChartDirector
 			return pixels != null && pixels.Length > 0 ? pixels[0] & 0xffffff : 0;
 		}
 
+		/// <summary>A gradient colour from (position, colour) pairs: the stand-in fills with the first colour.</summary>
+		public int gradientColor(int[] colors)
+		{
+			return colors != null && colors.Length > 1 ? colors[1] : 0;
+		}
+
+		public int linearGradientColor2(int startX, int startY, int endX, int endY, int[] colors)
+		{
+			return gradientColor(colors);
+		}
+
+		public int radialGradientColor2(int cx, int cy, int rx, int ry, int[] colors)
+		{
+			return gradientColor(colors);
+		}
+
 		public byte[] makeChart2(int format)
 		{
 			using (Bitmap image = new Bitmap(Math.Max(width, 1), Math.Max(height, 1), PixelFormat.Format32bppArgb))

@@ -167,6 +167,15 @@ namespace javax.xml.bind
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 				if ((t = a.GetType(name)) != null)
 					return t;
+			// A signature kept from before a package was renamed: the class under the same trailing
+			// package names beside the field's class.
+			for (int dot = name.IndexOf('.'); dot >= 0; dot = name.IndexOf('.', dot + 1))
+			{
+				string tail = name.Substring(dot);
+				foreach (Type candidate in near.Assembly.GetTypes())
+					if (candidate.FullName != null && candidate.FullName.EndsWith(tail, StringComparison.Ordinal))
+						return candidate;
+			}
 			return null;
 		}
 
@@ -214,7 +223,12 @@ namespace javax.xml.bind
 						if (!unannotated || f.IsInitOnly)
 							continue;
 					}
-					add(new Member(f, null, null), element?.name, attribute != null ? attribute.name : null, attribute != null);
+					Member field = new Member(f, null, null);
+					// A list whose item class is not known (no Signature) is left unbound, as items
+					// of no class could not be read.
+					if (field.list && field.itemType == null)
+						continue;
+					add(field, element?.name, attribute != null ? attribute.name : null, attribute != null);
 				}
 				foreach (MethodInfo m in t.GetMethods(declared))
 				{
@@ -226,6 +240,8 @@ namespace javax.xml.bind
 					MethodInfo setter = t.GetMethod("set" + property, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance,
 						null, new[] { m.ReturnType }, null);
 					Member member = new Member(null, m, setter);
+					if (member.list && member.itemType == null)
+						continue;
 					member.defaultName = decapitalize(property);
 					add(member, element?.name, attribute?.name, attribute != null);
 				}
@@ -274,10 +290,8 @@ namespace javax.xml.bind
 				{
 					string signature = signatureOf(m);
 					itemType = signature == null ? null : signatureType(signature, m.DeclaringType);
-					if (itemType == null)
-						throw new JAXBException(m.DeclaringType.FullName + "." + m.Name + ": the item class of the list is not known (no Signature)");
 				}
-				Type valueType = list ? itemType : type;
+				Type valueType = (list ? itemType : type) ?? typeof(object);
 				XmlJavaTypeAdapterAttribute a = m.GetCustomAttribute<XmlJavaTypeAdapterAttribute>(false)
 					?? valueType.GetCustomAttribute<XmlJavaTypeAdapterAttribute>(false);
 				adapter = a?.adapter;

@@ -1310,6 +1310,34 @@ namespace net.obteren.chart.chartdirector{
 		
 		private class CatValSetComparator:Object, java.util.Comparator
 		{
+			virtual public java.util.Comparator reversed()
+			{
+				return java.util.Comparator.__DefaultMethods.reversed(this);
+			}
+			virtual public java.util.Comparator thenComparing(java.util.Comparator other)
+			{
+				return java.util.Comparator.__DefaultMethods.thenComparing(this, other);
+			}
+			virtual public java.util.Comparator thenComparing(java.util.function.Function keyExtractor, java.util.Comparator keyComparator)
+			{
+				return java.util.Comparator.__DefaultMethods.thenComparing(this, keyExtractor, keyComparator);
+			}
+			virtual public java.util.Comparator thenComparing(java.util.function.Function keyExtractor)
+			{
+				return java.util.Comparator.__DefaultMethods.thenComparing(this, keyExtractor);
+			}
+			virtual public java.util.Comparator thenComparingInt(java.util.function.ToIntFunction keyExtractor)
+			{
+				return java.util.Comparator.__DefaultMethods.thenComparingInt(this, keyExtractor);
+			}
+			virtual public java.util.Comparator thenComparingLong(java.util.function.ToLongFunction keyExtractor)
+			{
+				return java.util.Comparator.__DefaultMethods.thenComparingLong(this, keyExtractor);
+			}
+			virtual public java.util.Comparator thenComparingDouble(java.util.function.ToDoubleFunction keyExtractor)
+			{
+				return java.util.Comparator.__DefaultMethods.thenComparingDouble(this, keyExtractor);
+			}
 			virtual public int compare(System.Object a, System.Object b)
 			{
 				if (!(a is CDDataSetTools.CatValSet) || !(b is CDDataSetTools.CatValSet))

@@ -15,6 +15,17 @@ namespace net.obteren.chart.chartdirector
 {
 	public partial class CDFillBrushFactory : FillBrushFactory
 	{
+		public static Logger log;
+
+		// The chart the gradients and patterns are made for, and its driver (whose chart area is the default fill
+		// area).
+		private ChartDirector.BaseChart chart;
+		private CDChartDriver driver;
+
+		public static void baim()
+		{
+		}
+
 		public CDFillBrushFactory(CDChartDriver paramCDChartDriver, Theme paramTheme)
 			: base(paramTheme)
 		{
@@ -68,7 +79,7 @@ namespace net.obteren.chart.chartdirector
 			return arrayOfInt;
 		}
 
-		protected internal virtual Integer createGradientColor(GradientFill paramGradientFill, Rectangle2D.Double paramDouble)
+		protected internal override object createGradientColor(GradientFill paramGradientFill, Rectangle2D.Double paramDouble)
 		{
 			// A null area falls back to the whole chart area.
 			if (paramDouble == null)
@@ -82,14 +93,14 @@ namespace net.obteren.chart.chartdirector
 			return Integer.valueOf(chart.gradientColor(createGradientStopArray(paramGradientFill.getStops())));
 		}
 
-		protected internal virtual Integer createPatternColor(PatternFill paramPatternFill)
+		protected internal override object createPatternColor(PatternFill paramPatternFill)
 		{
 			try
 			{
 				byte[] arrayOfByte = paramPatternFill.patternImage(theme);
 				return Integer.valueOf(ChartDirectorWrapper.imageToIntArray(arrayOfByte, chart));
 			}
-			catch (System.Exception localException)
+			catch (global::System.Exception localException)
 			{
 				Exception mappedException = ByteCodeHelper.MapException<Exception>(localException, ByteCodeHelper.MapFlags.None);
 				// Exceptions that do not map are rethrown unchanged.
@@ -101,9 +112,9 @@ namespace net.obteren.chart.chartdirector
 			}
 		}
 
-		protected internal virtual Integer createSolidColor(SolidFill paramSolidFill) => Integer.valueOf(paramSolidFill.getColor().getArgbInt(theme));
+		protected internal override object createSolidColor(SolidFill paramSolidFill) => Integer.valueOf(paramSolidFill.getColor().getArgbInt(theme));
 
-		protected internal virtual Integer createDefaultColor() => Integer.valueOf(-16777216);
+		protected internal override object createDefaultColor() => Integer.valueOf(-16777216);
 
 		static CDFillBrushFactory() => log = Logger.getLogger(ClassLiteral<CDFillBrushFactory>.Value);
 
@@ -114,10 +125,14 @@ namespace net.obteren.chart.chartdirector
 			{
 			}
 
+			public static void bain()
+			{
+			}
+
 			/// <summary>
 			/// Text fills get their own default colour instead of the base one.
 			/// </summary>
-			protected internal override Integer createDefaultColor() => Integer.valueOf(-65534);
+			protected internal override object createDefaultColor() => Integer.valueOf(-65534);
 		}
 	}
 }

@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using ChartDirector;
 using net.obteren.chart;
-using net.obteren.chart.chartdirector.CDDataSetTools;
+using static net.obteren.chart.chartdirector.CDDataSetTools;
 using net.obteren.chart.chartml;
 using net.obteren.chart.chartml.graph;
 using net.obteren.chart.datasource;
 using net.obteren.format;
-using net.obteren.model;
 using net.obteren.env;
-using net.obteren.format.datasourceparse;
-using net.obteren.utils;
 using org.apache.commons.lang3;
 
 using CDUtils = net.obteren.chart.chartdirector.CDUtils;
@@ -22,7 +19,7 @@ namespace net.obteren.chart.chartdirector
 		private const int DEF_LINE_WIDTH_PT=3;
 
 		private XYScatterGraphDataSet dstDataSet;
-		private Axis yAxis;
+		private ChartDirector.Axis yAxis;
 		private List<LineLayer> scatterLayers;
 		private List<double[]> seriesYVals;
 		private List<double[]> seriesXVals;
@@ -301,7 +298,7 @@ namespace net.obteren.chart.chartdirector
 			double multiplier = (double)(dpi / 96d);
 			// This text box is placed far off the chart and is passed to the label code for
 			// measuring.
-			TextBox size = chart.addText(-9999, -9999, "");
+			ChartDirector.TextBox size = chart.addText(-9999, -9999, "");
 			for(int dsg = 0;dsg < dstDataSet.getNumSeries();dsg++)
 			{
 				DataLabelProps dataLabelProps;

@@ -418,7 +418,7 @@ namespace net.obteren.chart.chartdirector
         /// shown. With agg set, a default position uses the aggregate (stack total) label style
         /// instead of per-point labels.
         /// </summary>
-        protected internal static TextBox applyDataLabels(DataLabelProps dlp, Layer chartdirector_layer, double scale, bool agg)
+        protected internal static ChartDirector.TextBox applyDataLabels(DataLabelProps dlp, Layer chartdirector_layer, double scale, bool agg)
         {
             if (dlp == null || !dlp.isShowSomething())
             {
@@ -444,7 +444,7 @@ namespace net.obteren.chart.chartdirector
             }
 
             bool isDefault = false;
-            TextBox ds;
+            ChartDirector.TextBox ds;
             if ("ctr".Equals(dlp.getDlblPos()))
             {
                 ds = chartdirector_layer.setDataLabelStyle(fontFace, fontSize * scale);

@@ -26,6 +26,7 @@ namespace net.obteren.chart.chartml
         private TextProperties textProperties;
         /// List of entry properties.
         [XmlElement(name="legendEntry")]
+        [IKVM.Attributes.Signature("Ljava/util/List<Lnet/obteren/chart/chartml/LegendEntryProperty;>;")]
         private List legendEntryList = new ArrayList();
         [XmlElement(name="layout")]
         private LegendLayout layout;

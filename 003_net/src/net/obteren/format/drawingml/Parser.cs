@@ -48,7 +48,7 @@ namespace net.obteren.format.drawingml
                 net.obteren.env.TRAP.trap();
                 this.putPrefix((string)entry.getKey(), (string)entry.getValue());
             }
-            Parser.QualifiedName qn = new Parser.QualifiedName(element.getQualifiedName());
+            QualifiedName qn = new QualifiedName(element.getQualifiedName());
             qn.uri = this.lookupUri(qn.prefix);
             Parsable parsable = parent.handle(this, element, qn);
             // A null result from the handler means this element's children are skipped. Otherwise

@@ -6,7 +6,7 @@ namespace net.obteren.format.drawingml
     /// Reads only the colour scheme from theme XML. Other elements are passed through with this
     /// object as their handler.
     /// </summary>
-    public class Theme : java.lang.Object, net.obteren.env.xml.Parsable
+    public class Theme : java.lang.Object, net.obteren.format.drawingml.Parsable
     {
         private Theme.ColorScheme colorScheme;
 
@@ -18,7 +18,7 @@ namespace net.obteren.format.drawingml
         public static net.obteren.format.drawingml.Theme parse(string xml)
         {
             net.obteren.format.drawingml.Theme theme = new net.obteren.format.drawingml.Theme();
-            new net.obteren.env.xml.Parser().parse(xml, theme);
+            new net.obteren.format.drawingml.Parser().parse(xml, theme);
             return theme;
         }
 
@@ -31,7 +31,7 @@ namespace net.obteren.format.drawingml
         /// Elements are matched by namespace URI and local name with ordinal comparison, so a
         /// different prefix still matches. Only clrScheme is handed to the colour scheme.
         /// </summary>
-        public virtual net.obteren.env.xml.Parsable handle(net.obteren.env.xml.Parser parser, net.obteren.env.xml.TinyElement elem, net.obteren.env.xml.QualifiedName name)
+        public virtual net.obteren.format.drawingml.Parsable handle(net.obteren.format.drawingml.Parser parser, net.obteren.env.xml.TinyElement elem, net.obteren.format.drawingml.QualifiedName name)
         {
             if (global::System.String.Equals(name.uri, "http://schemas.openxmlformats.org/drawingml/2006/main", StringComparison.Ordinal) && global::System.String.Equals(name.localName, "clrScheme", StringComparison.Ordinal))
             {
@@ -44,7 +44,7 @@ namespace net.obteren.format.drawingml
         /// Holds the twelve scheme slots. Each slot exists from construction, so getColor on a
         /// known name never throws, even if the XML omits it.
         /// </summary>
-        public class ColorScheme : java.lang.Object, net.obteren.env.xml.Parsable
+        public class ColorScheme : java.lang.Object, net.obteren.format.drawingml.Parsable
         {
             private static string[] KNOWN_COLORS;
             private java.util.HashMap colors;
@@ -88,7 +88,7 @@ namespace net.obteren.format.drawingml
             /// Child elements whose local name is a known slot get that slot's object as handler.
             /// Unknown names stay with the scheme and are ignored.
             /// </summary>
-            public virtual net.obteren.env.xml.Parsable handle(net.obteren.env.xml.Parser parser, net.obteren.env.xml.TinyElement elem, net.obteren.env.xml.QualifiedName name)
+            public virtual net.obteren.format.drawingml.Parsable handle(net.obteren.format.drawingml.Parser parser, net.obteren.env.xml.TinyElement elem, net.obteren.format.drawingml.QualifiedName name)
             {
                 if (global::System.String.Equals(name.uri, "http://schemas.openxmlformats.org/drawingml/2006/main", StringComparison.Ordinal) && containsColor(name.localName))
                 {
@@ -107,7 +107,7 @@ namespace net.obteren.format.drawingml
         /// A slot starts as black "000000". It changes only when an srgbClr child supplies a val;
         /// any other colour element leaves the default.
         /// </summary>
-        public class ColorSchemeColor : java.lang.Object, net.obteren.env.xml.Parsable
+        public class ColorSchemeColor : java.lang.Object, net.obteren.format.drawingml.Parsable
         {
             private string value;
 
@@ -135,7 +135,7 @@ namespace net.obteren.format.drawingml
                 return java.lang.Integer.decode(getHexValue()).intValue();
             }
 
-            public virtual net.obteren.env.xml.Parsable handle(net.obteren.env.xml.Parser parser, net.obteren.env.xml.TinyElement elem, net.obteren.env.xml.QualifiedName name)
+            public virtual net.obteren.format.drawingml.Parsable handle(net.obteren.format.drawingml.Parser parser, net.obteren.env.xml.TinyElement elem, net.obteren.format.drawingml.QualifiedName name)
             {
                 if (global::System.String.Equals(name.uri, "http://schemas.openxmlformats.org/drawingml/2006/main", StringComparison.Ordinal) && global::System.String.Equals(name.localName, "srgbClr", StringComparison.Ordinal))
                 {

@@ -9,6 +9,9 @@ using Debug=System.Diagnostics.Debug;
 
 namespace net.obteren.format.drawingml.color
 {
+    // The document theme; drawingml's own Theme reads only a colour scheme.
+    using Theme = net.obteren.document.Theme;
+
     /// <summary>
     /// C is the brush or colour type a subclass produces; IKVM exposes it as object, so callers
     /// must cast the result.

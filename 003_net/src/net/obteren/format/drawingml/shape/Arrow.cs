@@ -55,23 +55,23 @@ namespace net.obteren.format.drawingml.shape
         private static void renderArrow(Graphics2DObject g, LineArrow arrow, double px, double py, double qx, double qy, double q, double m, double n)
         {
             LineArrow.Type type = arrow.getType();
-            if (type == LineArrow.Type.TRIANGLE)
+            if (type == LineArrow.Type.triangle)
             {
                 renderTriangleArrow(g, arrow, px, py, qx, qy, q, m, n);
             }
-            else if (type == LineArrow.Type.ARROW)
+            else if (type == LineArrow.Type.arrow)
             {
                 renderOpenArrow(g, arrow, px, py, qx, qy, q, m, n);
             }
-            else if (type == LineArrow.Type.STEALTH)
+            else if (type == LineArrow.Type.stealth)
             {
                 renderStealthArrow(g, arrow, px, py, qx, qy, q, m, n);
             }
-            else if (type == LineArrow.Type.DIAMOND)
+            else if (type == LineArrow.Type.diamond)
             {
                 renderDiamondArrow(g, arrow, px, py, qx, qy, q, m, n);
             }
-            else if (type == LineArrow.Type.OVAL)
+            else if (type == LineArrow.Type.oval)
             {
                 renderOvalArrow(g, arrow, px, py, qx, qy, q, m, n);
             }

@@ -13,17 +13,17 @@ namespace net.obteren.format.drawingml.shape
 		public override void draw(global::net.obteren.rendering.Graphics2DObject g)
 		{
 			var path2D = new global::java.awt.geom.Path2D.Double();
-			double left = (double) getLeftToUse();
-			double top = (double) getTopToUse();
-			double right = (double) getRightToUse();
-			double bottom = (double) getBottomToUse();
+			double left = (double) l();
+			double top = (double) t();
+			double right = (double) r();
+			double bottom = (double) b();
 			var elementShape = getShape();
 			// Each offset shortens the line at its end so the stroke does not run past an
 			// arrowhead drawn over it.
 			int tailOffset = 0;
 			if (!object.ReferenceEquals(elementShape.getTailArrow(), global::net.obteren.document.element.drawing.LineArrow.NONE))
 			{
-				if (object.ReferenceEquals(elementShape.getTailArrow().getType(), global::net.obteren.document.element.drawing.LineArrow.Type.STEALTH))
+				if (object.ReferenceEquals(elementShape.getTailArrow().getType(), global::net.obteren.document.element.drawing.LineArrow.Type.stealth))
 				{
 					// Stealth heads pull back two thirds of the arrow width; width 30000 gives
 					// 20000.
@@ -39,7 +39,7 @@ namespace net.obteren.format.drawingml.shape
 			int headOffset = 0;
 			if (!object.ReferenceEquals(elementShape.getHeadArrow(), global::net.obteren.document.element.drawing.LineArrow.NONE))
 			{
-				if (object.ReferenceEquals(elementShape.getHeadArrow().getType(), global::net.obteren.document.element.drawing.LineArrow.Type.STEALTH))
+				if (object.ReferenceEquals(elementShape.getHeadArrow().getType(), global::net.obteren.document.element.drawing.LineArrow.Type.stealth))
 				{
 					headOffset = 2 * elementShape.getHeadArrow().getWidth() / 3;
 				}

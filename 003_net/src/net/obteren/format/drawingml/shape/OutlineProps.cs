@@ -2,7 +2,7 @@ namespace net.obteren.format.drawingml.shape
 {
 	[global::javax.xml.bind.annotation.XmlRootElementAttribute(
 		name = "ln")]
-	public class OutlineProps : global::net.obteren.format.drawingml.shape.FillableProperty
+	public class OutlineProps : global::net.obteren.format.drawingml.FillableProperty
 	{
 		/// <summary>
 		/// Width is stored in EMU from the "w" attribute and converted to twips; an absent

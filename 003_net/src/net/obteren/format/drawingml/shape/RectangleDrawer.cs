@@ -15,10 +15,10 @@ namespace net.obteren.format.drawingml.shape
 			// Traces the corners clockwise from top-left and closes back to the start, so four
 			// points make all four edges.
 			var path2D = new global::java.awt.geom.Path2D.Double();
-			path2D.moveTo((double) getLeftToUse(), (double) getTopToUse());
-			path2D.lineTo((double) getRightToUse(), (double) getTopToUse());
-			path2D.lineTo((double) getRightToUse(), (double) getBottomToUse());
-			path2D.lineTo((double) getLeftToUse(), (double) getBottomToUse());
+			path2D.moveTo((double) l(), (double) t());
+			path2D.lineTo((double) r(), (double) t());
+			path2D.lineTo((double) r(), (double) b());
+			path2D.lineTo((double) l(), (double) b());
 			path2D.closePath();
 			render(g, path2D);
 		}

@@ -14,9 +14,9 @@ namespace net.obteren.format.drawingml.shape
 		{
 			// Insets are fractions of width and height from zero, not offsets from the left or top
 			// position, unlike wd(12) for the left side.
-			double topInset = getHeight() * 1.0 / 12.0;
-			double rightInset = getWidth() * 11.0 / 12.0;
-			double bottomInset = getHeight() * 11.0 / 12.0;
+			double topInset = h() * 1.0 / 12.0;
+			double rightInset = w() * 11.0 / 12.0;
+			double bottomInset = h() * 11.0 / 12.0;
 			double leftInset = (double) wd(12);
 			double top = topInset;
 			double right = rightInset;

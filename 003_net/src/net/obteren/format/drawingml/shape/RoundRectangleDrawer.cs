@@ -23,13 +23,13 @@ namespace net.obteren.format.drawingml.shape
 			double pinnedAdjust = (double) pin(0, adjust, 50000);
 			// Shape size 120 at 16667 gives a corner of about 40; RoundRectangle2D takes this as
 			// arc diameter, not radius.
-			double cornerSize = (double) (getShapeSizeToUse() * pinnedAdjust / 50000);
+			double cornerSize = (double) (ss() * pinnedAdjust / 50000);
 			var path2D = new global::java.awt.geom.Path2D.Double();
 			path2D.append(new global::java.awt.geom.RoundRectangle2D.Double(
-				(double) getLeftToUse(), 
-				(double) getTopToUse(), 
-				(double) getWidth(), 
-				(double) getHeight(), 
+				(double) l(), 
+				(double) t(), 
+				(double) w(), 
+				(double) h(), 
 				(double) cornerSize, 
 				(double) cornerSize), 
 				false);

@@ -13,6 +13,9 @@ using Object = java.lang.Object;
 
 namespace net.obteren.format.drawingml.shape
 {
+    // The document theme; drawingml's own Theme reads only a colour scheme.
+    using Theme = net.obteren.document.Theme;
+
     public class ShapeDrawer : Object
     {
         private net.obteren.document.element.drawing.ElementShape shape;

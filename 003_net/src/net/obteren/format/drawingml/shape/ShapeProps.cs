@@ -10,6 +10,9 @@ using javax.xml.bind.annotation;
 
 namespace net.obteren.format.drawingml.shape
 {
+    // The document theme; drawingml's own Theme reads only a colour scheme.
+    using Theme = net.obteren.document.Theme;
+
     /// <summary>
     /// Shape properties bound from an spPr element, with an optional outline, effect list and
     /// per-slice pie chart overrides.

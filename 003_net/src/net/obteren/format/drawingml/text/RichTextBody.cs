@@ -13,6 +13,7 @@ namespace net.obteren.format.drawingml.text
         [javax.xml.bind.annotation.XmlElementAttribute(new object[] { (byte)64, "Ljavax/xml/bind/annotation/XmlElement;", "name", "bodyPr" })]
         internal net.obteren.format.drawingml.text.BodyProperties bodyProperties;
         [javax.xml.bind.annotation.XmlElementAttribute(new object[] { (byte)64, "Ljavax/xml/bind/annotation/XmlElement;", "name", "p" })]
+        [IKVM.Attributes.Signature("Ljava/util/List<Lnet/obteren/format/drawingml/text/RichTextBody$RichParagraph;>;")]
         internal global::java.util.List paragraphs;
 
         public virtual net.obteren.format.drawingml.text.BodyProperties getBodyProperties()
@@ -79,6 +80,7 @@ namespace net.obteren.format.drawingml.text
             [javax.xml.bind.annotation.XmlElementAttribute(new object[] { (byte)64, "Ljavax/xml/bind/annotation/XmlElement;", "name", "pPr" })]
             public net.obteren.format.drawingml.text.RichTextBody.RichParagraphProperties paragraphProperties;
             [javax.xml.bind.annotation.XmlElementAttribute(new object[] { (byte)64, "Ljavax/xml/bind/annotation/XmlElement;", "name", "r" })]
+            [IKVM.Attributes.Signature("Ljava/util/List<Lnet/obteren/format/drawingml/text/RichTextBody$RichRun;>;")]
             internal global::java.util.List runs;
 
             public virtual global::java.util.List getRuns()
@@ -144,11 +146,11 @@ namespace net.obteren.format.drawingml.text
             public virtual string getText()
             {
                 net.obteren.format.drawingml.shape.TextRunProperties.TextCapsType capsType = getCapsType();
-                if (capsType == net.obteren.format.drawingml.shape.TextRunProperties.TextCapsType.Small)
+                if (capsType == net.obteren.format.drawingml.shape.TextRunProperties.TextCapsType.SMALL)
                 {
                     return global::java.lang.String.instancehelper_toUpperCase(this.text);
                 }
-                if (capsType == net.obteren.format.drawingml.shape.TextRunProperties.TextCapsType.All)
+                if (capsType == net.obteren.format.drawingml.shape.TextRunProperties.TextCapsType.ALL)
                 {
                     return global::java.lang.String.instancehelper_toLowerCase(this.text);
                 }
@@ -173,7 +175,7 @@ namespace net.obteren.format.drawingml.text
             /// </summary>
             public virtual net.obteren.format.drawingml.shape.TextRunProperties.TextCapsType getCapsType()
             {
-                if (charProperties != null && charProperties.getCapsType() != net.obteren.format.drawingml.shape.TextRunProperties.TextCapsType.None)
+                if (charProperties != null && charProperties.getCapsType() != net.obteren.format.drawingml.shape.TextRunProperties.TextCapsType.NONE)
                 {
                     return charProperties.getCapsType();
                 }
@@ -181,7 +183,7 @@ namespace net.obteren.format.drawingml.text
                 {
                     return defaultProperties.getCapsType();
                 }
-                return global::net.obteren.format.drawingml.shape.TextRunProperties.TextCapsType.None;
+                return global::net.obteren.format.drawingml.shape.TextRunProperties.TextCapsType.NONE;
             }
 
             public RichRun()
