@@ -146,6 +146,10 @@ namespace ChartDirector
 		}
 
 		/// <summary>The automatic scale keeps its own extensions and rounding.</summary>
+		public void setAutoScale(double topExtension, double bottomExtension)
+		{
+		}
+
 		public void setAutoScale(double topExtension, double bottomExtension, double zeroAffinity)
 		{
 		}

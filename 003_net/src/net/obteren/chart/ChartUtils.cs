@@ -254,6 +254,11 @@ namespace net.obteren.chart {
 		get { return namespaces; }
 	}
 
+	internal static java.util.HashMap bals
+	{
+		get { return namespaces; }
+	}
+
 	//Check the in-dep
 	public static bool isIndDep(TinyElement ndChart)
 	{
@@ -1214,7 +1219,7 @@ namespace net.obteren.chart {
 		  TinyChartML chartml = new TinyChartML(updatedChartXml);
 		  updatedChartXml = chartml.buildString();
 
-		ChartMLCarrier carrier = new ChartMLCarrier((ElementChartBase)tag.getData());
+		net.obteren.format.ChartMLCarrier carrier = new net.obteren.format.ChartMLCarrier((ElementChartBase)tag.getData());
 		carrier.setChartXml("", updatedChartXml);
 		return (carrier);
 	}
@@ -2135,6 +2140,7 @@ internal abstract class AxisSet {
 
   public partial class ChartBuilder {
 	  private String chartXmlString;
+	  private ChartTag tag;
 	  private IChartDataSet chartData;
 	  private int templateOfficeVersion;
 	  private TinyDocument chartXml;

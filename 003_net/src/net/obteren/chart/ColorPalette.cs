@@ -14,6 +14,7 @@ namespace net.obteren.chart
 	    private ChartML chart;
 	    private DocHeader docHeader;
 	    private net.obteren.chart.chartml.ColorStyle colorStyle;
+	    private net.obteren.chart.chartdirector.CDFillBrushFactory brush;
 
 
 		/// <summary>

@@ -483,6 +483,17 @@ namespace net.obteren.chart
 
         internal static int transparentArgb;
 
+        internal static int bann
+        {
+            get { return transparentArgb; }
+        }
+
+        /// <summary>
+        /// The colour of what is not shown (an axis without labels, hidden labels): it draws
+        /// nothing, as the fully transparent chart colour.
+        /// </summary>
+        public const int COLOR_NOVALUE = unchecked((int)0xFF000000);
+
         [global::IKVM.Attributes.HideFromJava]
         protected DrawingColorProperty(global::System.Runtime.Serialization.SerializationInfo arg0, global::System.Runtime.Serialization.StreamingContext arg1) : base(arg0, arg1)
         {

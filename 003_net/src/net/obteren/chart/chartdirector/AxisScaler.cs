@@ -1,10 +1,7 @@
 #pragma warning disable 1634, 1691
 using System;
-using net.obteren.Api;
 using net.obteren.chart.chartdirector;
-using net.obteren.chart.data;
 using net.obteren.env;
-using net.obteren.parse.css;
 using net.obteren.util.datetime;
 namespace net.obteren.chart.chartdirector
 {

@@ -4,11 +4,9 @@ using System.Collections;
 using ikvm.@internal;
 using net.obteren.chart.chartml;
 using net.obteren.chart.chartml.graph;
-using net.obteren.chart.data;
 using net.obteren.chart.datasource;
 using net.obteren.env;
 using net.obteren.format;
-using net.obteren.parse.css;
 using net.obteren.util.datetime;
 
 namespace net.obteren.chart.chartdirector

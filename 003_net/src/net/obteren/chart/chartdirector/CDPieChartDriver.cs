@@ -4,12 +4,10 @@ using net.obteren.chart.chartml;
 using net.obteren.chart.chartml.graph;
 using net.obteren.chart.datasource;
 using net.obteren.env;
-using net.obteren.format.drawingml.charts;
 using net.obteren.format.drawingml.color;
 using net.obteren.format.drawingml.shape;
 using net.obteren.format.drawingml.text;
 using net.obteren.format.excel;
-using net.obteren.format.vml.chart;
 using net.obteren.util;
 
 namespace net.obteren.chart.chartdirector
@@ -572,8 +570,8 @@ namespace net.obteren.chart.chartdirector
                 return true;
             }
             LabelLayoutProperties.PositionType pos = pieProps.getLabelLayout().getLabelPosition();
-            return (pos == LabelLayoutProperties.PositionType.outsideEnd ||
-                    ((dim == 0) && pos == LabelLayoutProperties.PositionType.bestFit));
+            return (pos == LabelLayoutProperties.PositionType.OUTEND ||
+                    ((dim == 0) && pos == LabelLayoutProperties.PositionType.BESTFIT));
         }
 
         /**
@@ -587,7 +585,7 @@ namespace net.obteren.chart.chartdirector
         {
             LabelLayoutProperties llProps = pieProps.getLabelLayout();
             LabelLayoutProperties.PositionType position = llProps.getLabelPosition();
-            if (position == LabelLayoutProperties.PositionType.bestFit)
+            if (position == LabelLayoutProperties.PositionType.BESTFIT)
             {
                 // The negative radius given to CircleLayout places labels inside the pie edge.
                 // Example: a pie radius of 100 with a hole of 40 puts the labels 30 px inside the
@@ -606,12 +604,12 @@ namespace net.obteren.chart.chartdirector
                         -(pieAreaRadius - holeRadius) / 2);
                 }
             }
-            else if (position == LabelLayoutProperties.PositionType.center)
+            else if (position == LabelLayoutProperties.PositionType.CTR)
             {
                 pieChart.setLabelLayout(ChartDirector.Chart.CircleLayout,
                     -pieAreaRadius / 2);
             }
-            else if (position == LabelLayoutProperties.PositionType.insideEnd)
+            else if (position == LabelLayoutProperties.PositionType.INEND)
             {
                 // Place the labels just inside the outer edge.
                 pieChart.setLabelLayout(ChartDirector.Chart.CircleLayout,

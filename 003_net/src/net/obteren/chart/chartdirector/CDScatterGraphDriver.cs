@@ -159,7 +159,7 @@ namespace net.obteren.chart.chartdirector
 				scatterLayers.Add(layer);
 				double[] yVals = (double[])dstDataSet.getSeriesYVals().get(newIdx);
 				seriesYVals.Add(yVals);
-				DataSet ds = layer.addDataSet(yVals);
+				ChartDirector.DataSet ds = layer.addDataSet(yVals);
 				double[] xVals = (double[])dstDataSet.getSeriesXVals().get(newIdx);
 				seriesXVals.Add(xVals);
 				layer.setXData(xVals);
@@ -311,7 +311,7 @@ namespace net.obteren.chart.chartdirector
 				}
 				LineLayer baseLayer = (LineLayer)scatterLayers[dsg];
 				int i = 0;
-				DataSet ds = baseLayer.getDataSet(i);
+				ChartDirector.DataSet ds = baseLayer.getDataSet(i);
 				double[] yVals = (double[])seriesYVals[dsg];
 				for(int j = 0;j < yVals.Length;j++)
 				{

@@ -9,6 +9,17 @@ namespace net.obteren.chart.chartdirector
     /// </summary>
     public class CDUtils : java.lang.Object
     {
+        /// <summary>
+        /// The kind of a data set's categories, with the values of the ChartColumnMetaData data types
+        /// (DATA_TYPE_NUMBER, DATA_TYPE_STRING, DATA_TYPE_DATE) that getCategoryType gives.
+        /// </summary>
+        public enum TemporalSubtype
+        {
+            NUMERIC = 1,
+            TEXTUAL = 2,
+            DATETIME = 3
+        }
+
         public static net.obteren.env.Logger log = net.obteren.env.Logger.getLogger(ikvm.@internal.ClassLiteral<CDUtils>.Value);
 
         public const string DEFAULT_FONT_NAME = "Calibri";

@@ -481,7 +481,7 @@ namespace net.obteren.chart.chartml
 		{
 			// The axis text properties are never null, since the constructor falls back to the
 			// global or a new TextProperties. Their body properties must still supply a rotation.
-			double num = global::net.obteren.chart.chartdirector.CDUtils.openXmlToCdAngle((double) this.getTextProperties().getBodyProperties().getRotation(), false);
+			double num = global::net.obteren.chart.chartdirector.CDUtils.openXmlToCdAngle(this.getTextProperties().getBodyProperties().getRotation(), false);
 			// Only a converted angle that is an exact multiple of 90 between -180 and 180 allows
 			// wrapping. For example, 45 returns false. The comparisons are exact, so a value like
 			// 89.999 also returns false.

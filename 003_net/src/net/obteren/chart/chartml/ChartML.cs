@@ -2,13 +2,9 @@ using System;
 using System.Collections;
 
 using net.obteren.xmlreport;
-using net.obteren.xmlreport.chart;
-using net.obteren.xmlreport.xml;
 using net.obteren.format;
-using net.obteren.format.math;
 using net.obteren.format.drawingml;
 using net.obteren.format.drawingml.color;
-using net.obteren.format.drawingml.dml;
 using net.obteren.format.drawingml.shape;
 using net.obteren.format.drawingml.text;
 
@@ -136,7 +132,7 @@ public virtual net.obteren.document.DocHeader.PictData getChartMarkerFile(String
 {
     // This is a linear scan of the picture references using Equals on the key. If no id matches,
     // the trap is hit and null is returned.
-    for (java.util.Iterator /* <Map.Entry> */ rids = chartXmlData.getElementChart().getReferencedPics().entrySet().iterator(); rids.hasNext();) { 
+    for (java.util.Iterator /* <Map.Entry> */ rids = chartXmlData.getReferencedPics().entrySet().iterator(); rids.hasNext();) { 
         java.util.Map.Entry srid = (java.util.Map.Entry)rids.next();
         if (srid.getKey().Equals(rId))
             return docHeader.getPicture(((java.lang.Integer)srid.getValue()).intValue());

@@ -559,7 +559,7 @@ namespace net.obteren.chart.chartml
                 string t = "xy";
                 // The scatterStyle value is mapped to a subtype name; a value not in styleTypeMap
                 // gives a null subtype.
-                string val = global::net.obteren.chart.chartml.ChartUtils.getSubAttr(ch, "./c:scatterStyle", "val");
+                string val = global::net.obteren.chart.ChartUtils.getSubAttr(ch, "./c:scatterStyle", "val");
                 string subtype = ((string)(global::net.obteren.chart.chartml.ChartTypeConverter.ScatterResolver.styleTypeMap.get(val)));
                 return new string[] {
                         t,

@@ -122,25 +122,25 @@ namespace net.obteren.chart.chartml
             ArrayList arrayList = new ArrayList();
             ArrayList cords = new ArrayList();
             ArrayList xVals = new ArrayList();
-            // bedz holds the top-axis (X, points) tuples and beea holds the bottom-axis tuples.
-            // Each tuple's own bedz is its X value.
+            // first holds the top-axis (X, points) tuples and second holds the bottom-axis tuples.
+            // Each tuple's own first is its X value.
             TwoTuple points = buildPointsMatrix(chartdata);
 
             TwoTuple point;
 
             // Only the X values are taken from the top-axis tuples. They become the shared xValues
             // for every graph on the top axis.
-            for (java.util.Iterator iter = ((java.util.List) points.bedz).iterator(); iter.hasNext();
+            for (java.util.Iterator iter = ((java.util.List) points.first).iterator(); iter.hasNext();
             )
             {
                 point = (TwoTuple) iter.next();
-                xVals.add(point.bedz);
+                xVals.add(point.first);
             }
-            for (java.util.Iterator iter = ((java.util.List) points.beea).iterator(); iter.hasNext();
+            for (java.util.Iterator iter = ((java.util.List) points.second).iterator(); iter.hasNext();
             )
             {
                 point = (TwoTuple) iter.next();
-                cords.add(point.bedz);
+                cords.add(point.first);
             }
 
             int seriesIndex = 0;
@@ -157,12 +157,12 @@ namespace net.obteren.chart.chartml
                 // matches buildPointsMatrix.
                 bool metaAxXTop = String.instancehelper_equals("top", graph.getGraphXAxSide());
                 coupleChartGraphData.xValues = metaAxXTop ? xVals : cords;
-                java.util.List dataGraph = metaAxXTop ? (java.util.List) points.bedz : (java.util.List) points.beea;
+                java.util.List dataGraph = metaAxXTop ? (java.util.List) points.first : (java.util.List) points.second;
                 coupleChartGraphData.xAxisBottom = !metaAxXTop;
                 // The Y axis is left unless the side is exactly "right".
                 coupleChartGraphData.yAxisLeft = (String.instancehelper_equals("right",
                     graph.getGraphYAxSide()) ? 0 : 1) != 0;
-                coupleChartGraphData.windwardChartType = graph.getGraphFullType();
+                coupleChartGraphData.obterenChartType = graph.getGraphFullType();
                 coupleChartGraphData.excelChartType = ChartConvert
                     .ConvertTagToExcelChartType(graph.getGraphFullType());
                 coupleChartGraphData.metadata = graph.getColumnMetaData();
@@ -194,7 +194,7 @@ namespace net.obteren.chart.chartml
                     {
                         // Each X row's point list was padded with nulls up to the total series
                         // count, so this index is always within range.
-                        IChartPlotPoint plotPointObject = (IChartPlotPoint) ((java.util.List) ((TwoTuple) dataGraph.get(i)).beea).get(seriesIndex);
+                        IChartPlotPoint plotPointObject = (IChartPlotPoint) ((java.util.List) ((TwoTuple) dataGraph.get(i)).second).get(seriesIndex);
                         if (null == plotPointObject)
                             continue;
 
@@ -1224,8 +1224,8 @@ namespace net.obteren.chart.chartml
                     return 0;
                 }
 
-                object left = arg0.bedz;
-                object right = arg1.bedz;
+                object left = arg0.first;
+                object right = arg1.first;
 
                 if (left == null || right == null)
                 {

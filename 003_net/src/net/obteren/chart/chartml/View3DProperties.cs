@@ -3,8 +3,8 @@ namespace net.obteren.chart.chartml
 {
 	using BaseXmlProperty = net.obteren.document.xml.BaseXmlProperty;
 	using XmlValueProperty = net.obteren.document.xml.XmlValueProperty;
-	using XmlElement = javax.xml.bind.annotation.XmlElement;
-	using XmlRootElement = javax.xml.bind.annotation.XmlRootElement;
+	using XmlElement = javax.xml.bind.annotation.XmlElementAttribute;
+	using XmlRootElement = javax.xml.bind.annotation.XmlRootElementAttribute;
 	
 	/// <summary> <c:view3D> element in chartml - perspective attributes.
 	/// 

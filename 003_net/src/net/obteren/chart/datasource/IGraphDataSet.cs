@@ -32,5 +32,15 @@ namespace net.obteren.chart.datasource {
         bool useSeriesTitle();
 
         void close();
+
+        /// <summary>
+        /// What useSeriesTitle gives when a data set keeps the interface's default: a pie or
+        /// doughnut graph names its plot points in the legend, every other graph its series.
+        /// </summary>
+        public static bool bamw(IGraphDataSet gds)
+        {
+            string type = gds.getGraphBaseType();
+            return type == null || !(java.lang.String.instancehelper_startsWith(type, "pie") || java.lang.String.instancehelper_startsWith(type, "doughnut"));
+        }
     }
 }

@@ -13,7 +13,6 @@ using net.obteren.document.element.word;
 using net.obteren.env;
 using net.obteren.env.image;
 using net.obteren.env.xml;
-using net.obteren.format.chart;
 using net.obteren.util;
 using net.obteren.util.xml;
 using net.obteren.xmlreport;

@@ -24,7 +24,7 @@ namespace net.obteren.chart.chartml.parse
 		private System.String[] titles;
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		[IKVM.Attributes.Throws("net.obteren.env.DataSourceException")]
+		[IKVM.Attributes.Throws(new string[] { "net.obteren.env.DataSourceException" })]
 		[IKVM.Attributes.LineNumberTable(new byte[]{ 33, 115 })]
 		private System.String retrieveTitleFromSelect(net.obteren.datasource.DataSourceNode contextNode, net.obteren.datasource.DataSourceNode[] nodeStack, net.obteren.tags.ChartTag chartTag, System.String @select, java.util.Locale locale)
 		{
@@ -42,7 +42,7 @@ namespace net.obteren.chart.chartml.parse
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		[IKVM.Attributes.Throws("net.obteren.env.DataSourceException")]
+		[IKVM.Attributes.Throws(new string[] { "net.obteren.env.DataSourceException" })]
 		[IKVM.Attributes.LineNumberTable(new byte[]{ 5, 232, 45, 236, 84, 104, 63, 5, 170 })]
 		public ChartTitles(net.obteren.datasource.DataSourceNode node, net.obteren.datasource.DataSourceNode[] nodeStack, net.obteren.tags.ChartTag chartTag, java.util.Locale locale)
 		{

@@ -29,28 +29,28 @@ namespace net.obteren.chart.chartml.parse
 			this.processReport = processReport;
 		}
 		
-		[IKVM.Attributes.Throws("net.obteren.env.xml.TinyException")]
+		[IKVM.Attributes.Throws(new string[] { "net.obteren.env.xml.TinyException" })]
 		public virtual void  startDocument(net.obteren.env.xml.TinyReadDocument handler)
 		{
 		}
 		
-		[IKVM.Attributes.Throws("net.obteren.env.xml.TinyException")]
+		[IKVM.Attributes.Throws(new string[] { "net.obteren.env.xml.TinyException" })]
 		public virtual void  endDocument()
 		{
 		}
 		
-		[IKVM.Attributes.Throws("net.obteren.env.xml.TinyException")]
+		[IKVM.Attributes.Throws(new string[] { "net.obteren.env.xml.TinyException" })]
 		public virtual void  startPrefixMapping(System.String prefix, System.String uri)
 		{
 		}
 		
-		[IKVM.Attributes.Throws("net.obteren.env.xml.TinyException")]
+		[IKVM.Attributes.Throws(new string[] { "net.obteren.env.xml.TinyException" })]
 		public virtual void  endPrefixMapping(System.String prefix)
 		{
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		[IKVM.Attributes.Throws("net.obteren.env.xml.TinyException")]
+		[IKVM.Attributes.Throws(new string[] { "net.obteren.env.xml.TinyException" })]
 		[IKVM.Attributes.LineNumberTable(new byte[]{ 12, 116, 159, 0, 109 })]
 		public virtual void startElement(System.String uri, System.String localName, System.String qName, net.obteren.env.xml.TinyReadAttributes attributes)
 		{
@@ -66,7 +66,7 @@ namespace net.obteren.chart.chartml.parse
 		}
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		[IKVM.Attributes.Throws("net.obteren.env.xml.TinyException")]
+		[IKVM.Attributes.Throws(new string[] { "net.obteren.env.xml.TinyException" })]
 		[IKVM.Attributes.LineNumberTable(new byte[]{ 20, 121 })]
 		public virtual void  endElement(System.String uri, System.String localName, System.String qName)
 		{
@@ -75,7 +75,7 @@ namespace net.obteren.chart.chartml.parse
 			nodeStack.remove(nodeStack.size() - 1);
 		}
 		
-		[IKVM.Attributes.Throws("net.obteren.env.xml.TinyException")]
+		[IKVM.Attributes.Throws(new string[] { "net.obteren.env.xml.TinyException" })]
 		public virtual void  characters(char[] ch, int start, int length)
 		{
 		}

@@ -19,6 +19,8 @@ namespace net.obteren.chart.datasource.literal
     using java.lang;
     using java.io;
     using java.util;
+    // The chart's ChartUtils (ChartML helpers), not the format's.
+    using ChartUtils = net.obteren.chart.ChartUtils;
     
     
     public class ChartFinalizer : java.lang.Object
@@ -340,7 +342,7 @@ namespace net.obteren.chart.datasource.literal
                                         // relationships, not the document's.
                                         rels = TinyDocument.load(new ByteArrayInputStream(String.instancehelper_getBytes(chart.getChartRelsXmlString(), "UTF8")));
                                     }
-                                    catch (System.Exception e)
+                                    catch (global::System.Exception e)
                                     {
                                         Exception t = ByteCodeHelper.MapException<Exception>(e, ByteCodeHelper.MapFlags.None);
                                         if (t == null)
@@ -858,7 +860,7 @@ namespace net.obteren.chart.datasource.literal
             {
                 num = Double.valueOf(cellValue);
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 if (ByteCodeHelper.MapException<Exception>(e, ByteCodeHelper.MapFlags.Unused) == null)
                 {

@@ -5,7 +5,7 @@ namespace net.obteren.chart.datasource.tag
 	/// Holds one GraphDataSetImpl per group of compatible graphs. The series name list and map are
 	/// shared across all groups while selects are processed.
 	/// </summary>
-	internal class ChartDataSetImpl : net.obteren.chart.datasource.tag.BaseChartDataSet
+	internal class ChartDataSetImpl : net.obteren.chart.datasource.BaseChartDataSet
 	{
 		private java.util.List graphDataSets;
 
@@ -155,8 +155,8 @@ namespace net.obteren.chart.datasource.tag
 				// matches, the template and data disagree, and that is reported as an error.
 				for (int g = 0; g < graphDataSets.size(); g++)
 				{
-					System.String ySide = net.obteren.chart.datasource.tag.ChartUtils.getAxisSide(tinyplot, chart);
-					System.String xSide = net.obteren.chart.datasource.tag.ChartUtils.getXAxSide(tinyplot, chart);
+					System.String ySide = net.obteren.chart.ChartUtils.getAxisSide(tinyplot, chart);
+					System.String xSide = net.obteren.chart.ChartUtils.getXAxSide(tinyplot, chart);
 					net.obteren.chart.datasource.tag.GraphDataSetImpl testgds = getGraphDataSet(g);
 					if (net.obteren.tags.ChartTag.isGraphCompatible(testgds.graphBaseType, testgds.graphSubtype, testgds.graphYAxSide, testgds.graphXAxSide, type[0], type[1], ySide, xSide))
 					{

@@ -417,6 +417,14 @@ namespace net.obteren.chart.datasource.tag
 
 		internal bool lineOn;
 
+		/// <summary>
+		/// Whether the series' border line is drawn (isLineOn), as the data set sets it.
+		/// </summary>
+		internal bool banh
+		{
+			set { lineOn = value; }
+		}
+
 		internal string lineWeight;
 
 		internal string smoothProp;

@@ -377,6 +377,11 @@ namespace net.obteren.chart.datasource.tag
             return IGraphDataSet.bamw(this);
         }
 
+        /// <summary>
+        /// The chart tag the graph's select and types come from.
+        /// </summary>
+        internal net.obteren.tags.ChartTag tag;
+
         internal int indexGraph;
 
 
