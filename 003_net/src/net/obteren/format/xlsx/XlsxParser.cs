@@ -2,7 +2,6 @@ using net.obteren.document;
 using net.obteren.document.element;
 using net.obteren.document.element.field;
 using net.obteren.document.element.table;
-using net.obteren.encryption;
 using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.util.xml;
@@ -197,5 +196,16 @@ namespace net.obteren.format.xlsx
         {
             return this.hasNativeCondForm;
         }
+
+		/// <summary>
+		/// The synthetic parameter of the package-access constructors of the nested classes (always
+		/// null); it keeps them apart from the private constructors they call.
+		/// </summary>
+		internal sealed class dkv : java.lang.Object
+		{
+			private dkv()
+			{
+			}
+		}
 	}
 }

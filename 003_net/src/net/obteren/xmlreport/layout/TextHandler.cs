@@ -218,7 +218,7 @@ namespace net.obteren.xmlreport.layout
       while (iterator.hasNext())
       {
         ElementAbsPosition current = (ElementAbsPosition) iterator.next();
-        if (!doc.isInStack((Element) current) && (objInBody == null || current.getParentOfType(objInBody.getType()) == objInBody))
+        if (!doc.isInStack(current) && (objInBody == null || current.getParentOfType(objInBody.getType()) == objInBody))
         {
           RectangleInt takenPosition = current.getTakenPosition();
           EdgeProperty padding = current.getPadding();
@@ -773,6 +773,11 @@ namespace net.obteren.xmlreport.layout
     internal sealed partial class EmitState : object
     {
       internal int currentSpaceWidth;
+
+      /// <summary>The run (character properties) of the text written, and the text element written last.</summary>
+      internal ElementChar charOn;
+
+      internal ElementText prevTextElement;
 
       internal EmitState(ElementChar ch, ElementText prev, int spaceWidth)
       {

@@ -1,46 +1,41 @@
-using System.Runtime.CompilerServices;
-using IKVM.Attributes;
 using javax.xml.bind.annotation;
 using net.obteren.document.xml;
 
 namespace net.obteren.format.drawingml.color
 {
 	/// <summary>
-	/// A gradFill element: its stops (gsLst), and either a linear direction (lin) or a path shape
-	/// (path) with the rectangle its focus fills (fillToRect).
+	/// A gradient fill (a:gradFill): its stops (a:gsLst/a:gs) and either a linear direction (a:lin) or
+	/// a path (a:path) with the rectangle the path fills to.
 	/// </summary>
 	[XmlRootElement(name = "gradFill")]
 	public class GradientFill : BaseFill
 	{
 		[XmlElement(name = "gsLst")]
-		private GradientFill.GradientStopList stopList;
+		private GradientStopList gsLst;
 
+		/// <summary>The direction of a linear gradient, or null.</summary>
 		[XmlElement(name = "lin")]
-		public GradientFill.LinearGradient linearGradient;
+		public LinearGradient linearGradient;
 
+		/// <summary>The path of a path (radial) gradient, or null.</summary>
 		[XmlElement(name = "path")]
-		public GradientFill.PathGradient pathGradient;
+		public PathGradient pathGradient;
+
+		/// <returns> the stops (GradientStop), in document order; empty if there are none. </returns>
+		public virtual java.util.List getStops()
+		{
+			return gsLst == null ? new java.util.ArrayList() : gsLst.stops;
+		}
 
 		public GradientFill()
 		{
 		}
 
-		/// <summary>
-		/// The stops in document order; empty when the fill has no gsLst.
-		/// </summary>
-		[Signature("()Ljava/util/List<Lnet/obteren/format/drawingml/color/GradientFill$GradientStop;>;")]
-		public virtual java.util.List getStops()
-		{
-			return stopList == null ? new java.util.ArrayList() : stopList.stops;
-		}
-
-		/// <summary>
-		/// The gsLst element.
-		/// </summary>
+		/// <summary>The list of stops (a:gsLst).</summary>
 		public class GradientStopList : BaseXmlProperty
 		{
 			[XmlElement(name = "gs")]
-			[Signature("Ljava/util/List<Lnet/obteren/format/drawingml/color/GradientFill$GradientStop;>;")]
+			[IKVM.Attributes.Signature("Ljava/util/List<Lnet/obteren/format/drawingml/color/GradientFill$GradientStop;>;")]
 			internal java.util.List stops = new java.util.ArrayList();
 
 			public GradientStopList()
@@ -48,18 +43,16 @@ namespace net.obteren.format.drawingml.color
 			}
 		}
 
-		/// <summary>
-		/// A gs element: a colour (BaseFill's colour children) at a position along the gradient, in
-		/// 1/1000 percent (0 to 100000).
-		/// </summary>
+		/// <summary>One stop (a:gs): its position (thousandths of a percent, 0 to 100000) and its colour.</summary>
 		public class GradientStop : BaseFill
 		{
 			[XmlAttribute(name = "pos")]
-			private int position;
+			private java.lang.Integer pos;
 
+			/// <returns> the position of the stop in thousandths of a percent (0 at the start). </returns>
 			public virtual int getPosition()
 			{
-				return position;
+				return pos == null ? 0 : pos.intValue();
 			}
 
 			public GradientStop()
@@ -67,27 +60,20 @@ namespace net.obteren.format.drawingml.color
 			}
 		}
 
-		/// <summary>
-		/// A lin element: the direction of a linear gradient, in 1/60000 degree clockwise from the x
-		/// axis.
-		/// </summary>
+		/// <summary>A linear gradient (a:lin): its angle in 60000ths of a degree, clockwise from the x axis.</summary>
 		public class LinearGradient : BaseXmlProperty
 		{
 			[XmlAttribute(name = "ang")]
-			private int angle;
+			private java.lang.Integer ang;
 
 			[XmlAttribute(name = "scaled")]
-			private string scaled;
+			private java.lang.Boolean scaled;
 
-			/// <summary>
-			/// The unit vector of the angle in page coordinates (y downwards): 0 gives (1, 0), 90
-			/// degrees (5400000) gives (0, 1).
-			/// </summary>
-			[MethodImpl(MethodImplOptions.NoInlining)]
+			/// <returns> the unit vector of the gradient's direction (y grows downwards). </returns>
 			public virtual java.awt.geom.Point2D.Double getAngleVector()
 			{
-				double radians = java.lang.Math.toRadians(angle / 60000.0);
-				return new java.awt.geom.Point2D.Double(java.lang.Math.cos(radians), java.lang.Math.sin(radians));
+				double radians = (ang == null ? 0 : ang.intValue()) / 60000.0 * global::System.Math.PI / 180.0;
+				return new java.awt.geom.Point2D.Double(global::System.Math.Cos(radians), global::System.Math.Sin(radians));
 			}
 
 			public LinearGradient()
@@ -95,10 +81,7 @@ namespace net.obteren.format.drawingml.color
 			}
 		}
 
-		/// <summary>
-		/// A path element: the shape of a path gradient (circle, rect or shape) and the rectangle
-		/// its focus fills.
-		/// </summary>
+		/// <summary>A path gradient (a:path): its shape (circle, rect or shape) and the rectangle it fills to.</summary>
 		public class PathGradient : BaseXmlProperty
 		{
 			[XmlAttribute(name = "path")]

@@ -1,69 +1,103 @@
-using System.Runtime.CompilerServices;
 using javax.xml.bind.annotation;
 
 namespace net.obteren.format.drawingml.color
 {
-	// The document theme; drawingml's own Theme reads only a colour scheme.
-	using Theme = net.obteren.document.Theme;
-
 	/// <summary>
-	/// A pattFill element: a preset pattern (prst) drawn in a foreground colour (fgClr) over a
-	/// background colour (bgClr).
+	/// A pattern fill (a:pattFill): a preset 8x8 pattern (prst) drawn in the foreground colour (a:fgClr)
+	/// over the background colour (a:bgClr).
 	/// </summary>
 	[XmlRootElement(name = "pattFill")]
 	public class PatternFill : BaseFill
 	{
-		private const int TileSize = 8;
-
-		// Thresholds of a 4x4 ordered dither: a pixel is foreground where its threshold is below
-		// the pattern's density in sixteenths.
-		private static readonly int[] dither = { 0, 8, 2, 10, 12, 4, 14, 6, 3, 11, 1, 9, 15, 7, 13, 5 };
-
 		[XmlAttribute(name = "prst")]
-		private string preset;
+		private string prst;
 
 		[XmlElement(name = "fgClr")]
-		private PatternFill.PatternColor foreground;
+		private BaseFill fgClr;
 
 		[XmlElement(name = "bgClr")]
-		private PatternFill.PatternColor background;
+		private BaseFill bgClr;
 
-		public PatternFill()
+		/// <summary>
+		/// The rows of the 8x8 tile of each preset, top row first; a set bit (high bit leftmost) is drawn
+		/// in the foreground colour.
+		/// </summary>
+		private static readonly java.util.Map PATTERNS = new java.util.HashMap();
+
+		static PatternFill()
 		{
+			PATTERNS.put("pct5", new int[] { 0x80, 0, 0, 0, 0x08, 0, 0, 0 });
+			PATTERNS.put("pct10", new int[] { 0x80, 0, 0x08, 0, 0x80, 0, 0x08, 0 });
+			PATTERNS.put("pct20", new int[] { 0x88, 0, 0x22, 0, 0x88, 0, 0x22, 0 });
+			PATTERNS.put("pct25", new int[] { 0x88, 0x22, 0x88, 0x22, 0x88, 0x22, 0x88, 0x22 });
+			PATTERNS.put("pct30", new int[] { 0xAA, 0x44, 0xAA, 0x11, 0xAA, 0x44, 0xAA, 0x11 });
+			PATTERNS.put("pct40", new int[] { 0xAA, 0x55, 0xAA, 0x15, 0xAA, 0x55, 0xAA, 0x51 });
+			PATTERNS.put("pct50", new int[] { 0xAA, 0x55, 0xAA, 0x55, 0xAA, 0x55, 0xAA, 0x55 });
+			PATTERNS.put("pct60", new int[] { 0xEE, 0x55, 0xBB, 0x55, 0xEE, 0x55, 0xBB, 0x55 });
+			PATTERNS.put("pct70", new int[] { 0xEE, 0xBB, 0xEE, 0xBB, 0xEE, 0xBB, 0xEE, 0xBB });
+			PATTERNS.put("pct75", new int[] { 0xEE, 0xFF, 0xBB, 0xFF, 0xEE, 0xFF, 0xBB, 0xFF });
+			PATTERNS.put("pct80", new int[] { 0xF7, 0xFF, 0x7F, 0xFF, 0xF7, 0xFF, 0x7F, 0xFF });
+			PATTERNS.put("pct90", new int[] { 0xFF, 0xFF, 0xFF, 0xF7, 0xFF, 0xFF, 0xFF, 0x7F });
+			PATTERNS.put("horz", new int[] { 0xFF, 0, 0, 0, 0xFF, 0, 0, 0 });
+			PATTERNS.put("ltHorz", new int[] { 0xFF, 0, 0, 0, 0, 0, 0, 0 });
+			PATTERNS.put("dkHorz", new int[] { 0xFF, 0xFF, 0, 0, 0xFF, 0xFF, 0, 0 });
+			PATTERNS.put("narHorz", new int[] { 0xFF, 0, 0xFF, 0, 0xFF, 0, 0xFF, 0 });
+			PATTERNS.put("vert", new int[] { 0x88, 0x88, 0x88, 0x88, 0x88, 0x88, 0x88, 0x88 });
+			PATTERNS.put("ltVert", new int[] { 0x80, 0x80, 0x80, 0x80, 0x80, 0x80, 0x80, 0x80 });
+			PATTERNS.put("dkVert", new int[] { 0xCC, 0xCC, 0xCC, 0xCC, 0xCC, 0xCC, 0xCC, 0xCC });
+			PATTERNS.put("narVert", new int[] { 0xAA, 0xAA, 0xAA, 0xAA, 0xAA, 0xAA, 0xAA, 0xAA });
+			PATTERNS.put("dnDiag", new int[] { 0x88, 0x44, 0x22, 0x11, 0x88, 0x44, 0x22, 0x11 });
+			PATTERNS.put("ltDnDiag", new int[] { 0x80, 0x40, 0x20, 0x10, 0x08, 0x04, 0x02, 0x01 });
+			PATTERNS.put("dkDnDiag", new int[] { 0xCC, 0x66, 0x33, 0x99, 0xCC, 0x66, 0x33, 0x99 });
+			PATTERNS.put("upDiag", new int[] { 0x11, 0x22, 0x44, 0x88, 0x11, 0x22, 0x44, 0x88 });
+			PATTERNS.put("ltUpDiag", new int[] { 0x01, 0x02, 0x04, 0x08, 0x10, 0x20, 0x40, 0x80 });
+			PATTERNS.put("dkUpDiag", new int[] { 0x33, 0x66, 0xCC, 0x99, 0x33, 0x66, 0xCC, 0x99 });
+			PATTERNS.put("cross", new int[] { 0xFF, 0x80, 0x80, 0x80, 0x80, 0x80, 0x80, 0x80 });
+			PATTERNS.put("smGrid", new int[] { 0xFF, 0x88, 0x88, 0x88, 0xFF, 0x88, 0x88, 0x88 });
+			PATTERNS.put("lgGrid", new int[] { 0xFF, 0x80, 0x80, 0x80, 0x80, 0x80, 0x80, 0x80 });
+			PATTERNS.put("diagCross", new int[] { 0x81, 0x42, 0x24, 0x18, 0x18, 0x24, 0x42, 0x81 });
+			PATTERNS.put("openDmnd", new int[] { 0x80, 0x41, 0x22, 0x14, 0x08, 0x14, 0x22, 0x41 });
+			PATTERNS.put("solidDmnd", new int[] { 0x08, 0x1C, 0x3E, 0x7F, 0x3E, 0x1C, 0x08, 0x00 });
+			PATTERNS.put("smCheck", new int[] { 0x99, 0x66, 0x66, 0x99, 0x99, 0x66, 0x66, 0x99 });
+			PATTERNS.put("lgCheck", new int[] { 0xF0, 0xF0, 0xF0, 0xF0, 0x0F, 0x0F, 0x0F, 0x0F });
+			PATTERNS.put("dotGrid", new int[] { 0xAA, 0, 0x80, 0, 0x80, 0, 0x80, 0 });
+			PATTERNS.put("dotDmnd", new int[] { 0x80, 0, 0x22, 0, 0x08, 0, 0x22, 0 });
 		}
 
+		/// <returns> the preset name of the pattern (pct50 if none is given). </returns>
 		public virtual string getPreset()
 		{
-			return preset;
+			return prst == null ? "pct50" : prst;
 		}
 
+		/// <returns> the colour the pattern is drawn in (black if none is given). </returns>
 		public virtual net.obteren.chart.DrawingColorProperty getForegroundColor()
 		{
-			return (foreground ?? new PatternFill.PatternColor()).getColor();
+			return fgClr == null ? new net.obteren.chart.DrawingColorProperty().dupRgb("000000") : fgClr.getColor();
 		}
 
+		/// <returns> the colour under the pattern (white if none is given). </returns>
 		public virtual net.obteren.chart.DrawingColorProperty getBackgroundColor()
 		{
-			return (background ?? new PatternFill.PatternColor()).getColor();
+			return bgClr == null ? new net.obteren.chart.DrawingColorProperty().dupRgb("FFFFFF") : bgClr.getColor();
 		}
 
 		/// <summary>
-		/// One tile of the pattern (8 by 8 pixels) in its two colours, as PNG bytes.
+		/// Draws one 8x8 tile of the pattern in its two colours.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual byte[] patternImage(Theme theme)
+		/// <returns> the tile as a PNG image. </returns>
+		public virtual byte[] patternImage(net.obteren.document.Theme theme)
 		{
-			global::System.Drawing.Color fg = toColor(getForegroundColor().getRgbColor(theme, null));
-			global::System.Drawing.Color bg = toColor(getBackgroundColor().getRgbColor(theme, null));
-			using (global::System.Drawing.Bitmap tile = new global::System.Drawing.Bitmap(TileSize, TileSize))
+			int[] rows = (int[])PATTERNS.get(getPreset());
+			if (rows == null)
+				rows = (int[])PATTERNS.get("pct50");
+			global::System.Drawing.Color fore = toColor(getForegroundColor().getRgbColor(theme, null));
+			global::System.Drawing.Color back = toColor(getBackgroundColor().getRgbColor(theme, null));
+			using (global::System.Drawing.Bitmap tile = new global::System.Drawing.Bitmap(8, 8))
 			{
-				for (int y = 0; y < TileSize; y++)
-				{
-					for (int x = 0; x < TileSize; x++)
-					{
-						tile.SetPixel(x, y, isForeground(preset, x, y) ? fg : bg);
-					}
-				}
+				for (int y = 0; y < 8; y++)
+					for (int x = 0; x < 8; x++)
+						tile.SetPixel(x, y, (rows[y] & (0x80 >> x)) != 0 ? fore : back);
 				using (global::System.IO.MemoryStream png = new global::System.IO.MemoryStream())
 				{
 					tile.Save(png, global::System.Drawing.Imaging.ImageFormat.Png);
@@ -74,71 +108,11 @@ namespace net.obteren.format.drawingml.color
 
 		private static global::System.Drawing.Color toColor(net.obteren.document.RgbColor rgb)
 		{
-			int value = rgb == null ? 0 : rgb.getColor();
-			return global::System.Drawing.Color.FromArgb((value >> 16) & 255, (value >> 8) & 255, value & 255);
+			return global::System.Drawing.Color.FromArgb(rgb.getRed(), rgb.getGreen(), rgb.getBlue());
 		}
 
-		/// <summary>
-		/// Whether the pixel of the tile is drawn in the foreground colour: the pctN presets are
-		/// dithered to N percent, lines, grids, diagonals and checks follow their names, and the
-		/// others are drawn as a 50 percent check.
-		/// </summary>
-		private static bool isForeground(string preset, int x, int y)
+		public PatternFill()
 		{
-			string p = preset ?? "pct50";
-			if (p.StartsWith("pct"))
-			{
-				int percent;
-				if (!int.TryParse(p.Substring(3), out percent))
-				{
-					percent = 50;
-				}
-				return dither[(y % 4) * 4 + x % 4] < percent * 16 / 100;
-			}
-			bool dark = p.StartsWith("dk");
-			bool horizontal = (dark ? y % 4 < 2 : y % 4 == 0);
-			bool vertical = (dark ? x % 4 < 2 : x % 4 == 0);
-			bool down = (x - y + TileSize) % 4 == 0 || (dark && (x - y + TileSize + 1) % 4 == 0);
-			bool up = (x + y) % 4 == 0 || (dark && (x + y + 1) % 4 == 0);
-			if (p.EndsWith("Horz"))
-			{
-				return horizontal;
-			}
-			if (p.EndsWith("Vert"))
-			{
-				return vertical;
-			}
-			if (p == "cross" || p.EndsWith("Grid"))
-			{
-				return horizontal || vertical;
-			}
-			if (p.EndsWith("DnDiag"))
-			{
-				return down;
-			}
-			if (p.EndsWith("UpDiag"))
-			{
-				return up;
-			}
-			if (p == "diagCross")
-			{
-				return down || up;
-			}
-			if (p == "lgCheck")
-			{
-				return (x / 4 + y / 4) % 2 == 0;
-			}
-			return (x + y) % 2 == 0;
-		}
-
-		/// <summary>
-		/// The fgClr or bgClr element: one colour (BaseFill's colour children).
-		/// </summary>
-		public class PatternColor : BaseFill
-		{
-			public PatternColor()
-			{
-			}
 		}
 	}
 }
