@@ -17,7 +17,7 @@ namespace net.obteren.format
 	/// 
 	/// @since 9.3
 	/// </summary>
-	public class ChartMLCarrier : object, IChartMLCarrier
+	public class ChartMLCarrier : object, net.obteren.chart.chartml.IChartMLCarrier
 	{
 		private int width;
 		private int height;
@@ -42,7 +42,7 @@ namespace net.obteren.format
 			return null;
 		}
 
-		java.util.Map IChartMLCarrier.getReferencedPics()
+		java.util.Map net.obteren.chart.chartml.IChartMLCarrier.getReferencedPics()
 		{
 			return getReferencedPics();
 		}
