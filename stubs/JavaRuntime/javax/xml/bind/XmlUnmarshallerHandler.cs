@@ -147,7 +147,7 @@ namespace javax.xml.bind
 			List<string[]> attributes = new List<string[]>();
 			for (int i = 0; i < atts.getLength(); i++)
 				attributes.Add(new[] { atts.getQName(i), atts.getValue(i) });
-			start(string.IsNullOrEmpty(localName) ? local(qName) : localName, attributes);
+			start(local(string.IsNullOrEmpty(localName) ? qName : localName), attributes);
 		}
 
 		public void endElement(string uri, string localName, string qName)
