@@ -483,6 +483,14 @@ namespace net.obteren.chart
 
         internal static int transparentArgb;
 
+        /// <summary>
+        /// Class-init hook the colour classes of the drawing model call from their static
+        /// constructors, so that this class's static state (the transparent colour) is set first.
+        /// </summary>
+        public static void bano()
+        {
+        }
+
         internal static int bann
         {
             get { return transparentArgb; }
