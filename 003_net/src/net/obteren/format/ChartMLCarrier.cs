@@ -57,6 +57,16 @@ namespace net.obteren.format
 			this.height = -1;
 		}
 
+		/// <summary>
+		/// A carrier for the chart of a chart element: the element's size and the drawing element
+		/// that places it; the chart XML is set afterwards. </summary>
+		public ChartMLCarrier(net.obteren.document.element.ElementChartBase chart) : this()
+		{
+			this.width = chart.getWidth();
+			this.height = chart.getHeight();
+			this.docxDrawingElement = chart.getOoxmlDrawingElement();
+		}
+
 		/// <seealso cref= net.obteren.format.IChartMLCarrier#setChartXml(java.lang.String, java.lang.String) </seealso>
 		public virtual void setChartXml(string filename, string xml)
 		{

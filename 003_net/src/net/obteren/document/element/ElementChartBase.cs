@@ -15,7 +15,7 @@ namespace net.obteren.document.element
 	/// name with its bytes, or a parsed Document) and the data set it is drawn from.
 	/// </summary>
 	[System.Serializable]
-	public abstract class ElementChartBase : ElementPict
+	public abstract class ElementChartBase : ElementPict, net.obteren.chart.chartml.IChartMLCarrier
 	{
 		// Column data types of the chart's data (as the chart data columns number them).
 		private const int COLUMN_TYPE_NOT_SET = -1;
@@ -251,6 +251,11 @@ namespace net.obteren.document.element
 		public virtual ArrayList getReferencedFiles()
 		{
 			return referencedChartFiles;
+		}
+
+		java.util.List net.obteren.chart.chartml.IChartMLCarrier.getReferencedFiles()
+		{
+			return getReferencedFiles();
 		}
 
 		public virtual void setReferencedFiles(ArrayList files)
