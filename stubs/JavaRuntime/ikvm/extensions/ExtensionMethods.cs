@@ -108,5 +108,10 @@ namespace ikvm.extensions
 		{
 			return java.lang.String.instancehelper_matches(s, regex);
 		}
+
+		public static byte[] getBytes(this string s, string charsetName)
+		{
+			return java.lang.String.instancehelper_getBytes(s, charsetName);
+		}
 	}
 }

@@ -63,7 +63,7 @@ namespace java.time
 			return nanos;
 		}
 
-		internal long toEpochMilli()
+		public long toEpochMilli()
 		{
 			return checked(seconds * 1000L + nanos / 1000000);
 		}

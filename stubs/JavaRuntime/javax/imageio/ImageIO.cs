@@ -1,4 +1,4 @@
-// Replacement for the Java runtime (JDK): javax.imageio.ImageIO, images written as PNG, JPEG, BMP, GIF or TIFF by System.Drawing's encoders.
+// Replacement for the Java runtime (JDK): javax.imageio.ImageIO, images read by System.Drawing's decoders and written as PNG, JPEG, BMP, GIF or TIFF by its encoders.
 
 using global::System.Drawing.Imaging;
 
@@ -29,6 +29,43 @@ namespace javax.imageio
 				default:
 					return null;
 			}
+		}
+
+		// The picture in the stream as an image (PNG, JPEG, BMP, GIF, TIFF as System.Drawing decodes them); null when
+		// no decoder takes it, as Java returns when no reader does. The stream is read to its end and not closed.
+		public static java.awt.image.BufferedImage read(java.io.InputStream input)
+		{
+			if (input == null)
+			{
+				throw new java.lang.IllegalArgumentException("input == null!");
+			}
+			global::System.IO.MemoryStream data = new global::System.IO.MemoryStream();
+			byte[] buffer = new byte[8192];
+			int count;
+			while ((count = input.read(buffer, 0, buffer.Length)) > 0)
+			{
+				data.Write(buffer, 0, count);
+			}
+			data.Position = 0;
+			global::System.Drawing.Bitmap bitmap;
+			try
+			{
+				using (global::System.Drawing.Image decoded = global::System.Drawing.Image.FromStream(data))
+				{
+					// A copy of its own, so the image does not hang on the stream it came from.
+					bitmap = new global::System.Drawing.Bitmap(decoded);
+				}
+			}
+			catch (global::System.ArgumentException)
+			{
+				return null;
+			}
+			catch (global::System.Runtime.InteropServices.ExternalException)
+			{
+				return null;
+			}
+			bool alpha = global::System.Drawing.Image.IsAlphaPixelFormat(bitmap.PixelFormat);
+			return new java.awt.image.BufferedImage(bitmap, alpha ? java.awt.image.BufferedImage.TYPE_INT_ARGB : java.awt.image.BufferedImage.TYPE_INT_RGB);
 		}
 
 		// False when no writer takes the format, or (as Java's JPEG and BMP writers) the image has alpha.

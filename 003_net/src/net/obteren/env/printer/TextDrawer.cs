@@ -5,7 +5,6 @@ using net.obteren.document.element;
 using java.lang;
 using net.obteren.env.printer;
 using Math = java.lang.Math;
-using StrictMath = java.lang.StrictMath;
 
 namespace net.obteren.env.printer
 {
