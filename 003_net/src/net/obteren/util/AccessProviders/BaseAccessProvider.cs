@@ -198,6 +198,13 @@ namespace net.obteren.util.AccessProviders
         /// <remarks>Default name of the directory where files get cached.</remarks>
         public const System.String CACHE_DIRECTORY = "App_Data\\cache";
 
+        /// <summary>
+        /// Empty static hook: calling it runs the static initializer (the HTTP provider calls it).
+        /// </summary>
+        public static void bdsb()
+        {
+        }
+
         private static net.obteren.env.Logger log = net.obteren.env.Logger.getLogger(ikvm.runtime.Util.getClassFromTypeHandle(typeof(BaseAccessProvider).TypeHandle));
 
         /// <summary>Get name of class.</summary>

@@ -390,7 +390,7 @@ namespace net.obteren.util.AccessProviders.protocols
 			}
 		}
 
-		private static Logger log;
+		protected internal static Logger log;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]

@@ -5,7 +5,7 @@ namespace net.obteren.util.AccessProviders.protocols
     using BaseAccessProvider = net.obteren.util.AccessProviders.BaseAccessProvider;
     using ReportProperties = net.obteren.xmlreport.ReportProperties;
 
-    using StringUtils = net.obteren.util.data.StringUtils;
+    using StringUtils = net.obteren.util.StringUtils;
     using java.net;
 
     public partial class OneDriveAccessProvider

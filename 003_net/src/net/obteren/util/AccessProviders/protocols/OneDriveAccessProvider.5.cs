@@ -33,7 +33,7 @@ namespace net.obteren.util.AccessProviders.protocols
 								// Refreshes the shared token and then repeats the whole lookup
 								// with the same arguments, so the new token goes into the new
 								// request's header.
-								OneDriveAccessProvider.getOneDriveToken(OneDriveAccessProvider.CLIENT_ID, OneDriveAccessProvider.TENANT_ID, OneDriveAccessProvider.CLIENT_SECRET);
+								getOneDriveToken(OneDriveAccessProvider.CLIENT_ID, OneDriveAccessProvider.TENANT_ID, OneDriveAccessProvider.CLIENT_SECRET);
 								String result = getFileID(@name, driveID);
 								return result;
 							}

@@ -13,6 +13,114 @@ namespace net.obteren.util.AccessProviders.protocols
 {
   public partial class OneDriveAccessProvider : HttpAccessProvider
   {
+    // Microsoft Graph, whose drive, item and content paths the requests join; the token comes from
+    // the Microsoft identity platform of the tenant (TOKEN_URL, the tenant ID, then the token path).
+    private const string GRAPH_BASE_URI = "https://graph.microsoft.com/v1.0/";
+    private const string TOKEN_URL = "https://login.microsoftonline.com/";
+    private const string DRIVE_RESOURCE = "drives/";
+    private const string ITEMS_RESOURCE = "/items/";
+    private const string ROOT_RESOURCE = "root";
+    private const string CHILDREN_ENDPOINT = "/children";
+    private const string CONTENT_ENDPOINT = "/content";
+
+    // The app's credentials, as readImport reads them from the properties (onedrive_clientID,
+    // onedrive_tenantID, onedrive_clientSecret; none by default), and the token they last gave.
+    private static string CLIENT_ID;
+    private static string TENANT_ID;
+    private static string CLIENT_SECRET;
+    private static string ONEDRIVE_TOKEN;
+
+    public override string getName()
+    {
+      return BaseAccessProvider.ACCESS_PROVIDER_ONEDRIVE;
+    }
+
+    public override string getDescription()
+    {
+      return "Reads files from OneDrive through Microsoft Graph, with the app credentials of the properties file.";
+    }
+
+    public override Map getConnectionStringProperties(string str)
+    {
+      return HttpAccessProvider.getHttpConnStrProps(str, BaseAccessProvider.ACCESS_PROVIDER_ONEDRIVE);
+    }
+
+    public override string createConnectionString(Map m)
+    {
+      return HttpAccessProvider.createHttpConnStr(m, BaseAccessProvider.ACCESS_PROVIDER_ONEDRIVE);
+    }
+
+    public override BaseAccessProvider.Connection establishConnection(string urlStr, string cs)
+    {
+      return new OneDriveConnection(this);
+    }
+
+    // The id of the first drive of a drive listing, as its JSON text (in quotes); null without one.
+    private string parseResponseForID(string response)
+    {
+      JsonObject jsonObject = new JsonParser().parse(response).getAsJsonObject();
+      JsonElement drives = jsonObject.get("value");
+      if (drives == null || drives.getAsJsonArray().size() == 0)
+        return (string) null;
+      JsonElement id = drives.getAsJsonArray().get(0).getAsJsonObject().get("id");
+      return id == null ? (string) null : id.toString();
+    }
+
+    // The id of the item of a folder listing whose name is the given one; null when none has it.
+    private string parseResponseForFileID(string name, string response)
+    {
+      JsonElement items = new JsonParser().parse(response).getAsJsonObject().get("value");
+      if (items == null)
+        return (string) null;
+      JsonArray array = items.getAsJsonArray();
+      for (int index = 0; index < array.size(); ++index)
+      {
+        JsonObject item = array.get(index).getAsJsonObject();
+        JsonElement itemName = item.get("name");
+        if (itemName != null && name.Equals(itemName.getAsString()))
+          return item.get("id").getAsString();
+      }
+      return (string) null;
+    }
+
+    // A connection reads the file its Url names (a path under the drive root) with the token.
+    private sealed class OneDriveConnection : BaseAccessProvider.Connection
+    {
+      private readonly OneDriveAccessProvider outer;
+
+      internal OneDriveConnection(OneDriveAccessProvider outer)
+      {
+        this.outer = outer;
+      }
+
+      public override BaseAccessProvider.Response request(string urlStr, string cs)
+      {
+        if (OneDriveAccessProvider.ONEDRIVE_TOKEN == null || OneDriveAccessProvider.ONEDRIVE_TOKEN.Length == 0)
+        {
+          net.obteren.xmlreport.ReportProperties reportProperties = new net.obteren.xmlreport.ReportProperties();
+          outer.getOneDriveToken(reportProperties.getString("onedrive_clientID"), reportProperties.getString("onedrive_tenantID"), reportProperties.getString("onedrive_clientSecret"));
+        }
+        return outer.getTemplateStream(outer.getOneDriveFileLink(urlStr), urlStr);
+      }
+
+      public override string getRoot()
+      {
+        return "";
+      }
+    }
+
+    [System.Serializable]
+    public class UnauthorizedOneDriveClientException : Exception
+    {
+      public UnauthorizedOneDriveClientException(System.Exception cause) : base(cause)
+      {
+      }
+
+      protected UnauthorizedOneDriveClientException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+      {
+      }
+    }
+
     private void getOneDriveToken(string clientId, string tenantId, string clientSecret)
     {
       if (clientId == null || tenantId == null || clientSecret == null)
