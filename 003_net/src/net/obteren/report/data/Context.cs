@@ -277,6 +277,8 @@ namespace net.obteren.report.data
 
         CellMerger getCellMerger(net.obteren.document.element.table.ElementTable table);
 
+        CellMerger addCellMerger(net.obteren.document.element.table.ElementTable table);
+
         CellMerger removeCellMerger(net.obteren.document.element.table.ElementTable table);
 
         void restoreCellMerger(net.obteren.document.element.table.ElementTable table, CellMerger merger);
