@@ -7,7 +7,7 @@ namespace IKVM.Attributes
 	[AttributeUsage(AttributeTargets.Constructor | AttributeTargets.Method, AllowMultiple = false)]
 	public sealed class ThrowsAttribute : Attribute
 	{
-		public ThrowsAttribute(string[] classes)
+		public ThrowsAttribute(params string[] classes)
 		{
 		}
 

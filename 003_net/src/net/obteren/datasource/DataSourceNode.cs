@@ -49,5 +49,28 @@ namespace net.obteren.datasource {
         net.obteren.debug.DebugDatasourceState getDatasourceState(net.obteren.datasource.DataSourceNode[] dsnarr);
 
         net.obteren.datasource.DataSourceNode clone();
+
+        // The evaluation of each tag kind against this node, as the tag evaluators call it.
+        object getOut(net.obteren.tags.OutTag tag, net.obteren.datasource.DataSourceNode[] stack, java.util.Locale locale, net.obteren.util.macro.IMacroState state);
+
+        net.obteren.datasource.InputDataContainer getOutStream(net.obteren.tags.OutTag tag, net.obteren.datasource.DataSourceNode[] stack, net.obteren.util.macro.IMacroState state);
+
+        java.io.InputStream getBitmap(net.obteren.tags.OutTag tag, net.obteren.datasource.DataSourceNode[] stack, net.obteren.util.macro.IMacroState state);
+
+        net.obteren.datasource.DataSourceIterator iterator(net.obteren.tags.ForEachTag tag, net.obteren.datasource.DataSourceNode[] stack);
+
+        bool isIf(net.obteren.tags.IfTag tag, net.obteren.datasource.DataSourceNode[] stack, net.obteren.util.macro.IMacroState macroState);
+
+        bool addSwitch(net.obteren.tags.SwitchTag tag, net.obteren.datasource.DataSourceNode[] stack);
+
+        object getCase(net.obteren.tags.CaseTag tag, net.obteren.datasource.DataSourceNode[] stack, java.util.Locale locale, net.obteren.util.macro.IMacroState state);
+
+        void addSet(net.obteren.tags.SetTag tag, net.obteren.datasource.DataSourceNode[] stack, java.util.Locale locale, net.obteren.util.macro.IMacroState macroState);
+
+        bool addQuery(net.obteren.tags.QueryTag tag, net.obteren.datasource.DataSourceNode[] stack);
+
+        string getImport(net.obteren.tags.ImportTag tag, net.obteren.datasource.DataSourceNode[] stack, java.util.Locale locale, net.obteren.util.macro.IMacroState macroState);
+
+        net.obteren.chart.datasource.IChartDataSet getData(net.obteren.tags.ChartTag tag, net.obteren.datasource.DataSourceNode[] stack, java.util.Locale locale);
     }
 }

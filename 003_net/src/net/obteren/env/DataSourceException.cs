@@ -419,6 +419,8 @@ namespace net.obteren.env
 				return this.fields;
 			}
 
+			private ForEachTag tag;
+
 			private Map fields;
 		}
 
@@ -445,6 +447,8 @@ namespace net.obteren.env
 			{
 				return this.fields;
 			}
+
+			private QueryTag tag;
 
 			private Map fields;
 		}

@@ -602,6 +602,56 @@ namespace net.obteren.env
 			return c.isInstance(obj);
 		}
 
+		/// <summary>
+		/// The engine's (Java) value of a .NET one, as box gives it back: the numbers in their Java
+		/// boxes (a decimal as a BigDecimal), bool and char as Boolean and Character, a date as an
+		/// IxriZa (a DateTimeOffset at its offset, a UTC DateTime at offset 0, a local one in the
+		/// default zone, an unspecified one as a wall-clock time). Anything else is returned as it is.
+		/// </summary>
+		public static object unbox(object obj)
+		{
+			if (obj is int)
+				return java.lang.Integer.valueOf((int)obj);
+			if (obj is long)
+				return java.lang.Long.valueOf((long)obj);
+			if (obj is double)
+				return java.lang.Double.valueOf((double)obj);
+			if (obj is float)
+				return java.lang.Float.valueOf((float)obj);
+			if (obj is decimal)
+				return decimalToBigDecimal((decimal)obj);
+			if (obj is short)
+				return java.lang.Short.valueOf((short)obj);
+			if (obj is byte)
+				return java.lang.Byte.valueOf((byte)obj);
+			if (obj is bool)
+				return java.lang.Boolean.valueOf((bool)obj);
+			if (obj is char)
+				return java.lang.Character.valueOf((char)obj);
+			if (obj is DateTimeOffset)
+			{
+				DateTimeOffset dateTimeOffset = (DateTimeOffset)obj;
+				TimeSpan offset = dateTimeOffset.Offset;
+				ZoneId zone = offset == TimeSpan.Zero ? (ZoneId)ZoneOffset.UTC : ZoneId.of((offset < TimeSpan.Zero ? "-" : "+") + offset.Duration().ToString("hh\\:mm"));
+				return new IxriZa(OffsetDateTime.ofInstant(Instant.ofEpochMilli(dateTimeOffset.ToUnixTimeMilliseconds()), zone));
+			}
+			if (obj is DateTime)
+			{
+				DateTime dateTime = (DateTime)obj;
+				switch (dateTime.Kind)
+				{
+					case DateTimeKind.Utc:
+						return new IxriZa(OffsetDateTime.ofInstant(Instant.ofEpochMilli(new DateTimeOffset(dateTime).ToUnixTimeMilliseconds()), ZoneOffset.UTC));
+					case DateTimeKind.Local:
+						return new IxriZa(Instant.ofEpochMilli(new DateTimeOffset(dateTime).ToUnixTimeMilliseconds()).atZone(ZoneId.systemDefault()));
+					default:
+						DateTimeOffset wallClock = new DateTimeOffset(DateTime.SpecifyKind(dateTime, DateTimeKind.Utc));
+						return new IxriZa(OffsetDateTime.ofInstant(Instant.ofEpochMilli(wallClock.ToUnixTimeMilliseconds()), ZoneOffset.UTC).toLocalDateTime());
+				}
+			}
+			return obj;
+		}
+
 		public static void unbox(object[] objarr)
 		{
 			for (int i = 0; i < objarr.Length; i++)

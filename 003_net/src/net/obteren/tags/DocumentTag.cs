@@ -92,7 +92,7 @@ namespace net.obteren.tags
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never), Modifiers(Modifiers.Public | Modifiers.Volatile | Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(18)]
-		public override net.obteren.document.element.Element duplicateElement(int i1, int i2)
+		public virtual net.obteren.document.element.Element duplicateElement(int i1, int i2)
 		{
 			return (net.obteren.document.element.Element)this.duplicate(i1, i2);
 		}

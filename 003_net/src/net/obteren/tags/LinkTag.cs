@@ -12,6 +12,9 @@ namespace net.obteren.tags
   [Serializable]
   public class LinkTag : BaseTag
   {
+    /// <summary>The type of a link to a bookmark of the report (the type attribute, any case).</summary>
+    public const string LINK_BOOKMARK = "bookmark";
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     [LineNumberTable(new byte[] {85, 107, 42})]
     public virtual bool isBookmark()

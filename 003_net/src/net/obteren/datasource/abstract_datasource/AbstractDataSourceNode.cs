@@ -32,6 +32,11 @@ namespace net.obteren.datasource.abstract_datasource
 
 		public abstract bool isSelect(System.String txt, bool onlyLiterals);
 
+		/// <summary>
+		/// The iterator of the data source over the rows of a foreach's result set.
+		/// </summary>
+		protected internal abstract DataSourceIterator makeDataSourceIterator(ForEachTag tag, DataSourceNode[] stack, IDataSourceResultSet data);
+
 		public AbstractDataSourceNode(AbstractDataSource abstractDataSource)
 		{
 			data = null;

@@ -137,6 +137,11 @@ namespace net.obteren.datasource.dataset
 			{
 				internal DataSetDataSourceNode outerNode;
 
+				public DataSetDataSourceIterator(DataSetDataSourceNode outerNode, net.obteren.tags.ForEachTag tag, DataSourceNode[] stack, IDataSourceResultSet resultSet) : base(outerNode.abstractDataSource, tag, stack, resultSet)
+				{
+					this.outerNode = outerNode;
+				}
+
 				/// <summary>
 				/// Moves forward by the step size and fills one node slot per step from the full
 				/// results; a slot is null when no nodes remain or the row is null, so a step of 3

@@ -92,8 +92,8 @@ namespace net.obteren.datasource.json
 
 			try
 			{
-				AccessProviders.BaseAccessProvider accessProvider = AccessProviderFactory.getAccessProvider(connectionStream);
-				AccessProviders.BaseAccessProvider.Response response = accessProvider.readImport(connectionStream, null);
+				net.obteren.util.AccessProviders.BaseAccessProvider accessProvider = AccessProviderFactory.getAccessProvider(connectionStream);
+				net.obteren.util.AccessProviders.BaseAccessProvider.Response response = accessProvider.readImport(connectionStream, null);
 				InputStream inputStream = response.getStream();
 				// The Encoding property of the connection string picks the decoding; when it is
 				// missing or empty, UTF-8 is used.
@@ -260,6 +260,12 @@ namespace net.obteren.datasource.json
 			{
 				[Modifiers(Modifiers.Final | Modifiers.Synthetic)]
 				internal JsonDataNode ownerNode;
+
+				public JsonDataIterator(JsonDataNode ownerNode, ForEachTag tag, DataSourceNode[] stack, IDataSourceResultSet resultSet)
+				: base(ownerNode.abstractDataSource, tag, stack, resultSet)
+				{
+					this.ownerNode = ownerNode;
+				}
 
 				[LineNumberTable(new byte[] {
 					160, 106, 110, 115, 110, 98, 109, 147, 130, 112,

@@ -22,7 +22,7 @@ namespace net.obteren.datasource.literal
 		}
 
 		/// <exception cref="net.obteren.env.DataSourceException"></exception>
-		public override net.obteren.datasource.DataSourceIterator makeDataSourceIterator(net.obteren.tags.ForEachTag tag, net.obteren.datasource.DataSourceNode[] stack, net.obteren.datasource.abstract_datasource.IDataSourceResultSet data)
+		protected internal override net.obteren.datasource.DataSourceIterator makeDataSourceIterator(net.obteren.tags.ForEachTag tag, net.obteren.datasource.DataSourceNode[] stack, net.obteren.datasource.abstract_datasource.IDataSourceResultSet data)
 		{
 			return new net.obteren.datasource.literal.LiteralDataSourceIterator((net.obteren.datasource.literal.LiteralDataSource)this.abstractDataSource, tag, stack, data);
 		}

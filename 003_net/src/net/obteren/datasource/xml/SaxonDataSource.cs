@@ -43,6 +43,11 @@ namespace net.obteren.datasource.xml
 				[Modifiers(Modifiers.Synthetic | Modifiers.Final)]
 				internal XpathDataSourceNode this_1;
 
+				public XpathDataSourceIterator(XpathDataSourceNode this_1, ForEachTag tag, DataSourceNode[] stack, IDataSourceResultSet resultSet) : base(this_1.abstractDataSource, tag, stack, resultSet)
+				{
+					this.this_1 = this_1;
+				}
+
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				[LineNumberTable(new byte[]
 				{

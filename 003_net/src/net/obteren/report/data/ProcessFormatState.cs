@@ -92,6 +92,10 @@ namespace net.obteren.report.data
 			return this.charOn;
 		}
 
+		public ElementChar charOn;
+
+		public ElementCell cellOn;
+
 		public Locale locale;
 
 		public BaseTag tag;

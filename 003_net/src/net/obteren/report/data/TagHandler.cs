@@ -199,7 +199,7 @@ namespace net.obteren.report.data
 
 				return handleStartForEachExpansionOutsideTable(tag, dsi, docIt);
 			}
-			catch (Exception ex)
+			catch (java.lang.Exception ex)
 			{
 				// Ignored errors drop the whole loop.
 				if (errorHandler.ignore(tag, ex))
@@ -1493,7 +1493,7 @@ namespace net.obteren.report.data
 				handleOutText(textDisplay.getText(), tag, docIt);
 				return docIt;
 			}
-			catch (Exception ex) when (ex is DataSourceException || ex is java.lang.NumberFormatException || ex is java.io.IOException)
+			catch (java.lang.Exception ex) when (ex is DataSourceException || ex is java.lang.NumberFormatException || ex is java.io.IOException)
 			{
 				if (!errorHandler.ignore(tag, ex))
 				{
@@ -1621,7 +1621,7 @@ namespace net.obteren.report.data
 					TextRegionUtil.processChunkList(chunks, docIt, ec, ec.getPara(), expCrLfTab, new ChunkOutputHandlerAnonymousInnerClassHelper(this, tag));
 
 				}
-				catch (Exception ex)
+				catch (java.lang.Exception ex)
 				{
 					// If we have an error here, catch it so that our state isn't screwed up.
 					errorHandler.handleException("Error processing Out Tag text with complex script characters", tag, ex);
@@ -1936,10 +1936,10 @@ namespace net.obteren.report.data
 			}
 			else if (group.getType() != ForEachGroupType.LEGACY)
 			{
-				java.util.List groupsAdjacentForExpand = scopeManager.getCurrentTableForEachExpansionHandler().findAllAdjacentBlockForeachGroupsToLeft(destNavigator.currentDestRowIndex(), group.getCurrentIterationBounds().startCol, true);
-				if (!groupsAdjacentForExpand.isEmpty())
+				System.Collections.Generic.List<ForEachGroup> groupsAdjacentForExpand = scopeManager.getCurrentTableForEachExpansionHandler().findAllAdjacentBlockForeachGroupsToLeft(destNavigator.currentDestRowIndex(), group.getCurrentIterationBounds().startCol, true);
+				if (groupsAdjacentForExpand.Count != 0)
 				{
-					scopeManager.setEndForEachRowExpandRowGroup((ForEachGroup)groupsAdjacentForExpand.get(0));
+					scopeManager.setEndForEachRowExpandRowGroup(groupsAdjacentForExpand[0]);
 				}
 			}
 
@@ -2011,10 +2011,10 @@ namespace net.obteren.report.data
 			}
 
 			// If there are no other foreach groups to the right in the row, the row is expanded now.
-			java.util.List activeGroups = scopeManager.getCurrentTableForEachExpansionHandler().findAllAdjacentBlockForeachGroupsToRight(destNavigator.currentDestRowIndex(), destNavigator.currentDestColumnIndex(), true);
+			System.Collections.Generic.List<ForEachGroup> activeGroups = scopeManager.getCurrentTableForEachExpansionHandler().findAllAdjacentBlockForeachGroupsToRight(destNavigator.currentDestRowIndex(), destNavigator.currentDestColumnIndex(), true);
 			// A reverse row group is expanded only when no active foreach group lies to its right
 			// in the row. Otherwise the rightmost group does it.
-			if (activeGroups.isEmpty())
+			if (activeGroups.Count == 0)
 			{
 				scopeManager.setEndForEachRowExpandRowGroup(group);
 			}

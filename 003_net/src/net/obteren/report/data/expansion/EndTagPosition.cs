@@ -8,6 +8,8 @@ namespace net.obteren.report.data.expansion
 	[SourceFile("TableForEachExpansionHandler.java")]
 	internal partial class EndTagPosition : java.lang.Object
 	{
+		internal net.obteren.tags.EndForEachTag endTag;
+
 		internal int row;
 
 		internal int col;

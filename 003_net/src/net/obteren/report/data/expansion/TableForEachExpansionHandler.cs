@@ -129,6 +129,17 @@ namespace net.obteren.report.data.expansion {
             return isBlockEmpty;
         }
 
+        /// <summary>
+        /// The tags of a cell (as the cell lists them) in a list of this class.
+        /// </summary>
+        private static List<BaseTag> toTagList(java.util.List tags) {
+            List<BaseTag> list = new List<BaseTag>(tags.size());
+            for (java.util.Iterator it = tags.iterator(); it.hasNext();) {
+                list.Add((BaseTag)it.next());
+            }
+            return list;
+        }
+
         public virtual ForEachGroup findGroupWithForeach(ForEachTag tag) {
             TreeNode root = forEachGroupTree.getRoot();
             return findGroupWithTagHelper(tag, root);
@@ -939,14 +950,14 @@ namespace net.obteren.report.data.expansion {
                     ElementCell cell = row.getTrueCell(j);
 
                     if (ctx != null) {
-                        List<BaseTag> cellTags = cell.getAllTags();
+                        List<BaseTag> cellTags = toTagList(cell.getAllTags());
                         foreach (BaseTag t in cellTags) {
                             ctx.getDuplicateTagHandler().validateTag(t);
                         }
                     }
 
                     if (cell.containsTagOfType(EndForEachTag.END_FOREACH_TAG_TYPES)) {
-                        List<BaseTag> endForEachTags = cell.getAllTagsOfType(EndForEachTag.END_FOREACH_TAG_TYPES);
+                        List<BaseTag> endForEachTags = toTagList(cell.getAllTagsOfType(EndForEachTag.END_FOREACH_TAG_TYPES));
 
                         foreach (BaseTag endTag in endForEachTags) {
                             // An end tag goes into the unmatched set only if no group has taken it
@@ -1052,11 +1063,11 @@ namespace net.obteren.report.data.expansion {
             List<ForEachGroup> columnAndRowBlocksForEaches =
                     altGroupsThatCanCreateMerge.Concat(columnForEaches).ToList();
 
-            ElementIterator rowIt = srcTable.listIterator();
+            java.util.Iterator rowIt = srcTable.listIterator();
 
             while (rowIt.hasNext()) {
                 ElementRow row = (ElementRow)rowIt.next();
-                ElementIterator cellIt = row.listIterator();
+                java.util.Iterator cellIt = row.listIterator();
 
                 while (cellIt.hasNext()) {
                     ElementCell cell = (ElementCell)cellIt.next();
@@ -2482,7 +2493,7 @@ namespace net.obteren.report.data.expansion {
         /// </summary>
         private bool cellContainsTagNotInGroup(ElementCell cell, List<ForEachGroup> orderedForEachGroups) {
 
-            List<BaseTag> cellTags = cell.getAllTagsOfType(ForEachTag.FOREACH_TAG_TYPES);
+            List<BaseTag> cellTags = toTagList(cell.getAllTagsOfType(ForEachTag.FOREACH_TAG_TYPES));
 
             foreach (BaseTag tag in cellTags) {
                 bool isTagInGroup = orderedForEachGroups.Any(group => group.getForEachTag().Equals(tag));
@@ -2778,8 +2789,8 @@ namespace net.obteren.report.data.expansion {
             int endForeachTagInd, int rowInd, int colInd, int foreachRow, int foreachCol,
             Dictionary<EndForEachTag, ForEachTag> takenEndFetTags, bool[][] visited, List<ForEachGroup> foreachGroups)
         {
-            List<BaseTag> foreachTags = cell.getAllTagsOfType(ForEachTag.FOREACH_TAG_TYPES);
-            List<BaseTag> endTags = cell.getAllTagsOfType(EndForEachTag.END_FOREACH_TAG_TYPES);
+            List<BaseTag> foreachTags = toTagList(cell.getAllTagsOfType(ForEachTag.FOREACH_TAG_TYPES));
+            List<BaseTag> endTags = toTagList(cell.getAllTagsOfType(EndForEachTag.END_FOREACH_TAG_TYPES));
 
             foreach (BaseTag baseTag in foreachTags) {
                 ForEachTag forEachTag = (ForEachTag)baseTag;
@@ -2837,7 +2848,7 @@ namespace net.obteren.report.data.expansion {
             ForEachTag srcTag, int endForeachTagRow, int endForeachTagCol, int foreachRow, int foreachCol,
             Dictionary<EndForEachTag, ForEachTag> takenEndFetTags) {
 
-            List<BaseTag> allEndTags = endForeachTagCell.getAllTagsOfType(EndForEachTag.END_FOREACH_TAG_TYPES);
+            List<BaseTag> allEndTags = toTagList(endForeachTagCell.getAllTagsOfType(EndForEachTag.END_FOREACH_TAG_TYPES));
 
             int currGroupLevel = parentGroup.getLevel();
             int idx;
@@ -2893,7 +2904,7 @@ namespace net.obteren.report.data.expansion {
                     ForEachTag takenEndTag = (ForEachTag)takenEndFetTags[currForeachTag];
 
                     string id = takenEndTag.getAttribute("id");
-                    string tagType = ((BaseTag)takenEndTag).getType();
+                    string tagType = ((BaseTag)takenEndTag).getTagName();
 
                     throw new ForeachTagException("ForEachGroup invalid nesting. Cannot group child " +
                                                   "foreach tag id: " + id + " type: " + tagType +

@@ -12,6 +12,8 @@ namespace net.obteren.report.data.logic
 		/// Group the conditional tag is placed relative to; with placement type, row and column it
 		/// fixes where the tag sits in the expansion.
 		/// </summary>
+		public IfTag startIf;
+
 		public ForEachGroup parentGroup;
 
 		public LogicPlacementType logicPlacementType;
@@ -28,7 +30,6 @@ namespace net.obteren.report.data.logic
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public LogicPlacement(IfTag startIf, ForEachGroup parentGroup, LogicPlacementType logicPlacementType, int rowIndex, int colIndex)
 		{
-			// startIf is declared in another part of this partial class.
 			this.startIf = startIf;
 			this.parentGroup = parentGroup;
 			this.logicPlacementType = logicPlacementType;

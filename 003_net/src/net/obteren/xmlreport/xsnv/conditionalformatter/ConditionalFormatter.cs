@@ -15,7 +15,7 @@ namespace net.obteren.xmlreport.xsnv.conditionalformatter
 {
 
     using Context = net.obteren.report.data.Context;
-    using NodeStack = net.obteren.report.data.NodeStack;
+    using NodeStack = net.obteren.xmlreport.xsnv.NodeStack;
     using ProcessFormatState = net.obteren.report.data.ProcessFormatState;
     using ElementChar = net.obteren.document.element.ElementChar;
     using ElementCell = net.obteren.document.element.table.ElementCell;
