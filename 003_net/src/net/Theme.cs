@@ -325,11 +325,11 @@ namespace net
 				[LineNumberTable(new byte[] { 162, 1, 99, 134 })]
 				public virtual global::net.obteren.document.OutlineStyle getOutline(int index)
 				{
-					// Index 0 always means the shared OutlineStyle.bbdv. Stored outlines start at
+					// Index 0 always means the shared OutlineStyle.NIL. Stored outlines start at
 					// index 1, so index n reads the list at n - 1.
 					if (index == 0)
 					{
-						return global::net.obteren.document.OutlineStyle.bbdv;
+						return global::net.obteren.document.OutlineStyle.NIL;
 					}
 					return (global::net.obteren.document.OutlineStyle) this.outlines.get(index - 1);
 				}

@@ -182,6 +182,14 @@ namespace net.obteren.env
 			this.subType = subType;
 		}
 
+		/// <summary>
+		/// An error of no particular kind (UNKNOWN).
+		/// </summary>
+		public DataSourceException(string message)
+			: this(message, UNKNOWN)
+		{
+		}
+
 		[LineNumberTable(new byte[] { 80, 239, 2, 231, 127, 103 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DataSourceException(string message, int subType)

@@ -1152,6 +1152,11 @@ namespace net.obteren.util
 		{
 			internal FormulaEvaluator evaluator;
 
+			internal FormulaComponentsCache(FormulaEvaluator evaluator, int initialCapacity, float loadFactor, bool accessOrder) : base(initialCapacity, loadFactor, accessOrder)
+			{
+				this.evaluator = evaluator;
+			}
+
 			public override bool removeEldestEntry(java.util.Map.Entry eldest)
 			{
 				return base.size() > 100;

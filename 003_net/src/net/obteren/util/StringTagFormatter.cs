@@ -86,9 +86,9 @@ namespace net.obteren.util
                 // protect variables - which are constants of the form #xxx and return string.
                 if ((java.lang.String.instancehelper_charAt(nodeText, 0) == '#'))
                 {
-                    for (int i = 0; (i < Equation.__constant_names.Length); i++)
+                    for (int i = 0; (i < net.obteren.util.macro.MacroEvaluator.ERROR_STRINGS.Length); i++)
                     {
-                        if (java.lang.String.instancehelper_equals(nodeText, Equation.__constant_names[i]))
+                        if (java.lang.String.instancehelper_equals(nodeText, net.obteren.util.macro.MacroEvaluator.ERROR_STRINGS[i]))
                         {
                             return nodeText;
                         }

@@ -48,6 +48,13 @@ namespace net.obteren.util.datetime
 
 		private static LocalDate mar01_1900;
 
+		/// <summary>
+		/// Empty static hook: calling it runs the static initializer.
+		/// </summary>
+		public static void bduc()
+		{
+		}
+
 		public static IxriZa parse(object datetime)
 		{
 			object o = IxriZa.tryParse(datetime);

@@ -30,7 +30,7 @@ namespace net.obteren.util.macro
 		/// </summary>
 		public static java.util.Map opsMap;
 
-		private static readonly string[] ERROR_STRINGS = { "#N/A", "#VALUE!", "#NUM!", "#DIV/0!", "#NAME?", "#REF!", "#NULL!" };
+		internal static readonly string[] ERROR_STRINGS = { "#N/A", "#VALUE!", "#NUM!", "#DIV/0!", "#NAME?", "#REF!", "#NULL!" };
 
 		private static net.obteren.env.Logger log;
 

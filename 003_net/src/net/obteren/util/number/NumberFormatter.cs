@@ -543,6 +543,10 @@ namespace net.obteren.util.number
 		[global::System.Serializable]
 		internal sealed partial class PatternCache : global::java.util.LinkedHashMap
 		{
+			internal PatternCache(int initialCapacity, float loadFactor, bool accessOrder) : base(initialCapacity, loadFactor, accessOrder)
+			{
+			}
+
 			public override bool removeEldestEntry(global::java.util.Map.Entry eldest) {
 				// Caps the cache at 64 entries; the least recently used entry is evicted first.
 				return size() > 64;

@@ -525,6 +525,10 @@ namespace net.obteren.util.number
 		internal sealed class dlm :
 			global::java.util.LinkedHashMap
 		{
+			internal dlm(int initialCapacity, float loadFactor, bool accessOrder) : base(initialCapacity, loadFactor, accessOrder)
+			{
+			}
+
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(39)]
 			public override global::System.Boolean removeEldestEntry(global::java.util.Map.Entry entry)

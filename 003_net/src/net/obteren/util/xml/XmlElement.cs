@@ -787,7 +787,7 @@ namespace net.obteren.util.xml
 			// Holds one child iterator per open level. The top of the stack is the level currently
 			// being walked.
 			[Signature("Ljava/util/Stack<Ljava/util/Iterator;>;")]
-			private Stack stack;
+			private java.util.Stack stack;
 
 			[ModifiersAttribute(Modifiers.Final | Modifiers.Synthetic)]
 			internal XmlElement outer;
@@ -839,7 +839,7 @@ namespace net.obteren.util.xml
 			public Iterator(XmlElement outer, XmlElement root)
 			{
 				this.outer = outer;
-				this.stack = new Stack();
+				this.stack = new java.util.Stack();
 				this.stack.push(root.getChildren().iterator());
 			}
 

@@ -40,7 +40,7 @@ namespace net.obteren.util.macro.tokens
         [LineNumberTable(new byte[] { 34, 104, 108, 104, 108, 104, 108 })]
         [MethodImpl(MethodImplOptions.NoInlining)]
         [Throws(new string[] { "net.obteren.env.EquationException" })]
-        public static string getStringToken(net.obteren.util.macro.Token tok, net.obteren.datasource.DataSourceNode topNode, net.obteren.datasource.DataSourceNode[] nodeStack, java.util.Locale locale)
+        public static string getStringToken(net.obteren.util.macro.tokens.Token tok, net.obteren.datasource.DataSourceNode topNode, net.obteren.datasource.DataSourceNode[] nodeStack, java.util.Locale locale)
         {
             if (tok is net.obteren.util.macro.tokens.LongToken)
                 return ((net.obteren.util.macro.tokens.LongToken) tok).stringVal;
@@ -67,7 +67,7 @@ namespace net.obteren.util.macro.tokens
                 int num = 1;
                 throw new net.obteren.env.EquationException(obj, num);
             }
-            net.obteren.util.macro.Token obj1 = getToken(0);
+            net.obteren.util.macro.tokens.Token obj1 = getToken(0);
             // Asks the token for its text form so numeric literals keep their original spelling.
             obj1.setUseStringVal(true);
             string obj2 = getStringToken(obj1, topNode, nodeStack, locale);
@@ -86,7 +86,7 @@ namespace net.obteren.util.macro.tokens
             int num1 = 1;
             if (tokens.size() > 2)
             {
-                net.obteren.util.macro.Token obj3 = getToken(2);
+                net.obteren.util.macro.tokens.Token obj3 = getToken(2);
                 obj3.setUseStringVal(true);
                 object obj4;
                 if (!((obj4 = obj3.evalScalar(topNode, nodeStack, locale, reportProperties)) is java.lang.Number))

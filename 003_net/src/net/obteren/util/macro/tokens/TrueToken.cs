@@ -43,7 +43,7 @@ namespace net.obteren.util.macro.tokens
 		[LineNumberTable(28)]
 		internal override object evalIn(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
 		{
-			return Boolean.TRUE;
+			return java.lang.Boolean.TRUE;
 		}
 
 		[HideFromJava]
