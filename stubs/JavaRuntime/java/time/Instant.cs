@@ -53,12 +53,12 @@ namespace java.time
 			throw Temporals.unable("Instant", temporal);
 		}
 
-		internal long getEpochSecond()
+		public long getEpochSecond()
 		{
 			return seconds;
 		}
 
-		internal int getNano()
+		public int getNano()
 		{
 			return nanos;
 		}

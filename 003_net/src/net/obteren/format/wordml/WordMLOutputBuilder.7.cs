@@ -1,25 +1,15 @@
 using System;
-using net.obteren.Mappings;
 using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.util.xml;
 using net.obteren.document;
 using System.Collections.Generic;
 using net.obteren.document.element;
-using net.obteren.document.element.complex;
 using net.obteren.document.element.content_control;
 using net.obteren.document.element.excel;
 using net.obteren.document.element.@field;
 using net.obteren.document.element.table;
 using net.obteren.document.element.word;
-using net.obteren.document.element.note;
-using net.obteren.document.element.resource;
-using net.obteren.document.element.shape;
-using net.obteren.document.expr;
-using net.obteren.document.query;
-using net.obteren.document.report;
-using net.obteren.document.service;
-using net.obteren.format.@base;
 using net.obteren.util;
 
 namespace net.obteren.format.wordml
@@ -82,7 +72,7 @@ namespace net.obteren.format.wordml
 			buildStyleCellWidth(props, style2, elem.getProps(), false);
 			string elemName = "w:vMerge";
             if (elem.isHorzMerged())
-                props.addElement("w:gridSpan").addAttribute("w:val", Convert.ToString(elem.getNumHorzMerge()));
+                props.addElement("w:gridSpan").addAttribute("w:val", global::System.Convert.ToString(elem.getNumHorzMerge()));
 
             // "restart" marks the top cell of a vertical merge and "continue" marks the cells
             // below it. A cell that is neither gets no vMerge.
@@ -425,7 +415,7 @@ namespace net.obteren.format.wordml
             // also returns early, so nothing is pushed or saved for it.
             if (xmlWsp != null && textBox.hasFirstInChainId())
             {
-                xmlWsp.addElement("wps:linkedTxbx").addAttribute("id", Convert.ToString(textBox.getFirstInChainId())).addAttribute("seq", Convert.ToString(textBox.getSequence()));
+                xmlWsp.addElement("wps:linkedTxbx").addAttribute("id", global::System.Convert.ToString(textBox.getFirstInChainId())).addAttribute("seq", global::System.Convert.ToString(textBox.getSequence()));
                 return ;
             }
 
@@ -469,7 +459,7 @@ namespace net.obteren.format.wordml
             {
                 relem = shapeElem.addElement("wps:txbx");
                 if (textBox.has_Id())
-                    relem.addAttribute("id", Convert.ToString(textBox.get_Id()));
+                    relem.addAttribute("id", global::System.Convert.ToString(textBox.get_Id()));
             }
             else
             {

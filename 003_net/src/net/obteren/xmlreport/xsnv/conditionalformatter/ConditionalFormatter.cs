@@ -8,7 +8,7 @@ using ElementText = net.obteren.document.element.ElementText;
 using Logger = net.obteren.env.Logger;
 using StringBuilder = java.lang.StringBuilder;
 using String = java.lang.String;
-using ObterenMacroState = net.obteren.util.macro.ObterenMacroState;
+using ObterenMacroState = net.obteren.xmlreport.ObterenMacroState;
 
 
 namespace net.obteren.xmlreport.xsnv.conditionalformatter
