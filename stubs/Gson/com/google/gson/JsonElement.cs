@@ -13,7 +13,30 @@ namespace com.google.gson
 
 		internal static JsonElement of(global::Newtonsoft.Json.Linq.JToken token)
 		{
+			if (token is global::Newtonsoft.Json.Linq.JArray array)
+			{
+				return new JsonArray(array);
+			}
 			return token is global::Newtonsoft.Json.Linq.JObject obj ? new JsonObject(obj) : new JsonElement(token);
+		}
+
+		public virtual JsonArray getAsJsonArray()
+		{
+			if (this is JsonArray array)
+			{
+				return array;
+			}
+			throw new java.lang.IllegalStateException("Not a JSON Array: " + toString());
+		}
+
+		// A primitive's value as text (a string without its quotes, a number or boolean as written).
+		public virtual string getAsString()
+		{
+			if (token is global::Newtonsoft.Json.Linq.JValue value && value.Type != global::Newtonsoft.Json.Linq.JTokenType.Null)
+			{
+				return value.Type == global::Newtonsoft.Json.Linq.JTokenType.String ? (string)value.Value : value.ToString(global::Newtonsoft.Json.Formatting.None);
+			}
+			throw new java.lang.IllegalStateException("Not a JSON primitive: " + toString());
 		}
 
 		public virtual JsonObject getAsJsonObject()
