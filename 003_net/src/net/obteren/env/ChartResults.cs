@@ -66,7 +66,7 @@ namespace net.obteren.env
     }
 
     [Throws(new string[] {"java.io.IOException", "net.obteren.env.DataSourceException", "net.obteren.format.TemplateParseException"})]
-    public virtual InputStream renderChart(IChartMLCarrier chartml, int width, int height, Locale locale, Theme theme, int dpi, int bitmapFormat)
+    public virtual InputStream renderChart(net.obteren.chart.chartml.IChartMLCarrier chartml, int width, int height, Locale locale, Theme theme, int dpi, int bitmapFormat)
     {
       // A null here means setData was skipped, so the failure is logged as fatal before it is
       // thrown.
@@ -84,7 +84,7 @@ namespace net.obteren.env
     }
 
     [Throws(new string[] {"java.io.IOException", "net.obteren.env.DataSourceException", "net.obteren.format.TemplateParseException"})]
-    public virtual InputStream renderChart(IChartMLCarrier chartml, int width, int height, Locale locale, Theme theme, int bitmapFormat)
+    public virtual InputStream renderChart(net.obteren.chart.chartml.IChartMLCarrier chartml, int width, int height, Locale locale, Theme theme, int bitmapFormat)
     {
       if (this.data == null)
       {

@@ -249,6 +249,21 @@ public sealed partial class PrinterDocument : Object {
         {
             PrintPage(sender, e);
         }
+
+        /// <summary>
+        /// Draws the current page of the PDF over the whole sheet (the graphics origin sits at the
+        /// printer's hard margins, so the sheet starts that far up and left) and moves to the next
+        /// page; more pages follow while the PDF has one.
+        /// </summary>
+        private void PrintPage(Object sender, System.Drawing.Printing.PrintPageEventArgs e)
+        {
+            System.Drawing.Rectangle sheet = e.PageBounds;
+            double left = -e.PageSettings.HardMarginX;
+            double top = -e.PageSettings.HardMarginY;
+            pdfdraw.DrawInRect(pageitr.Current(), e.Graphics, new pdftron.PDF.Rect(left, top, left + sheet.Width, top + sheet.Height));
+            pageitr.Next();
+            e.HasMorePages = pageitr.HasNext();
+        }
     }
 
     private class QueryPageSettingsMethod
