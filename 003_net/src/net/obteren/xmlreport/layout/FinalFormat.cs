@@ -89,9 +89,6 @@ namespace net.obteren.xmlreport.layout
 		/// </summary>
 		private java.util.HashMap numbersBefore = new java.util.HashMap();
 
-		/// <summary>The pages the licence allows in a report (0 for any number, -1 until asked).</summary>
-		private int maxPages = -1;
-
 		/// <summary>true for the layout of the report written, false for one that only measures</summary>
 		private bool complete;
 
@@ -486,7 +483,6 @@ namespace net.obteren.xmlreport.layout
 			sectionHandler.processSection(it, storyDoc, sect, absPosHandler, miscHandler, pageStart);
 			if (header.getNumPages() != pages)
 			{
-				checkPageLimit();
 				pageStart = topIndex(it);
 			}
 			storyOn = storyDoc;
@@ -714,32 +710,10 @@ namespace net.obteren.xmlreport.layout
 			return storyDoc.isColumnable() && storyDoc.sectOn.getColumns().isColumns() && storyDoc.stateOn.colOn < storyDoc.sectOn.getColumns().getNumColumns() - 1;
 		}
 
-		/// <summary>The document gets one more page, as far as its licence allows.</summary>
+		/// <summary>The document gets one more page.</summary>
 		private void addPage()
 		{
 			header.setNumPages(header.getNumPages() + 1);
-			checkPageLimit();
-		}
-
-		/// <summary>
-		/// A report has no more pages than its licence allows (0 allows any number): the layout
-		/// of the report stops at the first page past that.
-		/// </summary>
-		private void checkPageLimit()
-		{
-			// A layout that only measures (a copy) is not the report written.
-			if (proc == null || !complete)
-			{
-				return;
-			}
-			if (maxPages < 0)
-			{
-				maxPages = proc.getMaxReportPages();
-			}
-			if (maxPages > 0 && header.getNumPages() > maxPages)
-			{
-				throw new OutputLimitationException(2, "The license allows " + maxPages + " pages in a report; this report has more.");
-			}
 		}
 
 		/// <summary>The main text goes on at the top of the next page, with element next of the main body.</summary>
