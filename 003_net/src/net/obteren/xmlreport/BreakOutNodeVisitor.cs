@@ -14,13 +14,11 @@ namespace net.obteren.xmlreport
 	using Document = net.obteren.document.Document;
 	using IElementBody = net.obteren.document.IElementBody;
 	using ListBody = net.obteren.document.ListBody;
-	using Prop = net.obteren.document.Prop;
 	using RgbProperty = net.obteren.document.RgbProperty;
 	using DataSourceException = net.obteren.env.DataSourceException;
 	using Logger = net.obteren.env.Logger;
 	using SystemWrapper = net.obteren.env.SystemWrapper;
 	using TRAP = net.obteren.env.TRAP;
-	using Constants = net.obteren.document.element.Constants;
 	using Element = net.obteren.document.element.Element;
 	using ElementChar = net.obteren.document.element.ElementChar;
 	using ElementChart = net.obteren.document.element.ElementChart;
@@ -41,7 +39,6 @@ namespace net.obteren.xmlreport
 	using EdgeProperty = net.obteren.document.element.drawing.EdgeProperty;
 	using HorzPositionRelativeProperty = net.obteren.document.element.drawing.HorzPositionRelativeProperty;
 	using VertPositionRelativeProperty = net.obteren.document.element.drawing.VertPositionRelativeProperty;
-	using ElementExpr = net.obteren.document.element.excel.ElementExpr;
 	using ElementTable = net.obteren.document.element.table.ElementTable;
 	using ElementCell = net.obteren.document.element.table.ElementCell;
 	using ElementAlternateContent = net.obteren.document.element.word.ElementAlternateContent;
@@ -58,7 +55,6 @@ namespace net.obteren.xmlreport
 	using OutTag = net.obteren.tags.OutTag;
 	using SetTag = net.obteren.tags.SetTag;
 	using TagException = net.obteren.tags.TagException;
-	using TagProperties = net.obteren.tags.TagProperties;
 	using XmlParser = net.obteren.util.XmlParser;
 	using StringUtils = net.obteren.util.StringUtils;
 	using TableForEachExpansionHandlerException = net.obteren.report.data.exception.TableForEachExpansionHandlerException;
@@ -196,11 +192,11 @@ namespace net.obteren.xmlreport
 			for (int ind = 0; ind < TheBody.size(); ind++)
 			{
 				Element elem = (Element) TheBody.get(ind);
-				if (elem.getType() == Constants.ELEMENT_TEXTBOX)
+				if (elem.getType() == Element.TYPE_TEXTBOX)
 				{
 					textboxinds.Add(ind);
 				}
-				else if (elem.getType() == Constants.ELEMENT_SECTION)
+				else if (elem.getType() == Element.TYPE_SECTION)
 				{
 					// They can span sections so process up to the section
 					rearrange(textboxinds, TheBody);
@@ -444,7 +440,7 @@ namespace net.obteren.xmlreport
 							{
 								if (tag.StartsWith("<wr:"))
 								{
-									throw new TagException(TagException.ERROR_INVALID_OBTEREN_TAG, "not a obteren tag: " + tag, (BaseTag) null);
+									throw new TagException(TagException.UNKNOWN_TAG, "not a obteren tag: " + tag, (BaseTag) null);
 								}
 								// Not a tag, so the rewritten quotes and entities are undone.
 								// startInd has already moved past this text through the finally
@@ -461,7 +457,7 @@ namespace net.obteren.xmlreport
 					}
 					catch (java.util.NoSuchElementException ex)
 					{
-						throw new TagException(TagException.ERROR_GENERIC_ERROR, "NoSuchElementException " + ex.Message + ", tag = " + tag, (BaseTag) null);
+						throw new TagException(TagException.WRONG_ATTRIBUTES, "NoSuchElementException " + ex.Message + ", tag = " + tag, (BaseTag) null);
 					}
 					catch (java.io.UnsupportedEncodingException ex)
 					{
@@ -477,7 +473,7 @@ namespace net.obteren.xmlreport
 					if (btag is ChartTag)
 					{
 						// Chart tags must be charts, not text tags
-						throw new TagException(TagException.ERROR_GENERIC_ERROR, "Chart tags must be charts, not text tags. Convert in the designer" + tag, btag);
+						throw new TagException(TagException.ILLEGAL_LOCATION, "Chart tags must be charts, not text tags. Convert in the designer" + tag, btag);
 					}
 
 					// The attribute match is case-sensitive; only the exact string "BITMAP" takes
@@ -499,11 +495,11 @@ namespace net.obteren.xmlreport
 						}
 						catch (DataSourceException ex)
 						{
-							throw new TagException(TagException.ERROR_IMAGE_LOAD, "ElementPict ctor " + ex.Message + ", tag = " + tag, btag, ex);
+							throw new TagException(TagException.BAD_BITMAP, "ElementPict ctor " + ex.Message + ", tag = " + tag, btag, ex);
 						}
 						catch (java.io.IOException ex)
 						{
-							throw new TagException(TagException.ERROR_IMAGE_LOAD, "ElementPict ctor " + ex.Message + ", tag = " + tag, btag, ex);
+							throw new TagException(TagException.BAD_BITMAP, "ElementPict ctor " + ex.Message + ", tag = " + tag, btag, ex);
 						}
 						btag.setData(epict);
 						btag.reduceToObjectAttributes();
@@ -554,12 +550,12 @@ namespace net.obteren.xmlreport
 				{
 					// some template bug (since they put in bad tags)
 					TRAP.trap();
-					throw new TagException(TagException.ERROR_MISSING_END_FOREACH, this.nestLevel, (BaseTag) null);
+					throw new TagException(TagException.MISSING_END_FOREACH, this.nestLevel, (BaseTag) null);
 				}
 
 			    // The error code follows the kind of open tag; any kind that is not if, link or
 			    // forEach is reported as a missing end-switch.
-			    int code = !(tagOn is IfTag) ? (!(tagOn is LinkTag) ? (!(tagOn is ForEachTag) ? TagException.ERROR_MISSING_END_SWITCH : TagException.ERROR_MISSING_END_FOREACH) : TagException.ERROR_MISSING_END_LINK) : TagException.ERROR_MISSING_END_IF;
+			    int code = !(tagOn is IfTag) ? (!(tagOn is LinkTag) ? (!(tagOn is ForEachTag) ? TagException.MISSING_END_SWITCH : TagException.MISSING_END_FOREACH) : TagException.MISSING_END_LINK) : TagException.MISSING_END_IF;
 			    throw new TagException(code, this.nestLevel, tagOn);
 			}
 
@@ -684,21 +680,21 @@ namespace net.obteren.xmlreport
 
 			switch (tag.getXmlType())
 			{
-				case TagProperties.TAG_CHART:
+				case BaseTag.CHART:
 					if (!this.haveCharting)
 					{
 						throw new java.lang.IllegalArgumentException("There is no charting engine loaded - cannot use chart tags");
 					}
 					break;
 
-				case TagProperties.TAG_FOREACH:
-				case TagProperties.TAG_IF:
-				case TagProperties.TAG_SWITCH:
-				case TagProperties.TAG_LINK:
-				case TagProperties.TAG_TABLE:
-				case TagProperties.TAG_IMPORTCELL:
-				case TagProperties.TAG_IMPORTROW:
-				case TagProperties.TAG_IMPORT:
+				case BaseTag.FOREACH:
+				case BaseTag.IF:
+				case BaseTag.SWITCH:
+				case BaseTag.LINK:
+				case BaseTag.REPEAT:
+				case BaseTag.COLUMNEXPAND:
+				case BaseTag.ROWEXPAND:
+				case BaseTag.DRILL_DOWN:
 					// Each opening tag gets the next level and is filed under it, so the matching
 					// end tag can find it by the current level.
 					++this.nestLevel;
@@ -706,15 +702,15 @@ namespace net.obteren.xmlreport
 					this.levelObjects[this.nestLevel] = tag;
 					break;
 
-				case TagProperties.TAG_ELSEIF:
+				case BaseTag.ELSE:
 					{
 					tag.setLevel(this.nestLevel);
 					BaseTag linedWith = (BaseTag) this.levelObjects[this.nestLevel];
 					// Without tag processor 2, an elseif must sit directly inside an if. A null
 					// opener is always rejected.
-					if (linedWith == null || linedWith.getXmlType() != TagProperties.TAG_IF && !this.proc.isTagProcessor2Enabled())
+					if (linedWith == null || linedWith.getXmlType() != BaseTag.IF && !this.proc.isTagProcessor2Enabled())
 					{
-						throw new TagException(TagException.ERROR_ELSE_WITHOUT_IF, "", tag);
+						throw new TagException(TagException.UNEXPECTED_ELSE, "", tag);
 					}
 					// no point in moving this into the first if (handling tag errors) as with the !exception it won't exist in the document
 					if (linedWith.containsAttribute("enabled"))
@@ -722,13 +718,13 @@ namespace net.obteren.xmlreport
 					break;
 					}
 
-				case TagProperties.TAG_DEFAULTCASE:
+				case BaseTag.CASE:
 					{
 					tag.setLevel(this.nestLevel);
 					BaseTag linedWith = (BaseTag) this.levelObjects[this.nestLevel];
-					if (linedWith == null || linedWith.getXmlType() != TagProperties.TAG_SWITCH)
+					if (linedWith == null || linedWith.getXmlType() != BaseTag.SWITCH)
 					{
-						throw new TagException(TagException.ERROR_MISSING_SWITCH, "", tag);
+						throw new TagException(TagException.UNEXPECTED_CASE, "", tag);
 					}
 					// no point in moving this into the first if (handling tag errors) as with the !exception it won't exist in the document
 					if (linedWith.containsAttribute("enabled"))
@@ -736,20 +732,20 @@ namespace net.obteren.xmlreport
 					break;
 					}
 
-				case TagProperties.TAG_ENDFOREACH:
-				case TagProperties.TAG_ENDIF:
-				case TagProperties.TAG_ENDSWITCH:
-				case TagProperties.TAG_ENDLINK:
-				case TagProperties.TAG_ENDTABLE:
-				case TagProperties.TAG_ENDIMPORTCELL:
-				case TagProperties.TAG_ENDIMPORTROW:
-				case TagProperties.TAG_ENDIMPORT:
+				case BaseTag.END_FOREACH:
+				case BaseTag.END_IF:
+				case BaseTag.END_SWITCH:
+				case BaseTag.END_LINK:
+				case BaseTag.END_REPEAT:
+				case BaseTag.END_COLUMNEXPAND:
+				case BaseTag.END_ROWEXPAND:
+				case BaseTag.END_DRILL_DOWN:
 					{
 					tag.setLevel(this.nestLevel);
 					BaseTag linedWith = (BaseTag) this.levelObjects[this.nestLevel];
 					if (linedWith == null)
 					{
-						int i = tag is EndIfTag ? TagException.ERROR_MISSING_START_IF : tag is EndLinkTag ? TagException.ERROR_MISSING_START_LINK : tag is EndForEachTag ? TagException.ERROR_MISSING_START_FOREACH : TagException.ERROR_MISSING_START_SWITCH;
+						int i = tag is EndIfTag ? TagException.UNEXPECTED_END_IF : tag is EndLinkTag ? TagException.UNEXPECTED_END_LINK : tag is EndForEachTag ? TagException.UNEXPECTED_END_FOREACH : TagException.UNEXPECTED_END_SWITCH;
 						throw new TagException(i, nestLevel + 1, tag);
 					}
 
@@ -757,41 +753,41 @@ namespace net.obteren.xmlreport
 					// is that within for-each and if/switch must be seperately nested. no overlap allowed.
 					switch (linedWith.getXmlType())
 					{
-						case TagProperties.TAG_FOREACH:
-							if (tag.getXmlType() != TagProperties.TAG_ENDFOREACH && !proc.isTagProcessor2Enabled())
-								throw new TagException(TagException.ERROR_MISSING_START_FOREACH, "Expected end-forEach", linedWith);
+						case BaseTag.FOREACH:
+							if (tag.getXmlType() != BaseTag.END_FOREACH && !proc.isTagProcessor2Enabled())
+								throw new TagException(TagException.UNEXPECTED_END_FOREACH, "Expected end-forEach", linedWith);
 							break;
-						case TagProperties.TAG_TABLE:
-							if (tag.getXmlType() != TagProperties.TAG_ENDTABLE && !proc.isTagProcessor2Enabled())
-								throw new TagException(TagException.ERROR_MISSING_START_FOREACH, "Expected end-repeat", linedWith);
-							break;
-
-						case TagProperties.TAG_IMPORTROW:
-							if (tag.getXmlType() != TagProperties.TAG_ENDIMPORTROW && !proc.isTagProcessor2Enabled())
-								throw new TagException(TagException.ERROR_MISSING_START_FOREACH, "Expected end-rowExpand", linedWith);
-							break;
-						case TagProperties.TAG_IMPORTCELL:
-							if (tag.getXmlType() != TagProperties.TAG_ENDIMPORTCELL && !proc.isTagProcessor2Enabled())
-								throw new TagException(TagException.ERROR_MISSING_START_FOREACH, "Expected end-columnExpand", linedWith);
-							break;
-						case TagProperties.TAG_IF:
-							if (tag.getXmlType() != TagProperties.TAG_ENDIF && !proc.isTagProcessor2Enabled())
-								throw new TagException(TagException.ERROR_MISSING_START_IF, "Expected end-if", linedWith);
+						case BaseTag.REPEAT:
+							if (tag.getXmlType() != BaseTag.END_REPEAT && !proc.isTagProcessor2Enabled())
+								throw new TagException(TagException.UNEXPECTED_END_FOREACH, "Expected end-repeat", linedWith);
 							break;
 
-						case TagProperties.TAG_LINK:
-							if (tag.getXmlType() != TagProperties.TAG_ENDLINK)
-								throw new TagException(TagException.ERROR_MISSING_START_LINK, "Expected end-link", linedWith);
+						case BaseTag.ROWEXPAND:
+							if (tag.getXmlType() != BaseTag.END_ROWEXPAND && !proc.isTagProcessor2Enabled())
+								throw new TagException(TagException.UNEXPECTED_END_FOREACH, "Expected end-rowExpand", linedWith);
+							break;
+						case BaseTag.COLUMNEXPAND:
+							if (tag.getXmlType() != BaseTag.END_COLUMNEXPAND && !proc.isTagProcessor2Enabled())
+								throw new TagException(TagException.UNEXPECTED_END_FOREACH, "Expected end-columnExpand", linedWith);
+							break;
+						case BaseTag.IF:
+							if (tag.getXmlType() != BaseTag.END_IF && !proc.isTagProcessor2Enabled())
+								throw new TagException(TagException.UNEXPECTED_END_IF, "Expected end-if", linedWith);
 							break;
 
-						case TagProperties.TAG_SWITCH:
-							if (tag.getXmlType() != TagProperties.TAG_ENDSWITCH)
-								throw new TagException(TagException.ERROR_MISSING_START_SWITCH, "Expected end-switch", linedWith);
+						case BaseTag.LINK:
+							if (tag.getXmlType() != BaseTag.END_LINK)
+								throw new TagException(TagException.UNEXPECTED_END_LINK, "Expected end-link", linedWith);
 							break;
 
-						case TagProperties.TAG_IMPORT:
-							if (tag.getXmlType() != TagProperties.TAG_ENDIMPORT)
-								throw new TagException(TagException.ERROR_MISSING_START_LINK, "Expected end-drillDown", linedWith);
+						case BaseTag.SWITCH:
+							if (tag.getXmlType() != BaseTag.END_SWITCH)
+								throw new TagException(TagException.UNEXPECTED_END_SWITCH, "Expected end-switch", linedWith);
+							break;
+
+						case BaseTag.DRILL_DOWN:
+							if (tag.getXmlType() != BaseTag.END_DRILL_DOWN)
+								throw new TagException(TagException.UNEXPECTED_END_LINK, "Expected end-drillDown", linedWith);
 							break;
 					}
 					// The level is closed before the end tag inherits "enabled", so an end tag is
@@ -898,7 +894,7 @@ namespace net.obteren.xmlreport
 					// we have to adjust the relative if moved
 					if (this.srcDoc.getHeader().isPowerPointTemplate())
 					{
-						ElementCell tabCell = (ElementCell) var.getParentOfType(Constants.ELEMENT_TABLECELL);
+						ElementCell tabCell = (ElementCell) var.getParentOfType(Element.TYPE_CELL);
 						if (tabCell != null)
 						{
 							// adjust so varParent is the point of reference
@@ -909,30 +905,30 @@ namespace net.obteren.xmlreport
 								left += ((java.lang.Integer) et.getProps().getGridCols().get(colInd)).intValue();
 							}
 						    pictOn.getPositionHorizontalRelative();
-							pictOn.positionHorizontalRelative = new HorzPositionRelativeProperty(HorzPositionRelativeProperty.COLUMN);
+							pictOn.positionHorizontalRelative = new HorzPositionRelativeProperty(HorzPositionRelativeProperty.POSITION_HORZ_COLUMN);
 							pictOn.left = java.lang.Integer.valueOf(pictOn.left.intValue() - left);
 						    pictOn.getPositionVerticalRelative();
-							pictOn.positionVerticalRelative = new VertPositionRelativeProperty(VertPositionRelativeProperty.TABLE);
+							pictOn.positionVerticalRelative = new VertPositionRelativeProperty(VertPositionRelativeProperty.POSITION_CELL);
 							pictOn.top = java.lang.Integer.valueOf(pictOn.top.intValue() - et.getTop());
 						}
 						else
 						{
-							ElementTextbox tabBox = (ElementTextbox) var.getParentOfType(Constants.ELEMENT_TEXTBOX);
+							ElementTextbox tabBox = (ElementTextbox) var.getParentOfType(Element.TYPE_TEXTBOX);
 						    if (tabBox != null)
 						    {
 						        // adjust so varParent is the point of reference
 						        HorzPositionRelativeProperty fromProp = pictOn.getPositionHorizontalRelative();
 						        // Inside a text box, only character-relative and line-relative
 						        // positions are re-based onto the box's left and top edges.
-						        if (fromProp != null && fromProp.getValue() == HorzPositionRelativeProperty.CHARACTER)
+						        if (fromProp != null && fromProp.getValue() == HorzPositionRelativeProperty.POSITION_HORZ_CHAR)
 						        {
-						            pictOn.positionHorizontalRelative = new HorzPositionRelativeProperty(HorzPositionRelativeProperty.PAGE);
+						            pictOn.positionHorizontalRelative = new HorzPositionRelativeProperty(HorzPositionRelativeProperty.POSITION_PAGE);
 						            pictOn.left = java.lang.Integer.valueOf(pictOn.left.intValue() - tabBox.left.intValue());
 						        }
 						        VertPositionRelativeProperty prop = pictOn.getPositionVerticalRelative();
-						        if (prop != null && prop.getValue() == VertPositionRelativeProperty.LINE)
+						        if (prop != null && prop.getValue() == VertPositionRelativeProperty.POSITION_VERT_LINE)
                                 {
-                                    pictOn.positionVerticalRelative = new VertPositionRelativeProperty(VertPositionRelativeProperty.PARAGRAPH);
+                                    pictOn.positionVerticalRelative = new VertPositionRelativeProperty(VertPositionRelativeProperty.POSITION_VERT_PARAGRAPH);
                                     pictOn.top = java.lang.Integer.valueOf(pictOn.top.intValue() - tabBox.top.intValue());
                                 }
 						    }
@@ -949,7 +945,7 @@ namespace net.obteren.xmlreport
 				{
 					// Every anchored picture must find a var tag with the same name among those
 					// gathered so far. Otherwise the build fails.
-					throw new TagException(TagException.ERROR_INVALID_ANCHOR, "Chart tag with anchor=" + varAnchor, tagOn);
+					throw new TagException(TagException.ANCHOR_NOT_FOUND, "Chart tag with anchor=" + varAnchor, tagOn);
 				}
 			}
 		}
@@ -1051,13 +1047,13 @@ namespace net.obteren.xmlreport
 			if (func == null)
 			{
 			    String s = "function tag is missing required 'function' attribute. Tag: " + text;
-				throw new TagException(TagException.ERROR_GENERIC_ERROR, s, (BaseTag) null);
+				throw new TagException(TagException.WRONG_ATTRIBUTES, s, (BaseTag) null);
 			}
 			func = func.ToUpper();
 			if (!this.functionTypes.contains(func))
 			{
 			    String s = "function tag has invalid function '" + func + "'. Allowed values: " + functionTypes;
-				throw new TagException(TagException.ERROR_GENERIC_ERROR, s, (BaseTag) null);
+				throw new TagException(TagException.WRONG_ATTRIBUTES, s, (BaseTag) null);
 			}
 			String sel = (String) attribs.get("select");
 			if (sel == null)
@@ -1154,7 +1150,7 @@ namespace net.obteren.xmlreport
 		                // them gives that many breaks.
 		                while (str.Length > 0 && str[0] == '\n')
 		                {
-		                    destBody.add(new ElementEoln(ElementEoln.SOFT_EOLN));
+		                    destBody.add(new ElementEoln(1));
 		                    str = str.Substring(1);
 		                }
 		            }
@@ -1180,7 +1176,7 @@ namespace net.obteren.xmlreport
 		    // The highlight copies the current character formatting where there is one, and the
 		    // original is added again after the text so the highlight does not run on.
 		    ElementChar highlightCharEC = origEC != null ? new ElementChar(origEC) : new ElementChar(destDoc.getHeader());
-			highlightCharEC.setHighlight(new RgbProperty("yellow", RgbProperty.TYPE_COLOR));
+			highlightCharEC.setHighlight(new RgbProperty("yellow", RgbProperty.HIGHLIGHT_MAP));
 			destBody.add(highlightCharEC);
 			destBody.add(new ElementText(text));
             // reset the original char
@@ -1193,8 +1189,8 @@ namespace net.obteren.xmlreport
 		{
 			switch (elem.getType())
 			{
-				case Constants.ELEMENT_CHAR:
-				case Constants.ELEMENT_PARA:
+				case Element.TYPE_CHAR:
+				case Element.TYPE_PARA:
 					break;
 
 				// A formula held back from a cell is added to the paragraph text before any
@@ -1235,7 +1231,7 @@ namespace net.obteren.xmlreport
 			}
 			switch (elem.getType())
 			{
-				case Constants.ELEMENT_HEADER:
+				case Element.TYPE_HEADER:
 				{
 					ElementHeader head = (ElementHeader) elem;
 					this.sectOn.getHeader(head.getHeaderInd()).assignMeta(head.getHeader());
@@ -1244,7 +1240,7 @@ namespace net.obteren.xmlreport
 					return li;
 				}
 
-				case Constants.ELEMENT_TEXT:
+				case Element.TYPE_TEXT:
 				{
 					ElementText text = (ElementText) elem;
 					// Outside a tag field, text goes into the buffer. Inside one, the field's own
@@ -1261,11 +1257,11 @@ namespace net.obteren.xmlreport
 					}
 					return li;
 				}
-				case Constants.ELEMENT_FIELD:
+				case Element.TYPE_FIELD:
 					if (!(elem is ElementFieldTag))
 					{
 					    processPara(li.getElemBody());
-						destBody.add(elem.duplicate(Prop.DUP_DEEP, 0));
+						destBody.add(elem.duplicate(Element.COPY_MODE_DEEP_DUPLICATE, 0));
 						return li;
 					}
 					ElementFieldTag eft = (ElementFieldTag)elem;
@@ -1331,7 +1327,7 @@ namespace net.obteren.xmlreport
 					}
 					return li;
 
-				case Constants.ELEMENT_FIELDEND:
+				case Element.TYPE_FIELD_END:
 					if (((ElementFieldEnd) elem).getField() is ElementFieldTag)
 					{
 						inFieldTag = false;
@@ -1355,9 +1351,9 @@ namespace net.obteren.xmlreport
 					destBody.add(elem);
 					return li;
 
-				case Constants.ELEMENT_TEXTBOX:
+				case Element.TYPE_TEXTBOX:
 					this.processPara(li.getElemBody());
-					ElementTextbox textbox = (ElementTextbox) elem.duplicate(Prop.DUP_DEEP, 0);
+					ElementTextbox textbox = (ElementTextbox) elem.duplicate(Element.COPY_MODE_DEEP_DUPLICATE, 0);
 					this.textboxOn = new TextboxLocation(this, textbox);
 					// The text box is registered under its id, so a box linked to it can be found
 					// in close().
@@ -1365,13 +1361,13 @@ namespace net.obteren.xmlreport
 					this.destBody.add(textbox);
 					return li;
 
-				case Constants.ELEMENT_ENDTEXTBOX:
+				case Element.TYPE_TEXTBOX_END:
 					this.processPara(li.getElemBody(li.getDepth() - 2));
 					this.destBody.add(elem);
 					textboxOn = null;
 					return li;
 
-				case Constants.ELEMENT_CONTENTCONTROLTAG:
+				case Element.TYPE_CONTENT_CONTROL_TAG:
 					if (((ElementContentControlTag)elem).getPara() != null)
 					{
 						// UDT - (user defined tag)
@@ -1404,17 +1400,12 @@ namespace net.obteren.xmlreport
 					}
 					return li;
 
-				case Constants.ELEMENT_ENDCONTENTCONTROLTAG:
-					this.processPara(li.getElemBody(li.getDepth() - 2));
-					this.destBody.add(elem.duplicate(Prop.DUP_DEEP, 0));
-					return li;
-
-				case Constants.ELEMENT_ENDCONTENTCONTROL:
+				case Element.TYPE_CONTENT_CONTROL_END:
 					this.processPara(li.getElemBody(li.getDepth() - 2));
 					this.destBody.add(elem);
 					return li;
 
-				case Constants.ELEMENT_CHAR:
+				case Element.TYPE_CHAR:
 				    var marker = paraContent.peekLastChar();
 					// A repeat of the last character formatting is dropped, except in PowerPoint,
 					// where every formatting element is kept.
@@ -1425,7 +1416,7 @@ namespace net.obteren.xmlreport
 					}
 					return li;
 
-				case Constants.ELEMENT_CHART:
+				case Element.TYPE_CHART:
 					ElementChart ec = (ElementChart) elem;
 					if (ec.getTag() != null)
 					{
@@ -1439,7 +1430,7 @@ namespace net.obteren.xmlreport
 						}
 					}
 					break;
-				case Constants.ELEMENT_SECTION:
+				case Element.TYPE_SECTION:
 				    if (this.srcDoc.getHeader().isPowerPointTemplate())
 				    {
 				        // PowerPoint anchors apply only within one slide, so the lists of
@@ -1452,32 +1443,33 @@ namespace net.obteren.xmlreport
 					this.destBody.add(this.sectOn);
 					return li;
 
-				case Constants.ELEMENT_LAYOUT:
+				// The end of a section (a slide in PowerPoint) is made by the iterator and is not
+				// copied; a slide's anchored tags are moved there.
+				case Element.TYPE_SECTION_END:
 					if (!this.srcDoc.getHeader().isPowerPointTemplate())
 					{
 						return li;
 					}
 					this.moveAnchoredTag(this.allVarTags, this.allChartsAndPictures);
 					return li;
-				case Constants.ELEMENT_WORKSHEET:
+				case Element.TYPE_WORKSHEET:
 					this.processPara(li.getElemBody());
 					this.sectOn = new ElementWorksheet((ElementWorksheet) elem, false);
 					this.destBody.add(this.sectOn);
 					return li;
 
-				case Constants.ELEMENT_TABLE:
-				case Constants.ELEMENT_TABLE_2007:
+				case Element.TYPE_TABLE:
 					this.processPara(li.getElemBody());
-					Element newTabElem = elem.duplicate(Prop.DUP_DEEP, 0);
+					Element newTabElem = elem.duplicate(Element.COPY_MODE_DEEP_DUPLICATE, 0);
 					this.destBody.add(newTabElem);
 					if (newTabElem is ElementTable)
 						this.tableOn = (ElementTable) newTabElem;
 					return li;
 
-				case Constants.ELEMENT_ENDTABLE:
+				case Element.TYPE_TABLE_END:
 					this.tableOn = null;
 					break;
-				case Constants.ELEMENT_TABLECELL:
+				case Element.TYPE_CELL:
 				{
 					if (this.srcDoc.getHeader().isExcelTemplate())
 					{
@@ -1488,7 +1480,7 @@ namespace net.obteren.xmlreport
 					}
 
 					this.processPara(li.getElemBody());
-					ElementCell cell = ((ElementCell) elem).duplicate(Prop.DUP_DEEP, 0, false);
+					ElementCell cell = ((ElementCell) elem).duplicate(Element.COPY_MODE_DEEP_DUPLICATE, 0, false);
 					// Determine if the cell is vertically merged
 				    if (cell.isFirstVertMerged())
                     {
@@ -1515,14 +1507,14 @@ namespace net.obteren.xmlreport
 						if (ind != -1 && cell.getFormula().IndexOf("\")", ind, StringComparison.Ordinal) != -1)
 						{
 							formulaText = '=' + cell.getFormula();
-							cell.setCellType(ElementExpr.CELLTYPE_BLANK);
+							cell.setCellType(5); // blank, as FormulaEvaluator marks an empty cell
 							cell.setFormula(null);
 						}
 					}
 					return li;
 				}
 
-				case Constants.ELEMENT_CELLMARK:
+				case Element.TYPE_CELL_END:
 				{
 					ElementCell cell = this.destBody.getCell();
 					// Cells whose formula or body holds tags are flagged. Excel anchors are then
@@ -1549,7 +1541,7 @@ namespace net.obteren.xmlreport
 					}
 					break;
 				}
-				case Constants.ELEMENT_PICTURE:
+				case Element.TYPE_PICT:
 				{
 					ElementPict pict = (ElementPict) elem;
 					if (pict.getTag() == null)
@@ -1578,8 +1570,8 @@ namespace net.obteren.xmlreport
 					}
 					return li;
 				}
-				case Constants.ELEMENT_ALTCONTENT:
-				    elem = elem.duplicate(Prop.DUP_DEEP, 0);
+				case Element.TYPE_ALTERNATE_CONTENT:
+				    elem = elem.duplicate(Element.COPY_MODE_DEEP_DUPLICATE, 0);
 				    this.processPara(li.getElemBody());
 					// The index saved here is where the alternate content goes in the output body,
 					// which is the slot close() replaces.
@@ -1588,12 +1580,12 @@ namespace net.obteren.xmlreport
 					this.destBody.add(elem);
 					return li;
 
-				case Constants.ELEMENT_ALTCHOICE:
-				    // The choice element closes the innermost alternate content, so tags found
+				case Element.TYPE_ALTERNATE_CONTENT_END:
+				    // The end of the alternate content closes the innermost one, so tags found
 				    // after it no longer force that fallback.
 				    this.altContStack.removeLast();
 					break;
-				case Constants.ELEMENT_PARA:
+				case Element.TYPE_PARA:
 					ElementPara ep = (ElementPara) elem;
 					int hiddenRun = 0;
 					if (removeHiddenFromTags)
@@ -1620,27 +1612,32 @@ namespace net.obteren.xmlreport
 							}
 						}
 					}
-					elem = elem.duplicate(Prop.DUP_DEEP, 0);
+					elem = elem.duplicate(Element.COPY_MODE_DEEP_DUPLICATE, 0);
 					if (hiddenRun != 0)
 					{
 					    ((ElementPara)elem).getProps().getBulletRunProps().setHidden(null);
 					}
 					break;
 
-				case Constants.ELEMENT_MARK:
+				case Element.TYPE_MARK:
 					paraContent.add((ElementMark) elem);
 					return li;
 
-				case Constants.ELEMENT_MARKEND:
+				case Element.TYPE_MARK_END:
 					paraContent.add((ElementMarkEnd) elem);
 					return li;
 
-				case Constants.ELEMENT_ENDIFPLACEHOLDER:
-				case Constants.ELEMENT_COL:
-				case Constants.ELEMENT_COLGROUP:
-				case Constants.ELEMENT_VMERGEINFO:
-				case Constants.ELEMENT_ROWDEF:
-					elem = elem.duplicate(Prop.DUP_DEEP, 0);
+				// Rows and the bodies the iterator walks into are copied without their children,
+				// which the walk adds to the copy one by one.
+				case Element.TYPE_ROW:
+				case Element.TYPE_CONTENT_CONTROL:
+				case Element.TYPE_CHOICE:
+				case Element.TYPE_FALLBACK:
+				case Element.TYPE_FOOTNOTE:
+				case Element.TYPE_FOOTNOTES_BLOCK:
+				case Element.TYPE_SHAPE:
+				case Element.TYPE_GROUP_SHAPE:
+					elem = elem.duplicate(Element.COPY_MODE_DEEP_DUPLICATE, 0);
 				    break;
 			}
 
