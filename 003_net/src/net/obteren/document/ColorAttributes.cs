@@ -87,9 +87,9 @@ namespace net.obteren.document
             // out, so this is harmless for them.
             if ((float)f != 0f)
             {
-                global::net.obteren.document.HSLColor hSLColor = new HSLColor(color);
+                global::net.obteren.document.HSLColor hSLColor = new HSLColor(color.getRgbColor());
                 hSLColor.tint((float)f);
-                color = hSLColor.getRGB();
+                color = new ColorAttributes(hSLColor.getRGBColor());
             }
             return color;
         }
@@ -100,9 +100,9 @@ namespace net.obteren.document
             // A zero amount returns the input instance unchanged.
             if ((float)f != 0f)
             {
-                global::net.obteren.document.HSLColor hSLColor = new HSLColor(color);
+                global::net.obteren.document.HSLColor hSLColor = new HSLColor(color.getRgbColor());
                 hSLColor.shade((float)f);
-                color = hSLColor.getRGB();
+                color = new ColorAttributes(hSLColor.getRGBColor());
             }
             return color;
         }

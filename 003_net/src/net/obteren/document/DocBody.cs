@@ -20,6 +20,8 @@ namespace net.obteren.document
     private ListBody listFootnotes;
     private int headerDepth;
     private bool skipNextPsuedoEnd;
+    // The section elements are added under; its headers are the header bodies.
+    private ElementSection sectionOn;
     private static readonly bool assertionsDisabled;
 
     [LineNumberTable(545)]

@@ -251,7 +251,7 @@ namespace net.obteren.document
 			{
 				// Each style is re-created with this header as its parent, and both indexes are
 				// rebuilt, so changes to a style in one header don't touch the other.
-				global::net.obteren.document.ParaStyle paraStyle = global::net.obteren.document.ParaStyle.createStyle((global::net.obteren.document.IPropParent)(global::net.obteren.document.IPropParent)this, (global::net.obteren.document.ParaStyle)iterator.next());
+				global::net.obteren.document.ParaStyle paraStyle = global::net.obteren.document.ParaStyle.createStyle(this, (global::net.obteren.document.ParaStyle)iterator.next());
 				styleMap.put((object)paraStyle.getId(), (object)paraStyle);
 				styleIndexMap.put((object)java.lang.Integer.valueOf((int)paraStyle.getNum()), (object)paraStyle);
 				continue;
@@ -533,7 +533,7 @@ namespace net.obteren.document
 				// both font sizes use defFontSize in the template's size unit.
 				if (this.styleMap.size() == 0)
 				{
-					global::net.obteren.document.ParaStyle paraStyle = global::net.obteren.document.ParaStyle.createStyle((global::net.obteren.document.IPropParent)(global::net.obteren.document.IPropParent)this, 1);
+					global::net.obteren.document.ParaStyle paraStyle = global::net.obteren.document.ParaStyle.createStyle(this, 1);
 					paraStyle.setName("Normal");
 					paraStyle.setNum((int)0);
 					paraStyle.setDefaultStyle((bool)(true));
@@ -1774,7 +1774,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 166, 177, 169, 191, 9, 106, 115, 103, 226, 61, 230, 70, 103 })]
 		public virtual string addImportStyle(global::net.obteren.document.ParaStyle style)
 		{
-			style = net.obteren.document.ParaStyle.createStyle((global::net.obteren.document.IPropParent)(global::net.obteren.document.IPropParent)this, (global::net.obteren.document.ParaStyle)style);
+			style = net.obteren.document.ParaStyle.createStyle(this, (global::net.obteren.document.ParaStyle)style);
 			int num = (bool)styleIndexMap.isEmpty() ? 1 : ((global::java.lang.Integer)styleIndexMap.lastKey()).intValue() + 1;
 			// The loop stops just short of int.MaxValue, so i + 1 cannot overflow. If every number
 			// is taken, the style keeps the number ParaStyle.createStyle gave it.
@@ -3065,6 +3065,14 @@ namespace net.obteren.document
 		private net.obteren.document.StringProperty documentProtection;
 
 		private net.obteren.document.element.ElementParaProps paraProps;
+
+		// The document's default run properties, its (first) section and, for a spreadsheet,
+		// its workbook.
+		private net.obteren.document.element.ElementChar charProps;
+
+		private net.obteren.document.element.ElementSection section;
+
+		private net.obteren.document.element.excel.ElementWorkbook workbook;
 
 		public net.obteren.document.Background background;
 

@@ -74,6 +74,17 @@ namespace net.obteren.document
 
 		private Dictionary<int, net.obteren.document.element.ElementSection> mapFootnotesSection;
 
+		// The section being walked, and the next one, whose start waits until the current
+		// section's end has been returned.
+		private net.obteren.document.element.ElementSection sectOn;
+
+		private net.obteren.document.element.ElementSection sectNext;
+
+		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+		public static void barg()
+		{
+		}
+
 		internal static bool assertionsDisabled = !ikvm.@internal.ClassLiteral<DocIterator>.Value.desiredAssertionStatus();
 
 		public DocIterator(Document doc)
@@ -258,12 +269,12 @@ namespace net.obteren.document
 				{
 					case MODE_FOOTNOTES_START:
 						ti.setSectMode(MODE_FOOTNOTES_FIRST);
-						ti.setBodyMode(TableIterator.BODY_MODE.BODY);
+						ti.setBodyMode(TableIterator.BODY_MODE.START);
 						return returnElement(new net.obteren.document.element.word.ElementFootnotesDoc());
 
 					case MODE_HEADER_START:
 						ti.setSectMode(MODE_HEADER);
-						ti.setBodyMode(TableIterator.BODY_MODE.BODY);
+						ti.setBodyMode(TableIterator.BODY_MODE.START);
 						return returnElement(new net.obteren.document.element.ElementHeader(ti.getSectInd(), sectOn.getHeader(ti.getSectInd())));
 
 					case MODE_FOOTNOTES_FIRST:
@@ -278,7 +289,7 @@ namespace net.obteren.document
 							ti.setSectInd(0);
 							pushStack(ti);
 							justAdded = true;
-							ti.setBodyMode(TableIterator.BODY_MODE.BODY);
+							ti.setBodyMode(TableIterator.BODY_MODE.START);
 							return returnElement(footnote);
 						}
 
@@ -302,13 +313,13 @@ namespace net.obteren.document
 							ti.setSectMode(MODE_FOOTNOTE);
 							pushStack(ti);
 							justAdded = true;
-							ti.setBodyMode(TableIterator.BODY_MODE.BODY);
+							ti.setBodyMode(TableIterator.BODY_MODE.START);
 							return returnElement(footnote);
 						}
 					}
 
 						ti.setSectMode(MODE_FOOTNOTES_END);
-						ti.setBodyMode(TableIterator.BODY_MODE.ENDSTACK);
+						ti.setBodyMode(TableIterator.BODY_MODE.END);
 						return returnElement(new net.obteren.document.element.word.ElementFootnotesDocEnd(new net.obteren.document.element.word.ElementFootnotesDoc()));
 
 					case MODE_FOOTNOTES_END:
@@ -326,7 +337,7 @@ namespace net.obteren.document
 						if (ti.getSectMode() == MODE_HEADER_START)
 						{
 							ti.setSectMode(MODE_HEADER);
-							ti.setBodyMode(TableIterator.BODY_MODE.BODY);
+							ti.setBodyMode(TableIterator.BODY_MODE.START);
 							return returnElement(new net.obteren.document.element.ElementHeader(ti.getSectInd(), sectOn.getHeader(ti.getSectInd())));
 						}
 						break;
@@ -349,7 +360,7 @@ namespace net.obteren.document
 								ti.setSectMode(MODE_HEADER);
 								pushStack(ti);
 								justAdded = true;
-								ti.setBodyMode(TableIterator.BODY_MODE.BODY);
+								ti.setBodyMode(TableIterator.BODY_MODE.START);
 								return returnElement(new net.obteren.document.element.ElementHeader(i, sectOn.getHeader(i)));
 							}
 						}
@@ -418,7 +429,7 @@ namespace net.obteren.document
 						if (el is net.obteren.document.element.word.ElementFootnoteEnd && ti.getSectMode() == MODE_FOOTNOTE)
 						{
 							ti.setSectMode(MODE_FOOTNOTE_END);
-							ti.setBodyMode(TableIterator.BODY_MODE.ENDSTACK);
+							ti.setBodyMode(TableIterator.BODY_MODE.END);
 						}
 						else if (el is net.obteren.document.element.ElementPsuedoEnd)
 						{
@@ -429,7 +440,7 @@ namespace net.obteren.document
 							{
 								popStack = true;
 							}
-							getTableIterator().setBodyMode(TableIterator.BODY_MODE.ENDSTACK);
+							getTableIterator().setBodyMode(TableIterator.BODY_MODE.END);
 						}
 						return returnElement(el);
 					}
@@ -442,7 +453,7 @@ namespace net.obteren.document
 						if (ti.getSectMode() == MODE_HEADER)
 						{
 							ti.setSectMode(MODE_HEADER_END);
-							ti.setBodyMode(TableIterator.BODY_MODE.ENDSTACK);
+							ti.setBodyMode(TableIterator.BODY_MODE.END);
 							return returnElement(new net.obteren.document.element.ElementHeaderEnd());
 						}
 
@@ -454,7 +465,7 @@ namespace net.obteren.document
 					popStack = true;
 					if (stack.Count > 1)
 					{
-						getTableIterator().setBodyMode(TableIterator.BODY_MODE.TABLEEND);
+						getTableIterator().setBodyMode(TableIterator.BODY_MODE.TABLE_END);
 						return returnElement(new net.obteren.document.element.table.ElementTableEnd(table));
 					}
 				}
@@ -690,7 +701,7 @@ namespace net.obteren.document
 					TableIterator it = new TableIterator(sectOn.getHeader(i).getBody());
 					it.setSectInd(i);
 					it.setSectMode(MODE_HEADER_START);
-					it.setBodyMode(TableIterator.BODY_MODE.BODY);
+					it.setBodyMode(TableIterator.BODY_MODE.START);
 					pushStack(it);
 					break;
 				}

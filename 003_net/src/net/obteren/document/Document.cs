@@ -60,6 +60,8 @@ namespace net.obteren.document
 				para.getElementBody().remove(eoln);
 			} // RemovalPair.remove
             private Document outerInstance;
+			private ElementPara para;
+			private ElementEoln eoln;
 
 		} // RemovalPair
 
@@ -72,6 +74,12 @@ namespace net.obteren.document
 		/// Document Header element.
 		/// </summary>
 		private DocHeader hdr;
+
+		/// <summary>
+		/// The most recent paragraph, and the most recent one in a list, as the parser last set them.
+		/// </summary>
+		private ElementPara mostRecentPara;
+		private ElementPara mostRecentListPara;
 
 		/// <summary>
 		/// Document body.
@@ -122,7 +130,7 @@ namespace net.obteren.document
 		{
 			// A document body may not hold cells or type 16 elements directly; those belong inside
 			// tables.
-			AssertException._assert(!(elem.getType() == 16 || elem.getType() == Element.CELL));
+			AssertException._assert(!(elem.getType() == 16 || elem.getType() == Element.TYPE_CELL));
 			body.addLast(elem);
 		} // addBody
 
@@ -361,7 +369,7 @@ namespace net.obteren.document
 			for (java.util.ListIterator it = body.listIterator(index); it.hasPrevious();)
 			{
 				Element prev = (Element) it.previous();
-				if (prev.getType() == Element.CHAR)
+				if (prev.getType() == Element.TYPE_CHAR)
 				{
 					return (ElementChar) prev;
 				}
@@ -382,7 +390,7 @@ namespace net.obteren.document
 			for (java.util.ListIterator it = body.listIterator(index); it.hasPrevious();)
 			{
 				Element prev = (Element) it.previous();
-				if (prev.getType() == Element.PARA)
+				if (prev.getType() == Element.TYPE_PARA)
 				{
 					return (ElementPara) prev;
 				}
@@ -911,7 +919,7 @@ namespace net.obteren.document
 
                 switch (element.getType())
                 {
-                    case Element.CELL:
+                    case Element.TYPE_CELL:
 				        // If this ParaBodyDupItr is in a table use the table dup methods to ensure the internal directives point
 				        // to their proper elements in the new table.
                         ElementCell ec = ((ElementCell) element).duplicate(1, 0);
@@ -928,8 +936,8 @@ namespace net.obteren.document
                         break;
 
                     case 5:
-                    case Element.PARA:
-                    case Element.TABLE:
+                    case Element.TYPE_PARA:
+                    case Element.TYPE_TABLE:
                     case 16:
                     case 20:
                     case 21:
@@ -1048,7 +1056,7 @@ namespace net.obteren.document
 			for (DocIterator it = new DocIterator(this); it.hasNext();)
 			{
 				Element elem = it.next();
-				if (elem.getType() != Element.PARA)
+				if (elem.getType() != Element.TYPE_PARA)
 				{
 					continue;
 				}
@@ -1058,7 +1066,7 @@ namespace net.obteren.document
 					continue;
 				}
 				Element last = thispara.getElementBody().getLast();
-				if (last.getType() != Element.EOLN)
+				if (last.getType() != Element.TYPE_EOLN)
 				{
 					continue;
 				}
@@ -1090,7 +1098,7 @@ namespace net.obteren.document
 					Element elem = (Element) it.next();
 					switch (elem.getType())
 					{
-						case Element.TABLE:
+						case Element.TYPE_TABLE:
 							ElementTable table = (ElementTable) elem;
 							table.fixVertMerge();
 							table.setRowCellIndexes();
@@ -1135,7 +1143,7 @@ namespace net.obteren.document
 							} // if
 							break;
 
-						case Element.WORKSHEET:
+						case Element.TYPE_WORKSHEET:
 							sheet = (ElementWorksheet)elem;
 							break;
 					} // switch
@@ -1148,7 +1156,7 @@ namespace net.obteren.document
 					Element elem = it.next();
 					switch (elem.getType())
 					{
-						case Element.TABLE:
+						case Element.TYPE_TABLE:
 							ElementTable table = (ElementTable) elem;
 							table.fixVertMerge();
 							table.setRowCellIndexes();

@@ -420,6 +420,23 @@ namespace net.obteren.document
 		}
 
 		/// <summary>
+		/// An alignment with one of the ALIGN_HORZ_* codes (or ALIGN_NOT_SPECIFIED).
+		/// </summary>
+		public HorzAlignProperty(char value) : base(value)
+		{
+		}
+
+		// DEFAULT_HORZ_ALIG under the hashed name callers use, and the class initialisation.
+		internal static HorzAlignProperty bbdg
+		{
+			get { return defaultHorzAlign; }
+		}
+
+		public static void bbdk()
+		{
+		}
+
+		/// <summary>
 		/// Shared instances for the most common codes. They are handed out as public static values,
 		/// so callers must not change them.
 		/// </summary>

@@ -16,5 +16,14 @@ namespace net.obteren.document
 
         /// <returns>  if is a ParaSubList return it, else return null </returns>
         ParaSubList getSubList();
+
+        /// <returns> the paragraph, table, row and cell this belongs to; null where there is none. </returns>
+        net.obteren.document.element.ElementPara getPara();
+
+        net.obteren.document.element.table.ElementTable getTable();
+
+        net.obteren.document.element.table.ElementRow getRow();
+
+        net.obteren.document.element.table.ElementCell getCell();
     }
 }

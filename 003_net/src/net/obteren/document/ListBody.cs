@@ -254,6 +254,10 @@ namespace net.obteren.document
         {
             private ArrayList children;
 
+            // The first cell of this merge, and the first cell of the merge it continues.
+            private ElementCell firstCell;
+            private ElementCell topFirstCell;
+
             public virtual bool isTopCell()
             {
                 return children != null;

@@ -73,6 +73,11 @@ namespace net.obteren.document
         private ElementParaProps paraProps;
 
         /// <summary>
+        /// The character properties for this style.
+        /// </summary>
+        private net.obteren.document.element.ElementChar runProps;
+
+        /// <summary>
         /// Is this style the default for this type?  If it is and there is more than one default, the first is used.  If
         /// no default is listed, a dummy default is created with everything just defaults.
         /// </summary>

@@ -68,6 +68,9 @@ namespace net.obteren.document
 
 		private net.obteren.document.element.ElementParaProps paraProps;
 
+		// The run formatting of the number or bullet text.
+		private net.obteren.document.element.ElementChar chr;
+
 		public net.obteren.document.HorzAlignProperty align;
 
 		private IntProperty suffix;

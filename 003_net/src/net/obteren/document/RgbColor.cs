@@ -64,6 +64,32 @@ namespace net.obteren.document
 		public static readonly RgbColor CYAN = cyan;
 		public static readonly RgbColor blue = new net.obteren.document.RgbColor(0, 0, 255);
 		public static readonly RgbColor BLUE = blue;
+		/// <summary>
+		/// The color a new RgbColor() holds: opaque black.
+		/// </summary>
+		public static readonly RgbColor DEFAULT = black;
+
+		// white, WHITE and black under the hashed names callers use.
+		internal static RgbColor bbec
+		{
+			get { return white; }
+		}
+		internal static RgbColor bbed
+		{
+			get { return WHITE; }
+		}
+		internal static RgbColor bbek
+		{
+			get { return black; }
+		}
+
+		/// <summary>Class initialisation (the IKVM static-init hooks callers trigger).</summary>
+		public static void bbfc()
+		{
+		}
+		public static void acxu()
+		{
+		}
 
 		private byte r = 0;
 		private byte g = 0;

@@ -18,6 +18,9 @@ namespace net.obteren.document
 		/// </summary>
 		private net.obteren.document.ListBody body;
 
+		// The table this body adds to; null for a plain body.
+		private ElementTable table;
+
 		/// <summary> Rather than an anonymous ListBody, use available objects.  It is very possible
 		/// a lot of table data will never be output so do not create an object if not needed.</summary>
 		private IElementBody elemBody;

@@ -22,6 +22,9 @@ namespace net.obteren.document
 
 		private net.obteren.document.ListBody body;
 
+		// The table being walked; null when the iterator walks a plain body.
+		private net.obteren.document.element.table.ElementTable table;
+
 		private int saveNextIndex;
 
 		private int numElements;

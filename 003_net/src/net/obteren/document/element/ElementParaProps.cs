@@ -1407,8 +1407,8 @@ namespace net.obteren.document.element {
 			// The list suffix decides what follows the number. With no tab the text starts right
 			// after it: with a space it starts one space width later, with nothing it starts at
 			// curPos. Only the tab suffix goes on to the tab-stop search below.
-			if (subList.getSuffix().getValue() != ParaSubList.SuffixChar.TAB) {
-				if (subList.getSuffix().getValue() == ParaSubList.SuffixChar.SPACE)
+			if (subList.getSuffix().getValue() != ParaSubList.SUFFIX_TAB) {
+				if (subList.getSuffix().getValue() == ParaSubList.SUFFIX_SPACE)
 					return curPos + spaceWidth;
 				return curPos;
 			}

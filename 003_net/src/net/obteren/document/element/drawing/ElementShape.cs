@@ -27,6 +27,25 @@ namespace net.obteren.document.element.drawing
     [Modifiers(Modifiers.Public | Modifiers.Super)]
     public partial class ElementShape : ElementPict, IElementBody
     {
+        // The namespace prefixes the XPaths below use, and the class logger.
+        private static HashMap expectedNamespaces;
+        private static net.obteren.env.Logger log;
+
+        // Null when the eaVert flow was never given.
+        internal java.lang.Boolean normalEAFlow;
+        internal ListBody body;
+        internal NVProperties nvProperties;
+        internal NVShapeProperties nvShapeProperties;
+        internal NVConnectorProperties nvConnectorProperties;
+        internal ShapeStyle style;
+        internal ShapeProperties properties;
+        internal ExtensionList extensionList;
+        internal BodyProperties bodyProperties;
+        // The finished custom-geometry paths (Path), and the stack of paths being read.
+        internal java.util.List customGeometry;
+        internal LinkedList paths;
+        internal Theme theme;
+
         [LineNumberTable(new byte[] {
              27, 103, 108
         })]
@@ -1375,6 +1394,9 @@ namespace net.obteren.document.element.drawing
 
         public partial class Guide : Object
         {
+            internal string name;
+            internal string fmla;
+
             [LineNumberTable(new byte[] {
                 163, 177, 232, 60, 107, 203,
                 103, 103
@@ -1412,6 +1434,11 @@ namespace net.obteren.document.element.drawing
         [Serializable]
         public partial class Path : Object, java.io.Serializable.__Interface, ISerializable
         {
+            // The operations (PathOp) in drawing order, and the path's own coordinate space.
+            internal LinkedList ops;
+            internal Integer width;
+            internal Integer height;
+
             [LineNumberTable(new byte[] {
                 163, 206, 104, 107, 103, 103
             })]
@@ -1641,6 +1668,8 @@ namespace net.obteren.document.element.drawing
             [Serializable]
             public partial class PathOp : Object, java.io.Serializable.__Interface, ISerializable
             {
+                internal java.util.List points;
+
                 [Modifiers(Modifiers.Public | Modifiers.Super)]
                 [LineNumberTable(new byte[] {
                     164, 18, 104, 107
@@ -1717,6 +1746,10 @@ namespace net.obteren.document.element.drawing
             [Serializable]
             public partial class Point : Object, java.io.Serializable.__Interface, ISerializable
             {
+                // x and y, under the hashed names the accessors read.
+                private int barx;
+                private int bary;
+
                 public virtual int x()
                 {
                     return barx;

@@ -14,6 +14,16 @@ namespace net.obteren.document.element.drawing
 
         internal static global::net.obteren.document.element.drawing.LineArrow noneArrow;
 
+        // The no-arrow instance and the class initialisation, under the hashed names callers use.
+        internal static global::net.obteren.document.element.drawing.LineArrow basa
+        {
+            get { return noneArrow; }
+        }
+
+        public static void basb()
+        {
+        }
+
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 176, 104, 113, 103, 103, 104, 104 })]
         internal LineArrow(global::net.obteren.document.element.drawing.LineArrow.Type type, global::net.obteren.document.element.drawing.LineArrow.Size length, global::net.obteren.document.element.drawing.LineArrow.Size width, int lineWidth, global::java.awt.Color color) : base()
@@ -124,6 +134,12 @@ namespace net.obteren.document.element.drawing
         public sealed class Size : global::java.lang.Enum
         {
             internal static global::net.obteren.document.element.drawing.LineArrow.Size lgValue;
+
+            // The default size (med), under the hashed name callers use.
+            internal static global::net.obteren.document.element.drawing.LineArrow.Size basg
+            {
+                get { return medValue; }
+            }
 
             internal static global::net.obteren.document.element.drawing.LineArrow.Size medValue;
 

@@ -12,6 +12,22 @@ namespace net.obteren.document.element.drawing
         [global::IKVM.Attributes.Signature("Ljava/lang/Enum<Lnet/obteren/document/element/drawing/LineElements$Cap;>;")]
         public sealed class Cap : global::java.lang.Enum
         {
+            // flat, rnd and sq under the hashed names callers use.
+            internal static global::net.obteren.document.element.drawing.LineElements.Cap bass
+            {
+                get { return flatValue; }
+            }
+
+            internal static global::net.obteren.document.element.drawing.LineElements.Cap bast
+            {
+                get { return rndValue; }
+            }
+
+            internal static global::net.obteren.document.element.drawing.LineElements.Cap basu
+            {
+                get { return sqValue; }
+            }
+
             internal static global::net.obteren.document.element.drawing.LineElements.Cap flatValue;
 
             internal static global::net.obteren.document.element.drawing.LineElements.Cap rndValue;
@@ -80,6 +96,12 @@ namespace net.obteren.document.element.drawing
         [global::IKVM.Attributes.Signature("Ljava/lang/Enum<Lnet/obteren/document/element/drawing/LineElements$Dash;>;")]
         public sealed class Dash : global::java.lang.Enum
         {
+            // The first dash (NONE), under the hashed name callers use.
+            internal static global::net.obteren.document.element.drawing.LineElements.Dash basx
+            {
+                get { return noneValue; }
+            }
+
             internal static global::net.obteren.document.element.drawing.LineElements.Dash noneValue;
 
             internal static global::net.obteren.document.element.drawing.LineElements.Dash dashValue;

@@ -24,6 +24,12 @@ namespace net.obteren.document.element.drawing
 		{
 		}
 
+		// ctr under the hashed name callers use.
+		internal static global::net.obteren.document.element.drawing.PenAlignment batl
+		{
+			get { return ctrValue; }
+		}
+
 		[LineNumberTable((ushort)17)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Signature("()V")]
