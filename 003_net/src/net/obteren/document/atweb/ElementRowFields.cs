@@ -23,6 +23,8 @@ namespace net.obteren.document.atweb
 		public RectangleInt rect;
 		public java.lang.Boolean hidden;
 		public java.lang.Boolean isRemovePending;
+		public net.obteren.document.element.table.ElementRow previousPage;
+		public net.obteren.document.element.table.ElementRow nextPage;
 		[LineNumberTable((ushort)3)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ElementRowFields()

@@ -40,6 +40,29 @@ namespace net.obteren.document.element.table
 		internal global::net.obteren.env.xml.TinyElement txBody;
 		internal object value;
 		internal int yMaxLineOn;
+		// The first cell of the vertical merge this cell continues (null when it continues none).
+		internal ElementCell firstVertMerge;
+		internal bool lastVertMergedOnPage;
+		internal bool vertMergeContinuesOnNextPage;
+		// This cell's piece on the page before and after when the cell is split across pages, and
+		// the same for the vertical merge it belongs to.
+		internal ElementCell previousPage;
+		internal ElementCell nextPage;
+		internal ElementCell vertMergePrevPage;
+		internal ElementCell vertMergeNextPage;
+		internal bool containsTags;
+		internal bool cacheValuesSaved;
+		internal bool forceDelete;
+		// The conditional-formatting rules (ConditionalFormattingRule) this cell is in.
+		internal List cfRules;
+		internal bool isConditionalFormatApplied;
+		// Data a caller attaches to the cell.
+		internal object data;
+
+		// The shared formatters for numeric and date values, and the class logger.
+		private static NumberFormat fmtNumber;
+		private static DateFormat fmtDate;
+		private static Logger log;
 
 		public virtual int getColumnIndex()
 		{
@@ -288,6 +311,13 @@ namespace net.obteren.document.element.table
 		}
 
 		protected ElementCell(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+		{
+		}
+
+		/// <summary>
+		/// A copy that registers with src's conditional-formatting rules.
+		/// </summary>
+		public ElementCell(ElementCell src, bool copyBody, bool copyProps) : this(src, copyBody, copyProps, true)
 		{
 		}
 

@@ -18,6 +18,23 @@ namespace net.obteren.document.element.table {
         internal global::net.obteren.document.element.table.ElementRowProps props;
         internal global::net.obteren.document.RectangleInt rect;
         internal int rowIndex;
+        // The cells, and the cell index to true column cache built by getColumn (null when stale).
+        internal CellList cellTable;
+        internal int[] cacheColumnToCellIndex;
+        // The widest top/bottom border of the row's cells; -1 until calculated.
+        internal int maxTopBorderWidth;
+        internal int maxBottomBorderWidth;
+        // The rows of the source the cells came from (spreadsheet templates).
+        internal int minSourceY;
+        internal int maxSourceY;
+        internal bool foreachRow;
+        internal bool forceJaggedRowBehavior;
+        internal bool forceDelete;
+        internal bool cacheValuesSaved;
+        internal bool removePending;
+        // This row's piece on the page before and after when the row is split across pages.
+        internal ElementRow previousPage;
+        internal ElementRow nextPage;
 
         //=================================================================
         // Public Methods
@@ -1642,6 +1659,8 @@ namespace net.obteren.document.element.table {
         /// </summary>
         [Serializable]
         public partial class CellList : java.util.ArrayList {
+            // The row the cells belong to.
+            private ElementRow parent;
             
             /// <summary>
             /// Insert the specified element at the specified position in this list.

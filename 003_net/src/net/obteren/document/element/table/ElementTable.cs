@@ -40,6 +40,31 @@ namespace net.obteren.document.element.table
         internal int slideBreakNumber;
         internal global::net.obteren.format.pptx.ShapeTree spTree;
         internal global::net.obteren.env.xml.TinyElement tableProps;
+        // The rows, and the widest row's cell count and true (unmerged) column count.
+        internal RowList rowTable;
+        internal int numCells;
+        internal int numColumns;
+        // This table's piece on the page before and after when it is split across pages.
+        internal ElementTable previousPage;
+        internal ElementTable nextPage;
+        internal bool tableSplit;
+        // The index in the whole table of this piece's first row that is not a header row.
+        internal int firstNonHeaderRowIndex;
+        internal int numRowsPending;
+        // The widest border per column (Integer column to Integer twips), once calculated.
+        internal Map borderWidthsCache;
+        // Rows with fewer cells than the table is wide (Integer row index to ElementRow).
+        internal Map jaggedRows;
+        // The <tblGrid> element the table was read with.
+        internal global::net.obteren.env.xml.TinyElement tableGrid;
+        internal ForEachTag foreachTag;
+        internal bool hasColumnExpansion;
+        internal bool hasBlockExpansion;
+        internal bool hasContentLogicTag;
+        internal bool createdFromAdjustment;
+        internal bool cacheValuesSaved;
+
+        private static int ADD_TWIPS;
 
 
         #region methods
@@ -3234,6 +3259,9 @@ namespace net.obteren.document.element.table
         [Serializable]
         public class RowList : SparseArrayList
         {
+            // The table a sparse list reads the rows it has not filled from.
+            private ElementTable copyFromTable;
+
             internal RowList(List rows, ElementTable table)
                 : base(rows, table)
             {
