@@ -1,9 +1,10 @@
 namespace net.obteren.document.atweb
 {
 	/// <summary>
-	/// Adds no members; it ends a cell.
+	/// End marker for a cell; links back to the cell it ends.
 	/// </summary>
 	public class ElementCellEndFields : ElementPsuedoEndFields
 	{
+		public net.obteren.document.element.table.ElementCell cell;
 	}
 }

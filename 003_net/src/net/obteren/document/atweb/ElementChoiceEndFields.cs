@@ -5,9 +5,10 @@ using IKVM.Runtime;
 namespace net.obteren.document.atweb
 {
 	/// <summary>
-	/// Adds no members; it ends a choice region.
+	/// End marker for a choice region; links back to the choice region it ends.
 	/// </summary>
 	public class ElementChoiceEndFields : ElementPsuedoEndFields
 	{
+		public net.obteren.document.element.word.ElementChoice choice;
 	}
 }

@@ -1,9 +1,10 @@
 namespace net.obteren.document.atweb
 {
 	/// <summary>
-	/// Adds no members; it ends a fallback region.
+	/// End marker for a fallback region; links back to the fallback region it ends.
 	/// </summary>
 	public class ElementFallbackEndFields : ElementPsuedoEndFields
 	{
+		public net.obteren.document.element.word.ElementFallback fallback;
 	}
 }

@@ -17,6 +17,7 @@ namespace net.obteren.document.atweb
 	{
 		public string name;
 		public java.lang.Boolean hyperlink;
+		public net.obteren.document.element.ElementPara para;
 		[LineNumberTable((ushort)3)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ElementFieldPageRefFields()

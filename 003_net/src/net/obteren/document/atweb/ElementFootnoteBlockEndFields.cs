@@ -9,10 +9,11 @@ using IKVM.Attributes;
 namespace net.obteren.document.atweb
 {
 	/// <summary>
-	/// End marker closing a footnote block. It carries no state beyond the base element.
+	/// End marker for a footnote block; links back to the footnote block it ends.
 	/// </summary>
 	public class ElementFootnoteBlockEndFields : ElementPsuedoEndFields
 	{
+		public net.obteren.document.element.word.ElementFootnoteBlock block;
 		[LineNumberTable((ushort)3)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ElementFootnoteBlockEndFields()

@@ -9,10 +9,11 @@ using IKVM.Attributes;
 namespace net.obteren.document.atweb
 {
 	/// <summary>
-	/// End marker closing a footnote. It carries no state beyond the base element.
+	/// End marker for a footnote; links back to the footnote it ends.
 	/// </summary>
 	public class ElementFootnoteEndFields : ElementPsuedoEndFields
 	{
+		public net.obteren.document.element.word.ElementFootnote footnote;
 		[LineNumberTable((ushort)3)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ElementFootnoteEndFields()

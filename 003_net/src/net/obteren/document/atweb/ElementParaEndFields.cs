@@ -9,10 +9,11 @@ using IKVM.Attributes;
 namespace net.obteren.document.atweb
 {
 	/// <summary>
-	/// End marker for a paragraph. It adds no fields.
+	/// End marker for a paragraph; links back to the paragraph it ends.
 	/// </summary>
 	public class ElementParaEndFields : ElementPsuedoEndFields
 	{
+		public net.obteren.document.element.ElementPara para;
 		[LineNumberTable((ushort)3)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ElementParaEndFields()

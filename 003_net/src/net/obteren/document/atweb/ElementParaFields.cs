@@ -27,6 +27,8 @@ namespace net.obteren.document.atweb
 		public XmlElementProperty endParaRPr;
 		public net.obteren.document.element.ElementParaProps props;
 		public ListBody body;
+		public net.obteren.document.element.ElementPara previousPage;
+		public net.obteren.document.element.ElementPara nextPage;
 		[LineNumberTable((ushort)3)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ElementParaFields()

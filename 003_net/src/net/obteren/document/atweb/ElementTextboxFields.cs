@@ -24,6 +24,8 @@ namespace net.obteren.document.atweb
 		public net.obteren.document.element.word.TextAnchorProperty textAnchor;
 		public net.obteren.document.element.word.LayoutFlowProperty layoutFlow;
 		public StringProperty nextTextbox;
+		public net.obteren.document.element.word.ElementTextbox linkNextTextbox;
+		public net.obteren.document.element.word.ElementTextbox linkPrevTextbox;
 		public java.lang.Boolean textPastEndOfBox;
 		public CharProperty verticalTextAlign;
 		public StringProperty idx;

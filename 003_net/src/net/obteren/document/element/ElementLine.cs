@@ -72,6 +72,22 @@ namespace net.obteren.document.element
 			assign(src);
 		}
 
+		/// <summary>
+		/// Builds a line from its stored state; a null metric stays 0. The line holds no space
+		/// width of its own, so that field is not read here.
+		/// </summary>
+		protected internal ElementLine(net.obteren.document.atweb.ElementLineFields fields):base(fields)
+		{
+			contentWrapped = false;
+			textAscent = fields.textAscent != null ? fields.textAscent.intValue() : 0;
+			blockAscent = fields.blockAscent != null ? fields.blockAscent.intValue() : 0;
+			descent = fields.descent != null ? fields.descent.intValue() : 0;
+			leading = fields.leading != null ? fields.leading.intValue() : 0;
+			baseline = fields.baseline != null ? fields.baseline.intValue() : 0;
+			textWidth = fields.textWidth != null ? fields.textWidth.intValue() : 0;
+			interlineSpacing = fields.interlineSpacing != null ? fields.interlineSpacing.intValue() : 0;
+		}
+
         /// <summary>
         /// Equality ignores baseline, interline spacing and contentWrapped, so lines at different
         /// positions with the same metrics compare equal.

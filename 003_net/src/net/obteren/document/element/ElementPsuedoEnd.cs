@@ -18,5 +18,16 @@ namespace net.obteren.document.element
 			base(src)
 		{
 		}
+
+		protected internal ElementPsuedoEnd(net.obteren.document.atweb.ElementPsuedoEndFields fields) :
+			base(fields)
+		{
+		}
+
+		[IKVM.Attributes.HideFromJava]
+		protected ElementPsuedoEnd(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) :
+			base(info, context)
+		{
+		}
 	}
 }

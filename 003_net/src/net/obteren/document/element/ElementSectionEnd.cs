@@ -13,14 +13,14 @@ namespace net.obteren.document.element
 		[LineNumberTable(new byte[] { 159, 173, 104, 103 })]
 		public ElementSectionEnd(ElementSection section)
 		{
-			base.section = section;
+			this.section = section;
 		}
 
 		[LineNumberTable(new byte[] { 159, 183, 105, 108 })]
 		public ElementSectionEnd(ElementSectionEnd src)
 			: base((Element)src)
 		{
-			base.section = src.section;
+			section = src.section;
 		}
 
 		[LineNumberTable(86)]

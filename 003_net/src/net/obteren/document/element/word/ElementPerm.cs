@@ -59,6 +59,19 @@ namespace net.obteren.document.element.word
 			id = new StringProperty(src.id);
 		}
 
+		/// <summary>
+		/// Builds the marker from its stored state; a null id starts empty, as in the other
+		/// constructors.
+		/// </summary>
+		protected internal ElementPerm(net.obteren.document.atweb.ElementPermFields fields) : base(fields)
+		{
+			if (fields.location != null)
+			{
+				location = fields.location.intValue();
+			}
+			id = fields.id != null ? fields.id : new StringProperty();
+		}
+
 		public virtual int getLocation()
 		{
 			return location;
