@@ -3,6 +3,15 @@ namespace net.obteren.document.element {
 	public partial class ElementMark : net.obteren.document.element.Element {
 		internal string name;
 		internal string text;
+		// The name as the template gave it, before any renaming, and the name shown for it.
+		internal string originalName;
+		internal string displayName;
+		// The TOC level of the heading the mark names, and whether it is in a sequence TOC.
+		internal int tocLevel;
+		internal bool inSequenceToc;
+
+		private static net.obteren.env.Logger log;
+		private static java.util.Random random;
 
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -19,6 +19,13 @@ namespace net.obteren.document.element
 		internal int embedIndex;
 		internal int templateType;
 		internal string xmlObject;
+		// The object's type (link or embed), its OLE program id, its shape and object ids and
+		// the relationship id of its OLE part.
+		internal string typeObject;
+		internal string progID;
+		internal string shapeId;
+		internal string objectID;
+		internal string oleId;
 
 		[SpecialName]
 		public static void awyi()

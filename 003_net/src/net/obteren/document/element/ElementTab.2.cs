@@ -9,6 +9,9 @@ public partial class ElementTab:Element
 	internal bool absolute;
 	internal char relativeTo;
 	internal int width;
+	// The tab stop this tab goes to (null for a default stop), and where layout put it.
+	internal TabAttributes attributes;
+	internal int xPos;
 
 		public ElementTab(ElementTab src) : base(src)
 		{

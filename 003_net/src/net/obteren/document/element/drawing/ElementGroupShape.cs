@@ -10,6 +10,13 @@ namespace net.obteren.document.element.drawing
 	[Implements(new string[] { "net.obteren.document.IElementBody" })]
 	public partial class ElementGroupShape : ElementPict, IElementBody
 	{
+		// The group's drawing parts, and the shapes in the group.
+		internal NVProperties nvProperties;
+		internal NVGroupShapeProperties nvGroupShapeProperties;
+		internal GroupShapeProperties properties;
+		internal ExtensionList extensionList;
+		internal ListBody body;
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(196)]
 		public virtual ElementGroupShape duplicate(int copyProps, int copyBody)

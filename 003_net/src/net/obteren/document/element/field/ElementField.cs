@@ -15,6 +15,8 @@ namespace net.obteren.document.element.field {
         private net.obteren.document.LangProperty lang;
         private net.obteren.document.element.Element previousPage;
         private net.obteren.document.element.Element nextPage;
+        // The run formatting the field was found under (a copy), or null.
+        protected internal net.obteren.document.element.ElementChar charField;
 
         public virtual net.obteren.document.ListBody getElementBody() {
             return this.body;
@@ -330,6 +332,39 @@ namespace net.obteren.document.element.field {
         }
 
         /// <summary>
+        /// An empty field: no instruction and an empty body.
+        /// </summary>
+        protected internal ElementField() {
+            this.body = new net.obteren.document.ListBody((net.obteren.document.element.Element)this);
+        }
+
+        /// <summary>
+        /// Builds a field from its stored state. A field stored without a body gets an empty one;
+        /// the field is always made the parent of its body.
+        /// </summary>
+        protected internal ElementField(net.obteren.document.atweb.ElementFieldFields fields)
+            : base((net.obteren.document.atweb.ElementFields)fields) {
+            if (fields.isSimple != null)
+                this.bbaa = fields.isSimple.booleanValue();
+            @field = fields.@field;
+            instrText = fields.instrText;
+            lang = fields.lang;
+            previousPage = fields.previousPage;
+            nextPage = fields.nextPage;
+            if (fields.body == null)
+                this.body = new net.obteren.document.ListBody((net.obteren.document.element.Element)this);
+            else {
+                this.body = fields.body;
+                this.body.setParent((net.obteren.document.element.Element)this);
+            }
+        }
+
+        [IKVM.Attributes.HideFromJava]
+        protected ElementField(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context) {
+        }
+
+        /// <summary>
         /// Formatting, language and the page links are shared with src, not copied. Only the body
         /// is copied, using copyMode.
         /// </summary>
@@ -418,7 +453,7 @@ namespace net.obteren.document.element.field {
             // Only the first text element in the body is measured. The method returns null when
             // the body has no text.
             net.obteren.document.element.ElementText textElement = null;
-            net.obteren.document.layout.DocIterator di = new net.obteren.document.layout.DocIterator(body);
+            net.obteren.document.DocIterator di = new net.obteren.document.DocIterator(body);
             while (di.hasNext()) {
                 net.obteren.document.element.Element elm = (net.obteren.document.element.Element)di.next();
                 if (elm is net.obteren.document.element.ElementText) {
@@ -457,7 +492,7 @@ namespace net.obteren.document.element.field {
             System.Text.StringBuilder retVal = new System.Text.StringBuilder();
 
             // Tags are XML-encoded so the joined text can be read back as markup.
-            net.obteren.document.layout.DocIterator di = new net.obteren.document.layout.DocIterator(body);
+            net.obteren.document.DocIterator di = new net.obteren.document.DocIterator(body);
             while (di.hasNext()) {
                 net.obteren.document.element.Element elm = (net.obteren.document.element.Element)di.next();
                 if (elm is net.obteren.document.element.ElementText)
@@ -512,7 +547,7 @@ namespace net.obteren.document.element.field {
 
         protected internal virtual void setResultText(System.String result) {
             net.obteren.document.element.ElementText elem = null;
-            net.obteren.document.layout.DocIterator di = new net.obteren.document.layout.DocIterator(body);
+            net.obteren.document.DocIterator di = new net.obteren.document.DocIterator(body);
             while (di.hasNext()) {
                 net.obteren.document.element.Element temp = (net.obteren.document.element.Element)di.next();
                 if (temp is net.obteren.document.element.ElementText) {

@@ -18,7 +18,60 @@ namespace net.obteren.document.element.field
       /// <summary>
       /// Pattern for SimpleDateFormat; null selects the default date-and-time form.
       /// </summary>
-      private string format = null;
+      protected internal string format = null;
+
+      /// <summary>
+      /// Creates the field from its instruction; a \@ "pattern" switch gives the date pattern. The
+      /// Word day-name and AM/PM codes (ddd, dddd, AM/PM) are turned into their SimpleDateFormat
+      /// forms (EEE, EEEE, a); the other codes are the same in both.
+      /// </summary>
+      protected internal ElementFieldDateBase(bool isSimple, ElementChar charField, string instrText, ListBody body) : base(isSimple, charField, instrText, body)
+      {
+         var opts = parseOptions(instrText);
+         for (var i = 1; i < opts.Length - 1; i++)
+         {
+            if (opts[i] == "\\@")
+            {
+               format = toDatePattern(opts[i + 1]);
+               break;
+            }
+         }
+      }
+
+      /// <summary>Builds the field from its stored state.</summary>
+      protected internal ElementFieldDateBase(net.obteren.document.atweb.ElementFieldDateBaseFields fields) : base(fields)
+      {
+         format = fields.format;
+      }
+
+      private static string toDatePattern(string wordPattern)
+      {
+         var buf = new StringBuilder();
+         var inQuote = false;
+         for (var i = 0; i < wordPattern.Length; i++)
+         {
+            var ch = wordPattern[i];
+            if (ch == '\'')
+            {
+               inQuote = !inQuote;
+               buf.Append(ch);
+            }
+            else if (!inQuote && ch == 'd' && string.CompareOrdinal(wordPattern, i, "ddd", 0, 3) == 0)
+            {
+               var dddd = string.CompareOrdinal(wordPattern, i, "dddd", 0, 4) == 0;
+               buf.Append(dddd ? "EEEE" : "EEE");
+               i += dddd ? 3 : 2;
+            }
+            else if (!inQuote && (ch == 'A' || ch == 'a') && i + 5 <= wordPattern.Length && string.Compare(wordPattern, i, "AM/PM", 0, 5, StringComparison.OrdinalIgnoreCase) == 0)
+            {
+               buf.Append('a');
+               i += 4;
+            }
+            else
+               buf.Append(ch);
+         }
+         return buf.ToString();
+      }
 
       /// <summary> Constructor </summary>
       protected internal ElementFieldDateBase(ElementFieldDateBase src, int copyMode) : base(src, copyMode)
@@ -111,6 +164,7 @@ namespace net.obteren.document.element.field
          return new SimpleDateFormat(format, loc).format(date);
       }
 
+      [IKVM.Attributes.HideFromJava]
       protected ElementFieldDateBase(SerializationInfo info, StreamingContext context) : base(info, context)
       {
       }

@@ -78,7 +78,7 @@ namespace net.obteren.document.element.field
 
 			try
 			{
-                TinyDocument xml = TinyDocument.load(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(ffData)));
+                TinyDocument xml = TinyDocument.load(new java.io.ByteArrayInputStream(System.Text.Encoding.UTF8.GetBytes(ffData)));
                 // A missing enabled element keeps the current value, so the field defaults to
                 // enabled.
                 this.enabled = readProperty(xml, "/w:ffData/w:enabled", this.enabled);

@@ -31,7 +31,7 @@ namespace net.obteren.document.element.field
 			{
 				if (ffData != null)
 				{
-					TinyDocument xml = TinyDocument.load(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(ffData)));
+					TinyDocument xml = TinyDocument.load(new java.io.ByteArrayInputStream(System.Text.Encoding.UTF8.GetBytes(ffData)));
 					this.defaultState = readProperty(xml, "/w:ffData/w:checkBox/w:default", this.defaultState);
 					TinyElement el = (TinyElement) xml.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "/w:ffData/w:checkBox/w:checked");
 					if (el != null)
@@ -79,7 +79,7 @@ namespace net.obteren.document.element.field
             charField.setFont(charField.getFullyPopulatedFont().dupWithOverrides("Wingdings", "Wingdings", null, null, null, null, null, null, null));
             charField.clearCache();
 		    // A fixed size only applies when automatic sizing is off.
-		    if (!isSizeAuto()) charField.setFontSize((System.Int32) size);
+		    if (!isSizeAuto()) charField.setFontSize(java.lang.Integer.valueOf(size));
             body.add(charField);
             body.add(new ElementText(!isChecked() ? "\uf06F" : "\uf078"));
             body.add(field);
@@ -176,7 +176,7 @@ namespace net.obteren.document.element.field
             {
                 // Any failure while rewriting the settings XML is swallowed, so ffData keeps its
                 // old value while the in-memory state has already changed.
-                TinyDocument xml = TinyDocument.load(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes(this.ffData)));
+                TinyDocument xml = TinyDocument.load(new java.io.ByteArrayInputStream(System.Text.Encoding.UTF8.GetBytes(this.ffData)));
                 TinyElement el = (TinyElement)xml.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "/w:ffData");
                 TinyElement el2 = (TinyElement)el.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w:checkBox");
                 if (el2 == null)

@@ -153,6 +153,55 @@ namespace net.obteren.document.element.field
 
       private string heading;
 
+      /// <summary>
+      /// Creates the field from its instruction switches: \c columns, \e text between an entry and
+      /// its pages, \g page range separator, \k cross-reference separator, \l separator between
+      /// pages, \r subentries on the entry's line, \h letter heading.
+      /// </summary>
+      public ElementFieldIndex(bool isSimple, string instrText, ListBody body)
+         : base(isSimple, null, instrText, body)
+      {
+         var opts = parseOptions(instrText);
+         for (var i = 1; i < opts.Length; i++)
+         {
+            var hasArg = i + 1 < opts.Length && !opts[i + 1].StartsWith("\\", StringComparison.Ordinal);
+            switch (opts[i].ToLowerInvariant())
+            {
+               case "\\c":
+                  if (hasArg)
+                  {
+                     int cols;
+                     if (int.TryParse(opts[++i], out cols) && cols > 0)
+                        numColumns = cols;
+                  }
+                  break;
+               case "\\e":
+                  if (hasArg)
+                     textPage = opts[++i];
+                  break;
+               case "\\g":
+                  if (hasArg)
+                     pageRange = opts[++i];
+                  break;
+               case "\\k":
+                  if (hasArg)
+                     textCross = opts[++i];
+                  break;
+               case "\\l":
+                  if (hasArg)
+                     pagePage = opts[++i];
+                  break;
+               case "\\r":
+                  subentriesSameLine = true;
+                  break;
+               case "\\h":
+                  if (hasArg)
+                     heading = opts[++i];
+                  break;
+            }
+         }
+      }
+
       /// <summary>Constructor.</summary>
       public ElementFieldIndex(ElementFieldIndex src, int copyMode)
          : base(src, copyMode)

@@ -1,4 +1,5 @@
 using System;
+using ikvm.extensions;
 using System.Resources;
 using ikvm.runtime;
 using Number = java.lang.Number;
@@ -28,6 +29,29 @@ namespace net.obteren.document.element.field
         public ElementFieldIndexEntry() :
         base()
         {
+        }
+
+        /**
+         * Creates the entry from its instruction: XE "text" with \b (bold page number), \i (italic
+         * page number) and \t "text" (a cross-reference shown instead of the page). Each entry gets
+         * its own reference id.
+         */
+        public ElementFieldIndexEntry(bool isSimple, string instrText, net.obteren.document.ListBody body) :
+        base(isSimple, null, instrText, body)
+        {
+            string[] opts = parseOptions(instrText);
+            this.text = opts.Length > 1 ? opts[1] : "";
+            for (int i = 2; i < opts.Length; i++)
+            {
+                string opt = opts[i].ToLowerInvariant();
+                if (opt.Equals("\\b"))
+                    this.bold = true;
+                else if (opt.Equals("\\i"))
+                    this.italic = true;
+                else if (opt.Equals("\\t") && i + 1 < opts.Length)
+                    this.refText = opts[++i];
+            }
+            setRefId(this);
         }
         
         private string text = null;

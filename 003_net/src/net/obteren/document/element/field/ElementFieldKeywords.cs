@@ -14,6 +14,14 @@ namespace net.obteren.document.element.field
 	[Serializable]
 	public class ElementFieldKeywords : ElementFieldText
 	{
+		/// <summary>
+		/// Creates the field showing the given text.
+		/// </summary>
+		public ElementFieldKeywords(bool isSimple, ElementChar charField, string instrText, ListBody body, string text)
+			: base(isSimple, charField, instrText, body, text)
+		{
+		}
+
 		[LineNumberTable(new byte[] { 159, 181, 106 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ElementFieldKeywords(ElementFieldText src, int copyMode)

@@ -62,6 +62,59 @@ namespace net.obteren.document.element.field
         }
         
         /**
+         * Creates a number field from its instruction. A "\* Arabic|roman|ROMAN|alphabetic|ALPHABETIC|ArabicDash"
+         * switch picks the style code; a "\# pattern" switch makes the number use that DecimalFormat pattern. With
+         * neither the number prints as plain decimal.
+         */
+        protected internal ElementFieldNumber(bool isSimple, net.obteren.document.element.ElementChar charField, string instrText,
+                                              net.obteren.document.ListBody body) :
+        base(isSimple, charField, instrText, body)
+        {
+            string[] opts = parseOptions(instrText);
+            for (int i = 1; i < opts.Length - 1; i++)
+            {
+                if (opts[i].Equals("\\#"))
+                {
+                    this.format = opts[++i];
+                    this.numFormat = USE_FORMAT;
+                }
+                else if (opts[i].Equals("\\*"))
+                {
+                    string style = opts[++i];
+                    // The case of the name decides the case of letters and numerals, as in Word.
+                    if (style.Equals("roman"))
+                        this.numFormat = net.obteren.document.element.word.NumberFormatProperty.FORMAT_LOWER_ROMAN;
+                    else if (style.Equals("ROMAN") || style.Equals("Roman"))
+                        this.numFormat = net.obteren.document.element.word.NumberFormatProperty.FORMAT_UPPER_ROMAN;
+                    else if (style.Equals("alphabetic"))
+                        this.numFormat = net.obteren.document.element.word.NumberFormatProperty.FORMAT_LOWER_LETTER;
+                    else if (style.Equals("ALPHABETIC") || style.Equals("Alphabetic"))
+                        this.numFormat = net.obteren.document.element.word.NumberFormatProperty.FORMAT_UPPER_LETTER;
+                    else if (style.Equals("Arabic", System.StringComparison.OrdinalIgnoreCase))
+                        this.numFormat = net.obteren.document.element.word.NumberFormatProperty.FORMAT_DECIMAL;
+                    // Other \* switches (MERGEFORMAT, CHARFORMAT, Upper...) leave the number style alone.
+                }
+            }
+        }
+
+        /**
+         * Builds the field from its stored state; a missing code keeps plain decimal.
+         */
+        protected internal ElementFieldNumber(net.obteren.document.atweb.ElementFieldNumberFields fields) :
+        base(fields)
+        {
+            if (fields.numFormat != null)
+                this.numFormat = fields.numFormat.intValue();
+            this.format = fields.format;
+        }
+
+        [IKVM.Attributes.HideFromJava]
+        protected ElementFieldNumber(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) :
+        base(info, context)
+        {
+        }
+
+        /**
          * Returns the formatting pattern (or null if style is used).
          *
          * @return Pattern or null if style is not null.

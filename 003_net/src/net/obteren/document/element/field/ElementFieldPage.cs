@@ -16,6 +16,15 @@ namespace net.obteren.document.element.field
 	[Serializable]
 	public class ElementFieldPage : ElementFieldNumber
 	{
+		/// <summary>
+		/// Creates the field from its instruction (a number style or pattern switch may follow the
+		/// field name).
+		/// </summary>
+		public ElementFieldPage(bool isSimple, string instrText, ListBody body)
+			: base(isSimple, null, instrText, body)
+		{
+		}
+
 		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		[LineNumberTable(25)]

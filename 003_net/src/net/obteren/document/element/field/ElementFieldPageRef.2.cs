@@ -28,6 +28,29 @@ namespace net.obteren.document.element.field
 	{
 		internal bool hyperlink;
 		internal string name;
+		// The paragraph the destination mark is in, once layout has found it.
+		internal ElementPara para;
+
+		/// <summary>
+		/// Creates the field from its instruction: PAGEREF mark [\h].
+		/// </summary>
+		public ElementFieldPageRef(bool isSimple, string instrText, ListBody body)
+			: base(isSimple, null, instrText, body)
+		{
+			hyperlink = false;
+			string[] opts = parseOptions(instrText);
+			for (int i = 1; i < opts.Length; i++)
+			{
+				if (opts[i].Equals("\\h", StringComparison.OrdinalIgnoreCase))
+				{
+					hyperlink = true;
+				}
+				else if (name == null && !opts[i].StartsWith("\\", StringComparison.Ordinal))
+				{
+					name = opts[i];
+				}
+			}
+		}
 
 		/// <summary>
 		/// Copies the destination name, hyperlink flag and paragraph from the source. The paragraph

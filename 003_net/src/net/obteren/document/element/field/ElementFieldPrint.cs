@@ -13,6 +13,14 @@ namespace net.obteren.document.element.field
 	[Serializable]
 	public class ElementFieldPrint : ElementFieldText
 	{
+		/// <summary>
+		/// Creates the field showing the given text.
+		/// </summary>
+		public ElementFieldPrint(bool isSimple, ElementChar charField, string instrText, ListBody body, string text)
+			: base(isSimple, charField, instrText, body, text)
+		{
+		}
+
 
 		public ElementFieldPrint(ElementFieldPrint src, int copyMode) : base((ElementFieldText) src, copyMode)
 		{

@@ -26,6 +26,14 @@ namespace net.obteren.document.element.field
 	public class ElementFieldPrintDate : ElementFieldDateBase 
 	{
 		/// <summary>
+		/// Creates the field from its instruction (PRINTDATE with an optional date pattern switch).
+		/// </summary>
+		public ElementFieldPrintDate(bool isSimple, string instrText, ListBody body)
+			: base(isSimple, null, instrText, body)
+		{
+		}
+
+		/// <summary>
 		/// Copies the date format from the source; everything else is copied by
 		/// ElementFieldDateBase.
 		/// </summary>

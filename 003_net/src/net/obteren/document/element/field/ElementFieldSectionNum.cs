@@ -16,6 +16,15 @@ namespace net.obteren.document.element.field
 	[Serializable]
 	public class ElementFieldSectionNum : ElementFieldNumber
 	{
+		/// <summary>
+		/// Creates the field from its instruction (a number style or pattern switch may follow the
+		/// field name).
+		/// </summary>
+		public ElementFieldSectionNum(bool isSimple, string instrText, ListBody body)
+			: base(isSimple, null, instrText, body)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
 		public static void bbaj()

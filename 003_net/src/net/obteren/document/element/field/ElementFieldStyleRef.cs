@@ -9,6 +9,18 @@ namespace net.obteren.document.element.field
 	[Serializable]
 	public partial class ElementFieldStyleRef : ElementField
 	{
+		// The style (id or name) whose nearest text the field shows.
+		private string styleName;
+
+		/// <summary>
+		/// Creates the field from its instruction: STYLEREF "style name" followed by switches.
+		/// </summary>
+		public ElementFieldStyleRef(bool isSimple, ElementChar charField, string instrText, ListBody body) : base(isSimple, charField, instrText, body)
+		{
+			string[] opts = parseOptions(instrText);
+			styleName = opts.Length > 1 ? opts[1] : null;
+		}
+
 		public ElementFieldStyleRef(ElementFieldStyleRef src, int copyMode) : base((ElementField) src, copyMode)
 		{
 			styleName = null;

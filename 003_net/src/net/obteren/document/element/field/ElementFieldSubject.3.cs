@@ -27,6 +27,14 @@ namespace net.obteren.document.element.field
 	public class ElementFieldSubject : ElementFieldText 
 	{
 		/// <summary>
+		/// Creates the field showing the given text.
+		/// </summary>
+		public ElementFieldSubject(bool isSimple, ElementChar charField, string instrText, ListBody body, string text)
+			: base(isSimple, charField, instrText, body, text)
+		{
+		}
+
+		/// <summary>
 		/// The subject adds no state of its own; the text and format are copied by
 		/// ElementFieldText.
 		/// </summary>

@@ -13,6 +13,109 @@ namespace net.obteren.document.element.field
 		internal string sepText;
 		internal bool showPageNum;
 
+		private static net.obteren.env.Logger log;
+		// Measures entry text when page numbers are re-laid after layout.
+		private static net.obteren.xmlreport.TextFormatter formatter;
+
+		/// <summary>
+		/// Creates the field from its instruction switches: \o "1-3" (heading levels) and \u
+		/// (outline levels) set method bit 1, \f (TC entries) bit 2, \t "Style,level,..." bit 4,
+		/// \c "sequence" bit 8; \h makes entries hyperlinks, \p "text" sets the text between entry
+		/// and page number, \n leaves page numbers out.
+		/// </summary>
+		public ElementFieldTOC(bool isSimple, string instrText, ListBody body):
+			base(isSimple, (ElementChar)null, instrText, body)
+		{
+			this.method = 0;
+			this.headingStartLevel = 1;
+			this.headingEndLevel = 3;
+			this.hyperlink = false;
+			this.mapStyles = new java.util.HashMap();
+			this.sepText = null;
+			this.showPageNum = true;
+			string[] opts = parseOptions(instrText);
+			for (int i = 1; i < opts.Length; i++)
+			{
+				string opt = java.lang.String.instancehelper_toLowerCase(opts[i]);
+				bool hasArg = i + 1 < opts.Length && !java.lang.String.instancehelper_startsWith(opts[i + 1], "\\");
+				switch (opt)
+				{
+					case "\\o":
+						method |= 1;
+						if (hasArg)
+						{
+							string levels = opts[++i];
+							if (java.lang.String.instancehelper_length(levels) == 3)
+							{
+								parseLevels(levels);
+							}
+						}
+						break;
+					case "\\u":
+						method |= 1;
+						break;
+					case "\\f":
+						method |= 2;
+						if (hasArg)
+						{
+							i++;
+						}
+						break;
+					case "\\t":
+						method |= 4;
+						if (hasArg)
+						{
+							parseStyles(opts[++i]);
+						}
+						break;
+					case "\\c":
+						method |= 8;
+						if (hasArg)
+						{
+							i++;
+						}
+						break;
+					case "\\h":
+						hyperlink = true;
+						break;
+					case "\\p":
+						if (hasArg)
+						{
+							sepText = opts[++i];
+						}
+						break;
+					case "\\n":
+						showPageNum = false;
+						if (hasArg)
+						{
+							i++;
+						}
+						break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Reads the \t list of style names and levels, separated by commas or semicolons, into
+		/// mapStyles keyed by the lowercased style name. A pair whose level is not a number is
+		/// skipped.
+		/// </summary>
+		private void parseStyles(string s)
+		{
+			string[] parts = java.lang.String.instancehelper_split(s, "[,;]");
+			for (int i = 0; i + 1 < parts.Length; i += 2)
+			{
+				try
+				{
+					int level = java.lang.Integer.parseInt(java.lang.String.instancehelper_trim(parts[i + 1]));
+					mapStyles.put(java.lang.String.instancehelper_toLowerCase(java.lang.String.instancehelper_trim(parts[i])), java.lang.Integer.valueOf(level));
+				}
+				catch (java.lang.NumberFormatException)
+				{
+				}
+			}
+		}
+
 
 		public ElementFieldTOC(ElementFieldTOC src, int copyMode):
 			base(src, copyMode)
@@ -843,6 +946,13 @@ namespace net.obteren.document.element.field
 
 		public partial class ParaPair:java.lang.Object
 		{
+			private int level;
+			private ElementPara para;
+			private ElementMark mark;
+			private string text;
+			private ElementFieldTOC toc;
+			private TabsProperty tabs;
+			private bool defaultText;
 
 			public ParaPair(int level, ElementPara para, ElementMark mark, string text, ElementFieldTOC toc, TabsProperty tabs, bool defaultText)
 			{

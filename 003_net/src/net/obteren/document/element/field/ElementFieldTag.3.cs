@@ -29,6 +29,29 @@ namespace net.obteren.document.element.field
 		internal global::java.lang.StringBuffer tag;
 
 		/// <summary>
+		/// Creates the field from its instruction. The tag is the text of the \t switch (the entry's
+		/// tool tip, where templates put a tag such as &lt;wr:out select="..."/&gt;); without one
+		/// the field has no tag and getTag returns null.
+		/// </summary>
+		public ElementFieldTag(bool isSimple, string instrText, ListBody body)
+			: base(isSimple, null, instrText, body)
+		{
+			string[] opts = parseOptions(instrText);
+			for (int i = 1; i < opts.Length - 1; i++)
+			{
+				if (opts[i].Equals("\\t", StringComparison.OrdinalIgnoreCase))
+				{
+					string text = opts[i + 1];
+					if (text.Length != 0)
+					{
+						tag = new global::java.lang.StringBuffer(text);
+					}
+					break;
+				}
+			}
+		}
+
+		/// <summary>
 		/// Returns null when no tag is set; otherwise returns the tag's string form.
 		/// </summary>
 		[LineNumberTable(new byte[] { 37, 104, 98 })]

@@ -29,6 +29,29 @@ namespace net.obteren.document.element.field
 		internal string text;
 
 		/// <summary>
+		/// Creates the field with the text it stands for (a document property such as the title).
+		/// The format is the argument of a "\* " switch other than MERGEFORMAT/CHARFORMAT (Upper,
+		/// Lower, Caps, FirstCap), or null.
+		/// </summary>
+		public ElementFieldText(bool isSimple, ElementChar charField, string instrText, ListBody body, string text)
+			: base(isSimple, charField, instrText, body)
+		{
+			this.text = text;
+			string[] opts = parseOptions(instrText);
+			for (int i = 1; i < opts.Length - 1; i++)
+			{
+				if (opts[i].Equals("\\*"))
+				{
+					string fmt = opts[++i];
+					if (!fmt.Equals("MERGEFORMAT", StringComparison.OrdinalIgnoreCase) && !fmt.Equals("CHARFORMAT", StringComparison.OrdinalIgnoreCase))
+					{
+						format = fmt;
+					}
+				}
+			}
+		}
+
+		/// <summary>
 		/// Copies the text and format strings from the source; the base class copies the rest.
 		/// </summary>
 		[LineNumberTable(new byte[] { 40, 106, 108, 108 })]

@@ -26,6 +26,14 @@ namespace net.obteren.document.element.field
 	public class ElementFieldTitle : ElementFieldText 
 	{
 		/// <summary>
+		/// Creates the field showing the given text.
+		/// </summary>
+		public ElementFieldTitle(bool isSimple, ElementChar charField, string instrText, ListBody body, string text)
+			: base(isSimple, charField, instrText, body, text)
+		{
+		}
+
+		/// <summary>
 		/// Note that this constructor accepts any ElementFieldText as the source, not only a title,
 		/// so other text fields can be copied into a title.
 		/// </summary>

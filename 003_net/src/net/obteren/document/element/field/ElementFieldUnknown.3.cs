@@ -18,6 +18,12 @@ namespace net.obteren.document.element.field
 [Serializable]
 public class ElementFieldUnknown : ElementField
 {
+    /// <summary>
+    /// A field of a kind the engine does not evaluate; its result is kept as it is.
+    /// </summary>
+    public ElementFieldUnknown(bool isSimple, string instrText, net.obteren.document.ListBody body) : base(isSimple, null, instrText, body)
+    {
+    }
 
     [LineNumberTable(new byte[] { 159, 187, 106 })]
 [MethodImpl(MethodImplOptions.NoInlining)]
