@@ -20,6 +20,11 @@ namespace net.obteren.document
     [System.Serializable]
     public partial class ListBody:ArrayList
     {
+        /// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+        public static void bbdp()
+        {
+        }
+
         private Element parent;
         private DocHeader docHeader;
         private Element mostRecentElem;

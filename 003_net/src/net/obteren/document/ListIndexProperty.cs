@@ -14,6 +14,11 @@ namespace net.obteren.document
 	[Serializable]
 	public class ListIndexProperty : global::java.lang.Object, global::java.io.Serializable.__Interface, ISerializable
 	{
+		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+		public static void bbds()
+		{
+		}
+
 		public static readonly global::net.obteren.document.ListIndexProperty NONE;
 
 		private int index;

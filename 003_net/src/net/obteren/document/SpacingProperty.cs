@@ -11,6 +11,11 @@ namespace net.obteren.document
 	[Serializable]
 	public sealed class SpacingProperty : java.lang.Object
 	{
+		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+		public static void bbfm()
+		{
+		}
+
 		/// <summary>
 		/// These match the lineRule values in the constructor docs: -1 exact, 0 auto, and greater
 		/// than 0 at-least.

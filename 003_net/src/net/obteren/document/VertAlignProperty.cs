@@ -44,6 +44,13 @@ namespace net.obteren.document
 		{
 		}
 
+		/// <summary>
+		/// An alignment with one of the ALIGN_VERT_* codes (or ALIGN_NOT_SPECIFIED).
+		/// </summary>
+		public VertAlignProperty(char value) : base(value)
+		{
+		}
+
         [LineNumberTable(new byte[]
             {
                 40, 109, 131, 109, 131, 109, 131, 109, 131, 109, 

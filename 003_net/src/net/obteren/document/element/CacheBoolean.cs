@@ -8,7 +8,7 @@ namespace net.obteren.document.element
     {
         /// <summary>Construct new instance of CacheBoolean. </summary>
         /// <param name="value">The value to cache.</param>
-        public CacheBoolean( bool? value )
+        public CacheBoolean( global::java.lang.Boolean value )
         {
             this.value = value;
         }
@@ -16,11 +16,11 @@ namespace net.obteren.document.element
         /// <summary>
         /// Nullable so that "no value" can be cached as distinct from false.
         /// </summary>
-        private bool? value;
+        private global::java.lang.Boolean value;
 
         /// <summary>Returns the value cached in this.</summary>
         /// <returns>A Boolean.</returns>
-        public virtual bool? getValue()
+        public virtual global::java.lang.Boolean getValue()
         {
             return value;
         }

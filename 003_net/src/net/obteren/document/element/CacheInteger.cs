@@ -8,7 +8,7 @@ namespace net.obteren.document.element
     {
         /// <summary>Construct new instance of CacheInteger. </summary>
         /// <param name="value">The value to cache.</param>
-        public CacheInteger( int? value )
+        public CacheInteger( global::java.lang.Integer value )
         {
             this.value = value;
         }
@@ -16,11 +16,11 @@ namespace net.obteren.document.element
         /// <summary>
         /// Nullable so that "no value" can be cached as distinct from 0.
         /// </summary>
-        private int? value;
+        private global::java.lang.Integer value;
 
         /// <summary>Returns the value cached in this.</summary>
         /// <returns> A int.</returns>
-        public virtual int? getValue()
+        public virtual global::java.lang.Integer getValue()
         {
             return value;
         }

@@ -316,6 +316,38 @@ namespace net.obteren.document.element
             createdFromTag = false;
             absPositioned = false;
         }
+
+        /// <summary>
+        /// Builds the position from its stored state; a property that is null stays unset, so its
+        /// default applies.
+        /// </summary>
+        protected internal ElementAbsPosition(net.obteren.document.atweb.ElementAbsPositionFields fields)
+            : base(fields)
+        {
+            top = fields.top;
+            left = fields.left;
+            positionHorizontalRelative = fields.positionHorizontalRelative;
+            positionVerticalRelative = fields.positionVerticalRelative;
+            positionHorizontal = fields.positionHorizontal;
+            positionVertical = fields.positionVertical;
+            padding = fields.padding;
+            w10Wrap = fields.w10Wrap;
+            msoWrap = fields.msoWrap;
+            allowOverlap = fields.allowOverlap;
+            createdFromTag = fields.createdFromTag != null && fields.createdFromTag.booleanValue();
+            absPositioned = fields.absPositioned != null && fields.absPositioned.booleanValue();
+        }
+
+        [IKVM.Attributes.HideFromJava]
+        protected ElementAbsPosition(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context)
+        {
+        }
+
+        /// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+        public static void baty()
+        {
+        }
  
 
         /// <summary>

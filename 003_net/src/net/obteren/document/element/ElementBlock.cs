@@ -162,6 +162,35 @@ namespace net.obteren.document.element
             this.topPercent = new IntProperty(1000);
         }
         
+        /// <summary>
+        /// Builds the block from its stored state: the defaults of a new block, then each property
+        /// that is set. The preset geometry and anchor cells of the stored state are not held by a
+        /// block.
+        /// </summary>
+        protected internal ElementBlock(net.obteren.document.atweb.ElementBlockFields fields) : base(fields)
+        {
+            this.shapeOrPic = fields.shapeOrPic;
+            this.extent = fields.extent != null ? fields.extent : new ExtentProperty();
+            this.effectExtent = fields.effectExtent != null ? fields.effectExtent : new EdgeProperty();
+            this.zIndex = fields.zIndex;
+            this.behindDoc = new BoolProperty(false);
+            this.margin = fields.margin != null ? fields.margin : new EdgeProperty();
+            this.position = fields.position != null ? fields.position : new BlockPositionProperty();
+            if (fields.rotation != null)
+                this.rotation = Integer.valueOf(fields.rotation.getValue());
+            this.layoutInCell = fields.layoutInCell != null ? fields.layoutInCell : new BoolProperty(true);
+            this.gfxdata = fields.gfxdata != null ? fields.gfxdata : new StringProperty();
+            this.visible = fields.visible != null ? fields.visible : new BoolProperty(true);
+            this.widthPercent = fields.widthPercent != null ? fields.widthPercent : new IntProperty(1000);
+            this.heightPercent = fields.heightPercent != null ? fields.heightPercent : new IntProperty(1000);
+            this.widthRelative = fields.widthRelative != null ? fields.widthRelative : new WidthRelativeProperty();
+            this.heightRelative = fields.heightRelative != null ? fields.heightRelative : new HeightRelativeProperty();
+            this.leftPercent = fields.leftPercent != null ? fields.leftPercent : new IntProperty(1000);
+            this.topPercent = fields.topPercent != null ? fields.topPercent : new IntProperty(1000);
+            this.border = fields.border;
+            this.background = fields.background;
+        }
+
         [LineNumberTable(new byte[]
 	{
 		159, 114, 98, 233, 162, 85, 231, 157, 

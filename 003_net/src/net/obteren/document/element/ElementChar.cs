@@ -21,6 +21,11 @@ namespace net.obteren.document.element
 	[System.Serializable]
 	public class ElementChar : Element, IPropParent, ICachePropParent
 	{
+		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+		public static void baua()
+		{
+		}
+
 		/// <summary>
 		/// Returns the locale for this character.
 		/// </summary>
@@ -326,7 +331,7 @@ namespace net.obteren.document.element
             if ((cfe.engrave != null ? 0 : 1) != (engrave != null ? 0 : 1) || (engrave != null) && !cfe.engrave.equals(engrave))
                 return false;
 
-            if ((cfe.style != null ? 0 : 1) != (style != null ? 0 : 1) || (style != null) && !StringSupport.Equals(cfe.style, style))
+            if ((cfe.style != null ? 0 : 1) != (style != null ? 0 : 1) || (style != null) && !net.obteren.NetCompatibility.StringSupport.Equals(cfe.style, style))
                 return false;
  
  			if ((cfe.font!=null ? 0 : 1) != (font!=null ? 0 : 1) || (font!=null) && !cfe.font.equals(font))
@@ -500,7 +505,7 @@ namespace net.obteren.document.element
 		/// <summary>
 		/// If true, text left-to-right, else right-to-left.
 		/// </summary>
-		private Boolean ltr;
+		internal Boolean ltr;
 
 		/// <summary>
 		/// If true, text uses Complex Script, else not.
@@ -535,7 +540,7 @@ namespace net.obteren.document.element
         /// <summary>
 		/// Raw rPr element. Null by default; created to keep unknown properties across imports/exports.
 		/// </summary>
-		private TinyElement rPr;
+		public TinyElement rPr;
 
 		/// <summary>
 		/// The class (the header or style) that this element provides a value for.
@@ -1993,7 +1998,7 @@ namespace net.obteren.document.element
 			if (cacheHighlight != null)
 				return cacheHighlight;
 
-		    RgbProperty rgbProperty = (RgbProperty)getObjectProperty(new HighlightPropElement(), RgbProperty.DEFAULT_AUTO);
+		    RgbProperty rgbProperty = (RgbProperty)getObjectProperty(new HighlightPropElement(), RgbProperty.AUTO);
 		    if (rgbProperty.isAuto())
 		        return null;
             RgbProperty p = cacheHighlight = rgbProperty;
@@ -2051,7 +2056,7 @@ namespace net.obteren.document.element
 			if (cacheUnderline != null)
 				return cacheUnderline;
 
-            UnderlineProperty underline = (UnderlineProperty)getProperty(new UnderlinePropElement(), UnderlineProperty.DEFAULT_NO_UNDERLINE, (PropertyChaining.ProcessProperty)PropertyChaining.PROCESS_JUST_ALWAYS, true);
+            UnderlineProperty underline = (UnderlineProperty)getProperty(new UnderlinePropElement(), UnderlineProperty.NO_UNDERLINE, (PropertyChaining.ProcessProperty)PropertyChaining.processObject, true);
 		    UnderlineProperty property;
 		    if (underline.getColor()!=null)
 		        return property = cacheUnderline = underline;
@@ -2074,7 +2079,7 @@ namespace net.obteren.document.element
             {
                 fontSelf = selfTheme.getFontMajorOrMinor(fontName, locale);
                 string fontThem = otherTheme.getFontMajorOrMinor(fontName, locale);
-                if (fontSelf == null || fontThem == null || StringSupport.Equals(fontSelf, fontThem))
+                if (fontSelf == null || fontThem == null || net.obteren.NetCompatibility.StringSupport.Equals(fontSelf, fontThem))
                     fontSelf = null;
             }
             return fontSelf;
@@ -2117,7 +2122,7 @@ namespace net.obteren.document.element
         /// <returns> the desired property. </returns>
         private object getObjectProperty(PropertyElement propElement, object defaultValue)
         {
-            return getProperty(propElement, defaultValue, (PropertyChaining.ProcessProperty)PropertyChaining.PROCESS_JUST_ALWAYS, true);
+            return getProperty(propElement, defaultValue, (PropertyChaining.ProcessProperty)PropertyChaining.processObject, true);
         }
 
         /// <summary>
@@ -2231,11 +2236,11 @@ namespace net.obteren.document.element
             else if (fa != null)
                 name = fa.getName();						// use actual name
 
-            if (!docState.getFormatter().doesFontExist(name).booleanValue() && fa != null)
+            if (!docState.getFormatter().doesFontExist(name) && fa != null)
             {
                 // the font doesn't exist, try the alternative font name
                 string altname = fa.getAltName();
-                if (!StringUtils.isEmpty(altname) && docState.getFormatter().doesFontExist(altname).booleanValue())
+                if (!StringUtils.isEmpty(altname) && docState.getFormatter().doesFontExist(altname))
                     name = altname;
             }
 
@@ -2701,9 +2706,9 @@ namespace net.obteren.document.element
 					(scaleChars == null ? 0 : scaleChars.hashCode()) ^ (strikeThrough == null ? 0 : strikeThrough.hashCode()) ^
 					(position == null ? 0 : position.hashCode()) ^ (vertAlign == null ? 0 : vertAlign.hashCode()) ^
 					(kern == null ? 0 : kern.hashCode()) ^ (spacing == null ? 0 : spacing.hashCode()) ^ (underline == null ? 0 : underline.hashCode()) ^
-					(bdr == null ? 0 : StringSupport.GetHashCode(bdr)) ^ (fitText == null ? 0 : fitText.hashCode());
+					(bdr == null ? 0 : java.lang.String.instancehelper_hashCode(bdr)) ^ (fitText == null ? 0 : fitText.hashCode());
 			if (style != null)
-				hash ^= StringSupport.GetHashCode(style);
+				hash ^= java.lang.String.instancehelper_hashCode(style);
 			if (bold != null)
 				hash ^= bold.hashCode() << 2;
 			if (italic != null)

@@ -17,6 +17,11 @@ namespace net.obteren.document.element
 	[System.Serializable]
 	public abstract class ElementChartBase : ElementPict
 	{
+		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+		public static void bawb()
+		{
+		}
+
 		// Column data types of the chart's data (as the chart data columns number them).
 		private const int COLUMN_TYPE_NOT_SET = -1;
 		private const int COLUMN_TYPE_GENERIC = 0;

@@ -12,6 +12,8 @@ namespace net.obteren.document.element
 	{
 		internal int breakType;
 		internal int clear;
+		// True if the break was put in by the engine rather than read from the template.
+		internal bool insertedManually;
 
 		/// <summary>
 		/// Break kind; 2 means soft, and toString prints every other value as hard.

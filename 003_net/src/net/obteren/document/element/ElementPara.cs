@@ -1600,6 +1600,15 @@ namespace net.obteren.document.element
 
         private ElementPara previousPage;
 
+        private bool cacheValuesSaved;
+
+        // How often the final format pass has processed this paragraph.
+        private int finalFormatProcessCount;
+
+        // Whether the numbering is drawn on this piece of the paragraph; null lets the first
+        // piece draw it.
+        private global::java.lang.Boolean numberingHeadOverride;
+
         /// <summary> Constructs a paragraph using the fields that have been set. Not normally called by WR users. </summary>
         /// <param name="fields">Passed in fields. Any that are undefined (null) are treated the same as if they were not defined.
         /// </param> 

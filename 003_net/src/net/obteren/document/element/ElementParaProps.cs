@@ -1617,7 +1617,7 @@ namespace net.obteren.document.element {
 			if ((style != null) && (java.lang.String.instancehelper_length(style) > 0))
 				return style;
 			// Needs a document header and a default paragraph style. Neither is null-checked.
-			ParaStyle ps = getDocHeader().getDefStyle(ParaStyle.SetDefault.PARAGRAPH);
+			ParaStyle ps = getDocHeader().getDefStyle(ParaStyle.PARAGRAPH);
 			return ps.getId();
 		}
 

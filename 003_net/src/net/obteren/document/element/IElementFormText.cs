@@ -7,14 +7,20 @@ namespace net.obteren.document.element
 	public interface IElementFormText : IElementForm
 	{
 		/// <summary>
-		/// Text format is raw ASCII text.
+		/// The text formats getTextFormat returns (the interface's constants, in the IKVM shape).
 		/// </summary>
-		public const int FORMAT_TEXT = 0;
+		public static class __Fields
+		{
+			/// <summary>
+			/// Text format is raw ASCII text.
+			/// </summary>
+			public const int FORMAT_TEXT = 0;
 
-		/// <summary>
-		/// Text format is Word Open Xml wordprocessing.
-		/// </summary>
-		public const int FORMAT_DOCX = 1;
+			/// <summary>
+			/// Text format is Word Open Xml wordprocessing.
+			/// </summary>
+			public const int FORMAT_DOCX = 1;
+		}
 
 		/// <returns> the Strings of entries (can be null).  </returns>
 		string getDefaultText();

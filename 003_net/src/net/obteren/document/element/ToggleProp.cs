@@ -2,6 +2,14 @@ namespace net.obteren.document.element {
     [System.Serializable]
     [IKVM.Attributes.ImplementsAttribute(new string[] { "java.io.Serializable" })]
     public sealed class ToggleProp : java.lang.Object, java.io.Serializable.__Interface, System.Runtime.Serialization.ISerializable {
+        // TOGGLE and the class initialisation under the hashed names callers use.
+        internal static ToggleProp bbcv {
+            get { return ToggleProp.toggleValue; }
+        }
+
+        public static void bbcw() {
+        }
+
         public const int STATE_OFF = 0;
         public const int STATE_ON = 1;
         public const int STATE_TOGGLE = 2;

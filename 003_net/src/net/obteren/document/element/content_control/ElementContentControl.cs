@@ -9,6 +9,9 @@ namespace net.obteren.document.element.content_control
 		internal bool enabled;
 		internal string name;
 		internal string udtGuid;
+		// This control's piece on the page before and after when it is split across pages.
+		internal net.obteren.document.element.content_control.ElementContentControl previousPage;
+		internal net.obteren.document.element.content_control.ElementContentControl nextPage;
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 183, 235, 46, 231, 83, 104, 140, 103, 134, 150, 123, 99, 182, 123, 127, 7, 116, 123, 127, 2, 113, 114, 148, 252, 70, 226, 60, 129, 101, 167 })]

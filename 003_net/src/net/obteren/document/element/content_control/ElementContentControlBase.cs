@@ -138,5 +138,15 @@ namespace net.obteren.document.element.content_control
 
         /// <summary>Whether this element has had its contents populated.</summary>
         protected internal bool populated;
+
+        // The run formatting and the paragraph the control was found in.
+        private ElementChar charFormatting;
+
+        private ElementPara para;
+
+        [IKVM.Attributes.HideFromJava]
+        protected ElementContentControlBase( System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context ) : base( info, context )
+        {
+        }
     }
 }

@@ -8,6 +8,8 @@ namespace net.obteren.document.element.content_control
     public partial class ElementContentControlPlainText : net.obteren.document.element.content_control.ElementContentControlForm, net.obteren.document.element.IElementFormText, net.obteren.document.element.IElementForm
     {
         internal string text;
+        // True if the control allows more than one line (w:text/@w:multiLine).
+        internal bool multiLine;
 
         // The default text is the body's top-level text runs joined in order, with '\n' for each
         // line element, e.g. runs "a", line, "b" give "a\nb".

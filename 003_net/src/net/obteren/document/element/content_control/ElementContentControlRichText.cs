@@ -13,6 +13,14 @@ namespace net.obteren.document.element.content_control
 	{
 		internal string text;
 
+		/// <summary>
+		/// Creates a rich-text control around the given body.
+		/// </summary>
+		public ElementContentControlRichText(int mode, bool multiLine, string sdtPr, string sdtEndPr, global::net.obteren.document.ListBody body) :
+			base(mode, multiLine, sdtPr, sdtEndPr, body)
+		{
+		}
+
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(39)]
 		public virtual ElementContentControlRichText duplicate(int copyProps, int copyBody)

@@ -31,5 +31,17 @@ namespace net.obteren.document.element.drawing
         protected internal DistanceRelativeProperty( DistanceRelativeProperty src ) : base( src )
         {
         }
+
+        /// <summary>
+        /// Creates an instance measuring from the given base.
+        /// </summary>
+        protected internal DistanceRelativeProperty( byte value ) : base( value )
+        {
+        }
+
+        [IKVM.Attributes.HideFromJava]
+        protected DistanceRelativeProperty(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
     }
 }

@@ -108,7 +108,7 @@ namespace net.obteren.document.element.drawing
                 String id = "";
                 String filename = file.getFilename();
                 DrawingFile copy = new DrawingFile(id, file.getType(), file.getContentType(), filename,
-                    file.getFileContents(), file.containsAssociatedRelFile(), null);
+                    file.getFileContents(), file.containsAssociatedRelFile());
                 dest.drawingFiles.add(copy);
             }
         }
@@ -347,7 +347,7 @@ namespace net.obteren.document.element.drawing
             byte[] fileContents,
             bool containsAssociatedRelFile) //If file contains a rel file
         {
-            drawingFiles.add(new DrawingFile(id, type, contentType, filename, fileContents, containsAssociatedRelFile, null));
+            drawingFiles.add(new DrawingFile(id, type, contentType, filename, fileContents, containsAssociatedRelFile));
         }
 
         /**
@@ -473,7 +473,7 @@ namespace net.obteren.document.element.drawing
             /// <param name="filename">This will contain the relative path, and overriding filename (no leading slash), e.g. "word/styles.xml"</param>
             /// <param name="fileContents">The byte contents of the file.</param>
             /// <param name="containsAssociatedRelFile">Does this file have an associated .rel file.</param>
-            private DrawingFile(
+            internal DrawingFile(
                   String id,
                   String type,
                   String contentType,

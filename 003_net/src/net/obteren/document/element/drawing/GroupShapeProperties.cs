@@ -103,6 +103,13 @@ namespace net.obteren.document.element.drawing
 		{
 		}
 
+		[IKVM.Attributes.HideFromJava]
+		protected GroupShapeProperties(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+		    : base()
+		{
+			ikvm.@internal.Serialization.readObject(this, info);
+		}
+
 		/**
 		 * Does this contain a transform?
 		 *

@@ -25,7 +25,7 @@ namespace net.obteren.document.element.drawing
 		/// A new property measures from the page until another value is set.
 		/// </summary>
 		public HeightRelativeProperty()
-			: base(HEIGHT_PAGE)
+			: base(PAGE)
 		{
 		}
 
@@ -48,11 +48,11 @@ namespace net.obteren.document.element.drawing
 			// Defined by ST_RelFromV
 			if (java.lang.String.instancehelper_equals(val, "page"))
 			{
-				this.setValue(HEIGHT_PAGE);
+				this.setValue(PAGE);
 			}
 			else if (java.lang.String.instancehelper_equals(val, "margin"))
 			{
-				this.setValue(HEIGHT_MARGIN);
+				this.setValue(MARGIN);
 			}
 			else if (java.lang.String.instancehelper_equals(val, "top-margin-area"))
 			{
@@ -64,17 +64,17 @@ namespace net.obteren.document.element.drawing
 			}
 			else if (java.lang.String.instancehelper_equals(val, "inner-margin-area"))
 			{
-				this.setValue(HEIGHT_INSIDE_MARGIN);
+				this.setValue(INNER_MARGIN);
 			}
 			else if (java.lang.String.instancehelper_equals(val, "outer-margin-area"))
 			{
-				this.setValue(HEIGHT_OUTSIDE_MARGIN);
+				this.setValue(OUTER_MARGIN);
 			}
 			else
 			{
 				// Flags the unexpected value, then continues with the page default.
 				net.obteren.env.TRAP.trap();
-				this.setValue(HEIGHT_PAGE);
+				this.setValue(PAGE);
 			}
 		}
 
@@ -86,16 +86,16 @@ namespace net.obteren.document.element.drawing
 		{
 			switch((sbyte) this.getValue())
 			{
-			case (sbyte) HEIGHT_MARGIN/*1*/:
+			case (sbyte) MARGIN/*1*/:
 				return "margin";
 
-			case (sbyte) HEIGHT_PAGE/*2*/:
+			case (sbyte) PAGE/*2*/:
 				return "page";
 
-			case (sbyte) HEIGHT_INSIDE_MARGIN/*3*/:
+			case (sbyte) INNER_MARGIN/*3*/:
 				return "inner-margin-area";
 
-			case (sbyte) HEIGHT_OUTSIDE_MARGIN/*4*/:
+			case (sbyte) OUTER_MARGIN/*4*/:
 				return "outer-margin-area";
 
 			case (sbyte) TOP_MARGIN/*20*/:

@@ -28,6 +28,13 @@ namespace net.obteren.document.element.drawing
 		public VertPositionRelativeProperty(net.obteren.document.element.drawing.PositionRelativeProperty src) : base(src)
 		{
 		}
+
+		/// <summary>
+		/// A position relative to the given coordinate system (a POSITION_VERT_* value).
+		/// </summary>
+		public VertPositionRelativeProperty(byte position) : base(position)
+		{
+		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(71)]
 		public bool isAbsolute()

@@ -29,6 +29,8 @@ namespace net.obteren.document.element.excel
         /// </summary>
         [Signature("Ljava/util/List<Lnet/obteren/document/element/table/ElementCell;>;")]
         internal List cells;
+        // The cell range (of the sqref list) this rule applies to.
+        internal ElementWorksheet.CellRange sqref;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(new byte[]

@@ -21,6 +21,11 @@ namespace net.obteren.document.element.table
 	[System.Serializable]
 	public partial class ElementCell : Element, IElementPageBreak, ICachePropParent
 	{
+		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+		public static void bbam()
+		{
+		}
+
 		internal global::net.obteren.document.ListBody body;
 		internal byte cellType;
 		internal int columnIndex;

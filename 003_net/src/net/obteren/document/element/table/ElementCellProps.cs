@@ -2,6 +2,11 @@ namespace net.obteren.document.element.table {
     [System.Serializable]
     [IKVM.Attributes.ImplementsAttribute(new string[] {"net.obteren.document.IBorderProps"})]
     public class ElementCellProps : ElementProps, IBorderProps {
+        /// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+        public static void bban()
+        {
+        }
+
         private HorzAlignProperty alignment;
         private VertAlignProperty vertAlignment;
         private net.obteren.document.element.drawing.EdgeProperty padding;
@@ -69,7 +74,7 @@ namespace net.obteren.document.element.table {
                 return cachePadding;
             // Padding is resolved with the edge-merging processor and inner-to-outer order, unlike
             // the object properties, which pass true for outerIn.
-            net.obteren.document.element.drawing.EdgeProperty padding = (net.obteren.document.element.drawing.EdgeProperty)getProperty(new net.obteren.document.element.table.ElementCellProps.PaddingPropertyElement(this), DEFAULT_PADDING, net.obteren.document.element.drawing.EdgeProperty.PROCESS_EDGE, false);
+            net.obteren.document.element.drawing.EdgeProperty padding = (net.obteren.document.element.drawing.EdgeProperty)getProperty(new net.obteren.document.element.table.ElementCellProps.PaddingPropertyElement(this), DEFAULT_PADDING, (PropertyChaining.ProcessProperty)net.obteren.document.element.drawing.EdgeProperty.processEdge, false);
             this.cachePadding = padding;
             return padding;
         }
@@ -157,7 +162,7 @@ namespace net.obteren.document.element.table {
         public virtual TextDirection getCalculatedTextDirection() {
             if (cacheTextDirection != null)
                 return cacheTextDirection;
-            TextDirection textDirection = (TextDirection)getObjectProperty(new net.obteren.document.element.table.ElementCellProps.TextDirectionPropertyElement(this), TextDirection.TEXT_TB);
+            TextDirection textDirection = (TextDirection)getObjectProperty(new net.obteren.document.element.table.ElementCellProps.TextDirectionPropertyElement(this), TextDirection.defaultTextDirection);
             this.cacheTextDirection = textDirection;
             return textDirection;
         }
@@ -412,7 +417,7 @@ namespace net.obteren.document.element.table {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTable(689)]
         private object getObjectProperty(PropertyElement propElement, object defaultValue) {
-            return this.getProperty(propElement, defaultValue, PropertyChaining.PROCESS_OBJECT, true);
+            return this.getProperty(propElement, defaultValue, (PropertyChaining.ProcessProperty)PropertyChaining.processObject, true);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

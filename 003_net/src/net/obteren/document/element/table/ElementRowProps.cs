@@ -5,6 +5,11 @@ namespace net.obteren.document.element.table
 	[Serializable]
 	public class ElementRowProps : net.obteren.document.element.table.ElementProps, net.obteren.document.IPropParent
 	{
+		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+		public static void bbbk()
+		{
+		}
+
 		internal net.obteren.document.element.table.ElementRow parent;
 
 		private static readonly net.obteren.document.HorzAlignProperty DEFAULT_HORZ_ALIG;

@@ -18,6 +18,11 @@ namespace net.obteren.document.element.table
 	[System.Serializable]
 	public class ElementTableProps : ElementCellProps
 	{
+		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+		public static void bbci()
+		{
+		}
+
 		/// <summary>
 		/// Returns null when the parent is not a table, for example when built from an IPropParent.
 		/// </summary>
@@ -465,7 +470,7 @@ namespace net.obteren.document.element.table
 		
 		private object getObjectProperty(PropertyElement propElement, object defaultValue)
 		{
-			return getProperty(propElement, defaultValue, (PropertyChaining.ProcessProperty)PropertyChaining.PROCESS_OBJECT, true);
+			return getProperty(propElement, defaultValue, (PropertyChaining.ProcessProperty)PropertyChaining.processObject, true);
 		}
 		
 		/// <summary>
@@ -506,7 +511,7 @@ namespace net.obteren.document.element.table
 			{
 				// Text spacing defaults to zero on all four edges and is merged edge by edge
 				// through PROCESS_EDGE.
-				EdgeProperty edgeProperty = (EdgeProperty)getProperty(new TextSpacingElement(this), ElementTableProps.DEFAULT_TEXT_SPACING, (PropertyChaining.ProcessProperty)EdgeProperty.PROCESS_EDGE, false);
+				EdgeProperty edgeProperty = (EdgeProperty)getProperty(new TextSpacingElement(this), ElementTableProps.DEFAULT_TEXT_SPACING, (PropertyChaining.ProcessProperty)EdgeProperty.processEdge, false);
 				cacheTextSpacing = edgeProperty;
 				result = edgeProperty;
 			}

@@ -261,6 +261,11 @@ namespace net.obteren.document.element.word
 
 		public partial class Relationship : java.lang.Object
 		{
+			private string type;
+			private string target;
+			// "External" for a link, "Internal" for a part of the package (with its image index).
+			private string mode;
+			private int imageIndex;
 			public virtual string getType()
 			{
 				return type;

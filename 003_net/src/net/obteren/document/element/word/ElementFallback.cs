@@ -21,6 +21,8 @@ namespace net.obteren.document.element.word
 	{
 		internal global::net.obteren.document.ListBody body;
 		internal string xml;
+		// Relationship ids (string) to the ElementChoice.Relationship they name.
+		internal Map mapIds;
 
 		[LineNumberTable(new byte[]
 		{

@@ -13,6 +13,9 @@ namespace net.obteren.document.element.word
         internal global::net.obteren.document.ListBody body;
         internal int id;
         internal global::java.lang.Integer type;
+        // The reference mark text, and whether a reference has claimed this footnote.
+        internal string marker;
+        internal bool claimed;
 
         public virtual bool isClaimed()
         {

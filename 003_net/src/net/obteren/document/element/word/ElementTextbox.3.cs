@@ -522,8 +522,9 @@ namespace net.obteren.document.element.word {
 		[LineNumberTable(565)]
 		public virtual bool isInHeader()
 		{
-			// A box inside a footer counts as well as one inside a header.
-			return getParentOfType(Element.TYPE_HEADER)!=null || getParentOfType(Element.TYPE_FOOTER)!=null;
+			// A box inside a footer counts as well as one inside a header: footers are header
+			// elements too (type TYPE_HEADER), told apart by their index.
+			return getParentOfType(Element.TYPE_HEADER)!=null;
 		}
 
 		public virtual bool isProcessedEndElementEarly()
