@@ -158,7 +158,7 @@ namespace net.obteren.chart.chartdirector
                 // ChartDirector loads picture symbols from a file path, so the image is written to
                 // a temp file. The file is queued on the base driver for removal after rendering.
                 file = java.io.File.createTempFile("Marker_", "." + HtmlImage.typeToStr(pictData.getBitmapType()));
-                FileUtils.writeByteArrayToFile(file, fullImage.getData());
+                org.apache.commons.io.FileUtils.writeByteArrayToFile(file, fullImage.getData());
                 baseDriver.filesToRemove.add(file);
                 string str = file.getAbsolutePath();
                 ds.setDataSymbol2(str);
@@ -418,7 +418,7 @@ namespace net.obteren.chart.chartdirector
         /// shown. With agg set, a default position uses the aggregate (stack total) label style
         /// instead of per-point labels.
         /// </summary>
-        protected internal static TextBox applyDataLabels(DataLabelProps dlp, Layer chartdirector_layer, double scale, bool agg)
+        protected internal static ChartDirector.TextBox applyDataLabels(DataLabelProps dlp, Layer chartdirector_layer, double scale, bool agg)
         {
             if (dlp == null || !dlp.isShowSomething())
             {
@@ -444,7 +444,7 @@ namespace net.obteren.chart.chartdirector
             }
 
             bool isDefault = false;
-            TextBox ds;
+            ChartDirector.TextBox ds;
             if ("ctr".Equals(dlp.getDlblPos()))
             {
                 ds = chartdirector_layer.setDataLabelStyle(fontFace, fontSize * scale);

@@ -97,7 +97,7 @@ public sealed partial class PrinterDocument : Object {
             pmsg += "Requested printer: " + this.printer + "\n";
             pmsg += "Installed printers:\n";
             for (int i = 0; i < installedPrinters.Count; i++) {
-                pmsg += "  " + Convert.ToString(Convert.ToInt32(i + 1)) + ". " + installedPrinters[i] + "\n";
+                pmsg += "  " + global::System.Convert.ToString(global::System.Convert.ToInt32(i + 1)) + ". " + installedPrinters[i] + "\n";
             }
 
             throw new PrinterException(pmsg);
@@ -168,7 +168,7 @@ public sealed partial class PrinterDocument : Object {
                 pmsg += "Requested printer: " + this.printer + "\n";
                 pmsg += "Installed printers:\n";
                 for (int i = 0; i < installedPrinters.Count; i++) {
-                    pmsg += "  " + Convert.ToString(Convert.ToInt32(i + 1)) + ". " + installedPrinters[i] + "\n";
+                    pmsg += "  " + global::System.Convert.ToString(global::System.Convert.ToInt32(i + 1)) + ". " + installedPrinters[i] + "\n";
                 }
 
                 throw new PrinterException(pmsg);
@@ -248,6 +248,21 @@ public sealed partial class PrinterDocument : Object {
         public virtual void Invoke(Object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
             PrintPage(sender, e);
+        }
+
+        /// <summary>
+        /// Draws the current page of the PDF over the whole sheet (the graphics origin sits at the
+        /// printer's hard margins, so the sheet starts that far up and left) and moves to the next
+        /// page; more pages follow while the PDF has one.
+        /// </summary>
+        private void PrintPage(Object sender, System.Drawing.Printing.PrintPageEventArgs e)
+        {
+            System.Drawing.Rectangle sheet = e.PageBounds;
+            double left = -e.PageSettings.HardMarginX;
+            double top = -e.PageSettings.HardMarginY;
+            pdfdraw.DrawInRect(pageitr.Current(), e.Graphics, new pdftron.PDF.Rect(left, top, left + sheet.Width, top + sheet.Height));
+            pageitr.Next();
+            e.HasMorePages = pageitr.HasNext();
         }
     }
 

@@ -1,5 +1,4 @@
 using System;
-using NetSupport.IO;
 using net.obteren.format;
 namespace net.obteren.format.xlsx
 {
@@ -95,6 +94,9 @@ namespace net.obteren.format.xlsx
 			internal XlsxControl(XlsxParser enclosingInstance)
 			{
 				InitBlock(enclosingInstance);
+			}
+			internal XlsxControl(XlsxParser enclosingInstance, XlsxParser.dkv marker) : this(enclosingInstance)
+			{
 			}
 			private void  InitBlock(XlsxParser enclosingInstance)
 			{

@@ -29,9 +29,7 @@ namespace net.obteren.document.element.drawing
 		{
 		}
 
-		/// <summary>
-		/// A position relative to the given coordinate system (a POSITION_VERT_* value).
-		/// </summary>
+		/// <summary>A positioning relative location with the coordinate system given (a POSITION_ value).</summary>
 		public VertPositionRelativeProperty(byte position) : base(position)
 		{
 		}
