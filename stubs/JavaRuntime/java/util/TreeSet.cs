@@ -9,6 +9,9 @@ namespace java.util
 
 		private readonly TreeMap map;
 
+		// The order given at construction (null for the elements' natural order).
+		private readonly Comparator order;
+
 		public TreeSet()
 		{
 			map = new TreeMap();
@@ -17,6 +20,15 @@ namespace java.util
 		public TreeSet(Comparator comparator)
 		{
 			map = new TreeMap(comparator);
+			order = comparator;
+		}
+
+		// A copy of another set; a TreeSet's copy keeps its order (as Java's TreeSet(SortedSet)).
+		public TreeSet(Collection c)
+		{
+			order = c is TreeSet ts ? ts.order : null;
+			map = new TreeMap(order);
+			addAll(c);
 		}
 
 		public override Iterator iterator()

@@ -112,6 +112,11 @@ namespace net.obteren.document
             set = src.set;
         }
 
+        [IKVM.Attributes.HideFromJava]
+        protected DoubleProperty(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+
         /// <summary>Assigns the source attributes to this object, but only if there is not a value already set here.
         /// </summary>
         /// <param name="src">Where to copy the attributes from.

@@ -66,14 +66,6 @@ namespace net.obteren.document.element.drawing
 		{
 		}
 
-		/**
-		 * Create a positioning relative location with the given coordinate system (a POSITION_HORZ_* value).
-		 */
-		public HorzPositionRelativeProperty(byte position)
-		    : base(position)
-		{
-		}
-
 		/// <summary>
 		/// Values 2 and 1 are written as numbers here and read back by getDocxPositionRelative as
 		/// "page" and "margin".
