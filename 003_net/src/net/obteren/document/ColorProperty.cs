@@ -22,6 +22,16 @@ namespace net.obteren.document{
 	[System.Serializable]
 	public class ColorProperty:java.lang.Object, java.io.Serializable.__Interface, System.Runtime.Serialization.ISerializable
 	{
+		/// <summary>Class initialisation (the static-init hook callers trigger).</summary>
+		public static void resetStatic()
+		{
+		}
+
+		/// <summary>Class initialisation (the static-init hook callers trigger).</summary>
+		public static void baqu()
+		{
+		}
+
 		
 		/// <summary> White color. </summary>
 		public static net.obteren.document.ColorProperty WHITE;

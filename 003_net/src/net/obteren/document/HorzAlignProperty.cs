@@ -9,6 +9,11 @@ namespace net.obteren.document
 	[Serializable]
 	public sealed partial class HorzAlignProperty : global::net.obteren.document.AlignProperty
 	{
+		/// <summary>Class initialisation (the static-init hook callers trigger).</summary>
+		public static void initialize()
+		{
+		}
+
 		/// <summary>
 		/// Alignment codes are single characters. The parse methods below return them and the
 		/// getters translate them back into each output format.

@@ -21,6 +21,11 @@ namespace net.obteren.document.element
 	[System.Serializable]
 	public class ElementChar : Element, IPropParent, ICachePropParent
 	{
+		/// <summary>Class initialisation (the static-init hook callers trigger).</summary>
+		public static void ensureLoaded()
+		{
+		}
+
 		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
 		public static void baua()
 		{
@@ -974,7 +979,6 @@ namespace net.obteren.document.element
 			ctor(src, true);
 			this.propParent = propParent;
 		}
-
 
 		/// <summary>
 		/// If true, this is effectively the same as the default properties here.
@@ -2170,7 +2174,6 @@ namespace net.obteren.document.element
 		{
 			return propParent is ElementParaProps;
 		}
-
 
 		/// <summary>
 		/// Returns the parent Cell for this element (null if none).

@@ -429,6 +429,19 @@ namespace net.obteren.document.element
 			return crop;
 		}
 
+		public virtual void setCrop(EdgeProperty crop)
+		{
+			this.crop = crop;
+		}
+
+		/// <summary>
+		/// Sets the crop of each edge in twips; a null edge is not cropped.
+		/// </summary>
+		public virtual void setCrop(Integer left, Integer top, Integer right, Integer bottom)
+		{
+			crop = new EdgeProperty(left, top, right, bottom);
+		}
+
 		public virtual void setCropMode(int mode)
 		{
 			cropMode = mode;

@@ -19,6 +19,9 @@ namespace net.obteren.document.element
 
         /// <returns> if it should automatically size (scale larger than part of line above). </returns>
         bool isSizeAuto();
+
+        /// <returns> the run formatting the check box is drawn with (its colour and size). </returns>
+        ElementChar getCharFormatting();
     }
 
 }

@@ -10,6 +10,28 @@ namespace net.obteren.document.element {
         public static void bbcw() {
         }
 
+        // ON, OFF and TOGGLE under the other names callers use; a bare toggle element (no w:val)
+        // is the implied TOGGLE.
+        public static ToggleProp TRUE {
+            get { return ToggleProp.onValue; }
+        }
+
+        public static ToggleProp FALSE {
+            get { return ToggleProp.offValue; }
+        }
+
+        public static ToggleProp On {
+            get { return ToggleProp.onValue; }
+        }
+
+        public static ToggleProp Off {
+            get { return ToggleProp.offValue; }
+        }
+
+        public static ToggleProp DefaultOn {
+            get { return ToggleProp.toggleValue; }
+        }
+
         public const int STATE_OFF = 0;
         public const int STATE_ON = 1;
         public const int STATE_TOGGLE = 2;

@@ -148,7 +148,7 @@ namespace net.obteren.format.wordml
 				ElementTextbox textboxOn = new ElementTextbox(pict);
                 if (attrs.contains("id"))
                 {
-                    textboxOn.Id = Int32.Parse(attrs.getValue("id"));
+                    textboxOn.set_Id(Int32.Parse(attrs.getValue("id")));
                 }
 				// replace for CT_Shape.cs - for some reason shapes are mixing up their textbox, style etc. (similar to effectDag)
 				imageOn.textboxOn = textboxOn;

@@ -118,6 +118,23 @@ namespace net.obteren.document.element.table {
         public virtual ElementRowProps getProps() {
             return props;
         }
+
+        // The row settings a parser sets on the row; they are kept in the row's props.
+        public virtual void setKeepTogether(java.lang.Boolean keepTogether) {
+            props.setKeepTogether(keepTogether);
+        }
+
+        public virtual void setConditionalStyleProps(ConditionalStyleProps conditionalStyleProps) {
+            props.setConditionalStyleProps(conditionalStyleProps);
+        }
+
+        public virtual void setCellsBefore(int cellsBefore) {
+            props.setCellsBefore(cellsBefore);
+        }
+
+        public virtual void setCellsAfter(int cellsAfter) {
+            props.setCellsAfter(cellsAfter);
+        }
         
         /// <summary>
         /// Get index in table.
@@ -198,7 +215,6 @@ namespace net.obteren.document.element.table {
             // cached.
             return maxBottomBorderWidth = bordWidth;
         }
-
 
         /// <summary>
         /// Reset the layout (clears calc values and resets).
@@ -388,7 +404,6 @@ namespace net.obteren.document.element.table {
                     break;
             }
         }
-
 
         /// <summary>
         /// Calculate the absolute rectangle of this row. This is called for ALL rows
@@ -749,7 +764,6 @@ namespace net.obteren.document.element.table {
         	return duplicate(i1, i2);
         }
 
-
         /// <summary>
         /// create a new row.
         /// </summary>
@@ -787,7 +801,6 @@ namespace net.obteren.document.element.table {
         public override int getType() {
             return 16;
         }
-
 
         /// <summary>
         /// Store previous page pointer.
@@ -1520,7 +1533,6 @@ namespace net.obteren.document.element.table {
             this.foreachRow = isForeach != 0;
         }
 
-
         /// <summary>
         /// isForceJaggedRowBehavior - is this a force jagged row behavior?.
         /// </summary>
@@ -1540,7 +1552,6 @@ namespace net.obteren.document.element.table {
                 getTable().addJaggedRow(this);
         }
 
-
         /// <summary>
         /// isForceDelete - is this a row that we force to be deleted (even if it has stuff)?.
         /// </summary>
@@ -1554,7 +1565,6 @@ namespace net.obteren.document.element.table {
 
             forceDelete = isForce != 0;
         }
-
 
         /// <summary>
         /// hasCells - is this a row with cells (and not a global pagebreak row)? .
@@ -1729,7 +1739,6 @@ namespace net.obteren.document.element.table {
                 }
                 return didAdd;
             }
-
 
             /// <summary>
             /// The untyped overloads send cells to the typed ones, so the parent is set for them

@@ -14,6 +14,12 @@ namespace net.obteren.document.element.word
   [Serializable]
   public sealed class NumberFormatProperty : java.lang.Object, java.io.Serializable.__Interface, ISerializable
   {
+    /// <summary>Class initialisation (the static-init hook callers trigger).</summary>
+    public static void initialize()
+    {
+    }
+
+
     /// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
     public static void bbdb()
     {
