@@ -40,6 +40,11 @@ namespace net.obteren.document.element.drawing
 		 */
         public const  byte POSITION_HORZ_RIGHT_MARGIN = (byte) 15;
 
+        // Column, character and page under the short names callers use.
+        public const byte COLUMN = POSITION_HORZ_COLUMN;
+        public const byte CHARACTER = POSITION_HORZ_CHAR;
+        public const byte PAGE = POSITION_PAGE;
+
 		/**
 		 * Create a positioning relative location with only the coordinate system set.
 		 */

@@ -18,6 +18,9 @@ namespace net.obteren.document.element.drawing
 		public const byte POSITION_VERT_TOP_MARGIN = (byte) 23;
 		public const byte POSITION_VERT_INSIDE_MARGIN = (byte) 24;
 		public const byte POSITION_VERT_OUTSIDE_MARGIN = (byte) 25;
+		// Paragraph and line under the short names callers use.
+		public const byte PARAGRAPH = POSITION_VERT_PARAGRAPH;
+		public const byte LINE = POSITION_VERT_LINE;
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 186, 105 })]
 		public VertPositionRelativeProperty() : base((byte) 1)

@@ -48,6 +48,9 @@ namespace net.obteren.document.element.drawing
 
 		public const byte TYPE_NONE = 110;
 
+		// No wrap, drawn in front of the text, under the name callers use.
+		public const byte FRONT = TYPE_NONE;
+
 		public const byte TYPE_SQUARE = 115;
 
 		public const byte TYPE_THROUGH = 104;

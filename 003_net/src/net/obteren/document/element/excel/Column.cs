@@ -53,6 +53,9 @@ namespace net.obteren.document.element.excel
          */
         internal static readonly double DEFAULT_WIDTH = 10.0;
 
+        // The default width (in characters) under the name callers use.
+        internal static readonly double DEF_WIDTH = DEFAULT_WIDTH;
+
         [Modifiers(Modifiers.Static)]
         internal static int defaultWidthTwips;
 
