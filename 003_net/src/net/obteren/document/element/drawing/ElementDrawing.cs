@@ -559,9 +559,9 @@ namespace net.obteren.document.element.drawing
         public class DrawingImage : java.lang.Object, java.io.Serializable.__Interface, ISerializable
         {
             /// <summary>
-            /// The rId.
+            /// The rId (read directly by the parser).
             /// </summary>
-            private String rId;
+            internal String rId;
 
             /// <summary>
             /// Get the value of the rId property.
