@@ -905,7 +905,7 @@ namespace net.obteren.xmlreport
 								left += ((java.lang.Integer) et.getProps().getGridCols().get(colInd)).intValue();
 							}
 						    pictOn.getPositionHorizontalRelative();
-							pictOn.positionHorizontalRelative = new HorzPositionRelativeProperty(HorzPositionRelativeProperty.POSITION_HORZ_COLUMN);
+							pictOn.positionHorizontalRelative = new HorzPositionRelativeProperty(HorzPositionRelativeProperty.COLUMN);
 							pictOn.left = java.lang.Integer.valueOf(pictOn.left.intValue() - left);
 						    pictOn.getPositionVerticalRelative();
 							pictOn.positionVerticalRelative = new VertPositionRelativeProperty(VertPositionRelativeProperty.POSITION_CELL);
@@ -920,15 +920,15 @@ namespace net.obteren.xmlreport
 						        HorzPositionRelativeProperty fromProp = pictOn.getPositionHorizontalRelative();
 						        // Inside a text box, only character-relative and line-relative
 						        // positions are re-based onto the box's left and top edges.
-						        if (fromProp != null && fromProp.getValue() == HorzPositionRelativeProperty.POSITION_HORZ_CHAR)
+						        if (fromProp != null && fromProp.getValue() == HorzPositionRelativeProperty.CHARACTER)
 						        {
-						            pictOn.positionHorizontalRelative = new HorzPositionRelativeProperty(HorzPositionRelativeProperty.POSITION_PAGE);
+						            pictOn.positionHorizontalRelative = new HorzPositionRelativeProperty(HorzPositionRelativeProperty.PAGE);
 						            pictOn.left = java.lang.Integer.valueOf(pictOn.left.intValue() - tabBox.left.intValue());
 						        }
 						        VertPositionRelativeProperty prop = pictOn.getPositionVerticalRelative();
-						        if (prop != null && prop.getValue() == VertPositionRelativeProperty.POSITION_VERT_LINE)
+						        if (prop != null && prop.getValue() == VertPositionRelativeProperty.LINE)
                                 {
-                                    pictOn.positionVerticalRelative = new VertPositionRelativeProperty(VertPositionRelativeProperty.POSITION_VERT_PARAGRAPH);
+                                    pictOn.positionVerticalRelative = new VertPositionRelativeProperty(VertPositionRelativeProperty.PARAGRAPH);
                                     pictOn.top = java.lang.Integer.valueOf(pictOn.top.intValue() - tabBox.top.intValue());
                                 }
 						    }
