@@ -38,6 +38,9 @@ namespace net.obteren.datasource {
         [Throws(new string[] {"net.obteren.env.DataSourceException"})]
         object getResultSet();
 
+        // The forEach tag the iterator loops for.
+        net.obteren.tags.ForEachTag getTag();
+
         // Redeclared to return DataSourceIterator, so callers need no cast.
         net.obteren.datasource.DataSourceIterator clone();
     }

@@ -154,9 +154,17 @@ namespace net.obteren.util
 			return false;
 		}
 
-		public virtual bool isRestricted()
+		/// <summary>True when output made under the key is restricted (watermarked, no PDF/A):
+		/// a licence this build holds always is.</summary>
+		public virtual bool isRestricted(Key key)
 		{
 			return true;
+		}
+
+		/// <summary>A demo licence: restricted, and neither a test nor an express licence.</summary>
+		public virtual bool isDemo()
+		{
+			return !isTest() && !isExpress();
 		}
 
 		public virtual bool isExpress()

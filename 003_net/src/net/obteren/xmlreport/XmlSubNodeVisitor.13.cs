@@ -309,8 +309,8 @@ namespace net.obteren.xmlreport {
             try {
                 this.procReport.checkTimeout();
                 global::net.obteren.chart.chartml.IChartMLCarrier mlCarrier = ((global::net.obteren.chart.chartml.IChartMLCarrier)((global::net.obteren.chart.chartml.IChartMLCarrier)net.obteren.chart.ChartUtils.toChartML(tag, data, this.destHdr.getTemplateOfficeVersion())));
-                ((global::net.obteren.chart.ChartMLCarrier)((global::net.obteren.chart.ChartMLCarrier)mlCarrier)).setWidth(width);
-                ((global::net.obteren.chart.ChartMLCarrier)((global::net.obteren.chart.ChartMLCarrier)mlCarrier)).setHeight(height);
+                ((global::net.obteren.format.ChartMLCarrier)((global::net.obteren.format.ChartMLCarrier)mlCarrier)).setWidth(width);
+                ((global::net.obteren.format.ChartMLCarrier)((global::net.obteren.format.ChartMLCarrier)mlCarrier)).setHeight(height);
                 data.applyChartML(mlCarrier, this.destHdr);
                 this.procReport.checkTimeout();
                 return mlCarrier;
@@ -387,7 +387,7 @@ namespace net.obteren.xmlreport {
                 // Inside a sheet the trim setting is not passed on to the chunks, so each chunk is
                 // processed with the default mode.
                 if (this.sheetOn != null) {
-                    expandOutSetting = global::net.obteren.util.enums.TextModeSetting.DEFAULT;
+                    expandOutSetting = global::net.obteren.util.enums.TextModeSetting.PARAGRAPH;
                 }
                 // Each chunk goes back through processText, so chunk text is trimmed again when
                 // the trim setting is on.
@@ -421,7 +421,8 @@ namespace net.obteren.xmlreport {
             // body.
             if ((object)docIterator.peek() is global::net.obteren.document.element.field.ElementFieldIndexEntry && (object)docBody.getLast() is global::net.obteren.document.element.ElementText) {
                 global::net.obteren.document.element.field.ElementFieldIndexEntry entry = (global::net.obteren.document.element.field.ElementFieldIndexEntry)(global::net.obteren.document.element.field.ElementFieldIndexEntry)docIterator.next();
-                entry = new global::net.obteren.document.element.field.ElementFieldIndexEntry(entry, global::net.obteren.document.element.field.IndexEntryType.ProcessingTags);
+                // The copy gets a new body, as a field copied to the output does (the walk adds its children).
+                entry = new global::net.obteren.document.element.field.ElementFieldIndexEntry(entry, global::net.obteren.document.element.Element.COPY_MODE_NEW);
                 global::net.obteren.document.element.ElementText elementText = (global::net.obteren.document.element.ElementText)(global::net.obteren.document.element.ElementText)docBody.getLast();
                 // The entry carries the expanded text written just before it, so the index shows
                 // output text and not the template tag.

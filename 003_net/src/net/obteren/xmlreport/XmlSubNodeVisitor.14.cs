@@ -536,7 +536,7 @@ namespace net.obteren.xmlreport
                 TwoTuple tuple = (TwoTuple) iterator.next();
                 // Matches by tag equality against the first item of each recorded table forEach
                 // position.
-                if (((IterPos) tuple.getA()).tag.equals(topForEachTag))
+                if (((IterPos) tuple.first).tag.equals(topForEachTag))
                 {
                     return true;
                 }

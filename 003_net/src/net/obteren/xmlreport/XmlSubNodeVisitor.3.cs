@@ -408,7 +408,7 @@ namespace net.obteren.xmlreport
                                         data = IOUtils.toByteArray(response.getStream());
                                     }
                                     var stream = new ByteArrayInputStream(data);
-                                    I = processRtfInclude(I, fileName, stream, ImportTag.StripMode.NONE, null, null, net.obteren.tags.BaseTag.useChildStyles(null, properties),
+                                    I = processRtfInclude(I, fileName, stream, ImportTag.StripMode.NOTHING, null, null, net.obteren.tags.BaseTag.useChildStyles(null, properties),
                                         false, false, false, this.templateImportUtils, "first");
                                     // The stream, and any response from the provider, are closed
                                     // once the include has been processed. The linked object

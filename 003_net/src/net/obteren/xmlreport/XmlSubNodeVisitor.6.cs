@@ -52,7 +52,7 @@ namespace net.obteren.xmlreport
 
 		private TextModeSetting getExpandOutText()
 		{
-			// A missing or unrecognised value falls through to DEFAULT.
+			// A missing or unrecognised value falls through to PARAGRAPH (the default).
 			string text = properties.getString("expand.out.text");
 			switch (text)
 			{
@@ -63,7 +63,7 @@ namespace net.obteren.xmlreport
 				case "trim":
 					return TextModeSetting.TRIM;
 				default:
-					return TextModeSetting.DEFAULT;
+					return TextModeSetting.PARAGRAPH;
 			}
 		}
 
@@ -167,14 +167,14 @@ namespace net.obteren.xmlreport
 				udts = null;
 				processElement(ds, element, true);
 				java.io.InputStream inputStream = new java.io.ByteArrayInputStream(pod);
-				ImportTag.StripMode stripMode = ghosted ? ImportTag.StripMode.PARAGRAPH : ImportTag.StripMode.NONE;
+				ImportTag.StripMode stripMode = ghosted ? ImportTag.StripMode.SINGLE_LEADING_PARA : ImportTag.StripMode.NOTHING;
 				ElementContentControl elementContentControl;
 				if (element is ElementContentControl)
 				{
 					elementContentControl = (ElementContentControl)element;
 					if (elementContentControl.getMode() == 2)
 					{
-						stripMode = ImportTag.StripMode.ALL;
+						stripMode = ImportTag.StripMode.FULL;
 					}
 				}
 				DocumentImporter documentImporter = new DocumentImporter(this);

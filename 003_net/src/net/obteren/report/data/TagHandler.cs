@@ -2749,8 +2749,8 @@ namespace net.obteren.report.data
 			{
 				DocHeader header = scopeManager.getDestDoc().getHeader();
 				IChartMLCarrier chartMl = ChartUtils.toChartML(tag, chartData, header.getTemplateOfficeVersion());
-				((ChartMLCarrier)chartMl).setWidth(width);
-				((ChartMLCarrier)chartMl).setHeight(height);
+				((net.obteren.format.ChartMLCarrier)chartMl).setWidth(width);
+				((net.obteren.format.ChartMLCarrier)chartMl).setHeight(height);
 				chartData.applyChartML(chartMl, header);
 				return chartMl;
 			}
