@@ -1007,6 +1007,69 @@ namespace net.obteren.xmlreport
 		}
 
 		/// <summary>
+		/// Mends the vertical merges of the tables open in the destination after a block was
+		/// skipped (adjustEnd): those of body and, deeper, of maxLevelBody, where the skip wrote.
+		/// In each column a cell marked as continuing a merge joins the merge open above it when
+		/// their widths match, and otherwise starts a merge of its own; each first cell counts the
+		/// rows its merge covers, and a merge closed after one row is no merge. Merges open at the
+		/// last row stay open, since the rows below may still come.
+		/// </summary>
+		private void adjustForTables(DocBody body, DocBody maxLevelBody, DocIterator iterableXml)
+		{
+			java.util.ArrayList tables = new java.util.ArrayList();
+			DocBody[] bodies = { body, maxLevelBody };
+			foreach (DocBody bodyOn in bodies)
+			{
+				if (bodyOn == null)
+					continue;
+				for (int level = 0; level < bodyOn.getDepth(); level++)
+				{
+					ElementTable table = bodyOn.getTable(level);
+					if (table != null && !tables.contains(table))
+						tables.add(table);
+				}
+			}
+			for (int i = 0; i < tables.size(); i++)
+				relinkVertMerges((ElementTable) tables.get(i));
+		}
+
+		private static void relinkVertMerges(ElementTable table)
+		{
+			// One slot per grid column holding the first cell of the merge open in it, as
+			// VertMergeInfo.processEndOfTable keeps them.
+			java.util.ArrayList slots = new java.util.ArrayList();
+			for (int i = 0; i < table.getNumRows(); i++)
+			{
+				ElementRow row = table.getRow(i);
+				int col = row.getProps().getCellsBefore();
+				for (int j = 0; j < row.getNumCells(); j++)
+				{
+					ElementCell cell = row.getCell(j);
+					while (slots.size() < col + cell.getNumHorzMerge())
+						slots.add(new VertMergeCellInfo(null, 0));
+					VertMergeCellInfo slot = (VertMergeCellInfo) slots.get(col);
+					if (cell.isChildVertMerged() && slot.hasParent() && slot.firstVertParent.getNumHorzMerge() == cell.getNumHorzMerge())
+					{
+						cell.setVertMergeParent(slot.firstVertParent);
+						slot.firstVertParent.setNumVertMerged(slot.firstVertParent.getNumVertMerged() + 1);
+					}
+					else if (cell.isVertMerged())
+					{
+						slot.endMerge();
+						cell.setFirstVertMerged();
+						cell.setNumVertMerged(1);
+						slots.set(col, new VertMergeCellInfo(cell, i));
+					}
+					else
+						slot.endMerge();
+					for (int k = 1; k < cell.getNumHorzMerge(); k++)
+						((VertMergeCellInfo) slots.get(col + k)).endMerge();
+					col += cell.getNumHorzMerge();
+				}
+			}
+		}
+
+		/// <summary>
 		/// See if the style of this element or it's parents has been explicitly set by an import tag,
 		/// in which case, it will not be affected by the properties of inserted tags.
 		/// </summary>

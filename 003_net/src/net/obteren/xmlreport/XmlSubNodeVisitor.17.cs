@@ -1306,5 +1306,54 @@ public partial class XmlSubNodeVisitor
                 return end.colOn + 1 >= forEachTableData.lastColumnWithData[row];
             return end.colOn >= forEachTableData.cellData[end.rowOn].Length - 1;
         }
+
+        /// <summary>
+        /// The false if skipped across the cells of a forEach ends in the template cell (row,
+        /// column): skipping stops there and the rest of that cell is written where the skip left
+        /// the destination (the cells the if covered are left out, as in processTableCell). An if
+        /// that removes empty rows has the row it may leave empty removed once the next row is
+        /// added (destRow is the destination row it ends on).
+        /// </summary>
+        private void skipOverCellFromFalseIf(int row, int column, int destRow, ForEachTableData forEachTableData)
+        {
+            deleteRowIfPossible(skipThisIf);
+            skipThisIf = null;
+            skipThisIfCellInd = -1;
+            skipThisIfRowInd = -1;
+            forEachTableData.cellData[row][column].alreadyProcessed = true;
+        }
+
+        /// <summary>
+        /// A record of a row-order forEach ends in destRow and the destination cell in the
+        /// forEach's start column (column) is vertically merged: a merge starting in the record's
+        /// rows (from the row of the forEach's start, srcRow, down to the row of its end cell) is
+        /// cut to the rows of the record left below it, as adjustEnd cuts merges at a table's end
+        /// (a merge of 3 starting on the record's last row but one keeps 2; one row left is no
+        /// merge), so it does not run into the next record's rows; the cell in destRow ends it.
+        /// </summary>
+        private void determineCellVertMerges(ElementTable destTable, int srcRow, int column, int destRow, TableCellData endCellData)
+        {
+            int firstRow = Math.Max(0, destRow - (endCellData.row - srcRow));
+            for (int r = firstRow; r <= destRow; r++)
+            {
+                ElementRow rowOn = destTable.getRow(r);
+                if (column >= rowOn.getNumCells())
+                    continue;
+                ElementCell cell = rowOn.getCell(column);
+                if (!cell.isFirstVertMerged())
+                    continue;
+                int rowsLeft = destRow - r + 1;
+                if (cell.getNumVertMerged() >= rowsLeft)
+                {
+                    if (rowsLeft <= 1)
+                        cell.setNotVertMerged();
+                    else
+                        cell.setNumVertMerged(rowsLeft);
+                }
+            }
+            ElementCell last = destTable.getRow(destRow).getCell(column);
+            if (last.isChildVertMerged())
+                last.setLastVertMerged(true);
+        }
     }
 }
