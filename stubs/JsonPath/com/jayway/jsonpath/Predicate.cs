@@ -1,9 +1,18 @@
 // Replacement for Jayway JsonPath: com.jayway.jsonpath.Predicate, a filter handed to JsonPath.compile for the "?"
-// placeholders of a path (the engine passes none).
+// placeholders of a path (the engine passes none), and its PredicateContext: the item a filter is looking at and the
+// document's root, as an evaluator of a filter operator is given them.
 
 namespace com.jayway.jsonpath
 {
 	public interface Predicate
 	{
+		public interface PredicateContext
+		{
+			// The item the filter is looking at.
+			object item();
+
+			// The document the path is read from.
+			object root();
+		}
 	}
 }
