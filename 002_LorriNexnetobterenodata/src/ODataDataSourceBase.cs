@@ -11,13 +11,13 @@ using net.obteren.env;
 using net.obteren.tags;
 using net.obteren.util;
 
-using WindwardInterfaces.net.windward.datasource;
+using ObterenInterfaces.net.obteren.datasource;
 using OblaLor.net.obteren.AccessProviders;
 using OblaLor.net.obteren.datasource.abstract_datasource;
 
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 
-using MetaData = WindwardInterfaces.net.windward.datasource.MetaDataElement;
+using MetaData = ObterenInterfaces.net.obteren.datasource.MetaDataElement;
 
 namespace LorriNex.net.obteren.odata
   {

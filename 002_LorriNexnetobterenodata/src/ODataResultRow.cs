@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using net.obteren.datasource.abstract_datasource;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 using net.obteren.env;
 using OblaLor.net.obteren.datasource.abstract_datasource;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using net.obteren.datasource.abstract_datasource;
 using Java = java;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 using OblaLor.net.obteren.datasource.abstract_datasource;
 
 namespace LorriNex.net.obteren.odata
@@ -84,7 +84,7 @@ namespace LorriNex.net.obteren.odata
         public Java.util.Iterator getRowIterator()
           {
             // Iterates the live row list.
-            return new EnumeratorJavaIterator(rows.GetEnumerator());
+            return new global::net.obteren.morph.JavaIterator(rows.GetEnumerator());
           }
 
         /// <summary>

@@ -23,6 +23,22 @@ namespace OblaLor.net.obteren.AccessProviders
   {
     private static readonly ILog log = LogManager.GetLogger(typeof(BaseFullAccessProvider));
 
+    /// <summary>The connection string properties the providers read (the keys of BaseAccessProvider).</summary>
+    public const string propUrl = CONNECTION_URL;
+    public const string propDomain = CONNECTION_DOMAIN;
+    public const string propUsername = CONNECTION_USERNAME;
+    public const string propPassword = CONNECTION_PASSWORD;
+    public const string propHKey = CONNECTION_HEADER_KEY;
+    public const string propWindowsIdentity = CONNECTION_WINDOWS_IDENTITY;
+    public const string propCommunicationProtocol = CONNECTION_PROTOCOL;
+    public const string propTrustAllCert = CONNECTION_TRUST_ALL;
+    public const string propResource = CONNECTION_RESOURCE;
+    public const string propAssemblyFilename = CONNECTION_RESOURCE_ASSEMBLY;
+    /// <summary>Properties that start with this are sent as HTTP headers (http.header.Name=value).</summary>
+    public const string propHttpHeaderPrefix = HTTP_HEADER_MARKER;
+    /// <summary>The Resource value of an embedded resource in an assembly.</summary>
+    public const string subAssembly = RESOURCE_ASSEMBLY;
+
     /// <summary>
     /// A user friendly none (one or two words) name describing this provider. For display in dropbdowns.
     /// </summary>

@@ -11,7 +11,6 @@ using net.obteren.morph;
 using System.Reflection;
 using OblaLor.net.obteren.AccessProviders.protocols;
 using System.IO;
-using biz.source_code.miniTemplator;
 
 namespace OblaLor.net.obteren.AccessProviders
 {

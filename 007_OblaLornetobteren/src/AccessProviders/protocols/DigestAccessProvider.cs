@@ -5,7 +5,6 @@ using net.obteren.env;
 using net.obteren.util.AccessProviders;
 using net.obteren.xmlreport;
 using System.Collections.Generic;
-using biz.source_code.miniTemplator;
 using ikvm.extensions;
 
 namespace OblaLor.net.obteren.AccessProviders.protocols

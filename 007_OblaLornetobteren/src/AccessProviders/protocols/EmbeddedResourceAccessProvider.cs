@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
 using log4net;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 using net.obteren.util.AccessProviders;
 using net.obteren.util;
 using StringUtils = net.obteren.util.StringUtils;
@@ -32,7 +32,7 @@ namespace OblaLor.net.obteren.AccessProviders.protocols
         public override Connection establishConnection(string connectionString, String baseDirectory)
         {
             if (logWriter.IsDebugEnabled)
-                logWriter.Debug("establishConnection(" + Ixberia.net.windward.utils.StringUtils.ScrubPassword(connectionString) + ", " + baseDirectory + ")");
+                logWriter.Debug("establishConnection(" + Ixberia.net.obteren.utils.StringUtils.ScrubPassword(connectionString) + ", " + baseDirectory + ")");
 
             //verify resource Type is Assembly
             string resourceType = StringUtils.getConnectionStringProperty(connectionString, propResource);

@@ -6,11 +6,11 @@ using WindwardPlatform.net.windward.io;
 using log4net;
 using System.IO;
 using ikvm.extensions;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 using net.obteren.util.AccessProviders;
 using net.obteren.util;
 using StringUtils = net.obteren.util.StringUtils;
-using FileUtils = Ixberia.net.windward.utils.FileUtils;
+using FileUtils = Ixberia.net.obteren.utils.FileUtils;
 
 /*
  * FileSystemAccessProvider
@@ -90,7 +90,7 @@ namespace OblaLor.net.obteren.AccessProviders.protocols
         public override Connection establishConnection(string connectionString, String baseDirectory)
         {
             if (logWriter.IsDebugEnabled)
-                logWriter.Debug("establishConnection(" + Ixberia.net.windward.utils.StringUtils.ScrubPassword(connectionString) + ", " + baseDirectory + ")");
+                logWriter.Debug("establishConnection(" + Ixberia.net.obteren.utils.StringUtils.ScrubPassword(connectionString) + ", " + baseDirectory + ")");
             return new FileSystemConnection(connectionString, baseDirectory);
         }
 
@@ -148,7 +148,7 @@ namespace OblaLor.net.obteren.AccessProviders.protocols
                 try
                 {
                     if (logWriter.IsDebugEnabled)
-                        logWriter.Debug("request(" + Ixberia.net.windward.utils.StringUtils.ScrubPassword(url) + ", " + Ixberia.net.windward.utils.StringUtils.ScrubPassword(requestParams) + ")");
+                        logWriter.Debug("request(" + Ixberia.net.obteren.utils.StringUtils.ScrubPassword(url) + ", " + Ixberia.net.obteren.utils.StringUtils.ScrubPassword(requestParams) + ")");
                     string unescapedUrl = Uri.UnescapeDataString(url);
 
                     // Request the unescaped url first

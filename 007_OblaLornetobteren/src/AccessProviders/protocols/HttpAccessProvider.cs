@@ -8,12 +8,12 @@ using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using log4net;
 using System.Text;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 using net.obteren.env;
 using net.obteren.util.AccessProviders;
 using net.obteren.util;
 using StringUtils = net.obteren.util.StringUtils;
-using FileUtils = Ixberia.net.windward.utils.FileUtils;
+using FileUtils = Ixberia.net.obteren.utils.FileUtils;
 
 /*
  * HttpAccessProvider
@@ -77,7 +77,7 @@ namespace OblaLor.net.obteren.AccessProviders.protocols
         public override Connection establishConnection(string connectionString, String baseDirectory)
         {
             if (logWriter.IsDebugEnabled)
-                logWriter.Debug("establishConnection(" + Ixberia.net.windward.utils.StringUtils.ScrubPassword(connectionString) + ", " + baseDirectory + ")");
+                logWriter.Debug("establishConnection(" + Ixberia.net.obteren.utils.StringUtils.ScrubPassword(connectionString) + ", " + baseDirectory + ")");
             if (!ConnectionAuthenticated)
                 AuthenticateConnection(GetAllProperties(connectionString));
             string url = StringUtils.getConnectionStringProperty(connectionString, propUrl);
@@ -309,7 +309,7 @@ namespace OblaLor.net.obteren.AccessProviders.protocols
                 {
                     if (ie is DataSourceException)
                         throw;
-                    throw new DataSourceException("Web request returned error " + (response == null ? "unknown" : Convert.ToString(response.StatusCode)) + " " + we.Message + ")", url,
+                    throw new DataSourceException("Web request returned error " + (response == null ? "unknown" : global::System.Convert.ToString(response.StatusCode)) + " " + we.Message + ")", url,
                                         we, 1);
                 }
             }
@@ -445,7 +445,7 @@ namespace OblaLor.net.obteren.AccessProviders.protocols
                 try
                 {
                     if (logWriter.IsDebugEnabled)
-                        logWriter.Debug("request(" + Ixberia.net.windward.utils.StringUtils.ScrubPassword(url) + ", " + Ixberia.net.windward.utils.StringUtils.ScrubPassword(requestParams) + ")");
+                        logWriter.Debug("request(" + Ixberia.net.obteren.utils.StringUtils.ScrubPassword(url) + ", " + Ixberia.net.obteren.utils.StringUtils.ScrubPassword(requestParams) + ")");
                     if (!FileUtils.IsURL(url) && root != null)
                         url = FileUtils.UrlCombine(root.AbsoluteUri, url);
                 

@@ -7,7 +7,7 @@ using System.Security;
 using System.Text;
 using System.Text.RegularExpressions;
 using ObterenInterfaces.net.obteren.datasource;
-using ObterenPlatform.net.obteren.config;
+using WindwardPlatform.net.windward.config;
 using OblaLor.net.obteren.datasource.abstract_datasource;
 using Float = System.Single;
 using ikvm.extensions;
@@ -405,7 +405,7 @@ namespace OblaLor.net.obteren.datasource.ado
         private string makeName()
         {
             // Gives "WR_" followed by 0 to fff in hex, only 4096 names, so two calls can collide.
-            return "WR_" + Convert.ToString(viewRand.Next(4096), 16);
+            return "WR_" + global::System.Convert.ToString(viewRand.Next(4096), 16);
         }
 
         /// <summary>

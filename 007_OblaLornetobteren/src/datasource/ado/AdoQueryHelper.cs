@@ -103,7 +103,7 @@ namespace OblaLor.net.obteren.datasource.ado{
                 // The cached connection is reopened whenever it is not Open, including after a
                 // broken or closed state, so callers always receive an open connection.
                 if (_connection.State != ConnectionState.Open){
-                    Ixberia.net.windward.utils.Trap.trap();
+                    Ixberia.net.obteren.utils.Trap.trap();
                     _connection.Open();
                 }
                 return _connection;
@@ -200,7 +200,7 @@ namespace OblaLor.net.obteren.datasource.ado{
                 }
                 // Windward exceptions are rethrown unchanged so they are not wrapped twice;
                 // anything else is wrapped with the SQL and subtype.
-                if (ex is env.WindwardException)
+                if (ex is env.ObterenException)
                     throw;
 
                 throw new env.DataSourceException(ex.Message, select, ex, AdoDataSource.GetDseSubType(origSelect));
@@ -223,9 +223,9 @@ namespace OblaLor.net.obteren.datasource.ado{
         {
             // Windward date values are unwrapped to their underlying temporal value before any
             // conversion below.
-            util.datetime.IxriZa wdt = paramValue as util.datetime.IxriZa;
+            global::net.obteren.util.datetime.IxriZa wdt = paramValue as global::net.obteren.util.datetime.IxriZa;
             if (wdt != null)
-                paramValue = env.WindwardWrapper.box(wdt.getTemporal());
+                paramValue = env.ObterenWrapper.box(wdt.getTemporal());
 
             // typ is the one-letter prefix from an "exec" argument such as N'12'; a space or
             // unknown letter falls to default and infers the type from the value.
@@ -410,7 +410,7 @@ namespace OblaLor.net.obteren.datasource.ado{
                     // stays unnamed (positional).
                     var paramVal = lstItem.Substring(pos + 1).Trim();
                     if (paramVal.Length == 0){
-                        Ixberia.net.windward.utils.Trap.trap(); // must have at least a code
+                        Ixberia.net.obteren.utils.Trap.trap(); // must have at least a code
                         continue;
                     }
                     var param = cmd.CreateParameter();
@@ -492,13 +492,13 @@ namespace OblaLor.net.obteren.datasource.ado{
                 if (item is java.util.ArrayList){
                     var values = new List<object>();
                     for (var idx = 0; idx < ((java.util.ArrayList) item).size(); idx++){
-                        values.Add(env.WindwardWrapper.box(((java.util.ArrayList) item).get(idx)));
+                        values.Add(env.ObterenWrapper.box(((java.util.ArrayList) item).get(idx)));
                     }
                     item = values;
                 }
                 if (!(item is List<object>)){
                     // we get an odd mix of types back; this resolves them all
-                    item = dsp.drillDownToVal(item, null);
+                    item = ((abstractDs.AbstractDataSourceNode) dsp.getRootNode()).drillDownToVal(item, null);
                     sb.Insert(ind, string.Format(dbParameter, i));
                     setParameter(cmd, i, item);
                     i++;
@@ -558,9 +558,9 @@ namespace OblaLor.net.obteren.datasource.ado{
             var isOledb = param.GetType().Name == "OleDbParameter";
             if (!isOledb)
                 param.ParameterName = string.Format(string.IsNullOrEmpty(dbParam) ? "@p{0}" : dbParam, varNum);
-            if (item is util.datetime.IxriZa){
-                util.datetime.IxriZa wdt = (util.datetime.IxriZa) item;
-                item = env.WindwardWrapper.box(wdt.getTemporal());
+            if (item is global::net.obteren.util.datetime.IxriZa){
+                global::net.obteren.util.datetime.IxriZa wdt = (global::net.obteren.util.datetime.IxriZa) item;
+                item = env.ObterenWrapper.box(wdt.getTemporal());
             }
             if (item is DateTimeOffset){
                 // SQL Server doesn't support time zone offsets; if ZERO offset throw away so we use the ODBC rules (fix for ticket 5717)
@@ -638,7 +638,7 @@ namespace OblaLor.net.obteren.datasource.ado{
             // substituteVariables runs again.
             parameters.Clear();
             for (var i = 0; i < toInsert.Length; i++)
-                toInsert[i] = env.WindwardWrapper.box(toInsert[i]);
+                toInsert[i] = env.ObterenWrapper.box(toInsert[i]);
             var builder = new StringBuilder();
             var firstLiteralSub = false;
             for (var i = 0; i < queryParts.Length; i++)
@@ -681,7 +681,7 @@ namespace OblaLor.net.obteren.datasource.ado{
         /// <param name="select">The expression to check</param>
         /// <returns>true if the string is a select (or other row returning query) for the datasource.</returns>
         public bool IsSelect(string select){
-            return util.StringUtils.isSqlSelect(select);
+            return global::net.obteren.util.StringUtils.isSqlSelect(select);
         }
 
 
@@ -702,7 +702,7 @@ namespace OblaLor.net.obteren.datasource.ado{
                 if (i >= parameters.Count)
                     continue;
                 object o = parameters[i];
-                o = env.WindwardWrapper.box(o);
+                o = env.ObterenWrapper.box(o);
                 if (o is DateTime)
                     o = ((DateTime)o).ToString("o");
                 if (o is DateTimeOffset)
@@ -754,7 +754,7 @@ namespace OblaLor.net.obteren.datasource.ado{
         }
 
         public bool isValidQuery(string query){
-            return util.StringUtils.isSqlSelect(query);
+            return global::net.obteren.util.StringUtils.isSqlSelect(query);
         }
 
         public string fixQuery(string query, abstractDs.IDataSourceResultRow resultRow){

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using abstractDs = net.obteren.datasource.abstract_datasource;
-using WindwardInterfaces.net.windward.datasource;
+using ObterenInterfaces.net.obteren.datasource;
 
 namespace OblaLor.net.obteren.datasource.ado{
     /// <summary>

@@ -542,7 +542,7 @@ namespace OblaLor.net.obteren.datasource.json
                 if (tagType_ == "BITMAP" && entity is string)
                 {
                     // parse Base64 encoded bitmap.
-                    return Convert.FromBase64String((string)entity);
+                    return global::System.Convert.FromBase64String((string)entity);
                 }
 
 
@@ -555,7 +555,7 @@ namespace OblaLor.net.obteren.datasource.json
                         var bytes = new byte[array.Count];
                         for (int i = 0; i < array.Count; i++)
                         {
-                            byte l = Convert.ToByte(ConvertToTreeDataClass(tagType_, array[i]));
+                            byte l = global::System.Convert.ToByte(ConvertToTreeDataClass(tagType_, array[i]));
                             bytes[i] = l;
                         }
                         return bytes;

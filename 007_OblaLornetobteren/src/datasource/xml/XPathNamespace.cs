@@ -1,4 +1,4 @@
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 
 namespace OblaLor.net.obteren.datasource.xml
 {

@@ -74,6 +74,11 @@ namespace ikvm.extensions
 			return java.lang.String.instancehelper_trim(s);
 		}
 
+		public static bool isEmpty(this string s)
+		{
+			return java.lang.String.instancehelper_isEmpty(s);
+		}
+
 		public static int length(this string s)
 		{
 			return s.Length;

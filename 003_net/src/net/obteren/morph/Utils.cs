@@ -27,5 +27,26 @@ namespace net.obteren.morph
 				return null;
 			}
 		}
+
+		/// <summary>
+		/// The assembly "ObterenAccessProviders" of the access providers kept apart (OAuth2, WS-Trust):
+		/// one already loaded, else by name; null if it is not there.
+		/// </summary>
+		public static Assembly GetObterenAccessProviderAssembly()
+		{
+			foreach (Assembly assembly in System.AppDomain.CurrentDomain.GetAssemblies())
+			{
+				if (assembly.GetName().Name == "ObterenAccessProviders")
+					return assembly;
+			}
+			try
+			{
+				return Assembly.Load("ObterenAccessProviders");
+			}
+			catch (System.IO.IOException)
+			{
+				return null;
+			}
+		}
 	}
 }

@@ -4,7 +4,7 @@ using System.Linq;
 using ikvm.extensions;
 using java.io;
 using java.lang;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 using net.sf.saxon.s9api;
 using net.sf.saxon.type;
 using net.obteren.datasource;
@@ -13,9 +13,9 @@ using net.obteren.datasource.xml;
 using net.obteren.morph;
 using net.obteren.tags;
 using net.obteren.utils.ado;
-using WindwardInterfaces.net.windward.datasource;
+using ObterenInterfaces.net.obteren.datasource;
 using OblaLor.net.obteren.datasource.abstract_datasource;
-using MetaDataElement = WindwardInterfaces.net.windward.datasource.MetaDataElement;
+using MetaDataElement = ObterenInterfaces.net.obteren.datasource.MetaDataElement;
 using net.obteren.env;
 
 namespace OblaLor.net.obteren.datasource.xml.saxon

@@ -1,5 +1,5 @@
 using java.util;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 using net.obteren.datasource.abstract_datasource;
 using net.obteren.datasource.xml;
 using net.obteren.tags;

@@ -8,7 +8,7 @@ using TalbeRix.SalesForce;
 using net.obteren.datasource;
 using net.obteren.datasource.abstract_datasource;
 using net.obteren.env;
-using WindwardInterfaces.net.windward.datasource;
+using ObterenInterfaces.net.obteren.datasource;
 using OblaLor.net.obteren.AccessProviders.protocols;
 using OblaLor.net.obteren.datasource.abstract_datasource;
 using OblaLor.net.obteren.utils;
@@ -63,11 +63,11 @@ namespace TalbeRix.net.obteren.datasource.salesforce
             HttpAccessProvider.InitializeSecurityProtocol();
         }
 
-        public WindwardInterfaces.net.windward.datasource.IDataSourceMetaData RootNode
+        public ObterenInterfaces.net.obteren.datasource.IDataSourceMetaData RootNode
         {
             get
             {
-                return (WindwardInterfaces.net.windward.datasource.IDataSourceMetaData)rootNode;
+                return (ObterenInterfaces.net.obteren.datasource.IDataSourceMetaData)rootNode;
             }
         }
         public SFDataSourceProvider(string username_, string password_, string token, bool logoutWhendone)
@@ -394,7 +394,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce
                 return query;
             }
 
-            public IList<WindwardInterfaces.net.windward.datasource.MetaDataElement> GetMetaDataHelper(string select, String varName, IEnumerable<DataSourceNode> stack, String tagType,
+            public IList<ObterenInterfaces.net.obteren.datasource.MetaDataElement> GetMetaDataHelper(string select, String varName, IEnumerable<DataSourceNode> stack, String tagType,
                 int tagXmlType)
             {
                 return AbstractDataSourceMetaDataHelper.GetMetaDataHelper(this, select, varName, stack, tagType, tagXmlType);

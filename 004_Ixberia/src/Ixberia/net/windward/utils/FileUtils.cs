@@ -182,7 +182,7 @@ public static class FileUtils
         // The header is added along with the credential cache, so the first request already
         // carries credentials and does not wait for a challenge from the server.
         var usercred = $"{username}:{password}";
-        var encuser = Convert.ToBase64String(Encoding.ASCII.GetBytes(usercred));
+        var encuser = global::System.Convert.ToBase64String(Encoding.ASCII.GetBytes(usercred));
         req.Headers.Add("Authorization", "Basic " + encuser);
 
         using var webresponse = (HttpWebResponse)req.GetResponse();
@@ -259,7 +259,7 @@ public static class FileUtils
         req.Credentials = creds;
 
         var usercred = $"{username}:{password}";
-        var encuser = Convert.ToBase64String(Encoding.ASCII.GetBytes(usercred));
+        var encuser = global::System.Convert.ToBase64String(Encoding.ASCII.GetBytes(usercred));
         req.Headers.Add("Authorization", "Basic " + encuser);
 
         using var webresponse = (HttpWebResponse)req.GetResponse();

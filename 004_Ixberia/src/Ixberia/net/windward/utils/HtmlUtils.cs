@@ -123,7 +123,7 @@ public static class HtmlUtils
             var creds = new CredentialCache { { new Uri(url), "Basic", new NetworkCredential(username, password) } };
             req.Credentials = creds;
             var usercred = string.Format("{0}:{1}", username, password);
-            var encuser = Convert.ToBase64String(Encoding.ASCII.GetBytes(usercred));
+            var encuser = global::System.Convert.ToBase64String(Encoding.ASCII.GetBytes(usercred));
             req.Headers.Add("Authorization", "Basic " + encuser);
         }
 

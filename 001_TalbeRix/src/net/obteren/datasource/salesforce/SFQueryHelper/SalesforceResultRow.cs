@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Ixberia.net.windward.utils;
+using Ixberia.net.obteren.utils;
 using net.obteren.datasource.abstract_datasource;
 using net.obteren.env;
 using String = System.String;

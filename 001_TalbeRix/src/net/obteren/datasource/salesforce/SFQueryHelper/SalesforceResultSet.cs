@@ -985,7 +985,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
         /// <returns>An iterator instance.</returns>
         public java.util.Iterator getRowIterator()
         {
-            return new EnumeratorJavaIterator(this.records.GetEnumerator());
+            return new global::net.obteren.morph.JavaIterator(this.records.GetEnumerator());
         }
 
         /// <summary>
