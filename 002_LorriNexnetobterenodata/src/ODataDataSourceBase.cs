@@ -18,6 +18,7 @@ using OblaLor.net.obteren.datasource.abstract_datasource;
 using Ixberia.net.obteren.utils;
 
 using MetaData = ObterenInterfaces.net.obteren.datasource.MetaDataElement;
+using StringUtils = net.obteren.util.StringUtils;
 
 namespace LorriNex.net.obteren.odata
   {

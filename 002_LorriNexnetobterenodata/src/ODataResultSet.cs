@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using net.obteren.datasource;
 using net.obteren.datasource.abstract_datasource;
+using net.obteren.tags;
 using Java = java;
 using Ixberia.net.obteren.utils;
 using OblaLor.net.obteren.datasource.abstract_datasource;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Data;
 using log4net;
 using net.obteren.util;
-using net.obteren.datasource.extdotnet;
 using OblaLor.net.obteren.datasource.abstract_datasource;
 using OblaLor.net.obteren.AccessProviders;
 using OblaLor.net.obteren.AccessProviders.protocols;

@@ -16,8 +16,8 @@ using Microsoft.Data.OData.Query;
 using net.obteren.env;
 using net.obteren.util;
 using net.obteren.util.datetime;
-using OblaLor.net.obteren.AccessProviders.BaseFullAccessProvider;
-using OblaLor.net.obteren.AccessProviders.protocols.HttpAccessProvider;
+using static OblaLor.net.obteren.AccessProviders.BaseFullAccessProvider;
+using static OblaLor.net.obteren.AccessProviders.protocols.HttpAccessProvider;
 
 namespace LorriNex.net.obteren.odata.version123
 {

@@ -13,6 +13,8 @@ using net.obteren.util;
 using Ixberia.net.obteren.utils;
 using OblaLor.net.obteren.AccessProviders;
 using OblaLor.net.obteren.AccessProviders.protocols;
+using StringUtils = net.obteren.util.StringUtils;
+using FileUtils = Ixberia.net.obteren.utils.FileUtils;
 
 namespace LorriNex.net.obteren.odata.version4
 {
@@ -728,6 +730,79 @@ namespace LorriNex.net.obteren.odata.version4
 			}
 
 			return value;
+		}
+
+		/// <summary>
+		/// Writes an indented dump of a resource set or resource reply: each Start state indents and
+		/// its End state outdents; a resource's details are written at its end, after its nested
+		/// resources.
+		/// </summary>
+		internal override void LogResponse(System.IO.StreamWriter outputWriter, BaseFullAccessProvider.ConnectionFull connection, String url, Object modelObj, Object oDataVersionObj)
+		{
+			IEdmModel model = (IEdmModel)modelObj;
+			ODataVersion oDataVersion = (ODataVersion)oDataVersionObj;
+			IndentedTextWriter textWriter = new IndentedTextWriter(outputWriter, "  ");
+			using (var responseMessage = GetMessageResponse(connection, url, oDataVersion))
+			using (ODataMessageReader messageReader = CreateMessageReader(responseMessage, model))
+			{
+				ODataReader reader = CreateODataReader(messageReader);
+				while (reader.Read())
+				{
+					switch (reader.State)
+					{
+						case ODataReaderState.ResourceSetStart:
+							textWriter.WriteLine("ODataFeed:");
+							textWriter.Indent++;
+							break;
+
+						case ODataReaderState.ResourceSetEnd:
+							ODataResourceSet feed = (ODataResourceSet)reader.Item;
+							if (feed.Count != null)
+								textWriter.WriteLine("Count: " + feed.Count);
+							if (feed.NextPageLink != null)
+								textWriter.WriteLine("NextPageLink: " + feed.NextPageLink.AbsoluteUri);
+							textWriter.Indent--;
+							break;
+
+						case ODataReaderState.ResourceStart:
+							textWriter.WriteLine("ODataEntry:");
+							textWriter.Indent++;
+							break;
+
+						case ODataReaderState.ResourceEnd:
+							ODataResource entry = (ODataResource)reader.Item;
+							if (entry != null)
+							{
+								textWriter.WriteLine("TypeName: " + (entry.TypeName ?? "<null>"));
+								textWriter.WriteLine("Id: " + (entry.Id == null ? "<null>" : entry.Id.ToString()));
+								if (entry.ReadLink != null)
+									textWriter.WriteLine("ReadLink: " + entry.ReadLink.AbsoluteUri);
+								if (entry.EditLink != null)
+									textWriter.WriteLine("EditLink: " + entry.EditLink.AbsoluteUri);
+								if (entry.MediaResource != null)
+								{
+									textWriter.Write("MediaResource: ");
+									WriteValue(textWriter, entry.MediaResource);
+								}
+								WriteProperties(textWriter, entry.Properties);
+							}
+							textWriter.Indent--;
+							break;
+
+						case ODataReaderState.NestedResourceInfoStart:
+							ODataNestedResourceInfo navigationLink1 = (ODataNestedResourceInfo)reader.Item;
+							textWriter.WriteLine(navigationLink1.Name + ": ODataNavigationLink: ");
+							textWriter.Indent++;
+							break;
+
+						case ODataReaderState.NestedResourceInfoEnd:
+							ODataNestedResourceInfo navigationLink2 = (ODataNestedResourceInfo)reader.Item;
+							textWriter.WriteLine("Url: " + (navigationLink2.Url == null ? "<null>" : navigationLink2.Url.AbsoluteUri));
+							textWriter.Indent--;
+							break;
+					}
+				}
+			}
 		}
 
 		private static void WriteProperties(IndentedTextWriter writer, IEnumerable<ODataProperty> properties)

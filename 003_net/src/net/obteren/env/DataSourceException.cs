@@ -378,7 +378,7 @@ namespace net.obteren.env
 				"INVALID_DATE",
 				"ILLEGAL_VAR",
 				"IO_ERROR",
-				"",
+				"NO_FIELD",
 				"UNKNOWN_VAR",
 				"EQUATION_ERROR",
 				"SELECT_ON_A_VAR",
@@ -480,6 +480,9 @@ namespace net.obteren.env
 		public const int ILLEGAL_VAR = 5;
 
 		public const int IO_ERROR = 6;
+
+		/// <summary>A field the select names is not in the row.</summary>
+		public const int NO_FIELD = 7;
 
 		public const int UNKNOWN_VAR = 8;
 

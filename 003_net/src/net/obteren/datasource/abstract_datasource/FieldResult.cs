@@ -5,6 +5,12 @@ namespace net.obteren.datasource.abstract_datasource
     /// </summary>
     public class FieldResult
     {
+        /// <summary>The mode of a value that is a result set (or a query to run): the node reads it as a query.</summary>
+        public const int RESULT_SET = 0;
+
+        /// <summary>The mode of a plain value.</summary>
+        public const int SIMPLE_VALUE = 1;
+
         private object value;
 
         private int mode;
