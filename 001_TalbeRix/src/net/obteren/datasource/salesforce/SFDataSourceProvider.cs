@@ -11,11 +11,7 @@ using net.obteren.env;
 using ObterenInterfaces.net.obteren.datasource;
 using OblaLor.net.obteren.AccessProviders.protocols;
 using OblaLor.net.obteren.datasource.abstract_datasource;
-using OblaLor.net.obteren.utils;
 using TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper;
-using XmlTag = net.obteren.xmlreport.XmlTag;
-using Crc32 = net.obteren.util.Crc32;
-using DiagLog = net.obteren.xmlreport.DiagLog;
 using StringUtils = net.obteren.util.StringUtils;
 using java.lang;
 using java.util;
@@ -24,7 +20,6 @@ using ikvm.runtime;
 using log4net;
 using Object = System.Object;
 using String = System.String;
-using _Custom_String_ = net.obteren.attention.String;
 
 namespace TalbeRix.net.obteren.datasource.salesforce
 {

@@ -10,20 +10,16 @@ using java.lang;
 using java.util;
 using net.obteren.util;
 using OblaLor.net.obteren.datasource.abstract_datasource;
-using OblaLor.net.obteren.datasource.abstract_datasource.soap;
 using TalbeRix.SalesForce;
 using net.obteren.datasource;
 using net.obteren.datasource.abstract_datasource;
 using net.obteren.datasource.xml;
 using net.obteren.env;
 using net.obteren.tags;
-using OblaLor.net.obteren.utils;
-using XmlTag = net.obteren.xmlreport.XmlTag;
 using StringUtils = net.obteren.util.StringUtils;
 using Object = System.Object;
 using Double = System.Double;
 using String = System.String;
-using _Custom_String_ = net.obteren.attention.String;
 
 namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
 {

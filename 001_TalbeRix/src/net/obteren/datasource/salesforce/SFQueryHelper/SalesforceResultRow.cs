@@ -4,7 +4,6 @@ using Ixberia.net.obteren.utils;
 using net.obteren.datasource.abstract_datasource;
 using net.obteren.env;
 using String = System.String;
-using _Custom_String_ = net.obteren.attention.String;
 
 namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
 {

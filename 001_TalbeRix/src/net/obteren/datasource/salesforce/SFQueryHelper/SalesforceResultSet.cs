@@ -10,7 +10,6 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
     using System.Xml;
     using global::net.obteren.datasource;
     using global::net.obteren.datasource.abstract_datasource;
-    using global::net.obteren.datasource.commons.collections;
     using global::net.obteren.env;
     using global::net.obteren.tags;
     using global::net.obteren.utils;
