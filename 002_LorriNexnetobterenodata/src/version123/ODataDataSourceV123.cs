@@ -15,7 +15,7 @@ using net.obteren.env;
 
 namespace LorriNex.net.obteren.odata.version123
 {
-    public class HTTPClientResponseMessageV123 : IODataResponseMessage
+    public class HTTPClientResponseMessageV123 : IODataResponseMessage, IDisposable
     {
 
         private readonly HttpWebResponse response;

@@ -364,7 +364,7 @@ namespace LorriNex.net.obteren.odata.version123
             return new HTTPClientResponseMessageV123((HttpWebResponse)resp.Response);
         }
 
-        public override ReadListResult ReadList(ConnectionFull connection, string uri, object model, object oDataVersion)
+        public override ODataUtilitiesBase.ReadListResult ReadList(ConnectionFull connection, string uri, object model, object oDataVersion)
         {
             EntryList root = ReadEntryList(connection, uri, model, oDataVersion);
             return new ReadListResult(connection, (IEdmModel)model, (ODataVersion)oDataVersion, root, this);

@@ -1,0 +1,11 @@
+// Replacement for Microsoft.Data.Edm (OData v1-3): IEdmFunctionParameter, a parameter of a service operation.
+
+namespace Microsoft.Data.Edm
+{
+    public interface IEdmFunctionParameter
+    {
+        string Name { get; }
+
+        IEdmTypeReference Type { get; }
+    }
+}
