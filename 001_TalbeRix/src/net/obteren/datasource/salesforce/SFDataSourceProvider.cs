@@ -68,6 +68,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce
         public SFDataSourceProvider(string username_, string password_, string token, bool logoutWhendone)
             : this()
         {
+            logoutWhenDone = logoutWhendone;
             rootNode = new SalesForceDataSourceNode(this);
             SforceService binding = new SforceService();
 
@@ -116,6 +117,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce
         public SFDataSourceProvider(string username_, string password_, bool logoutWhendone)
             : this()
         {
+            logoutWhenDone = logoutWhendone;
             rootNode = new SalesForceDataSourceNode(this);
             SforceService binding = new SforceService();
 
@@ -144,6 +146,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce
         public SFDataSourceProvider(SforceService binding, string Username, string Password, bool logoutWhendone)
             : this()
         {
+            logoutWhenDone = logoutWhendone;
             username = Username;
             password = Password;
             try
@@ -173,6 +176,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce
         public SFDataSourceProvider(LoginResult lr, string User, string Pass, string Token, bool logoutWhendone)
             : this()
         {
+            logoutWhenDone = logoutWhendone;
 
             username = User;
             password = Pass + Token;

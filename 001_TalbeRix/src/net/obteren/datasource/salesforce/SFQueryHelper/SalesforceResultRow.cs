@@ -71,9 +71,13 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
                 throw new DataSourceException("Could not find field at index " + index, 0);
         }
 
+        /// <summary>
+        /// The row's value is its first field's value (null when it has none).
+        /// </summary>
         public override Object getValue(int mode, String tagType)
         {
-            return null;
+            var names = getFieldNames();
+            return names.Length == 0 ? null : ConvertDateTime(row[names[0]]);
         }
 
         public override String getQuery()
