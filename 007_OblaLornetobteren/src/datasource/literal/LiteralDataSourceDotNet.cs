@@ -59,11 +59,8 @@ namespace OblaLor.net.obteren.datasource.literal
 		{
 			get
 			{
-				Trap.trap();
-
-				// Callers asking for properties always get this exception, unlike the JSON source,
-				// which returns an empty dictionary.
-				throw new NotImplementedException();
+				// A literal has no settings.
+				return new Dictionary<string, string>();
 			}
 		}
 
@@ -103,9 +100,9 @@ namespace OblaLor.net.obteren.datasource.literal
 			{
 				Trap.trap();
 
-				// The result set must implement IDataSourceDotNetResultSet and the provider must
-				// be a LiteralDataSourceDotNet, or these casts throw.
-				return new LiteralDataSourceIteratorDotNet(parent, tag, stack, (OblaLor.net.obteren.datasource.abstract_datasource.IDataSourceDotNetResultSet)data, (LiteralDataSourceDotNet)abstractDataSource);
+				// The rows are the literal's own (the engine's LiteralResultSet); the provider must be a
+				// LiteralDataSourceDotNet, or the cast throws.
+				return new LiteralDataSourceIteratorDotNet(parent, tag, stack, data, (LiteralDataSourceDotNet)abstractDataSource);
 			}
 
 			#region IAbstractDataSourceMetaData
@@ -175,7 +172,7 @@ namespace OblaLor.net.obteren.datasource.literal
 			protected class LiteralDataSourceIteratorDotNet : global::net.obteren.datasource.literal.LiteralDataSourceIterator
 			{
 				public LiteralDataSourceIteratorDotNet(global::net.obteren.datasource.literal.LiteralDataSource parent,
-					global::net.obteren.tags.ForEachTag t, DataSourceNode[] stack, OblaLor.net.obteren.datasource.abstract_datasource.IDataSourceDotNetResultSet resultSet, LiteralDataSourceDotNet dsp) : base(parent, t, stack, resultSet)
+					global::net.obteren.tags.ForEachTag t, DataSourceNode[] stack, global::net.obteren.datasource.abstract_datasource.IDataSourceResultSet resultSet, LiteralDataSourceDotNet dsp) : base(parent, t, stack, resultSet)
 				{
 					Trap.trap();
 

@@ -1,0 +1,51 @@
+using System.Linq;
+using global::net.obteren.env;
+using global::OblaLor.net.obteren.datasource.ado;
+using Npgsql;
+using Xunit;
+
+namespace Tests.DataSources
+{
+    // PostgreSQL on 127.0.0.1 (database ixberia_test, user and password ixberia), as .ci/run starts it.
+    public class AdoTests
+    {
+        private const string Connection = "Host=127.0.0.1;Database=ixberia_test;Username=ixberia;Password=ixberia";
+
+        public AdoTests()
+        {
+            using (var conn = new NpgsqlConnection(Connection))
+            {
+                conn.Open();
+                using (var cmd = new NpgsqlCommand("DROP TABLE IF EXISTS ds_orders; CREATE TABLE ds_orders (id int PRIMARY KEY, customer varchar(20), total numeric(8,2))", conn))
+                    cmd.ExecuteNonQuery();
+                foreach (var row in new[] { new object[] { 1, "Ann", 5.5m }, new object[] { 2, "Bob", 7m }, new object[] { 3, "Cy", 12.25m } })
+                    using (var cmd = new NpgsqlCommand("INSERT INTO ds_orders VALUES (@id, @customer, @total)", conn))
+                    {
+                        cmd.Parameters.AddWithValue("id", row[0]);
+                        cmd.Parameters.AddWithValue("customer", row[1]);
+                        cmd.Parameters.AddWithValue("total", row[2]);
+                        cmd.ExecuteNonQuery();
+                    }
+            }
+        }
+
+        // SQL through ADO.NET: the rows of a select and their columns.
+        [Fact]
+        public void SelectsRowsWithSql()
+        {
+            var source = new AdoDataSource("Npgsql", Connection);
+            var rows = Sources.Rows(source, "SELECT customer, total FROM ds_orders WHERE total > 6 ORDER BY id");
+            Assert.Equal(new[] { "Bob", "Cy" }, rows.Select(r => (string)Sources.Field(r, "customer")));
+            Assert.Equal(12.25m, System.Convert.ToDecimal(Sources.Field(rows[1], "total")));
+            source.close();
+        }
+
+        [Fact]
+        public void AMissingTableIsADataSourceError()
+        {
+            var source = new AdoDataSource("Npgsql", Connection);
+            Assert.Throws<DataSourceException>(() => Sources.Rows(source, "SELECT customer FROM ds_no_such_table"));
+            source.close();
+        }
+    }
+}

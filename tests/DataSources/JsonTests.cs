@@ -1,0 +1,37 @@
+using System.Linq;
+using global::net.obteren.env;
+using global::OblaLor.net.obteren.datasource.json;
+using global::OblaLor.net.obteren.datasource.json_xpath;
+using Xunit;
+
+namespace Tests.DataSources
+{
+    public class JsonTests
+    {
+        // JSON with JsonPath: the rows of a select and their fields.
+        [Fact]
+        public void SelectsRowsWithJsonPath()
+        {
+            var source = new JsonDataSourceDotNet(System.IO.File.ReadAllText(Sources.Data("orders.json")), JsonDataSourceDotNet.MODE.RAW_TEXT);
+            var rows = Sources.Rows(source, "$.orders[?(@.total > 6)]");
+            Assert.Equal(new[] { "Bob", "Cy" }, rows.Select(r => (string)Sources.Field(r, "customer")));
+            source.close();
+        }
+
+        [Fact]
+        public void AMissingFileIsADataSourceError()
+        {
+            Assert.ThrowsAny<System.Exception>(() => new JsonDataSourceDotNet("Url=" + Sources.Data("none.json"), JsonDataSourceDotNet.MODE.CONNECTION_STRING).getRootNode());
+        }
+
+        // JSON queried with XPath.
+        [Fact]
+        public void SelectsJsonWithXPath()
+        {
+            var source = new JsonXpathDataSourceDotNet(System.IO.File.OpenRead(Sources.Data("orders.json")));
+            var rows = Sources.Rows(source, "/root/orders[total > 6]");
+            Assert.Equal(2, rows.Count);
+            source.close();
+        }
+    }
+}
