@@ -50,11 +50,16 @@ namespace net.obteren.format
         void writeEmptyPage();
 
         /// <summary>
-        /// Six integer page measures plus a color; the order of the ints is fixed by implementers
-        /// and is not checked here.
+        /// The paper size and margins (twips) and background colour (or null) of the pages started
+        /// from now on.
         /// </summary>
-        void setPageProperties(int pw1, int pw2, int pw3, int pw4, int pw5, int pw6, RgbColor rco3);
+        void setPageProperties(int width, int height, int leftMargin, int rightMargin, int topMargin, int bottomMargin, RgbColor background);
 
+        /// <summary>
+        /// Ends the page being written and starts the next one, with the page properties set last.
+        /// A writer has its first page open once it is made, so this is called for each page after
+        /// the first.
+        /// </summary>
         /// <exception cref="IOException"> </exception>
         void writeExistingPageStartNewPage();
 
@@ -64,7 +69,7 @@ namespace net.obteren.format
         void addRemainingPagePara();
 
         /*
-        *   PDFContentByte methods
+        *   PDFContentByte methods: positions and sizes in points from the bottom left of the page.
         */
 
         void lineTo(float x, float y);
@@ -93,9 +98,9 @@ namespace net.obteren.format
 
         void setRGBColorFill(int r, int g, int b);
 
-        void rectangle(float x, float y, float x2, float y2);
+        void rectangle(float x, float y, float w, float h);
 
-        void fillBackground(float x, float y, float x2, float y2, int r, int g, int b);
+        void fillBackground(float x, float y, float w, float h, int r, int g, int b);
 
         /// <summary>
         /// Pushes the buffered drawing operations to the output stream.
@@ -110,7 +115,9 @@ namespace net.obteren.format
 
         /// <summary>
         /// Draws one laid-out line: its chars (which switch the formatting of the text after
-        /// them), texts, tabs and symbols, at the positions layout gave them.
+        /// them), texts, tabs, links and link ends, at the positions layout gave them (twips from
+        /// the top left of the page). mode is one of PageOutputBuilder's LINE_ modes: how the
+        /// paragraph's alignment applies to the line.
         /// </summary>
         void writeLineBuffer(java.util.ArrayList elements, ElementSection sect, ElementMark markOn, RectangleInt crop, ElementPara para, ElementLine line, ElementChar chrOn, int mode, float rotation, ElementCell cellOn, ElementRow rowOn, ElementTable tableOn, bool inHeader, bool inFooter);
 

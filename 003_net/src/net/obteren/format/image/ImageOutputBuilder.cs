@@ -25,6 +25,9 @@ namespace net.obteren.format.image
 		{
 			this.format = format;
 			this.dpi = dpi <= 0 ? 96 : dpi;
+			// Like the other page writers, this one has its first page open once it is made: the
+			// page's surface needs the format and dpi, so it is made here.
+			pageWriter.writeExistingPageStartNewPage();
 		}
 
 		public virtual int getFormat()

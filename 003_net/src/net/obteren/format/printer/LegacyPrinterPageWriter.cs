@@ -491,6 +491,26 @@ namespace net.obteren.format.printer
             return false;
         }
 
+        public virtual void addRemainingPagePara()
+        {
+            IPageWriter.__DefaultMethods.addRemainingPagePara(this);
+        }
+
+        public virtual void startPath()
+        {
+            IPageWriter.__DefaultMethods.startPath(this);
+        }
+
+        public virtual void endPath()
+        {
+            IPageWriter.__DefaultMethods.endPath(this);
+        }
+
+        public virtual void fixPdfUaPageAnnotations()
+        {
+            IPageWriter.__DefaultMethods.fixPdfUaPageAnnotations(this);
+        }
+
         /// <exception cref="IOException"><code>IOException</code>.</exception>
         [LineNumberTable(new byte[]
         {
