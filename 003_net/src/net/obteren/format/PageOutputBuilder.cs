@@ -185,6 +185,11 @@ namespace net.obteren.format
 			{
 				return;
 			}
+			if (fromWriter && pageNumOn > 0)
+			{
+				// the page being finished holds what the writer put on it
+				pageHasContent = true;
+			}
 			startPage(sectionBreak, fromWriter);
 			if (emptyPage)
 			{
@@ -790,7 +795,9 @@ namespace net.obteren.format
 			{
 				return;
 			}
-			RgbColor color = background.getAsSolidColor(doc.getHeader().getTheme(), null);
+			// A fill with no background colour (a pattern colour alone) shows its pattern colour.
+			Theme theme = doc.getHeader().getTheme();
+			RgbColor color = background.getColorBackground() != null ? background.getAsSolidColor(theme, null) : background.getRgbPattern(theme);
 			if (color == null)
 			{
 				return;
@@ -938,8 +945,20 @@ namespace net.obteren.format
 			}
 		}
 
+		/// <summary>
+		/// A content control in the text of a line that takes a value (check box, list, plain text)
+		/// is a form field; a rich text or block content control is content.
+		/// </summary>
 		public override void buildContentControl(ElementContentControl elem)
 		{
+			if (elem.getMode() != ElementContentControlBase.MODE_INLINE)
+			{
+				return;
+			}
+			if (elem is IElementFormText && ((IElementFormText)elem).getTextFormat() != IElementFormText.FORMAT_TEXT)
+			{
+				return;
+			}
 			if (writeForm(elem))
 			{
 				startSkip(TYPE_CONTENT_CONTROL, TYPE_CONTENT_CONTROL_END);
@@ -985,7 +1004,7 @@ namespace net.obteren.format
 					text = ((IElementFormText)form).getDefaultText();
 				}
 				// a box taller than two lines takes more than one line of text
-				bool multiLine = lineState.lineOn != null && extent.getHeight() > 2 * lineState.lineOn.getLineHeight();
+				bool multiLine = elem is ElementContentControlPlainText ? ((ElementContentControlPlainText)elem).isMultiLine() : lineState.lineOn != null && extent.getHeight() > 2 * lineState.lineOn.getLineHeight();
 				pageWriter.writeTextBox(extent, lineState.paraOn != null ? lineState.paraOn.getProps() : null, chr, form.getName(), text, multiLine, form.isEnabled());
 			}
 			else
