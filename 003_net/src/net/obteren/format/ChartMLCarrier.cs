@@ -17,7 +17,7 @@ namespace net.obteren.format
 	/// 
 	/// @since 9.3
 	/// </summary>
-	public class ChartMLCarrier : object, IChartMLCarrier
+	public class ChartMLCarrier : object, net.obteren.chart.chartml.IChartMLCarrier
 	{
 		private int width;
 		private int height;
@@ -42,7 +42,7 @@ namespace net.obteren.format
 			return null;
 		}
 
-		java.util.Map IChartMLCarrier.getReferencedPics()
+		java.util.Map net.obteren.chart.chartml.IChartMLCarrier.getReferencedPics()
 		{
 			return getReferencedPics();
 		}
@@ -55,6 +55,16 @@ namespace net.obteren.format
 			// -1 means no fixed size, as documented on getWidth and getHeight.
 			this.width = -1;
 			this.height = -1;
+		}
+
+		/// <summary>
+		/// A carrier for the chart of a chart element: the element's size and the drawing element
+		/// that places it; the chart XML is set afterwards. </summary>
+		public ChartMLCarrier(net.obteren.document.element.ElementChartBase chart) : this()
+		{
+			this.width = chart.getWidth();
+			this.height = chart.getHeight();
+			this.docxDrawingElement = chart.getOoxmlDrawingElement();
 		}
 
 		/// <seealso cref= net.obteren.format.IChartMLCarrier#setChartXml(java.lang.String, java.lang.String) </seealso>

@@ -18,7 +18,7 @@ using Runnable = java.lang.Runnable;
 namespace net.obteren.format.printer
 {
     /// <remarks>Sep 24, 2007</remarks>
-    public class LegacyPrinterPageWriter : Object, IPageWriter
+    public class LegacyPrinterPageWriter : java.lang.Object, IPageWriter
     {
         /// <summary>
         /// Logger is keyed on PrinterPageWriter's class, so log output from this class is filed

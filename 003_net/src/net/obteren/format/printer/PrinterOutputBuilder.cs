@@ -1,11 +1,15 @@
 namespace net.obteren.format.printer
 {
     /// <summary>
-    /// The output builder for printer output. The pages go to the printer through a PDF of them,
-    /// or, in the legacy printer mode, are drawn on the printer's pages directly.
+    /// The output builder for printer output.
     /// </summary>
     public class PrinterOutputBuilder : net.obteren.format.PageOutputBuilder
     {
+        /// <summary>
+        /// The pages are drawn by the printer page writer, which prints them when the document
+        /// closes; in the legacy printer mode (property printer.mode "legacy") the legacy writer
+        /// draws them on the printer's pages.
+        /// </summary>
         public PrinterOutputBuilder(net.obteren.document.Document doc, net.obteren.xmlreport.ProcessPrinter process)
             : base(doc, process, process.isUseLegacyPrinterMode() ? (net.obteren.format.IPageWriter)new LegacyPrinterPageWriter(doc, process) : new PrinterPageWriter(doc, process))
         {
