@@ -170,7 +170,7 @@ namespace net.obteren.format
 		/// <summary>
 		/// Ends the page being written and starts the next one.
 		/// </summary>
-		/// <param name="emptyPage"> the new page stays blank (the extra page of a section that starts on an even or odd page). </param>
+		/// <param name="emptyPage"> no text goes on the new page (the extra page of a section that starts on an even or odd page): it is written even so. </param>
 		/// <param name="sectionBreak"> the new page is the first of its section. </param>
 		/// <param name="fromWriter"> the writer asks for it (for each page of an embedded PDF): it has set the page size itself and writes the header and footer when it is ready for them. </param>
 		public virtual void newPage(bool emptyPage, bool sectionBreak, bool fromWriter)
