@@ -955,7 +955,7 @@ namespace net.obteren.format
 			{
 				return;
 			}
-			if (elem is IElementFormText && ((IElementFormText)elem).getTextFormat() != IElementFormText.FORMAT_TEXT)
+			if (elem is IElementFormText && ((IElementFormText)elem).getTextFormat() != IElementFormText.__Fields.FORMAT_TEXT)
 			{
 				return;
 			}
