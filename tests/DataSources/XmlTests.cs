@@ -1,6 +1,10 @@
 using System.IO;
 using System.Linq;
+using global::net.obteren.datasource;
+using global::net.obteren.datasource.abstract_datasource;
 using global::net.obteren.env;
+using global::net.obteren.tags;
+using global::OblaLor.net.obteren.datasource.xml;
 using global::OblaLor.net.obteren.datasource.xml.saxon;
 using Xunit;
 
@@ -32,6 +36,43 @@ namespace Tests.DataSources
             var source = ObterenWrapper.createXml20Datasource(File.ReadAllText(Sources.Data("orders.xml")));
             Assert.IsType<SaxonDataSourceDotNet>(source);
             Assert.Equal(3, Sources.Rows(source, "/orders/order").Count);
+        }
+
+        // XML with XPath 1.0, as the engine makes it from a report's XML stream (ObterenWrapper.createXmlDatasource):
+        // a forEach's rows, a field of each through ${var}, and a value.
+        [Fact]
+        public void SelectsRowsAndValuesWithXPath1()
+        {
+            var source = ObterenWrapper.createXmlDatasource(new java.io.FileInputStream(Sources.Data("orders.xml")));
+            Assert.IsType<XPathDataSource>(source);
+            var root = (AbstractDataSourceNode)source.getRootNode();
+            var stack = new DataSourceNode[] { root };
+            var it = root.iterator(Sources.ForEach("/orders/order[total > 6]", "o"), stack);
+            var customers = new System.Collections.Generic.List<object>();
+            while (it.hasNext())
+            {
+                it.next();
+                customers.Add(root.getOut(Out("${o.customer}"), stack, java.util.Locale.US, null));
+            }
+            it.close();
+            Assert.Equal(new object[] { "Bob", "Cy" }, customers);
+            var sum = root.getOut(Out("sum(/orders/order/total)"), stack, java.util.Locale.US, null);
+            Assert.Equal(24.75, ((java.lang.Number)sum).doubleValue());
+        }
+
+        [Fact]
+        public void ABadXPath1IsADataSourceError()
+        {
+            var source = new XPathDataSource(File.OpenRead(Sources.Data("orders.xml")), true);
+            var e = Assert.Throws<DataSourceException>(() => Sources.Rows(source, "/orders/order[[1]"));
+            Assert.IsType<InvalidXPathException>(e.getCause());
+        }
+
+        private static OutTag Out(string select)
+        {
+            var props = new java.util.HashMap();
+            props.put("select", select);
+            return new OutTag(props, true, false);
         }
     }
 }
