@@ -10,6 +10,10 @@ namespace net.obteren.format.wordml
 				{
 					net.obteren.document.element.word.ElementFallback elementFallback = parser.alternateContent.getFallback();
 					net.obteren.document.element.word.ElementChoice choice = parser.alternateContent.getChoice();
+					// The paragraph state startElement pushed for a fallback read in place of the
+					// choice is popped.
+					if (!choice.isRecognizedChoice())
+						WordMLParser.popParaStatus(parser);
 					// An unrecognized choice only raises a warning; the fallback content is still
 					// captured below.
 					if (!choice.isRecognizedChoice())
@@ -45,10 +49,10 @@ namespace net.obteren.format.wordml
 					while (iterator2.hasNext())
 					{
 						net.obteren.document.element.drawing.ElementDrawing.DrawingImage drawingImage = (net.obteren.document.element.drawing.ElementDrawing.DrawingImage)iterator2.next();
-						Relationship relationship2 = parser.docxFile.getPartRelationship(drawingImage.rId);
+						Relationship relationship2 = parser.docxFile.getPartRelationship(drawingImage.get_rId());
 						// Image relationships go on the fallback, not on the choice, and carry the
 						// drawing's image index so each image can be matched to its part.
-						elementFallback.addId(drawingImage.rId, new net.obteren.document.element.word.ElementChoice.Relationship(relationship2.getType(), relationship2.getTarget(), drawingImage.getImageIndex()));
+						elementFallback.addId(drawingImage.get_rId(), new net.obteren.document.element.word.ElementChoice.Relationship(relationship2.getType(), relationship2.getTarget(), drawingImage.getImageIndex()));
 					}
 				}
 				catch (java.io.IOException ioe)

@@ -90,7 +90,7 @@ namespace net.obteren.format.wordml {
                 : this() {
             }
 
-            private HeaderControl()
+            internal HeaderControl()
                 : base((dkt)null) {
             }
 
@@ -179,8 +179,7 @@ namespace net.obteren.format.wordml {
                 string value = attrs.getValue("w:val");
                 if (value != null) {
                     ElementChar elementChar = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
-                    RgbProperty.bbfk();
-                    elementChar.setHighlight(new RgbProperty(value, RgbProperty.bbfd));
+                    elementChar.setHighlight(new RgbProperty(value, RgbProperty.HIGHLIGHT_MAP));
                 }
             }
         }
@@ -321,7 +320,7 @@ namespace net.obteren.format.wordml {
                 : this() {
             }
 
-            private hyphenationZone()
+            internal hyphenationZone()
                 : base((dkt)null) {
             }
 
@@ -346,17 +345,16 @@ namespace net.obteren.format.wordml {
             }
 
             /// <summary>
-            /// A missing w:val turns italic on through the shared bbcv value. Only "off" and "0"
+            /// A missing w:val turns italic on through the shared ON value. Only "off" and "0"
             /// turn it off, and any other value turns it on.
             /// </summary>
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
                 string value = attrs.getValue("w:val");
                 if (value != null) {
                     ElementChar elementChar = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
-                    ToggleProp.bbcw();
                     elementChar.setItalic(new ToggleProp(!"off".Equals(value) && !"0".Equals(value)));
                 } else {
-                    WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setItalic(ToggleProp.bbcv);
+                    WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setItalic(ToggleProp.ON);
                 }
             }
         }
@@ -379,10 +377,9 @@ namespace net.obteren.format.wordml {
                 string value = attrs.getValue("w:val");
                 if (value != null) {
                     ElementChar elementChar = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
-                    ToggleProp.bbcw();
                     elementChar.setItalicCs(new ToggleProp(!"off".Equals(value) && !"0".Equals(value)));
                 } else {
-                    WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setItalicCs(ToggleProp.bbcv);
+                    WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setItalicCs(ToggleProp.ON);
                 }
             }
         }
@@ -411,7 +408,6 @@ namespace net.obteren.format.wordml {
                     Integer listIndex = (Integer)WordMLParser.bcna(parser).get(Integer.valueOf(num));
                     if (listIndex != null) {
                         ElementParaProps props = WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps();
-                        ListIndexProperty.bbds();
                         props.setListIndex(new ListIndexProperty(listIndex.intValue()));
                     }
                 }

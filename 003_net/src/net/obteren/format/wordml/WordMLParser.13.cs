@@ -419,7 +419,7 @@ namespace net.obteren.format.wordml
 				// attributes leaves any earlier crop untouched.
 				if (left != null || top != null || right != null || bottom != null)
 				{
-					WordMLParser.bcqf(parser).pictOn.setCrop(left, top, right, bottom);
+					WordMLParser.bcqf(parser).pictOn.crop = WordMLParser.cropToTwips(WordMLParser.bcqf(parser).blockOn, left, top, right, bottom);
 				}
 			}
 		}

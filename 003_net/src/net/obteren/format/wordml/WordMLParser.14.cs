@@ -21,7 +21,7 @@ namespace net.obteren.format.wordml
 				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:ilfo"));
 				paramWordMLParser.currentListIndex.setIndex(num);
 				int index = paramWordMLParser.doc.getHeader().addImportListIndex(paramWordMLParser.currentListIndex, false);
-				paramWordMLParser.listMap.put(java.lang.Integer.valueOf(num), java.lang.Integer.valueOf(index));
+				WordMLParser.bcna(paramWordMLParser).put(java.lang.Integer.valueOf(num), java.lang.Integer.valueOf(index));
 			}
 
             internal override void endElement(WordMLParser paramWordMLParser, String paramString)
@@ -45,7 +45,7 @@ namespace net.obteren.format.wordml
 				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:listDefId"));
 				paramWordMLParser.currentList.setId(num);
 				int index = paramWordMLParser.doc.getHeader().addImportList(paramWordMLParser.currentList, false);
-                paramWordMLParser.listDefMap.put(java.lang.Integer.valueOf(num), java.lang.Integer.valueOf(index)); //could be a conflict but we don't care we store the wordml number and when we need to match it we use that
+                WordMLParser.bcmw(paramWordMLParser).put(java.lang.Integer.valueOf(num), java.lang.Integer.valueOf(index)); //could be a conflict but we don't care we store the wordml number and when we need to match it we use that
 				// Re-reads the list from the header by its returned index, so child elements write
 				// into whatever the header holds at that slot. That need not be the object created
 				// above.
@@ -228,7 +228,7 @@ namespace net.obteren.format.wordml
 				// Integer.parseInt throws NumberFormatException when w:ilvl is absent or not
 				// numeric.
 				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:ilvl"));
-				paramWordMLParser.currentLevel = num;
+				paramWordMLParser.setCurrentLevel(num);
 				paramWordMLParser.pushControl(lvlChildControls);
 				// currentListLvl must already be set when a level starts. The number format is
 				// reset here before any child element may replace it.
@@ -401,7 +401,7 @@ namespace net.obteren.format.wordml
 				paramWordMLParser.beginDocument();
 				paramWordMLParser.pushControl(mainDocumentChildControls);
                 // Paragraphs from here on are added straight to the document body.
-                paramWordMLParser.RStatus.pPara = paramWordMLParser.doc.getBody();
+                paramWordMLParser.RStatus.listBodyOn = paramWordMLParser.doc.getBody();
 				// Footnotes are taken from the header's section.
 				paramWordMLParser.currentFootnotes = paramWordMLParser.doc.getHeader().getSection().getFootnotes();
 			}
@@ -410,6 +410,9 @@ namespace net.obteren.format.wordml
 		internal partial class MarkPair
 		{
             public int id;
+
+            /// <summary>The bookmark start whose end is still to come.</summary>
+            public net.obteren.document.element.ElementMark mark;
 		}
     }
 }

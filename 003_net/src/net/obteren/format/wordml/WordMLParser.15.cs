@@ -118,7 +118,6 @@ namespace net.obteren.format.wordml
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 ParaSubList paraSubList = WordMLParser.bcnj(self);
-                NumberFormatProperty.bbdb();
                 // Unlike numFmt, this element holds a numeric code, which goes through
                 // parseRtfNumType; a non-numeric or missing w:val throws NumberFormatException.
                 paraSubList.numFmt = new NumberFormatProperty(
@@ -279,7 +278,6 @@ namespace net.obteren.format.wordml
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 ParaSubList paraSubList = WordMLParser.bcnj(self);
-                NumberFormatProperty.bbdb();
                 // Overwrites any format already set on the same sub-list, so whichever of nfc and
                 // numFmt comes last is the one kept.
                 paraSubList.numFmt = new NumberFormatProperty(attrs.getValue("w:val"));
@@ -353,7 +351,6 @@ namespace net.obteren.format.wordml
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 BlockItem blockItem = WordMLParser.bcqk(self);
-                net.obteren.document.element.ElementObject.bawe();
                 net.obteren.document.element.ElementObject elementObject =
                     new net.obteren.document.element.ElementObject(
                         WordMLParser.bcrj(self));
@@ -496,7 +493,6 @@ namespace net.obteren.format.wordml
                 if (s != null)
                 {
                     ElementChar elementChar = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(self));
-                    ToggleProp.bbcw();
                     elementChar.setOutline(
                         new ToggleProp(!java.lang.String.instancehelper_equals(s,
                                            (object) "off") &&
@@ -504,7 +500,7 @@ namespace net.obteren.format.wordml
                 }
                 else
                     WordMLParser.ParaStatus.bcug(WordMLParser.bcme(self))
-                        .setOutline(ToggleProp.bbcv);
+                        .setOutline(ToggleProp.ON);
             }
         }
 

@@ -152,6 +152,85 @@ namespace net.obteren.format.wordml
 			{
 			}
 
+			// The state in the other forms the controls read it (properties over the fields above).
+			internal net.obteren.document.ListBody listBodyOn { get { return bodyOn; } set { bodyOn = value; } }
+			internal net.obteren.document.ListBody elementBody { get { return bodyOn; } set { bodyOn = value; } }
+			internal net.obteren.document.ListBody elements { get { return bodyOn; } }
+			internal net.obteren.document.ListBody items { get { return bodyOn; } }
+			internal net.obteren.document.ListBody contentOn { get { return bodyOn; } }
+			internal net.obteren.document.ListBody mCurBlocks { get { return bodyOn; } }
+			/// <summary>The body of a field's result (the body runs are read into while a field is open).</summary>
+			internal net.obteren.document.ListBody fieldBody { get { return bodyOn; } set { bodyOn = value; } }
+			/// <summary>The elements waiting for the next paragraph.</summary>
+			internal java.util.ArrayList pendingElements { get { return listAddToPara; } }
+			internal java.util.ArrayList run { get { return listAddToPara; } }
+			internal net.obteren.document.element.ElementPara para { get { return paraOn; } }
+			internal net.obteren.document.element.ElementPara paragraph { get { return paraOn; } }
+			internal net.obteren.document.element.ElementChar paraChar { get { return charOn; } }
+			internal net.obteren.document.element.ElementChar runProps { get { return charOn; } }
+			internal net.obteren.document.element.ElementChar runProperties { get { return charOn; } }
+			/// <summary>The run properties of the paragraph mark.</summary>
+			internal net.obteren.document.element.ElementChar rp { get { return charPara; } }
+			/// <summary>The run properties a simple field takes: those being read, else the paragraph mark's.</summary>
+			internal net.obteren.document.element.ElementChar charFormatting { get { return charOn != null ? charOn : charPara; } }
+			internal WordMLParser.FieldStatus fieldOn { get { return fieldStatus; } }
+			internal net.obteren.document.element.table.ElementTable tbl { get { return tableOn; } set { tableOn = value; } }
+			internal net.obteren.document.element.table.ElementTable table { get { return tableOn; } set { tableOn = value; } }
+			internal net.obteren.document.element.table.ElementRow row { get { return rowOn; } set { rowOn = value; } }
+			/// <summary>The row whose table property exceptions (w:tblPrEx) are read.</summary>
+			internal net.obteren.document.element.table.ElementRow paraProps_tbl { get { return rowOn; } }
+			internal net.obteren.document.element.table.ElementCell cell { get { return cellOn; } }
+			internal net.obteren.document.element.table.ElementTableProps Props_tbl { get { return tablePropsOn; } set { tablePropsOn = value; } }
+			internal net.obteren.document.element.table.ElementTableProps tableProps { get { return tablePropsOn; } set { tablePropsOn = value; } }
+			internal net.obteren.document.element.table.ElementRowProps rowProps { get { return rowPropsOn; } set { rowPropsOn = value; } }
+			internal net.obteren.document.element.table.ElementCellProps Props_tc { get { return cellPropsOn; } set { cellPropsOn = value; } }
+			/// <summary>The owners of the properties being read (paragraph, table, cell props, table style...), the innermost first.</summary>
+			internal net.obteren.document.ListWrapper Stat_tbl { get { return borderStack; } }
+			internal net.obteren.document.ListWrapper propsStack { get { return borderStack; } }
+			internal net.obteren.document.ListWrapper theirProps { get { return borderStack; } }
+			/// <summary>
+			/// The table properties the table property elements write into: those of the conditional
+			/// table style at the head of the props stack while a tblStylePr is read, else the table
+			/// properties being read.
+			/// </summary>
+			internal net.obteren.document.element.table.ElementTableProps last
+			{
+				get
+				{
+					if (borderStack.size() > 0 && borderStack.getFirst() is net.obteren.document.TableStyle)
+						return ((net.obteren.document.TableStyle)borderStack.getFirst()).getTableProps();
+					return tablePropsOn;
+				}
+			}
+			/// <summary>The scratch paragraph whose properties a list level's pPr fills.</summary>
+			internal net.obteren.document.element.ElementPara pPara { get { return paraOn; } set { paraOn = value; } }
+			internal net.obteren.document.element.ElementPara ourStack { get { return paraOn; } }
+			/// <summary>The row being numbered in the table, the last paragraph and cell read in it.</summary>
+			internal int rowIndex;
+			/// <summary>The sections whose properties are being read (sectPr), the innermost first.</summary>
+			internal java.util.LinkedList secPropsQueue = new java.util.LinkedList();
+			internal net.obteren.document.element.ElementPara lastPara;
+			internal net.obteren.document.element.table.ElementCell lastCell;
+
+			internal static WordMLParser.ParaStatus getStatus(WordMLParser parser) { return parser.paraStatusOn(0); }
+			internal static net.obteren.document.element.table.ElementCell bcvg(ParaStatus s) { return s.cellOn; }
+			internal static net.obteren.document.ListBody getBodyEx(ParaStatus s) { return s.bodyOn; }
+			internal virtual net.obteren.document.element.ElementChar getChar() { return charOn; }
+			internal virtual net.obteren.document.element.ElementChar getT1() { return charOn; }
+			internal virtual net.obteren.document.element.ElementPara getPara() { return paraOn; }
+			internal virtual net.obteren.document.ListBody getChildren() { return bodyOn; }
+			internal virtual void setChars(net.obteren.document.element.ElementChar chars) { charOn = chars; }
+			internal virtual net.obteren.document.element.table.ElementRowProps getRowProps() { return rowPropsOn; }
+			internal virtual void setRowProps(net.obteren.document.element.table.ElementRowProps props) { rowPropsOn = props; }
+			/// <summary>The row height: 0 auto, positive at least, negative exact.</summary>
+			internal virtual void setHeight(int? height) { rowPropsOn.setHeight(height == null ? null : java.lang.Integer.valueOf(height.Value)); }
+			internal virtual void setTwipsBefore(int twips) { rowPropsOn.setTwipsBefore(twips); }
+			internal virtual void setTwipsAfter(int twips) { rowPropsOn.setTwipsAfter(twips); }
+			internal virtual int getNumCells() { return rowOn.getNumCells(); }
+			internal virtual net.obteren.document.element.table.ElementCell getLastCell() { return rowOn.getLastCell(); }
+			internal virtual net.obteren.document.element.table.ElementCell getColumn() { return cellOn; }
+			internal virtual net.obteren.document.element.table.ElementCellProps getCellProps() { return cellPropsOn; }
+
 			// The accessors by the names the controls call them (each setter returns what it stored).
 			internal static net.obteren.document.ListBody bcue(ParaStatus s, net.obteren.document.ListBody v) { s.bodyOn = v; return v; }
 			internal static net.obteren.document.element.ElementPara bcuf(ParaStatus s) { return s.paraOn; }
@@ -450,7 +529,7 @@ namespace net.obteren.format.wordml
 			private bool hitRunInPara;
 
 			/// <summary>The paragraph being read, or null between paragraphs.</summary>
-			private net.obteren.document.element.ElementPara paraOn;
+			internal net.obteren.document.element.ElementPara paraOn;
 
 			/// <summary>The run properties of the paragraph mark, which each run starts from.</summary>
 			private net.obteren.document.element.ElementChar charPara;
@@ -459,18 +538,18 @@ namespace net.obteren.format.wordml
 			private net.obteren.document.element.ElementChar charLast;
 
 			/// <summary>The run properties being read.</summary>
-			private net.obteren.document.element.ElementChar charOn;
+			internal net.obteren.document.element.ElementChar charOn;
 
 			/// <summary>The run properties saved while a nested property element is read.</summary>
 			private net.obteren.document.element.ElementChar charSave;
 
-			private net.obteren.document.element.table.ElementTable tableOn;
+			internal net.obteren.document.element.table.ElementTable tableOn;
 
 			private net.obteren.document.element.table.ElementRow rowOn;
 
 			private net.obteren.document.element.table.ElementCell cellOn;
 
-			private net.obteren.document.ListBody bodyOn;
+			internal net.obteren.document.ListBody bodyOn;
 
 			private net.obteren.document.element.table.ElementTableProps tablePropsOn;
 
@@ -491,9 +570,9 @@ namespace net.obteren.format.wordml
 
 			private const int MODE_FOOTNOTE = 4;
 
-			private int mode;
+			internal int mode;
 
-			private WordMLParser.FieldStatus fieldStatus;
+			internal WordMLParser.FieldStatus fieldStatus;
 
 			private java.util.ArrayList listAddToPara;
 
@@ -522,7 +601,6 @@ namespace net.obteren.format.wordml
 			{
 				string text = attrs.getValue("w:val");
 				ElementParaProps props = WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps();
-				HorzAlignProperty.bbdk();
 				props.setAlignment(new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(text)));
 				// The mirror reads the calculated alignment after the setAlignment above, so it
 				// acts on the value just stored.

@@ -452,7 +452,9 @@ namespace net.obteren.format.wordml
 			{
 				// One ElementPict is used as both the picture and the current block.
 				WordMLParser.BlockItem blockItem = WordMLParser.bcqk(parser);
-				blockItem.pictOn = (blockItem.blockOn = new global::net.obteren.document.element.ElementPict());
+				global::net.obteren.document.element.ElementPict pict = new global::net.obteren.document.element.ElementPict();
+				blockItem.pictOn = pict;
+				blockItem.blockOn = pict;
 				WordMLParser.bclw(parser, WordMLParser.bcrm());
 				try
 				{

@@ -91,7 +91,7 @@ namespace net.obteren.format.wordml
         /// </summary>
         internal class pitchControl : WordMLParser.WordMLControl
         {
-            internal pitchControl(AccessTag tag) : this()
+            internal pitchControl(dkt tag) : this()
             {
             }
 
@@ -128,7 +128,7 @@ namespace net.obteren.format.wordml
         /// </summary>
         internal class pltControl : WordMLParser.WordMLControl
         {
-            internal pltControl(AccessTag tag) : this()
+            internal pltControl(dkt tag) : this()
             {
             }
 
@@ -159,7 +159,7 @@ namespace net.obteren.format.wordml
 
         internal class positionControl : WordMLParser.WordMLControl
         {
-            internal positionControl(AccessTag tag) : this()
+            internal positionControl(dkt tag) : this()
             {
             }
 
@@ -178,7 +178,7 @@ namespace net.obteren.format.wordml
 
         internal class positionHControl : WordMLParser.WordMLControl
         {
-            internal positionHControl(AccessTag tag) : this()
+            internal positionHControl(dkt tag) : this()
             {
             }
 
@@ -201,7 +201,7 @@ namespace net.obteren.format.wordml
 
         internal class positionH_alignControl : WordMLParser.WordMLControl
         {
-            internal positionH_alignControl(AccessTag tag) : this()
+            internal positionH_alignControl(dkt tag) : this()
             {
             }
 
@@ -212,16 +212,13 @@ namespace net.obteren.format.wordml
             internal override void addText(WordMLParser parser, string text, string chars)
             {
                 net.obteren.document.element.ElementBlock blockOn = WordMLParser.getPictStatus(parser).blockOn;
-                // Initialised before parsing the justify text so the property's lookup is ready on
-                // first use.
-                net.obteren.document.HorzAlignProperty.initialize();
                 blockOn.positionHorizontal = new net.obteren.document.HorzAlignProperty(net.obteren.document.HorzAlignProperty.parseDocxJustify(chars));
             }
         }
 
         internal class positionH_posOffsetControl : WordMLParser.WordMLControl
         {
-            internal positionH_posOffsetControl(AccessTag tag) : this()
+            internal positionH_posOffsetControl(dkt tag) : this()
             {
             }
 
@@ -238,7 +235,7 @@ namespace net.obteren.format.wordml
 
         internal class positionVControl : WordMLParser.WordMLControl
         {
-            internal positionVControl(AccessTag tag) : this()
+            internal positionVControl(dkt tag) : this()
             {
             }
 
@@ -259,7 +256,7 @@ namespace net.obteren.format.wordml
 
         internal class positionV_alignControl : WordMLParser.WordMLControl
         {
-            internal positionV_alignControl(AccessTag tag) : this()
+            internal positionV_alignControl(dkt tag) : this()
             {
             }
 
@@ -275,7 +272,7 @@ namespace net.obteren.format.wordml
 
         internal class positionV_posOffsetControl : WordMLParser.WordMLControl
         {
-            internal positionV_posOffsetControl(AccessTag tag) : this()
+            internal positionV_posOffsetControl(dkt tag) : this()
             {
             }
 
@@ -293,7 +290,7 @@ namespace net.obteren.format.wordml
 
         internal class pPrControl : WordMLParser.WordMLControl
         {
-            internal pPrControl(AccessTag tag) : this()
+            internal pPrControl(dkt tag) : this()
             {
             }
 
@@ -351,7 +348,7 @@ namespace net.obteren.format.wordml
 
         internal class pPrDefaultControl : WordMLParser.WordMLControl
         {
-            internal pPrDefaultControl(AccessTag tag) : this()
+            internal pPrDefaultControl(dkt tag) : this()
             {
             }
 
@@ -369,7 +366,7 @@ namespace net.obteren.format.wordml
 
         internal partial class prstClrControl : WordMLParser.WordMLControl
         {
-            internal prstClrControl(AccessTag tag) : this()
+            internal prstClrControl(dkt tag) : this()
             {
             }
 

@@ -346,8 +346,6 @@ namespace net.obteren.format.wordml
 			{
 				string value = attrs.getValue("w:val");
 				ElementRowProps elementRowProps = WordMLParser.ParaStatus.bcuy(WordMLParser.bcme(parser));
-				// bbdk is called before parseDocxJustify is used to build the row alignment.
-				HorzAlignProperty.bbdk();
 				elementRowProps.setAlign(new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(value)));
 			}
 

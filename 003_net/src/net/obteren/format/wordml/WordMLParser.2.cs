@@ -116,6 +116,11 @@ namespace net.obteren.format.wordml
 			docDefaultsMap.put("w:rPrDefault", new rPrDefaultControl(null));
 			docDefaultsMap.put("w:pPrDefault", new pPrDefaultControl(null));
 
+			// rPrDefault and pPrDefault hold one w:rPr or w:pPr each.
+			defaultPrMap = new java.util.HashMap();
+			defaultPrMap.put("w:rPr", new rPrControl(null));
+			defaultPrMap.put("w:pPr", new pPrControl(null));
+
 			styleMap = new java.util.HashMap();
 			styleMap.put("w:basedOn", new basedOnControl());
 			styleMap.put("w:link", new linkControl(null));

@@ -43,7 +43,7 @@ namespace net.obteren.format.wordml
 				if (value != null)
 					a.paraStatus.charOn.setShadow(new ToggleProp(value != "off" && value != "0"));
 				else
-					a.paraStatus.charOn.setShadow(ToggleProp.TRUE);
+					a.paraStatus.charOn.setShadow(ToggleProp.ON);
 			}
 		}
 

@@ -238,7 +238,7 @@ namespace net.obteren.format.wordml
 			{
 				// The source rectangle is read against the current block, so the crop depends on
 				// the block state having been set before this element.
-				WordMLParser.shapeState(wordMLParser).pictOn.setCrop(WordMLParser.readSourceRect(WordMLParser.shapeState(wordMLParser).blockOn, officeMLAttributes));
+				WordMLParser.shapeState(wordMLParser).pictOn.crop = WordMLParser.readSourceRect(WordMLParser.shapeState(wordMLParser).blockOn, officeMLAttributes);
 			}
 
 			[LineNumberTable(5836)]
@@ -385,7 +385,6 @@ namespace net.obteren.format.wordml
 				// because the copy made below gets its ltr flag reset from this saved value.
 				int num = WordMLParser.ParaStatus.getCharOn(WordMLParser.bcme(wordMLParser)).ltr.booleanValue() ? 1 : 0;
 				WordMLParser.ParaStatus status = WordMLParser.bcme(wordMLParser);
-				ElementChar.ensureLoaded();
 				// A symbol gets its own copy of the current character format so that setting its
 				// font and charset below does not alter the format shared by the surrounding run.
 				WordMLParser.ParaStatus.setCharOn(status, new ElementChar(WordMLParser.ParaStatus.getCharOn(WordMLParser.bcme(wordMLParser))));

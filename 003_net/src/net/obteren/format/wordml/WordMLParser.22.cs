@@ -129,7 +129,7 @@ namespace net.obteren.format.wordml
 				// The borders go to whichever properties object is at the front of the stack, so
 				// the same handler serves tables and other owners.
 				net.obteren.document.IBorderProps borderProps = (net.obteren.document.IBorderProps)a.curPara().propsStack.getFirst();
-				borderProps.setBorder(a.borderTop, a.borderLeft, a.borderBottom, a.borderRight, a.borderInsideH, a.borderInsideV, a.borderBetween);
+				borderProps.setBorder(a.borderLeft, a.borderTop, a.borderRight, a.borderBottom, a.borderInsideH, a.borderInsideV, a.borderBetween);
 			}
 		}
 
@@ -193,6 +193,7 @@ namespace net.obteren.format.wordml
 				a.curPara().lastPara = null;
 				a.curPara().table = new net.obteren.document.element.table.ElementTable();
 				a.curPara().table.setLevel(a.getTableLevel());
+				a.beginTable();
 				a.curPara().table.setParent(a.doc);
 				a.curPara().propsStack.addFirst(a.curPara().table.getProps());
 			}

@@ -58,7 +58,7 @@ namespace net.obteren.format.wordml
                 java.lang.Integer padding = (null != width) ? java.lang.Integer.valueOf(java.lang.Float.valueOf(width).intValue()) : java.lang.Integer.valueOf(0);
                 // Only the right edge is set. The other sides are passed as null, which presumably
                 // leaves them unchanged.
-                WordMLParser.ParaStatus.getCell(WordMLParser.getParaStatus(parser)).setPadding(null, null, padding, null);
+                WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setPadding(null, null, padding, null);
             }
         }
 
@@ -69,7 +69,7 @@ namespace net.obteren.format.wordml
             {
                 // The background colour comes from the shading attributes through getCellColor and
                 // applies to the current cell.
-                WordMLParser.ParaStatus.getCell(WordMLParser.getParaStatus(parser)).setBackground(WordMLParser.getCellColor(parser, attrs));
+                WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setBackground(WordMLParser.getCellColor(parser, attrs));
             }
         }
 
@@ -82,7 +82,7 @@ namespace net.obteren.format.wordml
                 java.lang.Integer padding = (null != width) ? java.lang.Integer.valueOf(java.lang.Float.valueOf(width).intValue()) : java.lang.Integer.valueOf(0);
                 // Only the top edge is set, with the same parsing and default of 0 as the right
                 // margin.
-                WordMLParser.ParaStatus.getCell(WordMLParser.getParaStatus(parser)).setPadding(null, padding, null, null);
+                WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setPadding(null, padding, null, null);
             }
         }
 
@@ -386,7 +386,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, string name, net.obteren.format.wordml.WordMLParser.OfficeMLAttributes attrs)
             {
                 // A missing w:val is passed on as null to toTextDirectionProp.
-                WordMLParser.ParaStatus.getCell(WordMLParser.getParaStatus(parser)).setTextDirection(WordMLParser.toTextDirectionProp(attrs.getValue("w:val")));
+                WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setTextDirection(WordMLParser.toTextDirectionProp(attrs.getValue("w:val")));
             }
         }
 

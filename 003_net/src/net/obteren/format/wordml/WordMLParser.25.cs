@@ -73,8 +73,8 @@ namespace net.obteren.format.wordml
 				}
 				else
 				{
-					// for some reason it does not restore itself in next row (its passed in through the newRow and only used that once??)
-					ParaStatus.getStatus(parser).setRowProps((SharedProp) ParaStatus.getStatus(parser).getRowProps().Clone());
+					// In a table the row's own properties are read.
+					ParaStatus.getStatus(parser).setRowProps(ParaStatus.getRow(ParaStatus.getStatus(parser)).getProps());
 				}
 			}
 
@@ -91,7 +91,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
 				TRAP.trap();
-				ElementPermEnd permEnd = getElementPermEnd(attrs, 3);
+				ElementPermEnd permEnd = WordMLParser.parsePermEnd(attrs, 3);
 				// Once the row has cells, the end marker goes into the last cell's body. Otherwise
 				// it joins the block list. The start marker below always joins the block list.
 				if (ParaStatus.getStatus(parser).getNumCells() > 0)
@@ -102,7 +102,7 @@ namespace net.obteren.format.wordml
 				else
 				{
 					TRAP.trap();
-                    ParaStatus.getStatus(parser).mCurBlocks.Add(permEnd);
+                    ParaStatus.getStatus(parser).mCurBlocks.add(permEnd);
 				}
 			}
 		}
@@ -113,8 +113,8 @@ namespace net.obteren.format.wordml
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
 				TRAP.trap();
-				ElementPermStart permStart = getElementPermStart(attrs, 3);
-                ParaStatus.getStatus(parser).mCurBlocks.Add(permStart);
+				ElementPermStart permStart = WordMLParser.parsePermStart(attrs, 3);
+                ParaStatus.getStatus(parser).mCurBlocks.add(permStart);
 			}
 		}
 
@@ -124,10 +124,10 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
-                // The textbox is added to the enclosing block list before the push, so its
-                // paragraphs are collected in the new list and not beside it.
-                ParaStatus.getStatus(parser).mCurBlocks.Add(parser.getCurTextbox());
-				parser.pushBlocks(new ParagraphStyle());
+                // The paragraphs are collected in the text box's body; the text box itself is added
+                // by the element that holds it (the picture or the shape).
+				parser.pushBlocks(parser.getCurTextbox());
+				parser.pushControl(WordMLParser.bodyMap);
 			}
 
 			internal override void endElement( WordMLParser parser,  string uri)
@@ -143,23 +143,24 @@ namespace net.obteren.format.wordml
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
 				ElementShape pict = parser.getCurShape();
-				ElementImage imageOn = parser.getCurImage();
+				BlockItem imageOn = parser.getTopBlock();
 
 				ElementTextbox textboxOn = new ElementTextbox(pict);
                 if (attrs.contains("id"))
                 {
-                    textboxOn.Id = Int32.Parse(attrs.getValue("id"));
+                    textboxOn.getId().setValue(attrs.getValue("id"));
                 }
 				// replace for CT_Shape.cs - for some reason shapes are mixing up their textbox, style etc. (similar to effectDag)
 				imageOn.textboxOn = textboxOn;
-				parser.pushBlocks(new ParagraphStyle());
+				// Its w:txbxContent reads the paragraphs into it.
+				parser.pushControl(WordMLParser.textboxMap);
 			}
 
 			internal override void endElement( WordMLParser parser,  string uri)
 			{
 				// replace for CT_Shape.cs - for some reason shapes are mixing up their textbox, style etc. (similar to effectDag)
 				ElementShape pict = parser.getCurShape();
-				ElementImage imageOn = parser.getCurImage();
+				BlockItem imageOn = parser.getTopBlock();
 
                 // no image when reached from inside a table
                 if (imageOn == null)
@@ -262,7 +263,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
-				ParaStatus.getStatus(parser).getCell().setVertAlignment(new VertAlignProperty(parseVertAlign(attrs.getValue("w:val"))));
+				ParaStatus.getStatus(parser).getCellProps().setVertAlignment(new VertAlignProperty(VertAlignProperty.parseDocxVertAlign(attrs.getValue("w:val"))));
 			}
 		}
 
@@ -287,15 +288,15 @@ namespace net.obteren.format.wordml
                 // unchanged.
                 if (val_Renamed == null || val_Renamed.Equals("baseline"))
 				{
-					ParaStatus.getStatus(parser).getChar().setVertAlign(0);
+					ParaStatus.getStatus(parser).getChar().setVertAlign(java.lang.Integer.valueOf(0));
 				}
 				else if (val_Renamed.Equals("superscript"))
 				{
-					ParaStatus.getStatus(parser).getChar().setVertAlign(1);
+					ParaStatus.getStatus(parser).getChar().setVertAlign(java.lang.Integer.valueOf(1));
 				}
 				else if (val_Renamed.Equals("subscript"))
 				{
-					ParaStatus.getStatus(parser).getChar().setVertAlign(2);
+					ParaStatus.getStatus(parser).getChar().setVertAlign(java.lang.Integer.valueOf(2));
 				}
 			}
 		}
@@ -340,7 +341,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
 				int rule = Int32.Parse(attrs.getValue("w:val"));
-                ParaStatus.getStatus(parser).getChar().setScaleChars(rule);
+                ParaStatus.getStatus(parser).getChar().setScaleChars(java.lang.Integer.valueOf(rule));
 			}
 		}
 

@@ -8,7 +8,6 @@ using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.format;
 using net.obteren.tags;
-using Image = net.obteren.document.element.drawing.Image;
 
 namespace net.obteren.format.wordml
 {
@@ -77,7 +76,8 @@ namespace net.obteren.format.wordml
 				{
 					es = new ElementGroupShape();
 				}
-				BlockItem blk = parser.blockOn;
+				// The group is a block of its own, so the shapes in it are read into it.
+				BlockItem blk = WordMLParser.bcqk(parser);
 				blk.groupShapeOn = es;
 				// setup element so children are added to it
 				parser.updateControl(WordMLParser.mc_wpg);
@@ -88,16 +88,16 @@ namespace net.obteren.format.wordml
 				BlockItem blk = parser.blockOn;
 				// Step back to the enclosing block item before deciding where the finished group
 				// goes; blk still holds the group built in startElement.
-				parser.blockOn = parser.getOldBlockItem(parser.blockOn);
+				BlockItem outer = parser.getOldBlockItem(blk);
 				// A group nested inside another group becomes a child of the outer group;
 				// otherwise it is added to the current paragraph.
-				if (parser.blockOn.groupShapeOn != null)
+				if (outer != null && outer.groupShapeOn != null)
 				{
-					parser.blockOn.groupShapeOn.getElementBody().add(blk.groupShapeOn);
+					outer.groupShapeOn.getElementBody().add(blk.groupShapeOn);
 				}
 				else
 				{
-					parser.parats.peek().add(blk.groupShapeOn);
+					WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add(blk.groupShapeOn);
 				}
 			}
 		}
@@ -110,9 +110,9 @@ namespace net.obteren.format.wordml
 				// any other value turns it on.
 				string sz = attrs.getValue("w:val");
 				if (sz == null)
-					parser.parats.peek().props.setWidowsOn(java.lang.Boolean.valueOf(true));
+					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setWidowsOn(java.lang.Boolean.valueOf(true));
 				else
-					parser.parats.peek().props.setWidowsOn(java.lang.Boolean.valueOf(!sz.Equals("off") && !sz.Equals("0")));
+					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setWidowsOn(java.lang.Boolean.valueOf(!sz.Equals("off") && !sz.Equals("0")));
 			}
 		}
 		
@@ -281,9 +281,10 @@ namespace net.obteren.format.wordml
 					att = parser.@defFont(font);
 				// The name is applied only when no ASCII font is set yet, so an existing ASCII
 				// font is kept; the other slots are passed as null.
-				if (parser.parats.peek().font.getAscii() == null)
+				ElementChar run = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
+				if (run.getFont().getAscii() == null)
 				{
-					parser.parats.peek().setFont(parser.parats.peek().font.dupWithOverrides(att.getName(), null, null, null, null, null, null, null, null));
+					run.setFont(run.getFont().dupWithOverrides(att.getName(), null, null, null, null, null, null, null, null));
 				}
 			}
 		}

@@ -55,7 +55,7 @@ namespace net.obteren.format.wordml{
                 int id2 = parser.doc.getHeader().addImportList(parser.getParaList(), false);
                 // needed for numId values in paragraph properties. They are not referenced via w:abstractNumId, 
                 // rather by (and are NOT) the same number as this w:abstractNumId attribute value
-                parser.abstractNumIds[id] = id2;
+                parser.abstractNumIds.put(java.lang.Integer.valueOf(id), java.lang.Integer.valueOf(id2));
                 // Uses the list held by the header under the returned index rather than the
                 // freshly built one, so the child tags that follow edit the stored list.
                 parser.setParaList(parser.doc.getHeader().getList(id2));
@@ -86,10 +86,10 @@ namespace net.obteren.format.wordml{
                 int val = int.Parse(attrs.getValue("w:val"));
                 // Looks up the header list index recorded by the matching abstractNum. The number
                 // in the file is never used directly as a list index.
-                int? id2 = (int?) parser.abstractNumIds[val];
+                java.lang.Integer id2 = (java.lang.Integer) parser.abstractNumIds.get(java.lang.Integer.valueOf(val));
                 // Points the current w:num at the header list rather than at the file's
                 // abstractNum number.
-                parser.numOn.setId(id2.Value);
+                parser.numOn.setId(id2.intValue());
             }
         }
         
@@ -286,7 +286,7 @@ namespace net.obteren.format.wordml{
                 // already set on the block are kept for any attribute that is left out.
                 if (attrs.contains("allowOverlap"))
                 {
-                    rui.allowOverlap = new bool?(WordMLParser.val(attrs.getValue("allowOverlap")));
+                    rui.allowOverlap = java.lang.Boolean.valueOf(WordMLParser.val(attrs.getValue("allowOverlap")));
                 }
                 if (attrs.contains("behindDoc"))
                 {
@@ -310,24 +310,24 @@ namespace net.obteren.format.wordml{
 
                 // Each wrap distance stays null unless its attribute is given, so setPadding can
                 // tell "not specified" apart from zero.
-                int? l = null, r = null, t = null, b = null;
+                java.lang.Integer l = null, r = null, t = null, b = null;
                 if (attrs.contains("distL"))
                 {
                     // Distances are given in EMU and converted to twips. At 635 EMU per twip,
                     // 114300 EMU comes to 180 twips.
-                    l = new int?(net.obteren.util.Convert.emuToTwips(attrs.getValue("distL")));
+                    l = java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(attrs.getValue("distL")));
                 }
                 if (attrs.contains("distR"))
                 {
-                    r = new int?(net.obteren.util.Convert.emuToTwips(attrs.getValue("distR")));
+                    r = java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(attrs.getValue("distR")));
                 }
                 if (attrs.contains("distT"))
                 {
-                    t = new int?(net.obteren.util.Convert.emuToTwips(attrs.getValue("distT")));
+                    t = java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(attrs.getValue("distT")));
                 }
                 if (attrs.contains("distB"))
                 {
-                    b = new int?(net.obteren.util.Convert.emuToTwips(attrs.getValue("distB")));
+                    b = java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(attrs.getValue("distB")));
                 }
                 // Padding is only touched when at least one side is given. Sides that were not
                 // given are passed as null.
@@ -641,7 +641,7 @@ namespace net.obteren.format.wordml{
             internal override void startElement(WordMLParser parser, string type, OfficeMLAttributes attrs)
             {
                 // Bold is set to Off when w:val reads as false and to On otherwise.
-                parser.paraStatus.paraChar.setBold(!WordMLParser.val(attrs.getValue("w:val")) ? ToggleProp.Off : ToggleProp.On);
+                parser.paraStatus.paraChar.setBold(!WordMLParser.val(attrs.getValue("w:val")) ? ToggleProp.OFF : ToggleProp.ON);
             }
         }
         /// <summary>
@@ -674,9 +674,7 @@ namespace net.obteren.format.wordml{
                 }
                 else 
                 {
-                    // Without w:val, DefaultOn is stored instead of On. This keeps an implied
-                    // value apart from an explicit one.
-                    parser.paraStatus.paraChar.setBoldCs(ToggleProp.DefaultOn);
+                    parser.paraStatus.paraChar.setBoldCs(ToggleProp.ON);
                 }
             }
         }

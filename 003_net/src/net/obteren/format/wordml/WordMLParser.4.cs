@@ -181,7 +181,6 @@ public partial class WordMLParser
 			int num = WordMLParser.bcnm(attributes.getValue("w:val")) ? 1 : 0;
 			WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setBidi(java.lang.Boolean.valueOf(num != 0));
 			net.obteren.document.element.ElementParaProps props = WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps();
-			net.obteren.document.HorzAlignProperty.bbdk();
 			props.setAlignment(new net.obteren.document.HorzAlignProperty(num == 0 ? 'l' : 'r'));
 		}
 	}

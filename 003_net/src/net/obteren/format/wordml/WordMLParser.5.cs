@@ -124,6 +124,9 @@ namespace net.obteren.format.wordml
 
             public net.obteren.document.element.drawing.ElementDrawing drawingOn;
 
+            /// <summary>The text box of the block (a VML text box shape, or a shape's wps:txbx), or null.</summary>
+            public net.obteren.document.element.word.ElementTextbox textboxOn;
+
             public virtual bool isChart()
             {
                 bool flag;
@@ -333,13 +336,13 @@ namespace net.obteren.format.wordml
                     {
                         listBodyOn.add(new ElementMarkEnd(markPair.mark));
                     }
-                    else if (parser.paraStatus.tableOn == null)
+                    else if (parser.paraStatus.tbl == null)
                     {
                         TRAP.trap();
                     }
                     else
                     {
-                        parser.paraStatus.tableOn.getLastRow().getLastCell().getBody().add(new ElementMarkEnd(markPair.mark));
+                        parser.paraStatus.tbl.getLastRow().getLastCell().getBody().add(new ElementMarkEnd(markPair.mark));
                     }
                     parser.marksOn.remove(i);
                     break;

@@ -90,7 +90,7 @@ namespace net.obteren.format.wordml
 				string val = attrs.getValue("w:val");
 				// A missing w:val is handed to parseOnOff as null, so the result for a bare
 				// element depends on that helper.
-				WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)).setKeepTogether(java.lang.Boolean.valueOf(WordMLParser.parseOnOff(val)));
+				WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)).getProps().setKeepTogether(java.lang.Boolean.valueOf(WordMLParser.parseOnOff(val)));
 			}
 
 			[ModifiersAttribute((Modifiers)4096)]
@@ -180,9 +180,9 @@ namespace net.obteren.format.wordml
 				// Row takes precedence: when a row is open the props go to it and any open cell is
 				// left unchanged; with neither open the element is dropped.
 				if (WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)) != null)
-					WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)).setConditionalStyleProps(props);
+					WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)).getProps().setConditionalStyleProps(props);
 				else if (WordMLParser.ParaStatus.getCell(WordMLParser.getParaStatus(parser)) != null)
-					WordMLParser.ParaStatus.getCell(WordMLParser.getParaStatus(parser)).setConditionalStyleProps(props);
+					WordMLParser.ParaStatus.getCell(WordMLParser.getParaStatus(parser)).getProps().setConditionalStyleProps(props);
 			}
 
 			[ModifiersAttribute((Modifiers)4096)]
@@ -390,8 +390,8 @@ namespace net.obteren.format.wordml
 					while (imageIt.hasNext())
 					{
 						ElementDrawing.DrawingImage image = (ElementDrawing.DrawingImage)imageIt.next();
-						Relationship rel = parser.docxFile.getPartRelationship(image.rId);
-						choice.addId(image.rId, new ElementChoice.Relationship(rel.getType(), rel.getTarget(), image.getImageIndex()));
+						Relationship rel = parser.docxFile.getPartRelationship(image.get_rId());
+						choice.addId(image.get_rId(), new ElementChoice.Relationship(rel.getType(), rel.getTarget(), image.getImageIndex()));
 					}
 				}
 				catch (IOException ex)

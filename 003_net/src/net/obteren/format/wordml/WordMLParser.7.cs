@@ -12,6 +12,8 @@ namespace net.obteren.format.wordml {
 
 public partial class WordMLParser {
 	internal partial class cNvGraphicFramePrControl : WordMLParser.WordMLControl {
+		private cNvGraphicFramePrControl() {
+		}
 	}
 
 	internal class cNvGrpSpPrControl : WordMLParser.WordMLControl {
@@ -56,9 +58,8 @@ public partial class WordMLParser {
 				startFragment(outerInstance);
 			}
 
-			// After the non-visual properties, the next expected child is the group shape
-			// properties element.
-			outerInstance.setCurControl(WordMLParser.ID_P_MC_CHOICE_3_P_DRAWING_P_INLINE_P_MC_CHOICE_7_P_WPG_WGRP_P_WGRPPR);
+			// The children of the non-visual properties (a:extLst).
+			outerInstance.setCurControl(WordMLParser.cNvPrMap);
 		}
 
 		internal override void endElement(WordMLParser outerInstance, string CN) {
@@ -87,7 +88,7 @@ public partial class WordMLParser {
 			// absent or not a number.
 			int space = (int)(W != null ? java.lang.Integer.parseInt(W) : 0);
 			int w = java.lang.Integer.parseInt(attrs.getValue("w:w"));
-			outerInstance.curColCol.add(new ColumnsProperty.ColumnProps(w, space));
+			outerInstance.columns.add(new ColumnsProperty.ColumnProps(w, space));
 		}
 	}
 
@@ -98,9 +99,6 @@ public partial class WordMLParser {
 			string tint = attrs.getValue("w:themeTint");
 			string shade = attrs.getValue("w:themeShade");
 			ElementChar pc = outerInstance.getCurParaStatus().getT1();
-			// Static colour state is reset before each new colour so that nothing from the
-			// previous run leaks into this one.
-			ColorProperty.resetStatic();
 			// Tint and shade are converted only when present; a null tint or shade is passed
 			// through unchanged.
 			pc.setForeColor(new ColorProperty(col, col2, (tint != null ? ColorProperty.convertDocxThemeTint(tint) : null), (shade != null ? ColorProperty.convertDocxThemeShade(shade) : null)));
@@ -121,25 +119,25 @@ public partial class WordMLParser {
 
 			// The column list is reused across sections, so it is cleared here; otherwise widths
 			// from an earlier w:cols would be carried into this one.
-			if (outerInstance.curColCol == null)
-				outerInstance.curColCol = new java.util.ArrayList();
+			if (outerInstance.columns == null)
+				outerInstance.columns = new java.util.ArrayList();
 			else
-				outerInstance.curColCol.clear();
-			outerInstance.setCurControl(WordMLParser.ID_P_SECT_P_SECTPR_P_COLS_P_COL);
+				outerInstance.columns.clear();
+			outerInstance.setCurControl(WordMLParser.colsMap);
 		}
 
 		internal override void endElement(WordMLParser outerInstance, string CN) {
 			// An empty list means no w:col children, so the attribute-only columns set at start
 			// are kept; otherwise they are replaced by a copy that adds the per-column widths.
-			if (outerInstance.curColCol.size() > 0)
+			if (outerInstance.columns.size() > 0)
 				outerInstance.curSection.setColumns(
-						outerInstance.curSection.getColumns().dupWithOverrides((java.lang.Boolean)null, (java.lang.Integer)null, (java.lang.Boolean)null, (java.lang.Integer)null, outerInstance.curColCol));
+						outerInstance.curSection.getColumns().dupWithOverrides((java.lang.Boolean)null, (java.lang.Integer)null, (java.lang.Boolean)null, (java.lang.Integer)null, outerInstance.columns));
 		}
 	}
 
 	internal class compatControl : WordMLParser.WordMLControl {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
-			outerInstance.setCurControl(WordMLParser.ID_SETTINGS_P_COMPAT_P_COMPATSETTING);
+			outerInstance.setCurControl(WordMLParser.compatMap);
 		}
 	}
 
@@ -183,7 +181,7 @@ public partial class WordMLParser {
 			// The base handling runs first, before control passes to the core properties
 			// controller.
 			base.startElement(outerInstance,  CN, attrs);
-			outerInstance.setCurControl(WordMLParser.ID_P_COREPROPERTIES_CONTROLLER);
+			outerInstance.setCurControl(WordMLParser.corePropertiesMap);
 		}
 	}
 
@@ -205,13 +203,13 @@ public partial class WordMLParser {
 			// A new cubic operation is appended to the current path; the pt children that follow
 			// supply its points.
 			outerInstance.curShape.currentPath().add(new ElementShape.Path.CubicBezToOp());
-			outerInstance.setCurControl(WordMLParser.ID_P_MC_CHOICE_3_P_DRAWING_P_INLINE_P_MC_CHOICE_7_P_WPG_WGRP_P_WSP_P_SPPR_P_CUSTGEOM_P_PATHLST_P_PATH_P_CUBICBEZTO_P_PT);
+			outerInstance.setCurControl(WordMLParser.ptMap);
 		}
 	}
 
 	internal class custGeomControl : WordMLParser.WordMLControl {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
-			outerInstance.setCurControl(WordMLParser.ID_P_MC_CHOICE_3_P_DRAWING_P_INLINE_P_MC_CHOICE_7_P_WPG_WGRP_P_WSP_P_SPPR_P_CUSTGEOM_P_PATHLST);
+			outerInstance.setCurControl(WordMLParser.custGeomMap);
 		}
 	}
 

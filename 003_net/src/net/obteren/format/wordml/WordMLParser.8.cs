@@ -285,7 +285,7 @@ namespace net.obteren.format.wordml
 				try
 				{
 					WordMLParser.getFragmentBuilder(parser).startFragment();
-					WordMLParser.BlockItem item = WordMLParser.getBlockItem(parser);
+					WordMLParser.BlockItem item = WordMLParser.bcqk(parser);
 					ElementPict pict = new ElementPict();
 					item.pictOn = pict;
 					item.blockOn = pict;

@@ -311,9 +311,9 @@ namespace net.obteren.format.wordml
 				}
 				else
 				{
-					// When w:val is missing, the shared ToggleProp.bbcv is used instead of a new
+					// When w:val is missing, the shared ToggleProp.ON is used instead of a new
 					// instance.
-					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).setEmboss(ToggleProp.bbcv);
+					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).setEmboss(ToggleProp.ON);
 				}
 			}
 		}

@@ -381,21 +381,21 @@ namespace net.obteren.format.wordml
 		{
 			// The caller must pass a non-null value; Equals is called on it directly.
 			if (orientValue.Equals("btLr"))
-				return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.UPWARDS);
+				return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.TEXT_DIR_BOTTOM_TOP_LEFT_RIGHT);
 			else if (orientValue.Equals("lrTb"))
-				return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.LEFT_RIGHT);
+				return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.TEXT_DIR_LEFT_RIGHT_TOP_BOTTOM);
 			else if (orientValue.Equals("lrTbV"))
-				return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.LEFT_RIGHT_VERT);
+				return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.TEXT_DIR_LEFT_RIGHT_TOP_BOTTOM_VERTICAL);
 			else if (orientValue.Equals("tbLrV"))
-				return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.TOP_BOTTOM_LEFT_RIGHT_VERT);
+				return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.TEXT_DIR_TOP_BOTTOM_LEFT_RIGHT_VERTICAL);
 			else if (orientValue.Equals("tbRl"))
-				return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.TOP_BOTTOM);
+				return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.TEXT_DIR_TOP_BOTTOM_RIGHT_LEFT);
 			else if (orientValue.Equals("tbRlV"))
-				return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.TOP_BOTTOM_VERT);
+				return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.TEXT_DIR_TOP_BOTTOM_RIGHT_LEFT_VERTICAL);
 			// Any orientation string not listed above trips the assertion. If assertions do not
 			// throw, the fallback is top-to-bottom, the same as "tbRl".
 			net.obteren.util.AssertException._assert(false);
-			return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.TOP_BOTTOM);
+			return new net.obteren.document.TextDirection(net.obteren.document.TextDirection.TEXT_DIR_TOP_BOTTOM_RIGHT_LEFT);
 		}
 
 		/// <summary>
@@ -522,6 +522,11 @@ namespace net.obteren.format.wordml
 			doc.getHeader().setTemplateFormat(docxFile == null ? version : docxFile.getFileType());
 			elementStructure = new java.util.ArrayList();
 			tocRelatedBookmarkIndicators = new java.util.HashSet();
+			// Word's hidden bookmarks (tables of contents, cross references, hyperlinks).
+			tocRelatedBookmarkIndicators.add("_Toc");
+			tocRelatedBookmarkIndicators.add("_Ref");
+			tocRelatedBookmarkIndicators.add("_Hlk");
+			listOverideOn = -1;
 			tocHyperLinksInUse = new java.util.ArrayList();
 			embedFontMap = new java.util.HashMap();
 			skipLevel = -1;
@@ -531,6 +536,8 @@ namespace net.obteren.format.wordml
 			ParaStatus status = new ParaStatus((dkt)null);
 			ParaStatus.setBodyOn(status, doc.getBody());
 			paraStatusStack.add(status);
+			// The bottom field state is no field; each field pushes its own above it.
+			fieldStatusStack.add(new FieldStatus());
 			chartParser = new net.obteren.chart.chartml.parse.ChartParser(this);
 		}
 
@@ -547,12 +554,12 @@ namespace net.obteren.format.wordml
 			putRoot("application/vnd.ms-word.template.macroEnabledTemplate.main+xml", "w:document", main);
 			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.styles+xml", "w:styles", new stylesControl(null));
 			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.numbering+xml", "w:numbering", new NumberingDefinitionsControl(null));
-			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.settings+xml", "w:settings", new DocumentSettingsControl(null));
+			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.settings+xml", "w:settings", new DocumentSettingsControl());
 			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.fontTable+xml", "w:fonts", new FontTableControl());
 			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.footnotes+xml", "w:footnotes", new FootnotesControl(null));
-			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.header+xml", "w:hdr", new hdrControl(null));
-			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.footer+xml", "w:ftr", new ftrControl(null));
-			putRoot("application/vnd.openxmlformats-package.core-properties+xml", "cp:coreProperties", new CoreFilePropertiesControl(null));
+			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.header+xml", "w:hdr", new HeaderControl(null));
+			putRoot("application/vnd.openxmlformats-officedocument.wordprocessingml.footer+xml", "w:ftr", new FooterControl());
+			putRoot("application/vnd.openxmlformats-package.core-properties+xml", "cp:coreProperties", new CoreFilePropertiesControl());
 			putRoot("application/vnd.openxmlformats-officedocument.extended-properties+xml", "prop:Properties", new ExtendedFilePropertiesControl(null));
 		}
 
@@ -1016,7 +1023,7 @@ namespace net.obteren.format.wordml
 		internal static java.util.Map bcrm() { return pictMap; }
 		internal static java.util.Map bcoz() { return rMap; }
 		internal static java.util.Map bcpc() { return rPrMap; }
-		internal static java.util.Map bcnp() { return rPrMap; }
+		internal static java.util.Map bcnp() { return defaultPrMap; }
 		internal static java.util.Map bcst() { return tcprTbStyleMap; }
 		internal static java.util.Map bcsr() { return tcMap; }
 		internal static java.util.Map bcsu() { return tcMarMap; }
@@ -1077,7 +1084,7 @@ namespace net.obteren.format.wordml
 		/// <returns> the field being read (the top of the field stack), or null. </returns>
 		internal static FieldStatus bcpf(WordMLParser p) { return p.fieldStatusStack.size() == 0 ? null : (FieldStatus)p.fieldStatusStack.getLast(); }
 		internal FieldStatus fieldStatus { get { return bcpf(this); } }
-		internal virtual void pushFieldStatus(FieldStatus status) { fieldStatusStack.add(new FieldStatus(status)); }
+		internal virtual void pushFieldStatus(FieldStatus status) { fieldStatusStack.add(status == null ? new FieldStatus() : new FieldStatus(status)); }
 		internal static java.util.LinkedList bcpr(WordMLParser p) { return p.paraStatusStack; }
 		internal ParaStatus paraStatus { get { return paraStatusOn(0); } }
 		internal virtual void pushParaStatus(ParaStatus status) { paraStatusStack.add(new ParaStatus(status, (dkt)null)); }
@@ -1154,5 +1161,817 @@ namespace net.obteren.format.wordml
 		internal static net.obteren.document.element.word.ElementPermEnd parsePermEnd(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermEnd(atts, recalc); }
 		internal static net.obteren.document.element.word.ElementPermStart ToPermStart(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermStart(atts, recalc); }
 		internal static net.obteren.document.element.word.ElementPermEnd ToPermEnd(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermEnd(atts, recalc); }
-}
+
+		// The child-control maps, by the names the controls set them under (each one is the map of the
+		// element's children, put on the node stack by setProcessControl).
+		internal static java.util.Map listChildControls { get { return listMap; } }
+		internal static java.util.Map listDefChildControls { get { return listDefMap; } }
+		internal static java.util.Map listPicBulletChildControls { get { return listPicBulletMap; } }
+		internal static java.util.Map listPrChildControls { get { return listPrMap; } }
+		internal static java.util.Map lnToChildControls { get { return ptMap; } }
+		internal static java.util.Map lvlChildControls { get { return lvlMap; } }
+		internal static java.util.Map lvlOverrideChildControls { get { return lvlOverrideMap; } }
+		internal static java.util.Map mainDocumentChildControls { get { return word12DocumentMap; } }
+		internal static java.util.Map fldCharChildControl { get { return fldCharMap; } }
+		internal static java.util.Map fldSimpleChildControl { get { return fldSimpleMap; } }
+		internal static java.util.Map fontPropertyControl { get { return fontMap; } }
+		internal static java.util.Map fontElementControl { get { return fontsMap; } }
+		internal static java.util.Map blipCtrl { get { return blipFillMap; } }
+		internal static java.util.Map bodyChildCtrl { get { return bodyMap; } }
+		internal static java.util.Map bodyPrChildCtrl { get { return bodyPrMap; } }
+		internal static java.util.Map schemeClrState { get { return schemeClrMap; } }
+		internal static java.util.Map sdtContentState { get { return sdtContentMap; } }
+		internal static java.util.Map sdtPrState { get { return sdtPrMap; } }
+		internal static java.util.Map sdtState { get { return sdtMap; } }
+		internal static java.util.Map sectPrState { get { return sectPrMap; } }
+		internal static java.util.Map shapeSection { get { return shapeMap; } }
+		internal static java.util.Map solidFillSection { get { return solidFillMap; } }
+		internal static java.util.Map spPrSection { get { return spPrMap; } }
+		internal static java.util.Map tabsControls { get { return tabsMap; } }
+		internal static java.util.Map tblBordersControls { get { return pBdrMap; } }
+		internal static java.util.Map tblCellMarControls { get { return tblCellMarMap; } }
+		internal static java.util.Map tblControls { get { return tblMap; } }
+		internal static java.util.Map tblGridControls { get { return tblGridMap; } }
+		internal static java.util.Map mc_wpg { get { return wgpMap; } }
+		internal static java.util.Map mc_shape { get { return spPrMap; } }
+		internal static java.util.Map mc_sp { get { return wspMap; } }
+		internal static java.util.Map emptyElements() { return listDefMap; }
+		internal static java.util.Map alternateContentElements() { return alternateContentMap; }
+		internal static java.util.Map getPic() { return anchorMap; }
+		internal static java.util.Map getDocDefaultsControls() { return docDefaultsMap; }
+		internal static java.util.Map getSettingsControls() { return docPrMap; }
+		internal static java.util.Map getDocVarsControls() { return docVarsMap; }
+		internal static java.util.Map getDrawingControls() { return drawingMap; }
+		internal static java.util.Map getFootnoteBodyControls() { return footnoteMap; }
+		internal static java.util.Map getFootnotePrControls() { return footnotePrMap; }
+		internal static java.util.Map getFootnotesControls() { return footnotesMap; }
+		internal static java.util.Map getHeaderFooterControls() { return hdrMap; }
+		internal static java.util.Map getGraphicControls() { return graphicMap; }
+		internal static java.util.Map getGraphicDataControls() { return graphicDataMap; }
+		internal static java.util.Map getPositionHControls() { return positionHMap; }
+		internal static java.util.Map getPositionVControls() { return positionVMap; }
+		internal static java.util.Map getPPrControls() { return pPrMap; }
+		internal static java.util.Map getPPrDefaultControls() { return defaultPrMap; }
+		internal static java.util.Map stretchControls() { return stretchMap; }
+		internal static java.util.Map styleControls() { return styleMap; }
+		internal static java.util.Map stylesControls() { return stylesMap; }
+		internal static java.util.Map getTextboxCursor() { return textboxMap; }
+		internal static java.util.Map getCellCursor() { return trMap; }
+		internal static java.util.Map getChoiceState() { return rMap; }
+		/// <summary>The children of rPrDefault and pPrDefault (their w:rPr and w:pPr).</summary>
+		private static java.util.Map defaultPrMap;
+
+		internal virtual void setCurControl(java.util.Map map) { setProcessControl(map); }
+		internal virtual void setData(java.util.Map map) { setProcessControl(map); }
+		internal virtual void sectClear(java.util.Map map) { setProcessControl(map); }
+		internal static void pushParentCursor(WordMLParser p, java.util.Map map) { p.setProcessControl(map); }
+		internal static void setState(WordMLParser p, java.util.Map map) { p.setProcessControl(map); }
+		internal java.util.Map curControl { set { setProcessControl(value); } }
+		internal java.util.Map parseState { set { setProcessControl(value); } }
+
+		// The paragraph state in the other forms the controls read it.
+		internal virtual ParaStatus curPara() { return paraStatusOn(0); }
+		internal virtual ParaStatus getCurParaStatus() { return paraStatusOn(0); }
+		/// <returns> the paragraph state num entries below the top (0 is the top). </returns>
+		internal virtual ParaStatus getParaStatus(int num) { return paraStatusOn(num); }
+		internal ParaStatus RStatus { get { return paraStatusOn(0); } }
+		internal static void pushParaStatus(WordMLParser p, ParaStatus status) { p.pushParaStatus(status); }
+		internal virtual int getLineNumber() { return numElements; }
+
+		/// <summary>
+		/// The elements read before their paragraph exists (a permission start at the top of a story):
+		/// they go into the next paragraph that starts.
+		/// </summary>
+		private static void addPendingElements(ParaStatus status, net.obteren.document.ListBody body)
+		{
+			java.util.ArrayList pending = ParaStatus.getListAddToPara(status);
+			if (pending.size() == 0)
+				return;
+			for (java.util.Iterator it = pending.iterator(); it.hasNext(); )
+				body.add((net.obteren.document.element.Element)it.next());
+			pending.clear();
+		}
+
+		/// <summary>The paragraph read last (bcps finishes it after its state is popped).</summary>
+		private net.obteren.document.element.ElementPara paraEnded;
+		/// <summary>A page break that stood at the very start of a paragraph: it becomes a break before the paragraph.</summary>
+		private bool pendingPageBreak;
+		/// <summary>Set when a section's properties have been read (sectPr end); a paragraph holding them ends its section.</summary>
+		internal bool isMainSecPr;
+
+		/// <summary>
+		/// A paragraph starts: it goes into the body being read and a copy of the paragraph state is
+		/// pushed that reads into the paragraph's own body, starting from fresh paragraph-mark run
+		/// properties.
+		/// </summary>
+		internal static void bcpo(WordMLParser p)
+		{
+			ParaStatus outer = p.paraStatusOn(0);
+			net.obteren.document.element.ElementPara para = new net.obteren.document.element.ElementPara();
+			outer.bodyOn.add(para);
+			ParaStatus status = new ParaStatus(outer, (dkt)null);
+			status.paraOn = para;
+			ParaStatus.setBodyOn(status, para.getElementBody());
+			ParaStatus.setCharPara(status, new net.obteren.document.element.ElementChar());
+			ParaStatus.setCharOn(status, null);
+			ParaStatus.setCharLast(status, null);
+			ParaStatus.setHaveRunChar(status, false);
+			p.paraStatusStack.add(status);
+			addPendingElements(status, para.getElementBody());
+			p.paraEnded = para;
+			p.isMainSecPr = false;
+		}
+
+		/// <summary>
+		/// The paragraph read last is finished (its state is already popped): a paragraph with no run
+		/// gets its paragraph-mark run, a page break at its start becomes a break before it, and when a
+		/// section's properties were read in it, the next section starts after it.
+		/// </summary>
+		internal static void bcps(WordMLParser p)
+		{
+			net.obteren.document.element.ElementPara para = p.paraEnded;
+			if (para == null)
+				return;
+			p.paraEnded = null;
+			if (para.getElementBody().size() == 0)
+				para.getElementBody().add(new net.obteren.document.element.ElementChar());
+			if (p.pendingPageBreak)
+			{
+				para.getProps().setPageBreakBefore(java.lang.Boolean.valueOf(true));
+				p.pendingPageBreak = false;
+			}
+			ParaStatus status = p.paraStatusOn(0);
+			if (p.isMainSecPr && ParaStatus.getMode(status) == 0)
+			{
+				p.sectOn = new net.obteren.document.element.ElementSection(p.doc.getHeader());
+				status.bodyOn.add(p.sectOn);
+			}
+			p.isMainSecPr = false;
+		}
+
+		/// <summary>The paragraph style is applied once: the paragraph takes the default style when it names none.</summary>
+		internal static void bcnx(WordMLParser p)
+		{
+			net.obteren.document.element.ElementPara para = p.paraStatusOn(0).paraOn;
+			if (para == null || para.isStyleApplied())
+				return;
+			if (para.getProps().getStyle() == null)
+			{
+				net.obteren.document.ParaStyle def = p.doc.getHeader().getDefStyle(1);
+				if (def != null)
+					para.getProps().setStyle(def.getId());
+			}
+			para.setStyleApplied(true);
+		}
+
+		/// <returns> true when the paragraph read last is to be collapsed (it only carries the properties of a section that ends with it). </returns>
+		internal static bool bcpq(WordMLParser p)
+		{
+			if (!p.isMainSecPr)
+				return false;
+			net.obteren.document.ListBody body = p.paraStatusOn(0).bodyOn;
+			for (java.util.Iterator it = body.iterator(); it.hasNext(); )
+				if (!(it.next() is net.obteren.document.element.ElementChar))
+					return false;
+			return true;
+		}
+
+		/// <summary>A run starts: its properties start as a copy of the paragraph-mark run properties.</summary>
+		internal static void bcqd(WordMLParser p)
+		{
+			ParaStatus status = p.paraStatusOn(0);
+			net.obteren.document.element.ElementChar charPara = ParaStatus.getCharPara(status);
+			ParaStatus.setCharOn(status, charPara == null ? new net.obteren.document.element.ElementChar() : new net.obteren.document.element.ElementChar(charPara));
+			p.inText = false;
+		}
+
+		/// <summary>
+		/// Content of a run is about to be added: the run's properties go into the body before it,
+		/// once per run.
+		/// </summary>
+		internal static void bcqh(WordMLParser p)
+		{
+			ParaStatus status = p.paraStatusOn(0);
+			net.obteren.document.element.ElementChar ch = ParaStatus.getCharOn(status);
+			if (ch == null)
+			{
+				net.obteren.document.element.ElementChar charPara = ParaStatus.getCharPara(status);
+				ch = charPara == null ? new net.obteren.document.element.ElementChar() : new net.obteren.document.element.ElementChar(charPara);
+				ParaStatus.setCharOn(status, ch);
+			}
+			if (ParaStatus.getCharLast(status) != ch)
+			{
+				status.bodyOn.add(ch);
+				ParaStatus.setCharLast(status, ch);
+				p.inText = false;
+			}
+		}
+
+		/// <returns> the element text joins: the last one of the body, or null when text starts anew (after a symbol or a new run). </returns>
+		internal static net.obteren.document.element.Element bcqi(WordMLParser p)
+		{
+			net.obteren.document.ListBody body = p.paraStatusOn(0).bodyOn;
+			net.obteren.document.element.Element last = body.size() == 0 ? null : (net.obteren.document.element.Element)body.getLast();
+			bool join = p.inText || !(last is net.obteren.document.element.ElementText);
+			p.inText = true;
+			return join ? last : null;
+		}
+
+		/// <summary>False after a symbol or a run's properties: the next text does not join the text before it.</summary>
+		private bool inText;
+		internal static bool setInText(WordMLParser p, bool v) { p.inText = v; return v; }
+		internal static bool bcpe(WordMLParser p, bool v) { p.inText = v; return v; }
+
+		/// <summary>A run asks for the theme's major font (a heading theme font): the next text takes it, once.</summary>
+		private bool majorThemeFont;
+		internal static bool bcqj(WordMLParser p)
+		{
+			bool major = p.majorThemeFont;
+			p.majorThemeFont = false;
+			return major;
+		}
+
+		/// <summary>
+		/// The theme fonts of a run (w:rFonts): explicit font names are set on the run, theme names
+		/// kept; a major theme font with no explicit ASCII font is taken from the theme at the text.
+		/// </summary>
+		internal static void bcpd(WordMLParser p, OfficeMLParserBase.OfficeMLAttributes attrs)
+		{
+			net.obteren.document.element.ElementChar ch = ParaStatus.getCharOn(p.paraStatusOn(0));
+			if (ch == null)
+				return;
+			string hint = attrs.getValue("w:hint");
+			java.lang.Integer hintVal = hint == null ? null : java.lang.Integer.valueOf("eastAsia".Equals(hint) ? 3 : "cs".Equals(hint) ? 2 : 0);
+			ch.setFont(attrs.getValue("w:ascii"), attrs.getValue("w:hAnsi"), attrs.getValue("w:cs"), attrs.getValue("w:eastAsia"),
+				attrs.getValue("w:asciiTheme"), attrs.getValue("w:hAnsiTheme"), attrs.getValue("w:cstheme"), attrs.getValue("w:eastAsiaTheme"), hintVal);
+			string asciiTheme = attrs.getValue("w:asciiTheme");
+			if (attrs.getValue("w:ascii") == null && asciiTheme != null && asciiTheme.StartsWith("major"))
+				p.majorThemeFont = true;
+		}
+
+		/// <summary>
+		/// The script region (ascii 0, hAnsi 1, cs 2, eastAsia 3) whose font shows the text best: the
+		/// region of the text, or the ASCII/hAnsi region when the text's region has no font.
+		/// </summary>
+		internal static int calculateFontRegion(string text, net.obteren.document.element.ElementChar charOn)
+		{
+			net.obteren.document.FontProperty fontProps = charOn.getFullyPopulatedFont();
+			bool ltr = charOn.ltr == null || charOn.ltr.booleanValue();
+			int region;
+			if (ltr && "Times New Roman".Equals(fontProps.getEastAsia()) && fontProps.getAscii() != null && fontProps.getAscii().Equals(fontProps.gethAnsi()))
+				region = 0;
+			else
+				region = net.obteren.util.CharsetTranslate.getRegion(text, ltr, fontProps.getHint(), "EN-US", "CP1252");
+			string name = charOn.getFontNameByRegion(region);
+			if (name != null && name.Length > 0)
+				return region;
+			if (fontProps.getAscii() != null && fontProps.getAscii().Length > 0)
+				return 0;
+			if (fontProps.gethAnsi() != null && fontProps.gethAnsi().Length > 0)
+				return 1;
+			return region;
+		}
+
+		/// <summary>A font the font table does not hold is added to it under its name.</summary>
+		internal virtual net.obteren.document.FontAttributes createFont(string name)
+		{
+			net.obteren.document.FontAttributes fa = new net.obteren.document.FontAttributes();
+			fa.setName(name);
+			return doc.getHeader().addImportFont(fa);
+		}
+
+		internal static net.obteren.document.FontAttributes createFont(WordMLParser p, string name) { return p.createFont(name); }
+		internal virtual net.obteren.document.FontAttributes defFont(string name) { return createFont(name); }
+
+		/// <summary>A cell starts: the paragraph state is copied so the cell's content reads into the cell.</summary>
+		internal static void bcoy(WordMLParser p, ParaStatus status) { p.pushParaStatus(status); }
+
+		// The picture of the block being read (w:pict, v:imagedata, a:blip).
+
+		/// <summary>The picture of the relationship is read from the package into the block's picture.</summary>
+		internal static void bcre(WordMLParser p, string rId)
+		{
+			BlockItem block = p.getTopBlock();
+			net.obteren.document.element.ElementPict pict = block == null ? null : block.pictOn;
+			Relationship rel = p.docxFile.getPartRelationship(rId);
+			if (pict == null || rel == null || rel.getTarget() == null)
+			{
+				if (pict != null)
+					pict.setLegit(false);
+				return;
+			}
+			string path = partPath(p.docxFile.getEntryFilename(), rel.getTarget());
+			byte[] data = p.docxFile.getFile(path);
+			if (data == null)
+			{
+				pict.setLegit(false);
+				return;
+			}
+			pict.setImageIndex(p.addPicture(path, net.obteren.format.htm.HtmlImage.stringToTypeNoError(path), data, false));
+			pict.setId(rId);
+			pict.setLegit(true);
+		}
+
+		/// <summary>A linked picture (r:link) is outside the package: it is kept by its target and read nothing from.</summary>
+		internal static void bcrf(WordMLParser p, string rId)
+		{
+			BlockItem block = p.getTopBlock();
+			if (block == null || block.pictOn == null)
+				return;
+			Relationship rel = p.docxFile.getPartRelationship(rId);
+			block.pictOn.setId(rId);
+			if (rel != null && rel.getTarget() != null)
+				block.pictOn.setName(rel.getTarget());
+			block.pictOn.setLegit(false);
+		}
+
+		/// <returns> the package path of a relationship target of a part ("media/image1.png" of "word/document.xml" is "word/media/image1.png"). </returns>
+		private static string partPath(string partName, string target)
+		{
+			if (target.StartsWith("/"))
+				return target.Substring(1);
+			string folder = partName == null ? "word/" : partName.Replace('\\', '/');
+			int slash = folder.LastIndexOf('/');
+			folder = slash < 0 ? "" : folder.Substring(0, slash + 1);
+			while (target.StartsWith("../"))
+			{
+				target = target.Substring(3);
+				int up = folder.Length < 2 ? -1 : folder.LastIndexOf('/', folder.Length - 2);
+				folder = up < 0 ? "" : folder.Substring(0, up + 1);
+			}
+			return folder + target;
+		}
+
+		/// <summary>
+		/// The images a drawing's XML refers to (r:embed of a:blip, r:id of v:imagedata): each is read
+		/// into the document's pictures and returned with its relationship id.
+		/// </summary>
+		internal virtual java.util.List parseDrawings(string xml)
+		{
+			java.util.List images = new java.util.ArrayList();
+			net.obteren.env.xml.TinyDocument xmlDoc = net.obteren.env.xml.TinyDocument.load(new java.io.ByteArrayInputStream(System.Text.Encoding.UTF8.GetBytes(xml)));
+			addDrawingImages(images, xmlDoc.selectNodes("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "//a:blip"), "embed");
+			addDrawingImages(images, xmlDoc.selectNodes("v", "urn:schemas-microsoft-com:vml", "//v:imagedata"), "id");
+			return images;
+		}
+
+		private void addDrawingImages(java.util.List images, net.obteren.env.xml.TinyList nodes, string attr)
+		{
+			for (java.util.Iterator it = nodes.iterator(); it.hasNext(); )
+			{
+				net.obteren.env.xml.TinyElement elem = (net.obteren.env.xml.TinyElement)it.next();
+				string rId = elem.getAttribute(attr, "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
+				if (rId == null || rId.Length == 0)
+					continue;
+				Relationship rel = docxFile.getPartRelationship(rId);
+				if (rel == null || rel.getTarget() == null || rel.isExternal())
+					continue;
+				string path = partPath(docxFile.getEntryFilename(), rel.getTarget());
+				byte[] data = docxFile.getFile(path);
+				if (data == null)
+					continue;
+				int index = addPicture(path, net.obteren.format.htm.HtmlImage.stringToTypeNoError(path), data, false);
+				images.add(new net.obteren.document.element.drawing.ElementDrawing.DrawingImage(rId, index));
+			}
+		}
+
+		internal static java.util.List getDrawingImages(WordMLParser p, string xml) { return p.parseDrawings(xml); }
+		internal static java.util.List readDrawingMedia(WordMLParser p, string xml) { return p.parseDrawings(xml); }
+
+		/// <returns> a VML crop value ("0.25" or "16384f", a fraction of 65536) in thousandths of a percent. </returns>
+		internal static int bcrt(string value)
+		{
+			value = value.Trim();
+			if (value.EndsWith("f"))
+				return (int)global::System.Math.Round(java.lang.Double.parseDouble(value.Substring(0, value.Length - 1)) * 100000d / 65536d);
+			return (int)global::System.Math.Round(java.lang.Double.parseDouble(value) * 100000d);
+		}
+
+		/// <summary>
+		/// Crop edges given in thousandths of a percent of the picture become twips of the block (the
+		/// block's extent is what is left after cropping). An edge not given stays unset.
+		/// </summary>
+		internal static net.obteren.document.element.drawing.EdgeProperty cropToTwips(net.obteren.document.element.ElementBlock block, java.lang.Integer left, java.lang.Integer top, java.lang.Integer right, java.lang.Integer bottom)
+		{
+			double l = left == null ? 0 : left.intValue() / 100000d;
+			double r = right == null ? 0 : right.intValue() / 100000d;
+			double t = top == null ? 0 : top.intValue() / 100000d;
+			double b = bottom == null ? 0 : bottom.intValue() / 100000d;
+			double fullWidth = 1 - l - r <= 0 ? 0 : block.getWidth() / (1 - l - r);
+			double fullHeight = 1 - t - b <= 0 ? 0 : block.getHeight() / (1 - t - b);
+			return new net.obteren.document.element.drawing.EdgeProperty(
+				left == null ? null : java.lang.Integer.valueOf((int)global::System.Math.Round(fullWidth * l)),
+				top == null ? null : java.lang.Integer.valueOf((int)global::System.Math.Round(fullHeight * t)),
+				right == null ? null : java.lang.Integer.valueOf((int)global::System.Math.Round(fullWidth * r)),
+				bottom == null ? null : java.lang.Integer.valueOf((int)global::System.Math.Round(fullHeight * b)));
+		}
+
+		private static java.lang.Integer edgeAttr(OfficeMLParserBase.OfficeMLAttributes atts, string name)
+		{
+			string val = atts.getValue(name);
+			return val == null || val.Length == 0 ? null : java.lang.Integer.valueOf(java.lang.Integer.parseInt(val));
+		}
+
+		/// <returns> the crop of a:srcRect (l, t, r, b in thousandths of a percent) in twips of the block. </returns>
+		internal static net.obteren.document.element.drawing.EdgeProperty readSourceRect(net.obteren.document.element.ElementBlock block, OfficeMLParserBase.OfficeMLAttributes atts)
+		{
+			return cropToTwips(block, edgeAttr(atts, "l"), edgeAttr(atts, "t"), edgeAttr(atts, "r"), edgeAttr(atts, "b"));
+		}
+
+		/// <returns> the fill rectangle of a:fillRect (l, t, r, b in thousandths of a percent) in twips of the block. </returns>
+		internal static net.obteren.document.element.drawing.EdgeProperty stretchFromAtts(net.obteren.document.element.ElementBlock block, OfficeMLParserBase.OfficeMLAttributes atts)
+		{
+			java.lang.Integer l = edgeAttr(atts, "l"), t = edgeAttr(atts, "t"), r = edgeAttr(atts, "r"), b = edgeAttr(atts, "b");
+			return new net.obteren.document.element.drawing.EdgeProperty(
+				l == null ? null : java.lang.Integer.valueOf((int)((long)block.getWidth() * l.intValue() / 100000)),
+				t == null ? null : java.lang.Integer.valueOf((int)((long)block.getHeight() * t.intValue() / 100000)),
+				r == null ? null : java.lang.Integer.valueOf((int)((long)block.getWidth() * r.intValue() / 100000)),
+				b == null ? null : java.lang.Integer.valueOf((int)((long)block.getHeight() * b.intValue() / 100000)));
+		}
+
+		// The picture state of w:pict.
+
+		/// <returns> true when the picture is not for the document (a list's picture bullet). </returns>
+		internal static bool isPictIgnored(WordMLParser p) { return p.processingLists; }
+		/// <summary>The block of the picture ends.</summary>
+		internal static void restorePictState(WordMLParser p) { bcqm(p); }
+		/// <returns> the template format (8 for docx): a VML picture that is neither a picture nor a block is kept as a drawing in docx. </returns>
+		internal static int getPictMode(WordMLParser p) { return p.version; }
+		/// <summary>The name and bytes of the picture read from binary data are set (null clears them).</summary>
+		internal static void setPictContext(WordMLParser p, string name) { p.pictName = name; p.pictData = null; }
+
+		// The block the drawing and VML controls read.
+		internal BlockItem blockOn { get { return getTopBlock(); } }
+		internal static BlockItem getDocCursor(WordMLParser p) { return p.getTopBlock(); }
+		/// <summary>A block (a group) ends: it leaves the stack and the block it was in is returned.</summary>
+		internal virtual BlockItem getOldBlockItem(BlockItem block)
+		{
+			blocks.remove(block);
+			return getTopBlock();
+		}
+		/// <summary>A text box's content starts: the paragraphs read go into the text box until popBlocks.</summary>
+		internal virtual void pushBlocks(net.obteren.document.element.word.ElementTextbox textbox)
+		{
+			ParaStatus status = new ParaStatus(paraStatusOn(0), (dkt)null);
+			ParaStatus.setBodyOn(status, textbox.getElementBody());
+			status.paraOn = null;
+			paraStatusStack.add(status);
+		}
+		internal virtual void popBlocks()
+		{
+			popParaStatus();
+		}
+		internal virtual net.obteren.document.element.drawing.ElementShape getCurShape() { return getTopShape(); }
+		internal virtual net.obteren.document.element.drawing.ElementShape getElementShape() { return getTopShape(); }
+		internal virtual net.obteren.document.element.ElementPict getCurImage() { BlockItem b = getTopBlock(); return b == null ? null : b.pictOn; }
+		internal virtual net.obteren.document.element.word.ElementTextbox getCurTextbox() { BlockItem b = getTopBlock(); return b == null ? null : b.textboxOn; }
+		/// <summary>The group (wpg:wgp) being read.</summary>
+		internal net.obteren.document.element.drawing.ElementGroupShape curDrawing { get { BlockItem b = getTopBlock(); return b == null ? null : b.groupShapeOn; } }
+
+		/// <summary>The alternate content (mc:AlternateContent) being read.</summary>
+		private net.obteren.document.element.word.ElementAlternateContent alternateContentOn;
+		internal net.obteren.document.element.word.ElementAlternateContent alternateContentStatus { get { return alternateContentOn; } set { alternateContentOn = value; } }
+		internal net.obteren.document.element.word.ElementAlternateContent alternateContent { get { return alternateContentOn; } }
+		internal static net.obteren.document.element.word.ElementAlternateContent getAlternateContent(WordMLParser p) { return p.alternateContentOn; }
+		internal static net.obteren.document.element.word.ElementAlternateContent bcox(WordMLParser p) { return p.alternateContentOn; }
+		internal virtual void warnUnrecognizedChoice()
+		{
+			log.warn("Alternate content has no choice this reader knows; its fallback is used.");
+		}
+
+		// Fields.
+
+		/// <summary>
+		/// A field ends (its end character, or the end of a simple field): its instruction and result
+		/// become the field's elements in the body the field began in.
+		/// </summary>
+		internal virtual void readField(bool isSimple, net.obteren.document.element.ElementChar charFormatting, net.obteren.document.LangProperty lang, string ffData)
+		{
+			FieldStatus field = bcpf(this);
+			ParaStatus status = paraStatusOn(0);
+			// A field that began in an earlier paragraph: the state it pushed is below the paragraph's.
+			while (paraStatusStack.size() > 1 && status.fieldStatus != field)
+			{
+				paraStatusStack.removeLast();
+				status = paraStatusOn(0);
+			}
+			net.obteren.document.ListBody result = status.bodyOn;
+			string instr = field.fieldInstr == null ? "" : field.fieldInstr.toString();
+			if (paraStatusStack.size() > 1)
+				paraStatusStack.removeLast();
+			if (fieldStatusStack.size() > 1)
+				fieldStatusStack.removeLast();
+			net.obteren.document.ListBody body = paraStatusOn(0).bodyOn;
+			if (instr.Trim().Length == 0)
+			{
+				body.addAll(result);
+				return;
+			}
+			net.obteren.document.element.Element[] elements = net.obteren.document.element.field.ElementField.factory(doc.getHeader(),
+				charFormatting != null ? charFormatting : new net.obteren.document.element.ElementChar(), lang, isSimple, ffData, instr, result);
+			for (int i = 0; i < elements.Length; i++)
+				body.add(elements[i]);
+		}
+
+		// Sections.
+		internal net.obteren.document.element.ElementSection sp { get { return bcsx(this); } }
+		internal static net.obteren.document.TextDirection textDirections(string val) { return assignTextDirection(val); }
+		internal static net.obteren.document.TextDirection toTextDirectionProp(string val) { return assignTextDirection(val); }
+
+		// On/off values under their other names.
+		internal static bool toBool(string val) { return bcnm(val); }
+		internal static bool toBoolean(string val) { return bcnm(val); }
+		internal static bool isOnOff(string val) { return bcnm(val); }
+
+		/// <summary>A page break: tables, stories below the body and blocks keep none.</summary>
+		internal static int getNestedDepth(WordMLParser p) { return p.tableLevel + (ParaStatus.getMode(p.paraStatusOn(0)) == 0 ? 0 : 1); }
+		/// <returns> true while the paragraph holds no content yet (only run properties). </returns>
+		internal static bool isAtParagraphStart(WordMLParser p)
+		{
+			for (java.util.Iterator it = p.paraStatusOn(0).bodyOn.iterator(); it.hasNext(); )
+				if (!(it.next() is net.obteren.document.element.ElementChar))
+					return false;
+			return true;
+		}
+		internal static bool setPendingPageBreak(WordMLParser p, bool v) { p.pendingPageBreak = v; return v; }
+
+		/// <summary>Shading (w:shd): pattern, pattern colour and fill, with their theme colours.</summary>
+		internal static net.obteren.document.Background parseShading(WordMLParser p, OfficeMLParserBase.OfficeMLAttributes attrs)
+		{
+			string color = attrs.getValue("w:color");
+			string themeColor = attrs.getValue("w:themeColor");
+			net.obteren.document.ColorProperty pattern = null;
+			if ((color != null && !color.Equals("auto")) || themeColor != null)
+				pattern = new net.obteren.document.ColorProperty(color == null || color.Equals("auto") ? "000000" : color, themeColor,
+					net.obteren.document.ColorProperty.convertDocxThemeTint(attrs.getValue("w:themeTint")), net.obteren.document.ColorProperty.convertDocxThemeShade(attrs.getValue("w:themeShade")));
+			string fill = attrs.getValue("w:fill");
+			string themeFill = attrs.getValue("w:themeFill");
+			net.obteren.document.ColorProperty background = null;
+			if ((fill != null && !fill.Equals("auto")) || themeFill != null)
+				background = new net.obteren.document.ColorProperty(fill == null || fill.Equals("auto") ? "FFFFFF" : fill, themeFill,
+					net.obteren.document.ColorProperty.convertDocxThemeTint(attrs.getValue("w:themeFillTint")), net.obteren.document.ColorProperty.convertDocxThemeShade(attrs.getValue("w:themeFillShade")));
+			string val = attrs.getValue("w:val");
+			return new net.obteren.document.Background(val == null ? "clear" : val, pattern, background);
+		}
+		internal static net.obteren.document.Background bcor(WordMLParser p, OfficeMLParserBase.OfficeMLAttributes attrs) { return parseShading(p, attrs); }
+		internal static net.obteren.document.Background getCellColor(WordMLParser p, OfficeMLParserBase.OfficeMLAttributes attrs) { return parseShading(p, attrs); }
+
+		// Tables.
+		internal virtual void beginTable() { tableLevel++; }
+		internal virtual void endTable() { tableLevel--; }
+		/// <summary>The style being read when it is a table style, else null.</summary>
+		internal net.obteren.document.TableStyle TableStyleNormal { get { return styleOn as net.obteren.document.TableStyle; } }
+		internal net.obteren.document.TableStyles TableStyle_tbl { get { return tableStylesOn; } set { tableStylesOn = value; } }
+		internal net.obteren.document.TableStyle TableStyle_style { get { return tableStyleOn; } set { tableStyleOn = value; } }
+		internal net.obteren.document.TableStyle mTable { get { return tableStyleOn; } }
+		internal net.obteren.document.ParaStyle mCurParent { get { return styleOn; } }
+		internal net.obteren.document.ParaStyle styleActionProps { get { return styleOn; } }
+		/// <summary>The kind of properties a table style part is reading (table, table style, cell).</summary>
+		internal int ParaStyleName;
+		internal const int PARA_STYLE_NORMAL_TABLE = 1;
+		internal const int PARA_STYLE_TABLE_STYLE = 2;
+		internal const int PARA_STYLE_TABLE_CELL = 3;
+		/// <summary>The attributes of the row properties being read.</summary>
+		internal OfficeMLParserBase.OfficeMLAttributes mAttributes;
+
+		// The borders collected from a border element, by the names the table controls use.
+		internal net.obteren.document.Border borderLeft { get { return brdrLeft; } set { brdrLeft = value; } }
+		internal net.obteren.document.Border borderTop { get { return brdrTop; } set { brdrTop = value; } }
+		internal net.obteren.document.Border borderRight { get { return brdrRight; } set { brdrRight = value; } }
+		internal net.obteren.document.Border borderBottom { get { return brdrBottom; } set { brdrBottom = value; } }
+		internal net.obteren.document.Border borderInsideH { get { return brdrHorizontal; } set { brdrHorizontal = value; } }
+		internal net.obteren.document.Border borderInsideV { get { return brdrVertical; } set { brdrVertical = value; } }
+		internal net.obteren.document.Border borderBetween { get { return brdrBetween; } set { brdrBetween = value; } }
+
+		internal java.util.List tabList { get { return tabsOn; } set { tabsOn = value; } }
+
+		// Content-control tags.
+		internal net.obteren.tags.BaseTag currentTag { get { return sdtTagOn; } set { sdtTagOn = value; } }
+		internal net.obteren.tags.BaseTag sdtTag { get { return sdtTagOn; } set { sdtTagOn = value; } }
+		internal java.util.List sdtPrText { get { if (sdtPr == null) sdtPr = new java.util.ArrayList(); return sdtPr; } }
+		internal java.util.List sdtEndPrText { get { if (sdtEndPr == null) sdtEndPr = new java.util.ArrayList(); return sdtEndPr; } }
+		/// <returns> the tags of the document variables WR_TAGS0, WR_TAGS1... by their number. </returns>
+		internal static java.util.ArrayList getTags(WordMLParser p)
+		{
+			if (p.tagBlocks == null)
+				p.tagBlocks = new java.util.ArrayList();
+			return p.tagBlocks;
+		}
+		/// <summary>A content control's tag (w:tag) names a tag of the document variables by its number.</summary>
+		internal java.util.Map tagValues
+		{
+			get
+			{
+				if (tagContentControl == null)
+					tagContentControl = new java.util.HashMap();
+				java.util.ArrayList tags = getTags(this);
+				for (int i = 0; i < tags.size(); i++)
+					tagContentControl.put(java.lang.String.valueOf(i), tags.get(i));
+				return tagContentControl;
+			}
+		}
+		internal virtual bool isIgnoreTags() { return proc != null && proc.isIgnoreTags(); }
+		/// <summary>A content control ends: the paragraph state it pushed is popped.</summary>
+		internal virtual void endPara() { popParaStatus(); }
+		/// <summary>A content control ends: its state is popped.</summary>
+		internal virtual void endRun() { sdtStatusStack.removeLast(); }
+
+		// Bookmarks: hidden bookmarks (_Toc, _Ref, _Hlk...) and the names links refer to.
+		internal static java.util.Set bcsb(WordMLParser p) { return p.tocRelatedBookmarkIndicators; }
+		internal static java.util.List bcsc(WordMLParser p) { return p.tocHyperLinksInUse; }
+		internal java.util.Set hiddenMarkPrefixes { get { return tocRelatedBookmarkIndicators; } }
+		internal java.util.List referencedMarkNames { get { return tocHyperLinksInUse; } }
+
+		// Lists.
+		internal int currentListOverrideLvl { get { return listOverideOn; } set { listOverideOn = value; } }
+		internal static int getOverrideLevel(WordMLParser p) { return p.listOverideOn; }
+		internal static void setOverrideLevel(WordMLParser p, java.lang.Integer level) { p.listOverideOn = level == null ? -1 : level.intValue(); }
+		internal java.util.Map currentStylesMap { get { return listStyle; } }
+		internal static java.util.Map styleListLinks(WordMLParser p) { return p.listStyle; }
+		/// <summary>The level (w:lvl) being read: of the list override open, else of the list definition.</summary>
+		internal virtual void setCurrentLevel(int level)
+		{
+			net.obteren.document.ParaSubCollection owner = listOverideOn >= 0 && listIndexOn != null ? (net.obteren.document.ParaSubCollection)listIndexOn : listOn;
+			net.obteren.document.ParaSubList sub = owner.getSublist(level);
+			if (sub == null)
+			{
+				sub = new net.obteren.document.ParaSubList(listOn, level);
+				owner.addSublist(sub);
+			}
+			subListOn = sub;
+		}
+		/// <summary>The list numbers of abstractNum ids (the header's list index of each).</summary>
+		internal java.util.Map abstractNumIds { get { return listIdMap; } }
+		/// <summary>The list index (w:num) being read.</summary>
+		internal net.obteren.document.ParaListIndex numOn { get { return listIndexOn; } }
+		/// <summary>The list properties of a paragraph (WordML w:listPr) end: the paragraph's list is in use.</summary>
+		internal virtual void endListPr()
+		{
+			net.obteren.document.element.ElementPara para = paraStatusOn(0).paraOn;
+			if (para == null || para.getProps().getListIndex() == null)
+				return;
+			net.obteren.document.ParaListIndex index = doc.getHeader().getListIndex(para.getProps().getListIndex().getIndex());
+			if (index != null)
+				index.setUsed(true);
+		}
+
+		// Styles.
+		private net.obteren.document.ParaStyle subStyleOn;
+		internal static net.obteren.document.ParaStyle getSubStyleOn(WordMLParser p) { return p.subStyleOn; }
+		internal static net.obteren.document.ParaStyle setBasedOnStyle(WordMLParser p, net.obteren.document.ParaStyle style) { p.subStyleOn = style; return style; }
+
+		// Documents.
+		/// <summary>The main document starts: its stories read from the top state with no marks or tables open.</summary>
+		internal virtual void beginDocument()
+		{
+			marksOn.clear();
+			tableLevel = 0;
+			sectOn = null;
+			while (paraStatusStack.size() > 1)
+				paraStatusStack.removeLast();
+		}
+		internal net.obteren.document.element.word.FootnoteProperty currentFootnotes { set { footnotePropOn = value; } }
+		internal static void setGlobalFootnotes(WordMLParser p, net.obteren.document.element.word.FootnoteProperty footnotes) { p.footnotePropOn = footnotes; }
+		/// <returns> the list definition being read (w:tmpl gives its template id). </returns>
+		internal static net.obteren.document.ParaList getXmlTemplate(WordMLParser p) { return p.listOn; }
+
+		// Text boxes (VML).
+		private static readonly string[] knownTextboxStyles = new string[] { "mso-fit-shape-to-text", "mso-next-textbox", "v-text-anchor", "layout-flow", "mso-layout-flow-alt", "mso-direction-alt", "mso-rotate" };
+		internal static string[] getKnownTextboxStyles() { return knownTextboxStyles; }
+
+		/// <returns> a VML length ("7.2pt", "0.1in", "2mm", "5px"; EMUs when it has no unit) in twips. </returns>
+		internal static int TrimUnits(string val)
+		{
+			val = val.Trim();
+			if (val.Length == 0)
+				return 0;
+			double factor = -1;
+			string num = val;
+			if (val.EndsWith("pt")) factor = 20;
+			else if (val.EndsWith("in")) factor = 1440;
+			else if (val.EndsWith("cm")) factor = 1440 / 2.54;
+			else if (val.EndsWith("mm")) factor = 144 / 2.54;
+			else if (val.EndsWith("px")) factor = 15;
+			else if (val.EndsWith("pc")) factor = 240;
+			if (factor > 0)
+				num = val.Substring(0, val.Length - 2);
+			else
+				return net.obteren.util.Convert.emuToTwips(val);
+			return (int)global::System.Math.Round(java.lang.Double.parseDouble(num) * factor);
+		}
+		internal static int twipsFromPoints(string val) { return TrimUnits(val.EndsWith("pt") ? val : val + "pt"); }
+
+		/// <summary>
+		/// The VML style of a shape (position, margins, size, z-order, wrap distances and the
+		/// mso-position values) set on its block. Unknown properties are left alone.
+		/// </summary>
+		internal virtual void vmlStyle(net.obteren.document.element.ElementBlock block, string style)
+		{
+			if (block == null || style == null)
+				return;
+			java.lang.Integer width = null, height = null;
+			string[] entries = style.Split(';');
+			for (int i = 0; i < entries.Length; i++)
+			{
+				int colon = entries[i].IndexOf(':');
+				if (colon <= 0)
+					continue;
+				string name = entries[i].Substring(0, colon).Trim();
+				string val = entries[i].Substring(colon + 1).Trim();
+				if (global::System.Array.IndexOf(ignoredStyles, name) >= 0 || global::System.Array.IndexOf(ignoredStyles2, name) >= 0)
+					continue;
+				switch (name)
+				{
+					case "position": block.getPosition().setDocxPosition(val); break;
+					case "margin-left": block.setMargin(java.lang.Integer.valueOf(TrimUnits(val)), null, null, null); break;
+					case "margin-top": block.setMargin(null, java.lang.Integer.valueOf(TrimUnits(val)), null, null); break;
+					case "margin-right": block.setMargin(null, null, java.lang.Integer.valueOf(TrimUnits(val)), null); break;
+					case "margin-bottom": block.setMargin(null, null, null, java.lang.Integer.valueOf(TrimUnits(val))); break;
+					case "left": block.setMargin(java.lang.Integer.valueOf(TrimUnits(val)), null, null, null); break;
+					case "top": block.setMargin(null, java.lang.Integer.valueOf(TrimUnits(val)), null, null); break;
+					case "width": width = java.lang.Integer.valueOf(TrimUnits(val)); break;
+					case "height": height = java.lang.Integer.valueOf(TrimUnits(val)); break;
+					case "z-index": block.setZIndex(java.lang.Long.parseLong(val)); break;
+					case "mso-wrap-distance-left": block.setPadding(java.lang.Integer.valueOf(TrimUnits(val)), null, null, null); break;
+					case "mso-wrap-distance-top": block.setPadding(null, java.lang.Integer.valueOf(TrimUnits(val)), null, null); break;
+					case "mso-wrap-distance-right": block.setPadding(null, null, java.lang.Integer.valueOf(TrimUnits(val)), null); break;
+					case "mso-wrap-distance-bottom": block.setPadding(null, null, null, java.lang.Integer.valueOf(TrimUnits(val))); break;
+					case "mso-position-horizontal": block.positionHorizontal = new net.obteren.document.HorzAlignProperty(net.obteren.document.HorzAlignProperty.parseDocxJustify(val)); break;
+					case "mso-position-horizontal-relative": block.positionHorizontalRelative = net.obteren.document.element.drawing.HorzPositionRelativeProperty.createDocxPositionRelative(val); break;
+					case "mso-position-vertical-relative": block.positionVerticalRelative = net.obteren.document.element.drawing.VertPositionRelativeProperty.createDocxPositionRelative(val); break;
+					case "mso-width-percent": block.getWidthPercent().setValue(java.lang.Integer.parseInt(val)); break;
+					case "mso-height-percent": block.getHeightPercent().setValue(java.lang.Integer.parseInt(val)); break;
+					case "visibility": block.getVisible().setValue(!"hidden".Equals(val)); break;
+				}
+			}
+			if (width != null || height != null)
+				block.setExtent(block.getExtent().dupWithOverrides(width, height));
+		}
+
+		/// <summary>The border and shading of a VML text box's style (border-*, background-color) are set on it.</summary>
+		internal static void Add_ElementBorder_ElementShading(WordMLParser p, net.obteren.document.element.word.ElementTextbox textbox, string style)
+		{
+			string[] entries = style.Split(';');
+			for (int i = 0; i < entries.Length; i++)
+			{
+				int colon = entries[i].IndexOf(':');
+				if (colon <= 0)
+					continue;
+				string name = entries[i].Substring(0, colon).Trim();
+				string val = entries[i].Substring(colon + 1).Trim();
+				if (name.Equals("background-color") && val.Length > 0)
+				{
+					try
+					{
+						textbox.background = new net.obteren.document.Background("solid", null, new net.obteren.document.ColorProperty(new net.obteren.document.RgbProperty(val)));
+					}
+					catch (java.lang.NumberFormatException)
+					{
+					}
+				}
+			}
+		}
+
+		/// <summary>The images the theme part relates to (its fill and background blips) go into the document's pictures.</summary>
+		internal virtual void saveThemeImages(net.obteren.document.Theme theme)
+		{
+			if (theme == null || docxFile == null || theme.getRelationshipsPart() == null)
+				return;
+			string themePart = theme.getFilename() == null ? "word/theme/theme1.xml" : theme.getFilename();
+			for (java.util.Iterator it = theme.getRelationshipsPart().iterator(); it.hasNext(); )
+			{
+				Relationship rel = (Relationship)it.next();
+				if (rel.getType() == null || !rel.getType().EndsWith("/image") || rel.getTarget() == null || rel.isExternal())
+					continue;
+				string path = partPath(themePart, rel.getTarget());
+				byte[] data = docxFile.getFile(path);
+				if (data != null)
+					addPicture(path, net.obteren.format.htm.HtmlImage.stringToTypeNoError(path), data, false);
+			}
+		}
+	
+		/// <summary>The paragraph's numbering (w:numPr) ends: its list is in use.</summary>
+		internal static void bcnz(WordMLParser p) { p.endListPr(); }
+		/// <returns> the template format an embedded object is read for. </returns>
+		internal static int bcrj(WordMLParser p) { return p.doc.getHeader().getTemplateFormat(); }
+		/// <summary>The embedded file of an OLE object is read into the document once per file.</summary>
+		internal static void bcrl(WordMLParser p, string rId)
+		{
+			BlockItem block = p.getTopBlock();
+			Relationship rel = p.docxFile.getPartRelationship(rId);
+			if (block == null || block.oleObject == null || rel == null || rel.getTarget() == null)
+				return;
+			string path = partPath(p.docxFile.getEntryFilename(), rel.getTarget());
+			java.lang.Integer cached = (java.lang.Integer)p.embedCacheNames.get(path);
+			if (cached == null)
+			{
+				byte[] data = p.docxFile.getFile(path);
+				if (data == null)
+					return;
+				cached = java.lang.Integer.valueOf(p.doc.getHeader().addEmbed(path, data, rel));
+				p.embedCacheNames.put(path, cached);
+			}
+			block.oleObject.setEmbedIndex(cached.intValue());
+		}
+	}
 }

@@ -100,8 +100,8 @@ namespace net.obteren.format.wordml
 				{
 					elementContentControlBase.setPara(parser.paraStatus.para);
 				}
-				// The paragraph closes before the run; the fallback lookup below reads the body
-				// after both have closed.
+				// The paragraph state and the content-control state pushed at the start are popped;
+				// the fallback lookup below reads the body they were pushed over.
 				parser.endPara();
 				parser.endRun();
 				if (p == null)
@@ -168,11 +168,6 @@ namespace net.obteren.format.wordml
 					break;
 				}
 				parser.sdtTag = null;
-				// Run and cell modes skip popStatus here, leaving the pushed status in place.
-				if (sdtMode != 1 && sdtMode != 3)
-				{
-					parser.popStatus();
-				}
 			}
 		}
 	}

@@ -247,9 +247,6 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
             {
                 FootnoteProperty d = WordMLParser.getFootnoteProperty(a);
-                // The number-format tables are initialised before the constructor reads the w:val
-                // name.
-                NumberFormatProperty.initialize();
                 d.numFmt = new NumberFormatProperty(c.getValue("w:val"));
             }
         }
@@ -435,7 +432,7 @@ namespace net.obteren.format.wordml
             {
                 // Number of grid columns skipped after the row's last cell. w:val must be an
                 // integer.
-                WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(a)).setCellsAfter(java.lang.Integer.parseInt(c.getValue("w:val")));
+                WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(a)).getProps().setCellsAfter(java.lang.Integer.parseInt(c.getValue("w:val")));
             }
         }
 
@@ -452,7 +449,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
             {
                 // Number of grid columns skipped before the row's first cell.
-                WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(a)).setCellsBefore(java.lang.Integer.parseInt(c.getValue("w:val")));
+                WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(a)).getProps().setCellsBefore(java.lang.Integer.parseInt(c.getValue("w:val")));
             }
         }
 
