@@ -189,16 +189,19 @@ namespace net.obteren.format.wordml
 			internal net.obteren.document.ListWrapper propsStack { get { return borderStack; } }
 			internal net.obteren.document.ListWrapper theirProps { get { return borderStack; } }
 			/// <summary>
-			/// The table properties the table property elements write into: those of the conditional
-			/// table style at the head of the props stack while a tblStylePr is read, else the table
-			/// properties being read.
+			/// The table properties the table property elements write into: those at the head of the
+			/// props stack (pushed by tblPr/tblPrEx), those of the conditional table style at its head
+			/// while a tblStylePr is read, else the table properties being read.
 			/// </summary>
 			internal net.obteren.document.element.table.ElementTableProps last
 			{
 				get
 				{
-					if (borderStack.size() > 0 && borderStack.getFirst() is net.obteren.document.TableStyle)
-						return ((net.obteren.document.TableStyle)borderStack.getFirst()).getTableProps();
+					object head = borderStack.size() > 0 ? borderStack.getFirst() : null;
+					if (head is net.obteren.document.TableStyle)
+						return ((net.obteren.document.TableStyle)head).getTableProps();
+					if (head is net.obteren.document.element.table.ElementTableProps)
+						return (net.obteren.document.element.table.ElementTableProps)head;
 					return tablePropsOn;
 				}
 			}

@@ -538,6 +538,8 @@ namespace net.obteren.format.wordml
 			paraStatusStack.add(status);
 			// The bottom field state is no field; each field pushes its own above it.
 			fieldStatusStack.add(new FieldStatus());
+			// Likewise the bottom content-control state is no content control.
+			sdtStatusStack.add(new SdtStatus((dkt)null));
 			chartParser = new net.obteren.chart.chartml.parse.ChartParser(this);
 		}
 
