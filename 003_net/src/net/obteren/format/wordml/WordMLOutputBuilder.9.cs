@@ -140,7 +140,9 @@ namespace net.obteren.format.wordml
 			writeText();
 			net.obteren.util.xml.ITinyWriteElement parent = (paraElem != null ? paraElem : getParaParent());
 			insertBookmarkStartAndEnd(parent);
-			endSection(getParaContainer(), sectState, sectState.getPageBreak());
+			// A header or footer part has no section properties.
+			if (!writingHeader)
+				endSection(getParaContainer(), sectState, sectState.getPageBreak());
 			wordMlDoc.complete();
 			// Without a zip writer, no package parts are written. While a header is being written,
 			// the method returns here and skips settings, binary and drawing parts and the base

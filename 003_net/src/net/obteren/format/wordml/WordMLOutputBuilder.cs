@@ -3,6 +3,7 @@ using net.obteren.document;
 using net.obteren.document.element;
 using net.obteren.document.element.@field;
 using net.obteren.document.element.drawing;
+using net.obteren.document.element.table;
 using net.obteren.document.element.word;
 using net.obteren.util;
 using net.obteren.util.xml;
@@ -1190,6 +1191,131 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
             root.addElement("w:evenAndOddHeaders");
         settingsDoc.complete();
         zipWriter.closeEntry();
+    }
+
+    // The paragraph, section, header, table and picture events (OutputBuilder's build* contract):
+    // the document model is written as WordprocessingML into the story being written.
+
+    /// <summary>True when the last block written into the story's body is a paragraph (its w:pPr can end a section).</summary>
+    private bool lastBlockWasPara;
+
+    /// <summary>
+    /// Content of a header or footer met in the body: headers and footers are written as parts of
+    /// their own (ctorWord_12), so their content is skipped here.
+    /// </summary>
+    public override bool build(Element elem)
+    {
+        return !inHeader || elem is ElementHeader || elem is ElementHeaderEnd;
+    }
+
+    /// <summary>A paragraph starts: a w:p with its style and paragraph properties in the current container.</summary>
+    public override void buildPara(ElementPara elem, ElementChar nextChar)
+    {
+        writeText();
+        ITinyWriteElement parent = getParaParent();
+        paraState = elem;
+        if (nextChar != null)
+            charState.assign(nextChar);
+        paraElem = parent.addElement("w:p");
+        paraPropElem = paraElem.addElement("w:pPr");
+        string styleId = elem.getProps().getStyle();
+        ParaStyle style = styleId == null ? null : docHdr.getStyle(styleId);
+        if (style != null)
+            paraPropElem.addElement("w:pStyle").addAttribute("w:val", style.getId());
+        buildStylePara(paraPropElem, elem.getProps(), true);
+        insertBookmarkStartAndEnd(paraElem);
+        paraChar = true;
+        emptyPara = true;
+        if (blockElem.size() == 0)
+            lastBlockWasPara = true;
+        else if (isTable() && getObject() is TablePosition && (object)((TablePosition)getObject()).getCell() == (object)parent)
+            ((TablePosition)getObject()).setHasParaInCell(true);
+    }
+
+    /// <summary>A paragraph ends: its text and bookmarks are written; a link open across it reopens in the next one.</summary>
+    public override void buildParaEnd(ElementParaEnd elem)
+    {
+        writeText();
+        if (paraElem != null)
+            insertBookmarkStartAndEnd(paraElem);
+        if (linkOn != null && stack.size() > 0)
+        {
+            stack.pop();
+            restartLink = true;
+        }
+        paraElem = null;
+    }
+
+    /// <summary>
+    /// A section starts: the section before it ends with its properties in the last paragraph (or in
+    /// an empty paragraph when a table came last).
+    /// </summary>
+    public override void buildSection(ElementSection elem)
+    {
+        writeText();
+        if ((object)elem == (object)sectState)
+            return;
+        ITinyWriteElement pPr = paraPropElem;
+        if (pPr == null || !lastBlockWasPara)
+            pPr = getParaContainer().addElement("w:p").addElement("w:pPr");
+        endSection(pPr, sectState, sectState.getPageBreak());
+        sectState = elem;
+        paraElem = null;
+        paraPropElem = null;
+        lastBlockWasPara = false;
+    }
+
+    public override void buildHeader(ElementHeader elem)
+    {
+        inHeader = true;
+    }
+
+    public override void buildHeaderEnd(ElementHeaderEnd elem)
+    {
+        inHeader = false;
+    }
+
+    /// <summary>A table starts: w:tbl with its properties and grid in the current container.</summary>
+    public override void buildTable(ElementTable elem)
+    {
+        writeText();
+        ITinyWriteElement parent = getParaParent();
+        if (blockElem.size() == 0)
+            lastBlockWasPara = false;
+        paraElem = null;
+        TablePosition tp = new TablePosition(parent);
+        setObject(tp);
+        ParaStyle style = docHdr.getStyle(elem.getProps().getStyleOrDefault());
+        ElementTableProps styleProps = style is TableStyle ? ((TableStyle)style).getTableProps() : new ElementTableProps((IPropParent)null);
+        buildStyleTable(tp.getTable().addElement("w:tblPr"), elem, styleProps, elem.getProps(), 0, null);
+        ITinyWriteElement grid = tp.getTable().addElement("w:tblGrid");
+        java.util.List cols = elem.getProps().getGridCols();
+        for (int i = 0; cols != null && i < cols.size(); i++)
+            grid.addElement("w:gridCol").addAttribute("w:w", java.lang.Integer.toString(((java.lang.Integer)cols.get(i)).intValue()));
+    }
+
+    public override void buildTableEnd(ElementTableEnd elem)
+    {
+        writeText();
+        paraElem = null;
+    }
+
+    /// <summary>A row starts: w:tr with the row properties that differ from the table style's.</summary>
+    public override void buildRow(ElementRow elem)
+    {
+        ITinyWriteElement row = ((TablePosition)getObject()).addRow();
+        ParaStyle style = docHdr.getStyle(getTable().getProps().getStyleOrDefault());
+        ElementRowProps styleProps = style is TableStyle ? ((TableStyle)style).getRowProps() : new ElementRowProps((IPropParent)null);
+        buildStyleRow(row.addElement("w:trPr"), styleProps, elem, elem.getProps());
+    }
+
+    /// <summary>A picture: its drawing goes into a run of the current paragraph.</summary>
+    public override void buildPict(ElementPict elem)
+    {
+        writeText();
+        if (paraElem == null)
+            buildPara(paraState, charState);
+        buildPict2007(elem);
     }
 }
 }
