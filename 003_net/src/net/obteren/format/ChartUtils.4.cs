@@ -391,11 +391,11 @@ namespace net.obteren.format
 		/// updated markup as a string.
 		/// </summary>
 		public static string updateChart(string chartXmlString, net.obteren.tags.ChartTag tag,
-			net.obteren.chart.IChartDataSet chartData, int templateOfficeVersion)
+			net.obteren.chart.datasource.IChartDataSet chartData, int templateOfficeVersion)
 		{
 			return
 				new ChartUtils.ChartBuilder().setChartXml(chartXmlString).setTag(tag).setChartDataSet(chartData)
-					.setTemplateOfficeVersion(templateOfficeVersion).build().adsg.buildString(false);
+					.setTemplateOfficeVersion(templateOfficeVersion).build().document.buildString(false);
 		}
 
 		/// <summary>

@@ -115,7 +115,7 @@ namespace net.obteren.format
 
             private string chartXmlString;
 
-            private net.obteren.chart.IChartDataSet chartData;
+            private net.obteren.chart.datasource.IChartDataSet chartData;
             private net.obteren.tags.ChartTag tag;
             private int templateOfficeVersion;
 
@@ -135,7 +135,7 @@ namespace net.obteren.format
                 return this;
             }
 
-            public virtual ChartUtils.ChartBuilder setChartDataSet(net.obteren.chart.IChartDataSet chartData)
+            public virtual ChartUtils.ChartBuilder setChartDataSet(net.obteren.chart.datasource.IChartDataSet chartData)
             {
                 this.chartData = chartData;
                 return this;

@@ -7,6 +7,7 @@ using net.obteren.chart;
 using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.tags;
+using ChartColumnMetaData = net.obteren.chart.datasource.ChartColumnMetaData;
 
 namespace net.obteren.format
 {

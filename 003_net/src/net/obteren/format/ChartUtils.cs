@@ -491,5 +491,79 @@ namespace net.obteren.format {
             if (xml != null)
                 xml.setText(title);
         }
+    
+        // The helpers the chart builder and the axis sets call, by the names they call them.
+
+        /// <summary>The axis title at the position is set (an axis with no rich title keeps none).</summary>
+        internal static void updateOrCreateAxisTitle(global::net.obteren.env.xml.TinyDocument doc, string title, char axisPos) {
+            updateAxisTitle(doc, title, axisPos);
+        }
+
+        /// <summary>Dates of a pre-2007 template are moved to the 1904 date system its data uses.</summary>
+        internal static void fixupChartWithOlderVersions(int templateVersion, global::net.obteren.env.xml.TinyDocument doc) {
+            adjustDate1904Node(templateVersion, doc);
+        }
+
+        /// <returns> true when the chart's dates count from 1904. </returns>
+        internal static bool getGraphTypeFromChart(global::net.obteren.env.xml.TinyDocument doc, int templateVersion) {
+            return isDate1904(doc, templateVersion);
+        }
+
+        /// <summary>The rows of every series are put in date order (date-based charts).</summary>
+        internal static void syncDataRows2(DataGraph[] graphs) {
+            sortDates(graphs);
+        }
+
+        /// <returns> the chart-type element of each graph (ChartInfo, in graph order), the template's plot area made ready for them. </returns>
+        internal static java.util.List getAllChartTypesAndSeries(global::net.obteren.env.xml.TinyDocument doc, DataGraph[] graphs) {
+            return prepareChartXml(doc, graphs);
+        }
+
+        /// <returns> the chart type of each chart-type element name. </returns>
+        internal static java.util.HashMap getGraphTypeToChartType() {
+            return allChartTypes;
+        }
+
+        /// <returns> a new axis id. </returns>
+        internal static string getNewAxisId() {
+            return randIntStr();
+        }
+
+        internal static string newAxisId() {
+            return randIntStr();
+        }
+
+        /// <summary>An axis element is added to the plot area (before its c:spPr).</summary>
+        internal static global::net.obteren.env.xml.TinyElement addAxis(global::net.obteren.env.xml.TinyElement plotArea, string axisType, string axisId, string crossAxisId, string axPos, bool isHidden, bool maxCross) {
+            return makeAxis(plotArea, axisType, axisId, crossAxisId, axPos, isHidden, maxCross);
+        }
+
+        internal static global::net.obteren.env.xml.TinyElement doAxis(global::net.obteren.env.xml.TinyElement plotArea, string axisType, string axisId, string crossAxisId, string axPos, bool isHidden, bool maxCross) {
+            return makeAxis(plotArea, axisType, axisId, crossAxisId, axPos, isHidden, maxCross);
+        }
+
+        /// <returns> the chart-type elements of the plot area (barChart, lineChart...) with their index among its children. </returns>
+        private static java.util.ArrayList getChartElements(global::net.obteren.env.xml.TinyElement ndPlotArea, java.util.ArrayList allAxisSets) {
+            java.util.ArrayList list = new java.util.ArrayList();
+            int index = 0;
+            for (java.util.Iterator it = ndPlotArea.children().iterator(); it.hasNext(); index++) {
+                global::net.obteren.env.xml.TinyElement el = (global::net.obteren.env.xml.TinyElement)it.next();
+                string name = el.getLocalName();
+                if (allChartTypes.containsKey(name) || CHARTML_TYPE_OFPIE.Equals(name))
+                    list.add(new ChartMLElementAndIndex(index, name, el, null));
+            }
+            return list;
+        }
+
+        /// <returns> the text of the runs (a:t) of a text element (a chart or axis title), "" if none. </returns>
+        private static string getRunText(global::net.obteren.env.xml.TinyElement node) {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            for (java.util.Iterator it = node.selectNodes("a", "http://schemas.openxmlformats.org/drawingml/2006/main", ".//a:t").iterator(); it.hasNext(); ) {
+                string text = ((global::net.obteren.env.xml.TinyElement)it.next()).getText();
+                if (text != null)
+                    sb.Append(text);
+            }
+            return sb.ToString();
+        }
     }
 }
