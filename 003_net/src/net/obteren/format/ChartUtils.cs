@@ -543,7 +543,7 @@ namespace net.obteren.format {
         }
 
         /// <returns> the chart-type elements of the plot area (barChart, lineChart...) with their index among its children. </returns>
-        private static java.util.ArrayList getChartElements(global::net.obteren.env.xml.TinyElement ndPlotArea, java.util.ArrayList allAxisSets) {
+        public static java.util.ArrayList getChartElements(global::net.obteren.env.xml.TinyElement ndPlotArea, java.util.ArrayList allAxisSets) {
             java.util.ArrayList list = new java.util.ArrayList();
             int index = 0;
             for (java.util.Iterator it = ndPlotArea.children().iterator(); it.hasNext(); index++) {
@@ -556,7 +556,7 @@ namespace net.obteren.format {
         }
 
         /// <returns> the text of the runs (a:t) of a text element (a chart or axis title), "" if none. </returns>
-        private static string getRunText(global::net.obteren.env.xml.TinyElement node) {
+        public static string getRunText(global::net.obteren.env.xml.TinyElement node) {
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             for (java.util.Iterator it = node.selectNodes("a", "http://schemas.openxmlformats.org/drawingml/2006/main", ".//a:t").iterator(); it.hasNext(); ) {
                 string text = ((global::net.obteren.env.xml.TinyElement)it.next()).getText();
@@ -564,6 +564,34 @@ namespace net.obteren.format {
                     sb.Append(text);
             }
             return sb.ToString();
+        }
+    
+        /// <returns> the side of the value (dependent) axis of a chart-type element, "left" or "right" (a bar chart's turned axis at the bottom counts as left). </returns>
+        public static string getAxisSide(global::net.obteren.env.xml.TinyElement plotArea, global::net.obteren.env.xml.TinyElement chartElement) {
+            string pos = getAxisPos(plotArea, chartElement, 1);
+            return "r".Equals(pos) || "t".Equals(pos) ? "right" : "left";
+        }
+
+        /// <returns> the side of the category (independent) axis of a chart-type element, "bottom" or "top". </returns>
+        public static string getXAxSide(global::net.obteren.env.xml.TinyElement plotArea, global::net.obteren.env.xml.TinyElement chartElement) {
+            string pos = getAxisPos(plotArea, chartElement, 0);
+            return "t".Equals(pos) || "r".Equals(pos) ? "top" : "bottom";
+        }
+
+        /// <returns> the c:axPos of the chart's axis with the index given among its c:axId (0 category, 1 value), or null. </returns>
+        private static string getAxisPos(global::net.obteren.env.xml.TinyElement plotArea, global::net.obteren.env.xml.TinyElement chartElement, int index) {
+            global::net.obteren.env.xml.TinyList ids = chartElement.selectNodes("c", CHART_NAMESPACE, "c:axId");
+            if (plotArea == null || ids.size() <= index)
+                return null;
+            java.util.Iterator it = ids.iterator();
+            for (int i = 0; i < index; i++)
+                it.next();
+            string id = ((global::net.obteren.env.xml.TinyElement)it.next()).getAttribute("val");
+            global::net.obteren.env.xml.TinyElement axis = (global::net.obteren.env.xml.TinyElement)plotArea.selectSingleNode("c", CHART_NAMESPACE, "./*[c:axId/@val='" + id + "']");
+            if (axis == null)
+                return null;
+            global::net.obteren.env.xml.TinyElement axPos = (global::net.obteren.env.xml.TinyElement)axis.selectSingleNode("c", CHART_NAMESPACE, "c:axPos");
+            return axPos == null ? null : axPos.getAttribute("val");
         }
     }
 }
