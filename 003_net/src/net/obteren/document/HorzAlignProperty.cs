@@ -9,6 +9,11 @@ namespace net.obteren.document
 	[Serializable]
 	public sealed partial class HorzAlignProperty : global::net.obteren.document.AlignProperty
 	{
+		/// <summary>Class initialisation (the static-init hook callers trigger).</summary>
+		public static void initialize()
+		{
+		}
+
 		/// <summary>
 		/// Alignment codes are single characters. The parse methods below return them and the
 		/// getters translate them back into each output format.
@@ -416,6 +421,23 @@ namespace net.obteren.document
 
 		[HideFromJava]
 		protected HorzAlignProperty(SerializationInfo info, StreamingContext context) : base(info, context)
+		{
+		}
+
+		/// <summary>
+		/// An alignment with one of the ALIGN_HORZ_* codes (or ALIGN_NOT_SPECIFIED).
+		/// </summary>
+		public HorzAlignProperty(char value) : base(value)
+		{
+		}
+
+		// DEFAULT_HORZ_ALIG under the hashed name callers use, and the class initialisation.
+		internal static HorzAlignProperty bbdg
+		{
+			get { return defaultHorzAlign; }
+		}
+
+		public static void bbdk()
 		{
 		}
 

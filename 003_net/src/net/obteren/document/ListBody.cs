@@ -20,6 +20,11 @@ namespace net.obteren.document
     [System.Serializable]
     public partial class ListBody:ArrayList
     {
+        /// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+        public static void bbdp()
+        {
+        }
+
         private Element parent;
         private DocHeader docHeader;
         private Element mostRecentElem;
@@ -253,6 +258,10 @@ namespace net.obteren.document
         internal partial class VertMergeInfo:Object
         {
             private ArrayList children;
+
+            // The first cell of this merge, and the first cell of the merge it continues.
+            private ElementCell firstCell;
+            private ElementCell topFirstCell;
 
             public virtual bool isTopCell()
             {

@@ -1,5 +1,7 @@
 using net.obteren.document;
 using net.obteren.document.element;
+using net.obteren.document.element.drawing;
+using net.obteren.document.element.table;
 using net.obteren.env;
 using net.obteren.xmlreport;
 using java.io;
@@ -48,11 +50,16 @@ namespace net.obteren.format
         void writeEmptyPage();
 
         /// <summary>
-        /// Six integer page measures plus a color; the order of the ints is fixed by implementers
-        /// and is not checked here.
+        /// The paper size and margins (twips) and background colour (or null) of the pages started
+        /// from now on.
         /// </summary>
-        void setPageProperties(int pw1, int pw2, int pw3, int pw4, int pw5, int pw6, RgbColor rco3);
+        void setPageProperties(int width, int height, int leftMargin, int rightMargin, int topMargin, int bottomMargin, RgbColor background);
 
+        /// <summary>
+        /// Ends the page being written and starts the next one, with the page properties set last.
+        /// A writer has its first page open once it is made, so this is called for each page after
+        /// the first.
+        /// </summary>
         /// <exception cref="IOException"> </exception>
         void writeExistingPageStartNewPage();
 
@@ -62,7 +69,7 @@ namespace net.obteren.format
         void addRemainingPagePara();
 
         /*
-        *   PDFContentByte methods
+        *   PDFContentByte methods: positions and sizes in points from the bottom left of the page.
         */
 
         void lineTo(float x, float y);
@@ -91,9 +98,9 @@ namespace net.obteren.format
 
         void setRGBColorFill(int r, int g, int b);
 
-        void rectangle(float x, float y, float x2, float y2);
+        void rectangle(float x, float y, float w, float h);
 
-        void fillBackground(float x, float y, float x2, float y2, int r, int g, int b);
+        void fillBackground(float x, float y, float w, float h, int r, int g, int b);
 
         /// <summary>
         /// Pushes the buffered drawing operations to the output stream.
@@ -105,6 +112,56 @@ namespace net.obteren.format
         void startPath();
 
         void endPath();
+
+        /// <summary>
+        /// Draws one laid-out line: its chars (which switch the formatting of the text after
+        /// them), texts, tabs, links and link ends, at the positions layout gave them (twips from
+        /// the top left of the page). mode is one of PageOutputBuilder's LINE_ modes: how the
+        /// paragraph's alignment applies to the line.
+        /// </summary>
+        void writeLineBuffer(java.util.ArrayList elements, ElementSection sect, ElementMark markOn, RectangleInt crop, ElementPara para, ElementLine line, ElementChar chrOn, int mode, float rotation, ElementCell cellOn, ElementRow rowOn, ElementTable tableOn, bool inHeader, bool inFooter);
+
+        void writeBookmark(ElementMark elem, int xMark, int yMark, int tocOn, string[] tocText);
+
+        void writePict(int height, RectangleInt crop, ElementPict elem, int defaultDPI, ElementLink linkOn, int level, bool inHeader, bool inFooter);
+
+        void writeShape(ElementShape shape, Theme theme, bool inHeader, bool inFooter);
+
+        void writePdf(ElementPdf elem, ElementSection sectOn, bool insertNewPage, java.lang.Runnable handleHeaderAndFooter);
+
+        void writeTextBox(RectangleInt extent, ElementParaProps paraProps, ElementChar charProps, string name, string text, bool multiLine, bool enabled);
+
+        void writeList(RectangleInt extent, string name, int indexSelected, string[] choices, string defaultText, bool enabled, ElementChar formatting);
+
+        void writeCheckBoxText(RectangleInt extent, ElementText text);
+
+        void setBackgroundImage(int defaultDPI, ElementSection sectOn);
+
+        /// <returns> the width of the text in the char's font, in twips. </returns>
+        int getTextWidth(ElementChar bulletChar, string text);
+
+        /// <summary>
+        /// The bodies of the members a writer may leave as they are (Java default methods): they
+        /// do nothing.
+        /// </summary>
+        public static class __DefaultMethods
+        {
+            public static void addRemainingPagePara(IPageWriter writer)
+            {
+            }
+
+            public static void startPath(IPageWriter writer)
+            {
+            }
+
+            public static void endPath(IPageWriter writer)
+            {
+            }
+
+            public static void fixPdfUaPageAnnotations(IPageWriter writer)
+            {
+            }
+        }
     }
 
 }

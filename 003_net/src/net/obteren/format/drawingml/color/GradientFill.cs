@@ -35,6 +35,7 @@ namespace net.obteren.format.drawingml.color
 		public class GradientStopList : BaseXmlProperty
 		{
 			[XmlElement(name = "gs")]
+			[IKVM.Attributes.Signature("Ljava/util/List<Lnet/obteren/format/drawingml/color/GradientFill$GradientStop;>;")]
 			internal java.util.List stops = new java.util.ArrayList();
 
 			public GradientStopList()
