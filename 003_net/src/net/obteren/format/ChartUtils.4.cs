@@ -3,7 +3,6 @@ using java.util;
 using net.obteren.document;
 using net.obteren.env;
 using net.obteren.env.xml;
-using net.obteren.format.chartml;
 using net.obteren.chart.chartml;
 using net.obteren.tags;
 

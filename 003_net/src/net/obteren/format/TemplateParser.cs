@@ -10,14 +10,20 @@ namespace net.obteren.format
     public interface TemplateParser
     {
         /// <summary>
-        /// No parse flags.
+        /// The parse flags (the interface's constants, in the IKVM shape).
         /// </summary>
-        const int PARSE_FLAG_NONE = 0;
+        public static class __Fields
+        {
+            /// <summary>
+            /// No parse flags.
+            /// </summary>
+            public const int PARSE_FLAG_NONE = 0;
 
-        /// <summary>
-        /// Parse the report data.
-        /// </summary>
-        const int PARSE_FLAG_WR_DATA = 1;
+            /// <summary>
+            /// Parse the report data.
+            /// </summary>
+            public const int PARSE_FLAG_WR_DATA = 1;
+        }
 
         void setProc(ProcessReport pr);
 
