@@ -60,6 +60,7 @@ namespace net.obteren.format.wordml
 				// Start from a copy of the current row props, so edits for this row do not change
 				// the shared defaults it came from.
 				parser.mAttributes = attrs;
+				parser.pushControl(WordMLParser.trPrMap);
 
 				// if we are in a table STYLE get the defaults from it, else get from parent table
 				if (parser.mTable != null)

@@ -155,6 +155,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, System.String elementName, OfficeMLAttributes attributes)
 			{
 				parser.ParaStyleName = PARA_STYLE_NORMAL_TABLE; 
+				parser.pushControl(WordMLParser.tblPrMap);
                 if (parser.TableStyleNormal != null)
                     parser.paraStatus.Props_tbl = ((TableStyle)parser.TableStyleNormal).getTableProps();
                 else
@@ -178,6 +179,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, System.String elementName, OfficeMLAttributes attributes)
 			{
 				parser.ParaStyleName = PARA_STYLE_NORMAL_TABLE; 
+				parser.pushControl(WordMLParser.tblPrMap);
 				// The exception properties are built as an override layered on the table's own
 				// properties, and later table-property elements write into that override through
 				// Props_tbl.
@@ -234,6 +236,7 @@ namespace net.obteren.format.wordml
                 // Each tblStylePr gets a fresh style, keyed by its w:type when endElement stores
                 // it in TableStyle_tbl. A second entry with the same type goes through
                 // setTableStyle again.
+                parser.pushControl(WordMLParser.tblStylePrMap);
                 parser.TableStyle_style = new TableStyle(parser.doc, "Normal");
                 parser.TableStyle_style.setName(attributes.getValue("w:type"));
 				// Pushed so nested property elements write into this conditional style until
