@@ -19,6 +19,9 @@ namespace net.obteren.document.element
 
         /// <returns> if it should automatically size (scale larger than part of line above). </returns>
         bool isSizeAuto();
+
+        /// <returns> the character formatting of the field (its font and colour). </returns>
+        ElementChar getCharFormatting();
     }
 
 }

@@ -14,6 +14,10 @@ namespace net.obteren.format.pdf
 
 		internal static com.itextpdf.text.pdf.PdfName footerName;
 
+		internal static com.itextpdf.text.pdf.PdfName tagName;
+
+		internal static com.itextpdf.text.pdf.PdfName figureName;
+
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
 		public static void bbxg()
@@ -35,6 +39,8 @@ namespace net.obteren.format.pdf
 			blockName = new com.itextpdf.text.pdf.PdfName("Block");
 			headerName = new com.itextpdf.text.pdf.PdfName("Header");
 			footerName = new com.itextpdf.text.pdf.PdfName("Footer");
+			tagName = new com.itextpdf.text.pdf.PdfName("Tag");
+			figureName = new com.itextpdf.text.pdf.PdfName("Figure");
 		}
 
 		[IKVM.Attributes.HideFromJava]
@@ -80,6 +86,24 @@ namespace net.obteren.format.pdf
 			get
 			{
 				return footerName;
+			}
+		}
+
+		/// <summary>The key of the structure tag a template's accessible attributes name (with the value Figure).</summary>
+		public static com.itextpdf.text.pdf.PdfName TAG
+		{
+			get
+			{
+				return tagName;
+			}
+		}
+
+		/// <summary>The Figure structure tag.</summary>
+		public static com.itextpdf.text.pdf.PdfName Figure
+		{
+			get
+			{
+				return figureName;
 			}
 		}
 	}

@@ -28,6 +28,12 @@ namespace net.obteren.format.pdf;
 /// </summary>
 public class PdfOutputBuilder : PageOutputBuilder
 {
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	[SpecialName]
+	public static void bbwx()
+	{
+	}
+
 	[LineNumberTable(new byte[] { 2, 114 })]
 	[ThrowsAttribute(new string[] { "java.io.IOException", "net.obteren.env.OutputLimitationException", "net.obteren.env.xml.TinyException", "net.obteren.format.TemplateParseException" })]
 	[MethodImpl(MethodImplOptions.NoInlining)]

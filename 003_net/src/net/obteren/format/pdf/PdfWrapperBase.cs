@@ -24,7 +24,7 @@ namespace net.obteren.format.pdf;
 /// Chooses PDF font names and encodings for document fonts, with optional renaming read once from
 /// settings.
 /// </summary>
-public class PdfWrapperBase : Object
+public class PdfWrapperBase : java.lang.Object
 {
 	protected internal bool pdfA;
 

@@ -21,7 +21,7 @@ namespace net.obteren.format.pdf;
 /// <summary>
 /// Holds a check shared by the PDF writers.
 /// </summary>
-public class PdfWriterBase : Object
+public class PdfWriterBase : java.lang.Object
 {
 	[LineNumberTable(new byte[]
 	{

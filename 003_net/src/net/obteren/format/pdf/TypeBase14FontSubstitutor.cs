@@ -23,7 +23,7 @@ namespace net.obteren.format.pdf;
 /// <summary>
 /// Maps the 14 standard PDF font names to the names of matching installed fonts.
 /// </summary>
-public class TypeBase14FontSubstitutor : Object
+public class TypeBase14FontSubstitutor : java.lang.Object
 {
 	[Modifiers(Modifiers.Final)]
 	[Signature("Ljava/util/HashMap<Ljava/lang/String;Ljava/lang/String;>;")]

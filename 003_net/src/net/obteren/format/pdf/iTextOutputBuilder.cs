@@ -13,6 +13,7 @@ using java.io;
 using java.util;
 using java.util.concurrent.atomic;
 using ObterenPdfDocument = com.itextpdf.text.pdf.ObterenPdfDocument;
+using Stack = java.util.Stack;
 
 namespace net.obteren.format.pdf
 {
@@ -159,6 +160,16 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 		private bool inHeader = false;
 
 		private bool inFooter = false;
+
+		/// <summary>
+		/// The paragraph whose lines are being written; a new one starts a new paragraph structure element.
+		/// </summary>
+		protected internal ElementPara currentPara;
+
+		/// <summary>
+		/// The link the text being written is in, or null.
+		/// </summary>
+		protected internal ElementLink linkOn;
 		/// <summary>
 		/// Current tags opened by calls to beginMarkedContentSequence/endMarkedContentSequence.
 		/// </summary>
@@ -667,7 +678,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 			{
 				if (!this.inHeader && inHeader)
 				{
-					beginHeaderFooterContent(ObterenPdfName.bbxe);
+					beginHeaderFooterContent(ObterenPdfName.HEADER);
 				}
 				else if (this.inHeader && !inHeader)
 				{
@@ -675,7 +686,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 				}
 				if (!this.inFooter && inFooter)
 				{
-					beginHeaderFooterContent(ObterenPdfName.bbxf);
+					beginHeaderFooterContent(ObterenPdfName.FOOTER);
 				}
 				else if (this.inFooter && !inFooter)
 				{
@@ -794,7 +805,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 
 					// For this alignment the extent is widened by one space on each side so the
 					// text does not fall outside the column.
-					if ((eleOn is ElementText) && ((AlignProperty)para.getProps().getCalculatedAlignment()).equals(HorzAlignProperty.RIGHT_CENTER))
+					if ((eleOn is ElementText) && ((AlignProperty)para.getProps().getCalculatedAlignment()).equals(HorzAlignProperty.CENTER_HORZ_ALIG))
 					{
 						ElementText eleText = (ElementText)eleOn;
 						x1 -= eleText.getSpaceWidth();
@@ -802,7 +813,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 					}
 
 					//If clipped by an angle, we don't know the bottom line, so force it to use the full height.
-					if ((float)rotation != 0 && null != para.getProps().getAlignment() && ((AlignProperty)para.getProps().getAlignment()).equals(HorzAlignProperty.VERT_TOP))
+					if ((float)rotation != 0 && null != para.getProps().getAlignment() && ((AlignProperty)para.getProps().getAlignment()).equals(HorzAlignProperty.RIGHT_HORZ_ALIG))
 					{
 						y1 = java.lang.Math.min(y1, text.getYPos()); //if raised or lowered - ignore
 					}
@@ -1028,7 +1039,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 							imageStructElem.setAttribute(PdfName.ahic, new PdfNumber(image.getHeight()));
 							imageStructElem.setAttribute(PdfName.ahze, new PdfNumber(image.getWidth()));
 							imageStructElem.setAttribute(PdfName.ahng, PdfName.ahkn);
-							imageStructElem.setAttribute(ObterenPdfName.bbxc, ObterenPdfName.bbxd);
+							imageStructElem.setAttribute(ObterenPdfName.PLACEMENT, ObterenPdfName.BLOCK);
 							getPdfDocument().savePdfStructElement(id, imageStructElem);
 						}
 					}
@@ -1046,7 +1057,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 					// already open. Nesting artifact sequences is avoided elsewhere too.
 					if (!this.inHeader && !this.inFooter) // begin artifact
 					{
-						beginHeaderFooterContent(inHeader ? ObterenPdfName.bbxe : ObterenPdfName.bbxf);
+						beginHeaderFooterContent(inHeader ? ObterenPdfName.HEADER : ObterenPdfName.FOOTER);
 					}
 					itextDocument.writePict(elem, crop, defaultDPI, linkOn, level);
 					if (!this.inHeader && !this.inFooter) // end artifact
@@ -1078,7 +1089,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 			bool doWrapArtifact = (inHeader || inFooter) && !this.inHeader && !this.inFooter;
 			if (doWrapArtifact)
 			{
-				beginHeaderFooterContent(inHeader ? ObterenPdfName.bbxe : ObterenPdfName.bbxf);
+				beginHeaderFooterContent(inHeader ? ObterenPdfName.HEADER : ObterenPdfName.FOOTER);
 			}
 			itextDocument.writeShape(shape, theme);
 			if (doWrapArtifact)

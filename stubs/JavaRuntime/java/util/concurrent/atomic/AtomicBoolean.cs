@@ -14,6 +14,16 @@ namespace java.util.concurrent.atomic
 			value = initialValue ? 1 : 0;
 		}
 
+		public bool get()
+		{
+			return Volatile.Read(ref value) != 0;
+		}
+
+		public void set(bool newValue)
+		{
+			Volatile.Write(ref value, newValue ? 1 : 0);
+		}
+
 		public bool getAndSet(bool newValue)
 		{
 			return Interlocked.Exchange(ref value, newValue ? 1 : 0) != 0;

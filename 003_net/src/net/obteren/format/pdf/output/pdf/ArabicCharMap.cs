@@ -22,7 +22,7 @@ namespace net.obteren.format.pdf.output.pdf;
 /// Maps Arabic base letters to their joined presentation forms, chosen by where the letter sits
 /// between its neighbours.
 /// </summary>
-public class ArabicCharMap : Object
+public class ArabicCharMap : java.lang.Object
 {
 	/// <summary>
 	/// Keyed by the base letter's code; a letter with no entry here makes the lookups in

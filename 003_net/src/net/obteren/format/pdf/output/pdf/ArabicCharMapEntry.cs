@@ -21,7 +21,7 @@ namespace net.obteren.format.pdf.output.pdf;
 /// The four presentation-form codes of one Arabic letter; -1 in a field means that form does not
 /// exist.
 /// </summary>
-public class ArabicCharMapEntry : Object
+public class ArabicCharMapEntry : java.lang.Object
 {
 	public int isolated;
 
