@@ -22,6 +22,11 @@ namespace net.obteren.document.element
 			return breakType;
 		}
 
+		/// <summary>
+		/// The break kind of a page break (6 is a column break).
+		/// </summary>
+		public const int PAGE_BREAK = 1;
+
 		[LineNumberTable(new byte[] 
 		{
 			25, 105, 108, 108, 108

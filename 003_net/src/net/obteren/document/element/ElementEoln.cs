@@ -21,6 +21,11 @@ namespace net.obteren.document.element
 			return breakType;
 		}
 
+		/// <summary>
+		/// The break kind of a line break the template holds (a text-wrapping break).
+		/// </summary>
+		public const int BREAK_LINE = 1;
+
 		[LineNumberTable(new byte[]
 		{
 			32,

@@ -247,6 +247,11 @@ namespace net.obteren.document.element
 			return linkType;
 		}
 
+		/// <summary>
+		/// The link kind of a link to a bookmark in the document (0 is an external link).
+		/// </summary>
+		public const int LINK_INTERNAL = 1;
+
 		public virtual string get_rId()
 		{
 			return rId;

@@ -11,6 +11,10 @@ using net.obteren.document.element.word;
 using net.obteren.xmlreport;
 using Mark = net.obteren.document.element.ElementMark;
 using OutputStream = java.io.OutputStream;
+using HtmlImage = net.obteren.format.htm.HtmlImage;
+using WrapProperty = net.obteren.document.element.drawing.WrapProperty;
+using HorzPositionRelativeProperty = net.obteren.document.element.drawing.HorzPositionRelativeProperty;
+using VertPositionRelativeProperty = net.obteren.document.element.drawing.VertPositionRelativeProperty;
 using OutputStreamWriter = java.io.OutputStreamWriter;
 using Writer = java.io.Writer;
 
@@ -31,8 +35,10 @@ namespace net.obteren.format.rtf
 		private ArrayList state;
 		internal static string[] hdrNames = new[] { "header", "headerf", "headerr", "headerl", "footer", "footerf", "footerr", "footerl" };
 		private static char[] sdata = new[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', 'a', 'b', 'c', 'd', 'e', 'f' };
-		private static int[] formats = new[] { FullImage.PNG, FullImage.EMF, FullImage.JPEG, FullImage.WMF };
+		private static int[] formats = new[] { HtmlImage.BITMAP_PNG, HtmlImage.BITMAP_EMF, HtmlImage.BITMAP_JPG, HtmlImage.BITMAP_WMF };
 		private bool inSection = false;
+		// The section being written (its headers and footers are built in it).
+		private ElementSection sectOn;
 		private int headerDepth = 0;
 		private int defaultDPI;
 
@@ -62,7 +68,7 @@ namespace net.obteren.format.rtf
 			{
 				ParaStyle style = (ParaStyle)ii.next();
 				charColors(style.getRunProps(), colorTable);
-				if (style.getStyleType() == ParaStyle.STYLE_TABLE)
+				if (style.getStyleType() == ParaStyle.TABLE)
 					cellColors(((TableStyle)style).getCellProps(), colorTable);
 			}
 
@@ -213,13 +219,13 @@ namespace net.obteren.format.rtf
 					bool build = true;
 					switch (style.getStyleType())
 					{
-						case ParaStyle.STYLE_PARA:
+						case ParaStyle.PARAGRAPH:
 							outStream.write("{" + (style.getNum() == 0 ? "" : "\\s" + style.getNum()));
 							break;
-						case ParaStyle.STYLE_CHAR:
+						case ParaStyle.CHARACTER:
 							outStream.write("{\\*\\cs" + style.getNum());
 							break;
-						case ParaStyle.STYLE_TABLE:
+						case ParaStyle.TABLE:
 							// Table styles put their row properties in the style entry, so
 							// doTableProps writes straight into the stylesheet group.
 							outStream.write("{\\*\\ts" + style.getNum() + "\\tsrowd");
@@ -258,16 +264,16 @@ namespace net.obteren.format.rtf
 				{
 					ParaList list = (ParaList)ii.next();
 					outStream.write("{\\list\\listtemplateid" + list.getTemplateId());
-					if (list.getListType() == ParaList.TYPEHYBRID)
+					if (list.getListType() == ParaList.HYBRID_MULTI_LEVEL)
 						outStream.write("\\listhybrid");
-					else if (list.getListType() == ParaList.TYPESIMPLE)
+					else if (list.getListType() == ParaList.SINGLE_LEVEL)
 						outStream.write("\\listsimple");
 					outStream.write("\r\n");
 					for (java.util.Iterator ii2 = list.sublistValues().iterator(); ii2.hasNext();)
 					{
 						ParaSubList subList = (ParaSubList)ii2.next();
 						outStream.write("{\\listlevel\\levelnfcn" + subList.getNumFmt().getRtfNumType() + "\\leveljcn" + (subList.getJustify().getValue() == 'c' ? 1 : subList.getJustify().getValue() == 'r' ? 2 : 0) + "\\levelfollow" + subList.getSuffix().getValue() + "\\levelstartat" + subList.getStartAt().getValue() + "{\\leveltext");
-						if (list.getListType() == ParaList.TYPEHYBRID && subList.getTemplateId() != -1)
+						if (list.getListType() == ParaList.HYBRID_MULTI_LEVEL && subList.getTemplateId() != -1)
 							outStream.write("\\leveltemplateid" + subList.getTemplateId());
 						outStream.write(getRtfBullet(subList) + ";}{\\levelnumbers" + getRtfNumbers(subList.getNumbers()) + ";}");
 						if (subList.getStyleOrDefault() != null)
@@ -672,51 +678,51 @@ namespace net.obteren.format.rtf
 			{
 				switch (props.getCalculatedBackground().getBackPattern().intValue())
 				{
-					case Background.PATTERN_HORIZONTAL:
+					case Background.HORZ:
 						outStream.write(@"\bghoriz");
 						break;
 
-					case Background.PATTERN_VERTICAL:
+					case Background.VERT:
 						outStream.write(@"\bgvert");
 						break;
 
-					case Background.PATTERN_FORWARD_DIAGONAL:
+					case Background.FWD_DIAG:
 						outStream.write(@"\bgfdiag");
 						break;
 
-					case Background.PATTERN_BACKWARD_DIAGONAL:
+					case Background.BACK_DIAG:
 						outStream.write(@"\bgbdiag");
 						break;
 
-					case Background.PATTERN_CROSS:
+					case Background.CROSS:
 						outStream.write(@"\bgcross");
 						break;
 
-					case Background.PATTERN_DIAGONAL_CROSS:
+					case Background.DIAG_CROSS:
 						outStream.write(@"\bgdcross");
 						break;
 
-					case Background.PATTERN_DARK_HORIZONTAL:
+					case Background.DK_HORZ:
 						outStream.write(@"\bgdkhoriz");
 						break;
 
-					case Background.PATTERN_DARK_VERTICAL:
+					case Background.DK_VERT:
 						outStream.write(@"\bgdkvert");
 						break;
 
-					case Background.PATTERN_DARK_FORWARD_DIAGONAL:
+					case Background.DK_FWD_DIAG:
 						outStream.write(@"\bgdkfdiag");
 						break;
 
-					case Background.PATTERN_DARK_BACKWARD_DIAGONAL:
+					case Background.DK_BACK_DIAG:
 						outStream.write(@"\bgdkbdiag");
 						break;
 
-					case Background.PATTERN_DARK_CROSS:
+					case Background.DK_CROSS:
 						outStream.write(@"\bgdkcross");
 						break;
 
-					case Background.PATTERN_DARK_DIAGONAL_CROSS:
+					case Background.DK_DIAG_CROSS:
 						outStream.write(@"\bgdkdcross");
 						break;
 				}
@@ -874,21 +880,21 @@ namespace net.obteren.format.rtf
 			{
 				switch (compare.getCalculatedStrikeThrough())
 				{
-					case ElementChar.STRIKETHROUGH_SINGLE:
+					case ElementChar.STRIKE_SINGLE:
 						buffer.Append(@"\strike0");
 						break;
 
-					case ElementChar.STRIKETHROUGH_DOUBLE:
+					case ElementChar.STRIKE_DOUBLE:
 						buffer.Append(@"\striked0");
 						break;
 				}
 				switch (run.getCalculatedStrikeThrough())
 				{
-					case ElementChar.STRIKETHROUGH_SINGLE:
+					case ElementChar.STRIKE_SINGLE:
 						buffer.Append(@"\strike");
 						break;
 
-					case ElementChar.STRIKETHROUGH_DOUBLE:
+					case ElementChar.STRIKE_DOUBLE:
 						buffer.Append(@"\striked1");
 						break;
 				}
@@ -897,23 +903,23 @@ namespace net.obteren.format.rtf
 			{
 				switch (run.getCalculatedUnderline().getType())
 				{
-					case Underline.UNDERLINE_NONE:
+					case UnderlineProperty.UNDER_NONE:
 						buffer.Append(@"\ul0");
 						break;
 
-					case Underline.UNDERLINE_SINGLE:
+					case UnderlineProperty.UNDER_SINGLE:
 						buffer.Append(@"\ul");
 						break;
 
-					case Underline.UNDERLINE_DOUBLE:
+					case UnderlineProperty.UNDER_DOUBLE:
 						buffer.Append(@"\uldb");
 						break;
 
-					case Underline.UNDERLINE_THICK:
+					case UnderlineProperty.UNDER_THICK:
 						buffer.Append(@"\ulth");
 						break;
 
-					case Underline.UNDERLINE_WORD:
+					case UnderlineProperty.UNDER_WORDS:
 						buffer.Append(@"\ulw");
 						break;
 				}
@@ -1093,15 +1099,15 @@ namespace net.obteren.format.rtf
 			{
 				switch (run.getStrikeThrough().intValue())
 				{
-					case ElementChar.STRIKETHROUGH_NONE:
+					case ElementChar.STRIKE_NONE:
 						buffer.Append(@"\strike0\striked0");
 						break;
 
-					case ElementChar.STRIKETHROUGH_SINGLE:
+					case ElementChar.STRIKE_SINGLE:
 						buffer.Append(@"\strike");
 						break;
 
-					case ElementChar.STRIKETHROUGH_DOUBLE:
+					case ElementChar.STRIKE_DOUBLE:
 						buffer.Append(@"\striked1");
 						break;
 				}
@@ -1110,23 +1116,23 @@ namespace net.obteren.format.rtf
 			{
 				switch (run.getUnderline().getType())
 				{
-					case Underline.UNDERLINE_NONE:
+					case UnderlineProperty.UNDER_NONE:
 						buffer.Append(@"\ul0");
 						break;
 
-					case Underline.UNDERLINE_SINGLE:
+					case UnderlineProperty.UNDER_SINGLE:
 						buffer.Append(@"\ul");
 						break;
 
-					case Underline.UNDERLINE_DOUBLE:
+					case UnderlineProperty.UNDER_DOUBLE:
 						buffer.Append(@"\uldb");
 						break;
 
-					case Underline.UNDERLINE_THICK:
+					case UnderlineProperty.UNDER_THICK:
 						buffer.Append(@"\ulth");
 						break;
 
-					case Underline.UNDERLINE_WORD:
+					case UnderlineProperty.UNDER_WORDS:
 						buffer.Append(@"\ulw");
 						break;
 				}
@@ -1260,45 +1266,45 @@ namespace net.obteren.format.rtf
 				return;
 			switch (border.getType())
 			{
-				case Border.BORDER_NONE:
-				case Border.BORDER_NIL:
+				case Border.NONE:
+				case Border.NIL:
 					// None and nil borders write \brdrnone and return without width or colour.
 					buffer.Append(@"\" + name + @"\brdrnone");
 					return;
 
-				case Border.BORDER_SINGLE:
+				case Border.type_single:
 					buffer.Append(@"\" + name + @"\brdrs");
 					break;
 
-				case Border.BORDER_THICK:
+				case Border.type_thick:
 					buffer.Append(@"\" + name + @"\brdrth");
 					break;
 
-				case Border.BORDER_DOUBLE:
+				case Border.type_double:
 					buffer.Append(@"\" + name + @"\brdrdb");
 					break;
 
-				case Border.BORDER_INSET:
+				case Border.type_inset:
 					buffer.Append(@"\" + name + @"\brdrinset");
 					break;
 
-				case Border.BORDER_OUTSET:
+				case Border.type_outset:
 					buffer.Append(@"\" + name + @"\brdroutset");
 					break;
 
-				case Border.BORDER_TRIPLE:
+				case Border.type_triple:
 					buffer.Append(@"\" + name + @"\brdrtriple");
 					break;
 
-				case Border.BORDER_DOTTED:
+				case Border.type_dotted:
 					buffer.Append(@"\" + name + @"\brdrdot");
 					break;
 
-				case Border.BORDER_DOTTED_SMALL:
+				case Border.type_dashSmallGap:
 					buffer.Append(@"\" + name + @"\brdrdashsm");
 					break;
 
-				case Border.BORDER_DASHED:
+				case Border.type_dashed:
 					buffer.Append(@"\" + name + @"\brdrdash");
 					break;
 
@@ -1694,51 +1700,51 @@ namespace net.obteren.format.rtf
 			{
 				switch (cell.getProps().getCalculatedBackground().getBackPattern().intValue())
 				{
-					case Background.PATTERN_HORIZONTAL:
+					case Background.HORZ:
 						buffer.Append(@"\clbghoriz");
 						break;
 
-					case Background.PATTERN_VERTICAL:
+					case Background.VERT:
 						buffer.Append(@"\clbgvert");
 						break;
 
-					case Background.PATTERN_FORWARD_DIAGONAL:
+					case Background.FWD_DIAG:
 						buffer.Append(@"\clbgfdiag");
 						break;
 
-					case Background.PATTERN_BACKWARD_DIAGONAL:
+					case Background.BACK_DIAG:
 						buffer.Append(@"\clbgbdiag");
 						break;
 
-					case Background.PATTERN_CROSS:
+					case Background.CROSS:
 						buffer.Append(@"\clbgcross");
 						break;
 
-					case Background.PATTERN_DIAGONAL_CROSS:
+					case Background.DIAG_CROSS:
 						buffer.Append(@"\clbgdcross");
 						break;
 
-					case Background.PATTERN_DARK_HORIZONTAL:
+					case Background.DK_HORZ:
 						buffer.Append(@"\clbgdkhoriz");
 						break;
 
-					case Background.PATTERN_DARK_VERTICAL:
+					case Background.DK_VERT:
 						buffer.Append(@"\clbgdkvert");
 						break;
 
-					case Background.PATTERN_DARK_FORWARD_DIAGONAL:
+					case Background.DK_FWD_DIAG:
 						buffer.Append(@"\clbgdkfdiag");
 						break;
 
-					case Background.PATTERN_DARK_BACKWARD_DIAGONAL:
+					case Background.DK_BACK_DIAG:
 						buffer.Append(@"\clbgdkbdiag");
 						break;
 
-					case Background.PATTERN_DARK_CROSS:
+					case Background.DK_CROSS:
 						buffer.Append(@"\clbgdkcross");
 						break;
 
-					case Background.PATTERN_DARK_DIAGONAL_CROSS:
+					case Background.DK_DIAG_CROSS:
 						buffer.Append(@"\clbgdkdcross");
 						break;
 				}
@@ -2284,10 +2290,10 @@ namespace net.obteren.format.rtf
 				return;
 			int offset = 0;
 			// skip the placeable metafile header
-			if ((image.getFormat() == FullImage.WMF) && (image.getData()[0] == (byte)0xd7) && (image.getData()[1] == (byte)0xcd) && (image.getData()[2] == (byte)0xc6) && (image.getData()[3] == (byte)0x9a))
+			if ((image.getFormat() == HtmlImage.BITMAP_WMF) && (image.getData()[0] == (byte)0xd7) && (image.getData()[1] == (byte)0xcd) && (image.getData()[2] == (byte)0xc6) && (image.getData()[3] == (byte)0x9a))
 				offset = 22;
-			bool isMetafile = (image.getFormat() == FullImage.EMF) || (image.getFormat() == FullImage.WMF);
-			if (pict.getWrap().getType() == Wrap.TYPE_INLINE)
+			bool isMetafile = (image.getFormat() == HtmlImage.BITMAP_EMF) || (image.getFormat() == HtmlImage.BITMAP_WMF);
+			if (pict.getWrap().getType() == WrapProperty.TYPE_INLINE)
 			{
 				// write it using the old non-shape tags
 				if (!isMetafile)
@@ -2297,14 +2303,14 @@ namespace net.obteren.format.rtf
 			}
 			else
 			{
-				net.obteren.env.TRAP.trap(image.getFormat() == FullImage.WMF);
+				net.obteren.env.TRAP.trap(image.getFormat() == HtmlImage.BITMAP_WMF);
 				outStream.write("\r\n{\\shp{\\*\\shpinst\\shpleft" + pict.getLeft()
 					+ "\\shptop" + pict.getTop() + "\\shpright"
 					+ (pict.getLeft() + pict.getWidth())
 					+ "\\shpbottom" + (pict.getTop() + pict.getHeight())
 					+ "\\shpfhdr0\\shpbxcolumn\\shpbxignore\\shpbypara\\shpbyignore\\shpwr" + pict.getWrap()
 					+ "\\shpwrk0\\shpfblwtxt" + ((pict.getBehindDoc().getValue()) ? "1" : "0")
-					+ "\\shpz" + doc.getHeader().getZorder(pict.getZIndex(), pict.getBehindDoc().getValue(), ElementBasePict.ZORDER_IMAGE)
+					+ "\\shpz" + doc.getHeader().getZorder(pict.getZIndex(), pict.getBehindDoc().getValue(), ProcessReportAPI.TYP_RTF)
 					+ "\r\n{\\sp{\\sn shapeType}{\\sv 75}}{\\sp{\\sn fFlipH}{\\sv 0}}{\\sp{\\sn fFlipV}{\\sv 0}}"
 					+ "{\\sp{\\sn fBehindDocument}{\\sv " + ((pict.getBehindDoc().getValue()) ? "1" : "0") + "}}\r\n"
 					+ "{\\sp{\\sn pib}{\\sv{\\pict");
@@ -2326,19 +2332,19 @@ namespace net.obteren.format.rtf
 			outStream.write(htWt.ToString());
 			switch (image.getFormat())
 			{
-				case FullImage.PNG:
+				case HtmlImage.BITMAP_PNG:
 					outStream.write(@"\pngblip");
 					break;
 
-				case FullImage.JPEG:
+				case HtmlImage.BITMAP_JPG:
 					outStream.write(@"\jpegblip");
 					break;
 
-				case FullImage.WMF:
+				case HtmlImage.BITMAP_WMF:
 					outStream.write(@"\wmetafile8\blipupi72");
 					break;
 
-				case FullImage.EMF:
+				case HtmlImage.BITMAP_EMF:
 					outStream.write(@"\emfblip");
 					break;
 			}
@@ -2346,7 +2352,7 @@ namespace net.obteren.format.rtf
 			outStream.write("\r\n");
 			writeBitmapImage(image.getData(), offset);
 
-			if (pict.getWrap().getType() != Wrap.TYPE_INLINE)
+			if (pict.getWrap().getType() != WrapProperty.TYPE_INLINE)
 			{
 				// Padding is in twips and 635 is EMUs per twip, so a 144-twip wrap distance is
 				// written as 91440.
@@ -2355,11 +2361,11 @@ namespace net.obteren.format.rtf
 					+ "}}{\\sp{\\sn dxWrapDistRight}{\\sv " + (pict.getPadding().getRight() * 635)
 					+ "}}{\\sp{\\sn dyWrapDistBottom}{\\sv " + (pict.getPadding().getBottom() * 635) + "}}");
 			}
-			if (pict.getPositionHorizontalRelative().getValue() != ElementBasePict.POS_REL_AREA)
+			if (pict.getPositionHorizontalRelative().getValue() != HorzPositionRelativeProperty.POSITION_HORZ_COLUMN)
 			{
 				outStream.write("{\\sp{\\sn posrelh}{\\sv " + (int)pict.getPositionHorizontalRelative().getValue() + "}}");
 			}
-			if (pict.getPositionVerticalRelative().getValue() != ElementBasePict.POS_REL_PARA)
+			if (pict.getPositionVerticalRelative().getValue() != VertPositionRelativeProperty.POSITION_VERT_PARAGRAPH)
 			{
 				outStream.write("{\\sp{\\sn posrelv}{\\sv " + (int)pict.getPositionVerticalRelative().getValue() + "}}");
 			}
@@ -2412,7 +2418,7 @@ namespace net.obteren.format.rtf
 				+ "\\shpbottom" + (textbox.getTop() + textbox.getHeight())
 				+ "\\shpfhdr0\\shpbxcolumn\\shpbxignore\\shpbypara\\shpbyignore\\shpwr" + textbox.getWrap()
 				+ "\\shpwrk0\\shpfblwtxt0\\shpz" + doc.getHeader().getZorder(textbox.getZIndex(), false,
-						ElementBasePict.ZORDER_IMAGE)
+						ProcessReportAPI.TYP_RTF)
 				+ "\r\n{\\sp{\\sn shapeType}{\\sv 202}}{\\sp{\\sn fFlipH}{\\sv 0}}{\\sp{\\sn fFlipV}{\\sv 0}}\r\n");
 
 			if (textbox.getInset().isLeftSet())
@@ -2440,7 +2446,7 @@ namespace net.obteren.format.rtf
 			else
 				outStream.write("{\\sp{\\sn fLine}{\\sv 0}}");
 
-			if (textbox.getWrap().getType() != Wrap.TYPE_INLINE)
+			if (textbox.getWrap().getType() != WrapProperty.TYPE_INLINE)
 			{
 				if (textbox.getPadding().getLeft() != 0)
 					outStream.write("{\\sp{\\sn dxWrapDistLeft}{\\sv " + TwipsToEmu(textbox.getPadding().getLeft()) + "}}");
@@ -2452,16 +2458,16 @@ namespace net.obteren.format.rtf
 					outStream.write("{\\sp{\\sn dyWrapDistBottom}{\\sv " + TwipsToEmu(textbox.getPadding().getBottom()) + "}}");
 			}
 
-			if (textbox.getPositionHorizontalRelative().getValue() != ElementBasePict.POS_REL_AREA)
+			if (textbox.getPositionHorizontalRelative().getValue() != HorzPositionRelativeProperty.POSITION_HORZ_COLUMN)
 			{
 				outStream.write("{\\sp{\\sn posrelh}{\\sv " + (int)textbox.getPositionHorizontalRelative().getValue() + "}}");
 			}
-			if (textbox.getPositionVerticalRelative().getValue() != ElementBasePict.POS_REL_PARA)
+			if (textbox.getPositionVerticalRelative().getValue() != VertPositionRelativeProperty.POSITION_VERT_PARAGRAPH)
 			{
 				outStream.write("{\\sp{\\sn posrelv}{\\sv " + (int)textbox.getPositionVerticalRelative().getValue() + "}}");
 			}
 
-			if (textbox.getWrap().getType() != Wrap.TYPE_NONE)
+			if (textbox.getWrap().getType() != WrapProperty.TYPE_NONE)
 			{
 				switch (textbox.getPositionHorizontal().getValue())
 				{
@@ -2644,7 +2650,7 @@ namespace net.obteren.format.rtf
 					return false;
 			}
 
-			if (!inSection && (getDocIterator().getStory() == DocIterator.STORY_FIRST_HEADER))
+			if (!inSection && (getDocIterator().getStory() == DocIterator.STORY_HEADER))
 				return false;
 
 			// After a nested table ends, a cell continuing with anything but a table or paragraph
