@@ -88,6 +88,36 @@ namespace java.awt
 		{
 		}
 
+		public virtual float getLineWidth()
+		{
+			return width;
+		}
+
+		public virtual int getEndCap()
+		{
+			return cap;
+		}
+
+		public virtual int getLineJoin()
+		{
+			return join;
+		}
+
+		public virtual float getMiterLimit()
+		{
+			return miterlimit;
+		}
+
+		public virtual float[] getDashArray()
+		{
+			return dash == null ? null : (float[])dash.Clone();
+		}
+
+		public virtual float getDashPhase()
+		{
+			return dashPhase;
+		}
+
 		// A pen in user space: the graphics' transform scales its width and dashes as Java does.
 		internal global::System.Drawing.Pen toPen(global::System.Drawing.Brush brush)
 		{

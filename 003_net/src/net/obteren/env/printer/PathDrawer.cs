@@ -23,6 +23,15 @@ namespace net.obteren.env.printer {
             previousPoint = new System.Drawing.PointF(x, y);
         }
 
+        /// <summary>
+        /// Adds a segment from the current point to (x, y) with its own pen, and makes (x, y) the current point.
+        /// </summary>
+        public virtual void lineTo(float x, float y, float width, java.awt.Color color, bool isDashed, float unitsOn, float unitsOff) {
+            previousPoint = currentPoint;
+            currentPoint = new System.Drawing.PointF(x, y);
+            lineSegments.addLast(new LineDrawer(previousPoint.X, previousPoint.Y, currentPoint.X, currentPoint.Y, width, color, isDashed, unitsOn, unitsOff));
+        }
+
         public virtual float getStartX() {
             return ((LineDrawer)lineSegments.get(0)).getX1();
         }

@@ -66,10 +66,12 @@ public class ImagePageWriter
     private void writeGraphics2DtoBitmap()
     {
         ImageOutputBuilder imageOutputBuilder = (ImageOutputBuilder)parentBuilder;
-        // EPS output has already been written into outStream while drawing, so it only needs to be
-        // collected; outStream is nulled so a stale stream is never reused for the next page.
+        // EPS output has already been written into outStream while drawing, so it only needs its
+        // trailer and to be collected; outStream is nulled so a stale stream is never reused for the
+        // next page.
         if (imageOutputBuilder.getFormat() == 12)
         {
+            ((EPSDocumentGraphics2D)this.graphics).finish();
             this.outStream.flush();
             ((ImageOutputBuilder)parentBuilder).getPages().add(outStream.toByteArray());
             this.outStream.close();

@@ -99,6 +99,13 @@ namespace net.obteren.format.postscript
 				GC.KeepAlive(this);
 			}
 
+			/// <summary>A PostScript document written to the stream, its first page width x height points.</summary>
+			public MyPSDocumentGraphics2D(PostScriptPageWriter writer, bool textAsShapes, java.io.OutputStream @out, int width, int height)
+				: base(textAsShapes, @out, width, height)
+			{
+				outerWriter = writer;
+			}
+
 			public virtual void setDimension(int width, int height)
 			{
 				this.width = width;
