@@ -203,6 +203,12 @@ namespace java.awt
 			return font;
 		}
 
+		/// <summary>The name the font was made with (a face or family name, or a logical name).</summary>
+		public virtual string getName()
+		{
+			return name;
+		}
+
 		public virtual string getFamily()
 		{
 			return familyName;

@@ -571,7 +571,7 @@ namespace org.apache.xmlgraphics.java2d.ps
 		/// font: Courier for monospaced families, Times for serif ones, Helvetica for the rest.</summary>
 		internal static string psFontName(Font font)
 		{
-			string name = (font.getFontName() + " " + font.getFamily()).ToLowerInvariant();
+			string name = (font.getName() + " " + font.getFontName()).ToLowerInvariant();
 			int style = font.getStyle();
 			bool bold = (style & Font.BOLD) != 0 || name.Contains("bold");
 			bool italic = (style & Font.ITALIC) != 0 || name.Contains("italic") || name.Contains("oblique");
