@@ -1,0 +1,23 @@
+#!/usr/bin/env bash
+# Stand-in for the printer (a device) that the engine's printer output prints on: a CUPS print queue whose backend,
+# cups-pdf (Debian printer-driver-cups-pdf), writes each print job as a PDF file (in $HOME/PDF of the user who
+# prints). The engine prints through System.Drawing.Printing, which Mono hands to CUPS, so its own code runs whole:
+# the printer lookup by name, the page settings, and the drawing of each page.
+# usage: bash stubs/Printer/start-printer.sh [queue-name]   (default ObterenPDF; needs root, as CI has)
+set -euo pipefail
+queue=${1:-ObterenPDF}
+SUDO=""
+[ "$(id -u)" = 0 ] || SUDO="sudo"
+missing=""
+for p in cups printer-driver-cups-pdf; do
+  dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"
+done
+if [ -n "$missing" ]; then
+  $SUDO apt-get update
+  DEBIAN_FRONTEND=noninteractive $SUDO apt-get install -y --no-install-recommends $missing
+fi
+lpstat -r >/dev/null 2>&1 || $SUDO cupsd
+for i in $(seq 30); do lpstat -r >/dev/null 2>&1 && break; sleep 1; done
+lpstat -p "$queue" >/dev/null 2>&1 ||
+  $SUDO lpadmin -p "$queue" -v cups-pdf:/ -E -P /usr/share/ppd/cups-pdf/CUPS-PDF_noopt.ppd 2>/dev/null
+lpstat -p "$queue"
