@@ -10,7 +10,6 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
     using System.Xml;
     using global::net.obteren.datasource;
     using global::net.obteren.datasource.abstract_datasource;
-    using global::net.obteren.datasource.commons.collections;
     using global::net.obteren.env;
     using global::net.obteren.tags;
     using global::net.obteren.utils;
@@ -985,7 +984,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
         /// <returns>An iterator instance.</returns>
         public java.util.Iterator getRowIterator()
         {
-            return new EnumeratorJavaIterator(this.records.GetEnumerator());
+            return new global::net.obteren.morph.JavaIterator(this.records.GetEnumerator());
         }
 
         /// <summary>

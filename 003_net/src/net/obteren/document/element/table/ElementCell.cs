@@ -21,6 +21,11 @@ namespace net.obteren.document.element.table
 	[System.Serializable]
 	public partial class ElementCell : Element, IElementPageBreak, ICachePropParent
 	{
+		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+		public static void bbam()
+		{
+		}
+
 		internal global::net.obteren.document.ListBody body;
 		internal byte cellType;
 		internal int columnIndex;
@@ -40,6 +45,29 @@ namespace net.obteren.document.element.table
 		internal global::net.obteren.env.xml.TinyElement txBody;
 		internal object value;
 		internal int yMaxLineOn;
+		// The first cell of the vertical merge this cell continues (null when it continues none).
+		internal ElementCell firstVertMerge;
+		internal bool lastVertMergedOnPage;
+		internal bool vertMergeContinuesOnNextPage;
+		// This cell's piece on the page before and after when the cell is split across pages, and
+		// the same for the vertical merge it belongs to.
+		internal ElementCell previousPage;
+		internal ElementCell nextPage;
+		internal ElementCell vertMergePrevPage;
+		internal ElementCell vertMergeNextPage;
+		internal bool containsTags;
+		internal bool cacheValuesSaved;
+		internal bool forceDelete;
+		// The conditional-formatting rules (ConditionalFormattingRule) this cell is in.
+		internal List cfRules;
+		internal bool isConditionalFormatApplied;
+		// Data a caller attaches to the cell.
+		internal object data;
+
+		// The shared formatters for numeric and date values, and the class logger.
+		private static NumberFormat fmtNumber;
+		private static DateFormat fmtDate;
+		private static Logger log;
 
 		public virtual int getColumnIndex()
 		{
@@ -176,6 +204,27 @@ namespace net.obteren.document.element.table
 			return buf.toString();
 		}
 
+		// The cell settings a parser sets on the cell; they are kept in the cell's props.
+		public virtual void setPadding(Integer left, Integer top, Integer right, Integer bottom)
+		{
+			props.setPadding(left, top, right, bottom);
+		}
+
+		public virtual void setBackground(Background background)
+		{
+			props.setBackground(background);
+		}
+
+		public virtual void setTextDirection(TextDirection textDirection)
+		{
+			props.setTextDirection(textDirection);
+		}
+
+		public virtual void setConditionalStyleProps(ConditionalStyleProps conditionalStyleProps)
+		{
+			props.setConditionalStyleProps(conditionalStyleProps);
+		}
+
 		public virtual ElementCell getVertMergeParent()
 		{
 			return firstVertMerge;
@@ -288,6 +337,13 @@ namespace net.obteren.document.element.table
 		}
 
 		protected ElementCell(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+		{
+		}
+
+		/// <summary>
+		/// A copy that registers with src's conditional-formatting rules.
+		/// </summary>
+		public ElementCell(ElementCell src, bool copyBody, bool copyProps) : this(src, copyBody, copyProps, true)
 		{
 		}
 
