@@ -16,7 +16,7 @@ namespace net.obteren.api.csharp
 
         public JsonDataSourceImpl(string jsonConnectionString, MODE mode)
         {
-            datasource = new JsonDataSourceDotNet(jsonConnectionString, mode);
+            datasource = new JsonDataSourceDotNet(jsonConnectionString, (int) mode);
         }
 
         public JsonDataSourceImpl(Stream fileStream)

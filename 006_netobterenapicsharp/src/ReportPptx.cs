@@ -6,7 +6,7 @@ namespace net.obteren.api.csharp
     /// <summary>
     /// Slides report; a null report stream goes to the default output made by ctorOutput.
     /// </summary>
-    public class ReportPptx : Report
+    public class ReportPptx : ReportOpenXml
     {
         private ProcessPptx proc => (ProcessPptx)engineProcess;
 

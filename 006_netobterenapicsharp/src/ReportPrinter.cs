@@ -101,10 +101,8 @@ namespace net.obteren.api.csharp
 
         public bool UseLegacyPrinterMode
         {
-            // True only when the stored value equals "legacy"; a missing property makes Equals
-            // fail.
-            get => proc.getProperties().get("printer.mode").Equals("legacy");
-            set => proc.getProperties().set("printer.mode", value);
+            get => proc.isUseLegacyPrinterMode();
+            set => proc.setUseLegacyPrinterMode(value);
         }
         #endregion
 

@@ -6,7 +6,7 @@ namespace net.obteren.api.csharp
     /// <summary>
     /// Spreadsheet report; a null report stream goes to the default output made by ctorOutput.
     /// </summary>
-    public class ReportXlsx : Report
+    public class ReportXlsx : ReportOpenXml
     {
         private ProcessXlsx proc => (ProcessXlsx)engineProcess;
 

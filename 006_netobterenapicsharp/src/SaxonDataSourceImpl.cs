@@ -4,7 +4,6 @@ using System.Xml;
 using System.Xml.XPath;
 using Ixberia;
 using net.obteren.datasource;
-using net.obteren.xml;
 using OblaLor.net.obteren.datasource.xml.saxon;
 
 namespace net.obteren.api.csharp

@@ -19,6 +19,8 @@ namespace OfficeOutputBuilder
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(WindwardOutputBuilder));
 
+        private int pageCount;
+
         public bool canBuild(ProcessReport report)
         {
             if (!report.isTemplateTypeOpenXml() || !(report is ProcessPdf))
@@ -69,7 +71,7 @@ namespace OfficeOutputBuilder
                     PowerPointOutputBuilder.Convert(application as Microsoft.Office.Interop.PowerPoint.Application, (ProcessPdf)report,
                                             fileTemp, fileFinal);
                 else
-                    throw new WindwardException("Cannot create PDF using template type " + report.getTemplateTypeString());
+                    throw new ObterenException("Cannot create PDF using template type " + report.getTemplateTypeString());
 
                 if (!((ProcessPdf)report).isPdfA())
                 {
@@ -93,6 +95,10 @@ namespace OfficeOutputBuilder
                     File.Delete(fileFinal);
                     fileFinal = fileFinal2;
                 }
+
+                PdfReader pages = new PdfReader(fileFinal);
+                pageCount = pages.getNumberOfPages();
+                pages.close();
 
                 // write out the final file
                 using (FileStream inStream = File.OpenRead(fileFinal))
@@ -118,11 +124,11 @@ namespace OfficeOutputBuilder
         }
 
         /// <summary>
-        /// This is not used anymore, but is the default for IOutputBuilderEngine but needs stubbing.
+        /// Number of pages of the PDF the last buildReport wrote (the engine takes it as the report's).
         /// </summary>
         public int getPageCount()
         {
-            return 1;
+            return pageCount;
         }
 
     }

@@ -679,7 +679,8 @@ namespace net.obteren.xmlreport
 			{
 				"text",
 				"field",
-				"field-plus"
+				"field-plus",
+				"content"
 			}));
 			ReportProperties.defaults.put("keep.blank.sheets", PropertiesBase.beil);
 			ReportProperties.defaults.put("use.embedded-fonts", PropertiesBase.beil);

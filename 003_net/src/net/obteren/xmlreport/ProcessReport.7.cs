@@ -385,6 +385,12 @@ namespace net.obteren.xmlreport
 			importInfo.addAll(info);
 		}
 
+		/// <summary>The imports recorded so far (ImportInfo), null when none are tracked.</summary>
+		public virtual List getImportInfo()
+		{
+			return importInfo;
+		}
+
 		public static int checkTimeoutThrottled(ProcessReportAPI report, int countdown, int iterations)
 		{
 			// The check runs once every 'iterations' calls; the caller keeps the countdown.
@@ -636,10 +642,10 @@ namespace net.obteren.xmlreport
 		/// </summary>
 		/// <param name="cleanedType">TEMPLATE_TYPE_DOCX/DOCM, XLSX/XLSM or PPTX/PPTM</param>
 		/// <param name="removeUnused">remove the formats the template does not use</param>
-		/// <param name="tagStyle">TAG_STYLE_TEXT, TAG_STYLE_FIELD or TAG_STYLE_FIELD_2007</param>
+		/// <param name="tagStyle">TAG_STYLE_TEXT, TAG_STYLE_FIELD, TAG_STYLE_FIELD_2007 or 3 (content controls)</param>
 		/// <param name="datasources">the data sources whose selects are cleaned (may be null)</param>
 		/// <param name="paramMode">how SQL selects take parameters (0 substitution, 1 parameters, 2 always parameters)</param>
-		/// <param name="templateVersion">the template version written (report.template.version)</param>
+		/// <param name="templateVersion">the version the template was made with (report.template.version), -1 if not known</param>
 		/// <param name="fixEvals">clean every expression of a tag, not only its select</param>
 		/// <returns>the errors found (CleanTemplateError)</returns>
 		[Signature("(Ljava/io/InputStream;Ljava/io/OutputStream;IZI[Lnet/obteren/xmlreport/ProcessReport$CleanDatasource;IIZ)Ljava/util/List<Lnet/obteren/xmlreport/errorhandling/CleanTemplateError;>;")]
@@ -668,7 +674,9 @@ namespace net.obteren.xmlreport
 			proc.setDontCountMe(true);
 			proc.getProperties().set("report.remove-unused-formats", removeUnused);
 			proc.getProperties().setApiInt("write.tags", tagStyle);
-			proc.getProperties().set("report.template.version", templateVersion);
+			// A version below 1 is not known: the template is read as one of this version.
+			if (templateVersion > 0)
+				proc.getProperties().set("report.template.version", templateVersion);
 			proc.processSetup();
 			if (datasources != null && datasources.Length > 0)
 				proc.cleanSelects(datasources, paramMode, fixEvals);
