@@ -1,6 +1,8 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using iTextSharp.text.pdf;
 using net.obteren.api.csharp;
 using net.obteren.util;
@@ -128,16 +130,21 @@ namespace Tests.Api
             Assert.StartsWith("%!PS", ps);
         }
 
-        /// <summary>Prints on the printer "stand-in", which the machine must have (a CUPS queue under Mono).</summary>
+        /// <summary>
+        /// Prints on the printer stand-in ObterenPDF (stubs/Printer/start-printer.sh: a CUPS queue whose cups-pdf backend
+        /// writes each job as a PDF in $HOME/PDF).
+        /// </summary>
         [Fact]
         public void Printer()
         {
-            var report = new ReportPrinter(new MemoryStream(Letter), "stand-in") { JobName = "letter", Copies = 1, UseLegacyPrinterMode = true };
+            var printed = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            int before = Directory.Exists(printed) ? Directory.GetFiles(printed, "*.pdf").Length : 0;
+            var report = new ReportPrinter(new MemoryStream(Letter), "ObterenPDF") { JobName = "letter", Copies = 1, UseLegacyPrinterMode = true };
             Assert.Equal("legacy", report.Properties.GetString("printer.mode"));
-            Assert.True(report.UseLegacyPrinterMode);
             BehindLicence.Run(report, Letter, new MemoryStream());
-            report.UseLegacyPrinterMode = false;
-            Assert.Equal("default", report.Properties.GetString("printer.mode"));
+            for (int i = 0; i < 50 && (!Directory.Exists(printed) || Directory.GetFiles(printed, "*.pdf").Length == before); i++)
+                Thread.Sleep(200);
+            Assert.Equal(before + 1, Directory.GetFiles(printed, "*.pdf").Length);
         }
     }
 }
