@@ -16,8 +16,8 @@ using Microsoft.Data.OData.Query;
 using net.obteren.env;
 using net.obteren.util;
 using net.obteren.util.datetime;
-using OblaLor.net.obteren.AccessProviders.BaseFullAccessProvider;
-using OblaLor.net.obteren.AccessProviders.protocols.HttpAccessProvider;
+using static OblaLor.net.obteren.AccessProviders.BaseFullAccessProvider;
+using static OblaLor.net.obteren.AccessProviders.protocols.HttpAccessProvider;
 
 namespace LorriNex.net.obteren.odata.version123
 {
@@ -364,7 +364,7 @@ namespace LorriNex.net.obteren.odata.version123
             return new HTTPClientResponseMessageV123((HttpWebResponse)resp.Response);
         }
 
-        public override ReadListResult ReadList(ConnectionFull connection, string uri, object model, object oDataVersion)
+        public override ODataUtilitiesBase.ReadListResult ReadList(ConnectionFull connection, string uri, object model, object oDataVersion)
         {
             EntryList root = ReadEntryList(connection, uri, model, oDataVersion);
             return new ReadListResult(connection, (IEdmModel)model, (ODataVersion)oDataVersion, root, this);

@@ -16,9 +16,21 @@ namespace net.obteren.document.element
 	[Serializable]
 	public partial class ElementObject : ElementPict
 	{
+		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+		public static void bawe()
+		{
+		}
+
 		internal int embedIndex;
 		internal int templateType;
 		internal string xmlObject;
+		// The object's type (link or embed), its OLE program id, its shape and object ids and
+		// the relationship id of its OLE part.
+		internal string typeObject;
+		internal string progID;
+		internal string shapeId;
+		internal string objectID;
+		internal string oleId;
 
 		[SpecialName]
 		public static void awyi()

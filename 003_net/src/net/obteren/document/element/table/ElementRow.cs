@@ -18,6 +18,23 @@ namespace net.obteren.document.element.table {
         internal global::net.obteren.document.element.table.ElementRowProps props;
         internal global::net.obteren.document.RectangleInt rect;
         internal int rowIndex;
+        // The cells, and the cell index to true column cache built by getColumn (null when stale).
+        internal CellList cellTable;
+        internal int[] cacheColumnToCellIndex;
+        // The widest top/bottom border of the row's cells; -1 until calculated.
+        internal int maxTopBorderWidth;
+        internal int maxBottomBorderWidth;
+        // The rows of the source the cells came from (spreadsheet templates).
+        internal int minSourceY;
+        internal int maxSourceY;
+        internal bool foreachRow;
+        internal bool forceJaggedRowBehavior;
+        internal bool forceDelete;
+        internal bool cacheValuesSaved;
+        internal bool removePending;
+        // This row's piece on the page before and after when the row is split across pages.
+        internal ElementRow previousPage;
+        internal ElementRow nextPage;
 
         //=================================================================
         // Public Methods
@@ -101,6 +118,23 @@ namespace net.obteren.document.element.table {
         public virtual ElementRowProps getProps() {
             return props;
         }
+
+        // The row settings a parser sets on the row; they are kept in the row's props.
+        public virtual void setKeepTogether(java.lang.Boolean keepTogether) {
+            props.setKeepTogether(keepTogether);
+        }
+
+        public virtual void setConditionalStyleProps(ConditionalStyleProps conditionalStyleProps) {
+            props.setConditionalStyleProps(conditionalStyleProps);
+        }
+
+        public virtual void setCellsBefore(int cellsBefore) {
+            props.setCellsBefore(cellsBefore);
+        }
+
+        public virtual void setCellsAfter(int cellsAfter) {
+            props.setCellsAfter(cellsAfter);
+        }
         
         /// <summary>
         /// Get index in table.
@@ -181,7 +215,6 @@ namespace net.obteren.document.element.table {
             // cached.
             return maxBottomBorderWidth = bordWidth;
         }
-
 
         /// <summary>
         /// Reset the layout (clears calc values and resets).
@@ -371,7 +404,6 @@ namespace net.obteren.document.element.table {
                     break;
             }
         }
-
 
         /// <summary>
         /// Calculate the absolute rectangle of this row. This is called for ALL rows
@@ -732,7 +764,6 @@ namespace net.obteren.document.element.table {
         	return duplicate(i1, i2);
         }
 
-
         /// <summary>
         /// create a new row.
         /// </summary>
@@ -770,7 +801,6 @@ namespace net.obteren.document.element.table {
         public override int getType() {
             return 16;
         }
-
 
         /// <summary>
         /// Store previous page pointer.
@@ -1503,7 +1533,6 @@ namespace net.obteren.document.element.table {
             this.foreachRow = isForeach != 0;
         }
 
-
         /// <summary>
         /// isForceJaggedRowBehavior - is this a force jagged row behavior?.
         /// </summary>
@@ -1523,7 +1552,6 @@ namespace net.obteren.document.element.table {
                 getTable().addJaggedRow(this);
         }
 
-
         /// <summary>
         /// isForceDelete - is this a row that we force to be deleted (even if it has stuff)?.
         /// </summary>
@@ -1537,7 +1565,6 @@ namespace net.obteren.document.element.table {
 
             forceDelete = isForce != 0;
         }
-
 
         /// <summary>
         /// hasCells - is this a row with cells (and not a global pagebreak row)? .
@@ -1642,6 +1669,8 @@ namespace net.obteren.document.element.table {
         /// </summary>
         [Serializable]
         public partial class CellList : java.util.ArrayList {
+            // The row the cells belong to.
+            private ElementRow parent;
             
             /// <summary>
             /// Insert the specified element at the specified position in this list.
@@ -1710,7 +1739,6 @@ namespace net.obteren.document.element.table {
                 }
                 return didAdd;
             }
-
 
             /// <summary>
             /// The untyped overloads send cells to the typed ones, so the parent is set for them
