@@ -34,7 +34,7 @@ namespace net.obteren.format.xlsx
             this.hasNativeCondForm = false;
             this.modeAlternateContent = 0;
             this.spaceWidth = 49.72f;
-            this.formatter = net.obteren.xmlreport.TextFormatter.DEFAULT;
+            this.formatter = new net.obteren.xmlreport.TextFormatter(0, null);
             this.trimAgressively = false;
             this.firstTime = true;
             // The content type map is filled first, before any element handler map is built.

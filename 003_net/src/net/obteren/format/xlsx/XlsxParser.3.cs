@@ -132,7 +132,7 @@ namespace net.obteren.format.xlsx
             cell.setCellType((byte)type);
 
             // Columns with no definition get the default width and not the grid width.
-            int width = (cd == null ? Column.DEFAULT_WIDTH : sheetOn.getTableGrid().getWidthTwips(col));
+            int width = (cd == null ? Column.DEFAULT_WIDTH_TWIPS : getColWidthTwips(col));
             cell.getProps().setWidth(java.lang.Character.valueOf('d'), java.lang.Integer.valueOf(width));
 
             posOn().rowOn.addCell(cell);
@@ -292,7 +292,7 @@ namespace net.obteren.format.xlsx
                 parser.drawingOn.pict = (parser.pictOn = parser.oleObject = new ElementObject(parser.version));
                 parser.blockOn = parser.drawingOn.pict;
                 parser.blockOn.setZIndex(1);
-                parser.blockOn.msoWrap = new WrapProperty(WrapProperty.FRONT);
+                parser.blockOn.msoWrap = new WrapProperty(WrapProperty.TYPE_NONE);
             }
             catch (java.io.IOException e)
             {
@@ -347,9 +347,9 @@ namespace net.obteren.format.xlsx
                     buildColsTo(i + 1);
                     int w;
                     if (i < sheetOn.getMaxDefinedColumn())
-                        w = sheetOn.getColWidth(i);
+                        w = getColWidthTwips(i);
                     else
-                        w = Column.DEFAULT_WIDTH;
+                        w = Column.DEFAULT_WIDTH_TWIPS;
 
                     if (width < w)
                         break;
@@ -387,9 +387,9 @@ namespace net.obteren.format.xlsx
                     for (int i = e.cellFrom.getX(); i < e.cellTo.getX(); i++)
                     {
                         if (i < sheetOn.getMaxDefinedColumn())
-                            width += sheetOn.getColWidth(i);
+                            width += getColWidthTwips(i);
                         else
-                            width += Column.DEFAULT_WIDTH;
+                            width += Column.DEFAULT_WIDTH_TWIPS;
                     }
 
                     // Excel column width differs from actual width a smidgen. This is what they told me, and it seems to be

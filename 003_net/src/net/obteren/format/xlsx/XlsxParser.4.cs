@@ -56,9 +56,9 @@ namespace net.obteren.format.xlsx {
 					else {
 						// This adds default widths for columns that row 0 uses but no column
 						// definition covers. For example, if the max defined column is 2 and row 0
-						// has 5 cells, columns 3 and 4 get Column.DEF_WIDTH.
+						// has 5 cells, columns 3 and 4 get Column.DEFAULT_WIDTH.
 						for (int col = sheetOn.getMaxDefinedColumn() + 1; col < table.getRow(0).getNumCells(); col++)
-							sheetOn.setColWidth(col, 0, Column.DEF_WIDTH);
+							sheetOn.setColWidth(col, 0, Column.DEFAULT_WIDTH);
 						sheetOn = null;
 					}
 				}
@@ -204,7 +204,7 @@ namespace net.obteren.format.xlsx {
 						
 						for (int num = 0; num < wb.getNumFonts(); num++) {
 							XlsFont fontOn = wb.getFont(num);
-							ColorProperty color = getIndexedColor(wb, fontOn.colorTheme);
+							ColorProperty color = getIndexedColor(wb, fontOn.color);
 							if (color != null)
 								wb.setFont(num, fontOn.dupWithOverrides(null, null, color, null, null, null, null, null));
 						}

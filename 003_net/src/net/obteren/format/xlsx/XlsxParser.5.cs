@@ -37,9 +37,9 @@ namespace net.obteren.format.xlsx
                 if (parser.dxfTableStyleOn != null) {
                     parser.dxfTableStyleOn.getCellProps().setBackground(background);
                 } else
-                    parser.getCurrentXlsThemeData().setLastFill(background);
+                    parser.fillOn = background;
 
-                parser.pushControl(bdht.endGradientFillControl);
+                XlsxParser.bcwv(parser, parser.excel_gradientFillMap);
             }
 
             /**
@@ -53,7 +53,7 @@ namespace net.obteren.format.xlsx
                 if (parser.dxfTableStyleOn != null) {
                     background = parser.dxfTableStyleOn.getCalculatedBackground();
                 } else
-                    background = parser.getCurrentXlsThemeData().getLastFill();
+                    background = parser.fillOn;
 
                 // Only checked in debug builds; in release a missing background fails on the next
                 // line instead.
@@ -67,7 +67,7 @@ namespace net.obteren.format.xlsx
                 if (parser.dxfTableStyleOn != null) {
                     parser.dxfTableStyleOn.getCellProps().setBackground(background);
                 } else
-                    parser.getCurrentXlsThemeData().setLastFill(background);
+                    parser.fillOn = background;
             }
         }
 
@@ -85,7 +85,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                parser.pushControl(outerParser.endGraphicControl);
+                XlsxParser.bcwv(parser, outerParser.excel_a_graphic);
             }
         }
 
@@ -103,7 +103,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                parser.pushControl(outerParser.endGraphicDataControl);
+                XlsxParser.bcwv(parser, outerParser.excel_a_graphicData);
             }
         }
 
@@ -125,13 +125,13 @@ namespace net.obteren.format.xlsx
                 // can be kept as one fragment when the element ends.
                 try {
                     // save data away and start buffering xml in case we need it
-                    parser.drawingMLModel.startFragment();
+                    parser.reader.startFragment();
                 } catch (java.io.IOException e) {
                     // I/O failures while buffering are reported as template parse errors carrying
                     // the element path and line number.
-                    throw new TemplateParseException(e, 2, parser.getStackPath(), parser.getLineNumber());
+                    throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
                 }
-                parser.pushControl(outerParser.endGraphicFrameControl);
+                XlsxParser.bcwv(parser, outerParser.excel_xdr_graphicFrame);
             }
 
             /**
@@ -144,13 +144,13 @@ namespace net.obteren.format.xlsx
                     // one, the complete XML is handed to the chart as its drawing element.
                     if (parser.chartOn == null) {
                         TRAP.trap();
-                        parser.drawingMLModel.closeFragment();
+                        parser.reader.closeFragment();
                     } else {
-                        string mlXml = parser.drawingMLModel.completeFragment();
+                        string mlXml = parser.reader.completeFragment();
                         parser.chartOn.setOoxmlDrawingElement(mlXml);
                     }
                 } catch (java.io.IOException e) {
-                    throw new TemplateParseException(e, 2, parser.getStackPath(), parser.getLineNumber());
+                    throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
                 }
             }
         }
@@ -174,7 +174,7 @@ namespace net.obteren.format.xlsx
                 string val = attributes.getValue("differentOddEven");
                 if (val != null) {
                     if (val.Equals("1") || val.Equals("true"))
-                        parser.report.setFacingPages(true);
+                        XlsxParser.bcxc(parser).setFacingPages(true);
                 }
 
                 // Same rule as above: only "1" or "true" mark a distinct first page in the current
@@ -182,10 +182,10 @@ namespace net.obteren.format.xlsx
                 val = (attributes.getValue("differentFirst"));
                 if (val != null) {
                     if (val.Equals("1") || val.Equals("true"))
-                        parser.section.getTitlePage().setValue(true);
+                        parser.sheetOn.getTitlePage().setValue(true);
                 }
 
-                parser.pushControl(outerParser.endHeaderFooterControl);
+                XlsxParser.bcwv(parser, outerParser.excel_headerFooterMap);
             }
         }
 
@@ -221,10 +221,10 @@ namespace net.obteren.format.xlsx
             {
                 // A top precedence, when set, wins over the bottom one; only the top form passes
                 // the three extra null arguments.
-                if (parser.myHorizontalTopPrecedence != null) {
-                    parser.myPrimaryHorizontalBorder = new Border(parser.myHorizontalTopPrecedence, parser.myHorizontalLeftPrecedence, parser.myHorizontalDefaultLevelPrecedence, null, null, null);
+                if (parser.borderStyle != null) {
+                    parser.brdrHorizontal = new Border(parser.borderStyle, parser.borderWidth, parser.borderColor, null, null, null);
                 } else {
-                    parser.myPrimaryHorizontalBorder = new Border(parser.myHorizontalBottomPrecedence, parser.myHorizontalLeftPrecedence, parser.myHorizontalDefaultLevelPrecedence);
+                    parser.brdrHorizontal = new Border(parser.borderType, parser.borderWidth, parser.borderColor);
                 }
             }
 
@@ -256,11 +256,11 @@ namespace net.obteren.format.xlsx
                 // that top-left cell only; a plain reference names the cell directly.
                 if (reference.IndexOf(':') != -1) {
                     ExcelReference.Cell[] coords = ExcelReference.parseFormula(reference);
-                    row = parser.worksheet.getRow(coords[0].getY().getDimen());
+                    row = parser.sheetTable.getRow(coords[0].getY().getDimen());
                     cell = row.getTrueCell(coords[0].getX().getDimen());
                 } else {
                     PointInt coords = (new ExcelReference.Cell(reference)).getPoint();
-                    row = parser.worksheet.getRow(coords.getY());
+                    row = parser.sheetTable.getRow(coords.getY());
                     cell = row.getTrueCell(coords.getX());
                 }
                 string display = attributes.getValue("display");
@@ -276,7 +276,7 @@ namespace net.obteren.format.xlsx
                 }
                 // figure out the target file/url/location
                 string rid = attributes.getValue("r:id");
-                string target = parser.sheetPart.getPartRelationship(rid).getTarget();
+                string target = parser.xlsxFile.getPartRelationship(rid).getTarget();
                 cell.setHyperlink(new net.obteren.document.Hyperlink(3, target, display, tooltip));
 
             }
@@ -300,7 +300,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                parser.pushControl(outerParser.endHyperlinksControl);
+                XlsxParser.bcwv(parser, outerParser.excel_hyperlinksMap);
             }
         }
 
@@ -320,7 +320,7 @@ namespace net.obteren.format.xlsx
             {
                 // The flag is stored as a boxed Boolean, so null can still mean italic was never
                 // set while this element always sets true or false.
-                parser.italic = java.lang.Boolean.valueOf(outerParser.isTrue(attributes.getValue("val")));
+                parser.fontItalic = java.lang.Boolean.valueOf(outerParser.isTrue(attributes.getValue("val")));
             }
         }
 
@@ -355,12 +355,12 @@ namespace net.obteren.format.xlsx
             internal override void endElement(XlsxParser parser, string nodeName)
             {
                 // Top precedence wins over bottom, matching the horizontal border rule.
-                if (parser.myHorizontalTopPrecedence != null) {
-                    parser.myPrimaryLeftBorder = new Border(parser.myHorizontalTopPrecedence,
-                            parser.myHorizontalLeftPrecedence, parser.myHorizontalDefaultLevelPrecedence, null, null, null);
+                if (parser.borderStyle != null) {
+                    parser.brdrLeft = new Border(parser.borderStyle,
+                            parser.borderWidth, parser.borderColor, null, null, null);
                 } else {
-                    parser.myPrimaryLeftBorder = new Border(parser.myHorizontalBottomPrecedence,
-                            parser.myHorizontalLeftPrecedence, parser.myHorizontalDefaultLevelPrecedence);
+                    parser.brdrLeft = new Border(parser.borderType,
+                            parser.borderWidth, parser.borderColor);
                 }
             }
 
@@ -384,7 +384,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                parser.pushControl(outerParser.endMergeCellsControl);
+                XlsxParser.bcwv(parser, outerParser.excel_mergeCellsMap);
             }
         }
 
@@ -404,7 +404,7 @@ namespace net.obteren.format.xlsx
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
                 // The val attribute is passed on as is, so a missing value sets a null name.
-                parser.getEffectParser().setName((attributes.getValue("val")));
+                parser.fontFont.setName((attributes.getValue("val")));
             }
         }
 
@@ -432,7 +432,7 @@ namespace net.obteren.format.xlsx
                     XlsNumberFormat fmt = new XlsNumberFormat(id, val);
                     parser.dxfTableStyleOn.setNumberFormat(fmt);
                 } else {
-                    parser.getCurrentXlsThemeData().addNumberFormat(java.lang.Integer.parseInt(attributes.getValue("numFmtId")), attributes.getValue("formatCode"));
+                    parser.getWorkbook().addNumberFormat(java.lang.Integer.parseInt(attributes.getValue("numFmtId")), attributes.getValue("formatCode"));
                 }
             }
         }
@@ -451,7 +451,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                parser.pushControl(outerParser.endNumFmtsControl);
+                XlsxParser.bcwv(parser, outerParser.excel_numFmtsMap);
             }
         }
 

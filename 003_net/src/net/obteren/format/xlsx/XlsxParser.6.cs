@@ -302,7 +302,7 @@ namespace net.obteren.format.xlsx
 				{
 					index = 0;
 				}
-				string s = XlsxParser.bdcx(parser, XlsxParser.bdcv(parser));
+				PageHeader s = XlsxParser.bdcx(parser, XlsxParser.bdcv(parser));
 				sheet.setHeader(index, s);
 				// The buffer is emptied after use so the next header or footer does not start with
 				// this text.
@@ -503,7 +503,7 @@ namespace net.obteren.format.xlsx
 				{
 					num = 4;
 				}
-				string s = XlsxParser.bdcx(parser, XlsxParser.bdcv(parser));
+				PageHeader s = XlsxParser.bdcx(parser, XlsxParser.bdcv(parser));
 				sheet.setHeader(num, s);
 				// Clearing the shared buffer keeps this footer out of whatever header or footer is
 				// read next.

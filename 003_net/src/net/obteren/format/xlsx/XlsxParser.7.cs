@@ -15,7 +15,7 @@ namespace net.obteren.format.xlsx
 			private protectionControl(net.obteren.format.xlsx.XlsxParser parser) : 
 					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
 			{
-				this.bdks = parser;
+				this.outer = parser;
 			}
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -32,7 +32,7 @@ namespace net.obteren.format.xlsx
 				base.startElement(parser, name, attributes);
 				// The base handler runs first, and only then does the next control get installed
 				// for this comment's children.
-				XlsxParser.bcwv(parser, XlsxParser.bdey(this.bdls));
+				XlsxParser.bcwv(parser, XlsxParser.bdey(this.outer));
 			}
 		}
 

@@ -11,11 +11,10 @@ namespace net.obteren.format.xlsx
 			{
 				try
 				{
-					// Completing the fragment yields the floater name; the fragment is cleared
-					// first so the next drawing element starts without it.
-					parser.pictureName = parser.curFragment.completeFragment();
-					parser.curFragment = null;
-					parser.preProcessSheet.addFloater(parser.pictureName);
+					// Completing the fragment yields the alternate content's XML (the floater); it
+					// is kept as a drawing when nothing in it was read into the model.
+					parser.pictureName = XlsxParser.bcxf(parser).completeFragment();
+					parser.addFloater(parser.pictureName);
 					// Reset so a later element cannot register the same floater twice.
 					parser.pictureName = null;
 				}
@@ -24,7 +23,7 @@ namespace net.obteren.format.xlsx
 					// Parse failures are rethrown with the element stack path and last element
 					// line so the template location can be reported.
 					String path = parser.getStackPath();
-					throw new TemplateParseException(ioe, 2, path, parser.lastElemLine);
+					throw new TemplateParseException(ioe, 2, path, parser.numElements);
 				}
 			}
 		}
@@ -47,13 +46,13 @@ namespace net.obteren.format.xlsx
 				// Each transform attribute is optional; an absent attribute leaves the shape's
 				// current value untouched.
 				if (atts.contains("rot"))
-					parser.curShape.setRotation(java.lang.Integer.valueOf(atts.getValue("rot")));
+					parser.pictOn.setRotation(java.lang.Integer.valueOf(atts.getValue("rot")));
 				if (atts.contains("flipH"))
-					parser.curShape.setFlipH(java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(atts.getValue("flipH"))));
+					parser.pictOn.setFlipH(java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(atts.getValue("flipH"))));
 				if (atts.contains("flipV"))
-					parser.curShape.setFlipV(java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(atts.getValue("flipV"))));
+					parser.pictOn.setFlipV(java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(atts.getValue("flipV"))));
 				// Child elements of the transform are handled by a dedicated parser from here on.
-				parser.switchParser(parser.new_xfrmXForm());
+				XlsxParser.bcwv(parser, enclosingInstance.xfrm);
 			}
 		}
 
@@ -63,7 +62,7 @@ namespace net.obteren.format.xlsx
 			{
 				// Any choice element hands the following content to the graphic frame parser,
 				// whatever its attributes.
-				parser.switchParser(enclosingInstance.new_graphicFrameXForm());
+				XlsxParser.bcwv(parser, enclosingInstance.excel_xdr_wsDr);
 			}
 			internal wsDr_ChoiceControl(XlsxParser enclosingInstance):base(enclosingInstance)
 			{

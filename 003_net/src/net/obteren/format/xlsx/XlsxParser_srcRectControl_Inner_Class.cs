@@ -16,14 +16,14 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(2652)]
       private srcRectControl(XlsxParser thisf) : base(thisf, (XlsxParser.dkv) null)
       {
-        this.bdlf = thisf;
+        this.outer = thisf;
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(new byte[] {169, 237, 127, 0})]
       internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
       {
-        XlsxParser.bcyw(parser).setCrop(XlsxParser.bczm(this.bdlf, XlsxParser.bcys(parser), attrs));
+        XlsxParser.bcyw(parser).setCrop(XlsxParser.bczm(this.outer, XlsxParser.bcys(parser), attrs));
       }
     }
 
