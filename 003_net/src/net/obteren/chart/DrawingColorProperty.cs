@@ -483,6 +483,25 @@ namespace net.obteren.chart
 
         internal static int transparentArgb;
 
+        /// <summary>
+        /// Class-init hook the colour classes of the drawing model call from their static
+        /// constructors, so that this class's static state (the transparent colour) is set first.
+        /// </summary>
+        public static void bano()
+        {
+        }
+
+        internal static int bann
+        {
+            get { return transparentArgb; }
+        }
+
+        /// <summary>
+        /// The colour of what is not shown (an axis without labels, hidden labels): it draws
+        /// nothing, as the fully transparent chart colour.
+        /// </summary>
+        public const int COLOR_NOVALUE = unchecked((int)0xFF000000);
+
         [global::IKVM.Attributes.HideFromJava]
         protected DrawingColorProperty(global::System.Runtime.Serialization.SerializationInfo arg0, global::System.Runtime.Serialization.StreamingContext arg1) : base(arg0, arg1)
         {
