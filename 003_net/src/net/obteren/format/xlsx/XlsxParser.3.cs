@@ -292,7 +292,7 @@ namespace net.obteren.format.xlsx
                 parser.drawingOn.pict = (parser.pictOn = parser.oleObject = new ElementObject(parser.version));
                 parser.blockOn = parser.drawingOn.pict;
                 parser.blockOn.setZIndex(1);
-                parser.blockOn.msoWrap = new WrapProperty(WrapProperty.TYPE_NONE);
+                parser.blockOn.msoWrap = new WrapProperty(WrapProperty.FRONT);
             }
             catch (java.io.IOException e)
             {

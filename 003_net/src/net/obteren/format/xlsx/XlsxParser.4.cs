@@ -56,9 +56,9 @@ namespace net.obteren.format.xlsx {
 					else {
 						// This adds default widths for columns that row 0 uses but no column
 						// definition covers. For example, if the max defined column is 2 and row 0
-						// has 5 cells, columns 3 and 4 get Column.DEFAULT_WIDTH.
+						// has 5 cells, columns 3 and 4 get Column.DEF_WIDTH.
 						for (int col = sheetOn.getMaxDefinedColumn() + 1; col < table.getRow(0).getNumCells(); col++)
-							sheetOn.setColWidth(col, 0, Column.DEFAULT_WIDTH);
+							sheetOn.setColWidth(col, 0, Column.DEF_WIDTH);
 						sheetOn = null;
 					}
 				}

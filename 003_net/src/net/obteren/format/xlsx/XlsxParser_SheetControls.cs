@@ -374,7 +374,7 @@ namespace net.obteren.format.xlsx
 					return;
 				cell.setFormula(formula);
 				if (arrayRef != null)
-					cell.setRange(new Range(arrayRef));
+					cell.setRange(new ExcelReference.Range(arrayRef.IndexOf(':') == -1 ? arrayRef + ":" + arrayRef : arrayRef));
 				cell.setCellType((byte)2);
 			}
 		}
@@ -485,8 +485,8 @@ namespace net.obteren.format.xlsx
 				ElementRow first = table.getRow(y1);
 				ElementCell cell = first.getTrueCell(x1);
 				// the cells the first one covers in its row leave the row; it spans their columns
-				for (int x = x2; x > x1; x--)
-					first.removeCell(first.getTrueCell(x));
+				if (x2 > x1)
+					first.deleteCells(cellIndex(first, x1) + 1, x2 - x1);
 				cell.setNumHorzMerge(x2 - x1 + 1);
 				if (y2 > y1)
 				{
@@ -495,8 +495,8 @@ namespace net.obteren.format.xlsx
 					for (int y = y1 + 1; y <= y2; y++)
 					{
 						ElementRow row = table.getRow(y);
-						for (int x = x2; x > x1; x--)
-							row.removeCell(row.getTrueCell(x));
+						if (x2 > x1)
+							row.deleteCells(cellIndex(row, x1) + 1, x2 - x1);
 						ElementCell child = row.getTrueCell(x1);
 						child.setNumHorzMerge(x2 - x1 + 1);
 						child.setVertMergeParent(cell);
@@ -506,6 +506,19 @@ namespace net.obteren.format.xlsx
 				}
 				parser.posOn().rowOn = null;
 			}
+		}
+
+		/// <returns> the index in the row of the cell at the column (cells of merges count for their width). </returns>
+		private static int cellIndex(ElementRow row, int col)
+		{
+			int pos = 0;
+			for (int i = 0; i < row.getNumCells(); i++)
+			{
+				if (pos >= col)
+					return i;
+				pos += row.getCell(i).getNumHorzMerge();
+			}
+			return row.getNumCells();
 		}
 
 		// ---- page setup, headers and footers, breaks ----

@@ -155,7 +155,7 @@ namespace net.obteren.format.xlsx
 			if (cached != null)
 				return doc.getHeader().getPictureIndex(cached);
 			byte[] bytes = isLink ? null : xlsxFile.getFile(path);
-			int type = FileUtils.getImageType(path);
+			int type = net.obteren.format.htm.HtmlImage.stringToTypeNoError(path);
 			int index = doc.getHeader().addPicture(path, type, bytes, isLink);
 			pictCacheNames.put(path, path);
 			return index;
@@ -170,7 +170,7 @@ namespace net.obteren.format.xlsx
 			byte[] bytes = xlsxFile.getFile(path);
 			if (bytes == null)
 				return;
-			doc.getHeader().addPicture(path, FileUtils.getImageType(path), bytes, false);
+			doc.getHeader().addPicture(path, net.obteren.format.htm.HtmlImage.stringToTypeNoError(path), bytes, false);
 			pictCacheNames.put(path, path);
 		}
 
@@ -577,17 +577,10 @@ namespace net.obteren.format.xlsx
 				getDrawingCellBody(drawing).add(drawing.pict);
 			}
 			drawings = new java.util.ArrayList();
+			// the page breaks after columns are the table's cell breaks
 			it = colBreaks.iterator();
 			while (it.hasNext())
-			{
-				int col = ((java.lang.Integer)it.next()).intValue();
-				for (int r = 0; r < sheetTable.getNumRows(); r++)
-				{
-					ElementRow row = sheetTable.getRow(r);
-					if (col < row.getTrueNumCells())
-						row.getTrueCell(col).getProps().setBreakAfter(java.lang.Boolean.valueOf(true));
-				}
-			}
+				sheetTable.getProps().getCellBreaks().add(it.next());
 			colBreaks = new java.util.ArrayList();
 		}
 
@@ -600,12 +593,10 @@ namespace net.obteren.format.xlsx
 			DocHeader hdr = doc.getHeader();
 			if (hdr.getNumStyles() > 0)
 				return;
-			ParaStyle style = ParaStyle.createStyle(hdr, 1);
-			style.setStyleId("Normal");
+			ParaStyle style = ParaStyle.createStyle(doc, "Normal", 1);
 			style.setName("Normal");
-			ElementChar ch = new ElementChar();
-			applyWorkbookFont(ch, 0);
-			style.setCharProps(ch);
+			style.setDefaultStyle(true);
+			applyWorkbookFont(style.getRunProps(), 0);
 			hdr.addStyle(style);
 		}
 
@@ -844,9 +835,8 @@ namespace net.obteren.format.xlsx
 			}
 
 			/// <summary>
-			/// The shapes of embedded objects name their preview images by relationship id
-			/// (v:imagedata o:relid): ids the output renumbered (old id to new id) are set in the
-			/// shapes and in the relationships.
+			/// The shapes of embedded objects name the objects by relationship id (o:relid): the ids
+			/// the output renumbered (old id to new id) are set in the shapes.
 			/// </summary>
 			public virtual void addShapesForEmbeddedObjects(java.util.Map mapObjectIds)
 			{
@@ -860,15 +850,8 @@ namespace net.obteren.format.xlsx
 						TinyElement el = (TinyElement)it.next();
 						string newId = (string)mapObjectIds.get(el.getAttribute("o:relid"));
 						if (newId != null)
-							el.setAttribute("o:relid", newId);
+							el.addAttribute("o:relid", newId);
 					}
-				}
-				for (java.util.Iterator it = relationshipsIterator(); it.hasNext(); )
-				{
-					Relationship rel = (Relationship)it.next();
-					string newId = (string)mapObjectIds.get(rel.getId());
-					if (newId != null)
-						rel.setId(newId);
 				}
 			}
 		}

@@ -20,6 +20,9 @@ namespace net.obteren.document.element.excel
 		// The first id of a number format the workbook defines (lower ids are built in).
 		private const int FIRST_CUSTOM_NUMBER_FORMAT = 164;
 
+		// The digit width of the default font (Calibri 11) in twips.
+		private const double DEFAULT_MAX_DIGIT_WIDTH_TWIPS = 120.0;
+
 		private static readonly Map builtInNumberFormats;
 
 		protected internal List numFormats;
@@ -40,6 +43,8 @@ namespace net.obteren.document.element.excel
 		protected internal List pivotCaches;
 		protected internal Map tables;
 		protected internal TinyDocument connectionsXml;
+		// The width of a digit of the workbook's default font (twips): column widths are counted in it.
+		protected internal double maxDigitWidthTwips;
 
 		public ElementWorkbook()
 		{
@@ -60,6 +65,7 @@ namespace net.obteren.document.element.excel
 			codeName = new StringProperty();
 			pivotCaches = new ArrayList();
 			tables = new HashMap();
+			maxDigitWidthTwips = DEFAULT_MAX_DIGIT_WIDTH_TWIPS;
 		}
 
 		public ElementWorkbook(ElementWorkbook src) : base(src)
@@ -82,6 +88,7 @@ namespace net.obteren.document.element.excel
 			pivotCaches = new ArrayList(src.pivotCaches);
 			tables = new HashMap(src.tables);
 			connectionsXml = src.connectionsXml;
+			maxDigitWidthTwips = src.maxDigitWidthTwips;
 		}
 
 		public virtual ElementWorkbook duplicate(int copyProps, int copyBody)
@@ -157,6 +164,12 @@ namespace net.obteren.document.element.excel
 			}
 			numFormats.add(new XlsNumberFormat(nextId, format));
 			return nextId;
+		}
+
+		/// <summary>A number format the workbook defines, by its id.</summary>
+		public virtual void addNumberFormat(int id, string format)
+		{
+			numFormats.add(new XlsNumberFormat(id, format));
 		}
 
 		// ---- fonts, fills, borders ----
@@ -238,6 +251,12 @@ namespace net.obteren.document.element.excel
 			cellStyleFormats.add(format);
 		}
 
+		/// <summary>The cell style format read last, or null.</summary>
+		public virtual XlsCellFormat getLastCellStyleXfs()
+		{
+			return cellStyleFormats.isEmpty() ? null : (XlsCellFormat)cellStyleFormats.get(cellStyleFormats.size() - 1);
+		}
+
 		public virtual int getNumCellXfs()
 		{
 			return cellFormats.size();
@@ -251,6 +270,12 @@ namespace net.obteren.document.element.excel
 		public virtual void addCellXfs(XlsCellFormat format)
 		{
 			cellFormats.add(format);
+		}
+
+		/// <summary>The cell format read last, or null.</summary>
+		public virtual XlsCellFormat getLastCellXfs()
+		{
+			return cellFormats.isEmpty() ? null : (XlsCellFormat)cellFormats.get(cellFormats.size() - 1);
 		}
 
 		/// <summary>Whether ind is the index of a cell style format (a cellStyleXfs entry).</summary>
@@ -267,6 +292,16 @@ namespace net.obteren.document.element.excel
 		public virtual XlsCellStyle getCellStyle(int ind)
 		{
 			return (XlsCellStyle)cellStyles.get(ind);
+		}
+
+		public virtual void addCellStyle(XlsCellStyle style)
+		{
+			cellStyles.add(style);
+		}
+
+		public virtual void addDxfStyle(TableStyle style)
+		{
+			dxfStyles.add(style);
 		}
 
 		public virtual int getNumDxfStyles()
@@ -287,6 +322,32 @@ namespace net.obteren.document.element.excel
 		public virtual object getPalette(int ind)
 		{
 			return palette.get(ind);
+		}
+
+		/// <summary>The next colour of the palette (its position is its colour index).</summary>
+		public virtual void addPalette(RgbColor color)
+		{
+			palette.add(color);
+		}
+
+		/// <summary>
+		/// The width of a digit of the default font (the workbook's first font; 11 points gives
+		/// 120 twips), in which column widths are counted.
+		/// </summary>
+		public virtual void calculateMaxDigitWidthTwips(Document doc)
+		{
+			if (fonts.isEmpty())
+			{
+				maxDigitWidthTwips = DEFAULT_MAX_DIGIT_WIDTH_TWIPS;
+				return;
+			}
+			// the size is in half points
+			maxDigitWidthTwips = Math.round(getFont(0).getSize() * DEFAULT_MAX_DIGIT_WIDTH_TWIPS / 22.0);
+		}
+
+		public virtual double getMaxDigitWidthTwips()
+		{
+			return maxDigitWidthTwips;
 		}
 
 		/// <summary>
@@ -379,6 +440,38 @@ namespace net.obteren.document.element.excel
 			return ind < sheets.size() ? getSheet(ind).getName() : null;
 		}
 
+		private int indexOfSheet(string name)
+		{
+			for (int i = 0; i < sheets.size(); i++)
+			{
+				if (String.instancehelper_equals(getSheet(i).getName(), name))
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
+		/// <summary>Sets the first sheet shown in the tab bar by its name.</summary>
+		public virtual void setFirstSheetName(string name)
+		{
+			int ind = indexOfSheet(name);
+			if (ind >= 0)
+			{
+				firstSheet.setValue(ind);
+			}
+		}
+
+		/// <summary>Sets the sheet active when the workbook opens by its name.</summary>
+		public virtual void setActiveTabName(string name)
+		{
+			int ind = indexOfSheet(name);
+			if (ind >= 0)
+			{
+				activeTab.setValue(ind);
+			}
+		}
+
 		/// <summary>The name of the first sheet shown in the tab bar, or null.</summary>
 		public virtual string getFirstSheetName()
 		{
@@ -399,6 +492,17 @@ namespace net.obteren.document.element.excel
 		public virtual Iterator definedNamesIterator()
 		{
 			return definedNames.iterator();
+		}
+
+		public virtual void addDefinedName(DefinedName name)
+		{
+			definedNames.add(name);
+		}
+
+		/// <summary>A table of a sheet, by its name: the sheet it is on and its range.</summary>
+		public virtual void addTable(string name, string sheetName, string location)
+		{
+			tables.put(name, new string[] { sheetName, location });
 		}
 
 		public virtual StringProperty getWorkbookProtection()
@@ -483,6 +587,79 @@ namespace net.obteren.document.element.excel
 			builtInNumberFormats.put(Integer.valueOf(47), "mmss.0");
 			builtInNumberFormats.put(Integer.valueOf(48), "##0.0E+0");
 			builtInNumberFormats.put(Integer.valueOf(49), "@");
+		}
+
+		/// <summary>
+		/// A defined name of the workbook: its attributes as read (name, localSheetId, hidden...) and
+		/// what it refers to. It is written back as read, with the sheet it is local to as set.
+		/// </summary>
+		[System.Serializable]
+		public class DefinedName : Object, java.io.Serializable.__Interface, ISerializable
+		{
+			private Map attributes;
+			private string value;
+			private IntProperty localSheetId;
+
+			public DefinedName(Map attributes, string value)
+			{
+				this.attributes = new LinkedHashMap();
+				this.attributes.putAll(attributes);
+				this.value = value;
+				localSheetId = new IntProperty();
+				string local = (string)this.attributes.get("localSheetId");
+				if (local != null && local.Length > 0)
+				{
+					localSheetId.setValue(Integer.parseInt(local));
+				}
+			}
+
+			public virtual string getName()
+			{
+				return (string)attributes.get("name");
+			}
+
+			public virtual string getValue()
+			{
+				return value;
+			}
+
+			/// <summary>The index of the sheet the name is local to (unset for a workbook name).</summary>
+			public virtual IntProperty getLocalSheetId()
+			{
+				return localSheetId;
+			}
+
+			public virtual void writeXml(net.obteren.util.xml.ITinyWriteElement parent)
+			{
+				net.obteren.util.xml.ITinyWriteElement el = parent.addElement("definedName");
+				Iterator it = attributes.entrySet().iterator();
+				while (it.hasNext())
+				{
+					Map.Entry entry = (Map.Entry)it.next();
+					string key = (string)entry.getKey();
+					if (String.instancehelper_equals(key, "localSheetId"))
+					{
+						continue;
+					}
+					el.addAttribute(key, (string)entry.getValue());
+				}
+				if (localSheetId.isSet())
+				{
+					el.addAttribute("localSheetId", String.valueOf(localSheetId.getValue()));
+				}
+				el.setText(value);
+			}
+
+			void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+			{
+				ikvm.@internal.Serialization.writeObject(this, info);
+			}
+
+			[HideFromJava]
+			protected DefinedName(SerializationInfo info, StreamingContext context)
+			{
+				ikvm.@internal.Serialization.readObject(this, info);
+			}
 		}
 
 		/// <summary>A sheet as the workbook lists it: its name, id, relationship and whether it is hidden.</summary>

@@ -39,6 +39,7 @@ namespace net.obteren.document.element.excel
 		protected internal Integer baseColWidth;
 		protected internal TinyElement dataValidations;
 		protected internal TinyElement extLst;
+		protected internal ArrayList conditionalFormattingRules;
 
 		/// <summary>A worksheet named name with the page setup of the section src.</summary>
 		public ElementWorksheet(ElementSection src, string name) : base(src, false)
@@ -59,7 +60,13 @@ namespace net.obteren.document.element.excel
 			sheetProtection = new StringProperty();
 			pivotTables = new ArrayList();
 			legacyDrawings = new ArrayList();
+			conditionalFormattingRules = new ArrayList();
 			this.name = name;
+		}
+
+		/// <summary>A worksheet named name with the document's default page setup.</summary>
+		public ElementWorksheet(DocHeader hdr, string name) : this(new ElementSection(hdr), name)
+		{
 		}
 
 		/// <summary>A copy of src; with copyHeaders its headers and footers are copied too.</summary>
@@ -82,6 +89,7 @@ namespace net.obteren.document.element.excel
 			sheetProtection = new StringProperty(src.sheetProtection);
 			pivotTables = new ArrayList(src.pivotTables);
 			legacyDrawings = new ArrayList(src.legacyDrawings);
+			conditionalFormattingRules = new ArrayList(src.conditionalFormattingRules);
 			name = src.name;
 			sheetView = src.sheetView;
 			defaultColWidth = src.defaultColWidth;
@@ -174,9 +182,20 @@ namespace net.obteren.document.element.excel
 			return lowerRight;
 		}
 
+		/// <summary>The lower right cell of the sheet's used range.</summary>
+		public virtual void setLowerRight(PointInt lowerRight)
+		{
+			this.lowerRight = lowerRight;
+		}
+
 		public virtual SheetView getSheetView()
 		{
 			return sheetView;
+		}
+
+		public virtual void setSheetView(SheetView sheetView)
+		{
+			this.sheetView = sheetView;
 		}
 
 		public virtual TableGrid getTableGrid()
@@ -227,6 +246,18 @@ namespace net.obteren.document.element.excel
 		public virtual double getDefaultColWidth()
 		{
 			return defaultColWidth.doubleValue();
+		}
+
+		/// <summary>The default column width (in characters).</summary>
+		public virtual void setDefaultColWidth(double width)
+		{
+			defaultColWidth = Double.valueOf(width);
+		}
+
+		/// <summary>The base column width (in characters, without the padding).</summary>
+		public virtual void setBaseColWidth(int width)
+		{
+			baseColWidth = Integer.valueOf(width);
 		}
 
 		public virtual bool hasBaseColWidth()
@@ -292,14 +323,69 @@ namespace net.obteren.document.element.excel
 			return legacyDrawings.iterator();
 		}
 
+		public virtual void addLegacyDrawing(object legacyDrawing)
+		{
+			legacyDrawings.add(legacyDrawing);
+		}
+
 		public virtual TinyElement getDataValidations()
 		{
 			return dataValidations;
 		}
 
+		public virtual void setDataValidations(TinyElement dataValidations)
+		{
+			this.dataValidations = dataValidations;
+		}
+
 		public virtual TinyElement getExtLst()
 		{
 			return extLst;
+		}
+
+		public virtual void setExtLst(TinyElement extLst)
+		{
+			this.extLst = extLst;
+		}
+
+		/// <summary>A conditional format rule read for the sheet (set on its cells once they are read).</summary>
+		public virtual void addConditionalFormattingRule(ConditionalFormattingRule rule)
+		{
+			conditionalFormattingRules.add(rule);
+		}
+
+		/// <summary>
+		/// Each conditional format rule read for the sheet goes on the cells of its range that the
+		/// table of the sheet holds (a rule is written where its cells end up).
+		/// </summary>
+		public virtual void applyParsedConditionalFormattingRulesToCells(net.obteren.document.element.table.ElementTable table)
+		{
+			if (table == null)
+			{
+				return;
+			}
+			Iterator it = conditionalFormattingRules.iterator();
+			while (it.hasNext())
+			{
+				ConditionalFormattingRule rule = (ConditionalFormattingRule)it.next();
+				PointInt start = rule.sqref.getStart();
+				PointInt end = rule.sqref.getEnd();
+				for (int r = start.getY(); r <= end.getY() && r < table.getNumRows(); r++)
+				{
+					net.obteren.document.element.table.ElementRow row = table.getRow(r);
+					for (int c = start.getX(); c <= end.getX() && c < row.getTrueNumCells(); c++)
+					{
+						net.obteren.document.element.table.ElementCell cell = row.getTrueCell(c);
+						if (cell == null)
+						{
+							continue;
+						}
+						cell.addCfRule(rule);
+						rule.addCell(cell);
+					}
+				}
+			}
+			conditionalFormattingRules.clear();
 		}
 
 		[HideFromJava]
