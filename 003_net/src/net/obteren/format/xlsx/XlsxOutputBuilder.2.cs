@@ -158,7 +158,7 @@ namespace net.obteren.format.xlsx
 				for (i = 0; i < wb.getNumFonts(); i++)
 				{
 					XlsFont ft = wb.getFont(i);
-					writeStyleFont(doc, el, ft, ft.fontFace.getName());
+					writeStyleFont(doc, el, ft, ft.font.getName());
 				}
 			}
 			if (wb.getNumFills() > 0)
@@ -295,7 +295,7 @@ namespace net.obteren.format.xlsx
 				{
 					// The "00" alpha prefix gives the eight-digit ARGB form; for example a color
 					// of 0xFF00 becomes "0000FF00".
-					el.addElement("rgbColor").addAttribute("rgb", makeColor(wb.getPalette(i), "00"));
+					el.addElement("rgbColor").addAttribute("rgb", makeColor((RgbColor)wb.getPalette(i), "00"));
 				}
 			}
 			writeStyleDxfs(root);
@@ -363,15 +363,15 @@ namespace net.obteren.format.xlsx
 		private void writeStyleFont(net.obteren.document.Document doc, ITinyWriteElement parent, XlsFont font, string srcName)
 		{
 			ITinyWriteElement el = parent.addElement("font");
-			// Escapement 0 means normal text and is not written; 2 gives subscript and any other
+			// A vertical alignment of 0 means normal text and is not written; 2 gives subscript and any other
 			// non-zero value gives superscript.
-			if (font.escapement != null && font.escapement.intValue() != 0)
+			if (font.vertAlign != null && font.vertAlign.intValue() != 0)
 			{
-				el.addElement("vertAlign").addAttribute("val", font.escapement.intValue() == 2 ? "subscript" : "superscript");
+				el.addElement("vertAlign").addAttribute("val", font.vertAlign.intValue() == 2 ? "subscript" : "superscript");
 			}
 			// Bold, italic and strike are written with val="0" when explicitly off, so a false
 			// value overrides an inherited style instead of being dropped.
-			if (font.weight != null)
+			if (font.bold != null)
 			{
 				if (font.isBold())
 				{
@@ -393,9 +393,9 @@ namespace net.obteren.format.xlsx
 					el.addElement("i").addAttribute("val", "0");
 				}
 			}
-			if (font.strikeout != null)
+			if (font.strike != null)
 			{
-				if (font.strikeout.booleanValue())
+				if (font.strike.booleanValue())
 				{
 					el.addElement("strike");
 				}
@@ -409,11 +409,11 @@ namespace net.obteren.format.xlsx
 			{
 				el.addElement("u");
 			}
-			// cssHeight is held in half-points, so it is halved for sz; for example 21 becomes
+			// The size is held in half-points, so it is halved for sz; for example 21 becomes
 			// "10.5".
-			if (font.cssHeight != null && font.cssHeight.intValue() != 0)
+			if (font.size != null && font.size.intValue() != 0)
 			{
-				el.addElement("sz").addAttribute("val", java.lang.Float.toString((font.cssHeight.intValue()) / 2.0F));
+				el.addElement("sz").addAttribute("val", java.lang.Float.toString((font.size.intValue()) / 2.0F));
 			}
 			if (font.color != null)
 			{
@@ -444,11 +444,11 @@ namespace net.obteren.format.xlsx
 			{
 				el.addElement("name").addAttribute("val", srcName);
 			}
-			writeFontFamily(font.fontFace.getFamily(), el);
+			writeFontFamily(font.font.getFamily(), el);
 			// Charsets 0 and 1 are not written.
-			if (font.fontFace.getCharset() > 1)
+			if (font.font.getCharset() > 1)
 			{
-				el.addElement("charset").addAttribute("val", "" + font.fontFace.getCharset());
+				el.addElement("charset").addAttribute("val", "" + font.font.getCharset());
 			}
 			if (font.scheme != null)
 			{

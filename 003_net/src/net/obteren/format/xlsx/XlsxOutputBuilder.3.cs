@@ -51,13 +51,13 @@ namespace net.obteren.format.xlsx
 					// empty border.
 					ITinyWriteElement xmlBorder = xmlDxf.addElement("border");
 					if (bp.getLeft() != null)
-						OpenXmlOutputBuilder.writeBorder(xmlBorder, "left", bp.getLeft(), proc);
+						writeBorder(xmlBorder, "left", bp.getLeft(), proc);
 					if (bp.getRight() != null)
-						OpenXmlOutputBuilder.writeBorder(xmlBorder, "right", bp.getRight(), proc);
+						writeBorder(xmlBorder, "right", bp.getRight(), proc);
 					if (bp.getTop() != null)
-						OpenXmlOutputBuilder.writeBorder(xmlBorder, "top", bp.getTop(), proc);
+						writeBorder(xmlBorder, "top", bp.getTop(), proc);
 					if (bp.getBottom() != null)
-						OpenXmlOutputBuilder.writeBorder(xmlBorder, "bottom", bp.getBottom(), proc);
+						writeBorder(xmlBorder, "bottom", bp.getBottom(), proc);
 				}
 			}
 		}
@@ -65,12 +65,13 @@ namespace net.obteren.format.xlsx
 		private void writeTableStyles(ITinyWriteElement xmlExcel)
 		{
 			DocHeader dh = wrSrcDoc.getHeader();
-			ICollection styles = dh.styleCollection();
+			java.util.Iterator styles = dh.styleCollection().iterator();
 			List<TableStyles> all = new List<TableStyles>();
 			// Only TableStyle entries that carry a TableStyles with a style are written; other
 			// paragraph styles are skipped.
-			foreach (ParaStyle ps in styles)
+			while (styles.hasNext())
 			{
+				ParaStyle ps = (ParaStyle)styles.next();
 				if (!(ps is TableStyle))
 					continue;
 				TableStyles tbls = ((TableStyle)ps).getTblStyles();
@@ -90,24 +91,24 @@ namespace net.obteren.format.xlsx
 
 		private void writeFontFamily(int family, ITinyWriteElement xmlFont)
 		{
-			// Maps the font family enum to the numeric family value written to the workbook; any
-			// other value writes no family element.
+			// Maps the font family to Excel's family number (1 roman, 2 swiss, 3 modern, 4 script,
+			// 5 decorative); any other value writes no family element.
 			switch (family)
 			{
-				case (int)FontExFamily.FF_DECORATIVE:
+				case FontAttributes.FAMILY_DECORATIVE:
 					xmlFont.addElement("family").addAttribute("val", "5");
 					break;
-				case (int)FontExFamily.FF_MODERN:
+				case FontAttributes.FAMILY_MONOSPACE:
+					xmlFont.addElement("family").addAttribute("val", "3");
+					break;
+				case FontAttributes.FAMILY_ROMAN_SERIF:
 					xmlFont.addElement("family").addAttribute("val", "1");
 					break;
-				case (int)FontExFamily.FF_ROMAN:
-					xmlFont.addElement("family").addAttribute("val", "2");
-					break;
-				case (int)FontExFamily.FF_SCRIPT:
+				case FontAttributes.FAMILY_SCRIPT:
 					xmlFont.addElement("family").addAttribute("val", "4");
 					break;
-				case (int)FontExFamily.FF_SWISS:
-					xmlFont.addElement("family").addAttribute("val", "3");
+				case FontAttributes.FAMILY_SWISS_SANSERIF:
+					xmlFont.addElement("family").addAttribute("val", "2");
 					break;
 			}
 		}
@@ -187,11 +188,14 @@ namespace net.obteren.format.xlsx
 		private void writeTableStyle(TableStyles tblS, ITinyWriteElement xmlTblS)
 		{
 			ParaStyle ps = tblS.getStyle();
-			Trap.check(ps != null);
+			TRAP.trap(ps == null);
 			Dictionary<string, int?> elements = new Dictionary<string, int?>();
 			ElementWorkbook wb = wrSrcDoc.getHeader().getWorkbook();
-			foreach (KeyValuePair<string, TableStyle> ent in tblS.getStyleElements())
-				elements.Add(ent.Key, findDxfIndex(ent.Value, wb));
+			for (java.util.Iterator it = tblS.getStyleElements().entrySet().iterator(); it.hasNext(); )
+			{
+				java.util.Map.Entry ent = (java.util.Map.Entry)it.next();
+				elements.Add((string)ent.getKey(), findDxfIndex((TableStyle)ent.getValue(), wb));
+			}
 
 			// Keys are collected first and removed afterwards because removing from a Dictionary
 			// while enumerating it throws.

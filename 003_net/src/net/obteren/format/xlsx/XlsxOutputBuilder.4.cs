@@ -323,13 +323,16 @@ namespace net.obteren.format.xlsx
                         ExcelDrawing _ed = (ExcelDrawing)_draw;
                         writeExcelDrawing(_ed, _eRels, _nIdCnt++);
                     }
-                    else if (!bcvz)
+                    else if (!ASSERTIONS_DISABLED)
                         throw new AssertionError();
                 }
                 _doc.complete();
                 zipWriter.closeEntry();
             }
         }
+
+        // Java's assert statements are off unless the runtime turns them on (its $assertionsDisabled).
+        private static readonly bool ASSERTIONS_DISABLED = true;
 
         private void writeLegacyDrawings()
         {

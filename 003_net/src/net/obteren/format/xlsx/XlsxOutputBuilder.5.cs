@@ -181,7 +181,7 @@ namespace net.obteren.format.xlsx {
 
             
             if ((0 == cellText.length()) ||
-                ((null != cellOn) && !this.isInlineString(cellOn))){
+                ((null != cellOn) && !isInlineString(cellOn))){
                 if (!close || (null == cellOn) || (0 == cellOn.getText().Length)) {
                     // note: getCellText() will alwasy be empty if cell is not inline 
                     // string, but I added that to be safe.
@@ -217,7 +217,7 @@ namespace net.obteren.format.xlsx {
                 return;
             }
 
-            if (this.isInlineString(cellOn)) {
+            if (isInlineString(cellOn)) {
                 if (null == elemIs)
                     elemIs = elemCell.addElement("is");
                 ITinyWriteElement elemR = elemIs.addElement("r");

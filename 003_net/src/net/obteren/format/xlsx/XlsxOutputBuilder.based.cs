@@ -223,7 +223,7 @@ namespace net.obteren.format.xlsx
 		public override bool build(net.obteren.document.element.Element elem)
 		{
 			// Only body content is written. Elements from other stories are rejected.
-			if (getDocIterator().getStory() != net.obteren.document.StoryType.WR_BODY)
+			if (getDocIterator().getStory() != net.obteren.document.DocIterator.STORY_BODY)
 				return false;
 			
 			if (inMetaData)

@@ -484,14 +484,14 @@ public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
 		net.obteren.document.element.Element elemOn = lbDoc.getFirst();
 		// The output must always begin with a worksheet; when the first element is one, nothing
 		// changes.
-		if (elemOn.getType() == ElementTypes.WORKSHEET)
+		if (elemOn.getType() == net.obteren.document.element.Element.TYPE_WORKSHEET)
 			return;
 
 		// Please remember that all worksheet MUST begin with a worksheet, even if it is empty.  So add a worksheet at the front.
 		ElementWorksheet wksFirst = prepNewWks(lbDoc, docFinal, name);
 
 		// if the first table has a column, copy it to the worksheet start
-		if (elemOn.getType() != ElementTypes.TABLE)
+		if (elemOn.getType() != net.obteren.document.element.Element.TYPE_TABLE)
 			return;
 		// Column widths of a leading table are copied to the inserted sheet so the first columns
 		// keep their layout.
