@@ -317,6 +317,9 @@ namespace net.obteren.format.xlsx
 				string style = attributes.getValue("s");
 				if (style != null && style.Length > 0)
 					cell.getProps().setCellStyle(0, java.lang.Integer.valueOf(java.lang.Integer.parseInt(style)));
+				// a shared string's runs go in the cell's paragraph (its value is the string's index)
+				if ("s".Equals(type))
+					cell.addBody(new ElementPara());
 				pos.cellOn = cell;
 				parser.setProcessControl(parser.excel_cMap);
 			}
@@ -728,7 +731,16 @@ namespace net.obteren.format.xlsx
 				byte[] bytes = parser.xlsxFile.getFile(path);
 				if (bytes == null)
 					return;
-				TinyDocument vml = TinyDocument.load(new java.io.ByteArrayInputStream(bytes));
+				TinyDocument vml;
+				try
+				{
+					vml = TinyDocument.load(new java.io.ByteArrayInputStream(bytes));
+				}
+				catch (TinyException)
+				{
+					// VML written as HTML (unclosed elements) is not XML: the sheet has no legacy drawing then
+					return;
+				}
 				RelationshipsPart rels = parser.xlsxFile.getAllRelationships(makeFullRelsFilename(path));
 				parser.sheetOn.addLegacyDrawing(new ExcelLegacyDrawing(rId, path, vml, rels));
 			}

@@ -117,6 +117,7 @@ namespace net.obteren.format.xlsx
 			sheetOn = null;
 			sheetTable = null;
 			drawingRId = null;
+			sheetViewOn = 0;
 			colBreaks = new java.util.ArrayList();
 			sharedFormulas = new java.util.HashMap();
 			drawings = new java.util.ArrayList();
