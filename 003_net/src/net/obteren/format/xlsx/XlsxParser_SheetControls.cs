@@ -491,6 +491,11 @@ namespace net.obteren.format.xlsx
 				if (x2 > x1)
 					first.deleteCells(cellIndex(first, x1) + 1, x2 - x1);
 				cell.setNumHorzMerge(x2 - x1 + 1);
+				// the first cell is as wide as the columns it spans
+				int width = 0;
+				for (int x = x1; x <= x2; x++)
+					width += parser.getColWidthTwips(x);
+				cell.getProps().setWidth(java.lang.Character.valueOf('d'), java.lang.Integer.valueOf(width));
 				if (y2 > y1)
 				{
 					cell.setFirstVertMerged();
@@ -502,6 +507,7 @@ namespace net.obteren.format.xlsx
 							row.deleteCells(cellIndex(row, x1) + 1, x2 - x1);
 						ElementCell child = row.getTrueCell(x1);
 						child.setNumHorzMerge(x2 - x1 + 1);
+						child.getProps().setWidth(java.lang.Character.valueOf('d'), java.lang.Integer.valueOf(width));
 						child.setVertMergeParent(cell);
 						if (y == y2)
 							child.setLastVertMerged(true);
