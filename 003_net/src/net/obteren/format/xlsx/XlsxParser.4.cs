@@ -204,7 +204,7 @@ namespace net.obteren.format.xlsx {
 						
 						for (int num = 0; num < wb.getNumFonts(); num++) {
 							XlsFont fontOn = wb.getFont(num);
-							ColorProperty color = getIndexedColor(wb, fontOn.colorTheme);
+							ColorProperty color = getIndexedColor(wb, fontOn.color);
 							if (color != null)
 								wb.setFont(num, fontOn.dupWithOverrides(null, null, color, null, null, null, null, null));
 						}
