@@ -3,7 +3,6 @@ using java.util;
 using net.obteren.document;
 using net.obteren.env;
 using net.obteren.env.xml;
-using net.obteren.format.chartml;
 using net.obteren.chart.chartml;
 using net.obteren.tags;
 
@@ -391,11 +390,11 @@ namespace net.obteren.format
 		/// updated markup as a string.
 		/// </summary>
 		public static string updateChart(string chartXmlString, net.obteren.tags.ChartTag tag,
-			net.obteren.chart.IChartDataSet chartData, int templateOfficeVersion)
+			net.obteren.chart.datasource.IChartDataSet chartData, int templateOfficeVersion)
 		{
 			return
 				new ChartUtils.ChartBuilder().setChartXml(chartXmlString).setTag(tag).setChartDataSet(chartData)
-					.setTemplateOfficeVersion(templateOfficeVersion).build().adsg.buildString(false);
+					.setTemplateOfficeVersion(templateOfficeVersion).build().document.buildString(false);
 		}
 
 		/// <summary>
