@@ -8,14 +8,10 @@ using TalbeRix.SalesForce;
 using net.obteren.datasource;
 using net.obteren.datasource.abstract_datasource;
 using net.obteren.env;
-using WindwardInterfaces.net.windward.datasource;
+using ObterenInterfaces.net.obteren.datasource;
 using OblaLor.net.obteren.AccessProviders.protocols;
 using OblaLor.net.obteren.datasource.abstract_datasource;
-using OblaLor.net.obteren.utils;
 using TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper;
-using XmlTag = net.obteren.xmlreport.XmlTag;
-using Crc32 = net.obteren.util.Crc32;
-using DiagLog = net.obteren.xmlreport.DiagLog;
 using StringUtils = net.obteren.util.StringUtils;
 using java.lang;
 using java.util;
@@ -24,7 +20,6 @@ using ikvm.runtime;
 using log4net;
 using Object = System.Object;
 using String = System.String;
-using _Custom_String_ = net.obteren.attention.String;
 
 namespace TalbeRix.net.obteren.datasource.salesforce
 {
@@ -63,16 +58,17 @@ namespace TalbeRix.net.obteren.datasource.salesforce
             HttpAccessProvider.InitializeSecurityProtocol();
         }
 
-        public WindwardInterfaces.net.windward.datasource.IDataSourceMetaData RootNode
+        public ObterenInterfaces.net.obteren.datasource.IDataSourceMetaData RootNode
         {
             get
             {
-                return (WindwardInterfaces.net.windward.datasource.IDataSourceMetaData)rootNode;
+                return (ObterenInterfaces.net.obteren.datasource.IDataSourceMetaData)rootNode;
             }
         }
         public SFDataSourceProvider(string username_, string password_, string token, bool logoutWhendone)
             : this()
         {
+            logoutWhenDone = logoutWhendone;
             rootNode = new SalesForceDataSourceNode(this);
             SforceService binding = new SforceService();
 
@@ -121,6 +117,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce
         public SFDataSourceProvider(string username_, string password_, bool logoutWhendone)
             : this()
         {
+            logoutWhenDone = logoutWhendone;
             rootNode = new SalesForceDataSourceNode(this);
             SforceService binding = new SforceService();
 
@@ -149,6 +146,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce
         public SFDataSourceProvider(SforceService binding, string Username, string Password, bool logoutWhendone)
             : this()
         {
+            logoutWhenDone = logoutWhendone;
             username = Username;
             password = Password;
             try
@@ -178,6 +176,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce
         public SFDataSourceProvider(LoginResult lr, string User, string Pass, string Token, bool logoutWhendone)
             : this()
         {
+            logoutWhenDone = logoutWhendone;
 
             username = User;
             password = Pass + Token;
@@ -394,7 +393,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce
                 return query;
             }
 
-            public IList<WindwardInterfaces.net.windward.datasource.MetaDataElement> GetMetaDataHelper(string select, String varName, IEnumerable<DataSourceNode> stack, String tagType,
+            public IList<ObterenInterfaces.net.obteren.datasource.MetaDataElement> GetMetaDataHelper(string select, String varName, IEnumerable<DataSourceNode> stack, String tagType,
                 int tagXmlType)
             {
                 return AbstractDataSourceMetaDataHelper.GetMetaDataHelper(this, select, varName, stack, tagType, tagXmlType);
