@@ -424,5 +424,32 @@ namespace net.obteren.document.element
 		protected ElementChartBase(SerializationInfo a, StreamingContext b) : base(a, b)
 		{
 		}
+
+		/// <summary>
+		/// The cell references of a chart part's XML (its c:f formulas), to be changed where the
+		/// chart's data cells have moved (FormulaEvaluator); getChartXml gives the XML with the
+		/// changes.
+		/// </summary>
+		public class ChartFormulaUpdater : Object
+		{
+			private readonly net.obteren.env.xml.TinyDocument chartXml;
+
+			/// <exception cref="net.obteren.env.xml.TinyException">the XML cannot be read</exception>
+			public ChartFormulaUpdater(string chartXml)
+			{
+				this.chartXml = net.obteren.env.xml.TinyDocument.loadFromUtf8String(chartXml);
+			}
+
+			/// <summary>The c:f elements, in document order.</summary>
+			public virtual net.obteren.env.xml.TinyList getFormulas()
+			{
+				return chartXml.selectNodes("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "//c:f");
+			}
+
+			public virtual string getChartXml()
+			{
+				return chartXml.buildString(false);
+			}
+		}
 	}
 }
