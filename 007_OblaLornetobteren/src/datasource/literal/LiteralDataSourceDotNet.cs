@@ -96,7 +96,7 @@ namespace OblaLor.net.obteren.datasource.literal
 				parent = literalDataSource;
 			}
 
-			public override DataSourceIterator makeDataSourceIterator(global::net.obteren.tags.ForEachTag tag, DataSourceNode[] stack, global::net.obteren.datasource.abstract_datasource.IDataSourceResultSet data)
+			protected override DataSourceIterator makeDataSourceIterator(global::net.obteren.tags.ForEachTag tag, DataSourceNode[] stack, global::net.obteren.datasource.abstract_datasource.IDataSourceResultSet data)
 			{
 				Trap.trap();
 

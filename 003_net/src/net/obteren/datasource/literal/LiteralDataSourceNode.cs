@@ -58,7 +58,7 @@ namespace net.obteren.datasource.literal
 			{
 				return this.parentDataSourceNode.getQueryMode(query, tag);
 			}
-			else if (this.abstractDataSource != null && this.abstractDataSource.getRootNode() != null)
+			else if (this.abstractDataSource != null && this.abstractDataSource.getRootNode() != null && this.abstractDataSource.getRootNode() != this)
 			{
 				return this.abstractDataSource.getRootNode().getQueryMode(query, tag);
 			}
