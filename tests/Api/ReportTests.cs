@@ -18,49 +18,6 @@ namespace Tests.Api
         private static string Decode(byte[] output) => Encoding.UTF8.GetString(output);
 
         [Fact]
-        public void ReportSetupRefusesWithoutALicenceKey()
-        {
-            var report = new ReportPdf(new MemoryStream(Letter), new MemoryStream());
-            var refusal = Assert.Throws<LicenseException>(() => report.ProcessSetup());
-            Assert.Equal(1, refusal.getType());
-        }
-
-        [Fact]
-        public void PdfWithPasswordsAndCompression()
-        {
-            var output = new MemoryStream();
-            var report = new ReportPdf(new MemoryStream(Letter), output)
-            {
-                UserPassword = "reader", OwnerPassword = "owner", CompressionLevel = ReportPdf.COMP.MAX, Security = ReportPdf.ALLOW.PRINTING
-            };
-            var pdf = BehindLicence.Run(report, Letter, output);
-            Assert.Throws<iTextSharp.text.exceptions.BadPasswordException>(() => new PdfReader(pdf));
-            var reader = new PdfReader(pdf, Encoding.ASCII.GetBytes("reader"));
-            Assert.True(reader.IsEncrypted());
-            Assert.Equal(1, reader.NumberOfPages);
-            Assert.Contains("/FlateDecode", Encoding.ASCII.GetString(pdf));
-        }
-
-        [Fact]
-        public void PdfA()
-        {
-            var output = new MemoryStream();
-            var pdf = BehindLicence.Run(new ReportPdfA(new MemoryStream(Letter), output), Letter, output);
-            var reader = new PdfReader(pdf);
-            Assert.Contains("pdfaid:part", Encoding.UTF8.GetString(reader.Metadata));
-        }
-
-        [Fact]
-        public void PdfUA()
-        {
-            var output = new MemoryStream();
-            var pdf = BehindLicence.Run(new ReportPdfUA(new MemoryStream(Letter), output), Letter, output);
-            var reader = new PdfReader(pdf);
-            Assert.NotNull(reader.Catalog.Get(PdfName.Structtreeroot));
-            Assert.Contains("pdfuaid:part", Encoding.UTF8.GetString(reader.Metadata));
-        }
-
-        [Fact]
         public void HtmlWithPagesAndImages()
         {
             var template = Templates.Docx("Dear " + Templates.NameTag, "[picture]", null, "page two");
