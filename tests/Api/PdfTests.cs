@@ -1,6 +1,10 @@
+using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using iTextSharp.text.pdf;
 using net.obteren.api.csharp;
 using net.obteren.document.element;
@@ -17,6 +21,37 @@ namespace Tests.Api
     {
         private static readonly byte[] Letter = Templates.Docx("Dear " + Templates.NameTag + ",", "we write from London.");
 
+        /// <summary>
+        /// The letter with its text in DejaVu Sans (fonts-dejavu-core), a font installed here: PDF/A and PDF/UA embed their
+        /// fonts and refuse a font that is not installed (the template's default, Calibri).
+        /// </summary>
+        private static readonly byte[] DejaVuLetter = WithFont(Letter, "DejaVu Sans");
+
+        /// <summary>
+        /// A PDF report run from just behind both checks: the report's licence (BehindLicence) and the iText key of
+        /// iTextOutputBuilder.loadITextLicense.
+        /// </summary>
+        private static byte[] Pdf(Report report, byte[] template, MemoryStream output)
+        {
+            return BehindITextKey(() => BehindLicence.Run(report, template, output));
+        }
+
+        /// <summary>A PDF step run as after the iText key loaded (the flag loadITextLicense sets), the flag put back after.</summary>
+        private static T BehindITextKey<T>(Func<T> step)
+        {
+            var loaded = (java.util.concurrent.atomic.AtomicBoolean)typeof(iTextOutputBuilder)
+                .GetField("isLicenseLoaded", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            loaded.set(true);
+            try
+            {
+                return step();
+            }
+            finally
+            {
+                loaded.set(false);
+            }
+        }
+
         [Fact]
         public void ReportSetupRefusesWithoutALicenceKey()
         {
@@ -26,38 +61,75 @@ namespace Tests.Api
         }
 
         [Fact]
+        public void PdfOutputRefusesWithoutTheITextKey()
+        {
+            var output = new MemoryStream();
+            var refusal = Assert.Throws<net.obteren.env.ObterenRuntimeException>(() => BehindLicence.Run(new ReportPdf(new MemoryStream(Letter), output), Letter, output));
+            Assert.Contains("itext key", refusal.Message);
+        }
+
+        [Fact]
         public void PdfWithPasswordsAndCompression()
         {
             var output = new MemoryStream();
             var report = new ReportPdf(new MemoryStream(Letter), output)
             {
-                UserPassword = "reader", OwnerPassword = "owner", CompressionLevel = ReportPdf.COMP.MAX, Security = ReportPdf.ALLOW.PRINTING
+                UserPassword = "reader", OwnerPassword = "owner", CompressionLevel = ReportPdf.COMP.MAX,
+                Security = ReportPdf.ALLOW.PRINTING | ReportPdf.ALLOW.MOD_ANNOTATIONS
             };
-            var pdf = BehindLicence.Run(report, Letter, output);
-            Assert.Throws<iTextSharp.text.exceptions.BadPasswordException>(() => new PdfReader(pdf));
+            var pdf = Pdf(report, Letter, output);
+            Assert.Throws<BadPasswordException>(() => new PdfReader(pdf));
             var reader = new PdfReader(pdf, Encoding.ASCII.GetBytes("reader"));
             Assert.True(reader.IsEncrypted());
+            Assert.False(reader.IsOpenedWithFullPermissions);
+            Assert.Equal(PdfWriter.AllowPrinting | PdfWriter.AllowModifyAnnotations,
+                reader.Permissions & (PdfWriter.AllowPrinting | PdfWriter.AllowModifyAnnotations | PdfWriter.AllowModifyContents | PdfWriter.AllowCopy));
             Assert.Equal(1, reader.NumberOfPages);
-            Assert.Contains("/FlateDecode", Encoding.ASCII.GetString(pdf));
+            Assert.Equal(new[] { "Dear Ada Lovelace,", "we write from London." }, Texts(reader, 1));
+            var contents = (PrStream)PdfReader.GetPdfObject(reader.GetPageN(1).Get(PdfName.Contents));
+            Assert.Equal(PdfName.Flatedecode, contents.Get(PdfName.Filter));
+            Assert.True(new PdfReader(pdf, Encoding.ASCII.GetBytes("owner")).IsOpenedWithFullPermissions);
         }
 
         [Fact]
         public void PdfA()
         {
             var output = new MemoryStream();
-            var pdf = BehindLicence.Run(new ReportPdfA(new MemoryStream(Letter), output), Letter, output);
-            var reader = new PdfReader(pdf);
-            Assert.Contains("pdfaid:part", Encoding.UTF8.GetString(reader.Metadata));
+            var reader = new PdfReader(Pdf(new ReportPdfA(new MemoryStream(DejaVuLetter), output), DejaVuLetter, output));
+            Assert.Equal(1, reader.NumberOfPages);
+            var xmp = Encoding.UTF8.GetString(reader.Metadata);
+            Assert.Contains("<pdfaid:part>3</pdfaid:part>", xmp);
+            Assert.Contains("<pdfaid:conformance>A</pdfaid:conformance>", xmp);
+            var intent = reader.Catalog.GetAsArray(PdfName.Outputintents).GetAsDict(0);
+            Assert.Equal(PdfName.GtsPdfa1, intent.GetAsName(PdfName.S));
+            Assert.Equal(3, intent.GetAsStream(PdfName.Destoutputprofile).GetAsNumber(PdfName.N).IntValue);
+            AssertFontsEmbedded(reader, 1);
         }
 
         [Fact]
         public void PdfUA()
         {
             var output = new MemoryStream();
-            var pdf = BehindLicence.Run(new ReportPdfUA(new MemoryStream(Letter), output), Letter, output);
-            var reader = new PdfReader(pdf);
-            Assert.NotNull(reader.Catalog.Get(PdfName.Structtreeroot));
-            Assert.Contains("pdfuaid:part", Encoding.UTF8.GetString(reader.Metadata));
+            var reader = new PdfReader(Pdf(new ReportPdfUA(new MemoryStream(DejaVuLetter), output), DejaVuLetter, output));
+            Assert.Contains("<pdfuaid:part>1</pdfuaid:part>", Encoding.UTF8.GetString(reader.Metadata));
+            Assert.Equal(PdfBoolean.Pdftrue, reader.Catalog.GetAsDict(PdfName.Markinfo).GetAsBoolean(PdfName.Marked));
+            Assert.Equal("en", reader.Catalog.GetAsString(PdfName.Lang).ToString());
+            Assert.Equal(PdfBoolean.Pdftrue, reader.Catalog.GetAsDict(PdfName.Viewerpreferences).GetAsBoolean(PdfName.Displaydoctitle));
+            // Document > P > Span, one paragraph a line, each span the marked content of its line on the page.
+            var document = reader.Catalog.GetAsDict(PdfName.Structtreeroot).GetAsArray(PdfName.K).GetAsDict(0);
+            Assert.Equal(new PdfName("Document"), document.GetAsName(PdfName.S));
+            var paras = document.GetAsArray(PdfName.K);
+            Assert.Equal(2, paras.Size);
+            for (int i = 0; i < paras.Size; i++)
+            {
+                Assert.Equal(new PdfName("P"), paras.GetAsDict(i).GetAsName(PdfName.S));
+                var span = paras.GetAsDict(i).GetAsArray(PdfName.K).GetAsDict(0);
+                Assert.Equal(new PdfName("Span"), span.GetAsName(PdfName.S));
+                Assert.Equal(i, span.GetAsNumber(PdfName.K).IntValue);
+            }
+            var content = Encoding.ASCII.GetString(reader.GetPageContent(1));
+            Assert.Contains("/Span <</MCID 1>> BDC", content);
+            AssertFontsEmbedded(reader, 1);
         }
 
         [Fact]
@@ -67,24 +139,75 @@ namespace Tests.Api
             var pdfs = new[] { Letter, Templates.Docx("second report") }.Select(template =>
             {
                 var output = new MemoryStream();
-                return BehindLicence.Run(new ReportPdf(new MemoryStream(template), output), template, output);
+                return Pdf(new ReportPdf(new MemoryStream(template), output), template, output);
             }).ToList();
             var first = new ReportPdf(new MemoryStream(Letter));
             var proc = (ProcessPdf)first.EngineProcess;
             var joined = new MemoryStream();
             var joinedJava = new JavaOutputStream(joined);
-            var builder = new PdfOutputBuilder(BehindLicence.Load(proc, Letter), joinedJava, proc);
-            foreach (var pdf in pdfs)
+            BehindITextKey(() =>
             {
-                var element = new ElementPdf(null, new java.io.ByteArrayInputStream(pdf));
-                builder.preProcess(element);
-                builder.buildPdf(element);
-                builder.postProcess(element);
-            }
-            builder.close();
-            joinedJava.flush();
-            Assert.Equal(2, new PdfReader(joined.ToArray()).NumberOfPages);
+                var builder = new PdfOutputBuilder(BehindLicence.Load(proc, Letter), joinedJava, proc);
+                foreach (var pdf in pdfs)
+                {
+                    var element = new ElementPdf(null, new java.io.ByteArrayInputStream(pdf));
+                    builder.preProcess(element);
+                    builder.buildPdf(element);
+                    builder.postProcess(element);
+                }
+                builder.close();
+                joinedJava.flush();
+                return joined;
+            });
+            var reader = new PdfReader(joined.ToArray());
+            Assert.Equal(2, reader.NumberOfPages);
+            Assert.Equal(new[] { "Dear Ada Lovelace,", "we write from London." }, Texts(reader, 1));
+            Assert.Equal(new[] { "second report" }, Texts(reader, 2));
+            // Through the API: a report not yet complete is refused, and the joined report's own setup refuses with no key.
             Assert.Throws<AlreadyProcessedException>(() => BrateTor.net.obteren.api.csharp.JoinReports.JoinPdf(new[] { first }, new MemoryStream()));
+            Assert.Equal(1, Assert.Throws<LicenseException>(() => BrateTor.net.obteren.api.csharp.JoinReports.JoinPdf(new Report[0], new MemoryStream())).getType());
+        }
+
+        /// <summary>The texts a page shows (the strings of its Tj operators, its own and those of the forms it draws).</summary>
+        private static string[] Texts(PdfReader reader, int page)
+        {
+            var content = new StringBuilder(Encoding.GetEncoding(1252).GetString(reader.GetPageContent(page)));
+            var forms = reader.GetPageN(page).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject);
+            if (forms != null)
+                foreach (PdfName name in forms.Keys)
+                    content.Append(Encoding.GetEncoding(1252).GetString(PdfReader.GetStreamBytes((PrStream)PdfReader.GetPdfObject(forms.Get(name)))));
+            return Regex.Matches(content.ToString(), @"\(((?:[^()\\]|\\.)*)\)\s*Tj").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+        }
+
+        /// <summary>Each font of the page embeds its program (PDF/A and PDF/UA).</summary>
+        private static void AssertFontsEmbedded(PdfReader reader, int page)
+        {
+            var fonts = reader.GetPageN(page).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Font);
+            Assert.NotEmpty(fonts.Keys);
+            foreach (PdfName name in fonts.Keys)
+            {
+                var font = fonts.GetAsDict(name);
+                var descendants = font.GetAsArray(PdfName.Descendantfonts);
+                var descriptor = (descendants == null ? font : descendants.GetAsDict(0)).GetAsDict(PdfName.Fontdescriptor);
+                Assert.True(descriptor.Contains(PdfName.Fontfile2) || descriptor.Contains(PdfName.Fontfile) || descriptor.Contains(PdfName.Fontfile3), name + " is not embedded");
+            }
+        }
+
+        private static byte[] WithFont(byte[] docx, string font)
+        {
+            var stream = new MemoryStream();
+            stream.Write(docx, 0, docx.Length);
+            using (var zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
+            {
+                var entry = zip.GetEntry("word/document.xml");
+                string xml;
+                using (var reader = new StreamReader(entry.Open()))
+                    xml = reader.ReadToEnd();
+                entry.Delete();
+                using (var writer = new StreamWriter(zip.CreateEntry("word/document.xml").Open()))
+                    writer.Write(xml.Replace("<w:r><w:t", "<w:r><w:rPr><w:rFonts w:ascii=\"" + font + "\" w:hAnsi=\"" + font + "\"/></w:rPr><w:t"));
+            }
+            return stream.ToArray();
         }
     }
 }

@@ -122,7 +122,7 @@ namespace net.obteren.format.pdf
 					if ((flagPermissions & 16) != 0)
 						vectorPermissions |= 256;
 					if ((flagPermissions & 32) != 0)
-						vectorPermissions |= 8;
+						vectorPermissions |= 32;
 					if ((flagPermissions & 64) != 0)
 						vectorPermissions |= 8;
 					if ((flagPermissions & 128) != 0)
