@@ -248,7 +248,7 @@ namespace net.obteren.format.xlsx
 				if (reference == null || reference.Length == 0)
 					return;
 				int pos = reference.IndexOf(':');
-				parser.sheetOn.setLowerRight(ExcelReference.Cell.ConvertToCellPosition(pos == -1 ? reference : reference.Substring(pos + 1)));
+				parser.sheetOn.setLowerRight(new ExcelReference.Cell(pos == -1 ? reference : reference.Substring(pos + 1)).getPoint());
 			}
 		}
 
@@ -295,7 +295,7 @@ namespace net.obteren.format.xlsx
 				string reference = attributes.getValue("r");
 				int col = pos.rowOn.getTrueNumCells();
 				if (reference != null && reference.Length > 0)
-					col = ExcelReference.Cell.ConvertToCellPosition(reference).getX();
+					col = new ExcelReference.Cell(reference).getX().getDimen();
 				while (pos.rowOn.getTrueNumCells() < col)
 					parser.addEmptyCell();
 				parser.refCellOn = new PointInt(col, parser.sheetTable.getNumRows() - 1);
@@ -411,7 +411,7 @@ namespace net.obteren.format.xlsx
 					int row = int.Parse(m.Groups[4].Value);
 					if (m.Groups[1].Value.Length == 0)
 					{
-						int col = ExcelReference.Cell.ConvertToCellPosition(colText + "1").getX() + dx;
+						int col = new ExcelReference.Cell(colText + "1").getX().getDimen() + dx;
 						colText = ExcelReference.Cell.createRefCol(System.Math.Max(col, 0));
 					}
 					if (m.Groups[3].Value.Length == 0)
