@@ -560,9 +560,9 @@ namespace net.obteren.xmlreport
 			}
 
 			// go through all textboxes and finish off any linked
-			foreach (DictionaryEntry entry in this.textboxMap)
+			for (java.util.Iterator boxes = this.textboxMap.values().iterator(); boxes.hasNext();)
 			{
-                var loc = (TextboxLocation) entry.Value;
+                var loc = (TextboxLocation) boxes.next();
 				if (loc.textbox.getNextTextbox().isSet())
 				{
 					// linked to a next textbox - if it has tags (and only if it has tags) the next one uses fallbacks
@@ -572,7 +572,7 @@ namespace net.obteren.xmlreport
 					// The link value may start with "#", while the map is keyed by the bare id.
 					if (nextId.StartsWith("#"))
 						nextId = nextId.Substring(1);
-					var nextLoc = (TextboxLocation)this.textboxMap[nextId];
+					var nextLoc = (TextboxLocation)this.textboxMap.get(nextId);
 					if (nextLoc == null)
 					{
 						TRAP.trap();
@@ -1357,7 +1357,7 @@ namespace net.obteren.xmlreport
 					this.textboxOn = new TextboxLocation(this, textbox);
 					// The text box is registered under its id, so a box linked to it can be found
 					// in close().
-					this.textboxMap[textbox.getId().getValue()] = this.textboxOn;
+					this.textboxMap.put(textbox.getId().getValue(), this.textboxOn);
 					this.destBody.add(textbox);
 					return li;
 
@@ -2176,7 +2176,7 @@ namespace net.obteren.xmlreport
 		/// <summary>
 		/// map of all textboxes and their locations by link id.
 		/// </summary>
-		private IDictionary textboxMap = new Hashtable();
+		private java.util.HashMap textboxMap = new java.util.HashMap();
 
 		/// <summary>
 		/// If we are in a textbox, this is its locational info.
