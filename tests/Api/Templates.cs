@@ -79,7 +79,7 @@ namespace Tests.Api
             });
         }
 
-        /// <summary>A PPTX with one slide holding one text box.</summary>
+        /// <summary>A PPTX with one slide holding one text box, and the default text style, presentation, view and table style properties PowerPoint writes.</summary>
         internal static byte[] Pptx(string text)
         {
             const string p = "http://schemas.openxmlformats.org/presentationml/2006/main";
@@ -98,12 +98,19 @@ namespace Tests.Api
                     + "<Override PartName=\"/ppt/slides/slide1.xml\" ContentType=\"" + ct + "slide+xml\"/>"
                     + "<Override PartName=\"/ppt/slideLayouts/slideLayout1.xml\" ContentType=\"" + ct + "slideLayout+xml\"/>"
                     + "<Override PartName=\"/ppt/slideMasters/slideMaster1.xml\" ContentType=\"" + ct + "slideMaster+xml\"/>"
+                    + "<Override PartName=\"/ppt/presProps.xml\" ContentType=\"" + ct + "presProps+xml\"/><Override PartName=\"/ppt/viewProps.xml\" ContentType=\"" + ct + "viewProps+xml\"/>"
+                    + "<Override PartName=\"/ppt/tableStyles.xml\" ContentType=\"" + ct + "tableStyles+xml\"/>"
                     + "<Override PartName=\"/ppt/theme/theme1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.theme+xml\"/></Types>"),
                 ("_rels/.rels", Relationships(("rId1", Office, "ppt/presentation.xml"))),
                 ("ppt/presentation.xml", "<p:presentation" + ns + "><p:sldMasterIdLst><p:sldMasterId id=\"2147483648\" r:id=\"rId1\"/></p:sldMasterIdLst>"
-                    + "<p:sldIdLst><p:sldId id=\"256\" r:id=\"rId2\"/></p:sldIdLst><p:sldSz cx=\"9144000\" cy=\"6858000\"/><p:notesSz cx=\"6858000\" cy=\"9144000\"/></p:presentation>"),
+                    + "<p:sldIdLst><p:sldId id=\"256\" r:id=\"rId2\"/></p:sldIdLst><p:sldSz cx=\"9144000\" cy=\"6858000\"/><p:notesSz cx=\"6858000\" cy=\"9144000\"/>"
+                    + "<p:defaultTextStyle><a:lvl1pPr><a:defRPr sz=\"1800\"/></a:lvl1pPr></p:defaultTextStyle></p:presentation>"),
                 ("ppt/_rels/presentation.xml.rels", Relationships(("rId1", PkgRels + "/slideMaster", "slideMasters/slideMaster1.xml"),
-                    ("rId2", PkgRels + "/slide", "slides/slide1.xml"), ("rId3", PkgRels + "/theme", "theme/theme1.xml"))),
+                    ("rId2", PkgRels + "/slide", "slides/slide1.xml"), ("rId3", PkgRels + "/theme", "theme/theme1.xml"), ("rId4", PkgRels + "/presProps", "presProps.xml"),
+                    ("rId5", PkgRels + "/viewProps", "viewProps.xml"), ("rId6", PkgRels + "/tableStyles", "tableStyles.xml"))),
+                ("ppt/presProps.xml", "<p:presentationPr" + ns + "/>"),
+                ("ppt/viewProps.xml", "<p:viewPr" + ns + "/>"),
+                ("ppt/tableStyles.xml", "<a:tblStyleLst xmlns:a=\"" + a + "\" def=\"{5C22544A-7EE6-4342-B048-85BDC9FD1C3A}\"/>"),
                 ("ppt/slides/slide1.xml", "<p:sld" + ns + "><p:cSld><p:spTree>" + tree + box + "</p:spTree></p:cSld></p:sld>"),
                 ("ppt/slides/_rels/slide1.xml.rels", Relationships(("rId1", PkgRels + "/slideLayout", "../slideLayouts/slideLayout1.xml"))),
                 ("ppt/slideLayouts/slideLayout1.xml", "<p:sldLayout" + ns + "><p:cSld><p:spTree>" + tree + "</p:spTree></p:cSld></p:sldLayout>"),
