@@ -116,9 +116,9 @@ namespace net.obteren.document
 			// calculate color of 'auto' word attribute
 			HSLColor tmp = new HSLColor(background);
 			// The threshold falls as saturation rises: at saturation 0 it is 0.6, at saturation 1
-			// it is 0.25. A luminance at or below the threshold gives black; anything above gives
-			// white.
-			return (tmp.lum <= (0.6 - (tmp.sat * 0.35)))?RgbColor.BLACK:RgbColor.WHITE;
+			// it is 0.25. A dark background (luminance at or below the threshold) gives white text;
+			// a light one gives black.
+			return (tmp.lum <= (0.6 - (tmp.sat * 0.35)))?RgbColor.WHITE:RgbColor.BLACK;
 		}
 		
 		public override bool equals(System.Object o)
