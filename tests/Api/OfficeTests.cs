@@ -30,6 +30,19 @@ namespace Tests.Api
             Assert.Equal("Ada Lovelace", cells["A2"]);
         }
 
+        /// <summary>A shared formula, given once at the top left of its range, moves its relative references to each cell.</summary>
+        [Fact]
+        public void XlsxSharedFormula()
+        {
+            var template = WithSheet(Templates.Xlsx(), "<row r='1'><c r='A1'><v>2</v></c><c r='B1'><f t='shared' ref='B1:C2' si='0'>A1*2+$A$1</f></c>"
+                + "<c r='C1'><f t='shared' si='0'/></c></row><row r='2'><c r='A2'><v>3</v></c><c r='B2'><f t='shared' si='0'/></c><c r='C2'><f t='shared' si='0'/></c></row>");
+            var output = new MemoryStream();
+            var xlsx = BehindLicence.Run(new ReportXlsx(new MemoryStream(template), output), template, output);
+            var formulas = XDocument.Parse(Templates.Part(xlsx, "xl/worksheets/sheet1.xml")).Descendants(Sheet + "c")
+                .Where(c => c.Element(Sheet + "f") != null).ToDictionary(c => c.Attribute("r").Value, c => c.Element(Sheet + "f").Value);
+            Assert.Equal(new[] { "A1*2+$A$1", "B1*2+$A$1", "A2*2+$A$1", "B2*2+$A$1" }, new[] { formulas["B1"], formulas["C1"], formulas["B2"], formulas["C2"] });
+        }
+
         [Fact]
         public void Pptx()
         {
@@ -42,6 +55,22 @@ namespace Tests.Api
             Assert.Equal("Speaker: Ada Lovelace", run.Element(a + "t").Value);
             // auto text on the white slide is black
             Assert.All(run.Descendants(a + "srgbClr"), c => Assert.Equal("000000", c.Attribute("val").Value));
+        }
+
+        /// <summary>The XLSX with the rows of its sheet replaced.</summary>
+        private static byte[] WithSheet(byte[] xlsx, string rows)
+        {
+            var stream = new MemoryStream();
+            stream.Write(xlsx, 0, xlsx.Length);
+            using (var zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
+            {
+                var part = zip.GetEntry("xl/worksheets/sheet1.xml");
+                string xml = Templates.Part(xlsx, part.FullName);
+                part.Delete();
+                using (var writer = new StreamWriter(zip.CreateEntry(part.FullName).Open()))
+                    writer.Write(xml.Replace("<sheetData></sheetData>", "<sheetData>" + rows + "</sheetData>"));
+            }
+            return stream.ToArray();
         }
 
         /// <summary>The package opens as OPC (each part has its content type), each XML part parses, each internal relationship names a part.</summary>

@@ -54,7 +54,7 @@ namespace Tests.Api
             return picture ? Zip(parts, ("word/media/image1.png", Png())) : Zip(parts);
         }
 
-        /// <summary>An XLSX with one sheet whose column A holds the texts, one a row.</summary>
+        /// <summary>An XLSX with one sheet (rows 15 points high by default, as Excel writes) whose column A holds the texts, one a row.</summary>
         internal static byte[] Xlsx(params string[] cells)
         {
             var rows = new StringBuilder();
@@ -75,7 +75,7 @@ namespace Tests.Api
                 ("xl/styles.xml", "<styleSheet xmlns=\"" + main + "\"><fonts count=\"1\"><font><sz val=\"11\"/><name val=\"Calibri\"/></font></fonts>"
                     + "<fills count=\"1\"><fill><patternFill patternType=\"none\"/></fill></fills><borders count=\"1\"><border/></borders>"
                     + "<cellStyleXfs count=\"1\"><xf/></cellStyleXfs><cellXfs count=\"1\"><xf xfId=\"0\"/></cellXfs></styleSheet>"),
-                ("xl/worksheets/sheet1.xml", "<worksheet xmlns=\"" + main + "\"><sheetData>" + rows + "</sheetData></worksheet>"),
+                ("xl/worksheets/sheet1.xml", "<worksheet xmlns=\"" + main + "\"><sheetFormatPr defaultRowHeight=\"15\"/><sheetData>" + rows + "</sheetData></worksheet>"),
             });
         }
 
