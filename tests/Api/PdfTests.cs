@@ -88,6 +88,7 @@ namespace Tests.Api
             Assert.Equal(new[] { "Dear Ada Lovelace,", "we write from London." }, Texts(reader, 1));
             var contents = (PrStream)PdfReader.GetPdfObject(reader.GetPageN(1).Get(PdfName.Contents));
             Assert.Equal(PdfName.Flatedecode, contents.Get(PdfName.Filter));
+            Assert.Contains("/Type/ObjStm", Encoding.ASCII.GetString(pdf)); // MAX: full compression, objects in object streams
             Assert.True(new PdfReader(pdf, Encoding.ASCII.GetBytes("owner")).IsOpenedWithFullPermissions);
         }
 
