@@ -84,9 +84,33 @@ namespace net.obteren.tags
 					return new DataFormatter.Display("");
 			}
 			string pattern = StringUtils.isNullOrEmpty(format) ? getAttribute("pattern") : format;
+			if (raw is net.obteren.util.datetime.IxriZa || raw is java.util.Date)
+				pattern = dateStylePattern(pattern, type, locale ?? java.util.Locale.getDefault());
 			if (rawText || type == "TXT" || type == "HTML" || type == "BITMAP" || type == "PDF" || type == "TEMPLATE" || type == "BASE64_TEMPLATE" || type == "HEX_TEMPLATE")
 				return new DataFormatter.Display(raw.ToString());
 			return DataFormatter.format(pattern, raw, locale);
+		}
+
+		/// <summary>
+		/// A named date style (SHORT, MEDIUM, LONG, FULL) as the locale's pattern for the tag's type:
+		/// the time for TIME, date and time for BOTH and DATETIME, else the date. Any other pattern
+		/// is returned as it is.
+		/// </summary>
+		private static string dateStylePattern(string pattern, string type, java.util.Locale locale)
+		{
+			int style;
+			switch (pattern)
+			{
+				case "SHORT": style = java.text.DateFormat.SHORT; break;
+				case "MEDIUM": style = java.text.DateFormat.MEDIUM; break;
+				case "LONG": style = java.text.DateFormat.LONG; break;
+				case "FULL": style = java.text.DateFormat.FULL; break;
+				default: return pattern;
+			}
+			java.text.DateFormat df = type == "TIME" ? java.text.DateFormat.getTimeInstance(style, locale)
+				: type == "BOTH" || type == "DATETIME" ? java.text.DateFormat.getDateTimeInstance(style, style, locale)
+				: java.text.DateFormat.getDateInstance(style, locale);
+			return ((java.text.SimpleDateFormat)df).toPattern();
 		}
 
 		/// <summary>

@@ -1,0 +1,67 @@
+using global::net.obteren.tags;
+using global::net.obteren.xmlreport;
+using Xunit;
+
+namespace Tests.Engine
+{
+    // Values as an out tag writes them (OutTag.formatText): text data read as the tag's type with its input pattern,
+    // then written with the format, else the tag's pattern, through Java's DecimalFormat and date patterns.
+    public class FormatTests
+    {
+        private static OutTag Tag(string type, string pattern, string input)
+        {
+            var map = new java.util.HashMap();
+            map.put("select", "x");
+            if (type != null) map.put("type", type);
+            if (pattern != null) map.put("pattern", pattern);
+            if (input != null) map.put("input", input);
+            return new OutTag(map, true, false);
+        }
+
+        [Theory]
+        [InlineData(1234.5, "NUMBER", null, "#,##0.00", null, "en-US", "1,234.50")]
+        [InlineData(1234.5, "NUMBER", null, "#,##0.00", null, "de-DE", "1.234,50")]
+        [InlineData(-1234.5, "NUMBER", null, "#,##0.00;(#,##0.00)", null, "en-US", "(1,234.50)")]
+        [InlineData(42.0, "NUMBER", null, "000000", null, "en-US", "000042")]
+        [InlineData(1234.5, "CURRENCY", null, "¤#,##0.00", null, "en-US", "$1,234.50")]
+        [InlineData(1234.5, "CURRENCY", null, "$#,##0.00", null, "en-US", "$1,234.50")]
+        [InlineData(0.256, "PERCENT", null, "0.0%", null, "en-US", "25.6%")]
+        [InlineData(1234567.0, "NUMBER", null, "0.00E+00", null, "en-US", "1.23E+06")]
+        [InlineData(0.5, null, null, null, "# ?/?", "en-US", " 1/2")]
+        [InlineData("1234.5", "NUMBER", null, null, null, "en-US", "1,234.5")]
+        [InlineData("0.256", "PERCENT", null, "0%", null, "en-US", "26%")]
+        [InlineData("2024-03-15", "DATE", "yyyy-MM-dd", "EEEE, MMMM d, yyyy", null, "en-US", "Friday, March 15, 2024")]
+        [InlineData("2024-03-15", "DATE", "yyyy-MM-dd", "dd MMMM yyyy", null, "de-DE", "15 März 2024")]
+        [InlineData("15/03/2024", "DATE", "dd/MM/yyyy", "yyyy-MM-dd", null, "en-US", "2024-03-15")]
+        [InlineData("2024-03-15T13:45:00", "BOTH", "yyyy-MM-dd'T'HH:mm:ss", "yyyy-MM-dd HH:mm", null, "en-US", "2024-03-15 13:45")]
+        [InlineData("2024-03-15", "DATE", "yyyy-MM-dd", null, "SHORT", "en-US", "3/15/24")]
+        [InlineData("2024-03-15", "DATE", "yyyy-MM-dd", null, "LONG", "en-US", "March 15, 2024")]
+        [InlineData("2024-03-15", "DATE", "yyyy-MM-dd", null, "SHORT", "de-DE", "15.03.24")]
+        [InlineData("2024-03-15T13:45:00", "BOTH", "yyyy-MM-dd'T'HH:mm:ss", null, "SHORT", "en-US", "3/15/24 1:45 PM")]
+        [InlineData("<b>x</b>", "HTML", null, "#,##0.00", null, "en-US", "<b>x</b>")]
+        [InlineData("007", null, null, null, "#,##0", "en-US", "007")]
+        public void FormatsAsTheTagSays(object data, string type, string input, string pattern, string format, string locale, string expected)
+        {
+            if (data is double)
+                data = java.lang.Double.valueOf((double)data);
+            Assert.Equal(expected, Tag(type, pattern, input).formatText(data, format, ObriTro.loadLocale(locale), false, false).getText());
+        }
+
+        // Text that is no value of the tag's type is a data source error.
+        [Fact]
+        public void TextThatIsNoNumberIsRefused()
+        {
+            Assert.Throws<global::net.obteren.env.DataSourceException>(() => Tag("NUMBER", "#,##0.00", null).formatText("abc", null, ObriTro.loadLocale("en-US"), false, false));
+        }
+
+        // The tag's format as a spreadsheet cell's number format.
+        [Theory]
+        [InlineData("#,##0.00", "#,##0.00")]
+        [InlineData("EEEE d MMMM yyyy", "dddd d mmmm yyyy")]
+        [InlineData("dd/MM/yyyy HH:mm", "dd/mm/yyyy HH:mm")]
+        public void ConvertsTheFormatForSpreadsheets(string format, string expected)
+        {
+            Assert.Equal(expected, OutTag.convertFormat(format));
+        }
+    }
+}
