@@ -61,7 +61,7 @@ namespace net.obteren.util
 			return returnVal;
 		}
 
-		private static string invalidXmlChars = "";
+		private static string invalidXmlChars = "[^\\u0009\\u000A\\u000D\\u0020-\\uD7FF\\uE000-\\uFFFD\\uD800-\\uDBFF\\uDC00-\\uDFFF]";
 		private static Pattern patternInvalidXml = Pattern.compile(invalidXmlChars);
 
 		/**
