@@ -19,6 +19,9 @@ namespace net.obteren.util
 			string language = locale.getLanguage();
 			string country = locale.getCountry();
 			CultureInfo info = culture(string.IsNullOrEmpty(country) ? language : language + "-" + country) ?? culture(language);
+			// a language alone has the code of its main country (fr: fr-FR, 1036)
+			if (info != null && info.IsNeutralCulture)
+				info = specificCulture(info.Name);
 			return info == null || info.LCID == 4096 || info.LCID == 127 ? 1033 : info.LCID;
 		}
 
@@ -214,6 +217,18 @@ namespace net.obteren.util
 				return null;
 			}
 			catch (NotSupportedException)
+			{
+				return null;
+			}
+		}
+
+		private static CultureInfo specificCulture(string name)
+		{
+			try
+			{
+				return CultureInfo.CreateSpecificCulture(name);
+			}
+			catch (ArgumentException)
 			{
 				return null;
 			}
