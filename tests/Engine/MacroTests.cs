@@ -104,6 +104,31 @@ namespace Tests.Engine
             Assert.Equal(expected, Eval(equation));
         }
 
+        // A spreadsheet cell's formula (SimpleEvaluator, as FormulaEvaluator recalculates a sheet): its cells and
+        // ranges come from the sheet; a name the sheet does not hold is refused.
+        [Theory]
+        [InlineData("SUM(A1:A3) * 2", "15.0")]
+        [InlineData("=MAX(A1:A3) - A1", "3")]
+        [InlineData("A1 / (A1 - 1)", "#DIV/0!")]
+        [InlineData("IF(A1 > 0, A1 & \" item\", \"none\")", "1 item")]
+        public void CellFormulas(string formula, string expected)
+        {
+            Assert.Equal(expected, global::net.obteren.util.SimpleEvaluator.evaluate(formula, new Sheet()).ToString());
+            Assert.Throws<java.lang.IllegalArgumentException>(() => global::net.obteren.util.SimpleEvaluator.evaluate(formula + " + Z9", new Sheet()));
+        }
+
+        private class Sheet : MacroEvaluator.VariableEval
+        {
+            public object[] getValue(string name)
+            {
+                if (name == "A1")
+                    return new object[] { java.lang.Long.valueOf(1) };
+                if (name == "A1:A3")
+                    return new object[] { java.lang.Long.valueOf(1), java.lang.Double.valueOf(2.5), java.lang.Long.valueOf(4) };
+                return null;
+            }
+        }
+
         [Theory]
         [InlineData("=1 +")]
         [InlineData("=SUM(1, 2")]

@@ -16,7 +16,7 @@ namespace net.obteren.util
 		/// </summary>
 		public static object evaluate(string expression, MacroEvaluator.VariableEval variables)
 		{
-			object value = MacroEvaluator.parse(expression, true, variables, null, null, false).eval(null, null, java.util.Locale.getDefault(), null);
+			object value = MacroEvaluator.parse(expression, true, variables, null, null, false).eval(null, null, java.util.Locale.getDefault(), new net.obteren.xmlreport.ReportProperties());
 			if (value is object[])
 			{
 				object[] array = (object[])value;
