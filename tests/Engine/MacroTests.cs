@@ -136,6 +136,7 @@ namespace Tests.Engine
         [InlineData("=\"abc")]
         [InlineData("=1 2")]
         [InlineData("=DATEDIF(DATE(2024, 1, 1), DATE(2024, 3, 15), \"q\")")]
+        [InlineData("=DATE(2024, 2, 30)")]
         public void AMalformedEquationIsADataSourceException(string equation)
         {
             Assert.Throws<DataSourceException>(() => Eval(equation));

@@ -79,6 +79,11 @@ namespace net.obteren.util.macro
 			{
 				throw new DataSourceException("Error in equation " + equation + ": " + ex.getMessage(), ex, 9);
 			}
+			catch (java.time.DateTimeException ex)
+			{
+				// a date function given a day that does not exist (DATE(2024, 2, 30))
+				throw new DataSourceException("Error in equation " + equation + ": " + ex.getMessage(), ex, 9);
+			}
 		}
 
 		/// <summary>
