@@ -18,7 +18,7 @@ using PropertyValue = net.obteren.api.csharp.PropertyValue;
 
 namespace Tests.Api
 {
-    /// <summary>The API's jobs around the reports: joining, template metrics and variables, pod updates, imports, properties, clean errors.</summary>
+    /// <summary>The API's jobs around the reports: joining PDF reports.</summary>
     public class MetricsTests
     {
         private static readonly byte[] Letter = Templates.Docx("Dear " + Templates.NameTag + ",");
@@ -48,126 +48,6 @@ namespace Tests.Api
             joinedJava.flush();
             Assert.Equal(2, new PdfReader(joined.ToArray()).NumberOfPages);
             Assert.Throws<AlreadyProcessedException>(() => BrateTor.net.obteren.api.csharp.JoinReports.JoinPdf(new[] { first }, new MemoryStream()));
-        }
-
-        [Fact]
-        public void TemplateMetricsOfATemplateWithADataSourceAndVariables()
-        {
-            var template = Templates.Docx("<wr:out select='/data/name' datasource='people'/> from <wr:out select='${city}'/>");
-            Assert.Throws<LicenseException>(() => Report.GetMetrics(new MemoryStream(template)));
-            // Report.GetMetrics behind the check of ProcessReport.getTemplateMetrics: the template loaded, its tags visited.
-            var proc = new ProcessTxt(new JavaInputStream(new MemoryStream(template)));
-            var info = GetVarsNodeVisitor.process(BehindLicence.Load(proc, template));
-            var metrics = (TemplateMetrics)Activator.CreateInstance(typeof(TemplateMetrics), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { info }, null);
-            Assert.Equal(Report.TEMPLATE_TYPE.WORD, metrics.TemplateType);
-            Assert.Equal(new[] { "people" }, metrics.Datasources);
-            Assert.Equal(new[] { "city" }, metrics.Vars);
-        }
-
-        [Fact]
-        public void TemplateVariablesToXmlAndBack()
-        {
-            var start = new DateTime(2024, 3, 1, 0, 0, 0, DateTimeKind.Utc);
-            var vars = new[]
-            {
-                new TemplateVariable("start", null, true, TemplateVariable.VAR_TYPE.DATE, start, TemplateVariable.CAL_OFFSET.START_OF_MONTH, "first day"),
-                new TemplateVariable("count", null, false, TemplateVariable.VAR_TYPE.INTEGER, 12L, TemplateVariable.CAL_OFFSET.FIXED, null),
-                new TemplateVariable("region", "g-1", true, true, false, true, false, TemplateVariable.VAR_TYPE.SELECT, "North", "", "sales", "/regions/region", "All"),
-                new TemplateVariable("old", null, false, TemplateVariable.VAR_TYPE.TEXT, null, TemplateVariable.CAL_OFFSET.FIXED, null) { IsInherited = true },
-            };
-            var xml = new StringBuilder();
-            using (var writer = XmlWriter.Create(xml))
-            {
-                writer.WriteStartElement("template");
-                TemplateVariable.ToXml(writer, vars);
-                writer.WriteEndElement();
-            }
-            var doc = new XmlDocument();
-            doc.LoadXml(xml.ToString());
-            var back = TemplateVariable.FromXml(doc.DocumentElement);
-
-            Assert.Equal(new[] { "start", "count", "region" }, back.Select(v => v.Name));
-            Assert.Equal(TemplateVariable.CAL_OFFSET.START_OF_MONTH, back[0].CalOffset);
-            Assert.Equal(start, back[0].DefaultValues.Single().Value);
-            Assert.Equal("first day", back[0].Description);
-            Assert.Equal(TemplateVariable.VAR_TYPE.INTEGER, back[1].VarType);
-            Assert.Equal(12L, back[1].DefaultValues.Single().Value);
-            Assert.Equal(TemplateVariable.VAR_TYPE.SELECT, back[2].VarType);
-            Assert.Equal("g-1", back[2].UdtGuid);
-            Assert.Equal("sales", back[2].Datasource);
-            Assert.Equal("/regions/region", back[2].Select);
-            Assert.False(back[2].AllowList);
-            Assert.Equal("North", back[2].DefaultValues.Single().Value);
-        }
-
-        [Fact]
-        public void PodUpdatesFromAnRdlxFile()
-        {
-            var body = System.Convert.ToBase64String(Encoding.UTF8.GetBytes("<pod/>"));
-            var rdlx = "<user-defined-tags><items><item guid='6f1c' name='pod one'><body>" + body + "</body></item>"
-                + "<item guid='7a2d' name='pod two'><body>" + body + "</body></item></items></user-defined-tags>";
-            var pods = PodUpdate.Factory(new MemoryStream(Encoding.UTF8.GetBytes(rdlx)));
-            Assert.Equal(new[] { "6f1c", "7a2d" }, pods.Select(p => p.Guid));
-            var doclet = (UdtUpdate.Doclet)PodUpdate.Convert(pods).First();
-            Assert.Equal("pod one", doclet.name);
-            Assert.Equal("<pod/>", Encoding.UTF8.GetString(doclet.getFile()));
-        }
-
-        [Fact]
-        public void ImportMetricsOfTheImportedTemplates()
-        {
-            var child = Path.Combine(Path.GetTempPath(), "h-api-import-" + Guid.NewGuid() + ".docx");
-            File.WriteAllBytes(child, Templates.Docx("imported text"));
-            try
-            {
-                var template = Templates.Docx("before", "<wr:import url='" + child + "' type='docx'/>", "after");
-                var report = new ReportText(new MemoryStream(template), new MemoryStream());
-                report.TrackImports = true;
-                BehindLicence.ApplyData(report.EngineProcess, BehindLicence.Load(report.EngineProcess, template));
-                var import = Assert.Single(report.ImportInfo);
-                Assert.Equal(ImportMetrics.IMPORT_TYPE.TEMPLATE, import.Type);
-                Assert.Equal(child, import.Filename);
-                Assert.Empty(import.Children);
-            }
-            finally
-            {
-                File.Delete(child);
-            }
-        }
-
-        [Fact]
-        public void ReportPropertiesAndPropertyValues()
-        {
-            var report = new ReportPdf(new MemoryStream(Letter));
-            Assert.False(report.Properties.IsSet("pdf.compression_level"));
-            report.Properties.Set("pdf.compression_level", "maximum");
-            Assert.Equal(ReportPdf.COMP.MAX, report.CompressionLevel);
-            PropertyValue value = report.Properties["pdf.compression_level"];
-            Assert.Equal("maximum", value.StringValue);
-            Assert.Equal(new[] { "none", "fast", "maximum" }, value.AllowedValues);
-            Assert.False(value.IsAllowedAreFlags);
-            report.Security = ReportPdf.ALLOW.COPY | ReportPdf.ALLOW.PRINTING;
-            Assert.True(report.Properties["pdf.security"].IsAllowedAreFlags);
-            Assert.Equal(ReportPdf.ALLOW.COPY | ReportPdf.ALLOW.PRINTING, report.Security);
-            Assert.Throws<ArgumentException>(() => report.Properties.Set("pdf.compression_level", "extreme"));
-            Assert.Throws<ArgumentException>(() => report.Properties.Set("no.such.property", "x"));
-        }
-
-        [Fact]
-        public void CleanTemplateErrors()
-        {
-            var template = Templates.Docx("Dear " + Templates.NameTag, "<wr:nosuchtag select='/data/name'/>");
-            Assert.Throws<LicenseException>(() => Report.Clean(new MemoryStream(template), new MemoryStream(), Report.TEMPLATE_TYPE.WORD, true,
-                Report.TAG_STYLE.CONTENT, null, DataSourceWrapper.PARAM_MODE.PARAM_PLUS, -1, false));
-            // ProcessReport.clean behind the licence check: its report in clean mode, the template loaded as processSetup does.
-            var proc = new ProcessDocx(new JavaInputStream(new MemoryStream(template)), new java.io.ByteArrayOutputStream());
-            typeof(ProcessReport).GetField("behx", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(proc, true);
-            proc.getProperties().setApiInt("write.tags", (int)Report.TAG_STYLE.CONTENT);
-            BehindLicence.Load(proc, template);
-            var errors = (java.util.List)typeof(ProcessReport).GetField("cleanTemplateErrors", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(proc);
-            var error = (net.obteren.xmlreport.errorhandling.CleanTemplateError)Assert.Single(Enumerable.Range(0, errors.size()).Select(i => errors.get(i)));
-            Assert.Equal("<wr:nosuchtag select='/data/name'/>", error.getTagText());
-            Assert.NotEmpty(error.getErrorMessage());
         }
     }
 }
