@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using net.obteren.document;
 using net.obteren.format;
 using net.obteren.morph;
@@ -14,10 +15,12 @@ namespace Tests.Api
     /// </summary>
     internal static class BehindLicence
     {
-        /// <summary>The template loaded and its tags broken out (processSetup after the licence).</summary>
+        /// <summary>The template loaded and its tags broken out, the report's document (processSetup after the licence).</summary>
         internal static Document Load(ProcessReport proc, byte[] template)
         {
-            return proc.loadTemplate(new JavaInputStream(new MemoryStream(template)), 0, null, null, false, null, null, false);
+            var doc = proc.loadTemplate(new JavaInputStream(new MemoryStream(template)), 0, null, null, false, null, null, false);
+            typeof(ProcessReport).GetField("docToken", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(proc, doc);
+            return doc;
         }
 
         /// <summary>The data of Templates.DataXml applied (processData), as the data source "".</summary>

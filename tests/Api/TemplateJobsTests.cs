@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -33,7 +34,7 @@ namespace Tests.Api
             var info = GetVarsNodeVisitor.process(BehindLicence.Load(proc, template));
             var metrics = (TemplateMetrics)Activator.CreateInstance(typeof(TemplateMetrics), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { info }, null);
             Assert.Equal(Report.TEMPLATE_TYPE.WORD, metrics.TemplateType);
-            Assert.Equal(new[] { "people" }, metrics.Datasources);
+            Assert.Equal(new[] { "", "people" }, metrics.Datasources);
             Assert.Equal(new[] { "city" }, metrics.Vars);
         }
 
@@ -90,10 +91,10 @@ namespace Tests.Api
         public void ImportMetricsOfTheImportedTemplates()
         {
             var child = Path.Combine(Path.GetTempPath(), "h-api-import-" + Guid.NewGuid() + ".docx");
-            File.WriteAllBytes(child, Templates.Docx("imported text"));
+            File.WriteAllBytes(child, WithTheme(Templates.Docx("imported text")));
             try
             {
-                var template = Templates.Docx("before", "<wr:import url='" + child + "' type='docx'/>", "after");
+                var template = WithTheme(Templates.Docx("before", "<wr:import url=\"'" + child + "'\" type='docx'/>", "after"));
                 var report = new ReportText(new MemoryStream(template), new MemoryStream());
                 report.TrackImports = true;
                 BehindLicence.ApplyData(report.EngineProcess, BehindLicence.Load(report.EngineProcess, template));
@@ -106,6 +107,33 @@ namespace Tests.Api
             {
                 File.Delete(child);
             }
+        }
+
+        /// <summary>The DOCX with a theme part, as Word writes one (an import merges the two documents' themes).</summary>
+        private static byte[] WithTheme(byte[] docx)
+        {
+            var stream = new MemoryStream();
+            stream.Write(docx, 0, docx.Length);
+            using (var zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
+            {
+                Replace(zip, "[Content_Types].xml", "</Types>", "<Override PartName=\"/word/theme/theme1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.theme+xml\"/></Types>");
+                Replace(zip, "word/_rels/document.xml.rels", "</Relationships>",
+                    "<Relationship Id=\"rIdTheme\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/theme\" Target=\"theme/theme1.xml\"/></Relationships>");
+                using (var writer = new StreamWriter(zip.CreateEntry("word/theme/theme1.xml").Open()))
+                    writer.Write(Templates.Theme());
+            }
+            return stream.ToArray();
+        }
+
+        private static void Replace(ZipArchive zip, string name, string from, string to)
+        {
+            var entry = zip.GetEntry(name);
+            string text;
+            using (var reader = new StreamReader(entry.Open()))
+                text = reader.ReadToEnd();
+            entry.Delete();
+            using (var writer = new StreamWriter(zip.CreateEntry(name).Open()))
+                writer.Write(text.Replace(from, to));
         }
 
         [Fact]

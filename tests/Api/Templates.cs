@@ -144,7 +144,7 @@ namespace Tests.Api
                 + string.Concat(rels.Select(r => "<Relationship Id=\"" + r.id + "\" Type=\"" + r.type + "\" Target=\"" + r.target + "\"/>")) + "</Relationships>";
         }
 
-        private static string Theme()
+        internal static string Theme()
         {
             string colors = string.Concat(new[] { "dk1", "lt1", "dk2", "lt2", "accent1", "accent2", "accent3", "accent4", "accent5", "accent6", "hlink", "folHlink" }
                 .Select((c, i) => "<a:" + c + "><a:srgbClr val=\"" + (i % 2 == 0 ? "000000" : "FFFFFF") + "\"/></a:" + c + ">"));
