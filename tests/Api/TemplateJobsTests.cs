@@ -27,15 +27,53 @@ namespace Tests.Api
         [Fact]
         public void TemplateMetricsOfATemplateWithADataSourceAndVariables()
         {
-            var template = Templates.Docx("<wr:out select='/data/name' datasource='people'/> from <wr:out select='${city}'/>");
+            // The designer's AutoTag data, kept in the document variable WR_DATA: a data source profile and a variable.
+            var xml = new StringBuilder();
+            using (var writer = XmlWriter.Create(xml, new XmlWriterSettings { OmitXmlDeclaration = true }))
+            {
+                writer.WriteStartElement("bear");
+                writer.WriteRaw("<profiles><profile name='people'><vendor full-type='SaxonDataSourceInfo' url='people.xml'>"
+                    + "<datasets><dataset name='staff' select='/data/person'/></datasets></vendor></profile></profiles>");
+                TemplateVariable.ToXml(writer, new[] { new TemplateVariable("city", null, true, TemplateVariable.VAR_TYPE.TEXT, "London", TemplateVariable.CAL_OFFSET.FIXED, "the city") });
+                writer.WriteEndElement();
+            }
+            var settings = "<w:settings xmlns:w='http://schemas.openxmlformats.org/wordprocessingml/2006/main'><w:docVars><w:docVar w:name='WR_DATA' w:val='"
+                + System.Security.SecurityElement.Escape(AutoTagData(xml.ToString())) + "'/></w:docVars></w:settings>";
+            var template = AddPart(Templates.Docx("<wr:out select='/data/name' datasource='people'/> from <wr:out select='${city}'/>"),
+                "word/settings.xml", "application/vnd.openxmlformats-officedocument.wordprocessingml.settings+xml", "settings", settings);
             Assert.Throws<LicenseException>(() => Report.GetMetrics(new MemoryStream(template)));
-            // Report.GetMetrics behind the check of ProcessReport.getTemplateMetrics: the template loaded, its tags visited.
+            // Report.GetMetrics behind the check of ProcessReport.getTemplateMetrics: the template and its AutoTag data loaded, its tags visited.
             var proc = new ProcessTxt(new JavaInputStream(new MemoryStream(template)));
+            typeof(ProcessReport).GetField("parseFlags", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(proc, net.obteren.format.TemplateParser.__Fields.PARSE_FLAG_WR_DATA);
             var info = GetVarsNodeVisitor.process(BehindLicence.Load(proc, template));
             var metrics = (TemplateMetrics)Activator.CreateInstance(typeof(TemplateMetrics), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { info }, null);
             Assert.Equal(Report.TEMPLATE_TYPE.WORD, metrics.TemplateType);
             Assert.Equal(new[] { "", "people" }, metrics.Datasources);
             Assert.Equal(new[] { "city" }, metrics.Vars);
+            var profile = Assert.Single(metrics.DataSourceProfiles);
+            Assert.Equal(("people", "SaxonDataSourceInfo", "people.xml"), (profile.Name, profile.VendorType, profile.Properties["url"]));
+            Assert.Equal("/data/person", Assert.Single(profile.Datasets).Select);
+            var variable = Assert.Single(metrics.TemplateVariables);
+            Assert.Equal(("city", "the city", "London"), (variable.Name, variable.Description, variable.DefaultValues.Single().Value));
+        }
+
+        /// <summary>AutoTag data as a template keeps it: "&lt;version:length&gt;" and the zlib stream of the XML in base 64.</summary>
+        private static string AutoTagData(string xml)
+        {
+            var bytes = Encoding.UTF8.GetBytes(xml);
+            var zlib = new MemoryStream();
+            zlib.Write(new byte[] { 0x78, 0x9c }, 0, 2);
+            using (var deflate = new DeflateStream(zlib, CompressionMode.Compress, true))
+                deflate.Write(bytes, 0, bytes.Length);
+            uint a = 1, b = 0;
+            foreach (var c in bytes)
+            {
+                a = (a + c) % 65521;
+                b = (b + a) % 65521;
+            }
+            var adler = (b << 16) | a;
+            zlib.Write(new[] { (byte)(adler >> 24), (byte)(adler >> 16), (byte)(adler >> 8), (byte)adler }, 0, 4);
+            return "<1:" + bytes.Length + ">" + System.Convert.ToBase64String(zlib.ToArray());
         }
 
         [Fact]
@@ -112,15 +150,21 @@ namespace Tests.Api
         /// <summary>The DOCX with a theme part, as Word writes one (an import merges the two documents' themes).</summary>
         private static byte[] WithTheme(byte[] docx)
         {
+            return AddPart(docx, "word/theme/theme1.xml", "application/vnd.openxmlformats-officedocument.theme+xml", "theme", Templates.Theme());
+        }
+
+        /// <summary>The DOCX with one more part of the main document.</summary>
+        private static byte[] AddPart(byte[] docx, string name, string contentType, string relationship, string xml)
+        {
             var stream = new MemoryStream();
             stream.Write(docx, 0, docx.Length);
             using (var zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
             {
-                Replace(zip, "[Content_Types].xml", "</Types>", "<Override PartName=\"/word/theme/theme1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.theme+xml\"/></Types>");
-                Replace(zip, "word/_rels/document.xml.rels", "</Relationships>",
-                    "<Relationship Id=\"rIdTheme\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/theme\" Target=\"theme/theme1.xml\"/></Relationships>");
-                using (var writer = new StreamWriter(zip.CreateEntry("word/theme/theme1.xml").Open()))
-                    writer.Write(Templates.Theme());
+                Replace(zip, "[Content_Types].xml", "</Types>", "<Override PartName=\"/" + name + "\" ContentType=\"" + contentType + "\"/></Types>");
+                Replace(zip, "word/_rels/document.xml.rels", "</Relationships>", "<Relationship Id=\"rId" + relationship + "\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/"
+                    + relationship + "\" Target=\"" + name.Substring("word/".Length) + "\"/></Relationships>");
+                using (var writer = new StreamWriter(zip.CreateEntry(name).Open()))
+                    writer.Write(xml);
             }
             return stream.ToArray();
         }

@@ -631,6 +631,8 @@ namespace net.obteren.xmlreport
 			if (!StringUtils.isNullOrEmpty(license))
 				processTxt.setLicense(license);
 			processTxt.setLayoutDocument(false);
+			// The AutoTag data the template keeps (its data source profiles and variables) is read too.
+			processTxt.parseFlags = net.obteren.format.TemplateParser.__Fields.PARSE_FLAG_WR_DATA;
 			processTxt.processSetup();
 			return GetVarsNodeVisitor.process(processTxt.docToken);
 		}

@@ -201,6 +201,7 @@ namespace net.obteren.format.wordml
 							parser.dataBlocks.add("");
 						parser.dataBlocks.set(index, data);
 					}
+					parser.completeAutoTagData();
 				}
 			}
 		}

@@ -1752,6 +1752,14 @@ namespace net.obteren.format.wordml
 		internal net.obteren.tags.BaseTag sdtTag { get { return sdtTagOn; } set { sdtTagOn = value; } }
 		internal java.util.List sdtPrText { get { if (sdtPr == null) sdtPr = new java.util.ArrayList(); return sdtPr; } }
 		internal java.util.List sdtEndPrText { get { if (sdtEndPr == null) sdtEndPr = new java.util.ArrayList(); return sdtEndPr; } }
+		/// <summary>Joins the WR_DATA blocks of the document variables, in their order, into the document's AutoTag data.</summary>
+		internal virtual void completeAutoTagData()
+		{
+			java.lang.StringBuilder sb = new java.lang.StringBuilder();
+			for (java.util.Iterator it = dataBlocks.iterator(); it.hasNext(); )
+				sb.append((string)it.next());
+			doc.getHeader().setAutoTagData(sb.toString());
+		}
 		/// <returns> the tags of the document variables WR_TAGS0, WR_TAGS1... by their number. </returns>
 		internal static java.util.ArrayList getTags(WordMLParser p)
 		{
