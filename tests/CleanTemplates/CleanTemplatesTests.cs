@@ -48,7 +48,8 @@ namespace Tests.CleanTemplates
         [InlineData("old.rtf", "-tp", "old.docx")]
         public void CleansEachTemplateKindWithOptionsUpToTheLicenceCheck(string file, string options, string cleaned)
         {
-            var content = file.EndsWith(".xlsx") ? Templates.Xlsx(Templates.NameTag) : file.EndsWith(".pptx") ? Templates.Pptx(Templates.NameTag) : Templates.Docx(Templates.NameTag);
+            var content = file.EndsWith(".xlsx") ? Templates.Xlsx(Templates.NameTag) : file.EndsWith(".pptx") ? Templates.Pptx(Templates.NameTag)
+                : file.EndsWith(".rtf") ? System.Text.Encoding.ASCII.GetBytes("{\\rtf1\\ansi{\\fonttbl{\\f0 Arial;}}\\f0 " + Templates.NameTag + "\\par}") : Templates.Docx(Templates.NameTag);
             var (exit, output, errors) = Run(file, content, options);
             Assert.Contains("Cleaning templates:" + Environment.NewLine + "  original: " + Path.Combine(dir, file), output);
             Assert.Contains("  cleaned: " + Path.Combine(dir, "out", cleaned), output);
