@@ -1,6 +1,9 @@
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using net.obteren.api.csharp;
+using net.obteren.env;
 using Xunit;
 
 namespace Tests.Api
@@ -17,14 +20,28 @@ namespace Tests.Api
         {
             var template = Templates.Docx("Dear " + Templates.NameTag, "[picture]", null, "page two");
             var output = new MemoryStream();
-            var report = new ReportHtml(new MemoryStream(template), output) { SplitPages = true, EmbedImages = false };
+            // split pages is a setting of the program (its configuration), read when the report is made
+            ObterenWrapper.addProperty("html.split_pages", "true");
+            ReportHtml report;
+            try
+            {
+                report = new ReportHtml(new MemoryStream(template), output) { SplitPages = true, EmbedImages = false };
+            }
+            finally
+            {
+                ObterenWrapper.removeProperty("html.split_pages");
+            }
             BehindLicence.Run(report, template, output);
             Assert.Equal(2, report.Pages.Count);
-            Assert.Contains("Ada Lovelace", Decode(report.Pages[0]));
+            Assert.Contains("<p>Dear Ada Lovelace</p>", Decode(report.Pages[0]));
+            // text of the automatic colour is dark on the white page
+            Assert.Contains("color:#000000;", Decode(report.Pages[0]));
+            Assert.DoesNotContain("wr:out", Decode(report.Pages[0]));
             Assert.Contains("page two", Decode(report.Pages[1]));
             var picture = Assert.Single(report.Bitmaps);
             Assert.Equal("png", picture.Extension);
-            Assert.Contains(picture.Filename, Decode(report.Pages[0]));
+            Assert.Contains("<img src=\"" + picture.Filename + "\"", Decode(report.Pages[0]));
+            Assert.Equal(Templates.Png(), picture.Filedata);
         }
 
         [Fact]
@@ -33,7 +50,12 @@ namespace Tests.Api
             var output = new MemoryStream();
             var rtf = Decode(BehindLicence.Run(new ReportRtf(new MemoryStream(Letter), output) { CopyAllTags = true }, Letter, output));
             Assert.StartsWith("{\\rtf", rtf);
-            Assert.Contains("Dear Ada Lovelace,", rtf);
+            Assert.Contains("Dear Ada Lovelace,}", rtf);
+            Assert.Contains("we write from London.}", rtf);
+            Assert.DoesNotContain("wr:out", rtf);
+            // each font of the font table has its own number
+            var fonts = Regex.Matches(rtf, @"\{\\f(\d+)\\f").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+            Assert.Equal(fonts.Count, fonts.Distinct().Count());
         }
 
         [Fact]
@@ -41,8 +63,8 @@ namespace Tests.Api
         {
             var output = new MemoryStream();
             var text = Decode(BehindLicence.Run(new ReportText(new MemoryStream(Letter), output) { UseSoftEoln = false }, Letter, output));
-            Assert.Contains("Dear Ada Lovelace,", text);
-            Assert.Contains("we write from London.", text);
+            Assert.Matches(@"Dear Ada Lovelace,\s+we write from London\.", text);
+            Assert.DoesNotContain("wr:out", text);
         }
     }
 }

@@ -492,6 +492,7 @@ namespace net.obteren.document
 						fontAttributes.setCharset((int)0);
 						fontList.add((object)fontAttributes);
 					}
+					nextFontNum = (int)global::java.lang.Math.max((int)nextFontNum, (int)fontList.size());
 				}
 				// Each fallback font goes through addImportFont, so it gets the next free number
 				// after the default fonts. An existing font with the same name, or the same

@@ -119,6 +119,12 @@ namespace net.obteren.format.htm
 
 		private readonly OutputStream outStream;
 
+		/// <summary>The pages of a report split into pages (ProcessHtml's list, one stream a page); null for one stream.</summary>
+		private readonly java.util.List pages;
+
+		/// <summary>What the first page has before its content (from the document type to the container), which each next page starts with.</summary>
+		private byte[] pageHead;
+
 		private bool headWritten;
 
 		private string containerEnd = "";
@@ -128,8 +134,9 @@ namespace net.obteren.format.htm
 		protected internal BaseOutputBuilder(Document document, OutputStream file, ProcessHtml process) : base(process, document)
 		{
 			fullDoc = process.isFullFile();
-			outStream = file;
-			@out = new BufferedWriter(new OutputStreamWriter(file, "UTF-8"));
+			pages = process.getPages();
+			outStream = pages == null ? file : newPageStream();
+			@out = new BufferedWriter(new OutputStreamWriter(outStream, "UTF-8"));
 			paraTag = process.getCssType() == 0 ? new HtmTag(TAG_PARA, "<p>", "") : new HtmTag(TAG_PARA, "<p>", "</p>");
 			charState = new ElementChar();
 			emptyPara = true;
@@ -172,6 +179,45 @@ namespace net.obteren.format.htm
 		{
 			ParaSubList sub = header.getSubListByIndex(props.getCalculatedListIndex().getIndex(), props.getCalculatedListLevel());
 			return sub != null && sub.isNumbers();
+		}
+
+		private OutputStream newPageStream()
+		{
+			ByteArrayOutputStream page = new ByteArrayOutputStream();
+			pages.add(page);
+			return page;
+		}
+
+		/// <summary>A report split into pages is written page by page, from the laid out document.</summary>
+		protected internal override bool isPageOriented()
+		{
+			return pages != null;
+		}
+
+		/// <summary>
+		/// Ends the page being written (closing what is open in it) and starts the next one with
+		/// the same head, where what was open at the break opens again.
+		/// </summary>
+		protected internal virtual void newPage()
+		{
+			writeHead();
+			java.util.ArrayList open = new java.util.ArrayList(tagStack);
+			popAll();
+			@out.write(containerEnd);
+			if (fullDoc)
+			{
+				@out.write("</body>\r\n</html>\r\n");
+			}
+			@out.flush();
+			OutputStream page = newPageStream();
+			page.write(pageHead);
+			@out = new BufferedWriter(new OutputStreamWriter(page, "UTF-8"));
+			for (int i = 0; i < open.size(); i++)
+			{
+				TagChairPair pair = (TagChairPair)open.get(i);
+				@out.write(pair.tag.startTag);
+				tagStack.add(pair);
+			}
 		}
 
 		public virtual ProcessHtml getProcess()
@@ -225,6 +271,11 @@ namespace net.obteren.format.htm
 			if (bldr.length() > 0)
 			{
 				@out.write(bldr.toString());
+			}
+			if (pages != null)
+			{
+				@out.flush();
+				pageHead = ((ByteArrayOutputStream)outStream).toByteArray();
 			}
 		}
 
@@ -572,10 +623,17 @@ namespace net.obteren.format.htm
 			@out.write("<br/>\r\n");
 		}
 
-		/// <summary>Page and section breaks start the content after them on a new printed page.</summary>
+		/// <summary>
+		/// Page and section breaks start the content after them on a new printed page; in a report
+		/// split into pages they, and the page ends of the layout, start the next page.
+		/// </summary>
 		public override void buildBreak(ElementBreak elem)
 		{
-			if (elem.getBreakType() == 1 || elem.getBreakType() == 2)
+			if (pages != null && elem.getBreakType() >= 1 && elem.getBreakType() <= 3)
+			{
+				newPage();
+			}
+			else if (elem.getBreakType() == 1 || elem.getBreakType() == 2)
 			{
 				@out.write("<br style=\"page-break-before:always\"/>\r\n");
 			}
@@ -785,8 +843,8 @@ namespace net.obteren.format.htm
 
 		/// <summary>
 		/// Where a picture's img element finds it: the bitmap inline as a data URL when images are
-		/// embedded or there is nowhere to write them; else a file written to the image path set on
-		/// the report (with the page's path to it), or the next image stream the caller gave.
+		/// embedded; else a file written to the image path set on the report (with the page's path
+		/// to it), the next image stream the caller gave, or a bitmap kept with the report's images.
 		/// </summary>
 		protected internal virtual string getImageSource(ElementPict pict)
 		{
@@ -836,6 +894,17 @@ namespace net.obteren.format.htm
 					img.img.writeData(bytes);
 				}
 				return img.getName();
+			}
+			if (!process.isEmbedImages() && images != null)
+			{
+				// nowhere to write it and no name from the caller: the bitmap is kept with the
+				// report's images (ProcessHtml.getImageNames) under a name of its own
+				HtmlImage img = new HtmlImage(false);
+				img.img.setName(process.getFilePrefix() + imageNum + "." + HtmlImage.typeToStr(type));
+				img.setBitmapType(type);
+				img.img.writeData(bytes);
+				images.add(img);
+				return process.getHtmlPath() == null || String.instancehelper_length(process.getHtmlPath()) == 0 ? img.getName() : process.getHtmlPath() + "/" + img.getName();
 			}
 			HtmlImageInternal embedded = new HtmlImageInternal(true);
 			embedded.setBitmapType(type);
