@@ -231,6 +231,15 @@ namespace net.obteren.format.htm
 		}
 
 		/// <summary>
+		/// Only the main text and its footnotes are written: the page header goes at the top when
+		/// the report asks for it (buildHeadEnd).
+		/// </summary>
+		public override bool build(Element elem)
+		{
+			return getDocIterator() == null || getDocIterator().getStory() != DocIterator.STORY_HEADER;
+		}
+
+		/// <summary>
 		/// The head is written before the first element: the document type, html and head, the
 		/// subclass's styles, then the body start.
 		/// </summary>
@@ -618,8 +627,13 @@ namespace net.obteren.format.htm
 			emptyPara = false;
 		}
 
+		/// <summary>A line end of the template; the line ends of the layout (soft) are the browser's to make.</summary>
 		public override void buildEoln(ElementEoln elem)
 		{
+			if (elem.getBreak() == 2)
+			{
+				return;
+			}
 			@out.write("<br/>\r\n");
 		}
 
@@ -631,6 +645,12 @@ namespace net.obteren.format.htm
 		{
 			if (pages != null && elem.getBreakType() >= 1 && elem.getBreakType() <= 3)
 			{
+				// a page ending between paragraphs ends the one before; one inside a paragraph
+				// goes on with it on the next page
+				if (!(elem.getParent() is ElementPara))
+				{
+					closePrevPara();
+				}
 				newPage();
 			}
 			else if (elem.getBreakType() == 1 || elem.getBreakType() == 2)
