@@ -405,13 +405,6 @@ namespace net.obteren.format.wordml
 				// Footnotes are taken from the header's section.
 				paramWordMLParser.currentFootnotes = paramWordMLParser.doc.getHeader().getSection().getFootnotes();
 			}
-
-			internal override void endElement(WordMLParser paramWordMLParser, String paramString)
-			{
-				// The main document is the last part read: the header is complete (its default fonts,
-				// and a Normal style when the template has none), as for a PowerPoint or Excel template.
-				paramWordMLParser.doc.getHeader().headerComplete(true, net.obteren.xmlreport.ObriTro.getDefFontSize(paramWordMLParser.getProperties().get("word.version").intValue()));
-			}
 		}
 
 		internal partial class MarkPair
