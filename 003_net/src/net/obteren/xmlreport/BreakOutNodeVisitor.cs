@@ -2215,6 +2215,8 @@ namespace net.obteren.xmlreport
 			{
 				// If the default bitmap fails to load, it stays null and only the error is logged.
 				LoadStream res = SystemWrapper.loadResource("Mokulua.jpeg", 0x1f);
+				if (res == null)
+					throw new java.io.FileNotFoundException("Mokulua.jpeg not found");
 				bitmapMokaluas = IOUtils.toByteArray(res.getStream());
 				res.close();
 			}

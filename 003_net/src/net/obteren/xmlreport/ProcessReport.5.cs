@@ -575,7 +575,7 @@ namespace net.obteren.xmlreport
         /// @exception net.obteren.util.LicenseException launching ObriTro requires a license key and the key specified is invalid or expired.
         /// @exception net.obteren.xmlreport.SetupException if there is an error setting up the processor (eg an internal error parsing tags)
         [Throws(new string[] { "net.obteren.util.LicenseException", "net.obteren.xmlreport.SetupException" })]
-        public ProcessReport(InputStream templateStream)
+        public ProcessReport(InputStream templateStream) : this()
         {
             // No datasource is given, and the report stream is null.
             ctor(null, templateStream, null);
@@ -588,7 +588,7 @@ namespace net.obteren.xmlreport
         /// @exception net.obteren.util.LicenseException launching ObriTro requires a license key and the key specified is invalid or expired.
         /// @exception net.obteren.xmlreport.SetupException if there is an error setting up the processor (eg an internal error parsing tags)
         [Throws(new string[] { "net.obteren.util.LicenseException", "net.obteren.xmlreport.SetupException" })]
-        public ProcessReport(InputStream templateStream, OutputStream report)
+        public ProcessReport(InputStream templateStream, OutputStream report) : this()
         {
             ctor(null, templateStream, report);
         }
@@ -602,7 +602,7 @@ namespace net.obteren.xmlreport
         /// @exception net.obteren.xmlreport.SetupException if there is an error setting up the processor (eg an internal error parsing tags)
         [Throws(new string[] { "net.obteren.env.DataConnectionException", "net.obteren.util.LicenseException", "net.obteren.xmlreport.SetupException" })]
         [Obsolete]
-        public ProcessReport(InputStream xmlData, InputStream templateStream, OutputStream report)
+        public ProcessReport(InputStream xmlData, InputStream templateStream, OutputStream report) : this()
         {
             // The XML stream is wrapped as a datasource before construction, so creating that
             // datasource can throw DataConnectionException before ctor runs.
