@@ -481,6 +481,8 @@ namespace net.obteren.format
 				parseParts("application/vnd.ms-word.document.macroEnabled.main+xml", hdlr, str);
 			else
 				parseParts("application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml", hdlr, str);
+			// What the template did not define (default fonts, the Normal style) is put in once all its parts are read.
+			hdlr.getDocument().getHeader().headerComplete(true, net.obteren.xmlreport.ObriTro.getDefFontSize(hdlr.getProperties().get("word.version").intValue()));
 		}
 
 		/// <summary>
