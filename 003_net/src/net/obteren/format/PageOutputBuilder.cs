@@ -708,8 +708,9 @@ namespace net.obteren.format
 		/// </summary>
 		private void addBullet(ElementPara para)
 		{
+			// Only the first paragraph of a list item has a bullet; layout set it (a paragraph's own is "*" until then).
 			string bullet = para.getBullet();
-			if (bullet == null || java.lang.String.instancehelper_length(bullet) == 0)
+			if (para.getProps() == null || !para.getProps().isList() || !para.isNumberingHead() || bullet == null || java.lang.String.instancehelper_length(bullet) == 0)
 			{
 				return;
 			}
