@@ -95,10 +95,10 @@ namespace net.obteren.document
 		/// <summary> Get the java.awt.Color equivalent of this RgbProperty, taking into account
 		/// what color the text appears on.  If isAuto() is called, the algorithm Word uses to determine that the state is:
 		/// Create an HSL color by converting the RGB value of the background.
-		/// If the HSL color's luminance is less than 0.6 - 0.35 * saturation:
-		///     The auto color is black (RGB value of 0,0,0).
-		/// Otherwise:
+		/// If the HSL color's luminance is less than 0.6 - 0.35 * saturation (a dark background):
 		///     The auto color is white (RGB value of 255,255,255).
+		/// Otherwise:
+		///     The auto color is black (RGB value of 0,0,0).
 		/// <br>
 		/// </summary>
 		/// <param name="background">Will be non-null if differs from text; will be null (unknown color) or if same as text.
