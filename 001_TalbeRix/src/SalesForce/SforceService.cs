@@ -22,9 +22,19 @@ namespace TalbeRix.SalesForce
         /// <summary>The session of a login, sent with every call but login.</summary>
         public SessionHeader SessionHeaderValue { get; set; }
 
+        /// <summary>
+        /// The setting, read before the first client is made: under Mono, making a SOAP client replaces the
+        /// configuration system of its AppDomain, after which the program's appSettings are no longer read.
+        /// </summary>
+        private static readonly string configuredUrl = ConfigurationManager.AppSettings[URL_SETTING];
+
+        static SforceService()
+        {
+        }
+
         public SforceService()
         {
-            Url = ConfigurationManager.AppSettings[URL_SETTING] ?? "https://login.salesforce.com/services/Soap/u/35.0";
+            Url = configuredUrl ?? "https://login.salesforce.com/services/Soap/u/35.0";
         }
 
         /// <summary>Logs in; the result names the instance's address and the session.</summary>
