@@ -15,7 +15,8 @@ namespace Tests.DataSources
         {
             var json = new JsonDataSourceDotNet(System.IO.File.ReadAllText(Sources.Data("orders.json")), JsonDataSourceDotNet.MODE.RAW_TEXT);
             var source = new DataSetDataSourceDotNet("big", "$.orders[?(@.total > 6)]", json);
-            Assert.Equal(new[] { 2, 3 }, Sources.Rows(source, "$[big]").Select(r => System.Convert.ToInt32(Sources.Field(r, "id"))));
+            // JSON numbers come as the engine's Java boxes.
+            Assert.Equal(new[] { 2, 3 }, Sources.Rows(source, "$[big]").Select(r => ((java.lang.Number)Sources.Field(r, "id")).intValue()));
             source.close();
         }
 
@@ -27,9 +28,7 @@ namespace Tests.DataSources
             Assert.Throws<DataConnectionException>(() => new DataSetDataSourceDotNet("b", "$[a]", inner));
         }
 
-        // A literal source: the values a program hands over, read as rows.
-        [Fact]
-        public void ReadsLiteralValues()
+        private static java.util.ArrayList People()
         {
             var list = new java.util.ArrayList();
             foreach (var name in new[] { "Ann", "Bob" })
@@ -38,8 +37,26 @@ namespace Tests.DataSources
                 map.put("name", name);
                 list.add(map);
             }
-            var source = new LiteralDataSourceDotNet(list);
-            Assert.Equal(new[] { "Ann", "Bob" }, Sources.Rows(source, "data").Select(r => (string)Sources.Field(r, "name")));
+            return list;
+        }
+
+        // Values a program hands over (a parameter), read by a for-each as the rows of a literal source.
+        [Fact]
+        public void ReadsLiteralValues()
+        {
+            var source = new JsonDataSourceDotNet("{}", JsonDataSourceDotNet.MODE.RAW_TEXT);
+            var parameters = new java.util.HashMap();
+            parameters.put("people", People());
+            source.setParameters(parameters);
+            Assert.Equal(new[] { "Ann", "Bob" }, Sources.Rows(source, "'${people}").Select(r => (string)Sources.Field(r, "name")));
+        }
+
+        // A literal with no source above it has no query of its own to run its selects.
+        [Fact]
+        public void ALiteralAloneRunsNoSelect()
+        {
+            var source = new LiteralDataSourceDotNet(People());
+            Assert.Throws<DataSourceException>(() => Sources.Rows(source, "name"));
         }
 
         [Fact]

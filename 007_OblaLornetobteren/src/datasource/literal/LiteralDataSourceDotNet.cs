@@ -183,7 +183,7 @@ namespace OblaLor.net.obteren.datasource.literal
 		/// <summary>
 		/// All instances share one static helper.
 		/// </summary>
-		public net.obteren.datasource.abstract_datasource.IDataSourceDotNetQueryHelper GetQueryHelper()
+		public override global::net.obteren.datasource.abstract_datasource.IDataSourceQueryHelper getQueryHelper()
 		{
 			return helper;
 		}
