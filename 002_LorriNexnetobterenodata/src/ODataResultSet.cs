@@ -33,8 +33,11 @@ namespace LorriNex.net.obteren.odata
         public ODataResultSet(ODataUtilitiesBase.ReadListResult readListResult, string query)
           {
             _query = query;
-            var results = readListResult.FlatResults;
-            // Only the flat results of the read are turned into rows.
+            // Every page of the read is turned into rows: asking for the entry past the last one held reads
+            // the next page.
+            var results = new List<ODataUtilitiesBase.ResultEntry>();
+            for (int i = 0; readListResult.HasEntryAt(i); i++)
+                results.Add(readListResult.FlatResults[i]);
             ctor(results);
         }
 
