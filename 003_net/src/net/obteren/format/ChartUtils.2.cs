@@ -2,7 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using net.obteren.env;
 using net.obteren.env.xml;
-using net.obteren.chart.chartml;
+using net.obteren.format.chartml;
 using net.obteren.tags;
 using DocHeader = net.obteren.document.DocHeader;
 

@@ -3,7 +3,7 @@ using java.util;
 using net.obteren.document;
 using net.obteren.env;
 using net.obteren.env.xml;
-using net.obteren.chart.chartml;
+using net.obteren.format.chartml;
 using net.obteren.tags;
 
 namespace net.obteren.format
@@ -390,11 +390,11 @@ namespace net.obteren.format
 		/// updated markup as a string.
 		/// </summary>
 		public static string updateChart(string chartXmlString, net.obteren.tags.ChartTag tag,
-			net.obteren.chart.datasource.IChartDataSet chartData, int templateOfficeVersion)
+			net.obteren.chart.ChartDataSet chartData, int templateOfficeVersion)
 		{
 			return
 				new ChartUtils.ChartBuilder().setChartXml(chartXmlString).setTag(tag).setChartDataSet(chartData)
-					.setTemplateOfficeVersion(templateOfficeVersion).build().document.buildString(false);
+					.setTemplateOfficeVersion(templateOfficeVersion).build().adsg.buildString(false);
 		}
 
 		/// <summary>

@@ -3,8 +3,6 @@ using IKVM.Runtime;
 using java.io;
 using java.util;
 using net.obteren.chart;
-using net.obteren.chart.datasource;
-using ChartColumnMetaData = net.obteren.chart.datasource.ChartColumnMetaData;
 using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.tags;
@@ -14,27 +12,27 @@ using net.obteren.util.number;
 
 namespace net.obteren.format
 {
-	public partial class ChartUtils
+	public partial class ChartUtils : java.lang.Object
 	{
-		public static DataGraph[] buildDataGraphs(IChartDataSet chartData, bool isDate1904)
+		public static DataGraph[] buildDataGraphs(ChartDataSet chartData, bool isDate1904)
 		{
 			int num = isDate1904 ? 1 : 0;
-			DataGraph[] array = new DataGraph[chartData.graphs().size()];
-			for (int num2 = 0; num2 < chartData.graphs().size(); num2++)
+			DataGraph[] array = new DataGraph[chartData.graphs().Length];
+			for (int num2 = 0; num2 < chartData.graphs().Length; num2++)
 			{
-				IGraphDataSet graphDataSet = (IGraphDataSet)chartData.graphs().get(num2);
+				GraphDataSet graphDataSet = chartData.graphs()[num2];
 				int numColumns = graphDataSet.getNumColumns();
-				array[num2] = new DataGraph(graphDataSet);
-				Iterator series = graphDataSet.getSeries().iterator();
+				array[num2] = new DataGraph(graphDataSet, null);
+				Iterator series = graphDataSet.getSeries();
 				while (series.hasNext())
 				{
-					IChartSeries chartSeries = (IChartSeries)series.next();
-					DataSeries dataSeries = new DataSeries(chartSeries.getTitle(), chartSeries.getOHLCV());
+					ChartSeries chartSeries = (ChartSeries)series.next();
+					DataSeries dataSeries = new DataSeries(chartSeries.getTitle(), chartSeries.getOHLCV(), null);
 					array[num2].addSeries(dataSeries);
 					for (int num3 = 0; num3 < chartSeries.getPlotPoints().Length; num3++)
 					{
-						IChartPlotPoint chartPlotPoint = chartSeries.getPlotPoints()[num3];
-						DataRow dataRow = new DataRow(numColumns - 1);
+						ChartPlotPoint chartPlotPoint = chartSeries.getPlotPoints()[num3];
+						DataRow dataRow = new DataRow(numColumns - 1, null);
 						dataSeries.addRow(dataRow);
 						dataRow.setErrorBars(chartPlotPoint.getErrUp(), chartPlotPoint.getErrDown());
 						for (int num4 = 0; num4 < numColumns - 1; num4++)
@@ -141,7 +139,7 @@ namespace net.obteren.format
 						for (int num3 = 0; num3 != dataGraph.getNumSeries(); num3++)
 						{
 							DataSeries series = dataGraph.getSeries(num3);
-							DataSeries dataSeries = new DataSeries(series.title, series.ohlvc);
+							DataSeries dataSeries = new DataSeries(DataSeries.titleOf(series), DataSeries.ohlcvOf(series), null);
 							for (int num4 = 0; num4 != allXVals.Length; num4++)
 							{
 								DataRow dataRow = allXVals[num4];
@@ -165,7 +163,7 @@ namespace net.obteren.format
 							}
 							// The rebuilt series replaces the old one in place, keeping the series
 							// order of the graph.
-							dataGraph.series[num3] = dataSeries;
+							DataGraph.seriesListOf(dataGraph).set(num3, dataSeries);
 						}
 					}
 				}

@@ -4,7 +4,7 @@ using net.obteren.env.xml;
 
 namespace net.obteren.format
 {
-    public partial class ChartUtils
+    public partial class ChartUtils : Object
     {
         /// <summary>
         /// Prefix-to-namespace table for chart markup, built once in the static constructor.
@@ -21,10 +21,6 @@ namespace net.obteren.format
             private bool _inDataGraph;
 
             public AxisSet()
-            {
-            }
-
-            internal AxisSet(ChartUtils.AccessMarker marker) : this()
             {
             }
 
@@ -68,30 +64,17 @@ namespace net.obteren.format
             /// </summary>
             static AxisSetFactory()
             {
-                XYCatAxisSetFactory xyCatFactory = new XYCatAxisSetFactory(null);
+                XYCatAxisSetFactory xyCatFactory = new XYCatAxisSetFactory();
                 map.put((object) ChartUtils.CHARTML_TYPE_AREA, (object) xyCatFactory);
                 map.put((object) ChartUtils.CHARTML_TYPE_BAR, (object) xyCatFactory);
                 map.put((object) ChartUtils.CHARTML_TYPE_LINE, (object) xyCatFactory);
-                ScatterAxisSetFactory scatterAxisSetFactory = new ScatterAxisSetFactory(null);
+                ScatterAxisSetFactory scatterAxisSetFactory = new ScatterAxisSetFactory();
                 map.put((object) ChartUtils.CHARTML_TYPE_SCATTER, (object) scatterAxisSetFactory);
                 map.put((object) ChartUtils.CHARTML_TYPE_BUBBLE, (object) scatterAxisSetFactory);
             }
 
             public AxisSetFactory()
             {
-            }
-
-            internal AxisSetFactory(ChartUtils.AccessMarker marker) : this()
-            {
-            }
-
-            /// <summary>
-            /// Runs the static setup of the factories (the map of chart types to factories) before
-            /// a subclass is first used.
-            /// </summary>
-            internal static void initStatics()
-            {
-                global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(AxisSetFactory).TypeHandle);
             }
 
             /// <summary>
@@ -115,8 +98,7 @@ namespace net.obteren.format
 
             private string chartXmlString;
 
-            private net.obteren.chart.datasource.IChartDataSet chartData;
-            private net.obteren.tags.ChartTag tag;
+            private net.obteren.chart.ChartDataSet chartData;
             private int templateOfficeVersion;
 
 
@@ -135,7 +117,7 @@ namespace net.obteren.format
                 return this;
             }
 
-            public virtual ChartUtils.ChartBuilder setChartDataSet(net.obteren.chart.datasource.IChartDataSet chartData)
+            public virtual ChartUtils.ChartBuilder setChartDataSet(net.obteren.chart.ChartDataSet chartData)
             {
                 this.chartData = chartData;
                 return this;
@@ -367,27 +349,27 @@ namespace net.obteren.format
             // Report chart type names map to a markup type, the name of the attribute that carries
             // the subtype, and a map from report subtype to markup value. "column" maps to the
             // same markup type as "bar".
-            chartTypeMap.put((object) "area", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_AREA, "grouping", flags, null));
-            chartTypeMap.put((object) "area:3d", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_AREA3D, "grouping", flags, null));
-            chartTypeMap.put((object) "bar", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_BAR, "grouping", flags, null));
-            chartTypeMap.put((object) "bar:3d", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_BAR3D, "grouping", flags, null));
-            chartTypeMap.put((object) "column", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_BAR, "grouping", flags, null));
-            chartTypeMap.put((object) "column:3d", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_BAR3D, "grouping", flags, null));
+            chartTypeMap.put((object) "area", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_AREA, "grouping", flags));
+            chartTypeMap.put((object) "area:3d", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_AREA3D, "grouping", flags));
+            chartTypeMap.put((object) "bar", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_BAR, "grouping", flags));
+            chartTypeMap.put((object) "bar:3d", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_BAR3D, "grouping", flags));
+            chartTypeMap.put((object) "column", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_BAR, "grouping", flags));
+            chartTypeMap.put((object) "column:3d", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_BAR3D, "grouping", flags));
             ((Map)flags).put((object)"line-markers", (object)ChartUtils.CHARTML_GROUPING_STANDARD);
             ((Map)flags).put((object)"stacked-markers", (object)ChartUtils.CHARTML_GROUPING_STACKED);
             ((Map)flags).put((object)"100-stacked-markers", (object)CHARTML_GROUPING_PCTSTACKED);
-            chartTypeMap.put((object) "line", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_LINE, "grouping", flags, null));
-            chartTypeMap.put((object) "line:3d", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_LINE3D, "grouping", flags, null));
-            chartTypeMap.put((object) "bubble", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_BUBBLE, null, scatterMap, null));
+            chartTypeMap.put((object) "line", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_LINE, "grouping", flags));
+            chartTypeMap.put((object) "line:3d", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_LINE3D, "grouping", flags));
+            chartTypeMap.put((object) "bubble", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_BUBBLE, null, scatterMap));
             // A fresh map is created here, so the plain "bubble" entry above keeps the empty map
             // it was given. Only "bubble:3d" and the entries after it share the map holding the
             // standard-to-"1" pair.
             scatterMap = new HashMap();
             ((Map)scatterMap).put((object)ChartUtils.CHARTML_GROUPING_STANDARD, (object)"1");
-            chartTypeMap.put((object) "bubble:3d", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_BUBBLE, "bubble3D", scatterMap, null));
-            chartTypeMap.put((object) "doughnut", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_DOUGHNUT, null, scatterMap, null));
-            chartTypeMap.put((object) "pie", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_PIE, null, scatterMap, null));
-            chartTypeMap.put((object) "pie:3d", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_PIE3D, null, scatterMap, null));
+            chartTypeMap.put((object) "bubble:3d", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_BUBBLE, "bubble3D", scatterMap));
+            chartTypeMap.put((object) "doughnut", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_DOUGHNUT, null, scatterMap));
+            chartTypeMap.put((object) "pie", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_PIE, null, scatterMap));
+            chartTypeMap.put((object) "pie:3d", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_PIE3D, null, scatterMap));
             // Each group of entries gets a new map object, so filling the next group never changes
             // the maps already held by earlier mapping infos.
             scatterMap = new HashMap();
@@ -395,14 +377,14 @@ namespace net.obteren.format
             ((Map)scatterMap).put((object)"pie-pie", (object)"pie");
             // The of-pie mapping is kept in its own field rather than in chartTypeMap, so it is
             // never found by a lookup on a report chart type name.
-            ofPieElement = new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_OFPIE, "ofPieType", scatterMap, null);
+            ofPieElement = new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_OFPIE, "ofPieType", scatterMap);
             scatterMap = new HashMap();
             ((Map)scatterMap).put((object)"filled", (object)"filled");
             ((Map)scatterMap).put((object)"markers", (object)"marker");
             ((Map)scatterMap).put((object)ChartUtils.CHARTML_GROUPING_STANDARD, (object)ChartUtils.CHARTML_GROUPING_STANDARD);
-            chartTypeMap.put((object) "radar", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_RADAR, "radarStyle", scatterMap, null));
-            chartTypeMap.put((object) "stock", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_STOCK, null, scatterMap, null));
-            chartTypeMap.put((object) "surface", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_SURFACE, null, scatterMap, null));
+            chartTypeMap.put((object) "radar", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_RADAR, "radarStyle", scatterMap));
+            chartTypeMap.put((object) "stock", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_STOCK, null, scatterMap));
+            chartTypeMap.put((object) "surface", (object) new ChartTagToChartmlTypeMappingInfo(ChartUtils.CHARTML_TYPE_SURFACE, null, scatterMap));
             // Scatter styles here map from report names back to chart markup names. For example,
             // "markers-straight" becomes "lineMarker", the reverse of scatterStyles above.
             scatterMap = new HashMap();
@@ -411,7 +393,7 @@ namespace net.obteren.format
             ((Map)scatterMap).put((object)"markers", (object)"marker");
             ((Map)scatterMap).put((object)"smooth", (object)"smooth");
             ((Map)scatterMap).put((object)"markers-smooth", (object)"smoothMarker");
-            chartTypeMap.put((object)"xy", (object)new ChartTagToChartmlTypeMappingInfo(CHARTML_TYPE_SCATTER, "scatterStyle", scatterMap, null));
+            chartTypeMap.put((object)"xy", (object)new ChartTagToChartmlTypeMappingInfo(CHARTML_TYPE_SCATTER, "scatterStyle", scatterMap));
         }
     }
 }

@@ -7,11 +7,10 @@ using net.obteren.chart;
 using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.tags;
-using ChartColumnMetaData = net.obteren.chart.datasource.ChartColumnMetaData;
 
 namespace net.obteren.format
 {
-    public partial class ChartUtils
+    public partial class ChartUtils : java.lang.Object
     {
         public partial class ChartBuilder : java.lang.Object
         {
@@ -568,19 +567,6 @@ namespace net.obteren.format
             private List serInfoList;
 
             private int seriesOn;
-
-            /// <summary>The chart type element (the same as elementChart).</summary>
-            internal TinyElement ndChart
-            {
-                get { return elementChart; }
-                set { elementChart = value; }
-            }
-
-            /// <summary>The SeriesInfo of the chart type element (the same list as serInfoList).</summary>
-            internal List series
-            {
-                get { return serInfoList; }
-            }
 
             [LineNumberTable((ushort) 492), MethodImpl(MethodImplOptions.NoInlining), Modifiers(Modifiers.Synthetic)]
             internal ChartInfo(TinyElement elementChart, ChartUtils.SyntheticAccess access)

@@ -9,8 +9,8 @@ namespace net.obteren.format
 using ArrayUtils = net.obteren.util.ArrayUtils;
 using IxriZa = net.obteren.util.datetime.IxriZa;
 using ObterenWrapper = net.obteren.env.ObterenWrapper;
-using ChartColumnMetaData = net.obteren.chart.datasource.ChartColumnMetaData;
-using GraphDataSet = net.obteren.chart.datasource.IGraphDataSet;
+using ChartColumnMetaData = net.obteren.chart.ChartColumnMetaData;
+using GraphDataSet = net.obteren.chart.GraphDataSet;
 using TinyElement = net.obteren.env.xml.TinyElement;
 using TinyList = net.obteren.env.xml.TinyList;
 
@@ -18,7 +18,7 @@ using TinyList = net.obteren.env.xml.TinyList;
 /// <summary>
 /// Litte chart helpers used by both docx and odt.
 /// </summary>
-public partial class ChartUtils
+public partial class ChartUtils : java.lang.Object
 {
     /// <summary>
     /// Holds a series within a chart.
@@ -55,12 +55,6 @@ public partial class ChartUtils
             rows = rows.OrderBy(row => row, new DateComparator()).ToList();
         }
 
-
-        /// <returns> the title of the series. </returns>
-        internal static string getSeriesName(DataSeries series)
-        {
-            return series.title;
-        }
 
         internal DataSeries(string titleAdd, string ohlvcAdd)
         {
@@ -238,12 +232,6 @@ public partial class ChartUtils
         {
             return columnStringVals.Length;
         }
-
-        /// <returns> the text of the row's columns. </returns>
-        internal static string[] getColumnValues(DataRow row)
-        {
-            return row.columnStringVals;
-        }
         internal string[] columnStringVals;
         private object[] columnActualVals;
         private java.lang.Double errUp;
@@ -283,26 +271,6 @@ public partial class ChartUtils
         public virtual DataSeries getSeries(int index)
         {
             return (DataSeries)series[index];
-        }
-
-        /// <returns> the series of the graph, in order. </returns>
-        internal static java.util.List getSeries(DataGraph graph)
-        {
-            java.util.ArrayList list = new java.util.ArrayList();
-            foreach (DataSeries ds in graph.series)
-                list.add(ds);
-            return list;
-        }
-
-        /// <returns> the number of columns with metadata (the data columns). </returns>
-        internal static int getNumMeta(DataGraph graph)
-        {
-            return graph.meta.Length;
-        }
-
-        internal virtual AxisSet getAxisSet()
-        {
-            return axisSet;
         }
 
         internal DataGraph(GraphDataSet dataGraph)

@@ -3,17 +3,13 @@ namespace net.obteren.format {
     using global::net.obteren.env.xml;
     using global::net.obteren.util;
 
-    public partial class ChartUtils {
+    public partial class ChartUtils : java.lang.Object {
         internal partial class ScatterAxisSetFactory : net.obteren.format.ChartUtils.AxisSetFactory {
             /// <summary>
             /// Private so instances come only from inside ChartUtils.
             /// </summary>
             [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [global::IKVM.Attributes.LineNumberTable(773)]
-            internal ScatterAxisSetFactory(net.obteren.format.ChartUtils.AccessMarker marker)
-                : this() {
-            }
-
             private ScatterAxisSetFactory()
                 : base((net.obteren.format.ChartUtils.AccessMarker) null) {
             }
@@ -32,7 +28,7 @@ namespace net.obteren.format {
             /// </summary>
             [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [global::IKVM.Attributes.LineNumberTable(779)]
-            protected internal virtual net.obteren.format.ChartUtils.AxisSet newInstance(net.obteren.chart.datasource.ChartColumnMetaData[] columnMetaData, string indSide, string depSide) {
+            protected internal virtual net.obteren.format.ChartUtils.AxisSet newInstance(net.obteren.chart.ChartColumnMetaData[] columnMetaData, string indSide, string depSide) {
                 return (net.obteren.format.ChartUtils.AxisSet)new net.obteren.format.ChartUtils.ScatterAxisSet(columnMetaData, indSide, depSide);
             }
 
@@ -114,14 +110,14 @@ namespace net.obteren.format {
             /// </summary>
             private string[] axisSides;
 
-            private net.obteren.chart.datasource.ChartColumnMetaData[] colMetadata;
+            private net.obteren.chart.ChartColumnMetaData[] colMetadata;
 
             /// <summary>
             /// Stores the metadata array itself, not a copy. It writes into axisSides, so it must
             /// run after the arrays are allocated.
             /// </summary>
             [global::IKVM.Attributes.LineNumberTable(new byte[] { 162, 234, 103, 105, 105 })]
-            public virtual void ctor(net.obteren.chart.datasource.ChartColumnMetaData[] columnMetaData, string indSide, string depSide) {
+            public virtual void ctor(net.obteren.chart.ChartColumnMetaData[] columnMetaData, string indSide, string depSide) {
                 colMetadata = columnMetaData;
                 axisSides[0] = indSide;
                 axisSides[1] = depSide;
@@ -135,7 +131,7 @@ namespace net.obteren.format {
             /// </summary>
             [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [global::IKVM.Attributes.LineNumberTable(new byte[] { 163, 126, 231, 69, 98, 123, 99, 108, 120, 153, 99, 99, 98, 99, 98, 118, 98, 118, 98, 130, 100, 98 })]
-            private static bool isCompatible(net.obteren.env.xml.TinyElement axisNode, int axisIndex, net.obteren.chart.datasource.ChartColumnMetaData columnMetaData, string[] sides) {
+            private static bool isCompatible(net.obteren.env.xml.TinyElement axisNode, int axisIndex, net.obteren.chart.ChartColumnMetaData columnMetaData, string[] sides) {
                 string localName = axisNode.getLocalName();
                 string text = null;
                 net.obteren.env.xml.TinyElement obj = (net.obteren.env.xml.TinyElement)axisNode.selectSingleNode("c", net.obteren.format.ChartUtils.CHART_NAMESPACE, "c:axPos");
@@ -210,7 +206,7 @@ namespace net.obteren.format {
             /// </summary>
             [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [global::IKVM.Attributes.LineNumberTable(new byte[] { 162, 229, 233, 55, 108, 108, 236, 72, 107 })]
-            public XYCatAxisSet(net.obteren.chart.datasource.ChartColumnMetaData[] columnMetaData, string indSide, string depSide)
+            public XYCatAxisSet(net.obteren.chart.ChartColumnMetaData[] columnMetaData, string indSide, string depSide)
                 : base((net.obteren.format.ChartUtils.AccessMarker) null) {
                 axIDs = new string[2];
                 axNodes = new net.obteren.env.xml.TinyElement[2];
@@ -424,7 +420,7 @@ namespace net.obteren.format {
 
             [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [global::IKVM.Attributes.LineNumberTable(769)]
-            protected internal virtual net.obteren.format.ChartUtils.AxisSet newInstance(net.obteren.chart.datasource.ChartColumnMetaData[] columnMetaData, string indSide, string depSide) {
+            protected internal virtual net.obteren.format.ChartUtils.AxisSet newInstance(net.obteren.chart.ChartColumnMetaData[] columnMetaData, string indSide, string depSide) {
                 return (net.obteren.format.ChartUtils.AxisSet)new net.obteren.format.ChartUtils.XYCatAxisSet(columnMetaData, indSide, depSide);
             }
 
