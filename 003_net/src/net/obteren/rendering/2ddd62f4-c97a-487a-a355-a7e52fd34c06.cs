@@ -552,7 +552,7 @@ namespace net.obteren.report.data
 			int forEachColumn = forEachCell.getColumnIndex();
 			// Picks the left-adjacent column group, other than this one, whose initial expansion
 			// ends furthest right; null if there is none.
-			net.obteren.report.data.expansion.ForEachGroup leftGroup = global::System.Linq.Enumerable.FirstOrDefault(global::System.Linq.Enumerable.OrderByDescending(global::System.Linq.Enumerable.Where(ctx.getCurrentTableForEachExpansionHandler().findLeftAdjacentColumnForeachGroups(destCell.getRow().getRowIndex(), group.getCurrentIterationBounds().startCol, false), other => isNotSameGroup(group, other)), other => net.obteren.report.data.expansion.ForEachGroup.getInitialExpansionBoundsEndCol(other)));
+			net.obteren.report.data.expansion.ForEachGroup leftGroup = (net.obteren.report.data.expansion.ForEachGroup)global::java.util.Arrays.asList(ctx.getCurrentTableForEachExpansionHandler().findLeftAdjacentColumnForeachGroups(destCell.getRow().getRowIndex(), group.getCurrentIterationBounds().startCol, false).ToArray()).stream().filter(new net.obteren.report.data.BodyStateHandler.NotSameGroupFilter(group)).max(global::java.util.Comparator.comparingInt(new net.obteren.report.data.BodyStateHandler.InitialExpansionEndColKey())).orElse(null);
 			bool inNextRow = false;
 			while (true)
 			{
