@@ -4,13 +4,13 @@
 // Protocol v4 answers in JSON (odata.metadata=full), protocol 1-3 in Atom with DataServiceVersion headers.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
-using System.Web;
 using System.Xml;
 using System.Xml.Linq;
 
@@ -99,7 +99,7 @@ namespace ODataService
         private void Answer(HttpListenerContext context)
         {
             string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath.Substring(new Uri(prefix).AbsolutePath.Length));
-            var query = HttpUtility.ParseQueryString(context.Request.Url.Query);
+            var query = ParseQuery(context.Request.Url.Query);
             if (version < 4)
             {
                 double max;
@@ -170,11 +170,28 @@ namespace ODataService
             string next = null;
             if (skipToken + page.Count < wanted.Count)
             {
-                var nextQuery = HttpUtility.ParseQueryString(context.Request.Url.Query);
+                var nextQuery = ParseQuery(context.Request.Url.Query);
                 nextQuery["$skiptoken"] = (skipToken + page.Count).ToString(CultureInfo.InvariantCulture);
                 next = prefix + setName + "?" + string.Join("&", nextQuery.AllKeys.Select(k => k + "=" + Uri.EscapeDataString(nextQuery[k])));
             }
             ReplyFeed(context.Response, set, page, query["$select"], next, query["$inlinecount"] == "allpages" ? (int?)total : null);
+        }
+
+        /// <summary>
+        /// The options of a query string. Read here, not by System.Web's HttpUtility: under Mono that starts System.Web's
+        /// HttpRuntime, which puts its web configuration system in place of the AppDomain's, and in an AppDomain with
+        /// no entry program (a test runner's, where the stand-in runs in the tests) that one reads no App.config.
+        /// </summary>
+        private static NameValueCollection ParseQuery(string queryString)
+        {
+            var query = new NameValueCollection();
+            foreach (string pair in queryString.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int eq = pair.IndexOf('=');
+                string name = eq < 0 ? pair : pair.Substring(0, eq);
+                query[Uri.UnescapeDataString(name.Replace('+', ' '))] = eq < 0 ? "" : Uri.UnescapeDataString(pair.Substring(eq + 1).Replace('+', ' '));
+            }
+            return query;
         }
 
         /// <summary>An entity's values, typed by their properties' types.</summary>

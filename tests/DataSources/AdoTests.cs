@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using global::net.obteren.env;
 using global::OblaLor.net.obteren.datasource.ado;
@@ -7,7 +8,7 @@ using Xunit;
 namespace Tests.DataSources
 {
     // PostgreSQL on 127.0.0.1 (database ixberia_test, user and password ixberia), as .ci/run starts it.
-    public class AdoTests
+    public class AdoTests : IDisposable
     {
         private const string Connection = "Host=127.0.0.1;Database=ixberia_test;Username=ixberia;Password=ixberia";
 
@@ -29,6 +30,17 @@ namespace Tests.DataSources
             }
         }
 
+        // The table goes, so the database holds only what the 004 metadata tests expect.
+        public void Dispose()
+        {
+            using (var conn = new NpgsqlConnection(Connection))
+            {
+                conn.Open();
+                using (var cmd = new NpgsqlCommand("DROP TABLE IF EXISTS ds_orders", conn))
+                    cmd.ExecuteNonQuery();
+            }
+        }
+
         // SQL through ADO.NET: the rows of a select and their columns.
         [Fact]
         public void SelectsRowsWithSql()
@@ -36,7 +48,8 @@ namespace Tests.DataSources
             var source = new AdoDataSource("Npgsql", Connection);
             var rows = Sources.Rows(source, "SELECT customer, total FROM ds_orders WHERE total > 6 ORDER BY id");
             Assert.Equal(new[] { "Bob", "Cy" }, rows.Select(r => (string)Sources.Field(r, "customer")));
-            Assert.Equal(12.25m, System.Convert.ToDecimal(Sources.Field(rows[1], "total")));
+            // the engine's value of a numeric column: a BigDecimal
+            Assert.Equal(12.25m, ObterenWrapper.box(Sources.Field(rows[1], "total")));
             source.close();
         }
 
