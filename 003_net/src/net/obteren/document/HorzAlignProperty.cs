@@ -9,11 +9,6 @@ namespace net.obteren.document
 	[Serializable]
 	public sealed partial class HorzAlignProperty : global::net.obteren.document.AlignProperty
 	{
-		/// <summary>Class initialisation (the static-init hook callers trigger).</summary>
-		public static void initialize()
-		{
-		}
-
 		/// <summary>
 		/// Alignment codes are single characters. The parse methods below return them and the
 		/// getters translate them back into each output format.
@@ -435,10 +430,6 @@ namespace net.obteren.document
 		internal static HorzAlignProperty bbdg
 		{
 			get { return defaultHorzAlign; }
-		}
-
-		public static void bbdk()
-		{
 		}
 
 		/// <summary>

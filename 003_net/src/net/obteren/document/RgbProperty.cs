@@ -14,20 +14,12 @@ namespace net.obteren.document
 		/// </summary>
 		public static readonly ColorMap HIGHLIGHT_MAP = new WordHighlightColorMap();
 		private static readonly ColorMap INTERNAL_MAP = new RgbPropertyColorMap();
-
-		// HIGHLIGHT_MAP and AUTO under the hashed names callers use, and the class initialisation.
-		internal static ColorMap bbfd
-		{
-			get { return HIGHLIGHT_MAP; }
-		}
+		
+		// AUTO under the hashed name callers use.
 		internal static RgbProperty bbfe
 		{
 			get { return AUTO; }
 		}
-		public static void bbfk()
-		{
-		}
-		
 		/// <summary>
 		/// Even for auto and hidden this holds a color (a copy of WHITE for auto, BLACK for
 		/// hidden), so equals and hashCode can call it without a null check.

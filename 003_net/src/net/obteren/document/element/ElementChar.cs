@@ -21,11 +21,6 @@ namespace net.obteren.document.element
 	[System.Serializable]
 	public class ElementChar : Element, IPropParent, ICachePropParent
 	{
-		/// <summary>Class initialisation (the static-init hook callers trigger).</summary>
-		public static void ensureLoaded()
-		{
-		}
-
 		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
 		public static void baua()
 		{

@@ -17,11 +17,6 @@ namespace net.obteren.document.element
 	[System.Serializable]
 	public abstract class ElementChartBase : ElementPict, net.obteren.chart.chartml.IChartMLCarrier
 	{
-		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-		public static void bawb()
-		{
-		}
-
 		// Column data types of the chart's data (as the chart data columns number them).
 		private const int COLUMN_TYPE_NOT_SET = -1;
 		private const int COLUMN_TYPE_GENERIC = 0;

@@ -16,11 +16,6 @@ namespace net.obteren.document.element
 	[Serializable]
 	public partial class ElementObject : ElementPict
 	{
-		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-		public static void bawe()
-		{
-		}
-
 		internal int embedIndex;
 		internal int templateType;
 		internal string xmlObject;

@@ -2,34 +2,13 @@ namespace net.obteren.document.element {
     [System.Serializable]
     [IKVM.Attributes.ImplementsAttribute(new string[] { "java.io.Serializable" })]
     public sealed class ToggleProp : java.lang.Object, java.io.Serializable.__Interface, System.Runtime.Serialization.ISerializable {
-        // TOGGLE and the class initialisation under the hashed names callers use.
-        internal static ToggleProp bbcv {
-            get { return ToggleProp.toggleValue; }
-        }
-
-        public static void bbcw() {
-        }
-
-        // ON, OFF and TOGGLE under the other names callers use; a bare toggle element (no w:val)
-        // is the implied TOGGLE.
+        // ON and OFF under the other names callers use.
         public static ToggleProp TRUE {
             get { return ToggleProp.onValue; }
         }
 
         public static ToggleProp FALSE {
             get { return ToggleProp.offValue; }
-        }
-
-        public static ToggleProp On {
-            get { return ToggleProp.onValue; }
-        }
-
-        public static ToggleProp Off {
-            get { return ToggleProp.offValue; }
-        }
-
-        public static ToggleProp DefaultOn {
-            get { return ToggleProp.toggleValue; }
         }
 
         public const int STATE_OFF = 0;

@@ -623,11 +623,6 @@ namespace net.obteren.format.xlsx
 				xmlElement.addAttribute(new XmlAttribute(attrs.getQName(i), attrs.getValue(i)));
 		}
 
-		/// <summary>Static setup of the parser (the control maps are built per instance).</summary>
-		public static void agtv()
-		{
-		}
-
 		// The package-access accessors the controls call (the synthetic accessors of the converted code).
 
 		internal static Document bcws(XlsxParser p) { return p.doc; }

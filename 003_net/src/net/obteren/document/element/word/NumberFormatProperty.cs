@@ -14,17 +14,6 @@ namespace net.obteren.document.element.word
   [Serializable]
   public sealed class NumberFormatProperty : java.lang.Object, java.io.Serializable.__Interface, ISerializable
   {
-    /// <summary>Class initialisation (the static-init hook callers trigger).</summary>
-    public static void initialize()
-    {
-    }
-
-
-    /// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-    public static void bbdb()
-    {
-    }
-
     public const int FORMAT_OTHER = 0;
     public const int FORMAT_BULLET = 1;
     public const int FORMAT_DECIMAL = 2;
