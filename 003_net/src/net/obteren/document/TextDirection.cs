@@ -22,13 +22,6 @@ namespace net.obteren.document
 		public const int TEXT_DIR_TOP_BOTTOM_LEFT_RIGHT_VERTICAL = 3;
 		public const int TEXT_DIR_TOP_BOTTOM_RIGHT_LEFT = 4;
 		public const int TEXT_DIR_TOP_BOTTOM_RIGHT_LEFT_VERTICAL = 5;
-		// The same codes under the shorter names callers use (btLr, lrTb, lrTbV, tbLrV, tbRl, tbRlV).
-		public const int UPWARDS = TEXT_DIR_BOTTOM_TOP_LEFT_RIGHT;
-		public const int LEFT_RIGHT = TEXT_DIR_LEFT_RIGHT_TOP_BOTTOM;
-		public const int LEFT_RIGHT_VERT = TEXT_DIR_LEFT_RIGHT_TOP_BOTTOM_VERTICAL;
-		public const int TOP_BOTTOM_LEFT_RIGHT_VERT = TEXT_DIR_TOP_BOTTOM_LEFT_RIGHT_VERTICAL;
-		public const int TOP_BOTTOM = TEXT_DIR_TOP_BOTTOM_RIGHT_LEFT;
-		public const int TOP_BOTTOM_VERT = TEXT_DIR_TOP_BOTTOM_RIGHT_LEFT_VERTICAL;
 		private int angle;
 		private bool charsRotated;
 		private bool bottomUp;

@@ -136,11 +136,6 @@ namespace net.obteren.format
 			pageWriter.setParent(this);
 		}
 
-		public virtual IPageWriter getPageWriter()
-		{
-			return pageWriter;
-		}
-
 		protected internal override bool isPageOriented()
 		{
 			return true;
@@ -154,11 +149,6 @@ namespace net.obteren.format
 				return sectPage;
 			}
 			return sectOn != null ? sectOn : doc.getHeader().getSection();
-		}
-
-		public virtual int getPageNumOn()
-		{
-			return pageNumOn;
 		}
 
 		/// <returns> the height of the page being written in twips, as the writer has it. </returns>

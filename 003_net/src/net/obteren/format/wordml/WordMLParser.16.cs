@@ -223,7 +223,6 @@ namespace net.obteren.format.wordml
 			internal virtual net.obteren.document.element.ElementPara getPara() { return paraOn; }
 			internal virtual net.obteren.document.ListBody getChildren() { return bodyOn; }
 			internal virtual void setChars(net.obteren.document.element.ElementChar chars) { charOn = chars; }
-			internal virtual net.obteren.document.element.table.ElementRowProps getRowProps() { return rowPropsOn; }
 			internal virtual void setRowProps(net.obteren.document.element.table.ElementRowProps props) { rowPropsOn = props; }
 			/// <summary>The row height: 0 auto, positive at least, negative exact.</summary>
 			internal virtual void setHeight(int? height) { rowPropsOn.setHeight(height == null ? null : java.lang.Integer.valueOf(height.Value)); }

@@ -1090,7 +1090,6 @@ namespace net.obteren.format.wordml
 		internal static java.util.LinkedList bcpr(WordMLParser p) { return p.paraStatusStack; }
 		internal ParaStatus paraStatus { get { return paraStatusOn(0); } }
 		internal virtual void pushParaStatus(ParaStatus status) { paraStatusStack.add(new ParaStatus(status, (dkt)null)); }
-		internal virtual void popStatus() { paraStatusStack.removeLast(); }
 		internal static void popParaStatus(WordMLParser p) { p.paraStatusStack.removeLast(); }
 		internal virtual void popParaStatus() { paraStatusStack.removeLast(); }
 		/// <returns> the content control being read (the top of the stack), or null. </returns>
@@ -1625,7 +1624,6 @@ namespace net.obteren.format.wordml
 		}
 		internal virtual net.obteren.document.element.drawing.ElementShape getCurShape() { return getTopShape(); }
 		internal virtual net.obteren.document.element.drawing.ElementShape getElementShape() { return getTopShape(); }
-		internal virtual net.obteren.document.element.ElementPict getCurImage() { BlockItem b = getTopBlock(); return b == null ? null : b.pictOn; }
 		internal virtual net.obteren.document.element.word.ElementTextbox getCurTextbox() { BlockItem b = getTopBlock(); return b == null ? null : b.textboxOn; }
 		/// <summary>The group (wpg:wgp) being read.</summary>
 		internal net.obteren.document.element.drawing.ElementGroupShape curDrawing { get { BlockItem b = getTopBlock(); return b == null ? null : b.groupShapeOn; } }

@@ -57,9 +57,7 @@ namespace net.obteren.format.xlsx
 		private string commentRef;
 		private java.lang.StringBuilder commentText;
 
-		/// <summary>The defined name being read (its text arrives in pieces).</summary>
-		private string definedNameOn;
-		private string definedNameSheet;
+		/// <summary>The text of the defined name being read (it arrives in pieces).</summary>
 		private java.lang.StringBuilder definedNameText;
 
 		/// <summary>The shared formulas of the sheet: the si index to the formula and its cell.</summary>
