@@ -648,10 +648,10 @@ namespace net.obteren.format.wordml
 			wgpMap.put("wgp:extLst", new extLstControl(null));
 
             // Content inside a structured document tag can be block-level, inline, run-level or
-            // row-level. So this map is the union of bodyMap, pMap, rMap and trMap. The indexer
-            // overwrites duplicate keys, so the order of the loops decides which control wins. For
+            // row-level. So this map is the union of bodyMap, pMap, rMap and trMap. putAll
+            // overwrites duplicate keys, so the order of the calls decides which control wins. For
             // example, "w:permStart" ends up as tr_permStartControl, because trMap is copied last.
-            // These loops must run after all four source maps are filled.
+            // These calls must run after all four source maps are filled.
             sdtContentMap = new java.util.HashMap();
             sdtContentMap.putAll(bodyMap);
             sdtContentMap.putAll(pMap);
