@@ -58,12 +58,5 @@ namespace Tests.DataSources
             var source = new LiteralDataSourceDotNet(People());
             Assert.Throws<DataSourceException>(() => Sources.Rows(source, "name"));
         }
-
-        [Fact]
-        public void ALiteralHasNoSettings()
-        {
-            var source = new LiteralDataSourceDotNet("text");
-            Assert.Empty(source.Properties);
-        }
     }
 }

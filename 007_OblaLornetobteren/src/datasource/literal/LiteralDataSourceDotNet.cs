@@ -59,8 +59,11 @@ namespace OblaLor.net.obteren.datasource.literal
 		{
 			get
 			{
-				// A literal has no settings.
-				return new Dictionary<string, string>();
+				Trap.trap();
+
+				// Callers asking for properties always get this exception, unlike the JSON source,
+				// which returns an empty dictionary.
+				throw new NotImplementedException();
 			}
 		}
 
