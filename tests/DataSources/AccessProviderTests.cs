@@ -50,15 +50,8 @@ namespace Tests.DataSources
         public void AWrongPasswordIsRefused()
         {
             string root = Sources.FreePrefix("");
-            HttpAccessProviderRetries(0);
             using (new FileServer.FileServer(root, Path.GetDirectoryName(Sources.Data("orders.json")), "ann", "pw"))
-                Assert.Throws<java.io.IOException>(() => Read("AccessProvider=Basic;Url=" + root + "orders.json;Username=ann;Password=nope"));
-            HttpAccessProviderRetries(10);
-        }
-
-        private static void HttpAccessProviderRetries(int n)
-        {
-            global::OblaLor.net.obteren.AccessProviders.protocols.HttpAccessProvider.maxNumRetries = n;
+                Assert.Throws<java.io.IOException>(() => Sources.NoRetries(() => Read("AccessProvider=Basic;Url=" + root + "orders.json;Username=ann;Password=nope")));
         }
     }
 }

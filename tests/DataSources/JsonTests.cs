@@ -21,7 +21,7 @@ namespace Tests.DataSources
         [Fact]
         public void AMissingFileIsADataSourceError()
         {
-            Assert.ThrowsAny<System.Exception>(() => new JsonDataSourceDotNet("Url=" + Sources.Data("none.json"), JsonDataSourceDotNet.MODE.CONNECTION_STRING).getRootNode());
+            Assert.Throws<DataConnectionException>(() => new JsonDataSourceDotNet("Url=" + Sources.Data("none.json"), JsonDataSourceDotNet.MODE.CONNECTION_STRING).getRootNode());
         }
 
         // JSON queried with XPath.

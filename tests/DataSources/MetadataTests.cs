@@ -22,11 +22,11 @@ namespace Tests.DataSources
         }
 
         [Fact]
-        public void ABadSelectGivesNoMetadata()
+        public void ABadSelectIsADataSourceError()
         {
             var source = new SaxonDataSourceDotNet(File.OpenRead(Sources.Data("orders.xml")));
             IDataSourceMetaData root = ((IDataSourceProviderMetaData)source).RootNode;
-            Assert.ThrowsAny<System.Exception>(() => root.GetMetaData(Sources.ForEach("/orders/[", "o"), 0, Sources.Stack(source)));
+            Assert.Throws<global::net.obteren.env.DataSourceException>(() => root.GetMetaData(Sources.ForEach("/orders/[", "o"), 0, Sources.Stack(source)));
         }
     }
 }

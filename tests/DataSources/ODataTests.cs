@@ -17,20 +17,6 @@ namespace Tests.DataSources
             return new ODataService.ODataService(root, XElement.Load(Sources.Data("odata.xml")), version);
         }
 
-        // A refused request is not tried again (the HTTP access provider retries for 100 s by default).
-        private static void NoRetries(System.Action read)
-        {
-            global::OblaLor.net.obteren.AccessProviders.protocols.HttpAccessProvider.maxNumRetries = 0;
-            try
-            {
-                read();
-            }
-            finally
-            {
-                global::OblaLor.net.obteren.AccessProviders.protocols.HttpAccessProvider.maxNumRetries = 10;
-            }
-        }
-
         // OData v4: a filtered, ordered select read across the service's pages, and one property.
         [Fact]
         public void ReadsV4()
@@ -54,7 +40,7 @@ namespace Tests.DataSources
             using (Start(4, out root))
             {
                 var source = ODataFactory.CreateDatasource("Url=" + root + ";Version=4");
-                var e = Assert.Throws<DataSourceException>(() => NoRetries(() => Sources.Rows(source, "Orders")));
+                var e = Assert.Throws<DataSourceException>(() => Sources.NoRetries(() => Sources.Rows(source, "Orders")));
                 Assert.Contains("No entity set 'Orders'", e.Message);
             }
         }
@@ -84,7 +70,7 @@ namespace Tests.DataSources
             {
                 // The service answers in version 2.0 at most; version 1 cannot ask for $select.
                 var source = ODataFactory.CreateDatasource("Url=" + root + ";Version=1");
-                var e = Assert.Throws<DataSourceException>(() => NoRetries(() => Sources.Rows(source, "Products?$select=Name")));
+                var e = Assert.Throws<DataSourceException>(() => Sources.NoRetries(() => Sources.Rows(source, "Products?$select=Name")));
                 Assert.Contains("needs version 2.0", e.Message);
             }
         }

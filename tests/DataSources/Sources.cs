@@ -51,6 +51,21 @@ namespace Tests.DataSources
             return Path.Combine(Path.GetDirectoryName(typeof(Sources).Assembly.Location), "DataSources", "data", name);
         }
 
+        // A refused request is not tried again (the HTTP access provider retries for 100 s by default).
+        internal static void NoRetries(System.Action read)
+        {
+            int retries = global::OblaLor.net.obteren.AccessProviders.protocols.HttpAccessProvider.maxNumRetries;
+            global::OblaLor.net.obteren.AccessProviders.protocols.HttpAccessProvider.maxNumRetries = 0;
+            try
+            {
+                read();
+            }
+            finally
+            {
+                global::OblaLor.net.obteren.AccessProviders.protocols.HttpAccessProvider.maxNumRetries = retries;
+            }
+        }
+
         internal static string FreePrefix(string path)
         {
             var l = new TcpListener(IPAddress.Loopback, 0);

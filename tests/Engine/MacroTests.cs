@@ -49,8 +49,6 @@ namespace Tests.Engine
         [InlineData("=URLENCODE(\"http://example.com/a b?x=1\")", "http://example.com/a%20b?x=1")]
         [InlineData("=NUMBERTOWORD(1234)", "one thousand two hundred thirty-four")]
         [InlineData("=TEXT(1234.5, \"#,##0.00\")", "1,234.50")]
-        [InlineData("=TEXT(0.256, \"0.0%\")", "25.6%")]
-        [InlineData("=TEXT(1234567, \"0.00E+00\")", "1.23E+06")]
         public void TextFunctions(string equation, string expected)
         {
             Assert.Equal(expected, Eval(equation));

@@ -28,8 +28,7 @@ namespace Tests.Ixberia
                 "    <item ID='3' Title='Ship' Status='Open'/>" +
                 "  </list>" +
                 "</site>");
-            var port = new Random().Next(20000, 40000);
-            url = "http://127.0.0.1:" + port;
+            url = Tests.DataSources.Sources.FreePrefix("").TrimEnd('/');
             return new ListsService(url + "/", site);
         }
 
