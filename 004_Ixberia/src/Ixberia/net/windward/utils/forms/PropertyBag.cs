@@ -39,8 +39,6 @@ namespace Ixberia.net.obteren.utils.forms
 
         public object DefaultValue { get; set; }
 
-        public bool ReadOnly { get; set; }
-
         /// <summary>
         /// The values offered in a drop down list (null for none).
         /// </summary>
@@ -62,11 +60,6 @@ namespace Ixberia.net.obteren.utils.forms
         /// The properties, in the order they are given.
         /// </summary>
         public List<PropertySpecification> Properties { get; } = new List<PropertySpecification>();
-
-        /// <summary>
-        /// The name of the property a PropertyGrid selects first (null for none).
-        /// </summary>
-        public string DefaultProperty { get; set; }
 
         /// <summary>
         /// Raised to read the value of a property into e.Value.
@@ -102,8 +95,6 @@ namespace Ixberia.net.obteren.utils.forms
                     attrs.Add(new DescriptionAttribute(spec.Description));
                 if (spec.DefaultValue != null)
                     attrs.Add(new DefaultValueAttribute(spec.DefaultValue));
-                if (spec.ReadOnly)
-                    attrs.Add(ReadOnlyAttribute.Yes);
                 if (spec.ValueList != null)
                     attrs.Add(new TypeConverterAttribute(typeof(PropertySpecificationValuesListTypeConverter)));
                 if (attributes != null)
@@ -120,7 +111,7 @@ namespace Ixberia.net.obteren.utils.forms
 
         public PropertyDescriptor GetDefaultProperty()
         {
-            return DefaultProperty == null ? null : GetProperties().Find(DefaultProperty, false);
+            return null;
         }
 
         public AttributeCollection GetAttributes()
