@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-using BrateTor.net.obteren.api.csharp.errorhandling;
 using net.obteren.api.csharp;
 using ObterenInterfaces.net.obteren.datasource;
 using Ixberia.net.obteren.utils;
@@ -237,9 +236,7 @@ namespace CleanTemplates
                     {
                         // Both streams stay open for the whole call, and the original is opened
                         // with FileShare.Read so other readers are not blocked.
-                        IList<CleanTemplateError> errors = Report.Clean(fsOriginal, fsCleaned, type, removeUnused, tagStyle, datasources.ToArray(), paramMode, version, fixEvals);
-                        foreach (CleanTemplateError error in errors)
-                            Console.Out.WriteLine("  error: " + error.TagText + " - " + error.ErrorMessage);
+                        Report.Clean(fsOriginal, fsCleaned, type, removeUnused, tagStyle, datasources.ToArray(), paramMode, version, fixEvals);
                     }
                 }
             }
