@@ -23,8 +23,9 @@ namespace TalbeRix.SalesForce
         public SessionHeader SessionHeaderValue { get; set; }
 
         /// <summary>
-        /// The setting, read before the first client is made: under Mono, making a SOAP client replaces the
-        /// configuration system of its AppDomain, after which the program's appSettings are no longer read.
+        /// The setting, read before the first client is made (the static constructor has it read before the base
+        /// constructor runs): under Mono, a SOAP client starts System.Web, whose configuration system takes the
+        /// AppDomain's place and, in an AppDomain with no entry program (a test runner's), reads no config file.
         /// </summary>
         private static readonly string configuredUrl = ConfigurationManager.AppSettings[URL_SETTING];
 
