@@ -122,9 +122,6 @@ namespace net.obteren.api.csharp
             EngineProcess.processComplete();
         }
 
-        /// <summary>Number of pages of the completed report.</summary>
-        public int NumPages => engineProcess.getNumPages();
-
         /// <summary>Record the templates and pictures the report imports (read back in ImportInfo).</summary>
         public bool TrackImports
         {
