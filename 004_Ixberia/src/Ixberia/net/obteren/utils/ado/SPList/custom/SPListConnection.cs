@@ -19,13 +19,13 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom
     /// </summary>
     private static readonly ILog log = LogManager.GetLogger(typeof(SPListConnection));
     /// <summary>
-    /// State of the connection, could be Open, Closed and others.
-    /// </summary>
-    /// <summary>
     /// The keys of the connection string: the site, the list, the login.
     /// </summary>
     public const string URL = "URL", LIST = "LIST", USER = "USER", PASSWORD = "PASSWORD";
 
+    /// <summary>
+    /// State of the connection, could be Open, Closed and others.
+    /// </summary>
     private ConnectionState state ;		
 		
     /// <summary>
