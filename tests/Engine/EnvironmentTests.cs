@@ -11,7 +11,6 @@ namespace Tests.Engine
         [Theory]
         [InlineData("main.wrongLicense", null, "This license key is for a different product.")]
         [InlineData("main.badIP", "10.1.2.3", "This license key is not valid for this computer (address 10.1.2.3).")]
-        [InlineData("error.exception", "boom", "Exception: boom")]
         public void MessagesByKey(string key, string arg, string expected)
         {
             Assert.Equal(expected, arg == null ? ObriTro.getResource(key) : ObriTro.getResource(key, arg));

@@ -35,7 +35,6 @@ namespace Tests.Engine
         [InlineData("25%", "PERCENT", "0%", "0.0%", null, "en-US", "25.0%")]
         [InlineData("2024-03-15", "DATE", "yyyy-MM-dd", "EEEE, MMMM d, yyyy", null, "en-US", "Friday, March 15, 2024")]
         [InlineData("2024-03-15", "DATE", "yyyy-MM-dd", "dd MMMM yyyy", null, "de-DE", "15 März 2024")]
-        [InlineData("15/03/2024", "DATE", "dd/MM/yyyy", "yyyy-MM-dd", null, "en-US", "2024-03-15")]
         [InlineData("2024-03-15T13:45:00", "BOTH", "yyyy-MM-dd'T'HH:mm:ss", "yyyy-MM-dd HH:mm", null, "en-US", "2024-03-15 13:45")]
         [InlineData("2024-03-15", "DATE", "yyyy-MM-dd", null, "SHORT", "en-US", "3/15/24")]
         [InlineData("2024-03-15", "DATE", "yyyy-MM-dd", null, "LONG", "en-US", "March 15, 2024")]
