@@ -48,6 +48,7 @@ namespace Tests.CleanTemplates
             typeof(ProcessReport).GetField("processSetupCalled", Field).SetValue(proc, true);
             if (datasources != null && datasources.Length > 0)
                 proc.cleanSelects(datasources, (int)paramMode, fixEvals);
+            typeof(ProcessReport).GetMethod("writeCleanedTags", Field).Invoke(proc, null);
             doc = (net.obteren.document.Document)typeof(ProcessReport).GetField("docToken", Field).GetValue(proc);
             if (proc.performLayout())
                 FinalFormat.process(proc, doc, true);
@@ -58,28 +59,24 @@ namespace Tests.CleanTemplates
             return (output.ToArray(), (java.util.List)typeof(ProcessReport).GetField("cleanTemplateErrors", Field).GetValue(proc));
         }
 
-        [Theory]
-        [InlineData(0)]
-        [InlineData(1)]
-        [InlineData(2)]
-        [InlineData(3)]
-        public void Scratch(int style)
+        [Fact]
+        public void Scratch()
         {
-            var rtf = System.Text.Encoding.ASCII.GetBytes("{\\rtf1\\ansi{\\fonttbl{\\f0 Arial;}}\\f0 " + Templates.NameTag + "\\par}");
-            foreach (var (name, t, type, part) in new[] { ("docx", Templates.Docx("Dear " + Templates.NameTag + ",", "<wr:nosuchtag select='/data/name'/>"), 8, "word/document.xml"),
-                ("xlsx", Templates.Xlsx(Templates.NameTag), 9, "xl/worksheets/sheet1.xml"), ("pptx", Templates.Pptx(Templates.NameTag), 10, "ppt/slides/slide1.xml"), ("rtf", rtf, 8, "word/document.xml") })
+            var t = Templates.Docx("<wr:out select=\"/data/p[@n='${name}' and @m='${_raw}']\"/>", "<wr:out select=\"='${name}'\"/>", "<wr:out select=\"/data/p[@n='${name}']\" datasource='other'/>",
+                "<wr:out select='name' format='#,##0'/>", "<wr:out select='/data/p[@n=“x”]'/>", "<wr:out/>", "<wr:out select='/a' nonsense='1'/>", "<wr:if select='/a'>x</wr:if>");
+            var sb = new System.Text.StringBuilder();
+            foreach (var (mode, sq, fe, v) in new[] { (0, true, false, -1), (1, true, false, -1), (2, true, false, -1), (2, false, false, -1), (2, true, true, -1), (1, true, false, 9), (1, true, false, 14) })
             {
                 try
                 {
-                    var (cleaned, errors) = Clean(t, type, true, (Report.TAG_STYLE)style, null, DataSourceWrapper.PARAM_MODE.PARAM_PLUS, -1, false);
-                    File.WriteAllBytes("/tmp/clean" + style + "." + name + ".zip", cleaned);
-                    File.WriteAllText("/tmp/clean" + style + "." + name + ".txt", Templates.Part(cleaned, part) + "\n" + errors.size());
+                    var (cleaned, errors) = Clean(t, 8, true, Report.TAG_STYLE.TEXT, new[] { new ProcessReport.CleanDatasource(ProcessReport.CleanDatasource.XML, "", sq) }, (DataSourceWrapper.PARAM_MODE)mode, v, fe);
+                    sb.Append("== " + (mode, sq, fe, v) + "\n");
+                    foreach (System.Xml.Linq.XElement e in System.Xml.Linq.XDocument.Parse(Templates.Part(cleaned, "word/document.xml")).Descendants().Where(e => e.Name.LocalName == "t")) sb.Append(e.Value + "\n");
+                    for (int i = 0; i < errors.size(); i++) { var er = (net.obteren.xmlreport.errorhandling.CleanTemplateError)errors.get(i); sb.Append("ERR " + er.getTagText() + " : " + er.getErrorMessage() + "\n"); }
                 }
-                catch (Exception e)
-                {
-                    File.WriteAllText("/tmp/clean" + style + "." + name + ".txt", e.ToString());
-                }
+                catch (Exception e) { sb.Append(e + "\n"); }
             }
+            File.WriteAllText("/tmp/sel.txt", sb.ToString());
         }
     }
 }

@@ -755,31 +755,6 @@ namespace net.obteren.format
 		}
 
 		/// <summary>
-		/// A tag still in the document (a template cleaned: no data was applied) is written back as
-		/// write.tags asks (ProcessReport.getWriteTags): content (3) as a content control, else as
-		/// its text, which an output that has fields writes as a field (1 field, 2 field-plus) and
-		/// Excel as a macro.
-		/// </summary>
-		/// <exception cref="OutputLimitationException">
-		///             the tag cannot be written as text. </exception>
-		public virtual void buildTag(BaseTag tag)
-		{
-			if (proc.getWriteTags() == 3)
-			{
-				buildContentControlTag(new ElementContentControlTag(tag));
-				return;
-			}
-			try
-			{
-				buildText(new ElementText(tag.toText()));
-			}
-			catch (TagException e)
-			{
-				throw new OutputLimitationException(0, "tag " + tag, e);
-			}
-		}
-
-		/// <summary>
 		/// end a content control.
 		/// </summary>
 		/// <exception cref="OutputLimitationException">

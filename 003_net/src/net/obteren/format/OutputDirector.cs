@@ -381,11 +381,6 @@ namespace net.obteren.format
                         case 64:
                             bldr.buildPptConnector(((ElementPptxConnectorShape) elem));
                             break;
-                        case Element.TYPE_EXT when elem is net.obteren.tags.BaseTag:
-                            // A tag still in the document (a template cleaned, no data applied)
-                            // is written back in the report's tag style.
-                            bldr.buildTag((net.obteren.tags.BaseTag) elem);
-                            break;
                         default:
                             // Any type not listed above ends the whole walk with an
                             // IllegalArgumentException, after postProcess has run for it.

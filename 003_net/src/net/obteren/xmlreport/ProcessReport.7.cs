@@ -682,18 +682,58 @@ namespace net.obteren.xmlreport
 			proc.processSetup();
 			if (datasources != null && datasources.Length > 0)
 				proc.cleanSelects(datasources, paramMode, fixEvals);
+			proc.writeCleanedTags();
 			proc.processComplete();
 			return proc.cleanTemplateErrors;
 		}
 
 		/// <summary>
-		/// Cleans the selects of the tags of the given data sources: the typographic quotes a word
-		/// processor puts in place of ' and " become plain quotes again; for SQL data sources the
-		/// parameter mode is set (sql.parameters).
+		/// The tags of a cleaned template go back into it in the tag style asked for (write.tags), in
+		/// place of the data no report applied: a Word report writes field (1) and field-plus (2) as an
+		/// AUTOTEXTLIST field with the tag in its \t switch, as the template parser reads a tag field,
+		/// showing the kind of tag ([out]) or what it selects ([name]), and content (3) as a content
+		/// control; text (0), and every style in the other reports, as the tag's text (which an Excel
+		/// report writes as an autotag macro unless the style is text).
+		/// </summary>
+		private void writeCleanedTags()
+		{
+			int style = getWriteTags();
+			bool word = getReportType() == TEMPLATE_TYPE_DOCX;
+			DocIterator docIterator = new DocIterator(docToken);
+			while (docIterator.hasNext())
+			{
+				BaseTag tag = docIterator.next() as BaseTag;
+				if (tag == null)
+					continue;
+				if (word && style == 3)
+				{
+					docIterator.set(new net.obteren.document.element.content_control.ElementContentControlTag(tag));
+				}
+				else if (word && (style == 1 || style == 2))
+				{
+					ListBody shown = new ListBody();
+					shown.add(new ElementText(tag.toDisplay(style == 1 ? BaseTag.TAG_DISPLAY_TAG : BaseTag.TAG_DISPLAY_SELECT)));
+					docIterator.set(new net.obteren.document.element.field.ElementFieldTag(false, "AUTOTEXTLIST \\t \"" + tag.toText() + "\"", shown));
+				}
+				else
+				{
+					docIterator.set(new ElementText(tag.toText()));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Cleans the selects of the tags of the given data sources whose smart quote is on: the
+		/// typographic quotes a word processor puts in place of ' and " become plain quotes again, and
+		/// the quotes around a ${var} that goes into the select as a parameter are removed (the data
+		/// source quotes a parameter itself): in mode 2 every ${var}, in mode 1 those whose name does
+		/// not start with '_' (those are written into the select's text, as in mode 0). A select that
+		/// is evaluated ("=...") is cleaned only with fixEvals. For SQL data sources the parameter mode
+		/// is set (sql.parameters).
 		/// </summary>
 		/// <param name="arrDatasources">the data sources; a name of "" stands for the tags that name no data source</param>
-		/// <param name="mode">SQL parameter mode (0 substitution, 1 parameters, 2 always parameters)</param>
-		/// <param name="fixEvals">clean every attribute of a tag, not only its select</param>
+		/// <param name="mode">parameter mode (0 substitution, 1 parameters, 2 always parameters)</param>
+		/// <param name="fixEvals">clean the evaluated selects too</param>
 		public virtual void cleanSelects(CleanDatasource[] arrDatasources, int mode, bool fixEvals)
 		{
 			if (!processSetupCalled || processCompleteCalled)
@@ -715,21 +755,15 @@ namespace net.obteren.xmlreport
 				if (tag == null)
 					continue;
 				CleanDatasource ds = (CleanDatasource)byName.get(tag.getDatasource());
-				if (ds == null || !ds.isSmartQuote())
+				string select = (string)tag.getAttributes().get("select");
+				if (ds == null || !ds.isSmartQuote() || select == null || (!fixEvals && select.StartsWith("=")))
 					continue;
-				Object[] keys = tag.getAttributes().keySet().toArray();
-				for (int k = 0; k < keys.Length; k++)
-				{
-					string key = (string)keys[k];
-					if (!fixEvals && key != "select")
-						continue;
-					string value = (string)tag.getAttributes().get(key);
-					if (value == null)
-						continue;
-					string clean = value.Replace('\u2018', '\'').Replace('\u2019', '\'').Replace('\u201C', '"').Replace('\u201D', '"');
-					if (clean != value)
-						tag.setAttribute(key, clean);
-				}
+				string clean = select.Replace('\u2018', '\'').Replace('\u2019', '\'').Replace('\u201C', '"').Replace('\u201D', '"');
+				if (mode != BaseTag.PARAM_MODE_SUBSTITUTION)
+					clean = global::System.Text.RegularExpressions.Regex.Replace(clean, "(['\"])(\\$\\{([^}]*)\\})\\1",
+						m => mode == BaseTag.PARAM_MODE_PARAMS && m.Groups[3].Value.StartsWith("_") ? m.Value : m.Groups[2].Value);
+				if (clean != select)
+					tag.setAttribute("select", clean);
 			}
 		}
 

@@ -1208,33 +1208,6 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
         return !inHeader || elem is ElementHeader || elem is ElementHeaderEnd;
     }
 
-    /// <summary>
-    /// A tag written back as a field (write.tags 1 field, 2 field-plus): an AUTOTEXTLIST field with
-    /// the tag in its \t switch, as the parser reads tag fields, showing the kind of tag ([out]) or,
-    /// field-plus, what it selects ([name]). Text and content control go the base way.
-    /// </summary>
-    public override void buildTag(net.obteren.tags.BaseTag tag)
-    {
-        int style = proc.getWriteTags();
-        if (style != 1 && style != 2)
-        {
-            base.buildTag(tag);
-            return;
-        }
-        try
-        {
-            ElementFieldTag field = new ElementFieldTag(false, "AUTOTEXTLIST \\t \"" + tag.toText() + "\"", new ListBody());
-            buildField(field);
-            buildText(new ElementText(tag.toDisplay(style == 1 ? net.obteren.tags.BaseTag.TAG_DISPLAY_TAG : net.obteren.tags.BaseTag.TAG_DISPLAY_SELECT)));
-            writeText();
-            buildFieldEnd(new ElementFieldEnd(field));
-        }
-        catch (net.obteren.tags.TagException e)
-        {
-            throw new OutputLimitationException(0, "tag " + tag, e);
-        }
-    }
-
     /// <summary>A paragraph starts: a w:p with its style and paragraph properties in the current container.</summary>
     public override void buildPara(ElementPara elem, ElementChar nextChar)
     {
