@@ -11,10 +11,10 @@ namespace net.obteren.format.wordml {
                 // Names of 64 chars or more are cut to their first 60 chars plus "...", so a
                 // 70-char name becomes 63 chars.
                 tinyWriteElement2.addElement("w:alias").addAttribute("w:val", ( java.lang.String.instancehelper_length(name) >= 64 ) ? ( java.lang.String.instancehelper_substring(name, 0, 60) + "..." ) : name);
-                // The tag value is the current time in hex plus a random int in hex, and
-                // tagContentControl maps it back to the full tag text, since the alias may be cut
-                // short.
-                var text = java.lang.Long.toHexString(java.lang.System.currentTimeMillis()) + "-" + java.lang.Integer.toHexString(rnd.nextInt());
+                // The tag value is the number of the tag, and tagContentControl maps it back to
+                // the full tag text (written as the document variable WR_TAGS<number>, which the
+                // parser reads), since the alias may be cut short.
+                var text = java.lang.Integer.toString(tagContentControl.size());
                 tagContentControl.put(text, name);
                 tinyWriteElement2.addElement("w:tag").addAttribute("w:val", text);
                 var tinyWriteElement3 = tinyWriteElement.addElement("w:sdtContent");

@@ -1178,7 +1178,7 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
             sectPr.addElement("w:titlePg");
     }
 
-    /// <summary>Writes the settings part (word/settings.xml).</summary>
+    /// <summary>Writes the settings part (word/settings.xml), with the tags of the content controls as document variables.</summary>
     private void createSettings()
     {
         zipWriter.createEntry("word\\settings.xml");
@@ -1189,6 +1189,12 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
             root.addElement("w:mirrorMargins");
         if (docHdr.isFacingPages())
             root.addElement("w:evenAndOddHeaders");
+        if (tagContentControl.size() > 0)
+        {
+            ITinyWriteElement docVars = root.addElement("w:docVars");
+            for (int i = 0; i < tagContentControl.size(); i++)
+                docVars.addElement("w:docVar").addAttribute("w:name", "WR_TAGS" + i).addAttribute("w:val", (string)tagContentControl.get(java.lang.Integer.toString(i)));
+        }
         settingsDoc.complete();
         zipWriter.closeEntry();
     }
