@@ -151,7 +151,7 @@ namespace Tests.Api
         }
 
         /// <summary>The DOCX with one more part of the main document.</summary>
-        private static byte[] AddPart(byte[] docx, string name, string contentType, string relationship, string xml)
+        internal static byte[] AddPart(byte[] docx, string name, string contentType, string relationship, string xml)
         {
             var stream = new MemoryStream();
             stream.Write(docx, 0, docx.Length);

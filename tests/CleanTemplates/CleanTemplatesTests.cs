@@ -8,7 +8,7 @@ namespace Tests.CleanTemplates
 {
     /// <summary>
     /// `mono CleanTemplates.exe [options] spec outdir` as the README starts it. With no licence key the engine refuses to
-    /// clean (the cleaning itself is tested behind the check in Tests.Api.MetricsTests.CleanTemplateErrors).
+    /// clean (the cleaning itself is tested behind the check in CleanTests).
     /// </summary>
     public class CleanTemplatesTests : IDisposable
     {

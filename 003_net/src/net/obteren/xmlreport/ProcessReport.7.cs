@@ -550,8 +550,59 @@ namespace net.obteren.xmlreport
 			{
 				parser.close();
 			}
+			if (removeUnused)
+				removeUnusedStyles(doc);
 			checkTimeout();
 			return BreakOutNodeVisitor.process(this, doc, debugHandler != null, importStack);
+		}
+
+		/// <summary>
+		/// The styles the document does not use are removed from its header (the formats a report
+		/// or a cleaned template would carry for nothing). A style is used when a paragraph, run or
+		/// table names it, when it is a default style, and when a used style is based on it or links
+		/// to it.
+		/// </summary>
+		private static void removeUnusedStyles(Document doc)
+		{
+			DocHeader header = doc.getHeader();
+			DocIterator docIterator = new DocIterator(doc);
+			while (docIterator.hasNext())
+			{
+				Element element = docIterator.next();
+				if (element is ElementPara)
+					markStyleUsed(header, ((ElementPara)element).getProps().getStyle());
+				else if (element is ElementChar)
+					markStyleUsed(header, ((ElementChar)element).getStyle());
+				else if (element is net.obteren.document.element.table.ElementTable)
+					markStyleUsed(header, ((net.obteren.document.element.table.ElementTable)element).getProps().getStyle());
+			}
+			ArrayList unused = new ArrayList();
+			Iterator styles = header.getStyleMap().values().iterator();
+			while (styles.hasNext())
+			{
+				ParaStyle style = (ParaStyle)styles.next();
+				if (style.isDefaultStyle())
+					markStyleUsed(header, style.getId());
+			}
+			styles = header.getStyleMap().values().iterator();
+			while (styles.hasNext())
+			{
+				ParaStyle style = (ParaStyle)styles.next();
+				if (!style.isUsed())
+					unused.add(style.getId());
+			}
+			for (int i = 0; i < unused.size(); i++)
+				header.getStyleMap().remove(unused.get(i));
+		}
+
+		private static void markStyleUsed(DocHeader header, string id)
+		{
+			ParaStyle style = id == null ? null : header.getStyle(id);
+			if (style == null || style.isUsed())
+				return;
+			style.setUsed(true);
+			markStyleUsed(header, style.getBasedOn());
+			markStyleUsed(header, style.getLinkStyle());
 		}
 
 		/// <summary>
