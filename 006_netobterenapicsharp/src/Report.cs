@@ -54,7 +54,7 @@ namespace net.obteren.api.csharp
 
             /// <param name="type">the kind of data source.</param>
             /// <param name="name">the data source name the tags use ("" for the tags that name none).</param>
-            /// <param name="smartQuote">replace the typographic quotes in its selects by plain ones.</param>
+            /// <param name="smartQuote">put its selects right: plain quotes for typographic ones, none around a ${var} that goes in as a parameter.</param>
             public CleanDatasource(DATASOURCE_TYPE type, string name, bool smartQuote)
             {
                 Type = type;
@@ -159,7 +159,7 @@ namespace net.obteren.api.csharp
         /// tagStyle.
         /// </summary>
         /// <param name="templateVersion">the version of the program the template was made with, -1 if not known.</param>
-        /// <param name="fixEvals">put right every expression of a tag, not only its select.</param>
+        /// <param name="fixEvals">put the evaluated selects ("=...") right too.</param>
         /// <returns>the errors found in the template's tags.</returns>
         public static IList<CleanTemplateError> Clean(Stream template, Stream cleaned, TEMPLATE_TYPE type, bool removeUnused, TAG_STYLE tagStyle,
             CleanDatasource[] datasources, DataSourceWrapper.PARAM_MODE paramMode, int templateVersion, bool fixEvals)

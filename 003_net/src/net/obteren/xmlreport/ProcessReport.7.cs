@@ -699,7 +699,7 @@ namespace net.obteren.xmlreport
 		/// <param name="datasources">the data sources whose selects are cleaned (may be null)</param>
 		/// <param name="paramMode">how SQL selects take parameters (0 substitution, 1 parameters, 2 always parameters)</param>
 		/// <param name="templateVersion">the version the template was made with (report.template.version), -1 if not known</param>
-		/// <param name="fixEvals">clean every expression of a tag, not only its select</param>
+		/// <param name="fixEvals">clean the evaluated selects ("=...") too</param>
 		/// <returns>the errors found (CleanTemplateError)</returns>
 		[Signature("(Ljava/io/InputStream;Ljava/io/OutputStream;IZI[Lnet/obteren/xmlreport/ProcessReport$CleanDatasource;IIZ)Ljava/util/List<Lnet/obteren/xmlreport/errorhandling/CleanTemplateError;>;")]
 		public static List clean(InputStream template, OutputStream cleanedStream, int cleanedType, bool removeUnused, int tagStyle, CleanDatasource[] datasources, int paramMode, int templateVersion, bool fixEvals)
@@ -939,7 +939,7 @@ namespace net.obteren.xmlreport
 
 			/// <param name="type">JSON, ODATA, SQL or XML</param>
 			/// <param name="name">the data source name the tags use ("" for the tags that name none)</param>
-			/// <param name="smartQuote">replace typographic quotes in its selects</param>
+			/// <param name="smartQuote">clean its selects (typographic quotes, quotes around a ${var} that is a parameter)</param>
 			public CleanDatasource(int type, string name, bool smartQuote)
 			{
 				this.type = type;
