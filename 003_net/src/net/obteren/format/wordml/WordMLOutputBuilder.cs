@@ -22,7 +22,7 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
     /**
      * Regenerator object; used to create unique IDs.
      */
-    private static java.util.Random rnd;
+    private static java.util.Random rnd = new java.util.Random();
 
     private const int VAR_BLK_SIZE = 64000;
 
@@ -253,7 +253,7 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
     /**
      * Our logging object.
      */
-    private static net.obteren.env.Logger log;
+    private static net.obteren.env.Logger log = net.obteren.env.Logger.getLogger(typeof(WordMLOutputBuilder));
 
     private XmlElement contentTypeInfo;
     // this is used to create the rels document rels folder. It has a list of rels files to rels target obejct mapping which that file 
@@ -1178,7 +1178,7 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
             sectPr.addElement("w:titlePg");
     }
 
-    /// <summary>Writes the settings part (word/settings.xml).</summary>
+    /// <summary>Writes the settings part (word/settings.xml), with the tags of the content controls as document variables.</summary>
     private void createSettings()
     {
         zipWriter.createEntry("word\\settings.xml");
@@ -1189,6 +1189,12 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
             root.addElement("w:mirrorMargins");
         if (docHdr.isFacingPages())
             root.addElement("w:evenAndOddHeaders");
+        if (tagContentControl.size() > 0)
+        {
+            ITinyWriteElement docVars = root.addElement("w:docVars");
+            for (int i = 0; i < tagContentControl.size(); i++)
+                docVars.addElement("w:docVar").addAttribute("w:name", "WR_TAGS" + i).addAttribute("w:val", (string)tagContentControl.get(java.lang.Integer.toString(i)));
+        }
         settingsDoc.complete();
         zipWriter.closeEntry();
     }
