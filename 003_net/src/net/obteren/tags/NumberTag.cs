@@ -5,18 +5,12 @@ using IKVM.Attributes;
 namespace net.obteren.tags
 {
 	/// <summary>
-	/// Self-contained output tag that writes a number (an out tag of type NUMBER):
+	/// Self-contained output tag that writes a number (an out tag of type NUMBER; the copy form of the tag, the factory reads the tag as an OutTag):
 	/// &lt;wr:number select='...'/&gt;.
 	/// </summary>
 	[Serializable]
 	public class NumberTag : OutTag
 	{
-		public NumberTag(java.util.Map map, bool selfContained, bool ignoreErrors)
-			: base(map, selfContained, ignoreErrors)
-		{
-			attributes.put("type", "NUMBER");
-		}
-
 		public NumberTag(NumberTag src)
 			: base((OutTag)src)
 		{

@@ -5,18 +5,12 @@ using IKVM.Attributes;
 namespace net.obteren.tags
 {
 	/// <summary>
-	/// Self-contained output tag that writes its value as text (an out tag of type TXT):
+	/// Self-contained output tag that writes its value as text (an out tag of type TXT; the copy form of the tag, the factory reads the tag as an OutTag):
 	/// &lt;wr:text select='...'/&gt;.
 	/// </summary>
 	[Serializable]
 	public class TextTag : OutTag
 	{
-		public TextTag(java.util.Map map, bool selfContained, bool ignoreErrors)
-			: base(map, selfContained, ignoreErrors)
-		{
-			attributes.put("type", "TXT");
-		}
-
 		public TextTag(TextTag src)
 			: base((OutTag)src)
 		{

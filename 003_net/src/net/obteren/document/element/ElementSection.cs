@@ -412,11 +412,6 @@ namespace net.obteren.document.element
 			pageBreakOutput = num;
 		}
 
-		public virtual int getNumSlideBreak()
-		{
-			return numSlideBreak;
-		}
-
 		public virtual void setNumSlideBreak(int num)
 		{
 			numSlideBreak = num;
@@ -487,19 +482,9 @@ namespace net.obteren.document.element
 			return link2LayoutFilename;
 		}
 
-		public virtual BoolProperty getBidi()
-		{
-			return bidi;
-		}
-
 		public virtual StringProperty getLnNumType()
 		{
 			return lnNumType;
-		}
-
-		public virtual TextDirection getTextDirection()
-		{
-			return textDirection;
 		}
 
 		public virtual BoolProperty getFormProt()

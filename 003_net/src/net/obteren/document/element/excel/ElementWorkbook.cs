@@ -613,16 +613,6 @@ namespace net.obteren.document.element.excel
 				}
 			}
 
-			public virtual string getName()
-			{
-				return (string)attributes.get("name");
-			}
-
-			public virtual string getValue()
-			{
-				return value;
-			}
-
 			/// <summary>The index of the sheet the name is local to (unset for a workbook name).</summary>
 			public virtual IntProperty getLocalSheetId()
 			{

@@ -204,27 +204,6 @@ namespace net.obteren.document.element.table
 			return buf.toString();
 		}
 
-		// The cell settings a parser sets on the cell; they are kept in the cell's props.
-		public virtual void setPadding(Integer left, Integer top, Integer right, Integer bottom)
-		{
-			props.setPadding(left, top, right, bottom);
-		}
-
-		public virtual void setBackground(Background background)
-		{
-			props.setBackground(background);
-		}
-
-		public virtual void setTextDirection(TextDirection textDirection)
-		{
-			props.setTextDirection(textDirection);
-		}
-
-		public virtual void setConditionalStyleProps(ConditionalStyleProps conditionalStyleProps)
-		{
-			props.setConditionalStyleProps(conditionalStyleProps);
-		}
-
 		public virtual ElementCell getVertMergeParent()
 		{
 			return firstVertMerge;

@@ -118,23 +118,6 @@ namespace net.obteren.document.element.table {
         public virtual ElementRowProps getProps() {
             return props;
         }
-
-        // The row settings a parser sets on the row; they are kept in the row's props.
-        public virtual void setKeepTogether(java.lang.Boolean keepTogether) {
-            props.setKeepTogether(keepTogether);
-        }
-
-        public virtual void setConditionalStyleProps(ConditionalStyleProps conditionalStyleProps) {
-            props.setConditionalStyleProps(conditionalStyleProps);
-        }
-
-        public virtual void setCellsBefore(int cellsBefore) {
-            props.setCellsBefore(cellsBefore);
-        }
-
-        public virtual void setCellsAfter(int cellsAfter) {
-            props.setCellsAfter(cellsAfter);
-        }
         
         /// <summary>
         /// Get index in table.

@@ -21,15 +21,10 @@ namespace net.obteren.format.htm.parse
 		private ParseModelHtmlTag parentTag;
 
 		/// <summary>
-		/// Quotation marks (single or double) on the ends of value are removed. A null parentTag
-		/// throws IllegalArgumentException.
+		/// Quotation marks (single or double) on the ends of value are removed.
 		/// </summary>
 		protected internal HtmlTagAttribute(string name, string value, ParseModelHtmlTag parentTag)
 		{
-			if (parentTag == null)
-			{
-				throw new java.lang.IllegalArgumentException("An attribute needs the tag it belongs to.");
-			}
 			this.name = name;
 			this.value = stripQuotes(value);
 			this.parentTag = parentTag;
@@ -58,16 +53,6 @@ namespace net.obteren.format.htm.parse
 		public virtual string getName()
 		{
 			return name;
-		}
-
-		public virtual string getValue()
-		{
-			return value;
-		}
-
-		public virtual ParseModelHtmlTag getParentTag()
-		{
-			return parentTag;
 		}
 
 		public override string toString()

@@ -135,11 +135,6 @@ namespace net.obteren.format.htm.parse
 			}
 		}
 
-		public virtual int getNumAttrs()
-		{
-			return attributes.size();
-		}
-
 		/// <summary>
 		/// Case-insensitive; the first attribute of that name wins.
 		/// </summary>

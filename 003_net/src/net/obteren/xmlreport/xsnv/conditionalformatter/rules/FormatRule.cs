@@ -27,11 +27,6 @@ namespace net.obteren.xmlreport.xsnv.conditionalformatter.rules
             return name;
         }
 
-        public virtual string getCategoryName()
-        {
-            return categoryName;
-        }
-
         /// <summary>The value the rule sets (a colour, a font name, "yes"/"no"...).</summary>
         public virtual string getFormatCode()
         {
