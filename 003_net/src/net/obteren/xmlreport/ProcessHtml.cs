@@ -463,12 +463,6 @@ namespace net.obteren.xmlreport {
             _this.set("html.css-filename", value);
         }
 
-        /// <summary>getCssType under the name the HTML writer reads it by.</summary>
-        public int CssType
-        {
-            get { return getCssType(); }
-        }
-
         public virtual int getCssType()
         {
             net.obteren.xmlreport.ReportProperties reportProperties = getProperties();
