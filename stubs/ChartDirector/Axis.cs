@@ -150,10 +150,6 @@ namespace ChartDirector
 		{
 		}
 
-		public void setAutoScale(double topExtension, double bottomExtension, double zeroAffinity)
-		{
-		}
-
 		public void setRounding(bool roundMin, bool roundMax)
 		{
 		}

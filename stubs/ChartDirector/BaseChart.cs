@@ -15,7 +15,6 @@ namespace ChartDirector
 {
 	public abstract class BaseChart
 	{
-		internal const int PNG = 0;
 		internal const int SVG = 5;
 		internal const int PDF = 7;
 

@@ -12,10 +12,5 @@ namespace org.jsoup
 		{
 			return parser.parseInput(html, baseUri);
 		}
-
-		public static org.jsoup.nodes.Document parse(string html)
-		{
-			return org.jsoup.parser.Parser.htmlParser().parseInput(html, "");
-		}
 	}
 }

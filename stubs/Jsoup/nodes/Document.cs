@@ -15,10 +15,5 @@ namespace org.jsoup.nodes
 		{
 			return "#root";
 		}
-
-		public virtual string location()
-		{
-			return baseUri;
-		}
 	}
 }

@@ -29,11 +29,6 @@ namespace org.jsoup.nodes
 			return HtmlAgilityPack.HtmlEntity.DeEntitize(attribute.Value) ?? "";
 		}
 
-		public virtual bool hasAttr(string attributeKey)
-		{
-			return node.Attributes[attributeKey] != null;
-		}
-
 		/// <summary>
 		/// The data of a script or style element (its content as written); "" for other elements.
 		/// </summary>
@@ -45,32 +40,6 @@ namespace org.jsoup.nodes
 				return node.InnerHtml ?? "";
 			}
 			return "";
-		}
-
-		/// <summary>
-		/// The text of this element and all below it, white space normalised.
-		/// </summary>
-		public virtual string text()
-		{
-			return normaliseWhitespace(HtmlAgilityPack.HtmlEntity.DeEntitize(node.InnerText) ?? "").Trim();
-		}
-
-		/// <summary>
-		/// The child elements (not text) in document order.
-		/// </summary>
-		public virtual org.jsoup.select.Elements children()
-		{
-			var result = new org.jsoup.select.Elements();
-			java.util.Iterator it = childNodes().iterator();
-			while (it.hasNext())
-			{
-				object child = it.next();
-				if (child is Element)
-				{
-					result.add(child);
-				}
-			}
-			return result;
 		}
 
 		/// <summary>

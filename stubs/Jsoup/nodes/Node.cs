@@ -48,11 +48,6 @@ namespace org.jsoup.nodes
 			return children;
 		}
 
-		public virtual int childNodeSize()
-		{
-			return childNodes().size();
-		}
-
 		/// <summary>
 		/// The node's markup (outer HTML).
 		/// </summary>

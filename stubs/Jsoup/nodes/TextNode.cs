@@ -22,10 +22,5 @@ namespace org.jsoup.nodes
 		{
 			return Element.normaliseWhitespace(getWholeText()).Trim();
 		}
-
-		public virtual bool isBlank()
-		{
-			return getWholeText().Trim().Length == 0;
-		}
 	}
 }

@@ -18,16 +18,6 @@ namespace org.jsoup.parser
 			return new Parser(true);
 		}
 
-		public static Parser htmlParser()
-		{
-			return new Parser(false);
-		}
-
-		public virtual bool isXml()
-		{
-			return xml;
-		}
-
 		internal virtual org.jsoup.nodes.Document parseInput(string html, string baseUri)
 		{
 			var doc = new HtmlAgilityPack.HtmlDocument();

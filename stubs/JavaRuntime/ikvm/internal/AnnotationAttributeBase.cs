@@ -18,15 +18,5 @@ namespace ikvm.@internal
 		{
 			this.definition = definition;
 		}
-
-		internal object[] getDefinition()
-		{
-			return definition;
-		}
-
-		public java.lang.Class annotationType()
-		{
-			return type;
-		}
 	}
 }

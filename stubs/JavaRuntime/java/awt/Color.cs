@@ -38,25 +38,6 @@ namespace java.awt
 			value = hasalpha ? rgba : unchecked((int)0xFF000000) | rgba;
 		}
 
-		public Color(float r, float g, float b)
-			: this(r, g, b, 1.0f)
-		{
-		}
-
-		public Color(float r, float g, float b, float a)
-			: this(toByte(r), toByte(g), toByte(b), toByte(a))
-		{
-		}
-
-		private static int toByte(float f)
-		{
-			if (f < 0.0f || f > 1.0f)
-			{
-				throw new java.lang.IllegalArgumentException("Color parameter outside of expected range");
-			}
-			return (int)(f * 255.0f + 0.5f);
-		}
-
 		private static void check(int v, string name)
 		{
 			if (v < 0 || v > 255)

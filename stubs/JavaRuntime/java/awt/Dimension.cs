@@ -8,19 +8,10 @@ namespace java.awt
 		public int width;
 		public int height;
 
-		public Dimension()
-		{
-		}
-
 		public Dimension(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
-		}
-
-		public Dimension(Dimension d)
-			: this(d.width, d.height)
-		{
 		}
 
 		public virtual double getWidth()

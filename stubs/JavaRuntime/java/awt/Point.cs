@@ -8,10 +8,6 @@ namespace java.awt
 		public int x;
 		public int y;
 
-		public Point()
-		{
-		}
-
 		public Point(int x, int y)
 		{
 			this.x = x;

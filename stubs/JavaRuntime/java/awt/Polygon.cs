@@ -11,27 +11,6 @@ namespace java.awt
 		public int[] xpoints;
 		public int[] ypoints;
 
-		public Polygon()
-		{
-			xpoints = new int[4];
-			ypoints = new int[4];
-		}
-
-		public Polygon(int[] xpoints, int[] ypoints, int npoints)
-		{
-			if (npoints > xpoints.Length || npoints > ypoints.Length)
-			{
-				throw new java.lang.IndexOutOfBoundsException("npoints > xpoints.length || npoints > ypoints.length");
-			}
-			if (npoints < 0)
-			{
-				throw new java.lang.NegativeArraySizeException("npoints < 0");
-			}
-			this.npoints = npoints;
-			this.xpoints = (int[])xpoints.Clone();
-			this.ypoints = (int[])ypoints.Clone();
-		}
-
 		public virtual geom.Rectangle2D getBounds2D()
 		{
 			using (GraphicsPath path = ((ShapePath)this).toGraphicsPath())

@@ -10,10 +10,6 @@ namespace java.awt
 		public int width;
 		public int height;
 
-		public Rectangle()
-		{
-		}
-
 		public Rectangle(int x, int y, int width, int height)
 		{
 			this.x = x;

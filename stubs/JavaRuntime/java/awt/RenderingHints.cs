@@ -63,11 +63,6 @@ namespace java.awt
 			}
 
 			public abstract bool isCompatibleValue(object val);
-
-			internal int intKey()
-			{
-				return privatekey;
-			}
 		}
 
 		private sealed class HintKey : Key

@@ -19,14 +19,6 @@ namespace java.io
 			this.count = buf.Length;
 		}
 
-		public ByteArrayInputStream(byte[] buf, int offset, int length)
-		{
-			this.buf = buf;
-			this.pos = offset;
-			this.count = global::System.Math.Min(offset + length, buf.Length);
-			this.markPos = offset;
-		}
-
 		public override int read()
 		{
 			lock (this)

@@ -16,16 +16,6 @@ namespace java.io
 		{
 		}
 
-		public EOFException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		public EOFException(global::System.Exception cause)
-			: base(cause)
-		{
-		}
-
 		protected EOFException(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

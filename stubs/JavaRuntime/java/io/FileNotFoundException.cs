@@ -7,22 +7,8 @@ namespace java.io
 	[global::System.Serializable]
 	public class FileNotFoundException : IOException
 	{
-		public FileNotFoundException()
-		{
-		}
-
 		public FileNotFoundException(string message)
 			: base(message)
-		{
-		}
-
-		public FileNotFoundException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		public FileNotFoundException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

@@ -124,11 +124,6 @@ namespace java.io
 			printText(s ?? "null", false);
 		}
 
-		public virtual void print(object obj)
-		{
-			printText(java.lang.String.valueOf(obj), false);
-		}
-
 		// Java's Formatter syntax (%s, %d ...), as String.format.
 		public virtual PrintStream printf(string format, params object[] args)
 		{
@@ -146,44 +141,9 @@ namespace java.io
 			printText(x ?? "null", true);
 		}
 
-		public virtual void println(object x)
-		{
-			printText(java.lang.String.valueOf(x), true);
-		}
-
-		public virtual void println(bool x)
-		{
-			printText(java.lang.String.valueOf(x), true);
-		}
-
-		public virtual void println(char x)
-		{
-			printText(java.lang.String.valueOf(x), true);
-		}
-
-		public virtual void println(int x)
-		{
-			printText(java.lang.String.valueOf(x), true);
-		}
-
-		public virtual void println(long x)
-		{
-			printText(java.lang.String.valueOf(x), true);
-		}
-
-		public virtual void println(float x)
-		{
-			printText(java.lang.String.valueOf(x), true);
-		}
-
 		public virtual void println(double x)
 		{
 			printText(java.lang.String.valueOf(x), true);
-		}
-
-		public virtual void println(char[] x)
-		{
-			printText(new string(x), true);
 		}
 	}
 }

@@ -17,11 +17,6 @@ namespace java.io
 			return read(cb, 0, 1) == -1 ? -1 : cb[0];
 		}
 
-		public virtual int read(char[] cbuf)
-		{
-			return read(cbuf, 0, cbuf.Length);
-		}
-
 		public abstract int read(char[] cbuf, int off, int len);
 
 		public abstract void close();

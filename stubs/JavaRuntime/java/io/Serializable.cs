@@ -29,13 +29,6 @@ namespace java.io
 				|| (obj != null && obj.GetType().IsSerializable);
 		}
 
-		public static implicit operator Serializable(string s)
-		{
-			Serializable serializable;
-			serializable.__n419d09ce27d40ccf8a2fb2a7 = s;
-			return serializable;
-		}
-
 		public override string ToString()
 		{
 			return __n419d09ce27d40ccf8a2fb2a7 == null ? "null" : java.lang.Object.instancehelper_toString(__n419d09ce27d40ccf8a2fb2a7);

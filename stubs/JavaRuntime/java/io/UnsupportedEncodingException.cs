@@ -7,22 +7,8 @@ namespace java.io
 	[global::System.Serializable]
 	public class UnsupportedEncodingException : IOException
 	{
-		public UnsupportedEncodingException()
-		{
-		}
-
 		public UnsupportedEncodingException(string message)
 			: base(message)
-		{
-		}
-
-		public UnsupportedEncodingException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		public UnsupportedEncodingException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

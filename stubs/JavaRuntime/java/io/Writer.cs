@@ -16,11 +16,6 @@ namespace java.io
 			write(new char[] { (char)c }, 0, 1);
 		}
 
-		public virtual void write(char[] cbuf)
-		{
-			write(cbuf, 0, cbuf.Length);
-		}
-
 		public abstract void write(char[] cbuf, int off, int len);
 
 		public virtual void write(string str)

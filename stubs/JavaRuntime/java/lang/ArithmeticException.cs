@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class ArithmeticException : RuntimeException
 	{
-		public ArithmeticException()
-		{
-		}
-
 		public ArithmeticException(string message)
 			: base(message)
 		{

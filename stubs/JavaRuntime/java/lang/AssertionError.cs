@@ -17,28 +17,8 @@ namespace java.lang
 		{
 		}
 
-		public AssertionError(bool detailMessage)
-			: base(detailMessage ? "true" : "false")
-		{
-		}
-
 		public AssertionError(int detailMessage)
 			: base(Integer.toString(detailMessage))
-		{
-		}
-
-		public AssertionError(long detailMessage)
-			: base(Long.toString(detailMessage))
-		{
-		}
-
-		public AssertionError(double detailMessage)
-			: base(Double.toString(detailMessage))
-		{
-		}
-
-		public AssertionError(string message, global::System.Exception cause)
-			: base(message, cause)
 		{
 		}
 

@@ -20,11 +20,6 @@ namespace java.lang
 			return new Byte(b);
 		}
 
-		public static Byte valueOf(string s)
-		{
-			return new Byte(parseByte(s));
-		}
-
 		public static byte parseByte(string s)
 		{
 			return parseByte(s, 10);

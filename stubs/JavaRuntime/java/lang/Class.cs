@@ -36,11 +36,6 @@ namespace java.lang
 			return clazz == null ? null : clazz.type;
 		}
 
-		internal global::System.Type Type
-		{
-			get { return type; }
-		}
-
 		// The Java name: the .NET full name with '$' before nested classes; .NET types that stand for JDK classes by their Java names.
 		public string getName()
 		{

@@ -7,17 +7,8 @@ namespace java.lang
 	[global::System.Serializable]
 	public class ClassNotFoundException : ReflectiveOperationException
 	{
-		public ClassNotFoundException()
-		{
-		}
-
 		public ClassNotFoundException(string message)
 			: base(message)
-		{
-		}
-
-		public ClassNotFoundException(string message, global::System.Exception cause)
-			: base(message, cause)
 		{
 		}
 

@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class CloneNotSupportedException : Exception
 	{
-		public CloneNotSupportedException()
-		{
-		}
-
 		public CloneNotSupportedException(string message)
 			: base(message)
 		{

@@ -21,16 +21,6 @@ namespace java.lang
 		{
 		}
 
-		public Error(global::System.Exception cause)
-			: base(cause)
-		{
-		}
-
-		protected Error(string message, global::System.Exception cause, bool enableSuppression, bool writableStackTrace)
-			: base(message, cause, enableSuppression, writableStackTrace)
-		{
-		}
-
 		protected Error(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

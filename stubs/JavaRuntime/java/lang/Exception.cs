@@ -26,11 +26,6 @@ namespace java.lang
 		{
 		}
 
-		protected Exception(string message, global::System.Exception cause, bool enableSuppression, bool writableStackTrace)
-			: base(message, cause, enableSuppression, writableStackTrace)
-		{
-		}
-
 		protected Exception(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

@@ -7,15 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class IllegalAccessException : ReflectiveOperationException
 	{
-		public IllegalAccessException()
-		{
-		}
-
-		public IllegalAccessException(string message)
-			: base(message)
-		{
-		}
-
 		protected IllegalAccessException(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

@@ -21,11 +21,6 @@ namespace java.lang
 		{
 		}
 
-		public IllegalStateException(global::System.Exception cause)
-			: base(cause)
-		{
-		}
-
 		protected IllegalStateException(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

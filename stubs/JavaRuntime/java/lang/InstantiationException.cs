@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class InstantiationException : ReflectiveOperationException
 	{
-		public InstantiationException()
-		{
-		}
-
 		public InstantiationException(string message)
 			: base(message)
 		{

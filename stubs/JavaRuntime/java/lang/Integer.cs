@@ -43,11 +43,6 @@ namespace java.lang
 			return valueOf(parseInt(s, 10));
 		}
 
-		public static Integer valueOf(string s, int radix)
-		{
-			return valueOf(parseInt(s, radix));
-		}
-
 		public static int parseInt(string s)
 		{
 			return parseInt(s, 10);
@@ -67,11 +62,6 @@ namespace java.lang
 		public static string toString(int i)
 		{
 			return i.ToString(global::System.Globalization.CultureInfo.InvariantCulture);
-		}
-
-		public static string toString(int i, int radix)
-		{
-			return Long.toString(i, radix);
 		}
 
 		public static string toHexString(int i)

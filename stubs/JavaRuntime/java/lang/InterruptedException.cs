@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class InterruptedException : Exception
 	{
-		public InterruptedException()
-		{
-		}
-
 		public InterruptedException(string message)
 			: base(message)
 		{

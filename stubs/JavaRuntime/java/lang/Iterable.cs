@@ -64,13 +64,6 @@ namespace java.lang
 				action.accept(iterator.next());
 				return true;
 			}
-
-			public void forEachRemaining(java.util.function.Consumer action)
-			{
-				while (tryAdvance(action))
-				{
-				}
-			}
 		}
 	}
 }

@@ -16,11 +16,6 @@ namespace java.lang
 		{
 		}
 
-		public LinkageError(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
 		protected LinkageError(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

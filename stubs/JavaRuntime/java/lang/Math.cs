@@ -33,11 +33,6 @@ namespace java.lang
 			return a >= b ? a : b;
 		}
 
-		public static long max(long a, long b)
-		{
-			return a >= b ? a : b;
-		}
-
 		// NaN if either is NaN; 0.0 is greater than -0.0.
 		public static float max(float a, float b)
 		{
@@ -67,25 +62,6 @@ namespace java.lang
 
 		public static int min(int a, int b)
 		{
-			return a <= b ? a : b;
-		}
-
-		public static long min(long a, long b)
-		{
-			return a <= b ? a : b;
-		}
-
-		// NaN if either is NaN; -0.0 is smaller than 0.0.
-		public static float min(float a, float b)
-		{
-			if (float.IsNaN(a) || float.IsNaN(b))
-			{
-				return float.NaN;
-			}
-			if (a == 0 && b == 0)
-			{
-				return Float.floatToRawIntBits(b) < 0 ? b : a;
-			}
 			return a <= b ? a : b;
 		}
 

@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class NegativeArraySizeException : RuntimeException
 	{
-		public NegativeArraySizeException()
-		{
-		}
-
 		public NegativeArraySizeException(string message)
 			: base(message)
 		{

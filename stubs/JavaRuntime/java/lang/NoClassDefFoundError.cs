@@ -7,15 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class NoClassDefFoundError : LinkageError
 	{
-		public NoClassDefFoundError()
-		{
-		}
-
-		public NoClassDefFoundError(string message)
-			: base(message)
-		{
-		}
-
 		protected NoClassDefFoundError(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

@@ -7,15 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class NoSuchFieldError : IncompatibleClassChangeError
 	{
-		public NoSuchFieldError()
-		{
-		}
-
-		public NoSuchFieldError(string message)
-			: base(message)
-		{
-		}
-
 		protected NoSuchFieldError(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

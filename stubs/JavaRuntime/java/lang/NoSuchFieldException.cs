@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class NoSuchFieldException : ReflectiveOperationException
 	{
-		public NoSuchFieldException()
-		{
-		}
-
 		public NoSuchFieldException(string message)
 			: base(message)
 		{

@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class NoSuchMethodError : IncompatibleClassChangeError
 	{
-		public NoSuchMethodError()
-		{
-		}
-
 		public NoSuchMethodError(string message)
 			: base(message)
 		{

@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class NoSuchMethodException : ReflectiveOperationException
 	{
-		public NoSuchMethodException()
-		{
-		}
-
 		public NoSuchMethodException(string message)
 			: base(message)
 		{

@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class NumberFormatException : IllegalArgumentException
 	{
-		public NumberFormatException()
-		{
-		}
-
 		public NumberFormatException(string message)
 			: base(message)
 		{

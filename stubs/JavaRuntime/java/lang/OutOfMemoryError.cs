@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class OutOfMemoryError : VirtualMachineError
 	{
-		public OutOfMemoryError()
-		{
-		}
-
 		public OutOfMemoryError(string message)
 			: base(message)
 		{

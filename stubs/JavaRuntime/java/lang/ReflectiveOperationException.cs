@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class ReflectiveOperationException : Exception
 	{
-		public ReflectiveOperationException()
-		{
-		}
-
 		public ReflectiveOperationException(string message)
 			: base(message)
 		{
@@ -18,11 +14,6 @@ namespace java.lang
 
 		public ReflectiveOperationException(string message, global::System.Exception cause)
 			: base(message, cause)
-		{
-		}
-
-		public ReflectiveOperationException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

@@ -26,11 +26,6 @@ namespace java.lang
 		{
 		}
 
-		protected RuntimeException(string message, global::System.Exception cause, bool enableSuppression, bool writableStackTrace)
-			: base(message, cause, enableSuppression, writableStackTrace)
-		{
-		}
-
 		protected RuntimeException(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

@@ -7,22 +7,8 @@ namespace java.lang
 	[global::System.Serializable]
 	public class SecurityException : RuntimeException
 	{
-		public SecurityException()
-		{
-		}
-
-		public SecurityException(string message)
-			: base(message)
-		{
-		}
-
 		public SecurityException(string message, global::System.Exception cause)
 			: base(message, cause)
-		{
-		}
-
-		public SecurityException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

@@ -5,9 +5,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public sealed class Short : Number, Comparable
 	{
-		public const short MIN_VALUE = short.MinValue;
-		public const short MAX_VALUE = short.MaxValue;
-
 		private readonly short value;
 
 		public Short(short value)
@@ -18,26 +15,6 @@ namespace java.lang
 		public static Short valueOf(short s)
 		{
 			return new Short(s);
-		}
-
-		public static Short valueOf(string s)
-		{
-			return new Short(parseShort(s));
-		}
-
-		public static short parseShort(string s)
-		{
-			return parseShort(s, 10);
-		}
-
-		public static short parseShort(string s, int radix)
-		{
-			int i = Integer.parseInt(s, radix);
-			if (i < MIN_VALUE || i > MAX_VALUE)
-			{
-				throw new NumberFormatException("Value out of range. Value:\"" + s + "\" Radix:" + radix);
-			}
-			return (short)i;
 		}
 
 		public static int compare(short x, short y)

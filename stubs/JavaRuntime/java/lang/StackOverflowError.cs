@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class StackOverflowError : VirtualMachineError
 	{
-		public StackOverflowError()
-		{
-		}
-
 		public StackOverflowError(string message)
 			: base(message)
 		{

@@ -48,11 +48,6 @@ namespace java.lang
 			return declaringClass;
 		}
 
-		public int getLineNumber()
-		{
-			return lineNumber;
-		}
-
 		public override string toString()
 		{
 			string where = fileName == null ? "Unknown Source" : (lineNumber >= 0 ? global::System.IO.Path.GetFileName(fileName) + ":" + lineNumber : global::System.IO.Path.GetFileName(fileName));

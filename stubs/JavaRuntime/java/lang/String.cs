@@ -113,11 +113,6 @@ namespace java.lang
 			return s.StartsWith(prefix, global::System.StringComparison.Ordinal);
 		}
 
-		public static bool instancehelper_startsWith(string s, string prefix, int offset)
-		{
-			return offset >= 0 && offset <= s.Length - prefix.Length && string.CompareOrdinal(s, offset, prefix, 0, prefix.Length) == 0;
-		}
-
 		public static bool instancehelper_endsWith(string s, string suffix)
 		{
 			return s.EndsWith(suffix, global::System.StringComparison.Ordinal);
@@ -716,11 +711,6 @@ namespace java.lang
 			return Double.toString(d);
 		}
 
-		public static string valueOf(float f)
-		{
-			return Float.toString(f);
-		}
-
 		public static string valueOf(bool b)
 		{
 			return b ? "true" : "false";
@@ -729,16 +719,6 @@ namespace java.lang
 		public static string valueOf(char c)
 		{
 			return c.ToString();
-		}
-
-		public static string valueOf(char[] data)
-		{
-			return new string(data);
-		}
-
-		public static string valueOf(char[] data, int offset, int count)
-		{
-			return new string(data, offset, count);
 		}
 
 		// The Java constructors of String.
@@ -756,29 +736,9 @@ namespace java.lang
 			return new string(value, offset, count);
 		}
 
-		public static string newhelper(string original)
-		{
-			return original;
-		}
-
-		public static string newhelper(StringBuilder builder)
-		{
-			return builder.toString();
-		}
-
-		public static string newhelper(StringBuffer buffer)
-		{
-			return buffer.toString();
-		}
-
 		public static string newhelper(byte[] bytes)
 		{
 			return global::System.Text.Encoding.UTF8.GetString(bytes);
-		}
-
-		public static string newhelper(byte[] bytes, int offset, int length)
-		{
-			return global::System.Text.Encoding.UTF8.GetString(bytes, offset, length);
 		}
 
 		public static byte[] instancehelper_getBytes(string s)

@@ -26,11 +26,6 @@ namespace java.lang
 			text = new global::System.Text.StringBuilder(str);
 		}
 
-		public StringBuffer(CharSequence seq)
-		{
-			text = new global::System.Text.StringBuilder(seq.toString());
-		}
-
 		public StringBuffer append(object obj)
 		{
 			text.Append(String.valueOf(obj));
@@ -40,43 +35,6 @@ namespace java.lang
 		public StringBuffer append(string str)
 		{
 			text.Append(str ?? "null");
-			return this;
-		}
-
-		public StringBuffer append(StringBuilder sb)
-		{
-			text.Append(sb == null ? "null" : sb.toString());
-			return this;
-		}
-
-		public StringBuffer append(CharSequence s)
-		{
-			text.Append(s.__ref == null ? "null" : s.toString());
-			return this;
-		}
-
-		public StringBuffer append(CharSequence s, int start, int end)
-		{
-			string str = s.__ref == null ? "null" : s.toString();
-			text.Append(String.instancehelper_substring(str, start, end));
-			return this;
-		}
-
-		public StringBuffer append(char[] str)
-		{
-			text.Append(str);
-			return this;
-		}
-
-		public StringBuffer append(char[] str, int offset, int len)
-		{
-			text.Append(str, offset, len);
-			return this;
-		}
-
-		public StringBuffer append(bool b)
-		{
-			text.Append(b ? "true" : "false");
 			return this;
 		}
 
@@ -104,12 +62,6 @@ namespace java.lang
 			return this;
 		}
 
-		public StringBuffer append(double d)
-		{
-			text.Append(Double.toString(d));
-			return this;
-		}
-
 		public StringBuffer insert(int offset, string str)
 		{
 			checkOffset(offset);
@@ -122,49 +74,9 @@ namespace java.lang
 			return insert(offset, String.valueOf(obj));
 		}
 
-		public StringBuffer insert(int offset, CharSequence s)
-		{
-			return insert(offset, s.__ref == null ? "null" : s.toString());
-		}
-
-		public StringBuffer insert(int offset, char[] str)
-		{
-			return insert(offset, new string(str));
-		}
-
-		public StringBuffer insert(int index, char[] str, int offset, int len)
-		{
-			return insert(index, new string(str, offset, len));
-		}
-
-		public StringBuffer insert(int offset, bool b)
-		{
-			return insert(offset, b ? "true" : "false");
-		}
-
 		public StringBuffer insert(int offset, char c)
 		{
 			return insert(offset, c.ToString());
-		}
-
-		public StringBuffer insert(int offset, int i)
-		{
-			return insert(offset, Integer.toString(i));
-		}
-
-		public StringBuffer insert(int offset, long l)
-		{
-			return insert(offset, Long.toString(l));
-		}
-
-		public StringBuffer insert(int offset, float f)
-		{
-			return insert(offset, Float.toString(f));
-		}
-
-		public StringBuffer insert(int offset, double d)
-		{
-			return insert(offset, Double.toString(d));
 		}
 
 		private void checkOffset(int offset)
@@ -262,19 +174,9 @@ namespace java.lang
 			return String.instancehelper_indexOf(text.ToString(), str, fromIndex);
 		}
 
-		public int lastIndexOf(string str)
-		{
-			return String.instancehelper_lastIndexOf(text.ToString(), str);
-		}
-
 		public int lastIndexOf(string str, int fromIndex)
 		{
 			return String.instancehelper_lastIndexOf(text.ToString(), str, fromIndex);
-		}
-
-		public string substring(int start)
-		{
-			return substring(start, text.Length);
 		}
 
 		public string substring(int start, int end)
@@ -284,11 +186,6 @@ namespace java.lang
 				throw new StringIndexOutOfBoundsException(start < 0 ? start : end);
 			}
 			return text.ToString(start, end - start);
-		}
-
-		// Called by converted code before some appends; there is nothing to prepare here.
-		public static void __n3f1040d18b54b1c2cd1e4b5e()
-		{
 		}
 
 		public override string toString()

@@ -26,11 +26,6 @@ namespace java.lang
 			text = new global::System.Text.StringBuilder(str);
 		}
 
-		public StringBuilder(CharSequence seq)
-		{
-			text = new global::System.Text.StringBuilder(seq.toString());
-		}
-
 		public StringBuilder append(object obj)
 		{
 			text.Append(String.valueOf(obj));
@@ -40,18 +35,6 @@ namespace java.lang
 		public StringBuilder append(string str)
 		{
 			text.Append(str ?? "null");
-			return this;
-		}
-
-		public StringBuilder append(StringBuffer sb)
-		{
-			text.Append(sb == null ? "null" : sb.toString());
-			return this;
-		}
-
-		public StringBuilder append(CharSequence s)
-		{
-			text.Append(s.__ref == null ? "null" : s.toString());
 			return this;
 		}
 
@@ -117,54 +100,9 @@ namespace java.lang
 			return this;
 		}
 
-		public StringBuilder insert(int offset, object obj)
-		{
-			return insert(offset, String.valueOf(obj));
-		}
-
-		public StringBuilder insert(int offset, CharSequence s)
-		{
-			return insert(offset, s.__ref == null ? "null" : s.toString());
-		}
-
-		public StringBuilder insert(int offset, char[] str)
-		{
-			return insert(offset, new string(str));
-		}
-
-		public StringBuilder insert(int index, char[] str, int offset, int len)
-		{
-			return insert(index, new string(str, offset, len));
-		}
-
-		public StringBuilder insert(int offset, bool b)
-		{
-			return insert(offset, b ? "true" : "false");
-		}
-
 		public StringBuilder insert(int offset, char c)
 		{
 			return insert(offset, c.ToString());
-		}
-
-		public StringBuilder insert(int offset, int i)
-		{
-			return insert(offset, Integer.toString(i));
-		}
-
-		public StringBuilder insert(int offset, long l)
-		{
-			return insert(offset, Long.toString(l));
-		}
-
-		public StringBuilder insert(int offset, float f)
-		{
-			return insert(offset, Float.toString(f));
-		}
-
-		public StringBuilder insert(int offset, double d)
-		{
-			return insert(offset, Double.toString(d));
 		}
 
 		private void checkOffset(int offset)
@@ -260,16 +198,6 @@ namespace java.lang
 		public int indexOf(string str, int fromIndex)
 		{
 			return String.instancehelper_indexOf(text.ToString(), str, fromIndex);
-		}
-
-		public int lastIndexOf(string str)
-		{
-			return String.instancehelper_lastIndexOf(text.ToString(), str);
-		}
-
-		public int lastIndexOf(string str, int fromIndex)
-		{
-			return String.instancehelper_lastIndexOf(text.ToString(), str, fromIndex);
 		}
 
 		public string substring(int start)

@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class StringIndexOutOfBoundsException : IndexOutOfBoundsException
 	{
-		public StringIndexOutOfBoundsException()
-		{
-		}
-
 		public StringIndexOutOfBoundsException(int index)
 			: base("String index out of range: " + index)
 		{

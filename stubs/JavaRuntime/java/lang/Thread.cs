@@ -16,18 +16,8 @@ namespace java.lang
 		private string name;
 		private global::System.Threading.Thread thread;
 
-		public Thread()
-			: this(null, null)
-		{
-		}
-
 		public Thread(Runnable target)
 			: this(target, null)
-		{
-		}
-
-		public Thread(string name)
-			: this(null, name)
 		{
 		}
 

@@ -7,10 +7,6 @@ namespace java.lang
 	[global::System.Serializable]
 	public class ThreadDeath : Error
 	{
-		public ThreadDeath()
-		{
-		}
-
 		protected ThreadDeath(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

@@ -44,11 +44,6 @@ namespace java.lang
 			this.cause = cause;
 		}
 
-		protected Throwable(string message, global::System.Exception cause, bool enableSuppression, bool writableStackTrace)
-			: this(message, cause)
-		{
-		}
-
 		protected Throwable(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

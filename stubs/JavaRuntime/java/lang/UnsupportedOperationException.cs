@@ -16,16 +16,6 @@ namespace java.lang
 		{
 		}
 
-		public UnsupportedOperationException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		public UnsupportedOperationException(global::System.Exception cause)
-			: base(cause)
-		{
-		}
-
 		protected UnsupportedOperationException(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

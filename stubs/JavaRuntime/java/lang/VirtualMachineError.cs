@@ -7,22 +7,8 @@ namespace java.lang
 	[global::System.Serializable]
 	public class VirtualMachineError : Error
 	{
-		public VirtualMachineError()
-		{
-		}
-
 		public VirtualMachineError(string message)
 			: base(message)
-		{
-		}
-
-		public VirtualMachineError(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		public VirtualMachineError(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

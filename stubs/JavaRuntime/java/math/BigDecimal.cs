@@ -522,17 +522,6 @@ namespace java.math
 			return sign + mantissa + "E" + (adjusted >= 0 ? "+" : "") + adjusted.ToString(CultureInfo.InvariantCulture);
 		}
 
-		internal string toPlainString()
-		{
-			string digits = Big.Abs(intVal).ToString(CultureInfo.InvariantCulture);
-			string sign = intVal.Sign < 0 ? "-" : "";
-			if (scaleValue <= 0)
-			{
-				return sign + digits + (intVal.IsZero ? "" : new string('0', -scaleValue));
-			}
-			return sign + plain(digits, scaleValue);
-		}
-
 		private static string plain(string digits, int scale)
 		{
 			if (digits.Length > scale)

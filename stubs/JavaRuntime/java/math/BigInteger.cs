@@ -78,11 +78,6 @@ namespace java.math
 			return new BigInteger(-value);
 		}
 
-		internal int signum()
-		{
-			return value.Sign;
-		}
-
 		public int compareTo(BigInteger val)
 		{
 			return value.CompareTo(val.value);

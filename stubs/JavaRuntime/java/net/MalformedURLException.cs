@@ -7,22 +7,8 @@ namespace java.net
 	[global::System.Serializable]
 	public class MalformedURLException : java.io.IOException
 	{
-		public MalformedURLException()
-		{
-		}
-
 		public MalformedURLException(string message)
 			: base(message)
-		{
-		}
-
-		public MalformedURLException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		public MalformedURLException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

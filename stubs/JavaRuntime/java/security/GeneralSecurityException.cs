@@ -7,10 +7,6 @@ namespace java.security
 	[global::System.Serializable]
 	public class GeneralSecurityException : java.lang.Exception
 	{
-		public GeneralSecurityException()
-		{
-		}
-
 		public GeneralSecurityException(string message)
 			: base(message)
 		{
@@ -18,11 +14,6 @@ namespace java.security
 
 		public GeneralSecurityException(string message, global::System.Exception cause)
 			: base(message, cause)
-		{
-		}
-
-		public GeneralSecurityException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

@@ -7,22 +7,8 @@ namespace java.security
 	[global::System.Serializable]
 	public class InvalidKeyException : GeneralSecurityException
 	{
-		public InvalidKeyException()
-		{
-		}
-
 		public InvalidKeyException(string message)
 			: base(message)
-		{
-		}
-
-		public InvalidKeyException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		public InvalidKeyException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

@@ -4,8 +4,5 @@ namespace java.security
 {
 	public class KeyStore : java.lang.Object
 	{
-		protected KeyStore()
-		{
-		}
 	}
 }

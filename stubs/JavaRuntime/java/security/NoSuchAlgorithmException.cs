@@ -7,22 +7,8 @@ namespace java.security
 	[global::System.Serializable]
 	public class NoSuchAlgorithmException : GeneralSecurityException
 	{
-		public NoSuchAlgorithmException()
-		{
-		}
-
 		public NoSuchAlgorithmException(string message)
 			: base(message)
-		{
-		}
-
-		public NoSuchAlgorithmException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		public NoSuchAlgorithmException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

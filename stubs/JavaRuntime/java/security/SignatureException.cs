@@ -7,10 +7,6 @@ namespace java.security
 	[global::System.Serializable]
 	public class SignatureException : GeneralSecurityException
 	{
-		public SignatureException()
-		{
-		}
-
 		public SignatureException(string message)
 			: base(message)
 		{
@@ -18,11 +14,6 @@ namespace java.security
 
 		public SignatureException(string message, global::System.Exception cause)
 			: base(message, cause)
-		{
-		}
-
-		public SignatureException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

@@ -5,11 +5,6 @@ namespace java.sql
 	[global::System.Serializable]
 	public class Timestamp : java.util.Date
 	{
-		public Timestamp(long time)
-			: base(time)
-		{
-		}
-
 		public virtual java.time.LocalDateTime toLocalDateTime()
 		{
 			return java.time.Instant.ofEpochMilli(getTime()).atZone(java.time.ZoneId.systemDefault()).toLocalDateTime();

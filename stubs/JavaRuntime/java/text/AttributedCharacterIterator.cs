@@ -4,19 +4,11 @@ namespace java.text
 {
 	public interface AttributedCharacterIterator
 	{
-		char first();
-
-		char current();
-
-		char next();
-
 		char setIndex(int position);
 
 		int getBeginIndex();
 
 		int getEndIndex();
-
-		int getIndex();
 
 		// The value of an attribute at the current character, or null.
 		object getAttribute(Attribute attribute);
@@ -32,11 +24,6 @@ namespace java.text
 			protected Attribute(string name)
 			{
 				this.name = name;
-			}
-
-			protected virtual string getName()
-			{
-				return name;
 			}
 
 			public sealed override bool equals(object obj)

@@ -66,24 +66,9 @@ namespace java.text
 				this.runs = runs;
 			}
 
-			public char first()
-			{
-				index = 0;
-				return current();
-			}
-
 			public char current()
 			{
 				return index < text.Length ? text[index] : DONE;
-			}
-
-			public char next()
-			{
-				if (index < text.Length)
-				{
-					index++;
-				}
-				return current();
 			}
 
 			public char setIndex(int position)
@@ -104,11 +89,6 @@ namespace java.text
 			public int getEndIndex()
 			{
 				return text.Length;
-			}
-
-			public int getIndex()
-			{
-				return index;
 			}
 
 			// The last value set over a position wins, as in Java.

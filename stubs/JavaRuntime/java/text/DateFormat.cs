@@ -28,39 +28,14 @@ namespace java.text
 			return getDateInstance(MEDIUM, java.util.Locale.getDefault());
 		}
 
-		public static DateFormat getDateInstance(int style)
-		{
-			return getDateInstance(style, java.util.Locale.getDefault());
-		}
-
 		public static DateFormat getDateInstance(int style, java.util.Locale aLocale)
 		{
 			return new SimpleDateFormat(localizedPattern(checkStyle(style), -1, aLocale), aLocale);
 		}
 
-		public static DateFormat getTimeInstance()
-		{
-			return getTimeInstance(MEDIUM, java.util.Locale.getDefault());
-		}
-
-		public static DateFormat getTimeInstance(int style)
-		{
-			return getTimeInstance(style, java.util.Locale.getDefault());
-		}
-
 		public static DateFormat getTimeInstance(int style, java.util.Locale aLocale)
 		{
 			return new SimpleDateFormat(localizedPattern(-1, checkStyle(style), aLocale), aLocale);
-		}
-
-		public static DateFormat getDateTimeInstance()
-		{
-			return getDateTimeInstance(MEDIUM, MEDIUM, java.util.Locale.getDefault());
-		}
-
-		public static DateFormat getDateTimeInstance(int dateStyle, int timeStyle)
-		{
-			return getDateTimeInstance(dateStyle, timeStyle, java.util.Locale.getDefault());
 		}
 
 		public static DateFormat getDateTimeInstance(int dateStyle, int timeStyle, java.util.Locale aLocale)

@@ -19,10 +19,5 @@ namespace java.text
 			: base(info, context)
 		{
 		}
-
-		internal int getErrorOffset()
-		{
-			return errorOffset;
-		}
 	}
 }

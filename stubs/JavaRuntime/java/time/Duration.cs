@@ -101,19 +101,6 @@ namespace java.time
 			return temporal;
 		}
 
-		public Temporal subtractFrom(Temporal temporal)
-		{
-			if (seconds != 0)
-			{
-				temporal = temporal.plus(-seconds, ChronoUnit.SECONDS);
-			}
-			if (nanos != 0)
-			{
-				temporal = temporal.plus(-nanos, ChronoUnit.NANOS);
-			}
-			return temporal;
-		}
-
 		public int compareTo(object o)
 		{
 			Duration other = (Duration)o;

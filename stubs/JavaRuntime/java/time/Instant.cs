@@ -107,11 +107,6 @@ namespace java.time
 			return plus(amountToAdd, unit);
 		}
 
-		public Instant plus(TemporalAmount amountToAdd)
-		{
-			return (Instant)amountToAdd.addTo(this);
-		}
-
 		public Instant plusMillis(long millisToAdd)
 		{
 			return plus(millisToAdd / 1000, (millisToAdd % 1000) * 1000000);
@@ -163,15 +158,6 @@ namespace java.time
 		public bool isSupported(TemporalField field)
 		{
 			return field == ChronoField.INSTANT_SECONDS || field == ChronoField.NANO_OF_SECOND || field == ChronoField.MILLI_OF_SECOND;
-		}
-
-		public int get(TemporalField field)
-		{
-			if (field == ChronoField.INSTANT_SECONDS)
-			{
-				throw new UnsupportedTemporalTypeException("Invalid field 'InstantSeconds' for get() method, use getLong() instead");
-			}
-			return (int)getLong(field);
 		}
 
 		public long getLong(TemporalField field)

@@ -189,11 +189,6 @@ namespace java.time
 			return isLeap(year);
 		}
 
-		internal int lengthOfMonth()
-		{
-			return Month.of(month).length(isLeap(year));
-		}
-
 		public LocalDate plusDays(long daysToAdd)
 		{
 			return daysToAdd == 0 ? this : ofEpochDay(checked(toEpochDay() + daysToAdd));
@@ -368,11 +363,6 @@ namespace java.time
 		public bool isSupported(TemporalField field)
 		{
 			return field is ChronoField f ? f.isDateBased() : field != null && field.isSupportedBy(this);
-		}
-
-		public int get(TemporalField field)
-		{
-			return (int)getLong(field);
 		}
 
 		public long getLong(TemporalField field)

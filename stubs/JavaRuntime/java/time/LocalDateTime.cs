@@ -185,11 +185,6 @@ namespace java.time
 			return plus(amountToAdd, unit);
 		}
 
-		internal LocalDateTime plus(TemporalAmount amount)
-		{
-			return (LocalDateTime)amount.addTo(this);
-		}
-
 		public LocalDateTime with(TemporalField field, long newValue)
 		{
 			if (field is ChronoField f && f.isTimeBased())
@@ -267,11 +262,6 @@ namespace java.time
 		public bool isSupported(TemporalField field)
 		{
 			return field is ChronoField f ? f.isDateBased() || f.isTimeBased() : field != null && field.isSupportedBy(this);
-		}
-
-		public int get(TemporalField field)
-		{
-			return (int)getLong(field);
 		}
 
 		public long getLong(TemporalField field)

@@ -173,11 +173,6 @@ namespace java.time
 			return field is ChronoField f ? f.isTimeBased() : field != null && field.isSupportedBy(this);
 		}
 
-		public int get(TemporalField field)
-		{
-			return (int)getLong(field);
-		}
-
 		public long getLong(TemporalField field)
 		{
 			if (!(field is ChronoField f))

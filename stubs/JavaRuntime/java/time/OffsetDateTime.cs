@@ -210,11 +210,6 @@ namespace java.time
 			return field == ChronoField.INSTANT_SECONDS || field == ChronoField.OFFSET_SECONDS || dateTime.isSupported(field);
 		}
 
-		public int get(TemporalField field)
-		{
-			return (int)getLong(field);
-		}
-
 		public long getLong(TemporalField field)
 		{
 			if (field == ChronoField.INSTANT_SECONDS)

@@ -72,27 +72,6 @@ namespace java.time
 			return temporal;
 		}
 
-		public Temporal subtractFrom(Temporal temporal)
-		{
-			if (years != 0 && months != 0)
-			{
-				temporal = temporal.plus(-toTotalMonths(), ChronoUnit.MONTHS);
-			}
-			else if (years != 0)
-			{
-				temporal = temporal.plus(-years, ChronoUnit.YEARS);
-			}
-			else if (months != 0)
-			{
-				temporal = temporal.plus(-months, ChronoUnit.MONTHS);
-			}
-			if (days != 0)
-			{
-				temporal = temporal.plus(-days, ChronoUnit.DAYS);
-			}
-			return temporal;
-		}
-
 		public override bool equals(object obj)
 		{
 			return obj is Period other && other.years == years && other.months == months && other.days == days;

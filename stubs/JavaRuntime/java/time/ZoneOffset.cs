@@ -148,11 +148,6 @@ namespace java.time
 			return field == temporal.ChronoField.OFFSET_SECONDS;
 		}
 
-		public int get(temporal.TemporalField field)
-		{
-			return (int)getLong(field);
-		}
-
 		public long getLong(temporal.TemporalField field)
 		{
 			if (field == temporal.ChronoField.OFFSET_SECONDS)

@@ -80,16 +80,6 @@ namespace java.util
 			return old;
 		}
 
-		public virtual bool remove(object key, object value)
-		{
-			if (!containsKey(key) || !Elements.Equal(get(key), value))
-			{
-				return false;
-			}
-			remove(key);
-			return true;
-		}
-
 		public virtual object replace(object key, object value)
 		{
 			return containsKey(key) ? put(key, value) : null;

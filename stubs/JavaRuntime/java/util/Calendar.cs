@@ -66,11 +66,6 @@ namespace java.util
 			return time;
 		}
 
-		internal void setTimeInMillisInternal(long millis)
-		{
-			time = millis;
-		}
-
 		internal TimeZone getZone()
 		{
 			return zone;

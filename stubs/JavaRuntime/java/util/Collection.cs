@@ -20,10 +20,6 @@ namespace java.util
 
 		bool addAll(Collection c);
 
-		bool removeAll(Collection c);
-
-		bool removeIf(java.util.function.Predicate filter);
-
 		void clear();
 
 		bool equals(object o);

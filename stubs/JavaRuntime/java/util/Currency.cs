@@ -37,11 +37,6 @@ namespace java.util
 			return new Currency(region.ISOCurrencySymbol, country, region.CurrencySymbol);
 		}
 
-		internal string getCurrencyCode()
-		{
-			return currencyCode;
-		}
-
 		// The symbol in the default locale: the country's own symbol where the default locale is of that country, else the ISO code.
 		public string getSymbol()
 		{

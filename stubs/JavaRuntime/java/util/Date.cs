@@ -39,11 +39,6 @@ namespace java.util
 			return fastTime;
 		}
 
-		internal void setTimeInternal(long time)
-		{
-			fastTime = time;
-		}
-
 		public virtual bool after(Date when)
 		{
 			return fastTime > when.getTime();

@@ -15,7 +15,5 @@ namespace java.util
 		object pop();
 
 		object peek();
-
-		object remove();
 	}
 }

@@ -14,16 +14,6 @@ namespace java.util
 			map = new HashMap();
 		}
 
-		public HashSet(int initialCapacity)
-		{
-			map = new HashMap(initialCapacity);
-		}
-
-		public HashSet(int initialCapacity, float loadFactor)
-		{
-			map = new HashMap(initialCapacity, loadFactor);
-		}
-
 		public HashSet(Collection c)
 		{
 			map = new HashMap();

@@ -7,10 +7,6 @@ namespace java.util
 	[global::System.Serializable]
 	public class IllformedLocaleException : java.lang.RuntimeException
 	{
-		public IllformedLocaleException()
-		{
-		}
-
 		public IllformedLocaleException(string message)
 			: base(message)
 		{

@@ -107,11 +107,6 @@ namespace java.util
 			return removeFirst();
 		}
 
-		public virtual object remove()
-		{
-			return removeFirst();
-		}
-
 		public override object get(int index)
 		{
 			Elements.CheckIndex(index, items.Count);

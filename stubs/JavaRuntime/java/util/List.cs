@@ -4,8 +4,6 @@ namespace java.util
 {
 	public interface List : Collection
 	{
-		bool addAll(int index, Collection c);
-
 		object get(int index);
 
 		object set(int index, object element);

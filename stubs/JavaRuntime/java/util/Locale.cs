@@ -183,11 +183,6 @@ namespace java.util
 			return country;
 		}
 
-		public string getVariant()
-		{
-			return variant;
-		}
-
 		public string toLanguageTag()
 		{
 			string tag = language.Length == 0 ? "und" : newLanguage(language);
@@ -271,12 +266,6 @@ namespace java.util
 			{
 				return CultureInfo.InvariantCulture;
 			}
-		}
-
-		// The locale given, or the default one when null.
-		internal static Locale orDefault(Locale locale)
-		{
-			return locale ?? getDefault();
 		}
 	}
 }

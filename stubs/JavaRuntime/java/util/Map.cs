@@ -20,8 +20,6 @@ namespace java.util
 
 		object remove(object key);
 
-		bool remove(object key, object value);
-
 		object replace(object key, object value);
 
 		object computeIfAbsent(object key, java.util.function.Function mappingFunction);

@@ -22,14 +22,5 @@ namespace java.util
 			}
 			return obj;
 		}
-
-		public static object requireNonNull(object obj, string message)
-		{
-			if (obj == null)
-			{
-				throw new java.lang.NullPointerException(message);
-			}
-			return obj;
-		}
 	}
 }

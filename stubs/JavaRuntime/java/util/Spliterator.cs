@@ -5,7 +5,5 @@ namespace java.util
 	public interface Spliterator
 	{
 		bool tryAdvance(java.util.function.Consumer action);
-
-		void forEachRemaining(java.util.function.Consumer action);
 	}
 }

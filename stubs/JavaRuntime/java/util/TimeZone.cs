@@ -45,13 +45,6 @@ namespace java.util
 			return local.BaseUtcOffset == global::System.TimeSpan.Zero ? "UTC" : local.StandardName;
 		}
 
-		// The zone of a Java id ("Europe/Paris", "UTC", "GMT+02:00"); GMT when .NET does not know it, as Java does.
-		internal static TimeZone getTimeZone(string id)
-		{
-			global::System.TimeZoneInfo info = findZone(id);
-			return info == null ? new TimeZone("GMT", global::System.TimeZoneInfo.Utc) : new TimeZone(id, info);
-		}
-
 		internal static global::System.TimeZoneInfo findZone(string id)
 		{
 			if (id == "UTC" || id == "GMT" || id == "Z" || id == "UT")

@@ -17,12 +17,6 @@ namespace java.util
 			map = new TreeMap();
 		}
 
-		public TreeSet(Comparator comparator)
-		{
-			map = new TreeMap(comparator);
-			order = comparator;
-		}
-
 		// A copy of another set; a TreeSet's copy keeps its order (as Java's TreeSet(SortedSet)).
 		public TreeSet(Collection c)
 		{

@@ -11,20 +11,6 @@ namespace org.json
 		{
 		}
 
-		/// <exception cref="JSONException">the text is not a JSON array</exception>
-		public JSONArray(string source)
-		{
-			global::Newtonsoft.Json.Linq.JToken token = JSONObject.parse(source);
-			if (!(token is global::Newtonsoft.Json.Linq.JArray))
-			{
-				throw new JSONException("A JSONArray text must start with '['");
-			}
-			foreach (global::Newtonsoft.Json.Linq.JToken item in token.Children())
-			{
-				list.add(JSONObject.toValue(item));
-			}
-		}
-
 		public virtual JSONArray put(object value)
 		{
 			list.add(value ?? JSONObject.NULL);

@@ -72,24 +72,6 @@ namespace org.json
 			return key == null ? null : map.get(key);
 		}
 
-		public virtual JSONObject put(string key, object value)
-		{
-			if (value == null)
-			{
-				map.remove(key);
-			}
-			else
-			{
-				map.put(key, value);
-			}
-			return this;
-		}
-
-		public virtual int length()
-		{
-			return map.size();
-		}
-
 		public override string toString()
 		{
 			global::System.Text.StringBuilder sb = new global::System.Text.StringBuilder("{");

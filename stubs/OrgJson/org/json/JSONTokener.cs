@@ -23,10 +23,5 @@ namespace org.json
 			}
 			text = sb.ToString();
 		}
-
-		public JSONTokener(string text)
-		{
-			this.text = text;
-		}
 	}
 }

@@ -55,12 +55,6 @@ namespace pdftron.PDF
 			return new PageIterator(pages, 0);
 		}
 
-		/// <summary>Page <paramref name="number"/> (from 1), or null.</summary>
-		public Page GetPage(int number)
-		{
-			return number >= 1 && number <= pages.Count ? pages[number - 1] : null;
-		}
-
 		/// <summary>Writes the document to the file; a document with no content throws.</summary>
 		public void Save(string path, SDF.SDFDoc.SaveOptions options)
 		{

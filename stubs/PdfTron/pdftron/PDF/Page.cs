@@ -15,11 +15,6 @@ namespace pdftron.PDF
 			this.height = height;
 		}
 
-		public int GetIndex()
-		{
-			return index;
-		}
-
 		public double GetPageWidth()
 		{
 			return width;

@@ -22,21 +22,6 @@ namespace org.apache.http
 			this.schemeName = scheme == null ? "http" : scheme.ToLowerInvariant();
 		}
 
-		public string getHostName()
-		{
-			return hostname;
-		}
-
-		public int getPort()
-		{
-			return port;
-		}
-
-		public string getSchemeName()
-		{
-			return schemeName;
-		}
-
 		// "scheme://host" with ":port" when a port is set.
 		public string toURI()
 		{

@@ -4,8 +4,5 @@ namespace org.apache.http
 {
 	public interface HttpRequest
 	{
-		void addHeader(string name, string value);
-
-		void setHeader(string name, string value);
 	}
 }

@@ -4,8 +4,5 @@ namespace java.awt.font
 {
 	public abstract class GlyphVector : java.lang.Object
 	{
-		protected GlyphVector()
-		{
-		}
 	}
 }

@@ -62,11 +62,6 @@ namespace java.awt.geom
 				setLine(x1, y1, x2, y2);
 			}
 
-			public Double(Point2D p1, Point2D p2)
-			{
-				setLine(p1.getX(), p1.getY(), p2.getX(), p2.getY());
-			}
-
 			// .NET serialization of a Java serializable class, field by field as IKVM does it.
 			protected Double(SerializationInfo info, StreamingContext context)
 			{

@@ -26,10 +26,6 @@ namespace java.awt.geom
 			public double x;
 			public double y;
 
-			public Double()
-			{
-			}
-
 			public Double(double x, double y)
 			{
 				this.x = x;
@@ -58,10 +54,6 @@ namespace java.awt.geom
 		{
 			public float x;
 			public float y;
-
-			public Float()
-			{
-			}
 
 			public Float(float x, float y)
 			{

@@ -67,10 +67,6 @@ namespace java.awt.geom
 			public float width;
 			public float height;
 
-			public Float()
-			{
-			}
-
 			public Float(float x, float y, float w, float h)
 			{
 				this.x = x;

@@ -8,10 +8,6 @@ namespace java.awt.print
 		private double width = 612.0;
 		private double height = 792.0;
 
-		public PageFormat()
-		{
-		}
-
 		public virtual double getWidth()
 		{
 			return width;

@@ -4,6 +4,5 @@ namespace java.lang.annotation
 {
 	public interface Annotation
 	{
-		Class annotationType();
 	}
 }

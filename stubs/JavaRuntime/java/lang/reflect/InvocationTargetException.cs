@@ -7,18 +7,8 @@ namespace java.lang.reflect
 	[global::System.Serializable]
 	public class InvocationTargetException : ReflectiveOperationException
 	{
-		public InvocationTargetException()
-			: base((global::System.Exception)null)
-		{
-		}
-
 		public InvocationTargetException(global::System.Exception target)
 			: base(null, target)
-		{
-		}
-
-		public InvocationTargetException(global::System.Exception target, string s)
-			: base(s, target)
 		{
 		}
 

@@ -14,11 +14,6 @@ namespace java.lang.reflect
 			this.method = method;
 		}
 
-		public string getName()
-		{
-			return method.Name;
-		}
-
 		// Exceptions thrown by the method come wrapped in InvocationTargetException, as in Java.
 		public object invoke(object obj, object[] args)
 		{

@@ -7,10 +7,6 @@ namespace java.security.cert
 	[global::System.Serializable]
 	public class CertificateException : java.security.GeneralSecurityException
 	{
-		public CertificateException()
-		{
-		}
-
 		public CertificateException(string message)
 			: base(message)
 		{
@@ -18,11 +14,6 @@ namespace java.security.cert
 
 		public CertificateException(string message, global::System.Exception cause)
 			: base(message, cause)
-		{
-		}
-
-		public CertificateException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

@@ -28,15 +28,5 @@ namespace java.time.format
 			: base(info, context)
 		{
 		}
-
-		public string getParsedString()
-		{
-			return parsedString;
-		}
-
-		public int getErrorIndex()
-		{
-			return errorIndex;
-		}
 	}
 }

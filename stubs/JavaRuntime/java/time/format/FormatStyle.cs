@@ -5,9 +5,6 @@ namespace java.time.format
 	[global::System.Serializable]
 	public sealed class FormatStyle : java.lang.Enum
 	{
-		internal static readonly FormatStyle FULL = new FormatStyle("FULL", 0);
-		internal static readonly FormatStyle LONG = new FormatStyle("LONG", 1);
-		internal static readonly FormatStyle MEDIUM = new FormatStyle("MEDIUM", 2);
 		public static readonly FormatStyle SHORT = new FormatStyle("SHORT", 3);
 
 		private FormatStyle(string name, int ordinal)

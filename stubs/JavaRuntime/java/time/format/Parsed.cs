@@ -182,11 +182,6 @@ namespace java.time.format
 			return (date != null && date.isSupported(field)) || (time != null && time.isSupported(field));
 		}
 
-		public int get(TemporalField field)
-		{
-			return (int)getLong(field);
-		}
-
 		public long getLong(TemporalField field)
 		{
 			long value;

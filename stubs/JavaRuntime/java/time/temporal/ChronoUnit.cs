@@ -6,12 +6,9 @@ namespace java.time.temporal
 	public sealed class ChronoUnit : java.lang.Enum, TemporalUnit
 	{
 		internal static readonly ChronoUnit NANOS = new ChronoUnit("NANOS", 0, "Nanos", 0, 1);
-		internal static readonly ChronoUnit MICROS = new ChronoUnit("MICROS", 1, "Micros", 0, 1000);
-		internal static readonly ChronoUnit MILLIS = new ChronoUnit("MILLIS", 2, "Millis", 0, 1000000);
 		public static readonly ChronoUnit SECONDS = new ChronoUnit("SECONDS", 3, "Seconds", 1, 0);
 		public static readonly ChronoUnit MINUTES = new ChronoUnit("MINUTES", 4, "Minutes", 60, 0);
 		public static readonly ChronoUnit HOURS = new ChronoUnit("HOURS", 5, "Hours", 3600, 0);
-		internal static readonly ChronoUnit HALF_DAYS = new ChronoUnit("HALF_DAYS", 6, "HalfDays", 43200, 0);
 		public static readonly ChronoUnit DAYS = new ChronoUnit("DAYS", 7, "Days", 86400, 0);
 		internal static readonly ChronoUnit WEEKS = new ChronoUnit("WEEKS", 8, "Weeks", 7 * 86400L, 0);
 		public static readonly ChronoUnit MONTHS = new ChronoUnit("MONTHS", 9, "Months", 31556952L / 12, 0);
@@ -30,11 +27,6 @@ namespace java.time.temporal
 			this.text = text;
 			this.seconds = seconds;
 			this.nanos = nanos;
-		}
-
-		public Duration getDuration()
-		{
-			return Duration.ofSeconds(seconds, nanos);
 		}
 
 		// The length in nanoseconds of a time-based unit (nanos to half days).

@@ -6,8 +6,6 @@ namespace java.time.temporal
 	{
 		bool isSupported(TemporalField field);
 
-		int get(TemporalField field);
-
 		long getLong(TemporalField field);
 	}
 }

@@ -5,7 +5,5 @@ namespace java.time.temporal
 	public interface TemporalAmount
 	{
 		Temporal addTo(Temporal temporal);
-
-		Temporal subtractFrom(Temporal temporal);
 	}
 }

@@ -4,8 +4,6 @@ namespace java.time.temporal
 {
 	public interface TemporalUnit
 	{
-		Duration getDuration();
-
 		bool isDateBased();
 
 		Temporal addTo(Temporal temporal, long amount);

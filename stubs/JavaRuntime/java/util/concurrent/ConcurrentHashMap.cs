@@ -12,11 +12,6 @@ namespace java.util.concurrent
 			map = new java.util.HashMap();
 		}
 
-		public ConcurrentHashMap(int initialCapacity)
-		{
-			map = new java.util.HashMap(initialCapacity);
-		}
-
 		// The concurrency level only sized Java's lock stripes; one lock serves here.
 		public ConcurrentHashMap(int initialCapacity, float loadFactor, int concurrencyLevel)
 		{

@@ -56,25 +56,6 @@ namespace java.util.stream
 			return java.util.Optional.empty();
 		}
 
-		public java.util.Optional max(java.util.Comparator comparator)
-		{
-			if (comparator == null)
-			{
-				throw new java.lang.NullPointerException();
-			}
-			bool found = false;
-			object best = null;
-			foreach (object e in source)
-			{
-				if (!found || comparator.compare(e, best) > 0)
-				{
-					best = e;
-					found = true;
-				}
-			}
-			return found ? java.util.Optional.of(best) : java.util.Optional.empty();
-		}
-
 		public object collect(Collector collector)
 		{
 			object container = collector.supplier().get();

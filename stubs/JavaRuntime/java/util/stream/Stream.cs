@@ -14,8 +14,6 @@ namespace java.util.stream
 
 		java.util.Optional findFirst();
 
-		java.util.Optional max(java.util.Comparator comparator);
-
 		object collect(Collector collector);
 	}
 }

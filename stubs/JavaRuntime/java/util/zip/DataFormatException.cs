@@ -7,22 +7,8 @@ namespace java.util.zip
 	[global::System.Serializable]
 	public class DataFormatException : java.lang.Exception
 	{
-		public DataFormatException()
-		{
-		}
-
 		public DataFormatException(string message)
 			: base(message)
-		{
-		}
-
-		public DataFormatException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		public DataFormatException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

@@ -7,22 +7,8 @@ namespace java.util.zip
 	[global::System.Serializable]
 	public class ZipException : java.io.IOException
 	{
-		public ZipException()
-		{
-		}
-
 		public ZipException(string message)
 			: base(message)
-		{
-		}
-
-		public ZipException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		public ZipException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

@@ -10,10 +10,6 @@ namespace javax.imageio.metadata
 		internal double horizontalPixelSize;
 		internal double verticalPixelSize;
 
-		protected IIOMetadata()
-		{
-		}
-
 		// Takes in the Dimension node of the standard format (HorizontalPixelSize, VerticalPixelSize).
 		public virtual void mergeTree(string formatName, IIOMetadataNode root)
 		{

@@ -17,11 +17,6 @@ namespace javax.xml.bind
 		{
 		}
 
-		public JAXBException(global::System.Exception cause)
-			: base(cause)
-		{
-		}
-
 		protected JAXBException(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

@@ -160,10 +160,6 @@ namespace javax.xml.bind
 			text(new string(ch, start, length));
 		}
 
-		public void ignorableWhitespace(char[] ch, int start, int length)
-		{
-		}
-
 		public void processingInstruction(string target, string data)
 		{
 		}

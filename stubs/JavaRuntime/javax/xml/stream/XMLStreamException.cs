@@ -7,22 +7,8 @@ namespace javax.xml.stream
 	[global::System.Serializable]
 	public class XMLStreamException : java.lang.Exception
 	{
-		public XMLStreamException()
-		{
-		}
-
-		public XMLStreamException(string message)
-			: base(message)
-		{
-		}
-
 		public XMLStreamException(string message, global::System.Exception cause)
 			: base(message, cause)
-		{
-		}
-
-		public XMLStreamException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

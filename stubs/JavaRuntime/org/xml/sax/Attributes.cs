@@ -13,7 +13,5 @@ namespace org.xml.sax
 		string getQName(int index);
 
 		string getValue(int index);
-
-		string getValue(string qName);
 	}
 }

@@ -18,8 +18,6 @@ namespace org.xml.sax
 
 		void characters(char[] ch, int start, int length);
 
-		void ignorableWhitespace(char[] ch, int start, int length);
-
 		void processingInstruction(string target, string data);
 	}
 }

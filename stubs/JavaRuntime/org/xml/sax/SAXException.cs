@@ -7,10 +7,6 @@ namespace org.xml.sax
 	[global::System.Serializable]
 	public class SAXException : java.lang.Exception
 	{
-		public SAXException()
-		{
-		}
-
 		public SAXException(string message)
 			: base(message)
 		{
@@ -18,11 +14,6 @@ namespace org.xml.sax
 
 		public SAXException(string message, global::System.Exception cause)
 			: base(message, cause)
-		{
-		}
-
-		public SAXException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

@@ -7,22 +7,8 @@ namespace org.xml.sax
 	[global::System.Serializable]
 	public class SAXNotRecognizedException : SAXException
 	{
-		public SAXNotRecognizedException()
-		{
-		}
-
 		public SAXNotRecognizedException(string message)
 			: base(message)
-		{
-		}
-
-		public SAXNotRecognizedException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		public SAXNotRecognizedException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

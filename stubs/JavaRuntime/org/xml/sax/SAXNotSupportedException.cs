@@ -7,22 +7,8 @@ namespace org.xml.sax
 	[global::System.Serializable]
 	public class SAXNotSupportedException : SAXException
 	{
-		public SAXNotSupportedException()
-		{
-		}
-
 		public SAXNotSupportedException(string message)
 			: base(message)
-		{
-		}
-
-		public SAXNotSupportedException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		public SAXNotSupportedException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

@@ -4,10 +4,5 @@ namespace javax.servlet.http
 {
 	public interface HttpServletRequest
 	{
-		string getMethod();
-
-		string getHeader(string name);
-
-		javax.servlet.ServletInputStream getInputStream();
 	}
 }

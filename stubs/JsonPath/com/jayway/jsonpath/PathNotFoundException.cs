@@ -12,11 +12,6 @@ namespace com.jayway.jsonpath
 		{
 		}
 
-		public PathNotFoundException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
 		protected PathNotFoundException(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{

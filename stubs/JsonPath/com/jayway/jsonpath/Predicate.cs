@@ -8,11 +8,6 @@ namespace com.jayway.jsonpath
 	{
 		public interface PredicateContext
 		{
-			// The item the filter is looking at.
-			object item();
-
-			// The document the path is read from.
-			object root();
 		}
 	}
 }

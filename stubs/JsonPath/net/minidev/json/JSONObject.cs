@@ -6,10 +6,6 @@ namespace net.minidev.json
 	[global::System.Serializable]
 	public class JSONObject : java.util.HashMap
 	{
-		public JSONObject()
-		{
-		}
-
 		// The JSON text of any map: its entries as members, values written as JSONArray writes them.
 		public static string toJSONString(java.util.Map map)
 		{

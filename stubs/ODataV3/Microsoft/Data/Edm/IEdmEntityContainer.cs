@@ -6,8 +6,6 @@ namespace Microsoft.Data.Edm
 {
     public interface IEdmEntityContainer
     {
-        string Name { get; }
-
         /// <summary>The service operations (function imports) of that name.</summary>
         IEnumerable<IEdmFunctionImport> FindFunctionImports(string functionName);
     }

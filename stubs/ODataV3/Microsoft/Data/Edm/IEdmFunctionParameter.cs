@@ -4,8 +4,6 @@ namespace Microsoft.Data.Edm
 {
     public interface IEdmFunctionParameter
     {
-        string Name { get; }
-
         IEdmTypeReference Type { get; }
     }
 }

@@ -7,7 +7,5 @@ namespace Microsoft.Data.Edm
     {
         /// <summary>The type's full name as the metadata writes it.</summary>
         string FullName { get; }
-
-        bool IsNullable { get; }
     }
 }

@@ -10,9 +10,5 @@ namespace Microsoft.Data.OData
         public ODataException(string message) : base(message)
         {
         }
-
-        public ODataException(string message, Exception innerException) : base(message, innerException)
-        {
-        }
     }
 }

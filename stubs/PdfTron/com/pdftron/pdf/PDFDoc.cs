@@ -7,25 +7,6 @@ namespace com.pdftron.pdf
 	{
 		private readonly java.util.List pages = new java.util.ArrayList();
 
-		/// <summary>The document in <paramref name="pdf"/>.</summary>
-		public PDFDoc(byte[] pdf)
-		{
-			try
-			{
-				var reader = new iTextSharp.text.pdf.PdfReader(pdf);
-				for (int i = 1; i <= reader.NumberOfPages; i++)
-				{
-					iTextSharp.text.Rectangle size = reader.GetPageSizeWithRotation(i);
-					pages.add(new Page(size.Width, size.Height));
-				}
-				reader.Close();
-			}
-			catch (System.Exception e) when (!(e is java.lang.Throwable))
-			{
-				throw new common.PDFNetException("Not a PDF document: " + e.Message);
-			}
-		}
-
 		public virtual int getPageCount()
 		{
 			return pages.size();

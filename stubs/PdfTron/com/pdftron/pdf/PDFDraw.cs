@@ -5,10 +5,6 @@ namespace com.pdftron.pdf
 {
 	public class PDFDraw : java.lang.Object
 	{
-		public PDFDraw()
-		{
-		}
-
 		public virtual void drawInRect(java.awt.Graphics g, Page page, int x, int y, int width, int height)
 		{
 			double scale = System.Math.Min(width / page.getPageWidth(), height / page.getPageHeight());

@@ -7,12 +7,6 @@ namespace com.pdftron.pdf
 		private readonly double width;
 		private readonly double height;
 
-		internal Page(double width, double height)
-		{
-			this.width = width;
-			this.height = height;
-		}
-
 		public virtual double getPageWidth()
 		{
 			return width;

@@ -7,11 +7,6 @@ namespace com.google.zxing
 	[global::System.Serializable]
 	public class WriterException : java.lang.Exception
 	{
-		public WriterException(string message)
-			: base(message)
-		{
-		}
-
 		public WriterException(string message, global::System.Exception cause)
 			: base(message, cause)
 		{

@@ -9,10 +9,5 @@ namespace com.itextpdf.text
 			: base(message)
 		{
 		}
-
-		public BadElementException(global::System.Exception cause)
-			: base(cause)
-		{
-		}
 	}
 }

@@ -7,7 +7,6 @@ namespace com.itextpdf.text
 	public class BaseColor : java.lang.Object
 	{
 		public static readonly BaseColor WHITE = new BaseColor(255, 255, 255);
-		public static readonly BaseColor BLACK = new BaseColor(0, 0, 0);
 
 		internal readonly I.BaseColor color;
 
@@ -19,26 +18,6 @@ namespace com.itextpdf.text
 		public BaseColor(int red, int green, int blue)
 			: this(red, green, blue, 255)
 		{
-		}
-
-		public virtual int getRed()
-		{
-			return color.R;
-		}
-
-		public virtual int getGreen()
-		{
-			return color.G;
-		}
-
-		public virtual int getBlue()
-		{
-			return color.B;
-		}
-
-		public virtual int getAlpha()
-		{
-			return (color.ToArgb() >> 24) & 0xff;
 		}
 
 		public override bool equals(object obj)

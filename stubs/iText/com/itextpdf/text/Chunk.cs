@@ -23,11 +23,6 @@ namespace com.itextpdf.text
 			chunk = new I.Chunk(content ?? "", this.font.font);
 		}
 
-		public Chunk()
-			: this("", null)
-		{
-		}
-
 		public virtual string getContent()
 		{
 			return chunk.Content;
@@ -36,12 +31,6 @@ namespace com.itextpdf.text
 		public virtual Font getFont()
 		{
 			return font;
-		}
-
-		public virtual void setFont(Font font)
-		{
-			this.font = font;
-			chunk.Font = font.font;
 		}
 
 		public virtual java.lang.StringBuffer append(string s)
@@ -170,21 +159,11 @@ namespace com.itextpdf.text
 			this.role = role;
 		}
 
-		public virtual pdf.PdfObject getAccessibleAttribute(pdf.PdfName key)
-		{
-			return accessibleAttributes == null ? null : (pdf.PdfObject)accessibleAttributes.get(key);
-		}
-
 		public virtual void setAccessibleAttribute(pdf.PdfName key, pdf.PdfObject value)
 		{
 			if (accessibleAttributes == null)
 				accessibleAttributes = new java.util.HashMap();
 			accessibleAttributes.put(key, value);
-		}
-
-		internal java.util.HashMap getAccessibleAttributes()
-		{
-			return accessibleAttributes;
 		}
 
 		/// <summary>The chunk as drawn: the text and font the chunk gives now, with its decorations.</summary>

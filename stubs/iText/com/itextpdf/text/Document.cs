@@ -124,11 +124,6 @@ namespace com.itextpdf.text
 			return done;
 		}
 
-		public virtual bool isOpen()
-		{
-			return doc.IsOpen();
-		}
-
 		public virtual void close()
 		{
 			foreach (pdf.PdfDocument l in pdfListeners())

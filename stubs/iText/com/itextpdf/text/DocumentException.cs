@@ -5,17 +5,8 @@ namespace com.itextpdf.text
 {
 	public class DocumentException : java.lang.Exception
 	{
-		public DocumentException()
-		{
-		}
-
 		public DocumentException(string message)
 			: base(message)
-		{
-		}
-
-		public DocumentException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 	}

@@ -41,17 +41,6 @@ namespace com.itextpdf.text
 			return font.Size;
 		}
 
-		public virtual int getStyle()
-		{
-			return font.Style;
-		}
-
-		public virtual BaseColor getColor()
-		{
-			I.BaseColor c = font.Color;
-			return c == null ? null : new BaseColor(c.R, c.G, c.B, (c.ToArgb() >> 24) & 0xff);
-		}
-
 		public virtual void setColor(BaseColor color)
 		{
 			font.Color = BaseColor.of(color);

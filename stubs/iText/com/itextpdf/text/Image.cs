@@ -91,19 +91,6 @@ namespace com.itextpdf.text
 			image.ScalePercent(percent);
 		}
 
-		/// <summary>Whether transparency is kept as a soft mask.</summary>
-		public virtual void setSmask(bool smask)
-		{
-			image.Smask = smask;
-		}
-
-		public virtual AccessibleElementId getId()
-		{
-			if (id == null)
-				id = new AccessibleElementId();
-			return id;
-		}
-
 		public virtual void setId(AccessibleElementId id)
 		{
 			this.id = id;

@@ -31,17 +31,6 @@ namespace com.itextpdf.text
 			return chunks;
 		}
 
-		/// <summary>The line height: the one set, else 1.5 times the size of the first chunk's font.</summary>
-		public virtual float getLeading()
-		{
-			if (float.IsNaN(leading))
-			{
-				java.util.List chunks = getChunks();
-				return chunks.isEmpty() ? 16 : ((Chunk)chunks.get(0)).getFont().getSize() * 1.5f;
-			}
-			return leading;
-		}
-
 		public virtual void setLeading(float leading)
 		{
 			this.leading = leading;

@@ -35,31 +35,6 @@ namespace com.itextpdf.text
 			return rect.Height;
 		}
 
-		public virtual float getTop()
-		{
-			return rect.Top;
-		}
-
-		public virtual void setTop(float top)
-		{
-			rect.Top = top;
-		}
-
-		public virtual float getLeft()
-		{
-			return rect.Left;
-		}
-
-		public virtual float getBottom()
-		{
-			return rect.Bottom;
-		}
-
-		public virtual float getRight()
-		{
-			return rect.Right;
-		}
-
 		public virtual void setBackgroundColor(BaseColor color)
 		{
 			rect.BackgroundColor = BaseColor.of(color);

@@ -8,22 +8,8 @@ namespace org.apache.commons.codec
 	[global::System.Serializable]
 	public class DecoderException : java.lang.Exception
 	{
-		public DecoderException()
-		{
-		}
-
 		public DecoderException(string message)
 			: base(message)
-		{
-		}
-
-		public DecoderException(string message, global::System.Exception cause)
-			: base(message, cause)
-		{
-		}
-
-		public DecoderException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

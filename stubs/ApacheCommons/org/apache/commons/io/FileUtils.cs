@@ -5,10 +5,6 @@ namespace org.apache.commons.io
 {
 	public class FileUtils : java.lang.Object
 	{
-		public FileUtils()
-		{
-		}
-
 		// Writes the bytes to the file, replacing it, and creates its missing parent directories; a directory of that
 		// name throws IOException.
 		public static void writeByteArrayToFile(java.io.File file, byte[] data)

@@ -4,10 +4,6 @@ namespace org.apache.commons.io
 {
 	public class FilenameUtils : java.lang.Object
 	{
-		public FilenameUtils()
-		{
-		}
-
 		// The text after the last '.' of the file name part ("" when there is none); null gives null.
 		public static string getExtension(string filename)
 		{

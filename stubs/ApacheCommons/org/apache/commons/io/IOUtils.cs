@@ -7,10 +7,6 @@ namespace org.apache.commons.io
 	{
 		private const int BUFFER_SIZE = 4096;
 
-		public IOUtils()
-		{
-		}
-
 		// Reads the stream to its end; the stream stays open.
 		public static byte[] toByteArray(java.io.InputStream input)
 		{

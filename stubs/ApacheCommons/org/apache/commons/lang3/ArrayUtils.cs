@@ -4,10 +4,6 @@ namespace org.apache.commons.lang3
 {
 	public class ArrayUtils : java.lang.Object
 	{
-		public ArrayUtils()
-		{
-		}
-
 		public static bool contains(int[] array, int valueToFind)
 		{
 			return array != null && global::System.Array.IndexOf(array, valueToFind) >= 0;

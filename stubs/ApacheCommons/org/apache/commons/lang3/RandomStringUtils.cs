@@ -9,10 +9,6 @@ namespace org.apache.commons.lang3
 
 		private static readonly global::System.Random RANDOM = new global::System.Random();
 
-		public RandomStringUtils()
-		{
-		}
-
 		// count characters drawn at random from A-Z, a-z and 0-9.
 		public static string randomAlphanumeric(int count)
 		{

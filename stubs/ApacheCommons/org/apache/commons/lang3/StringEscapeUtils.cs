@@ -5,10 +5,6 @@ namespace org.apache.commons.lang3
 {
 	public class StringEscapeUtils : java.lang.Object
 	{
-		public StringEscapeUtils()
-		{
-		}
-
 		// The five XML entities: & < > " and ' become &amp; &lt; &gt; &quot; &apos;; other characters stay as they are.
 		public static string escapeXml(string input)
 		{

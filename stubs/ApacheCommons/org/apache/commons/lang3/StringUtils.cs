@@ -4,10 +4,6 @@ namespace org.apache.commons.lang3
 {
 	public class StringUtils : java.lang.Object
 	{
-		public StringUtils()
-		{
-		}
-
 		// Null and "" are empty; whitespace is not.
 		public static bool isEmpty(java.lang.CharSequence cs)
 		{

@@ -8,10 +8,6 @@ namespace org.apache.http.client
 	[global::System.Serializable]
 	public class ClientProtocolException : java.io.IOException
 	{
-		public ClientProtocolException()
-		{
-		}
-
 		public ClientProtocolException(string message)
 			: base(message)
 		{
@@ -19,11 +15,6 @@ namespace org.apache.http.client
 
 		public ClientProtocolException(string message, global::System.Exception cause)
 			: base(message, cause)
-		{
-		}
-
-		public ClientProtocolException(global::System.Exception cause)
-			: base(cause)
 		{
 		}
 

@@ -23,11 +23,6 @@ namespace org.apache.http.message
 			return name;
 		}
 
-		public virtual string getValue()
-		{
-			return value;
-		}
-
 		// The first parameter of that name, in any case; null when there is none.
 		public virtual org.apache.http.NameValuePair getParameterByName(string name)
 		{

@@ -23,10 +23,5 @@ namespace java.util.concurrent.atomic
 		{
 			Volatile.Write(ref value, newValue ? 1 : 0);
 		}
-
-		public bool getAndSet(bool newValue)
-		{
-			return Interlocked.Exchange(ref value, newValue ? 1 : 0) != 0;
-		}
 	}
 }

@@ -10,9 +10,5 @@ namespace javax.xml.bind.annotation
 		public XmlEnumAttribute()
 		{
 		}
-
-		public XmlEnumAttribute(object[] definition)
-		{
-		}
 	}
 }

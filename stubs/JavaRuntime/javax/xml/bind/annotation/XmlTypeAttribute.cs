@@ -13,10 +13,5 @@ namespace javax.xml.bind.annotation
 		public XmlTypeAttribute()
 		{
 		}
-
-		public XmlTypeAttribute(object[] definition)
-		{
-			name = AnnotationValues.text(definition, "name") ?? name;
-		}
 	}
 }

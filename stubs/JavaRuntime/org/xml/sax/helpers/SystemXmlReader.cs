@@ -267,18 +267,6 @@ namespace org.xml.sax.helpers
 			{
 				return part(index, 3);
 			}
-
-			public string getValue(string qName)
-			{
-				for (int i = 0; i < list.Count; i++)
-				{
-					if (list[i][2] == qName)
-					{
-						return list[i][3];
-					}
-				}
-				return null;
-			}
 		}
 	}
 }

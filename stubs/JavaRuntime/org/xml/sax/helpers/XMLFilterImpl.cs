@@ -73,11 +73,6 @@ namespace org.xml.sax.helpers
 			contentHandler?.characters(ch, start, length);
 		}
 
-		public virtual void ignorableWhitespace(char[] ch, int start, int length)
-		{
-			contentHandler?.ignorableWhitespace(ch, start, length);
-		}
-
 		public virtual void processingInstruction(string target, string data)
 		{
 			contentHandler?.processingInstruction(target, data);

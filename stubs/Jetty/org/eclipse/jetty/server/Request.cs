@@ -22,21 +22,10 @@ namespace org.eclipse.jetty.server
 			this.body = body;
 		}
 
-		public virtual string getMethod()
-		{
-			return method;
-		}
-
 		public virtual string getRequestURI()
 		{
 			int query = uri.IndexOf('?');
 			return query < 0 ? uri : uri.Substring(0, query);
-		}
-
-		// The value of the header (names in any case); null when the request has none.
-		public virtual string getHeader(string name)
-		{
-			return headers.TryGetValue(name, out string value) ? value : null;
 		}
 
 		public virtual javax.servlet.ServletInputStream getInputStream()

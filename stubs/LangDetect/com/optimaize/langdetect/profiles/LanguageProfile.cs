@@ -5,6 +5,5 @@ namespace com.optimaize.langdetect.profiles
 {
 	public interface LanguageProfile
 	{
-		com.optimaize.langdetect.i18n.LdLocale getLocale();
 	}
 }

@@ -7,8 +7,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
 	public interface Application
 	{
-		PpWindowState WindowState { get; set; }
-
 		PpAlertLevel DisplayAlerts { get; set; }
 
 		MsoFeatureInstall FeatureInstall { get; set; }

@@ -16,11 +16,6 @@ namespace net.sf.saxon.s9api
 		{
 		}
 
-		public SaxonApiException(global::System.Exception cause)
-			: base(cause)
-		{
-		}
-
 		public SaxonApiException(string message, global::System.Exception cause)
 			: base(message, cause)
 		{

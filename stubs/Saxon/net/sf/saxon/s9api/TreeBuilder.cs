@@ -93,11 +93,6 @@ namespace net.sf.saxon.s9api
 			text.Append(ch, start, length);
 		}
 
-		public void ignorableWhitespace(char[] ch, int start, int length)
-		{
-			text.Append(ch, start, length);
-		}
-
 		public void processingInstruction(string target, string data)
 		{
 			flushText();

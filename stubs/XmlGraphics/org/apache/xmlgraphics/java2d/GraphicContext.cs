@@ -26,12 +26,6 @@ namespace org.apache.xmlgraphics.java2d
 		{
 		}
 
-		/// <summary>A context whose user space starts at the given device transform.</summary>
-		public GraphicContext(AffineTransform defaultDeviceTransform)
-		{
-			userTransform = new AffineTransform(defaultDeviceTransform);
-		}
-
 		private GraphicContext(GraphicContext source)
 		{
 			userTransform = new AffineTransform(source.userTransform);

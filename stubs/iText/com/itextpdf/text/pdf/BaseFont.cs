@@ -9,8 +9,6 @@ namespace com.itextpdf.text.pdf
 	public class BaseFont : java.lang.Object
 	{
 		public const string IDENTITY_H = "Identity-H";
-		public const string IDENTITY_V = "Identity-V";
-		public const string WINANSI = "Cp1252";
 
 		private static readonly ConditionalWeakTable<I.BaseFont, BaseFont> wrappers = new ConditionalWeakTable<I.BaseFont, BaseFont>();
 

@@ -13,7 +13,6 @@ namespace com.itextpdf.text.pdf
 	{
 		public const int NO_MORE_TEXT = 1;
 		public const int NO_MORE_COLUMN = 2;
-		public const float GLOBAL_SPACE_CHAR_RATIO = 0;
 
 		private const int ALIGN_LEFT = 0;
 		private const int ALIGN_CENTER = 1;
@@ -44,11 +43,6 @@ namespace com.itextpdf.text.pdf
 			this.alignment = alignment;
 		}
 
-		public virtual void setSimpleColumn(Rectangle rect)
-		{
-			setSimpleColumn(rect.getLeft(), rect.getBottom(), rect.getRight(), rect.getTop());
-		}
-
 		public virtual void setSimpleColumn(float llx, float lly, float urx, float ury)
 		{
 			this.llx = global::System.Math.Min(llx, urx);
@@ -66,17 +60,6 @@ namespace com.itextpdf.text.pdf
 				elements.add(phrase);
 		}
 
-		public virtual void addText(Phrase phrase)
-		{
-			elements.add(phrase);
-		}
-
-		/// <summary>Adds a paragraph (its own alignment and leading) to lay out.</summary>
-		public virtual void addElement(Element element)
-		{
-			elements.add(element);
-		}
-
 		public virtual void setAlignment(int alignment)
 		{
 			this.alignment = alignment;
@@ -91,16 +74,6 @@ namespace com.itextpdf.text.pdf
 		public virtual void setSpaceCharRatio(float ratio)
 		{
 			spaceCharRatio = ratio;
-		}
-
-		public virtual void setLeading(float leading)
-		{
-			fixedLeading = leading;
-		}
-
-		public virtual float getYLine()
-		{
-			return yLine;
 		}
 
 		public virtual int go()

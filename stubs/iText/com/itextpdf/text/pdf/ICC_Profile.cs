@@ -25,10 +25,5 @@ namespace com.itextpdf.text.pdf
 				throw new java.lang.IllegalArgumentException(e.Message);
 			}
 		}
-
-		public virtual byte[] getData()
-		{
-			return profile.Data;
-		}
 	}
 }

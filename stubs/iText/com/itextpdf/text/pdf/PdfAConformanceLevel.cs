@@ -5,12 +5,7 @@ namespace com.itextpdf.text.pdf
 {
 	public sealed class PdfAConformanceLevel : java.lang.Object
 	{
-		public static readonly PdfAConformanceLevel PDF_A_1A = new PdfAConformanceLevel("1", "A");
-		public static readonly PdfAConformanceLevel PDF_A_1B = new PdfAConformanceLevel("1", "B");
-		public static readonly PdfAConformanceLevel PDF_A_2A = new PdfAConformanceLevel("2", "A");
-		public static readonly PdfAConformanceLevel PDF_A_2B = new PdfAConformanceLevel("2", "B");
 		public static readonly PdfAConformanceLevel PDF_A_3A = new PdfAConformanceLevel("3", "A");
-		public static readonly PdfAConformanceLevel PDF_A_3B = new PdfAConformanceLevel("3", "B");
 
 		private readonly string part;
 		private readonly string conformance;

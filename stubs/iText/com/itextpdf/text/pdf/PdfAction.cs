@@ -24,11 +24,6 @@ namespace com.itextpdf.text.pdf
 			return new PdfAction(I.PdfAction.GotoLocalPage(dest, isName));
 		}
 
-		/// <summary>Class initialization hook the converted callers call.</summary>
-		public static void wto()
-		{
-		}
-
 		internal I.PdfAction action
 		{
 			get { return (I.PdfAction)inner; }

@@ -9,15 +9,7 @@ namespace com.itextpdf.text.pdf
 	public class PdfContentByte : java.lang.Object
 	{
 		public const int LINE_CAP_BUTT = 0;
-		public const int LINE_CAP_ROUND = 1;
-		public const int LINE_CAP_PROJECTING_SQUARE = 2;
-		public const int TEXT_RENDER_MODE_FILL = 0;
-		public const int TEXT_RENDER_MODE_STROKE = 1;
 		public const int TEXT_RENDER_MODE_FILL_STROKE = 2;
-		public const int TEXT_RENDER_MODE_INVISIBLE = 3;
-		public const int ALIGN_LEFT = 0;
-		public const int ALIGN_CENTER = 1;
-		public const int ALIGN_RIGHT = 2;
 
 		internal readonly I.PdfContentByte cb;
 		internal readonly PdfWriter writer;
@@ -42,11 +34,6 @@ namespace com.itextpdf.text.pdf
 		public virtual void setSuppressTagging(bool suppress)
 		{
 			suppressTagging = suppress;
-		}
-
-		public virtual bool isSuppressTagging()
-		{
-			return suppressTagging;
 		}
 
 		/// <summary>Opens marked content that belongs to <paramref name="element"/>: the content is given the next
@@ -135,11 +122,6 @@ namespace com.itextpdf.text.pdf
 			cb.Stroke();
 		}
 
-		public virtual void fill()
-		{
-			cb.Fill();
-		}
-
 		public virtual void fillStroke()
 		{
 			cb.FillStroke();
@@ -153,11 +135,6 @@ namespace com.itextpdf.text.pdf
 		public virtual void setLineWidth(float width)
 		{
 			cb.SetLineWidth(width);
-		}
-
-		public virtual void setLineCap(int cap)
-		{
-			cb.SetLineCap(cap);
 		}
 
 		public virtual void setLineDash(float phase)

@@ -19,11 +19,6 @@ namespace com.itextpdf.text.pdf
 			return inner == null ? "null" : inner.ToString();
 		}
 
-		internal static I.PdfObject unwrap(PdfObject o)
-		{
-			return o == null ? null : o.inner;
-		}
-
 		/// <summary>The object read from a dictionary as the project's type: names come back as the
 		/// project's shared instances, so that they compare by reference as the callers do.</summary>
 		internal static PdfObject wrap(I.PdfObject o)

@@ -18,14 +18,6 @@ namespace com.itextpdf.text.pdf
 		{
 		}
 
-		public static void usv()
-		{
-		}
-
-		public static void afbi()
-		{
-		}
-
 		/// <summary>Reads the PDF from <paramref name="input"/> (left open).</summary>
 		public PdfReader(java.io.InputStream input)
 		{
@@ -35,11 +27,6 @@ namespace com.itextpdf.text.pdf
 		public PdfReader(string filename)
 		{
 			reader = open(() => new I.PdfReader(filename));
-		}
-
-		public PdfReader(byte[] pdf)
-		{
-			reader = open(() => new I.PdfReader(pdf));
 		}
 
 		private static I.PdfReader open(global::System.Func<I.PdfReader> read)

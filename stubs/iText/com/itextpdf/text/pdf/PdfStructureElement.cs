@@ -50,11 +50,6 @@ namespace com.itextpdf.text.pdf
 			get { return (I.PdfStructureElement)inner; }
 		}
 
-		public virtual AccessibleElementId getElementId()
-		{
-			return elementId;
-		}
-
 		public virtual PdfName getStructureType()
 		{
 			return (PdfName)get(PdfName.ahsx);
@@ -73,12 +68,6 @@ namespace com.itextpdf.text.pdf
 				attributes.Remove(name.name);
 			else
 				attributes.Put(name.name, value.inner);
-		}
-
-		public virtual PdfObject getAttribute(PdfName name)
-		{
-			I.PdfDictionary attributes = element.GetAsDict(ATTRIBUTES.name);
-			return attributes == null ? null : wrap(attributes.Get(name.name));
 		}
 	}
 }

@@ -44,23 +44,9 @@ namespace com.itextpdf.text.pdf
 				writer.CompressionLevel = I.PdfStream.NO_COMPRESSION;
 		}
 
-		public static PdfWriter getInstance(Document document, java.io.OutputStream os)
-		{
-			PdfDocument pdf = new PdfDocument();
-			document.addDocListener(pdf);
-			PdfWriter writer = new PdfWriter(pdf, os);
-			pdf.addWriter(writer);
-			return writer;
-		}
-
 		internal PdfDocument getPdfDocument()
 		{
 			return pdf;
-		}
-
-		internal bool isPdfA()
-		{
-			return pdfA;
 		}
 
 		internal void setPdfA()
@@ -119,12 +105,6 @@ namespace com.itextpdf.text.pdf
 
 		/// <summary>Makes the document tagged: a structure tree, with the content marked.</summary>
 		public virtual void setTagged()
-		{
-			writer.SetTagged();
-		}
-
-		/// <summary>Makes the document tagged; the mode is the extent of the automatic tagging.</summary>
-		public virtual void setTagged(int taggingMode)
 		{
 			writer.SetTagged();
 		}

@@ -7,13 +7,6 @@ namespace com.itextpdf.text.pdf
 {
 	public class RadioCheckField : java.lang.Object
 	{
-		public const int TYPE_CHECK = 1;
-		public const int TYPE_CIRCLE = 2;
-		public const int TYPE_CROSS = 3;
-		public const int TYPE_DIAMOND = 4;
-		public const int TYPE_SQUARE = 5;
-		public const int TYPE_STAR = 6;
-
 		private readonly I.RadioCheckField field;
 
 		public RadioCheckField(PdfWriter writer, Rectangle box, string fieldName, string onValue)

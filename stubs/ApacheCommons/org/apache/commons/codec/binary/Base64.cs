@@ -8,10 +8,6 @@ namespace org.apache.commons.codec.binary
 		// Chunked output is broken into lines of 76 characters, each ended by CRLF.
 		private const int CHUNK_SIZE = 76;
 
-		public Base64()
-		{
-		}
-
 		public static byte[] encodeBase64(byte[] binaryData)
 		{
 			return encodeBase64(binaryData, false);

@@ -7,10 +7,6 @@ namespace org.apache.commons.io.output
 	{
 		private readonly java.lang.StringBuilder builder;
 
-		public StringBuilderWriter() : this(new java.lang.StringBuilder())
-		{
-		}
-
 		public StringBuilderWriter(java.lang.StringBuilder builder)
 		{
 			this.builder = builder ?? new java.lang.StringBuilder();
@@ -30,11 +26,6 @@ namespace org.apache.commons.io.output
 			{
 				builder.append(str);
 			}
-		}
-
-		public virtual java.lang.StringBuilder getBuilder()
-		{
-			return builder;
 		}
 
 		public override void flush()

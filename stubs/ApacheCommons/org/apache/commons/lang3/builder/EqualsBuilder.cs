@@ -49,35 +49,6 @@ namespace org.apache.commons.lang3.builder
 			return this;
 		}
 
-		public virtual EqualsBuilder append(bool lhs, bool rhs)
-		{
-			equalsSoFar = equalsSoFar && lhs == rhs;
-			return this;
-		}
-
-		public virtual EqualsBuilder append(int lhs, int rhs)
-		{
-			equalsSoFar = equalsSoFar && lhs == rhs;
-			return this;
-		}
-
-		public virtual EqualsBuilder append(long lhs, long rhs)
-		{
-			equalsSoFar = equalsSoFar && lhs == rhs;
-			return this;
-		}
-
-		// Doubles compare by their bits, as Double.equals does (NaN equals NaN, 0.0 differs from -0.0).
-		public virtual EqualsBuilder append(double lhs, double rhs)
-		{
-			return append(java.lang.Double.doubleToLongBits(lhs), java.lang.Double.doubleToLongBits(rhs));
-		}
-
-		public virtual EqualsBuilder append(float lhs, float rhs)
-		{
-			return append(java.lang.Float.floatToIntBits(lhs), java.lang.Float.floatToIntBits(rhs));
-		}
-
 		public virtual bool isEquals()
 		{
 			return equalsSoFar;

@@ -9,10 +9,6 @@ namespace org.apache.commons.lang3.builder
 
 		private int total;
 
-		public HashCodeBuilder() : this(17, 37)
-		{
-		}
-
 		// Both numbers must be odd, as in Commons Lang.
 		public HashCodeBuilder(int initialOddNumber, int multiplierOddNumber)
 		{
@@ -50,31 +46,6 @@ namespace org.apache.commons.lang3.builder
 				return this;
 			}
 			return appendSuper(value == null ? 0 : java.lang.Object.instancehelper_hashCode(value));
-		}
-
-		public virtual HashCodeBuilder append(bool value)
-		{
-			return appendSuper(value ? 0 : 1);
-		}
-
-		public virtual HashCodeBuilder append(int value)
-		{
-			return appendSuper(value);
-		}
-
-		public virtual HashCodeBuilder append(long value)
-		{
-			return appendSuper((int)(value ^ (long)((ulong)value >> 32)));
-		}
-
-		public virtual HashCodeBuilder append(double value)
-		{
-			return append(java.lang.Double.doubleToLongBits(value));
-		}
-
-		public virtual HashCodeBuilder append(float value)
-		{
-			return appendSuper(java.lang.Float.floatToIntBits(value));
 		}
 
 		public virtual int toHashCode()

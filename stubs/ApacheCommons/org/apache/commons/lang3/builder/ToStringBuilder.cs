@@ -40,21 +40,6 @@ namespace org.apache.commons.lang3.builder
 			return append(fieldName, (object)value);
 		}
 
-		public virtual ToStringBuilder append(string fieldName, int value)
-		{
-			return append(fieldName, (object)value);
-		}
-
-		public virtual ToStringBuilder append(string fieldName, long value)
-		{
-			return append(fieldName, (object)value);
-		}
-
-		public virtual ToStringBuilder append(string fieldName, double value)
-		{
-			return append(fieldName, (object)value);
-		}
-
 		// The fields of a superclass's text ("Name@hash[a=1,b=2]" adds "a=1,b=2"); null adds nothing.
 		public virtual ToStringBuilder appendSuper(string superToString)
 		{

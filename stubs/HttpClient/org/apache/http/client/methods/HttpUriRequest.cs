@@ -4,8 +4,5 @@ namespace org.apache.http.client.methods
 {
 	public interface HttpUriRequest : org.apache.http.HttpRequest
 	{
-		string getMethod();
-
-		java.net.URI getURI();
 	}
 }

@@ -5,8 +5,5 @@ namespace org.apache.http.client.protocol
 {
 	public class HttpClientContext : java.lang.Object, org.apache.http.protocol.HttpContext
 	{
-		public HttpClientContext()
-		{
-		}
 	}
 }

@@ -288,16 +288,6 @@ namespace com.jayway.jsonpath.@internal.filter
 				this.itemValue = itemValue;
 				this.rootValue = rootValue;
 			}
-
-			public object item()
-			{
-				return itemValue;
-			}
-
-			public object root()
-			{
-				return rootValue;
-			}
 		}
 	}
 }

@@ -41,11 +41,6 @@ namespace com.jayway.jsonpath.@internal.filter
 			throw new InvalidPathException("Filter operator " + text + " is not supported!");
 		}
 
-		internal static RelationalOperator[] values()
-		{
-			return (RelationalOperator[])ALL.Clone();
-		}
-
 		public override string toString()
 		{
 			return text;

@@ -5,11 +5,6 @@ namespace org.apache.xmlgraphics.java2d.ps
 {
 	public class PSDocumentGraphics2D : AbstractPSDocumentGraphics2D
 	{
-		public PSDocumentGraphics2D(bool textAsShapes)
-			: base(textAsShapes)
-		{
-		}
-
 		/// <summary>A document written to the stream, its first page width x height points.</summary>
 		public PSDocumentGraphics2D(bool textAsShapes, java.io.OutputStream stream, int width, int height)
 			: base(textAsShapes)

@@ -16,11 +16,6 @@ namespace org.apache.xmlgraphics.java2d.ps
 			this.@out = @out;
 		}
 
-		public virtual java.io.OutputStream getOutputStream()
-		{
-			return @out;
-		}
-
 		/// <summary>Writes text as it is (characters above 255 become '?').</summary>
 		public virtual void write(string text)
 		{

@@ -49,11 +49,6 @@ namespace org.apache.xmlgraphics.java2d.ps
 			gc = c;
 		}
 
-		public virtual GraphicContext getGraphicContext()
-		{
-			return gc;
-		}
-
 		public virtual PSGenerator getPSGenerator()
 		{
 			return root.gen;
