@@ -139,43 +139,6 @@ namespace java.text
 			return info().CalendarWeekRule == CalendarWeekRule.FirstFourDayWeek ? 4 : 1;
 		}
 
-		// The week of a day in a period whose first day falls on firstDay (Calendar day numbers, Sunday = 1).
-		private int weekNumber(int dayOfPeriod, int firstDay)
-		{
-			int lead = (firstDay - firstDayOfWeek() + 7) % 7;
-			int week = (dayOfPeriod + lead - 1) / 7;
-			if (7 - lead >= minimalDays())
-			{
-				week++;
-			}
-			return week;
-		}
-
-		// The week of the year and the year it belongs to.
-		private int weekOfYear(global::System.DateTime d, out int weekYear)
-		{
-			weekYear = d.Year;
-			int week = weekNumber(d.DayOfYear, (int)new global::System.DateTime(d.Year, 1, 1).DayOfWeek + 1);
-			if (week == 0)
-			{
-				weekYear = d.Year - 1;
-				int ignored;
-				return weekOfYear(new global::System.DateTime(d.Year - 1, 12, 31), out ignored);
-			}
-			if (d.Month == 12 && d.Day > 24)
-			{
-				global::System.DateTime next = new global::System.DateTime(d.Year + 1, 1, 1);
-				int nextFirst = (int)next.DayOfWeek + 1;
-				int lead = (nextFirst - firstDayOfWeek() + 7) % 7;
-				if (7 - lead >= minimalDays() && (next - d.Date).Days <= lead)
-				{
-					weekYear = d.Year + 1;
-					return 1;
-				}
-			}
-			return week;
-		}
-
 		internal override void formatDate(java.util.Date date, StringBuilder buf)
 		{
 			long millis = date.getTime();
@@ -200,7 +163,7 @@ namespace java.text
 						number(buf, count == 2 ? d.Year % 100 : d.Year, count == 2 ? 2 : count);
 						break;
 					case 'Y':
-						weekOfYear(d, out weekYear);
+						java.util.Calendar.weekOfYear(d, firstDayOfWeek(), minimalDays(), out weekYear);
 						number(buf, count == 2 ? weekYear % 100 : weekYear, count == 2 ? 2 : count);
 						break;
 					case 'M':
@@ -219,10 +182,10 @@ namespace java.text
 						}
 						break;
 					case 'w':
-						number(buf, weekOfYear(d, out weekYear), count);
+						number(buf, java.util.Calendar.weekOfYear(d, firstDayOfWeek(), minimalDays(), out weekYear), count);
 						break;
 					case 'W':
-						number(buf, weekNumber(d.Day, (int)d.AddDays(1 - d.Day).DayOfWeek + 1), count);
+						number(buf, java.util.Calendar.weekNumber(d.Day, (int)d.AddDays(1 - d.Day).DayOfWeek + 1, firstDayOfWeek(), minimalDays()), count);
 						break;
 					case 'D':
 						number(buf, d.DayOfYear, count);

@@ -96,9 +96,9 @@ namespace java.util
 				case MONTH:
 					return d.Month - 1;
 				case WEEK_OF_YEAR:
-					return weekOfYear(d);
+					return weekOfYear(d, firstDayOfWeek, minimalDaysInFirstWeek, out int weekYear);
 				case WEEK_OF_MONTH:
-					return weekNumber(d.Day, dayOfWeek(d.AddDays(1 - d.Day)));
+					return weekNumber(d.Day, dayOfWeek(d.AddDays(1 - d.Day)), firstDayOfWeek, minimalDaysInFirstWeek);
 				case DAY_OF_MONTH:
 					return d.Day;
 				case DAY_OF_YEAR:
@@ -133,8 +133,9 @@ namespace java.util
 			return (int)d.DayOfWeek + 1;
 		}
 
-		// The week of a day in a period (month or year) whose first day falls on firstDay, by the calendar's week rules.
-		private int weekNumber(int dayOfPeriod, int firstDay)
+		// The week of a day in a period (month or year) whose first day falls on firstDay, by the week rules given
+		// (Calendar day numbers, Sunday = 1); SimpleDateFormat counts its weeks here too.
+		internal static int weekNumber(int dayOfPeriod, int firstDay, int firstDayOfWeek, int minimalDaysInFirstWeek)
 		{
 			int lead = (firstDay - firstDayOfWeek + 7) % 7;
 			int week = (dayOfPeriod + lead - 1) / 7;
@@ -145,19 +146,22 @@ namespace java.util
 			return week;
 		}
 
-		private int weekOfYear(global::System.DateTime d)
+		// The week of the year and the year it belongs to.
+		internal static int weekOfYear(global::System.DateTime d, int firstDayOfWeek, int minimalDaysInFirstWeek, out int weekYear)
 		{
-			int week = weekNumber(d.DayOfYear, dayOfWeek(new global::System.DateTime(d.Year, 1, 1)));
+			weekYear = d.Year;
+			int week = weekNumber(d.DayOfYear, dayOfWeek(new global::System.DateTime(d.Year, 1, 1)), firstDayOfWeek, minimalDaysInFirstWeek);
 			if (week == 0)
 			{
-				global::System.DateTime lastYear = new global::System.DateTime(d.Year - 1, 12, 31);
-				return weekOfYear(lastYear);
+				weekYear = d.Year - 1;
+				return weekOfYear(new global::System.DateTime(d.Year - 1, 12, 31), firstDayOfWeek, minimalDaysInFirstWeek, out int ignored);
 			}
 			global::System.DateTime nextYear = new global::System.DateTime(d.Year, 12, 31).AddDays(1);
 			int nextFirst = dayOfWeek(nextYear);
 			int lead = (nextFirst - firstDayOfWeek + 7) % 7;
 			if (7 - lead >= minimalDaysInFirstWeek && (nextYear - d.Date).Days <= lead)
 			{
+				weekYear = d.Year + 1;
 				return 1;
 			}
 			return week;
