@@ -149,7 +149,8 @@ namespace java.io
 				owner?.Dispose();
 			}
 		}
-			// A .NET stream written as a java.io.OutputStream (for the console and URL connections).
+
+		// A .NET stream written as a java.io.OutputStream (for the console and URL connections).
 		internal sealed class StreamOutputStream : OutputStream
 		{
 			private readonly global::System.IO.Stream stream;

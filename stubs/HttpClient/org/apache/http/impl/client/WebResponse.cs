@@ -12,7 +12,7 @@ namespace org.apache.http.impl.client
 		internal WebResponse(global::System.Net.HttpWebResponse response)
 		{
 			this.response = response;
-			this.entity = new ResponseEntity(new StreamInput(response.GetResponseStream(), response), response.ContentType);
+			this.entity = new ResponseEntity(new java.io.Streams.StreamInputStream(response.GetResponseStream(), response), response.ContentType);
 		}
 
 		public org.apache.http.StatusLine getStatusLine()
