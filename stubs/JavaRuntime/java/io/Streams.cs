@@ -14,6 +14,19 @@ namespace java.io
 			return new IOException(e.Message, e);
 		}
 
+		// All the bytes left in a stream, read to its end; the stream is not closed.
+		internal static byte[] readAll(InputStream input)
+		{
+			ByteArrayOutputStream buffer = new ByteArrayOutputStream();
+			byte[] chunk = new byte[8192];
+			int n;
+			while ((n = input.read(chunk, 0, chunk.Length)) != -1)
+			{
+				buffer.write(chunk, 0, n);
+			}
+			return buffer.toByteArray();
+		}
+
 		// A java.io.InputStream read as a .NET stream (for System.Xml).
 		internal sealed class InputStreamAdapter : global::System.IO.Stream
 		{

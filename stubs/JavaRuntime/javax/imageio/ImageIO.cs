@@ -39,14 +39,7 @@ namespace javax.imageio
 			{
 				throw new java.lang.IllegalArgumentException("input == null!");
 			}
-			global::System.IO.MemoryStream data = new global::System.IO.MemoryStream();
-			byte[] buffer = new byte[8192];
-			int count;
-			while ((count = input.read(buffer, 0, buffer.Length)) > 0)
-			{
-				data.Write(buffer, 0, count);
-			}
-			data.Position = 0;
+			global::System.IO.MemoryStream data = new global::System.IO.MemoryStream(java.io.Streams.readAll(input));
 			global::System.Drawing.Bitmap bitmap;
 			try
 			{

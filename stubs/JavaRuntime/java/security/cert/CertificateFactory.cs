@@ -21,14 +21,7 @@ namespace java.security.cert
 
 		public Certificate generateCertificate(java.io.InputStream inStream)
 		{
-			var buffer = new java.io.ByteArrayOutputStream();
-			byte[] chunk = new byte[4096];
-			int n;
-			while ((n = inStream.read(chunk, 0, chunk.Length)) != -1)
-			{
-				buffer.write(chunk, 0, n);
-			}
-			byte[] bytes = buffer.toByteArray();
+			byte[] bytes = java.io.Streams.readAll(inStream);
 			if (bytes.Length == 0)
 			{
 				throw new CertificateException("Could not parse certificate: java.io.IOException: Empty input");

@@ -49,14 +49,7 @@ namespace java.util.zip
 
 		private void load()
 		{
-			var buffer = new java.io.ByteArrayOutputStream();
-			byte[] chunk = new byte[8192];
-			int n;
-			while ((n = @in.read(chunk, 0, chunk.Length)) != -1)
-			{
-				buffer.write(chunk, 0, n);
-			}
-			data = buffer.toByteArray();
+			data = java.io.Streams.readAll(@in);
 			centralSizes = new Dictionary<long, long>();
 			readCentralDirectory();
 		}

@@ -45,14 +45,7 @@ namespace org.apache.http.util
 			}
 			try
 			{
-				java.io.ByteArrayOutputStream output = new java.io.ByteArrayOutputStream();
-				byte[] buffer = new byte[4096];
-				int n;
-				while ((n = input.read(buffer)) != -1)
-				{
-					output.write(buffer, 0, n);
-				}
-				return output.toByteArray();
+				return java.io.Streams.readAll(input);
 			}
 			finally
 			{
