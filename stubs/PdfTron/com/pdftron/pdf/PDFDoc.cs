@@ -1,23 +1,19 @@
-// Stand-in for PDFTron PDFNet for Java (com.pdftron.pdf.PDFDoc): a PDF document and its pages (read through
-// iTextSharp).
+// Stand-in for PDFTron PDFNet for Java (com.pdftron.pdf.PDFDoc): a PDF document. Its one caller, the engine's
+// PdfTronPrintable, is never created, so nothing makes a document: this one has no pages.
 
 namespace com.pdftron.pdf
 {
 	public class PDFDoc : java.lang.Object
 	{
-		private readonly java.util.List pages = new java.util.ArrayList();
-
 		public virtual int getPageCount()
 		{
-			return pages.size();
+			return 0;
 		}
 
 		/// <summary>Page <paramref name="number"/> (from 1).</summary>
 		public virtual Page getPage(int number)
 		{
-			if (number < 1 || number > pages.size())
-				throw new common.PDFNetException("No page " + number);
-			return (Page)pages.get(number - 1);
+			throw new common.PDFNetException("No page " + number);
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for PDFTron PDFNet for Java (com.pdftron.pdf.PDFDraw): draws a page onto Java 2D graphics; the stand-in
-// renders no content: each page is a blank (white) sheet scaled into the rectangle.
+// renders no content: the page is a blank (white) sheet filling the rectangle.
 
 namespace com.pdftron.pdf
 {
@@ -7,10 +7,8 @@ namespace com.pdftron.pdf
 	{
 		public virtual void drawInRect(java.awt.Graphics g, Page page, int x, int y, int width, int height)
 		{
-			double scale = System.Math.Min(width / page.getPageWidth(), height / page.getPageHeight());
-			int pw = (int)(page.getPageWidth() * scale), ph = (int)(page.getPageHeight() * scale);
 			g.setColor(new java.awt.Color(255, 255, 255));
-			g.fillRect(x + (width - pw) / 2, y + (height - ph) / 2, pw, ph);
+			g.fillRect(x, y, width, height);
 		}
 	}
 }
