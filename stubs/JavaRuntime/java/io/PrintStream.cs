@@ -2,13 +2,12 @@
 
 namespace java.io
 {
+	// As in Java, a print stream does not throw its write failures (nothing here asks checkError for them).
 	public class PrintStream : FilterOutputStream
 	{
 		private readonly bool autoFlush;
 
 		private readonly global::System.Text.Encoding encoding;
-
-		private bool trouble;
 
 		private PrintStream(OutputStream @out, bool autoFlush)
 			: base(@out)
@@ -42,7 +41,6 @@ namespace java.io
 			}
 			catch (IOException)
 			{
-				trouble = true;
 			}
 		}
 
@@ -61,7 +59,6 @@ namespace java.io
 			}
 			catch (IOException)
 			{
-				trouble = true;
 			}
 		}
 
@@ -76,7 +73,6 @@ namespace java.io
 			}
 			catch (IOException)
 			{
-				trouble = true;
 			}
 		}
 
@@ -91,7 +87,6 @@ namespace java.io
 			}
 			catch (IOException)
 			{
-				trouble = true;
 			}
 		}
 
@@ -115,7 +110,6 @@ namespace java.io
 			}
 			catch (IOException)
 			{
-				trouble = true;
 			}
 		}
 

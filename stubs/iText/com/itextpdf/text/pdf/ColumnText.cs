@@ -96,7 +96,7 @@ namespace com.itextpdf.text.pdf
 				PdfStructureElement paragraphElement = null;
 				if (!simulate && paragraph != null && paragraph.getRole() != null && canvas.isTagging())
 					paragraphElement = canvas.structureElementFor(paragraph.getId(), paragraph.getRole());
-				int start = layout.first;
+				int start = 0;
 				bool afterWrap = false;
 				while (start < layout.text.Length)
 				{
@@ -138,7 +138,7 @@ namespace com.itextpdf.text.pdf
 		{
 			Layout layout = new Layout(phrase);
 			int end = layout.text.Length - 1;
-			float width = layout.width(layout.first, end);
+			float width = layout.width(0, end);
 			float x0 = alignment == ALIGN_CENTER ? -width / 2 : alignment == ALIGN_RIGHT ? -width : 0;
 			bool rotated = rotation != 0;
 			if (rotated)
@@ -147,11 +147,11 @@ namespace com.itextpdf.text.pdf
 				float cos = (float)global::System.Math.Cos(a), sin = (float)global::System.Math.Sin(a);
 				canvas.cb.SaveState();
 				canvas.cb.ConcatCtm(cos, sin, -sin, cos, x, y);
-				drawLine(canvas, layout, layout.first, end, x0, width, 0, ALIGN_LEFT, 0, runDirection, true, false);
+				drawLine(canvas, layout, 0, end, x0, width, 0, ALIGN_LEFT, 0, runDirection, true, false);
 				canvas.cb.RestoreState();
 			}
 			else
-				drawLine(canvas, layout, layout.first, end, x + x0, width, y, ALIGN_LEFT, 0, runDirection, true);
+				drawLine(canvas, layout, 0, end, x + x0, width, y, ALIGN_LEFT, 0, runDirection, true);
 		}
 
 		private static void drawLine(PdfContentByte canvas, Layout layout, int start, int end, float left, float room, float baseline, int align, float ratio, int runDirection, bool tagChunks)
@@ -267,7 +267,6 @@ namespace com.itextpdf.text.pdf
 			internal readonly char[] text;
 			internal readonly Chunk[] chunkAt;
 			private readonly float[] widths;
-			internal int first;
 
 			internal Layout(Phrase phrase)
 			{
