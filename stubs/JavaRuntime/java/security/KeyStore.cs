@@ -4,5 +4,8 @@ namespace java.security
 {
 	public class KeyStore : java.lang.Object
 	{
+		protected KeyStore()
+		{
+		}
 	}
 }
