@@ -18,11 +18,6 @@ namespace java.util
 			return items.Count;
 		}
 
-		public override bool isEmpty()
-		{
-			return items.Count == 0;
-		}
-
 		public override object get(int index)
 		{
 			Elements.CheckIndex(index, items.Count);
@@ -35,13 +30,6 @@ namespace java.util
 			object old = items[index];
 			items[index] = element;
 			return old;
-		}
-
-		public override bool add(object e)
-		{
-			modCount++;
-			items.Add(e);
-			return true;
 		}
 
 		public override void add(int index, object element)
@@ -58,25 +46,6 @@ namespace java.util
 			object old = items[index];
 			items.RemoveAt(index);
 			return old;
-		}
-
-		public override void clear()
-		{
-			modCount++;
-			items.Clear();
-		}
-
-		public override bool addAll(Collection c)
-		{
-			object[] elements = c.toArray();
-			modCount++;
-			items.AddRange(elements);
-			return elements.Length != 0;
-		}
-
-		public override object[] toArray()
-		{
-			return items.ToArray();
 		}
 	}
 }
