@@ -1,4 +1,4 @@
-// Replacement for the Java runtime (JDK): java.util.TreeSet, the keys of a TreeMap (in Comparator or Comparable order).
+// Replacement for the Java runtime (JDK): java.util.TreeSet, the keys of a TreeMap (in Comparable order).
 
 namespace java.util
 {
@@ -9,19 +9,14 @@ namespace java.util
 
 		private readonly TreeMap map;
 
-		// The order given at construction (null for the elements' natural order).
-		private readonly Comparator order;
-
 		public TreeSet()
 		{
 			map = new TreeMap();
 		}
 
-		// A copy of another set; a TreeSet's copy keeps its order (as Java's TreeSet(SortedSet)).
 		public TreeSet(Collection c)
 		{
-			order = c is TreeSet ts ? ts.order : null;
-			map = new TreeMap(order);
+			map = new TreeMap();
 			addAll(c);
 		}
 
