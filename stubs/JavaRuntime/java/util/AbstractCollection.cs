@@ -22,7 +22,7 @@ namespace java.util
 		{
 			for (Iterator it = iterator(); it.hasNext();)
 			{
-				if (Elements.Equal(o, it.next()))
+				if (Objects.equals(o, it.next()))
 				{
 					return true;
 				}
@@ -54,7 +54,7 @@ namespace java.util
 		{
 			for (Iterator it = iterator(); it.hasNext();)
 			{
-				if (Elements.Equal(o, it.next()))
+				if (Objects.equals(o, it.next()))
 				{
 					it.remove();
 					return true;

@@ -40,7 +40,7 @@ namespace java.util
 		{
 			for (int i = 0, n = size(); i < n; i++)
 			{
-				if (Elements.Equal(o, get(i)))
+				if (Objects.equals(o, get(i)))
 				{
 					return i;
 				}
@@ -126,7 +126,7 @@ namespace java.util
 			Iterator b = other.iterator();
 			while (a.hasNext() && b.hasNext())
 			{
-				if (!Elements.Equal(a.next(), b.next()))
+				if (!Objects.equals(a.next(), b.next()))
 				{
 					return false;
 				}

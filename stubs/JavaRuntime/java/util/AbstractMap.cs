@@ -26,7 +26,7 @@ namespace java.util
 			for (Iterator it = entrySet().iterator(); it.hasNext();)
 			{
 				var entry = (Map.Entry)it.next();
-				if (Elements.Equal(key, entry.getKey()))
+				if (Objects.equals(key, entry.getKey()))
 				{
 					return new Found(entry, it);
 				}
@@ -43,7 +43,7 @@ namespace java.util
 		{
 			for (Iterator it = entrySet().iterator(); it.hasNext();)
 			{
-				if (Elements.Equal(value, ((Map.Entry)it.next()).getValue()))
+				if (Objects.equals(value, ((Map.Entry)it.next()).getValue()))
 				{
 					return true;
 				}
@@ -155,7 +155,7 @@ namespace java.util
 				var entry = (Map.Entry)it.next();
 				object key = entry.getKey();
 				object value = entry.getValue();
-				if (value == null ? !(other.get(key) == null && other.containsKey(key)) : !Elements.Equal(value, other.get(key)))
+				if (value == null ? !(other.get(key) == null && other.containsKey(key)) : !Objects.equals(value, other.get(key)))
 				{
 					return false;
 				}
@@ -343,7 +343,7 @@ namespace java.util
 
 			public override bool equals(object o)
 			{
-				return o is Map.Entry other && Elements.Equal(key, other.getKey()) && Elements.Equal(value, other.getValue());
+				return o is Map.Entry other && Objects.equals(key, other.getKey()) && Objects.equals(value, other.getValue());
 			}
 
 			public override int hashCode()

@@ -101,7 +101,7 @@ namespace java.util
 		{
 			for (int i = 0; i < items.Count; i++)
 			{
-				if (Elements.Equal(o, items[i]))
+				if (Objects.equals(o, items[i]))
 				{
 					return i;
 				}

@@ -83,7 +83,7 @@ namespace java.util
 			}
 			for (int i = 0; i < a.Length; i++)
 			{
-				if (!Elements.Equal(a[i], a2[i]))
+				if (!Objects.equals(a[i], a2[i]))
 				{
 					return false;
 				}

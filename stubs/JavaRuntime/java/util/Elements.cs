@@ -7,11 +7,6 @@ namespace java.util
 {
 	internal static class Elements
 	{
-		internal static bool Equal(object a, object b)
-		{
-			return a == null ? b == null : java.lang.Object.instancehelper_equals(a, b);
-		}
-
 		internal static int Hash(object o)
 		{
 			return o == null ? 0 : java.lang.Object.instancehelper_hashCode(o);
@@ -102,7 +97,7 @@ namespace java.util
 
 			public new bool Equals(object a, object b)
 			{
-				return Equal(a, b);
+				return Objects.equals(a, b);
 			}
 
 			public int GetHashCode(object o)

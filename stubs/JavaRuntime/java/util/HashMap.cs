@@ -84,7 +84,7 @@ namespace java.util
 		{
 			for (Node node = head; node != null; node = node.after)
 			{
-				if (Elements.Equal(value, node.getValue()))
+				if (Objects.equals(value, node.getValue()))
 				{
 					return true;
 				}
@@ -309,7 +309,7 @@ namespace java.util
 					return false;
 				}
 				Node node = map.Find(entry.getKey());
-				return node != null && Elements.Equal(node.getValue(), entry.getValue());
+				return node != null && Objects.equals(node.getValue(), entry.getValue());
 			}
 
 			public override bool remove(object o)
