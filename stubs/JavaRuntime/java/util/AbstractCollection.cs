@@ -142,7 +142,7 @@ namespace java.util
 			for (Iterator it = iterator(); it.hasNext();)
 			{
 				object e = it.next();
-				text.Append(ReferenceEquals(e, this) ? "(this Collection)" : Elements.Text(e));
+				text.Append(ReferenceEquals(e, this) ? "(this Collection)" : java.lang.String.valueOf(e));
 				if (it.hasNext())
 				{
 					text.Append(", ");

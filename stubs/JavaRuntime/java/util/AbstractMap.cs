@@ -179,8 +179,8 @@ namespace java.util
 			for (Iterator it = entrySet().iterator(); it.hasNext();)
 			{
 				var entry = (Map.Entry)it.next();
-				text.Append(ReferenceEquals(entry.getKey(), this) ? "(this Map)" : Elements.Text(entry.getKey())).Append('=');
-				text.Append(ReferenceEquals(entry.getValue(), this) ? "(this Map)" : Elements.Text(entry.getValue()));
+				text.Append(ReferenceEquals(entry.getKey(), this) ? "(this Map)" : java.lang.String.valueOf(entry.getKey())).Append('=');
+				text.Append(ReferenceEquals(entry.getValue(), this) ? "(this Map)" : java.lang.String.valueOf(entry.getValue()));
 				if (it.hasNext())
 				{
 					text.Append(", ");
@@ -353,7 +353,7 @@ namespace java.util
 
 			public override string toString()
 			{
-				return Elements.Text(key) + "=" + Elements.Text(value);
+				return java.lang.String.valueOf(key) + "=" + java.lang.String.valueOf(value);
 			}
 		}
 	}

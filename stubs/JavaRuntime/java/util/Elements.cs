@@ -1,4 +1,4 @@
-// Replacement for the Java runtime (JDK): the equality, hashing, ordering and text of elements as java.util sees them (internal).
+// Replacement for the Java runtime (JDK): the equality and hashing of keys, and the order, bounds and array copies of elements, as java.util sees them (internal).
 
 using System.Collections.Generic;
 using System.Linq;
@@ -10,11 +10,6 @@ namespace java.util
 		internal static int Hash(object o)
 		{
 			return o == null ? 0 : java.lang.Object.instancehelper_hashCode(o);
-		}
-
-		internal static string Text(object o)
-		{
-			return o == null ? "null" : java.lang.Object.instancehelper_toString(o);
 		}
 
 		// The natural order (Comparable): strings by UTF-16 code units, Java objects by compareTo, .NET values by CompareTo.
