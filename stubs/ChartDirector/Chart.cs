@@ -31,7 +31,15 @@ namespace ChartDirector
 		public const int NoLegend = 2;
 		public const int AntiAlias = 1;
 
+		// The version the stand-in reports: 6.0.0.0 in ChartDirector's byte layout (major.minor.patch.build).
+		private const int version = 6 << 24;
+
 		private static string licenseCode;
+
+		public static int getVersion()
+		{
+			return version;
+		}
 
 		public static void setLicenseCode(string code)
 		{
