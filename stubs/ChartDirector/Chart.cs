@@ -36,6 +36,7 @@ namespace ChartDirector
 
 		private static string licenseCode;
 
+		// Called by reflection (the engine's CheckLibraries), so no compile-time caller names it.
 		public static int getVersion()
 		{
 			return version;
