@@ -2,13 +2,12 @@
 
 namespace java.io
 {
+	// As in Java, a print stream does not throw its write failures (nothing here asks checkError for them).
 	public class PrintStream : FilterOutputStream
 	{
 		private readonly bool autoFlush;
 
 		private readonly global::System.Text.Encoding encoding;
-
-		private bool trouble;
 
 		private PrintStream(OutputStream @out, bool autoFlush)
 			: base(@out)
@@ -42,7 +41,6 @@ namespace java.io
 			}
 			catch (IOException)
 			{
-				trouble = true;
 			}
 		}
 
@@ -61,7 +59,6 @@ namespace java.io
 			}
 			catch (IOException)
 			{
-				trouble = true;
 			}
 		}
 
@@ -76,7 +73,6 @@ namespace java.io
 			}
 			catch (IOException)
 			{
-				trouble = true;
 			}
 		}
 
@@ -91,7 +87,6 @@ namespace java.io
 			}
 			catch (IOException)
 			{
-				trouble = true;
 			}
 		}
 
@@ -115,18 +110,12 @@ namespace java.io
 			}
 			catch (IOException)
 			{
-				trouble = true;
 			}
 		}
 
 		public virtual void print(string s)
 		{
 			printText(s ?? "null", false);
-		}
-
-		public virtual void print(object obj)
-		{
-			printText(java.lang.String.valueOf(obj), false);
 		}
 
 		// Java's Formatter syntax (%s, %d ...), as String.format.
@@ -146,44 +135,9 @@ namespace java.io
 			printText(x ?? "null", true);
 		}
 
-		public virtual void println(object x)
-		{
-			printText(java.lang.String.valueOf(x), true);
-		}
-
-		public virtual void println(bool x)
-		{
-			printText(java.lang.String.valueOf(x), true);
-		}
-
-		public virtual void println(char x)
-		{
-			printText(java.lang.String.valueOf(x), true);
-		}
-
-		public virtual void println(int x)
-		{
-			printText(java.lang.String.valueOf(x), true);
-		}
-
-		public virtual void println(long x)
-		{
-			printText(java.lang.String.valueOf(x), true);
-		}
-
-		public virtual void println(float x)
-		{
-			printText(java.lang.String.valueOf(x), true);
-		}
-
 		public virtual void println(double x)
 		{
 			printText(java.lang.String.valueOf(x), true);
-		}
-
-		public virtual void println(char[] x)
-		{
-			printText(new string(x), true);
 		}
 	}
 }

@@ -22,7 +22,7 @@ namespace java.util
 		{
 			for (Iterator it = iterator(); it.hasNext();)
 			{
-				if (Elements.Equal(o, it.next()))
+				if (Objects.equals(o, it.next()))
 				{
 					return true;
 				}
@@ -54,7 +54,7 @@ namespace java.util
 		{
 			for (Iterator it = iterator(); it.hasNext();)
 			{
-				if (Elements.Equal(o, it.next()))
+				if (Objects.equals(o, it.next()))
 				{
 					it.remove();
 					return true;
@@ -142,7 +142,7 @@ namespace java.util
 			for (Iterator it = iterator(); it.hasNext();)
 			{
 				object e = it.next();
-				text.Append(ReferenceEquals(e, this) ? "(this Collection)" : Elements.Text(e));
+				text.Append(ReferenceEquals(e, this) ? "(this Collection)" : java.lang.String.valueOf(e));
 				if (it.hasNext())
 				{
 					text.Append(", ");

@@ -26,7 +26,7 @@ namespace java.util
 			for (Iterator it = entrySet().iterator(); it.hasNext();)
 			{
 				var entry = (Map.Entry)it.next();
-				if (Elements.Equal(key, entry.getKey()))
+				if (Objects.equals(key, entry.getKey()))
 				{
 					return new Found(entry, it);
 				}
@@ -43,7 +43,7 @@ namespace java.util
 		{
 			for (Iterator it = entrySet().iterator(); it.hasNext();)
 			{
-				if (Elements.Equal(value, ((Map.Entry)it.next()).getValue()))
+				if (Objects.equals(value, ((Map.Entry)it.next()).getValue()))
 				{
 					return true;
 				}
@@ -78,16 +78,6 @@ namespace java.util
 			object old = found.entry.getValue();
 			found.iterator.remove();
 			return old;
-		}
-
-		public virtual bool remove(object key, object value)
-		{
-			if (!containsKey(key) || !Elements.Equal(get(key), value))
-			{
-				return false;
-			}
-			remove(key);
-			return true;
 		}
 
 		public virtual object replace(object key, object value)
@@ -165,7 +155,7 @@ namespace java.util
 				var entry = (Map.Entry)it.next();
 				object key = entry.getKey();
 				object value = entry.getValue();
-				if (value == null ? !(other.get(key) == null && other.containsKey(key)) : !Elements.Equal(value, other.get(key)))
+				if (value == null ? !(other.get(key) == null && other.containsKey(key)) : !Objects.equals(value, other.get(key)))
 				{
 					return false;
 				}
@@ -189,8 +179,8 @@ namespace java.util
 			for (Iterator it = entrySet().iterator(); it.hasNext();)
 			{
 				var entry = (Map.Entry)it.next();
-				text.Append(ReferenceEquals(entry.getKey(), this) ? "(this Map)" : Elements.Text(entry.getKey())).Append('=');
-				text.Append(ReferenceEquals(entry.getValue(), this) ? "(this Map)" : Elements.Text(entry.getValue()));
+				text.Append(ReferenceEquals(entry.getKey(), this) ? "(this Map)" : java.lang.String.valueOf(entry.getKey())).Append('=');
+				text.Append(ReferenceEquals(entry.getValue(), this) ? "(this Map)" : java.lang.String.valueOf(entry.getValue()));
 				if (it.hasNext())
 				{
 					text.Append(", ");
@@ -353,7 +343,7 @@ namespace java.util
 
 			public override bool equals(object o)
 			{
-				return o is Map.Entry other && Elements.Equal(key, other.getKey()) && Elements.Equal(value, other.getValue());
+				return o is Map.Entry other && Objects.equals(key, other.getKey()) && Objects.equals(value, other.getValue());
 			}
 
 			public override int hashCode()
@@ -363,7 +353,7 @@ namespace java.util
 
 			public override string toString()
 			{
-				return Elements.Text(key) + "=" + Elements.Text(value);
+				return java.lang.String.valueOf(key) + "=" + java.lang.String.valueOf(value);
 			}
 		}
 	}

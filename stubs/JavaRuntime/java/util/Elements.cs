@@ -1,4 +1,4 @@
-// Replacement for the Java runtime (JDK): the equality, hashing, ordering and text of elements as java.util sees them (internal).
+// Replacement for the Java runtime (JDK): the equality and hashing of keys, and the order, bounds and array copies of elements, as java.util sees them (internal).
 
 using System.Collections.Generic;
 using System.Linq;
@@ -7,19 +7,9 @@ namespace java.util
 {
 	internal static class Elements
 	{
-		internal static bool Equal(object a, object b)
-		{
-			return a == null ? b == null : java.lang.Object.instancehelper_equals(a, b);
-		}
-
 		internal static int Hash(object o)
 		{
 			return o == null ? 0 : java.lang.Object.instancehelper_hashCode(o);
-		}
-
-		internal static string Text(object o)
-		{
-			return o == null ? "null" : java.lang.Object.instancehelper_toString(o);
 		}
 
 		// The natural order (Comparable): strings by UTF-16 code units, Java objects by compareTo, .NET values by CompareTo.
@@ -102,7 +92,7 @@ namespace java.util
 
 			public new bool Equals(object a, object b)
 			{
-				return Equal(a, b);
+				return Objects.equals(a, b);
 			}
 
 			public int GetHashCode(object o)

@@ -13,7 +13,6 @@ namespace com.itextpdf.text.pdf
 	{
 		public const int NO_MORE_TEXT = 1;
 		public const int NO_MORE_COLUMN = 2;
-		public const float GLOBAL_SPACE_CHAR_RATIO = 0;
 
 		private const int ALIGN_LEFT = 0;
 		private const int ALIGN_CENTER = 1;
@@ -44,11 +43,6 @@ namespace com.itextpdf.text.pdf
 			this.alignment = alignment;
 		}
 
-		public virtual void setSimpleColumn(Rectangle rect)
-		{
-			setSimpleColumn(rect.getLeft(), rect.getBottom(), rect.getRight(), rect.getTop());
-		}
-
 		public virtual void setSimpleColumn(float llx, float lly, float urx, float ury)
 		{
 			this.llx = global::System.Math.Min(llx, urx);
@@ -66,17 +60,6 @@ namespace com.itextpdf.text.pdf
 				elements.add(phrase);
 		}
 
-		public virtual void addText(Phrase phrase)
-		{
-			elements.add(phrase);
-		}
-
-		/// <summary>Adds a paragraph (its own alignment and leading) to lay out.</summary>
-		public virtual void addElement(Element element)
-		{
-			elements.add(element);
-		}
-
 		public virtual void setAlignment(int alignment)
 		{
 			this.alignment = alignment;
@@ -91,16 +74,6 @@ namespace com.itextpdf.text.pdf
 		public virtual void setSpaceCharRatio(float ratio)
 		{
 			spaceCharRatio = ratio;
-		}
-
-		public virtual void setLeading(float leading)
-		{
-			fixedLeading = leading;
-		}
-
-		public virtual float getYLine()
-		{
-			return yLine;
 		}
 
 		public virtual int go()
@@ -123,7 +96,7 @@ namespace com.itextpdf.text.pdf
 				PdfStructureElement paragraphElement = null;
 				if (!simulate && paragraph != null && paragraph.getRole() != null && canvas.isTagging())
 					paragraphElement = canvas.structureElementFor(paragraph.getId(), paragraph.getRole());
-				int start = layout.first;
+				int start = 0;
 				bool afterWrap = false;
 				while (start < layout.text.Length)
 				{
@@ -165,7 +138,7 @@ namespace com.itextpdf.text.pdf
 		{
 			Layout layout = new Layout(phrase);
 			int end = layout.text.Length - 1;
-			float width = layout.width(layout.first, end);
+			float width = layout.width(0, end);
 			float x0 = alignment == ALIGN_CENTER ? -width / 2 : alignment == ALIGN_RIGHT ? -width : 0;
 			bool rotated = rotation != 0;
 			if (rotated)
@@ -174,11 +147,11 @@ namespace com.itextpdf.text.pdf
 				float cos = (float)global::System.Math.Cos(a), sin = (float)global::System.Math.Sin(a);
 				canvas.cb.SaveState();
 				canvas.cb.ConcatCtm(cos, sin, -sin, cos, x, y);
-				drawLine(canvas, layout, layout.first, end, x0, width, 0, ALIGN_LEFT, 0, runDirection, true, false);
+				drawLine(canvas, layout, 0, end, x0, width, 0, ALIGN_LEFT, 0, runDirection, true, false);
 				canvas.cb.RestoreState();
 			}
 			else
-				drawLine(canvas, layout, layout.first, end, x + x0, width, y, ALIGN_LEFT, 0, runDirection, true);
+				drawLine(canvas, layout, 0, end, x + x0, width, y, ALIGN_LEFT, 0, runDirection, true);
 		}
 
 		private static void drawLine(PdfContentByte canvas, Layout layout, int start, int end, float left, float room, float baseline, int align, float ratio, int runDirection, bool tagChunks)
@@ -294,7 +267,6 @@ namespace com.itextpdf.text.pdf
 			internal readonly char[] text;
 			internal readonly Chunk[] chunkAt;
 			private readonly float[] widths;
-			internal int first;
 
 			internal Layout(Phrase phrase)
 			{
