@@ -82,48 +82,6 @@ namespace net.obteren.report.data
 	 */
 	public class BodyStateHandler
 	{
-		private sealed class NotSameGroupFilter : global::java.util.function.Predicate
-		{
-			private readonly net.obteren.report.data.expansion.ForEachGroup group;
-
-			internal NotSameGroupFilter(net.obteren.report.data.expansion.ForEachGroup group)
-			{
-				this.group = group;
-			}
-
-			public bool test(object other)
-			{
-				return net.obteren.report.data.BodyStateHandler.isNotSameGroup(group, (net.obteren.report.data.expansion.ForEachGroup)other);
-			}
-
-			public global::java.util.function.Predicate @and(global::java.util.function.Predicate other)
-			{
-				return global::java.util.function.Predicate.__DefaultMethods.and(this, other);
-			}
-
-			public global::java.util.function.Predicate negate()
-			{
-				return global::java.util.function.Predicate.__DefaultMethods.negate(this);
-			}
-
-			public global::java.util.function.Predicate or(global::java.util.function.Predicate other)
-			{
-				return global::java.util.function.Predicate.__DefaultMethods.or(this, other);
-			}
-		}
-
-		private sealed class InitialExpansionEndColKey : global::java.util.function.ToIntFunction
-		{
-			internal InitialExpansionEndColKey()
-			{
-			}
-
-			public int applyAsInt(object group)
-			{
-				return net.obteren.report.data.expansion.ForEachGroup.getInitialExpansionBoundsEndCol((net.obteren.report.data.expansion.ForEachGroup)group);
-			}
-		}
-
 		private net.obteren.report.data.Context ctx;
 
 		internal static bool assertionsDisabled;
@@ -552,7 +510,7 @@ namespace net.obteren.report.data
 			int forEachColumn = forEachCell.getColumnIndex();
 			// Picks the left-adjacent column group, other than this one, whose initial expansion
 			// ends furthest right; null if there is none.
-			net.obteren.report.data.expansion.ForEachGroup leftGroup = (net.obteren.report.data.expansion.ForEachGroup)global::java.util.Arrays.asList(ctx.getCurrentTableForEachExpansionHandler().findLeftAdjacentColumnForeachGroups(destCell.getRow().getRowIndex(), group.getCurrentIterationBounds().startCol, false).ToArray()).stream().filter(new net.obteren.report.data.BodyStateHandler.NotSameGroupFilter(group)).max(global::java.util.Comparator.comparingInt(new net.obteren.report.data.BodyStateHandler.InitialExpansionEndColKey())).orElse(null);
+			net.obteren.report.data.expansion.ForEachGroup leftGroup = global::System.Linq.Enumerable.FirstOrDefault(global::System.Linq.Enumerable.OrderByDescending(global::System.Linq.Enumerable.Where(ctx.getCurrentTableForEachExpansionHandler().findLeftAdjacentColumnForeachGroups(destCell.getRow().getRowIndex(), group.getCurrentIterationBounds().startCol, false), other => isNotSameGroup(group, other)), other => net.obteren.report.data.expansion.ForEachGroup.getInitialExpansionBoundsEndCol(other)));
 			bool inNextRow = false;
 			while (true)
 			{
