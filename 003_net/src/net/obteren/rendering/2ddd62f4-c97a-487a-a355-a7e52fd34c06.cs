@@ -82,6 +82,48 @@ namespace net.obteren.report.data
 	 */
 	public class BodyStateHandler
 	{
+		private sealed class NotSameGroupFilter : global::java.util.function.Predicate
+		{
+			private readonly net.obteren.report.data.expansion.ForEachGroup group;
+
+			internal NotSameGroupFilter(net.obteren.report.data.expansion.ForEachGroup group)
+			{
+				this.group = group;
+			}
+
+			public bool test(object other)
+			{
+				return net.obteren.report.data.BodyStateHandler.isNotSameGroup(group, (net.obteren.report.data.expansion.ForEachGroup)other);
+			}
+
+			public global::java.util.function.Predicate @and(global::java.util.function.Predicate other)
+			{
+				return global::java.util.function.Predicate.__DefaultMethods.and(this, other);
+			}
+
+			public global::java.util.function.Predicate negate()
+			{
+				return global::java.util.function.Predicate.__DefaultMethods.negate(this);
+			}
+
+			public global::java.util.function.Predicate or(global::java.util.function.Predicate other)
+			{
+				return global::java.util.function.Predicate.__DefaultMethods.or(this, other);
+			}
+		}
+
+		private sealed class InitialExpansionEndColKey : global::java.util.function.ToIntFunction
+		{
+			internal InitialExpansionEndColKey()
+			{
+			}
+
+			public int applyAsInt(object group)
+			{
+				return net.obteren.report.data.expansion.ForEachGroup.getInitialExpansionBoundsEndCol((net.obteren.report.data.expansion.ForEachGroup)group);
+			}
+		}
+
 		private net.obteren.report.data.Context ctx;
 
 		internal static bool assertionsDisabled;
