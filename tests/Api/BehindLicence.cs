@@ -23,11 +23,11 @@ namespace Tests.Api
             return doc;
         }
 
-        /// <summary>The data of Templates.DataXml applied (processData), as the data source "".</summary>
-        internal static Document ApplyData(ProcessReport proc, Document doc)
+        /// <summary>The data (by default Templates.DataXml) applied (processData), as the data source "".</summary>
+        internal static Document ApplyData(ProcessReport proc, Document doc, string data = Templates.DataXml)
         {
             var providers = new java.util.HashMap();
-            providers.put("", new net.obteren.datasource.xml.SaxonDataSource(Templates.DataXml));
+            providers.put("", new net.obteren.datasource.xml.SaxonDataSource(data));
             return DataProcessorFactory.process(null, providers, doc, proc, null, null, new ProcessReport.PhoneHomeStats(), proc.getErrorHandler());
         }
 
@@ -42,11 +42,11 @@ namespace Tests.Api
             output.flush();
         }
 
-        /// <summary>The whole report: template, the data of Templates.DataXml, output to the report stream.</summary>
-        internal static byte[] Run(net.obteren.api.csharp.Report report, byte[] template, MemoryStream reportStream)
+        /// <summary>The whole report: template, the data (by default Templates.DataXml), output to the report stream.</summary>
+        internal static byte[] Run(net.obteren.api.csharp.Report report, byte[] template, MemoryStream reportStream, string data = Templates.DataXml)
         {
             ProcessReport proc = report.EngineProcess;
-            Write(proc, ApplyData(proc, Load(proc, template)), new JavaOutputStream(reportStream));
+            Write(proc, ApplyData(proc, Load(proc, template), data), new JavaOutputStream(reportStream));
             return reportStream.ToArray();
         }
     }

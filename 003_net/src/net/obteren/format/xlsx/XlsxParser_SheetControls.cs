@@ -314,6 +314,8 @@ namespace net.obteren.format.xlsx
 					// numbers, booleans (1 and 0) and dates (serial numbers)
 					cellType = 1;
 				ElementCell cell = parser._addCell(new ElementCell(), cellType);
+				// where the cell stands in the template, from which its copies move their formulas
+				cell.setSourceCell(parser.refCellOn);
 				string style = attributes.getValue("s");
 				if (style != null && style.Length > 0)
 					cell.getProps().setCellStyle(0, java.lang.Integer.valueOf(java.lang.Integer.parseInt(style)));

@@ -135,6 +135,7 @@ namespace net.obteren.xmlreport.layout
 		{
 			this.complete = complete;
 			header.setNumPages(1);
+			FinalFormatSetup.updateCells(proc, doc);
 			TocIndexHandler tocHandler = FinalFormatSetup.buildTocAndIndex(docState, doc);
 
 			storyDoc = new StoryState(StoryState.STORY.DOCUMENT, docState, firstSection());

@@ -21,8 +21,18 @@ namespace net.obteren.xmlreport.layout
 		/// <param name="doc">the merged document</param>
 		public static void finalizeDocument(ProcessReport proc, Document doc)
 		{
+			updateCells(proc, doc);
 			DocState docState = new DocState(doc.getHeader(), proc, null, false);
 			buildTocAndIndex(docState, doc);
+		}
+
+		/// <summary>
+		/// The cells of a spreadsheet template: formulas moved with the rows and columns the data
+		/// added, and values given their text unless the report is a spreadsheet (XLSX, type 9).
+		/// </summary>
+		internal static void updateCells(ProcessReport proc, Document doc)
+		{
+			doc.updateCells(proc.getLocale(), proc.getReportType() == 9);
 		}
 
 		/// <summary>

@@ -380,12 +380,14 @@ namespace net.obteren.document.element.excel
 		private void rebuildCellStyle(ElementCell cell)
 		{
 			Integer numFormat = cell.getProps().getNumFormat();
+			// a cell the sheet gives no style has the first cell format
 			Integer style = cell.getProps().getCellStyle(0);
-			if (numFormat == null || style == null || style.intValue() < 0 || style.intValue() >= cellFormats.size())
+			int styleInd = style == null ? 0 : style.intValue();
+			if (numFormat == null || styleInd < 0 || styleInd >= cellFormats.size())
 			{
 				return;
 			}
-			XlsCellFormat old = getCellXfs(style.intValue());
+			XlsCellFormat old = getCellXfs(styleInd);
 			if (old.getNumFormat().isSet() && old.getNumFormat().getValue() == numFormat.intValue())
 			{
 				return;

@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Security;
+using System.Xml.Linq;
+using net.obteren.api.csharp;
+using Xunit;
+
+namespace Tests.Api
+{
+    /// <summary>
+    /// Data merged into Excel and PowerPoint templates (XlsxParser, the data merge, XlsxOutputBuilder; PptxParser,
+    /// PptxOutputBuilder), run from just behind the licence check, and read back from the written package.
+    /// </summary>
+    public class OfficeMergeTests
+    {
+        private static readonly XNamespace S = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
+        private static readonly XNamespace P = "http://schemas.openxmlformats.org/presentationml/2006/main";
+        private static readonly XNamespace A = "http://schemas.openxmlformats.org/drawingml/2006/main";
+
+        private const string Data = "<data><title>Fruit</title><vip>yes</vip><amount>1234.5</amount><share>0.25</share><items>"
+            + "<item><name>Apple</name><qty>3</qty><price>1.5</price><date>2024-01-15</date></item>"
+            + "<item><name>Pear</name><qty>5</qty><price>2.25</price><date>2024-02-01</date></item>"
+            + "<item><name>Plum</name><qty>7</qty><price>0.75</price><date>2024-03-10</date></item></items></data>";
+
+        // cellXfs: 0 plain, 1 filled, 2 filled with 0.00, 3 filled with a date format
+        private const string Styles = "<numFmts count=\"1\"><numFmt numFmtId=\"164\" formatCode=\"yyyy\\-mm\\-dd\"/></numFmts>"
+            + "<fonts count=\"1\"><font><sz val=\"11\"/><name val=\"Calibri\"/></font></fonts>"
+            + "<fills count=\"3\"><fill><patternFill patternType=\"none\"/></fill><fill><patternFill patternType=\"gray125\"/></fill>"
+            + "<fill><patternFill patternType=\"solid\"><fgColor rgb=\"FFFFFF00\"/><bgColor indexed=\"64\"/></patternFill></fill></fills>"
+            + "<borders count=\"1\"><border/></borders><cellStyleXfs count=\"1\"><xf/></cellStyleXfs><cellXfs count=\"4\"><xf xfId=\"0\"/>"
+            + "<xf fillId=\"2\" applyFill=\"1\" xfId=\"0\"/><xf numFmtId=\"2\" fillId=\"2\" applyFill=\"1\" applyNumberFormat=\"1\" xfId=\"0\"/>"
+            + "<xf numFmtId=\"164\" fillId=\"2\" applyFill=\"1\" applyNumberFormat=\"1\" xfId=\"0\"/></cellXfs>";
+
+        /// <summary>A forEach over the cells of one row repeats the row for each item: values typed as the data is, the row's styles
+        /// kept, the SUM below it and the merged cells after it moved to the grown range.</summary>
+        [Fact]
+        public void XlsxForEachExpandsRows()
+        {
+            var sheet = Xlsx(Row(1, Str("A1", "Item"), Str("B1", "Qty"), Str("C1", "Price"), Str("D1", "Date"))
+                + Row(2, Str("A2", "<wr:forEach select='/data/items/item' var='item' order='row'><wr:out select='${item.name}'/>", 1), Str("B2", "<wr:out select='${item.qty}'/>", 1),
+                    Str("C2", "<wr:out select='${item.price}'/>", 2), Str("D2", "<wr:out select='${item.date}' type='DATE'/></wr:forEach>", 3))
+                + Row(3, Str("A3", "Total"), "<c r=\"B3\"><f>SUM(B2:B2)</f></c>")
+                + Row(4, Str("A4", "Merged"), "<c r=\"B4\"/>"), "<mergeCells count=\"1\"><mergeCell ref=\"A4:B4\"/></mergeCells>");
+            var xlsx = Run(sheet);
+            var cells = Cells(xlsx);
+            Assert.Equal(new[] { "Apple", "Pear", "Plum", "Total", "Merged" }, new[] { 2, 3, 4, 5, 6 }.Select(r => cells["A" + r].Text));
+            Assert.Equal(new[] { "3", "5", "7" }, new[] { 2, 3, 4 }.Select(r => cells["B" + r].Number));
+            Assert.Equal(new[] { "1.5", "2.25", "0.75" }, new[] { 2, 3, 4 }.Select(r => cells["C" + r].Number));
+            // dates are serial numbers of a date format: 2024-01-15 is day 45306
+            Assert.Equal(new[] { "45306", "45323", "45361" }, new[] { 2, 3, 4 }.Select(r => cells["D" + r].Number));
+            foreach (var r in new[] { 2, 3, 4 })
+            {
+                Assert.Equal("FFFFFF00", FillOf(xlsx, cells["A" + r].Style));
+                Assert.Equal("0.00", NumberFormatOf(xlsx, cells["C" + r].Style));
+                Assert.Equal("yyyy\\-mm\\-dd", NumberFormatOf(xlsx, cells["D" + r].Style));
+            }
+            Assert.Equal("SUM(B2:B4)", cells["B5"].Formula);
+            var sheetXml = XDocument.Parse(Templates.Part(xlsx, "xl/worksheets/sheet1.xml"));
+            Assert.Equal("A6:B6", sheetXml.Descendants(S + "mergeCell").Single().Attribute("ref").Value);
+        }
+
+        /// <summary>An if in a cell writes its text or its else; an out's format (built in or not) becomes the cell's number format.</summary>
+        [Fact]
+        public void XlsxIfAndNumberFormat()
+        {
+            var sheet = Xlsx(Row(1, Str("A1", "<wr:if select=\"/data/vip = 'yes'\">VIP<wr:else/>Regular</wr:if>"))
+                + Row(2, Str("A2", "<wr:if select=\"/data/vip = 'no'\">VIP<wr:else/>Regular</wr:if>"))
+                + Row(3, Str("A3", "<wr:out select='/data/amount' type='NUMBER' format='#,##0.00'/>"))
+                + Row(4, Str("A4", "<wr:out select='/data/share' format='0.0%'/>")));
+            var xlsx = Run(sheet);
+            var cells = Cells(xlsx);
+            Assert.Equal("VIP", cells["A1"].Text);
+            Assert.Equal("Regular", cells["A2"].Text);
+            Assert.Equal("1234.5", cells["A3"].Number);
+            Assert.Equal("#,##0.00", NumberFormatOf(xlsx, cells["A3"].Style));
+            Assert.Equal("0.25", cells["A4"].Number);
+            Assert.Equal("0.0%", NumberFormatOf(xlsx, cells["A4"].Style));
+        }
+
+        /// <summary>A forEach over the paragraphs of a text box repeats them for each item; an out in a table cell writes its value.</summary>
+        [Fact]
+        public void PptxForEachAndTableCell()
+        {
+            string box = "<p:sp><p:nvSpPr><p:cNvPr id=\"2\" name=\"TextBox 1\"/><p:cNvSpPr txBox=\"1\"/><p:nvPr/></p:nvSpPr><p:spPr><a:xfrm><a:off x=\"457200\" y=\"457200\"/>"
+                + "<a:ext cx=\"6000000\" cy=\"1800000\"/></a:xfrm><a:prstGeom prst=\"rect\"><a:avLst/></a:prstGeom></p:spPr><p:txBody><a:bodyPr/><a:lstStyle/>"
+                + Para("<wr:forEach select='/data/items/item' var='item'>") + Para("Fruit: <wr:out select='${item.name}'/>") + Para("</wr:forEach>")
+                + "</p:txBody></p:sp>";
+            string table = "<p:graphicFrame><p:nvGraphicFramePr><p:cNvPr id=\"3\" name=\"Table 1\"/><p:cNvGraphicFramePr><a:graphicFrameLocks noGrp=\"1\"/></p:cNvGraphicFramePr><p:nvPr/>"
+                + "</p:nvGraphicFramePr><p:xfrm><a:off x=\"457200\" y=\"3000000\"/><a:ext cx=\"6000000\" cy=\"740000\"/></p:xfrm><a:graphic>"
+                + "<a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/table\"><a:tbl><a:tblPr firstRow=\"1\" bandRow=\"1\"/>"
+                + "<a:tblGrid><a:gridCol w=\"3000000\"/><a:gridCol w=\"3000000\"/></a:tblGrid>"
+                + "<a:tr h=\"370000\"><a:tc><a:txBody><a:bodyPr/><a:lstStyle/>" + Para("Title") + "</a:txBody><a:tcPr/></a:tc>"
+                + "<a:tc><a:txBody><a:bodyPr/><a:lstStyle/>" + Para("<wr:out select='/data/title'/>") + "</a:txBody><a:tcPr/></a:tc></a:tr>"
+                + "</a:tbl></a:graphicData></a:graphic></p:graphicFrame>";
+            var template = Edit(Templates.Pptx("x"), "ppt/slides/slide1.xml", xml => xml.Substring(0, xml.IndexOf("<p:sp>")) + box + table + "</p:spTree></p:cSld></p:sld>");
+            var output = new MemoryStream();
+            var pptx = BehindLicence.Run(new ReportPptx(new MemoryStream(template), output), template, output, Data);
+            var slide = XDocument.Parse(Templates.Part(pptx, "ppt/slides/slide1.xml"));
+            var paras = slide.Descendants(P + "txBody").Single().Elements(A + "p").Select(p => string.Concat(p.Descendants(A + "t").Select(t => t.Value))).ToList();
+            Assert.Equal(new[] { "Fruit: Apple", "Fruit: Pear", "Fruit: Plum" }, paras);
+            var cellTexts = slide.Descendants(A + "tc").Select(tc => string.Concat(tc.Descendants(A + "t").Select(t => t.Value)));
+            Assert.Equal(new[] { "Title", "Fruit" }, cellTexts);
+        }
+
+        private static string Para(string text)
+        {
+            return "<a:p><a:r><a:rPr lang=\"en-US\" sz=\"1800\"/><a:t>" + SecurityElement.Escape(text) + "</a:t></a:r></a:p>";
+        }
+
+        private static string Row(int r, params string[] cells)
+        {
+            return "<row r=\"" + r + "\">" + string.Concat(cells) + "</row>";
+        }
+
+        private static string Str(string r, string text, int style = 0)
+        {
+            return "<c r=\"" + r + "\"" + (style == 0 ? "" : " s=\"" + style + "\"") + " t=\"inlineStr\"><is><t>" + SecurityElement.Escape(text) + "</t></is></c>";
+        }
+
+        /// <summary>An XLSX template with these rows (and what follows sheetData) and the styles above.</summary>
+        private static byte[] Xlsx(string rows, string afterRows = "")
+        {
+            var xlsx = Edit(Templates.Xlsx(), "xl/worksheets/sheet1.xml", xml => xml.Replace("<sheetData></sheetData>", "<sheetData>" + rows + "</sheetData>" + afterRows));
+            return Edit(xlsx, "xl/styles.xml", xml => xml.Substring(0, xml.IndexOf("<fonts")) + Styles + "</styleSheet>");
+        }
+
+        private static byte[] Run(byte[] template)
+        {
+            var output = new MemoryStream();
+            return BehindLicence.Run(new ReportXlsx(new MemoryStream(template), output), template, output, Data);
+        }
+
+        private sealed class Cell
+        {
+            internal string Text, Number, Formula;
+            internal int Style;
+        }
+
+        /// <summary>The cells of the first sheet: the text of a string cell (inline or shared), the value of a number cell, the formula, the style.</summary>
+        private static Dictionary<string, Cell> Cells(byte[] xlsx)
+        {
+            var shared = Has(xlsx, "xl/sharedStrings.xml")
+                ? XDocument.Parse(Templates.Part(xlsx, "xl/sharedStrings.xml")).Root.Elements(S + "si").Select(si => string.Concat(si.Descendants(S + "t").Select(t => t.Value))).ToList()
+                : new List<string>();
+            return XDocument.Parse(Templates.Part(xlsx, "xl/worksheets/sheet1.xml")).Descendants(S + "c").ToDictionary(c => c.Attribute("r").Value, c =>
+            {
+                string type = (string)c.Attribute("t") ?? "n";
+                string v = (string)c.Element(S + "v");
+                return new Cell
+                {
+                    Text = type == "inlineStr" ? string.Concat(c.Descendants(S + "t").Select(t => t.Value)) : type == "s" ? shared[int.Parse(v)] : type == "str" ? v : null,
+                    Number = type == "n" ? v : null,
+                    Formula = (string)c.Element(S + "f"),
+                    Style = (int?)c.Attribute("s") ?? 0,
+                };
+            });
+        }
+
+        private static string FillOf(byte[] xlsx, int style)
+        {
+            var sheet = XDocument.Parse(Templates.Part(xlsx, "xl/styles.xml")).Root;
+            var xf = sheet.Element(S + "cellXfs").Elements(S + "xf").ElementAt(style);
+            var fill = sheet.Element(S + "fills").Elements(S + "fill").ElementAt((int?)xf.Attribute("fillId") ?? 0);
+            return (string)fill.Descendants(S + "fgColor").Select(c => c.Attribute("rgb")).FirstOrDefault();
+        }
+
+        private static string NumberFormatOf(byte[] xlsx, int style)
+        {
+            var sheet = XDocument.Parse(Templates.Part(xlsx, "xl/styles.xml")).Root;
+            int id = (int?)sheet.Element(S + "cellXfs").Elements(S + "xf").ElementAt(style).Attribute("numFmtId") ?? 0;
+            var builtIn = new Dictionary<int, string> { { 0, "General" }, { 2, "0.00" }, { 4, "#,##0.00" }, { 9, "0%" }, { 10, "0.00%" }, { 14, "m/d/yyyy" } };
+            var custom = sheet.Element(S + "numFmts")?.Elements(S + "numFmt").FirstOrDefault(f => (int)f.Attribute("numFmtId") == id);
+            return custom != null ? (string)custom.Attribute("formatCode") : builtIn.TryGetValue(id, out var code) ? code : "#" + id;
+        }
+
+        private static bool Has(byte[] package, string name)
+        {
+            using (var zip = new ZipArchive(new MemoryStream(package), ZipArchiveMode.Read))
+                return zip.GetEntry(name) != null;
+        }
+
+        /// <summary>The package with one part's text changed.</summary>
+        private static byte[] Edit(byte[] package, string name, Func<string, string> edit)
+        {
+            string xml = Templates.Part(package, name);
+            var stream = new MemoryStream();
+            stream.Write(package, 0, package.Length);
+            using (var zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
+            {
+                zip.GetEntry(name).Delete();
+                using (var writer = new StreamWriter(zip.CreateEntry(name).Open()))
+                    writer.Write(edit(xml));
+            }
+            return stream.ToArray();
+        }
+    }
+}
