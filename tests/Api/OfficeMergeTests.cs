@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Security;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using net.obteren.api.csharp;
 using Xunit;
@@ -41,7 +42,7 @@ namespace Tests.Api
         {
             var sheet = Xlsx(Row(1, Str("A1", "Item"), Str("B1", "Qty"), Str("C1", "Price"), Str("D1", "Date"))
                 + Row(2, Str("A2", "<wr:forEach select='/data/items/item' var='item' order='row'><wr:out select='${item.name}'/>", 1), Str("B2", "<wr:out select='${item.qty}'/>", 1),
-                    Str("C2", "<wr:out select='${item.price}'/>", 2), Str("D2", "<wr:out select='${item.date}' type='DATE'/></wr:forEach>", 3))
+                    Str("C2", "<wr:out select='${item.price}'/>", 2), Str("D2", "<wr:out select='${item.date}' type='DATE'/>", 3), "<c r=\"E2\"><f>B2*C2</f></c>", Str("F2", "</wr:forEach>"))
                 + Row(3, Str("A3", "Total"), "<c r=\"B3\"><f>SUM(B2:B2)</f></c>")
                 + Row(4, Str("A4", "Merged"), "<c r=\"B4\"/>"), "<mergeCells count=\"1\"><mergeCell ref=\"A4:B4\"/></mergeCells>");
             var xlsx = Run(sheet);
@@ -57,7 +58,10 @@ namespace Tests.Api
                 Assert.Equal("0.00", NumberFormatOf(xlsx, cells["C" + r].Style));
                 Assert.Equal("yyyy\\-mm\\-dd", NumberFormatOf(xlsx, cells["D" + r].Style));
             }
+            Assert.Equal(new[] { "B2*C2", "B3*C3", "B4*C4" }, new[] { 2, 3, 4 }.Select(r => cells["E" + r].Formula));
+            Assert.Equal(new[] { "4.5", "11.25", "5.25" }, new[] { 2, 3, 4 }.Select(r => cells["E" + r].Number));
             Assert.Equal("SUM(B2:B4)", cells["B5"].Formula);
+            Assert.Equal("15", cells["B5"].Number);
             var sheetXml = XDocument.Parse(Templates.Part(xlsx, "xl/worksheets/sheet1.xml"));
             Assert.Equal("A6:B6", sheetXml.Descendants(S + "mergeCell").Single().Attribute("ref").Value);
         }
@@ -115,16 +119,29 @@ namespace Tests.Api
             return "<row r=\"" + r + "\">" + string.Concat(cells) + "</row>";
         }
 
+        /// <summary>A cell holding a text, written as Excel does: the text in the shared strings (here its place holder).</summary>
         private static string Str(string r, string text, int style = 0)
         {
-            return "<c r=\"" + r + "\"" + (style == 0 ? "" : " s=\"" + style + "\"") + " t=\"inlineStr\"><is><t>" + SecurityElement.Escape(text) + "</t></is></c>";
+            return "<c r=\"" + r + "\"" + (style == 0 ? "" : " s=\"" + style + "\"") + " t=\"s\"><v>{" + SecurityElement.Escape(text) + "}</v></c>";
         }
 
-        /// <summary>An XLSX template with these rows (and what follows sheetData) and the styles above.</summary>
+        /// <summary>An XLSX template with these rows (and what follows sheetData), their texts in the shared strings, and the styles above.</summary>
         private static byte[] Xlsx(string rows, string afterRows = "")
         {
+            var strings = new List<string>();
+            rows = Regex.Replace(rows, "<v>\\{(.*?)\\}</v>", m =>
+            {
+                strings.Add(m.Groups[1].Value);
+                return "<v>" + (strings.Count - 1) + "</v>";
+            });
             var xlsx = Edit(Templates.Xlsx(), "xl/worksheets/sheet1.xml", xml => xml.Replace("<sheetData></sheetData>", "<sheetData>" + rows + "</sheetData>" + afterRows));
-            return Edit(xlsx, "xl/styles.xml", xml => xml.Substring(0, xml.IndexOf("<fonts")) + Styles + "</styleSheet>");
+            xlsx = Edit(xlsx, "xl/styles.xml", xml => xml.Substring(0, xml.IndexOf("<fonts")) + Styles + "</styleSheet>");
+            xlsx = Edit(xlsx, "[Content_Types].xml", xml => xml.Replace("</Types>", "<Override PartName=\"/xl/sharedStrings.xml\" "
+                + "ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sharedStrings+xml\"/></Types>"));
+            xlsx = Edit(xlsx, "xl/_rels/workbook.xml.rels", xml => xml.Replace("</Relationships>", "<Relationship Id=\"rId3\" "
+                + "Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/sharedStrings\" Target=\"sharedStrings.xml\"/></Relationships>"));
+            return Add(xlsx, "xl/sharedStrings.xml", "<sst xmlns=\"" + S.NamespaceName + "\" count=\"" + strings.Count + "\" uniqueCount=\"" + strings.Count + "\">"
+                + string.Concat(strings.Select(t => "<si><t xml:space=\"preserve\">" + t + "</t></si>")) + "</sst>");
         }
 
         private static byte[] Run(byte[] template)
@@ -186,13 +203,19 @@ namespace Tests.Api
         private static byte[] Edit(byte[] package, string name, Func<string, string> edit)
         {
             string xml = Templates.Part(package, name);
+            return Add(package, name, edit(xml));
+        }
+
+        /// <summary>The package with a part put in (in place of the one of that name).</summary>
+        private static byte[] Add(byte[] package, string name, string xml)
+        {
             var stream = new MemoryStream();
             stream.Write(package, 0, package.Length);
             using (var zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
             {
-                zip.GetEntry(name).Delete();
+                zip.GetEntry(name)?.Delete();
                 using (var writer = new StreamWriter(zip.CreateEntry(name).Open()))
-                    writer.Write(edit(xml));
+                    writer.Write(xml);
             }
             return stream.ToArray();
         }

@@ -130,6 +130,8 @@ namespace net.obteren.format.xlsx
             int col = er.getTrueNumCells();
             Column cd = sheetOn.getCol(col);
             cell.setCellType((byte)type);
+            // where the cell stands in the template, from which its copies move their formulas
+            cell.setSourceCell(new PointInt(col, er.getRowIndex()));
 
             // Columns with no definition get the default width and not the grid width.
             int width = (cd == null ? Column.DEFAULT_WIDTH_TWIPS : getColWidthTwips(col));

@@ -274,6 +274,8 @@ namespace net.obteren.format.xlsx
 
 			internal override void endElement(XlsxParser parser, string nodeName)
 			{
+				// every row as wide as the widest (the cells added are empty), as a table's rows are
+				parser.buildColsTo(parser.getMaxCells(parser.sheetTable));
 				parser.posOn().rowOn = null;
 				parser.posOn().cellOn = null;
 			}
@@ -314,14 +316,20 @@ namespace net.obteren.format.xlsx
 					// numbers, booleans (1 and 0) and dates (serial numbers)
 					cellType = 1;
 				ElementCell cell = parser._addCell(new ElementCell(), cellType);
-				// where the cell stands in the template, from which its copies move their formulas
-				cell.setSourceCell(parser.refCellOn);
 				string style = attributes.getValue("s");
 				if (style != null && style.Length > 0)
 					cell.getProps().setCellStyle(0, java.lang.Integer.valueOf(java.lang.Integer.parseInt(style)));
-				// a shared string's runs go in the cell's paragraph (its value is the string's index)
-				if ("s".Equals(type))
-					cell.addBody(new ElementPara());
+				// The cell's paragraph, begun with the run format of the workbook's font: a shared
+				// string's runs go in it (its value is the string's index), a value's text when the
+				// report is not a spreadsheet (an inline string has its own, isControl).
+				if (!"inlineStr".Equals(type))
+				{
+					ElementPara para = new ElementPara();
+					cell.addBody(para);
+					ElementChar ch = new ElementChar();
+					parser.applyWorkbookFont(ch, 0);
+					para.getElementBody().add(ch);
+				}
 				pos.cellOn = cell;
 				parser.setProcessControl(parser.excel_cMap);
 			}
