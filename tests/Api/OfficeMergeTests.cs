@@ -36,18 +36,18 @@ namespace Tests.Api
             + "<xf numFmtId=\"164\" fillId=\"2\" applyFill=\"1\" applyNumberFormat=\"1\" xfId=\"0\"/></cellXfs>";
 
         /// <summary>A forEach over the cells of one row repeats the row for each item: values typed as the data is, the row's styles
-        /// kept, the SUM below it and the merged cells after it moved to the grown range.</summary>
+        /// and formulas kept, the merged cells and the SUM below it moved to the grown range.</summary>
         [Fact]
         public void XlsxForEachExpandsRows()
         {
             var sheet = Xlsx(Row(1, Str("A1", "Item"), Str("B1", "Qty"), Str("C1", "Price"), Str("D1", "Date"))
                 + Row(2, Str("A2", "<wr:forEach select='/data/items/item' var='item' order='row'><wr:out select='${item.name}'/>", 1), Str("B2", "<wr:out select='${item.qty}'/>", 1),
                     Str("C2", "<wr:out select='${item.price}'/>", 2), Str("D2", "<wr:out select='${item.date}' type='DATE'/>", 3), "<c r=\"E2\"><f>B2*C2</f></c>", Str("F2", "</wr:forEach>"))
-                + Row(3, Str("A3", "Total"), "<c r=\"B3\"><f>SUM(B2:B2)</f></c>")
-                + Row(4, Str("A4", "Merged"), "<c r=\"B4\"/>"), "<mergeCells count=\"1\"><mergeCell ref=\"A4:B4\"/></mergeCells>");
+                + Row(3, Str("A3", "Merged"), "<c r=\"B3\"/>")
+                + Row(4, Str("A4", "Total"), "<c r=\"B4\"><f>SUM(B2:B2)</f></c>"), "<mergeCells count=\"1\"><mergeCell ref=\"A3:B3\"/></mergeCells>");
             var xlsx = Run(sheet);
             var cells = Cells(xlsx);
-            Assert.Equal(new[] { "Apple", "Pear", "Plum", "Total", "Merged" }, new[] { 2, 3, 4, 5, 6 }.Select(r => cells["A" + r].Text));
+            Assert.Equal(new[] { "Apple", "Pear", "Plum", "Merged", "Total" }, new[] { 2, 3, 4, 5, 6 }.Select(r => cells["A" + r].Text));
             Assert.Equal(new[] { "3", "5", "7" }, new[] { 2, 3, 4 }.Select(r => cells["B" + r].Number));
             Assert.Equal(new[] { "1.5", "2.25", "0.75" }, new[] { 2, 3, 4 }.Select(r => cells["C" + r].Number));
             // dates are serial numbers of a date format: 2024-01-15 is day 45306
@@ -60,10 +60,24 @@ namespace Tests.Api
             }
             Assert.Equal(new[] { "B2*C2", "B3*C3", "B4*C4" }, new[] { 2, 3, 4 }.Select(r => cells["E" + r].Formula));
             Assert.Equal(new[] { "4.5", "11.25", "5.25" }, new[] { 2, 3, 4 }.Select(r => cells["E" + r].Number));
-            Assert.Equal("SUM(B2:B4)", cells["B5"].Formula);
-            Assert.Equal("15", cells["B5"].Number);
+            // the last cell of the sheet too
+            Assert.Equal("SUM(B2:B4)", cells["B6"].Formula);
+            Assert.Equal("15", cells["B6"].Number);
             var sheetXml = XDocument.Parse(Templates.Part(xlsx, "xl/worksheets/sheet1.xml"));
-            Assert.Equal("A6:B6", sheetXml.Descendants(S + "mergeCell").Single().Attribute("ref").Value);
+            Assert.Equal("A5:B5", sheetXml.Descendants(S + "mergeCell").Single().Attribute("ref").Value);
+        }
+
+        /// <summary>A spreadsheet template written as text: the values of its cells and of its formulas are the text of the cells.</summary>
+        [Fact]
+        public void XlsxTemplateToText()
+        {
+            var template = Xlsx(Row(1, Str("A1", "Qty"), "<c r=\"B1\"><v>2</v></c>")
+                + Row(2, Str("A2", "<wr:forEach select='/data/items/item' var='item' order='row'><wr:out select='${item.name}'/>"), Str("B2", "<wr:out select='${item.qty}'/></wr:forEach>"))
+                + Row(3, Str("A3", "Total"), "<c r=\"B3\"><f>SUM(B1:B2)</f></c>"));
+            var output = new MemoryStream();
+            var text = System.Text.Encoding.UTF8.GetString(BehindLicence.Run(new ReportText(new MemoryStream(template), output), template, output, Data));
+            var lines = text.Split('\n').Select(l => Regex.Replace(l.Trim(), " +", " ")).Where(l => l.Length > 0);
+            Assert.Equal(new[] { "Qty 2", "Apple 3", "Pear 5", "Plum 7", "Total 17" }, lines);
         }
 
         /// <summary>An if in a cell writes its text or its else; an out's format (built in or not) becomes the cell's number format.</summary>

@@ -759,6 +759,8 @@ namespace net.obteren.format
 					}
 				}
 			}
+			// The cells of each sheet know their row and column, as a Word table's do once read.
+			hdlr.getDocument().calculateTableRowCellIndexes();
 		}
 
 		/// <summary>

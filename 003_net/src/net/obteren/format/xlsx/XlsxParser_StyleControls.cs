@@ -265,6 +265,9 @@ namespace net.obteren.format.xlsx
 			internal override void endElement(XlsxParser parser, string nodeName)
 			{
 				parser.getWorkbook().addFont(parser.makeFont());
+				// the document's fonts, which its runs name, hold the workbook's too
+				if (parser.fontFont.getName() != null)
+					parser.doc.getHeader().addFont(parser.fontFont);
 			}
 		}
 
