@@ -92,7 +92,15 @@ namespace net.obteren.report.data
 				return docIt;
 			}
 			ensureParaOpen(elem);
-			ctx.getDestBody().add(Element.dup(elem));
+			DocBody destBody = ctx.getDestBody();
+			// A char straight after a char formats nothing before it: it takes that char's place, so
+			// a paragraph that holds no more than its char stays empty (ElementPara.isEmpty).
+			ListBody body = destBody.getBody();
+			if (elem is ElementChar && body != null && body.size() > 0 && body.getLast() is ElementChar)
+			{
+				destBody.removeLast();
+			}
+			destBody.add(Element.dup(elem));
 			return docIt;
 		}
 
