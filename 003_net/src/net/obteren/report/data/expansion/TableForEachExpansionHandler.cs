@@ -1117,6 +1117,11 @@ namespace net.obteren.report.data.expansion {
             group.setIsCompletelyEmpty(true);
             group.setBoundsToStartCell();
             group.iterateToEndForEachTag(currentIt);
+            // A row group with no record writes no row: the row it started goes when nothing else
+            // was written in it (Removals keeps a row with content).
+            if (group.getType() == ForEachGroupType.ROW) {
+                ctx.pendingRemoval(bodyStateHandler.currentDestRow());
+            }
         }
 
         public virtual void handleEmptyColumnExpand(ForEachGroup group, DocIterator currentIt, ForEachTag tag) {
