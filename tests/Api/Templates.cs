@@ -21,7 +21,7 @@ namespace Tests.Api
         /// <summary>A tag that writes the name from DataXml.</summary>
         internal const string NameTag = "<wr:out select='/data/name'/>";
 
-        /// <summary>A DOCX with one paragraph a text (tags in the text); a null text is a page break, "[picture]" a small picture.</summary>
+        /// <summary>A DOCX with one paragraph a text (tags in the text); a null text is a page break, "[picture]" a small picture, a "&lt;w:tbl" text a table as is.</summary>
         internal static byte[] Docx(params string[] paragraphs)
         {
             bool picture = paragraphs.Contains("[picture]");
@@ -30,6 +30,8 @@ namespace Tests.Api
             {
                 if (text == null)
                     body.Append("<w:p><w:r><w:br w:type=\"page\"/></w:r></w:p>");
+                else if (text.StartsWith("<w:tbl"))
+                    body.Append(text);
                 else if (text == "[picture]")
                     body.Append("<w:p><w:r><w:drawing><wp:inline><wp:extent cx=\"381000\" cy=\"381000\"/><wp:docPr id=\"1\" name=\"Picture 1\"/>"
                         + "<a:graphic><a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/picture\"><pic:pic><pic:nvPicPr>"
