@@ -32,8 +32,11 @@ namespace Tests.Api
             ? new SaxonDataSourceImpl(Xml).Datasource
             : new JsonDataSourceImpl(Json, JsonDataSourceImpl.MODE.RAW_TEXT).Datasource;
 
-        /// <summary>The text report of a template merged with one data source (ProcessSetup, ProcessData, ProcessComplete behind the licence).</summary>
-        private static string Merge(byte[] template, DataSourceProvider data)
+        /// <summary>
+        /// The text report of a template merged with one data source (ProcessSetup, ProcessData, ProcessComplete behind
+        /// the licence); the issues the report lists are added to issues.
+        /// </summary>
+        private static string Merge(byte[] template, DataSourceProvider data, java.util.List issues = null)
         {
             var output = new MemoryStream();
             ProcessReport proc = new ReportText(new MemoryStream(template), output) { UseSoftEoln = false }.EngineProcess;
@@ -43,6 +46,7 @@ namespace Tests.Api
             providers.put("", data);
             doc = DataProcessorFactory.process(null, providers, doc, proc, null, null, new ProcessReport.PhoneHomeStats(), proc.getErrorHandler());
             BehindLicence.Write(proc, doc, new net.obteren.morph.JavaOutputStream(output));
+            issues?.addAll(proc.getErrorHandler().getErrors());
             return Encoding.UTF8.GetString(output.ToArray());
         }
 
@@ -86,10 +90,12 @@ namespace Tests.Api
         private static string Lines(string text) => string.Join("\n", text.Split('\n').Select(line => Regex.Replace(line.Trim(), @"\s{2,}", " | "))).Trim();
 
         /// <summary>The lines of the text report of a template (the paragraphs and tables given) merged with the data of a kind ("xml" or "json").</summary>
-        private static string Run(string kind, bool processor2, params string[] body)
+        private static string Run(string kind, bool processor2, params string[] body) => Run(kind, processor2, null, body);
+
+        private static string Run(string kind, bool processor2, java.util.List issues, params string[] body)
         {
             var template = Templates.Docx(body);
-            return Lines(Merge(processor2 ? Processor2(template) : template, Source(kind)));
+            return Lines(Merge(processor2 ? Processor2(template) : template, Source(kind), issues));
         }
 
         // A row forEach writes its row once a record under the header row; with no record the row goes.
@@ -165,7 +171,9 @@ namespace Tests.Api
             var unknown = Assert.Throws<net.obteren.env.DataSourceException>(() => Run("xml", processor2, "<wr:out select='${nope}'/>"));
             Assert.Contains("unknown variable ${nope}", unknown.getMessage());
             Assert.Throws<net.obteren.env.DataSourceException>(() => Run("xml", processor2, "<wr:out select='/shop/order[[1]'/>"));
-            Assert.Equal("AB", Run("xml", processor2, "A<wr:out select='/shop/order[[1]' error-handling='Ignore select error'/>B"));
+            var issues = new java.util.ArrayList();
+            Assert.Equal("AB", Run("xml", processor2, issues, "A<wr:out select='/shop/order[[1]' error-handling='Ignore select error'/>B"));
+            Assert.Contains(issues.toArray(), issue => ((net.obteren.xmlreport.errorhandling.Issue)issue).getType() == net.obteren.xmlreport.errorhandling.Issue.Type.SELECT);
         }
     }
 }
