@@ -39,8 +39,8 @@ namespace net.obteren.xmlreport
                 phoneHomeConnSetup = null;
             }
 
-            // The cast requires @out to be a ByteArrayOutputStream whenever there is no
-            // intermediate report.
+            // Only a batch run and an intermediate report ask for the reset; their @out is a
+            // ByteArrayOutputStream.
             if (resetOutput && intermediateReport == null && @out != null)
                 ((ByteArrayOutputStream) @out).reset();
             TRAP.trap(intermediateReport != null && this is ProcessOpenXml);
@@ -313,7 +313,7 @@ namespace net.obteren.xmlreport
 
         public virtual long processComplete(bool batchMode)
         {
-            return _processComplete(true);
+            return _processComplete(batchMode);
         }
 
         public virtual OutputStream getReport()
