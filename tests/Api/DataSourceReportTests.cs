@@ -31,19 +31,29 @@ namespace Tests.Api
             Templates.Docx("<wr:forEach select='" + select + "' var='o'>", "<wr:out select='${o." + name + "}'/>=<wr:out select='${o." + value + "}'/>", "</wr:forEach>");
 
         /// <summary>The report's lines, its data sources applied one after the other by ProcessData and closed.</summary>
-        internal static string Run(byte[] template, params (string name, IReportDataSource source)[] sources)
+        private static string Run(byte[] template, params (string name, IReportDataSource source)[] sources)
+        {
+            string text = Run(template, report =>
+            {
+                foreach (var (name, source) in sources)
+                    report.ProcessData(source, name);
+            });
+            foreach (var (_, source) in sources)
+                ((DataSourceImplBase)source).Close();
+            return text;
+        }
+
+        /// <summary>The report's lines, its data applied by the step given.</summary>
+        private static string Run(byte[] template, Action<Report> processData)
         {
             var output = new MemoryStream();
             var report = new ReportText(new MemoryStream(template), output) { UseSoftEoln = false };
             ProcessReport proc = report.EngineProcess;
             BehindLicence.Load(proc, template);
             typeof(ProcessReport).GetField("processSetupCalled", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(proc, true);
-            foreach (var (name, source) in sources)
-                report.ProcessData(source, name);
+            processData(report);
             var doc = (Document)typeof(ProcessReport).GetField("docToken", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(proc);
             BehindLicence.Write(proc, doc, new JavaOutputStream(output));
-            foreach (var (_, source) in sources)
-                ((DataSourceImplBase)source).Close();
             var lines = Encoding.UTF8.GetString(output.ToArray()).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             return string.Join("|", lines.Select(l => l.Trim()));
         }
@@ -56,6 +66,7 @@ namespace Tests.Api
             yield return new object[] { "XPath 1.0", "/orders/order[total &gt; 6]" };
             yield return new object[] { "JSON text", "$.orders[?(@.total &gt; 6)]" };
             yield return new object[] { "JSON file", "$.orders[?(@.total &gt; 6)]" };
+            yield return new object[] { "JSON stream", "$.orders[?(@.total &gt; 6)]" };
             yield return new object[] { "JSON through XPath", "/root/orders[total &gt; 6]" };
             yield return new object[] { "JSON text through XPath", "/root/orders[total &gt; 6]" };
             yield return new object[] { "JSON file through XPath", "/root/orders[total &gt; 6]" };
@@ -73,6 +84,7 @@ namespace Tests.Api
                 case "JSON file": return new JsonDataSourceImpl("Url=" + Sources.Data("orders.json"), JsonDataSourceImpl.MODE.CONNECTION_STRING);
                 case "JSON text through XPath": return new JsonXpathDataSourceImpl(File.ReadAllText(Sources.Data("orders.json")), JsonXpathDataSourceImpl.MODE.RAW_TEXT);
                 case "JSON file through XPath": return new JsonXpathDataSourceImpl("Url=" + Sources.Data("orders.json"), JsonXpathDataSourceImpl.MODE.CONNECTION_STRING);
+                case "JSON stream": return new JsonDataSourceImpl(File.OpenRead(Sources.Data("orders.json")));
                 default: return new JsonXpathDataSourceImpl(File.OpenRead(Sources.Data("orders.json")));
             }
         }
@@ -120,13 +132,18 @@ namespace Tests.Api
         }
 
         // The SOAP client runs in an AppDomain of its own (see Tests.Ixberia.OwnAppDomain); Close logs out.
-        [Fact]
-        public void Salesforce()
+        [Theory]
+        [InlineData("token")]
+        [InlineData("password and token")]
+        [InlineData("binding")]
+        public void Salesforce(string login)
         {
             using (var service = new SalesforceSoap.SalesforceService("http://127.0.0.1:17074/", XElement.Load(Sources.Data("org.xml"))))
             {
                 string text = OwnAppDomain.Run(args => Run(ForEach("SELECT Name, Employees FROM Account ORDER BY Name", "Name", "Employees"),
-                    ("", new SFDataSourceImpl("ann@example.com", "secret", "TOK", true))));
+                    ("", args[0] == "token" ? new SFDataSourceImpl("ann@example.com", "secret", "TOK", true)
+                        : args[0] == "binding" ? new SFDataSourceImpl(new TalbeRix.SalesForce.SforceService(), "ann@example.com", "secret", "TOK", true)
+                        : new SFDataSourceImpl("ann@example.com", "secretTOK", true))), login);
                 Assert.Equal("Acme=50|Globex=7|Initech=120", text);
                 Assert.Equal(1, service.Logouts);
             }
@@ -155,11 +172,17 @@ namespace Tests.Api
             }
         }
 
-        [Fact]
-        public void Sql()
+        // The ADO.NET provider named, or given by a type of its assembly.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Sql(bool byType)
         {
             using (Table())
-                Assert.Equal("Bob=7|Cy=12.25", Run(ForEach("SELECT customer, total FROM api_orders WHERE total &gt; 6 ORDER BY id"), ("", new AdoDataSourceImpl("Npgsql", Connection))));
+            {
+                var ado = byType ? new AdoDataSourceImpl(typeof(NpgsqlConnection), Connection) : new AdoDataSourceImpl("Npgsql", Connection);
+                Assert.Equal("Bob=7|Cy=12.25", Run(ForEach("SELECT customer, total FROM api_orders WHERE total &gt; 6 ORDER BY id"), ("", ado)));
+            }
         }
 
         // A variable in a select goes in as a parameter of the command (no quotes in the select), or as text (quoted).
@@ -175,6 +198,26 @@ namespace Tests.Api
                     "<wr:out select=\"SELECT total FROM api_orders WHERE customer = " + who + "\"/>");
                 Assert.Equal("7", Run(template, ("", ado)));
                 Assert.Equal("Bob", ado.InternalParameters["who"]);
+            }
+        }
+
+        // Two sources applied together (the engine's dictionary of named sources): a select of one takes a value of the
+        // other's forEach as a parameter.
+        [Fact]
+        public void ASourceTakesAValueOfAnother()
+        {
+            using (Table())
+            {
+                var template = Templates.Docx("<wr:forEach select='/orders/order[@id &gt; 1]' var='o' datasource='xml'>",
+                    "<wr:out select='${o.customer}' datasource='xml'/>=<wr:out select='SELECT total FROM api_orders WHERE customer = ${o.customer}' datasource='db'/>", "</wr:forEach>");
+                var xml = new SaxonDataSourceImpl(File.OpenRead(Sources.Data("orders.xml")));
+                var db = new AdoDataSourceImpl("Npgsql", Connection) { ParamMode = DataSourceWrapper.PARAM_MODE.PARAM_ONLY };
+                var map = new java.util.HashMap();
+                map.put("xml", xml.Datasource);
+                map.put("db", db.Datasource);
+                Assert.Equal("Bob=7|Cy=12.25", Run(template, report => report.EngineProcess.processData(map)));
+                xml.Close();
+                db.Close();
             }
         }
     }
