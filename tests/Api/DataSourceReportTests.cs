@@ -220,5 +220,22 @@ namespace Tests.Api
                 db.Close();
             }
         }
+
+        // The source a template's data source profile names (TemplateMetrics): a file relative to the template's folder,
+        // or a database from its server, name and login.
+        [Theory]
+        [InlineData("JsonDataSourceInfo", "orders.json", "$.orders[0].customer")]
+        [InlineData("SaxonDataSourceInfo", "orders.xml", "/orders/order[1]/customer")]
+        [InlineData("XmlDataSourceInfo", "orders.xml", "/orders/order[1]/customer")]
+        [InlineData("AdoDataSourceInfo", null, "SELECT 'Ann' AS name")]
+        public void SourceOfATemplatesProfile(string vendor, string url, string select)
+        {
+            var properties = url != null ? new Dictionary<string, string> { { "url", url } } : new Dictionary<string, string>
+                { { "provider-class", "Npgsql" }, { "server", "127.0.0.1" }, { "database", "ixberia_test" }, { "username", "ixberia" }, { "password", "ixberia" } };
+            var profile = (TemplateMetrics.DataSourceProfile)typeof(TemplateMetrics.DataSourceProfile).GetConstructors(BindingFlags.Instance | BindingFlags.NonPublic)
+                .Single(c => c.GetParameters().Length == 4).Invoke(new object[] { "orders", vendor, properties, null });
+            var source = profile.GetReportDataSource(Path.GetDirectoryName(Sources.Data("orders.xml")));
+            Assert.Equal("Ann", Run(Templates.Docx("<wr:out select=\"" + select + "\"/>"), ("", source)));
+        }
     }
 }

@@ -112,7 +112,7 @@ public static class FileUtils
         if (fnl.StartsWith("\\\\") && fnl.Length > 3 && fnl[2] != '\\')
             return FilenameType.unc;
 
-        var vol = fnl.IndexOf(Path.VolumeSeparatorChar);
+        var vol = fnl.IndexOf(':');
         // No colon at all (a relative name) or a colon in the second position (as in "c:") both
         // count as a local drive path.
         if (vol == -1 || vol == 1)
