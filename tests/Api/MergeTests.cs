@@ -114,19 +114,21 @@ namespace Tests.Api
             Assert.Equal("Orders\nCustomer | Total\n" + rows + "End", text);
         }
 
-        // A forEach outside a table repeats its paragraphs, a nested one its text within them; a paragraph that held
-        // only tags goes (the first processor keeps the last one of the end tag, and the one of a nested forEach that
-        // wrote nothing).
+        // A forEach outside a table repeats its paragraphs, a nested one its text within them, one with no record
+        // writes nothing; a paragraph that held only tags goes (the first processor keeps the last one of the end tag,
+        // and the one of a nested forEach that wrote nothing).
         [Theory]
-        [InlineData("xml", false, "/shop/order", "${o}/item", "\n\n")]
-        [InlineData("xml", true, "/shop/order", "${o}/item", "")]
-        [InlineData("json", false, "$.shop.orders[*]", "${o.items}[*]", "\n\n")]
-        [InlineData("json", true, "$.shop.orders[*]", "${o.items}[*]", "")]
-        public void ForEachRepeatsParagraphs(string kind, bool processor2, string orders, string items, string kept)
+        [InlineData("xml", false, "/shop/order", "${o}/item", "- Ann:\nPen, Ink,\n- Bob:\nPad,\n- Cy:\n\n\n")]
+        [InlineData("xml", true, "/shop/order", "${o}/item", "- Ann:\nPen, Ink,\n- Bob:\nPad,\n- Cy:\n")]
+        [InlineData("json", false, "$.shop.orders[*]", "${o.items}[*]", "- Ann:\nPen, Ink,\n- Bob:\nPad,\n- Cy:\n\n\n")]
+        [InlineData("json", true, "$.shop.orders[*]", "${o.items}[*]", "- Ann:\nPen, Ink,\n- Bob:\nPad,\n- Cy:\n")]
+        [InlineData("xml", false, "/shop/order[customer = 'Zed']", "${o}/item", "")]
+        [InlineData("xml", true, "/shop/order[customer = 'Zed']", "${o}/item", "")]
+        public void ForEachRepeatsParagraphs(string kind, bool processor2, string orders, string items, string written)
         {
-            var text = Run(kind, processor2, "Start", "<wr:forEach select='" + orders + "' var='o'>", "- <wr:out select='${o.customer}'/>:",
+            var text = Run(kind, processor2, "Start", "<wr:forEach select=\"" + orders + "\" var='o'>", "- <wr:out select='${o.customer}'/>:",
                 "<wr:forEach select='" + items + "' var='i'> <wr:out select='${i}'/>,</wr:forEach>", "</wr:forEach>", "End");
-            Assert.Equal("Start\n- Ann:\nPen, Ink,\n- Bob:\nPad,\n- Cy:" + kept + "\nEnd", text);
+            Assert.Equal("Start\n" + written + "End", text);
         }
 
         // An if writes its content or its else part: in a paragraph, in a cell of a row forEach, and around a whole
