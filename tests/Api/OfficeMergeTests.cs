@@ -46,6 +46,7 @@ namespace Tests.Api
                 + Row(3, Str("A3", "Merged"), "<c r=\"B3\"/>")
                 + Row(4, Str("A4", "Total"), "<c r=\"B4\"><f>SUM(B2:B2)</f></c>"), "<mergeCells count=\"1\"><mergeCell ref=\"A3:B3\"/></mergeCells>");
             var xlsx = Run(sheet);
+            OfficeTests.AssertValidPackage(xlsx);
             var cells = Cells(xlsx);
             Assert.Equal(new[] { "Apple", "Pear", "Plum", "Merged", "Total" }, new[] { 2, 3, 4, 5, 6 }.Select(r => cells["A" + r].Text));
             Assert.Equal(new[] { "3", "5", "7" }, new[] { 2, 3, 4 }.Select(r => cells["B" + r].Number));
@@ -116,6 +117,7 @@ namespace Tests.Api
             var template = Edit(Templates.Pptx("x"), "ppt/slides/slide1.xml", xml => xml.Substring(0, xml.IndexOf("<p:sp>")) + box + table + "</p:spTree></p:cSld></p:sld>");
             var output = new MemoryStream();
             var pptx = BehindLicence.Run(new ReportPptx(new MemoryStream(template), output), template, output, Data);
+            OfficeTests.AssertValidPackage(pptx);
             var slide = XDocument.Parse(Templates.Part(pptx, "ppt/slides/slide1.xml"));
             var paras = slide.Descendants(P + "txBody").Single().Elements(A + "p").Select(p => string.Concat(p.Descendants(A + "t").Select(t => t.Value))).ToList();
             Assert.Equal(new[] { "Fruit: Apple", "Fruit: Pear", "Fruit: Plum" }, paras);

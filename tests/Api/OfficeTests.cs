@@ -74,7 +74,7 @@ namespace Tests.Api
         }
 
         /// <summary>The package opens as OPC (each part has its content type), each XML part parses, each internal relationship names a part.</summary>
-        private static void AssertValidPackage(byte[] data)
+        internal static void AssertValidPackage(byte[] data)
         {
             using (var zip = new ZipArchive(new MemoryStream(data), ZipArchiveMode.Read))
             using (var package = Package.Open(new MemoryStream(data), FileMode.Open, FileAccess.Read))
