@@ -98,6 +98,7 @@ namespace Tests.Ixberia.Ado
             WrTable[] tables = db.Tables.Where(t => t.Schema == "ixberia_test").ToArray();
             Assert.Equal(new[] { "person", "task" }, tables.Select(t => t.Name));
             Assert.Equal(DbType.DateTime, Column(tables[1], "due").DbType);
+            Assert.Equal("person.id", Column(tables[1], "owner_id").PrimaryKey);
             Assert.Equal(new[] { "id", "title" }, db.Views.Single().Columns.Select(c => c.Name));
             WrStoredProcedure proc = db.StoredProcedures.Single();
             Assert.Equal(new[] { ParameterDirection.Input, ParameterDirection.Output }, proc.Parameters.Select(p => p.Direction).ToArray());

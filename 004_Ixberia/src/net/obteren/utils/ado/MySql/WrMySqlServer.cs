@@ -1,5 +1,7 @@
+using System;
 using System.Data;
 using System.Data.Common;
+using Ixberia.net.obteren.utils;
 using net.obteren.utils.ado.Unknown;
 
 namespace net.obteren.utils.ado.MySql
@@ -12,6 +14,16 @@ namespace net.obteren.utils.ado.MySql
         public WrMySqlServer(DbProviderFactory providerFactory, string name)
             : base(providerFactory, name)
         {
+        }
+
+        public override IWrDatabase[] GetDatabases(string connStr)
+        {
+            return Array.ConvertAll(base.GetDatabases(connStr), db => (IWrDatabase)new WrMySqlDatabase(providerFactory, name, db.Name));
+        }
+
+        public override IWrDatabase CreateDatabase(string database, WrCredentials credentials)
+        {
+            return new WrMySqlDatabase(providerFactory, name, database);
         }
     }
 
