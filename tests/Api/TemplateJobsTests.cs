@@ -210,6 +210,11 @@ namespace Tests.Api
             var error = (net.obteren.xmlreport.errorhandling.CleanTemplateError)Assert.Single(Enumerable.Range(0, errors.size()).Select(i => errors.get(i)));
             Assert.Equal("<wr:nosuchtag select='/data/name'/>", error.getTagText());
             Assert.NotEmpty(error.getErrorMessage());
+            // A template cut in the middle of its document's zip entry: the parse's own error reaches the caller.
+            var latin = Encoding.GetEncoding("ISO-8859-1").GetString(template);
+            int at = latin.IndexOf("word/document.xml", StringComparison.Ordinal);
+            var cut = template.Take((at + latin.IndexOf("PK\u0003\u0004", at, StringComparison.Ordinal)) / 2).ToArray();
+            Assert.Equal("Unexpected end of ZLIB input stream", Assert.Throws<java.io.EOFException>(() => BehindLicence.Load(proc, cut)).Message);
         }
     }
 }

@@ -121,12 +121,14 @@ public class OfficeMLParser
     }
 
     /// <summary>
-    /// Only valid after a successful parse; before that, parser is null.
+    /// Closes the reader; a parse that failed before a reader was chosen (a package that cannot be
+    /// read) left none, and there is nothing to close, so the parse's own error reaches the caller.
     /// </summary>
     [LineNumberTable(new byte[] { 53, 109 }), MethodImpl(MethodImplOptions.NoInlining)]
     public virtual void close()
     {
-        this.parser.close();
+        if (this.parser != null)
+            this.parser.close();
     }
 
     [LineNumberTable((ushort)121), MethodImpl(MethodImplOptions.NoInlining)]

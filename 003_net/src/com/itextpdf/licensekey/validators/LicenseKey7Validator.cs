@@ -379,8 +379,8 @@ namespace com.itextpdf.licensekey.validators
 
 		protected internal override void afterValidLicenseLoaded(global::com.itextpdf.licensekey.LicenseKeyLicensee licenseKeyLicensee, global::java.util.Collection licenseKeyProducts)
 		{
-			// The flag becomes set if the licensee type, or the type of any product, is in the
-			// cloud/read-only set. Once set, it stays set.
+			// The flag becomes set if the licensee type, or the type of any product, is a volume
+			// type (VOLUME_TYPES: volume, capacity rental). Once set, it stays set.
 			int num = global::com.itextpdf.licensekey.LicenseKeyTags.VOLUME_TYPES.contains(licenseKeyLicensee.getType()) ? 1 : 0;
 			global::java.util.Iterator iterator = licenseKeyProducts.iterator();
 			while (iterator.hasNext())
