@@ -108,6 +108,33 @@ namespace Tests.Api
         }
 
         [Fact]
+        public void BorderedTableInPdfReports()
+        {
+            // Table borders "auto" (top, left, insideH) and with no colour (bottom, right, insideV): each drawn as an artifact,
+            // its marked content balanced, in a PDF, a PDF/A and a PDF/UA report.
+            string cell = "<w:tc><w:tcPr><w:tcW w:w=\"3000\" w:type=\"dxa\"/></w:tcPr><w:p><w:r><w:t>{0}</w:t></w:r></w:p></w:tc>";
+            string table = "<w:tbl><w:tblPr><w:tblW w:w=\"6000\" w:type=\"dxa\"/><w:tblBorders>"
+                + string.Concat(new[] { "top", "left", "insideH" }.Select(side => "<w:" + side + " w:val=\"single\" w:sz=\"4\" w:color=\"auto\"/>"))
+                + string.Concat(new[] { "bottom", "right", "insideV" }.Select(side => "<w:" + side + " w:val=\"single\" w:sz=\"4\"/>"))
+                + "</w:tblBorders></w:tblPr><w:tblGrid><w:gridCol w:w=\"3000\"/><w:gridCol w:w=\"3000\"/></w:tblGrid>"
+                + "<w:tr>" + string.Format(cell, "Name") + string.Format(cell, System.Security.SecurityElement.Escape(Templates.NameTag)) + "</w:tr>"
+                + "<w:tr>" + string.Format(cell, "City") + string.Format(cell, "London") + "</w:tr></w:tbl>";
+            var plain = Templates.Docx("Bordered:", table);
+            var dejaVu = WithFont(plain, "DejaVu Sans");
+            foreach (var (make, template) in new (Func<Stream, MemoryStream, Report>, byte[])[] { ((t, o) => new ReportPdf(t, o), plain), ((t, o) => new ReportPdfA(t, o), dejaVu), ((t, o) => new ReportPdfUA(t, o), dejaVu) })
+            {
+                var output = new MemoryStream();
+                var reader = new PdfReader(Pdf(make(new MemoryStream(template), output), template, output));
+                var content = Encoding.ASCII.GetString(reader.GetPageContent(1));
+                // The four sides of each of the four cells, a black line of half a point each, each an artifact of its own.
+                Assert.Equal(16, Regex.Matches(content, @"/Artifact <<>> BDC\s+0\.5 w\s+0 0 0 RG\s+[\d. ]+ m\s+[\d. ]+ l\s+S\s+EMC").Count);
+                Assert.Equal(Regex.Matches(content, @"\b(BMC|BDC)\b").Count, Regex.Matches(content, @"\bEMC\b").Count);
+                if (template == plain)
+                    Assert.Equal(new[] { "Bordered:", "Name", "Ada Lovelace", "City", "London" }, Texts(reader, 1));
+            }
+        }
+
+        [Fact]
         public void PdfUA()
         {
             var output = new MemoryStream();

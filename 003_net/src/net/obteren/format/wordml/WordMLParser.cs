@@ -997,9 +997,7 @@ namespace net.obteren.format.wordml
 			string sz = attrs.getValue("w:sz");
 			string color = attrs.getValue("w:color");
 			string space = attrs.getValue("w:space");
-			net.obteren.document.ColorProperty colorProp = null;
-			if (color != null || attrs.getValue("w:themeColor") != null)
-				colorProp = new net.obteren.document.ColorProperty(color == null || color.Equals("auto") ? "000000" : color, attrs.getValue("w:themeColor"),
+			net.obteren.document.ColorProperty colorProp = new net.obteren.document.ColorProperty(color == null || color.Equals("auto") ? "000000" : color, attrs.getValue("w:themeColor"),
 					net.obteren.document.ColorProperty.convertDocxThemeTint(attrs.getValue("w:themeTint")), net.obteren.document.ColorProperty.convertDocxThemeShade(attrs.getValue("w:themeShade")));
 			java.lang.Boolean frame = attrs.getValue("w:frame") == null ? null : java.lang.Boolean.valueOf(bcnm(attrs.getValue("w:frame")));
 			java.lang.Boolean shadow = attrs.getValue("w:shadow") == null ? null : java.lang.Boolean.valueOf(bcnm(attrs.getValue("w:shadow")));

@@ -43,9 +43,11 @@ namespace com.itextpdf.text.pdf
 			cb.BeginMarkedContentSequence(element.element);
 		}
 
+		/// <summary>Opens marked content of <paramref name="tag"/> alone, with an empty property list: iTextSharp's form
+		/// with the name only does not count what it opens, so the end would throw.</summary>
 		public virtual void beginMarkedContentSequence(PdfName tag)
 		{
-			cb.BeginMarkedContentSequence(tag.name);
+			cb.BeginMarkedContentSequence(tag.name, new I.PdfDictionary(), true);
 		}
 
 		public virtual void beginMarkedContentSequence(PdfName tag, PdfDictionary properties, bool inline)
@@ -231,7 +233,7 @@ namespace com.itextpdf.text.pdf
 				}
 			}
 			if (artifact)
-				cb.BeginMarkedContentSequence(PdfName.ARTIFACT.name);
+				beginMarkedContentSequence(PdfName.ARTIFACT);
 			else if (figure != null)
 				cb.BeginMarkedContentSequence(figure.element);
 			cb.AddTemplate(template.template, a, b, c, d, e, f);
