@@ -125,22 +125,31 @@ namespace Tests.Api
         [Fact]
         public void ImportMetricsOfTheImportedTemplates()
         {
-            var child = Path.Combine(Path.GetTempPath(), "h-api-import-" + Guid.NewGuid() + ".docx");
-            File.WriteAllBytes(child, WithTheme(Templates.Docx("imported text")));
+            // The parent imports child one and child two, child one imports the grandchild: ImportInfo nests them so.
+            var dir = Path.Combine(Path.GetTempPath(), "h-api-import-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            string grandchild = Path.Combine(dir, "grandchild.docx"), child1 = Path.Combine(dir, "child1.docx"), child2 = Path.Combine(dir, "child2.docx");
+            string Import(string file) => "<wr:import url=\"'" + file + "'\" type='docx'/>";
+            File.WriteAllBytes(grandchild, WithTheme(Templates.Docx("grandchild text")));
+            File.WriteAllBytes(child1, WithTheme(Templates.Docx("child one", Import(grandchild))));
+            File.WriteAllBytes(child2, WithTheme(Templates.Docx("child two")));
             try
             {
-                var template = WithTheme(Templates.Docx("before", "<wr:import url=\"'" + child + "'\" type='docx'/>", "after"));
+                var template = WithTheme(Templates.Docx("before", Import(child1), Import(child2), "after"));
                 var report = new ReportText(new MemoryStream(template), new MemoryStream());
                 report.TrackImports = true;
                 BehindLicence.ApplyData(report.EngineProcess, BehindLicence.Load(report.EngineProcess, template));
-                var import = Assert.Single(report.ImportInfo);
-                Assert.Equal(ImportMetrics.IMPORT_TYPE.TEMPLATE, import.Type);
-                Assert.Equal(child, import.Filename);
-                Assert.Empty(import.Children);
+                var imports = report.ImportInfo;
+                Assert.Equal(new[] { child1, child2 }, imports.Select(i => i.Filename));
+                Assert.Equal(ImportMetrics.IMPORT_TYPE.TEMPLATE, imports[0].Type);
+                var nested = Assert.Single(imports[0].Children);
+                Assert.Equal(grandchild, nested.Filename);
+                Assert.Empty(nested.Children);
+                Assert.Empty(imports[1].Children);
             }
             finally
             {
-                File.Delete(child);
+                Directory.Delete(dir, true);
             }
         }
 

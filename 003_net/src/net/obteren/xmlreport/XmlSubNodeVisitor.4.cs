@@ -344,9 +344,25 @@ namespace net.obteren.xmlreport
                     // Import start and end keep a stack in the current position, header or body,
                     // so the two must pair up.
                     this.docPosOn.pushImportStack((ElementImportStart) elem);
+                    // The imports recorded until the matching end are the children of this import
+                    // (the last one recorded): the list so far waits on importInfoStack meanwhile.
+                    if (this.importInfo != null)
+                    {
+                        this.importInfoStack.add(this.importInfo);
+                        this.importInfo = new java.util.ArrayList();
+                    }
                     break;
                 case 37:
                     this.docPosOn.popImportStack();
+                    if (this.importInfo != null)
+                    {
+                        java.util.List children = this.importInfo;
+                        this.importInfo = (java.util.List) this.importInfoStack.remove(this.importInfoStack.size() - 1);
+                        // A linked Word object (processElement) comes between markers with no import
+                        // recorded for it: with no children there is nothing to add.
+                        if (!children.isEmpty())
+                            ((ImportInfo) this.importInfo.get(this.importInfo.size() - 1)).addChildren(children);
+                    }
                     break;
             }
             if (elem is ElementPara)
