@@ -700,13 +700,21 @@ namespace java.awt
 			}
 			global::System.Drawing.Image source = img.toDrawing();
 			PointF[] destination = { new PointF(dx1, dy1), new PointF(dx2, dy1), new PointF(dx1, dy2) };
+			// libgdiplus draws to destination points without the world transform, so the points are
+			// mapped to device space here and drawn with no transform.
+			using (Matrix matrix = userTransform.toMatrix())
+			{
+				matrix.TransformPoints(destination);
+			}
 			using (ImageAttributes attributes = new ImageAttributes())
 			{
 				// Edge pixels are not blended with what lies outside the source rectangle.
 				attributes.SetWrapMode(WrapMode.TileFlipXY);
 				lock (source)
 				{
+					g.ResetTransform();
 					g.DrawImage(source, destination, new RectangleF(sx1, sy1, sx2 - sx1, sy2 - sy1), GraphicsUnit.Pixel, attributes);
+					applyTransform();
 				}
 			}
 			return true;
