@@ -136,36 +136,42 @@ namespace Tests.Api
         [Fact]
         public void JoinReportsOfTwoPdfs()
         {
-            // Two PDF reports made behind the licence, joined as JoinReports.joinPdf does after the licence check of its own report.
-            var pdfs = new[] { Letter, Templates.Docx("second report") }.Select(template =>
+            // Two PDF reports (1 and 2 pages) made behind the licence into buffers, joined as JoinReports.joinPdf does after the
+            // licence check of its own report: that report of the empty template writes its blank page (to the buffer its
+            // noOutput puts in place of the report stream), then the PDF builder on the first report writes each report's pages.
+            var reports = new[] { Letter, Templates.Docx("second report", null, "its second page") }.Select(template =>
             {
-                var output = new MemoryStream();
-                return Pdf(new ReportPdf(new MemoryStream(template), output), template, output);
-            }).ToList();
-            var first = new ReportPdf(new MemoryStream(Letter));
-            var proc = (ProcessPdf)first.EngineProcess;
+                var proc = new ReportPdf(new MemoryStream(template)).EngineProcess;
+                var doc = BehindLicence.ApplyData(proc, BehindLicence.Load(proc, template));
+                var buffer = new java.io.ByteArrayOutputStream();
+                BehindITextKey(() => { BehindLicence.Write(proc, doc, buffer); return 0; });
+                return (doc, pdf: buffer.toByteArray());
+            }).ToArray();
             var joined = new MemoryStream();
             var joinedJava = new JavaOutputStream(joined);
+            var empty = new ProcessPdf(new java.io.ByteArrayInputStream(new byte[0]), joinedJava);
             BehindITextKey(() =>
             {
-                var builder = new PdfOutputBuilder(BehindLicence.Load(proc, Letter), joinedJava, proc);
-                foreach (var pdf in pdfs)
+                BehindLicence.Write(empty, BehindLicence.Load(empty, new byte[0]), new java.io.ByteArrayOutputStream());
+                var builder = new PdfOutputBuilder(reports[0].doc, joinedJava, empty);
+                foreach (var report in reports)
                 {
-                    var element = new ElementPdf(null, new java.io.ByteArrayInputStream(pdf));
-                    builder.preProcess(element);
-                    builder.buildPdf(element);
-                    builder.postProcess(element);
+                    var pdf = new ElementPdf(null, new java.io.ByteArrayInputStream(report.pdf));
+                    builder.preProcess(pdf);
+                    builder.buildPdf(pdf);
+                    builder.postProcess(pdf);
                 }
                 builder.close();
                 joinedJava.flush();
                 return joined;
             });
             var reader = new PdfReader(joined.ToArray());
-            Assert.Equal(2, reader.NumberOfPages);
+            Assert.Equal(3, reader.NumberOfPages);
             Assert.Equal(new[] { "Dear Ada Lovelace,", "we write from London." }, Texts(reader, 1));
             Assert.Equal(new[] { "second report" }, Texts(reader, 2));
+            Assert.Equal(new[] { "its second page" }, Texts(reader, 3));
             // Through the API: a report not yet complete is refused, and the joined report's own setup refuses with no key.
-            Assert.Throws<AlreadyProcessedException>(() => BrateTor.net.obteren.api.csharp.JoinReports.JoinPdf(new[] { first }, new MemoryStream()));
+            Assert.Throws<AlreadyProcessedException>(() => BrateTor.net.obteren.api.csharp.JoinReports.JoinPdf(new[] { new ReportPdf(new MemoryStream(Letter)) }, new MemoryStream()));
             Assert.Equal(1, Assert.Throws<LicenseException>(() => BrateTor.net.obteren.api.csharp.JoinReports.JoinPdf(new Report[0], new MemoryStream())).getType());
         }
 

@@ -37,6 +37,8 @@ namespace net.obteren.xmlreport
 			}
 			ProcessPdf.behr();
 			ProcessPdf repPdf = new ProcessPdf((InputStream) new ByteArrayInputStream(new byte[0]), (OutputStream) report);
+			// Its own report (the empty template's blank page) goes to a buffer, so only the join below is written to report.
+			repPdf.noOutput = true;
 			((ProcessReport)repPdf).processSetup();
 			((ProcessReport)repPdf).processComplete();
 			if (0 < documents.Length && documents[0].docToken.getElementBody().size() > 0)

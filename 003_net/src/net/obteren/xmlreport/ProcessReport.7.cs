@@ -180,7 +180,7 @@ namespace net.obteren.xmlreport
 
 		private bool _dontCountMe;
 
-		private bool noOutput;
+		internal bool noOutput;
 
 		[Signature("Ljava/util/List<Lnet/obteren/xmlreport/errorhandling/CleanTemplateError;>;")]
 		private List cleanTemplateErrors;

@@ -58,7 +58,7 @@ namespace net.obteren.format.htm.parse
 			return document;
 		}
 
-		/// <summary>Ends what is still open (the last paragraph).</summary>
+		/// <summary>Ends what is still open (the last paragraph), then puts in what the HTML did not define (default fonts, the Normal style).</summary>
 		public virtual void complete()
 		{
 			closePara(null);
@@ -67,6 +67,7 @@ namespace net.obteren.format.htm.parse
 				ElementTable table = (ElementTable)tables.pop();
 				body.addElement(new ElementTableEnd(table), null);
 			}
+			document.getHeader().headerComplete(true, net.obteren.xmlreport.ObriTro.getDefFontSize(properties.get("word.version").intValue()));
 		}
 
 		public virtual void renderHtmlElement(HtmlTag tag, bool closing)
