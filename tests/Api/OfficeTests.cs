@@ -14,10 +14,11 @@ namespace Tests.Api
     {
         private static readonly XNamespace Sheet = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
 
+        /// <summary>A DOCX template's paragraphs outside a table are written each in its row's inline string cell.</summary>
         [Fact]
         public void Xlsx()
         {
-            var template = Templates.Xlsx("Name", Templates.NameTag);
+            var template = Templates.Docx("Name", Templates.NameTag);
             var output = new MemoryStream();
             var report = new ReportXlsx(new MemoryStream(template), output) { IsRecalculateOnOpen = true };
             var xlsx = BehindLicence.Run(report, template, output);

@@ -217,7 +217,7 @@ namespace net.obteren.format.xlsx {
                 return;
             }
 
-            if (isInlineString(cellOn)) {
+            if (nonTable || isInlineString(cellOn)) {
                 if (null == elemIs)
                     elemIs = elemCell.addElement("is");
                 ITinyWriteElement elemR = elemIs.addElement("r");
