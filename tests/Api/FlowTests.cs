@@ -59,6 +59,20 @@ namespace Tests.Api
         }
 
         [Fact]
+        public void RunFontNotInTheFontTable()
+        {
+            // The runs name DejaVu Sans and the template has no font table: the font is added to the document's fonts as the
+            // runs are read, so the text, HTML and RTF builders find it (each threw a NullReferenceException on its lookup).
+            var template = PdfTests.WithFont(Letter, "DejaVu Sans");
+            var output = new MemoryStream();
+            Assert.Matches(@"Dear Ada Lovelace,\s+we write from London\.", Decode(BehindLicence.Run(new ReportText(new MemoryStream(template), output) { UseSoftEoln = false }, template, output)));
+            output = new MemoryStream();
+            Assert.Contains("font-family:DejaVu Sans;", Decode(BehindLicence.Run(new ReportHtml(new MemoryStream(template), output), template, output)));
+            output = new MemoryStream();
+            Assert.Matches(@"\{\\fonttbl\{\\f\d+\\f\w+\\fcharset\d+\\fprq\d DejaVu Sans;\}", Decode(BehindLicence.Run(new ReportRtf(new MemoryStream(template), output), template, output)));
+        }
+
+        [Fact]
         public void Text()
         {
             var output = new MemoryStream();

@@ -227,7 +227,7 @@ namespace Tests.Api
             }
         }
 
-        private static byte[] WithFont(byte[] docx, string font)
+        internal static byte[] WithFont(byte[] docx, string font)
         {
             var stream = new MemoryStream();
             stream.Write(docx, 0, docx.Length);

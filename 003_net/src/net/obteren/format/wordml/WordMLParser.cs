@@ -1393,12 +1393,16 @@ namespace net.obteren.format.wordml
 		/// <summary>
 		/// The theme fonts of a run (w:rFonts): explicit font names are set on the run, theme names
 		/// kept; a major theme font with no explicit ASCII font is taken from the theme at the text.
+		/// An explicit font the font table does not hold is added to it, as w:sym and wx:font do.
 		/// </summary>
 		internal static void bcpd(WordMLParser p, OfficeMLParserBase.OfficeMLAttributes attrs)
 		{
 			net.obteren.document.element.ElementChar ch = ParaStatus.getCharOn(p.paraStatusOn(0));
 			if (ch == null)
 				return;
+			foreach (string name in new string[] { attrs.getValue("w:ascii"), attrs.getValue("w:hAnsi"), attrs.getValue("w:cs"), attrs.getValue("w:eastAsia") })
+				if (name != null && name.Length > 0 && p.doc.getHeader().getFont(name) == null)
+					p.createFont(name);
 			string hint = attrs.getValue("w:hint");
 			java.lang.Integer hintVal = hint == null ? null : java.lang.Integer.valueOf("eastAsia".Equals(hint) ? 3 : "cs".Equals(hint) ? 2 : 0);
 			ch.setFont(attrs.getValue("w:ascii"), attrs.getValue("w:hAnsi"), attrs.getValue("w:cs"), attrs.getValue("w:eastAsia"),
