@@ -87,12 +87,11 @@ namespace net.obteren.util.macro.tokens
 
 			var ret = "";
 			if(instance == 0)
-				ret = Regex.Replace(text, oldText, newText.Replace("$", "$$"));
+				ret = Regex.Replace(text, Regex.Escape(oldText), newText.Replace("$", "$$"));
 			else
 			{ 
 				// The occurrence is located with a plain ordinal search, while the replacement
-				// below uses the regex. The two agree only when oldText has no regex
-				// metacharacters.
+				// below uses the regex. oldText is escaped for the regex so the two agree.
 				var index = nthOccurrence(text, oldText, instance);
 				if (index == -1)
 					return new object[] {"#N/A"};
@@ -100,7 +99,7 @@ namespace net.obteren.util.macro.tokens
 				// Starting the text at index lets the single regex replacement below hit the n-th
 				// occurrence, not the first one.
 				text = text.Substring(index);
-				ret += new Regex(oldText).Replace(text, newText.Replace("$", "$$"), 1);
+				ret += new Regex(Regex.Escape(oldText)).Replace(text, newText.Replace("$", "$$"), 1);
 			}
 			return ret;
 		}
