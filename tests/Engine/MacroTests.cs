@@ -42,6 +42,7 @@ namespace Tests.Engine
         [InlineData("=PROPER(\"hello big world\")", "Hello Big World")]
         [InlineData("=SUBSTITUTE(\"a-b-c\", \"-\", \"+\")", "a+b+c")]
         [InlineData("=SUBSTITUTE(\"a.b.c\", \".\", \"+\")", "a+b+c")]
+        [InlineData("=SUBSTRING(\"\", 0)", "")]
         [InlineData("=REPLACE(\"a.b.c\", \".\", \"$\", false)", "a$b$c")]
         [InlineData("=REPLACE(\"Abc abc\", \"a\", \"x\", true)", "xbc xbc")]
         [InlineData("=SEARCH(\"c\", \"abcabc\")", "3")]

@@ -61,9 +61,8 @@ namespace net.obteren.util.macro.tokens
 			if (!(oStart is java.lang.Number))
 				return new object[]{"#N/A"};
 			java.lang.Number start = (java.lang.Number) oStart;
-			// A start beyond the text is clamped to the last character. For an empty string this
-			// gives -1, and Substring then throws.
-			int istart = System.Math.Min(start.intValue(), str.Length - 1);
+			// A start beyond the text is clamped to its length, which gives an empty string.
+			int istart = System.Math.Min(start.intValue(), str.Length);
 			if (this.tokens.size() == 3)
 			{
 				System.Object oEnd = getToken(2).evalScalar(curNode, varCurNodes, locale, rp);
