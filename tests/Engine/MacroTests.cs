@@ -65,6 +65,7 @@ namespace Tests.Engine
         [InlineData("=POWER(2, 10)", "1024.0")]
         [InlineData("=QUOTIENT(-7, 2)", "-3")]
         [InlineData("=MEDIAN(1, 5, 3, 9)", "4")]
+        [InlineData("=SUMPRODUCT(2, \"\", 3)", "6")]
         [InlineData("=STDEVP(2, 4, 4, 4, 5, 5, 7, 9)", "2.0")]
         [InlineData("=DECIMAL(\"FF\", 16)", "255")]
         [InlineData("=BASE(5, 2, 8)", "00000101")]

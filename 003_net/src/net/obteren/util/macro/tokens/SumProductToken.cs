@@ -22,9 +22,11 @@ public class SumProductToken : FuncToken
 		return true;
 	}
 	internal override Object evalIn(DataSourceNode xmlNode, DataSourceNode[] allRecords, java.util.Locale locale, ReportProperties props) {
-		// One slot per argument; a skipped null argument leaves its slot null.
+		// One slot per argument; non-null arguments fill the slots in order, so skipped null
+		// arguments leave only trailing slots unused.
 		java.lang.Number[][] values = new java.lang.Number[tokens.size()][];
 		int numArgs = 0;
+		int filled = 0;
 		if (tokens.size() == 0) {
 			return "#N/A";
 		}
@@ -72,20 +74,23 @@ public class SumProductToken : FuncToken
 						}
 					}
 				}
-				values[i] = nums;
+				values[filled++] = nums;
 			}
 			else {
 				// A scalar argument becomes a one-element range, so only its first position takes
 				// part in the products.
-				values[i] = new java.lang.Number[]{(java.lang.Number) val};
+				values[filled++] = new java.lang.Number[]{(java.lang.Number) val};
 			}
+		}
+		if (filled == 0) {
+			return "#N/A";
 		}
 		net.obteren.util.number.NumberExtender retVal = new net.obteren.util.number.NumberExtender(0, props);
 		// The loop runs over the length of the first argument's values. For example {1,2} and
 		// {3,4} give 1*3 + 2*4 = 11.
 		for (int c = 0; c < values[0].Length; c++) {
 			net.obteren.util.number.NumberExtender product = new net.obteren.util.number.NumberExtender(1, props);
-			for (int i = 0; i < values.Length; i++) {
+			for (int i = 0; i < filled; i++) {
 				java.lang.Number num = values[i][c];
 				product.multiply(num);
 			}
