@@ -138,6 +138,7 @@ namespace Tests.Engine
         [InlineData("=1 2")]
         [InlineData("=DATEDIF(DATE(2024, 1, 1), DATE(2024, 3, 15), \"q\")")]
         [InlineData("=DATE(2024, 2, 30)")]
+        [InlineData("=TEXT(5)")]
         public void AMalformedEquationIsADataSourceException(string equation)
         {
             Assert.Throws<DataSourceException>(() => Eval(equation));

@@ -27,9 +27,9 @@ public class TextToken : FuncToken
 			locale = java.util.Locale.getDefault();
 		}
 		int toks = getTokenCount();
-		// Only fewer than one argument is rejected here, so a call with just the value gets past
-		// this check.
-		if (toks < numberOfArguments.intValue() - 1) {
+		// Fewer arguments than the declared value and format are rejected here, so a call with just
+		// the value does not get past this check.
+		if (toks < numberOfArguments.intValue()) {
 			throw new net.obteren.env.EquationException("Missing parameter for " + functionName + "()", 1);
 		}
 		Object a = getToken(0).evalScalar(xmlNode, allRecords, locale, props);
