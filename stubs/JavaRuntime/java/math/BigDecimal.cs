@@ -261,6 +261,26 @@ namespace java.math
 			return result.stripZerosTo(preferredScale);
 		}
 
+		// Java's divide(divisor, mc): the exact quotient where it has no more digits than the context's precision, else
+		// the quotient rounded to that many significant digits.
+		public BigDecimal divide(BigDecimal divisor, MathContext mc)
+		{
+			if (divisor.intVal.IsZero || intVal.IsZero)
+			{
+				return divide(divisor);
+			}
+			// enough digits to see where the quotient's first significant digit lies
+			int trial = checkScale((long)mc.getPrecision() + 3 + divisor.precision() - divisor.scaleValue - (precision() - scaleValue));
+			BigDecimal estimate = divide(divisor, trial, RoundingMode.DOWN);
+			int scale = checkScale((long)trial - (estimate.precision() - mc.getPrecision()));
+			BigDecimal result = divide(divisor, scale, mc.getRoundingMode()).round(mc);
+			if (result.multiply(divisor).compareTo(this) == 0)
+			{
+				return divide(divisor);
+			}
+			return result;
+		}
+
 		// Java's divide(divisor, roundingMode): the quotient rounded at this number's scale.
 		public BigDecimal divide(BigDecimal divisor, int roundingMode)
 		{

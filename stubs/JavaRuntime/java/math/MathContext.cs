@@ -7,6 +7,8 @@ namespace java.math
 	{
 		public static readonly MathContext DECIMAL64 = new MathContext(16, RoundingMode.HALF_EVEN);
 
+		public static readonly MathContext DECIMAL128 = new MathContext(34, RoundingMode.HALF_EVEN);
+
 		private readonly int precision;
 		private readonly RoundingMode roundingMode;
 

@@ -57,8 +57,8 @@ namespace net.obteren.util.number
 		/// <returns>The quotient of the division.</returns>
 		public static java.lang.Number divide(java.lang.Number numerator, java.lang.Number denominator)
 		{
-            // Any big operand moves both operands to BigDecimal. BigDecimal.divide with no scale
-            // throws for a non-terminating quotient such as 1/3.
+            // Any big operand moves both operands to BigDecimal. A non-terminating quotient such
+            // as 1/3 is rounded to DECIMAL128 precision.
             if (numerator is BigDecimal || denominator is BigDecimal || numerator is BigInteger || denominator is BigInteger) {
                 TRAP.trap();
                 if (!(numerator is BigDecimal)) {
@@ -89,7 +89,7 @@ namespace net.obteren.util.number
                     }
                 }
 
-                return ((BigDecimal) numerator).divide((BigDecimal) denominator);
+                return ((BigDecimal) numerator).divide((BigDecimal) denominator, MathContext.DECIMAL128);
             }
 
 		    // Any floating operand gives a double quotient, so 7 / 2.0 gives 3.5.
