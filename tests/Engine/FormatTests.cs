@@ -31,6 +31,7 @@ namespace Tests.Engine
         [InlineData("1234.5", "NUMBER", null, null, null, "en-US", "1,234.5")]
         [InlineData("0.256", "PERCENT", null, "0%", null, "en-US", "26%")]
         [InlineData("1.234,50", "NUMBER", "#,##0.00", "#,##0.00", null, "de-DE", "1.234,50")]
+        [InlineData("1.234", "NUMBER", "#,##0", "#,##0", null, "de-DE", "1.234")]
         [InlineData("$1,234.50", "CURRENCY", "¤#,##0.00", "#,##0.00", null, "en-US", "1,234.50")]
         [InlineData("25%", "PERCENT", "0%", "0.0%", null, "en-US", "25.0%")]
         [InlineData("2024-03-15", "DATE", "yyyy-MM-dd", "EEEE, MMMM d, yyyy", null, "en-US", "Friday, March 15, 2024")]

@@ -51,6 +51,7 @@ namespace Tests.Engine
         [InlineData("=URLENCODE(\"http://example.com/a b?x=1\")", "http://example.com/a%20b?x=1")]
         [InlineData("=NUMBERTOWORD(1234)", "one thousand two hundred thirty-four")]
         [InlineData("=TEXT(1234.5, \"#,##0.00\")", "1,234.50")]
+        [InlineData("=TEXT(-2.25, \"# ?/?\")", "-2 1/4")]
         public void TextFunctions(string equation, string expected)
         {
             Assert.Equal(expected, Eval(equation));

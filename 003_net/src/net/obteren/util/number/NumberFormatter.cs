@@ -471,7 +471,7 @@ namespace net.obteren.util.number
 				}
 
 				// Only the fractional part is rendered here. A whole value gives "0/0".
-				double fraction = Math.Abs(num.doubleValue() - Math.Floor(num.doubleValue()));
+				double fraction = Math.Abs(num.doubleValue() - Math.Truncate(num.doubleValue()));
 				if (fraction == 0)
 					return "0/0";
 
@@ -518,7 +518,7 @@ namespace net.obteren.util.number
 			try {
 				global::java.text.DecimalFormat df;
 				if (!StringUtils.isNullOrEmpty(pattern)) {
-					df = new global::java.text.DecimalFormat(pattern);
+					df = new global::java.text.DecimalFormat(pattern, global::java.text.DecimalFormatSymbols.getInstance(locale));
 				} else {
 					global::java.text.DecimalFormatSymbols symbols = global::java.text.DecimalFormatSymbols.getInstance(locale);
 					df = new global::java.text.DecimalFormat(pattern, symbols);
