@@ -287,6 +287,10 @@ namespace net.obteren.util.number
 			{
 				TRAP.trap();
 			}
+			catch (ArgumentOutOfRangeException)
+			{
+				TRAP.trap();
+			}
 			if (rules.exponentLowerCase)
 			{
 				TRAP.trap();
@@ -344,7 +348,7 @@ namespace net.obteren.util.number
         private static string formatFraction(java.lang.Number num, string fractionFormat)
         {
             // Only the fractional part is used, as a positive value, so -2.25 gives 0.25.
-            double fraction = java.lang.Math.abs(num.doubleValue() - java.lang.Math.floor(num.doubleValue()));
+            double fraction = java.lang.Math.abs(num.doubleValue() - System.Math.Truncate(num.doubleValue()));
             if (fraction == 0)
             {
                 // If all decimal digits are 0, the result is 0/0.
