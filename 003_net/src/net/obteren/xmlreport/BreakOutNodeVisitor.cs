@@ -166,10 +166,10 @@ namespace net.obteren.xmlreport
 			// leave it alone.
 			this.convertDataFormatting = (proc == null || proc.getTemplateVersion() == 0 || proc.getTemplateVersion() >= 15) ? false : true;
 
-			// proc is dereferenced here, so a null process fails in this constructor even though
-			// the two lines above allow for one.
-			ChartProvider chartProv = proc.getChartProvider();
-			if (chartProv == null)
+			// A null process is allowed here as in the two lines above, and then no chart provider
+			// is looked up.
+			ChartProvider chartProv = proc == null ? null : proc.getChartProvider();
+			if (proc != null && chartProv == null)
 			{
 				log.warn("ChartProvider is not loaded. Check for mismatched assembly versions.");
 			}
