@@ -78,15 +78,16 @@ namespace net.obteren.xmlreport
 							case BaseTag.XML_ENDTABLEROWS:
 							{
 								// A matched end tag can pop safely only while the stack holds more
-								// than netLoops entries. Otherwise popping would remove the root
-								// "tags" element.
-								if (netLoops < list.size())
+								// than netLoops entries besides the root. Otherwise popping would
+								// remove the root "tags" element.
+								if (netLoops + 1 < list.size())
 								{
 									processTag(elem, list, false);
 									continue;
 								}
 								TRAP.trap();
-								netLoops--;
+								if (netLoops > 0)
+									netLoops--;
 								// Written as an unmatched node, so the stack is left as it is.
 								processTag(elem, list, true);
 								continue;
