@@ -169,14 +169,17 @@ namespace net.obteren.xmlreport
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ProcessPrinter(ProcessPrinter src) : base(src, null)
 		{
-			// Printer and tray choices are copied field by field. The configuration copy is not
-			// reached, because the next line always throws.
+			// Printer and tray choices are copied field by field. The configuration is rebuilt
+			// from the source's job name, copies and duplex.
 			firstPagePrinter = src.firstPagePrinter;
 			firstPageTray = src.firstPageTray;
 			mainPrinter = src.mainPrinter;
 			mainTray = src.mainTray;
-			src.getPrinterConfiguration();
-			throw new NoSuchMethodError("net.windward.env.printer.PrinterConfiguration.<init>(Lnet.windward.env.printer.PrinterConfiguration;)V");
+			useLegacyPrinterMode = src.useLegacyPrinterMode;
+			setPrinterConfiguration(new PrinterConfiguration());
+			setJobName(src.getJobName());
+			setCopies(src.getCopies());
+			setDuplex(src.getDuplex());
 		}
 
 		[LineNumberTable(new byte[]
