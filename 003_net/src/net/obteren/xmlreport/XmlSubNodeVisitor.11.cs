@@ -317,6 +317,7 @@ namespace net.obteren.xmlreport
                         org.apache.commons.io.FilenameUtils.getExtension(requestedFilename).StartsWith("xls", StringComparison.Ordinal))
                     {
                         pendingImports.put(filename, new net.obteren.util.TwoTuple(tag, sectOn));
+                        response.close();
                         return iterator;
                     }
 
