@@ -198,9 +198,8 @@ namespace net.obteren.xmlreport {
                             // A new iteration is reported when none was seen yet, the iterator
                             // index changed, or the list index differs from the last one.
                             if (((this.listForEachIterationOn == -1) || (this.listForEachIterationOn != node.getIterator().getIndex()) || (lip.getIndex() != this.prevListIndex))) {
-                                // The stored iteration index is always taken from the first node
-                                // on the stack, not from the node that matched.
-                                this.listForEachIterationOn = nodeStack.getArray()[0].getIterator().getIndex();
+                                // The stored iteration index is taken from the node that matched.
+                                this.listForEachIterationOn = node.getIterator().getIndex();
                                 return true;
                             }
                         }
