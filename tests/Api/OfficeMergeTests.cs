@@ -99,6 +99,19 @@ namespace Tests.Api
             Assert.Equal("0.0%", NumberFormatOf(xlsx, cells["A4"].Style));
         }
 
+        /// <summary>A forEach with a sheet break writes a sheet a record, named by its name attribute; a name that gives no value names it as no name does.</summary>
+        [Fact]
+        public void XlsxSheetBreakNames()
+        {
+            foreach (var (name, names) in new[] { ("${item.name}", "Apple Pear Plum"), ("${item.nothing}", "Sheet1 Sheet 2 Sheet 3") })
+            {
+                var xlsx = Run(Xlsx(Row(1, Str("A1", "<wr:forEach select='/data/items/item' var='item' break='sheet' name='" + name + "'>"))
+                    + Row(2, Str("A2", "<wr:out select='${item.qty}'/>")) + Row(3, Str("A3", "</wr:forEach>"))));
+                var sheets = XDocument.Parse(Templates.Part(xlsx, "xl/workbook.xml")).Descendants(S + "sheet").Select(e => e.Attribute("name").Value);
+                Assert.Equal(names, string.Join(" ", sheets));
+            }
+        }
+
         /// <summary>A forEach over the paragraphs of a text box repeats them for each item; an out in a table cell writes its value.</summary>
         [Fact]
         public void PptxForEachAndTableCell()

@@ -109,7 +109,7 @@ namespace net.obteren.xmlreport
                         // The last non-mark element is loose content, so the insertion point is
                         // just after it. A paragraph, content control or table at the end means no
                         // wrapper is needed, and index becomes -1.
-                        index = iterator.nextIndex();
+                        index = iterator.nextIndex() + 1;
                     }
                     break;
                 }
@@ -250,7 +250,7 @@ namespace net.obteren.xmlreport
                 this.releaseMacroState(state);
                 // Dates go through the visitor's date format. Every other value uses ToString and
                 // then the out tag's own text formatting.
-                string text = (obj2 is Date) ? this.format.format((Date) obj2) : obj2.ToString();
+                string text = (obj2 is Date) ? this.format.format((Date) obj2) : ((obj2 != null) ? obj2.ToString() : null);
                 if (text != null)
                 {
                     text = outTag.formatText(text, null, this.locale, false, false).getText();

@@ -384,7 +384,7 @@ namespace net.obteren.xmlreport
 									sheetname = "Sheet1";
 								else
 								{
-									sheetname = psuedoOut(sheetname, tag.getDatasource(), false);
+									sheetname = psuedoOut(sheetname, tag.getDatasource(), false) ?? "Sheet1";
 								}
 								// With keepBlankSheets off, a worksheet left as the last element
 								// of the document is removed before the next one is created.

@@ -323,11 +323,12 @@ public class ForEachBreakHandler : java.lang.Object
     private string resolveSheetName(ForEachTag tag)
     {
         string attribute = tag.getAttribute("name");
-        // Without a name attribute the sheet is called "Sheet1". Otherwise the name is evaluated
-        // against the tag's data source, so it can change from record to record.
+        // Without a name attribute, or when the name gives no value, the sheet is called "Sheet1".
+        // Otherwise the name is evaluated against the tag's data source, so it can change from
+        // record to record.
         return StringUtils.isNullOrEmpty(attribute)
             ? "Sheet1"
-            : ctx.pseudoOutValue(attribute, tag.getDatasource());
+            : ctx.pseudoOutValue(attribute, tag.getDatasource()) ?? "Sheet1";
     }
 
     [LineNumberTable(new byte[]
