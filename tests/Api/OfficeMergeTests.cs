@@ -138,6 +138,28 @@ namespace Tests.Api
             Assert.Equal(new[] { "Title", "Fruit" }, cellTexts);
         }
 
+        /// <summary>A row forEach in a table with a break of n rows splits the table over slides of n records under the header row;
+        /// a break of 0 or less splits nothing.</summary>
+        [Theory]
+        [InlineData("2", "Name Qty Apple 3 Pear 5|Name Qty Plum 7")]
+        [InlineData("0", "Name Qty Apple 3 Pear 5 Plum 7")]
+        [InlineData("-1", "Name Qty Apple 3 Pear 5 Plum 7")]
+        public void PptxTableSlideBreak(string rows, string slides)
+        {
+            Func<string, string> cell = text => "<a:tc><a:txBody><a:bodyPr/><a:lstStyle/>" + Para(text) + "</a:txBody><a:tcPr/></a:tc>";
+            string table = "<p:graphicFrame><p:nvGraphicFramePr><p:cNvPr id=\"3\" name=\"Table 1\"/><p:cNvGraphicFramePr/><p:nvPr/></p:nvGraphicFramePr>"
+                + "<p:xfrm><a:off x=\"457200\" y=\"457200\"/><a:ext cx=\"6000000\" cy=\"740000\"/></p:xfrm><a:graphic><a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/table\">"
+                + "<a:tbl><a:tblPr/><a:tblGrid><a:gridCol w=\"3000000\"/><a:gridCol w=\"3000000\"/></a:tblGrid><a:tr h=\"370000\">" + cell("Name") + cell("Qty") + "</a:tr><a:tr h=\"370000\">"
+                + cell("<wr:forEach select='/data/items/item' var='item' order='row' break='" + rows + "'><wr:out select='${item.name}'/>") + cell("<wr:out select='${item.qty}'/></wr:forEach>")
+                + "</a:tr></a:tbl></a:graphicData></a:graphic></p:graphicFrame>";
+            var template = Edit(Templates.Pptx("x"), "ppt/slides/slide1.xml", xml => xml.Substring(0, xml.IndexOf("<p:sp>")) + table + "</p:spTree></p:cSld></p:sld>");
+            var output = new MemoryStream();
+            var pptx = BehindLicence.Run(new ReportPptx(new MemoryStream(template), output), template, output, Data);
+            var texts = Enumerable.Range(1, 9).Where(n => Has(pptx, "ppt/slides/slide" + n + ".xml"))
+                .Select(n => string.Join(" ", XDocument.Parse(Templates.Part(pptx, "ppt/slides/slide" + n + ".xml")).Descendants(A + "t").Select(t => t.Value)));
+            Assert.Equal(slides, string.Join("|", texts));
+        }
+
         private static string Para(string text)
         {
             return "<a:p><a:r><a:rPr lang=\"en-US\" sz=\"1800\"/><a:t>" + SecurityElement.Escape(text) + "</a:t></a:r></a:p>";

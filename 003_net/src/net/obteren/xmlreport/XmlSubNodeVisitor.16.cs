@@ -448,7 +448,7 @@ namespace net.obteren.xmlreport
 		private void handleSlideBreakProp(global::net.obteren.tags.ForEachTag tag, global::net.obteren.document.element.table.ElementTable table)
 		{
 			global::java.lang.Integer pptxSlideBreakProperty = getPptxSlideBreakProperty(tag);
-			bool noBreak = pptxSlideBreakProperty == null || !destBody.isTable(1);
+			bool noBreak = pptxSlideBreakProperty == null || pptxSlideBreakProperty.intValue() <= 0 || !destBody.isTable(1);
 			if (!noBreak)
 			{
 				int slideBreak = 0;
@@ -713,7 +713,7 @@ namespace net.obteren.xmlreport
 				destBody.add(elementCell);
 				// A filler cell's body is expanded at most once, guarded by alreadyProcessed; a
 				// normal cell's body is left to the caller.
-				bool fillBody = filler != 0 && !cells[srcRow][srcColumn].alreadyProcessed;
+				bool fillBody = filler != 0 && cells[srcRow].Length > srcColumn && !cells[srcRow][srcColumn].alreadyProcessed;
 				if (fillBody)
 				{
 					cells[srcRow][srcColumn].alreadyProcessed = true;
