@@ -510,9 +510,8 @@ public partial class XmlSubNodeVisitor
                                     break;
                                 appendElementCell(forEachTableData.cellData, forEachTableData, lowerCellsDocIterator,
                                     cellDataIterator.rowStart, destLastColumn, destRow, destLastColumn, false, true, false, false);
-                                // The index is clamped to the row length. A destination column
-                                // equal to the length would still reach past the end of the array.
-                                int lastCell = Math.Min(destLastColumn, forEachTableData.cellData[curLowerCellRow].Length);
+                                // The index is clamped to the last cell of the template row.
+                                int lastCell = Math.Min(destLastColumn, forEachTableData.cellData[curLowerCellRow].Length - 1);
                                 ElementCell cell = forEachTableData.cellData[curLowerCellRow][lastCell].cell;
                                 ElementPara templatePara = cell.getFirstPara();
                                 ElementChar templateProps = templatePara != null ? templatePara.getInitialRunProps() : null;
