@@ -87,9 +87,9 @@ namespace net.obteren.xmlreport
 				global::java.util.HashMap hashMap = new global::java.util.HashMap();
 				if (zxingFormat == global::com.google.zxing.BarcodeFormat.QR_CODE)
 				{
-					// Error correction hint 0 is passed only for QR codes; other writers get an
-					// empty hint map.
-					hashMap.put(global::com.google.zxing.EncodeHintType.ERROR_CORRECTION, global::java.lang.Integer.valueOf(0));
+					// Error correction level L (level 0, the lowest) is passed only for QR codes;
+					// other writers get an empty hint map.
+					hashMap.put(global::com.google.zxing.EncodeHintType.ERROR_CORRECTION, global::com.google.zxing.qrcode.decoder.ErrorCorrectionLevel.L);
 				}
 				bitMatrix = writer.encode(value, zxingFormat, width, height, hashMap);
 			}
