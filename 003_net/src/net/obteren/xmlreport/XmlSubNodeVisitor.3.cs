@@ -361,7 +361,7 @@ namespace net.obteren.xmlreport
                     // include.
                     if (this.proc.getModeProcessEmbedded() == 0)
                     {
-                        break;
+                        return I;
                     }
                     var obj = (ElementObject) o;
                     if (this.proc.getModeProcessEmbedded() == 1)
@@ -594,7 +594,15 @@ namespace net.obteren.xmlreport
                     removeMarkedRows(endedTable);
 
                     if (endedTable.getNumRows() == 0 && !this.proc.isReportTypeExcel())
+                    {
+                        Element importEnd = this.destBody.getLast() is ElementImportEnd ? this.destBody.getLast() : null;
                         this.destBody.removeLast();
+                        if (importEnd != null)
+                        {
+                            this.destBody.removeLast();
+                            this.destBody.add(importEnd);
+                        }
+                    }
                     break;
                 case 18:
                     if (this.ifRemoveEmptyRow)
