@@ -80,7 +80,7 @@ namespace net.obteren.xmlreport
 			{
 				locale = r.getLocale();
 			}
-			else if (doc != null)
+			if ((r == null || locale == null) && doc != null)
 			{
 				locale = doc.getHeader().getCharProps().getCalculatedLang().getLatin();
 			}
@@ -153,7 +153,7 @@ namespace net.obteren.xmlreport
 						pod = ((UdtUpdate.Doclet)u2).getFile();
 						// Mode 2 suppresses the ghosting default, but the strip mode below is set
 						// to ALL for that mode anyway.
-						ghosted = e.getMode() == 2;
+						ghosted = e.getMode() != 2;
 						break;
 					}
 					i++;
