@@ -709,10 +709,10 @@ namespace net.obteren.xmlreport
 					var sdp = destBody.getTable().getProps().getFromTblStylesPropsList(i);
 					var start = sdp.getStartp();
 					var end = sdp.getEndp();
-					// Style ranges at or below the original end row of the widened range shift
+					// Other style ranges at or below the original end row of the widened range shift
 					// down by the rows added. Example: old end row 3, new end row 8, a range at
 					// rows 4 to 5 moves to rows 9 to 10.
-					if ((start.getY() >= prevHeight) && prev != null)
+					if ((start.getY() >= prevHeight) && prev != null && !object.ReferenceEquals(sdp, prev))
 					{
 						// this row is below one with foreach, so we have to increase
 						// row number because under foreach we added new rows
