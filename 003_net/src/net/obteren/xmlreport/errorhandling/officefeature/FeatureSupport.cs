@@ -158,14 +158,13 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 												attrToBestMatch = new HashMap();
 												attrToBestPriority = new HashMap();
 											}
-											// Integer.MAX_VALUE is the starting value, so even the
-											// weakest empty-chain match at MAX_VALUE is never
-											// stored. Because of the strict less-than, a chain
-											// with no parents never wins here.
+											// Integer.MAX_VALUE is the default value; the first
+											// match for an attribute is always stored, so a chain
+											// with no parents can still win here.
 											int existingPriority = ((Integer)((Map)attrToBestPriority).getOrDefault((Object)key, (Object)Integer.valueOf(2147483647))).intValue();
 											// The strict less-than keeps the earliest registered
 											// chain when priorities tie.
-											if (matchPriority < existingPriority)
+											if (!((Map)attrToBestPriority).containsKey((Object)key) || matchPriority < existingPriority)
 											{
 												((Map)attrToBestPriority).put((Object)key, (Object)Integer.valueOf(matchPriority));
 												((Map)attrToBestMatch).put((Object)key, (Object)chain.detail);
@@ -240,9 +239,9 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 							int matchPriority = this.getMatchPriority(parents, chain.parentNodes);
 							if (matchPriority != -1)
 							{
-								// Strict less-than, so the earliest registered chain wins a tie,
-								// and an empty-parent chain at MAX_VALUE can never be chosen.
-								if (matchPriority < bestPriority)
+								// Strict less-than, so the earliest registered chain wins a tie;
+								// the first match is always taken, even an empty-parent chain.
+								if ((FeatureSupport.FeatureDetail)bestDetail == (FeatureSupport.FeatureDetail)null || matchPriority < bestPriority)
 								{
 									bestPriority = matchPriority;
 									bestDetail = chain.detail;
