@@ -598,7 +598,7 @@ namespace net.obteren.xmlreport.layout
             // When a table column has a fixed width type (not 'a'), or the section has columns,
             // the fit test uses the current right edge. Otherwise it uses the page's right margin.
             bool notTabAlignment = (columnIndex > -1 && storyOn.stateOn.rowOn.getTable().getColumnAutoWidth(columnIndex).getWidthType() != 'a') || storyOn.sectOn.getColumns().isColumns();
-            bool fitsOnLine = checkIfBlockGoesOffRightSidePage(width, storyOn, notTabAlignment);
+            bool fitsOnLine = preParaEncountered && checkIfBlockGoesOffRightSidePage(width, storyOn, notTabAlignment);
             bool nextParaStartsWithText = paraOn != null && paraOn.getNext() != null && paraOn.getNext().getType() == 6 && ((global::net.obteren.document.element.ElementPara) paraOn.getNext()).startsWithText();
             // The block stays on the current line if the line is empty, or if there is a previous
             // paragraph and either the block fits or the next paragraph starts with text.
@@ -678,8 +678,7 @@ namespace net.obteren.xmlreport.layout
         // (the page's right margin when notTabAlignment is false).
         private bool checkIfBlockGoesOffRightSidePage(int width, global::net.obteren.xmlreport.layout.StoryState story, bool notTabAlignment)
         {
-            // prevPara must not be null here. It is only reached when a previous paragraph exists
-            // or, because of ||, when the line is empty, where it may still be null.
+            // prevPara must not be null here. It is only reached when a previous paragraph exists.
             return width <= (notTabAlignment ? story.stateOn.rightEdge - story.stateOn.prevPara.getProps().getCalculatedIndent().getRight().intValue() - story.stateOn.xPos : story.sectOn.getPaperWidth().getValue() - story.sectOn.getMarginRight() - story.stateOn.prevPara.getProps().getCalculatedIndent().getRight().intValue() - story.stateOn.xPos);
         }
         
@@ -764,14 +763,14 @@ namespace net.obteren.xmlreport.layout
                 // calculateVerticalPosition: the first value is the start and the second is the
                 // free room, never negative, used for centring or end alignment.
                 bool fitOnPage = this.calculateKeepOnPage(docIterator, element, wrap);
-                this.applyHorizontalAlignment(storyOn, element, takenRect, horzPos, width, fitOnPage);
-                this.applyVerticalAlignment(storyOn, element, takenRect, vertPos, height, fitOnPage);
                 // A block created from a tag is also shifted by how far the current x position is
                 // past the left edge, so it follows the text that comes before it.
                 if (element.isCreatedFromTag())
                 {
-                    element.left = global::java.lang.Integer.valueOf(element.getLeft() + (storyOn.stateOn.xPos - storyOn.stateOn.leftEdge));
+                    horzPos += storyOn.stateOn.xPos - storyOn.stateOn.leftEdge;
                 }
+                this.applyHorizontalAlignment(storyOn, element, takenRect, horzPos, width, fitOnPage);
+                this.applyVerticalAlignment(storyOn, element, takenRect, vertPos, height, fitOnPage);
             }
             int width1 = takenRect.getWidth();
             int height1 = takenRect.getHeight();
