@@ -905,7 +905,7 @@ namespace net.obteren.xmlreport.layout
             // no previous page.
             if (storyOn.stateOn.emptyPage || storyOn.stateOn.prevPara == null || docIter.isTopOfParentBody())
             {
-                if (intAbsoluteFollowed == 0)
+                if (intAbsoluteFollowed == 0 || storyOn.stateOn.prevPara == null)
                 {
                     // spacing before on top of a page only in the document and header stories
                     spacingApplied = storyOn.story == StoryState.STORY.DOCUMENT || storyOn.story == StoryState.STORY.HEADER;
