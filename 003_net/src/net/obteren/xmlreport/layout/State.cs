@@ -287,6 +287,7 @@ namespace net.obteren.xmlreport.layout
 			lineOn = source.lineOn;
 			prevParaLastLine = source.prevParaLastLine;
 			charOn = source.charOn;
+			containerStack.clear();
 			((Vector) containerStack).addAll(source.containerStack);
 			hasHardColumnBreak = source.hasHardColumnBreak;
 			colOn = source.colOn;
