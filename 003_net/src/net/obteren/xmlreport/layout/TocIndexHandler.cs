@@ -265,6 +265,9 @@ namespace net.obteren.xmlreport.layout
             
             // if it is a para, start a para
             if (ele is global::net.obteren.document.element.ElementPara) { 
+                if (this.prevPara == null) { 
+                    this.prevText.delete(0, this.prevText.length()); 
+                } 
                 this.prevPara = (global::net.obteren.document.element.ElementPara)ele; 
                 this.styleName = this.prevPara.getProps().getStyle() == null ? "" : this.prevPara.getProps().getStyle();
                 // Only a paragraph with no style of its own is tested for a style wrapped in a
@@ -358,12 +361,14 @@ namespace net.obteren.xmlreport.layout
         }
         
         private bool isInNumberTocFilter(int pageVisited, string instrText) {
-            // The range runs from just after \o up to \h, or to the end when there is no \h. For
-            // example, \o "1-3" \h gives "1-3", so levels 1 to 3 pass. A single "2" gives the
+            // The range runs from just after \o up to the next switch, or to the end when there is
+            // none. For example, \o "1-3" \h gives "1-3", so levels 1 to 3 pass. A single "2" gives the
             // range {2,2}.
-            int hrange = instrText.Contains("\\h") ? instrText.IndexOf("\\h", StringComparison.Ordinal) : instrText.Length;
             // When there is no \o, IndexOf gives -1, so start is 1.
             int start = instrText.IndexOf("\\o", StringComparison.Ordinal) + 2;
+            int hrange = instrText.IndexOf('\\', start);
+            if (hrange == -1)
+                hrange = instrText.Length;
             string strRange = instrText.Substring(start, hrange - start);
             strRange = strRange.Replace("\"", "");
             strRange = strRange.Replace(" ", "");
@@ -383,7 +388,7 @@ namespace net.obteren.xmlreport.layout
             strRange = strRange.Replace("\"", "");
             strRange = strRange.Replace(" ", "").ToLower();
             
-            global::net.obteren.document.element.field.ElementFieldUnknown seqField = (global::net.obteren.document.element.field.ElementFieldUnknown)para.getElementOfType(5);
+            global::net.obteren.document.element.field.ElementFieldUnknown seqField = para.getElementOfType(5) as global::net.obteren.document.element.field.ElementFieldUnknown;
             if (seqField == null)
                 return false;
             
