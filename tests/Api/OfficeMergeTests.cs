@@ -112,6 +112,24 @@ namespace Tests.Api
             }
         }
 
+        /// <summary>A workbook styled as the parent is imported: none of its fonts, fills, borders or formats is added to the parent's.</summary>
+        [Fact]
+        public void XlsxImportOfAWorkbookStyledAsTheParent()
+        {
+            var child = Path.Combine(Path.GetTempPath(), "h-import-" + Guid.NewGuid() + ".xlsx");
+            File.WriteAllBytes(child, WithTheme(Xlsx(Row(1, Str("A1", "child", 1)))));
+            try
+            {
+                var xlsx = Run(WithTheme(Xlsx(Row(1, Str("A1", "parent", 1)) + Row(2, Str("A2", "<wr:import url=\"'" + child + "'\" type='xlsx'/>")))));
+                var styles = XDocument.Parse(Templates.Part(xlsx, "xl/styles.xml")).Root;
+                Assert.Equal(new[] { 1, 3, 1, 1 }, new[] { "fonts", "fills", "borders", "cellStyleXfs" }.Select(n => styles.Element(S + n).Elements().Count()));
+            }
+            finally
+            {
+                File.Delete(child);
+            }
+        }
+
         /// <summary>A forEach over the paragraphs of a text box repeats them for each item; an out in a table cell writes its value.</summary>
         [Fact]
         public void PptxForEachAndTableCell()
@@ -193,6 +211,15 @@ namespace Tests.Api
                 + "Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/sharedStrings\" Target=\"sharedStrings.xml\"/></Relationships>"));
             return Add(xlsx, "xl/sharedStrings.xml", "<sst xmlns=\"" + S.NamespaceName + "\" count=\"" + strings.Count + "\" uniqueCount=\"" + strings.Count + "\">"
                 + string.Concat(strings.Select(t => "<si><t xml:space=\"preserve\">" + t + "</t></si>")) + "</sst>");
+        }
+
+        /// <summary>The workbook with a theme part, as Excel writes one (an import merges the two workbooks' themes).</summary>
+        private static byte[] WithTheme(byte[] xlsx)
+        {
+            xlsx = Edit(xlsx, "[Content_Types].xml", xml => xml.Replace("</Types>", "<Override PartName=\"/xl/theme/theme1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.theme+xml\"/></Types>"));
+            xlsx = Edit(xlsx, "xl/_rels/workbook.xml.rels", xml => xml.Replace("</Relationships>", "<Relationship Id=\"rId4\" "
+                + "Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/theme\" Target=\"theme/theme1.xml\"/></Relationships>"));
+            return Add(xlsx, "xl/theme/theme1.xml", Templates.Theme());
         }
 
         private static byte[] Run(byte[] template)

@@ -266,7 +266,7 @@ namespace net.obteren.xmlreport.xsnv
 			{
 				XlsFont childFont = childWorkbook.getFont(i);
 				XlsFont parentFont = parentWorkbook.getFont(i);
-				if (childFont != parentFont)
+				if (!childFont.equals(parentFont))
 				{
 					parentWorkbook.addFont(childFont);
 					childXlsFontMap.put(Integer.valueOf(i), Integer.valueOf(parentWorkbook.getNumFonts() - 1));
@@ -288,7 +288,7 @@ namespace net.obteren.xmlreport.xsnv
 			{
 				Background childFill = childWorkbook.getFill(i);
 				Background parentFill = parentWorkbook.getFill(i);
-				if (childFill != parentFill)
+				if (!childFill.equals(parentFill))
 				{
 					parentWorkbook.addFill(childFill);
 					childXlsFillMap.put(Integer.valueOf(i), Integer.valueOf(parentWorkbook.getNumFills() - 1));
@@ -310,7 +310,7 @@ namespace net.obteren.xmlreport.xsnv
 			{
 				XlsBorder childBorder = childWorkbook.getBorder(i);
 				XlsBorder parentBorder = parentWorkbook.getBorder(i);
-				if (childBorder != parentBorder)
+				if (!childBorder.equals(parentBorder))
 				{
 					parentWorkbook.addBorder(childBorder);
 					childXlsBorderMap.put(Integer.valueOf(i), Integer.valueOf(parentWorkbook.getNumBorders() - 1));
@@ -376,7 +376,7 @@ namespace net.obteren.xmlreport.xsnv
 				if (childXlsBorderMap.containsKey(Integer.valueOf(childFormat.getBorder().getValue()))) {
 					childFormat.setBorder(((Integer)childXlsBorderMap.get(Integer.valueOf(childFormat.getBorder().getValue()))).intValue());
 				}
-				if (childFormat != parentFormat)
+				if (!childFormat.equals(parentFormat))
 				{
 					parentWorkbook.addCellXfs(childFormat);
 					// Child format index i maps to its appended position. getChildXlsCellFormatMap
