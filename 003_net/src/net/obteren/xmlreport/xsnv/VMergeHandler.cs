@@ -213,8 +213,14 @@ namespace net.obteren.xmlreport.xsnv
 					int column = destTable.getRow(destRow).getColumn(destCellIndex);
 					ElementRow row = destTable.getRow(destRow - 1);
 					int index = row.getIndex(column);
-					ElementCell cell2 = row.getCell(index);
-					cell2.setLastVertMerged(false);
+					if (index >= 0 && index < row.getNumCells())
+					{
+						ElementCell cell2 = row.getCell(index);
+						if (cell2 != null)
+						{
+							cell2.setLastVertMerged(false);
+						}
+					}
 				}
 			}
 		}
