@@ -1182,8 +1182,8 @@ namespace net.obteren.xmlreport.xsnv.processor
 						movedEntities.put(java.lang.Integer.valueOf(childFootnote.getId()), java.lang.Integer.valueOf(changedFootnote.getId()));
 					}
 					destDoc.getHeader().addFootnote(changedFootnote);
-					// The section records the child's original id, not the shifted one.
-					lastMasterSectionContainer.getFootnotes().addFootnote(childFootnote.getId());
+					// The section records the shifted id given to the footnote in the parent.
+					lastMasterSectionContainer.getFootnotes().addFootnote(changedFootnote.getId());
 				}
 			}
 
