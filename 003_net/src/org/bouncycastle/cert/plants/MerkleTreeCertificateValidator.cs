@@ -664,7 +664,7 @@ namespace org.bouncycastle.cert.plants
 					// The stream must be closed before verify so the verifier has received all of
 					// the signed data.
 					outputStream.close();
-					if (verifier.verify(cosignature.getSignature()))
+					if (verifier.verify(cosignature.getSignature()) && !containsCosignerId(validCosigners, cosignerId))
 					{
 						validCosigners.add(cosignerId);
 					}
@@ -709,7 +709,20 @@ namespace org.bouncycastle.cert.plants
 		[Throws(new string[] { "java.io.IOException" })]
 		public static byte[] computeSubtreeHash(byte[] entry1, byte[] entry2, MerkleTreeHash mth)
 		{
-			return mth.hashNode(computeEntryHash(entry1, EMPTY_EXTENSIONS_WIRE, mth), entry2);
+			return mth.hashNode(computeEntryHash(entry1, EMPTY_EXTENSIONS_WIRE, mth), computeEntryHash(entry2, EMPTY_EXTENSIONS_WIRE, mth));
+		}
+
+		private static bool containsCosignerId(java.util.List ids, byte[] id)
+		{
+			java.util.Iterator it = ids.iterator();
+			while (it.hasNext())
+			{
+				if (org.bouncycastle.util.Arrays.areEqual((byte[])it.next(), id))
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
