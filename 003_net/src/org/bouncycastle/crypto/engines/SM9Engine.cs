@@ -280,18 +280,10 @@ namespace org.bouncycastle.crypto.engines
                 throw new InvalidCipherTextException(
                     "SM9 message too long for the stream mode KDF");
             }
-            if (mode == Mode.STREAM && k1Len == SM4_K1_LEN)
-            {
-                throw new InvalidCipherTextException("SM9 stream mode cannot encrypt a 16-byte message");
-            }
 
             // SM4 mode is 16-byte blocks with a full padding block, so only
             // plaintext lengths whose ciphertext still fits an array may start
             // an ephemeral draw.
-            if (mode == Mode.SM4 && m.Length < SM4_K1_LEN)
-            {
-                throw new InvalidCipherTextException("SM9 SM4 mode cannot encrypt a message shorter than 16 bytes");
-            }
             // This repeats the getOutputSize arithmetic in 64 bits. It fails before any ephemeral
             // is drawn, so no pairing work is wasted on a message whose ciphertext could not be
             // allocated.
@@ -431,15 +423,6 @@ namespace org.bouncycastle.crypto.engines
             {
                 throw new InvalidCipherTextException(
                     "SM9 ciphertext too long for the stream mode KDF");
-            }
-
-            if (mode == Mode.STREAM && k1Len == SM4_K1_LEN)
-            {
-                throw new InvalidCipherTextException("SM9 stream-mode ciphertext has a 16-byte C2");
-            }
-            if (mode == Mode.SM4 && c2.Length == SM4_K1_LEN)
-            {
-                throw new InvalidCipherTextException("SM9 SM4-mode ciphertext has a 16-byte C2");
             }
 
             // K = KDF(C1 || e(C1, de) || IDB, K1 + 256 bits)
