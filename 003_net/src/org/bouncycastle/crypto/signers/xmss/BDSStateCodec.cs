@@ -143,7 +143,7 @@ namespace org.bouncycastle.crypto.signers.xmss
 			// The checksum covers everything before the trailing 32 bytes. A null key gives a
 			// plain unkeyed SHA-256.
 			ChecksumTo(encoded, bodyLength, key, checksum, 0);
-			if (!Arrays.areEqual(checksum, 0, CHECKSUM_SIZE, encoded, bodyLength, encoded.Length))
+			if (!Arrays.constantTimeAreEqual(CHECKSUM_SIZE, checksum, 0, encoded, bodyLength))
 			{
 				throw new IOException("BDS state checksum does not match");
 			}
