@@ -232,20 +232,23 @@ namespace org.bouncycastle.pqc.crypto.sqisign
         public static void clearCofac(GfField gfField, Fp2 result, Fp2 vector, long cofactor)
         {
             // Shifting as unsigned keeps a negative cofactor from looping on sign bits; the loop
-            // then walks the remaining bits from high to low only because each square doubles the
-            // exponent so far.
-            long value = (long)((ulong)cofactor >> 1);
+            // then walks the remaining bits from high to low, each square doubling the exponent so
+            // far.
+            int bit = 63;
+            while (bit > 0 && (((ulong)cofactor >> bit) & 1UL) == 0UL)
+            {
+                bit--;
+            }
             Fp2 fp2 = Fp2.zero();
             Fp2.copy(fp2, vector);
             Fp2.copy(result, vector);
-            while (value > 0L)
+            while (--bit >= 0)
             {
                 gfField.fp2Sqr(result, result);
-                if ((value & 1L) != 0L)
+                if ((((ulong)cofactor >> bit) & 1UL) != 0UL)
                 {
                     gfField.fp2Mul(result, result, fp2);
                 }
-                value = (long)((ulong)value >> 1);
             }
         }
     }
