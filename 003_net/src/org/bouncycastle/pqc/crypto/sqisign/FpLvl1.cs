@@ -368,7 +368,7 @@ namespace org.bouncycastle.pqc.crypto.sqisign
             
             // Fallback for inputs outside the Barrett range, such as products with a large or
             // negative small factor. BigInteger.mod always returns a value in [0, P).
-            if (remainder.compareTo(global::org.bouncycastle.pqc.crypto.sqisign.FpLvl1.P) >= 0)
+            if (remainder.signum() < 0 || remainder.compareTo(global::org.bouncycastle.pqc.crypto.sqisign.FpLvl1.P) >= 0)
             {
                 remainder = remainder.mod(global::org.bouncycastle.pqc.crypto.sqisign.FpLvl1.P);
             }

@@ -273,7 +273,7 @@ namespace org.bouncycastle.pqc.crypto.sqisign
 		private static BigInteger barrettMod(BigInteger value)
 		{
 			// For inputs below 2^1010 the quotient estimate falls short by at most 2, which the
-			// two conditional subtractions cover. The final mod handles anything larger.
+			// two conditional subtractions cover. The final mod handles anything larger or negative.
 			BigInteger bigInteger = value.multiply(BARRETT_MU).shiftRight(BARRETT_SHIFT);
 			BigInteger minuend = value.subtract(bigInteger.multiply(P));
 			if (minuend.compareTo(P) >= 0)
@@ -284,7 +284,7 @@ namespace org.bouncycastle.pqc.crypto.sqisign
 			{
 				minuend = minuend.subtract(P);
 			}
-			if (minuend.compareTo(P) >= 0)
+			if (minuend.signum() < 0 || minuend.compareTo(P) >= 0)
 			{
 				minuend = minuend.mod(P);
 			}
