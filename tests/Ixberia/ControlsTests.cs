@@ -55,5 +55,28 @@ namespace Tests.Ixberia
                 Assert.Equal("report", clicked);
             }
         }
+
+        [Fact]
+        public void LinkTreeViewPaintsAfterItsWindowIsMadeAgain()
+        {
+            using (var dialog = new Form())
+            {
+                var links = new LinkTreeView { Dock = DockStyle.Fill };
+                var node = new LinkTreeNode("open the report");
+                node.AddChunk(new LinkTreeNodeChunk(9, 6, "report"));
+                links.Nodes.Add(node);
+                dialog.Controls.Add(links);
+                dialog.Shown += (s, e) => dialog.Close();
+                dialog.ShowDialog();
+                // Closing the dialog destroyed its windows; showing it again makes new ones.
+                dialog.Show();
+                using (var bitmap = new Bitmap(200, 100))
+                {
+                    links.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 100));
+                    links.CheckBoxes = true;
+                    links.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 100));
+                }
+            }
+        }
     }
 }

@@ -40,8 +40,6 @@ namespace Ixberia.net.obteren.controls
         public LinkTreeView()
         {
             InitializeComponent();
-
-            CreateObjects();
         }
 
         public LinkTreeView(IContainer container)
@@ -52,8 +50,6 @@ namespace Ixberia.net.obteren.controls
             container.Add(this);
 
             InitializeComponent();
-
-            CreateObjects();
         }
 
         private void CreateObjects()
@@ -67,9 +63,15 @@ namespace Ixberia.net.obteren.controls
             this.format = new StringFormat(StringFormatFlags.MeasureTrailingSpaces | StringFormat.GenericTypographic.FormatFlags);
         }
 
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            CreateObjects();
+            base.OnHandleCreated(e);
+        }
+
         /// <summary>
-        /// Pens and brushes are released here, not in Dispose. foregroundBrush and backGroundBrush
-        /// are created lazily, so they may be null.
+        /// Pens and brushes are released here, not in Dispose, and made again in OnHandleCreated.
+        /// foregroundBrush and backGroundBrush are created lazily, so they may be null.
         /// </summary>
         protected override void OnHandleDestroyed(EventArgs e)
         {
@@ -84,6 +86,8 @@ namespace Ixberia.net.obteren.controls
             this.linkPen.Dispose();
             this.visitedLinkPen.Dispose();
             this.format.Dispose();
+            this.foregroundBrush = null;
+            this.backGroundBrush = null;
 
             base.OnHandleDestroyed(e);
         }
