@@ -74,6 +74,14 @@ namespace Tests.Ixberia
         }
 
         [Fact]
+        public void ReadsWithASpaceAfterTheUrl()
+        {
+            // The connection string's documented form: "URL=http://localhost/sites/listdemoweb ;LIST=...".
+            using (StartSite(out var url))
+                Assert.Equal(3, OwnAppDomain.Run(Read, url + " ", "secret", ListId, "<listq><Query/></listq>").Length);
+        }
+
+        [Fact]
         public void AnUnknownListOrAWrongPasswordFails()
         {
             using (StartSite(out var url))

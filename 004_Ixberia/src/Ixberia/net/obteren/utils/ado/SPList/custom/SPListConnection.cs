@@ -185,7 +185,7 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom
 
       // URL is required. If it is missing, the cast gives null and the service URL becomes just
       // "/_vti_bin/Lists.asmx".
-      listServiceAdapter.serviceUrl = (string) parts["URL"]+"/_vti_bin/Lists.asmx"; 
+      listServiceAdapter.serviceUrl = ((string) parts["URL"] ?? string.Empty).Trim()+"/_vti_bin/Lists.asmx"; 
       // The key lookup is case sensitive, so "list=" is not found. LIST is also stored without
       // trimming, so a space before ';' stays in the Guid.
       listServiceAdapter.sListGuid = (string) parts["LIST"]; 

@@ -203,7 +203,7 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom
         private WrTable[] GetTables(string connStr, WrVendor.ELEM_OWNER owner)
         {
             Hashtable hash = SPListConnection.ParseConnectionString(connStr);
-            spWebUrl = (string)hash[SPListConnection.URL];
+            spWebUrl = ((string)hash[SPListConnection.URL])?.Trim();
             WrCredentials credentials = WrSPListServer2.CreateWrCredentials(hash);
             return GetTables(credentials, owner);
         }
@@ -265,7 +265,7 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom
         private WrColumn[] GetColumns(WrBaseTable table, string connStr, WrVendor.ELEM_OWNER owner)
         {
             Hashtable hash = SPListConnection.ParseConnectionString(connStr);
-            spWebUrl = (string)hash[SPListConnection.URL];
+            spWebUrl = ((string)hash[SPListConnection.URL])?.Trim();
             WrCredentials credentials = WrSPListServer2.CreateWrCredentials(hash);
             return GetColumns(table, credentials, owner);
         }

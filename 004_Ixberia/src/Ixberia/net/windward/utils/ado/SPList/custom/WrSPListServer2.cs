@@ -87,7 +87,7 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom {
         public IWrDatabase[] GetDatabases(string connStr) { 
             Hashtable keyPairs = SPListConnection.ParseConnectionString(connStr);
 
-            spWebUrl = (string)keyPairs["URL"];        
+            spWebUrl = ((string)keyPairs["URL"])?.Trim();        
             WrCredentials credentials = CreateWrCredentials(keyPairs);
 
             return GetDatabases(credentials);
