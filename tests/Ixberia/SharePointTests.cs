@@ -47,6 +47,29 @@ namespace Tests.Ixberia
             return rows.ToArray();
         }
 
+        // url, then the values (null for DBNull) given in turn to the one <param /> of one command: the titles of each run.
+        private static string[] ReadEach(string[] args)
+        {
+            var conn = (SPListConnection)SPListProviderFactory.Instance.CreateConnection();
+            conn.ConnectionString = "URL=" + args[0] + ";LIST=" + ListId + ";USER=alice;PASSWORD=secret;";
+            conn.Open();
+            var cmd = conn.CreateCommand();
+            cmd.CommandText = "<listq><Query><Where><Eq><FieldRef Name='Status'/><Value Type='Choice'><param /></Value></Eq></Where></Query></listq>";
+            var p = cmd.CreateParameter();
+            cmd.Parameters.Add(p);
+            var runs = new List<string>();
+            for (int i = 1; i < args.Length; i++)
+            {
+                p.Value = args[i] ?? (object)DBNull.Value;
+                var titles = new List<string>();
+                using (IDataReader reader = cmd.ExecuteReader())
+                    while (reader.Read())
+                        titles.Add((string)reader["Title"]);
+                runs.Add(string.Join(",", titles));
+            }
+            return runs.ToArray();
+        }
+
         // The same arguments: how reading fails ("HTTP status" for an HTTP error, else the message).
         private static string Failure(string[] args)
         {
@@ -79,6 +102,13 @@ namespace Tests.Ixberia
             // The connection string's documented form: "URL=http://localhost/sites/listdemoweb ;LIST=...".
             using (StartSite(out var url))
                 Assert.Equal(3, OwnAppDomain.Run(Read, url + " ", "secret", ListId, "<listq><Query/></listq>").Length);
+        }
+
+        [Fact]
+        public void ANullParameterMatchesNoItem()
+        {
+            using (StartSite(out var url))
+                Assert.Equal(new[] { "" }, OwnAppDomain.Run(ReadEach, url, null));
         }
 
         [Fact]

@@ -129,10 +129,9 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom
 				// Setting Value also overwrites DbType. Set DbType after Value if you need a type
 				// other than the inferred one.
 				this.value = value;
-				// A null value throws a NullReferenceException in InferType, because
-				// value.GetType() is called on it. DBNull returns TypeCode.DBNull, which is not
-				// listed, so it throws the "unknown data type" SystemException.
-				this.dbType = SPListParameter.InferType (value);
+				// A null or DBNull value carries no type, so DbType is left as it is.
+				if (value != null && !(value is DBNull))
+					this.dbType = SPListParameter.InferType (value);
 			}
 		}
 
