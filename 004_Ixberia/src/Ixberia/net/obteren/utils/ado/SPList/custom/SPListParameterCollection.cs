@@ -152,9 +152,8 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom
 		/// <param name="index"></param>
 		public override void CopyTo(Array array, int index)
 		{
-			// The target array's current contents are what get validated, not the items being
-			// copied. A new array of nulls fails this check with a NullReferenceException.
-			ValidateRange(array);
+			// The items being copied are validated, not the target array's current contents.
+			ValidateRange(this.parameters.ToArray());
 			// ArrayList.CopyTo throws if the array is too small from index onward.
 			this.parameters.CopyTo (array, index);
 		}
@@ -228,18 +227,17 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom
 		/// <param name="value"></param>
 		public override int IndexOf(object value)
 		{
-			// This matches on parameter Value, like Contains(object). A null value throws a
-			// NullReferenceException.
+			// This matches on the parameter object itself, by reference.
 			int i=0;
 			foreach (SPListParameter p in parameters) {
-				if (value.Equals(p.Value))
+				if (object.ReferenceEquals(p, value))
 					return i;
 				i++;
 			}
 		
-			// Only the first matching value is found. If two parameters share a value, the lower
+			// Only the first match is found. If the same object was added twice, the lower
 			// index is returned.
-			throw new ArgumentOutOfRangeException(string.Format("No SPListParameter having value {0}.", value.ToString()));
+			throw new ArgumentOutOfRangeException(string.Format("No SPListParameter {0} in the collection.", value));
 		}
 
 		/// <summary>
