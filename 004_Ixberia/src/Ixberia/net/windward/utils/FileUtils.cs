@@ -145,12 +145,13 @@ public static class FileUtils
             req.ContentType = contentType;
         
         // The whole body is copied into memory before the response closes, so the returned stream
-        // is still readable after this method returns; its position is left at the end.
+        // is still readable after this method returns; its position is set back to the start.
         using var webresponse = (HttpWebResponse)req.GetResponse();
         
         var outmys = new MemoryStream();
         using var ins = webresponse.GetResponseStream();
         ins.CopyTo(outmys);
+        outmys.Position = 0;
         return outmys;
     }
 
@@ -190,6 +191,7 @@ public static class FileUtils
         var outmys = new MemoryStream();
         using var ins = webresponse.GetResponseStream();
         ins.CopyTo(outmys);
+        outmys.Position = 0;
         return outmys;
     }
 
@@ -226,6 +228,7 @@ public static class FileUtils
         var outmys = new MemoryStream();
         using var ins = webresponse.GetResponseStream();
         ins.CopyTo(outmys);
+        outmys.Position = 0;
         return outmys;
     }
 
@@ -252,10 +255,10 @@ public static class FileUtils
 
         req.KeepAlive = true;
 
-        // Despite the method name, this uses the same Basic credential and header as
-        // GetBasicWebStream.
+        // The credential is offered for Negotiate; the same Basic header as GetBasicWebStream is
+        // also sent.
         var creds = new CredentialCache();
-        creds.Add(new Uri(url), "Basic", new NetworkCredential(username, password));
+        creds.Add(new Uri(url), "Negotiate", new NetworkCredential(username, password));
         req.Credentials = creds;
 
         var usercred = $"{username}:{password}";
@@ -269,6 +272,7 @@ public static class FileUtils
         
         var outmys = new MemoryStream();
         ins.CopyTo(outmys);
+        outmys.Position = 0;
         return outmys;
     }
 
@@ -393,14 +397,14 @@ public static class FileUtils
                     ds = ds.Substring(0, i);
                 i = ds.LastIndexOf('/');
                 Trap.trap(i == -1);
-                if (i != -1)
+                if (i != -1 && i == ds.Length - 1)
                     ds = ds.Substring(0, i);
             }
-            if (!ds.EndsWith("/") && !ds.EndsWith("\\"))
+            if (path.AbsolutePath == "/" && !ds.EndsWith("/") && !ds.EndsWith("\\"))
                 ds += "/";
 
-            // This takes the name after the last separator of a string that always ends with '/',
-            // so for URLs the result is empty.
+            // This takes the name after the last separator, so for the top of a URL the result is
+            // empty.
             filename = Uri.UnescapeDataString(RemoveFileUri(ds));
             var j = filename.LastIndexOfAny(new[] { '/', '\\' });
             return filename.Substring(j + 1);
