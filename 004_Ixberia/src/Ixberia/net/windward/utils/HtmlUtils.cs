@@ -134,6 +134,7 @@ public static class HtmlUtils
 
         var outmys = new MemoryStream();
         ins.CopyTo(outmys);
+        outmys.Position = 0;
         return outmys;
     }
 }
