@@ -30,6 +30,13 @@ namespace Tests.Ixberia
         }
 
         [Fact]
+        public void URLEncodeKeepsValuesWithAnEqualsSign()
+        {
+            Assert.Equal("http://h/p?sig=ab%3D%3D&x=1", StringUtils.URLEncode("http://h/p?sig=ab==&x=1"));
+            Assert.Equal("http://h/p?a=2", StringUtils.URLEncode("http://h/p?a=1&a=2"));
+        }
+
+        [Fact]
         public void XmlZipResolverReadsAnEntryOfAZip()
         {
             string zip = Path.Combine(Path.GetTempPath(), "ixberia-" + Guid.NewGuid() + ".zip");

@@ -298,15 +298,15 @@ namespace Ixberia.net.obteren.utils
                     // IndexOutOfRangeException handler.
                     if (param[i].Contains('='))
                     {
-                        // Only text up to the second '=' is kept in the value; a repeated key with
-                        // '=' throws ArgumentException from Add, which is not caught.
-                        d = param[i].Split('=');
-                        map.Add(d[0], d[1]);
+                        // The value keeps all text after the first '='; a repeated key with
+                        // '=' overwrites the earlier value.
+                        d = param[i].Split(new char[] { '=' }, 2);
+                        map[d[0]] = d[1];
                     }
                     else
                     {
                         param[i - 1] = param[i - 1] + "&" + param[i];
-                        d = param[i - 1].Split('=');
+                        d = param[i - 1].Split(new char[] { '=' }, 2);
                         //throws error if d[0] is duplicate
                         try
                         {
