@@ -25,7 +25,15 @@ namespace Ixberia.net.obteren.utils
             // use the already loaded list first.
             if (assmName.GetPublicKeyToken() != null && assmName.GetPublicKeyToken().Length == 8)
             {
-                Assembly assembly = Assembly.Load(assmName);
+                Assembly assembly;
+                try
+                {
+                    assembly = Assembly.Load(assmName);
+                }
+                catch (Exception)
+                {
+                    assembly = null;
+                }
                 if (assembly != null)
                     return assembly;
             }
@@ -48,7 +56,7 @@ namespace Ixberia.net.obteren.utils
                 if (!codeBase.IsFile)
                     return null;
 
-                return Assembly.LoadFrom(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(codeBase.LocalPath), assemblyName + ".dll"));
+                return Assembly.LoadFrom(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(codeBase.LocalPath), assmName.Name + ".dll"));
             }
             catch (Exception)
             {
@@ -79,13 +87,18 @@ namespace Ixberia.net.obteren.utils
                 {
                     IntPtr dummy;
                     // A non-zero pointer means the interface is supported; the returned reference
-                    // is not released here.
+                    // is released once checked.
                     Marshal.QueryInterface(IUnknownPtr, ref typeGUID, out dummy);
 
                     if (dummy != IntPtr.Zero)
+                    {
                         finalTypes.Add(type);
+                        Marshal.Release(dummy);
+                    }
                 }
             }
+
+            Marshal.Release(IUnknownPtr);
 
             return ((Type[]) finalTypes.ToArray(typeof (Type)));
         }
