@@ -713,9 +713,13 @@ namespace Ixberia.net.obteren.utils.ado.CData
                                                         : (myReader.GetString(ordSelectStoredProceduresDescription) ??
                                                            "")
                                                              .Trim();
-                                // Procedures are stored with a null schema and empty parameters
-                                // until the second pass fills them in.
-                                rettab.Add(new WrStoredProcedure(null, iname, desc, false, new WrProcParam[0]));
+                                string schema = ordSelectStoredProceduresSchema == -1 ||
+                                                myReader.IsDBNull(ordSelectStoredProceduresSchema)
+                                                    ? null
+                                                    : (myReader.GetString(ordSelectStoredProceduresSchema) ?? "").Trim();
+                                // Procedures are stored with their schema (null if none) and empty
+                                // parameters until the second pass fills them in.
+                                rettab.Add(new WrStoredProcedure(schema, iname, desc, false, new WrProcParam[0]));
                                 if (status != null)
                                     status(WrDatabase.TYPE.PROCEDURE, iname);
                             }
