@@ -152,13 +152,12 @@ namespace Ixberia.net.obteren.utils.ado.CData
                     builder["Other"] = "ConnectOnOpen=True;";
                     builder["Initiate OAuth"] = "GETANDREFRESH";
                     builder["OAuthAccessToken"] = accessToken;
-                    // Optional tokens are set only if the builder already has that key and the
-                    // value is not empty.
-                    if (builder.ContainsKey("OAuthRefreshToken") && !string.IsNullOrEmpty(refreshToken))
+                    // Optional tokens are set only if the value is not empty.
+                    if (!string.IsNullOrEmpty(refreshToken))
                         builder["OAuthRefreshToken"] = refreshToken;
-                    if (builder.ContainsKey("OAuthClientSecret") && !string.IsNullOrEmpty(clientSecret))
+                    if (!string.IsNullOrEmpty(clientSecret))
                         builder["OAuthClientSecret"] = clientSecret;
-                    if (builder.ContainsKey("OAuthClientId") && !string.IsNullOrEmpty(clientId))
+                    if (!string.IsNullOrEmpty(clientId))
                         builder["OAuthClientId"] = clientId;
                     conn.ConnectionString = builder.ConnectionString;
                     // Opening with ConnectOnOpen makes the driver connect and store the tokens at
