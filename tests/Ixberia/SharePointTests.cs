@@ -112,6 +112,13 @@ namespace Tests.Ixberia
         }
 
         [Fact]
+        public void ACommandRunAgainTakesItsNewParameterValue()
+        {
+            using (StartSite(out var url))
+                Assert.Equal(new[] { "Write,Ship", "Test" }, OwnAppDomain.Run(ReadEach, url, "Open", "Done"));
+        }
+
+        [Fact]
         public void AnUnknownListOrAWrongPasswordFails()
         {
             using (StartSite(out var url))

@@ -385,15 +385,15 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom {
                 qStr = qStr.Insert(replaceMePos, paramVal);
             }
 
-            // The substituted text is loaded back into the command's own query, so the
-            // placeholders are gone after the first run. Running the command again with new
-            // parameter values reuses the old values.
-            query.LoadXml(qStr);
+            // The substituted text is loaded into a separate document, so the command's own
+            // query keeps its placeholders for later runs with new parameter values.
+            XmlDocument runQuery = new XmlDocument();
+            runQuery.LoadXml(qStr);
 
-            if (string.IsNullOrEmpty(query.OuterXml)) {
+            if (string.IsNullOrEmpty(runQuery.OuterXml)) {
                 listSvcAdapter.query = null;
             } else {
-                listSvcAdapter.query = this.query;
+                listSvcAdapter.query = runQuery;
             }
 
             if (string.IsNullOrEmpty(viewFields.OuterXml)) {
