@@ -41,8 +41,7 @@ namespace net.obteren.utils.ado.SPList
 
         /// <summary>
         /// Every direct child of the GetListCollection result becomes a database named "title
-        /// ,id"; readers of that spec take the text after the last comma as the list id. The
-        /// credential domain is not used here.
+        /// ,id"; readers of that spec take the text after the last comma as the list id.
         /// </summary>
         public IWrDatabase[] GetDatabases(WrCredentials credentials)
         {
@@ -51,7 +50,7 @@ namespace net.obteren.utils.ado.SPList
                 ArrayList list = new ArrayList();
                 Ixberia.WSSLists.Lists service = new Ixberia.WSSLists.Lists();
                 service.PreAuthenticate = true;
-                service.Credentials = new System.Net.NetworkCredential(credentials.Username, credentials.Password);
+                service.Credentials = new System.Net.NetworkCredential(credentials.Username, credentials.Password, credentials.Domain);
                 service.Url = name + "/_vti_bin/lists.asmx";
                 XmlNode listNode = service.GetListCollection();
 

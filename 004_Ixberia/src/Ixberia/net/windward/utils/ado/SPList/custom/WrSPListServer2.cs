@@ -53,7 +53,7 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom {
 
                 Lists lists = new Lists();
                 lists.PreAuthenticate = true;
-                lists.Credentials = new NetworkCredential(credentials.Username, credentials.Password);
+                lists.Credentials = new NetworkCredential(credentials.Username, credentials.Password, credentials.Domain);
                 // The Lists service lives at _vti_bin/lists.asmx under the site URL, so the URL
                 // must have no trailing slash.
                 lists.Url = spWebUrl+"/_vti_bin/lists.asmx";
