@@ -53,10 +53,11 @@ public class XmlZipResolver : XmlUrlResolver
         ZipArchive? zipFile = null;
         try
         {
-            // A "file:" prefix is cut off as five characters and the rest is opened as a local
-            // path. Any other URL is downloaded through WebClient.
+            // A "file:" URL is converted to its local path and opened from disk. Any other URL is
+            // downloaded through WebClient.
             if (zipPath.ToLower().StartsWith("file:"))
-                input = new FileStream(zipPath.Substring(5), FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                input = new FileStream(Uri.TryCreate(zipPath, UriKind.Absolute, out Uri? fileUri) ? fileUri.LocalPath : zipPath.Substring(5),
+                                       FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             else
                 input = client.OpenRead(zipPath);
 
