@@ -144,8 +144,10 @@ namespace net.obteren.utils
                 }
 
                 // Reads the default value. A CurVer key without a default value gives null, and
-                // the LastIndexOf call then throws.
+                // then -1 is returned.
                 String curVerSubKeyStr = curVerKey.GetString("", null);
+                if (null == curVerSubKeyStr)
+                    return -1;
                 // With no dot, dotPos is -1, so the whole string is parsed. Text that does not
                 // parse gives -1.
                 int dotPos = curVerSubKeyStr.LastIndexOf('.');
