@@ -25,7 +25,7 @@ namespace net.obteren.utils.ado.DB2
 		private static readonly IDictionary<string, string> windowsSelects = new Dictionary<string, string>
 		{
 			{ "db2-select-schema", "select CURRENT SCHEMA from SYSIBM.SYSDUMMY1" },
-			{ "db2-select-tables-system", "select TABNAME, REMARKS, TABSCHEMA from SYSCAT.TABLES where TYPE in ('T','N') and (TABSCHEMA = 'SYSCAT' OR TABSCHEMA = 'SYSIBM' OR TABSCHEMA = 'SYSIBMADM' OR TABSCHEMA = 'SYSSTAT' OR TABSCHEMA <> 'SYSTOOLS') order by TABSCHEMA, TABNAME" },
+			{ "db2-select-tables-system", "select TABNAME, REMARKS, TABSCHEMA from SYSCAT.TABLES where TYPE in ('T','N') and (TABSCHEMA = 'SYSCAT' OR TABSCHEMA = 'SYSIBM' OR TABSCHEMA = 'SYSIBMADM' OR TABSCHEMA = 'SYSSTAT' OR TABSCHEMA = 'SYSTOOLS') order by TABSCHEMA, TABNAME" },
 			{ "db2-select-tables-user", "select TABNAME, REMARKS, TABSCHEMA from SYSCAT.TABLES where TYPE in ('T','N') and TABSCHEMA <> 'SYSCAT' and TABSCHEMA <> 'SYSIBM' AND TABSCHEMA <> 'SYSIBMADM' AND TABSCHEMA <> 'SYSSTAT' AND TABSCHEMA <> 'SYSTOOLS' order by TABSCHEMA, TABNAME" },
 			{ "db2-select-tables-user-owned", "select TABNAME, REMARKS, TABSCHEMA from SYSCAT.TABLES where TYPE in ('T','N') and TABSCHEMA <> 'SYSCAT' and TABSCHEMA <> 'SYSIBM' AND TABSCHEMA <> 'SYSIBMADM' AND TABSCHEMA <> 'SYSSTAT' AND TABSCHEMA <> 'SYSTOOLS' AND USER = OWNER order by TABSCHEMA, TABNAME" },
 			{ "db2-select-tables-all", "select TABNAME, REMARKS, TABSCHEMA from SYSCAT.TABLES where TYPE in ('T','N') order by TABNAME" },
