@@ -141,6 +141,8 @@ namespace net.obteren.utils.ado.Excel
 			// A name without an extension is treated as a folder of text files and gets a trailing
 			// "\" so GetDirectoryName keeps the whole path.
 			var ind = filename.LastIndexOf(".");
+			if (ind < filename.LastIndexOfAny(new[] { '\\', '/' }))
+				ind = -1;
 			if (ind == -1)
 			{
 				ext = "csv";

@@ -269,9 +269,10 @@ namespace net.obteren.utils.ado.OleDb
               return "";
 
             // The extension is whatever follows the last dot in the path. For example,
-            // "C:\data\sales.xlsx" gives "xlsx". A dot in a folder name with no file extension
-            // gives a wrong extension, and the switch below then returns "".
+            // "C:\data\sales.xlsx" gives "xlsx". A dot in a folder name is not an extension.
             int index = server.LastIndexOf(".");
+            if (index < server.LastIndexOfAny(new[] { '\\', '/' }))
+              index = -1;
             String ext;
             if (index == -1)
             {
