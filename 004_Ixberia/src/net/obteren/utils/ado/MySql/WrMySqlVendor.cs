@@ -279,7 +279,7 @@ namespace net.obteren.utils.ado.MySql
 							if (end < delim || delim == -1)
 							{
 								ExecuteStatement(cmd, scriptStr.Substring(start, end - start).Trim());
-								start = end + 1;
+								start = end + delimit.Length;
 								end = scriptStr.IndexOf(delimit, start);
 								continue;
 							}
