@@ -406,7 +406,7 @@ namespace net.obteren.utils.ado.ODBC
       types.Add("float", DbType.Single);
       types.Add("integer", DbType.Int32);
       types.Add("longbinary", DbType.Binary);
-      types.Add("longchar", DbType.Binary);
+      types.Add("longchar", DbType.String);
       types.Add("money", DbType.Currency);
     }
 
@@ -501,6 +501,8 @@ namespace net.obteren.utils.ado.ODBC
                       parameterDirection = ParameterDirection.Input;
                       break;
                     case 2: /* procParamTypeInOut */
+                      parameterDirection = ParameterDirection.InputOutput;
+                      break;
                     case 3: /* procParamTypeOut */
                     case 4: /* procParamTypeResult */
                       parameterDirection = ParameterDirection.Output;
