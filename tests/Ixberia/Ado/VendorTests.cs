@@ -87,6 +87,14 @@ namespace Tests.Ixberia.Ado
         }
 
         [Fact]
+        public void OdbcConnectionParamsOfAMySqlString()
+        {
+            var mysql = new WrOdbcVendor { OdbcProvider = "MySQL ODBC 8.0 Unicode Driver" };
+            WrConnectionParams cp = mysql.ConnectionParams(mysql.ConnectionString("db1", "sales", new WrCredentials("bob", "pw"), true));
+            Assert.Equal(new[] { "db1", "sales", "bob", "pw" }, new[] { cp.Server, cp.Database, cp.Username, cp.Password });
+        }
+
+        [Fact]
         public void OdbcDriverOfAConnectionString()
         {
             Assert.Equal("Microsoft ODBC for Oracle", WrConnection.GetOdbcProvider("System.Data.Odbc", "Server=x; DRIVER={Microsoft ODBC for Oracle} ;Uid=u"));

@@ -442,6 +442,7 @@ namespace net.obteren.utils.ado.ODBC {
 							catalog = csb[key] as string;
 							break;
 						case "uid":
+						case "user":
 						case "username":
 						case "user id":
 							user = csb[key] as string;
