@@ -458,7 +458,7 @@ namespace net.obteren.utils.ado.ODBC {
 				// rethrows.
 				return new WrConnectionParams ((string)csb["Driver"], server, catalog, user, password);
 			} catch (Exception e) {
-				log.Warn ($"ConnectionParams({connectionString})", e);
+				log.Warn ($"ConnectionParams({StringUtils.ScrubPassword(connectionString)})", e);
 				throw;
 			}
 		}

@@ -388,8 +388,9 @@ namespace net.obteren.utils.ado.OleDb
         Trap.trap();
         // These keys are read before the loop as initial values. Any "data source", "server",
         // "database" or "initial catalog" key found in the loop replaces them.
-        String dataSource = (String)connStr["DataSource"];
-        String initCatalog = (String)connStr["FileName"];
+        Object value;
+        String dataSource = connStr.TryGetValue("DataSource", out value) ? value as String : null;
+        String initCatalog = connStr.TryGetValue("FileName", out value) ? value as String : null;
         String user = null;
         String password = null;
         foreach (String key in connStr.Keys)
@@ -426,7 +427,7 @@ namespace net.obteren.utils.ado.OleDb
       }
       catch (Exception exp)
       {
-        log.Warn(String.Format("ConnectionParams({0})", connectionString), exp);
+        log.Warn("ConnectionParams(*****)", exp);
         throw;
       }
     }
