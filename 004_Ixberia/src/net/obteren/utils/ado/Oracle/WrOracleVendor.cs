@@ -154,8 +154,8 @@ namespace net.obteren.utils.ado.Oracle
 		{
 			ArrayList servers = new ArrayList();
 
-            // The enumerator path is tried first. If it exists, its rows are used even when there
-            // are none, and the TNS entries are never consulted.
+            // The enumerator path is tried first. If it exists and returns rows, those are used;
+            // otherwise the TNS entries are consulted.
             DbDataSourceEnumerator dsEnum = providerFactory.CreateDataSourceEnumerator();
             if (dsEnum != null)
             {
@@ -174,8 +174,11 @@ namespace net.obteren.utils.ado.Oracle
                         serv = serv + "\\" + inst;
                     servers.Add(new WrOracleServer(providerFactory, serv));
                 }
-                servers.Sort();
-                return (WrOracleServer[]) servers.ToArray(typeof (WrOracleServer));
+                if (servers.Count > 0)
+                {
+                    servers.Sort();
+                    return (WrOracleServer[]) servers.ToArray(typeof (WrOracleServer));
+                }
             }
 
             // it it isn't supported - manually find them.
