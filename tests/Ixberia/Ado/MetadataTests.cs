@@ -78,6 +78,26 @@ namespace Tests.Ixberia.Ado
             Assert.Equal(DbType.Int32, param.DbType);
         }
 
+        // Columns carry the catalog's type names (bpchar), parameters those of information_schema.
+        [Fact]
+        public void PostgreSqlCharColumnsAndTimeParameters()
+        {
+            var vendor = new WrPostgreSqlVendor();
+            string connStr = vendor.ConnectionString("127.0.0.1", "ixberia_test", login, true);
+            Run(vendor.ProviderFactory, connStr, "drop table if exists code", "create table code (id char(3))",
+                "create or replace function code_at(p_at timestamp, p_time time) returns int as 'select 1' language sql");
+            try
+            {
+                IWrDatabase db = Load(vendor.CreateServer("127.0.0.1"), "ixberia_test", connStr);
+                Assert.Equal(DbType.StringFixedLength, Column(db.Tables.Single(t => t.Name == "code"), "id").DbType);
+                Assert.Equal(new[] { DbType.DateTime, DbType.Time }, db.StoredProcedures.Single(p => p.Name == "code_at").Parameters.Select(p => p.DbType).ToArray());
+            }
+            finally
+            {
+                Run(vendor.ProviderFactory, connStr, "drop table code", "drop function code_at");
+            }
+        }
+
         [Fact]
         public void MariaDb()
         {

@@ -71,6 +71,7 @@ namespace net.obteren.utils.ado.PostgreSql
             types.Add("bytea", DbType.Binary);
             types.Add("char", DbType.StringFixedLength);
             types.Add("character", DbType.StringFixedLength);
+            types.Add("bpchar", DbType.StringFixedLength);
             types.Add("date", DbType.Date);
             types.Add("double precision", DbType.Double);
             types.Add("float4", DbType.Single);
@@ -89,6 +90,10 @@ namespace net.obteren.utils.ado.PostgreSql
             types.Add("timestamp", DbType.DateTime);
             types.Add("timestamptz", DbType.DateTime);
             types.Add("timetz", DbType.Time);
+            types.Add("timestamp without time zone", DbType.DateTime);
+            types.Add("timestamp with time zone", DbType.DateTime);
+            types.Add("time without time zone", DbType.Time);
+            types.Add("time with time zone", DbType.Time);
             types.Add("uuid", DbType.Guid);
             types.Add("character varying", DbType.String);
             types.Add("varchar", DbType.String);
