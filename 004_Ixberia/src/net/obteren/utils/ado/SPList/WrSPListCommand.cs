@@ -83,7 +83,7 @@ namespace net.obteren.utils.ado.SPList
         private static string SubCommands(string cmd)
         {
             System.Text.StringBuilder ret = new System.Text.StringBuilder();
-            int i = 0;
+            int i = 1;
 
             foreach (char c in cmd)
             {
