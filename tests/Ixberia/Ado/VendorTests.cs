@@ -10,6 +10,7 @@ using global::net.obteren.utils.ado.ODBC;
 using global::net.obteren.utils.ado.Oracle;
 using global::net.obteren.utils.ado.PostgreSql;
 using global::net.obteren.utils.ado.Redshift;
+using global::net.obteren.utils.ado.SPList;
 using global::net.obteren.utils.ado.Sqlite;
 using global::net.obteren.utils.ado.SqlServer;
 using global::net.obteren.utils.ado.Teradata;
@@ -84,6 +85,12 @@ namespace Tests.Ixberia.Ado
             Assert.Equal("[order details]", new WrSqlServerLegacyVendor().SafeTableName("order details"));
             Assert.Equal("dbo.[Order]", new WrSqlServerLegacyVendor().SafeTableName("dbo.Order"));
             Assert.Equal("\"Orders\"", new WrPostgreSqlVendor().SafeTableName("Orders"));
+        }
+
+        [Fact]
+        public void SharePointListSyntaxKeepsATopAfterSelect()
+        {
+            Assert.Equal("select top 5 a from t", new WrSPListSyntax(null, null).ConvertSelect("select top 5 a from t"));
         }
 
         [Fact]

@@ -121,6 +121,8 @@ namespace net.obteren.utils.ado.SPList {
       // A missing "select " gives -1. The Substring arithmetic below then goes wrong or throws, so
       // the input must contain a SELECT.
       int selectStart = select.ToLower().IndexOf("select ");
+      if (topStart <= selectStart + 6)
+        return select;
       // This skips " top" so that countStart is the space before the count. The search for the end
       // then starts at the count itself.
       int countStart = topStart + 4;
