@@ -203,7 +203,15 @@ namespace net.obteren.utils.ado.SPList
             }
             Ixberia.net.obteren.utils.Trap.trap();
             DbConnectionStringBuilder builder = providerFactory.CreateConnectionStringBuilder();
-            builder.ConnectionString = connectionString;
+            foreach (string part in connectionString.Split(';'))
+            {
+                int eq = part.IndexOf('=');
+                if (eq <= 0)
+                {
+                    continue;
+                }
+                builder[part.Substring(0, eq).Trim()] = part.Substring(eq + 1).Trim();
+            }
 
             string connection = null;
             string selectCommand = null;
