@@ -286,10 +286,11 @@ namespace net.obteren.utils.ado.SqlServer {
                         case ' ':
                             if (state == (int)State.FIRST_O) {
                                 // we got a "GO" on a line alone, the end of a statement.
-                                ExecuteStatement(cmd, full.Substring(start, (ind - 3) - start).Trim());
+                                ExecuteStatement(cmd, full.Substring(start, Math.Max(0, (ind - 3) - start)).Trim());
                                 start = (ind + 1);
                             }
-                            state = (int)State.SPC;
+                            // only whitespace from the start of a line can come before a GO separator.
+                            state = (full[ind] == '\n' || full[ind] == '\r' || state == (int)State.SPC) ? (int)State.SPC : (int)State.UNKNOWN;
                             break;
 
                         // go is case insensitive, ignore state.
