@@ -374,9 +374,9 @@ namespace net.obteren.utils.ado.OleDb
                             procName = procName.Substring(0, procName.IndexOf(';'));
                         if (status != null)
                             status.Invoke(WrDatabase.TYPE.PROCEDURE, procName);
-                        // A null PROCEDURE_SCHEMA throws on the cast. That exception is caught
-                        // below and ends the whole procedure scan.
-                        bool system = ((string)row["PROCEDURE_SCHEMA"]).ToUpper() == "INFORMATION_SCHEMA" || ((string)row["PROCEDURE_SCHEMA"]).ToUpper() == "SYS";
+                        // A null PROCEDURE_SCHEMA reads as empty, a user procedure.
+                        string procSchema = (row["PROCEDURE_SCHEMA"] as string ?? "").ToUpper();
+                        bool system = procSchema == "INFORMATION_SCHEMA" || procSchema == "SYS";
                         // A "dt_" name prefix also marks the procedure as system.
                         if (procName.StartsWith("dt_"))
                             system = true;

@@ -284,13 +284,13 @@ namespace net.obteren.utils.ado.Unknown
 
                 try {
                     // The restrictions are catalog, schema, table and type, so only BASE TABLE
-                    // rows come back. Casting DBNull to string throws here, which ends in the
-                    // rethrow below.
+                    // rows come back. A DBNull schema reads as empty; a DBNull name or comment
+                    // throws on its cast, which ends in the rethrow below.
                     DataTable schemaTable = myConnection.GetSchema("Tables", new[] { null, null, null, "BASE TABLE" });
                     bool descr = schemaTable.Columns.Contains("table_comment");
                     foreach (DataRow row in schemaTable.Rows) {
                         string tblName = ((string)row["table_name"]).Trim();
-                        string tblSchema = ((string)row["table_schema"] ?? "").Trim();
+                        string tblSchema = (row["table_schema"] as string ?? "").Trim();
                         if (tblSchema.ToLower() == "dbo")
                             tblSchema = "";
                         // table_comment is read only when the provider's schema table has that
@@ -363,7 +363,7 @@ namespace net.obteren.utils.ado.Unknown
                     bool descr = schemaTable.Columns.Contains("table_comment");
                     foreach (DataRow row in schemaTable.Rows) {
                         string tblName = ((string)row["table_name"]).Trim();
-                        string tblSchema = ((string)row["table_schema"] ?? "").Trim();
+                        string tblSchema = (row["table_schema"] as string ?? "").Trim();
                         if (tblSchema.ToLower() == "dbo")
                             tblSchema = "";
                         string tblDescription = descr ? ((string)row["table_comment"] ?? "").Trim() : "";
@@ -416,7 +416,7 @@ namespace net.obteren.utils.ado.Unknown
                                             string key = myReader.GetString(1).ToLower().Trim();
                                             string value = myReader.GetString(2).Trim() + "." + myReader.GetString(3).Trim();
                                             if (!string.IsNullOrEmpty(key))
-                                                pkfk.Add(key, value);
+                                                pkfk[key] = value;
                                         }
                                     }
                                 }
@@ -552,15 +552,15 @@ namespace net.obteren.utils.ado.Unknown
                         return procList.ToArray();
                     } catch (Exception e) {
                         log.Warn("select INFORMATION_SCHEMA.ROUTINES failed - GetStoredProcedures(" + HideSecrets(connStr) + ")", e);
-                        throw;
+                        procList.Clear();
                     }
                 }
 
                 try {
                     DataTable procTable = myConnection.GetSchema("Procedures");
                     foreach (DataRow row in procTable.Rows) {
-                        // This cast throws on DBNull, so ?? only covers a null reference.
-                        string procSchema = ((string)row["routine_schema"] ?? "").Trim();
+                        // A DBNull or null schema reads as empty.
+                        string procSchema = (row["routine_schema"] as string ?? "").Trim();
                         string procName = ((string)row["routine_name"]).Trim();
                         procList.Add(new WrStoredProcedure(procSchema, procName, "", false, new WrProcParam[0]));
                         if (status != null)
