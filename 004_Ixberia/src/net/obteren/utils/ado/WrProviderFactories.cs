@@ -36,6 +36,8 @@ namespace net.obteren.utils.ado
 
         private static DateTime cacheReadTime;
 
+        private static bool cacheForceSqls;
+
         private static bool skipFactoryCall;
 
         /// <summary>A cover round DbProviderFactories AdjustProvider().</summary>
@@ -125,12 +127,14 @@ namespace net.obteren.utils.ado
         public static WrProviderFactories.ProviderInfo GetAllProviders(bool forceSqls)
         {
             // A cache hit restamps the read time, so a cache that is read at least every 30
-            // seconds is never rebuilt; only FlushCache or a gap of 30 seconds forces a reload.
-            if (cacheProviderInfo != null && (DateTime.Now - cacheReadTime).TotalSeconds < 30.0)
+            // seconds is never rebuilt; only FlushCache, a gap of 30 seconds or a different
+            // forceSqls value forces a reload.
+            if (cacheProviderInfo != null && cacheForceSqls == forceSqls && (DateTime.Now - cacheReadTime).TotalSeconds < 30.0)
             {
                 cacheReadTime = DateTime.Now;
                 return cacheProviderInfo;
             }
+            cacheForceSqls = forceSqls;
             List<WrVendor> vendors = new List<WrVendor>();
             List<WrProviderFactories.BadProvider> badProviders = new List<WrProviderFactories.BadProvider>();
             bool flag1 = false;
