@@ -456,6 +456,8 @@ namespace net.obteren.api.csharp
                     break;
                 case VAR_TYPE.AUTO_SELECT:
                     xmlWriter.WriteAttributeString("type", "AUTO-SELECT");
+                    if (!string.IsNullOrEmpty(AutoMetadata))
+                        xmlWriter.WriteAttributeString("auto-select-metadata", AutoMetadata);
                     break;
                 case VAR_TYPE.BOOLEAN:
                     xmlWriter.WriteAttributeString("type", "BOOLEAN");

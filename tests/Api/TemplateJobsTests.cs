@@ -110,6 +110,22 @@ namespace Tests.Api
         }
 
         [Fact]
+        public void AnAutoSelectVariableKeepsItsMetadata()
+        {
+            var auto = new TemplateVariable("region", null, true, true, false, true, false, TemplateVariable.VAR_TYPE.AUTO_SELECT, "North", "", "sales", "/regions/region", "All") { AutoMetadata = "regions" };
+            var xml = new StringBuilder();
+            using (var writer = XmlWriter.Create(xml))
+            {
+                writer.WriteStartElement("template");
+                TemplateVariable.ToXml(writer, new[] { auto });
+                writer.WriteEndElement();
+            }
+            var doc = new XmlDocument();
+            doc.LoadXml(xml.ToString());
+            Assert.Equal("regions", TemplateVariable.FromXml(doc.DocumentElement).Single().AutoMetadata);
+        }
+
+        [Fact]
         public void PodUpdatesFromAnRdlxFile()
         {
             var body = System.Convert.ToBase64String(Encoding.UTF8.GetBytes("<pod/>"));
