@@ -155,6 +155,7 @@ namespace OblaLor.net.obteren.AccessProviders
       public ResponseFull(Response src) : base(src.getStream(), src.getFilename())
       {
         Trap.trap();
+        this.dotnetStream = src is ResponseFull full ? full.GetResponseStream() : new DotNetInputStream(src.getStream());
       }
 
       public ResponseFull(System.IO.Stream stream, String filename) : base(null, filename)
