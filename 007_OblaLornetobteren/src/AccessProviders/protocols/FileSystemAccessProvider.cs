@@ -200,6 +200,7 @@ namespace OblaLor.net.obteren.AccessProviders.protocols
                         {
                             System.IO.Stream ms = new System.IO.MemoryStream();
                             s.CopyTo(ms);
+                            ms.Position = 0;
                             return new ResponseFull(ms, url);
                         }
                     }
