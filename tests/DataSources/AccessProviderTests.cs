@@ -38,6 +38,20 @@ namespace Tests.DataSources
             }
         }
 
+        // A relative Url is read from the template's folder when that folder is a URL.
+        [Fact]
+        public void ReadsARelativeUrlFromAnUrlFolder()
+        {
+            string root = Sources.FreePrefix("");
+            using (new FileServer.FileServer(root, Path.GetDirectoryName(Sources.Data("orders.json")), null, null))
+            {
+                var provider = FullAccessProviderFactory.GetAccessProvider("AccessProvider=Anonymous;Url=orders.json");
+                using (var response = (BaseFullAccessProvider.ResponseFull)provider.readImport("AccessProvider=Anonymous;Url=orders.json", root))
+                using (var reader = new StreamReader(response.GetResponseStream()))
+                    Assert.Contains("Cy", reader.ReadToEnd());
+            }
+        }
+
         [Fact]
         public void ReadsAnUrlWithBasicLogin()
         {

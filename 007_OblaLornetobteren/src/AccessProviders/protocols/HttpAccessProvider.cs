@@ -117,7 +117,7 @@ namespace OblaLor.net.obteren.AccessProviders.protocols
                     connProperties.Add(propCommunicationProtocol, val);
             }
             val = StringUtils.getConnectionStringProperty(connectionString, propWindowsIdentity);
-            if (userPwd && !string.IsNullOrEmpty(val))
+            if (userPwd && !string.IsNullOrEmpty(val) && val.ToLower().Trim() == "true")
                 connProperties.Add(propWindowsIdentity, val);
             else
             {
@@ -188,7 +188,7 @@ namespace OblaLor.net.obteren.AccessProviders.protocols
                 connProperties.Remove(propCommunicationProtocol);
             }
 
-            if (userPwd && properties.ContainsKey(propWindowsIdentity))
+            if (userPwd && properties.ContainsKey(propWindowsIdentity) && properties[propWindowsIdentity].ToLower().Trim() == "true")
             {
                 if (properties[propWindowsIdentity].ToLower().Trim() == "true")
                     builder.Append(propWindowsIdentity + "=true;");
