@@ -114,9 +114,17 @@ namespace OblaLor.net.obteren.datasource.abstract_datasource
             var select = BaseTag.cleanQuery(tag.getNode(), queryMode);
             if (queryMode == 2)
                 return MacroEvaluator.evaluate(state, "=" + select, null, dataSourceNode, stack.ToArray(), locale, dataSourceNode.getDataSourceProvider().getProperties()).ToString();
-            object obj = dataSourceNode.parse(select, stack.ToArray(), queryMode, 1, type, false).getResult(false);
-            obj = dataSourceNode.drillDownToVal(obj, type);
-            return obj.ToString();
+            var pq = dataSourceNode.parse(select, stack.ToArray(), queryMode, 1, type, false);
+            try
+            {
+                object obj = pq.getResult(false);
+                obj = dataSourceNode.drillDownToVal(obj, type);
+                return obj.ToString();
+            }
+            finally
+            {
+                pq.close();
+            }
         }
 
         /// <summary>
