@@ -365,8 +365,8 @@ namespace OblaLor.net.obteren.datasource.ado
             replaceWith.Append(" ");
             // Example: data set "orders" with "select * from o" inside "select * from $[orders]"
             // becomes "select * from (select * from o) " followed by the vendor's safe name for
-            // "orders". Vendor must not be null here.
-            replaceWith.Append(Vendor.SafeTableName(dataSetName));
+            // "orders", or the plain name when there is no vendor.
+            replaceWith.Append(Vendor?.SafeTableName(dataSetName) ?? dataSetName);
 
             // All occurrences of "$[name]" are replaced, and matching is exact and case-sensitive.
             return query.Replace(replace.ToString(), replaceWith.ToString());
