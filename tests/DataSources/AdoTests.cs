@@ -53,6 +53,16 @@ namespace Tests.DataSources
             source.close();
         }
 
+        // A column name that repeats (here a computed column) leaves the columns after it in place.
+        [Fact]
+        public void ARepeatedColumnNameKeepsTheLaterColumns()
+        {
+            var source = new AdoDataSource("Npgsql", Connection);
+            var rows = Sources.Rows(source, "SELECT o.id, o.customer, upper(o.customer) AS customer, o.total FROM ds_orders o ORDER BY o.id");
+            Assert.Equal(new[] { 5.5m, 7m, 12.25m }, rows.Select(r => (decimal)ObterenWrapper.box(Sources.Field(r, "total"))));
+            source.close();
+        }
+
         [Fact]
         public void AMissingTableIsADataSourceError()
         {

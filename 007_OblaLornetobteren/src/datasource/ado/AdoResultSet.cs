@@ -43,8 +43,8 @@ namespace OblaLor.net.obteren.datasource.ado
                 // Try using the new approach first
                 var fullColumnNames = AdoUtils.GetFullColumnNamesFromQuery(query);
                 // An empty list from the query means no qualified names were found, so the legacy
-                // naming is used. Any exception here also falls back to legacy, so a query that
-                // cannot be parsed never stops the result set from being built.
+                // naming is used. An exception raised before any column metadata is added also falls
+                // back to legacy, so a query that cannot be parsed never stops the result set from being built.
                 if (fullColumnNames.Count > 0)
                 {
                     firstRow = createResultSet(schemaTable, fullColumnNames);
@@ -55,18 +55,18 @@ namespace OblaLor.net.obteren.datasource.ado
                     firstRow = createResultSetLegacy(schemaTable);
                 }
             }
-            catch (System.Exception ex)
+            catch (System.Exception ex) when (columnMetaData.Count == 0)
             {
                 log.Error("Failed to extract column names and create result set. Using legacy approach: " + ex.Message);
-                // Fall back to legacy approach on any error
+                // Fall back to legacy approach
                 firstRow = createResultSetLegacy(schemaTable);
             }
         }
 
         /// <summary>
         /// Builds column metadata from the schema and then reads the first row. It returns null
-        /// when the reader has no rows. When a column name repeats, only a match to a qualified
-        /// name from the select adds the duplicate; otherwise the duplicate is skipped.
+        /// when the reader has no rows. When a column name repeats, the duplicate is added too, so
+        /// ordinals stay aligned.
         /// </summary>
         private AdoResultRow createResultSet(DataTable table, List<string> fullColumnNames)
         {
@@ -83,19 +83,11 @@ namespace OblaLor.net.obteren.datasource.ado
                     // Find the duplicated columns from either table and set the flag to use the full name. 
                     // We don't set a flag for the non-duplicate names because they will return true on the TryGetValue even when full name exist
                     var found = columnMetaData.FindAll(cmd => cmd.Name == columnName);
-                    // Here the duplicate is added only when some qualified name contains this
-                    // column and its part before the first dot equals the base table. The match is
-                    // a substring test, so "ID" also matches "Orders.OrderID".
+                    // Here the duplicate is added unflagged, whether or not a qualified name from the
+                    // select matches it, so the metadata keeps one entry per schema column.
                     if (found.Count > 0 && fullColumnNames.Count > 0)
                     {
-                        foreach (var col in fullColumnNames.Where(fullName => fullName.Contains(columnName)))
-                        {
-                            if(col.Split('.')[0].Equals(row["BaseTableName"]))
-                            {
-                                columnMetaData.Add(new MetaDataElement(columnName, name, false, dataType));
-                                break;
-                            }
-                        }
+                        columnMetaData.Add(new MetaDataElement(columnName, name, false, dataType));
 
                         // The continue leaves earlier same-named entries unflagged in this path,
                         // so the loop below runs only for the first occurrence of a name.
@@ -161,8 +153,7 @@ namespace OblaLor.net.obteren.datasource.ado
 
         /// <summary>
         /// The position in columnMetaData is used as the reader ordinal. This stays right only
-        /// while metadata holds exactly one entry per schema column, in order. A duplicate skipped
-        /// in createResultSet shifts every later column by one.
+        /// while metadata holds exactly one entry per schema column, in order.
         /// </summary>
         private Dictionary<string, object> GetRowMap(IDataReader reader, List<string> fullColumnNamesFromSelect)
         {
