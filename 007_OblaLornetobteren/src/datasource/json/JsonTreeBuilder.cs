@@ -160,7 +160,7 @@ namespace OblaLor.net.obteren.datasource.json
                 }
                 else if (v.Type == JTokenType.Date)
                 {
-                    try { return DateTime.Parse(v.ToString()); }
+                    try { return (DateTime)v; }
                     catch (Exception e2) { throw new DataSourceException("Could not parse the JSON value!", e2, 0); }
                 }
                 else if (v.Type == JTokenType.Bytes)
