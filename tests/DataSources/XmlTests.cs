@@ -22,6 +22,15 @@ namespace Tests.DataSources
             source.close();
         }
 
+        // The schema stream is optional: null is no schema.
+        [Fact]
+        public void ReadsAStreamWithNoSchema()
+        {
+            var source = new SaxonDataSourceDotNet(File.OpenRead(Sources.Data("orders.xml")), null);
+            Assert.Equal(3, Sources.Rows(source, "/orders/order").Count);
+            source.close();
+        }
+
         [Fact]
         public void ABadXPathIsADataSourceError()
         {

@@ -63,6 +63,8 @@ namespace OblaLor.net.obteren.datasource.xml.saxon
         {
             // Rewinds to the start so a stream that was already read is read from the beginning.
             // The stream must support seeking, otherwise setting Position throws.
+            if (stream == null)
+                return null;
             stream.Position = 0;
             return new JavaInputStream(stream);
         }
