@@ -71,7 +71,7 @@ namespace OblaLor.net.obteren.util
             // Group 2 is the table name, group 5 the word after it (alias or "as"), group 6 the
             // word after that. The lookbehind stops a clause keyword such as "where" or "on" from
             // being taken as an alias.
-            var re = new Regex(String.Format(@"(?i)({0})\s+([`]\w+.+\w+\s*[`]|(\[)\w+.+\w+\s*(\])|\w+\s*\.+\s*\w*|\w+\b)\s+(\w+\b(?<!\b{1}))(?:\s+)?((?!{0})\w+)?", start, end));
+            var re = new Regex(String.Format(@"(?i)({0})\s+([`]\w+.+\w+\s*[`]|(\[)\w+.+\w+\s*(\])|\w+\s*\.+\s*\w*|\w+\b)\s+(\w+\b(?<!\b(?:{1})))(?:\s+)?((?!{0})\w+)?", start, end));
             var matchCollection = re.Matches(replaced);
 
 
@@ -91,8 +91,8 @@ namespace OblaLor.net.obteren.util
                 {
                     alias = result.Groups[6].Value;
                 }
-                // A repeated alias throws here, since Dictionary.Add rejects duplicate keys.
-                tableNameMap.Add(alias, tableName);
+                // A repeated alias maps to the table from its latest match.
+                tableNameMap[alias] = tableName;
             }
 
             return tableNameMap;
