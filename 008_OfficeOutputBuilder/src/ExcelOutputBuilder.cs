@@ -20,6 +20,7 @@ namespace OfficeOutputBuilder
             defaultExcelOptions.CopyTo(excelOptions, 0);
             bool excelOptionsSet = false;
 			bool createdExcel = (excel == null);
+			bool workbookClosed = false;
 
 			try
 			{
@@ -59,11 +60,22 @@ namespace OfficeOutputBuilder
 				workbookOpen.ExportAsFixedFormat(XlFixedFormatType.xlTypePDF, outputFile, format, true, false, Type.Missing, Type.Missing, false, Type.Missing);
 
 				workbookOpen.Close(false, missing, missing);
+				workbookClosed = true;
                 if (wbOldActive != null)
                     wbOldActive.Activate();
 			}
 			finally
 			{
+				try
+				{
+					if (workbookOpen != null && !workbookClosed)
+						workbookOpen.Close(false, Type.Missing, Type.Missing);
+				}
+				catch (Exception exs)
+				{
+					TRAP.trap();
+				}
+
 				try
 				{
 					if (excelOptionsSet)
@@ -93,7 +105,10 @@ namespace OfficeOutputBuilder
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(wbs);
 
 					if (createdExcel && excel != null)
+					{
+						excel.Quit();
 						System.Runtime.InteropServices.Marshal.ReleaseComObject(excel);
+					}
 
 					GC.Collect();
 					GC.WaitForPendingFinalizers();

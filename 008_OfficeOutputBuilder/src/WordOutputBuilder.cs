@@ -44,8 +44,14 @@ namespace OfficeOutputBuilder
                 object missing = System.Reflection.Missing.Value;
                 document = documents.Open(inputFile, false, true, false, missing, missing, missing, missing, missing,
                     missing, missing, false, missing, missing, true, missing);
-                document.ExportAsFixedFormat(outputFile, WdExportFormat.wdExportFormatPDF, UseISO19005_1: process.isPdfA());
-                document.Close(WdSaveOptions.wdDoNotSaveChanges);
+                try
+                {
+                    document.ExportAsFixedFormat(outputFile, WdExportFormat.wdExportFormatPDF, UseISO19005_1: process.isPdfA());
+                }
+                finally
+                {
+                    document.Close(WdSaveOptions.wdDoNotSaveChanges);
+                }
             }
             finally
             {

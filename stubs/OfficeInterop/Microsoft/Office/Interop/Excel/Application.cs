@@ -27,5 +27,7 @@ namespace Microsoft.Office.Interop.Excel
 
 		/// <summary>The workbook last opened or activated (null when none is open).</summary>
 		Workbook ActiveWorkbook { get; }
+
+		void Quit();
 	}
 }

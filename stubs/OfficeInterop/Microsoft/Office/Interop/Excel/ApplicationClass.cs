@@ -34,5 +34,11 @@ namespace Microsoft.Office.Interop.Excel
 		public Workbooks Workbooks => workbooks;
 
 		public Workbook ActiveWorkbook { get; internal set; }
+
+		/// <summary>Ends the program: its workbooks are closed.</summary>
+		public void Quit()
+		{
+			workbooks.CloseAll();
+		}
 	}
 }

@@ -31,6 +31,12 @@ namespace Microsoft.Office.Interop.Excel
 			application.ActiveWorkbook = workbook;
 		}
 
+		internal void CloseAll()
+		{
+			open.Clear();
+			application.ActiveWorkbook = null;
+		}
+
 		internal void Close(Workbook workbook)
 		{
 			open.Remove(workbook);
