@@ -68,31 +68,36 @@ namespace OfficeOutputBuilder
                                               MsoTriState.msoTrue, MsoTriState.msoTrue, MsoTriState.msoTrue);
 
                 //http://msdn.microsoft.com/en-us/library/office/ff745383.aspx
-                ppt.Final = false;
-                ppt.ExportAsFixedFormat(outputFile, PpFixedFormatType.ppFixedFormatTypePDF, PpFixedFormatIntent.ppFixedFormatIntentPrint, MsoTriState.msoFalse, 
-                    PpPrintHandoutOrder.ppPrintHandoutVerticalFirst, PpPrintOutputType.ppPrintOutputSlides, MsoTriState.msoFalse, 
-                    null, PpPrintRangeType.ppPrintAll, "", true, true, true,
-                    true, process.isPdfA(), System.Type.Missing); 
-                ppt.Saved = MsoTriState.msoTrue;
-                
                 try
                 {
-                    if (optionsSet)
-                    {
-                        pptx.FeatureInstall = featureInstall;
-                        pptx.DisplayDocumentInformationPanel = displayDocumentInformationPanel;
-                        pptx.DisplayAlerts = displayAlert;
-                        pptx.AutomationSecurity = automationSecurity;
-                        if (!createdPowerPoint)
-                            pptx.Visible = visible;
-                    }
+                    ppt.Final = false;
+                    ppt.ExportAsFixedFormat(outputFile, PpFixedFormatType.ppFixedFormatTypePDF, PpFixedFormatIntent.ppFixedFormatIntentPrint, MsoTriState.msoFalse, 
+                        PpPrintHandoutOrder.ppPrintHandoutVerticalFirst, PpPrintOutputType.ppPrintOutputSlides, MsoTriState.msoFalse, 
+                        null, PpPrintRangeType.ppPrintAll, "", true, true, true,
+                        true, process.isPdfA(), System.Type.Missing); 
+                    ppt.Saved = MsoTriState.msoTrue;
                 }
-                catch (Exception exs)
+                finally
                 {
-                    TRAP.trap();
-                }
+                    try
+                    {
+                        if (optionsSet)
+                        {
+                            pptx.FeatureInstall = featureInstall;
+                            pptx.DisplayDocumentInformationPanel = displayDocumentInformationPanel;
+                            pptx.DisplayAlerts = displayAlert;
+                            pptx.AutomationSecurity = automationSecurity;
+                            if (!createdPowerPoint)
+                                pptx.Visible = visible;
+                        }
+                    }
+                    catch (Exception exs)
+                    {
+                        TRAP.trap();
+                    }
 
-                ppt.Close();
+                    ppt.Close();
+                }
             }
             finally
             {
