@@ -99,6 +99,37 @@ namespace Tests.Api
             Assert.Equal("0.0%", NumberFormatOf(xlsx, cells["A4"].Style));
         }
 
+        /// <summary>A forEach with a sheet break writes a sheet a record, named by its name attribute; a name that gives no value names it as no name does.</summary>
+        [Fact]
+        public void XlsxSheetBreakNames()
+        {
+            foreach (var (name, names) in new[] { ("${item.name}", "Apple Pear Plum"), ("${item.nothing}", "Sheet1 Sheet 2 Sheet 3") })
+            {
+                var xlsx = Run(Xlsx(Row(1, Str("A1", "<wr:forEach select='/data/items/item' var='item' break='sheet' name='" + name + "'>"))
+                    + Row(2, Str("A2", "<wr:out select='${item.qty}'/>")) + Row(3, Str("A3", "</wr:forEach>"))));
+                var sheets = XDocument.Parse(Templates.Part(xlsx, "xl/workbook.xml")).Descendants(S + "sheet").Select(e => e.Attribute("name").Value);
+                Assert.Equal(names, string.Join(" ", sheets));
+            }
+        }
+
+        /// <summary>A workbook styled as the parent is imported: none of its fonts, fills, borders or formats is added to the parent's.</summary>
+        [Fact]
+        public void XlsxImportOfAWorkbookStyledAsTheParent()
+        {
+            var child = Path.Combine(Path.GetTempPath(), "h-import-" + Guid.NewGuid() + ".xlsx");
+            File.WriteAllBytes(child, WithTheme(Xlsx(Row(1, Str("A1", "child", 1)))));
+            try
+            {
+                var xlsx = Run(WithTheme(Xlsx(Row(1, Str("A1", "parent", 1)) + Row(2, Str("A2", "<wr:import url=\"'" + child + "'\" type='xlsx'/>")))));
+                var styles = XDocument.Parse(Templates.Part(xlsx, "xl/styles.xml")).Root;
+                Assert.Equal(new[] { 1, 3, 1, 1 }, new[] { "fonts", "fills", "borders", "cellStyleXfs" }.Select(n => styles.Element(S + n).Elements().Count()));
+            }
+            finally
+            {
+                File.Delete(child);
+            }
+        }
+
         /// <summary>A forEach over the paragraphs of a text box repeats them for each item; an out in a table cell writes its value.</summary>
         [Fact]
         public void PptxForEachAndTableCell()
@@ -123,6 +154,28 @@ namespace Tests.Api
             Assert.Equal(new[] { "Fruit: Apple", "Fruit: Pear", "Fruit: Plum" }, paras);
             var cellTexts = slide.Descendants(A + "tc").Select(tc => string.Concat(tc.Descendants(A + "t").Select(t => t.Value)));
             Assert.Equal(new[] { "Title", "Fruit" }, cellTexts);
+        }
+
+        /// <summary>A row forEach in a table with a break of n rows splits the table over slides of n records under the header row;
+        /// a break of 0 or less splits nothing.</summary>
+        [Theory]
+        [InlineData("2", "Name Qty Apple 3 Pear 5|Name Qty Plum 7")]
+        [InlineData("0", "Name Qty Apple 3 Pear 5 Plum 7")]
+        [InlineData("-1", "Name Qty Apple 3 Pear 5 Plum 7")]
+        public void PptxTableSlideBreak(string rows, string slides)
+        {
+            Func<string, string> cell = text => "<a:tc><a:txBody><a:bodyPr/><a:lstStyle/>" + Para(text) + "</a:txBody><a:tcPr/></a:tc>";
+            string table = "<p:graphicFrame><p:nvGraphicFramePr><p:cNvPr id=\"3\" name=\"Table 1\"/><p:cNvGraphicFramePr/><p:nvPr/></p:nvGraphicFramePr>"
+                + "<p:xfrm><a:off x=\"457200\" y=\"457200\"/><a:ext cx=\"6000000\" cy=\"740000\"/></p:xfrm><a:graphic><a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/table\">"
+                + "<a:tbl><a:tblPr/><a:tblGrid><a:gridCol w=\"3000000\"/><a:gridCol w=\"3000000\"/></a:tblGrid><a:tr h=\"370000\">" + cell("Name") + cell("Qty") + "</a:tr><a:tr h=\"370000\">"
+                + cell("<wr:forEach select='/data/items/item' var='item' order='row' break='" + rows + "'><wr:out select='${item.name}'/>") + cell("<wr:out select='${item.qty}'/></wr:forEach>")
+                + "</a:tr></a:tbl></a:graphicData></a:graphic></p:graphicFrame>";
+            var template = Edit(Templates.Pptx("x"), "ppt/slides/slide1.xml", xml => xml.Substring(0, xml.IndexOf("<p:sp>")) + table + "</p:spTree></p:cSld></p:sld>");
+            var output = new MemoryStream();
+            var pptx = BehindLicence.Run(new ReportPptx(new MemoryStream(template), output), template, output, Data);
+            var texts = Enumerable.Range(1, 9).Where(n => Has(pptx, "ppt/slides/slide" + n + ".xml"))
+                .Select(n => string.Join(" ", XDocument.Parse(Templates.Part(pptx, "ppt/slides/slide" + n + ".xml")).Descendants(A + "t").Select(t => t.Value)));
+            Assert.Equal(slides, string.Join("|", texts));
         }
 
         private static string Para(string text)
@@ -158,6 +211,15 @@ namespace Tests.Api
                 + "Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/sharedStrings\" Target=\"sharedStrings.xml\"/></Relationships>"));
             return Add(xlsx, "xl/sharedStrings.xml", "<sst xmlns=\"" + S.NamespaceName + "\" count=\"" + strings.Count + "\" uniqueCount=\"" + strings.Count + "\">"
                 + string.Concat(strings.Select(t => "<si><t xml:space=\"preserve\">" + t + "</t></si>")) + "</sst>");
+        }
+
+        /// <summary>The workbook with a theme part, as Excel writes one (an import merges the two workbooks' themes).</summary>
+        private static byte[] WithTheme(byte[] xlsx)
+        {
+            xlsx = Edit(xlsx, "[Content_Types].xml", xml => xml.Replace("</Types>", "<Override PartName=\"/xl/theme/theme1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.theme+xml\"/></Types>"));
+            xlsx = Edit(xlsx, "xl/_rels/workbook.xml.rels", xml => xml.Replace("</Relationships>", "<Relationship Id=\"rId4\" "
+                + "Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/theme\" Target=\"theme/theme1.xml\"/></Relationships>"));
+            return Add(xlsx, "xl/theme/theme1.xml", Templates.Theme());
         }
 
         private static byte[] Run(byte[] template)

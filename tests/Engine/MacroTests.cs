@@ -41,6 +41,8 @@ namespace Tests.Engine
         [InlineData("=MID(\"report\", 2, 3)", "epo")]
         [InlineData("=PROPER(\"hello big world\")", "Hello Big World")]
         [InlineData("=SUBSTITUTE(\"a-b-c\", \"-\", \"+\")", "a+b+c")]
+        [InlineData("=SUBSTITUTE(\"a.b.c\", \".\", \"+\")", "a+b+c")]
+        [InlineData("=SUBSTRING(\"\", 0)", "")]
         [InlineData("=REPLACE(\"a.b.c\", \".\", \"$\", false)", "a$b$c")]
         [InlineData("=REPLACE(\"Abc abc\", \"a\", \"x\", true)", "xbc xbc")]
         [InlineData("=SEARCH(\"c\", \"abcabc\")", "3")]
@@ -49,6 +51,7 @@ namespace Tests.Engine
         [InlineData("=URLENCODE(\"http://example.com/a b?x=1\")", "http://example.com/a%20b?x=1")]
         [InlineData("=NUMBERTOWORD(1234)", "one thousand two hundred thirty-four")]
         [InlineData("=TEXT(1234.5, \"#,##0.00\")", "1,234.50")]
+        [InlineData("=TEXT(-2.25, \"# ?/?\")", "-2 1/4")]
         public void TextFunctions(string equation, string expected)
         {
             Assert.Equal(expected, Eval(equation));
@@ -63,6 +66,7 @@ namespace Tests.Engine
         [InlineData("=POWER(2, 10)", "1024.0")]
         [InlineData("=QUOTIENT(-7, 2)", "-3")]
         [InlineData("=MEDIAN(1, 5, 3, 9)", "4")]
+        [InlineData("=SUMPRODUCT(2, \"\", 3)", "6")]
         [InlineData("=STDEVP(2, 4, 4, 4, 5, 5, 7, 9)", "2.0")]
         [InlineData("=DECIMAL(\"FF\", 16)", "255")]
         [InlineData("=BASE(5, 2, 8)", "00000101")]
@@ -135,6 +139,7 @@ namespace Tests.Engine
         [InlineData("=1 2")]
         [InlineData("=DATEDIF(DATE(2024, 1, 1), DATE(2024, 3, 15), \"q\")")]
         [InlineData("=DATE(2024, 2, 30)")]
+        [InlineData("=TEXT(5)")]
         public void AMalformedEquationIsADataSourceException(string equation)
         {
             Assert.Throws<DataSourceException>(() => Eval(equation));

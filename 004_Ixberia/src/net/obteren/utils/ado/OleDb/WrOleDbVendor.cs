@@ -269,9 +269,10 @@ namespace net.obteren.utils.ado.OleDb
               return "";
 
             // The extension is whatever follows the last dot in the path. For example,
-            // "C:\data\sales.xlsx" gives "xlsx". A dot in a folder name with no file extension
-            // gives a wrong extension, and the switch below then returns "".
+            // "C:\data\sales.xlsx" gives "xlsx". A dot in a folder name is not an extension.
             int index = server.LastIndexOf(".");
+            if (index < server.LastIndexOfAny(new[] { '\\', '/' }))
+              index = -1;
             String ext;
             if (index == -1)
             {
@@ -387,8 +388,9 @@ namespace net.obteren.utils.ado.OleDb
         Trap.trap();
         // These keys are read before the loop as initial values. Any "data source", "server",
         // "database" or "initial catalog" key found in the loop replaces them.
-        String dataSource = (String)connStr["DataSource"];
-        String initCatalog = (String)connStr["FileName"];
+        Object value;
+        String dataSource = connStr.TryGetValue("DataSource", out value) ? value as String : null;
+        String initCatalog = connStr.TryGetValue("FileName", out value) ? value as String : null;
         String user = null;
         String password = null;
         foreach (String key in connStr.Keys)
@@ -425,7 +427,7 @@ namespace net.obteren.utils.ado.OleDb
       }
       catch (Exception exp)
       {
-        log.Warn(String.Format("ConnectionParams({0})", connectionString), exp);
+        log.Warn("ConnectionParams(*****)", exp);
         throw;
       }
     }
