@@ -146,12 +146,15 @@ namespace net.obteren.document.element.field
             if (this.numFormat != -1)
                 return net.obteren.document.element.word.NumberFormatProperty.formatNumber(this.numFormat, num);
             
-            // The formatter is static and shared, and applyPattern changes it in place. Two calls
-            // made at the same time with different patterns can each pick up the other's pattern.
+            // The formatter is static and shared, and applyPattern changes it in place, so the pattern
+            // and the format call are held together under a lock on the formatter.
             // A null pattern here lets applyPattern fail.
-            ElementFieldNumber.formatter.applyPattern(this.format);
-            // The int is widened to long before formatting; the value itself is unchanged.
-            return ElementFieldNumber.formatter.format((long) num);
+            lock (ElementFieldNumber.formatter)
+            {
+                ElementFieldNumber.formatter.applyPattern(this.format);
+                // The int is widened to long before formatting; the value itself is unchanged.
+                return ElementFieldNumber.formatter.format((long) num);
+            }
         }
         
         /**
