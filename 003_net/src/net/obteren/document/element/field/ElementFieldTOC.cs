@@ -225,7 +225,7 @@ namespace net.obteren.document.element.field
 				{
 					continue;
 				}
-				if (para.getToc().equals(theToc))
+				if (para.getToc() != null && para.getToc().equals(theToc))
 				{
 					return false;
 				}
