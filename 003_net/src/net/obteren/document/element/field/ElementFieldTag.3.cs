@@ -138,7 +138,7 @@ namespace net.obteren.document.element.field
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string toString()
 		{
-			return new global::java.lang.StringBuilder().append("field-tag{{").append(tag.toString()).append("}").append(base.toString()).append("}").toString();
+			return new global::java.lang.StringBuilder().append("field-tag{{").append(getTag()).append("}").append(base.toString()).append("}").toString();
 		}
 
 		/// <summary>
