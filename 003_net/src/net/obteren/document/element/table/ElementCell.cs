@@ -1846,7 +1846,7 @@ namespace net.obteren.document.element.table
 			while (it.hasNext())
 			{
 				Element elem = it.next();
-				if (elem is ElementPara)
+				if (elem is ElementPara && !it.isWithinTable())
 				{
 					buf.append(((ElementPara)elem).simpleHTML());
 				}
