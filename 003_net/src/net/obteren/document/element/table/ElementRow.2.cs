@@ -1325,7 +1325,10 @@ namespace net.obteren.document.element.table
             java.util.HashSet calced = new java.util.HashSet();
             for (int i = 0; i < trueColumnIndex; i++)
             {
-                net.obteren.document.element.table.ElementCell cell = this.getCell(i);
+                int ind = this.getIndex(i);
+                if (ind < 0 || this.getNumCells() <= ind)
+                    continue;
+                net.obteren.document.element.table.ElementCell cell = this.getCell(ind);
                 if (calced.contains(cell))
                     continue;
                 num += cell.getNumHorzMerge() - 1;

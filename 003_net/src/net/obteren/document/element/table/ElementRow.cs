@@ -1470,10 +1470,13 @@ namespace net.obteren.document.element.table {
 
             // this is needed if both indexes are same we don't keep checking to the same cell (unlikely but will hannpen).
             java.util.HashSet seen = new java.util.HashSet();
-            // The loop reads cells by cell index up to trueColumnIndex, so an index beyond
-            // getNumCells() throws. A cell counts once, adding span minus 1.
+            // Each column before trueColumnIndex is mapped to its cell; a column outside the
+            // cells is skipped. A cell counts once, adding span minus 1.
             for (int on = 0; on < trueColumnIndex; on++) {
-                ElementCell cell = getCell(on);
+                int ind = getIndex(on);
+                if (ind < 0 || getNumCells() <= ind)
+                    continue;
+                ElementCell cell = getCell(ind);
                 if (seen.contains(cell))
                     continue;
                 spanSum += cell.getNumHorzMerge() - 1;
