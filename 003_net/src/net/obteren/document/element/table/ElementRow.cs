@@ -1052,7 +1052,7 @@ namespace net.obteren.document.element.table {
                     }
                     int twips = 0;
                     {
-                        for (int i = on; i < (on + toCell.getNumHorzMerge()); ++i) {
+                        for (int i = startColumn - remStart; i < (startColumn - remStart + toCell.getNumHorzMerge()); ++i) {
                             if (columnWidths.size() > i)
                                 twips += ((ColumnAutoWidth)columnWidths.get(i)).getColumnWidth();
                         }
@@ -1062,7 +1062,7 @@ namespace net.obteren.document.element.table {
                     {
                         // The right piece's width covers the columns right after the left piece's
                         // span. Each cell's width then matches its new span.
-                        for (int i = on + toCell.getNumHorzMerge(); i < (on + toCell.getNumHorzMerge() + newCell.getNumHorzMerge()); ++i) {
+                        for (int i = startColumn - remStart + toCell.getNumHorzMerge(); i < (startColumn - remStart + toCell.getNumHorzMerge() + newCell.getNumHorzMerge()); ++i) {
                             if (columnWidths.size() > i)
                                 twips += ((ColumnAutoWidth)columnWidths.get(i)).getColumnWidth();
                         }
@@ -1147,6 +1147,7 @@ namespace net.obteren.document.element.table {
             // cells or spans must set this cache to null, or stale columns are returned.
             cacheColumnToCellIndex = new int[getNumCells() + 1];
             int curColumn = getProps().getCellsBefore();
+            cacheColumnToCellIndex[0] = curColumn;
             int on = 1;
             java.util.Iterator it = cellTable.iterator();
             while (it.hasNext()) {
