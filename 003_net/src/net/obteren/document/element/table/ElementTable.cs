@@ -2637,9 +2637,9 @@ namespace net.obteren.document.element.table
             }
 
             TRAP.trap(colWidths == null);
-            // Without a column grid, the hidden array's length comes from numCols - colStart. Grid
+            // Without a column grid, the hidden array's length comes from colStart + numCols. Grid
             // columns are 1-based, which is why the index is m - 1.
-            bool[] hidden = new bool[colWidths == null ? numCols - colStart : colWidths.getRightmostColumn()];
+            bool[] hidden = new bool[colWidths == null ? colStart + numCols : colWidths.getRightmostColumn()];
             if (colWidths != null)
             {
                 for (int c = 0; c < colWidths.getRightmostColumn(); c++)
@@ -2697,7 +2697,7 @@ namespace net.obteren.document.element.table
                     }
                 }
             }
-            for (int c = 0; c < colWidths.size(); c++)
+            for (int c = 0; colWidths != null && c < colWidths.size(); c++)
             {
                 if (hidden[c])
                 {
