@@ -175,13 +175,13 @@ namespace net.obteren.document.element.table
 		}
 		
 		/// <summary>
-		/// Fills the caches for spacing, margin, text spacing and overlap. Auto-fit is not computed
-		/// here, so saveCacheValues only keeps it if isCalculatedAutoFit was called before.
+		/// Fills the caches for spacing, margin, auto-fit, text spacing and overlap.
 		/// </summary>
 		public override void setAllCalculatedValues()
 		{
 			base.setAllCalculatedValues();
 			getCalculatedCellSpacing();
+			isCalculatedAutoFit();
 			getCalculatedLeftMargin();
 			getCalculatedTextSpacing();
 			isCalculatedOverlap();
@@ -631,8 +631,8 @@ namespace net.obteren.document.element.table
 		}
 		
 		/// <summary>
-		/// Each edge given here overrides the existing one through dupWithOverrides; unlike
-		/// setTextSpacing(EdgeProperty), the cached value is not cleared here.
+		/// Each edge given here overrides the existing one through dupWithOverrides; as with
+		/// setTextSpacing(EdgeProperty), the cached value is cleared here.
 		/// </summary>
 		public virtual void setTextSpacing(Integer left, Integer top, Integer right, Integer bottom)
 		{
@@ -645,6 +645,7 @@ namespace net.obteren.document.element.table
 			{
 				textSpacing = textSpacing.dupWithOverrides(left, top, right, bottom);
 			}
+			cacheTextSpacing = null;
 		}
 		
 		/// <summary>
