@@ -79,12 +79,14 @@ namespace net.obteren.document.element.word {
         [IKVM.Attributes.SignatureAttribute("(I)Ljava/util/List<Lnet/obteren/document/element/word/ColumnsProperty$ColumnProps;>;")]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {39, 127, 17, 102, 112, 56, 134})]
         private java.util.List calculateColumns(int totalWidth) {
-            int num1 = totalWidth - (this.num.intValue() - 1) * this.space.intValue();
+            // An absent w:space means Word's default of 720 twips between columns.
+            int space = this.space != null ? this.space.intValue() : 720;
+            int num1 = totalWidth - (this.num.intValue() - 1) * space;
             int num2 = this.num.intValue();
             int num3 = num2 != -1 ? num1 / num2 : -num1;
             java.util.ArrayList arrayList = new java.util.ArrayList();
             for (int index = 0; index < this.num.intValue(); ++index)
-                ((java.util.List) arrayList).add((object) new ColumnsProperty.ColumnProps(num3, this.space.intValue()));
+                ((java.util.List) arrayList).add((object) new ColumnsProperty.ColumnProps(num3, space));
             return (java.util.List) arrayList;
         }
 
