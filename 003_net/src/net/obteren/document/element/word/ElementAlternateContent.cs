@@ -206,7 +206,7 @@ namespace net.obteren.document.element.word
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool equals(object obj)
 		{
-			// Equality depends only on the body lists, but hashCode also mixes in the base hash.
+			// Equality depends only on the body lists, as does hashCode.
 			if (this == obj)
 			{
 				return true;
@@ -229,9 +229,8 @@ namespace net.obteren.document.element.word
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override int hashCode()
 		{
-			int num = base.hashCode();
-			// The usual 31-multiplier combine; for example, a base hash of 2 and a body hash of 5
-			// give 67.
+			int num = 1;
+			// The usual 31-multiplier combine; for example, a body hash of 5 gives 36.
 			num = 31 * num + ((AbstractList)body).hashCode();
 			return num;
 		}
