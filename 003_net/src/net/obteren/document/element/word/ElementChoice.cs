@@ -236,9 +236,9 @@ namespace net.obteren.document.element.word
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override int hashCode()
 		{
-			int num = base.hashCode();
+			int num = 1;
 			num = 31 * num + ((AbstractList)body).hashCode();
-			// This hash uses the same fields, in the same order, as equals and adds the base hash.
+			// This hash uses the same fields, in the same order, as equals.
 			num = 31 * num + java.lang.String.instancehelper_hashCode(choiceRequires);
 			num = 31 * num + java.lang.String.instancehelper_hashCode(xml);
 			num = 31 * num + mapIds.hashCode();
