@@ -166,8 +166,8 @@ namespace net.obteren.document.element.word
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override int hashCode()
 		{
-			// Mixes in the base hash together with the fields that equals compares.
-			return Objects.hash(new object[] { Integer.valueOf(base.hashCode()), body, xml, mapIds });
+			// Hashes the fields that equals compares.
+			return Objects.hash(new object[] { body, xml, mapIds });
 		}
 
 		[LineNumberTable(22)]
