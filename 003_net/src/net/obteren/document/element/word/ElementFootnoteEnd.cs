@@ -11,7 +11,7 @@ namespace net.obteren.document.element.word
     /// given at construction.
     /// </summary>
     [@Serializable]
-    public class ElementFootnoteEnd : ElementPsuedoEnd
+    public partial class ElementFootnoteEnd : ElementPsuedoEnd
     {
 
         [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 173, 104, 103 })]
