@@ -11,7 +11,7 @@ namespace net.obteren.document.element.word
 	/// hashCode compare both.
 	/// </summary>
 	[Serializable]
-	public class ElementFootnoteReference : ElementDisplay
+	public partial class ElementFootnoteReference : ElementDisplay
 	{
 		internal global::net.obteren.document.BoolProperty customMarkFollow;
 		internal int id;
