@@ -437,7 +437,7 @@ public partial class ElementTextbox : ElementBlock, IElementBody
 		// With no paragraph or table rectangle, this returns a zero-size rectangle at the centre
 		// of the textbox. For example, a rect at x 100, y 200, width 400, height 60 gives a point
 		// at 300, 230.
-		union = getRect();
+		union = getRect().union(getRect());
 		union.x += union.width / 2;
 		union.y += union.height / 2;
 		union.height = union.width = 0;
