@@ -105,14 +105,17 @@ namespace net.obteren.document.element.word
 		public virtual void assign(FootnoteProperty src, int mode)
 		{
 			// The footnote list is replaced only when the assign mode allows it and the mode does
-			// not carry COPY_NONE. numFmt, however, is always taken from the source whatever the
-			// mode, including when it is null.
+			// not carry COPY_NONE. numFmt is taken from the source only when the assign mode
+			// allows it.
 			if (calcAssignMode(isSet(), src.isSet(), mode) && (mode & COPY_NONE) == 0)
 			{
 				footnotes.clear();
 				footnotes.addAll(src.footnotes);
 			}
-			numFmt = src.numFmt;
+			if (calcAssignMode(numFmt != null, src.numFmt != null, mode))
+			{
+				numFmt = src.numFmt;
+			}
 			numRestart.assign(src.numRestart, mode);
 			numStart.assign(src.numStart, mode);
 			pos.assign(src.pos, mode);
