@@ -37,10 +37,10 @@ namespace net.obteren.document.element.word
     {
       switch (format)
       {
-        // Zero padding is a single leading "0" whatever the width: 5 gives "05" and 12 gives
-        // "012".
+        // Zero padding pads to two digits: 5 gives "05" and 12 gives
+        // "12".
         case 3:
-          return "0" + java.lang.Integer.toString(num);
+          return (num >= 0 && num < 10 ? "0" : "") + java.lang.Integer.toString(num);
         case 4:
           return NumberFormatProperty.toAlphabetic(num);
         case 5:
