@@ -195,6 +195,7 @@ namespace net.obteren.env
       bitmap = new Bitmap((Image) bitmap, num1, num2);
       MemoryStream memoryStream2 = new MemoryStream();
       ((Image) bitmap).Save((Stream) memoryStream2, ImageFormat.Png);
+      memoryStream2.Position = 0L;
       DrawArea drawArea = new DrawArea();
       // i1 selects the data set inside the layer that gets this bitmap as its point symbol.
       drawArea.loadPNG((Stream) memoryStream2);
