@@ -85,9 +85,8 @@ namespace net.obteren.env
 			bool flag2 = StringUtils.isNullOrEmpty(this.finalSelect);
 			if (!flag2)
 			{
-				stringBuilder.append("select=" + this.finalSelect + ";\n");
+				stringBuilder.append("; select=").append(this.finalSelect);
 			}
-			stringBuilder.append("; select=").append(this.finalSelect);
 			string result = stringBuilder.toString();
 			
 			return result;
