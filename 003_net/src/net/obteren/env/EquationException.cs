@@ -43,8 +43,10 @@ namespace net.obteren.env
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public EquationException(string message, string origSelect, string finalSelect, Map parameters, ForEachTag[] forEachTags, QueryTag[] queryTags, Exception cause, int subType)
+			: base(message, cause)
 		{
 			this.subType = 0;
+			this.subType = subType;
 		}
 
 		/// <summary>
@@ -65,8 +67,10 @@ namespace net.obteren.env
 		[LineNumberTable(new byte[] { 1, 232, 38, 231, 92 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public EquationException(string message, string origSelect, string finalSelect, Map parameters, ForEachTag[] forEachTags, QueryTag[] queryTags, int subType)
+			: base(message)
 		{
 			this.subType = 0;
+			this.subType = subType;
 		}
 
 		/// <summary>An equation error of unknown subtype (the form the data and custom function tokens use).</summary>
