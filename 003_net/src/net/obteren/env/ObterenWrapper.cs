@@ -392,6 +392,10 @@ namespace net.obteren.env
 
 		private static decimal bigDecimalToDecimal(BigDecimal bd)
 		{
+			if (bd.scale() < 0)
+			{
+				bd = bd.setScale(0, RoundingMode.UNNECESSARY);
+			}
 			int scale = bd.scale();
 			int num = bd.signum();
 			BigInteger bigInteger = bd.unscaledValue();
@@ -412,7 +416,7 @@ namespace net.obteren.env
 				{
 					bd = bd.round(MathContext.DECIMAL64);
 					scale = bd.scale();
-					bigInteger = bd.unscaledValue();
+					bigInteger = bd.abs().unscaledValue();
 					array = bigInteger.toByteArray();
 					num2 = array.Length;
 				}
