@@ -39,14 +39,14 @@ namespace net.obteren.env
 					if (ocperPulls[charI].Contains("="))
 					{
 						String[] keyValPull= split(ocperPulls[charI], "=");
-						param[keyValPull[0]] = keyValPull[1];
+						param[keyValPull[0]] = ocperPulls[charI].Substring(keyValPull[0].Length + 1);
 					}else{
 						// A part without "=" is treated as an "&" that belonged inside the
 						// previous value and is joined back onto it; a first part without "=" has
 						// no predecessor and falls through to the catch that returns the url.
 						ocperPulls[charI-1] = ocperPulls[charI-1]+"&"+ocperPulls[charI];
 						String[] keyValPull= split(ocperPulls[charI-1], "=");
-						param[keyValPull[0]] = keyValPull[1];
+						param[keyValPull[0]] = ocperPulls[charI-1].Substring(keyValPull[0].Length + 1);
 					}
 
 				}
@@ -54,12 +54,15 @@ namespace net.obteren.env
 				IEnumerator<KeyValuePair<String, String>> it = param.GetEnumerator();
 				String[] scheme = split(strings[0], "/");
 				foreach(string c in scheme){
-					// The scheme is kept literally and empty segments from "//" are skipped; every
-					// other path segment is URL-encoded on its own so the "/" separators survive.
+					// The scheme and the host right after it are kept literally and empty segments
+					// from "//" are skipped; every other path segment is URL-encoded on its own so the
+					// "/" separators survive.
 					if (String.CompareOrdinal(c, "http:") == 0 || String.CompareOrdinal(c, "https:") == 0)
 						sb.Append(c + "//");
 					else if (String.CompareOrdinal(c, "") == 0)
 						continue;
+					else if (sb.ToString().EndsWith("//", StringComparison.Ordinal))
+						sb.Append(c + "/");
 					else
 						sb.Append(java.net.URLEncoder.encode(c, "UTF-8") + "/");
 				}
