@@ -62,9 +62,9 @@ namespace net.obteren.env.mockhelper {
                         // that the matcher lines up with request bodies that lack the prefix.
                         matcher = matcher.Replace("m:", "");
                     }
-                    // ">=" in recorded text is rewritten to "$gt;=" so that it can match how the
+                    // ">=" in recorded text is rewritten to "&gt;=" so that it can match how the
                     // request body encodes it.
-                    matcher = matcher.Replace(">=", "$gt;=");
+                    matcher = matcher.Replace(">=", "&gt;=");
                     requestMatchEntry.requestMatcher = matcher;
                 }
                 else if (java.lang.String.instancehelper_startsWith(line, RESPONSE_START_CODE)) {
