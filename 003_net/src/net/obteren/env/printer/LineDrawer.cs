@@ -77,7 +77,11 @@ namespace net.obteren.env.printer {
         }
 
         public virtual void draw(System.Drawing.Graphics g) {
-            Pen pen = new Pen(color.getColor());
+            Pen pen = new Pen(color.getColor(), width);
+            if (dashed) {
+                float scale = width > 0 ? width : 1;
+                pen.DashPattern = new float[] { unitsOn / scale, unitsOff / scale };
+            }
             g.DrawLine(pen, x1, y1, x2, y2);
         }
     }
