@@ -51,7 +51,7 @@ namespace net.obteren.env.printer
             if (fillColor != null)
                 g.FillRectangle(new System.Drawing.SolidBrush(fillColor.getColor()), x, y, width, height);
             if (lineColor != null)
-                g.DrawRectangle(new Pen(lineColor.getColor()), x, y, width, height);
+                g.DrawRectangle(new Pen(lineColor.getColor(), lineWidth), x, y, width, height);
 		}
 
 	    
