@@ -227,7 +227,19 @@ namespace net.obteren.env.xml
 		public virtual void writeTo(OutputStream os, bool header)
 		{
 			DotNetOutputStream dotNetOutputStream = new DotNetOutputStream(os);
-			((System.Xml.XmlDocument)this.bbiu).Save(dotNetOutputStream);
+			if (header)
+			{
+				System.Xml.XmlWriterSettings xmlWriterSettings = new System.Xml.XmlWriterSettings();
+				xmlWriterSettings.OmitXmlDeclaration = true;
+				xmlWriterSettings.Encoding = new System.Text.UTF8Encoding(false);
+				System.Xml.XmlWriter xmlWriter = System.Xml.XmlWriter.Create(dotNetOutputStream, xmlWriterSettings);
+				((System.Xml.XmlDocument)this.bbiu).WriteTo(xmlWriter);
+				xmlWriter.Flush();
+			}
+			else
+			{
+				((System.Xml.XmlDocument)this.bbiu).Save(dotNetOutputStream);
+			}
 			// Flushes the wrapper so the saved bytes reach the stream. The stream itself is not
 			// closed.
 			dotNetOutputStream.Flush();
