@@ -322,7 +322,7 @@ namespace net.obteren.env.xml
 				XmlAttribute attribute = attributes[i];
 				// Namespace declarations are left out, so the collection holds only data
 				// attributes.
-				if (!string.Equals(attribute.Prefix, "xmlns"))
+				if (!string.Equals(attribute.Prefix, "xmlns") && !string.Equals(attribute.Name, "xmlns"))
 				{
 					collection.add(attribute.NamespaceURI, attribute.Prefix, attribute.LocalName, attribute.Value);
 				}
