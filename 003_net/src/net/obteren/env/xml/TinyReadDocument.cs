@@ -333,7 +333,7 @@ namespace net.obteren.env.xml
 				}
 				while ((sb.length() > 0) && (sb.charAt(sb.length() - 1) != '>'))
 				{
-					sb.delete(sb.length() - 1, 1);
+					sb.delete(sb.length() - 1, sb.length());
 				}
 				return sb.toString();
 			}
