@@ -19,6 +19,7 @@ namespace net.obteren.env.xml
 		public static ITinyWriteDocument createDocument(java.io.OutputStream os, bool isXHTML)
 		{
 			XmlWriterSettings settings = new XmlWriterSettings();
+			settings.Encoding = utf8;
 			settings.Indent = true;
 			// A namespace already declared on an ancestor is not written again on a child.
 			settings.NamespaceHandling = NamespaceHandling.OmitDuplicates;
