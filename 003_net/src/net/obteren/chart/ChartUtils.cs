@@ -726,18 +726,22 @@ namespace net.obteren.chart {
 	 * @return
 	 */
 	static private DataRow[] getAllXVals(DataGraph[] dataGraphs,  String side) {
-		// The type comes only from the first graph's first column and is kept for later graphs.
-		// Only text or date X values are collected.
+		// The type comes only from the first graph on this side with a first column and is kept
+		// for later graphs. Only text or date X values are collected.
 		List<DataRow> rows = new List<DataRow>();
 		int type = TYPE_GENERIC;
+		bool typeFound = false;
 
 		for (int graphOn=0; graphOn<dataGraphs.Length; graphOn++) {
 			DataGraph dataGraph = dataGraphs[graphOn];
 	        if (!String.Equals(side, dataGraph.getGraphXAxSide()))
 	            continue;
 
-	        if (graphOn == 0 && dataGraph.meta.Length > 0 && dataGraph.meta[0] != null)
+	        if (!typeFound && dataGraph.meta.Length > 0 && dataGraph.meta[0] != null)
+	        {
 				type = dataGraph.meta[0].getDataType();
+				typeFound = true;
+	        }
 
 			// no need to sync if they are numeric - we only need this to revalidate the x axis to  match up on dates
 			if (type == TYPE_STRING || type == TYPE_DATE) {

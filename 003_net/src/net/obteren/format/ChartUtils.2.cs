@@ -371,6 +371,7 @@ public partial class ChartUtils {
   {
     java.util.ArrayList values = new java.util.ArrayList();
     int dataType = 0;
+    bool dataTypeFound = false;
 
     for (int i = 0; i < graphs.Length; i++)
     {
@@ -380,8 +381,11 @@ public partial class ChartUtils {
         continue;
 
       // Get the xAxis data type from the first axis we find
-      if (i == 0 && g.meta.Length > 0 && g.meta[0] != null)
+      if (!dataTypeFound && g.meta.Length > 0 && g.meta[0] != null)
+      {
         dataType = g.meta[0].getDataType();
+        dataTypeFound = true;
+      }
 
       // Only types 2 and 3 are collected; every other type returns an empty array.
       if (dataType == 2 || dataType == 3)
