@@ -437,11 +437,12 @@ namespace net.obteren.format
 								break;
 							}
 						}
-						if (matches && (chartgnum != i))
+						if (matches)
 						{
 							// Only the first matching group is pulled forward. If it is already in
 							// place, nothing moves.
-							groups.add(chartgnum, groups.remove(i));
+							if (chartgnum != i)
+								groups.add(chartgnum, groups.remove(i));
 							break;
 						}
 					}
