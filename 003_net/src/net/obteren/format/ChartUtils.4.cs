@@ -106,8 +106,9 @@ namespace net.obteren.format
 				str1 = "stock:ohlc";
 				break;
 			case CHARTML_TYPE_SURFACE:
-				// Only the presence of the wireframe element is tested, not its value.
-				if (getSubAttr(chartElement, "./c:wireframe", "val") != null)
+				// The wireframe element counts only when its value is on.
+				string subAttr3 = getSubAttr(chartElement, "./c:wireframe", "val");
+				if (subAttr3 != null && onOffAttribute(subAttr3, true))
 				{
 					str1 = "surface:wireframe-contour";
 					break;
@@ -124,7 +125,8 @@ namespace net.obteren.format
 				str1 = "surface:contour";
 				break;
 			case CHARTML_TYPE_SURFACE3D:
-				if (getSubAttr(chartElement, "./c:wireframe", "val") != null)
+				string subAttr4 = getSubAttr(chartElement, "./c:wireframe", "val");
+				if (subAttr4 != null && onOffAttribute(subAttr4, true))
 				{
 					str1 = "surface:wireframe-standard";
 					break;
@@ -415,6 +417,10 @@ namespace net.obteren.format
 					var num2 = attribute
 						.IndexOf(';',
 							num1);
+					if (num2 == -1)
+					{
+						num2 = attribute.Length;
+					}
 					// The format code follows "format:" (7 characters) and runs to the next ';'.
 					// Because ';' and ':' are separators in tag values, the code stores them as
 					// '~' and '^'. For example, "format:0.00~(0.00);" becomes "0.00;(0.00)".
@@ -573,7 +579,7 @@ namespace net.obteren.format
 			}
 
 			var formatKey = net.obteren.tags.BaseTag.indexProperty("format-axis{0}", axis);
-			if (formatKey != null)
+			if (tag.containsAttribute(formatKey))
 			{
 				var attribute = tag.getAttribute(formatKey);
 				var stringTokenizer = new StringTokenizer(attribute, ";");
@@ -617,7 +623,7 @@ namespace net.obteren.format
 
 			var labelFormatKey = net.obteren.tags.BaseTag.indexProperty("format-axis{0}-label",
 				axis);
-			if (labelFormatKey != null)
+			if (tag.containsAttribute(labelFormatKey))
 			{
 				var attribute = tag.getAttribute(labelFormatKey);
 				var stringTokenizer = new StringTokenizer(attribute, ";");
