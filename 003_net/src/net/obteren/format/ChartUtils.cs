@@ -371,10 +371,10 @@ namespace net.obteren.format {
                 return;
             TRAP.trap();
             string field = "name()";
-            string field2 = "Ax";
+            string field2 = "'Ax'";
             // Builds an XPath test that matches elements whose name ends in "Ax", covering every
             // kind of axis.
-            string text = string.Format("{0} = substring({1}, string-length({2})- string-length({3}) +1)", field, field2, field2, field);
+            string text = string.Format("{0} = substring({1}, string-length({2})- string-length({3}) +1)", field2, field, field, field2);
             // Takes the first axis at the given position that has a rich-text title; axes without
             // one leave the document unchanged.
             global::net.obteren.env.xml.TinyElement xml = (global::net.obteren.env.xml.TinyElement)doc.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", string.Format("/c:chartSpace/c:chart/c:plotArea//*[{0}][./c:axPos[@val='" + axisPos + "']]/c:title/c:tx/c:rich", text));
