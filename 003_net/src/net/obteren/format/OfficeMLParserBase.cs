@@ -155,7 +155,7 @@ namespace net.obteren.format
 			int pos = String.instancehelper_lastIndexOf(filename, "\\");
 			if (pos != -1)
 				return String.instancehelper_substring(filename, pos + 1);
-			return (string)null;
+			return filename;
 		}
 
 		/// <param name="path">complete relative path of the file with filename included</param>
