@@ -873,12 +873,14 @@ namespace net.obteren.format
 			    net.obteren.env.xml.TinyElement tinyElement  = (net.obteren.env.xml.TinyElement) iterator.next();
 			    string str = tinyElement.getAttribute("PartName");
 				int slideNumber = sanitizeFilename(str);
-				// Slide numbers are used as 1-based indexes into an array sized by the count of
-				// slide parts. With three slide parts, slide3 lands in slot 2, and a slide4 is
-				// skipped because it has no slot.
-				netobterenenvTRAP.trap(slideNumber < 1 || slideNumber > slideNames.Length);
-				if (slideNumber < 1 || slideNumber > slideNames.Length)
+				// Slide numbers are used as 1-based indexes into an array first sized by the count of
+				// slide parts. With three slide parts, slide3 lands in slot 2, and a slide4 grows
+				// the array so it still gets a slot.
+				netobterenenvTRAP.trap(slideNumber < 1);
+				if (slideNumber < 1)
 					continue;
+				if (slideNumber > slideNames.Length)
+					Array.Resize(ref slideNames, slideNumber);
 				slideNames[slideNumber - 1] = str;
 			}
 
