@@ -173,13 +173,12 @@ namespace net.obteren.format {
                 // rising by one per chart.
                 this.chartBuilder.makeChartUnique(chart, this.chartFileNumber, this.excelChartReferenceFiles, this.excelChartDataFiles);
                 #line 357
-                // The drawing relationship id is rewritten as "rId" plus the chart's relId only
+                // The drawing relationship id is rewritten with the id supplied by refId only
                 // when refId is non-null. With a null refId the chart keeps its existing drawing
                 // id.
                 if (refId != null) {
                     #line 358
-                    chart.updateOoxmlDrawingChartRelID(global::java.lang.String.format("rId%s", new object[] {
-                                chart.getRelId()}));
+                    chart.updateOoxmlDrawingChartRelID(refId.getRId());
                 } 
                 #line 361
                 // The picture relationships must be updated before getReferencedPics is read, or

@@ -262,10 +262,11 @@ namespace net.obteren.format.xlsx
                 
 
                 // Chart relationship ids are assigned here, before the chart relationships read
-                // getRelId and before writeCharts runs.
+                // them back from the drawing element (getRelId when it names none) and before
+                // writeCharts runs.
                 updateChartRelationships(getSheetRidMap());
                 foreach (ElementChartBase _chart in arrCharts)
-                    _eRels.addElement("Relationship").addAttribute("Id", java.lang.String.format("rId%s", _chart.getRelId())).addAttribute("Type", "http://schemas.openxmlformats.org/officeDocument/2006/relationships/chart")
+                    _eRels.addElement("Relationship").addAttribute("Id", _chart.getOoxmlChartRelID() ?? java.lang.String.format("rId%s", _chart.getRelId())).addAttribute("Type", "http://schemas.openxmlformats.org/officeDocument/2006/relationships/chart")
                           .addAttribute("Target", java.lang.String.format("../charts/%s", _chart.getChartXmlFilename()));
                 _doc.complete();
                 zipWriter.closeEntry();
