@@ -7,8 +7,8 @@ namespace net.obteren.format.chart
         /// <summary>
         /// Returns the series name: either the literal c:tx/c:v text, or the text of the worksheet
         /// cell that c:tx/c:strRef points at. Returns null when the series has neither. The
-        /// referenced cell is read from srcTable, so srcTable must not be null on the reference
-        /// path.
+        /// referenced cell is read from srcTable, or from the cached c:strCache text when
+        /// srcTable is null.
         /// </summary>
         private static string convertSerTextToLiteral(net.obteren.env.xml.TinyElement serObj, net.obteren.document.element.table.ElementTable srcTable)
         {
@@ -53,6 +53,11 @@ namespace net.obteren.format.chart
                 if (rowIndex == -1 || columnIndex == -1)
                 {
                     return "#REF!";
+                }
+                if (srcTable == null)
+                {
+                    net.obteren.env.xml.TinyElement cachedName = (net.obteren.env.xml.TinyElement)strRef.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "./c:strCache/c:pt/c:v");
+                    return cachedName == null ? null : cachedName.getText();
                 }
                 net.obteren.document.element.table.ElementRow row = srcTable.getRow(rowIndex);
                 net.obteren.document.element.table.ElementCell sourceCell = row.getCell(columnIndex);
