@@ -546,9 +546,8 @@ namespace net.obteren.chart.chartml
                     int columnStart = finalColumn + 1;
 
                     HashMap xValPosMap = new HashMap();
-                    // Series names always go in sheet row 0. Row 0 is the header row only for the
-                    // first axis block.
-                    sourceSpreadsheet.getRow(0).addCell(new ElementCell(seriesData.name));
+                    // Series names go in the block's header row.
+                    sourceSpreadsheet.getRow(headerRow).addCell(new ElementCell(seriesData.name));
                     
                     for (int j = 0; j < seriesData.plotPointData.size(); j++)
                     {
@@ -623,11 +622,11 @@ namespace net.obteren.chart.chartml
                         TinyElement seriesRefElement =
                             (TinyElement) serTxElement.selectSingleNode(ChartConvert.mapNamespaces, ("*/c:f"));
                         
-                        // The series title points at row 0 of the series' first column, which is
-                        // where its name was written above.
+                        // The series title points at the block's header row of the series' first
+                        // column, which is where its name was written above.
                         if (seriesRefElement != null)
                             seriesRefElement
-                                .setText(ExcelReference.makeAbsoluteFormula(excelSheetName, 0,
+                                .setText(ExcelReference.makeAbsoluteFormula(excelSheetName, headerRow,
                                     columnStart));
 
                         if (!StringUtils.isNullOrEmpty(seriesData.name))

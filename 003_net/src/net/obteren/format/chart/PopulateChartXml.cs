@@ -495,8 +495,8 @@ namespace net.obteren.format.chart
 					ChartConvert.SeriesData seriesData = (ChartConvert.SeriesData)graphData.ySeries.get(ySeriesIndex);
 					TinyElement serElement = (TinyElement)serEnum.next();
 					int column = lastColumn + 1;
-					// Series titles are written into row 0 of the worksheet.
-					chartWorksheet.getRow(0).addCell(new ElementCell((object)seriesData.name));
+					// Series titles are written into the block's header row.
+					chartWorksheet.getRow(startRow).addCell(new ElementCell((object)seriesData.name));
 
 					for (int pointIndex = 0; pointIndex < seriesData.plotPointData.size(); pointIndex++)
 					{
@@ -545,15 +545,15 @@ namespace net.obteren.format.chart
 						TinyElement formula = (TinyElement)tx.selectSingleNode(ChartConvert.mapNamespaces, "*/c:f");
 						if (formula != null)
 						{
-							// The title reference points at the series title cell in row 0 of this
-							// series' first column.
-							formula.setText(ExcelReference.makeAbsoluteFormula(worksheetName, 0, column));
+							// The title reference points at the series title cell in the block's
+							// header row of this series' first column.
+							formula.setText(ExcelReference.makeAbsoluteFormula(worksheetName, startRow, column));
 						}
 						if (!StringUtils.isNullOrEmpty(seriesData.name))
 						{
 							// The name node is the deepest cached value under the reference, or a
 							// direct c:v of the title. If neither exists, a c:v is added.
-							TinyElement nameNode = (TinyElement)tx.selectSingleNode(ChartConvert.mapNamespaces, "*/*/*/c:v | c:tx/c:v");
+							TinyElement nameNode = (TinyElement)tx.selectSingleNode(ChartConvert.mapNamespaces, "*/*/*/c:v | c:v");
 							if (nameNode == null)
 							{
 								nameNode = tx.addElement(ChartConvert.mapNamespaces, "c:v");
