@@ -57,6 +57,10 @@ namespace net.obteren.chart.chartml
 			public static readonly LabelLayoutProperties.PositionType INEND;
 			public static readonly LabelLayoutProperties.PositionType OUTEND;
 			public static readonly LabelLayoutProperties.PositionType BESTFIT;
+			public static readonly LabelLayoutProperties.PositionType L;
+			public static readonly LabelLayoutProperties.PositionType R;
+			public static readonly LabelLayoutProperties.PositionType T;
+			public static readonly LabelLayoutProperties.PositionType B;
 			private static LabelLayoutProperties.PositionType[] VALUES;
 
 			public static LabelLayoutProperties.PositionType[] values()
@@ -82,8 +86,8 @@ namespace net.obteren.chart.chartml
 			public static LabelLayoutProperties.PositionType fromValue(string v)
 			{
 				// Null or empty text maps to BESTFIT. Other text is upper-cased before lookup, so
-				// "outEnd" gives OUTEND and "inEnd" gives INEND. Names outside the four constants
-				// make Enum.valueOf throw IllegalArgumentException.
+				// "outEnd" gives OUTEND and "inEnd" gives INEND. Names outside the constants make
+				// Enum.valueOf throw IllegalArgumentException.
 				bool isBlank = v == null || java.lang.String.instancehelper_isEmpty(v);
 				LabelLayoutProperties.PositionType result;
 				if (isBlank)
@@ -103,13 +107,21 @@ namespace net.obteren.chart.chartml
 				LabelLayoutProperties.PositionType.INEND = new LabelLayoutProperties.PositionType("INEND", 1);
 				LabelLayoutProperties.PositionType.OUTEND = new LabelLayoutProperties.PositionType("OUTEND", 2);
 				LabelLayoutProperties.PositionType.BESTFIT = new LabelLayoutProperties.PositionType("BESTFIT", 3);
-				// Array order matches ordinals 0 to 3.
+				LabelLayoutProperties.PositionType.L = new LabelLayoutProperties.PositionType("L", 4);
+				LabelLayoutProperties.PositionType.R = new LabelLayoutProperties.PositionType("R", 5);
+				LabelLayoutProperties.PositionType.T = new LabelLayoutProperties.PositionType("T", 6);
+				LabelLayoutProperties.PositionType.B = new LabelLayoutProperties.PositionType("B", 7);
+				// Array order matches ordinals 0 to 7.
 				LabelLayoutProperties.PositionType.VALUES = new LabelLayoutProperties.PositionType[]
 				{
 					LabelLayoutProperties.PositionType.CTR,
 					LabelLayoutProperties.PositionType.INEND,
 					LabelLayoutProperties.PositionType.OUTEND,
-					LabelLayoutProperties.PositionType.BESTFIT
+					LabelLayoutProperties.PositionType.BESTFIT,
+					LabelLayoutProperties.PositionType.L,
+					LabelLayoutProperties.PositionType.R,
+					LabelLayoutProperties.PositionType.T,
+					LabelLayoutProperties.PositionType.B
 				};
 			}
 		}

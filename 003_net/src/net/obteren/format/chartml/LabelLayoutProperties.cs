@@ -51,7 +51,11 @@ namespace net.obteren.format.chartml
 				CTR,
 				INEND,
 				OUTEND,
-				BESTFIT
+				BESTFIT,
+				L,
+				R,
+				T,
+				B
 			}
 
 			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
@@ -65,6 +69,18 @@ namespace net.obteren.format.chartml
 
 			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
 			internal static LabelLayoutProperties.PositionType bestFit;
+
+			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
+			internal static LabelLayoutProperties.PositionType l;
+
+			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
+			internal static LabelLayoutProperties.PositionType r;
+
+			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
+			internal static LabelLayoutProperties.PositionType t;
+
+			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
+			internal static LabelLayoutProperties.PositionType b;
 
 			[Modifiers(Modifiers.Private | Modifiers.Static | Modifiers.Final | Modifiers.Synthetic)]
 			private static LabelLayoutProperties.PositionType[] allValues;
@@ -140,12 +156,20 @@ namespace net.obteren.format.chartml
 				LabelLayoutProperties.PositionType.inEnd = new LabelLayoutProperties.PositionType("INEND", 1);
 				LabelLayoutProperties.PositionType.outEnd = new LabelLayoutProperties.PositionType("OUTEND", 2);
 				LabelLayoutProperties.PositionType.bestFit = new LabelLayoutProperties.PositionType("BESTFIT", 3);
+				LabelLayoutProperties.PositionType.l = new LabelLayoutProperties.PositionType("L", 4);
+				LabelLayoutProperties.PositionType.r = new LabelLayoutProperties.PositionType("R", 5);
+				LabelLayoutProperties.PositionType.t = new LabelLayoutProperties.PositionType("T", 6);
+				LabelLayoutProperties.PositionType.b = new LabelLayoutProperties.PositionType("B", 7);
 				LabelLayoutProperties.PositionType.allValues = new LabelLayoutProperties.PositionType[]
 				{
 					LabelLayoutProperties.PositionType.ctr,
 					LabelLayoutProperties.PositionType.inEnd,
 					LabelLayoutProperties.PositionType.outEnd,
-					LabelLayoutProperties.PositionType.bestFit
+					LabelLayoutProperties.PositionType.bestFit,
+					LabelLayoutProperties.PositionType.l,
+					LabelLayoutProperties.PositionType.r,
+					LabelLayoutProperties.PositionType.t,
+					LabelLayoutProperties.PositionType.b
 				};
 			}
 
@@ -186,6 +210,46 @@ namespace net.obteren.format.chartml
 				get
 				{
 					return LabelLayoutProperties.PositionType.bestFit;
+				}
+			}
+
+			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
+			public static PositionType L
+			{
+				[HideFromJava]
+				get
+				{
+					return LabelLayoutProperties.PositionType.l;
+				}
+			}
+
+			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
+			public static PositionType R
+			{
+				[HideFromJava]
+				get
+				{
+					return LabelLayoutProperties.PositionType.r;
+				}
+			}
+
+			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
+			public static PositionType T
+			{
+				[HideFromJava]
+				get
+				{
+					return LabelLayoutProperties.PositionType.t;
+				}
+			}
+
+			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
+			public static PositionType B
+			{
+				[HideFromJava]
+				get
+				{
+					return LabelLayoutProperties.PositionType.b;
 				}
 			}
 		}
