@@ -60,9 +60,9 @@ namespace net.obteren.chart.chartml
                 // marker "OVERRIDDEN" instead of a position.
                 return "OVERRIDDEN";
             }
-            // Throws when neither a manual layout nor a legendPos element was read, because
-            // legendPosition is then null.
-            return this.legendPosition.getValue();
+            // Without a legendPos element the schema's default position, right ("r"), is
+            // reported.
+            return this.legendPosition == null ? "r" : this.legendPosition.getValue();
         }
 
         public virtual LayoutOverrides getLayoutOverrides()

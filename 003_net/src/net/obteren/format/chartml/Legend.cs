@@ -108,9 +108,9 @@ namespace net.obteren.format.chartml
 			}
 			else
 			{
-				// This dereference assumes a legendPos element was read, since the field is not
-				// initialised here and would be null otherwise.
-				result = this.legendPosition.getValue();
+				// The field is not initialised here, so a legend without a legendPos element
+				// reports the schema's default position, right ("r").
+				result = this.legendPosition == null ? "r" : this.legendPosition.getValue();
 			}
 			return result;
 		}
