@@ -85,11 +85,12 @@ namespace net.obteren.chart.chartml.graph
 				{
 					TinyElement tinyElement7 = (TinyElement)tinyElement5.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:idx");
 					int num = Convert.ToInt32(tinyElement7.getAttribute("val"));
-					TinyList tinyList2 = tinyElement5.selectNodes("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "//c:ext");
+					TinyList tinyList2 = tinyElement5.selectNodes("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:extLst/c:ext");
 					TinyElement tinyElement8 = null;
 					Iterator iterator2 = tinyList2.iterator();
-					// Only the first c:ext found is checked for an inverted solid fill format.
-					if (iterator2.hasNext())
+					// Each extension of this series is checked until an inverted solid fill format
+					// is found.
+					while (tinyElement8 == null && iterator2.hasNext())
 					{
 						TinyElement tinyElement9 = (TinyElement)iterator2.next();
 						tinyElement8 = (TinyElement)tinyElement9.selectSingleNode("c14", "http://schemas.microsoft.com/office/drawing/2007/8/2/chart", "c14:invertSolidFillFmt/c14:spPr");

@@ -146,12 +146,12 @@ namespace net.obteren.format.chartml.graph
 						{
 							TinyElement idxNode = (TinyElement)series.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:idx");
 							Integer key = Integer.valueOf(Integer.parseInt(idxNode.getAttribute("val")));
-							// The "//c:ext" path may reach beyond this series, and only the first
-							// match is examined.
-							TinyList extList = series.selectNodes("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "//c:ext");
+							// Each extension of this series is examined until an invert fill
+							// is found.
+							TinyList extList = series.selectNodes("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:extLst/c:ext");
 							TinyElement invertFillNode = null;
 							Iterator extIterator = extList.iterator();
-							if (extIterator.hasNext())
+							while (invertFillNode == null && extIterator.hasNext())
 							{
 								TinyElement extNode = (TinyElement) extIterator.next();
 								invertFillNode = (TinyElement)extNode.selectSingleNode("c14", "http://schemas.microsoft.com/office/drawing/2007/8/2/chart", "c14:invertSolidFillFmt/c14:spPr");
