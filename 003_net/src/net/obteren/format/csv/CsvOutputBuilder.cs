@@ -107,7 +107,7 @@ namespace net.obteren.format.csv
 
 		public override bool build(Element elem)
 		{
-			// Only story 0, the main document, is exported; true suppresses the element.
+			// Only story 0, the main document, is exported; false skips the element.
 			if (getDocIterator().getStory() == 0)
 				return true;
 			return false;
@@ -135,7 +135,8 @@ namespace net.obteren.format.csv
 
 		public override void buildRow(ElementRow elem)
 		{
-			cellInd = 0;
+			if (tableDepth == 1)
+				cellInd = 0;
 		}
 
 		public override void buildRowEnd(ElementRowEnd elem)
