@@ -862,6 +862,10 @@ namespace net.obteren.format.drawingml
 			// getShapes returns null when the root was not dsp:drawing or had no dsp:spTree, so
 			// this loop needs a shape tree to be present.
 			object[] shapes = getShapes();
+			if (shapes == null)
+			{
+				return null;
+			}
 			object[] array = shapes;
 			object[] array2 = array;
 			for (int i = 0; i < array2.Length; i++)
