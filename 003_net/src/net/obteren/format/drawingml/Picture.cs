@@ -709,7 +709,7 @@ namespace net.obteren.format.drawingml {
                             // a path that begins with a number or a separator throws.
                             pc.addParam(currentParamValue.length() > 0 ? currentParamValue.toString() : "0");
                             currentParamValue = new global::java.lang.StringBuffer();
-                            paramSet = true;
+                            paramSet = false;
                             break;
                         case '@':
                             // "@" starts a formula reference, so it also ends any number that is
