@@ -109,16 +109,10 @@ namespace net.obteren.format.drawingml.shape
             path.lineTo(m, n);
             path.lineTo(points.p2x, points.p2y);
             // The notch point sits two thirds of the height back from the tip, on the side where
-            // the base lies. Only the x offset is used, so the notch stays on the tip's horizontal
-            // line.
-            if (points.p2x > m)
-            {
-                path.lineTo(m + 2 * arrow.getHeight() / 3d, n);
-            }
-            else
-            {
-                path.lineTo(m - 2 * arrow.getHeight() / 3d, n);
-            }
+            // the base lies. It is offset along the line, towards the other end of the segment.
+            double dir = (m == px && n == py) ? 1d : -1d;
+            double off = dir * 2 * arrow.getHeight() / 3d / segmentLength(px, py, qx, qy);
+            path.lineTo(m + off * (qx - px), n + off * (qy - py));
             path.closePath();
             g.fill(path);
         }
