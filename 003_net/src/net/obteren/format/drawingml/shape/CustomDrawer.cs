@@ -27,21 +27,22 @@ namespace net.obteren.format.drawingml.shape
                 // Shape size divided by 20 over the path's own width maps path units to the shape.
                 // Example: width 2000 over a path width of 100 gives a scale of 1. With no path
                 // width, the current scale is kept.
-                double scaleX = shapePath.getWidth() == null ? transform.getScaleX() : getShape().getWidth() / 20d / shapePath.getWidth().intValue();
+                double scaleX = shapePath.getWidth() == null ? 1 : getShape().getWidth() / 20d / shapePath.getWidth().intValue();
                 // A zero path width gives infinity and a zero shape width gives 0; both fall back
                 // to 1 so the path is still drawn.
                 if (double.IsInfinity(scaleX) || scaleX == 0)
                 {
                     scaleX = 1;
                 }
-                double scaleY = shapePath.getHeight() == null ? transform.getScaleY() : getShape().getHeight() / 20d / shapePath.getHeight().intValue();
+                double scaleY = shapePath.getHeight() == null ? 1 : getShape().getHeight() / 20d / shapePath.getHeight().intValue();
                 if (double.IsInfinity(scaleY) || scaleY == 0)
                 {
                     scaleY = 1;
                 }
-                // This replaces the whole transform, not just its scale, so any translation is
-                // dropped until the saved one is restored below.
-                g.setTransform(AffineTransform.getScaleInstance(scaleX, scaleY));
+                // The scale is applied on top of the current transform, which is restored below.
+                AffineTransform scaled = new AffineTransform(transform);
+                scaled.scale(scaleX, scaleY);
+                g.setTransform(scaled);
                 render(g, path);
                 // The same Path2D is reused for each path, so it is cleared before the next path's
                 // ops are added.
