@@ -48,10 +48,15 @@ namespace net.obteren.format.drawingml.shape
 					headOffset = elementShape.getHeadArrow().getWidth() - 10000;
 				}
 			}
-			// The head offset moves the start right and the tail offset moves the end left along x
-			// only, so y is unchanged at both ends.
-			path2D.moveTo(left + headOffset, top);
-			path2D.lineTo(right - tailOffset, bottom);
+			// The head offset moves the start forward and the tail offset moves the end back
+			// along the direction of the line.
+			double dx = right - left;
+			double dy = bottom - top;
+			double length = global::System.Math.Sqrt(dx * dx + dy * dy);
+			double ux = length > 0 ? dx / length : 0;
+			double uy = length > 0 ? dy / length : 0;
+			path2D.moveTo(left + headOffset * ux, top + headOffset * uy);
+			path2D.lineTo(right - tailOffset * ux, bottom - tailOffset * uy);
 			render(g, path2D);
 			// Arrowheads are drawn after the line, from the full unshortened end points.
 			global::net.obteren.format.drawingml.shape.Arrow.render(g, getShape(), left, top, right, bottom);
