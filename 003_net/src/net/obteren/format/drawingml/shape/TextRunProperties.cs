@@ -247,11 +247,11 @@ namespace net.obteren.format.drawingml.shape
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void afterUnmarshal(Unmarshaller u, object parent)
         {
-            // An absent b attribute sets bold to true without marking it dirty; an absent i
+            // An absent b attribute sets bold to false without marking it dirty; an absent i
             // attribute sets italic to false.
             if (this.boldRaw == null)
             {
-                bold.setValueNoDirty(true);
+                bold.setValueNoDirty(false);
             }
             else
             {
