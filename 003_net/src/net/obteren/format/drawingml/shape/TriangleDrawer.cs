@@ -18,9 +18,9 @@ namespace net.obteren.format.drawingml.shape
             Path2D.Double path = new Path2D.Double();
             path.moveTo(this.l(), this.h());
             path.lineTo(this.w(), this.h());
-            // The apex x is (w - l) / 2, halfway between l and w; for example l = 0 and w = 100
+            // The apex x is (l + w) / 2, halfway between l and w; for example l = 0 and w = 100
             // put it at 50.
-            path.lineTo((this.w() - this.l()) / 2.0, this.t());
+            path.lineTo((this.l() + this.w()) / 2.0, this.t());
             path.closePath();
             this.render(g2d, path);
         }
