@@ -26,9 +26,8 @@ namespace net.obteren.format.drawingml.shape
             double dy2 = this.ss() * a2 / 100000.0;
             double x1 = this.hc() + 0.0f - dx2;
             double x2 = this.hc() + dx2 - 0.0f;
-            // The bottom of the head is measured from l, not from t, so y2 only lines up with the
-            // head when l equals t.
-            double y2 = this.l() + dy2 - 0.0f;
+            // The bottom of the head is measured down from t, the top of the shape.
+            double y2 = this.t() + dy2 - 0.0f;
             Path2D.Double path = new Path2D.Double();
             // Outline goes apex, right head corner, shaft right edge down to the bottom, across,
             // up the shaft's left edge, then out to the left head corner.
