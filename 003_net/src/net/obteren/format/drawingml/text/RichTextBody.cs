@@ -152,7 +152,7 @@ namespace net.obteren.format.drawingml.text
                 }
                 if (capsType == net.obteren.format.drawingml.shape.TextRunProperties.TextCapsType.ALL)
                 {
-                    return global::java.lang.String.instancehelper_toLowerCase(this.text);
+                    return global::java.lang.String.instancehelper_toUpperCase(this.text);
                 }
                 return this.text;
             }
