@@ -100,7 +100,7 @@ namespace net.obteren.format.excel
 					}
 					else 
 					{
-						if (ch == 104)
+						if (ch == 104 && inQuote == 0)
 						{
 							// if it is an hour flag, figure if we are using am/ppm
 							hourPositions.add(global::java.lang.Integer.valueOf(result.length()));
