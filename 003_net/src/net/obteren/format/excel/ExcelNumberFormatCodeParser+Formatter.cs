@@ -37,7 +37,14 @@ namespace net.obteren.format.excel
 								{
 									start = i + 1;
 									string m = formatCode.Substring(l + 1 , i - l - 1);
-									condition = new net.obteren.format.excel.Condition(m);
+									try
+									{
+										condition = new net.obteren.format.excel.Condition(m);
+									}
+									catch (global::java.lang.IllegalArgumentException e)
+									{
+										net.obteren.format.excel.ExcelNumberFormatCodeParser.log.warn("Invalid or unsupported Excel number format code encountered - ignoring.", e);
+									}
 								}
 							}
 						}
