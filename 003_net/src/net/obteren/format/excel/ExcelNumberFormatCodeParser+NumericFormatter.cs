@@ -125,6 +125,19 @@ namespace net.obteren.format.excel
 						n++;
 						ch = this.formatSpec[n];
 						literal.append((char)ch);
+						if (n == this.formatSpec.Length - 1)
+						{
+							// last char - string type part
+							if (isFirstStringPart)
+							{
+								frontStringPart = literal.toString();
+							}
+							else 
+							{
+								this.formatSpecParts.add(new net.obteren.format.excel.ExcelNumberFormatCodeParser.StringPart(literal.toString()));
+							}
+						}
+
 						continue;
 					}
 
@@ -299,22 +312,17 @@ namespace net.obteren.format.excel
 				{
 					// number exceeds 3 digits places, start scale down the number.
 					scaled = (double)scaled / 1000.0d;
-					// When scaling drops below 1, the comma stays in the pattern and the number is
-					// left out.
-					if ((double)scaled < ((double)1.0f))
-					{
-						break;
-					}
-
 					pattern.deleteCharAt(n--);
 				}
 
 				string result;
-				// A result below 1 becomes empty, so 500 with "0," shows only the trailing spaces.
-				// Negative values always land here too.
+				// A result below 1 is rounded by the pattern, so 500 with "0," shows "1".
+				// Negative values always land here too; their sign comes from the section.
 				if ((double)scaled < ((double)1.0f))
 				{
-					result = "";
+					net.obteren.format.excel.ExcelNumberFormatCodeParser.RoundUpDecimalFormat small = getDecimalFormatter(pattern.toString());
+					small.setNegativePrefix("");
+					result = small.format((double)scaled);
 				}
 				else 
 				{
