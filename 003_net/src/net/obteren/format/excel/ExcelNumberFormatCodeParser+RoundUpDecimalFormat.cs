@@ -181,8 +181,8 @@ namespace net.obteren.format.excel
 				}
 
 				// The exponent is floor(log10). For 0.05, log10 is -1.3, so the exponent is -2 and
-				// the base is 5. A value of 0 gives -infinity here.
-				double ten = global::java.lang.Math.log((double)value) / global::java.lang.Math.log(10.0d);
+				// the base is 5. A value of 0 uses an exponent of 0.
+				double ten = ((double)value) == 0.0d ? 0.0d : global::java.lang.Math.log((double)value) / global::java.lang.Math.log(10.0d);
 				int exp;
 				if (((double)ten) < ((double)0.0f) && ((double)ten) < (int)ten)
 				{
