@@ -12,6 +12,7 @@ namespace java.awt
 		public const int PLAIN = 0;
 		public const int BOLD = 1;
 		public const int ITALIC = 2;
+		public const string DIALOG = "Dialog";
 
 		// Java's logical font names and the generic System.Drawing families that stand for them.
 		private static readonly string[] logicalNames = { "Dialog", "SansSerif", "Serif", "Monospaced", "DialogInput" };

@@ -465,11 +465,11 @@ namespace net.obteren.format.graphics2D
 
 		public virtual void fillBackground(float x, float y, float w, float h, int red, int green, int blue)
 		{
-			float yFlipped = this.flipY((float)y);
+			float yFlipped = this.flipY((float)((float)y + (float)h));
 			global::java.awt.Color color = new global::java.awt.Color(red, green, blue);
-			// Unlike rectangle, x, w and h are passed without twips conversion, and only y is
-			// flipped.
-			net.obteren.format.graphics2D.RectangleGraphics2DRenderer renderer = new net.obteren.format.graphics2D.RectangleGraphics2DRenderer(x, yFlipped, w, h, color, color, (float)0.0f);
+			// As in rectangle, y + h is flipped to get the top, and all values are turned into
+			// twips.
+			net.obteren.format.graphics2D.RectangleGraphics2DRenderer renderer = new net.obteren.format.graphics2D.RectangleGraphics2DRenderer(net.obteren.util.Convert.ptsToTwips((float)x), net.obteren.util.Convert.ptsToTwips((float)yFlipped), net.obteren.util.Convert.ptsToTwips((float)w), net.obteren.util.Convert.ptsToTwips((float)h), color, color, (float)0.0f);
 			renderer.draw(graphics);
 		}
 
@@ -539,9 +539,9 @@ namespace net.obteren.format.graphics2D
 				((global::java.util.Map)attrs).put(global::java.awt.font.TextAttribute.POSTURE, global::java.awt.font.TextAttribute.POSTURE_OBLIQUE);
 			}
 			net.obteren.document.FontAttributes font = wrDoc.getHeader().getFont(chr.getFontName());
-			// The size is the displayed size times ten, cut to an int. There is no null check, so
-			// a font name missing from the header throws here.
-			global::java.awt.Font j2d = new global::java.awt.Font(font.getName(), global::java.awt.Font.PLAIN, (int)(chr.getDisplayedFontSize() * 10.0d));
+			// The size is the displayed size times ten, cut to an int. A font name missing from
+			// the header falls back to the Dialog font.
+			global::java.awt.Font j2d = new global::java.awt.Font((font != null) ? font.getName() : global::java.awt.Font.DIALOG, global::java.awt.Font.PLAIN, (int)(chr.getDisplayedFontSize() * 10.0d));
 			j2d = j2d.deriveFont((global::java.util.Map)attrs);
 			alltext.addAttribute(global::java.awt.font.TextAttribute.FONT, j2d, pos, pos + len);
 		}
