@@ -120,7 +120,7 @@ namespace net.obteren.format.graphics2D
 				top = row;
 			}
 			
-			int bottom = src.getHeight() - 1;
+			int bottom = src.getHeight();
 			found = false;
 			// The scan never goes at or above top + 1, so bottom cannot cross top.
 			for (int row = src.getHeight() - 1; row > top + 1; row--)
@@ -159,7 +159,7 @@ namespace net.obteren.format.graphics2D
 				left = col;
 			}
 			
-			int right = src.getWidth() - 1;
+			int right = src.getWidth();
 			found = false;
 			// Bounded by left + 1 for the same reason the bottom scan is bounded by top.
 			for (int col = src.getWidth() - 1; col > left + 1; col--)
@@ -181,7 +181,7 @@ namespace net.obteren.format.graphics2D
 			
 			// No border was found on any side, so the original instance is returned rather than a
 			// copy.
-			if (top == 0 && left == 0 && bottom == src.getHeight() - 1 && right == src.getWidth() - 1)
+			if (top == 0 && left == 0 && bottom == src.getHeight() && right == src.getWidth())
 			{
 				TRAP.trap();
 				return src;
