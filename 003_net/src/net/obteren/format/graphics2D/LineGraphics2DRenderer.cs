@@ -145,8 +145,9 @@ namespace net.obteren.format.graphics2D
 			}
 			else
 			{
-				// Draws with whatever stroke g2d already holds, and unitsOn and unitsOff are not
-				// applied here. The result depends on what was drawn before.
+				// Draws with a dashed stroke of the same cap and join, using unitsOn and unitsOff
+				// as the dash pattern and the default miter limit of 10.
+				g2d.setStroke(new BasicStroke(width, 2, 2, 10f, new float[] { unitsOn, unitsOff }, 0f));
 				g2d.drawLine(ByteCodeHelper.f2i(x1), ByteCodeHelper.f2i(y1), ByteCodeHelper.f2i(x2), ByteCodeHelper.f2i(y2));
 			}
 			return 0;
