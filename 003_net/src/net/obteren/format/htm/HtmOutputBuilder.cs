@@ -145,7 +145,7 @@ namespace net.obteren.format.htm {
                     // e.g. going from level 2 to level 0 closes levels 2 and 1.
                     int num1 = -1;
                     if (elem.getProps().isList() && this.prevPara.getProps().getCalculatedListIndex() != null && this.prevPara.getProps().getCalculatedListIndex().getIndex() == elem.getProps().getCalculatedListIndex().getIndex()) {
-                        num1 = elem.getProps().getCalculatedListLevel() + 1;
+                        num1 = elem.getProps().getCalculatedListLevel();
                     }
                     for (int index = this.prevPara.getProps().getCalculatedListLevel(); index > num1; --index) {
                         // Each level is closed as ol or ul according to that level's own
