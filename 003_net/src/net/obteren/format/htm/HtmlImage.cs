@@ -126,7 +126,17 @@ public class HtmlImage : java.lang.Object {
 
     [LineNumberTable(317)]
     public virtual string mimeString() {
-        return "image/" + HtmlImage.typeToStr(this.getBitmapType());
+        int type = this.getBitmapType();
+        if (type == BITMAP_JPG) {
+            return "image/jpeg";
+        }
+        if (type == BITMAP_TIF) {
+            return "image/tiff";
+        }
+        if (type == RENDER_SVG) {
+            return "image/svg+xml";
+        }
+        return "image/" + HtmlImage.typeToStr(type);
     }
 
     [LineNumberTable(310)]
