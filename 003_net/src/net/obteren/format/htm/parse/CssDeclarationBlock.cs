@@ -51,8 +51,8 @@ namespace net.obteren.format.htm.parse
 				}
 			}
 			this.index++;
-			// A colon that is the last or next-to-last character leaves no value to read.
-			if (this.index >= this.block.Length - 1)
+			// A colon that is the last character leaves no value to read.
+			if (this.index >= this.block.Length)
 			{
 				this.isStopScanForMissingValAtEnd = true;
 				return null;
