@@ -820,6 +820,7 @@ namespace net.obteren.format.htm.parse
 			catch (java.io.IOException ex)
 			{
 				ex.printStackTrace();
+				jDoc = org.jsoup.Jsoup.parse(source, encoding, org.jsoup.parser.Parser.xmlParser());
 			}
 			extractTags();
 			// Must follow extractTags, which fills this.tags; rendering then needs the aligned
