@@ -228,7 +228,8 @@ namespace net.obteren.format.htm.parse
 
             // Only the body's last element is checked; a paragraph followed by anything else
             // yields null.
-            var lastEle = docBody.getElementBody();
+            var elems = docBody.getElementBody()?.getElementBody();
+            var lastEle = elems == null || elems.size() == 0 ? null : elems.getLast();
             return lastEle != null && lastEle is net.obteren.document.element.ElementPara
 				       ? (net.obteren.document.element.ElementPara) lastEle
 				       : null;
