@@ -56,6 +56,7 @@ namespace net.obteren.format.pdf
 		/// Returns the break points iText finds, or an empty array for words with any non-letter,
 		/// for an empty word, or when nothing is found.
 		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public static int[] getBreakOffsets(java.util.Locale locale, string word)
 		{
 			for (int n = 0; n < word.Length; n++)
