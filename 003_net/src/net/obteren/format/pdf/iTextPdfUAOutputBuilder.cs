@@ -532,6 +532,11 @@ namespace net.obteren.format.pdf
             try
             {
                 processLine(sect, markOn, crop, para, num7, mode, flag, currentItextPara, num, rotation, new RectangleInt(num2, num4, num3 - num2, num5 - num4), num6);
+                if ((double)rotation != 0.0)
+                {
+                    // A rotated line has already been drawn, so the next line starts empty.
+                    currentItextPara = new Paragraph();
+                }
             }
             catch (DocumentException ex)
             {
