@@ -79,7 +79,7 @@ public class ArabicCharMap : java.lang.Object
 			else
 				returnChar = ch;
 		}
-		else if (previousChar != 0 && nextChar != 0)
+		else if (previousChar != 0 && nextChar != 0 && nextChar != 32)
 		{
 			// For fonts whose name contains "GE SS Text" the join rule is inverted: the middle
 			// form is used only when the previous letter is one that does not connect.
