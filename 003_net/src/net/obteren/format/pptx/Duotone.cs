@@ -43,22 +43,22 @@ namespace net.obteren.format.pptx
             if (el.containsAttribute("val") && el.getAttribute("val").Equals("phClr"))
             {
                 var tmpClr = new HSLColor(phColor);
-                // The "//" path searches the whole document, not just the children of el, so a
-                // shade elsewhere can match.
-                var nd = (TinyElement)el.selectSingleNode(PptxControl.pptxNamespaces, "//a:shade");
+                // The relative path searches only the children of el, so a shade elsewhere
+                // cannot match.
+                var nd = (TinyElement)el.selectSingleNode(PptxControl.pptxNamespaces, "a:shade");
                 if (nd != null)
                 {
                     var val = nd.getAttribute("val");
                     // Values are in thousandths of a percent, so 50000 becomes 0.5.
                     tmpClr.shade(Convert.ToInt32(val) / 100000.0);
                 }
-                nd = (TinyElement)el.selectSingleNode(PptxControl.pptxNamespaces, "//a:tint");
+                nd = (TinyElement)el.selectSingleNode(PptxControl.pptxNamespaces, "a:tint");
                 if (nd != null)
                 {
                     var val = nd.getAttribute("val");
                     tmpClr.tint(Convert.ToInt32(val) / 100000.0);
                 }
-                nd = (TinyElement)el.selectSingleNode(PptxControl.pptxNamespaces, "//a:satMod");
+                nd = (TinyElement)el.selectSingleNode(PptxControl.pptxNamespaces, "a:satMod");
                 if (nd != null)
                 {
                     var val = nd.getAttribute("val");
