@@ -28,8 +28,9 @@ namespace net.obteren.format.pptx
             // This first object is replaced at once by the next line.
             graphicData = new GraphicData();
             // Takes a copy of the source's graphic data, or null when the source has none; the
-            // content document is not copied.
+            // content document is shared, as it is only read through copies.
             graphicData = src.graphicData != null ? new GraphicData(src.graphicData) : null;
+            contentDoc = src.contentDoc;
         }
 
         public virtual GraphicData getGraphicData()
