@@ -1374,7 +1374,7 @@ namespace net.obteren.format.pptx
 				}
 				else if (cell.isEmpty(false))
 				{
-					addEmptyCellToRow(tr, cell);
+					addCellToRow(tr, cell);
 				}
 				else
 				{
@@ -2208,6 +2208,7 @@ namespace net.obteren.format.pptx
 		public override void buildTable(ElementTable table)
 		{
 			inTable = true;
+			rowHeights.clear();
 			processSpTreeOn(table);
 			appyTableToShape(table, spTreeOn);
 		}
