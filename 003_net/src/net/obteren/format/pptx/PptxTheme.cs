@@ -67,11 +67,11 @@ namespace net.obteren.format.pptx
 
 			// A suffix other than lt, ea or cs leaves the result as an empty string.
 			if (tmpLt.Equals("lt"))
-				result = ((TinyElement)majMinFont.selectSingleNode(PptxControl.pptxNamespaces, "//a:latin")).getAttribute("typeface");
+				result = ((TinyElement)majMinFont.selectSingleNode(PptxControl.pptxNamespaces, "a:latin")).getAttribute("typeface");
 			else if (tmpLt.Equals("ea"))
-				result = ((TinyElement)majMinFont.selectSingleNode(PptxControl.pptxNamespaces, "//a:ea")).getAttribute("typeface");
+				result = ((TinyElement)majMinFont.selectSingleNode(PptxControl.pptxNamespaces, "a:ea")).getAttribute("typeface");
 			else if (tmpLt.Equals("cs"))
-				result = ((TinyElement)majMinFont.selectSingleNode(PptxControl.pptxNamespaces, "//a:cs")).getAttribute("typeface");
+				result = ((TinyElement)majMinFont.selectSingleNode(PptxControl.pptxNamespaces, "a:cs")).getAttribute("typeface");
 
 			return result;
 		}
