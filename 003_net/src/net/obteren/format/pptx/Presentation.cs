@@ -608,7 +608,11 @@ namespace net.obteren.format.pptx
             {
                 oldElement.remove();
             }
-            rootElement.addElement(getDefaultTextStyle());
+            TinyElement textStyle = (getDefaultTextStyle() != null) ? getDefaultTextStyle() : oldElement;
+            if (textStyle != null)
+            {
+                rootElement.addElement(textStyle);
+            }
             // The extension list is moved to the end so it stays the last child after the elements
             // appended above. The ext entry with that uri is dropped from it, and all other
             // entries are kept.
