@@ -209,10 +209,13 @@ namespace net.obteren.format.pptx
 		{
 			if (content != null)
 			{
-				TinyDocument tinyDocument = content;
-				// Queried on the document, not on its root; with content present, a missing style
-				// gives null, not the stored one.
-				return (TinyElement)tinyDocument.selectSingleNode(PptxControl.pptxNamespaces, "./p:style");
+				TinyElement rootElement = content.getRootElement();
+				// Falls back to the stored style when the content has no style child of its own.
+				net.obteren.env.xml.TinyElement tinyElement = (TinyElement)rootElement.selectSingleNode(PptxControl.pptxNamespaces, "./p:style");
+				if (tinyElement != null)
+				{
+					return tinyElement;
+				}
 			}
 			return ndStyle;
 		}
