@@ -110,11 +110,11 @@ namespace net.obteren.format.pptx
 			return bgPicInd;
 		}
 
-		// The query is relative to the document itself, not to its root element as in selectCSld.
+		// The query is relative to the document's root element, as in selectCSld.
 		[LineNumberTable(57)]
 		public virtual TinyElement getNdClrMapOver()
 		{
-			return (TinyElement)slideContent.selectSingleNode(PptxControl.pptxNamespaces, "./p:clrMapOvr");
+			return (TinyElement)slideContent.getRootElement().selectSingleNode(PptxControl.pptxNamespaces, "./p:clrMapOvr");
 		}
 
 		public virtual void setRelationshipsPart(RelationshipsPart rels)
