@@ -49,6 +49,7 @@ namespace net.obteren.format.pptx
 		[LineNumberTable(new byte[] {166, 103, 109}), MethodImpl(MethodImplOptions.NoInlining)]
 		internal override void startElement(PptxParser PptxParser_Renamed, string elemName, OfficeMLParserBase.OfficeMLAttributes attrs)
 		{
+			PptxParser_Renamed.borderOn = getBorder(PptxParser_Renamed);
 			PptxParser_Renamed.setProcessControl(PptxParser.ppt_bdrSideMap);
 		}
 
