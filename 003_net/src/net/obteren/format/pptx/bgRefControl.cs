@@ -46,7 +46,7 @@ namespace net.obteren.format.pptx
 					{
 						parser.slideBaseOn.setBgPicInd(fillStyle.picInd.intValue());
 					}
-					if (fillStyle.duotone != null)
+					if (fillStyle.duotone != null && fillStyle.picInd != null)
 					{
 						fillStyle.duotone.applyPhColor(parser.bgRefOn.phColor);
 						net.obteren.document.DocHeader.PictData pData = parser.doc.getHeader().getPicture(fillStyle.picInd.intValue());
