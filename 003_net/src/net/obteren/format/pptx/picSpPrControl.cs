@@ -86,9 +86,9 @@ internal class picSpPrControl : PptxControl
 			}
 		}
 
-		// This line needs an xfrm from the shape or a placeholder; if none was found, ndShapeProps
-		// is null here.
-		TinyElement offsetNode = (TinyElement) ndShapeProps.selectSingleNode(pptxNamespaces, "/a:xfrm/a:off");
+		// The position comes from an xfrm on the shape or a placeholder; if none was found,
+		// ndShapeProps is null here and the picture keeps its default position.
+		TinyElement offsetNode = ndShapeProps == null ? null : (TinyElement) ndShapeProps.selectSingleNode(pptxNamespaces, "/a:xfrm/a:off");
 		if (offsetNode != null)
 		{
 			int x = java.lang.Integer.parseInt(offsetNode.getAttribute("x"));
@@ -98,7 +98,7 @@ internal class picSpPrControl : PptxControl
 			parser.pictOn.top = java.lang.Integer.valueOf(((int) net.obteren.util.Convert.emuToTwips((float) y)));
 		}
 		
-		TinyElement extNode = (TinyElement) ndShapeProps.selectSingleNode(pptxNamespaces, "/a:xfrm/a:ext");
+		TinyElement extNode = ndShapeProps == null ? null : (TinyElement) ndShapeProps.selectSingleNode(pptxNamespaces, "/a:xfrm/a:ext");
 		if (extNode != null)
 		{
 			int x = java.lang.Integer.parseInt(extNode.getAttribute("cx"));
