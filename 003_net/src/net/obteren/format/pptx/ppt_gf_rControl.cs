@@ -41,7 +41,7 @@ internal class ppt_gf_rControl : PptxControl {
         pptxParser.onLinkTag = false;
         pptxParser.handleListStuff_table();
         // With no run properties, the presentation's default level-1 font size applies.
-        if (pptxParser.ndR.selectSingleNode(PptxControl.pptxNamespaces, "./p:rPr") == null) {
+        if (pptxParser.ndR.selectSingleNode(PptxControl.pptxNamespaces, "./a:rPr") == null) {
             pptxParser.posOn().setCharOnFontSize(java.lang.Integer.valueOf(pptxParser.presentationOn.get_defaultTextStyle_lvl1pPr_defaultFontSize()));
         }
         TinyElement tinyElement = (TinyElement)pptxParser.ndP.selectSingleNode(PptxControl.pptxNamespaces, "./a:pPr");
