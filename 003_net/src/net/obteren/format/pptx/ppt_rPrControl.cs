@@ -73,11 +73,11 @@ namespace net.obteren.format.pptx
 				{
 					// Bold and italic are TRUE only for the value "1"; any other value present,
 					// such as "0", sets FALSE.
-					if (localTinyElement1.containsAttribute("b"))
+					if ((paramPptxParser.posOn().charOn != null) && (localTinyElement1.containsAttribute("b")))
 						paramPptxParser.posOn().charOn.setBold(!localTinyElement1.getAttribute("b").Equals("1")?net.obteren.document.element.ToggleProp.OFF:net.obteren.document.element.ToggleProp.ON);
-					if (localTinyElement1.containsAttribute("i"))
+					if ((paramPptxParser.posOn().charOn != null) && (localTinyElement1.containsAttribute("i")))
 						paramPptxParser.posOn().charOn.setItalic(!localTinyElement1.getAttribute("i").Equals("1")?net.obteren.document.element.ToggleProp.OFF:net.obteren.document.element.ToggleProp.ON);
-					if (localTinyElement1.containsAttribute("strike"))
+					if ((paramPptxParser.posOn().charOn != null) && (localTinyElement1.containsAttribute("strike")))
 					{
 						System.String str3 = localTinyElement1.getAttribute("strike");
 						// Strike maps sngStrike to 1 and dblStrike to 2; any other value sets 0,
