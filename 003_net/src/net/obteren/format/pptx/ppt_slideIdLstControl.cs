@@ -54,7 +54,7 @@ namespace net.obteren.format.pptx
                 {
                     string slideName;
                     // A target with no slash, or only a leading one, is used whole as the name.
-                    if (relationship.getTarget().IndexOf("/") <= 0)
+                    if (relationship.getTarget().LastIndexOf("/") <= 0)
                     {
                         slideName = relationship.getTarget();
                     }
