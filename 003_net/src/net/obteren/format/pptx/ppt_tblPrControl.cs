@@ -31,32 +31,32 @@ internal class ppt_tblPrControl : PptxControl
         int lastRow = 0;
         int rightToLeft = 0;
         int vertBanding = 0;
-        // Each flag is set only when its attribute equals 1; absent or other values leave it off.
+        // Each flag is set only when its attribute equals 1 or true; absent or other values leave it off.
         if (attrs.getValue("bandCol") != null)
         {
             // Column banding also sets a band size of 1 on any table styles being read.
-            vertBanding = (Integer.parseInt(attrs.getValue("bandCol")) == 1) ? 1 : (int) 0;
+            vertBanding = flagValue(attrs.getValue("bandCol"));
             // add to the row/col band size
             if (vertBanding != 0 && parser.tableStylesOn != null)
                 parser.tableStylesOn.setVertBandSize(1);
         }
         if (attrs.getValue("bandRow") != null)
         {
-            horzBanding = (Integer.parseInt(attrs.getValue("bandRow")) == 1) ? 1 : (int) 0;
+            horzBanding = flagValue(attrs.getValue("bandRow"));
             // add to the row/col band size
             if (horzBanding != 0 && parser.tableStylesOn != null)
                 parser.tableStylesOn.setHorzBandSize(1);
         }
         if (attrs.getValue("firstRow") != null)
-            firstRow = (Integer.parseInt(attrs.getValue("firstRow")) == 1) ? 1 : (int) 0;
+            firstRow = flagValue(attrs.getValue("firstRow"));
         if (attrs.getValue("lastRow") != null)
-            lastRow = (Integer.parseInt(attrs.getValue("lastRow")) == 1) ? 1 : (int) 0;
+            lastRow = flagValue(attrs.getValue("lastRow"));
         if (attrs.getValue("firstCol") != null)
-            firstCol = (Integer.parseInt(attrs.getValue("firstCol")) == 1) ? 1 : (int) 0;
+            firstCol = flagValue(attrs.getValue("firstCol"));
         if (attrs.getValue("lastCol") != null)
-            lastCol = (Integer.parseInt(attrs.getValue("lastCol")) == 1) ? 1 : (int) 0;
+            lastCol = flagValue(attrs.getValue("lastCol"));
         if (attrs.getValue("rtl") != null)
-            rightToLeft = (Integer.parseInt(attrs.getValue("rtl")) == 1) ? 1 : (int) 0;
+            rightToLeft = flagValue(attrs.getValue("rtl"));
         // Flags are held on the parser and attached to the table props once the element ends.
         parser.tblStylePropsOn = new TableStyleProps(Boolean.valueOf(firstCol != 0), Boolean.valueOf(firstRow != 0), Boolean.valueOf(lastCol != 0), Boolean.valueOf(lastRow != 0), Boolean.valueOf(horzBanding != 0), Boolean.valueOf(vertBanding != 0), Boolean.valueOf(rightToLeft != 0));
         parser.posOn().tablePropsOn = parser.posOn().tableOn.getProps();
@@ -89,6 +89,11 @@ internal class ppt_tblPrControl : PptxControl
             ParaStyle ty = parser.doc.getHeader().getStyle(sid);
             ((TableStyle)ty).setTblStyles(PptxParser.DEFAULT_TBL_STYLES);
         }
+    }
+
+    private static int flagValue(System.String value)
+    {
+        return ("1".Equals(value) || "true".Equals(value)) ? 1 : 0;
     }
 }
 
