@@ -38,7 +38,7 @@ namespace net.obteren.format.pptx
 			PptxParser_Renamed.pushPos(PptxParser_Renamed.posOn());
 			PptxParser_Renamed.posOn().bodyOn = PptxParser_Renamed.textboxOn.getElementBody();
 			// Outside PPT report processing, pictures from the slide's shape tree go into the root
-			// body ahead of the text, at increasing indexes.
+			// body once, ahead of the text, at increasing indexes.
 			if (PptxParser_Renamed.proc == null || !PptxParser_Renamed.proc.isReportTypePpt())
 			{
 				ShapeTree shapetree = PptxParser_Renamed.slideBaseOn.getRootShapeTree();
@@ -50,13 +50,24 @@ namespace net.obteren.format.pptx
 					{
 						ElementPict elementpict = ((Picture)obj).getContainerPict();
 						elementpict.setShapeTreeElement((Picture)obj);
+						ListBody _ListBody = PptxParser_Renamed.rootBody();
+						// A picture already in the root body after the current slide's section, from
+						// an earlier text body or as the slide's own picture, is not inserted again.
+						int k = _ListBody.size() - 1;
+						while (k >= 0 && _ListBody.get(k) != elementpict && _ListBody.get(k) != PptxParser_Renamed.sectOn)
+						{
+							k--;
+						}
+						if (k >= 0 && _ListBody.get(k) == elementpict)
+						{
+							continue;
+						}
 						// An index of -1 means no picture has been inserted yet, so insertion
 						// starts at the front of the root body.
 						if (PptxParser_Renamed.pictInsertInd == -1)
 						{
 							PptxParser_Renamed.pictInsertInd = 0;
 						}
-						ListBody _ListBody = PptxParser_Renamed.rootBody();
 						_ListBody.add(PptxParser_Renamed.pictInsertInd++, elementpict);
 					}
 				}
