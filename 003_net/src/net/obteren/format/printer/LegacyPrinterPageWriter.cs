@@ -116,7 +116,7 @@ namespace net.obteren.format.printer
             pagesCreated++;
             // Only the move from page one to page two sends the first-page document; later pages
             // stay in the main printer's document until closeDocument.
-            if (printerProcess.getFirstPagePrinter() != null && pagesCreated > 1)
+            if (printerProcess.getFirstPagePrinter() != null && pagesCreated == 2)
             {
                 try
                 {
@@ -475,10 +475,10 @@ namespace net.obteren.format.printer
         })]
         public virtual void fillBackground(float x, float y, float w, float h, int red, int green, int blue)
         {
-            float yp = flipY((float) y);
+            float yp = flipY((float) (y + h));
             var c = new Color(red, green, blue);
-            // Unlike rectangle, these values are passed without the twip scaling.
-            var drawer = new RectangleDrawer(x, yp, w, h, c, c, 0f);
+            // As in rectangle, these values are scaled to twips.
+            var drawer = new RectangleDrawer(x*20f, yp*20f, w*20f, h*20f, c, c, 0f);
             printerPageOn.appendDrawer(drawer);
         }
 
