@@ -193,9 +193,9 @@ namespace net.obteren.format.txt
 			// Only the first buffered page is written. Pages after it were opened by nested table
 			// breaks and stay buffered until the top-level row ends.
 			writePage((TextLine[]) pages.removeFirst(), y, false);
-			// Clamps pageOn so it is never negative; it is still an index into the buffer after
-			// the first page was removed.
-			pageOn = Math.max(0, pageOn);
+			// Moves pageOn down with the removed first page, never below 0, so it still points at
+			// the same buffered page.
+			pageOn = Math.max(0, pageOn - 1);
 			y = 0;
 			
 			if (pages.size() == 0)
