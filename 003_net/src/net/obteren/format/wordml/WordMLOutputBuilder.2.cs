@@ -237,8 +237,8 @@ namespace net.obteren.format.wordml
                 else
                     eleRoot.addElement("Override").addAttribute("PartName", new StringBuilder().append("/word/footer").append(footerNum++).append(".xml").toString()).addAttribute("ContentType", "application/vnd.openxmlformats-officedocument.wordprocessingml.footer+xml");
             }
-            // Macro files are deduplicated by content type, not by file name. Only the first file
-            // of each content type gets an Override, and later files sharing that type get none.
+            // Macro files are deduplicated by file name. Each distinct file gets an Override, even
+            // when several files share a content type.
             java.util.HashMap map = new java.util.HashMap();
             java.util.Iterator macroIterator = doc.getHeader().getMacros().iterator();
             while (macroIterator.hasNext())
@@ -250,9 +250,9 @@ namespace net.obteren.format.wordml
                 {
                     OfficeMLMacro.MacroFile macroFile =
                         (OfficeMLMacro.MacroFile) fileIterator.next();
-                    if (map.containsKey(macroFile.getContentType()))
+                    if (map.containsKey(macroFile.getFilename()))
                         continue;
-                    map.put(macroFile.getContentType(), "");
+                    map.put(macroFile.getFilename(), "");
                     // Stored file names may use '\'. Part names in [Content_Types].xml need '/'
                     // and a leading slash.
                     eleRoot.addElement("Override").addAttribute("PartName", new StringBuilder().append("/").append(macroFile.getFilename().Replace('\\', '/')).toString()).addAttribute("ContentType", macroFile.getContentType());
