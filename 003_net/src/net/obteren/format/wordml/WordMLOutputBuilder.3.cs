@@ -220,7 +220,7 @@ namespace net.obteren.format.wordml
 						lvlOverride.addElement("w:startOverride").addAttribute("w:val", Integer.toString(lind.getStartOverride(i)));
 					// A start-override-only level past the sub-list count gets a w:lvlOverride
 					// holding just w:startOverride, with no w:lvl.
-					if (i < lind.getNumSublist())
+					if (i < lind.getNumSublist() && lind.getSublist(i) != null)
 					{
 						ParaSubList sub = (ParaSubList) lind.getSublist(i);
 						writeLevel(lvlOverride, i, sub);
