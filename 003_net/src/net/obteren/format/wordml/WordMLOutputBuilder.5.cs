@@ -194,10 +194,10 @@ namespace net.obteren.format.wordml {
 			if (styleType == 0) {
 				// In a regular table (styleType 0), tbl is dereferenced without a null check, so
 				// this path needs a non-null tbl. If both a horizontal position and an alignment
-				// are set, two w:jc elements are written.
+				// are set, only the horizontal position is written as w:jc.
 				if (tbl.positionHorizontal != null)
 					tblElem.addElement("w:jc").addAttribute("w:val", tbl.positionHorizontal.getDocxJustify());
-				if (props.getAlignment() != null)
+				else if (props.getAlignment() != null)
 					tblElem.addElement("w:jc").addAttribute("w:val", props.getAlignment().getDocxJustify());
 			}
 			else {
