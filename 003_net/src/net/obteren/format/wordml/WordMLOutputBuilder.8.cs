@@ -255,11 +255,12 @@ namespace net.obteren.format.wordml {
         }
         public override void buildFallback(net.obteren.document.element.word.ElementFallback elem) {
             // Fallback pictures are recorded before the support check, so they are packaged even
-            // when alternate content is not written; every index here is passed to getPicture.
+            // when alternate content is not written; an image index of -1 means no picture.
             var enumerator = elem.getAllIds().entrySet().iterator();
             while (( enumerator.hasNext() ))
             {
                 var entry = ( java.util.Map.Entry )enumerator.next();
+                if (( ( ( net.obteren.document.element.word.ElementChoice.Relationship )entry.getValue() ).getImageIndex() == -1 )) continue;
                 var pictData = docHdr.getPicture(( ( net.obteren.document.element.word.ElementChoice.Relationship )entry.getValue() ).getImageIndex());
                 mapPicturesUsed.put(pictData.getFilename(), pictData);
             }
