@@ -28,9 +28,9 @@ namespace net.obteren.format.wordml
 				string text = attributes.getValue("w:val");
 				if (text != null)
 				{
-					// A missing w:val means on; otherwise only "off" and "0" turn the setting off,
-					// so any other value, including "false", counts as on.
-					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setEngrave(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text)));
+					// A missing w:val means on; otherwise only "off", "0" and "false" turn the setting off,
+					// so any other value counts as on.
+					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setEngrave(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text) && !"false".Equals(text)));
 				}
 				else
 				{
@@ -226,8 +226,8 @@ namespace net.obteren.format.wordml
 				}
 				else
 				{
-					// Only "off" and "0" count as false; every other value sets the flag.
-					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setKeepTogether(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text)));
+					// Only "off", "0" and "false" count as false; every other value sets the flag.
+					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setKeepTogether(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text) && !"false".Equals(text)));
 				}
 			}
 
@@ -251,7 +251,7 @@ namespace net.obteren.format.wordml
 				}
 				else
 				{
-					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setKeepWithNext(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text)));
+					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setKeepWithNext(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text) && !"false".Equals(text)));
 				}
 			}
 

@@ -29,9 +29,9 @@ namespace net.obteren.format.wordml
 					WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().setPageBreakBefore(java.lang.Boolean.valueOf(true));
 					return;
 				}
-				// A missing w:val means on. Only "off" and "0" turn the break off; any other
+				// A missing w:val means on. Only "off", "0" and "false" turn the break off; any other
 				// value, including ones not listed here, turns it on.
-				WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().setPageBreakBefore(java.lang.Boolean.valueOf(!(java.lang.String.instancehelper_equals(value, "off") || java.lang.String.instancehelper_equals(value, "0"))));
+				WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().setPageBreakBefore(java.lang.Boolean.valueOf(!(java.lang.String.instancehelper_equals(value, "off") || java.lang.String.instancehelper_equals(value, "0") || java.lang.String.instancehelper_equals(value, "false"))));
 			}
 		}
 

@@ -106,13 +106,13 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(WordMLParser parser, string name, OfficeMLAttributes attrs)
 			{
-				// A missing w:val means widow control is on; only "off" or "0" turn it off, and
+				// A missing w:val means widow control is on; only "off", "0" or "false" turn it off, and
 				// any other value turns it on.
 				string sz = attrs.getValue("w:val");
 				if (sz == null)
 					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setWidowsOn(java.lang.Boolean.valueOf(true));
 				else
-					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setWidowsOn(java.lang.Boolean.valueOf(!sz.Equals("off") && !sz.Equals("0")));
+					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setWidowsOn(java.lang.Boolean.valueOf(!sz.Equals("off") && !sz.Equals("0") && !sz.Equals("false")));
 			}
 		}
 		
