@@ -79,7 +79,7 @@ namespace net.obteren.format.wordml
 				value = attrs.getValue("w:other");
 				if (value != null)
 				{
-					WordMLParser.bcsx(parser).getPrintBinFirstPage().setValue(java.lang.Integer.parseInt(value));
+					WordMLParser.bcsx(parser).getPrintBinPages().setValue(java.lang.Integer.parseInt(value));
 				}
 			}
 		}
