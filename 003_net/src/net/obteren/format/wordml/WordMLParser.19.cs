@@ -209,9 +209,9 @@ namespace net.obteren.format.wordml
 			{
 				ElementPermEnd element = WordMLParser.bcse(attrs, 1);
 				ListBody listBody = WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser));
-				// permEnd requires a list body with at least two entries, otherwise the assertion
+				// permEnd requires a list body, otherwise the assertion
 				// fails; permStart has no such check and appends directly.
-				bool condition = listBody != null && listBody.size() >= 2;
+				bool condition = listBody != null;
 				AssertException._assert(condition);
 				listBody.@add(element);
 			}
@@ -649,10 +649,9 @@ namespace net.obteren.format.wordml
 				bool flag = value != null;
 				if (flag)
 				{
-					// rtl: any val other than "off" or "0" sets ltr to true, and a missing val
-					// sets it to false, so the stored flag is not a plain negation of the
-					// attribute.
-					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).ltr = Boolean.valueOf(!String.instancehelper_equals(value, "off") && !String.instancehelper_equals(value, "0"));
+					// rtl is a toggle and ltr its inverse: an off value ("off", "0", "false") sets ltr
+					// to true, any other val sets it to false, and so does a missing val.
+					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).ltr = Boolean.valueOf(!WordMLParser.isOn(value));
 				}
 				else
 				{
