@@ -536,10 +536,19 @@ namespace net.obteren.format.wordml
 				}
 				else
 				{
-					// Without a w:type no new style is created; the id is applied to whatever
-					// style is already current, which requires one to exist.
+					// Without a w:type a paragraph style is created, the type's default, unless a
+					// style is already current; then the id is applied to it.
 					TRAP.trap();
-					WordMLParser.getCurrentStyle(wordMLParser).setId(value);
+					bool flag14 = WordMLParser.getCurrentStyle(wordMLParser) == null;
+					if (flag14)
+					{
+						value = wordMLParser.doc.getHeader().addImportStyle(ParaStyle.createStyle(wordMLParser.doc, value, 1));
+						WordMLParser.setCurrentStyle(wordMLParser, wordMLParser.doc.getHeader().getStyle(value));
+					}
+					else
+					{
+						WordMLParser.getCurrentStyle(wordMLParser).setId(value);
+					}
 				}
 				value2 = officeMLAttributes.getValue("w:customStyle");
 				bool flag13 = value2 != null;
