@@ -207,6 +207,8 @@ namespace net.obteren.format.wordml
 				// A table with no rows is dropped without normalizing or being added.
 				if (elementTable.getNumRows() == 0)
 				{
+					a.popParaStatus();
+					a.endTable();
 					return;
 				}
 
