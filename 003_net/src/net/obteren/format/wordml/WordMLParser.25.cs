@@ -57,8 +57,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
-				// Start from a copy of the current row props, so edits for this row do not change
-				// the shared defaults it came from.
+				// The values are set straight on the row props of the table style or row being read.
 				parser.mAttributes = attrs;
 				parser.pushControl(WordMLParser.trPrMap);
 
@@ -152,7 +151,8 @@ namespace net.obteren.format.wordml
                     textboxOn.set_Id(Int32.Parse(attrs.getValue("id")));
                 }
 				// replace for CT_Shape.cs - for some reason shapes are mixing up their textbox, style etc. (similar to effectDag)
-				imageOn.textboxOn = textboxOn;
+				if (imageOn != null)
+					imageOn.textboxOn = textboxOn;
 				// Its w:txbxContent reads the paragraphs into it.
 				parser.pushControl(WordMLParser.textboxMap);
 			}
