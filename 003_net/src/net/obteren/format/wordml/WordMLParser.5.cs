@@ -289,13 +289,13 @@ namespace net.obteren.format.wordml
                 ListBody nullableListBodyOn = parser.paraStatus.listBodyOn;
                 // A permission end is attached to the preceding paragraph; with none it waits in
                 // pendingElements for a later element.
-                if (nullableListBodyOn.getLast() is ElementPara)
+                if (nullableListBodyOn != null && nullableListBodyOn.getLast() is ElementPara)
                 {
                     ((ElementPara)nullableListBodyOn.getLast()).getElementBody().add(elementPermEnd);
                 }
                 else
                 {
-                    AssertException._assert(false);
+                    AssertException._assert(nullableListBodyOn == null);
                     parser.paraStatus.pendingElements.add(elementPermEnd);
                 }
             }
