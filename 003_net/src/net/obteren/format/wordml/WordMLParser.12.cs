@@ -345,14 +345,14 @@ namespace net.obteren.format.wordml {
             }
 
             /// <summary>
-            /// A missing w:val turns italic on through the shared ON value. Only "off" and "0"
+            /// A missing w:val turns italic on through the shared ON value. Only "off", "0" and "false"
             /// turn it off, and any other value turns it on.
             /// </summary>
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
                 string value = attrs.getValue("w:val");
                 if (value != null) {
                     ElementChar elementChar = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
-                    elementChar.setItalic(new ToggleProp(!"off".Equals(value) && !"0".Equals(value)));
+                    elementChar.setItalic(new ToggleProp(!"off".Equals(value) && !"0".Equals(value) && !"false".Equals(value)));
                 } else {
                     WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setItalic(ToggleProp.ON);
                 }
@@ -377,7 +377,7 @@ namespace net.obteren.format.wordml {
                 string value = attrs.getValue("w:val");
                 if (value != null) {
                     ElementChar elementChar = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
-                    elementChar.setItalicCs(new ToggleProp(!"off".Equals(value) && !"0".Equals(value)));
+                    elementChar.setItalicCs(new ToggleProp(!"off".Equals(value) && !"0".Equals(value) && !"false".Equals(value)));
                 } else {
                     WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setItalicCs(ToggleProp.ON);
                 }

@@ -489,14 +489,15 @@ namespace net.obteren.format.wordml
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 string s = attrs.getValue("w:val");
-                // With a value, both "off" and "0" mean false and anything else means true.
+                // With a value, "off", "0" and "false" mean false and anything else means true.
                 if (s != null)
                 {
                     ElementChar elementChar = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(self));
                     elementChar.setOutline(
                         new ToggleProp(!java.lang.String.instancehelper_equals(s,
                                            (object) "off") &&
-                                       !java.lang.String.instancehelper_equals(s, (object) "0")));
+                                       !java.lang.String.instancehelper_equals(s, (object) "0") &&
+                                       !java.lang.String.instancehelper_equals(s, (object) "false")));
                 }
                 else
                     WordMLParser.ParaStatus.bcug(WordMLParser.bcme(self))

@@ -39,9 +39,9 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
 			{
 				string value = c.getValue("w:val");
-				// Any value other than off or 0 turns shadow on; with no value, shadow is on.
+				// Any value other than off, 0 or false turns shadow on; with no value, shadow is on.
 				if (value != null)
-					a.paraStatus.charOn.setShadow(new ToggleProp(value != "off" && value != "0"));
+					a.paraStatus.charOn.setShadow(new ToggleProp(value != "off" && value != "0" && value != "false"));
 				else
 					a.paraStatus.charOn.setShadow(ToggleProp.ON);
 			}
@@ -232,10 +232,10 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
 			{
 				string value = c.getValue("w:val");
-				// Any value other than off or 0 turns small caps on; with no value, small caps are
+				// Any value other than off, 0 or false turns small caps on; with no value, small caps are
 				// on.
 				if (value != null)
-					a.paraStatus.charOn.setSmallCaps(new ToggleProp(value != "off" && value != "0"));
+					a.paraStatus.charOn.setSmallCaps(new ToggleProp(value != "off" && value != "0" && value != "false"));
 				else
 					a.paraStatus.charOn.setSmallCaps(new ToggleProp(true));
 			}

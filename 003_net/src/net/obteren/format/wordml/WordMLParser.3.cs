@@ -666,11 +666,11 @@ namespace net.obteren.format.wordml{
             internal override void startElement(WordMLParser parser, string type, OfficeMLAttributes attrs)
             {
                 string onoff = attrs.getValue("w:val");
-                // Only "off" and "0" turn complex-script bold off, and any other given value turns
+                // Only "off", "0" and "false" turn complex-script bold off, and any other given value turns
                 // it on.
                 if (onoff != null)
                 { // if w:val not specified, default to on!
-                    parser.paraStatus.paraChar.setBoldCs(new ToggleProp("off".Equals(onoff) || "0".Equals(onoff) ? false : true));
+                    parser.paraStatus.paraChar.setBoldCs(new ToggleProp("off".Equals(onoff) || "0".Equals(onoff) || "false".Equals(onoff) ? false : true));
                 }
                 else 
                 {

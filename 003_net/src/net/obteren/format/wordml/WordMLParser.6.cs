@@ -119,9 +119,9 @@ namespace net.obteren.format.wordml
 				if (val != null)
 				{
 					ElementChar charProps = WordMLParser.ParaStatus.getCharProps(WordMLParser.getParaStatus(parser));
-					// Only "off" and "0" turn caps off; any other value, including "false", turns
+					// Only "off", "0" and "false" turn caps off; any other value turns
 					// it on. A bare element with no w:val also means on.
-					charProps.setAllCaps(new ToggleProp(!(val == "off" || val == "0")));
+					charProps.setAllCaps(new ToggleProp(!(val == "off" || val == "0" || val == "false")));
 				}
 				else
 					WordMLParser.ParaStatus.getCharProps(WordMLParser.getParaStatus(parser)).setAllCaps(new ToggleProp(true));

@@ -118,8 +118,8 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
 			{
 				string value = officeMLAttributes.getValue("w:val");
-				// A missing w:val counts as on. Only "off" or "0" turns it off.
-				bool flag = value != null && (value.Equals("off") || value.Equals("0"));
+				// A missing w:val counts as on. Only "off", "0" or "false" turns it off.
+				bool flag = value != null && (value.Equals("off") || value.Equals("0") || value.Equals("false"));
 				int num = flag ? 0 : 1;
 				if (num != 0)
 				{
@@ -305,8 +305,8 @@ namespace net.obteren.format.wordml
 				bool flag = value != null;
 				if (flag)
 				{
-					// Any w:val other than "off" or "0" turns emboss on.
-					bool flag2 = (value.Equals("off") || value.Equals("0")) ? false : true;
+					// Any w:val other than "off", "0" or "false" turns emboss on.
+					bool flag2 = (value.Equals("off") || value.Equals("0") || value.Equals("false")) ? false : true;
 					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).setEmboss(new ToggleProp(flag2));
 				}
 				else
