@@ -39,14 +39,14 @@ namespace net.obteren.format.wordml
 		        {
 		            // The hex mask is read first so that the explicit w:firstRow..w:noVBand
 		            // attributes below override individual bits. Example: "04A0" sets 0x20 (first
-		            // row), 0x80 (first column) and 0x400 (no vertical banding). Note 0x10 maps to
+		            // row), 0x80 (first column) and 0x400 (no vertical banding). Note 0x100 maps to
 		            // last column and 0x40 to last row. A non-hex value throws
 		            // NumberFormatException.
 		            int iVal = java.lang.Integer.parseInt(val, 16);
 		            firstRow = java.lang.Boolean.valueOf((iVal & 0x00000020) > 0);
 		            lastRow = java.lang.Boolean.valueOf((iVal & 0x00000040) > 0);
 		            firstCol = java.lang.Boolean.valueOf((iVal & 0x00000080) > 0);
-		            lastCol = java.lang.Boolean.valueOf((iVal & 0x00000010) > 0);
+		            lastCol = java.lang.Boolean.valueOf((iVal & 0x00000100) > 0);
 		            noHBand = java.lang.Boolean.valueOf((iVal & 0x00000200) > 0);
 		            noVBand = java.lang.Boolean.valueOf((iVal & 0x00000400) > 0);
 		        }
