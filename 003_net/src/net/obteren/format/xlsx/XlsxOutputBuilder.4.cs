@@ -314,7 +314,7 @@ namespace net.obteren.format.xlsx
                 // Pictures and drawings are written in allDrawings order, each taking the next
                 // counter value.
                 foreach (ExcelDrawingBase _draw in allDrawings) {
-                    if (_draw is ExcelPicture)
+                    if (_draw is ExcelPict)
                     {
                         ExcelPict _ep = (ExcelPict)_draw;
                         writeExcelPicture(_ep, _eRels, _nIdCnt++);
