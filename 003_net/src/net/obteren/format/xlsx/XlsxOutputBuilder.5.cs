@@ -300,14 +300,15 @@ namespace net.obteren.format.xlsx {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void writeConditionalFormattingRules() {
             foreach (ConditionalFormattingRule rule in allConditionalFormattingRules) {
-                ITinyWriteElement model = elemWorksheet.addElement("conditionalFormatting");
                 string rangeString = null;
                 try {
                     rangeString = rule.getRangeString(tableOn);
                 }
                 catch (Exception ex) {
                     log.warn("Error getting range string for conditional formatting rule. This is likely because of a referenced cell was removed by an if tag.", ex);
+                    continue;
                 }
+                ITinyWriteElement model = elemWorksheet.addElement("conditionalFormatting");
                 model.addAttribute("sqref", rangeString);
                 model.addElement(rule.getCfRule());
             }
