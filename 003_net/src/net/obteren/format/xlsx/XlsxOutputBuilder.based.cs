@@ -119,7 +119,7 @@ namespace net.obteren.format.xlsx
 			for (int ch = 0; ch < formula.Length; )
 			{
 				// hit end - all done
-				if (formula.Length - ch < 255)
+				if (formula.Length - ch <= 255)
 				{
 					fixed_formula.append('"').append(formula.Substring(ch)).append('"');
 					break;
