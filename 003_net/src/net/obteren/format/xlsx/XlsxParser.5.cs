@@ -51,7 +51,7 @@ namespace net.obteren.format.xlsx
                 // This must pick the same target as startElement did, since dxfTableStyleOn is
                 // read again here and the background is fetched back from where it was stored.
                 if (parser.dxfTableStyleOn != null) {
-                    background = parser.dxfTableStyleOn.getCalculatedBackground();
+                    background = parser.dxfTableStyleOn.getCellProps().getBackground();
                 } else
                     background = parser.fillOn;
 

@@ -585,7 +585,7 @@ namespace net.obteren.format.xlsx
 
 			internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				Background bg = parser.dxfTableStyleOn != null ? parser.dxfTableStyleOn.getCalculatedBackground() : parser.fillOn;
+				Background bg = parser.dxfTableStyleOn != null ? parser.dxfTableStyleOn.getCellProps().getBackground() : parser.fillOn;
 				if (bg == null)
 					return;
 				java.util.List stops = bg.getGradientStops();
