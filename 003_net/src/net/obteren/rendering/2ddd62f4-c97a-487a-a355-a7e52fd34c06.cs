@@ -21,12 +21,12 @@ namespace net.obteren.rendering
 
 		public override global::java.awt.geom.AffineTransform getTransform()
 		{
-			return graphics.getTransform();
+			return new global::java.awt.geom.AffineTransform(unscaledTransform);
 		}
 
 		public override void setTransform(global::java.awt.geom.AffineTransform Tx)
 		{
-			unscaledTransform = Tx;
+			unscaledTransform = new global::java.awt.geom.AffineTransform(Tx);
 			global::java.awt.geom.AffineTransform scaled = global::java.awt.geom.AffineTransform.getScaleInstance(scaleEmusToPixels, scaleEmusToPixels);
 			scaled.concatenate(unscaledTransform);
 			graphics.setTransform(scaled);
