@@ -40,6 +40,34 @@ namespace net.obteren.rendering
 			graphics.setTransform(scaled);
 		}
 
+		/// <summary>
+		/// Translations and rotations are also recorded in the document-unit transform, so a later
+		/// scale or transform rebuild keeps them and getTransform reports them.
+		/// </summary>
+		public override void translate(int x, int y)
+		{
+			unscaledTransform.translate(x, y);
+			graphics.translate(x, y);
+		}
+
+		public override void translate(double tx, double ty)
+		{
+			unscaledTransform.translate(tx, ty);
+			graphics.translate(tx, ty);
+		}
+
+		public override void rotate(double theta)
+		{
+			unscaledTransform.rotate(theta);
+			graphics.rotate(theta);
+		}
+
+		public override void rotate(double theta, double x, double y)
+		{
+			unscaledTransform.rotate(theta, x, y);
+			graphics.rotate(theta, x, y);
+		}
+
 		protected internal virtual void initializeScaling(global::java.awt.Graphics2D graphics, int dpi)
 		{
 			// The incoming transform is stored before the pixel scale is applied, so it holds only

@@ -161,6 +161,7 @@ namespace net.obteren.rendering
     }
 
   this.graphics = graphics;
+  this.unscaledTransform = graphics.getTransform();
   // Scaling mode is also enabled for a caller-supplied graphics. In that case scaleEmusToPixels
   // stays at 1.
   this.applyScalingToTransform = true;
@@ -260,9 +261,9 @@ namespace net.obteren.rendering
   // Passing it back to setTransform therefore round-trips.
   if (applyScalingToTransform)
   {
-  // This returns the stored object itself, not a copy. Changes the caller makes to it alter the
-  // kept state until the next transform call.
-  return unscaledTransform;
+  // This returns a copy of the stored object, so changes the caller makes to it do not alter the
+  // kept state.
+  return new AffineTransform(unscaledTransform);
   }
   else
   {
@@ -304,9 +305,8 @@ namespace net.obteren.rendering
    return;
    }
 
-   // The caller's object is kept by reference, and later scale and transform calls modify it in
-   // place.
-   unscaledTransform = Tx;
+   // The caller's object is copied, so later scale and transform calls do not modify it.
+   unscaledTransform = new AffineTransform(Tx);
    AffineTransform scale = AffineTransform.getScaleInstance(scaleEmusToPixels, scaleEmusToPixels);
    scale.concatenate(unscaledTransform);
    graphics.setTransform(scale);
@@ -344,9 +344,12 @@ namespace net.obteren.rendering
     */
    public override void rotate(double theta)
    {
-   // Rotation goes straight to the underlying graphics and is not recorded in unscaledTransform.
-   // The next setTransform, scale or transform call replaces it, and getTransform does not report
-   // it.
+   // In scaling mode the rotation is also recorded in unscaledTransform, so later rebuilds keep it
+   // and getTransform reports it.
+   if (applyScalingToTransform)
+   {
+   unscaledTransform.rotate(theta);
+   }
    graphics.rotate(theta);
    }
 
@@ -354,6 +357,10 @@ namespace net.obteren.rendering
     */
    public override void rotate(double theta, double x, double y)
    {
+   if (applyScalingToTransform)
+   {
+   unscaledTransform.rotate(theta, x, y);
+   }
    graphics.rotate(theta, x, y);
    }
 
@@ -395,8 +402,12 @@ namespace net.obteren.rendering
     */
    public override void translate(int x, int y)
    {
-   // Translation goes to the underlying graphics only and is not recorded in unscaledTransform. In
-   // bitmap mode it is measured in EMUs because the scale is already applied.
+   // Translation goes to the underlying graphics and, in scaling mode, is also recorded in
+   // unscaledTransform. In bitmap mode it is measured in EMUs because the scale is already applied.
+   if (applyScalingToTransform)
+   {
+   unscaledTransform.translate(x, y);
+   }
    graphics.translate(x, y);
    }
 
@@ -533,7 +544,12 @@ namespace net.obteren.rendering
     */
    public override void translate(double tx, double ty)
    {
-   // This is the same as translate(int, int). The offset is not recorded in unscaledTransform.
+   // This is the same as translate(int, int). In scaling mode the offset is also recorded in
+   // unscaledTransform.
+   if (applyScalingToTransform)
+   {
+   unscaledTransform.translate(tx, ty);
+   }
    graphics.translate(tx, ty);
    }
 

@@ -95,14 +95,14 @@ namespace java.awt.geom
 			m12 = tx * m10 + ty * m11 + m12;
 		}
 
-		internal void rotate(double theta)
+		public virtual void rotate(double theta)
 		{
 			double sin = global::System.Math.Sin(theta);
 			double cos = global::System.Math.Cos(theta);
 			concatenate(new AffineTransform(cos, sin, -sin, cos, 0.0, 0.0));
 		}
 
-		internal void rotate(double theta, double x, double y)
+		public virtual void rotate(double theta, double x, double y)
 		{
 			translate(x, y);
 			rotate(theta);
