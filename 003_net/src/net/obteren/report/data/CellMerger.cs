@@ -59,7 +59,7 @@ namespace net.obteren.report.data
                 // A merge started earlier continues only if the output row directly above has a
                 // vertically merged cell in this column. Otherwise the stale parent entry is
                 // dropped and this cell starts over below.
-                if (continueMergeWithThisCell(dstCell, context))
+                if (context == null || continueMergeWithThisCell(dstCell, context))
                 {
                     update(dstCell, elementCell);
                     if (context != null && ((Map)srcParentMaps.peek()).containsKey((object)Integer.valueOf(srcCell.getReferenceId())))
@@ -421,7 +421,7 @@ namespace net.obteren.report.data
             Map map = (Map)srcParentMaps.pop();
 
             Iterator iterator = map.entrySet().iterator();
-            if (iterator.hasNext())
+            while (iterator.hasNext())
             {
                 Map.Entry entry = (Map.Entry)iterator.next();
                 ElementCell cell = (ElementCell)entry.getValue();
