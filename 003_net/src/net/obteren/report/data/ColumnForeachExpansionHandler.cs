@@ -214,8 +214,10 @@ namespace net.obteren.report.data
 					((List)tagsToRemove).add(forEachTag);
 				}
 			}
-			((Map)columnExpansionMap).clear();
-			offsetCache.clear();
+			for (int i = 0; i < nodesToRemove.size(); i++)
+				((Map)columnExpansionMap).remove(nodesToRemove.get(i));
+			for (int i = 0; i < tagsToRemove.size(); i++)
+				offsetCache.remove(tagsToRemove.get(i));
 			completedColumnEndForEachTags.clear();
 		}
 
