@@ -44,6 +44,8 @@ namespace net.obteren.report.data {
         [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
         private net.obteren.xmlreport.xsnv.NodeStack nodeStack;
         
+        private int nodeStackBase;
+        
         [IKVM.Attributes.ModifiersAttribute(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
         private net.obteren.format.DocumentPosition documentPosition;
         
@@ -178,6 +180,7 @@ namespace net.obteren.report.data {
                 160, 138, 127, 3})]
         private DataNodeVisitor(DataProcessor caller, net.obteren.document.Document destDoc, net.obteren.xmlreport.ProcessReport report, net.obteren.xmlreport.errorhandling.ErrorHandler errorHandler) : 
                 this(destDoc, ((DataNodeVisitor)caller).nodeStack, report, ((DataNodeVisitor)caller).dataProviders, errorHandler) {
+            this.nodeStackBase = ((DataNodeVisitor)caller).nodeStack.getLength();
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -355,7 +358,7 @@ namespace net.obteren.report.data {
         private void closeDataNodes() {
             // Nodes are closed from the top of the stack down, so the innermost data node is
             // closed before the outer ones it was opened under.
-            for (int index = (this.nodeStack.getLength() - 1); (index >= 0); index += -1) {
+            for (int index = (this.nodeStack.getLength() - 1); (index >= this.nodeStackBase); index += -1) {
                 this.nodeStack.getNode(index).close();
             }
         }
@@ -869,7 +872,10 @@ namespace net.obteren.report.data {
             }
             // Dates use the fixed ISO-like pattern with milliseconds, for example
             // 2020-01-02T03:04:05.006; other results use toString before locale formatting.
-            string text = (result is java.util.Date) ? net.obteren.report.data.DataNodeVisitor.PSEUDO_OUT_DATE_FORMAT.format((java.util.Date)result) : java.lang.Object.instancehelper_toString(result);
+            string text;
+            lock (net.obteren.report.data.DataNodeVisitor.PSEUDO_OUT_DATE_FORMAT) {
+                text = (result is java.util.Date) ? net.obteren.report.data.DataNodeVisitor.PSEUDO_OUT_DATE_FORMAT.format((java.util.Date)result) : java.lang.Object.instancehelper_toString(result);
+            }
             return outTag.formatText(text, null, this.locale, false, false).getText();
         }
         
@@ -1014,7 +1020,7 @@ namespace net.obteren.report.data {
             DataNodeVisitor.assertionsDisabled = !ikvm.@internal.ClassLiteral<net.obteren.report.data.DataNodeVisitor>.Value.desiredAssertionStatus();
             log = net.obteren.env.Logger.getLogger(ikvm.@internal.ClassLiteral<net.obteren.report.data.DataNodeVisitor>.Value);
             // SimpleDateFormat is not thread safe, and this static instance is shared by every
-            // visitor.
+            // visitor, so pseudoOutValue formats under a lock on it.
             PSEUDO_OUT_DATE_FORMAT = new java.text.SimpleDateFormat("yyyy-MM-dd\'T\'HH:mm:ss.SSS");
         }
     }
