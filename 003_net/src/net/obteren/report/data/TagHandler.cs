@@ -1283,7 +1283,7 @@ namespace net.obteren.report.data
 					{
 						format = retVal;
 					}
-					else if (tag.getAttribute("type").Equals("TIME"))
+					else if ("TIME".Equals(tag.getAttribute("type")))
 					{
 						format = "hh:mm:ss a";
 					}
