@@ -478,7 +478,7 @@ namespace net.obteren.report.data.expansion {
                     // group lies to its left in this destination row. The neighbouring expansion
                     // already covers it.
                     if (currentGroup.getNumIterations() == 0) {
-                        ForEachGroup prevGroup = ctx.getCurrentTableForEachExpansionHandler()
+                        ForEachGroup prevGroup = destCell == null ? null : ctx.getCurrentTableForEachExpansionHandler()
                                 .findLeftAdjacentColumnForeachGroups(
                                         destCell.getRow().getRowIndex(),
                                         currentGroup.getCurrentIterationBounds().startCol,
@@ -592,7 +592,7 @@ namespace net.obteren.report.data.expansion {
                 anyNotIterated |= group.getNumIterations() == 0;
                 anyEndsOnRow |= rowInd == fullBounds.endRow;
                 anyHasMoreData |= group.getDataSourceIterator() != null && group.getDataSourceIterator().hasNext();
-                repeatingOnRow = !group.isFinished() && group.getNumIterations() > 1
+                repeatingOnRow |= !group.isFinished() && group.getNumIterations() > 1
                                  && group.getCurrentIterationBounds().startRow == rowInd;
                 cellRightOfAny |= columnInd > fullBounds.endCol;
                 cellLeftOfAny |= columnInd < fullBounds.startCol;
@@ -2167,7 +2167,7 @@ namespace net.obteren.report.data.expansion {
                     );
                 }
                 else if (groupInit.startRow <= changedBounds.startRow
-                         && groupInit.endRow > changedBounds.startRow)
+                         && groupInit.endRow >= changedBounds.startRow)
                 {
                     updateColumnExpansionBoundsHelper(child, changedGroup, startIndInclusive, groupColShift);
                 }
