@@ -75,9 +75,11 @@ namespace net.obteren.report.data.logic {
         {
             // Content-type bounds run like text: from startCol onward on the first row, full
             // middle rows, and up to endCol on the last row.
-            if (rowIndex == initialBounds.startRow && columnIndex >= initialBounds.startCol)
+            if (rowIndex == initialBounds.startRow && columnIndex >= initialBounds.startCol
+                && (rowIndex != initialBounds.endRow || columnIndex <= initialBounds.endCol))
                 return true;
-            if (rowIndex == initialBounds.endRow && columnIndex <= initialBounds.endCol)
+            if (rowIndex == initialBounds.endRow && columnIndex <= initialBounds.endCol
+                && (rowIndex != initialBounds.startRow || columnIndex >= initialBounds.startCol))
                 return true;
             // An endRow of OUTSIDE_OF_TABLE leaves the block open below, so every row after
             // startRow counts as inside.
@@ -336,8 +338,8 @@ namespace net.obteren.report.data.logic {
             [LineNumberTable(new byte[] { 159, 174, 104, 123, 119, 126, 126 })]
             internal StartToEndTagMap()
             {
-                // Maps each start tag type to the end tag types that may follow it; for type 1 and
-                // type 23 this includes a later start of the same kind.
+                // Maps each start tag type to the end tag types that may follow it; for type 23
+                // this includes a later start of the same kind.
                 put(Integer.valueOf(8), new int[] { 1, 3 });
                 put(Integer.valueOf(1), new int[] { 3 });
                 put(Integer.valueOf(21), new int[] { 23, 22 });
