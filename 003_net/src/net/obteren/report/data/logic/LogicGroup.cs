@@ -172,18 +172,17 @@ namespace net.obteren.report.data.logic
 		}
 
 		/// <summary>
-		/// This sets only the current bounds to a single point; initial bounds stay as they were,
-		/// so isContainedToOneCell still reads the earlier initial bounds or fails if none were
-		/// set.
+		/// This sets both the initial and the current bounds to a single point.
 		/// </summary>
 		public virtual void setInitialBounds(int bounds)
 		{
+			initialBounds = new GroupBounds(bounds, bounds, bounds, bounds);
 			currentBounds = new GroupBounds(bounds, bounds, bounds, bounds);
 		}
 
 		public virtual bool isContainedToOneCell()
 		{
-			// Needs setInitialBounds with four values to have run first, otherwise initialBounds
+			// Needs setInitialBounds to have run first, otherwise initialBounds
 			// is null.
 			return initialBounds.startRow == initialBounds.endRow && initialBounds.startCol == initialBounds.endCol;
 		}
