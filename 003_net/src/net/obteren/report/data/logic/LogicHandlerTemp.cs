@@ -90,8 +90,9 @@ namespace net.obteren.report.data.logic
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void addPlacmentToMap(IfTag t, LogicPlacement p)
 		{
-			// A nested placement replaces every earlier placement for the tag with a single entry.
-			if (p.logicPlacementType == LogicPlacementType.aqvw)
+			// A nested placement with no earlier placement for the tag is stored as a single entry;
+			// otherwise it is added beside the earlier placements.
+			if (p.logicPlacementType == LogicPlacementType.aqvw && !ifTagPlacementMap.containsKey(t))
 			{
 				// The singleton list is immutable, so nothing may add to this entry afterwards.
 				ifTagPlacementMap.put(t, Collections.singletonList(p));
