@@ -1839,7 +1839,8 @@ namespace net.obteren.tags
 		protected internal virtual void handleConnectionString()
 		{
 			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
-			if (containsAttribute("credentials"))
+			bool hasCredentials = containsAttribute("credentials");
+			if (hasCredentials)
 			{
 				string[] array = java.lang.String.instancehelper_split(getAttribute("credentials"), ":");
 				if (array[0].Length > 0)
@@ -1860,7 +1861,7 @@ namespace net.obteren.tags
 				{
 					stringBuilder.append("AccessProvider=FileSystem;");
 				}
-				else if (!text.Equals("URL") && !text.Equals("REST") || containsAttribute("credentials"))
+				else if (!text.Equals("URL") && !text.Equals("REST") || hasCredentials)
 				{
 					if (text.Equals("APP-CLASS"))
 					{
