@@ -744,8 +744,8 @@ namespace net.obteren.tags
         public static System.String convertV4Type(System.String v4type, System.String v4Orient)
         {
             System.String typeName = v4type;
-            // Only the old BAR type is combined with its orientation; other types ignore it.
-            if (TYPEV4_BAR.Equals(v4type) && v4Orient != null)
+            // Only the old BAR and 3D bar types are combined with their orientation; other types ignore it.
+            if ((TYPEV4_BAR.Equals(v4type) || TYPEV4_BAR3D.Equals(v4type)) && v4Orient != null)
                 typeName += v4Orient;
 
             if (!v4TypeMap.ContainsKey(typeName))
