@@ -487,7 +487,7 @@ namespace net.obteren.tags
 			string text = v4type;
 			// The older bar types are keyed with their orientation appended, as in
 			// "BARhorizontal". With no orientation, the plain type is looked up instead.
-			if (global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.TYPEV4_BAR, v4type) && v4Orient != null)
+			if ((global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.TYPEV4_BAR, v4type) || global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.TYPEV4_BAR3D, v4type)) && v4Orient != null)
 			{
 				text = new global::java.lang.StringBuilder().append(text).append(v4Orient).toString();
 			}
