@@ -94,8 +94,8 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			int num = obfuscatePasswords ? 1 : 0;
-			// Writes type code 1, not 25 as getXmlType returns; the two values differ here.
-			return this.toTagText("</wr:drillDown", 1, false, num != 0);
+			// Writes type code 25, the same value getXmlType returns.
+			return this.toTagText("</wr:drillDown", 25, false, num != 0);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(100)]
