@@ -102,8 +102,8 @@ namespace net.obteren.tags
         {
             int dIdx = obfuscatePasswords ? 1 : 0;
 
-            // Closing link text comes from toTagText with type 1.
-            return toTagText("</wr:link", 1, false, dIdx != 0);
+            // Closing link text comes from toTagText with type 4.
+            return toTagText("</wr:link", 4, false, dIdx != 0);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
