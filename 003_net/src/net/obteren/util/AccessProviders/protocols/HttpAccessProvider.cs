@@ -83,12 +83,12 @@ namespace net.obteren.util.AccessProviders.protocols
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual bool retryRequest(IOException e, int i, HttpContext httpContext)
 			{
-				this.executionCount++;
-				if (this.executionCount == this.maxNumRetries)
+				this.executionCount = i;
+				if (i >= this.maxNumRetries)
 				{
 					return false;
 				}
-				long num = (long)(this.initialExpiry * Math.pow(this.backOffRate, this.executionCount));
+				long num = (long)(this.initialExpiry * Math.pow(this.backOffRate, i));
 				try
 				{
 					HttpAccessProvider.getLog().info("Retrying connection after " + num + " milliseconds.");
