@@ -228,7 +228,7 @@ namespace net.obteren.util
 				}
 				else if (numVal < 0F)
 				{
-					if (cTokens >= 2)
+					if (cTokens >= 2 && !(splitFormat[1].StartsWith("@") && splitFormat[1].Length > 4))
 					{
 						returnValue = splitFormat[1];
 						if (number is java.lang.Integer)
