@@ -105,11 +105,14 @@ namespace net.obteren.util
 					stringBuffer.Append('$');
 				}
 				stringBuffer.Append(createRefCol(X.getDimen()));
-				if (Y.isAbsolute())
+				if (Y.isAbsolute() && !Y.isUndefined())
 				{
 					stringBuffer.Append('$');
 				}
-				stringBuffer.Append(Y.getDimen() + 1);
+				if (!Y.isUndefined())
+				{
+					stringBuffer.Append(Y.getDimen() + 1);
+				}
 				return stringBuffer.ToString();
 			}
 
