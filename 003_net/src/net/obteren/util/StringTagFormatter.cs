@@ -46,7 +46,7 @@ namespace net.obteren.util
                 // Were going to build this to be a FORGIVING function. That is,
                 // if you say its a "number", and its not, we'll return the text of the node (so almost always works).
                 // See Equation.findNodeValue()
-                if (StringUtils.isNullOrEmpty(nodeText))
+                if (nodeText == null)
                 {
                     return nodeText;
                 }
@@ -258,7 +258,7 @@ namespace net.obteren.util
             // An empty type and the content types are written with toString and no formatting.
             // Every other type, including an unknown one, goes through DataFormatter with
             // outPattern. Type names are compared exactly here, not upper-cased as in dataToRaw.
-            if (((java.lang.String.instancehelper_length(textType) == 0) || java.lang.String.instancehelper_equals(textType, "BITMAP") || java.lang.String.instancehelper_equals(textType, "PDF")
+            if (((textType == null) || (java.lang.String.instancehelper_length(textType) == 0) || java.lang.String.instancehelper_equals(textType, "BITMAP") || java.lang.String.instancehelper_equals(textType, "PDF")
                         || java.lang.String.instancehelper_equals(textType, "TXT") || java.lang.String.instancehelper_equals(textType, "HEX_TEMPLATE") || java.lang.String.instancehelper_equals(textType, "BASE64_TEMPLATE")
                         || java.lang.String.instancehelper_equals(textType, "TEMPLATE") || java.lang.String.instancehelper_equals(textType, "HTML")))
             {
