@@ -33,6 +33,7 @@ namespace net.obteren.util
 			public virtual string nextToken()
 			{
 				var start = index;
+				var hitDelim = false;
 				char ch;
 				while (index < str.Length)
 				{
@@ -43,16 +44,19 @@ namespace net.obteren.util
 					if (ch == 92)
 						index++;
 					else if (delim.IndexOf(ch) != -1)
+					{
+						hitDelim = true;
 						break;
+					}
 				}
 				// The end of the string was reached, either by a last delimiter or by running out
-				// of characters. The last character decides whether the token drops one trailing
+				// of characters. An unescaped last delimiter makes the token drop one trailing
 				// character.
 				if (index >= str.Length)
 				{
 					ch = str[str.Length - 1];
 					net.obteren.env.TRAP.trap(delim.IndexOf(ch) == -1);
-					if (delim.IndexOf(ch) == -1)
+					if (delim.IndexOf(ch) == -1 || !hitDelim)
 						return str.Substring(start);
 					return str.Substring(start, str.Length - 1 - start);
 				}
@@ -1041,7 +1045,7 @@ namespace net.obteren.util
 						if (numElements <= 2)
 							return nameValue[1];
 						// The value may itself hold ';'. The next numSemiColonsInUrl tokens are
-						// appended straight after it, without their ';' separators.
+						// appended after it, each with its ';' separator.
 						ret.append(nameValue[1]);
 						continue;
 					}
@@ -1055,7 +1059,7 @@ namespace net.obteren.util
 				// numSemiColonsInUrl of them.
 				if (ret.length() > 0 && numSemiColons < numSemiColonsInUrl)
 				{
-					ret.append(prop);
+					ret.append(';').append(prop);
 					numSemiColons++;
 				}
 			}

@@ -59,6 +59,7 @@ namespace Ixberia.net.obteren.utils
         private string GetNext()
         {
             int ss = index;
+            bool hitDelim = false;
             while (index < str.Length)
             {
                 char c = str[index];
@@ -72,15 +73,18 @@ namespace Ixberia.net.obteren.utils
                 }
 
                 if (delim.IndexOf(c) != -1)
+                {
+                    hitDelim = true;
                     break;
+                }
             }
 
             // hit end of string
             if (index >= str.Length)
             {
-                // At end of input, a last character that is a delimiter is left off the final
-                // token.
-                if (str.Length > 0 && delim.IndexOf(str[str.Length - 1]) != -1)
+                // At end of input, a last character that is an unescaped delimiter is left off the
+                // final token.
+                if (hitDelim && str.Length > 0 && delim.IndexOf(str[str.Length - 1]) != -1)
                 {
                     if (str.Length - ss - 1 <= 0)
                         return String.Empty;
