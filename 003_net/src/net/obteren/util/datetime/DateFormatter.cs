@@ -107,12 +107,12 @@ namespace net.obteren.util.datetime
 
 		/// <summary>
 		/// Removes every [...] section, recursing until no complete pair is left; "[h]:mm" becomes
-		/// ":mm". The first '[' is paired with the first ']', wherever that ']' is.
+		/// ":mm". The first '[' is paired with the first ']' after it.
 		/// </summary>
 		private static string clearCmds(string format)
 		{
 			int start = format.IndexOf('[');
-			int end = format.IndexOf(']');
+			int end = start == -1 ? -1 : format.IndexOf(']', start);
 			if (start == -1 || end == -1)
 			{
 				return format;
@@ -194,9 +194,9 @@ namespace net.obteren.util.datetime
 				}
 				index++;
 			}
-			// An "m" run at the very end with no hour near it is also a month: "d/m" becomes
+			// An "m" run at the very end with no hour or second near it is also a month: "d/m" becomes
 			// "d/M".
-			if (minuteCount > 0 && hourCount == 0)
+			if (minuteCount > 0 && hourCount == 0 && secondCount == 0)
 			{
 				for (int j = minuteStart; j < minuteStart + minuteCount; j++)
 				{
@@ -204,11 +204,11 @@ namespace net.obteren.util.datetime
 				}
 			}
 			string text = stringBuffer.toString();
-			// Without an am/pm marker, 'h' (1-12) becomes 'k' (1-24) so that afternoon hours are
+			// Without an am/pm marker, 'h' (1-12) becomes 'H' (0-23) so that afternoon hours are
 			// not printed as 1-12.
 			if (text.IndexOf('a') == -1)
 			{
-				text = text.Replace('h', 'k');
+				text = text.Replace('h', 'H');
 			}
 			return text;
 		}
