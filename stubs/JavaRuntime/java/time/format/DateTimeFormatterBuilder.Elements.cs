@@ -182,6 +182,32 @@ namespace java.time.format
 			}
 		}
 
+		internal sealed class DefaultValueElement : Element
+		{
+			private readonly TemporalField field;
+			private readonly long value;
+
+			internal DefaultValueElement(TemporalField field, long value)
+			{
+				this.field = field;
+				this.value = value;
+			}
+
+			internal override bool format(PrintContext context, StringBuilder buf)
+			{
+				return true;
+			}
+
+			internal override int parse(ParseContext context, string text, int position)
+			{
+				if (!context.parsed.fieldValues.ContainsKey(field))
+				{
+					context.parsed.setField(field, value);
+				}
+				return position;
+			}
+		}
+
 		internal class NumberElement : Element
 		{
 			private static readonly long[] EXCEED_POINTS = { 0L, 10L, 100L, 1000L, 10000L, 100000L, 1000000L, 10000000L, 100000000L, 1000000000L, 10000000000L };

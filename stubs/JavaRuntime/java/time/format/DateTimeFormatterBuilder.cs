@@ -120,6 +120,16 @@ namespace java.time.format
 			return appendInternal(new InstantElement());
 		}
 
+		// Parsing sets the field to the value where the text gave none; printing ignores it.
+		public DateTimeFormatterBuilder parseDefaulting(TemporalField field, long value)
+		{
+			if (field == null)
+			{
+				throw new java.lang.NullPointerException("field");
+			}
+			return appendInternal(new DefaultValueElement(field, value));
+		}
+
 		public DateTimeFormatterBuilder optionalStart()
 		{
 			active.valueParserIndex = -1;

@@ -9,13 +9,13 @@ namespace java.time.temporal
 		internal static readonly ChronoField NANO_OF_DAY = new ChronoField("NANO_OF_DAY", 1, "NanoOfDay", 0, 86400L * 1000000000L - 1);
 		internal static readonly ChronoField MILLI_OF_SECOND = new ChronoField("MILLI_OF_SECOND", 4, "MilliOfSecond", 0, 999);
 		internal static readonly ChronoField MILLI_OF_DAY = new ChronoField("MILLI_OF_DAY", 5, "MilliOfDay", 0, 86400L * 1000L - 1);
-		internal static readonly ChronoField SECOND_OF_MINUTE = new ChronoField("SECOND_OF_MINUTE", 6, "SecondOfMinute", 0, 59);
+		public static readonly ChronoField SECOND_OF_MINUTE = new ChronoField("SECOND_OF_MINUTE", 6, "SecondOfMinute", 0, 59);
 		internal static readonly ChronoField SECOND_OF_DAY = new ChronoField("SECOND_OF_DAY", 7, "SecondOfDay", 0, 86400L - 1);
-		internal static readonly ChronoField MINUTE_OF_HOUR = new ChronoField("MINUTE_OF_HOUR", 8, "MinuteOfHour", 0, 59);
+		public static readonly ChronoField MINUTE_OF_HOUR = new ChronoField("MINUTE_OF_HOUR", 8, "MinuteOfHour", 0, 59);
 		internal static readonly ChronoField MINUTE_OF_DAY = new ChronoField("MINUTE_OF_DAY", 9, "MinuteOfDay", 0, 24 * 60 - 1);
 		internal static readonly ChronoField HOUR_OF_AMPM = new ChronoField("HOUR_OF_AMPM", 10, "HourOfAmPm", 0, 11);
 		internal static readonly ChronoField CLOCK_HOUR_OF_AMPM = new ChronoField("CLOCK_HOUR_OF_AMPM", 11, "ClockHourOfAmPm", 1, 12);
-		internal static readonly ChronoField HOUR_OF_DAY = new ChronoField("HOUR_OF_DAY", 12, "HourOfDay", 0, 23);
+		public static readonly ChronoField HOUR_OF_DAY = new ChronoField("HOUR_OF_DAY", 12, "HourOfDay", 0, 23);
 		internal static readonly ChronoField CLOCK_HOUR_OF_DAY = new ChronoField("CLOCK_HOUR_OF_DAY", 13, "ClockHourOfDay", 1, 24);
 		internal static readonly ChronoField AMPM_OF_DAY = new ChronoField("AMPM_OF_DAY", 14, "AmPmOfDay", 0, 1);
 		internal static readonly ChronoField DAY_OF_WEEK = new ChronoField("DAY_OF_WEEK", 15, "DayOfWeek", 1, 7);

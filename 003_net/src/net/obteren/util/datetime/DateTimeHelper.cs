@@ -102,7 +102,7 @@ namespace net.obteren.util.datetime
 			DateTimeFormatter dateTimeFormatter = (DateTimeFormatter)net.obteren.util.datetime.DateTimeHelper.mapFormatters.get(pattern);
 			if (dateTimeFormatter == null)
 			{
-				dateTimeFormatter = DateTimeFormatter.ofPattern(pattern);
+				dateTimeFormatter = new DateTimeFormatterBuilder().appendPattern(pattern).parseDefaulting(ChronoField.HOUR_OF_DAY, 0L).parseDefaulting(ChronoField.MINUTE_OF_HOUR, 0L).parseDefaulting(ChronoField.SECOND_OF_MINUTE, 0L).toFormatter();
 				net.obteren.util.datetime.DateTimeHelper.mapFormatters.put(pattern, dateTimeFormatter);
 			}
 			try
