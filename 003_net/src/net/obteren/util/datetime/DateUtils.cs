@@ -37,7 +37,10 @@ namespace net.obteren.util.datetime
 				DateFormat dateFormat = net.obteren.util.datetime.DateUtils.dateFormatsJson[i];
 				try
 				{
-					return new IxriZa(dateFormat.parse(date));
+					lock (dateFormat)
+					{
+						return new IxriZa(dateFormat.parse(date));
+					}
 				}
 				catch (ParseException)
 				{
