@@ -96,8 +96,8 @@ namespace net.obteren.util.image
                     graphics2D.draw((global::java.awt.Shape)rectangle);
                 }
                 // Index 0 of the list from makePath is always the GeneralPath. Arrows follow it,
-                // with the start arrow first when there is one. So the end arrow is at index 1 or
-                // 2 depending on num4.
+                // with the start arrow first when there is one. The end arrow of the last command
+                // is the last entry in the list.
                 int num4 = 1;
                 // These arrows exist only for custom paths. The built-in rectangle, oval and line
                 // shapes leave arrayLists null, and so they get no arrowheads even when arrows are
@@ -106,7 +106,7 @@ namespace net.obteren.util.image
                     ImageGraphics.drawArrow(graphics2D, (ImageGraphics.Arrow)arrayLists.get(num4++));
                 }
                 if (shape.getEndArrow() != null && arrayLists != null) {
-                    ImageGraphics.drawArrow(graphics2D, (ImageGraphics.Arrow)arrayLists.get(num4));
+                    ImageGraphics.drawArrow(graphics2D, (ImageGraphics.Arrow)arrayLists.get(arrayLists.size() - 1));
                 }
                 // The flip runs on the finished bitmap and not on the graphics, so fill, outline
                 // and arrows all flip together. It can return a new image, and the graphics from
@@ -319,6 +319,8 @@ namespace net.obteren.util.image
                     single = (float)(pathCommand.getParam(0, true) * width);
                     single1 = (float)(pathCommand.getParam(1, false) * height);
                     generalPath.moveTo(single, single1);
+                    single2 = single;
+                    single3 = single1;
                 }
                 else {
                     if ((string)command == "l" || (string)command == "r") {
@@ -327,22 +329,20 @@ namespace net.obteren.util.image
                         for (int j = 0; j < pathCommand.getParamCount(); j = j + 2) {
                             float single4 = single2;
                             float single5 = single3;
-                            single2 = (float)(pathCommand.getParam(j, true) * width);
-                            single3 = (float)(pathCommand.getParam(j + 1, false) * height);
-                            float single6;
-                            float single7;
+                            float single6 = (float)(pathCommand.getParam(j, true) * width);
+                            float single7 = (float)(pathCommand.getParam(j + 1, false) * height);
                             if ((string)command == "l") {
-                                single6 = single2;
-                                single7 = single3;
+                                single2 = single6;
+                                single3 = single7;
                             }
                             else {
-                                // For "r", each point is an offset from the previous raw point
-                                // (single4, single5) and not from the last drawn point. The raw
-                                // value, not the summed one, is what carries into the next pair.
-                                single6 = (float)(single4 + single2);
-                                single7 = (float)(single5 + single3);
+                                // For "r", each point is an offset from the current pen position
+                                // (single4, single5). The summed value is what carries into the
+                                // next pair.
+                                single2 = (float)(single4 + single6);
+                                single3 = (float)(single5 + single7);
                             }
-                            generalPath.lineTo(single6, single7);
+                            generalPath.lineTo(single2, single3);
                             // The start arrow points from the first line point back toward the
                             // last move point.
                             if (shape.getStartArrow() != null && j == 0) {
@@ -358,6 +358,8 @@ namespace net.obteren.util.image
                     }
                     else if (command == "x") {
                         generalPath.lineTo(single, single1);
+                        single2 = single;
+                        single3 = single1;
                     }
                 }
             }
@@ -365,17 +367,18 @@ namespace net.obteren.util.image
         }
 
 		/// <summary>
-		/// Rotates about the arrow tip and never restores the transform, so every later draw on
-		/// this Graphics2D is also rotated; the end arrow is drawn after the start arrow's
-		/// rotation, so the two rotations add.
+		/// Rotates about the arrow tip for the draw and then restores the transform, so later
+		/// draws on this Graphics2D are not rotated and the two arrows rotate independently.
 		/// </summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         
         [global::IKVM.Attributes.LineNumberTableAttribute(new byte[] {
             160, 114, 122, 110})]
         private static void drawArrow(global::java.awt.Graphics2D graphic2D, ImageGraphics.Arrow arrow) {
+            global::java.awt.geom.AffineTransform affineTransform = graphic2D.getTransform();
             graphic2D.rotate(arrow.angle, (double)arrow.x, (double)arrow.y);
             graphic2D.draw((global::java.awt.Shape)arrow.path);
+            graphic2D.setTransform(affineTransform);
         }
         
         [global::IKVM.Attributes.InnerClassAttribute((string)null, (global::IKVM.Attributes.Modifiers)10)]
