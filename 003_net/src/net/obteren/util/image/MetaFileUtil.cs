@@ -18,10 +18,11 @@ namespace net.obteren.util.image
 			global::org.freehep.graphicsio.emf.EMFInputStream emfIn = new global::org.freehep.graphicsio.emf.EMFInputStream(data, global::org.freehep.graphicsio.emf.EMFInputStream.DEFAULT_VERSION);
 			// Millimetre width feeds the "height" variable and height the "width" one, so each
 			// axis pairs device pixels with millimetres of the same axis.
-			int heightTwips = emfIn.readHeader().getMillimeters().width;
-			int widthTwips = emfIn.readHeader().getMillimeters().height;
-			int heightPix = emfIn.readHeader().getDevice().width;
-			int widthPix = emfIn.readHeader().getDevice().height;
+			global::org.freehep.graphicsio.emf.EMFHeader header = emfIn.readHeader();
+			int heightTwips = header.getMillimeters().width;
+			int widthTwips = header.getMillimeters().height;
+			int heightPix = header.getDevice().width;
+			int widthPix = header.getDevice().height;
 			// Pixels per millimetre times 25.5, truncated; 1000 pixels over 254 mm gives 1000 /
 			// 254 * 25.5 = 100.
 			int xDpi = global::IKVM.Runtime.ByteCodeHelper.d2i(heightPix / (double)heightTwips * 25.5);
@@ -48,19 +49,10 @@ namespace net.obteren.util.image
 			if (type == 6 || type == 7)
 				return WmfUtil.parseWmfHeader(in_Renamed, xDpi, yDpi);
 			
-			// Everything below reads at most 40 bytes (4 + 4 + 32 skipped + 4) before reset(), so
+			// The signature checks below read at most 40 bytes (4 + 4 + 32 skipped + 4) before reset(), so
 			// the mark stays valid.
 			in_Renamed.mark(40);
 			MetaInputStream sin = new MetaInputStream(in_Renamed);
-			
-			// DPI from the file header is used only when no default DPI is configured; otherwise
-			// the caller's values stand.
-			if (net.obteren.env.ObterenWrapper.getProperty("default.image.dpi") == null)
-			{
-				int[] dpis = calculateDpi(in_Renamed);
-				xDpi = dpis[0];
-				yDpi = dpis[1];
-			}
 		
 			int tag = sin.readDword();
 			// Either signature means the old format; the stream is rewound so its parser sees the
@@ -96,6 +88,17 @@ namespace net.obteren.util.image
             }
 
             in_Renamed.reset();
+
+            // DPI from the file header is used only when no default DPI is configured; otherwise
+            // the caller's values stand.
+            if (net.obteren.env.ObterenWrapper.getProperty("default.image.dpi") == null)
+            {
+                in_Renamed.mark(size);
+                int[] dpis = calculateDpi(in_Renamed);
+                xDpi = dpis[0];
+                yDpi = dpis[1];
+            }
+
             return EmfUtil.parseEmfHeader(in_Renamed, xDpi, yDpi);
         }
 		
