@@ -44,7 +44,16 @@ namespace net.obteren.util.image
 			length += len;
 			// Loops because skip() may skip fewer bytes than asked.
 			while (len > 0)
-				len -= (int) stream.skip(len);
+			{
+				int skipped = (int) stream.skip(len);
+				if (skipped <= 0)
+				{
+					if (stream.read() < 0)
+						break;
+					skipped = 1;
+				}
+				len -= skipped;
+			}
 		}
 		
 		public virtual int getPosition()
