@@ -46,6 +46,8 @@ namespace net.obteren.util.macro.tokens
         {
             // Negation replaces the stored value, so a unary minus is folded into the literal.
             val = val.negate();
+            if (stringVal != null)
+                stringVal = stringVal.StartsWith("-") ? stringVal.Substring(1) : "-" + stringVal;
         }
 
         public override bool isValue()
