@@ -68,7 +68,7 @@ public class ConcatenateToken : FuncToken {
                 int objArrayIx = tmp.Length;
                 for (int objArrayNdx = 0;  objArrayNdx < objArrayIx; ++objArrayNdx) {
                     object obj = objArray[objArrayNdx];
-                    str = str + obj.ToString();
+                    str = str + (obj == null ? "" : obj.ToString());
                 }
             }
         }
