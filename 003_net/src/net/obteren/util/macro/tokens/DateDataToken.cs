@@ -65,6 +65,8 @@ public class DateDataToken : FuncToken {
             for (int ix = 0; ix < queried.Length; ix++) {
                 // Values that already parse as dates keep only the date part, so the time is
                 // dropped and the offset becomes UTC.
+                if (queried[ix] == null)
+                    continue;
                 Object obj = IxriZa.tryParse(queried[ix]);
                 if (obj is IxriZa)
                     queried[ix] = new IxriZa(((IxriZa) obj).getLocalDate().atStartOfDay().atOffset(java.time.ZoneOffset.UTC));
