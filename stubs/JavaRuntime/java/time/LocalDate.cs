@@ -195,7 +195,7 @@ namespace java.time
 		}
 
 		// Months and years keep the day of month where the target month has it, else its last day.
-		internal LocalDate plusMonths(long monthsToAdd)
+		public LocalDate plusMonths(long monthsToAdd)
 		{
 			if (monthsToAdd == 0)
 			{
@@ -211,6 +211,11 @@ namespace java.time
 		internal LocalDate plusYears(long yearsToAdd)
 		{
 			return yearsToAdd == 0 ? this : resolvePreviousValid(ChronoField.YEAR.checkValidIntValue(year + yearsToAdd), month, day);
+		}
+
+		public LocalDate withYear(int year)
+		{
+			return this.year == year ? this : resolvePreviousValid(ChronoField.YEAR.checkValidIntValue(year), month, day);
 		}
 
 		private static LocalDate resolvePreviousValid(int year, int month, int day)

@@ -62,9 +62,9 @@ namespace net.obteren.util.macro.tokens
 				// can flip it back.
 				if ((units.Equals("YM")) && (startDt.getYear() > endDt.getYear()))
 					negAnswer = 1;
-				// LocalDate.of throws if the end day does not exist in the start year, as with Feb
-				// 29 moved to a non-leap year.
-				endDt = java.time.LocalDate.of(startDt.getYear(), endDt.getMonth(), endDt.getDayOfMonth());
+				// withYear moves the end day to the last valid day if it does not exist in the start
+				// year, as with Feb 29 moved to a non-leap year.
+				endDt = endDt.withYear(startDt.getYear());
 			}
 			java.time.LocalDate temp;
 			// The dates are ordered so every between() call counts forward, and each swap flips
@@ -84,18 +84,16 @@ namespace net.obteren.util.macro.tokens
 				ret = ( int ) java.time.temporal.ChronoUnit.MONTHS.between(startDt, endDt);
 			else if (units.Equals("MD"))
 			{
-				// Both dates are pinned to the same fixed non-leap year, so MD compares only month
+				// Both dates are pinned to the same year, so MD compares only month
 				// and day.
-				java.time.LocalDate start = java.time.LocalDate.of(1999, startDt.getMonth(), startDt.getDayOfMonth());
-				java.time.LocalDate end = java.time.LocalDate.of(1999, endDt.getMonth(), endDt.getDayOfMonth());
-				// If the days differ across months, the result is the plain difference of month
-				// numbers. Example: Jan 5 to Mar 20 gives 2.
+				java.time.LocalDate start = java.time.LocalDate.of(startDt.getYear(), startDt.getMonth(), startDt.getDayOfMonth());
+				java.time.LocalDate end = java.time.LocalDate.of(startDt.getYear(), endDt.getMonth(), endDt.getDayOfMonth());
+				// Across months, the result is the days from the start day in the latest month not
+				// past the end date. Example: Jan 5 to Mar 20 gives 15.
 				if (start.getMonth() == end.getMonth())
 					ret = ( int ) java.time.temporal.ChronoUnit.DAYS.between(start, end);
-				else if (start.getDayOfMonth() == end.getDayOfMonth())
-					ret = ( int ) java.time.temporal.ChronoUnit.MONTHS.between(start, end);
 				else
-					ret = end.getMonth().getValue() - start.getMonth().getValue();
+					ret = ( int ) java.time.temporal.ChronoUnit.DAYS.between(start.plusMonths(java.time.temporal.ChronoUnit.MONTHS.between(start, end)), end);
 			}
 			else if (units.Equals("Y"))
 				ret = ( int ) java.time.temporal.ChronoUnit.YEARS.between(startDt, endDt);
