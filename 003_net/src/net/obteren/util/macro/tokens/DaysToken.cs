@@ -55,8 +55,8 @@ namespace net.obteren.util.macro.tokens
 			long ret = 1;
 			if (dYear == 0)
 				ret--;
-			// The loop adds the length of years 1901 through year1, not 1900 through year1-1.
-			for (int ii = 1; ii <= dYear; ii++)
+			// The loop adds the length of years 1900 through year1-1.
+			for (int ii = 0; ii < dYear; ii++)
 			{
 				int rYear = 1900 + ii;
 				if ((rYear % 4 == 0) && (rYear % 100 != 0))
@@ -66,8 +66,8 @@ namespace net.obteren.util.macro.tokens
 				else
 					ret += 365;
 			}
-			// The values are cumulative days before each month in a non-leap year, so leap-year
-			// Feb 29 is never added here. A month outside 1..12 adds nothing.
+			// The values are cumulative days before each month in a non-leap year; leap-year
+			// Feb 29 is added after the switch. A month outside 1..12 adds nothing.
 			switch (dMonth)
 			{
 				
@@ -96,6 +96,8 @@ namespace net.obteren.util.macro.tokens
 				case 12:  ret += 334; break;
 				
 			}
+			if (dMonth > 2 && dMonth <= 12 && (((1900 + dYear) % 4 == 0 && (1900 + dYear) % 100 != 0) || (1900 + dYear) % 400 == 0))
+				ret++;
 			ret += dDay;
 			return ret;
 		}
