@@ -51,9 +51,16 @@ namespace net.obteren.util.macro.tokens
         			// rather than an exception.
         			if (s.Length == 0 || s.Length > 255 || iRad < 2L || iRad > 36L)
         				return "#NUM!";
-        			// Digits invalid for the radix, or a value beyond the long range, make
-        			// Long.valueOf throw; for example "FF" with radix 16 gives 255.
-        			return Long.valueOf(s, (int) iRad);
+        			// Digits invalid for the radix, or a value beyond the long range, give
+        			// "#NUM!"; for example "FF" with radix 16 gives 255.
+        			try
+        			{
+        				return Long.valueOf(s, (int) iRad);
+        			}
+        			catch (NumberFormatException)
+        			{
+        				return "#NUM!";
+        			}
         		}
             return "#VALUE!";
         }
