@@ -91,6 +91,8 @@ namespace net.obteren.util.macro.tokens
         public override void setNegative()
         {
             this.val = -this.val;
+            if (this.stringVal != null)
+                this.stringVal = this.stringVal.StartsWith("-", System.StringComparison.Ordinal) ? this.stringVal.Substring(1) : "-" + this.stringVal;
         }
 
         public override bool isValue()

@@ -23,12 +23,14 @@ namespace net.obteren.util.macro.tokens
         }
 
         /// <summary>
-        /// Only val is negated, so stringVal keeps the unsigned text. Negating long.MinValue wraps
+        /// val and stringVal are both negated. Negating long.MinValue wraps
         /// back to itself.
         /// </summary>
         public override void setNegative()
         {
             val = -val;
+            if (stringVal != null)
+                stringVal = stringVal.StartsWith("-", System.StringComparison.Ordinal) ? stringVal.Substring(1) : "-" + stringVal;
         }
 
         public override bool isValue()
