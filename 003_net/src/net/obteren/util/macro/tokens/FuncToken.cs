@@ -143,10 +143,10 @@ namespace net.obteren.util.macro.tokens
 			for (int i = 0; i < cnt; i++)
 			{
 				object val = getToken(i).evalScalar(topNode, nodeStack, locale, properties);
-				// A null result is not stored; the add index assumes no earlier argument was null.
+				// A null result is not stored; later values follow on in order.
 				if (val != null)
 				{
-					values.add(i, val);
+					values.add(val);
 				}
 			}
 			return values;
