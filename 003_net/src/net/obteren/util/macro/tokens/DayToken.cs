@@ -36,7 +36,7 @@ namespace net.obteren.util.macro.tokens
         	// and raises an EquationException instead.
         	object obj = ((Token) this.tokens.get(0)).evalScalar(topNode, nodeStack, locale, properties);
         	if (!(obj is net.obteren.util.datetime.IxriZa))
-				   throw new net.obteren.env.EquationException("The passed in parameter needs to be a Date. Passed in value is a " + java.lang.Object.instancehelper_getClass(obj).getName(), 1);
+				   throw new net.obteren.env.EquationException("The passed in parameter needs to be a Date. Passed in value is a " + (obj == null ? "null" : java.lang.Object.instancehelper_getClass(obj).getName()), 1);
 			IxriZa date = (IxriZa) obj; 
         	// The day is taken from the offset date-time, so it is the day in that value's own
         	// offset, in the range 1 to 31.

@@ -115,17 +115,17 @@ namespace net.obteren.util.macro.tokens
 		internal override System.Object evalIn(net.obteren.datasource.DataSourceNode contextXml, net.obteren.datasource.DataSourceNode[] groupData, java.util.Locale locale, net.obteren.xmlreport.ReportProperties reportProperties)
 		{
 			// Both arguments must already be dates. Any other type throws instead of returning an
-			// error value, and a null argument fails on getClass().
+			// error value; a null argument is named as null.
 			if (tokens.size() != 2)
 				throw new net.obteren.env.EquationException("Invalid number of parameters for Date() (need 2; found " + tokens.size() + ")", 1);
 			System.Object v = getToken(0).evalScalar(contextXml, groupData, locale, reportProperties);
 			if (!(v is net.obteren.util.datetime.IxriZa))
-				throw new net.obteren.env.EquationException("The passed in first parameter needs to be a Date. Passed in value is a " + v.getClass().getName(), 1);
+				throw new net.obteren.env.EquationException("The passed in first parameter needs to be a Date. Passed in value is a " + (v == null ? "null" : v.getClass().getName()), 1);
 			net.obteren.util.datetime.IxriZa date = (net.obteren.util.datetime.IxriZa) v;
 			v = getToken(1).evalScalar(contextXml, groupData, locale, reportProperties);
 			
 			if (!(v is net.obteren.util.datetime.IxriZa))
-				throw new net.obteren.env.EquationException("The passed in second parameter needs to be a Date. Passed in value is a " + v.getClass().getName(), 1);
+				throw new net.obteren.env.EquationException("The passed in second parameter needs to be a Date. Passed in value is a " + (v == null ? "null" : v.getClass().getName()), 1);
 			net.obteren.util.datetime.IxriZa date2 = (net.obteren.util.datetime.IxriZa) v;
 
 			// The count is taken in UTC as whole 24-hour periods, and it is negative when date2

@@ -59,8 +59,8 @@ namespace net.obteren.util.macro.tokens
 			object parameter = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
 			if (!(parameter is IxriZa))
 			{
-				// A null value has no class to name here, so the message cannot be built for it.
-				string msg2 = new java.lang.StringBuilder().append("The passed in parameter needs to be a Date. Passed in value is a ").append(java.lang.Object.instancehelper_getClass(parameter).getName()).toString();
+				// A null value has no class to name here, so the message names it as null.
+				string msg2 = new java.lang.StringBuilder().append("The passed in parameter needs to be a Date. Passed in value is a ").append(parameter == null ? "null" : java.lang.Object.instancehelper_getClass(parameter).getName()).toString();
 				int posn2 = 1;
 				throw new EquationException(msg2, posn2);
 			}

@@ -52,7 +52,7 @@ namespace net.obteren.util.macro.tokens
             // A non-date argument throws an exception instead of returning #VALUE!.
             if (!(obj1 is IxriZa))
             {
-                string msg = "The passed in parameter needs to be a Date. Passed in value is a " + java.lang.Object.instancehelper_getClass(obj1).getName();
+                string msg = "The passed in parameter needs to be a Date. Passed in value is a " + (obj1 == null ? "null" : java.lang.Object.instancehelper_getClass(obj1).getName());
                 int num = 1;
                 throw new net.obteren.env.EquationException(msg, num);
             }

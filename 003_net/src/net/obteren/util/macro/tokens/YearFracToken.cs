@@ -51,11 +51,11 @@ namespace net.obteren.util.macro.tokens
 			}
 			
 			System.Object startVal = getToken(0).evalScalar(evalNode, fixedNodes, locale, properties);
-			// A non-date argument throws with its class name in the message. A null argument would
-			// fail while getting that name.
+			// A non-date argument throws with its class name in the message; a null argument is
+			// named as null.
 			if (!(startVal is IxriZa))
 			{
-				System.String mess = (new StringBuilder()).append("The passed in first parameter needs to be a Date. Passed in value is a ").append(java.lang.Object.instancehelper_getClass(startVal).getName()).toString();
+				System.String mess = (new StringBuilder()).append("The passed in first parameter needs to be a Date. Passed in value is a ").append(startVal == null ? "null" : java.lang.Object.instancehelper_getClass(startVal).getName()).toString();
 				int errorId = 1;
 				throw new EquationException(mess, errorId);
 			}
@@ -63,7 +63,7 @@ namespace net.obteren.util.macro.tokens
 			startVal = getToken(1).evalScalar(evalNode, fixedNodes, locale, properties);
 			if (!(startVal is IxriZa))
 			{
-				System.String mess = (new StringBuilder()).append("The passed in second parameter needs to be a Date. Passed in value is a ").append(java.lang.Object.instancehelper_getClass(startVal).getName()).toString();
+				System.String mess = (new StringBuilder()).append("The passed in second parameter needs to be a Date. Passed in value is a ").append(startVal == null ? "null" : java.lang.Object.instancehelper_getClass(startVal).getName()).toString();
 				int errorId = 1;
 				throw new EquationException(mess, errorId);
 			}

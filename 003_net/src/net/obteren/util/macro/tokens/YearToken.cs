@@ -53,7 +53,7 @@ namespace net.obteren.util.macro.tokens
 			System.Object startVal = getToken(0).evalScalar(evalNode, fixedNodes, locale, properties);
 			if (!(startVal is IxriZa))
 			{
-				System.String mess = (new StringBuilder()).append("The passed in parameter needs to be a Date. Passed in value is a ").append(java.lang.Object.instancehelper_getClass(startVal).getName()).toString();
+				System.String mess = (new StringBuilder()).append("The passed in parameter needs to be a Date. Passed in value is a ").append(startVal == null ? "null" : java.lang.Object.instancehelper_getClass(startVal).getName()).toString();
 				int errorId = 1;
 				throw new EquationException(mess, errorId);
 			}
