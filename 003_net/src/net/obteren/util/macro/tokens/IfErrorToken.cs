@@ -51,7 +51,7 @@ namespace net.obteren.util.macro.tokens
 					throwExceptionAndLogWarning("Value is an error, need to use backup value");
 				if (isUrl(o.ToString()) && !pingURL(o.ToString(), 1000))
 					throwExceptionAndLogWarning("URL is not reachable, need to use backup value");
-				if (!isValidFile(o.ToString()))
+				if (!isUrl(o.ToString()) && !isValidFile(o.ToString()))
 					throwExceptionAndLogWarning("File does not exist, need to use backup value");
 			}
 			catch (Exception)
