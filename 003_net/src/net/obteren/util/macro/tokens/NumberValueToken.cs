@@ -105,15 +105,15 @@ namespace net.obteren.util.macro.tokens
 				token = this.getToken(1);
 				if (token is LongToken)
 				{
-					obj = new object[] { ((LongToken)token).stringVal };
+					obj = ((LongToken)token).stringVal;
 				}
 				else if (token is DoubleToken)
 				{
-					obj = new object[] { ((DoubleToken)token).stringVal };
+					obj = ((DoubleToken)token).stringVal;
 				}
 				else if (token is BigDecimalToken)
 				{
-					obj = new object[] { ((BigDecimalToken)token).stringVal };
+					obj = ((BigDecimalToken)token).stringVal;
 				}
 				else
 				{
