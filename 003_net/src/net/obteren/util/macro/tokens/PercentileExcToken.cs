@@ -86,15 +86,18 @@ namespace net.obteren.util.macro.tokens
             {
                 return "#NUM!";
             }
-            double num4 = num3 * (double)(((object[])arrayList.toArray()).Length + 1);
+            if (arrayList.size() == 0)
+            {
+                return "#NUM!";
+            }
+            double num4 = this.excelPercentile((object[])arrayList.toArray(), num3);
             return Double.valueOf(num4);
         }
 
         internal virtual double excelPercentile(object[] array, double x)
         {
             Arrays.sort(array);
-            double num = (double)(x * (double)(array.Length + 1));
-            java.lang.System.@out.println(num);
+            double num = (double)(x * (double)(array.Length + 1) - 1.0);
             int num2 = ByteCodeHelper.d2i(Math.floor(num));
             if (num2 < 0)
             {
