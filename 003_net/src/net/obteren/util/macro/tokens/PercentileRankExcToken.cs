@@ -12,8 +12,8 @@ namespace net.obteren.util.macro.tokens
 		private int numTerms;
 
 		/// <summary>
-		/// Rank is (count below + 1) / (count below + count above + 1); values equal to x count on
-		/// neither side. For {1,2,3} and x=2 this gives (1+1)/(1+1+1) = 0.667.
+		/// Rank is (count below + 1) / (count below + count above + 2); values equal to x count on
+		/// neither side. For {1,2,3} and x=2 this gives (1+1)/(1+1+2) = 0.5.
 		/// </summary>
 		public virtual double getRank(ArrayList valuesPrec, double x)
 		{
@@ -26,7 +26,7 @@ namespace net.obteren.util.macro.tokens
 				else if (((java.lang.Double)valuesPrec.get(i)).doubleValue() < x)
 					numLess++;
 			}
-			return ((double)(numLess + 1) / (double)(numLess + numGreater + 1));
+			return ((double)(numLess + 1) / (double)(numLess + numGreater + 2));
 		}
 
 		public override bool isUnary()
@@ -130,7 +130,7 @@ namespace net.obteren.util.macro.tokens
 			double bRank = (double)getRank(valuesPrec, bottom);
 			double tRank = (double)getRank(valuesPrec, top);
 			// Linear interpolation between the ranks of the nearest values below and above x. For
-			// {1,3} and x=2: bRank 0.5, tRank 0.667, so rank is 0.5 + 0.167*(1/2) = 0.583.
+			// {1,3} and x=2: bRank 0.333, tRank 0.667, so rank is 0.333 + 0.333*(1/2) = 0.5.
 			double rank = (double)(bRank + (tRank - bRank) * (x - bottom) / (top - bottom));
 			return new java.lang.Double(rank);
 		}
