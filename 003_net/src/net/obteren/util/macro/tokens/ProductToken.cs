@@ -19,6 +19,7 @@ namespace net.obteren.util.macro.tokens
 			// Multiplication starts from 1, so skipped and non-numeric entries leave the product
 			// unchanged.
 			NumberExtender e = new NumberExtender(1, props);
+			int numTerms = 0;
 			for (int i = 0; i < tokens.size(); i++)
 			{
 				Token token = (Token)tokens.get(i);
@@ -39,8 +40,7 @@ namespace net.obteren.util.macro.tokens
 					if (o is java.lang.Number)
 					{
 						e.multiply((java.lang.Number)o);
-						// numTerms is an instance field and is never reset inside evalIn, so a
-						// count from an earlier evaluation on the same token carries over.
+						// numTerms is local to this evaluation, so each call counts its own terms.
 						numTerms++;
 					}
 				}
