@@ -66,12 +66,11 @@ public class RangeArrayToken : FuncToken
         {
             java.lang.Number startNumber = (java.lang.Number) startValue;
             java.lang.Number endNumber = (java.lang.Number) endValue;
-            // Two whole numbers give a Long array; any fractional bound switches to the Double
-            // path below.
-            if (NumberUtils.isWhole(startNumber) && NumberUtils.isWhole(endNumber))
+            // Two whole numbers with a whole step give a Long array; any fractional bound or step
+            // switches to the Double path below.
+            if (NumberUtils.isWhole(startNumber) && NumberUtils.isWhole(endNumber) && NumberUtils.isWhole(step))
             {
-                // A fractional step is truncated here, so a step of 0.5 becomes 0 and is rejected
-                // when start <= end.
+                // The step is whole here, so converting it to long keeps its value.
                 long longStep = step.longValue();
                 // A non-positive step is rejected only when start <= end; if start > end the loop
                 // runs zero times and an empty array comes back. Example: RangeArray(1, 7, 2)
