@@ -55,7 +55,7 @@ namespace net.obteren.util.macro.tokens
                 return (object) errs1;
             // The digit count must be a whole number. A fractional count gives #VALUE! rather than
             // being truncated.
-            if (!(obj1 is java.lang.Number) || !net.obteren.util.number.NumberUtils.isWhole((java.lang.Number) obj2))
+            if (!(obj1 is java.lang.Number) || !(obj2 is java.lang.Number) || !net.obteren.util.number.NumberUtils.isWhole((java.lang.Number) obj2))
                 return (object) "#VALUE!";
             // The BigDecimal is built from the text form of the value, so 2.345 stays exactly
             // 2.345 instead of its binary double expansion.
