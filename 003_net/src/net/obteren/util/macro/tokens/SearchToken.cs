@@ -48,7 +48,8 @@ namespace net.obteren.util.macro.tokens
                 return ((net.obteren.util.macro.tokens.DoubleToken) tok).stringVal;
             if (tok is net.obteren.util.macro.tokens.BigDecimalToken)
                 return ((net.obteren.util.macro.tokens.BigDecimalToken) tok).stringVal;
-            return java.lang.Object.instancehelper_toString(tok.evalScalar(topNode, nodeStack, locale, new net.obteren.xmlreport.ReportProperties()));
+            object val = tok.evalScalar(topNode, nodeStack, locale, new net.obteren.xmlreport.ReportProperties());
+            return val == null ? null : java.lang.Object.instancehelper_toString(val);
         }
 
         public override bool isUnary()
@@ -92,14 +93,14 @@ namespace net.obteren.util.macro.tokens
                 if (!((obj4 = obj3.evalScalar(topNode, nodeStack, locale, reportProperties)) is java.lang.Number))
                     return (object) "#N/A";
                 java.lang.Number obj5 = (java.lang.Number) obj4;
-                // The start must lie strictly between 0 and the text length, otherwise #N/A is
+                // The start must lie between 1 and the text length, otherwise #N/A is
                 // returned.
-                if (obj5.intValue() <= 0 || obj5.intValue() >= lower2.Length)
+                if (obj5.intValue() <= 0 || obj5.intValue() > lower2.Length)
                     return (object) "#N/A";
-                // This skips `start` characters. After the increment the offset is start+1, so a
-                // match at index k of the remainder reports k+start+1. With start 2 and a match at
-                // 0, the result is 3.
-                lower2 = lower2.Substring(num1 = obj5.intValue());
+                // This skips `start`-1 characters. After the increment the offset is start, so a
+                // match at index k of the remainder reports k+start. With start 2 and a match at
+                // 0, the result is 2.
+                lower2 = lower2.Substring(num1 = obj5.intValue() - 1);
                 ++num1;
             }
             // The lower-cased search text is compiled as a regular expression pattern.
