@@ -1,4 +1,5 @@
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -70,6 +71,18 @@ namespace Tests.Api
             Assert.Contains("font-family:DejaVu Sans;", Decode(BehindLicence.Run(new ReportHtml(new MemoryStream(template), output), template, output)));
             output = new MemoryStream();
             Assert.Matches(@"\{\\fonttbl\{\\f\d+\\f\w+\\fcharset\d+\\fprq\d DejaVu Sans;\}", Decode(BehindLicence.Run(new ReportRtf(new MemoryStream(template), output), template, output)));
+        }
+
+        [Fact]
+        public void TwoColumnsWithoutSpacing()
+        {
+            // A section of two columns that names no spacing between them (Word then takes 720 twips): the columns are
+            // worked out on reading the template (that threw a NullReferenceException on the missing spacing).
+            var template = OfficeMergeTests.Edit(Letter, "word/document.xml", xml => xml.Replace("</w:sectPr>", "<w:cols w:num=\"2\"/></w:sectPr>"));
+            var output = new MemoryStream();
+            var rtf = Decode(BehindLicence.Run(new ReportRtf(new MemoryStream(template), output), template, output));
+            Assert.Contains("\\cols2\\colsx720", rtf);
+            Assert.Contains("Dear Ada Lovelace,}", rtf);
         }
 
         [Fact]

@@ -278,7 +278,7 @@ namespace Tests.Api
         }
 
         /// <summary>The package with one part's text changed.</summary>
-        private static byte[] Edit(byte[] package, string name, Func<string, string> edit)
+        internal static byte[] Edit(byte[] package, string name, Func<string, string> edit)
         {
             string xml = Templates.Part(package, name);
             return Add(package, name, edit(xml));

@@ -66,5 +66,14 @@ namespace Tests.Engine
         {
             Assert.Equal(expected, OutTag.convertFormat(format));
         }
+
+        // A list number in Word's decimalZero format is padded to two digits, no more.
+        [Theory]
+        [InlineData(5, "05")]
+        [InlineData(12, "12")]
+        public void ListNumberZeroPadsToTwoDigits(int num, string expected)
+        {
+            Assert.Equal(expected, global::net.obteren.document.element.word.NumberFormatProperty.formatNumber(global::net.obteren.document.element.word.NumberFormatProperty.FORMAT_DECIMAL_ZERO, num));
+        }
     }
 }
