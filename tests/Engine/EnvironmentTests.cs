@@ -36,6 +36,14 @@ namespace Tests.Engine
             Assert.Equal(code, CharsetTranslate.charToInt(c, codepage));
         }
 
+        // ObterenWrapper.box: a Java BigDecimal as a .NET decimal, whatever its scale and sign.
+        [Fact]
+        public void BigDecimalsAsDecimals()
+        {
+            Assert.Equal(-1.234567890123457m, global::net.obteren.env.ObterenWrapper.box(new java.math.BigDecimal("-1.23456789012345678901234567890")));
+            Assert.Equal(1000m, global::net.obteren.env.ObterenWrapper.box(new java.math.BigDecimal("1E+3")));
+        }
+
         [Theory]
         [InlineData("en-US", 1033, "en_US")]
         [InlineData("de_DE", 1031, "de_DE")]

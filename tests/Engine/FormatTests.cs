@@ -22,6 +22,7 @@ namespace Tests.Engine
         [InlineData(1234.5, "NUMBER", null, "#,##0.00", null, "en-US", "1,234.50")]
         [InlineData(1234.5, "NUMBER", null, "#,##0.00", null, "de-DE", "1.234,50")]
         [InlineData(-1234.5, "NUMBER", null, "#,##0.00;(#,##0.00)", null, "en-US", "(1,234.50)")]
+        [InlineData(-1234.5, "NUMBER", null, "#,##0.00;@de-DE", null, "en-US", "-1.234,50")]
         [InlineData(42.0, "NUMBER", null, "000000", null, "en-US", "000042")]
         [InlineData(1234.5, "CURRENCY", null, "¤#,##0.00", null, "en-US", "$1,234.50")]
         [InlineData(1234.5, "CURRENCY", null, "$#,##0.00", null, "en-US", "$1,234.50")]
