@@ -52,6 +52,9 @@ namespace Tests.Engine
         [InlineData("=NUMBERTOWORD(1234)", "one thousand two hundred thirty-four")]
         [InlineData("=TEXT(1234.5, \"#,##0.00\")", "1,234.50")]
         [InlineData("=TEXT(-2.25, \"# ?/?\")", "-2 1/4")]
+        [InlineData("=CONCATENATE(-5, \"/\", -1.5, \"/\", -99999999999999999999)", "-5/-1.5/-99999999999999999999")]
+        [InlineData("=SEARCH(\"a\", \"abc\", 1)", "1")]
+        [InlineData("=SEARCH(\"a\", NULL())", "#N/A")]
         public void TextFunctions(string equation, string expected)
         {
             Assert.Equal(expected, Eval(equation));
@@ -70,6 +73,11 @@ namespace Tests.Engine
         [InlineData("=STDEVP(2, 4, 4, 4, 5, 5, 7, 9)", "2.0")]
         [InlineData("=DECIMAL(\"FF\", 16)", "255")]
         [InlineData("=BASE(5, 2, 8)", "00000101")]
+        [InlineData("=DECIMAL(\"FG\", 16)", "#NUM!")]
+        [InlineData("=ROUND(2.5, \"a\")", "#VALUE!")]
+        [InlineData("=PERCENTILE.EXC(10, 20, 30, 40, 0.5)", "25.0")]
+        [InlineData("=PERCENTILERANK.EXC(1, 2, 3, 3)", "0.75")]
+        [InlineData("=SUM(RANGEARRAY(1, 2, 0.5))", "4.5")]
         public void MathFunctions(string equation, string expected)
         {
             Assert.Equal(expected, Eval(equation));
@@ -85,6 +93,12 @@ namespace Tests.Engine
         [InlineData("=DATEDIF(DATE(2024, 3, 15), DATE(2020, 1, 1), \"Y\")", "-4")]
         [InlineData("=DAYS(DATE(2024, 3, 1), DATE(2024, 3, 15))", "14")]
         [InlineData("=DATEVALUE(2024, 3, 15)", "45366")]
+        [InlineData("=DATEVALUE(2024, 1, 15)", "45306")]
+        [InlineData("=DATEDIF(DATE(2020, 1, 5), DATE(2020, 3, 20), \"MD\")", "15")]
+        [InlineData("=DATEDIF(DATE(2020, 2, 29), DATE(2020, 3, 31), \"MD\")", "2")]
+        [InlineData("=DATEDIF(DATE(2019, 1, 1), DATE(2020, 2, 29), \"YM\")", "1")]
+        [InlineData("=TEXT(DATETIME(2024, 3, 5, 0, 7, 9), \"h:mm\")", "0:07")]
+        [InlineData("=TEXT(DATETIME(2024, 3, 5, 14, 7, 9), \"mm:ss\")", "07:09")]
         public void DateFunctions(string equation, string expected)
         {
             Assert.Equal(expected, Eval(equation));
@@ -140,6 +154,8 @@ namespace Tests.Engine
         [InlineData("=DATEDIF(DATE(2024, 1, 1), DATE(2024, 3, 15), \"q\")")]
         [InlineData("=DATE(2024, 2, 30)")]
         [InlineData("=TEXT(5)")]
+        [InlineData("=HOUR(NULL())")]
+        [InlineData("=DAY(NULL())")]
         public void AMalformedEquationIsADataSourceException(string equation)
         {
             Assert.Throws<DataSourceException>(() => Eval(equation));
