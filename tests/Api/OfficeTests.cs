@@ -58,6 +58,98 @@ namespace Tests.Api
             Assert.All(run.Descendants(a + "srgbClr"), c => Assert.Equal("000000", c.Attribute("val").Value));
         }
 
+        /// <summary>
+        /// A table with a cell that has no text body (the schema makes it optional) and flags of the table properties in the
+        /// spelled-out boolean form: each cell is written as a cell of its own, none merged into its left neighbour.
+        /// </summary>
+        [Fact]
+        public void PptxTableWithACellWithoutText()
+        {
+            const string cell = "<a:tc><a:txBody><a:bodyPr/><a:lstStyle/><a:p><a:r><a:rPr lang=\"en-US\"/><a:t>{0}</a:t></a:r></a:p></a:txBody><a:tcPr/></a:tc>";
+            var template = PptxSlide("<p:graphicFrame><p:nvGraphicFramePr><p:cNvPr id=\"3\" name=\"Table 1\"/><p:cNvGraphicFramePr/><p:nvPr/></p:nvGraphicFramePr>"
+                + "<p:xfrm><a:off x=\"457200\" y=\"2000000\"/><a:ext cx=\"6000000\" cy=\"370000\"/></p:xfrm><a:graphic><a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/table\">"
+                + "<a:tbl><a:tblPr firstRow=\"true\" bandRow=\"true\"/><a:tblGrid><a:gridCol w=\"2000000\"/><a:gridCol w=\"2000000\"/><a:gridCol w=\"2000000\"/></a:tblGrid>"
+                + "<a:tr h=\"370000\">" + string.Format(cell, "Name") + "<a:tc><a:tcPr/></a:tc>" + string.Format(cell, "City") + "</a:tr></a:tbl></a:graphicData></a:graphic></p:graphicFrame>");
+            var output = new MemoryStream();
+            var pptx = BehindLicence.Run(new ReportPptx(new MemoryStream(template), output), template, output);
+            AssertValidPackage(pptx);
+            XNamespace a = "http://schemas.openxmlformats.org/drawingml/2006/main";
+            var cells = XDocument.Parse(Templates.Part(pptx, "ppt/slides/slide1.xml")).Descendants(a + "tc").ToList();
+            Assert.Equal(new[] { "Name", "", "City" }, cells.Select(c => string.Concat(c.Descendants(a + "t").Select(t => t.Value))));
+            Assert.All(cells, c => Assert.Null(c.Attribute("hMerge")));
+        }
+
+        /// <summary>A presentation with no default text style of its own (the schema makes it optional) is written without one.</summary>
+        [Fact]
+        public void PptxOfAPresentationWithoutDefaultTextStyle()
+        {
+            var template = PptxSlide(null, ("ppt/presentation.xml", "<p:defaultTextStyle><a:lvl1pPr><a:defRPr sz=\"1800\"/></a:lvl1pPr></p:defaultTextStyle>", ""));
+            var output = new MemoryStream();
+            var pptx = BehindLicence.Run(new ReportPptx(new MemoryStream(template), output), template, output);
+            AssertValidPackage(pptx);
+            XNamespace p = "http://schemas.openxmlformats.org/presentationml/2006/main";
+            Assert.Empty(XDocument.Parse(Templates.Part(pptx, "ppt/presentation.xml")).Descendants(p + "defaultTextStyle"));
+        }
+
+        /// <summary>A picture with no position of its own and no placeholder to take one from keeps its place in the slide.</summary>
+        [Fact]
+        public void PptxPictureWithoutPosition()
+        {
+            var template = PptxSlide(Picture.Replace("<a:xfrm><a:off x=\"100000\" y=\"100000\"/><a:ext cx=\"381000\" cy=\"381000\"/></a:xfrm>", ""));
+            var output = new MemoryStream();
+            var pptx = BehindLicence.Run(new ReportPptx(new MemoryStream(template), output), template, output);
+            AssertValidPackage(pptx);
+            XNamespace p = "http://schemas.openxmlformats.org/presentationml/2006/main";
+            Assert.Single(XDocument.Parse(Templates.Part(pptx, "ppt/slides/slide1.xml")).Descendants(p + "pic"));
+        }
+
+        /// <summary>A picture (the 4x4 PNG of Templates.Png, relationship rId2 of its part) at the top left of the slide.</summary>
+        internal const string Picture = "<p:pic><p:nvPicPr><p:cNvPr id=\"9\" name=\"Picture 9\"/><p:cNvPicPr/><p:nvPr/></p:nvPicPr><p:blipFill><a:blip r:embed=\"rId2\"/>"
+            + "<a:stretch><a:fillRect/></a:stretch></p:blipFill><p:spPr><a:xfrm><a:off x=\"100000\" y=\"100000\"/><a:ext cx=\"381000\" cy=\"381000\"/></a:xfrm>"
+            + "<a:prstGeom prst=\"rect\"><a:avLst/></a:prstGeom></p:spPr></p:pic>";
+
+        /// <summary>A text box of Templates.Pptx with its text, at a height (EMU).</summary>
+        internal static string TextBox(int id, string text, int y)
+        {
+            return "<p:sp><p:nvSpPr><p:cNvPr id=\"" + id + "\" name=\"TextBox " + id + "\"/><p:cNvSpPr txBox=\"1\"/><p:nvPr/></p:nvSpPr><p:spPr><a:xfrm><a:off x=\"457200\" y=\"" + y + "\"/>"
+                + "<a:ext cx=\"6000000\" cy=\"900000\"/></a:xfrm><a:prstGeom prst=\"rect\"><a:avLst/></a:prstGeom></p:spPr><p:txBody><a:bodyPr/><a:lstStyle/><a:p><a:r>"
+                + "<a:rPr lang=\"en-US\" sz=\"2400\"/><a:t>" + text + "</a:t></a:r></a:p></p:txBody></p:sp>";
+        }
+
+        /// <summary>
+        /// Templates.Pptx with the shapes of its slide replaced (null: kept), the picture of Templates.Png as rId2 of the slide and of
+        /// the layout, and then each text of a part replaced.
+        /// </summary>
+        internal static byte[] PptxSlide(string shapes, params (string part, string from, string to)[] edits)
+        {
+            byte[] pptx = Templates.Pptx("Speaker: " + Templates.NameTag);
+            const string image = "<Relationship Id=\"rId2\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/image\" Target=\"../media/image1.png\"/></Relationships>";
+            string slide = Templates.Part(pptx, "ppt/slides/slide1.xml");
+            if (shapes != null)
+                slide = slide.Substring(0, slide.IndexOf("<p:sp>")) + shapes + slide.Substring(slide.LastIndexOf("</p:sp>") + 7);
+            var texts = new[] { ("ppt/slides/slide1.xml", slide), ("ppt/slides/_rels/slide1.xml.rels", Templates.Part(pptx, "ppt/slides/_rels/slide1.xml.rels").Replace("</Relationships>", image)),
+                ("ppt/slideLayouts/_rels/slideLayout1.xml.rels", Templates.Part(pptx, "ppt/slideLayouts/_rels/slideLayout1.xml.rels").Replace("</Relationships>", image)),
+                ("[Content_Types].xml", Templates.Part(pptx, "[Content_Types].xml").Replace("<Default Extension=\"xml\"", "<Default Extension=\"png\" ContentType=\"image/png\"/><Default Extension=\"xml\"")) }
+                .ToDictionary(t => t.Item1, t => t.Item2);
+            foreach (var (part, from, to) in edits)
+                texts[part] = (texts.ContainsKey(part) ? texts[part] : Templates.Part(pptx, part)).Replace(from, to);
+            var stream = new MemoryStream();
+            stream.Write(pptx, 0, pptx.Length);
+            using (var zip = new ZipArchive(stream, ZipArchiveMode.Update, true))
+            {
+                foreach (var text in texts)
+                {
+                    zip.GetEntry(text.Key).Delete();
+                    using (var writer = new StreamWriter(zip.CreateEntry(text.Key).Open()))
+                        writer.Write(text.Value);
+                }
+                byte[] png = Templates.Png();
+                using (var entry = zip.CreateEntry("ppt/media/image1.png").Open())
+                    entry.Write(png, 0, png.Length);
+            }
+            return stream.ToArray();
+        }
+
         /// <summary>The XLSX with the rows of its sheet replaced.</summary>
         private static byte[] WithSheet(byte[] xlsx, string rows)
         {

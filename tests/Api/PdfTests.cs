@@ -202,6 +202,24 @@ namespace Tests.Api
             Assert.Equal(1, Assert.Throws<LicenseException>(() => BrateTor.net.obteren.api.csharp.JoinReports.JoinPdf(new Report[0], new MemoryStream())).getType());
         }
 
+        /// <summary>
+        /// A PPTX slide with a picture of its own and one of its layout before two text boxes, whose text is in the theme's minor
+        /// font: each picture is drawn once, and the text is in the minor font.
+        /// </summary>
+        [Fact]
+        public void PptxSlideInPdf()
+        {
+            string box = OfficeTests.TextBox(2, "one", 1000000) + OfficeTests.TextBox(3, "two", 3000000);
+            var template = OfficeTests.PptxSlide(OfficeTests.Picture + box.Replace("<a:rPr lang=\"en-US\" sz=\"2400\"/>", "<a:rPr lang=\"en-US\" sz=\"2400\"><a:latin typeface=\"+mn-lt\"/></a:rPr>"),
+                ("ppt/slideLayouts/slideLayout1.xml", "<p:grpSpPr/>", "<p:grpSpPr/>" + OfficeTests.Picture.Replace("y=\"100000\"", "y=\"5000000\"")),
+                ("ppt/theme/theme1.xml", "<a:minorFont><a:latin typeface=\"Arial\"/>", "<a:minorFont><a:latin typeface=\"DejaVu Sans\"/>"));
+            var output = new MemoryStream();
+            var reader = new PdfReader(Pdf(new ReportPdf(new MemoryStream(template), output), template, output));
+            Assert.Equal(2, Regex.Matches(Encoding.ASCII.GetString(reader.GetPageContent(1)), @" Do\b").Count);
+            var fonts = reader.GetPageN(1).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Font);
+            Assert.All(fonts.Keys.Cast<PdfName>(), name => Assert.EndsWith("DejaVuSans", fonts.GetAsDict(name).GetAsName(PdfName.Basefont).ToString()));
+        }
+
         /// <summary>The texts a page shows (the strings of its Tj operators, its own and those of the forms it draws).</summary>
         private static string[] Texts(PdfReader reader, int page)
         {
