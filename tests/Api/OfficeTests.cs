@@ -9,10 +9,11 @@ using Xunit;
 
 namespace Tests.Api
 {
-    /// <summary>The Office outputs of the API (XLSX, PPTX), from a template stream to its output, run from just behind the licence check.</summary>
+    /// <summary>The Office outputs of the API (XLSX, PPTX, DOCX), from a template stream to its output, run from just behind the licence check.</summary>
     public class OfficeTests
     {
         private static readonly XNamespace Sheet = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
+        private static readonly XNamespace Word = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
 
         /// <summary>A DOCX template's paragraphs outside a table are written each in its row's inline string cell.</summary>
         [Fact]
@@ -149,6 +150,47 @@ namespace Tests.Api
             }
             return stream.ToArray();
         }
+
+        /// <summary>The document part of the DOCX report of a DOCX template (ProcessDocx behind the licence).</summary>
+        private static XDocument DocxReport(byte[] template)
+        {
+            var output = new MemoryStream();
+            var proc = new net.obteren.xmlreport.ProcessDocx(new net.obteren.morph.JavaInputStream(new MemoryStream(template)), new net.obteren.morph.JavaOutputStream(output));
+            BehindLicence.Write(proc, BehindLicence.ApplyData(proc, BehindLicence.Load(proc, template)), new net.obteren.morph.JavaOutputStream(output));
+            var docx = output.ToArray();
+            AssertValidPackage(docx);
+            return XDocument.Parse(Templates.Part(docx, "word/document.xml"));
+        }
+
+        /// <summary>The off values of the on/off properties ("0", "off", "false") turn them off; w:rtl, bare or on, makes its run right-to-left.</summary>
+        [Fact]
+        public void DocxOnOffProperties()
+        {
+            var doc = DocxReport(Templates.Docx(Cell("<w:p><w:pPr><w:keepNext w:val=\"false\"/></w:pPr><w:r><w:rPr><w:caps w:val=\"false\"/><w:rtl/></w:rPr><w:t>one</w:t></w:r>"
+                + "<w:r><w:rPr><w:rtl w:val=\"1\"/></w:rPr><w:t>two</w:t></w:r></w:p>")));
+            var para = doc.Descendants(Word + "p").Single(p => p.Value == "onetwo");
+            Assert.Equal("0", para.Element(Word + "pPr").Element(Word + "keepNext").Attribute(Word + "val").Value);
+            var runs = para.Elements(Word + "r").ToList();
+            Assert.Equal("0", runs[0].Element(Word + "rPr").Element(Word + "caps").Attribute(Word + "val").Value);
+            Assert.All(runs, r => Assert.NotNull(r.Element(Word + "rPr").Element(Word + "rtl")));
+        }
+
+        /// <summary>A template parses whole with a permission range ending at the start of a paragraph, and styles with no w:type (paragraph styles).</summary>
+        [Fact]
+        public void DocxTemplateParts()
+        {
+            var template = TemplateJobsTests.AddPart(Templates.Docx("Before",
+                    Cell("<w:p><w:pPr><w:pStyle w:val=\"Plain\"/></w:pPr><w:permEnd w:id=\"1\"/><w:r><w:t>perm</w:t></w:r></w:p>")),
+                "word/styles.xml", "application/vnd.openxmlformats-officedocument.wordprocessingml.styles+xml", "styles",
+                "<w:styles xmlns:w=\"" + Word.NamespaceName + "\"><w:style w:styleId=\"Plain\"><w:name w:val=\"Plain\"/></w:style>"
+                + "<w:style w:styleId=\"Other\"><w:name w:val=\"Other\"/></w:style></w:styles>");
+            var body = DocxReport(template).Descendants(Word + "body").Single();
+            Assert.Equal(new[] { "Before", "perm" }, body.Elements().Where(e => e.Name != Word + "sectPr").Select(e => e.Value));
+            Assert.Equal("Plain", body.Descendants(Word + "pStyle").Last().Attribute(Word + "val").Value);
+        }
+
+        /// <summary>A one-cell table holding the paragraphs given.</summary>
+        private static string Cell(string paragraphs) => "<w:tbl><w:tblPr/><w:tblGrid><w:gridCol w:w=\"2000\"/></w:tblGrid><w:tr><w:tc>" + paragraphs + "</w:tc></w:tr></w:tbl>";
 
         /// <summary>The XLSX with the rows of its sheet replaced.</summary>
         private static byte[] WithSheet(byte[] xlsx, string rows)
