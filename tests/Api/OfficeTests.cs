@@ -192,6 +192,56 @@ namespace Tests.Api
         /// <summary>A one-cell table holding the paragraphs given.</summary>
         private static string Cell(string paragraphs) => "<w:tbl><w:tblPr/><w:tblGrid><w:gridCol w:w=\"2000\"/></w:tblGrid><w:tr><w:tc>" + paragraphs + "</w:tc></w:tr></w:tbl>";
 
+        private const string ChartNs = "xmlns:c=\"http://schemas.openxmlformats.org/drawingml/2006/chart\" xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\"";
+
+        /// <summary>A chart's element as the engine reads it.</summary>
+        private static T ChartPart<T>(string xml)
+        {
+            return (T)(object)net.obteren.document.xml.BaseXmlProperty.createFromXml(xml, typeof(T));
+        }
+
+        /// <summary>Each bar series that inverts its negative bars takes the invert fill of its own extension.</summary>
+        [Fact]
+        public void ChartBarSeriesInvertWithTheirOwnFill()
+        {
+            string Series(int idx, string rgb) => "<c:ser><c:idx val=\"" + idx + "\"/><c:invertIfNegative val=\"1\"/><c:extLst><c:ext uri=\"{6F2FDCE9-48DA-4B69-8628-5D25D57E0C9C}\">"
+                + "<c14:invertSolidFillFmt xmlns:c14=\"http://schemas.microsoft.com/office/drawing/2007/8/2/chart\"><c14:spPr><a:solidFill><a:srgbClr val=\"" + rgb + "\"/></a:solidFill>"
+                + "</c14:spPr></c14:invertSolidFillFmt></c:ext></c:extLst></c:ser>";
+            var bar = net.obteren.env.xml.TinyDocument.loadFromUtf8String("<c:barChart " + ChartNs + "><c:barDir val=\"col\"/><c:grouping val=\"clustered\"/>"
+                + Series(0, "FF0000") + Series(1, "00FF00") + "</c:barChart>").getRootElement();
+            var read = new net.obteren.chart.chartml.graph.BarGraphProps(bar);
+            Assert.Equal(new[] { 0xFF0000, 0x00FF00 }, new[] { read.getInvertFill(0), read.getInvertFill(1) });
+        }
+
+        /// <summary>A legend without a position stands on the right, as the schema says.</summary>
+        [Fact]
+        public void ChartLegendWithoutAPositionIsOnTheRight()
+        {
+            Assert.Equal("r", ChartPart<net.obteren.chart.chartml.Legend>("<c:legend " + ChartNs + "><c:overlay val=\"0\"/></c:legend>").getLegendPos());
+        }
+
+        /// <summary>Data labels placed left, right, above or below their points are read with that position.</summary>
+        [Theory]
+        [InlineData("l", "L")]
+        [InlineData("t", "T")]
+        public void ChartDataLabelPositions(string position, string expected)
+        {
+            string labels = "<c:dLbls " + ChartNs + "><c:dLblPos val=\"" + position + "\"/><c:showVal val=\"1\"/></c:dLbls>";
+            Assert.Equal(expected, ChartPart<net.obteren.chart.chartml.LabelLayoutProperties>(labels).getLabelPosition().name());
+        }
+
+        /// <summary>A chart title's run in all caps reads in upper case, and a run that does not say bold is not bold.</summary>
+        [Fact]
+        public void ChartTextRunsInCapsAndNotBold()
+        {
+            var rich = ChartPart<net.obteren.format.drawingml.text.RichTextBody>("<c:rich " + ChartNs + "><a:bodyPr/><a:p><a:r><a:rPr lang=\"en-US\" cap=\"all\"/><a:t>Sales</a:t></a:r>"
+                + "<a:r><a:rPr lang=\"en-US\"><a:latin typeface=\"Arial\"/></a:rPr><a:t> by region</a:t></a:r></a:p></c:rich>");
+            var paragraph = (net.obteren.format.drawingml.text.RichTextBody.RichParagraph)rich.getParagraphs().get(0);
+            Assert.Equal("SALES by region", paragraph.getText());
+            var plain = (net.obteren.format.drawingml.text.RichTextBody.RichRun)paragraph.getRuns().get(1);
+            Assert.False(plain.charProperties.isBold().getValue());
+        }
+
         /// <summary>The XLSX with the rows of its sheet replaced.</summary>
         private static byte[] WithSheet(byte[] xlsx, string rows)
         {
