@@ -242,6 +242,30 @@ namespace Tests.Api
             Assert.False(plain.charProperties.isBold().getValue());
         }
 
+        /// <summary>A slide whose part number is above the count of slide parts (slide2 the only one) is read and written.</summary>
+        [Fact]
+        public void PptxSlidePartNumberedAboveTheCount()
+        {
+            var template = Renamed(Templates.Pptx("Speaker: " + Templates.NameTag), "slides/slide1.xml", "slides/slide2.xml");
+            var output = new MemoryStream();
+            var pptx = BehindLicence.Run(new ReportPptx(new MemoryStream(template), output), template, output);
+            AssertValidPackage(pptx);
+            using (var zip = new ZipArchive(new MemoryStream(pptx), ZipArchiveMode.Read))
+                Assert.Contains(zip.Entries.Where(e => e.FullName.StartsWith("ppt/slides/slide")), e => Templates.Part(pptx, e.FullName).Contains("Speaker: Ada Lovelace"));
+        }
+
+        /// <summary>The package with a part renamed: the entries named so (and their relationships) and each text naming it.</summary>
+        private static byte[] Renamed(byte[] package, string from, string to)
+        {
+            var stream = new MemoryStream();
+            using (var source = new ZipArchive(new MemoryStream(package), ZipArchiveMode.Read))
+            using (var zip = new ZipArchive(stream, ZipArchiveMode.Create, true))
+                foreach (var entry in source.Entries)
+                    using (var writer = new StreamWriter(zip.CreateEntry(entry.FullName.Replace(from, to).Replace(Path.GetFileName(from) + ".rels", Path.GetFileName(to) + ".rels")).Open()))
+                        writer.Write(Templates.Part(package, entry.FullName).Replace(from, to));
+            return stream.ToArray();
+        }
+
         /// <summary>The XLSX with the rows of its sheet replaced.</summary>
         private static byte[] WithSheet(byte[] xlsx, string rows)
         {

@@ -58,6 +58,17 @@ namespace Tests.Engine
             Assert.Throws<global::net.obteren.env.DataSourceException>(() => Tag("NUMBER", "#,##0.00", null).formatText("abc", null, ObriTro.loadLocale("en-US"), false, false));
         }
 
+        // Values shown with a spreadsheet number format code (as charts' labels and axes show them).
+        [Theory]
+        [InlineData("0.00E00", 0.0, "0.00E00")]
+        [InlineData("0\\M", 5.0, "5M")]
+        [InlineData("0,", 500.0, "1")]
+        [InlineData("[Red][$-409]0.00", 1.5, "1.50")]
+        public void FormatsWithASpreadsheetNumberFormat(string code, double value, string expected)
+        {
+            Assert.Equal(expected, new global::net.obteren.format.excel.ExcelNumberFormatCodeParser(code).format(value).getText());
+        }
+
         // The tag's format as a spreadsheet cell's number format.
         [Theory]
         [InlineData("#,##0.00", "#,##0.00")]
