@@ -1,4 +1,5 @@
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -73,12 +74,43 @@ namespace Tests.Api
         }
 
         [Fact]
+        public void TwoColumnsWithoutSpacing()
+        {
+            // A section of two columns that names no spacing between them (Word then takes 720 twips): the columns are
+            // worked out on reading the template (that threw a NullReferenceException on the missing spacing).
+            var template = OfficeMergeTests.Edit(Letter, "word/document.xml", xml => xml.Replace("</w:sectPr>", "<w:cols w:num=\"2\"/></w:sectPr>"));
+            var output = new MemoryStream();
+            var rtf = Decode(BehindLicence.Run(new ReportRtf(new MemoryStream(template), output), template, output));
+            Assert.Contains("\\cols2\\colsx720", rtf);
+            Assert.Contains("Dear Ada Lovelace,}", rtf);
+        }
+
+        [Fact]
         public void Text()
         {
             var output = new MemoryStream();
             var text = Decode(BehindLicence.Run(new ReportText(new MemoryStream(Letter), output) { UseSoftEoln = false }, Letter, output));
             Assert.Matches(@"Dear Ada Lovelace,\s+we write from London\.", text);
             Assert.DoesNotContain("wr:out", text);
+        }
+
+        [Fact]
+        public void CsvCellHoldingATable()
+        {
+            // A cell holding a nested table, then another cell of the same row: the nested table's row leaves the cell
+            // count alone, so the next outer cell is written after a separator.
+            var cell = "<w:tc><w:tcPr><w:tcW w:w=\"3000\" w:type=\"dxa\"/></w:tcPr>{0}<w:p><w:r><w:t>{1}</w:t></w:r></w:p></w:tc>";
+            var grid = "<w:tblPr><w:tblW w:w=\"0\" w:type=\"auto\"/></w:tblPr><w:tblGrid><w:gridCol w:w=\"3000\"/><w:gridCol w:w=\"3000\"/></w:tblGrid>";
+            var nested = "<w:tbl>" + grid + "<w:tr>" + string.Format(cell, "", "x") + string.Format(cell, "", "y") + "</w:tr></w:tbl>";
+            var template = Templates.Docx("Dear " + Templates.NameTag, "<w:tbl>" + grid + "<w:tr>" + string.Format(cell, nested, "a") + string.Format(cell, "", "b") + "</w:tr></w:tbl>");
+            var output = new MemoryStream();
+            var proc = new net.obteren.xmlreport.ProcessCsv(new net.obteren.morph.JavaInputStream(new MemoryStream(template)), new net.obteren.morph.JavaOutputStream(output));
+            proc.setCellSeparator(',');
+            proc.setQuoteChar('"');
+            BehindLicence.Write(proc, BehindLicence.ApplyData(proc, BehindLicence.Load(proc, template)), new net.obteren.morph.JavaOutputStream(output));
+            var csv = Decode(output.ToArray());
+            Assert.StartsWith("Dear Ada Lovelace\r\n", csv);
+            Assert.EndsWith("a\",b\r\n", csv);
         }
     }
 }

@@ -22,6 +22,7 @@ namespace Tests.Engine
         [InlineData(1234.5, "NUMBER", null, "#,##0.00", null, "en-US", "1,234.50")]
         [InlineData(1234.5, "NUMBER", null, "#,##0.00", null, "de-DE", "1.234,50")]
         [InlineData(-1234.5, "NUMBER", null, "#,##0.00;(#,##0.00)", null, "en-US", "(1,234.50)")]
+        [InlineData(-1234.5, "NUMBER", null, "#,##0.00;@de-DE", null, "en-US", "-1.234,50")]
         [InlineData(42.0, "NUMBER", null, "000000", null, "en-US", "000042")]
         [InlineData(1234.5, "CURRENCY", null, "¤#,##0.00", null, "en-US", "$1,234.50")]
         [InlineData(1234.5, "CURRENCY", null, "$#,##0.00", null, "en-US", "$1,234.50")]
@@ -57,6 +58,17 @@ namespace Tests.Engine
             Assert.Throws<global::net.obteren.env.DataSourceException>(() => Tag("NUMBER", "#,##0.00", null).formatText("abc", null, ObriTro.loadLocale("en-US"), false, false));
         }
 
+        // Values shown with a spreadsheet number format code (as charts' labels and axes show them).
+        [Theory]
+        [InlineData("0.00E00", 0.0, "0.00E00")]
+        [InlineData("0\\M", 5.0, "5M")]
+        [InlineData("0,", 500.0, "1")]
+        [InlineData("[Red][$-409]0.00", 1.5, "1.50")]
+        public void FormatsWithASpreadsheetNumberFormat(string code, double value, string expected)
+        {
+            Assert.Equal(expected, new global::net.obteren.format.excel.ExcelNumberFormatCodeParser(code).format(value).getText());
+        }
+
         // The tag's format as a spreadsheet cell's number format.
         [Theory]
         [InlineData("#,##0.00", "#,##0.00")]
@@ -65,6 +77,15 @@ namespace Tests.Engine
         public void ConvertsTheFormatForSpreadsheets(string format, string expected)
         {
             Assert.Equal(expected, OutTag.convertFormat(format));
+        }
+
+        // A list number in Word's decimalZero format is padded to two digits, no more.
+        [Theory]
+        [InlineData(5, "05")]
+        [InlineData(12, "12")]
+        public void ListNumberZeroPadsToTwoDigits(int num, string expected)
+        {
+            Assert.Equal(expected, global::net.obteren.document.element.word.NumberFormatProperty.formatNumber(global::net.obteren.document.element.word.NumberFormatProperty.FORMAT_DECIMAL_ZERO, num));
         }
     }
 }

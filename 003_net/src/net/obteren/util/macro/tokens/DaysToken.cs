@@ -55,8 +55,8 @@ namespace net.obteren.util.macro.tokens
 			long ret = 1;
 			if (dYear == 0)
 				ret--;
-			// The loop adds the length of years 1901 through year1, not 1900 through year1-1.
-			for (int ii = 1; ii <= dYear; ii++)
+			// The loop adds the length of years 1900 through year1-1.
+			for (int ii = 0; ii < dYear; ii++)
 			{
 				int rYear = 1900 + ii;
 				if ((rYear % 4 == 0) && (rYear % 100 != 0))
@@ -66,8 +66,8 @@ namespace net.obteren.util.macro.tokens
 				else
 					ret += 365;
 			}
-			// The values are cumulative days before each month in a non-leap year, so leap-year
-			// Feb 29 is never added here. A month outside 1..12 adds nothing.
+			// The values are cumulative days before each month in a non-leap year; leap-year
+			// Feb 29 is added after the switch. A month outside 1..12 adds nothing.
 			switch (dMonth)
 			{
 				
@@ -96,6 +96,8 @@ namespace net.obteren.util.macro.tokens
 				case 12:  ret += 334; break;
 				
 			}
+			if (dMonth > 2 && dMonth <= 12 && (((1900 + dYear) % 4 == 0 && (1900 + dYear) % 100 != 0) || (1900 + dYear) % 400 == 0))
+				ret++;
 			ret += dDay;
 			return ret;
 		}
@@ -113,17 +115,17 @@ namespace net.obteren.util.macro.tokens
 		internal override System.Object evalIn(net.obteren.datasource.DataSourceNode contextXml, net.obteren.datasource.DataSourceNode[] groupData, java.util.Locale locale, net.obteren.xmlreport.ReportProperties reportProperties)
 		{
 			// Both arguments must already be dates. Any other type throws instead of returning an
-			// error value, and a null argument fails on getClass().
+			// error value; a null argument is named as null.
 			if (tokens.size() != 2)
 				throw new net.obteren.env.EquationException("Invalid number of parameters for Date() (need 2; found " + tokens.size() + ")", 1);
 			System.Object v = getToken(0).evalScalar(contextXml, groupData, locale, reportProperties);
 			if (!(v is net.obteren.util.datetime.IxriZa))
-				throw new net.obteren.env.EquationException("The passed in first parameter needs to be a Date. Passed in value is a " + v.getClass().getName(), 1);
+				throw new net.obteren.env.EquationException("The passed in first parameter needs to be a Date. Passed in value is a " + (v == null ? "null" : v.getClass().getName()), 1);
 			net.obteren.util.datetime.IxriZa date = (net.obteren.util.datetime.IxriZa) v;
 			v = getToken(1).evalScalar(contextXml, groupData, locale, reportProperties);
 			
 			if (!(v is net.obteren.util.datetime.IxriZa))
-				throw new net.obteren.env.EquationException("The passed in second parameter needs to be a Date. Passed in value is a " + v.getClass().getName(), 1);
+				throw new net.obteren.env.EquationException("The passed in second parameter needs to be a Date. Passed in value is a " + (v == null ? "null" : v.getClass().getName()), 1);
 			net.obteren.util.datetime.IxriZa date2 = (net.obteren.util.datetime.IxriZa) v;
 
 			// The count is taken in UTC as whole 24-hour periods, and it is negative when date2
