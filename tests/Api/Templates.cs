@@ -21,10 +21,15 @@ namespace Tests.Api
         /// <summary>A tag that writes the name from DataXml.</summary>
         internal const string NameTag = "<wr:out select='/data/name'/>";
 
-        /// <summary>A DOCX with one paragraph a text (tags in the text); a null text is a page break, "[picture]" a small picture, a "&lt;w:tbl" text a table as is.</summary>
+        /// <summary>
+        /// A DOCX with one paragraph a text (tags in the text); a null text is a page break, "[picture]" a small picture, a "&lt;w:tbl" text a
+        /// table as is, "[chart]" a column chart (ChartPart, no embedded workbook); "[picture descr]" and "[chart descr]" give the drawing that
+        /// description (its tag).
+        /// </summary>
         internal static byte[] Docx(params string[] paragraphs)
         {
-            bool picture = paragraphs.Contains("[picture]");
+            bool picture = paragraphs.Any(text => text != null && text.StartsWith("[picture"));
+            bool chart = paragraphs.Any(text => text != null && text.StartsWith("[chart"));
             var body = new StringBuilder();
             foreach (var text in paragraphs)
             {
@@ -32,8 +37,12 @@ namespace Tests.Api
                     body.Append("<w:p><w:r><w:br w:type=\"page\"/></w:r></w:p>");
                 else if (text.StartsWith("<w:tbl"))
                     body.Append(text);
-                else if (text == "[picture]")
-                    body.Append("<w:p><w:r><w:drawing><wp:inline><wp:extent cx=\"381000\" cy=\"381000\"/><wp:docPr id=\"1\" name=\"Picture 1\"/>"
+                else if (text.StartsWith("[chart"))
+                    body.Append("<w:p><w:r><w:drawing><wp:inline><wp:extent cx=\"4572000\" cy=\"2743200\"/><wp:docPr id=\"2\" name=\"Chart 1\"").Append(Description(text)).Append("/>"
+                        + "<a:graphic><a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/chart\"><c:chart xmlns:c=\"http://schemas.openxmlformats.org/drawingml/2006/chart\""
+                        + " r:id=\"rId7\"/></a:graphicData></a:graphic></wp:inline></w:drawing></w:r></w:p>");
+                else if (text.StartsWith("[picture"))
+                    body.Append("<w:p><w:r><w:drawing><wp:inline><wp:extent cx=\"381000\" cy=\"381000\"/><wp:docPr id=\"1\" name=\"Picture 1\"").Append(Description(text)).Append("/>"
                         + "<a:graphic><a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/picture\"><pic:pic><pic:nvPicPr>"
                         + "<pic:cNvPr id=\"1\" name=\"image1.png\"/><pic:cNvPicPr/></pic:nvPicPr><pic:blipFill><a:blip r:embed=\"rId1\"/>"
                         + "<a:stretch><a:fillRect/></a:stretch></pic:blipFill><pic:spPr><a:xfrm><a:off x=\"0\" y=\"0\"/><a:ext cx=\"381000\" cy=\"381000\"/>"
@@ -45,15 +54,38 @@ namespace Tests.Api
             {
                 ("[Content_Types].xml", "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"" + Rels + "\"/>"
                     + "<Default Extension=\"xml\" ContentType=\"application/xml\"/><Default Extension=\"png\" ContentType=\"image/png\"/>"
+                    + (chart ? "<Override PartName=\"/word/charts/chart1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.drawingml.chart+xml\"/>" : "")
                     + "<Override PartName=\"/word/document.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml\"/></Types>"),
                 ("_rels/.rels", Relationships(("rId1", Office, "word/document.xml"))),
                 ("word/document.xml", "<w:document xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\" xmlns:r=\"" + PkgRels + "\""
                     + " xmlns:wp=\"http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing\" xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\""
                     + " xmlns:pic=\"http://schemas.openxmlformats.org/drawingml/2006/picture\"><w:body>" + body
                     + "<w:sectPr><w:pgSz w:w=\"12240\" w:h=\"15840\"/><w:pgMar w:top=\"1440\" w:right=\"1440\" w:bottom=\"1440\" w:left=\"1440\" w:header=\"720\" w:footer=\"720\" w:gutter=\"0\"/></w:sectPr></w:body></w:document>"),
-                ("word/_rels/document.xml.rels", Relationships(("rId1", PkgRels + "/image", "media/image1.png"))),
+                ("word/_rels/document.xml.rels", chart
+                    ? Relationships(("rId1", PkgRels + "/image", "media/image1.png"), ("rId7", PkgRels + "/chart", "charts/chart1.xml"))
+                    : Relationships(("rId1", PkgRels + "/image", "media/image1.png"))),
             };
+            if (chart)
+                parts = parts.Append(("word/charts/chart1.xml", ChartPart)).ToArray();
             return picture ? Zip(parts, ("word/media/image1.png", Png())) : Zip(parts);
+        }
+
+        /// <summary>The chart part of "[chart]": one series "Sales" of two columns, North 4.3 and South 2.5, in Sheet1's cached values.</summary>
+        internal const string ChartPart = "<c:chartSpace xmlns:c=\"http://schemas.openxmlformats.org/drawingml/2006/chart\" xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\""
+            + " xmlns:r=\"" + PkgRels + "\"><c:chart><c:autoTitleDeleted val=\"1\"/><c:plotArea><c:layout/><c:barChart><c:barDir val=\"col\"/><c:grouping val=\"clustered\"/>"
+            + "<c:varyColors val=\"0\"/><c:ser><c:idx val=\"0\"/><c:order val=\"0\"/><c:tx><c:strRef><c:f>Sheet1!$B$1</c:f><c:strCache><c:ptCount val=\"1\"/>"
+            + "<c:pt idx=\"0\"><c:v>Sales</c:v></c:pt></c:strCache></c:strRef></c:tx><c:cat><c:strRef><c:f>Sheet1!$A$2:$A$3</c:f><c:strCache><c:ptCount val=\"2\"/>"
+            + "<c:pt idx=\"0\"><c:v>North</c:v></c:pt><c:pt idx=\"1\"><c:v>South</c:v></c:pt></c:strCache></c:strRef></c:cat><c:val><c:numRef><c:f>Sheet1!$B$2:$B$3</c:f>"
+            + "<c:numCache><c:formatCode>General</c:formatCode><c:ptCount val=\"2\"/><c:pt idx=\"0\"><c:v>4.3</c:v></c:pt><c:pt idx=\"1\"><c:v>2.5</c:v></c:pt></c:numCache>"
+            + "</c:numRef></c:val></c:ser><c:axId val=\"1\"/><c:axId val=\"2\"/></c:barChart><c:catAx><c:axId val=\"1\"/><c:scaling><c:orientation val=\"minMax\"/></c:scaling>"
+            + "<c:delete val=\"0\"/><c:axPos val=\"b\"/><c:crossAx val=\"2\"/></c:catAx><c:valAx><c:axId val=\"2\"/><c:scaling><c:orientation val=\"minMax\"/></c:scaling>"
+            + "<c:delete val=\"0\"/><c:axPos val=\"l\"/><c:crossAx val=\"1\"/></c:valAx></c:plotArea><c:legend><c:legendPos val=\"r\"/></c:legend>"
+            + "<c:plotVisOnly val=\"1\"/></c:chart></c:chartSpace>";
+
+        private static string Description(string drawing)
+        {
+            int space = drawing.IndexOf(' ');
+            return space < 0 ? "" : " descr=\"" + SecurityElement.Escape(drawing.Substring(space + 1, drawing.Length - space - 2)) + "\"";
         }
 
         /// <summary>An XLSX with one sheet (rows 15 points high by default, as Excel writes) whose column A holds the texts, one a row.</summary>
