@@ -189,6 +189,22 @@ namespace Tests.Api
             Assert.Equal("Plain", body.Descendants(Word + "pStyle").Last().Attribute(Word + "val").Value);
         }
 
+        /// <summary>A chart keeps its relationship: the document's c:chart r:id is the Id of the relationship to the chart part.</summary>
+        [Fact]
+        public void DocxChartKeepsItsRelationshipId()
+        {
+            var template = Templates.Docx("Chart:", "[chart]");
+            var output = new MemoryStream();
+            var proc = new net.obteren.xmlreport.ProcessDocx(new net.obteren.morph.JavaInputStream(new MemoryStream(template)), new net.obteren.morph.JavaOutputStream(output));
+            BehindLicence.Write(proc, BehindLicence.ApplyData(proc, BehindLicence.Load(proc, template)), new net.obteren.morph.JavaOutputStream(output));
+            var docx = output.ToArray();
+            XNamespace c = "http://schemas.openxmlformats.org/drawingml/2006/chart", r = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
+            string id = XDocument.Parse(Templates.Part(docx, "word/document.xml")).Descendants(c + "chart").Single().Attribute(r + "id").Value;
+            var rel = XDocument.Parse(Templates.Part(docx, "word/_rels/document.xml.rels")).Root.Elements().Single(e => e.Attribute("Target").Value == "charts/chart1.xml");
+            Assert.Equal(id, rel.Attribute("Id").Value);
+            AssertValidPackage(docx);
+        }
+
         /// <summary>A one-cell table holding the paragraphs given.</summary>
         private static string Cell(string paragraphs) => "<w:tbl><w:tblPr/><w:tblGrid><w:gridCol w:w=\"2000\"/></w:tblGrid><w:tr><w:tc>" + paragraphs + "</w:tc></w:tr></w:tbl>";
 

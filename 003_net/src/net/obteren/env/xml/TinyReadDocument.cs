@@ -247,8 +247,8 @@ namespace net.obteren.env.xml
 			int j = 0;
 			while (j < attrs.Length)
 			{
-				// A null or empty namespace means a plain attribute; otherwise the prefix is
-				// dropped and the writer picks one for the namespace.
+				// A null or empty namespace means a plain attribute; otherwise it keeps its
+				// prefix, as the element names do.
 				if ((attrs[j + 1] == null) || (java.lang.String.instancehelper_length(attrs[j + 1]) == 0))
 				{
 					XmlFragment.getWriter(trdxf).WriteAttributeString(attrs[j], attrs[j + 2]);
@@ -256,7 +256,7 @@ namespace net.obteren.env.xml
 				else
 				{
 					i = java.lang.String.instancehelper_indexOf(attrs[j], 0x3a);
-					XmlFragment.getWriter(trdxf).WriteAttributeString(java.lang.String.instancehelper_substring(attrs[j], i + 1), attrs[j + 1], attrs[j + 2]);
+					XmlFragment.getWriter(trdxf).WriteAttributeString(java.lang.String.instancehelper_substring(attrs[j], 0, i), java.lang.String.instancehelper_substring(attrs[j], i + 1), attrs[j + 1], attrs[j + 2]);
 				}
 				j += 3;
 			}

@@ -575,6 +575,7 @@ namespace net.obteren.format.pptx
 				parser.shapeOn.setContentDoc(frag);
 				if (parser.pictOn is ElementChartBase)
 				{
+					((ElementChartBase)parser.pictOn).setOoxmlDrawingElement(frag.buildString(true));
 					parser.pictOn.setSpTree(parser.shapeTreeOn);
 					parser.pictOn.setShapeTreeElement(parser.shapeOn);
 					if (parser.slideBaseOn is SlideNormal)
