@@ -97,15 +97,13 @@ namespace Tests.Api
         public void CsvCellHoldingATable()
         {
             // A cell holding a nested table, then another cell of the same row: the nested table's row leaves the cell
-            // count alone, so the next outer cell is written after a separator.
+            // count alone, so the next outer cell is written after a separator (the default ',', the default quote '"').
             var cell = "<w:tc><w:tcPr><w:tcW w:w=\"3000\" w:type=\"dxa\"/></w:tcPr>{0}<w:p><w:r><w:t>{1}</w:t></w:r></w:p></w:tc>";
             var grid = "<w:tblPr><w:tblW w:w=\"0\" w:type=\"auto\"/></w:tblPr><w:tblGrid><w:gridCol w:w=\"3000\"/><w:gridCol w:w=\"3000\"/></w:tblGrid>";
             var nested = "<w:tbl>" + grid + "<w:tr>" + string.Format(cell, "", "x") + string.Format(cell, "", "y") + "</w:tr></w:tbl>";
             var template = Templates.Docx("Dear " + Templates.NameTag, "<w:tbl>" + grid + "<w:tr>" + string.Format(cell, nested, "a") + string.Format(cell, "", "b") + "</w:tr></w:tbl>");
             var output = new MemoryStream();
             var proc = new net.obteren.xmlreport.ProcessCsv(new net.obteren.morph.JavaInputStream(new MemoryStream(template)), new net.obteren.morph.JavaOutputStream(output));
-            proc.setCellSeparator(',');
-            proc.setQuoteChar('"');
             BehindLicence.Write(proc, BehindLicence.ApplyData(proc, BehindLicence.Load(proc, template)), new net.obteren.morph.JavaOutputStream(output));
             var csv = Decode(output.ToArray());
             Assert.StartsWith("Dear Ada Lovelace\r\n", csv);

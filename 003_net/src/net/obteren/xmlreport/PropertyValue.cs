@@ -157,6 +157,10 @@ namespace net.obteren.xmlreport
 		{
 		}
 
+		public PropertyValue(char value) : this(global::java.lang.String.valueOf(value))
+		{
+		}
+
 		/// <summary>
 		/// A range of exactly int.MinValue to int.MaxValue counts as no range, because isValid
 		/// tests only for those two limits.
