@@ -94,6 +94,17 @@ namespace Tests.Api
         }
 
         [Fact]
+        public void HtmlLinkToBookmark()
+        {
+            // A link to a bookmark goes to the bookmark's anchor in the page (#name, as RTF's HYPERLINK \l).
+            var template = Templates.Docx("<wr:forEach select='/shop/order'>", "<wr:bookmark select='./customer'/><wr:link url='./customer' type='bookmark'>See <wr:out select='./customer'/></wr:link>", "</wr:forEach>");
+            var output = new MemoryStream();
+            var html = Decode(BehindLicence.Run(new ReportHtml(new MemoryStream(template), output), template, output, "<shop><order><customer>Amundsen</customer></order><order><customer>Birkeland</customer></order></shop>"));
+            Assert.Contains("<a name=\"Amundsen\"></a><a href=\"#Amundsen\">See Amundsen</a>", html);
+            Assert.Contains("<a name=\"Birkeland\"></a><a href=\"#Birkeland\">See Birkeland</a>", html);
+        }
+
+        [Fact]
         public void CsvCellHoldingATable()
         {
             // A cell holding a nested table, then another cell of the same row: the nested table's row leaves the cell

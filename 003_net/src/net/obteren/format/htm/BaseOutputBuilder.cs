@@ -670,7 +670,7 @@ namespace net.obteren.format.htm
 			{
 				return;
 			}
-			string start = "<a href=\"" + escape(url) + "\">";
+			string start = "<a href=\"" + (elem.getLinkType() != ElementLink.LINK_INTERNAL ? "" : "#") + escape(url) + "\">";
 			@out.write(start);
 			pushTag(new HtmTag(linkTag, start));
 		}
