@@ -401,9 +401,9 @@ namespace net
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public virtual void modifyFileContents(global::java.util.Map newNodes)
 				{
-					global::net.obteren.env.xml.TinyElement tinyElement = (global::net.obteren.env.xml.TinyElement) this.themeDoc.selectSingleNode("a", global::net.obteren.document.Theme.THEME_NAMESPACE, "//a:theme/a:themeElements/a:clrScheme");
-					// If the document has no clrScheme element, the call does nothing and
-					// fileContents stays as it was.
+					global::net.obteren.env.xml.TinyElement tinyElement = this.themeDoc == null ? null : (global::net.obteren.env.xml.TinyElement) this.themeDoc.selectSingleNode("a", global::net.obteren.document.Theme.THEME_NAMESPACE, "//a:theme/a:themeElements/a:clrScheme");
+					// If the document has no theme file or no clrScheme element, the call does
+					// nothing and fileContents stays as it was.
 					if (tinyElement == null)
 					{
 						return;
