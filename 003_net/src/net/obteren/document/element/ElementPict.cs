@@ -19,7 +19,7 @@ namespace net.obteren.document.element
 	/// crop, scale, flips, stretch) and the tag that produced it, if any. Sizes are in twips.
 	/// </summary>
 	[System.Serializable]
-	public class ElementPict : ElementBlock
+	public class ElementPict : ElementBlock, IElementWithTag
 	{
 		// The bitmap types (as HtmlImage numbers them).
 		public const int TYPE_UNKNOWN = 0;
