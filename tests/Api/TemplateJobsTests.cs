@@ -142,16 +142,17 @@ namespace Tests.Api
         public void ImportMetricsOfTheImportedTemplates()
         {
             // The parent imports child one and child two, child one imports the grandchild: ImportInfo nests them so.
+            // Child one has a theme part, which an import merges into; the others have none (a theme part is optional).
             var dir = Path.Combine(Path.GetTempPath(), "h-api-import-" + Guid.NewGuid());
             Directory.CreateDirectory(dir);
             string grandchild = Path.Combine(dir, "grandchild.docx"), child1 = Path.Combine(dir, "child1.docx"), child2 = Path.Combine(dir, "child2.docx");
             string Import(string file) => "<wr:import url=\"'" + file + "'\" type='docx'/>";
-            File.WriteAllBytes(grandchild, WithTheme(Templates.Docx("grandchild text")));
+            File.WriteAllBytes(grandchild, Templates.Docx("grandchild text"));
             File.WriteAllBytes(child1, WithTheme(Templates.Docx("child one", Import(grandchild))));
-            File.WriteAllBytes(child2, WithTheme(Templates.Docx("child two")));
+            File.WriteAllBytes(child2, Templates.Docx("child two"));
             try
             {
-                var template = WithTheme(Templates.Docx("before", Import(child1), Import(child2), "after"));
+                var template = Templates.Docx("before", Import(child1), Import(child2), "after");
                 var report = new ReportText(new MemoryStream(template), new MemoryStream());
                 report.TrackImports = true;
                 BehindLicence.ApplyData(report.EngineProcess, BehindLicence.Load(report.EngineProcess, template));
@@ -200,6 +201,34 @@ namespace Tests.Api
             entry.Delete();
             using (var writer = new StreamWriter(zip.CreateEntry(name).Open()))
                 writer.Write(text.Replace(from, to));
+        }
+
+        [Fact]
+        public void BitmapTagsInTextTakeTheDataPictures()
+        {
+            // The tag in a paragraph's text loads as a placeholder picture; each item's picture takes its place.
+            byte[] red = Png(8, System.Drawing.Color.Red), blue = Png(16, System.Drawing.Color.Blue);
+            var data = "<data><item><pic>" + System.Convert.ToBase64String(red) + "</pic></item><item><pic>" + System.Convert.ToBase64String(blue) + "</pic></item></data>";
+            var template = Templates.Docx("<wr:forEach select='/data/item'>", "Picture: <wr:out select='./pic' type='BITMAP'/>", "</wr:forEach>");
+            var output = new MemoryStream();
+            var proc = new ProcessDocx(new JavaInputStream(new MemoryStream(template)), new JavaOutputStream(output));
+            BehindLicence.Write(proc, BehindLicence.ApplyData(proc, BehindLicence.Load(proc, template), data), new JavaOutputStream(output));
+            var docx = output.ToArray();
+            Assert.Equal(new[] { "cx=\"76200\"", "cx=\"152400\"" }, System.Text.RegularExpressions.Regex.Matches(Templates.Part(docx, "word/document.xml"), "<wp:extent (cx=\"\\d+\")").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value));
+            using (var zip = new ZipArchive(new MemoryStream(docx)))
+                Assert.Equal(new[] { red, blue }, zip.Entries.Where(e => e.FullName.StartsWith("word/media/")).OrderBy(e => e.FullName).Select(e => { var bytes = new MemoryStream(); e.Open().CopyTo(bytes); return bytes.ToArray(); }));
+        }
+
+        private static byte[] Png(int size, System.Drawing.Color color)
+        {
+            using (var bitmap = new System.Drawing.Bitmap(size, size))
+            using (var stream = new MemoryStream())
+            {
+                using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+                    graphics.Clear(color);
+                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                return stream.ToArray();
+            }
         }
 
         [Fact]
