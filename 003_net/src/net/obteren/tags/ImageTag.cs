@@ -23,6 +23,7 @@ namespace net.obteren.tags
 
 		public ImageTag(java.util.Map map, bool selfContained, bool ignoreErrors) : base(map, selfContained, ignoreErrors)
 		{
+			attributes.put("type", "BITMAP");
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
