@@ -803,6 +803,10 @@ namespace net.obteren.format
 		///             the license key does not allow this output type. </exception>
 		public virtual void buildChartNative(ElementChartNative elem)
 		{
+			// No tag filled this chart: its data set is read from its worksheet or cached values.
+			net.obteren.chart.datasource.literal.ChartFinalizer finalizer = new net.obteren.chart.datasource.literal.ChartFinalizer(proc, doc);
+			finalizer.assignWorksheetData(elem);
+			finalizer.readChartData(elem, true, false);
 			buildBaseChart(elem);
 		}
 

@@ -22,6 +22,8 @@ namespace net.obteren.chart.chartml
 			{
 				return null;
 			}
+			// The stored texts use the prefixes of a chart colours part without declaring them.
+			text = text.Replace("<cs:colorStyle ", "<cs:colorStyle xmlns:cs=\"http://schemas.microsoft.com/office/drawing/2012/chartStyle\" xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\" ");
 			// Each call parses the stored XML again, so callers get a fresh ColorStyle object
 			// every time.
 			return (ColorStyle)BaseXmlProperty.createFromXml(text, typeof(ColorStyle));
