@@ -225,6 +225,11 @@ namespace net.obteren.document.element
 				bitmapType = info.getFormat();
 			}
 			image = hdr.addPicture(null, bitmapType, data, false);
+			// A chart drawn as a PDF page or as SVG is kept so too, for the outputs that place it as it is.
+			if (bitmapType == HtmlImage.RENDER_PDF)
+				pdf = data;
+			else if (bitmapType == HtmlImage.RENDER_SVG)
+				svg = TinyDocument.load(new ByteArrayInputStream(data));
 			xExt = info.getSizeX();
 			yExt = info.getSizeY();
 			imageDpiX = info.getDpiX() > 0 ? info.getDpiX() : DEFAULT_DPI;
@@ -250,7 +255,11 @@ namespace net.obteren.document.element
 			int width = templateExtent == null ? naturalWidth : templateExtent.getWidth();
 			int height = templateExtent == null ? naturalHeight : templateExtent.getHeight();
 			string mode = getImageSizeMode();
-			if (String.instancehelper_equals(BaseTag.IMAGE_SIZE_BITMAP, mode) || naturalWidth <= 0 || naturalHeight <= 0)
+			if (naturalWidth <= 0 || naturalHeight <= 0)
+			{
+				// No size of its own (a picture its renderer draws, SVG or PDF): the template's size stays.
+			}
+			else if (String.instancehelper_equals(BaseTag.IMAGE_SIZE_BITMAP, mode))
 			{
 				width = naturalWidth;
 				height = naturalHeight;

@@ -225,6 +225,19 @@ namespace net.obteren.format.xlsx
             // are written after this.
             docSheet.complete();
             zipWriter.closeEntry();
+            // A chart drawn as a picture in the sheet (outside an Excel template) came after the
+            // pictures were named, written, given their ids and content types: it is so now.
+            foreach (ExcelPict _pict in arrPictures)
+            {
+                DocHeader.PictData _pd = wrSrcDoc.getHeader().getPicture(_pict.wrPicrCntnr.getImageIndex());
+                if (_pd.getFilename() == null)
+                {
+                    wrSrcDoc.getHeader().normalizePictureCache();
+                    zipWriter.writeFileUncompressed("xl\\media\\" + correctJPGExtension(_pd.getFilename()), _pd.getData());
+                    _pict.wrPicrCntnr.setId(getSheetRidMap().nextRId());
+                    imageExt.put(net.obteren.format.htm.HtmlImage.typeToStr(_pd.getBitmapType()), _pd.getFilename());
+                }
+            }
 
             object[] _pivots = sheetOn.getPivotTables();
             for (int i = 0; i < _pivots.Length; i++)
