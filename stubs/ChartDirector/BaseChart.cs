@@ -32,6 +32,7 @@ namespace ChartDirector
 		private readonly List<TextBox> titles = new List<TextBox>();
 		private readonly List<TextBox> texts = new List<TextBox>();
 		private LegendBox legend;
+		private bool legendAdded;
 
 		protected BaseChart(int width, int height)
 		{
@@ -111,15 +112,17 @@ namespace ChartDirector
 			return t;
 		}
 
+		/// <summary>Places and shows the chart's one legend box, with what was set on it before.</summary>
 		public LegendBox addLegend(int x, int y, bool vertical)
 		{
-			legend = new LegendBox(this, x, y, vertical);
-			return legend;
+			legendAdded = true;
+			return getLegend().place(x, y, vertical);
 		}
 
+		/// <summary>The chart has its legend box before it is added: keys can be added to it first.</summary>
 		public LegendBox getLegend()
 		{
-			return legend;
+			return legend ?? (legend = new LegendBox(this, 0, 0, true));
 		}
 
 		/// <summary>The legend is laid out when it is asked for its size, so there is nothing to do first.</summary>
@@ -169,7 +172,7 @@ namespace ChartDirector
 						t.draw(g);
 					foreach (TextBox t in texts)
 						t.draw(g);
-					if (legend != null)
+					if (legendAdded)
 						legend.drawLegend(g);
 					if (frameWidth > 0)
 						outline(g, frameColor, frameWidth, new Rectangle(0, 0, width - 1, height - 1));
@@ -223,9 +226,10 @@ namespace ChartDirector
 			return Encoding.UTF8.GetBytes(text);
 		}
 
-		/// <summary>A one-page PDF, the page the chart's size at 96 pixels an inch, with the image as a JPEG.</summary>
+		/// <summary>A one-page PDF, the page the chart's size at the output options' "dpi=" (else 96) pixels an inch, with the image as a JPEG.</summary>
 		private byte[] pdf(Bitmap image)
 		{
+			double dpi = outputOptions != null && outputOptions.StartsWith("dpi=") ? double.Parse(outputOptions.Substring(4), CultureInfo.InvariantCulture) : 96;
 			byte[] jpeg;
 			using (Bitmap rgb = new Bitmap(image.Width, image.Height, PixelFormat.Format24bppRgb))
 			{
@@ -236,8 +240,8 @@ namespace ChartDirector
 				}
 				jpeg = encode(rgb, ImageFormat.Jpeg);
 			}
-			string w = (width * 72.0 / 96).ToString("0.##", CultureInfo.InvariantCulture);
-			string h = (height * 72.0 / 96).ToString("0.##", CultureInfo.InvariantCulture);
+			string w = (width * 72.0 / dpi).ToString("0.##", CultureInfo.InvariantCulture);
+			string h = (height * 72.0 / dpi).ToString("0.##", CultureInfo.InvariantCulture);
 			string content = "q " + w + " 0 0 " + h + " 0 0 cm /Im0 Do Q";
 			using (MemoryStream ms = new MemoryStream())
 			{

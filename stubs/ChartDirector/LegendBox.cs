@@ -9,7 +9,7 @@ namespace ChartDirector
 	public class LegendBox : TextBoxImpl
 	{
 		private readonly BaseChart chart;
-		private readonly bool vertical;
+		private bool vertical;
 		private int cols;
 		private int keyWidth = -1;
 		private int keyHeight = -1;
@@ -27,6 +27,13 @@ namespace ChartDirector
 			this.y = y;
 			this.vertical = vertical;
 			margin = 5;
+		}
+
+		internal LegendBox place(int x, int y, bool vertical)
+		{
+			setPos(x, y);
+			this.vertical = vertical;
+			return this;
 		}
 
 		public void setCols(int cols)
