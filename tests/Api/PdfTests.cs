@@ -220,6 +220,34 @@ namespace Tests.Api
             Assert.All(fonts.Keys.Cast<PdfName>(), name => Assert.EndsWith("DejaVuSans", fonts.GetAsDict(name).GetAsName(PdfName.Basefont).ToString()));
         }
 
+        /// <summary>
+        /// An untagged chart (Templates.Docx's "[chart]": North 4.3 and South 2.5 in its cached values) drawn where it stood: a
+        /// picture of its size (360 by 216 points) at the left margin below "Chart:", whose two bars (the stand-in's picture)
+        /// stand as 4.3 to 2.5.
+        /// </summary>
+        [Fact]
+        public void UntaggedChartInPdf()
+        {
+            var template = Templates.Docx("Chart:", "[chart]");
+            var output = new MemoryStream();
+            var reader = new PdfReader(Pdf(new ReportPdf(new MemoryStream(template), output), template, output));
+            var forms = reader.GetPageN(1).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject);
+            var name = Assert.Single(forms.Keys.Cast<PdfName>());
+            var form = (PrStream)PdfReader.GetPdfObject(forms.Get(name));
+            Assert.Equal(new[] { 0f, 0f, 360.72f, 216.72f }, form.GetAsArray(PdfName.Bbox).ArrayList.Select(n => ((PdfNumber)n).FloatValue));
+            var at = Regex.Match(Encoding.ASCII.GetString(reader.GetPageContent(1)), @"1 0 0 1 72 ([\d.]+) cm " + name + " Do");
+            Assert.InRange(double.Parse(at.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) + 216.72, 700, 712); // below "Chart:" (baseline 712.15)
+            var images = form.GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject);
+            var jpeg = PdfReader.GetStreamBytesRaw((PrStream)PdfReader.GetPdfObject(images.Get(images.Keys.Cast<PdfName>().Single())));
+            using (var picture = new System.Drawing.Bitmap(new MemoryStream(jpeg)))
+            {
+                // The tallest run of the bars' blue in each half of the picture: the North bar, then the South bar.
+                Func<int, int> blue = x => Enumerable.Range(0, picture.Height).Count(y => picture.GetPixel(x, y).B > picture.GetPixel(x, y).R + 60);
+                double north = Enumerable.Range(0, picture.Width / 2).Max(blue), south = Enumerable.Range(picture.Width / 2, picture.Width / 2).Max(blue);
+                Assert.InRange(north / south, 4.3 / 2.5 - 0.03, 4.3 / 2.5 + 0.03);
+            }
+        }
+
         /// <summary>The texts a page shows (the strings of its Tj operators, its own and those of the forms it draws).</summary>
         private static string[] Texts(PdfReader reader, int page)
         {
