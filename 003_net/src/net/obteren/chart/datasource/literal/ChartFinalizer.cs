@@ -51,8 +51,9 @@ namespace net.obteren.chart.datasource.literal
         }
         
         /// <summary>
-        /// Returns the series title: from the cell its c:tx/c:strRef points at in dataTable, or
-        /// else from an inline c:tx/c:v. Returns null when the series has neither.
+        /// Returns the series title: from the cell its c:tx/c:strRef points at in dataTable (its
+        /// cached text when there is no dataTable), or else from an inline c:tx/c:v. Returns null
+        /// when the series has neither.
         /// </summary>
         private static string convertSerTextToLiteral(TinyElement ser, ElementTable dataTable)
         {
@@ -94,6 +95,12 @@ namespace net.obteren.chart.datasource.literal
                 if (-1 == row || -1 == col)
                 {
                     return "#REF!";
+                }
+                // With no worksheet, the title is the cached c:strCache text.
+                if (null == dataTable)
+                {
+                    TinyElement cachedName = (TinyElement)strRef.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "./c:strCache/c:pt/c:v");
+                    return null == cachedName ? null : cachedName.getText();
                 }
                 ElementRow dataRow = dataTable.getRow(row);
                 ElementCell dataCell = dataRow.getCell(col);
@@ -263,11 +270,7 @@ namespace net.obteren.chart.datasource.literal
                         // The fallback name is the index of the plot group, not of the series, so
                         // every series in one group shares the same name.
                         string name = String.valueOf(dataSetPos);
-                        string cellTitle = null;
-                        if (null != chart.getDataTable())
-                        {
-                            cellTitle = convertSerTextToLiteral(ser, chart.getDataTable());
-                        }
+                        string cellTitle = convertSerTextToLiteral(ser, chart.getDataTable());
                         string color = null;
                         string lineColor = null;
                         string lineStyle = null;
