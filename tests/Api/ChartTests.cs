@@ -5,6 +5,8 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Xml.Linq;
+using iTextSharp.text.pdf;
+using net.obteren.api.csharp;
 using net.obteren.document;
 using net.obteren.document.element;
 using net.obteren.document.element.excel;
@@ -20,18 +22,22 @@ namespace Tests.Api
     /// <summary>A chart and a picture that the tag in their description fills from the data, in a DOCX report run from just behind the licence check.</summary>
     public class ChartTests
     {
-        /// <summary>A tagged chart with no workbook of its own: its chart part holds the data's customers and totals.</summary>
+        /// <summary>A tagged chart with no workbook of its own: its chart part holds the data's customers and totals, and the PDF draws its bars.</summary>
         [Fact]
         public void TaggedChart()
         {
             var template = Templates.Docx("[chart <wr:chart select='/shop' graph0-type='column:clustered' graph0-series-select='./name' graph0-rows-select='./order'"
                 + " graph0-data0-select='./customer' graph0-data1-select='./total' graph0-data1-type='number'/>]");
-            var docx = Docx(template, "<shop><name>Sales</name><order><customer>Amundsen</customer><total>4.5</total></order>"
-                + "<order><customer>Nansen</customer><total>2</total></order><order><customer>Castberg</customer><total>7</total></order></shop>");
+            const string data = "<shop><name>Sales</name><order><customer>Amundsen</customer><total>4.5</total></order>"
+                + "<order><customer>Nansen</customer><total>2</total></order><order><customer>Castberg</customer><total>7</total></order></shop>";
             XNamespace c = "http://schemas.openxmlformats.org/drawingml/2006/chart";
-            var series = XDocument.Parse(Templates.Part(docx, "word/charts/chart1.xml")).Descendants(c + "ser").Single();
+            var series = XDocument.Parse(Templates.Part(Docx(template, data), "word/charts/chart1.xml")).Descendants(c + "ser").Single();
             Assert.Equal(new[] { "Amundsen", "Nansen", "Castberg" }, series.Element(c + "cat").Descendants(c + "v").Select(v => v.Value));
             Assert.Equal(new[] { "4.5", "2", "7" }, series.Element(c + "val").Descendants(c + "v").Select(v => v.Value));
+            var output = new MemoryStream();
+            var forms = new PdfReader(PdfTests.Pdf(new ReportPdf(new MemoryStream(template), output), template, output, data)).GetPageN(1).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject);
+            var bars = PdfTests.ChartBars((PrStream)PdfReader.GetPdfObject(forms.Get(forms.Keys.Cast<PdfName>().Single())));
+            Assert.Equal(new[] { 0.6, 0.3, 1 }, bars.Select(bar => Math.Round((double)bar / bars[2], 1)));
         }
 
         /// <summary>An imageBitmap tag on a picture puts the data's picture in place of the template's; data that is no picture is an error.</summary>

@@ -31,9 +31,9 @@ namespace Tests.Api
         /// A PDF report run from just behind both checks: the report's licence (BehindLicence) and the iText key of
         /// iTextOutputBuilder.loadITextLicense.
         /// </summary>
-        private static byte[] Pdf(Report report, byte[] template, MemoryStream output)
+        internal static byte[] Pdf(Report report, byte[] template, MemoryStream output, string data = Templates.DataXml)
         {
-            return BehindITextKey(() => BehindLicence.Run(report, template, output));
+            return BehindITextKey(() => BehindLicence.Run(report, template, output, data));
         }
 
         /// <summary>A PDF step run as after the iText key loaded (the flag loadITextLicense sets), the flag put back after.</summary>
@@ -237,14 +237,20 @@ namespace Tests.Api
             Assert.Equal(new[] { 0f, 0f, 360.72f, 216.72f }, form.GetAsArray(PdfName.Bbox).ArrayList.Select(n => ((PdfNumber)n).FloatValue));
             var at = Regex.Match(Encoding.ASCII.GetString(reader.GetPageContent(1)), @"1 0 0 1 72 ([\d.]+) cm " + name + " Do");
             Assert.InRange(double.Parse(at.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) + 216.72, 700, 712); // below "Chart:" (baseline 712.15)
+            var bars = ChartBars(form);
+            Assert.Equal(2, bars.Length);
+            Assert.InRange((double)bars[0] / bars[1], 4.3 / 2.5 - 0.03, 4.3 / 2.5 + 0.03);
+        }
+
+        /// <summary>The heights of the bars of a chart's picture (the stand-in's), left to right: the runs of columns with more of its blue than the legend's key.</summary>
+        internal static int[] ChartBars(PrStream form)
+        {
             var images = form.GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject);
             var jpeg = PdfReader.GetStreamBytesRaw((PrStream)PdfReader.GetPdfObject(images.Get(images.Keys.Cast<PdfName>().Single())));
             using (var picture = new System.Drawing.Bitmap(new MemoryStream(jpeg)))
             {
-                // The tallest run of the bars' blue in each half of the picture: the North bar, then the South bar.
-                Func<int, int> blue = x => Enumerable.Range(0, picture.Height).Count(y => picture.GetPixel(x, y).B > picture.GetPixel(x, y).R + 60);
-                double north = Enumerable.Range(0, picture.Width / 2).Max(blue), south = Enumerable.Range(picture.Width / 2, picture.Width / 2).Max(blue);
-                Assert.InRange(north / south, 4.3 / 2.5 - 0.03, 4.3 / 2.5 + 0.03);
+                var blue = Enumerable.Range(0, picture.Width).Select(x => Enumerable.Range(0, picture.Height).Count(y => picture.GetPixel(x, y).B > picture.GetPixel(x, y).R + 60)).ToArray();
+                return Enumerable.Range(0, blue.Length).Where(x => blue[x] > 100 && (x == 0 || blue[x - 1] <= 100)).Select(x => blue.Skip(x).TakeWhile(b => b > 100).Max()).ToArray();
             }
         }
 
