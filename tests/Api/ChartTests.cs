@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -44,13 +43,7 @@ namespace Tests.Api
         [Fact]
         public void TaggedPicture()
         {
-            byte[] picture;
-            using (var bitmap = new Bitmap(3, 2))
-            using (var stream = new MemoryStream())
-            {
-                bitmap.Save(stream, ImageFormat.Png);
-                picture = stream.ToArray();
-            }
+            byte[] picture = TemplateJobsTests.Png(3, Color.Red);
             var template = Templates.Docx("[picture <wr:imageBitmap select='/shop/picture'/>]");
             using (var zip = new ZipArchive(new MemoryStream(Docx(template, "<shop><picture>" + Convert.ToBase64String(picture) + "</picture></shop>"))))
             using (var media = new MemoryStream())

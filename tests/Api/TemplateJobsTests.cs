@@ -219,7 +219,8 @@ namespace Tests.Api
                 Assert.Equal(new[] { red, blue }, zip.Entries.Where(e => e.FullName.StartsWith("word/media/")).OrderBy(e => e.FullName).Select(e => { var bytes = new MemoryStream(); e.Open().CopyTo(bytes); return bytes.ToArray(); }));
         }
 
-        private static byte[] Png(int size, System.Drawing.Color color)
+        /// <summary>A square PNG picture of one colour.</summary>
+        internal static byte[] Png(int size, System.Drawing.Color color)
         {
             using (var bitmap = new System.Drawing.Bitmap(size, size))
             using (var stream = new MemoryStream())
