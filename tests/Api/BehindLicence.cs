@@ -31,14 +31,14 @@ namespace Tests.Api
             return DataProcessorFactory.process(null, providers, doc, proc, null, null, new ProcessReport.PhoneHomeStats(), proc.getErrorHandler());
         }
 
-        /// <summary>The document laid out and written to output (processComplete).</summary>
-        internal static void Write(ProcessReport proc, Document doc, java.io.OutputStream output)
+        /// <summary>The document laid out and written to output (processComplete), by the report's output builder or the one given.</summary>
+        internal static void Write(ProcessReport proc, Document doc, java.io.OutputStream output, OutputBuilder builder = null)
         {
             if (proc.performLayout())
                 FinalFormat.process(proc, doc, true);
             else
                 FinalFormatSetup.finalizeDocument(proc, doc);
-            new OutputDirector(doc, OutputBuilder.getInstance(doc, proc, output)).build(proc.performLayout());
+            new OutputDirector(doc, builder ?? OutputBuilder.getInstance(doc, proc, output)).build(proc.performLayout());
             output.flush();
         }
 

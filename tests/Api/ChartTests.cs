@@ -3,6 +3,8 @@ using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Security;
+using System.Text;
 using System.Xml.Linq;
 using iTextSharp.text.pdf;
 using net.obteren.api.csharp;
@@ -10,6 +12,7 @@ using net.obteren.document;
 using net.obteren.document.element;
 using net.obteren.document.element.excel;
 using net.obteren.format;
+using net.obteren.format.pptx;
 using net.obteren.format.wordml;
 using net.obteren.morph;
 using net.obteren.xmlreport;
@@ -18,23 +21,28 @@ using Xunit;
 
 namespace Tests.Api
 {
-    /// <summary>A chart and a picture that the tag in their description fills from the data, in a DOCX report run from just behind the licence check.</summary>
+    /// <summary>A chart and a picture that the tag in their description fills from the data, in a DOCX or PPTX report run from just behind the licence check.</summary>
     public class ChartTests
     {
+        /// <summary>A chart tag of a column for each order, its customer and total, in the series named by the shop's name.</summary>
+        private const string Tag = "<wr:chart select='/shop' graph0-type='column:clustered' graph0-series-select='./name' graph0-rows-select='./order'"
+            + " graph0-data0-select='./customer' graph0-data1-select='./total' graph0-data1-type='number'/>";
+
+        /// <summary>Three orders of a shop named Sales.</summary>
+        private const string Data = "<shop><name>Sales</name><order><customer>Amundsen</customer><total>4.5</total></order>"
+            + "<order><customer>Nansen</customer><total>2</total></order><order><customer>Castberg</customer><total>7</total></order></shop>";
+
         /// <summary>A tagged chart with no workbook of its own: its chart part holds the data's customers and totals, and the PDF draws its bars.</summary>
         [Fact]
         public void TaggedChart()
         {
-            var template = Templates.Docx("[chart <wr:chart select='/shop' graph0-type='column:clustered' graph0-series-select='./name' graph0-rows-select='./order'"
-                + " graph0-data0-select='./customer' graph0-data1-select='./total' graph0-data1-type='number'/>]");
-            const string data = "<shop><name>Sales</name><order><customer>Amundsen</customer><total>4.5</total></order>"
-                + "<order><customer>Nansen</customer><total>2</total></order><order><customer>Castberg</customer><total>7</total></order></shop>";
+            var template = Templates.Docx("[chart " + Tag + "]");
             XNamespace c = "http://schemas.openxmlformats.org/drawingml/2006/chart";
-            var series = XDocument.Parse(Templates.Part(Docx(template, data), "word/charts/chart1.xml")).Descendants(c + "ser").Single();
+            var series = XDocument.Parse(Templates.Part(Docx(template, Data), "word/charts/chart1.xml")).Descendants(c + "ser").Single();
             Assert.Equal(new[] { "Amundsen", "Nansen", "Castberg" }, series.Element(c + "cat").Descendants(c + "v").Select(v => v.Value));
             Assert.Equal(new[] { "4.5", "2", "7" }, series.Element(c + "val").Descendants(c + "v").Select(v => v.Value));
             var output = new MemoryStream();
-            var forms = new PdfReader(PdfTests.Pdf(new ReportPdf(new MemoryStream(template), output), template, output, data)).GetPageN(1).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject);
+            var forms = new PdfReader(PdfTests.Pdf(new ReportPdf(new MemoryStream(template), output), template, output, Data)).GetPageN(1).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject);
             var bars = PdfTests.ChartBars((PrStream)PdfReader.GetPdfObject(forms.Get(forms.Keys.Cast<PdfName>().Single())));
             Assert.Equal(new[] { 0.6, 0.3, 1 }, bars.Select(bar => Math.Round((double)bar / bars[2], 1)));
         }
@@ -54,22 +62,58 @@ namespace Tests.Api
             Assert.Throws<java.io.IOException>(() => Docx(template, "<shop><picture>bm8gcGljdHVyZQ==</picture></shop>"));
         }
 
+        /// <summary>
+        /// A chart frame on a slide, tagged or not, before a picture: the chart keeps the offset (to the twip) and size of its p:xfrm in the
+        /// PPTX and in the PDF drawn from it (not laid out in the text flow), and the picture keeps its own.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ChartOnASlideKeepsItsPlace(bool tagged)
+        {
+            string frame = "<p:graphicFrame><p:nvGraphicFramePr><p:cNvPr id=\"4\" name=\"Chart 3\"" + (tagged ? " descr=\"" + SecurityElement.Escape(Tag) + "\"" : "")
+                + "/><p:cNvGraphicFramePr/><p:nvPr/></p:nvGraphicFramePr><p:xfrm><a:off x=\"1000000\" y=\"3500000\"/><a:ext cx=\"5000000\" cy=\"3000000\"/></p:xfrm><a:graphic>"
+                + "<a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/chart\"><c:chart xmlns:c=\"http://schemas.openxmlformats.org/drawingml/2006/chart\" r:id=\"rId3\"/>"
+                + "</a:graphicData></a:graphic></p:graphicFrame>";
+            var template = new MemoryStream();
+            new MemoryStream(OfficeTests.PptxSlide(OfficeTests.TextBox(2, "Orders", 457200) + frame + OfficeTests.Picture.Replace("x=\"100000\" y=\"100000\"", "x=\"6000000\" y=\"4000000\""),
+                ("ppt/slides/_rels/slide1.xml.rels", "</Relationships>", "<Relationship Id=\"rId3\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/chart\" Target=\"../charts/chart1.xml\"/></Relationships>"),
+                ("[Content_Types].xml", "</Types>", "<Override PartName=\"/ppt/charts/chart1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.drawingml.chart+xml\"/></Types>"))).CopyTo(template);
+            using (var zip = new ZipArchive(template, ZipArchiveMode.Update, true))
+            {
+                using (var writer = new StreamWriter(zip.CreateEntry("ppt/charts/chart1.xml").Open()))
+                    writer.Write(Templates.ChartPart);
+                using (var writer = new StreamWriter(zip.CreateEntry("ppt/charts/_rels/chart1.xml.rels").Open()))
+                    writer.Write("<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\""
+                        + " Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/package\" Target=\"../embeddings/Book1.xlsx\"/></Relationships>");
+                var book = Templates.Xlsx("North", "South");
+                using (var entry = zip.CreateEntry("ppt/embeddings/Book1.xlsx").Open())
+                    entry.Write(book, 0, book.Length);
+            }
+            var output = new MemoryStream();
+            var proc = new ProcessPptx(new JavaInputStream(new MemoryStream(template.ToArray())), new JavaOutputStream(output));
+            var doc = BehindLicence.ApplyData(proc, BehindLicence.Load(proc, template.ToArray()), Data);
+            BehindLicence.Write(proc, doc, new JavaOutputStream(output), new BehindLicencePptx(doc, new JavaOutputStream(output), proc));
+            XNamespace a = "http://schemas.openxmlformats.org/drawingml/2006/main";
+            var offsets = XDocument.Parse(Templates.Part(output.ToArray(), "ppt/slides/slide1.xml")).Descendants(a + "off").Select(off => (int)off.Attribute("x") / 635 + "," + (int)off.Attribute("y") / 635);
+            Assert.Equal(new[] { "1575,5512", "720,720", "9448,6299" }, offsets); // chart, text box, picture (twips)
+            output = new MemoryStream();
+            var page = Encoding.ASCII.GetString(new PdfReader(PdfTests.Pdf(new ReportPdf(new MemoryStream(template.ToArray()), output), template.ToArray(), output, Data)).GetPageContent(1));
+            Assert.Contains("1 0 0 1 78.75 28.2 cm /Xf1 Do", page); // 1575 twips from the left, its foot 5512 + 4724 twips from the top of the 540-point page
+            Assert.Contains("30 0 0 30 472.45 195.05 cm /img1 Do", page);
+        }
+
         /// <summary>The DOCX report of the template and the data, from just behind the licence check (BehindLicence.Write with the builder below).</summary>
         private static byte[] Docx(byte[] template, string data)
         {
             var output = new MemoryStream();
             var proc = new ProcessDocx(new JavaInputStream(new MemoryStream(template)), new JavaOutputStream(output));
             var doc = BehindLicence.ApplyData(proc, BehindLicence.Load(proc, template), data);
-            FinalFormatSetup.finalizeDocument(proc, doc);
-            new OutputDirector(doc, new BehindLicenceDocx(doc, new JavaOutputStream(output), proc)).build(false);
+            BehindLicence.Write(proc, doc, new JavaOutputStream(output), new BehindLicenceDocx(doc, new JavaOutputStream(output), proc));
             return output.ToArray();
         }
 
-        /// <summary>
-        /// The DOCX output builder, whose filled charts get their workbook as ChartOutputBuilder.createExcelDataFile makes it
-        /// (its nested report of EmptyOneWorksheet.xlsx, the worksheet named for the chart and holding its data table), with the
-        /// nested report run from just behind its own licence check; the workbook keeps the name the chart's relationship gives it.
-        /// </summary>
+        /// <summary>The DOCX output builder, whose filled charts get their workbook as Workbooks makes it.</summary>
         private class BehindLicenceDocx : WordMLOutputBuilder
         {
             internal BehindLicenceDocx(Document doc, java.io.OutputStream output, ProcessDocx proc) : base(doc, output, proc)
@@ -78,20 +122,43 @@ namespace Tests.Api
 
             protected override void createChartExcelDataFile()
             {
-                foreach (ElementChartBase chart in arrCharts.toArray())
-                {
-                    if (!chart.isPopulated())
-                        continue;
-                    var empty = new MemoryStream();
-                    typeof(ProcessReport).Assembly.GetManifestResourceStream("EmptyOneWorksheet.xlsx").CopyTo(empty);
-                    var book = new ProcessXlsx(new JavaInputStream(new MemoryStream(empty.ToArray())));
-                    var doc = BehindLicence.Load(book, empty.ToArray());
-                    ((ElementWorksheet)doc.getBody().getFirst()).setName(chart.getExcelDataSheetName());
-                    doc.getBody().set(1, chart.getDataTable());
-                    var output = new java.io.ByteArrayOutputStream();
-                    BehindLicence.Write(book, doc, output);
-                    chart.setExcelDataFile(chart.getExcelDataFileName(), output.toByteArray(), true);
-                }
+                Workbooks(arrCharts);
+            }
+        }
+
+        /// <summary>The PPTX output builder, whose filled charts get their workbook as Workbooks makes it.</summary>
+        private class BehindLicencePptx : PptxOutputBuilder
+        {
+            internal BehindLicencePptx(Document doc, java.io.OutputStream output, ProcessPptx proc) : base(doc, output, proc)
+            {
+            }
+
+            protected override void createChartExcelDataFile()
+            {
+                Workbooks(arrCharts);
+            }
+        }
+
+        /// <summary>
+        /// Each filled chart's workbook as ChartOutputBuilder.createExcelDataFile makes it (its nested report of EmptyOneWorksheet.xlsx,
+        /// the worksheet named for the chart and holding its data table), with the nested report run from just behind its own licence
+        /// check; the workbook keeps the name the chart's relationship gives it.
+        /// </summary>
+        private static void Workbooks(java.util.ArrayList charts)
+        {
+            foreach (ElementChartBase chart in charts.toArray())
+            {
+                if (!chart.isPopulated())
+                    continue;
+                var empty = new MemoryStream();
+                typeof(ProcessReport).Assembly.GetManifestResourceStream("EmptyOneWorksheet.xlsx").CopyTo(empty);
+                var book = new ProcessXlsx(new JavaInputStream(new MemoryStream(empty.ToArray())));
+                var doc = BehindLicence.Load(book, empty.ToArray());
+                ((ElementWorksheet)doc.getBody().getFirst()).setName(chart.getExcelDataSheetName());
+                doc.getBody().set(1, chart.getDataTable());
+                var output = new java.io.ByteArrayOutputStream();
+                BehindLicence.Write(book, doc, output);
+                chart.setExcelDataFile(chart.getExcelDataFileName(), output.toByteArray(), true);
             }
         }
     }

@@ -2,6 +2,7 @@ using System;
 using ikvm.@internal;
 using net.obteren.document;
 using net.obteren.document.element;
+using net.obteren.document.element.drawing;
 using net.obteren.document.element.table;
 using net.obteren.env;
 using net.obteren.env.xml;
@@ -579,7 +580,20 @@ namespace net.obteren.format.pptx
 					parser.pictOn.setSpTree(parser.shapeTreeOn);
 					parser.pictOn.setShapeTreeElement(parser.shapeOn);
 					if (parser.slideBaseOn is SlideNormal)
-						parser.posOn().bodyOn.add(parser.pictOn);
+					{
+						// Placed at the frame's offset on the slide and handed on in z-order as a
+						// slide's picture is (picSpPrControl, ppt_picControl).
+						parser.pictOn.msoWrap = new WrapProperty(110);
+						parser.pictOn.positionHorizontalRelative = new HorzPositionRelativeProperty(2);
+						parser.pictOn.positionVerticalRelative = new VertPositionRelativeProperty(2);
+						parser.pictOn.setPadding(java.lang.Integer.valueOf(0), java.lang.Integer.valueOf(0), java.lang.Integer.valueOf(0), java.lang.Integer.valueOf(0));
+						parser.pictOn.setZIndex(parser.usePicZLevel ? parser.zLevelPic++ : parser.zLevel++);
+						parser.pictOn.getBehindDoc().setValue(!parser.usePicZLevel || parser.zLevelPic < 0);
+						if (parser.tagsInScope.size() > 0)
+							parser.rootBody().add(parser.pictOn);
+						else
+							parser.rootBody().add(parser.pictInsertInd++, parser.pictOn);
+					}
 					else
 						((SlideWithPH)parser.slideBaseOn).getStaticContentBody().add(parser.pictOn);
 				}
