@@ -105,8 +105,9 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
                 new Regex(
                     @"\w[\w\d]* " + @"\s*" + @"[<>=]{1,2}" + @"\s* " + @"( \?|\w[\w\d]*|(\w[\w\d]*)*((?<PR>\()|(?<-PR>\))|[^()])+ )",
                     RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace);
-            // Uses the first match only; if nothing matches this index throws.
-            String filterFieldName = r.Matches(queryPart)[0].Value;
+            // Takes the comparison at the end of the part, just before the parameter; if nothing
+            // matches this index throws.
+            String filterFieldName = Regex.Matches(queryPart, @"\w[\w\d]*\s*[!<>=]{1,2}\s*$")[0].Value;
             // Order matters: ">=" and "<=" are split on the angle bracket and "!=" on "!", leaving
             // only the field name before the operator.
             if (filterFieldName.Contains(">"))
@@ -131,9 +132,9 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
             }
 
             //determine what this filter field type is (as defined in the original schema)
-            int fromIndex = queryText.ToLower().IndexOf("where");
-            int selectIndex = queryText.ToLower().IndexOf("from");
-            // Throws when the query has no "where" or "where" comes before "from".
+            int selectIndex = getTopLevelFrom(queryText);
+            int fromIndex = queryText.ToLower().IndexOf("where", selectIndex);
+            // Throws when the query has no "where" after the top-level "from".
             String objectType = queryText.Substring(selectIndex, fromIndex - selectIndex).Split(' ')[1].Trim();
             foreach (Field field in binding.describeSObject(objectType).fields)
             {
@@ -200,11 +201,11 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
                     GetFields(querytext);
                     var filterFieldType = getFilterFieldType(queryParts[i], querytext);
 
-                    // A date field gets yyyy-MM-dd in UTC, so a local midnight can move to the day
-                    // before.
+                    // A date field gets yyyy-MM-dd of the given date, with no time zone
+                    // conversion.
                     if (filterFieldType == fieldType.date)
                     {
-                        dt = dt.ToUniversalTime();
+                        dt = dt.Date;
                         s = string.Format("{0:yyyy-MM-dd}", dt);
                         r += s;
                         continue;
@@ -420,6 +421,8 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
                     // Removing the subquery moves the positions in the query, so the loop runs
                     // again on the shortened text.
                     query = query.substring(0, selectIndex) + query.substring(endSelectIndex + 1);
+                    fromIndex = getTopLevelFrom(query);
+                    selectIndex = query.ToLower().Trim().indexOf("select", 5);
                 }
             }
             //wasnt a subquery - take out the ( to fix topFrom
@@ -461,8 +464,8 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
         }
 
         /// <summary>
-        /// Finds the first "from" outside all brackets; this is a plain match, so a field such as
-        /// "fromDate" at top level also counts.
+        /// Finds the first "from" outside all brackets that stands as a whole word, so a field such
+        /// as "fromDate" at top level does not count.
         /// </summary>
         private static int getTopLevelFrom(String query) //throws DataSourceException
         {
@@ -474,7 +477,9 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
                 else if (queryLowerCharArray[i] == ')') depth--;
                 else if (depth == 0 && queryLowerCharArray[i] == 'f'
                          && queryLowerCharArray.Length > i + 4 && queryLowerCharArray[i + 1] == 'r'
-                         && queryLowerCharArray[i + 2] == 'o' && queryLowerCharArray[i + 3] == 'm')
+                         && queryLowerCharArray[i + 2] == 'o' && queryLowerCharArray[i + 3] == 'm'
+                         && (i == 0 || !(char.IsLetterOrDigit(queryLowerCharArray[i - 1]) || queryLowerCharArray[i - 1] == '_'))
+                         && !(char.IsLetterOrDigit(queryLowerCharArray[i + 4]) || queryLowerCharArray[i + 4] == '_'))
                 {
                     return i;
                 }
