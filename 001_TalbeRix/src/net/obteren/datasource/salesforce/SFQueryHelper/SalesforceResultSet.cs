@@ -309,7 +309,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
                     else
                     {
                         double doubleValue;
-                        if (double.TryParse((string)parseResult, out doubleValue) == true)
+                        if (double.TryParse((string)parseResult, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out doubleValue) == true)
                         {
                             parseResult = doubleValue;
                         }
@@ -337,7 +337,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
                             else if (DateTime.TryParse((string)parseResult, out date) == true)
                             {
                                 // Else if successful, set the parse result to be a proper Date
-                                parseResult = date.ToShortDateString();
+                                parseResult = date;
                             }
                         }
                     }
@@ -640,7 +640,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
                     type = element.InnerText;
                 }
 
-                if (element.LocalName == fieldName)
+                if (element.LocalName == (exprNum >= 0 ? "expr" + exprNum : fieldName))
                 {
                     toReturn = element;
                 }
@@ -695,7 +695,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
                 TRAP.trap();
             }
 
-            object parsedReturnType = objectField.type;
+            object parsedReturnType = objectField == null ? null : objectField.type;
             // A null field type is treated as "string", so CastField returns the text unchanged.
             parsedReturnType = parsedReturnType == null ? "string" : parsedReturnType;
 
@@ -809,7 +809,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
             else
             {
                 // Parse the return result into its actually tpye
-                parsedReturnType = objectField.type;
+                parsedReturnType = objectField == null ? null : objectField.type;
                 parsedReturnType = parsedReturnType == null ? "string" : parsedReturnType;
 
                 try
@@ -899,7 +899,7 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
                 case "_double":
                 case "percent":
                 case "currency":
-                    return double.Parse(field);
+                    return double.Parse(field, CultureInfo.InvariantCulture);
                 case "base64":
                     return Convert.FromBase64String(field);
                 case "boolean":
