@@ -376,9 +376,13 @@ namespace LorriNex.net.obteren.odata
 	    /// <summary>Closes this instance.</summary>
 	    public override void close()
 	      {
-		    // Nothing is released here; this only logs.
+		    // Releases the connection opened in the constructor.
 		    if (logWriter.IsDebugEnabled)
 			    logWriter.Debug("close()");
+		    IDisposable disposableConnection = (object)this.connection as IDisposable;
+		    if (disposableConnection != null)
+			    disposableConnection.Dispose();
+		    this.connection = null;
 	      }
 
 	    /// <summary>Gets the query helper.</summary>
