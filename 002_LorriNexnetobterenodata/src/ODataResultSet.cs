@@ -105,12 +105,15 @@ namespace LorriNex.net.obteren.odata
           int end = 1)
           {
             DataTable table = new DataTable();
-            // Columns come from the first row only; a later row with a property not in that row
-            // makes the assignment throw.
+            // Columns come from the first row, then from any property that a later row adds.
             foreach (string columnName in this.GetColumnNames())
               {
                 table.Columns.Add(new DataColumn(columnName, typeof(object)));
               }
+            foreach (var rowEx in rows)
+                foreach (var propEx in ((ODataResultRow)rowEx).ResultEntry.Properties)
+                    if (!table.Columns.Contains(propEx.Name))
+                        table.Columns.Add(new DataColumn(propEx.Name, typeof(object)));
             foreach (var row1 in rows)
               {
                 DataRow row = table.NewRow();
