@@ -103,7 +103,7 @@ namespace LorriNex.net.obteren.odata
         /// <returns>String that conforms to what ODataV4 expects in a URI.</returns>
         protected static string formatStringParam(string param)
         {
-            var strs = param.Split('=');
+            var strs = param.Split(new[] { '=' }, 2);
             // A value starting with two quotes loses one, so it keeps exactly one opening quote; a
             // bare value gains one.
             if (strs[1].StartsWith("''"))
@@ -174,7 +174,7 @@ namespace LorriNex.net.obteren.odata
         /// <returns>String that conforms to what ODataV4 expects in a URI.</returns>
         protected static string formatBinaryParam(string param)
         {
-            var strs = param.Split('=');
+            var strs = param.Split(new[] { '=' }, 2);
             // Both the X'' and binary'' spellings are reduced to a bare value before rewrapping; a
             // value already in X'...' form keeps its X prefix.
             if (strs[1].StartsWith("X''"))
@@ -549,7 +549,7 @@ namespace LorriNex.net.obteren.odata
                         return Value;
                     var sb = new System.Text.StringBuilder();
                     foreach (var prop in complexValue)
-                        sb.Append(String.Format("{0}:{1};", prop.Name, prop.FlatValue.ToString().Trim()));
+                        sb.Append(String.Format("{0}:{1};", prop.Name, (prop.FlatValue?.ToString() ?? String.Empty).Trim()));
                     return sb.ToString();
                 }
             }
