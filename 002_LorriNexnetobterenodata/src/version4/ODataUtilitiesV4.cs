@@ -169,9 +169,9 @@ namespace LorriNex.net.obteren.odata.version4
 			rootUri = rootUri.Trim();
 			selectUri = selectUri.Trim();
 			StringBuilder sbParms;
-			// An absolute http URI, or one that already starts with rootUri, is kept as given.
+			// An absolute http or https URI, or one that already starts with rootUri, is kept as given.
 			// Anything else is appended to rootUri.
-			if (selectUri.ToLower().StartsWith("http:") || selectUri.StartsWith(rootUri))
+			if (selectUri.ToLower().StartsWith("http:") || selectUri.ToLower().StartsWith("https:") || selectUri.StartsWith(rootUri))
 				sbParms = new StringBuilder(selectUri);
 			else
 				sbParms = new StringBuilder(FileUtils.UrlCombine(rootUri, selectUri));
