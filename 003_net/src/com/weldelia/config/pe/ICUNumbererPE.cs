@@ -471,9 +471,9 @@ namespace com.weldelia.config.pe
 			{
 				if (ordinalParam == null)
 				{
-					// With no parameter, ICU's default spellout ruleset is used rather than the
-					// chosen ordinal ruleset.
-					temp = rbnf.format(number);
+					// With no parameter, the chosen ordinal ruleset is used, or ICU's default
+					// spellout ruleset when none was found.
+					temp = useOrdinal == null ? rbnf.format(number) : rbnf.format(number, useOrdinal);
 				}
 				else
 				{
