@@ -63,6 +63,13 @@ namespace com.weldelia.ee.bytecode
 			else
 			{
 				compiler.compileToItem(baseExp);
+				// An empty base yields null, and the comparison is then false.
+				LabelInfo baseNotEmpty = method.newLabel("baseNotEmpty");
+				gen.dup();
+				gen.ifNonNull(baseNotEmpty.label());
+				gen.pop();
+				gen.goTo(returnFalse);
+				method.placeLabel(baseNotEmpty);
 				gen.checkClass(typeof(net.sf.saxon.value.NumericValue));
 				int test = method.allocateLocal(typeof(net.sf.saxon.value.NumericValue));
 				gen.storeLocal(test);

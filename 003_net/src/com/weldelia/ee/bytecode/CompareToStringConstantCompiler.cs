@@ -34,6 +34,13 @@ namespace com.weldelia.ee.bytecode
 			// The base must yield a StringValue. checkClass casts it so that getStringValue
 			// resolves.
 			compiler.compileToItem(baseExp);
+			// An empty base yields null, and the comparison is then false.
+			LabelInfo baseNotEmpty = method.newLabel("baseNotEmpty");
+			gen.dup();
+			gen.ifNonNull(baseNotEmpty.label());
+			gen.pop();
+			gen.goTo(returnFalse);
+			method.placeLabel(baseNotEmpty);
 			gen.checkClass(typeof(StringValue));
 			gen.invokeInstanceMethod(typeof(StringValue), "getStringValue");
 			gen.push(comparand);
@@ -43,8 +50,8 @@ namespace com.weldelia.ee.bytecode
 			gen.invokeStaticMethod(typeof(CodepointCollator), "compareCS", typeof(CharSequence), typeof(CharSequence));
 			gen.ifZCmp(ValueComparisonCompiler.translateOperator(op), returnTrue.label());
 
-			// No branch targets this label; it is reached only by falling through when the test
-			// fails, and then false is produced.
+			// This label is reached by a branch when the base is empty, or by falling through when
+			// the test fails, and then false is produced.
 			method.placeLabel(returnFalse);
 			gen.push(false);
 			gen.goTo(endCmpToString);
