@@ -455,7 +455,7 @@ namespace com.weldelia.ee.bytecode
 				});
 				methodVisitor.loadLocal(local);
 				compiler.pushNewOutputterInfo(methodVisitor);
-				this.compileToPush(compiler, documentInstr.getContentExpression());
+				this.compileToPush(compiler, documentInstr);
 				// The outputter info is popped before close and iterate, so content pushes end
 				// before the collected sequence is read.
 				compiler.popOutputterInfo();
