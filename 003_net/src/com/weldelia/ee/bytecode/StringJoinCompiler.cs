@@ -47,9 +47,10 @@ public class StringJoinCompiler : ToStringCompiler {
 
         visitAnnotation(compiler, "StringJoin-push");
         // Only the instanceof test below jumps to notInstanceOf. Both streaming loops leave
-        // through endSJ, so the fallback code never runs after streaming.
+        // through trailEmpty to endSJ, so the fallback code never runs after streaming.
         j.LabelInfo notInstanceOf = methodInfo.newLabel("notInstanceOf");
         j.LabelInfo endSJ = methodInfo.newLabel("endSJ");
+        j.LabelInfo trailEmpty = methodInfo.newLabel("trailEmpty");
         j.LabelInfo strJnotNull = methodInfo.newLabel("strJnotNull");
         compiler.generateGetOutputter();
         generator.ifNotInstance(typeof(net.sf.saxon.@event.ComplexContentOutputter), notInstanceOf);
@@ -102,9 +103,10 @@ public class StringJoinCompiler : ToStringCompiler {
         // A non-null second item means at least two items, so a join loop is needed.
         generator.ifNonNull(strJnotNull.label());
         
-        // With exactly one item, its characters are followed by one more empty string item before
-        // the method ends.
+        // With exactly one item, and after the last item of the loops below, the characters are
+        // followed by one more empty string item before the method ends.
         visitAnnotation(compiler, "StringJoin-second-item-is-null");
+        methodInfo.placeLabel(trailEmpty);
         compiler.generateGetOutputter();
         generator.getStaticField(typeof(net.sf.saxon.value.StringValue), "EMPTY_STRING", typeof(net.sf.saxon.value.StringValue));
         allocateStatic(compiler, expression.getLocation());
@@ -133,7 +135,7 @@ public class StringJoinCompiler : ToStringCompiler {
             generator.invokeInstanceMethod(typeof(n2.SequenceIterator), "next", new j2.Class[0]);
             generator.storeLocal(item0);
             generator.loadLocal(item0);
-            generator.ifNull(endSJ.label());
+            generator.ifNull(trailEmpty.label());
             visitAnnotation(compiler, "StringJoin-process-next");
 
             generator.loadLocal(item0);
@@ -175,7 +177,7 @@ public class StringJoinCompiler : ToStringCompiler {
             generator.invokeInstanceMethod(typeof(n2.SequenceIterator), "next", new j2.Class[0]);
             generator.storeLocal(item0);
             generator.loadLocal(item0);
-            generator.ifNull(endSJ.label());
+            generator.ifNull(trailEmpty.label());
             compiler.generateGetOutputter();
             generator.loadLocal(csSep);
             allocateStatic(compiler, expression.getLocation());
@@ -190,7 +192,7 @@ public class StringJoinCompiler : ToStringCompiler {
             generator.push(0);
             generator.invokeInstanceMethod(typeof(net.sf.saxon.@event.Outputter), "characters", new j2.Class[] { typeof(j2.CharSequence), typeof(net.sf.saxon.s9api.Location), j2.Integer.TYPE });
             generator.goTo(topElse);
-            // This line is not reachable because the loop only exits through endSJ, but it keeps
+            // This line is not reachable because the loop only exits through trailEmpty, but it keeps
             // the local allocation balanced in this branch.
             methodInfo.releaseLocal(csSep);
         }
