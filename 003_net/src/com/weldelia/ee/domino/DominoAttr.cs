@@ -19,9 +19,10 @@ namespace com.weldelia.ee.domino
 		[LineNumberTable(214)]
 		public virtual string getLocalPart()
 		{
-			// Can be null for an Attr created without namespace support, because DOM only fills
-			// the local name for namespace-aware nodes.
-			return domAttr.getLocalName();
+			// DOM only fills the local name for namespace-aware nodes, so for an Attr created
+			// without namespace support the node name after its first colon, as getPrefix splits
+			// it, stands in.
+			return domAttr.getLocalName() ?? domAttr.getNodeName().Substring(domAttr.getNodeName().IndexOf(':') + 1);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -306,12 +307,11 @@ namespace com.weldelia.ee.domino
 						return new global::net.sf.saxon.tree.iter.PrependAxisIterator(this, parent.iterateAxis(1, nodeTest));
 					}
 					return parent.iterateAxis(1, nodeTest);
-				// Attribute, child, descendant, descendant-or-self, following-sibling, namespace
-				// and preceding-sibling. An attribute has none of these.
+				// Attribute, child, descendant, following-sibling, namespace and
+				// preceding-sibling. An attribute has none of these.
 				case 2:
 				case 3:
 				case 4:
-				case 5:
 				case 7:
 				case 8:
 				case 11:
@@ -325,6 +325,7 @@ namespace com.weldelia.ee.domino
 				// Preceding: false leaves ancestors out, as the preceding axis requires.
 				case 10:
 					return new global::net.sf.saxon.tree.util.Navigator.AxisFilter(new global::net.sf.saxon.tree.util.Navigator.PrecedingEnumeration(this, false), nodeTest);
+				case 5:
 				case 12:
 					return global::net.sf.saxon.tree.util.Navigator.filteredSingleton(this, nodeTest);
 				// Preceding-or-ancestor: true keeps ancestors in the result.
