@@ -632,12 +632,13 @@ namespace com.weldelia.ee.domino
 				string text = emptyIfNull(this.getDomNode().getNodeValue());
 				// A flag bit on the name code marks a text node whose value runs on into following
 				// DOM siblings. It is set for adjacent DOM text nodes that form one XPath text
-				// node. Every later sibling's value is appended until the sibling list ends.
+				// node. Each directly following text sibling's value is appended until a non-text
+				// sibling or the end of the list.
 				bool joinsFollowing = (this.tree.nameCode[this.nodeNr] & 134217728) != 0;
 				if (joinsFollowing)
 				{
 					FastStringBuffer fastStringBuffer2 = new FastStringBuffer(CharSequence.Cast(text));
-					for (Node node = this.getDomNode(); (node = node.getNextSibling()) != null;)
+					for (Node node = this.getDomNode(); (node = node.getNextSibling()) != null && (node.getNodeType() == 3 || node.getNodeType() == 4);)
 					{
 						fastStringBuffer2.append(emptyIfNull(node.getNodeValue()));
 					}
