@@ -87,7 +87,21 @@ namespace com.weldelia.ee.optim
 
 		private void mapOneItem(Item item)
 		{
-			Future item2 = service.submit((Callable)new CallableAction(this, getMappingFunction(), item));
+			Future item2;
+			try
+			{
+				item2 = service.submit((Callable)new CallableAction(this, getMappingFunction(), item));
+			}
+			catch (RejectedExecutionException)
+			{
+				// A failed task has shut the service down; its Future is already queued
+				// ahead of this item and reports the original error.
+				if (!service.isShutdown())
+				{
+					throw;
+				}
+				return;
+			}
 			resultQueue.add(item2);
 		}
 
