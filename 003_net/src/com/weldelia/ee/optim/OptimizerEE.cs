@@ -584,9 +584,9 @@ namespace com.weldelia.ee.optim
 					}
 					if (!converted && (otherType.Equals(BuiltInAtomicType.ANY_ATOMIC) || otherType.Equals(BuiltInAtomicType.UNTYPED_ATOMIC)))
 					{
-						if (!indexedType.Equals(BuiltInAtomicType.UNTYPED_ATOMIC) && !typeHierarchy.isSubType(indexedType, BuiltInAtomicType.STRING) && !typeHierarchy.isSubType(otherType, BuiltInAtomicType.ANY_ATOMIC))
+						if (!indexedType.Equals(BuiltInAtomicType.UNTYPED_ATOMIC) && !typeHierarchy.isSubType(indexedType, BuiltInAtomicType.STRING) && !typeHierarchy.isSubType(indexedType, BuiltInAtomicType.ANY_ATOMIC))
 						{
-							AtomicType targetType = (AtomicType)otherType;
+							AtomicType targetType = (AtomicType)indexedType;
 							if (NumericType.isNumericType(targetType))
 							{
 								targetType = BuiltInAtomicType.DOUBLE;
@@ -1489,7 +1489,7 @@ namespace com.weldelia.ee.optim
 			{
 				return expression;
 			}
-			return null;
+			return expr;
 		}
 
 		/// <summary>
