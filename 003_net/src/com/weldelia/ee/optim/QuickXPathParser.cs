@@ -351,12 +351,16 @@ namespace com.weldelia.ee.optim
 		{
 			// The function name is values.get(0) and the child element name is values.get(1); a
 			// name token between the function and its closing token supplies the second.
+			if (env.getUnprefixedElementMatchingPolicy() != global::net.sf.saxon.s9api.UnprefixedElementMatchingPolicy.apbr)
+			{
+				return null;
+			}
 			global::net.sf.saxon.om.StructuredQName structuredQName = QuickXPathParser.verifyFunctionQName((string)values.get(0), env);
 			global::net.sf.saxon.om.StructuredQName structuredQName2 = QuickXPathParser.verifyElementQName((string)values.get(1), env);
 			global::java.util.ArrayList reasons = new global::java.util.ArrayList();
 			global::net.sf.saxon.expr.AxisExpression.almf();
-			// The argument is a child step with a name test. Unlike makeChildElement, there is no
-			// check of the unprefixed-element matching policy here.
+			// The argument is a child step with a name test. As in makeChildElement, it is only
+			// built under the one unprefixed-element matching policy checked above.
 			global::net.sf.saxon.expr.AxisExpression axisExpression = new global::net.sf.saxon.expr.AxisExpression(3, new global::net.sf.saxon.pattern.NameTest(1, structuredQName2.getURI(), structuredQName2.getLocalPart(), env.getConfiguration().getNamePool()));
 			axisExpression.setLocation(env.getContainingLocation());
 			return env.getFunctionLibrary().bind(new global::net.sf.saxon.trans.SymbolicName.F(structuredQName, 1), new global::net.sf.saxon.expr.Expression[]
