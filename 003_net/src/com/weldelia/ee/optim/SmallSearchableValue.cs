@@ -45,8 +45,8 @@ namespace com.weldelia.ee.optim
 
 		/// <summary>
 		/// Linear search: for each stored item, evaluates getter with that item as context,
-		/// atomizes each key and compares it against every search value. An item is added once per
-		/// matching pair, so it can appear in the result more than once. When invert is set, the
+		/// atomizes each key and compares it against every search value. An item is added once, at
+		/// its first matching pair, so it appears in the result at most once. When invert is set, the
 		/// first match ends the search with that single item.
 		/// </summary>
 		[ThrowsAttribute(new string[] {
@@ -114,12 +114,14 @@ namespace com.weldelia.ee.optim
 									else
 									{
 										result.add((Object)value[i]);
+										goto nextItem;
 									}
 								}
 							}
 						}
 					}
 				}
+				nextItem: ;
 			}
 			return new net.sf.saxon.tree.iter.ListIterator(result);
 		}
