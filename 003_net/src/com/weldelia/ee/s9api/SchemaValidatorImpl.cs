@@ -327,7 +327,7 @@ namespace com.weldelia.ee.s9api
 
 		public override void setErrorListener(ErrorListener listener)
 		{
-			invalidityHandler = new InvalidityHandlerWrappingErrorListener(listener);
+			invalidityHandler = new InvalidityHandlerWrappingErrorReporter(new ErrorReporterToListener(listener));
 		}
 
 		/**
@@ -780,13 +780,13 @@ namespace com.weldelia.ee.s9api
 				}
 				catch (InterruptedException ex)
 				{
-					// Interrupted or failed gets are printed only; they do not stop the remaining
+					// Interrupted gets are printed only; they do not stop the remaining
 					// checks.
 					ex.printStackTrace();
 				}
 				catch (ExecutionException ex)
 				{
-					ex.printStackTrace();
+					throw new SaxonApiException(ex);
 				}
 			}
 
@@ -829,9 +829,8 @@ namespace com.weldelia.ee.s9api
 				}
 				catch (net.sf.saxon.trans.XPathException xpe)
 				{
-					// Failures while writing the merged output are printed, not thrown, so
-					// validateMultiple still returns normally.
-					xpe.printStackTrace();
+					// Failures while writing the merged output are reported to the caller.
+					throw new SaxonApiException(xpe);
 				}
 			}
 		}
@@ -855,7 +854,10 @@ namespace com.weldelia.ee.s9api
 				{
 					((InvalidityReportGenerator)invalidityHandler).setXsdVersion(config.getXsdVersion() != Configuration.XSD11 ? "1.0" : "1.1");
 				}
-				invalidityHandler.startReporting(source.getSystemId());
+				if (invalidityHandler != null)
+				{
+					invalidityHandler.startReporting(source.getSystemId());
+				}
 				Sender.send(source, tester, tester.getPipelineConfiguration().getParseOptions());
 			}
 			catch (net.sf.saxon.trans.XPathException xpe)
