@@ -278,7 +278,7 @@ namespace com.weldelia.ee.schema
 		[Throws(new string[] { "net.sf.saxon.type.SchemaException" })]
 		public override bool fixup(SchemaCompiler compiler)
 		{
-			// Only the first call does real work. A repeat call, or a re-entrant call while the
+			// Only the first call does real work. A repeat call after success, or a re-entrant call while the
 			// status is FIXUP_VALIDATING, falls through and reports VALIDATED. This stops cycles
 			// between types from recursing forever.
 			if (base.getFixupStatus() == net.sf.saxon.type.SchemaComponent.ValidationStatus.FIXUP_UNVALIDATED)
@@ -297,8 +297,11 @@ namespace com.weldelia.ee.schema
 					return false;
 				}
 			}
-			// This line is also reached when the status was already ERROR on entry, so a second
-			// fixup call overwrites ERROR with VALIDATED.
+			// A status that was already ERROR on entry is kept, and the call reports failure.
+			if (base.getFixupStatus() == net.sf.saxon.type.SchemaComponent.ValidationStatus.ERROR)
+			{
+				return false;
+			}
 			base.setFixupStatus(net.sf.saxon.type.SchemaComponent.ValidationStatus.VALIDATED);
 			return true;
 		}
