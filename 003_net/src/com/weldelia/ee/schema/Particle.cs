@@ -159,11 +159,11 @@ namespace com.weldelia.ee.schema {
 
         public static int computeParticleCardinality(int minOccurs, int maxOccurs)
         {
-            // Any upper bound above one, or unbounded, allows many: minOccurs 1 gives one-or-more,
-            // while any other minOccurs, including 0 or 2, gives zero-or-more.
+            // Any upper bound above one, or unbounded, allows many: minOccurs 1 or more gives one-or-more,
+            // while minOccurs 0 gives zero-or-more.
             if (maxOccurs == - 1 || maxOccurs > 1)
             {
-                return minOccurs == 1?StaticProperty.ALLOWS_ONE_OR_MORE:StaticProperty.ALLOWS_ZERO_OR_MORE;
+                return minOccurs >= 1?StaticProperty.ALLOWS_ONE_OR_MORE:StaticProperty.ALLOWS_ZERO_OR_MORE;
             }
             else
             {
