@@ -223,8 +223,12 @@ namespace com.weldelia.ee.schema
 			// afterwards, so getPreparedSchema returns null once this method returns.
 			this.preparedSchema = preparedSchema;
 			// safety check to ensure the component model is sound.
-			preparedSchema.validate(this);
+			bool schemaValid = preparedSchema.validate(this);
 			this.preparedSchema = null;
+			if (!schemaValid)
+			{
+				throw new SchemaException("The schema is invalid");
+			}
 		}
 
 		/// <summary>Compile a schema contained in a node.</summary>
