@@ -1810,8 +1810,8 @@ namespace com.weldelia.ee.schema
 				}
 
 				String minValue = attributes.getValue("", "minOccurs");
-				// When missing, minOccurs defaults to 1 and maxOccurs to -1, which means
-				// unbounded.
+				// When missing, minOccurs and maxOccurs both default to 1. A maxOccurs of -1
+				// means unbounded.
 				int minOccurs = 1;
 				if (minValue != null) {
 					minOccurs = java.lang.Integer.parseInt(minValue.Trim());
@@ -1819,7 +1819,7 @@ namespace com.weldelia.ee.schema
 
 				particle.setMinOccurs(minOccurs);
 				String maxValue = attributes.getValue("", "maxOccurs");
-				int maxOccurs = -1;
+				int maxOccurs = 1;
 				if (maxValue != null) {
 					maxValue = maxValue.Trim();
 					if (maxValue.Equals("unbounded")) {
