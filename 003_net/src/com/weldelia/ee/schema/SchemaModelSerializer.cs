@@ -170,9 +170,8 @@ namespace com.weldelia.ee.schema {
                 cco.startContent();
                 inStartTag = false;
             }
-            // The end event goes to the receiver directly, bypassing the outputter used for
-            // starting elements.
-            receiver.endElement();
+            // The end event goes through the same outputter used for starting elements.
+            cco.endElement();
         }
 
         /**
@@ -187,6 +186,7 @@ namespace com.weldelia.ee.schema {
                 String prefix = (String)iter.next();
                 String uri = resolver.getURIForPrefix(prefix, false);
                 namespaceMap = namespaceMap.put(prefix, uri);
+                cco.@namespace(prefix, uri, 0);
             }
         }
 
@@ -278,6 +278,7 @@ namespace com.weldelia.ee.schema {
         public virtual void declareNamespace(String prefix, String uri)
         {
             namespaceMap = namespaceMap.put(prefix, uri);
+            cco.@namespace(prefix, uri, 0);
         }
 
         /**
