@@ -325,8 +325,8 @@ namespace com.weldelia.ee.schema
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual bool isOrdered(bool optimistic)
         {
-            // The optimistic flag is ignored, and the primitive is always asked pessimistically.
-            return this.getPrimitiveItemType().isOrdered(false);
+            // The optimistic flag is passed through to the primitive type.
+            return this.getPrimitiveItemType().isOrdered(optimistic);
         }
         
         public virtual bool isAbstract()
