@@ -133,9 +133,9 @@ namespace com.weldelia.ee.schema
             SequenceType result2;
             try
 			{
-                // A union that is not plain and has no list members is assumed to have a union
-                // base type here. A MissingComponentException anywhere in these steps falls back
-                // to a sequence of atomic values.
+                // A union that is not plain and has no list members takes its result from a union
+                // base type, or else is a sequence of atomic values. A MissingComponentException
+                // anywhere in these steps falls back to a sequence of atomic values.
                 if (this.isPlainType())
                 {
                     result = SequenceType.makeSequenceType(this, 24576);
@@ -147,7 +147,14 @@ namespace com.weldelia.ee.schema
                     result2 = SequenceType.ATOMIC_SEQUENCE;
                     return result2;
                 }
-                result = ((UserUnionType)this.getBaseType()).getResultTypeOfCast();
+                if (this.getBaseType() is UserUnionType)
+                {
+                    result = ((UserUnionType)this.getBaseType()).getResultTypeOfCast();
+                }
+                else
+                {
+                    result = SequenceType.ATOMIC_SEQUENCE;
+                }
             }
 			catch (MissingComponentException)
 			{
@@ -509,7 +516,7 @@ namespace com.weldelia.ee.schema
                 compiler.error(new StringBuilder().append("The definition of the union type ").append(this.getDescription()).append(" is circular").toString(), this);
 				return false;
 			}
-			base.validate(compiler);
+			result = base.validate(compiler);
 			// The status is set before lookForCycles so that recursive validate calls can detect
 			// re-entry.
 			this.setValidationStatus(SchemaComponent.ValidationStatus.VALIDATING);
@@ -517,7 +524,7 @@ namespace com.weldelia.ee.schema
 			// before the cycle walk.
 			this.getMemberTypeReferences();
 			this.lookForCycles(new Stack(), compiler);
-			this.setValidationStatus(SchemaComponent.ValidationStatus.VALIDATED);
+			this.setValidationStatus(result ? SchemaComponent.ValidationStatus.VALIDATED : SchemaComponent.ValidationStatus.INVALID);
             return result;
 		}
 
