@@ -261,10 +261,10 @@ namespace com.weldelia.ee.schema.sdoc
 									if (!this.isAutomaticallyKnownTypeName(name))
 									{
 										flag = false;
-										stopScanning = true;
 										break;
 									}
 								}
+								stopScanning = flag;
 								break;
 							}
 							case "facetAvailable":
@@ -296,10 +296,10 @@ namespace com.weldelia.ee.schema.sdoc
 									if (!this.isKnownFacetName(name3))
 									{
 										flag = false;
-										stopScanning = true;
 										break;
 									}
 								}
+								stopScanning = flag;
 								break;
 							}
 							default:
