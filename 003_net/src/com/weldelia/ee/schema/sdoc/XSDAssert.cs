@@ -271,10 +271,10 @@ namespace com.weldelia.ee.schema.sdoc
 						Operand seqOp = q.getSequenceOp();
 						Operand actionOp = q.getActionOp();
 						Expression action = actionOp.getChildExpression();
-						// The second condition is a constant false literal, acting as the else
+						// The second condition is a constant true literal, acting as the else
 						// branch: if the action holds, yield the empty sequence, otherwise yield
 						// the range variable, so only violating nodes come back.
-						Expression[] conditions = new Expression[]{action, Literal.makeLiteral(BooleanValue.FALSE)};
+						Expression[] conditions = new Expression[]{action, Literal.makeLiteral(BooleanValue.TRUE)};
 						Expression[] actions = new Expression[]{Literal.makeEmptySequence(), new LocalVariableReference(q)};
 						Choose choice = new Choose(conditions, actions);
 						ForExpression forExp = new ForExpression();
