@@ -143,6 +143,7 @@ namespace com.weldelia.ee.schema.sdoc
 							// A nested simpleType replaces any base reference, since validate has
 							// already rejected having both.
 							TypeReference newRef = new TypeReference(def.getFingerprint(), compiler.getConfiguration(), this);
+							newRef.setTarget(def);
 							typeDefinition.setBaseTypeReference(newRef);
 							break;
 
