@@ -30,7 +30,7 @@ namespace com.weldelia.ee.schema.sdoc
 			xsi.addAttributeDecl(nilAtt);
 			AttributeDecl locAtt = new AttributeDecl(xsi.getConfiguration(), true);
 			locAtt.setAttributeName(StandardNames.getStructuredQName(644));
-			locAtt.setSimpleType(BuiltInAtomicType.QNAME);
+			locAtt.setSimpleType(BuiltInAtomicType.ANY_URI);
 			xsi.addAttributeDecl(locAtt);
 			// This attribute takes a list of URIs, unlike the single-valued attributes above.
 			AttributeDecl noNamespaceLocAtt = new AttributeDecl(xsi.getConfiguration(), true);
