@@ -63,8 +63,8 @@ namespace com.weldelia.ee.stream
 				ContextItemStaticInfoEE contextItemStaticInfoEe = new ContextItemStaticInfoEE((ItemType) AnyItemType.getInstance(), true, Posture.@GRAZING);
 				contextItemStaticInfoEe.setStrictStreamabilityRules(flag2 != 0);
 				PostureAndSweep streamability = Streamability.getStreamability(getBody(), (ContextItemStaticInfo) contextItemStaticInfoEe, reasons);
-				flag3 = streamability.getPosture() == Posture.@FREE_RANGING ? 1 : 0;
-				// Even with no reasons recorded, an incremental posture that is not free-ranging
+				flag3 = streamability.getPosture() == Posture.@GROUNDED ? 1 : 0;
+				// Even with no reasons recorded, an incremental posture rather than a grounded one
 				// means the result carries streamed nodes out of the instruction, so a reason is
 				// added before reporting.
 				if (((flag3 == 0) && reasons.isEmpty()) && streamability.getPosture().isIncremental())
@@ -345,7 +345,7 @@ namespace com.weldelia.ee.stream
 						controller.getConfiguration().getLogger().info("Streaming " + stringValue + " : early exit ");
 					}
 
-					throw;
+					return;
 				}
 			}
 		}
