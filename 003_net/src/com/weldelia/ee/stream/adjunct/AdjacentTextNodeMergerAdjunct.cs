@@ -124,33 +124,33 @@ namespace com.weldelia.ee.stream.adjunct
 
 			public override void startElement(NodeName elemName, SchemaType type, Location location, int properties)
 			{
-				// Markup events clear the flag without emitting, which drops any pending text from
-				// the next flush; anyone relying on text before markup should check this.
-				prevText = false;
+				// Markup events emit any pending text first, so it stays ahead of the markup and
+				// is not joined with text that follows it.
+				flush();
 				base.startElement(elemName, type, location, properties);
 			}
 
 			public override void startElement(NodeName elemName, SchemaType type, AttributeMap attributes, NamespaceMap namespaces, Location location, int properties)
 			{
-				prevText = false;
+				flush();
 				base.startElement(elemName, type, attributes, namespaces, location, properties);
 			}
 
 			public override void endElement()
 			{
-				prevText = false;
+				flush();
 				base.endElement();
 			}
 
 			public override void processingInstruction(string name, CharSequence data, Location location, int properties)
 			{
-				prevText = false;
+				flush();
 				base.processingInstruction(name, data, location, properties);
 			}
 
 			public override void comment(CharSequence chars, Location location, int properties)
 			{
-				prevText = false;
+				flush();
 				base.comment(chars, location, properties);
 			}
 
