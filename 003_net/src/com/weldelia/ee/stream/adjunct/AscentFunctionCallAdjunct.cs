@@ -36,7 +36,10 @@ namespace com.weldelia.ee.stream.adjunct
 			OperandArray operanda = call.getOperanda();
 			// The first argument is treated as navigation because the function ascends from it;
 			// the remaining arguments take the usage implied by their declared types.
-			operanda.getOperand(0).setUsage(OperandUsage.NAVIGATION);
+			if (operanda.getNumberOfOperands() > 0)
+			{
+				operanda.getOperand(0).setUsage(OperandUsage.NAVIGATION);
+			}
 			for (int i = 1; i < operanda.getNumberOfOperands(); i++)
 			{
 				operanda.getOperand(i).setUsage(Operand.typeDeterminedUsage(function.getArgumentType(i
@@ -62,10 +65,10 @@ namespace com.weldelia.ee.stream.adjunct
 				return PostureAndSweep.GROUNDED_MOTIONLESS;
 			}
 			TypeHierarchy th = getConfiguration().getTypeHierarchy();
-			// A result type that is not exactly node() gives a climbing posture; when it is
-			// exactly node(), the result is grounded motionless.
+			// A result type that may contain nodes gives a climbing posture; when it is
+			// disjoint from node(), the result is grounded motionless.
 			if (th.relationship(function.getResultType().getPrimaryType(), AnyNodeTest.getInstance
-				()) != Affinity.SAME_TYPE)
+				()) != Affinity.DISJOINT)
 			{
 				return new PostureAndSweep(Posture.CLIMBING, Sweep.MOTIONLESS);
 			}
