@@ -83,6 +83,7 @@ namespace com.weldelia.ee.stream.adjunct
 			base.open(terminator);
 			count = 0;
 			level = 0;
+			done = false;
 			// An empty input gives false for the positive variant and true for the negative one.
 			result = ((!isPositive()) ? true : false);
 		}
