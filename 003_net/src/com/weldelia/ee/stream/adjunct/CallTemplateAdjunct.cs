@@ -36,7 +36,7 @@ namespace com.weldelia.ee.stream.adjunct
                 // The synthetic context item expression takes the call's location so that
                 // streamability reasons point at the call.
                 net.sf.saxon.expr.parser.ExpressionTool.copyLocationInfo(exp, dot);
-                operands.add(new net.sf.saxon.expr.Operand(exp, dot, net.sf.saxon.expr.OperandRole.SINGLE_ATOMIC));
+                operands.add(new net.sf.saxon.expr.Operand(exp, dot, net.sf.saxon.expr.OperandRole.NAVIGATE));
             }
 
             // Both ordinary and tunnel parameters are judged, together with the context item, by
