@@ -272,10 +272,9 @@ namespace com.weldelia.ee.stream.adjunct
 						}
 						else
 						{
-							// When the consuming condition is false the later branches are tried
-							// from index 1, which matches the branches after it only when the
-							// consuming condition is the first one.
-							for (int i = 1; i < feedMaker.exp.size(); i++)
+							// When the consuming condition is false the later branches are tried,
+							// starting from the branch after the consuming condition.
+							for (int i = feedMaker.adjunct.consumingCondition + 1; i < feedMaker.exp.size(); i++)
 							{
 								if (feedMaker.exp.getCondition(i).effectiveBooleanValue(getContext()))
 								{
