@@ -107,11 +107,13 @@ namespace com.weldelia.ee.stream.adjunct
 			public override void close()
 			{
 				// Opens the next feed with this feed's terminator before passing on the buffered
-				// item.
+				// items.
 				this.getResult().open(this.getTerminator());
-				// Forwards only element 0. With an empty group, get(0) throws instead of producing
-				// an empty result.
-				this.getNextOutputter().append((global::net.sf.saxon.om.Item) this.group.get(0));
+				// Forwards every buffered item in order; an empty group produces an empty result.
+				for (int i = 0; i < this.group.size(); i++)
+				{
+					this.getNextOutputter().append((global::net.sf.saxon.om.Item) this.group.get(i));
+				}
 				this.getNextOutputter().close();
 			}
 		}
