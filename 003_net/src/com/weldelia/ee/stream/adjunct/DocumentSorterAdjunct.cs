@@ -233,12 +233,18 @@ namespace com.weldelia.ee.stream.adjunct
 						baseExpr.setExtraProperty("scanningPattern", (object)pattern);
 						return pas;
 					}
-					reasons.add(needsSorting());
-					reasons.add(new java.lang.StringBuilder().append("The expression ").append((object)exp.getBaseExpression()).append(" cannot be used as a scanning expression, because as a pattern, it is not motionless").toString());
+					if (reasons != null)
+					{
+						reasons.add(needsSorting());
+						reasons.add(new java.lang.StringBuilder().append("The expression ").append((object)exp.getBaseExpression()).append(" cannot be used as a scanning expression, because as a pattern, it is not motionless").toString());
+					}
 					return PostureAndSweep.Unclassified;
 				}
-				reasons.add(needsSorting());
-				reasons.add(new java.lang.StringBuilder().append("The expression ").append((object)baseExpr).append(" cannot be used as a scanning expression, because it is not valid as a pattern").toString());
+				if (reasons != null)
+				{
+					reasons.add(needsSorting());
+					reasons.add(new java.lang.StringBuilder().append("The expression ").append((object)baseExpr).append(" cannot be used as a scanning expression, because it is not valid as a pattern").toString());
+				}
 				return PostureAndSweep.Unclassified;
 			}
 			// These postures and sweeps are passed through unchanged, because the delivery is
@@ -247,8 +253,7 @@ namespace com.weldelia.ee.stream.adjunct
 			{
 				return pas;
 			}
-			// Only this branch checks reasons for null; the earlier branches add to it
-			// unconditionally.
+			// Reasons may be null, so every branch checks it before adding.
 			if (reasons != null)
 			{
 				reasons.add(new java.lang.StringBuilder().append("Expression ").append((object)exp.getBaseExpression().toShortString()).append(" requires sorting nodes into document order").toString());
