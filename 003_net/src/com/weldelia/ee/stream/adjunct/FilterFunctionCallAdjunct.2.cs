@@ -68,13 +68,14 @@ namespace com.weldelia.ee.stream.adjunct
 			}
 
 			/// <summary>
-			/// Atomic or non-parent items call funct directly, without setting a current component,
-			/// unlike the parent-node path.
+			/// Atomic or non-parent items call funct directly, with the component set as current,
+			/// as on the parent-node path.
 			/// </summary>
 			public override void append(Item item)
 			{
 				actualArgs[0] = item;
 				XPathContextMajor fn_context = context.newCleanContext();
+				fn_context.setCurrentComponent(component);
 				Sequence result = funct.call(fn_context, actualArgs);
 				ItemFeed.processItems(result.iterate(), destination);
 			}
