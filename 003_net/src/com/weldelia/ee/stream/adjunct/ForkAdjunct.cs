@@ -94,7 +94,10 @@ namespace com.weldelia.ee.stream.adjunct
 						// such branch makes the fork akep, and its reason is added to the list.
 						if (weakest != null)
 						{
-							reasons.add("At most one branch of the xsl:fork may return streamed nodes");
+							if (reasons != null)
+							{
+								reasons.add("At most one branch of the xsl:fork may return streamed nodes");
+							}
 							return com.weldelia.ee.stream.PostureAndSweep.akep;
 						}
 						weakest = action;
