@@ -212,7 +212,10 @@ namespace com.weldelia.ee.stream.adjunct
 			{
 				// The remaining items of argument 0 follow the inserted items; this must run
 				// before base.close() ends the output.
-				ItemFeed.processItems(arg0iter, getNextOutputter());
+				if (arg0iter != null)
+				{
+					ItemFeed.processItems(arg0iter, getNextOutputter());
+				}
 				base.close();
 			}
 
