@@ -24,9 +24,8 @@ public class IsLastExprAdjunct : StreamingAdjunct {
 		// last() needs the sequence length, which is unknown while streamed nodes are still
 		// arriving, so these postures are rejected.
 		Posture contextItemPosture = contextInfo.getContextItemPosture();
-		if (contextItemPosture == Posture.UPWARDS_ABSORBING ||
-				contextItemPosture == Posture.GROUNDED ||
-				contextItemPosture == Posture.MOTIONLESS) {
+		if (contextItemPosture == Posture.STRIDING ||
+				contextItemPosture == Posture.CRAWLING) {
 			// Callers may pass null when they need only the result and not the explanation.
 			if (reasons != null) {
 				reasons.add("Call to last() is not streamable when processing streamed nodes");
