@@ -81,10 +81,8 @@ namespace com.weldelia.ee.stream.adjunct
 				that2.prepend(pushAction);
 				return new LetExpressionAdjunct.InversionWatchMaker(this, that2);
 			}
-			// If the sequence is not consuming, the binding is handed to whatever adjunct the
-			// configuration builds for the same expression.
-			StreamingAdjunct streamingAdjunct = StreamingAdjunct.makeStreamingAdjunct(getConfiguration(), getExpression());
-			return streamingAdjunct.getWatchMaker(forGrouping2 != 0);
+			// If the sequence is not consuming, the general watch maker of the base adjunct is used.
+			return base.getWatchMaker(forGrouping2 != 0);
 		}
 
 		[Signature("(Lcom/weldelia/ee/trans/ContextItemStaticInfoEE;Ljava/util/List<Ljava/lang/String;>;" +
