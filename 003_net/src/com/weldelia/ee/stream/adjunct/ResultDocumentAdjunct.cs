@@ -17,9 +17,9 @@ namespace com.weldelia.ee.stream.adjunct
 		{
 			ResultDocument resultDocument = (ResultDocument)this.getExpression();
 			FeedMaker result;
-			// Transgressive content needs a dedicated feed; any other sweep uses the inherited
+			// Consuming content needs a dedicated feed; any other sweep uses the inherited
 			// maker.
-			if (Streamability.getSweep(resultDocument.getContentExpression()) == Sweep.TRANSGRESSIVE)
+			if (Streamability.getSweep(resultDocument.getContentExpression()) == Sweep.CONSUMING)
 			{
 				result = new GHAResultDocument(this);
 			}
@@ -31,7 +31,7 @@ namespace com.weldelia.ee.stream.adjunct
 		}
 
 		/// <summary>
-		/// Feed maker for transgressive content that delegates to the outer adjunct.
+		/// Feed maker for consuming content that delegates to the outer adjunct.
 		/// </summary>
 		internal sealed class GHAResultDocument : FeedMaker
 		{
