@@ -179,8 +179,11 @@ namespace com.weldelia.ee.stream.adjunct
             [Throws(new string[] { "net.sf.saxon.trans.XPathException" })]
             public override void close()
             {
-                // If no node was ever selected receiver is still null and this call throws.
-                this.receiver.close();
+                // If no node was ever selected receiver is still null and there is nothing to close.
+                if (this.receiver != null)
+                {
+                    this.receiver.close();
+                }
                 base.close();
             }
 
