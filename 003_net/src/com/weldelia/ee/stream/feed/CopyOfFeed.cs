@@ -658,6 +658,7 @@ namespace com.weldelia.ee.stream.feed
 					am.addAccumulatorData(tree, data.getAccumulator(), data);
 				}
 			}
+			base.close();
 		}
 
 		}
