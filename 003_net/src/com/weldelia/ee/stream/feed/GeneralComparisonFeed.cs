@@ -38,7 +38,7 @@ namespace com.weldelia.ee.stream.feed{
 		private global::net.sf.saxon.lib.StringCollator collator;
 
 		/// <summary>
-		/// Keys are primitive type fingerprints (numerics share the FLOAT slot); each value is the
+		/// Keys are primitive type fingerprints (numerics share the DOUBLE slot); each value is the
 		/// set of comparison keys of the pulled operand converted to that type.
 		/// </summary>
 		[Signature("Lnet/sf/saxon/z/IntHashMap<Ljava/util/Set<Lnet/sf/saxon/expr/sort/AtomicMatchKey;>" +
@@ -116,7 +116,7 @@ namespace com.weldelia.ee.stream.feed{
 			{
 				// Not-equal holds if the set has a second distinct key, since the streamed key
 				// cannot equal both, or if the only key differs from it.
-				if (set.size() > 1 || !set.contains(key))
+				if (set.size() > 1 || (set.size() == 1 && !set.contains(key)))
 				{
 					done = true;
 					outputter.append(global::net.sf.saxon.value.BooleanValue.TRUE);
@@ -217,8 +217,8 @@ namespace com.weldelia.ee.stream.feed{
 			}
 			global::net.sf.saxon.value.AtomicValue atomicValue = (global::net.sf.saxon.value.AtomicValue)item;
 			global::net.sf.saxon.expr.sort.AtomicMatchKey atomicMatchKey = atomicValue.getXPathComparable(flag, collator, implicitTimezone);
-			// All numeric types map to FLOAT so they share one set and compare with each other.
-			global::net.sf.saxon.type.BuiltInAtomicType builtInAtomicType = ((!(atomicValue is global::net.sf.saxon.value.NumericValue)) ? ((global::net.sf.saxon.value.AtomicValue)item).getPrimitiveType() : global::net.sf.saxon.type.BuiltInAtomicType.FLOAT);
+			// All numeric types map to DOUBLE so they share one set and compare with each other.
+			global::net.sf.saxon.type.BuiltInAtomicType builtInAtomicType = ((!(atomicValue is global::net.sf.saxon.value.NumericValue)) ? ((global::net.sf.saxon.value.AtomicValue)item).getPrimitiveType() : global::net.sf.saxon.type.BuiltInAtomicType.DOUBLE);
 			// The pulled operand is evaluated only on the first streamed item, since its type
 			// decides how untyped values are converted.
 			if (lookupTable == null)
@@ -264,7 +264,7 @@ namespace com.weldelia.ee.stream.feed{
 						}
 						continue;
 					}
-					global::net.sf.saxon.type.BuiltInAtomicType builtInAtomicType2 = ((!(atomicValue2 is global::net.sf.saxon.value.NumericValue)) ? atomicValue2.getPrimitiveType() : global::net.sf.saxon.type.BuiltInAtomicType.FLOAT);
+					global::net.sf.saxon.type.BuiltInAtomicType builtInAtomicType2 = ((!(atomicValue2 is global::net.sf.saxon.value.NumericValue)) ? atomicValue2.getPrimitiveType() : global::net.sf.saxon.type.BuiltInAtomicType.DOUBLE);
 					global::java.util.Set valueSet = (global::java.util.Set)lookupTable.get(builtInAtomicType2.getFingerprint());
 					if (valueSet == null)
 					{
