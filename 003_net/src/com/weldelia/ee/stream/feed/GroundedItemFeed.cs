@@ -66,11 +66,11 @@ namespace com.weldelia.ee.stream.feed{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void startDocument(int properties)
 		{
-			// A document start with no tree in progress begins a new tree at level 0; a nested one
+			// A document start with no tree in progress begins a new tree at level 1; a nested one
 			// just deepens the level.
 			if (buildingOutputter == null)
 			{
-				level = 0;
+				level = 1;
 				makeBuilder();
 			}
 			else
