@@ -55,9 +55,8 @@ namespace com.weldelia.ee.stream.feed
 
 		protected internal override AbsorptionFeed.PendingItem makePendingItem(int sequenceNr, FleetingParentNode node)
 		{
-			// Passes the current count of ready values and ignores sequenceNr, so the pending item
-			// is numbered by queue position.
-			return new StringValueFeed.PendingStringValue(this, valuesReadyToBeOutput.size(), node);
+			// Passes sequenceNr through, so the pending item keeps the number it was given.
+			return new StringValueFeed.PendingStringValue(this, sequenceNr, node);
 		}
 
 		protected internal override Sequence processGroundedItem(Item item)
