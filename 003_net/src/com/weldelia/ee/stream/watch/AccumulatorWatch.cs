@@ -105,9 +105,9 @@ namespace com.weldelia.ee.stream.watch
 			{
 				node = (FleetingNode)nodeStack.peek();
 			}
-			// Node numbers grow in document order, so a request for a node at or before the last
-			// one handled reuses the stored value instead of running the rules again.
-			if (lastPostdescentNode == null || node.getNodeNumber() > lastPostdescentNode.getNodeNumber())
+			// Post-descent values arrive in end order, not document order, so only a repeated
+			// request for the last node handled reuses the stored value instead of running the rules again.
+			if (lastPostdescentNode == null || node.getNodeNumber() != lastPostdescentNode.getNodeNumber())
 			{
 				if (node is FleetingParentNode)
 				{
