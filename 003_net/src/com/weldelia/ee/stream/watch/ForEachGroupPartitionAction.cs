@@ -187,7 +187,7 @@ namespace com.weldelia.ee.stream.watch
 					}
 					else
 					{
-						result = currentGroupFeed.startSelectedParentNode(node, locationId);
+						result = null;
 					}
 				}
 			}
