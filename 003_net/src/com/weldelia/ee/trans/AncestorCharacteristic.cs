@@ -34,9 +34,9 @@ namespace com.weldelia.ee.trans
 			{
 				return java.lang.Boolean.valueOf(this.pattern.matches(((NodeInfo) node).getParent(), context));
 			}
-			// Ancestor-or-self: the walk starts at the node itself and stops at the root, whose
+			// Ancestor: the walk starts at the parent of the node and stops at the root, whose
 			// parent is null.
-			for (NodeInfo i = (NodeInfo) node; i != null; i = i.getParent())
+			for (NodeInfo i = ((NodeInfo) node).getParent(); i != null; i = i.getParent())
 			{
 				if (this.pattern.matches(i, context))
 				{
