@@ -203,11 +203,11 @@ namespace com.weldelia.ee.trans
         [LineNumberTable(new byte[] { 160, 72, 109, 111, 120, 98, 109, 142 }), MethodImpl(MethodImplOptions.NoInlining)]
         private bool needToExport(Component c)
         {
-            // This recursion assumes the base of a private component is not null; a chain of
-            // private components is followed down to its first non-private base.
+            // A private component with a base follows that base; a chain of private components
+            // is followed down to its first non-private base or to one without a base.
             if (
                 c.getVisibility().
-                    Equals(net.sf.saxon.trans.Visibility.PRIVATE))
+                    Equals(net.sf.saxon.trans.Visibility.PRIVATE) && c.getBaseComponent() != null)
                 return needToExport(c.getBaseComponent());
             if (overriddenComponents.containsKey(c.getActor().
                                                      getSymbolicName()))
