@@ -53,9 +53,9 @@ namespace com.weldelia.ee.trans
             ContextItemStaticInfoEE info =
                 (ContextItemStaticInfoEE) body.getConfiguration()
                     .makeContextItemStaticInfo(matchPattern.getItemType(), false);
-            // A pattern whose item type may match functions gets a striding context posture; any
+            // A pattern whose item type may match nodes gets a striding context posture; any
             // other pattern gets grounded.
-            if (matchPattern.getItemType().getUType().overlaps(net.sf.saxon.type.UType.FUNCTION))
+            if (matchPattern.getItemType().getUType().overlaps(net.sf.saxon.type.UType.ANY_NODE))
             {
                 info.setContextPostureStriding();
             }
