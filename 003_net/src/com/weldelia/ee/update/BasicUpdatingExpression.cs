@@ -41,7 +41,7 @@ namespace com.weldelia.ee.update
     {
       // The summary gives this constant as ZERO_OR_MORE. Subclasses that know more about their
       // result can override it.
-      return 16384;
+      return StaticProperty.ALLOWS_ZERO_OR_MORE;
     }
 
     /// <summary>Determine the data type of the expression</summary>
