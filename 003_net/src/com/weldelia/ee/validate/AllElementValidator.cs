@@ -297,9 +297,12 @@ namespace com.weldelia.ee.validate {
 						if (occ >= min || occ < 0) {
 							continue;
 						}
-						// getContainingElement is dereferenced here without the null check used in
+						// With no containing element, the message names the type instead, as in
 						// the loop above.
-						System.String msg = "In content of " + Err.wrap(getContainingElement().getDisplayName(), Err.ELEMENT) +
+						System.String parent = getContainingElement() == null
+							? "element of type " + type.getDescription()
+							: Err.wrap(getContainingElement().getDisplayName(), Err.ELEMENT);
+						System.String msg = "In content of " + parent +
                             ": " +
                             (occ != 0 ? "Only " + occ : "No") + " child element" + (occ != 1 ? "s" : "") +
                             " found to match element wildcard with minOccurs=" + min;
