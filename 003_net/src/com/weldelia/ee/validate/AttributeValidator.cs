@@ -270,14 +270,15 @@ namespace com.weldelia.ee.validate
 					{
 						if (attributeWildcard != null)
 						{
-							if (!attributeWildcard.getWildcard().matches(attName, false, getConfiguration(), (global::com.weldelia.ee.schema.UserComplexType)null))
+							bool matchesWildcard = attributeWildcard.getWildcard().matches(attName, false, getConfiguration(), (global::com.weldelia.ee.schema.UserComplexType)null);
+							if (!matchesWildcard)
 							{
 								attributeDoesNotMatchWildcard(attName, location);
 							}
 							string processContents = attributeWildcard.getWildcard().getProcessContents();
 							// A skip wildcard leaves attDecl null, so the value is not validated
 							// and keeps its incoming type annotation.
-							if (!global::java.lang.String.instancehelper_equals(processContents, "skip"))
+							if (matchesWildcard && !global::java.lang.String.instancehelper_equals(processContents, "skip"))
 							{
 								attDecl = (global::com.weldelia.ee.schema.AttributeDecl)getConfiguration().getAttributeDeclaration(attName.getStructuredQName());
 								// Under lax processing a missing global declaration is not an
