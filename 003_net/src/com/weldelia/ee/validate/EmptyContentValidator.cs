@@ -185,9 +185,12 @@ namespace com.weldelia.ee.validate
                     // content, the default branch is taken.
                     if ((defaultValue != null) && (buffer == null || buffer.isEmpty()))
                     {
-                        // Calling this class's own characters method puts the default through the
-                        // same nil check and buffering as document text before it is forwarded.
-                        characters(defaultValue, Loc.NONE, 0);
+                        // The default is forwarded directly to the next receiver, and only when
+                        // the element is not nilled.
+                        if (!isNilled())
+                        {
+                            nextReceiver.characters(defaultValue, Loc.NONE, 0);
+                        }
                     }
                     else if (fixedValue != null)
                     {
