@@ -73,6 +73,7 @@ namespace com.weldelia.ee.validate
 			// Quick check for this special case.
 			if (Object.instancehelper_equals(type, net.sf.saxon.type.BuiltInAtomicType.UNTYPED_ATOMIC))
 			{
+				parentWatch.addFieldValue(currentRow, column, (net.sf.saxon.om.AtomicSequence) new UntypedAtomicValue(value), false, locationId);
 				return ;
 			}
 		    object atomicValue;
