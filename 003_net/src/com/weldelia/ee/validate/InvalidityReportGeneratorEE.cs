@@ -511,7 +511,7 @@ namespace com.weldelia.ee.validate
 			{
 				// A system-id attribute is written only when it differs from the report's own id.
 				// Null values leave the attribute out.
-				Push.Element error = this.report.element("error").attribute("line", this.ifPositive(failure.getLineNumber())).attribute("column", this.ifPositive(failure.getColumnNumber())).attribute("path", failure.getPath().toString()).attribute("system-id", (failure.getSystemId() == null || failure.getSystemId().Equals(this.systemId)) ? null : failure.getSystemId()).attribute("xsd-part", this.ifPositive(failure.getSchemaPart())).attribute("constraint", failure.getConstraintReference()).attribute("context-path", (failure.getContextPath() == null) ? null : failure.getContextPath().toString());
+				Push.Element error = this.report.element("error").attribute("line", this.ifPositive(failure.getLineNumber())).attribute("column", this.ifPositive(failure.getColumnNumber())).attribute("path", (failure.getPath() == null) ? null : failure.getPath().toString()).attribute("system-id", (failure.getSystemId() == null || failure.getSystemId().Equals(this.systemId)) ? null : failure.getSystemId()).attribute("xsd-part", this.ifPositive(failure.getSchemaPart())).attribute("constraint", failure.getConstraintReference()).attribute("context-path", (failure.getContextPath() == null) ? null : failure.getContextPath().toString());
 				Push.Element element = error.text(java.lang.CharSequence.Cast(failure.getMessage()));
 				if (failure is ValidationFailure)
 				{
