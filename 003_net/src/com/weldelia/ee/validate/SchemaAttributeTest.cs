@@ -57,17 +57,16 @@ namespace com.weldelia.ee.validate {
       return SchemaElementTest.matchesAnnotation(this.requiredType, annotation, this.config.getTypeHierarchy());
     }
 
-    // Accepts every node, so callers using this matcher still need matches() or test() for the
-    // name and type checks.
+    // Selects nodes by applying test() to each node, so the kind, name and type checks all apply.
     [LineNumberTable(99)]
     [MethodImpl(MethodImplOptions.NoInlining)]
     public override java.util.function.IntPredicate getMatcher(net.sf.saxon.tree.tiny.NodeVectorTree tree) {
-      return net.sf.saxon.z.IntSetPredicate.ALWAYS_TRUE;
+      return base.getMatcher(tree);
     }
 
-    // Always 0.0, so the pattern keeps one fixed priority among the other patterns.
+    // Always 0.25, so the pattern keeps one fixed priority among the other patterns.
     public sealed override double getDefaultPriority() {
-      return (double)0.0F;
+      return 0.25;
     }
 
     public override int getPrimitiveType() {
