@@ -117,6 +117,7 @@ namespace com.weldelia.ee.validate
                         err.setErrorCode(constraintChecker.getValidationContext().getErrorCode());
                         err.setConstraintReference(1, "cvc-identity-constraint", "4.2.1");
                         reportValidationError(err, locationId); 
+                        return;
                     } else {
                         return;
                     }
