@@ -574,6 +574,15 @@ namespace com.weldelia.ee.validate
 				{
 					throw;
 				}
+				// When recovering, the element still receives an endElement, so a validator is
+				// pushed to keep the validator stack level with the location stack.
+				if (this.stack.size() < this.locationStack.size())
+				{
+					ContentValidator laxValidator = new LaxValidator(this.outputReceiver);
+					laxValidator.setValidationContext(this.getValidationContext());
+					this.stack.push(laxValidator);
+					this.setUnderlyingReceiver(laxValidator);
+				}
 			}
 		}
 
