@@ -347,10 +347,10 @@ public class XSIAttributeHandler:ValidatingFilter
                     int fp = attName.obtainFingerprint(getNamePool());
                     if (fp == StandardNames.XSI_NO_NAMESPACE_SCHEMA_LOCATION) {
                         attValueType = net.sf.saxon.type.BuiltInAtomicType.ANY_URI;
-                        processXsiNoNamespaceSchemaLocation(location, attValue);
+                        if (useXsiSchemaLocation) processXsiNoNamespaceSchemaLocation(location, attValue);
                     } else if (fp == StandardNames.XSI_SCHEMA_LOCATION) {
                         attValueType = net.sf.saxon.type.BuiltInListType.ANY_URIS;
-                        processXsiSchemaLocation(attValue, location);
+                        if (useXsiSchemaLocation) processXsiSchemaLocation(attValue, location);
                     } else if (fp == StandardNames.XSI_TYPE) {
                         attValueType = net.sf.saxon.type.BuiltInAtomicType.QNAME;
                         xsiType = processXsiType(attValue, namespaces);
