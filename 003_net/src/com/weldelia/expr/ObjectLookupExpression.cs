@@ -211,11 +211,11 @@ namespace com.weldelia.expr
 			//
 			// If the lookup is a static string, see if we can lookup the method now
 			//
-			if (getRhsExpression() is StringLiteral)
+			if (getRhsExpression() is StringLiteral && getLhsExpression().getItemType() is JavaExternalObjectType)
 			{
 				ItemType left = getLhsExpression().getItemType();
-				// This cast assumes the left side has a Java external object type; any other
-				// static type throws a cast exception here.
+				// The left side is known here to have a Java external object type; any other
+				// static type leaves the lookup to run time.
 				JavaExternalObjectType jeot = (JavaExternalObjectType)left;
 				Class objType = jeot.getJavaClass();
 				string lookup = ((StringLiteral)getRhsExpression()).getStringValue();
