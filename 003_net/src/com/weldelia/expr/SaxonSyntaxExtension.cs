@@ -288,7 +288,7 @@ namespace com.weldelia.expr
 			p.setRangeVariables(new Stack());
 			p.nextToken();
 			ArrayList arrayList = new ArrayList(1);
-			SequenceType requiredItemType = SequenceType.SINGLE_ITEM;
+			SequenceType requiredItemType = SequenceType.ANY_SEQUENCE;
 			StructuredQName structuredQName = new StructuredQName("saxon", NamespaceConstant.SAXON, "dot");
 			UserFunctionParameter userFunctionParameter = new UserFunctionParameter();
 			userFunctionParameter.setRequiredType(SequenceType.ATOMIC_SEQUENCE);
