@@ -113,7 +113,7 @@ namespace com.weldelia.functions.extfn
 					DictionaryMap queryParams = new DictionaryMap();
 					// Both ';' and '&' act as separators, and empty tokens are skipped, so
 					// "a=1&&b" yields two parameters.
-					StringTokenizer st = new StringTokenizer(r, ";&");
+					StringTokenizer st = new StringTokenizer(uri.getRawQuery(), ";&");
 					while (st.hasMoreTokens())
 					{
 						string qp = st.nextToken();
@@ -122,8 +122,8 @@ namespace com.weldelia.functions.extfn
 						int index = qp.IndexOf('=');
 						if (index >= 0)
 						{
-							string key = qp.Substring(0, index);
-							string val = qp.Substring((index + 1));
+							string key = decodeQueryPart(qp.Substring(0, index));
+							string val = decodeQueryPart(qp.Substring((index + 1)));
 							// initialAppend is used so that a repeated key collects all its values
 							// instead of keeping only the last one.
 							queryParams.initialAppend(key, new StringValue(CharSequence.Cast(val)));
@@ -132,7 +132,7 @@ namespace com.weldelia.functions.extfn
 						{
 							// A parameter with no '=' maps to the empty sequence, so "flag" can be
 							// told apart from "flag=".
-							queryParams.initialAppend(qp, net.sf.saxon.value.EmptySequence.getInstance());
+							queryParams.initialAppend(decodeQueryPart(qp), net.sf.saxon.value.EmptySequence.getInstance());
 						}
 					}
 					map.initialPut("queryParams", queryParams);
@@ -162,6 +162,14 @@ namespace com.weldelia.functions.extfn
 				map.initialPut("error", new StringValue(CharSequence.Cast(e.getMessage())));
 			}
 			return map;
+		}
+
+		/// <summary>
+		/// Decode the percent-escapes of one raw query part, as URI.getQuery does.
+		/// </summary>
+		private static string decodeQueryPart(string rawPart)
+		{
+			return new URI("?" + rawPart).getQuery();
 		}
 	}
 }
