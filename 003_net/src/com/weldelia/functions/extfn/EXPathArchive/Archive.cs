@@ -79,8 +79,8 @@ namespace com.weldelia.functions.extfn.EXPathArchive
         private static HashMap compressionTypes;
 
         /// <summary>
-        /// Shared decoders keyed by upper-case charset name. Because they are reused across calls,
-        /// each one must be reset before decoding.
+        /// Shared decoders keyed by upper-case charset name. They hold state, so each call decodes
+        /// with a new decoder made from the shared one's charset and error actions.
         /// </summary>
         [Signature("Ljava/util/HashMap<Ljava/lang/String;Ljava/nio/charset/CharsetDecoder;>;")]
         private static HashMap decoders;
@@ -639,7 +639,7 @@ namespace com.weldelia.functions.extfn.EXPathArchive
                     {
                         error("Unsupported encoding in text encode/decode:" + entry.encoding, "unknown-encoding");
                     }
-                    charsetDecoder.reset();
+                    charsetDecoder = charsetDecoder.charset().newDecoder().onMalformedInput(charsetDecoder.malformedInputAction()).onUnmappableCharacter(charsetDecoder.unmappableCharacterAction());
                     byte[] binaryValue = entry.content.getBinaryValue();
                     ByteBuffer byteBuffer = ByteBuffer.wrap(binaryValue);
                     // The char buffer holds one char per input byte. That is enough for the
@@ -647,7 +647,7 @@ namespace com.weldelia.functions.extfn.EXPathArchive
                     // more chars than bytes.
                     char[] array = new char[binaryValue.Length];
                     CharBuffer charBuffer = CharBuffer.wrap(array);
-                    // Decoders are shared statics and hold state, so each one is reset before use.
+                    // Decoders are shared statics and hold state, so a new one is used for each entry.
                     // The true flag marks this as the whole input.
                     CoderResult coderResult = charsetDecoder.decode(byteBuffer, charBuffer, true);
                     if (coderResult.isError())
@@ -727,7 +727,7 @@ namespace com.weldelia.functions.extfn.EXPathArchive
                 {
                     error("Unsupported encoding in text encode/decode:" + entry.encoding, "unknown-encoding");
                 }
-                charsetDecoder.reset();
+                charsetDecoder = charsetDecoder.charset().newDecoder().onMalformedInput(charsetDecoder.malformedInputAction()).onUnmappableCharacter(charsetDecoder.unmappableCharacterAction());
                 byte[] binaryValue = entry.content.getBinaryValue();
                 ByteBuffer byteBuffer = ByteBuffer.wrap(binaryValue);
                 char[] array = new char[binaryValue.Length];
