@@ -25,7 +25,7 @@ public class SendMail : SystemFunction
             string[] array = java.lang.String.instancehelper_split(s, "<");
             // This drops the single character just before "<", which is the space in the usual
             // form. A name written flush against "<" loses its own last letter instead.
-            string text = java.lang.String.instancehelper_substring(array[0], 0, java.lang.String.instancehelper_length(array[0]) - 1);
+            string text = (java.lang.String.instancehelper_length(array[0]) > 0) ? java.lang.String.instancehelper_substring(array[0], 0, java.lang.String.instancehelper_length(array[0]) - 1) : null;
             // This drops the final character, expected to be the closing ">". Any text after the
             // first ">" stays in the address.
             string text2 = java.lang.String.instancehelper_substring(array[1], 0, java.lang.String.instancehelper_length(array[1]) - 1);
@@ -297,12 +297,15 @@ public class SendMail : SystemFunction
         java.util.Properties properties = new java.util.Properties();
         properties.setProperty("mail.smtp.host", stringOrNull);
         properties.setProperty("mail.smtp.port", new java.lang.StringBuilder().append(num2).append("").toString());
-        properties.setProperty("mail.smtp.user", stringOrNull3);
+        if (stringOrNull3 != null)
+        {
+            properties.setProperty("mail.smtp.user", stringOrNull3);
+        }
         // Authentication is always requested. The password goes to Mailer2 rather than into the
         // properties.
         properties.setProperty("mail.smtp.auth", "true");
         properties.setProperty("mail.debug", "false");
-        // With ssl set, the server host is trusted for SSL and connections use SSL sockets on the
+        // With ssl set, the server certificate is validated and connections use SSL sockets on the
         // same port. Fallback is disabled so a failed SSL connection is not retried in plain text.
         if (flag2)
         {
@@ -317,7 +320,6 @@ public class SendMail : SystemFunction
                 // factory is stored.
                 java.lang.Throwable.instancehelper_printStackTrace(ex3);
             }
-            ((java.util.Hashtable)properties).put((object)"mail.smtp.ssl.trust", (object)stringOrNull);
             ((java.util.Hashtable)properties).put((object)"mail.smtp.ssl.socketFactory", (object)socketFactory);
             properties.setProperty("mail.smtp.starttls.enable", "true");
             properties.setProperty("mail.smtp.socketFactory.port", new java.lang.StringBuilder().append(num2).append("").toString());
