@@ -631,7 +631,7 @@ namespace com.weldelia.serialize
 					if (value != null)
 					{
 						checkExtensions(key);
-						SerializerFactory.checkListOfEQNames(key, value);
+						value = SerializerFactory.checkListOfEQNames(key, value);
 					}
 					break;
 				default:
