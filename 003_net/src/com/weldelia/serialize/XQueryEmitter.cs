@@ -31,7 +31,7 @@ namespace com.weldelia.serialize
             while (i < chars.length())
             {
                 char c = chars.charAt(i);
-                if (!inBraces && c == '{' && chars.charAt(i + 1) != '{')
+                if (!inBraces && c == '{' && i + 1 < chars.length() && chars.charAt(i + 1) != '{')
                 {
                     inBraces = true;
                     buff.cat('\0');
