@@ -255,7 +255,7 @@ namespace com.weldelia.trans{
             // three children look up name#3.
             SymbolicName.F sn = new SymbolicName.F(name, args.Length);
             IndependentContext staticContext = new IndependentContext(loader.getConfiguration());
-            List reasons = new ArrayList();
+            List reasons = new java.util.ArrayList();
             // A null result means no method matched. The reasons list collects an explanation from
             // the binder, which is then joined into the error message.
             Expression ef = lib.bind(sn, args, staticContext, reasons);
