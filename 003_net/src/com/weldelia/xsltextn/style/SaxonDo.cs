@@ -49,10 +49,13 @@ namespace com.weldelia.xsltextn.style
 				}
 				else
 				{
-					// No absence check follows, so action can stay null and reach typeCheck and
-					// DoInstr unset.
+					// The action attribute is required; its absence is reported after the loop.
 					checkUnknownAttribute(name);
 				}
+			}
+			if (action == null)
+			{
+				reportAbsence("action");
 			}
 		}
 
