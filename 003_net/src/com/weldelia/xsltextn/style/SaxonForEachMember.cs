@@ -78,10 +78,10 @@ namespace com.weldelia.xsltextn.style
 				reportAbsence("bind-to");
 				bindTo = new net.sf.saxon.om.StructuredQName("saxon", "http://saxon.sf.net/", "error-variable");
 			}
-			// The binding is declared as a single item, so each member is bound as one item.
+			// The binding is declared as any sequence, since an array member may be empty or hold several items.
 			sourceBinding = new net.sf.saxon.style.SourceBinding(this);
 			sourceBinding.setVariableQName(bindTo);
-			sourceBinding.setDeclaredType(net.sf.saxon.value.SequenceType.SINGLE_ITEM);
+			sourceBinding.setDeclaredType(net.sf.saxon.value.SequenceType.ANY_SEQUENCE);
 		}
 
 		[LineNumberTable(new byte[] { 33, 141, 10, 165, 119 })]
