@@ -140,7 +140,7 @@ namespace net
 						}
 					}
 
-					global::java.text.DateFormat df = getTypeInstance(style, type);
+					global::java.text.DateFormat df = getTypeInstance(style, type, locale);
 					return new TypeAndPattern("DATE", convertToNativeOffice(((global::java.text.SimpleDateFormat)df).toPattern()));
 				}
 
@@ -172,20 +172,20 @@ namespace net
 					return buf.toString();
 				}
 
-				private static global::java.text.DateFormat getTypeInstance(int style, string type)
+				private static global::java.text.DateFormat getTypeInstance(int style, string type, global::java.util.Locale locale)
 				{
 					global::java.text.DateFormat df = null;
 					if (global::net.obteren.NetCompatibility.StringSupport.Equals(type, "DATE"))
 					{
-						df = style != -1 ? global::java.text.DateFormat.getDateInstance(style, net.obteren.xmlreport.ObriTro.getDefaultLocale()) : global::java.text.DateFormat.getDateInstance(global::java.text.DateFormat.MEDIUM, net.obteren.xmlreport.ObriTro.getDefaultLocale());
+						df = style != -1 ? global::java.text.DateFormat.getDateInstance(style, locale) : global::java.text.DateFormat.getDateInstance(global::java.text.DateFormat.MEDIUM, locale);
 					}
 					else if (global::net.obteren.NetCompatibility.StringSupport.Equals(type, "TIME"))
 					{
-						df = style != -1 ? global::java.text.DateFormat.getTimeInstance(style, net.obteren.xmlreport.ObriTro.getDefaultLocale()) : global::java.text.DateFormat.getTimeInstance(global::java.text.DateFormat.MEDIUM, net.obteren.xmlreport.ObriTro.getDefaultLocale());
+						df = style != -1 ? global::java.text.DateFormat.getTimeInstance(style, locale) : global::java.text.DateFormat.getTimeInstance(global::java.text.DateFormat.MEDIUM, locale);
 					}
 					else
 					{
-						df = style != -1 ? global::java.text.DateFormat.getDateTimeInstance(style, style, net.obteren.xmlreport.ObriTro.getDefaultLocale()) : global::java.text.DateFormat.getDateTimeInstance(global::java.text.DateFormat.MEDIUM, global::java.text.DateFormat.MEDIUM, net.obteren.xmlreport.ObriTro.getDefaultLocale());
+						df = style != -1 ? global::java.text.DateFormat.getDateTimeInstance(style, style, locale) : global::java.text.DateFormat.getDateTimeInstance(global::java.text.DateFormat.MEDIUM, global::java.text.DateFormat.MEDIUM, locale);
 					}
 					return df;
 				}
