@@ -139,7 +139,7 @@ namespace net.obteren.chart
 		private int getHardcodedColor(int index, int dataCount)
 		{
             // The palette table has one entry per series count from 1 to 30, and counts above 30
-            // reuse the 30-color entry. Its entries must be long enough for index % dataCount.
+            // reuse the 30-color entry. An index past the entry's length wraps on that length.
             int[] colors = (int[])CDUtils.OFFICE_PALETTE_DICT[29];
             if (dataCount <= 30)
             {
@@ -148,7 +148,7 @@ namespace net.obteren.chart
             }
             // Index wraps on dataCount: with 5 data points, index 7 picks color 2 of the 5-color
             // palette.
-            return colors[(dataCount == -1) ? 0 : index % dataCount];
+            return colors[(dataCount == -1) ? 0 : index % dataCount % colors.Length];
 		}
 
 
