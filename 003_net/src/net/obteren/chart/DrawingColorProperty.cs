@@ -389,7 +389,7 @@ namespace net.obteren.chart
         {
             // Masking with 0xFFFFFF drops the alpha byte, so the result is always opaque;
             // 0x80FF0000 decodes as opaque red.
-            string rgbStr = java.lang.String.format("%06X", new object[] { java.lang.Integer.valueOf(16777215 & rgbColor) });
+            string rgbStr = java.lang.String.format("#%06X", new object[] { java.lang.Integer.valueOf(16777215 & rgbColor) });
             return java.awt.Color.decode(rgbStr);
         }
 
