@@ -204,14 +204,14 @@ namespace net.obteren.chart
             int num = Math.min(this.values.size(), standardChartPlotPoint.values.size());
             for (int i = 1; i < num; i++)
             {
-                if (!(this.values.get(i) is Number) || !(standardChartPlotPoint.values.get(i) is Number))
+                if (!(this.getObject(i) is Number) || !(standardChartPlotPoint.getObject(i) is Number))
                 {
                     TRAP.trap();
                     return 0;
                 }
 
-                double num2 = (double)((Number)this.values.get(i)).doubleValue() -
-                              ((Number)standardChartPlotPoint.values.get(i)).doubleValue();
+                double num2 = (double)((Number)this.getObject(i)).doubleValue() -
+                              ((Number)standardChartPlotPoint.getObject(i)).doubleValue();
                 // Only the sign of the difference is used. For example, 3.0 against 5.0 gives
                 // -2.0, which returns -1.
                 if (num2 < 0.0)
