@@ -186,7 +186,7 @@ namespace net.obteren.chart
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void sortPlotPoints()
         {
-            Arrays.sort((object[])this.getPlotPoints());
+            Collections.sort(this.plotPoints);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
