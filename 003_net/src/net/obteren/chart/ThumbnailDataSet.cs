@@ -194,7 +194,7 @@ namespace net.obteren.chart
 					// Each stock point gets one date column plus one column per letter of the
 					// subtype. For the subtype "ohlc" that is 5 values per day.
 					object[] values = new object[java.lang.String.instancehelper_length(subType) + 1];
-					values[0] = ((java.util.Calendar)calendar).getTime();
+					values[0] = new net.obteren.util.datetime.IxriZa(((java.util.Calendar)calendar).get(java.util.Calendar.YEAR), ((java.util.Calendar)calendar).get(java.util.Calendar.MONTH) + 1, ((java.util.Calendar)calendar).get(java.util.Calendar.DAY_OF_MONTH));
 					((java.util.Calendar)calendar).add(java.util.Calendar.DATE, 1);
 					for (int column = 0; column < values.Length - 1; column++)
 					{
@@ -291,7 +291,7 @@ namespace net.obteren.chart
 				for (int day = 0; day < 5; day++)
 				{
 					object[] values = new object[java.lang.String.instancehelper_length(subType) + 1];
-					values[0] = ((java.util.Calendar)calendar).getTime();
+					values[0] = new net.obteren.util.datetime.IxriZa(((java.util.Calendar)calendar).get(java.util.Calendar.YEAR), ((java.util.Calendar)calendar).get(java.util.Calendar.MONTH) + 1, ((java.util.Calendar)calendar).get(java.util.Calendar.DAY_OF_MONTH));
 					((java.util.Calendar)calendar).add(java.util.Calendar.DATE, 1);
 					for (int column = 0; column < values.Length - 1; column++)
 					{

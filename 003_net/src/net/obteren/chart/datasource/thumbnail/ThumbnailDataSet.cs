@@ -261,7 +261,7 @@ namespace net.obteren.chart.datasource.thumbnail
                     // The date is read before the calendar is advanced, so the five points fall on
                     // today and the four days after it. Stock thumbnails therefore depend on the
                     // date the dataset is built.
-                    data[0] = time.getTime();
+                    data[0] = new IxriZa(time.get(java.util.Calendar.YEAR), time.get(java.util.Calendar.MONTH) + 1, time.get(java.util.Calendar.DAY_OF_MONTH));
                     time.add(java.util.Calendar.DATE, 1);
                     for (int jj = 0; jj < data.Length - 1; jj++)
                     {
@@ -330,7 +330,7 @@ namespace net.obteren.chart.datasource.thumbnail
                 for (int ii = 0; ii < 5; ii++)
                 {
                     object[] data = new object[subType.Length + 1];
-                    data[0] = time.getTime();
+                    data[0] = new IxriZa(time.get(java.util.Calendar.YEAR), time.get(java.util.Calendar.MONTH) + 1, time.get(java.util.Calendar.DAY_OF_MONTH));
                     time.add(java.util.Calendar.DATE, 1);
                     for (int jj = 0; jj < data.Length - 1; jj++)
                     {
