@@ -738,8 +738,8 @@ namespace net.obteren.chart.chartdirector
                             ChartDirector.DataSet dataSet = layer.getDataSet(dataSetIdx);
 
                             double[] vals = cs.getValues();
-                            // plotIdx counts drawn points only, so category labels are indexed by
-                            // the number of non-empty bars seen so far.
+                            // plotIdx counts drawn points only; category labels are indexed by
+                            // the point position, since empty values keep their category slot.
                             int plotIdx = 0; // We count the number of non - null "plot" points so we can set them properly for the data label options.
                             for (int pointIdx = 0; pointIdx < vals.Length; ++pointIdx)
                             {
@@ -754,8 +754,8 @@ namespace net.obteren.chart.chartdirector
                                 
                                 DataLabelApplicator.applyDataLabelProps(graph,
                                     yAxis, layer, chart, dataSetIdx, pointIdx,
-                                    vals[pointIdx], dstDataSet.getSeries(dataSetIdx),
-                                    categoryLabels.get(plotIdx), chartML.getXYChartProps(), (dataLabelProps != null ? dataLabelProps.getPointLabelProps(pointIdx) : null),
+                                    vals[pointIdx], dstDataSet.getSeries(seriesIdx),
+                                    categoryLabels.get(pointIdx), chartML.getXYChartProps(), (dataLabelProps != null ? dataLabelProps.getPointLabelProps(pointIdx) : null),
                                     dataLabelXTextWidth, dpiScaleFactor, isHorizBar, dataLabelTestbox, baseDriver.getBaseDriver(), (dataLabelProps != null ? dataLabelProps.getTextProperties() : null));
                                 ++plotIdx;
                             }
@@ -932,7 +932,7 @@ namespace net.obteren.chart.chartdirector
                     }
 
                     // One extra bar layer is for the initial background of nulls.
-                    int numColorSets = extraColors.size() + (otherNull == false ? 0 : 1);
+                    int numColorSets = extraColors.size() + (initialNull == false ? 0 : 1);
 
                     ArrayList listSeries = new ArrayList();
                     bool invertIfNeg = false;
