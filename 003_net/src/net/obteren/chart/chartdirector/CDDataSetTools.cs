@@ -93,8 +93,14 @@ namespace net.obteren.chart.chartdirector{
 					// Series orders are turned into zero-based slots by subtracting the smallest
 					// order. For example, orders {3,1,2} give minOrder 1 and seriesIndex {1,2,0}:
 					// slot 0 holds series 1. An order at or above minOrder plus the series count
-					// falls outside the array and throws before any error flag is checked.
-					seriesIndex[((java.lang.Integer) this.seriesOrder.get(i)).intValue() - minOrder] = i;
+					// falls outside the array and is flagged as an error before any slot is written.
+					int slot = ((java.lang.Integer) this.seriesOrder.get(i)).intValue() - minOrder;
+					if ((slot < 0) || (slot >= this.seriesOrder.size()))
+					{
+						hadError = 1;
+						continue;
+					}
+					seriesIndex[slot] = i;
 					// A slot that is already taken means two series share one order value, and the
 					// result falls back to the identity order.
 					if (usedIndex[((java.lang.Integer) this.seriesOrder.get(i)).intValue() - minOrder])
@@ -218,9 +224,9 @@ namespace net.obteren.chart.chartdirector{
 					valArr = (CDDataSetTools.ValWithColor[]) this.seriesYVals.get(p);
 					for (int k = 0; k < valArr.Length; k++)
 					{
-						// A null value in any of the first i+1 series makes unboxing fail here;
-						// the nullsToValue step below only reaches nulls that survive the sum.
-						vals[k] = java.lang.Double.valueOf(vals[k].doubleValue() + valArr[k].val.doubleValue());
+						// A null value in any of the first i+1 series keeps the sum null, and the
+						// nullsToValue step below turns it into the no-value marker.
+						vals[k] = ((vals[k] == null) || (valArr[k].val == null))?null:java.lang.Double.valueOf(vals[k].doubleValue() + valArr[k].val.doubleValue());
 					}
 				}
 				net.obteren.chart.chartdirector.CDUtils.nullsToValue(1.7e+308, vals);
