@@ -335,10 +335,14 @@ namespace net.obteren.chart.chartdirector
 			for (int i = 0; i < dstDataSet.getNumSeries(); i++)
 			{
 				net.obteren.chart.chartml.DataLabelProps h;
-				// A per-series override is used when one exists at index i, and otherwise the
+				// Dataset i holds the series that addLayers added i-th (last-first for plain areas).
+				int[] n = dstDataSet.getIndexInOrder();
+				System.String p = graph.getAreaProps().getGroupingMode();
+				int o = (System.Object.Equals("stacked", p) || System.Object.Equals("percentStacked", p)) ? n[i] : n[n.Length - 1 - i];
+				// A per-series override is used when one exists at that series' index, and otherwise the
 				// graph-wide label settings apply.
-				if (graph.getDataLabelOverrides().size() > i)
-					h = (net.obteren.chart.chartml.DataLabelProps) graph.getDataLabelOverrides().get(i);
+				if (graph.getDataLabelOverrides().size() > o)
+					h = (net.obteren.chart.chartml.DataLabelProps) graph.getDataLabelOverrides().get(o);
 				else
 					h = graph.getDataLabelProps();
 				int j = i;
@@ -354,7 +358,7 @@ namespace net.obteren.chart.chartdirector
 					}
 					else
 					{
-						DataLabelApplicator.applyDataLabelProps(graph, yAxis, areaLayer, a, j, m, l[m], dstDataSet.getSeries(j), f.get(m), b.getXYChartProps(), h != null?h.getPointLabelProps(m):null, e, d, false, g, baseDriver.getBaseDriver(), h != null?h.getTextProperties():null);
+						DataLabelApplicator.applyDataLabelProps(graph, yAxis, areaLayer, a, j, m, l[m], dstDataSet.getSeries(o), f.get(m), b.getXYChartProps(), h != null?h.getPointLabelProps(m):null, e, d, false, g, baseDriver.getBaseDriver(), h != null?h.getTextProperties():null);
 					}
 				}
 			}

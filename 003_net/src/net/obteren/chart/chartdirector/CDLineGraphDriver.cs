@@ -239,14 +239,18 @@ namespace net.obteren.chart.chartdirector
 			java.util.Collections.sort(sortedCategories);
 
 			double[] modDataArr = new double[clippedDataArray.size()];
+			bool[] slotTaken = new bool[clippedDataArray.size()];
 			// for all data available
 			for (int i = 0; i < clippedDataArray.size(); i++) {
 
-				// indexOf finds the first equal date, so if two categories share a date, both
-				// values go to the same slot, the later one wins and the other slot stays 0.
+				// indexOf finds the first equal date; if two categories share a date, the later
+				// value takes the next free slot of that date.
 				int targetIndex = sortedCategories.indexOf(
 						clippedCategories.get(i)
 						);
+				while (slotTaken[targetIndex])
+					targetIndex++;
+				slotTaken[targetIndex] = true;
 				// if its a chartML null, set to zero (as ChartDirector dont support nulls)
 				if (((java.lang.Double)clippedDataArray.get(i)).doubleValue() == ChartDirector.Chart.NoValue) {
 					modDataArr[targetIndex] = 0;
@@ -412,6 +416,7 @@ namespace net.obteren.chart.chartdirector
 	                {
 	                        net.obteren.chart.chartml.Axis vertAx90 = ((yAxis == chart.yAxis()) ? chartML.getXYChartProps().getVertAxLeft() : chartML.getXYChartProps().getVertAxRight());
 	                        double[] scaleFactors;
+	                        double minorUnit;
 	                        if (!vertAx90.hasScaleOverrides())
 	                        {
 	                                // autoScale returns major unit at [0], minimum at [1] and
@@ -420,6 +425,7 @@ namespace net.obteren.chart.chartdirector
 	                                scaleFactors = AxisScaler.autoScale(maxVal.doubleValue(), minVal.doubleValue());
 
 	                                yAxis.setLinearScale(scaleFactors[1], scaleFactors[2], scaleFactors[0], scaleFactors[0] / (5.0f));
+	                                minorUnit = scaleFactors[0] / (5.0f);
 	                        }
 	                        else
 	                        {
@@ -445,6 +451,8 @@ namespace net.obteren.chart.chartdirector
 	                                        minorticks = vertAx90.getMinorUnit().doubleValue();
 
 	                                yAxis.setLinearScale(min, max, majorTicks, minorticks);
+	                                scaleFactors = new double[] { majorTicks, min, max };
+	                                minorUnit = minorticks;
 	                        }
 
 	                        //Now, add scale to the data (and save these results where other graph types can use them):
@@ -456,7 +464,7 @@ namespace net.obteren.chart.chartdirector
 	                        java.lang.Double min90 = java.lang.Double.valueOf(scaleFactors[1]);
 	                        java.lang.Double max90 = java.lang.Double.valueOf(scaleFactors[2]);
 	                        java.lang.Double major90 = java.lang.Double.valueOf(scaleFactors[0]);
-	                        java.lang.Double minor90 = java.lang.Double.valueOf(scaleFactors[0] / (5.0f));
+	                        java.lang.Double minor90 = java.lang.Double.valueOf(minorUnit);
 
 	                        // Entries are added every time this runs; nothing here clears earlier
 	                        // ones.
@@ -542,11 +550,12 @@ namespace net.obteren.chart.chartdirector
 	                for (int i = 0; i < dstDataSet.getNumSeries(); i++)
 	                {
 	                        net.obteren.chart.chartml.DataLabelProps dlp;
+	                        int selectedIndex = dstDataSet.getIndexInOrder()[i];
 	                        // A per-series override is used when there is one at that index;
 	                        // otherwise all series share the graph-wide label settings.
-	                        if (graph.getDataLabelOverrides().size() > i)
+	                        if (graph.getDataLabelOverrides().size() > selectedIndex)
 	                        {
-	                                dlp = (net.obteren.chart.chartml.DataLabelProps)graph.getDataLabelOverrides().get(i);
+	                                dlp = (net.obteren.chart.chartml.DataLabelProps)graph.getDataLabelOverrides().get(selectedIndex);
 	                        }
 	                        else
 	                        {
@@ -568,7 +577,7 @@ namespace net.obteren.chart.chartdirector
 	                                {
 	                                        // Each label is placed next to its category label,
 	                                        // taken from whichever label array was filled.
-	                                        DataLabelApplicator.applyDataLabelProps(graph, yAxis, lineLayer, chart, k, j, inns[j], dstDataSet.getSeries(k), categoryLabels.get(j), chartml.getXYChartProps(), dlp != null ? dlp.getPointLabelProps(j) : null, binWidth, dpiFactor, false, hackME, baseDriver.getBaseDriver(), dlp != null ? dlp.getTextProperties() : null);
+	                                        DataLabelApplicator.applyDataLabelProps(graph, yAxis, lineLayer, chart, k, j, inns[j], dstDataSet.getSeries(selectedIndex), categoryLabels.get(j), chartml.getXYChartProps(), dlp != null ? dlp.getPointLabelProps(j) : null, binWidth, dpiFactor, false, hackME, baseDriver.getBaseDriver(), dlp != null ? dlp.getTextProperties() : null);
 	                                }
 	                        }
 
