@@ -163,7 +163,7 @@ namespace net.obteren.chart.chartdirector
                 // Graph-level text properties only fill in a font size or typeface that the
                 // overrides left unset. Even a null typeface value from the overrides leaves tfc
                 // null, so the graph-level typeface is still tried.
-                if (dlblProps.hasDefTxProps())
+                if (dlblProps != null && dlblProps.hasDefTxProps())
                 {
                     tp = dlblProps.getTextProperties();
                     if (fontSizeStr == null)
@@ -195,8 +195,9 @@ namespace net.obteren.chart.chartdirector
 
                 java.lang.StringBuffer finalLabelStr = buildLabelFormatString(dataLabelOverrides, dlblProps);
 
+                net.obteren.chart.chartml.ChartStyle labelChartStyle = baseDriver.getChartML().getChartStyle();
                 net.obteren.chart.chartml.ChartStyle.StyleDefinition dataLabelStyleDef =
-                    baseDriver.getChartML().getChartStyle().dataLabelStyle;
+                    labelChartStyle != null ? labelChartStyle.dataLabelStyle : null;
 
                 // Each sector gets its own label format because the number format may be applied
                 // to the sector's own value.
@@ -205,7 +206,7 @@ namespace net.obteren.chart.chartdirector
                     // Label text takes the sector's palette colour unless the chart style sets the
                     // data label font to no fill; in that case the text colour set on the shared
                     // style box stays in force.
-                    if (!dataLabelStyleDef.font.isNoFill())
+                    if (dataLabelStyleDef == null || !dataLabelStyleDef.font.isNoFill())
                     {
                         ChartDirector.TextBox sectorTextBox = pieChart.getSector(i).setLabelStyle(fontName, scaledFontSize);
                         sectorTextBox.setFontColor(getColorPalette().getColor(i, vals.Length));
@@ -358,7 +359,7 @@ namespace net.obteren.chart.chartdirector
             {
                 labelFmtString = dataLabelOverrides.getNumFmt().getFormatCode();
             }
-            else if (datalabelProps.getNumFmt() != null)
+            else if (datalabelProps != null && datalabelProps.getNumFmt() != null)
             {
                 labelFmtString = datalabelProps.getNumFmt().getFormatCode();
             }
@@ -397,7 +398,7 @@ namespace net.obteren.chart.chartdirector
                     numLabelsAdded++;
                 }
             }
-            else if (dlblProps.hasShowCatName())
+            else if (dlblProps != null && dlblProps.hasShowCatName())
             {
                 if (dlblProps.isShowCatName())
                 {
@@ -423,7 +424,7 @@ namespace net.obteren.chart.chartdirector
                     numLabelsAdded++;
                 }
             }
-            else if (dlblProps.hasShowVal())
+            else if (dlblProps != null && dlblProps.hasShowVal())
             {
                 if (dlblProps.isShowVal())
                 {
@@ -446,7 +447,7 @@ namespace net.obteren.chart.chartdirector
                     sb.append("{percent|" + defaultNumDigitsFmt + (char)groupVal + (char)decVal + "}%");
                 }
             }
-            else if (dlblProps.hasShowPercent())
+            else if (dlblProps != null && dlblProps.hasShowPercent())
             {
                 if (dlblProps.isShowPercent())
                 {
@@ -479,7 +480,7 @@ namespace net.obteren.chart.chartdirector
             if (dlp.hasNumFmt() && sb.ToString().Equals("{value}"))
             {
                 // apply excel numformat
-                ChartML.NumberFormat nf = dlp1.getNumFmt();
+                ChartML.NumberFormat nf = dlp1 != null ? dlp1.getNumFmt() : null;
                 if (dlp2.hasNumFmt())
                 {
                     nf = dlp2.getNumFmt();
