@@ -302,9 +302,11 @@ namespace net.obteren.chart.chartdirector
 			for(int dsg = 0;dsg < dstDataSet.getNumSeries();dsg++)
 			{
 				DataLabelProps dataLabelProps;
-				if(graph.getDataLabelOverrides().size() > dsg)
+				// The layers were added in plot order, so layer dsg draws series getIndexInOrder()[dsg].
+				int selectedIndex = dstDataSet.getIndexInOrder()[dsg];
+				if(graph.getDataLabelOverrides().size() > selectedIndex)
 				{
-					dataLabelProps = (DataLabelProps)graph.getDataLabelOverrides().get(dsg);
+					dataLabelProps = (DataLabelProps)graph.getDataLabelOverrides().get(selectedIndex);
 				} else
 				{
 					dataLabelProps = graph.getDataLabelProps();
@@ -323,7 +325,7 @@ namespace net.obteren.chart.chartdirector
 					}
 					// The per-point label properties are looked up by the x value's position among
 					// all series' sorted x values, not by the point's index j.
-					DataLabelApplicator.applyDataLabelProps(graph, yAxis, baseLayer, chart, i, j, yVals[j], dstDataSet.getSeries(i), java.lang.Double.valueOf(((double[])seriesXVals[dsg])[j]), cml.getXYChartProps(), dataLabelProps != null ? dataLabelProps.getPointLabelProps(getDataLabelIndex(((double[]) seriesXVals[dsg])[j])) : null, null, multiplier, false, size, baseDriver.getBaseDriver(), (dataLabelProps != null) ? dataLabelProps.getTextProperties() : null);
+					DataLabelApplicator.applyDataLabelProps(graph, yAxis, baseLayer, chart, i, j, yVals[j], dstDataSet.getSeries(selectedIndex), java.lang.Double.valueOf(((double[])seriesXVals[dsg])[j]), cml.getXYChartProps(), dataLabelProps != null ? dataLabelProps.getPointLabelProps(getDataLabelIndex(((double[]) seriesXVals[dsg])[j])) : null, null, multiplier, false, size, baseDriver.getBaseDriver(), (dataLabelProps != null) ? dataLabelProps.getTextProperties() : null);
 				}
 			}
 		}
