@@ -172,10 +172,10 @@ namespace net.obteren.chart.chartdirector
         }
 
         /// <summary>
-        /// This averages the span by the number of points, not the number of gaps, and returns the
-        /// first unit larger than that average. A span of 10 days over 5 points averages 172800 s,
-        /// which is at least a day and under 30 days, so the result is "months". A month counts as
-        /// 30 days and a year as 360. Passing zero for i throws a division error.
+        /// This averages the span by the number of gaps between the i points and returns the
+        /// largest unit not larger than that average. A span of 8 days over 5 points averages 172800 s,
+        /// which is at least a day and under 30 days, so the result is "days". A month counts as
+        /// 30 days and a year as 360. A single point counts as one gap.
         /// </summary>
         public static string getBestUnit(IxriZa wdt1, IxriZa wdt2, int i)
         {
@@ -183,11 +183,11 @@ namespace net.obteren.chart.chartdirector
             // wall-clock time.
             long l1 = wdt2.getDateIgnoreOffset().getTime() - wdt1.getDateIgnoreOffset().getTime();
             long l2 = java.util.concurrent.TimeUnit.SECONDS.convert(l1, java.util.concurrent.TimeUnit.MILLISECONDS);
-            long l3 = l2 / i;
+            long l3 = l2 / (i > 1 ? i - 1 : 1);
             for (int j = 1; j < MULTIPLIER.Length; j++)
             {
                if (l3 < MULTIPLIER[j])
-                  return UNITS[j];
+                  return UNITS[j - 1];
             }
             return "years";
         }
