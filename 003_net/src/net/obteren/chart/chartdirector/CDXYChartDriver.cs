@@ -208,9 +208,9 @@ namespace net.obteren.chart.chartdirector
 			int lblcol = -65534;
 			if (runProps.getFill() != null)
 				lblcol = ((java.lang.Integer) getTextFillBrush().createFill(runProps.getFill())).intValue();
-			// Labels are shown only when the tick label position is "none" and the axis is not
-			// deleted; otherwise the label color becomes COLOR_NOVALUE and the axis is recorded as
-			// having no value labels.
+			// isTickLblPosNone returns the shown flag, so labels are shown only when the tick label
+			// position is not "none" and the axis is not deleted; otherwise the label color becomes
+			// COLOR_NOVALUE and the axis is recorded as having no value labels.
 			int showVals = (!axis.isTickLblPosNone() || axis.isDelete()) ? 0 : 1;
 			if (showVals == 0)
 				lblcol = DrawingColorProperty.COLOR_NOVALUE;
@@ -1135,14 +1135,14 @@ namespace net.obteren.chart.chartdirector
 				}
 			}
 
-			// sort on z-order, then bring them forward in that order.
-			java.util.Collections.sort(layers, new OrderedLayerComparator());
+			// sort on descending z-order, then send them back in that order.
+			java.util.Collections.sort(layers, new OrderedLayerComparator().reversed());
 			java.util.Iterator sorted = layers.iterator();
 			while (sorted.hasNext())
 			{
 				OrderedLayer orderedLayer = (OrderedLayer) sorted.next();
-				// Layers are visited in ascending order and each is sent to the back, so the
-				// highest order ends up furthest back after the loop finishes; the relative order
+				// Layers are visited in descending order and each is sent to the back, so the
+				// lowest order ends up furthest back after the loop finishes; the relative order
 				// of equal orders follows the stable sort.
 				orderedLayer.layer.moveBack();
 			}
@@ -1532,7 +1532,7 @@ namespace net.obteren.chart.chartdirector
 		{
 			this.barLayersX1.add(bl);
 			// The second overlay gets an order 0.1 below its cluster index, so after sorting it
-			// sits next to the first overlay of the same cluster, ahead of it in the sorted list.
+			// sits next to the first overlay of the same cluster and is drawn just behind it.
 			addOrderedLayer(i - 0.1f, bl);
 		}
 	}
