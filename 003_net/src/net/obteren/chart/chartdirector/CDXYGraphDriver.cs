@@ -272,11 +272,10 @@ namespace net.obteren.chart.chartdirector
             {
                 // This sorts the caller's array in place.
                 java.util.Arrays.sort((object[])wdtarr);
-                java.time.temporal.TemporalAmount stepFreq = CDUtils.getAxisDateStep(axis, wdtarr.Length - 1, wdtarr);
+                java.time.temporal.TemporalAmount stepFreq = CDUtils.getAxisDateStep(axis, 1, wdtarr);
                 wdt = wdtarr[0];
-                // With no bounds, the scale ends one step after the earliest date, not at the
-                // latest date.
-                wdt2 = (IxriZa)wdtarr[0].plus(stepFreq);
+                // With no bounds, the scale ends one step after the latest date.
+                wdt2 = (IxriZa)wdtarr[wdtarr.Length - 1].plus(stepFreq);
             }
             else if (axis.hasMinValue() && axis.hasMaxValue())
             {
