@@ -482,9 +482,14 @@ namespace net.obteren.chart.chartdirector
                             margin = Math.max(margin, ((Integer)topMargin.get(chart)).intValue());
                         }
                         topMargin.put(chart, Integer.valueOf(margin));
-                        // Setting only the top margin leaves the bottom margin at its default. A
-                        // bottom margin recorded earlier is not passed here.
-                        xyChart.yAxis().setMargin(margin);
+                        // The bottom margin already recorded for this chart is passed again, so it
+                        // is not reset to 0.
+                        int otherMargin = 0;
+                        if (bottomMargin.containsKey(chart))
+                        {
+                            otherMargin = ((Integer)bottomMargin.get(chart)).intValue();
+                        }
+                        xyChart.yAxis().setMargin(margin, otherMargin);
                     }
                     else if (bottom > plotArea.getBottomY())
                     {
