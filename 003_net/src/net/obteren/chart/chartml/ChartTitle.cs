@@ -78,9 +78,12 @@ namespace net.obteren.chart.chartml
 				{
 					TinyElement ndEdgeX = (TinyElement)ndLayout.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:x");
 					TinyElement ndEdgeY = (TinyElement)ndLayout.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:y");
-					edgeModeManualLayout = new java.lang.Double[2];
-					edgeModeManualLayout[0] = java.lang.Double.valueOf(ndEdgeX.getAttribute("val"));
-					edgeModeManualLayout[1] = java.lang.Double.valueOf(ndEdgeY.getAttribute("val"));
+					if ((object)ndEdgeX != null && (object)ndEdgeY != null)
+					{
+						edgeModeManualLayout = new java.lang.Double[2];
+						edgeModeManualLayout[0] = java.lang.Double.valueOf(ndEdgeX.getAttribute("val"));
+						edgeModeManualLayout[1] = java.lang.Double.valueOf(ndEdgeY.getAttribute("val"));
+					}
 				}
 			}
 
