@@ -108,7 +108,7 @@ namespace net.obteren.chart.chartml
                 {
                     return "\n";
                 }
-                return ",";
+                return ", ";
             }
             else
             {
