@@ -128,7 +128,7 @@ namespace net.obteren.chart.chartml
 			{
 				gridlines.fill = axisGridlines.getFill();
 			}
-			bool hasOutline = axisGridlines.getOutline() != null;
+			bool hasOutline = axisGridlines.getOutline() != null && axisGridlines.getOutline().getFill() != null;
 			if (hasOutline)
 			{
 				gridlines.fill = axisGridlines.getOutline().getFill();

@@ -205,11 +205,11 @@ namespace net.obteren.format.chartml
 			{
 				props.fill = axisGridlines.getFill();
 			}
-			bool flag4 = axisGridlines.getOutline() != null;
+			bool flag4 = axisGridlines.getOutline() != null && axisGridlines.getOutline().getFill() != null;
 			if (flag4)
 			{
-				// The outline's fill wins even when getFill() returns null, so an outline without
-				// a fill clears any colour chosen above.
+				// The outline's fill wins when it has one; an outline without a fill keeps the
+				// colour chosen above.
 				props.fill = axisGridlines.getOutline().getFill();
 			}
 		}
