@@ -93,6 +93,29 @@ namespace net.obteren.chart.chartml
 		}
 
 		/// <summary>
+		/// Returns the min or max child of scaling, creating it after logBase and orientation when
+		/// absent, with max ahead of min. Any old val is removed.
+		/// </summary>
+		private global::net.obteren.env.xml.TinyElement getOrCreateScalingBound(global::net.obteren.env.xml.TinyElement scaling, string name)
+		{
+			global::net.obteren.env.xml.TinyElement bound = (global::net.obteren.env.xml.TinyElement)scaling.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", new global::java.lang.StringBuilder().append("c:").append(name).toString());
+			if (bound == null)
+			{
+				int pos = 0;
+				if (scaling.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:logBase") != null)
+					pos++;
+				if (scaling.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:orientation") != null)
+					pos++;
+				if ("min".Equals(name) && scaling.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:max") != null)
+					pos++;
+				bound = scaling.insertElement(pos, "http://schemas.openxmlformats.org/drawingml/2006/chart", name);
+			}
+			if (bound.containsAttribute("val"))
+				bound.removeAttribute("val");
+			return bound;
+		}
+
+		/// <summary>
 		/// Parses the chartSpace XML from a string encoded as UTF-8 bytes and keeps the chart
 		/// element, which most setters work under.
 		/// </summary>
@@ -176,24 +199,24 @@ namespace net.obteren.chart.chartml
 				// In spPr, ln follows xfrm, one geometry element and one fill element. Each of
 				// those groups adds at most one.
 				int pos = 0;
-				if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:xfrm") != null)
+				if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:xfrm") != null)
 					pos++;
 				// custGeom and prstGeom are alternatives, so only one of them is counted.
-				if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:custGeom") != null)
+				if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:custGeom") != null)
 					pos++;
-				else if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:prstGeom") != null)
+				else if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:prstGeom") != null)
 					pos++;
-				if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:noFill") != null)
+				if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:noFill") != null)
 					pos++;
-				else if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:solidFill") != null)
+				else if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:solidFill") != null)
 					pos++;
-				else if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:gradFill") != null)
+				else if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:gradFill") != null)
 					pos++;
-				else if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:blipFill") != null)
+				else if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:blipFill") != null)
 					pos++;
-				else if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:pattFill") != null)
+				else if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:pattFill") != null)
 					pos++;
-				else if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:grpFill") != null)
+				else if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:grpFill") != null)
 					pos++;
 				line = spPr.insertElement(pos, "http://schemas.openxmlformats.org/drawingml/2006/main", "ln");
 			}
@@ -237,23 +260,23 @@ namespace net.obteren.chart.chartml
 			if (line == null)
 			{
 				int pos = 0;
-				if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:xfrm") != null)
+				if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:xfrm") != null)
 					pos++;
-				if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:custGeom") != null)
+				if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:custGeom") != null)
 					pos++;
-				else if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:prstGeom") != null)
+				else if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:prstGeom") != null)
 					pos++;
-				if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:noFill") != null)
+				if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:noFill") != null)
 					pos++;
-				else if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:solidFill") != null)
+				else if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:solidFill") != null)
 					pos++;
-				else if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:gradFill") != null)
+				else if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:gradFill") != null)
 					pos++;
-				else if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:blipFill") != null)
+				else if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:blipFill") != null)
 					pos++;
-				else if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:pattFill") != null)
+				else if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:pattFill") != null)
 					pos++;
-				else if (spPr.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:grpFill") != null)
+				else if (spPr.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:grpFill") != null)
 					pos++;
 				line = spPr.insertElement(pos, "http://schemas.openxmlformats.org/drawingml/2006/main", "ln");
 			}
@@ -361,13 +384,15 @@ namespace net.obteren.chart.chartml
 		}
 
 		/// <summary>
-		/// Sets legendPos on the legend, creating the legend when absent. The legendPos child is
-		/// not created here; it is expected to exist already.
+		/// Sets legendPos on the legend, creating the legend when absent. A missing legendPos child
+		/// is created as the first child of the legend.
 		/// </summary>
 		public virtual void setLegendPos(string pos)
 		{
 			global::net.obteren.env.xml.TinyElement legend = this.getOrCreateLegend();
 			global::net.obteren.env.xml.TinyElement legendPos = (global::net.obteren.env.xml.TinyElement)legend.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:legendPos");
+			if (legendPos == null)
+				legendPos = legend.insertElement(0, "http://schemas.openxmlformats.org/drawingml/2006/chart", "legendPos");
 			// The old val is removed before the new one is added.
 			legendPos.removeAttribute("val");
 			legendPos.addAttribute("val", pos);
@@ -643,7 +668,10 @@ namespace net.obteren.chart.chartml
 			// Only the rich form is looked for. A title given by strRef gets a rich element
 			// inserted ahead of it.
 			if (rich == null)
+			{
 				rich = tx.insertElement(0, "http://schemas.openxmlformats.org/drawingml/2006/chart", "rich");
+				rich.addElement("http://schemas.openxmlformats.org/drawingml/2006/main", "bodyPr");
+			}
 			global::net.obteren.env.xml.TinyElement para = (global::net.obteren.env.xml.TinyElement)rich.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:p");
 			if (para == null)
 			{
@@ -756,7 +784,10 @@ namespace net.obteren.chart.chartml
 				tx = title.insertElement(0, "http://schemas.openxmlformats.org/drawingml/2006/chart", "tx");
 			global::net.obteren.env.xml.TinyElement rich = (global::net.obteren.env.xml.TinyElement)tx.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:rich");
 			if (rich == null)
+			{
 				rich = tx.insertElement(0, "http://schemas.openxmlformats.org/drawingml/2006/chart", "rich");
+				rich.addElement("http://schemas.openxmlformats.org/drawingml/2006/main", "bodyPr");
+			}
 			global::net.obteren.env.xml.TinyElement para = (global::net.obteren.env.xml.TinyElement)rich.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:p");
 			if (para == null)
 			{
@@ -1049,8 +1080,8 @@ namespace net.obteren.chart.chartml
 
 		/// <summary>
 		/// Writes the axis scaling bounds and tick units from the settings, skipping every value
-		/// left null. Numeric and date bounds both produce min and max elements, so setting both
-		/// kinds adds two of each.
+		/// left null. Numeric and date bounds both write the single min and max elements, so a
+		/// date bound overwrites a numeric one when both kinds are set.
 		/// </summary>
 		public virtual void setAxisScale(string axisSide, global::net.obteren.chart.chartml.TinyChartML.ScaleSettings scale)
 		{
@@ -1058,25 +1089,25 @@ namespace net.obteren.chart.chartml
 			global::net.obteren.env.xml.TinyElement scaling = (global::net.obteren.env.xml.TinyElement)axis.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:scaling");
 			if (!object.ReferenceEquals(scale.getMinNum(), null))
 			{
-				// min and max are appended at the end of scaling, after any existing children.
-				global::net.obteren.env.xml.TinyElement min = scaling.addElement("http://schemas.openxmlformats.org/drawingml/2006/chart", "min");
+				// min and max are reused when present, or placed after logBase and orientation.
+				global::net.obteren.env.xml.TinyElement min = this.getOrCreateScalingBound(scaling, "min");
 				min.addAttribute("val", scale.getMinNum().toString());
 			}
 			if (!object.ReferenceEquals(scale.getMaxNum(), null))
 			{
-				global::net.obteren.env.xml.TinyElement max = scaling.addElement("http://schemas.openxmlformats.org/drawingml/2006/chart", "max");
+				global::net.obteren.env.xml.TinyElement max = this.getOrCreateScalingBound(scaling, "max");
 				max.addAttribute("val", scale.getMaxNum().toString());
 			}
 			if (!object.ReferenceEquals(scale.getMinDate(), null))
 			{
-				global::net.obteren.env.xml.TinyElement minDate = scaling.addElement("http://schemas.openxmlformats.org/drawingml/2006/chart", "min");
+				global::net.obteren.env.xml.TinyElement minDate = this.getOrCreateScalingBound(scaling, "min");
 				// Date bounds become spreadsheet serial numbers from getExcelDatetime. The true
 				// argument is passed unchanged to that call.
 				minDate.addAttribute("val", global::java.lang.Double.toString(scale.getMinDate().getExcelDatetime(true)));
 			}
 			if (!object.ReferenceEquals(scale.getMaxDate(), null))
 			{
-				global::net.obteren.env.xml.TinyElement maxDate = scaling.addElement("http://schemas.openxmlformats.org/drawingml/2006/chart", "max");
+				global::net.obteren.env.xml.TinyElement maxDate = this.getOrCreateScalingBound(scaling, "max");
 				maxDate.addAttribute("val", global::java.lang.Double.toString(scale.getMaxDate().getExcelDatetime(true)));
 			}
 			if (!object.ReferenceEquals(scale.getMajorInc(), null))
@@ -1380,9 +1411,12 @@ namespace net.obteren.chart.chartml
 				showSerName.removeAttribute("val");
 			showSerName.addAttribute("val", (!labelSettings.isShowSeries()) ? "0" : "1");
 			global::net.obteren.env.xml.TinyElement separator = (global::net.obteren.env.xml.TinyElement)dLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:separator");
-			// separator is appended at the end of dLbls when it is missing.
+			// separator is appended at the end of dLbls when it is missing. An old separator is
+			// emptied first, so the new text replaces its text.
 			if (separator == null)
 				separator = dLbls.addElement("http://schemas.openxmlformats.org/drawingml/2006/chart", "separator");
+			else
+				separator.setText("");
 			// The separator text is added as CDATA, so characters such as ";" or "," go in without
 			// escaping.
 			separator.addCDATA(labelSettings.getSeparator());
