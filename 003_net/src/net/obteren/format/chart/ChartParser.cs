@@ -332,7 +332,7 @@ namespace net.obteren.format.chart
                                 if ("http://schemas.openxmlformats.org/officeDocument/2006/relationships/image".Equals(type))
                                 {
                                     string imageFilename = new java.lang.StringBuilder().append(rootFolder).append('/').append(
-                                        ImageHandler.ensureCorrectExtension(fullTargetName, fileBytes).Substring(3)).ToString();
+                                        ImageHandler.ensureCorrectExtension(fullTargetName, fileBytes).Substring(rootFolder.Length + 1)).ToString();
                                     int iType = parser.addPicture(imageFilename,
                                                                   HtmlImage.stringToTypeNoError(fullTargetName), fileBytes, false);
                                     chart.addReferencedPic(iType, el.getAttribute("Id"));

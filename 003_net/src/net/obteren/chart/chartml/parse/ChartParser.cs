@@ -214,7 +214,7 @@ namespace net.obteren.chart.chartml.parse
 
 							if (java.lang.String.instancehelper_equals("http://schemas.openxmlformats.org/officeDocument/2006/relationships/image", type))
 							{
-								string picName = new java.lang.StringBuilder().append(rootFolder).append("/").append(java.lang.String.instancehelper_substring(net.obteren.env.image.ImageHandler.ensureCorrectExtension(path, data), 3)).toString();
+								string picName = new java.lang.StringBuilder().append(rootFolder).append("/").append(java.lang.String.instancehelper_substring(net.obteren.env.image.ImageHandler.ensureCorrectExtension(path, data), java.lang.String.instancehelper_length(rootFolder) + 1)).toString();
 								int picIndex = parser.addPicture(
 									picName, net.obteren.format.htm.HtmlImage.stringToTypeNoError(path), data,
 									false);
