@@ -164,16 +164,15 @@ namespace net.obteren.chart.datasource.literal
             int count = java.lang.Math.min(values.size(), other.values.size());
             for (int index = 1; index < count; index++)
             {
-                // The stored elements are coordinate value objects rather than Numbers, so this
-                // branch is taken and the comparison returns 0.
-                if (!(values.get(index) is java.lang.Number) || !(other.values.get(index) is java.lang.Number))
+                // A coordinate whose value is not a Number makes the comparison return 0.
+                if (!(getObject(index) is java.lang.Number) || !(other.getObject(index) is java.lang.Number))
                 {
                     TRAP.trap();
                     return 0;
                 }
                 // The sign of the difference decides the order; for example 2.5 against 4.0 gives
                 // -1.5, so this point sorts first.
-                double diff = ((java.lang.Number)values.get(index)).doubleValue() - ((java.lang.Number)other.values.get(index)).doubleValue();
+                double diff = ((java.lang.Number)getObject(index)).doubleValue() - ((java.lang.Number)other.getObject(index)).doubleValue();
                 if (diff < 0f) {
                     return -1;
                 }
