@@ -178,9 +178,8 @@ namespace net.obteren.chart.datasource.literal
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void sortPlotPoints()
         {
-            // Sorts a fresh copy from getPlotPoints, so the stored order of the points stays the
-            // same.
-            java.util.Arrays.sort(getPlotPoints());
+            // Sorts the stored list of points in place.
+            java.util.Collections.sort(plotPoints);
         }
 
         [LineNumberTable(new byte[] { 160, 68, 98, 98, 130, 114, 99, 104, 100, 114 })]
