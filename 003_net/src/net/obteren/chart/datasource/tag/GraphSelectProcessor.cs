@@ -352,12 +352,12 @@ namespace net.obteren.chart.datasource.tag
 					{
 						try
 						{
-							Integer.parseInt((string)value);
+							Double.parseDouble((string)value);
 						}
 						catch (NumberFormatException)
 						{
 							// A "#VALUE!" cell becomes an empty string instead of failing the
-							// whole chart; any other text that Integer.parseInt rejects throws.
+							// whole chart; any other text that Double.parseDouble rejects throws.
 							if (String.instancehelper_equals((string)value, "#VALUE!"))
 							{
 								value = "";
