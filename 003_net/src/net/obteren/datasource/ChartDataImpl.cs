@@ -869,10 +869,10 @@ namespace net.obteren.datasource
                 {
                     ChartDataImpl.ChartPlotPointImpl point1 = (ChartDataImpl.ChartPlotPointImpl) o;
                     ChartDataImpl.ChartPlotPointImpl point2 = (ChartDataImpl.ChartPlotPointImpl) o1;
-                    // Points without a date in column 0 sort first. If both lack one, -1 is still
-                    // returned.
+                    // Points without a date in column 0 sort first. If both lack one, they compare
+                    // as equal.
                     if (point1.getDate(0) == null)
-                        return -1;
+                        return point2.getDate(0) == null ? 0 : -1;
                     if (point2.getDate(0) == null)
                         return 1;
                     return point1.getDate(0).compareTo(point2.getDate(0));

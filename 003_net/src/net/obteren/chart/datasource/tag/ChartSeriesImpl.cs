@@ -380,11 +380,11 @@ namespace net.obteren.chart.datasource.tag
 			{
 				ChartPlotPointImpl @this = (ChartPlotPointImpl)paramObject1;
 				ChartPlotPointImpl paramObject2_object = (ChartPlotPointImpl)paramObject2;
-				// A point with no date at position 0 sorts first; two undated points each claim to
-				// be smaller, so their order is not stable.
+				// A point with no date at position 0 sorts first; two undated points compare as
+				// equal.
 				if (@this.getDate(0) == null)
 				{
-					return -1;
+					return paramObject2_object.getDate(0) == null ? 0 : -1;
 				}
 				if (paramObject2_object.getDate(0) == null)
 				{
