@@ -1135,7 +1135,11 @@ namespace net.obteren.datasource.abstract_datasource
 					// In formula mode the parsed query is not used, but parsing still checks that
 					// its variables exist.
 					if (queryMode == 2)
-						result = MacroEvaluator.evaluate(state, "=" + query, null, this, stack, java.util.Locale.getDefault(), abstractDataSource.getProperties()).ToString();
+					{
+						result = MacroEvaluator.evaluate(state, "=" + query, null, this, stack, java.util.Locale.getDefault(), abstractDataSource.getProperties());
+						if (result != null)
+							result = result.ToString();
+					}
 					else
 						result = parsed.getResult(true);
 					result = drillDownToVal(result, type);
