@@ -68,10 +68,8 @@ namespace net.obteren.datasource.json
 					{
 						throw;
 					}
-					// The log line scrubs the password, but the exception message below carries
-					// the full connection string.
 					log.warn("JsonDataSource(" + StringUtils.scrubPassword(connectionStream) + ")", cause);
-					throw new DataConnectionException("Error reading " + connectionStream, cause);
+					throw new DataConnectionException("Error reading " + StringUtils.scrubPassword(connectionStream), cause);
 				}
 
 				return;
@@ -118,7 +116,7 @@ namespace net.obteren.datasource.json
 					throw;
 				}
 				log.warn("JsonDataSource(" + StringUtils.scrubPassword(connectionStream) + ")", cause);
-				throw new DataConnectionException("Error reading " + connectionStream, cause);
+				throw new DataConnectionException("Error reading " + StringUtils.scrubPassword(connectionStream), cause);
 			}
 		}
 
