@@ -88,9 +88,13 @@ namespace net.obteren.datasource.json
 		private bool isIndexSelected(string query)
 		{
 			// Only the last bracket pair is read, so "$[0].Customer" checks "0"; a query with no
-			// brackets gives -1 for both and substring(0, -1) throws.
+			// brackets has no index selected.
 			int first = query.lastIndexOf("[");
 			int last = query.lastIndexOf("]");
+			if (first == -1 || last < first)
+			{
+				return false;
+			}
 			string index = query.substring(first + 1, last);
 			
 			try
@@ -410,9 +414,9 @@ namespace net.obteren.datasource.json
 		public override net.obteren.datasource.abstract_datasource.FieldResult getFieldEx(string fieldName, int mode, string tagType)
 		{
 			object val = null;
-			// Same path test as getValue, so a dotted key that exists in the map as written is
-			// still used directly.
-			if ((fieldName.contains(".") && !data.containsKey(fieldName)) || (isIndexedArray(fieldName)))
+			// Like the path test in getValue, but any key that exists in the map as written is
+			// used directly.
+			if ((fieldName.contains(".") && !data.containsKey(fieldName)) || (isIndexedArray(fieldName) && !data.containsKey(fieldName)))
 			{
 				string[] nestedFields = fieldName.split("\\.");
 				val = drillDown(data, nestedFields);
