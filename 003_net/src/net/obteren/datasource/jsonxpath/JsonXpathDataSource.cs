@@ -131,9 +131,9 @@ namespace net.obteren.datasource.jsonxpath
 			switch (mode)
 			{
 				case MODE_RAW_TEXT:
-					// Unlike the stream path, raw text is not passed through the key rewrite, so
-					// keys containing spaces reach the XML conversion unchanged.
-					var json = new org.json.JSONObject(jsonData);
+					// As on the stream path, keys are rewritten before the XML conversion so that
+					// keys containing spaces become legal element names.
+					var json = this.stripSpacesFromKeysInJsonObject(new org.json.JSONObject(jsonData));
 					xmlString = org.json.XML.toString(json);
 					break;
 				case MODE_CONNECTION_STRING:
