@@ -414,7 +414,10 @@ return Collections.emptyList().iterator();
 public virtual bool isValidSet(object value)
 {
 if (value is SaxonResultSet) {
-// Checks only the string value of the first result. A result set with no results throws here.
+// Checks only the string value of the first result. A result set with no results is not valid.
+if (((SaxonResultSet) value).getQueryResults().size() == 0) {
+return false;
+}
 value =  ((XdmItem) ((SaxonResultSet) value).getQueryResults().get(0)).itemAt(0).getStringValue();
 }
 return !String.instancehelper_equals("", value);
@@ -459,9 +462,9 @@ return query;
 
 public virtual object resultSetToString(string query)
 {
-// Puts each value straight into the query text for "$p1", "$p2", and so on. A plain Replace also
-// matches "$p1" inside "$p10", so placeholders above 9 can be mangled.
-for (int i = 0; i < @params.size(); i++) {
+// Puts each value straight into the query text for "$p1", "$p2", and so on. The highest placeholder
+// is replaced first, so "$p1" is never matched inside "$p10".
+for (int i = @params.size() - 1; i >= 0; i--) {
 object obj = @params.get(i);
 string varName = "$p" + (i + 1);
 if (obj == null) {
