@@ -302,9 +302,9 @@ namespace net.obteren.datasource.xml
 				}
 				elements.add(fieldName);
 				//	Check first node, return atomic value
-				for (int i = 0; i < node.size(); i++)
+				for (int i = 0; node != null && i < node.size(); i++)
 				{
-					if (node is XdmNode && node.isAtomicValue() && ((XdmNode) node).getNodeName().ToString().Equals(fieldName))
+					if (node is XdmNode && ((XdmNode) node).getNodeName() != null && ((XdmNode) node).getNodeName().ToString().Equals(fieldName))
 					{
 						Object nodeValue;
 						QName valueName;
@@ -403,7 +403,7 @@ namespace net.obteren.datasource.xml
 				// Otherwise the result is null.
 				if (content == null)
 				{
-					content = ((XdmItem) nodes.get(0)).getStringValue();
+					content = nodes.isEmpty() ? null : ((XdmItem) nodes.get(0)).getStringValue();
 
 					if (!fieldName.Equals(content))
 					{
