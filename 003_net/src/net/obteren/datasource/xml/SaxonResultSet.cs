@@ -178,7 +178,6 @@ namespace net.obteren.datasource.xml
 					{
 						part = rest.Substring(0, comma);
 						rest = rest.Substring(comma + 1);
-						results.add(value.itemAt(0));
 					}
 					else
 					{
@@ -405,8 +404,14 @@ namespace net.obteren.datasource.xml
 							}
 							else
 							{
-								left = (XdmNode)left.axisIterator(Axis.CHILD, new QName(step)).next();
-								right = (XdmNode)right.axisIterator(Axis.CHILD, new QName(step)).next();
+								XdmSequenceIterator leftStep = left.axisIterator(Axis.CHILD, new QName(step));
+								XdmSequenceIterator rightStep = right.axisIterator(Axis.CHILD, new QName(step));
+								if (!leftStep.hasNext() || !rightStep.hasNext())
+								{
+									return 0;
+								}
+								left = (XdmNode)leftStep.next();
+								right = (XdmNode)rightStep.next();
 							}
 							remaining = remaining.Substring(remaining.IndexOf('/') + 1);
 						}
