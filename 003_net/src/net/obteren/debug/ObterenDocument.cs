@@ -72,11 +72,11 @@ public class ObterenDocument : java.lang.Object, IHasBody
             switch (element.getType())
             {
                 // Before a new paragraph or table starts, the open paragraph is closed by popping
-                // back to its parent body. Nothing is popped when the stack or the current body is
-                // empty.
+                // back to its parent body. Nothing is popped unless the current body belongs to an
+                // open paragraph.
                 case 6:
                 case 15:
-                    if (wrapper.size() <= 0 || (object) list == null || list.size() <= 0)
+                    if (wrapper.size() <= 0 || (object) list == null || !isParagraphBody((List) wrapper.getLast(), list))
                     {
                         break;
                     }
@@ -186,6 +186,12 @@ public class ObterenDocument : java.lang.Object, IHasBody
     public virtual List getBody()
     {
         return body;
+    }
+
+    private static bool isParagraphBody(List parent, List list)
+    {
+        return parent.size() > 0 && parent.get(parent.size() - 1) is Paragraph paragraph
+            && (object) paragraph.getBody() == (object) list;
     }
 
     /// <summary>
