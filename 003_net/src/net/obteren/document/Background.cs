@@ -385,11 +385,11 @@ namespace net.obteren.document {
                     this.colorPattern = colorPattern;
                     this.colorBackground = colorBackground;
                     this.val = val;
-                    backPattern = java.lang.Integer.valueOf(-1);
+                    backPattern = java.lang.Integer.valueOf(0);
                     picInd = null;
                     // Word-processor "pct-" values hold a whole percent after the dash. It is
-                    // stored times 100, so "pct-25" gives 2500. This branch keeps the pattern at
-                    // -1, unlike plain "pct".
+                    // stored times 100, so "pct-25" gives 2500. Like plain "pct", this branch sets
+                    // the pattern to SOLID.
                     num = java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(val, 4));
                     shadingPercent = java.lang.Integer.valueOf(num * 100);
                 }
