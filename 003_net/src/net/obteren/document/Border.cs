@@ -292,6 +292,7 @@ public class Border : java.lang.Object, java.io.Serializable.__Interface
     public virtual string getXlsxBorderType()
         {
         if (val != null && val.Length > 0) return val;
+        if (0 <= type && type < excelTypeNames.Length && excelTypeNames[type].Length > 0) return excelTypeNames[type];
         if (0 <= type && type < wordTypeNames.Length) return wordTypeNames[type];
         
         TRAP.trap();
