@@ -213,9 +213,9 @@ namespace net.obteren.document
         return 0;
       TableBody tableBody1 = this.getTableBody(level);
       TableBody tableBody2 = this.getTableBody(level - 1);
-      // The element is looked up through the innermost body's element, not through the body at the
-      // given level; when that is null, the table at the given level is used instead.
-      IElementBody elementBody = this.getTableBody().getElementBody();
+      // The element is looked up through the body at the given level; when that is null, the
+      // table at the given level is used instead.
+      IElementBody elementBody = tableBody1.getElementBody();
       Element element = elementBody == null ? (Element) tableBody1.getTable() : (Element) elementBody;
       int num = tableBody2.getBody().size() - 1;
       // Searches from the end because the open element is normally last in its parent body. The
