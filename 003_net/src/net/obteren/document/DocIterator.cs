@@ -796,8 +796,10 @@ namespace net.obteren.document
 				sectOn = src.sectOn;
 				tableDepth = src.tableDepth;
 				prevOn = src.prevOn;
+				mapFootnotesSection = src.mapFootnotesSection;
 
-				// The snapshot copies only scalar state and a fresh prevElements ring. The stack
+				// The snapshot copies scalar state, the shared footnote section map and a fresh
+				// prevElements ring. The stack
 				// is left empty here, and snapshot() fills it with snapshots of each
 				// TableIterator.
 				prevElements = new net.obteren.document.element.Element[src.prevElements.Length];
