@@ -483,9 +483,9 @@ namespace net.obteren.document
 			//'at_the_front' is true when nothing belongs in front of 'element' ie. 'element' is the first element in the
 			//list or the text just in front of 'element' belongs to a different paragraph which is omitted from the output
 			bool at_the_front = index == 0 || (body.size() >= 2 && index == 1 && body.getFirst() is ElementChar);
-			// With nothing in front and at most a char before it, the paragraph holds nothing
-			// else, so the pdf simply replaces the paragraph in the table-level body.
-			if (at_the_front && body.size() <= 2)
+			// With nothing in front, at most a char before it and nothing after it, the paragraph
+			// holds nothing else, so the pdf simply replaces the paragraph in the table-level body.
+			if (at_the_front && index == body.size() - 1)
 			{
 				int ind = tableBegin.previousIndex();
 				tableBegin.getBody().set(ind, element);
@@ -1005,9 +1005,8 @@ namespace net.obteren.document
 							{
 								dplBody.add(fieldElement); // put it at the end
 							} // if-else
-							// The removal already shifted the next element into this index, so the
-							// increment skips it.
-							index++;
+							// The removal already shifted the next element into this index, so it
+							// is checked on the next pass without moving the index.
 						} // while
 					} // if
                 } // if
