@@ -126,11 +126,10 @@ namespace net.obteren.document
         {
             int tintValue = java.lang.Integer.parseInt(_tint);
             // The string is an integer in thousandths of a percent: "50000" gives fraction 0.5,
-            // then percent 50, which tint() caps at 1 and so leaves luminance unchanged. A
-            // non-numeric string throws NumberFormatException.
+            // which is passed to tint() as the blend amount. A non-numeric string throws
+            // NumberFormatException.
             float fraction = tintValue / 100000f;
-            float percent = fraction * 100f;
-            tint(percent);
+            tint(fraction);
         }
 
         public virtual void applyLumMod(int mod) 
