@@ -97,11 +97,15 @@ namespace net.obteren.document
         
         public virtual Element set(int index, Element element)
         {
-            // The new element takes the old one's neighbours, but the neighbours still point to
-            // the old element.
+            // The new element takes the old one's neighbours, and the neighbours are pointed at
+            // the new element.
             Element element2 = (Element)get(index);
             element._setPrev(element2.getPrev());
             element._setNext(element2.getNext());
+            if (element2.getPrev() != null)
+                element2.getPrev()._setNext(element);
+            if (element2.getNext() != null)
+                element2.getNext()._setPrev(element);
             element.setParent(parent);
             element.setHdr(docHeader);
             return (Element)base.set(index, element);
