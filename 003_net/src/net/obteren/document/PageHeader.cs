@@ -70,7 +70,7 @@ namespace net.obteren.document
 			if (copyBody == 1)
 			{
 				TRAP.trap();
-				result.body = new ListBody((Collection)result.body, this);
+				result.body = new ListBody((Collection)result.body, result);
 				return result;
 			}
 			switch (copyBody)
@@ -81,13 +81,13 @@ namespace net.obteren.document
 				throw new IllegalArgumentException(message);
 			}
 			case 0:
-				result.body = new ListBody(this);
+				result.body = new ListBody(result);
 				return result;
 			case 3:
 			{
 				TRAP.trap();
 				ListBody oldBody = result.body;
-				result.body = new ListBody(this);
+				result.body = new ListBody(result);
 				for (Iterator iterator = oldBody.iterator(); iterator.hasNext(); )
 				{
 					Element element2 = (Element)iterator.next();
