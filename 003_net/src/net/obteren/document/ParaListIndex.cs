@@ -61,7 +61,7 @@ namespace net.obteren.document
 			}
 			else
 			{
-				bool flag2 = ind < this.getMergedNumSublist(list);
+				bool flag2 = ind < this.getMergedNumSublist(list) && this.getMergedSublist(ind, list) != null;
 				if (flag2)
 				{
 					ParaSubList paraSubList = this.getMergedSublist(ind, list);
