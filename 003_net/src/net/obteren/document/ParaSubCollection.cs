@@ -105,9 +105,9 @@ namespace net.obteren.document
         [LineNumberTable(new byte[] {159, 174, 104, 108})]
         public ParaSubCollection(ParaSubCollection src)
         {
-            // Shares the source's list instead of copying it. Adding a level to either collection
-            // changes both.
-            sublist = src.sublist;
+            // Copies the source's list, so adding a level to either collection does not change the
+            // other. The levels themselves are shared.
+            sublist = new ArrayList(src.sublist);
         }
 
         /// <summary>
