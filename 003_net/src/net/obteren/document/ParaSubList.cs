@@ -271,8 +271,7 @@ namespace net.obteren.document
 		
 		/// <summary>
 		/// Copy constructor. Field defaults are assigned first and then overwritten from src, so
-		/// every field ends up with src's value except the ones not copied: suffix keeps its
-		/// default of 0, and parent is the new list passed in.
+		/// every field ends up with src's value except parent, which is the new list passed in.
 		/// </summary>
 		[LineNumberTable(new byte[]
 			{
@@ -303,6 +302,7 @@ namespace net.obteren.document
 			legal = new BoolProperty(src.legal);
 			startAt = new IntProperty(src.startAt);
 			lvlRestart = new IntProperty(src.lvlRestart);
+			suffix = new IntProperty(src.suffix);
 			// Strings are immutable, so sharing the bullet and style references with src is
 			// enough.
 			bullet = src.bullet;
