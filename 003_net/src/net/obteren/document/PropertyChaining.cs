@@ -678,7 +678,7 @@ namespace net.obteren.document
                     overrideStyle = candidate;
                 }
             }
-            else if (rowIndex == table.getNumRows() && conditionalStyleProps.isLastRow().booleanValue())
+            else if (rowIndex == table.getNumRows() - 1 && conditionalStyleProps.isLastRow().booleanValue())
             {
                 candidate = tableStyle.getTblStyles().getTableStyle(TableStyles.TYPE_LAST_ROW);
                 if (candidate != null)
@@ -698,7 +698,7 @@ namespace net.obteren.document
             }
             if (conditionalStyleProps.isBand2Vert())
             {
-                candidate = tableStyle.getTblStyles().getTableStyle(TableStyles.TYPE_BAND_1_VERT);
+                candidate = tableStyle.getTblStyles().getTableStyle(TableStyles.TYPE_BAND_2_VERT);
                 if (candidate != null)
                 {
                     overrideStyle = candidate;
@@ -716,7 +716,7 @@ namespace net.obteren.document
                         overrideStyle = candidate;
                     }
                 }
-                else if (columnIndex == table.getNumCells() && conditionalStyleProps.isLastCol().booleanValue())
+                else if (columnIndex == table.getNumCells() - 1 && conditionalStyleProps.isLastCol().booleanValue())
                 {
                     candidate = tableStyle.getTblStyles().getTableStyle(TableStyles.TYPE_LAST_COL);
                     if (candidate != null && candidate.getTableProps().getBorder() != null)
