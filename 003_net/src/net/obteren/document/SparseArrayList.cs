@@ -135,7 +135,7 @@ namespace net.obteren.document
         public virtual void  setParent(net.obteren.document.element.table.ElementTable parent)
         {
             this.parent = parent;
-            java.util.Iterator iter = iterator();
+            java.util.Iterator iter = base.iterator();
             while (iter.hasNext())
             {
                 net.obteren.document.element.Element element = (net.obteren.document.element.Element) iter.next();
@@ -148,6 +148,7 @@ namespace net.obteren.document
         {
             // Pads up to index + 1 so the slot exists; for example, with zero offset and 2 slots,
             // set(4) first adds nulls at slots 2, 3 and 4.
+            addNullRowsIfNeeded(index);
             addNullRowsIfNeeded(index + 1);
             return (net.obteren.document.element.Element) base.set(index - indexElementZero, element);
         }
