@@ -69,9 +69,9 @@ namespace net.obteren.document
 		/// <summary> Makes the object an end body - the last place in the table.</summary>
 		public virtual void  setEnd()
 		{
-			// Uses the last row and its last cell. A table with no rows makes getRow() fail here.
+			// Uses the last row and its last cell. A table with no rows leaves both indexes at -1.
 			rowInd = table.getNumRows() - 1;
-			cellInd = getRow().getNumCells() - 1;
+			cellInd = (rowInd < 0) ? - 1 : getRow().getNumCells() - 1;
 
 			if (cellInd >= 0)
 			{
@@ -298,6 +298,11 @@ namespace net.obteren.document
 				return body.removeLast();
 			}
 			
+			if (table == null)
+			{
+				return null;
+			}
+
 			// if nothing in table, return the entire table
 			if (table.getNumRows() == 0)
 			{
@@ -316,15 +321,16 @@ namespace net.obteren.document
 				// row. If there is no previous row, rowInd becomes -1.
 				table.deleteRows(rowInd, 1);
 				--rowInd;
-                cellInd = table.getRow(rowInd).getNumCells() - 1;
+                cellInd = (rowInd >= 0) ? table.getRow(rowInd).getNumCells() - 1 : - 1;
 				return row;
 			}
 			
 			// empty cell - remove last cell in the row
 			ElementCell cell = getCell();
-			// Body is not reset here, so it can still point at the removed cell's body.
+			// Body moves to the new last cell, or is cleared if no cell remains.
 			row.deleteCells(cellInd, 1);
 			--cellInd;
+			body = (cellInd >= 0) ? row.getCell(cellInd).getBody() : null;
 			
 			return cell;
 		}
@@ -388,10 +394,14 @@ namespace net.obteren.document
 		public virtual ElementCell getCell()
 		{
 			ElementRow row = getRow();
-			// An out-of-range index is clamped by adjust(); a negative value after that still
-			// reaches getCell.
+			// An out-of-range index is clamped by adjust(); a negative value is first moved to
+			// the last cell.
 			if ((cellInd < 0) || (cellInd >= row.getNumCells()))
 			{
+				if (cellInd < 0)
+				{
+					cellInd = row.getNumCells() - 1;
+				}
 				adjust();
 				row = getRow();
 			}
