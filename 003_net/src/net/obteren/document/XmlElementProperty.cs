@@ -139,7 +139,7 @@ namespace net.obteren.document{
             XmlElementProperty mthis = this;
             // Keeps the tag name and drops any content, matching what the tag-name constructor
             // builds.
-            mthis.value = new XmlElement(value.getTagName());
+            mthis.value = value == null ? null : new XmlElement(value.getTagName());
             set = false;
         }
         
