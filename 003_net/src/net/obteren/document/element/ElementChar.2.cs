@@ -1440,6 +1440,10 @@ public class ElementChar : Element, IPropParent
     public virtual void reset()
     {
         ctor();
+        highlight = null;
+        rPr = null;
+        fontname = null;
+        clearCache();
     }
 
     public virtual void assign(ElementChar src)
@@ -1585,8 +1589,8 @@ public class ElementChar : Element, IPropParent
         sb.append((italic == null) ? "" : new StringBuilder("italic=").append(italic).append(",").toString());
         sb.append("Fnt:").append(font);
         sb.append(",FntSz:").append(fontSize);
-        sb.append(',').append((!ltr.booleanValue()) ? "RTL," : "LTR,");
-        sb.append((!cs.booleanValue()) ? "" : "CS,");
+        sb.append(',').append((ltr != null && !ltr.booleanValue()) ? "RTL," : "LTR,");
+        sb.append((cs == null || !cs.booleanValue()) ? "" : "CS,");
         sb.append((allCaps == null) ? "" : new StringBuilder("allCaps=").append(allCaps).append(",").toString());
         sb.append((smallCaps == null) ? "" : new StringBuilder("smallCaps=").append(smallCaps).append(",").toString());
         sb.append((foreColor == null && background == null) ? "" : new StringBuilder("clr:").append(foreColor).append(',').append(background).append(',').toString());

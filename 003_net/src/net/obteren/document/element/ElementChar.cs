@@ -2752,7 +2752,7 @@ namespace net.obteren.document.element
 		/// <returns> the primary characteristics of this run's properties. </returns>
 		public override string toString()
 		{
-		    return "char{" + (bold == null ? "" : "bold=" + bold + ",") +	(italic == null ? "" : "italic=" + italic + ",") + "Fnt:" + font + ",FntSz:" + fontSize + ',' + (!ltr.booleanValue() ? "RTL," : "LTR,") + (!cs.booleanValue() ? "" : "CS,") + (allCaps == null ? "" : "allCaps=" + allCaps + ",") + (smallCaps == null ? "" : "smallCaps=" + smallCaps + ",") + ((foreColor == null) && (background == null) ? "" : "clr:" + foreColor + ',' + background + ',') + (underline == null ? "" : "" + underline) + "style:" + style + "}";
+		    return "char{" + (bold == null ? "" : "bold=" + bold + ",") +	(italic == null ? "" : "italic=" + italic + ",") + "Fnt:" + font + ",FntSz:" + fontSize + ',' + (ltr != null && !ltr.booleanValue() ? "RTL," : "LTR,") + (cs == null || !cs.booleanValue() ? "" : "CS,") + (allCaps == null ? "" : "allCaps=" + allCaps + ",") + (smallCaps == null ? "" : "smallCaps=" + smallCaps + ",") + ((foreColor == null) && (background == null) ? "" : "clr:" + foreColor + ',' + background + ',') + (underline == null ? "" : "" + underline) + "style:" + style + "}";
 		}
 
         /// <summary>
