@@ -856,6 +856,7 @@ namespace net.obteren.document.element
         {
             smallCaps = allCaps = hidden = null;
             background = null;
+            highlight = null;
             foreColor = null;
             strikeThrough = vertAlign = position = scaleChars = null;
             underline = null;
@@ -865,6 +866,8 @@ namespace net.obteren.document.element
             this.ltr = Boolean.valueOf(true);
             cs = Boolean.valueOf(false);
             font = null;
+            fontname = null;
+            rPr = null;
             charset = 0;
             fontSize = null;
             fontSizeCs = null;
@@ -1366,9 +1369,15 @@ namespace net.obteren.document.element
 		public virtual void setBoldByRegion(int region, bool value)
 		{
 			if (region == 2)
+			{
 				boldCs = new ToggleProp(value);
+				cacheBoldCs = null;
+			}
 			else
+			{
 				bold = new ToggleProp(value);
+				cacheBold = null;
+			}
 		}
 
 		/// <summary>
@@ -2455,6 +2464,7 @@ namespace net.obteren.document.element
         public virtual void reset()
         {
             ctor();
+            clearCache();
         }
 
         /// <summary>
