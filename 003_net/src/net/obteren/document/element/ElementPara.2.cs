@@ -564,7 +564,7 @@ namespace net.obteren.document.element {
 			while (it.hasNext()) {
 				Element elem = (Element)it.next();
 				if (elem is ElementText)
-					builder.append(((ElementText)elem).getText());
+					builder.append(net.obteren.format.htm.BaseOutputBuilder.escape(((ElementText)elem).getText()));
 				else if (elem is ElementEoln)
 					builder.append("<br/>");
 				else if (elem is BaseTag)
