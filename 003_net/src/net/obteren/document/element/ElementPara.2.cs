@@ -79,6 +79,7 @@ namespace net.obteren.document.element {
 					props = new ElementParaProps(this);
 					break;
 				case 1:
+				case 2:
 				case 3:
 					ElementParaProps.avzh();
 					props = new ElementParaProps(this, src.props);

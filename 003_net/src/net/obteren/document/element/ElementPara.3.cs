@@ -87,6 +87,7 @@ namespace net.obteren.document.element
 					break;
 
 				case 1:
+				case 2:
 				case 3:
 					props = new ElementParaProps(this, src.props);
 					break;

@@ -66,13 +66,14 @@ public partial class ElementPara : ElementLine, IElementBody, IElementPageBreak 
             pPr = new TinyElementProperty(src.pPr);
         if (src.endParaRPr != null)
             endParaRPr = new TinyElementProperty(src.endParaRPr);
-        // Values 1 and 3 copy the source props. Value 0 gives fresh defaults. Any other value
+        // Values 1, 2 and 3 copy the source props. Value 0 gives fresh defaults. Any other value
         // keeps whatever props the base constructor left.
         switch (copyProps) {
             case 0:
                 props = new ElementParaProps(this);
                 break;
             case 1:
+            case 2:
             case 3:
                 props = new ElementParaProps(this, src.props);
                 break;

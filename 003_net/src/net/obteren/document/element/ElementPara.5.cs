@@ -90,7 +90,7 @@ namespace net.obteren.document.element
 								{
 									this.endParaRPr = new TinyElementProperty(src.endParaRPr);
 								}
-								// Copy modes 1 and 3 clone the source properties and mode 0
+								// Copy modes 1, 2 and 3 clone the source properties and mode 0
 								// creates fresh defaults. For any other value props keeps whatever
 								// the base constructor left.
 								switch (copyProps)
@@ -99,6 +99,7 @@ namespace net.obteren.document.element
 										this.props = new ElementParaProps(this);
 										break;
 									case 1:
+									case 2:
 									case 3:
 										ElementParaProps.akrm();
 										this.props = new ElementParaProps(this, src.props);

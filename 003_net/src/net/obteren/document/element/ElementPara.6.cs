@@ -76,6 +76,7 @@ public static  void  acph()
 			break;
 
 		case 1: 
+		case 2: 
 		case 3: 
 			ElementParaProps.acpj();
 			this.props = new ElementParaProps(this, src.props);

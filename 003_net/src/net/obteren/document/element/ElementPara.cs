@@ -107,8 +107,8 @@ namespace net.obteren.document.element
                 pPr = new global::net.obteren.env.xml.TinyElementProperty(src.pPr);
             if (src.endParaRPr != null)
                 endParaRPr = new global::net.obteren.env.xml.TinyElementProperty(src.endParaRPr);
-            // Modes 0, 1 and 3 are the only values that assign props here. Any other copyProps
-            // value leaves props as set by the base constructor.
+            // Modes 0, 1, 2 and 3 assign props here. Any other copyProps value leaves props as
+            // set by the base constructor.
             switch (copyProps)
             {
                 case 0: {
@@ -118,9 +118,10 @@ namespace net.obteren.document.element
                     }
                     break;
                 case 1: 
+                case 2: 
                 case 3: {
                         global::net.obteren.document.element.ElementParaProps.bawh();
-                        // Modes 1 and 3 copy the source's properties into a new ElementParaProps
+                        // Modes 1, 2 and 3 copy the source's properties into a new ElementParaProps
                         // owned by this paragraph, so edits to either paragraph do not leak into
                         // the other.
                         props = new global::net.obteren.document.element.ElementParaProps(this, src.props);
