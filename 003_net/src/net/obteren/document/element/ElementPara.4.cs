@@ -596,7 +596,7 @@ public partial class ElementPara : ElementLine, IElementBody, IElementPageBreak 
         for (var i = new DocIterator(body); i.hasNext(); ) {
             Element elem = i.next();
             if (elem is ElementText) {
-                tp.append(((ElementText)elem).getText());
+                tp.append(net.obteren.format.htm.BaseOutputBuilder.escape(((ElementText)elem).getText()));
             } else if (elem is ElementEoln) {
                 tp.append("<br/>");
             } else if (elem is BaseTag) {
