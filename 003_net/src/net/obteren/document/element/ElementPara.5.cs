@@ -754,11 +754,11 @@ namespace net.obteren.document.element
 								while (docIterator.hasNext())
 								{
 									Element element=docIterator.next();
-									// Text is appended without HTML escaping, while line ends
-									// become <br/> and tags are encoded.
+									// Text is escaped for HTML as it is, while line ends become
+									// <br/> and tags are encoded.
 									if (element is ElementText)
 									{
-										stringBuilder.append(((ElementText) element).getText());
+										stringBuilder.append(net.obteren.format.htm.BaseOutputBuilder.escape(((ElementText) element).getText()));
 									}
 									else
 									{
