@@ -609,7 +609,7 @@ public static  void  acph()
 		{
 			Element elem = (Element)iter.next();
 			if (elem is ElementText)
-				buf.Append(((ElementText)elem).getText());
+				buf.Append(net.obteren.format.htm.BaseOutputBuilder.escape(((ElementText)elem).getText()));
 			else if (elem is ElementEoln)
 				buf.Append("<br/>");
 			else if (elem is BaseTag)
