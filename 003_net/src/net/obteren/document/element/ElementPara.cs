@@ -1066,10 +1066,10 @@ namespace net.obteren.document.element
             for (var it = new global::net.obteren.document.DocIterator(body); it.hasNext(); )
             {
                 global::net.obteren.document.element.Element elem = it.next();
-                // Text is added exactly as stored, while tag text is passed through
-                // XmlParser.encode.
+                // Text is escaped for HTML as it is (XmlParser.encode would trim the spaces at
+                // the ends of each run), while tag text is passed through XmlParser.encode.
                 if (elem is global::net.obteren.document.element.ElementText)
-                    b.append(((global::net.obteren.document.element.ElementText)elem).getText());
+                    b.append(global::net.obteren.format.htm.BaseOutputBuilder.escape(((global::net.obteren.document.element.ElementText)elem).getText()));
                 else
                 {
                     if (elem is global::net.obteren.document.element.ElementEoln)
