@@ -1391,10 +1391,9 @@ namespace net.obteren.document.element {
 			// Passing null means the tab list is not clipped to the right margin.
 			TabsProperty tabsProp = getCalculatedTabList(null);
 
-			// A plain paragraph starts at the first tab stop after the first-line indent plus
-			// bulletTwips. When no custom stop applies, that is the default tab grid.
+			// A plain paragraph starts at the first-line indent plus bulletTwips.
 			if (!isList())
-				return tabsProp.getNextTabOrDefault(getCalculatedIndent().calculateFirst() + bulletTwips).getPosition();
+				return getCalculatedIndent().calculateFirst() + bulletTwips;
 
 			// Only reached for list paragraphs. This needs a document header and a resolved list
 			// index, and dh is not null-checked here.
