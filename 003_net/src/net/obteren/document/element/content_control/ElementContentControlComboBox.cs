@@ -155,8 +155,9 @@ namespace net.obteren.document.element.content_control
         }
 
         // Replaces the choices in memory and in sdtPr. Every entry is written as both
-        // w:displayText and w:value. The XML is rewritten under w:dropDownList, so it is the
-        // drop-down list's reader that sees the new choices.
+        // w:displayText and w:value. The XML is rewritten under w:comboBox, or w:dropDownList for
+        // a drop-down list, so it is the reader of the control's own type that sees the new
+        // choices.
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining), global::IKVM.Attributes.LineNumberTable(new byte[]
         {
             90, 231, 69, 123, 123, 123, 99, 101, 177, 103, 
@@ -173,13 +174,14 @@ namespace net.obteren.document.element.content_control
 
                 net.obteren.env.xml.TinyDocument tinyDocument = net.obteren.env.xml.TinyDocument.load(new java.io.ByteArrayInputStream(java.lang.String.instancehelper_getBytes(this.sdtPr, "UTF8")));
                 net.obteren.env.xml.TinyElement tinyElement = (net.obteren.env.xml.TinyElement)tinyDocument.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "/w:sdtPr");
-                // When sdtPr has no w:dropDownList element, one is created so the new items have a
+                // When sdtPr has no such element, one is created so the new items have a
                 // parent.
-                net.obteren.env.xml.TinyElement tinyElement2 = (net.obteren.env.xml.TinyElement)tinyElement.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w:dropDownList");
+                string listName = this.isListOnly() ? "w:dropDownList" : "w:comboBox";
+                net.obteren.env.xml.TinyElement tinyElement2 = (net.obteren.env.xml.TinyElement)tinyElement.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", listName);
                 if (tinyElement2 == null)
                 {
                     net.obteren.env.TRAP.trap();
-                    tinyElement2 = tinyElement.addElement("http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w:dropDownList");
+                    tinyElement2 = tinyElement.addElement("http://schemas.openxmlformats.org/wordprocessingml/2006/main", listName);
                 }
                 net.obteren.env.xml.TinyList tinyList = tinyElement2.children();
                 java.util.Iterator iterator = tinyList.iterator();
