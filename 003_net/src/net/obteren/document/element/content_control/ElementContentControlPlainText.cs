@@ -92,9 +92,8 @@ namespace net.obteren.document.element.content_control
                     {
                         ((net.obteren.document.element.ElementText)element).setText(text);
                         // nextIndex() already points past the text run, so num = index of the run
-                        // + 2 and one element after the run is kept. Everything from there on is
-                        // removed.
-                        int num = listIterator.nextIndex() + 1;
+                        // + 1. Everything from there on is removed.
+                        int num = listIterator.nextIndex();
                         net.obteren.env.TRAP.trap((this.body.size() >= num));
                         // Removing at the same index each time shortens the list until its size
                         // equals num.
