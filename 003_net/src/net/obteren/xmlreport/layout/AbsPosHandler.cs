@@ -886,8 +886,9 @@ namespace net.obteren.xmlreport.layout
                 elmtPict.positionVerticalRelative = new global::net.obteren.document.element.drawing.VertPositionRelativeProperty((byte) 20);
             }
             elmtPict.setZIndex(drawing.getZLevel());
-            elmtPict.left = global::java.lang.Integer.valueOf(drawing.getLeft());
-            elmtPict.top = global::java.lang.Integer.valueOf(drawing.getTop());
+            // A drawing position of -1 is not set, so the picture's stays unset (null).
+            elmtPict.left = drawing.getLeft() == -1 ? null : global::java.lang.Integer.valueOf(drawing.getLeft());
+            elmtPict.top = drawing.getTop() == -1 ? null : global::java.lang.Integer.valueOf(drawing.getTop());
             return elmtPict;
         }
         

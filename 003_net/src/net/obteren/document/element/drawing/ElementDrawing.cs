@@ -65,10 +65,10 @@ namespace net.obteren.document.element.drawing
             themeXml = "";
             drawingFiles = new java.util.ArrayList();
             media = new java.util.ArrayList();
-            // Both positions start at 0, not -1, so a new drawing counts as positioned at the
-            // origin until set otherwise.
-            this.top = 0;
-            this.left = 0;
+            // Both positions start at -1, meaning not set, so a new drawing is not positioned
+            // until set otherwise.
+            this.top = -1;
+            this.left = -1;
         }
 
         /// <summary>
@@ -103,9 +103,8 @@ namespace net.obteren.document.element.drawing
             while (it.hasNext())
             {
                 DrawingFile file = (DrawingFile)it.next();
-                // Each copy gets an empty id, so the new drawing's files need ids assigned before
-                // they can be told apart by id.
-                String id = "";
+                // Each copy keeps the source id, since ids only need to be unique within a drawing.
+                String id = file.getId();
                 String filename = file.getFilename();
                 DrawingFile copy = new DrawingFile(id, file.getType(), file.getContentType(), filename,
                     file.getFileContents(), file.containsAssociatedRelFile());
