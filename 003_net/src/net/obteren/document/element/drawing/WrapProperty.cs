@@ -420,9 +420,9 @@ namespace net.obteren.document.element.drawing
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool isAddToSpacing()
 		{
-			// True only for TYPE_INLINE and TYPE_TOP_AND_BOTTOM. The code reads the stored type
-			// directly, not through getType.
-			return (sbyte)type.byteValue() == 105 || (sbyte)type.byteValue() == 98;
+			// True only for TYPE_INLINE and TYPE_TOP_AND_BOTTOM. The code reads the type through
+			// getType, so an unset type counts as TYPE_NONE.
+			return (sbyte)getType() == 105 || (sbyte)getType() == 98;
 		}
 
 		public bool hasAnchorX()
