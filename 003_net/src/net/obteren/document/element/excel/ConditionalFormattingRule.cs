@@ -118,6 +118,15 @@ namespace net.obteren.document.element.excel
                 }
             }
 
+            // No cell was counted, so the range comes from sqref.
+            if (num == int.MaxValue)
+            {
+                num = sqref.getStart().getX();
+                num2 = sqref.getStart().getY();
+                num3 = sqref.getEnd().getX();
+                num4 = sqref.getEnd().getY();
+            }
+
             // Column and row numbers here are 0-based; the row gets 1 added for the 1-based A1
             // reference.
             string text = new StringBuilder().append(net.obteren.util.ExcelReference.Cell.createRefCol(num)).append(num2 + 1).toString();
