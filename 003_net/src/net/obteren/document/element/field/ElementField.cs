@@ -562,10 +562,10 @@ namespace net.obteren.document.element.field {
             if (result.Equals(elem.getText()))
                 return;
 
-            // This ratio is infinite when the old text is empty. The width is only ever widened,
+            // An empty old text leaves the width as it is. The width is only ever widened,
             // never narrowed. For example, a 2-character result "12" replacing a 1-character text
             // gives 2.0, which doubles the width.
-            float percent = (float) result.Length/elem.getText().Length;
+            float percent = elem.getText().Length == 0 ? 1f : (float) result.Length/elem.getText().Length;
             elem.setText(result);
             if (percent > 1)
                 //got longer size - stretch the control to fit the text
