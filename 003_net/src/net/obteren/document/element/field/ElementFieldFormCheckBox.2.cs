@@ -69,10 +69,9 @@ namespace net.obteren.document.element.field
                         this.size = Integer.parseInt(sizeNode.getText());
                         this.sizeAuto = false;
                     }
-                    // This overwrites the false set just above: the size is only applied when
-                    // w:sizeAuto is present and false. With no w:sizeAuto element the result is
-                    // true.
-                    this.sizeAuto = readProperty(xml, "/w:ffData/w:checkBox/w:sizeAuto", true);
+                    // A w:sizeAuto element overrides the value set above. With no w:sizeAuto
+                    // element the value set above stays.
+                    this.sizeAuto = readProperty(xml, "/w:ffData/w:checkBox/w:sizeAuto", this.sizeAuto);
                 }
             }
             catch (UnsupportedEncodingException ex)
