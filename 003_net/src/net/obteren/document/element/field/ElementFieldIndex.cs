@@ -108,8 +108,8 @@ namespace net.obteren.document.element.field
          }
 
          /// <summary>
-         /// Holds the page-number texts of the subentries in sorted order; updatePageNum matches
-         /// them by position.
+         /// Holds the page-number texts of the subentries in sorted order, or the one combined text
+         /// when subentries share a line; updatePageNum matches them by position.
          /// </summary>
          internal java.util.ArrayList subEntryPages;
 
@@ -460,6 +460,7 @@ namespace net.obteren.document.element.field
                   var txt = new ElementText(subEntries.ToString());
                   txt.setVolatile(true);
                   newbody.add(txt);
+                  pair.subEntryPages.add(txt);
                }
             }
             newbody.add(new ElementParaEnd(para));
@@ -557,7 +558,7 @@ namespace net.obteren.document.element.field
                {
                   // Stops at the number of stored subentry texts, so subentries added since
                   // buildBody are not written.
-                  if (ix >= pair.subEntryPages.size())
+                  if (!subentriesSameLine && ix >= pair.subEntryPages.size())
                      break;
                   var pageNums = buildPageNumbers(sub.getPageNumbers());
                   if (subentriesSameLine)
@@ -570,6 +571,8 @@ namespace net.obteren.document.element.field
 
                   ix++;
                }
+               if (subentriesSameLine && pair.subEntryPages.size() > 0 && subEntries.ToString() != ((ElementText)pair.subEntryPages.get(0)).getText())
+                  ((ElementText)pair.subEntryPages.get(0)).setText(subEntries.ToString());
             }
          }
       }
