@@ -29,6 +29,7 @@ namespace net.obteren.document.element.field
         public ElementFieldIndexEntry() :
         base()
         {
+            ElementFieldIndexEntry.setRefId(this);
         }
 
         /**
@@ -163,6 +164,7 @@ namespace net.obteren.document.element.field
             // The page number is copied but is overwritten by setResult once the copy is laid out.
             this.pageNum = src.pageNum;
             // don't copy: refId (meaningless for copies/we want it unique)
+            ElementFieldIndexEntry.setRefId(this);
         }
         
         /**
