@@ -22,6 +22,16 @@ namespace Tests.DataSources
             source.close();
         }
 
+        // A select of several comma-separated paths that fails as one query runs path by path: each row once.
+        [Fact]
+        public void SelectsEachPathOfAListOnce()
+        {
+            var source = new SaxonDataSourceDotNet(File.OpenRead(Sources.Data("orders.xml")));
+            var rows = Sources.Rows(source, "/orders/order[1], /orders/order[2], /orders/order[3] order by customer");
+            Assert.Equal(new[] { "Ann", "Bob", "Cy" }, rows.Select(r => Sources.Field(r, "customer").ToString()));
+            source.close();
+        }
+
         // The schema stream is optional: null is no schema.
         [Fact]
         public void ReadsAStreamWithNoSchema()
