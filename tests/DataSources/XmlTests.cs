@@ -32,6 +32,17 @@ namespace Tests.DataSources
             source.close();
         }
 
+        // A row of a leaf element gives its value under its own name, the one field it lists.
+        [Fact]
+        public void ALeafRowGivesItsValueByItsName()
+        {
+            var source = new SaxonDataSourceDotNet(File.OpenRead(Sources.Data("orders.xml")));
+            var rows = Sources.Rows(source, "/orders/order/customer");
+            Assert.Equal(new[] { "customer" }, rows[0].getFieldNames());
+            Assert.Equal(new[] { "Ann", "Bob", "Cy" }, rows.Select(r => Sources.Field(r, "customer")?.ToString()));
+            source.close();
+        }
+
         // The schema stream is optional: null is no schema.
         [Fact]
         public void ReadsAStreamWithNoSchema()
