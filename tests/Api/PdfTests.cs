@@ -242,6 +242,30 @@ namespace Tests.Api
             Assert.InRange((double)bars[0] / bars[1], 4.3 / 2.5 - 0.03, 4.3 / 2.5 + 0.03);
         }
 
+        /// <summary>
+        /// Templates.Docx's "[chart]" made a pie whose series shows its values (c:ser/c:dLbls) and that has no data labels of
+        /// its own (c:pieChart/c:dLbls): drawn as one picture, not an error.
+        /// </summary>
+        [Fact]
+        public void PieChartWithSeriesLabelsInPdf()
+        {
+            string pie = Templates.ChartPart.Replace("<c:barChart><c:barDir val=\"col\"/><c:grouping val=\"clustered\"/>", "<c:pieChart>")
+                .Replace("</c:tx><c:cat>", "</c:tx><c:dLbls><c:showLegendKey val=\"0\"/><c:showVal val=\"1\"/><c:showCatName val=\"0\"/><c:showSerName val=\"0\"/><c:showPercent val=\"0\"/></c:dLbls><c:cat>");
+            pie = pie.Substring(0, pie.IndexOf("<c:axId")) + "</c:pieChart></c:plotArea>" + pie.Substring(pie.IndexOf("<c:legend>"));
+            var template = new MemoryStream();
+            byte[] docx = Templates.Docx("Chart:", "[chart]");
+            template.Write(docx, 0, docx.Length);
+            using (var zip = new ZipArchive(template, ZipArchiveMode.Update, true))
+            {
+                zip.GetEntry("word/charts/chart1.xml").Delete();
+                using (var writer = new StreamWriter(zip.CreateEntry("word/charts/chart1.xml").Open()))
+                    writer.Write(pie);
+            }
+            var output = new MemoryStream();
+            var reader = new PdfReader(Pdf(new ReportPdf(new MemoryStream(template.ToArray()), output), template.ToArray(), output));
+            Assert.Single(reader.GetPageN(1).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject).Keys);
+        }
+
         /// <summary>The heights of the bars of a chart's picture (the stand-in's), left to right: the runs of columns with more of its blue than the legend's key.</summary>
         internal static int[] ChartBars(PrStream form)
         {
