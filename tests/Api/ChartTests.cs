@@ -103,6 +103,18 @@ namespace Tests.Api
             Assert.Contains("30 0 0 30 472.45 195.05 cm /img1 Do", page);
         }
 
+        /// <summary>
+        /// The time unit of a date axis (CDUtils.getBestUnit, from the first and last of the points and their number) is the spacing of
+        /// the points: days for points a day or two days apart, months for points a month apart.
+        /// </summary>
+        [Fact]
+        public void DateAxisUnitIsThePointSpacing()
+        {
+            Assert.Equal("days", net.obteren.chart.chartdirector.CDUtils.getBestUnit(new net.obteren.util.datetime.IxriZa(2024, 3, 1), new net.obteren.util.datetime.IxriZa(2024, 3, 9), 5));
+            Assert.Equal("days", net.obteren.chart.chartdirector.CDUtils.getBestUnit(new net.obteren.util.datetime.IxriZa(2024, 3, 1), new net.obteren.util.datetime.IxriZa(2024, 3, 10), 10));
+            Assert.Equal("months", net.obteren.chart.chartdirector.CDUtils.getBestUnit(new net.obteren.util.datetime.IxriZa(2024, 1, 1), new net.obteren.util.datetime.IxriZa(2024, 12, 1), 12));
+        }
+
         /// <summary>The DOCX report of the template and the data, from just behind the licence check (BehindLicence.Write with the builder below).</summary>
         private static byte[] Docx(byte[] template, string data)
         {
