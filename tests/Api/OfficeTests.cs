@@ -162,6 +162,16 @@ namespace Tests.Api
             return XDocument.Parse(Templates.Part(docx, "word/document.xml"));
         }
 
+        /// <summary>A table's simple HTML: the text of its paragraphs escaped ("&amp;", "&lt;"), with the space where one run ends and the next begins.</summary>
+        [Fact]
+        public void DocxTableAsSimpleHtml()
+        {
+            var template = Templates.Docx(Cell("<w:p><w:r><w:t xml:space=\"preserve\">Fish </w:t></w:r><w:r><w:rPr><w:b/></w:rPr><w:t>&amp; Chips &lt;hot&gt;</w:t></w:r></w:p>"));
+            var proc = new net.obteren.xmlreport.ProcessDocx(new net.obteren.morph.JavaInputStream(new MemoryStream(template)), new net.obteren.morph.JavaOutputStream(new MemoryStream()));
+            var table = (net.obteren.document.element.table.ElementTable)BehindLicence.Load(proc, template).getBody().toArray().First(e => e is net.obteren.document.element.table.ElementTable);
+            Assert.Equal("<table border='1'><tr><td ><p>Fish &amp; Chips &lt;hot&gt;</p></td></tr></table>", table.simpleHTML());
+        }
+
         /// <summary>The off values of the on/off properties ("0", "off", "false") turn them off; w:rtl, bare or on, makes its run right-to-left.</summary>
         [Fact]
         public void DocxOnOffProperties()
