@@ -425,11 +425,11 @@ namespace net.obteren.chart {
 			return;
 
 		String fullName = "name()";
-		String name = "Ax";
+		String name = "'Ax'";
 
 		// Builds the XPath test "name() ends with Ax". Example: "c:valAx" passes because its last
 		// two characters equal "Ax". This finds any axis type.
-		String test = java.lang.String.format("%s = substring(%s, string-length(%s)- string-length(%s) +1)", new object[] { fullName, name, name, fullName });
+		String test = java.lang.String.format("%s = substring(%s, string-length(%s)- string-length(%s) +1)", new object[] { name, fullName, fullName, name });
 		// Only the first axis with this axPos and an existing rich title is changed. No title is
 		// created when the template has none.
 		TinyElement element = (TinyElement) document.selectSingleNode("c", CHART_NAMESPACE, java.lang.String.format("/c:chartSpace/c:chart/c:plotArea//*[%s][./c:axPos[@val='" + axSide + "']]/c:title/c:tx/c:rich", new object[] { test }));
