@@ -43,9 +43,9 @@ namespace net.obteren.chart.chartml
                 if (java.lang.String.instancehelper_equals(indexText, entry.getIdx()))
                 {
                     // Only the first entry with a matching idx decides; a later duplicate is never
-                    // read. A delete value of "true" or a missing delete element both return false
-                    // here.
-                    return java.lang.String.instancehelper_equals("1", entry.getDelete());
+                    // read. A delete value of "1" or "true" returns true; a missing delete element
+                    // returns false here.
+                    return java.lang.String.instancehelper_equals("1", entry.getDelete()) || java.lang.String.instancehelper_equals("true", entry.getDelete());
                 }
             }
             return false;
