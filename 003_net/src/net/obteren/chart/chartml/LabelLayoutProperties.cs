@@ -61,6 +61,7 @@ namespace net.obteren.chart.chartml
 			public static readonly LabelLayoutProperties.PositionType R;
 			public static readonly LabelLayoutProperties.PositionType T;
 			public static readonly LabelLayoutProperties.PositionType B;
+			public static readonly LabelLayoutProperties.PositionType INBASE;
 			private static LabelLayoutProperties.PositionType[] VALUES;
 
 			public static LabelLayoutProperties.PositionType[] values()
@@ -111,7 +112,8 @@ namespace net.obteren.chart.chartml
 				LabelLayoutProperties.PositionType.R = new LabelLayoutProperties.PositionType("R", 5);
 				LabelLayoutProperties.PositionType.T = new LabelLayoutProperties.PositionType("T", 6);
 				LabelLayoutProperties.PositionType.B = new LabelLayoutProperties.PositionType("B", 7);
-				// Array order matches ordinals 0 to 7.
+				LabelLayoutProperties.PositionType.INBASE = new LabelLayoutProperties.PositionType("INBASE", 8);
+				// Array order matches ordinals 0 to 8.
 				LabelLayoutProperties.PositionType.VALUES = new LabelLayoutProperties.PositionType[]
 				{
 					LabelLayoutProperties.PositionType.CTR,
@@ -121,7 +123,8 @@ namespace net.obteren.chart.chartml
 					LabelLayoutProperties.PositionType.L,
 					LabelLayoutProperties.PositionType.R,
 					LabelLayoutProperties.PositionType.T,
-					LabelLayoutProperties.PositionType.B
+					LabelLayoutProperties.PositionType.B,
+					LabelLayoutProperties.PositionType.INBASE
 				};
 			}
 		}

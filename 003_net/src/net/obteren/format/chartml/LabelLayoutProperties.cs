@@ -55,7 +55,8 @@ namespace net.obteren.format.chartml
 				L,
 				R,
 				T,
-				B
+				B,
+				INBASE
 			}
 
 			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
@@ -81,6 +82,9 @@ namespace net.obteren.format.chartml
 
 			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
 			internal static LabelLayoutProperties.PositionType b;
+
+			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
+			internal static LabelLayoutProperties.PositionType inBase;
 
 			[Modifiers(Modifiers.Private | Modifiers.Static | Modifiers.Final | Modifiers.Synthetic)]
 			private static LabelLayoutProperties.PositionType[] allValues;
@@ -160,6 +164,7 @@ namespace net.obteren.format.chartml
 				LabelLayoutProperties.PositionType.r = new LabelLayoutProperties.PositionType("R", 5);
 				LabelLayoutProperties.PositionType.t = new LabelLayoutProperties.PositionType("T", 6);
 				LabelLayoutProperties.PositionType.b = new LabelLayoutProperties.PositionType("B", 7);
+				LabelLayoutProperties.PositionType.inBase = new LabelLayoutProperties.PositionType("INBASE", 8);
 				LabelLayoutProperties.PositionType.allValues = new LabelLayoutProperties.PositionType[]
 				{
 					LabelLayoutProperties.PositionType.ctr,
@@ -169,7 +174,8 @@ namespace net.obteren.format.chartml
 					LabelLayoutProperties.PositionType.l,
 					LabelLayoutProperties.PositionType.r,
 					LabelLayoutProperties.PositionType.t,
-					LabelLayoutProperties.PositionType.b
+					LabelLayoutProperties.PositionType.b,
+					LabelLayoutProperties.PositionType.inBase
 				};
 			}
 
@@ -250,6 +256,16 @@ namespace net.obteren.format.chartml
 				get
 				{
 					return LabelLayoutProperties.PositionType.b;
+				}
+			}
+
+			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
+			public static PositionType INBASE
+			{
+				[HideFromJava]
+				get
+				{
+					return LabelLayoutProperties.PositionType.inBase;
 				}
 			}
 		}
