@@ -511,9 +511,9 @@ namespace net.obteren.chart.chartml
                 }
             }
             
-            // X rows are written in the order the data was normalized, not the sorted order. Row
-            // headerRow+1+k holds unsortedXValues[k].
-            for (java.util.Iterator xIter = unsortedXValues.iterator(); xIter.hasNext();)
+            // X rows are written in the order of xValues, which is sorted for date data. Row
+            // headerRow+1+k holds xValues[k].
+            for (java.util.Iterator xIter = xValues.iterator(); xIter.hasNext();)
             {
                 object val2 = xIter.next();
 
@@ -575,7 +575,7 @@ namespace net.obteren.chart.chartml
                         int plotPosition = ((Integer) xValPosMap.get(mmm)).intValue();
                         // X values with no map entry, such as null or empty text, fall back to the
                         // first matching row found by indexOf.
-                        int placeInArrayList = map.get(mmm) == null ? unsortedXValues.indexOf(mmm) : ((Integer) ((ArrayList) map.get(mmm)).get(plotPosition)).intValue();
+                        int placeInArrayList = map.get(mmm) == null ? xValues.indexOf(mmm) : ((Integer) ((ArrayList) map.get(mmm)).get(plotPosition)).intValue();
 
                         ElementRow row = sourceSpreadsheet.getRow(headerRow + placeInArrayList + 1);
 
@@ -779,10 +779,10 @@ namespace net.obteren.chart.chartml
                     for (int j2 = 1; j2 < seriesData.numPlotPoints; j2++)
                     {
                         int col = j2;
-                        // Every Y field is given origin column columnStart. This does not depend
-                        // on j2.
+                        // Y field j2 is given origin column columnStart+j2-1, where its values
+                        // were written.
                         writeDataToChartReferenceNodes(excelSheetName, chartXMLSeries, numericReferenceNodesIter,
-                            new PointInt(columnStart, headerRow + 1),
+                            new PointInt(columnStart + j2 - 1, headerRow + 1),
                             new YPlotData(seriesData.plotPointData, col),
                             ((ChartConvert.ChartNodeInfo) ChartConvert.mapChartNodeInfo
                                     .get(((PopulateChartXml.SeriesInfo) seriesInfo.get(seriesNumber)).chartType))
