@@ -47,6 +47,25 @@ namespace Tests.Api
             Assert.Equal(new[] { 0.6, 0.3, 1 }, bars.Select(bar => Math.Round((double)bar / bars[2], 1)));
         }
 
+        /// <summary>
+        /// A tagged chart of two shops' orders whose dates come out of order: in the report's workbook each date (its serial number) stands
+        /// beside its own order's total.
+        /// </summary>
+        [Fact]
+        public void DatesOutOfOrderKeepTheirTotals()
+        {
+            var template = Templates.Docx("[chart " + Tag.Replace("select='/shop'", "select='/shops/shop'").Replace("graph0-data0-select='./customer'", "graph0-data0-select='./date' graph0-data0-type='date'") + "]");
+            var report = Docx(template, "<shops><shop><name>North</name><order><date>2024-03-05</date><total>7</total></order></shop>"
+                + "<shop><name>South</name><order><date>2024-01-10</date><total>4.5</total></order><order><date>2024-02-20</date><total>2</total></order></shop></shops>");
+            var book = new MemoryStream();
+            using (var zip = new ZipArchive(new MemoryStream(report), ZipArchiveMode.Read))
+                zip.Entries.Single(e => e.FullName.StartsWith("word/embeddings/")).Open().CopyTo(book);
+            XNamespace x = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
+            var rows = XDocument.Parse(Templates.Part(book.ToArray(), "xl/worksheets/sheet1.xml")).Descendants(x + "row").Skip(1)
+                .Select(row => string.Join(" ", row.Elements(x + "c").Select(c => (string)c.Element(x + "v")).Where(v => v != null)));
+            Assert.Equal(new[] { "45301 4.5", "45342 2", "45356 7" }, rows.OrderBy(row => row)); // 2024-01-10, 2024-02-20, 2024-03-05
+        }
+
         /// <summary>An imageBitmap tag on a picture puts the data's picture in place of the template's; data that is no picture is an error.</summary>
         [Fact]
         public void TaggedPicture()
