@@ -66,6 +66,32 @@ namespace Tests.Api
             Assert.Equal(new[] { "45301 4.5", "45342 2", "45356 7" }, rows.OrderBy(row => row)); // 2024-01-10, 2024-02-20, 2024-03-05
         }
 
+        /// <summary>A tagged bubble chart: its Y values and its bubble sizes point at the workbook's two columns that hold them (B and C).</summary>
+        [Fact]
+        public void BubbleSizesComeFromTheirOwnColumn()
+        {
+            string numRef = "<c:numRef><c:f>Sheet1!$A$2:$A$3</c:f><c:numCache><c:ptCount val=\"2\"/></c:numCache></c:numRef>";
+            string bubbles = "<c:bubbleChart><c:varyColors val=\"0\"/><c:ser><c:idx val=\"0\"/><c:order val=\"0\"/>"
+                + "<c:xVal>" + numRef + "</c:xVal><c:yVal>" + numRef + "</c:yVal><c:bubbleSize>" + numRef + "</c:bubbleSize><c:bubble3D val=\"0\"/></c:ser>"
+                + "<c:axId val=\"1\"/><c:axId val=\"2\"/></c:bubbleChart>";
+            string chart = Templates.ChartPart.Substring(0, Templates.ChartPart.IndexOf("<c:barChart>")) + bubbles
+                + Templates.ChartPart.Substring(Templates.ChartPart.IndexOf("</c:barChart>") + "</c:barChart>".Length).Replace("c:catAx>", "c:valAx>");
+            var template = new MemoryStream();
+            new MemoryStream(Templates.Docx("[chart <wr:chart select='/shop' graph0-type='bubble' graph0-rows-select='./order' graph0-data0-select='./x' graph0-data0-type='number'"
+                + " graph0-data1-select='./y' graph0-data1-type='number' graph0-data2-select='./size' graph0-data2-type='number'/>]")).CopyTo(template);
+            using (var zip = new ZipArchive(template, ZipArchiveMode.Update, true))
+            {
+                zip.GetEntry("word/charts/chart1.xml").Delete();
+                using (var writer = new StreamWriter(zip.CreateEntry("word/charts/chart1.xml").Open()))
+                    writer.Write(chart);
+            }
+            var report = Docx(template.ToArray(), "<shop><order><x>1</x><y>4</y><size>10</size></order><order><x>2</x><y>5</y><size>20</size></order></shop>");
+            XNamespace c = "http://schemas.openxmlformats.org/drawingml/2006/chart";
+            var series = XDocument.Parse(Templates.Part(report, "word/charts/chart1.xml")).Descendants(c + "ser").Single();
+            Assert.EndsWith("!$B$2:$B$3", series.Element(c + "yVal").Descendants(c + "f").Single().Value);
+            Assert.EndsWith("!$C$2:$C$3", series.Element(c + "bubbleSize").Descendants(c + "f").Single().Value);
+        }
+
         /// <summary>An imageBitmap tag on a picture puts the data's picture in place of the template's; data that is no picture is an error.</summary>
         [Fact]
         public void TaggedPicture()
