@@ -47,6 +47,51 @@ namespace Tests.Api
             Assert.Equal(new[] { 0.6, 0.3, 1 }, bars.Select(bar => Math.Round((double)bar / bars[2], 1)));
         }
 
+        /// <summary>
+        /// A tagged chart of two shops' orders whose dates come out of order: in the report's workbook each date (its serial number) stands
+        /// beside its own order's total.
+        /// </summary>
+        [Fact]
+        public void DatesOutOfOrderKeepTheirTotals()
+        {
+            var template = Templates.Docx("[chart " + Tag.Replace("select='/shop'", "select='/shops/shop'").Replace("graph0-data0-select='./customer'", "graph0-data0-select='./date' graph0-data0-type='date'") + "]");
+            var report = Docx(template, "<shops><shop><name>North</name><order><date>2024-03-05</date><total>7</total></order></shop>"
+                + "<shop><name>South</name><order><date>2024-01-10</date><total>4.5</total></order><order><date>2024-02-20</date><total>2</total></order></shop></shops>");
+            var book = new MemoryStream();
+            using (var zip = new ZipArchive(new MemoryStream(report), ZipArchiveMode.Read))
+                zip.Entries.Single(e => e.FullName.StartsWith("word/embeddings/")).Open().CopyTo(book);
+            XNamespace x = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
+            var rows = XDocument.Parse(Templates.Part(book.ToArray(), "xl/worksheets/sheet1.xml")).Descendants(x + "row").Skip(1)
+                .Select(row => string.Join(" ", row.Elements(x + "c").Select(c => (string)c.Element(x + "v")).Where(v => v != null)));
+            Assert.Equal(new[] { "45301 4.5", "45342 2", "45356 7" }, rows.OrderBy(row => row)); // 2024-01-10, 2024-02-20, 2024-03-05
+        }
+
+        /// <summary>A tagged bubble chart: its Y values and its bubble sizes point at the workbook's two columns that hold them (B and C).</summary>
+        [Fact]
+        public void BubbleSizesComeFromTheirOwnColumn()
+        {
+            string numRef = "<c:numRef><c:f>Sheet1!$A$2:$A$3</c:f><c:numCache><c:ptCount val=\"2\"/></c:numCache></c:numRef>";
+            string bubbles = "<c:bubbleChart><c:varyColors val=\"0\"/><c:ser><c:idx val=\"0\"/><c:order val=\"0\"/>"
+                + "<c:xVal>" + numRef + "</c:xVal><c:yVal>" + numRef + "</c:yVal><c:bubbleSize>" + numRef + "</c:bubbleSize><c:bubble3D val=\"0\"/></c:ser>"
+                + "<c:axId val=\"1\"/><c:axId val=\"2\"/></c:bubbleChart>";
+            string chart = Templates.ChartPart.Substring(0, Templates.ChartPart.IndexOf("<c:barChart>")) + bubbles
+                + Templates.ChartPart.Substring(Templates.ChartPart.IndexOf("</c:barChart>") + "</c:barChart>".Length).Replace("c:catAx>", "c:valAx>");
+            var template = new MemoryStream();
+            new MemoryStream(Templates.Docx("[chart <wr:chart select='/shop' graph0-type='bubble' graph0-rows-select='./order' graph0-data0-select='./x' graph0-data0-type='number'"
+                + " graph0-data1-select='./y' graph0-data1-type='number' graph0-data2-select='./size' graph0-data2-type='number'/>]")).CopyTo(template);
+            using (var zip = new ZipArchive(template, ZipArchiveMode.Update, true))
+            {
+                zip.GetEntry("word/charts/chart1.xml").Delete();
+                using (var writer = new StreamWriter(zip.CreateEntry("word/charts/chart1.xml").Open()))
+                    writer.Write(chart);
+            }
+            var report = Docx(template.ToArray(), "<shop><order><x>1</x><y>4</y><size>10</size></order><order><x>2</x><y>5</y><size>20</size></order></shop>");
+            XNamespace c = "http://schemas.openxmlformats.org/drawingml/2006/chart";
+            var series = XDocument.Parse(Templates.Part(report, "word/charts/chart1.xml")).Descendants(c + "ser").Single();
+            Assert.EndsWith("!$B$2:$B$3", series.Element(c + "yVal").Descendants(c + "f").Single().Value);
+            Assert.EndsWith("!$C$2:$C$3", series.Element(c + "bubbleSize").Descendants(c + "f").Single().Value);
+        }
+
         /// <summary>An imageBitmap tag on a picture puts the data's picture in place of the template's; data that is no picture is an error.</summary>
         [Fact]
         public void TaggedPicture()
@@ -101,6 +146,18 @@ namespace Tests.Api
             var page = Encoding.ASCII.GetString(new PdfReader(PdfTests.Pdf(new ReportPdf(new MemoryStream(template.ToArray()), output), template.ToArray(), output, Data)).GetPageContent(1));
             Assert.Contains("1 0 0 1 78.75 28.2 cm /Xf1 Do", page); // 1575 twips from the left, its foot 5512 + 4724 twips from the top of the 540-point page
             Assert.Contains("30 0 0 30 472.45 195.05 cm /img1 Do", page);
+        }
+
+        /// <summary>
+        /// The time unit of a date axis (CDUtils.getBestUnit, from the first and last of the points and their number) is the spacing of
+        /// the points: days for points a day or two days apart, months for points a month apart.
+        /// </summary>
+        [Fact]
+        public void DateAxisUnitIsThePointSpacing()
+        {
+            Assert.Equal("days", net.obteren.chart.chartdirector.CDUtils.getBestUnit(new net.obteren.util.datetime.IxriZa(2024, 3, 1), new net.obteren.util.datetime.IxriZa(2024, 3, 9), 5));
+            Assert.Equal("days", net.obteren.chart.chartdirector.CDUtils.getBestUnit(new net.obteren.util.datetime.IxriZa(2024, 3, 1), new net.obteren.util.datetime.IxriZa(2024, 3, 10), 10));
+            Assert.Equal("months", net.obteren.chart.chartdirector.CDUtils.getBestUnit(new net.obteren.util.datetime.IxriZa(2024, 1, 1), new net.obteren.util.datetime.IxriZa(2024, 12, 1), 12));
         }
 
         /// <summary>The DOCX report of the template and the data, from just behind the licence check (BehindLicence.Write with the builder below).</summary>

@@ -22,6 +22,27 @@ namespace Tests.DataSources
             source.close();
         }
 
+        // A select of several comma-separated paths that fails as one query runs path by path: each row once.
+        [Fact]
+        public void SelectsEachPathOfAListOnce()
+        {
+            var source = new SaxonDataSourceDotNet(File.OpenRead(Sources.Data("orders.xml")));
+            var rows = Sources.Rows(source, "/orders/order[1], /orders/order[2], /orders/order[3] order by customer");
+            Assert.Equal(new[] { "Ann", "Bob", "Cy" }, rows.Select(r => Sources.Field(r, "customer").ToString()));
+            source.close();
+        }
+
+        // A row of a leaf element gives its value under its own name, the one field it lists.
+        [Fact]
+        public void ALeafRowGivesItsValueByItsName()
+        {
+            var source = new SaxonDataSourceDotNet(File.OpenRead(Sources.Data("orders.xml")));
+            var rows = Sources.Rows(source, "/orders/order/customer");
+            Assert.Equal(new[] { "customer" }, rows[0].getFieldNames());
+            Assert.Equal(new[] { "Ann", "Bob", "Cy" }, rows.Select(r => Sources.Field(r, "customer")?.ToString()));
+            source.close();
+        }
+
         // The schema stream is optional: null is no schema.
         [Fact]
         public void ReadsAStreamWithNoSchema()

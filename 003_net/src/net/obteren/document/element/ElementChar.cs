@@ -856,6 +856,7 @@ namespace net.obteren.document.element
         {
             smallCaps = allCaps = hidden = null;
             background = null;
+            highlight = null;
             foreColor = null;
             strikeThrough = vertAlign = position = scaleChars = null;
             underline = null;
@@ -865,6 +866,8 @@ namespace net.obteren.document.element
             this.ltr = Boolean.valueOf(true);
             cs = Boolean.valueOf(false);
             font = null;
+            fontname = null;
+            rPr = null;
             charset = 0;
             fontSize = null;
             fontSizeCs = null;
@@ -1366,9 +1369,15 @@ namespace net.obteren.document.element
 		public virtual void setBoldByRegion(int region, bool value)
 		{
 			if (region == 2)
+			{
 				boldCs = new ToggleProp(value);
+				cacheBoldCs = null;
+			}
 			else
+			{
 				bold = new ToggleProp(value);
+				cacheBold = null;
+			}
 		}
 
 		/// <summary>
@@ -2455,6 +2464,7 @@ namespace net.obteren.document.element
         public virtual void reset()
         {
             ctor();
+            clearCache();
         }
 
         /// <summary>
@@ -2752,7 +2762,7 @@ namespace net.obteren.document.element
 		/// <returns> the primary characteristics of this run's properties. </returns>
 		public override string toString()
 		{
-		    return "char{" + (bold == null ? "" : "bold=" + bold + ",") +	(italic == null ? "" : "italic=" + italic + ",") + "Fnt:" + font + ",FntSz:" + fontSize + ',' + (!ltr.booleanValue() ? "RTL," : "LTR,") + (!cs.booleanValue() ? "" : "CS,") + (allCaps == null ? "" : "allCaps=" + allCaps + ",") + (smallCaps == null ? "" : "smallCaps=" + smallCaps + ",") + ((foreColor == null) && (background == null) ? "" : "clr:" + foreColor + ',' + background + ',') + (underline == null ? "" : "" + underline) + "style:" + style + "}";
+		    return "char{" + (bold == null ? "" : "bold=" + bold + ",") +	(italic == null ? "" : "italic=" + italic + ",") + "Fnt:" + font + ",FntSz:" + fontSize + ',' + (ltr != null && !ltr.booleanValue() ? "RTL," : "LTR,") + (cs == null || !cs.booleanValue() ? "" : "CS,") + (allCaps == null ? "" : "allCaps=" + allCaps + ",") + (smallCaps == null ? "" : "smallCaps=" + smallCaps + ",") + ((foreColor == null) && (background == null) ? "" : "clr:" + foreColor + ',' + background + ',') + (underline == null ? "" : "" + underline) + "style:" + style + "}";
 		}
 
         /// <summary>

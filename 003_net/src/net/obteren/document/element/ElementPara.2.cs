@@ -79,6 +79,7 @@ namespace net.obteren.document.element {
 					props = new ElementParaProps(this);
 					break;
 				case 1:
+				case 2:
 				case 3:
 					ElementParaProps.avzh();
 					props = new ElementParaProps(this, src.props);
@@ -564,7 +565,7 @@ namespace net.obteren.document.element {
 			while (it.hasNext()) {
 				Element elem = (Element)it.next();
 				if (elem is ElementText)
-					builder.append(((ElementText)elem).getText());
+					builder.append(net.obteren.format.htm.BaseOutputBuilder.escape(((ElementText)elem).getText()));
 				else if (elem is ElementEoln)
 					builder.append("<br/>");
 				else if (elem is BaseTag)

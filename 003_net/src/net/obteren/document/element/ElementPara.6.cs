@@ -76,6 +76,7 @@ public static  void  acph()
 			break;
 
 		case 1: 
+		case 2: 
 		case 3: 
 			ElementParaProps.acpj();
 			this.props = new ElementParaProps(this, src.props);
@@ -608,7 +609,7 @@ public static  void  acph()
 		{
 			Element elem = (Element)iter.next();
 			if (elem is ElementText)
-				buf.Append(((ElementText)elem).getText());
+				buf.Append(net.obteren.format.htm.BaseOutputBuilder.escape(((ElementText)elem).getText()));
 			else if (elem is ElementEoln)
 				buf.Append("<br/>");
 			else if (elem is BaseTag)

@@ -107,8 +107,8 @@ namespace net.obteren.document.element
                 pPr = new global::net.obteren.env.xml.TinyElementProperty(src.pPr);
             if (src.endParaRPr != null)
                 endParaRPr = new global::net.obteren.env.xml.TinyElementProperty(src.endParaRPr);
-            // Modes 0, 1 and 3 are the only values that assign props here. Any other copyProps
-            // value leaves props as set by the base constructor.
+            // Modes 0, 1, 2 and 3 assign props here. Any other copyProps value leaves props as
+            // set by the base constructor.
             switch (copyProps)
             {
                 case 0: {
@@ -118,9 +118,10 @@ namespace net.obteren.document.element
                     }
                     break;
                 case 1: 
+                case 2: 
                 case 3: {
                         global::net.obteren.document.element.ElementParaProps.bawh();
-                        // Modes 1 and 3 copy the source's properties into a new ElementParaProps
+                        // Modes 1, 2 and 3 copy the source's properties into a new ElementParaProps
                         // owned by this paragraph, so edits to either paragraph do not leak into
                         // the other.
                         props = new global::net.obteren.document.element.ElementParaProps(this, src.props);
@@ -1065,10 +1066,10 @@ namespace net.obteren.document.element
             for (var it = new global::net.obteren.document.DocIterator(body); it.hasNext(); )
             {
                 global::net.obteren.document.element.Element elem = it.next();
-                // Text is added exactly as stored, while tag text is passed through
-                // XmlParser.encode.
+                // Text is escaped for HTML as it is (XmlParser.encode would trim the spaces at
+                // the ends of each run), while tag text is passed through XmlParser.encode.
                 if (elem is global::net.obteren.document.element.ElementText)
-                    b.append(((global::net.obteren.document.element.ElementText)elem).getText());
+                    b.append(global::net.obteren.format.htm.BaseOutputBuilder.escape(((global::net.obteren.document.element.ElementText)elem).getText()));
                 else
                 {
                     if (elem is global::net.obteren.document.element.ElementEoln)
