@@ -158,7 +158,7 @@ namespace Tests.Api
 
         private sealed class Dropped : IDisposable
         {
-            // The table goes, so the database holds only what the 004 metadata tests expect.
+            // The table goes, so the database holds only what the Ixberia metadata tests expect.
             public void Dispose() => Execute("DROP TABLE IF EXISTS api_orders");
         }
 

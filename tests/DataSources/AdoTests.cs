@@ -30,7 +30,7 @@ namespace Tests.DataSources
             }
         }
 
-        // The table goes, so the database holds only what the 004 metadata tests expect.
+        // The table goes, so the database holds only what the Ixberia metadata tests expect.
         public void Dispose()
         {
             using (var conn = new NpgsqlConnection(Connection))

@@ -1,5 +1,5 @@
 // Replacement for Saxon's API over XPath2: stands in for com.weldelia.config.EnterpriseConfiguration, the configuration of
-// the enterprise edition, with the members the engine calls (its copy in 003_net/src/com/weldelia needs the whole
+// the enterprise edition, with the members the engine calls (its copy in Obteren/src/com/weldelia needs the whole
 // XSLT/XQuery processor and stays out of the build). Schema processing stays behind its licence check.
 
 using System.IO;

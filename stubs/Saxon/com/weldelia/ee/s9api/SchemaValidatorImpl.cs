@@ -1,5 +1,5 @@
 // Replacement for Saxon's API over XPath2: stands in for com.weldelia.ee.s9api.SchemaValidatorImpl, the schema validator
-// of the enterprise edition (its copy in 003_net/src/com/weldelia needs the whole XSLT/XQuery processor and stays out of
+// of the enterprise edition (its copy in Obteren/src/com/weldelia needs the whole XSLT/XQuery processor and stays out of
 // the build): it validates a document against the processor's schemas with System.Xml.Schema.
 
 using System.Collections.Generic;
