@@ -1,84 +1,63 @@
-namespace net.obteren.document.element{
-    using System;
-    
-    
-    [Serializable()]
-    public class ElementChart : net.obteren.document.element.ElementChartBase {
-        
-        [global::System.Runtime.CompilerServices.SpecialName]
-        public static void addf() {
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using IKVM.Attributes;
+namespace net.obteren.document.element
+{
+    [Serializable]
+    public class ElementChart : ElementChartBase
+    {
+        public static void bawa()
+        {
         }
-        
-        [global::IKVM.Attributes.LineNumberTable(new byte[] {
-                20, 103, 108})]
-        public virtual void assign(net.obteren.document.element.ElementChart src) {
-            // Base state is copied first so that the populated flag is set on top of it.
+        [LineNumberTable(41)]
+        public static ElementChart factory(ElementPict src) => 
+            new ElementChart(src);
+
+        [LineNumberTable(new byte[] { 12, 0x67, 0x6c })]
+        public virtual void assign(ElementChart src)
+        {
             base.assign(src);
             this.populated = src.populated;
         }
-        
-        [global::IKVM.Attributes.LineNumberTable(new byte[] {
-                159, 191, 105})]
-        private ElementChart(net.obteren.document.element.ElementPict a) : 
-                base(a) {
+
+        [LineNumberTable(new byte[] { 0x9f, 0xbf, 0x69 })]
+        private ElementChart(ElementPict src) : base(src)
+        {
         }
-        
-        [global::IKVM.Attributes.LineNumberTable(new byte[] {
-                159, 171, 105, 105})]
-        public ElementChart(net.obteren.document.element.ElementChart src) : 
-                base(((net.obteren.document.element.ElementChartBase)(src))) {
-            // The base copy constructor runs first, then assign copies the base state again and
-            // adds the populated flag. The new chart therefore matches src in full.
+
+        [LineNumberTable(new byte[] { 0x9f, 0xab, 0x69, 0x69 })]
+        public ElementChart(ElementChart src) : base(src)
+        {
+            // Copies populated on top of the base copy; assign is virtual, so a subclass override
+            // runs here before that subclass's own constructor body.
             this.assign(src);
         }
-        
-        [global::IKVM.Attributes.LineNumberTable(62)]
-        public virtual net.obteren.document.element.ElementChart duplicate(int copyProps, int copyBody) {
-            return new ElementChart(this);
-        }
-        
-        [global::IKVM.Attributes.LineNumberTable(41)]
-        public static net.obteren.document.element.ElementChart factory(net.obteren.document.element.ElementPict src) {
-            // The only way outside this class to build a chart from an ElementPict, since that
-            // constructor is private.
-            return new ElementChart(src);
-        }
-        
-        public override int getType() {
-            // Every ElementChart reports this same type code.
-            return 32;
-        }
-        
-        public override string queryableName() {
-            return "charts";
-        }
-        
-        [global::IKVM.Attributes.LineNumberTable(new byte[] {
-                38, 105, 113})]
-        public ElementChart(net.obteren.document.atweb.ElementChartFields fields) : 
-                base(((net.obteren.document.atweb.ElementChartBaseFields)(fields))) {
-            // fields.populated must not be null, because it is unboxed here.
-            this.populated = fields.populated.booleanValue();
-        }
-        
-        [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
-        [global::System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        [global::IKVM.Attributes.LineNumberTable(20)]
-        public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2) {
-            // Forwards to duplicate, so a call made through the Element type still returns an
-            // ElementChart copy.
-            return this.duplicate(i1, i2);
+
+        [LineNumberTable(0x36)]
+        public virtual ElementChart duplicate(int copyProps, int copyBody) => 
+            new ElementChart(this);
+
+        public override int getType() => 
+            0x20;
+
+        [EditorBrowsable(EditorBrowsableState.Never), Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic), LineNumberTable(20), MethodImpl(MethodImplOptions.NoInlining)]
+        public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2) => 
+            this.duplicate(i1, i2);
+
+
+        [HideFromJava]
+        static ElementChart()
+        {
+            {
+                ElementChartBase.bawb();
+            }
         }
 
-        [global::IKVM.Attributes.HideFromJava]
-        static ElementChart() {
-            // Runs ElementChartBase.addg once, before this class is first used.
-            net.obteren.document.element.ElementChartBase.addg();
+        [HideFromJava]
+        protected ElementChart(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
         }
 
-        [global::IKVM.Attributes.HideFromJava]
-        protected ElementChart(global::System.Runtime.Serialization.SerializationInfo a, global::System.Runtime.Serialization.StreamingContext b) : 
-                base(a, b) {
-        }
     }
 }

@@ -1,430 +1,281 @@
-using System;
-using System.ComponentModel;
-using System.Runtime.CompilerServices;
-using System.Runtime.Serialization;
-using IKVM.Attributes;
-using IKVM.Runtime;
-using java.io;
-using java.lang;
-using java.util;
-using net.obteren.env;
-using net.obteren.env.xml;
-using net.obteren.util;
-
-namespace net.obteren.document.element
-{
-	[Serializable]
-	public partial class ElementObject : ElementPict
-	{
-		internal int embedIndex;
-		internal int templateType;
-		internal string xmlObject;
-		// The object's type (link or embed), its OLE program id, its shape and object ids and
-		// the relationship id of its OLE part.
-		internal string typeObject;
-		internal string progID;
-		internal string shapeId;
-		internal string objectID;
-		internal string oleId;
-
-		[SpecialName]
-		public static void awyi()
-		{
+namespace net.obteren.document.element {
+	using java.lang;
+	using java.io;
+	using java.util;
+	using net.obteren.env;
+	using net.obteren.env.xml;
+	using net.obteren.util;
+	
+	[System.Serializable]
+	public partial class ElementObject : net.obteren.document.element.ElementPict {
+		
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[System.Runtime.CompilerServices.SpecialName]
+		public static void bawe() {
 		}
-
-		/// <summary>
-		/// Copies the stored markup and identifiers as they stand. The base copy is made with
-		/// false.
-		/// </summary>
-		[LineNumberTable(new byte[]
-		{
-			22,
-			106,
-			108,
-			108,
-			108,
-			108,
-			108,
-			108,
-			108,
-			108
+		
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::IKVM.Attributes.LineNumberTable(new byte[] { 
+		22, 106, 108, 108, 108, 108, 108, 108, 108, 108
 		})]
-		public ElementObject(ElementObject src) : base(src, false)
-		{
-			this.embedIndex = src.embedIndex;
-			this.xmlObject = src.xmlObject;
-			this.templateType = src.templateType;
-			this.typeObject = src.typeObject;
-			this.progID = src.progID;
-			this.shapeId = src.shapeId;
-			this.objectID = src.objectID;
-			this.oleId = src.oleId;
+		public ElementObject(net.obteren.document.element.ElementObject src) : base(src, false) {
+			// Copies every object-specific field. The base copy is made with false as its second
+			// argument.
+			embedIndex = @src.embedIndex;
+			xmlObject = @src.xmlObject;
+			templateType = @src.templateType;
+			typeObject = @src.typeObject;
+			progID = @src.progID;
+			shapeId = @src.shapeId;
+			objectID = @src.objectID;
+			oleId = @src.oleId;
 		}
-
-		public virtual string getTypeObject()
-		{
-			return this.typeObject;
+		
+		public virtual string getTypeObject() {
+			return typeObject;
 		}
-
-		public virtual string getProgID()
-		{
-			return this.progID;
+		
+		public virtual string getProgID() {
+			return progID;
 		}
-
-		public virtual string getShapeId()
-		{
-			return this.shapeId;
+		
+		public virtual string getShapeId() {
+			return shapeId;
 		}
-
-		public virtual string getObjectID()
-		{
-			return this.objectID;
+		
+		public virtual string getObjectID() {
+			return objectID;
 		}
-
-		public virtual string getOleId()
-		{
-			return this.oleId;
+		
+		public virtual string getOleId() {
+			return oleId;
 		}
-
-		[LineNumberTable(92)]
-		public virtual ElementObject duplicate(int copyProps, int copyBody)
-		{
-			return new ElementObject(this);
+		
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::IKVM.Attributes.LineNumberTable((ushort)92)]
+		public virtual net.obteren.document.element.ElementObject duplicate(int copyProps, int copyBody) {
+			return new net.obteren.document.element.ElementObject(this);
 		}
-
-		/// <summary>
-		/// The embed index starts at -1 rather than 0, so a fresh object is not mistaken for the
-		/// first embedding.
-		/// </summary>
-		[LineNumberTable(new byte[]
-		{
-			11,
-			104,
-			103,
-			103
+		
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::IKVM.Attributes.LineNumberTable(new byte[] { 
+		11, 104, 103, 103
 		})]
-		public ElementObject(int templateType)
-		{
+		public ElementObject(int templateType) : base() {
 			this.templateType = templateType;
-			int num = -1;
-			this.embedIndex = num;
+			// -1 marks an object with no embed index assigned yet.
+			embedIndex = -1;
 		}
-
-		public override int getType()
-		{
+		
+		public override int getType() {
 			return 45;
 		}
-
-		public virtual int getTemplateType()
-		{
-			return this.templateType;
+		
+		public virtual int getTemplateType() {
+			return templateType;
 		}
-
-		/// <summary>
-		/// The progID must be set; a null progID throws here and in the two checks below. Matching
-		/// is ordinal and case-sensitive on prefixes.
-		/// </summary>
-		[LineNumberTable(116)]
-		public virtual bool isExcelObject()
-		{
-			return this.progID.StartsWith("Worksheet", StringComparison.Ordinal) || this.progID.StartsWith("Excel.Sheet.", StringComparison.Ordinal) || this.progID.StartsWith("Excel.SheetMacroEnabled.", StringComparison.Ordinal);
+		
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::IKVM.Attributes.LineNumberTable((ushort)116)]
+		public virtual bool isExcelObject() {
+			// All three type checks throw if progID was never set. The bare prefixes "Worksheet",
+			// "Presentation" and "Document" also match any id that merely begins with those words.
+			return progID.StartsWith("Worksheet", System.StringComparison.Ordinal) || progID.StartsWith("Excel.Sheet.", System.StringComparison.Ordinal) || progID.StartsWith("Excel.SheetMacroEnabled.", System.StringComparison.Ordinal);
 		}
-
-		[LineNumberTable(new byte[]
-		{
-			73,
-			125,
-			127,
-			5,
-			114
+		
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::IKVM.Attributes.LineNumberTable(new byte[] { 
+		73, 125, 127, 5, 114, 235, 61
 		})]
-		public virtual bool isPowerPointObject()
-		{
-			return this.progID.StartsWith("Presentation", StringComparison.Ordinal) || this.progID.StartsWith("PowerPoint.Slide.", StringComparison.Ordinal) || this.progID.StartsWith("PowerPoint.Show.", StringComparison.Ordinal) || this.progID.StartsWith("PowerPoint.SlideMacroEnabled.", StringComparison.Ordinal) || this.progID.StartsWith("PowerPoint.ShowMacroEnabled.", StringComparison.Ordinal);
+		public virtual bool isPowerPointObject() {
+			return progID.StartsWith("Presentation", System.StringComparison.Ordinal) || progID.StartsWith("PowerPoint.Slide.", System.StringComparison.Ordinal) || progID.StartsWith("PowerPoint.Show.", System.StringComparison.Ordinal) || progID.StartsWith("PowerPoint.SlideMacroEnabled.", System.StringComparison.Ordinal) || progID.StartsWith("PowerPoint.ShowMacroEnabled.", System.StringComparison.Ordinal);
 		}
-
-		[LineNumberTable(133)]
-		public virtual bool isWordObject()
-		{
-			return this.progID.StartsWith("Document", StringComparison.Ordinal) || this.progID.StartsWith("Word.Document.", StringComparison.Ordinal) || this.progID.StartsWith("Word.DocumentMacroEnabled.", StringComparison.Ordinal);
+		
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::IKVM.Attributes.LineNumberTable((ushort)133)]
+		public virtual bool isWordObject() {
+			return progID.StartsWith("Document", System.StringComparison.Ordinal) || progID.StartsWith("Word.Document.", System.StringComparison.Ordinal) || progID.StartsWith("Word.DocumentMacroEnabled.", System.StringComparison.Ordinal);
 		}
-
-		public virtual void setOleId(string rIdObject)
-		{
-			this.oleId = rIdObject;
+		
+		public virtual void setOleId(string rIdObject) {
+			oleId = rIdObject;
 		}
-
-		public virtual void setTypeObject(string typeObject)
-		{
+		
+		public virtual void setTypeObject(string typeObject) {
 			this.typeObject = typeObject;
 		}
-
-		public virtual void setProgID(string progID)
-		{
+		
+		public virtual void setProgID(string progID) {
 			this.progID = progID;
 		}
-
-		public virtual void setShapeId(string shapeId)
-		{
+		
+		public virtual void setShapeId(string shapeId) {
 			this.shapeId = shapeId;
 		}
-
-		public virtual void setObjectID(string objectID)
-		{
+		
+		public virtual void setObjectID(string objectID) {
 			this.objectID = objectID;
 		}
-
-		public virtual int getEmbedIndex()
-		{
-			return this.embedIndex;
+		
+		public virtual int getEmbedIndex() {
+			return embedIndex;
 		}
-
-		public virtual void setEmbedIndex(int embedIndex)
-		{
+		
+		public virtual void setEmbedIndex(int embedIndex) {
 			this.embedIndex = embedIndex;
 		}
-
-		[LineNumberTable(new byte[]
-		{
-			160,
-			116,
-			223,
-			11,
-			182,
-			118,
-			109,
-			114,
-			109,
-			114,
-			109,
-			114,
-			109,
-			114,
-			183,
-			118,
-			99,
-			109,
-			178,
-			118,
-			99,
-			109,
-			215,
-			214,
-			101,
-			231,
-			69,
-			183,
-			152,
-			120,
-			147,
-			152,
-			184,
-			152,
-			120,
-			179,
-			183,
-			101
+		
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::IKVM.Attributes.LineNumberTable(new byte[] { 
+		160, 116, 223, 11, 182, 118, 109, 114, 109, 114, 
+		109, 114, 109, 114, 183, 118, 99, 109, 178, 118, 
+		99, 109, 215, 214, 101, 231, 69, 183, 152, 120, 
+		147, 152, 184, 152, 120, 179, 183, 101
 		})]
-		[Throws(new string[]
-		{
+		[global::IKVM.Attributes.Throws(new string[] {
 			"net.obteren.env.xml.TinyException"
 		})]
-		public virtual string getXmlObject()
-		{
-			// This writes the current identifiers into the stored markup and then saves the result
-			// back, so later calls parse the already rewritten text. Template types 8 and 12 take
-			// the word-processing layout and 9 and 11 the spreadsheet layout. Any other type
-			// leaves the markup unchanged.
-			switch (this.templateType)
-			{
-			case 8:
-			case 12:
-			{
-				TinyDocument tinyDocument = TinyDocument.load(new ByteArrayInputStream(StringUtils.getUTF8Bytes(this.xmlObject)));
-				// The OLEObject node is assumed present; without it the casts yield null and the
-				// next attribute write throws.
-				TinyElement tinyElement = (TinyElement)tinyDocument.selectSingleNode(ElementObject.docxNamespaces, "/w:object/o:OLEObject");
-				bool flag = !StringUtils.isNullOrEmpty(this.getTypeObject());
-				if (flag)
-				{
-					tinyElement.addAttribute("Type", this.getTypeObject());
-				}
-				bool flag2 = !StringUtils.isNullOrEmpty(this.getProgID());
-				if (flag2)
-				{
-					tinyElement.addAttribute("ProgID", this.getProgID());
-				}
-				bool flag3 = !StringUtils.isNullOrEmpty(this.getShapeId());
-				if (flag3)
-				{
-					tinyElement.addAttribute("ShapeID", this.getShapeId());
-				}
-				bool flag4 = !StringUtils.isNullOrEmpty(this.getObjectID());
-				if (flag4)
-				{
-					tinyElement.addAttribute("ObjectID", this.getObjectID());
-				}
-				// The relationship id is written every time, even when the optional attributes
-				// above were skipped for being null or empty.
-				tinyElement.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getOleId());
-				// The shape and its image data are optional, so each is null-checked before it is
-				// written.
-				TinyElement tinyElement2 = (TinyElement)tinyDocument.selectSingleNode(ElementObject.docxNamespaces, "/w:object/v:shape");
-				bool flag5 = tinyElement2 != null;
-				if (flag5)
-				{
-					bool flag6 = !StringUtils.isNullOrEmpty(this.getShapeId());
-					if (flag6)
-					{
-						tinyElement2.addAttribute("id", this.getShapeId());
+		public virtual string getXmlObject() {
+			// Types 8 and 12 use word-processor markup, and types 9 and 11 use spreadsheet markup.
+			// Both branches rewrite the stored XML in place, so later calls reparse the already
+			// updated string.
+			switch (templateType) {
+			case 8: 
+			case 12: {
+					net.obteren.env.xml.TinyDocument tinySrcOle = net.obteren.env.xml.TinyDocument.load(new java.io.ByteArrayInputStream(net.obteren.util.StringUtils.getUTF8Bytes(xmlObject)));
+					// The OLEObject node must exist; a missing node throws on the next attribute
+					// write.
+					net.obteren.env.xml.TinyElement eleObject = (net.obteren.env.xml.TinyElement)tinySrcOle.selectSingleNode(docxNamespaces, "/w:object/o:OLEObject");
+					// Optional attributes are written only when non-empty, so existing values in
+					// the source markup survive for unset fields.
+					if (!net.obteren.util.StringUtils.isNullOrEmpty(getTypeObject())) {
+						eleObject.addAttribute("Type", getTypeObject());
 					}
-					TinyElement tinyElement3 = (TinyElement)tinyDocument.selectSingleNode(ElementObject.docxNamespaces, "/w:object/v:shape/v:imagedata");
-					bool flag7 = tinyElement3 != null && !StringUtils.isNullOrEmpty(this.getId());
-					if (flag7)
-					{
-						tinyElement3.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getId());
+					if (!net.obteren.util.StringUtils.isNullOrEmpty(getProgID())) {
+						eleObject.addAttribute("ProgID", getProgID());
 					}
+					if (!net.obteren.util.StringUtils.isNullOrEmpty(getShapeId())) {
+						eleObject.addAttribute("ShapeID", getShapeId());
+					}
+					if (!net.obteren.util.StringUtils.isNullOrEmpty(getObjectID())) {
+						eleObject.addAttribute("ObjectID", getObjectID());
+					}
+					// r:id is always written, even when the OLE relationship id is null.
+					eleObject.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", getOleId());
+					net.obteren.env.xml.TinyElement eleShape = (net.obteren.env.xml.TinyElement)tinySrcOle.selectSingleNode(docxNamespaces, "/w:object/v:shape");
+					// The VML shape is optional. Its id is kept equal to ShapeID so the shape and
+					// the object refer to each other.
+					if (eleShape != null) {
+						if (!net.obteren.util.StringUtils.isNullOrEmpty(getShapeId())) {
+							eleShape.addAttribute("id", getShapeId());
+						}
+						net.obteren.env.xml.TinyElement eleImageData = (net.obteren.env.xml.TinyElement)tinySrcOle.selectSingleNode(docxNamespaces, "/w:object/v:shape/v:imagedata");
+						// The image relationship uses the element's own id, inherited from the
+						// picture base, not the OLE id.
+						if (eleImageData != null && !net.obteren.util.StringUtils.isNullOrEmpty(getId())) {
+							eleImageData.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", getId());
+						}
+					}
+					return xmlObject = tinySrcOle.buildString(true);
 				}
-				string result = tinyDocument.buildString(true);
-				this.xmlObject = result;
-				return result;
+			case 10: 
+			case 13: TRAP.trap();
+				return xmlObject;
+			case 9: 
+			case 11: {
+					net.obteren.env.xml.TinyDocument tinySrcOle = net.obteren.env.xml.TinyDocument.load(new java.io.ByteArrayInputStream(net.obteren.util.StringUtils.getUTF8Bytes(xmlObject)));
+					// Both the Choice and Fallback oleObject nodes, plus objectPr, must be
+					// present. Unlike the word-processor branch, these nodes are not null-checked,
+					// and attributes are written even when empty.
+					net.obteren.env.xml.TinyElement eleObject = (net.obteren.env.xml.TinyElement)tinySrcOle.selectSingleNode(xlsxNamespaces, "/mc:AlternateContent/mc:Choice/def:oleObject");
+					eleObject.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", getOleId());
+					eleObject.addAttribute("shapeId", getShapeId());
+					net.obteren.env.xml.TinyElement eleObjectPr = (net.obteren.env.xml.TinyElement)tinySrcOle.selectSingleNode(xlsxNamespaces, "/mc:AlternateContent/mc:Choice/def:oleObject/def:objectPr");
+					eleObjectPr.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", getId());
+					// The Fallback copy receives the same relationship id and shape id, so both
+					// alternatives point at one embedded part.
+					eleObject = (net.obteren.env.xml.TinyElement)tinySrcOle.selectSingleNode(xlsxNamespaces, "/mc:AlternateContent/mc:Fallback/def:oleObject");
+					eleObject.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", getOleId());
+					eleObject.addAttribute("shapeId", getShapeId());
+					return xmlObject = tinySrcOle.buildString(true);
+				}
+			default: TRAP.trap();
+				return xmlObject;
 			}
-			case 9:
-			case 11:
-			{
-				TinyDocument tinyDocument2 = TinyDocument.load(new ByteArrayInputStream(StringUtils.getUTF8Bytes(this.xmlObject)));
-				// Unlike the word-processing path, every node here is assumed present and every
-				// attribute is written without an emptiness check. The Choice and Fallback
-				// branches must carry the same ole id and shape id, so both are set.
-				TinyElement tinyElement3 = (TinyElement)tinyDocument2.selectSingleNode(ElementObject.xlsxNamespaces, "/mc:AlternateContent/mc:Choice/def:oleObject");
-				tinyElement3.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getOleId());
-				tinyElement3.addAttribute("shapeId", this.getShapeId());
-				tinyElement3 = (TinyElement)tinyDocument2.selectSingleNode(ElementObject.xlsxNamespaces, "/mc:AlternateContent/mc:Choice/def:oleObject/def:objectPr");
-				// The object properties take this element's own id, not the ole id.
-				tinyElement3.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getId());
-				tinyElement3 = (TinyElement)tinyDocument2.selectSingleNode(ElementObject.xlsxNamespaces, "/mc:AlternateContent/mc:Fallback/def:oleObject");
-				tinyElement3.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getOleId());
-				tinyElement3.addAttribute("shapeId", this.getShapeId());
-				string result = tinyDocument2.buildString(true);
-				this.xmlObject = result;
-				return result;
-			}
-			case 10:
-			case 13:
-				TRAP.trap();
-				return this.xmlObject;
-			}
-			TRAP.trap();
-			return this.xmlObject;
 		}
-
-		public virtual void setXmlObject(string xmlObject)
-		{
+		
+		public virtual void setXmlObject(string xmlObject) {
 			this.xmlObject = xmlObject;
 		}
-
-		[LineNumberTable(new byte[]
-		{
-			160,
-			201,
-			102,
-			105,
-			100,
-			110,
-			98,
-			239,
-			61,
-			230,
-			69,
-			104,
-			105,
-			143,
-			140,
-			119,
-			105,
-			98,
-			101
+		
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::IKVM.Attributes.Signature("(Ljava/util/Map<Ljava/lang/String;Ljava/lang/String;>;Ljava/lang/String;)Ljava/la" +
+			"ng/String;")]
+		[global::IKVM.Attributes.LineNumberTable(new byte[] { 
+		160, 201, 102, 105, 100, 110, 98, 239, 61, 230, 
+		69, 104, 105, 143, 140, 119, 105, 98, 101
 		})]
-		[Signature("(Ljava/util/Map<Ljava/lang/String;Ljava/lang/String;>;Ljava/lang/String;)Ljava/lang/String;")]
-		public static string createUniqueID(Map mapIds, string id)
-		{
-			// Collects the trailing run of digits. The number after it is the first candidate, and
-			// the loop below moves up past keys already in the map. With "rId7" and the map
-			// holding "rId8", the result is "rId9". When there are no trailing digits a 1 is
-			// assumed, so "img" gives "img2". Leading zeros are lost, so "rId007" gives "rId8". A
-			// digit run too long for a long makes parseLong throw.
-			StringBuilder stringBuilder = new StringBuilder();
-			int num = id.Length - 1;
-			while (num >= 0 && Character.isDigit(id[num]))
-			{
-				stringBuilder.insert(0, id[num]);
-				num--;
+		public static string createUniqueID(java.util.Map mapIds, string id) {
+			java.lang.StringBuilder sb = new java.lang.StringBuilder();
+			int i;
+			// Scans back over the trailing digits to split the id into a prefix and a numeric
+			// suffix. For example "rId12" gives prefix "rId" and 12.
+			for (i = id.Length - 1; i >= 0; i--) {
+				if (!global::java.lang.Character.isDigit(id[i])) {
+					break;
+				}
+				sb.insert(0, id[i]);
 			}
-			bool flag = stringBuilder.length() == 0;
-			if (flag)
-			{
-				stringBuilder.append('1');
+			// An id with no trailing digits is treated as ending in 1, so "image" first tries
+			// "image2".
+			if (sb.length() == 0) {
+				sb.append('1');
 			}
-			long num2 = Long.parseLong(stringBuilder.toString()) + 1L;
-			// Keeps only the prefix before the digits. For an all-digit id the prefix is empty.
-			id = id.Substring(0, num + 1);
-			while (mapIds.containsKey(id + num2))
-			{
-				num2 += 1L;
+			// The suffix is parsed as a long, and a digit run longer than a long can hold throws.
+			// Leading zeros are lost, so "a007" gives candidates "a8", "a9", and so on.
+			long n = global::java.lang.Long.parseLong(sb.toString()) + 1;
+			id = id.Substring(0, i + 1);
+			// Counts upward until a key not in the map is found. The new id is not added to the
+			// map, so the caller must record it to avoid handing out the same id twice.
+			for (; ; ) {
+				string newid = id + n;
+				if (!mapIds.containsKey(newid)) {
+					return newid;
+				}
+				n++;
 			}
-			return id + num2;
 		}
-
-		[LineNumberTable(22)]
-		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-		{
-			return this.duplicate(i1, i2);
+		
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic)]
+		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.LineNumberTable((ushort)22)]
+		public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2) {
+			return duplicate(i1, i2);
 		}
-
-		[LineNumberTable(new byte[]
-		{
-			159,
-			131,
-			101,
-			106,
-			117,
-			117,
-			149,
-			106,
-			117,
-			117,
-			117,
-			117
+		
+		[global::IKVM.Attributes.LineNumberTable(new byte[] { 
+		159, 131, 101, 106, 117, 117, 149, 106, 117, 117, 
+		117, 117
 		})]
-		static ElementObject()
-		{
-			ElementPict.awzx();
-			// The spreadsheet markup uses a default namespace. Giving it the prefix def lets the
-			// XPath queries address its elements.
-			Map map = new HashMap();
-			map.put("def", "http://schemas.openxmlformats.org/spreadsheetml/2006/main");
-			map.put("mc", "http://schemas.openxmlformats.org/markup-compatibility/2006");
-			map.put("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
-			ElementObject.xlsxNamespaces = map;
-			// The prefixes here must match those used in the word-processing XPath queries in
-			// getXmlObject.
-			Map map2 = new HashMap();
-			map2.put("o", "urn:schemas-microsoft-com:office:office");
-			map2.put("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
-			map2.put("v", "urn:schemas-microsoft-com:vml");
-			map2.put("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-			ElementObject.docxNamespaces = map2;
+		static ElementObject() {
+			// The base class's static setup runs before the namespace maps are built.
+			net.obteren.document.element.ElementPict.baxt();
+			xlsxNamespaces = new java.util.HashMap();
+			// The spreadsheet main namespace is bound to "def" because XPath needs a prefix for a
+			// default namespace.
+			xlsxNamespaces.put("def", "http://schemas.openxmlformats.org/spreadsheetml/2006/main");
+			xlsxNamespaces.put("mc", "http://schemas.openxmlformats.org/markup-compatibility/2006");
+			xlsxNamespaces.put("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
+			docxNamespaces = new java.util.HashMap();
+			docxNamespaces.put("o", "urn:schemas-microsoft-com:office:office");
+			docxNamespaces.put("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
+			docxNamespaces.put("v", "urn:schemas-microsoft-com:vml");
+			docxNamespaces.put("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 		}
-
-		[HideFromJava]
-		protected ElementObject(SerializationInfo info, StreamingContext context) : base(info, context)
-		{
+		
+		[global::IKVM.Attributes.HideFromJava]
+		protected ElementObject(System.Runtime.Serialization.SerializationInfo gINFO, System.Runtime.Serialization.StreamingContext gCONTEXT) : base(gINFO, gCONTEXT) {
 		}
-
-		public static readonly Map xlsxNamespaces;
-
-		public static readonly Map docxNamespaces;
 	}
 }

@@ -1,124 +1,76 @@
-using System;
-using System.Runtime.Serialization;
-using net.obteren.document.atweb;
-namespace net.obteren.document.element
-{
-	/// <summary> An element representing a symbol.
-	/// </summary>
-	[Serializable]
-public partial class ElementSymbol:ElementDisplay
-	{
-	internal bool display;
-	internal int symbol;
-
+namespace net.obteren.document.element {
+	
+	[System.Serializable]
+	public partial class ElementSymbol : net.obteren.document.element.ElementDisplay {
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTable(new byte[] {159, 189, 105, 108})]
+        public ElementSymbol(net.obteren.document.element.ElementSymbol src)
+			 : base((net.obteren.document.element.ElementDisplay) src) {
+			// The display flag is not copied here, so a copy starts with the field's default
+			// rather than the source's setting.
+			symbol = src.symbol;
+		}
 		
-		/// <summary> Get the type of symbol being used (see content.dataitem.ElementSymbolFields.setSymbol for a
-		/// list of symbol types.
-		/// </summary>
-		/// <returns> the index into symbols of what symbol is stored.
-		/// </returns>
-		public virtual int getSymbol()
-		{
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTable(101)]
+        public virtual net.obteren.document.element.ElementSymbol duplicate(int copyProps, int copyBody) {
+			// Both arguments are ignored, so every duplicate carries the same base properties and
+			// symbol as this element.
+			return new global::net.obteren.document.element.ElementSymbol(this);
+		}
+		
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.LineNumberTable(new byte[] {159, 179, 104, 103})]
+        public ElementSymbol(int symbol) {
+            this.symbol = symbol;
+		}
+		
+		public virtual int getSymbol() {
 			return symbol;
 		}
 		
-		public virtual net.obteren.document.element.Element duplicateElement(int i1, int i2)
-		{
-			return duplicate(i1, i2);
-		}
-		
-		/// <returns> true if symbol is displayed (TRUE) or hidden (FALSE).
-		/// </returns>
-		public virtual bool isDisplay()
-		{
+		public virtual bool isDisplay() {
 			return display;
 		}
 		
-		/// <summary>
-		/// The copyProps and copyBody arguments are ignored, so this always returns a full copy.
-		/// </summary>
-		public virtual ElementSymbol duplicate(int copyProps, int copyBody)
-		{
-			return new ElementSymbol(this);
+		public virtual void setDisplay(bool display) {
+			var flag = (display ? 1 : 0);
+            this.display = flag != 0;
 		}
+		
+		public virtual void setSymbol(int symbol) {
+			this.symbol = symbol;
+		}
+		
+		public override string getText() {
+			switch (symbol) {
 
-		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
-		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-		{
-			return duplicate(i1, i2);
+				// Only symbol code 2 has text, a hyphen; any other code yields an empty string.
+				case 2:
+				{
+					return "-";
+				}
+			}
+			return "";
 		}
 		
-		public ElementSymbol(ElementSymbol src) : base(src)
-		{
+		public override int getType() {
+			return 0x37;
+		}
+		
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Bridge | IKVM.Attributes.Modifiers.Synthetic)]
+		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)][IKVM.Attributes.LineNumberTable(16)]
+        public virtual net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2) {
+			// Returns the same copy as duplicate, typed as Element, so callers holding the base
+			// type reach this class's copy.
+			return (net.obteren.document.element.Element) this.duplicate(i1, i2);
+		}
+		
+		[IKVM.Attributes.HideFromJava]
+		protected ElementSymbol(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+			 : base(info, context) {
 			
-			// Only the symbol index is copied here. The display flag is copied only if the base
-			// copy constructor carries it, and this code does not show that.
-			this.symbol = src.symbol;
-		}
-		
-        protected ElementSymbol(SerializationInfo a, StreamingContext b) : base(a, b)
-        {
-        }
-		
-		/// <summary> Construct an element specifying the symbol to use.
-		/// </summary>
-		/// <param name="symbol">the index into symbols of what symbol to store.
-		/// </param>
-		public ElementSymbol(int symbol)
-		{
-			
-			this.symbol = symbol;
-		}
-		
-		/// <summary> Set the type of symbol being used (see content.dataitem.ElementSymbolFields.setSymbol for a
-		/// list of symbol types.
-		/// </summary>
-		/// <param name="symbol">the index into symbols of what symbol to store.
-		/// </param>
-		public virtual void  setSymbol(int symbol)
-		{
-			this.symbol = symbol;
-		}
-		/// <summary>
-		/// A hidden symbol keeps its symbol index. Only the flag returned by isDisplay changes.
-		/// </summary>
-		public virtual void  setDisplay(bool display)
-		{
-			this.display = display;
-		}
-		/// <summary> Return the text to be used for this element.<br>
-		/// This is a virtual text field - empty if Element not based on a character.
-		/// </summary>
-		/// <returns> the text for this element.
-		/// </returns>
-		public override System.String getText()
-		{
-			// Only symbol 2 produces visible text, a single dash. Every other symbol index gives
-			// an empty string.
-			if (symbol == 2)
-				return "-";
-			else
-				return "";
-		}
-		/// <summary> Calculate the type number for this Element.
-		/// </summary>
-		/// <returns> the Element type (Element.ELEMENTTYPE_SYMBOL).
-		/// </returns>
-		public override int getType()
-		{
-			return 55;
-		}
-		
-		public ElementSymbol(net.obteren.document.atweb.ElementSymbolFields fields):base((net.obteren.document.atweb.ElementDisplayFields) fields)
-		{
-			
-			// Fields left null keep the defaults from field initialisation. A partial field set
-			// only overrides what it actually holds.
-			if (null != (object) fields.symbol)
-				symbol = fields.symbol.intValue();
-			if (null != (object) fields.display)
-				display = fields.display.booleanValue();
 		}
 	}
 }

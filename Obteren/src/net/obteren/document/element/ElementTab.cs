@@ -1,160 +1,257 @@
-namespace net.obteren.document.element {
-	
-	[System.Serializable]
-	public partial class ElementTab : net.obteren.document.element.Element {
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [IKVM.Attributes.LineNumberTable(new byte[] {22, 105, 108, 108, 108, 108})]
-        public ElementTab(net.obteren.document.element.ElementTab src)
-			 : base((net.obteren.document.element.Element) src) {
-			// The attribute set is shared by reference, so changing it through one tab shows in
-			// the copy too.
-			attributes = src.attributes;
-			width = src.width;
-			absolute = src.absolute;
-			// xPos is not copied, so a copy starts with the field's default position until setXPos
-			// runs.
-			relativeTo = src.relativeTo;
+using System;
+using System.Runtime.Serialization;
+using net.obteren.document.atweb;
+namespace net.obteren.document.element
+{
+	[Serializable]
+public partial class ElementTab:Element
+	{
+	internal bool absolute;
+	internal char relativeTo;
+	internal int width;
+	// The tab stop this tab goes to (null for a default stop), and where layout put it.
+	internal TabAttributes attributes;
+	internal int xPos;
+
+		public ElementTab(ElementTab src) : base(src)
+		{
+			
+			// The attributes object is shared with src, not cloned. Changing it through one tab is
+			// visible through the other.
+			this.attributes = src.attributes;
+			this.width = src.width;
+			// xPos is not copied, so the copy starts with the default xPos until layout sets it.
+			this.absolute = src.absolute;
+			this.relativeTo = src.relativeTo;
 		}
 		
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [IKVM.Attributes.LineNumberTable(88)]
-        public virtual net.obteren.document.element.ElementTab duplicate(int copyProps, int copyBody) {
-			// Both arguments are ignored; the copy is always the full copy built by the copy
-			// constructor.
-			return new global::net.obteren.document.element.ElementTab(this);
+		public virtual ElementTab duplicate(int copyProps, int copyBody)
+		{
+			return new ElementTab(this);
 		}
-		
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [IKVM.Attributes.LineNumberTable(new byte[] {159, 190, 136, 103, 107, 104})]
-        public ElementTab() {
-			attributes = null;
-			// The default width is 720 twips, which is half an inch at 1440 twips per inch.
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
+		}
+
+		public ElementTab()
+		{
+			// Tag attributes
+			attributes = null; // TabAttributes
+			
+			// The width of active characters to advance (default of 720 is normal
+			// tab size).
 			width = 720;
+			
+			// absolute is left at its default of false, and width uses the 720-twip default.
 			relativeTo = 'm';
 		}
-		
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [IKVM.Attributes.LineNumberTable(new byte[] {10, 136, 103, 108, 104})]
-        public ElementTab(net.obteren.document.element.TabAttributes tab) {
-			attributes = tab;
-			// The width starts at the tab's position rather than a measured gap, so a position of
-			// 2880 gives a width of 2880 twips.
+		public ElementTab(TabAttributes tab)
+		{
+			// Tag attributes
+			attributes = tab; // TabAttributes
+			
+			// The width of active characters to advance (default of 720 is normal
+			// tab size).
 			width = tab.getPosition();
+			
 			relativeTo = 'm';
 		}
 		
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [IKVM.Attributes.LineNumberTable(new byte[] {52, 104, 130, 135, 127, 6, 130, 110, 130, 110, 130, 110, 130})]
-        public override bool equals(object obj) {
-			// Any ElementTab, including a subclass instance, can compare equal here.
-			if (!(obj is net.obteren.document.element.ElementTab)) {
+		/// <returns> true if object is "equal to" the contained Element (with object
+		/// being boxed before comparison).
+		/// </returns>
+		public override bool equals(object obj)
+		{
+			if (!(obj is ElementTab))
 				return false;
+			ElementTab tab = (ElementTab) obj;
+			// When both sides have null attributes they count as a match. When only one side is
+			// null they do not.
+			if ((object) tab.attributes == null)
+			{
+				if ((object) attributes != null)
+					return false;
 			}
-			var other = (net.obteren.document.element.ElementTab) obj;
-			// Two null attribute sets count as equal; otherwise equality rests on the attribute
-			// set's own equals.
-			if (other.attributes == null ? attributes != null : !other.attributes.equals(attributes)) {
+			else if (!tab.attributes.equals(attributes))
 				return false;
-			}
-			if (other.width != this.width) {
+			// xPos is not compared, so two tabs at different page positions with the same settings
+			// are equal.
+			if (tab.width != this.width)
 				return false;
-			}
-			if (other.absolute != this.absolute) {
+			if (tab.absolute != absolute)
 				return false;
-			}
-			if (other.relativeTo != this.relativeTo) {
+			if (tab.relativeTo != relativeTo)
 				return false;
-			}
+			
 			return true;
 		}
-		
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [IKVM.Attributes.LineNumberTable(131)]
-        public override int hashCode() {
-			// Absolute is left out of the hash even though equals compares it; equal tabs still
-			// hash alike, and tabs differing only in absolute collide.
-			return width ^ (int) relativeTo ^ (attributes != null ? attributes.hashCode() : 0);
+
+		/// <returns> a hash code for this object
+		/// </returns>
+		public override int hashCode()
+		{
+			// absolute and xPos are left out of the hash. Tabs that differ only in those values
+			// still hash alike, which stays consistent with equals. The char relativeTo widens to
+			// its code point before the XOR.
+			return width ^ relativeTo ^ (((object) attributes != null)?attributes.hashCode():0);
 		}
-		
-		public override int getType() {
+
+		/// <returns> the Element type (used by Element.getType()).
+		/// </returns>
+		public override int getType()
+		{
 			return 8;
 		}
-		
-		public virtual net.obteren.document.element.TabAttributes getAttributes() {
+
+		/// <returns> the tab attributes, or null if these are stored in character attributes.
+		/// </returns>
+		public virtual TabAttributes getAttributes()
+		{
 			return attributes;
 		}
 		
-		public virtual void setAttributes(net.obteren.document.element.TabAttributes attributes) {
+		/// <summary> Only used internally.
+		/// 
+		/// </summary>
+		/// <param name="attributes">null if these are stored in character attributes.
+		/// </param>
+		public virtual void  setAttributes(TabAttributes attributes)
+		{
 			this.attributes = attributes;
 		}
 		
-		public virtual void setXPos(int twips) {
-			xPos = twips;
+		/// <summary> Only used internally.
+		/// 
+		/// </summary>
+		/// <param name="twips">the x position to use for this tab.
+		/// </param>
+		public virtual void  setXPos(int twips)
+		{
+			this.xPos = twips;
 		}
 		
-		public virtual int getXPos() {
+		/// <summary> Get the absolute position relative to the left side of the page.
+		/// 
+		/// </summary>
+		/// <returns> the position (in twips).
+		/// </returns>
+		public virtual int getXPos()
+		{
 			return xPos;
 		}
 		
-		public virtual void setWidth(int twips) {
-			width = twips;
+		/// <summary> Only used internally.
+		/// 
+		/// </summary>
+		/// <param name="twips">the width to use for this tab.
+		/// </param>
+		public virtual void  setWidth(int twips)
+		{
+			this.width = twips;
 		}
 		
-		public virtual int getWidth() {
+		/// <summary> Get the width of this tab.
+		/// 
+		/// </summary>
+		/// <returns> the width (in twips).
+		/// </returns>
+		public virtual int getWidth()
+		{
 			return width;
 		}
-		
-		public virtual bool isAbsolute() {
+
+		public virtual bool isAbsolute()
+		{
 			return absolute;
 		}
 		
-		public virtual void setAbsolute(bool absolute) {
-			var flag = (absolute ? 1 : 0);
-            this.absolute = flag != 0;
+		public virtual void  setAbsolute(bool absolute)
+		{
+			this.absolute = absolute;
 		}
 		
-		public virtual char getRelativeTo() {
+		/// <returns> the value of relativeTo.
+		/// </returns>
+		public virtual char getRelativeTo()
+		{
 			return relativeTo;
 		}
 		
-		public virtual void setRelativeTo(char relativeTo) {
-			var code = (int) relativeTo;
-            this.relativeTo = (char) code;
+		/// <summary> Only used internally.
+		/// 
+		/// </summary>
+		/// <param name="relativeTo">the value to use for relativeTo.
+		/// </param>
+		public virtual void  setRelativeTo(char relativeTo)
+		{
+			this.relativeTo = relativeTo;
 		}
-		
-		public override string queryableName() {
+
+		/// <summary> Returns the queryable name of this element, or NULL if this tag cannot be queried.
+		/// </summary>
+		/// <returns> the queryable name (inparticular, PARAGRAPH returns "p").
+		/// </returns>
+		public override System.String queryableName()
+		{
 			return "tab";
 		}
 		
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [IKVM.Attributes.LineNumberTable(241)]
-        public override string toString() {
-			// Absolute and relativeTo are left out of the text, so tabs that differ only in these
-			// print alike.
-			return (new global::java.lang.StringBuilder()).append("tab{x:").append(xPos).append(",w:").append(width).append(",").append(attributes).append('}').toString();
+		/// <returns> a string representation of the object.
+		/// </returns>
+		public override System.String toString()
+		{
+			return "tab{x:" + xPos + ",w:" + width + "," + ((object) attributes == null ? "null" : attributes.ToString()) + '}';
 		}
-		
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [IKVM.Attributes.LineNumberTable(new byte[] {160, 139, 105, 116, 115})]
-        public override void scale(net.obteren.document.element.ElementSection section, double pct) {
-			// The base scaling runs first, then the position and width; xPos scales with the
-			// section, while the width scales by the percentage alone.
-			base.scale(section, pct);
-			xPos = scaleX(section, xPos, pct);
-			width = scaleWidth(width, pct);
-		}
-		
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Bridge | IKVM.Attributes.Modifiers.Synthetic)]
-		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)][IKVM.Attributes.LineNumberTable(23)]
-        public virtual net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2) {
-			return (net.obteren.document.element.Element) this.duplicate(i1, i2);
-		}
-		
-		[IKVM.Attributes.HideFromJava]
-		protected ElementTab(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
-			 : base(info, context) {
+
+		/// <summary> Scale all of the metrics and recalc the extents after all things like font size and margins
+		/// have been adusted. If pct is 200, double the size. If pct is 150, increase by 50 percent.
+		/// </summary>
+		/// <pre> super.scale() must be called to scale any super classes that need it.
+		/// </pre>
+		/// <param name="pct">the scaling as a percent.
+		/// 
+		/// </param>
+		/// <seealso cref="ElementContainer.scale(double)">
+		/// 
+		/// </seealso>
+		public override void  scale(ElementSection section, double pct)
+		{
+			base.scale(section, (double) pct);
 			
+			// xPos is scaled through the section, while width is scaled on its own. The base scale
+			// runs first so that inherited metrics are adjusted before these ones. For example, at
+			// pct 150 a 720-twip width is meant to become 1080.
+			xPos = Element.scaleX(section, xPos, (double) pct);
+			width = Element.scaleWidth(width, (double) pct);
 		}
+		public ElementTab(net.obteren.document.atweb.ElementTabFields fields):base((net.obteren.document.atweb.ElementFields) fields)
+		{
+			
+			// Each value is taken from fields only when it is present. Otherwise the field
+			// initialiser value stays.
+			if (null != (object) fields.width)
+				width = fields.width.intValue();
+			if (null != (object) fields.absolute)
+				absolute = fields.absolute.booleanValue();
+			if (null != (object) fields.relativeTo)
+				relativeTo = fields.relativeTo.charValue();
+			
+            // This runs on every construction from fields, after all values have been applied.
+            net.obteren.env.TRAP.trap();
+		}
+		
+		public virtual net.obteren.document.element.Element duplicateElement(int i1, int i2)
+		{
+			return duplicate(i1, i2);
+		}
+		
+        protected ElementTab(SerializationInfo a, StreamingContext b) : base(a, b)
+        {
+        }
+
 	}
 }

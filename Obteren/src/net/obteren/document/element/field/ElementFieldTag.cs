@@ -1,111 +1,183 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+using net.obteren.util.xml ;
+using net.obteren.document.atweb;
+
 using IKVM.Attributes;
+using ikvm.@internal;
 using IKVM.Runtime;
-using java.lang;
+
+using net.obteren.document.element;
+using net.obteren.document.element.field;
+using net.obteren.util;
+using System.Runtime.Serialization;
+using Exception=System.Exception;
+using String=System.String;
 
 namespace net.obteren.document.element.field
 {
+	/// <summary>
+	/// This contains an element field, a piece of text in the document that is extracted from the documents
+	/// properties and is expanded dynamically in the output based the fields rules. This particular class
+	/// contains text that indicates a tag location.
+	/// </summary>
 	[Serializable]
-	public partial class ElementFieldTag : ElementField
+	public class ElementFieldTag : ElementField 
 	{
+		internal global::java.lang.StringBuffer tag;
+
 		/// <summary>
-		/// Returns null when no tag is set; otherwise the tag's string form.
+		/// Creates the field from its instruction. The tag is the text of the \t switch (the entry's
+		/// tool tip, where templates put a tag such as &lt;wr:out select="..."/&gt;); without one
+		/// the field has no tag and getTag returns null.
 		/// </summary>
-		[LineNumberTable(new byte[] {37, 104, 98})]
-		public virtual string getTag()
+		public ElementFieldTag(bool isSimple, string instrText, ListBody body)
+			: base(isSimple, null, instrText, body)
+		{
+			string[] opts = parseOptions(instrText);
+			for (int i = 1; i < opts.Length - 1; i++)
+			{
+				if (opts[i].Equals("\\t", StringComparison.OrdinalIgnoreCase))
+				{
+					string text = opts[i + 1];
+					if (text.Length != 0)
+					{
+						tag = new global::java.lang.StringBuffer(text);
+					}
+					break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Returns null when no tag is set; otherwise returns the tag's string form.
+		/// </summary>
+		[LineNumberTable(new byte[] { 37, 104, 98 })]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual string getTag()
 		{
 			if (tag == null)
 			{
 				return null;
 			}
-
 			return tag.toString();
 		}
 
-		[LineNumberTable(new byte[] {14, 106, 108})]
-		public ElementFieldTag(ElementFieldTag src, int copyMode) : base((ElementField) src, copyMode)
+		/// <summary>
+		/// The tag object is shared with the source rather than duplicated.
+		/// </summary>
+		[LineNumberTable(new byte[] { 14, 106, 108 })]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ElementFieldTag(ElementFieldTag src, int copyMode)
+			: base(src, copyMode)
 		{
 			tag = src.tag;
 		}
-
-		[LineNumberTable(77)]
-		public virtual ElementFieldTag duplicate(int copyProps, int copyBody)
+		/// <summary>
+		/// Duplicates this object, with the new one having the same state.
+		/// "Not"Element.CopyAll|For a full explanation see Element.duplicate.
+		///
+		/// @param copyProps "Not"Element.CopyAll|if only the properties, not the element body, should be return.
+		/// @param copyBody "Not"Element.CopyAll|if only the element body, not the peroperties, should be return.
+		/// </summary>
+		[LineNumberTable((ushort)77)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual ElementFieldTag duplicate(int copyProps, int copyBody)
 		{
 			return new ElementFieldTag(this, copyBody);
 		}
 
 		/// <summary>
-		/// True for elements with a "wr:" open or close tag, except chart, import and out, which
-		/// count as content. The check is case-insensitive.
+		/// A control tag is any text containing an opening or closing "wr:" tag, except chart,
+		/// import and out tags. The check ignores case. For example, "&lt;WR:IF" counts as a
+		/// control tag, but "&lt;wr:out" does not. instrText must not be null.
 		/// </summary>
-		[LineNumberTable(new byte[] {46, 108, 127, 36, 63, 54})]
-		public virtual bool isControlTag()
+		[LineNumberTable(new byte[] { 46, 108, 127, 36 })]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public virtual bool isControlTag()
 		{
-			string tmp = java.lang.String.instancehelper_toLowerCase(instrText);
-			if (!tmp.Contains("<wr:") && !tmp.Contains("</wr:"))
+			string lowerText = global::java.lang.String.instancehelper_toLowerCase(instrText);
+			if (!lowerText.Contains("<wr:") && !lowerText.Contains("</wr:"))
 			{
 				return false;
 			}
-
-			return !tmp.Contains("wr:chart") && !tmp.Contains("wr:import") && !tmp.Contains("wr:out");
+			return !lowerText.Contains("wr:chart") && !lowerText.Contains("wr:import") && !lowerText.Contains("wr:out");
 		}
 
 		/// <summary>
-		/// Compares tags by string form; tag must be non-null on both sides or this throws.
+		/// Two tags are equal only when the base fields match and the tags have the same string
+		/// form. The tag must not be null on either side.
 		/// </summary>
-		[LineNumberTable(new byte[] {62, 104, 130, 105, 130})]
-		public override bool equals(object obj)
+		[LineNumberTable(new byte[] { 62, 104, 130, 105, 130 })]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public  override bool equals(object obj)
 		{
 			if (!(obj is ElementFieldTag))
-			{
 				return false;
-			}
-
 			if (!base.equals(obj))
 			{
 				return false;
 			}
-
-			return java.lang.String.instancehelper_equals(((ElementFieldTag) obj).tag.toString(), (
-				object) tag.toString());
+			return global::java.lang.String.instancehelper_equals(((ElementFieldTag)obj).tag.toString(), (object)tag.toString());
 		}
 
 		/// <summary>
-		/// Combines the base hash with the tag string's hash, matching equals, which also compares
-		/// tag strings.
+		/// Combines the base hash with the hash of the tag's string, which keeps it consistent with
+		/// equals. The tag must be set.
 		/// </summary>
-		[LineNumberTable(128)]
-		public override int hashCode()
+		[LineNumberTable((ushort)128)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public  override int hashCode()
 		{
-			return base.hashCode() ^ java.lang.String.instancehelper_hashCode(tag.toString());
+			return base.hashCode() ^ global::java.lang.String.instancehelper_hashCode(tag.toString());
 		}
 
-		[LineNumberTable(138)]
-		public override string toString()
+		[LineNumberTable((ushort)138)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public override string toString()
 		{
-			return new StringBuilder().append("field-tag{{").append(tag.toString()).append("}").append
-				(base.toString()).append("}").toString();
+			return new global::java.lang.StringBuilder().append("field-tag{{").append(getTag()).append("}").append(base.toString()).append("}").toString();
 		}
 
 		/// <summary>
-		/// Fixed name "fieldtags" under which these fields are queried.
+		/// Returns the name of this field as found in a query. A query addresses fields as fields and the element type as the
+		/// prefix.
+		///
+		/// @see ElementQueryable
 		/// </summary>
 		public override string queryableName()
 		{
 			return "fieldtags";
 		}
 
-		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic), EditorBrowsable(EditorBrowsableState.Never)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		[LineNumberTable(new byte[] { 96, 105, 116 })]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ElementFieldTag(ElementFieldTagFields fields) : base(fields)
 		{
-			return duplicate(i1, i2);
+			// The tag is assigned only when the stored settings supply one; otherwise it is left
+			// unset.
+			if (fields.tag != null)
+			{
+				tag = fields.tag;
+			}
 		}
-
+		/// <summary>
+		/// Returns the copy typed as Element for callers that only hold the base type.
+		/// </summary>
+		[LineNumberTable(23)]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        [Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
+        [EditorBrowsable(EditorBrowsableState.Never)]
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return this.duplicate(i1, i2);
+		}
 		[HideFromJava]
-		protected ElementFieldTag(global::System.Runtime.Serialization.SerializationInfo a0, global::System.Runtime.Serialization.StreamingContext a1)
-			: base(a0, a1)
-		{
-		}
-	}
+        protected ElementFieldTag(SerializationInfo _param1, StreamingContext _param2)
+            : base(_param1, _param2)
+        {
+        }
+    }
 }

@@ -1,113 +1,118 @@
 using System;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
-using System.Runtime.Serialization;
-using System.Runtime.Versioning;
-using ikvm.@internal;
-using ikvm.lang;
 using IKVM.Attributes;
-using IKVM.Runtime;
-using net.obteren.document;
-using net.obteren.document.element;
-using net.obteren.document.element.word;
-using net.obteren.document.qname;
-using net.obteren.env;
-using net.obteren.util;
 using org.apache.commons.lang3.builder;
 
 namespace net.obteren.document.element.table
 {
-	[Serializable]
-	public partial class ElementTableEnd : ElementPsuedoEnd
-	{
-		/// <summary>
-		/// Marks the end of a table; the end keeps a reference to the table it closes, which
-		/// getStartElement returns.
-		/// </summary>
-		[LineNumberTable(new byte[]
-		{
-			159, 178, 104, 103
-		})]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public ElementTableEnd(ElementTable tableOn)
-		{
-			ElementTableEnd elementTableEnd = this;
-			// The table is held by reference, not copied, so this end always points at the live
-			// table object.
-			table = tableOn;
-		}
+    [Serializable]
+    public partial class ElementTableEnd : net.obteren.document.element.ElementPsuedoEnd
+    {
+        internal net.obteren.document.element.table.ElementTable table;
 
-		[LineNumberTable(new byte[]
-		{
-			159, 188, 105, 108
-		})]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public ElementTableEnd(ElementTableEnd src) : base(src)
-		{
-			ElementTableEnd elementTableEnd = this;
-			// A copy shares the source's table reference rather than duplicating the table.
-			table = src.table;
-		}
+        /// <summary>
+        /// Links this end marker to the table it closes; getStartElement returns that table.
+        /// </summary>
+        [LineNumberTable(new byte[]
+        {
+            159, 178, 104,
+            103
+        })]
+        public ElementTableEnd(net.obteren.document.element.table.ElementTable tableOn)
+        {
+            table = tableOn;
+        }
 
-		[LineNumberTable(59)]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual ElementTableEnd duplicate(int copyProps, int copyBody)
-		{
-			return new ElementTableEnd(this);
-		}
+        [LineNumberTable(new byte[]
+        {
+            159, 188, 105,
+            108
+        })]
+        public ElementTableEnd(net.obteren.document.element.table.ElementTableEnd src) : base(src)
+        {
+            table = src.table;
+        }
 
-		public virtual ElementTable getTable()
-		{
-			return table;
-		}
+        /// <summary>
+        /// Both copy arguments are ignored; the copy shares the same table as the source, so it
+        /// still closes that table.
+        /// </summary>
+        [LineNumberTable(59)]
+        public virtual net.obteren.document.element.table.ElementTableEnd duplicate(int copyProps, int copyBody)
+        {
+            return new net.obteren.document.element.table.ElementTableEnd(this);
+        }
 
-		public override Element getStartElement()
-		{
-			return table;
-		}
+        public virtual net.obteren.document.element.table.ElementTable getTable()
+        {
+            return table;
+        }
 
-		/// <summary>
-		/// Any two table ends compare equal, whichever table they close, so equality cannot tell
-		/// the ends of different tables apart.
-		/// </summary>
-		[LineNumberTable(91)]
-		public override bool equals(object obj)
-		{
-			return obj is ElementTableEnd;
-		}
+        public override net.obteren.document.element.Element getStartElement()
+        {
+            return (net.obteren.document.element.Element) table;
+        }
 
-		public override int getType()
-		{
-			return 17;
-		}
+        /// <summary>
+        /// Any two table end markers compare equal regardless of which table they close, so
+        /// equality cannot tell ends of different tables apart.
+        /// </summary>
+        [LineNumberTable(91)]
+        public override bool equals(object obj)
+        {
+            return obj is net.obteren.document.element.table.ElementTableEnd;
+        }
 
-		[LineNumberTable(new byte[]
-		{
-			56,
-			113,
-			101
-		})]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public override string toString()
-		{
-			return new ToStringBuilder(this).append("table", table).ToString();
-		}
+        public override int getType()
+        {
+            return 17;
+        }
 
-		/// <summary>
-		/// Forwards to duplicate so that callers typed as Element get the same copy.
-		/// </summary>
-		[LineNumberTable(27)]
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[Modifiers(Modifiers.Public | Modifiers.Final | Modifiers.Synthetic)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-		{
-			return duplicate(i1, i2);
-		}
+        [LineNumberTable(new byte[]
+        {
+            56, 113,
+            101
+        })]
+        public override string toString()
+        {
+            return new ToStringBuilder(this)
+                .append(nameof(table), table)
+                .toString();
+        }
 
-		[HideFromJava]
-		protected ElementTableEnd(SerializationInfo serialInfo, StreamingContext contex) : base(serialInfo, contex)
-		{
-		}
-	}
+        /// <summary>
+        /// Rebuilds from a stored field set; a null table there leaves the field unset, so
+        /// getStartElement then returns null.
+        /// </summary>
+        [LineNumberTable(new byte[]
+        {
+            62, 105, 116
+        })]
+        public ElementTableEnd(net.obteren.document.atweb.ElementTableEndFields fields) : base(
+            (net.obteren.document.atweb.ElementPsuedoEndFields) fields)
+        {
+            if (fields.table != null)
+            {
+                table = fields.table;
+            }
+        }
+
+        /// <summary>
+        /// Bridge overload that forwards to duplicate with the same arguments, returning the result
+        /// as the base element type.
+        /// </summary>
+        [Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        [LineNumberTable(27)]
+        public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        {
+            return (net.obteren.document.element.Element) duplicate(i1, i2);
+        }
+
+        [HideFromJava]
+        protected ElementTableEnd(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext b) :
+            base(a, b)
+        {
+        }
+    }
 }

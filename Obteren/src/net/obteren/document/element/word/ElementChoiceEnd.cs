@@ -1,85 +1,97 @@
 using System;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
-using System.Runtime.Serialization;
-using System.Runtime.Versioning;
-using ikvm.@internal;
-using ikvm.lang;
 using IKVM.Attributes;
-using IKVM.Runtime;
-using net.obteren.document;
 
 namespace net.obteren.document.element.word
 {
-	[Serializable]
-	public partial class ElementChoiceEnd : ElementPsuedoEnd
-	{
-		[LineNumberTable(new byte[]
-		{
-			159, 173, 104, 103
-		})]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public ElementChoiceEnd(ElementChoice choice)
-		{
-			ElementChoiceEnd elementChoiceEnd = this;
-			this.choice = choice;
-		}
+    [Serializable]
+    public partial class ElementChoiceEnd : net.obteren.document.element.ElementPsuedoEnd
+    {
+        internal net.obteren.document.element.word.ElementChoice choice;
 
-		[LineNumberTable(new byte[]
-		{
-			159, 183, 105, 108
-		})]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public ElementChoiceEnd(ElementChoiceEnd src) : base(src)
-		{
-			ElementChoiceEnd elementChoiceEnd = this;
-			// A copy shares the source's choice reference rather than copying the choice.
-			choice = src.choice;
-		}
+        /// <summary>
+        /// Links this end marker to the choice it closes; getStartElement returns that choice.
+        /// </summary>
+        [LineNumberTable(new byte[]
+        {
+            159, 173, 104,
+            103
+        })]
+        public ElementChoiceEnd(net.obteren.document.element.word.ElementChoice choice)
+        {
+            this.choice = choice;
+        }
 
-		[LineNumberTable(54)]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual ElementChoiceEnd duplicate(int copyProps, int copyBody)
-		{
-			return new ElementChoiceEnd(this);
-		}
+        [LineNumberTable(new byte[]
+        {
+            159, 183, 105,
+            108
+        })]
+        public ElementChoiceEnd(net.obteren.document.element.word.ElementChoiceEnd src) : base(src)
+        {
+            choice = src.choice;
+        }
 
-		public override Element getStartElement()
-		{
-			return choice;
-		}
+        /// <summary>
+        /// Both copy arguments are ignored; the copy points at the same choice as the source.
+        /// </summary>
+        [LineNumberTable(54)]
+        public virtual net.obteren.document.element.word.ElementChoiceEnd duplicate(int copyProps, int copyBody)
+        {
+            return new net.obteren.document.element.word.ElementChoiceEnd(this);
+        }
 
-		/// <summary>
-		/// Any two choice ends compare equal, whichever choice they belong to.
-		/// </summary>
-		[LineNumberTable(77)]
-		public override bool equals(object obj)
-		{
-			return obj is ElementChoiceEnd;
-		}
+        public override net.obteren.document.element.Element getStartElement()
+        {
+            return (net.obteren.document.element.Element) choice;
+        }
 
-		public override int getType()
-		{
-			return 42;
-		}
+        /// <summary>
+        /// Every choice end compares equal to every other one, whichever choice each closes.
+        /// </summary>
+        [LineNumberTable(77)]
+        public override bool equals(object obj)
+        {
+            return obj is net.obteren.document.element.word.ElementChoiceEnd;
+        }
 
-		public override string toString()
-		{
-			return "choiceEnd";
-		}
+        public override int getType()
+        {
+            return 42;
+        }
 
-		[LineNumberTable(22)]
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[Modifiers(Modifiers.Public | Modifiers.Final | Modifiers.Synthetic)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-		{
-			return duplicate(i1, i2);
-		}
+        public override string toString()
+        {
+            return "choiceEnd";
+        }
 
-		[HideFromJava]
-		protected ElementChoiceEnd(SerializationInfo serialInfo, StreamingContext contex) : base(serialInfo, contex)
-		{
-		}
-	}
+        /// <summary>
+        /// A null choice in the field set leaves the link unset, so getStartElement then returns
+        /// null.
+        /// </summary>
+        [LineNumberTable(new byte[]
+        {
+            49, 105, 116
+        })]
+        public ElementChoiceEnd(net.obteren.document.atweb.ElementChoiceEndFields fields) : base(
+            (net.obteren.document.atweb.ElementPsuedoEndFields) fields)
+        {
+            if (fields.choice != null)
+                choice = fields.choice;
+        }
+
+        [Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        [LineNumberTable(22)]
+        public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        {
+            return (net.obteren.document.element.Element) duplicate(i1, i2);
+        }
+
+        [HideFromJava]
+        protected ElementChoiceEnd(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext b) : base(
+            a, b)
+        {
+        }
+    }
 }

@@ -1,85 +1,97 @@
 using System;
 using System.ComponentModel;
-using System.Runtime.CompilerServices;
-using System.Runtime.Serialization;
-using System.Runtime.Versioning;
-using ikvm.@internal;
-using ikvm.lang;
 using IKVM.Attributes;
-using IKVM.Runtime;
-using net.obteren.document;
 
 namespace net.obteren.document.element.word
 {
-	[Serializable]
-	public partial class ElementFallbackEnd : ElementPsuedoEnd
-	{
-		[LineNumberTable(new byte[]
-		{
-			159, 173, 104, 103
-		})]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public ElementFallbackEnd(ElementFallback fallback)
-		{
-			ElementFallbackEnd elementFallbackEnd = this;
-			this.fallback = fallback;
-		}
+    [Serializable]
+    public partial class ElementFallbackEnd : net.obteren.document.element.ElementPsuedoEnd
+    {
+        internal net.obteren.document.element.word.ElementFallback fallback;
 
-		[LineNumberTable(new byte[]
-		{
-			159, 183, 105, 108
-		})]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public ElementFallbackEnd(ElementFallbackEnd src) : base(src)
-		{
-			ElementFallbackEnd elementFallbackEnd = this;
-			// A copy shares the source's fallback reference rather than copying the fallback.
-			fallback = src.fallback;
-		}
+        /// <summary>
+        /// Links this end marker to the fallback it closes; getStartElement returns that fallback.
+        /// </summary>
+        [LineNumberTable(new byte[]
+        {
+            159, 173, 104,
+            103
+        })]
+        public ElementFallbackEnd(net.obteren.document.element.word.ElementFallback fallback)
+        {
+            this.fallback = fallback;
+        }
 
-		[LineNumberTable(54)]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		public virtual ElementFallbackEnd duplicate(int copyProps, int copyBody)
-		{
-			return new ElementFallbackEnd(this);
-		}
+        [LineNumberTable(new byte[]
+        {
+            159, 183, 105,
+            108
+        })]
+        public ElementFallbackEnd(net.obteren.document.element.word.ElementFallbackEnd src) : base(src)
+        {
+            fallback = src.fallback;
+        }
 
-		public override Element getStartElement()
-		{
-			return fallback;
-		}
+        /// <summary>
+        /// Both copy arguments are ignored; the copy points at the same fallback as the source.
+        /// </summary>
+        [LineNumberTable(54)]
+        public virtual net.obteren.document.element.word.ElementFallbackEnd duplicate(int copyProps, int copyBody)
+        {
+            return new net.obteren.document.element.word.ElementFallbackEnd(this);
+        }
 
-		/// <summary>
-		/// Any two fallback ends compare equal, whichever fallback they close.
-		/// </summary>
-		[LineNumberTable(77)]
-		public override bool equals(object obj)
-		{
-			return obj is ElementFallbackEnd;
-		}
+        public override net.obteren.document.element.Element getStartElement()
+        {
+            return (net.obteren.document.element.Element) fallback;
+        }
 
-		public override int getType()
-		{
-			return 44;
-		}
+        /// <summary>
+        /// Every fallback end compares equal to every other one, whichever fallback each closes.
+        /// </summary>
+        [LineNumberTable(77)]
+        public override bool equals(object obj)
+        {
+            return obj is net.obteren.document.element.word.ElementFallbackEnd;
+        }
 
-		public override string toString()
-		{
-			return "fallbackEnd";
-		}
+        public override int getType()
+        {
+            return 44;
+        }
 
-		[LineNumberTable(22)]
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[Modifiers(Modifiers.Public | Modifiers.Final | Modifiers.Synthetic)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-		{
-			return duplicate(i1, i2);
-		}
+        public override string toString()
+        {
+            return "fallbackEnd";
+        }
 
-		[HideFromJava]
-		protected ElementFallbackEnd(SerializationInfo serialInfo, StreamingContext contex) : base(serialInfo, contex)
-		{
-		}
-	}
+        /// <summary>
+        /// A null fallback in the field set leaves the link unset, so getStartElement then returns
+        /// null.
+        /// </summary>
+        [LineNumberTable(new byte[]
+        {
+            49, 105, 116
+        })]
+        public ElementFallbackEnd(net.obteren.document.atweb.ElementFallbackEndFields fields) : base(
+            (net.obteren.document.atweb.ElementPsuedoEndFields) fields)
+        {
+            if (fields.fallback != null)
+                fallback = fields.fallback;
+        }
+
+        [Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        [LineNumberTable(22)]
+        public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        {
+            return (net.obteren.document.element.Element) duplicate(i1, i2);
+        }
+
+        [HideFromJava]
+        protected ElementFallbackEnd(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext b) :
+            base(a, b)
+        {
+        }
+    }
 }

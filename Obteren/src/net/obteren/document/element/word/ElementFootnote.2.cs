@@ -1,208 +1,217 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using System.Runtime.Versioning;
+using ikvm.@internal;
+using ikvm.lang;
 using IKVM.Attributes;
+using IKVM.Runtime;
 using java.lang;
+using net.obteren.document;
+using net.obteren.document.element;
+using net.obteren.document.qname;
 using net.obteren.env;
 
 namespace net.obteren.document.element.word
 {
-    [Serializable]
-    [Implements(new string[] { "net.obteren.document.IElementBody" })]
-    public partial class ElementFootnote : net.obteren.document.element.Element, net.obteren.document.IElementBody
-    {
-        internal global::net.obteren.document.ListBody body;
-        internal int id;
-        internal global::java.lang.Integer type;
-        // The reference mark text, and whether a reference has claimed this footnote.
-        internal string marker;
-        internal bool claimed;
+	[Implements(new string[] { "net.obteren.document.IElementBody" })]
+	[Serializable]
+	public partial class ElementFootnote : Element, IElementBody
+	{
+		public virtual bool isClaimed()
+		{
+			return claimed;
+		}
 
-        public virtual bool isClaimed()
-        {
-            return claimed;
-        }
+		public virtual void setClaimed(bool claimed)
+		{
+			int num = (claimed ? 1 : 0);
+			this.claimed = (byte)num != 0;
+		}
 
-        public virtual void setClaimed(bool claimed)
-        {
-            this.claimed = claimed;
-        }
+		public virtual int getId()
+		{
+			return id;
+		}
 
-        public virtual int getId()
-        {
-            return id;
-        }
+		[LineNumberTable(80)]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public virtual ElementFootnote duplicate(int copyProps, int copyBody)
+		{
+			// The copyProps flag is not used; only copyBody controls how the body is copied.
+			return new ElementFootnote(this, copyBody);
+		}
 
-        [LineNumberTable(81)]
-        public virtual net.obteren.document.element.word.ElementFootnote duplicate(int copyProps, int copyBody)
-        {
-            return new net.obteren.document.element.word.ElementFootnote(this, copyBody);
-        }
+		public virtual void setId(int id)
+		{
+			this.id = id;
+		}
 
-        public virtual void setId(int id)
-        {
-            this.id = id;
-        }
+		public virtual ListBody getElementBody()
+		{
+			return body;
+		}
 
-        public virtual net.obteren.document.ListBody getElementBody()
-        {
-            return body;
-        }
+		[LineNumberTable(new byte[]
+		{
+			14, 105, 108, 108,
+			115, 108
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ElementFootnote(ElementFootnote src, int copyMode) : base(src)
+		{
+			ElementFootnote elementFootnote = this;
+			id = src.id;
+			type = src.type;
+			body = Element.copyBody(this, src.body, copyMode);
+			// The id, type and marker are copied from the source; the body is rebuilt according to
+			// copyMode.
+			marker = src.marker;
+		}
 
-        // The marker text is copied as is, not recomputed from the id.
-        [LineNumberTable(new byte[]
-        {
-            15, 105, 108, 108, 115,
-            108
-        })]
-        public ElementFootnote(
-            net.obteren.document.element.word.ElementFootnote src,
-            int copyMode) : base((net.obteren.document.element.Element) src)
-        {
-            id = src.id;
-            type = src.type;
-            body = net.obteren.document.element.Element.copyBody((net.obteren.document.element.Element) this, src.body, copyMode);
-            marker = src.marker;
-        }
+		[LineNumberTable(new byte[]
+		{
+			1, 104, 103, 108,
+			108, 108
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public ElementFootnote(int id)
+		{
+			ElementFootnote elementFootnote = this;
+			this.id = id;
+			// New footnotes default to type 3, which getDocxType maps to "normal".
+			type = Integer.valueOf(3);
+			body = new ListBody(this);
+			// The marker defaults to the id in decimal form; for example, id 7 gives the marker
+			// "7".
+			marker = Integer.toString(id);
+		}
 
-        // New footnotes default to kind 3, written as normal, and show their id as the marker, so
-        // id 7 gives marker "7".
-        [LineNumberTable(new byte[]
-        {
-            2, 104, 103, 108,
-            108, 108
-        })]
-        public ElementFootnote(int id)
-        {
-            this.id = id;
-            type = Integer.valueOf(3);
-            body = new net.obteren.document.ListBody((net.obteren.document.element.Element) this);
-            marker = Integer.toString(id);
-        }
+		public virtual string getMarker()
+		{
+			return marker;
+		}
 
-        public virtual string getMarker()
-        {
-            return marker;
-        }
+		public virtual void setMarker(string marker)
+		{
+			this.marker = marker;
+		}
 
-        public virtual void setMarker(string marker)
-        {
-            this.marker = marker;
-        }
+		public virtual Integer getFootnoteType()
+		{
+			return type;
+		}
 
-        public virtual Integer getFootnoteType()
-        {
-            return type;
-        }
+		public virtual void setType(Integer type)
+		{
+			this.type = type;
+		}
 
-        public virtual void setType(Integer type)
-        {
-            this.type = type;
-        }
+		[LineNumberTable(new byte[]
+		{
+			96,
+			104,
+			159,
+			5,
+			134,
+			134,
+			134,
+			134,
+			101
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public virtual string getDocxType()
+		{
+			if (type != null)
+			{
+				switch (type.intValue())
+				{
+				case 1:
+					return "continuationNotice";
+				case 2:
+					return "continuationSeparator";
+				case 3:
+					return "normal";
+				case 4:
+					return "separator";
+				}
+			}
+			TRAP.trap();
+			return "normal";
+		}
 
-        // Maps the stored kind to its docx name: 1 continuationNotice, 2 continuationSeparator, 3
-        // normal, 4 separator.
-        [LineNumberTable(new byte[]
-        {
-            97, 104, 159, 5, 134,
-            134, 134, 134, 101
-        })]
-        public virtual string getDocxType()
-        {
-            if (type != null)
-            {
-                switch (type.intValue())
-                {
-                    case 1:
-                        return "continuationNotice";
-                    case 2:
-                        return "continuationSeparator";
-                    case 3:
-                        return "normal";
-                    case 4:
-                        return "separator";
-                }
-            }
+		[LineNumberTable(new byte[]
+		{
+			112, 107, 97, 109,
+			110, 109, 110, 109,
+			110, 109, 110, 103
+		})]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public virtual void setDocxType(string _type)
+		{
+			// A null or empty string leaves the current type unchanged.
+			if ((_type == null) || (java.lang.String.instancehelper_length(_type) == 0))
+			{
+				return;
+			}
+			if (java.lang.String.instancehelper_equals(_type, "normal"))
+			{
+				type = Integer.valueOf(3);
+			}
+			else if (java.lang.String.instancehelper_equals(_type, "continuationNotice"))
+			{
+				type = Integer.valueOf(1);
+			}
+			else if (java.lang.String.instancehelper_equals(_type, "continuationSeparator"))
+			{
+				type = Integer.valueOf(2);
+			}
+			else if (java.lang.String.instancehelper_equals(_type, "separator"))
+			{
+				type = Integer.valueOf(4);
+			}
+			else
+			{
+				// An unrecognized name triggers the trap and leaves the type as it was.
+				TRAP.trap();
+			}
+		}
 
-            // A null or unknown kind traps and is then written as normal.
-            TRAP.trap();
-            return "normal";
-        }
+		public override string queryableName()
+		{
+			return "footnote";
+		}
 
-        // Inverse of getDocxType. Null or empty input leaves the kind unchanged; an unknown name
-        // traps and also leaves it unchanged.
-        [LineNumberTable(new byte[]
-        {
-            113, 107, 97, 109, 110,
-            109, 110, 109, 110, 109,
-            110, 103
-        })]
-        public virtual void setDocxType(string _type)
-        {
-            if (_type == null || _type.Length == 0)
-                return;
-            if (_type.Equals("normal"))
-                type = Integer.valueOf(3);
-            else if (_type.Equals("continuationNotice"))
-                type = Integer.valueOf(1);
-            else if (_type.Equals("continuationSeparator"))
-                type = Integer.valueOf(2);
-            else if (_type.Equals("separator"))
-                type = Integer.valueOf(4);
-            else
-                TRAP.trap();
-        }
+		public override int getType()
+		{
+			return 48;
+		}
 
-        public override string queryableName()
-        {
-            return "footnote";
-        }
+		[LineNumberTable(204)]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public virtual Element createElementEnd()
+		{
+			return new ElementFootnoteEnd(this);
+		}
 
-        public override int getType()
-        {
-            return 48;
-        }
+		public virtual bool isDynamic()
+		{
+			return false;
+		}
 
-        [LineNumberTable(205)]
-        public virtual net.obteren.document.element.Element createElementEnd()
-        {
-            return (net.obteren.document.element.Element) new
-                net.obteren.document.element.word.ElementFootnoteEnd(this);
-        }
+		[LineNumberTable(21)]
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[Modifiers(Modifiers.Public | Modifiers.Final | Modifiers.Synthetic)]
+		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
+		}
 
-        public virtual bool isDynamic()
-        {
-            return false;
-        }
-
-        // The marker is not restored from the field set, so it is not derived from the id as in
-        // the id constructor; a null id or type keeps the defaults.
-        [LineNumberTable(new byte[]
-        {
-            160, 104, 105, 121,
-            148, 108
-        })]
-        public ElementFootnote(net.obteren.document.atweb.ElementFootnoteFields fields) : base(
-            (net.obteren.document.atweb.ElementFields) fields)
-        {
-            if (fields.id != null)
-                id = fields.id.intValue();
-            if (fields.type != null)
-                type = fields.type;
-            body = new net.obteren.document.ListBody((net.obteren.document.element.Element) this);
-        }
-
-        [Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [LineNumberTable(22)]
-        public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-        {
-            return (net.obteren.document.element.Element) duplicate(i1, i2);
-        }
-
-        [HideFromJava]
-        protected ElementFootnote(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext b) :
-            base(a, b)
-        {
-        }
-    }
+		[HideFromJava]
+		protected ElementFootnote(SerializationInfo serialInfo, StreamingContext contex) : base(serialInfo, contex)
+		{
+		}
+	}
 }

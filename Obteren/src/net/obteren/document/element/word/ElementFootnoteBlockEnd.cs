@@ -1,74 +1,75 @@
-using System;
-using Serializable = System.SerializableAttribute;
-
 namespace net.obteren.document.element.word
 {
-    using Element = net.obteren.document.element.Element;
-    using ElementPsuedoEnd = net.obteren.document.element.ElementPsuedoEnd;
+	using System;
+	using System.Runtime.CompilerServices;
+	using System.Runtime.Serialization;
+	using IKVM.Attributes;
+	using IKVM.Runtime;
+	using net.obteren.document.atweb;
+	/// <summary>
+	/// End marker of a footnote block; getStartElement returns the block it was built with.
+	/// </summary>
+	[Serializable]
+	public class ElementFootnoteBlockEnd : ElementPsuedoEnd
+	{
+		internal ElementFootnoteBlock block;
 
-    /// <summary>
-    /// End marker for an ElementFootnoteBlock. It holds the block by reference and carries no body
-    /// of its own.
-    /// </summary>
-    [@Serializable]
-    public class ElementFootnoteBlockEnd : ElementPsuedoEnd
-    {
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 159, 165, 104, 103 })]
+		public ElementFootnoteBlockEnd(ElementFootnoteBlock block)
+		{
+			this.block = block;
+		}
 
-        [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 165, 104, 103 })]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public ElementFootnoteBlockEnd(ElementFootnoteBlock block)
-        {
-            // getStartElement returns whatever is stored here, so it is null if null was passed.
-            this.block = block;
-        }
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 159, 175, 105, 108 })]
+		public ElementFootnoteBlockEnd(ElementFootnoteBlockEnd src) : base((Element)src)
+		{
+			// The copy shares the same block reference, so both ends report the same start
+			// element.
+			block = src.block;
+		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(46)]
+		public virtual ElementFootnoteBlockEnd duplicate(int copyProps, int copyBody)
+		{
+			// copyProps and copyBody have no effect; every duplicate is a plain copy that shares
+			// the block.
+			return new ElementFootnoteBlockEnd(this);
+		}
 
-        [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 175, 105, 108 })]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public ElementFootnoteBlockEnd(ElementFootnoteBlockEnd src) : base(src)
-        {
-            // The copy shares src's block rather than copying it, so a duplicated end still leads
-            // back to the original block.
-            block = src.block;
-        }
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
+		}
 
+		public override Element getStartElement()
+		{
+			return (Element)block;
+		}
 
-        [global::IKVM.Attributes.LineNumberTable(46)]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public virtual ElementFootnoteBlockEnd duplicate(int copyProps, int copyBody)
-        {
-            // copyProps and copyBody are ignored, so every duplicate is the same plain copy.
-            return new ElementFootnoteBlockEnd(this);
-        }
+		public override int getType()
+		{
+			return 57;
+		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 18, 105, 116 })]
+		public ElementFootnoteBlockEnd(ElementFootnoteBlockEndFields fields)  : base((ElementPsuedoEndFields)fields)
+		{
+			// When the fields carry no block, the block field is left unset and getStartElement
+			// can return null.
+			if ((object)fields.block != null)
+				block = fields.block;
+		}
 
-        public override Element getStartElement()
-        {
-            return this.block;
-        }
-
-
-        public override int getType()
-        {
-            // Its start element, ElementFootnoteBlock, reports 56.
-            return 57;
-        }
-
-
-
-        [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Public)]
-        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-        [global::IKVM.Attributes.LineNumberTable(19)]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-        {
-            return duplicate(i1, i2);
-        }
-
-        [global::IKVM.Attributes.HideFromJava]
-        protected ElementFootnoteBlockEnd(System.Runtime.Serialization.SerializationInfo p0, System.Runtime.Serialization.StreamingContext p1) : base(p0, p1)
-        {
-        }
-
-    }
+		[HideFromJava]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected ElementFootnoteBlockEnd(SerializationInfo a, StreamingContext b)  : base(a, b)
+		{
+		}
+	}
 }

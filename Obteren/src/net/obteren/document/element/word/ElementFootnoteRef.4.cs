@@ -1,95 +1,92 @@
+using System;
+using Serializable = System.SerializableAttribute;
+
 namespace net.obteren.document.element.word
 {
-	using System;
-	using System.Runtime.CompilerServices;
-	using System.Runtime.Serialization;
-	using EditorBrowsableAttribute = System.ComponentModel.EditorBrowsableAttribute;
-	using EditorBrowsableState = System.ComponentModel.EditorBrowsableState;
-	using IKVM.Attributes;
-	using IKVM.Runtime;
-	using net.obteren.document.atweb;
-	/// <summary>
-	/// Reference to a footnote by id; its text is that footnote's marker, looked up through the
-	/// document header.
-	/// </summary>
-	[Serializable]
-	public class ElementFootnoteRef : ElementDisplay
-	{
-		internal int id;
+    using ElementDisplay = net.obteren.document.element.ElementDisplay;
 
-		public virtual void setId(int id)
-		{
-			this.id = id;
-		}
+    /// <summary>
+    /// Shows the marker of the footnote whose id it holds. The marker text is not stored here but
+    /// looked up on every getText call.
+    /// </summary>
+    [@Serializable]
+    public class ElementFootnoteRef : ElementDisplay
+    {
+        public virtual void setId(int id)
+        {
+            // Changing id changes which footnote's marker getText returns; nothing else is
+            // updated.
+            this.id = id;
+        }
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(new byte[] { 159, 178, 105, 108 })]
-		public ElementFootnoteRef(ElementFootnoteRef src) : base((ElementDisplay)src)
-		{
-			// Only the id is copied; the marker is looked up again each time the text is read.
-			id = src.id;
-		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(49)]
-		public virtual ElementFootnoteRef duplicate(int copyProps, int copyBody)
-		{
-			// Both flags have no effect here.
-			return new ElementFootnoteRef(this);
-		}
+        [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 178, 105, 108 })]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ElementFootnoteRef(ElementFootnoteRef src) : base(src)
+        {
+            id = src.id;
+        }
 
-		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
-		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-		{
-			return duplicate(i1, i2);
-		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(new byte[] { 159, 168, 104, 103 })]
-		public ElementFootnoteRef(int id)
-		{
-			this.id = id;
-		}
+        [global::IKVM.Attributes.LineNumberTable(49)]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public virtual ElementFootnoteRef duplicate(int copyProps, int copyBody)
+        {
+            // Only the id is copied; copyProps and copyBody are ignored.
+            return new ElementFootnoteRef(this);
+        }
 
-		public virtual int getId()
-		{
-			return id;
-		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(new byte[] { 23, 114 })]
-		public override string getText()
-		{
-			// Needs a document header that holds a footnote with this id; if the lookup finds
-			// none, getMarker is then called on whatever it returned.
-			ElementFootnote footnote = findDocHeader().getFootnote(id);
-			return footnote.getMarker();
-		}
+        [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 168, 104, 103 })]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ElementFootnoteRef(int id)
+        {
+            this.id = id;
+        }
 
-		public override string queryableName()
-		{
-			return "footnoteref";
-		}
+        public virtual int getId()
+        {
+            return this.id;
+        }
 
-		public override int getType()
-		{
-			return 49;
-		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(new byte[] { 44, 105, 121 })]
-		public ElementFootnoteRef(ElementFootnoteRefFields fields)  : base((ElementDisplayFields)fields)
-		{
-			// fields.id is a boxed integer; when it is null, id keeps its default of 0.
-			if ((object)fields.id != null)
-				id = fields.id.intValue();
-		}
+        [global::IKVM.Attributes.LineNumberTable(new byte[] { 23, 114 })]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override System.String getText()
+        {
+            // The lookup goes through the document header, so the text shown follows whatever
+            // footnote the header holds for this id at the time of the call.
+            ElementFootnote footnote = findDocHeader().getFootnote(this.id);
+            return footnote.getMarker();
+        }
 
-		[HideFromJava]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected ElementFootnoteRef(SerializationInfo a, StreamingContext b)  : base(a, b)
-		{
-		}
-	}
+
+        public override System.String queryableName()
+        {
+            return "footnoteref";
+        }
+
+
+        public override int getType()
+        {
+            return 49;
+        }
+
+
+
+        [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Public)]
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+        [global::IKVM.Attributes.LineNumberTable(19)]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        {
+            return duplicate(i1, i2);
+        }
+
+        [global::IKVM.Attributes.HideFromJava]
+        protected ElementFootnoteRef(System.Runtime.Serialization.SerializationInfo p0, System.Runtime.Serialization.StreamingContext p1) : base(p0, p1)
+        {
+        }
+
+    }
 }

@@ -1,136 +1,136 @@
+using System;
+using Serializable = System.SerializableAttribute;
+
 namespace net.obteren.document.element.word
 {
-	using System;
-	using System.Runtime.CompilerServices;
-	using System.Runtime.Serialization;
-	using IKVM.Attributes;
-	using IKVM.Runtime;
-	using net.obteren.document.atweb;
-	/// <summary>
-	/// Footnote reference that carries a customMarkFollow flag as well as an id; equals and
-	/// hashCode compare both.
-	/// </summary>
-	[Serializable]
-	public partial class ElementFootnoteReference : ElementDisplay
-	{
-		internal global::net.obteren.document.BoolProperty customMarkFollow;
-		internal int id;
+    using ElementDisplay = net.obteren.document.element.ElementDisplay;
 
-		public virtual int getId()
-		{
-			return id;
-		}
+    /// <summary>
+    /// Shows a footnote's marker by id, as ElementFootnoteRef does, and adds a customMarkFollow
+    /// flag that takes part in equality and hashing.
+    /// </summary>
+    [@Serializable]
+    public class ElementFootnoteReference : ElementDisplay
+    {
+        public virtual int getId()
+        {
+            return this.id;
+        }
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(new byte[] { 159, 185, 233, 46, 235, 83, 115, 108 })]
-		public ElementFootnoteReference(ElementFootnoteReference src, int copyBody)  : base((ElementDisplay)src)
-		{
-			// A fresh BoolProperty is made so that assign fills this object and the source's
-			// property is not shared.
-			customMarkFollow = new BoolProperty();
-			// Copies the source's flag into the new property; 47 is also the value this type's
-			// getType returns.
-			customMarkFollow.assign(src.customMarkFollow, 47);
-			id = src.id;
-		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(57)]
-		public virtual ElementFootnoteReference duplicate(int copyProps, int copyBody)
-		{
-			// copyProps has no effect; copyBody is passed on to the copy constructor.
-			return new ElementFootnoteReference(this, copyBody);
-		}
+        [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 185, 233, 46, 235, 83, 115, 108 })]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ElementFootnoteReference(ElementFootnoteReference src, int copyBody) : base(src)
+        {
+            // This is a separate BoolProperty instance, so the source and the copy never share one
+            // property object.
+            customMarkFollow = new net.obteren.xmlreport.BoolProperty();
+            // 47 is the same value getType returns for this class.
+            customMarkFollow.assign(src.customMarkFollow, 47);
+            id = src.id;
+        }
 
-		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
-		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-		{
-			return duplicate(i1, i2);
-		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(new byte[] { 159, 175, 232, 56, 235, 73, 103 })]
-		public ElementFootnoteReference(int refId)
-		{
-			// The flag starts as a new, unset property, so it is never null.
-			customMarkFollow = new BoolProperty();
-			id = refId;
-		}
+        [global::IKVM.Attributes.LineNumberTable(57)]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public virtual ElementFootnoteReference duplicate(int copyProps, int copyBody)
+        {
+            // copyProps is ignored.
+            return new ElementFootnoteReference(this, copyBody);
+        }
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(new byte[] { 15, 114 })]
-		public override string getText()
-		{
-			// Resolved on every call, so the text follows later changes to the footnote's marker.
-			ElementFootnote footnote = findDocHeader().getFootnote(id);
-			return footnote.getMarker();
-		}
 
-		public virtual BoolProperty getCustomMarkFollow()
-		{
-			return customMarkFollow;
-		}
+        [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 175, 232, 56, 235, 73, 103 })]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ElementFootnoteReference(int refId)
+        {
+            customMarkFollow = new net.obteren.xmlreport.BoolProperty();
+            id = refId;
+        }
 
-		public virtual void setId(int id)
-		{
-			this.id = id;
-		}
 
-		public override string queryableName()
-		{
-			return "footnotereference";
-		}
+        [global::IKVM.Attributes.LineNumberTable(new byte[] { 15, 114 })]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public override System.String getText()
+        {
+            ElementFootnote footnote = findDocHeader().getFootnote(id);
+            return footnote.getMarker();
+        }
 
-		public override int getType()
-		{
-			return 47;
-		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(new byte[] { 62, 102, 147, 135, 122, 144 })]
-		public override bool equals(object o)
-		{
-			if ((object)this == o)
-				return true;
-			// The runtime types must be exactly the same, so an instance of a subclass never
-			// equals a base instance.
-			if (o == null || (object)((object)this).GetType() != (object)((object)o).GetType())
-				return false;
-			ElementFootnoteReference eElementFootnoteRef = (ElementFootnoteReference)o;
-			if (customMarkFollow.getValue() != eElementFootnoteRef.customMarkFollow.getValue())
-				return false;
-			if (id != eElementFootnoteRef.id)
-				return false;
-			return true;
-		}
+        public virtual net.obteren.xmlreport.BoolProperty getCustomMarkFollow()
+        {
+            return this.customMarkFollow;
+        }
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(124)]
-		public override int hashCode()
-		{
-			// Stays consistent with equals: objects that are equal share flag and id. Example:
-			// flag set and id 5 gives 36.
-			return (customMarkFollow.getValue() ? 31 : 0) + id;
-		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(new byte[] { 78, 233, 159, 153, 235, 160, 104, 116, 121 })]
-		public ElementFootnoteReference(ElementFootnoteReferenceFields fields)  : base((ElementDisplayFields)fields)
-		{
-			// The default is created first so the property is not null when the fields leave it
-			// out.
-			customMarkFollow = new BoolProperty();
-			if ((object)fields.customMarkFollow != null)
-				customMarkFollow = fields.customMarkFollow;
-			if ((object)fields.id != null)
-				id = fields.id.intValue();
-		}
+        public virtual void setId(int id)
+        {
+            this.id = id;
+        }
 
-		[HideFromJava]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected ElementFootnoteReference(SerializationInfo a, StreamingContext b)  : base(a, b)
-		{
-		}
-	}
+
+        public override System.String queryableName()
+        {
+            return "footnotereference";
+        }
+
+
+        public override int getType()
+        {
+            return 47;
+        }
+
+
+        [global::IKVM.Attributes.LineNumberTable(new byte[] { 62, 102, 147, 135, 122, 144 })]
+        public override bool equals(System.Object o)
+        {
+            if (this == o)
+                return true;
+            // The exact runtime type must match, so an instance of a subclass never equals an
+            // instance of this class.
+            if (o == null || !ReferenceEquals(GetType(), o.GetType()))
+                return false;
+
+            ElementFootnoteReference that = (ElementFootnoteReference) o;
+
+            // Equality uses only the flag value and id; nothing held by the base class is
+            // compared.
+            if (customMarkFollow.getValue() != that.customMarkFollow.getValue())
+                return false;
+            if (id != that.id)
+                return false;
+
+            return true;
+        }
+
+
+        [global::IKVM.Attributes.LineNumberTable(124)]
+        public override int hashCode()
+        {
+            // The flag adds 31 and then id is added. For example, true with id 5 gives 36, and
+            // false with id 5 gives 5. Equal objects share flag and id, so they always get the
+            // same hash.
+            int result = (customMarkFollow.getValue() ? 31 : 0);
+            result = result + id;
+            return result;
+        }
+
+
+
+        [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Public)]
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+        [global::IKVM.Attributes.LineNumberTable(23)]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        {
+            return duplicate(i1, i2);
+        }
+
+        [global::IKVM.Attributes.HideFromJava]
+        protected ElementFootnoteReference(System.Runtime.Serialization.SerializationInfo p0, System.Runtime.Serialization.StreamingContext p1) : base(p0, p1)
+        {
+        }
+
+    }
 }

@@ -1,62 +1,62 @@
-using System;
-using Serializable = System.SerializableAttribute;
-
 namespace net.obteren.document.element.word
 {
-    using Element = net.obteren.document.element.Element;
+	using System;
+	using System.Runtime.CompilerServices;
+	using System.Runtime.Serialization;
+	using EditorBrowsableAttribute = System.ComponentModel.EditorBrowsableAttribute;
+	using EditorBrowsableState = System.ComponentModel.EditorBrowsableState;
+	using IKVM.Attributes;
+	using IKVM.Runtime;
+	using net.obteren.document.atweb;
+	/// <summary>
+	/// Element for the footnotes part of a document; it holds no state of its own beyond the base
+	/// Element.
+	/// </summary>
+	[Serializable]
+	public class ElementFootnotesDoc : Element
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 159, 165, 104 })]
+		public ElementFootnotesDoc()
+		{
+		}
 
-    /// <summary>
-    /// Start element of a document's footnotes part. Its end marker is ElementFootnotesDocEnd,
-    /// which reports 52.
-    /// </summary>
-    [@Serializable]
-    public class ElementFootnotesDoc : Element
-    {
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 159, 174, 105 })]
+		public ElementFootnotesDoc(ElementFootnotesDoc src) : base((Element)src)
+		{
+		}
 
-        [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 165, 104 })]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public ElementFootnotesDoc()
-        {
-        }
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(44)]
+		public virtual ElementFootnotesDoc duplicate(int copyProps, int copyBody)
+		{
+			// Both flags have no effect here; the copy only carries the base Element state.
+			return new ElementFootnotesDoc(this);
+		}
 
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
+		}
 
-        [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 174, 105 })]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public ElementFootnotesDoc(ElementFootnotesDoc src) : base(src)
-        {
-        }
+		public override int getType()
+		{
+			return 51;
+		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 7, 105 })]
+		public ElementFootnotesDoc(ElementFootnotesDocFields fields)  : base((ElementFields)fields)
+		{
+		}
 
-        [global::IKVM.Attributes.LineNumberTable(44)]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public virtual ElementFootnotesDoc duplicate(int copyProps, int copyBody)
-        {
-            // copyProps and copyBody are ignored, so every duplicate is made the same way.
-            return new ElementFootnotesDoc(this);
-        }
-
-
-        public override int getType()
-        {
-            return 51;
-        }
-
-
-
-        [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Public)]
-        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-        [global::IKVM.Attributes.LineNumberTable(18)]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-        {
-            // Forwards both arguments unchanged to duplicate.
-            return duplicate(i1, i2);
-        }
-
-        [global::IKVM.Attributes.HideFromJava]
-        protected ElementFootnotesDoc(System.Runtime.Serialization.SerializationInfo p0, System.Runtime.Serialization.StreamingContext p1) : base(p0, p1)
-        {
-        }
-
-    }
+		[HideFromJava]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected ElementFootnotesDoc(SerializationInfo a, StreamingContext b)  : base(a, b)
+		{
+		}
+	}
 }

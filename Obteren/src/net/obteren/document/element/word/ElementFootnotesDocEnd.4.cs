@@ -1,73 +1,73 @@
+using System;
+using Serializable = System.SerializableAttribute;
+
 namespace net.obteren.document.element.word
 {
-	using System;
-	using System.Runtime.CompilerServices;
-	using System.Runtime.Serialization;
-	using IKVM.Attributes;
-	using IKVM.Runtime;
-	using net.obteren.document.atweb;
-	/// <summary>
-	/// End marker of the footnotes part; its start element is the ElementFootnotesDoc it was built
-	/// with.
-	/// </summary>
-	[Serializable]
-	public class ElementFootnotesDocEnd : ElementPsuedoEnd
-	{
-		internal ElementFootnotesDoc doc;
+    using Element = net.obteren.document.element.Element;
+    using ElementPsuedoEnd = net.obteren.document.element.ElementPsuedoEnd;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(new byte[] { 159, 165, 104, 103 })]
-		public ElementFootnotesDocEnd(ElementFootnotesDoc doc)
-		{
-			this.doc = doc;
-		}
+    /// <summary>
+    /// End marker for an ElementFootnotesDoc. getStartElement returns the doc passed in, which is
+    /// null if null was passed.
+    /// </summary>
+    [@Serializable]
+    public class ElementFootnotesDocEnd : ElementPsuedoEnd
+    {
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(new byte[] { 159, 175, 105, 108 })]
-		public ElementFootnotesDocEnd(ElementFootnotesDocEnd src) : base((Element)src)
-		{
-			// Shares the same doc reference with the source.
-			doc = src.doc;
-		}
+        [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 165, 104, 103 })]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ElementFootnotesDocEnd(ElementFootnotesDoc doc)
+        {
+            this.doc = doc;
+        }
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(46)]
-		public virtual ElementFootnotesDocEnd duplicate(int copyProps, int copyBody)
-		{
-			// Both flags have no effect here.
-			return new ElementFootnotesDocEnd(this);
-		}
 
-		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
-		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-		{
-			return duplicate(i1, i2);
-		}
+        [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 175, 105, 108 })]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ElementFootnotesDocEnd(ElementFootnotesDocEnd src) : base(src)
+        {
+            // The copy shares src's doc, so it still points to the same start element, not to a
+            // copy of it.
+            doc = src.doc;
+        }
 
-		public override Element getStartElement()
-		{
-			return (Element)doc;
-		}
 
-		public override int getType()
-		{
-			return 52;
-		}
+        [global::IKVM.Attributes.LineNumberTable(46)]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public virtual ElementFootnotesDocEnd duplicate(int copyProps, int copyBody)
+        {
+            // Both flags are ignored.
+            return new ElementFootnotesDocEnd(this);
+        }
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		[LineNumberTable(new byte[] { 18, 105, 116 })]
-		public ElementFootnotesDocEnd(ElementFootnotesDocEndFields fields)  : base((ElementPsuedoEndFields)fields)
-		{
-			// A null doc in the fields leaves doc unset, and getStartElement can then return null.
-			if ((object)fields.doc != null)
-				doc = fields.doc;
-		}
 
-		[HideFromJava]
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		protected ElementFootnotesDocEnd(SerializationInfo a, StreamingContext b)  : base(a, b)
-		{
-		}
-	}
+        public override Element getStartElement()
+        {
+            return doc;
+        }
+
+
+        public override int getType()
+        {
+            // Its start element, ElementFootnotesDoc, reports 51.
+            return 52;
+        }
+
+
+
+        [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Public)]
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+        [global::IKVM.Attributes.LineNumberTable(19)]
+        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        {
+            return duplicate(i1, i2);
+        }
+
+        [global::IKVM.Attributes.HideFromJava]
+        protected ElementFootnotesDocEnd(System.Runtime.Serialization.SerializationInfo p0, System.Runtime.Serialization.StreamingContext p1) : base(p0, p1)
+        {
+        }
+
+    }
 }

@@ -1,96 +1,108 @@
-using System;
-using Serializable = System.SerializableAttribute;
-
 namespace net.obteren.document.element.word
 {
-    /// <summary>
-    /// Start of an editing-permission range that carries colFirst, colLast, ed and edGrp.
-    /// ElementPermEnd marks the end and reports 54.
-    /// </summary>
-    [@Serializable]
-    public class ElementPermStart : ElementPerm
-    {
+	using System;
+	using System.Runtime.CompilerServices;
+	using System.Runtime.Serialization;
+	using EditorBrowsableAttribute = System.ComponentModel.EditorBrowsableAttribute;
+	using EditorBrowsableState = System.ComponentModel.EditorBrowsableState;
+	using IKVM.Attributes;
+	using IKVM.Runtime;
+	using net.obteren.document.atweb;
+	/// <summary>
+	/// Start of an editable range; the column span and the editor fields are kept here, while the
+	/// location is kept in ElementPerm.
+	/// </summary>
+	[Serializable]
+	public class ElementPermStart : ElementPerm
+	{
+		internal global::net.obteren.document.IntProperty colFirst;
+		internal global::net.obteren.document.IntProperty colLast;
+		internal global::net.obteren.document.StringProperty ed;
+		internal global::net.obteren.document.StringProperty edGrp;
 
-        [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 175, 105, 113, 113, 113, 113 })]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public ElementPermStart(ElementPermStart src) : base(src)
-        {
-            // Each property is rebuilt from src's, so the copy holds its own property objects.
-            // Edits made through the getters on one do not reach the other.
-            colFirst = new net.obteren.xmlreport.IntProperty(src.colFirst);
-            colLast = new net.obteren.xmlreport.IntProperty(src.colLast);
-            ed = new net.obteren.xmlreport.StringProperty(src.ed);
-            edGrp = new net.obteren.xmlreport.StringProperty(src.edGrp);
-        }
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 159, 175, 105, 113, 113, 113, 113 })]
+		public ElementPermStart(ElementPermStart src) : base((ElementPerm)src)
+		{
+			// Each property is rebuilt from the source, so setting one on the copy leaves the
+			// source unchanged.
+			colFirst = new IntProperty(src.colFirst);
+			colLast = new IntProperty(src.colLast);
+			ed = new StringProperty(src.ed);
+			edGrp = new StringProperty(src.edGrp);
+		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(49)]
+		public virtual ElementPermStart duplicate(int copyProps, int copyBody)
+		{
+			// Both flags have no effect here.
+			return new ElementPermStart(this);
+		}
 
-        [global::IKVM.Attributes.LineNumberTable(49)]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public virtual ElementPermStart duplicate(int copyProps, int copyBody)
-        {
-            // Both flags are ignored.
-            return new ElementPermStart(this);
-        }
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Bridge)]
+		public override global::net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		{
+			return duplicate(i1, i2);
+		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 159, 163, 105, 107, 107, 107, 107 })]
+		public ElementPermStart(int location)  : base(location)
+		{
+			// All four properties start as new, empty objects, so the getters never return null
+			// for a start built from a location.
+			colFirst = new IntProperty();
+			colLast = new IntProperty();
+			ed = new StringProperty();
+			edGrp = new StringProperty();
+		}
 
-        [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 163, 105, 107, 107, 107, 107 })]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public ElementPermStart(int location) : base(location)
-        {
-            // All four properties are created here, so the getters return non-null objects for
-            // starts built by either public constructor.
-            colFirst = new net.obteren.xmlreport.IntProperty();
-            colLast = new net.obteren.xmlreport.IntProperty();
-            ed = new net.obteren.xmlreport.StringProperty();
-            edGrp = new net.obteren.xmlreport.StringProperty();
-        }
+		public override int getType()
+		{
+			return 53;
+		}
 
+		public virtual IntProperty getColFirst()
+		{
+			return colFirst;
+		}
 
-        public override int getType()
-        {
-            return 53;
-        }
+		public virtual IntProperty getColLast()
+		{
+			return colLast;
+		}
 
+		public virtual StringProperty getEd()
+		{
+			return ed;
+		}
 
-        public virtual net.obteren.xmlreport.IntProperty getColFirst()
-        {
-            // Returns the live property, not a copy, so callers change the range's value in place.
-            return this.colFirst;
-        }
+		public virtual StringProperty getEdGrp()
+		{
+			return edGrp;
+		}
 
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		[LineNumberTable(new byte[] { 49, 105, 116, 116, 116, 116 })]
+		public ElementPermStart(ElementPermStartFields fields)  : base((ElementPermFields)fields)
+		{
+			// A field the fields object leaves out stays unset, and its getter then returns null.
+			if ((object)fields.colFirst != null)
+				colFirst = fields.colFirst;
+			if ((object)fields.colLast != null)
+				colLast = fields.colLast;
+			if ((object)fields.ed != null)
+				ed = fields.ed;
+			if ((object)fields.edGrp != null)
+				edGrp = fields.edGrp;
+		}
 
-        public virtual net.obteren.xmlreport.IntProperty getColLast()
-        {
-            return this.colLast;
-        }
-
-
-        public virtual net.obteren.xmlreport.StringProperty getEd()
-        {
-            return this.ed;
-        }
-
-
-        public virtual net.obteren.xmlreport.StringProperty getEdGrp()
-        {
-            return this.edGrp;
-        }
-
-
-
-        [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Public)]
-        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
-        [global::IKVM.Attributes.LineNumberTable(9)]
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
-        {
-            return duplicate(i1, i2);
-        }
-
-        [global::IKVM.Attributes.HideFromJava]
-        protected ElementPermStart(System.Runtime.Serialization.SerializationInfo p0, System.Runtime.Serialization.StreamingContext p1) : base(p0, p1)
-        {
-        }
-
-    }
+		[HideFromJava]
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected ElementPermStart(SerializationInfo a, StreamingContext b)  : base(a, b)
+		{
+		}
+	}
 }

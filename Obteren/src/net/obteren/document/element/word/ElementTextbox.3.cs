@@ -1,616 +1,736 @@
 using System;
-using System.Runtime.Serialization;
 using net.obteren.document.element.drawing;
+using net.obteren.document.element;
+using net.obteren.document;
+using net.obteren.env;
 using net.obteren.env.xml;
 using net.obteren.format.pptx;
+using net.obteren.util;
+
 using IKVM.Attributes;
+using java.lang;
+using java.io;
+using java.util;
 
-namespace net.obteren.document.element.word {
-	[Serializable]
-	public partial class ElementTextbox : ElementBlock, IElementBody {
-		// The textbox ids of a linked chain (null when unset) and whether its end element was handled before the layout reached it.
-		internal java.lang.Integer _id;
-		internal java.lang.Integer firstInChainId;
-		internal java.lang.Integer sequence;
-		internal bool processedEndElementEarly;
-
-		internal global::net.obteren.document.ListBody body;
-		internal global::net.obteren.document.BoolProperty fitShapeToText;
-		internal global::net.obteren.document.StringProperty id;
-		internal global::net.obteren.document.StringProperty idx;
-		internal global::net.obteren.document.element.drawing.EdgeProperty inset;
-		internal global::net.obteren.document.BoolProperty insetModeAuto;
-		internal global::net.obteren.document.element.word.LayoutFlowProperty layoutFlow;
-		internal global::net.obteren.document.StringProperty nextTextbox;
-		internal int slideBreakNumber;
-		internal global::net.obteren.format.pptx.ShapeTree spTree;
-		internal global::net.obteren.document.element.word.TextAnchorProperty textAnchor;
-		internal global::net.obteren.env.xml.TinyElement txBody;
-		internal global::net.obteren.document.StringProperty type;
+namespace net.obteren.document.element.word
+{
 
 
-		/// <summary>
-		/// Previous box in the linked text chain, or null when this box starts the chain or has not
-		/// been linked.
-		/// </summary>
-		public virtual ElementTextbox getLinkPrevTextbox() {
-			return linkPrevTextbox;
-		}
+[Implements(new string[]{"net.obteren.document.IElementBody"})]
+[Serializable]
+public partial class ElementTextbox : ElementBlock, IElementBody
+{
+	// meta data on this element
+	private ElementTextbox linkNextTextbox;
+	private ElementTextbox linkPrevTextbox;
+	private bool textPastEndOfBox = false;
+	public virtual ElementTextbox getLinkPrevTextbox()
+	{
+		return (ElementTextbox)linkPrevTextbox;
+	}
+	public virtual ElementTextbox getLinkNextTextbox()
+	{
+		return (ElementTextbox)linkNextTextbox;
+	}
+	public virtual BoolProperty getFitShapeToText()
+	{
+		return (BoolProperty)fitShapeToText;
+	}
+	// The property objects are copied, but the chain links keep pointing at the source's
+	// neighbours. The body starts empty, and spTree and txBody are cleared. The copyMode
+	// constructor is the one that restores them and copies the body.
+	public ElementTextbox(ElementTextbox src) : base((ElementBlock)src, false)
+	{
+		processedEndElementEarly = false;
+		this.slideBreakNumber = -1;
+		this.body = new ListBody(this);
+		this.id = new StringProperty(src.id);
+		this.nextTextbox = new StringProperty(src.nextTextbox);
+		this.inset = new EdgeProperty(src.inset);
+		this.insetModeAuto = new BoolProperty(src.insetModeAuto);
+		this.fitShapeToText = new BoolProperty(src.fitShapeToText);
+		this.textAnchor = src.textAnchor;
+		this.layoutFlow = src.layoutFlow;
+		this.linkNextTextbox = src.linkNextTextbox;
+		this.linkPrevTextbox = src.linkPrevTextbox;
+		this.textPastEndOfBox = src.textPastEndOfBox;
+		this._id = src._id;
+		this.firstInChainId = src.firstInChainId;
+		this.sequence = src.sequence;
+		this.idx = new StringProperty(src.idx);
+		this.type = new StringProperty(src.type);
+		this.spTree = null;
+		this.txBody = null;
+	}
+	// The body is replaced after this(src) has already created an empty one, so the copy gets
+	// src's contents under the chosen copy mode.
+	public ElementTextbox(ElementTextbox src, int copyMode) : this(src)
+	{
+		this.spTree = src.spTree;
+		this.txBody = src.txBody;
+		this.slideBreakNumber = src.slideBreakNumber;
+		// create new Body
+		this.body = copyBody(this, src.body, copyMode);
+	}
+	public virtual ListBody getElementBody()
+	{
+		return (ListBody)body;
+	}
+	public virtual LayoutFlowProperty getLayoutFlow()
+	{
+		// A null flow falls back to the shared default instance rather than being stored.
+		if (layoutFlow == null)
+			return DEFAULT_LAYOUT_FLOW;
+		return (LayoutFlowProperty)layoutFlow;
+	}
+	/// <summary>
+	/// Duplicate the current element.
+	/// </summary>
+	/// <param name="copyProps">0 to duplicate all, or Element.COPYMODE_</param>
+	/// <param name="copyBody">0 to duplicate all, or Element.BODYMODE_</param>
+	/// <returns>the duplicate</returns>
+	[LineNumberTable(232)]
+	public virtual ElementTextbox duplicate(int copyProps, int copyBody)
+	{
+		// copyProps is not used here; only copyBody reaches the copy constructor.
+		return new ElementTextbox(this, copyBody);
+	}
+	public ElementTextbox()
+	{
+		processedEndElementEarly = false;
+		this.slideBreakNumber = -1;
+		this.body = new ListBody(this);
+		this.id = new StringProperty();
+		this.nextTextbox = new StringProperty();
+		// Default insets are 144 left and right and 72 top and bottom, in the order the
+		// EdgeProperty constructor takes them.
+		this.inset = new EdgeProperty(Integer.valueOf(144), Integer.valueOf(72), Integer.valueOf(144), Integer.valueOf(72));
+		this.insetModeAuto = new BoolProperty();
+		this.fitShapeToText = new BoolProperty();
+		linkPrevTextbox = linkNextTextbox = null;
+		this.textPastEndOfBox = false;
+		this.idx = new StringProperty();
+		this.type = new StringProperty();
+		spTree = null;
+		txBody = null;
+	}
+	public ElementTextbox(ElementBlock src) : base(src, false)
+	{
+		processedEndElementEarly = false;
+		this.slideBreakNumber = -1;
+		// A box built from a plain block gets a thin black border, which the no-argument
+		// constructor does not set.
+		this.border = Border.fromTwips(1, 15, ColorProperty.BLACK);
+		this.inset = new EdgeProperty(Integer.valueOf(144), Integer.valueOf(72), Integer.valueOf(144), Integer.valueOf(72));
+		this.body = new ListBody(this);
+		this.id = new StringProperty();
+		this.nextTextbox = new StringProperty();
+		this.insetModeAuto = new BoolProperty();
+		this.fitShapeToText = new BoolProperty();
+		this.textPastEndOfBox = false;
+		this.idx = new StringProperty();
+		this.type = new StringProperty();
+		this.spTree = null;
+		this.txBody = null;
+	}
+	[LineNumberTable(187)]
+	public virtual int get_Id()
+	{
+		// An unset id reads as 0, so has_Id is needed to tell an unset id apart from a real id of
+		// 0.
+		return _id == null?0:_id.intValue();
+	}
+	[LineNumberTable(new byte[] {
+		160, 77, 108
+	})]
+	public virtual void set_Id(int id)
+	{
+		_id = Integer.valueOf(id);
+	}
+	public virtual bool has_Id()
+	{
+		return _id == null?false:true;
+	}
+	[LineNumberTable(199)]
+	public virtual int getFirstInChainId()
+	{
+		// As with get_Id, an unset value reads as 0; use hasFirstInChainId to tell them apart.
+		return firstInChainId == null?0:firstInChainId.intValue();
+	}
+	[LineNumberTable(new byte[] {
+		160, 89, 108
+	})]
+	public virtual void setFirstInChainId(int id)
+	{
+		firstInChainId = Integer.valueOf(id);
+	}
+	public virtual bool hasFirstInChainId()
+	{
+		return firstInChainId == null?false:true;
+	}
+	[LineNumberTable(211)]
+	public virtual int getSequence()
+	{
+		// An unset sequence reads as 0, and no has-method exists for it.
+		return sequence == null?0:sequence.intValue();
+	}
+	[LineNumberTable(new byte[] {
+		160, 101, 108
+	})]
+	public virtual void setSequence(int seq)
+	{
+		sequence = Integer.valueOf(seq);
+	}
+	
+	internal static readonly WrapProperty WRAP_NONE = new WrapProperty((byte)110);
+	protected internal override WrapProperty defaultWrap()
+	{
+		return WRAP_NONE;
+	}
+	[LineNumberTable(241)]
+	public virtual Element createElementEnd()
+	{
+		return new ElementTextboxEnd(this);
+	}
+	public virtual StringProperty getId()
+	{
+		return (StringProperty)id;
+	}
+	public virtual StringProperty getNextTextbox()
+	{
+		return (StringProperty)nextTextbox;
+	}
+	public virtual EdgeProperty getInset()
+	{
+		return (EdgeProperty)inset;
+	}
+	public virtual BoolProperty getInsetModeAuto()
+	{
+		return (BoolProperty)insetModeAuto;
+	}
+	
+	internal static readonly TextAnchorProperty DEFAULT_TEXT_ANCHOR = new TextAnchorProperty((byte)0);
+	public virtual TextAnchorProperty getTextAnchor()
+	{
+		// A null anchor falls back to the shared default instance. toString and equals still see
+		// the raw null.
+		if (textAnchor == null)
+			return DEFAULT_TEXT_ANCHOR;
+		return (TextAnchorProperty)textAnchor;
+	}
+	internal static readonly LayoutFlowProperty DEFAULT_LAYOUT_FLOW = new LayoutFlowProperty((byte)0);
+	public virtual void setLayoutFlow(LayoutFlowProperty layoutFlow)
+	{
+		this.layoutFlow = layoutFlow;
+	}
+	public virtual void setLinkNextTextbox(ElementTextbox linkNextTextbox)
+	{
+		this.linkNextTextbox = linkNextTextbox;
+	}
+	public virtual void setLinkPrevTextbox(ElementTextbox linkPrevTextbox)
+	{
+		this.linkPrevTextbox = linkPrevTextbox;
+	}
+	public virtual bool isTextPastEndOfBox()
+	{
+		return textPastEndOfBox;
+	}
+	public virtual void setTextPastEndOfBox(bool textPastEndOfBox)
+	{
+		this.textPastEndOfBox = textPastEndOfBox;
+	}
 
-		public virtual ElementTextbox getLinkNextTextbox() {
-			return linkNextTextbox;
-		}
-
-		/// <summary>
-		/// Copies the properties but not the body: the body starts empty and the slide break number
-		/// is reset to -1. The chain links are shared with the source, not cloned.
-		/// </summary>
-		public ElementTextbox(ElementTextbox src) : base(src, false) {
-			slideBreakNumber = -1;
-			body = new ListBody(this);
-			id = new StringProperty(src.id);
-			nextTextbox = new StringProperty(src.nextTextbox);
-			inset = new net.obteren.document.element.drawing.EdgeProperty(src.inset);
-			insetModeAuto = new BoolProperty(src.insetModeAuto);
-			fitShapeToText = new BoolProperty(src.fitShapeToText);
-			textAnchor = src.textAnchor;
-			layoutFlow = src.layoutFlow;
-			linkNextTextbox = src.linkNextTextbox;
-			linkPrevTextbox = src.linkPrevTextbox;
-			textPastEndOfBox = src.textPastEndOfBox;
-			_id = src._id;
-			firstInChainId = src.firstInChainId;
-			sequence = src.sequence;
-			idx = new StringProperty(src.idx);
-			type = new StringProperty(src.type);
-			// The shape tree and text body are cleared here and only carried over by the copy-mode
-			// constructor.
-			spTree = null;
-			txBody = null;
-		}
-
-		/// <summary>
-		/// Runs the property copy first, then restores the shape tree, text body and slide break
-		/// number, and copies the body according to copyMode.
-		/// </summary>
-		public ElementTextbox(ElementTextbox src, int copyMode) : this(src) {
-			spTree = src.spTree;
-			txBody = src.txBody;
-			slideBreakNumber = src.slideBreakNumber;
-			body = net.obteren.document.element.Element.copyBody(this, src.body, copyMode);
-		}
-
-		public virtual LayoutFlowProperty getLayoutFlow() {
-			if (layoutFlow == null)
-				return DEFAULT_LAYOUT_FLOW;
-			return layoutFlow;
-		}
-
-		/// <summary>
-		/// copyProps is not used; the body is always copied using copyBody as the copy mode.
-		/// </summary>
-		public virtual ElementTextbox duplicate(int copyProps, int copyBody) {
-			return new ElementTextbox(this, copyBody);
-		}
-
-		/// <summary>
-		/// Default insets are 144 left and right and 72 top and bottom, in the units EdgeProperty
-		/// uses.
-		/// </summary>
-		public ElementTextbox() {
-			slideBreakNumber = -1;
-			body = new ListBody(this);
-			id = new StringProperty();
-			nextTextbox = new StringProperty();
-			inset = new net.obteren.document.element.drawing.EdgeProperty(java.lang.Integer.valueOf(144), java.lang.Integer.valueOf(72), java.lang.Integer.valueOf(144), java.lang.Integer.valueOf(72));
-			insetModeAuto = new BoolProperty();
-			fitShapeToText = new BoolProperty();
-			linkPrevTextbox = null;
-			linkNextTextbox = null;
-			textPastEndOfBox = false;
-			idx = new StringProperty();
-			type = new StringProperty();
-			spTree = null;
-			txBody = null;
-		}
-
-		/// <summary>
-		/// Converts a generic block into a textbox. It gives the box a black border built with
-		/// Border.fromTwips(1, 15, ...) and the same default insets as the no-argument constructor.
-		/// </summary>
-		public ElementTextbox(ElementBlock src) : base(src, false) {
-			slideBreakNumber = -1;
-			border = Border.fromTwips(1, 15, ColorProperty.BLACK);
-			inset = new net.obteren.document.element.drawing.EdgeProperty(java.lang.Integer.valueOf(144), java.lang.Integer.valueOf(72), java.lang.Integer.valueOf(144), java.lang.Integer.valueOf(72));
-			body = new ListBody(this);
-			id = new StringProperty();
-			nextTextbox = new StringProperty();
-			insetModeAuto = new BoolProperty();
-			fitShapeToText = new BoolProperty();
-			textPastEndOfBox = false;
-			idx = new StringProperty();
-			type = new StringProperty();
-			spTree = null;
-			txBody = null;
-		}
-
-		public virtual int get_Id() {
-			// Returns 0 when no id has been set; call has_Id to tell an unset id from a real 0.
-			return _id == null ? 0 : _id.intValue();
-		}
-
-		public virtual void set_Id(int id) {
-			_id = java.lang.Integer.valueOf(id);
-		}
-
-		public virtual bool has_Id() {
-			return _id != null;
-		}
-
-		public virtual int getFirstInChainId() {
-			// Returns 0 when unset; call hasFirstInChainId to tell this apart from a real 0.
-			return firstInChainId == null ? 0 : firstInChainId.intValue();
-		}
-
-		public virtual void setFirstInChainId(int id) {
-			firstInChainId = java.lang.Integer.valueOf(id);
-		}
-
-		public virtual bool hasFirstInChainId() {
-			return firstInChainId != null;
-		}
-
-		public virtual int getSequence() {
-			// Returns 0 when no sequence has been set.
-			return sequence == null ? 0 : sequence.intValue();
-		}
-
-		public virtual void setSequence(int seq) {
-			sequence = java.lang.Integer.valueOf(seq);
-		}
-
-		protected internal override net.obteren.document.element.drawing.WrapProperty defaultWrap() {
-			return WRAP_NONE;
-		}
-
-		public virtual Element createElementEnd() {
-			return new ElementTextboxEnd(this);
-		}
-
-		public virtual StringProperty getId() {
-			return id;
-		}
-
-		public virtual StringProperty getNextTextbox() {
-			return nextTextbox;
-		}
-
-		public virtual net.obteren.document.element.drawing.EdgeProperty getInset() {
-			return inset;
-		}
-
-		public virtual BoolProperty getInsetModeAuto() {
-			return insetModeAuto;
-		}
-
-		public virtual TextAnchorProperty getTextAnchor() {
-			// When no anchor has been set, the shared default (value 0) is returned, so this never
-			// returns null.
-			if (textAnchor == null)
-				return DEFAULT_TEXT_ANCHOR;
-			return textAnchor;
-		}
-
-		public virtual void setLayoutFlow(LayoutFlowProperty layoutFlow) {
-			this.layoutFlow = layoutFlow;
-		}
-
-		public virtual void setLinkNextTextbox(ElementTextbox linkNextTextbox) {
-			this.linkNextTextbox = linkNextTextbox;
-		}
-
-		public virtual void setLinkPrevTextbox(ElementTextbox linkPrevTextbox) {
-			this.linkPrevTextbox = linkPrevTextbox;
-		}
-
-		public virtual bool isTextPastEndOfBox() {
-			return textPastEndOfBox;
-		}
-
-		public virtual void setTextPastEndOfBox(bool textPastEndOfBox) {
-			this.textPastEndOfBox = textPastEndOfBox;
-		}
-
-		public virtual void setTxBody(TinyElement _txBody) {
-			txBody = _txBody;
-		}
-
-		public virtual TinyElement getTxBody() {
-			return txBody;
-		}
-
-		public virtual int getSlideBreakNumber() {
-			return slideBreakNumber;
-		}
-
-		/// <summary>
-		/// -1 means no slide break has been assigned; every constructor except the serialization
-		/// one starts with this value.
-		/// </summary>
-		public virtual void setSlideBreakNumber(int i) {
-			slideBreakNumber = i;
-		}
-
-		public virtual void setSpTree(ShapeTree _spTree) {
-			spTree = _spTree;
-		}
-
-		public virtual ShapeTree getSpTree() {
-			return spTree;
-		}
-
-		public virtual StringProperty getPHIdx() {
-			return idx;
-		}
-
-		public virtual StringProperty getPHType() {
-			return type;
-		}
-
-		public override int getType() {
-			return 29;
-		}
-
-		public virtual ListBody getElementBody() {
-			return body;
-		}
-
-		public virtual bool isDynamic() {
-			return false;
-		}
-
-		public virtual BoolProperty getFitShapeToText() {
-			return fitShapeToText;
-		}
-
-		public override string toString() {
-			return "textbox{vAlign:" + (textAnchor != null ? textAnchor.ToString() : "null") + ", " + base.toString() + "}";
-		}
-
-		public override string queryableName() {
-			return "textboxes";
-		}
-
-		public virtual bool isLayoutVertical() {
-			// Layout flow values 1 and 3 count as vertical; every other value, including the
-			// default 0, is horizontal.
-			int _val = (sbyte)getLayoutFlow().getValue();
-			return _val == 1 || _val == 3;
-		}
-
-		/// <summary> 
-		/// This will look through the body to see the min/max of their rectangles. It then returns the union of those rectangles. 
-		/// If we have no body we return the middle of our rectangle. 
-		/// 
-		/// </summary>
-		/// <returns> This will never return null. 
-		/// </returns>
-		public virtual RectangleInt getBodyRect() {
-			// Only paragraphs (type 6) and tables (type 15) contribute to the union. Other element
-			// types, and children with a null rectangle, are skipped.
-			RectangleInt rct = null;
-			java.util.Iterator it = body.iterator();
-			while (it.hasNext()) {
-				Element rec = (Element)it.next();
-				RectangleInt rct2 = null;
-				switch (rec.getType()) {
-				case 6:
-					rct2 = ((ElementPara)rec).getRect();
-					break;
-				case 15:
-					net.obteren.env.TRAP.trap();
-					rct2 = ((net.obteren.document.element.table.ElementTable)rec).getRect();
-					break;
-				}
-				if (rct2 == null)
-					continue;
-				if (rct == null) {
-					rct = rct2;
-				} else {
-					// union returns the bounding rectangle of both. For example, (0,0,10,10) and
-					// (20,5,10,10) give (0,0,30,15).
-					rct = rct.union(rct2);
-				}
-			}
-
-			if (rct != null)
-				return rct;
-			net.obteren.env.TRAP.trap();
-			// With no sized children, the result is a zero-size rectangle at the box centre. For
-			// example, (100,200,40,60) becomes (120,230,0,0). This changes the rectangle returned
-			// by getRect, not a copy of it.
-			rct = getRect();
-			rct.x += rct.width / 2;
-			rct.y += rct.height / 2;
-			rct.width = rct.height = 0;
-			return rct;
-		}
-
-		/// <summary> 
-		/// This is called at the end of the document. For each para in the body it limits the right of the para's rectangle to the right of its computed rectangle. 
-		/// 
-		/// </summary>
-		public virtual void tightenBodyRects() {
-			// Only paragraph children are adjusted; their right edges can only move left, never
-			// right.
-			java.util.Iterator it = body.iterator();
-			while (it.hasNext()) {
-				Element el = (Element)it.next();
-				if (el.getType() != 6)
-					continue;
-				ElementPara para = (ElementPara)el;
-				// We never had the relative right computed correctly, so at this point all we know is an estimate. We do know the left. So take the distance the para is away from the 
-				// textbox left and limit it to the right of the textbox. 
-				RectangleInt rctCalc = para.getElementBody().calcRectangle(para, 0, true);
-				para.getRect().setRight(java.lang.Math.min(para.getRect().getRight(), rctCalc.getRight()));
-
-			}
-		}
-
-		/// <summary>
-		/// Fields that are null keep the declared defaults; the body is always created new and
-		/// empty.
-		/// </summary>
-		public ElementTextbox(net.obteren.document.atweb.ElementTextboxFields fields) : base(fields) {
-			slideBreakNumber = -1;
-			if (fields.id != null) {
-				id = fields.id;
-			}
-			if (fields.inset != null) {
-				inset = fields.inset;
-			}
-			if (fields.insetModeAuto != null) {
-				insetModeAuto = fields.insetModeAuto;
-			}
-			if (fields.fitShapeToText != null) {
-				fitShapeToText = fields.fitShapeToText;
-			}
-			if (fields.textAnchor != null) {
-				textAnchor = fields.textAnchor;
-			}
-			if (fields.layoutFlow != null) {
-				layoutFlow = fields.layoutFlow;
-			}
-			if (fields.nextTextbox != null) {
-				nextTextbox = fields.nextTextbox;
-			}
-			if (fields.linkNextTextbox != null) {
-				linkNextTextbox = fields.linkNextTextbox;
-			}
-			if (fields.linkPrevTextbox != null) {
-				linkPrevTextbox = fields.linkPrevTextbox;
-			}
-			if (fields.textPastEndOfBox != null) {
-				textPastEndOfBox = fields.textPastEndOfBox.booleanValue();
-			}
-			if (fields.idx != null) {
-				idx = fields.idx;
-			}
-			if (fields.type != null) {
-				type = fields.type;
-			}
-			if (fields.spTree != null) {
-				spTree = fields.spTree;
-			}
-			if (fields.txBody != null) {
-				txBody = fields.txBody;
-			}
-			if (fields.slideBreakNumber != null) {
-				slideBreakNumber = fields.slideBreakNumber.intValue();
-			}
-			body = new ListBody(this);
-		}
-
-		public override Element __nc300ce21ddeb9bdf232e1829(int i1,int i2) { return duplicate(i1,i2); }
-		protected ElementTextbox(SerializationInfo info, StreamingContext context) : base(info, context) {}
-		/// <summary>
-		/// These defaults are shared instances, so callers should not change the objects that the
-		/// getters return.
-		/// </summary>
-		static ElementTextbox() {
-			WRAP_NONE = new net.obteren.document.element.drawing.WrapProperty((byte)110);
-			DEFAULT_TEXT_ANCHOR = new TextAnchorProperty((byte)0);
-			DEFAULT_LAYOUT_FLOW = new LayoutFlowProperty((byte)0);
-		}
-
-		// meta data on this element
-		private ElementTextbox linkNextTextbox;
-
-		private ElementTextbox linkPrevTextbox;
-
-		private bool textPastEndOfBox = false;
-
-		internal static readonly WrapProperty WRAP_NONE = new WrapProperty((byte)110);
-
-		internal static readonly TextAnchorProperty DEFAULT_TEXT_ANCHOR = new TextAnchorProperty((byte)0);
-
-		internal static readonly LayoutFlowProperty DEFAULT_LAYOUT_FLOW = new LayoutFlowProperty((byte)0);
-
-		[LineNumberTable(new byte[] {
-			161, 66, 127, 1, 104, 109,
-			130, 104, 115, 130, 98
-		})]
-		public virtual bool isEmpty()
+	/// <summary>
+	/// set the xlsx tag from the drawing file that will be used when saving this to Excel, or null if none.
+	/// </summary>
+	/// <param name="_txBody">xlsx txBody</param>
+	public virtual void setTxBody(TinyElement _txBody)
+	{
+		txBody = _txBody;
+	}
+	public virtual TinyElement getTxBody()
+	{
+		return txBody;
+	}
+	public virtual int getSlideBreakNumber()
+	{
+		return slideBreakNumber;
+	}
+	public virtual void setSlideBreakNumber(int i)
+	{
+		slideBreakNumber = i;
+	}
+	public virtual void setSpTree(ShapeTree _spTree)
+	{
+		spTree = _spTree;
+	}
+	public virtual ShapeTree getSpTree()
+	{
+		return spTree;
+	}
+	public virtual StringProperty getPHIdx()
+	{
+		return (StringProperty)idx;
+	}
+	public virtual StringProperty getPHType()
+	{
+		return (StringProperty)type;
+	}
+	/// <summary>
+	/// The unique type of each class, and an attribute querying script can request.
+	/// </summary>
+	/// <returns>a unique number</returns>
+	public override int getType()
+	{
+		return Element.TYPE_TEXTBOX;
+	}
+	public virtual bool isDynamic()
+	{
+		return false;
+	}
+	[LineNumberTable(new byte[] {
+		161, 66, 127, 1, 104, 109,
+		130, 104, 115, 130, 98
+	})]
+	public virtual bool isEmpty()
+	{
+		Iterator iter = getElementBody().iterator();
+		while (iter.hasNext())
 		{
-			java.util.Iterator iter = getElementBody().iterator();
-			while (iter.hasNext())
+			Element ele = (Element)iter.next();
+			// A paragraph decides its own emptiness, so a paragraph holding only non-text content
+			// can still count as non-empty. Other elements count only when they are text with a
+			// length above zero.
+			if ((object) ele is ElementPara)
 			{
-				Element ele = (Element)iter.next();
-				// A paragraph decides its own emptiness, so a paragraph holding only non-text content
-				// can still count as non-empty. Other elements count only when they are text with a
-				// length above zero.
-				if ((object) ele is ElementPara)
-				{
-					if (!((ElementPara) ele).isEmpty())
-						return false;
-					continue;
-				}
-				if ((object) ele is ElementText && java.lang.String.instancehelper_length(((ElementText) ele).getText()) > 0)
+				if (!((ElementPara) ele).isEmpty())
 					return false;
+				continue;
 			}
-			return true;
-		}
-
-		[LineNumberTable(new byte[] {
-			161, 80, 127, 1, 104, 115,
-			130, 104, 115, 130, 98
-		})]
-		public virtual bool containsText()
-		{
-			java.util.Iterator iter = getElementBody().iterator();
-			while (iter.hasNext())
-			{
-				Element ele = (Element)iter.next();
-				// Unlike isEmpty, this looks only at the paragraph's text, so a paragraph with
-				// non-text content and no characters does not count here.
-				if ((object) ele is ElementPara)
-				{
-					if (java.lang.String.instancehelper_length(((ElementPara) ele).getAllText()) > 0)
-						return true;
-					continue;
-				}
-				if ((object) ele is ElementText && java.lang.String.instancehelper_length(((ElementText) ele).getText()) > 0)
-					return true;
-			}
-			return false;
-		}
-
-		[LineNumberTable(new byte[] {
-			161, 94, 127, 1, 105, 98,
-			98
-		})]
-		public virtual bool containsElementOfType(int type)
-		{
-			java.util.Iterator iter = getElementBody().iterator();
-			while (iter.hasNext())
-			{
-				if (((Element) iter.next()).getType() == type)
-					return true;
-			}
-			// Only the element's type is compared, so nested elements inside a paragraph or table with
-			// the requested type are not found.
-			return false;	
-		}
-
-		[LineNumberTable(new byte[] {
-			161, 102, 98, 127, 1, 105,
-			98, 98
-		})]
-		public virtual Element getLastElementOfType(int type)
-		{
-			Element last = null;
-			java.util.Iterator iter = getElementBody().iterator();
-			while (iter.hasNext())
-			{
-				Element e = (Element)iter.next();
-				if (e.getType() == type)
-					last = e;
-			}
-			return last;
-		}
-
-		[LineNumberTable(565)]
-		public virtual bool isInHeader()
-		{
-			// A box inside a footer counts as well as one inside a header: footers are header
-			// elements too (type TYPE_HEADER), told apart by their index.
-			return getParentOfType(Element.TYPE_HEADER)!=null;
-		}
-
-		public virtual bool isProcessedEndElementEarly()
-		{
-			return processedEndElementEarly;
-		}
-
-		public virtual void setProcessedEndElementEarly(bool processedEndElementEarly)
-		{
-			this.processedEndElementEarly = processedEndElementEarly;
-		}
-
-		[LineNumberTable(new byte[] {
-			161, 208, 104, 130, 100, 130,
-			103, 115, 98, 104, 104, 98,
-			115, 98, 104, 104, 98, 115,
-			98, 104, 104, 98, 115, 98,
-			104, 104, 98, 115, 98, 104,
-			104, 98, 115, 98
-		})]
-		public override bool equals(object obj)
-		{
-			// The type test comes before the reference check, so a null argument returns false. Links,
-			// ids, chain data, slide data and the placeholder strings are not compared. Two boxes in
-			// different chains can therefore be equal.
-			if (!(obj is ElementTextbox))
+			if ((object) ele is ElementText && java.lang.String.instancehelper_length(((ElementText) ele).getText()) > 0)
 				return false;
-			if (this == obj)
+		}
+		return true;
+	}
+	[LineNumberTable(new byte[] {
+		161, 80, 127, 1, 104, 115,
+		130, 104, 115, 130, 98
+	})]
+	public virtual bool containsText()
+	{
+		Iterator iter = getElementBody().iterator();
+		while (iter.hasNext())
+		{
+			Element ele = (Element)iter.next();
+			// Unlike isEmpty, this looks only at the paragraph's text, so a paragraph with
+			// non-text content and no characters does not count here.
+			if ((object) ele is ElementPara)
+			{
+				if (java.lang.String.instancehelper_length(((ElementPara) ele).getAllText()) > 0)
+					return true;
+				continue;
+			}
+			if ((object) ele is ElementText && java.lang.String.instancehelper_length(((ElementText) ele).getText()) > 0)
 				return true;
-			ElementTextbox other = (ElementTextbox) obj;
-			if (!body.equals(other.body))
-				return false;
-			if (inset == null)
+		}
+		return false;
+	}
+	[LineNumberTable(new byte[] {
+		161, 94, 127, 1, 105, 98,
+		98
+	})]
+	public virtual bool containsElementOfType(int type)
+	{
+		Iterator iter = getElementBody().iterator();
+		while (iter.hasNext())
+		{
+			if (((Element) iter.next()).getType() == type)
+				return true;
+		}
+		// Only the element's type is compared, so nested elements inside a paragraph or table with
+		// the requested type are not found.
+		return false;	
+	}
+
+	[LineNumberTable(new byte[] {
+		161, 102, 98, 127, 1, 105,
+		98, 98
+	})]
+	public virtual Element getLastElementOfType(int type)
+	{
+		Element last = null;
+		Iterator iter = getElementBody().iterator();
+		while (iter.hasNext())
+		{
+			Element e = (Element)iter.next();
+			if (e.getType() == type)
+				last = e;
+		}
+		return last;
+	}
+	[LineNumberTable(485)]
+	public override string toString()
+	{
+		return(new StringBuilder()).append("textbox{vAlign:").append((textAnchor != null?java.lang.Object.instancehelper_toString(textAnchor):"null")).append(", ").append(base.toString()).append("}").toString();
+	}
+	/// <summary>
+	/// The xml key that is used by scripts to query this object type.
+	/// </summary>
+	/// <returns>the key, or null if none</returns>
+	public override string queryableName()
+	{
+		return "textboxes";
+	}
+	
+	[LineNumberTable(new byte[] {
+		161, 128, 109
+	})]
+	public virtual bool isLayoutVertical()
+	{
+		// The byte is read as signed before it is compared with the two vertical constants.
+		int n = (sbyte) getLayoutFlow().getValue();
+		return n == ((int) LayoutFlowProperty.VERTICAL) || n == ((int) LayoutFlowProperty.VERTICAL_270);
+	}
+	
+	[LineNumberTable(new byte[] {
+		161, 139, 130, 119, 108, 98,
+		152, 101, 108, 130, 172, 99,
+		101, 99, 132, 104, 133, 99,
+		162, 101, 103, 117, 117, 119
+	})]
+	public virtual RectangleInt getBodyRect()
+	{
+		// The result is the union of the rectangles of the body's paragraphs and tables; other
+		// element types add nothing to it.
+		RectangleInt union = null;
+		Iterator iter = body.iterator();
+		while (iter.hasNext())
+		{
+			Element ele = (Element)iter.next();
+			RectangleInt rtele = null;
+			switch (ele.getType())
 			{
-				if (other.inset != null)
-					return false;
+				case Element.TYPE_PARA:
+					rtele = ((ElementPara) ele).getRect();
+					break;
+				case Element.TYPE_TABLE:
+					TRAP.trap();
+                    rtele = ((net.obteren.document.element.table.ElementTable) ele).getRect();
+					break;
 			}
-			else if (!inset.equals(other.inset))
-				return false;
-			if (insetModeAuto == null)
+			if (rtele != null)
 			{
-				if (other.insetModeAuto != null)
-					return false;
+				// The first rectangle found is taken as is, and later ones are merged into it with
+				// union.
+				if (union == null)
+					union = rtele;
+				else
+					union = union.union(rtele);
 			}
-			else if (!insetModeAuto.equals(other.insetModeAuto))
-				return false;
-			if (fitShapeToText == null)
-			{
-				if (other.fitShapeToText != null)
-					return false;
-			}
-			else if (!fitShapeToText.equals(other.fitShapeToText))
-				return false;
-			if (textAnchor == null)
-			{
-				if (other.textAnchor != null)
-					return false;
-			}
-			else if (!java.lang.Object.instancehelper_equals(textAnchor, other.textAnchor))
-				return false;
-			if (layoutFlow == null)
-			{
-				if (other.layoutFlow != null)
-					return false;
-			}
-			else if (!java.lang.Object.instancehelper_equals(layoutFlow, other.layoutFlow))
-				return false;
-			return true;
 		}
 
-		[LineNumberTable(new byte[] {
-			161, 247, 103, 113, 124, 124,
-			124, 124, 124
-		})]
-		public override int hashCode()
+		if (union != null)
+			return union;
+
+		// nothing there. return an empty rectangle in the middle of the element.
+		TRAP.trap();
+		// With no paragraph or table rectangle, this returns a zero-size rectangle at the centre
+		// of the textbox. For example, a rect at x 100, y 200, width 400, height 60 gives a point
+		// at 300, 230.
+		union = getRect().union(getRect());
+		union.x += union.width / 2;
+		union.y += union.height / 2;
+		union.height = union.width = 0;
+		return union;
+	}
+	
+	[LineNumberTable(new byte[] {
+		161, 181, 116, 108, 105, 98,
+		103, 111, 127, 2, 101
+	})]
+	public virtual void tightenBodyRects()
+	{
+		Iterator iter = body.iterator();
+		while (iter.hasNext())
 		{
-			// This folds in the same fields that equals compares, using 31 as the multiplier, and adds
-			// the base hash on top.
-			int result = base.hashCode();
-			result = 31 * result + body.hashCode();
-			result = 31 * result + (inset == null?0:inset.hashCode());
-			result = 31 * result + (insetModeAuto == null?0:insetModeAuto.hashCode());
-			result = 31 * result + (fitShapeToText == null?0:fitShapeToText.hashCode());
-			result = 31 * result + (textAnchor == null?0:java.lang.Object.instancehelper_hashCode(textAnchor));
-			result = 31 * result + (layoutFlow == null?0:java.lang.Object.instancehelper_hashCode(layoutFlow));
-			return result;
+			Element ele = (Element) iter.next();
+			if (ele.getType() != Element.TYPE_PARA)
+				continue;
+			ElementPara para = (ElementPara) ele;
+			// The minimum rectangle is computed from the paragraph body. Only the right edge is
+			// pulled in, and only when it is smaller, so a paragraph is never widened.
+			RectangleInt minRect = para.getElementBody().calcRectangle(para, 0, true);
+			para.getRect().setRight(java.lang.Math.min(para.getRect().getRight(), minRect.getRight()));
 		}
 	}
+	[LineNumberTable(565)]
+	public virtual bool isInHeader()
+	{
+		// A box inside a footer counts as well as one inside a header.
+		return getParentOfType(Element.TYPE_HEADER)!=null || getParentOfType(Element.TYPE_FOOTER)!=null;
+	}
+	
+	public virtual bool isProcessedEndElementEarly()
+	{
+		return processedEndElementEarly;
+	}
+	public virtual void setProcessedEndElementEarly(bool processedEndElementEarly)
+	{
+		this.processedEndElementEarly = processedEndElementEarly;
+	}
+	[LineNumberTable(new byte[] {
+		161, 208, 104, 130, 100, 130,
+		103, 115, 98, 104, 104, 98,
+		115, 98, 104, 104, 98, 115,
+		98, 104, 104, 98, 115, 98,
+		104, 104, 98, 115, 98, 104,
+		104, 98, 115, 98
+	})]
+	public override bool equals(object obj)
+	{
+		// The type test comes before the reference check, so a null argument returns false. Links,
+		// ids, chain data, slide data and the placeholder strings are not compared. Two boxes in
+		// different chains can therefore be equal.
+		if (!(obj is ElementTextbox))
+			return false;
+		if (this == obj)
+			return true;
+		ElementTextbox other = (ElementTextbox) obj;
+		if (!body.equals(other.body))
+			return false;
+		if (inset == null)
+		{
+			if (other.inset != null)
+				return false;
+		}
+		else if (!inset.equals(other.inset))
+			return false;
+		if (insetModeAuto == null)
+		{
+			if (other.insetModeAuto != null)
+				return false;
+		}
+		else if (!insetModeAuto.equals(other.insetModeAuto))
+			return false;
+		if (fitShapeToText == null)
+		{
+			if (other.fitShapeToText != null)
+				return false;
+		}
+		else if (!fitShapeToText.equals(other.fitShapeToText))
+			return false;
+		if (textAnchor == null)
+		{
+			if (other.textAnchor != null)
+				return false;
+		}
+		else if (!java.lang.Object.instancehelper_equals(textAnchor, other.textAnchor))
+			return false;
+		if (layoutFlow == null)
+		{
+			if (other.layoutFlow != null)
+				return false;
+		}
+		else if (!java.lang.Object.instancehelper_equals(layoutFlow, other.layoutFlow))
+			return false;
+		return true;
+	}
+	[LineNumberTable(new byte[] {
+		161, 247, 103, 113, 124, 124,
+		124, 124, 124
+	})]
+	public override int hashCode()
+	{
+		// This folds in the same fields that equals compares, using 31 as the multiplier, and adds
+		// the base hash on top.
+		int result = base.hashCode();
+		result = 31 * result + body.hashCode();
+		result = 31 * result + (inset == null?0:inset.hashCode());
+		result = 31 * result + (insetModeAuto == null?0:insetModeAuto.hashCode());
+		result = 31 * result + (fitShapeToText == null?0:fitShapeToText.hashCode());
+		result = 31 * result + (textAnchor == null?0:java.lang.Object.instancehelper_hashCode(textAnchor));
+		result = 31 * result + (layoutFlow == null?0:java.lang.Object.instancehelper_hashCode(layoutFlow));
+		return result;
+	}
+}
+}
+
+namespace net.obteren.document.element.word
+{
+
+
+[Serializable]
+public partial class ElementTextboxEnd : ElementPsuedoEnd
+{
+	public virtual ElementTextbox getTextbox()
+	{
+		return (ElementTextbox) textbox;
+	}
+	/// <summary>
+	/// Construct a copy of the element.
+	/// </summary>
+	/// <param name="src">the element to copy</param>
+	[LineNumberTable(new byte[] {
+		159, 183, 105, 108
+	})]
+	public ElementTextboxEnd(ElementTextboxEnd src) : base((Element) src)
+	{
+		// The copy shares the same start textbox; the textbox itself is not duplicated.
+		this.textbox = src.textbox;
+	}
+
+	/// <summary>
+	/// Construct the element.
+	/// </summary>
+	/// <param name="textbox">the textbox hidden within it</param>
+	[LineNumberTable(new byte[] {
+		159, 173, 104, 103
+	})]
+	public ElementTextboxEnd(ElementTextbox textbox)
+	{
+		this.textbox = textbox;
+	}
+
+	/// <summary>
+	/// Duplicate the current element.
+	/// </summary>
+	/// <param name="copyProps">0 to duplicate all, or Element.COPYMODE_</param>
+	/// <param name="copyBody">0 to duplicate all, or Element.BODYMODE_</param>
+	/// <returns>the duplicate</returns>
+	[LineNumberTable(54)]
+	public virtual ElementTextboxEnd duplicate(int copyProps, int copyBody)
+	{
+		return new ElementTextboxEnd(this);
+	}
+	[LineNumberTable(68)]
+	public override bool equals(object obj)
+	{
+		// Any two end markers are equal, whatever textbox they belong to.
+		return obj is ElementTextboxEnd;
+	}
+	
+	public override Element getStartElement()
+	{
+		
+		return (Element)textbox;
+	}
+	/// <summary>
+	/// The unique type of each class, and an attribute querying script can request.
+	/// </summary>
+	/// <returns>a unique number</returns>
+	public override int getType()
+	{
+		return Element.TYPE_TEXTBOX_END;
+	}
+	public override string toString()
+	{
+		return "textBoxEnd";
+	}
+}
+}
+
+namespace net.obteren.format.htm.parse
+{
+
+
+[Serializable]
+public class HtmlChar : net.obteren.document.element.ElementChar
+{
+	// meta data
+	private HtmlTag creatorTag;
+	/// <summary>
+	/// This is set only when the char is built from an existing char; the para constructor leaves
+	/// it null.
+	/// </summary>
+	private ElementChar prevChar;
+
+	public virtual void setCreatorTag(HtmlTag tag){creatorTag = tag;}
+	public virtual void setPrevChar(ElementChar prevChar){this.prevChar = prevChar;}
+	[LineNumberTable(new byte[]{ 159, 156, 104, 105})]
+	public HtmlChar(ElementPara para, HtmlTag creatorTag)
+	{
+		// The para argument is not used; only the tag is recorded.
+		setCreatorTag(creatorTag);
+	}
+	[LineNumberTable(new byte[]{ 159, 161, 169, 103, 105})]
+	public HtmlChar(ElementChar srcAndPrevChar, HtmlTag creatorTag) : base(srcAndPrevChar)
+	{
+		setCreatorTag(creatorTag);
+		setPrevChar(srcAndPrevChar);
+	}
+	public virtual HtmlTag getCreatorTag()
+	{
+		return creatorTag;
+	}
+	public virtual ElementChar getPrevChar()
+	{
+		return prevChar;
+	}
+	[LineNumberTable(new byte[]{ 159, 185, 103, 104, 98, 112, 127, 22})]
+	public override string toString()
+	{
+		string rVal = base.toString();
+		if (creatorTag == null)
+			return rVal;
+		// This drops the last character of the base text, expected to be the closing brace, so the
+		// level is placed inside the braces. For example, "char{a}" becomes "char{a, level:2}".
+		rVal = (java.lang.String.instancehelper_substring(rVal, 0, (java.lang.String.instancehelper_length(rVal) - 1)));
+		rVal = ((new StringBuilder()).append(rVal).append(", level:").append(creatorTag.getLevel())).append("}").toString();
+		return rVal;
+	}
+}
+}
+
+namespace net.obteren.format.xlsx
+{
+
+
+public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
+{
+	[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+	internal partial class ExcelPict : XlsxOutputBuilder.ExcelDrawingBase
+	{
+		/// <summary>
+		/// Return the OLE Object XML - used to save out chart objects.
+		/// </summary>
+		[LineNumberTable(3193)]
+		public virtual string getOleObjectXml()
+		{
+			// This cast assumes the picture is an ElementObject, as with charts; any other picture
+			// type throws.
+			return ((net.obteren.document.element.ElementObject) pict).getXmlObject();
+		}
+		[LineNumberTable(new byte[] {
+			172, 0, 105, 103, 109, 109
+		})]
+		public ExcelPict(net.obteren.document.element.ElementPict pict, int col, int row, net.obteren.document.PointInt orig)
+		{
+			this.pict = pict;
+			// The drawing is anchored at this column and row cell. The original point is copied so
+			// later changes to the caller's point do not move it.
+			cellFrom = new net.obteren.document.PointInt(col, row);
+			cellOrig = new net.obteren.document.PointInt(orig);
+		}
+	}
+	[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+	internal class ExcelPicture : XlsxOutputBuilder.ExcelPict
+	{
+		[LineNumberTable(new byte[] {
+			172, 15, 109
+		})]
+		public ExcelPicture(net.obteren.document.element.ElementPict pict, int col, int row, net.obteren.document.PointInt orig) : base(pict, col, row, orig)
+		{
+		}
+	}
+	[InnerClass(null, Modifiers.Private | Modifiers.Static)]
+	internal class ExcelChart : XlsxOutputBuilder.ExcelPict
+	{
+		[LineNumberTable(new byte[] {
+			172, 21, 109
+		})]
+		public ExcelChart(net.obteren.document.element.ElementPict pict, int col, int row, net.obteren.document.PointInt orig) : base(pict, col, row, orig)
+		{
+		}
+	}
+}
 }
