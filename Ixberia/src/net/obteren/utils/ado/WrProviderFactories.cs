@@ -54,26 +54,26 @@ namespace net.obteren.utils.ado
         {
             try
             {
-                string str = providerClass.ToLower();
+                string requestedClass = providerClass.ToLower();
                 // Only DB2 classes are adjusted; every other class is reported as already correct.
-                if (!str.StartsWith("ibm.data.db2"))
+                if (!requestedClass.StartsWith("ibm.data.db2"))
                     return false;
                 WrProviderFactories.ProviderInfo allProviders = WrProviderFactories.GetAllProviders(false);
-                WrVendor aggregateVendor = (WrVendor)null;
+                WrVendor newestVendor = null;
                 foreach (WrVendor vendor in allProviders.Vendors)
                 {
                     if (vendor.ProviderClass.ToLower().StartsWith("ibm.data.db2."))
                     {
                         // A registered provider that already matches the requested class exactly
                         // means no adjustment is needed.
-                        if (vendor.ProviderClass.ToLower() == str)
+                        if (vendor.ProviderClass.ToLower() == requestedClass)
                             return false;
                         try
                         {
-                            if (aggregateVendor == null)
-                                aggregateVendor = vendor;
-                            else if (WrProviderFactories.CompareVersions(vendor.ProviderClass.Substring(13), aggregateVendor.ProviderClass.Substring(13)) > 0)
-                                aggregateVendor = vendor;
+                            if (newestVendor == null)
+                                newestVendor = vendor;
+                            else if (WrProviderFactories.CompareVersions(vendor.ProviderClass.Substring(13), newestVendor.ProviderClass.Substring(13)) > 0)
+                                newestVendor = vendor;
                         }
                         catch (Exception)
                         {
@@ -82,17 +82,17 @@ namespace net.obteren.utils.ado
                     }
                 }
                 // No DB2 provider is registered, so the caller's values are left unchanged.
-                if (aggregateVendor == null)
+                if (newestVendor == null)
                     return false;
                 // Both ref values are replaced by the highest DB2 version found, compared part by
                 // part.
-                providerClass = aggregateVendor.ProviderClass;
-                providerName = aggregateVendor.Name;
+                providerClass = newestVendor.ProviderClass;
+                providerName = newestVendor.Name;
                 return true;
             }
             catch (Exception ex)
             {
-                WrProviderFactories.log.Error((object)("AdjustProvider($" + providerClass + ", $" + providerName + ") could not adjust provider name"), ex);
+                WrProviderFactories.log.Error("AdjustProvider($" + providerClass + ", $" + providerName + ") could not adjust provider name", ex);
                 throw;
             }
         }
@@ -104,19 +104,19 @@ namespace net.obteren.utils.ado
         /// </summary>
         private static int CompareVersions(string ver1, string ver2)
         {
-            string[] strArray1 = ver1.Split(new char[1] { '.' }, StringSplitOptions.RemoveEmptyEntries);
-            string[] strArray2 = ver2.Split(new char[1] { '.' }, StringSplitOptions.RemoveEmptyEntries);
-            int length = Math.Min(strArray1.Length, strArray2.Length);
+            string[] parts1 = ver1.Split(new char[1] { '.' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] parts2 = ver2.Split(new char[1] { '.' }, StringSplitOptions.RemoveEmptyEntries);
+            int length = Math.Min(parts1.Length, parts2.Length);
             for (int index = 0; index < length; ++index)
             {
-                int num = Convert.ToInt32(strArray1[index]) - Convert.ToInt32(strArray2[index]);
-                if (num != 0)
-                    return num;
+                int difference = Convert.ToInt32(parts1[index]) - Convert.ToInt32(parts2[index]);
+                if (difference != 0)
+                    return difference;
             }
             // All shared parts are equal, so the one with more parts wins.
-            if (strArray1.Length > length)
+            if (parts1.Length > length)
                 return 1;
-            return strArray2.Length > length ? -1 : 0;
+            return parts2.Length > length ? -1 : 0;
         }
 
         /// <summary>
@@ -137,9 +137,9 @@ namespace net.obteren.utils.ado
             cacheForceSqls = forceSqls;
             List<WrVendor> vendors = new List<WrVendor>();
             List<WrProviderFactories.BadProvider> badProviders = new List<WrProviderFactories.BadProvider>();
-            bool flag1 = false;
-            bool flag2 = false;
-            bool flag3 = false;
+            bool sqliteLoaded = false;
+            bool sqlClientLoaded = false;
+            bool legacySqlClientLoaded = false;
             try
             {
                 foreach (DbProvider factoryClass in WindwardProviderFactories.GetFactoryClasses(out List<DbProvider> _))
@@ -154,88 +154,88 @@ namespace net.obteren.utils.ado
                         if (factoryClass.InvariantName == "System.Data.SQLite")
                         {
                             Trap.trap();
-                            flag1 = true;
+                            sqliteLoaded = true;
                         }
                         else if (factoryClass.InvariantName == "Microsoft.Data.SqlClient")
                         {
                             Trap.trap();
-                            flag2 = true;
+                            sqlClientLoaded = true;
                         }
                         else if (factoryClass.InvariantName == "System.Data.SqlClient")
                         {
                             Trap.trap();
-                            flag3 = true;
+                            legacySqlClientLoaded = true;
                         }
                         vendors.Add(WrProviderFactories.CreateProvider(factoryClass.Name, factoryClass.Description, factoryClass.InvariantName));
                     }
                     catch (Exception ex)
                     {
                         badProviders.Add(new WrProviderFactories.BadProvider(factoryClass.InvariantName, ex));
-                        WrProviderFactories.log.Warn((object)string.Format("Could not get ADO.NET connector for {0}", (object)factoryClass.InvariantName), ex);
+                        WrProviderFactories.log.Warn(string.Format("Could not get ADO.NET connector for {0}", factoryClass.InvariantName), ex);
                     }
                 }
                 // Each specialized entry is added only when its vendor reports IsInstalled, and a
                 // throw is recorded as a bad provider under the given class, so one failing entry
                 // never stops the rest.
-                WrProviderFactories.TryAddSpecializedProvider(badProviders, (Action)(() =>
+                WrProviderFactories.TryAddSpecializedProvider(badProviders, () =>
                 {
-                    WrVendor wrVendor = (WrVendor)new WrAccessVendor("Access (ODBC)", "Microsoft Access (via ODBC)", "System.Data.Odbc");
+                    WrVendor wrVendor = new WrAccessVendor("Access (ODBC)", "Microsoft Access (via ODBC)", "System.Data.Odbc");
                     if (!wrVendor.IsInstalled)
                         return;
                     vendors.Add(wrVendor);
-                }), "System.Data.Odbc");
-                WrProviderFactories.TryAddSpecializedProvider(badProviders, (Action)(() =>
+                }, "System.Data.Odbc");
+                WrProviderFactories.TryAddSpecializedProvider(badProviders, () =>
                 {
-                    WrVendor wrVendor = (WrVendor)new WrExcelVendor("Excel (OleDb)", "Microsoft Excel (via OleDb)", "System.Data.OleDb");
+                    WrVendor wrVendor = new WrExcelVendor("Excel (OleDb)", "Microsoft Excel (via OleDb)", "System.Data.OleDb");
                     if (!wrVendor.IsInstalled)
                         return;
                     vendors.Add(wrVendor);
-                }), "System.Data.OleDb");
-                WrProviderFactories.TryAddSpecializedProvider(badProviders, (Action)(() =>
+                }, "System.Data.OleDb");
+                WrProviderFactories.TryAddSpecializedProvider(badProviders, () =>
                 {
-                    WrVendor wrVendor = (WrVendor)new WrAzureVendor("Azure (SqlServer)", "Microsoft Azure (via SqlServer)", "Microsoft.Data.SqlClient");
+                    WrVendor wrVendor = new WrAzureVendor("Azure (SqlServer)", "Microsoft Azure (via SqlServer)", "Microsoft.Data.SqlClient");
                     if (!wrVendor.IsInstalled)
                         return;
                     vendors.Add(wrVendor);
-                }), "Microsoft.Data.SqlClient");
-                WrProviderFactories.TryAddSpecializedProvider(badProviders, (Action)(() =>
+                }, "Microsoft.Data.SqlClient");
+                WrProviderFactories.TryAddSpecializedProvider(badProviders, () =>
                 {
                     // CreateProvider classifies the name "Redshift" as a Redshift vendor, which
                     // makes this cast hold; a change to DetermineProvider that breaks this turns
                     // the cast into an InvalidCastException, recorded as a bad Npgsql provider.
-                    WrVendor wrVendor = (WrVendor)(WrRedshiftVendor)WrProviderFactories.CreateProvider("Redshift", "AWS Redshift (via Npgsql)", "Npgsql");
+                    WrVendor wrVendor = (WrRedshiftVendor)WrProviderFactories.CreateProvider("Redshift", "AWS Redshift (via Npgsql)", "Npgsql");
                     if (!wrVendor.IsInstalled)
                         return;
                     vendors.Add(wrVendor);
-                }), "Npgsql");
+                }, "Npgsql");
                 // Forced entries are added only for SQL providers that did not already load from
                 // the registry.
                 if (forceSqls)
                 {
-                    if (!flag1)
-                        WrProviderFactories.TryAddSpecializedProvider(badProviders, (Action)(() =>
+                    if (!sqliteLoaded)
+                        WrProviderFactories.TryAddSpecializedProvider(badProviders, () =>
                         {
-                            WrVendor wrVendor = (WrVendor)new WrSqliteVendor("Sqlite", "SQLite", "System.Data.SQLite");
+                            WrVendor wrVendor = new WrSqliteVendor("Sqlite", "SQLite", "System.Data.SQLite");
                             if (!wrVendor.IsInstalled)
                                 return;
                             vendors.Add(wrVendor);
-                        }), "System.Data.SQLite");
-                    if (!flag2)
-                        WrProviderFactories.TryAddSpecializedProvider(badProviders, (Action)(() =>
+                        }, "System.Data.SQLite");
+                    if (!sqlClientLoaded)
+                        WrProviderFactories.TryAddSpecializedProvider(badProviders, () =>
                         {
-                            WrVendor wrVendor = (WrVendor)new WrSqlServerVendor("Sql Server Database", "SqlClient", "Microsoft.Data.SqlClient");
+                            WrVendor wrVendor = new WrSqlServerVendor("Sql Server Database", "SqlClient", "Microsoft.Data.SqlClient");
                             if (!wrVendor.IsInstalled)
                                 return;
                             vendors.Add(wrVendor);
-                        }), "Microsoft.Data.SqlClient");
-                    if (!flag3)
-                        WrProviderFactories.TryAddSpecializedProvider(badProviders, (Action)(() =>
+                        }, "Microsoft.Data.SqlClient");
+                    if (!legacySqlClientLoaded)
+                        WrProviderFactories.TryAddSpecializedProvider(badProviders, () =>
                         {
-                            WrVendor wrVendor = (WrVendor)new WrSqlServerLegacyVendor("Sql Server (Legacy)", "SqlClientLegacy", "System.Data.SqlClient");
+                            WrVendor wrVendor = new WrSqlServerLegacyVendor("Sql Server (Legacy)", "SqlClientLegacy", "System.Data.SqlClient");
                             if (!wrVendor.IsInstalled)
                                 return;
                             vendors.Add(wrVendor);
-                        }), "System.Data.SqlClient");
+                        }, "System.Data.SqlClient");
                 }
                 // Sorting uses WrVendor's own comparison, so the list order depends on that type.
                 vendors.Sort();
@@ -245,7 +245,7 @@ namespace net.obteren.utils.ado
             }
             catch (Exception ex)
             {
-                WrProviderFactories.log.Warn((object)string.Format("GetAllProviders({0}) threw ${1}", (object)forceSqls, (object)ex.Message), ex);
+                WrProviderFactories.log.Warn(string.Format("GetAllProviders({0}) threw ${1}", forceSqls, ex.Message), ex);
                 badProviders.Add(new WrProviderFactories.BadProvider("", ex));
                 vendors.Sort();
                 cacheProviderInfo = new WrProviderFactories.ProviderInfo(vendors.ToArray(), badProviders.ToArray());
@@ -261,7 +261,7 @@ namespace net.obteren.utils.ado
         {
             // Clearing the reference is enough, since GetAllProviders rebuilds whenever the cache
             // is null; the underlying factory cache is flushed too so the rebuild rereads it.
-            WrProviderFactories.cacheProviderInfo = (WrProviderFactories.ProviderInfo)null;
+            WrProviderFactories.cacheProviderInfo = null;
             WindwardProviderFactories.FlushDbProviderFactoriesCache();
         }
 
@@ -281,7 +281,7 @@ namespace net.obteren.utils.ado
             catch (Exception ex)
             {
                 problems.Add(new WrProviderFactories.BadProvider(providerClass, ex));
-                WrProviderFactories.log.Warn((object)("Could not load specialized provider " + providerClass), ex);
+                WrProviderFactories.log.Warn("Could not load specialized provider " + providerClass, ex);
             }
         }
 
@@ -292,30 +292,30 @@ namespace net.obteren.utils.ado
         /// <returns>The ADO.NET DbProviderFactory with a specified invariant name.</returns>
         public static DbProviderFactory GetFactory(string type)
         {
-            bool flag1 = type == "System.Data.SQLite";
-            bool flag2 = type == "Microsoft.Data.SqlClient";
+            bool isSqlite = type == "System.Data.SQLite";
+            bool isSqlClient = type == "Microsoft.Data.SqlClient";
             try
             {
                 // After one failed lookup for SQLite or Microsoft.Data.SqlClient has fallen back
                 // to the vendor's own factory instance, later calls for either name go straight to
                 // the instance and never touch WindwardProviderFactories again.
-                if (WrProviderFactories.skipFactoryCall && (flag1 || flag2))
-                    return !flag1 ? (DbProviderFactory)WrSqlServerVendor.Instance : (DbProviderFactory)WrSqliteVendor.Instance;
+                if (WrProviderFactories.skipFactoryCall && (isSqlite || isSqlClient))
+                    return !isSqlite ? (DbProviderFactory)WrSqlServerVendor.Instance : (DbProviderFactory)WrSqliteVendor.Instance;
                 return WindwardProviderFactories.GetFactory(type);
             }
             catch (Exception ex)
             {
-                if (flag1)
+                if (isSqlite)
                 {
-                    DbProviderFactory instance = (DbProviderFactory)WrSqliteVendor.Instance;
+                    DbProviderFactory instance = WrSqliteVendor.Instance;
                     // The skip flag is set only when the fallback instance exists, so a null
                     // instance leaves later calls trying the real lookup again.
                     WrProviderFactories.skipFactoryCall = instance != null;
                     return instance;
                 }
-                if (flag2)
+                if (isSqlClient)
                 {
-                    DbProviderFactory instance = (DbProviderFactory)WrSqlServerVendor.Instance;
+                    DbProviderFactory instance = WrSqlServerVendor.Instance;
                     WrProviderFactories.skipFactoryCall = instance != null;
                     return instance;
                 }
@@ -332,7 +332,7 @@ namespace net.obteren.utils.ado
                 }
                 // Reached for any other name, or for a DB2 name when no registered DB2 factory
                 // exists; the original exception is rethrown after logging.
-                WrProviderFactories.log.Error((object)("GetFactory(" + type + ") failed to return WindwardProviderFactories.GetFactory()"), ex);
+                WrProviderFactories.log.Error("GetFactory(" + type + ") failed to return WindwardProviderFactories.GetFactory()", ex);
                 throw;
             }
         }
@@ -360,55 +360,55 @@ namespace net.obteren.utils.ado
                 switch (WrProviderFactories.DetermineProvider(name, description, providerClass))
                 {
                     case "Access":
-                        return (WrVendor)new WrAccessVendor(name, description, providerClass);
+                        return new WrAccessVendor(name, description, providerClass);
                     case "Azure":
                         Trap.trap();
-                        return (WrVendor)new WrAzureVendor(name, description, providerClass);
+                        return new WrAzureVendor(name, description, providerClass);
                     case "DB2":
-                        return (WrVendor)new WrDB2Vendor(name, description, providerClass);
+                        return new WrDB2Vendor(name, description, providerClass);
                     case "Excel":
-                        return (WrVendor)new WrExcelVendor(name, description, providerClass);
+                        return new WrExcelVendor(name, description, providerClass);
                     case "MySql":
-                        return (WrVendor)new WrMySqlVendor(name, description, providerClass);
+                        return new WrMySqlVendor(name, description, providerClass);
                     case "ODBC":
-                        return (WrVendor)new WrOdbcVendor(name, description, providerClass);
+                        return new WrOdbcVendor(name, description, providerClass);
                     case "OleDb":
-                        return (WrVendor)new WrOleDbVendor(name, description, providerClass);
+                        return new WrOleDbVendor(name, description, providerClass);
                     case "Oracle":
                         // Replaces the first word with "Oracle" when the name does not mention it,
                         // e.g. "ODP.NET Managed Database" becomes "Oracle Managed Database". A
                         // name with no space is kept whole after the prefix.
                         if (!name.ToLower().Contains("oracle"))
                             name = "Oracle " + name.Substring(name.IndexOf(' ') + 1);
-                        return (WrVendor)new WrOracleVendor(name, description, providerClass);
+                        return new WrOracleVendor(name, description, providerClass);
                     case "PostgreSql":
-                        return (WrVendor)new WrPostgreSqlVendor(name, description, providerClass);
+                        return new WrPostgreSqlVendor(name, description, providerClass);
                     case "Redshift":
                         // The Redshift, Sqlite and SqlServer cases force a fixed invariant name
                         // whatever class was registered.
-                        return (WrVendor)new WrRedshiftVendor(name, description, "Npgsql");
+                        return new WrRedshiftVendor(name, description, "Npgsql");
                     case "Sqlite":
                         Trap.trap();
-                        return (WrVendor)new WrSqliteVendor(name, description, "System.Data.SQLite");
+                        return new WrSqliteVendor(name, description, "System.Data.SQLite");
                     case "SqlServerLegacy":
-                        return (WrVendor)new WrSqlServerLegacyVendor(name, description, providerClass);
+                        return new WrSqlServerLegacyVendor(name, description, providerClass);
                     case "SqlServer":
-                        return (WrVendor)new WrSqlServerVendor(name, description, "Microsoft.Data.SqlClient");
+                        return new WrSqlServerVendor(name, description, "Microsoft.Data.SqlClient");
                     case "DevArt":
-                        return (WrVendor)new WrDevArtVendor(name, description, providerClass);
+                        return new WrDevArtVendor(name, description, providerClass);
                     case "Teradata":
-                        return (WrVendor)new WrTeradataVendor(name, description, providerClass);
+                        return new WrTeradataVendor(name, description, providerClass);
                     case "SPList":
-                        return (WrVendor)new WrSPListVendor2(name, description, providerClass);
+                        return new WrSPListVendor2(name, description, providerClass);
                     case "CData":
-                        return (WrVendor)new WrCDataVendor(name, description, providerClass);
+                        return new WrCDataVendor(name, description, providerClass);
                     default:
-                        return (WrVendor)new WrUnknownVendor(name, description, providerClass);
+                        return new WrUnknownVendor(name, description, providerClass);
                 }
             }
             catch (Exception ex)
             {
-                WrProviderFactories.log.Error((object)("CreateProvider(" + name + ", " + description + ", " + providerClass + ") Could not create Fabrikam Vendor object"), ex);
+                WrProviderFactories.log.Error("CreateProvider(" + name + ", " + description + ", " + providerClass + ") Could not create Fabrikam Vendor object", ex);
                 throw;
             }
         }
@@ -539,53 +539,53 @@ namespace net.obteren.utils.ado
                 switch (WrProviderFactories.DetermineProvider(providerClass))
                 {
                     case "Access":
-                        return (WrVendor)new WrAccessVendor("Access (ODBC)", (string)null, "System.Data.Odbc");
+                        return new WrAccessVendor("Access (ODBC)", null, "System.Data.Odbc");
                     case "Azure":
                         Trap.trap();
-                        return (WrVendor)new WrAzureVendor("Azure (SqlServer)", (string)null, "Microsoft.Data.SqlClient");
+                        return new WrAzureVendor("Azure (SqlServer)", null, "Microsoft.Data.SqlClient");
                     case "DB2":
-                        return (WrVendor)new WrDB2Vendor(WrDB2Vendor.FactoryName, (string)null, providerClass);
+                        return new WrDB2Vendor(WrDB2Vendor.FactoryName, null, providerClass);
                     case "Excel":
-                        return (WrVendor)new WrExcelVendor("Excel (OleDb)", (string)null, "System.Data.OleDb");
+                        return new WrExcelVendor("Excel (OleDb)", null, "System.Data.OleDb");
                     case "MySql":
-                        return (WrVendor)new WrMySqlVendor("MySql", (string)null, providerClass);
+                        return new WrMySqlVendor("MySql", null, providerClass);
                     case "ODBC":
-                        return (WrVendor)new WrOdbcVendor("ODBC", (string)null, providerClass);
+                        return new WrOdbcVendor("ODBC", null, providerClass);
                     case "OleDb":
-                        return (WrVendor)new WrOleDbVendor("OleDb", (string)null, providerClass);
+                        return new WrOleDbVendor("OleDb", null, providerClass);
                     case "Oracle":
-                        return (WrVendor)new WrOracleVendor(WrOracleVendor.GetFactoryName(providerClass), (string)null, providerClass);
+                        return new WrOracleVendor(WrOracleVendor.GetFactoryName(providerClass), null, providerClass);
                     case "PostgreSql":
-                        return (WrVendor)new WrPostgreSqlVendor("PostgreSQL", (string)null, providerClass);
+                        return new WrPostgreSqlVendor("PostgreSQL", null, providerClass);
                     case "Redshift":
-                        return (WrVendor)new WrRedshiftVendor("Redshift", (string)null, "Npgsql");
+                        return new WrRedshiftVendor("Redshift", null, "Npgsql");
                     case "Sqlite":
-                        return (WrVendor)new WrSqliteVendor("Sqlite", (string)null, "System.Data.SQLite");
+                        return new WrSqliteVendor("Sqlite", null, "System.Data.SQLite");
                     case "SqlServer":
-                        return (WrVendor)new WrSqlServerVendor("Sql Server Database", (string)null, "Microsoft.Data.SqlClient");
+                        return new WrSqlServerVendor("Sql Server Database", null, "Microsoft.Data.SqlClient");
                     case "SqlServerLegacy":
-                        return (WrVendor)new WrSqlServerLegacyVendor("Sql Server (Legacy)", (string)null, "System.Data.SqlClient");
+                        return new WrSqlServerLegacyVendor("Sql Server (Legacy)", null, "System.Data.SqlClient");
                     case "DevArt":
-                        return (WrVendor)new WrDevArtVendor("SalesForce (devart)", (string)null, providerClass);
+                        return new WrDevArtVendor("SalesForce (devart)", null, providerClass);
                     case "Teradata":
-                        return (WrVendor)new WrTeradataVendor(WrTeradataVendor.FactoryName, (string)null, providerClass);
+                        return new WrTeradataVendor(WrTeradataVendor.FactoryName, null, providerClass);
                     case "SPList":
-                        return (WrVendor)new WrSPListVendor2();
+                        return new WrSPListVendor2();
                     case "CData":
                         // Names the entry after the last dotted segment, e.g.
                         // "System.Data.CData.Salesforce" gives "CData (Salesforce)"; a class with
                         // no dot uses the whole string.
-                        string str = providerClass.Substring(providerClass.LastIndexOf('.') + 1);
-                        return (WrVendor)new WrCDataVendor("CData (" + str + ")", string.Empty, providerClass);
+                        string lastSegment = providerClass.Substring(providerClass.LastIndexOf('.') + 1);
+                        return new WrCDataVendor("CData (" + lastSegment + ")", string.Empty, providerClass);
                     default:
                         Trap.trap(!providerClass.ToLower().Contains("cdata") && !string.IsNullOrEmpty(providerClass));
                         // An unmatched class is named after its last dotted segment.
-                        return (WrVendor)new WrUnknownVendor(providerClass.Substring(providerClass.LastIndexOf('.') + 1).Trim(), (string)null, providerClass);
+                        return new WrUnknownVendor(providerClass.Substring(providerClass.LastIndexOf('.') + 1).Trim(), null, providerClass);
                 }
             }
             catch (Exception ex)
             {
-                WrProviderFactories.log.Error((object)("CreateProvider(" + providerClass + ") could not create Fabrikam Vendor object"), ex);
+                WrProviderFactories.log.Error("CreateProvider(" + providerClass + ") could not create Fabrikam Vendor object", ex);
                 throw;
             }
         }
