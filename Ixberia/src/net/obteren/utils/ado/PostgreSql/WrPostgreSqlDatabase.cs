@@ -439,7 +439,7 @@ namespace net.obteren.utils.ado.PostgreSql
                             "SELECT a.attname as colname, t.typname AS type FROM pg_class c, pg_attribute a, pg_type t WHERE c.relname = :table AND a.attnum > 0 AND a.attrelid = c.oid AND a.atttypid = t.oid";
                         cmd.Parameters.Add(MakeParameter("table", table.Name));
 
-                        ArrayList list2 = new ArrayList();
+                        ArrayList columns = new ArrayList();
                         using (var r = cmd.ExecuteReader())
                         {
                             while (r.Read())
@@ -454,12 +454,12 @@ namespace net.obteren.utils.ado.PostgreSql
                                 // A missing key in a Hashtable returns null, so a column without a
                                 // foreign key gets a null fkName.
                                 string fkName = (string)keys[name.ToLower()];
-                                list2.Add(new WrColumn(name, "", type, fkName));
+                                columns.Add(new WrColumn(name, "", type, fkName));
                                 if (status != null)
                                     status(WrDatabase.TYPE.TABLE_COLUMN, table.Name + "." + name);
                             }
                         }
-                        return (WrColumn[])list2.ToArray(typeof(WrColumn));
+                        return (WrColumn[])columns.ToArray(typeof(WrColumn));
                     }
                 }
             }
