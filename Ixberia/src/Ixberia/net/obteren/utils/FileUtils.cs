@@ -559,8 +559,7 @@ public static class FileUtils
                 root = root + "/";
             var rootUri = new Uri(root);
             var filenameUri = new Uri(filename);
-            var rel = RemoveFileUri(Uri.UnescapeDataString(rootUri.MakeRelativeUri(filenameUri).ToString()));
-            return rel;
+            return RemoveFileUri(Uri.UnescapeDataString(rootUri.MakeRelativeUri(filenameUri).ToString()));
         }
         catch (Exception)
         {

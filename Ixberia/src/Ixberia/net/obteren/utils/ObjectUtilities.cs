@@ -110,8 +110,7 @@ namespace Ixberia.net.obteren.utils
             ConstructorInfo constructorInfo = type.GetConstructor(types);
             if (constructorInfo == null) throw new ArgumentException("Could not find requested constructor in type " + typeName);
 
-            T result = (T) constructorInfo.Invoke(parameters);
-            return result;
+            return (T) constructorInfo.Invoke(parameters);
         }
 
         /// <summary>

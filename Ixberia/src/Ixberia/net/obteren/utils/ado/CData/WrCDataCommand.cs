@@ -71,8 +71,7 @@ namespace Ixberia.net.obteren.utils.ado.CData {
         /// </summary>
         public override IDataReader ExecuteReader() {
             // Wraps the provider reader so callers get the CData reader type.
-            WrCDataDataReader rdr = new WrCDataDataReader(cmd.ExecuteReader());
-            return rdr;
+            return new WrCDataDataReader(cmd.ExecuteReader());
         }
 
         /// <summary>
@@ -80,8 +79,7 @@ namespace Ixberia.net.obteren.utils.ado.CData {
         /// </summary>
         /// <param name="behavior">Description of how to execute the SQL command.</param>
         public override IDataReader ExecuteReader(CommandBehavior behavior) {
-            WrCDataDataReader rdr = new WrCDataDataReader(cmd.ExecuteReader(behavior));
-            return rdr;
+            return new WrCDataDataReader(cmd.ExecuteReader(behavior));
         }
         #endregion
     }

@@ -67,8 +67,7 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom {
                     alDbs.Add(new WrSPListDatabase2(spWebUrl,sListName, sListId));
                 }
 
-                WrSPListDatabase2[] databases = (WrSPListDatabase2[])alDbs.ToArray(typeof(WrSPListDatabase2));
-                return databases;
+                return (WrSPListDatabase2[])alDbs.ToArray(typeof(WrSPListDatabase2));
             } catch (System.Web.Services.Protocols.SoapException sox) {
                 String errMsg = sox.Detail.OuterXml;
                 throw new Exception(errMsg, sox);
