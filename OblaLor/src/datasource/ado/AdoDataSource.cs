@@ -372,7 +372,7 @@ namespace OblaLor.net.obteren.datasource.ado
             return query.Replace(replace.ToString(), replaceWith.ToString());
         }
 
-        public IDataSourceMetaData RootNode => (IDataSourceMetaData) (object) getRootNode();
+        public IDataSourceMetaData RootNode => (IDataSourceMetaData) getRootNode();
 
         public Dictionary<string, string> Properties
         {

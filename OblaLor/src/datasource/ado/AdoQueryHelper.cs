@@ -395,7 +395,7 @@ namespace OblaLor.net.obteren.datasource.ado{
                             count++;
                         }
                     }
-                    for (var i2 = 0; i2 < count; i2++)
+                    for (var placeholder = 0; placeholder < count; placeholder++)
                         s.Append("?, ");
                     if (count > 0)
                         s.Remove(s.Length - 2, 2);
@@ -479,8 +479,8 @@ namespace OblaLor.net.obteren.datasource.ado{
             var dbParameter = string.IsNullOrEmpty(dbParam) ? "?" : dbParam;
             var sb = new StringBuilder(select);
             var i = 1;
-            foreach (var item0 in parameters){
-                var item = item0;
+            foreach (var parameter in parameters){
+                var item = parameter;
                 // Placeholders are replaced left to right, one per parameter; extra parameters
                 // beyond the placeholders are ignored.
                 var ind = sb.ToString().IndexOf("~^|");
@@ -741,8 +741,8 @@ namespace OblaLor.net.obteren.datasource.ado{
             return obj.ToString();
         }
 
-        abstractDs.IDataSourceResultSet abstractDs.IDataSourceQueryHelper.getQueryResults(string str1, string str2){
-            return this.getQueryResults(str1, str2);
+        abstractDs.IDataSourceResultSet abstractDs.IDataSourceQueryHelper.getQueryResults(string query, string tagType){
+            return this.getQueryResults(query, tagType);
         }
 
         public bool isValidSet(Object value){

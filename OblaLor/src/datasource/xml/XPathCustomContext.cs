@@ -225,9 +225,9 @@ namespace OblaLor.net.obteren.datasource.xml
 
                 // The second argument is a .NET regular expression. An invalid pattern throws, and
                 // a match anywhere in the text returns true.
-                var matchCollection = Regex.Match(arg1, arg2);
+                var match = Regex.Match(arg1, arg2);
 
-                return matchCollection.Success;
+                return match.Success;
             }
 
             public int Maxargs
