@@ -85,7 +85,7 @@ namespace LorriNex.net.obteren.odata
 		    this.connectionString = connectionString;
 		    this.provider = FullAccessProviderFactory.GetAccessProvider(connectionString);
 		    // open the connection
-		    this.connection = (BaseFullAccessProvider.ConnectionFull)this.provider.establishConnection(connectionString, (string)null);
+		    this.connection = (BaseFullAccessProvider.ConnectionFull)this.provider.establishConnection(connectionString, null);
 		    // Created last because it keeps the provider and connection string; the helper opens
 		    // its own connection for each query rather than using the one opened above.
 		    queryHelper = new ODataQueryHelper(this.provider, this.connectionString, this);
@@ -379,7 +379,7 @@ namespace LorriNex.net.obteren.odata
 		    // Releases the connection opened in the constructor.
 		    if (logWriter.IsDebugEnabled)
 			    logWriter.Debug("close()");
-		    IDisposable disposableConnection = (object)this.connection as IDisposable;
+		    IDisposable disposableConnection = this.connection as IDisposable;
 		    if (disposableConnection != null)
 			    disposableConnection.Dispose();
 		    this.connection = null;

@@ -154,16 +154,16 @@ namespace LorriNex.net.obteren.odata.version123
             {
                 int pos = sb.ToString().IndexOf(PARAM_MARKER);
                 sb.Remove(pos, PARAM_MARKER.Length);
-                object object0All = param;
+                object value = param;
                 // An Int64 that fits in Int32 is narrowed because OData literals write Int64 with
                 // an 'L' suffix: 42 as Int64 gives "42L", narrowed it gives "42". Values outside
                 // the Int32 range keep the suffix.
-                if (object0All is Int64)
+                if (value is Int64)
                 {
-                    Int64 param64 = (Int64)object0All;
-                    if (Int32.MinValue <= param64 && param64 <= Int32.MaxValue)
+                    Int64 longValue = (Int64)value;
+                    if (Int32.MinValue <= longValue && longValue <= Int32.MaxValue)
                     {
-                        object0All = (Int32)param64;
+                        value = (Int32)longValue;
                     }
                 }
 
@@ -181,29 +181,29 @@ namespace LorriNex.net.obteren.odata.version123
                         searchSubstr.StartsWith("$select")
                         || searchSubstr.StartsWith("$skip") || searchSubstr.StartsWith("$top"))
                     {
-                        sb.Insert(pos, object0All.ToString());
+                        sb.Insert(pos, value.ToString());
                         continue;
                     }
                 }
                 // Obteren date values are unwrapped and passed through ObterenWrapper.box before
                 // the type checks below, so those checks see the result of box, not the original
                 // parameter.
-                if (object0All is IxriZa)
-                    object0All = ((IxriZa)object0All).getTemporal();
-                object0All = ObterenWrapper.box(object0All);
-                if (object0All is DateTimeOffset)
+                if (value is IxriZa)
+                    value = ((IxriZa)value).getTemporal();
+                value = ObterenWrapper.box(value);
+                if (value is DateTimeOffset)
                 {
-                    DateTimeOffset dto = (DateTimeOffset)object0All;
+                    DateTimeOffset dto = (DateTimeOffset)value;
                     // A zero-offset DateTimeOffset is passed as a DateTime so the literal is
                     // written in datetime form rather than datetimeoffset form. Any other offset
                     // keeps the datetimeoffset form.
                     if (dto.Offset == TimeSpan.Zero)
                     {
-                        object0All = dto.DateTime;
+                        value = dto.DateTime;
                     }
                 }
 
-                string literal = ODataUriUtils.ConvertToUriLiteral(object0All, version);
+                string literal = ODataUriUtils.ConvertToUriLiteral(value, version);
                 sb.Insert(pos, literal);
             }
             // fix up for operations which are a combintion of $ and a plain ? name=value list
@@ -966,7 +966,7 @@ namespace LorriNex.net.obteren.odata.version123
                 {
                     throw new ApplicationException("Returned data is in an incorrect paged feed layout.");
                 }
-                EntryList end = Utilities.ReadEntryList(connection, nextBlock.NextUri, model, (object)oDataVersion);
+                EntryList end = Utilities.ReadEntryList(connection, nextBlock.NextUri, model, oDataVersion);
                 nextBlock.AssignEntriesAndNext(end);
                 foreach (ResultEntry entry in rootEntries.Entries)
                     FlatResults.Add(entry);
