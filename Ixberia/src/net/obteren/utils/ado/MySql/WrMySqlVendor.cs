@@ -288,14 +288,14 @@ namespace net.obteren.utils.ado.MySql
 						// we are changing the delimiter
 						delim += 10;
 						for (; delim < scriptStr.Length && scriptStr[delim] <= ' '; delim++);
-						var end1 = delim;
-						for (; end1 < scriptStr.Length && scriptStr[end1] > ' '; end1++);
-						delimit = scriptStr.Substring(delim, end1 - delim);
-						end = scriptStr.IndexOf(delimit, end1);
-						delim = scriptStr.IndexOf("delimiter ", end1, System.StringComparison.OrdinalIgnoreCase);
+						var tokenEnd = delim;
+						for (; tokenEnd < scriptStr.Length && scriptStr[tokenEnd] > ' '; tokenEnd++);
+						delimit = scriptStr.Substring(delim, tokenEnd - delim);
+						end = scriptStr.IndexOf(delimit, tokenEnd);
+						delim = scriptStr.IndexOf("delimiter ", tokenEnd, System.StringComparison.OrdinalIgnoreCase);
 						// The directive line itself is not executed; the next statement starts
 						// just after the new delimiter token.
-						start = end1;
+						start = tokenEnd;
 					}
 				}
 			}

@@ -182,8 +182,7 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom
             {
                 // SoapException detail XML becomes the message so the server's fault text reaches
                 // the user; the original is kept as the inner exception.
-                string ret2 = e.Detail.OuterXml;
-                throw new Exception(ret2, e);
+                throw new Exception(e.Detail.OuterXml, e);
             }
             catch (Exception e)
             {
@@ -248,8 +247,7 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom
             }
             catch (System.Web.Services.Protocols.SoapException e)
             {
-                string ret2 = e.Detail.OuterXml;
-                throw new Exception(ret2, e);
+                throw new Exception(e.Detail.OuterXml, e);
             }
             catch (Exception e)
             {
