@@ -326,7 +326,7 @@ namespace LorriNex.net.obteren.odata
                     {
                         // The one argument constructor sets both UriEntry and RootUriEntry to the
                         // root URI, so the copy loses the original UriEntry.
-                        var rslt2 = new ResultEntry(rslt.RootUriEntry);
+                        var copy = new ResultEntry(rslt.RootUriEntry);
                         var list = new List<ResultProperty>();
                         list.AddRange(rslt.Properties);
                         foreach (var sub in rslt.Feeds)
@@ -334,8 +334,8 @@ namespace LorriNex.net.obteren.odata
                             var rsltProp = new ResultProperty(sub.Name, sub);
                             list.Add(rsltProp);
                         }
-                        rslt2.Properties = list;
-                        FlatResults.Add(rslt2);
+                        copy.Properties = list;
+                        FlatResults.Add(copy);
                     }
                 }
             }
