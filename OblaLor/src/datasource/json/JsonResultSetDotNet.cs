@@ -297,8 +297,7 @@ namespace OblaLor.net.obteren.datasource.json
 
         protected override JsonResultRow createJsonResultRow(Object o, String query, string tagType)
         {
-            JsonResultRowDotNet ret = new JsonResultRowDotNet(o, query, tagType);
-            return ret;
+            return new JsonResultRowDotNet(o, query, tagType);
         }
 
         /// <summary>

@@ -105,8 +105,7 @@ namespace OblaLor.net.obteren.datasource.json
             int first = name.LastIndexOf(".", StringComparison.Ordinal) + 1;  // omit if a starting period is found
             if (first < 0 || first >= name.Length)
                 first = 0;
-            string result = name.substring(first, name.Length);
-            return result;
+            return name.substring(first, name.Length);
         }
 
         private static string CondenseMultipleArrayBrackets(string path)
