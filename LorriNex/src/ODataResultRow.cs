@@ -112,8 +112,7 @@ namespace LorriNex.net.obteren.odata
                 if (dateTime.Kind == DateTimeKind.Unspecified)
                     value = new DateTime(dateTime.Ticks, DateTimeKind.Utc);
             }
-            FieldResult result = new FieldResult(ConvertDateTime(value), FieldResult.SIMPLE_VALUE);
-            return result;
+            return new FieldResult(ConvertDateTime(value), FieldResult.SIMPLE_VALUE);
         }
 
         /// <summary> returns the value of the field with the given index at that node.
