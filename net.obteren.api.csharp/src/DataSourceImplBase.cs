@@ -30,19 +30,19 @@ namespace net.obteren.api.csharp
             get
             {
                 // bizarre as it seems, it's quicker to convert to a java map and then a C# map than direct conversion...
-                Map l = datasource.getParameters();
+                Map javaParameters = datasource.getParameters();
                 // Builds a fresh copy each call, so edits to the returned dictionary never reach
                 // the provider; assign the property to apply them.
-                Dictionary<string, object> l2 = new Dictionary<string, object>();
-                var iter = l.entrySet().iterator();
+                Dictionary<string, object> parameters = new Dictionary<string, object>();
+                var iter = javaParameters.entrySet().iterator();
                 while (iter.hasNext())
                 {
                     Map.Entry row = (Map.Entry) iter.next();
                     // Add throws on a duplicate key, and the cast assumes every key from the
                     // provider is a string.
-                    l2.Add((string) row.getKey(), row.getValue());
+                    parameters.Add((string) row.getKey(), row.getValue());
                 }
-                return l2;
+                return parameters;
             }
 
             set

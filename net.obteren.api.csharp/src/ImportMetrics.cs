@@ -40,21 +40,21 @@ namespace net.obteren.api.csharp
             // A null input gives an empty result rather than null.
             if (info == null)
                 return new ImportMetrics[0];
-            List<ImportMetrics> l = new List<ImportMetrics>();
+            List<ImportMetrics> metrics = new List<ImportMetrics>();
             foreach (ImportInfo row in info)
             {
-                List<ImportMetrics> l2;
+                List<ImportMetrics> children;
                 // Recurses once per nesting level, so every node always gets a non-null child
                 // list.
                 if (row.getChildren().Length == 0)
-                    l2 = new List<ImportMetrics>();
+                    children = new List<ImportMetrics>();
                 else
-                    l2 = Convert(row.getChildren()).ToList();
+                    children = Convert(row.getChildren()).ToList();
                 // The cast assumes the engine's type codes match IMPORT_TYPE's numbers.
-                l.Add(new ImportMetrics((IMPORT_TYPE) row.getType(), row.getTag(), row.getFilename(), l2));
+                metrics.Add(new ImportMetrics((IMPORT_TYPE) row.getType(), row.getTag(), row.getFilename(), children));
             }
 
-            return l.ToArray();
+            return metrics.ToArray();
         }
 
         public IMPORT_TYPE Type => type;

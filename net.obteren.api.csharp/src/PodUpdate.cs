@@ -41,10 +41,10 @@ namespace net.obteren.api.csharp
         /// </summary>
         public static IList<UdtUpdate> Convert(IEnumerable<PodUpdate> pods)
         {
-            List<UdtUpdate> l = new List<UdtUpdate>();
+            List<UdtUpdate> updates = new List<UdtUpdate>();
             foreach (PodUpdate udt in pods)
-                l.Add(udt.udt);
-            return l.ToList();
+                updates.Add(udt.udt);
+            return updates.ToList();
         }
     }
 }

@@ -66,8 +66,7 @@ namespace net.obteren.api.csharp
                 {
                     // Each engine page is cast to a byte array; an element of another type makes
                     // the cast throw.
-                    var o = (byte[])e.next();
-                    retval.Add(o);
+                    retval.Add((byte[])e.next());
                 }
                 return retval;
             }
