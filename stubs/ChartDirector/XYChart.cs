@@ -288,10 +288,10 @@ namespace ChartDirector
 					if (layer is AreaLayer && pts.Count > 1)
 					{
 						PointF first = pts[0], last = pts[pts.Count - 1];
-						PointF b0 = point(swapped ? 0 : 0, 0, yAxis);
+						PointF baseline = point(0, 0, yAxis);
 						List<PointF> poly = new List<PointF>(pts);
-						poly.Add(swapped ? new PointF(b0.X, last.Y) : new PointF(last.X, b0.Y));
-						poly.Add(swapped ? new PointF(b0.X, first.Y) : new PointF(first.X, b0.Y));
+						poly.Add(swapped ? new PointF(baseline.X, last.Y) : new PointF(last.X, baseline.Y));
+						poly.Add(swapped ? new PointF(baseline.X, first.Y) : new PointF(first.X, baseline.Y));
 						using (Brush b = brush(c))
 							if (b != null)
 								g.FillPolygon(b, poly.ToArray());
