@@ -138,10 +138,10 @@ namespace ODataService
                         return s2.Contains(s1);
                     return t == "contains" ? s1.Contains(s2) : t == "startswith" ? s1.StartsWith(s2, StringComparison.Ordinal) : s1.EndsWith(s2, StringComparison.Ordinal);
             }
-            object value2;
-            if (!e.TryGetValue(t, out value2))
+            object propertyValue;
+            if (!e.TryGetValue(t, out propertyValue))
                 throw new FormatException("No property '" + t + "'");
-            return value2;
+            return propertyValue;
         }
 
         private void Expect(string t)
