@@ -6,7 +6,7 @@ namespace java.time.temporal
 	public sealed class ChronoField : java.lang.Enum, TemporalField
 	{
 		internal static readonly ChronoField NANO_OF_SECOND = new ChronoField("NANO_OF_SECOND", 0, "NanoOfSecond", 0, 999999999L);
-		internal static readonly ChronoField NANO_OF_DAY = new ChronoField("NANO_OF_DAY", 1, "NanoOfDay", 0, 86400L * 1000000000L - 1);
+		internal static readonly ChronoField NANO_OF_DAY = new ChronoField("NANO_OF_DAY", 1, "NanoOfDay", 0, LocalTime.NANOS_PER_DAY - 1);
 		internal static readonly ChronoField MILLI_OF_SECOND = new ChronoField("MILLI_OF_SECOND", 4, "MilliOfSecond", 0, 999);
 		internal static readonly ChronoField MILLI_OF_DAY = new ChronoField("MILLI_OF_DAY", 5, "MilliOfDay", 0, 86400L * 1000L - 1);
 		public static readonly ChronoField SECOND_OF_MINUTE = new ChronoField("SECOND_OF_MINUTE", 6, "SecondOfMinute", 0, 59);

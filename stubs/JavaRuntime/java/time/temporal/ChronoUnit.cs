@@ -32,7 +32,7 @@ namespace java.time.temporal
 		// The length in nanoseconds of a time-based unit (nanos to half days).
 		internal long nanoLength()
 		{
-			return seconds * 1000000000L + nanos;
+			return seconds * LocalTime.NANOS_PER_SECOND + nanos;
 		}
 
 		public bool isDateBased()
