@@ -465,7 +465,7 @@ namespace net.obteren.utils.ado.Unknown
                         string description = descr ? ((string)row["column_comment"] ?? "").Trim() : "";
                         DbType colType = ConvertFromDbType(((string)row["data_type"]).Trim());
                         // The GetSchema path never reports foreign keys.
-                        colList.Add(new WrColumn(colName, description, colType, (string)null));
+                        colList.Add(new WrColumn(colName, description, colType, null));
                     }
                     return colList.ToArray();
                 }
