@@ -555,8 +555,7 @@ namespace OblaLor.net.obteren.datasource.json
                         var bytes = new byte[array.Count];
                         for (int i = 0; i < array.Count; i++)
                         {
-                            byte l = global::System.Convert.ToByte(ConvertToTreeDataClass(tagType_, array[i]));
-                            bytes[i] = l;
+                            bytes[i] = global::System.Convert.ToByte(ConvertToTreeDataClass(tagType_, array[i]));
                         }
                         return bytes;
                     }
