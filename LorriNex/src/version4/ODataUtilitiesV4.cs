@@ -175,7 +175,7 @@ namespace LorriNex.net.obteren.odata.version4
 				sbParms = new StringBuilder(selectUri);
 			else
 				sbParms = new StringBuilder(FileUtils.UrlCombine(rootUri, selectUri));
-			foreach (var obj in parameters)
+			foreach (var param in parameters)
 			{
 				// we parse in order so this is correct
 				var index = sbParms.ToString().IndexOf(PARAM_MARKER);
@@ -184,15 +184,15 @@ namespace LorriNex.net.obteren.odata.version4
 				// throws.
 				sbParms.Remove(index, PARAM_MARKER.Length);
 
-				var o = obj;
+				var value = param;
 				// if this parameter is an int we want to write out as an int - avoid the decorations applied
 				// by Microsoft on longs (so our regression tests don't fail as frequently).
-				if (o is Int64)
+				if (value is Int64)
 				{
-					long l = (Int64)o;
+					long longValue = (Int64)value;
 					// Values outside the Int32 range, such as 5000000000, stay Int64.
-					if (l >= Int32.MinValue && l <= Int32.MaxValue)
-						o = (Int32)l;
+					if (longValue >= Int32.MinValue && longValue <= Int32.MaxValue)
+						value = (Int32)longValue;
 				}
 
 				// query options are not encoded as uri literals. We need to pass them in as is.
@@ -206,15 +206,15 @@ namespace LorriNex.net.obteren.odata.version4
 					if (check.StartsWith("$expand") || check.StartsWith("$orderby") || check.StartsWith("$select")
 							|| check.StartsWith("$skip") || check.StartsWith("$top"))
 					{
-						sbParms.Insert(index, o.ToString());
+						sbParms.Insert(index, value.ToString());
 						continue;
 					}
 				}
 
 				// A DateTime outside those five query options is rejected rather than converted.
-				if (o is DateTime)
+				if (value is DateTime)
 					throw new DataSourceException("DateTime is not yet fully implemented for odata v4", 1);
-				sbParms.Insert(index, ODataUriUtils.ConvertToUriLiteral(o, version, model));
+				sbParms.Insert(index, ODataUriUtils.ConvertToUriLiteral(value, version, model));
 			}
 
 			return sbParms.ToString();
