@@ -44,7 +44,7 @@ namespace net.obteren.xmlreport {
         {
             pages = new java.util.ArrayList();
             // A format code is accepted only if the builder's lookup returns a value for it.
-            if (net.obteren.format.image.ImageOutputBuilder.bbtj.get(imageFormat) == null)
+            if (net.obteren.format.image.ImageOutputBuilder.formatNames.get(imageFormat) == null)
             {
                 global::java.lang.IllegalArgumentException ex = new java.lang.IllegalArgumentException("Must set an image format of bmp, gif, jpg, png, or tif. Call constructor (InputStream template, int imageFormat) for eps & svg.");
                 throw ex;

@@ -12,7 +12,7 @@ namespace net.obteren.format.image
 	public class ImageOutputBuilder : Graphics2DOutputBuilder
 	{
 		/// <summary>The format name of each bitmap format code; EPS (12) is drawn as PostScript.</summary>
-		internal static readonly java.util.Map bbtj;
+		internal static readonly java.util.Map formatNames;
 
 		private readonly int format;
 
@@ -42,7 +42,7 @@ namespace net.obteren.format.image
 			{
 				return "eps";
 			}
-			string name = (string)bbtj.get(format);
+			string name = (string)formatNames.get(format);
 			if (name == null)
 			{
 				throw new java.lang.IllegalArgumentException("Unknown image format: " + format);
@@ -62,12 +62,12 @@ namespace net.obteren.format.image
 
 		static ImageOutputBuilder()
 		{
-			bbtj = new java.util.HashMap();
-			bbtj.put(net.obteren.format.htm.HtmlImage.BITMAP_PNG, "png");
-			bbtj.put(net.obteren.format.htm.HtmlImage.BITMAP_JPG, "jpg");
-			bbtj.put(net.obteren.format.htm.HtmlImage.BITMAP_TIF, "tif");
-			bbtj.put(net.obteren.format.htm.HtmlImage.BITMAP_BMP, "bmp");
-			bbtj.put(net.obteren.format.htm.HtmlImage.BITMAP_GIF, "gif");
+			formatNames = new java.util.HashMap();
+			formatNames.put(net.obteren.format.htm.HtmlImage.BITMAP_PNG, "png");
+			formatNames.put(net.obteren.format.htm.HtmlImage.BITMAP_JPG, "jpg");
+			formatNames.put(net.obteren.format.htm.HtmlImage.BITMAP_TIF, "tif");
+			formatNames.put(net.obteren.format.htm.HtmlImage.BITMAP_BMP, "bmp");
+			formatNames.put(net.obteren.format.htm.HtmlImage.BITMAP_GIF, "gif");
 		}
 	}
 }
