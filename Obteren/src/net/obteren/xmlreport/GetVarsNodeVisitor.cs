@@ -127,7 +127,7 @@ namespace net.obteren.xmlreport
         /// </summary>
         /// <param name="list">  List of resolved anchors. </param>
         /// <param name="thestr">    The anchor we are checking on. </param>
-        private void bego(java.util.List list, string thestr)
+        private void collectResolvedAnchor(java.util.List list, string thestr)
         {
             // An anchor is resolved only when both the anchor name and the variable waiting on it
             // are provided. Resolved anchors are dropped in checkAnchorVars without adding their
@@ -138,12 +138,12 @@ namespace net.obteren.xmlreport
             }
         }
 
-        private void begp(string thestr)
+        private void removeAnchor(string thestr)
         {
             anchorVars.remove(thestr);
         }
 
-        private void begq(string thestr)
+        private void addAnchorVar(string thestr)
         {
             // A variable is stored with itself as both key and value, so the map works as a set.
             mapVars.put(thestr, thestr);
@@ -349,7 +349,7 @@ namespace net.obteren.xmlreport
 
             public void accept(object arg1)
             {
-                this.visitor.bego(this.resolved, (string)arg1);
+                this.visitor.collectResolvedAnchor(this.resolved, (string)arg1);
             }
 
             public java.util.function.Consumer andThen(java.util.function.Consumer arg1)
@@ -369,7 +369,7 @@ namespace net.obteren.xmlreport
 
             public void accept(object arg1)
             {
-                this.visitor.begp((string)arg1);
+                this.visitor.removeAnchor((string)arg1);
             }
 
             public java.util.function.Consumer andThen(java.util.function.Consumer arg1)
@@ -389,7 +389,7 @@ namespace net.obteren.xmlreport
 
             public void accept(object arg1)
             {
-                this.visitor.begq((string)arg1);
+                this.visitor.addAnchorVar((string)arg1);
             }
 
             public java.util.function.Consumer andThen(java.util.function.Consumer arg1)
