@@ -640,7 +640,7 @@ namespace net.obteren.chart.chartml
                 : base()
             {
 				this.sortX = sortX;
-				this.bajt = axis;
+				this.axis = axis;
 				this.singleAxis = singleAxis;
 				this.dataNodes = dataNodes;
             }
@@ -657,7 +657,7 @@ namespace net.obteren.chart.chartml
 
             public bool hasAxis()
             {
-                return this.bajt;
+                return this.axis;
             }
 
             public bool isSingleAxis()
@@ -669,7 +669,7 @@ namespace net.obteren.chart.chartml
             private bool sortX;
 
             [Modifiers(Modifiers.Private | Modifiers.Final)]
-            private bool bajt;
+            private bool axis;
 
             [Modifiers(Modifiers.Private | Modifiers.Final)]
             private bool singleAxis;
