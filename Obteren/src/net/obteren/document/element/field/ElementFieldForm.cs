@@ -14,7 +14,7 @@ namespace net.obteren.document.element.field
     public partial class ElementFieldForm : ElementField, IElementForm
     {
         // Whether the form field shows placeholder (pseudo) text rather than a result.
-        internal bool bbab;
+        internal bool pseudoText;
 
         internal bool enabled;
         internal string ffData;
@@ -49,7 +49,7 @@ namespace net.obteren.document.element.field
             this.enabled = src.enabled;
             this.name = src.name;
             this.ffData = src.ffData;
-            this.bbab = src.bbab;
+            this.pseudoText = src.pseudoText;
         }
 
         public virtual ElementFieldForm duplicate(int copyProps, int copyBody)
@@ -72,7 +72,7 @@ namespace net.obteren.document.element.field
         {
             this.enabled = true;
             this.ffData = ffData;
-            this.bbab = false;
+            this.pseudoText = false;
             if (ffData == null)
                 return;
 
@@ -121,7 +121,7 @@ namespace net.obteren.document.element.field
 
         public virtual bool isPsuedoText()
         {
-            return this.bbab;
+            return this.pseudoText;
         }
 
 		// Each property is taken only when it is present in the transfer object; otherwise the
@@ -146,7 +146,7 @@ namespace net.obteren.document.element.field
 		    }
 		    if (fields.isPsuedoText != null)
 		    {
-		        bbab = fields.isPsuedoText.booleanValue();
+		        pseudoText = fields.isPsuedoText.booleanValue();
 		    }
 		}
 

@@ -83,7 +83,7 @@ namespace net.obteren.document.element.field
             body.add(charField);
             body.add(new ElementText(!isChecked() ? "\uf06F" : "\uf078"));
             body.add(field);
-			this.bbab = true;
+			this.pseudoText = true;
 		}
 
         public virtual bool isSizeAuto()

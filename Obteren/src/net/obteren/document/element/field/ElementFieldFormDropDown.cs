@@ -127,7 +127,7 @@ namespace net.obteren.document.element.field
 			}
 			body.add(new ElementText(buffer.toString()));
 			// Set only after display text was added; every early return above leaves it unset.
-			bbab = true;
+			pseudoText = true;
 		}
 
 		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
