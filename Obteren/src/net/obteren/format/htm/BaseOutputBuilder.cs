@@ -33,22 +33,22 @@ namespace net.obteren.format.htm
 		internal const int TAG_CHAR = 19;
 
 		/// <summary>The legacy builder's cell.</summary>
-		internal static readonly HtmTag bbmt = new HtmTag(TAG_CELL, "<td>", "</td>");
+		internal static readonly HtmTag CELL_TAG = new HtmTag(TAG_CELL, "<td>", "</td>");
 
 		/// <summary>The legacy builder's font.</summary>
-		internal static readonly HtmTag bbmn = new HtmTag(TAG_FONT, "<font>", "</font>");
+		internal static readonly HtmTag FONT_TAG = new HtmTag(TAG_FONT, "<font>", "</font>");
 
 		/// <summary>The legacy builder's list item.</summary>
-		internal static readonly HtmTag bbmw = new HtmTag(TAG_LIST_ITEM, "<li>", "</li>");
+		internal static readonly HtmTag LIST_ITEM_TAG = new HtmTag(TAG_LIST_ITEM, "<li>", "</li>");
 
 		/// <summary>The legacy builder's numbered list.</summary>
-		internal static readonly HtmTag bbmu = new HtmTag(TAG_ORDERED_LIST, "<ol>", "</ol>");
+		internal static readonly HtmTag ORDERED_LIST_TAG = new HtmTag(TAG_ORDERED_LIST, "<ol>", "</ol>");
 
 		/// <summary>The legacy builder's bulleted list.</summary>
-		internal static readonly HtmTag bbmv = new HtmTag(TAG_UNORDERED_LIST, "<ul>", "</ul>");
+		internal static readonly HtmTag UNORDERED_LIST_TAG = new HtmTag(TAG_UNORDERED_LIST, "<ul>", "</ul>");
 
 		/// <summary>The legacy builder's centred paragraph.</summary>
-		internal static readonly HtmTag bbmo = new HtmTag(TAG_CENTER, "<center>", "</center>");
+		internal static readonly HtmTag CENTER_TAG = new HtmTag(TAG_CENTER, "<center>", "</center>");
 
 		private static readonly Logger log = Logger.getLogger(ikvm.@internal.ClassLiteral<BaseOutputBuilder>.Value);
 

@@ -86,7 +86,7 @@ namespace net.obteren.format.htm {
                     break;
             }
             stringBuffer1.append("\">");
-            this.pushTag(BaseOutputBuilder.bbmt);
+            this.pushTag(BaseOutputBuilder.CELL_TAG);
             this.@out.write(stringBuffer1.toString());
             this.emptyPara = true;
             // At table depth 1, when tags are written, cell output is redirected into a buffer and
@@ -116,7 +116,7 @@ namespace net.obteren.format.htm {
                 } else {
                     this.@out.write("#000000\">");
                 }
-                this.pushTag(BaseOutputBuilder.bbmn);
+                this.pushTag(BaseOutputBuilder.FONT_TAG);
                 if (listWrapper != null) {
                     this.pushStack(listWrapper);
                 }
@@ -169,7 +169,7 @@ namespace net.obteren.format.htm {
                 // opened. The level change is checked against the previous paragraph only.
                 if (this.prevPara != null && this.prevPara.getProps().getCalculatedListIndex() != null && (this.prevPara.getProps().getCalculatedListIndex().getIndex() == elem.getProps().getCalculatedListIndex().getIndex() && this.prevPara.getProps().getCalculatedListLevel() == elem.getProps().getCalculatedListLevel())) {
                     this.@out.write("<li>");
-                    this.pushTag(BaseOutputBuilder.bbmw);
+                    this.pushTag(BaseOutputBuilder.LIST_ITEM_TAG);
                 } else if (this.doc.getHeader().getSubListByIndex(elem.getProps().getCalculatedListIndex().getIndex(), elem.getProps().getCalculatedListLevel()).isNumbers()) {
                     // Number formats 4, 5, 7 and 8 map to the legacy TYPE letters a, i, A and I.
                     // Any other format falls back to default decimal numbering.
@@ -190,12 +190,12 @@ namespace net.obteren.format.htm {
                             this.@out.write("<ol><li>");
                             break;
                     }
-                    this.pushTag(BaseOutputBuilder.bbmu);
-                    this.pushTag(BaseOutputBuilder.bbmw);
+                    this.pushTag(BaseOutputBuilder.ORDERED_LIST_TAG);
+                    this.pushTag(BaseOutputBuilder.LIST_ITEM_TAG);
                 } else {
                     this.@out.write("<ul><li>");
-                    this.pushTag(BaseOutputBuilder.bbmv);
-                    this.pushTag(BaseOutputBuilder.bbmw);
+                    this.pushTag(BaseOutputBuilder.UNORDERED_LIST_TAG);
+                    this.pushTag(BaseOutputBuilder.LIST_ITEM_TAG);
                 }
             } else {
                 this.pushTag(this.paraTag);
@@ -204,7 +204,7 @@ namespace net.obteren.format.htm {
             this.noFont = true;
             if (elem.getProps().getCalculatedAlignment().getValue() == 'c') {
                 this.@out.write("<center>");
-                this.pushTag(BaseOutputBuilder.bbmo);
+                this.pushTag(BaseOutputBuilder.CENTER_TAG);
             }
             this.prevPara = elem;
             this.emptyPara = true;
