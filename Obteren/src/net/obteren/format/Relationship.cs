@@ -31,9 +31,6 @@ namespace net.obteren.format
 	  /// </summary>
 	  public const string DEFAULT_TARGET_MODE = TARGET_MODE_INTERNAL;
 
-	  /// <summary>The target mode that is not written (internal, the mode of a relationship without one).</summary>
-	  internal const string bcid = TARGET_MODE_INTERNAL;
-
 	  public const string TARGET_METADATA = "metadata";
 
 	  public const string TYPE_CHART = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/chart";

@@ -100,10 +100,10 @@ namespace net.obteren.format.wordml
                             : 1) != 0);
                     eleRelationship.addAttribute("Target", embed.getRelationship().getTarget());
                 }
-                // A TargetMode equal to Relationship.bcid is left off. Any other non-null value is
+                // A TargetMode equal to Relationship.DEFAULT_TARGET_MODE is left off. Any other non-null value is
                 // written unchanged.
                 if (embed.getRelationship().getTargetMode() != null &&
-                    !embed.getRelationship().getTargetMode().Equals(Relationship.bcid))
+                    !embed.getRelationship().getTargetMode().Equals(Relationship.DEFAULT_TARGET_MODE))
                     eleRelationship.addAttribute("TargetMode", embed.getRelationship().getTargetMode());
             }
             iterator = storyInfo.listDrawings.iterator();
