@@ -121,9 +121,9 @@ namespace net.obteren.format.xlsx
 				return text;
 			}
 
-			internal SheetRidMaps(XlsxOutputBuilder henn)
+			internal SheetRidMaps(XlsxOutputBuilder builder)
 			{
-				bcwg = henn;
+				this.builder = builder;
 				this.mapObjectIds = new java.util.HashMap();
 				// Both counters start at 1, so the first free id is rId1.
 				int num = 1;

@@ -477,7 +477,7 @@ public partial class XlsxOutputBuilder {
 		private readonly java.util.ArrayList listOleObjects;
 
 		/// <summary>The builder the sheet belongs to.</summary>
-		private XlsxOutputBuilder bcwg;
+		private XlsxOutputBuilder builder;
 
 		/// <summary>The relationship ids of the sheet's pictures (the sheet's ids in use).</summary>
 		internal java.util.HashMap mapPicIds
