@@ -17,7 +17,7 @@ namespace net.obteren.env
 		{
 			// The "callback.class" setting is used as a file path for the assembly to load, not as
 			// a type name.
-			System.String classname = net.obteren.xmlreport.SystemProperties.beit.getString("callback.class");
+			System.String classname = net.obteren.xmlreport.SystemProperties.props.getString("callback.class");
 			// A null or empty setting only logs a warning and returns, so no callbacks are
 			// registered and nothing is thrown.
 			if (net.obteren.util.StringUtils.isNullOrEmpty(classname))

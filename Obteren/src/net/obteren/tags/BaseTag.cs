@@ -1919,7 +1919,7 @@ namespace net.obteren.tags
 			net.obteren.tags.BaseTag.logger = net.obteren.env.Logger.getLogger(ikvm.@internal.ClassLiteral<net.obteren.tags.BaseTag>.Value);
 			net.obteren.tags.BaseTag.displayDefault = null;
 			net.obteren.tags.BaseTag.tagValueIsSelect = false;
-			net.obteren.tags.BaseTag.tagValueIsSelect = net.obteren.xmlreport.SystemProperties.beit.getBoolean("tag.value.is.select");
+			net.obteren.tags.BaseTag.tagValueIsSelect = net.obteren.xmlreport.SystemProperties.props.getBoolean("tag.value.is.select");
 			net.obteren.tags.BaseTag.textTagOnlyProps = new string[]
 			{
 				"horz-align",

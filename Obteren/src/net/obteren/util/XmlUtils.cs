@@ -30,7 +30,7 @@ namespace net.obteren.util
 		public static SAXParserFactory createSAXParserFactory() {
 			SAXParserFactory factory = SAXParserFactory.newInstance();
             factory.setFeature("http://apache.org/xml/features/disallow-doctype-decl", true);
-            string readerType = SystemProperties.beit.getString("xml-reader-type");
+            string readerType = SystemProperties.props.getString("xml-reader-type");
             if (StringUtils.isNullOrEmpty(readerType) || readerType.Equals("xml")) {
                 factory.setFeature("http://xml.org/sax/features/external-general-entities", false);
                 factory.setFeature("http://xml.org/sax/features/external-parameter-entities", false);

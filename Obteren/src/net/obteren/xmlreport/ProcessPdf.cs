@@ -60,7 +60,7 @@ namespace net.obteren.xmlreport
 						throw;
 					}
 				}
-				string fontFiles = SystemProperties.beit.getString("font.files");
+				string fontFiles = SystemProperties.props.getString("font.files");
 				if (fontFiles != null && fontFiles.Length > 0)
 				{
 					StringTokenizer tokenizer = new StringTokenizer(fontFiles, ";");

@@ -169,7 +169,7 @@ namespace net.obteren.xmlreport {
                     java.util.Iterator it = map.entrySet().iterator();
                     while (it.hasNext()) {
                         java.util.Map.Entry entry = (java.util.Map.Entry) it.next();
-                        if (!SystemProperties.beit.isDefinedName((String) entry.getKey()))
+                        if (!SystemProperties.props.isDefinedName((String) entry.getKey()))
                             continue;
                         sb.append((String) entry.getKey()).append("=").append((String) entry.getValue()).append(";");
                         it.remove();
@@ -269,7 +269,7 @@ namespace net.obteren.xmlreport {
             bool found = true;
             if (!net.obteren.env.SystemWrapper.isJSharp()) {
                 try {
-                    fn = SystemProperties.beit.getString("ObriTro.properties.filename");
+                    fn = SystemProperties.props.getString("ObriTro.properties.filename");
                     String name = fn;
                     var props = new java.util.Properties();
                     // fn is replaced by the resolved resource name before loading so the error
@@ -321,7 +321,7 @@ namespace net.obteren.xmlreport {
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         static private String configureLogger() {
-            String fn = SystemProperties.beit.getString("logging.filename");
+            String fn = SystemProperties.props.getString("logging.filename");
             switch (net.obteren.env.Logger.configure(fn).ordinal()) {
             case net.obteren.env.Logger.DOT_NET: {
                 return ObriTro.getResource("main.log4jFilename", fn);

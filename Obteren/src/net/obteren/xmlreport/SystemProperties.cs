@@ -39,7 +39,7 @@ namespace net.obteren.xmlreport {
 		public const string ONEDRIVE_CLIENT_ID = "onedrive_clientID";
 		public const string ONEDRIVE_TENANT_ID = "onedrive_tenantID";
 		public const string ONEDRIVE_SECRET = "onedrive_clientSecret";
-		internal static net.obteren.xmlreport.SystemProperties beit;
+		internal static net.obteren.xmlreport.SystemProperties props;
 
 		[Modifiers(Modifiers.Private | Modifiers.Static | Modifiers.Final)]
 		[Signature("Ljava/util/Map<Ljava/lang/String;Lnet/windward/xmlreport/PropertyValue;>;")]
@@ -64,7 +64,7 @@ namespace net.obteren.xmlreport {
 		static SystemProperties() {
 			PropertiesBase.beio();
 			net.obteren.xmlreport.SystemProperties systemProperty = new net.obteren.xmlreport.SystemProperties();
-			net.obteren.xmlreport.SystemProperties.beit = systemProperty;
+			net.obteren.xmlreport.SystemProperties.props = systemProperty;
 			HashMap hashMap = new HashMap();
 			net.obteren.xmlreport.SystemProperties.defaults = hashMap;
 			Map defaults = net.obteren.xmlreport.SystemProperties.defaults;
@@ -128,7 +128,7 @@ namespace net.obteren.xmlreport {
 			[HideFromJava]
 			get
 			{
-				return net.obteren.xmlreport.SystemProperties.beit;
+				return net.obteren.xmlreport.SystemProperties.props;
 			}
 		}
 	}

@@ -431,7 +431,7 @@ namespace net.obteren.xmlreport
         {
             log = Logger.getLogger(ikvm.@internal.ClassLiteral<XmlSubNodeVisitor>.Value);
             isInline = false;
-            selectTestClassic = SystemProperties.beit.getBoolean("select.test-classic");
+            selectTestClassic = SystemProperties.props.getBoolean("select.test-classic");
             // A timeout check runs about once per 1000 visited elements.
             TIME_CHECK_ITER = 1000;
             extDocs = new string[] { "docx", "docm", "htm", "html", "rtf", "xlsx", "xlsm", "xml" };

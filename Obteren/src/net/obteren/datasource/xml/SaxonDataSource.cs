@@ -536,7 +536,7 @@ namespace net.obteren.datasource.xml
 		{
 			// A non-empty xpath.default.prefix system property replaces "def" as the prefix used
 			// for the default namespace.
-			string prefix = SystemProperties.beit.getString("xpath.default.prefix");
+			string prefix = SystemProperties.props.getString("xpath.default.prefix");
 			if (prefix != null && prefix.Length > 0)
 			{
 				defaultPrefix = prefix;

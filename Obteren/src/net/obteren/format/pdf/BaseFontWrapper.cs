@@ -301,7 +301,7 @@ namespace net.obteren.format.pdf
 		
 		static BaseFontWrapper()
 		{
-			string fm = net.obteren.xmlreport.SystemProperties.beit.getString("font.map");
+			string fm = net.obteren.xmlreport.SystemProperties.props.getString("font.map");
 			// The format is "from=to" pairs separated by ';', trimmed on both sides. A pair
 			// without '=' makes indexOf return -1, and substring then throws, which fails class
 			// initialisation.

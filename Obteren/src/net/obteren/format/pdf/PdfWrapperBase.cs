@@ -363,7 +363,7 @@ public class PdfWrapperBase : java.lang.Object
 		log = net.obteren.env.Logger.getLogger(ClassLiteral<PdfWrapperBase>.Value);
 		// Setting format: "none" or empty keeps names, "auto" turns on automatic renaming,
 		// anything else is a list of from=to pairs split by ';'.
-		String text = SystemProperties.beit.getString("pdf.font_mapping");
+		String text = SystemProperties.props.getString("pdf.font_mapping");
 		if (text != null && java.lang.String.instancehelper_length(text) > 0 && !java.lang.String.instancehelper_equals(text, "none"))
 		{
 			if (java.lang.String.instancehelper_equals(text, "auto"))

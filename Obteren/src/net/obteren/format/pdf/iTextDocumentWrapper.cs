@@ -37,7 +37,7 @@ namespace net.obteren.format.pdf
 			try
 			{
 				// A missing or unreadable property leaves synchronizeCalls false.
-				synchronizeCalls = net.obteren.xmlreport.SystemProperties.beit.getBoolean("synchronized");
+				synchronizeCalls = net.obteren.xmlreport.SystemProperties.props.getBoolean("synchronized");
 			}
 			catch (Exception)
 			{
