@@ -312,10 +312,10 @@ namespace net.obteren.xmlreport
             // Cells further down the merge look up their parent there, so the first cell must be
             // duplicated before its children.
             if (elementCell.isFirstVertMerged())
-                XmlSubNodeVisitor.VertMergeInfo.bekw(vertMergInfo).put(java.lang.Integer.valueOf(element.getReferenceId()), elementCell);
+                XmlSubNodeVisitor.VertMergeInfo.getVertCellParents(vertMergInfo).put(java.lang.Integer.valueOf(element.getReferenceId()), elementCell);
             if (elementCell.isChildVertMerged())
             {
-                ElementCell elementCell2 = (ElementCell)XmlSubNodeVisitor.VertMergeInfo.bekw(vertMergInfo).get(java.lang.Integer.valueOf(((ElementCell)element).getVertMergeParent().getReferenceId()));
+                ElementCell elementCell2 = (ElementCell)XmlSubNodeVisitor.VertMergeInfo.getVertCellParents(vertMergInfo).get(java.lang.Integer.valueOf(((ElementCell)element).getVertMergeParent().getReferenceId()));
                 elementCell.setVertMergeParent(elementCell2);
             }
             return elementCell;

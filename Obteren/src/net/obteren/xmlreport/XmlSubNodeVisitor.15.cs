@@ -719,7 +719,7 @@ namespace net.obteren.xmlreport
 			int addChar = characterAdded ? 1 : 0;
 			int isPsuedoEnd = psuedoEnd ? 1 : 0;
 
-			if (!bejy && maxLevelBody == null)
+			if (!assertionsDisabled && maxLevelBody == null)
 			{
 				throw new AssertionError();
 			}
@@ -833,7 +833,7 @@ namespace net.obteren.xmlreport
 				//Check to see if we must pull another end cell in.
 				ElementCell destLastCell = (ElementCell) lastElem;
 
-				if (!bejy && !(maxLevelBody.getTableDepth() > 0))
+				if (!assertionsDisabled && !(maxLevelBody.getTableDepth() > 0))
 				{
 					throw new AssertionError();
 				}
@@ -974,7 +974,7 @@ namespace net.obteren.xmlreport
 			{
 				return;
 			}
-			XmlSubNodeVisitor.VertMergeInfo.bekw(getVertMergInfo(iterableXml, level)).put(java.lang.Integer.valueOf(srcCell.getReferenceId()), destCell);
+			XmlSubNodeVisitor.VertMergeInfo.getVertCellParents(getVertMergInfo(iterableXml, level)).put(java.lang.Integer.valueOf(srcCell.getReferenceId()), destCell);
 		}
 
 		/// <summary>

@@ -111,44 +111,44 @@ namespace net.obteren.xmlreport
 			}
 
 			[ModifiersAttribute(Modifiers.Static | Modifiers.Synthetic), LineNumberTable(8269), MethodImpl(MethodImplOptions.NoInlining)]
-			internal static void bekq(XmlSubNodeVisitor.VertMergeInfo _this, ElementTable table)
+			internal static void callProcessEndOfTable(XmlSubNodeVisitor.VertMergeInfo _this, ElementTable table)
 			{
 				_this.processEndOfTable(table);
 			}
 
 			[ModifiersAttribute(Modifiers.Static | Modifiers.Synthetic), LineNumberTable(8269)]
-			internal static bool bekr(XmlSubNodeVisitor.VertMergeInfo _this, bool value)
+			internal static bool setNoVertMergeRowOn(XmlSubNodeVisitor.VertMergeInfo _this, bool value)
 			{
 				_this.noVertMergeRowOn = value;
 				return value;
 			}
 
 			[ModifiersAttribute(Modifiers.Static | Modifiers.Synthetic), LineNumberTable(8269), MethodImpl(MethodImplOptions.NoInlining)]
-			internal static void beks(XmlSubNodeVisitor.VertMergeInfo _this, ElementCell cell)
+			internal static void callClearCell(XmlSubNodeVisitor.VertMergeInfo _this, ElementCell cell)
 			{
 				_this.clearCell(cell);
 			}
 
 			[ModifiersAttribute(Modifiers.Static | Modifiers.Synthetic), LineNumberTable(8269)]
-			internal static bool bekt(XmlSubNodeVisitor.VertMergeInfo _this)
+			internal static bool isNoVertMergeRowOn(XmlSubNodeVisitor.VertMergeInfo _this)
 			{
 				return _this.noVertMergeRowOn;
 			}
 
 			[ModifiersAttribute(Modifiers.Static | Modifiers.Synthetic), LineNumberTable(8269), MethodImpl(MethodImplOptions.NoInlining)]
-			internal static void beku(XmlSubNodeVisitor.VertMergeInfo _this, ElementCell cell)
+			internal static void callSkippingCell(XmlSubNodeVisitor.VertMergeInfo _this, ElementCell cell)
 			{
 				_this.skippingCell(cell);
 			}
 
 			[ModifiersAttribute(Modifiers.Static | Modifiers.Synthetic), LineNumberTable(8269), MethodImpl(MethodImplOptions.NoInlining)]
-			internal static void bekv(XmlSubNodeVisitor.VertMergeInfo _this, int cellIndex, ElementCell cell)
+			internal static void callUpdateFirstVertMerge(XmlSubNodeVisitor.VertMergeInfo _this, int cellIndex, ElementCell cell)
 			{
 				_this.updateFirstVertMerge(cellIndex, cell);
 			}
 
 			[ModifiersAttribute(Modifiers.Static | Modifiers.Synthetic), LineNumberTable(8269)]
-			internal static Map bekw(XmlSubNodeVisitor.VertMergeInfo _this)
+			internal static Map getVertCellParents(XmlSubNodeVisitor.VertMergeInfo _this)
 			{
 				return _this.vertCellParents;
 			}
@@ -387,16 +387,16 @@ namespace net.obteren.xmlreport
         [SpecialName]
         private sealed class ibv : Predicate
         {
-            private readonly BaseTag bhgq;
+            private readonly BaseTag tag;
 
             internal ibv(BaseTag obj0)
             {
-                this.bhgq = obj0;
+                this.tag = obj0;
             }
 
             public bool test(object obj0)
             {
-                return XmlSubNodeVisitor.bekb(this.bhgq, (TagState)obj0);
+                return XmlSubNodeVisitor.isStateOfTag(this.tag, (TagState)obj0);
             }
 
             [SpecialName]
@@ -420,16 +420,16 @@ namespace net.obteren.xmlreport
         [SpecialName]
         private sealed class ibw : object, Predicate
         {
-            private readonly Element bhgr;
+            private readonly Element element;
 
             internal ibw(Element obj0)
             {
-                this.bhgr = obj0;
+                this.element = obj0;
             }
 
             public bool test(object obj0)
             {
-                return XmlSubNodeVisitor.bekc(this.bhgr, (BaseTag)obj0);
+                return XmlSubNodeVisitor.isTagOfElement(this.element, (BaseTag)obj0);
             }
 
             [SpecialName]

@@ -18,7 +18,7 @@ namespace net.obteren.xmlreport
 	public partial class XmlSubNodeVisitor
 	{
 		/// <summary>True: the visitor's assertions are off (as they are when the engine runs).</summary>
-		internal static readonly bool bejy = true;
+		internal static readonly bool assertionsDisabled = true;
 
 		/// <summary>The section of the report being written.</summary>
 		private ElementSection sectOn;
@@ -119,13 +119,13 @@ namespace net.obteren.xmlreport
 		}
 
 		/// <summary>The predicate of an open tag state: does it hold this tag (same reference id).</summary>
-		internal static bool bekb(BaseTag tag, TagState state)
+		internal static bool isStateOfTag(BaseTag tag, TagState state)
 		{
 			return state.getTag().getReferenceId() == tag.getReferenceId();
 		}
 
 		/// <summary>The predicate of a tag: is it this element (same reference id).</summary>
-		internal static bool bekc(Element elem, BaseTag tag)
+		internal static bool isTagOfElement(Element elem, BaseTag tag)
 		{
 			return tag.getReferenceId() == elem.getReferenceId();
 		}
@@ -240,7 +240,7 @@ namespace net.obteren.xmlreport
 
 			public bool test(object obj)
 			{
-				return bekb(tag, (TagState)obj);
+				return isStateOfTag(tag, (TagState)obj);
 			}
 
 			public Predicate and(Predicate predicate)

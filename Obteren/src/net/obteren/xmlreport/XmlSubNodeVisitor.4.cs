@@ -317,10 +317,10 @@ namespace net.obteren.xmlreport
                     // Vertical merge info is applied to the output table only when the innermost
                     // tag is not a for-each. Inside a for-each the table is still being expanded.
                     if (this.documentStack.getTopTagState() == null || !ForEachTag.isForEachTag(this.documentStack.getTopTagState().getTag().getXmlType()))
-                        XmlSubNodeVisitor.VertMergeInfo.bekq(getVertMergInfo(i), this.destBody.getTable());
+                        XmlSubNodeVisitor.VertMergeInfo.callProcessEndOfTable(getVertMergInfo(i), this.destBody.getTable());
                     break;
                 case 18:
-                    XmlSubNodeVisitor.VertMergeInfo.bekr(getVertMergInfo(i), false);
+                    XmlSubNodeVisitor.VertMergeInfo.setNoVertMergeRowOn(getVertMergInfo(i), false);
                     break;
                 case 20:
                     // A section change also clears prevForm, as the header start and end do.
