@@ -29,7 +29,7 @@ namespace net.obteren.env.xml
 		{
 			// A new wrapper is built on each call. DocumentElement is null when the document has
 			// no root element.
-			return new TinyElement(((System.Xml.XmlDocument)this.bbiu).DocumentElement);
+			return new TinyElement(((System.Xml.XmlDocument)this.xmlNode).DocumentElement);
 		}
 
 		[LineNumberTable(new byte[]
@@ -50,11 +50,11 @@ namespace net.obteren.env.xml
 			string trimmed;
 			if (headerFlag == 0)
 			{
-				result = ((System.Xml.XmlDocument)this.bbiu).OuterXml;
+				result = ((System.Xml.XmlDocument)this.xmlNode).OuterXml;
 			}
 			else
 			{
-				result = ((System.Xml.XmlDocument)this.bbiu).OuterXml;
+				result = ((System.Xml.XmlDocument)this.xmlNode).OuterXml;
 				// The declaration ends at the first '>' after "<?xml". Everything up to it is
 				// dropped and surrounding whitespace is trimmed, so "<?xml version='1.0'?>\n<a/>"
 				// becomes "<a/>".
@@ -175,7 +175,7 @@ namespace net.obteren.env.xml
 			System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
 			// Only the root element is copied. The declaration, and any comments or processing
 			// instructions outside the root, are dropped.
-			System.Xml.XmlNode xmlNode = td.getRootElement().bbiu.CloneNode(true);
+			System.Xml.XmlNode xmlNode = td.getRootElement().xmlNode.CloneNode(true);
 			// The clone still belongs to the source document. It must be imported before
 			// AppendChild, which rejects nodes owned by another document.
 			System.Xml.XmlNode importedNode = xmlDocument.ImportNode(xmlNode, true);
@@ -199,7 +199,7 @@ namespace net.obteren.env.xml
 				System.Xml.XmlWriterSettings xmlWriterSettings = new System.Xml.XmlWriterSettings();
 				// The writer is not disposed, so the caller's stream stays open.
 				System.Xml.XmlWriter xmlWriter = System.Xml.XmlWriter.Create(new DotNetOutputStream(os), xmlWriterSettings);
-				((System.Xml.XmlDocument)this.bbiu).WriteTo(xmlWriter);
+				((System.Xml.XmlDocument)this.xmlNode).WriteTo(xmlWriter);
 				// Without this flush, buffered output could stay in the writer and never reach the
 				// stream.
 				xmlWriter.Flush();
@@ -233,12 +233,12 @@ namespace net.obteren.env.xml
 				xmlWriterSettings.OmitXmlDeclaration = true;
 				xmlWriterSettings.Encoding = new System.Text.UTF8Encoding(false);
 				System.Xml.XmlWriter xmlWriter = System.Xml.XmlWriter.Create(dotNetOutputStream, xmlWriterSettings);
-				((System.Xml.XmlDocument)this.bbiu).WriteTo(xmlWriter);
+				((System.Xml.XmlDocument)this.xmlNode).WriteTo(xmlWriter);
 				xmlWriter.Flush();
 			}
 			else
 			{
-				((System.Xml.XmlDocument)this.bbiu).Save(dotNetOutputStream);
+				((System.Xml.XmlDocument)this.xmlNode).Save(dotNetOutputStream);
 			}
 			// Flushes the wrapper so the saved bytes reach the stream. The stream itself is not
 			// closed.

@@ -13,7 +13,7 @@ using StringBuilder = java.lang.StringBuilder;
 namespace net.obteren.env.xml
 {
 	/// <summary>
-	/// Wraps an XmlElement held in bbiu; every member casts bbiu to XmlElement, so the wrapped node
+	/// Wraps an XmlElement held in xmlNode; every member casts xmlNode to XmlElement, so the wrapped node
 	/// must be an element.
 	/// </summary>
 	public class TinyElement : TinyNode
@@ -32,7 +32,7 @@ namespace net.obteren.env.xml
 
 		public virtual string getAttribute(string str)
 		{
-			XmlElement element = (XmlElement)bbiu;
+			XmlElement element = (XmlElement)xmlNode;
 			// Checked first so a missing attribute gives null; GetAttribute alone would give an
 			// empty string.
 			if (!element.HasAttribute(str))
@@ -44,12 +44,12 @@ namespace net.obteren.env.xml
 
 		public virtual string getXmlString()
 		{
-			return bbiu.OuterXml;
+			return xmlNode.OuterXml;
 		}
 
 		public virtual bool containsAttribute(string str)
 		{
-			return ((XmlElement)bbiu).HasAttribute(str);
+			return ((XmlElement)xmlNode).HasAttribute(str);
 		}
 
 		public virtual TinyElement addAttribute(string str1, string str2)
@@ -57,7 +57,7 @@ namespace net.obteren.env.xml
 			// Only unprefixed names belong here; a name with a colon takes the overload with the
 			// namespace map.
 			TRAP.trap(String.instancehelper_contains(str1, CharSequence.Cast(":")));
-			((XmlElement)bbiu).SetAttribute(str1, str2);
+			((XmlElement)xmlNode).SetAttribute(str1, str2);
 			return this;
 		}
 
@@ -67,26 +67,26 @@ namespace net.obteren.env.xml
 			// with no colon makes indexOf return -1 and substring throw. A prefix missing from m
 			// gives a null URI.
 			string uri = (string)m.get((object)String.instancehelper_substring(str, 0, String.instancehelper_indexOf(str, 58)));
-			XmlElement element = ((XmlElement)bbiu).OwnerDocument.CreateElement(str, uri);
-			XmlNode added = ((XmlElement)bbiu).AppendChild(element);
+			XmlElement element = ((XmlElement)xmlNode).OwnerDocument.CreateElement(str, uri);
+			XmlNode added = ((XmlElement)xmlNode).AppendChild(element);
 			return new TinyElement((XmlElement)added);
 		}
 
 		public virtual TinyElement addAttribute(Map m, string str1, string str2)
 		{
 			string uri = (string)m.get((object)String.instancehelper_substring(str1, 0, String.instancehelper_indexOf(str1, 58)));
-			((XmlElement)bbiu).SetAttribute(stripPrefix(str1), uri, str2);
+			((XmlElement)xmlNode).SetAttribute(stripPrefix(str1), uri, str2);
 			return this;
 		}
 
 		public virtual bool containsAttribute(string str1, string str2)
 		{
-			return ((XmlElement)bbiu).HasAttribute(stripPrefix(str1), str2);
+			return ((XmlElement)xmlNode).HasAttribute(stripPrefix(str1), str2);
 		}
 
 		public virtual string getAttribute(string str1, string str2)
 		{
-			XmlElement element = (XmlElement)bbiu;
+			XmlElement element = (XmlElement)xmlNode;
 			// Both the check and the read use the local name and URI, so the prefix in str1 plays
 			// no part in matching.
 			if (!element.HasAttribute(stripPrefix(str1), str2))
@@ -100,7 +100,7 @@ namespace net.obteren.env.xml
 		{
 			// Deep clone: the copy belongs to the same document but has no parent until it is
 			// inserted.
-			XmlNode copy = bbiu.CloneNode(true);
+			XmlNode copy = xmlNode.CloneNode(true);
 			return new TinyElement((XmlElement)copy);
 		}
 
@@ -108,23 +108,23 @@ namespace net.obteren.env.xml
 		{
 			// te1 must already be a child of this element, and te2 is moved there if it had a
 			// parent.
-			bbiu.InsertAfter(te2.bbiu, te1.bbiu);
+			xmlNode.InsertAfter(te2.xmlNode, te1.xmlNode);
 			return te2;
 		}
 
 		public virtual TinyElement insertElement(int i, string str1, string str2)
 		{
-			XmlElement element = ((XmlElement)bbiu).OwnerDocument.CreateElement(str2, str1);
+			XmlElement element = ((XmlElement)xmlNode).OwnerDocument.CreateElement(str2, str1);
 			// Position i means "after child i-1", and 0 prepends. An i past the child count makes
 			// ChildNodes return null, and InsertAfter with a null reference node then prepends.
 			if (i == 0)
 			{
-				((XmlElement)bbiu).PrependChild(element);
+				((XmlElement)xmlNode).PrependChild(element);
 			}
 			else
 			{
-				XmlNode previous = ((XmlElement)bbiu).ChildNodes[i - 1];
-				((XmlElement)bbiu).InsertAfter(element, previous);
+				XmlNode previous = ((XmlElement)xmlNode).ChildNodes[i - 1];
+				((XmlElement)xmlNode).InsertAfter(element, previous);
 			}
 			return new TinyElement(element);
 		}
@@ -132,32 +132,32 @@ namespace net.obteren.env.xml
 		public virtual TinyElement insertBeforeElement(TinyElement te, string str1, string str2)
 		{
 			TRAP.trap();
-			XmlElement element = ((XmlElement)bbiu).OwnerDocument.CreateElement(str2, str1);
-			bbiu.InsertBefore(element, te.bbiu);
+			XmlElement element = ((XmlElement)xmlNode).OwnerDocument.CreateElement(str2, str1);
+			xmlNode.InsertBefore(element, te.xmlNode);
 			return new TinyElement(element);
 		}
 
 		public virtual TinyElement addElement(string str1, string str2)
 		{
-			XmlElement element = ((XmlElement)bbiu).OwnerDocument.CreateElement(str2, str1);
-			XmlNode added = ((XmlElement)bbiu).AppendChild(element);
+			XmlElement element = ((XmlElement)xmlNode).OwnerDocument.CreateElement(str2, str1);
+			XmlNode added = ((XmlElement)xmlNode).AppendChild(element);
 			return new TinyElement((XmlElement)added);
 		}
 
 		public virtual void removeAttribute(string str)
 		{
-			((XmlElement)bbiu).RemoveAttribute(str);
+			((XmlElement)xmlNode).RemoveAttribute(str);
 		}
 
 		public virtual void addCDATA(string str)
 		{
-			XmlCDataSection cdata = ((XmlElement)bbiu).OwnerDocument.CreateCDataSection(str);
-			((XmlElement)bbiu).AppendChild(cdata);
+			XmlCDataSection cdata = ((XmlElement)xmlNode).OwnerDocument.CreateCDataSection(str);
+			((XmlElement)xmlNode).AppendChild(cdata);
 		}
 
 		public virtual TinyElement addAttribute(string str1, string str2, string str3)
 		{
-			((XmlElement)bbiu).SetAttribute(stripPrefix(str1), str2, str3);
+			((XmlElement)xmlNode).SetAttribute(stripPrefix(str1), str2, str3);
 			return this;
 		}
 
@@ -168,44 +168,44 @@ namespace net.obteren.env.xml
 
 		public virtual TinyElement insertElementFromOtherDoc(int i, TinyElement te)
 		{
-			XmlElement element = (XmlElement)te.bbiu;
+			XmlElement element = (XmlElement)te.xmlNode;
 			if (element.ParentNode != null)
 			{
-				element.ParentNode.RemoveChild((XmlElement)te.bbiu);
+				element.ParentNode.RemoveChild((XmlElement)te.xmlNode);
 			}
 			// ImportNode is required because te may belong to another XmlDocument. Inserting a
 			// node from a foreign document throws.
-			element = (XmlElement)((XmlElement)bbiu).OwnerDocument.ImportNode(element, true);
+			element = (XmlElement)((XmlElement)xmlNode).OwnerDocument.ImportNode(element, true);
 			if (i == 0)
 			{
 				TRAP.trap();
-				((XmlElement)bbiu).PrependChild(element);
+				((XmlElement)xmlNode).PrependChild(element);
 			}
 			else
 			{
-				XmlNode previous = ((XmlElement)bbiu).ChildNodes[i - 1];
-				((XmlElement)bbiu).InsertAfter(element, previous);
+				XmlNode previous = ((XmlElement)xmlNode).ChildNodes[i - 1];
+				((XmlElement)xmlNode).InsertAfter(element, previous);
 			}
 			return new TinyElement(element);
 		}
 
 		public virtual TinyElement addElement(TinyElement te)
 		{
-			XmlElement element = (XmlElement)te.bbiu;
+			XmlElement element = (XmlElement)te.xmlNode;
 			if (element.ParentNode != null)
 			{
-				element.ParentNode.RemoveChild((XmlElement)te.bbiu);
+				element.ParentNode.RemoveChild((XmlElement)te.xmlNode);
 			}
 			// Same detach-then-import order as insertElementFromOtherDoc. te still points at the
 			// detached original afterwards.
-			XmlNode imported = bbiu.OwnerDocument.ImportNode(element, true);
-			XmlNode added = ((XmlElement)bbiu).AppendChild(imported);
+			XmlNode imported = xmlNode.OwnerDocument.ImportNode(element, true);
+			XmlNode added = ((XmlElement)xmlNode).AppendChild(imported);
 			return new TinyElement((XmlElement)added);
 		}
 
 		public virtual void removeAttribute(string str1, string str2)
 		{
-			((XmlElement)bbiu).RemoveAttribute(stripPrefix(str1), str2);
+			((XmlElement)xmlNode).RemoveAttribute(stripPrefix(str1), str2);
 		}
 
 		public static TinyElement fromTagName(string str1, string str2, string str3)
@@ -217,8 +217,8 @@ namespace net.obteren.env.xml
 
 		public virtual TinyElement addElement(string str)
 		{
-			XmlElement element = ((XmlElement)bbiu).OwnerDocument.CreateElement(str);
-			XmlNode added = ((XmlElement)bbiu).AppendChild(element);
+			XmlElement element = ((XmlElement)xmlNode).OwnerDocument.CreateElement(str);
+			XmlNode added = ((XmlElement)xmlNode).AppendChild(element);
 			return new TinyElement((XmlElement)added);
 		}
 
@@ -226,7 +226,7 @@ namespace net.obteren.env.xml
 		{
 			HashMap namespaces = new HashMap();
 			TRAP.trap();
-			XmlNode node = bbiu;
+			XmlNode node = xmlNode;
 			// Walks from this node up to the document. Nearer declarations are added first and are
 			// kept over ancestor ones for the same prefix.
 			while (true)
@@ -260,7 +260,7 @@ namespace net.obteren.env.xml
 		{
 			HashMap namespaces = new HashMap();
 			TRAP.trap();
-			XmlAttributeCollection attributes = ((XmlElement)bbiu).Attributes;
+			XmlAttributeCollection attributes = ((XmlElement)xmlNode).Attributes;
 			for (int i = 0; i < attributes.Count; i++)
 			{
 				XmlAttribute attribute = attributes[i];
@@ -277,21 +277,21 @@ namespace net.obteren.env.xml
 
 		public virtual string getQualifiedName()
 		{
-			return ((XmlElement)bbiu).Name;
+			return ((XmlElement)xmlNode).Name;
 		}
 
 		public virtual string getNamespace(string str)
 		{
 			// The element's own prefix is tried first, then a local xmlns: attribute, then every
 			// ancestor scope.
-			if (String.instancehelper_equals(str, (object)((XmlElement)bbiu).Prefix))
+			if (String.instancehelper_equals(str, (object)((XmlElement)xmlNode).Prefix))
 			{
-				return ((XmlElement)bbiu).NamespaceURI;
+				return ((XmlElement)xmlNode).NamespaceURI;
 			}
 			string attributeName = new StringBuilder().append("xmlns:").append(str).toString();
-			if (((XmlElement)bbiu).HasAttribute(attributeName))
+			if (((XmlElement)xmlNode).HasAttribute(attributeName))
 			{
-				return ((XmlElement)bbiu).GetAttribute(attributeName);
+				return ((XmlElement)xmlNode).GetAttribute(attributeName);
 			}
 			TRAP.trap();
 			Map namespaces = getAllNamespaces();
@@ -316,7 +316,7 @@ namespace net.obteren.env.xml
 		public virtual TinyAttributeCollection getAttributes()
 		{
 			TinyAttributeCollection collection = new TinyAttributeCollection();
-			XmlAttributeCollection attributes = ((XmlElement)bbiu).Attributes;
+			XmlAttributeCollection attributes = ((XmlElement)xmlNode).Attributes;
 			for (int i = 0; i < attributes.Count; i++)
 			{
 				XmlAttribute attribute = attributes[i];
@@ -333,7 +333,7 @@ namespace net.obteren.env.xml
 		public virtual TinyAttribute[] getAllAttributes()
 		{
 			ArrayList list = new ArrayList();
-			XmlAttributeCollection attributes = ((XmlElement)bbiu).Attributes;
+			XmlAttributeCollection attributes = ((XmlElement)xmlNode).Attributes;
 			for (int i = 0; i < attributes.Count; i++)
 			{
 				XmlAttribute attribute = attributes[i];
@@ -353,37 +353,37 @@ namespace net.obteren.env.xml
 		public virtual TinyElement insertBeforeElement(TinyElement te1, TinyElement te2)
 		{
 			TRAP.trap();
-			bbiu.InsertBefore(te2.bbiu, te1.bbiu);
+			xmlNode.InsertBefore(te2.xmlNode, te1.xmlNode);
 			return te2;
 		}
 
 		public virtual bool containsNamespace(string str)
 		{
-			return ((XmlElement)bbiu).HasAttribute(new StringBuilder().append("xmlns:").append(str).toString());
+			return ((XmlElement)xmlNode).HasAttribute(new StringBuilder().append("xmlns:").append(str).toString());
 		}
 
 		public virtual TinyElement addNamespace(string str1, string str2)
 		{
 			// A prefix containing ':' would produce an invalid xmlns:a:b attribute name.
 			AssertException._assert(!String.instancehelper_contains(str1, CharSequence.Cast(":")));
-			((XmlElement)bbiu).SetAttribute(new StringBuilder().append("xmlns:").append(str1).toString(), str2);
+			((XmlElement)xmlNode).SetAttribute(new StringBuilder().append("xmlns:").append(str1).toString(), str2);
 			return this;
 		}
 
 		public virtual bool hasNamespace()
 		{
-			return !StringUtils.isNullOrEmpty(((XmlElement)bbiu).NamespaceURI);
+			return !StringUtils.isNullOrEmpty(((XmlElement)xmlNode).NamespaceURI);
 		}
 
 		public virtual string getURI()
 		{
-			return ((XmlElement)bbiu).NamespaceURI;
+			return ((XmlElement)xmlNode).NamespaceURI;
 		}
 
 		public virtual void addText(string str)
 		{
-			XmlText text = ((XmlElement)bbiu).OwnerDocument.CreateTextNode(str);
-			((XmlElement)bbiu).AppendChild(text);
+			XmlText text = ((XmlElement)xmlNode).OwnerDocument.CreateTextNode(str);
+			((XmlElement)xmlNode).AppendChild(text);
 		}
 
 		public override string toString()

@@ -407,8 +407,5 @@ namespace net.obteren.env.xml
         }
 
         protected internal XmlNode xmlNode;
-
-        // The wrapping classes read the node under this name.
-        protected internal XmlNode bbiu => xmlNode;
     }
 }
