@@ -231,7 +231,7 @@ namespace net.obteren.xmlreport
 		[LineNumberTable(796)]
 		public virtual bool isSet(string name)
 		{
-			return this.bein.containsKey(name) || ObterenWrapper.containsProperty(name);
+			return this.current.containsKey(name) || ObterenWrapper.containsProperty(name);
 		}
 
 		[LineNumberTable(new byte[]
@@ -281,7 +281,7 @@ namespace net.obteren.xmlreport
 			}
 			// The stored PropertyValue is built from the default one, so it keeps that default's
 			// allowed values, flag mode and range for later getApiInt and setApiInt calls.
-			this.bein.put(name, new PropertyValue(propertyValue, @value));
+			this.current.put(name, new PropertyValue(propertyValue, @value));
 		}
 
 		[LineNumberTable(new byte[]

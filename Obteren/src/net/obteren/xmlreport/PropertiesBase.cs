@@ -26,17 +26,17 @@ namespace net.obteren.xmlreport
 
 		/// <summary>The values set on this store (name to PropertyValue).</summary>
 		[Signature("Ljava/util/Map<Ljava/lang/String;Lnet/obteren/xmlreport/PropertyValue;>;")]
-		internal Map bein;
+		internal Map current;
 
 		protected internal PropertiesBase()
 		{
-			bein = new HashMap();
+			current = new HashMap();
 		}
 
 		/// <summary>A copy of src: the values set on src are copied, later changes to either are not shared.</summary>
 		protected internal PropertiesBase(PropertiesBase src)
 		{
-			bein = new HashMap(src.bein);
+			current = new HashMap(src.current);
 		}
 
 		/// <summary>The known properties of this store with their defaults.</summary>
@@ -52,13 +52,13 @@ namespace net.obteren.xmlreport
 		[Signature("()Ljava/util/Map<Ljava/lang/String;Lnet/obteren/xmlreport/PropertyValue;>;")]
 		public virtual Map getCurrent()
 		{
-			return bein;
+			return current;
 		}
 
 		/// <summary>True if a value of that name was set on this store.</summary>
 		public virtual bool isCurrentlyDefined(string name)
 		{
-			return bein.containsKey(name);
+			return current.containsKey(name);
 		}
 
 		/// <summary>True if name is one of the properties of this store.</summary>
@@ -74,7 +74,7 @@ namespace net.obteren.xmlreport
 		/// <exception cref="IllegalArgumentException">name is not a property of this store</exception>
 		public virtual PropertyValue @get(string name)
 		{
-			PropertyValue pv = (PropertyValue)bein.@get(name);
+			PropertyValue pv = (PropertyValue)current.@get(name);
 			if (pv != null)
 				return pv;
 			PropertyValue def = (PropertyValue)getDefaultProps().@get(name);
