@@ -150,10 +150,10 @@ namespace net.obteren.format.wordml
 			internal net.obteren.document.element.ElementChar fieldCharFormatting;
 
 			/// <returns> the instruction text of the field read so far. </returns>
-			internal static java.lang.StringBuffer bctu(FieldStatus s) { return s.fieldInstr; }
+			internal static java.lang.StringBuffer getFieldInstr(FieldStatus s) { return s.fieldInstr; }
 			/// <returns> the run properties of the field. </returns>
-			internal static net.obteren.document.element.ElementChar bctw(FieldStatus s) { return s.fieldCharFormatting; }
-			internal static net.obteren.document.LangProperty bcud(FieldStatus s, net.obteren.document.LangProperty v) { s.lang = v; return v; }
+			internal static net.obteren.document.element.ElementChar getFieldCharFormatting(FieldStatus s) { return s.fieldCharFormatting; }
+			internal static net.obteren.document.LangProperty setLang(FieldStatus s, net.obteren.document.LangProperty v) { s.lang = v; return v; }
 
 			internal string ffData;
 

@@ -23,12 +23,12 @@ namespace net.obteren.format.wordml {
             /// XML is stored on them when the element closes.
             /// </summary>
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
-                WordMLParser.bcra(parser).setProperties(new net.obteren.document.element.drawing.GroupShapeProperties());
+                WordMLParser.getGroupShapeOn(parser).setProperties(new net.obteren.document.element.drawing.GroupShapeProperties());
                 this.startFragment(parser);
             }
 
             internal override void endElement(WordMLParser parser, string qName) {
-                WordMLParser.bcra(parser).getProperties().setXml(this.completeFragment(parser));
+                WordMLParser.getGroupShapeOn(parser).getProperties().setXml(this.completeFragment(parser));
             }
         }
 
@@ -48,38 +48,38 @@ namespace net.obteren.format.wordml {
             /// then pointed at the new header's body, so following paragraphs land in the header.
             /// </summary>
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
-                WordMLParser.bcmb(parser);
-                WordMLParser.bcmc(parser);
-                WordMLParser.bcmd(parser);
+                WordMLParser.saveParaStatus(parser);
+                WordMLParser.saveTableLevel(parser);
+                WordMLParser.saveMarks(parser);
                 parser.marksOn.clear();
                 string value = attrs.getValue("w:type");
                 // "first" is checked before facing pages, so it maps to 1 whether or not facing
                 // pages are on. "even" (3) and "odd" (2) apply only with facing pages. Every other
                 // case uses 0.
                 if ("first".Equals(value)) {
-                    WordMLParser.ParaStatus.bcve(WordMLParser.bcme(parser), 1);
+                    WordMLParser.ParaStatus.setHdrType(WordMLParser.getParaStatus(parser), 1);
                 } else if (!parser.getDocument().getHeader().isFacingPages()) {
-                    WordMLParser.ParaStatus.bcve(WordMLParser.bcme(parser), 0);
+                    WordMLParser.ParaStatus.setHdrType(WordMLParser.getParaStatus(parser), 0);
                 } else if ("even".Equals(value)) {
-                    WordMLParser.ParaStatus.bcve(WordMLParser.bcme(parser), 3);
+                    WordMLParser.ParaStatus.setHdrType(WordMLParser.getParaStatus(parser), 3);
                 } else if ("odd".Equals(value)) {
-                    WordMLParser.ParaStatus.bcve(WordMLParser.bcme(parser), 2);
+                    WordMLParser.ParaStatus.setHdrType(WordMLParser.getParaStatus(parser), 2);
                 } else {
-                    WordMLParser.ParaStatus.bcve(WordMLParser.bcme(parser), 0);
+                    WordMLParser.ParaStatus.setHdrType(WordMLParser.getParaStatus(parser), 0);
                 }
-                WordMLParser.ParaStatus.bcvb(WordMLParser.bcme(parser), new PageHeader((ElementSection)null));
-                WordMLParser.ParaStatus.bcue(WordMLParser.bcme(parser), WordMLParser.ParaStatus.bcvc(WordMLParser.bcme(parser)).getBody());
-                WordMLParser.ParaStatus.bcvd(WordMLParser.bcme(parser), 1);
-                WordMLParser.bclw(parser, WordMLParser.bcmf());
+                WordMLParser.ParaStatus.setHeader(WordMLParser.getParaStatus(parser), new PageHeader((ElementSection)null));
+                WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getHeader(WordMLParser.getParaStatus(parser)).getBody());
+                WordMLParser.ParaStatus.setMode(WordMLParser.getParaStatus(parser), 1);
+                WordMLParser.setChildControls(parser, WordMLParser.getHdrMap());
             }
 
             internal override void endElement(WordMLParser parser, string qName) {
                 // The header is attached under the type chosen in startElement. This must run
                 // before the cleanup calls that follow.
-                WordMLParser.bcsx(parser).setHeader(WordMLParser.ParaStatus.bcvf(WordMLParser.bcme(parser)), WordMLParser.ParaStatus.bcvc(WordMLParser.bcme(parser)));
-                WordMLParser.bcmi(parser);
-                WordMLParser.bcmg(parser);
-                WordMLParser.bcmh(parser);
+                WordMLParser.getSectionOn(parser).setHeader(WordMLParser.ParaStatus.getHdrType(WordMLParser.getParaStatus(parser)), WordMLParser.ParaStatus.getHeader(WordMLParser.getParaStatus(parser)));
+                WordMLParser.restoreParaStatus(parser);
+                WordMLParser.restoreMarks(parser);
+                WordMLParser.restoreTableLevel(parser);
             }
         }
 
@@ -100,22 +100,22 @@ namespace net.obteren.format.wordml {
             /// </summary>
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
                 base.startElement(parser, qName, attrs);
-                WordMLParser.bcmb(parser);
-                WordMLParser.bcmc(parser);
-                WordMLParser.bcmd(parser);
+                WordMLParser.saveParaStatus(parser);
+                WordMLParser.saveTableLevel(parser);
+                WordMLParser.saveMarks(parser);
                 parser.marksOn.clear();
-                WordMLParser.ParaStatus.bcvb(WordMLParser.bcme(parser), new PageHeader((ElementSection)null));
-                WordMLParser.ParaStatus.bcue(WordMLParser.bcme(parser), WordMLParser.ParaStatus.bcvc(WordMLParser.bcme(parser)).getBody());
-                WordMLParser.ParaStatus.bcvd(WordMLParser.bcme(parser), 1);
-                parser.docxFile.addHeader(WordMLParser.ParaStatus.bcvc(WordMLParser.bcme(parser)));
-                WordMLParser.bclw(parser, WordMLParser.bcmf());
+                WordMLParser.ParaStatus.setHeader(WordMLParser.getParaStatus(parser), new PageHeader((ElementSection)null));
+                WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getHeader(WordMLParser.getParaStatus(parser)).getBody());
+                WordMLParser.ParaStatus.setMode(WordMLParser.getParaStatus(parser), 1);
+                parser.docxFile.addHeader(WordMLParser.ParaStatus.getHeader(WordMLParser.getParaStatus(parser)));
+                WordMLParser.setChildControls(parser, WordMLParser.getHdrMap());
             }
 
             internal override void endElement(WordMLParser parser, string qName) {
                 base.endElement(parser, qName);
-                WordMLParser.bcmg(parser);
-                WordMLParser.bcmh(parser);
-                WordMLParser.bcmi(parser);
+                WordMLParser.restoreMarks(parser);
+                WordMLParser.restoreTableLevel(parser);
+                WordMLParser.restoreParaStatus(parser);
             }
         }
 
@@ -156,8 +156,8 @@ namespace net.obteren.format.wordml {
                 // is re-parented to the current section before it is set.
                 if (relId != null) {
                     PageHeader header = parser.docxFile.getHeader(relId);
-                    header.setParent(WordMLParser.bcsx(parser));
-                    WordMLParser.bcsx(parser).setHeader(headerType, header);
+                    header.setParent(WordMLParser.getSectionOn(parser));
+                    WordMLParser.getSectionOn(parser).setHeader(headerType, header);
                 }
             }
         }
@@ -178,7 +178,7 @@ namespace net.obteren.format.wordml {
                 // RgbProperty.
                 string value = attrs.getValue("w:val");
                 if (value != null) {
-                    ElementChar elementChar = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
+                    ElementChar elementChar = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser));
                     elementChar.setHighlight(new RgbProperty(value, RgbProperty.HIGHLIGHT_MAP));
                 }
             }
@@ -213,12 +213,12 @@ namespace net.obteren.format.wordml {
                     net.obteren.util.AssertException._assert(false);
                     e = new ElementLink("http://localhost", 0);
                 }
-                WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add(e);
+                WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(e);
             }
 
             internal override void endElement(WordMLParser parser, string qName) {
                 // Unlike hyperlinkControl, this adds the end marker unconditionally.
-                WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add(new ElementLinkEnd());
+                WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(new ElementLinkEnd());
             }
         }
 
@@ -269,19 +269,19 @@ namespace net.obteren.format.wordml {
                         // This returns early, so no ElementLink is added for a tag link. The tag
                         // takes its place and onLinkTag stays set until endElement.
                         parser.onLinkTag = true;
-                        WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add(tag);
+                        WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(tag);
                         return;
                     }
                     // An anchor of four or more characters whose first four characters are in the
-                    // bcsb set gets its full value recorded in bcsc. Shorter anchors are never
+                    // getTocRelatedBookmarkIndicators set gets its full value recorded in getTocHyperLinksInUse. Shorter anchors are never
                     // recorded.
                     int num = 0;
                     if (value.Length >= 4) {
                         string key = value.Substring(0, 4);
-                        num = ((!WordMLParser.bcsb(parser).contains(key)) ? 0 : 1);
+                        num = ((!WordMLParser.getTocRelatedBookmarkIndicators(parser).contains(key)) ? 0 : 1);
                     }
                     if (num != 0) {
-                        WordMLParser.bcsc(parser).add(value);
+                        WordMLParser.getTocHyperLinksInUse(parser).add(value);
                     }
                 } else {
                     // Without an anchor, the link resolves through the part relationship. A
@@ -298,15 +298,15 @@ namespace net.obteren.format.wordml {
                         elementLink = new ElementLink("#", 0);
                     }
                 }
-                WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add(elementLink);
+                WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(elementLink);
             }
 
             internal override void endElement(WordMLParser parser, string qName) {
                 // The end marker is added only when the list holds an element of type 12. A tag
                 // link, which adds no ElementLink, then gets no end marker. The onLinkTag flag is
                 // cleared in every case.
-                if (WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).containsElementType(12)) {
-                    WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add(new ElementLinkEnd());
+                if (WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).containsElementType(12)) {
+                    WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(new ElementLinkEnd());
                 }
                 parser.onLinkTag = false;
             }
@@ -351,10 +351,10 @@ namespace net.obteren.format.wordml {
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
                 string value = attrs.getValue("w:val");
                 if (value != null) {
-                    ElementChar elementChar = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
+                    ElementChar elementChar = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser));
                     elementChar.setItalic(new ToggleProp(!"off".Equals(value) && !"0".Equals(value) && !"false".Equals(value)));
                 } else {
-                    WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setItalic(ToggleProp.ON);
+                    WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setItalic(ToggleProp.ON);
                 }
             }
         }
@@ -376,10 +376,10 @@ namespace net.obteren.format.wordml {
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
                 string value = attrs.getValue("w:val");
                 if (value != null) {
-                    ElementChar elementChar = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
+                    ElementChar elementChar = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser));
                     elementChar.setItalicCs(new ToggleProp(!"off".Equals(value) && !"0".Equals(value) && !"false".Equals(value)));
                 } else {
-                    WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setItalicCs(ToggleProp.ON);
+                    WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setItalicCs(ToggleProp.ON);
                 }
             }
         }
@@ -398,16 +398,16 @@ namespace net.obteren.format.wordml {
             /// <summary>
             /// w:val is required, and int.Parse throws when it is missing or not numeric. Zero
             /// marks the paragraph explicitly as not in a list. A nonzero value missing from the
-            /// bcna map leaves the list index unchanged.
+            /// getListIlfoMap map leaves the list index unchanged.
             /// </summary>
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
                 int num = int.Parse(attrs.getValue("w:val"));
                 if (0 == num) {
-                    WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setListIndex(new ListIndexProperty(true));
+                    WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setListIndex(new ListIndexProperty(true));
                 } else {
-                    Integer listIndex = (Integer)WordMLParser.bcna(parser).get(Integer.valueOf(num));
+                    Integer listIndex = (Integer)WordMLParser.getListIlfoMap(parser).get(Integer.valueOf(num));
                     if (listIndex != null) {
-                        ElementParaProps props = WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps();
+                        ElementParaProps props = WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps();
                         props.setListIndex(new ListIndexProperty(listIndex.intValue()));
                     }
                 }
@@ -429,13 +429,13 @@ namespace net.obteren.format.wordml {
             }
 
             /// <summary>
-            /// The mapped id must exist. A value missing from the bcmw map yields null, and
+            /// The mapped id must exist. A value missing from the getListIdMap map yields null, and
             /// intValue then throws.
             /// </summary>
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
                 int num = int.Parse(attrs.getValue("w:val"));
-                Integer listId = (Integer)WordMLParser.bcmw(parser).get(Integer.valueOf(num));
-                WordMLParser.bcmz(parser).setId(listId.intValue());
+                Integer listId = (Integer)WordMLParser.getListIdMap(parser).get(Integer.valueOf(num));
+                WordMLParser.getListIndexOn(parser).setId(listId.intValue());
             }
         }
 
@@ -453,7 +453,7 @@ namespace net.obteren.format.wordml {
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
                 // The level is parsed as given, so a missing w:val throws. No range check is
                 // applied.
-                WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setListLevel(Integer.valueOf(int.Parse(attrs.getValue("w:val"))));
+                WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setListLevel(Integer.valueOf(int.Parse(attrs.getValue("w:val"))));
             }
         }
 

@@ -30,11 +30,11 @@ namespace net.obteren.format.wordml
 				{
 					// A missing w:val means on; otherwise only "off", "0" and "false" turn the setting off,
 					// so any other value counts as on.
-					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setEngrave(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text) && !"false".Equals(text)));
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setEngrave(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text) && !"false".Equals(text)));
 				}
 				else
 				{
-					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setEngrave(Boolean.valueOf(true));
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setEngrave(Boolean.valueOf(true));
 				}
 			}
 		}
@@ -47,7 +47,7 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				ElementShape eltShape = WordMLParser.bcqz(parser);
+				ElementShape eltShape = WordMLParser.getShape(parser);
 				ElementTextbox textbox = new ElementTextbox(eltShape);
 				// Both id and seq must be present and numeric; parseInt throws on a missing or
 				// malformed value.
@@ -106,7 +106,7 @@ namespace net.obteren.format.wordml
 					// this block above the firstLine read would let firstLine win instead.
 					firstLine = null;
 				}
-				WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setIndent(new net.obteren.document.IndentProperty(left, right, firstLine, hanging));
+				WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setIndent(new net.obteren.document.IndentProperty(left, right, firstLine, hanging));
 			}
 
 			indControl() : base(null)
@@ -122,7 +122,7 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				WordMLParser.bcog(parser, WordMLParser.bcoq(parser, attributes));
+				WordMLParser.setBrdrHorizontal(parser, WordMLParser.readBorder(parser, attributes));
 			}
 
 			internal override void endElement(WordMLParser parser, string name)
@@ -130,8 +130,8 @@ namespace net.obteren.format.wordml
 				base.endElement(parser, name);
 				// The border is applied to the first entry of the status list, which is cast to
 				// IBorderProps; base.endElement runs before this.
-				net.obteren.document.IBorderProps iBorderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
-				iBorderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+				net.obteren.document.IBorderProps iBorderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
+				iBorderProps.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 			}
 
 			insideHControl() : base(null)
@@ -147,7 +147,7 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				WordMLParser.bcoh(parser, WordMLParser.bcoq(parser, attributes));
+				WordMLParser.setBrdrVertical(parser, WordMLParser.readBorder(parser, attributes));
 			}
 
 			internal override void endElement(WordMLParser parser, string name)
@@ -155,8 +155,8 @@ namespace net.obteren.format.wordml
 				base.endElement(parser, name);
 				// Same handling as insideH: the border collected in startElement is applied to the
 				// first entry of the status list on close.
-				net.obteren.document.IBorderProps iBorderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
-				iBorderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+				net.obteren.document.IBorderProps iBorderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
+				iBorderProps.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 			}
 
 			insideVControl() : base(null)
@@ -184,9 +184,9 @@ namespace net.obteren.format.wordml
 				// is converted from EMU to twips, absent sides stay null.
 				if (left != null || top != null || right != null || bottom != null)
 				{
-					WordMLParser.bcqf(parser).blockOn.setPadding(left, top, right, bottom);
+					WordMLParser.getBlockItem(parser).blockOn.setPadding(left, top, right, bottom);
 				}
-				WordMLParser.bclw(parser, WordMLParser.bcqn());
+				WordMLParser.setChildControls(parser, WordMLParser.getInlineMap());
 			}
 
 			inlineControl() : base(null)
@@ -202,7 +202,7 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				WordMLParser.bcnj(parser).isLegal().setValue(true);
+				WordMLParser.getSubListOn(parser).isLegal().setValue(true);
 			}
 
 			isLglControl() : base(null)
@@ -222,12 +222,12 @@ namespace net.obteren.format.wordml
 				if (text == null)
 				{
 					// No w:val means the flag is on, as with other toggle elements.
-					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setKeepTogether(Boolean.valueOf(true));
+					WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setKeepTogether(Boolean.valueOf(true));
 				}
 				else
 				{
 					// Only "off", "0" and "false" count as false; every other value sets the flag.
-					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setKeepTogether(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text) && !"false".Equals(text)));
+					WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setKeepTogether(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text) && !"false".Equals(text)));
 				}
 			}
 
@@ -247,11 +247,11 @@ namespace net.obteren.format.wordml
 				string text = attributes.getValue("w:val");
 				if (text == null)
 				{
-					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setKeepWithNext(Boolean.valueOf(true));
+					WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setKeepWithNext(Boolean.valueOf(true));
 				}
 				else
 				{
-					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setKeepWithNext(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text) && !"false".Equals(text)));
+					WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setKeepWithNext(Boolean.valueOf(!"off".Equals(text) && !"0".Equals(text) && !"false".Equals(text)));
 				}
 			}
 
@@ -273,7 +273,7 @@ namespace net.obteren.format.wordml
 				// non-numeric value still throws.
 				if (value != null && value.Length > 0)
 				{
-					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setKern(Integer.valueOf(Integer.parseInt(value)));
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setKern(Integer.valueOf(Integer.parseInt(value)));
 				}
 			}
 
@@ -303,7 +303,7 @@ namespace net.obteren.format.wordml
 				Locale eastAsiaLocale = (value == null) ? null : CharsetTranslate.getLocale(value);
 				// A LangProperty is always set, even when all three locales are null, replacing
 				// any earlier language on the run.
-				WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setLang(new net.obteren.document.LangProperty(locale, bidiLocale, eastAsiaLocale));
+				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setLang(new net.obteren.document.LangProperty(locale, bidiLocale, eastAsiaLocale));
 			}
 
 			langControl() : base(null)
@@ -323,8 +323,8 @@ namespace net.obteren.format.wordml
 				string defUIPriority = attributes.getValue("w:defUIPriority");
 				// Semi-hidden and unhide-when-used defaults are turned into booleans; the other
 				// defaults are kept as raw strings, possibly null.
-				bool defSemiHidden = WordMLParser.bcnm(attributes.getValue("w:defSemiHidden"));
-				bool defUnhideWhenUsed = WordMLParser.bcnm(attributes.getValue("w:defUnhideWhenUsed"));
+				bool defSemiHidden = WordMLParser.isOnValue(attributes.getValue("w:defSemiHidden"));
+				bool defUnhideWhenUsed = WordMLParser.isOnValue(attributes.getValue("w:defUnhideWhenUsed"));
 				string defQFormat = attributes.getValue("w:defQformat");
 				net.obteren.document.LatentStyles latentStyles = new net.obteren.document.LatentStyles();
 				latentStyles.setDeflockedState(defLockedState);
@@ -335,7 +335,7 @@ namespace net.obteren.format.wordml
 				// Each latentStyles element replaces any latent styles already stored on the
 				// header.
 				parser.doc.getHeader().setLatentStyles(latentStyles);
-				WordMLParser.bclw(parser, WordMLParser.bcnq());
+				WordMLParser.setChildControls(parser, WordMLParser.getLatentStylesMap());
 			}
 
 			internal override void endElement(WordMLParser parser, string name)
@@ -355,7 +355,7 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				WordMLParser.bcnt(parser).setLinkStyle(attributes.getValue("w:val"));
+				WordMLParser.getStyleOn(parser).setLinkStyle(attributes.getValue("w:val"));
 			}
 
 			linkControl() : base(null)
@@ -379,17 +379,17 @@ namespace net.obteren.format.wordml
 				// picture, if any, is marked not legit and no title or crop is read.
 				if (text == null || text.Length == 0)
 				{
-					if (WordMLParser.bcqf(parser).pictOn != null)
+					if (WordMLParser.getBlockItem(parser).pictOn != null)
 					{
-						WordMLParser.bcqf(parser).pictOn.setLegit(false);
+						WordMLParser.getBlockItem(parser).pictOn.setLegit(false);
 					}
 					return;
 				}
-				WordMLParser.bcre(parser, text);
+				WordMLParser.readPicture(parser, text);
 				text = attributes.getValue("o:title");
 				if (text != null && text.Length > 0)
 				{
-					WordMLParser.bcqf(parser).pictOn.setName(text);
+					WordMLParser.getBlockItem(parser).pictOn.setName(text);
 				}
 				Integer left = null;
 				Integer top = null;
@@ -398,28 +398,28 @@ namespace net.obteren.format.wordml
 				string @value = attributes.getValue("croptop");
 				if (@value != null)
 				{
-					top = Integer.valueOf(WordMLParser.bcrt(@value));
+					top = Integer.valueOf(WordMLParser.parseCrop(@value));
 				}
 				@value = attributes.getValue("cropleft");
 				if (@value != null)
 				{
-					left = Integer.valueOf(WordMLParser.bcrt(@value));
+					left = Integer.valueOf(WordMLParser.parseCrop(@value));
 				}
 				@value = attributes.getValue("cropright");
 				if (@value != null)
 				{
-					right = Integer.valueOf(WordMLParser.bcrt(@value));
+					right = Integer.valueOf(WordMLParser.parseCrop(@value));
 				}
 				@value = attributes.getValue("cropbottom");
 				if (@value != null)
 				{
-					bottom = Integer.valueOf(WordMLParser.bcrt(@value));
+					bottom = Integer.valueOf(WordMLParser.parseCrop(@value));
 				}
 				// Crop is set only when at least one side is present, so an element with no crop
 				// attributes leaves any earlier crop untouched.
 				if (left != null || top != null || right != null || bottom != null)
 				{
-					WordMLParser.bcqf(parser).pictOn.crop = WordMLParser.cropToTwips(WordMLParser.bcqf(parser).blockOn, left, top, right, bottom);
+					WordMLParser.getBlockItem(parser).pictOn.crop = WordMLParser.cropToTwips(WordMLParser.getBlockItem(parser).blockOn, left, top, right, bottom);
 				}
 			}
 		}
@@ -435,15 +435,15 @@ namespace net.obteren.format.wordml
 				// The field's calculated language is captured before the run status may be
 				// reassigned below, so it reflects the state before this chunk of instruction
 				// text.
-				WordMLParser.FieldStatus.bcud(WordMLParser.bcpf(parser), WordMLParser.FieldStatus.bctw(WordMLParser.bcpf(parser)).getCalculatedLang());
+				WordMLParser.FieldStatus.setLang(WordMLParser.getFieldStatusOn(parser), WordMLParser.FieldStatus.getFieldCharFormatting(WordMLParser.getFieldStatusOn(parser)).getCalculatedLang());
 				// Run properties are copied only when the instruction buffer is still empty, so a
 				// field split across several instrText elements keeps the formatting of its first
 				// chunk.
-				if (WordMLParser.FieldStatus.bctu(WordMLParser.bcpf(parser)).length() == 0)
+				if (WordMLParser.FieldStatus.getFieldInstr(WordMLParser.getFieldStatusOn(parser)).length() == 0)
 				{
-					WordMLParser.FieldStatus.bctw(WordMLParser.bcpf(parser)).assign(WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)));
+					WordMLParser.FieldStatus.getFieldCharFormatting(WordMLParser.getFieldStatusOn(parser)).assign(WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)));
 				}
-				WordMLParser.FieldStatus.bctu(WordMLParser.bcpf(parser)).append(text);
+				WordMLParser.FieldStatus.getFieldInstr(WordMLParser.getFieldStatusOn(parser)).append(text);
 			}
 
 			instrTextControl() : base(null)

@@ -21,7 +21,7 @@ namespace net.obteren.format.wordml
 				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:ilfo"));
 				paramWordMLParser.currentListIndex.setIndex(num);
 				int index = paramWordMLParser.doc.getHeader().addImportListIndex(paramWordMLParser.currentListIndex, false);
-				WordMLParser.bcna(paramWordMLParser).put(java.lang.Integer.valueOf(num), java.lang.Integer.valueOf(index));
+				WordMLParser.getListIlfoMap(paramWordMLParser).put(java.lang.Integer.valueOf(num), java.lang.Integer.valueOf(index));
 			}
 
             internal override void endElement(WordMLParser paramWordMLParser, String paramString)
@@ -45,7 +45,7 @@ namespace net.obteren.format.wordml
 				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:listDefId"));
 				paramWordMLParser.currentList.setId(num);
 				int index = paramWordMLParser.doc.getHeader().addImportList(paramWordMLParser.currentList, false);
-                WordMLParser.bcmw(paramWordMLParser).put(java.lang.Integer.valueOf(num), java.lang.Integer.valueOf(index)); //could be a conflict but we don't care we store the wordml number and when we need to match it we use that
+                WordMLParser.getListIdMap(paramWordMLParser).put(java.lang.Integer.valueOf(num), java.lang.Integer.valueOf(index)); //could be a conflict but we don't care we store the wordml number and when we need to match it we use that
 				// Re-reads the list from the header by its returned index, so child elements write
 				// into whatever the header holds at that slot. That need not be the object created
 				// above.

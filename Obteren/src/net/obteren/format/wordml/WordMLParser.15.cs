@@ -41,11 +41,11 @@ namespace net.obteren.format.wordml
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 // Unlike mirrorMargins, there is no default for a missing w:val here; the raw
-                // value is passed to bcnm as it is.
-                WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(self)).getProps()
+                // value is passed to isOnValue as it is.
+                WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(self)).getProps()
                     .setMirrorIndents(
                         java.lang.Boolean.valueOf(
-                            WordMLParser.bcnm(attrs.getValue("w:val"))));
+                            WordMLParser.isOnValue(attrs.getValue("w:val"))));
             }
         }
 
@@ -69,7 +69,7 @@ namespace net.obteren.format.wordml
                 string str = attrs.getValue("w:val");
                 // A bare element with no w:val turns mirrored margins on.
                 if (str != null)
-                    self.doc.getHeader().setMirrorMargins(WordMLParser.bcnm(str));
+                    self.doc.getHeader().setMirrorMargins(WordMLParser.isOnValue(str));
                 else
                     self.doc.getHeader().setMirrorMargins(true);
             }
@@ -94,9 +94,9 @@ namespace net.obteren.format.wordml
             {
                 // Each element appends one move-to operation, so operations keep document order
                 // within the current path.
-                WordMLParser.bcqz(self).currentPath()
+                WordMLParser.getShape(self).currentPath()
                     .add(new net.obteren.document.element.drawing.ElementShape.Path.MoveToOp());
-                WordMLParser.bclw(self, WordMLParser.bctt());
+                WordMLParser.setChildControls(self, WordMLParser.getPtMap());
             }
         }
 
@@ -117,7 +117,7 @@ namespace net.obteren.format.wordml
                 string localName,
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                ParaSubList paraSubList = WordMLParser.bcnj(self);
+                ParaSubList paraSubList = WordMLParser.getSubListOn(self);
                 // Unlike numFmt, this element holds a numeric code, which goes through
                 // parseRtfNumType; a non-numeric or missing w:val throws NumberFormatException.
                 paraSubList.numFmt = new NumberFormatProperty(
@@ -144,7 +144,7 @@ namespace net.obteren.format.wordml
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 // Adds one symbol element to the current paragraph content for each element.
-                WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(self)).add(new ElementSymbol(2));
+                WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(self)).add(new ElementSymbol(2));
             }
         }
 
@@ -215,7 +215,7 @@ namespace net.obteren.format.wordml
             {
                 // The base handling runs before the parser state is switched.
                 base.startElement(self, localName, attrs);
-                WordMLParser.bclw(self, WordMLParser.bclz());
+                WordMLParser.setChildControls(self, WordMLParser.getNumberingMap());
             }
         }
 
@@ -236,27 +236,27 @@ namespace net.obteren.format.wordml
                 string localName,
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                WordMLParser.bclw(self, WordMLParser.bcmx());
-                WordMLParser.bcmy(self, new ParaListIndex());
+                WordMLParser.setChildControls(self, WordMLParser.getListMap());
+                WordMLParser.setListIndexOn(self, new ParaListIndex());
                 // Integer.parseInt throws NumberFormatException when w:numId is missing or not a
                 // decimal integer.
                 int num = Integer.parseInt(attrs.getValue("w:numId"));
-                WordMLParser.bcmz(self).setIndex(num);
+                WordMLParser.getListIndexOn(self).setIndex(num);
                 int importListIndex =
                     self.doc.getHeader()
                         .addImportListIndex(
-                            WordMLParser.bcmz(self), false);
+                            WordMLParser.getListIndexOn(self), false);
                 // Records which import list index the document numId was given, so later lookups
                 // by numId can find it; a repeated numId replaces the earlier entry in this map.
-                WordMLParser.bcna(self)
+                WordMLParser.getListIlfoMap(self)
                     .put((object) Integer.valueOf(num), (object) Integer.valueOf(importListIndex));
-                WordMLParser.bclw(self, WordMLParser.bcnb());
+                WordMLParser.setChildControls(self, WordMLParser.getNumMap());
             }
 
             internal override void endElement(WordMLParser self, string localName)
             {
                 // Clears the current list index so that nothing after this element updates it.
-                WordMLParser.bcmy(self, null);
+                WordMLParser.setListIndexOn(self, null);
             }
         }
 
@@ -277,7 +277,7 @@ namespace net.obteren.format.wordml
                 string localName,
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                ParaSubList paraSubList = WordMLParser.bcnj(self);
+                ParaSubList paraSubList = WordMLParser.getSubListOn(self);
                 // Overwrites any format already set on the same sub-list, so whichever of nfc and
                 // numFmt comes last is the one kept.
                 paraSubList.numFmt = new NumberFormatProperty(attrs.getValue("w:val"));
@@ -301,14 +301,14 @@ namespace net.obteren.format.wordml
                 string localName,
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                WordMLParser.bclw(self, WordMLParser.bcny());
+                WordMLParser.setChildControls(self, WordMLParser.getNumPrMap());
             }
 
             internal override void endElement(WordMLParser self,
                                               string localName)
             {
                 // Called on the closing tag of numPr whether or not any child elements were seen.
-                WordMLParser.bcnz(self);
+                WordMLParser.endNumPr(self);
             }
         }
 
@@ -329,7 +329,7 @@ namespace net.obteren.format.wordml
                 string localName,
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                WordMLParser.bclw(self, WordMLParser.bcqy());
+                WordMLParser.setChildControls(self, WordMLParser.getNvPicPrMap());
             }
         }
 
@@ -350,27 +350,27 @@ namespace net.obteren.format.wordml
                 string localName,
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                BlockItem blockItem = WordMLParser.bcqk(self);
+                BlockItem blockItem = WordMLParser.pushBlock(self);
                 net.obteren.document.element.ElementObject elementObject =
                     new net.obteren.document.element.ElementObject(
-                        WordMLParser.bcrj(self));
+                        WordMLParser.getDocTemplateFormat(self));
                 // One object is shared by all three slots, so a later setter on any of them
                 // changes the others.
                 blockItem.oleObject = elementObject;
                 blockItem.pictOn = elementObject;
                 blockItem.blockOn = elementObject;
-                WordMLParser.bclw(self, WordMLParser.bcrk());
+                WordMLParser.setChildControls(self, WordMLParser.getObjectMap());
                 try
                 {
                     // Starts capturing the element's XML; endElement must either complete or close
                     // this fragment.
-                    WordMLParser.bclu(self).startFragment();
+                    WordMLParser.getFragment(self).startFragment();
                 }
                 catch (java.io.IOException ex)
                 {
                     // The same error code and stack path are used as in endElement, so open and
                     // close failures are reported alike.
-                    throw new TemplateParseException(ex, 2, self.getStackPath(), WordMLParser.bcpa(self));
+                    throw new TemplateParseException(ex, 2, self.getStackPath(), WordMLParser.getLineNumber(self));
                 }
             }
 
@@ -380,7 +380,7 @@ namespace net.obteren.format.wordml
                 {
                     // The same object was stored as oleObject, pictOn and blockOn at start, so
                     // reading oleObject here sees whatever the child elements set on it.
-                    net.obteren.document.element.ElementObject oleObject = WordMLParser.bcqf(self).oleObject;
+                    net.obteren.document.element.ElementObject oleObject = WordMLParser.getBlockItem(self).oleObject;
                     // The OLE id is set only when the child element carried a non-empty r:id, so a
                     // missing or empty r:id ends up on this branch.
                     if (oleObject.getOleId() == null)
@@ -388,32 +388,32 @@ namespace net.obteren.format.wordml
                         // The fragment opened at start is closed and discarded rather than
                         // completed, so no XML is attached and only a picture built from the
                         // object is added to the paragraph.
-                        WordMLParser.bclu(self).closeFragment();
-                        WordMLParser.bcms().warn("Embedded OLE Object " + oleObject.getName() +
+                        WordMLParser.getFragment(self).closeFragment();
+                        WordMLParser.getLogger().warn("Embedded OLE Object " + oleObject.getName() +
                                                  " has no embedded file. Replacing with picture of last rendering.");
                         net.obteren.document.element.ElementPict elementPict =
                             new net.obteren.document.element.ElementPict(oleObject, false);
-                        WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(self)).add(elementPict);
+                        WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(self)).add(elementPict);
                         // Returning from inside the try still runs the finally block below.
                         return;
                     }
 
                     // completeFragment is called only when an OLE id exists; every fragment opened
                     // at start is ended on exactly one of the two branches.
-                    oleObject.setXmlObject(WordMLParser.bclu(self).completeFragment());
-                    WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(self)).add(oleObject);
+                    oleObject.setXmlObject(WordMLParser.getFragment(self).completeFragment());
+                    WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(self)).add(oleObject);
                 }
                 catch (java.io.IOException ex)
                 {
                     // An I/O failure while ending the fragment is rethrown as a template parse
                     // error with code 2, carrying the current stack path.
-                    throw new TemplateParseException(ex, 2, self.getStackPath(), WordMLParser.bcpa(self));
+                    throw new TemplateParseException(ex, 2, self.getStackPath(), WordMLParser.getLineNumber(self));
                 }
                 finally
                 {
                     // Runs on every exit path, including the picture fallback and the rethrown
                     // parse error.
-                    WordMLParser.bcqm(self);
+                    WordMLParser.popBlock(self);
                 }
             }
         }
@@ -453,20 +453,20 @@ namespace net.obteren.format.wordml
                 // to a picture.
                 if (!net.obteren.util.StringUtils.isNullOrEmpty(s))
                 {
-                    WordMLParser.bcqf(self).oleObject.setOleId(s);
-                    WordMLParser.bcrl(self, s);
+                    WordMLParser.getBlockItem(self).oleObject.setOleId(s);
+                    WordMLParser.readEmbeddedFile(self, s);
                 }
 
                 // Type, ProgID, ShapeID and ObjectID are copied even when absent, so they may be
                 // set to null.
-                WordMLParser.bcqf(self)
+                WordMLParser.getBlockItem(self)
                     .oleObject.setTypeObject(
                         attrs.getValue("Type"));
-                WordMLParser.bcqf(self).oleObject.setProgID(
+                WordMLParser.getBlockItem(self).oleObject.setProgID(
                     attrs.getValue("ProgID"));
-                WordMLParser.bcqf(self).oleObject.setShapeId(
+                WordMLParser.getBlockItem(self).oleObject.setShapeId(
                     attrs.getValue("ShapeID"));
-                WordMLParser.bcqf(self).oleObject.setObjectID(
+                WordMLParser.getBlockItem(self).oleObject.setObjectID(
                     attrs.getValue("ObjectID"));
             }
         }
@@ -492,7 +492,7 @@ namespace net.obteren.format.wordml
                 // With a value, "off", "0" and "false" mean false and anything else means true.
                 if (s != null)
                 {
-                    ElementChar elementChar = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(self));
+                    ElementChar elementChar = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(self));
                     elementChar.setOutline(
                         new ToggleProp(!java.lang.String.instancehelper_equals(s,
                                            (object) "off") &&
@@ -500,7 +500,7 @@ namespace net.obteren.format.wordml
                                        !java.lang.String.instancehelper_equals(s, (object) "false")));
                 }
                 else
-                    WordMLParser.ParaStatus.bcug(WordMLParser.bcme(self))
+                    WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(self))
                         .setOutline(ToggleProp.ON);
             }
         }
@@ -525,7 +525,7 @@ namespace net.obteren.format.wordml
                 string str = attrs.getValue("w:val");
                 // No range check happens here; a missing or non-numeric w:val throws
                 // NumberFormatException.
-                WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(self)).getProps()
+                WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(self)).getProps()
                     .setOutlineLevel(Integer.valueOf(Integer.parseInt(str)));
             }
         }

@@ -26,12 +26,12 @@ namespace net.obteren.format.wordml
 				if (value == null)
 				{
 					// A bare element with no w:val is treated as on, so the break is set to true.
-					WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().setPageBreakBefore(java.lang.Boolean.valueOf(true));
+					WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setPageBreakBefore(java.lang.Boolean.valueOf(true));
 					return;
 				}
 				// A missing w:val means on. Only "off", "0" and "false" turn the break off; any other
 				// value, including ones not listed here, turns it on.
-				WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().setPageBreakBefore(java.lang.Boolean.valueOf(!(java.lang.String.instancehelper_equals(value, "off") || java.lang.String.instancehelper_equals(value, "0") || java.lang.String.instancehelper_equals(value, "false"))));
+				WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setPageBreakBefore(java.lang.Boolean.valueOf(!(java.lang.String.instancehelper_equals(value, "off") || java.lang.String.instancehelper_equals(value, "0") || java.lang.String.instancehelper_equals(value, "false"))));
 			}
 		}
 
@@ -51,7 +51,7 @@ namespace net.obteren.format.wordml
 			/// </summary>
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				WordMLParser.bcmq(parser).setPanose(attrs.getValue("w:val"));
+				WordMLParser.getFontOn(parser).setPanose(attrs.getValue("w:val"));
 			}
 		}
 
@@ -74,12 +74,12 @@ namespace net.obteren.format.wordml
 				string value = attrs.getValue("w:first");
 				if (value != null)
 				{
-					WordMLParser.bcsx(parser).getPrintBinFirstPage().setValue(java.lang.Integer.parseInt(value));
+					WordMLParser.getSectionOn(parser).getPrintBinFirstPage().setValue(java.lang.Integer.parseInt(value));
 				}
 				value = attrs.getValue("w:other");
 				if (value != null)
 				{
-					WordMLParser.bcsx(parser).getPrintBinPages().setValue(java.lang.Integer.parseInt(value));
+					WordMLParser.getSectionOn(parser).getPrintBinPages().setValue(java.lang.Integer.parseInt(value));
 				}
 			}
 		}
@@ -216,7 +216,6 @@ namespace net.obteren.format.wordml
 			internal net.obteren.document.element.table.ElementCell lastCell;
 
 			internal static WordMLParser.ParaStatus getStatus(WordMLParser parser) { return parser.paraStatusOn(0); }
-			internal static net.obteren.document.element.table.ElementCell bcvg(ParaStatus s) { return s.cellOn; }
 			internal static net.obteren.document.ListBody getBodyEx(ParaStatus s) { return s.bodyOn; }
 			internal virtual net.obteren.document.element.ElementChar getChar() { return charOn; }
 			internal virtual net.obteren.document.element.ElementChar getT1() { return charOn; }
@@ -234,40 +233,8 @@ namespace net.obteren.format.wordml
 			internal virtual net.obteren.document.element.table.ElementCellProps getCellProps() { return cellPropsOn; }
 
 			// The accessors by the names the controls call them (each setter returns what it stored).
-			internal static net.obteren.document.ListBody bcue(ParaStatus s, net.obteren.document.ListBody v) { s.bodyOn = v; return v; }
-			internal static net.obteren.document.element.ElementPara bcuf(ParaStatus s) { return s.paraOn; }
-			internal static net.obteren.document.element.ElementChar bcug(ParaStatus s) { return s.charOn; }
-			internal static net.obteren.document.element.ElementChar bcuh(ParaStatus s) { return s.charLast; }
-			internal static net.obteren.document.element.ElementChar bcui(ParaStatus s, net.obteren.document.element.ElementChar v) { s.charOn = v; return v; }
-			internal static net.obteren.document.ListBody bcuj(ParaStatus s) { return s.bodyOn; }
-			internal static net.obteren.document.element.ElementChar bcuk(ParaStatus s, net.obteren.document.element.ElementChar v) { s.charLast = v; return v; }
-			internal static int bcul(ParaStatus s) { return s.mode; }
-			internal static WordMLParser.FieldStatus bcum(ParaStatus s, WordMLParser.FieldStatus v) { s.fieldStatus = v; return v; }
-			internal static net.obteren.document.element.ElementChar bcun(ParaStatus s, net.obteren.document.element.ElementChar v) { s.charPara = v; return v; }
-			internal static net.obteren.document.element.ElementChar bcuo(ParaStatus s) { return s.charSave; }
-			internal static java.util.ArrayList bcup(ParaStatus s) { return s.listAddToPara; }
-			internal static bool bcur(ParaStatus s, bool v) { s.haveRunChar = v; return v; }
-			internal static net.obteren.document.element.ElementChar bcus(ParaStatus s) { return s.charPara; }
-			internal static WordMLParser.FieldStatus bcut(ParaStatus s) { return s.fieldStatus; }
-			internal static bool bcuu(ParaStatus s, bool v) { s.hitRunInPara = v; return v; }
-			internal static net.obteren.document.ListWrapper bcuv(ParaStatus s) { return s.borderStack; }
-			internal static net.obteren.document.element.table.ElementTableProps bcuw(ParaStatus s) { return s.tablePropsOn; }
-			internal static net.obteren.document.element.table.ElementTable bcux(ParaStatus s) { return s.tableOn; }
-			internal static net.obteren.document.element.table.ElementRowProps bcuy(ParaStatus s) { return s.rowPropsOn; }
-			internal static net.obteren.document.element.table.ElementCellProps bcuz(ParaStatus s) { return s.cellPropsOn; }
-			internal static net.obteren.document.PageHeader bcvb(ParaStatus s, net.obteren.document.PageHeader v) { s.header = v; return v; }
-			internal static net.obteren.document.PageHeader bcvc(ParaStatus s) { return s.header; }
-			internal static int bcvd(ParaStatus s, int v) { s.mode = v; return v; }
-			internal static int bcve(ParaStatus s, int v) { s.hdrType = v; return v; }
-			internal static int bcvf(ParaStatus s) { return s.hdrType; }
-			internal static net.obteren.document.element.ElementChar bcvi(ParaStatus s, net.obteren.document.element.ElementChar v) { s.charPara = v; return v; }
-			internal static bool bcvj(ParaStatus s) { return s.inParaProps; }
-			internal static OfficeMLParserBase.OfficeMLAttributes bcvk(ParaStatus s) { return s.fontThemeAttrs; }
-			internal static OfficeMLParserBase.OfficeMLAttributes bcvl(ParaStatus s, OfficeMLParserBase.OfficeMLAttributes v) { s.fontThemeAttrs = v; return v; }
-			internal static bool bcvm(ParaStatus s) { return s.hitRunInPara; }
-			internal static net.obteren.document.element.table.ElementRow bcvn(ParaStatus s) { return s.rowOn; }
-			internal static net.obteren.document.element.table.ElementCell bcvs(ParaStatus s, net.obteren.document.element.table.ElementCell v) { s.cellOn = v; return v; }
-			internal static net.obteren.document.element.table.ElementCellProps bcvt(ParaStatus s, net.obteren.document.element.table.ElementCellProps v) { s.cellPropsOn = v; return v; }
+			internal static bool isInParaProps(ParaStatus s) { return s.inParaProps; }
+			internal static bool isHitRunInPara(ParaStatus s) { return s.hitRunInPara; }
 			internal static net.obteren.document.ListWrapper paraPropsStack(ParaStatus s) { return s.borderStack; }
 			internal static net.obteren.document.ListBody runElements(ParaStatus s) { return s.bodyOn; }
 			internal static bool setRunStarted(ParaStatus s, bool v) { s.haveRunChar = v; return v; }
@@ -602,25 +569,25 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				string text = attrs.getValue("w:val");
-				ElementParaProps props = WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps();
+				ElementParaProps props = WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps();
 				props.setAlignment(new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(text)));
 				// The mirror reads the calculated alignment after the setAlignment above, so it
 				// acts on the value just stored.
-				if (WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().getCalculatedBidi())
+				if (WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().getCalculatedBidi())
 				{
-					if (WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().getCalculatedAlignment().getValue() == 'l')
+					if (WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().getCalculatedAlignment().getValue() == 'l')
 					{
-						WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().setAlignment(new HorzAlignProperty('r'));
+						WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setAlignment(new HorzAlignProperty('r'));
 					}
 					else
 					{
 						// Only left and right are mirrored; every other value returns with the
 						// parsed alignment unchanged.
-						if (WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().getCalculatedAlignment().getValue() != 'r')
+						if (WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().getCalculatedAlignment().getValue() != 'r')
 						{
 							return;
 						}
-						WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().setAlignment(new HorzAlignProperty('l'));
+						WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setAlignment(new HorzAlignProperty('l'));
 					}
 				}
 			}
@@ -642,11 +609,11 @@ namespace net.obteren.format.wordml
 			/// </summary>
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				if (WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().getBackground() != null)
+				if (WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().getBackground() != null)
 				{
 					return;
 				}
-				WordMLParser.ParaStatus.getParaOn(WordMLParser.bcme(parser)).getProps().setBackground(WordMLParser.bcor(parser, attrs));
+				WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setBackground(WordMLParser.parseShading(parser, attrs));
 			}
 
 			internal para_shdControl(WordMLParser.dkt marker) : this()

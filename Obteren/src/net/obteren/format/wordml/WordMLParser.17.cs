@@ -15,8 +15,8 @@ namespace net.obteren.format.wordml
 				// but not numeric throws NumberFormatException from Integer.valueOf.
 				global::java.lang.Integer integer = !attributes.contains("w") ? null : global::java.lang.Integer.valueOf(attributes.getValue("w"));
 				global::java.lang.Integer integer2 = !attributes.contains("h") ? null : global::java.lang.Integer.valueOf(attributes.getValue("h"));
-				WordMLParser.bcqz(parser).startPath(integer, integer2);
-				WordMLParser.bclw(parser, WordMLParser.bcts());
+				WordMLParser.getShape(parser).startPath(integer, integer2);
+				WordMLParser.setChildControls(parser, WordMLParser.getPathMap());
 			}
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -26,7 +26,7 @@ namespace net.obteren.format.wordml
 			{
 				// Closes the path that startElement opened. Open and close must stay paired one to
 				// one.
-				WordMLParser.bcqz(parser).endPath();
+				WordMLParser.getShape(parser).endPath();
 			}
 		}
 
@@ -55,7 +55,7 @@ namespace net.obteren.format.wordml
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 208, 36, 128, 109 })]
 			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				WordMLParser.bclw(parser, WordMLParser.bctr());
+				WordMLParser.setChildControls(parser, WordMLParser.getPathLstMap());
 			}
 		}
 
@@ -83,11 +83,11 @@ namespace net.obteren.format.wordml
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 171, 112, 107, 104, 47, 149 })]
 			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				WordMLParser.bclw(parser, WordMLParser.bcob());
+				WordMLParser.setChildControls(parser, WordMLParser.getPBdrMap());
 				// Clears the seven border values to null before the child elements fill them, so a
 				// side left out of this border group never keeps a value from an earlier border
 				// group.
-				WordMLParser.bcoc(parser, WordMLParser.bcod(parser, WordMLParser.bcoe(parser, WordMLParser.bcof(parser, WordMLParser.bcog(parser, WordMLParser.bcoh(parser, WordMLParser.bcoi(parser, null)))))));
+				WordMLParser.setBrdrLeft(parser, WordMLParser.setBrdrTop(parser, WordMLParser.setBrdrRight(parser, WordMLParser.setBrdrBottom(parser, WordMLParser.setBrdrHorizontal(parser, WordMLParser.setBrdrVertical(parser, WordMLParser.setBrdrBetween(parser, null)))))));
 			}
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -100,10 +100,10 @@ namespace net.obteren.format.wordml
 				// The border target is whatever sits at the front of the props stack. For a
 				// paragraph border that is the props that pControl.startElement pushed, so a
 				// border element outside an open paragraph finds a different head or none.
-				global::net.obteren.document.IBorderProps borderProps = (global::net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
+				global::net.obteren.document.IBorderProps borderProps = (global::net.obteren.document.IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
 				// The seven values passed here are the same seven that startElement cleared to
 				// null, so any side missing from the XML arrives as null.
-				borderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+				borderProps.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 			}
 		}
 
@@ -131,56 +131,56 @@ namespace net.obteren.format.wordml
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 177, 203, 102, 141, 107, 127, 3 })]
 			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				WordMLParser.bcpo(parser);
-				WordMLParser.ParaStatus.bcuu(WordMLParser.bcme(parser), false);
+				WordMLParser.startPara(parser);
+				WordMLParser.ParaStatus.setHitRunInPara(WordMLParser.getParaStatus(parser), false);
 				// Push a new control and put the current paragraph's props at the front of the
 				// props stack. pBdrControl writes borders into that head, and endElement pops it.
-				WordMLParser.bclw(parser, WordMLParser.bcpp());
-				WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).addFirst(WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps());
+				WordMLParser.setChildControls(parser, WordMLParser.getPMap());
+				WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).addFirst(WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps());
 			}
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 177, 212, 114, 166, 117, 177, 127, 2, 150, 118, 219, 118, 109, 113, 134, 109, 237, 69, 134, 124, 109, 159, 4 })]
 			internal override void endElement(WordMLParser parser, string tagName)
 			{
-				if (!WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).isStyleApplied())
+				if (!WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).isStyleApplied())
 				{
-					WordMLParser.bcnx(parser);
+					WordMLParser.applyParaStyle(parser);
 				}
 				// The collapse flag is applied only when a paragraph status exists, because that
 				// status can be null here.
-				if (WordMLParser.bcpq(parser) && WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)) != null)
+				if (WordMLParser.isCollapsedPara(parser) && WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)) != null)
 				{
-					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).setCollapsed(true);
+					WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).setCollapsed(true);
 				}
 				// The first character of a paragraph takes the bullet run props only when the flag
 				// read just before is false and the paragraph's first element is a character.
-				if (!WordMLParser.ParaStatus.bcvm(WordMLParser.bcme(parser)) && WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).size() >= 1 && WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).getFirst() is global::net.obteren.document.element.ElementChar)
+				if (!WordMLParser.ParaStatus.isHitRunInPara(WordMLParser.getParaStatus(parser)) && WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).size() >= 1 && WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).getFirst() is global::net.obteren.document.element.ElementChar)
 				{
-					global::net.obteren.document.element.ElementChar elementChar = (global::net.obteren.document.element.ElementChar)WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).getFirst();
-					elementChar.assign(WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().getBulletRunProps());
+					global::net.obteren.document.element.ElementChar elementChar = (global::net.obteren.document.element.ElementChar)WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).getFirst();
+					elementChar.assign(WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().getBulletRunProps());
 				}
 				// Capture this from the last entry of the paragraph list before anything below
 				// changes it. It is restored later only if the current status has none of its own.
-				global::net.obteren.document.element.ElementChar elementChar2 = WordMLParser.ParaStatus.bcus((global::net.obteren.format.wordml.WordMLParser.ParaStatus)WordMLParser.bcpr(parser).getLast());
+				global::net.obteren.document.element.ElementChar elementChar2 = WordMLParser.ParaStatus.getCharPara((global::net.obteren.format.wordml.WordMLParser.ParaStatus)WordMLParser.getParaStatusStack(parser).getLast());
 				// The front of the props stack is removed only on this branch, so the stack stays
 				// pushed when the value checked here is non-null.
-				if (WordMLParser.ParaStatus.bcut(WordMLParser.bcme(parser)) == null)
+				if (WordMLParser.ParaStatus.getFieldStatus(WordMLParser.getParaStatus(parser)) == null)
 				{
-					WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).removeFirst();
-					WordMLParser.bcmi(parser);
-					if (WordMLParser.ParaStatus.bcus(WordMLParser.bcme(parser)) == null)
+					WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).removeFirst();
+					WordMLParser.restoreParaStatus(parser);
+					if (WordMLParser.ParaStatus.getCharPara(WordMLParser.getParaStatus(parser)) == null)
 					{
-						WordMLParser.ParaStatus.bcvi(WordMLParser.bcme(parser), elementChar2);
+						WordMLParser.ParaStatus.setCharPara(WordMLParser.getParaStatus(parser), elementChar2);
 					}
 				}
-				WordMLParser.bcps(parser);
+				WordMLParser.finishPara(parser);
 				// Unless the state value is 2 or 3, the per-paragraph fields are reset to null so
 				// that the next paragraph starts clear. With 2 or 3 they carry over.
-				if (WordMLParser.SdtStatus.bcvu(WordMLParser.bcpt(parser)) != 3 && WordMLParser.SdtStatus.bcvu(WordMLParser.bcpt(parser)) != 2)
+				if (WordMLParser.SdtStatus.getMode(WordMLParser.getSdtStatusOn(parser)) != 3 && WordMLParser.SdtStatus.getMode(WordMLParser.getSdtStatusOn(parser)) != 2)
 				{
-					WordMLParser.ParaStatus.bcum(WordMLParser.bcme(parser), null);
-					WordMLParser.ParaStatus.bcun(WordMLParser.bcme(parser), WordMLParser.ParaStatus.bcuk(WordMLParser.bcme(parser), WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), null)));
+					WordMLParser.ParaStatus.setFieldStatus(WordMLParser.getParaStatus(parser), null);
+					WordMLParser.ParaStatus.setCharPara(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.setCharLast(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), null)));
 				}
 			}
 		}
@@ -211,9 +211,9 @@ namespace net.obteren.format.wordml
 			{
 				// Both attributes may be null. endElement treats null and empty alike when it
 				// decides whether to apply the border.
-				WordMLParser.bctd(parser, attributes.getValue("w:display"));
-				WordMLParser.bcte(parser, attributes.getValue("w:offsetFrom"));
-				WordMLParser.bclw(parser, WordMLParser.bcob());
+				WordMLParser.setBrdrDisplay(parser, attributes.getValue("w:display"));
+				WordMLParser.setBrdrOffsetFrom(parser, attributes.getValue("w:offsetFrom"));
+				WordMLParser.setChildControls(parser, WordMLParser.getPBdrMap());
 			}
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -223,16 +223,16 @@ namespace net.obteren.format.wordml
 			{
 				// When both display and offsetFrom are null or empty, the page border is dropped
 				// entirely, even if the child elements set individual sides.
-				if (global::net.obteren.util.StringUtils.isNullOrEmpty(WordMLParser.bctf(parser)) && global::net.obteren.util.StringUtils.isNullOrEmpty(WordMLParser.bctg(parser)))
+				if (global::net.obteren.util.StringUtils.isNullOrEmpty(WordMLParser.getBrdrDisplay(parser)) && global::net.obteren.util.StringUtils.isNullOrEmpty(WordMLParser.getBrdrOffsetFrom(parser)))
 				{
 					return;
 				}
 				// The cast assumes that the front of the props stack is a section element while
 				// page borders are read. Any other element there throws InvalidCastException.
-				global::net.obteren.document.element.ElementSection elementSection = (global::net.obteren.document.element.ElementSection)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
+				global::net.obteren.document.element.ElementSection elementSection = (global::net.obteren.document.element.ElementSection)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
 				// The section border takes display and offsetFrom first, then the same seven
 				// shared values that paragraph borders use.
-				elementSection.setBorder(WordMLParser.bctf(parser), WordMLParser.bctg(parser), WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+				elementSection.setBorder(WordMLParser.getBrdrDisplay(parser), WordMLParser.getBrdrOffsetFrom(parser), WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 			}
 		}
 
@@ -273,39 +273,39 @@ namespace net.obteren.format.wordml
 					// parseInt throws NumberFormatException on any value that is not an integer,
 					// such as "1440.5" or "".
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:top"));
-					WordMLParser.bcsx(parser).setMarginTop(twips);
+					WordMLParser.getSectionOn(parser).setMarginTop(twips);
 				}
 				if (attributes.getValue("w:right") != null)
 				{
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:right"));
-					WordMLParser.bcsx(parser).setMarginRight(twips);
+					WordMLParser.getSectionOn(parser).setMarginRight(twips);
 				}
 				if (attributes.getValue("w:bottom") != null)
 				{
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:bottom"));
-					WordMLParser.bcsx(parser).setMarginBottom(twips);
+					WordMLParser.getSectionOn(parser).setMarginBottom(twips);
 				}
 				if (attributes.getValue("w:left") != null)
 				{
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:left"));
-					WordMLParser.bcsx(parser).setMarginLeft(twips);
+					WordMLParser.getSectionOn(parser).setMarginLeft(twips);
 				}
 				if (attributes.getValue("w:header") != null)
 				{
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:header"));
-					WordMLParser.bcsx(parser).setMarginHeader(twips);
+					WordMLParser.getSectionOn(parser).setMarginHeader(twips);
 				}
 				if (attributes.getValue("w:footer") != null)
 				{
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:footer"));
-					WordMLParser.bcsx(parser).setMarginFooter(twips);
+					WordMLParser.getSectionOn(parser).setMarginFooter(twips);
 				}
 				if (attributes.getValue("w:gutter") != null)
 				{
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:gutter"));
 					// The gutter goes through its own value holder, not a setter, unlike the other
 					// margins.
-					WordMLParser.bcsx(parser).getGutterWidth().setValue(twips);
+					WordMLParser.getSectionOn(parser).getGutterWidth().setValue(twips);
 				}
 			}
 		}
@@ -339,13 +339,13 @@ namespace net.obteren.format.wordml
 				string value = attributes.getValue("w:start");
 				if (value != null)
 				{
-					WordMLParser.bcsx(parser).getPageRestart().setValue(true);
+					WordMLParser.getSectionOn(parser).getPageRestart().setValue(true);
 					// parseInt throws on a w:start value that is not an integer.
-					WordMLParser.bcsx(parser).getPageStartNum().setValue(global::java.lang.Integer.parseInt(value));
+					WordMLParser.getSectionOn(parser).getPageStartNum().setValue(global::java.lang.Integer.parseInt(value));
 				}
 				else
 				{
-					WordMLParser.bcsx(parser).getPageRestart().setValue(false);
+					WordMLParser.getSectionOn(parser).getPageRestart().setValue(false);
 				}
 			}
 		}
@@ -380,16 +380,16 @@ namespace net.obteren.format.wordml
 				// Unlike the margins, w:w and w:h are required. Integer.parseInt(null) throws
 				// NumberFormatException when either one is missing.
 				int twips = global::java.lang.Integer.parseInt(attributes.getValue("w:w"));
-				WordMLParser.bcsx(parser).getPaperWidth().setValue(twips);
+				WordMLParser.getSectionOn(parser).getPaperWidth().setValue(twips);
 				twips = global::java.lang.Integer.parseInt(attributes.getValue("w:h"));
-				WordMLParser.bcsx(parser).getPaperHeight().setValue(twips);
+				WordMLParser.getSectionOn(parser).getPaperHeight().setValue(twips);
 				string value = attributes.getValue("w:orient");
 				// Orientation changes only when w:orient is present and not empty. Any value other
 				// than "landscape" sets portrait, and a missing attribute leaves the earlier
 				// setting alone.
 				if (value != null && value.Length > 0)
 				{
-					WordMLParser.bcsx(parser).getLandscape().setValue(value.Equals("landscape"));
+					WordMLParser.getSectionOn(parser).getLandscape().setValue(value.Equals("landscape"));
 				}
 			}
 		}
@@ -418,7 +418,7 @@ namespace net.obteren.format.wordml
 			[global::IKVM.Attributes.LineNumberTable(new byte[] { 181, 202, 109 })]
 			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				WordMLParser.bclw(parser, WordMLParser.bcqx());
+				WordMLParser.setChildControls(parser, WordMLParser.getPicMap());
 			}
 		}
 
@@ -451,22 +451,22 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string tagName, global::net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				// One ElementPict is used as both the picture and the current block.
-				WordMLParser.BlockItem blockItem = WordMLParser.bcqk(parser);
+				WordMLParser.BlockItem blockItem = WordMLParser.pushBlock(parser);
 				global::net.obteren.document.element.ElementPict pict = new global::net.obteren.document.element.ElementPict();
 				blockItem.pictOn = pict;
 				blockItem.blockOn = pict;
-				WordMLParser.bclw(parser, WordMLParser.bcrm());
+				WordMLParser.setChildControls(parser, WordMLParser.getPictMap());
 				try
 				{
 					// startFragment may throw IOException. It is wrapped as a
 					// TemplateParseException with code 2, together with the element path and
 					// position, so the caller sees the same error type as for any other template
 					// fault.
-					WordMLParser.bclu(parser).startFragment();
+					WordMLParser.getFragment(parser).startFragment();
 				}
 				catch (global::java.io.IOException ex)
 				{
-					throw new global::net.obteren.format.TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.bcpa(parser));
+					throw new global::net.obteren.format.TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 				}
 			}
 		}

@@ -27,10 +27,10 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				string value = attrs.getValue("val");
-				// prstClr: an empty or missing val traps; the top of the bctl stack must implement
+				// prstClr: an empty or missing val traps; the top of the getColorables stack must implement
 				// Colorable or the cast throws.
 				TRAP.trap(StringUtils.isNullOrEmpty(value));
-				Colorable colorable = (Colorable)WordMLParser.bctl(parser).peek();
+				Colorable colorable = (Colorable)WordMLParser.getColorables(parser).peek();
 				colorable.setColor(new PresetColor(value));
 			}
 		}
@@ -67,34 +67,34 @@ namespace net.obteren.format.wordml
 					// An unknown style name is only logged; the paragraph keeps whatever style it
 					// had and no exception is raised, so a document referencing a missing style
 					// still loads.
-					WordMLParser.bcms().warn("Document uses style " + value + " that does not exist in the style table");
+					WordMLParser.getLogger().warn("Document uses style " + value + " that does not exist in the style table");
 				}
 				else
 				{
-					bool flag2 = WordMLParser.bcnt(parser) != null;
+					bool flag2 = WordMLParser.getStyleOn(parser) != null;
 					if (flag2)
 					{
-						WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setStyle(style.getId());
-						bool flag3 = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)) != null;
+						WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setStyle(style.getId());
+						bool flag3 = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)) != null;
 						if (flag3)
 						{
-							WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).assign(style.getRunProps());
+							WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).assign(style.getRunProps());
 						}
-						bool flag4 = WordMLParser.bcnt(parser) == null;
+						bool flag4 = WordMLParser.getStyleOn(parser) == null;
 						if (flag4)
 						{
-							WordMLParser.ParaStatus.bcuo(WordMLParser.bcme(parser)).assign(style.getRunProps());
-							WordMLParser.ParaStatus.bcuh(WordMLParser.bcme(parser)).assign(style.getRunProps());
+							WordMLParser.ParaStatus.getCharSave(WordMLParser.getParaStatus(parser)).assign(style.getRunProps());
+							WordMLParser.ParaStatus.getCharLast(WordMLParser.getParaStatus(parser)).assign(style.getRunProps());
 						}
 					}
 					else
 					{
 						// When no named handler is active, the paragraph picks up the style id and
 						// the current run state is overwritten with the style's run props before
-						// bcnx runs, so anything bcnx reads already reflects the style.
-						WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setStyle(style.getId());
-						WordMLParser.ParaStatus.bcus(WordMLParser.bcme(parser)).assign(style.getRunProps());
-						WordMLParser.bcnx(parser);
+						// applyParaStyle runs, so anything applyParaStyle reads already reflects the style.
+						WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setStyle(style.getId());
+						WordMLParser.ParaStatus.getCharPara(WordMLParser.getParaStatus(parser)).assign(style.getRunProps());
+						WordMLParser.applyParaStyle(parser);
 					}
 				}
 			}
@@ -112,9 +112,9 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				// ptab: bcqh is called before the tab is built, as in r_tabControl, so pending
+				// ptab: addRunProps is called before the tab is built, as in r_tabControl, so pending
 				// state is handled before the tab joins the body.
-				WordMLParser.bcqh(parser);
+				WordMLParser.addRunProps(parser);
 				string value = attrs.getValue("w:leader");
 				string value2 = attrs.getValue("w:alignment");
 				// The tab stop position is fixed at 720; only alignment and leader come from the
@@ -138,7 +138,7 @@ namespace net.obteren.format.wordml
 						elementTab.setRelativeTo('i');
 					}
 				}
-				WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).@add(elementTab);
+				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).@add(elementTab);
 			}
 
 			[LineNumberTable(5245)]
@@ -170,8 +170,8 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				// Shape point: x and y must be integer strings; a missing or non-numeric attribute
-				// throws from Integer.valueOf, and the point goes on the current path of bcqz.
-				WordMLParser.bcqz(parser).currentPath().addOpPoint(new ElementShape.Path.Point(Integer.valueOf(attrs.getValue("x")).intValue(), Integer.valueOf(attrs.getValue("y")).intValue()));
+				// throws from Integer.valueOf, and the point goes on the current path of getShape.
+				WordMLParser.getShape(parser).currentPath().addOpPoint(new ElementShape.Path.Point(Integer.valueOf(attrs.getValue("x")).intValue(), Integer.valueOf(attrs.getValue("y")).intValue()));
 			}
 
 			[Modifiers(Modifiers.Synthetic), LineNumberTable(9508)]
@@ -207,8 +207,8 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				ElementPermEnd element = WordMLParser.bcse(attrs, 1);
-				ListBody listBody = WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser));
+				ElementPermEnd element = WordMLParser.parsePermEnd(attrs, 1);
+				ListBody listBody = WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser));
 				// permEnd requires a list body, otherwise the assertion
 				// fails; permStart has no such check and appends directly.
 				bool condition = listBody != null;
@@ -236,8 +236,8 @@ namespace net.obteren.format.wordml
 			})]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				ElementPermStart element = WordMLParser.bcsd(attrs, 1);
-				WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).@add(element);
+				ElementPermStart element = WordMLParser.parsePermStart(attrs, 1);
+				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).@add(element);
 			}
 		}
 
@@ -251,9 +251,9 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				// qFormat assumes a named handler is active; with none, bcnt returns null and this
+				// qFormat assumes a named handler is active; with none, getStyleOn returns null and this
 				// call throws.
-				WordMLParser.bcnt(parser).setPrimary();
+				WordMLParser.getStyleOn(parser).setPrimary();
 			}
 
 			[LineNumberTable(7811), Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining)]
@@ -279,22 +279,22 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				// rControl: runs inside a link tag skip all setup; otherwise the paragraph style
-				// is applied lazily on the first run when not yet applied, before bcqd and the
+				// is applied lazily on the first run when not yet applied, before startRun and the
 				// control switch.
 				bool flag = parser.onLinkTag;
 				if (!flag)
 				{
-					bool flag2 = !WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).isStyleApplied();
+					bool flag2 = !WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).isStyleApplied();
 					if (flag2)
 					{
-						WordMLParser.bcnx(parser);
+						WordMLParser.applyParaStyle(parser);
 					}
-					WordMLParser.bcqd(parser);
-					WordMLParser.bclw(parser, WordMLParser.bcoz());
-					// Each new run clears the run-props-seen flag and sets bcuu, so a run without
+					WordMLParser.startRun(parser);
+					WordMLParser.setChildControls(parser, WordMLParser.getRMap());
+					// Each new run clears the run-props-seen flag and sets setHitRunInPara, so a run without
 					// its own rPr does not inherit that state from the previous run.
-					WordMLParser.ParaStatus.bcur(WordMLParser.bcme(parser), false);
-					WordMLParser.ParaStatus.bcuu(WordMLParser.bcme(parser), true);
+					WordMLParser.ParaStatus.setHaveRunChar(WordMLParser.getParaStatus(parser), false);
+					WordMLParser.ParaStatus.setHitRunInPara(WordMLParser.getParaStatus(parser), true);
 				}
 			}
 
@@ -319,7 +319,7 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				WordMLParser.ParaStatus.bcvl(WordMLParser.bcme(parser), attrs);
+				WordMLParser.ParaStatus.setFontThemeAttrs(WordMLParser.getParaStatus(parser), attrs);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(3676)]
@@ -345,7 +345,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				string value = attrs.getValue("w:val");
-				ElementRowProps elementRowProps = WordMLParser.ParaStatus.bcuy(WordMLParser.bcme(parser));
+				ElementRowProps elementRowProps = WordMLParser.ParaStatus.getRowPropsOn(WordMLParser.getParaStatus(parser));
 				elementRowProps.setAlign(new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(value)));
 			}
 
@@ -382,7 +382,7 @@ namespace net.obteren.format.wordml
 				else
 				{
 					string value2 = attrs.getValue("w:w");
-					WordMLParser.ParaStatus.bcuy(WordMLParser.bcme(parser)).setCellSpacing(Integer.valueOf(Float.valueOf(value2).intValue()));
+					WordMLParser.ParaStatus.getRowPropsOn(WordMLParser.getParaStatus(parser)).setCellSpacing(Integer.valueOf(Float.valueOf(value2).intValue()));
 				}
 			}
 
@@ -415,53 +415,53 @@ namespace net.obteren.format.wordml
 				bool flag = parser.onLinkTag;
 				if (!flag)
 				{
-					bool flag2 = WordMLParser.bcnt(parser) != null;
+					bool flag2 = WordMLParser.getStyleOn(parser) != null;
 					if (flag2)
 					{
 						// Inside a style definition the run-prop target depends on the first entry
-						// of bcuv: a TableStyle routes run props to bcnw's run props, any other
-						// style to bcnt's own.
-						bool flag3 = WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst() is TableStyle;
+						// of getBorderStack: a TableStyle routes run props to getTableStyleOn's run props, any other
+						// style to getStyleOn's own.
+						bool flag3 = WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst() is TableStyle;
 						if (flag3)
 						{
-							WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), WordMLParser.bcnw(parser).getRunProps());
+							WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), WordMLParser.getTableStyleOn(parser).getRunProps());
 						}
 						else
 						{
-							WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), WordMLParser.bcnt(parser).getRunProps());
+							WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), WordMLParser.getStyleOn(parser).getRunProps());
 						}
 					}
 					else
 					{
-						bool flag4 = WordMLParser.bcnj(parser) != null;
+						bool flag4 = WordMLParser.getSubListOn(parser) != null;
 						if (flag4)
 						{
-							WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), WordMLParser.bcnj(parser).getChar());
+							WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), WordMLParser.getSubListOn(parser).getChar());
 						}
 						else
 						{
-							bool flag5 = WordMLParser.bcnu(parser);
+							bool flag5 = WordMLParser.isInDocDefaults(parser);
 							if (flag5)
 							{
-								WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), parser.getDocument().getHeader().getCharProps());
+								WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), parser.getDocument().getHeader().getCharProps());
 							}
 							else
 							{
-								// Outside any style, a fresh ElementChar is only created when bcvj
+								// Outside any style, a fresh ElementChar is only created when isInParaProps
 								// reports false; otherwise the existing run-prop target is kept,
 								// and the flag set next marks that run props were seen.
-								bool flag6 = !WordMLParser.ParaStatus.bcvj(WordMLParser.bcme(parser));
+								bool flag6 = !WordMLParser.ParaStatus.isInParaProps(WordMLParser.getParaStatus(parser));
 								if (flag6)
 								{
-									WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), new ElementChar());
+									WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), new ElementChar());
 								}
-								WordMLParser.ParaStatus.bcur(WordMLParser.bcme(parser), true);
+								WordMLParser.ParaStatus.setHaveRunChar(WordMLParser.getParaStatus(parser), true);
 							}
 						}
 					}
 					// The control for the nested rPr children is switched only after the target
 					// has been chosen, so child handlers write into the object picked above.
-					WordMLParser.bclw(parser, WordMLParser.bcpc());
+					WordMLParser.setChildControls(parser, WordMLParser.getRPrMap());
 				}
 			}
 
@@ -479,35 +479,35 @@ namespace net.obteren.format.wordml
 					// rPr end: pending font attributes stored by rFontsControl are applied first
 					// and then cleared, so they are applied once and do not leak into the next
 					// run.
-					bool flag2 = WordMLParser.ParaStatus.bcvk(WordMLParser.bcme(parser)) != null;
+					bool flag2 = WordMLParser.ParaStatus.getFontThemeAttrs(WordMLParser.getParaStatus(parser)) != null;
 					if (flag2)
 					{
-						WordMLParser.bcpd(parser, WordMLParser.ParaStatus.bcvk(WordMLParser.bcme(parser)));
-						WordMLParser.ParaStatus.bcvl(WordMLParser.bcme(parser), null);
+						WordMLParser.readRunFonts(parser, WordMLParser.ParaStatus.getFontThemeAttrs(WordMLParser.getParaStatus(parser)));
+						WordMLParser.ParaStatus.setFontThemeAttrs(WordMLParser.getParaStatus(parser), null);
 					}
-					// Inside a style or bcnj context the run-prop target is dropped, so later run
+					// Inside a style or getSubListOn context the run-prop target is dropped, so later run
 					// elements do not write into the style's run props.
-					bool flag3 = WordMLParser.bcnt(parser) != null || WordMLParser.bcnj(parser) != null;
+					bool flag3 = WordMLParser.getStyleOn(parser) != null || WordMLParser.getSubListOn(parser) != null;
 					if (flag3)
 					{
-						WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), null);
+						WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), null);
 					}
 					else
 					{
-						bool flag4 = WordMLParser.bcnu(parser);
+						bool flag4 = WordMLParser.isInDocDefaults(parser);
 						if (!flag4)
 						{
-							bool flag5 = !WordMLParser.ParaStatus.bcvj(WordMLParser.bcme(parser));
+							bool flag5 = !WordMLParser.ParaStatus.isInParaProps(WordMLParser.getParaStatus(parser));
 							if (flag5)
 							{
-								WordMLParser.bcpe(parser, false);
+								WordMLParser.setInText(parser, false);
 							}
 							// When a field is open, its run props take a copy of the run props
 							// just closed, so field results keep the run's formatting.
-							bool flag6 = WordMLParser.FieldStatus.bctw(WordMLParser.bcpf(parser)) != null;
+							bool flag6 = WordMLParser.FieldStatus.getFieldCharFormatting(WordMLParser.getFieldStatusOn(parser)) != null;
 							if (flag6)
 							{
-								WordMLParser.FieldStatus.bctw(WordMLParser.bcpf(parser)).assign(WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)));
+								WordMLParser.FieldStatus.getFieldCharFormatting(WordMLParser.getFieldStatusOn(parser)).assign(WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)));
 							}
 						}
 					}
@@ -535,7 +535,7 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				WordMLParser.bclw(parser, WordMLParser.bcnp());
+				WordMLParser.setChildControls(parser, WordMLParser.getDefaultPrMap());
 			}
 
 			[LineNumberTable(new byte[]
@@ -545,7 +545,7 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void endElement(WordMLParser parser, string name)
 			{
-				ElementChar charProps = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
+				ElementChar charProps = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser));
 				// rPrDefault end: when the document defaults give no size, both font size and
 				// complex-script size fall back to 20, applied together so they never differ by
 				// default.
@@ -587,7 +587,7 @@ namespace net.obteren.format.wordml
 				bool flag = value != null && String.instancehelper_length(value) > 0;
 				if (flag)
 				{
-					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setSpacing(Integer.valueOf(Integer.parseInt(value)));
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setSpacing(Integer.valueOf(Integer.parseInt(value)));
 				}
 			}
 
@@ -619,7 +619,7 @@ namespace net.obteren.format.wordml
 				bool flag = style != null;
 				if (flag)
 				{
-					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).setStyle(style.getId());
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setStyle(style.getId());
 				}
 			}
 
@@ -651,11 +651,11 @@ namespace net.obteren.format.wordml
 				{
 					// rtl is a toggle and ltr its inverse: an off value ("off", "0", "false") sets ltr
 					// to true, any other val sets it to false, and so does a missing val.
-					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).ltr = Boolean.valueOf(!WordMLParser.isOn(value));
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).ltr = Boolean.valueOf(!WordMLParser.isOn(value));
 				}
 				else
 				{
-					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).ltr = Boolean.valueOf(false);
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).ltr = Boolean.valueOf(false);
 				}
 			}
 
@@ -680,9 +680,9 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				WordMLParser.bcqh(parser);
-				// A plain tab adds a default ElementTab after the same bcqh step used for ptab.
-				WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).@add(new ElementTab());
+				WordMLParser.addRunProps(parser);
+				// A plain tab adds a default ElementTab after the same addRunProps step used for ptab.
+				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).@add(new ElementTab());
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining), Modifiers(Modifiers.Synthetic), LineNumberTable(5234)]

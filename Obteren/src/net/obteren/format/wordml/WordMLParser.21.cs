@@ -330,7 +330,7 @@ namespace net.obteren.format.wordml
 				string value = officeMLAttributes.getValue("w:val");
 				// Strike-through is stored as 1 when on and 0 otherwise, so an explicit off value
 				// clears strike-through inherited from a style.
-				WordMLParser.ParaStatus.getCharOn(WordMLParser.bcme(wordMLParser)).setStrikeThrough(Integer.valueOf(WordMLParser.isOn(value) ? 1 : 0));
+				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setStrikeThrough(Integer.valueOf(WordMLParser.isOn(value) ? 1 : 0));
 			}
 
 			[LineNumberTable(3869)]
@@ -383,13 +383,13 @@ namespace net.obteren.format.wordml
 			{
 				// The run direction is captured before the current character format is replaced,
 				// because the copy made below gets its ltr flag reset from this saved value.
-				int num = WordMLParser.ParaStatus.getCharOn(WordMLParser.bcme(wordMLParser)).ltr.booleanValue() ? 1 : 0;
-				WordMLParser.ParaStatus status = WordMLParser.bcme(wordMLParser);
+				int num = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).ltr.booleanValue() ? 1 : 0;
+				WordMLParser.ParaStatus status = WordMLParser.getParaStatus(wordMLParser);
 				// A symbol gets its own copy of the current character format so that setting its
 				// font and charset below does not alter the format shared by the surrounding run.
-				WordMLParser.ParaStatus.setCharOn(status, new ElementChar(WordMLParser.ParaStatus.getCharOn(WordMLParser.bcme(wordMLParser))));
-				WordMLParser.ParaStatus.getCharOn(WordMLParser.bcme(wordMLParser)).ltr = java.lang.Boolean.valueOf(num != 0);
-				WordMLParser.ParaStatus.setRunStarted(WordMLParser.bcme(wordMLParser), true);
+				WordMLParser.ParaStatus.setCharOn(status, new ElementChar(WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser))));
+				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).ltr = java.lang.Boolean.valueOf(num != 0);
+				WordMLParser.ParaStatus.setRunStarted(WordMLParser.getParaStatus(wordMLParser), true);
 				string value = officeMLAttributes.getValue("w:font");
 				// The font is looked up in the document header first and only created when it is
 				// not already registered, so repeated symbols in one font reuse one entry.
@@ -399,7 +399,7 @@ namespace net.obteren.format.wordml
 				{
 					fontAttributes = WordMLParser.createFont(wordMLParser, value);
 				}
-				WordMLParser.ParaStatus.getCharOn(WordMLParser.bcme(wordMLParser)).setFont(fontAttributes.getName(), fontAttributes.getName(), null, null, null, null, null, null, null);
+				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setFont(fontAttributes.getName(), fontAttributes.getName(), null, null, null, null, null, null, null);
 				WordMLParser.setInText(wordMLParser, false);
 				// w:char is read as hexadecimal, so "F0B7" gives 61623; a missing or non-hex value
 				// makes parseInt throw and stops this element.
@@ -407,10 +407,10 @@ namespace net.obteren.format.wordml
 				// The code point is cast straight to a single UTF-16 char, so a value above 0xFFFF
 				// is truncated to its low 16 bits rather than becoming a surrogate pair.
 				string text2 = ((char)value2).ToString();
-				WordMLParser.ParaStatus.runElements(WordMLParser.bcme(wordMLParser)).add(new ElementText(text2));
+				WordMLParser.ParaStatus.runElements(WordMLParser.getParaStatus(wordMLParser)).add(new ElementText(text2));
 				// The charset is worked out from the inserted character itself, after the text
 				// element is added, so the region matches the symbol rather than earlier run text.
-				WordMLParser.ParaStatus.getCharOn(WordMLParser.bcme(wordMLParser)).setCharset(WordMLParser.calculateFontRegion(text2, WordMLParser.ParaStatus.getCharOn(WordMLParser.bcme(wordMLParser))));
+				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setCharset(WordMLParser.calculateFontRegion(text2, WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser))));
 			}
 
 			[LineNumberTable(5269)]
@@ -561,7 +561,7 @@ namespace net.obteren.format.wordml
 				WordMLParser.setControls(wordMLParser, WordMLParser.styleControls());
 				// The style's paragraph properties are pushed onto the front of the stack here and
 				// popped in endElement, so each style element must be balanced by exactly one end.
-				WordMLParser.ParaStatus.paraPropsStack(WordMLParser.bcme(wordMLParser)).addFirst(WordMLParser.getCurrentStyle(wordMLParser).getParaProps());
+				WordMLParser.ParaStatus.paraPropsStack(WordMLParser.getParaStatus(wordMLParser)).addFirst(WordMLParser.getCurrentStyle(wordMLParser).getParaProps());
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -579,9 +579,9 @@ namespace net.obteren.format.wordml
 				// Clearing the current style and the paragraph and character formats on close
 				// keeps the next style from inheriting this one's state.
 				WordMLParser.setCurrentStyle(wordMLParser, null);
-				WordMLParser.ParaStatus.setParaOn(WordMLParser.bcme(wordMLParser), null);
-				WordMLParser.ParaStatus.setCharOn(WordMLParser.bcme(wordMLParser), null);
-				WordMLParser.ParaStatus.paraPropsStack(WordMLParser.bcme(wordMLParser)).removeFirst();
+				WordMLParser.ParaStatus.setParaOn(WordMLParser.getParaStatus(wordMLParser), null);
+				WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(wordMLParser), null);
+				WordMLParser.ParaStatus.paraPropsStack(WordMLParser.getParaStatus(wordMLParser)).removeFirst();
 			}
 
 			[LineNumberTable(2715)]

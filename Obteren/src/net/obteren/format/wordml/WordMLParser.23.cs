@@ -28,16 +28,16 @@ namespace net.obteren.format.wordml
 			{
 				// A permission end inside a table is attached to the body of the last cell of the
 				// last row, so it stays beside the content it closes.
-				ElementPermEnd elementPermEnd = WordMLParser.bcse(attribs, 2);
-				if (WordMLParser.ParaStatus.bcux(WordMLParser.bcme(parser)).getNumRows() > 0 && WordMLParser.ParaStatus.bcux(WordMLParser.bcme(parser)).getLastRow().getNumCells() > 0)
+				ElementPermEnd elementPermEnd = WordMLParser.parsePermEnd(attribs, 2);
+				if (WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(parser)).getNumRows() > 0 && WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(parser)).getLastRow().getNumCells() > 0)
 				{
-					WordMLParser.ParaStatus.bcux(WordMLParser.bcme(parser)).getLastRow().getLastCell().addBody(elementPermEnd);
+					WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(parser)).getLastRow().getLastCell().addBody(elementPermEnd);
 					return;
 				}
 				// If the table has no rows yet, or its last row has no cells, the marker goes to
-				// the list returned by bcup instead.
+				// the list returned by getListAddToPara instead.
 				TRAP.trap();
-				WordMLParser.ParaStatus.bcup(WordMLParser.bcme(parser)).add((object)elementPermEnd);
+				WordMLParser.ParaStatus.getListAddToPara(WordMLParser.getParaStatus(parser)).add((object)elementPermEnd);
 			}
 		}
 
@@ -54,8 +54,8 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
 			{
 				TRAP.trap();
-				ElementPermStart elementPermStart = WordMLParser.bcsd(attribs, 2);
-				WordMLParser.ParaStatus.bcup(WordMLParser.bcme(parser)).add((object)elementPermStart);
+				ElementPermStart elementPermStart = WordMLParser.parsePermStart(attribs, 2);
+				WordMLParser.ParaStatus.getListAddToPara(WordMLParser.getParaStatus(parser)).add((object)elementPermStart);
 			}
 		}
 
@@ -75,13 +75,13 @@ namespace net.obteren.format.wordml
 				if (width == null)
 				{
 					// A missing w:w means zero right padding, not an unset value.
-					WordMLParser.ParaStatus.bcuw(WordMLParser.bcme(parser)).setPadding((Integer)null, (Integer)null, Integer.valueOf(0), (Integer)null);
+					WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).setPadding((Integer)null, (Integer)null, Integer.valueOf(0), (Integer)null);
 				}
 				else
 				{
 					// Float parsing accepts decimals and intValue truncates, so "108.7" gives 108.
 					// A non-numeric value throws NumberFormatException.
-					WordMLParser.ParaStatus.bcuw(WordMLParser.bcme(parser)).setPadding((Integer)null, (Integer)null, Integer.valueOf(Float.valueOf(width).intValue()), (Integer)null);
+					WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).setPadding((Integer)null, (Integer)null, Integer.valueOf(Float.valueOf(width).intValue()), (Integer)null);
 				}
 			}
 		}
@@ -99,7 +99,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
 			{
 				// Table shading ignores every attribute and always sets the background to null.
-				WordMLParser.ParaStatus.bcuw(WordMLParser.bcme(parser)).setBackground(null);
+				WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).setBackground(null);
 			}
 		}
 
@@ -119,11 +119,11 @@ namespace net.obteren.format.wordml
 				if (width == null)
 				{
 					// A missing w:w means zero top padding, not an unset value.
-					WordMLParser.ParaStatus.bcuw(WordMLParser.bcme(parser)).setPadding((Integer)null, Integer.valueOf(0), (Integer)null, (Integer)null);
+					WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).setPadding((Integer)null, Integer.valueOf(0), (Integer)null, (Integer)null);
 				}
 				else
 				{
-					WordMLParser.ParaStatus.bcuw(WordMLParser.bcme(parser)).setPadding((Integer)null, Integer.valueOf(Float.valueOf(width).intValue()), (Integer)null, (Integer)null);
+					WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).setPadding((Integer)null, Integer.valueOf(Float.valueOf(width).intValue()), (Integer)null, (Integer)null);
 				}
 			}
 		}
@@ -140,10 +140,10 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
 			{
-				WordMLParser.bclw(parser, WordMLParser.bcst());
+				WordMLParser.setChildControls(parser, WordMLParser.getTcprTbStyleMap());
 				// A style's cell properties become the current target, but unlike tcPrControl
-				// nothing is pushed onto the bcuv stack.
-				WordMLParser.ParaStatus.bcvt(WordMLParser.bcme(parser), ((TableStyle)(object)WordMLParser.bcnt(parser)).getCellProps());
+				// nothing is pushed onto the getBorderStack stack.
+				WordMLParser.ParaStatus.setCellPropsOn(WordMLParser.getParaStatus(parser), ((TableStyle)(object)WordMLParser.getStyleOn(parser)).getCellProps());
 			}
 		}
 
@@ -161,20 +161,20 @@ namespace net.obteren.format.wordml
 			{
 				// The seven border values are reset to null before the child border elements are
 				// read, so borders from an earlier block do not carry over.
-				WordMLParser.bcoc(parser, WordMLParser.bcod(parser, WordMLParser.bcoe(parser, WordMLParser.bcof(parser, WordMLParser.bcog(parser, WordMLParser.bcoh(parser, WordMLParser.bcoi(parser, null)))))));
-				WordMLParser.bclw(parser, WordMLParser.bcob());
+				WordMLParser.setBrdrLeft(parser, WordMLParser.setBrdrTop(parser, WordMLParser.setBrdrRight(parser, WordMLParser.setBrdrBottom(parser, WordMLParser.setBrdrHorizontal(parser, WordMLParser.setBrdrVertical(parser, WordMLParser.setBrdrBetween(parser, null)))))));
+				WordMLParser.setChildControls(parser, WordMLParser.getPBdrMap());
 			}
 
 			internal override void endElement(WordMLParser parser, string nsUri)
 			{
-				// The target is the entry tcPrControl pushed to the front of the bcuv stack.
-				IBorderProps caPP = (IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
-				caPP.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+				// The target is the entry tcPrControl pushed to the front of the getBorderStack stack.
+				IBorderProps caPP = (IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
+				caPP.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 				if (caPP is TableStyle)
 				{
 					TableStyle tableStyle = (TableStyle)caPP;
 					// For a table style the same borders are also copied to its table properties.
-					tableStyle.getTableProps().setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+					tableStyle.getTableProps().setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 					// This runs after the copy, so any side the style left null becomes "none" at
 					// table level.
 					tableStyle.getTableProps().setBorder(tableStyle.getTableProps().getBorder().setNullBordersToNone());
@@ -194,33 +194,33 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
 			{
-				WordMLParser.bclw(parser, WordMLParser.bcsr());
+				WordMLParser.setChildControls(parser, WordMLParser.getTcMap());
 				ElementCell elementCell = new ElementCell();
 				// The cell is added to the current row before it becomes the current cell.
-				WordMLParser.ParaStatus.bcvn(WordMLParser.bcme(parser)).addCell(elementCell);
-				WordMLParser.ParaStatus.bcvs(WordMLParser.bcme(parser), elementCell);
-				// Unless bcul is 3, body content is redirected into the new cell. With 3, only the
+				WordMLParser.ParaStatus.getRowOn(WordMLParser.getParaStatus(parser)).addCell(elementCell);
+				WordMLParser.ParaStatus.setCellOn(WordMLParser.getParaStatus(parser), elementCell);
+				// Unless getMode is 3, body content is redirected into the new cell. With 3, only the
 				// content control state is set to 3.
-				if (WordMLParser.ParaStatus.bcul(WordMLParser.bcme(parser)) != 3)
+				if (WordMLParser.ParaStatus.getMode(WordMLParser.getParaStatus(parser)) != 3)
 				{
-					WordMLParser.bcoy(parser, WordMLParser.bcme(parser));
-					WordMLParser.ParaStatus.bcue(WordMLParser.bcme(parser), elementCell.getBody());
+					WordMLParser.pushCellStatus(parser, WordMLParser.getParaStatus(parser));
+					WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(parser), elementCell.getBody());
 				}
 				else
 				{
-					WordMLParser.SdtStatus.bcvv(WordMLParser.bcpt(parser), 3);
+					WordMLParser.SdtStatus.setMode(WordMLParser.getSdtStatusOn(parser), 3);
 				}
-				WordMLParser.ParaStatus.bcvd(WordMLParser.bcme(parser), 2);
+				WordMLParser.ParaStatus.setMode(WordMLParser.getParaStatus(parser), 2);
 			}
 
 			internal override void endElement(WordMLParser parser, string nsUri)
 			{
-				ListBody listBody = WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser));
+				ListBody listBody = WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser));
 				// A cell counted as -1 vertical merges keeps no content. At most two elements are
 				// expected, and they are dropped.
-				if (WordMLParser.ParaStatus.bcvg(WordMLParser.bcme(parser)).getNumVertMerged() == -1)
+				if (WordMLParser.ParaStatus.getCellOn(WordMLParser.getParaStatus(parser)).getNumVertMerged() == -1)
 				{
-					AssertException._assert(WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).size() <= 2);
+					AssertException._assert(WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).size() <= 2);
 					listBody.clear();
 				}
 				// When a cell ends with table, paragraph and character style, the last two are
@@ -232,11 +232,11 @@ namespace net.obteren.format.wordml
 				}
 				// This mirrors the redirect in startElement and is skipped when the content
 				// control state is 3.
-				if (WordMLParser.SdtStatus.bcvu(WordMLParser.bcpt(parser)) != 3)
+				if (WordMLParser.SdtStatus.getMode(WordMLParser.getSdtStatusOn(parser)) != 3)
 				{
-					WordMLParser.bcmi(parser);
+					WordMLParser.restoreParaStatus(parser);
 				}
-				WordMLParser.ParaStatus.bcvs(WordMLParser.bcme(parser), null);
+				WordMLParser.ParaStatus.setCellOn(WordMLParser.getParaStatus(parser), null);
 			}
 		}
 
@@ -252,7 +252,7 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
 			{
-				WordMLParser.ParaStatus.bcuz(WordMLParser.bcme(parser)).setFitText(Boolean.valueOf(WordMLParser.bcnm(attribs.getValue("w:val"))));
+				WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setFitText(Boolean.valueOf(WordMLParser.isOnValue(attribs.getValue("w:val"))));
 			}
 		}
 
@@ -268,7 +268,7 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
 			{
-				WordMLParser.bclw(parser, WordMLParser.bcsu());
+				WordMLParser.setChildControls(parser, WordMLParser.getTcMarMap());
 			}
 		}
 
@@ -289,9 +289,9 @@ namespace net.obteren.format.wordml
 				{
 					return;
 				}
-				WordMLParser.bcqh(parser);
-				Element element = WordMLParser.bcqi(parser);
-				ElementChar cp = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
+				WordMLParser.addRunProps(parser);
+				Element element = WordMLParser.getTextJoinElement(parser);
+				ElementChar cp = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser));
 				int charSet = WordMLParser.calculateFontRegion(text, cp);
 				// Type 9 is treated as ElementText. Text joins the previous text only while the
 				// script region stays the same.
@@ -307,14 +307,14 @@ namespace net.obteren.format.wordml
 						// the earlier text keeps its charset.
 						cp = cp.duplicate(1, 1);
 						cp.setCharset(charSet);
-						WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add((Element)cp);
-						WordMLParser.ParaStatus.bcuk(WordMLParser.bcme(parser), WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), cp));
-						WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add((Element)new ElementText(text));
+						WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)cp);
+						WordMLParser.ParaStatus.setCharLast(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), cp));
+						WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)new ElementText(text));
 					}
 				}
 				else
 				{
-					if (WordMLParser.bcqj(parser))
+					if (WordMLParser.takeMajorThemeFont(parser))
 					{
 						// Only the first major theme font is used. If it is null, no new style is
 						// started.
@@ -324,8 +324,8 @@ namespace net.obteren.format.wordml
 							ElementChar ep = cp.duplicate(1, 1);
 							ep.setFont(new FontProperty(value));
 							cp = ep;
-							WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add((Element)ep);
-							WordMLParser.ParaStatus.bcuk(WordMLParser.bcme(parser), WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), ep));
+							WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)ep);
+							WordMLParser.ParaStatus.setCharLast(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), ep));
 						}
 					}
 					else if (element is ElementContentControl)
@@ -333,10 +333,10 @@ namespace net.obteren.format.wordml
 						// After a content control, the text gets its own copy of the character
 						// style.
 						cp = cp.duplicate(1, 1);
-						WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add((Element)cp);
-						WordMLParser.ParaStatus.bcuk(WordMLParser.bcme(parser), WordMLParser.ParaStatus.bcui(WordMLParser.bcme(parser), cp));
+						WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)cp);
+						WordMLParser.ParaStatus.setCharLast(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), cp));
 					}
-					WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add((Element)new ElementText(text));
+					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)new ElementText(text));
 					// When no new style was started, the charset is written onto the current
 					// style.
 					cp.setCharset(charSet);
@@ -356,26 +356,26 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
 			{
-				WordMLParser.bclw(parser, WordMLParser.bcss());
-				if ((object)WordMLParser.bcnt(parser) != null)
+				WordMLParser.setChildControls(parser, WordMLParser.getTcPrMap());
+				if ((object)WordMLParser.getStyleOn(parser) != null)
 				{
 					// A table style supplies its cell properties. Otherwise the current cell's
 					// properties are used.
-					WordMLParser.ParaStatus.bcvt(WordMLParser.bcme(parser), ((TableStyle)(object)WordMLParser.bcnt(parser)).getCellProps());
+					WordMLParser.ParaStatus.setCellPropsOn(WordMLParser.getParaStatus(parser), ((TableStyle)(object)WordMLParser.getStyleOn(parser)).getCellProps());
 				}
 				else
 				{
-					WordMLParser.ParaStatus.bcvt(WordMLParser.bcme(parser), WordMLParser.ParaStatus.bcvg(WordMLParser.bcme(parser)).getProps());
+					WordMLParser.ParaStatus.setCellPropsOn(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getCellOn(WordMLParser.getParaStatus(parser)).getProps());
 				}
 				// Pushed so tcBordersControl.endElement finds it at the front. endElement pops it,
 				// so start and end must stay paired.
-				WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).addFirst(WordMLParser.ParaStatus.bcuz(WordMLParser.bcme(parser)));
+				WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).addFirst(WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)));
 			}
 
 			internal override void endElement(WordMLParser parser, string nsUri)
 			{
-				WordMLParser.ParaStatus.bcvt(WordMLParser.bcme(parser), null);
-				WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).removeFirst();
+				WordMLParser.ParaStatus.setCellPropsOn(WordMLParser.getParaStatus(parser), null);
+				WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).removeFirst();
 			}
 		}
 
@@ -399,7 +399,7 @@ namespace net.obteren.format.wordml
 				// Math.round rounds half up, so "1440.5" gives 1441. The padding handlers truncate
 				// instead.
 				int integer = (int)Math.round(value);
-				WordMLParser.ParaStatus.bcuz(WordMLParser.bcme(parser)).width = new TableWidthProperty(type, Integer.valueOf(integer));
+				WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).width = new TableWidthProperty(type, Integer.valueOf(integer));
 			}
 		}
 
@@ -418,7 +418,7 @@ namespace net.obteren.format.wordml
 				string value = attribs.getValue("w:w");
 				// A missing w:w means zero; decimals are truncated, so "55.9" gives 55.
 				Integer integer = Integer.valueOf((value == null) ? 0 : Float.valueOf(value).intValue());
-				WordMLParser.ParaStatus.bcuz(WordMLParser.bcme(parser)).setPadding((Integer)null, (Integer)null, (Integer)null, integer);
+				WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setPadding((Integer)null, (Integer)null, (Integer)null, integer);
 			}
 		}
 
@@ -436,7 +436,7 @@ namespace net.obteren.format.wordml
 			{
 				string value = attribs.getValue("w:w");
 				Integer integer = Integer.valueOf((value == null) ? 0 : Float.valueOf(value).intValue());
-				WordMLParser.ParaStatus.bcuz(WordMLParser.bcme(parser)).setPadding(integer, (Integer)null, (Integer)null, (Integer)null);
+				WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setPadding(integer, (Integer)null, (Integer)null, (Integer)null);
 			}
 		}
 

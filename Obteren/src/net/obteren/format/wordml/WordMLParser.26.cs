@@ -77,7 +77,7 @@ namespace net.obteren.format.wordml
 					es = new ElementGroupShape();
 				}
 				// The group is a block of its own, so the shapes in it are read into it.
-				BlockItem blk = WordMLParser.bcqk(parser);
+				BlockItem blk = WordMLParser.pushBlock(parser);
 				blk.groupShapeOn = es;
 				// setup element so children are added to it
 				parser.updateControl(WordMLParser.mc_wpg);
@@ -97,7 +97,7 @@ namespace net.obteren.format.wordml
 				}
 				else
 				{
-					WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(parser)).add(blk.groupShapeOn);
+					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(blk.groupShapeOn);
 				}
 			}
 		}
@@ -110,9 +110,9 @@ namespace net.obteren.format.wordml
 				// any other value turns it on.
 				string sz = attrs.getValue("w:val");
 				if (sz == null)
-					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setWidowsOn(java.lang.Boolean.valueOf(true));
+					WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setWidowsOn(java.lang.Boolean.valueOf(true));
 				else
-					WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setWidowsOn(java.lang.Boolean.valueOf(!sz.Equals("off") && !sz.Equals("0") && !sz.Equals("false")));
+					WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setWidowsOn(java.lang.Boolean.valueOf(!sz.Equals("off") && !sz.Equals("0") && !sz.Equals("false")));
 			}
 		}
 		
@@ -281,7 +281,7 @@ namespace net.obteren.format.wordml
 					att = parser.@defFont(font);
 				// The name is applied only when no ASCII font is set yet, so an existing ASCII
 				// font is kept; the other slots are passed as null.
-				ElementChar run = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser));
+				ElementChar run = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser));
 				if (run.getFont().getAscii() == null)
 				{
 					run.setFont(run.getFont().dupWithOverrides(att.getName(), null, null, null, null, null, null, null, null));

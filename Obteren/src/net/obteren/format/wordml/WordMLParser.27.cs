@@ -17,7 +17,7 @@ namespace net.obteren.format.wordml {
             internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes) {
                 // Shape transform attributes apply to the current block only; with no block the
                 // attributes are dropped but the control is still switched below.
-                ElementBlock block = WordMLParser.bcti(parser);
+                ElementBlock block = WordMLParser.getElementBlockOn(parser);
                 if (block != null) {
                     if (attributes.contains("rot")) {
                         // Integer.valueOf throws NumberFormatException on a non-numeric "rot"
@@ -38,7 +38,7 @@ namespace net.obteren.format.wordml {
                 }
                 // Runs on every path, including when no block exists, so the parser's control
                 // state always advances after this element.
-                WordMLParser.bclw(parser, WordMLParser.bctj());
+                WordMLParser.setChildControls(parser, WordMLParser.getXfrmMap());
             }
         }
     }

@@ -20,7 +20,7 @@ public partial class WordMLParser
 		{
 			try
 			{
-				WordMLParser.bclu(parser).startFragment();
+				WordMLParser.getFragment(parser).startFragment();
 			}
 			catch(java.io.IOException ex)
 			{
@@ -36,7 +36,7 @@ public partial class WordMLParser
 			{
 				// The border fragment begun in startElement is closed here and kept on the
 				// paragraph status, so start and end must stay paired for each border element.
-				WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).bdr = WordMLParser.bclu(parser).completeFragment();
+				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).bdr = WordMLParser.getFragment(parser).completeFragment();
 			}
 			catch(java.io.IOException ex)
 			{
@@ -59,7 +59,7 @@ public partial class WordMLParser
 		{
 			// Each side control stores the parsed attributes through its own setter, while the
 			// endElement code that applies them is the same in all sides.
-			WordMLParser.bcoi(parser, WordMLParser.bcoq(parser, attributes));
+			WordMLParser.setBrdrBetween(parser, WordMLParser.readBorder(parser, attributes));
 		}
 
 		internal override void endElement(WordMLParser parser, string elementName)
@@ -67,8 +67,8 @@ public partial class WordMLParser
 			// The base handler runs first, then the collected border values are applied to the
 			// first border-properties object on the paragraph status.
 			base.endElement(parser, elementName);
-			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
-			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 		}
 	}
 
@@ -84,14 +84,14 @@ public partial class WordMLParser
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bcof(parser, WordMLParser.bcoq(parser, attributes));
+			WordMLParser.setBrdrBottom(parser, WordMLParser.readBorder(parser, attributes));
 		}
 
 		internal override void endElement(WordMLParser parser, string elementName)
 		{
 			base.endElement(parser, elementName);
-			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
-			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 		}
 	}
 
@@ -107,14 +107,14 @@ public partial class WordMLParser
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bcoc(parser, WordMLParser.bcoq(parser, attributes));
+			WordMLParser.setBrdrLeft(parser, WordMLParser.readBorder(parser, attributes));
 		}
 
 		internal override void endElement(WordMLParser parser, string elementName)
 		{
 			base.endElement(parser, elementName);
-			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
-			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 		}
 	}
 
@@ -130,14 +130,14 @@ public partial class WordMLParser
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bcoe(parser, WordMLParser.bcoq(parser, attributes));
+			WordMLParser.setBrdrRight(parser, WordMLParser.readBorder(parser, attributes));
 		}
 
 		internal override void endElement(WordMLParser parser, string elementName)
 		{
 			base.endElement(parser, elementName);
-			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
-			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 		}
 	}
 
@@ -153,14 +153,14 @@ public partial class WordMLParser
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bcod(parser, WordMLParser.bcoq(parser, attributes));
+			WordMLParser.setBrdrTop(parser, WordMLParser.readBorder(parser, attributes));
 		}
 
 		internal override void endElement(WordMLParser parser, string elementName)
 		{
 			base.endElement(parser, elementName);
-			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
-			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 		}
 	}
 
@@ -178,9 +178,9 @@ public partial class WordMLParser
 		{
 			// When w:val marks the paragraph right-to-left, it is also aligned right; otherwise it
 			// is aligned left, so this replaces any alignment set earlier for the paragraph.
-			int num = WordMLParser.bcnm(attributes.getValue("w:val")) ? 1 : 0;
-			WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setBidi(java.lang.Boolean.valueOf(num != 0));
-			net.obteren.document.element.ElementParaProps props = WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps();
+			int num = WordMLParser.isOnValue(attributes.getValue("w:val")) ? 1 : 0;
+			WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setBidi(java.lang.Boolean.valueOf(num != 0));
+			net.obteren.document.element.ElementParaProps props = WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps();
 			props.setAlignment(new net.obteren.document.HorzAlignProperty(num == 0 ? 'l' : 'r'));
 		}
 	}
@@ -199,7 +199,7 @@ public partial class WordMLParser
 		{
 			// The stored flag is the inverse of w:val: ltr becomes true when the value does not
 			// mark the text as visual right-to-left.
-			WordMLParser.ParaStatus.bcuw(WordMLParser.bcme(parser)).ltr = java.lang.Boolean.valueOf(WordMLParser.bcnm(attributes.getValue("w:val")) != true);
+			WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).ltr = java.lang.Boolean.valueOf(WordMLParser.isOnValue(attributes.getValue("w:val")) != true);
 		}
 	}
 
@@ -215,9 +215,9 @@ public partial class WordMLParser
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bcqs(parser, attributes.getValue("w:name"));
+			WordMLParser.setPictName(parser, attributes.getValue("w:name"));
 			// A fresh buffer per element keeps text from an earlier binData out of this picture.
-			WordMLParser.bcro(parser, new java.io.ByteArrayOutputStream());
+			WordMLParser.setPictData(parser, new java.io.ByteArrayOutputStream());
 		}
 
 		internal override void endElement(WordMLParser parser, string elementName)
@@ -227,17 +227,17 @@ public partial class WordMLParser
 				// The stream holds the element's text as written, so the base64 is decoded here in
 				// one piece; the picture name also serves as the format hint and as the key in the
 				// name-to-index map filled below.
-				int image = parser.doc.getHeader().addPicture(WordMLParser.bcrp(parser), net.obteren.format.htm.HtmlImage.stringToTypeNoError(WordMLParser.bcrp(parser)), net.obteren.env.Base64Encoder.decode(WordMLParser.bcrq(parser).toByteArray()), false);
-				WordMLParser.bcqf(parser).pictOn.setImageIndex(image);
+				int image = parser.doc.getHeader().addPicture(WordMLParser.getPictName(parser), net.obteren.format.htm.HtmlImage.stringToTypeNoError(WordMLParser.getPictName(parser)), net.obteren.env.Base64Encoder.decode(WordMLParser.getPictData(parser).toByteArray()), false);
+				WordMLParser.getBlockItem(parser).pictOn.setImageIndex(image);
 				// The buffer is closed and cleared so text arriving after this element cannot be
 				// written into it.
-				WordMLParser.bcrq(parser).close();
-				WordMLParser.bcro(parser, null);
-				WordMLParser.bcrr(parser).put(WordMLParser.bcrp(parser), java.lang.Integer.valueOf(image));
+				WordMLParser.getPictData(parser).close();
+				WordMLParser.setPictData(parser, null);
+				WordMLParser.getPictCacheNames(parser).put(WordMLParser.getPictName(parser), java.lang.Integer.valueOf(image));
 			}
 			catch(java.io.IOException ex)
 			{
-				throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.bcpa(parser));
+				throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 			}
 		}
 
@@ -247,11 +247,11 @@ public partial class WordMLParser
 			// waits until the element ends.
 			try
 			{
-				((java.io.OutputStream)WordMLParser.bcrq(parser)).write(java.lang.String.instancehelper_getBytes(text));
+				((java.io.OutputStream)WordMLParser.getPictData(parser)).write(java.lang.String.instancehelper_getBytes(text));
 			}
 			catch(java.io.IOException ex)
 			{
-				throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.bcpa(parser));
+				throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 			}
 		}
 	}
@@ -268,7 +268,7 @@ public partial class WordMLParser
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bclw(parser, WordMLParser.bcqu());
+			WordMLParser.setChildControls(parser, WordMLParser.getAExtMap());
 		}
 	}
 
@@ -284,7 +284,7 @@ public partial class WordMLParser
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bclw(parser, WordMLParser.bcqt());
+			WordMLParser.setChildControls(parser, WordMLParser.getAExtLstMap());
 		}
 	}
 
@@ -300,9 +300,9 @@ public partial class WordMLParser
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bclw(parser, WordMLParser.bcqr());
+			WordMLParser.setChildControls(parser, WordMLParser.getWpDocPrMap());
 			string value = attributes.getValue("descr");
-			WordMLParser.bcqf(parser).pictOn.setDescription(value);
+			WordMLParser.getBlockItem(parser).pictOn.setDescription(value);
 			string text = attributes.getValue("name");
 			if(text == null)
 			{
@@ -310,8 +310,8 @@ public partial class WordMLParser
 				// the header, so with three pictures it is "Image4".
 				text = new java.lang.StringBuilder().append("Image").append(parser.getDocument().getHeader().getNumPictures() + 1).toString();
 			}
-			WordMLParser.bcqs(parser, text);
-			WordMLParser.bcqf(parser).pictOn.setName(text);
+			WordMLParser.setPictName(parser, text);
+			WordMLParser.getBlockItem(parser).pictOn.setName(text);
 			if(value != null)
 			{
 				// Only a description opening with a wr: start or end tag is read as a template
@@ -324,11 +324,11 @@ public partial class WordMLParser
 						// a template error rather than being kept as text.
 						BaseTag baseTag = BaseTag.factory(value, 0, true);
 						baseTag.reduceToObjectAttributes();
-						WordMLParser.bcqf(parser).pictOn.setTag(baseTag);
+						WordMLParser.getBlockItem(parser).pictOn.setTag(baseTag);
 					}
 					catch(TagException ex)
 					{
-						throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.bcpa(parser));
+						throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 					}
 				}
 			}
@@ -352,13 +352,13 @@ public partial class WordMLParser
 			string value = attributes.getValue("r:embed");
 			if(value != null)
 			{
-				WordMLParser.bcre(parser, value);
+				WordMLParser.readPicture(parser, value);
 				return;
 			}
 			value = attributes.getValue("r:link");
 			if(value != null)
 			{
-				WordMLParser.bcrf(parser, value);
+				WordMLParser.readLinkedPicture(parser, value);
 			}
 		}
 	}

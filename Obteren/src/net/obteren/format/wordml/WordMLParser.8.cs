@@ -286,7 +286,7 @@ namespace net.obteren.format.wordml
 				try
 				{
 					WordMLParser.getFragmentBuilder(parser).startFragment();
-					WordMLParser.BlockItem item = WordMLParser.bcqk(parser);
+					WordMLParser.BlockItem item = WordMLParser.pushBlock(parser);
 					ElementPict pict = new ElementPict();
 					item.pictOn = pict;
 					item.blockOn = pict;

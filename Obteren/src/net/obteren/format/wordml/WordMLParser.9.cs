@@ -25,7 +25,7 @@ namespace net.obteren.format.wordml
 				BlockItem blockItem;
 				try
 				{
-					blockItem = WordMLParser.bcqf(wordMLParser);
+					blockItem = WordMLParser.getBlockItem(wordMLParser);
 					bool flag = blockItem == null;
 					if (flag)
 					{
@@ -38,7 +38,7 @@ namespace net.obteren.format.wordml
 				catch (IOException ex)
 				{
 					string stackPath = wordMLParser.getStackPath();
-					int paraAt = WordMLParser.bcpa(wordMLParser);
+					int paraAt = WordMLParser.getLineNumber(wordMLParser);
 					// I/O and tag failures are rethrown as TemplateParseException with code 2, the
 					// element stack path and the paragraph position, so the caller can locate the
 					// bad element.
@@ -47,7 +47,7 @@ namespace net.obteren.format.wordml
 				catch (TagException ex)
 				{
 					string stackPath = wordMLParser.getStackPath();
-					int paraAt = WordMLParser.bcpa(wordMLParser);
+					int paraAt = WordMLParser.getLineNumber(wordMLParser);
 					throw new TemplateParseException(ex, 2, stackPath, paraAt);
 				}
 				try
@@ -71,35 +71,35 @@ namespace net.obteren.format.wordml
 							{
 								// The open fragment is closed before the shape is added to the
 								// paragraph.
-								WordMLParser.bclu(wordMLParser).closeFragment();
-								WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(wordMLParser)).add(blockItem.shapeOn);
+								WordMLParser.getFragment(wordMLParser).closeFragment();
+								WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(wordMLParser)).add(blockItem.shapeOn);
 							}
 							else
 							{
-								WordMLParser.bclu(wordMLParser).closeFragment();
+								WordMLParser.getFragment(wordMLParser).closeFragment();
 								// Only a picture that passes isLegit is added. Otherwise the
 								// picture is dropped, but line 81 still runs.
 								bool flag5 = blockItem.pictOn.isLegit();
 								if (flag5)
 								{
-									WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(wordMLParser)).add(blockItem.pictOn);
+									WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(wordMLParser)).add(blockItem.pictOn);
 								}
 							}
 						}
 					}
 					// This runs after every branch above has finished adding its content.
-					WordMLParser.bcqm(wordMLParser);
+					WordMLParser.popBlock(wordMLParser);
 				}
 				catch (IOException ex3)
 				{
 					string stackPath = wordMLParser.getStackPath();
-					int paraAt = WordMLParser.bcpa(wordMLParser);
+					int paraAt = WordMLParser.getLineNumber(wordMLParser);
 					throw new TemplateParseException(ex3, 2, stackPath, paraAt);
 				}
 				catch (TagException ex3)
 				{
 					string stackPath = wordMLParser.getStackPath();
-					int paraAt = WordMLParser.bcpa(wordMLParser);
+					int paraAt = WordMLParser.getLineNumber(wordMLParser);
 					throw new TemplateParseException(ex3, 2, stackPath, paraAt);
 				}
 			}
@@ -124,16 +124,16 @@ namespace net.obteren.format.wordml
 				if (num != 0)
 				{
 					// Strike-through value 2 is used for the double line.
-					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).setStrikeThrough(Integer.valueOf(2));
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setStrikeThrough(Integer.valueOf(2));
 				}
 				else
 				{
 					// Turning double strike off clears the value only when it is currently 2. This
 					// way a strike-through of another kind set by another element is kept.
-					bool flag2 = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).getStrikeThrough() != null && WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).getStrikeThrough().intValue() == 2;
+					bool flag2 = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).getStrikeThrough() != null && WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).getStrikeThrough().intValue() == 2;
 					if (flag2)
 					{
-						WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).setStrikeThrough(Integer.valueOf(0));
+						WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setStrikeThrough(Integer.valueOf(0));
 					}
 				}
 			}
@@ -153,7 +153,7 @@ namespace net.obteren.format.wordml
 			{
 				// All four edges are converted from EMU to twips. One inch is 914400 EMU and 1440
 				// twips, so an edge of 914400 gives 1440.
-				WordMLParser.bcqf(wordMLParser).blockOn.setEffectExtent(new EdgeProperty(Integer.valueOf(Convert.emuToTwips(officeMLAttributes.getValue("l"))), Integer.valueOf(Convert.emuToTwips(officeMLAttributes.getValue("t"))), Integer.valueOf(Convert.emuToTwips(officeMLAttributes.getValue("r"))), Integer.valueOf(Convert.emuToTwips(officeMLAttributes.getValue("b")))));
+				WordMLParser.getBlockItem(wordMLParser).blockOn.setEffectExtent(new EdgeProperty(Integer.valueOf(Convert.emuToTwips(officeMLAttributes.getValue("l"))), Integer.valueOf(Convert.emuToTwips(officeMLAttributes.getValue("t"))), Integer.valueOf(Convert.emuToTwips(officeMLAttributes.getValue("r"))), Integer.valueOf(Convert.emuToTwips(officeMLAttributes.getValue("b")))));
 			}
 		}
 
@@ -172,8 +172,8 @@ namespace net.obteren.format.wordml
 
 			protected internal override void setFontEmbedded(WordMLParser parser, EmbeddedFont font)
 			{
-				WordMLParser.bcmq(parser).setBoldEmbedded(true);
-				WordMLParser.bcmq(parser).setBoldEmbeddedDetails(font);
+				WordMLParser.getFontOn(parser).setBoldEmbedded(true);
+				WordMLParser.getFontOn(parser).setBoldEmbeddedDetails(font);
 			}
 
 			protected internal override int getFontStyle()
@@ -195,8 +195,8 @@ namespace net.obteren.format.wordml
 
 			protected internal override void setFontEmbedded(WordMLParser parser, EmbeddedFont font)
 			{
-				WordMLParser.bcmq(parser).setBoldItalicsEmbedded(true);
-				WordMLParser.bcmq(parser).setBoldItalicsEmbeddedDetails(font);
+				WordMLParser.getFontOn(parser).setBoldItalicsEmbedded(true);
+				WordMLParser.getFontOn(parser).setBoldItalicsEmbeddedDetails(font);
 			}
 
 			protected internal override int getFontStyle()
@@ -218,8 +218,8 @@ namespace net.obteren.format.wordml
 
 			protected internal override void setFontEmbedded(WordMLParser parser, EmbeddedFont font)
 			{
-				WordMLParser.bcmq(parser).setItalicsEmbedded(true);
-				WordMLParser.bcmq(parser).setItalicsEmbeddedDetails(font);
+				WordMLParser.getFontOn(parser).setItalicsEmbedded(true);
+				WordMLParser.getFontOn(parser).setItalicsEmbeddedDetails(font);
 			}
 
 			protected internal override int getFontStyle()
@@ -249,8 +249,8 @@ namespace net.obteren.format.wordml
 
 			protected internal virtual void setFontEmbedded(WordMLParser parser, EmbeddedFont font)
 			{
-				WordMLParser.bcmq(parser).setRegularEmbedded(true);
-				WordMLParser.bcmq(parser).setRegularEmbeddedDetails(font);
+				WordMLParser.getFontOn(parser).setRegularEmbedded(true);
+				WordMLParser.getFontOn(parser).setRegularEmbeddedDetails(font);
 			}
 
 			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
@@ -259,14 +259,14 @@ namespace net.obteren.format.wordml
 				// DeObfuFontUtils.getFontFromObfuBytes.
 				string value = officeMLAttributes.getValue("r:id");
 				string value2 = officeMLAttributes.getValue("w:fontKey");
-				bool flag = WordMLParser.bcmr(wordMLParser);
+				bool flag = WordMLParser.isParseEmbeddedFonts(wordMLParser);
 				// The font is loaded only when this flag is set. Otherwise the element is ignored.
 				if (flag)
 				{
 					EmbeddedFont embedFont = wordMLParser.getEmbedFont(value);
 					embedFont.setFontKey(value2);
 					byte[] data = embedFont.getData();
-					string text2 = WordMLParser.bcmq(wordMLParser).getName();
+					string text2 = WordMLParser.getFontOn(wordMLParser).getName();
 					try
 					{
 						BaseFont fontFromObfuBytes = DeObfuFontUtils.getFontFromObfuBytes(data, value2, text2 + ".ttf");
@@ -280,7 +280,7 @@ namespace net.obteren.format.wordml
 					{
 						// A font that fails to load is logged and skipped, and parsing carries on.
 						// That variant is not marked as embedded.
-						WordMLParser.bcms().error(string.Format("Error parsing embedded font [{0}].", new object[]
+						WordMLParser.getLogger().error(string.Format("Error parsing embedded font [{0}].", new object[]
 						{
 							text2
 						}));
@@ -307,13 +307,13 @@ namespace net.obteren.format.wordml
 				{
 					// Any w:val other than "off", "0" or "false" turns emboss on.
 					bool flag2 = (value.Equals("off") || value.Equals("0") || value.Equals("false")) ? false : true;
-					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).setEmboss(new ToggleProp(flag2));
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setEmboss(new ToggleProp(flag2));
 				}
 				else
 				{
 					// When w:val is missing, the shared ToggleProp.ON is used instead of a new
 					// instance.
-					WordMLParser.ParaStatus.bcug(WordMLParser.bcme(wordMLParser)).setEmboss(ToggleProp.ON);
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setEmboss(ToggleProp.ON);
 				}
 			}
 		}
@@ -339,7 +339,7 @@ namespace net.obteren.format.wordml
 				}
 				else
 				{
-					wordMLParser.doc.getHeader().setFacingPages(WordMLParser.bcnm(value));
+					wordMLParser.doc.getHeader().setFacingPages(WordMLParser.isOnValue(value));
 				}
 			}
 		}
@@ -356,7 +356,7 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
 			{
-				ElementBlock elementBlock = WordMLParser.bcti(wordMLParser);
+				ElementBlock elementBlock = WordMLParser.getElementBlockOn(wordMLParser);
 				// An extent that is already set is kept, so the first extent found wins. A later
 				// ext element does not overwrite it.
 				bool flag = elementBlock != null && (elementBlock.getExtent() == null || !elementBlock.getExtent().isSet());
@@ -386,7 +386,7 @@ namespace net.obteren.format.wordml
 				// Unlike ext, this always overwrites the block's extent.
 				int width = Convert.emuToTwips(officeMLAttributes.getValue("cx"));
 				int height = Convert.emuToTwips(officeMLAttributes.getValue("cy"));
-				WordMLParser.bcqf(wordMLParser).blockOn.setExtent(new ExtentProperty(Integer.valueOf(width), Integer.valueOf(height)));
+				WordMLParser.getBlockItem(wordMLParser).blockOn.setExtent(new ExtentProperty(Integer.valueOf(width), Integer.valueOf(height)));
 			}
 		}
 
@@ -402,16 +402,16 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
 			{
-				// Start and end must choose the same target. The bcqz check is repeated in
+				// Start and end must choose the same target. The getShape check is repeated in
 				// endElement, so its result must not change while the list is open.
-				bool flag = WordMLParser.bcqz(wordMLParser) != null;
+				bool flag = WordMLParser.getShape(wordMLParser) != null;
 				if (flag)
 				{
-					WordMLParser.bcqz(wordMLParser).setExtensionList(new ExtensionList());
+					WordMLParser.getShape(wordMLParser).setExtensionList(new ExtensionList());
 				}
 				else
 				{
-					WordMLParser.bcra(wordMLParser).setExtensionList(new ExtensionList());
+					WordMLParser.getGroupShapeOn(wordMLParser).setExtensionList(new ExtensionList());
 				}
 				// The fragment is started after the list is created, so endElement can store the
 				// captured XML on it.
@@ -420,14 +420,14 @@ namespace net.obteren.format.wordml
 
 			internal override void endElement(WordMLParser wordMLParser, string text)
 			{
-				bool flag = WordMLParser.bcqz(wordMLParser) != null;
+				bool flag = WordMLParser.getShape(wordMLParser) != null;
 				if (flag)
 				{
-					WordMLParser.bcqz(wordMLParser).getExtensionList().setXml(this.completeFragment(wordMLParser));
+					WordMLParser.getShape(wordMLParser).getExtensionList().setXml(this.completeFragment(wordMLParser));
 				}
 				else
 				{
-					WordMLParser.bcra(wordMLParser).getExtensionList().setXml(this.completeFragment(wordMLParser));
+					WordMLParser.getGroupShapeOn(wordMLParser).getExtensionList().setXml(this.completeFragment(wordMLParser));
 				}
 			}
 		}
@@ -445,7 +445,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
 			{
 				base.startElement(wordMLParser, text, officeMLAttributes);
-				WordMLParser.bclw(wordMLParser, WordMLParser.bclv());
+				WordMLParser.setChildControls(wordMLParser, WordMLParser.getAppPropertiesMap());
 			}
 		}
 
@@ -468,26 +468,26 @@ namespace net.obteren.format.wordml
 				{
 					// The fallback is added before the choice is read, and both come from the same
 					// container.
-					ElementFallback fallback = WordMLParser.bcox(wordMLParser).addFallback();
-					ElementChoice choice = WordMLParser.bcox(wordMLParser).getChoice();
+					ElementFallback fallback = WordMLParser.getAlternateContent(wordMLParser).addFallback();
+					ElementChoice choice = WordMLParser.getAlternateContent(wordMLParser).getChoice();
 					// When the preceding choice is not recognized, the paragraph body is
 					// redirected to the fallback's body, so its content is parsed in place of the
 					// choice.
 					bool flag = !choice.isRecognizedChoice();
 					if (flag)
 					{
-						WordMLParser.bcoy(wordMLParser, WordMLParser.bcme(wordMLParser));
-						WordMLParser.ParaStatus.bcue(WordMLParser.bcme(wordMLParser), fallback.getElementBody());
-						WordMLParser.bclw(wordMLParser, WordMLParser.bcoz());
+						WordMLParser.pushCellStatus(wordMLParser, WordMLParser.getParaStatus(wordMLParser));
+						WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(wordMLParser), fallback.getElementBody());
+						WordMLParser.setChildControls(wordMLParser, WordMLParser.getRMap());
 					}
 					// The fragment is started in both cases, whether or not the choice was
 					// recognized.
-					WordMLParser.bclu(wordMLParser).startFragment();
+					WordMLParser.getFragment(wordMLParser).startFragment();
 				}
 				catch (IOException ex)
 				{
 					string stackPath = wordMLParser.getStackPath();
-					int paraAt = WordMLParser.bcpa(wordMLParser);
+					int paraAt = WordMLParser.getLineNumber(wordMLParser);
 					throw new TemplateParseException(ex, 2, stackPath, paraAt);
 				}
 			}

@@ -815,7 +815,7 @@ namespace net.obteren.format.wordml
 		// The accessors the controls use (the names they call them by).
 
 		/// <summary>Sets the controls of the children of the element being started.</summary>
-		internal static java.util.Map bclw(WordMLParser parser, java.util.Map map)
+		internal static java.util.Map setChildControls(WordMLParser parser, java.util.Map map)
 		{
 			parser.setProcessControl(map);
 			return map;
@@ -842,22 +842,12 @@ namespace net.obteren.format.wordml
 		}
 
 		/// <returns> the paragraph state in effect (the top of the stack). </returns>
-		internal static ParaStatus bcme(WordMLParser parser)
-		{
-			return parser.paraStatusOn(0);
-		}
-
 		internal static ParaStatus getParaStatus(WordMLParser parser)
 		{
 			return parser.paraStatusOn(0);
 		}
 
 		/// <returns> the reader of the part, which captures fragments of its XML. </returns>
-		internal static net.obteren.env.xml.TinyReadDocument bclu(WordMLParser parser)
-		{
-			return parser.reader;
-		}
-
 		internal net.obteren.env.xml.TinyReadDocument buffer
 		{
 			get { return reader; }
@@ -899,11 +889,6 @@ namespace net.obteren.format.wordml
 		}
 
 		/// <returns> the number of elements read (the position reported in errors). </returns>
-		internal static int bcpa(WordMLParser parser)
-		{
-			return parser.numElements;
-		}
-
 		internal static int getLineNumber(WordMLParser parser)
 		{
 			return parser.numElements;
@@ -924,74 +909,69 @@ namespace net.obteren.format.wordml
 			get { return numElements; }
 		}
 
-		internal static net.obteren.env.Logger bcms()
-		{
-			return log;
-		}
-
 		internal static net.obteren.env.Logger getLogger()
 		{
 			return log;
 		}
 
 		/// <returns> true unless the value is an off value (false, off, 0); a missing value is on. </returns>
-		internal static bool bcnm(string val)
+		internal static bool isOnValue(string val)
 		{
 			return val == null || !(val.Equals("false") || val.Equals("off") || val.Equals("0"));
 		}
 
 		internal static bool isOn(string val)
 		{
-			return bcnm(val);
+			return isOnValue(val);
 		}
 
 		internal static bool isTrue(string val)
 		{
-			return bcnm(val);
+			return isOnValue(val);
 		}
 
 		internal static bool parseOnOff(string val)
 		{
-			return bcnm(val);
+			return isOnValue(val);
 		}
 
 		internal static bool parseBoolean(string val)
 		{
-			return bcnm(val);
+			return isOnValue(val);
 		}
 
 		internal static bool convWordmlBool(string val)
 		{
-			return bcnm(val);
+			return isOnValue(val);
 		}
 
 		internal static bool val(string val)
 		{
-			return bcnm(val);
+			return isOnValue(val);
 		}
 
 		// The borders collected from a border element (pBdr, tcBorders, pgBorders...) until it ends.
-		internal static net.obteren.document.Border bcoc(WordMLParser p, net.obteren.document.Border b) { p.brdrLeft = b; return b; }
-		internal static net.obteren.document.Border bcod(WordMLParser p, net.obteren.document.Border b) { p.brdrTop = b; return b; }
-		internal static net.obteren.document.Border bcoe(WordMLParser p, net.obteren.document.Border b) { p.brdrRight = b; return b; }
-		internal static net.obteren.document.Border bcof(WordMLParser p, net.obteren.document.Border b) { p.brdrBottom = b; return b; }
-		internal static net.obteren.document.Border bcog(WordMLParser p, net.obteren.document.Border b) { p.brdrHorizontal = b; return b; }
-		internal static net.obteren.document.Border bcoh(WordMLParser p, net.obteren.document.Border b) { p.brdrVertical = b; return b; }
-		internal static net.obteren.document.Border bcoi(WordMLParser p, net.obteren.document.Border b) { p.brdrBetween = b; return b; }
-		internal static net.obteren.document.Border bcoj(WordMLParser p) { return p.brdrLeft; }
-		internal static net.obteren.document.Border bcok(WordMLParser p) { return p.brdrTop; }
-		internal static net.obteren.document.Border bcol(WordMLParser p) { return p.brdrRight; }
-		internal static net.obteren.document.Border bcom(WordMLParser p) { return p.brdrBottom; }
-		internal static net.obteren.document.Border bcon(WordMLParser p) { return p.brdrHorizontal; }
-		internal static net.obteren.document.Border bcoo(WordMLParser p) { return p.brdrVertical; }
-		internal static net.obteren.document.Border bcop(WordMLParser p) { return p.brdrBetween; }
-		internal static string bctd(WordMLParser p, string display) { p.brdrDisplay = display; return display; }
-		internal static string bcte(WordMLParser p, string offsetFrom) { p.brdrOffsetFrom = offsetFrom; return offsetFrom; }
-		internal static string bctf(WordMLParser p) { return p.brdrDisplay; }
-		internal static string bctg(WordMLParser p) { return p.brdrOffsetFrom; }
+		internal static net.obteren.document.Border setBrdrLeft(WordMLParser p, net.obteren.document.Border b) { p.brdrLeft = b; return b; }
+		internal static net.obteren.document.Border setBrdrTop(WordMLParser p, net.obteren.document.Border b) { p.brdrTop = b; return b; }
+		internal static net.obteren.document.Border setBrdrRight(WordMLParser p, net.obteren.document.Border b) { p.brdrRight = b; return b; }
+		internal static net.obteren.document.Border setBrdrBottom(WordMLParser p, net.obteren.document.Border b) { p.brdrBottom = b; return b; }
+		internal static net.obteren.document.Border setBrdrHorizontal(WordMLParser p, net.obteren.document.Border b) { p.brdrHorizontal = b; return b; }
+		internal static net.obteren.document.Border setBrdrVertical(WordMLParser p, net.obteren.document.Border b) { p.brdrVertical = b; return b; }
+		internal static net.obteren.document.Border setBrdrBetween(WordMLParser p, net.obteren.document.Border b) { p.brdrBetween = b; return b; }
+		internal static net.obteren.document.Border getBrdrLeft(WordMLParser p) { return p.brdrLeft; }
+		internal static net.obteren.document.Border getBrdrTop(WordMLParser p) { return p.brdrTop; }
+		internal static net.obteren.document.Border getBrdrRight(WordMLParser p) { return p.brdrRight; }
+		internal static net.obteren.document.Border getBrdrBottom(WordMLParser p) { return p.brdrBottom; }
+		internal static net.obteren.document.Border getBrdrHorizontal(WordMLParser p) { return p.brdrHorizontal; }
+		internal static net.obteren.document.Border getBrdrVertical(WordMLParser p) { return p.brdrVertical; }
+		internal static net.obteren.document.Border getBrdrBetween(WordMLParser p) { return p.brdrBetween; }
+		internal static string setBrdrDisplay(WordMLParser p, string display) { p.brdrDisplay = display; return display; }
+		internal static string setBrdrOffsetFrom(WordMLParser p, string offsetFrom) { p.brdrOffsetFrom = offsetFrom; return offsetFrom; }
+		internal static string getBrdrDisplay(WordMLParser p) { return p.brdrDisplay; }
+		internal static string getBrdrOffsetFrom(WordMLParser p) { return p.brdrOffsetFrom; }
 
 		/// <summary>Reads a border side (w:top, w:left...): style, width (eighths of a point), colour, space, shadow and frame.</summary>
-		internal static net.obteren.document.Border bcoq(WordMLParser parser, OfficeMLParserBase.OfficeMLAttributes attrs)
+		internal static net.obteren.document.Border readBorder(WordMLParser parser, OfficeMLParserBase.OfficeMLAttributes attrs)
 		{
 			string val = attrs.getValue("w:val");
 			string sz = attrs.getValue("w:sz");
@@ -999,118 +979,115 @@ namespace net.obteren.format.wordml
 			string space = attrs.getValue("w:space");
 			net.obteren.document.ColorProperty colorProp = new net.obteren.document.ColorProperty(color == null || color.Equals("auto") ? "000000" : color, attrs.getValue("w:themeColor"),
 					net.obteren.document.ColorProperty.convertDocxThemeTint(attrs.getValue("w:themeTint")), net.obteren.document.ColorProperty.convertDocxThemeShade(attrs.getValue("w:themeShade")));
-			java.lang.Boolean frame = attrs.getValue("w:frame") == null ? null : java.lang.Boolean.valueOf(bcnm(attrs.getValue("w:frame")));
-			java.lang.Boolean shadow = attrs.getValue("w:shadow") == null ? null : java.lang.Boolean.valueOf(bcnm(attrs.getValue("w:shadow")));
+			java.lang.Boolean frame = attrs.getValue("w:frame") == null ? null : java.lang.Boolean.valueOf(isOnValue(attrs.getValue("w:frame")));
+			java.lang.Boolean shadow = attrs.getValue("w:shadow") == null ? null : java.lang.Boolean.valueOf(isOnValue(attrs.getValue("w:shadow")));
 			java.lang.Integer spaceVal = space == null ? null : java.lang.Integer.valueOf(java.lang.Integer.parseInt(space));
 			return net.obteren.document.Border.fromDocx(val == null ? "none" : val, sz == null ? 0 : java.lang.Integer.parseInt(sz), colorProp, frame, shadow, spaceVal);
 		}
 
 		// The static control maps, by the names the controls call them.
-		internal static java.util.Map bcmf() { return hdrMap; }
-		internal static java.util.Map bclz() { return numberingMap; }
-		internal static java.util.Map bcmx() { return listMap; }
-		internal static java.util.Map bcnb() { return numMap; }
-		internal static java.util.Map bcqn() { return inlineMap; }
-		internal static java.util.Map bcnq() { return latentStylesMap; }
-		internal static java.util.Map bcny() { return numPrMap; }
-		internal static java.util.Map bcqy() { return nvPicPrMap; }
-		internal static java.util.Map bcrk() { return objectMap; }
-		internal static java.util.Map bcts() { return pathMap; }
-		internal static java.util.Map bctr() { return pathLstMap; }
-		internal static java.util.Map bcob() { return pBdrMap; }
-		internal static java.util.Map bcpp() { return pMap; }
-		internal static java.util.Map bcqx() { return picMap; }
-		internal static java.util.Map bcrm() { return pictMap; }
-		internal static java.util.Map bcoz() { return rMap; }
-		internal static java.util.Map bcpc() { return rPrMap; }
-		internal static java.util.Map bcnp() { return defaultPrMap; }
-		internal static java.util.Map bcst() { return tcprTbStyleMap; }
-		internal static java.util.Map bcsr() { return tcMap; }
-		internal static java.util.Map bcsu() { return tcMarMap; }
-		internal static java.util.Map bcss() { return tcPrMap; }
-		internal static java.util.Map bctj() { return xfrmMap; }
-		internal static java.util.Map bcqu() { return aExtMap; }
-		internal static java.util.Map bcqt() { return aExtLstMap; }
-		internal static java.util.Map bcqr() { return wpDocPrMap; }
-		internal static java.util.Map bclv() { return appPropertiesMap; }
-		internal static java.util.Map bctt() { return ptMap; }
+		internal static java.util.Map getHdrMap() { return hdrMap; }
+		internal static java.util.Map getNumberingMap() { return numberingMap; }
+		internal static java.util.Map getListMap() { return listMap; }
+		internal static java.util.Map getNumMap() { return numMap; }
+		internal static java.util.Map getInlineMap() { return inlineMap; }
+		internal static java.util.Map getLatentStylesMap() { return latentStylesMap; }
+		internal static java.util.Map getNumPrMap() { return numPrMap; }
+		internal static java.util.Map getNvPicPrMap() { return nvPicPrMap; }
+		internal static java.util.Map getObjectMap() { return objectMap; }
+		internal static java.util.Map getPathMap() { return pathMap; }
+		internal static java.util.Map getPathLstMap() { return pathLstMap; }
+		internal static java.util.Map getPBdrMap() { return pBdrMap; }
+		internal static java.util.Map getPMap() { return pMap; }
+		internal static java.util.Map getPicMap() { return picMap; }
+		internal static java.util.Map getPictMap() { return pictMap; }
+		internal static java.util.Map getRMap() { return rMap; }
+		internal static java.util.Map getRPrMap() { return rPrMap; }
+		internal static java.util.Map getDefaultPrMap() { return defaultPrMap; }
+		internal static java.util.Map getTcprTbStyleMap() { return tcprTbStyleMap; }
+		internal static java.util.Map getTcMap() { return tcMap; }
+		internal static java.util.Map getTcMarMap() { return tcMarMap; }
+		internal static java.util.Map getTcPrMap() { return tcPrMap; }
+		internal static java.util.Map getXfrmMap() { return xfrmMap; }
+		internal static java.util.Map getAExtMap() { return aExtMap; }
+		internal static java.util.Map getAExtLstMap() { return aExtLstMap; }
+		internal static java.util.Map getWpDocPrMap() { return wpDocPrMap; }
+		internal static java.util.Map getAppPropertiesMap() { return appPropertiesMap; }
+		internal static java.util.Map getPtMap() { return ptMap; }
 
 		// The parser state the controls read, by the names they call it.
 
 		/// <summary>The section whose properties are being read (the document's section until a sectPr starts a new one).</summary>
 		private net.obteren.document.element.ElementSection sectOn;
 
-		internal static net.obteren.document.element.ElementSection bcsx(WordMLParser p) { return p.sectOn != null ? p.sectOn : p.doc.getHeader().getSection(); }
-		internal static net.obteren.document.element.ElementSection getCurrentSection(WordMLParser p) { return bcsx(p); }
-		internal static net.obteren.document.element.ElementSection getSectionCursor(WordMLParser p) { return bcsx(p); }
-		internal net.obteren.document.element.ElementSection mSection { get { return bcsx(this); } }
-		internal net.obteren.document.element.ElementSection curSection { get { return bcsx(this); } }
-		internal net.obteren.document.element.ElementSection currentSection { get { return bcsx(this); } }
+		internal static net.obteren.document.element.ElementSection getSectionOn(WordMLParser p) { return p.sectOn != null ? p.sectOn : p.doc.getHeader().getSection(); }
+		internal static net.obteren.document.element.ElementSection getCurrentSection(WordMLParser p) { return getSectionOn(p); }
+		internal static net.obteren.document.element.ElementSection getSectionCursor(WordMLParser p) { return getSectionOn(p); }
+		internal net.obteren.document.element.ElementSection mSection { get { return getSectionOn(this); } }
+		internal net.obteren.document.element.ElementSection curSection { get { return getSectionOn(this); } }
+		internal net.obteren.document.element.ElementSection currentSection { get { return getSectionOn(this); } }
 
-		internal static net.obteren.document.FontAttributes bcmq(WordMLParser p) { return p.fontOn; }
 		internal static net.obteren.document.FontAttributes getFont(WordMLParser p) { return p.fontOn; }
 		internal static net.obteren.document.FontAttributes getFontOn(WordMLParser p) { return p.fontOn; }
 		internal net.obteren.document.FontAttributes curFont { get { return fontOn; } set { fontOn = value; } }
-		internal static bool bcmr(WordMLParser p) { return p.parseEmbeddedFonts; }
+		internal static bool isParseEmbeddedFonts(WordMLParser p) { return p.parseEmbeddedFonts; }
 		internal static bool setEmbedFonts(WordMLParser p, bool v) { p.parseEmbeddedFonts = v; return v; }
 
-		internal static net.obteren.document.ParaSubList bcnj(WordMLParser p) { return p.subListOn; }
+		internal static net.obteren.document.ParaSubList getSubListOn(WordMLParser p) { return p.subListOn; }
 		internal static net.obteren.document.ParaSubList currentLevel(WordMLParser p) { return p.subListOn; }
 		internal net.obteren.document.ParaSubList currentListLvl { get { return subListOn; } set { subListOn = value; } }
-		internal static net.obteren.document.ParaListIndex bcmy(WordMLParser p, net.obteren.document.ParaListIndex v) { p.listIndexOn = v; return v; }
-		internal static net.obteren.document.ParaListIndex bcmz(WordMLParser p) { return p.listIndexOn; }
+		internal static net.obteren.document.ParaListIndex setListIndexOn(WordMLParser p, net.obteren.document.ParaListIndex v) { p.listIndexOn = v; return v; }
+		internal static net.obteren.document.ParaListIndex getListIndexOn(WordMLParser p) { return p.listIndexOn; }
 		internal net.obteren.document.ParaListIndex currentListIndex { get { return listIndexOn; } set { listIndexOn = value; } }
 		internal static net.obteren.document.ParaListIndex currentListOverride(WordMLParser p) { return p.listIndexOn; }
-		internal static java.util.Map bcmw(WordMLParser p) { return p.listIdMap; }
-		internal static java.util.Map bcna(WordMLParser p) { return p.listIlfoMap; }
+		internal static java.util.Map getListIdMap(WordMLParser p) { return p.listIdMap; }
+		internal static java.util.Map getListIlfoMap(WordMLParser p) { return p.listIlfoMap; }
 		internal static net.obteren.document.ParaList getListOn(WordMLParser p) { return p.listOn; }
 		internal static net.obteren.document.ParaList currentAbstractList(WordMLParser p) { return p.listOn; }
 		internal net.obteren.document.ParaList currentList { get { return listOn; } set { listOn = value; } }
 		internal virtual net.obteren.document.ParaList getParaList() { return listOn; }
 		internal virtual void setParaList(net.obteren.document.ParaList list) { listOn = list; }
 
-		internal static net.obteren.document.ParaStyle bcnt(WordMLParser p) { return p.styleOn; }
 		internal static net.obteren.document.ParaStyle getStyleOn(WordMLParser p) { return p.styleOn; }
 		internal static net.obteren.document.ParaStyle getCurrentStyle(WordMLParser p) { return p.styleOn; }
 		internal static net.obteren.document.ParaStyle setCurrentStyle(WordMLParser p, net.obteren.document.ParaStyle v) { p.styleOn = v; return v; }
 		internal net.obteren.document.ParaStyle currentStyle { get { return styleOn; } }
 		internal net.obteren.document.ParaStyle mCurStyle { get { return styleOn; } }
-		internal static net.obteren.document.TableStyle bcnw(WordMLParser p) { return p.tableStyleOn; }
-		internal static bool bcnu(WordMLParser p) { return p.inDocDefaults; }
+		internal static net.obteren.document.TableStyle getTableStyleOn(WordMLParser p) { return p.tableStyleOn; }
 		internal static bool isInDocDefaults(WordMLParser p) { return p.inDocDefaults; }
 		internal static bool setInDocDefaults(WordMLParser p, bool v) { p.inDocDefaults = v; return v; }
 		internal static net.obteren.document.element.word.FootnoteProperty getFootnoteProperty(WordMLParser p) { return p.footnotePropOn; }
 
 		/// <returns> the field being read (the top of the field stack), or null. </returns>
-		internal static FieldStatus bcpf(WordMLParser p) { return p.fieldStatusStack.size() == 0 ? null : (FieldStatus)p.fieldStatusStack.getLast(); }
-		internal FieldStatus fieldStatus { get { return bcpf(this); } }
+		internal static FieldStatus getFieldStatusOn(WordMLParser p) { return p.fieldStatusStack.size() == 0 ? null : (FieldStatus)p.fieldStatusStack.getLast(); }
+		internal FieldStatus fieldStatus { get { return getFieldStatusOn(this); } }
 		internal virtual void pushFieldStatus(FieldStatus status) { fieldStatusStack.add(status == null ? new FieldStatus() : new FieldStatus(status)); }
-		internal static java.util.LinkedList bcpr(WordMLParser p) { return p.paraStatusStack; }
+		internal static java.util.LinkedList getParaStatusStack(WordMLParser p) { return p.paraStatusStack; }
 		internal ParaStatus paraStatus { get { return paraStatusOn(0); } }
 		internal virtual void pushParaStatus(ParaStatus status) { paraStatusStack.add(new ParaStatus(status, (dkt)null)); }
 		internal static void popParaStatus(WordMLParser p) { p.paraStatusStack.removeLast(); }
 		internal virtual void popParaStatus() { paraStatusStack.removeLast(); }
 		/// <returns> the content control being read (the top of the stack), or null. </returns>
-		internal static SdtStatus bcpt(WordMLParser p) { return p.sdtStatusStack.size() == 0 ? null : (SdtStatus)p.sdtStatusStack.getLast(); }
-		internal SdtStatus sdtStatus { get { return bcpt(this); } }
+		internal static SdtStatus getSdtStatusOn(WordMLParser p) { return p.sdtStatusStack.size() == 0 ? null : (SdtStatus)p.sdtStatusStack.getLast(); }
+		internal SdtStatus sdtStatus { get { return getSdtStatusOn(this); } }
 		internal virtual void pushSdtStatus(SdtStatus status) { sdtStatusStack.add(status == null ? new SdtStatus((dkt)null) : new SdtStatus(status, (dkt)null)); }
 
 		/// <summary>A header, footer or footnote starts: the paragraph state is saved and a copy of it used.</summary>
-		internal static void bcmb(WordMLParser p) { p.paraStatusStack.add(new ParaStatus(p.paraStatusOn(0), (dkt)null)); }
-		internal static void pushParagraphState(WordMLParser p) { bcmb(p); }
+		internal static void saveParaStatus(WordMLParser p) { p.paraStatusStack.add(new ParaStatus(p.paraStatusOn(0), (dkt)null)); }
+		internal static void pushParagraphState(WordMLParser p) { saveParaStatus(p); }
 		/// <summary>The saved paragraph state is put back.</summary>
-		internal static void bcmi(WordMLParser p) { p.paraStatusStack.removeLast(); }
-		internal static void popParagraphState(WordMLParser p) { bcmi(p); }
+		internal static void restoreParaStatus(WordMLParser p) { p.paraStatusStack.removeLast(); }
+		internal static void popParagraphState(WordMLParser p) { restoreParaStatus(p); }
 		/// <summary>The table level is saved with the paragraph state; a story starts outside tables.</summary>
-		internal static void bcmc(WordMLParser p) { p.tableLevelSaved.push(java.lang.Integer.valueOf(p.tableLevel)); p.tableLevel = 0; }
-		internal static void pushTableState(WordMLParser p) { bcmc(p); }
-		internal static void bcmh(WordMLParser p) { p.tableLevel = ((java.lang.Integer)p.tableLevelSaved.pop()).intValue(); }
-		internal static void popTableState(WordMLParser p) { bcmh(p); }
+		internal static void saveTableLevel(WordMLParser p) { p.tableLevelSaved.push(java.lang.Integer.valueOf(p.tableLevel)); p.tableLevel = 0; }
+		internal static void pushTableState(WordMLParser p) { saveTableLevel(p); }
+		internal static void restoreTableLevel(WordMLParser p) { p.tableLevel = ((java.lang.Integer)p.tableLevelSaved.pop()).intValue(); }
+		internal static void popTableState(WordMLParser p) { restoreTableLevel(p); }
 		/// <summary>The open marks are saved with the paragraph state; a story starts with none.</summary>
-		internal static void bcmd(WordMLParser p) { p.marksSaved.push(new java.util.ArrayList(p.marksOn)); }
-		internal static void pushRunState(WordMLParser p) { bcmd(p); }
-		internal static void bcmg(WordMLParser p) { p.marksOn = (java.util.ArrayList)p.marksSaved.pop(); }
-		internal static void popRunState(WordMLParser p) { bcmg(p); }
+		internal static void saveMarks(WordMLParser p) { p.marksSaved.push(new java.util.ArrayList(p.marksOn)); }
+		internal static void pushRunState(WordMLParser p) { saveMarks(p); }
+		internal static void restoreMarks(WordMLParser p) { p.marksOn = (java.util.ArrayList)p.marksSaved.pop(); }
+		internal static void popRunState(WordMLParser p) { restoreMarks(p); }
 		private readonly java.util.Stack tableLevelSaved = new java.util.Stack();
 		private readonly java.util.Stack marksSaved = new java.util.Stack();
 		internal int getTableLevel() { return tableLevel; }
@@ -1118,7 +1095,6 @@ namespace net.obteren.format.wordml
 		/// <returns> the block (picture, shape, chart...) being read, or null. </returns>
 		internal virtual BlockItem getTopBlock() { return blocks.size() == 0 ? null : (BlockItem)blocks.get(blocks.size() - 1); }
 		internal virtual net.obteren.document.element.drawing.ElementShape getTopShape() { BlockItem b = getTopBlock(); return b == null ? null : b.shapeOn; }
-		internal static BlockItem bcqf(WordMLParser p) { return p.getTopBlock(); }
 		internal static BlockItem getBlockItem(WordMLParser p) { return p.getTopBlock(); }
 		internal static BlockItem getPictStatus(WordMLParser p) { return p.getTopBlock(); }
 		internal static BlockItem shapeState(WordMLParser p) { return p.getTopBlock(); }
@@ -1128,17 +1104,16 @@ namespace net.obteren.format.wordml
 		internal BlockItem pic { get { return getTopBlock(); } }
 		internal BlockItem pictStatus { get { return getTopBlock(); } }
 		/// <summary>A block starts: it is pushed and returned.</summary>
-		internal static BlockItem bcqk(WordMLParser p) { BlockItem b = new BlockItem(); p.blocks.add(b); return b; }
+		internal static BlockItem pushBlock(WordMLParser p) { BlockItem b = new BlockItem(); p.blocks.add(b); return b; }
 		/// <summary>The block ends.</summary>
-		internal static void bcqm(WordMLParser p) { p.blocks.remove(p.blocks.size() - 1); }
-		internal static net.obteren.document.element.drawing.ElementShape bcqz(WordMLParser p) { return p.getTopShape(); }
+		internal static void popBlock(WordMLParser p) { p.blocks.remove(p.blocks.size() - 1); }
 		internal static net.obteren.document.element.drawing.ElementShape getShape(WordMLParser p) { return p.getTopShape(); }
 		internal net.obteren.document.element.drawing.ElementShape shape { get { return getTopShape(); } }
 		internal net.obteren.document.element.drawing.ElementShape curShape { get { return getTopShape(); } }
 		internal net.obteren.document.element.drawing.ElementShape shapeOn { get { return getTopShape(); } }
-		internal static net.obteren.document.element.drawing.ElementGroupShape bcra(WordMLParser p) { BlockItem b = p.getTopBlock(); return b == null ? null : b.groupShapeOn; }
-		internal static net.obteren.document.element.ElementBlock bcti(WordMLParser p) { return p.getElementBlock(); }
-		internal static java.util.Stack bctl(WordMLParser p) { return p.colorables; }
+		internal static net.obteren.document.element.drawing.ElementGroupShape getGroupShapeOn(WordMLParser p) { BlockItem b = p.getTopBlock(); return b == null ? null : b.groupShapeOn; }
+		internal static net.obteren.document.element.ElementBlock getElementBlockOn(WordMLParser p) { return p.getElementBlock(); }
+		internal static java.util.Stack getColorables(WordMLParser p) { return p.colorables; }
 		internal java.util.Stack currControl { get { return colorables; } }
 		internal java.util.Stack colorableProps { get { return colorables; } }
 		internal java.util.Stack propStack { get { return colorables; } }
@@ -1147,15 +1122,13 @@ namespace net.obteren.format.wordml
 		internal int unitConversion { get { return defaultDPI; } }
 
 		// The picture being read from binary data (w:binData) or a blip.
-		internal static string bcqs(WordMLParser p, string name) { p.pictName = name; return name; }
-		internal static string bcrp(WordMLParser p) { return p.pictName; }
-		internal static java.io.ByteArrayOutputStream bcro(WordMLParser p, java.io.ByteArrayOutputStream v) { p.pictData = v; return v; }
-		internal static java.io.ByteArrayOutputStream bcrq(WordMLParser p) { return p.pictData; }
-		internal static java.util.Map bcrr(WordMLParser p) { return p.pictCacheNames; }
+		internal static string setPictName(WordMLParser p, string name) { p.pictName = name; return name; }
+		internal static string getPictName(WordMLParser p) { return p.pictName; }
+		internal static java.io.ByteArrayOutputStream setPictData(WordMLParser p, java.io.ByteArrayOutputStream v) { p.pictData = v; return v; }
+		internal static java.io.ByteArrayOutputStream getPictData(WordMLParser p) { return p.pictData; }
+		internal static java.util.Map getPictCacheNames(WordMLParser p) { return p.pictCacheNames; }
 
 		/// <returns> the permission start or end read from the attributes (recalc tells where it is). </returns>
-		internal static net.obteren.document.element.word.ElementPermStart bcsd(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermStart(atts, recalc); }
-		internal static net.obteren.document.element.word.ElementPermEnd bcse(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermEnd(atts, recalc); }
 		internal static net.obteren.document.element.word.ElementPermStart parsePermStart(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermStart(atts, recalc); }
 		internal static net.obteren.document.element.word.ElementPermEnd parsePermEnd(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermEnd(atts, recalc); }
 		internal static net.obteren.document.element.word.ElementPermStart ToPermStart(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermStart(atts, recalc); }
@@ -1251,7 +1224,7 @@ namespace net.obteren.format.wordml
 			pending.clear();
 		}
 
-		/// <summary>The paragraph read last (bcps finishes it after its state is popped).</summary>
+		/// <summary>The paragraph read last (finishPara finishes it after its state is popped).</summary>
 		private net.obteren.document.element.ElementPara paraEnded;
 		/// <summary>A page break that stood at the very start of a paragraph: it becomes a break before the paragraph.</summary>
 		private bool pendingPageBreak;
@@ -1263,7 +1236,7 @@ namespace net.obteren.format.wordml
 		/// pushed that reads into the paragraph's own body, starting from fresh paragraph-mark run
 		/// properties.
 		/// </summary>
-		internal static void bcpo(WordMLParser p)
+		internal static void startPara(WordMLParser p)
 		{
 			ParaStatus outer = p.paraStatusOn(0);
 			net.obteren.document.element.ElementPara para = new net.obteren.document.element.ElementPara();
@@ -1286,7 +1259,7 @@ namespace net.obteren.format.wordml
 		/// gets its paragraph-mark run, a page break at its start becomes a break before it, and when a
 		/// section's properties were read in it, the next section starts after it.
 		/// </summary>
-		internal static void bcps(WordMLParser p)
+		internal static void finishPara(WordMLParser p)
 		{
 			net.obteren.document.element.ElementPara para = p.paraEnded;
 			if (para == null)
@@ -1309,7 +1282,7 @@ namespace net.obteren.format.wordml
 		}
 
 		/// <summary>The paragraph style is applied once: the paragraph takes the default style when it names none.</summary>
-		internal static void bcnx(WordMLParser p)
+		internal static void applyParaStyle(WordMLParser p)
 		{
 			net.obteren.document.element.ElementPara para = p.paraStatusOn(0).paraOn;
 			if (para == null || para.isStyleApplied())
@@ -1324,7 +1297,7 @@ namespace net.obteren.format.wordml
 		}
 
 		/// <returns> true when the paragraph read last is to be collapsed (it only carries the properties of a section that ends with it). </returns>
-		internal static bool bcpq(WordMLParser p)
+		internal static bool isCollapsedPara(WordMLParser p)
 		{
 			if (!p.isMainSecPr)
 				return false;
@@ -1336,7 +1309,7 @@ namespace net.obteren.format.wordml
 		}
 
 		/// <summary>A run starts: its properties start as a copy of the paragraph-mark run properties.</summary>
-		internal static void bcqd(WordMLParser p)
+		internal static void startRun(WordMLParser p)
 		{
 			ParaStatus status = p.paraStatusOn(0);
 			net.obteren.document.element.ElementChar charPara = ParaStatus.getCharPara(status);
@@ -1348,7 +1321,7 @@ namespace net.obteren.format.wordml
 		/// Content of a run is about to be added: the run's properties go into the body before it,
 		/// once per run.
 		/// </summary>
-		internal static void bcqh(WordMLParser p)
+		internal static void addRunProps(WordMLParser p)
 		{
 			ParaStatus status = p.paraStatusOn(0);
 			net.obteren.document.element.ElementChar ch = ParaStatus.getCharOn(status);
@@ -1367,7 +1340,7 @@ namespace net.obteren.format.wordml
 		}
 
 		/// <returns> the element text joins: the last one of the body, or null when text starts anew (after a symbol or a new run). </returns>
-		internal static net.obteren.document.element.Element bcqi(WordMLParser p)
+		internal static net.obteren.document.element.Element getTextJoinElement(WordMLParser p)
 		{
 			net.obteren.document.ListBody body = p.paraStatusOn(0).bodyOn;
 			net.obteren.document.element.Element last = body.size() == 0 ? null : (net.obteren.document.element.Element)body.getLast();
@@ -1379,11 +1352,10 @@ namespace net.obteren.format.wordml
 		/// <summary>False after a symbol or a run's properties: the next text does not join the text before it.</summary>
 		private bool inText;
 		internal static bool setInText(WordMLParser p, bool v) { p.inText = v; return v; }
-		internal static bool bcpe(WordMLParser p, bool v) { p.inText = v; return v; }
 
 		/// <summary>A run asks for the theme's major font (a heading theme font): the next text takes it, once.</summary>
 		private bool majorThemeFont;
-		internal static bool bcqj(WordMLParser p)
+		internal static bool takeMajorThemeFont(WordMLParser p)
 		{
 			bool major = p.majorThemeFont;
 			p.majorThemeFont = false;
@@ -1395,7 +1367,7 @@ namespace net.obteren.format.wordml
 		/// kept; a major theme font with no explicit ASCII font is taken from the theme at the text.
 		/// An explicit font the font table does not hold is added to it, as w:sym and wx:font do.
 		/// </summary>
-		internal static void bcpd(WordMLParser p, OfficeMLParserBase.OfficeMLAttributes attrs)
+		internal static void readRunFonts(WordMLParser p, OfficeMLParserBase.OfficeMLAttributes attrs)
 		{
 			net.obteren.document.element.ElementChar ch = ParaStatus.getCharOn(p.paraStatusOn(0));
 			if (ch == null)
@@ -1447,12 +1419,12 @@ namespace net.obteren.format.wordml
 		internal virtual net.obteren.document.FontAttributes defFont(string name) { return createFont(name); }
 
 		/// <summary>A cell starts: the paragraph state is copied so the cell's content reads into the cell.</summary>
-		internal static void bcoy(WordMLParser p, ParaStatus status) { p.pushParaStatus(status); }
+		internal static void pushCellStatus(WordMLParser p, ParaStatus status) { p.pushParaStatus(status); }
 
 		// The picture of the block being read (w:pict, v:imagedata, a:blip).
 
 		/// <summary>The picture of the relationship is read from the package into the block's picture.</summary>
-		internal static void bcre(WordMLParser p, string rId)
+		internal static void readPicture(WordMLParser p, string rId)
 		{
 			BlockItem block = p.getTopBlock();
 			net.obteren.document.element.ElementPict pict = block == null ? null : block.pictOn;
@@ -1476,7 +1448,7 @@ namespace net.obteren.format.wordml
 		}
 
 		/// <summary>A linked picture (r:link) is outside the package: it is kept by its target and read nothing from.</summary>
-		internal static void bcrf(WordMLParser p, string rId)
+		internal static void readLinkedPicture(WordMLParser p, string rId)
 		{
 			BlockItem block = p.getTopBlock();
 			if (block == null || block.pictOn == null)
@@ -1542,7 +1514,7 @@ namespace net.obteren.format.wordml
 		internal static java.util.List readDrawingMedia(WordMLParser p, string xml) { return p.parseDrawings(xml); }
 
 		/// <returns> a VML crop value ("0.25" or "16384f", a fraction of 65536) in thousandths of a percent. </returns>
-		internal static int bcrt(string value)
+		internal static int parseCrop(string value)
 		{
 			value = value.Trim();
 			if (value.EndsWith("f"))
@@ -1597,7 +1569,7 @@ namespace net.obteren.format.wordml
 		/// <returns> true when the picture is not for the document (a list's picture bullet). </returns>
 		internal static bool isPictIgnored(WordMLParser p) { return p.processingLists; }
 		/// <summary>The block of the picture ends.</summary>
-		internal static void restorePictState(WordMLParser p) { bcqm(p); }
+		internal static void restorePictState(WordMLParser p) { popBlock(p); }
 		/// <returns> the template format (8 for docx): a VML picture that is neither a picture nor a block is kept as a drawing in docx. </returns>
 		internal static int getPictMode(WordMLParser p) { return p.version; }
 		/// <summary>The name and bytes of the picture read from binary data are set (null clears them).</summary>
@@ -1635,7 +1607,6 @@ namespace net.obteren.format.wordml
 		internal net.obteren.document.element.word.ElementAlternateContent alternateContentStatus { get { return alternateContentOn; } set { alternateContentOn = value; } }
 		internal net.obteren.document.element.word.ElementAlternateContent alternateContent { get { return alternateContentOn; } }
 		internal static net.obteren.document.element.word.ElementAlternateContent getAlternateContent(WordMLParser p) { return p.alternateContentOn; }
-		internal static net.obteren.document.element.word.ElementAlternateContent bcox(WordMLParser p) { return p.alternateContentOn; }
 		internal virtual void warnUnrecognizedChoice()
 		{
 			log.warn("Alternate content has no choice this reader knows; its fallback is used.");
@@ -1649,7 +1620,7 @@ namespace net.obteren.format.wordml
 		/// </summary>
 		internal virtual void readField(bool isSimple, net.obteren.document.element.ElementChar charFormatting, net.obteren.document.LangProperty lang, string ffData)
 		{
-			FieldStatus field = bcpf(this);
+			FieldStatus field = getFieldStatusOn(this);
 			ParaStatus status = paraStatusOn(0);
 			// A field that began in an earlier paragraph: the state it pushed is below the paragraph's.
 			while (paraStatusStack.size() > 1 && status.fieldStatus != field)
@@ -1676,14 +1647,14 @@ namespace net.obteren.format.wordml
 		}
 
 		// Sections.
-		internal net.obteren.document.element.ElementSection sp { get { return bcsx(this); } }
+		internal net.obteren.document.element.ElementSection sp { get { return getSectionOn(this); } }
 		internal static net.obteren.document.TextDirection textDirections(string val) { return assignTextDirection(val); }
 		internal static net.obteren.document.TextDirection toTextDirectionProp(string val) { return assignTextDirection(val); }
 
 		// On/off values under their other names.
-		internal static bool toBool(string val) { return bcnm(val); }
-		internal static bool toBoolean(string val) { return bcnm(val); }
-		internal static bool isOnOff(string val) { return bcnm(val); }
+		internal static bool toBool(string val) { return isOnValue(val); }
+		internal static bool toBoolean(string val) { return isOnValue(val); }
+		internal static bool isOnOff(string val) { return isOnValue(val); }
 
 		/// <summary>A page break: tables, stories below the body and blocks keep none.</summary>
 		internal static int getNestedDepth(WordMLParser p) { return p.tableLevel + (ParaStatus.getMode(p.paraStatusOn(0)) == 0 ? 0 : 1); }
@@ -1715,7 +1686,6 @@ namespace net.obteren.format.wordml
 			string val = attrs.getValue("w:val");
 			return new net.obteren.document.Background(val == null ? "clear" : val, pattern, background);
 		}
-		internal static net.obteren.document.Background bcor(WordMLParser p, OfficeMLParserBase.OfficeMLAttributes attrs) { return parseShading(p, attrs); }
 		internal static net.obteren.document.Background getCellColor(WordMLParser p, OfficeMLParserBase.OfficeMLAttributes attrs) { return parseShading(p, attrs); }
 
 		// Tables.
@@ -1787,8 +1757,8 @@ namespace net.obteren.format.wordml
 		internal virtual void endRun() { sdtStatusStack.removeLast(); }
 
 		// Bookmarks: hidden bookmarks (_Toc, _Ref, _Hlk...) and the names links refer to.
-		internal static java.util.Set bcsb(WordMLParser p) { return p.tocRelatedBookmarkIndicators; }
-		internal static java.util.List bcsc(WordMLParser p) { return p.tocHyperLinksInUse; }
+		internal static java.util.Set getTocRelatedBookmarkIndicators(WordMLParser p) { return p.tocRelatedBookmarkIndicators; }
+		internal static java.util.List getTocHyperLinksInUse(WordMLParser p) { return p.tocHyperLinksInUse; }
 		internal java.util.Set hiddenMarkPrefixes { get { return tocRelatedBookmarkIndicators; } }
 		internal java.util.List referencedMarkNames { get { return tocHyperLinksInUse; } }
 
@@ -1961,11 +1931,11 @@ namespace net.obteren.format.wordml
 		}
 	
 		/// <summary>The paragraph's numbering (w:numPr) ends: its list is in use.</summary>
-		internal static void bcnz(WordMLParser p) { p.endListPr(); }
+		internal static void endNumPr(WordMLParser p) { p.endListPr(); }
 		/// <returns> the template format an embedded object is read for. </returns>
-		internal static int bcrj(WordMLParser p) { return p.doc.getHeader().getTemplateFormat(); }
+		internal static int getDocTemplateFormat(WordMLParser p) { return p.doc.getHeader().getTemplateFormat(); }
 		/// <summary>The embedded file of an OLE object is read into the document once per file.</summary>
-		internal static void bcrl(WordMLParser p, string rId)
+		internal static void readEmbeddedFile(WordMLParser p, string rId)
 		{
 			BlockItem block = p.getTopBlock();
 			Relationship rel = p.docxFile.getPartRelationship(rId);

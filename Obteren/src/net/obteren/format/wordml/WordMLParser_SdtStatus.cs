@@ -24,8 +24,8 @@ namespace net.obteren.format.wordml
 
 			internal int mode;
 
-			internal static int bcvu(SdtStatus s) { return s.mode; }
-			internal static int bcvv(SdtStatus s, int v) { s.mode = v; return v; }
+			internal static int getMode(SdtStatus s) { return s.mode; }
+			internal static int setMode(SdtStatus s, int v) { s.mode = v; return v; }
 
 			internal bool multiLine;
 
