@@ -39,7 +39,7 @@ namespace net.obteren.format.xlsx
                 } else
                     parser.fillOn = background;
 
-                XlsxParser.bcwv(parser, parser.excel_gradientFillMap);
+                XlsxParser.setControls(parser, parser.excel_gradientFillMap);
             }
 
             /**
@@ -85,7 +85,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                XlsxParser.bcwv(parser, outerParser.excel_a_graphic);
+                XlsxParser.setControls(parser, outerParser.excel_a_graphic);
             }
         }
 
@@ -103,7 +103,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                XlsxParser.bcwv(parser, outerParser.excel_a_graphicData);
+                XlsxParser.setControls(parser, outerParser.excel_a_graphicData);
             }
         }
 
@@ -131,7 +131,7 @@ namespace net.obteren.format.xlsx
                     // the element path and line number.
                     throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
                 }
-                XlsxParser.bcwv(parser, outerParser.excel_xdr_graphicFrame);
+                XlsxParser.setControls(parser, outerParser.excel_xdr_graphicFrame);
             }
 
             /**
@@ -174,7 +174,7 @@ namespace net.obteren.format.xlsx
                 string val = attributes.getValue("differentOddEven");
                 if (val != null) {
                     if (val.Equals("1") || val.Equals("true"))
-                        XlsxParser.bcxc(parser).setFacingPages(true);
+                        XlsxParser.getDocHeader(parser).setFacingPages(true);
                 }
 
                 // Same rule as above: only "1" or "true" mark a distinct first page in the current
@@ -185,7 +185,7 @@ namespace net.obteren.format.xlsx
                         parser.sheetOn.getTitlePage().setValue(true);
                 }
 
-                XlsxParser.bcwv(parser, outerParser.excel_headerFooterMap);
+                XlsxParser.setControls(parser, outerParser.excel_headerFooterMap);
             }
         }
 
@@ -300,7 +300,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                XlsxParser.bcwv(parser, outerParser.excel_hyperlinksMap);
+                XlsxParser.setControls(parser, outerParser.excel_hyperlinksMap);
             }
         }
 
@@ -384,7 +384,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                XlsxParser.bcwv(parser, outerParser.excel_mergeCellsMap);
+                XlsxParser.setControls(parser, outerParser.excel_mergeCellsMap);
             }
         }
 
@@ -451,7 +451,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                XlsxParser.bcwv(parser, outerParser.excel_numFmtsMap);
+                XlsxParser.setControls(parser, outerParser.excel_numFmtsMap);
             }
         }
 

@@ -30,7 +30,7 @@ namespace net.obteren.format.xlsx
 				// of registering the cache.
 				int cacheId = Integer.parseInt(attributes.getValue("cacheId"));
 				string relId = attributes.getValue("r:id");
-				ElementWorkbook elementworkbook = XlsxParser.bcxd(parser);
+				ElementWorkbook elementworkbook = XlsxParser.getWorkbookOn(parser);
 				elementworkbook.addPivotCache(new PivotCache(cacheId, relId));
 			}
 		}
@@ -71,7 +71,7 @@ namespace net.obteren.format.xlsx
 				// Splits the 24-bit value into bytes: 0x1F497D gives red 31, green 73, blue 125.
 				// Palette entries are appended in document order, so their position is their
 				// index.
-				XlsxParser.bcxd(parser).addPalette(new RgbColor(((color >> 16) & 255), ((color >> 8) & 255), (color & 255)));
+				XlsxParser.getWorkbookOn(parser).addPalette(new RgbColor(((color >> 16) & 255), ((color >> 8) & 255), (color & 255)));
 			}
 		}
 
@@ -104,8 +104,8 @@ namespace net.obteren.format.xlsx
 			{
 				// Records the relationship id of the object's properties on the OLE object
 				// currently being built.
-				XlsxParser.bddk(parser).setId(attributes.getValue("r:id"));
-				XlsxParser.bcwv(parser, XlsxParser.bddp(outer));
+				XlsxParser.getOleObject(parser).setId(attributes.getValue("r:id"));
+				XlsxParser.setControls(parser, XlsxParser.getWorksheetObjectPrMap(outer));
 			}
 		}
 
@@ -131,45 +131,45 @@ namespace net.obteren.format.xlsx
 					// Three outcomes at the end of an anchor: a picture was collected, some other
 					// drawing is usable, or nothing usable was found and the fragment is only
 					// completed.
-					if (XlsxParser.bcyu(parser) != null)
+					if (XlsxParser.getChartOn(parser) != null)
 					{
 						// The fragment is closed only at nesting depth zero, matching the
 						// startFragment call in startElement, which is also skipped when nested.
-						if (XlsxParser.bcyt(parser) == 0)
+						if (XlsxParser.getModeAlternateContent(parser) == 0)
 						{
-							XlsxParser.bcxf(parser).closeFragment();
+							XlsxParser.getReader(parser).closeFragment();
 						}
 						// The picture is attached to the drawing before the drawing is added, so
 						// the stored drawing already carries it.
-						XlsxParser.bcyq(parser).pict = XlsxParser.bcyu(parser);
-						XlsxParser.bcyv(parser).add(XlsxParser.bcyq(parser));
+						XlsxParser.getDrawingOn(parser).pict = XlsxParser.getChartOn(parser);
+						XlsxParser.getDrawings(parser).add(XlsxParser.getDrawingOn(parser));
 					}
-					else if (XlsxParser.bcyw(parser).isLegit())
+					else if (XlsxParser.getPictOn(parser).isLegit())
 					{
-						if (XlsxParser.bcyt(parser) == 0)
+						if (XlsxParser.getModeAlternateContent(parser) == 0)
 						{
-							XlsxParser.bcxf(parser).closeFragment();
+							XlsxParser.getReader(parser).closeFragment();
 						}
-						XlsxParser.bcyv(parser).add(XlsxParser.bcyq(parser));
+						XlsxParser.getDrawings(parser).add(XlsxParser.getDrawingOn(parser));
 					}
-					else if (XlsxParser.bcyt(parser) == 0)
+					else if (XlsxParser.getModeAlternateContent(parser) == 0)
 					{
-						XlsxParser.bcyj(parser, XlsxParser.bcxf(parser).completeFragment());
+						XlsxParser.addRawDrawingXml(parser, XlsxParser.getReader(parser).completeFragment());
 					}
 					// Per-anchor state is cleared only at depth zero, so a nested anchor's end
 					// does not discard the state of the anchor still open around it.
-					if (XlsxParser.bcyt(parser) == 0)
+					if (XlsxParser.getModeAlternateContent(parser) == 0)
 					{
-						XlsxParser.bcyk(parser, null);
-						XlsxParser.bcyl(parser, XlsxParser.bcym(parser, null));
-						XlsxParser.bcyn(parser, null);
+						XlsxParser.setDrawingOn(parser, null);
+						XlsxParser.setBlockOn(parser, XlsxParser.setPictOn(parser, null));
+						XlsxParser.setChartOn(parser, null);
 					}
 				}
 				catch (IOException e)
 				{
 					// IOException from the fragment writer is rethrown as a template error
 					// carrying the current element path.
-					throw new TemplateParseException(e, 2, parser.getStackPath(), XlsxParser.bcxg(parser));
+					throw new TemplateParseException(e, 2, parser.getStackPath(), XlsxParser.getElementCount(parser));
 				}
 			}
 
@@ -177,26 +177,26 @@ namespace net.obteren.format.xlsx
 			{
 				// The drawing is created and its file name recorded before the fragment starts, so
 				// endElement can add it even when no fragment was opened.
-				XlsxParser.bcwv(parser, XlsxParser.bcyp(outer));
-				XlsxParser.bcyk(parser, new XlsxParser.ExcelDrawing(outer));
-				XlsxParser.bcyq(parser).drawingXml_FileName = XlsxParser.bcyr(parser).getEntryFilename();
-				XlsxParser.bcyl(parser, XlsxParser.bcym(parser, XlsxParser.bcyq(parser).pict));
+				XlsxParser.setControls(parser, XlsxParser.getOneCellAnchor(outer));
+				XlsxParser.setDrawingOn(parser, new XlsxParser.ExcelDrawing(outer));
+				XlsxParser.getDrawingOn(parser).drawingXml_FileName = XlsxParser.getXlsxFile(parser).getEntryFilename();
+				XlsxParser.setBlockOn(parser, XlsxParser.setPictOn(parser, XlsxParser.getDrawingOn(parser).pict));
 				// Each one-cell anchor starts with z-index 1 and a fixed wrap setting.
-				XlsxParser.bcys(parser).setZIndex(1L);
-				XlsxParser.bcys(parser).msoWrap = new WrapProperty((byte)110);
+				XlsxParser.getBlockOn(parser).setZIndex(1L);
+				XlsxParser.getBlockOn(parser).msoWrap = new WrapProperty((byte)110);
 				// Nested anchors share the fragment already opened by the outermost one.
-				if (XlsxParser.bcyt(parser) != 0)
+				if (XlsxParser.getModeAlternateContent(parser) != 0)
 				{
 					return;
 				}
 
 				try
 				{
-					XlsxParser.bcxf(parser).startFragment();
+					XlsxParser.getReader(parser).startFragment();
 				}
 				catch (IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), XlsxParser.bcxg(parser));
+					throw new TemplateParseException(e, 2, parser.getStackPath(), XlsxParser.getElementCount(parser));
 				}
 			}
 		}
@@ -239,7 +239,7 @@ namespace net.obteren.format.xlsx
 
 			internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				XlsxParser.bcwv(parser, XlsxParser.bczr(outer));
+				XlsxParser.setControls(parser, XlsxParser.getExcel_xdr_nvGraphicFrame(outer));
 			}
 		}
 
@@ -260,7 +260,7 @@ namespace net.obteren.format.xlsx
 
 			internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				XlsxParser.bcwv(parser, XlsxParser.bddq(outer));
+				XlsxParser.setControls(parser, XlsxParser.getWorksheetOleObject_Anchor(outer));
 			}
 		}
 
@@ -285,16 +285,16 @@ namespace net.obteren.format.xlsx
 			/// </summary>
 			internal override void addText(XlsxParser parser, string name, string text)
 			{
-				string current = XlsxParser.bdcv(parser);
-				XlsxParser.bdcw(parser, new StringBuilder().append(current).append(text).toString());
+				string current = XlsxParser.getHeaderText(parser);
+				XlsxParser.setHeaderText(parser, new StringBuilder().append(current).append(text).toString());
 			}
 
 			internal override void endElement(XlsxParser parser, string name)
 			{
-				var sheet = XlsxParser.bcxi(parser);
+				var sheet = XlsxParser.getWorksheetOn(parser);
 				int index;
 				// With facing pages the odd header goes to slot 2; otherwise it goes to slot 0.
-				if (XlsxParser.bcxc(parser).isFacingPages())
+				if (XlsxParser.getDocHeader(parser).isFacingPages())
 				{
 					index = 2;
 				}
@@ -302,11 +302,11 @@ namespace net.obteren.format.xlsx
 				{
 					index = 0;
 				}
-				PageHeader s = XlsxParser.bdcx(parser, XlsxParser.bdcv(parser));
+				PageHeader s = XlsxParser.convertHeader(parser, XlsxParser.getHeaderText(parser));
 				sheet.setHeader(index, s);
 				// The buffer is emptied after use so the next header or footer does not start with
 				// this text.
-				XlsxParser.bdcw(parser, "");
+				XlsxParser.setHeaderText(parser, "");
 			}
 		}
 
@@ -330,16 +330,16 @@ namespace net.obteren.format.xlsx
 				// An OLE object read outside an AlternateContent block is bracketed by the same
 				// start and end calls as one inside it, so both paths leave the parser in the same
 				// state.
-				XlsxParser.bddj(outer, parser);
-				XlsxParser.bddk(parser).setProgID(attributes.getValue("progId"));
-				XlsxParser.bddk(parser).setShapeId(attributes.getValue("shapeId"));
-				XlsxParser.bddk(parser).setOleId(attributes.getValue("r:id"));
-				XlsxParser.bcwv(parser, XlsxParser.bddl(outer));
+				XlsxParser.startOleObject(outer, parser);
+				XlsxParser.getOleObject(parser).setProgID(attributes.getValue("progId"));
+				XlsxParser.getOleObject(parser).setShapeId(attributes.getValue("shapeId"));
+				XlsxParser.getOleObject(parser).setOleId(attributes.getValue("r:id"));
+				XlsxParser.setControls(parser, XlsxParser.getWorksheetOleObjectMap(outer));
 			}
 
 			internal override void endElement(XlsxParser parser, string name)
 			{
-				XlsxParser.bddm(outer, parser);
+				XlsxParser.endOleObject(outer, parser);
 			}
 		}
 
@@ -360,7 +360,7 @@ namespace net.obteren.format.xlsx
 
 			internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				XlsxParser.bcwv(parser, XlsxParser.bddo(outer));
+				XlsxParser.setControls(parser, XlsxParser.getWorksheetOleObjects_AlternateContent_ChoiceMap(outer));
 			}
 		}
 
@@ -383,10 +383,10 @@ namespace net.obteren.format.xlsx
 			{
 				// Unlike the 2007 form, this element does not call the bracketing start step, so
 				// it relies on the enclosing AlternateContent control for it.
-				XlsxParser.bddk(parser).setProgID(attributes.getValue("progId"));
-				XlsxParser.bddk(parser).setShapeId(attributes.getValue("shapeId"));
-				XlsxParser.bddk(parser).setOleId(attributes.getValue("r:id"));
-				XlsxParser.bcwv(parser, XlsxParser.bddl(outer));
+				XlsxParser.getOleObject(parser).setProgID(attributes.getValue("progId"));
+				XlsxParser.getOleObject(parser).setShapeId(attributes.getValue("shapeId"));
+				XlsxParser.getOleObject(parser).setOleId(attributes.getValue("r:id"));
+				XlsxParser.setControls(parser, XlsxParser.getWorksheetOleObjectMap(outer));
 			}
 		}
 
@@ -407,7 +407,7 @@ namespace net.obteren.format.xlsx
 
 			internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				XlsxParser.bcwv(parser, XlsxParser.bddi(outer));
+				XlsxParser.setControls(parser, XlsxParser.getWorksheetOleObjectsMap(outer));
 			}
 		}
 
@@ -430,13 +430,13 @@ namespace net.obteren.format.xlsx
 			{
 				// The start step runs before switching controls, and endElement runs the matching
 				// finish step once the whole block ends.
-				XlsxParser.bddj(outer, parser);
-				XlsxParser.bcwv(parser, XlsxParser.bddn(outer));
+				XlsxParser.startOleObject(outer, parser);
+				XlsxParser.setControls(parser, XlsxParser.getWorksheetOleObjects_AlternateContentMap(outer));
 			}
 
 			internal override void endElement(XlsxParser parser, string name)
 			{
-				XlsxParser.bddm(outer, parser);
+				XlsxParser.endOleObject(outer, parser);
 			}
 		}
 
@@ -485,17 +485,17 @@ namespace net.obteren.format.xlsx
 			/// </summary>
 			internal override void addText(XlsxParser parser, string name, string text)
 			{
-				string current = XlsxParser.bdcv(parser);
-				XlsxParser.bdcw(parser, new StringBuilder().append(current).append(text).toString());
+				string current = XlsxParser.getHeaderText(parser);
+				XlsxParser.setHeaderText(parser, new StringBuilder().append(current).append(text).toString());
 			}
 
 			internal override void endElement(XlsxParser parser, string name)
 			{
-				var sheet = XlsxParser.bcxi(parser);
+				var sheet = XlsxParser.getWorksheetOn(parser);
 				int num;
 				// Footers use slots 4 and 6 of the same header array, chosen by the facing-pages
 				// setting as for headers.
-				if (XlsxParser.bcxc(parser).isFacingPages())
+				if (XlsxParser.getDocHeader(parser).isFacingPages())
 				{
 					num = 6;
 				}
@@ -503,11 +503,11 @@ namespace net.obteren.format.xlsx
 				{
 					num = 4;
 				}
-				PageHeader s = XlsxParser.bdcx(parser, XlsxParser.bdcv(parser));
+				PageHeader s = XlsxParser.convertHeader(parser, XlsxParser.getHeaderText(parser));
 				sheet.setHeader(num, s);
 				// Clearing the shared buffer keeps this footer out of whatever header or footer is
 				// read next.
-				XlsxParser.bdcw(parser, "");
+				XlsxParser.setHeaderText(parser, "");
 			}
 		}
 	}

@@ -32,7 +32,7 @@ namespace net.obteren.format.xlsx
 				base.startElement(parser, name, attributes);
 				// The base handler runs first, and only then does the next control get installed
 				// for this comment's children.
-				XlsxParser.bcwv(parser, XlsxParser.bdey(this.outer));
+				XlsxParser.setControls(parser, XlsxParser.getExcel_threadedComments_commentMap(this.outer));
 			}
 		}
 
@@ -77,7 +77,7 @@ namespace net.obteren.format.xlsx
 				base.startElement(parser, name, attributes);
 				// The control for the children is installed after base processing, the same as for
 				// a single threaded comment.
-				XlsxParser.bcwv(parser, XlsxParser.bdex(this.owner));
+				XlsxParser.setControls(parser, XlsxParser.getExcel_threadedCommentsMap(this.owner));
 			}
 		}
 
@@ -154,7 +154,7 @@ namespace net.obteren.format.xlsx
 				// The title is appended rather than replaced because the text of one title element
 				// can arrive in several addText calls; the existing title is read back and
 				// extended each time.
-				XlsxParser.bcws(parser).getHeader().setTitle(new global::java.lang.StringBuilder().append(XlsxParser.bcws(parser).getHeader().getTitle()).append(text).toString());
+				XlsxParser.getDoc(parser).getHeader().setTitle(new global::java.lang.StringBuilder().append(XlsxParser.getDoc(parser).getHeader().getTitle()).append(text).toString());
 			}
 		}
 
@@ -190,7 +190,7 @@ namespace net.obteren.format.xlsx
 			{
 				// Any underline element turns underline on for the current run with a fixed style;
 				// its attributes are not read.
-				XlsxParser.bcwy(parser).charOn.setUnderline(new UnderlineProperty(12));
+				XlsxParser.getPosOn(parser).charOn.setUnderline(new UnderlineProperty(12));
 			}
 		}
 
@@ -294,10 +294,10 @@ namespace net.obteren.format.xlsx
 				// Only the cell at X 2, Y 0 of the sheet named "WR_DATA" carries the tag processor
 				// version; its text must parse as an integer or parseInt throws
 				// NumberFormatException out of endElement.
-				if (global::java.lang.String.instancehelper_equals(XlsxParser.bcxi(parser).getName(), "WR_DATA") && XlsxParser.bdee(parser).getX() == 2 && XlsxParser.bdee(parser).getY() == 0)
+				if (global::java.lang.String.instancehelper_equals(XlsxParser.getWorksheetOn(parser).getName(), "WR_DATA") && XlsxParser.getRefCellOn(parser).getX() == 2 && XlsxParser.getRefCellOn(parser).getY() == 0)
 				{
 					int version = global::java.lang.Integer.parseInt(this.buf.toString());
-					XlsxParser.bcws(parser).getHeader().setTagProcessorVersion(version);
+					XlsxParser.getDoc(parser).getHeader().setTagProcessorVersion(version);
 					// An explicitly configured "data.processor" property always wins; the
 					// DataNodeVisitor default is applied only when none is configured and the
 					// version is exactly 2.
@@ -309,7 +309,7 @@ namespace net.obteren.format.xlsx
 				// The cell type decides how the collected text is read: type 0 treats it as an
 				// index into a list of bodies, type 1 as a number, and types 3 and 4 leave the
 				// cell unchanged.
-				switch (XlsxParser.bcwy(parser).cellOn.getCellType())
+				switch (XlsxParser.getPosOn(parser).cellOn.getCellType())
 				{
 				case 0:
 					try
@@ -318,8 +318,8 @@ namespace net.obteren.format.xlsx
 						// reaches TRAP.trap, so the cell gets no list body instead of failing the
 						// parse.
 						int index = global::java.lang.Integer.parseInt(this.buf.toString());
-						ListBody listBody = (ListBody)XlsxParser.bdcl(parser).get(index);
-						XlsxParser.bcwy(parser).cellOn.addToLastPara(listBody);
+						ListBody listBody = (ListBody)XlsxParser.getSharedStrings(parser).get(index);
+						XlsxParser.getPosOn(parser).cellOn.addToLastPara(listBody);
 					}
 					catch (global::System.Exception ex)
 					{
@@ -340,12 +340,12 @@ namespace net.obteren.format.xlsx
 					global::java.lang.Number number = global::net.obteren.util.number.NumberUtils.tryParse(value, null);
 					if (number != null)
 					{
-						XlsxParser.bcwy(parser).cellOn.setValue(number);
+						XlsxParser.getPosOn(parser).cellOn.setValue(number);
 					}
 					else
 					{
-						XlsxParser.bcwy(parser).cellOn.setCellType(0);
-						XlsxParser.bcwy(parser).cellOn.setValue(value);
+						XlsxParser.getPosOn(parser).cellOn.setCellType(0);
+						XlsxParser.getPosOn(parser).cellOn.setValue(value);
 					}
 					break;
 				}
@@ -397,11 +397,11 @@ namespace net.obteren.format.xlsx
 				string value = attributes.getValue("val");
 				if (global::java.lang.String.instancehelper_equals("superscript", value))
 				{
-					XlsxParser.bcwy(parser).charOn.setVertAlign(global::java.lang.Integer.valueOf(1));
+					XlsxParser.getPosOn(parser).charOn.setVertAlign(global::java.lang.Integer.valueOf(1));
 				}
 				else if (global::java.lang.String.instancehelper_equals("subscript", value))
 				{
-					XlsxParser.bcwy(parser).charOn.setVertAlign(global::java.lang.Integer.valueOf(2));
+					XlsxParser.getPosOn(parser).charOn.setVertAlign(global::java.lang.Integer.valueOf(2));
 				}
 				else
 				{
@@ -448,8 +448,8 @@ namespace net.obteren.format.xlsx
 			{
 				// The maximum digit width is computed before the workbook's children are parsed,
 				// since column widths read later depend on it.
-				XlsxParser.bcxd(parser).calculateMaxDigitWidthTwips(XlsxParser.bdeq(this.owner));
-				XlsxParser.bcwv(parser, XlsxParser.bder(this.owner));
+				XlsxParser.getWorkbookOn(parser).calculateMaxDigitWidthTwips(XlsxParser.getDoc(this.owner));
+				XlsxParser.setControls(parser, XlsxParser.getExcel_workbookMap(this.owner));
 			}
 		}
 
@@ -483,7 +483,7 @@ namespace net.obteren.format.xlsx
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				XlsxParser.bcwv(parser, XlsxParser.bcyh(this.owner));
+				XlsxParser.setControls(parser, XlsxParser.getExcel_pivotCachesMap(this.owner));
 			}
 		}
 
@@ -523,7 +523,7 @@ namespace net.obteren.format.xlsx
 				// An empty or missing code name leaves the existing code name untouched.
 				if (value != null && global::java.lang.String.instancehelper_length(value) > 0)
 				{
-					XlsxParser.bcxd(parser).getCodeName().setValue(value);
+					XlsxParser.getWorkbookOn(parser).getCodeName().setValue(value);
 				}
 			}
 		}
@@ -569,13 +569,13 @@ namespace net.obteren.format.xlsx
 				{
 					// Protection is captured as a raw fragment from start to end, so startFragment
 					// here must pair with completeFragment in endElement.
-					XlsxParser.bcxf(parser).startFragment();
+					XlsxParser.getReader(parser).startFragment();
 				}
 				catch (global::java.io.IOException ex)
 				{
 					// An IOException while capturing becomes a TemplateParseException that carries
 					// the current element path.
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), XlsxParser.bcxg(parser));
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), XlsxParser.getElementCount(parser));
 				}
 			}
 
@@ -600,11 +600,11 @@ namespace net.obteren.format.xlsx
 				try
 				{
 					// The completed fragment is stored verbatim as the workbook protection value.
-					XlsxParser.bcxd(parser).getWorkbookProtection().setValue(XlsxParser.bcxf(parser).completeFragment());
+					XlsxParser.getWorkbookOn(parser).getWorkbookProtection().setValue(XlsxParser.getReader(parser).completeFragment());
 				}
 				catch (global::java.io.IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), XlsxParser.bcxg(parser));
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), XlsxParser.getElementCount(parser));
 				}
 			}
 		}
@@ -653,8 +653,8 @@ namespace net.obteren.format.xlsx
 			{
 				// Only the first visible workbook view is taken into account: once the stored
 				// index differs from -1, later views are ignored, and hidden views never set it.
-				XlsxParser.bcxs(parser);
-				if (XlsxParser.bcxr(parser) != -1)
+				XlsxParser.countWorkbookViewRead(parser);
+				if (XlsxParser.getWorkbookViewUsed(parser) != -1)
 				{
 					return;
 				}
@@ -665,18 +665,18 @@ namespace net.obteren.format.xlsx
 				}
 				// The stored view index is the running count minus one, so the first visible view
 				// counted records index 0.
-				XlsxParser.bcxq(parser, XlsxParser.bcxt(parser) - 1);
+				XlsxParser.setWorkbookViewUsed(parser, XlsxParser.getWorkbookViewsRead(parser) - 1);
 				value = attributes.getValue("firstSheet");
 				// firstSheet and activeTab are optional; when they are present they must be
 				// integers, or parseInt throws.
 				if (value != null && global::java.lang.String.instancehelper_length(value) > 0)
 				{
-					XlsxParser.bcxu(parser, global::java.lang.Integer.parseInt(value));
+					XlsxParser.setFirstSheet(parser, global::java.lang.Integer.parseInt(value));
 				}
 				value = attributes.getValue("activeTab");
 				if (value != null && global::java.lang.String.instancehelper_length(value) > 0)
 				{
-					XlsxParser.bcxv(parser, global::java.lang.Integer.parseInt(value));
+					XlsxParser.setActiveTab(parser, global::java.lang.Integer.parseInt(value));
 				}
 			}
 		}
@@ -729,23 +729,23 @@ namespace net.obteren.format.xlsx
 				base.startElement(parser, name, attributes);
 				// State left over from a previous sheet is flushed and its flag cleared before
 				// this sheet's element is created.
-				if (XlsxParser.bdff(parser))
+				if (XlsxParser.isFirstTime(parser))
 				{
-					XlsxParser.bdfg(parser);
-					XlsxParser.bdfh(parser, false);
+					XlsxParser.completeHeaderNodes(parser);
+					XlsxParser.setFirstTime(parser, false);
 				}
-				XlsxParser.bcwy(parser).bodyOn = XlsxParser.bcws(parser).getBody();
-				int index = XlsxParser.bcxy(parser);
+				XlsxParser.getPosOn(parser).bodyOn = XlsxParser.getDoc(parser).getBody();
+				int index = XlsxParser.getSheetNumber(parser);
 				// The sheet is looked up by index in the workbook's sheet list, so its name and
 				// hidden flag come from the workbook part rather than from the worksheet part.
-				net.obteren.document.element.excel.ElementWorkbook.Sheet sheet = XlsxParser.bcws(parser).getHeader().getWorkbook().getSheet(index);
-				XlsxParser.bdfi(parser, new ElementWorksheet(XlsxParser.bcws(parser).getHeader(), sheet.getName()));
-				XlsxParser.bcxi(parser).setHidden(sheet.isHidden());
+				net.obteren.document.element.excel.ElementWorkbook.Sheet sheet = XlsxParser.getDoc(parser).getHeader().getWorkbook().getSheet(index);
+				XlsxParser.setSheetOn(parser, new ElementWorksheet(XlsxParser.getDoc(parser).getHeader(), sheet.getName()));
+				XlsxParser.getWorksheetOn(parser).setHidden(sheet.isHidden());
 				// The worksheet is added both to the body and to the header's sheet list; removing
 				// either one would leave the two out of step.
-				XlsxParser.bcwy(parser).bodyOn.add(XlsxParser.bcxi(parser));
-				XlsxParser.bcws(parser).getHeader().addSheet(XlsxParser.bcxi(parser));
-				XlsxParser.bcwv(parser, XlsxParser.bdfj(this.owner));
+				XlsxParser.getPosOn(parser).bodyOn.add(XlsxParser.getWorksheetOn(parser));
+				XlsxParser.getDoc(parser).getHeader().addSheet(XlsxParser.getWorksheetOn(parser));
+				XlsxParser.setControls(parser, XlsxParser.getExcel_worksheetMap(this.owner));
 			}
 
 			[LineNumberTableAttribute(new byte[]
@@ -764,7 +764,7 @@ namespace net.obteren.format.xlsx
 			{
 				// Conditional formatting rules are applied only at the end of the worksheet,
 				// because the rules can appear after the cells they target.
-				XlsxParser.bcxi(parser).applyParsedConditionalFormattingRulesToCells(XlsxParser.bcxo(parser));
+				XlsxParser.getWorksheetOn(parser).applyParsedConditionalFormattingRulesToCells(XlsxParser.getSheetTable(parser));
 			}
 		}
 
@@ -808,16 +808,16 @@ namespace net.obteren.format.xlsx
 			{
 				// The next control is set before the fragment starts, so the alternate content's
 				// children are handled by it while their markup is captured.
-				XlsxParser.bcwv(parser, XlsxParser.bcyi(this.owner));
+				XlsxParser.setControls(parser, XlsxParser.getXdr_wsDrAlternateContent(this.owner));
 				try
 				{
 					// The captured fragment keeps the alternate drawing content as raw markup
 					// instead of parsing it into elements.
-					XlsxParser.bcxf(parser).startFragment();
+					XlsxParser.getReader(parser).startFragment();
 				}
 				catch (global::java.io.IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), XlsxParser.bcxg(parser));
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), XlsxParser.getElementCount(parser));
 				}
 			}
 		}
