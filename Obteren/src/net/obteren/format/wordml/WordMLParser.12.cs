@@ -10,12 +10,12 @@ namespace net.obteren.format.wordml {
 
         internal class grpSpPrControl : WordMLControl {
 
-            internal grpSpPrControl(dkt marker)
+            internal grpSpPrControl(SyntheticAccess marker)
                 : this() {
             }
 
             private grpSpPrControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
 
             /// <summary>
@@ -35,12 +35,12 @@ namespace net.obteren.format.wordml {
 
         internal class hdrControl : WordMLParser.WordMLControl {
 
-            internal hdrControl(dkt marker)
+            internal hdrControl(SyntheticAccess marker)
                 : this() {
             }
 
             private hdrControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
 
             /// <summary>
@@ -86,12 +86,12 @@ namespace net.obteren.format.wordml {
 
         internal class HeaderControl : WordMLParser.WordMLControl {
 
-            internal HeaderControl(dkt marker)
+            internal HeaderControl(SyntheticAccess marker)
                 : this() {
             }
 
             internal HeaderControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
 
             /// <summary>
@@ -122,12 +122,12 @@ namespace net.obteren.format.wordml {
 
         internal class headerReferenceControl : WordMLParser.WordMLControl {
 
-            internal headerReferenceControl(dkt marker)
+            internal headerReferenceControl(SyntheticAccess marker)
                 : this() {
             }
 
             private headerReferenceControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
 
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
@@ -165,12 +165,12 @@ namespace net.obteren.format.wordml {
 
         internal class highlightControl : WordMLParser.WordMLControl {
 
-            internal highlightControl(dkt marker)
+            internal highlightControl(SyntheticAccess marker)
                 : this() {
             }
 
             private highlightControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
 
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
@@ -187,12 +187,12 @@ namespace net.obteren.format.wordml {
 
         internal class hlinkControl : WordMLParser.WordMLControl {
 
-            internal hlinkControl(dkt marker)
+            internal hlinkControl(SyntheticAccess marker)
                 : this() {
             }
 
             private hlinkControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
 
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
@@ -226,7 +226,7 @@ namespace net.obteren.format.wordml {
         internal class hslClrControl : WordMLParser.WordMLControl {
 
             private hslClrControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
         }
 
@@ -234,12 +234,12 @@ namespace net.obteren.format.wordml {
 
         internal class hyperlinkControl : WordMLParser.WordMLControl {
 
-            internal hyperlinkControl(dkt marker)
+            internal hyperlinkControl(SyntheticAccess marker)
                 : this() {
             }
 
             private hyperlinkControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
 
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
@@ -316,12 +316,12 @@ namespace net.obteren.format.wordml {
 
         internal class hyphenationZone : WordMLParser.WordMLControl {
 
-            internal hyphenationZone(dkt marker)
+            internal hyphenationZone(SyntheticAccess marker)
                 : this() {
             }
 
             internal hyphenationZone()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
 
             /// <summary>
@@ -336,12 +336,12 @@ namespace net.obteren.format.wordml {
 
         internal class iControl : WordMLParser.WordMLControl {
 
-            internal iControl(dkt marker)
+            internal iControl(SyntheticAccess marker)
                 : this() {
             }
 
             private iControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
 
             /// <summary>
@@ -362,12 +362,12 @@ namespace net.obteren.format.wordml {
 
         internal class icsControl : WordMLParser.WordMLControl {
 
-            internal icsControl(dkt marker)
+            internal icsControl(SyntheticAccess marker)
                 : this() {
             }
 
             private icsControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
 
             /// <summary>
@@ -387,12 +387,12 @@ namespace net.obteren.format.wordml {
 
         internal class ilfoControl : WordMLParser.WordMLControl {
 
-            internal ilfoControl(dkt marker)
+            internal ilfoControl(SyntheticAccess marker)
                 : this() {
             }
 
             private ilfoControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
 
             /// <summary>
@@ -420,12 +420,12 @@ namespace net.obteren.format.wordml {
 
         internal class ilstControl : WordMLParser.WordMLControl {
 
-            internal ilstControl(dkt marker)
+            internal ilstControl(SyntheticAccess marker)
                 : this() {
             }
 
             private ilstControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
 
             /// <summary>
@@ -442,12 +442,12 @@ namespace net.obteren.format.wordml {
 
         internal class ilvlControl : WordMLParser.WordMLControl {
 
-            internal ilvlControl(dkt marker)
+            internal ilvlControl(SyntheticAccess marker)
                 : this() {
             }
 
             private ilvlControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
 
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
@@ -460,12 +460,12 @@ namespace net.obteren.format.wordml {
 
         internal partial class imagedataControl : WordMLParser.WordMLControl {
 
-            internal imagedataControl(dkt marker)
+            internal imagedataControl(SyntheticAccess marker)
                 : this() {
             }
 
             private imagedataControl()
-                : base((dkt)null) {
+                : base((SyntheticAccess)null) {
             }
         }
 

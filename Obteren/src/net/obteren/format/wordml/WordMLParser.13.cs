@@ -12,10 +12,10 @@ namespace net.obteren.format.wordml
 		internal class imprintControl : WordMLControl
 		{
 			/// <summary>
-			/// Constructors taking a dkt marker only delegate to the parameterless one; the marker
+			/// Constructors taking a SyntheticAccess marker only delegate to the parameterless one; the marker
 			/// is not used.
 			/// </summary>
-			internal imprintControl(dkt marker) : this()
+			internal imprintControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -41,7 +41,7 @@ namespace net.obteren.format.wordml
 
 		internal class linkedTxbxControl : WordMLControl
 		{
-			internal linkedTxbxControl(dkt marker) : this()
+			internal linkedTxbxControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -70,7 +70,7 @@ namespace net.obteren.format.wordml
 
 		internal class indControl : WordMLControl
 		{
-			internal indControl(dkt marker) : this()
+			internal indControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -116,7 +116,7 @@ namespace net.obteren.format.wordml
 
 		internal class insideHControl : WordMLControl
 		{
-			internal insideHControl(dkt marker) : this()
+			internal insideHControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -141,7 +141,7 @@ namespace net.obteren.format.wordml
 
 		internal class insideVControl : WordMLControl
 		{
-			internal insideVControl(dkt marker) : this()
+			internal insideVControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -166,7 +166,7 @@ namespace net.obteren.format.wordml
 
 		internal class inlineControl : WordMLControl
 		{
-			internal inlineControl(dkt marker) : this()
+			internal inlineControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -196,7 +196,7 @@ namespace net.obteren.format.wordml
 
 		internal class isLglControl : WordMLControl
 		{
-			internal isLglControl(dkt marker) : this()
+			internal isLglControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -212,7 +212,7 @@ namespace net.obteren.format.wordml
 
 		internal class keepLinesControl : WordMLControl
 		{
-			internal keepLinesControl(dkt marker) : this()
+			internal keepLinesControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -238,7 +238,7 @@ namespace net.obteren.format.wordml
 
 		internal class keepNextControl : WordMLControl
 		{
-			internal keepNextControl(dkt marker) : this()
+			internal keepNextControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -262,7 +262,7 @@ namespace net.obteren.format.wordml
 
 		internal class kernControl : WordMLControl
 		{
-			internal kernControl(dkt marker) : this()
+			internal kernControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -284,7 +284,7 @@ namespace net.obteren.format.wordml
 
 		internal class langControl : WordMLControl
 		{
-			internal langControl(dkt marker) : this()
+			internal langControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -313,7 +313,7 @@ namespace net.obteren.format.wordml
 
 		internal class latentStylesControl : WordMLControl
 		{
-			internal latentStylesControl(dkt marker) : this()
+			internal latentStylesControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -349,7 +349,7 @@ namespace net.obteren.format.wordml
 
 		internal class linkControl : WordMLControl
 		{
-			internal linkControl(dkt marker) : this()
+			internal linkControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -426,7 +426,7 @@ namespace net.obteren.format.wordml
 
 		internal class instrTextControl : WordMLControl
 		{
-			internal instrTextControl(dkt marker) : this()
+			internal instrTextControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -453,7 +453,7 @@ namespace net.obteren.format.wordml
 
 		internal class KeywordsControl : WordMLControl
 		{
-			internal KeywordsControl(dkt marker) : this()
+			internal KeywordsControl(SyntheticAccess marker) : this()
 			{
 			}
 

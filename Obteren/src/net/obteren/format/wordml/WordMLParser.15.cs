@@ -25,13 +25,13 @@ namespace net.obteren.format.wordml
             /// The access argument is never used; every control passes null to the base
             /// constructor.
             /// </summary>
-            internal mirrorIndentsControl(WordMLParser.dkt access)
+            internal mirrorIndentsControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private mirrorIndentsControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -51,13 +51,13 @@ namespace net.obteren.format.wordml
 
         internal class mirrorMarginsControl : WordMLParser.WordMLControl
         {
-            internal mirrorMarginsControl(WordMLParser.dkt access)
+            internal mirrorMarginsControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private mirrorMarginsControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -77,13 +77,13 @@ namespace net.obteren.format.wordml
 
         internal class moveToControl : WordMLParser.WordMLControl
         {
-            internal moveToControl(WordMLParser.dkt access)
+            internal moveToControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private moveToControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -102,13 +102,13 @@ namespace net.obteren.format.wordml
 
         internal class nfcControl : WordMLParser.WordMLControl
         {
-            internal nfcControl(WordMLParser.dkt access)
+            internal nfcControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private nfcControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -128,13 +128,13 @@ namespace net.obteren.format.wordml
 
         internal class noBreakHyphenControl : WordMLParser.WordMLControl
         {
-            internal noBreakHyphenControl(WordMLParser.dkt access)
+            internal noBreakHyphenControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private noBreakHyphenControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -150,13 +150,13 @@ namespace net.obteren.format.wordml
 
         internal class noColumnBalanceControl : WordMLParser.WordMLControl
         {
-            internal noColumnBalanceControl(WordMLParser.dkt access)
+            internal noColumnBalanceControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private noColumnBalanceControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -178,13 +178,13 @@ namespace net.obteren.format.wordml
 
         internal class noWrapControl : WordMLParser.WordMLControl
         {
-            internal noWrapControl(WordMLParser.dkt access)
+            internal noWrapControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private noWrapControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -198,13 +198,13 @@ namespace net.obteren.format.wordml
 
         internal class NumberingDefinitionsControl : WordMLParser.WordMLControl
         {
-            internal NumberingDefinitionsControl(WordMLParser.dkt access)
+            internal NumberingDefinitionsControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private NumberingDefinitionsControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -221,13 +221,13 @@ namespace net.obteren.format.wordml
 
         internal class numControl : WordMLParser.WordMLControl
         {
-            internal numControl(WordMLParser.dkt access)
+            internal numControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private numControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -262,13 +262,13 @@ namespace net.obteren.format.wordml
 
         internal class numFmtControl : WordMLParser.WordMLControl
         {
-            internal numFmtControl(WordMLParser.dkt access)
+            internal numFmtControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private numFmtControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -286,13 +286,13 @@ namespace net.obteren.format.wordml
 
         internal class numPrControl : WordMLParser.WordMLControl
         {
-            internal numPrControl(WordMLParser.dkt access)
+            internal numPrControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private numPrControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -314,13 +314,13 @@ namespace net.obteren.format.wordml
 
         internal class nvPicPrControl : WordMLParser.WordMLControl
         {
-            internal nvPicPrControl(WordMLParser.dkt access)
+            internal nvPicPrControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private nvPicPrControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -335,13 +335,13 @@ namespace net.obteren.format.wordml
 
         internal class objectControl : WordMLParser.WordMLControl
         {
-            internal objectControl(WordMLParser.dkt access)
+            internal objectControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private objectControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -420,26 +420,26 @@ namespace net.obteren.format.wordml
 
         internal class offControl : WordMLParser.WordMLControl
         {
-            internal offControl(WordMLParser.dkt access)
+            internal offControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private offControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
         }
 
         internal class OLEObjectControl : WordMLParser.WordMLControl
         {
-            internal OLEObjectControl(WordMLParser.dkt access)
+            internal OLEObjectControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private OLEObjectControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -473,13 +473,13 @@ namespace net.obteren.format.wordml
 
         internal class outlineControl : WordMLParser.WordMLControl
         {
-            internal outlineControl(WordMLParser.dkt access)
+            internal outlineControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private outlineControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -507,13 +507,13 @@ namespace net.obteren.format.wordml
 
         internal class outlineLvlControl : WordMLParser.WordMLControl
         {
-            internal outlineLvlControl(WordMLParser.dkt access)
+            internal outlineLvlControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private outlineLvlControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 

@@ -8,7 +8,7 @@ namespace net.obteren.format.wordml
 	{
 		internal class pageBreakBeforeControl : WordMLParser.WordMLControl
 		{
-			internal pageBreakBeforeControl(WordMLParser.dkt marker) : this()
+			internal pageBreakBeforeControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
@@ -37,7 +37,7 @@ namespace net.obteren.format.wordml
 
 		internal class panoseControl : WordMLParser.WordMLControl
 		{
-			internal panoseControl(WordMLParser.dkt marker) : this()
+			internal panoseControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
@@ -57,7 +57,7 @@ namespace net.obteren.format.wordml
 
 		internal class paperSrcControl : WordMLParser.WordMLControl
 		{
-			internal paperSrcControl(WordMLParser.dkt marker) : this()
+			internal paperSrcControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
@@ -144,11 +144,11 @@ namespace net.obteren.format.wordml
 				this.listAddToPara = new java.util.ArrayList();
 			}
 
-			internal ParaStatus(WordMLParser.dkt marker) : this()
+			internal ParaStatus(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			internal ParaStatus(WordMLParser.ParaStatus other, WordMLParser.dkt marker) : this(other)
+			internal ParaStatus(WordMLParser.ParaStatus other, WordMLParser.SyntheticAccess marker) : this(other)
 			{
 			}
 
@@ -592,7 +592,7 @@ namespace net.obteren.format.wordml
 				}
 			}
 
-			internal para_jcControl(WordMLParser.dkt marker) : this()
+			internal para_jcControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
@@ -616,7 +616,7 @@ namespace net.obteren.format.wordml
 				WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setBackground(WordMLParser.parseShading(parser, attrs));
 			}
 
-			internal para_shdControl(WordMLParser.dkt marker) : this()
+			internal para_shdControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
@@ -627,7 +627,7 @@ namespace net.obteren.format.wordml
 
 		internal partial class pathControl : WordMLParser.WordMLControl
 		{
-			internal pathControl(WordMLParser.dkt marker) : this()
+			internal pathControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 

@@ -36,7 +36,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(9455)]
-			internal pathLstControl(WordMLParser.dkt access)
+			internal pathLstControl(WordMLParser.SyntheticAccess access)
 				: this()
 			{
 
@@ -45,7 +45,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(9455)]
 			private pathLstControl()
-				: base((WordMLParser.dkt)null)
+				: base((WordMLParser.SyntheticAccess)null)
 			{
 
 			}
@@ -65,7 +65,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(3039)]
-			internal pBdrControl(WordMLParser.dkt access)
+			internal pBdrControl(WordMLParser.SyntheticAccess access)
 				: this()
 			{
 
@@ -74,7 +74,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(3039)]
 			private pBdrControl()
-				: base((WordMLParser.dkt)null)
+				: base((WordMLParser.SyntheticAccess)null)
 			{
 
 			}
@@ -113,7 +113,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(4665)]
-			internal pControl(WordMLParser.dkt access)
+			internal pControl(WordMLParser.SyntheticAccess access)
 				: this()
 			{
 
@@ -122,7 +122,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(4665)]
 			private pControl()
-				: base((WordMLParser.dkt)null)
+				: base((WordMLParser.SyntheticAccess)null)
 			{
 
 			}
@@ -191,7 +191,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(8436)]
-			internal pgBordersControl(WordMLParser.dkt access)
+			internal pgBordersControl(WordMLParser.SyntheticAccess access)
 				: this()
 			{
 
@@ -200,7 +200,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(8436)]
 			private pgBordersControl()
-				: base((WordMLParser.dkt)null)
+				: base((WordMLParser.SyntheticAccess)null)
 			{
 
 			}
@@ -242,7 +242,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(8399)]
-			internal pgMarControl(WordMLParser.dkt access)
+			internal pgMarControl(WordMLParser.SyntheticAccess access)
 				: this()
 			{
 
@@ -251,7 +251,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(8399)]
 			private pgMarControl()
-				: base((WordMLParser.dkt)null)
+				: base((WordMLParser.SyntheticAccess)null)
 			{
 
 			}
@@ -316,7 +316,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(8457)]
-			internal pgNumTypeControl(WordMLParser.dkt access)
+			internal pgNumTypeControl(WordMLParser.SyntheticAccess access)
 				: this()
 			{
 
@@ -325,7 +325,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(8457)]
 			private pgNumTypeControl()
-				: base((WordMLParser.dkt)null)
+				: base((WordMLParser.SyntheticAccess)null)
 			{
 
 			}
@@ -356,7 +356,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(8385)]
-			internal pgSzControl(WordMLParser.dkt access)
+			internal pgSzControl(WordMLParser.SyntheticAccess access)
 				: this()
 			{
 
@@ -365,7 +365,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(8385)]
 			private pgSzControl()
-				: base((WordMLParser.dkt)null)
+				: base((WordMLParser.SyntheticAccess)null)
 			{
 
 			}
@@ -400,7 +400,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(5689)]
-			internal picControl(WordMLParser.dkt access)
+			internal picControl(WordMLParser.SyntheticAccess access)
 				: this()
 			{
 
@@ -409,7 +409,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(5689)]
 			private picControl()
-				: base((WordMLParser.dkt)null)
+				: base((WordMLParser.SyntheticAccess)null)
 			{
 
 			}
@@ -428,7 +428,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(5974)]
-			internal pictControl(WordMLParser.dkt access)
+			internal pictControl(WordMLParser.SyntheticAccess access)
 				: this()
 			{
 				
@@ -437,7 +437,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(5974)]
 			private pictControl()
-				: base((WordMLParser.dkt)null)
+				: base((WordMLParser.SyntheticAccess)null)
 			{
 				
 			}

@@ -91,7 +91,7 @@ namespace net.obteren.format.wordml
         /// </summary>
         internal class pitchControl : WordMLParser.WordMLControl
         {
-            internal pitchControl(dkt tag) : this()
+            internal pitchControl(SyntheticAccess tag) : this()
             {
             }
 
@@ -128,7 +128,7 @@ namespace net.obteren.format.wordml
         /// </summary>
         internal class pltControl : WordMLParser.WordMLControl
         {
-            internal pltControl(dkt tag) : this()
+            internal pltControl(SyntheticAccess tag) : this()
             {
             }
 
@@ -159,7 +159,7 @@ namespace net.obteren.format.wordml
 
         internal class positionControl : WordMLParser.WordMLControl
         {
-            internal positionControl(dkt tag) : this()
+            internal positionControl(SyntheticAccess tag) : this()
             {
             }
 
@@ -178,7 +178,7 @@ namespace net.obteren.format.wordml
 
         internal class positionHControl : WordMLParser.WordMLControl
         {
-            internal positionHControl(dkt tag) : this()
+            internal positionHControl(SyntheticAccess tag) : this()
             {
             }
 
@@ -201,7 +201,7 @@ namespace net.obteren.format.wordml
 
         internal class positionH_alignControl : WordMLParser.WordMLControl
         {
-            internal positionH_alignControl(dkt tag) : this()
+            internal positionH_alignControl(SyntheticAccess tag) : this()
             {
             }
 
@@ -218,7 +218,7 @@ namespace net.obteren.format.wordml
 
         internal class positionH_posOffsetControl : WordMLParser.WordMLControl
         {
-            internal positionH_posOffsetControl(dkt tag) : this()
+            internal positionH_posOffsetControl(SyntheticAccess tag) : this()
             {
             }
 
@@ -235,7 +235,7 @@ namespace net.obteren.format.wordml
 
         internal class positionVControl : WordMLParser.WordMLControl
         {
-            internal positionVControl(dkt tag) : this()
+            internal positionVControl(SyntheticAccess tag) : this()
             {
             }
 
@@ -256,7 +256,7 @@ namespace net.obteren.format.wordml
 
         internal class positionV_alignControl : WordMLParser.WordMLControl
         {
-            internal positionV_alignControl(dkt tag) : this()
+            internal positionV_alignControl(SyntheticAccess tag) : this()
             {
             }
 
@@ -272,7 +272,7 @@ namespace net.obteren.format.wordml
 
         internal class positionV_posOffsetControl : WordMLParser.WordMLControl
         {
-            internal positionV_posOffsetControl(dkt tag) : this()
+            internal positionV_posOffsetControl(SyntheticAccess tag) : this()
             {
             }
 
@@ -290,7 +290,7 @@ namespace net.obteren.format.wordml
 
         internal class pPrControl : WordMLParser.WordMLControl
         {
-            internal pPrControl(dkt tag) : this()
+            internal pPrControl(SyntheticAccess tag) : this()
             {
             }
 
@@ -348,7 +348,7 @@ namespace net.obteren.format.wordml
 
         internal class pPrDefaultControl : WordMLParser.WordMLControl
         {
-            internal pPrDefaultControl(dkt tag) : this()
+            internal pPrDefaultControl(SyntheticAccess tag) : this()
             {
             }
 
@@ -366,7 +366,7 @@ namespace net.obteren.format.wordml
 
         internal partial class prstClrControl : WordMLParser.WordMLControl
         {
-            internal prstClrControl(dkt tag) : this()
+            internal prstClrControl(SyntheticAccess tag) : this()
             {
             }
 

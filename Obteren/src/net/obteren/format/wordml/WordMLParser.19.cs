@@ -40,7 +40,7 @@ namespace net.obteren.format.wordml
 		{
 			[Modifiers(Modifiers.Synthetic), LineNumberTable(2867)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal pStyleControl(WordMLParser.dkt valueType) : this()
+			internal pStyleControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -143,7 +143,7 @@ namespace net.obteren.format.wordml
 
 			[LineNumberTable(5245)]
 			[Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining)]
-			internal ptabControl(WordMLParser.dkt valueType) : this()
+			internal ptabControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -176,7 +176,7 @@ namespace net.obteren.format.wordml
 
 			[Modifiers(Modifiers.Synthetic), LineNumberTable(9508)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal ptControl(WordMLParser.dkt valueType) : this()
+			internal ptControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -191,7 +191,7 @@ namespace net.obteren.format.wordml
 		{
 			[Modifiers(Modifiers.Synthetic), LineNumberTable(7106)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal p_permEndControl(WordMLParser.dkt valueType) : this()
+			internal p_permEndControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -221,7 +221,7 @@ namespace net.obteren.format.wordml
 		internal class p_permStartControl : WordMLParser.WordMLControl
 		{
 			[Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(7020)]
-			internal p_permStartControl(WordMLParser.dkt valueType) : this()
+			internal p_permStartControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -257,7 +257,7 @@ namespace net.obteren.format.wordml
 			}
 
 			[LineNumberTable(7811), Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining)]
-			internal qFormatControl(WordMLParser.dkt valueType) : this()
+			internal qFormatControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -299,7 +299,7 @@ namespace net.obteren.format.wordml
 			}
 
 			[LineNumberTable(5010), MethodImpl(MethodImplOptions.NoInlining), Modifiers(Modifiers.Synthetic)]
-			internal rControl(WordMLParser.dkt valueType) : this()
+			internal rControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -324,7 +324,7 @@ namespace net.obteren.format.wordml
 
 			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(3676)]
 			[Modifiers(Modifiers.Synthetic)]
-			internal rFontsControl(WordMLParser.dkt valueType) : this()
+			internal rFontsControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -350,7 +350,7 @@ namespace net.obteren.format.wordml
 			}
 
 			[Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(7910)]
-			internal row_jcControl(WordMLParser.dkt valueType) : this()
+			internal row_jcControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -387,7 +387,7 @@ namespace net.obteren.format.wordml
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining), Modifiers(Modifiers.Synthetic), LineNumberTable(7884)]
-			internal row_tblCellSpacingControl(WordMLParser.dkt valueType) : this()
+			internal row_tblCellSpacingControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -515,7 +515,7 @@ namespace net.obteren.format.wordml
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(3561), Modifiers(Modifiers.Synthetic)]
-			internal rPrControl(WordMLParser.dkt valueType) : this()
+			internal rPrControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -558,7 +558,7 @@ namespace net.obteren.format.wordml
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(2662), Modifiers(Modifiers.Synthetic)]
-			internal rPrDefaultControl(WordMLParser.dkt valueType) : this()
+			internal rPrDefaultControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -592,7 +592,7 @@ namespace net.obteren.format.wordml
 			}
 
 			[LineNumberTable(4051), Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining)]
-			internal rPr_spacingControl(WordMLParser.dkt valueType) : this()
+			internal rPr_spacingControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -624,7 +624,7 @@ namespace net.obteren.format.wordml
 			}
 
 			[Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(3665)]
-			internal rStyleControl(WordMLParser.dkt valueType) : this()
+			internal rStyleControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -660,7 +660,7 @@ namespace net.obteren.format.wordml
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(4110), Modifiers(Modifiers.Synthetic)]
-			internal rtlControl(WordMLParser.dkt valueType) : this()
+			internal rtlControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -686,7 +686,7 @@ namespace net.obteren.format.wordml
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining), Modifiers(Modifiers.Synthetic), LineNumberTable(5234)]
-			internal r_tabControl(WordMLParser.dkt valueType) : this()
+			internal r_tabControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 
@@ -700,7 +700,7 @@ namespace net.obteren.format.wordml
 		internal partial class schemeClrControl : WordMLParser.WordMLControl
 		{
 			[Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(9062)]
-			internal schemeClrControl(WordMLParser.dkt valueType) : this()
+			internal schemeClrControl(WordMLParser.SyntheticAccess valueType) : this()
 			{
 			}
 		}

@@ -16,11 +16,11 @@ namespace net.obteren.format.wordml
 			/// The marker argument is ignored; this overload only forwards to the private
 			/// constructor.
 			/// </summary>
-			internal tbl_permEndControl(WordMLParser.dkt marker) : this()
+			internal tbl_permEndControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tbl_permEndControl() : base((WordMLParser.dkt)null)
+			private tbl_permEndControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -43,11 +43,11 @@ namespace net.obteren.format.wordml
 
 		internal class tbl_permStartControl : WordMLParser.WordMLControl
 		{
-			internal tbl_permStartControl(WordMLParser.dkt marker) : this()
+			internal tbl_permStartControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tbl_permStartControl() : base((WordMLParser.dkt)null)
+			private tbl_permStartControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -61,11 +61,11 @@ namespace net.obteren.format.wordml
 
 		internal class tbl_rightControl : WordMLParser.WordMLControl
 		{
-			internal tbl_rightControl(WordMLParser.dkt marker) : this()
+			internal tbl_rightControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tbl_rightControl() : base((WordMLParser.dkt)null)
+			private tbl_rightControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -88,11 +88,11 @@ namespace net.obteren.format.wordml
 
 		internal class tbl_shdControl : WordMLParser.WordMLControl
 		{
-			internal tbl_shdControl(WordMLParser.dkt marker) : this()
+			internal tbl_shdControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tbl_shdControl() : base((WordMLParser.dkt)null)
+			private tbl_shdControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -105,11 +105,11 @@ namespace net.obteren.format.wordml
 
 		internal class tbl_topControl : WordMLParser.WordMLControl
 		{
-			internal tbl_topControl(WordMLParser.dkt marker) : this()
+			internal tbl_topControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tbl_topControl() : base((WordMLParser.dkt)null)
+			private tbl_topControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -130,11 +130,11 @@ namespace net.obteren.format.wordml
 
 		internal class tbstyle_tcprControl : WordMLParser.WordMLControl
 		{
-			internal tbstyle_tcprControl(WordMLParser.dkt marker) : this()
+			internal tbstyle_tcprControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tbstyle_tcprControl() : base((WordMLParser.dkt)null)
+			private tbstyle_tcprControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -149,11 +149,11 @@ namespace net.obteren.format.wordml
 
 		internal class tcBordersControl : WordMLParser.WordMLControl
 		{
-			internal tcBordersControl(WordMLParser.dkt marker) : this()
+			internal tcBordersControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tcBordersControl() : base((WordMLParser.dkt)null)
+			private tcBordersControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -184,11 +184,11 @@ namespace net.obteren.format.wordml
 
 		internal class tcControl : WordMLParser.WordMLControl
 		{
-			internal tcControl(WordMLParser.dkt marker) : this()
+			internal tcControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tcControl() : base((WordMLParser.dkt)null)
+			private tcControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -242,11 +242,11 @@ namespace net.obteren.format.wordml
 
 		internal class tcFitTextControl : WordMLParser.WordMLControl
 		{
-			internal tcFitTextControl(WordMLParser.dkt marker) : this()
+			internal tcFitTextControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tcFitTextControl() : base((WordMLParser.dkt)null)
+			private tcFitTextControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -258,11 +258,11 @@ namespace net.obteren.format.wordml
 
 		internal class tcMarControl : WordMLParser.WordMLControl
 		{
-			internal tcMarControl(WordMLParser.dkt marker) : this()
+			internal tcMarControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tcMarControl() : base((WordMLParser.dkt)null)
+			private tcMarControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -274,11 +274,11 @@ namespace net.obteren.format.wordml
 
 		internal class tControl : WordMLParser.WordMLControl
 		{
-			internal tControl(WordMLParser.dkt marker) : this()
+			internal tControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tControl() : base((WordMLParser.dkt)null)
+			private tControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -346,11 +346,11 @@ namespace net.obteren.format.wordml
 
 		internal class tcPrControl : WordMLParser.WordMLControl
 		{
-			internal tcPrControl(WordMLParser.dkt marker) : this()
+			internal tcPrControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tcPrControl() : base((WordMLParser.dkt)null)
+			private tcPrControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -381,11 +381,11 @@ namespace net.obteren.format.wordml
 
 		internal class tcWControl : WordMLParser.WordMLControl
 		{
-			internal tcWControl(WordMLParser.dkt marker) : this()
+			internal tcWControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tcWControl() : base((WordMLParser.dkt)null)
+			private tcWControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -405,11 +405,11 @@ namespace net.obteren.format.wordml
 
 		internal class tc_bottomControl : WordMLParser.WordMLControl
 		{
-			internal tc_bottomControl(WordMLParser.dkt marker) : this()
+			internal tc_bottomControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tc_bottomControl() : base((WordMLParser.dkt)null)
+			private tc_bottomControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -424,11 +424,11 @@ namespace net.obteren.format.wordml
 
 		internal class tc_leftControl : WordMLParser.WordMLControl
 		{
-			internal tc_leftControl(WordMLParser.dkt marker) : this()
+			internal tc_leftControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tc_leftControl() : base((WordMLParser.dkt)null)
+			private tc_leftControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 
@@ -442,11 +442,11 @@ namespace net.obteren.format.wordml
 
 		internal partial class tc_permEndControl : WordMLParser.WordMLControl
 		{
-			internal tc_permEndControl(WordMLParser.dkt marker) : this()
+			internal tc_permEndControl(WordMLParser.SyntheticAccess marker) : this()
 			{
 			}
 
-			private tc_permEndControl() : base((WordMLParser.dkt)null)
+			private tc_permEndControl() : base((WordMLParser.SyntheticAccess)null)
 			{
 			}
 		}

@@ -20,7 +20,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			internal WordMLControl(WordMLParser.dkt marker)
+			internal WordMLControl(WordMLParser.SyntheticAccess marker)
 			{
 			}
 

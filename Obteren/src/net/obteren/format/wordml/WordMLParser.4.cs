@@ -8,11 +8,11 @@ public partial class WordMLParser
 {
 	internal class bdrControl : WordMLParser.WordMLControl
 	{
-		internal bdrControl(WordMLParser.dkt access) : this()
+		internal bdrControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bdrControl() : base((WordMLParser.dkt)null)
+		private bdrControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -47,11 +47,11 @@ public partial class WordMLParser
 
 	internal class bdr_betweenControl : WordMLParser.WordMLControl
 	{
-		internal bdr_betweenControl(WordMLParser.dkt access) : this()
+		internal bdr_betweenControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bdr_betweenControl() : base((WordMLParser.dkt)null)
+		private bdr_betweenControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -74,11 +74,11 @@ public partial class WordMLParser
 
 	internal class bdr_bottomControl : WordMLParser.WordMLControl
 	{
-		internal bdr_bottomControl(WordMLParser.dkt access) : this()
+		internal bdr_bottomControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bdr_bottomControl() : base((WordMLParser.dkt)null)
+		private bdr_bottomControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -97,11 +97,11 @@ public partial class WordMLParser
 
 	internal class bdr_leftControl : WordMLParser.WordMLControl
 	{
-		internal bdr_leftControl(WordMLParser.dkt access) : this()
+		internal bdr_leftControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bdr_leftControl() : base((WordMLParser.dkt)null)
+		private bdr_leftControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -120,11 +120,11 @@ public partial class WordMLParser
 
 	internal class bdr_rightControl : WordMLParser.WordMLControl
 	{
-		internal bdr_rightControl(WordMLParser.dkt access) : this()
+		internal bdr_rightControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bdr_rightControl() : base((WordMLParser.dkt)null)
+		private bdr_rightControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -143,11 +143,11 @@ public partial class WordMLParser
 
 	internal class bdr_topControl : WordMLParser.WordMLControl
 	{
-		internal bdr_topControl(WordMLParser.dkt access) : this()
+		internal bdr_topControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bdr_topControl() : base((WordMLParser.dkt)null)
+		private bdr_topControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -166,11 +166,11 @@ public partial class WordMLParser
 
 	internal class bidiControl : WordMLParser.WordMLControl
 	{
-		internal bidiControl(WordMLParser.dkt access) : this()
+		internal bidiControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bidiControl() : base((WordMLParser.dkt)null)
+		private bidiControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -187,11 +187,11 @@ public partial class WordMLParser
 
 	internal class bidiVisualControl : WordMLParser.WordMLControl
 	{
-		internal bidiVisualControl(WordMLParser.dkt access) : this()
+		internal bidiVisualControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bidiVisualControl() : base((WordMLParser.dkt)null)
+		private bidiVisualControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -205,11 +205,11 @@ public partial class WordMLParser
 
 	internal class binDataControl : WordMLParser.WordMLControl
 	{
-		internal binDataControl(WordMLParser.dkt access) : this()
+		internal binDataControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private binDataControl() : base((WordMLParser.dkt)null)
+		private binDataControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -258,11 +258,11 @@ public partial class WordMLParser
 
 	internal class bitMapAExtControl : WordMLParser.WordMLControl
 	{
-		internal bitMapAExtControl(WordMLParser.dkt access) : this()
+		internal bitMapAExtControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bitMapAExtControl() : base((WordMLParser.dkt)null)
+		private bitMapAExtControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -274,11 +274,11 @@ public partial class WordMLParser
 
 	internal class bitMapAExtLstControl : WordMLParser.WordMLControl
 	{
-		internal bitMapAExtLstControl(WordMLParser.dkt access) : this()
+		internal bitMapAExtLstControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bitMapAExtLstControl() : base((WordMLParser.dkt)null)
+		private bitMapAExtLstControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -290,11 +290,11 @@ public partial class WordMLParser
 
 	internal class bitmap_docPrControl : WordMLParser.WordMLControl
 	{
-		internal bitmap_docPrControl(WordMLParser.dkt access) : this()
+		internal bitmap_docPrControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bitmap_docPrControl() : base((WordMLParser.dkt)null)
+		private bitmap_docPrControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -337,11 +337,11 @@ public partial class WordMLParser
 
 	internal partial class blipControl : WordMLParser.WordMLControl
 	{
-		internal blipControl(WordMLParser.dkt access) : this()
+		internal blipControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private blipControl() : base((WordMLParser.dkt)null)
+		private blipControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 

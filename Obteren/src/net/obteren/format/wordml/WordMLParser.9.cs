@@ -107,7 +107,7 @@ namespace net.obteren.format.wordml
 
 		internal class dstrikeControl : net.obteren.format.wordml.WordMLParser.WordMLControl
 		{
-			internal dstrikeControl(dkt marker) : this()
+			internal dstrikeControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -141,7 +141,7 @@ namespace net.obteren.format.wordml
 
 		internal class effectExtentControl : net.obteren.format.wordml.WordMLParser.WordMLControl
 		{
-			internal effectExtentControl(dkt marker) : this()
+			internal effectExtentControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -162,7 +162,7 @@ namespace net.obteren.format.wordml
 		/// </summary>
 		internal class embedBoldControl : net.obteren.format.wordml.WordMLParser.embedRegularControl
 		{
-			internal embedBoldControl(dkt marker) : this()
+			internal embedBoldControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -185,7 +185,7 @@ namespace net.obteren.format.wordml
 
 		internal class embedBoldItalicControl : net.obteren.format.wordml.WordMLParser.embedRegularControl
 		{
-			internal embedBoldItalicControl(dkt marker) : this()
+			internal embedBoldItalicControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -208,7 +208,7 @@ namespace net.obteren.format.wordml
 
 		internal class embedItalicControl : net.obteren.format.wordml.WordMLParser.embedRegularControl
 		{
-			internal embedItalicControl(dkt marker) : this()
+			internal embedItalicControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -234,7 +234,7 @@ namespace net.obteren.format.wordml
 		/// </summary>
 		internal class embedRegularControl : net.obteren.format.wordml.WordMLParser.WordMLControl
 		{
-			internal embedRegularControl(dkt marker) : this()
+			internal embedRegularControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -291,7 +291,7 @@ namespace net.obteren.format.wordml
 
 		internal class embossControl : net.obteren.format.wordml.WordMLParser.WordMLControl
 		{
-			internal embossControl(dkt marker) : this()
+			internal embossControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -320,7 +320,7 @@ namespace net.obteren.format.wordml
 
 		internal class evenAndOddHeadersControl : net.obteren.format.wordml.WordMLParser.WordMLControl
 		{
-			internal evenAndOddHeadersControl(dkt marker) : this()
+			internal evenAndOddHeadersControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -346,7 +346,7 @@ namespace net.obteren.format.wordml
 
 		internal class extControl : net.obteren.format.wordml.WordMLParser.WordMLControl
 		{
-			internal extControl(dkt marker) : this()
+			internal extControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -373,7 +373,7 @@ namespace net.obteren.format.wordml
 
 		internal class extentControl : net.obteren.format.wordml.WordMLParser.WordMLControl
 		{
-			internal extentControl(dkt marker) : this()
+			internal extentControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -392,7 +392,7 @@ namespace net.obteren.format.wordml
 
 		internal class extLstControl : net.obteren.format.wordml.WordMLParser.WordMLControl
 		{
-			internal extLstControl(dkt marker) : this()
+			internal extLstControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -434,7 +434,7 @@ namespace net.obteren.format.wordml
 
 		internal class ExtendedFilePropertiesControl : net.obteren.format.wordml.WordMLParser.WordMLControl
 		{
-			internal ExtendedFilePropertiesControl(dkt marker) : this()
+			internal ExtendedFilePropertiesControl(SyntheticAccess marker) : this()
 			{
 			}
 
@@ -454,7 +454,7 @@ namespace net.obteren.format.wordml
 			/// <summary>
 			/// Handles the fallback branch of alternate content.
 			/// </summary>
-			internal FallbackControl(dkt marker) : this()
+			internal FallbackControl(SyntheticAccess marker) : this()
 			{
 			}
 

@@ -324,9 +324,9 @@ namespace net.obteren.format.wordml
 		/// The synthetic parameter of the package-access constructors of the nested classes (always
 		/// null); it keeps them apart from the private constructors they call.
 		/// </summary>
-		internal class dkt : java.lang.Object
+		internal class SyntheticAccess : java.lang.Object
 		{
-			internal dkt()
+			internal SyntheticAccess()
 			{
 			}
 		}
@@ -335,7 +335,7 @@ namespace net.obteren.format.wordml
 		/// The synthetic parameter of the package-access constructors of the later nested classes (always
 		/// null).
 		/// </summary>
-		internal sealed class AccessMarker : dkt
+		internal sealed class AccessMarker : SyntheticAccess
 		{
 			private AccessMarker()
 			{
@@ -533,13 +533,13 @@ namespace net.obteren.format.wordml
 			defaultDPI = properties.getInt("default.image.dpi");
 			parseEmbeddedFonts = properties.getBoolean("use.embedded-fonts");
 			// The first paragraph state writes into the document body.
-			ParaStatus status = new ParaStatus((dkt)null);
+			ParaStatus status = new ParaStatus((SyntheticAccess)null);
 			ParaStatus.setBodyOn(status, doc.getBody());
 			paraStatusStack.add(status);
 			// The bottom field state is no field; each field pushes its own above it.
 			fieldStatusStack.add(new FieldStatus());
 			// Likewise the bottom content-control state is no content control.
-			sdtStatusStack.add(new SdtStatus((dkt)null));
+			sdtStatusStack.add(new SdtStatus((SyntheticAccess)null));
 			chartParser = new net.obteren.chart.chartml.parse.ChartParser(this);
 		}
 
@@ -1064,16 +1064,16 @@ namespace net.obteren.format.wordml
 		internal virtual void pushFieldStatus(FieldStatus status) { fieldStatusStack.add(status == null ? new FieldStatus() : new FieldStatus(status)); }
 		internal static java.util.LinkedList getParaStatusStack(WordMLParser p) { return p.paraStatusStack; }
 		internal ParaStatus paraStatus { get { return paraStatusOn(0); } }
-		internal virtual void pushParaStatus(ParaStatus status) { paraStatusStack.add(new ParaStatus(status, (dkt)null)); }
+		internal virtual void pushParaStatus(ParaStatus status) { paraStatusStack.add(new ParaStatus(status, (SyntheticAccess)null)); }
 		internal static void popParaStatus(WordMLParser p) { p.paraStatusStack.removeLast(); }
 		internal virtual void popParaStatus() { paraStatusStack.removeLast(); }
 		/// <returns> the content control being read (the top of the stack), or null. </returns>
 		internal static SdtStatus getSdtStatusOn(WordMLParser p) { return p.sdtStatusStack.size() == 0 ? null : (SdtStatus)p.sdtStatusStack.getLast(); }
 		internal SdtStatus sdtStatus { get { return getSdtStatusOn(this); } }
-		internal virtual void pushSdtStatus(SdtStatus status) { sdtStatusStack.add(status == null ? new SdtStatus((dkt)null) : new SdtStatus(status, (dkt)null)); }
+		internal virtual void pushSdtStatus(SdtStatus status) { sdtStatusStack.add(status == null ? new SdtStatus((SyntheticAccess)null) : new SdtStatus(status, (SyntheticAccess)null)); }
 
 		/// <summary>A header, footer or footnote starts: the paragraph state is saved and a copy of it used.</summary>
-		internal static void saveParaStatus(WordMLParser p) { p.paraStatusStack.add(new ParaStatus(p.paraStatusOn(0), (dkt)null)); }
+		internal static void saveParaStatus(WordMLParser p) { p.paraStatusStack.add(new ParaStatus(p.paraStatusOn(0), (SyntheticAccess)null)); }
 		internal static void pushParagraphState(WordMLParser p) { saveParaStatus(p); }
 		/// <summary>The saved paragraph state is put back.</summary>
 		internal static void restoreParaStatus(WordMLParser p) { p.paraStatusStack.removeLast(); }
@@ -1241,7 +1241,7 @@ namespace net.obteren.format.wordml
 			ParaStatus outer = p.paraStatusOn(0);
 			net.obteren.document.element.ElementPara para = new net.obteren.document.element.ElementPara();
 			outer.bodyOn.add(para);
-			ParaStatus status = new ParaStatus(outer, (dkt)null);
+			ParaStatus status = new ParaStatus(outer, (SyntheticAccess)null);
 			status.paraOn = para;
 			ParaStatus.setBodyOn(status, para.getElementBody());
 			ParaStatus.setCharPara(status, new net.obteren.document.element.ElementChar());
@@ -1587,7 +1587,7 @@ namespace net.obteren.format.wordml
 		/// <summary>A text box's content starts: the paragraphs read go into the text box until popBlocks.</summary>
 		internal virtual void pushBlocks(net.obteren.document.element.word.ElementTextbox textbox)
 		{
-			ParaStatus status = new ParaStatus(paraStatusOn(0), (dkt)null);
+			ParaStatus status = new ParaStatus(paraStatusOn(0), (SyntheticAccess)null);
 			ParaStatus.setBodyOn(status, textbox.getElementBody());
 			status.paraOn = null;
 			paraStatusStack.add(status);

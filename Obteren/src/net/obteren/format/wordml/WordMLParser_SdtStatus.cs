@@ -29,11 +29,11 @@ namespace net.obteren.format.wordml
 
 			internal bool multiLine;
 
-			internal SdtStatus(dkt unused) : this()
+			internal SdtStatus(SyntheticAccess unused) : this()
 			{
 			}
 
-			internal SdtStatus(SdtStatus status, dkt unused) : this(status)
+			internal SdtStatus(SdtStatus status, SyntheticAccess unused) : this(status)
 			{
 			}
 

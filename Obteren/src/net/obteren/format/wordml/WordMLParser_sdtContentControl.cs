@@ -7,7 +7,7 @@ namespace net.obteren.format.wordml
 		/// </summary>
 		internal class sdtContentControl : WordMLControl
 		{
-			internal sdtContentControl(dkt unused) : this()
+			internal sdtContentControl(SyntheticAccess unused) : this()
 			{
 			}
 

@@ -11,7 +11,7 @@ namespace net.obteren.format.wordml
 	{
 		internal class sdtControl : WordMLControl
 		{
-			internal sdtControl(dkt unused) : this()
+			internal sdtControl(SyntheticAccess unused) : this()
 			{
 			}
 

@@ -8,7 +8,7 @@ namespace net.obteren.format.wordml
 	{
 		internal class sdtEndPrControl : WordMLControl
 		{
-			internal sdtEndPrControl(dkt unused) : this()
+			internal sdtEndPrControl(SyntheticAccess unused) : this()
 			{
 			}
 

@@ -8,7 +8,7 @@ namespace net.obteren.format.wordml
 	{
 		internal class sdtPrControl : WordMLControl
 		{
-			internal sdtPrControl(dkt unused) : this()
+			internal sdtPrControl(SyntheticAccess unused) : this()
 			{
 			}
 

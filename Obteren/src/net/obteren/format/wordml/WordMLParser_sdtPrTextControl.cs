@@ -4,7 +4,7 @@ namespace net.obteren.format.wordml
 	{
 		internal class sdtPrTextControl : WordMLControl
 		{
-			internal sdtPrTextControl(dkt unused) : this()
+			internal sdtPrTextControl(SyntheticAccess unused) : this()
 			{
 			}
 

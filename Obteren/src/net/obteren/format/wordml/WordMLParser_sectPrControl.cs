@@ -4,7 +4,7 @@ namespace net.obteren.format.wordml
 	{
 		internal class sectPrControl : WordMLControl
 		{
-			internal sectPrControl(dkt unused) : this()
+			internal sectPrControl(SyntheticAccess unused) : this()
 			{
 			}
 

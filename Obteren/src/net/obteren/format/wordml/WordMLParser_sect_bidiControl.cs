@@ -4,7 +4,7 @@ namespace net.obteren.format.wordml
 	{
 		internal class sect_bidiControl : WordMLControl
 		{
-			internal sect_bidiControl(dkt unused) : this()
+			internal sect_bidiControl(SyntheticAccess unused) : this()
 			{
 			}
 

@@ -4,7 +4,7 @@ namespace net.obteren.format.wordml
 	{
 		internal class sect_textDirectionControl : WordMLControl
 		{
-			internal sect_textDirectionControl(dkt unused) : this()
+			internal sect_textDirectionControl(SyntheticAccess unused) : this()
 			{
 			}
 

@@ -4,7 +4,7 @@ namespace net.obteren.format.wordml
 	{
 		internal class semiHiddenControl : WordMLControl
 		{
-			internal semiHiddenControl(dkt unused) : this()
+			internal semiHiddenControl(SyntheticAccess unused) : this()
 			{
 			}
 

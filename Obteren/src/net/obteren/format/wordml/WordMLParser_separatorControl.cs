@@ -7,7 +7,7 @@ namespace net.obteren.format.wordml
 			/// <summary>
 			/// Registers the element without overriding any start or end handling.
 			/// </summary>
-			internal separatorControl(dkt unused) : this()
+			internal separatorControl(SyntheticAccess unused) : this()
 			{
 			}
 
