@@ -13,13 +13,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal pivotCacheControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal pivotCacheControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private pivotCacheControl(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}
@@ -39,13 +39,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal palette_rgbColorControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal palette_rgbColorControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private palette_rgbColorControl(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}
@@ -79,7 +79,7 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal protectionControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal protectionControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
@@ -89,13 +89,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal objectPrControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal objectPrControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private objectPrControl(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}
@@ -113,13 +113,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal oneCellAnchorControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal oneCellAnchorControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private oneCellAnchorControl(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}
@@ -205,13 +205,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal protectedRangesControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal protectedRangesControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private protectedRangesControl(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}
@@ -226,13 +226,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal nvGraphicFramePrControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal nvGraphicFramePrControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private nvGraphicFramePrControl(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}
@@ -247,13 +247,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal oleObject_anchorControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal oleObject_anchorControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private oleObject_anchorControl(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}
@@ -268,13 +268,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal oddHeaderControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal oddHeaderControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private oddHeaderControl(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}
@@ -314,13 +314,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal oleObject2007Control(XlsxParser parser, XlsxParser.dkv unused)
+			internal oleObject2007Control(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private oleObject2007Control(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}
@@ -347,13 +347,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal oleObjects_AlternateContent_ChoiceControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal oleObjects_AlternateContent_ChoiceControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private oleObjects_AlternateContent_ChoiceControl(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}
@@ -368,13 +368,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal oleObjectControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal oleObjectControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private oleObjectControl(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}
@@ -394,13 +394,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal oleObjectsControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal oleObjectsControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private oleObjectsControl(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}
@@ -415,13 +415,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal oleObjects_AlternateContentControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal oleObjects_AlternateContentControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private oleObjects_AlternateContentControl(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}
@@ -452,7 +452,7 @@ namespace net.obteren.format.xlsx
 			/// The unused final argument only selects this overload; it forwards to the private
 			/// constructor.
 			/// </summary>
-			internal PointFormula(XlsxParser parser, PointInt cell, string text, XlsxParser.dkv unused)
+			internal PointFormula(XlsxParser parser, PointInt cell, string text, XlsxParser.AccessMarker unused)
 				: this(parser, cell, text)
 			{
 			}
@@ -469,13 +469,13 @@ namespace net.obteren.format.xlsx
 		{
 			internal XlsxParser outer;
 
-			internal oddFooterControl(XlsxParser parser, XlsxParser.dkv unused)
+			internal oddFooterControl(XlsxParser parser, XlsxParser.AccessMarker unused)
 				: this(parser)
 			{
 			}
 
 			private oddFooterControl(XlsxParser parser)
-				: base(parser, (XlsxParser.dkv)null)
+				: base(parser, (XlsxParser.AccessMarker)null)
 			{
 				outer = parser;
 			}

@@ -13,7 +13,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(3613)]
 			private protectionControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
 			{
 				this.outer = parser;
 			}
@@ -68,7 +68,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(1860)]
-			internal rControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+			internal rControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.AccessMarker unused) : 
 					this(parser)
 			{
 			}
@@ -76,7 +76,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(1860)]
 			private rControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
 			{
 				this.outer = parser;
 			}
@@ -107,7 +107,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(5635)]
-			internal RichValueStructureControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+			internal RichValueStructureControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.AccessMarker unused) : 
 					this(parser)
 			{
 			}
@@ -115,7 +115,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(5635)]
 			private RichValueStructureControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
 			{
 				this.outer = parser;
 			}
@@ -150,7 +150,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(5071)]
-			internal rowControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+			internal rowControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.AccessMarker unused) : 
 					this(parser)
 			{
 			}
@@ -158,7 +158,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(5071)]
 			private rowControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
 			{
 				this.outer = parser;
 			}
@@ -275,7 +275,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(4556)]
-			internal row_brkControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+			internal row_brkControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.AccessMarker unused) : 
 					this(parser)
 			{
 			}
@@ -283,7 +283,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(4556)]
 			private row_brkControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
 			{
 				this.outer = parser;
 			}
@@ -324,7 +324,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(1686)]
-			internal rPrControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+			internal rPrControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.AccessMarker unused) : 
 					this(parser)
 			{
 			}
@@ -332,7 +332,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(1686)]
 			private rPrControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
 			{
 				this.outer = parser;
 			}
@@ -413,7 +413,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(5542)]
-			internal sControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+			internal sControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.AccessMarker unused) : 
 					this(parser)
 			{
 			}
@@ -421,7 +421,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(5542)]
 			private sControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
 			{
 				this.outer = parser;
 			}
@@ -455,7 +455,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(5587)]
-			internal SharedStringTableControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+			internal SharedStringTableControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.AccessMarker unused) : 
 					this(parser)
 			{
 			}
@@ -463,7 +463,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(5587)]
 			private SharedStringTableControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
 			{
 				this.outer = parser;
 			}
@@ -520,7 +520,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(2206)]
-			internal sheetControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+			internal sheetControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.AccessMarker unused) : 
 					this(parser)
 			{
 			}
@@ -528,7 +528,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(2206)]
 			private sheetControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
 			{
 				this.outer = parser;
 			}
@@ -577,7 +577,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(4884)]
-			internal sheetProtectionControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+			internal sheetProtectionControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.AccessMarker unused) : 
 					this(parser)
 			{
 			}
@@ -585,7 +585,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(4884)]
 			private sheetProtectionControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
 			{
 				this.outer = parser;
 			}
@@ -648,7 +648,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(2192)]
-			internal sheetsControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+			internal sheetsControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.AccessMarker unused) : 
 					this(parser)
 			{
 			}
@@ -656,7 +656,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(2192)]
 			private sheetsControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
 			{
 				this.outer = parser;
 			}
@@ -696,7 +696,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(3756)]
-			internal siControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+			internal siControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.AccessMarker unused) : 
 					this(parser)
 			{
 			}
@@ -704,7 +704,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(3756)]
 			private siControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
 			{
 				this.outer = parser;
 			}
@@ -748,7 +748,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(2660)]
-			internal spPrControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+			internal spPrControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.AccessMarker unused) : 
 					this(parser)
 			{
 			}
@@ -756,7 +756,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(2660)]
 			private spPrControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.dkv) null)
+					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
 			{
 				this.outer = parser;
 			}
@@ -781,7 +781,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
 			[global::IKVM.Attributes.LineNumberTable(2652)]
-			internal srcRectControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.dkv unused) : 
+			internal srcRectControl(net.obteren.format.xlsx.XlsxParser parser, net.obteren.format.xlsx.XlsxParser.AccessMarker unused) : 
 					this(parser)
 			{
 			}

@@ -45,7 +45,7 @@ namespace net.obteren.format.xlsx
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[ModifiersAttribute(Modifiers.Synthetic)]
 			[LineNumberTableAttribute(5645)]
-			internal ThreadedCommentsControl(XlsxParser parser, XlsxParser.dkv marker) : this(parser)
+			internal ThreadedCommentsControl(XlsxParser parser, XlsxParser.AccessMarker marker) : this(parser)
 			{
 			}
 
@@ -90,7 +90,7 @@ namespace net.obteren.format.xlsx
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[ModifiersAttribute(Modifiers.Synthetic)]
 			[LineNumberTableAttribute(5663)]
-			internal ThreadedCommentTextControl(XlsxParser parser, XlsxParser.dkv marker) : this(parser)
+			internal ThreadedCommentTextControl(XlsxParser parser, XlsxParser.AccessMarker marker) : this(parser)
 			{
 			}
 
@@ -129,7 +129,7 @@ namespace net.obteren.format.xlsx
 			[LineNumberTableAttribute(1617)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[ModifiersAttribute(Modifiers.Synthetic)]
-			internal TitleControl(XlsxParser parser, XlsxParser.dkv marker) : this(parser)
+			internal TitleControl(XlsxParser parser, XlsxParser.AccessMarker marker) : this(parser)
 			{
 			}
 
@@ -167,7 +167,7 @@ namespace net.obteren.format.xlsx
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[ModifiersAttribute(Modifiers.Synthetic)]
 			[LineNumberTableAttribute(1801)]
-			internal uControl(XlsxParser parser, XlsxParser.dkv marker) : this(parser)
+			internal uControl(XlsxParser parser, XlsxParser.AccessMarker marker) : this(parser)
 			{
 			}
 
@@ -205,7 +205,7 @@ namespace net.obteren.format.xlsx
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[ModifiersAttribute(Modifiers.Synthetic)]
 			[LineNumberTableAttribute(5483)]
-			internal vControl(XlsxParser parser, XlsxParser.dkv marker) : this(parser)
+			internal vControl(XlsxParser parser, XlsxParser.AccessMarker marker) : this(parser)
 			{
 			}
 
@@ -365,7 +365,7 @@ namespace net.obteren.format.xlsx
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[ModifiersAttribute(Modifiers.Synthetic)]
 			[LineNumberTableAttribute(1820)]
-			internal vertAlignControl(XlsxParser parser, XlsxParser.dkv marker) : this(parser)
+			internal vertAlignControl(XlsxParser parser, XlsxParser.AccessMarker marker) : this(parser)
 			{
 			}
 
@@ -419,7 +419,7 @@ namespace net.obteren.format.xlsx
 			[LineNumberTableAttribute(5577)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[ModifiersAttribute(Modifiers.Synthetic)]
-			internal WorkbookControl(XlsxParser parser, XlsxParser.dkv marker) : this(parser)
+			internal WorkbookControl(XlsxParser parser, XlsxParser.AccessMarker marker) : this(parser)
 			{
 			}
 
@@ -462,7 +462,7 @@ namespace net.obteren.format.xlsx
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTableAttribute(2295)]
 			[ModifiersAttribute(Modifiers.Synthetic)]
-			internal workbookPivotCachesControl(XlsxParser parser, XlsxParser.dkv marker) : this(parser)
+			internal workbookPivotCachesControl(XlsxParser parser, XlsxParser.AccessMarker marker) : this(parser)
 			{
 			}
 
@@ -496,7 +496,7 @@ namespace net.obteren.format.xlsx
 			[ModifiersAttribute(Modifiers.Synthetic)]
 			[LineNumberTableAttribute(2148)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal workbookPrControl(XlsxParser parser, XlsxParser.dkv marker) : this(parser)
+			internal workbookPrControl(XlsxParser parser, XlsxParser.AccessMarker marker) : this(parser)
 			{
 			}
 
@@ -537,7 +537,7 @@ namespace net.obteren.format.xlsx
 			[ModifiersAttribute(Modifiers.Synthetic)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTableAttribute(2274)]
-			internal workbookProtectionControl(XlsxParser parser, XlsxParser.dkv marker) : this(parser)
+			internal workbookProtectionControl(XlsxParser parser, XlsxParser.AccessMarker marker) : this(parser)
 			{
 			}
 
@@ -618,7 +618,7 @@ namespace net.obteren.format.xlsx
 			[ModifiersAttribute(Modifiers.Synthetic)]
 			[LineNumberTableAttribute(2170)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal workbookViewControl(XlsxParser parser, XlsxParser.dkv marker) : this(parser)
+			internal workbookViewControl(XlsxParser parser, XlsxParser.AccessMarker marker) : this(parser)
 			{
 			}
 
@@ -690,7 +690,7 @@ namespace net.obteren.format.xlsx
 			[ModifiersAttribute(Modifiers.Synthetic)]
 			[LineNumberTableAttribute(5732)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal WorksheetControl(XlsxParser parser, XlsxParser.dkv marker) : this(parser)
+			internal WorksheetControl(XlsxParser parser, XlsxParser.AccessMarker marker) : this(parser)
 			{
 			}
 
@@ -777,7 +777,7 @@ namespace net.obteren.format.xlsx
 			[ModifiersAttribute(Modifiers.Synthetic)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTableAttribute(2316)]
-			internal wsDr_AlternateContentControl(XlsxParser parser, XlsxParser.dkv marker) : this(parser)
+			internal wsDr_AlternateContentControl(XlsxParser parser, XlsxParser.AccessMarker marker) : this(parser)
 			{
 			}
 

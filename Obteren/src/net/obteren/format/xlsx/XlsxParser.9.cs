@@ -94,7 +94,7 @@ namespace net.obteren.format.xlsx
 			{
 				InitBlock(enclosingInstance);
 			}
-			internal XlsxControl(XlsxParser enclosingInstance, XlsxParser.dkv marker) : this(enclosingInstance)
+			internal XlsxControl(XlsxParser enclosingInstance, XlsxParser.AccessMarker marker) : this(enclosingInstance)
 			{
 			}
 			private void  InitBlock(XlsxParser enclosingInstance)

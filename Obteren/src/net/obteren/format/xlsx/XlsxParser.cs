@@ -201,9 +201,9 @@ namespace net.obteren.format.xlsx
 		/// The synthetic parameter of the package-access constructors of the nested classes (always
 		/// null); it keeps them apart from the private constructors they call.
 		/// </summary>
-		internal sealed class dkv : java.lang.Object
+		internal sealed class AccessMarker : java.lang.Object
 		{
-			private dkv()
+			private AccessMarker()
 			{
 			}
 		}

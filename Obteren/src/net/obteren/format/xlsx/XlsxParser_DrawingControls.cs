@@ -279,7 +279,7 @@ namespace net.obteren.format.xlsx
 
 		internal partial class excel_nvPicPrControl
 		{
-			internal excel_nvPicPrControl(XlsxParser parser, dkv unused) : base(parser, unused)
+			internal excel_nvPicPrControl(XlsxParser parser, AccessMarker unused) : base(parser, unused)
 			{
 				outerParser = parser;
 			}

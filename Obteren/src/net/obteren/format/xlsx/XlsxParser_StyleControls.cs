@@ -556,7 +556,7 @@ namespace net.obteren.format.xlsx
 
 		internal partial class excel_gradientFillControl
 		{
-			internal excel_gradientFillControl(XlsxParser parser, dkv unused) : base(parser, unused)
+			internal excel_gradientFillControl(XlsxParser parser, AccessMarker unused) : base(parser, unused)
 			{
 			}
 		}

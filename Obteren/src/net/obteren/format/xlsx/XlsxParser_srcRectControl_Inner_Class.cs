@@ -14,7 +14,7 @@ namespace net.obteren.format.xlsx
     {
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(2652)]
-      private srcRectControl(XlsxParser thisf) : base(thisf, (XlsxParser.dkv) null)
+      private srcRectControl(XlsxParser thisf) : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
@@ -36,7 +36,7 @@ namespace net.obteren.format.xlsx
       [Modifiers(Modifiers.Synthetic)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(2703)]
-      internal stretchControl(XlsxParser param0, XlsxParser.dkv param1)
+      internal stretchControl(XlsxParser param0, XlsxParser.AccessMarker param1)
         : this(param0)
       {
       }
@@ -44,7 +44,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(2703)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private stretchControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.dkv) null)
+        : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
@@ -78,7 +78,7 @@ namespace net.obteren.format.xlsx
       [Modifiers(Modifiers.Synthetic)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(5560)]
-      internal StylesControl(XlsxParser param0, XlsxParser.dkv param1)
+      internal StylesControl(XlsxParser param0, XlsxParser.AccessMarker param1)
         : this(param0)
       {
       }
@@ -86,7 +86,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(5560)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private StylesControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.dkv) null)
+        : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
@@ -122,7 +122,7 @@ namespace net.obteren.format.xlsx
       [Modifiers(Modifiers.Synthetic)]
       [LineNumberTable(1608)]
       [MethodImpl(MethodImplOptions.NoInlining)]
-      internal SubjectControl(XlsxParser param0, XlsxParser.dkv param1)
+      internal SubjectControl(XlsxParser param0, XlsxParser.AccessMarker param1)
         : this(param0)
       {
       }
@@ -130,7 +130,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(1608)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private SubjectControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.dkv) null)
+        : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
@@ -154,7 +154,7 @@ namespace net.obteren.format.xlsx
       [MethodImpl(MethodImplOptions.NoInlining)]
       [Modifiers(Modifiers.Synthetic)]
       [LineNumberTable(1809)]
-      internal szControl(XlsxParser param0, XlsxParser.dkv param1)
+      internal szControl(XlsxParser param0, XlsxParser.AccessMarker param1)
         : this(param0)
       {
       }
@@ -162,7 +162,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(1809)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private szControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.dkv) null)
+        : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
@@ -190,7 +190,7 @@ namespace net.obteren.format.xlsx
       [Modifiers(Modifiers.Synthetic)]
       [LineNumberTable(2078)]
       [MethodImpl(MethodImplOptions.NoInlining)]
-      internal tableControl(XlsxParser param0, XlsxParser.dkv param1)
+      internal tableControl(XlsxParser param0, XlsxParser.AccessMarker param1)
         : this(param0)
       {
       }
@@ -198,7 +198,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(2078)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private tableControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.dkv) null)
+        : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
@@ -236,7 +236,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(5605)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       [Modifiers(Modifiers.Synthetic)]
-      internal TableDefinitionControl(XlsxParser param0, XlsxParser.dkv param1)
+      internal TableDefinitionControl(XlsxParser param0, XlsxParser.AccessMarker param1)
         : this(param0)
       {
       }
@@ -244,7 +244,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(5605)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private TableDefinitionControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.dkv) null)
+        : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
@@ -288,7 +288,7 @@ namespace net.obteren.format.xlsx
       [Modifiers(Modifiers.Synthetic)]
       [LineNumberTable(2071)]
       [MethodImpl(MethodImplOptions.NoInlining)]
-      internal tablePartControl(XlsxParser param0, XlsxParser.dkv param1)
+      internal tablePartControl(XlsxParser param0, XlsxParser.AccessMarker param1)
         : this(param0)
       {
       }
@@ -296,7 +296,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(2071)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private tablePartControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.dkv) null)
+        : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
@@ -320,7 +320,7 @@ namespace net.obteren.format.xlsx
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(2065)]
       [Modifiers(Modifiers.Synthetic)]
-      internal tablePartsControl(XlsxParser param0, XlsxParser.dkv param1)
+      internal tablePartsControl(XlsxParser param0, XlsxParser.AccessMarker param1)
         : this(param0)
       {
       }
@@ -328,7 +328,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(2065)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private tablePartsControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.dkv) null)
+        : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
@@ -350,7 +350,7 @@ namespace net.obteren.format.xlsx
       [Modifiers(Modifiers.Synthetic)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(2116)]
-      internal tableStyleInfoControl(XlsxParser param0, XlsxParser.dkv param1)
+      internal tableStyleInfoControl(XlsxParser param0, XlsxParser.AccessMarker param1)
         : this(param0)
       {
       }
@@ -358,7 +358,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(2116)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private tableStyleInfoControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.dkv) null)
+        : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
@@ -411,7 +411,7 @@ namespace net.obteren.format.xlsx
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(3689)]
       [Modifiers(Modifiers.Synthetic)]
-      internal tabStyleElement_Control(XlsxParser param0, XlsxParser.dkv param1)
+      internal tabStyleElement_Control(XlsxParser param0, XlsxParser.AccessMarker param1)
         : this(param0)
       {
       }
@@ -419,7 +419,7 @@ namespace net.obteren.format.xlsx
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(3689)]
       private tabStyleElement_Control(XlsxParser thisf)
-        : base(thisf, (XlsxParser.dkv) null)
+        : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
@@ -451,7 +451,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(3661)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       [Modifiers(Modifiers.Synthetic)]
-      internal tabStyles_Control(XlsxParser param0, XlsxParser.dkv param1)
+      internal tabStyles_Control(XlsxParser param0, XlsxParser.AccessMarker param1)
         : this(param0)
       {
       }
@@ -459,7 +459,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(3661)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private tabStyles_Control(XlsxParser thisf)
-        : base(thisf, (XlsxParser.dkv) null)
+        : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
@@ -482,7 +482,7 @@ namespace net.obteren.format.xlsx
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(1869)]
       [Modifiers(Modifiers.Synthetic)]
-      internal tControl(XlsxParser param0, XlsxParser.dkv param1)
+      internal tControl(XlsxParser param0, XlsxParser.AccessMarker param1)
         : this(param0)
       {
       }
@@ -490,7 +490,7 @@ namespace net.obteren.format.xlsx
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(1869)]
       private tControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.dkv) null)
+        : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
@@ -629,7 +629,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(5654)]
       [Modifiers(Modifiers.Synthetic)]
       [MethodImpl(MethodImplOptions.NoInlining)]
-      internal ThreadedCommentControl(XlsxParser param0, XlsxParser.dkv param1)
+      internal ThreadedCommentControl(XlsxParser param0, XlsxParser.AccessMarker param1)
         : this(param0)
       {
       }
@@ -637,7 +637,7 @@ namespace net.obteren.format.xlsx
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(5654)]
       private ThreadedCommentControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.dkv) null)
+        : base(thisf, (XlsxParser.AccessMarker) null)
       {
         this.outer = thisf;
       }
