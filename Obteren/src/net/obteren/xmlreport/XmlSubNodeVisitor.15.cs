@@ -994,7 +994,7 @@ namespace net.obteren.xmlreport
 					{
 						// Each table gets fresh merge info, and each row resets the cells-added
 						// flag.
-						reader.setObject(new VertMergeInfo((dly)null));
+						reader.setObject(new VertMergeInfo((AccessMarker)null));
 						break;
 					}
 

@@ -38,7 +38,7 @@ namespace net.obteren.xmlreport
 			}
 
 			[ModifiersAttribute(Modifiers.Synthetic), LineNumberTable(3205), MethodImpl(MethodImplOptions.NoInlining)]
-			internal TagStart(XmlSubNodeVisitor.dly supercall) : this()
+			internal TagStart(XmlSubNodeVisitor.AccessMarker supercall) : this()
 			{
 			}
 		}
@@ -106,7 +106,7 @@ namespace net.obteren.xmlreport
 			private bool noVertMergeRowOn;
 
 			[ModifiersAttribute(Modifiers.Synthetic), LineNumberTable(8269), MethodImpl(MethodImplOptions.NoInlining)]
-			internal VertMergeInfo(XmlSubNodeVisitor.dly supercall) : this()
+			internal VertMergeInfo(XmlSubNodeVisitor.AccessMarker supercall) : this()
 			{
 			}
 
@@ -385,11 +385,11 @@ namespace net.obteren.xmlreport
 		}
 
         [SpecialName]
-        private sealed class ibv : Predicate
+        private sealed class StateOfTagPredicate : Predicate
         {
             private readonly BaseTag tag;
 
-            internal ibv(BaseTag obj0)
+            internal StateOfTagPredicate(BaseTag obj0)
             {
                 this.tag = obj0;
             }
@@ -418,11 +418,11 @@ namespace net.obteren.xmlreport
         }
 
         [SpecialName]
-        private sealed class ibw : object, Predicate
+        private sealed class TagOfElementPredicate : object, Predicate
         {
             private readonly Element element;
 
-            internal ibw(Element obj0)
+            internal TagOfElementPredicate(Element obj0)
             {
                 this.element = obj0;
             }

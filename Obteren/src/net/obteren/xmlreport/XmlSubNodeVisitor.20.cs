@@ -131,9 +131,9 @@ namespace net.obteren.xmlreport
 		}
 
 		/// <summary>Marks the constructors that only the enclosing class calls (the synthetic access marker).</summary>
-		internal sealed class dly : java.lang.Object
+		internal sealed class AccessMarker : java.lang.Object
 		{
-			private dly()
+			private AccessMarker()
 			{
 			}
 		}

@@ -301,7 +301,7 @@ namespace net.obteren.xmlreport
                         this.docPosOn.pushTableStack();
                     // Each table start attaches fresh VertMergeInfo to the iterator. Types 17 and
                     // 18 later read it back through getVertMergInfo.
-                    i.setObject(new XmlSubNodeVisitor.VertMergeInfo((XmlSubNodeVisitor.dly)null));
+                    i.setObject(new XmlSubNodeVisitor.VertMergeInfo((XmlSubNodeVisitor.AccessMarker)null));
                     break;
                 case 16:
                     if (this.docPosOn.getTableDepth() < i.getTableDepth())
