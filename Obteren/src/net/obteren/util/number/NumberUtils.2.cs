@@ -522,10 +522,10 @@ namespace net.obteren.util.number
 		[global::IKVM.Attributes.Signature("Ljava/util/LinkedHashMap<Ljava/util/Locale;Ljava/text/DecimalFormatSymbols;>;")]
 		[global::IKVM.Attributes.EnclosingMethod(null, null, null)]
 		[global::System.Runtime.CompilerServices.SpecialName]
-		internal sealed class dlm :
+		internal sealed class LocaleSymbolsCache :
 			global::java.util.LinkedHashMap
 		{
-			internal dlm(int initialCapacity, float loadFactor, bool accessOrder) : base(initialCapacity, loadFactor, accessOrder)
+			internal LocaleSymbolsCache(int initialCapacity, float loadFactor, bool accessOrder) : base(initialCapacity, loadFactor, accessOrder)
 			{
 			}
 
@@ -539,7 +539,7 @@ namespace net.obteren.util.number
 			}
 
 			[global::IKVM.Attributes.HideFromJava]
-			protected dlm(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context)
+			protected LocaleSymbolsCache(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context)
 			{
 			}
 		}

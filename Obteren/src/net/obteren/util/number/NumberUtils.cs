@@ -6,10 +6,10 @@ namespace net.obteren.util.number
 	{
 		static NumberUtils()
 		{
-			// Locale-to-symbols cache in access order; dlm evicts the least recently used entry
+			// Locale-to-symbols cache in access order; LocaleSymbolsCache evicts the least recently used entry
 			// once it holds more than 100, so a capacity of 101 at load factor 0.75 may still
 			// resize before that bound is reached.
-			mapDecimalFormatSymbols = new dlm(101, 0.75f, true);
+			mapDecimalFormatSymbols = new LocaleSymbolsCache(101, 0.75f, true);
 			// Optional sign, digits with at most one '.', and an optional exponent; grouping
 			// separators and a leading or trailing '.' with no digit after it do not match, so
 			// "1,000" and "5." fail here.
