@@ -76,7 +76,7 @@ public class ObterenDocument : java.lang.Object, IHasBody
                 // open paragraph.
                 case 6:
                 case 15:
-                    if (wrapper.size() <= 0 || (object) list == null || !isParagraphBody((List) wrapper.getLast(), list))
+                    if (wrapper.size() <= 0 || list == null || !isParagraphBody((List) wrapper.getLast(), list))
                     {
                         break;
                     }
@@ -191,7 +191,7 @@ public class ObterenDocument : java.lang.Object, IHasBody
     private static bool isParagraphBody(List parent, List list)
     {
         return parent.size() > 0 && parent.get(parent.size() - 1) is Paragraph paragraph
-            && (object) paragraph.getBody() == (object) list;
+            && paragraph.getBody() == list;
     }
 
     /// <summary>

@@ -492,7 +492,7 @@ namespace net.obteren.document
 						fontAttributes.setCharset((int)0);
 						fontList.add((object)fontAttributes);
 					}
-					nextFontNum = (int)global::java.lang.Math.max((int)nextFontNum, (int)fontList.size());
+					nextFontNum = global::java.lang.Math.max(nextFontNum, fontList.size());
 				}
 				// Each fallback font goes through addImportFont, so it gets the next free number
 				// after the default fonts. An existing font with the same name, or the same
@@ -1775,7 +1775,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 166, 177, 169, 191, 9, 106, 115, 103, 226, 61, 230, 70, 103 })]
 		public virtual string addImportStyle(global::net.obteren.document.ParaStyle style)
 		{
-			style = net.obteren.document.ParaStyle.createStyle(this, (global::net.obteren.document.ParaStyle)style);
+			style = net.obteren.document.ParaStyle.createStyle(this, style);
 			int num = (bool)styleIndexMap.isEmpty() ? 1 : ((global::java.lang.Integer)styleIndexMap.lastKey()).intValue() + 1;
 			// The loop stops just short of int.MaxValue, so i + 1 cannot overflow. If every number
 			// is taken, the style keeps the number ParaStyle.createStyle gave it.

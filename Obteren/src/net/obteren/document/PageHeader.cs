@@ -70,7 +70,7 @@ namespace net.obteren.document
 			if (copyBody == 1)
 			{
 				TRAP.trap();
-				result.body = new ListBody((Collection)result.body, result);
+				result.body = new ListBody(result.body, result);
 				return result;
 			}
 			switch (copyBody)

@@ -636,7 +636,7 @@ namespace net.obteren.env
 			{
 				DateTimeOffset dateTimeOffset = (DateTimeOffset)obj;
 				TimeSpan offset = dateTimeOffset.Offset;
-				ZoneId zone = offset == TimeSpan.Zero ? (ZoneId)ZoneOffset.UTC : ZoneId.of((offset < TimeSpan.Zero ? "-" : "+") + offset.Duration().ToString("hh\\:mm"));
+				ZoneId zone = offset == TimeSpan.Zero ? ZoneOffset.UTC : ZoneId.of((offset < TimeSpan.Zero ? "-" : "+") + offset.Duration().ToString("hh\\:mm"));
 				return new IxriZa(OffsetDateTime.ofInstant(Instant.ofEpochMilli(dateTimeOffset.ToUnixTimeMilliseconds()), zone));
 			}
 			if (obj is DateTime)

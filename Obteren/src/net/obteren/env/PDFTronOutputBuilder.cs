@@ -157,7 +157,7 @@ namespace net.obteren.env
 		[global::IKVM.Attributes.LineNumberTable(32)]
 		static PDFTronOutputBuilder()
 		{
-			global::net.obteren.env.PDFTronOutputBuilder.log = global::net.obteren.env.Logger.getLogger((global::java.lang.Class)ikvm.@internal.ClassLiteral<net.obteren.env.PDFTronOutputBuilder>.Value);
+			global::net.obteren.env.PDFTronOutputBuilder.log = global::net.obteren.env.Logger.getLogger(ikvm.@internal.ClassLiteral<PDFTronOutputBuilder>.Value);
 		}
 	}
 }

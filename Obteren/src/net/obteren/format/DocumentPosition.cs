@@ -393,8 +393,8 @@ namespace net.obteren.format
             {
                 sb.Append("table stack {");
                 foreach (TablePosition tp in this.tableStack.ToArray())
-                    sb.Append("row: ").Append(((TablePosition)tp).getRowNumber()).
-                        Append(", col: ").Append(((TablePosition)tp).getColumnNumber()).
+                    sb.Append("row: ").Append(tp.getRowNumber()).
+                        Append(", col: ").Append(tp.getColumnNumber()).
                         Append("; ");
                 sb.Remove(sb.Length - 2, 2);
                 sb.Append("}; ");

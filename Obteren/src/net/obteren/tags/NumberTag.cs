@@ -12,7 +12,7 @@ namespace net.obteren.tags
 	public class NumberTag : OutTag
 	{
 		public NumberTag(NumberTag src)
-			: base((OutTag)src)
+			: base(src)
 		{
 		}
 

@@ -11,7 +11,7 @@ namespace net.obteren.tags
 	public class RepeatTag : ForEachTag
 	{
 		public RepeatTag(RepeatTag src)
-			: base((ForEachTag)src)
+			: base(src)
 		{
 		}
 

@@ -11,7 +11,7 @@ namespace net.obteren.tags
 	public class RowExpandTag : ForEachTag
 	{
 		public RowExpandTag(RowExpandTag src)
-			: base((ForEachTag)src)
+			: base(src)
 		{
 		}
 

@@ -12,7 +12,7 @@ namespace net.obteren.tags
 	public class TextTag : OutTag
 	{
 		public TextTag(TextTag src)
-			: base((OutTag)src)
+			: base(src)
 		{
 		}
 

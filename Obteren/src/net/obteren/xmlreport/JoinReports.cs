@@ -44,7 +44,7 @@ namespace net.obteren.xmlreport
 			if (0 < documents.Length && documents[0].docToken.getElementBody().size() > 0)
 				JoinReports.marryUpPageOrientation(documents[0].docToken.getHeader().getSection(), JoinReports.makeElementPdf(documents[0]));
 			PdfOutputBuilder.bbwx();
-			PdfOutputBuilder pdfOutputBuilder = new PdfOutputBuilder(documents[0].docToken, (OutputStream) report, repPdf);
+			PdfOutputBuilder pdfOutputBuilder = new PdfOutputBuilder(documents[0].docToken, report, repPdf);
 			int numPages = 0;
 			for (int doc = 0; doc < documents.Length; doc++)
 			{

@@ -11,7 +11,7 @@ namespace net.obteren.xmlreport
 	{
 		// Copy constructor used by duplicate to write the same report to another stream.
 		[Throws(new string[] { "net.obteren.xmlreport.AlreadyProcessedException", "net.obteren.util.LicenseException", "net.obteren.xmlreport.SetupException" })]
-		private ProcessRtf(ProcessRtf src, java.io.OutputStream @out) : base((ProcessReport)src, @out)
+		private ProcessRtf(ProcessRtf src, java.io.OutputStream @out) : base(src, @out)
 		{
 		}
 

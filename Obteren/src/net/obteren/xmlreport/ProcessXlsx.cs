@@ -16,7 +16,7 @@ namespace net.obteren.xmlreport
 		public const int EMBED_NONE = 0;
 
 		[Throws(new string[] { "net.obteren.xmlreport.AlreadyProcessedException", "net.obteren.util.LicenseException", "net.obteren.xmlreport.SetupException" })]
-		private ProcessXlsx(ProcessXlsx src, java.io.OutputStream @out) : base((ProcessOpenXml)src, @out)
+		private ProcessXlsx(ProcessXlsx src, java.io.OutputStream @out) : base(src, @out)
 		{
 		}
 

@@ -308,8 +308,8 @@ namespace net.obteren.xmlreport {
             try {
                 this.procReport.checkTimeout();
                 global::net.obteren.chart.chartml.IChartMLCarrier mlCarrier = ((global::net.obteren.chart.chartml.IChartMLCarrier)((global::net.obteren.chart.chartml.IChartMLCarrier)net.obteren.chart.ChartUtils.toChartML(tag, data, this.destHdr.getTemplateOfficeVersion())));
-                ((global::net.obteren.format.ChartMLCarrier)((global::net.obteren.format.ChartMLCarrier)mlCarrier)).setWidth(width);
-                ((global::net.obteren.format.ChartMLCarrier)((global::net.obteren.format.ChartMLCarrier)mlCarrier)).setHeight(height);
+                ((global::net.obteren.format.ChartMLCarrier)mlCarrier).setWidth(width);
+                ((global::net.obteren.format.ChartMLCarrier)mlCarrier).setHeight(height);
                 data.applyChartML(mlCarrier, this.destHdr);
                 this.procReport.checkTimeout();
                 return mlCarrier;

@@ -311,7 +311,7 @@ namespace net.obteren.xmlreport
 												// makes processing leave the table once that
 												// forEach's data iterator is exhausted, so the table
 												// expansion does not run past the end of its data.
-												global::net.obteren.tags.BaseTag outsideTag = (global::net.obteren.tags.BaseTag)((global::java.util.Collection)forEachTagsOutsideTableProcess).stream().filter(new XmlSubNodeVisitor.TagOfElementPredicate(element)).findFirst().orElse(null);
+												global::net.obteren.tags.BaseTag outsideTag = (global::net.obteren.tags.BaseTag)forEachTagsOutsideTableProcess.stream().filter(new XmlSubNodeVisitor.TagOfElementPredicate(element)).findFirst().orElse(null);
 												bool hasOutsideTag = outsideTag != null;
 												if (hasOutsideTag)
 												{

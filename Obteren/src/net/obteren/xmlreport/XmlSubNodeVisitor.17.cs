@@ -1249,7 +1249,7 @@ public partial class XmlSubNodeVisitor
             net.obteren.document.ListBody body = forEachTableData.cellData[pos.rowOn][pos.colOn].body;
             for (int index = 0; index < body.size(); ++index)
             {
-                if (body.get(index) == (object) pos.tag)
+                if (body.get(index) == pos.tag)
                     return index;
             }
             return -1;

@@ -94,7 +94,7 @@ namespace net.obteren.xmlreport
 			Element lastElement = body.getMostRecentElem();
 			for (int i = body.size() - 1; i >= 0; i--)
 			{
-				if (body.get(i) != (object)sectOn)
+				if (body.get(i) != sectOn)
 					continue;
 				ElementSection replacement = new ElementSection(skippedSection, true);
 				body.remove(i);

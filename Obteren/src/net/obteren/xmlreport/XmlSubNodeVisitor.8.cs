@@ -108,7 +108,7 @@ namespace net.obteren.xmlreport
 				}
 				try
 				{
-					byte[] buffer = createBarcode(this.dpiImages, tag.getAttribute("barcode-format"), (string) str, cx, cy);
+					byte[] buffer = createBarcode(this.dpiImages, tag.getAttribute("barcode-format"), str, cx, cy);
 					byteArrayInputStream = new ByteArrayInputStream(buffer);
 					ElementPict.baxt();
 					elementPict1 = new ElementPict(this.destHdr, (InputStream) byteArrayInputStream, (BaseTag) tag, 0);
@@ -167,7 +167,7 @@ namespace net.obteren.xmlreport
 			// Attributes are cleared before pooling so the next user of this state does not see
 			// the previous tag's attributes.
 			macroState.setAttributes(null);
-			macroStatePool.push((ObterenMacroState)macroState);
+			macroStatePool.push(macroState);
 		}
 
 		/// <summary>

@@ -325,7 +325,7 @@ namespace net.obteren.chart.chartdirector
 					}
 					// The per-point label properties are looked up by the x value's position among
 					// all series' sorted x values, not by the point's index j.
-					DataLabelApplicator.applyDataLabelProps(graph, yAxis, baseLayer, chart, i, j, yVals[j], dstDataSet.getSeries(selectedIndex), java.lang.Double.valueOf(((double[])seriesXVals[dsg])[j]), cml.getXYChartProps(), dataLabelProps != null ? dataLabelProps.getPointLabelProps(getDataLabelIndex(((double[]) seriesXVals[dsg])[j])) : null, null, multiplier, false, size, baseDriver.getBaseDriver(), (dataLabelProps != null) ? dataLabelProps.getTextProperties() : null);
+					DataLabelApplicator.applyDataLabelProps(graph, yAxis, baseLayer, chart, i, j, yVals[j], dstDataSet.getSeries(selectedIndex), java.lang.Double.valueOf(seriesXVals[dsg][j]), cml.getXYChartProps(), dataLabelProps != null ? dataLabelProps.getPointLabelProps(getDataLabelIndex(seriesXVals[dsg][j])) : null, null, multiplier, false, size, baseDriver.getBaseDriver(), (dataLabelProps != null) ? dataLabelProps.getTextProperties() : null);
 				}
 			}
 		}

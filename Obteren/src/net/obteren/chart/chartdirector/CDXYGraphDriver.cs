@@ -275,7 +275,7 @@ namespace net.obteren.chart.chartdirector
                 java.time.temporal.TemporalAmount stepFreq = CDUtils.getAxisDateStep(axis, 1, wdtarr);
                 wdt = wdtarr[0];
                 // With no bounds, the scale ends one step after the latest date.
-                wdt2 = (IxriZa)wdtarr[wdtarr.Length - 1].plus(stepFreq);
+                wdt2 = wdtarr[wdtarr.Length - 1].plus(stepFreq);
             }
             else if (axis.hasMinValue() && axis.hasMaxValue())
             {

@@ -78,7 +78,7 @@ namespace net.obteren.chart.chartml
 				{
 					TinyElement ndEdgeX = (TinyElement)ndLayout.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:x");
 					TinyElement ndEdgeY = (TinyElement)ndLayout.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:y");
-					if ((object)ndEdgeX != null && (object)ndEdgeY != null)
+					if (ndEdgeX != null && ndEdgeY != null)
 					{
 						edgeModeManualLayout = new java.lang.Double[2];
 						edgeModeManualLayout[0] = java.lang.Double.valueOf(ndEdgeX.getAttribute("val"));

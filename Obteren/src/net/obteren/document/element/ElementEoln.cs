@@ -177,7 +177,7 @@ namespace net.obteren.document.element
 		        121
 		    })]
 		public ElementEoln(net.obteren.document.atweb.ElementEolnFields fields)
-		    : base((net.obteren.document.atweb.ElementLineFields)fields)
+		    : base(fields)
 		{
 		    // Defaults apply first, and each value from fields overrides them only when it is not
 		    // null.

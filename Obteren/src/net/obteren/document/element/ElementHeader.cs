@@ -106,7 +106,7 @@ namespace net.obteren.document.element
 		        116,
 		        121
 		    })]
-		public ElementHeader(net.obteren.document.atweb.ElementHeaderFields fields) : base((net.obteren.document.atweb.ElementFields) fields)
+		public ElementHeader(net.obteren.document.atweb.ElementHeaderFields fields) : base(fields)
 		{
 		    net.obteren.document.element.ElementHeader _ = this;
 		    // Null fields leave header null and headerInd 0.

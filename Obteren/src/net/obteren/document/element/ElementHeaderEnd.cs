@@ -76,7 +76,7 @@ namespace net.obteren.document.element
 		        31,
 		        105
 		    })]
-		public ElementHeaderEnd(net.obteren.document.atweb.ElementHeaderEndFields fields) : base((net.obteren.document.atweb.ElementFields) fields)
+		public ElementHeaderEnd(net.obteren.document.atweb.ElementHeaderEndFields fields) : base(fields)
 		{
 		}
 	}

@@ -81,7 +81,7 @@ namespace net.obteren.document.element
 		        38,
 		        105
 		    })]
-		public ElementImportEnd(net.obteren.document.atweb.ElementImportEndFields fields) : base((net.obteren.document.atweb.ElementFields) fields)
+		public ElementImportEnd(net.obteren.document.atweb.ElementImportEndFields fields) : base(fields)
 		{
 		}
 	}

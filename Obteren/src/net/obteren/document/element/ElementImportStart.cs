@@ -101,7 +101,7 @@ namespace net.obteren.document.element
 		        116
 		    })]
 		public ElementImportStart(net.obteren.document.atweb.ElementImportStartFields fields) : base(
-		    (net.obteren.document.atweb.ElementFields) fields)
+		    fields)
 		{
 		    net.obteren.document.element.ElementImportStart _ = this;
 		    // A null filename in fields leaves filename null, which equals and hashCode cannot

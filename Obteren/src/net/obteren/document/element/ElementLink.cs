@@ -290,7 +290,7 @@ namespace net.obteren.document.element
 		        121,
 		        116
 		    })]
-		public ElementLink(net.obteren.document.atweb.ElementLinkFields fields) : base((net.obteren.document.atweb.ElementFields) fields)
+		public ElementLink(net.obteren.document.atweb.ElementLinkFields fields) : base(fields)
 		{
 		    // Unlike the other constructors, the url from fields is stored without trimming.
 		    net.obteren.document.element.ElementLink _ = this;

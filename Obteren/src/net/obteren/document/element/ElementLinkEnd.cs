@@ -83,7 +83,7 @@ namespace net.obteren.document.element
 		        49,
 		        105
 		    })]
-		public ElementLinkEnd(net.obteren.document.atweb.ElementLinkEndFields fields) : base((net.obteren.document.atweb.ElementFields) fields)
+		public ElementLinkEnd(net.obteren.document.atweb.ElementLinkEndFields fields) : base(fields)
 		{
 		}
 	}

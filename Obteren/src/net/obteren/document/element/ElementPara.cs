@@ -207,7 +207,7 @@ namespace net.obteren.document.element
 
             // The body is created with this paragraph as its parent element, so elements added
             // later can reach the paragraph.
-            body = new global::net.obteren.document.ListBody((global::net.obteren.document.element.Element)this);
+            body = new global::net.obteren.document.ListBody(this);
             props = new global::net.obteren.document.element.ElementParaProps(this);
             rect = new global::net.obteren.document.RectangleInt();
             cacheValuesSaved = false;
@@ -479,7 +479,7 @@ namespace net.obteren.document.element
             global::net.obteren.document.ListBody.bbdp();
             // The new body starts with room for as many elements as the source body has, and with
             // this paragraph as its parent. It is still empty after construction.
-            body = new global::net.obteren.document.ListBody(src.body.size(), (global::net.obteren.document.element.Element)this);
+            body = new global::net.obteren.document.ListBody(src.body.size(), this);
             rect = new global::net.obteren.document.RectangleInt();
             global::net.obteren.document.element.ElementParaProps.bawh();
             // Props are copied from the source here and then merged again by assign(); both steps

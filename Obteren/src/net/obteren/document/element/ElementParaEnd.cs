@@ -93,7 +93,7 @@ namespace net.obteren.document.element
 		[IKVM.Attributes.LineNumberTable(new byte[] { 57, 105, 116 })]
 		public ElementParaEnd(ElementParaEndFields fields) : base(fields) {
 			// A null paragraph in the fields leaves the field unchanged instead of clearing it.
-			if ((object)fields.para != null) {
+			if (fields.para != null) {
 				para = fields.para;
 			}
 		}

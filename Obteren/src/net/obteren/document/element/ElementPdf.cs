@@ -149,25 +149,25 @@ namespace net.obteren.document.element
 		public ElementPdf(ElementPdfFields fields) : base(fields) {
 			// Each field is copied only when present, so absent values keep their defaults: zero
 			// pages, false flags, null references.
-			if ((object)fields.data != null) {
+			if (fields.data != null) {
 				data = fields.data;
 			}
-			if ((object)fields.reader != null) {
+			if (fields.reader != null) {
 				reader = fields.reader;
 			}
-			if ((object)fields.numPages != null) {
+			if (fields.numPages != null) {
 				numPages = fields.numPages.intValue();
 			}
-			if ((object)fields.bookmarks != null) {
+			if (fields.bookmarks != null) {
 				bookmarks = fields.bookmarks;
 			}
-			if ((object)fields.tag != null) {
+			if (fields.tag != null) {
 				tag = fields.tag;
 			}
-			if ((object)fields.inPrevPara != null) {
+			if (fields.inPrevPara != null) {
 				inPrevPara = fields.inPrevPara.booleanValue();
 			}
-			if ((object)fields.inNextPara != null) {
+			if (fields.inNextPara != null) {
 				inNextPara = fields.inNextPara.booleanValue();
 			}
 		}

@@ -205,7 +205,7 @@ namespace net.obteren.document.element
 
 		private static int pixelsToTwips(int pixels, int dpi)
 		{
-			return (int)((long)pixels * 1440L / (dpi > 0 ? dpi : DEFAULT_DPI));
+			return (int)(pixels * 1440L / (dpi > 0 ? dpi : DEFAULT_DPI));
 		}
 
 		// Reads the bitmap, adds it to the header's pictures and takes its size in pixels.

@@ -284,7 +284,7 @@ namespace net.obteren.env.xml
 		{
 			// The element's own prefix is tried first, then a local xmlns: attribute, then every
 			// ancestor scope.
-			if (String.instancehelper_equals(str, (object)((XmlElement)xmlNode).Prefix))
+			if (String.instancehelper_equals(str, ((XmlElement)xmlNode).Prefix))
 			{
 				return ((XmlElement)xmlNode).NamespaceURI;
 			}

@@ -805,7 +805,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 
 					// For this alignment the extent is widened by one space on each side so the
 					// text does not fall outside the column.
-					if ((eleOn is ElementText) && ((AlignProperty)para.getProps().getCalculatedAlignment()).equals(HorzAlignProperty.CENTER_HORZ_ALIG))
+					if ((eleOn is ElementText) && para.getProps().getCalculatedAlignment().equals(HorzAlignProperty.CENTER_HORZ_ALIG))
 					{
 						ElementText eleText = (ElementText)eleOn;
 						x1 -= eleText.getSpaceWidth();
@@ -813,7 +813,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 					}
 
 					//If clipped by an angle, we don't know the bottom line, so force it to use the full height.
-					if ((float)rotation != 0 && null != para.getProps().getAlignment() && ((AlignProperty)para.getProps().getAlignment()).equals(HorzAlignProperty.RIGHT_HORZ_ALIG))
+					if ((float)rotation != 0 && null != para.getProps().getAlignment() && para.getProps().getAlignment().equals(HorzAlignProperty.RIGHT_HORZ_ALIG))
 					{
 						y1 = java.lang.Math.min(y1, text.getYPos()); //if raised or lowered - ignore
 					}

@@ -131,7 +131,7 @@ namespace net.obteren.format.pptx
 			string mapped = masterClrMap == null ? null : (string)masterClrMap.get(val);
 			if (mapped != null)
 				val = mapped;
-			Theme theme = themeOn != null ? (Theme)themeOn : doc.getHeader().getTheme();
+			Theme theme = themeOn != null ? themeOn : doc.getHeader().getTheme();
 			return theme == null ? null : theme.getColorFromClrMap(val);
 		}
 
@@ -270,9 +270,9 @@ namespace net.obteren.format.pptx
 		/// <summary>Places the text box (offset and size in EMUs).</summary>
 		internal virtual void setTextboxPosition(int x, int y, int cx, int cy)
 		{
-			textboxOn.left = java.lang.Integer.valueOf(Convert.emuToTwips((float)x));
-			textboxOn.top = java.lang.Integer.valueOf(Convert.emuToTwips((float)y));
-			textboxOn.setExtent(new ExtentProperty(java.lang.Integer.valueOf(Convert.emuToTwips((float)cx)), java.lang.Integer.valueOf(Convert.emuToTwips((float)cy))));
+			textboxOn.left = java.lang.Integer.valueOf(Convert.emuToTwips(x));
+			textboxOn.top = java.lang.Integer.valueOf(Convert.emuToTwips(y));
+			textboxOn.setExtent(new ExtentProperty(java.lang.Integer.valueOf(Convert.emuToTwips(cx)), java.lang.Integer.valueOf(Convert.emuToTwips(cy))));
 		}
 
 		/// <summary>Sets the rotation of the text box (60000ths of a degree, as a:xfrm gives it).</summary>
@@ -289,11 +289,11 @@ namespace net.obteren.format.pptx
 		internal virtual void setTBoxJustification(string anchor)
 		{
 			if ("t".Equals(anchor))
-				textboxOn.textAnchor = new TextAnchorProperty((byte)0);
+				textboxOn.textAnchor = new TextAnchorProperty(0);
 			else if ("ctr".Equals(anchor))
-				textboxOn.textAnchor = new TextAnchorProperty((byte)1);
+				textboxOn.textAnchor = new TextAnchorProperty(1);
 			else if ("b".Equals(anchor))
-				textboxOn.textAnchor = new TextAnchorProperty((byte)2);
+				textboxOn.textAnchor = new TextAnchorProperty(2);
 		}
 
 		/// <summary>

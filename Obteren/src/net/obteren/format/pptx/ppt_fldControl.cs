@@ -46,7 +46,7 @@ internal class ppt_fldControl : PptxControl {
         try {
             // The field's XML is kept as a node so later child handlers can query and extend its
             // run properties.
-            pptxParser.ndR = (TinyElement)xmlElement1.toTiny();
+            pptxParser.ndR = xmlElement1.toTiny();
         }
         catch (TinyException ex) {
             // Rethrown unchanged; the finally block still logs the conversion time.

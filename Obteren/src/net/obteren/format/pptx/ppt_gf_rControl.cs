@@ -25,7 +25,7 @@ internal class ppt_gf_rControl : PptxControl {
         double startDate = Environment.TickCount;
         try {
             // The run's XML is kept so the rPr and text handlers can read it.
-            pptxParser.ndR = (TinyElement)xmlElement1.toTiny();
+            pptxParser.ndR = xmlElement1.toTiny();
         }
         catch (TinyException ex) {
             throw;

@@ -11,7 +11,7 @@ namespace net.obteren.format.printer
         /// draws them on the printer's pages.
         /// </summary>
         public PrinterOutputBuilder(net.obteren.document.Document doc, net.obteren.xmlreport.ProcessPrinter process)
-            : base(doc, process, process.isUseLegacyPrinterMode() ? (net.obteren.format.IPageWriter)new LegacyPrinterPageWriter(doc, process) : new PrinterPageWriter(doc, process))
+            : base(doc, process, process.isUseLegacyPrinterMode() ? new LegacyPrinterPageWriter(doc, process) : new PrinterPageWriter(doc, process))
         {
         }
     }

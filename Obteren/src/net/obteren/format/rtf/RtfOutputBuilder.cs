@@ -2290,7 +2290,7 @@ namespace net.obteren.format.rtf
 				return;
 			int offset = 0;
 			// skip the placeable metafile header
-			if ((image.getFormat() == HtmlImage.BITMAP_WMF) && (image.getData()[0] == (byte)0xd7) && (image.getData()[1] == (byte)0xcd) && (image.getData()[2] == (byte)0xc6) && (image.getData()[3] == (byte)0x9a))
+			if ((image.getFormat() == HtmlImage.BITMAP_WMF) && (image.getData()[0] == 0xd7) && (image.getData()[1] == 0xcd) && (image.getData()[2] == 0xc6) && (image.getData()[3] == 0x9a))
 				offset = 22;
 			bool isMetafile = (image.getFormat() == HtmlImage.BITMAP_EMF) || (image.getFormat() == HtmlImage.BITMAP_WMF);
 			if (pict.getWrap().getType() == WrapProperty.TYPE_INLINE)

@@ -1234,7 +1234,7 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
         emptyPara = true;
         if (blockElem.size() == 0)
             lastBlockWasPara = true;
-        else if (isTable() && getObject() is TablePosition && (object)((TablePosition)getObject()).getCell() == (object)parent)
+        else if (isTable() && getObject() is TablePosition && ((TablePosition)getObject()).getCell() == parent)
             ((TablePosition)getObject()).setHasParaInCell(true);
     }
 
@@ -1259,7 +1259,7 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
     public override void buildSection(ElementSection elem)
     {
         writeText();
-        if ((object)elem == (object)sectState)
+        if (elem == sectState)
             return;
         ITinyWriteElement pPr = paraPropElem;
         if (pPr == null || !lastBlockWasPara)

@@ -496,8 +496,8 @@ namespace net.obteren.format.wordml
                     elementChar.setOutline(
                         new ToggleProp(!java.lang.String.instancehelper_equals(s,
                                            (object) "off") &&
-                                       !java.lang.String.instancehelper_equals(s, (object) "0") &&
-                                       !java.lang.String.instancehelper_equals(s, (object) "false")));
+                                       !java.lang.String.instancehelper_equals(s, "0") &&
+                                       !java.lang.String.instancehelper_equals(s, "false")));
                 }
                 else
                     WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(self))

@@ -37,7 +37,7 @@ namespace net.obteren.format.wordml
 				// If the table has no rows yet, or its last row has no cells, the marker goes to
 				// the list returned by getListAddToPara instead.
 				TRAP.trap();
-				WordMLParser.ParaStatus.getListAddToPara(WordMLParser.getParaStatus(parser)).add((object)elementPermEnd);
+				WordMLParser.ParaStatus.getListAddToPara(WordMLParser.getParaStatus(parser)).add(elementPermEnd);
 			}
 		}
 
@@ -55,7 +55,7 @@ namespace net.obteren.format.wordml
 			{
 				TRAP.trap();
 				ElementPermStart elementPermStart = WordMLParser.parsePermStart(attribs, 2);
-				WordMLParser.ParaStatus.getListAddToPara(WordMLParser.getParaStatus(parser)).add((object)elementPermStart);
+				WordMLParser.ParaStatus.getListAddToPara(WordMLParser.getParaStatus(parser)).add(elementPermStart);
 			}
 		}
 
@@ -307,9 +307,9 @@ namespace net.obteren.format.wordml
 						// the earlier text keeps its charset.
 						cp = cp.duplicate(1, 1);
 						cp.setCharset(charSet);
-						WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)cp);
+						WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(cp);
 						WordMLParser.ParaStatus.setCharLast(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), cp));
-						WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)new ElementText(text));
+						WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(new ElementText(text));
 					}
 				}
 				else
@@ -324,7 +324,7 @@ namespace net.obteren.format.wordml
 							ElementChar ep = cp.duplicate(1, 1);
 							ep.setFont(new FontProperty(value));
 							cp = ep;
-							WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)ep);
+							WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(ep);
 							WordMLParser.ParaStatus.setCharLast(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), ep));
 						}
 					}
@@ -333,10 +333,10 @@ namespace net.obteren.format.wordml
 						// After a content control, the text gets its own copy of the character
 						// style.
 						cp = cp.duplicate(1, 1);
-						WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)cp);
+						WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(cp);
 						WordMLParser.ParaStatus.setCharLast(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), cp));
 					}
-					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)new ElementText(text));
+					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(new ElementText(text));
 					// When no new style was started, the charset is written onto the current
 					// style.
 					cp.setCharset(charSet);
@@ -357,7 +357,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
 			{
 				WordMLParser.setChildControls(parser, WordMLParser.getTcPrMap());
-				if ((object)WordMLParser.getStyleOn(parser) != null)
+				if (WordMLParser.getStyleOn(parser) != null)
 				{
 					// A table style supplies its cell properties. Otherwise the current cell's
 					// properties are used.

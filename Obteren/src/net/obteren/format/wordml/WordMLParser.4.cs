@@ -247,7 +247,7 @@ public partial class WordMLParser
 			// waits until the element ends.
 			try
 			{
-				((java.io.OutputStream)WordMLParser.getPictData(parser)).write(java.lang.String.instancehelper_getBytes(text));
+				WordMLParser.getPictData(parser).write(java.lang.String.instancehelper_getBytes(text));
 			}
 			catch(java.io.IOException ex)
 			{

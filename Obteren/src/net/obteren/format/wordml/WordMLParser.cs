@@ -1343,7 +1343,7 @@ namespace net.obteren.format.wordml
 		internal static net.obteren.document.element.Element getTextJoinElement(WordMLParser p)
 		{
 			net.obteren.document.ListBody body = p.paraStatusOn(0).bodyOn;
-			net.obteren.document.element.Element last = body.size() == 0 ? null : (net.obteren.document.element.Element)body.getLast();
+			net.obteren.document.element.Element last = body.size() == 0 ? null : body.getLast();
 			bool join = p.inText || !(last is net.obteren.document.element.ElementText);
 			p.inText = true;
 			return join ? last : null;
@@ -1771,7 +1771,7 @@ namespace net.obteren.format.wordml
 		/// <summary>The level (w:lvl) being read: of the list override open, else of the list definition.</summary>
 		internal virtual void setCurrentLevel(int level)
 		{
-			net.obteren.document.ParaSubCollection owner = listOverideOn >= 0 && listIndexOn != null ? (net.obteren.document.ParaSubCollection)listIndexOn : listOn;
+			net.obteren.document.ParaSubCollection owner = listOverideOn >= 0 && listIndexOn != null ? listIndexOn : listOn;
 			net.obteren.document.ParaSubList sub = owner.getSublist(level);
 			if (sub == null)
 			{

@@ -183,7 +183,7 @@ namespace net.obteren.format.xlsx
 				XlsxParser.setBlockOn(parser, XlsxParser.setPictOn(parser, XlsxParser.getDrawingOn(parser).pict));
 				// Each one-cell anchor starts with z-index 1 and a fixed wrap setting.
 				XlsxParser.getBlockOn(parser).setZIndex(1L);
-				XlsxParser.getBlockOn(parser).msoWrap = new WrapProperty((byte)110);
+				XlsxParser.getBlockOn(parser).msoWrap = new WrapProperty(110);
 				// Nested anchors share the fragment already opened by the outermost one.
 				if (XlsxParser.getModeAlternateContent(parser) != 0)
 				{

@@ -388,7 +388,7 @@ namespace net.obteren.format.xlsx
 				cell.setFormula(formula);
 				if (arrayRef != null)
 					cell.setRange(new ExcelReference.Range(arrayRef.IndexOf(':') == -1 ? arrayRef + ":" + arrayRef : arrayRef));
-				cell.setCellType((byte)2);
+				cell.setCellType(2);
 			}
 		}
 

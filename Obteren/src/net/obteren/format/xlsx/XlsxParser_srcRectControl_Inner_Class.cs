@@ -174,7 +174,7 @@ namespace net.obteren.format.xlsx
         // The font size is parsed as a float, so fractional sizes are accepted.
         float num = java.lang.Float.parseFloat(attrs.getValue("val"));
         // For modes 9 and 11 the size is doubled before rounding.
-        if (XlsxParser.getVersion(parser) == (short) 9 || XlsxParser.getVersion(parser) == (short) 11)
+        if (XlsxParser.getVersion(parser) == 9 || XlsxParser.getVersion(parser) == 11)
           num = (float) ((double) num * 2.0);
         // Rounds half up to a whole size, for example 10.5 becomes 11, or 21 after doubling.
         XlsxParser.getPosOn(parser).charOn.setFontSize(java.lang.Integer.valueOf(ByteCodeHelper.d2i((double) num + 0.5)));
@@ -533,7 +533,7 @@ namespace net.obteren.format.xlsx
         // A character element is only created when the run has no run-level formatting of its own
         // and the current format differs from the paragraph format. This avoids adding a redundant
         // char element for every run.
-        if (!XlsxParser.getPosOn(parser).haveRunChar && !XlsxParser.getPosOn(parser).charOn.equals((object) XlsxParser.getPosOn(parser).charPara))
+        if (!XlsxParser.getPosOn(parser).haveRunChar && !XlsxParser.getPosOn(parser).charOn.equals(getPosOn(parser).charPara))
         {
           ElementChar.baua();
           XlsxParser.getPosOn(parser).charOn = new net.obteren.document.element.ElementChar(XlsxParser.getPosOn(parser).charPara);
@@ -547,7 +547,7 @@ namespace net.obteren.format.xlsx
             XlsxParser.getPosOn(parser).charOn = XlsxParser.getPosOn(parser).charLast = (ElementChar) byCell;
           }
           else
-            XlsxParser.getPosOn(parser).bodyOn.add((Element) XlsxParser.getPosOn(parser).charOn);
+            XlsxParser.getPosOn(parser).bodyOn.add(getPosOn(parser).charOn);
           XlsxParser.getPosOn(parser).charLast = XlsxParser.getPosOn(parser).charOn;
         }
         Element element = XlsxParser.getLastElementOn(parser);
@@ -566,7 +566,7 @@ namespace net.obteren.format.xlsx
         else
         {
           elementText = new ElementText(val);
-          XlsxParser.getPosOn(parser).bodyOn.add((Element) elementText);
+          XlsxParser.getPosOn(parser).bodyOn.add(elementText);
         }
         // The charset is chosen from the final text, so it reflects everything appended to the
         // cell so far.
@@ -590,7 +590,7 @@ namespace net.obteren.format.xlsx
             {
               elementText = new ElementText();
               elementText.setText(val, start, length);
-              XlsxParser.getPosOn(parser).bodyOn.add((Element) elementText);
+              XlsxParser.getPosOn(parser).bodyOn.add(elementText);
             }
             return;
           }
@@ -603,13 +603,13 @@ namespace net.obteren.format.xlsx
           {
             elementText = new ElementText();
             elementText.setText(val, start, pos);
-            XlsxParser.getPosOn(parser).bodyOn.add((Element) elementText);
+            XlsxParser.getPosOn(parser).bodyOn.add(elementText);
           }
           // Consecutive newlines each add a separate ElementEoln, so blank lines are kept. A
           // trailing newline ends the loop with no empty text element after it.
           while (pos < length && java.lang.String.instancehelper_charAt(val, pos) == '\n')
           {
-            XlsxParser.getPosOn(parser).bodyOn.add((Element) new ElementEoln(1));
+            XlsxParser.getPosOn(parser).bodyOn.add(new ElementEoln(1));
             ++pos;
           }
           // Stops once the string ends in newlines, so no zero-length ElementText is created.

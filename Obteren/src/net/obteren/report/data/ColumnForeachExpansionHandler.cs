@@ -215,7 +215,7 @@ namespace net.obteren.report.data
 				}
 			}
 			for (int i = 0; i < nodesToRemove.size(); i++)
-				((Map)columnExpansionMap).remove(nodesToRemove.get(i));
+				columnExpansionMap.remove(nodesToRemove.get(i));
 			for (int i = 0; i < tagsToRemove.size(); i++)
 				offsetCache.remove(tagsToRemove.get(i));
 			completedColumnEndForEachTags.clear();

@@ -656,7 +656,7 @@ namespace net.obteren.report.data {
                 // Only FOREACH scopes match; scopes of other types that carry the same foreach
                 // group are passed over. Iteration starts at the top of the deque, so the
                 // innermost match wins.
-                if (((object)scope.foreachGroup != null) && ((net.obteren.tags.BaseTag)scope.foreachGroup.getForEachTag()).equals((object)tag) && ((object)scope.scopeType == (object)net.obteren.report.data.ScopeType.EXPANSION)) {
+                if ((scope.foreachGroup != null) && scope.foreachGroup.getForEachTag().equals(tag) && (scope.scopeType == ScopeType.EXPANSION)) {
                     return scope;
                 }
             }
@@ -669,7 +669,7 @@ namespace net.obteren.report.data {
         public virtual Scope getEndForeachScope(net.obteren.tags.EndForEachTag tag) {
             for (java.util.Iterator iterator = this.scopes.iterator(); iterator.hasNext();) {
                 Scope scope = (Scope)iterator.next();
-                if (((object)scope.foreachGroup != null) && ((net.obteren.tags.BaseTag)scope.foreachGroup.getEndForEachTag()).equals((object)tag) && ((object)scope.scopeType == (object)net.obteren.report.data.ScopeType.EXPANSION)) {
+                if ((scope.foreachGroup != null) && scope.foreachGroup.getEndForEachTag().equals(tag) && (scope.scopeType == ScopeType.EXPANSION)) {
                     return scope;
                 }
             }

@@ -491,7 +491,7 @@ namespace net.obteren.report.data
 		{
 			for (int i = skippedTables.Count - 1; i >= 0; i--)
 			{
-				if ((object)skippedTables[i] == (object)table)
+				if (skippedTables[i] == table)
 				{
 					return i;
 				}

@@ -19,7 +19,7 @@ namespace net.obteren.report.data
         protected internal abstract object get();
 
         private ObterenMacroState newMacroState() {
-            return new ObterenMacroState((BaseTag)this.tag, this.ctx.getReport().getEventHandler());
+            return new ObterenMacroState(tag, this.ctx.getReport().getEventHandler());
         }
 
         protected internal TagEval(BaseTag tag, NodeStack nodes, Context ctx) {

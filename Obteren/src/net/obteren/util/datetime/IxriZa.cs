@@ -76,7 +76,7 @@ namespace net.obteren.util.datetime
 		{
 			LocalDateTime localDateTime = LocalDateTime.of(1900, 1, 1, 0, 0);
 			long num = ByteCodeHelper.d2l(excelDateTime);
-			localDateTime = localDateTime.plusDays(num - (long)((countsFeb29 && num >= 60L) ? 2 : 1));
+			localDateTime = localDateTime.plusDays(num - ((countsFeb29 && num >= 60L) ? 2 : 1));
 			long num2 = ByteCodeHelper.d2l((excelDateTime - (double)num) * 24.0 * 60.0 * 60.0);
 			localDateTime = localDateTime.plusSeconds(num2);
 			return new IxriZa(localDateTime);

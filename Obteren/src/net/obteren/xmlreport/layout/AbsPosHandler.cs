@@ -194,7 +194,7 @@ namespace net.obteren.xmlreport.layout
                 marginRightPage = storyOn.stateOn.rightEdge;
                 pageWidth = marginRightPage - marginLeftPage;
                 int tableInd = docIterator.getInnerTableInd();
-                var cellRect = ((global::net.obteren.document.element.table.ElementTable) docIterator.getTable(tableInd)).getCellRect(docIterator.getRowInd(tableInd), docIterator.getCellInd(tableInd), global::net.obteren.document.element.table.ElementTable.RECT_AREA.TEXT);
+                var cellRect = docIterator.getTable(tableInd).getCellRect(docIterator.getRowInd(tableInd), docIterator.getCellInd(tableInd), global::net.obteren.document.element.table.ElementTable.RECT_AREA.TEXT);
                 return new global::net.obteren.xmlreport.layout.AbsPosHandler.PageReferenceFrame(marginLeftPage, marginRightPage, pageWidth, cellRect.x, cellRect.y);
             }
             else

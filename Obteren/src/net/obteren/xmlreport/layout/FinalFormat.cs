@@ -566,7 +566,7 @@ namespace net.obteren.xmlreport.layout
 			int at = -1;
 			for (int i = 0; i < body.size(); i++)
 			{
-				if (body.get(i) == (object)brk)
+				if (body.get(i) == brk)
 				{
 					at = i;
 				}

@@ -91,7 +91,7 @@ namespace net.obteren.xmlreport.layout
 				start = -1;
 				for (int i = 0; i < outer.size(); i++)
 				{
-					if (outer.get(i) == (object)owner)
+					if (outer.get(i) == owner)
 					{
 						start = i - 1;
 						break;

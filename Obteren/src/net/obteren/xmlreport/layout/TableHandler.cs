@@ -140,7 +140,7 @@ namespace net.obteren.xmlreport.layout
 			{
 				// A centred or right aligned table takes the room the columns leave.
 				int room = width - table.getProps().getWidthTwips();
-				char align = (char)table.getRow(0).getProps().getCalculatedAlignment().getValue();
+				char align = table.getRow(0).getProps().getCalculatedAlignment().getValue();
 				if (room > 0 && align == 'c')
 				{
 					on.left = stateOn.leftEdge + room / 2;

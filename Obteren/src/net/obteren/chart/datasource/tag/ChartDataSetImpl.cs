@@ -148,7 +148,7 @@ namespace net.obteren.chart.datasource.tag
 				try {
 					type = net.obteren.chart.chartml.ChartTypeConverter.tagGraphType(chart);
 				} catch (net.obteren.chart.chartml.ChartTypeConverter.ChartTypeConversionException exception) {
-					throw new net.obteren.env.ObterenRuntimeException("Error applying chartml.", (Exception) exception);
+					throw new net.obteren.env.ObterenRuntimeException("Error applying chartml.", exception);
 				}
 				net.obteren.chart.datasource.tag.GraphDataSetImpl gds = null;
 				// The matching group must agree on base type, subtype and both axis sides. If none

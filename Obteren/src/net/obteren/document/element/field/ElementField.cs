@@ -335,7 +335,7 @@ namespace net.obteren.document.element.field {
         /// An empty field: no instruction and an empty body.
         /// </summary>
         protected internal ElementField() {
-            this.body = new net.obteren.document.ListBody((net.obteren.document.element.Element)this);
+            this.body = new net.obteren.document.ListBody(this);
         }
 
         /// <summary>
@@ -343,7 +343,7 @@ namespace net.obteren.document.element.field {
         /// the field is always made the parent of its body.
         /// </summary>
         protected internal ElementField(net.obteren.document.atweb.ElementFieldFields fields)
-            : base((net.obteren.document.atweb.ElementFields)fields) {
+            : base(fields) {
             if (fields.isSimple != null)
                 this.bbaa = fields.isSimple.booleanValue();
             @field = fields.@field;
@@ -352,10 +352,10 @@ namespace net.obteren.document.element.field {
             previousPage = fields.previousPage;
             nextPage = fields.nextPage;
             if (fields.body == null)
-                this.body = new net.obteren.document.ListBody((net.obteren.document.element.Element)this);
+                this.body = new net.obteren.document.ListBody(this);
             else {
                 this.body = fields.body;
-                this.body.setParent((net.obteren.document.element.Element)this);
+                this.body.setParent(this);
             }
         }
 

@@ -153,7 +153,7 @@ namespace net.obteren.document.element.field
             {
                 ElementFieldNumber.formatter.applyPattern(this.format);
                 // The int is widened to long before formatting; the value itself is unchanged.
-                return ElementFieldNumber.formatter.format((long) num);
+                return ElementFieldNumber.formatter.format(num);
             }
         }
         

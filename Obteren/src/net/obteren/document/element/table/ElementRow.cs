@@ -1744,7 +1744,7 @@ namespace net.obteren.document.element.table {
         /// Create a new Element for a "DOM going into Java".
         /// </summary>
         /// <param name="fields"> the fields from the DOM Element. </param>
-        public ElementRow(net.obteren.document.atweb.ElementRowFields fields) : base((net.obteren.document.atweb.ElementFields) fields)
+        public ElementRow(net.obteren.document.atweb.ElementRowFields fields) : base(fields)
         {
         	if (fields.rowIndex != null)
         	{

@@ -38,7 +38,7 @@ namespace net.obteren.document.element.table
 			ctor();
 		}
 
-		public ElementRowProps(net.obteren.document.element.table.ElementRow parent, net.obteren.document.element.table.ElementRowProps src) : base((net.obteren.document.element.table.ElementProps)src)
+		public ElementRowProps(net.obteren.document.element.table.ElementRow parent, net.obteren.document.element.table.ElementRowProps src) : base(src)
 		{
 			this.parent = parent;
 			ctor();
@@ -55,7 +55,7 @@ namespace net.obteren.document.element.table
 			ctor();
 		}
 
-		public ElementRowProps(net.obteren.document.IPropParent propParent, net.obteren.document.element.table.ElementRowProps src) : base((net.obteren.document.element.table.ElementProps)src)
+		public ElementRowProps(net.obteren.document.IPropParent propParent, net.obteren.document.element.table.ElementRowProps src) : base(src)
 		{
 			net.obteren.util.AssertException._assert(!(propParent is net.obteren.document.element.Element || propParent is net.obteren.document.element.table.ElementProps));
 			this.propParent = propParent;

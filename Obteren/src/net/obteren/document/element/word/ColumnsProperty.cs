@@ -86,7 +86,7 @@ namespace net.obteren.document.element.word {
             int num3 = num2 != -1 ? num1 / num2 : -num1;
             java.util.ArrayList arrayList = new java.util.ArrayList();
             for (int index = 0; index < this.num.intValue(); ++index)
-                ((java.util.List) arrayList).add((object) new ColumnsProperty.ColumnProps(num3, space));
+                ((java.util.List) arrayList).add(new ColumnsProperty.ColumnProps(num3, space));
             return (java.util.List) arrayList;
         }
 

@@ -256,9 +256,9 @@ namespace net.obteren.document.element.word
 		    101, 137, 108
 		})]
 		public ElementAlternateContent(net.obteren.document.atweb.ElementAlternateContentFields fields) : base(
-		    (net.obteren.document.atweb.ElementFields) fields)
+		    fields)
 		{
-		    body = new net.obteren.document.ListBody((net.obteren.document.element.Element) this);
+		    body = new net.obteren.document.ListBody(this);
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace net.obteren.document.element.word {
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 173, 104, 103})]
         public ElementAlternateContentEnd(net.obteren.document.element.word.ElementAlternateContent content) {
             ElementAlternateContentEnd alternateContentEnd = this;
-            this.content = (net.obteren.document.element.word.ElementAlternateContent) content;
+            this.content = content;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -333,7 +333,7 @@ namespace net.obteren.document.element.word
 		    116, 148, 108
 		})]
 		public ElementChoice(net.obteren.document.atweb.ElementChoiceFields fields) : base(
-		    (net.obteren.document.atweb.ElementFields) fields)
+		    fields)
 		{
 		    if (fields.choiceRequires != null)
 		        choiceRequires = fields.choiceRequires;
@@ -341,7 +341,7 @@ namespace net.obteren.document.element.word
 		        xml = fields.xml;
 		    if (fields.mapIds != null)
 		        mapIds = fields.mapIds;
-		    body = new net.obteren.document.ListBody((net.obteren.document.element.Element) this);
+		    body = new net.obteren.document.ListBody(this);
 		}
 	}
 }

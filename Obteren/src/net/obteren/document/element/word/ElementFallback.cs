@@ -191,11 +191,11 @@ namespace net.obteren.document.element.word
 		    71, 105, 148, 108
 		})]
 		public ElementFallback(net.obteren.document.atweb.ElementFallbackFields fields) : base(
-		    (net.obteren.document.atweb.ElementFields) fields)
+		    fields)
 		{
 		    if (fields.xml != null)
 		        xml = fields.xml;
-		    body = new net.obteren.document.ListBody((net.obteren.document.element.Element) this);
+		    body = new net.obteren.document.ListBody(this);
 		}
 	}
 }

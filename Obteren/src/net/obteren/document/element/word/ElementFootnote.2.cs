@@ -75,7 +75,7 @@ namespace net.obteren.document.element.word
         {
             this.id = id;
             type = Integer.valueOf(3);
-            body = new net.obteren.document.ListBody((net.obteren.document.element.Element) this);
+            body = new net.obteren.document.ListBody(this);
             marker = Integer.toString(id);
         }
 
@@ -188,7 +188,7 @@ namespace net.obteren.document.element.word
                 id = fields.id.intValue();
             if (fields.type != null)
                 type = fields.type;
-            body = new net.obteren.document.ListBody((net.obteren.document.element.Element) this);
+            body = new net.obteren.document.ListBody(this);
         }
 
         [Modifiers(Modifiers.Public | Modifiers.Synthetic | Modifiers.Bridge)]

@@ -430,11 +430,11 @@ namespace net.obteren.document.element.word {
 
 		private bool textPastEndOfBox = false;
 
-		internal static readonly WrapProperty WRAP_NONE = new WrapProperty((byte)110);
+		internal static readonly WrapProperty WRAP_NONE = new WrapProperty(110);
 
-		internal static readonly TextAnchorProperty DEFAULT_TEXT_ANCHOR = new TextAnchorProperty((byte)0);
+		internal static readonly TextAnchorProperty DEFAULT_TEXT_ANCHOR = new TextAnchorProperty(0);
 
-		internal static readonly LayoutFlowProperty DEFAULT_LAYOUT_FLOW = new LayoutFlowProperty((byte)0);
+		internal static readonly LayoutFlowProperty DEFAULT_LAYOUT_FLOW = new LayoutFlowProperty(0);
 
 		[LineNumberTable(new byte[] {
 			161, 66, 127, 1, 104, 109,
@@ -449,13 +449,13 @@ namespace net.obteren.document.element.word {
 				// A paragraph decides its own emptiness, so a paragraph holding only non-text content
 				// can still count as non-empty. Other elements count only when they are text with a
 				// length above zero.
-				if ((object) ele is ElementPara)
+				if (ele is ElementPara)
 				{
 					if (!((ElementPara) ele).isEmpty())
 						return false;
 					continue;
 				}
-				if ((object) ele is ElementText && java.lang.String.instancehelper_length(((ElementText) ele).getText()) > 0)
+				if (ele is ElementText && java.lang.String.instancehelper_length(((ElementText) ele).getText()) > 0)
 					return false;
 			}
 			return true;
@@ -473,13 +473,13 @@ namespace net.obteren.document.element.word {
 				Element ele = (Element)iter.next();
 				// Unlike isEmpty, this looks only at the paragraph's text, so a paragraph with
 				// non-text content and no characters does not count here.
-				if ((object) ele is ElementPara)
+				if (ele is ElementPara)
 				{
 					if (java.lang.String.instancehelper_length(((ElementPara) ele).getAllText()) > 0)
 						return true;
 					continue;
 				}
-				if ((object) ele is ElementText && java.lang.String.instancehelper_length(((ElementText) ele).getText()) > 0)
+				if (ele is ElementText && java.lang.String.instancehelper_length(((ElementText) ele).getText()) > 0)
 					return true;
 			}
 			return false;

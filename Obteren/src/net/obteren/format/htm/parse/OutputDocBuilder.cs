@@ -17,7 +17,7 @@ namespace net.obteren.format.htm.parse
 	[SourceFile("OutputDocBuilder.java")]
 	internal class OutputDocBuilder : java.lang.Object
 	{
-		private static readonly java.util.Set paraTags = new java.util.HashSet(java.util.Arrays.asList((object[])new string[] {
+		private static readonly java.util.Set paraTags = new java.util.HashSet(java.util.Arrays.asList(new string[] {
 			"p", "div", "h1", "h2", "h3", "h4", "h5", "h6", "pre", "li", "blockquote", "address", "center", "dd", "dt", "caption", "title" }));
 
 		private readonly Document document;

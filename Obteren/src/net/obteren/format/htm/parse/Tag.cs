@@ -8,7 +8,7 @@ namespace net.obteren.format.htm.parse
 	/// </summary>
 	public class Tag : java.lang.Object
 	{
-		public static readonly java.util.List blockLevelTags = java.util.Arrays.asList((object[]) new string[] {
+		public static readonly java.util.List blockLevelTags = java.util.Arrays.asList(new string[] {
 			"div", "h1", "h2", "h3", "h4", "h5", "h6", "p", "pre", "table", "td", "th" });
 	}
 }

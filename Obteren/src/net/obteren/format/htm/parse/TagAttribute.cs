@@ -57,7 +57,7 @@ namespace net.obteren.format.htm.parse
 
 		static TagAttribute()
 		{
-			inheritedCss = new java.util.HashSet(java.util.Arrays.asList((object[]) new string[] {
+			inheritedCss = new java.util.HashSet(java.util.Arrays.asList(new string[] {
 				"color", "direction", "font", "font-family", "font-size", "font-style", "font-variant", "font-weight",
 				"letter-spacing", "line-height", "list-style", "list-style-type", "list-style-position", "text-align",
 				"text-indent", "text-transform", "visibility", "white-space", "word-spacing" }));

@@ -502,7 +502,7 @@ namespace net.obteren.report.data.expansion
 			{
 				ForEachGroup child = (ForEachGroup)itr.next();
 				groups.add(child);
-				groups.addAll((java.util.Collection)child.getAllChildrenGroups());
+				groups.addAll(child.getAllChildrenGroups());
 			}
 			return groups;
 		}

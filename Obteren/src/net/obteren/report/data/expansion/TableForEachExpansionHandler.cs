@@ -2909,7 +2909,7 @@ namespace net.obteren.report.data.expansion {
                     ForEachTag takenEndTag = (ForEachTag)takenEndFetTags[currForeachTag];
 
                     string id = takenEndTag.getAttribute("id");
-                    string tagType = ((BaseTag)takenEndTag).getTagName();
+                    string tagType = takenEndTag.getTagName();
 
                     throw new ForeachTagException("ForEachGroup invalid nesting. Cannot group child " +
                                                   "foreach tag id: " + id + " type: " + tagType +

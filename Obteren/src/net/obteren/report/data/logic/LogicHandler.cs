@@ -65,13 +65,13 @@ namespace net.obteren.report.data.logic
 			}
 			// A block group that stops short of the table's last column shares its rows with other
 			// content, so a skipped block must not stop the whole row.
-			if ((object)block.getType() == LogicGroupType.BLOCK && block.getInitialBounds().endCol < srcTable.getNumColumns() - 1)
+			if (block.getType() == LogicGroupType.BLOCK && block.getInitialBounds().endCol < srcTable.getNumColumns() - 1)
 			{
 				return LogicAction.CONTINUE;
 			}
 			// Padding content before or after the block lives in the same row, so the row has to
 			// keep running even when the block is skipped.
-			if ((object)block.getType() == LogicGroupType.BLOCK && block.hasContentBeforeOrAfterBlock())
+			if (block.getType() == LogicGroupType.BLOCK && block.hasContentBeforeOrAfterBlock())
 			{
 				return LogicAction.CONTINUE;
 			}
@@ -90,7 +90,7 @@ namespace net.obteren.report.data.logic
 			// Ending a row-type block is deferred until its row ends, so the skipped row can be
 			// dropped as a whole. The block, and the group if this is its final block, are
 			// finished here, and the delay and skip flags are cleared.
-			if ((object)block.getType() == LogicGroupType.ROW && ctx.isDelayEndLogicBlockTillRowEnd(block))
+			if (block.getType() == LogicGroupType.ROW && ctx.isDelayEndLogicBlockTillRowEnd(block))
 			{
 				ctx.getCurrentLogicHandler().finishLogicBlock(block);
 				if (block.isFinalBlock())
@@ -113,7 +113,7 @@ namespace net.obteren.report.data.logic
 			{
 				return LogicAction.CONTINUE;
 			}
-			if ((object)block.getType() == LogicGroupType.BLOCK && block.hasContentBeforeOrAfterBlock())
+			if (block.getType() == LogicGroupType.BLOCK && block.hasContentBeforeOrAfterBlock())
 			{
 				return LogicAction.CONTINUE;
 			}
@@ -131,7 +131,7 @@ namespace net.obteren.report.data.logic
 			{
 				// In Excel output, an empty destination row left by a skipped row-type block is
 				// queued for removal rather than written as a blank row.
-				if (ctx.getReport().isReportTypeExcel() && (object)block.getType() == LogicGroupType.ROW && bodyStateHandler.currentDestRow().isEmpty(true))
+				if (ctx.getReport().isReportTypeExcel() && block.getType() == LogicGroupType.ROW && bodyStateHandler.currentDestRow().isEmpty(true))
 				{
 					ctx.pendingRemoval(bodyStateHandler.currentDestRow());
 				}
@@ -150,7 +150,7 @@ namespace net.obteren.report.data.logic
 			// In a skipped block group with padding, the start-column cells of inner rows and the
 			// end cell of the end row are still opened, because they carry the padding content
 			// that surrounds the block.
-			if ((object)block.getType() == LogicGroupType.BLOCK && !block.shouldProcess() && block.hasContentBeforeOrAfterBlock())
+			if (block.getType() == LogicGroupType.BLOCK && !block.shouldProcess() && block.hasContentBeforeOrAfterBlock())
 			{
 				if (cell.getRow().getRowIndex() != block.getInitialBounds().startRow && cell.getRow().getRowIndex() != block.getInitialBounds().endRow && cell.getColumnIndex() == block.getInitialBounds().startCol)
 				{
@@ -178,13 +178,13 @@ namespace net.obteren.report.data.logic
 			}
 			ElementCell cell = cellEnd.getCell();
 			bool lastCell = cell.getColumnIndex() == srcTable.getTrueNumColumns() - 1;
-			if (ctx.isOnSkipRow(scope) && (object)block.getType() == LogicGroupType.ROW && lastCell)
+			if (ctx.isOnSkipRow(scope) && block.getType() == LogicGroupType.ROW && lastCell)
 			{
 				return LogicAction.CONTINUE;
 			}
 			// The cell in the start row at the block's end column is closed normally. This is the
 			// cell where the block's tag sits.
-			if ((object)block.getType() == LogicGroupType.BLOCK && cell.getColumnIndex() == block.getInitialBounds().endCol && cell.getRow().getRowIndex() == block.getInitialBounds().startRow)
+			if (block.getType() == LogicGroupType.BLOCK && cell.getColumnIndex() == block.getInitialBounds().endCol && cell.getRow().getRowIndex() == block.getInitialBounds().startRow)
 			{
 				return LogicAction.CONTINUE;
 			}
@@ -202,7 +202,7 @@ namespace net.obteren.report.data.logic
 			}
 			// Padding cells in the inner rows of a skipped block group are closed, to match how
 			// onCellStart opened them.
-			if ((object)block.getType() == LogicGroupType.BLOCK && !block.shouldProcess() && block.hasContentBeforeOrAfterBlock() && cell.getRow().getRowIndex() != block.getInitialBounds().startRow && cell.getRow().getRowIndex() != block.getInitialBounds().endRow && cell.getColumnIndex() == block.getInitialBounds().startCol)
+			if (block.getType() == LogicGroupType.BLOCK && !block.shouldProcess() && block.hasContentBeforeOrAfterBlock() && cell.getRow().getRowIndex() != block.getInitialBounds().startRow && cell.getRow().getRowIndex() != block.getInitialBounds().endRow && cell.getColumnIndex() == block.getInitialBounds().startCol)
 			{
 				return LogicAction.CONTINUE;
 			}
@@ -333,7 +333,7 @@ namespace net.obteren.report.data.logic
 			bool lastCell = cell != null && cell.getColumnIndex() == srcTable.getTrueNumColumns() - 1;
 			// On a skip row, the last paragraph of the last cell in the row-type block's end row
 			// is still closed, so the row the deferred finish works on stays well formed.
-			if (ctx.isOnSkipRow(scope) && (object)block.getType() == LogicGroupType.ROW && cell.getRow().getRowIndex() == block.getInitialBounds().endRow && lastCell)
+			if (ctx.isOnSkipRow(scope) && block.getType() == LogicGroupType.ROW && cell.getRow().getRowIndex() == block.getInitialBounds().endRow && lastCell)
 			{
 				return LogicAction.CONTINUE;
 			}
@@ -344,13 +344,13 @@ namespace net.obteren.report.data.logic
 			}
 			bool isFinalPara = para.getNext() == null;
 			// The final paragraph of the cell holding the block group's tag is always closed.
-			if ((object)block.getType() == LogicGroupType.BLOCK && cell.getColumnIndex() == block.getInitialBounds().endCol && cell.getRow().getRowIndex() == block.getInitialBounds().startRow && isFinalPara)
+			if (block.getType() == LogicGroupType.BLOCK && cell.getColumnIndex() == block.getInitialBounds().endCol && cell.getRow().getRowIndex() == block.getInitialBounds().startRow && isFinalPara)
 			{
 				return LogicAction.CONTINUE;
 			}
 			// A content block whose end is deferred to the row end keeps its paragraphs until that
 			// row end.
-			if ((object)block.getType() == LogicGroupType.CONTENT && ctx.isDelayEndLogicBlockTillRowEnd(block))
+			if (block.getType() == LogicGroupType.CONTENT && ctx.isDelayEndLogicBlockTillRowEnd(block))
 			{
 				return LogicAction.CONTINUE;
 			}
@@ -482,7 +482,7 @@ namespace net.obteren.report.data.logic
 			{
 				foreach (LogicGroup group2 in logicGroups)
 				{
-					if (group1 != group2 && (object)group1.getType() == LogicGroupType.BLOCK && (object)group2.getParentLogicGroup() == group1)
+					if (group1 != group2 && group1.getType() == LogicGroupType.BLOCK && group2.getParentLogicGroup() == group1)
 					{
 						assertValidLogicGroupNesting(group1, group2);
 					}
@@ -501,7 +501,7 @@ namespace net.obteren.report.data.logic
 		/// </summary>
 		private bool addParaElementsForBlockPadding(LogicBlock block, ElementPara para, ElementCell cell, bool isStart)
 		{
-			if ((object)block.getType() == LogicGroupType.BLOCK && block.hasContentBeforeOrAfterBlock())
+			if (block.getType() == LogicGroupType.BLOCK && block.hasContentBeforeOrAfterBlock())
 			{
 				if (para.containsTag(block.getBlockEndTag()))
 				{
@@ -560,7 +560,7 @@ namespace net.obteren.report.data.logic
 				return null;
 			}
 			// Row-type groups must start in column 0 because they keep or drop whole rows.
-			if ((object)type == LogicGroupType.ROW && colIndex != 0)
+			if (type == LogicGroupType.ROW && colIndex != 0)
 			{
 				throw new LogicTagException("Row logic tag must start in the first column", 100, thisTag);
 			}
@@ -574,7 +574,7 @@ namespace net.obteren.report.data.logic
 				// A group that starts in the parent block group's start row but in another column
 				// does not sit inside the parent block group. It is attached to the grandparent
 				// instead, or left without a parent if there is none.
-				if (rowIndex == parentBounds.startRow && colIndex != parentBounds.startCol && (object)parentGroup.getType() == LogicGroupType.BLOCK)
+				if (rowIndex == parentBounds.startRow && colIndex != parentBounds.startCol && parentGroup.getType() == LogicGroupType.BLOCK)
 				{
 					LogicGroup newParent = parentGroup.getParentLogicGroup();
 					if (newParent != null)
@@ -595,7 +595,7 @@ namespace net.obteren.report.data.logic
 			EndTagPosition endTagPos = findGroupEndTag(currentGroup, thisTag, type, rowIndex, colIndex, visited, takenEndLogicTags, currentStartLogicTags, logicGroups);
 			currentGroup.setGroupEndTag(endTagPos.endTag);
 			currentGroup.setInitialBounds(rowIndex, colIndex, endTagPos.row, endTagPos.col);
-			if ((object)currentGroup.getType() == LogicGroupType.BLOCK)
+			if (currentGroup.getType() == LogicGroupType.BLOCK)
 			{
 				java.util.Iterator iterator = currentGroup.getLogicBlocks().iterator();
 				while (iterator.hasNext())
@@ -667,7 +667,7 @@ namespace net.obteren.report.data.logic
 			{
 				// Non-block groups continue from column 0 on every row after the first. Block
 				// groups keep scanning only from the start column rightward on every row.
-				if ((object)type != LogicGroupType.BLOCK && i > minRow)
+				if (type != LogicGroupType.BLOCK && i > minRow)
 				{
 					minCol = 0;
 					maxCol = srcTable.getTrueNumColumns();
@@ -771,7 +771,7 @@ namespace net.obteren.report.data.logic
 			}
 			// Only Content groups may end after the table. For the other types, running past the
 			// last row is an error.
-			if ((object)type != LogicGroupType.CONTENT)
+			if (type != LogicGroupType.CONTENT)
 			{
 				throw new LogicTagException("End tag must be inside the table for logic group type: " + type, 100, startTag);
 			}
@@ -937,14 +937,14 @@ namespace net.obteren.report.data.logic
 			if (inSameCell && !takenEndLogicTags.contains(tag))
 			{
 				LogicGroupType groupType = determineType(startTag);
-				if ((object)groupType == LogicGroupType.ROW)
+				if (groupType == LogicGroupType.ROW)
 				{
 					if (j != 0)
 					{
 						throw new LogicTagException("Row logic tag must start/end in the first column", 100, tag);
 					}
 				}
-				else if ((object)groupType == LogicGroupType.BLOCK)
+				else if (groupType == LogicGroupType.BLOCK)
 				{
 					// A block group's end tag may not be left of the start column, and its mid
 					// tags must stay in the start row.
@@ -972,7 +972,7 @@ namespace net.obteren.report.data.logic
 		private void finalizeLogicBlock(LogicGroup group, LogicBlock current, LogicBlock last, int minRow, int minCol, int i, int j, BaseTag tag)
 		{
 			current.setLogicBlock(current);
-			if ((object)group.getType() == LogicGroupType.BLOCK && ArrayUtils.contains(MID_LOGIC_GROUP_TAG_TYPES, tag.getXmlType()))
+			if (group.getType() == LogicGroupType.BLOCK && ArrayUtils.contains(MID_LOGIC_GROUP_TAG_TYPES, tag.getXmlType()))
 			{
 				// A mid tag in a block group starts the next block in its own cell, so the closing
 				// block ends one column to the left. Example: an else in column 3 makes the if
@@ -983,7 +983,7 @@ namespace net.obteren.report.data.logic
 			{
 				minRow = last.getInitialBounds().endRow;
 				minCol = last.getInitialBounds().endCol;
-				if ((object)group.getType() == LogicGroupType.BLOCK)
+				if (group.getType() == LogicGroupType.BLOCK)
 				{
 					// Block groups lie side by side, so the next block starts one column past the
 					// previous block's end column.
@@ -1209,7 +1209,7 @@ namespace net.obteren.report.data.logic
 
 		private void assertValidLogicGroupNesting(LogicGroup parentGroup, LogicGroup childGroup)
 		{
-			if ((object)parentGroup.getType() == LogicGroupType.BLOCK)
+			if (parentGroup.getType() == LogicGroupType.BLOCK)
 			{
 				java.util.List blocks = parentGroup.getLogicBlocks();
 				GroupBounds childBounds = childGroup.getInitialBounds();
@@ -1218,21 +1218,21 @@ namespace net.obteren.report.data.logic
 				while (iterator.hasNext())
 				{
 					LogicBlock block = (LogicBlock)iterator.next();
-					if ((object)childGroup.getType() == LogicGroupType.ROW)
+					if (childGroup.getType() == LogicGroupType.ROW)
 					{
 						if (isValidRowGroupNesting(block.getCurrentBounds(), childBounds))
 						{
 							isValid = true;
 						}
 					}
-					else if ((object)childGroup.getType() == LogicGroupType.CONTENT)
+					else if (childGroup.getType() == LogicGroupType.CONTENT)
 					{
 						if (isValidLegacyGroupNesting(block.getCurrentBounds(), childBounds))
 						{
 							isValid = true;
 						}
 					}
-					else if ((object)childGroup.getType() == LogicGroupType.BLOCK && isValidBlockGroupNesting(block.getCurrentBounds(), childBounds, (object)block.getType() == LogicGroupType.CONTENT))
+					else if (childGroup.getType() == LogicGroupType.BLOCK && isValidBlockGroupNesting(block.getCurrentBounds(), childBounds, block.getType() == LogicGroupType.CONTENT))
 					{
 						isValid = true;
 					}
@@ -1250,7 +1250,7 @@ namespace net.obteren.report.data.logic
 		/// </summary>
 		private void assertValidLogicBlockPlacement(LogicGroup group1, LogicGroup group2)
 		{
-			if ((object)group1.getType() != LogicGroupType.BLOCK || (object)group2.getType() != LogicGroupType.BLOCK)
+			if (group1.getType() != LogicGroupType.BLOCK || group2.getType() != LogicGroupType.BLOCK)
 			{
 				return;
 			}
@@ -1340,7 +1340,7 @@ namespace net.obteren.report.data.logic
 			{
 				return true;
 			}
-			bool isBlockGroup = block.getLogicGroup() != null && (object)block.getLogicGroup().getType() == LogicGroupType.BLOCK;
+			bool isBlockGroup = block.getLogicGroup() != null && block.getLogicGroup().getType() == LogicGroupType.BLOCK;
 			if (isValidRowGroupNesting(expansionBounds, logicBounds, isBlockGroup))
 			{
 				block.getLogicGroup().setParentForeachGroup(group);
@@ -1402,15 +1402,15 @@ namespace net.obteren.report.data.logic
 			{
 				return true;
 			}
-			if ((object)block.getType() == LogicGroupType.CONTENT)
+			if (block.getType() == LogicGroupType.CONTENT)
 			{
 				return isValidContentGroupWithColumnExpand(logicBounds, expansionBounds, block, group);
 			}
-			if ((object)block.getType() == LogicGroupType.ROW)
+			if (block.getType() == LogicGroupType.ROW)
 			{
 				return isValidRowGroupWithColumnExpand(logicBounds, expansionBounds, block, group);
 			}
-			return (object)block.getType() == LogicGroupType.BLOCK && isValidBlockGroupWithColumnExpand(logicBounds, expansionBounds, block, group);
+			return block.getType() == LogicGroupType.BLOCK && isValidBlockGroupWithColumnExpand(logicBounds, expansionBounds, block, group);
 		}
 
 		private bool isValidLogicGroupNestingBlockExpand(ForEachGroup group, LogicBlock block)
@@ -1419,7 +1419,7 @@ namespace net.obteren.report.data.logic
 			GroupBounds logicBounds = block.getInitialBounds();
 			if (isValidBlockGroupNesting(expansionBounds, logicBounds, false))
 			{
-				if ((object)block.getType() != LogicGroupType.CONTENT)
+				if (block.getType() != LogicGroupType.CONTENT)
 				{
 					return false;
 				}
@@ -1431,7 +1431,7 @@ namespace net.obteren.report.data.logic
 				block.getLogicGroup().setParentForeachGroup(group);
 				return true;
 			}
-			if (isValidBlockGroupNesting(logicBounds, expansionBounds, (object)block.getType() == LogicGroupType.CONTENT))
+			if (isValidBlockGroupNesting(logicBounds, expansionBounds, block.getType() == LogicGroupType.CONTENT))
 			{
 				if (!isValidTagOrder(logicBounds, expansionBounds, srcTable, group, block))
 				{
@@ -1440,11 +1440,11 @@ namespace net.obteren.report.data.logic
 				block.addChildForEachGroup(group);
 				return true;
 			}
-			if ((object)block.getType() == LogicGroupType.CONTENT)
+			if (block.getType() == LogicGroupType.CONTENT)
 			{
 				return isContentLogicGroupValidWithBlockExpand(logicBounds, expansionBounds);
 			}
-			return (object)block.getType() != LogicGroupType.ROW || isRowLogicGroupValidWithBlockExpand(logicBounds, expansionBounds);
+			return block.getType() != LogicGroupType.ROW || isRowLogicGroupValidWithBlockExpand(logicBounds, expansionBounds);
 		}
 
 		/// <summary>
@@ -1615,7 +1615,7 @@ namespace net.obteren.report.data.logic
 			{
 				// A non-final block of a block group ends where a mid tag begins the next block,
 				// so end order in the shared cell is not checked.
-				if (!isOuterExpansionGroup && (object)block.getType() == LogicGroupType.BLOCK && !block.isFinalBlock())
+				if (!isOuterExpansionGroup && block.getType() == LogicGroupType.BLOCK && !block.isFinalBlock())
 				{
 					return true;
 				}
@@ -1856,19 +1856,19 @@ namespace net.obteren.report.data.logic
 
 		private bool isValidGroupNesting(ForEachGroup group, LogicBlock block)
 		{
-			if ((object)group.getType() == ForEachGroupType.ROW)
+			if (group.getType() == ForEachGroupType.ROW)
 			{
 				return isValidLogicGroupNestingRowExpand(group, block);
 			}
-			if ((object)group.getType() == ForEachGroupType.LEGACY)
+			if (group.getType() == ForEachGroupType.LEGACY)
 			{
 				return isValidLogicGroupNestingLegacyExpand(group, block);
 			}
-			if ((object)group.getType() == ForEachGroupType.COLUMN)
+			if (group.getType() == ForEachGroupType.COLUMN)
 			{
 				return isValidLogicGroupNestingColumnExpand(group, block);
 			}
-			if ((object)group.getType() == ForEachGroupType.ROW_BLOCK && isValidLogicGroupNestingBlockExpand(group, block))
+			if (group.getType() == ForEachGroupType.ROW_BLOCK && isValidLogicGroupNestingBlockExpand(group, block))
 			{
 				return true;
 			}
@@ -1943,11 +1943,11 @@ namespace net.obteren.report.data.logic
 			if (group.getCurrentIterationBounds() != null)
 			{
 				LogicGroupType type = block.getType();
-				if ((object)type == LogicGroupType.BLOCK)
+				if (type == LogicGroupType.BLOCK)
 				{
 					adjustBoundsForBlock(group, block);
 				}
-				else if ((object)type == LogicGroupType.ROW || (object)type == LogicGroupType.CONTENT)
+				else if (type == LogicGroupType.ROW || type == LogicGroupType.CONTENT)
 				{
 					adjustBoundsForRow(group, block);
 				}
@@ -1975,11 +1975,11 @@ namespace net.obteren.report.data.logic
 				return;
 			}
 			LogicGroupType type = group.getType();
-			if ((object)type == LogicGroupType.BLOCK)
+			if (type == LogicGroupType.BLOCK)
 			{
 				adjustBoundsForBlock(group, block);
 			}
-			else if ((object)type == LogicGroupType.ROW || (object)type == LogicGroupType.CONTENT)
+			else if (type == LogicGroupType.ROW || type == LogicGroupType.CONTENT)
 			{
 				adjustBoundsForRow(group, block);
 			}
@@ -2314,7 +2314,7 @@ namespace net.obteren.report.data.logic
 		/// </summary>
 		private bool checkIfContentAndExtendsRow(LogicBlock block)
 		{
-			if ((object)block.getType() != LogicGroupType.CONTENT)
+			if (block.getType() != LogicGroupType.CONTENT)
 			{
 				return false;
 			}
@@ -2351,7 +2351,7 @@ namespace net.obteren.report.data.logic
 		/// </summary>
 		private void updateChildForEachGroupBounds(bool evaluationResult, LogicBlock ifBlock, LogicBlock elseBlock)
 		{
-			if (!evaluationResult || elseBlock.getChildForEachGroups().isEmpty() || (object)elseBlock.getType() != LogicGroupType.BLOCK)
+			if (!evaluationResult || elseBlock.getChildForEachGroups().isEmpty() || elseBlock.getType() != LogicGroupType.BLOCK)
 			{
 				return;
 			}
@@ -2393,10 +2393,10 @@ namespace net.obteren.report.data.logic
 
 		private void adjustParentForeachGroupBounds(LogicGroup group, LogicBlock block)
 		{
-			if ((object)group.getType() == LogicGroupType.BLOCK && group.getParentForeachGroup() != null)
+			if (group.getType() == LogicGroupType.BLOCK && group.getParentForeachGroup() != null)
 			{
 				ForEachGroup parentGroup = group.getParentForeachGroup();
-				if ((object)parentGroup.getType() == ForEachGroupType.COLUMN)
+				if (parentGroup.getType() == ForEachGroupType.COLUMN)
 				{
 					// Without padding, the block's own column is also removed. Example: a block at
 					// columns 2..4 with no padding gives a width of 3, taken from the parent
@@ -2457,7 +2457,7 @@ namespace net.obteren.report.data.logic
 		public virtual void onIf(IfTag tag, LogicGroup group, bool evalResult)
 		{
 			int activeLogicGroup = (evalResult ? 1 : 0);
-			if ((object)group.getType() == LogicGroupType.CONTENT)
+			if (group.getType() == LogicGroupType.CONTENT)
 			{
 				bodyStateHandler.currentDestTable().setContainedContentLogicTag(true);
 				if (activeLogicGroup == 0)
@@ -2472,7 +2472,7 @@ namespace net.obteren.report.data.logic
 			// The block that will not be processed is the one whose removal shifts the bounds: the
 			// end block when the start block runs, otherwise the start block.
 			LogicBlock relevantBlock = (group.getStartLogicBlock().shouldProcess() ? group.getEndLogicBlock() : group.getStartLogicBlock());
-			if (!relevantBlock.shouldProcess() && (object)relevantBlock.getType() == LogicGroupType.BLOCK)
+			if (!relevantBlock.shouldProcess() && relevantBlock.getType() == LogicGroupType.BLOCK)
 			{
 				adjustGroupBounds(relevantBlock);
 			}
@@ -2507,7 +2507,7 @@ namespace net.obteren.report.data.logic
 			}
 			// In a block group the if block is left active, because its columns continue in the
 			// same rows as the else block.
-			if ((object)ifBlock.getType() != LogicGroupType.BLOCK)
+			if (ifBlock.getType() != LogicGroupType.BLOCK)
 			{
 				finishLogicBlock(ifBlock);
 			}
@@ -2551,18 +2551,18 @@ namespace net.obteren.report.data.logic
 				return null;
 			}
 			LogicBlock blockToCheck = (group.getStartLogicBlock().shouldProcess() ? group.getEndLogicBlock() : group.getStartLogicBlock());
-			if (!blockToCheck.shouldProcess() && ((object)blockToCheck.getType() == LogicGroupType.ROW || (object)blockToCheck.getType() == LogicGroupType.CONTENT))
+			if (!blockToCheck.shouldProcess() && (blockToCheck.getType() == LogicGroupType.ROW || blockToCheck.getType() == LogicGroupType.CONTENT))
 			{
 				adjustGroupBounds(blockToCheck);
 			}
 			// An active, skipped row-type block, or a content block that fills its row, deletes
 			// the current destination row. A row-type group is finished at the row end by
 			// onRowEnd, not here.
-			if (endIfBlock.isActive() && ((object)endIfBlock.getType() == LogicGroupType.ROW || checkIfContentAndExtendsRow(endIfBlock)) && !endIfBlock.shouldProcess())
+			if (endIfBlock.isActive() && (endIfBlock.getType() == LogicGroupType.ROW || checkIfContentAndExtendsRow(endIfBlock)) && !endIfBlock.shouldProcess())
 			{
 				forceDeleteCurrentRow();
 				ctx.setDelayEndLogicBlockTillRowEnd(endIfBlock, true);
-				if ((object)endIfBlock.getType() == LogicGroupType.ROW)
+				if (endIfBlock.getType() == LogicGroupType.ROW)
 				{
 					return group;
 				}
@@ -2644,7 +2644,7 @@ namespace net.obteren.report.data.logic
 
 		private static bool isFinishedColumnExpandGroup(ForEachGroup group)
 		{
-			return (object)group.getType() == ForEachGroupType.COLUMN && group.isFinished();
+			return group.getType() == ForEachGroupType.COLUMN && group.isFinished();
 		}
 
 		private static bool hasGroupStartTag(BaseTag tag, LogicGroup group)

@@ -137,12 +137,12 @@ namespace net.obteren.util.AccessProviders.protocols
       // with a slash.
       URI uri = new URI(new StringBuilder().append(OneDriveAccessProvider.TOKEN_URL).append(tenantId).append("/oauth2/v2.0/token").toString());
       ArrayList arrayList = new ArrayList();
-      arrayList.add((object) new BasicNameValuePair("client_id", clientId));
-      arrayList.add((object) new BasicNameValuePair("client_secret", clientSecret));
+      arrayList.add(new BasicNameValuePair("client_id", clientId));
+      arrayList.add(new BasicNameValuePair("client_secret", clientSecret));
       // The .default scope with the client_credentials grant asks for an app-only token carrying
       // the permissions already granted to the app.
-      arrayList.add((object) new BasicNameValuePair("scope", "https://graph.microsoft.com/.default"));
-      arrayList.add((object) new BasicNameValuePair("grant_type", "client_credentials"));
+      arrayList.add(new BasicNameValuePair("scope", "https://graph.microsoft.com/.default"));
+      arrayList.add(new BasicNameValuePair("grant_type", "client_credentials"));
       HttpPost httpPost = new HttpPost(uri);
       httpPost.setHeader("Content-Type", "application/x-www-form-urlencoded");
       httpPost.setEntity(new UrlEncodedFormEntity(arrayList));

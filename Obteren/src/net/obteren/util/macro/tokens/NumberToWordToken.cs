@@ -100,7 +100,7 @@ namespace net.obteren.util.macro.tokens
             // Keeps every existing fraction digit so the fallback never rounds, such as 2.50
             // staying 2.50.
             format.setMaximumFractionDigits(Math.Max(0, value.scale()));
-            return format.format((object)value);
+            return format.format(value);
         }
 
         /// <summary>

@@ -90,14 +90,14 @@ namespace net.obteren.util.macro.tokens
             {
                 return "#NUM!";
             }
-            double num4 = this.excelPercentile((object[])arrayList.toArray(), num3);
+            double num4 = this.excelPercentile(arrayList.toArray(), num3);
             return Double.valueOf(num4);
         }
 
         internal virtual double excelPercentile(object[] array, double x)
         {
             Arrays.sort(array);
-            double num = (double)(x * (double)(array.Length + 1) - 1.0);
+            double num = (double)(x * (array.Length + 1) - 1.0);
             int num2 = ByteCodeHelper.d2i(Math.floor(num));
             if (num2 < 0)
             {

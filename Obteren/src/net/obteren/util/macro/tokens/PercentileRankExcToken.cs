@@ -26,7 +26,7 @@ namespace net.obteren.util.macro.tokens
 				else if (((java.lang.Double)valuesPrec.get(i)).doubleValue() < x)
 					numLess++;
 			}
-			return ((double)(numLess + 1) / (double)(numLess + numGreater + 2));
+			return ((numLess + 1) / (double)(numLess + numGreater + 2));
 		}
 
 		public override bool isUnary()

@@ -56,7 +56,7 @@ namespace net.obteren.util.macro.tokens
             object obj1;
             if (tokens.size() > 2)
             {
-                obj1 = ((net.obteren.util.macro.tokens.Token) getToken(2)).evalScalar(topNode, nodeStack, locale, reportProperties);
+                obj1 = getToken(2).evalScalar(topNode, nodeStack, locale, reportProperties);
                 if (obj1 is string)
                 {
                     // The text option ignores case and surrounding spaces, so " TRUE " enables
@@ -88,7 +88,7 @@ namespace net.obteren.util.macro.tokens
             object obj4;
             // An array input is returned as a string array without splitting or trimming, but only
             // when every element is a string.
-            if ((obj4 = ((net.obteren.util.macro.tokens.Token) getToken(0)).evalScalar(topNode, nodeStack, locale, reportProperties)) is java.util.ArrayList)
+            if ((obj4 = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties)) is java.util.ArrayList)
             {
                 java.util.ArrayList arrayList = (java.util.ArrayList) obj4;
                 java.util.Iterator iterator = arrayList.iterator();
@@ -113,7 +113,7 @@ namespace net.obteren.util.macro.tokens
                 throw new net.obteren.env.EquationException(obj5, num);
             }
             str1 = (string) obj4;
-            if (!((obj6 = ((net.obteren.util.macro.tokens.Token) getToken(1)).evalScalar(topNode, nodeStack, locale, reportProperties)) is string))
+            if (!((obj6 = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties)) is string))
             {
                 string obj5 = "the SplitCharacters parameter (type: " + java.lang.Object.instancehelper_getClass(obj6).getName() + ") must be of type string.";
                 int num = 2;

@@ -64,7 +64,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < partiallySupportedFormats.Length; i++)
 			{
 				int format = partiallySupportedFormats[i];
-				partialDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED, additionalInfo));
+				partialDetail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED, additionalInfo));
 			}
 			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
 			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, partialDetail, (String)null, (String)null));
@@ -77,7 +77,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < formats.Length; i++)
 			{
 				int format = formats[i];
-				partialDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED, additionalInfo));
+				partialDetail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED, additionalInfo));
 			}
 			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
 			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, partialDetail, attribute, attributeValue));
@@ -90,7 +90,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < formats.Length; i++)
 			{
 				int format = formats[i];
-				supportedDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.SUPPORTED, additionalInfo));
+				supportedDetail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.SUPPORTED, additionalInfo));
 			}
 			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
 			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, supportedDetail, attribute, attributeValue));
@@ -164,7 +164,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 											int existingPriority = ((Integer)((Map)attrToBestPriority).getOrDefault((Object)key, (Object)Integer.valueOf(2147483647))).intValue();
 											// The strict less-than keeps the earliest registered
 											// chain when priorities tie.
-											if (!((Map)attrToBestPriority).containsKey((Object)key) || matchPriority < existingPriority)
+											if (!((Map)attrToBestPriority).containsKey(key) || matchPriority < existingPriority)
 											{
 												((Map)attrToBestPriority).put((Object)key, (Object)Integer.valueOf(matchPriority));
 												((Map)attrToBestMatch).put((Object)key, (Object)chain.detail);
@@ -411,7 +411,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < partiallySupportedFormats.Length; i++)
 			{
 				int format = partiallySupportedFormats[i];
-				detail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED, additionalInfo));
+				detail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED, additionalInfo));
 			}
 		}
 
