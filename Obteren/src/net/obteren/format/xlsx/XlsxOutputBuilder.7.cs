@@ -126,10 +126,8 @@ namespace net.obteren.format.xlsx
 				this.builder = builder;
 				this.mapObjectIds = new java.util.HashMap();
 				// Both counters start at 1, so the first free id is rId1.
-				int num = 1;
-				int num2 = num;
-				this.rIdNumDrawing = num;
-				this.rIdNumSheet = num2;
+				this.rIdNumDrawing = 1;
+				this.rIdNumSheet = 1;
 				this.rIdMapSheet = new java.util.HashMap();
 				this.rIdMapDrawing = new java.util.HashMap();
 				this.listDrawings = new java.util.ArrayList();

@@ -177,8 +177,7 @@ namespace net.obteren.util.AccessProviders.protocols
       string s = jsonObject.get("access_token").toString();
       // toString on a JSON string primitive returns it with its surrounding quotes, so the first
       // and last characters are cut off to get the bare token.
-      string token = s.Substring(1, s.Length - 2);
-      return token;
+      return s.Substring(1, s.Length - 2);
     }
 
     private string getOneDriveFileLink(string driveFileUrl)
