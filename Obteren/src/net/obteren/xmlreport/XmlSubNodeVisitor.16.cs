@@ -218,8 +218,7 @@ namespace net.obteren.xmlreport
 							else
 							{
 								bool caseMatches = isCaseTagTrue((global::net.obteren.tags.CaseTag)element, switchResultOn.peek());
-								bool enterCase = caseMatches;
-								if (enterCase)
+								if (caseMatches)
 								{
 									skipCaseBlock = false;
 									// Once a case matches, the recorded switch value is popped and
