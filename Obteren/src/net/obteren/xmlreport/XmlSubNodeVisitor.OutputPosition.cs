@@ -18,7 +18,7 @@ namespace net.obteren.xmlreport
 	public partial class XmlSubNodeVisitor
 	{
 		/// <summary>True: the visitor's assertions are off (as they are when the engine runs).</summary>
-		internal static readonly bool bejy = true;
+		internal static readonly bool assertionsDisabled = true;
 
 		/// <summary>The section of the report being written.</summary>
 		private ElementSection sectOn;
@@ -94,7 +94,7 @@ namespace net.obteren.xmlreport
 			Element lastElement = body.getMostRecentElem();
 			for (int i = body.size() - 1; i >= 0; i--)
 			{
-				if (body.get(i) != (object)sectOn)
+				if (body.get(i) != sectOn)
 					continue;
 				ElementSection replacement = new ElementSection(skippedSection, true);
 				body.remove(i);
@@ -119,21 +119,21 @@ namespace net.obteren.xmlreport
 		}
 
 		/// <summary>The predicate of an open tag state: does it hold this tag (same reference id).</summary>
-		internal static bool bekb(BaseTag tag, TagState state)
+		internal static bool isStateOfTag(BaseTag tag, TagState state)
 		{
 			return state.getTag().getReferenceId() == tag.getReferenceId();
 		}
 
 		/// <summary>The predicate of a tag: is it this element (same reference id).</summary>
-		internal static bool bekc(Element elem, BaseTag tag)
+		internal static bool isTagOfElement(Element elem, BaseTag tag)
 		{
 			return tag.getReferenceId() == elem.getReferenceId();
 		}
 
 		/// <summary>Marks the constructors that only the enclosing class calls (the synthetic access marker).</summary>
-		internal sealed class dly : java.lang.Object
+		internal sealed class AccessMarker : java.lang.Object
 		{
-			private dly()
+			private AccessMarker()
 			{
 			}
 		}
@@ -240,7 +240,7 @@ namespace net.obteren.xmlreport
 
 			public bool test(object obj)
 			{
-				return bekb(tag, (TagState)obj);
+				return isStateOfTag(tag, (TagState)obj);
 			}
 
 			public Predicate and(Predicate predicate)

@@ -8,11 +8,11 @@ public partial class WordMLParser
 {
 	internal class bdrControl : WordMLParser.WordMLControl
 	{
-		internal bdrControl(WordMLParser.dkt access) : this()
+		internal bdrControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bdrControl() : base((WordMLParser.dkt)null)
+		private bdrControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -20,7 +20,7 @@ public partial class WordMLParser
 		{
 			try
 			{
-				WordMLParser.bclu(parser).startFragment();
+				WordMLParser.getFragment(parser).startFragment();
 			}
 			catch(java.io.IOException ex)
 			{
@@ -36,7 +36,7 @@ public partial class WordMLParser
 			{
 				// The border fragment begun in startElement is closed here and kept on the
 				// paragraph status, so start and end must stay paired for each border element.
-				WordMLParser.ParaStatus.bcug(WordMLParser.bcme(parser)).bdr = WordMLParser.bclu(parser).completeFragment();
+				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).bdr = WordMLParser.getFragment(parser).completeFragment();
 			}
 			catch(java.io.IOException ex)
 			{
@@ -47,11 +47,11 @@ public partial class WordMLParser
 
 	internal class bdr_betweenControl : WordMLParser.WordMLControl
 	{
-		internal bdr_betweenControl(WordMLParser.dkt access) : this()
+		internal bdr_betweenControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bdr_betweenControl() : base((WordMLParser.dkt)null)
+		private bdr_betweenControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -59,7 +59,7 @@ public partial class WordMLParser
 		{
 			// Each side control stores the parsed attributes through its own setter, while the
 			// endElement code that applies them is the same in all sides.
-			WordMLParser.bcoi(parser, WordMLParser.bcoq(parser, attributes));
+			WordMLParser.setBrdrBetween(parser, WordMLParser.readBorder(parser, attributes));
 		}
 
 		internal override void endElement(WordMLParser parser, string elementName)
@@ -67,110 +67,110 @@ public partial class WordMLParser
 			// The base handler runs first, then the collected border values are applied to the
 			// first border-properties object on the paragraph status.
 			base.endElement(parser, elementName);
-			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
-			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 		}
 	}
 
 	internal class bdr_bottomControl : WordMLParser.WordMLControl
 	{
-		internal bdr_bottomControl(WordMLParser.dkt access) : this()
+		internal bdr_bottomControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bdr_bottomControl() : base((WordMLParser.dkt)null)
+		private bdr_bottomControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bcof(parser, WordMLParser.bcoq(parser, attributes));
+			WordMLParser.setBrdrBottom(parser, WordMLParser.readBorder(parser, attributes));
 		}
 
 		internal override void endElement(WordMLParser parser, string elementName)
 		{
 			base.endElement(parser, elementName);
-			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
-			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 		}
 	}
 
 	internal class bdr_leftControl : WordMLParser.WordMLControl
 	{
-		internal bdr_leftControl(WordMLParser.dkt access) : this()
+		internal bdr_leftControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bdr_leftControl() : base((WordMLParser.dkt)null)
+		private bdr_leftControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bcoc(parser, WordMLParser.bcoq(parser, attributes));
+			WordMLParser.setBrdrLeft(parser, WordMLParser.readBorder(parser, attributes));
 		}
 
 		internal override void endElement(WordMLParser parser, string elementName)
 		{
 			base.endElement(parser, elementName);
-			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
-			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 		}
 	}
 
 	internal class bdr_rightControl : WordMLParser.WordMLControl
 	{
-		internal bdr_rightControl(WordMLParser.dkt access) : this()
+		internal bdr_rightControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bdr_rightControl() : base((WordMLParser.dkt)null)
+		private bdr_rightControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bcoe(parser, WordMLParser.bcoq(parser, attributes));
+			WordMLParser.setBrdrRight(parser, WordMLParser.readBorder(parser, attributes));
 		}
 
 		internal override void endElement(WordMLParser parser, string elementName)
 		{
 			base.endElement(parser, elementName);
-			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
-			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 		}
 	}
 
 	internal class bdr_topControl : WordMLParser.WordMLControl
 	{
-		internal bdr_topControl(WordMLParser.dkt access) : this()
+		internal bdr_topControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bdr_topControl() : base((WordMLParser.dkt)null)
+		private bdr_topControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bcod(parser, WordMLParser.bcoq(parser, attributes));
+			WordMLParser.setBrdrTop(parser, WordMLParser.readBorder(parser, attributes));
 		}
 
 		internal override void endElement(WordMLParser parser, string elementName)
 		{
 			base.endElement(parser, elementName);
-			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.bcuv(WordMLParser.bcme(parser)).getFirst();
-			iborderProps.setBorder(WordMLParser.bcoj(parser), WordMLParser.bcok(parser), WordMLParser.bcol(parser), WordMLParser.bcom(parser), WordMLParser.bcon(parser), WordMLParser.bcoo(parser), WordMLParser.bcop(parser));
+			net.obteren.document.IBorderProps iborderProps = (net.obteren.document.IBorderProps)WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst();
+			iborderProps.setBorder(WordMLParser.getBrdrLeft(parser), WordMLParser.getBrdrTop(parser), WordMLParser.getBrdrRight(parser), WordMLParser.getBrdrBottom(parser), WordMLParser.getBrdrHorizontal(parser), WordMLParser.getBrdrVertical(parser), WordMLParser.getBrdrBetween(parser));
 		}
 	}
 
 	internal class bidiControl : WordMLParser.WordMLControl
 	{
-		internal bidiControl(WordMLParser.dkt access) : this()
+		internal bidiControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bidiControl() : base((WordMLParser.dkt)null)
+		private bidiControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -178,20 +178,20 @@ public partial class WordMLParser
 		{
 			// When w:val marks the paragraph right-to-left, it is also aligned right; otherwise it
 			// is aligned left, so this replaces any alignment set earlier for the paragraph.
-			int num = WordMLParser.bcnm(attributes.getValue("w:val")) ? 1 : 0;
-			WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps().setBidi(java.lang.Boolean.valueOf(num != 0));
-			net.obteren.document.element.ElementParaProps props = WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(parser)).getProps();
+			int num = WordMLParser.isOnValue(attributes.getValue("w:val")) ? 1 : 0;
+			WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setBidi(java.lang.Boolean.valueOf(num != 0));
+			net.obteren.document.element.ElementParaProps props = WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps();
 			props.setAlignment(new net.obteren.document.HorzAlignProperty(num == 0 ? 'l' : 'r'));
 		}
 	}
 
 	internal class bidiVisualControl : WordMLParser.WordMLControl
 	{
-		internal bidiVisualControl(WordMLParser.dkt access) : this()
+		internal bidiVisualControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bidiVisualControl() : base((WordMLParser.dkt)null)
+		private bidiVisualControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -199,25 +199,25 @@ public partial class WordMLParser
 		{
 			// The stored flag is the inverse of w:val: ltr becomes true when the value does not
 			// mark the text as visual right-to-left.
-			WordMLParser.ParaStatus.bcuw(WordMLParser.bcme(parser)).ltr = java.lang.Boolean.valueOf(WordMLParser.bcnm(attributes.getValue("w:val")) != true);
+			WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).ltr = java.lang.Boolean.valueOf(WordMLParser.isOnValue(attributes.getValue("w:val")) != true);
 		}
 	}
 
 	internal class binDataControl : WordMLParser.WordMLControl
 	{
-		internal binDataControl(WordMLParser.dkt access) : this()
+		internal binDataControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private binDataControl() : base((WordMLParser.dkt)null)
+		private binDataControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bcqs(parser, attributes.getValue("w:name"));
+			WordMLParser.setPictName(parser, attributes.getValue("w:name"));
 			// A fresh buffer per element keeps text from an earlier binData out of this picture.
-			WordMLParser.bcro(parser, new java.io.ByteArrayOutputStream());
+			WordMLParser.setPictData(parser, new java.io.ByteArrayOutputStream());
 		}
 
 		internal override void endElement(WordMLParser parser, string elementName)
@@ -227,17 +227,17 @@ public partial class WordMLParser
 				// The stream holds the element's text as written, so the base64 is decoded here in
 				// one piece; the picture name also serves as the format hint and as the key in the
 				// name-to-index map filled below.
-				int image = parser.doc.getHeader().addPicture(WordMLParser.bcrp(parser), net.obteren.format.htm.HtmlImage.stringToTypeNoError(WordMLParser.bcrp(parser)), net.obteren.env.Base64Encoder.decode(WordMLParser.bcrq(parser).toByteArray()), false);
-				WordMLParser.bcqf(parser).pictOn.setImageIndex(image);
+				int image = parser.doc.getHeader().addPicture(WordMLParser.getPictName(parser), net.obteren.format.htm.HtmlImage.stringToTypeNoError(WordMLParser.getPictName(parser)), net.obteren.env.Base64Encoder.decode(WordMLParser.getPictData(parser).toByteArray()), false);
+				WordMLParser.getBlockItem(parser).pictOn.setImageIndex(image);
 				// The buffer is closed and cleared so text arriving after this element cannot be
 				// written into it.
-				WordMLParser.bcrq(parser).close();
-				WordMLParser.bcro(parser, null);
-				WordMLParser.bcrr(parser).put(WordMLParser.bcrp(parser), java.lang.Integer.valueOf(image));
+				WordMLParser.getPictData(parser).close();
+				WordMLParser.setPictData(parser, null);
+				WordMLParser.getPictCacheNames(parser).put(WordMLParser.getPictName(parser), java.lang.Integer.valueOf(image));
 			}
 			catch(java.io.IOException ex)
 			{
-				throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.bcpa(parser));
+				throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 			}
 		}
 
@@ -247,62 +247,62 @@ public partial class WordMLParser
 			// waits until the element ends.
 			try
 			{
-				((java.io.OutputStream)WordMLParser.bcrq(parser)).write(java.lang.String.instancehelper_getBytes(text));
+				WordMLParser.getPictData(parser).write(java.lang.String.instancehelper_getBytes(text));
 			}
 			catch(java.io.IOException ex)
 			{
-				throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.bcpa(parser));
+				throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 			}
 		}
 	}
 
 	internal class bitMapAExtControl : WordMLParser.WordMLControl
 	{
-		internal bitMapAExtControl(WordMLParser.dkt access) : this()
+		internal bitMapAExtControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bitMapAExtControl() : base((WordMLParser.dkt)null)
+		private bitMapAExtControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bclw(parser, WordMLParser.bcqu());
+			WordMLParser.setChildControls(parser, WordMLParser.getAExtMap());
 		}
 	}
 
 	internal class bitMapAExtLstControl : WordMLParser.WordMLControl
 	{
-		internal bitMapAExtLstControl(WordMLParser.dkt access) : this()
+		internal bitMapAExtLstControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bitMapAExtLstControl() : base((WordMLParser.dkt)null)
+		private bitMapAExtLstControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bclw(parser, WordMLParser.bcqt());
+			WordMLParser.setChildControls(parser, WordMLParser.getAExtLstMap());
 		}
 	}
 
 	internal class bitmap_docPrControl : WordMLParser.WordMLControl
 	{
-		internal bitmap_docPrControl(WordMLParser.dkt access) : this()
+		internal bitmap_docPrControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private bitmap_docPrControl() : base((WordMLParser.dkt)null)
+		private bitmap_docPrControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
 		internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			WordMLParser.bclw(parser, WordMLParser.bcqr());
+			WordMLParser.setChildControls(parser, WordMLParser.getWpDocPrMap());
 			string value = attributes.getValue("descr");
-			WordMLParser.bcqf(parser).pictOn.setDescription(value);
+			WordMLParser.getBlockItem(parser).pictOn.setDescription(value);
 			string text = attributes.getValue("name");
 			if(text == null)
 			{
@@ -310,8 +310,8 @@ public partial class WordMLParser
 				// the header, so with three pictures it is "Image4".
 				text = new java.lang.StringBuilder().append("Image").append(parser.getDocument().getHeader().getNumPictures() + 1).toString();
 			}
-			WordMLParser.bcqs(parser, text);
-			WordMLParser.bcqf(parser).pictOn.setName(text);
+			WordMLParser.setPictName(parser, text);
+			WordMLParser.getBlockItem(parser).pictOn.setName(text);
 			if(value != null)
 			{
 				// Only a description opening with a wr: start or end tag is read as a template
@@ -324,11 +324,11 @@ public partial class WordMLParser
 						// a template error rather than being kept as text.
 						BaseTag baseTag = BaseTag.factory(value, 0, true);
 						baseTag.reduceToObjectAttributes();
-						WordMLParser.bcqf(parser).pictOn.setTag(baseTag);
+						WordMLParser.getBlockItem(parser).pictOn.setTag(baseTag);
 					}
 					catch(TagException ex)
 					{
-						throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.bcpa(parser));
+						throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 					}
 				}
 			}
@@ -337,11 +337,11 @@ public partial class WordMLParser
 
 	internal partial class blipControl : WordMLParser.WordMLControl
 	{
-		internal blipControl(WordMLParser.dkt access) : this()
+		internal blipControl(WordMLParser.SyntheticAccess access) : this()
 		{
 		}
 
-		private blipControl() : base((WordMLParser.dkt)null)
+		private blipControl() : base((WordMLParser.SyntheticAccess)null)
 		{
 		}
 
@@ -352,13 +352,13 @@ public partial class WordMLParser
 			string value = attributes.getValue("r:embed");
 			if(value != null)
 			{
-				WordMLParser.bcre(parser, value);
+				WordMLParser.readPicture(parser, value);
 				return;
 			}
 			value = attributes.getValue("r:link");
 			if(value != null)
 			{
-				WordMLParser.bcrf(parser, value);
+				WordMLParser.readLinkedPicture(parser, value);
 			}
 		}
 	}

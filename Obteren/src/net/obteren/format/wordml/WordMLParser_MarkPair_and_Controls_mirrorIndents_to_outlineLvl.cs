@@ -25,13 +25,13 @@ namespace net.obteren.format.wordml
             /// The access argument is never used; every control passes null to the base
             /// constructor.
             /// </summary>
-            internal mirrorIndentsControl(WordMLParser.dkt access)
+            internal mirrorIndentsControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private mirrorIndentsControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -41,23 +41,23 @@ namespace net.obteren.format.wordml
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 // Unlike mirrorMargins, there is no default for a missing w:val here; the raw
-                // value is passed to bcnm as it is.
-                WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(self)).getProps()
+                // value is passed to isOnValue as it is.
+                WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(self)).getProps()
                     .setMirrorIndents(
                         java.lang.Boolean.valueOf(
-                            WordMLParser.bcnm(attrs.getValue("w:val"))));
+                            WordMLParser.isOnValue(attrs.getValue("w:val"))));
             }
         }
 
         internal class mirrorMarginsControl : WordMLParser.WordMLControl
         {
-            internal mirrorMarginsControl(WordMLParser.dkt access)
+            internal mirrorMarginsControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private mirrorMarginsControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -69,7 +69,7 @@ namespace net.obteren.format.wordml
                 string str = attrs.getValue("w:val");
                 // A bare element with no w:val turns mirrored margins on.
                 if (str != null)
-                    self.doc.getHeader().setMirrorMargins(WordMLParser.bcnm(str));
+                    self.doc.getHeader().setMirrorMargins(WordMLParser.isOnValue(str));
                 else
                     self.doc.getHeader().setMirrorMargins(true);
             }
@@ -77,13 +77,13 @@ namespace net.obteren.format.wordml
 
         internal class moveToControl : WordMLParser.WordMLControl
         {
-            internal moveToControl(WordMLParser.dkt access)
+            internal moveToControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private moveToControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -94,21 +94,21 @@ namespace net.obteren.format.wordml
             {
                 // Each element appends one move-to operation, so operations keep document order
                 // within the current path.
-                WordMLParser.bcqz(self).currentPath()
+                WordMLParser.getShape(self).currentPath()
                     .add(new net.obteren.document.element.drawing.ElementShape.Path.MoveToOp());
-                WordMLParser.bclw(self, WordMLParser.bctt());
+                WordMLParser.setChildControls(self, WordMLParser.getPtMap());
             }
         }
 
         internal class nfcControl : WordMLParser.WordMLControl
         {
-            internal nfcControl(WordMLParser.dkt access)
+            internal nfcControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private nfcControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -117,7 +117,7 @@ namespace net.obteren.format.wordml
                 string localName,
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                ParaSubList paraSubList = WordMLParser.bcnj(self);
+                ParaSubList paraSubList = WordMLParser.getSubListOn(self);
                 // Unlike numFmt, this element holds a numeric code, which goes through
                 // parseRtfNumType; a non-numeric or missing w:val throws NumberFormatException.
                 paraSubList.numFmt = new NumberFormatProperty(
@@ -128,13 +128,13 @@ namespace net.obteren.format.wordml
 
         internal class noBreakHyphenControl : WordMLParser.WordMLControl
         {
-            internal noBreakHyphenControl(WordMLParser.dkt access)
+            internal noBreakHyphenControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private noBreakHyphenControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -144,19 +144,19 @@ namespace net.obteren.format.wordml
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 // Adds one symbol element to the current paragraph content for each element.
-                WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(self)).add(new ElementSymbol(2));
+                WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(self)).add(new ElementSymbol(2));
             }
         }
 
         internal class noColumnBalanceControl : WordMLParser.WordMLControl
         {
-            internal noColumnBalanceControl(WordMLParser.dkt access)
+            internal noColumnBalanceControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private noColumnBalanceControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -178,13 +178,13 @@ namespace net.obteren.format.wordml
 
         internal class noWrapControl : WordMLParser.WordMLControl
         {
-            internal noWrapControl(WordMLParser.dkt access)
+            internal noWrapControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private noWrapControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -198,13 +198,13 @@ namespace net.obteren.format.wordml
 
         internal class NumberingDefinitionsControl : WordMLParser.WordMLControl
         {
-            internal NumberingDefinitionsControl(WordMLParser.dkt access)
+            internal NumberingDefinitionsControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private NumberingDefinitionsControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -215,19 +215,19 @@ namespace net.obteren.format.wordml
             {
                 // The base handling runs before the parser state is switched.
                 base.startElement(self, localName, attrs);
-                WordMLParser.bclw(self, WordMLParser.bclz());
+                WordMLParser.setChildControls(self, WordMLParser.getNumberingMap());
             }
         }
 
         internal class numControl : WordMLParser.WordMLControl
         {
-            internal numControl(WordMLParser.dkt access)
+            internal numControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private numControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -236,39 +236,39 @@ namespace net.obteren.format.wordml
                 string localName,
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                WordMLParser.bclw(self, WordMLParser.bcmx());
-                WordMLParser.bcmy(self, new ParaListIndex());
+                WordMLParser.setChildControls(self, WordMLParser.getListMap());
+                WordMLParser.setListIndexOn(self, new ParaListIndex());
                 // Integer.parseInt throws NumberFormatException when w:numId is missing or not a
                 // decimal integer.
                 int num = Integer.parseInt(attrs.getValue("w:numId"));
-                WordMLParser.bcmz(self).setIndex(num);
+                WordMLParser.getListIndexOn(self).setIndex(num);
                 int importListIndex =
                     self.doc.getHeader()
                         .addImportListIndex(
-                            WordMLParser.bcmz(self), false);
+                            WordMLParser.getListIndexOn(self), false);
                 // Records which import list index the document numId was given, so later lookups
                 // by numId can find it; a repeated numId replaces the earlier entry in this map.
-                WordMLParser.bcna(self)
+                WordMLParser.getListIlfoMap(self)
                     .put((object) Integer.valueOf(num), (object) Integer.valueOf(importListIndex));
-                WordMLParser.bclw(self, WordMLParser.bcnb());
+                WordMLParser.setChildControls(self, WordMLParser.getNumMap());
             }
 
             internal override void endElement(WordMLParser self, string localName)
             {
                 // Clears the current list index so that nothing after this element updates it.
-                WordMLParser.bcmy(self, null);
+                WordMLParser.setListIndexOn(self, null);
             }
         }
 
         internal class numFmtControl : WordMLParser.WordMLControl
         {
-            internal numFmtControl(WordMLParser.dkt access)
+            internal numFmtControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private numFmtControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -277,7 +277,7 @@ namespace net.obteren.format.wordml
                 string localName,
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                ParaSubList paraSubList = WordMLParser.bcnj(self);
+                ParaSubList paraSubList = WordMLParser.getSubListOn(self);
                 // Overwrites any format already set on the same sub-list, so whichever of nfc and
                 // numFmt comes last is the one kept.
                 paraSubList.numFmt = new NumberFormatProperty(attrs.getValue("w:val"));
@@ -286,13 +286,13 @@ namespace net.obteren.format.wordml
 
         internal class numPrControl : WordMLParser.WordMLControl
         {
-            internal numPrControl(WordMLParser.dkt access)
+            internal numPrControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private numPrControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -301,26 +301,26 @@ namespace net.obteren.format.wordml
                 string localName,
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                WordMLParser.bclw(self, WordMLParser.bcny());
+                WordMLParser.setChildControls(self, WordMLParser.getNumPrMap());
             }
 
             internal override void endElement(WordMLParser self,
                                               string localName)
             {
                 // Called on the closing tag of numPr whether or not any child elements were seen.
-                WordMLParser.bcnz(self);
+                WordMLParser.endNumPr(self);
             }
         }
 
         internal class nvPicPrControl : WordMLParser.WordMLControl
         {
-            internal nvPicPrControl(WordMLParser.dkt access)
+            internal nvPicPrControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private nvPicPrControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -329,19 +329,19 @@ namespace net.obteren.format.wordml
                 string localName,
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                WordMLParser.bclw(self, WordMLParser.bcqy());
+                WordMLParser.setChildControls(self, WordMLParser.getNvPicPrMap());
             }
         }
 
         internal class objectControl : WordMLParser.WordMLControl
         {
-            internal objectControl(WordMLParser.dkt access)
+            internal objectControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private objectControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -350,27 +350,27 @@ namespace net.obteren.format.wordml
                 string localName,
                 OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                BlockItem blockItem = WordMLParser.bcqk(self);
+                BlockItem blockItem = WordMLParser.pushBlock(self);
                 net.obteren.document.element.ElementObject elementObject =
                     new net.obteren.document.element.ElementObject(
-                        WordMLParser.bcrj(self));
+                        WordMLParser.getDocTemplateFormat(self));
                 // One object is shared by all three slots, so a later setter on any of them
                 // changes the others.
                 blockItem.oleObject = elementObject;
                 blockItem.pictOn = elementObject;
                 blockItem.blockOn = elementObject;
-                WordMLParser.bclw(self, WordMLParser.bcrk());
+                WordMLParser.setChildControls(self, WordMLParser.getObjectMap());
                 try
                 {
                     // Starts capturing the element's XML; endElement must either complete or close
                     // this fragment.
-                    WordMLParser.bclu(self).startFragment();
+                    WordMLParser.getFragment(self).startFragment();
                 }
                 catch (java.io.IOException ex)
                 {
                     // The same error code and stack path are used as in endElement, so open and
                     // close failures are reported alike.
-                    throw new TemplateParseException(ex, 2, self.getStackPath(), WordMLParser.bcpa(self));
+                    throw new TemplateParseException(ex, 2, self.getStackPath(), WordMLParser.getLineNumber(self));
                 }
             }
 
@@ -380,7 +380,7 @@ namespace net.obteren.format.wordml
                 {
                     // The same object was stored as oleObject, pictOn and blockOn at start, so
                     // reading oleObject here sees whatever the child elements set on it.
-                    net.obteren.document.element.ElementObject oleObject = WordMLParser.bcqf(self).oleObject;
+                    net.obteren.document.element.ElementObject oleObject = WordMLParser.getBlockItem(self).oleObject;
                     // The OLE id is set only when the child element carried a non-empty r:id, so a
                     // missing or empty r:id ends up on this branch.
                     if (oleObject.getOleId() == null)
@@ -388,58 +388,58 @@ namespace net.obteren.format.wordml
                         // The fragment opened at start is closed and discarded rather than
                         // completed, so no XML is attached and only a picture built from the
                         // object is added to the paragraph.
-                        WordMLParser.bclu(self).closeFragment();
-                        WordMLParser.bcms().warn("Embedded OLE Object " + oleObject.getName() +
+                        WordMLParser.getFragment(self).closeFragment();
+                        WordMLParser.getLogger().warn("Embedded OLE Object " + oleObject.getName() +
                                                  " has no embedded file. Replacing with picture of last rendering.");
                         net.obteren.document.element.ElementPict elementPict =
                             new net.obteren.document.element.ElementPict(oleObject, false);
-                        WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(self)).add(elementPict);
+                        WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(self)).add(elementPict);
                         // Returning from inside the try still runs the finally block below.
                         return;
                     }
 
                     // completeFragment is called only when an OLE id exists; every fragment opened
                     // at start is ended on exactly one of the two branches.
-                    oleObject.setXmlObject(WordMLParser.bclu(self).completeFragment());
-                    WordMLParser.ParaStatus.bcuj(WordMLParser.bcme(self)).add(oleObject);
+                    oleObject.setXmlObject(WordMLParser.getFragment(self).completeFragment());
+                    WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(self)).add(oleObject);
                 }
                 catch (java.io.IOException ex)
                 {
                     // An I/O failure while ending the fragment is rethrown as a template parse
                     // error with code 2, carrying the current stack path.
-                    throw new TemplateParseException(ex, 2, self.getStackPath(), WordMLParser.bcpa(self));
+                    throw new TemplateParseException(ex, 2, self.getStackPath(), WordMLParser.getLineNumber(self));
                 }
                 finally
                 {
                     // Runs on every exit path, including the picture fallback and the rethrown
                     // parse error.
-                    WordMLParser.bcqm(self);
+                    WordMLParser.popBlock(self);
                 }
             }
         }
 
         internal class offControl : WordMLParser.WordMLControl
         {
-            internal offControl(WordMLParser.dkt access)
+            internal offControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private offControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
         }
 
         internal class OLEObjectControl : WordMLParser.WordMLControl
         {
-            internal OLEObjectControl(WordMLParser.dkt access)
+            internal OLEObjectControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private OLEObjectControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -453,33 +453,33 @@ namespace net.obteren.format.wordml
                 // to a picture.
                 if (!net.obteren.util.StringUtils.isNullOrEmpty(s))
                 {
-                    WordMLParser.bcqf(self).oleObject.setOleId(s);
-                    WordMLParser.bcrl(self, s);
+                    WordMLParser.getBlockItem(self).oleObject.setOleId(s);
+                    WordMLParser.readEmbeddedFile(self, s);
                 }
 
                 // Type, ProgID, ShapeID and ObjectID are copied even when absent, so they may be
                 // set to null.
-                WordMLParser.bcqf(self)
+                WordMLParser.getBlockItem(self)
                     .oleObject.setTypeObject(
                         attrs.getValue("Type"));
-                WordMLParser.bcqf(self).oleObject.setProgID(
+                WordMLParser.getBlockItem(self).oleObject.setProgID(
                     attrs.getValue("ProgID"));
-                WordMLParser.bcqf(self).oleObject.setShapeId(
+                WordMLParser.getBlockItem(self).oleObject.setShapeId(
                     attrs.getValue("ShapeID"));
-                WordMLParser.bcqf(self).oleObject.setObjectID(
+                WordMLParser.getBlockItem(self).oleObject.setObjectID(
                     attrs.getValue("ObjectID"));
             }
         }
 
         internal class outlineControl : WordMLParser.WordMLControl
         {
-            internal outlineControl(WordMLParser.dkt access)
+            internal outlineControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private outlineControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -492,28 +492,28 @@ namespace net.obteren.format.wordml
                 // With a value, "off", "0" and "false" mean false and anything else means true.
                 if (s != null)
                 {
-                    ElementChar elementChar = WordMLParser.ParaStatus.bcug(WordMLParser.bcme(self));
+                    ElementChar elementChar = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(self));
                     elementChar.setOutline(
                         new ToggleProp(!java.lang.String.instancehelper_equals(s,
                                            (object) "off") &&
-                                       !java.lang.String.instancehelper_equals(s, (object) "0") &&
-                                       !java.lang.String.instancehelper_equals(s, (object) "false")));
+                                       !java.lang.String.instancehelper_equals(s, "0") &&
+                                       !java.lang.String.instancehelper_equals(s, "false")));
                 }
                 else
-                    WordMLParser.ParaStatus.bcug(WordMLParser.bcme(self))
+                    WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(self))
                         .setOutline(ToggleProp.ON);
             }
         }
 
         internal class outlineLvlControl : WordMLParser.WordMLControl
         {
-            internal outlineLvlControl(WordMLParser.dkt access)
+            internal outlineLvlControl(WordMLParser.SyntheticAccess access)
                 : this()
             {
             }
 
             private outlineLvlControl()
-                : base((WordMLParser.dkt) null)
+                : base((WordMLParser.SyntheticAccess) null)
             {
             }
 
@@ -525,7 +525,7 @@ namespace net.obteren.format.wordml
                 string str = attrs.getValue("w:val");
                 // No range check happens here; a missing or non-numeric w:val throws
                 // NumberFormatException.
-                WordMLParser.ParaStatus.bcuf(WordMLParser.bcme(self)).getProps()
+                WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(self)).getProps()
                     .setOutlineLevel(Integer.valueOf(Integer.parseInt(str)));
             }
         }

@@ -24,16 +24,16 @@ namespace net.obteren.format.wordml
 
 			internal int mode;
 
-			internal static int bcvu(SdtStatus s) { return s.mode; }
-			internal static int bcvv(SdtStatus s, int v) { s.mode = v; return v; }
+			internal static int getMode(SdtStatus s) { return s.mode; }
+			internal static int setMode(SdtStatus s, int v) { s.mode = v; return v; }
 
 			internal bool multiLine;
 
-			internal SdtStatus(dkt unused) : this()
+			internal SdtStatus(SyntheticAccess unused) : this()
 			{
 			}
 
-			internal SdtStatus(SdtStatus status, dkt unused) : this(status)
+			internal SdtStatus(SdtStatus status, SyntheticAccess unused) : this(status)
 			{
 			}
 
