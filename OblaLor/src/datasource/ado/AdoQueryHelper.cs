@@ -563,7 +563,7 @@ namespace OblaLor.net.obteren.datasource.ado{
                 item = env.ObterenWrapper.box(wdt.getTemporal());
             }
             if (item is DateTimeOffset){
-                // SQL Server doesn't support time zone offsets; if ZERO offset throw away so we use the ODBC rules
+                // SQL Server doesn't support time zone offsets; if ZERO offset throw away so we use the ODBC rules (fix for ticket 5717)
                 DateTimeOffset dateTimeOffset = (DateTimeOffset) item;
                 // Only a zero offset is dropped to a plain DateTime; other offsets are kept.
                 if (dateTimeOffset.Offset == TimeSpan.Zero)
@@ -587,7 +587,7 @@ namespace OblaLor.net.obteren.datasource.ado{
                 return;
             }
             if (param.GetType().Name.Contains("Odbc") | isOledb){
-                // DbType.Boolean not valid for OleDbParameters
+                // DbType.Boolean not valid for OleDbParameters (fix for ticket 7911)
                 object val = item;
                 // Longs that fit in 32 bits are narrowed to Int32 for ODBC and OLE DB; larger
                 // values stay Int64.
