@@ -1114,12 +1114,6 @@ namespace net.obteren.format.wordml
 		internal static net.obteren.document.element.drawing.ElementGroupShape getGroupShapeOn(WordMLParser p) { BlockItem b = p.getTopBlock(); return b == null ? null : b.groupShapeOn; }
 		internal static net.obteren.document.element.ElementBlock getElementBlockOn(WordMLParser p) { return p.getElementBlock(); }
 		internal static java.util.Stack getColorables(WordMLParser p) { return p.colorables; }
-		internal java.util.Stack currControl { get { return colorables; } }
-		internal java.util.Stack colorableProps { get { return colorables; } }
-		internal java.util.Stack propStack { get { return colorables; } }
-		internal java.util.Stack fillStack { get { return fillables; } }
-		internal int dpi { get { return defaultDPI; } }
-		internal int unitConversion { get { return defaultDPI; } }
 
 		// The picture being read from binary data (w:binData) or a blip.
 		internal static string setPictName(WordMLParser p, string name) { p.pictName = name; return name; }

@@ -48,8 +48,8 @@ namespace net.obteren.format.wordml
                         // block size in twips, rounded to nearest by adding half of 1440 before
                         // dividing. Example: 1440 twips at 96 DPI gives (138240 + 720) / 1440 =
                         // 96.
-                        parser.blockItemOn.pictOn.setPixelWidth((parser.blockItemOn.blockOn.getWidth() * parser.dpi + 720) / 1440);
-                        parser.blockItemOn.pictOn.setPixelHeight((parser.blockItemOn.blockOn.getHeight() * parser.dpi + 720) / 1440);
+                        parser.blockItemOn.pictOn.setPixelWidth((parser.blockItemOn.blockOn.getWidth() * parser.defaultDPI + 720) / 1440);
+                        parser.blockItemOn.pictOn.setPixelHeight((parser.blockItemOn.blockOn.getHeight() * parser.defaultDPI + 720) / 1440);
                     }
                     else
                     {
@@ -57,7 +57,7 @@ namespace net.obteren.format.wordml
                         // Empty or null picture data leaves pixel size and scale unset.
                         if (data != null && data.Length > 0)
                         {
-                            imageinfo = net.obteren.env.image.ImageHandler.readBitmapHeader(data, pictData.getBitmapType(), parser.dpi, parser.dpi);
+                            imageinfo = net.obteren.env.image.ImageHandler.readBitmapHeader(data, pictData.getBitmapType(), parser.defaultDPI, parser.defaultDPI);
                             parser.blockItemOn.pictOn.setPixelWidth(imageinfo.getSizeX());
                             parser.blockItemOn.pictOn.setPixelHeight(imageinfo.getSizeY());
                             // The extent scale is applied when there is no tag, no "image-size"
@@ -75,10 +75,10 @@ namespace net.obteren.format.wordml
                                     // count. Example: extent 2880 twips, 96 DPI, 96 px wide gives
                                     // 2 * 96 / 96 = 2.0. A DPI of -1 means the header carried
                                     // none, so the parser DPI is used instead.
-                                    scale = extentWidth / 1440f * (imageinfo.getDpiX() != -1 ? imageinfo.getDpiX() : parser.dpi) / imageinfo.getSizeX();
+                                    scale = extentWidth / 1440f * (imageinfo.getDpiX() != -1 ? imageinfo.getDpiX() : parser.defaultDPI) / imageinfo.getSizeX();
                                     parser.blockItemOn.pictOn.setxScale(scale);
                                     extentHeight = parser.blockItemOn.blockOn.getExtent().getHeight();
-                                    scale = extentHeight / 1440f * (imageinfo.getDpiY() != -1 ? imageinfo.getDpiY() : parser.dpi) / imageinfo.getSizeY();
+                                    scale = extentHeight / 1440f * (imageinfo.getDpiY() != -1 ? imageinfo.getDpiY() : parser.defaultDPI) / imageinfo.getSizeY();
                                     parser.blockItemOn.pictOn.setyScale(scale);
                                 }
                             }

@@ -156,7 +156,7 @@ namespace net.obteren.format.wordml{
             {
                 // Applies to whichever colour owner is on top of the stack, so the enclosing
                 // colour element must have pushed it before this tag is reached.
-                Colorable co = (Colorable) parser.colorableProps.peek();
+                Colorable co = (Colorable) parser.colorables.peek();
                 
                 string val = attrs.getValue("val");
                 float transparency;

@@ -27,7 +27,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
 			{
 				net.obteren.document.element.drawing.Colorable colorable =
-					(net.obteren.document.element.drawing.Colorable)a.propStack.peek();
+					(net.obteren.document.element.drawing.Colorable)a.colorables.peek();
 				string text = c.getValue("val");
 				// A val that is not an integer makes Integer.valueOf throw and stops parsing.
 				colorable.getColor().setShade(Integer.valueOf(text).intValue());
@@ -177,22 +177,22 @@ namespace net.obteren.format.wordml
 						if (picture.getBitmapType() == 9 || picture.getBitmapType() == 7)
 						{
 							// Bitmap types 9 and 7 skip header decoding: pixel size comes from the
-							// block size in twips, scaled by unitConversion and rounded to nearest
+							// block size in twips, scaled by defaultDPI and rounded to nearest
 							// (the +720 is half of 1440). E.g. width 2880 at 96 gives
 							// (276480+720)/1440 = 192.
-							pictOn.setPixelWidth((a.blockItem.blockOn.getWidth() * a.unitConversion + 720) /
+							pictOn.setPixelWidth((a.blockItem.blockOn.getWidth() * a.defaultDPI + 720) /
 							                     1440);
-							pictOn.setPixelHeight((a.blockItem.blockOn.getHeight() * a.unitConversion + 720) /
+							pictOn.setPixelHeight((a.blockItem.blockOn.getHeight() * a.defaultDPI + 720) /
 							                      1440);
 							return;
 						}
 						ImageInfo imageInfo = ImageHandler.readBitmapHeader(picture.getData(), picture.getBitmapType(),
-						                                                    a.unitConversion, a.unitConversion);
+						                                                    a.defaultDPI, a.defaultDPI);
 						pictOn.setPixelWidth(imageInfo.getSizeX());
 						pictOn.setPixelHeight(imageInfo.getSizeY());
 						// Scale compares the uncropped extent (shown size plus both crop margins)
 						// with the bitmap's pixel count at its own DPI, falling back to
-						// unitConversion when the header reports -1.
+						// defaultDPI when the header reports -1.
 						int num = pictOn.getWidth() + pictOn.getCrop().getLeft() +
 						          pictOn.getCrop().getRight();
 						// Example: width 1440, no crop, 96 dpi, 192 px gives 1440/1440*96/192 =
@@ -200,7 +200,7 @@ namespace net.obteren.format.wordml
 						float xScale = num / 1440f *
 						               ((imageInfo.getDpiX() != -1)
 							                ? imageInfo.getDpiX()
-							                : a.unitConversion) / imageInfo.getSizeX();
+							                : a.defaultDPI) / imageInfo.getSizeX();
 						pictOn.setxScale(xScale);
 						// Height is read from blockOn while width is read from pictOn; both refer
 						// to the same picture in this branch.
@@ -209,7 +209,7 @@ namespace net.obteren.format.wordml
 						xScale = num / 1440f *
 						         ((imageInfo.getDpiY() != -1)
 							          ? imageInfo.getDpiY()
-							          : a.unitConversion) / imageInfo.getSizeY();
+							          : a.defaultDPI) / imageInfo.getSizeY();
 						pictOn.setyScale(xScale);
 						// Only v:shape elements get crop mode 1.
 						if (b == "v:shape")
@@ -254,16 +254,16 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
 			{
 				SolidFill solidFill = new SolidFill();
-				((Fillable)a.fillStack.peek()).setSolidFill(solidFill);
-				// The fill stays on propStack until endElement pops it, so nested colour elements
+				((Fillable)a.fillables.peek()).setSolidFill(solidFill);
+				// The fill stays on colorables until endElement pops it, so nested colour elements
 				// such as shade find it through peek.
-				a.propStack.push(solidFill);
+				a.colorables.push(solidFill);
 				a.sectClear(solidFillSection);
 			}
 
 			internal override void endElement(WordMLParser a, string b)
 			{
-				a.propStack.pop();
+				a.colorables.pop();
 			}
 		}
 
