@@ -1130,37 +1130,6 @@ namespace net.obteren.format.wordml
 
 		// The child-control maps, by the names the controls set them under (each one is the map of the
 		// element's children, put on the node stack by setProcessControl).
-		internal static java.util.Map listChildControls { get { return listMap; } }
-		internal static java.util.Map listDefChildControls { get { return listDefMap; } }
-		internal static java.util.Map listPicBulletChildControls { get { return listPicBulletMap; } }
-		internal static java.util.Map listPrChildControls { get { return listPrMap; } }
-		internal static java.util.Map lnToChildControls { get { return ptMap; } }
-		internal static java.util.Map lvlChildControls { get { return lvlMap; } }
-		internal static java.util.Map lvlOverrideChildControls { get { return lvlOverrideMap; } }
-		internal static java.util.Map mainDocumentChildControls { get { return word12DocumentMap; } }
-		internal static java.util.Map fldCharChildControl { get { return fldCharMap; } }
-		internal static java.util.Map fldSimpleChildControl { get { return fldSimpleMap; } }
-		internal static java.util.Map fontPropertyControl { get { return fontMap; } }
-		internal static java.util.Map fontElementControl { get { return fontsMap; } }
-		internal static java.util.Map blipCtrl { get { return blipFillMap; } }
-		internal static java.util.Map bodyChildCtrl { get { return bodyMap; } }
-		internal static java.util.Map bodyPrChildCtrl { get { return bodyPrMap; } }
-		internal static java.util.Map schemeClrState { get { return schemeClrMap; } }
-		internal static java.util.Map sdtContentState { get { return sdtContentMap; } }
-		internal static java.util.Map sdtPrState { get { return sdtPrMap; } }
-		internal static java.util.Map sdtState { get { return sdtMap; } }
-		internal static java.util.Map sectPrState { get { return sectPrMap; } }
-		internal static java.util.Map shapeSection { get { return shapeMap; } }
-		internal static java.util.Map solidFillSection { get { return solidFillMap; } }
-		internal static java.util.Map spPrSection { get { return spPrMap; } }
-		internal static java.util.Map tabsControls { get { return tabsMap; } }
-		internal static java.util.Map tblBordersControls { get { return pBdrMap; } }
-		internal static java.util.Map tblCellMarControls { get { return tblCellMarMap; } }
-		internal static java.util.Map tblControls { get { return tblMap; } }
-		internal static java.util.Map tblGridControls { get { return tblGridMap; } }
-		internal static java.util.Map mc_wpg { get { return wgpMap; } }
-		internal static java.util.Map mc_shape { get { return spPrMap; } }
-		internal static java.util.Map mc_sp { get { return wspMap; } }
 		internal static java.util.Map emptyElements() { return listDefMap; }
 		internal static java.util.Map alternateContentElements() { return alternateContentMap; }
 		internal static java.util.Map getPic() { return anchorMap; }

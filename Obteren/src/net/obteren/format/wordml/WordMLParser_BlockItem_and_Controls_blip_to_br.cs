@@ -99,7 +99,7 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                parser.pushControl(WordMLParser.blipCtrl);
+                parser.pushControl(WordMLParser.blipFillMap);
             }
         }
 
@@ -146,7 +146,7 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                parser.pushControl(WordMLParser.bodyChildCtrl);
+                parser.pushControl(WordMLParser.bodyMap);
             }
 
             internal override void endElement(WordMLParser parser, string elementName)
@@ -272,7 +272,7 @@ namespace net.obteren.format.wordml
                 // fragment's XML is stored on the shape when the element ends.
                 this.updateTextbox(parser.shapeOn, attrs);
                 this.startBodyProperties(parser, parser.shapeOn);
-                parser.pushControl(WordMLParser.bodyPrChildCtrl);
+                parser.pushControl(WordMLParser.bodyPrMap);
             }
 
             internal override void endElement(WordMLParser parser, string elementName)

@@ -238,7 +238,7 @@ namespace net.obteren.format.wordml
 				{
 					net.obteren.util.AssertException._assert(false);
 				}
-				parser.curControl = fldCharChildControl;
+				parser.curControl = fldCharMap;
 			}
 		}
 
@@ -254,7 +254,7 @@ namespace net.obteren.format.wordml
 				parser.fieldStatus.fieldInstr = new java.lang.StringBuffer(atts.getValue("w:instr"));
 				parser.paraStatus.fieldBody = new net.obteren.document.ListBody();
 				parser.fieldStatus.mode = 1;
-				parser.curControl = fldSimpleChildControl;
+				parser.curControl = fldSimpleMap;
 			}
 
 			internal override void endElement(WordMLParser parser, string qName)
@@ -272,7 +272,7 @@ namespace net.obteren.format.wordml
 				net.obteren.document.FontAttributes fa = new net.obteren.document.FontAttributes();
 				fa.setName(atts.getValue("w:name"));
 				parser.curFont = parser.doc.getHeader().addImportFont(fa);
-				parser.curControl = fontPropertyControl;
+				parser.curControl = fontMap;
 			}
 
 			internal override void endElement(WordMLParser parser, string qName)
@@ -288,7 +288,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes atts)
 			{
 				base.startElement(parser, qName, atts);
-				parser.curControl = fontElementControl;
+				parser.curControl = fontsMap;
 			}
 		}
 

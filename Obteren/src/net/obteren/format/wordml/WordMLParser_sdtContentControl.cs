@@ -17,8 +17,8 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				// Child elements are then read in sdtContentState.
-				parser.parseState = sdtContentState;
+				// Child elements are then read in sdtContentMap.
+				parser.parseState = sdtContentMap;
 			}
 		}
 	}

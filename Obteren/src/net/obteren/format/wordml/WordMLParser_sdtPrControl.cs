@@ -17,14 +17,14 @@ namespace net.obteren.format.wordml
 			}
 
 			/// <summary>
-			/// Starts capturing the raw sdtPr XML before its children are read in sdtPrState.
+			/// Starts capturing the raw sdtPr XML before its children are read in sdtPrMap.
 			/// </summary>
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				try
 				{
 					parser.fragments.startFragment();
-					parser.parseState = sdtPrState;
+					parser.parseState = sdtPrMap;
 				}
 				catch (IOException ex)
 				{

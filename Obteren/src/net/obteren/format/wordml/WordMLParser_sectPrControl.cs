@@ -18,7 +18,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				parser.paraStatus.secPropsQueue.addFirst(parser.sp);
-				parser.parseState = sectPrState;
+				parser.parseState = sectPrMap;
 			}
 
 			internal override void endElement(WordMLParser parser, string s)
