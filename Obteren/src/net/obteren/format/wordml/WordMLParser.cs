@@ -1029,30 +1029,24 @@ namespace net.obteren.format.wordml
 
 		internal static net.obteren.document.FontAttributes getFont(WordMLParser p) { return p.fontOn; }
 		internal static net.obteren.document.FontAttributes getFontOn(WordMLParser p) { return p.fontOn; }
-		internal net.obteren.document.FontAttributes curFont { get { return fontOn; } set { fontOn = value; } }
 		internal static bool isParseEmbeddedFonts(WordMLParser p) { return p.parseEmbeddedFonts; }
 		internal static bool setEmbedFonts(WordMLParser p, bool v) { p.parseEmbeddedFonts = v; return v; }
 
 		internal static net.obteren.document.ParaSubList getSubListOn(WordMLParser p) { return p.subListOn; }
 		internal static net.obteren.document.ParaSubList currentLevel(WordMLParser p) { return p.subListOn; }
-		internal net.obteren.document.ParaSubList currentListLvl { get { return subListOn; } set { subListOn = value; } }
 		internal static net.obteren.document.ParaListIndex setListIndexOn(WordMLParser p, net.obteren.document.ParaListIndex v) { p.listIndexOn = v; return v; }
 		internal static net.obteren.document.ParaListIndex getListIndexOn(WordMLParser p) { return p.listIndexOn; }
-		internal net.obteren.document.ParaListIndex currentListIndex { get { return listIndexOn; } set { listIndexOn = value; } }
 		internal static net.obteren.document.ParaListIndex currentListOverride(WordMLParser p) { return p.listIndexOn; }
 		internal static java.util.Map getListIdMap(WordMLParser p) { return p.listIdMap; }
 		internal static java.util.Map getListIlfoMap(WordMLParser p) { return p.listIlfoMap; }
 		internal static net.obteren.document.ParaList getListOn(WordMLParser p) { return p.listOn; }
 		internal static net.obteren.document.ParaList currentAbstractList(WordMLParser p) { return p.listOn; }
-		internal net.obteren.document.ParaList currentList { get { return listOn; } set { listOn = value; } }
 		internal virtual net.obteren.document.ParaList getParaList() { return listOn; }
 		internal virtual void setParaList(net.obteren.document.ParaList list) { listOn = list; }
 
 		internal static net.obteren.document.ParaStyle getStyleOn(WordMLParser p) { return p.styleOn; }
 		internal static net.obteren.document.ParaStyle getCurrentStyle(WordMLParser p) { return p.styleOn; }
 		internal static net.obteren.document.ParaStyle setCurrentStyle(WordMLParser p, net.obteren.document.ParaStyle v) { p.styleOn = v; return v; }
-		internal net.obteren.document.ParaStyle currentStyle { get { return styleOn; } }
-		internal net.obteren.document.ParaStyle mCurStyle { get { return styleOn; } }
 		internal static net.obteren.document.TableStyle getTableStyleOn(WordMLParser p) { return p.tableStyleOn; }
 		internal static bool isInDocDefaults(WordMLParser p) { return p.inDocDefaults; }
 		internal static bool setInDocDefaults(WordMLParser p, bool v) { p.inDocDefaults = v; return v; }
@@ -1567,8 +1561,6 @@ namespace net.obteren.format.wordml
 
 		/// <summary>The alternate content (mc:AlternateContent) being read.</summary>
 		private net.obteren.document.element.word.ElementAlternateContent alternateContentOn;
-		internal net.obteren.document.element.word.ElementAlternateContent alternateContentStatus { get { return alternateContentOn; } set { alternateContentOn = value; } }
-		internal net.obteren.document.element.word.ElementAlternateContent alternateContent { get { return alternateContentOn; } }
 		internal static net.obteren.document.element.word.ElementAlternateContent getAlternateContent(WordMLParser p) { return p.alternateContentOn; }
 		internal virtual void warnUnrecognizedChoice()
 		{
@@ -1656,11 +1648,6 @@ namespace net.obteren.format.wordml
 		internal virtual void endTable() { tableLevel--; }
 		/// <summary>The style being read when it is a table style, else null.</summary>
 		internal net.obteren.document.TableStyle TableStyleNormal { get { return styleOn as net.obteren.document.TableStyle; } }
-		internal net.obteren.document.TableStyles TableStyle_tbl { get { return tableStylesOn; } set { tableStylesOn = value; } }
-		internal net.obteren.document.TableStyle TableStyle_style { get { return tableStyleOn; } set { tableStyleOn = value; } }
-		internal net.obteren.document.TableStyle mTable { get { return tableStyleOn; } }
-		internal net.obteren.document.ParaStyle mCurParent { get { return styleOn; } }
-		internal net.obteren.document.ParaStyle styleActionProps { get { return styleOn; } }
 		/// <summary>The kind of properties a table style part is reading (table, table style, cell).</summary>
 		internal int ParaStyleName;
 		internal const int PARA_STYLE_NORMAL_TABLE = 1;
@@ -1669,20 +1656,8 @@ namespace net.obteren.format.wordml
 		/// <summary>The attributes of the row properties being read.</summary>
 		internal OfficeMLParserBase.OfficeMLAttributes mAttributes;
 
-		// The borders collected from a border element, by the names the table controls use.
-		internal net.obteren.document.Border borderLeft { get { return brdrLeft; } set { brdrLeft = value; } }
-		internal net.obteren.document.Border borderTop { get { return brdrTop; } set { brdrTop = value; } }
-		internal net.obteren.document.Border borderRight { get { return brdrRight; } set { brdrRight = value; } }
-		internal net.obteren.document.Border borderBottom { get { return brdrBottom; } set { brdrBottom = value; } }
-		internal net.obteren.document.Border borderInsideH { get { return brdrHorizontal; } set { brdrHorizontal = value; } }
-		internal net.obteren.document.Border borderInsideV { get { return brdrVertical; } set { brdrVertical = value; } }
-		internal net.obteren.document.Border borderBetween { get { return brdrBetween; } set { brdrBetween = value; } }
-
-		internal java.util.List tabList { get { return tabsOn; } set { tabsOn = value; } }
 
 		// Content-control tags.
-		internal net.obteren.tags.BaseTag currentTag { get { return sdtTagOn; } set { sdtTagOn = value; } }
-		internal net.obteren.tags.BaseTag sdtTag { get { return sdtTagOn; } set { sdtTagOn = value; } }
 		internal java.util.List sdtPrText { get { if (sdtPr == null) sdtPr = new java.util.ArrayList(); return sdtPr; } }
 		internal java.util.List sdtEndPrText { get { if (sdtEndPr == null) sdtEndPr = new java.util.ArrayList(); return sdtEndPr; } }
 		/// <summary>Joins the WR_DATA blocks of the document variables, in their order, into the document's AutoTag data.</summary>
@@ -1722,14 +1697,10 @@ namespace net.obteren.format.wordml
 		// Bookmarks: hidden bookmarks (_Toc, _Ref, _Hlk...) and the names links refer to.
 		internal static java.util.Set getTocRelatedBookmarkIndicators(WordMLParser p) { return p.tocRelatedBookmarkIndicators; }
 		internal static java.util.List getTocHyperLinksInUse(WordMLParser p) { return p.tocHyperLinksInUse; }
-		internal java.util.Set hiddenMarkPrefixes { get { return tocRelatedBookmarkIndicators; } }
-		internal java.util.List referencedMarkNames { get { return tocHyperLinksInUse; } }
 
 		// Lists.
-		internal int currentListOverrideLvl { get { return listOverideOn; } set { listOverideOn = value; } }
 		internal static int getOverrideLevel(WordMLParser p) { return p.listOverideOn; }
 		internal static void setOverrideLevel(WordMLParser p, java.lang.Integer level) { p.listOverideOn = level == null ? -1 : level.intValue(); }
-		internal java.util.Map currentStylesMap { get { return listStyle; } }
 		internal static java.util.Map styleListLinks(WordMLParser p) { return p.listStyle; }
 		/// <summary>The level (w:lvl) being read: of the list override open, else of the list definition.</summary>
 		internal virtual void setCurrentLevel(int level)
@@ -1743,10 +1714,6 @@ namespace net.obteren.format.wordml
 			}
 			subListOn = sub;
 		}
-		/// <summary>The list numbers of abstractNum ids (the header's list index of each).</summary>
-		internal java.util.Map abstractNumIds { get { return listIdMap; } }
-		/// <summary>The list index (w:num) being read.</summary>
-		internal net.obteren.document.ParaListIndex numOn { get { return listIndexOn; } }
 		/// <summary>The list properties of a paragraph (WordML w:listPr) end: the paragraph's list is in use.</summary>
 		internal virtual void endListPr()
 		{

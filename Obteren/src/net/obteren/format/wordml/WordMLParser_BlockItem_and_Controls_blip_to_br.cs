@@ -363,11 +363,11 @@ namespace net.obteren.format.wordml
                 // The prefix is at most the first four characters, so names shorter than four are
                 // compared whole.
                 string str = String.instancehelper_substring(elementMark.getName(), 0, Math.min(4, String.instancehelper_length(elementMark.getName())));
-                if (parser.hiddenMarkPrefixes.contains(str))
+                if (parser.tocRelatedBookmarkIndicators.contains(str))
                 {
                     // A "_Toc" mark is dropped unless a field is open or the name is referenced
                     // elsewhere.
-                    if (String.instancehelper_equals(str, "_Toc") && parser.paraStatus.fieldOn == null && !parser.referencedMarkNames.contains(elementMark.getName()))
+                    if (String.instancehelper_equals(str, "_Toc") && parser.paraStatus.fieldOn == null && !parser.tocHyperLinksInUse.contains(elementMark.getName()))
                     {
                         return;
                     }
@@ -376,10 +376,10 @@ namespace net.obteren.format.wordml
                     // dropped.
                     if ((parser.paraStatus.listBodyOn != null && !parser.paraStatus.listBodyOn.isEmpty() ? true : false) && parser.paraStatus.listBodyOn.getLast() is ElementMark)
                     {
-                        if (parser.referencedMarkNames.contains(elementMark.getName()))
+                        if (parser.tocHyperLinksInUse.contains(elementMark.getName()))
                         {
                             ElementMark last = (ElementMark)parser.paraStatus.listBodyOn.getLast();
-                            if (!parser.referencedMarkNames.contains(last.getName()))
+                            if (!parser.tocHyperLinksInUse.contains(last.getName()))
                             {
                                 parser.paraStatus.listBodyOn.removeLast();
                                 // The removed mark was the last one added to both the body and

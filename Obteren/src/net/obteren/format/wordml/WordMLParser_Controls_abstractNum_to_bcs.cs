@@ -55,7 +55,7 @@ namespace net.obteren.format.wordml{
                 int id2 = parser.doc.getHeader().addImportList(parser.getParaList(), false);
                 // needed for numId values in paragraph properties. They are not referenced via w:abstractNumId, 
                 // rather by (and are NOT) the same number as this w:abstractNumId attribute value
-                parser.abstractNumIds.put(java.lang.Integer.valueOf(id), java.lang.Integer.valueOf(id2));
+                parser.listIdMap.put(java.lang.Integer.valueOf(id), java.lang.Integer.valueOf(id2));
                 // Uses the list held by the header under the returned index rather than the
                 // freshly built one, so the child tags that follow edit the stored list.
                 parser.setParaList(parser.doc.getHeader().getList(id2));
@@ -86,10 +86,10 @@ namespace net.obteren.format.wordml{
                 int val = int.Parse(attrs.getValue("w:val"));
                 // Looks up the header list index recorded by the matching abstractNum. The number
                 // in the file is never used directly as a list index.
-                java.lang.Integer id2 = (java.lang.Integer) parser.abstractNumIds.get(java.lang.Integer.valueOf(val));
+                java.lang.Integer id2 = (java.lang.Integer) parser.listIdMap.get(java.lang.Integer.valueOf(val));
                 // Points the current w:num at the header list rather than at the file's
                 // abstractNum number.
-                parser.numOn.setId(id2.intValue());
+                parser.listIndexOn.setId(id2.intValue());
             }
         }
         
@@ -207,7 +207,7 @@ namespace net.obteren.format.wordml{
             {
                 // A new holder is started for each mc:AlternateContent, and the element set is
                 // switched so its Choice and Fallback children are read into it.
-                parser.alternateContentStatus = new ElementAlternateContent();
+                parser.alternateContentOn = new ElementAlternateContent();
                 parser.setData(alternateContentElements());
             }
 
@@ -225,9 +225,9 @@ namespace net.obteren.format.wordml{
             {
                 // The finished alternate content goes into the current paragraph only at the end
                 // tag, after all its branches have been collected.
-                parser.paraStatus.items.add(parser.alternateContentStatus);
+                parser.paraStatus.items.add(parser.alternateContentOn);
                 // Cleared so that later tags outside this block cannot add to a finished holder.
-                parser.alternateContentStatus = null;
+                parser.alternateContentOn = null;
             }
         }
         

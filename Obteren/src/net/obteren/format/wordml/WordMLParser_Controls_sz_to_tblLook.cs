@@ -37,21 +37,21 @@ namespace net.obteren.format.wordml
 				// The parser's tab list is reused and cleared for each tabs element instead of
 				// being allocated again.
 				a.pushControls(WordMLParser.tabsMap);
-				if (a.tabList == null)
+				if (a.tabsOn == null)
 				{
-					a.tabList = new java.util.ArrayList();
+					a.tabsOn = new java.util.ArrayList();
 				}
 				else
 				{
-					a.tabList.clear();
+					a.tabsOn.clear();
 				}
 			}
 
 			internal override void endElement(net.obteren.format.wordml.WordMLParser a, string b)
 			{
 				base.endElement(a, b);
-				a.curPara().paragraph.getProps().setTabList(a.tabList);
-				a.tabList.clear();
+				a.curPara().paragraph.getProps().setTabList(a.tabsOn);
+				a.tabsOn.clear();
 			}
 		}
 
@@ -69,7 +69,7 @@ namespace net.obteren.format.wordml
 				text = c.getValue("w:leader");
 				int num2 = ((text == null) ? 32 : net.obteren.document.TabAttributes.parseDocxLeader(text));
 				int num3 = java.lang.Integer.parseInt(c.getValue("w:pos"));
-				a.tabList.add((object)new net.obteren.document.TabAttributes(num3, (char)num, (char)num2));
+				a.tabsOn.add((object)new net.obteren.document.TabAttributes(num3, (char)num, (char)num2));
 			}
 		}
 
@@ -99,7 +99,7 @@ namespace net.obteren.format.wordml
 
 				try
 				{
-					a.currentTag = net.obteren.tags.BaseTag.factory(text2, 0, false);
+					a.sdtTagOn = net.obteren.tags.BaseTag.factory(text2, 0, false);
 				}
 				catch (net.obteren.tags.TagException ex)
 				{
@@ -120,7 +120,7 @@ namespace net.obteren.format.wordml
 			{
 				// All seven sides are reset so that a side missing from this element does not
 				// inherit a border left over from an earlier one.
-				a.borderTop = a.borderLeft = a.borderBottom = a.borderRight = a.borderInsideH = a.borderInsideV = a.borderBetween = null;
+				a.brdrTop = a.brdrLeft = a.brdrBottom = a.brdrRight = a.brdrHorizontal = a.brdrVertical = a.brdrBetween = null;
 				a.pushControls(WordMLParser.pBdrMap);
 			}
 
@@ -129,7 +129,7 @@ namespace net.obteren.format.wordml
 				// The borders go to whichever properties object is at the front of the stack, so
 				// the same handler serves tables and other owners.
 				net.obteren.document.IBorderProps borderProps = (net.obteren.document.IBorderProps)a.curPara().propsStack.getFirst();
-				borderProps.setBorder(a.borderLeft, a.borderTop, a.borderRight, a.borderBottom, a.borderInsideH, a.borderInsideV, a.borderBetween);
+				borderProps.setBorder(a.brdrLeft, a.brdrTop, a.brdrRight, a.brdrBottom, a.brdrHorizontal, a.brdrVertical, a.brdrBetween);
 			}
 		}
 

@@ -203,13 +203,13 @@ namespace net.obteren.format.wordml
                 // The shared TableStyles container is created lazily by the first band-size or
                 // style element and attached to the normal table style. This needs
                 // TableStyleNormal to be non-null, or the cast call throws.
-                if (parser.TableStyle_tbl == null)
+                if (parser.tableStylesOn == null)
                 {
-                    parser.TableStyle_tbl = new TableStyles();
-                    ((TableStyle)parser.TableStyleNormal).setTblStyles(parser.TableStyle_tbl);
+                    parser.tableStylesOn = new TableStyles();
+                    ((TableStyle)parser.TableStyleNormal).setTblStyles(parser.tableStylesOn);
                 }
                 // Parsed as a decimal integer; a missing w:val throws.
-                parser.TableStyle_tbl.setVertBandSize(Integer.parseInt(attributes.getValue("w:val"), 10));
+                parser.tableStylesOn.setVertBandSize(Integer.parseInt(attributes.getValue("w:val"), 10));
 			}
 		}
 		internal class tblStyleControl:WordMLControl
@@ -228,40 +228,40 @@ namespace net.obteren.format.wordml
 		{
             internal override void startElement(WordMLParser parser, System.String elementName, OfficeMLAttributes attributes)
 			{
-                if (parser.TableStyle_tbl == null)
+                if (parser.tableStylesOn == null)
                 {
-                    parser.TableStyle_tbl = new TableStyles();
-                    ((TableStyle)parser.TableStyleNormal).setTblStyles(parser.TableStyle_tbl);
+                    parser.tableStylesOn = new TableStyles();
+                    ((TableStyle)parser.TableStyleNormal).setTblStyles(parser.tableStylesOn);
                 }
                 // Each tblStylePr gets a fresh style, keyed by its w:type when endElement stores
-                // it in TableStyle_tbl. A second entry with the same type goes through
+                // it in tableStylesOn. A second entry with the same type goes through
                 // setTableStyle again.
                 parser.pushControl(WordMLParser.tblStylePrMap);
-                parser.TableStyle_style = new TableStyle(parser.doc, "Normal");
-                parser.TableStyle_style.setName(attributes.getValue("w:type"));
+                parser.tableStyleOn = new TableStyle(parser.doc, "Normal");
+                parser.tableStyleOn.setName(attributes.getValue("w:type"));
 				// Pushed so nested property elements write into this conditional style until
 				// endElement pops it.
-				parser.paraStatus.Stat_tbl.addFirst(parser.TableStyle_style);
+				parser.paraStatus.Stat_tbl.addFirst(parser.tableStyleOn);
 				parser.ParaStyleName = PARA_STYLE_TABLE_STYLE; 
 			}
 			
             internal override void endElement(WordMLParser parser, System.String elementName)
 			{
 				parser.paraStatus.Stat_tbl.removeFirst();
-				parser.TableStyle_tbl.setTableStyle(parser.TableStyle_style.getName(), parser.TableStyle_style);
-				parser.TableStyle_style = null;
+				parser.tableStylesOn.setTableStyle(parser.tableStyleOn.getName(), parser.tableStyleOn);
+				parser.tableStyleOn = null;
 			}
 		}
 		internal class tblStyleRowBandSizeControl:WordMLControl
 		{
             internal override void startElement(WordMLParser parser, System.String elementName, OfficeMLAttributes attributes)
             {
-                if (parser.TableStyle_tbl == null)
+                if (parser.tableStylesOn == null)
                 {
-                    parser.TableStyle_tbl = new TableStyles();
-                    ((TableStyle)parser.TableStyleNormal).setTblStyles(parser.TableStyle_tbl);
+                    parser.tableStylesOn = new TableStyles();
+                    ((TableStyle)parser.TableStyleNormal).setTblStyles(parser.tableStylesOn);
                 }
-                parser.TableStyle_tbl.setHorzBandSize(Integer.parseInt(attributes.getValue("w:val"), 10));
+                parser.tableStylesOn.setHorzBandSize(Integer.parseInt(attributes.getValue("w:val"), 10));
 			}
 		}
 		internal class tblStyles_tcPrControl:WordMLControl
@@ -270,9 +270,9 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, System.String elementName, OfficeMLAttributes attributes)
 			{
 				parser.ParaStyleName = PARA_STYLE_TABLE_CELL; 
-				// Requires an enclosing tblStylePr; outside it TableStyle_style is null and this
+				// Requires an enclosing tblStylePr; outside it tableStyleOn is null and this
 				// throws.
-				parser.paraStatus.Props_tc = parser.TableStyle_style.getCellProps();
+				parser.paraStatus.Props_tc = parser.tableStyleOn.getCellProps();
 			}
 		}
 		internal class tblWControl:WordMLControl

@@ -62,14 +62,14 @@ namespace net.obteren.format.wordml
 				parser.pushControl(WordMLParser.trPrMap);
 
 				// if we are in a table STYLE get the defaults from it, else get from parent table
-				if (parser.mTable != null)
+				if (parser.tableStyleOn != null)
 				{
 					// A table's own defaults take precedence over the enclosing table style's.
-					ParaStatus.getStatus(parser).setRowProps(parser.mTable.getRowProps());
+					ParaStatus.getStatus(parser).setRowProps(parser.tableStyleOn.getRowProps());
 				}
-				else if (parser.mCurParent is TableStyle)
+				else if (parser.styleOn is TableStyle)
 				{
-					ParaStatus.getStatus(parser).setRowProps(((TableStyle) parser.mCurParent).getRowProps());
+					ParaStatus.getStatus(parser).setRowProps(((TableStyle) parser.styleOn).getRowProps());
 				}
 				else
 				{
@@ -255,7 +255,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
-				parser.mCurStyle.setUnhideWhenUsed(toBoolean(attrs.getValue("w:val")));
+				parser.styleOn.setUnhideWhenUsed(toBoolean(attrs.getValue("w:val")));
 			}
 		}
 

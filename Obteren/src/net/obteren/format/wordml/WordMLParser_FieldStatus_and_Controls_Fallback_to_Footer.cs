@@ -8,8 +8,8 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					net.obteren.document.element.word.ElementFallback elementFallback = parser.alternateContent.getFallback();
-					net.obteren.document.element.word.ElementChoice choice = parser.alternateContent.getChoice();
+					net.obteren.document.element.word.ElementFallback elementFallback = parser.alternateContentOn.getFallback();
+					net.obteren.document.element.word.ElementChoice choice = parser.alternateContentOn.getChoice();
 					// The paragraph state startElement pushed for a fallback read in place of the
 					// choice is popped.
 					if (!choice.isRecognizedChoice())
@@ -75,26 +75,26 @@ namespace net.obteren.format.wordml
 					// "decor" is handled as another spelling of "decorative" and gets the same
 					// family code.
 					case "decor":
-						parser.curFont.setFamily(2);
+						parser.fontOn.setFamily(2);
 						break;
 					case "modern":
-						parser.curFont.setFamily(3);
+						parser.fontOn.setFamily(3);
 						break;
 					case "roman":
-						parser.curFont.setFamily(6);
+						parser.fontOn.setFamily(6);
 						break;
 					case "script":
-						parser.curFont.setFamily(5);
+						parser.fontOn.setFamily(5);
 						break;
 					case "swiss":
-						parser.curFont.setFamily(4);
+						parser.fontOn.setFamily(4);
 						break;
 					case "nil":
 					case "tech":
-						parser.curFont.setFamily(7);
+						parser.fontOn.setFamily(7);
 						break;
 					case "auto":
-						parser.curFont.setFamily(8);
+						parser.fontOn.setFamily(8);
 						break;
 					default:
 						net.obteren.util.AssertException._assert(false);
@@ -271,15 +271,15 @@ namespace net.obteren.format.wordml
 			{
 				net.obteren.document.FontAttributes fa = new net.obteren.document.FontAttributes();
 				fa.setName(atts.getValue("w:name"));
-				parser.curFont = parser.doc.getHeader().addImportFont(fa);
+				parser.fontOn = parser.doc.getHeader().addImportFont(fa);
 				parser.curControl = fontMap;
 			}
 
 			internal override void endElement(WordMLParser parser, string qName)
 			{
-				// curFont is cleared at the end of each font entry so family settings cannot reach
+				// fontOn is cleared at the end of each font entry so family settings cannot reach
 				// a font outside w:font.
-				parser.curFont = null;
+				parser.fontOn = null;
 			}
 		}
 

@@ -17,17 +17,17 @@ namespace net.obteren.format.wordml
 				paramWordMLParser.pushControl(listMap);
 				// Each w:ilfo number is mapped to the index the header assigned, so later
 				// references in the WordML numbering can be resolved.
-				paramWordMLParser.currentListIndex = new ParaListIndex();
+				paramWordMLParser.listIndexOn = new ParaListIndex();
 				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:ilfo"));
-				paramWordMLParser.currentListIndex.setIndex(num);
-				int index = paramWordMLParser.doc.getHeader().addImportListIndex(paramWordMLParser.currentListIndex, false);
+				paramWordMLParser.listIndexOn.setIndex(num);
+				int index = paramWordMLParser.doc.getHeader().addImportListIndex(paramWordMLParser.listIndexOn, false);
 				WordMLParser.getListIlfoMap(paramWordMLParser).put(java.lang.Integer.valueOf(num), java.lang.Integer.valueOf(index));
 			}
 
             internal override void endElement(WordMLParser paramWordMLParser, String paramString)
 			{
 				// Cleared so that nothing after the list element writes into it.
-				paramWordMLParser.currentListIndex = null;
+				paramWordMLParser.listIndexOn = null;
 			}
 		}
 
@@ -41,20 +41,20 @@ namespace net.obteren.format.wordml
 			{
 				paramWordMLParser.pushControl(listDefMap);
                 // The new list is created against the document header that it is then added to.
-                paramWordMLParser.currentList = new ParaList(paramWordMLParser.doc.getHeader());
+                paramWordMLParser.listOn = new ParaList(paramWordMLParser.doc.getHeader());
 				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:listDefId"));
-				paramWordMLParser.currentList.setId(num);
-				int index = paramWordMLParser.doc.getHeader().addImportList(paramWordMLParser.currentList, false);
+				paramWordMLParser.listOn.setId(num);
+				int index = paramWordMLParser.doc.getHeader().addImportList(paramWordMLParser.listOn, false);
                 WordMLParser.getListIdMap(paramWordMLParser).put(java.lang.Integer.valueOf(num), java.lang.Integer.valueOf(index)); //could be a conflict but we don't care we store the wordml number and when we need to match it we use that
 				// Re-reads the list from the header by its returned index, so child elements write
 				// into whatever the header holds at that slot. That need not be the object created
 				// above.
-				paramWordMLParser.currentList = paramWordMLParser.doc.getHeader().getList(index);
+				paramWordMLParser.listOn = paramWordMLParser.doc.getHeader().getList(index);
 			}
 
             internal override void endElement(WordMLParser paramWordMLParser, String paramString)
 			{
-				paramWordMLParser.currentList = null;
+				paramWordMLParser.listOn = null;
 			}
 		}
 
@@ -97,7 +97,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-                paramWordMLParser.currentList.setNumStyleLink(paramOfficeMLAttributes.getValue("w:val"));
+                paramWordMLParser.listOn.setNumStyleLink(paramOfficeMLAttributes.getValue("w:val"));
 			}
 		}
 
@@ -109,7 +109,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-                paramWordMLParser.currentList.setName(paramOfficeMLAttributes.getValue("w:val"));
+                paramWordMLParser.listOn.setName(paramOfficeMLAttributes.getValue("w:val"));
 			}
 		}
 
@@ -172,7 +172,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				paramWordMLParser.currentStyle.setLocked(java.lang.Boolean.valueOf(isOnOff(paramOfficeMLAttributes.getValue("w:val"))));
+				paramWordMLParser.styleOn.setLocked(java.lang.Boolean.valueOf(isOnOff(paramOfficeMLAttributes.getValue("w:val"))));
 			}
 		}
 
@@ -230,10 +230,10 @@ namespace net.obteren.format.wordml
 				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:ilvl"));
 				paramWordMLParser.setCurrentLevel(num);
 				paramWordMLParser.pushControl(lvlMap);
-				// currentListLvl must already be set when a level starts. The number format is
+				// subListOn must already be set when a level starts. The number format is
 				// reset here before any child element may replace it.
-				paramWordMLParser.currentListLvl.numFmt = new NumberFormatProperty(2);
-                paramWordMLParser.RStatus.setChars(paramWordMLParser.currentListLvl.getChar());
+				paramWordMLParser.subListOn.numFmt = new NumberFormatProperty(2);
+                paramWordMLParser.RStatus.setChars(paramWordMLParser.subListOn.getChar());
 				// Runs inside a level go to a scratch paragraph instead of the body.
 				paramWordMLParser.RStatus.pPara = new ElementPara();
 				// Pushes a property frame that endElement pops. The two must stay paired or the
@@ -245,8 +245,8 @@ namespace net.obteren.format.wordml
 			{
 				// The level's paragraph properties are copied before the frame is removed, because
 				// removing it first would lose what the children set.
-				paramWordMLParser.currentListLvl.getParaProps().assign(paramWordMLParser.RStatus.ourStack.getProps());
-				paramWordMLParser.currentListLvl = null;
+				paramWordMLParser.subListOn.getParaProps().assign(paramWordMLParser.RStatus.ourStack.getProps());
+				paramWordMLParser.subListOn = null;
 				paramWordMLParser.RStatus.pPara = null;
 				paramWordMLParser.RStatus.theirProps.removeFirst();
 			}
@@ -260,7 +260,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-                paramWordMLParser.currentListLvl.align = new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(paramOfficeMLAttributes.getValue("w:val")));
+                paramWordMLParser.subListOn.align = new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(paramOfficeMLAttributes.getValue("w:val")));
 			}
 		}
 
@@ -276,12 +276,12 @@ namespace net.obteren.format.wordml
                 String text1 = paramOfficeMLAttributes.getValue("w:ilvl");
                 // Stays the active override level until the element ends. -1 means no override is
                 // open.
-                paramWordMLParser.currentListOverrideLvl = java.lang.Integer.parseInt(text1);
+                paramWordMLParser.listOverideOn = java.lang.Integer.parseInt(text1);
 			}
 
             internal override void endElement(WordMLParser paramWordMLParser, String paramString)
 			{
-                paramWordMLParser.currentListOverrideLvl = -1;
+                paramWordMLParser.listOverideOn = -1;
 			}
 		}
 
@@ -295,7 +295,7 @@ namespace net.obteren.format.wordml
 			{
 				String text1 = paramOfficeMLAttributes.getValue("w:val");
 				// Records the style name against the level now being read.
-				paramWordMLParser.currentStylesMap.put(text1, paramWordMLParser.currentListLvl);
+				paramWordMLParser.listStyle.put(text1, paramWordMLParser.subListOn);
 			}
 		}
 
@@ -307,7 +307,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-                paramWordMLParser.currentListLvl.getLvlRestart().setValue(java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:val")));
+                paramWordMLParser.subListOn.getLvlRestart().setValue(java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:val")));
 			}
 		}
 
@@ -382,8 +382,8 @@ namespace net.obteren.format.wordml
                     array1[index1] = (int)arrayList[index1];
 				}
 
-				paramWordMLParser.currentListLvl.setBullet(stringBuilder1.ToString());
-				paramWordMLParser.currentListLvl.setNumbers(array1);
+				paramWordMLParser.subListOn.setBullet(stringBuilder1.ToString());
+				paramWordMLParser.subListOn.setNumbers(array1);
 			}
 		}
 

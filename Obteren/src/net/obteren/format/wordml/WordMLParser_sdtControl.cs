@@ -65,14 +65,14 @@ namespace net.obteren.format.wordml
 				// Run-level controls (sdt mode 1) get element mode 2; all other sdt modes give 3.
 				int mode = sdtMode != 1 ? 3 : 2;
 				ElementContentControlBase elementContentControlBase;
-				if (parser.sdtTag != null)
+				if (parser.sdtTagOn != null)
 				{
 					// Both slots are removed in either branch so the lists stay balanced with the
 					// adds in startElement.
 					var text = (string) parser.sdtPrText.remove(parser.sdtPrText.size() - 1);
 					var endText = (string) parser.sdtEndPrText.remove(parser.sdtEndPrText.size() - 1);
 					elementContentControlBase = new ElementContentControlTag(mode, text, endText);
-					((ElementContentControlTag) elementContentControlBase).setTag(parser.sdtTag);
+					((ElementContentControlTag) elementContentControlBase).setTag(parser.sdtTagOn);
 				}
 				else
 				{
@@ -167,7 +167,7 @@ namespace net.obteren.format.wordml
 					elementBody.add(elementContentControlBase);
 					break;
 				}
-				parser.sdtTag = null;
+				parser.sdtTagOn = null;
 			}
 		}
 	}
