@@ -18,7 +18,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
 			{
-				a.paraStatus.contentOn.add(new ElementSymbol(3));
+				a.paraStatus.bodyOn.add(new ElementSymbol(3));
 			}
 		}
 
@@ -245,7 +245,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
 			{
-				a.paraStatus.contentOn.add(new ElementSymbol(1));
+				a.paraStatus.bodyOn.add(new ElementSymbol(1));
 			}
 		}
 

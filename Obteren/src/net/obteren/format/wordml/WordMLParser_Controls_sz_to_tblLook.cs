@@ -8,7 +8,7 @@ namespace net.obteren.format.wordml
 			{
 				float num = java.lang.Float.parseFloat(c.getValue("w:val"));
 				// Half-up rounding: 23.5 becomes 24, and 23.4 becomes 23.
-				a.curPara().runProps.setFontSize(java.lang.Integer.valueOf((int)(num + 0.5)));
+				a.curPara().charOn.setFontSize(java.lang.Integer.valueOf((int)(num + 0.5)));
 			}
 		}
 
@@ -22,7 +22,7 @@ namespace net.obteren.format.wordml
 			{
 				float num = java.lang.Float.parseFloat(c.getValue("w:val"));
 				// Same rounding as the main font size: 23.5 becomes 24.
-				a.curPara().runProps.setFontSizeCs(java.lang.Integer.valueOf((int)(num + 0.5)));
+				a.curPara().charOn.setFontSizeCs(java.lang.Integer.valueOf((int)(num + 0.5)));
 			}
 		}
 
@@ -50,7 +50,7 @@ namespace net.obteren.format.wordml
 			internal override void endElement(net.obteren.format.wordml.WordMLParser a, string b)
 			{
 				base.endElement(a, b);
-				a.curPara().paragraph.getProps().setTabList(a.tabsOn);
+				a.curPara().paraOn.getProps().setTabList(a.tabsOn);
 				a.tabsOn.clear();
 			}
 		}
@@ -128,7 +128,7 @@ namespace net.obteren.format.wordml
 			{
 				// The borders go to whichever properties object is at the front of the stack, so
 				// the same handler serves tables and other owners.
-				net.obteren.document.IBorderProps borderProps = (net.obteren.document.IBorderProps)a.curPara().propsStack.getFirst();
+				net.obteren.document.IBorderProps borderProps = (net.obteren.document.IBorderProps)a.curPara().borderStack.getFirst();
 				borderProps.setBorder(a.brdrLeft, a.brdrTop, a.brdrRight, a.brdrBottom, a.brdrHorizontal, a.brdrVertical, a.brdrBetween);
 			}
 		}
@@ -163,7 +163,7 @@ namespace net.obteren.format.wordml
 
 				string text2 = c.getValue("w:w");
 				// The value is parsed as a float and truncated, so "12.7" gives 12.
-				a.curPara().tableProps.setCellSpacing(java.lang.Integer.valueOf(java.lang.Float.valueOf(text2).intValue()));
+				a.curPara().tablePropsOn.setCellSpacing(java.lang.Integer.valueOf(java.lang.Float.valueOf(text2).intValue()));
 			}
 		}
 
@@ -191,19 +191,19 @@ namespace net.obteren.format.wordml
 				a.pushParaStatus(a.curPara());
 				a.curPara().rowIndex = 0;
 				a.curPara().lastPara = null;
-				a.curPara().table = new net.obteren.document.element.table.ElementTable();
-				a.curPara().table.setLevel(a.getTableLevel());
+				a.curPara().tableOn = new net.obteren.document.element.table.ElementTable();
+				a.curPara().tableOn.setLevel(a.getTableLevel());
 				a.beginTable();
-				a.curPara().table.setParent(a.doc);
-				a.curPara().propsStack.addFirst(a.curPara().table.getProps());
+				a.curPara().tableOn.setParent(a.doc);
+				a.curPara().borderStack.addFirst(a.curPara().tableOn.getProps());
 			}
 
 			internal override void endElement(net.obteren.format.wordml.WordMLParser a, string b)
 			{
 				// Mirrors the addFirst in startElement, so nested properties resolve to the
 				// enclosing owner again.
-				a.curPara().propsStack.removeFirst();
-				net.obteren.document.element.table.ElementTable elementTable = a.curPara().table;
+				a.curPara().borderStack.removeFirst();
+				net.obteren.document.element.table.ElementTable elementTable = a.curPara().tableOn;
 				// A table with no rows is dropped without normalizing or being added.
 				if (elementTable.getNumRows() == 0)
 				{
@@ -213,9 +213,9 @@ namespace net.obteren.format.wordml
 				}
 
 				int num = 1;
-				if (!elementTable.isAbsPositioned() && a.getParaStatus(1).elements.size() > 0)
+				if (!elementTable.isAbsPositioned() && a.getParaStatus(1).bodyOn.size() > 0)
 				{
-					net.obteren.document.element.Element element = (net.obteren.document.element.Element)a.getParaStatus(1).elements.getLast();
+					net.obteren.document.element.Element element = (net.obteren.document.element.Element)a.getParaStatus(1).bodyOn.getLast();
 					if (element is net.obteren.document.element.table.ElementTable)
 					{
 						net.obteren.document.element.table.ElementTable elementTable2 = (net.obteren.document.element.table.ElementTable)element;
@@ -310,7 +310,7 @@ namespace net.obteren.format.wordml
 							elementTable2.getProps().setGridCols(arrayList);
 							// From here on the merged table is the current one; it is already in
 							// the parent's element list, so it is not added again.
-							elementTable = a.curPara().table = elementTable2;
+							elementTable = a.curPara().tableOn = elementTable2;
 							num = 0;
 						}
 					}
@@ -323,7 +323,7 @@ namespace net.obteren.format.wordml
 				a.popParaStatus();
 				if (num != 0)
 				{
-					a.curPara().elements.add(elementTable);
+					a.curPara().bodyOn.add(elementTable);
 				}
 
 				a.endTable();
@@ -352,9 +352,9 @@ namespace net.obteren.format.wordml
 			{
 				string text = c.getValue("w:val");
 				// Outside a row there are no row properties, so the setting is ignored.
-				if (a.curPara().rowProps != null)
+				if (a.curPara().rowPropsOn != null)
 				{
-					a.curPara().rowProps.setHeader(WordMLParser.parseOnOff(text));
+					a.curPara().rowPropsOn.setHeader(WordMLParser.parseOnOff(text));
 				}
 			}
 		}
@@ -377,7 +377,7 @@ namespace net.obteren.format.wordml
 				if (text2 != null)
 				{
 					// Truncated like cell spacing: "12.7" gives 12.
-					a.curPara().tableProps.setLeftMargin(java.lang.Integer.valueOf(java.lang.Float.valueOf(text2).intValue()));
+					a.curPara().tablePropsOn.setLeftMargin(java.lang.Integer.valueOf(java.lang.Float.valueOf(text2).intValue()));
 				}
 			}
 		}
@@ -394,11 +394,11 @@ namespace net.obteren.format.wordml
 				// A missing type means auto-fit; only "fixed" or "Fixed" turns it off.
 				if (text == null)
 				{
-					a.curPara().tableProps.setAutoFit(true);
+					a.curPara().tablePropsOn.setAutoFit(true);
 				}
 				else
 				{
-					a.curPara().tableProps.setAutoFit(!"Fixed".Equals(text) && !"fixed".Equals(text));
+					a.curPara().tablePropsOn.setAutoFit(!"Fixed".Equals(text) && !"fixed".Equals(text));
 				}
 			}
 		}

@@ -88,7 +88,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, String elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				// Any tblpPr marks the table as floating, even when it carries no attributes.
-				parser.paraStatus.tbl.setAbsPositioned(true);
+				parser.paraStatus.tableOn.setAbsPositioned(true);
 
                 Integer left = null, right = null, top = null, bottom = null;
                 String val = attributes.getValue("w:leftFromText");
@@ -107,36 +107,36 @@ namespace net.obteren.format.wordml
                 // given; a missing side stays null rather than 0.
                 if ((left != null) || (right != null) || (top != null) || (bottom != null))
                 {
-                    parser.paraStatus.tbl.getProps().setTextSpacing(left, top, right, bottom);
-                    parser.paraStatus.tbl.w10Wrap = new WrapProperty(115);
+                    parser.paraStatus.tableOn.getProps().setTextSpacing(left, top, right, bottom);
+                    parser.paraStatus.tableOn.w10Wrap = new WrapProperty(115);
                 }
 
                 // Without w:horzAnchor or w:vertAnchor the relative position falls back to fixed
                 // defaults instead of staying unset.
                 val = attributes.getValue("w:horzAnchor");
                 if (val != null)
-                    parser.paraStatus.tbl.positionHorizontalRelative = HorzPositionRelativeProperty.createDocxPositionRelative(val);
+                    parser.paraStatus.tableOn.positionHorizontalRelative = HorzPositionRelativeProperty.createDocxPositionRelative(val);
                 else
-                    parser.paraStatus.tbl.positionHorizontalRelative = new HorzPositionRelativeProperty(10);
+                    parser.paraStatus.tableOn.positionHorizontalRelative = new HorzPositionRelativeProperty(10);
                 val = attributes.getValue("w:vertAnchor");
                 if (val != null)
-                    parser.paraStatus.tbl.positionVerticalRelative = VertPositionRelativeProperty.createDocxPositionRelative(val);
+                    parser.paraStatus.tableOn.positionVerticalRelative = VertPositionRelativeProperty.createDocxPositionRelative(val);
                 else
-                    parser.paraStatus.tbl.positionVerticalRelative = new VertPositionRelativeProperty(1);
+                    parser.paraStatus.tableOn.positionVerticalRelative = new VertPositionRelativeProperty(1);
 
                 val = attributes.getValue("w:tblpX");
                 if (val != null)
-                    parser.paraStatus.tbl.left = Integer.valueOf(java.lang.Integer.parseInt(val));
+                    parser.paraStatus.tableOn.left = Integer.valueOf(java.lang.Integer.parseInt(val));
                 val = attributes.getValue("w:tblpY");
                 if (val != null)
-                    parser.paraStatus.tbl.top = Integer.valueOf(java.lang.Integer.parseInt(val));
+                    parser.paraStatus.tableOn.top = Integer.valueOf(java.lang.Integer.parseInt(val));
                 val = attributes.getValue("w:tblpXSpec");
                 if (val != null)
                 {
                     // Only left, center and right are mapped for w:tblpXSpec; other values reach
                     // TRAP.trap() and set no position.
                     if (val.Equals("left") || val.Equals("center") || val.Equals("right"))
-                        parser.paraStatus.tbl.positionHorizontal = new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(val));
+                        parser.paraStatus.tableOn.positionHorizontal = new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(val));
                     else
                         TRAP.trap();
                 }
@@ -146,7 +146,7 @@ namespace net.obteren.format.wordml
                     // Other w:tblpYSpec values are ignored without notice, unlike the horizontal
                     // case.
                     if (val.Equals("top") || val.Equals("center") || val.Equals("bottom"))
-                        parser.paraStatus.tbl.positionVertical = new VertAlignProperty(VertAlignProperty.parseDocxVertAlign(val));
+                        parser.paraStatus.tableOn.positionVertical = new VertAlignProperty(VertAlignProperty.parseDocxVertAlign(val));
                 }
             }
 		}
@@ -157,19 +157,19 @@ namespace net.obteren.format.wordml
 				parser.ParaStyleName = PARA_STYLE_NORMAL_TABLE; 
 				parser.pushControl(WordMLParser.tblPrMap);
                 if (parser.TableStyleNormal != null)
-                    parser.paraStatus.Props_tbl = ((TableStyle)parser.TableStyleNormal).getTableProps();
+                    parser.paraStatus.tablePropsOn = ((TableStyle)parser.TableStyleNormal).getTableProps();
                 else
-                    parser.paraStatus.Props_tbl = parser.paraStatus.tbl.getProps();
+                    parser.paraStatus.tablePropsOn = parser.paraStatus.tableOn.getProps();
                 // Pushes the current target so endElement can pop it. Start and end must stay
-                // paired or the Stat_tbl stack drifts for every later table.
-                parser.paraStatus.Stat_tbl.addFirst(parser.paraStatus.last);
+                // paired or borderStack drifts for every later table.
+                parser.paraStatus.borderStack.addFirst(parser.paraStatus.last);
 			}
             internal override void endElement(WordMLParser parser, System.String elementName)
             {
-                // Restores Props_tbl from the entry pushed in startElement, which must therefore
+                // Restores tablePropsOn from the entry pushed in startElement, which must therefore
                 // be an ElementTableProps or the cast throws.
-                parser.paraStatus.Props_tbl = (ElementTableProps)parser.paraStatus.Stat_tbl.getFirst(); 
-                parser.paraStatus.Stat_tbl.removeFirst();
+                parser.paraStatus.tablePropsOn = (ElementTableProps)parser.paraStatus.borderStack.getFirst(); 
+                parser.paraStatus.borderStack.removeFirst();
             }
 		}
 
@@ -182,18 +182,18 @@ namespace net.obteren.format.wordml
 				parser.pushControl(WordMLParser.tblPrMap);
 				// The exception properties are built as an override layered on the table's own
 				// properties, and later table-property elements write into that override through
-				// Props_tbl.
-				parser.paraStatus.paraProps_tbl.getProps().createOverride(parser.paraStatus.tbl.getProps());
-				parser.paraStatus.Props_tbl = parser.paraStatus.paraProps_tbl.getProps().getOverride();
-                parser.paraStatus.Stat_tbl.addFirst(parser.paraStatus.last);
+				// tablePropsOn.
+				parser.paraStatus.rowOn.getProps().createOverride(parser.paraStatus.tableOn.getProps());
+				parser.paraStatus.tablePropsOn = parser.paraStatus.rowOn.getProps().getOverride();
+                parser.paraStatus.borderStack.addFirst(parser.paraStatus.last);
 			}
             internal override void endElement(WordMLParser parser, System.String elementName)
             {
-                // Unlike tblPr, leaving tblPrEx clears Props_tbl instead of restoring it, so
+                // Unlike tblPr, leaving tblPrEx clears tablePropsOn instead of restoring it, so
                 // table-property elements after this point have no target until another tblPr or
                 // tblPrEx starts.
-                parser.paraStatus.Props_tbl = null; 
-                parser.paraStatus.Stat_tbl.removeFirst();
+                parser.paraStatus.tablePropsOn = null; 
+                parser.paraStatus.borderStack.removeFirst();
             }
 		}
 		internal class tblStyleColBandSizeControl:WordMLControl
@@ -241,13 +241,13 @@ namespace net.obteren.format.wordml
                 parser.tableStyleOn.setName(attributes.getValue("w:type"));
 				// Pushed so nested property elements write into this conditional style until
 				// endElement pops it.
-				parser.paraStatus.Stat_tbl.addFirst(parser.tableStyleOn);
+				parser.paraStatus.borderStack.addFirst(parser.tableStyleOn);
 				parser.ParaStyleName = PARA_STYLE_TABLE_STYLE; 
 			}
 			
             internal override void endElement(WordMLParser parser, System.String elementName)
 			{
-				parser.paraStatus.Stat_tbl.removeFirst();
+				parser.paraStatus.borderStack.removeFirst();
 				parser.tableStylesOn.setTableStyle(parser.tableStyleOn.getName(), parser.tableStyleOn);
 				parser.tableStyleOn = null;
 			}
@@ -272,7 +272,7 @@ namespace net.obteren.format.wordml
 				parser.ParaStyleName = PARA_STYLE_TABLE_CELL; 
 				// Requires an enclosing tblStylePr; outside it tableStyleOn is null and this
 				// throws.
-				parser.paraStatus.Props_tc = parser.tableStyleOn.getCellProps();
+				parser.paraStatus.cellPropsOn = parser.tableStyleOn.getCellProps();
 			}
 		}
 		internal class tblWControl:WordMLControl
@@ -314,9 +314,9 @@ namespace net.obteren.format.wordml
             {
                 // Inside a table, w:jc positions the table itself; otherwise it sets the current
                 // element's alignment.
-                if (parser.paraStatus.tbl != null)
+                if (parser.paraStatus.tableOn != null)
                 {
-                    parser.paraStatus.tbl.positionHorizontal =
+                    parser.paraStatus.tableOn.positionHorizontal =
                         new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(attributes.getValue("w:val")));
                     return;
                 }

@@ -21,7 +21,7 @@ namespace net.obteren.format.wordml
                 else
                 {
                     net.obteren.util.AssertException._assert(false);
-                    WordMLParser.getParaStatus(parser).run.add(permEnd);
+                    WordMLParser.getParaStatus(parser).listAddToPara.add(permEnd);
                 }
             }
         }
@@ -42,7 +42,7 @@ namespace net.obteren.format.wordml
                 }
                 else
                 {
-                    WordMLParser.getParaStatus(parser).run.add(permStart);
+                    WordMLParser.getParaStatus(parser).listAddToPara.add(permStart);
                 }
             }
         }
@@ -459,7 +459,7 @@ namespace net.obteren.format.wordml
                 // The row is sized from the table's true column count at the time it opens. It is
                 // added to the table at once, so it is part of the table even before its cells are
                 // filled.
-                WordMLParser.getParaStatus(parser).row = new net.obteren.document.element.table.ElementRow(WordMLParser.ParaStatus.getTable(WordMLParser.getParaStatus(parser)).getTrueNumColumns());
+                WordMLParser.getParaStatus(parser).rowOn = new net.obteren.document.element.table.ElementRow(WordMLParser.ParaStatus.getTable(WordMLParser.getParaStatus(parser)).getTrueNumColumns());
                 WordMLParser.ParaStatus.getTable(WordMLParser.getParaStatus(parser)).addRow(WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)));
             }
 
@@ -467,7 +467,7 @@ namespace net.obteren.format.wordml
             {
                 // The current row is cleared on close, so row-level elements outside a w:tr find
                 // no stale row.
-                WordMLParser.getParaStatus(parser).row = null;
+                WordMLParser.getParaStatus(parser).rowOn = null;
             }
         }
 

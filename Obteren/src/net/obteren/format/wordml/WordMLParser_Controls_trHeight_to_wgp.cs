@@ -102,7 +102,7 @@ namespace net.obteren.format.wordml
 				else
 				{
 					TRAP.trap();
-                    ParaStatus.getStatus(parser).mCurBlocks.add(permEnd);
+                    ParaStatus.getStatus(parser).bodyOn.add(permEnd);
 				}
 			}
 		}
@@ -114,7 +114,7 @@ namespace net.obteren.format.wordml
 			{
 				TRAP.trap();
 				ElementPermStart permStart = WordMLParser.parsePermStart(attrs, 3);
-                ParaStatus.getStatus(parser).mCurBlocks.add(permStart);
+                ParaStatus.getStatus(parser).bodyOn.add(permStart);
 			}
 		}
 

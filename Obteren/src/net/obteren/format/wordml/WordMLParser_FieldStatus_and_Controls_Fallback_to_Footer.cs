@@ -213,7 +213,7 @@ namespace net.obteren.format.wordml
 					parser.pushParaStatus(parser.paraStatus);
 					parser.paraStatus.fieldStatus = parser.fieldStatus;
 					parser.fieldStatus.fieldInstr = new java.lang.StringBuffer();
-					parser.paraStatus.fieldBody = new net.obteren.document.ListBody();
+					parser.paraStatus.bodyOn = new net.obteren.document.ListBody();
 					// Mode 2 (MODE_FIELD_CHAR_BEGIN): the runs that follow are collected as the
 					// instruction text.
 					parser.fieldStatus.mode = 2;
@@ -224,7 +224,7 @@ namespace net.obteren.format.wordml
 					net.obteren.util.AssertException._assert(parser.fieldStatus.mode == 2);
 					// At "separate" the body collected so far is cleared, so only the result runs
 					// after it are kept.
-					parser.paraStatus.fieldBody.clear();
+					parser.paraStatus.bodyOn.clear();
 					parser.fieldStatus.mode = 3;
 				}
 				else if (java.lang.String.instancehelper_equals(value, "end"))
@@ -252,7 +252,7 @@ namespace net.obteren.format.wordml
 				// A simple field carries its whole instruction in w:instr, so no instruction runs
 				// need collecting; it starts in mode 1 (MODE_FIELD_SIMPLE).
 				parser.fieldStatus.fieldInstr = new java.lang.StringBuffer(atts.getValue("w:instr"));
-				parser.paraStatus.fieldBody = new net.obteren.document.ListBody();
+				parser.paraStatus.bodyOn = new net.obteren.document.ListBody();
 				parser.fieldStatus.mode = 1;
 				parser.curControl = fldSimpleMap;
 			}

@@ -235,20 +235,20 @@ namespace net.obteren.format.wordml
 				paramWordMLParser.subListOn.numFmt = new NumberFormatProperty(2);
                 paramWordMLParser.RStatus.setChars(paramWordMLParser.subListOn.getChar());
 				// Runs inside a level go to a scratch paragraph instead of the body.
-				paramWordMLParser.RStatus.pPara = new ElementPara();
+				paramWordMLParser.RStatus.paraOn = new ElementPara();
 				// Pushes a property frame that endElement pops. The two must stay paired or the
 				// property stack drifts.
-				paramWordMLParser.RStatus.theirProps.addFirst(paramWordMLParser.RStatus.ourStack.getProps());
+				paramWordMLParser.RStatus.borderStack.addFirst(paramWordMLParser.RStatus.paraOn.getProps());
 			}
 
             internal override void endElement(WordMLParser paramWordMLParser, String paramString)
 			{
 				// The level's paragraph properties are copied before the frame is removed, because
 				// removing it first would lose what the children set.
-				paramWordMLParser.subListOn.getParaProps().assign(paramWordMLParser.RStatus.ourStack.getProps());
+				paramWordMLParser.subListOn.getParaProps().assign(paramWordMLParser.RStatus.paraOn.getProps());
 				paramWordMLParser.subListOn = null;
-				paramWordMLParser.RStatus.pPara = null;
-				paramWordMLParser.RStatus.theirProps.removeFirst();
+				paramWordMLParser.RStatus.paraOn = null;
+				paramWordMLParser.RStatus.borderStack.removeFirst();
 			}
 		}
 
@@ -401,7 +401,7 @@ namespace net.obteren.format.wordml
 				paramWordMLParser.beginDocument();
 				paramWordMLParser.pushControl(word12DocumentMap);
                 // Paragraphs from here on are added straight to the document body.
-                paramWordMLParser.RStatus.listBodyOn = paramWordMLParser.doc.getBody();
+                paramWordMLParser.RStatus.bodyOn = paramWordMLParser.doc.getBody();
 				// Footnotes are taken from the header's section.
 				paramWordMLParser.currentFootnotes = paramWordMLParser.doc.getHeader().getSection().getFootnotes();
 			}

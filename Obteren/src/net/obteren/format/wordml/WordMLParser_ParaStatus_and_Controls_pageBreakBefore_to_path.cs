@@ -152,42 +152,8 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			// The state in the other forms the controls read it (properties over the fields above).
-			internal net.obteren.document.ListBody listBodyOn { get { return bodyOn; } set { bodyOn = value; } }
-			internal net.obteren.document.ListBody elementBody { get { return bodyOn; } set { bodyOn = value; } }
-			internal net.obteren.document.ListBody elements { get { return bodyOn; } }
-			internal net.obteren.document.ListBody items { get { return bodyOn; } }
-			internal net.obteren.document.ListBody contentOn { get { return bodyOn; } }
-			internal net.obteren.document.ListBody mCurBlocks { get { return bodyOn; } }
-			/// <summary>The body of a field's result (the body runs are read into while a field is open).</summary>
-			internal net.obteren.document.ListBody fieldBody { get { return bodyOn; } set { bodyOn = value; } }
-			/// <summary>The elements waiting for the next paragraph.</summary>
-			internal java.util.ArrayList pendingElements { get { return listAddToPara; } }
-			internal java.util.ArrayList run { get { return listAddToPara; } }
-			internal net.obteren.document.element.ElementPara para { get { return paraOn; } }
-			internal net.obteren.document.element.ElementPara paragraph { get { return paraOn; } }
-			internal net.obteren.document.element.ElementChar paraChar { get { return charOn; } }
-			internal net.obteren.document.element.ElementChar runProps { get { return charOn; } }
-			internal net.obteren.document.element.ElementChar runProperties { get { return charOn; } }
-			/// <summary>The run properties of the paragraph mark.</summary>
-			internal net.obteren.document.element.ElementChar rp { get { return charPara; } }
 			/// <summary>The run properties a simple field takes: those being read, else the paragraph mark's.</summary>
 			internal net.obteren.document.element.ElementChar charFormatting { get { return charOn != null ? charOn : charPara; } }
-			internal WordMLParser.FieldStatus fieldOn { get { return fieldStatus; } }
-			internal net.obteren.document.element.table.ElementTable tbl { get { return tableOn; } set { tableOn = value; } }
-			internal net.obteren.document.element.table.ElementTable table { get { return tableOn; } set { tableOn = value; } }
-			internal net.obteren.document.element.table.ElementRow row { get { return rowOn; } set { rowOn = value; } }
-			/// <summary>The row whose table property exceptions (w:tblPrEx) are read.</summary>
-			internal net.obteren.document.element.table.ElementRow paraProps_tbl { get { return rowOn; } }
-			internal net.obteren.document.element.table.ElementCell cell { get { return cellOn; } }
-			internal net.obteren.document.element.table.ElementTableProps Props_tbl { get { return tablePropsOn; } set { tablePropsOn = value; } }
-			internal net.obteren.document.element.table.ElementTableProps tableProps { get { return tablePropsOn; } set { tablePropsOn = value; } }
-			internal net.obteren.document.element.table.ElementRowProps rowProps { get { return rowPropsOn; } set { rowPropsOn = value; } }
-			internal net.obteren.document.element.table.ElementCellProps Props_tc { get { return cellPropsOn; } set { cellPropsOn = value; } }
-			/// <summary>The owners of the properties being read (paragraph, table, cell props, table style...), the innermost first.</summary>
-			internal net.obteren.document.ListWrapper Stat_tbl { get { return borderStack; } }
-			internal net.obteren.document.ListWrapper propsStack { get { return borderStack; } }
-			internal net.obteren.document.ListWrapper theirProps { get { return borderStack; } }
 			/// <summary>
 			/// The table properties the table property elements write into: those at the head of the
 			/// props stack (pushed by tblPr/tblPrEx), those of the conditional table style at its head
@@ -205,9 +171,6 @@ namespace net.obteren.format.wordml
 					return tablePropsOn;
 				}
 			}
-			/// <summary>The scratch paragraph whose properties a list level's pPr fills.</summary>
-			internal net.obteren.document.element.ElementPara pPara { get { return paraOn; } set { paraOn = value; } }
-			internal net.obteren.document.element.ElementPara ourStack { get { return paraOn; } }
 			/// <summary>The row being numbered in the table, the last paragraph and cell read in it.</summary>
 			internal int rowIndex;
 			/// <summary>The sections whose properties are being read (sectPr), the innermost first.</summary>
@@ -501,7 +464,7 @@ namespace net.obteren.format.wordml
 			internal net.obteren.document.element.ElementPara paraOn;
 
 			/// <summary>The run properties of the paragraph mark, which each run starts from.</summary>
-			private net.obteren.document.element.ElementChar charPara;
+			internal net.obteren.document.element.ElementChar charPara;
 
 			/// <summary>The run properties of the last run added.</summary>
 			private net.obteren.document.element.ElementChar charLast;
@@ -514,17 +477,17 @@ namespace net.obteren.format.wordml
 
 			internal net.obteren.document.element.table.ElementTable tableOn;
 
-			private net.obteren.document.element.table.ElementRow rowOn;
+			internal net.obteren.document.element.table.ElementRow rowOn;
 
-			private net.obteren.document.element.table.ElementCell cellOn;
+			internal net.obteren.document.element.table.ElementCell cellOn;
 
 			internal net.obteren.document.ListBody bodyOn;
 
-			private net.obteren.document.element.table.ElementTableProps tablePropsOn;
+			internal net.obteren.document.element.table.ElementTableProps tablePropsOn;
 
-			private net.obteren.document.element.table.ElementRowProps rowPropsOn;
+			internal net.obteren.document.element.table.ElementRowProps rowPropsOn;
 
-			private net.obteren.document.element.table.ElementCellProps cellPropsOn;
+			internal net.obteren.document.element.table.ElementCellProps cellPropsOn;
 
 			/// <summary>
 			/// Values stored in mode through setMode; MODE_NONE (0) is the starting state.
@@ -543,14 +506,16 @@ namespace net.obteren.format.wordml
 
 			internal WordMLParser.FieldStatus fieldStatus;
 
-			private java.util.ArrayList listAddToPara;
+			/// <summary>The elements waiting for the next paragraph.</summary>
+			internal java.util.ArrayList listAddToPara;
 
 			private OfficeMLParserBase.OfficeMLAttributes fontThemeAttrs;
 
 			/// <summary>
+			/// The owners of the properties being read (paragraph, table, cell props, table style...), the innermost first.
 			/// Owned by this status. The copy constructor gives each copy its own list.
 			/// </summary>
-			private net.obteren.document.ListWrapper borderStack;
+			internal net.obteren.document.ListWrapper borderStack;
 
 			private bool haveRunChar;
 
