@@ -48,8 +48,8 @@ namespace net.obteren.format.wordml
                         // block size in twips, rounded to nearest by adding half of 1440 before
                         // dividing. Example: 1440 twips at 96 DPI gives (138240 + 720) / 1440 =
                         // 96.
-                        parser.blockItemOn.pictOn.setPixelWidth((parser.blockItemOn.blockOn.getWidth() * parser.dpi + 720) / 1440);
-                        parser.blockItemOn.pictOn.setPixelHeight((parser.blockItemOn.blockOn.getHeight() * parser.dpi + 720) / 1440);
+                        parser.blockItemOn.pictOn.setPixelWidth((parser.blockItemOn.blockOn.getWidth() * parser.defaultDPI + 720) / 1440);
+                        parser.blockItemOn.pictOn.setPixelHeight((parser.blockItemOn.blockOn.getHeight() * parser.defaultDPI + 720) / 1440);
                     }
                     else
                     {
@@ -57,7 +57,7 @@ namespace net.obteren.format.wordml
                         // Empty or null picture data leaves pixel size and scale unset.
                         if (data != null && data.Length > 0)
                         {
-                            imageinfo = net.obteren.env.image.ImageHandler.readBitmapHeader(data, pictData.getBitmapType(), parser.dpi, parser.dpi);
+                            imageinfo = net.obteren.env.image.ImageHandler.readBitmapHeader(data, pictData.getBitmapType(), parser.defaultDPI, parser.defaultDPI);
                             parser.blockItemOn.pictOn.setPixelWidth(imageinfo.getSizeX());
                             parser.blockItemOn.pictOn.setPixelHeight(imageinfo.getSizeY());
                             // The extent scale is applied when there is no tag, no "image-size"
@@ -75,10 +75,10 @@ namespace net.obteren.format.wordml
                                     // count. Example: extent 2880 twips, 96 DPI, 96 px wide gives
                                     // 2 * 96 / 96 = 2.0. A DPI of -1 means the header carried
                                     // none, so the parser DPI is used instead.
-                                    scale = extentWidth / 1440f * (imageinfo.getDpiX() != -1 ? imageinfo.getDpiX() : parser.dpi) / imageinfo.getSizeX();
+                                    scale = extentWidth / 1440f * (imageinfo.getDpiX() != -1 ? imageinfo.getDpiX() : parser.defaultDPI) / imageinfo.getSizeX();
                                     parser.blockItemOn.pictOn.setxScale(scale);
                                     extentHeight = parser.blockItemOn.blockOn.getExtent().getHeight();
-                                    scale = extentHeight / 1440f * (imageinfo.getDpiY() != -1 ? imageinfo.getDpiY() : parser.dpi) / imageinfo.getSizeY();
+                                    scale = extentHeight / 1440f * (imageinfo.getDpiY() != -1 ? imageinfo.getDpiY() : parser.defaultDPI) / imageinfo.getSizeY();
                                     parser.blockItemOn.pictOn.setyScale(scale);
                                 }
                             }
@@ -99,7 +99,7 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                parser.pushControl(WordMLParser.blipCtrl);
+                parser.pushControl(WordMLParser.blipFillMap);
             }
         }
 
@@ -146,7 +146,7 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                parser.pushControl(WordMLParser.bodyChildCtrl);
+                parser.pushControl(WordMLParser.bodyMap);
             }
 
             internal override void endElement(WordMLParser parser, string elementName)
@@ -272,7 +272,7 @@ namespace net.obteren.format.wordml
                 // fragment's XML is stored on the shape when the element ends.
                 this.updateTextbox(parser.shapeOn, attrs);
                 this.startBodyProperties(parser, parser.shapeOn);
-                parser.pushControl(WordMLParser.bodyPrChildCtrl);
+                parser.pushControl(WordMLParser.bodyPrMap);
             }
 
             internal override void endElement(WordMLParser parser, string elementName)
@@ -286,9 +286,9 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 ElementPermEnd elementPermEnd = WordMLParser.parsePermEnd(attrs, 0);
-                ListBody nullableListBodyOn = parser.paraStatus.listBodyOn;
+                ListBody nullableListBodyOn = parser.paraStatus.bodyOn;
                 // A permission end is attached to the preceding paragraph; with none it waits in
-                // pendingElements for a later element.
+                // listAddToPara for a later element.
                 if (nullableListBodyOn != null && nullableListBodyOn.getLast() is ElementPara)
                 {
                     ((ElementPara)nullableListBodyOn.getLast()).getElementBody().add(elementPermEnd);
@@ -296,7 +296,7 @@ namespace net.obteren.format.wordml
                 else
                 {
                     AssertException._assert(nullableListBodyOn == null);
-                    parser.paraStatus.pendingElements.add(elementPermEnd);
+                    parser.paraStatus.listAddToPara.add(elementPermEnd);
                 }
             }
         }
@@ -307,11 +307,11 @@ namespace net.obteren.format.wordml
             {
                 TRAP.trap();
                 ElementPermStart instance = WordMLParser.parsePermStart(attrs, 0);
-                ListBody nullableListBodyOn = parser.paraStatus.listBodyOn;
+                ListBody nullableListBodyOn = parser.paraStatus.bodyOn;
                 // A permission start is expected before any body content and is queued in
-                // pendingElements.
+                // listAddToPara.
                 AssertException._assert(nullableListBodyOn == null || nullableListBodyOn.size() == 0);
-                parser.paraStatus.pendingElements.add(instance);
+                parser.paraStatus.listAddToPara.add(instance);
             }
         }
 
@@ -329,20 +329,20 @@ namespace net.obteren.format.wordml
                     {
                         continue;
                     }
-                    ListBody listBodyOn = parser.paraStatus.listBodyOn;
+                    ListBody listBodyOn = parser.paraStatus.bodyOn;
                     // The end marker goes into the open list body, else into the last cell of the
                     // open table.
                     if (listBodyOn != null)
                     {
                         listBodyOn.add(new ElementMarkEnd(markPair.mark));
                     }
-                    else if (parser.paraStatus.tbl == null)
+                    else if (parser.paraStatus.tableOn == null)
                     {
                         TRAP.trap();
                     }
                     else
                     {
-                        parser.paraStatus.tbl.getLastRow().getLastCell().getBody().add(new ElementMarkEnd(markPair.mark));
+                        parser.paraStatus.tableOn.getLastRow().getLastCell().getBody().add(new ElementMarkEnd(markPair.mark));
                     }
                     parser.marksOn.remove(i);
                     break;
@@ -363,25 +363,25 @@ namespace net.obteren.format.wordml
                 // The prefix is at most the first four characters, so names shorter than four are
                 // compared whole.
                 string str = String.instancehelper_substring(elementMark.getName(), 0, Math.min(4, String.instancehelper_length(elementMark.getName())));
-                if (parser.hiddenMarkPrefixes.contains(str))
+                if (parser.tocRelatedBookmarkIndicators.contains(str))
                 {
                     // A "_Toc" mark is dropped unless a field is open or the name is referenced
                     // elsewhere.
-                    if (String.instancehelper_equals(str, "_Toc") && parser.paraStatus.fieldOn == null && !parser.referencedMarkNames.contains(elementMark.getName()))
+                    if (String.instancehelper_equals(str, "_Toc") && parser.paraStatus.fieldStatus == null && !parser.tocHyperLinksInUse.contains(elementMark.getName()))
                     {
                         return;
                     }
                     // Two hidden marks in a row collapse into one: a referenced mark replaces an
                     // unreferenced one before it, and an unreferenced mark after any mark is
                     // dropped.
-                    if ((parser.paraStatus.listBodyOn != null && !parser.paraStatus.listBodyOn.isEmpty() ? true : false) && parser.paraStatus.listBodyOn.getLast() is ElementMark)
+                    if ((parser.paraStatus.bodyOn != null && !parser.paraStatus.bodyOn.isEmpty() ? true : false) && parser.paraStatus.bodyOn.getLast() is ElementMark)
                     {
-                        if (parser.referencedMarkNames.contains(elementMark.getName()))
+                        if (parser.tocHyperLinksInUse.contains(elementMark.getName()))
                         {
-                            ElementMark last = (ElementMark)parser.paraStatus.listBodyOn.getLast();
-                            if (!parser.referencedMarkNames.contains(last.getName()))
+                            ElementMark last = (ElementMark)parser.paraStatus.bodyOn.getLast();
+                            if (!parser.tocHyperLinksInUse.contains(last.getName()))
                             {
-                                parser.paraStatus.listBodyOn.removeLast();
+                                parser.paraStatus.bodyOn.removeLast();
                                 // The removed mark was the last one added to both the body and
                                 // marksOn, so the last pair is removed to keep the two in step.
                                 parser.marksOn.remove(parser.marksOn.size() - 1);
@@ -393,7 +393,7 @@ namespace net.obteren.format.wordml
                         }
                     }
                 }
-                ListBody listBodyOn = parser.paraStatus.listBodyOn;
+                ListBody listBodyOn = parser.paraStatus.bodyOn;
                 // With no list body open the mark is not recorded, so a later bookmarkEnd with the
                 // same id finds no pair and does nothing.
                 if (listBodyOn == null)

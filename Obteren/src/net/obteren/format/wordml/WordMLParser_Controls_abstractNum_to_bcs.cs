@@ -55,7 +55,7 @@ namespace net.obteren.format.wordml{
                 int id2 = parser.doc.getHeader().addImportList(parser.getParaList(), false);
                 // needed for numId values in paragraph properties. They are not referenced via w:abstractNumId, 
                 // rather by (and are NOT) the same number as this w:abstractNumId attribute value
-                parser.abstractNumIds.put(java.lang.Integer.valueOf(id), java.lang.Integer.valueOf(id2));
+                parser.listIdMap.put(java.lang.Integer.valueOf(id), java.lang.Integer.valueOf(id2));
                 // Uses the list held by the header under the returned index rather than the
                 // freshly built one, so the child tags that follow edit the stored list.
                 parser.setParaList(parser.doc.getHeader().getList(id2));
@@ -86,10 +86,10 @@ namespace net.obteren.format.wordml{
                 int val = int.Parse(attrs.getValue("w:val"));
                 // Looks up the header list index recorded by the matching abstractNum. The number
                 // in the file is never used directly as a list index.
-                java.lang.Integer id2 = (java.lang.Integer) parser.abstractNumIds.get(java.lang.Integer.valueOf(val));
+                java.lang.Integer id2 = (java.lang.Integer) parser.listIdMap.get(java.lang.Integer.valueOf(val));
                 // Points the current w:num at the header list rather than at the file's
                 // abstractNum number.
-                parser.numOn.setId(id2.intValue());
+                parser.listIndexOn.setId(id2.intValue());
             }
         }
         
@@ -156,7 +156,7 @@ namespace net.obteren.format.wordml{
             {
                 // Applies to whichever colour owner is on top of the stack, so the enclosing
                 // colour element must have pushed it before this tag is reached.
-                Colorable co = (Colorable) parser.colorableProps.peek();
+                Colorable co = (Colorable) parser.colorables.peek();
                 
                 string val = attrs.getValue("val");
                 float transparency;
@@ -207,7 +207,7 @@ namespace net.obteren.format.wordml{
             {
                 // A new holder is started for each mc:AlternateContent, and the element set is
                 // switched so its Choice and Fallback children are read into it.
-                parser.alternateContentStatus = new ElementAlternateContent();
+                parser.alternateContentOn = new ElementAlternateContent();
                 parser.setData(alternateContentElements());
             }
 
@@ -225,9 +225,9 @@ namespace net.obteren.format.wordml{
             {
                 // The finished alternate content goes into the current paragraph only at the end
                 // tag, after all its branches have been collected.
-                parser.paraStatus.items.add(parser.alternateContentStatus);
+                parser.paraStatus.bodyOn.add(parser.alternateContentOn);
                 // Cleared so that later tags outside this block cannot add to a finished holder.
-                parser.alternateContentStatus = null;
+                parser.alternateContentOn = null;
             }
         }
         
@@ -375,7 +375,7 @@ namespace net.obteren.format.wordml{
                     parser.marksOn.add(new MarkPair(mark, id));
                     // The start mark goes into the paragraph where it appears. Its end mark is
                     // added wherever the matching end tag is found.
-                    parser.paraStatus.items.add(mark);
+                    parser.paraStatus.bodyOn.add(mark);
                 }
                 else if ("Word.Bookmark.End".Equals(typeattr))
                 {
@@ -387,7 +387,7 @@ namespace net.obteren.format.wordml{
                         MarkPair m = (MarkPair) parser.marksOn.get(i);
                         if (m.id == id)
                         {
-                            parser.paraStatus.items.add(new ElementMarkEnd(m.mark));
+                            parser.paraStatus.bodyOn.add(new ElementMarkEnd(m.mark));
                             // The matched start is removed, so its id can be used again by a later
                             // bookmark.
                             parser.marksOn.remove(i);
@@ -641,7 +641,7 @@ namespace net.obteren.format.wordml{
             internal override void startElement(WordMLParser parser, string type, OfficeMLAttributes attrs)
             {
                 // Bold is set to Off when w:val reads as false and to On otherwise.
-                parser.paraStatus.paraChar.setBold(!WordMLParser.val(attrs.getValue("w:val")) ? ToggleProp.OFF : ToggleProp.ON);
+                parser.paraStatus.charOn.setBold(!WordMLParser.val(attrs.getValue("w:val")) ? ToggleProp.OFF : ToggleProp.ON);
             }
         }
         /// <summary>
@@ -670,11 +670,11 @@ namespace net.obteren.format.wordml{
                 // it on.
                 if (onoff != null)
                 { // if w:val not specified, default to on!
-                    parser.paraStatus.paraChar.setBoldCs(new ToggleProp("off".Equals(onoff) || "0".Equals(onoff) || "false".Equals(onoff) ? false : true));
+                    parser.paraStatus.charOn.setBoldCs(new ToggleProp("off".Equals(onoff) || "0".Equals(onoff) || "false".Equals(onoff) ? false : true));
                 }
                 else 
                 {
-                    parser.paraStatus.paraChar.setBoldCs(ToggleProp.ON);
+                    parser.paraStatus.charOn.setBoldCs(ToggleProp.ON);
                 }
             }
         }

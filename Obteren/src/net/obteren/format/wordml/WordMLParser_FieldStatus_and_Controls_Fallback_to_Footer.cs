@@ -8,8 +8,8 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					net.obteren.document.element.word.ElementFallback elementFallback = parser.alternateContent.getFallback();
-					net.obteren.document.element.word.ElementChoice choice = parser.alternateContent.getChoice();
+					net.obteren.document.element.word.ElementFallback elementFallback = parser.alternateContentOn.getFallback();
+					net.obteren.document.element.word.ElementChoice choice = parser.alternateContentOn.getChoice();
 					// The paragraph state startElement pushed for a fallback read in place of the
 					// choice is popped.
 					if (!choice.isRecognizedChoice())
@@ -75,26 +75,26 @@ namespace net.obteren.format.wordml
 					// "decor" is handled as another spelling of "decorative" and gets the same
 					// family code.
 					case "decor":
-						parser.curFont.setFamily(2);
+						parser.fontOn.setFamily(2);
 						break;
 					case "modern":
-						parser.curFont.setFamily(3);
+						parser.fontOn.setFamily(3);
 						break;
 					case "roman":
-						parser.curFont.setFamily(6);
+						parser.fontOn.setFamily(6);
 						break;
 					case "script":
-						parser.curFont.setFamily(5);
+						parser.fontOn.setFamily(5);
 						break;
 					case "swiss":
-						parser.curFont.setFamily(4);
+						parser.fontOn.setFamily(4);
 						break;
 					case "nil":
 					case "tech":
-						parser.curFont.setFamily(7);
+						parser.fontOn.setFamily(7);
 						break;
 					case "auto":
-						parser.curFont.setFamily(8);
+						parser.fontOn.setFamily(8);
 						break;
 					default:
 						net.obteren.util.AssertException._assert(false);
@@ -213,7 +213,7 @@ namespace net.obteren.format.wordml
 					parser.pushParaStatus(parser.paraStatus);
 					parser.paraStatus.fieldStatus = parser.fieldStatus;
 					parser.fieldStatus.fieldInstr = new java.lang.StringBuffer();
-					parser.paraStatus.fieldBody = new net.obteren.document.ListBody();
+					parser.paraStatus.bodyOn = new net.obteren.document.ListBody();
 					// Mode 2 (MODE_FIELD_CHAR_BEGIN): the runs that follow are collected as the
 					// instruction text.
 					parser.fieldStatus.mode = 2;
@@ -224,7 +224,7 @@ namespace net.obteren.format.wordml
 					net.obteren.util.AssertException._assert(parser.fieldStatus.mode == 2);
 					// At "separate" the body collected so far is cleared, so only the result runs
 					// after it are kept.
-					parser.paraStatus.fieldBody.clear();
+					parser.paraStatus.bodyOn.clear();
 					parser.fieldStatus.mode = 3;
 				}
 				else if (java.lang.String.instancehelper_equals(value, "end"))
@@ -238,7 +238,7 @@ namespace net.obteren.format.wordml
 				{
 					net.obteren.util.AssertException._assert(false);
 				}
-				parser.curControl = fldCharChildControl;
+				parser.curControl = fldCharMap;
 			}
 		}
 
@@ -252,9 +252,9 @@ namespace net.obteren.format.wordml
 				// A simple field carries its whole instruction in w:instr, so no instruction runs
 				// need collecting; it starts in mode 1 (MODE_FIELD_SIMPLE).
 				parser.fieldStatus.fieldInstr = new java.lang.StringBuffer(atts.getValue("w:instr"));
-				parser.paraStatus.fieldBody = new net.obteren.document.ListBody();
+				parser.paraStatus.bodyOn = new net.obteren.document.ListBody();
 				parser.fieldStatus.mode = 1;
-				parser.curControl = fldSimpleChildControl;
+				parser.curControl = fldSimpleMap;
 			}
 
 			internal override void endElement(WordMLParser parser, string qName)
@@ -271,15 +271,15 @@ namespace net.obteren.format.wordml
 			{
 				net.obteren.document.FontAttributes fa = new net.obteren.document.FontAttributes();
 				fa.setName(atts.getValue("w:name"));
-				parser.curFont = parser.doc.getHeader().addImportFont(fa);
-				parser.curControl = fontPropertyControl;
+				parser.fontOn = parser.doc.getHeader().addImportFont(fa);
+				parser.curControl = fontMap;
 			}
 
 			internal override void endElement(WordMLParser parser, string qName)
 			{
-				// curFont is cleared at the end of each font entry so family settings cannot reach
+				// fontOn is cleared at the end of each font entry so family settings cannot reach
 				// a font outside w:font.
-				parser.curFont = null;
+				parser.fontOn = null;
 			}
 		}
 
@@ -288,7 +288,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes atts)
 			{
 				base.startElement(parser, qName, atts);
-				parser.curControl = fontElementControl;
+				parser.curControl = fontsMap;
 			}
 		}
 
