@@ -1057,7 +1057,6 @@ namespace net.obteren.format.wordml
 		internal FieldStatus fieldStatus { get { return getFieldStatusOn(this); } }
 		internal virtual void pushFieldStatus(FieldStatus status) { fieldStatusStack.add(status == null ? new FieldStatus() : new FieldStatus(status)); }
 		internal static java.util.LinkedList getParaStatusStack(WordMLParser p) { return p.paraStatusStack; }
-		internal ParaStatus paraStatus { get { return paraStatusOn(0); } }
 		internal virtual void pushParaStatus(ParaStatus status) { paraStatusStack.add(new ParaStatus(status, (SyntheticAccess)null)); }
 		internal static void popParaStatus(WordMLParser p) { p.paraStatusStack.removeLast(); }
 		internal virtual void popParaStatus() { paraStatusStack.removeLast(); }
@@ -1159,11 +1158,7 @@ namespace net.obteren.format.wordml
 		internal java.util.Map parseState { set { setProcessControl(value); } }
 
 		// The paragraph state in the other forms the controls read it.
-		internal virtual ParaStatus curPara() { return paraStatusOn(0); }
 		internal virtual ParaStatus getCurParaStatus() { return paraStatusOn(0); }
-		/// <returns> the paragraph state num entries below the top (0 is the top). </returns>
-		internal virtual ParaStatus getParaStatus(int num) { return paraStatusOn(num); }
-		internal ParaStatus RStatus { get { return paraStatusOn(0); } }
 		internal static void pushParaStatus(WordMLParser p, ParaStatus status) { p.pushParaStatus(status); }
 		internal virtual int getLineNumber() { return numElements; }
 

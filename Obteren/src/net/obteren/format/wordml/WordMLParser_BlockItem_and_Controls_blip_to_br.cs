@@ -286,7 +286,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 ElementPermEnd elementPermEnd = WordMLParser.parsePermEnd(attrs, 0);
-                ListBody nullableListBodyOn = parser.paraStatus.bodyOn;
+                ListBody nullableListBodyOn = parser.getCurParaStatus().bodyOn;
                 // A permission end is attached to the preceding paragraph; with none it waits in
                 // listAddToPara for a later element.
                 if (nullableListBodyOn != null && nullableListBodyOn.getLast() is ElementPara)
@@ -296,7 +296,7 @@ namespace net.obteren.format.wordml
                 else
                 {
                     AssertException._assert(nullableListBodyOn == null);
-                    parser.paraStatus.listAddToPara.add(elementPermEnd);
+                    parser.getCurParaStatus().listAddToPara.add(elementPermEnd);
                 }
             }
         }
@@ -307,11 +307,11 @@ namespace net.obteren.format.wordml
             {
                 TRAP.trap();
                 ElementPermStart instance = WordMLParser.parsePermStart(attrs, 0);
-                ListBody nullableListBodyOn = parser.paraStatus.bodyOn;
+                ListBody nullableListBodyOn = parser.getCurParaStatus().bodyOn;
                 // A permission start is expected before any body content and is queued in
                 // listAddToPara.
                 AssertException._assert(nullableListBodyOn == null || nullableListBodyOn.size() == 0);
-                parser.paraStatus.listAddToPara.add(instance);
+                parser.getCurParaStatus().listAddToPara.add(instance);
             }
         }
 
@@ -329,20 +329,20 @@ namespace net.obteren.format.wordml
                     {
                         continue;
                     }
-                    ListBody listBodyOn = parser.paraStatus.bodyOn;
+                    ListBody listBodyOn = parser.getCurParaStatus().bodyOn;
                     // The end marker goes into the open list body, else into the last cell of the
                     // open table.
                     if (listBodyOn != null)
                     {
                         listBodyOn.add(new ElementMarkEnd(markPair.mark));
                     }
-                    else if (parser.paraStatus.tableOn == null)
+                    else if (parser.getCurParaStatus().tableOn == null)
                     {
                         TRAP.trap();
                     }
                     else
                     {
-                        parser.paraStatus.tableOn.getLastRow().getLastCell().getBody().add(new ElementMarkEnd(markPair.mark));
+                        parser.getCurParaStatus().tableOn.getLastRow().getLastCell().getBody().add(new ElementMarkEnd(markPair.mark));
                     }
                     parser.marksOn.remove(i);
                     break;
@@ -367,21 +367,21 @@ namespace net.obteren.format.wordml
                 {
                     // A "_Toc" mark is dropped unless a field is open or the name is referenced
                     // elsewhere.
-                    if (String.instancehelper_equals(str, "_Toc") && parser.paraStatus.fieldStatus == null && !parser.tocHyperLinksInUse.contains(elementMark.getName()))
+                    if (String.instancehelper_equals(str, "_Toc") && parser.getCurParaStatus().fieldStatus == null && !parser.tocHyperLinksInUse.contains(elementMark.getName()))
                     {
                         return;
                     }
                     // Two hidden marks in a row collapse into one: a referenced mark replaces an
                     // unreferenced one before it, and an unreferenced mark after any mark is
                     // dropped.
-                    if ((parser.paraStatus.bodyOn != null && !parser.paraStatus.bodyOn.isEmpty() ? true : false) && parser.paraStatus.bodyOn.getLast() is ElementMark)
+                    if ((parser.getCurParaStatus().bodyOn != null && !parser.getCurParaStatus().bodyOn.isEmpty() ? true : false) && parser.getCurParaStatus().bodyOn.getLast() is ElementMark)
                     {
                         if (parser.tocHyperLinksInUse.contains(elementMark.getName()))
                         {
-                            ElementMark last = (ElementMark)parser.paraStatus.bodyOn.getLast();
+                            ElementMark last = (ElementMark)parser.getCurParaStatus().bodyOn.getLast();
                             if (!parser.tocHyperLinksInUse.contains(last.getName()))
                             {
-                                parser.paraStatus.bodyOn.removeLast();
+                                parser.getCurParaStatus().bodyOn.removeLast();
                                 // The removed mark was the last one added to both the body and
                                 // marksOn, so the last pair is removed to keep the two in step.
                                 parser.marksOn.remove(parser.marksOn.size() - 1);
@@ -393,7 +393,7 @@ namespace net.obteren.format.wordml
                         }
                     }
                 }
-                ListBody listBodyOn = parser.paraStatus.bodyOn;
+                ListBody listBodyOn = parser.getCurParaStatus().bodyOn;
                 // With no list body open the mark is not recorded, so a later bookmarkEnd with the
                 // same id finds no pair and does nothing.
                 if (listBodyOn == null)

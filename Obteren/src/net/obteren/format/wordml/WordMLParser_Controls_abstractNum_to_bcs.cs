@@ -225,7 +225,7 @@ namespace net.obteren.format.wordml{
             {
                 // The finished alternate content goes into the current paragraph only at the end
                 // tag, after all its branches have been collected.
-                parser.paraStatus.bodyOn.add(parser.alternateContentOn);
+                parser.getCurParaStatus().bodyOn.add(parser.alternateContentOn);
                 // Cleared so that later tags outside this block cannot add to a finished holder.
                 parser.alternateContentOn = null;
             }
@@ -375,7 +375,7 @@ namespace net.obteren.format.wordml{
                     parser.marksOn.add(new MarkPair(mark, id));
                     // The start mark goes into the paragraph where it appears. Its end mark is
                     // added wherever the matching end tag is found.
-                    parser.paraStatus.bodyOn.add(mark);
+                    parser.getCurParaStatus().bodyOn.add(mark);
                 }
                 else if ("Word.Bookmark.End".Equals(typeattr))
                 {
@@ -387,7 +387,7 @@ namespace net.obteren.format.wordml{
                         MarkPair m = (MarkPair) parser.marksOn.get(i);
                         if (m.id == id)
                         {
-                            parser.paraStatus.bodyOn.add(new ElementMarkEnd(m.mark));
+                            parser.getCurParaStatus().bodyOn.add(new ElementMarkEnd(m.mark));
                             // The matched start is removed, so its id can be used again by a later
                             // bookmark.
                             parser.marksOn.remove(i);
@@ -641,7 +641,7 @@ namespace net.obteren.format.wordml{
             internal override void startElement(WordMLParser parser, string type, OfficeMLAttributes attrs)
             {
                 // Bold is set to Off when w:val reads as false and to On otherwise.
-                parser.paraStatus.charOn.setBold(!WordMLParser.val(attrs.getValue("w:val")) ? ToggleProp.OFF : ToggleProp.ON);
+                parser.getCurParaStatus().charOn.setBold(!WordMLParser.val(attrs.getValue("w:val")) ? ToggleProp.OFF : ToggleProp.ON);
             }
         }
         /// <summary>
@@ -670,11 +670,11 @@ namespace net.obteren.format.wordml{
                 // it on.
                 if (onoff != null)
                 { // if w:val not specified, default to on!
-                    parser.paraStatus.charOn.setBoldCs(new ToggleProp("off".Equals(onoff) || "0".Equals(onoff) || "false".Equals(onoff) ? false : true));
+                    parser.getCurParaStatus().charOn.setBoldCs(new ToggleProp("off".Equals(onoff) || "0".Equals(onoff) || "false".Equals(onoff) ? false : true));
                 }
                 else 
                 {
-                    parser.paraStatus.charOn.setBoldCs(ToggleProp.ON);
+                    parser.getCurParaStatus().charOn.setBoldCs(ToggleProp.ON);
                 }
             }
         }

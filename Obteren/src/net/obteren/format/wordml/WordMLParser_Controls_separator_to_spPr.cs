@@ -18,7 +18,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
 			{
-				a.paraStatus.bodyOn.add(new ElementSymbol(3));
+				a.getCurParaStatus().bodyOn.add(new ElementSymbol(3));
 			}
 		}
 
@@ -41,9 +41,9 @@ namespace net.obteren.format.wordml
 				string value = c.getValue("w:val");
 				// Any value other than off, 0 or false turns shadow on; with no value, shadow is on.
 				if (value != null)
-					a.paraStatus.charOn.setShadow(new ToggleProp(value != "off" && value != "0" && value != "false"));
+					a.getCurParaStatus().charOn.setShadow(new ToggleProp(value != "off" && value != "0" && value != "false"));
 				else
-					a.paraStatus.charOn.setShadow(ToggleProp.ON);
+					a.getCurParaStatus().charOn.setShadow(ToggleProp.ON);
 			}
 		}
 
@@ -147,7 +147,7 @@ namespace net.obteren.format.wordml
 					ElementPict pictOn = a.blockItem.pictOn;
 					// Inside a paragraph, a picture with no vertical anchor gets relative position
 					// 20.
-					if (pictOn.getPositionVerticalRelative() == null && a.paraStatus.paraOn != null)
+					if (pictOn.getPositionVerticalRelative() == null && a.getCurParaStatus().paraOn != null)
 						pictOn.positionVerticalRelative = new VertPositionRelativeProperty(20);
 					// A nonzero top margin with zero top is moved into top and the margin zeroed,
 					// so the offset is not applied twice.
@@ -235,9 +235,9 @@ namespace net.obteren.format.wordml
 				// Any value other than off, 0 or false turns small caps on; with no value, small caps are
 				// on.
 				if (value != null)
-					a.paraStatus.charOn.setSmallCaps(new ToggleProp(value != "off" && value != "0" && value != "false"));
+					a.getCurParaStatus().charOn.setSmallCaps(new ToggleProp(value != "off" && value != "0" && value != "false"));
 				else
-					a.paraStatus.charOn.setSmallCaps(new ToggleProp(true));
+					a.getCurParaStatus().charOn.setSmallCaps(new ToggleProp(true));
 			}
 		}
 
@@ -245,7 +245,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
 			{
-				a.paraStatus.bodyOn.add(new ElementSymbol(1));
+				a.getCurParaStatus().bodyOn.add(new ElementSymbol(1));
 			}
 		}
 
@@ -338,7 +338,7 @@ namespace net.obteren.format.wordml
 						afterAutospacing = Boolean.valueOf(false);
 				}
 				// Assumes a paragraph is open; paraOn being null here throws.
-				a.paraStatus.paraOn.getProps().setSpacing(new SpacingProperty(before, line, lineRule, after, beforeAutospacing, afterAutospacing));
+				a.getCurParaStatus().paraOn.getProps().setSpacing(new SpacingProperty(before, line, lineRule, after, beforeAutospacing, afterAutospacing));
 			}
 		}
 

@@ -8,7 +8,7 @@ namespace net.obteren.format.wordml
 			{
 				float num = java.lang.Float.parseFloat(c.getValue("w:val"));
 				// Half-up rounding: 23.5 becomes 24, and 23.4 becomes 23.
-				a.curPara().charOn.setFontSize(java.lang.Integer.valueOf((int)(num + 0.5)));
+				a.getCurParaStatus().charOn.setFontSize(java.lang.Integer.valueOf((int)(num + 0.5)));
 			}
 		}
 
@@ -22,7 +22,7 @@ namespace net.obteren.format.wordml
 			{
 				float num = java.lang.Float.parseFloat(c.getValue("w:val"));
 				// Same rounding as the main font size: 23.5 becomes 24.
-				a.curPara().charOn.setFontSizeCs(java.lang.Integer.valueOf((int)(num + 0.5)));
+				a.getCurParaStatus().charOn.setFontSizeCs(java.lang.Integer.valueOf((int)(num + 0.5)));
 			}
 		}
 
@@ -50,7 +50,7 @@ namespace net.obteren.format.wordml
 			internal override void endElement(net.obteren.format.wordml.WordMLParser a, string b)
 			{
 				base.endElement(a, b);
-				a.curPara().paraOn.getProps().setTabList(a.tabsOn);
+				a.getCurParaStatus().paraOn.getProps().setTabList(a.tabsOn);
 				a.tabsOn.clear();
 			}
 		}
@@ -128,7 +128,7 @@ namespace net.obteren.format.wordml
 			{
 				// The borders go to whichever properties object is at the front of the stack, so
 				// the same handler serves tables and other owners.
-				net.obteren.document.IBorderProps borderProps = (net.obteren.document.IBorderProps)a.curPara().borderStack.getFirst();
+				net.obteren.document.IBorderProps borderProps = (net.obteren.document.IBorderProps)a.getCurParaStatus().borderStack.getFirst();
 				borderProps.setBorder(a.brdrLeft, a.brdrTop, a.brdrRight, a.brdrBottom, a.brdrHorizontal, a.brdrVertical, a.brdrBetween);
 			}
 		}
@@ -163,7 +163,7 @@ namespace net.obteren.format.wordml
 
 				string text2 = c.getValue("w:w");
 				// The value is parsed as a float and truncated, so "12.7" gives 12.
-				a.curPara().tablePropsOn.setCellSpacing(java.lang.Integer.valueOf(java.lang.Float.valueOf(text2).intValue()));
+				a.getCurParaStatus().tablePropsOn.setCellSpacing(java.lang.Integer.valueOf(java.lang.Float.valueOf(text2).intValue()));
 			}
 		}
 
@@ -188,22 +188,22 @@ namespace net.obteren.format.wordml
 				a.pushControls(WordMLParser.tblMap);
 				// A fresh paragraph status is pushed so that row, cell and paragraph tracking
 				// inside the table do not disturb the enclosing content.
-				a.pushParaStatus(a.curPara());
-				a.curPara().rowIndex = 0;
-				a.curPara().lastPara = null;
-				a.curPara().tableOn = new net.obteren.document.element.table.ElementTable();
-				a.curPara().tableOn.setLevel(a.getTableLevel());
+				a.pushParaStatus(a.getCurParaStatus());
+				a.getCurParaStatus().rowIndex = 0;
+				a.getCurParaStatus().lastPara = null;
+				a.getCurParaStatus().tableOn = new net.obteren.document.element.table.ElementTable();
+				a.getCurParaStatus().tableOn.setLevel(a.getTableLevel());
 				a.beginTable();
-				a.curPara().tableOn.setParent(a.doc);
-				a.curPara().borderStack.addFirst(a.curPara().tableOn.getProps());
+				a.getCurParaStatus().tableOn.setParent(a.doc);
+				a.getCurParaStatus().borderStack.addFirst(a.getCurParaStatus().tableOn.getProps());
 			}
 
 			internal override void endElement(net.obteren.format.wordml.WordMLParser a, string b)
 			{
 				// Mirrors the addFirst in startElement, so nested properties resolve to the
 				// enclosing owner again.
-				a.curPara().borderStack.removeFirst();
-				net.obteren.document.element.table.ElementTable elementTable = a.curPara().tableOn;
+				a.getCurParaStatus().borderStack.removeFirst();
+				net.obteren.document.element.table.ElementTable elementTable = a.getCurParaStatus().tableOn;
 				// A table with no rows is dropped without normalizing or being added.
 				if (elementTable.getNumRows() == 0)
 				{
@@ -213,9 +213,9 @@ namespace net.obteren.format.wordml
 				}
 
 				int num = 1;
-				if (!elementTable.isAbsPositioned() && a.getParaStatus(1).bodyOn.size() > 0)
+				if (!elementTable.isAbsPositioned() && a.paraStatusOn(1).bodyOn.size() > 0)
 				{
-					net.obteren.document.element.Element element = (net.obteren.document.element.Element)a.getParaStatus(1).bodyOn.getLast();
+					net.obteren.document.element.Element element = (net.obteren.document.element.Element)a.paraStatusOn(1).bodyOn.getLast();
 					if (element is net.obteren.document.element.table.ElementTable)
 					{
 						net.obteren.document.element.table.ElementTable elementTable2 = (net.obteren.document.element.table.ElementTable)element;
@@ -310,20 +310,20 @@ namespace net.obteren.format.wordml
 							elementTable2.getProps().setGridCols(arrayList);
 							// From here on the merged table is the current one; it is already in
 							// the parent's element list, so it is not added again.
-							elementTable = a.curPara().tableOn = elementTable2;
+							elementTable = a.getCurParaStatus().tableOn = elementTable2;
 							num = 0;
 						}
 					}
 				}
 
 				elementTable.normalize();
-				a.curPara().lastCell = null;
+				a.getCurParaStatus().lastCell = null;
 				// The status is popped first so that the table is added to the enclosing paragraph
 				// status, not to the one pushed for this table.
 				a.popParaStatus();
 				if (num != 0)
 				{
-					a.curPara().bodyOn.add(elementTable);
+					a.getCurParaStatus().bodyOn.add(elementTable);
 				}
 
 				a.endTable();
@@ -352,9 +352,9 @@ namespace net.obteren.format.wordml
 			{
 				string text = c.getValue("w:val");
 				// Outside a row there are no row properties, so the setting is ignored.
-				if (a.curPara().rowPropsOn != null)
+				if (a.getCurParaStatus().rowPropsOn != null)
 				{
-					a.curPara().rowPropsOn.setHeader(WordMLParser.parseOnOff(text));
+					a.getCurParaStatus().rowPropsOn.setHeader(WordMLParser.parseOnOff(text));
 				}
 			}
 		}
@@ -377,7 +377,7 @@ namespace net.obteren.format.wordml
 				if (text2 != null)
 				{
 					// Truncated like cell spacing: "12.7" gives 12.
-					a.curPara().tablePropsOn.setLeftMargin(java.lang.Integer.valueOf(java.lang.Float.valueOf(text2).intValue()));
+					a.getCurParaStatus().tablePropsOn.setLeftMargin(java.lang.Integer.valueOf(java.lang.Float.valueOf(text2).intValue()));
 				}
 			}
 		}
@@ -394,11 +394,11 @@ namespace net.obteren.format.wordml
 				// A missing type means auto-fit; only "fixed" or "Fixed" turns it off.
 				if (text == null)
 				{
-					a.curPara().tablePropsOn.setAutoFit(true);
+					a.getCurParaStatus().tablePropsOn.setAutoFit(true);
 				}
 				else
 				{
-					a.curPara().tablePropsOn.setAutoFit(!"Fixed".Equals(text) && !"fixed".Equals(text));
+					a.getCurParaStatus().tablePropsOn.setAutoFit(!"Fixed".Equals(text) && !"fixed".Equals(text));
 				}
 			}
 		}

@@ -70,7 +70,7 @@ namespace net.obteren.format.wordml
 		        if (val != null)
 		            noVBand = java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(val));
 		
-		        parser.paraStatus.last.tblStyleProps = new net.obteren.document.TableStyleProps(firstCol, firstRow, lastCol, lastRow, noHBand, noVBand);
+		        parser.getCurParaStatus().last.tblStyleProps = new net.obteren.document.TableStyleProps(firstCol, firstRow, lastCol, lastRow, noHBand, noVBand);
 		    }
 		}
         internal class tblOverlapControl : WordMLControl
@@ -80,7 +80,7 @@ namespace net.obteren.format.wordml
                 String val = attributes.getValue("w:val");
                 // A missing w:val makes val null, so Equals throws. Any value other than "never"
                 // allows overlap.
-                parser.paraStatus.last.setOverlap(java.lang.Boolean.valueOf(!val.Equals("never")));
+                parser.getCurParaStatus().last.setOverlap(java.lang.Boolean.valueOf(!val.Equals("never")));
             }
         }
 		internal class tblpPrControl:WordMLControl
@@ -88,7 +88,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, String elementName, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				// Any tblpPr marks the table as floating, even when it carries no attributes.
-				parser.paraStatus.tableOn.setAbsPositioned(true);
+				parser.getCurParaStatus().tableOn.setAbsPositioned(true);
 
                 Integer left = null, right = null, top = null, bottom = null;
                 String val = attributes.getValue("w:leftFromText");
@@ -107,36 +107,36 @@ namespace net.obteren.format.wordml
                 // given; a missing side stays null rather than 0.
                 if ((left != null) || (right != null) || (top != null) || (bottom != null))
                 {
-                    parser.paraStatus.tableOn.getProps().setTextSpacing(left, top, right, bottom);
-                    parser.paraStatus.tableOn.w10Wrap = new WrapProperty(115);
+                    parser.getCurParaStatus().tableOn.getProps().setTextSpacing(left, top, right, bottom);
+                    parser.getCurParaStatus().tableOn.w10Wrap = new WrapProperty(115);
                 }
 
                 // Without w:horzAnchor or w:vertAnchor the relative position falls back to fixed
                 // defaults instead of staying unset.
                 val = attributes.getValue("w:horzAnchor");
                 if (val != null)
-                    parser.paraStatus.tableOn.positionHorizontalRelative = HorzPositionRelativeProperty.createDocxPositionRelative(val);
+                    parser.getCurParaStatus().tableOn.positionHorizontalRelative = HorzPositionRelativeProperty.createDocxPositionRelative(val);
                 else
-                    parser.paraStatus.tableOn.positionHorizontalRelative = new HorzPositionRelativeProperty(10);
+                    parser.getCurParaStatus().tableOn.positionHorizontalRelative = new HorzPositionRelativeProperty(10);
                 val = attributes.getValue("w:vertAnchor");
                 if (val != null)
-                    parser.paraStatus.tableOn.positionVerticalRelative = VertPositionRelativeProperty.createDocxPositionRelative(val);
+                    parser.getCurParaStatus().tableOn.positionVerticalRelative = VertPositionRelativeProperty.createDocxPositionRelative(val);
                 else
-                    parser.paraStatus.tableOn.positionVerticalRelative = new VertPositionRelativeProperty(1);
+                    parser.getCurParaStatus().tableOn.positionVerticalRelative = new VertPositionRelativeProperty(1);
 
                 val = attributes.getValue("w:tblpX");
                 if (val != null)
-                    parser.paraStatus.tableOn.left = Integer.valueOf(java.lang.Integer.parseInt(val));
+                    parser.getCurParaStatus().tableOn.left = Integer.valueOf(java.lang.Integer.parseInt(val));
                 val = attributes.getValue("w:tblpY");
                 if (val != null)
-                    parser.paraStatus.tableOn.top = Integer.valueOf(java.lang.Integer.parseInt(val));
+                    parser.getCurParaStatus().tableOn.top = Integer.valueOf(java.lang.Integer.parseInt(val));
                 val = attributes.getValue("w:tblpXSpec");
                 if (val != null)
                 {
                     // Only left, center and right are mapped for w:tblpXSpec; other values reach
                     // TRAP.trap() and set no position.
                     if (val.Equals("left") || val.Equals("center") || val.Equals("right"))
-                        parser.paraStatus.tableOn.positionHorizontal = new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(val));
+                        parser.getCurParaStatus().tableOn.positionHorizontal = new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(val));
                     else
                         TRAP.trap();
                 }
@@ -146,7 +146,7 @@ namespace net.obteren.format.wordml
                     // Other w:tblpYSpec values are ignored without notice, unlike the horizontal
                     // case.
                     if (val.Equals("top") || val.Equals("center") || val.Equals("bottom"))
-                        parser.paraStatus.tableOn.positionVertical = new VertAlignProperty(VertAlignProperty.parseDocxVertAlign(val));
+                        parser.getCurParaStatus().tableOn.positionVertical = new VertAlignProperty(VertAlignProperty.parseDocxVertAlign(val));
                 }
             }
 		}
@@ -157,19 +157,19 @@ namespace net.obteren.format.wordml
 				parser.ParaStyleName = PARA_STYLE_NORMAL_TABLE; 
 				parser.pushControl(WordMLParser.tblPrMap);
                 if (parser.TableStyleNormal != null)
-                    parser.paraStatus.tablePropsOn = ((TableStyle)parser.TableStyleNormal).getTableProps();
+                    parser.getCurParaStatus().tablePropsOn = ((TableStyle)parser.TableStyleNormal).getTableProps();
                 else
-                    parser.paraStatus.tablePropsOn = parser.paraStatus.tableOn.getProps();
+                    parser.getCurParaStatus().tablePropsOn = parser.getCurParaStatus().tableOn.getProps();
                 // Pushes the current target so endElement can pop it. Start and end must stay
                 // paired or borderStack drifts for every later table.
-                parser.paraStatus.borderStack.addFirst(parser.paraStatus.last);
+                parser.getCurParaStatus().borderStack.addFirst(parser.getCurParaStatus().last);
 			}
             internal override void endElement(WordMLParser parser, System.String elementName)
             {
                 // Restores tablePropsOn from the entry pushed in startElement, which must therefore
                 // be an ElementTableProps or the cast throws.
-                parser.paraStatus.tablePropsOn = (ElementTableProps)parser.paraStatus.borderStack.getFirst(); 
-                parser.paraStatus.borderStack.removeFirst();
+                parser.getCurParaStatus().tablePropsOn = (ElementTableProps)parser.getCurParaStatus().borderStack.getFirst(); 
+                parser.getCurParaStatus().borderStack.removeFirst();
             }
 		}
 
@@ -183,17 +183,17 @@ namespace net.obteren.format.wordml
 				// The exception properties are built as an override layered on the table's own
 				// properties, and later table-property elements write into that override through
 				// tablePropsOn.
-				parser.paraStatus.rowOn.getProps().createOverride(parser.paraStatus.tableOn.getProps());
-				parser.paraStatus.tablePropsOn = parser.paraStatus.rowOn.getProps().getOverride();
-                parser.paraStatus.borderStack.addFirst(parser.paraStatus.last);
+				parser.getCurParaStatus().rowOn.getProps().createOverride(parser.getCurParaStatus().tableOn.getProps());
+				parser.getCurParaStatus().tablePropsOn = parser.getCurParaStatus().rowOn.getProps().getOverride();
+                parser.getCurParaStatus().borderStack.addFirst(parser.getCurParaStatus().last);
 			}
             internal override void endElement(WordMLParser parser, System.String elementName)
             {
                 // Unlike tblPr, leaving tblPrEx clears tablePropsOn instead of restoring it, so
                 // table-property elements after this point have no target until another tblPr or
                 // tblPrEx starts.
-                parser.paraStatus.tablePropsOn = null; 
-                parser.paraStatus.borderStack.removeFirst();
+                parser.getCurParaStatus().tablePropsOn = null; 
+                parser.getCurParaStatus().borderStack.removeFirst();
             }
 		}
 		internal class tblStyleColBandSizeControl:WordMLControl
@@ -219,9 +219,9 @@ namespace net.obteren.format.wordml
                 String styleId = attributes.getValue("w:val");
                 ParaStyle paraStyle = parser.doc.getHeader().getStyle(styleId);
                 // Unknown style ids and a missing current element are skipped without error.
-                if ((paraStyle == null) || (parser.paraStatus.last == null))
+                if ((paraStyle == null) || (parser.getCurParaStatus().last == null))
                     return;
-                parser.paraStatus.last.setStyle(paraStyle.getId());
+                parser.getCurParaStatus().last.setStyle(paraStyle.getId());
 			}
 		}
 		internal class tblStylePrControl:WordMLControl
@@ -241,13 +241,13 @@ namespace net.obteren.format.wordml
                 parser.tableStyleOn.setName(attributes.getValue("w:type"));
 				// Pushed so nested property elements write into this conditional style until
 				// endElement pops it.
-				parser.paraStatus.borderStack.addFirst(parser.tableStyleOn);
+				parser.getCurParaStatus().borderStack.addFirst(parser.tableStyleOn);
 				parser.ParaStyleName = PARA_STYLE_TABLE_STYLE; 
 			}
 			
             internal override void endElement(WordMLParser parser, System.String elementName)
 			{
-				parser.paraStatus.borderStack.removeFirst();
+				parser.getCurParaStatus().borderStack.removeFirst();
 				parser.tableStylesOn.setTableStyle(parser.tableStyleOn.getName(), parser.tableStyleOn);
 				parser.tableStyleOn = null;
 			}
@@ -272,7 +272,7 @@ namespace net.obteren.format.wordml
 				parser.ParaStyleName = PARA_STYLE_TABLE_CELL; 
 				// Requires an enclosing tblStylePr; outside it tableStyleOn is null and this
 				// throws.
-				parser.paraStatus.cellPropsOn = parser.tableStyleOn.getCellProps();
+				parser.getCurParaStatus().cellPropsOn = parser.tableStyleOn.getCellProps();
 			}
 		}
 		internal class tblWControl:WordMLControl
@@ -285,7 +285,7 @@ namespace net.obteren.format.wordml
 				// Parsed as a float and truncated, so "1440.7" becomes 1440. A missing w:w gives
 				// 0.
 				int iVal = (val != null) ? java.lang.Float.valueOf(val).intValue() : 0;
-                parser.paraStatus.last.width = new TableWidthProperty(type, Integer.valueOf(iVal));
+                parser.getCurParaStatus().last.width = new TableWidthProperty(type, Integer.valueOf(iVal));
 			}
 		}
 
@@ -299,12 +299,12 @@ namespace net.obteren.format.wordml
 				{
                     // A bottom margin element without w:w sets the bottom padding to 0 and leaves
                     // the other sides unchanged (null).
-                    parser.paraStatus.last.setPadding(null, null, null, Integer.valueOf(0));
+                    parser.getCurParaStatus().last.setPadding(null, null, null, Integer.valueOf(0));
 				}
 				else
 				{
 					int padding = java.lang.Float.valueOf(val).intValue();
-					parser.paraStatus.last.setPadding(null, null, null, Integer.valueOf(padding));
+					parser.getCurParaStatus().last.setPadding(null, null, null, Integer.valueOf(padding));
 				}
 			}
 		}
@@ -314,13 +314,13 @@ namespace net.obteren.format.wordml
             {
                 // Inside a table, w:jc positions the table itself; otherwise it sets the current
                 // element's alignment.
-                if (parser.paraStatus.tableOn != null)
+                if (parser.getCurParaStatus().tableOn != null)
                 {
-                    parser.paraStatus.tableOn.positionHorizontal =
+                    parser.getCurParaStatus().tableOn.positionHorizontal =
                         new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(attributes.getValue("w:val")));
                     return;
                 }
-                parser.paraStatus.last.setAlignment(new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(attributes.getValue("w:val"))));
+                parser.getCurParaStatus().last.setAlignment(new HorzAlignProperty(HorzAlignProperty.parseDocxJustify(attributes.getValue("w:val"))));
 			}
 		}
 		internal class tbl_leftControl:WordMLControl
@@ -332,13 +332,13 @@ namespace net.obteren.format.wordml
 				{
                     // As with the bottom margin, a missing w:w means 0, and only the left side is
                     // set.
-                    parser.paraStatus.last.setPadding(Integer.valueOf(0), null, null, null);
+                    parser.getCurParaStatus().last.setPadding(Integer.valueOf(0), null, null, null);
 				}
 				else
 				{
 					int padding = java.lang.Float.valueOf(val).intValue();
 
-                    parser.paraStatus.last.setPadding(Integer.valueOf(padding), null, null, null);
+                    parser.getCurParaStatus().last.setPadding(Integer.valueOf(padding), null, null, null);
 				}
             }
         }

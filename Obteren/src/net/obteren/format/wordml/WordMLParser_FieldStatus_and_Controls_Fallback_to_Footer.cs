@@ -195,7 +195,7 @@ namespace net.obteren.format.wordml
 				string id = atts.getValue("w:id");
 				string val = atts.getValue("w:val");
 				// A missing w:val gives a fit-text width of 0.
-				parser.paraStatus.charFormatting.fitText = new net.obteren.document.element.word.FitTextProperty(id, val != null ? java.lang.Integer.parseInt(val) : 0);
+				parser.getCurParaStatus().charFormatting.fitText = new net.obteren.document.element.word.FitTextProperty(id, val != null ? java.lang.Integer.parseInt(val) : 0);
 			}
 		}
 
@@ -210,10 +210,10 @@ namespace net.obteren.format.wordml
 					// up, so a field nested inside another field's instruction keeps the outer
 					// state to return to.
 					parser.pushFieldStatus(parser.fieldStatus);
-					parser.pushParaStatus(parser.paraStatus);
-					parser.paraStatus.fieldStatus = parser.fieldStatus;
+					parser.pushParaStatus(parser.getCurParaStatus());
+					parser.getCurParaStatus().fieldStatus = parser.fieldStatus;
 					parser.fieldStatus.fieldInstr = new java.lang.StringBuffer();
-					parser.paraStatus.bodyOn = new net.obteren.document.ListBody();
+					parser.getCurParaStatus().bodyOn = new net.obteren.document.ListBody();
 					// Mode 2 (MODE_FIELD_CHAR_BEGIN): the runs that follow are collected as the
 					// instruction text.
 					parser.fieldStatus.mode = 2;
@@ -224,7 +224,7 @@ namespace net.obteren.format.wordml
 					net.obteren.util.AssertException._assert(parser.fieldStatus.mode == 2);
 					// At "separate" the body collected so far is cleared, so only the result runs
 					// after it are kept.
-					parser.paraStatus.bodyOn.clear();
+					parser.getCurParaStatus().bodyOn.clear();
 					parser.fieldStatus.mode = 3;
 				}
 				else if (java.lang.String.instancehelper_equals(value, "end"))
@@ -247,12 +247,12 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes atts)
 			{
 				parser.pushFieldStatus(parser.fieldStatus);
-				parser.pushParaStatus(parser.paraStatus);
-				parser.paraStatus.fieldStatus = parser.fieldStatus;
+				parser.pushParaStatus(parser.getCurParaStatus());
+				parser.getCurParaStatus().fieldStatus = parser.fieldStatus;
 				// A simple field carries its whole instruction in w:instr, so no instruction runs
 				// need collecting; it starts in mode 1 (MODE_FIELD_SIMPLE).
 				parser.fieldStatus.fieldInstr = new java.lang.StringBuffer(atts.getValue("w:instr"));
-				parser.paraStatus.bodyOn = new net.obteren.document.ListBody();
+				parser.getCurParaStatus().bodyOn = new net.obteren.document.ListBody();
 				parser.fieldStatus.mode = 1;
 				parser.curControl = fldSimpleMap;
 			}
@@ -261,7 +261,7 @@ namespace net.obteren.format.wordml
 			{
 				// Simple fields take the paragraph's current character formatting and pass no
 				// language or form data.
-				parser.readField(true, parser.paraStatus.charFormatting, null, (string)null);
+				parser.readField(true, parser.getCurParaStatus().charFormatting, null, (string)null);
 			}
 		}
 

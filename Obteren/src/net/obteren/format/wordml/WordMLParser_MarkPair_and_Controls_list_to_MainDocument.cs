@@ -233,22 +233,22 @@ namespace net.obteren.format.wordml
 				// subListOn must already be set when a level starts. The number format is
 				// reset here before any child element may replace it.
 				paramWordMLParser.subListOn.numFmt = new NumberFormatProperty(2);
-                paramWordMLParser.RStatus.setChars(paramWordMLParser.subListOn.getChar());
+                paramWordMLParser.getCurParaStatus().setChars(paramWordMLParser.subListOn.getChar());
 				// Runs inside a level go to a scratch paragraph instead of the body.
-				paramWordMLParser.RStatus.paraOn = new ElementPara();
+				paramWordMLParser.getCurParaStatus().paraOn = new ElementPara();
 				// Pushes a property frame that endElement pops. The two must stay paired or the
 				// property stack drifts.
-				paramWordMLParser.RStatus.borderStack.addFirst(paramWordMLParser.RStatus.paraOn.getProps());
+				paramWordMLParser.getCurParaStatus().borderStack.addFirst(paramWordMLParser.getCurParaStatus().paraOn.getProps());
 			}
 
             internal override void endElement(WordMLParser paramWordMLParser, String paramString)
 			{
 				// The level's paragraph properties are copied before the frame is removed, because
 				// removing it first would lose what the children set.
-				paramWordMLParser.subListOn.getParaProps().assign(paramWordMLParser.RStatus.paraOn.getProps());
+				paramWordMLParser.subListOn.getParaProps().assign(paramWordMLParser.getCurParaStatus().paraOn.getProps());
 				paramWordMLParser.subListOn = null;
-				paramWordMLParser.RStatus.paraOn = null;
-				paramWordMLParser.RStatus.borderStack.removeFirst();
+				paramWordMLParser.getCurParaStatus().paraOn = null;
+				paramWordMLParser.getCurParaStatus().borderStack.removeFirst();
 			}
 		}
 
@@ -401,7 +401,7 @@ namespace net.obteren.format.wordml
 				paramWordMLParser.beginDocument();
 				paramWordMLParser.pushControl(word12DocumentMap);
                 // Paragraphs from here on are added straight to the document body.
-                paramWordMLParser.RStatus.bodyOn = paramWordMLParser.doc.getBody();
+                paramWordMLParser.getCurParaStatus().bodyOn = paramWordMLParser.doc.getBody();
 				// Footnotes are taken from the header's section.
 				paramWordMLParser.currentFootnotes = paramWordMLParser.doc.getHeader().getSection().getFootnotes();
 			}

@@ -30,19 +30,19 @@ namespace net.obteren.format.wordml
 				// text; the pr and endPr handlers fill the last slot.
 				parser.sdtPrText.add(null);
 				parser.sdtEndPrText.add(null);
-				ElementPara elementPara = parser.paraStatus.paraOn;
+				ElementPara elementPara = parser.getCurParaStatus().paraOn;
 				// 1 when a paragraph is open and this body is that paragraph's own body, meaning
 				// the control sits inside a run.
-				int num = ((elementPara == null || parser.paraStatus.bodyOn != elementPara.getElementBody()) ? 0 : 1);
+				int num = ((elementPara == null || parser.getCurParaStatus().bodyOn != elementPara.getElementBody()) ? 0 : 1);
 				parser.pushSdtStatus(parser.sdtStatus);
-				parser.pushParaStatus(parser.paraStatus);
-				parser.paraStatus.bodyOn = new ListBody();
+				parser.pushParaStatus(parser.getCurParaStatus());
+				parser.getCurParaStatus().bodyOn = new ListBody();
 				if (num != 0)
 				{
 					// Run-level control.
 					parser.sdtStatus.mode = 1;
 				}
-				else if (parser.paraStatus.cellOn != null)
+				else if (parser.getCurParaStatus().cellOn != null)
 				{
 					// Control directly inside a table cell.
 					parser.sdtStatus.mode = 3;
@@ -52,7 +52,7 @@ namespace net.obteren.format.wordml
 					// Block-level control in the paragraph body.
 					parser.sdtStatus.mode = 2;
 				}
-				parser.paraStatus.mode = 3;
+				parser.getCurParaStatus().mode = 3;
 			}
 
 			/// <summary>
@@ -79,18 +79,18 @@ namespace net.obteren.format.wordml
 					bool multiLine = parser.sdtStatus.multiLine;
 					var text = (string) parser.sdtPrText.remove(parser.sdtPrText.size() - 1);
 					var endText = (string) parser.sdtEndPrText.remove(parser.sdtEndPrText.size() - 1);
-					elementContentControlBase = ElementContentControl.factory(mode, multiLine, text, endText, parser.paraStatus.bodyOn);
+					elementContentControlBase = ElementContentControl.factory(mode, multiLine, text, endText, parser.getCurParaStatus().bodyOn);
 				}
 				// The row is only needed when the control belongs to a cell.
-				ElementRow elementRow = (sdtMode != 3) ? null : parser.paraStatus.rowOn;
-				ElementChar elementChar = ((parser.paraStatus.charOn == null) ? parser.paraStatus.charPara : parser.paraStatus.charOn);
+				ElementRow elementRow = (sdtMode != 3) ? null : parser.getCurParaStatus().rowOn;
+				ElementChar elementChar = ((parser.getCurParaStatus().charOn == null) ? parser.getCurParaStatus().charPara : parser.getCurParaStatus().charOn);
 				ElementPara p = null;
 				ListBody elementBody;
 				// The last paragraph is taken before endPara, since ending the paragraph can
 				// change the body it is read from.
 				if (parser.sdtStatus.mode == 3)
 				{
-					elementBody = parser.paraStatus.bodyOn;
+					elementBody = parser.getCurParaStatus().bodyOn;
 					if (elementBody != null && elementBody.size() > 0 && elementBody.getLast() is ElementPara)
 					{
 						p = (ElementPara) elementBody.getLast();
@@ -98,7 +98,7 @@ namespace net.obteren.format.wordml
 				}
 				if (parser.sdtStatus.mode == 2)
 				{
-					elementContentControlBase.setPara(parser.paraStatus.paraOn);
+					elementContentControlBase.setPara(parser.getCurParaStatus().paraOn);
 				}
 				// The paragraph state and the content-control state pushed at the start are popped;
 				// the fallback lookup below reads the body they were pushed over.
@@ -106,13 +106,13 @@ namespace net.obteren.format.wordml
 				parser.endRun();
 				if (p == null)
 				{
-					elementBody = parser.paraStatus.bodyOn;
+					elementBody = parser.getCurParaStatus().bodyOn;
 					if (elementBody != null && elementBody.size() > 0 && elementBody.getLast() is ElementPara)
 					{
 						p = (ElementPara) elementBody.getLast();
 					}
 				}
-				elementBody = parser.paraStatus.bodyOn;
+				elementBody = parser.getCurParaStatus().bodyOn;
 				switch (sdtMode)
 				{
 				case 2:

@@ -17,7 +17,7 @@ namespace net.obteren.format.wordml
 			/// </summary>
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				parser.paraStatus.secPropsQueue.addFirst(parser.sp);
+				parser.getCurParaStatus().secPropsQueue.addFirst(parser.sp);
 				parser.parseState = sectPrMap;
 			}
 
@@ -32,7 +32,7 @@ namespace net.obteren.format.wordml
 				}
 				// Marks that a section properties element has been fully read.
 				parser.isMainSecPr = true;
-				parser.paraStatus.secPropsQueue.removeFirst();
+				parser.getCurParaStatus().secPropsQueue.removeFirst();
 			}
 		}
 	}
