@@ -1020,12 +1020,8 @@ namespace net.obteren.format.wordml
 		/// <summary>The section whose properties are being read (the document's section until a sectPr starts a new one).</summary>
 		private net.obteren.document.element.ElementSection sectOn;
 
-		internal static net.obteren.document.element.ElementSection getSectionOn(WordMLParser p) { return p.sectOn != null ? p.sectOn : p.doc.getHeader().getSection(); }
-		internal static net.obteren.document.element.ElementSection getCurrentSection(WordMLParser p) { return getSectionOn(p); }
-		internal static net.obteren.document.element.ElementSection getSectionCursor(WordMLParser p) { return getSectionOn(p); }
-		internal net.obteren.document.element.ElementSection mSection { get { return getSectionOn(this); } }
-		internal net.obteren.document.element.ElementSection curSection { get { return getSectionOn(this); } }
-		internal net.obteren.document.element.ElementSection currentSection { get { return getSectionOn(this); } }
+		internal static net.obteren.document.element.ElementSection getCurrentSection(WordMLParser p) { return p.sectOn != null ? p.sectOn : p.doc.getHeader().getSection(); }
+		internal net.obteren.document.element.ElementSection currentSection { get { return getCurrentSection(this); } }
 
 		internal static net.obteren.document.FontAttributes getFont(WordMLParser p) { return p.fontOn; }
 		internal static net.obteren.document.FontAttributes getFontOn(WordMLParser p) { return p.fontOn; }
@@ -1597,7 +1593,6 @@ namespace net.obteren.format.wordml
 		}
 
 		// Sections.
-		internal net.obteren.document.element.ElementSection sp { get { return getSectionOn(this); } }
 		internal static net.obteren.document.TextDirection textDirections(string val) { return assignTextDirection(val); }
 		internal static net.obteren.document.TextDirection toTextDirectionProp(string val) { return assignTextDirection(val); }
 

@@ -115,7 +115,7 @@ public partial class WordMLParser {
 			java.lang.Boolean separator = (val != null ? java.lang.Boolean.valueOf(WordMLParser.convWordmlBool(val)) : (java.lang.Boolean)null);
 			val = attrs.getValue("w:space");
 			java.lang.Integer space = (val != null ? java.lang.Integer.valueOf(val) : (java.lang.Integer)null);
-			outerInstance.curSection.setColumns(new ColumnsProperty(equalWidth, num, separator, space, null));
+			outerInstance.currentSection.setColumns(new ColumnsProperty(equalWidth, num, separator, space, null));
 
 			// The column list is reused across sections, so it is cleared here; otherwise widths
 			// from an earlier w:cols would be carried into this one.
@@ -130,8 +130,8 @@ public partial class WordMLParser {
 			// An empty list means no w:col children, so the attribute-only columns set at start
 			// are kept; otherwise they are replaced by a copy that adds the per-column widths.
 			if (outerInstance.columns.size() > 0)
-				outerInstance.curSection.setColumns(
-						outerInstance.curSection.getColumns().dupWithOverrides((java.lang.Boolean)null, (java.lang.Integer)null, (java.lang.Boolean)null, (java.lang.Integer)null, outerInstance.columns));
+				outerInstance.currentSection.setColumns(
+						outerInstance.currentSection.getColumns().dupWithOverrides((java.lang.Boolean)null, (java.lang.Integer)null, (java.lang.Boolean)null, (java.lang.Integer)null, outerInstance.columns));
 		}
 	}
 

@@ -76,7 +76,7 @@ namespace net.obteren.format.wordml {
             internal override void endElement(WordMLParser parser, string qName) {
                 // The header is attached under the type chosen in startElement. This must run
                 // before the cleanup calls that follow.
-                WordMLParser.getSectionOn(parser).setHeader(WordMLParser.ParaStatus.getHdrType(WordMLParser.getParaStatus(parser)), WordMLParser.ParaStatus.getHeader(WordMLParser.getParaStatus(parser)));
+                WordMLParser.getCurrentSection(parser).setHeader(WordMLParser.ParaStatus.getHdrType(WordMLParser.getParaStatus(parser)), WordMLParser.ParaStatus.getHeader(WordMLParser.getParaStatus(parser)));
                 WordMLParser.restoreParaStatus(parser);
                 WordMLParser.restoreMarks(parser);
                 WordMLParser.restoreTableLevel(parser);
@@ -156,8 +156,8 @@ namespace net.obteren.format.wordml {
                 // is re-parented to the current section before it is set.
                 if (relId != null) {
                     PageHeader header = parser.docxFile.getHeader(relId);
-                    header.setParent(WordMLParser.getSectionOn(parser));
-                    WordMLParser.getSectionOn(parser).setHeader(headerType, header);
+                    header.setParent(WordMLParser.getCurrentSection(parser));
+                    WordMLParser.getCurrentSection(parser).setHeader(headerType, header);
                 }
             }
         }

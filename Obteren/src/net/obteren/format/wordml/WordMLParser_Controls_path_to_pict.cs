@@ -273,39 +273,39 @@ namespace net.obteren.format.wordml
 					// parseInt throws NumberFormatException on any value that is not an integer,
 					// such as "1440.5" or "".
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:top"));
-					WordMLParser.getSectionOn(parser).setMarginTop(twips);
+					WordMLParser.getCurrentSection(parser).setMarginTop(twips);
 				}
 				if (attributes.getValue("w:right") != null)
 				{
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:right"));
-					WordMLParser.getSectionOn(parser).setMarginRight(twips);
+					WordMLParser.getCurrentSection(parser).setMarginRight(twips);
 				}
 				if (attributes.getValue("w:bottom") != null)
 				{
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:bottom"));
-					WordMLParser.getSectionOn(parser).setMarginBottom(twips);
+					WordMLParser.getCurrentSection(parser).setMarginBottom(twips);
 				}
 				if (attributes.getValue("w:left") != null)
 				{
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:left"));
-					WordMLParser.getSectionOn(parser).setMarginLeft(twips);
+					WordMLParser.getCurrentSection(parser).setMarginLeft(twips);
 				}
 				if (attributes.getValue("w:header") != null)
 				{
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:header"));
-					WordMLParser.getSectionOn(parser).setMarginHeader(twips);
+					WordMLParser.getCurrentSection(parser).setMarginHeader(twips);
 				}
 				if (attributes.getValue("w:footer") != null)
 				{
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:footer"));
-					WordMLParser.getSectionOn(parser).setMarginFooter(twips);
+					WordMLParser.getCurrentSection(parser).setMarginFooter(twips);
 				}
 				if (attributes.getValue("w:gutter") != null)
 				{
 					twips = global::java.lang.Integer.parseInt(attributes.getValue("w:gutter"));
 					// The gutter goes through its own value holder, not a setter, unlike the other
 					// margins.
-					WordMLParser.getSectionOn(parser).getGutterWidth().setValue(twips);
+					WordMLParser.getCurrentSection(parser).getGutterWidth().setValue(twips);
 				}
 			}
 		}
@@ -339,13 +339,13 @@ namespace net.obteren.format.wordml
 				string value = attributes.getValue("w:start");
 				if (value != null)
 				{
-					WordMLParser.getSectionOn(parser).getPageRestart().setValue(true);
+					WordMLParser.getCurrentSection(parser).getPageRestart().setValue(true);
 					// parseInt throws on a w:start value that is not an integer.
-					WordMLParser.getSectionOn(parser).getPageStartNum().setValue(global::java.lang.Integer.parseInt(value));
+					WordMLParser.getCurrentSection(parser).getPageStartNum().setValue(global::java.lang.Integer.parseInt(value));
 				}
 				else
 				{
-					WordMLParser.getSectionOn(parser).getPageRestart().setValue(false);
+					WordMLParser.getCurrentSection(parser).getPageRestart().setValue(false);
 				}
 			}
 		}
@@ -380,16 +380,16 @@ namespace net.obteren.format.wordml
 				// Unlike the margins, w:w and w:h are required. Integer.parseInt(null) throws
 				// NumberFormatException when either one is missing.
 				int twips = global::java.lang.Integer.parseInt(attributes.getValue("w:w"));
-				WordMLParser.getSectionOn(parser).getPaperWidth().setValue(twips);
+				WordMLParser.getCurrentSection(parser).getPaperWidth().setValue(twips);
 				twips = global::java.lang.Integer.parseInt(attributes.getValue("w:h"));
-				WordMLParser.getSectionOn(parser).getPaperHeight().setValue(twips);
+				WordMLParser.getCurrentSection(parser).getPaperHeight().setValue(twips);
 				string value = attributes.getValue("w:orient");
 				// Orientation changes only when w:orient is present and not empty. Any value other
 				// than "landscape" sets portrait, and a missing attribute leaves the earlier
 				// setting alone.
 				if (value != null && value.Length > 0)
 				{
-					WordMLParser.getSectionOn(parser).getLandscape().setValue(value.Equals("landscape"));
+					WordMLParser.getCurrentSection(parser).getLandscape().setValue(value.Equals("landscape"));
 				}
 			}
 		}

@@ -414,11 +414,11 @@ namespace net.obteren.format.wordml
                 // parseBoolean, which covers "on"/"off" and "1"/"0".
                 if (null == value)
                 {
-                    WordMLParser.getSectionCursor(parser).getTitlePage().setValue(true);
+                    WordMLParser.getCurrentSection(parser).getTitlePage().setValue(true);
                     return;
                 }
 
-                WordMLParser.getSectionCursor(parser).getTitlePage().setValue(WordMLParser.parseBoolean(value));
+                WordMLParser.getCurrentSection(parser).getTitlePage().setValue(WordMLParser.parseBoolean(value));
             }
         }
 

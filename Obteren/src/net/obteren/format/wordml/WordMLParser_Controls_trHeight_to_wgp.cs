@@ -188,26 +188,26 @@ namespace net.obteren.format.wordml
 				{
 					case "next-page":  // wordml definitions
 					case "nextPage":
-                        parser.mSection.setPageBreak(1);
+                        parser.currentSection.setPageBreak(1);
 						break;
 
 					case "next-column":
 					case "nextColumn":
-                        parser.mSection.setPageBreak(4);
+                        parser.currentSection.setPageBreak(4);
 						break;
 
 					case "continuous":
-                        parser.mSection.setPageBreak(0);
+                        parser.currentSection.setPageBreak(0);
 						break;
 
 					case "evenPage":
 					case "even-page":
-                        parser.mSection.setPageBreak(2);
+                        parser.currentSection.setPageBreak(2);
 						break;
 
 					case "oddPage":
 					case "odd-page":
-						parser.mSection.setPageBreak(3);
+						parser.currentSection.setPageBreak(3);
 						break;
 
 					default:

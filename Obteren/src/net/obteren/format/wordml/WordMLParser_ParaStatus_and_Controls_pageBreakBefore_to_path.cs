@@ -74,12 +74,12 @@ namespace net.obteren.format.wordml
 				string value = attrs.getValue("w:first");
 				if (value != null)
 				{
-					WordMLParser.getSectionOn(parser).getPrintBinFirstPage().setValue(java.lang.Integer.parseInt(value));
+					WordMLParser.getCurrentSection(parser).getPrintBinFirstPage().setValue(java.lang.Integer.parseInt(value));
 				}
 				value = attrs.getValue("w:other");
 				if (value != null)
 				{
-					WordMLParser.getSectionOn(parser).getPrintBinPages().setValue(java.lang.Integer.parseInt(value));
+					WordMLParser.getCurrentSection(parser).getPrintBinPages().setValue(java.lang.Integer.parseInt(value));
 				}
 			}
 		}

@@ -17,18 +17,18 @@ namespace net.obteren.format.wordml
 			/// </summary>
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				parser.getCurParaStatus().secPropsQueue.addFirst(parser.sp);
+				parser.getCurParaStatus().secPropsQueue.addFirst(parser.currentSection);
 				parser.parseState = sectPrMap;
 			}
 
 			internal override void endElement(WordMLParser parser, string s)
 			{
-				if (parser.sp.getColumns().isSet())
+				if (parser.currentSection.getColumns().isSet())
 				{
 					// Usable text width is paper width minus both margins, e.g. 12240 - 1440 -
 					// 1440 = 9360, used to size columns.
-					int value = parser.sp.getPaperWidth().getValue() - parser.sp.getMarginLeft() - parser.sp.getMarginRight();
-					parser.sp.setColumns(parser.sp.getColumns().calculateIfNeeded(value));
+					int value = parser.currentSection.getPaperWidth().getValue() - parser.currentSection.getMarginLeft() - parser.currentSection.getMarginRight();
+					parser.currentSection.setColumns(parser.currentSection.getColumns().calculateIfNeeded(value));
 				}
 				// Marks that a section properties element has been fully read.
 				parser.isMainSecPr = true;
