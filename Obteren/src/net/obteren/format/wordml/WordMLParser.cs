@@ -1085,13 +1085,6 @@ namespace net.obteren.format.wordml
 		internal virtual BlockItem getTopBlock() { return blocks.size() == 0 ? null : (BlockItem)blocks.get(blocks.size() - 1); }
 		internal virtual net.obteren.document.element.drawing.ElementShape getTopShape() { BlockItem b = getTopBlock(); return b == null ? null : b.shapeOn; }
 		internal static BlockItem getBlockItem(WordMLParser p) { return p.getTopBlock(); }
-		internal static BlockItem getPictStatus(WordMLParser p) { return p.getTopBlock(); }
-		internal static BlockItem shapeState(WordMLParser p) { return p.getTopBlock(); }
-		internal BlockItem blockItem { get { return getTopBlock(); } }
-		internal BlockItem blockItemOn { get { return getTopBlock(); } }
-		internal BlockItem shaping { get { return getTopBlock(); } }
-		internal BlockItem pic { get { return getTopBlock(); } }
-		internal BlockItem pictStatus { get { return getTopBlock(); } }
 		/// <summary>A block starts: it is pushed and returned.</summary>
 		internal static BlockItem pushBlock(WordMLParser p) { BlockItem b = new BlockItem(); p.blocks.add(b); return b; }
 		/// <summary>The block ends.</summary>
@@ -1524,8 +1517,6 @@ namespace net.obteren.format.wordml
 		internal static void setPictContext(WordMLParser p, string name) { p.pictName = name; p.pictData = null; }
 
 		// The block the drawing and VML controls read.
-		internal BlockItem blockOn { get { return getTopBlock(); } }
-		internal static BlockItem getDocCursor(WordMLParser p) { return p.getTopBlock(); }
 		/// <summary>A block (a group) ends: it leaves the stack and the block it was in is returned.</summary>
 		internal virtual BlockItem getOldBlockItem(BlockItem block)
 		{

@@ -30,7 +30,7 @@ namespace net.obteren.format.wordml
             {
                 // Only a picture that reports itself legit is sized; anything else is left
                 // untouched.
-                if (!parser.blockItemOn.pictOn.isLegit())
+                if (!parser.getTopBlock().pictOn.isLegit())
                 {
                     return;
                 }
@@ -41,34 +41,34 @@ namespace net.obteren.format.wordml
                 int extentHeight;
                 try
                 {
-                    pictData = parser.doc.getHeader().getPicture(parser.blockItemOn.pictOn.getImageIndex());
+                    pictData = parser.doc.getHeader().getPicture(parser.getTopBlock().pictOn.getImageIndex());
                     if (pictData.getBitmapType() == 9 || pictData.getBitmapType() == 7)
                     {
                         // Bitmap types 9 and 7 get no header read here; pixel size comes from the
                         // block size in twips, rounded to nearest by adding half of 1440 before
                         // dividing. Example: 1440 twips at 96 DPI gives (138240 + 720) / 1440 =
                         // 96.
-                        parser.blockItemOn.pictOn.setPixelWidth((parser.blockItemOn.blockOn.getWidth() * parser.defaultDPI + 720) / 1440);
-                        parser.blockItemOn.pictOn.setPixelHeight((parser.blockItemOn.blockOn.getHeight() * parser.defaultDPI + 720) / 1440);
+                        parser.getTopBlock().pictOn.setPixelWidth((parser.getTopBlock().blockOn.getWidth() * parser.defaultDPI + 720) / 1440);
+                        parser.getTopBlock().pictOn.setPixelHeight((parser.getTopBlock().blockOn.getHeight() * parser.defaultDPI + 720) / 1440);
                     }
                     else
                     {
-                        byte[] data = parser.doc.getHeader().getPicture(parser.blockItemOn.pictOn.getImageIndex()).getData();
+                        byte[] data = parser.doc.getHeader().getPicture(parser.getTopBlock().pictOn.getImageIndex()).getData();
                         // Empty or null picture data leaves pixel size and scale unset.
                         if (data != null && data.Length > 0)
                         {
                             imageinfo = net.obteren.env.image.ImageHandler.readBitmapHeader(data, pictData.getBitmapType(), parser.defaultDPI, parser.defaultDPI);
-                            parser.blockItemOn.pictOn.setPixelWidth(imageinfo.getSizeX());
-                            parser.blockItemOn.pictOn.setPixelHeight(imageinfo.getSizeY());
+                            parser.getTopBlock().pictOn.setPixelWidth(imageinfo.getSizeX());
+                            parser.getTopBlock().pictOn.setPixelHeight(imageinfo.getSizeY());
                             // The extent scale is applied when there is no tag, no "image-size"
                             // attribute, or "image-size" equals "bitmap".
-                            if (parser.blockItemOn.pictOn.getTag() == null || !parser.blockItemOn.pictOn.getTag().containsAttribute("image-size") || String.instancehelper_equals(parser.blockItemOn.pictOn.getTag().getAttribute("image-size"), "bitmap"))
+                            if (parser.getTopBlock().pictOn.getTag() == null || !parser.getTopBlock().pictOn.getTag().containsAttribute("image-size") || String.instancehelper_equals(parser.getTopBlock().pictOn.getTag().getAttribute("image-size"), "bitmap"))
                             {
                                 // An "image-crop" attribute leaves the scale unset, so the pixel
                                 // size read above stands alone.
-                                if (parser.blockItemOn.pictOn.getTag() == null || !parser.blockItemOn.pictOn.getTag().containsAttribute("image-crop"))
+                                if (parser.getTopBlock().pictOn.getTag() == null || !parser.getTopBlock().pictOn.getTag().containsAttribute("image-crop"))
                                 {
-                                    extentWidth = parser.blockItemOn.blockOn.getExtent().getWidth();
+                                    extentWidth = parser.getTopBlock().blockOn.getExtent().getWidth();
                                     // Scale maps the bitmap's natural size onto the block extent:
                                     // extent twips / 1440 gives inches, times the image DPI gives
                                     // the pixels the extent holds, divided by the bitmap's pixel
@@ -76,10 +76,10 @@ namespace net.obteren.format.wordml
                                     // 2 * 96 / 96 = 2.0. A DPI of -1 means the header carried
                                     // none, so the parser DPI is used instead.
                                     scale = extentWidth / 1440f * (imageinfo.getDpiX() != -1 ? imageinfo.getDpiX() : parser.defaultDPI) / imageinfo.getSizeX();
-                                    parser.blockItemOn.pictOn.setxScale(scale);
-                                    extentHeight = parser.blockItemOn.blockOn.getExtent().getHeight();
+                                    parser.getTopBlock().pictOn.setxScale(scale);
+                                    extentHeight = parser.getTopBlock().blockOn.getExtent().getHeight();
                                     scale = extentHeight / 1440f * (imageinfo.getDpiY() != -1 ? imageinfo.getDpiY() : parser.defaultDPI) / imageinfo.getSizeY();
-                                    parser.blockItemOn.pictOn.setyScale(scale);
+                                    parser.getTopBlock().pictOn.setyScale(scale);
                                 }
                             }
                         }

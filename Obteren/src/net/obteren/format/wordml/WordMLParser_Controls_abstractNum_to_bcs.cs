@@ -120,13 +120,13 @@ namespace net.obteren.format.wordml{
                 int v = (val != null && val.Equals("1")) ? 1 : 0;
                 // Both a picture and a shape may be open at once, and each one that is open gets
                 // the same flag.
-                if (parser.shaping.pictOn != null)
+                if (parser.getTopBlock().pictOn != null)
                 {
-                    parser.shaping.pictOn.setDecorative(v == 1);
+                    parser.getTopBlock().pictOn.setDecorative(v == 1);
                 }
-                if (parser.shaping.shapeOn != null)
+                if (parser.getTopBlock().shapeOn != null)
                 {
-                    parser.shaping.shapeOn.setDecorative(v == 1);
+                    parser.getTopBlock().shapeOn.setDecorative(v == 1);
                 }
             }
         }
@@ -281,7 +281,7 @@ namespace net.obteren.format.wordml{
             /// <throws>net.obteren.format.TemplateParseException</throws>
             internal override void startElement(WordMLParser parser, string type, OfficeMLAttributes attrs)
             {
-                ElementBlock rui = parser.shaping.blockOn;
+                ElementBlock rui = parser.getTopBlock().blockOn;
                 // Each anchor attribute changes the block only when it is present, so values
                 // already set on the block are kept for any attribute that is left out.
                 if (attrs.contains("allowOverlap"))

@@ -39,7 +39,7 @@ public partial class WordMLParser {
 			else if (outerInstance.curDrawing != null)
 				pict = outerInstance.curDrawing;
 			else
-				pict = outerInstance.pic.pictOn;
+				pict = outerInstance.getTopBlock().pictOn;
 			net.obteren.env.TRAP.trap(pict == null);
 
 			// set possible name, description...

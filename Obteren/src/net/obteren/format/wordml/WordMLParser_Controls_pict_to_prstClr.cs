@@ -23,16 +23,16 @@ namespace net.obteren.format.wordml
                     // The branches are exclusive and checked in order: a legitimate picture wins
                     // over a pending block, and the drawing is built only in mode 8 when neither
                     // applies.
-                    if (WordMLParser.getPictStatus(parser).pictOn != null && WordMLParser.getPictStatus(parser).pictOn.isLegit())
+                    if (WordMLParser.getBlockItem(parser).pictOn != null && WordMLParser.getBlockItem(parser).pictOn.isLegit())
                     {
                         // The wrap setting is dropped before the picture joins the paragraph, so
                         // the added element always carries a null msoWrap.
-                        WordMLParser.getPictStatus(parser).pictOn.msoWrap = null;
-                        WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(WordMLParser.getPictStatus(parser).pictOn);
+                        WordMLParser.getBlockItem(parser).pictOn.msoWrap = null;
+                        WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(WordMLParser.getBlockItem(parser).pictOn);
                     }
-                    else if (WordMLParser.getPictStatus(parser).blockOn != null && !(WordMLParser.getPictStatus(parser).blockOn is net.obteren.document.element.ElementPict))
+                    else if (WordMLParser.getBlockItem(parser).blockOn != null && !(WordMLParser.getBlockItem(parser).blockOn is net.obteren.document.element.ElementPict))
                     {
-                        WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(WordMLParser.getPictStatus(parser).blockOn);
+                        WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(WordMLParser.getBlockItem(parser).blockOn);
                     }
                     else if (WordMLParser.getPictMode(parser) == 8)
                     {
@@ -188,7 +188,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser parser, string element, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                net.obteren.document.element.ElementBlock blockOn = WordMLParser.getPictStatus(parser).blockOn;
+                net.obteren.document.element.ElementBlock blockOn = WordMLParser.getBlockItem(parser).blockOn;
                 // The wrap is rebuilt with the new horizontal anchor, so the relative position
                 // must be set before the dup call reads it.
                 blockOn.positionHorizontalRelative = net.obteren.document.element.drawing.HorzPositionRelativeProperty.createDocxPositionH(attributes.getValue("relativeFrom"));
@@ -211,7 +211,7 @@ namespace net.obteren.format.wordml
 
             internal override void addText(WordMLParser parser, string text, string chars)
             {
-                net.obteren.document.element.ElementBlock blockOn = WordMLParser.getPictStatus(parser).blockOn;
+                net.obteren.document.element.ElementBlock blockOn = WordMLParser.getBlockItem(parser).blockOn;
                 blockOn.positionHorizontal = new net.obteren.document.HorzAlignProperty(net.obteren.document.HorzAlignProperty.parseDocxJustify(chars));
             }
         }
@@ -229,7 +229,7 @@ namespace net.obteren.format.wordml
             internal override void addText(WordMLParser parser, string text, string chars)
             {
                 // The offset text is in EMUs and is stored as twips in the block's left edge.
-                WordMLParser.getPictStatus(parser).blockOn.left = global::java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(chars));
+                WordMLParser.getBlockItem(parser).blockOn.left = global::java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(chars));
             }
         }
 
@@ -245,7 +245,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser parser, string element, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                net.obteren.document.element.ElementBlock blockOn = WordMLParser.getPictStatus(parser).blockOn;
+                net.obteren.document.element.ElementBlock blockOn = WordMLParser.getBlockItem(parser).blockOn;
                 blockOn.positionVerticalRelative = net.obteren.document.element.drawing.VertPositionRelativeProperty.createDocxPositionV(attributes.getValue("relativeFrom"));
                 // Mirrors the horizontal case: the vertical relative position is set first,
                 // because the anchor byte is read from it.
@@ -266,7 +266,7 @@ namespace net.obteren.format.wordml
 
             internal override void addText(WordMLParser parser, string text, string chars)
             {
-                WordMLParser.getPictStatus(parser).blockOn.positionVertical = new net.obteren.document.VertAlignProperty(net.obteren.document.VertAlignProperty.parseDocxVertAlign(chars));
+                WordMLParser.getBlockItem(parser).blockOn.positionVertical = new net.obteren.document.VertAlignProperty(net.obteren.document.VertAlignProperty.parseDocxVertAlign(chars));
             }
         }
 
@@ -284,7 +284,7 @@ namespace net.obteren.format.wordml
             {
                 // The vertical offset is converted from EMUs to twips and stored as the block's
                 // top edge.
-                WordMLParser.getPictStatus(parser).blockOn.top = global::java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(chars));
+                WordMLParser.getBlockItem(parser).blockOn.top = global::java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(chars));
             }
         }
 

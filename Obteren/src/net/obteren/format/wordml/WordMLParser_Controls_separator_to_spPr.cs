@@ -63,7 +63,7 @@ namespace net.obteren.format.wordml
 					{
 						BaseTag baseTag = BaseTag.factory(text, 0, true);
 						baseTag.reduceToObjectAttributes();
-						a.blockItem.pictOn.setTag(baseTag);
+						a.getTopBlock().pictOn.setTag(baseTag);
 					}
 					catch (TagException)
 					{
@@ -79,24 +79,24 @@ namespace net.obteren.format.wordml
 					// t75 marks a picture; t202 turns the pending picture into a text box, which
 					// then becomes the current block with pictOn cleared.
 					if (value == "#_x0000_t75")
-						a.blockItem.pictOn.setLegit(true);
+						a.getTopBlock().pictOn.setLegit(true);
 					else if (value == "#_x0000_t202")
 					{
-						ElementTextbox textboxOn = new ElementTextbox(a.blockItem.pictOn);
-						a.blockItem.textboxOn = textboxOn;
-						a.blockItem.blockOn = textboxOn;
-						a.blockItem.pictOn = null;
+						ElementTextbox textboxOn = new ElementTextbox(a.getTopBlock().pictOn);
+						a.getTopBlock().textboxOn = textboxOn;
+						a.getTopBlock().blockOn = textboxOn;
+						a.getTopBlock().pictOn = null;
 						// Text boxes default to a border of 20 with black, which strokeweight and
 						// strokecolor below can override.
 						num = 20;
 						rgbProperty = RgbProperty.BLACK;
 					}
 				}
-				if (a.blockItem.textboxOn != null)
+				if (a.getTopBlock().textboxOn != null)
 				{
 					string value2 = c.getValue("id");
 					if (value2 != null)
-						a.blockItem.textboxOn.getId().setValue(value2);
+						a.getTopBlock().textboxOn.getId().setValue(value2);
 				}
 				string value3 = c.getValue("stroked");
 				// stroked="f" switches the border style to 26, while the weight and colour are
@@ -105,7 +105,7 @@ namespace net.obteren.format.wordml
 					horz = 26;
 				string value4;
 				if ((value4 = c.getValue("filled")) != null && value4 == "f")
-					a.blockItem.blockOn.background = new Background("none", null, null);
+					a.getTopBlock().blockOn.background = new Background("none", null, null);
 				string value5;
 				if ((value5 = c.getValue("strokecolor")) != null && value5.Length > 0)
 					rgbProperty = new RgbProperty(value5);
@@ -114,7 +114,7 @@ namespace net.obteren.format.wordml
 					num = WordMLParser.twipsFromPoints(value6);
 				// Border is built after every stroke attribute has been read, so its order
 				// matters.
-				a.blockItem.blockOn.border = Border.fromTwips(horz, num, new ColorProperty(rgbProperty));
+				a.getTopBlock().blockOn.border = Border.fromTwips(horz, num, new ColorProperty(rgbProperty));
 				string value7;
 				if ((value7 = c.getValue("fillcolor")) != null && value7.Length > 0)
 				{
@@ -130,21 +130,21 @@ namespace net.obteren.format.wordml
 						colorProperty = null;
 					}
 					if (colorProperty != null)
-						a.blockItem.blockOn.background = new Background("solid", null, colorProperty);
+						a.getTopBlock().blockOn.background = new Background("solid", null, colorProperty);
 				}
 				// The style is applied after border and background, so values it sets take
 				// precedence.
-				a.vmlStyle(a.blockItem.blockOn, c.getValue("style"));
+				a.vmlStyle(a.getTopBlock().blockOn, c.getValue("style"));
 				string value8;
 				if ((value8 = c.getValue("o:gfxdata")) != null && value8.Length > 0)
-					a.blockItem.blockOn.getGfxdata().setValue(value8);
+					a.getTopBlock().blockOn.getGfxdata().setValue(value8);
 			}
 
 			internal override void endElement(WordMLParser a, string b)
 			{
-				if (a.blockItem.blockOn is ElementPict)
+				if (a.getTopBlock().blockOn is ElementPict)
 				{
-					ElementPict pictOn = a.blockItem.pictOn;
+					ElementPict pictOn = a.getTopBlock().pictOn;
 					// Inside a paragraph, a picture with no vertical anchor gets relative position
 					// 20.
 					if (pictOn.getPositionVerticalRelative() == null && a.getCurParaStatus().paraOn != null)
@@ -169,8 +169,8 @@ namespace net.obteren.format.wordml
 						return;
 					// Wrap type 110 zeroes the top and bottom padding only; left and right are
 					// passed as null.
-					if (a.blockItem.blockOn.getWrap().getType() == 110)
-						a.blockItem.blockOn.setPadding(Integer.valueOf(0), null, Integer.valueOf(0), null);
+					if (a.getTopBlock().blockOn.getWrap().getType() == 110)
+						a.getTopBlock().blockOn.setPadding(Integer.valueOf(0), null, Integer.valueOf(0), null);
 					try
 					{
 						DocHeader.PictData picture = a.doc.getHeader().getPicture(pictOn.getImageIndex());
@@ -180,9 +180,9 @@ namespace net.obteren.format.wordml
 							// block size in twips, scaled by defaultDPI and rounded to nearest
 							// (the +720 is half of 1440). E.g. width 2880 at 96 gives
 							// (276480+720)/1440 = 192.
-							pictOn.setPixelWidth((a.blockItem.blockOn.getWidth() * a.defaultDPI + 720) /
+							pictOn.setPixelWidth((a.getTopBlock().blockOn.getWidth() * a.defaultDPI + 720) /
 							                     1440);
-							pictOn.setPixelHeight((a.blockItem.blockOn.getHeight() * a.defaultDPI + 720) /
+							pictOn.setPixelHeight((a.getTopBlock().blockOn.getHeight() * a.defaultDPI + 720) /
 							                      1440);
 							return;
 						}
@@ -204,7 +204,7 @@ namespace net.obteren.format.wordml
 						pictOn.setxScale(xScale);
 						// Height is read from blockOn while width is read from pictOn; both refer
 						// to the same picture in this branch.
-						num = a.blockItem.blockOn.getHeight() + pictOn.getCrop().getTop() +
+						num = a.getTopBlock().blockOn.getHeight() + pictOn.getCrop().getTop() +
 						      pictOn.getCrop().getBottom();
 						xScale = num / 1440f *
 						         ((imageInfo.getDpiY() != -1)
@@ -375,7 +375,7 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					a.blockItem.pictOn.getSpPr().setValue(a.output.completeFragment());
+					a.getTopBlock().pictOn.getSpPr().setValue(a.output.completeFragment());
 				}
 				catch (IOException ex)
 				{

@@ -150,7 +150,7 @@ namespace net.obteren.format.wordml
 					TRAP.trap();
 					// The border is replaced with a modified copy rather than changed in place, so
 					// the color has to be written back into blockOn.
-					WordMLParser.shapeState(wordMLParser).blockOn.border = WordMLParser.shapeState(wordMLParser).blockOn.border.dupWithOverrides((Integer)null, (Integer)null, new ColorProperty(value), (java.lang.Boolean)null, (java.lang.Boolean)null, (Integer)null);
+					WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides((Integer)null, (Integer)null, new ColorProperty(value), (java.lang.Boolean)null, (java.lang.Boolean)null, (Integer)null);
 				}
 				value = officeMLAttributes.getValue("dashstyle");
 				bool flag2 = value != null && value.Length > 0;
@@ -164,21 +164,21 @@ namespace net.obteren.format.wordml
 					{
 						// Only the first argument changes; the null arguments leave the other
 						// border properties as they were in the copy.
-						WordMLParser.shapeState(wordMLParser).blockOn.border = WordMLParser.shapeState(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(1), (Integer)null, (ColorProperty)null);
+						WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(1), (Integer)null, (ColorProperty)null);
 					}
 					else
 					{
 						bool flag4 = value.Contains("dash");
 						if (flag4)
 						{
-							WordMLParser.shapeState(wordMLParser).blockOn.border = WordMLParser.shapeState(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(5), (Integer)null, (ColorProperty)null);
+							WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(5), (Integer)null, (ColorProperty)null);
 						}
 						else
 						{
 							bool flag5 = value.Contains("dot");
 							if (flag5)
 							{
-								WordMLParser.shapeState(wordMLParser).blockOn.border = WordMLParser.shapeState(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(4), (Integer)null, (ColorProperty)null);
+								WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(4), (Integer)null, (ColorProperty)null);
 							}
 						}
 					}
@@ -238,7 +238,7 @@ namespace net.obteren.format.wordml
 			{
 				// The source rectangle is read against the current block, so the crop depends on
 				// the block state having been set before this element.
-				WordMLParser.shapeState(wordMLParser).pictOn.crop = WordMLParser.readSourceRect(WordMLParser.shapeState(wordMLParser).blockOn, officeMLAttributes);
+				WordMLParser.getBlockItem(wordMLParser).pictOn.crop = WordMLParser.readSourceRect(WordMLParser.getBlockItem(wordMLParser).blockOn, officeMLAttributes);
 			}
 
 			[LineNumberTable(5836)]
@@ -290,10 +290,10 @@ namespace net.obteren.format.wordml
 			{
 				// A stretch element with no child that sets a stretch still gets a default
 				// stretch, so its presence alone marks the picture as stretched.
-				bool flag = WordMLParser.shapeState(wordMLParser).pictOn.getStretch() == null;
+				bool flag = WordMLParser.getBlockItem(wordMLParser).pictOn.getStretch() == null;
 				if (flag)
 				{
-					WordMLParser.shapeState(wordMLParser).pictOn.setStretch(new ElementPict.ElementStretch(null));
+					WordMLParser.getBlockItem(wordMLParser).pictOn.setStretch(new ElementPict.ElementStretch(null));
 				}
 			}
 

@@ -165,7 +165,7 @@ namespace net.obteren.format.wordml
             {
                 // Without an active textbox on the document cursor the element is ignored
                 // entirely.
-                net.obteren.document.element.word.ElementTextbox textbox = WordMLParser.getDocCursor(parser).textboxOn;
+                net.obteren.document.element.word.ElementTextbox textbox = WordMLParser.getBlockItem(parser).textboxOn;
                 if(null == textbox)
                 {
                     return;
@@ -211,7 +211,7 @@ namespace net.obteren.format.wordml
 
                     // This assigns through the cursor's textboxOn, which is the same object as the
                     // local textbox checked for null above.
-                    WordMLParser.getDocCursor(parser).textboxOn.inset = new net.obteren.document.element.drawing.EdgeProperty(insetLeft, insetTop, insetRight, insetBottom);
+                    WordMLParser.getBlockItem(parser).textboxOn.inset = new net.obteren.document.element.drawing.EdgeProperty(insetLeft, insetTop, insetRight, insetBottom);
                 }
 
                 string insetMode = attrs.getValue("insetmode");
@@ -278,11 +278,11 @@ namespace net.obteren.format.wordml
                         }
                         else if (java.lang.String.instancehelper_equals(styleName, "v-text-anchor"))
                         {
-                            WordMLParser.getDocCursor(parser).textboxOn.textAnchor = new net.obteren.document.element.word.TextAnchorProperty(styleValue);
+                            WordMLParser.getBlockItem(parser).textboxOn.textAnchor = new net.obteren.document.element.word.TextAnchorProperty(styleValue);
                         }
                         else if (java.lang.String.instancehelper_equals(styleName, "layout-flow"))
                         {
-                            WordMLParser.getDocCursor(parser).textboxOn.setLayoutFlow(new net.obteren.document.element.word.LayoutFlowProperty(styleValue));
+                            WordMLParser.getBlockItem(parser).textboxOn.setLayoutFlow(new net.obteren.document.element.word.LayoutFlowProperty(styleValue));
                         }
                         else if (net.obteren.env.TRAP.isDebugMode())
                         {

@@ -183,7 +183,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes atts)
 			{
 				net.obteren.env.TRAP.trap(atts.getCount() > 0);
-				parser.pictStatus.pictOn.setStretch(new net.obteren.document.element.ElementPict.ElementStretch(WordMLParser.stretchFromAtts(parser.pictStatus.blockOn, atts)));
+				parser.getTopBlock().pictOn.setStretch(new net.obteren.document.element.ElementPict.ElementStretch(WordMLParser.stretchFromAtts(parser.getTopBlock().blockOn, atts)));
 			}
 		}
 

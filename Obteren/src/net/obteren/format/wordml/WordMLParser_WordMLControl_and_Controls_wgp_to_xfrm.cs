@@ -68,9 +68,9 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLAttributes attrs)
 			{
 				ElementGroupShape es = null;
-				if (parser.blockOn.pictOn != null)
+				if (parser.getTopBlock().pictOn != null)
 				{
-					es = new ElementGroupShape(parser.blockOn.pictOn);
+					es = new ElementGroupShape(parser.getTopBlock().pictOn);
 				}
 				else
 				{
@@ -85,7 +85,7 @@ namespace net.obteren.format.wordml
 
 			internal override void endElement(WordMLParser parser, string name)
 			{
-				BlockItem blk = parser.blockOn;
+				BlockItem blk = parser.getTopBlock();
 				// Step back to the enclosing block item before deciding where the finished group
 				// goes; blk still holds the group built in startElement.
 				BlockItem outer = parser.getOldBlockItem(blk);
@@ -162,9 +162,9 @@ namespace net.obteren.format.wordml
 				String type = attrs.getValue("type");
 				// The anchors and wrap settings are kept as parsed, and the horizontal and
 				// vertical relative positions are then derived from the same wrap object.
-				parser.blockOn.blockOn.w10Wrap = new WrapProperty(hAnchor, vAnchor, wrapType, type);
-				parser.blockOn.blockOn.positionHorizontalRelative = HorzPositionRelativeProperty.createDocxPositionRelative(parser.blockOn.blockOn.w10Wrap.getDocxAnchorX());
-				parser.blockOn.blockOn.positionVerticalRelative = VertPositionRelativeProperty.createDocxPositionRelative(parser.blockOn.blockOn.w10Wrap.getDocxAnchorY());
+				parser.getTopBlock().blockOn.w10Wrap = new WrapProperty(hAnchor, vAnchor, wrapType, type);
+				parser.getTopBlock().blockOn.positionHorizontalRelative = HorzPositionRelativeProperty.createDocxPositionRelative(parser.getTopBlock().blockOn.w10Wrap.getDocxAnchorX());
+				parser.getTopBlock().blockOn.positionVerticalRelative = VertPositionRelativeProperty.createDocxPositionRelative(parser.getTopBlock().blockOn.w10Wrap.getDocxAnchorY());
 			}
 		}
 
@@ -172,7 +172,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(WordMLParser parser, string name, OfficeMLAttributes attrs)
 			{
-				parser.blockOn.blockOn.msoWrap = new WrapProperty((byte) 'n');
+				parser.getTopBlock().blockOn.msoWrap = new WrapProperty((byte) 'n');
 			}
 		}
 
@@ -180,7 +180,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(WordMLParser parser, string name, OfficeMLAttributes attrs )
 			{
-				ElementBlock blk = parser.blockOn.blockOn;
+				ElementBlock blk = parser.getTopBlock().blockOn;
 				// The wrap is copied with type 's' rather than changed in place; the side is set
 				// in a second copy only when wrapText is present.
 				blk.w10Wrap = WrapProperty.dupWithType(blk.w10Wrap, (byte) 's');
@@ -203,7 +203,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(WordMLParser parser, string name, OfficeMLAttributes attrs)
 			{
-				parser.blockOn.blockOn.msoWrap = new WrapProperty((byte) 'h');
+				parser.getTopBlock().blockOn.msoWrap = new WrapProperty((byte) 'h');
 			}
 		}
 
@@ -211,7 +211,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(WordMLParser parser, string name, OfficeMLAttributes attrs)
 			{
-				parser.blockOn.blockOn.msoWrap = new WrapProperty((byte) 't');
+				parser.getTopBlock().blockOn.msoWrap = new WrapProperty((byte) 't');
 			}
 		}
 
@@ -219,7 +219,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(WordMLParser parser, string name, OfficeMLAttributes attrs)
 			{
-				ElementBlock blk = parser.blockOn.blockOn;
+				ElementBlock blk = parser.getTopBlock().blockOn;
 				// Top-and-bottom only changes the type to 'b' and keeps any side or anchors on the
 				// existing wrap.
 				blk.w10Wrap = WrapProperty.dupWithType(blk.w10Wrap, (byte) 'b');
@@ -233,7 +233,7 @@ namespace net.obteren.format.wordml
 				// Stays null when the attribute is absent, so the shape can tell an unset flow
 				// apart from an explicit false.
 				java.lang.Boolean asiaFlow = (attrs.contains("normalEastAsianFlow") ? java.lang.Boolean.valueOf(isTrueAttribute(attrs.getValue("normalEastAsianFlow"))) : null);
-				BlockItem item = parser.blockOn;
+				BlockItem item = parser.getTopBlock();
 				// A shape started inside a picture is built from that picture.
 				item.shapeOn = (item.pictOn != null ? new ElementShape(item.pictOn, asiaFlow) : new ElementShape(asiaFlow));
 				BlockItem item2 = item;
@@ -245,7 +245,7 @@ namespace net.obteren.format.wordml
 
 			void addShapeToGroup(WordMLParser parser)
 			{
-				BlockItem parnt = parser.blockOn;
+				BlockItem parnt = parser.getTopBlock();
 				// A shape outside any group is not added anywhere here.
 				if (parnt.groupShapeOn != null)
 					parnt.groupShapeOn.getElementBody().add(parnt.shapeOn);
