@@ -1090,9 +1090,6 @@ namespace net.obteren.format.wordml
 		/// <summary>The block ends.</summary>
 		internal static void popBlock(WordMLParser p) { p.blocks.remove(p.blocks.size() - 1); }
 		internal static net.obteren.document.element.drawing.ElementShape getShape(WordMLParser p) { return p.getTopShape(); }
-		internal net.obteren.document.element.drawing.ElementShape shape { get { return getTopShape(); } }
-		internal net.obteren.document.element.drawing.ElementShape curShape { get { return getTopShape(); } }
-		internal net.obteren.document.element.drawing.ElementShape shapeOn { get { return getTopShape(); } }
 		internal static net.obteren.document.element.drawing.ElementGroupShape getGroupShapeOn(WordMLParser p) { BlockItem b = p.getTopBlock(); return b == null ? null : b.groupShapeOn; }
 		internal static net.obteren.document.element.ElementBlock getElementBlockOn(WordMLParser p) { return p.getElementBlock(); }
 		internal static java.util.Stack getColorables(WordMLParser p) { return p.colorables; }
@@ -1535,8 +1532,6 @@ namespace net.obteren.format.wordml
 		{
 			popParaStatus();
 		}
-		internal virtual net.obteren.document.element.drawing.ElementShape getCurShape() { return getTopShape(); }
-		internal virtual net.obteren.document.element.drawing.ElementShape getElementShape() { return getTopShape(); }
 		internal virtual net.obteren.document.element.word.ElementTextbox getCurTextbox() { BlockItem b = getTopBlock(); return b == null ? null : b.textboxOn; }
 		/// <summary>The group (wpg:wgp) being read.</summary>
 		internal net.obteren.document.element.drawing.ElementGroupShape curDrawing { get { BlockItem b = getTopBlock(); return b == null ? null : b.groupShapeOn; } }

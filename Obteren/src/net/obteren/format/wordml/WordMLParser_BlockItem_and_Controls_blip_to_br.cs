@@ -270,14 +270,14 @@ namespace net.obteren.format.wordml
             {
                 // The text box is updated before the body properties fragment starts, and the
                 // fragment's XML is stored on the shape when the element ends.
-                this.updateTextbox(parser.shapeOn, attrs);
-                this.startBodyProperties(parser, parser.shapeOn);
+                this.updateTextbox(parser.getTopShape(), attrs);
+                this.startBodyProperties(parser, parser.getTopShape());
                 parser.pushControl(WordMLParser.bodyPrMap);
             }
 
             internal override void endElement(WordMLParser parser, string elementName)
             {
-                this.endBodyProperties(parser, parser.shapeOn);
+                this.endBodyProperties(parser, parser.getTopShape());
             }
         }
 

@@ -34,8 +34,8 @@ public partial class WordMLParser {
 			net.obteren.document.element.ElementPict pict;
 			// The name and description go to the innermost open picture: the shape inside a
 			// drawing first, then the drawing, then the picture from the pic state.
-			if (outerInstance.curShape != null)
-				pict = outerInstance.curShape;
+			if (outerInstance.getTopShape() != null)
+				pict = outerInstance.getTopShape();
 			else if (outerInstance.curDrawing != null)
 				pict = outerInstance.curDrawing;
 			else
@@ -49,8 +49,8 @@ public partial class WordMLParser {
 				pict.setDescription(attrs.getValue("descr"));
 
 			// save start of NVshape tag (this is under IMAGE description), so we can write as XML when we have it complete later
-			if (outerInstance.curShape != null) {
-				outerInstance.curShape.setNVProperties(new NVProperties());
+			if (outerInstance.getTopShape() != null) {
+				outerInstance.getTopShape().setNVProperties(new NVProperties());
 				startFragment(outerInstance);
 			}
 			else if (outerInstance.curDrawing != null) {
@@ -63,8 +63,8 @@ public partial class WordMLParser {
 		}
 
 		internal override void endElement(WordMLParser outerInstance, string CN) {
-			if (outerInstance.curShape != null)
-				outerInstance.curShape.getNVProperties().setXml(completeFragment(outerInstance));
+			if (outerInstance.getTopShape() != null)
+				outerInstance.getTopShape().getNVProperties().setXml(completeFragment(outerInstance));
 			else if (outerInstance.curDrawing != null)
 				outerInstance.curDrawing.getNVProperties().setXml(completeFragment(outerInstance));
 		}
@@ -72,12 +72,12 @@ public partial class WordMLParser {
 
 	internal class cNvSpPrControl : WordMLParser.WordMLControl {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
-			outerInstance.curShape.setNVShapeProperties(new NVShapeProperties());
+			outerInstance.getTopShape().setNVShapeProperties(new NVShapeProperties());
 			startFragment(outerInstance);
 		}
 
 		internal override void endElement(WordMLParser outerInstance, string CN) {
-			outerInstance.curShape.getNVShapeProperties().setXml(completeFragment(outerInstance));
+			outerInstance.getTopShape().getNVShapeProperties().setXml(completeFragment(outerInstance));
 		}
 	}
 
@@ -202,7 +202,7 @@ public partial class WordMLParser {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
 			// A new cubic operation is appended to the current path; the pt children that follow
 			// supply its points.
-			outerInstance.curShape.currentPath().add(new ElementShape.Path.CubicBezToOp());
+			outerInstance.getTopShape().currentPath().add(new ElementShape.Path.CubicBezToOp());
 			outerInstance.setCurControl(WordMLParser.ptMap);
 		}
 	}

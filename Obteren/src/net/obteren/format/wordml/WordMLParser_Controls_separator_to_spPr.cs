@@ -346,7 +346,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
 			{
-				ElementShape elementShape = a.getElementShape();
+				ElementShape elementShape = a.getTopShape();
 				ElementTextbox textbox = elementShape.getTextbox();
 				// No textbox means the auto-fit flag is ignored.
 				if (textbox != null)

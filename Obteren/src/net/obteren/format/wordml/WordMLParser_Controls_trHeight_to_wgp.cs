@@ -142,7 +142,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
-				ElementShape pict = parser.getCurShape();
+				ElementShape pict = parser.getTopShape();
 				BlockItem imageOn = parser.getTopBlock();
 
 				ElementTextbox textboxOn = new ElementTextbox(pict);
@@ -160,7 +160,7 @@ namespace net.obteren.format.wordml
 			internal override void endElement( WordMLParser parser,  string uri)
 			{
 				// replace for CT_Shape.cs - for some reason shapes are mixing up their textbox, style etc. (similar to effectDag)
-				ElementShape pict = parser.getCurShape();
+				ElementShape pict = parser.getTopShape();
 				BlockItem imageOn = parser.getTopBlock();
 
                 // no image when reached from inside a table

@@ -159,7 +159,7 @@ namespace net.obteren.format.wordml
 			{
 				// The line-to operation is appended before its children are handled, so they apply
 				// to the path's last operation.
-				paramWordMLParser.shape.currentPath().add(new ElementShape.Path.LnToOp());
+				paramWordMLParser.getTopShape().currentPath().add(new ElementShape.Path.LnToOp());
 				paramWordMLParser.pushControl(ptMap);
 			}
 		}

@@ -122,7 +122,7 @@ namespace net.obteren.format.wordml
 			{
 				// New properties replace any earlier ones on the current shape before the fragment
 				// is captured.
-				parser.shapeOn.setProperties(new ShapeProperties());
+				parser.getTopShape().setProperties(new ShapeProperties());
 				// Everything up to the matching end element is captured into the fragment buffer,
 				// so endElement must run to take it back as raw XML.
 				startFragment(parser);
@@ -133,7 +133,7 @@ namespace net.obteren.format.wordml
 
 			internal override void endElement(WordMLParser parser, string name)
 			{
-				parser.shapeOn.getProperties().setXml(completeFragment(parser));
+				parser.getTopShape().getProperties().setXml(completeFragment(parser));
 			}
 		}
 
@@ -142,13 +142,13 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLAttributes attrs)
 			{
 				ShapeStyle style = new ShapeStyle();
-				parser.shapeOn.setStyle(style);
+				parser.getTopShape().setStyle(style);
 				startFragment(parser);
 			}
 
 			internal override void endElement(WordMLParser parser, string name)
 			{
-				parser.shapeOn.getStyle().setXml(completeFragment(parser));
+				parser.getTopShape().getStyle().setXml(completeFragment(parser));
 			}
 		}
 
