@@ -821,21 +821,6 @@ namespace net.obteren.format.wordml
 			return map;
 		}
 
-		internal virtual void pushControl(java.util.Map map)
-		{
-			setProcessControl(map);
-		}
-
-		internal virtual void pushControls(java.util.Map map)
-		{
-			setProcessControl(map);
-		}
-
-		internal virtual void updateControl(java.util.Map map)
-		{
-			setProcessControl(map);
-		}
-
 		internal static void setControls(WordMLParser parser, java.util.Map map)
 		{
 			parser.setProcessControl(map);
@@ -1135,13 +1120,7 @@ namespace net.obteren.format.wordml
 		/// <summary>The children of rPrDefault and pPrDefault (their w:rPr and w:pPr).</summary>
 		private static java.util.Map defaultPrMap;
 
-		internal virtual void setCurControl(java.util.Map map) { setProcessControl(map); }
-		internal virtual void setData(java.util.Map map) { setProcessControl(map); }
-		internal virtual void sectClear(java.util.Map map) { setProcessControl(map); }
-		internal static void pushParentCursor(WordMLParser p, java.util.Map map) { p.setProcessControl(map); }
-		internal static void setState(WordMLParser p, java.util.Map map) { p.setProcessControl(map); }
 		internal java.util.Map curControl { set { setProcessControl(value); } }
-		internal java.util.Map parseState { set { setProcessControl(value); } }
 
 		// The paragraph state in the other forms the controls read it.
 		internal virtual ParaStatus getCurParaStatus() { return paraStatusOn(0); }

@@ -99,7 +99,7 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                parser.pushControl(WordMLParser.blipFillMap);
+                parser.setProcessControl(WordMLParser.blipFillMap);
             }
         }
 
@@ -146,7 +146,7 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                parser.pushControl(WordMLParser.bodyMap);
+                parser.setProcessControl(WordMLParser.bodyMap);
             }
 
             internal override void endElement(WordMLParser parser, string elementName)
@@ -272,7 +272,7 @@ namespace net.obteren.format.wordml
                 // fragment's XML is stored on the shape when the element ends.
                 this.updateTextbox(parser.getTopShape(), attrs);
                 this.startBodyProperties(parser, parser.getTopShape());
-                parser.pushControl(WordMLParser.bodyPrMap);
+                parser.setProcessControl(WordMLParser.bodyPrMap);
             }
 
             internal override void endElement(WordMLParser parser, string elementName)

@@ -59,7 +59,7 @@ public partial class WordMLParser {
 			}
 
 			// The children of the non-visual properties (a:extLst).
-			outerInstance.setCurControl(WordMLParser.cNvPrMap);
+			outerInstance.setProcessControl(WordMLParser.cNvPrMap);
 		}
 
 		internal override void endElement(WordMLParser outerInstance, string CN) {
@@ -123,7 +123,7 @@ public partial class WordMLParser {
 				outerInstance.columns = new java.util.ArrayList();
 			else
 				outerInstance.columns.clear();
-			outerInstance.setCurControl(WordMLParser.colsMap);
+			outerInstance.setProcessControl(WordMLParser.colsMap);
 		}
 
 		internal override void endElement(WordMLParser outerInstance, string CN) {
@@ -137,7 +137,7 @@ public partial class WordMLParser {
 
 	internal class compatControl : WordMLParser.WordMLControl {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
-			outerInstance.setCurControl(WordMLParser.compatMap);
+			outerInstance.setProcessControl(WordMLParser.compatMap);
 		}
 	}
 
@@ -181,7 +181,7 @@ public partial class WordMLParser {
 			// The base handling runs first, before control passes to the core properties
 			// controller.
 			base.startElement(outerInstance,  CN, attrs);
-			outerInstance.setCurControl(WordMLParser.corePropertiesMap);
+			outerInstance.setProcessControl(WordMLParser.corePropertiesMap);
 		}
 	}
 
@@ -203,13 +203,13 @@ public partial class WordMLParser {
 			// A new cubic operation is appended to the current path; the pt children that follow
 			// supply its points.
 			outerInstance.getTopShape().currentPath().add(new ElementShape.Path.CubicBezToOp());
-			outerInstance.setCurControl(WordMLParser.ptMap);
+			outerInstance.setProcessControl(WordMLParser.ptMap);
 		}
 	}
 
 	internal class custGeomControl : WordMLParser.WordMLControl {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
-			outerInstance.setCurControl(WordMLParser.custGeomMap);
+			outerInstance.setProcessControl(WordMLParser.custGeomMap);
 		}
 	}
 

@@ -51,7 +51,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
 			{
-				a.sectClear(shapeMap);
+				a.setProcessControl(shapeMap);
 				string text = c.getValue("alt");
 				// Only alt text starting with a tag prefix is parsed, and only when tags are not
 				// ignored.
@@ -258,7 +258,7 @@ namespace net.obteren.format.wordml
 				// The fill stays on colorables until endElement pops it, so nested colour elements
 				// such as shade find it through peek.
 				a.colorables.push(solidFill);
-				a.sectClear(solidFillMap);
+				a.setProcessControl(solidFillMap);
 			}
 
 			internal override void endElement(WordMLParser a, string b)
@@ -363,7 +363,7 @@ namespace net.obteren.format.wordml
 					// Child output goes into a fragment that endElement stores on the picture as
 					// raw spPr.
 					a.output.startFragment();
-					a.sectClear(spPrMap);
+					a.setProcessControl(spPrMap);
 				}
 				catch (IOException ex)
 				{

@@ -36,7 +36,7 @@ namespace net.obteren.format.wordml
 			{
 				// The parser's tab list is reused and cleared for each tabs element instead of
 				// being allocated again.
-				a.pushControls(WordMLParser.tabsMap);
+				a.setProcessControl(WordMLParser.tabsMap);
 				if (a.tabsOn == null)
 				{
 					a.tabsOn = new java.util.ArrayList();
@@ -121,7 +121,7 @@ namespace net.obteren.format.wordml
 				// All seven sides are reset so that a side missing from this element does not
 				// inherit a border left over from an earlier one.
 				a.brdrTop = a.brdrLeft = a.brdrBottom = a.brdrRight = a.brdrHorizontal = a.brdrVertical = a.brdrBetween = null;
-				a.pushControls(WordMLParser.pBdrMap);
+				a.setProcessControl(WordMLParser.pBdrMap);
 			}
 
 			internal override void endElement(net.obteren.format.wordml.WordMLParser a, string b)
@@ -141,7 +141,7 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
-				a.pushControls(WordMLParser.tblCellMarMap);
+				a.setProcessControl(WordMLParser.tblCellMarMap);
 			}
 		}
 
@@ -185,7 +185,7 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
-				a.pushControls(WordMLParser.tblMap);
+				a.setProcessControl(WordMLParser.tblMap);
 				// A fresh paragraph status is pushed so that row, cell and paragraph tracking
 				// inside the table do not disturb the enclosing content.
 				a.pushParaStatus(a.getCurParaStatus());
@@ -338,7 +338,7 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
-				a.pushControls(WordMLParser.tblGridMap);
+				a.setProcessControl(WordMLParser.tblGridMap);
 			}
 		}
 

@@ -155,7 +155,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, System.String elementName, OfficeMLAttributes attributes)
 			{
 				parser.ParaStyleName = PARA_STYLE_NORMAL_TABLE; 
-				parser.pushControl(WordMLParser.tblPrMap);
+				parser.setProcessControl(WordMLParser.tblPrMap);
                 if (parser.TableStyleNormal != null)
                     parser.getCurParaStatus().tablePropsOn = ((TableStyle)parser.TableStyleNormal).getTableProps();
                 else
@@ -179,7 +179,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, System.String elementName, OfficeMLAttributes attributes)
 			{
 				parser.ParaStyleName = PARA_STYLE_NORMAL_TABLE; 
-				parser.pushControl(WordMLParser.tblPrMap);
+				parser.setProcessControl(WordMLParser.tblPrMap);
 				// The exception properties are built as an override layered on the table's own
 				// properties, and later table-property elements write into that override through
 				// tablePropsOn.
@@ -236,7 +236,7 @@ namespace net.obteren.format.wordml
                 // Each tblStylePr gets a fresh style, keyed by its w:type when endElement stores
                 // it in tableStylesOn. A second entry with the same type goes through
                 // setTableStyle again.
-                parser.pushControl(WordMLParser.tblStylePrMap);
+                parser.setProcessControl(WordMLParser.tblStylePrMap);
                 parser.tableStyleOn = new TableStyle(parser.doc, "Normal");
                 parser.tableStyleOn.setName(attributes.getValue("w:type"));
 				// Pushed so nested property elements write into this conditional style until

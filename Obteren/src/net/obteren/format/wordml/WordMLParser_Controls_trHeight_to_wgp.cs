@@ -59,7 +59,7 @@ namespace net.obteren.format.wordml
 			{
 				// The values are set straight on the row props of the table style or row being read.
 				parser.mAttributes = attrs;
-				parser.pushControl(WordMLParser.trPrMap);
+				parser.setProcessControl(WordMLParser.trPrMap);
 
 				// if we are in a table STYLE get the defaults from it, else get from parent table
 				if (parser.tableStyleOn != null)
@@ -127,7 +127,7 @@ namespace net.obteren.format.wordml
                 // The paragraphs are collected in the text box's body; the text box itself is added
                 // by the element that holds it (the picture or the shape).
 				parser.pushBlocks(parser.getCurTextbox());
-				parser.pushControl(WordMLParser.bodyMap);
+				parser.setProcessControl(WordMLParser.bodyMap);
 			}
 
 			internal override void endElement( WordMLParser parser,  string uri)
@@ -154,7 +154,7 @@ namespace net.obteren.format.wordml
 				if (imageOn != null)
 					imageOn.textboxOn = textboxOn;
 				// Its w:txbxContent reads the paragraphs into it.
-				parser.pushControl(WordMLParser.textboxMap);
+				parser.setProcessControl(WordMLParser.textboxMap);
 			}
 
 			internal override void endElement( WordMLParser parser,  string uri)

@@ -14,7 +14,7 @@ namespace net.obteren.format.wordml
 		{
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				paramWordMLParser.pushControl(listMap);
+				paramWordMLParser.setProcessControl(listMap);
 				// Each w:ilfo number is mapped to the index the header assigned, so later
 				// references in the WordML numbering can be resolved.
 				paramWordMLParser.listIndexOn = new ParaListIndex();
@@ -39,7 +39,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				paramWordMLParser.pushControl(listDefMap);
+				paramWordMLParser.setProcessControl(listDefMap);
                 // The new list is created against the document header that it is then added to.
                 paramWordMLParser.listOn = new ParaList(paramWordMLParser.doc.getHeader());
 				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:listDefId"));
@@ -66,7 +66,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				paramWordMLParser.pushControl(listPicBulletMap);
+				paramWordMLParser.setProcessControl(listPicBulletMap);
 			}
 		}
 
@@ -78,7 +78,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				paramWordMLParser.pushControl(listPrMap);
+				paramWordMLParser.setProcessControl(listPrMap);
 			}
 
             internal override void endElement(WordMLParser paramWordMLParser, String paramString)
@@ -160,7 +160,7 @@ namespace net.obteren.format.wordml
 				// The line-to operation is appended before its children are handled, so they apply
 				// to the path's last operation.
 				paramWordMLParser.getTopShape().currentPath().add(new ElementShape.Path.LnToOp());
-				paramWordMLParser.pushControl(ptMap);
+				paramWordMLParser.setProcessControl(ptMap);
 			}
 		}
 
@@ -229,7 +229,7 @@ namespace net.obteren.format.wordml
 				// numeric.
 				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:ilvl"));
 				paramWordMLParser.setCurrentLevel(num);
-				paramWordMLParser.pushControl(lvlMap);
+				paramWordMLParser.setProcessControl(lvlMap);
 				// subListOn must already be set when a level starts. The number format is
 				// reset here before any child element may replace it.
 				paramWordMLParser.subListOn.numFmt = new NumberFormatProperty(2);
@@ -272,7 +272,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				paramWordMLParser.pushControl(lvlOverrideMap);
+				paramWordMLParser.setProcessControl(lvlOverrideMap);
                 String text1 = paramOfficeMLAttributes.getValue("w:ilvl");
                 // Stays the active override level until the element ends. -1 means no override is
                 // open.
@@ -399,7 +399,7 @@ namespace net.obteren.format.wordml
 				// children accepted.
 				base.startElement(paramWordMLParser, paramString, paramOfficeMLAttributes);
 				paramWordMLParser.beginDocument();
-				paramWordMLParser.pushControl(word12DocumentMap);
+				paramWordMLParser.setProcessControl(word12DocumentMap);
                 // Paragraphs from here on are added straight to the document body.
                 paramWordMLParser.getCurParaStatus().bodyOn = paramWordMLParser.doc.getBody();
 				// Footnotes are taken from the header's section.

@@ -80,7 +80,7 @@ namespace net.obteren.format.wordml
 				BlockItem blk = WordMLParser.pushBlock(parser);
 				blk.groupShapeOn = es;
 				// setup element so children are added to it
-				parser.updateControl(WordMLParser.wgpMap);
+				parser.setProcessControl(WordMLParser.wgpMap);
 			}
 
 			internal override void endElement(WordMLParser parser, string name)
@@ -128,7 +128,7 @@ namespace net.obteren.format.wordml
 				startFragment(parser);
 
 				// setup element so children are added to it
-				parser.updateControl(WordMLParser.spPrMap);
+				parser.setProcessControl(WordMLParser.spPrMap);
 			}
 
 			internal override void endElement(WordMLParser parser, string name)
@@ -254,7 +254,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLAttributes attrs)
 			{
 				startShape(parser, attrs);
-				parser.updateControl(WordMLParser.wspMap);
+				parser.setProcessControl(WordMLParser.wspMap);
 			}
 
 			internal override void endElement(WordMLParser parser, string name)

@@ -17,7 +17,7 @@ namespace net.obteren.format.wordml
 				string val = attrs.getValue("val");
 				net.obteren.document.element.drawing.Colorable colorable = (net.obteren.document.element.drawing.Colorable) parser.colorables.peek();
 				colorable.setColor(new net.obteren.document.element.drawing.SchemeColor(val));
-				parser.parseState = schemeClrMap;
+				parser.curControl = schemeClrMap;
 			}
 		}
 	}

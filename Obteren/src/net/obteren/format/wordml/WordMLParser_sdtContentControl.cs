@@ -18,7 +18,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				// Child elements are then read in sdtContentMap.
-				parser.parseState = sdtContentMap;
+				parser.curControl = sdtContentMap;
 			}
 		}
 	}

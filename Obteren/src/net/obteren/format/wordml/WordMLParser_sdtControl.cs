@@ -25,7 +25,7 @@ namespace net.obteren.format.wordml
 			/// </summary>
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				parser.parseState = sdtMap;
+				parser.curControl = sdtMap;
 				// One slot per open sdt in each list, so nested controls keep their own property
 				// text; the pr and endPr handlers fill the last slot.
 				parser.sdtPrText.add(null);

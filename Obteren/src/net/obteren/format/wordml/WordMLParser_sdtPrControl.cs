@@ -24,7 +24,7 @@ namespace net.obteren.format.wordml
 				try
 				{
 					parser.fragments.startFragment();
-					parser.parseState = sdtPrMap;
+					parser.curControl = sdtPrMap;
 				}
 				catch (IOException ex)
 				{

@@ -18,7 +18,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				parser.getCurParaStatus().secPropsQueue.addFirst(parser.currentSection);
-				parser.parseState = sectPrMap;
+				parser.curControl = sectPrMap;
 			}
 
 			internal override void endElement(WordMLParser parser, string s)
