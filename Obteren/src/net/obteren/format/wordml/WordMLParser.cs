@@ -1104,19 +1104,16 @@ namespace net.obteren.format.wordml
 		internal static java.util.Map getFootnoteBodyControls() { return footnoteMap; }
 		internal static java.util.Map getFootnotePrControls() { return footnotePrMap; }
 		internal static java.util.Map getFootnotesControls() { return footnotesMap; }
-		internal static java.util.Map getHeaderFooterControls() { return hdrMap; }
 		internal static java.util.Map getGraphicControls() { return graphicMap; }
 		internal static java.util.Map getGraphicDataControls() { return graphicDataMap; }
 		internal static java.util.Map getPositionHControls() { return positionHMap; }
 		internal static java.util.Map getPositionVControls() { return positionVMap; }
 		internal static java.util.Map getPPrControls() { return pPrMap; }
-		internal static java.util.Map getPPrDefaultControls() { return defaultPrMap; }
 		internal static java.util.Map stretchControls() { return stretchMap; }
 		internal static java.util.Map styleControls() { return styleMap; }
 		internal static java.util.Map stylesControls() { return stylesMap; }
 		internal static java.util.Map getTextboxCursor() { return textboxMap; }
 		internal static java.util.Map getCellCursor() { return trMap; }
-		internal static java.util.Map getChoiceState() { return rMap; }
 		/// <summary>The children of rPrDefault and pPrDefault (their w:rPr and w:pPr).</summary>
 		private static java.util.Map defaultPrMap;
 

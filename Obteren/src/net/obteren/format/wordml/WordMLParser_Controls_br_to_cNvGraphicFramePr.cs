@@ -334,7 +334,7 @@ namespace net.obteren.format.wordml
 					// same test, so the two must stay paired.
 					WordMLParser.pushParaStatus(parser, WordMLParser.getParaStatus(parser));
 					WordMLParser.ParaStatus.setBody(WordMLParser.getParaStatus(parser), choice.getElementBody());
-					WordMLParser.setControls(parser, WordMLParser.getChoiceState());
+					WordMLParser.setControls(parser, WordMLParser.getRMap());
 				}
 				try
 				{

@@ -372,7 +372,7 @@ namespace net.obteren.format.wordml
                 WordMLParser.ParaStatus.setBody(WordMLParser.getParaStatus(a), WordMLParser.ParaStatus.getPageHeader(WordMLParser.getParaStatus(a)).getBody());
                 // Body type 1 marks the content as header or footer text.
                 WordMLParser.ParaStatus.setBodyType(WordMLParser.getParaStatus(a), 1);
-                WordMLParser.setControls(a, WordMLParser.getHeaderFooterControls());
+                WordMLParser.setControls(a, WordMLParser.getHdrMap());
             }
 
             internal override void endElement(WordMLParser a, string b)

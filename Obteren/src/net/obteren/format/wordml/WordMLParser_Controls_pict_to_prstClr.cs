@@ -360,7 +360,7 @@ namespace net.obteren.format.wordml
             {
                 // Switches to the default paragraph property controls for the children of this
                 // element.
-                WordMLParser.setControls(parser, WordMLParser.getPPrDefaultControls());
+                WordMLParser.setControls(parser, WordMLParser.getDefaultPrMap());
             }
         }
 
