@@ -833,42 +833,7 @@ namespace net.obteren.format.wordml
 		}
 
 		/// <returns> the reader of the part, which captures fragments of its XML. </returns>
-		internal net.obteren.env.xml.TinyReadDocument buffer
-		{
-			get { return reader; }
-		}
-
-		internal net.obteren.env.xml.TinyReadDocument fragment
-		{
-			get { return reader; }
-		}
-
-		internal net.obteren.env.xml.TinyReadDocument fragments
-		{
-			get { return reader; }
-		}
-
-		internal net.obteren.env.xml.TinyReadDocument output
-		{
-			get { return reader; }
-		}
-
-		internal net.obteren.env.xml.TinyReadDocument xmlContentParser
-		{
-			get { return reader; }
-		}
-
 		internal static net.obteren.env.xml.TinyReadDocument getFragment(WordMLParser parser)
-		{
-			return parser.reader;
-		}
-
-		internal static net.obteren.env.xml.TinyReadDocument getFragmentBuilder(WordMLParser parser)
-		{
-			return parser.reader;
-		}
-
-		internal static net.obteren.env.xml.TinyReadDocument getFragmentWriter(WordMLParser parser)
 		{
 			return parser.reader;
 		}
@@ -877,21 +842,6 @@ namespace net.obteren.format.wordml
 		internal static int getLineNumber(WordMLParser parser)
 		{
 			return parser.numElements;
-		}
-
-		internal int lineNbr
-		{
-			get { return numElements; }
-		}
-
-		internal int lineNumber
-		{
-			get { return numElements; }
-		}
-
-		internal int sdtPrPosition
-		{
-			get { return numElements; }
 		}
 
 		internal static net.obteren.env.Logger getLogger()
@@ -1122,7 +1072,6 @@ namespace net.obteren.format.wordml
 		// The paragraph state in the other forms the controls read it.
 		internal virtual ParaStatus getCurParaStatus() { return paraStatusOn(0); }
 		internal static void pushParaStatus(WordMLParser p, ParaStatus status) { p.pushParaStatus(status); }
-		internal virtual int getLineNumber() { return numElements; }
 
 		/// <summary>
 		/// The elements read before their paragraph exists (a permission start at the top of a story):

@@ -340,7 +340,7 @@ namespace net.obteren.format.wordml
 				{
 					// The raw XML of every choice is captured, recognized or not, so it can be
 					// written back out unchanged.
-					WordMLParser.getFragmentWriter(parser).startFragment();
+					WordMLParser.getFragment(parser).startFragment();
 				}
 				catch (IOException ex)
 				{
@@ -358,7 +358,7 @@ namespace net.obteren.format.wordml
 					ElementChoice choice = WordMLParser.getAlternateContent(parser).getChoice();
 					if (choice.isRecognizedChoice())
 						WordMLParser.popParaStatus(parser);
-					string xml = WordMLParser.getFragmentWriter(parser).completeFragment();
+					string xml = WordMLParser.getFragment(parser).completeFragment();
 					choice.setXml(xml);
 
 					// The captured fragment is reparsed to find hyperlinks whose relationship ids

@@ -123,7 +123,7 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					WordMLParser.getFragmentBuilder(parser).startFragment();
+					WordMLParser.getFragment(parser).startFragment();
 				}
 				catch (IOException e)
 				{
@@ -135,7 +135,7 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					parser.doc.getHeader().getDocumentProtection().setValue(WordMLParser.getFragmentBuilder(parser).completeFragment());
+					parser.doc.getHeader().getDocumentProtection().setValue(WordMLParser.getFragment(parser).completeFragment());
 				}
 				catch (IOException e)
 				{
@@ -247,7 +247,7 @@ namespace net.obteren.format.wordml
 		{
 			private void endChart(WordMLParser parser, ElementChartBase chart)
 			{
-				string fragment = WordMLParser.getFragmentBuilder(parser).completeFragment();
+				string fragment = WordMLParser.getFragment(parser).completeFragment();
 				fragment = addIgnorableAttributes(fragment);
 				chart.setOoxmlDrawingElement(fragment);
 				WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(chart);
@@ -255,7 +255,7 @@ namespace net.obteren.format.wordml
 
 			private void endDrawing(WordMLParser parser, ElementDrawing drawing)
 			{
-				string fragment = WordMLParser.getFragmentBuilder(parser).completeFragment();
+				string fragment = WordMLParser.getFragment(parser).completeFragment();
 				drawing.setXmlDrawing(fragment);
 				WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(drawing);
 			}
@@ -285,7 +285,7 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					WordMLParser.getFragmentBuilder(parser).startFragment();
+					WordMLParser.getFragment(parser).startFragment();
 					WordMLParser.BlockItem item = WordMLParser.pushBlock(parser);
 					ElementPict pict = new ElementPict();
 					item.pictOn = pict;

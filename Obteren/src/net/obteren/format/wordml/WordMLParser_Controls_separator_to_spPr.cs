@@ -217,7 +217,7 @@ namespace net.obteren.format.wordml
 					}
 					catch (IOException ex)
 					{
-						throw new TemplateParseException(ex, 2, a.getStackPath(), a.getLineNumber());
+						throw new TemplateParseException(ex, 2, a.getStackPath(), a.getNumElements());
 					}
 				}
 			}
@@ -362,12 +362,12 @@ namespace net.obteren.format.wordml
 				{
 					// Child output goes into a fragment that endElement stores on the picture as
 					// raw spPr.
-					a.output.startFragment();
+					a.reader.startFragment();
 					a.setProcessControl(spPrMap);
 				}
 				catch (IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, a.getStackPath(), a.getLineNumber());
+					throw new TemplateParseException(ex, 2, a.getStackPath(), a.getNumElements());
 				}
 			}
 
@@ -375,11 +375,11 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					a.getTopBlock().pictOn.getSpPr().setValue(a.output.completeFragment());
+					a.getTopBlock().pictOn.getSpPr().setValue(a.reader.completeFragment());
 				}
 				catch (IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, a.getStackPath(), a.getLineNumber());
+					throw new TemplateParseException(ex, 2, a.getStackPath(), a.getNumElements());
 				}
 			}
 		}

@@ -105,7 +105,7 @@ namespace net.obteren.format.wordml
 				{
 					// The tag error is rethrown with the element path and line number so that
 					// template errors point to their source.
-					throw new TemplateParseException(ex, 2, a.getStackPath(), a.getLineNumber());
+					throw new TemplateParseException(ex, 2, a.getStackPath(), a.getNumElements());
 				}
 			}
 		}

@@ -20,7 +20,7 @@ namespace net.obteren.format.wordml
 					{
 						parser.warnUnrecognizedChoice();
 					}
-					string xml = parser.fragment.completeFragment();
+					string xml = parser.reader.completeFragment();
 					elementFallback.setXml(xml);
 					// The fallback markup is reparsed as UTF-8 bytes so its hyperlinks can be
 					// found with an XPath query; this must run after completeFragment has closed
@@ -57,7 +57,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (java.io.IOException ioe)
 				{
-					throw new TemplateParseException(ioe, 2, parser.getStackPath(), parser.lineNbr);
+					throw new TemplateParseException(ioe, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}
@@ -111,11 +111,11 @@ namespace net.obteren.format.wordml
 				{
 					// Everything between start and end of w:ffData is recorded as raw XML so the
 					// form data can be handed to readField when the field ends.
-					parser.fragment.startFragment();
+					parser.reader.startFragment();
 				}
 				catch (java.io.IOException iOException)
 				{
-					throw new TemplateParseException(iOException, 2, parser.getStackPath(), parser.lineNbr);
+					throw new TemplateParseException(iOException, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -123,11 +123,11 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					parser.fieldStatus.ffData = parser.fragment.completeFragment();
+					parser.fieldStatus.ffData = parser.reader.completeFragment();
 				}
 				catch (java.io.IOException iOException)
 				{
-					throw new TemplateParseException(iOException, 2, parser.getStackPath(), parser.lineNbr);
+					throw new TemplateParseException(iOException, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}

@@ -125,13 +125,13 @@ namespace net.obteren.format.wordml
 				{
 					// Captures the element's raw XML. completeFragment returns it, and it is
 					// stored verbatim on the current section.
-					paramWordMLParser.xmlContentParser.startFragment();
+					paramWordMLParser.reader.startFragment();
 				}
 				catch (java.io.IOException ioexception)
 				{
 					// I/O failures are rethrown with the element path and line number to locate
 					// the fault in the template.
-					throw new TemplateParseException(ioexception, 2, paramWordMLParser.getStackPath(), paramWordMLParser.lineNumber);
+					throw new TemplateParseException(ioexception, 2, paramWordMLParser.getStackPath(), paramWordMLParser.numElements);
 				}
 			}
 
@@ -139,12 +139,12 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					String text1 = paramWordMLParser.xmlContentParser.completeFragment();
+					String text1 = paramWordMLParser.reader.completeFragment();
 					paramWordMLParser.currentSection.getLnNumType().setValue(text1);
 				}
 				catch (java.io.IOException ioexception)
 				{
-					throw new TemplateParseException(ioexception, 2, paramWordMLParser.getStackPath(), paramWordMLParser.lineNumber);
+					throw new TemplateParseException(ioexception, 2, paramWordMLParser.getStackPath(), paramWordMLParser.numElements);
 				}
 			}
 		}

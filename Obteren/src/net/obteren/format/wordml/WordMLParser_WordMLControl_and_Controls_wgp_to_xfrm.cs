@@ -40,7 +40,7 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					parser.buffer.startFragment();
+					parser.reader.startFragment();
 				}
 				catch (java.io.IOException ioe)
 				{
@@ -54,7 +54,7 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					return parser.buffer.completeFragment();
+					return parser.reader.completeFragment();
 				}
 				catch (java.io.IOException ioe)
 				{

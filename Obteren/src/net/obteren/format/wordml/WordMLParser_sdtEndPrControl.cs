@@ -24,11 +24,11 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					parser.fragments.startFragment();
+					parser.reader.startFragment();
 				}
 				catch (IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.sdtPrPosition);
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -37,11 +37,11 @@ namespace net.obteren.format.wordml
 				try
 				{
 					// Stores the captured text in the slot added for the current sdt.
-					parser.sdtEndPrText.set(parser.sdtEndPrText.size() - 1, parser.fragments.completeFragment());
+					parser.sdtEndPrText.set(parser.sdtEndPrText.size() - 1, parser.reader.completeFragment());
 				}
 				catch (IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.sdtPrPosition);
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}

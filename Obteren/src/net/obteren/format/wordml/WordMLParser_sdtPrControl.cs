@@ -23,12 +23,12 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					parser.fragments.startFragment();
+					parser.reader.startFragment();
 					parser.curControl = sdtPrMap;
 				}
 				catch (IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.sdtPrPosition);
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -37,11 +37,11 @@ namespace net.obteren.format.wordml
 				try
 				{
 					// Fills the last sdtPrText slot, which belongs to the innermost open sdt.
-					parser.sdtPrText.set(parser.sdtPrText.size() - 1, parser.fragments.completeFragment());
+					parser.sdtPrText.set(parser.sdtPrText.size() - 1, parser.reader.completeFragment());
 				}
 				catch (IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.sdtPrPosition);
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}
