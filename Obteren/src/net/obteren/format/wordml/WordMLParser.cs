@@ -855,36 +855,6 @@ namespace net.obteren.format.wordml
 			return val == null || !(val.Equals("false") || val.Equals("off") || val.Equals("0"));
 		}
 
-		internal static bool isOn(string val)
-		{
-			return isOnValue(val);
-		}
-
-		internal static bool isTrue(string val)
-		{
-			return isOnValue(val);
-		}
-
-		internal static bool parseOnOff(string val)
-		{
-			return isOnValue(val);
-		}
-
-		internal static bool parseBoolean(string val)
-		{
-			return isOnValue(val);
-		}
-
-		internal static bool convWordmlBool(string val)
-		{
-			return isOnValue(val);
-		}
-
-		internal static bool val(string val)
-		{
-			return isOnValue(val);
-		}
-
 		// The borders collected from a border element (pBdr, tcBorders, pgBorders...) until it ends.
 		internal static net.obteren.document.Border setBrdrLeft(WordMLParser p, net.obteren.document.Border b) { p.brdrLeft = b; return b; }
 		internal static net.obteren.document.Border setBrdrTop(WordMLParser p, net.obteren.document.Border b) { p.brdrTop = b; return b; }
@@ -1508,9 +1478,6 @@ namespace net.obteren.format.wordml
 		internal static net.obteren.document.TextDirection toTextDirectionProp(string val) { return assignTextDirection(val); }
 
 		// On/off values under their other names.
-		internal static bool toBool(string val) { return isOnValue(val); }
-		internal static bool toBoolean(string val) { return isOnValue(val); }
-		internal static bool isOnOff(string val) { return isOnValue(val); }
 
 		/// <summary>A page break: tables, stories below the body and blocks keep none.</summary>
 		internal static int getNestedDepth(WordMLParser p) { return p.tableLevel + (ParaStatus.getMode(p.paraStatusOn(0)) == 0 ? 0 : 1); }

@@ -413,7 +413,7 @@ namespace net.obteren.format.wordml
                 string value = attrs.getValue("w:val");
                 // The value is stored whether true or false, so a later setting overwrites an
                 // earlier one.
-                parser.doc.getHeader().setBordersDoNotSurroundFooter(Boolean.valueOf(WordMLParser.isTrue(value)));
+                parser.doc.getHeader().setBordersDoNotSurroundFooter(Boolean.valueOf(WordMLParser.isOnValue(value)));
             }
         }
 
@@ -422,7 +422,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 string value = attrs.getValue("w:val");
-                parser.doc.getHeader().setBordersDoNotSurroundHeader(Boolean.valueOf(WordMLParser.isTrue(value)));
+                parser.doc.getHeader().setBordersDoNotSurroundHeader(Boolean.valueOf(WordMLParser.isOnValue(value)));
             }
         }
 

@@ -286,11 +286,11 @@ namespace net.obteren.format.wordml{
                 // already set on the block are kept for any attribute that is left out.
                 if (attrs.contains("allowOverlap"))
                 {
-                    rui.allowOverlap = java.lang.Boolean.valueOf(WordMLParser.val(attrs.getValue("allowOverlap")));
+                    rui.allowOverlap = java.lang.Boolean.valueOf(WordMLParser.isOnValue(attrs.getValue("allowOverlap")));
                 }
                 if (attrs.contains("behindDoc"))
                 {
-                    rui.getBehindDoc().setValue(WordMLParser.val(attrs.getValue("behindDoc")));
+                    rui.getBehindDoc().setValue(WordMLParser.isOnValue(attrs.getValue("behindDoc")));
                 }
                 if (attrs.contains("relativeHeight"))
                 {
@@ -301,11 +301,11 @@ namespace net.obteren.format.wordml{
                 {
                     // The file gives "hidden" but the model stores visibility, so the value is
                     // inverted.
-                    rui.getVisible().setValue(!WordMLParser.val(attrs.getValue("hidden")));
+                    rui.getVisible().setValue(!WordMLParser.isOnValue(attrs.getValue("hidden")));
                 }
                 if (attrs.contains("layoutInCell"))
                 {
-                    rui.getLayoutInCell().setValue(WordMLParser.val(attrs.getValue("layoutInCell")));
+                    rui.getLayoutInCell().setValue(WordMLParser.isOnValue(attrs.getValue("layoutInCell")));
                 }
 
                 // Each wrap distance stays null unless its attribute is given, so setPadding can
@@ -548,7 +548,7 @@ namespace net.obteren.format.wordml{
             {
                 string val = attrs.getValue("w:val");
                 // A missing w:val means hyphenation is on, as with other on/off properties.
-                parser.doc.getHeader().getHyphenateAutomatic().setValue(val == null || WordMLParser.val(val));
+                parser.doc.getHeader().getHyphenateAutomatic().setValue(val == null || WordMLParser.isOnValue(val));
             }
         }
                 
@@ -641,7 +641,7 @@ namespace net.obteren.format.wordml{
             internal override void startElement(WordMLParser parser, string type, OfficeMLAttributes attrs)
             {
                 // Bold is set to Off when w:val reads as false and to On otherwise.
-                parser.getCurParaStatus().charOn.setBold(!WordMLParser.val(attrs.getValue("w:val")) ? ToggleProp.OFF : ToggleProp.ON);
+                parser.getCurParaStatus().charOn.setBold(!WordMLParser.isOnValue(attrs.getValue("w:val")) ? ToggleProp.OFF : ToggleProp.ON);
             }
         }
         /// <summary>

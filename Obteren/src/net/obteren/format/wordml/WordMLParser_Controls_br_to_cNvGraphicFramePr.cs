@@ -90,7 +90,7 @@ namespace net.obteren.format.wordml
 				string val = attrs.getValue("w:val");
 				// A missing w:val is handed to parseOnOff as null, so the result for a bare
 				// element depends on that helper.
-				WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)).getProps().setKeepTogether(java.lang.Boolean.valueOf(WordMLParser.parseOnOff(val)));
+				WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)).getProps().setKeepTogether(java.lang.Boolean.valueOf(WordMLParser.isOnValue(val)));
 			}
 
 			[ModifiersAttribute((Modifiers)4096)]

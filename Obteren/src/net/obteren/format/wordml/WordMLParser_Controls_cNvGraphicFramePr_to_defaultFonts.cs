@@ -108,11 +108,11 @@ public partial class WordMLParser {
 	internal class colsControl : WordMLParser.WordMLControl {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
 			string val = attrs.getValue("w:equalWidth");
-			java.lang.Boolean equalWidth = (val != null ? java.lang.Boolean.valueOf(WordMLParser.convWordmlBool(val)) : (java.lang.Boolean)null);
+			java.lang.Boolean equalWidth = (val != null ? java.lang.Boolean.valueOf(WordMLParser.isOnValue(val)) : (java.lang.Boolean)null);
 			val = attrs.getValue("w:num");
 			java.lang.Integer num = (val != null ? java.lang.Integer.valueOf(val) : (java.lang.Integer)null);
 			val = attrs.getValue("w:sep");
-			java.lang.Boolean separator = (val != null ? java.lang.Boolean.valueOf(WordMLParser.convWordmlBool(val)) : (java.lang.Boolean)null);
+			java.lang.Boolean separator = (val != null ? java.lang.Boolean.valueOf(WordMLParser.isOnValue(val)) : (java.lang.Boolean)null);
 			val = attrs.getValue("w:space");
 			java.lang.Integer space = (val != null ? java.lang.Integer.valueOf(val) : (java.lang.Integer)null);
 			outerInstance.currentSection.setColumns(new ColumnsProperty(equalWidth, num, separator, space, null));
@@ -164,7 +164,7 @@ public partial class WordMLParser {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
 			// w:val is passed straight to convWordmlBool, so how an absent value is treated
 			// depends on that conversion.
-			outerInstance.getCurParaStatus().getPara().getProps().setContextualSpacing(java.lang.Boolean.valueOf(WordMLParser.convWordmlBool(attrs.getValue("w:val"))));
+			outerInstance.getCurParaStatus().getPara().getProps().setContextualSpacing(java.lang.Boolean.valueOf(WordMLParser.isOnValue(attrs.getValue("w:val"))));
 		}
 	}
 
@@ -191,7 +191,7 @@ public partial class WordMLParser {
 				net.obteren.env.TRAP.trap(val != null);
 				// A cs element with no w:val is treated as true.
 				if (val != null)
-					outerInstance.getCurParaStatus().getT1().cs = java.lang.Boolean.valueOf(WordMLParser.convWordmlBool(val));
+					outerInstance.getCurParaStatus().getT1().cs = java.lang.Boolean.valueOf(WordMLParser.isOnValue(val));
 				else {
 					outerInstance.getCurParaStatus().getT1().cs = java.lang.Boolean.valueOf(true);
 				}

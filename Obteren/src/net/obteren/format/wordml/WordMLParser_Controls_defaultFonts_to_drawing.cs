@@ -95,7 +95,7 @@ namespace net.obteren.format.wordml
 			{
 				string val = attrs.getValue("w:val");
 				if (val != null)
-					parser.doc.getHeader().getDisplayBackground().setValue(WordMLParser.isOn(val));
+					parser.doc.getHeader().getDisplayBackground().setValue(WordMLParser.isOnValue(val));
 				else
 					parser.doc.getHeader().getDisplayBackground().setValue(true);
 			}
@@ -219,7 +219,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				string val = attrs.getValue("w:val");
-				parser.doc.getHeader().getHyphenateNoCaps().setValue(val == null || WordMLParser.isOn(val));
+				parser.doc.getHeader().getHyphenateNoCaps().setValue(val == null || WordMLParser.isOnValue(val));
 			}
 		}
 

@@ -181,7 +181,7 @@ namespace net.obteren.format.wordml
                 // apart from an explicit "off".
                 if (e != null && e.Length > 0)
                 {
-                    d.getCustomMarkFollow().setValue(WordMLParser.parseOnOff(e));
+                    d.getCustomMarkFollow().setValue(WordMLParser.isOnValue(e));
                 }
 
                 WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(a)).add(d);
@@ -314,7 +314,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
             {
-                WordMLParser.getCurrentSection(a).getFormProt().setValue(WordMLParser.parseOnOff(c.getValue("w:val")));
+                WordMLParser.getCurrentSection(a).getFormProt().setValue(WordMLParser.isOnValue(c.getValue("w:val")));
             }
         }
 

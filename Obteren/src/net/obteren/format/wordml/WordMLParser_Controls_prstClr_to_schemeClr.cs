@@ -651,7 +651,7 @@ namespace net.obteren.format.wordml
 				{
 					// rtl is a toggle and ltr its inverse: an off value ("off", "0", "false") sets ltr
 					// to true, any other val sets it to false, and so does a missing val.
-					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).ltr = Boolean.valueOf(!WordMLParser.isOn(value));
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).ltr = Boolean.valueOf(!WordMLParser.isOnValue(value));
 				}
 				else
 				{

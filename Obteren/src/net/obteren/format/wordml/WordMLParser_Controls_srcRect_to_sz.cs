@@ -330,7 +330,7 @@ namespace net.obteren.format.wordml
 				string value = officeMLAttributes.getValue("w:val");
 				// Strike-through is stored as 1 when on and 0 otherwise, so an explicit off value
 				// clears strike-through inherited from a style.
-				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setStrikeThrough(Integer.valueOf(WordMLParser.isOn(value) ? 1 : 0));
+				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setStrikeThrough(Integer.valueOf(WordMLParser.isOnValue(value) ? 1 : 0));
 			}
 
 			[LineNumberTable(3869)]
@@ -528,7 +528,7 @@ namespace net.obteren.format.wordml
 					value2 = officeMLAttributes.getValue("w:default");
 					// The default flag is only honoured when present, non-empty and on; a missing
 					// attribute leaves the style's default setting untouched.
-					bool flag12 = value2 != null && value2.Length > 0 && WordMLParser.isOn(value2);
+					bool flag12 = value2 != null && value2.Length > 0 && WordMLParser.isOnValue(value2);
 					if (flag12)
 					{
 						WordMLParser.getCurrentStyle(wordMLParser).setDefaultStyle(true);

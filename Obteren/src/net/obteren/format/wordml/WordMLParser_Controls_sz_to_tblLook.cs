@@ -354,7 +354,7 @@ namespace net.obteren.format.wordml
 				// Outside a row there are no row properties, so the setting is ignored.
 				if (a.getCurParaStatus().rowPropsOn != null)
 				{
-					a.getCurParaStatus().rowPropsOn.setHeader(WordMLParser.parseOnOff(text));
+					a.getCurParaStatus().rowPropsOn.setHeader(WordMLParser.isOnValue(text));
 				}
 			}
 		}

@@ -270,7 +270,7 @@ namespace net.obteren.format.wordml
                         {
                             // Besides whatever parseBoolean accepts, the short form "t" also
                             // counts as true.
-                            textbox.getFitShapeToText().setValue((WordMLParser.parseBoolean(styleValue) || java.lang.String.instancehelper_equals(styleValue, "t")));
+                            textbox.getFitShapeToText().setValue((WordMLParser.isOnValue(styleValue) || java.lang.String.instancehelper_equals(styleValue, "t")));
                         }
                         else if (java.lang.String.instancehelper_equals(styleName, "mso-next-textbox"))
                         {
@@ -418,7 +418,7 @@ namespace net.obteren.format.wordml
                     return;
                 }
 
-                WordMLParser.getCurrentSection(parser).getTitlePage().setValue(WordMLParser.parseBoolean(value));
+                WordMLParser.getCurrentSection(parser).getTitlePage().setValue(WordMLParser.isOnValue(value));
             }
         }
 

@@ -255,7 +255,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
-				parser.styleOn.setUnhideWhenUsed(toBoolean(attrs.getValue("w:val")));
+				parser.styleOn.setUnhideWhenUsed(isOnValue(attrs.getValue("w:val")));
 			}
 		}
 
@@ -275,7 +275,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string uri, OfficeMLAttributes attrs)
 			{
                 ElementChar c = ParaStatus.getStatus(parser).getChar(); 
-				c.setHidden(new ToggleProp(toBoolean(attrs.getValue("w:val"))));
+				c.setHidden(new ToggleProp(isOnValue(attrs.getValue("w:val"))));
 			}
 		}
 

@@ -172,7 +172,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				paramWordMLParser.styleOn.setLocked(java.lang.Boolean.valueOf(isOnOff(paramOfficeMLAttributes.getValue("w:val"))));
+				paramWordMLParser.styleOn.setLocked(java.lang.Boolean.valueOf(isOnValue(paramOfficeMLAttributes.getValue("w:val"))));
 			}
 		}
 
@@ -191,13 +191,13 @@ namespace net.obteren.format.wordml
 				String text2 = paramOfficeMLAttributes.getValue("w:locked");
 				if (text2 != null)
 				{
-					flag1 = java.lang.Boolean.valueOf(isOnOff(text2));
+					flag1 = java.lang.Boolean.valueOf(isOnValue(text2));
 				}
 				java.lang.Boolean flag2 = null;
 				String text3 = paramOfficeMLAttributes.getValue("w:semiHidden");
 				if (text3 != null)
 				{
-					flag2 = java.lang.Boolean.valueOf(isOnOff(text3));
+					flag2 = java.lang.Boolean.valueOf(isOnValue(text3));
 				}
 				String text4 = paramOfficeMLAttributes.getValue("w:uiPriority");
 				String text5 = paramOfficeMLAttributes.getValue("w:unhideWhenUsed");

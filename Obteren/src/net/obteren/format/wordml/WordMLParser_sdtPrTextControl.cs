@@ -20,7 +20,7 @@ namespace net.obteren.format.wordml
 				string value = attrs.getValue("w:multiLine");
 				if (value != null && value.Length != 0)
 				{
-					parser.sdtStatus.multiLine = toBool(value);
+					parser.sdtStatus.multiLine = isOnValue(value);
 				}
 			}
 		}

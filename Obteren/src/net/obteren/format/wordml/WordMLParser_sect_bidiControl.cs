@@ -17,7 +17,7 @@ namespace net.obteren.format.wordml
 			/// </summary>
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				parser.currentSection.bidi.setValue(toBool(attrs.getValue("w:val")));
+				parser.currentSection.bidi.setValue(isOnValue(attrs.getValue("w:val")));
 			}
 		}
 	}

@@ -17,7 +17,7 @@ namespace net.obteren.format.wordml
 			/// </summary>
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				parser.styleOn.setSemiHidden(toBool(attrs.getValue("w:val")));
+				parser.styleOn.setSemiHidden(isOnValue(attrs.getValue("w:val")));
 			}
 		}
 	}
