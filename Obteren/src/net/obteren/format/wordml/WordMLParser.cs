@@ -928,24 +928,19 @@ namespace net.obteren.format.wordml
 		internal static net.obteren.document.element.ElementSection getCurrentSection(WordMLParser p) { return p.sectOn != null ? p.sectOn : p.doc.getHeader().getSection(); }
 		internal net.obteren.document.element.ElementSection currentSection { get { return getCurrentSection(this); } }
 
-		internal static net.obteren.document.FontAttributes getFont(WordMLParser p) { return p.fontOn; }
 		internal static net.obteren.document.FontAttributes getFontOn(WordMLParser p) { return p.fontOn; }
 		internal static bool isParseEmbeddedFonts(WordMLParser p) { return p.parseEmbeddedFonts; }
 		internal static bool setEmbedFonts(WordMLParser p, bool v) { p.parseEmbeddedFonts = v; return v; }
 
 		internal static net.obteren.document.ParaSubList getSubListOn(WordMLParser p) { return p.subListOn; }
-		internal static net.obteren.document.ParaSubList currentLevel(WordMLParser p) { return p.subListOn; }
 		internal static net.obteren.document.ParaListIndex setListIndexOn(WordMLParser p, net.obteren.document.ParaListIndex v) { p.listIndexOn = v; return v; }
 		internal static net.obteren.document.ParaListIndex getListIndexOn(WordMLParser p) { return p.listIndexOn; }
-		internal static net.obteren.document.ParaListIndex currentListOverride(WordMLParser p) { return p.listIndexOn; }
 		internal static java.util.Map getListIdMap(WordMLParser p) { return p.listIdMap; }
 		internal static java.util.Map getListIlfoMap(WordMLParser p) { return p.listIlfoMap; }
 		internal static net.obteren.document.ParaList getListOn(WordMLParser p) { return p.listOn; }
-		internal static net.obteren.document.ParaList currentAbstractList(WordMLParser p) { return p.listOn; }
 		internal virtual net.obteren.document.ParaList getParaList() { return listOn; }
 		internal virtual void setParaList(net.obteren.document.ParaList list) { listOn = list; }
 
-		internal static net.obteren.document.ParaStyle getStyleOn(WordMLParser p) { return p.styleOn; }
 		internal static net.obteren.document.ParaStyle getCurrentStyle(WordMLParser p) { return p.styleOn; }
 		internal static net.obteren.document.ParaStyle setCurrentStyle(WordMLParser p, net.obteren.document.ParaStyle v) { p.styleOn = v; return v; }
 		internal static net.obteren.document.TableStyle getTableStyleOn(WordMLParser p) { return p.tableStyleOn; }
@@ -1610,8 +1605,6 @@ namespace net.obteren.format.wordml
 		}
 		internal net.obteren.document.element.word.FootnoteProperty currentFootnotes { set { footnotePropOn = value; } }
 		internal static void setGlobalFootnotes(WordMLParser p, net.obteren.document.element.word.FootnoteProperty footnotes) { p.footnotePropOn = footnotes; }
-		/// <returns> the list definition being read (w:tmpl gives its template id). </returns>
-		internal static net.obteren.document.ParaList getXmlTemplate(WordMLParser p) { return p.listOn; }
 
 		// Text boxes (VML).
 		private static readonly string[] knownTextboxStyles = new string[] { "mso-fit-shape-to-text", "mso-next-textbox", "v-text-anchor", "layout-flow", "mso-layout-flow-alt", "mso-direction-alt", "mso-rotate" };

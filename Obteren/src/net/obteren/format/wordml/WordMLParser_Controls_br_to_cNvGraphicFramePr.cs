@@ -209,7 +209,7 @@ namespace net.obteren.format.wordml
 			{
 				// The charset is written in hex, so "CC" gives 204. A missing or non-hex value
 				// makes parseInt throw.
-				WordMLParser.getFont(parser).setCharset(java.lang.Integer.parseInt(attrs.getValue("w:val"), 16));
+				WordMLParser.getFontOn(parser).setCharset(java.lang.Integer.parseInt(attrs.getValue("w:val"), 16));
 			}
 
 			[LineNumberTable((ushort)2098)]

@@ -355,7 +355,7 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				WordMLParser.getStyleOn(parser).setLinkStyle(attributes.getValue("w:val"));
+				WordMLParser.getCurrentStyle(parser).setLinkStyle(attributes.getValue("w:val"));
 			}
 
 			linkControl() : base(null)

@@ -302,7 +302,7 @@ namespace net.obteren.format.wordml
             {
                 // Inside a style or the document defaults a fresh paragraph collects the
                 // properties; otherwise the current paragraph's properties are edited in place.
-                if (WordMLParser.getStyleOn(parser) != null || WordMLParser.isInDocDefaults(parser))
+                if (WordMLParser.getCurrentStyle(parser) != null || WordMLParser.isInDocDefaults(parser))
                 {
                     WordMLParser.ParaStatus.setPara(WordMLParser.getParaStatus(parser), new net.obteren.document.element.ElementPara());
                 }
@@ -322,7 +322,7 @@ namespace net.obteren.format.wordml
             {
                 // A sub-style, when present, takes the properties in preference to its parent
                 // style.
-                if (WordMLParser.getStyleOn(parser) != null)
+                if (WordMLParser.getCurrentStyle(parser) != null)
                 {
                     if (WordMLParser.getSubStyleOn(parser) != null)
                     {
@@ -330,7 +330,7 @@ namespace net.obteren.format.wordml
                     }
                     else
                     {
-                        WordMLParser.getStyleOn(parser).getParaProps().assign(WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps());
+                        WordMLParser.getCurrentStyle(parser).getParaProps().assign(WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps());
                     }
                     // The scratch paragraph is released only for styles; in the document-defaults
                     // case it is left in place after its properties are copied to the header.

@@ -71,7 +71,7 @@ namespace net.obteren.format.wordml
 				}
 				else
 				{
-					bool flag2 = WordMLParser.getStyleOn(parser) != null;
+					bool flag2 = WordMLParser.getCurrentStyle(parser) != null;
 					if (flag2)
 					{
 						WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setStyle(style.getId());
@@ -80,7 +80,7 @@ namespace net.obteren.format.wordml
 						{
 							WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).assign(style.getRunProps());
 						}
-						bool flag4 = WordMLParser.getStyleOn(parser) == null;
+						bool flag4 = WordMLParser.getCurrentStyle(parser) == null;
 						if (flag4)
 						{
 							WordMLParser.ParaStatus.getCharSave(WordMLParser.getParaStatus(parser)).assign(style.getRunProps());
@@ -253,7 +253,7 @@ namespace net.obteren.format.wordml
 			{
 				// qFormat assumes a named handler is active; with none, getStyleOn returns null and this
 				// call throws.
-				WordMLParser.getStyleOn(parser).setPrimary();
+				WordMLParser.getCurrentStyle(parser).setPrimary();
 			}
 
 			[LineNumberTable(7811), Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining)]
@@ -415,7 +415,7 @@ namespace net.obteren.format.wordml
 				bool flag = parser.onLinkTag;
 				if (!flag)
 				{
-					bool flag2 = WordMLParser.getStyleOn(parser) != null;
+					bool flag2 = WordMLParser.getCurrentStyle(parser) != null;
 					if (flag2)
 					{
 						// Inside a style definition the run-prop target depends on the first entry
@@ -428,7 +428,7 @@ namespace net.obteren.format.wordml
 						}
 						else
 						{
-							WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), WordMLParser.getStyleOn(parser).getRunProps());
+							WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), WordMLParser.getCurrentStyle(parser).getRunProps());
 						}
 					}
 					else
@@ -487,7 +487,7 @@ namespace net.obteren.format.wordml
 					}
 					// Inside a style or getSubListOn context the run-prop target is dropped, so later run
 					// elements do not write into the style's run props.
-					bool flag3 = WordMLParser.getStyleOn(parser) != null || WordMLParser.getSubListOn(parser) != null;
+					bool flag3 = WordMLParser.getCurrentStyle(parser) != null || WordMLParser.getSubListOn(parser) != null;
 					if (flag3)
 					{
 						WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), null);

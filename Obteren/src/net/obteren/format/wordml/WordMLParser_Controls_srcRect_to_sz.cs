@@ -39,7 +39,7 @@ namespace net.obteren.format.wordml
 			{
 				// parseInt throws on a missing or non-numeric w:val, so a malformed start value
 				// aborts this element instead of defaulting.
-				WordMLParser.currentLevel(wordMLParser).getStartAt().setValue(Integer.parseInt(officeMLAttributes.getValue("w:val")));
+				WordMLParser.getSubListOn(wordMLParser).getStartAt().setValue(Integer.parseInt(officeMLAttributes.getValue("w:val")));
 			}
 
 			[LineNumberTable(2505)]
@@ -74,7 +74,7 @@ namespace net.obteren.format.wordml
 				int startValue = Integer.parseInt(officeMLAttributes.getValue("w:val"));
 				// The start value is stored against the level set by the enclosing override, so
 				// this relies on that level having been set before this element opens.
-				WordMLParser.currentListOverride(wordMLParser).setStartOverride(WordMLParser.getOverrideLevel(wordMLParser), startValue);
+				WordMLParser.getListIndexOn(wordMLParser).setStartOverride(WordMLParser.getOverrideLevel(wordMLParser), startValue);
 			}
 
 			[Throws(new string[]
@@ -646,7 +646,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
 			{
 				// The link name is stored as given; a missing w:val stores null.
-				WordMLParser.currentAbstractList(wordMLParser).setStyleLink(officeMLAttributes.getValue("w:val"));
+				WordMLParser.getListOn(wordMLParser).setStyleLink(officeMLAttributes.getValue("w:val"));
 			}
 
 			[LineNumberTable(2413)]
@@ -805,13 +805,13 @@ namespace net.obteren.format.wordml
 				{
 				case "tab":
 					// Suffix codes are 0 for tab, 1 for space and 2 for nothing.
-					WordMLParser.currentLevel(wordMLParser).getSuffix().setValue(0);
+					WordMLParser.getSubListOn(wordMLParser).getSuffix().setValue(0);
 					break;
 				case "nothing":
-					WordMLParser.currentLevel(wordMLParser).getSuffix().setValue(2);
+					WordMLParser.getSubListOn(wordMLParser).getSuffix().setValue(2);
 					break;
 				case "space":
-					WordMLParser.currentLevel(wordMLParser).getSuffix().setValue(1);
+					WordMLParser.getSubListOn(wordMLParser).getSuffix().setValue(1);
 					break;
 				}
 			}

@@ -143,7 +143,7 @@ namespace net.obteren.format.wordml
 				WordMLParser.setChildControls(parser, WordMLParser.getTcprTbStyleMap());
 				// A style's cell properties become the current target, but unlike tcPrControl
 				// nothing is pushed onto the getBorderStack stack.
-				WordMLParser.ParaStatus.setCellPropsOn(WordMLParser.getParaStatus(parser), ((TableStyle)(object)WordMLParser.getStyleOn(parser)).getCellProps());
+				WordMLParser.ParaStatus.setCellPropsOn(WordMLParser.getParaStatus(parser), ((TableStyle)(object)WordMLParser.getCurrentStyle(parser)).getCellProps());
 			}
 		}
 
@@ -357,11 +357,11 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
 			{
 				WordMLParser.setChildControls(parser, WordMLParser.getTcPrMap());
-				if (WordMLParser.getStyleOn(parser) != null)
+				if (WordMLParser.getCurrentStyle(parser) != null)
 				{
 					// A table style supplies its cell properties. Otherwise the current cell's
 					// properties are used.
-					WordMLParser.ParaStatus.setCellPropsOn(WordMLParser.getParaStatus(parser), ((TableStyle)(object)WordMLParser.getStyleOn(parser)).getCellProps());
+					WordMLParser.ParaStatus.setCellPropsOn(WordMLParser.getParaStatus(parser), ((TableStyle)(object)WordMLParser.getCurrentStyle(parser)).getCellProps());
 				}
 				else
 				{

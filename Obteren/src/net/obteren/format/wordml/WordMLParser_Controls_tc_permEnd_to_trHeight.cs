@@ -430,7 +430,7 @@ namespace net.obteren.format.wordml
                 // so an eight-digit value with the top bit set still parses and keeps its bit
                 // pattern. For example, "FFFFFFFF" becomes -1. A missing w:val or a non-hex string
                 // throws here.
-                WordMLParser.getXmlTemplate(parser).setTemplateId((int)java.lang.Long.parseLong(attrs.getValue("w:val"), 16));
+                WordMLParser.getListOn(parser).setTemplateId((int)java.lang.Long.parseLong(attrs.getValue("w:val"), 16));
             }
         }
         private sealed class trackRevisionsControl : WordMLControl
