@@ -954,7 +954,6 @@ namespace net.obteren.format.wordml
 		internal virtual void pushFieldStatus(FieldStatus status) { fieldStatusStack.add(status == null ? new FieldStatus() : new FieldStatus(status)); }
 		internal static java.util.LinkedList getParaStatusStack(WordMLParser p) { return p.paraStatusStack; }
 		internal virtual void pushParaStatus(ParaStatus status) { paraStatusStack.add(new ParaStatus(status, (SyntheticAccess)null)); }
-		internal static void popParaStatus(WordMLParser p) { p.paraStatusStack.removeLast(); }
 		internal virtual void popParaStatus() { paraStatusStack.removeLast(); }
 		/// <returns> the content control being read (the top of the stack), or null. </returns>
 		internal static SdtStatus getSdtStatusOn(WordMLParser p) { return p.sdtStatusStack.size() == 0 ? null : (SdtStatus)p.sdtStatusStack.getLast(); }
@@ -963,20 +962,14 @@ namespace net.obteren.format.wordml
 
 		/// <summary>A header, footer or footnote starts: the paragraph state is saved and a copy of it used.</summary>
 		internal static void saveParaStatus(WordMLParser p) { p.paraStatusStack.add(new ParaStatus(p.paraStatusOn(0), (SyntheticAccess)null)); }
-		internal static void pushParagraphState(WordMLParser p) { saveParaStatus(p); }
 		/// <summary>The saved paragraph state is put back.</summary>
 		internal static void restoreParaStatus(WordMLParser p) { p.paraStatusStack.removeLast(); }
-		internal static void popParagraphState(WordMLParser p) { restoreParaStatus(p); }
 		/// <summary>The table level is saved with the paragraph state; a story starts outside tables.</summary>
 		internal static void saveTableLevel(WordMLParser p) { p.tableLevelSaved.push(java.lang.Integer.valueOf(p.tableLevel)); p.tableLevel = 0; }
-		internal static void pushTableState(WordMLParser p) { saveTableLevel(p); }
 		internal static void restoreTableLevel(WordMLParser p) { p.tableLevel = ((java.lang.Integer)p.tableLevelSaved.pop()).intValue(); }
-		internal static void popTableState(WordMLParser p) { restoreTableLevel(p); }
 		/// <summary>The open marks are saved with the paragraph state; a story starts with none.</summary>
 		internal static void saveMarks(WordMLParser p) { p.marksSaved.push(new java.util.ArrayList(p.marksOn)); }
-		internal static void pushRunState(WordMLParser p) { saveMarks(p); }
 		internal static void restoreMarks(WordMLParser p) { p.marksOn = (java.util.ArrayList)p.marksSaved.pop(); }
-		internal static void popRunState(WordMLParser p) { restoreMarks(p); }
 		private readonly java.util.Stack tableLevelSaved = new java.util.Stack();
 		private readonly java.util.Stack marksSaved = new java.util.Stack();
 		internal int getTableLevel() { return tableLevel; }
@@ -1247,7 +1240,6 @@ namespace net.obteren.format.wordml
 		internal virtual net.obteren.document.FontAttributes defFont(string name) { return createFont(name); }
 
 		/// <summary>A cell starts: the paragraph state is copied so the cell's content reads into the cell.</summary>
-		internal static void pushCellStatus(WordMLParser p, ParaStatus status) { p.pushParaStatus(status); }
 
 		// The picture of the block being read (w:pict, v:imagedata, a:blip).
 
@@ -1396,8 +1388,6 @@ namespace net.obteren.format.wordml
 
 		/// <returns> true when the picture is not for the document (a list's picture bullet). </returns>
 		internal static bool isPictIgnored(WordMLParser p) { return p.processingLists; }
-		/// <summary>The block of the picture ends.</summary>
-		internal static void restorePictState(WordMLParser p) { popBlock(p); }
 		/// <returns> the template format (8 for docx): a VML picture that is neither a picture nor a block is kept as a drawing in docx. </returns>
 		internal static int getPictMode(WordMLParser p) { return p.version; }
 		/// <summary>The name and bytes of the picture read from binary data are set (null clears them).</summary>
@@ -1410,17 +1400,13 @@ namespace net.obteren.format.wordml
 			blocks.remove(block);
 			return getTopBlock();
 		}
-		/// <summary>A text box's content starts: the paragraphs read go into the text box until popBlocks.</summary>
+		/// <summary>A text box's content starts: the paragraphs read go into the text box until popParaStatus.</summary>
 		internal virtual void pushBlocks(net.obteren.document.element.word.ElementTextbox textbox)
 		{
 			ParaStatus status = new ParaStatus(paraStatusOn(0), (SyntheticAccess)null);
 			ParaStatus.setBodyOn(status, textbox.getElementBody());
 			status.paraOn = null;
 			paraStatusStack.add(status);
-		}
-		internal virtual void popBlocks()
-		{
-			popParaStatus();
 		}
 		internal virtual net.obteren.document.element.word.ElementTextbox getCurTextbox() { BlockItem b = getTopBlock(); return b == null ? null : b.textboxOn; }
 		/// <summary>The group (wpg:wgp) being read.</summary>
@@ -1552,8 +1538,6 @@ namespace net.obteren.format.wordml
 			}
 		}
 		internal virtual bool isIgnoreTags() { return proc != null && proc.isIgnoreTags(); }
-		/// <summary>A content control ends: the paragraph state it pushed is popped.</summary>
-		internal virtual void endPara() { popParaStatus(); }
 		/// <summary>A content control ends: its state is popped.</summary>
 		internal virtual void endRun() { sdtStatusStack.removeLast(); }
 

@@ -357,7 +357,7 @@ namespace net.obteren.format.wordml
 					// choices would break this pairing.
 					ElementChoice choice = WordMLParser.getAlternateContent(parser).getChoice();
 					if (choice.isRecognizedChoice())
-						WordMLParser.popParaStatus(parser);
+						WordMLParser.restoreParaStatus(parser);
 					string xml = WordMLParser.getFragment(parser).completeFragment();
 					choice.setXml(xml);
 

@@ -476,7 +476,7 @@ namespace net.obteren.format.wordml
 					bool flag = !choice.isRecognizedChoice();
 					if (flag)
 					{
-						WordMLParser.pushCellStatus(wordMLParser, WordMLParser.getParaStatus(wordMLParser));
+						WordMLParser.pushParaStatus(wordMLParser, WordMLParser.getParaStatus(wordMLParser));
 						WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(wordMLParser), fallback.getElementBody());
 						WordMLParser.setChildControls(wordMLParser, WordMLParser.getRMap());
 					}

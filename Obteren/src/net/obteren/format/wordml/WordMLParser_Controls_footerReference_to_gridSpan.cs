@@ -97,9 +97,9 @@ namespace net.obteren.format.wordml
                 // Saves paragraph, table and run state so the footnote body parses from a fresh
                 // context. endElement restores all three, so the enclosing document resumes where
                 // it left off.
-                WordMLParser.pushParagraphState(a);
-                WordMLParser.pushTableState(a);
-                WordMLParser.pushRunState(a);
+                WordMLParser.saveParaStatus(a);
+                WordMLParser.saveTableLevel(a);
+                WordMLParser.saveMarks(a);
                 // Marks that are open in the main text must not leak into the footnote body.
                 a.marksOn.clear();
                 // w:id must be present and numeric; parseInt throws on a missing or malformed id.
@@ -116,9 +116,9 @@ namespace net.obteren.format.wordml
 
             internal override void endElement(WordMLParser a, string b)
             {
-                WordMLParser.popParagraphState(a);
-                WordMLParser.popTableState(a);
-                WordMLParser.popRunState(a);
+                WordMLParser.restoreParaStatus(a);
+                WordMLParser.restoreTableLevel(a);
+                WordMLParser.restoreMarks(a);
             }
         }
 
@@ -332,9 +332,9 @@ namespace net.obteren.format.wordml
             {
                 // Same isolation as for footnotes. Note that endElement pops these in a different
                 // order.
-                WordMLParser.pushParagraphState(a);
-                WordMLParser.pushTableState(a);
-                WordMLParser.pushRunState(a);
+                WordMLParser.saveParaStatus(a);
+                WordMLParser.saveTableLevel(a);
+                WordMLParser.saveMarks(a);
                 a.marksOn.clear();
                 string d = c.getValue("w:type");
                 // "first" wins in both modes. Without facing pages, even, odd and default all map
@@ -380,9 +380,9 @@ namespace net.obteren.format.wordml
                 // The footer is stored in the section that is current when the element closes, in
                 // the slot chosen at start.
                 WordMLParser.getCurrentSection(a).setHeader(WordMLParser.ParaStatus.getHeaderType(WordMLParser.getParaStatus(a)), WordMLParser.ParaStatus.getPageHeader(WordMLParser.getParaStatus(a)));
-                WordMLParser.popRunState(a);
-                WordMLParser.popParagraphState(a);
-                WordMLParser.popTableState(a);
+                WordMLParser.restoreMarks(a);
+                WordMLParser.restoreParaStatus(a);
+                WordMLParser.restoreTableLevel(a);
             }
         }
 

@@ -17,7 +17,7 @@ namespace net.obteren.format.wordml
                     // clearing the picture context and adding any element to the paragraph.
                     if (WordMLParser.isPictIgnored(parser))
                     {
-                        WordMLParser.restorePictState(parser);
+                        WordMLParser.popBlock(parser);
                         return;
                     }
                     // The branches are exclusive and checked in order: a legitimate picture wins
@@ -65,7 +65,7 @@ namespace net.obteren.format.wordml
                     }
                     // Runs after any element is added so the state swap does not drop the element;
                     // the picture context is cleared only after the state is restored.
-                    WordMLParser.restorePictState(parser);
+                    WordMLParser.popBlock(parser);
                     WordMLParser.setPictContext(parser, null);
                 }
                 finally

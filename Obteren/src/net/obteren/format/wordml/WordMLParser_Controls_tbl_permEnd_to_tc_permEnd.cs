@@ -203,7 +203,7 @@ namespace net.obteren.format.wordml
 				// content control state is set to 3.
 				if (WordMLParser.ParaStatus.getMode(WordMLParser.getParaStatus(parser)) != 3)
 				{
-					WordMLParser.pushCellStatus(parser, WordMLParser.getParaStatus(parser));
+					WordMLParser.pushParaStatus(parser, WordMLParser.getParaStatus(parser));
 					WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(parser), elementCell.getBody());
 				}
 				else

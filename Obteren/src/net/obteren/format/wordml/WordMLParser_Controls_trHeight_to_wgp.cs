@@ -133,7 +133,7 @@ namespace net.obteren.format.wordml
 			internal override void endElement( WordMLParser parser,  string uri)
 			{
 				// Pairs with the pushBlocks in startElement.
-				parser.popBlocks();
+				parser.popParaStatus();
 			}
 		}
 

@@ -13,7 +13,7 @@ namespace net.obteren.format.wordml
 					// The paragraph state startElement pushed for a fallback read in place of the
 					// choice is popped.
 					if (!choice.isRecognizedChoice())
-						WordMLParser.popParaStatus(parser);
+						WordMLParser.restoreParaStatus(parser);
 					// An unrecognized choice only raises a warning; the fallback content is still
 					// captured below.
 					if (!choice.isRecognizedChoice())

@@ -102,7 +102,7 @@ namespace net.obteren.format.wordml
 				}
 				// The paragraph state and the content-control state pushed at the start are popped;
 				// the fallback lookup below reads the body they were pushed over.
-				parser.endPara();
+				parser.popParaStatus();
 				parser.endRun();
 				if (p == null)
 				{
