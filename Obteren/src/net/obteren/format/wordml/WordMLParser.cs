@@ -994,12 +994,6 @@ namespace net.obteren.format.wordml
 		internal static java.io.ByteArrayOutputStream getPictData(WordMLParser p) { return p.pictData; }
 		internal static java.util.Map getPictCacheNames(WordMLParser p) { return p.pictCacheNames; }
 
-		/// <returns> the permission start or end read from the attributes (recalc tells where it is). </returns>
-		internal static net.obteren.document.element.word.ElementPermStart parsePermStart(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermStart(atts, recalc); }
-		internal static net.obteren.document.element.word.ElementPermEnd parsePermEnd(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermEnd(atts, recalc); }
-		internal static net.obteren.document.element.word.ElementPermStart ToPermStart(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermStart(atts, recalc); }
-		internal static net.obteren.document.element.word.ElementPermEnd ToPermEnd(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermEnd(atts, recalc); }
-
 		// The child-control maps, by the names the controls set them under (each one is the map of the
 		// element's children, put on the node stack by setProcessControl).
 		internal static java.util.Map emptyElements() { return listDefMap; }
@@ -1237,7 +1231,6 @@ namespace net.obteren.format.wordml
 		}
 
 		internal static net.obteren.document.FontAttributes createFont(WordMLParser p, string name) { return p.createFont(name); }
-		internal virtual net.obteren.document.FontAttributes defFont(string name) { return createFont(name); }
 
 		/// <summary>A cell starts: the paragraph state is copied so the cell's content reads into the cell.</summary>
 
@@ -1331,7 +1324,6 @@ namespace net.obteren.format.wordml
 		}
 
 		internal static java.util.List getDrawingImages(WordMLParser p, string xml) { return p.parseDrawings(xml); }
-		internal static java.util.List readDrawingMedia(WordMLParser p, string xml) { return p.parseDrawings(xml); }
 
 		/// <returns> a VML crop value ("0.25" or "16384f", a fraction of 65536) in thousandths of a percent. </returns>
 		internal static int parseCrop(string value)
@@ -1454,12 +1446,6 @@ namespace net.obteren.format.wordml
 				body.add(elements[i]);
 		}
 
-		// Sections.
-		internal static net.obteren.document.TextDirection textDirections(string val) { return assignTextDirection(val); }
-		internal static net.obteren.document.TextDirection toTextDirectionProp(string val) { return assignTextDirection(val); }
-
-		// On/off values under their other names.
-
 		/// <summary>A page break: tables, stories below the body and blocks keep none.</summary>
 		internal static int getNestedDepth(WordMLParser p) { return p.tableLevel + (ParaStatus.getMode(p.paraStatusOn(0)) == 0 ? 0 : 1); }
 		/// <returns> true while the paragraph holds no content yet (only run properties). </returns>
@@ -1490,7 +1476,6 @@ namespace net.obteren.format.wordml
 			string val = attrs.getValue("w:val");
 			return new net.obteren.document.Background(val == null ? "clear" : val, pattern, background);
 		}
-		internal static net.obteren.document.Background getCellColor(WordMLParser p, OfficeMLParserBase.OfficeMLAttributes attrs) { return parseShading(p, attrs); }
 
 		// Tables.
 		internal virtual void beginTable() { tableLevel++; }

@@ -285,7 +285,7 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                ElementPermEnd elementPermEnd = WordMLParser.parsePermEnd(attrs, 0);
+                ElementPermEnd elementPermEnd = WordMLParser.buildPermEnd(attrs, 0);
                 ListBody nullableListBodyOn = parser.getCurParaStatus().bodyOn;
                 // A permission end is attached to the preceding paragraph; with none it waits in
                 // listAddToPara for a later element.
@@ -306,7 +306,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 TRAP.trap();
-                ElementPermStart instance = WordMLParser.parsePermStart(attrs, 0);
+                ElementPermStart instance = WordMLParser.buildPermStart(attrs, 0);
                 ListBody nullableListBodyOn = parser.getCurParaStatus().bodyOn;
                 // A permission start is expected before any body content and is queued in
                 // listAddToPara.

@@ -45,7 +45,7 @@ namespace net.obteren.format.wordml
                             // The completed fragment XML is both scanned for media and stored
                             // verbatim on the drawing, so both see the same markup.
                             string xml = WordMLParser.getFragment(parser).completeFragment();
-                            java.util.List media = WordMLParser.readDrawingMedia(parser, xml);
+                            java.util.List media = WordMLParser.getDrawingImages(parser, xml);
                             net.obteren.document.element.drawing.ElementDrawing drawing = new net.obteren.document.element.drawing.ElementDrawing();
                             drawing.setXmlDrawing(xml);
                             drawing.addAllMedia(media);

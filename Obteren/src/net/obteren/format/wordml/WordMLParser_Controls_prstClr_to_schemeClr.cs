@@ -207,7 +207,7 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				ElementPermEnd element = WordMLParser.parsePermEnd(attrs, 1);
+				ElementPermEnd element = WordMLParser.buildPermEnd(attrs, 1);
 				ListBody listBody = WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser));
 				// permEnd requires a list body, otherwise the assertion
 				// fails; permStart has no such check and appends directly.
@@ -236,7 +236,7 @@ namespace net.obteren.format.wordml
 			})]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				ElementPermStart element = WordMLParser.parsePermStart(attrs, 1);
+				ElementPermStart element = WordMLParser.buildPermStart(attrs, 1);
 				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).@add(element);
 			}
 		}

@@ -28,7 +28,7 @@ namespace net.obteren.format.wordml
 			{
 				// A permission end inside a table is attached to the body of the last cell of the
 				// last row, so it stays beside the content it closes.
-				ElementPermEnd elementPermEnd = WordMLParser.parsePermEnd(attribs, 2);
+				ElementPermEnd elementPermEnd = WordMLParser.buildPermEnd(attribs, 2);
 				if (WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(parser)).getNumRows() > 0 && WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(parser)).getLastRow().getNumCells() > 0)
 				{
 					WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(parser)).getLastRow().getLastCell().addBody(elementPermEnd);
@@ -54,7 +54,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
 			{
 				TRAP.trap();
-				ElementPermStart elementPermStart = WordMLParser.parsePermStart(attribs, 2);
+				ElementPermStart elementPermStart = WordMLParser.buildPermStart(attribs, 2);
 				WordMLParser.ParaStatus.getListAddToPara(WordMLParser.getParaStatus(parser)).add(elementPermStart);
 			}
 		}

@@ -9,7 +9,7 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string name, net.obteren.format.wordml.WordMLParser.OfficeMLAttributes attrs)
             {
-                net.obteren.document.element.word.ElementPermEnd permEnd = WordMLParser.ToPermEnd(attrs, 4);
+                net.obteren.document.element.word.ElementPermEnd permEnd = WordMLParser.buildPermEnd(attrs, 4);
                 net.obteren.document.ListBody body = WordMLParser.ParaStatus.getBodyEx(WordMLParser.getParaStatus(parser));
                 // A permission end goes into the current body only when that body already holds
                 // something. Otherwise it falls back to the current run, with an assertion marking
@@ -32,7 +32,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, string name, net.obteren.format.wordml.WordMLParser.OfficeMLAttributes attrs)
             {
                 net.obteren.env.TRAP.trap();
-                net.obteren.document.element.word.ElementPermStart permStart = WordMLParser.ToPermStart(attrs, 4);
+                net.obteren.document.element.word.ElementPermStart permStart = WordMLParser.buildPermStart(attrs, 4);
                 net.obteren.document.ListBody body = WordMLParser.ParaStatus.getBodyEx(WordMLParser.getParaStatus(parser));
                 // This uses the same placement as permEnd: a non-empty body receives the marker,
                 // and otherwise the current run does. This path has no assertion.
@@ -69,7 +69,7 @@ namespace net.obteren.format.wordml
             {
                 // The background colour comes from the shading attributes through getCellColor and
                 // applies to the current cell.
-                WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setBackground(WordMLParser.getCellColor(parser, attrs));
+                WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setBackground(WordMLParser.parseShading(parser, attrs));
             }
         }
 
@@ -386,7 +386,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, string name, net.obteren.format.wordml.WordMLParser.OfficeMLAttributes attrs)
             {
                 // A missing w:val is passed on as null to toTextDirectionProp.
-                WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setTextDirection(WordMLParser.toTextDirectionProp(attrs.getValue("w:val")));
+                WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setTextDirection(WordMLParser.assignTextDirection(attrs.getValue("w:val")));
             }
         }
 

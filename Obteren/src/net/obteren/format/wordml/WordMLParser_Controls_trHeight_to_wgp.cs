@@ -91,7 +91,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
 				TRAP.trap();
-				ElementPermEnd permEnd = WordMLParser.parsePermEnd(attrs, 3);
+				ElementPermEnd permEnd = WordMLParser.buildPermEnd(attrs, 3);
 				// Once the row has cells, the end marker goes into the last cell's body. Otherwise
 				// it joins the block list. The start marker below always joins the block list.
 				if (ParaStatus.getStatus(parser).getNumCells() > 0)
@@ -113,7 +113,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
 				TRAP.trap();
-				ElementPermStart permStart = WordMLParser.parsePermStart(attrs, 3);
+				ElementPermStart permStart = WordMLParser.buildPermStart(attrs, 3);
                 ParaStatus.getStatus(parser).bodyOn.add(permStart);
 			}
 		}

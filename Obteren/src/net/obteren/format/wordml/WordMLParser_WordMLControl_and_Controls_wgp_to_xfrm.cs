@@ -278,7 +278,7 @@ namespace net.obteren.format.wordml
 				// A font the document header does not declare gets a default definition under the
 				// same name.
 				if (att == null)
-					att = parser.@defFont(font);
+					att = parser.createFont(font);
 				// The name is applied only when no ASCII font is set yet, so an existing ASCII
 				// font is kept; the other slots are passed as null.
 				ElementChar run = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser));

@@ -17,7 +17,7 @@ namespace net.obteren.format.wordml
 			/// </summary>
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				parser.currentSection.textDirection = textDirections(attrs.getValue("w:val"));
+				parser.currentSection.textDirection = assignTextDirection(attrs.getValue("w:val"));
 			}
 		}
 	}
