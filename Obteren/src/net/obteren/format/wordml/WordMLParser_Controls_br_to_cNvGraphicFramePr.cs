@@ -52,7 +52,7 @@ namespace net.obteren.format.wordml
 								break;
 						}
 					}
-					WordMLParser.ParaStatus.getParagraph(WordMLParser.getParaStatus(parser)).add((Element)eoln);
+					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)eoln);
 					return;
 				}
 				if (type == "page")
@@ -69,12 +69,12 @@ namespace net.obteren.format.wordml
 						WordMLParser.setPendingPageBreak(parser, true);
 						return;
 					}
-					WordMLParser.ParaStatus.getParagraph(WordMLParser.getParaStatus(parser)).add((Element)new ElementBreak(1));
+					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)new ElementBreak(1));
 					return;
 				}
 				if (type == "column")
 				{
-					WordMLParser.ParaStatus.getParagraph(WordMLParser.getParaStatus(parser)).add((Element)new ElementBreak(6));
+					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)new ElementBreak(6));
 					return;
 				}
 				TRAP.trap();
@@ -90,7 +90,7 @@ namespace net.obteren.format.wordml
 				string val = attrs.getValue("w:val");
 				// A missing w:val is handed to parseOnOff as null, so the result for a bare
 				// element depends on that helper.
-				WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)).getProps().setKeepTogether(java.lang.Boolean.valueOf(WordMLParser.isOnValue(val)));
+				WordMLParser.ParaStatus.getRowOn(WordMLParser.getParaStatus(parser)).getProps().setKeepTogether(java.lang.Boolean.valueOf(WordMLParser.isOnValue(val)));
 			}
 
 			[ModifiersAttribute((Modifiers)4096)]
@@ -118,13 +118,13 @@ namespace net.obteren.format.wordml
 				string val = attrs.getValue("w:val");
 				if (val != null)
 				{
-					ElementChar charProps = WordMLParser.ParaStatus.getCharProps(WordMLParser.getParaStatus(parser));
+					ElementChar charProps = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser));
 					// Only "off", "0" and "false" turn caps off; any other value turns
 					// it on. A bare element with no w:val also means on.
 					charProps.setAllCaps(new ToggleProp(!(val == "off" || val == "0" || val == "false")));
 				}
 				else
-					WordMLParser.ParaStatus.getCharProps(WordMLParser.getParaStatus(parser)).setAllCaps(new ToggleProp(true));
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setAllCaps(new ToggleProp(true));
 			}
 
 			[ModifiersAttribute((Modifiers)4096)]
@@ -179,10 +179,10 @@ namespace net.obteren.format.wordml
 					oddHBand, evenHBand, firstRowFirstColumn, firstRowLastColumn, lastRowFirstColumn, lastRowLastColumn, val);
 				// Row takes precedence: when a row is open the props go to it and any open cell is
 				// left unchanged; with neither open the element is dropped.
-				if (WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)) != null)
-					WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)).getProps().setConditionalStyleProps(props);
-				else if (WordMLParser.ParaStatus.getCell(WordMLParser.getParaStatus(parser)) != null)
-					WordMLParser.ParaStatus.getCell(WordMLParser.getParaStatus(parser)).getProps().setConditionalStyleProps(props);
+				if (WordMLParser.ParaStatus.getRowOn(WordMLParser.getParaStatus(parser)) != null)
+					WordMLParser.ParaStatus.getRowOn(WordMLParser.getParaStatus(parser)).getProps().setConditionalStyleProps(props);
+				else if (WordMLParser.ParaStatus.getCellOn(WordMLParser.getParaStatus(parser)) != null)
+					WordMLParser.ParaStatus.getCellOn(WordMLParser.getParaStatus(parser)).getProps().setConditionalStyleProps(props);
 			}
 
 			[ModifiersAttribute((Modifiers)4096)]
@@ -296,7 +296,7 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				WordMLParser.ParaStatus.getCharProps(WordMLParser.getParaStatus(parser)).setBackground(WordMLParser.parseShading(parser, attrs));
+				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setBackground(WordMLParser.parseShading(parser, attrs));
 			}
 
 			[ModifiersAttribute((Modifiers)4096)]
@@ -333,7 +333,7 @@ namespace net.obteren.format.wordml
 					// content is redirected into the choice; endElement pops it again under the
 					// same test, so the two must stay paired.
 					WordMLParser.pushParaStatus(parser, WordMLParser.getParaStatus(parser));
-					WordMLParser.ParaStatus.setBody(WordMLParser.getParaStatus(parser), choice.getElementBody());
+					WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(parser), choice.getElementBody());
 					WordMLParser.setControls(parser, WordMLParser.getRMap());
 				}
 				try

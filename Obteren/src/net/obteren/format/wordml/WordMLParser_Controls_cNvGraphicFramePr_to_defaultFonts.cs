@@ -98,7 +98,7 @@ public partial class WordMLParser {
 			string col2 = attrs.getValue("w:themeColor");
 			string tint = attrs.getValue("w:themeTint");
 			string shade = attrs.getValue("w:themeShade");
-			ElementChar pc = outerInstance.getCurParaStatus().getT1();
+			ElementChar pc = outerInstance.getCurParaStatus().getChar();
 			// Tint and shade are converted only when present; a null tint or shade is passed
 			// through unchanged.
 			pc.setForeColor(new ColorProperty(col, col2, (tint != null ? ColorProperty.convertDocxThemeTint(tint) : null), (shade != null ? ColorProperty.convertDocxThemeShade(shade) : null)));
@@ -191,9 +191,9 @@ public partial class WordMLParser {
 				net.obteren.env.TRAP.trap(val != null);
 				// A cs element with no w:val is treated as true.
 				if (val != null)
-					outerInstance.getCurParaStatus().getT1().cs = java.lang.Boolean.valueOf(WordMLParser.isOnValue(val));
+					outerInstance.getCurParaStatus().getChar().cs = java.lang.Boolean.valueOf(WordMLParser.isOnValue(val));
 				else {
-					outerInstance.getCurParaStatus().getT1().cs = java.lang.Boolean.valueOf(true);
+					outerInstance.getCurParaStatus().getChar().cs = java.lang.Boolean.valueOf(true);
 				}
 		}
 	}

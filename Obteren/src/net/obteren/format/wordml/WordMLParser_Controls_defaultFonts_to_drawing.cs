@@ -112,8 +112,8 @@ namespace net.obteren.format.wordml
 			internal override void endElement(WordMLParser parser, string name)
 			{
 				WordMLParser.setInDocDefaults(parser, false);
-				WordMLParser.ParaStatus.setParaProps(WordMLParser.getParaStatus(parser), null);
-				WordMLParser.ParaStatus.setRunProps(WordMLParser.getParaStatus(parser), null);
+				WordMLParser.ParaStatus.setParaOn(WordMLParser.getParaStatus(parser), null);
+				WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), null);
 			}
 		}
 
@@ -250,14 +250,14 @@ namespace net.obteren.format.wordml
 				string fragment = WordMLParser.getFragment(parser).completeFragment();
 				fragment = addIgnorableAttributes(fragment);
 				chart.setOoxmlDrawingElement(fragment);
-				WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(chart);
+				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(chart);
 			}
 
 			private void endDrawing(WordMLParser parser, ElementDrawing drawing)
 			{
 				string fragment = WordMLParser.getFragment(parser).completeFragment();
 				drawing.setXmlDrawing(fragment);
-				WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(drawing);
+				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(drawing);
 			}
 
 			private string addIgnorableAttributes(string xml)

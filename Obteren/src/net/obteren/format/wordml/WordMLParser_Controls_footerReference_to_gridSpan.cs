@@ -108,9 +108,9 @@ namespace net.obteren.format.wordml
                 // The footnote is appended to the header list before its body is parsed.
                 // footnoteRefControl relies on this, since it looks up the last footnote added.
                 a.doc.getHeader().addFootnote(d);
-                WordMLParser.ParaStatus.setBody(WordMLParser.getParaStatus(a), d.getElementBody());
+                WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(a), d.getElementBody());
                 // Body type 4 tags paragraphs parsed from here on as footnote content.
-                WordMLParser.ParaStatus.setBodyType(WordMLParser.getParaStatus(a), 4);
+                WordMLParser.ParaStatus.setMode(WordMLParser.getParaStatus(a), 4);
                 WordMLParser.setControls(a, WordMLParser.getFootnoteBodyControls());
             }
 
@@ -156,7 +156,7 @@ namespace net.obteren.format.wordml
                 ElementFootnote d = a.doc.getHeader().getFootnoteByIndex(a.doc.getHeader().getNumFootnotes() - 1);
                 if (d != null)
                 {
-                    WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(a)).add(new ElementFootnoteRef(d.getId()));
+                    WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(a)).add(new ElementFootnoteRef(d.getId()));
                 }
             }
         }
@@ -184,7 +184,7 @@ namespace net.obteren.format.wordml
                     d.getCustomMarkFollow().setValue(WordMLParser.isOnValue(e));
                 }
 
-                WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(a)).add(d);
+                WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(a)).add(d);
             }
         }
 
@@ -341,37 +341,37 @@ namespace net.obteren.format.wordml
                 // to slot 4.
                 if ("first".Equals(d))
                 {
-                    WordMLParser.ParaStatus.setHeaderType(WordMLParser.getParaStatus(a), 5);
+                    WordMLParser.ParaStatus.setHdrType(WordMLParser.getParaStatus(a), 5);
                 }
                 else
                 {
                     if (!a.getDocument().getHeader().isFacingPages())
                     {
-                        WordMLParser.ParaStatus.setHeaderType(WordMLParser.getParaStatus(a), 4);
+                        WordMLParser.ParaStatus.setHdrType(WordMLParser.getParaStatus(a), 4);
                     }
                     else
                     {
                         if ("even".Equals(d))
                         {
-                            WordMLParser.ParaStatus.setHeaderType(WordMLParser.getParaStatus(a), 7);
+                            WordMLParser.ParaStatus.setHdrType(WordMLParser.getParaStatus(a), 7);
                         }
                         else if ("odd".Equals(d))
                         {
-                            WordMLParser.ParaStatus.setHeaderType(WordMLParser.getParaStatus(a), 6);
+                            WordMLParser.ParaStatus.setHdrType(WordMLParser.getParaStatus(a), 6);
                         }
                         else
                         {
-                            WordMLParser.ParaStatus.setHeaderType(WordMLParser.getParaStatus(a), 4);
+                            WordMLParser.ParaStatus.setHdrType(WordMLParser.getParaStatus(a), 4);
                         }
                     }
                 }
 
                 // The footer is built without a parent, and its section is set only when
                 // endElement stores it.
-                WordMLParser.ParaStatus.setPageHeader(WordMLParser.getParaStatus(a), new PageHeader((ElementSection)null));
-                WordMLParser.ParaStatus.setBody(WordMLParser.getParaStatus(a), WordMLParser.ParaStatus.getPageHeader(WordMLParser.getParaStatus(a)).getBody());
+                WordMLParser.ParaStatus.setHeader(WordMLParser.getParaStatus(a), new PageHeader((ElementSection)null));
+                WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(a), WordMLParser.ParaStatus.getHeader(WordMLParser.getParaStatus(a)).getBody());
                 // Body type 1 marks the content as header or footer text.
-                WordMLParser.ParaStatus.setBodyType(WordMLParser.getParaStatus(a), 1);
+                WordMLParser.ParaStatus.setMode(WordMLParser.getParaStatus(a), 1);
                 WordMLParser.setControls(a, WordMLParser.getHdrMap());
             }
 
@@ -379,7 +379,7 @@ namespace net.obteren.format.wordml
             {
                 // The footer is stored in the section that is current when the element closes, in
                 // the slot chosen at start.
-                WordMLParser.getCurrentSection(a).setHeader(WordMLParser.ParaStatus.getHeaderType(WordMLParser.getParaStatus(a)), WordMLParser.ParaStatus.getPageHeader(WordMLParser.getParaStatus(a)));
+                WordMLParser.getCurrentSection(a).setHeader(WordMLParser.ParaStatus.getHdrType(WordMLParser.getParaStatus(a)), WordMLParser.ParaStatus.getHeader(WordMLParser.getParaStatus(a)));
                 WordMLParser.restoreMarks(a);
                 WordMLParser.restoreParaStatus(a);
                 WordMLParser.restoreTableLevel(a);
@@ -432,7 +432,7 @@ namespace net.obteren.format.wordml
             {
                 // Number of grid columns skipped after the row's last cell. w:val must be an
                 // integer.
-                WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(a)).getProps().setCellsAfter(java.lang.Integer.parseInt(c.getValue("w:val")));
+                WordMLParser.ParaStatus.getRowOn(WordMLParser.getParaStatus(a)).getProps().setCellsAfter(java.lang.Integer.parseInt(c.getValue("w:val")));
             }
         }
 
@@ -449,7 +449,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
             {
                 // Number of grid columns skipped before the row's first cell.
-                WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(a)).getProps().setCellsBefore(java.lang.Integer.parseInt(c.getValue("w:val")));
+                WordMLParser.ParaStatus.getRowOn(WordMLParser.getParaStatus(a)).getProps().setCellsBefore(java.lang.Integer.parseInt(c.getValue("w:val")));
             }
         }
 
@@ -468,7 +468,7 @@ namespace net.obteren.format.wordml
                 string d = c.getValue("w:w");
                 // Each w:gridCol appends one column width in document order, so the grid's column
                 // index follows element order. A missing w:w makes parseInt throw.
-                WordMLParser.ParaStatus.getTable(WordMLParser.getParaStatus(a)).getProps().addGridCol(java.lang.Integer.parseInt(d));
+                WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(a)).getProps().addGridCol(java.lang.Integer.parseInt(d));
             }
         }
 
@@ -486,7 +486,7 @@ namespace net.obteren.format.wordml
             {
                 // The cell spans w:val grid columns; for example, 3 merges three columns
                 // horizontally.
-                WordMLParser.ParaStatus.getCell(WordMLParser.getParaStatus(a)).setNumHorzMerge(java.lang.Integer.parseInt(c.getValue("w:val")));
+                WordMLParser.ParaStatus.getCellOn(WordMLParser.getParaStatus(a)).setNumHorzMerge(java.lang.Integer.parseInt(c.getValue("w:val")));
             }
         }
     }

@@ -155,7 +155,7 @@ namespace net.obteren.format.wordml
 				}
 				// The first character of a paragraph takes the bullet run props only when the flag
 				// read just before is false and the paragraph's first element is a character.
-				if (!WordMLParser.ParaStatus.isHitRunInPara(WordMLParser.getParaStatus(parser)) && WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).size() >= 1 && WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).getFirst() is global::net.obteren.document.element.ElementChar)
+				if (!WordMLParser.ParaStatus.getHitRunInPara(WordMLParser.getParaStatus(parser)) && WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).size() >= 1 && WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).getFirst() is global::net.obteren.document.element.ElementChar)
 				{
 					global::net.obteren.document.element.ElementChar elementChar = (global::net.obteren.document.element.ElementChar)WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).getFirst();
 					elementChar.assign(WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().getBulletRunProps());

@@ -28,11 +28,11 @@ namespace net.obteren.format.wordml
                         // The wrap setting is dropped before the picture joins the paragraph, so
                         // the added element always carries a null msoWrap.
                         WordMLParser.getBlockItem(parser).pictOn.msoWrap = null;
-                        WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(WordMLParser.getBlockItem(parser).pictOn);
+                        WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(WordMLParser.getBlockItem(parser).pictOn);
                     }
                     else if (WordMLParser.getBlockItem(parser).blockOn != null && !(WordMLParser.getBlockItem(parser).blockOn is net.obteren.document.element.ElementPict))
                     {
-                        WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(WordMLParser.getBlockItem(parser).blockOn);
+                        WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(WordMLParser.getBlockItem(parser).blockOn);
                     }
                     else if (WordMLParser.getPictMode(parser) == 8)
                     {
@@ -49,7 +49,7 @@ namespace net.obteren.format.wordml
                             net.obteren.document.element.drawing.ElementDrawing drawing = new net.obteren.document.element.drawing.ElementDrawing();
                             drawing.setXmlDrawing(xml);
                             drawing.addAllMedia(media);
-                            WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(drawing);
+                            WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(drawing);
                         }
                         catch (net.obteren.env.xml.TinyException tinye)
                         {
@@ -172,7 +172,7 @@ namespace net.obteren.format.wordml
                 // parseInt throws on a missing or non-numeric value, and the position is stored on
                 // the current run properties as a boxed integer.
                 int num = global::java.lang.Integer.parseInt(attributes.getValue("w:val"));
-                WordMLParser.ParaStatus.getRunProps(WordMLParser.getParaStatus(parser)).setPosition(global::java.lang.Integer.valueOf(num));
+                WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setPosition(global::java.lang.Integer.valueOf(num));
             }
         }
 
@@ -304,18 +304,18 @@ namespace net.obteren.format.wordml
                 // properties; otherwise the current paragraph's properties are edited in place.
                 if (WordMLParser.getCurrentStyle(parser) != null || WordMLParser.isInDocDefaults(parser))
                 {
-                    WordMLParser.ParaStatus.setPara(WordMLParser.getParaStatus(parser), new net.obteren.document.element.ElementPara());
+                    WordMLParser.ParaStatus.setParaOn(WordMLParser.getParaStatus(parser), new net.obteren.document.element.ElementPara());
                 }
                 WordMLParser.setControls(parser, WordMLParser.getPPrControls());
                 WordMLParser.ParaStatus.setInParaProps(WordMLParser.getParaStatus(parser), true);
                 // Run properties are saved and redirected to the bullet run properties so run
                 // settings inside this block apply to the list bullet; endElement restores the
                 // saved value.
-                WordMLParser.ParaStatus.setSavedRunProps(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getRunProps(WordMLParser.getParaStatus(parser)));
-                WordMLParser.ParaStatus.setRunProps(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().getBulletRunProps());
+                WordMLParser.ParaStatus.setCharSave(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)));
+                WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().getBulletRunProps());
                 // The properties are pushed onto the stack and popped again in endElement, so
                 // start and end must stay paired.
-                WordMLParser.ParaStatus.getParaPropsStack(WordMLParser.getParaStatus(parser)).addFirst(WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps());
+                WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).addFirst(WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps());
             }
 
             internal override void endElement(WordMLParser parser, string element)
@@ -326,23 +326,23 @@ namespace net.obteren.format.wordml
                 {
                     if (WordMLParser.getSubStyleOn(parser) != null)
                     {
-                        WordMLParser.getSubStyleOn(parser).getParaProps().assign(WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps());
+                        WordMLParser.getSubStyleOn(parser).getParaProps().assign(WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps());
                     }
                     else
                     {
-                        WordMLParser.getCurrentStyle(parser).getParaProps().assign(WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps());
+                        WordMLParser.getCurrentStyle(parser).getParaProps().assign(WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps());
                     }
                     // The scratch paragraph is released only for styles; in the document-defaults
                     // case it is left in place after its properties are copied to the header.
-                    WordMLParser.ParaStatus.setPara(WordMLParser.getParaStatus(parser), null);
+                    WordMLParser.ParaStatus.setParaOn(WordMLParser.getParaStatus(parser), null);
                 }
                 else if (WordMLParser.isInDocDefaults(parser))
                 {
-                    parser.getDocument().getHeader().getParaProps().assign(WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps());
+                    parser.getDocument().getHeader().getParaProps().assign(WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps());
                 }
                 WordMLParser.ParaStatus.setInParaProps(WordMLParser.getParaStatus(parser), false);
-                WordMLParser.ParaStatus.setRunProps(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getSavedRunProps(WordMLParser.getParaStatus(parser)));
-                WordMLParser.ParaStatus.getParaPropsStack(WordMLParser.getParaStatus(parser)).removeFirst();
+                WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getCharSave(WordMLParser.getParaStatus(parser)));
+                WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).removeFirst();
             }
         }
 

@@ -450,7 +450,7 @@ namespace net.obteren.format.wordml
 								// Outside any style, a fresh ElementChar is only created when isInParaProps
 								// reports false; otherwise the existing run-prop target is kept,
 								// and the flag set next marks that run props were seen.
-								bool flag6 = !WordMLParser.ParaStatus.isInParaProps(WordMLParser.getParaStatus(parser));
+								bool flag6 = !WordMLParser.ParaStatus.getInParaProps(WordMLParser.getParaStatus(parser));
 								if (flag6)
 								{
 									WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), new ElementChar());
@@ -497,7 +497,7 @@ namespace net.obteren.format.wordml
 						bool flag4 = WordMLParser.isInDocDefaults(parser);
 						if (!flag4)
 						{
-							bool flag5 = !WordMLParser.ParaStatus.isInParaProps(WordMLParser.getParaStatus(parser));
+							bool flag5 = !WordMLParser.ParaStatus.getInParaProps(WordMLParser.getParaStatus(parser));
 							if (flag5)
 							{
 								WordMLParser.setInText(parser, false);

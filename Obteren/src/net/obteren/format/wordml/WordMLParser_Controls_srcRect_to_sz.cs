@@ -389,7 +389,7 @@ namespace net.obteren.format.wordml
 				// font and charset below does not alter the format shared by the surrounding run.
 				WordMLParser.ParaStatus.setCharOn(status, new ElementChar(WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser))));
 				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).ltr = java.lang.Boolean.valueOf(num != 0);
-				WordMLParser.ParaStatus.setRunStarted(WordMLParser.getParaStatus(wordMLParser), true);
+				WordMLParser.ParaStatus.setHaveRunChar(WordMLParser.getParaStatus(wordMLParser), true);
 				string value = officeMLAttributes.getValue("w:font");
 				// The font is looked up in the document header first and only created when it is
 				// not already registered, so repeated symbols in one font reuse one entry.
@@ -407,7 +407,7 @@ namespace net.obteren.format.wordml
 				// The code point is cast straight to a single UTF-16 char, so a value above 0xFFFF
 				// is truncated to its low 16 bits rather than becoming a surrogate pair.
 				string text2 = ((char)value2).ToString();
-				WordMLParser.ParaStatus.runElements(WordMLParser.getParaStatus(wordMLParser)).add(new ElementText(text2));
+				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(wordMLParser)).add(new ElementText(text2));
 				// The charset is worked out from the inserted character itself, after the text
 				// element is added, so the region matches the symbol rather than earlier run text.
 				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setCharset(WordMLParser.calculateFontRegion(text2, WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser))));
@@ -561,7 +561,7 @@ namespace net.obteren.format.wordml
 				WordMLParser.setControls(wordMLParser, WordMLParser.styleControls());
 				// The style's paragraph properties are pushed onto the front of the stack here and
 				// popped in endElement, so each style element must be balanced by exactly one end.
-				WordMLParser.ParaStatus.paraPropsStack(WordMLParser.getParaStatus(wordMLParser)).addFirst(WordMLParser.getCurrentStyle(wordMLParser).getParaProps());
+				WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(wordMLParser)).addFirst(WordMLParser.getCurrentStyle(wordMLParser).getParaProps());
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -581,7 +581,7 @@ namespace net.obteren.format.wordml
 				WordMLParser.setCurrentStyle(wordMLParser, null);
 				WordMLParser.ParaStatus.setParaOn(WordMLParser.getParaStatus(wordMLParser), null);
 				WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(wordMLParser), null);
-				WordMLParser.ParaStatus.paraPropsStack(WordMLParser.getParaStatus(wordMLParser)).removeFirst();
+				WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(wordMLParser)).removeFirst();
 			}
 
 			[LineNumberTable(2715)]

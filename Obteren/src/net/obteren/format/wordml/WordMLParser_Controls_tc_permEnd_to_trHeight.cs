@@ -10,7 +10,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, string name, net.obteren.format.wordml.WordMLParser.OfficeMLAttributes attrs)
             {
                 net.obteren.document.element.word.ElementPermEnd permEnd = WordMLParser.buildPermEnd(attrs, 4);
-                net.obteren.document.ListBody body = WordMLParser.ParaStatus.getBodyEx(WordMLParser.getParaStatus(parser));
+                net.obteren.document.ListBody body = WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser));
                 // A permission end goes into the current body only when that body already holds
                 // something. Otherwise it falls back to the current run, with an assertion marking
                 // that path.
@@ -33,7 +33,7 @@ namespace net.obteren.format.wordml
             {
                 net.obteren.env.TRAP.trap();
                 net.obteren.document.element.word.ElementPermStart permStart = WordMLParser.buildPermStart(attrs, 4);
-                net.obteren.document.ListBody body = WordMLParser.ParaStatus.getBodyEx(WordMLParser.getParaStatus(parser));
+                net.obteren.document.ListBody body = WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser));
                 // This uses the same placement as permEnd: a non-empty body receives the marker,
                 // and otherwise the current run does. This path has no assertion.
                 if ((null != body) && (0 != body.size()))
@@ -140,19 +140,19 @@ namespace net.obteren.format.wordml
                 switch (index)
                 {
                     case 0:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(0));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(0));
                         break;
                     case 1:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(1));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(1));
                         break;
                     case 2:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(2));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(2));
                         break;
                     case 3:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(3));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(3));
                         break;
                     case 4:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(4));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(4));
                         break;
                 }
             }
@@ -362,19 +362,19 @@ namespace net.obteren.format.wordml
                 switch (index)
                 {
                     case 0:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(0));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(0));
                         break;
                     case 1:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(1));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(1));
                         break;
                     case 2:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(2));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(2));
                         break;
                     case 3:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(3));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(3));
                         break;
                     case 4:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(4));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(4));
                         break;
                 }
             }
@@ -459,8 +459,8 @@ namespace net.obteren.format.wordml
                 // The row is sized from the table's true column count at the time it opens. It is
                 // added to the table at once, so it is part of the table even before its cells are
                 // filled.
-                WordMLParser.getParaStatus(parser).rowOn = new net.obteren.document.element.table.ElementRow(WordMLParser.ParaStatus.getTable(WordMLParser.getParaStatus(parser)).getTrueNumColumns());
-                WordMLParser.ParaStatus.getTable(WordMLParser.getParaStatus(parser)).addRow(WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)));
+                WordMLParser.getParaStatus(parser).rowOn = new net.obteren.document.element.table.ElementRow(WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(parser)).getTrueNumColumns());
+                WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(parser)).addRow(WordMLParser.ParaStatus.getRowOn(WordMLParser.getParaStatus(parser)));
             }
 
             internal override void endElement(WordMLParser parser, string name)

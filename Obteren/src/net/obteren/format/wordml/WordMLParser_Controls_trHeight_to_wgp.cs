@@ -74,7 +74,7 @@ namespace net.obteren.format.wordml
 				else
 				{
 					// In a table the row's own properties are read.
-					ParaStatus.getStatus(parser).setRowProps(ParaStatus.getRow(ParaStatus.getStatus(parser)).getProps());
+					ParaStatus.getStatus(parser).setRowProps(ParaStatus.getRowOn(ParaStatus.getStatus(parser)).getProps());
 				}
 			}
 

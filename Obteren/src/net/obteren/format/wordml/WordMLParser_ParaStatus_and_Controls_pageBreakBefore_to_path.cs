@@ -179,9 +179,7 @@ namespace net.obteren.format.wordml
 			internal net.obteren.document.element.table.ElementCell lastCell;
 
 			internal static WordMLParser.ParaStatus getStatus(WordMLParser parser) { return parser.paraStatusOn(0); }
-			internal static net.obteren.document.ListBody getBodyEx(ParaStatus s) { return s.bodyOn; }
 			internal virtual net.obteren.document.element.ElementChar getChar() { return charOn; }
-			internal virtual net.obteren.document.element.ElementChar getT1() { return charOn; }
 			internal virtual net.obteren.document.element.ElementPara getPara() { return paraOn; }
 			internal virtual net.obteren.document.ListBody getChildren() { return bodyOn; }
 			internal virtual void setChars(net.obteren.document.element.ElementChar chars) { charOn = chars; }
@@ -196,31 +194,6 @@ namespace net.obteren.format.wordml
 			internal virtual net.obteren.document.element.table.ElementCellProps getCellProps() { return cellPropsOn; }
 
 			// The accessors by the names the controls call them (each setter returns what it stored).
-			internal static bool isInParaProps(ParaStatus s) { return s.inParaProps; }
-			internal static bool isHitRunInPara(ParaStatus s) { return s.hitRunInPara; }
-			internal static net.obteren.document.ListWrapper paraPropsStack(ParaStatus s) { return s.borderStack; }
-			internal static net.obteren.document.ListBody runElements(ParaStatus s) { return s.bodyOn; }
-			internal static bool setRunStarted(ParaStatus s, bool v) { s.haveRunChar = v; return v; }
-			internal static net.obteren.document.element.ElementPara getPara(ParaStatus s) { return s.paraOn; }
-			internal static net.obteren.document.element.ElementPara setPara(ParaStatus s, net.obteren.document.element.ElementPara v) { s.paraOn = v; return v; }
-			internal static net.obteren.document.ListWrapper getParaPropsStack(ParaStatus s) { return s.borderStack; }
-			internal static net.obteren.document.ListBody getParagraph(ParaStatus s) { return s.bodyOn; }
-			internal static net.obteren.document.ListBody getElements(ParaStatus s) { return s.bodyOn; }
-			internal static net.obteren.document.ListBody setBody(ParaStatus s, net.obteren.document.ListBody v) { s.bodyOn = v; return v; }
-			internal static int setBodyType(ParaStatus s, int v) { s.mode = v; return v; }
-			internal static int setHeaderType(ParaStatus s, int v) { s.hdrType = v; return v; }
-			internal static int getHeaderType(ParaStatus s) { return s.hdrType; }
-			internal static net.obteren.document.PageHeader setPageHeader(ParaStatus s, net.obteren.document.PageHeader v) { s.header = v; return v; }
-			internal static net.obteren.document.PageHeader getPageHeader(ParaStatus s) { return s.header; }
-			internal static net.obteren.document.element.table.ElementRow getRow(ParaStatus s) { return s.rowOn; }
-			internal static net.obteren.document.element.table.ElementCell getCell(ParaStatus s) { return s.cellOn; }
-			internal static net.obteren.document.element.table.ElementTable getTable(ParaStatus s) { return s.tableOn; }
-			internal static net.obteren.document.element.ElementChar getCharProps(ParaStatus s) { return s.charOn; }
-			internal static net.obteren.document.element.ElementChar getRunProps(ParaStatus s) { return s.charOn; }
-			internal static net.obteren.document.element.ElementChar setRunProps(ParaStatus s, net.obteren.document.element.ElementChar v) { s.charOn = v; return v; }
-			internal static net.obteren.document.element.ElementChar getSavedRunProps(ParaStatus s) { return s.charSave; }
-			internal static net.obteren.document.element.ElementChar setSavedRunProps(ParaStatus s, net.obteren.document.element.ElementChar v) { s.charSave = v; return v; }
-			internal static net.obteren.document.element.ElementPara setParaProps(ParaStatus s, net.obteren.document.element.ElementPara v) { s.paraOn = v; return v; }
 
 			/// <summary>
 			/// Static accessors take the status as an argument, and each setter returns the value
