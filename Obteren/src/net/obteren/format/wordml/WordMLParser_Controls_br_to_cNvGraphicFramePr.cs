@@ -88,7 +88,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				string val = attrs.getValue("w:val");
-				// A missing w:val is handed to parseOnOff as null, so the result for a bare
+				// A missing w:val is handed to isOnValue as null, so the result for a bare
 				// element depends on that helper.
 				WordMLParser.ParaStatus.getRowOn(WordMLParser.getParaStatus(parser)).getProps().setKeepTogether(java.lang.Boolean.valueOf(WordMLParser.isOnValue(val)));
 			}

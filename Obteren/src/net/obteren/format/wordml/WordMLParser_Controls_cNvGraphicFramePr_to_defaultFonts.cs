@@ -162,7 +162,7 @@ public partial class WordMLParser {
 
 	internal class contextualSpacingControl : WordMLParser.WordMLControl {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
-			// w:val is passed straight to convWordmlBool, so how an absent value is treated
+			// w:val is passed straight to isOnValue, so how an absent value is treated
 			// depends on that conversion.
 			outerInstance.getCurParaStatus().getPara().getProps().setContextualSpacing(java.lang.Boolean.valueOf(WordMLParser.isOnValue(attrs.getValue("w:val"))));
 		}

@@ -251,7 +251,7 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				// qFormat assumes a named handler is active; with none, getStyleOn returns null and this
+				// qFormat assumes a named handler is active; with none, getCurrentStyle returns null and this
 				// call throws.
 				WordMLParser.getCurrentStyle(parser).setPrimary();
 			}
@@ -447,7 +447,7 @@ namespace net.obteren.format.wordml
 							}
 							else
 							{
-								// Outside any style, a fresh ElementChar is only created when isInParaProps
+								// Outside any style, a fresh ElementChar is only created when getInParaProps
 								// reports false; otherwise the existing run-prop target is kept,
 								// and the flag set next marks that run props were seen.
 								bool flag6 = !WordMLParser.ParaStatus.getInParaProps(WordMLParser.getParaStatus(parser));

@@ -67,7 +67,7 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string name, net.obteren.format.wordml.WordMLParser.OfficeMLAttributes attrs)
             {
-                // The background colour comes from the shading attributes through getCellColor and
+                // The background colour comes from the shading attributes through parseShading and
                 // applies to the current cell.
                 WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setBackground(WordMLParser.parseShading(parser, attrs));
             }
@@ -385,7 +385,7 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string name, net.obteren.format.wordml.WordMLParser.OfficeMLAttributes attrs)
             {
-                // A missing w:val is passed on as null to toTextDirectionProp.
+                // A missing w:val is passed on as null to assignTextDirection.
                 WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setTextDirection(WordMLParser.assignTextDirection(attrs.getValue("w:val")));
             }
         }
@@ -411,7 +411,7 @@ namespace net.obteren.format.wordml
             {
                 string value = attrs.getValue("w:val");
                 // A bare <w:titlePg/> with no w:val means on. Any explicit value goes through
-                // parseBoolean, which covers "on"/"off" and "1"/"0".
+                // isOnValue, which covers "on"/"off" and "1"/"0".
                 if (null == value)
                 {
                     WordMLParser.getCurrentSection(parser).getTitlePage().setValue(true);

@@ -86,7 +86,7 @@ namespace net.obteren.format.wordml
 				ElementChar elementChar = ((parser.getCurParaStatus().charOn == null) ? parser.getCurParaStatus().charPara : parser.getCurParaStatus().charOn);
 				ElementPara p = null;
 				ListBody elementBody;
-				// The last paragraph is taken before endPara, since ending the paragraph can
+				// The last paragraph is taken before popParaStatus, since ending the paragraph can
 				// change the body it is read from.
 				if (parser.sdtStatus.mode == 3)
 				{

@@ -13,7 +13,7 @@ namespace net.obteren.format.wordml
 			}
 
 			/// <summary>
-			/// Sets section bidirectional layout from w:val through toBool.
+			/// Sets section bidirectional layout from w:val through isOnValue.
 			/// </summary>
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{

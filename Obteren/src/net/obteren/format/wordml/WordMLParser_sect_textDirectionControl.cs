@@ -13,7 +13,7 @@ namespace net.obteren.format.wordml
 			}
 
 			/// <summary>
-			/// Maps w:val to the section text direction through textDirections.
+			/// Maps w:val to the section text direction through assignTextDirection.
 			/// </summary>
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
