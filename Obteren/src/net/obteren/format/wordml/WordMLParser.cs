@@ -821,21 +821,6 @@ namespace net.obteren.format.wordml
 			return map;
 		}
 
-		internal virtual void pushControl(java.util.Map map)
-		{
-			setProcessControl(map);
-		}
-
-		internal virtual void pushControls(java.util.Map map)
-		{
-			setProcessControl(map);
-		}
-
-		internal virtual void updateControl(java.util.Map map)
-		{
-			setProcessControl(map);
-		}
-
 		internal static void setControls(WordMLParser parser, java.util.Map map)
 		{
 			parser.setProcessControl(map);
@@ -848,42 +833,7 @@ namespace net.obteren.format.wordml
 		}
 
 		/// <returns> the reader of the part, which captures fragments of its XML. </returns>
-		internal net.obteren.env.xml.TinyReadDocument buffer
-		{
-			get { return reader; }
-		}
-
-		internal net.obteren.env.xml.TinyReadDocument fragment
-		{
-			get { return reader; }
-		}
-
-		internal net.obteren.env.xml.TinyReadDocument fragments
-		{
-			get { return reader; }
-		}
-
-		internal net.obteren.env.xml.TinyReadDocument output
-		{
-			get { return reader; }
-		}
-
-		internal net.obteren.env.xml.TinyReadDocument xmlContentParser
-		{
-			get { return reader; }
-		}
-
 		internal static net.obteren.env.xml.TinyReadDocument getFragment(WordMLParser parser)
-		{
-			return parser.reader;
-		}
-
-		internal static net.obteren.env.xml.TinyReadDocument getFragmentBuilder(WordMLParser parser)
-		{
-			return parser.reader;
-		}
-
-		internal static net.obteren.env.xml.TinyReadDocument getFragmentWriter(WordMLParser parser)
 		{
 			return parser.reader;
 		}
@@ -892,21 +842,6 @@ namespace net.obteren.format.wordml
 		internal static int getLineNumber(WordMLParser parser)
 		{
 			return parser.numElements;
-		}
-
-		internal int lineNbr
-		{
-			get { return numElements; }
-		}
-
-		internal int lineNumber
-		{
-			get { return numElements; }
-		}
-
-		internal int sdtPrPosition
-		{
-			get { return numElements; }
 		}
 
 		internal static net.obteren.env.Logger getLogger()
@@ -918,36 +853,6 @@ namespace net.obteren.format.wordml
 		internal static bool isOnValue(string val)
 		{
 			return val == null || !(val.Equals("false") || val.Equals("off") || val.Equals("0"));
-		}
-
-		internal static bool isOn(string val)
-		{
-			return isOnValue(val);
-		}
-
-		internal static bool isTrue(string val)
-		{
-			return isOnValue(val);
-		}
-
-		internal static bool parseOnOff(string val)
-		{
-			return isOnValue(val);
-		}
-
-		internal static bool parseBoolean(string val)
-		{
-			return isOnValue(val);
-		}
-
-		internal static bool convWordmlBool(string val)
-		{
-			return isOnValue(val);
-		}
-
-		internal static bool val(string val)
-		{
-			return isOnValue(val);
 		}
 
 		// The borders collected from a border element (pBdr, tcBorders, pgBorders...) until it ends.
@@ -1020,31 +925,22 @@ namespace net.obteren.format.wordml
 		/// <summary>The section whose properties are being read (the document's section until a sectPr starts a new one).</summary>
 		private net.obteren.document.element.ElementSection sectOn;
 
-		internal static net.obteren.document.element.ElementSection getSectionOn(WordMLParser p) { return p.sectOn != null ? p.sectOn : p.doc.getHeader().getSection(); }
-		internal static net.obteren.document.element.ElementSection getCurrentSection(WordMLParser p) { return getSectionOn(p); }
-		internal static net.obteren.document.element.ElementSection getSectionCursor(WordMLParser p) { return getSectionOn(p); }
-		internal net.obteren.document.element.ElementSection mSection { get { return getSectionOn(this); } }
-		internal net.obteren.document.element.ElementSection curSection { get { return getSectionOn(this); } }
-		internal net.obteren.document.element.ElementSection currentSection { get { return getSectionOn(this); } }
+		internal static net.obteren.document.element.ElementSection getCurrentSection(WordMLParser p) { return p.sectOn != null ? p.sectOn : p.doc.getHeader().getSection(); }
+		internal net.obteren.document.element.ElementSection currentSection { get { return getCurrentSection(this); } }
 
-		internal static net.obteren.document.FontAttributes getFont(WordMLParser p) { return p.fontOn; }
 		internal static net.obteren.document.FontAttributes getFontOn(WordMLParser p) { return p.fontOn; }
 		internal static bool isParseEmbeddedFonts(WordMLParser p) { return p.parseEmbeddedFonts; }
 		internal static bool setEmbedFonts(WordMLParser p, bool v) { p.parseEmbeddedFonts = v; return v; }
 
 		internal static net.obteren.document.ParaSubList getSubListOn(WordMLParser p) { return p.subListOn; }
-		internal static net.obteren.document.ParaSubList currentLevel(WordMLParser p) { return p.subListOn; }
 		internal static net.obteren.document.ParaListIndex setListIndexOn(WordMLParser p, net.obteren.document.ParaListIndex v) { p.listIndexOn = v; return v; }
 		internal static net.obteren.document.ParaListIndex getListIndexOn(WordMLParser p) { return p.listIndexOn; }
-		internal static net.obteren.document.ParaListIndex currentListOverride(WordMLParser p) { return p.listIndexOn; }
 		internal static java.util.Map getListIdMap(WordMLParser p) { return p.listIdMap; }
 		internal static java.util.Map getListIlfoMap(WordMLParser p) { return p.listIlfoMap; }
 		internal static net.obteren.document.ParaList getListOn(WordMLParser p) { return p.listOn; }
-		internal static net.obteren.document.ParaList currentAbstractList(WordMLParser p) { return p.listOn; }
 		internal virtual net.obteren.document.ParaList getParaList() { return listOn; }
 		internal virtual void setParaList(net.obteren.document.ParaList list) { listOn = list; }
 
-		internal static net.obteren.document.ParaStyle getStyleOn(WordMLParser p) { return p.styleOn; }
 		internal static net.obteren.document.ParaStyle getCurrentStyle(WordMLParser p) { return p.styleOn; }
 		internal static net.obteren.document.ParaStyle setCurrentStyle(WordMLParser p, net.obteren.document.ParaStyle v) { p.styleOn = v; return v; }
 		internal static net.obteren.document.TableStyle getTableStyleOn(WordMLParser p) { return p.tableStyleOn; }
@@ -1057,9 +953,7 @@ namespace net.obteren.format.wordml
 		internal FieldStatus fieldStatus { get { return getFieldStatusOn(this); } }
 		internal virtual void pushFieldStatus(FieldStatus status) { fieldStatusStack.add(status == null ? new FieldStatus() : new FieldStatus(status)); }
 		internal static java.util.LinkedList getParaStatusStack(WordMLParser p) { return p.paraStatusStack; }
-		internal ParaStatus paraStatus { get { return paraStatusOn(0); } }
 		internal virtual void pushParaStatus(ParaStatus status) { paraStatusStack.add(new ParaStatus(status, (SyntheticAccess)null)); }
-		internal static void popParaStatus(WordMLParser p) { p.paraStatusStack.removeLast(); }
 		internal virtual void popParaStatus() { paraStatusStack.removeLast(); }
 		/// <returns> the content control being read (the top of the stack), or null. </returns>
 		internal static SdtStatus getSdtStatusOn(WordMLParser p) { return p.sdtStatusStack.size() == 0 ? null : (SdtStatus)p.sdtStatusStack.getLast(); }
@@ -1068,20 +962,14 @@ namespace net.obteren.format.wordml
 
 		/// <summary>A header, footer or footnote starts: the paragraph state is saved and a copy of it used.</summary>
 		internal static void saveParaStatus(WordMLParser p) { p.paraStatusStack.add(new ParaStatus(p.paraStatusOn(0), (SyntheticAccess)null)); }
-		internal static void pushParagraphState(WordMLParser p) { saveParaStatus(p); }
 		/// <summary>The saved paragraph state is put back.</summary>
 		internal static void restoreParaStatus(WordMLParser p) { p.paraStatusStack.removeLast(); }
-		internal static void popParagraphState(WordMLParser p) { restoreParaStatus(p); }
 		/// <summary>The table level is saved with the paragraph state; a story starts outside tables.</summary>
 		internal static void saveTableLevel(WordMLParser p) { p.tableLevelSaved.push(java.lang.Integer.valueOf(p.tableLevel)); p.tableLevel = 0; }
-		internal static void pushTableState(WordMLParser p) { saveTableLevel(p); }
 		internal static void restoreTableLevel(WordMLParser p) { p.tableLevel = ((java.lang.Integer)p.tableLevelSaved.pop()).intValue(); }
-		internal static void popTableState(WordMLParser p) { restoreTableLevel(p); }
 		/// <summary>The open marks are saved with the paragraph state; a story starts with none.</summary>
 		internal static void saveMarks(WordMLParser p) { p.marksSaved.push(new java.util.ArrayList(p.marksOn)); }
-		internal static void pushRunState(WordMLParser p) { saveMarks(p); }
 		internal static void restoreMarks(WordMLParser p) { p.marksOn = (java.util.ArrayList)p.marksSaved.pop(); }
-		internal static void popRunState(WordMLParser p) { restoreMarks(p); }
 		private readonly java.util.Stack tableLevelSaved = new java.util.Stack();
 		private readonly java.util.Stack marksSaved = new java.util.Stack();
 		internal int getTableLevel() { return tableLevel; }
@@ -1090,21 +978,11 @@ namespace net.obteren.format.wordml
 		internal virtual BlockItem getTopBlock() { return blocks.size() == 0 ? null : (BlockItem)blocks.get(blocks.size() - 1); }
 		internal virtual net.obteren.document.element.drawing.ElementShape getTopShape() { BlockItem b = getTopBlock(); return b == null ? null : b.shapeOn; }
 		internal static BlockItem getBlockItem(WordMLParser p) { return p.getTopBlock(); }
-		internal static BlockItem getPictStatus(WordMLParser p) { return p.getTopBlock(); }
-		internal static BlockItem shapeState(WordMLParser p) { return p.getTopBlock(); }
-		internal BlockItem blockItem { get { return getTopBlock(); } }
-		internal BlockItem blockItemOn { get { return getTopBlock(); } }
-		internal BlockItem shaping { get { return getTopBlock(); } }
-		internal BlockItem pic { get { return getTopBlock(); } }
-		internal BlockItem pictStatus { get { return getTopBlock(); } }
 		/// <summary>A block starts: it is pushed and returned.</summary>
 		internal static BlockItem pushBlock(WordMLParser p) { BlockItem b = new BlockItem(); p.blocks.add(b); return b; }
 		/// <summary>The block ends.</summary>
 		internal static void popBlock(WordMLParser p) { p.blocks.remove(p.blocks.size() - 1); }
 		internal static net.obteren.document.element.drawing.ElementShape getShape(WordMLParser p) { return p.getTopShape(); }
-		internal net.obteren.document.element.drawing.ElementShape shape { get { return getTopShape(); } }
-		internal net.obteren.document.element.drawing.ElementShape curShape { get { return getTopShape(); } }
-		internal net.obteren.document.element.drawing.ElementShape shapeOn { get { return getTopShape(); } }
 		internal static net.obteren.document.element.drawing.ElementGroupShape getGroupShapeOn(WordMLParser p) { BlockItem b = p.getTopBlock(); return b == null ? null : b.groupShapeOn; }
 		internal static net.obteren.document.element.ElementBlock getElementBlockOn(WordMLParser p) { return p.getElementBlock(); }
 		internal static java.util.Stack getColorables(WordMLParser p) { return p.colorables; }
@@ -1115,12 +993,6 @@ namespace net.obteren.format.wordml
 		internal static java.io.ByteArrayOutputStream setPictData(WordMLParser p, java.io.ByteArrayOutputStream v) { p.pictData = v; return v; }
 		internal static java.io.ByteArrayOutputStream getPictData(WordMLParser p) { return p.pictData; }
 		internal static java.util.Map getPictCacheNames(WordMLParser p) { return p.pictCacheNames; }
-
-		/// <returns> the permission start or end read from the attributes (recalc tells where it is). </returns>
-		internal static net.obteren.document.element.word.ElementPermStart parsePermStart(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermStart(atts, recalc); }
-		internal static net.obteren.document.element.word.ElementPermEnd parsePermEnd(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermEnd(atts, recalc); }
-		internal static net.obteren.document.element.word.ElementPermStart ToPermStart(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermStart(atts, recalc); }
-		internal static net.obteren.document.element.word.ElementPermEnd ToPermEnd(OfficeMLParserBase.OfficeMLAttributes atts, int recalc) { return buildPermEnd(atts, recalc); }
 
 		// The child-control maps, by the names the controls set them under (each one is the map of the
 		// element's children, put on the node stack by setProcessControl).
@@ -1134,38 +1006,24 @@ namespace net.obteren.format.wordml
 		internal static java.util.Map getFootnoteBodyControls() { return footnoteMap; }
 		internal static java.util.Map getFootnotePrControls() { return footnotePrMap; }
 		internal static java.util.Map getFootnotesControls() { return footnotesMap; }
-		internal static java.util.Map getHeaderFooterControls() { return hdrMap; }
 		internal static java.util.Map getGraphicControls() { return graphicMap; }
 		internal static java.util.Map getGraphicDataControls() { return graphicDataMap; }
 		internal static java.util.Map getPositionHControls() { return positionHMap; }
 		internal static java.util.Map getPositionVControls() { return positionVMap; }
 		internal static java.util.Map getPPrControls() { return pPrMap; }
-		internal static java.util.Map getPPrDefaultControls() { return defaultPrMap; }
 		internal static java.util.Map stretchControls() { return stretchMap; }
 		internal static java.util.Map styleControls() { return styleMap; }
 		internal static java.util.Map stylesControls() { return stylesMap; }
 		internal static java.util.Map getTextboxCursor() { return textboxMap; }
 		internal static java.util.Map getCellCursor() { return trMap; }
-		internal static java.util.Map getChoiceState() { return rMap; }
 		/// <summary>The children of rPrDefault and pPrDefault (their w:rPr and w:pPr).</summary>
 		private static java.util.Map defaultPrMap;
 
-		internal virtual void setCurControl(java.util.Map map) { setProcessControl(map); }
-		internal virtual void setData(java.util.Map map) { setProcessControl(map); }
-		internal virtual void sectClear(java.util.Map map) { setProcessControl(map); }
-		internal static void pushParentCursor(WordMLParser p, java.util.Map map) { p.setProcessControl(map); }
-		internal static void setState(WordMLParser p, java.util.Map map) { p.setProcessControl(map); }
 		internal java.util.Map curControl { set { setProcessControl(value); } }
-		internal java.util.Map parseState { set { setProcessControl(value); } }
 
 		// The paragraph state in the other forms the controls read it.
-		internal virtual ParaStatus curPara() { return paraStatusOn(0); }
 		internal virtual ParaStatus getCurParaStatus() { return paraStatusOn(0); }
-		/// <returns> the paragraph state num entries below the top (0 is the top). </returns>
-		internal virtual ParaStatus getParaStatus(int num) { return paraStatusOn(num); }
-		internal ParaStatus RStatus { get { return paraStatusOn(0); } }
 		internal static void pushParaStatus(WordMLParser p, ParaStatus status) { p.pushParaStatus(status); }
-		internal virtual int getLineNumber() { return numElements; }
 
 		/// <summary>
 		/// The elements read before their paragraph exists (a permission start at the top of a story):
@@ -1373,10 +1231,8 @@ namespace net.obteren.format.wordml
 		}
 
 		internal static net.obteren.document.FontAttributes createFont(WordMLParser p, string name) { return p.createFont(name); }
-		internal virtual net.obteren.document.FontAttributes defFont(string name) { return createFont(name); }
 
 		/// <summary>A cell starts: the paragraph state is copied so the cell's content reads into the cell.</summary>
-		internal static void pushCellStatus(WordMLParser p, ParaStatus status) { p.pushParaStatus(status); }
 
 		// The picture of the block being read (w:pict, v:imagedata, a:blip).
 
@@ -1468,7 +1324,6 @@ namespace net.obteren.format.wordml
 		}
 
 		internal static java.util.List getDrawingImages(WordMLParser p, string xml) { return p.parseDrawings(xml); }
-		internal static java.util.List readDrawingMedia(WordMLParser p, string xml) { return p.parseDrawings(xml); }
 
 		/// <returns> a VML crop value ("0.25" or "16384f", a fraction of 65536) in thousandths of a percent. </returns>
 		internal static int parseCrop(string value)
@@ -1525,23 +1380,19 @@ namespace net.obteren.format.wordml
 
 		/// <returns> true when the picture is not for the document (a list's picture bullet). </returns>
 		internal static bool isPictIgnored(WordMLParser p) { return p.processingLists; }
-		/// <summary>The block of the picture ends.</summary>
-		internal static void restorePictState(WordMLParser p) { popBlock(p); }
 		/// <returns> the template format (8 for docx): a VML picture that is neither a picture nor a block is kept as a drawing in docx. </returns>
 		internal static int getPictMode(WordMLParser p) { return p.version; }
 		/// <summary>The name and bytes of the picture read from binary data are set (null clears them).</summary>
 		internal static void setPictContext(WordMLParser p, string name) { p.pictName = name; p.pictData = null; }
 
 		// The block the drawing and VML controls read.
-		internal BlockItem blockOn { get { return getTopBlock(); } }
-		internal static BlockItem getDocCursor(WordMLParser p) { return p.getTopBlock(); }
 		/// <summary>A block (a group) ends: it leaves the stack and the block it was in is returned.</summary>
 		internal virtual BlockItem getOldBlockItem(BlockItem block)
 		{
 			blocks.remove(block);
 			return getTopBlock();
 		}
-		/// <summary>A text box's content starts: the paragraphs read go into the text box until popBlocks.</summary>
+		/// <summary>A text box's content starts: the paragraphs read go into the text box until popParaStatus.</summary>
 		internal virtual void pushBlocks(net.obteren.document.element.word.ElementTextbox textbox)
 		{
 			ParaStatus status = new ParaStatus(paraStatusOn(0), (SyntheticAccess)null);
@@ -1549,12 +1400,6 @@ namespace net.obteren.format.wordml
 			status.paraOn = null;
 			paraStatusStack.add(status);
 		}
-		internal virtual void popBlocks()
-		{
-			popParaStatus();
-		}
-		internal virtual net.obteren.document.element.drawing.ElementShape getCurShape() { return getTopShape(); }
-		internal virtual net.obteren.document.element.drawing.ElementShape getElementShape() { return getTopShape(); }
 		internal virtual net.obteren.document.element.word.ElementTextbox getCurTextbox() { BlockItem b = getTopBlock(); return b == null ? null : b.textboxOn; }
 		/// <summary>The group (wpg:wgp) being read.</summary>
 		internal net.obteren.document.element.drawing.ElementGroupShape curDrawing { get { BlockItem b = getTopBlock(); return b == null ? null : b.groupShapeOn; } }
@@ -1601,16 +1446,6 @@ namespace net.obteren.format.wordml
 				body.add(elements[i]);
 		}
 
-		// Sections.
-		internal net.obteren.document.element.ElementSection sp { get { return getSectionOn(this); } }
-		internal static net.obteren.document.TextDirection textDirections(string val) { return assignTextDirection(val); }
-		internal static net.obteren.document.TextDirection toTextDirectionProp(string val) { return assignTextDirection(val); }
-
-		// On/off values under their other names.
-		internal static bool toBool(string val) { return isOnValue(val); }
-		internal static bool toBoolean(string val) { return isOnValue(val); }
-		internal static bool isOnOff(string val) { return isOnValue(val); }
-
 		/// <summary>A page break: tables, stories below the body and blocks keep none.</summary>
 		internal static int getNestedDepth(WordMLParser p) { return p.tableLevel + (ParaStatus.getMode(p.paraStatusOn(0)) == 0 ? 0 : 1); }
 		/// <returns> true while the paragraph holds no content yet (only run properties). </returns>
@@ -1641,7 +1476,6 @@ namespace net.obteren.format.wordml
 			string val = attrs.getValue("w:val");
 			return new net.obteren.document.Background(val == null ? "clear" : val, pattern, background);
 		}
-		internal static net.obteren.document.Background getCellColor(WordMLParser p, OfficeMLParserBase.OfficeMLAttributes attrs) { return parseShading(p, attrs); }
 
 		// Tables.
 		internal virtual void beginTable() { tableLevel++; }
@@ -1689,8 +1523,6 @@ namespace net.obteren.format.wordml
 			}
 		}
 		internal virtual bool isIgnoreTags() { return proc != null && proc.isIgnoreTags(); }
-		/// <summary>A content control ends: the paragraph state it pushed is popped.</summary>
-		internal virtual void endPara() { popParaStatus(); }
 		/// <summary>A content control ends: its state is popped.</summary>
 		internal virtual void endRun() { sdtStatusStack.removeLast(); }
 
@@ -1742,8 +1574,6 @@ namespace net.obteren.format.wordml
 		}
 		internal net.obteren.document.element.word.FootnoteProperty currentFootnotes { set { footnotePropOn = value; } }
 		internal static void setGlobalFootnotes(WordMLParser p, net.obteren.document.element.word.FootnoteProperty footnotes) { p.footnotePropOn = footnotes; }
-		/// <returns> the list definition being read (w:tmpl gives its template id). </returns>
-		internal static net.obteren.document.ParaList getXmlTemplate(WordMLParser p) { return p.listOn; }
 
 		// Text boxes (VML).
 		private static readonly string[] knownTextboxStyles = new string[] { "mso-fit-shape-to-text", "mso-next-textbox", "v-text-anchor", "layout-flow", "mso-layout-flow-alt", "mso-direction-alt", "mso-rotate" };

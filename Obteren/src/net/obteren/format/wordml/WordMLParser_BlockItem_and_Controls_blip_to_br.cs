@@ -30,7 +30,7 @@ namespace net.obteren.format.wordml
             {
                 // Only a picture that reports itself legit is sized; anything else is left
                 // untouched.
-                if (!parser.blockItemOn.pictOn.isLegit())
+                if (!parser.getTopBlock().pictOn.isLegit())
                 {
                     return;
                 }
@@ -41,34 +41,34 @@ namespace net.obteren.format.wordml
                 int extentHeight;
                 try
                 {
-                    pictData = parser.doc.getHeader().getPicture(parser.blockItemOn.pictOn.getImageIndex());
+                    pictData = parser.doc.getHeader().getPicture(parser.getTopBlock().pictOn.getImageIndex());
                     if (pictData.getBitmapType() == 9 || pictData.getBitmapType() == 7)
                     {
                         // Bitmap types 9 and 7 get no header read here; pixel size comes from the
                         // block size in twips, rounded to nearest by adding half of 1440 before
                         // dividing. Example: 1440 twips at 96 DPI gives (138240 + 720) / 1440 =
                         // 96.
-                        parser.blockItemOn.pictOn.setPixelWidth((parser.blockItemOn.blockOn.getWidth() * parser.defaultDPI + 720) / 1440);
-                        parser.blockItemOn.pictOn.setPixelHeight((parser.blockItemOn.blockOn.getHeight() * parser.defaultDPI + 720) / 1440);
+                        parser.getTopBlock().pictOn.setPixelWidth((parser.getTopBlock().blockOn.getWidth() * parser.defaultDPI + 720) / 1440);
+                        parser.getTopBlock().pictOn.setPixelHeight((parser.getTopBlock().blockOn.getHeight() * parser.defaultDPI + 720) / 1440);
                     }
                     else
                     {
-                        byte[] data = parser.doc.getHeader().getPicture(parser.blockItemOn.pictOn.getImageIndex()).getData();
+                        byte[] data = parser.doc.getHeader().getPicture(parser.getTopBlock().pictOn.getImageIndex()).getData();
                         // Empty or null picture data leaves pixel size and scale unset.
                         if (data != null && data.Length > 0)
                         {
                             imageinfo = net.obteren.env.image.ImageHandler.readBitmapHeader(data, pictData.getBitmapType(), parser.defaultDPI, parser.defaultDPI);
-                            parser.blockItemOn.pictOn.setPixelWidth(imageinfo.getSizeX());
-                            parser.blockItemOn.pictOn.setPixelHeight(imageinfo.getSizeY());
+                            parser.getTopBlock().pictOn.setPixelWidth(imageinfo.getSizeX());
+                            parser.getTopBlock().pictOn.setPixelHeight(imageinfo.getSizeY());
                             // The extent scale is applied when there is no tag, no "image-size"
                             // attribute, or "image-size" equals "bitmap".
-                            if (parser.blockItemOn.pictOn.getTag() == null || !parser.blockItemOn.pictOn.getTag().containsAttribute("image-size") || String.instancehelper_equals(parser.blockItemOn.pictOn.getTag().getAttribute("image-size"), "bitmap"))
+                            if (parser.getTopBlock().pictOn.getTag() == null || !parser.getTopBlock().pictOn.getTag().containsAttribute("image-size") || String.instancehelper_equals(parser.getTopBlock().pictOn.getTag().getAttribute("image-size"), "bitmap"))
                             {
                                 // An "image-crop" attribute leaves the scale unset, so the pixel
                                 // size read above stands alone.
-                                if (parser.blockItemOn.pictOn.getTag() == null || !parser.blockItemOn.pictOn.getTag().containsAttribute("image-crop"))
+                                if (parser.getTopBlock().pictOn.getTag() == null || !parser.getTopBlock().pictOn.getTag().containsAttribute("image-crop"))
                                 {
-                                    extentWidth = parser.blockItemOn.blockOn.getExtent().getWidth();
+                                    extentWidth = parser.getTopBlock().blockOn.getExtent().getWidth();
                                     // Scale maps the bitmap's natural size onto the block extent:
                                     // extent twips / 1440 gives inches, times the image DPI gives
                                     // the pixels the extent holds, divided by the bitmap's pixel
@@ -76,10 +76,10 @@ namespace net.obteren.format.wordml
                                     // 2 * 96 / 96 = 2.0. A DPI of -1 means the header carried
                                     // none, so the parser DPI is used instead.
                                     scale = extentWidth / 1440f * (imageinfo.getDpiX() != -1 ? imageinfo.getDpiX() : parser.defaultDPI) / imageinfo.getSizeX();
-                                    parser.blockItemOn.pictOn.setxScale(scale);
-                                    extentHeight = parser.blockItemOn.blockOn.getExtent().getHeight();
+                                    parser.getTopBlock().pictOn.setxScale(scale);
+                                    extentHeight = parser.getTopBlock().blockOn.getExtent().getHeight();
                                     scale = extentHeight / 1440f * (imageinfo.getDpiY() != -1 ? imageinfo.getDpiY() : parser.defaultDPI) / imageinfo.getSizeY();
-                                    parser.blockItemOn.pictOn.setyScale(scale);
+                                    parser.getTopBlock().pictOn.setyScale(scale);
                                 }
                             }
                         }
@@ -89,7 +89,7 @@ namespace net.obteren.format.wordml
                 {
                     // An IOException from reading the picture is rethrown with the element stack
                     // path and line number so the failing XML can be found.
-                    TemplateParseException templateParseException = new TemplateParseException(ioexception, 2, parser.getStackPath(), parser.lineNumber);
+                    TemplateParseException templateParseException = new TemplateParseException(ioexception, 2, parser.getStackPath(), parser.numElements);
                     throw templateParseException;
                 }
             }
@@ -99,7 +99,7 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                parser.pushControl(WordMLParser.blipFillMap);
+                parser.setProcessControl(WordMLParser.blipFillMap);
             }
         }
 
@@ -146,7 +146,7 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                parser.pushControl(WordMLParser.bodyMap);
+                parser.setProcessControl(WordMLParser.bodyMap);
             }
 
             internal override void endElement(WordMLParser parser, string elementName)
@@ -270,14 +270,14 @@ namespace net.obteren.format.wordml
             {
                 // The text box is updated before the body properties fragment starts, and the
                 // fragment's XML is stored on the shape when the element ends.
-                this.updateTextbox(parser.shapeOn, attrs);
-                this.startBodyProperties(parser, parser.shapeOn);
-                parser.pushControl(WordMLParser.bodyPrMap);
+                this.updateTextbox(parser.getTopShape(), attrs);
+                this.startBodyProperties(parser, parser.getTopShape());
+                parser.setProcessControl(WordMLParser.bodyPrMap);
             }
 
             internal override void endElement(WordMLParser parser, string elementName)
             {
-                this.endBodyProperties(parser, parser.shapeOn);
+                this.endBodyProperties(parser, parser.getTopShape());
             }
         }
 
@@ -285,8 +285,8 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                ElementPermEnd elementPermEnd = WordMLParser.parsePermEnd(attrs, 0);
-                ListBody nullableListBodyOn = parser.paraStatus.bodyOn;
+                ElementPermEnd elementPermEnd = WordMLParser.buildPermEnd(attrs, 0);
+                ListBody nullableListBodyOn = parser.getCurParaStatus().bodyOn;
                 // A permission end is attached to the preceding paragraph; with none it waits in
                 // listAddToPara for a later element.
                 if (nullableListBodyOn != null && nullableListBodyOn.getLast() is ElementPara)
@@ -296,7 +296,7 @@ namespace net.obteren.format.wordml
                 else
                 {
                     AssertException._assert(nullableListBodyOn == null);
-                    parser.paraStatus.listAddToPara.add(elementPermEnd);
+                    parser.getCurParaStatus().listAddToPara.add(elementPermEnd);
                 }
             }
         }
@@ -306,12 +306,12 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 TRAP.trap();
-                ElementPermStart instance = WordMLParser.parsePermStart(attrs, 0);
-                ListBody nullableListBodyOn = parser.paraStatus.bodyOn;
+                ElementPermStart instance = WordMLParser.buildPermStart(attrs, 0);
+                ListBody nullableListBodyOn = parser.getCurParaStatus().bodyOn;
                 // A permission start is expected before any body content and is queued in
                 // listAddToPara.
                 AssertException._assert(nullableListBodyOn == null || nullableListBodyOn.size() == 0);
-                parser.paraStatus.listAddToPara.add(instance);
+                parser.getCurParaStatus().listAddToPara.add(instance);
             }
         }
 
@@ -329,20 +329,20 @@ namespace net.obteren.format.wordml
                     {
                         continue;
                     }
-                    ListBody listBodyOn = parser.paraStatus.bodyOn;
+                    ListBody listBodyOn = parser.getCurParaStatus().bodyOn;
                     // The end marker goes into the open list body, else into the last cell of the
                     // open table.
                     if (listBodyOn != null)
                     {
                         listBodyOn.add(new ElementMarkEnd(markPair.mark));
                     }
-                    else if (parser.paraStatus.tableOn == null)
+                    else if (parser.getCurParaStatus().tableOn == null)
                     {
                         TRAP.trap();
                     }
                     else
                     {
-                        parser.paraStatus.tableOn.getLastRow().getLastCell().getBody().add(new ElementMarkEnd(markPair.mark));
+                        parser.getCurParaStatus().tableOn.getLastRow().getLastCell().getBody().add(new ElementMarkEnd(markPair.mark));
                     }
                     parser.marksOn.remove(i);
                     break;
@@ -367,21 +367,21 @@ namespace net.obteren.format.wordml
                 {
                     // A "_Toc" mark is dropped unless a field is open or the name is referenced
                     // elsewhere.
-                    if (String.instancehelper_equals(str, "_Toc") && parser.paraStatus.fieldStatus == null && !parser.tocHyperLinksInUse.contains(elementMark.getName()))
+                    if (String.instancehelper_equals(str, "_Toc") && parser.getCurParaStatus().fieldStatus == null && !parser.tocHyperLinksInUse.contains(elementMark.getName()))
                     {
                         return;
                     }
                     // Two hidden marks in a row collapse into one: a referenced mark replaces an
                     // unreferenced one before it, and an unreferenced mark after any mark is
                     // dropped.
-                    if ((parser.paraStatus.bodyOn != null && !parser.paraStatus.bodyOn.isEmpty() ? true : false) && parser.paraStatus.bodyOn.getLast() is ElementMark)
+                    if ((parser.getCurParaStatus().bodyOn != null && !parser.getCurParaStatus().bodyOn.isEmpty() ? true : false) && parser.getCurParaStatus().bodyOn.getLast() is ElementMark)
                     {
                         if (parser.tocHyperLinksInUse.contains(elementMark.getName()))
                         {
-                            ElementMark last = (ElementMark)parser.paraStatus.bodyOn.getLast();
+                            ElementMark last = (ElementMark)parser.getCurParaStatus().bodyOn.getLast();
                             if (!parser.tocHyperLinksInUse.contains(last.getName()))
                             {
-                                parser.paraStatus.bodyOn.removeLast();
+                                parser.getCurParaStatus().bodyOn.removeLast();
                                 // The removed mark was the last one added to both the body and
                                 // marksOn, so the last pair is removed to keep the two in step.
                                 parser.marksOn.remove(parser.marksOn.size() - 1);
@@ -393,7 +393,7 @@ namespace net.obteren.format.wordml
                         }
                     }
                 }
-                ListBody listBodyOn = parser.paraStatus.bodyOn;
+                ListBody listBodyOn = parser.getCurParaStatus().bodyOn;
                 // With no list body open the mark is not recorded, so a later bookmarkEnd with the
                 // same id finds no pair and does nothing.
                 if (listBodyOn == null)
@@ -413,7 +413,7 @@ namespace net.obteren.format.wordml
                 string value = attrs.getValue("w:val");
                 // The value is stored whether true or false, so a later setting overwrites an
                 // earlier one.
-                parser.doc.getHeader().setBordersDoNotSurroundFooter(Boolean.valueOf(WordMLParser.isTrue(value)));
+                parser.doc.getHeader().setBordersDoNotSurroundFooter(Boolean.valueOf(WordMLParser.isOnValue(value)));
             }
         }
 
@@ -422,7 +422,7 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
                 string value = attrs.getValue("w:val");
-                parser.doc.getHeader().setBordersDoNotSurroundHeader(Boolean.valueOf(WordMLParser.isTrue(value)));
+                parser.doc.getHeader().setBordersDoNotSurroundHeader(Boolean.valueOf(WordMLParser.isOnValue(value)));
             }
         }
 

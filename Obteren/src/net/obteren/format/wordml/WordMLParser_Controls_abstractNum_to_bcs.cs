@@ -46,7 +46,7 @@ namespace net.obteren.format.wordml{
             {
                 // Resets the element set to the one used inside a list definition before any of
                 // its children are read.
-                parser.setData(emptyElements());
+                parser.setProcessControl(emptyElements());
                 parser.setParaList(new net.obteren.document.ParaList(parser.doc.getHeader()));
                 // The id is set on the list before it is registered, so the header receives a list
                 // that already carries its file id.
@@ -120,13 +120,13 @@ namespace net.obteren.format.wordml{
                 int v = (val != null && val.Equals("1")) ? 1 : 0;
                 // Both a picture and a shape may be open at once, and each one that is open gets
                 // the same flag.
-                if (parser.shaping.pictOn != null)
+                if (parser.getTopBlock().pictOn != null)
                 {
-                    parser.shaping.pictOn.setDecorative(v == 1);
+                    parser.getTopBlock().pictOn.setDecorative(v == 1);
                 }
-                if (parser.shaping.shapeOn != null)
+                if (parser.getTopBlock().shapeOn != null)
                 {
-                    parser.shaping.shapeOn.setDecorative(v == 1);
+                    parser.getTopBlock().shapeOn.setDecorative(v == 1);
                 }
             }
         }
@@ -208,7 +208,7 @@ namespace net.obteren.format.wordml{
                 // A new holder is started for each mc:AlternateContent, and the element set is
                 // switched so its Choice and Fallback children are read into it.
                 parser.alternateContentOn = new ElementAlternateContent();
-                parser.setData(alternateContentElements());
+                parser.setProcessControl(alternateContentElements());
             }
 
             /// <summary>
@@ -225,7 +225,7 @@ namespace net.obteren.format.wordml{
             {
                 // The finished alternate content goes into the current paragraph only at the end
                 // tag, after all its branches have been collected.
-                parser.paraStatus.bodyOn.add(parser.alternateContentOn);
+                parser.getCurParaStatus().bodyOn.add(parser.alternateContentOn);
                 // Cleared so that later tags outside this block cannot add to a finished holder.
                 parser.alternateContentOn = null;
             }
@@ -281,16 +281,16 @@ namespace net.obteren.format.wordml{
             /// <throws>net.obteren.format.TemplateParseException</throws>
             internal override void startElement(WordMLParser parser, string type, OfficeMLAttributes attrs)
             {
-                ElementBlock rui = parser.shaping.blockOn;
+                ElementBlock rui = parser.getTopBlock().blockOn;
                 // Each anchor attribute changes the block only when it is present, so values
                 // already set on the block are kept for any attribute that is left out.
                 if (attrs.contains("allowOverlap"))
                 {
-                    rui.allowOverlap = java.lang.Boolean.valueOf(WordMLParser.val(attrs.getValue("allowOverlap")));
+                    rui.allowOverlap = java.lang.Boolean.valueOf(WordMLParser.isOnValue(attrs.getValue("allowOverlap")));
                 }
                 if (attrs.contains("behindDoc"))
                 {
-                    rui.getBehindDoc().setValue(WordMLParser.val(attrs.getValue("behindDoc")));
+                    rui.getBehindDoc().setValue(WordMLParser.isOnValue(attrs.getValue("behindDoc")));
                 }
                 if (attrs.contains("relativeHeight"))
                 {
@@ -301,11 +301,11 @@ namespace net.obteren.format.wordml{
                 {
                     // The file gives "hidden" but the model stores visibility, so the value is
                     // inverted.
-                    rui.getVisible().setValue(!WordMLParser.val(attrs.getValue("hidden")));
+                    rui.getVisible().setValue(!WordMLParser.isOnValue(attrs.getValue("hidden")));
                 }
                 if (attrs.contains("layoutInCell"))
                 {
-                    rui.getLayoutInCell().setValue(WordMLParser.val(attrs.getValue("layoutInCell")));
+                    rui.getLayoutInCell().setValue(WordMLParser.isOnValue(attrs.getValue("layoutInCell")));
                 }
 
                 // Each wrap distance stays null unless its attribute is given, so setPadding can
@@ -337,7 +337,7 @@ namespace net.obteren.format.wordml{
                 }
                 
                 // Switches to the element set for the picture content nested in the anchor.
-                parser.setData(getPic());
+                parser.setProcessControl(getPic());
             }
         }
         
@@ -375,7 +375,7 @@ namespace net.obteren.format.wordml{
                     parser.marksOn.add(new MarkPair(mark, id));
                     // The start mark goes into the paragraph where it appears. Its end mark is
                     // added wherever the matching end tag is found.
-                    parser.paraStatus.bodyOn.add(mark);
+                    parser.getCurParaStatus().bodyOn.add(mark);
                 }
                 else if ("Word.Bookmark.End".Equals(typeattr))
                 {
@@ -387,7 +387,7 @@ namespace net.obteren.format.wordml{
                         MarkPair m = (MarkPair) parser.marksOn.get(i);
                         if (m.id == id)
                         {
-                            parser.paraStatus.bodyOn.add(new ElementMarkEnd(m.mark));
+                            parser.getCurParaStatus().bodyOn.add(new ElementMarkEnd(m.mark));
                             // The matched start is removed, so its id can be used again by a later
                             // bookmark.
                             parser.marksOn.remove(i);
@@ -548,7 +548,7 @@ namespace net.obteren.format.wordml{
             {
                 string val = attrs.getValue("w:val");
                 // A missing w:val means hyphenation is on, as with other on/off properties.
-                parser.doc.getHeader().getHyphenateAutomatic().setValue(val == null || WordMLParser.val(val));
+                parser.doc.getHeader().getHyphenateAutomatic().setValue(val == null || WordMLParser.isOnValue(val));
             }
         }
                 
@@ -641,7 +641,7 @@ namespace net.obteren.format.wordml{
             internal override void startElement(WordMLParser parser, string type, OfficeMLAttributes attrs)
             {
                 // Bold is set to Off when w:val reads as false and to On otherwise.
-                parser.paraStatus.charOn.setBold(!WordMLParser.val(attrs.getValue("w:val")) ? ToggleProp.OFF : ToggleProp.ON);
+                parser.getCurParaStatus().charOn.setBold(!WordMLParser.isOnValue(attrs.getValue("w:val")) ? ToggleProp.OFF : ToggleProp.ON);
             }
         }
         /// <summary>
@@ -670,11 +670,11 @@ namespace net.obteren.format.wordml{
                 // it on.
                 if (onoff != null)
                 { // if w:val not specified, default to on!
-                    parser.paraStatus.charOn.setBoldCs(new ToggleProp("off".Equals(onoff) || "0".Equals(onoff) || "false".Equals(onoff) ? false : true));
+                    parser.getCurParaStatus().charOn.setBoldCs(new ToggleProp("off".Equals(onoff) || "0".Equals(onoff) || "false".Equals(onoff) ? false : true));
                 }
                 else 
                 {
-                    parser.paraStatus.charOn.setBoldCs(ToggleProp.ON);
+                    parser.getCurParaStatus().charOn.setBoldCs(ToggleProp.ON);
                 }
             }
         }

@@ -52,7 +52,7 @@ namespace net.obteren.format.wordml
 								break;
 						}
 					}
-					WordMLParser.ParaStatus.getParagraph(WordMLParser.getParaStatus(parser)).add((Element)eoln);
+					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)eoln);
 					return;
 				}
 				if (type == "page")
@@ -69,12 +69,12 @@ namespace net.obteren.format.wordml
 						WordMLParser.setPendingPageBreak(parser, true);
 						return;
 					}
-					WordMLParser.ParaStatus.getParagraph(WordMLParser.getParaStatus(parser)).add((Element)new ElementBreak(1));
+					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)new ElementBreak(1));
 					return;
 				}
 				if (type == "column")
 				{
-					WordMLParser.ParaStatus.getParagraph(WordMLParser.getParaStatus(parser)).add((Element)new ElementBreak(6));
+					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)new ElementBreak(6));
 					return;
 				}
 				TRAP.trap();
@@ -88,9 +88,9 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				string val = attrs.getValue("w:val");
-				// A missing w:val is handed to parseOnOff as null, so the result for a bare
+				// A missing w:val is handed to isOnValue as null, so the result for a bare
 				// element depends on that helper.
-				WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)).getProps().setKeepTogether(java.lang.Boolean.valueOf(WordMLParser.parseOnOff(val)));
+				WordMLParser.ParaStatus.getRowOn(WordMLParser.getParaStatus(parser)).getProps().setKeepTogether(java.lang.Boolean.valueOf(WordMLParser.isOnValue(val)));
 			}
 
 			[ModifiersAttribute((Modifiers)4096)]
@@ -118,13 +118,13 @@ namespace net.obteren.format.wordml
 				string val = attrs.getValue("w:val");
 				if (val != null)
 				{
-					ElementChar charProps = WordMLParser.ParaStatus.getCharProps(WordMLParser.getParaStatus(parser));
+					ElementChar charProps = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser));
 					// Only "off", "0" and "false" turn caps off; any other value turns
 					// it on. A bare element with no w:val also means on.
 					charProps.setAllCaps(new ToggleProp(!(val == "off" || val == "0" || val == "false")));
 				}
 				else
-					WordMLParser.ParaStatus.getCharProps(WordMLParser.getParaStatus(parser)).setAllCaps(new ToggleProp(true));
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setAllCaps(new ToggleProp(true));
 			}
 
 			[ModifiersAttribute((Modifiers)4096)]
@@ -179,10 +179,10 @@ namespace net.obteren.format.wordml
 					oddHBand, evenHBand, firstRowFirstColumn, firstRowLastColumn, lastRowFirstColumn, lastRowLastColumn, val);
 				// Row takes precedence: when a row is open the props go to it and any open cell is
 				// left unchanged; with neither open the element is dropped.
-				if (WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)) != null)
-					WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)).getProps().setConditionalStyleProps(props);
-				else if (WordMLParser.ParaStatus.getCell(WordMLParser.getParaStatus(parser)) != null)
-					WordMLParser.ParaStatus.getCell(WordMLParser.getParaStatus(parser)).getProps().setConditionalStyleProps(props);
+				if (WordMLParser.ParaStatus.getRowOn(WordMLParser.getParaStatus(parser)) != null)
+					WordMLParser.ParaStatus.getRowOn(WordMLParser.getParaStatus(parser)).getProps().setConditionalStyleProps(props);
+				else if (WordMLParser.ParaStatus.getCellOn(WordMLParser.getParaStatus(parser)) != null)
+					WordMLParser.ParaStatus.getCellOn(WordMLParser.getParaStatus(parser)).getProps().setConditionalStyleProps(props);
 			}
 
 			[ModifiersAttribute((Modifiers)4096)]
@@ -209,7 +209,7 @@ namespace net.obteren.format.wordml
 			{
 				// The charset is written in hex, so "CC" gives 204. A missing or non-hex value
 				// makes parseInt throw.
-				WordMLParser.getFont(parser).setCharset(java.lang.Integer.parseInt(attrs.getValue("w:val"), 16));
+				WordMLParser.getFontOn(parser).setCharset(java.lang.Integer.parseInt(attrs.getValue("w:val"), 16));
 			}
 
 			[LineNumberTable((ushort)2098)]
@@ -296,7 +296,7 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				WordMLParser.ParaStatus.getCharProps(WordMLParser.getParaStatus(parser)).setBackground(WordMLParser.parseShading(parser, attrs));
+				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setBackground(WordMLParser.parseShading(parser, attrs));
 			}
 
 			[ModifiersAttribute((Modifiers)4096)]
@@ -333,14 +333,14 @@ namespace net.obteren.format.wordml
 					// content is redirected into the choice; endElement pops it again under the
 					// same test, so the two must stay paired.
 					WordMLParser.pushParaStatus(parser, WordMLParser.getParaStatus(parser));
-					WordMLParser.ParaStatus.setBody(WordMLParser.getParaStatus(parser), choice.getElementBody());
-					WordMLParser.setState(parser, WordMLParser.getChoiceState());
+					WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(parser), choice.getElementBody());
+					WordMLParser.setControls(parser, WordMLParser.getRMap());
 				}
 				try
 				{
 					// The raw XML of every choice is captured, recognized or not, so it can be
 					// written back out unchanged.
-					WordMLParser.getFragmentWriter(parser).startFragment();
+					WordMLParser.getFragment(parser).startFragment();
 				}
 				catch (IOException ex)
 				{
@@ -357,8 +357,8 @@ namespace net.obteren.format.wordml
 					// choices would break this pairing.
 					ElementChoice choice = WordMLParser.getAlternateContent(parser).getChoice();
 					if (choice.isRecognizedChoice())
-						WordMLParser.popParaStatus(parser);
-					string xml = WordMLParser.getFragmentWriter(parser).completeFragment();
+						WordMLParser.restoreParaStatus(parser);
+					string xml = WordMLParser.getFragment(parser).completeFragment();
 					choice.setXml(xml);
 
 					// The captured fragment is reparsed to find hyperlinks whose relationship ids

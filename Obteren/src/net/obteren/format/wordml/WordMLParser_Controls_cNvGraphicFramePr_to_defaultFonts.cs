@@ -34,12 +34,12 @@ public partial class WordMLParser {
 			net.obteren.document.element.ElementPict pict;
 			// The name and description go to the innermost open picture: the shape inside a
 			// drawing first, then the drawing, then the picture from the pic state.
-			if (outerInstance.curShape != null)
-				pict = outerInstance.curShape;
+			if (outerInstance.getTopShape() != null)
+				pict = outerInstance.getTopShape();
 			else if (outerInstance.curDrawing != null)
 				pict = outerInstance.curDrawing;
 			else
-				pict = outerInstance.pic.pictOn;
+				pict = outerInstance.getTopBlock().pictOn;
 			net.obteren.env.TRAP.trap(pict == null);
 
 			// set possible name, description...
@@ -49,8 +49,8 @@ public partial class WordMLParser {
 				pict.setDescription(attrs.getValue("descr"));
 
 			// save start of NVshape tag (this is under IMAGE description), so we can write as XML when we have it complete later
-			if (outerInstance.curShape != null) {
-				outerInstance.curShape.setNVProperties(new NVProperties());
+			if (outerInstance.getTopShape() != null) {
+				outerInstance.getTopShape().setNVProperties(new NVProperties());
 				startFragment(outerInstance);
 			}
 			else if (outerInstance.curDrawing != null) {
@@ -59,12 +59,12 @@ public partial class WordMLParser {
 			}
 
 			// The children of the non-visual properties (a:extLst).
-			outerInstance.setCurControl(WordMLParser.cNvPrMap);
+			outerInstance.setProcessControl(WordMLParser.cNvPrMap);
 		}
 
 		internal override void endElement(WordMLParser outerInstance, string CN) {
-			if (outerInstance.curShape != null)
-				outerInstance.curShape.getNVProperties().setXml(completeFragment(outerInstance));
+			if (outerInstance.getTopShape() != null)
+				outerInstance.getTopShape().getNVProperties().setXml(completeFragment(outerInstance));
 			else if (outerInstance.curDrawing != null)
 				outerInstance.curDrawing.getNVProperties().setXml(completeFragment(outerInstance));
 		}
@@ -72,12 +72,12 @@ public partial class WordMLParser {
 
 	internal class cNvSpPrControl : WordMLParser.WordMLControl {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
-			outerInstance.curShape.setNVShapeProperties(new NVShapeProperties());
+			outerInstance.getTopShape().setNVShapeProperties(new NVShapeProperties());
 			startFragment(outerInstance);
 		}
 
 		internal override void endElement(WordMLParser outerInstance, string CN) {
-			outerInstance.curShape.getNVShapeProperties().setXml(completeFragment(outerInstance));
+			outerInstance.getTopShape().getNVShapeProperties().setXml(completeFragment(outerInstance));
 		}
 	}
 
@@ -98,7 +98,7 @@ public partial class WordMLParser {
 			string col2 = attrs.getValue("w:themeColor");
 			string tint = attrs.getValue("w:themeTint");
 			string shade = attrs.getValue("w:themeShade");
-			ElementChar pc = outerInstance.getCurParaStatus().getT1();
+			ElementChar pc = outerInstance.getCurParaStatus().getChar();
 			// Tint and shade are converted only when present; a null tint or shade is passed
 			// through unchanged.
 			pc.setForeColor(new ColorProperty(col, col2, (tint != null ? ColorProperty.convertDocxThemeTint(tint) : null), (shade != null ? ColorProperty.convertDocxThemeShade(shade) : null)));
@@ -108,14 +108,14 @@ public partial class WordMLParser {
 	internal class colsControl : WordMLParser.WordMLControl {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
 			string val = attrs.getValue("w:equalWidth");
-			java.lang.Boolean equalWidth = (val != null ? java.lang.Boolean.valueOf(WordMLParser.convWordmlBool(val)) : (java.lang.Boolean)null);
+			java.lang.Boolean equalWidth = (val != null ? java.lang.Boolean.valueOf(WordMLParser.isOnValue(val)) : (java.lang.Boolean)null);
 			val = attrs.getValue("w:num");
 			java.lang.Integer num = (val != null ? java.lang.Integer.valueOf(val) : (java.lang.Integer)null);
 			val = attrs.getValue("w:sep");
-			java.lang.Boolean separator = (val != null ? java.lang.Boolean.valueOf(WordMLParser.convWordmlBool(val)) : (java.lang.Boolean)null);
+			java.lang.Boolean separator = (val != null ? java.lang.Boolean.valueOf(WordMLParser.isOnValue(val)) : (java.lang.Boolean)null);
 			val = attrs.getValue("w:space");
 			java.lang.Integer space = (val != null ? java.lang.Integer.valueOf(val) : (java.lang.Integer)null);
-			outerInstance.curSection.setColumns(new ColumnsProperty(equalWidth, num, separator, space, null));
+			outerInstance.currentSection.setColumns(new ColumnsProperty(equalWidth, num, separator, space, null));
 
 			// The column list is reused across sections, so it is cleared here; otherwise widths
 			// from an earlier w:cols would be carried into this one.
@@ -123,21 +123,21 @@ public partial class WordMLParser {
 				outerInstance.columns = new java.util.ArrayList();
 			else
 				outerInstance.columns.clear();
-			outerInstance.setCurControl(WordMLParser.colsMap);
+			outerInstance.setProcessControl(WordMLParser.colsMap);
 		}
 
 		internal override void endElement(WordMLParser outerInstance, string CN) {
 			// An empty list means no w:col children, so the attribute-only columns set at start
 			// are kept; otherwise they are replaced by a copy that adds the per-column widths.
 			if (outerInstance.columns.size() > 0)
-				outerInstance.curSection.setColumns(
-						outerInstance.curSection.getColumns().dupWithOverrides((java.lang.Boolean)null, (java.lang.Integer)null, (java.lang.Boolean)null, (java.lang.Integer)null, outerInstance.columns));
+				outerInstance.currentSection.setColumns(
+						outerInstance.currentSection.getColumns().dupWithOverrides((java.lang.Boolean)null, (java.lang.Integer)null, (java.lang.Boolean)null, (java.lang.Integer)null, outerInstance.columns));
 		}
 	}
 
 	internal class compatControl : WordMLParser.WordMLControl {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
-			outerInstance.setCurControl(WordMLParser.compatMap);
+			outerInstance.setProcessControl(WordMLParser.compatMap);
 		}
 	}
 
@@ -162,9 +162,9 @@ public partial class WordMLParser {
 
 	internal class contextualSpacingControl : WordMLParser.WordMLControl {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
-			// w:val is passed straight to convWordmlBool, so how an absent value is treated
+			// w:val is passed straight to isOnValue, so how an absent value is treated
 			// depends on that conversion.
-			outerInstance.getCurParaStatus().getPara().getProps().setContextualSpacing(java.lang.Boolean.valueOf(WordMLParser.convWordmlBool(attrs.getValue("w:val"))));
+			outerInstance.getCurParaStatus().getPara().getProps().setContextualSpacing(java.lang.Boolean.valueOf(WordMLParser.isOnValue(attrs.getValue("w:val"))));
 		}
 	}
 
@@ -181,7 +181,7 @@ public partial class WordMLParser {
 			// The base handling runs first, before control passes to the core properties
 			// controller.
 			base.startElement(outerInstance,  CN, attrs);
-			outerInstance.setCurControl(WordMLParser.corePropertiesMap);
+			outerInstance.setProcessControl(WordMLParser.corePropertiesMap);
 		}
 	}
 
@@ -191,9 +191,9 @@ public partial class WordMLParser {
 				net.obteren.env.TRAP.trap(val != null);
 				// A cs element with no w:val is treated as true.
 				if (val != null)
-					outerInstance.getCurParaStatus().getT1().cs = java.lang.Boolean.valueOf(WordMLParser.convWordmlBool(val));
+					outerInstance.getCurParaStatus().getChar().cs = java.lang.Boolean.valueOf(WordMLParser.isOnValue(val));
 				else {
-					outerInstance.getCurParaStatus().getT1().cs = java.lang.Boolean.valueOf(true);
+					outerInstance.getCurParaStatus().getChar().cs = java.lang.Boolean.valueOf(true);
 				}
 		}
 	}
@@ -202,14 +202,14 @@ public partial class WordMLParser {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
 			// A new cubic operation is appended to the current path; the pt children that follow
 			// supply its points.
-			outerInstance.curShape.currentPath().add(new ElementShape.Path.CubicBezToOp());
-			outerInstance.setCurControl(WordMLParser.ptMap);
+			outerInstance.getTopShape().currentPath().add(new ElementShape.Path.CubicBezToOp());
+			outerInstance.setProcessControl(WordMLParser.ptMap);
 		}
 	}
 
 	internal class custGeomControl : WordMLParser.WordMLControl {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
-			outerInstance.setCurControl(WordMLParser.custGeomMap);
+			outerInstance.setProcessControl(WordMLParser.custGeomMap);
 		}
 	}
 

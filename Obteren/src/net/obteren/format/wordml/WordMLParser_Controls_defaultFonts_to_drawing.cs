@@ -95,7 +95,7 @@ namespace net.obteren.format.wordml
 			{
 				string val = attrs.getValue("w:val");
 				if (val != null)
-					parser.doc.getHeader().getDisplayBackground().setValue(WordMLParser.isOn(val));
+					parser.doc.getHeader().getDisplayBackground().setValue(WordMLParser.isOnValue(val));
 				else
 					parser.doc.getHeader().getDisplayBackground().setValue(true);
 			}
@@ -112,8 +112,8 @@ namespace net.obteren.format.wordml
 			internal override void endElement(WordMLParser parser, string name)
 			{
 				WordMLParser.setInDocDefaults(parser, false);
-				WordMLParser.ParaStatus.setParaProps(WordMLParser.getParaStatus(parser), null);
-				WordMLParser.ParaStatus.setRunProps(WordMLParser.getParaStatus(parser), null);
+				WordMLParser.ParaStatus.setParaOn(WordMLParser.getParaStatus(parser), null);
+				WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), null);
 			}
 		}
 
@@ -123,7 +123,7 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					WordMLParser.getFragmentBuilder(parser).startFragment();
+					WordMLParser.getFragment(parser).startFragment();
 				}
 				catch (IOException e)
 				{
@@ -135,7 +135,7 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					parser.doc.getHeader().getDocumentProtection().setValue(WordMLParser.getFragmentBuilder(parser).completeFragment());
+					parser.doc.getHeader().getDocumentProtection().setValue(WordMLParser.getFragment(parser).completeFragment());
 				}
 				catch (IOException e)
 				{
@@ -219,7 +219,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				string val = attrs.getValue("w:val");
-				parser.doc.getHeader().getHyphenateNoCaps().setValue(val == null || WordMLParser.isOn(val));
+				parser.doc.getHeader().getHyphenateNoCaps().setValue(val == null || WordMLParser.isOnValue(val));
 			}
 		}
 
@@ -247,17 +247,17 @@ namespace net.obteren.format.wordml
 		{
 			private void endChart(WordMLParser parser, ElementChartBase chart)
 			{
-				string fragment = WordMLParser.getFragmentBuilder(parser).completeFragment();
+				string fragment = WordMLParser.getFragment(parser).completeFragment();
 				fragment = addIgnorableAttributes(fragment);
 				chart.setOoxmlDrawingElement(fragment);
-				WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(chart);
+				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(chart);
 			}
 
 			private void endDrawing(WordMLParser parser, ElementDrawing drawing)
 			{
-				string fragment = WordMLParser.getFragmentBuilder(parser).completeFragment();
+				string fragment = WordMLParser.getFragment(parser).completeFragment();
 				drawing.setXmlDrawing(fragment);
-				WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(drawing);
+				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(drawing);
 			}
 
 			private string addIgnorableAttributes(string xml)
@@ -285,7 +285,7 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					WordMLParser.getFragmentBuilder(parser).startFragment();
+					WordMLParser.getFragment(parser).startFragment();
 					WordMLParser.BlockItem item = WordMLParser.pushBlock(parser);
 					ElementPict pict = new ElementPict();
 					item.pictOn = pict;

@@ -17,22 +17,22 @@ namespace net.obteren.format.wordml
                     // clearing the picture context and adding any element to the paragraph.
                     if (WordMLParser.isPictIgnored(parser))
                     {
-                        WordMLParser.restorePictState(parser);
+                        WordMLParser.popBlock(parser);
                         return;
                     }
                     // The branches are exclusive and checked in order: a legitimate picture wins
                     // over a pending block, and the drawing is built only in mode 8 when neither
                     // applies.
-                    if (WordMLParser.getPictStatus(parser).pictOn != null && WordMLParser.getPictStatus(parser).pictOn.isLegit())
+                    if (WordMLParser.getBlockItem(parser).pictOn != null && WordMLParser.getBlockItem(parser).pictOn.isLegit())
                     {
                         // The wrap setting is dropped before the picture joins the paragraph, so
                         // the added element always carries a null msoWrap.
-                        WordMLParser.getPictStatus(parser).pictOn.msoWrap = null;
-                        WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(WordMLParser.getPictStatus(parser).pictOn);
+                        WordMLParser.getBlockItem(parser).pictOn.msoWrap = null;
+                        WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(WordMLParser.getBlockItem(parser).pictOn);
                     }
-                    else if (WordMLParser.getPictStatus(parser).blockOn != null && !(WordMLParser.getPictStatus(parser).blockOn is net.obteren.document.element.ElementPict))
+                    else if (WordMLParser.getBlockItem(parser).blockOn != null && !(WordMLParser.getBlockItem(parser).blockOn is net.obteren.document.element.ElementPict))
                     {
-                        WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(WordMLParser.getPictStatus(parser).blockOn);
+                        WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(WordMLParser.getBlockItem(parser).blockOn);
                     }
                     else if (WordMLParser.getPictMode(parser) == 8)
                     {
@@ -45,11 +45,11 @@ namespace net.obteren.format.wordml
                             // The completed fragment XML is both scanned for media and stored
                             // verbatim on the drawing, so both see the same markup.
                             string xml = WordMLParser.getFragment(parser).completeFragment();
-                            java.util.List media = WordMLParser.readDrawingMedia(parser, xml);
+                            java.util.List media = WordMLParser.getDrawingImages(parser, xml);
                             net.obteren.document.element.drawing.ElementDrawing drawing = new net.obteren.document.element.drawing.ElementDrawing();
                             drawing.setXmlDrawing(xml);
                             drawing.addAllMedia(media);
-                            WordMLParser.ParaStatus.getElements(WordMLParser.getParaStatus(parser)).add(drawing);
+                            WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(drawing);
                         }
                         catch (net.obteren.env.xml.TinyException tinye)
                         {
@@ -65,7 +65,7 @@ namespace net.obteren.format.wordml
                     }
                     // Runs after any element is added so the state swap does not drop the element;
                     // the picture context is cleared only after the state is restored.
-                    WordMLParser.restorePictState(parser);
+                    WordMLParser.popBlock(parser);
                     WordMLParser.setPictContext(parser, null);
                 }
                 finally
@@ -172,7 +172,7 @@ namespace net.obteren.format.wordml
                 // parseInt throws on a missing or non-numeric value, and the position is stored on
                 // the current run properties as a boxed integer.
                 int num = global::java.lang.Integer.parseInt(attributes.getValue("w:val"));
-                WordMLParser.ParaStatus.getRunProps(WordMLParser.getParaStatus(parser)).setPosition(global::java.lang.Integer.valueOf(num));
+                WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setPosition(global::java.lang.Integer.valueOf(num));
             }
         }
 
@@ -188,7 +188,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser parser, string element, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                net.obteren.document.element.ElementBlock blockOn = WordMLParser.getPictStatus(parser).blockOn;
+                net.obteren.document.element.ElementBlock blockOn = WordMLParser.getBlockItem(parser).blockOn;
                 // The wrap is rebuilt with the new horizontal anchor, so the relative position
                 // must be set before the dup call reads it.
                 blockOn.positionHorizontalRelative = net.obteren.document.element.drawing.HorzPositionRelativeProperty.createDocxPositionH(attributes.getValue("relativeFrom"));
@@ -211,7 +211,7 @@ namespace net.obteren.format.wordml
 
             internal override void addText(WordMLParser parser, string text, string chars)
             {
-                net.obteren.document.element.ElementBlock blockOn = WordMLParser.getPictStatus(parser).blockOn;
+                net.obteren.document.element.ElementBlock blockOn = WordMLParser.getBlockItem(parser).blockOn;
                 blockOn.positionHorizontal = new net.obteren.document.HorzAlignProperty(net.obteren.document.HorzAlignProperty.parseDocxJustify(chars));
             }
         }
@@ -229,7 +229,7 @@ namespace net.obteren.format.wordml
             internal override void addText(WordMLParser parser, string text, string chars)
             {
                 // The offset text is in EMUs and is stored as twips in the block's left edge.
-                WordMLParser.getPictStatus(parser).blockOn.left = global::java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(chars));
+                WordMLParser.getBlockItem(parser).blockOn.left = global::java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(chars));
             }
         }
 
@@ -245,7 +245,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser parser, string element, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                net.obteren.document.element.ElementBlock blockOn = WordMLParser.getPictStatus(parser).blockOn;
+                net.obteren.document.element.ElementBlock blockOn = WordMLParser.getBlockItem(parser).blockOn;
                 blockOn.positionVerticalRelative = net.obteren.document.element.drawing.VertPositionRelativeProperty.createDocxPositionV(attributes.getValue("relativeFrom"));
                 // Mirrors the horizontal case: the vertical relative position is set first,
                 // because the anchor byte is read from it.
@@ -266,7 +266,7 @@ namespace net.obteren.format.wordml
 
             internal override void addText(WordMLParser parser, string text, string chars)
             {
-                WordMLParser.getPictStatus(parser).blockOn.positionVertical = new net.obteren.document.VertAlignProperty(net.obteren.document.VertAlignProperty.parseDocxVertAlign(chars));
+                WordMLParser.getBlockItem(parser).blockOn.positionVertical = new net.obteren.document.VertAlignProperty(net.obteren.document.VertAlignProperty.parseDocxVertAlign(chars));
             }
         }
 
@@ -284,7 +284,7 @@ namespace net.obteren.format.wordml
             {
                 // The vertical offset is converted from EMUs to twips and stored as the block's
                 // top edge.
-                WordMLParser.getPictStatus(parser).blockOn.top = global::java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(chars));
+                WordMLParser.getBlockItem(parser).blockOn.top = global::java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(chars));
             }
         }
 
@@ -302,47 +302,47 @@ namespace net.obteren.format.wordml
             {
                 // Inside a style or the document defaults a fresh paragraph collects the
                 // properties; otherwise the current paragraph's properties are edited in place.
-                if (WordMLParser.getStyleOn(parser) != null || WordMLParser.isInDocDefaults(parser))
+                if (WordMLParser.getCurrentStyle(parser) != null || WordMLParser.isInDocDefaults(parser))
                 {
-                    WordMLParser.ParaStatus.setPara(WordMLParser.getParaStatus(parser), new net.obteren.document.element.ElementPara());
+                    WordMLParser.ParaStatus.setParaOn(WordMLParser.getParaStatus(parser), new net.obteren.document.element.ElementPara());
                 }
                 WordMLParser.setControls(parser, WordMLParser.getPPrControls());
                 WordMLParser.ParaStatus.setInParaProps(WordMLParser.getParaStatus(parser), true);
                 // Run properties are saved and redirected to the bullet run properties so run
                 // settings inside this block apply to the list bullet; endElement restores the
                 // saved value.
-                WordMLParser.ParaStatus.setSavedRunProps(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getRunProps(WordMLParser.getParaStatus(parser)));
-                WordMLParser.ParaStatus.setRunProps(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().getBulletRunProps());
+                WordMLParser.ParaStatus.setCharSave(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)));
+                WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().getBulletRunProps());
                 // The properties are pushed onto the stack and popped again in endElement, so
                 // start and end must stay paired.
-                WordMLParser.ParaStatus.getParaPropsStack(WordMLParser.getParaStatus(parser)).addFirst(WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps());
+                WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).addFirst(WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps());
             }
 
             internal override void endElement(WordMLParser parser, string element)
             {
                 // A sub-style, when present, takes the properties in preference to its parent
                 // style.
-                if (WordMLParser.getStyleOn(parser) != null)
+                if (WordMLParser.getCurrentStyle(parser) != null)
                 {
                     if (WordMLParser.getSubStyleOn(parser) != null)
                     {
-                        WordMLParser.getSubStyleOn(parser).getParaProps().assign(WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps());
+                        WordMLParser.getSubStyleOn(parser).getParaProps().assign(WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps());
                     }
                     else
                     {
-                        WordMLParser.getStyleOn(parser).getParaProps().assign(WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps());
+                        WordMLParser.getCurrentStyle(parser).getParaProps().assign(WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps());
                     }
                     // The scratch paragraph is released only for styles; in the document-defaults
                     // case it is left in place after its properties are copied to the header.
-                    WordMLParser.ParaStatus.setPara(WordMLParser.getParaStatus(parser), null);
+                    WordMLParser.ParaStatus.setParaOn(WordMLParser.getParaStatus(parser), null);
                 }
                 else if (WordMLParser.isInDocDefaults(parser))
                 {
-                    parser.getDocument().getHeader().getParaProps().assign(WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps());
+                    parser.getDocument().getHeader().getParaProps().assign(WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps());
                 }
                 WordMLParser.ParaStatus.setInParaProps(WordMLParser.getParaStatus(parser), false);
-                WordMLParser.ParaStatus.setRunProps(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getSavedRunProps(WordMLParser.getParaStatus(parser)));
-                WordMLParser.ParaStatus.getParaPropsStack(WordMLParser.getParaStatus(parser)).removeFirst();
+                WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getCharSave(WordMLParser.getParaStatus(parser)));
+                WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).removeFirst();
             }
         }
 
@@ -360,7 +360,7 @@ namespace net.obteren.format.wordml
             {
                 // Switches to the default paragraph property controls for the children of this
                 // element.
-                WordMLParser.setControls(parser, WordMLParser.getPPrDefaultControls());
+                WordMLParser.setControls(parser, WordMLParser.getDefaultPrMap());
             }
         }
 

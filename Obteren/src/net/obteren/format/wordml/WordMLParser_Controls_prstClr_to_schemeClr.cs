@@ -71,7 +71,7 @@ namespace net.obteren.format.wordml
 				}
 				else
 				{
-					bool flag2 = WordMLParser.getStyleOn(parser) != null;
+					bool flag2 = WordMLParser.getCurrentStyle(parser) != null;
 					if (flag2)
 					{
 						WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setStyle(style.getId());
@@ -80,7 +80,7 @@ namespace net.obteren.format.wordml
 						{
 							WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).assign(style.getRunProps());
 						}
-						bool flag4 = WordMLParser.getStyleOn(parser) == null;
+						bool flag4 = WordMLParser.getCurrentStyle(parser) == null;
 						if (flag4)
 						{
 							WordMLParser.ParaStatus.getCharSave(WordMLParser.getParaStatus(parser)).assign(style.getRunProps());
@@ -207,7 +207,7 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				ElementPermEnd element = WordMLParser.parsePermEnd(attrs, 1);
+				ElementPermEnd element = WordMLParser.buildPermEnd(attrs, 1);
 				ListBody listBody = WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser));
 				// permEnd requires a list body, otherwise the assertion
 				// fails; permStart has no such check and appends directly.
@@ -236,7 +236,7 @@ namespace net.obteren.format.wordml
 			})]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				ElementPermStart element = WordMLParser.parsePermStart(attrs, 1);
+				ElementPermStart element = WordMLParser.buildPermStart(attrs, 1);
 				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).@add(element);
 			}
 		}
@@ -251,9 +251,9 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				// qFormat assumes a named handler is active; with none, getStyleOn returns null and this
+				// qFormat assumes a named handler is active; with none, getCurrentStyle returns null and this
 				// call throws.
-				WordMLParser.getStyleOn(parser).setPrimary();
+				WordMLParser.getCurrentStyle(parser).setPrimary();
 			}
 
 			[LineNumberTable(7811), Modifiers(Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining)]
@@ -415,7 +415,7 @@ namespace net.obteren.format.wordml
 				bool flag = parser.onLinkTag;
 				if (!flag)
 				{
-					bool flag2 = WordMLParser.getStyleOn(parser) != null;
+					bool flag2 = WordMLParser.getCurrentStyle(parser) != null;
 					if (flag2)
 					{
 						// Inside a style definition the run-prop target depends on the first entry
@@ -428,7 +428,7 @@ namespace net.obteren.format.wordml
 						}
 						else
 						{
-							WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), WordMLParser.getStyleOn(parser).getRunProps());
+							WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), WordMLParser.getCurrentStyle(parser).getRunProps());
 						}
 					}
 					else
@@ -447,10 +447,10 @@ namespace net.obteren.format.wordml
 							}
 							else
 							{
-								// Outside any style, a fresh ElementChar is only created when isInParaProps
+								// Outside any style, a fresh ElementChar is only created when getInParaProps
 								// reports false; otherwise the existing run-prop target is kept,
 								// and the flag set next marks that run props were seen.
-								bool flag6 = !WordMLParser.ParaStatus.isInParaProps(WordMLParser.getParaStatus(parser));
+								bool flag6 = !WordMLParser.ParaStatus.getInParaProps(WordMLParser.getParaStatus(parser));
 								if (flag6)
 								{
 									WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), new ElementChar());
@@ -487,7 +487,7 @@ namespace net.obteren.format.wordml
 					}
 					// Inside a style or getSubListOn context the run-prop target is dropped, so later run
 					// elements do not write into the style's run props.
-					bool flag3 = WordMLParser.getStyleOn(parser) != null || WordMLParser.getSubListOn(parser) != null;
+					bool flag3 = WordMLParser.getCurrentStyle(parser) != null || WordMLParser.getSubListOn(parser) != null;
 					if (flag3)
 					{
 						WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), null);
@@ -497,7 +497,7 @@ namespace net.obteren.format.wordml
 						bool flag4 = WordMLParser.isInDocDefaults(parser);
 						if (!flag4)
 						{
-							bool flag5 = !WordMLParser.ParaStatus.isInParaProps(WordMLParser.getParaStatus(parser));
+							bool flag5 = !WordMLParser.ParaStatus.getInParaProps(WordMLParser.getParaStatus(parser));
 							if (flag5)
 							{
 								WordMLParser.setInText(parser, false);
@@ -651,7 +651,7 @@ namespace net.obteren.format.wordml
 				{
 					// rtl is a toggle and ltr its inverse: an off value ("off", "0", "false") sets ltr
 					// to true, any other val sets it to false, and so does a missing val.
-					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).ltr = Boolean.valueOf(!WordMLParser.isOn(value));
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).ltr = Boolean.valueOf(!WordMLParser.isOnValue(value));
 				}
 				else
 				{

@@ -39,7 +39,7 @@ namespace net.obteren.format.wordml
 			{
 				// parseInt throws on a missing or non-numeric w:val, so a malformed start value
 				// aborts this element instead of defaulting.
-				WordMLParser.currentLevel(wordMLParser).getStartAt().setValue(Integer.parseInt(officeMLAttributes.getValue("w:val")));
+				WordMLParser.getSubListOn(wordMLParser).getStartAt().setValue(Integer.parseInt(officeMLAttributes.getValue("w:val")));
 			}
 
 			[LineNumberTable(2505)]
@@ -74,7 +74,7 @@ namespace net.obteren.format.wordml
 				int startValue = Integer.parseInt(officeMLAttributes.getValue("w:val"));
 				// The start value is stored against the level set by the enclosing override, so
 				// this relies on that level having been set before this element opens.
-				WordMLParser.currentListOverride(wordMLParser).setStartOverride(WordMLParser.getOverrideLevel(wordMLParser), startValue);
+				WordMLParser.getListIndexOn(wordMLParser).setStartOverride(WordMLParser.getOverrideLevel(wordMLParser), startValue);
 			}
 
 			[Throws(new string[]
@@ -150,7 +150,7 @@ namespace net.obteren.format.wordml
 					TRAP.trap();
 					// The border is replaced with a modified copy rather than changed in place, so
 					// the color has to be written back into blockOn.
-					WordMLParser.shapeState(wordMLParser).blockOn.border = WordMLParser.shapeState(wordMLParser).blockOn.border.dupWithOverrides((Integer)null, (Integer)null, new ColorProperty(value), (java.lang.Boolean)null, (java.lang.Boolean)null, (Integer)null);
+					WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides((Integer)null, (Integer)null, new ColorProperty(value), (java.lang.Boolean)null, (java.lang.Boolean)null, (Integer)null);
 				}
 				value = officeMLAttributes.getValue("dashstyle");
 				bool flag2 = value != null && value.Length > 0;
@@ -164,21 +164,21 @@ namespace net.obteren.format.wordml
 					{
 						// Only the first argument changes; the null arguments leave the other
 						// border properties as they were in the copy.
-						WordMLParser.shapeState(wordMLParser).blockOn.border = WordMLParser.shapeState(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(1), (Integer)null, (ColorProperty)null);
+						WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(1), (Integer)null, (ColorProperty)null);
 					}
 					else
 					{
 						bool flag4 = value.Contains("dash");
 						if (flag4)
 						{
-							WordMLParser.shapeState(wordMLParser).blockOn.border = WordMLParser.shapeState(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(5), (Integer)null, (ColorProperty)null);
+							WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(5), (Integer)null, (ColorProperty)null);
 						}
 						else
 						{
 							bool flag5 = value.Contains("dot");
 							if (flag5)
 							{
-								WordMLParser.shapeState(wordMLParser).blockOn.border = WordMLParser.shapeState(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(4), (Integer)null, (ColorProperty)null);
+								WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(4), (Integer)null, (ColorProperty)null);
 							}
 						}
 					}
@@ -238,7 +238,7 @@ namespace net.obteren.format.wordml
 			{
 				// The source rectangle is read against the current block, so the crop depends on
 				// the block state having been set before this element.
-				WordMLParser.shapeState(wordMLParser).pictOn.crop = WordMLParser.readSourceRect(WordMLParser.shapeState(wordMLParser).blockOn, officeMLAttributes);
+				WordMLParser.getBlockItem(wordMLParser).pictOn.crop = WordMLParser.readSourceRect(WordMLParser.getBlockItem(wordMLParser).blockOn, officeMLAttributes);
 			}
 
 			[LineNumberTable(5836)]
@@ -290,10 +290,10 @@ namespace net.obteren.format.wordml
 			{
 				// A stretch element with no child that sets a stretch still gets a default
 				// stretch, so its presence alone marks the picture as stretched.
-				bool flag = WordMLParser.shapeState(wordMLParser).pictOn.getStretch() == null;
+				bool flag = WordMLParser.getBlockItem(wordMLParser).pictOn.getStretch() == null;
 				if (flag)
 				{
-					WordMLParser.shapeState(wordMLParser).pictOn.setStretch(new ElementPict.ElementStretch(null));
+					WordMLParser.getBlockItem(wordMLParser).pictOn.setStretch(new ElementPict.ElementStretch(null));
 				}
 			}
 
@@ -330,7 +330,7 @@ namespace net.obteren.format.wordml
 				string value = officeMLAttributes.getValue("w:val");
 				// Strike-through is stored as 1 when on and 0 otherwise, so an explicit off value
 				// clears strike-through inherited from a style.
-				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setStrikeThrough(Integer.valueOf(WordMLParser.isOn(value) ? 1 : 0));
+				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setStrikeThrough(Integer.valueOf(WordMLParser.isOnValue(value) ? 1 : 0));
 			}
 
 			[LineNumberTable(3869)]
@@ -389,7 +389,7 @@ namespace net.obteren.format.wordml
 				// font and charset below does not alter the format shared by the surrounding run.
 				WordMLParser.ParaStatus.setCharOn(status, new ElementChar(WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser))));
 				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).ltr = java.lang.Boolean.valueOf(num != 0);
-				WordMLParser.ParaStatus.setRunStarted(WordMLParser.getParaStatus(wordMLParser), true);
+				WordMLParser.ParaStatus.setHaveRunChar(WordMLParser.getParaStatus(wordMLParser), true);
 				string value = officeMLAttributes.getValue("w:font");
 				// The font is looked up in the document header first and only created when it is
 				// not already registered, so repeated symbols in one font reuse one entry.
@@ -407,7 +407,7 @@ namespace net.obteren.format.wordml
 				// The code point is cast straight to a single UTF-16 char, so a value above 0xFFFF
 				// is truncated to its low 16 bits rather than becoming a surrogate pair.
 				string text2 = ((char)value2).ToString();
-				WordMLParser.ParaStatus.runElements(WordMLParser.getParaStatus(wordMLParser)).add(new ElementText(text2));
+				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(wordMLParser)).add(new ElementText(text2));
 				// The charset is worked out from the inserted character itself, after the text
 				// element is added, so the region matches the symbol rather than earlier run text.
 				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setCharset(WordMLParser.calculateFontRegion(text2, WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser))));
@@ -528,7 +528,7 @@ namespace net.obteren.format.wordml
 					value2 = officeMLAttributes.getValue("w:default");
 					// The default flag is only honoured when present, non-empty and on; a missing
 					// attribute leaves the style's default setting untouched.
-					bool flag12 = value2 != null && value2.Length > 0 && WordMLParser.isOn(value2);
+					bool flag12 = value2 != null && value2.Length > 0 && WordMLParser.isOnValue(value2);
 					if (flag12)
 					{
 						WordMLParser.getCurrentStyle(wordMLParser).setDefaultStyle(true);
@@ -561,7 +561,7 @@ namespace net.obteren.format.wordml
 				WordMLParser.setControls(wordMLParser, WordMLParser.styleControls());
 				// The style's paragraph properties are pushed onto the front of the stack here and
 				// popped in endElement, so each style element must be balanced by exactly one end.
-				WordMLParser.ParaStatus.paraPropsStack(WordMLParser.getParaStatus(wordMLParser)).addFirst(WordMLParser.getCurrentStyle(wordMLParser).getParaProps());
+				WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(wordMLParser)).addFirst(WordMLParser.getCurrentStyle(wordMLParser).getParaProps());
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -581,7 +581,7 @@ namespace net.obteren.format.wordml
 				WordMLParser.setCurrentStyle(wordMLParser, null);
 				WordMLParser.ParaStatus.setParaOn(WordMLParser.getParaStatus(wordMLParser), null);
 				WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(wordMLParser), null);
-				WordMLParser.ParaStatus.paraPropsStack(WordMLParser.getParaStatus(wordMLParser)).removeFirst();
+				WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(wordMLParser)).removeFirst();
 			}
 
 			[LineNumberTable(2715)]
@@ -646,7 +646,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
 			{
 				// The link name is stored as given; a missing w:val stores null.
-				WordMLParser.currentAbstractList(wordMLParser).setStyleLink(officeMLAttributes.getValue("w:val"));
+				WordMLParser.getListOn(wordMLParser).setStyleLink(officeMLAttributes.getValue("w:val"));
 			}
 
 			[LineNumberTable(2413)]
@@ -805,13 +805,13 @@ namespace net.obteren.format.wordml
 				{
 				case "tab":
 					// Suffix codes are 0 for tab, 1 for space and 2 for nothing.
-					WordMLParser.currentLevel(wordMLParser).getSuffix().setValue(0);
+					WordMLParser.getSubListOn(wordMLParser).getSuffix().setValue(0);
 					break;
 				case "nothing":
-					WordMLParser.currentLevel(wordMLParser).getSuffix().setValue(2);
+					WordMLParser.getSubListOn(wordMLParser).getSuffix().setValue(2);
 					break;
 				case "space":
-					WordMLParser.currentLevel(wordMLParser).getSuffix().setValue(1);
+					WordMLParser.getSubListOn(wordMLParser).getSuffix().setValue(1);
 					break;
 				}
 			}

@@ -28,7 +28,7 @@ namespace net.obteren.format.wordml
 			{
 				// A permission end inside a table is attached to the body of the last cell of the
 				// last row, so it stays beside the content it closes.
-				ElementPermEnd elementPermEnd = WordMLParser.parsePermEnd(attribs, 2);
+				ElementPermEnd elementPermEnd = WordMLParser.buildPermEnd(attribs, 2);
 				if (WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(parser)).getNumRows() > 0 && WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(parser)).getLastRow().getNumCells() > 0)
 				{
 					WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(parser)).getLastRow().getLastCell().addBody(elementPermEnd);
@@ -54,7 +54,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
 			{
 				TRAP.trap();
-				ElementPermStart elementPermStart = WordMLParser.parsePermStart(attribs, 2);
+				ElementPermStart elementPermStart = WordMLParser.buildPermStart(attribs, 2);
 				WordMLParser.ParaStatus.getListAddToPara(WordMLParser.getParaStatus(parser)).add(elementPermStart);
 			}
 		}
@@ -143,7 +143,7 @@ namespace net.obteren.format.wordml
 				WordMLParser.setChildControls(parser, WordMLParser.getTcprTbStyleMap());
 				// A style's cell properties become the current target, but unlike tcPrControl
 				// nothing is pushed onto the getBorderStack stack.
-				WordMLParser.ParaStatus.setCellPropsOn(WordMLParser.getParaStatus(parser), ((TableStyle)(object)WordMLParser.getStyleOn(parser)).getCellProps());
+				WordMLParser.ParaStatus.setCellPropsOn(WordMLParser.getParaStatus(parser), ((TableStyle)(object)WordMLParser.getCurrentStyle(parser)).getCellProps());
 			}
 		}
 
@@ -203,7 +203,7 @@ namespace net.obteren.format.wordml
 				// content control state is set to 3.
 				if (WordMLParser.ParaStatus.getMode(WordMLParser.getParaStatus(parser)) != 3)
 				{
-					WordMLParser.pushCellStatus(parser, WordMLParser.getParaStatus(parser));
+					WordMLParser.pushParaStatus(parser, WordMLParser.getParaStatus(parser));
 					WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(parser), elementCell.getBody());
 				}
 				else
@@ -357,11 +357,11 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string nsUri, OfficeMLParserBase.OfficeMLAttributes attribs)
 			{
 				WordMLParser.setChildControls(parser, WordMLParser.getTcPrMap());
-				if (WordMLParser.getStyleOn(parser) != null)
+				if (WordMLParser.getCurrentStyle(parser) != null)
 				{
 					// A table style supplies its cell properties. Otherwise the current cell's
 					// properties are used.
-					WordMLParser.ParaStatus.setCellPropsOn(WordMLParser.getParaStatus(parser), ((TableStyle)(object)WordMLParser.getStyleOn(parser)).getCellProps());
+					WordMLParser.ParaStatus.setCellPropsOn(WordMLParser.getParaStatus(parser), ((TableStyle)(object)WordMLParser.getCurrentStyle(parser)).getCellProps());
 				}
 				else
 				{

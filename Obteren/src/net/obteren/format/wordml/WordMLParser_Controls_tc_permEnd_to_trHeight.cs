@@ -9,8 +9,8 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string name, net.obteren.format.wordml.WordMLParser.OfficeMLAttributes attrs)
             {
-                net.obteren.document.element.word.ElementPermEnd permEnd = WordMLParser.ToPermEnd(attrs, 4);
-                net.obteren.document.ListBody body = WordMLParser.ParaStatus.getBodyEx(WordMLParser.getParaStatus(parser));
+                net.obteren.document.element.word.ElementPermEnd permEnd = WordMLParser.buildPermEnd(attrs, 4);
+                net.obteren.document.ListBody body = WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser));
                 // A permission end goes into the current body only when that body already holds
                 // something. Otherwise it falls back to the current run, with an assertion marking
                 // that path.
@@ -32,8 +32,8 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser parser, string name, net.obteren.format.wordml.WordMLParser.OfficeMLAttributes attrs)
             {
                 net.obteren.env.TRAP.trap();
-                net.obteren.document.element.word.ElementPermStart permStart = WordMLParser.ToPermStart(attrs, 4);
-                net.obteren.document.ListBody body = WordMLParser.ParaStatus.getBodyEx(WordMLParser.getParaStatus(parser));
+                net.obteren.document.element.word.ElementPermStart permStart = WordMLParser.buildPermStart(attrs, 4);
+                net.obteren.document.ListBody body = WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser));
                 // This uses the same placement as permEnd: a non-empty body receives the marker,
                 // and otherwise the current run does. This path has no assertion.
                 if ((null != body) && (0 != body.size()))
@@ -67,9 +67,9 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string name, net.obteren.format.wordml.WordMLParser.OfficeMLAttributes attrs)
             {
-                // The background colour comes from the shading attributes through getCellColor and
+                // The background colour comes from the shading attributes through parseShading and
                 // applies to the current cell.
-                WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setBackground(WordMLParser.getCellColor(parser, attrs));
+                WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setBackground(WordMLParser.parseShading(parser, attrs));
             }
         }
 
@@ -140,19 +140,19 @@ namespace net.obteren.format.wordml
                 switch (index)
                 {
                     case 0:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(0));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(0));
                         break;
                     case 1:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(1));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(1));
                         break;
                     case 2:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(2));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(2));
                         break;
                     case 3:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(3));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(3));
                         break;
                     case 4:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(4));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextAlignment(java.lang.Integer.valueOf(4));
                         break;
                 }
             }
@@ -165,7 +165,7 @@ namespace net.obteren.format.wordml
             {
                 // Without an active textbox on the document cursor the element is ignored
                 // entirely.
-                net.obteren.document.element.word.ElementTextbox textbox = WordMLParser.getDocCursor(parser).textboxOn;
+                net.obteren.document.element.word.ElementTextbox textbox = WordMLParser.getBlockItem(parser).textboxOn;
                 if(null == textbox)
                 {
                     return;
@@ -211,7 +211,7 @@ namespace net.obteren.format.wordml
 
                     // This assigns through the cursor's textboxOn, which is the same object as the
                     // local textbox checked for null above.
-                    WordMLParser.getDocCursor(parser).textboxOn.inset = new net.obteren.document.element.drawing.EdgeProperty(insetLeft, insetTop, insetRight, insetBottom);
+                    WordMLParser.getBlockItem(parser).textboxOn.inset = new net.obteren.document.element.drawing.EdgeProperty(insetLeft, insetTop, insetRight, insetBottom);
                 }
 
                 string insetMode = attrs.getValue("insetmode");
@@ -270,7 +270,7 @@ namespace net.obteren.format.wordml
                         {
                             // Besides whatever parseBoolean accepts, the short form "t" also
                             // counts as true.
-                            textbox.getFitShapeToText().setValue((WordMLParser.parseBoolean(styleValue) || java.lang.String.instancehelper_equals(styleValue, "t")));
+                            textbox.getFitShapeToText().setValue((WordMLParser.isOnValue(styleValue) || java.lang.String.instancehelper_equals(styleValue, "t")));
                         }
                         else if (java.lang.String.instancehelper_equals(styleName, "mso-next-textbox"))
                         {
@@ -278,11 +278,11 @@ namespace net.obteren.format.wordml
                         }
                         else if (java.lang.String.instancehelper_equals(styleName, "v-text-anchor"))
                         {
-                            WordMLParser.getDocCursor(parser).textboxOn.textAnchor = new net.obteren.document.element.word.TextAnchorProperty(styleValue);
+                            WordMLParser.getBlockItem(parser).textboxOn.textAnchor = new net.obteren.document.element.word.TextAnchorProperty(styleValue);
                         }
                         else if (java.lang.String.instancehelper_equals(styleName, "layout-flow"))
                         {
-                            WordMLParser.getDocCursor(parser).textboxOn.setLayoutFlow(new net.obteren.document.element.word.LayoutFlowProperty(styleValue));
+                            WordMLParser.getBlockItem(parser).textboxOn.setLayoutFlow(new net.obteren.document.element.word.LayoutFlowProperty(styleValue));
                         }
                         else if (net.obteren.env.TRAP.isDebugMode())
                         {
@@ -307,7 +307,7 @@ namespace net.obteren.format.wordml
                 // The textbox cursor is pushed last, after every attribute has been applied, so
                 // nested content is parsed in textbox context. A missing textboxOn returns early
                 // and pushes nothing.
-                WordMLParser.pushParentCursor(parser, WordMLParser.getTextboxCursor());
+                WordMLParser.setControls(parser, WordMLParser.getTextboxCursor());
             }
         }
 
@@ -362,19 +362,19 @@ namespace net.obteren.format.wordml
                 switch (index)
                 {
                     case 0:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(0));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(0));
                         break;
                     case 1:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(1));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(1));
                         break;
                     case 2:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(2));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(2));
                         break;
                     case 3:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(3));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(3));
                         break;
                     case 4:
-                        WordMLParser.ParaStatus.getPara(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(4));
+                        WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setTextboxTightWrap(java.lang.Integer.valueOf(4));
                         break;
                 }
             }
@@ -385,8 +385,8 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string name, net.obteren.format.wordml.WordMLParser.OfficeMLAttributes attrs)
             {
-                // A missing w:val is passed on as null to toTextDirectionProp.
-                WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setTextDirection(WordMLParser.toTextDirectionProp(attrs.getValue("w:val")));
+                // A missing w:val is passed on as null to assignTextDirection.
+                WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setTextDirection(WordMLParser.assignTextDirection(attrs.getValue("w:val")));
             }
         }
 
@@ -411,14 +411,14 @@ namespace net.obteren.format.wordml
             {
                 string value = attrs.getValue("w:val");
                 // A bare <w:titlePg/> with no w:val means on. Any explicit value goes through
-                // parseBoolean, which covers "on"/"off" and "1"/"0".
+                // isOnValue, which covers "on"/"off" and "1"/"0".
                 if (null == value)
                 {
-                    WordMLParser.getSectionCursor(parser).getTitlePage().setValue(true);
+                    WordMLParser.getCurrentSection(parser).getTitlePage().setValue(true);
                     return;
                 }
 
-                WordMLParser.getSectionCursor(parser).getTitlePage().setValue(WordMLParser.parseBoolean(value));
+                WordMLParser.getCurrentSection(parser).getTitlePage().setValue(WordMLParser.isOnValue(value));
             }
         }
 
@@ -430,7 +430,7 @@ namespace net.obteren.format.wordml
                 // so an eight-digit value with the top bit set still parses and keeps its bit
                 // pattern. For example, "FFFFFFFF" becomes -1. A missing w:val or a non-hex string
                 // throws here.
-                WordMLParser.getXmlTemplate(parser).setTemplateId((int)java.lang.Long.parseLong(attrs.getValue("w:val"), 16));
+                WordMLParser.getListOn(parser).setTemplateId((int)java.lang.Long.parseLong(attrs.getValue("w:val"), 16));
             }
         }
         private sealed class trackRevisionsControl : WordMLControl
@@ -455,12 +455,12 @@ namespace net.obteren.format.wordml
             {
                 // The cell cursor is pushed before the row is created, so the cell elements that
                 // follow are handled inside this row.
-                WordMLParser.pushParentCursor(parser, WordMLParser.getCellCursor());
+                WordMLParser.setControls(parser, WordMLParser.getCellCursor());
                 // The row is sized from the table's true column count at the time it opens. It is
                 // added to the table at once, so it is part of the table even before its cells are
                 // filled.
-                WordMLParser.getParaStatus(parser).rowOn = new net.obteren.document.element.table.ElementRow(WordMLParser.ParaStatus.getTable(WordMLParser.getParaStatus(parser)).getTrueNumColumns());
-                WordMLParser.ParaStatus.getTable(WordMLParser.getParaStatus(parser)).addRow(WordMLParser.ParaStatus.getRow(WordMLParser.getParaStatus(parser)));
+                WordMLParser.getParaStatus(parser).rowOn = new net.obteren.document.element.table.ElementRow(WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(parser)).getTrueNumColumns());
+                WordMLParser.ParaStatus.getTableOn(WordMLParser.getParaStatus(parser)).addRow(WordMLParser.ParaStatus.getRowOn(WordMLParser.getParaStatus(parser)));
             }
 
             internal override void endElement(WordMLParser parser, string name)

@@ -59,7 +59,7 @@ namespace net.obteren.format.wordml
 			{
 				// The values are set straight on the row props of the table style or row being read.
 				parser.mAttributes = attrs;
-				parser.pushControl(WordMLParser.trPrMap);
+				parser.setProcessControl(WordMLParser.trPrMap);
 
 				// if we are in a table STYLE get the defaults from it, else get from parent table
 				if (parser.tableStyleOn != null)
@@ -74,7 +74,7 @@ namespace net.obteren.format.wordml
 				else
 				{
 					// In a table the row's own properties are read.
-					ParaStatus.getStatus(parser).setRowProps(ParaStatus.getRow(ParaStatus.getStatus(parser)).getProps());
+					ParaStatus.getStatus(parser).setRowProps(ParaStatus.getRowOn(ParaStatus.getStatus(parser)).getProps());
 				}
 			}
 
@@ -91,7 +91,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
 				TRAP.trap();
-				ElementPermEnd permEnd = WordMLParser.parsePermEnd(attrs, 3);
+				ElementPermEnd permEnd = WordMLParser.buildPermEnd(attrs, 3);
 				// Once the row has cells, the end marker goes into the last cell's body. Otherwise
 				// it joins the block list. The start marker below always joins the block list.
 				if (ParaStatus.getStatus(parser).getNumCells() > 0)
@@ -113,7 +113,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
 				TRAP.trap();
-				ElementPermStart permStart = WordMLParser.parsePermStart(attrs, 3);
+				ElementPermStart permStart = WordMLParser.buildPermStart(attrs, 3);
                 ParaStatus.getStatus(parser).bodyOn.add(permStart);
 			}
 		}
@@ -127,13 +127,13 @@ namespace net.obteren.format.wordml
                 // The paragraphs are collected in the text box's body; the text box itself is added
                 // by the element that holds it (the picture or the shape).
 				parser.pushBlocks(parser.getCurTextbox());
-				parser.pushControl(WordMLParser.bodyMap);
+				parser.setProcessControl(WordMLParser.bodyMap);
 			}
 
 			internal override void endElement( WordMLParser parser,  string uri)
 			{
 				// Pairs with the pushBlocks in startElement.
-				parser.popBlocks();
+				parser.popParaStatus();
 			}
 		}
 
@@ -142,7 +142,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
-				ElementShape pict = parser.getCurShape();
+				ElementShape pict = parser.getTopShape();
 				BlockItem imageOn = parser.getTopBlock();
 
 				ElementTextbox textboxOn = new ElementTextbox(pict);
@@ -154,13 +154,13 @@ namespace net.obteren.format.wordml
 				if (imageOn != null)
 					imageOn.textboxOn = textboxOn;
 				// Its w:txbxContent reads the paragraphs into it.
-				parser.pushControl(WordMLParser.textboxMap);
+				parser.setProcessControl(WordMLParser.textboxMap);
 			}
 
 			internal override void endElement( WordMLParser parser,  string uri)
 			{
 				// replace for CT_Shape.cs - for some reason shapes are mixing up their textbox, style etc. (similar to effectDag)
-				ElementShape pict = parser.getCurShape();
+				ElementShape pict = parser.getTopShape();
 				BlockItem imageOn = parser.getTopBlock();
 
                 // no image when reached from inside a table
@@ -188,26 +188,26 @@ namespace net.obteren.format.wordml
 				{
 					case "next-page":  // wordml definitions
 					case "nextPage":
-                        parser.mSection.setPageBreak(1);
+                        parser.currentSection.setPageBreak(1);
 						break;
 
 					case "next-column":
 					case "nextColumn":
-                        parser.mSection.setPageBreak(4);
+                        parser.currentSection.setPageBreak(4);
 						break;
 
 					case "continuous":
-                        parser.mSection.setPageBreak(0);
+                        parser.currentSection.setPageBreak(0);
 						break;
 
 					case "evenPage":
 					case "even-page":
-                        parser.mSection.setPageBreak(2);
+                        parser.currentSection.setPageBreak(2);
 						break;
 
 					case "oddPage":
 					case "odd-page":
-						parser.mSection.setPageBreak(3);
+						parser.currentSection.setPageBreak(3);
 						break;
 
 					default:
@@ -255,7 +255,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
-				parser.styleOn.setUnhideWhenUsed(toBoolean(attrs.getValue("w:val")));
+				parser.styleOn.setUnhideWhenUsed(isOnValue(attrs.getValue("w:val")));
 			}
 		}
 
@@ -275,7 +275,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string uri, OfficeMLAttributes attrs)
 			{
                 ElementChar c = ParaStatus.getStatus(parser).getChar(); 
-				c.setHidden(new ToggleProp(toBoolean(attrs.getValue("w:val"))));
+				c.setHidden(new ToggleProp(isOnValue(attrs.getValue("w:val"))));
 			}
 		}
 

@@ -14,7 +14,7 @@ namespace net.obteren.format.wordml
 		{
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				paramWordMLParser.pushControl(listMap);
+				paramWordMLParser.setProcessControl(listMap);
 				// Each w:ilfo number is mapped to the index the header assigned, so later
 				// references in the WordML numbering can be resolved.
 				paramWordMLParser.listIndexOn = new ParaListIndex();
@@ -39,7 +39,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				paramWordMLParser.pushControl(listDefMap);
+				paramWordMLParser.setProcessControl(listDefMap);
                 // The new list is created against the document header that it is then added to.
                 paramWordMLParser.listOn = new ParaList(paramWordMLParser.doc.getHeader());
 				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:listDefId"));
@@ -66,7 +66,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				paramWordMLParser.pushControl(listPicBulletMap);
+				paramWordMLParser.setProcessControl(listPicBulletMap);
 			}
 		}
 
@@ -78,7 +78,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				paramWordMLParser.pushControl(listPrMap);
+				paramWordMLParser.setProcessControl(listPrMap);
 			}
 
             internal override void endElement(WordMLParser paramWordMLParser, String paramString)
@@ -125,13 +125,13 @@ namespace net.obteren.format.wordml
 				{
 					// Captures the element's raw XML. completeFragment returns it, and it is
 					// stored verbatim on the current section.
-					paramWordMLParser.xmlContentParser.startFragment();
+					paramWordMLParser.reader.startFragment();
 				}
 				catch (java.io.IOException ioexception)
 				{
 					// I/O failures are rethrown with the element path and line number to locate
 					// the fault in the template.
-					throw new TemplateParseException(ioexception, 2, paramWordMLParser.getStackPath(), paramWordMLParser.lineNumber);
+					throw new TemplateParseException(ioexception, 2, paramWordMLParser.getStackPath(), paramWordMLParser.numElements);
 				}
 			}
 
@@ -139,12 +139,12 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					String text1 = paramWordMLParser.xmlContentParser.completeFragment();
+					String text1 = paramWordMLParser.reader.completeFragment();
 					paramWordMLParser.currentSection.getLnNumType().setValue(text1);
 				}
 				catch (java.io.IOException ioexception)
 				{
-					throw new TemplateParseException(ioexception, 2, paramWordMLParser.getStackPath(), paramWordMLParser.lineNumber);
+					throw new TemplateParseException(ioexception, 2, paramWordMLParser.getStackPath(), paramWordMLParser.numElements);
 				}
 			}
 		}
@@ -159,8 +159,8 @@ namespace net.obteren.format.wordml
 			{
 				// The line-to operation is appended before its children are handled, so they apply
 				// to the path's last operation.
-				paramWordMLParser.shape.currentPath().add(new ElementShape.Path.LnToOp());
-				paramWordMLParser.pushControl(ptMap);
+				paramWordMLParser.getTopShape().currentPath().add(new ElementShape.Path.LnToOp());
+				paramWordMLParser.setProcessControl(ptMap);
 			}
 		}
 
@@ -172,7 +172,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				paramWordMLParser.styleOn.setLocked(java.lang.Boolean.valueOf(isOnOff(paramOfficeMLAttributes.getValue("w:val"))));
+				paramWordMLParser.styleOn.setLocked(java.lang.Boolean.valueOf(isOnValue(paramOfficeMLAttributes.getValue("w:val"))));
 			}
 		}
 
@@ -191,13 +191,13 @@ namespace net.obteren.format.wordml
 				String text2 = paramOfficeMLAttributes.getValue("w:locked");
 				if (text2 != null)
 				{
-					flag1 = java.lang.Boolean.valueOf(isOnOff(text2));
+					flag1 = java.lang.Boolean.valueOf(isOnValue(text2));
 				}
 				java.lang.Boolean flag2 = null;
 				String text3 = paramOfficeMLAttributes.getValue("w:semiHidden");
 				if (text3 != null)
 				{
-					flag2 = java.lang.Boolean.valueOf(isOnOff(text3));
+					flag2 = java.lang.Boolean.valueOf(isOnValue(text3));
 				}
 				String text4 = paramOfficeMLAttributes.getValue("w:uiPriority");
 				String text5 = paramOfficeMLAttributes.getValue("w:unhideWhenUsed");
@@ -229,26 +229,26 @@ namespace net.obteren.format.wordml
 				// numeric.
 				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:ilvl"));
 				paramWordMLParser.setCurrentLevel(num);
-				paramWordMLParser.pushControl(lvlMap);
+				paramWordMLParser.setProcessControl(lvlMap);
 				// subListOn must already be set when a level starts. The number format is
 				// reset here before any child element may replace it.
 				paramWordMLParser.subListOn.numFmt = new NumberFormatProperty(2);
-                paramWordMLParser.RStatus.setChars(paramWordMLParser.subListOn.getChar());
+                paramWordMLParser.getCurParaStatus().setChars(paramWordMLParser.subListOn.getChar());
 				// Runs inside a level go to a scratch paragraph instead of the body.
-				paramWordMLParser.RStatus.paraOn = new ElementPara();
+				paramWordMLParser.getCurParaStatus().paraOn = new ElementPara();
 				// Pushes a property frame that endElement pops. The two must stay paired or the
 				// property stack drifts.
-				paramWordMLParser.RStatus.borderStack.addFirst(paramWordMLParser.RStatus.paraOn.getProps());
+				paramWordMLParser.getCurParaStatus().borderStack.addFirst(paramWordMLParser.getCurParaStatus().paraOn.getProps());
 			}
 
             internal override void endElement(WordMLParser paramWordMLParser, String paramString)
 			{
 				// The level's paragraph properties are copied before the frame is removed, because
 				// removing it first would lose what the children set.
-				paramWordMLParser.subListOn.getParaProps().assign(paramWordMLParser.RStatus.paraOn.getProps());
+				paramWordMLParser.subListOn.getParaProps().assign(paramWordMLParser.getCurParaStatus().paraOn.getProps());
 				paramWordMLParser.subListOn = null;
-				paramWordMLParser.RStatus.paraOn = null;
-				paramWordMLParser.RStatus.borderStack.removeFirst();
+				paramWordMLParser.getCurParaStatus().paraOn = null;
+				paramWordMLParser.getCurParaStatus().borderStack.removeFirst();
 			}
 		}
 
@@ -272,7 +272,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				paramWordMLParser.pushControl(lvlOverrideMap);
+				paramWordMLParser.setProcessControl(lvlOverrideMap);
                 String text1 = paramOfficeMLAttributes.getValue("w:ilvl");
                 // Stays the active override level until the element ends. -1 means no override is
                 // open.
@@ -399,9 +399,9 @@ namespace net.obteren.format.wordml
 				// children accepted.
 				base.startElement(paramWordMLParser, paramString, paramOfficeMLAttributes);
 				paramWordMLParser.beginDocument();
-				paramWordMLParser.pushControl(word12DocumentMap);
+				paramWordMLParser.setProcessControl(word12DocumentMap);
                 // Paragraphs from here on are added straight to the document body.
-                paramWordMLParser.RStatus.bodyOn = paramWordMLParser.doc.getBody();
+                paramWordMLParser.getCurParaStatus().bodyOn = paramWordMLParser.doc.getBody();
 				// Footnotes are taken from the header's section.
 				paramWordMLParser.currentFootnotes = paramWordMLParser.doc.getHeader().getSection().getFootnotes();
 			}

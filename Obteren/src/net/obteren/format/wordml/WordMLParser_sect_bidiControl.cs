@@ -13,11 +13,11 @@ namespace net.obteren.format.wordml
 			}
 
 			/// <summary>
-			/// Sets section bidirectional layout from w:val through toBool.
+			/// Sets section bidirectional layout from w:val through isOnValue.
 			/// </summary>
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				parser.sp.bidi.setValue(toBool(attrs.getValue("w:val")));
+				parser.currentSection.bidi.setValue(isOnValue(attrs.getValue("w:val")));
 			}
 		}
 	}

@@ -13,11 +13,11 @@ namespace net.obteren.format.wordml
 			}
 
 			/// <summary>
-			/// Maps w:val to the section text direction through textDirections.
+			/// Maps w:val to the section text direction through assignTextDirection.
 			/// </summary>
 			internal override void startElement(WordMLParser parser, string s, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				parser.sp.textDirection = textDirections(attrs.getValue("w:val"));
+				parser.currentSection.textDirection = assignTextDirection(attrs.getValue("w:val"));
 			}
 		}
 	}
