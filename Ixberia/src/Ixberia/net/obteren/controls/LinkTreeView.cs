@@ -174,7 +174,7 @@ namespace Ixberia.net.obteren.controls
                         chunkBrushes.Add(chunk.Visited ? this.visitedBrush : this.linkBrush);
 
                         chunkIdx++;
-                        chunk = (chunkIdx >= node.Chunks.Count) ? null : node.Chunks[chunkIdx] as LinkTreeNodeChunk;
+                        chunk = (chunkIdx >= node.Chunks.Count) ? null : node.Chunks[chunkIdx];
                     }
                 }
                 CharacterRange[] characterRanges = (CharacterRange[])ranges.ToArray(typeof(CharacterRange));
@@ -249,7 +249,7 @@ namespace Ixberia.net.obteren.controls
                         if (chunkIdx >= node.Chunks.Count)
                             return;		// for some reason, live nodes have an under array with extra entries
 
-                        Pen pen = ((LinkTreeNodeChunk)node.Chunks[chunkIdx++]).Visited ? this.visitedLinkPen : this.linkPen;
+                        Pen pen = node.Chunks[chunkIdx++].Visited ? this.visitedLinkPen : this.linkPen;
                         if (cursorOverLink && rect.Contains(cursorPos))
                             pen = this.activeLinkPen;
                         // The line is drawn straight onto the control outside a paint pass, so the
@@ -299,7 +299,7 @@ namespace Ixberia.net.obteren.controls
                         start += chunk.Length;
                         chunkIdx++;
                         chunks.Add(chunk);
-                        chunk = (chunkIdx >= node.Chunks.Count) ? null : node.Chunks[chunkIdx] as LinkTreeNodeChunk;
+                        chunk = (chunkIdx >= node.Chunks.Count) ? null : node.Chunks[chunkIdx];
                     }
                 }
                 CharacterRange[] characterRanges = (CharacterRange[])ranges.ToArray(typeof(CharacterRange));

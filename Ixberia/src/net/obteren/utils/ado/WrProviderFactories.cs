@@ -300,7 +300,7 @@ namespace net.obteren.utils.ado
                 // to the vendor's own factory instance, later calls for either name go straight to
                 // the instance and never touch WindwardProviderFactories again.
                 if (WrProviderFactories.skipFactoryCall && (isSqlite || isSqlClient))
-                    return !isSqlite ? (DbProviderFactory)WrSqlServerVendor.Instance : (DbProviderFactory)WrSqliteVendor.Instance;
+                    return !isSqlite ? WrSqlServerVendor.Instance : WrSqliteVendor.Instance;
                 return WindwardProviderFactories.GetFactory(type);
             }
             catch (Exception ex)

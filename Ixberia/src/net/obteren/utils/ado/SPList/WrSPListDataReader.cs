@@ -24,7 +24,7 @@ namespace net.obteren.utils.ado.SPList
         {
             // Timestamps are read as DateTime columns and returned as their tick count, so the
             // column must hold a date value.
-            return ((DateTime)reader.GetDateTime(ordinal)).Ticks;
+            return reader.GetDateTime(ordinal).Ticks;
         }
     }
 }
