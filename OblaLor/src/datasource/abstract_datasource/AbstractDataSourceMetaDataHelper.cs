@@ -35,7 +35,7 @@ namespace OblaLor.net.obteren.datasource.abstract_datasource
         public static object GetForEach(AbstractDataSourceNode dataSourceNode, ForEachTag tag, IList<DataSourceNode> stack)
         {
             string type = tag.getAttribute("type");
-            var queryMode = dataSourceNode.getQueryMode(tag.getNode(), (BaseTag) tag);
+            var queryMode = dataSourceNode.getQueryMode(tag.getNode(), tag);
             var select = BaseTag.cleanQuery(tag.getNode(), queryMode);
             int begin = tag.containsAttribute("begin") ? Int32.Parse(tag.getAttribute("begin")) : 0;
             int step = tag.containsAttribute("step") ? Int32.Parse(tag.getAttribute("step")) : 1;

@@ -109,7 +109,7 @@ namespace OblaLor.net.obteren.datasource.json
                 List<object> result = new List<object>();
                 // Copies the results into a new list, so changes to the returned list do not reach
                 // the result set.
-                result.AddRange((object[])resultList.toArray());
+                result.AddRange(resultList.toArray());
                 return result;
             }
         }
@@ -120,7 +120,7 @@ namespace OblaLor.net.obteren.datasource.json
         /// <exception cref="Exception"></exception>
         private static List<LwTreeNode<object>> BuildTreeNodesFromJson(List javaResultList, string rawQuery, List resultPaths)
         {
-            List<object> results = new List<object>((object[])javaResultList.toArray());
+            List<object> results = new List<object>(javaResultList.toArray());
             var dataNodes = new List<LwTreeNode<object>>();
             var rootNode = new LwTreeNode<object>("[Empty]");
             string selectedPath = TryGetSelectedNodePath(rawQuery);
@@ -148,7 +148,7 @@ namespace OblaLor.net.obteren.datasource.json
             if (rawQuery.EndsWith(".*"))
                 text = resultPaths.toArray();
             if (text.Length != 0)
-                AddMissingChildNodeNames(dataNodes, new List<object>((object[])text));
+                AddMissingChildNodeNames(dataNodes, new List<object>(text));
             return dataNodes;
         }
 

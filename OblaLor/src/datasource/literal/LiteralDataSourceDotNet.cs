@@ -80,7 +80,7 @@ namespace OblaLor.net.obteren.datasource.literal
 			/// parent stays null on this path.
 			/// </summary>
 			public LiteralDataSourceNodeDotNet(global::net.obteren.datasource.literal.LiteralDataSourceNode jNode)
-				: base((global::net.obteren.datasource.literal.LiteralDataSource)((global::net.obteren.datasource.abstract_datasource.AbstractDataSourceNode)jNode).getDataSourceProvider(), (global::net.obteren.datasource.abstract_datasource.IDataSourceResultRow)((global::net.obteren.datasource.abstract_datasource.AbstractDataSourceNode)jNode).getCursor())
+				: base((global::net.obteren.datasource.literal.LiteralDataSource)jNode.getDataSourceProvider(), (global::net.obteren.datasource.abstract_datasource.IDataSourceResultRow)jNode.getCursor())
 			{
 			}
 
