@@ -379,7 +379,7 @@ namespace LorriNex.net.obteren.odata
 		    // Releases the connection opened in the constructor.
 		    if (logWriter.IsDebugEnabled)
 			    logWriter.Debug("close()");
-		    IDisposable disposableConnection = this.connection as IDisposable;
+		    IDisposable disposableConnection = connection;
 		    if (disposableConnection != null)
 			    disposableConnection.Dispose();
 		    this.connection = null;

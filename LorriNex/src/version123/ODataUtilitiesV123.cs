@@ -228,7 +228,7 @@ namespace LorriNex.net.obteren.odata.version123
                 // The split consumed the first character after '?', so it is put back from the
                 // URI, turning "ame='a'&$top=5" into "name='a'&$top=5". This relies on the first
                 // '?' in the URI being the one the split matched.
-                parts[1] = ((char)uri[pos + 1]) + parts[1];
+                parts[1] = uri[pos + 1] + parts[1];
 
                 // Everything from the first "&$" on is system query text. It is kept verbatim and
                 // appended after the rebuilt parameters, so in the example oldSchool is "name='a'"
