@@ -121,13 +121,13 @@ namespace net.obteren.api.csharp
         public bool PdfA
         {
             get { return proc.isPdfA(); }
-            set { ((net.obteren.xmlreport.ProcessPdf)proc).setPdfA(value); }
+            set { proc.setPdfA(value); }
         }
 
         public bool PdfUA
         {
             get { return proc.isPdfUA(); }
-            set { ((net.obteren.xmlreport.ProcessPdf)proc).setPdfUA(value); }
+            set { proc.setPdfUA(value); }
         }
     }
 }
