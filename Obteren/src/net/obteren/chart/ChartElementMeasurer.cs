@@ -207,10 +207,10 @@ namespace net.obteren.chart
             [MethodImpl(MethodImplOptions.NoInlining)]
             public Margins(int right, int left, int top, int bottom)
             {
-                this.right = (double) right;
-                this.left = (double) left;
-                this.top = (double) top;
-                this.bottom = (double) bottom;
+                this.right = right;
+                this.left = left;
+                this.top = top;
+                this.bottom = bottom;
             }
 
             /**

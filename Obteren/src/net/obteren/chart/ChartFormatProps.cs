@@ -147,7 +147,7 @@ namespace net.obteren.chart
 				tok = tokenizer.nextToken();
 				// Every segment must hold a ':'; without one, i is -1 and Substring throws. Only
 				// the first ':' splits, so "a:b:c" gives key "a" and value "b:c".
-				i = tok.IndexOf((char) ':');
+				i = tok.IndexOf(':');
 				// Keys keep their case here, unlike getPropertyAttributes, which lowercases them.
 				pairs.add(new System.String[]{tok.Substring(0, (i) - (0)).Trim(), tok.Substring(i + 1).Trim()});
 			}
@@ -180,7 +180,7 @@ namespace net.obteren.chart
 			{
 				System.String tok = tokenizer.nextToken();
 				
-				int i = tok.IndexOf((char) ':');
+				int i = tok.IndexOf(':');
 				// The key parameter is reused here for each segment's key; the attribute name it
 				// carried has already been read.
 				key = tok.Substring(0, (i) - (0)).Trim().ToLower();

@@ -62,7 +62,7 @@ namespace net.obteren.chart
         {
             if (useHardcodedColors())
             {
-                return (net.obteren.format.drawingml.color.BaseFill)net.obteren.format.drawingml.color.SolidFill.createFromRgbInt(getHardcodedColor(index, dataCount));
+                return net.obteren.format.drawingml.color.SolidFill.createFromRgbInt(getHardcodedColor(index, dataCount));
             }
 
             // pick right color style theme for the entity.
@@ -92,7 +92,7 @@ namespace net.obteren.chart
             }
 
             net.obteren.format.drawingml.color.BaseColor.SchemeColor color = new net.obteren.format.drawingml.color.BaseColor.SchemeColor();
-            ((net.obteren.format.drawingml.color.ColorTransformation)color).assign(indexVariation);
+            color.assign(indexVariation);
             color.themeName = theme;
 
             // alter the fill color to match place we are at in grouping.

@@ -25,7 +25,7 @@ namespace net.obteren.chart
 			if (this.transformation.isSet())
 			{
 				global::net.obteren.document.xml.XmlValueProperty.XmlIntProperty alpha = this.transformation.getAlpha();
-				if (((global::net.obteren.document.IntProperty)alpha).isSet())
+				if (alpha.isSet())
 				{
 					color = new global::java.awt.Color(color.getRed(), color.getGreen(), color.getBlue(), alpha.getValue());
 				}
@@ -47,7 +47,7 @@ namespace net.obteren.chart
 
         [LineNumberTable(new byte[] { 159, 186, 105, 108, 108, 108, 108 })]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public DrawingColorProperty(global::net.obteren.chart.DrawingColorProperty src) : base((global::net.obteren.document.ColorProperty)(global::net.obteren.document.ColorProperty)src)
+        public DrawingColorProperty(global::net.obteren.chart.DrawingColorProperty src) : base(src)
         {
 		    // The copy shares the transformation object and the boxed values with the source, so
 		    // changes to the transformation show in both.
@@ -295,7 +295,7 @@ namespace net.obteren.chart
             {
                 // Tint arrives as text and is parsed as a long; a value that is not a number
                 // throws.
-                double f = java.lang.Long.parseLong(tint) * MAX_TINT / (double)100000;
+                double f = java.lang.Long.parseLong(tint) * MAX_TINT / 100000;
                 this.themeTint = java.lang.Integer.valueOf((int)java.lang.Math.round(f));
             }
 
@@ -444,7 +444,7 @@ namespace net.obteren.chart
                 return clr;
             }
 
-            double f = java.lang.Long.parseLong(tint) * MAX_TINT / (double)100000;
+            double f = java.lang.Long.parseLong(tint) * MAX_TINT / 100000;
             clr.themeTint = global::java.lang.Integer.valueOf((int)global::java.lang.Math.round(f));
             return clr;
         }
@@ -454,7 +454,7 @@ namespace net.obteren.chart
         public virtual global::net.obteren.chart.DrawingColorProperty dupSetDrawingMLThemeShade(int shade)
         {
             global::net.obteren.chart.DrawingColorProperty clr = new global::net.obteren.chart.DrawingColorProperty(this);
-            double f = shade * MAX_TINT / (double)100000;
+            double f = shade * MAX_TINT / 100000;
             clr.themeShade = global::java.lang.Integer.valueOf((int)global::java.lang.Math.round(f));
             return clr;
         }
@@ -463,7 +463,7 @@ namespace net.obteren.chart
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void setShade(int shade)
         {
-            double f = shade * MAX_TINT / (double)100000;
+            double f = shade * MAX_TINT / 100000;
             this.themeShade = global::java.lang.Integer.valueOf((int)global::java.lang.Math.round(f));
         }
 

@@ -271,7 +271,7 @@ namespace net.obteren.chart.chartdirector
                         case 1:
                             xValsDblArr = new double[alCategories.size()];
                             for (int didx = 0; didx < xValsDblArr.Length; ++didx)
-                                xValsDblArr[didx] = (double)((java.lang.Number)ObterenWrapper.unbox(alCategories.get(didx))).doubleValue();
+                                xValsDblArr[didx] = ((java.lang.Number)ObterenWrapper.unbox(alCategories.get(didx))).doubleValue();
                             xAxis.setLabels2(xValsDblArr);
                             break;
                         default:
@@ -459,7 +459,7 @@ namespace net.obteren.chart.chartdirector
                     // over the same labels.
                     IxriZa runningX = IxriZa.parse(x.get(0)).round(axisStep);
                     CDDataSetTools.ValWithColor[] yValWithColor = (CDDataSetTools.ValWithColor[])yValsWithColor.get(s);
-                    java.util.ArrayList y = new java.util.ArrayList((java.util.Collection)Arrays.asList((object[])yValWithColor));
+                    java.util.ArrayList y = new java.util.ArrayList(Arrays.asList(yValWithColor));
                     int i = 0;
                     int listIdx = 0;
                     IxriZa lastX = IxriZa.parse(x.get(x.size() - 1)).round(axisStep);
@@ -831,7 +831,7 @@ namespace net.obteren.chart.chartdirector
 
                 public virtual void setValue(int pos, double value)
                 {
-                    this.values[pos] = (double)value;
+                    this.values[pos] = value;
                 }
 
                 public virtual int getFillColor()
@@ -980,7 +980,7 @@ namespace net.obteren.chart.chartdirector
                         if (invert)
                         {
                             //we must use fillColorF when the outlineFillColor remains unset
-                            negativeFormatting.setColor(graph.getBarProps().getInvertFill((int)seriesIdx));
+                            negativeFormatting.setColor(graph.getBarProps().getInvertFill(seriesIdx));
                         }
 
                         ArrayList listColorSets = new ArrayList(colorSeriesSize);
@@ -1154,7 +1154,7 @@ namespace net.obteren.chart.chartdirector
 
                 public virtual void alignLayer()
                 {
-                    ((ChartDirector.Layer)this.errBarLayer).alignLayer((ChartDirector.Layer)this.barLayer, this.dataSet);
+                    errBarLayer.alignLayer(barLayer, this.dataSet);
                 }
             }
 
@@ -1181,13 +1181,13 @@ namespace net.obteren.chart.chartdirector
                 {
                     if (dateArry != null)
                     {
-                        return (object)dateArry[x];
+                        return dateArry[x];
                     }
                     if (dblArry != null)
                     {
-                        return (object)(java.lang.Double.valueOf(dblArry[x]));
+                        return java.lang.Double.valueOf(dblArry[x]);
                     }
-                    return (object)stringArray[x];
+                    return stringArray[x];
                 }
             }
 

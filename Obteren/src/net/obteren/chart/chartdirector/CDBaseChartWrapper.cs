@@ -12,7 +12,7 @@ namespace net.obteren.chart.chartdirector
 		[IKVM.Attributes.LineNumberTable(new byte[] {159, 169, 111, 52})]
 		public virtual java.awt.geom.Rectangle2D.Double cdBoxToRectangle(ChartDirector.Box b)
 		{
-			return new java.awt.geom.Rectangle2D.Double((double)b.getLeftX(), (double)b.getTopY(), (double)b.getWidth(), (double)b.getHeight());
+			return new java.awt.geom.Rectangle2D.Double(b.getLeftX(), b.getTopY(), b.getWidth(), b.getHeight());
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -46,9 +46,9 @@ namespace net.obteren.chart.chartdirector
 			// data set of any other class creates no collection and reaches the trap.
 			if (datasets == null)
 			{
-				if (java.lang.Object.instancehelper_equals(java.lang.Object.instancehelper_getClass(cddstds), (java.lang.Class)ikvm.@internal.ClassLiteral<CDDataSetTools.XYCategoryGraphDataSet>.Value))
+				if (java.lang.Object.instancehelper_equals(java.lang.Object.instancehelper_getClass(cddstds), ikvm.@internal.ClassLiteral<CDDataSetTools.XYCategoryGraphDataSet>.Value))
 					datasets = new CDDataSetTools.XYCategoryGraphDataSetCollection();
-				else if (java.lang.Object.instancehelper_equals(java.lang.Object.instancehelper_getClass(cddstds), (java.lang.Class)ikvm.@internal.ClassLiteral<CDDataSetTools.XYScatterGraphDataSet>.Value))
+				else if (java.lang.Object.instancehelper_equals(java.lang.Object.instancehelper_getClass(cddstds), ikvm.@internal.ClassLiteral<CDDataSetTools.XYScatterGraphDataSet>.Value))
 					datasets = new CDDataSetTools.XYScatterGraphDataSetCollection();
 			}
 			// Later data sets of either type join the existing collection, so one collection can
@@ -360,10 +360,10 @@ namespace net.obteren.chart.chartdirector
 			// The rectangle is in chart pixels with its origin at the top-left, so x and y are
 			// always 0.
 			java.awt.geom.Rectangle2D.Double chart = new java.awt.geom.Rectangle2D.Double();
-			chart.width = (double)(double)this.chart.getWidth();
-			chart.height = (double)(double)this.chart.getHeight();
-			chart.x = (double)0f;
-			chart.y = (double)0f;
+			chart.width = this.chart.getWidth();
+			chart.height = this.chart.getHeight();
+			chart.x = 0f;
+			chart.y = 0f;
 			return chart;
 		}
 

@@ -355,7 +355,7 @@ namespace net.obteren.chart.chartdirector{
 					if (ser.getLineWeight() != null)
 					{
 						int weight = java.lang.Integer.parseInt(ser.getLineWeight());
-						seriesLineWeights.add(java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips((float) weight)));
+						seriesLineWeights.add(java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(weight)));
 					}
 					else if (ser.isLineOn())
 					{
@@ -858,7 +858,7 @@ namespace net.obteren.chart.chartdirector{
 					if (ser.getLineWeight() != null)
 					{
 						int weight = java.lang.Integer.parseInt(ser.getLineWeight());
-						seriesLineWeights.add(java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips((float) weight)));
+						seriesLineWeights.add(java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(weight)));
 					}
 					else
 					{

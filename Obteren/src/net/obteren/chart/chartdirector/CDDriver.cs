@@ -1198,7 +1198,7 @@ public virtual ByteArrayInputStream render(int i)
 			// px wide chart gives x = 150.
 			int boxX = d2i(box.getFromX() * chart.getWidth());
 			int boxY = d2i(box.getFromY() * chart.getHeight());
-			string text = getMarkupBuilder().parseChartMLTextBody((RichTextBody) box.getNdTxBody(), false, 10);
+			string text = getMarkupBuilder().parseChartMLTextBody(box.getNdTxBody(), false, 10);
 
 			// 10 pt text minimum - for text boxes built with pen and ruler, this is the font size
 			chart.addText(boxX, boxY, text, "", 10 * getDpiScaleFactor());

@@ -34,7 +34,7 @@ namespace net.obteren.chart.chartdirector
 			// The rotation changes the box's extent, so it is applied before width and height are
 			// read.
 			int cdAngle = CDUtils.openXmlToCdAngle(tp.getBodyProperties().getRotation(), false);
-			textBox.setFontAngle((double)cdAngle);
+			textBox.setFontAngle(cdAngle);
 			return textBox;
 		}
 
@@ -96,8 +96,8 @@ namespace net.obteren.chart.chartdirector
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override java.awt.Dimension measureLegend(Legend l)
 		{
-			int width = ((ChartDirector.TextBoxImpl)driver.chart.getLegend()).getWidth();
-			int height = ((ChartDirector.TextBoxImpl)driver.chart.getLegend()).getHeight();
+			int width = driver.chart.getLegend().getWidth();
+			int height = driver.chart.getLegend().getHeight();
 			// The legend size is converted at a fixed 300 DPI, not the driver's DPI.
 			return new java.awt.Dimension(ByteCodeHelper.d2i(CDUtils.twipsToPx(width, 300)), ByteCodeHelper.d2i(CDUtils.twipsToPx(height, 300)));
 		}

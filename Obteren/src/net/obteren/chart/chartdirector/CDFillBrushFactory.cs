@@ -42,8 +42,8 @@ namespace net.obteren.chart.chartdirector
 			Point2D.Double localDouble = paramGradientFill.linearGradient.getAngleVector();
 			// Scales the unit angle vector to the fill area. For example, (1, 0) on a 200×100 area
 			// becomes (200, 0).
-			localDouble.x = (double)(localDouble.x * paramDouble.getWidth());
-			localDouble.y = (double)(localDouble.y * paramDouble.getHeight());
+			localDouble.x = localDouble.x * paramDouble.getWidth();
+			localDouble.y = localDouble.y * paramDouble.getHeight();
 			Line localLine = Line.angleVectorToLine(localDouble);
 			// Moves the line from the origin to the area's top-left corner.
 			localLine = localLine.translate(paramDouble.x, paramDouble.y);

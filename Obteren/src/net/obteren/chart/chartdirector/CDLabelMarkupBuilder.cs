@@ -238,7 +238,7 @@ namespace net.obteren.chart.chartdirector
 		public CDLabelMarkupBuilder(FillBrushFactory fbf, double d)
 		{
 			fillBrush = fbf;
-			dpiScaleFactor = (double)d;
+			dpiScaleFactor = d;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

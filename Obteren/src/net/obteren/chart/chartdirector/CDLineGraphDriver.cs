@@ -136,7 +136,7 @@ namespace net.obteren.chart.chartdirector
 	                ChartDirector.XYChart chart = baseDriver.getChart();
 	                net.obteren.chart.chartml.ChartML chartML = baseDriver.getBaseDriver().getChartML();
 	                int dpi = baseDriver.getBaseDriver().getDPI();
-	                double dpiFactor = (double)((double)dpi / (double)96.0f);
+	                double dpiFactor = (double)(dpi / (double)96.0f);
 	                // For calculating resizing of data lables
 	                int mode = 0;// no combining
 	                System.String groupingmode = graph.getLineProps().getGroupingMode();
@@ -161,7 +161,7 @@ namespace net.obteren.chart.chartdirector
 
 	                lineLayer.setDataCombineMethod(mode);
 	                //Configure the Layer (line) appearance: Set line thickness (width)
-	                int lineWidth = (int)((double)DEF_LINE_WIDTH_PT * dpiFactor);
+	                int lineWidth = (int)(DEF_LINE_WIDTH_PT * dpiFactor);
 
 	                bool layerMustBeUsed = true;
 
@@ -505,9 +505,9 @@ namespace net.obteren.chart.chartdirector
 	        /// \brief
 	        public override void  setLegendKeyStyle()
 	        {
-	                ChartDirector.XYChart test = (ChartDirector.XYChart)this.baseDriver.getChart();
+	                ChartDirector.XYChart test = this.baseDriver.getChart();
 	                int dpi = baseDriver.getBaseDriver().getDPI();
-	                double dpiFactor = (double)((double)dpi / (double)96);
+	                double dpiFactor = (double)(dpi / (double)96);
 	                // The legend key is a short wide bar like a line: 30 by 2 pixels at 96 DPI,
 	                // scaled for the output DPI.
 	                test.getLegend().setKeySize((int)(30 * dpiFactor), (int)(2 * dpiFactor));
@@ -523,7 +523,7 @@ namespace net.obteren.chart.chartdirector
 	                net.obteren.chart.chartml.ChartML chartml = baseDriver.getBaseDriver().getChartML();
 
 	                int dpi = baseDriver.getBaseDriver().getDPI();
-	                double dpiFactor = (double)((double)dpi / (double)96);
+	                double dpiFactor = (double)(dpi / (double)96);
 
 	                java.lang.Integer binWidth = null;
 
@@ -542,7 +542,7 @@ namespace net.obteren.chart.chartdirector
 
 
 	                // this must be called after the xlabels and ylables are set
-	                ChartDirector.TextBox hackME = (ChartDirector.TextBox)chart.addText(-9999, -9999, ""); // prime the pump.
+	                ChartDirector.TextBox hackME = chart.addText(-9999, -9999, ""); // prime the pump.
 
 
 	                CDLineGraphDriver.CategoryLabels categoryLabels = new CDLineGraphDriver.CategoryLabels(this);

@@ -523,21 +523,21 @@ namespace net.obteren.chart.chartdirector
                 }
                 if ("l".Equals(ld.getLegendPos()) || "l".Equals(effectivePos))
                 {
-                    offsets.left += offSetFactor + ((ChartDirector.TextBoxImpl)pieChart.getLegend()).getWidth();
+                    offsets.left += offSetFactor + pieChart.getLegend().getWidth();
                 }
                 else if ("t".Equals(ld.getLegendPos()) || "t".Equals(effectivePos))
                 {
-                    offsets.top += offSetFactor + ((ChartDirector.TextBoxImpl)pieChart.getLegend()).getHeight();
+                    offsets.top += offSetFactor + pieChart.getLegend().getHeight();
                 }
                 else if ("r".Equals(ld.getLegendPos()) || "r".Equals(effectivePos))
                 {
                     // Right and bottom offsets are negative because they are later added to the
                     // maximum X and Y edges to pull them inward.
-                    offsets.right -= offSetFactor + ((ChartDirector.TextBoxImpl)pieChart.getLegend()).getWidth();
+                    offsets.right -= offSetFactor + pieChart.getLegend().getWidth();
                 }
                 else if ("b".Equals(ld.getLegendPos()) || "b".Equals(effectivePos))
                 {
-                    offsets.bottom = -(offSetFactor + ((ChartDirector.TextBoxImpl)pieChart.getLegend()).getHeight());
+                    offsets.bottom = -(offSetFactor + pieChart.getLegend().getHeight());
                 }
             }
             return offsets;
@@ -554,7 +554,7 @@ namespace net.obteren.chart.chartdirector
                 // skewing the legend too far to the right.
                 int gapFactor = (int)CDUtils.inToPx((double)14 / 96, baseDriver.getDPI()) / 2;
                 int xAdjustment = (int)(margins.right + gapFactor);
-                ((ChartDirector.TextBoxImpl)pieChart.getLegend()).setPos(xAdjustment, ((ChartDirector.TextBoxImpl)pieChart.getLegend()).getTopY());
+                pieChart.getLegend().setPos(xAdjustment, pieChart.getLegend().getTopY());
             }
         }
 
@@ -633,7 +633,7 @@ namespace net.obteren.chart.chartdirector
 
             net.obteren.chart.datasource.IChartDataSet cds = baseDriver.getChartDataSet();
 
-            double dpi = (double)baseDriver.getDPI();
+            double dpi = baseDriver.getDPI();
 
             // apply 3d settings
             apply3dSettings();
@@ -732,7 +732,7 @@ namespace net.obteren.chart.chartdirector
             dataValues = new double[alsDataValues.size()];
             for (int j = 0 ; j < alsDataValues.size() ; j++)
             {
-                dataValues[j] = (double)((java.lang.Double)alsDataValues.get(j)).doubleValue();
+                dataValues[j] = ((java.lang.Double)alsDataValues.get(j)).doubleValue();
             }
             /* Used as part of the tool tip. */
             pieChart.setData(dataValues, Labels);
@@ -816,7 +816,7 @@ namespace net.obteren.chart.chartdirector
                 {
                     // Only bump the pie graph down when the title is explicitly called out.
                     plotY += (int)CDUtils.inToPx((double)1 / 16, dpi);
-                    plotY += ((ChartDirector.Box)baseDriver.getChartTitleData().getTitleBox()).getHeight();
+                    plotY += baseDriver.getChartTitleData().getTitleBox().getHeight();
                 }
 
                 if (baseDriver.hasLegend())
@@ -902,8 +902,8 @@ namespace net.obteren.chart.chartdirector
 
             //  Save area and to create Chart-level label underlays on chart draw.
             pieAreaRect = new java.awt.geom.Rectangle2D.Double();
-            pieAreaRect.x = (double)plotX;
-            pieAreaRect.y = (double)plotY;
+            pieAreaRect.x = plotX;
+            pieAreaRect.y = plotY;
             pieAreaRect.width = pieAreaRadius * 2;
             pieAreaRect.height = pieAreaRadius * 2;
 

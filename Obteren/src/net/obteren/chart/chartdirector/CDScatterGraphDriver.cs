@@ -59,7 +59,7 @@ namespace net.obteren.chart.chartdirector
 				if("w" == sizeType)
 				{
 					double width = (double)(maxWidth * proportionalDim);
-					retVal[i] = (double)((2d * width) * (bubbleScaleFactor / 100d));
+					retVal[i] = (2d * width) * (bubbleScaleFactor / 100d);
 					continue;
 				}
 				// Any mode other than "w" or "area" is logged and then drawn with area scaling.
@@ -72,7 +72,7 @@ namespace net.obteren.chart.chartdirector
 				// largest bubble.
 				double area = (double)(maxArea * proportionalDim);
 				double radius = (double)(Math.Sqrt(area / Math.PI));
-				retVal[i] = (double)((2d * radius) * (bubbleScaleFactor / 100d));
+				retVal[i] = (2d * radius) * (bubbleScaleFactor / 100d);
 			}
 			return retVal;
 		}
@@ -118,7 +118,7 @@ namespace net.obteren.chart.chartdirector
 			}
 			yAxis.setLabelFormat("{value}");
 			// The presence of bubble sizes switches the whole graph into bubble mode.
-			int plotBubbleChart = ((object)dstDataSet.getSeriesBubbleSizes() == null ? 0 : 1);
+			int plotBubbleChart = (dstDataSet.getSeriesBubbleSizes() == null ? 0 : 1);
 			double bubbleMaxVal = 0f;
 			int[] idxInOrder = dstDataSet.getIndexInOrder();
 			int seriesItr;
@@ -143,7 +143,7 @@ namespace net.obteren.chart.chartdirector
 				int newIdx = idxInOrder[seriesItr];
 				// The default width is given in points and converted to device pixels. At 144 dpi
 				// it becomes 6 px.
-				int lineWidth = (int) (DEF_LINE_WIDTH_PT * dpi / 72);
+				int lineWidth = DEF_LINE_WIDTH_PT * dpi / 72;
 				java.lang.Boolean seriesShouldSmooth = (java.lang.Boolean)dstDataSet.getSeriesSmoothProps().get(newIdx);
 				bool shouldSmooth = (seriesShouldSmooth == null ? false : seriesShouldSmooth.booleanValue());
 				LineLayer layer;
@@ -211,7 +211,7 @@ namespace net.obteren.chart.chartdirector
 			if(dstDataSet.hasAllCoords())
 			{
 				XYScatterGraphDataSetCollection dsColl = baseDriver.getScatterDatasets();
-				TRAP.trap(((object) dsColl == null ? true : false));
+				TRAP.trap((dsColl == null ? true : false));
 				if(!cml.getXYChartProps().getHorzAxBot().hasScaleOverrides())
 				{
 					double[] scaleVals = AxisScaler.autoScale(dsColl.getMaxXVal(), dsColl.getMinXVal());
@@ -311,10 +311,10 @@ namespace net.obteren.chart.chartdirector
 				{
 					dataLabelProps = graph.getDataLabelProps();
 				}
-				LineLayer baseLayer = (LineLayer)scatterLayers[dsg];
+				LineLayer baseLayer = scatterLayers[dsg];
 				int i = 0;
 				ChartDirector.DataSet ds = baseLayer.getDataSet(i);
-				double[] yVals = (double[])seriesYVals[dsg];
+				double[] yVals = seriesYVals[dsg];
 				for(int j = 0;j < yVals.Length;j++)
 				{
 					// 1.7e+308 is ChartDirector's NoValue marker, so points without data get no

@@ -254,8 +254,8 @@ namespace net.obteren.chart.chartdirector
         {
             // The dates are sorted so that the first and last entries bound the span used by
             // getBestUnit.
-            IxriZa[] wdtarr = (IxriZa[])al.toArray((object[])new IxriZa[al.size()]);
-            java.util.Arrays.sort((object[])wdtarr);
+            IxriZa[] wdtarr = (IxriZa[])al.toArray(new IxriZa[al.size()]);
+            java.util.Arrays.sort(wdtarr);
             return getAxisDateStep(a, 1, wdtarr);
         }
 
@@ -265,7 +265,7 @@ namespace net.obteren.chart.chartdirector
         /// </summary>
         public static double twipsToPx(int i1, int i2)
         {
-            return (double)i1 * (double)i2 / 1440.0;
+            return i1 * (double)i2 / 1440.0;
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace net.obteren.chart.chartdirector
 
         public static double inToPx(double d, int i)
         {
-            return (double)d * (double)i;
+            return (double)d * i;
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace net.obteren.chart.chartdirector
         /// </summary>
         public static int ptToPx(double d, int i)
         {
-            return (int)((double)(d / 72.0 * (double)i));
+            return (int)((double)(d / 72.0 * i));
         }
 
         /// <summary>
@@ -357,7 +357,7 @@ namespace net.obteren.chart.chartdirector
         /// </summary>
         public static int pxToTwips(int i1, int i2)
         {
-            return (int)((double)i1 / (double)i2 * 1440.0);
+            return (int)(i1 / (double)i2 * 1440.0);
         }
 
         public static string cdDateToSimpleDateFormat(string str)

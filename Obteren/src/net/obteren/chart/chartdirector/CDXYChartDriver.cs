@@ -1475,7 +1475,7 @@ namespace net.obteren.chart.chartdirector
 
 		public virtual void setBarDateMar(double d)
 		{
-			barDateMar = (double) d;
+			barDateMar = d;
 		}
 		/// <summary>
 		/// Apply the background, and to the plot area too when its fill is set without a plot background color.

@@ -153,7 +153,7 @@ namespace net.obteren.chart.chartdirector
                 FullImage fullImage;
                 // Rescales the bitmap from its own DPI to the render DPI. Bitmaps that report no
                 // DPI are taken as 96, so at 192 DPI the image is scaled by 2.
-                fullImage = ImageHandler.transformBitmap(pictData.getData(), pictData.getBitmapType(), ((float)dpi / ((imageInfo.getDpiX() > 0) ? ((float)imageInfo.getDpiX()) : 96f)), ((float)dpi / ((imageInfo.getDpiY() > 0) ? ((float)imageInfo.getDpiY()) : 96f)), 0, 0, 0, 0, false, false, 0);
+                fullImage = ImageHandler.transformBitmap(pictData.getData(), pictData.getBitmapType(), (dpi / ((imageInfo.getDpiX() > 0) ? imageInfo.getDpiX() : 96f)), (dpi / ((imageInfo.getDpiY() > 0) ? imageInfo.getDpiY() : 96f)), 0, 0, 0, 0, false, false, 0);
                 java.io.File file;
                 // ChartDirector loads picture symbols from a file path, so the image is written to
                 // a temp file. The file is queued on the base driver for removal after rendering.
@@ -246,7 +246,7 @@ namespace net.obteren.chart.chartdirector
                     // Bar width is the smallest gap as a fraction of the whole range. For example,
                     // daily points spread across 10 days give 0.1. Equal first and last dates make
                     // the range zero.
-                    double pixTime = (double)minTime / (double)rangeTime;
+                    double pixTime = minTime / (double)rangeTime;
                     cdxygd.baseDriver.setBarDateMar(pixTime);
                 }
             }
@@ -271,7 +271,7 @@ namespace net.obteren.chart.chartdirector
             if (!axis.hasMinValue() && !axis.hasMaxValue())
             {
                 // This sorts the caller's array in place.
-                java.util.Arrays.sort((object[])wdtarr);
+                java.util.Arrays.sort(wdtarr);
                 java.time.temporal.TemporalAmount stepFreq = CDUtils.getAxisDateStep(axis, 1, wdtarr);
                 wdt = wdtarr[0];
                 // With no bounds, the scale ends one step after the latest date.
@@ -279,12 +279,12 @@ namespace net.obteren.chart.chartdirector
             }
             else if (axis.hasMinValue() && axis.hasMaxValue())
             {
-                wdt = IxriZa.fromExcelDatetime(((java.lang.Number)axis.getMinValue()).doubleValue(), true);
-                wdt2 = IxriZa.fromExcelDatetime(((java.lang.Number)axis.getMaxValue()).doubleValue(), true);
+                wdt = IxriZa.fromExcelDatetime(axis.getMinValue().doubleValue(), true);
+                wdt2 = IxriZa.fromExcelDatetime(axis.getMaxValue().doubleValue(), true);
             }
             else if (axis.hasMinValue())
             {
-                wdt = IxriZa.fromExcelDatetime(((java.lang.Number)axis.getMinValue()).doubleValue(), true);
+                wdt = IxriZa.fromExcelDatetime(axis.getMinValue().doubleValue(), true);
                 java.util.GregorianCalendar gc = new java.util.GregorianCalendar();
                 gc.setTime(wdt.getDateIgnoreOffset());
                 java.util.GregorianCalendar gc2 = new java.util.GregorianCalendar();
@@ -304,7 +304,7 @@ namespace net.obteren.chart.chartdirector
             {
                 // This mirrors the branch above: the minimum is derived from the maximum's offset
                 // from the first point.
-                wdt2 = IxriZa.fromExcelDatetime(((java.lang.Number)axis.getMaxValue()).doubleValue(), true);
+                wdt2 = IxriZa.fromExcelDatetime(axis.getMaxValue().doubleValue(), true);
                 java.util.GregorianCalendar gc = new java.util.GregorianCalendar();
                 gc.setTime(wdt2.getDateIgnoreOffset());
                 java.util.GregorianCalendar gc2 = new java.util.GregorianCalendar();
@@ -338,7 +338,7 @@ namespace net.obteren.chart.chartdirector
                 if (CDUtils.UNITS[i].Equals(majorUnits))
                 {
                     // An unknown unit name leaves majorUnit at 0.
-                    majorUnit = (double)(majorMulti * CDUtils.MULTIPLIER[i]);
+                    majorUnit = majorMulti * CDUtils.MULTIPLIER[i];
                     break;
                 }
             }
@@ -360,7 +360,7 @@ namespace net.obteren.chart.chartdirector
             {
                 if (CDUtils.UNITS[i].Equals(minorUnits))
                 {
-                    minorUnit = (double)(minorMulti * CDUtils.MULTIPLIER[i]);
+                    minorUnit = minorMulti * CDUtils.MULTIPLIER[i];
                     break;
                 }
             }

@@ -258,7 +258,7 @@ if (ndChartMaster != null)
 net.obteren.env.xml.TinyElement ndPlotArea = (net.obteren.env.xml.TinyElement)doc.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "/c:chartSpace/c:chart/c:plotArea");
 
                 // This gets the set of chart XML nodes under the plot area node for which the name contains "Chart"
-net.obteren.env.xml.TinyList ndChartList = (net.obteren.env.xml.TinyList)ndPlotArea.selectNodes("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "*[contains(name(), 'Chart')]");
+net.obteren.env.xml.TinyList ndChartList = ndPlotArea.selectNodes("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "*[contains(name(), 'Chart')]");
 
 for (java.util.Iterator /* <TinyElement> */ ndList = ndChartList.iterator(); ndList.hasNext();) { 
     net.obteren.env.xml.TinyElement ndChart = (net.obteren.env.xml.TinyElement)ndList.next();
@@ -674,7 +674,7 @@ public class UserShapes
     public UserShapes(net.obteren.env.xml.TinyElement ndUserShapes)
     {
         textBoxes = new java.util.ArrayList();
-        net.obteren.env.xml.TinyList ndRelSizeAnchorList = (net.obteren.env.xml.TinyList)ndUserShapes.selectNodes("cdr", @"http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:relSizeAnchor");
+        net.obteren.env.xml.TinyList ndRelSizeAnchorList = ndUserShapes.selectNodes("cdr", @"http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:relSizeAnchor");
 
         for (java.util.Iterator ndList = ndRelSizeAnchorList.iterator(); ndList.hasNext();)
         { 

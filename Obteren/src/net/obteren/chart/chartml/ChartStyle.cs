@@ -214,7 +214,7 @@ namespace net.obteren.chart.chartml
 				throw new DataSourceException("Office theme object could not be found.", 20);
 			}
 			// Only the theme branch can reach this, when the clrMap lookup returns null.
-			if ((object)rgbColor == null)
+			if (rgbColor == null)
 			{
 				throw new DataSourceException((new java.lang.StringBuilder()).append("Office theme color ").append(colorType).append(" could not be found.").toString(), 20);
 			}

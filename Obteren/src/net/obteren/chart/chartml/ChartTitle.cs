@@ -65,7 +65,7 @@ namespace net.obteren.chart.chartml
 			ndOverlay = (TinyElement)ndTitle.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:overlay");
 			// A missing c:overlay element is treated as "off"; when the element is present, its
 			// val attribute is returned as written.
-			titleOverlay = (object)ndOverlay != null ? ndOverlay.getAttribute("val") : "off";
+			titleOverlay = ndOverlay != null ? ndOverlay.getAttribute("val") : "off";
 			TinyElement ndLayout = (TinyElement)ndTitle.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:layout/c:manualLayout");
 			TinyElement ndModeX, ndModeY;
 			if (ndLayout != null)
@@ -74,7 +74,7 @@ namespace net.obteren.chart.chartml
 				ndModeY = (TinyElement)ndLayout.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:yMode[@val='edge']");
 				// The position is kept only when both x and y modes are "edge". Index 0 holds x
 				// and index 1 holds y, as fractions read from the val attributes.
-				if ((object)ndModeX != null && (object)ndModeY != null)
+				if (ndModeX != null && ndModeY != null)
 				{
 					TinyElement ndEdgeX = (TinyElement)ndLayout.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:x");
 					TinyElement ndEdgeY = (TinyElement)ndLayout.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:y");
@@ -89,10 +89,10 @@ namespace net.obteren.chart.chartml
 
 			// These variables are reused here for txPr and its defRPr, not for the layout modes.
 			ndModeX = (TinyElement)ndTitle.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:txPr");
-			if ((object)ndModeX != null)
+			if (ndModeX != null)
 			{
 				ndModeY = (TinyElement)ndModeX.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:p/a:pPr/a:defRPr");
-				if ((object)ndModeY != null)
+				if (ndModeY != null)
 				{
 					textProps = (TextRunProperties)BaseXmlProperty.createFromXml(ndModeY.getXmlString(), Util.getClassFromTypeHandle(typeof(TextRunProperties).TypeHandle));
 				}

@@ -188,7 +188,7 @@ namespace net.obteren.chart.chartml
 
                     // Pre-sized to one slot per shared X value. A slot stays null where this
                     // series has no point at that X.
-                    seriesData.plotPointData = new ArrayList(Collections.nCopies(coupleChartGraphData.xValues.size(), (object) null));
+                    seriesData.plotPointData = new ArrayList(Collections.nCopies(coupleChartGraphData.xValues.size(), null));
 
                     for (int i = 0; i < coupleChartGraphData.xValues.size(); i++)
                     {
@@ -435,10 +435,10 @@ namespace net.obteren.chart.chartml
                             throw new IllegalArgumentException(s);
                         }
 
-                        if (!hashMap.containsKey((object) axId))
-                            hashMap.put((object) axId, (object) Integer.valueOf(info.listAxis.size()));
+                        if (!hashMap.containsKey(axId))
+                            hashMap.put(axId, Integer.valueOf(info.listAxis.size()));
 
-                        axisIndex = ((Integer) hashMap.get((object) axId)).intValue();
+                        axisIndex = ((Integer) hashMap.get(axId)).intValue();
                     }
 
                     // A new AxisInfo is added only when an axis index is first reached. Indexes
@@ -479,7 +479,7 @@ namespace net.obteren.chart.chartml
             if (xAxisDataType == 3)
             {
                 ArrayList xValuesSorted = (ArrayList) xValues.clone();
-                Collections.sort((java.util.List) xValuesSorted);
+                Collections.sort(xValuesSorted);
 
                 xValues = xValuesSorted;
 
@@ -583,7 +583,7 @@ namespace net.obteren.chart.chartml
                         // empty, 0 is written instead of the value.
                         for (int l = 1; l < plotPointData.data.size(); ++l)
                         {
-                            object aux = mmm != null && !String.instancehelper_isEmpty(Object.instancehelper_toString(mmm)) ? plotPointData.data.get(l) : (object) Integer.valueOf(0);
+                            object aux = mmm != null && !String.instancehelper_isEmpty(Object.instancehelper_toString(mmm)) ? plotPointData.data.get(l) : Integer.valueOf(0);
                             writeDataToElementRow(row, columnStart + l - 1, aux);
                         }
 

@@ -26,13 +26,13 @@ namespace net.obteren.chart.chartml {
       // The four anchor coordinates are required: a missing from or to node, or text
       // java.lang.Double.parseDouble rejects, fails construction rather than leaving a default.
       string fromXText = ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:from/cdr:x").getText();
-      fromX = (double) java.lang.Double.parseDouble(fromXText);
+      fromX = java.lang.Double.parseDouble(fromXText);
       string fromYText = ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:from/cdr:y").getText();
-      fromY = (double) java.lang.Double.parseDouble(fromYText);
+      fromY = java.lang.Double.parseDouble(fromYText);
       string toXText = ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:to/cdr:x").getText();
-      toX = (double) java.lang.Double.parseDouble(toXText);
+      toX = java.lang.Double.parseDouble(toXText);
       string toYText = ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:to/cdr:y").getText();
-      toY = (double) java.lang.Double.parseDouble(toYText);
+      toY = java.lang.Double.parseDouble(toYText);
       net.obteren.env.xml.TinyElement ndTxBody = (net.obteren.env.xml.TinyElement) ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:sp/cdr:txBody");
       // The text body is optional; when cdr:sp/cdr:txBody is absent, textBody stays null and
       // getNdTxBody returns null, so callers must check before rendering text.

@@ -112,7 +112,7 @@ namespace net.obteren.chart.datasource
                 }
                 catch (IllegalOperationException e)
                 {
-                    throw new java.lang.RuntimeException("Unexpected non-string value.", (Exception)e);
+                    throw new java.lang.RuntimeException("Unexpected non-string value.", e);
                 }
             }
             return list;

@@ -105,7 +105,7 @@ namespace net.obteren.chart.chartml.graph
 			else
 			{
 				// The value is parsed as an integer, so a fractional val throws.
-				holeSize = (double)Integer.parseInt(holeSizeElement.getAttribute("val"));
+				holeSize = Integer.parseInt(holeSizeElement.getAttribute("val"));
 			}
 			// Data points are added before whole series, and the first style stored for an index
 			// is kept. A point's own spPr therefore wins over a series spPr whose c:idx has the

@@ -44,7 +44,7 @@ namespace net.obteren.chart.chartml.parse
 
 			string message = new java.lang.StringBuilder().append("Unknown parser: ").append(java.lang.Object.instancehelper_getClass(officeParser).getName()).toString();
 
-			throw new java.lang.IllegalArgumentException((string) message);
+			throw new java.lang.IllegalArgumentException(message);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -67,7 +67,7 @@ namespace net.obteren.chart.chartml.parse
 
 			string message = new java.lang.StringBuilder().append("Unknown parser: ").append(java.lang.Object.instancehelper_getClass(officeParser).getName()).toString();
 
-			throw new java.lang.IllegalArgumentException((string) message);
+			throw new java.lang.IllegalArgumentException(message);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

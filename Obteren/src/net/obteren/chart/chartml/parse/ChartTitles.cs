@@ -63,7 +63,7 @@ namespace net.obteren.chart.chartml.parse
 			this.titles = new System.String[4];
 			// Copies at most four entries: a longer array is cut off and a shorter one leaves the
 			// rest null, so {"T", "X"} gives null y and depth titles.
-			java.lang.System.arraycopy((System.Array) titles, 0, (System.Array) this.titles, 0, (int) System.Math.Min(this.titles.Length, ((System.Array) titles).Length));
+			java.lang.System.arraycopy(titles, 0, this.titles, 0, System.Math.Min(this.titles.Length, titles.Length));
 		}
 		
 		[IKVM.Attributes.LineNumberTable(93)]

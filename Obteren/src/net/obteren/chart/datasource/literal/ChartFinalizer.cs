@@ -514,10 +514,10 @@ namespace net.obteren.chart.datasource.literal
                             // Blank or missing y values are skipped. The x and size values are
                             // still taken at the same index, so the points stay aligned with their
                             // categories.
-                            if (null != yVal && !Object.instancehelper_equals(yVal, (object)""))
+                            if (null != yVal && !Object.instancehelper_equals(yVal, ""))
                             {
                                 // Without categories, x is the point's position, starting at 0.
-                                object xVal = 0 == hasX ? (object)new Integer(i) : ((ChartFinalizer.InterpretedValue)xValues.get(i)).oVal;
+                                object xVal = 0 == hasX ? new Integer(i) : ((ChartFinalizer.InterpretedValue)xValues.get(i)).oVal;
                                 StandardChartPlotPoint point;
                                 if (size.size() < 1)
                                 {
@@ -804,7 +804,7 @@ namespace net.obteren.chart.datasource.literal
             while (iter.hasNext())
             {
                 string val = ((TinyElement)iter.next()).getText();
-                ElementCell dataCell = new ElementCell((object)val);
+                ElementCell dataCell = new ElementCell(val);
                 valueType = processCellValue(values, dataCell);
             }
             return valueType;

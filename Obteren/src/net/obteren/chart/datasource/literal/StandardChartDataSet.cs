@@ -39,7 +39,7 @@ namespace net.obteren.chart.datasource.literal
                 java.lang.RuntimeException ex = new java.lang.RuntimeException(msg);
                 // The error is logged as fatal before it is thrown, so the message reaches the log
                 // even if a caller catches the exception.
-                log.fatal(msg, (System.Exception)ex);
+                log.fatal(msg, ex);
                 throw ex;
             }
             // The caller's list is kept by reference, not copied, so later changes to it show up

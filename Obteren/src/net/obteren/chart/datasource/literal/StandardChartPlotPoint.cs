@@ -56,7 +56,7 @@ namespace net.obteren.chart.datasource.literal
         {
             string msg = "Only StandardChartCoordinateValue can be added to StandardChartPlotPoint.";
             java.lang.RuntimeException ex = new java.lang.RuntimeException(msg);
-            log.fatal(msg, (System.Exception)ex);
+            log.fatal(msg, ex);
             throw ex;
         }
 

@@ -64,7 +64,7 @@ namespace net.obteren.chart.datasource.literal
                 }
                 string msg = "Only StandardChartPlotPoint can be added to StandardChartSeries.";
                 java.lang.RuntimeException ex = new java.lang.RuntimeException(msg);
-                log.fatal(msg, (System.Exception)ex);
+                log.fatal(msg, ex);
                 throw ex;
             }
             this.plotPoints = plotPoints;
@@ -91,7 +91,7 @@ namespace net.obteren.chart.datasource.literal
         {
             // Returns a new array on each call, so changes to the array never reach the stored
             // list.
-            return (IChartPlotPoint[])(object[])plotPoints.toArray(new IChartPlotPoint[plotPoints.size()]);
+            return (IChartPlotPoint[])plotPoints.toArray(new IChartPlotPoint[plotPoints.size()]);
         }
 
         public virtual string getAxisSide()

@@ -57,7 +57,7 @@ namespace net.obteren.chart.datasource.literal
                 }
                 string msg = "Only StandardChartSeries can be added to StandardGraphDataSet.";
                 java.lang.RuntimeException ex = new java.lang.RuntimeException(msg);
-                log.fatal(msg, (System.Exception)ex);
+                log.fatal(msg, ex);
                 throw ex;
             }
             this.seriesList = seriesList;

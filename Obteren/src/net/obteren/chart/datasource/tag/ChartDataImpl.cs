@@ -89,7 +89,7 @@ namespace net.obteren.chart.datasource.tag
 				return stringtaggable;
 			}
 			catch (net.obteren.tags.TagException exception) {
-				throw new net.obteren.env.DataSourceException(exception.getMessage(), (Exception)exception, 21);
+				throw new net.obteren.env.DataSourceException(exception.getMessage(), exception, 21);
 			}
 			catch (Exception exception) {
 				java.lang.Exception mapped = ikvm.runtime.Util.mapException(exception) as java.lang.Exception;
@@ -97,7 +97,7 @@ namespace net.obteren.chart.datasource.tag
 					throw;
 				if (mapped is net.obteren.env.DataSourceException)
 					throw (net.obteren.env.DataSourceException) mapped;
-				throw new net.obteren.env.DataSourceException(mapped.getMessage(), (Exception)mapped, 22);
+				throw new net.obteren.env.DataSourceException(mapped.getMessage(), mapped, 22);
 			}
 		}
 
@@ -107,7 +107,7 @@ namespace net.obteren.chart.datasource.tag
 			try {
 				chartData = new net.obteren.chart.datasource.tag.ChartDataSetImpl(node, tag, nodeStack, locale);
 			} catch (net.obteren.tags.TagException exception) {
-				throw new net.obteren.env.DataSourceException(exception.getMessage(), (Exception) exception, 22);
+				throw new net.obteren.env.DataSourceException(exception.getMessage(), exception, 22);
 			}
 		}
 
@@ -125,7 +125,7 @@ namespace net.obteren.chart.datasource.tag
 		{
 			try {
 				if (text == null || text.Length == 0)
-					return java.lang.Long.valueOf((long) 0L);
+					return java.lang.Long.valueOf(0L);
 				if (text.IndexOf('.') == -1)
 					return java.lang.Long.decode(text);
 				java.lang.Double double1 = java.lang.Double.valueOf(text);
@@ -135,7 +135,7 @@ namespace net.obteren.chart.datasource.tag
 				if (castedException == null)
 					throw;
 				String string1 = new System.Text.StringBuilder().Append("Could not convert ").Append(text).Append(" to a number").ToString();
-				throw new java.lang.IllegalArgumentException(string1, (Exception) castedException);
+				throw new java.lang.IllegalArgumentException(string1, castedException);
 			}
 		}
 

@@ -39,7 +39,7 @@ namespace net.obteren.chart.datasource.tag
 					// sits one level below the caller.
 					foreachTag = new net.obteren.tags.ForEachTag(hashmap, false, (stack.Length + 1), false);
 				} catch (net.obteren.tags.TagException exception) {
-					throw new net.obteren.env.DataSourceException(exception.getMessage(), (Exception) exception, 21);
+					throw new net.obteren.env.DataSourceException(exception.getMessage(), exception, 21);
 				}
 				net.obteren.datasource.DataSourceIterator nodeIter = null;
 				bool completed = false;

@@ -53,7 +53,7 @@ namespace net.obteren.chart.datasource.tag
 			{
 				return (Number)@object;
 			}
-			return ChartDataImpl.stringToNumber(((object)@object).ToString());
+			return ChartDataImpl.stringToNumber(@object.ToString());
 		}
 
 		[LineNumberTable(new byte[]
@@ -95,7 +95,7 @@ namespace net.obteren.chart.datasource.tag
 			{
 				return "";
 			}
-			return ((object)data[pos]).ToString();
+			return data[pos].ToString();
 		}
 
 		[LineNumberTable(72), MethodImpl(MethodImplOptions.NoInlining)]

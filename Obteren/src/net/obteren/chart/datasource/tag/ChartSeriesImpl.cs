@@ -300,7 +300,7 @@ namespace net.obteren.chart.datasource.tag
 		{
 			// Uses the points' own compareTo, so order follows the numeric values from position 1
 			// onward, not position 0.
-			java.util.Arrays.sort((object[])plotPoints);
+			java.util.Arrays.sort(plotPoints);
 		}
 
 		/// <summary>
@@ -314,7 +314,7 @@ namespace net.obteren.chart.datasource.tag
 		}), MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void sortDates()
 		{
-			java.util.Arrays.sort((object[])plotPoints, new DateComparator(this));
+			java.util.Arrays.sort(plotPoints, new DateComparator(this));
 		}
 
 		internal class DateComparator : java.lang.Object, java.util.Comparator
@@ -322,43 +322,43 @@ namespace net.obteren.chart.datasource.tag
 			[HideFromJava]
 			public virtual java.util.Comparator thenComparing(java.util.Comparator a)
 			{
-				return java.util.Comparator.__n992a14a2cb15bee3f22bad92((java.util.Comparator)this, a);
+				return java.util.Comparator.__n992a14a2cb15bee3f22bad92(this, a);
 			}
 
 			[HideFromJava]
 			public virtual java.util.Comparator reversed()
 			{
-				return java.util.Comparator.__n0fc25931f46fc65a052dbe47((java.util.Comparator)this);
+				return java.util.Comparator.__n0fc25931f46fc65a052dbe47(this);
 			}
 
 			[HideFromJava]
 			public virtual java.util.Comparator thenComparing(java.util.function.Function a, java.util.Comparator b)
 			{
-				return java.util.Comparator.__n992a14a2cb15bee3f22bad92((java.util.Comparator)this, a, b);
+				return java.util.Comparator.__n992a14a2cb15bee3f22bad92(this, a, b);
 			}
 
 			[HideFromJava]
 			public virtual java.util.Comparator thenComparing(java.util.function.Function a)
 			{
-				return java.util.Comparator.__n992a14a2cb15bee3f22bad92((java.util.Comparator)this, a);
+				return java.util.Comparator.__n992a14a2cb15bee3f22bad92(this, a);
 			}
 
 			[HideFromJava]
 			public virtual java.util.Comparator thenComparingInt(java.util.function.ToIntFunction a)
 			{
-				return java.util.Comparator.__nb04b953c84fde04b7646fdaf((java.util.Comparator)this, a);
+				return java.util.Comparator.__nb04b953c84fde04b7646fdaf(this, a);
 			}
 
 			[HideFromJava]
 			public virtual java.util.Comparator thenComparingLong(java.util.function.ToLongFunction a)
 			{
-				return java.util.Comparator.__na9863834c1fecd6e3862a9ac((java.util.Comparator)this, a);
+				return java.util.Comparator.__na9863834c1fecd6e3862a9ac(this, a);
 			}
 
 			[HideFromJava]
 			public virtual java.util.Comparator thenComparingDouble(java.util.function.ToDoubleFunction a)
 			{
-				return java.util.Comparator.__nf585929e0bbd59de4c59f838((java.util.Comparator)this, a);
+				return java.util.Comparator.__nf585929e0bbd59de4c59f838(this, a);
 			}
 
 			bool java.util.Comparator.equals(object a)

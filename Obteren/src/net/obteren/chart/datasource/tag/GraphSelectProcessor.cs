@@ -193,7 +193,7 @@ namespace net.obteren.chart.datasource.tag
 				{
 					hashMap.put("datasource", chartTag.getDatasource());
 				}
-				ForEachTag forEachTag = new ForEachTag((Map)hashMap, false, forEachStack.Length + 1, false);
+				ForEachTag forEachTag = new ForEachTag(hashMap, false, forEachStack.Length + 1, false);
 				// A literal node cannot iterate its own rows, so with a parent present the row
 				// select runs from the node one level up the stack.
 				DataSourceIterator dataSourceIterator = (!node.isLiteralDataSourceNode() || stack.Length <= 1) ? node.iterator(forEachTag, stack) : stack[stack.Length - 2].iterator(forEachTag, stack);
@@ -233,7 +233,7 @@ namespace net.obteren.chart.datasource.tag
 			// inferred.
 			List list = this.inferPointType(plotPoints, locale, chartTag.isCategoryType(graphIndex));
 			IChartPlotPoint[] pointArray = new IChartPlotPoint[list.size()];
-			pointArray = (IChartPlotPoint[])(object)((Collection)list).toArray(pointArray);
+			pointArray = (IChartPlotPoint[])(object)list.toArray(pointArray);
 			ChartSeriesImpl chartSeriesImpl = new ChartSeriesImpl(chartTag.getAxisSide(graphIndex), seriesTitle, pointArray, stockSubtype, node.getDataSourceProvider().getProperties());
 			// Series are grouped by title: a repeated title appends to the list already in
 			// titledSeries, so same-named series stay together in the order they were read.
@@ -246,7 +246,7 @@ namespace net.obteren.chart.datasource.tag
 				ArrayList sameTitle;
 				if (titledSeries.containsKey(seriesTitle))
 				{
-					sameTitle = (ArrayList)(object)titledSeries.get(seriesTitle);
+					sameTitle = (ArrayList)titledSeries.get(seriesTitle);
 					sameTitle.add(chartSeriesImpl);
 				}
 				else

@@ -267,13 +267,13 @@ namespace net.obteren.chart.datasource.thumbnail
                     {
                         // Prices are boxed as Double, while volume stays an Integer.
                         if (subType[jj] == 'o')
-                            data[jj + 1] = java.lang.Double.valueOf((double)open[ii]);
+                            data[jj + 1] = java.lang.Double.valueOf(open[ii]);
                         else if (subType[jj] == 'c')
-                            data[jj + 1] = java.lang.Double.valueOf((double)closing[ii]);
+                            data[jj + 1] = java.lang.Double.valueOf(closing[ii]);
                         else if (subType[jj] == 'h')
-                            data[jj + 1] = java.lang.Double.valueOf((double)high[ii]);
+                            data[jj + 1] = java.lang.Double.valueOf(high[ii]);
                         else if (subType[jj] == 'l')
-                            data[jj + 1] = java.lang.Double.valueOf((double)low[ii]);
+                            data[jj + 1] = java.lang.Double.valueOf(low[ii]);
                         else if (subType[jj] == 'v')
                             data[jj + 1] = java.lang.Integer.valueOf(volume[ii]);
                     }
@@ -335,13 +335,13 @@ namespace net.obteren.chart.datasource.thumbnail
                     for (int jj = 0; jj < data.Length - 1; jj++)
                     {
                         if (subType[jj] == 'o')
-                            data[jj + 1] = java.lang.Double.valueOf((double)open[ii]);
+                            data[jj + 1] = java.lang.Double.valueOf(open[ii]);
                         else if (subType[jj] == 'c')
-                            data[jj + 1] = java.lang.Double.valueOf((double)closing[ii]);
+                            data[jj + 1] = java.lang.Double.valueOf(closing[ii]);
                         else if (subType[jj] == 'h')
-                            data[jj + 1] = java.lang.Double.valueOf((double)high[ii]);
+                            data[jj + 1] = java.lang.Double.valueOf(high[ii]);
                         else if (subType[jj] == 'l')
-                            data[jj + 1] = java.lang.Double.valueOf((double)low[ii]);
+                            data[jj + 1] = java.lang.Double.valueOf(low[ii]);
                         else if (subType[jj] == 'v')
                             data[jj + 1] = java.lang.Integer.valueOf(volume[ii]);
                     }
