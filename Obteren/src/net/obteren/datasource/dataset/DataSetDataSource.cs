@@ -53,7 +53,7 @@ namespace net.obteren.datasource.dataset
 		
 		virtual protected internal DataSetDataSourceNode makeDataSourceNode(IDataSourceResultRow row)
 		{
-            return new DataSetDataSourceNode(this, (AbstractDataSource)this, row);
+            return new DataSetDataSourceNode(this, this, row);
 		}
 		
 		/// <summary>

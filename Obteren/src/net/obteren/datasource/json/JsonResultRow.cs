@@ -477,7 +477,7 @@ namespace net.obteren.datasource.json
 			{
 				// byteValue keeps only the low 8 bits, so 255 becomes -1 and 256 becomes 0; the
 				// unchecked cast then stores the same bits as the unsigned values 255 and 0.
-				int n = (byte)((java.lang.Number)array.get(i)).byteValue();
+				int n = ((java.lang.Number)array.get(i)).byteValue();
 				
 				byte b = unchecked((byte)n);
 				bytes[i] = b;
@@ -527,7 +527,7 @@ namespace net.obteren.datasource.json
 			}
 			// fieldNames follows the map's insertion order, which LinkedHashMap keeps, so index i
 			// matches the i-th field.
-			fieldNames = new string[((java.util.HashMap)data).size()];
+			fieldNames = new string[data.size()];
 			int counter = 0;
 			
 			java.util.Iterator keys = data.keySet().iterator();

@@ -42,7 +42,7 @@ namespace net.obteren.datasource.literal
 			else if (java.lang.Object.instancehelper_getClass(data).isArray())
 			{
 				// The cast to object[] throws for arrays of primitives such as int[].
-				java.util.Collections.addAll((java.util.Collection)list, (object[])data);
+				java.util.Collections.addAll(list, (object[])data);
 			}
 			else
 			{
@@ -60,7 +60,7 @@ namespace net.obteren.datasource.literal
 			return this.rootNode;
 		}
 
-		public LiteralDataSource(object data, net.obteren.datasource.abstract_datasource.IDataSourceQueryHelper relayQueryHelper) : this(data, relayQueryHelper, (net.obteren.datasource.abstract_datasource.AbstractDataSourceNode)null)
+		public LiteralDataSource(object data, net.obteren.datasource.abstract_datasource.IDataSourceQueryHelper relayQueryHelper) : this(data, relayQueryHelper, null)
 		{
 		}
 

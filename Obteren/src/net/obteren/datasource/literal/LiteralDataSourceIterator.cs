@@ -6,7 +6,7 @@ namespace net.obteren.datasource.literal
 	public class LiteralDataSourceIterator : net.obteren.datasource.abstract_datasource.AbstractDataSourceIterator
 	{
 		/// <exception cref="net.obteren.env.DataSourceException"></exception>
-		public LiteralDataSourceIterator(net.obteren.datasource.literal.LiteralDataSource literalDataSource, net.obteren.tags.ForEachTag t, net.obteren.datasource.DataSourceNode[] stack, net.obteren.datasource.abstract_datasource.IDataSourceResultSet resultSet) : base((net.obteren.datasource.abstract_datasource.AbstractDataSource)literalDataSource, t, stack, resultSet)
+		public LiteralDataSourceIterator(net.obteren.datasource.literal.LiteralDataSource literalDataSource, net.obteren.tags.ForEachTag t, net.obteren.datasource.DataSourceNode[] stack, net.obteren.datasource.abstract_datasource.IDataSourceResultSet resultSet) : base(literalDataSource, t, stack, resultSet)
 		{
 		}
 

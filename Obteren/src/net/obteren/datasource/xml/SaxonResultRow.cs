@@ -107,7 +107,7 @@ namespace net.obteren.datasource.xml
 					if (item is XdmNode)
 					{
 						Object obj = nodes.get(0);
-						if (obj != null && ((XdmValue)item).ToString().Equals(obj.ToString()))
+						if (obj != null && item.ToString().Equals(obj.ToString()))
 						{
 							return Navigator.getAbsolutePath(((XdmNode) item).getUnderlyingNode()).ToString();
 						}
@@ -215,7 +215,7 @@ namespace net.obteren.datasource.xml
 				{
 					// Null names leave a null slot, so the array length always equals the number
 					// of collected entries.
-					names[i] = (string) nodeNames.get(i).ToString();
+					names[i] = nodeNames.get(i).ToString();
 				}
 			}
 			return names;
@@ -337,7 +337,7 @@ namespace net.obteren.datasource.xml
 						while (iter.hasNext())
 						{
 							XdmNode child = (XdmNode) iter.next();
-							string childName = java.lang.String.valueOf((object) child.getNodeName());
+							string childName = java.lang.String.valueOf(child.getNodeName());
 							// A child is added to the chain only once the walk has reached the
 							// last token. "*" matches any named child.
 							if (nextIndex == elements.size() - 1)
