@@ -89,8 +89,8 @@ public class ObterenDocument : java.lang.Object, IHasBody
                 case 19:
                 {
                     var rows = ((Table) wrapper2.getLast()).getBody();
-                    var cells = ((Row) (object) rows.get(rows.size() - 1)).getBody();
-                    var lastCell = (Cell) (object) cells.get(cells.size() - 1);
+                    var cells = ((Row) rows.get(rows.size() - 1)).getBody();
+                    var lastCell = (Cell) cells.get(cells.size() - 1);
                     var cellIterator = lastCell.getBody().iterator();
                     while (cellIterator.hasNext())
                     {
@@ -112,37 +112,37 @@ public class ObterenDocument : java.lang.Object, IHasBody
                 case 6:
                 {
                     var paragraph = new Paragraph(this);
-                    list.add((object) paragraph);
-                    wrapper.add((object) list);
+                    list.add(paragraph);
+                    wrapper.add(list);
                     list = paragraph.getBody();
                     break;
                 }
                 case 9:
-                    list.add((object) new Text(this, ((ElementText) (object) element).getText()));
+                    list.add(new Text(this, ((ElementText) (object) element).getText()));
                     break;
                 case 32:
-                    list.add((object) new Chart(this));
+                    list.add(new Chart(this));
                     break;
                 // Images are kept only as a placeholder, with no image data.
                 case 7:
                     TRAP.trap();
-                    list.add((object) new Bitmap(this));
+                    list.add(new Bitmap(this));
                     break;
                 case 11:
-                    list.add((object) new Tag((BaseTag) (object) element));
+                    list.add(new Tag((BaseTag) (object) element));
                     break;
                 // A table's parent body is pushed, but list is left unchanged; rows and cells are
                 // reached through wrapper2, not through list.
                 case 15:
                 {
                     var table = new Table(this);
-                    list.add((object) table);
-                    wrapper2.add((object) table);
-                    wrapper.add((object) list);
+                    list.add(table);
+                    wrapper2.add(table);
+                    wrapper.add(list);
                     break;
                 }
                 case 16:
-                    ((Table) wrapper2.getLast()).getBody().add((object) new Row(this));
+                    ((Table) wrapper2.getLast()).getBody().add(new Row(this));
                     break;
                 // Adds the cell to the last row of the innermost table, so a row element must come
                 // before any cell. The cell's body becomes the current list until element 19.
@@ -150,8 +150,8 @@ public class ObterenDocument : java.lang.Object, IHasBody
                 {
                     var cell = new Cell(this);
                     var body = ((Table) wrapper2.getLast()).getBody();
-                    ((Row) (object) body.get(body.size() - 1)).getBody().add((object) cell);
-                    wrapper.add((object) list);
+                    ((Row) body.get(body.size() - 1)).getBody().add(cell);
+                    wrapper.add(list);
                     list = cell.getBody();
                     break;
                 }
@@ -166,8 +166,8 @@ public class ObterenDocument : java.lang.Object, IHasBody
                 case 29:
                 {
                     var textBox = new TextBox(this);
-                    list.add((object) textBox);
-                    wrapper.add((object) list);
+                    list.add(textBox);
+                    wrapper.add(list);
                     list = textBox.getBody();
                     break;
                 }
@@ -416,7 +416,7 @@ public class ObterenDocument : java.lang.Object, IHasBody
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual string getGuid()
         {
-            return (string) (object) attributes.get((object) "id");
+            return (string) attributes.get("id");
         }
 
         [LineNumberTable(336)]
@@ -424,7 +424,7 @@ public class ObterenDocument : java.lang.Object, IHasBody
         public override string toString()
         {
             return new java.lang.StringBuilder().append(DataSourceTags.EnumToType(xmlType)).append(' ')
-                .append(java.lang.Object.instancehelper_toString((object) attributes)).toString();
+                .append(java.lang.Object.instancehelper_toString(attributes)).toString();
         }
     }
 
