@@ -42,7 +42,7 @@ namespace net.obteren.document
         {
             var value2 = value;
             var alignProperty = this;
-            this.value = (char) value2;
+            this.value = value2;
         }
 
         [LineNumberTable(new byte[]
@@ -69,7 +69,7 @@ namespace net.obteren.document
         public override bool equals(object o)
         {
             var alignProperty = this;
-            if ((object) this == o)
+            if (this == o)
             {
                 return true;
             }
@@ -110,7 +110,7 @@ namespace net.obteren.document
         [HideFromJava]
         protected virtual void GetObjectData(SerializationInfo a, StreamingContext b)
         {
-            ikvm.@internal.Serialization.writeObject((object) this, a);
+            ikvm.@internal.Serialization.writeObject(this, a);
         }
 
         void ISerializable.GetObjectData(SerializationInfo p0, StreamingContext p1)
@@ -121,7 +121,7 @@ namespace net.obteren.document
         [HideFromJava]
         protected AlignProperty(SerializationInfo a, StreamingContext b)
         {
-            ikvm.@internal.Serialization.readObject((object) this, a);
+            ikvm.@internal.Serialization.readObject(this, a);
         }
     }
 }

@@ -909,12 +909,12 @@ namespace net.obteren.document {
         [HideFromJava]
         [System.Security.SecurityCritical]
         void System.Runtime.Serialization.ISerializable.GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
-            ikvm.@internal.Serialization.writeObject((object)this, info);
+            ikvm.@internal.Serialization.writeObject(this, info);
         }
         
         [HideFromJava]
         protected Background(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
-            ikvm.@internal.Serialization.readObject((object)this, info);
+            ikvm.@internal.Serialization.readObject(this, info);
         }
         
         // A single colour stop in a gradient, at the given position. Both fields are fixed when

@@ -696,7 +696,7 @@ namespace net.obteren.document
 		})]
 		public override bool equals(object o)
 		{
-			if ((object)this == o)
+			if (this == o)
 			{
 				return true;
 			}

@@ -16,7 +16,7 @@ namespace net.obteren.document
 		{
 			unchecked
 			{
-				this.value = (byte)0;
+				this.value = 0;
 				this.@set = false;
 			}
 		}
@@ -38,7 +38,7 @@ namespace net.obteren.document
 		{
 			unchecked
 			{
-				value = (byte) src.value;
+				value = src.value;
 				@set = src.@set;
 			}
 		}
@@ -66,7 +66,7 @@ namespace net.obteren.document
 		{
 			unchecked
 			{
-				value = (byte)0;
+				value = 0;
 				@set = false;
 			}
 		}
@@ -74,14 +74,14 @@ namespace net.obteren.document
 		{
 			unchecked
 			{
-				return (byte) value;
+				return value;
 			}
 		}
 		public virtual void  setValue(byte value)
 		{
 			unchecked
 			{
-				this.value = (byte) value;
+				this.value = value;
 				@set = true;
 			}
 		}
@@ -99,7 +99,7 @@ namespace net.obteren.document
 		{
 			unchecked
 			{
-				this.value = (byte) value;
+				this.value = value;
 			}
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -107,7 +107,7 @@ namespace net.obteren.document
 		{
 			unchecked
 			{
-				if ((System.Object) this == o)
+				if (this == o)
 				{
 					return true;
 				}
@@ -148,7 +148,7 @@ namespace net.obteren.document
 			{
 				// Shows the signed number and the same value as a character, for example 65 set
 				// gives "65/A(True)".
-				return new java.lang.StringBuilder().append((int) (sbyte) value).append("/").append((char) (sbyte) value).append("(").append(this.@set).append(')').toString();
+				return new java.lang.StringBuilder().append((sbyte) value).append("/").append((char) (sbyte) value).append("(").append(this.@set).append(')').toString();
 			}
 		}
 		

@@ -87,7 +87,7 @@ namespace net.obteren.document
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override bool equals(System.Object o)
 		{
-			if ((System.Object) this == o)
+			if (this == o)
 			{
 				return true;
 			}
@@ -113,7 +113,7 @@ namespace net.obteren.document
 		{
 			int result;
 			// Character code plus 31 when set: 'A' set gives 65 + 31 = 96.
-			result = (int) value;
+			result = value;
 			result += (this.@set?31:0);
 			return result;
 		}

@@ -391,7 +391,7 @@ namespace net.obteren.document
                 // 0..255. Anything under 63.75, a quarter of full scale, counts as dark and gets
                 // white. Pure blue (0,0,255) gives 28.05, so it gets white, and mid grey 128 gets
                 // black.
-                float num = (float)((float)((float)(0.3f * (float)backClr.red) + (float)(0.59f * (float)backClr.green)) + (float)(0.11f * (float)backClr.blue));
+                float num = (float)((float)((float)(0.3f * backClr.red) + (float)(0.59f * backClr.green)) + (float)(0.11f * backClr.blue));
                 if (num < 63.75f)
                 {
                     int num2 = 255;
@@ -460,7 +460,7 @@ namespace net.obteren.document
             // The input is in thousandths of a percent, so "40000" gives 0.4 as the amount and 40
             // as the stored tint. Non-numeric text throws NumberFormatException.
             float num = (float)(global::java.lang.Integer.parseInt(_tint) / 100000f);
-            this.tint = (float)(num * 100f);
+            this.tint = num * 100f;
             global::net.obteren.document.ColorAttributes colorAttribute = TintColor(this, num);
             this.red = colorAttribute.red;
             this.green = colorAttribute.green;
@@ -473,7 +473,7 @@ namespace net.obteren.document
             // of about 74.9, and TintColor is then given 0.749. This path only tints, never
             // shades.
             float num = global::java.lang.Integer.parseInt(_themeTint, 16);
-            this.tint = (float)((float)(num / 255f) * 100f);
+            this.tint = (float)(num / 255f) * 100f;
             global::net.obteren.document.ColorAttributes colorAttribute = TintColor(this, (float)(this.tint / 100f));
             this.red = colorAttribute.red;
             this.green = colorAttribute.green;
@@ -485,7 +485,7 @@ namespace net.obteren.document
             // Unlike setThemeTintDecimal, a parse failure here propagates to the caller, and the
             // stored tint is percent, so 0.5 stores 50.
             float num = global::java.lang.Double.valueOf(_decimal).floatValue();
-            this.tint = (float)(num * 100f);
+            this.tint = num * 100f;
             this.setTintColor(num);
         }
 
@@ -493,7 +493,7 @@ namespace net.obteren.document
         public virtual void setShadePercentage(string _shade) { 
             // Same scale as setTintPercentage: "25000" gives a shade of 25 and an amount of 0.25.
             float num = (float)(global::java.lang.Integer.parseInt(_shade) / 100000f);
-            this.shade = (float)(num * 100f);
+            this.shade = num * 100f;
             global::net.obteren.document.ColorAttributes colorAttribute = ShadeColor(this, num);
             this.red = colorAttribute.red;
             this.green = colorAttribute.green;
@@ -572,35 +572,35 @@ namespace net.obteren.document
             this.index = -1;
             // Only fields present in the source override the defaults: index -1, zero RGB,
             // useColor and auto false.
-            if ((object)fields.red != null)
+            if (fields.red != null)
             {
                 this.red = fields.red.intValue();
             }
-            if ((object)fields.green != null)
+            if (fields.green != null)
             {
                 this.green = fields.green.intValue();
             }
-            if ((object)fields.blue != null)
+            if (fields.blue != null)
             {
                 this.blue = fields.blue.intValue();
             }
-            if ((object)fields.tint != null)
+            if (fields.tint != null)
             {
                 this.tint = fields.tint.floatValue();
             }
-            if ((object)fields.shade != null)
+            if (fields.shade != null)
             {
                 this.shade = fields.shade.floatValue();
             }
-            if ((object)fields.index != null)
+            if (fields.index != null)
             {
                 this.index = fields.index.intValue();
             }
-            if ((object)fields.isUseColor != null)
+            if (fields.isUseColor != null)
             {
                 this.useColor = fields.isUseColor.booleanValue();
             }
-            if ((object)fields.isAuto != null)
+            if (fields.isAuto != null)
             {
                 this.auto = fields.isAuto.booleanValue();
             }

@@ -45,7 +45,7 @@ namespace net.obteren.document{
 		}
 		/// <summary> Maximum tint value. Theme tint and shade values are stored as a ratio of this value.
 		/// </summary>
-		protected internal const double MAX_TINT = (double) (2.55E7);
+		protected internal const double MAX_TINT = 2.55E7;
 		
 		/// <summary> Get color from theme, tinted and shaded within theme.
 		/// 

@@ -45,7 +45,7 @@ namespace net.obteren.document
       ElementTable elementTable2 = (ElementTable) body.getLast();
       // The two halves must compare equal before they are joined; otherwise they stay as separate
       // tables.
-      if (!elementTable1.equals((object) elementTable2))
+      if (!elementTable1.equals(elementTable2))
         return false;
       // When both halves have rows, the seam rows must agree in true cell count and row width, or
       // the tables stay apart. If either half is empty, this check is skipped.
@@ -86,7 +86,7 @@ namespace net.obteren.document
       if (elem is IElementBody)
       {
         ((TableBody) this.stack.get(this.stack.size() - 1)).add(elem);
-        this.stack.add((object) new TableBody((IElementBody) elem));
+        this.stack.add(new TableBody((IElementBody) elem));
       }
       else if (elem is ElementPsuedoEnd && ((ElementPsuedoEnd) elem).getStartElement() is IElementBody)
       {
@@ -102,7 +102,7 @@ namespace net.obteren.document
           // is later popped, pop may join it to an identical table that comes just before it.
           case 15:
             ((TableBody) this.stack.get(this.stack.size() - 1)).add(elem);
-            this.stack.add((object) new TableBody((ElementTable) elem));
+            this.stack.add(new TableBody((ElementTable) elem));
             return;
           // Both of these types close the current level, which may join split tables.
           case 17:
@@ -125,7 +125,7 @@ namespace net.obteren.document
             ++this.headerDepth;
             // The header's own body becomes the target until the matching close (type 22). This
             // needs a section, set either by a constructor or by an earlier section element.
-            this.stack.add((object) new TableBody(this.sectionOn.getHeader(((ElementHeader) elem).getHeaderInd()).getBody()));
+            this.stack.add(new TableBody(this.sectionOn.getHeader(((ElementHeader) elem).getHeaderInd()).getBody()));
             return;
           case 22:
             this.pop();
@@ -134,7 +134,7 @@ namespace net.obteren.document
           case 51:
             // Footnotes go to the footnote list of the document header until type 52 closes that
             // body.
-            this.stack.add((object) new TableBody(this.listFootnotes));
+            this.stack.add(new TableBody(this.listFootnotes));
             return;
           case 52:
             this.pop();
@@ -216,7 +216,7 @@ namespace net.obteren.document
       // The element is looked up through the body at the given level; when that is null, the
       // table at the given level is used instead.
       IElementBody elementBody = tableBody1.getElementBody();
-      Element element = elementBody == null ? (Element) tableBody1.getTable() : (Element) elementBody;
+      Element element = elementBody == null ? tableBody1.getTable() : (Element) elementBody;
       int num = tableBody2.getBody().size() - 1;
       // Searches from the end because the open element is normally last in its parent body. The
       // match compares references, not equals.
@@ -234,7 +234,7 @@ namespace net.obteren.document
     [LineNumberTable(new byte[] {28, 232, 53, 236, 69, 231, 71})]
     private DocBody()
     {
-      this.stack = (java.util.List) new ArrayList(4);
+      this.stack = new ArrayList(4);
       this.headerDepth = 0;
     }
 
@@ -247,7 +247,7 @@ namespace net.obteren.document
         if (last != null)
           return last;
       }
-      return (Element) null;
+      return null;
     }
 
     [LineNumberTable(new byte[] {158, 149, 130, byte.MaxValue, 24, 71, 130, 110, 194, 127, 0, 226, 70, 127, 14, 173, 116, 104, 111, 104, 101, 130, 119, 113, 194, 130, 101, 226, 71, 107, 103, 104, 105, 127, 11, 226, 69, 103, 135, 104, 167})]
@@ -340,17 +340,17 @@ namespace net.obteren.document
     [LineNumberTable(new byte[] {39, 232, 42, 236, 69, 231, 83, 114})]
     public DocBody(ListBody body)
     {
-      this.stack = (java.util.List) new ArrayList(4);
+      this.stack = new ArrayList(4);
       this.headerDepth = 0;
-      this.stack.add((object) new TableBody(body));
+      this.stack.add(new TableBody(body));
     }
 
     [LineNumberTable(new byte[] {52, 232, 29, 236, 69, 231, 96, 119, 113, 113})]
     public DocBody(Document document)
     {
-      this.stack = (java.util.List) new ArrayList(4);
+      this.stack = new ArrayList(4);
       this.headerDepth = 0;
-      this.stack.add((object) new TableBody(document.getBody()));
+      this.stack.add(new TableBody(document.getBody()));
       this.listFootnotes = document.getHeader().getFootnoteList();
       this.sectionOn = document.getHeader().getSection();
     }
@@ -358,9 +358,9 @@ namespace net.obteren.document
     [LineNumberTable(new byte[] {68, 232, 13, 236, 69, 231, 112, 114, 108, 108})]
     public DocBody(ListBody body, DocHeader header)
     {
-      this.stack = (java.util.List) new ArrayList(4);
+      this.stack = new ArrayList(4);
       this.headerDepth = 0;
-      this.stack.add((object) new TableBody(body));
+      this.stack.add(new TableBody(body));
       this.listFootnotes = header.getFootnoteList();
       this.sectionOn = header.getSection();
     }
@@ -368,7 +368,7 @@ namespace net.obteren.document
     [LineNumberTable(new byte[] {83, 114, 109})]
     public virtual void setTable(ElementTable table)
     {
-      this.stack.add((object) new TableBody(table));
+      this.stack.add(new TableBody(table));
       this.getTableBody().setEnd();
     }
 
@@ -394,7 +394,7 @@ namespace net.obteren.document
     {
       // Body openers and closers cannot go at the front; they would break the stack's nesting.
       if (elem is IElementBody || elem is ElementPsuedoEnd)
-        throw new java.lang.IllegalArgumentException("Cannot insert Element of type " + java.lang.Object.instancehelper_getClass((java.lang.Object) elem) + " to the front of the body");
+        throw new java.lang.IllegalArgumentException("Cannot insert Element of type " + java.lang.Object.instancehelper_getClass(elem) + " to the front of the body");
       switch (elem.getType())
       {
         case 15:
@@ -408,7 +408,7 @@ namespace net.obteren.document
         case 50:
         case 51:
         case 52:
-          throw new java.lang.IllegalArgumentException("Cannot insert Element of type " + java.lang.Object.instancehelper_getClass((java.lang.Object) elem) + " to the front of the body");
+          throw new java.lang.IllegalArgumentException("Cannot insert Element of type " + java.lang.Object.instancehelper_getClass(elem) + " to the front of the body");
         default:
           ((TableBody) this.stack.get(this.stack.size() - 1)).add(0, elem);
           break;
@@ -436,7 +436,7 @@ namespace net.obteren.document
         this.pop();
       if (elem is IElementBody)
       {
-        this.stack.add((object) new TableBody((IElementBody) elem));
+        this.stack.add(new TableBody((IElementBody) elem));
       }
       else
       {
@@ -451,7 +451,7 @@ namespace net.obteren.document
         switch (elem.getType())
         {
           case 15:
-            this.stack.add((object) new TableBody((ElementTable) elem));
+            this.stack.add(new TableBody((ElementTable) elem));
             return;
           case 17:
           case 22:
@@ -461,10 +461,10 @@ namespace net.obteren.document
             this.sectionOn = (ElementSection) elem;
             return;
           case 21:
-            this.stack.add((object) new TableBody(this.sectionOn.getHeader(((ElementHeader) elem).getHeaderInd()).getBody()));
+            this.stack.add(new TableBody(this.sectionOn.getHeader(((ElementHeader) elem).getHeaderInd()).getBody()));
             return;
           case 58:
-            this.stack.add((object) new TableBody(((PageHeader) elem).getBody()));
+            this.stack.add(new TableBody(((PageHeader) elem).getBody()));
             return;
         }
       }
@@ -480,7 +480,7 @@ namespace net.obteren.document
       // empty. Example: a body of [A, T, T] with type T gives index 1.
       while (num > 0 && ((Element) body.get(num)).getType() == type)
         --num;
-      body.add(num + 1, (Element) elem);
+      body.add(num + 1, elem);
       return num + 1;
     }
 
@@ -515,9 +515,9 @@ namespace net.obteren.document
         // The search stops at the first container body it reaches, even if that body holds no
         // char, so chars outside it are never returned.
         if (tableBody.isContainer())
-          return (ElementChar) null;
+          return null;
       }
-      return (ElementChar) null;
+      return null;
     }
 
     [LineNumberTable(507)]
@@ -547,7 +547,7 @@ namespace net.obteren.document
         if (table != null)
           return table;
       }
-      return (ElementTable) null;
+      return null;
     }
 
     [LineNumberTable(new byte[] {161, 216, 114, 114, 130, 104, 99, 226, 58, 230, 72})]
@@ -562,7 +562,7 @@ namespace net.obteren.document
             return cell;
         }
       }
-      return (ElementCell) null;
+      return null;
     }
 
     [LineNumberTable(new byte[] {161, 232, 114, 114, 130, 104, 99, 226, 58, 230, 72})]
@@ -577,7 +577,7 @@ namespace net.obteren.document
             return row;
         }
       }
-      return (ElementRow) null;
+      return null;
     }
 
     [LineNumberTable(638)]
@@ -670,7 +670,7 @@ namespace net.obteren.document
             return index;
         }
       }
-      string str = "There is no table [" + (object) depth + "]";
+      string str = "There is no table [" + depth + "]";
       throw new java.lang.IndexOutOfBoundsException(str);
     }
 
@@ -744,7 +744,7 @@ namespace net.obteren.document
       while (iterator.hasNext())
       {
         TableBody tableBody = (TableBody) iterator.next();
-        docBody.stack.add((object) tableBody.snapshot());
+        docBody.stack.add(tableBody.snapshot());
       }
       docBody.skipNextPsuedoEnd = this.skipNextPsuedoEnd;
       return docBody;
@@ -770,7 +770,7 @@ namespace net.obteren.document
       {
         TableBody tableBody = (TableBody) iterator.next();
         // Unlike snapshot, dup does not copy the skip flag; it starts out false.
-        docBody.stack.add((object) tableBody.dup());
+        docBody.stack.add(tableBody.dup());
       }
       return docBody;
     }

@@ -22,16 +22,16 @@ namespace net.obteren.document
 		{
 			// The counters start at 0 for pictures and 1 for fonts, so 0 is left free for the
 			// default font that headerComplete adds.
-			picNum = (int)(0);
+			picNum = 0;
 			cacheDefaultStyle = new global::java.util.HashMap();
 			now = new java.util.Date();
-			templateFormat = (int)(0);
-			charset = (int)(0);
-			codepage = (int)(1252);
+			templateFormat = 0;
+			charset = 0;
+			codepage = 1252;
 			// The default tab stop is in twips; 720 twips is half an inch.
-			defaultTab = (int)(720);
-			numPages = (int)(1);
-			this.facingPages = (this.trackRevisions = this.mirrorMargins = (bool)(0 != 0));
+			defaultTab = 720;
+			numPages = 1;
+			this.facingPages = (this.trackRevisions = this.mirrorMargins = 0 != 0);
 			useIndentAsNumberingTabStop = new net.obteren.document.BoolProperty(false);
 			noColumnBalance = new net.obteren.document.BoolProperty(false);
 			compatibilityMode = new net.obteren.document.IntProperty(0);
@@ -40,20 +40,20 @@ namespace net.obteren.document
 			hyphenateConsecutiveLines = new net.obteren.document.IntProperty(0);
 			hyphenateNoCaps = new net.obteren.document.BoolProperty(false);
 			hyphenateZone = new net.obteren.document.IntProperty(0);
-			widowsOn = (bool)(false);
-			formshade = (bool)(false);
-			breakWrappedTables = (bool)(true);
-			charProps = new net.obteren.document.element.ElementChar((net.obteren.document.IPropParent)(global::net.obteren.document.IPropParent)this);
-			paraProps = new net.obteren.document.element.ElementParaProps((net.obteren.document.IPropParent)(global::net.obteren.document.IPropParent)this);
+			widowsOn = false;
+			formshade = false;
+			breakWrappedTables = true;
+			charProps = new net.obteren.document.element.ElementChar(this);
+			paraProps = new net.obteren.document.element.ElementParaProps(this);
 			background = null;
 			displayBackground = new net.obteren.document.BoolProperty();
-			someRtlContent = (bool)(false);
+			someRtlContent = false;
 			listIndexMap = new java.util.HashMap();
 			listMap = new java.util.HashMap();
 			namedListMap = new java.util.HashMap();
 			fontList = new java.util.ArrayList();
 			embedFonts = new java.util.HashMap();
-			nextFontNum = (int)(1);
+			nextFontNum = 1;
 			styleMap = new java.util.HashMap();
 			styleIndexMap = new java.util.TreeMap();
 			colorTable = new java.util.ArrayList();
@@ -64,7 +64,7 @@ namespace net.obteren.document
 			presentation = null;
 			section = new net.obteren.document.element.ElementSection(this);
 			// The section starts with page break type 0.
-			section.setPageBreak((int)(0));
+			section.setPageBreak(0);
 			allStructures = new net.obteren.document.ListWrapper();
 			workbook = new net.obteren.document.element.excel.ElementWorkbook();
 			globalFootnotes = new net.obteren.document.element.word.FootnoteProperty();
@@ -192,26 +192,26 @@ namespace net.obteren.document
 		{
 			int num = doHdrs ? 1 : 0;
 			now = src.now;
-			charProps = new net.obteren.document.element.ElementChar((global::net.obteren.document.element.ElementChar)src.charProps);
-			charProps.setParentDocHeader((global::net.obteren.document.DocHeader )this);
-			paraProps = new net.obteren.document.element.ElementParaProps((global::net.obteren.document.IPropParent)(global::net.obteren.document.IPropParent)this, (global::net.obteren.document.element.ElementParaProps)src.paraProps);
+			charProps = new net.obteren.document.element.ElementChar(src.charProps);
+			charProps.setParentDocHeader(this);
+			paraProps = new net.obteren.document.element.ElementParaProps(this, src.paraProps);
 			background = src.background;
 			displayBackground = new net.obteren.document.BoolProperty(src.displayBackground);
-			someRtlContent = (bool)src.someRtlContent;
-			templateFormat = (int)src.templateFormat;
-			templateOfficeVersion = (int)src.templateOfficeVersion;
-			charset = (int)src.charset;
-			codepage = (int)src.codepage;
+			someRtlContent = src.someRtlContent;
+			templateFormat = src.templateFormat;
+			templateOfficeVersion = src.templateOfficeVersion;
+			charset = src.charset;
+			codepage = src.codepage;
 			bordersDoNotSurroundFooter = src.bordersDoNotSurroundFooter;
 			bordersDoNotSurroundHeader = src.bordersDoNotSurroundHeader;
-			defaultTab = (int)src.defaultTab;
-			numPages = (int)src.numPages;
+			defaultTab = src.defaultTab;
+			numPages = src.numPages;
 			processedTags = src.processedTags;
 			facingPages = src.facingPages;
-			mirrorMargins = (bool)src.mirrorMargins;
-			widowsOn = (bool)src.widowsOn;
-			formshade = (bool)src.formshade;
-			breakWrappedTables = (bool)src.breakWrappedTables;
+			mirrorMargins = src.mirrorMargins;
+			widowsOn = src.widowsOn;
+			formshade = src.formshade;
+			breakWrappedTables = src.breakWrappedTables;
 			trackRevisions = src.trackRevisions;
 			useIndentAsNumberingTabStop = new net.obteren.document.BoolProperty(src.useIndentAsNumberingTabStop);
 			doNotUseHTMLParagraphAutoSpacing = new net.obteren.document.BoolProperty(src.doNotUseHTMLParagraphAutoSpacing);
@@ -221,7 +221,7 @@ namespace net.obteren.document
 			hyphenateConsecutiveLines = new net.obteren.document.IntProperty(src.hyphenateConsecutiveLines);
 			hyphenateNoCaps = new net.obteren.document.BoolProperty(src.hyphenateNoCaps);
 			hyphenateZone = new net.obteren.document.IntProperty(src.hyphenateZone);
-			picNum = (int)src.picNum;
+			picNum = src.picNum;
 			title = src.title;
 			subject = src.subject;
 			keywords = src.keywords;
@@ -230,20 +230,20 @@ namespace net.obteren.document
 			masterTemplate = new net.obteren.document.StringProperty(src.masterTemplate);
 			documentProtection = new net.obteren.document.StringProperty(src.documentProtection);
 			listIndexMap = new java.util.HashMap();
-			listIndexMap.putAll((global::java.util.Map)src.listIndexMap);
+			listIndexMap.putAll(src.listIndexMap);
 			namedListMap = new java.util.HashMap();
-			namedListMap.putAll((global::java.util.Map)src.namedListMap);
+			namedListMap.putAll(src.namedListMap);
 			// The list counters keep the higher of this header and src, so ids assigned later
 			// cannot clash with ids this header already handed out.
-			maxListIndexInUse = (int)global::java.lang.Math.max((int)maxListIndexInUse, (int)src.maxListIndexInUse);
+			maxListIndexInUse = global::java.lang.Math.max(maxListIndexInUse, src.maxListIndexInUse);
 			listMap = new java.util.HashMap();
-			listMap.putAll((global::java.util.Map)src.listMap);
-			maxListIdInUse = (int)global::java.lang.Math.max((int)maxListIdInUse, (int)src.maxListIdInUse);
+			listMap.putAll(src.listMap);
+			maxListIdInUse = global::java.lang.Math.max(maxListIdInUse, src.maxListIdInUse);
 			fontList = new java.util.ArrayList();
-			fontList.addAll((global::java.util.Collection)src.fontList);
+			fontList.addAll(src.fontList);
 			embedFonts = new java.util.HashMap();
-			embedFonts.putAll((global::java.util.Map)src.embedFonts);
-			nextFontNum = (int)src.nextFontNum;
+			embedFonts.putAll(src.embedFonts);
+			nextFontNum = src.nextFontNum;
 			styleMap = new java.util.HashMap();
 			styleIndexMap = new java.util.TreeMap();
 			global::java.util.Iterator iterator = src.styleMap.values().iterator();
@@ -252,30 +252,30 @@ namespace net.obteren.document
 				// Each style is re-created with this header as its parent, and both indexes are
 				// rebuilt, so changes to a style in one header don't touch the other.
 				global::net.obteren.document.ParaStyle paraStyle = global::net.obteren.document.ParaStyle.createStyle(this, (global::net.obteren.document.ParaStyle)iterator.next());
-				styleMap.put((object)paraStyle.getId(), (object)paraStyle);
-				styleIndexMap.put((object)java.lang.Integer.valueOf((int)paraStyle.getNum()), (object)paraStyle);
+				styleMap.put(paraStyle.getId(), paraStyle);
+				styleIndexMap.put(java.lang.Integer.valueOf(paraStyle.getNum()), paraStyle);
 				continue;
 			}
 			if (src.latentStyles != null)
 			{
-				latentStyles = new global::net.obteren.document.LatentStyles((global::net.obteren.document.LatentStyles)src.latentStyles);
+				latentStyles = new global::net.obteren.document.LatentStyles(src.latentStyles);
 			}
 			colorTable = new java.util.ArrayList();
-			colorTable.addAll((global::java.util.Collection)src.colorTable);
+			colorTable.addAll(src.colorTable);
 			pictCache = new java.util.ArrayList();
-			pictCache.addAll((global::java.util.Collection)src.pictCache);
+			pictCache.addAll(src.pictCache);
 			externalLinks = new java.util.ArrayList();
-			externalLinks.addAll((global::java.util.Collection)src.externalLinks);
+			externalLinks.addAll(src.externalLinks);
 			embedCache = new java.util.ArrayList();
-			embedCache.addAll((global::java.util.Collection)src.embedCache);
+			embedCache.addAll(src.embedCache);
 			autoTagData = src.autoTagData;
-			tagProcessorVersion = (int)src.tagProcessorVersion;
+			tagProcessorVersion = src.tagProcessorVersion;
 			zLevelCache = src.zLevelCache;
 			section = new net.obteren.document.element.ElementSection(this);
-			section.assign((global::net.obteren.document.element.ElementSection)src.section, (bool)(num != 0));
+			section.assign(src.section, num != 0);
 			if (src.workbook != null)
 			{
-				workbook = new net.obteren.document.element.excel.ElementWorkbook((global::net.obteren.document.element.excel.ElementWorkbook)src.workbook);
+				workbook = new net.obteren.document.element.excel.ElementWorkbook(src.workbook);
 			}
 			// A null source theme clears ours. Otherwise the existing Theme object is reused and
 			// assigned, keeping any reference to it held elsewhere.
@@ -293,12 +293,12 @@ namespace net.obteren.document
 			}
 			allStructures = src.allStructures;
 			presentation = src.presentation;
-			numLevels = (int)src.numLevels;
-			globalFootnotes = new net.obteren.document.element.word.FootnoteProperty((global::net.obteren.document.element.word.FootnoteProperty)src.globalFootnotes);
+			numLevels = src.numLevels;
+			globalFootnotes = new net.obteren.document.element.word.FootnoteProperty(src.globalFootnotes);
 			macros = new java.util.ArrayList();
-			macros.addAll((global::java.util.Collection)src.macros);
+			macros.addAll(src.macros);
 			blindCopy = new java.util.ArrayList();
-			blindCopy.addAll((global::java.util.Collection)src.blindCopy);
+			blindCopy.addAll(src.blindCopy);
 			shapeTypes = new java.util.HashMap(src.shapeTypes);
 			if (num != 0 && src.footnotes.size() > 0)
 			{
@@ -324,14 +324,14 @@ namespace net.obteren.document
 		{
 			this.templateFormat = templateFormat;
 			// The theme must exist here; setTheme(null) followed by this call would fail.
-			theme.setTemplateType((int)this.templateFormat);
+			theme.setTemplateType(this.templateFormat);
 		}
 
 		[LineNumberTable(new byte[] { 159, 25, 162, 107 })]
 		public virtual void headerComplete(bool knowIsComplete, int defFontSize)
 		{
 			int num = knowIsComplete ? 1 : 0;
-			this.headerComplete(num != 0, (int)defFontSize, (bool)(false));
+			this.headerComplete(num != 0, defFontSize, false);
 		}
 
 		public virtual void setTitle(string title)
@@ -374,7 +374,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 166, 43, 112, 162, 127, 1, 110, 34, 194, 127, 1, 110, 34, 162 })]
 		public virtual global::net.obteren.document.FontAttributes getFont(string name)
 		{
-			if (name == null || global::java.lang.String.instancehelper_equals(name, (object)""))
+			if (name == null || global::java.lang.String.instancehelper_equals(name, ""))
 			{
 				return null;
 			}
@@ -416,7 +416,7 @@ namespace net.obteren.document
 			while (iterator.hasNext())
 			{
 				pictData = (global::net.obteren.document.DocHeader.PictData)iterator.next();
-				if (global::java.lang.String.instancehelper_equals(filename, (object)global::net.obteren.document.DocHeader.PictData.accessTargetName(pictData)))
+				if (global::java.lang.String.instancehelper_equals(filename, global::net.obteren.document.DocHeader.PictData.accessTargetName(pictData)))
 				{
 					return pictData;
 				}
@@ -426,7 +426,7 @@ namespace net.obteren.document
 			while (iterator.hasNext())
 			{
 				pictData = (global::net.obteren.document.DocHeader.PictData)iterator.next();
-				if (global::java.lang.String.instancehelper_equals(filename, (object)pictData.getFilename()))
+				if (global::java.lang.String.instancehelper_equals(filename, pictData.getFilename()))
 				{
 					return pictData;
 				}
@@ -446,7 +446,7 @@ namespace net.obteren.document
 		public virtual global::java.util.Collection styleValues()
 		{
 			global::java.util.ArrayList arrayList = new java.util.ArrayList(styleMap.values());
-			global::java.util.Collections.sort((global::java.util.List)arrayList);
+			global::java.util.Collections.sort(arrayList);
 			return arrayList;
 		}
 
@@ -473,24 +473,24 @@ namespace net.obteren.document
 				{
 					global::net.obteren.document.FontAttributes fontAttributes = new net.obteren.document.FontAttributes();
 					fontAttributes.setName("Times New Roman");
-					fontAttributes.setNum((int)0);
-					fontAttributes.setFamily((int)6);
-					fontAttributes.setCharset((int)0);
-					fontList.add((object)fontAttributes);
+					fontAttributes.setNum(0);
+					fontAttributes.setFamily(6);
+					fontAttributes.setCharset(0);
+					fontList.add(fontAttributes);
 					if (isDocxTemplate())
 					{
 						fontAttributes = new net.obteren.document.FontAttributes();
 						fontAttributes.setName("Calibri");
-						fontAttributes.setNum((int)1);
-						fontAttributes.setFamily((int)4);
-						fontAttributes.setCharset((int)0);
-						fontList.add((object)fontAttributes);
+						fontAttributes.setNum(1);
+						fontAttributes.setFamily(4);
+						fontAttributes.setCharset(0);
+						fontList.add(fontAttributes);
 						fontAttributes = new net.obteren.document.FontAttributes();
 						fontAttributes.setName("Arial");
-						fontAttributes.setNum((int)2);
-						fontAttributes.setFamily((int)4);
-						fontAttributes.setCharset((int)0);
-						fontList.add((object)fontAttributes);
+						fontAttributes.setNum(2);
+						fontAttributes.setFamily(4);
+						fontAttributes.setCharset(0);
+						fontList.add(fontAttributes);
 					}
 					nextFontNum = global::java.lang.Math.max(nextFontNum, fontList.size());
 				}
@@ -501,32 +501,32 @@ namespace net.obteren.document
 				{
 					global::net.obteren.document.FontAttributes fontAttributes = new net.obteren.document.FontAttributes();
 					fontAttributes.setName("MS Mincho");
-					fontAttributes.setFamily((int)6);
-					fontAttributes.setCharset((int)128);
+					fontAttributes.setFamily(6);
+					fontAttributes.setCharset(128);
 					this.addImportFont(fontAttributes);
 				}
 				if (this.getFont("SimSun") == null)
 				{
 					global::net.obteren.document.FontAttributes fontAttributes = new net.obteren.document.FontAttributes();
 					fontAttributes.setName("SimSun");
-					fontAttributes.setFamily((int)6);
-					fontAttributes.setCharset((int)134);
+					fontAttributes.setFamily(6);
+					fontAttributes.setCharset(134);
 					this.addImportFont(fontAttributes);
 				}
 				if (this.getFont("PMingLiU") == null)
 				{
 					global::net.obteren.document.FontAttributes fontAttributes = new net.obteren.document.FontAttributes();
 					fontAttributes.setName("PMingLiU");
-					fontAttributes.setFamily((int)6);
-					fontAttributes.setCharset((int)136);
+					fontAttributes.setFamily(6);
+					fontAttributes.setCharset(136);
 					this.addImportFont(fontAttributes);
 				}
 				if (this.getFont("Malgun Gothic") == null)
 				{
 					global::net.obteren.document.FontAttributes fontAttributes = new net.obteren.document.FontAttributes();
 					fontAttributes.setName("Malgun Gothic");
-					fontAttributes.setFamily((int)6);
-					fontAttributes.setCharset((int)129);
+					fontAttributes.setFamily(6);
+					fontAttributes.setCharset(129);
 					addImportFont(fontAttributes);
 				}
 				// This runs only when no styles were read. Normal gets number 0 and the default
@@ -536,12 +536,12 @@ namespace net.obteren.document
 				{
 					global::net.obteren.document.ParaStyle paraStyle = global::net.obteren.document.ParaStyle.createStyle(this, 1);
 					paraStyle.setName("Normal");
-					paraStyle.setNum((int)0);
-					paraStyle.setDefaultStyle((bool)(true));
+					paraStyle.setNum(0);
+					paraStyle.setDefaultStyle(true);
 					paraStyle.getParaProps().setStyle(paraStyle.getId());
-					int num3 = (int)defFontSize;
-					paraStyle.getRunProps().setFontSize(global::java.lang.Integer.valueOf((int)num3));
-					paraStyle.getRunProps().setFontSizeCs(global::java.lang.Integer.valueOf((int)num3));
+					int num3 = defFontSize;
+					paraStyle.getRunProps().setFontSize(global::java.lang.Integer.valueOf(num3));
+					paraStyle.getRunProps().setFontSizeCs(global::java.lang.Integer.valueOf(num3));
 					addStyle(paraStyle);
 				}
 			}
@@ -555,8 +555,8 @@ namespace net.obteren.document
 				{
 					global::net.obteren.document.FontAttributes fontAttributes = new net.obteren.document.FontAttributes();
 					fontAttributes.setName(this.theme.getFontMajor()[i]);
-					fontAttributes.setFamily((int)6);
-					this.fontList.add((int)0, (object)fontAttributes);
+					fontAttributes.setFamily(6);
+					this.fontList.add(0, fontAttributes);
 				}
 			}
 			// Removes every font that findMatchingFont pairs with another entry that has the same
@@ -580,7 +580,7 @@ namespace net.obteren.document
 			}
 			// This must run after the font list is final. It checks each script region of the base
 			// run properties against the list that is actually present.
-			this.checkFont((net.obteren.document.element.ElementChar)this.charProps, num2 != 0);
+			this.checkFont(charProps, num2 != 0);
 		}
 
 		// Copies the font, so the caller's object is never stored. A number the font already
@@ -593,10 +593,10 @@ namespace net.obteren.document
 			font = new net.obteren.document.FontAttributes(font);
 			if (font.getNum() != 0)
 			{
-				nextFontNum = (int)global::java.lang.Math.max((int)nextFontNum, (int)font.getNum());
+				nextFontNum = global::java.lang.Math.max(nextFontNum, font.getNum());
 			}
 			font.setNum(nextFontNum++);
-			fontList.add((object)font);
+			fontList.add(font);
 			return font;
 		}
 
@@ -606,8 +606,8 @@ namespace net.obteren.document
 		public virtual void addStyle(global::net.obteren.document.ParaStyle style)
 		{
 			style.setHdr(this);
-			styleMap.put((object)style.getId(), (object)style);
-			styleIndexMap.put((object)java.lang.Integer.valueOf((int)style.getNum()), (object)style);
+			styleMap.put(style.getId(), style);
+			styleIndexMap.put(java.lang.Integer.valueOf(style.getNum()), style);
 		}
 
 		[LineNumberTable(new byte[] { 165, 211, 113, 116, 108, 127, 21, 98, 130 })]
@@ -618,7 +618,7 @@ namespace net.obteren.document
 			while (iterator.hasNext())
 			{
 				global::net.obteren.document.FontAttributes fontAttributes = (global::net.obteren.document.FontAttributes)iterator.next();
-				if (fontAttributes.getNum() != font.getNum() && global::java.lang.String.instancehelper_equals(global::java.lang.String.instancehelper_toLowerCase(global::java.lang.String.instancehelper_trim(fontAttributes.getName())), (object)b) && fontAttributes.getCharset() == font.getCharset())
+				if (fontAttributes.getNum() != font.getNum() && global::java.lang.String.instancehelper_equals(global::java.lang.String.instancehelper_toLowerCase(global::java.lang.String.instancehelper_trim(fontAttributes.getName())), b) && fontAttributes.getCharset() == font.getCharset())
 				{
 					return fontAttributes;
 				}
@@ -633,17 +633,17 @@ namespace net.obteren.document
 			int num = isChildDoc ? 1 : 0;
 			if (isDocxTemplate() || num != 0)
 			{
-				checkFont(element, (int)0, "Calibri");
-				checkFont(element, (int)3, "MS Mincho");
-				checkFont(element, (int)2, "Arial");
-				checkFont(element, (int)1, "Calibri");
+				checkFont(element, 0, "Calibri");
+				checkFont(element, 3, "MS Mincho");
+				checkFont(element, 2, "Arial");
+				checkFont(element, 1, "Calibri");
 			}
 			else
 			{
-				checkFont(element, (int)0, "Times New Roman");
-				checkFont(element, (int)3, "MS Mincho");
-				checkFont(element, (int)2, "Times New Roman");
-				checkFont(element, (int)1, "Times New Roman");
+				checkFont(element, 0, "Times New Roman");
+				checkFont(element, 3, "MS Mincho");
+				checkFont(element, 2, "Times New Roman");
+				checkFont(element, 1, "Times New Roman");
 			}
 		}
 
@@ -655,9 +655,9 @@ namespace net.obteren.document
 			: base()
 		{
 			int num = doHdrs ? 1 : 0;
-			picNum = (int)(0);
+			picNum = 0;
 			this.cacheDefaultStyle = new global::java.util.HashMap();
-			this.assign(s, (bool)(num != 0));
+			this.assign(s, num != 0);
 		}
 
 		// Empties every table except colours, blind copies, named lists and the Java-side objects,
@@ -687,7 +687,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 161, 243, 104, 105, 129, 105, 104, 107, 117, 161, 105, 103, 99, 137, 133, 104, 107, 123 })]
 		private void checkFont(global::net.obteren.document.element.ElementChar element, int region, string defaultName)
 		{
-			string fontNameByRegion = element.getFontNameByRegion((int)region);
+			string fontNameByRegion = element.getFontNameByRegion(region);
 			if (this.getFont(fontNameByRegion) != null)
 			{
 				return;
@@ -698,7 +698,7 @@ namespace net.obteren.document
 				{
 					element.setFont(new net.obteren.document.FontProperty());
 				}
-				element.setFont(element.getFont().dupUpdateFontByRegion((int)region, defaultName));
+				element.setFont(element.getFont().dupUpdateFontByRegion(region, defaultName));
 				return;
 			}
 			if (this.getNumFonts() > 0)
@@ -717,7 +717,7 @@ namespace net.obteren.document
 			{
 				element.setFont(new net.obteren.document.FontProperty());
 			}
-			element.setFont(element.getFont().dupUpdateFontByRegion((int)region, (fontNameByRegion == null) ? defaultName : fontNameByRegion));
+			element.setFont(element.getFont().dupUpdateFontByRegion(region, (fontNameByRegion == null) ? defaultName : fontNameByRegion));
 		}
 
 		[LineNumberTable(1756)]
@@ -777,7 +777,7 @@ namespace net.obteren.document
 		[LineNumberTable(1268)]
 		public virtual global::net.obteren.document.ParaListIndex getListIndex(int index)
 		{
-			return (global::net.obteren.document.ParaListIndex)listIndexMap.get((object)java.lang.Integer.valueOf((int)index));
+			return (global::net.obteren.document.ParaListIndex)listIndexMap.get(java.lang.Integer.valueOf(index));
 		}
 
 		// An index of 0 or less is replaced by one above the highest index in use. A positive
@@ -787,10 +787,10 @@ namespace net.obteren.document
 		{
 			if (listIndex.getIndex() <= 0)
 			{
-				listIndex.setIndex((int)(maxListIndexInUse + 1));
+				listIndex.setIndex(maxListIndexInUse + 1);
 			}
-			listIndexMap.put((object)java.lang.Integer.valueOf((int)listIndex.getIndex()), (object)listIndex);
-			maxListIndexInUse = (int)global::java.lang.Math.max((int)maxListIndexInUse, (int)listIndex.getIndex());
+			listIndexMap.put(java.lang.Integer.valueOf(listIndex.getIndex()), listIndex);
+			maxListIndexInUse = global::java.lang.Math.max(maxListIndexInUse, listIndex.getIndex());
 		}
 
 		[LineNumberTable(new byte[] { 165, 65, 104, 99, 98 })]
@@ -815,7 +815,7 @@ namespace net.obteren.document
 			while (iterator.hasNext())
 			{
 				global::net.obteren.document.ParaList paraList = (global::net.obteren.document.ParaList)((global::java.util.Map.Entry)iterator.next()).getValue();
-				if (global::java.lang.String.instancehelper_equals(styleLink, (object)paraList.getStyleLink()))
+				if (global::java.lang.String.instancehelper_equals(styleLink, paraList.getStyleLink()))
 				{
 					return paraList;
 				}
@@ -827,13 +827,13 @@ namespace net.obteren.document
 		[LineNumberTable(1413)]
 		public virtual global::net.obteren.document.ParaList getList(int id)
 		{
-			return (global::net.obteren.document.ParaList)listMap.get((object)java.lang.Integer.valueOf((int)id));
+			return (global::net.obteren.document.ParaList)listMap.get(java.lang.Integer.valueOf(id));
 		}
 
 		[LineNumberTable(1890)]
 		public virtual global::net.obteren.document.ParaStyle getStyle(string name)
 		{
-			return (global::net.obteren.document.ParaStyle)styleMap.get((object)name);
+			return (global::net.obteren.document.ParaStyle)styleMap.get(name);
 		}
 
 		// Returns the default style of the given type (1 to 4). A default "Normal" style wins for
@@ -845,12 +845,12 @@ namespace net.obteren.document
 		public virtual global::net.obteren.document.ParaStyle getDefStyle(int type)
 		{
 			net.obteren.util.AssertException._assert(((1 > type || type > 4) ? 0 : 1) != 0);
-			global::net.obteren.document.ParaStyle paraStyle = (global::net.obteren.document.ParaStyle)cacheDefaultStyle.get((object)java.lang.Integer.valueOf((int)type));
+			global::net.obteren.document.ParaStyle paraStyle = (global::net.obteren.document.ParaStyle)cacheDefaultStyle.get(java.lang.Integer.valueOf(type));
 			if (paraStyle != null)
 			{
 				return paraStyle;
 			}
-			global::net.obteren.document.ParaStyle paraStyle2 = (global::net.obteren.document.ParaStyle)styleMap.get((object)"Normal");
+			global::net.obteren.document.ParaStyle paraStyle2 = (global::net.obteren.document.ParaStyle)styleMap.get("Normal");
 			if (paraStyle2 != null && paraStyle2.isDefaultStyle())
 			{
 				return paraStyle2;
@@ -861,7 +861,7 @@ namespace net.obteren.document
 				global::net.obteren.document.ParaStyle paraStyle3 = (global::net.obteren.document.ParaStyle)iterator.next();
 				if (paraStyle3.isDefaultStyle() && paraStyle3.getStyleType() == type)
 				{
-					cacheDefaultStyle.put((object)java.lang.Integer.valueOf((int)type), (object)paraStyle3);
+					cacheDefaultStyle.put(java.lang.Integer.valueOf(type), paraStyle3);
 					return paraStyle3;
 				}
 				// Fallbacks are not cached, so a default style added later is still found.
@@ -873,7 +873,7 @@ namespace net.obteren.document
 				}
 				else if (paraStyle3.getNum() == 0)
 				{
-					if (paraStyle2 == null || !global::java.lang.String.instancehelper_equals(paraStyle2.getName(), (object)"Normal"))
+					if (paraStyle2 == null || !global::java.lang.String.instancehelper_equals(paraStyle2.getName(), "Normal"))
 					{
 						paraStyle2 = paraStyle3;
 					}
@@ -891,7 +891,7 @@ namespace net.obteren.document
 				{
 					paraStyle2 = new net.obteren.document.ParaStyle(this, type);
 				}
-				paraStyle2.setDefaultStyle((bool)(true));
+				paraStyle2.setDefaultStyle(true);
 				paraStyle2.setName("Normal");
 			}
 			return paraStyle2;
@@ -916,7 +916,7 @@ namespace net.obteren.document
 				global::net.obteren.document.DocHeader.PictData pictData = (global::net.obteren.document.DocHeader.PictData)iterator.next();
 				if (filename != null)
 				{
-					if (global::java.lang.String.instancehelper_equals(filename, (object)pictData.getTargetName()) && global::java.util.Arrays.equals(data, global::net.obteren.document.DocHeader.PictData.accessData(pictData)))
+					if (global::java.lang.String.instancehelper_equals(filename, pictData.getTargetName()) && global::java.util.Arrays.equals(data, global::net.obteren.document.DocHeader.PictData.accessData(pictData)))
 					{
 						return num2;
 					}
@@ -924,7 +924,7 @@ namespace net.obteren.document
 					// The name is dropped so the new entry is added unnamed, and
 					// normalizePictureCache gives it a unique "Image_n" name later. The scan stops
 					// here, so entries later in the list are never checked for reuse.
-					if (pictData.getFilename() != null && global::java.lang.String.instancehelper_equals(pictData.getFilename(), (object)filename))
+					if (pictData.getFilename() != null && global::java.lang.String.instancehelper_equals(pictData.getFilename(), filename))
 					{
 						filename = null;
 						break;
@@ -937,7 +937,7 @@ namespace net.obteren.document
 				num2++;
 				continue;
 			}
-			pictCache.add((object)new global::net.obteren.document.DocHeader.PictData(filename, bitmapType, data, num != 0));
+			pictCache.add(new global::net.obteren.document.DocHeader.PictData(filename, bitmapType, data, num != 0));
 			// The new picture is always appended at the end, so its index is size - 1. Indexes
 			// already handed out never shift.
 			return pictCache.size() - 1;
@@ -956,7 +956,7 @@ namespace net.obteren.document
 				while (iterator.hasNext())
 				{
 					global::net.obteren.document.DocHeader.EmbedData embedData = (global::net.obteren.document.DocHeader.EmbedData)iterator.next();
-					if (embedData.getFilename() != null && global::java.lang.String.instancehelper_equals(embedData.getFilename(), (object)filename))
+					if (embedData.getFilename() != null && global::java.lang.String.instancehelper_equals(embedData.getFilename(), filename))
 					{
 						int num = global::java.lang.String.instancehelper_lastIndexOf(filename, 46);
 						if (num != -1)
@@ -969,7 +969,7 @@ namespace net.obteren.document
 					}
 				}
 			}
-			embedCache.add((object)new global::net.obteren.document.DocHeader.EmbedData(filename, data, relationship));
+			embedCache.add(new global::net.obteren.document.DocHeader.EmbedData(filename, data, relationship));
 			return embedCache.size() - 1;
 		}
 
@@ -978,7 +978,7 @@ namespace net.obteren.document
 		{
 			for (int i = 0; i < embedCache.size(); i++)
 			{
-				if (global::java.lang.String.instancehelper_equals(((global::net.obteren.document.DocHeader.EmbedData)embedCache.get(i)).getFilename(), (object)filename))
+				if (global::java.lang.String.instancehelper_equals(((global::net.obteren.document.DocHeader.EmbedData)embedCache.get(i)).getFilename(), filename))
 				{
 					return (global::net.obteren.document.DocHeader.EmbedData)embedCache.get(i);
 				}
@@ -1015,17 +1015,17 @@ namespace net.obteren.document
 			while (iterator.hasNext())
 			{
 				global::net.obteren.document.element.word.ElementFootnote elementFootnote = (global::net.obteren.document.element.word.ElementFootnote)iterator.next();
-				num = (int)global::java.lang.Math.max((int)num, (int)(elementFootnote.getId() + 1));
+				num = global::java.lang.Math.max(num, elementFootnote.getId() + 1);
 				continue;
 			}
-			footnote.setId((int)num);
+			footnote.setId(num);
 			global::net.obteren.document.DocIterator docIterator = new global::net.obteren.document.DocIterator(footnote.getElementBody());
 			while (docIterator.hasNext())
 			{
-				global::net.obteren.document.element.Element element = (global::net.obteren.document.element.Element)docIterator.next();
+				global::net.obteren.document.element.Element element = docIterator.next();
 				if (element is global::net.obteren.document.element.word.ElementFootnoteRef)
 				{
-					((global::net.obteren.document.element.word.ElementFootnoteRef)element).setId((int)num);
+					((global::net.obteren.document.element.word.ElementFootnoteRef)element).setId(num);
 					break;
 				}
 			}
@@ -1036,7 +1036,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 171, 60, 109 })]
 		public virtual void addFootnote(global::net.obteren.document.element.word.ElementFootnote footnote)
 		{
-			footnotes.add((global::net.obteren.document.element.Element)footnote);
+			footnotes.add(footnote);
 		}
 
 		// Returns the current number, then increments it: 0, 1, 2 and so on for each call.
@@ -1044,17 +1044,17 @@ namespace net.obteren.document
 		public virtual int nextPictNum()
 		{
 			global::net.obteren.document.DocHeader docHeader = this;
-			int num = (int)docHeader.picNum;
+			int num = docHeader.picNum;
 			global::net.obteren.document.DocHeader docHeader2 = docHeader;
-			int num2 = (int)num;
-			docHeader2.picNum = (int)num + 1;
+			int num2 = num;
+			docHeader2.picNum = num + 1;
 			return num2;
 		}
 
 		[LineNumberTable(new byte[] { 160, 90, 115 })]
 		public virtual void addBlindCopyFile(string filename, byte[] data)
 		{
-			blindCopy.add((object)new global::net.obteren.document.DocHeader.BlindCopyFile(filename, data));
+			blindCopy.add(new global::net.obteren.document.DocHeader.BlindCopyFile(filename, data));
 		}
 
 		[Signature("()Ljava/util/List<Lnet/windward/document/DocHeader$BlindCopyFile;>;")]
@@ -1068,9 +1068,9 @@ namespace net.obteren.document
 		public DocHeader(global::net.obteren.document.DocHeader src)
 			: base()
 		{
-			picNum = (int)(0);
+			picNum = 0;
 			this.cacheDefaultStyle = new global::java.util.HashMap();
-			this.assign(src, (bool)true);
+			this.assign(src, true);
 		}
 
 		[LineNumberTable(new byte[] { 161, 93, 127, 6, 114, 115, 120, 98 })]
@@ -1081,8 +1081,8 @@ namespace net.obteren.document
 			{
 				global::java.util.Map.Entry entry = (global::java.util.Map.Entry)iterator.next();
 				global::net.obteren.document.ParaStyle paraStyle = new net.obteren.document.ParaStyle(this, (global::net.obteren.document.ParaStyle)entry.getValue());
-				styleMap.put((object)entry.getKey(), (object)paraStyle);
-				styleIndexMap.put((object)java.lang.Integer.valueOf((int)paraStyle.getNum()), (object)paraStyle);
+				styleMap.put(entry.getKey(), paraStyle);
+				styleIndexMap.put(java.lang.Integer.valueOf(paraStyle.getNum()), paraStyle);
 				continue;
 			}
 		}
@@ -1188,13 +1188,13 @@ namespace net.obteren.document
 		public virtual void setProcessedTags(bool processedTags)
 		{
 			int num = processedTags ? 1 : 0;
-			this.processedTags = (bool)(num != 0);
+			this.processedTags = num != 0;
 		}
 
 		public virtual void setFacingPages(bool facingOn)
 		{
 			int num = facingOn ? 1 : 0;
-			facingPages = (bool)(num != 0);
+			facingPages = num != 0;
 		}
 
 		public virtual bool isFacingPages()
@@ -1205,7 +1205,7 @@ namespace net.obteren.document
 		public virtual void setMirrorMargins(bool mirror)
 		{
 			int num = mirror ? 1 : 0;
-			mirrorMargins = (bool)(num != 0);
+			mirrorMargins = num != 0;
 		}
 
 		public virtual bool isMirrorMargins()
@@ -1216,7 +1216,7 @@ namespace net.obteren.document
 		public virtual void setWidows(bool widow)
 		{
 			int num = widow ? 1 : 0;
-			widowsOn = (bool)(num != 0);
+			widowsOn = num != 0;
 		}
 
 		public virtual bool getWidows()
@@ -1232,7 +1232,7 @@ namespace net.obteren.document
 		public virtual void setFormshade(bool formshade)
 		{
 			int num = formshade ? 1 : 0;
-			this.formshade = (bool)(num != 0);
+			this.formshade = num != 0;
 		}
 
 		public virtual bool isBreakWrappedTables()
@@ -1243,7 +1243,7 @@ namespace net.obteren.document
 		public virtual void setBreakWrappedTables(bool breakWrappedTables)
 		{
 			int num = breakWrappedTables ? 1 : 0;
-			this.breakWrappedTables = (bool)(num != 0);
+			this.breakWrappedTables = num != 0;
 		}
 
 		public virtual bool isTrackRevisions()
@@ -1254,7 +1254,7 @@ namespace net.obteren.document
 		public virtual void setTrackRevisions(bool trackRevisions)
 		{
 			int num = trackRevisions ? 1 : 0;
-			this.trackRevisions = (bool)(num != 0);
+			this.trackRevisions = num != 0;
 		}
 
 		public virtual global::net.obteren.document.BoolProperty getUseIndentAsNumberingTabStop()
@@ -1285,7 +1285,7 @@ namespace net.obteren.document
 		[LineNumberTable(1073)]
 		public virtual bool isCalculatedBordersDoNotSurroundFooter()
 		{
-			return (bool)((bordersDoNotSurroundFooter != null) ? bordersDoNotSurroundFooter.booleanValue() : false);
+			return (bordersDoNotSurroundFooter != null) ? bordersDoNotSurroundFooter.booleanValue() : false;
 		}
 
 		public virtual void setBordersDoNotSurroundFooter(global::java.lang.Boolean bordersDoNotSurroundFooter)
@@ -1301,7 +1301,7 @@ namespace net.obteren.document
 		[LineNumberTable(1095)]
 		public virtual bool isCalculatedBordersDoNotSurroundHeader()
 		{
-			return (bool)((bordersDoNotSurroundHeader != null) ? bordersDoNotSurroundHeader.booleanValue() : false);
+			return (bordersDoNotSurroundHeader != null) ? bordersDoNotSurroundHeader.booleanValue() : false;
 		}
 
 		public virtual void setBordersDoNotSurroundHeader(global::java.lang.Boolean bordersDoNotSurroundHeader)
@@ -1337,7 +1337,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 164, 29, 119, 99, 98 })]
 		public virtual global::net.obteren.document.ParaListIndex getNamedListIndex(string name)
 		{
-			global::java.lang.Integer integer = (global::java.lang.Integer)namedListMap.get((object)global::java.lang.String.instancehelper_toLowerCase(name));
+			global::java.lang.Integer integer = (global::java.lang.Integer)namedListMap.get(global::java.lang.String.instancehelper_toLowerCase(name));
 			if (integer == null)
 			{
 				return null;
@@ -1349,7 +1349,7 @@ namespace net.obteren.document
 		public virtual void addNamedListIndex(string name, global::net.obteren.document.ParaListIndex listIndex)
 		{
 			addListIndex(listIndex);
-			namedListMap.put((object)global::java.lang.String.instancehelper_toLowerCase(name), (object)java.lang.Integer.valueOf((int)listIndex.getIndex()));
+			namedListMap.put(global::java.lang.String.instancehelper_toLowerCase(name), java.lang.Integer.valueOf(listIndex.getIndex()));
 		}
 
 		// Clones the list definition and its list entry at index. The new entry gets id and index
@@ -1365,20 +1365,20 @@ namespace net.obteren.document
 			while (iterator.hasNext())
 			{
 				global::net.obteren.document.ParaListIndex paraListIndex = (global::net.obteren.document.ParaListIndex)iterator.next();
-				num = (int)global::java.lang.Math.max((int)num, (int)(paraListIndex.getId() + 1));
-				num2 = (int)global::java.lang.Math.max((int)num2, (int)(paraListIndex.getIndex() + 1));
+				num = global::java.lang.Math.max(num, paraListIndex.getId() + 1);
+				num2 = global::java.lang.Math.max(num2, paraListIndex.getIndex() + 1);
 				continue;
 			}
 			global::net.obteren.document.ParaListIndex paraListIndex2 = new net.obteren.document.ParaListIndex(listIndex);
-			paraListIndex2.setId((int)num);
-			paraListIndex2.setIndex((int)num2);
-			listIndexMap.put((object)java.lang.Integer.valueOf((int)paraListIndex2.getIndex()), (object)paraListIndex2);
-			maxListIndexInUse = (int)global::java.lang.Math.max((int)maxListIndexInUse, (int)paraListIndex2.getIndex());
+			paraListIndex2.setId(num);
+			paraListIndex2.setIndex(num2);
+			listIndexMap.put(java.lang.Integer.valueOf(paraListIndex2.getIndex()), paraListIndex2);
+			maxListIndexInUse = global::java.lang.Math.max(maxListIndexInUse, paraListIndex2.getIndex());
 			global::net.obteren.document.ParaList listByIndex = this.getListByIndex(index);
 			global::net.obteren.document.ParaList paraList = new net.obteren.document.ParaList(this, listByIndex);
-			paraList.setId((int)num);
-			listMap.put((object)java.lang.Integer.valueOf((int)paraList.getId()), (object)paraList);
-			maxListIdInUse = (int)global::java.lang.Math.max((int)maxListIdInUse, (int)paraList.getId());
+			paraList.setId(num);
+			listMap.put(java.lang.Integer.valueOf(paraList.getId()), paraList);
+			maxListIdInUse = global::java.lang.Math.max(maxListIdInUse, paraList.getId());
 			return num2;
 		}
 
@@ -1404,9 +1404,9 @@ namespace net.obteren.document
 					continue;
 				}
 			}
-			list.setIndex((int)(maxListIndexInUse + 1));
-			listIndexMap.put((object)java.lang.Integer.valueOf((int)list.getIndex()), (object)list);
-			maxListIndexInUse = (int)global::java.lang.Math.max((int)maxListIndexInUse, (int)list.getIndex());
+			list.setIndex(maxListIndexInUse + 1);
+			listIndexMap.put(java.lang.Integer.valueOf(list.getIndex()), list);
+			maxListIndexInUse = global::java.lang.Math.max(maxListIndexInUse, list.getIndex());
 			return list.getIndex();
 		}
 
@@ -1415,7 +1415,7 @@ namespace net.obteren.document
 		public virtual global::java.util.Collection listIndexValues()
 		{
 			global::java.util.ArrayList arrayList = new java.util.ArrayList(listIndexMap.values());
-			global::java.util.Collections.sort((global::java.util.List)arrayList);
+			global::java.util.Collections.sort(arrayList);
 			return arrayList;
 		}
 
@@ -1438,14 +1438,14 @@ namespace net.obteren.document
 			while (iterator.hasNext())
 			{
 				global::java.util.Map.Entry entry = (global::java.util.Map.Entry)iterator.next();
-				global::java.lang.Integer integer = (global::java.lang.Integer)listMap.get((object)entry.getKey());
+				global::java.lang.Integer integer = (global::java.lang.Integer)listMap.get(entry.getKey());
 				if (integer == null)
 				{
-					((global::java.util.Map)hashMap).put((object)entry.getKey(), (object)entry.getValue());
+					((global::java.util.Map)hashMap).put(entry.getKey(), entry.getValue());
 				}
 				else
 				{
-					((global::java.util.Map)hashMap).put((object)integer, (object)entry.getValue());
+					((global::java.util.Map)hashMap).put(integer, entry.getValue());
 				}
 			}
 			listIndexMap = hashMap;
@@ -1461,7 +1461,7 @@ namespace net.obteren.document
 				{
 					continue;
 				}
-				global::java.lang.Integer integer2 = (global::java.lang.Integer)listMap.get((object)java.lang.Integer.valueOf(paraStyle.getParaProps().getCalculatedListIndex().getIndex()));
+				global::java.lang.Integer integer2 = (global::java.lang.Integer)listMap.get(java.lang.Integer.valueOf(paraStyle.getParaProps().getCalculatedListIndex().getIndex()));
 				if (integer2 != null)
 				{
 					paraStyle.getParaProps().setListIndex(new net.obteren.document.ListIndexProperty(integer2.intValue()));
@@ -1480,10 +1480,10 @@ namespace net.obteren.document
 				net.obteren.util.AssertException._assert(((this.getListByIndex(index.intValue()) != null) ? 0 : 1) != 0);
 			}
 			global::net.obteren.document.ParaListIndex listIndex = srcDoc.getHeader().getListIndex(index.intValue());
-			listIndexMap.put((object)index, (object)new net.obteren.document.ParaListIndex(listIndex));
+			listIndexMap.put(index, new net.obteren.document.ParaListIndex(listIndex));
 			global::net.obteren.document.ParaList listByIndex = srcDoc.getHeader().getListByIndex(index.intValue());
-			listMap.put((object)java.lang.Integer.valueOf((int)listByIndex.getId()), (object)listByIndex);
-			maxListIdInUse = (int)global::java.lang.Math.max((int)maxListIdInUse, (int)listByIndex.getId());
+			listMap.put(java.lang.Integer.valueOf(listByIndex.getId()), listByIndex);
+			maxListIdInUse = global::java.lang.Math.max(maxListIdInUse, listByIndex.getId());
 		}
 
 		// An id of 0 or less gets one above the highest id in use. A positive id replaces an
@@ -1493,10 +1493,10 @@ namespace net.obteren.document
 		{
 			if (list.getId() <= 0)
 			{
-				list.setId((int)(maxListIdInUse + 1));
+				list.setId(maxListIdInUse + 1);
 			}
-			listMap.put((object)java.lang.Integer.valueOf((int)list.getId()), (object)list);
-			maxListIdInUse = (int)global::java.lang.Math.max((int)maxListIdInUse, (int)list.getId());
+			listMap.put(java.lang.Integer.valueOf(list.getId()), list);
+			maxListIdInUse = global::java.lang.Math.max(maxListIdInUse, list.getId());
 		}
 
 		// Does nothing, apart from a warning, when the id or the same list object is already
@@ -1504,19 +1504,19 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 164, 223, 115, 127, 17, 161, 110, 113, 161, 103, 120, 119 })]
 		public virtual void insertList(int id, global::net.obteren.document.ParaList list)
 		{
-			if (listMap.containsKey((object)java.lang.Integer.valueOf((int)id)))
+			if (listMap.containsKey(java.lang.Integer.valueOf(id)))
 			{
 				global::net.obteren.document.DocHeader.log.warn(new java.lang.StringBuilder().append("Inserting list with id ").append(id).append(" that already exists. Returning.").toString());
 				return;
 			}
-			if (listMap.containsValue((object)list))
+			if (listMap.containsValue(list))
 			{
 				global::net.obteren.document.DocHeader.log.warn("Inserting list that already exists. Returning.");
 				return;
 			}
-			list.setId((int)id);
-			listMap.put((object)java.lang.Integer.valueOf((int)list.getId()), (object)list);
-			maxListIdInUse = (int)global::java.lang.Math.max((int)maxListIdInUse, (int)list.getId());
+			list.setId(id);
+			listMap.put(java.lang.Integer.valueOf(list.getId()), list);
+			maxListIdInUse = global::java.lang.Math.max(maxListIdInUse, list.getId());
 		}
 
 		// With reuseDups, an equal list is reused and its id returned. Otherwise a copy is stored
@@ -1531,7 +1531,7 @@ namespace net.obteren.document
 				while (iterator.hasNext())
 				{
 					global::net.obteren.document.ParaList paraList = (global::net.obteren.document.ParaList)((global::java.util.Map.Entry)iterator.next()).getValue();
-					if (paraList.equals((object)list))
+					if (paraList.equals(list))
 					{
 						return paraList.getId();
 					}
@@ -1540,8 +1540,8 @@ namespace net.obteren.document
 			}
 			list = new net.obteren.document.ParaList(this, list);
 			maxListIdInUse++;
-			list.setId((int)maxListIdInUse);
-			listMap.put((object)java.lang.Integer.valueOf((int)list.getId()), (object)list);
+			list.setId(maxListIdInUse);
+			listMap.put(java.lang.Integer.valueOf(list.getId()), list);
 			return list.getId();
 		}
 
@@ -1551,7 +1551,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 165, 29, 119, 99, 130, 104, 109, 99, 162 })]
 		public virtual global::net.obteren.document.ParaList getTrueList(int id)
 		{
-			global::net.obteren.document.ParaList paraList = (global::net.obteren.document.ParaList)listMap.get((object)java.lang.Integer.valueOf((int)id));
+			global::net.obteren.document.ParaList paraList = (global::net.obteren.document.ParaList)listMap.get(java.lang.Integer.valueOf(id));
 			if (paraList == null)
 			{
 				return null;
@@ -1576,7 +1576,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 165, 52, 114 })]
 		public virtual void removeList(int index)
 		{
-			listMap.remove((object)java.lang.Integer.valueOf((int)index));
+			listMap.remove(java.lang.Integer.valueOf(index));
 		}
 
 		[LineNumberTable(new byte[] { 165, 79, 104, 99, 130, 109, 99, 130, 104, 109, 99, 162 })]
@@ -1649,7 +1649,7 @@ namespace net.obteren.document
 		public virtual global::java.util.Collection listValues()
 		{
 			global::java.util.ArrayList arrayList = new java.util.ArrayList(listMap.values());
-			global::java.util.Collections.sort((global::java.util.List)arrayList);
+			global::java.util.Collections.sort(arrayList);
 			return arrayList;
 		}
 
@@ -1671,13 +1671,13 @@ namespace net.obteren.document
 			while (iterator.hasNext())
 			{
 				global::net.obteren.document.FontAttributes fontAttributes = (global::net.obteren.document.FontAttributes)iterator.next();
-				if (fontAttributes.getNum() == font.getNum() && global::java.lang.String.instancehelper_equals(global::java.lang.String.instancehelper_toLowerCase(global::java.lang.String.instancehelper_trim(fontAttributes.getName())), (object)obj) && fontAttributes.getCharset() == font.getCharset())
+				if (fontAttributes.getNum() == font.getNum() && global::java.lang.String.instancehelper_equals(global::java.lang.String.instancehelper_toLowerCase(global::java.lang.String.instancehelper_trim(fontAttributes.getName())), obj) && fontAttributes.getCharset() == font.getCharset())
 				{
 					return;
 				}
 				continue;
 			}
-			fontList.add((object)font);
+			fontList.add(font);
 		}
 
 		// Returns an existing font with the same name and charset but a different number.
@@ -1701,7 +1701,7 @@ namespace net.obteren.document
 		{
 			if (index == -1)
 			{
-				index = (int)0;
+				index = 0;
 			}
 			global::java.util.Iterator iterator = fontList.iterator();
 			global::net.obteren.document.FontAttributes fontAttributes;
@@ -1728,13 +1728,13 @@ namespace net.obteren.document
 			{
 				return fontAttributes;
 			}
-			return (global::net.obteren.document.FontAttributes)fontList.get((int)0);
+			return (global::net.obteren.document.FontAttributes)fontList.get(0);
 		}
 
 		[LineNumberTable(new byte[] { 166, 98, 110 })]
 		public virtual void addEmbedFont(string name, global::com.itextpdf.text.pdf.BaseFont font)
 		{
-			embedFonts.put((object)name, (object)font);
+			embedFonts.put(name, font);
 		}
 
 		[LineNumberTable(1764)]
@@ -1748,8 +1748,8 @@ namespace net.obteren.document
 		public virtual global::java.util.Collection fontSortedCollection()
 		{
 			global::java.util.ArrayList arrayList = new java.util.ArrayList();
-			arrayList.addAll((global::java.util.Collection)fontList);
-			global::java.util.Collections.sort((global::java.util.List)arrayList);
+			arrayList.addAll(fontList);
+			global::java.util.Collections.sort(arrayList);
 			return arrayList;
 		}
 
@@ -1776,14 +1776,14 @@ namespace net.obteren.document
 		public virtual string addImportStyle(global::net.obteren.document.ParaStyle style)
 		{
 			style = net.obteren.document.ParaStyle.createStyle(this, style);
-			int num = (bool)styleIndexMap.isEmpty() ? 1 : ((global::java.lang.Integer)styleIndexMap.lastKey()).intValue() + 1;
+			int num = styleIndexMap.isEmpty() ? 1 : ((global::java.lang.Integer)styleIndexMap.lastKey()).intValue() + 1;
 			// The loop stops just short of int.MaxValue, so i + 1 cannot overflow. If every number
 			// is taken, the style keeps the number ParaStyle.createStyle gave it.
 			for (int i = num; i < 2147483642; i++)
 			{
-				if (!styleIndexMap.containsKey((object)java.lang.Integer.valueOf((int)i)))
+				if (!styleIndexMap.containsKey(java.lang.Integer.valueOf(i)))
 				{
-					style.setNum((int)i);
+					style.setNum(i);
 					break;
 				}
 			}
@@ -1838,7 +1838,7 @@ namespace net.obteren.document
 				global::net.obteren.document.ParaStyle paraStyle2 = (global::net.obteren.document.ParaStyle)iterator.next();
 				string text = global::java.lang.String.instancehelper_toLowerCase(paraStyle2.getId());
 				string text2 = global::java.lang.String.instancehelper_toLowerCase(paraStyle2.getName());
-				if (global::java.lang.String.instancehelper_equals(text, (object)str) || global::java.lang.String.instancehelper_equals(text, (object)str2) || global::java.lang.String.instancehelper_equals(text2, (object)str) || global::java.lang.String.instancehelper_equals(text2, (object)str2))
+				if (global::java.lang.String.instancehelper_equals(text, str) || global::java.lang.String.instancehelper_equals(text, str2) || global::java.lang.String.instancehelper_equals(text2, str) || global::java.lang.String.instancehelper_equals(text2, str2))
 				{
 					return paraStyle2;
 				}
@@ -1849,7 +1849,7 @@ namespace net.obteren.document
 					int num2 = global::java.lang.Integer.parseInt(global::java.lang.String.instancehelper_substring(text, global::java.lang.String.instancehelper_length(text) - 1));
 					if (num2 > num)
 					{
-						num = (int)num2;
+						num = num2;
 						paraStyle = paraStyle2;
 					}
 				}
@@ -1862,7 +1862,7 @@ namespace net.obteren.document
 					int num2 = global::java.lang.Integer.parseInt(global::java.lang.String.instancehelper_substring(text2, global::java.lang.String.instancehelper_length(text2) - 1));
 					if (num2 > num)
 					{
-						num = (int)num2;
+						num = num2;
 						paraStyle = paraStyle2;
 					}
 				}
@@ -1871,13 +1871,13 @@ namespace net.obteren.document
 			{
 				global::net.obteren.document.IndentProperty calculatedIndent = paraStyle.getParaProps().getCalculatedIndent();
 				global::net.obteren.document.ParaStyle paraStyle3 = new net.obteren.document.ParaStyle(this, paraStyle);
-				paraStyle3.getParaProps().setIndent(java.lang.Integer.valueOf((int)(calculatedIndent.getLeft().intValue() + 220)), calculatedIndent.getRight(), calculatedIndent.getFirstLine(), calculatedIndent.getHanging());
+				paraStyle3.getParaProps().setIndent(java.lang.Integer.valueOf(calculatedIndent.getLeft().intValue() + 220), calculatedIndent.getRight(), calculatedIndent.getFirstLine(), calculatedIndent.getHanging());
 				paraStyle3.setName(new java.lang.StringBuilder().append("toc ").append(level).toString());
 				paraStyle3.setId(new java.lang.StringBuilder().append("TOC").append(level).toString());
-				styleMap.put((object)paraStyle3.getId(), (object)paraStyle3);
+				styleMap.put(paraStyle3.getId(), paraStyle3);
 				// The copy keeps its source's number, so this entry in styleIndexMap replaces the
 				// source there while the source stays in styleMap under its own id.
-				styleIndexMap.put((object)java.lang.Integer.valueOf((int)paraStyle3.getNum()), (object)paraStyle3);
+				styleIndexMap.put(java.lang.Integer.valueOf(paraStyle3.getNum()), paraStyle3);
 				return paraStyle3;
 			}
 			return paraStyle;
@@ -1897,7 +1897,7 @@ namespace net.obteren.document
 			{
 				global::net.obteren.document.ParaStyle paraStyle2 = (global::net.obteren.document.ParaStyle)iterator.next();
 				string text = global::java.lang.String.instancehelper_toLowerCase(paraStyle2.getId());
-				if (global::java.lang.String.instancehelper_equals(text, (object)str) || global::java.lang.String.instancehelper_equals(text, (object)str2))
+				if (global::java.lang.String.instancehelper_equals(text, str) || global::java.lang.String.instancehelper_equals(text, str2))
 				{
 					return paraStyle2;
 				}
@@ -1906,7 +1906,7 @@ namespace net.obteren.document
 					int num2 = global::java.lang.Integer.parseInt(global::java.lang.String.instancehelper_substring(text, global::java.lang.String.instancehelper_length(text) - 1));
 					if (num2 > num)
 					{
-						num = (int)num2;
+						num = num2;
 						paraStyle = paraStyle2;
 					}
 				}
@@ -1926,7 +1926,7 @@ namespace net.obteren.document
 			{
 				global::net.obteren.document.ParaStyle paraStyle = (global::net.obteren.document.ParaStyle)iterator.next();
 				string text = global::java.lang.String.instancehelper_toLowerCase(paraStyle.getId());
-				if (global::java.lang.String.instancehelper_equals(text, (object)"indexheading") || global::java.lang.String.instancehelper_equals(text, (object)"index heading"))
+				if (global::java.lang.String.instancehelper_equals(text, "indexheading") || global::java.lang.String.instancehelper_equals(text, "index heading"))
 				{
 					return paraStyle;
 				}
@@ -1945,7 +1945,7 @@ namespace net.obteren.document
 				global::net.obteren.document.ParaStyle paraStyle = (global::net.obteren.document.ParaStyle)iterator.next();
 				if (paraStyle is global::net.obteren.document.TableStyle)
 				{
-					((global::net.obteren.document.TableStyle)paraStyle).setIgnoreTableStyles((bool)(num != 0));
+					((global::net.obteren.document.TableStyle)paraStyle).setIgnoreTableStyles(num != 0);
 				}
 			}
 		}
@@ -1963,7 +1963,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 167, 186, 109 })]
 		public virtual int addColor(global::net.obteren.document.RgbColor color)
 		{
-			colorTable.add((object)color);
+			colorTable.add(color);
 			return colorTable.size();
 		}
 
@@ -1973,10 +1973,10 @@ namespace net.obteren.document
 		[Signature("(Ljava/util/Map<Lnet/windward/document/RgbColor;Ljava/lang/Integer;>;)V")]
 		public virtual void setColorTable(global::java.util.Map colors)
 		{
-			global::net.obteren.document.RgbColor[] array = (global::net.obteren.document.RgbColor[])colors.keySet().toArray((object[])new global::net.obteren.document.RgbColor[colors.keySet().size()]);
-			global::java.util.Arrays.sort((object[])array);
+			global::net.obteren.document.RgbColor[] array = (global::net.obteren.document.RgbColor[])colors.keySet().toArray(new global::net.obteren.document.RgbColor[colors.keySet().size()]);
+			global::java.util.Arrays.sort(array);
 			colorTable.clear();
-			colorTable.addAll((global::java.util.Collection)global::java.util.Arrays.asList((object[])array));
+			colorTable.addAll(global::java.util.Arrays.asList(array));
 		}
 
 		// Returns the 1-based index of an equal colour, appending it first if it is missing.
@@ -1985,12 +1985,12 @@ namespace net.obteren.document
 		{
 			for (int i = 0; i < colorTable.size(); i++)
 			{
-				if (color.equals((object)colorTable.get(i)))
+				if (color.equals(colorTable.get(i)))
 				{
 					return i + 1;
 				}
 			}
-			colorTable.add((object)color);
+			colorTable.add(color);
 			return colorTable.size();
 		}
 
@@ -2016,7 +2016,7 @@ namespace net.obteren.document
 			for (int i = 0; i < colorTable.size(); i++)
 			{
 				global::net.obteren.document.RgbColor rgbColor = (global::net.obteren.document.RgbColor)colorTable.get(i);
-				if (rgbColor.equals((object)clr))
+				if (rgbColor.equals(clr))
 				{
 					return i + 1;
 				}
@@ -2087,14 +2087,14 @@ namespace net.obteren.document
 
 		public virtual void setNumLevels(int numLevels)
 		{
-			this.numLevels = (int)numLevels;
+			this.numLevels = numLevels;
 		}
 
 		// The long values are boxed into a list so getZorder can look up a value by its position.
 		[LineNumberTable(new byte[] { 168, 143, 127, 1 })]
 		public virtual void setzLevelCache(long[] zLevelCache)
 		{
-			this.zLevelCache = (global::java.util.List)global::java.util.Arrays.stream((long[])zLevelCache).boxed().collect(global::java.util.stream.Collectors.toList());
+			this.zLevelCache = (global::java.util.List)global::java.util.Arrays.stream(zLevelCache).boxed().collect(global::java.util.stream.Collectors.toList());
 		}
 
 		// Maps a z-order into the target format's range. Format 1 and any format other than 8
@@ -2111,7 +2111,7 @@ namespace net.obteren.document
 			global::net.obteren.env.TRAP.trap(zOrder < -1L);
 			// The product is computed in int. numLevels stays small enough that numLevels * 1024
 			// does not overflow.
-			int num = (int)(this.numLevels * 1024);
+			int num = this.numLevels * 1024;
 			if (format == 8)
 			{
 				if (zOrder > num)
@@ -2121,11 +2121,11 @@ namespace net.obteren.document
 						global::java.lang.Long obj = (global::java.lang.Long)zLevelCache.get(i);
 						if (zOrder == obj.longValue())
 						{
-							return (long)(i + 1) * 1024L;
+							return (i + 1) * 1024L;
 						}
 					}
 				}
-				return (long)(zOrder + 1) * 1024L;
+				return (zOrder + 1) * 1024L;
 			}
 			return zOrder;
 		}
@@ -2179,7 +2179,7 @@ namespace net.obteren.document
 			while (iterator.hasNext())
 			{
 				global::net.obteren.document.DocHeader.PictData pictData = (global::net.obteren.document.DocHeader.PictData)iterator.next();
-				if (global::java.lang.String.instancehelper_equals(pictData.getFilename(), (object)filename))
+				if (global::java.lang.String.instancehelper_equals(pictData.getFilename(), filename))
 				{
 					return num;
 				}
@@ -2228,11 +2228,11 @@ namespace net.obteren.document
 				// Uniqueness is checked on the lower-cased stem before the last dot, so "Logo.png"
 				// and "logo.jpg" collide. A colliding picture is renamed to "Image_" plus a random
 				// int until the stem is free. The first picture with a given stem keeps its name.
-				while (hashMap.containsKey((object)global::java.lang.String.instancehelper_toLowerCase(global::java.lang.String.instancehelper_substring(global::net.obteren.document.DocHeader.PictData.accessFilename(pictData), 0, global::java.lang.String.instancehelper_lastIndexOf(global::net.obteren.document.DocHeader.PictData.accessFilename(pictData), 46)))))
+				while (hashMap.containsKey(global::java.lang.String.instancehelper_toLowerCase(global::java.lang.String.instancehelper_substring(global::net.obteren.document.DocHeader.PictData.accessFilename(pictData), 0, global::java.lang.String.instancehelper_lastIndexOf(global::net.obteren.document.DocHeader.PictData.accessFilename(pictData), 46)))))
 				{
 					global::net.obteren.document.DocHeader.PictData.setFilenameOf(pictData, new java.lang.StringBuilder().append("Image_").append(global::net.obteren.document.DocHeader.rnd.nextInt()).append('.').append(global::net.obteren.format.htm.HtmlImage.typeToStr(pictData.getBitmapType())).toString());
 				}
-				hashMap.put((object)global::java.lang.String.instancehelper_toLowerCase(global::java.lang.String.instancehelper_substring(global::net.obteren.document.DocHeader.PictData.accessFilename(pictData), 0, global::java.lang.String.instancehelper_lastIndexOf(global::net.obteren.document.DocHeader.PictData.accessFilename(pictData), 46))), (object)pictData);
+				hashMap.put(global::java.lang.String.instancehelper_toLowerCase(global::java.lang.String.instancehelper_substring(global::net.obteren.document.DocHeader.PictData.accessFilename(pictData), 0, global::java.lang.String.instancehelper_lastIndexOf(global::net.obteren.document.DocHeader.PictData.accessFilename(pictData), 46))), pictData);
 			}
 		}
 
@@ -2268,7 +2268,7 @@ namespace net.obteren.document
 			// "word/embeddings/obj.bin" give num4 = 5, so the target becomes
 			// "embeddings/obj0.bin".
 			int num3 = global::net.obteren.util.StringUtils.matchFromEndLength(relationship.getTarget(), existingFilename);
-			int num4 = global::java.lang.Math.max((int)0, global::java.lang.String.instancehelper_length(existingFilename) - global::java.lang.String.instancehelper_length(relationship.getTarget()));
+			int num4 = global::java.lang.Math.max(0, global::java.lang.String.instancehelper_length(existingFilename) - global::java.lang.String.instancehelper_length(relationship.getTarget()));
 			relationship = new net.obteren.format.Relationship(relationship);
 			string target = global::java.lang.String.instancehelper_substring(relationship.getTarget(), 0, global::java.lang.String.instancehelper_length(relationship.getTarget()) - num3);
 			relationship.setTarget(new java.lang.StringBuilder().append(target).append(global::java.lang.String.instancehelper_substring(text3, num4)).toString());
@@ -2331,11 +2331,11 @@ namespace net.obteren.document
 					// Collisions are compared on the whole lower-cased name, extension included. A
 					// clash is renamed with a random number below 999. The loop only ends when the
 					// new name is free.
-					while (hashMap.containsKey((object)global::java.lang.String.instancehelper_toLowerCase(global::net.obteren.document.DocHeader.EmbedData.accessFilename(embedData))))
+					while (hashMap.containsKey(global::java.lang.String.instancehelper_toLowerCase(global::net.obteren.document.DocHeader.EmbedData.accessFilename(embedData))))
 					{
 						global::net.obteren.document.DocHeader.EmbedData.setFilenameOf(embedData, new java.lang.StringBuilder().append("OleObject_").append(global::net.obteren.document.DocHeader.rnd.nextInt(999)).append(text).toString());
 					}
-					hashMap.put((object)global::java.lang.String.instancehelper_toLowerCase(global::net.obteren.document.DocHeader.EmbedData.accessFilename(embedData)), (object)embedData);
+					hashMap.put(global::java.lang.String.instancehelper_toLowerCase(global::net.obteren.document.DocHeader.EmbedData.accessFilename(embedData)), embedData);
 				}
 			}
 		}
@@ -2343,7 +2343,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 170, 246, 115 })]
 		public virtual void addExternalLink(byte[] link, byte[] rels)
 		{
-			externalLinks.add((object)new global::net.obteren.document.DocHeader.ExcelExternalLink(link, rels));
+			externalLinks.add(new global::net.obteren.document.DocHeader.ExcelExternalLink(link, rels));
 		}
 
 		[Signature("()Ljava/util/List<Lnet/windward/document/DocHeader$ExcelExternalLink;>;")]
@@ -2355,7 +2355,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 171, 2, 109 })]
 		public virtual void addMacro(global::net.obteren.format.OfficeMLMacro macro)
 		{
-			macros.add((object)macro);
+			macros.add(macro);
 		}
 
 		[Signature("()Ljava/util/List<Lnet/windward/format/OfficeMLMacro;>;")]
@@ -2372,10 +2372,10 @@ namespace net.obteren.document
 			global::net.obteren.document.element.word.ElementFootnote footnote = this.getFootnote(id);
 			if (footnote != null && !footnote.isClaimed())
 			{
-				footnote.setClaimed((bool)true);
+				footnote.setClaimed(true);
 				return footnote.getId();
 			}
-			footnote = footnote.duplicate((int)3, (int)3);
+			footnote = footnote.duplicate(3, 3);
 			return this.addFootnoteSetId(footnote);
 		}
 
@@ -2386,7 +2386,7 @@ namespace net.obteren.document
 		{
 			try
 			{
-				return (global::net.obteren.document.element.word.ElementFootnote)footnotes.get((int)index);
+				return (global::net.obteren.document.element.word.ElementFootnote)footnotes.get(index);
 			}
 			catch (global::System.Exception ex)
 			{
@@ -2401,7 +2401,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 171, 97, 109 })]
 		public virtual void removeFootnoteByIndex(int index)
 		{
-			footnotes.remove((int)index);
+			footnotes.remove(index);
 		}
 
 		[LineNumberTable(3035)]
@@ -2464,7 +2464,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 171, 204, 159, 61, 109, 108, 116, 108, 127, 2, 130, 109, 108, 121, 108, 127, 2, 130, 112, 127, 7, 121, 109, 120, 98, 172 })]
 		public override string toString()
 		{
-			global::java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer(new java.lang.StringBuilder().append("locale:").append((object)charProps.getCalculatedLang()).append((!charProps.ltr.booleanValue()) ? "RTL" : "LTR").append("\r\n").toString());
+			global::java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer(new java.lang.StringBuilder().append("locale:").append(charProps.getCalculatedLang()).append((!charProps.ltr.booleanValue()) ? "RTL" : "LTR").append("\r\n").toString());
 			if (!fontList.isEmpty())
 			{
 				stringBuffer.append("   fonts:\r\n");
@@ -2841,7 +2841,7 @@ namespace net.obteren.document
 				{
 					try
 					{
-						bitmapType = global::net.obteren.env.image.ImageHandler.readBitmapHeader(data, 0, (int)72, (int)72).getFormat();
+						bitmapType = global::net.obteren.env.image.ImageHandler.readBitmapHeader(data, 0, 72, 72).getFormat();
 					}
 					catch (global::java.io.IOException)
 					{
@@ -2929,7 +2929,7 @@ namespace net.obteren.document
 				{
 					return false;
 				}
-				if (!global::java.lang.String.instancehelper_equals(filename, (object)pictData.filename))
+				if (!global::java.lang.String.instancehelper_equals(filename, pictData.filename))
 				{
 					return false;
 				}

@@ -705,7 +705,7 @@ namespace net.obteren.document
 		/// <param name="elems"> the elements to add </param>
 		public virtual void addBody(ListWrapper elems)
 		{
-			body.addAll((java.util.Collection) elems);
+			body.addAll(elems);
 		} // addBody
 
 		/// <summary>

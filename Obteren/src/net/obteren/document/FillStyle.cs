@@ -21,7 +21,7 @@ namespace net.obteren.document
     [HideFromJava]
     protected virtual void GetObjectData(SerializationInfo info, StreamingContext context)
     {
-      ikvm.@internal.Serialization.writeObject((object) this, info);
+      ikvm.@internal.Serialization.writeObject(this, info);
     }
 
     // The explicit interface method forwards to the protected virtual one, so subclasses can
@@ -35,7 +35,7 @@ namespace net.obteren.document
     protected FillStyle(SerializationInfo info, StreamingContext context)
       : base()
     {
-      ikvm.@internal.Serialization.readObject((object) this, info);
+      ikvm.@internal.Serialization.readObject(this, info);
     }
   }
 }

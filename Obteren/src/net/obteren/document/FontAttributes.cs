@@ -536,7 +536,7 @@ namespace net.obteren.document
 		{
 			// Serialization is delegated to the IKVM runtime so the Java serializable form of
 			// every field is kept, including the EmbeddedFont references.
-			ikvm.@internal.Serialization.writeObject((object)this, info);
+			ikvm.@internal.Serialization.writeObject(this, info);
 		}
 		void ISerializable.GetObjectData(SerializationInfo p0, StreamingContext p1)
 		{
@@ -545,7 +545,7 @@ namespace net.obteren.document
 		[HideFromJava]
 		protected FontAttributes(SerializationInfo info, StreamingContext context)
 		{
-			ikvm.@internal.Serialization.readObject((object)this, info);
+			ikvm.@internal.Serialization.readObject(this, info);
 		}
 	}
 }

@@ -144,7 +144,7 @@ namespace net.obteren.document
 		{
 			// Compares all nine fields by value, treating two nulls as equal. hashCode reads the
 			// same nine fields, so adding a field to one method means adding it to the other.
-			if ((global::System.Object)this == o)
+			if (this == o)
 			{
 				return true;
 			}
@@ -492,7 +492,7 @@ namespace net.obteren.document
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override string toString()
 		{
-			return new global::java.lang.StringBuilder().append("FontProperty{ascii='").append(this.ascii).append('\'').append(", hAnsi='").append(this.hAnsi).append('\'').append(", cs='").append(this.cs).append('\'').append(", eastAsia='").append(this.eastAsia).append('\'').append(", asciiTheme='").append(this.asciiTheme).append('\'').append(", hAnsiTheme='").append(this.hAnsiTheme).append('\'').append(", csTheme='").append(this.csTheme).append('\'').append(", eastAsiaTheme='").append(this.eastAsiaTheme).append('\'').append(", hint=").append((object)this.hint).append('}').toString();
+			return new global::java.lang.StringBuilder().append("FontProperty{ascii='").append(this.ascii).append('\'').append(", hAnsi='").append(this.hAnsi).append('\'').append(", cs='").append(this.cs).append('\'').append(", eastAsia='").append(this.eastAsia).append('\'').append(", asciiTheme='").append(this.asciiTheme).append('\'').append(", hAnsiTheme='").append(this.hAnsiTheme).append('\'').append(", csTheme='").append(this.csTheme).append('\'').append(", eastAsiaTheme='").append(this.eastAsiaTheme).append('\'').append(", hint=").append(hint).append('}').toString();
 		}
 
 		// Serialization goes through the runtime's Java-style object writer, so fields are stored

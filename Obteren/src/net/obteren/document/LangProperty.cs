@@ -69,7 +69,7 @@ namespace net.obteren.document
 			{
 				return true;
 			}
-			if ((object)o == null || this.GetType() != o.GetType())
+			if (o == null || this.GetType() != o.GetType())
 			{
 				return false;
 			}

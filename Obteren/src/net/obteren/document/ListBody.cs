@@ -198,7 +198,7 @@ namespace net.obteren.document
             // noElements >= 0, so it touches one element past the count. That lets the element
             // after an inserted run point back to the run.
             index = Math.max(0, index);
-            var newPrev = index != 0 ? (Element)get(index - 1) : (Element)null;
+            var newPrev = index != 0 ? (Element)get(index - 1) : null;
             var iterator = listIterator(index);
             while (iterator.hasNext() && noElements >= 0)
             {
@@ -207,7 +207,7 @@ namespace net.obteren.document
                 element.setHdr(docHeader);
                 element._setPrev(newPrev);
                 if (!iterator.hasNext())
-                    element._setNext((Element)null);
+                    element._setNext(null);
                 if (newPrev != null)
                     newPrev._setNext(element);
                 newPrev = element;
@@ -239,9 +239,9 @@ namespace net.obteren.document
         {
             element.setParent(parent);
             element.setHdr(docHeader);
-            element._setNext((Element)null);
+            element._setNext(null);
             if (size() == 0)
-                element._setPrev((Element)null);
+                element._setPrev(null);
             else
             {
                 Element element2 = getLast();
@@ -682,7 +682,7 @@ namespace net.obteren.document
                 if (num != 0)
                     latest.resetLayout();
                 ElementCell elementCell1 =
-                    latest is ElementCell ? (ElementCell)latest : (ElementCell)null;
+                    latest is ElementCell ? (ElementCell)latest : null;
                 // This is a vertically merged cell that continues on later pages, and it is either
                 // the first piece or at top level. Each later piece is recorded as a child of this
                 // cell, and its body, apart from continuation elements, is moved into this cell.
@@ -718,15 +718,15 @@ namespace net.obteren.document
                         cell2.resetBody();
                         ElementCell vertMergeNextPage = cell2.getVertMergeNextPage();
                         cell2.setNotVertMerged();
-                        cell2.setVertMergePrevPage((ElementCell)null);
-                        cell2.setVertMergeNextPage((ElementCell)null);
+                        cell2.setVertMergePrevPage(null);
+                        cell2.setVertMergeNextPage(null);
                         // When the vertical merge chain ends, the walk carries on along the
                         // ordinary page chain.
                         if (vertMergeNextPage == null)
                             vertMergeNextPage = cell2.getNextPage();
                         cell2 = vertMergeNextPage;
                     }
-                    elementCell1.setVertMergeNextPage((ElementCell)null);
+                    elementCell1.setVertMergeNextPage(null);
                     docIterator.restorePosition();
                     continue;
                 }
@@ -751,7 +751,7 @@ namespace net.obteren.document
                     IElementBody elementBody1 =
                         latest is IElementBody
                             ? (IElementBody)latest
-                            : (IElementBody)null;
+                            : null;
                     if (elementBody1 != null)
                     {
                         docIterator.savePosition();
@@ -812,7 +812,7 @@ namespace net.obteren.document
                             }
                             map3.put(Integer.valueOf(table.getReferenceId()), table);
                         }
-                        elementTable1.setNextPage((ElementTable)null);
+                        elementTable1.setNextPage(null);
                         // Row and cell indexes are rebuilt after rows from later pages are
                         // appended.
                         elementTable1.setRowCellIndexes();
@@ -885,7 +885,7 @@ namespace net.obteren.document
                                 elementCell);
                         }
                         docIterator.restorePosition();
-                        elementCell1.setNextPage((ElementCell)null);
+                        elementCell1.setNextPage(null);
                     }
                 }
             }
@@ -1026,7 +1026,7 @@ namespace net.obteren.document
                 if (element is BaseTag && ((BaseTag)element).getXmlType() == type)
                     arrayList.add(element);
                 if (element is IElementBody)
-                    arrayList.addAll((Collection)((IElementBody)element).getElementBody().getAllTagsOfType(type));
+                    arrayList.addAll(((IElementBody)element).getElementBody().getAllTagsOfType(type));
             }
             return arrayList;
         }
@@ -1041,7 +1041,7 @@ namespace net.obteren.document
                 if (element.getType() == type)
                     arrayList.add(element);
                 if (element is IElementBody)
-                    arrayList.addAll((Collection)((IElementBody)element).getElementBody().getAllElementsOfType(type));
+                    arrayList.addAll(((IElementBody)element).getElementBody().getAllElementsOfType(type));
             }
             return arrayList;
         }

@@ -59,7 +59,7 @@ namespace net.obteren.document
 		static OutlineStyle()
 		{
 			DEFAULT_CAP = LineElements.Cap.bass;
-			NIL = new global::net.obteren.document.OutlineStyle((global::java.lang.Integer)null, (LineElements.Cap)null);
+			NIL = new global::net.obteren.document.OutlineStyle(null, null);
 		}
 
 		[SecurityCritical]

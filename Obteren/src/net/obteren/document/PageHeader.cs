@@ -113,7 +113,7 @@ namespace net.obteren.document
 			id = src.id;
 			reservedHeight = src.reservedHeight;
 			first = src.first;
-			body = new ListBody((Collection)src.body.duplicate(this), this);
+			body = new ListBody(src.body.duplicate(this), this);
 		}
 
 		public virtual int getReservedHeight()
@@ -127,7 +127,7 @@ namespace net.obteren.document
 		}
 
 		public PageHeader(ElementSection parent, PageHeader src)
-			: base((Element)src)
+			: base(src)
 		{
 			reservedHeight = 0;
 			first = false;
@@ -246,7 +246,7 @@ namespace net.obteren.document
 				return false;
 			}
 			PageHeader pageHeader = (PageHeader)obj;
-			if (!((AbstractList)body).equals(pageHeader.body))
+			if (!body.equals(pageHeader.body))
 			{
 				return false;
 			}
@@ -263,7 +263,7 @@ namespace net.obteren.document
 
 		public override int hashCode()
 		{
-			return ((AbstractList)body).hashCode() ^ reservedHeight ^ (first ? 1 : 0);
+			return body.hashCode() ^ reservedHeight ^ (first ? 1 : 0);
 		}
 
 		[Signature("(Ljava/util/ArrayList<Lnet/obteren/document/element/ElementAbsPosition;>;)V")]

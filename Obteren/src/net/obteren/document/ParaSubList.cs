@@ -218,12 +218,12 @@ namespace net.obteren.document
 				}
 				// Each bullet character is written as "x" plus its hex code. For example, "o"
 				// becomes "x6f".
-				stringBuffer.append("x").append(Integer.toHexString((int)String.instancehelper_charAt(bullet, i)));
+				stringBuffer.append("x").append(Integer.toHexString(String.instancehelper_charAt(bullet, i)));
 				i++;
 			}
 			// Reads align and startAt without null checks. The copy constructor copies align from
 			// the source, so a source that lacks it passes the lack on here.
-			stringBuffer.append("),num:").append((object)numFmt).append(",algn:").append(align.getValue()).append(",start:").append(startAt.getValue()).append(",").append((object)chr).append(",Ind:").append((object)getIndent()).append(",tab:").append((object)getTabList());
+			stringBuffer.append("),num:").append(numFmt).append(",algn:").append(align.getValue()).append(",start:").append(startAt.getValue()).append(",").append(chr).append(",Ind:").append(getIndent()).append(",tab:").append(getTabList());
 			// numPos is never null when set through the shown code; this check only guards state
 			// restored by other routes, such as deserialization.
 			if (numPos != null)
@@ -336,7 +336,7 @@ namespace net.obteren.document
 			}
 			net.obteren.document.ParaSubList paraSubList = (net.obteren.document.ParaSubList)obj;
 			// Compared by reference: two distinct but equal number formats make the lists unequal.
-			if ((object)numFmt != (object)paraSubList.numFmt)
+			if (numFmt != paraSubList.numFmt)
 			{
 				return false;
 			}
@@ -345,7 +345,7 @@ namespace net.obteren.document
 				return false;
 			}
 			// Also compared by reference, like numFmt.
-			if ((object)align != (object)paraSubList.align)
+			if (align != paraSubList.align)
 			{
 				return false;
 			}

@@ -97,13 +97,13 @@ namespace net.obteren.document
 		public override bool equals(object o)
 		{
 			// Identity is checked first, so a point always equals itself.
-			if ((object)this == o)
+			if (this == o)
 			{
 				return true;
 			}
 			// Requires the exact same runtime type. The class is sealed, so this amounts to
 			// requiring another PointInt.
-			if (o == null || (object)GetType() != (object)o.GetType())
+			if (o == null || GetType() != (object)o.GetType())
 			{
 				return false;
 			}

@@ -70,13 +70,13 @@ namespace net.obteren.document
 		{
 			global::net.obteren.document.RectangleInt result;
 			// OR of two ints is negative when either is negative, so one test covers both sizes.
-			if ((long)(this.width | this.height) < 0L)
+			if ((this.width | this.height) < 0L)
 			{
 				result = new global::net.obteren.document.RectangleInt(r);
 				return result;
 			}
-			long width = (long)r.width;
-			long height = (long)r.height;
+			long width = r.width;
+			long height = r.height;
 			if ((width | height) < 0L)
 			{
 				result = new global::net.obteren.document.RectangleInt(this);
@@ -85,13 +85,13 @@ namespace net.obteren.document
 			int x = this.x;
 			int y = this.y;
 			// Edges are summed in long so that x + width beyond Int32 range cannot wrap.
-			long value = (long)this.width + (long)x;
-			long value2 = (long)this.height + (long)y;
+			long value = this.width + (long)x;
+			long value2 = this.height + (long)y;
 			int x2 = r.x;
 			int y2 = r.y;
 			// Example: this (0,0,10,10), r (5,5,10,10) gives (0,0,15,15).
-			width += (long)x2;
-			height += (long)y2;
+			width += x2;
+			height += y2;
 			if (x > x2)
 			{
 				x = x2;
@@ -108,8 +108,8 @@ namespace net.obteren.document
 			{
 				value2 = height;
 			}
-			value -= (long)x;
-			value2 -= (long)y;
+			value -= x;
+			value2 -= y;
 			// A covering width above Int32.MaxValue is clamped rather than wrapped. Example: x 0
 			// with width MaxValue, unioned with x 10 with width MaxValue, is clamped to MaxValue.
 			if (value > global::System.Int32.MaxValue)
@@ -383,15 +383,15 @@ namespace net.obteren.document
 		})]
 		public void applyUnion(global::net.obteren.document.RectangleInt r)
 		{
-			long value = (long)(this.width | this.height);
+			long value = this.width | this.height;
 			if (value < 0L)
 			{
 				this.assign(r);
 				return;
 			}
 
-			long num = (long)r.width;
-			long num2 = (long)r.height;
+			long num = r.width;
+			long num2 = r.height;
 			// An empty r calls TRAP.trap and leaves this unchanged, unlike union, which returns a
 			// copy of this.
 			if ((num | num2) < 0L)
@@ -402,12 +402,12 @@ namespace net.obteren.document
 
 			int x = this.x;
 			int y = this.y;
-			long value2 = (long)this.width + (long)x;
-			long value3 = (long)this.height + (long)y;
+			long value2 = width + (long)x;
+			long value3 = height + (long)y;
 			int x2 = r.x;
 			int y2 = r.y;
-			num += (long)x2;
-			num2 += (long)y2;
+			num += x2;
+			num2 += y2;
 			if (x > x2)
 			{
 				x = x2;
@@ -424,8 +424,8 @@ namespace net.obteren.document
 			{
 				value3 = num2;
 			}
-			value2 -= (long)x;
-			value3 -= (long)y;
+			value2 -= x;
+			value3 -= y;
 			if (value2 > global::System.Int32.MaxValue)
 			{
 				value2 = global::System.Int32.MaxValue;

@@ -158,7 +158,7 @@ namespace net.obteren.document
 		public int getRed()
 		{
 			// Masking keeps each getter in the range 0 to 255.
-			return ((int) r) & 255;
+			return r & 255;
 		}
 
 		/// <summary>
@@ -166,7 +166,7 @@ namespace net.obteren.document
 		/// <returns> The Green color integer </returns>
 		public int getGreen()
 		{
-			return ((int) g) & 255;
+			return g & 255;
 		}
 
 		/// <summary>
@@ -174,7 +174,7 @@ namespace net.obteren.document
 		/// <returns> The Blue component color integer </returns>
 		public int getBlue()
 		{
-			return ((int) b) & 255;
+			return b & 255;
 		}
 
 		/// <summary>
@@ -200,7 +200,7 @@ namespace net.obteren.document
 		/// </summary>
 		public int getAlpha()
 		{
-			return ((int) alpha) & 255;
+			return alpha & 255;
 		}
 
 		/// <summary>
@@ -211,9 +211,9 @@ namespace net.obteren.document
 		public RgbColor(RgbColor src, int alpha)
 		{
 			// A null src throws here. Only alpha is taken from the argument.
-			r = (byte) src.r;
-			g = (byte) src.g;
-			b = (byte) src.b;
+			r = src.r;
+			g = src.g;
+			b = src.b;
 			this.alpha = (byte) alpha;
 		}
 
@@ -307,7 +307,7 @@ namespace net.obteren.document
 		public RgbColor()
 		{
 			// The chained assignment sets all three channels to 0.
-			this.r = (byte) (this.b = (byte) (this.g = 0));
+			this.r = this.b = this.g = 0;
 			alpha = unchecked((byte)-1);
 		}
 
@@ -316,10 +316,10 @@ namespace net.obteren.document
 		/// </summary>
 		public RgbColor(RgbColor src)
 		{
-			r = (byte) src.r;
-			g = (byte) src.g;
-			b = (byte) src.b;
-			alpha = (byte) src.alpha;
+			r = src.r;
+			g = src.g;
+			b = src.b;
+			alpha = src.alpha;
 		}
 
 		/// <summary>

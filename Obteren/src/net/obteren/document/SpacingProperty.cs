@@ -52,7 +52,7 @@ namespace net.obteren.document
 			// Requires after to be non-null, or this throws.
 			int spaceAfter = after.intValue();
 			
-			return (int) System.Math.Max(nextBefore, spaceAfter);
+			return System.Math.Max(nextBefore, spaceAfter);
 		}
 		
 		public override bool equals(System.Object o)
@@ -66,19 +66,19 @@ namespace net.obteren.document
 			SpacingProperty prop = (SpacingProperty) o;
 			// An empty statement means this field matches and the check continues. Two nulls count
 			// as equal.
-			if (((System.Object) before != null && before.equals(prop.before)) || ((System.Object) before == null && (System.Object) prop.before == null))
+			if ((before != null && before.equals(prop.before)) || (before == null && prop.before == null))
 				;
 			else
 				return false;
-			if (((System.Object) line != null && line.equals(prop.line)) || ((System.Object) line == null && (System.Object) prop.line == null))
+			if ((line != null && line.equals(prop.line)) || (line == null && prop.line == null))
 				;
 			else
 				return false;
-			if (((System.Object) lineRule != null && lineRule.equals(prop.lineRule)) || ((System.Object) lineRule == null && (System.Object) prop.lineRule == null))
+			if ((lineRule != null && lineRule.equals(prop.lineRule)) || (lineRule == null && prop.lineRule == null))
 				;
 			else
 				return false;
-			if (((System.Object) after != null && after.equals(prop.after)) || ((System.Object) after == null && (System.Object) prop.after == null))
+			if ((after != null && after.equals(prop.after)) || (after == null && prop.after == null))
 				;
 			else
 				return false;
@@ -201,7 +201,7 @@ namespace net.obteren.document
 			// Requires before to be non-null, or this throws.
 			int spaceBefore = before.intValue();
 			
-			return (int) System.Math.Max(prevAfter, spaceBefore);
+			return System.Math.Max(prevAfter, spaceBefore);
 		}
 		
 		/// <summary> Copy constructor

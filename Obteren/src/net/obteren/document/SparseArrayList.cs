@@ -215,7 +215,7 @@ namespace net.obteren.document
             this.parent = parent;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining), SignatureAttribute("(Ljava/util/List<TT;>;Lnet/windward/document/element/Element;)V")]
-        protected internal SparseArrayList(java.util.List coll, net.obteren.document.element.Element parent):base((java.util.Collection) coll)
+        protected internal SparseArrayList(java.util.List coll, net.obteren.document.element.Element parent):base(coll)
         {
             this.parent = parent;
         }

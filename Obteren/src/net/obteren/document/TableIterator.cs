@@ -799,13 +799,13 @@ namespace net.obteren.document
 			{
 				return (net.obteren.document.TableIterator.BODY_MODE)global::java.lang.Enum.valueOf
 					(ClassLiteral<net.obteren.document.TableIterator.BODY_MODE>.Value
-					, (string)name);
+					, name);
 			}
 
 			[LineNumberTable(42)]
 			[Signature("()V")]
 			private BODY_MODE(string name, int ordinal)
-				: base((string)name, ordinal)
+				: base(name, ordinal)
 			{
 				GC.KeepAlive(this);
 			}

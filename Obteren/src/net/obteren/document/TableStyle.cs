@@ -64,14 +64,14 @@ namespace net.obteren.document
         {
             // Each property type's static setup runs before its copy constructor is used.
             ElementTableProps.bbci();
-            tableProps = new ElementTableProps((global::net.obteren.document.IPropParent)this,
+            tableProps = new ElementTableProps(this,
                 src.tableProps);
 
             ElementRowProps.bbbk();
-            rowProps = new ElementRowProps((global::net.obteren.document.IPropParent)this, src.rowProps);
+            rowProps = new ElementRowProps(this, src.rowProps);
 
             ElementCellProps.bban();
-            cellProps = new ElementCellProps((global::net.obteren.document.IPropParent)this, src.cellProps);
+            cellProps = new ElementCellProps(this, src.cellProps);
 
             // The table style collection is shared with the source, while the property sets,
             // number format, font and alignment get their own copies.
@@ -129,11 +129,11 @@ namespace net.obteren.document
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ctor()
         {
-            tableProps = new ElementTableProps((global::net.obteren.document.IPropParent)this);
+            tableProps = new ElementTableProps(this);
 
-            rowProps = new ElementRowProps((global::net.obteren.document.IPropParent)this);
+            rowProps = new ElementRowProps(this);
 
-            cellProps = new ElementCellProps((global::net.obteren.document.IPropParent)this);
+            cellProps = new ElementCellProps(this);
 
             alignment = new CellAlignmentProperty();
         }
@@ -194,7 +194,7 @@ namespace net.obteren.document
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool equals(object o)
         {
-            if((object)this == o)
+            if(this == o)
                 return true;
 
             if(o == null || GetType() != o.GetType())

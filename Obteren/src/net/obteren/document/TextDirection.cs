@@ -67,7 +67,7 @@ namespace net.obteren.document
 		{
 			TextDirection @this = this;
 			bool result;
-			if ((object)this == o)
+			if (this == o)
 			{
 				result = true;
 			}

@@ -107,7 +107,7 @@ namespace net
 						return flag;
 					}
 					global::net.obteren.env.TRAP.trap();
-					return (string) null;
+					return null;
 				}
 
 				[MethodImpl(MethodImplOptions.NoInlining)]
@@ -150,7 +150,7 @@ namespace net
 						return flag;
 					}
 					global::net.obteren.env.TRAP.trap();
-					return (string) null;
+					return null;
 				}
 
 				[LineNumberTable(new byte[] { 161, 202, 176, 188, 110, 179, 134, 114, 99, 159, 0, 109, 98, 242, 56, 230, 75 })]
@@ -182,11 +182,11 @@ namespace net
 						}
 						if (!global::net.obteren.document.Theme.themeClrFallbacks.containsKey(themeColor))
 						{
-							return (global::net.obteren.document.RgbColor) null;
+							return null;
 						}
 						themeColor = (string) global::net.obteren.document.Theme.themeClrFallbacks.get(themeColor);
 					}
-					return (global::net.obteren.document.RgbColor) null;
+					return null;
 				}
 
 				public virtual string getFileContents()
@@ -229,11 +229,11 @@ namespace net
 						}
 						if (!global::net.obteren.document.Theme.themeClrFallbacks.containsKey(themeColor))
 						{
-							return (global::net.obteren.document.RgbColor) null;
+							return null;
 						}
 						themeColor = (string) global::net.obteren.document.Theme.themeClrFallbacks.get(themeColor);
 					}
-					return (global::net.obteren.document.RgbColor) null;
+					return null;
 				}
 
 				[LineNumberTable((ushort)171)]
@@ -259,15 +259,15 @@ namespace net
 					this.fontMinor[0] = "Times New Roman";
 					this.fontMinor[2] = "Times New Roman";
 					this.fontMinor[3] = "MS Mincho";
-					this.themeMajorFontScripts = (global::java.util.Map) new global::java.util.HashMap();
-					this.themeMinorFontScripts = (global::java.util.Map) new global::java.util.HashMap();
-					this.themeClrOverrides = (global::java.util.Map) new global::java.util.HashMap();
-					this.themeClrMap = (global::java.util.Map) new global::java.util.HashMap();
+					this.themeMajorFontScripts = new global::java.util.HashMap();
+					this.themeMinorFontScripts = new global::java.util.HashMap();
+					this.themeClrOverrides = new global::java.util.HashMap();
+					this.themeClrMap = new global::java.util.HashMap();
 					this.relationshipsPart = new global::net.obteren.format.RelationshipsPart();
-					this.fills = (global::java.util.List) new global::java.util.ArrayList();
-					this.backgroundFills = (global::java.util.List) new global::java.util.ArrayList();
-					this.outlines = (global::java.util.List) new global::java.util.ArrayList();
-					this.effects = (global::java.util.List) new global::java.util.ArrayList();
+					this.fills = new global::java.util.ArrayList();
+					this.backgroundFills = new global::java.util.ArrayList();
+					this.outlines = new global::java.util.ArrayList();
+					this.effects = new global::java.util.ArrayList();
 				}
 
 				[MethodImpl(MethodImplOptions.NoInlining)]
@@ -282,9 +282,9 @@ namespace net
 					// The font arrays are copied, so later setFontMajor or setFontMinor calls do
 					// not reach the source. themeDoc, on the other hand, is shared with src.
 					this.fontMajor = new string[4];
-					global::System.Array.Copy((global::System.Array) src.fontMajor, 0, (global::System.Array) this.fontMajor, 0, this.fontMajor.Length);
+					global::System.Array.Copy(src.fontMajor, 0, fontMajor, 0, this.fontMajor.Length);
 					this.fontMinor = new string[4];
-					global::System.Array.Copy((global::System.Array) src.fontMinor, 0, (global::System.Array) this.fontMinor, 0, this.fontMinor.Length);
+					global::System.Array.Copy(src.fontMinor, 0, fontMinor, 0, this.fontMinor.Length);
 					// Each map is cleared and refilled rather than replaced, so this theme keeps
 					// its own map objects while holding the same entries as src.
 					this.themeMajorFontScripts.clear();
@@ -302,13 +302,13 @@ namespace net
 					// The lists are refilled with the same style objects as src, so those elements
 					// are shared.
 					this.fills.clear();
-					this.fills.addAll((global::java.util.Collection) src.fills);
+					this.fills.addAll(src.fills);
 					this.backgroundFills.clear();
-					this.backgroundFills.addAll((global::java.util.Collection) src.backgroundFills);
+					this.backgroundFills.addAll(src.backgroundFills);
 					this.outlines.clear();
-					this.outlines.addAll((global::java.util.Collection) src.outlines);
+					this.outlines.addAll(src.outlines);
 					this.effects.clear();
-					this.effects.addAll((global::java.util.Collection) src.effects);
+					this.effects.addAll(src.effects);
 				}
 
 				public virtual string[] getFontMajor()
@@ -349,7 +349,7 @@ namespace net
 						return this.getFontMinor(themeName, locale);
 					}
 					global::net.obteren.env.TRAP.trap();
-					return (string) null;
+					return null;
 				}
 
 				[LineNumberTable(new byte[] { 160, 103, 115, 105, 2, 166 })]
@@ -529,7 +529,7 @@ namespace net
 				[Signature("()Ljava/util/Map<Ljava/lang/String;Ljava/lang/String;>;")]
 				public virtual global::java.util.Map getThemeOverrideMap()
 				{
-					return (global::java.util.Map) this.themeClrOverrides;
+					return themeClrOverrides;
 				}
 
 				[MethodImpl(MethodImplOptions.NoInlining)]
@@ -563,25 +563,25 @@ namespace net
 				[Signature("()Ljava/util/Map<Ljava/lang/String;Lnet/obteren/document/RgbColor;>;")]
 				public virtual global::java.util.Map getThemeClrMap()
 				{
-					return (global::java.util.Map) this.themeClrMap;
+					return themeClrMap;
 				}
 
 				[Signature("()Ljava/util/Map<Ljava/lang/String;Ljava/lang/String;>;")]
 				public virtual global::java.util.Map getThemeMinorFontScripts()
 				{
-					return (global::java.util.Map) this.themeMinorFontScripts;
+					return themeMinorFontScripts;
 				}
 
 				[Signature("()Ljava/util/Map<Ljava/lang/String;Ljava/lang/String;>;")]
 				public virtual global::java.util.Map getThemeMajorFontScripts()
 				{
-					return (global::java.util.Map) this.themeMajorFontScripts;
+					return themeMajorFontScripts;
 				}
 
 				[Signature("()Ljava/util/Map<Ljava/lang/String;Ljava/lang/String;>;")]
 				public virtual global::java.util.Map getThemeClrOverrides()
 				{
-					return (global::java.util.Map) this.themeClrOverrides;
+					return themeClrOverrides;
 				}
 
 				public virtual string[] getFontMinor()
@@ -636,7 +636,7 @@ namespace net
 				[LineNumberTable(new byte[] { 162, 18, 102, 147, 135, 117, 117, 117, 117, 117, 117 })]
 				public override bool equals(object o)
 				{
-					if ((object) this == o)
+					if (this == o)
 					{
 						return true;
 					}
@@ -648,11 +648,11 @@ namespace net
 						return false;
 					}
 					global::net.obteren.document.Theme theme = (global::net.obteren.document.Theme) o;
-					if (!global::java.util.Arrays.equals((object[]) this.fontMajor, (object[]) theme.fontMajor))
+					if (!global::java.util.Arrays.equals(fontMajor, theme.fontMajor))
 					{
 						return false;
 					}
-					if (!global::java.util.Arrays.equals((object[]) this.fontMinor, (object[]) theme.fontMinor))
+					if (!global::java.util.Arrays.equals(fontMinor, theme.fontMinor))
 					{
 						return false;
 					}
@@ -681,8 +681,8 @@ namespace net
 				{
 					// This uses the same fields as equals, combined with factor 31, so equal
 					// themes give equal hash codes.
-					int num = global::java.util.Arrays.hashCode((object[]) this.fontMajor);
-					num = 31 * num + global::java.util.Arrays.hashCode((object[]) this.fontMinor);
+					int num = global::java.util.Arrays.hashCode(fontMajor);
+					num = 31 * num + global::java.util.Arrays.hashCode(fontMinor);
 					num = 31 * num + this.themeMajorFontScripts.hashCode();
 					num = 31 * num + this.themeMinorFontScripts.hashCode();
 					num = 31 * num + this.themeClrOverrides.hashCode();
@@ -693,7 +693,7 @@ namespace net
 				[LineNumberTable(new byte[] { 11, 106, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 245, 161, 78 })]
 				static Theme()
 				{
-					global::net.obteren.document.Theme.themeClrFallbacks = (global::java.util.Map) new global::java.util.HashMap();
+					global::net.obteren.document.Theme.themeClrFallbacks = new global::java.util.HashMap();
 					global::net.obteren.document.Theme.themeClrFallbacks.put("a:t1", "a:tx1");
 					global::net.obteren.document.Theme.themeClrFallbacks.put("a:t2", "a:tx2");
 					global::net.obteren.document.Theme.themeClrFallbacks.put("a:text1", "a:dk1");

@@ -358,7 +358,7 @@ namespace net.obteren.document
 		{
 			StringBuilder sb = new StringBuilder();
 			sb.append("Underline{color=");
-			sb.append((object) color);
+			sb.append(color);
 			sb.append(new StringBuilder().append(", type=").append(type).append(", val='").toString());
 			sb.append(val);
 			sb.append('\'');

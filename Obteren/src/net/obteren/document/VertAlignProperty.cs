@@ -40,7 +40,7 @@ namespace net.obteren.document
 			{
 				30, 105
 			})]
-		public VertAlignProperty(VertAlignProperty src) : base((AlignProperty) src)
+		public VertAlignProperty(VertAlignProperty src) : base(src)
 		{
 		}
 

@@ -87,10 +87,10 @@ namespace net.obteren.document.element
 		public const int TYPE_PPTX_CONNECTOR_SHAPE = 64;
 
 		// Values the status byte can hold. The default of 0 is none of these.
-		public const byte FF_STATUS_NEXT_PAGE = (byte) 1;
-		public const byte FF_STATUS_PARTIAL = (byte) 2;
-		public const byte FF_STATUS_ON_PAGE = (byte) 3;
-		public const byte FF_STATUS_MAYBE = (byte) 4;
+		public const byte FF_STATUS_NEXT_PAGE = 1;
+		public const byte FF_STATUS_PARTIAL = 2;
+		public const byte FF_STATUS_ON_PAGE = 3;
+		public const byte FF_STATUS_MAYBE = 4;
 
 		// Shared counter that hands out referenceId values. Every construction advances it with no
 		// locking, so ids are unique only while elements are built from a single thread.
@@ -100,7 +100,7 @@ namespace net.obteren.document.element
 		public const int COPY_MODE_SHALLOW_ASSIGN = 1;
 		public const int COPY_MODE_DEEP_DUPLICATE = 3;
 
-		private byte status = (byte) 0;
+		private byte status = 0;
 		private Element prev;
 		private Element next;
 		private int referenceId;

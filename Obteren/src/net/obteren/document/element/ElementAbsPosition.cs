@@ -71,15 +71,15 @@ namespace net.obteren.document.element
         /// These defaults are shared static instances and are returned directly by the getters, so
         /// every element without its own value gets the same object.
         /// </summary>
-        static readonly WrapProperty WRAP_INLINE = new WrapProperty((byte) 105);
+        static readonly WrapProperty WRAP_INLINE = new WrapProperty(105);
         static readonly HorzPositionRelativeProperty defaultPositionHorizontalRelative =
-            new HorzPositionRelativeProperty((byte) 0);
+            new HorzPositionRelativeProperty(0);
         static readonly HorzPositionRelativeProperty defaultPptxPositionHorizontalRelative =
-            new HorzPositionRelativeProperty((byte) 2);
+            new HorzPositionRelativeProperty(2);
         static readonly VertPositionRelativeProperty defaultPositionVerticalRelative =
-            new VertPositionRelativeProperty((byte) 0);
+            new VertPositionRelativeProperty(0);
         static readonly VertPositionRelativeProperty defaultPptxPositionVerticalRelative =
-            new VertPositionRelativeProperty((byte) 2);
+            new VertPositionRelativeProperty(2);
         static readonly HorzAlignProperty defaultHorizontal =
             new HorzAlignProperty('!');
         static readonly VertAlignProperty defaultVertical =

@@ -115,8 +115,8 @@ namespace net.obteren.document.element
                 // This is the axis-aligned box around the rotated extent. A 100 x 50 block at 45
                 // degrees gives floor(100*0.7071 + 50*0.7071) = 106 for both width and height. At
                 // 90 degrees it gives 50 x 100. Flooring can drop up to one unit.
-                int width = ByteCodeHelper.d2i(java.lang.Math.floor((double)num * num4 + (double)num2 * num3));
-                int height = ByteCodeHelper.d2i(java.lang.Math.floor((double)num2 * num4 + (double)num * num3));
+                int width = ByteCodeHelper.d2i(java.lang.Math.floor(num * num4 + num2 * num3));
+                int height = ByteCodeHelper.d2i(java.lang.Math.floor(num2 * num4 + num * num3));
                 result = new RectangleInt(x, y, width, height);
             }
             return result;

@@ -32,7 +32,7 @@ namespace net.obteren.document.element
 			25, 105, 108, 108, 108
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public ElementBreak(ElementBreak src) : base((Element)src)
+		public ElementBreak(ElementBreak src) : base(src)
 		{
 			breakType = src.breakType;
 			inPrevPara = src.inPrevPara;
@@ -84,7 +84,7 @@ namespace net.obteren.document.element
 			}
 			// Compares exact runtime types, so a subclass instance never equals an ElementBreak
 			// even with the same fields.
-			if (o == null || (object)GetType() != (object)o.GetType())
+			if (o == null || GetType() != (object)o.GetType())
 			{
 				return false;
 			}

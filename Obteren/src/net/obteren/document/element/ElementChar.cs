@@ -734,7 +734,7 @@ namespace net.obteren.document.element
 				}
 				if (thisLevelProp.getState() == 0)
 					return new PropertyChaining.ProcessStatus(result, true);
-				return new PropertyChaining.ProcessStatus(Boolean.valueOf((bool)(result.booleanValue() ^ Boolean.TRUE.booleanValue())),true);
+				return new PropertyChaining.ProcessStatus(Boolean.valueOf(result.booleanValue() ^ Boolean.TRUE.booleanValue()),true);
 			}
 		}
 
@@ -1664,7 +1664,7 @@ namespace net.obteren.document.element
 				calculatedFont = calculatedFont.dupWithOverrides(calculatedFont.getAscii(), calculatedFont.gethAnsi(), cs, calculatedFont.getEastAsia(), calculatedFont.getAsciiTheme(), calculatedFont.gethAnsiTheme(), null, calculatedFont.getEastAsiaTheme(), calculatedFont.getHint());
 			if (eastAsia != null)
 				calculatedFont = calculatedFont.dupWithOverrides(calculatedFont.getAscii(), calculatedFont.gethAnsi(), calculatedFont.getCs(), eastAsia, calculatedFont.getAsciiTheme(), calculatedFont.gethAnsiTheme(), calculatedFont.getCsTheme(), null, calculatedFont.getHint());
-			if ((object)original != (object)calculatedFont)
+			if (original != calculatedFont)
 				setFont(calculatedFont);
 		}
 

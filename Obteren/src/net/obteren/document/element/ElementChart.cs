@@ -26,7 +26,7 @@ namespace net.obteren.document.element{
         [global::IKVM.Attributes.LineNumberTable(new byte[] {
                 159, 171, 105, 105})]
         public ElementChart(net.obteren.document.element.ElementChart src) : 
-                base(((net.obteren.document.element.ElementChartBase)(src))) {
+                base(src) {
             // The base copy constructor runs first, then assign copies the base state again and
             // adds the populated flag. The new chart therefore matches src in full.
             this.assign(src);
@@ -56,7 +56,7 @@ namespace net.obteren.document.element{
         [global::IKVM.Attributes.LineNumberTable(new byte[] {
                 38, 105, 113})]
         public ElementChart(net.obteren.document.atweb.ElementChartFields fields) : 
-                base(((net.obteren.document.atweb.ElementChartBaseFields)(fields))) {
+                base(fields) {
             // fields.populated must not be null, because it is unboxed here.
             this.populated = fields.populated.booleanValue();
         }

@@ -49,7 +49,7 @@ namespace net.obteren.document.element {
 			// so it no longer starts with a digit. A digit string too long for an int throws, is
 			// ignored here, and loses its digits in the loop below instead.
 			try {
-				global::java.lang.Integer.parseInt(((object)result).ToString());
+				global::java.lang.Integer.parseInt(result.ToString());
 				result.insert(0, 'N');
 			}
 			catch (System.Exception ) {
@@ -61,7 +61,7 @@ namespace net.obteren.document.element {
 			}
 			// The result is truncated to at most 40 characters, after the prefix and stripping
 			// steps, so the 'N' counts toward the limit.
-			string r = result.length() <= 40 ? ((object)result).ToString() : result.substring(0, 40);
+			string r = result.length() <= 40 ? result.ToString() : result.substring(0, 40);
 			// A warning is logged only when the final name differs from the trimmed input.
 			if (!@string.Equals(r)) {
 				log.warn("The bookmark \'" + @string + "\' was renamed \'" + r + "\' due to Word naming requirements");

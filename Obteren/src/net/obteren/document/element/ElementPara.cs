@@ -524,7 +524,7 @@ namespace net.obteren.document.element
                 global::net.obteren.document.element.Element elem = (global::net.obteren.document.element.Element)it.next();
                 // This compares references, not values. An equal but separate tag does not count,
                 // and only the top level of the body is checked.
-                if (elem is global::net.obteren.tags.BaseTag && (object)elem == (object)tag)
+                if (elem is global::net.obteren.tags.BaseTag && elem == tag)
                     return true;
             }
 
@@ -650,7 +650,7 @@ namespace net.obteren.document.element
                 return false;
             // The body is compared as a list, element by element in order, using each element's
             // equals().
-            if (!((global::java.util.AbstractList)body).equals(((global::net.obteren.document.element.ElementPara)obj).body))
+            if (!body.equals(((global::net.obteren.document.element.ElementPara)obj).body))
                 return false;
             return true;
         }

@@ -27,7 +27,7 @@ namespace net.obteren.document.element
 
 		[LineNumberTable(new byte[] { 159, 182, 105, 108 })]
 		public ElementParaEnd(net.obteren.document.element.ElementParaEnd src)
-			: base((net.obteren.document.element.Element)src)
+			: base(src)
 		{
 			// Shares the source's paragraph rather than copying it, so both end markers point at
 			// the same start element.

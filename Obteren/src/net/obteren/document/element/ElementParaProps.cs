@@ -1021,7 +1021,7 @@ namespace net.obteren.document.element {
 				ret.append("," + background.toString());
 			if (border != null)
 				ret.append(",border:" + border);
-			ret.append(",tabs:").append((object)tabList);
+			ret.append(",tabs:").append(tabList);
 			return ret.toString();
 		}
 
@@ -1460,7 +1460,7 @@ namespace net.obteren.document.element {
 		public virtual ElementPara getPara()	{
 			// Returns null when no paragraph parent was given, as with the section or header
 			// constructors.
-			return this.parent is ElementPara ? (ElementPara)this.parent : null;
+			return this.parent is ElementPara ? parent : null;
 		}
 
 		/**
@@ -1702,7 +1702,7 @@ namespace net.obteren.document.element {
 		private object getObjectProperty(PropertyElement element, object defaultValue) {
 			// Single-object properties take the first defined value found, with no field-level
 			// merging.
-			return getProperty(element, defaultValue, (PropertyChaining.ProcessProperty)PropertyChaining.bbea, true);
+			return getProperty(element, defaultValue, PropertyChaining.bbea, true);
 		}
 
 		[Serializable]

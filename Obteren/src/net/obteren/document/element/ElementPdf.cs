@@ -56,7 +56,7 @@ namespace net.obteren.document.element
 
 		[LineNumberTable(new byte[] { 3, 105, 108, 108, 108, 108, 108 })]
 		public ElementPdf(net.obteren.document.element.ElementPdf src)
-			: base((net.obteren.document.element.Element)src)
+			: base(src)
 		{
 			// The copy shares the stream, the reader and the bookmark list with the source, so
 			// closing either element closes them for both.

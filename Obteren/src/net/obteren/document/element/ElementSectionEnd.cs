@@ -18,7 +18,7 @@ namespace net.obteren.document.element
 
 		[LineNumberTable(new byte[] { 159, 183, 105, 108 })]
 		public ElementSectionEnd(ElementSectionEnd src)
-			: base((Element)src)
+			: base(src)
 		{
 			section = src.section;
 		}

@@ -110,14 +110,14 @@ public partial class ElementSymbol:ElementDisplay
 			return 55;
 		}
 		
-		public ElementSymbol(net.obteren.document.atweb.ElementSymbolFields fields):base((net.obteren.document.atweb.ElementDisplayFields) fields)
+		public ElementSymbol(net.obteren.document.atweb.ElementSymbolFields fields):base(fields)
 		{
 			
 			// Fields left null keep the defaults from field initialisation. A partial field set
 			// only overrides what it actually holds.
-			if (null != (object) fields.symbol)
+			if (null != fields.symbol)
 				symbol = fields.symbol.intValue();
-			if (null != (object) fields.display)
+			if (null != fields.display)
 				display = fields.display.booleanValue();
 		}
 	}

@@ -71,9 +71,9 @@ public partial class ElementTab:Element
 			ElementTab tab = (ElementTab) obj;
 			// When both sides have null attributes they count as a match. When only one side is
 			// null they do not.
-			if ((object) tab.attributes == null)
+			if (tab.attributes == null)
 			{
-				if ((object) attributes != null)
+				if (attributes != null)
 					return false;
 			}
 			else if (!tab.attributes.equals(attributes))
@@ -97,7 +97,7 @@ public partial class ElementTab:Element
 			// absolute and xPos are left out of the hash. Tabs that differ only in those values
 			// still hash alike, which stays consistent with equals. The char relativeTo widens to
 			// its code point before the XOR.
-			return width ^ relativeTo ^ (((object) attributes != null)?attributes.hashCode():0);
+			return width ^ relativeTo ^ ((attributes != null)?attributes.hashCode():0);
 		}
 
 		/// <returns> the Element type (used by Element.getType()).
@@ -204,7 +204,7 @@ public partial class ElementTab:Element
 		/// </returns>
 		public override System.String toString()
 		{
-			return "tab{x:" + xPos + ",w:" + width + "," + ((object) attributes == null ? "null" : attributes.ToString()) + '}';
+			return "tab{x:" + xPos + ",w:" + width + "," + (attributes == null ? "null" : attributes.ToString()) + '}';
 		}
 
 		/// <summary> Scale all of the metrics and recalc the extents after all things like font size and margins
@@ -228,16 +228,16 @@ public partial class ElementTab:Element
 			xPos = Element.scaleX(section, xPos, (double) pct);
 			width = Element.scaleWidth(width, (double) pct);
 		}
-		public ElementTab(net.obteren.document.atweb.ElementTabFields fields):base((net.obteren.document.atweb.ElementFields) fields)
+		public ElementTab(net.obteren.document.atweb.ElementTabFields fields):base(fields)
 		{
 			
 			// Each value is taken from fields only when it is present. Otherwise the field
 			// initialiser value stays.
-			if (null != (object) fields.width)
+			if (null != fields.width)
 				width = fields.width.intValue();
-			if (null != (object) fields.absolute)
+			if (null != fields.absolute)
 				absolute = fields.absolute.booleanValue();
-			if (null != (object) fields.relativeTo)
+			if (null != fields.relativeTo)
 				relativeTo = fields.relativeTo.charValue();
 			
             // This runs on every construction from fields, after all values have been applied.

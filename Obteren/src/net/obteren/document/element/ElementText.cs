@@ -118,7 +118,7 @@ namespace net.obteren.document.element
 			{
 				return true;
 			}
-			if (o == null || (object)GetType() != (object)o.GetType())
+			if (o == null || GetType() != (object)o.GetType())
 			{
 				return false;
 			}

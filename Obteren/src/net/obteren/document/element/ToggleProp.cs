@@ -58,7 +58,7 @@ namespace net.obteren.document.element {
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {43, 102, 147, 135, 144})]
         public override bool equals(object o) {
             ToggleProp toggleProp1 = this;
-            if ((object) this == o)
+            if (this == o)
                 return true;
             if (o == null || this.GetType() != o.GetType())
                 return false;
@@ -125,12 +125,12 @@ namespace net.obteren.document.element {
         [System.Security.SecurityCritical]
         [IKVM.Attributes.HideFromJavaAttribute]
         void System.Runtime.Serialization.ISerializable.GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
-            ikvm.@internal.Serialization.writeObject((object) this, info);
+            ikvm.@internal.Serialization.writeObject(this, info);
         }
 
         [IKVM.Attributes.HideFromJavaAttribute]
         protected ToggleProp(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
-            ikvm.@internal.Serialization.readObject((object) this, info);
+            ikvm.@internal.Serialization.readObject(this, info);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace net.obteren.document.element.content_control
 
         /// <summary>Copy constructor.</summary>
         /// <param name="src">The source to make this a copy of.</param>
-        protected internal ElementContentControlBase( ElementContentControlBase src ) : base( (Element)src )
+        protected internal ElementContentControlBase( ElementContentControlBase src ) : base( src )
         {
             // The XML strings are shared with the source, not copied; charFormatting and para are
             // not carried over.

@@ -233,7 +233,7 @@ namespace net.obteren.document.element.content_control
         {
             net.obteren.document.RectangleInt extent = base.getExtent(line);
             // For example, a base height of 240 becomes 300.
-            extent.height = global::IKVM.Runtime.ByteCodeHelper.f2i((float)((float)extent.height * 1.25f));
+            extent.height = global::IKVM.Runtime.ByteCodeHelper.f2i((float)(extent.height * 1.25f));
             net.obteren.document.element.ElementText elementText = null;
             net.obteren.document.element.ElementChar elementChar = null;
             net.obteren.document.DocIterator.barg();
@@ -290,7 +290,7 @@ namespace net.obteren.document.element.content_control
                 {
                     // The average width of one character in the widest run, e.g. 600 wide over 5
                     // characters gives 120.
-                    num2 = (float)elementText.getWidth() / (float)elementText.getBuffer().length();
+                    num2 = elementText.getWidth() / (float)elementText.getBuffer().length();
                 }
                 else if (elementChar == null)
                 {
@@ -301,11 +301,11 @@ namespace net.obteren.document.element.content_control
                 {
                     // Width per character is taken from the font size, e.g. size 22 gives about
                     // 107.
-                    num2 = (float)elementChar.getCalculatedFontSize() * 4.8636365f;
+                    num2 = elementChar.getCalculatedFontSize() * 4.8636365f;
                 }
                 // The three constants add 432 to the text width; for example 8 characters at 120
                 // each give 960 + 432 = 1392.
-                extent.width = global::IKVM.Runtime.ByteCodeHelper.f2i((float)num * num2) + 36 + 360 + 36;
+                extent.width = global::IKVM.Runtime.ByteCodeHelper.f2i(num * num2) + 36 + 360 + 36;
             }
             return extent;
         }

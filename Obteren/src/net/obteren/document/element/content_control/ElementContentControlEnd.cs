@@ -52,7 +52,7 @@ namespace net.obteren.document.element.content_control
         /// </summary>
         public virtual bool isMatch(net.obteren.document.element.content_control.ElementContentControl ctrlStart)
         {
-            return (object)ctrlStart == (object)this.control;
+            return ctrlStart == control;
         }
 
         public override int getType()

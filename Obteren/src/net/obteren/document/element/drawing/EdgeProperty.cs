@@ -26,7 +26,7 @@ namespace net.obteren.document.element.drawing
 
 	public int getBottom()
 {
-		return (object) bottomValue != null ? bottomValue.intValue() : 0;
+		return bottomValue != null ? bottomValue.intValue() : 0;
 	}
 
 	public EdgeProperty(java.lang.Integer left, java.lang.Integer top, java.lang.Integer right, java.lang.Integer bottom)
@@ -59,42 +59,42 @@ namespace net.obteren.document.element.drawing
 	/// </summary>
 	public EdgeProperty dupWithOverrides(java.lang.Integer left, java.lang.Integer top, java.lang.Integer right, java.lang.Integer bottom)
 {
-		return new EdgeProperty((object) left == null ? this.leftValue : left, (object) top == null ? this.topValue : top, (object) right == null ? this.rightValue : right, (object) bottom == null ? this.bottomValue : bottom);
+		return new EdgeProperty(left == null ? this.leftValue : left, top == null ? this.topValue : top, right == null ? this.rightValue : right, bottom == null ? this.bottomValue : bottom);
 	}
 
 	public int getLeft()
 {
-		return (object) this.leftValue != null ? this.leftValue.intValue() : 0;
+		return leftValue != null ? this.leftValue.intValue() : 0;
 	}
 
 	public int getTop()
 {
-		return (object) this.topValue != null ? this.topValue.intValue() : 0;
+		return topValue != null ? this.topValue.intValue() : 0;
 	}
 
 	public int getRight()
 {
-		return (object) this.rightValue != null ? this.rightValue.intValue() : 0;
+		return rightValue != null ? this.rightValue.intValue() : 0;
 	}
 
 	public bool isLeftSet()
 {
-		return (object) this.leftValue != null;
+		return leftValue != null;
 	}
 
 	public bool isTopSet()
 {
-		return (object) this.topValue != null;
+		return topValue != null;
 	}
 
 	public bool isRightSet()
 {
-		return (object) this.rightValue != null;
+		return rightValue != null;
 	}
 
 	public bool isBottomSet()
 {
-		return (object) this.bottomValue != null;
+		return bottomValue != null;
 	}
 
 	/// <summary>
@@ -106,7 +106,7 @@ namespace net.obteren.document.element.drawing
 
 	public bool isSet()
 {
-		return (object) this.leftValue != null || (object) this.topValue != null || (object) this.rightValue != null || (object) this.bottomValue != null;
+		return leftValue != null || topValue != null || rightValue != null || bottomValue != null;
 	}
 
 	/// <summary>
@@ -115,10 +115,10 @@ namespace net.obteren.document.element.drawing
 	/// </summary>
 	public bool isNotZero()
 {
-		bool allZero = ((object) this.leftValue == null || this.leftValue.intValue() == 0)
-			&& ((object) this.topValue == null || this.topValue.intValue() == 0)
-			&& ((object) this.rightValue == null || this.rightValue.intValue() == 0)
-			&& ((object) this.bottomValue == null || this.bottomValue.intValue() == 0);
+		bool allZero = (leftValue == null || this.leftValue.intValue() == 0)
+			&& (topValue == null || this.topValue.intValue() == 0)
+			&& (rightValue == null || this.rightValue.intValue() == 0)
+			&& (bottomValue == null || this.bottomValue.intValue() == 0);
 		return !allZero;
 	}
 
@@ -128,7 +128,7 @@ namespace net.obteren.document.element.drawing
 	/// </summary>
 	public override bool equals(object o)
 {
-		if ((object) this == o)
+		if (this == o)
 {
 			return true;
 		}
@@ -137,19 +137,19 @@ namespace net.obteren.document.element.drawing
 			return false;
 		}
 		EdgeProperty that = (EdgeProperty) o;
-		if ((object) this.leftValue != null ? !this.leftValue.equals(that.leftValue) : (object) that.leftValue != null)
+		if (leftValue != null ? !this.leftValue.equals(that.leftValue) : that.leftValue != null)
 {
 			return false;
 		}
-		if ((object) this.topValue != null ? !this.topValue.equals(that.topValue) : (object) that.topValue != null)
+		if (topValue != null ? !this.topValue.equals(that.topValue) : that.topValue != null)
 {
 			return false;
 		}
-		if ((object) this.rightValue != null ? !this.rightValue.equals(that.rightValue) : (object) that.rightValue != null)
+		if (rightValue != null ? !this.rightValue.equals(that.rightValue) : that.rightValue != null)
 {
 			return false;
 		}
-		if ((object) this.bottomValue != null ? !this.bottomValue.equals(that.bottomValue) : (object) that.bottomValue != null)
+		if (bottomValue != null ? !this.bottomValue.equals(that.bottomValue) : that.bottomValue != null)
 {
 			return false;
 		}
@@ -162,16 +162,16 @@ namespace net.obteren.document.element.drawing
 	/// </summary>
 	public override int hashCode()
 {
-		int result = (object) this.leftValue == null ? 0 : this.leftValue.hashCode();
-		result = 31 * result + ((object) this.topValue == null ? 0 : this.topValue.hashCode());
-		result = 31 * result + ((object) this.rightValue == null ? 0 : this.rightValue.hashCode());
-		result = 31 * result + ((object) this.bottomValue == null ? 0 : this.bottomValue.hashCode());
+		int result = leftValue == null ? 0 : this.leftValue.hashCode();
+		result = 31 * result + (topValue == null ? 0 : this.topValue.hashCode());
+		result = 31 * result + (rightValue == null ? 0 : this.rightValue.hashCode());
+		result = 31 * result + (bottomValue == null ? 0 : this.bottomValue.hashCode());
 		return result;
 	}
 
 	public override string toString()
 {
-		return new java.lang.StringBuilder().append("EdgeProperty{left=").append((object) this.leftValue).append(", top=").append((object) this.topValue).append(", right=").append((object) this.rightValue).append(", bottom=").append((object) this.bottomValue).append('}').toString();
+		return new java.lang.StringBuilder().append("EdgeProperty{left=").append(leftValue).append(", top=").append(topValue).append(", right=").append(rightValue).append(", bottom=").append(bottomValue).append('}').toString();
 	}
 
 	static EdgeProperty()

@@ -107,7 +107,7 @@ namespace net.obteren.document.element.drawing
             try
             {
                 net.obteren.env.xml.TinyDocument tinyDocument = loadXML(content);
-                TinyNode tinyNode = tinyDocument.selectSingleNode((Map)expectedNamespaces, xpath);
+                TinyNode tinyNode = tinyDocument.selectSingleNode(expectedNamespaces, xpath);
                 if (tinyNode != null)
                 {
                     tinyElement = (TinyElement)tinyNode;
@@ -153,7 +153,7 @@ namespace net.obteren.document.element.drawing
             // 2000000 over chExt cx 1000000 gives 2.0, so a child 500000 wide draws 1000000 wide.
             // If chExt is missing the divisor stays 0, and the floating division yields infinity
             // or NaN rather than throwing.
-            return (double)num / (double)num2;
+            return num / (double)num2;
         }
 
         [Modifiers(Modifiers.Public | Modifiers.Super)]
@@ -184,7 +184,7 @@ namespace net.obteren.document.element.drawing
             // Same ratio as getScaleX but on the cy attributes. Example: ext cy 900000 over chExt
             // cy 300000 gives 3.0; a missing chExt leaves the divisor 0 and the result is infinity
             // or NaN.
-            return (double)num / (double)num2;
+            return num / (double)num2;
         }
 
 
@@ -471,7 +471,7 @@ namespace net.obteren.document.element.drawing
             try
             {
                 net.obteren.env.xml.TinyDocument tinyDocument = loadXML(content);
-                tinyList = tinyDocument.selectNodes((Map)expectedNamespaces, xpath);
+                tinyList = tinyDocument.selectNodes(expectedNamespaces, xpath);
             }
             catch (TinyException ex)
             {
@@ -764,7 +764,7 @@ namespace net.obteren.document.element.drawing
                 // Child extents are in the group's child coordinate space, so they are multiplied
                 // by the group scale to get the drawn width. d2i truncates toward zero, so 333.9
                 // becomes 333.
-                num = ByteCodeHelper.d2i((double)num * num2);
+                num = ByteCodeHelper.d2i(num * num2);
             }
             return num;
         }
@@ -784,7 +784,7 @@ namespace net.obteren.document.element.drawing
                 double num2 = getScaleY(group);
                 // Scales the child-space height into the group's outer space; d2i truncates toward
                 // zero, so a NaN scale gives 0.
-                num = ByteCodeHelper.d2i((double)num * num2);
+                num = ByteCodeHelper.d2i(num * num2);
             }
             return num;
         }
@@ -1213,11 +1213,11 @@ namespace net.obteren.document.element.drawing
         [HideFromJava]
         public override bool equals(object obj)
         {
-            if ((object)(obj as ElementShape) == null)
+            if (obj as ElementShape == null)
             {
                 return false;
             }
-            if ((object)this == obj)
+            if (this == obj)
             {
                 return true;
             }
@@ -1622,7 +1622,7 @@ namespace net.obteren.document.element.drawing
                 public override void execute(Path2D path2D)
                 {
                     // Only the first point is used, and the op must hold at least one point.
-                    path2D.lineTo((double)((Point)this.getPoints().get(0)).x(), (double)((Point)this.getPoints().get(0)).y());
+                    path2D.lineTo(((Point)this.getPoints().get(0)).x(), ((Point)this.getPoints().get(0)).y());
                 }
 
                 [Modifiers(Modifiers.Protected)]
@@ -1652,7 +1652,7 @@ namespace net.obteren.document.element.drawing
                 {
                     // Starts a new subpath at the op's first point; later line and curve ops draw
                     // from here.
-                    path2D.moveTo((double)((Point)this.getPoints().get(0)).x(), (double)((Point)this.getPoints().get(0)).y());
+                    path2D.moveTo(((Point)this.getPoints().get(0)).x(), ((Point)this.getPoints().get(0)).y());
                 }
 
                 [Modifiers(Modifiers.Protected)]

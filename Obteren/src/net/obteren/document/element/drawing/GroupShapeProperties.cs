@@ -70,7 +70,7 @@ namespace net.obteren.document.element.drawing
 			{
 				return false;
 			}
-			if (obj == (object)this)
+			if (obj == this)
 			{
 				return true;
 			}
@@ -79,8 +79,8 @@ namespace net.obteren.document.element.drawing
 			// Both the raw XML and the transform take part, so two groups with the same transform
 			// but different XML are not equal.
 			return new org.apache.commons.lang3.builder.EqualsBuilder()
-			    .append((object)this.xml, (object)other.xml)
-			    .append((object)this.transform, (object)other.transform)
+			    .append(xml, other.xml)
+			    .append(transform, other.transform)
 			    .isEquals();
 		}
 
@@ -90,8 +90,8 @@ namespace net.obteren.document.element.drawing
 		public override  int hashCode()
 		{
 			return new org.apache.commons.lang3.builder.HashCodeBuilder(13, 17)
-			    .append((object)this.xml)
-			    .append((object)this.transform)
+			    .append(xml)
+			    .append(transform)
 			    .toHashCode();
 		}
 

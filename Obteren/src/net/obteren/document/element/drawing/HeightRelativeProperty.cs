@@ -14,12 +14,12 @@ namespace net.obteren.document.element.drawing
 		/**
 		 * If the first paragraph returnReport this indent then the position will be from the top of the margin.
 		 */
-        public const  byte TOP_MARGIN       = (byte)0x14;
+        public const  byte TOP_MARGIN       = 0x14;
 
 		/**
 		 * If the last paragraph returnReport this indent then the position will be from the bottom of the margin.
 		 */
-        public const  byte BOTTOM_MARGIN    = (byte)0x15;
+        public const  byte BOTTOM_MARGIN    = 0x15;
 
 		/// <summary>
 		/// A new property measures from the page until another value is set.

@@ -14,31 +14,31 @@ namespace net.obteren.document.element.drawing
 		/**
 		 * Positions will be measured in relation to the current column.
 		 */
-        public const  byte POSITION_HORZ_COLUMN = (byte) 10;
+        public const  byte POSITION_HORZ_COLUMN = 10;
 
 		/**
 		 * Positions will be measured in relation to the current character.
 		 */
-        public const  byte POSITION_HORZ_CHAR = (byte) 11;
+        public const  byte POSITION_HORZ_CHAR = 11;
 		/**
 		 * Positions will be measured in relation to the inside margin.
 		 */
-        public const  byte POSITION_HORZ_INSIDE_MARGIN = (byte) 12;
+        public const  byte POSITION_HORZ_INSIDE_MARGIN = 12;
 
 		/**
 		 * Positions will be measured in relation to the outside margin.
 		 */
-        public const  byte POSITION_HORZ_OUTSIDE_MARGIN = (byte) 13;
+        public const  byte POSITION_HORZ_OUTSIDE_MARGIN = 13;
 
 		/**
 		 * Positions will be measured in relation to the left margin.
 		 */
-        public const  byte POSITION_HORZ_LEFT_MARGIN = (byte) 14;
+        public const  byte POSITION_HORZ_LEFT_MARGIN = 14;
 
         /**
 		 * Positions will be measured in relation to the right margin.
 		 */
-        public const  byte POSITION_HORZ_RIGHT_MARGIN = (byte) 15;
+        public const  byte POSITION_HORZ_RIGHT_MARGIN = 15;
 
         // Column, character and page under the short names callers use.
         public const byte COLUMN = POSITION_HORZ_COLUMN;
@@ -80,7 +80,7 @@ namespace net.obteren.document.element.drawing
 			// Defined by ST_RelFromH
 			if (java.lang.String.instancehelper_equals(val, "page"))
 			{
-				return new HorzPositionRelativeProperty((byte) 2);
+				return new HorzPositionRelativeProperty(2);
 			}
 			else if (java.lang.String.instancehelper_equals(val, "text"))
 			{
@@ -88,7 +88,7 @@ namespace net.obteren.document.element.drawing
 			}
 			else if (java.lang.String.instancehelper_equals(val, "margin"))
 			{
-				return new HorzPositionRelativeProperty((byte) 1);
+				return new HorzPositionRelativeProperty(1);
 			}
 			else if (java.lang.String.instancehelper_equals(val, "char"))
 			{
@@ -138,11 +138,11 @@ namespace net.obteren.document.element.drawing
 			// Defined by ST_AlignH
 			if (java.lang.String.instancehelper_equals(val, "page"))
 			{
-				return new HorzPositionRelativeProperty((byte) 2);
+				return new HorzPositionRelativeProperty(2);
 			}
 				else if (java.lang.String.instancehelper_equals(val, "margin"))
 			{
-				return new HorzPositionRelativeProperty((byte) 1);
+				return new HorzPositionRelativeProperty(1);
 			}
 				else if (java.lang.String.instancehelper_equals(val, "column"))
 			{
@@ -171,7 +171,7 @@ namespace net.obteren.document.element.drawing
 			// Unknown text trips the trap and falls back to value 2, which getDocxPositionH writes
 			// as "page".
 			net.obteren.env.TRAP.trap();
-			return new HorzPositionRelativeProperty((byte) 2);
+			return new HorzPositionRelativeProperty(2);
 		}
 
 		/// <summary>

@@ -28,7 +28,7 @@ namespace net.obteren.document.element.drawing
         [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 176, 104, 113, 103, 103, 104, 104 })]
         internal LineArrow(global::net.obteren.document.element.drawing.LineArrow.Type type, global::net.obteren.document.element.drawing.LineArrow.Size length, global::net.obteren.document.element.drawing.LineArrow.Size width, int lineWidth, global::java.awt.Color color) : base()
         {
-            this.type = type == (object)null ? global::net.obteren.document.element.drawing.LineArrow.Type.none : type;
+            this.type = type == null ? global::net.obteren.document.element.drawing.LineArrow.Type.none : type;
             this.length = length;
             this.width = width;
             this.lineWidth = lineWidth;

@@ -37,19 +37,19 @@ namespace net.obteren.document.element.drawing
             {
                 return false;
             }
-            if (obj == (object)this)
+            if (obj == this)
             {
                 return true;
             }
             global::net.obteren.document.element.drawing.NVGroupShapeProperties rhs = (global::net.obteren.document.element.drawing.NVGroupShapeProperties)obj;
-            return new global::org.apache.commons.lang3.builder.EqualsBuilder().append((object)this.xml, (object)rhs.xml).isEquals();
+            return new global::org.apache.commons.lang3.builder.EqualsBuilder().append(xml, rhs.xml).isEquals();
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTable(new byte[] { 20, 110, 101, 7 })]
         public override int hashCode()
         {
-            return new global::org.apache.commons.lang3.builder.HashCodeBuilder(7, 11).append((object)this.xml).toHashCode();
+            return new global::org.apache.commons.lang3.builder.HashCodeBuilder(7, 11).append(xml).toHashCode();
         }
     }
 }

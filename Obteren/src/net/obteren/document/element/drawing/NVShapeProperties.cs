@@ -54,7 +54,7 @@ namespace net.obteren.document.element.drawing
 			{
 				result = false;
 			}
-			else if ((global::System.Object)this == obj)
+			else if (this == obj)
 			{
 				result = true;
 			}

@@ -38,7 +38,7 @@ namespace net.obteren.document.element.drawing
 		})]
 		public override bool equals(global::System.Object o)
 		{
-			return (global::System.Object)this == o || (o != null && this.GetType() == o.GetType() && this.value == ((global::net.obteren.document.element.drawing.PositionRelativeProperty)o).value);
+			return this == o || (o != null && this.GetType() == o.GetType() && this.value == ((global::net.obteren.document.element.drawing.PositionRelativeProperty)o).value);
 		}
 
 		public override int hashCode()
@@ -72,7 +72,7 @@ namespace net.obteren.document.element.drawing
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal PositionRelativeProperty(byte position)
 		{
-			int i = (int)position;
+			int i = position;
 			this.value = (byte)i;
 		}
 
@@ -86,7 +86,7 @@ namespace net.obteren.document.element.drawing
 		protected internal PositionRelativeProperty(global::net.obteren.document.element.drawing.PositionRelativeProperty src)
 		{
 			// Takes the value only. Subclass fields are not copied here.
-			this.value = (byte)src.value;
+			this.value = src.value;
 		}
 
 		[HideFromJava]

@@ -23,7 +23,7 @@ namespace net.obteren.document.element.drawing
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 154, 105 })]
-		public SystemColor(net.obteren.document.element.drawing.SystemColor src) : base((net.obteren.chart.DrawingColorProperty) src)
+		public SystemColor(net.obteren.document.element.drawing.SystemColor src) : base(src)
 		{
 		}
 		[global::IKVM.Attributes.HideFromJava]

@@ -12,18 +12,18 @@ namespace net.obteren.document.element.drawing
 		/// Codes 20 to 25 are the vertical anchors. This class also uses the shared codes 1 for
 		/// margin and 2 for page.
 		/// </summary>
-		public const byte POSITION_VERT_PARAGRAPH = (byte) 20;
-		public const byte POSITION_VERT_LINE = (byte) 21;
-		public const byte POSITION_VERT_BOTTOM_MARGIN = (byte) 22;
-		public const byte POSITION_VERT_TOP_MARGIN = (byte) 23;
-		public const byte POSITION_VERT_INSIDE_MARGIN = (byte) 24;
-		public const byte POSITION_VERT_OUTSIDE_MARGIN = (byte) 25;
+		public const byte POSITION_VERT_PARAGRAPH = 20;
+		public const byte POSITION_VERT_LINE = 21;
+		public const byte POSITION_VERT_BOTTOM_MARGIN = 22;
+		public const byte POSITION_VERT_TOP_MARGIN = 23;
+		public const byte POSITION_VERT_INSIDE_MARGIN = 24;
+		public const byte POSITION_VERT_OUTSIDE_MARGIN = 25;
 		// Paragraph and line under the short names callers use.
 		public const byte PARAGRAPH = POSITION_VERT_PARAGRAPH;
 		public const byte LINE = POSITION_VERT_LINE;
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 186, 105 })]
-		public VertPositionRelativeProperty() : base((byte) 1)
+		public VertPositionRelativeProperty() : base(1)
 		{
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -51,13 +51,13 @@ namespace net.obteren.document.element.drawing
 			// Reads the short keyword set: page, text, margin and line. "text" maps to the same
 			// paragraph code as "paragraph" in createDocxPositionV.
 			if (java.lang.String.instancehelper_equals(val, "page"))
-				return new VertPositionRelativeProperty((byte) 2);
+				return new VertPositionRelativeProperty(2);
 			if (java.lang.String.instancehelper_equals(val, "text"))
-				return new VertPositionRelativeProperty((byte) POSITION_VERT_PARAGRAPH);
+				return new VertPositionRelativeProperty(POSITION_VERT_PARAGRAPH);
 			if (java.lang.String.instancehelper_equals(val, "margin"))
-				return new VertPositionRelativeProperty((byte) 1);
+				return new VertPositionRelativeProperty(1);
 			if (java.lang.String.instancehelper_equals(val, "line"))
-				return new VertPositionRelativeProperty((byte) POSITION_VERT_LINE);
+				return new VertPositionRelativeProperty(POSITION_VERT_LINE);
 			// For an unknown keyword the assert fires. If that does not throw, the default
 			// constructor's margin anchor (1) is returned.
 			net.obteren.util.AssertException._assert(false);
@@ -91,24 +91,24 @@ namespace net.obteren.document.element.drawing
 		{
 			// Reads the full keyword set; each of the eight keywords maps to exactly one code.
 			if (java.lang.String.instancehelper_equals(val, "page"))
-				return new VertPositionRelativeProperty((byte) 2);
+				return new VertPositionRelativeProperty(2);
 			if (java.lang.String.instancehelper_equals(val, "paragraph"))
-				return new VertPositionRelativeProperty((byte) POSITION_VERT_PARAGRAPH);
+				return new VertPositionRelativeProperty(POSITION_VERT_PARAGRAPH);
 			if (java.lang.String.instancehelper_equals(val, "margin"))
-				return new VertPositionRelativeProperty((byte) 1);
+				return new VertPositionRelativeProperty(1);
 			if (java.lang.String.instancehelper_equals(val, "line"))
-				return new VertPositionRelativeProperty((byte) POSITION_VERT_LINE);
+				return new VertPositionRelativeProperty(POSITION_VERT_LINE);
 			if (java.lang.String.instancehelper_equals(val, "bottomMargin"))
-				return new VertPositionRelativeProperty((byte) POSITION_VERT_BOTTOM_MARGIN);
+				return new VertPositionRelativeProperty(POSITION_VERT_BOTTOM_MARGIN);
 			if (java.lang.String.instancehelper_equals(val, "topMargin"))
-				return new VertPositionRelativeProperty((byte) POSITION_VERT_TOP_MARGIN);
+				return new VertPositionRelativeProperty(POSITION_VERT_TOP_MARGIN);
 			if (java.lang.String.instancehelper_equals(val, "insideMargin"))
-				return new VertPositionRelativeProperty((byte) POSITION_VERT_INSIDE_MARGIN);
+				return new VertPositionRelativeProperty(POSITION_VERT_INSIDE_MARGIN);
 			if (java.lang.String.instancehelper_equals(val, "outsideMargin"))
-				return new VertPositionRelativeProperty((byte) POSITION_VERT_OUTSIDE_MARGIN);
+				return new VertPositionRelativeProperty(POSITION_VERT_OUTSIDE_MARGIN);
 			// An unknown keyword falls back to margin (1).
 			net.obteren.util.AssertException._assert(false);
-			return new VertPositionRelativeProperty((byte) 1);
+			return new VertPositionRelativeProperty(1);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(new byte[] { 107, 159, 85, 134, 134, 134, 134, 134, 134, 134, 134, 102 })]

@@ -18,16 +18,16 @@ namespace net.obteren.document.element.drawing
 		/// Left and right margin areas take codes 10 and 11. Inner and outer margin areas reuse
 		/// codes 3 and 4 from the base class.
 		/// </summary>
-		public const byte LEFT_MARGIN = (byte) 10;
-		public const byte RIGHT_MARGIN = (byte) 11;
+		public const byte LEFT_MARGIN = 10;
+		public const byte RIGHT_MARGIN = 11;
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 172, 105 })]
-		public WidthRelativeProperty() : base((byte) 2)
+		public WidthRelativeProperty() : base(2)
 		{
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 190, 105 })]
-		public WidthRelativeProperty(net.obteren.document.element.drawing.WidthRelativeProperty src) : base((net.obteren.document.element.drawing.DistanceRelativeProperty) src)
+		public WidthRelativeProperty(net.obteren.document.element.drawing.WidthRelativeProperty src) : base(src)
 		{
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -38,38 +38,38 @@ namespace net.obteren.document.element.drawing
 			// the trap below.
 			if (java.lang.String.instancehelper_equals(val, "page"))
 			{
-				setValue((byte) 2);
+				setValue(2);
 				return;
 			}
 			else if (java.lang.String.instancehelper_equals(val, "margin"))
 			{
-				setValue((byte) 1);
+				setValue(1);
 				return;
 			}
 			else if (java.lang.String.instancehelper_equals(val, "left-margin-area"))
 			{
-				setValue((byte) net.obteren.document.element.drawing.WidthRelativeProperty.LEFT_MARGIN);
+				setValue(LEFT_MARGIN);
 				return;
 			}
 			else if (java.lang.String.instancehelper_equals(val, "right-margin-area"))
 			{
-				setValue((byte) net.obteren.document.element.drawing.WidthRelativeProperty.RIGHT_MARGIN);
+				setValue(RIGHT_MARGIN);
 				return;
 			}
 			else if (java.lang.String.instancehelper_equals(val, "inner-margin-area"))
 			{
-				setValue((byte) 3);
+				setValue(3);
 				return;
 			}
 			else if (java.lang.String.instancehelper_equals(val, "outer-margin-area"))
 			{
-				setValue((byte) 4);
+				setValue(4);
 				return;
 			}
 			// Signals the unknown keyword and then stores page (2), so the value is always a valid
 			// code afterwards.
 			net.obteren.env.TRAP.trap();
-			setValue((byte) 2);
+			setValue(2);
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[IKVM.Attributes.LineNumberTable(new byte[] { 42, 159, 29, 134, 134, 134, 134, 134, 134, 101 })]

@@ -103,7 +103,7 @@ namespace net.obteren.document.element.drawing
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override bool equals(object o)
 		{
-			if ((object)this == o)
+			if (this == o)
 			{
 				return true;
 			}
@@ -518,7 +518,7 @@ namespace net.obteren.document.element.drawing
 		{
 			// The type is shown as its number followed by the same byte as a quoted character. An
 			// unset type adds nothing after the number.
-			return new ToStringBuilder(this).append("hasType", hasType()).append("type", new java.lang.StringBuilder().append((object)type).append((object)((type == null) ? "" : new java.lang.StringBuilder().append("'").append((char)(int)(sbyte)type.byteValue()).append("'").toString())).toString()).append("docxType", getDocxType()).toString();
+			return new ToStringBuilder(this).append("hasType", hasType()).append("type", new java.lang.StringBuilder().append(type).append((object)((type == null) ? "" : new java.lang.StringBuilder().append("'").append((char)(int)(sbyte)type.byteValue()).append("'").toString())).toString()).append("docxType", getDocxType()).toString();
 		}
 
 		[LineNumberTable(new byte[]
@@ -529,7 +529,7 @@ namespace net.obteren.document.element.drawing
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static WrapProperty dupWithAnchorX(WrapProperty src, byte pos)
 		{
-			int num = (int)((sbyte)pos);
+			int num = (sbyte)pos;
 			// The copy starts from all four values of src, or from four unset values when src is
 			// null. A pos other than 1, 2, 10 or 11 therefore returns a copy with anchorX
 			// unchanged.
@@ -562,7 +562,7 @@ namespace net.obteren.document.element.drawing
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static WrapProperty dupWithAnchorY(WrapProperty src, byte pos)
 		{
-			int num = (int)((sbyte)pos);
+			int num = (sbyte)pos;
 			// Same copy rule as dupWithAnchorX. A pos other than 1, 2, 20 or 21 leaves anchorY as
 			// it was in src.
 			WrapProperty.TupleOfFour tupleOfFour = initValues(src);
@@ -619,13 +619,13 @@ namespace net.obteren.document.element.drawing
 		{
 			// Serialization goes through the IKVM helper, so the four final fields are written as
 			// Java serialization would write them.
-			global::ikvm.@internal.Serialization.writeObject((object)this, info);
+			global::ikvm.@internal.Serialization.writeObject(this, info);
 		}
 
 		[HideFromJava]
 		protected WrapProperty(SerializationInfo info, StreamingContext context)
 		{
-			global::ikvm.@internal.Serialization.readObject((object)this, info);
+			global::ikvm.@internal.Serialization.readObject(this, info);
 		}
 
 		[InnerClass(null, Modifiers.Private | Modifiers.Static)]

@@ -42,7 +42,7 @@ namespace net.obteren.document.element.excel
         {
             // sqref may list several space-separated ranges; index picks one, so one rule XML can
             // be split into one object per range. An index past the last range throws.
-            cells = (List)new ArrayList();
+            cells = new ArrayList();
             TinyDocument tinyDocument = TinyDocument.loadFromUtf8String(ruleXml);
             TinyElement rootElement = tinyDocument.getRootElement();
             string[] array = java.lang.String.instancehelper_split(rootElement.getAttribute("sqref"), " ");
@@ -79,7 +79,7 @@ namespace net.obteren.document.element.excel
             int num2 = int.MaxValue;
             int num3 = -1;
             int num4 = -1;
-            if (((Collection)cells).size() == 0)
+            if (cells.size() == 0)
             {
                 num = sqref.getStart().getX();
                 num2 = sqref.getStart().getY();
@@ -176,7 +176,7 @@ namespace net.obteren.document.element.excel
         public virtual string getRangeString()
         {
             // Without a table the bounds are not capped to the table size.
-            return getRangeString((ElementTable)null);
+            return getRangeString(null);
         }
 
         public virtual TinyElement getCfRule()

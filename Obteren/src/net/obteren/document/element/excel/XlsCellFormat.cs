@@ -118,7 +118,7 @@ namespace net.obteren.document.element.excel
         })]
         public virtual bool equalsIgnoreStyle(object o)
         {
-            if ((object)this == o)
+            if (this == o)
             {
                 return true;
             }
@@ -212,7 +212,7 @@ namespace net.obteren.document.element.excel
         })]
         public override bool equals(object o)
         {
-            if ((object)this == o)
+            if (this == o)
             {
                 return true;
             }

@@ -342,7 +342,7 @@ namespace net.obteren.document.element.excel
         })]
         public override bool equals(object o)
         {
-            if ((object)this == o)
+            if (this == o)
             {
                 return true;
             }

@@ -78,7 +78,7 @@ namespace net.obteren.document.element.excel
 		[LineNumberTable(new byte[] { 159, 179, 102, 147, 135, 112, 149 })]
 		public override bool equals(object o)
 		{
-			if ((object)this == o)
+			if (this == o)
 			{
 				return true;
 			}

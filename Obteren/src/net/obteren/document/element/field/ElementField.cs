@@ -76,7 +76,7 @@ namespace net.obteren.document.element.field {
         /// </summary>
         public static net.obteren.document.element.Element[] safeFactory(net.obteren.document.DocHeader hdr, net.obteren.document.element.ElementChar prevChar, bool isSimple, System.String ffData, System.String instrText, net.obteren.document.ListBody body) {
             try {
-                return net.obteren.document.element.field.ElementField.factory(hdr, prevChar, (net.obteren.document.LangProperty)null, isSimple, ffData, instrText, body);
+                return net.obteren.document.element.field.ElementField.factory(hdr, prevChar, null, isSimple, ffData, instrText, body);
             }
             catch (System.Exception e) {
                 throw new java.lang.RuntimeException(e.Message, e);
@@ -218,7 +218,7 @@ namespace net.obteren.document.element.field {
                 return new net.obteren.document.element.Element[] { new net.obteren.document.element.field.ElementFieldSubject(isSimple, charField, instrText, body, hdr.getSubject()) };
             }
             if (command.Equals("PRINT")) {
-                return new net.obteren.document.element.Element[] { new net.obteren.document.element.field.ElementFieldPrint(isSimple, charField, instrText, body, (System.String)null) };
+                return new net.obteren.document.element.Element[] { new net.obteren.document.element.field.ElementFieldPrint(isSimple, charField, instrText, body, null) };
             }
             if (command.Equals("TITLE") && hdr.getTitle() != null && hdr.getTitle().Length != 0) {
                 return new net.obteren.document.element.Element[] { new net.obteren.document.element.field.ElementFieldTitle(isSimple, charField, instrText, body, hdr.getTitle()) };
@@ -324,10 +324,10 @@ namespace net.obteren.document.element.field {
             // Without a body an empty one is made. The field is always made the parent of its
             // body.
             if (body == null)
-                this.body = new net.obteren.document.ListBody((net.obteren.document.element.Element)this);
+                this.body = new net.obteren.document.ListBody(this);
             else {
                 this.body = body;
-                this.body.setParent((net.obteren.document.element.Element)this);
+                this.body.setParent(this);
             }
         }
 
@@ -369,7 +369,7 @@ namespace net.obteren.document.element.field {
         /// is copied, using copyMode.
         /// </summary>
         protected internal ElementField(ElementField src, int copyMode)
-            : base((Element)src) {
+            : base(src) {
             bbaa = src.bbaa;
             @field = src.@field;
             instrText = src.instrText;
@@ -455,7 +455,7 @@ namespace net.obteren.document.element.field {
             net.obteren.document.element.ElementText textElement = null;
             net.obteren.document.DocIterator di = new net.obteren.document.DocIterator(body);
             while (di.hasNext()) {
-                net.obteren.document.element.Element elm = (net.obteren.document.element.Element)di.next();
+                net.obteren.document.element.Element elm = di.next();
                 if (elm is net.obteren.document.element.ElementText) {
                     textElement = (net.obteren.document.element.ElementText)elm;
                     int y,h;
@@ -494,7 +494,7 @@ namespace net.obteren.document.element.field {
             // Tags are XML-encoded so the joined text can be read back as markup.
             net.obteren.document.DocIterator di = new net.obteren.document.DocIterator(body);
             while (di.hasNext()) {
-                net.obteren.document.element.Element elm = (net.obteren.document.element.Element)di.next();
+                net.obteren.document.element.Element elm = di.next();
                 if (elm is net.obteren.document.element.ElementText)
                     retVal.Append(((net.obteren.document.element.ElementText)elm).getText());
                 else if (elm is net.obteren.tags.BaseTag) // tags are added as their encoded text
@@ -515,7 +515,7 @@ namespace net.obteren.document.element.field {
                                                                net.obteren.document.element.Element elem) {
             net.obteren.document.ListBody body = new net.obteren.document.ListBody();
             body.add(elem);
-            return net.obteren.document.element.field.ElementField.factory(hdr, prevChar, (net.obteren.document.LangProperty)null, isSimple, null, command, body);
+            return net.obteren.document.element.field.ElementField.factory(hdr, prevChar, null, isSimple, null, command, body);
         }
 
         public override bool equals(System.Object obj) {
@@ -533,7 +533,7 @@ namespace net.obteren.document.element.field {
         }
 
         public override int hashCode() {
-            return base.hashCode() ^ java.lang.String.instancehelper_hashCode(instrText) ^ ((java.util.AbstractList)body).hashCode();
+            return base.hashCode() ^ java.lang.String.instancehelper_hashCode(instrText) ^ body.hashCode();
         }
 
         public override System.String toString() {
@@ -549,7 +549,7 @@ namespace net.obteren.document.element.field {
             net.obteren.document.element.ElementText elem = null;
             net.obteren.document.DocIterator di = new net.obteren.document.DocIterator(body);
             while (di.hasNext()) {
-                net.obteren.document.element.Element temp = (net.obteren.document.element.Element)di.next();
+                net.obteren.document.element.Element temp = di.next();
                 if (temp is net.obteren.document.element.ElementText) {
                     elem = (net.obteren.document.element.ElementText)temp;
                     break;

@@ -142,7 +142,7 @@ namespace net.obteren.document.element.field
 		[LineNumberTable(new byte[] { 59, 106, 108, 108, 108 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ElementFieldFormDropDown(ElementFieldFormDropDown src, int copyMode)
-			: base((ElementFieldForm)src, copyMode)
+			: base(src, copyMode)
 		{
 			indexDefault = src.indexDefault;
 			indexResult = src.indexResult;

@@ -85,7 +85,7 @@ namespace net.obteren.document.element.field
 		[LineNumberTable(new byte[] { 32, 106, 108, 108, 108, 108 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ElementFieldFormText(ElementFieldFormText src, int copyMode)
-			: base((ElementFieldForm)src, copyMode)
+			: base(src, copyMode)
 		{
 			defaultText = src.defaultText;
 			format = src.format;

@@ -59,8 +59,8 @@ namespace net.obteren.document.element.field
         private bool bold = false;
         private bool italic = false;
         private string refText = null;
-        private int pageNum = (int)1;
-        private int refId = (int)0;
+        private int pageNum = 1;
+        private int refId = 0;
         /// <summary>
         /// Shared counter for all instances, so ids stay distinct across threads; values start at
         /// 1000 and only ever grow.
@@ -70,7 +70,7 @@ namespace net.obteren.document.element.field
         {
             // The first id handed out is 1000, the next 1001, and so on. The counter is never
             // reset, so ids from earlier documents are not reused.
-            atomicNextRefId = new java.util.concurrent.atomic.AtomicInteger((int)1000);
+            atomicNextRefId = new java.util.concurrent.atomic.AtomicInteger(1000);
         }
         
         /**
@@ -122,7 +122,7 @@ namespace net.obteren.document.element.field
         {
             // Text must have been set first, since a null text throws here. Any colon marks a
             // sub-entry; "Fruit:Apple" is a sub-entry, "Fruit" is not.
-            return (this.text.indexOf((int)':') != -1);
+            return (this.text.indexOf(':') != -1);
         }
         
         /**
@@ -134,7 +134,7 @@ namespace net.obteren.document.element.field
         {
             // Takes everything after the first colon, trimmed: "Fruit: Apple " gives "Apple". With
             // no colon, indexOf is -1, so the whole text comes back trimmed.
-            return this.text.substring(this.text.indexOf((int)':') + 1).trim();
+            return this.text.substring(this.text.indexOf(':') + 1).trim();
         }
         
         /// <summary>
@@ -143,7 +143,7 @@ namespace net.obteren.document.element.field
         /// </summary>
         private static void  setRefId(ElementFieldIndexEntry entry)
         {
-            entry.refId = ((int) ElementFieldIndexEntry.atomicNextRefId.getAndIncrement());
+            entry.refId = ElementFieldIndexEntry.atomicNextRefId.getAndIncrement();
         }
         
         /**
@@ -227,7 +227,7 @@ namespace net.obteren.document.element.field
         {
             // The colon is the main/sub separator. Only the first colon counts, so "A:B:C" gives
             // "A".
-            int ndx = this.text.indexOf((int)':');
+            int ndx = this.text.indexOf(':');
             if (ndx == -1)
                 return this.text;
             else

@@ -40,9 +40,9 @@ namespace net.obteren.document.element.field
         /** Formats the final result into a number (numFormat gives the format type if no pattern). */
         private static java.text.DecimalFormat formatter = (java.text.DecimalFormat) java.text.NumberFormat.getNumberInstance();
         /** Code specifying the format ('1','A','a','I','i') or -1 if the 'pattern' attribute holds a Pattern string. */
-        protected internal int numFormat = (int)2;
+        protected internal int numFormat = 2;
         /** Value for case where code is '-1'/use format. */
-        public const int USE_FORMAT = (int) - 1;
+        public const int USE_FORMAT = - 1;
         
         /**
          * Copy Constructor. For a given Element, this instantiates a duplicate of that element in full (independent of

@@ -22,7 +22,7 @@ namespace net.obteren.document.element.field
 		}
 
 
-		public ElementFieldPrint(ElementFieldPrint src, int copyMode) : base((ElementFieldText) src, copyMode)
+		public ElementFieldPrint(ElementFieldPrint src, int copyMode) : base(src, copyMode)
 		{
 		}
 

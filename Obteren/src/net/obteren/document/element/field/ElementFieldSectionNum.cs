@@ -31,7 +31,7 @@ namespace net.obteren.document.element.field
 		{
 		}
 
-		public ElementFieldSectionNum(ElementFieldSectionNum src, int copyMode) : base((ElementFieldNumber) src, copyMode)
+		public ElementFieldSectionNum(ElementFieldSectionNum src, int copyMode) : base(src, copyMode)
 		{
 		}
 

@@ -31,7 +31,7 @@ namespace net.obteren.document.element.field
 		{
 		}
 
-		public ElementFieldSectionNumPages(ElementFieldSectionNumPages src, int copyMode) : base((ElementFieldNumber) src, copyMode)
+		public ElementFieldSectionNumPages(ElementFieldSectionNumPages src, int copyMode) : base(src, copyMode)
 		{
 		}
 

@@ -21,7 +21,7 @@ namespace net.obteren.document.element.field
 			styleName = opts.Length > 1 ? opts[1] : null;
 		}
 
-		public ElementFieldStyleRef(ElementFieldStyleRef src, int copyMode) : base((ElementField) src, copyMode)
+		public ElementFieldStyleRef(ElementFieldStyleRef src, int copyMode) : base(src, copyMode)
 		{
 			styleName = null;
 			styleName = src.styleName;
@@ -134,7 +134,7 @@ namespace net.obteren.document.element.field
 		[LineNumberTable(new byte[] {27, 108})]
 		public override void setResult(ElementField.FieldData fd, ElementChar elem, Document document)
 		{
-			setResult(fd, elem, document, (Element) null);
+			setResult(fd, elem, document, null);
 		}
 
 		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic), EditorBrowsable(EditorBrowsableState.Never)]

@@ -24,7 +24,7 @@ namespace net.obteren.document.element.field
 		/// and page number, \n leaves page numbers out.
 		/// </summary>
 		public ElementFieldTOC(bool isSimple, string instrText, ListBody body):
-			base(isSimple, (ElementChar)null, instrText, body)
+			base(isSimple, null, instrText, body)
 		{
 			this.method = 0;
 			this.headingStartLevel = 1;
@@ -466,7 +466,7 @@ namespace net.obteren.document.element.field
 		}
 
 		public ElementFieldTOC(ElementFieldTOC src):
-			base(false, (ElementChar)null, src.instrText, (ListBody)null)
+			base(false, null, src.instrText, null)
 		{
 			this.method = 0;
 			this.headingStartLevel = 1;
@@ -583,7 +583,7 @@ namespace net.obteren.document.element.field
 					styleToc = hdr.getStyleTOC(pair.getLevel());
 					if (styleToc != null)
 					{
-						if (paraOn.getProps().getStyle() == null || !java.lang.String.instancehelper_equals(styleToc.getId(), (object)paraOn.getProps().getStyle()))
+						if (paraOn.getProps().getStyle() == null || !java.lang.String.instancehelper_equals(styleToc.getId(), paraOn.getProps().getStyle()))
 						{
 							paraOn.getProps().assign(styleToc.getParaProps());
 							paraOn.getProps().setStyle(styleToc.getId());

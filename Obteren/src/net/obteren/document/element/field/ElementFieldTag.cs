@@ -120,7 +120,7 @@ namespace net.obteren.document.element.field
 			{
 				return false;
 			}
-			return global::java.lang.String.instancehelper_equals(((ElementFieldTag)obj).tag.toString(), (object)tag.toString());
+			return global::java.lang.String.instancehelper_equals(((ElementFieldTag)obj).tag.toString(), tag.toString());
 		}
 
 		/// <summary>

@@ -70,7 +70,7 @@ public override bool equals(object obj)
         35, 105
     })]
 [MethodImpl(MethodImplOptions.NoInlining)]
-public ElementFieldUnknown(ElementFieldUnknownFields fields) : base((ElementFieldFields)fields)
+public ElementFieldUnknown(ElementFieldUnknownFields fields) : base(fields)
     {
     }
 

@@ -220,7 +220,7 @@ namespace net.obteren.document.element.table
             // two steps.
             int result = this.minWidth;
             result = 31 * result + this.maxWidth;
-            result = 31 * result + (int) this.widthType;
+            result = 31 * result + widthType;
             result = 31 * result + this.columnWidth;
             result = 31 * result + this.percentWidth;
             return result;

@@ -143,7 +143,7 @@ namespace net.obteren.document.element.table
 				// With the shared "#.###############" pattern there is no forced leading zero, so
 				// 0.5 formats as ".5" and 2.0 as "2". A value of zero formats as an empty string,
 				// which the next check turns into "0".
-				string res = ((NumberFormat)fmtNumber).format(((Number)value).doubleValue());
+				string res = fmtNumber.format(((Number)value).doubleValue());
 				if (res.Length == 0)
 				{
 					res = "0";
@@ -172,7 +172,7 @@ namespace net.obteren.document.element.table
 
 		public virtual byte getCellType()
 		{
-			return unchecked((byte)cellType);
+			return unchecked(cellType);
 		}
 
 		public virtual ElementCellProps getProps()
@@ -725,7 +725,7 @@ namespace net.obteren.document.element.table
 
 		public virtual BaseTag findTagOfTypeInElementBody(IElementBody body, int[] tagTypes)
 		{
-			return (BaseTag)((Collection)findAllTagsOfTypeInElementBody(body, tagTypes)).stream().findFirst().orElse(null);
+			return (BaseTag)findAllTagsOfTypeInElementBody(body, tagTypes).stream().findFirst().orElse(null);
 		}
 
 		/// <summary>
@@ -1209,7 +1209,7 @@ namespace net.obteren.document.element.table
 				Element elem = (Element)lit.previous();
 				if (elem is ElementPara)
 				{
-					((ElementPara)elem).getElementBody().addAll((java.util.Collection)list2);
+					((ElementPara)elem).getElementBody().addAll(list2);
 					return;
 				}
 			}
@@ -1388,8 +1388,8 @@ namespace net.obteren.document.element.table
 						{
 							continue;
 						}
-						retWidth[0] = Math.max(retWidth[0], ((ElementBlock)epict).getWidth());
-						retWidth[1] = Math.max(retWidth[1], ((ElementBlock)epict).getWidth());
+						retWidth[0] = Math.max(retWidth[0], epict.getWidth());
+						retWidth[1] = Math.max(retWidth[1], epict.getWidth());
 					}
 				}
 			}

@@ -17,7 +17,7 @@ namespace net.obteren.document.element.table
 
         [IKVM.Attributes.LineNumberTable(new byte[] { 159, 186, 105, 108 })]
         public ElementCellEnd(ElementCellEnd src)
-            : base((Element)src)
+            : base(src)
         {
             this.cell = src.cell;
         }
@@ -44,7 +44,7 @@ namespace net.obteren.document.element.table
 
         public override Element getStartElement()
         {
-            return (Element)this.cell;
+            return cell;
         }
 
         [IKVM.Attributes.LineNumberTable(89)]
@@ -65,12 +65,12 @@ namespace net.obteren.document.element.table
         {
             // The suffix is the identity hash of the referenced cell, not of this marker, so ends
             // of the same cell print alike.
-            return new java.lang.StringBuilder().append("ElementCellEnd:").append(java.lang.System.identityHashCode((object)this.cell)).toString();
+            return new java.lang.StringBuilder().append("ElementCellEnd:").append(java.lang.System.identityHashCode(cell)).toString();
         }
 
         [IKVM.Attributes.LineNumberTable(new byte[] { 61, 105, 116 })]
         public ElementCellEnd(ElementCellEndFields fields)
-            : base((ElementPsuedoEndFields)fields)
+            : base(fields)
         {
             // A null cell in the fields leaves the field as the base constructor set it.
             if (fields.cell != null)

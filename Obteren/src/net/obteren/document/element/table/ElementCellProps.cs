@@ -238,7 +238,7 @@ namespace net.obteren.document.element.table {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTable(new byte[] {77, 105, 103, 105})]
-        public ElementCellProps(Element parent, ElementCellProps src) : base((ElementProps)src) {
+        public ElementCellProps(Element parent, ElementCellProps src) : base(src) {
             this.parent = parent;
             this.assign(src);
         }
@@ -248,7 +248,7 @@ namespace net.obteren.document.element.table {
         public virtual void assign(ElementCellProps src) {
             // Copies only the explicitly set values and then clears the cache, so the copy
             // re-resolves inherited values against its own parent.
-            base.assign((ElementProps)src);
+            base.assign(src);
             this.alignment = src.alignment;
             this.vertAlignment = src.vertAlignment;
             this.padding = src.padding;
@@ -258,7 +258,7 @@ namespace net.obteren.document.element.table {
             // touch the other; the other fields share references with the source.
             if (src.listCellStyles != null) {
                 this.listCellStyles = new java.util.ArrayList();
-                this.listCellStyles.addAll((java.util.Collection)src.listCellStyles);
+                this.listCellStyles.addAll(src.listCellStyles);
             }
 
             this.background = src.background;
@@ -341,7 +341,7 @@ namespace net.obteren.document.element.table {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTable(853)]
         public override string toString() {
-            return new java.lang.StringBuilder().append("ElementCellProps{alignment=").append((object)alignment).append(", vertAlignment=").append((object)vertAlignment).append(", padding=").append((object)padding).append(", border=").append((object)border).append(", background=").append((object)background).append(", textDirection=").append((object)textDirection).append(", wrapText=").append((object)wrapText).append('}').toString();
+            return new java.lang.StringBuilder().append("ElementCellProps{alignment=").append(alignment).append(", vertAlignment=").append(vertAlignment).append(", padding=").append(padding).append(", border=").append(border).append(", background=").append(background).append(", textDirection=").append(textDirection).append(", wrapText=").append(wrapText).append('}').toString();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -479,7 +479,7 @@ namespace net.obteren.document.element.table {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTable(new byte[] {89, 105, 121, 103, 105})]
-        public ElementCellProps(IPropParent propParent, ElementCellProps src) : base((ElementProps)src) {
+        public ElementCellProps(IPropParent propParent, ElementCellProps src) : base(src) {
             net.obteren.util.AssertException._assert(!(propParent is Element || propParent is ElementProps));
             this.propParent = propParent;
             this.assign(src);
@@ -640,7 +640,7 @@ namespace net.obteren.document.element.table {
             // without a comparison.
             if (listCellStyles == null && desiredProperties.listCellStyles != null) {
                 listCellStyles = new java.util.ArrayList();
-                listCellStyles.addAll((java.util.Collection)desiredProperties.listCellStyles);
+                listCellStyles.addAll(desiredProperties.listCellStyles);
             }
 
             if (fitText == null && getCalculatedFitText() != desiredProperties.getCalculatedFitText())

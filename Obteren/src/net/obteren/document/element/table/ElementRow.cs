@@ -1113,10 +1113,10 @@ namespace net.obteren.document.element.table {
             rowCopy.props.setWidthAndTwips(rowCopy.calcRowWidth());
 
             // correct rect to not be wider than it really is!
-            float widthPct = (float)((float)props.getWidthTwips() / fullWidth);
+            float widthPct = (float)(props.getWidthTwips() / fullWidth);
             rect.width = (int)(widthPct * rect.width);
 
-            widthPct = (float)((float)rowCopy.props.getWidthTwips() / fullWidth);
+            widthPct = (float)(rowCopy.props.getWidthTwips() / fullWidth);
             rowCopy.rect.width = (int)(widthPct * rowCopy.rect.width);
 
             return rowCopy;
@@ -1273,7 +1273,7 @@ namespace net.obteren.document.element.table {
             if (row.getNumCells() != getNumCells())
                 return false;
             for (int col = 0; col < cellTable.size(); ++col) {
-                if ((object)getCell(col) != (object)row.getCell(col))
+                if (getCell(col) != row.getCell(col))
                     return false;
             }
             return true;

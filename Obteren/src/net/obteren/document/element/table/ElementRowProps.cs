@@ -70,7 +70,7 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public virtual bool isCalculatedHeader()
 		{
-			if ((object)cacheHeader != null)
+			if (cacheHeader != null)
 				return cacheHeader.getValue().booleanValue();
 
 			java.lang.Boolean header = (java.lang.Boolean)getObjectProperty(new HeaderElement(this), java.lang.Boolean.FALSE);
@@ -84,7 +84,7 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public virtual void createOverride(net.obteren.document.element.table.ElementTableProps props)
 		{
-			@override = new net.obteren.document.element.table.ElementTableProps((net.obteren.document.element.Element)parent, props);
+			@override = new net.obteren.document.element.table.ElementTableProps(parent, props);
 			@override.setStyle(null);
 		}
 
@@ -96,11 +96,11 @@ namespace net.obteren.document.element.table
 		{
 			if (parent != null)
 			{
-				Document document = (Document)parent.getParentOfType((short)0);
+				Document document = (Document)parent.getParentOfType(0);
 				if (document != null)
 					return document.getHeader();
 
-				ElementSection elementSection = (ElementSection)parent.getParentOfType((short)20);
+				ElementSection elementSection = (ElementSection)parent.getParentOfType(20);
 				if (elementSection != null)
 					return elementSection.findDocHeader();
 			}
@@ -133,7 +133,7 @@ namespace net.obteren.document.element.table
 		public override net.obteren.document.element.table.ElementTable getTable()
 		{
 			if (parent != null)
-				return (net.obteren.document.element.table.ElementTable)parent.getParentOfType((short)15);
+				return (net.obteren.document.element.table.ElementTable)parent.getParentOfType(15);
 
 			return null;
 		}
@@ -554,7 +554,7 @@ namespace net.obteren.document.element.table
 			}
 			if (header == null)
 			{
-				header = cacheHeader == null ? (java.lang.Boolean)null : cacheHeader
+				header = cacheHeader == null ? null : cacheHeader
 					.getValue();
 			}
 			if (align == null)
@@ -589,7 +589,7 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		private object getObjectProperty(net.obteren.document.PropertyElement propElement, object defaultValue)
 		{
-			PropertyChaining.ProcessProperty processProp = (PropertyChaining.ProcessProperty)PropertyChaining.bbea;
+			PropertyChaining.ProcessProperty processProp = PropertyChaining.bbea;
 			return getProperty(propElement, defaultValue, processProp, true);
 		}
 

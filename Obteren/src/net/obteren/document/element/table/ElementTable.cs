@@ -931,7 +931,7 @@ namespace net.obteren.document.element.table
                     // that set it.
                     if (pctTotal != 5000 * (textWidth - fixedTotal) / textWidth)
                     {
-                        pctScale = (float)(5000 * (textWidth - fixedTotal)) / (float)(textWidth * pctTotal);
+                        pctScale = 5000 * (textWidth - fixedTotal) / (float)(textWidth * pctTotal);
                     }
                 }
 
@@ -1053,7 +1053,7 @@ namespace net.obteren.document.element.table
             // minimums. For example, textWidth 8000 with minTotal 10000 gives a ratio of 0.8.
             if (minTotal > textWidth)
             {
-                double ratio = (double)textWidth / (double)minTotal;
+                double ratio = textWidth / (double)minTotal;
                 iter = columnAutoWidths.iterator();
                 while (iter.hasNext())
                 {
@@ -2223,7 +2223,7 @@ namespace net.obteren.document.element.table
             {
                 // Spare width is spread in proportion to each column's current width. For example,
                 // total 8000 and width 10000 give a ratio of 0.25, so a 2000 column becomes 2500.
-                float ratio = (float)(textWidth - total) / (float)total;
+                float ratio = (textWidth - total) / (float)total;
                 iter = columnAutoWidths.iterator();
                 while (iter.hasNext())
                 {
@@ -2236,7 +2236,7 @@ namespace net.obteren.document.element.table
             {
                 // An overflow is shrunk proportionally. For example, total 12000 and width 10000
                 // give a ratio of about 0.833.
-                float ratio = (float)textWidth / (float)total;
+                float ratio = textWidth / (float)total;
                 iter = columnAutoWidths.iterator();
                 while (iter.hasNext())
                 {
@@ -2284,7 +2284,7 @@ namespace net.obteren.document.element.table
                         newWidth = java.lang.Math.min(newWidth, textWidth);
                     }
                     textWidth = newWidth;
-                    float ratio = (float)textWidth / (float)minTotal;
+                    float ratio = textWidth / (float)minTotal;
                     iter = columnAutoWidths.iterator();
                     while (iter.hasNext())
                     {
@@ -2298,7 +2298,7 @@ namespace net.obteren.document.element.table
                     // not possible here, because minFitTotal > textWidth >= minTotal.
                     int range = minFitTotal - minTotal;
                     int available = textWidth - minTotal;
-                    float ratio = (float)available / (float)range;
+                    float ratio = available / (float)range;
                     iter = columnAutoWidths.iterator();
                     while (iter.hasNext())
                     {
@@ -2333,7 +2333,7 @@ namespace net.obteren.document.element.table
                     // Auto columns stretch from min toward max by the same fraction. For example,
                     // minFit 6000, width 8000 and stretch 4000 give 0.5, so each auto column gets
                     // half its stretch.
-                    float ratio = (float)(textWidth - minFitTotal) / (float)stretchTotal;
+                    float ratio = (textWidth - minFitTotal) / (float)stretchTotal;
                     iter = columnAutoWidths.iterator();
                     while (iter.hasNext())
                     {
@@ -2366,7 +2366,7 @@ namespace net.obteren.document.element.table
                 }
                 else
                 {
-                    float ratio = (float)textWidth / (float)maxFitTotal;
+                    float ratio = textWidth / (float)maxFitTotal;
                     iter = columnAutoWidths.iterator();
                     while (iter.hasNext())
                     {
@@ -2389,7 +2389,7 @@ namespace net.obteren.document.element.table
             // total of zero would divide by zero here.
             if (total != textWidth)
             {
-                float ratio = (float)textWidth / (float)total;
+                float ratio = textWidth / (float)total;
                 total = 0;
                 iter = columnAutoWidths.iterator();
                 while (iter.hasNext())
@@ -3274,7 +3274,7 @@ namespace net.obteren.document.element.table
             }
 
             internal RowList(ElementTable src, int startAt)
-                : base((ArrayList)src.rowTable, startAt)
+                : base(src.rowTable, startAt)
             {
                 copyFromTable = src;
             }

@@ -50,7 +50,7 @@ namespace net.obteren.document.element.table
 
         public override net.obteren.document.element.Element getStartElement()
         {
-            return (net.obteren.document.element.Element) table;
+            return table;
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace net.obteren.document.element.table
             62, 105, 116
         })]
         public ElementTableEnd(net.obteren.document.atweb.ElementTableEndFields fields) : base(
-            (net.obteren.document.atweb.ElementPsuedoEndFields) fields)
+            fields)
         {
             if (fields.table != null)
             {
@@ -106,7 +106,7 @@ namespace net.obteren.document.element.table
         [LineNumberTable(27)]
         public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
         {
-            return (net.obteren.document.element.Element) duplicate(i1, i2);
+            return duplicate(i1, i2);
         }
 
         [HideFromJava]

@@ -41,7 +41,7 @@ namespace net.obteren.document.element.table
 			return tblStyleProps;
 		}
 		
-		public ElementTableProps(Element parent, ElementTableProps src) : base(parent, (ElementCellProps)src)
+		public ElementTableProps(Element parent, ElementTableProps src) : base(parent, src)
 		{
 			this.parent = parent;
 			ctor();
@@ -70,8 +70,8 @@ namespace net.obteren.document.element.table
 			leftMargin = src.leftMargin;
 			cellSpacing = src.cellSpacing;
 			tblStyleProps = src.tblStyleProps;
-			gridCols = new ArrayList((Collection)src.gridCols);
-			columnBreaks = new ArrayList((Collection)src.columnBreaks);
+			gridCols = new ArrayList(src.gridCols);
+			columnBreaks = new ArrayList(src.columnBreaks);
 			styles = src.styles;
 			tblstylePropsList = src.tblstylePropsList;
 			autoFit = src.autoFit;
@@ -540,7 +540,7 @@ namespace net.obteren.document.element.table
 			ctor();
 		}
 		
-		public ElementTableProps(IPropParent propParent, ElementTableProps src) : base(propParent, (ElementCellProps)src)
+		public ElementTableProps(IPropParent propParent, ElementTableProps src) : base(propParent, src)
 		{
 			bool assert = !(propParent is Element) && !(propParent is ElementProps);
 			AssertException._assert(assert);

@@ -25,8 +25,8 @@ namespace net.obteren.document.element.table {
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 181, 104, 103, 103})]
         public TableWidthProperty() {
             TableWidthProperty table = this;
-            this.type = (java.lang.Character) null;
-            this.width = (java.lang.Integer) null;
+            this.type = null;
+            this.width = null;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 186, 104, 108, 108})]
@@ -46,14 +46,14 @@ namespace net.obteren.document.element.table {
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {109, 102, 147, 135, 127, 8, 159, 8})]
         public override bool equals(object o) {
             TableWidthProperty table1 = this;
-            if ((object) this == o)
+            if (this == o)
                 return true;
             if (o == null || this.GetType() != o.GetType())
                 return false;
             TableWidthProperty table2 = (TableWidthProperty) o;
-            if (this.type != null ? !this.type.equals((object) table2.type) : table2.type != null)
+            if (this.type != null ? !this.type.equals(table2.type) : table2.type != null)
                 return false;
-            if (this.width != null ? !this.width.equals((object) table2.width) : table2.width != null)
+            if (this.width != null ? !this.width.equals(table2.width) : table2.width != null)
                 return false;
             return true;
         }
@@ -69,7 +69,7 @@ namespace net.obteren.document.element.table {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(179)]
         public override string toString() {
-            return "TableWidthProperty{type=" + java.lang.String.valueOf((object) this.type) + ", width=" + java.lang.String.valueOf((object) this.width) + '}';
+            return "TableWidthProperty{type=" + java.lang.String.valueOf(type) + ", width=" + java.lang.String.valueOf(width) + '}';
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {9, 136, 103, 109, 109, 129, 109, 109, 129, 109, 109, 129, 109, 109, 129, 101,
@@ -77,23 +77,23 @@ namespace net.obteren.document.element.table {
         public TableWidthProperty(string docxType, java.lang.Integer twips) {
             TableWidthProperty table = this;
             this.width = twips;
-            if (java.lang.String.instancehelper_equals(docxType, (object) "dxa"))
+            if (java.lang.String.instancehelper_equals(docxType, "dxa"))
             {
                 this.type = java.lang.Character.valueOf('d');
             }
             else
             {
-                if (java.lang.String.instancehelper_equals(docxType, (object) "pct"))
+                if (java.lang.String.instancehelper_equals(docxType, "pct"))
                 {
                     this.type = java.lang.Character.valueOf('p');
                     return;
                 }
-                if (java.lang.String.instancehelper_equals(docxType, (object) "auto"))
+                if (java.lang.String.instancehelper_equals(docxType, "auto"))
                 {
                     this.type = java.lang.Character.valueOf('a');
                     return;
                 }
-                if (java.lang.String.instancehelper_equals(docxType, (object) "nil"))
+                if (java.lang.String.instancehelper_equals(docxType, "nil"))
                 {
                     this.type = java.lang.Character.valueOf('n');
                     return;
@@ -148,12 +148,12 @@ namespace net.obteren.document.element.table {
         [System.Security.SecurityCritical]
         [IKVM.Attributes.HideFromJavaAttribute]
         void System.Runtime.Serialization.ISerializable.GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
-            ikvm.@internal.Serialization.writeObject((object) this, info);
+            ikvm.@internal.Serialization.writeObject(this, info);
         }
 
         [IKVM.Attributes.HideFromJavaAttribute]
         protected TableWidthProperty(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
-            ikvm.@internal.Serialization.readObject((object) this, info);
+            ikvm.@internal.Serialization.readObject(this, info);
         }
     }
 }

@@ -44,13 +44,13 @@ namespace net.obteren.document.element.word {
         public ColumnsProperty() {
             ColumnsProperty columnsProperty = this;
             ColumnsProperty columns = this;
-            this.sep = (java.lang.Boolean) null;
-            columns.equalWidths = (java.lang.Boolean) null;
+            this.sep = null;
+            columns.equalWidths = null;
             ColumnsProperty columnsProperty1 = this;
-            this.space = (java.lang.Integer) null;
-            columnsProperty1.num = (java.lang.Integer) null;
+            this.space = null;
+            columnsProperty1.num = null;
             this.calculatedColumns = false;
-            this.columns = (java.util.List) java.util.Collections.unmodifiableList((java.util.List) new java.util.ArrayList());
+            this.columns = java.util.Collections.unmodifiableList(new java.util.ArrayList());
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -65,14 +65,14 @@ namespace net.obteren.document.element.word {
             this.space = space;
             this.calculatedColumns = false;
             if (columns != null && columns.size() == 1)
-                columns = (java.util.List) null;
+                columns = null;
             java.util.ArrayList arrayList;
             if (columns == null) {
                 arrayList = new java.util.ArrayList();
             } else {
-                arrayList = new java.util.ArrayList((java.util.Collection) columns);
+                arrayList = new java.util.ArrayList(columns);
             }
-            this.columns = (java.util.List) java.util.Collections.unmodifiableList((java.util.List) arrayList);
+            this.columns = java.util.Collections.unmodifiableList(arrayList);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -87,7 +87,7 @@ namespace net.obteren.document.element.word {
             java.util.ArrayList arrayList = new java.util.ArrayList();
             for (int index = 0; index < this.num.intValue(); ++index)
                 ((java.util.List) arrayList).add(new ColumnsProperty.ColumnProps(num3, space));
-            return (java.util.List) arrayList;
+            return arrayList;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -104,8 +104,8 @@ namespace net.obteren.document.element.word {
             this.space = space;
             this.calculatedColumns = num1 != 0;
             if (list1 != null && list1.size() == 1)
-                list1 = (java.util.List) new java.util.ArrayList();
-            this.columns = (java.util.List) java.util.Collections.unmodifiableList(list1);
+                list1 = new java.util.ArrayList();
+            this.columns = java.util.Collections.unmodifiableList(list1);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -115,8 +115,8 @@ namespace net.obteren.document.element.word {
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {4, 110, 131, byte.MaxValue, 25, 69, 244, 59})]
         public ColumnsProperty dupWithOverrides(java.lang.Boolean equalWidths, java.lang.Integer num, java.lang.Boolean sep, java.lang.Integer space, java.util.List columns) {
             if (columns != null && columns.size() == 1)
-                columns = (java.util.List) null;
-            return new ColumnsProperty(equalWidths == null ? this.equalWidths : equalWidths, num == null ? this.num : num, sep == null ? this.sep : sep, space == null ? this.space : space, columns == null ? this.columns : (java.util.List) java.util.Collections.unmodifiableList(columns));
+                columns = null;
+            return new ColumnsProperty(equalWidths == null ? this.equalWidths : equalWidths, num == null ? this.num : num, sep == null ? this.sep : sep, space == null ? this.space : space, columns == null ? this.columns : java.util.Collections.unmodifiableList(columns));
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -191,18 +191,18 @@ namespace net.obteren.document.element.word {
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {160, 112, 102, 147, 135, 117, 117, 117, 149})]
         public override bool equals(object o) {
             ColumnsProperty columnsProperty1 = this;
-            if ((object) this == o)
+            if (this == o)
                 return true;
             if (o == null || this.GetType() != o.GetType())
                 return false;
             ColumnsProperty columnsProperty2 = (ColumnsProperty) o;
-            if (this.equalWidths != null ? !this.equalWidths.equals((object) columnsProperty2.equalWidths) : columnsProperty2.equalWidths != null)
+            if (this.equalWidths != null ? !this.equalWidths.equals(columnsProperty2.equalWidths) : columnsProperty2.equalWidths != null)
                 return false;
-            if (this.num != null ? !this.num.equals((object) columnsProperty2.num) : columnsProperty2.num != null)
+            if (this.num != null ? !this.num.equals(columnsProperty2.num) : columnsProperty2.num != null)
                 return false;
-            if (this.sep != null ? !this.sep.equals((object) columnsProperty2.sep) : columnsProperty2.sep != null)
+            if (this.sep != null ? !this.sep.equals(columnsProperty2.sep) : columnsProperty2.sep != null)
                 return false;
-            return this.space != null ? this.space.equals((object) columnsProperty2.space) : columnsProperty2.space == null;
+            return this.space != null ? this.space.equals(columnsProperty2.space) : columnsProperty2.space == null;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -228,12 +228,12 @@ namespace net.obteren.document.element.word {
         [System.Security.SecurityCritical]
         [IKVM.Attributes.HideFromJavaAttribute]
         void System.Runtime.Serialization.ISerializable.GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
-            ikvm.@internal.Serialization.writeObject((object) this, info);
+            ikvm.@internal.Serialization.writeObject(this, info);
         }
 
         [IKVM.Attributes.HideFromJavaAttribute]
         protected ColumnsProperty(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
-            ikvm.@internal.Serialization.readObject((object) this, info);
+            ikvm.@internal.Serialization.readObject(this, info);
         }
 
         [System.Serializable]
@@ -265,7 +265,7 @@ namespace net.obteren.document.element.word {
             [IKVM.Attributes.LineNumberTableAttribute(new byte[] {160, 169, 102, 147, 135, 112, 144})]
             public override bool equals(object o) {
                 ColumnsProperty.ColumnProps columnProps1 = this;
-                if ((object) this == o)
+                if (this == o)
                     return true;
                 if (o == null || this.GetType() != o.GetType())
                     return false;
@@ -290,12 +290,12 @@ namespace net.obteren.document.element.word {
             [System.Security.SecurityCritical]
             [IKVM.Attributes.HideFromJavaAttribute]
             void System.Runtime.Serialization.ISerializable.GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
-                ikvm.@internal.Serialization.writeObject((object) this, info);
+                ikvm.@internal.Serialization.writeObject(this, info);
             }
 
             [IKVM.Attributes.HideFromJavaAttribute]
             protected ColumnProps(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) {
-                ikvm.@internal.Serialization.readObject((object) this, info);
+                ikvm.@internal.Serialization.readObject(this, info);
             }
         }
     }

@@ -216,7 +216,7 @@ namespace net.obteren.document.element.word
 				return false;
 			}
 			ElementAlternateContent elementAlternateContent = (ElementAlternateContent)obj;
-			return ((AbstractList)body).equals(elementAlternateContent.body);
+			return body.equals(elementAlternateContent.body);
 		}
 
 		[LineNumberTable(new byte[]
@@ -231,7 +231,7 @@ namespace net.obteren.document.element.word
 		{
 			int num = 1;
 			// The usual 31-multiplier combine; for example, a body hash of 5 gives 36.
-			num = 31 * num + ((AbstractList)body).hashCode();
+			num = 31 * num + body.hashCode();
 			return num;
 		}
 

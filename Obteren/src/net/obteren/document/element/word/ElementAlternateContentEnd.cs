@@ -12,7 +12,7 @@ namespace net.obteren.document.element.word {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 183, 105, 108})]
-        public ElementAlternateContentEnd(net.obteren.document.element.word.ElementAlternateContentEnd src) : base((net.obteren.document.element.Element) src) {
+        public ElementAlternateContentEnd(net.obteren.document.element.word.ElementAlternateContentEnd src) : base(src) {
             ElementAlternateContentEnd alternateContentEnd = this;
             this.content = src.content;
         }
@@ -20,7 +20,7 @@ namespace net.obteren.document.element.word {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(54)]
         public override net.obteren.document.element.Element duplicate(int copyProps, int copyBody) {
-            return (net.obteren.document.element.Element) new net.obteren.document.element.word.ElementAlternateContentEnd(this);
+            return new net.obteren.document.element.word.ElementAlternateContentEnd(this);
         }
 
         public override net.obteren.document.element.Element getStartElement() {

@@ -202,7 +202,7 @@ namespace net.obteren.document.element.word
 				return true;
 			}
 			ElementChoice elementChoice = (ElementChoice)obj;
-			if (!((AbstractList)body).equals(elementChoice.body))
+			if (!body.equals(elementChoice.body))
 			{
 				return false;
 			}
@@ -237,7 +237,7 @@ namespace net.obteren.document.element.word
 		public override int hashCode()
 		{
 			int num = 1;
-			num = 31 * num + ((AbstractList)body).hashCode();
+			num = 31 * num + body.hashCode();
 			// This hash uses the same fields, in the same order, as equals.
 			num = 31 * num + java.lang.String.instancehelper_hashCode(choiceRequires);
 			num = 31 * num + java.lang.String.instancehelper_hashCode(xml);

@@ -43,7 +43,7 @@ namespace net.obteren.document.element.word
 
         public override net.obteren.document.element.Element getStartElement()
         {
-            return (net.obteren.document.element.Element) fallback;
+            return fallback;
         }
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace net.obteren.document.element.word
             49, 105, 116
         })]
         public ElementFallbackEnd(net.obteren.document.atweb.ElementFallbackEndFields fields) : base(
-            (net.obteren.document.atweb.ElementPsuedoEndFields) fields)
+            fields)
         {
             if (fields.fallback != null)
                 fallback = fields.fallback;
@@ -85,7 +85,7 @@ namespace net.obteren.document.element.word
         [LineNumberTable(22)]
         public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
         {
-            return (net.obteren.document.element.Element) duplicate(i1, i2);
+            return duplicate(i1, i2);
         }
 
         [HideFromJava]

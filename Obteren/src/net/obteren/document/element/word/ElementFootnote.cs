@@ -56,11 +56,11 @@ namespace net.obteren.document.element.word
         })]
         public ElementFootnote(
             net.obteren.document.element.word.ElementFootnote src,
-            int copyMode) : base((net.obteren.document.element.Element) src)
+            int copyMode) : base(src)
         {
             id = src.id;
             type = src.type;
-            body = net.obteren.document.element.Element.copyBody((net.obteren.document.element.Element) this, src.body, copyMode);
+            body = net.obteren.document.element.Element.copyBody(this, src.body, copyMode);
             marker = src.marker;
         }
 
@@ -165,7 +165,7 @@ namespace net.obteren.document.element.word
         [LineNumberTable(205)]
         public virtual net.obteren.document.element.Element createElementEnd()
         {
-            return (net.obteren.document.element.Element) new
+            return new
                 net.obteren.document.element.word.ElementFootnoteEnd(this);
         }
 
@@ -182,7 +182,7 @@ namespace net.obteren.document.element.word
             148, 108
         })]
         public ElementFootnote(net.obteren.document.atweb.ElementFootnoteFields fields) : base(
-            (net.obteren.document.atweb.ElementFields) fields)
+            fields)
         {
             if (fields.id != null)
                 id = fields.id.intValue();
@@ -196,7 +196,7 @@ namespace net.obteren.document.element.word
         [LineNumberTable(22)]
         public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
         {
-            return (net.obteren.document.element.Element) duplicate(i1, i2);
+            return duplicate(i1, i2);
         }
 
         [HideFromJava]

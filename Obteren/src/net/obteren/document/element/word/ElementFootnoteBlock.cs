@@ -22,7 +22,7 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 181, 105, 101, 115 })]
-		public ElementFootnoteBlock(ElementFootnoteBlock src) : base((Element)src)
+		public ElementFootnoteBlock(ElementFootnoteBlock src) : base(src)
 		{
 			// Runs before the body copy, so anything TRAP.trap does happens ahead of copying.
 			net.obteren.env.TRAP.trap();
@@ -88,7 +88,7 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 50, 105, 108 })]
-		public ElementFootnoteBlock(ElementFootnoteBlockFields fields)  : base((ElementFields)fields)
+		public ElementFootnoteBlock(ElementFootnoteBlockFields fields)  : base(fields)
 		{
 			// The fields carry no body, so a block built from fields always starts empty.
 			body = new ListBody(this);

@@ -23,7 +23,7 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 175, 105, 108 })]
-		public ElementFootnoteBlockEnd(ElementFootnoteBlockEnd src) : base((Element)src)
+		public ElementFootnoteBlockEnd(ElementFootnoteBlockEnd src) : base(src)
 		{
 			// The copy shares the same block reference, so both ends report the same start
 			// element.
@@ -48,7 +48,7 @@ namespace net.obteren.document.element.word
 
 		public override Element getStartElement()
 		{
-			return (Element)block;
+			return block;
 		}
 
 		public override int getType()
@@ -58,11 +58,11 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 18, 105, 116 })]
-		public ElementFootnoteBlockEnd(ElementFootnoteBlockEndFields fields)  : base((ElementPsuedoEndFields)fields)
+		public ElementFootnoteBlockEnd(ElementFootnoteBlockEndFields fields)  : base(fields)
 		{
 			// When the fields carry no block, the block field is left unset and getStartElement
 			// can return null.
-			if ((object)fields.block != null)
+			if (fields.block != null)
 				block = fields.block;
 		}
 

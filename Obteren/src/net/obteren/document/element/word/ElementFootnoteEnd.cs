@@ -23,7 +23,7 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 183, 105, 108 })]
-		public ElementFootnoteEnd(ElementFootnoteEnd src) : base((Element)src)
+		public ElementFootnoteEnd(ElementFootnoteEnd src) : base(src)
 		{
 			// The footnote is shared, not copied, so the original and the copy close the same
 			// footnote.
@@ -60,7 +60,7 @@ namespace net.obteren.document.element.word
 
 		public override Element getStartElement()
 		{
-			return (Element)footnote;
+			return footnote;
 		}
 
 		public override int getType()
@@ -75,10 +75,10 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 58, 105, 116 })]
-		public ElementFootnoteEnd(ElementFootnoteEndFields fields)  : base((ElementPsuedoEndFields)fields)
+		public ElementFootnoteEnd(ElementFootnoteEndFields fields)  : base(fields)
 		{
 			// A null footnote in the fields leaves the field unset.
-			if ((object)fields.footnote != null)
+			if (fields.footnote != null)
 				footnote = fields.footnote;
 		}
 

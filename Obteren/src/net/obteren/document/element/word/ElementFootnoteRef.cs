@@ -24,7 +24,7 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 178, 105, 108 })]
-		public ElementFootnoteRef(ElementFootnoteRef src) : base((ElementDisplay)src)
+		public ElementFootnoteRef(ElementFootnoteRef src) : base(src)
 		{
 			// Only the id is copied; the marker is looked up again each time the text is read.
 			id = src.id;
@@ -79,10 +79,10 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 44, 105, 121 })]
-		public ElementFootnoteRef(ElementFootnoteRefFields fields)  : base((ElementDisplayFields)fields)
+		public ElementFootnoteRef(ElementFootnoteRefFields fields)  : base(fields)
 		{
 			// fields.id is a boxed integer; when it is null, id keeps its default of 0.
-			if ((object)fields.id != null)
+			if (fields.id != null)
 				id = fields.id.intValue();
 		}
 

@@ -23,7 +23,7 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 185, 233, 46, 235, 83, 115, 108 })]
-		public ElementFootnoteReference(ElementFootnoteReference src, int copyBody)  : base((ElementDisplay)src)
+		public ElementFootnoteReference(ElementFootnoteReference src, int copyBody)  : base(src)
 		{
 			// A fresh BoolProperty is made so that assign fills this object and the source's
 			// property is not shared.
@@ -91,11 +91,11 @@ namespace net.obteren.document.element.word
 		[LineNumberTable(new byte[] { 62, 102, 147, 135, 122, 144 })]
 		public override bool equals(object o)
 		{
-			if ((object)this == o)
+			if (this == o)
 				return true;
 			// The runtime types must be exactly the same, so an instance of a subclass never
 			// equals a base instance.
-			if (o == null || (object)((object)this).GetType() != (object)((object)o).GetType())
+			if (o == null || this.GetType() != (object)o.GetType())
 				return false;
 			ElementFootnoteReference eElementFootnoteRef = (ElementFootnoteReference)o;
 			if (customMarkFollow.getValue() != eElementFootnoteRef.customMarkFollow.getValue())
@@ -116,14 +116,14 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 78, 233, 159, 153, 235, 160, 104, 116, 121 })]
-		public ElementFootnoteReference(ElementFootnoteReferenceFields fields)  : base((ElementDisplayFields)fields)
+		public ElementFootnoteReference(ElementFootnoteReferenceFields fields)  : base(fields)
 		{
 			// The default is created first so the property is not null when the fields leave it
 			// out.
 			customMarkFollow = new BoolProperty();
-			if ((object)fields.customMarkFollow != null)
+			if (fields.customMarkFollow != null)
 				customMarkFollow = fields.customMarkFollow;
-			if ((object)fields.id != null)
+			if (fields.id != null)
 				id = fields.id.intValue();
 		}
 

@@ -23,7 +23,7 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 174, 105 })]
-		public ElementFootnotesDoc(ElementFootnotesDoc src) : base((Element)src)
+		public ElementFootnotesDoc(ElementFootnotesDoc src) : base(src)
 		{
 		}
 
@@ -49,7 +49,7 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 7, 105 })]
-		public ElementFootnotesDoc(ElementFootnotesDocFields fields)  : base((ElementFields)fields)
+		public ElementFootnotesDoc(ElementFootnotesDocFields fields)  : base(fields)
 		{
 		}
 

@@ -24,7 +24,7 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 175, 105, 108 })]
-		public ElementFootnotesDocEnd(ElementFootnotesDocEnd src) : base((Element)src)
+		public ElementFootnotesDocEnd(ElementFootnotesDocEnd src) : base(src)
 		{
 			// Shares the same doc reference with the source.
 			doc = src.doc;
@@ -47,7 +47,7 @@ namespace net.obteren.document.element.word
 
 		public override Element getStartElement()
 		{
-			return (Element)doc;
+			return doc;
 		}
 
 		public override int getType()
@@ -57,10 +57,10 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 18, 105, 116 })]
-		public ElementFootnotesDocEnd(ElementFootnotesDocEndFields fields)  : base((ElementPsuedoEndFields)fields)
+		public ElementFootnotesDocEnd(ElementFootnotesDocEndFields fields)  : base(fields)
 		{
 			// A null doc in the fields leaves doc unset, and getStartElement can then return null.
-			if ((object)fields.doc != null)
+			if (fields.doc != null)
 				doc = fields.doc;
 		}
 

@@ -16,7 +16,7 @@ namespace net.obteren.document.element.word
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 163, 105 })]
-		public ElementPermEnd(ElementPermEnd src) : base((ElementPerm)src)
+		public ElementPermEnd(ElementPermEnd src) : base(src)
 		{
 		}
 
@@ -50,7 +50,7 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 188, 105 })]
-		public ElementPermEnd(ElementPermEndFields fields)  : base((ElementPermFields)fields)
+		public ElementPermEnd(ElementPermEndFields fields)  : base(fields)
 		{
 		}
 

@@ -22,7 +22,7 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 159, 175, 105, 113, 113, 113, 113 })]
-		public ElementPermStart(ElementPermStart src) : base((ElementPerm)src)
+		public ElementPermStart(ElementPermStart src) : base(src)
 		{
 			// Each property is rebuilt from the source, so setting one on the copy leaves the
 			// source unchanged.
@@ -86,16 +86,16 @@ namespace net.obteren.document.element.word
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[] { 49, 105, 116, 116, 116, 116 })]
-		public ElementPermStart(ElementPermStartFields fields)  : base((ElementPermFields)fields)
+		public ElementPermStart(ElementPermStartFields fields)  : base(fields)
 		{
 			// A field the fields object leaves out stays unset, and its getter then returns null.
-			if ((object)fields.colFirst != null)
+			if (fields.colFirst != null)
 				colFirst = fields.colFirst;
-			if ((object)fields.colLast != null)
+			if (fields.colLast != null)
 				colLast = fields.colLast;
-			if ((object)fields.ed != null)
+			if (fields.ed != null)
 				ed = fields.ed;
-			if ((object)fields.edGrp != null)
+			if (fields.edGrp != null)
 				edGrp = fields.edGrp;
 		}
 

@@ -418,9 +418,9 @@ namespace net.obteren.document.element.word {
 		/// getters return.
 		/// </summary>
 		static ElementTextbox() {
-			WRAP_NONE = new net.obteren.document.element.drawing.WrapProperty((byte)110);
-			DEFAULT_TEXT_ANCHOR = new TextAnchorProperty((byte)0);
-			DEFAULT_LAYOUT_FLOW = new LayoutFlowProperty((byte)0);
+			WRAP_NONE = new net.obteren.document.element.drawing.WrapProperty(110);
+			DEFAULT_TEXT_ANCHOR = new TextAnchorProperty(0);
+			DEFAULT_LAYOUT_FLOW = new LayoutFlowProperty(0);
 		}
 
 		// meta data on this element

@@ -39,7 +39,7 @@ namespace net.obteren.document.element.word
 		})]
 		public LayoutFlowProperty(byte value) : base()
 		{
-			int num = (int)value;
+			int num = value;
 			this.value = (byte)num;
 		}
 
@@ -53,7 +53,7 @@ namespace net.obteren.document.element.word
 		})]
 		public LayoutFlowProperty(LayoutFlowProperty src) : base()
 		{
-			value = (byte)src.value;
+			value = src.value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -120,7 +120,7 @@ namespace net.obteren.document.element.word
 		{
 			// Codes outside 0–3 can only come from the byte constructor. They trap and are written
 			// as "horizontal".
-			int num = (int)value;
+			int num = value;
 			string result;
 			if (num == 0)
 			{

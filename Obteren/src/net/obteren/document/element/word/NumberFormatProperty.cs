@@ -64,7 +64,7 @@ namespace net.obteren.document.element.word
       NumberFormatProperty formatProperty = this;
       if (this == o)
         return true;
-      if (o == null || (object) formatProperty.GetType() != (object) o.GetType())
+      if (o == null || formatProperty.GetType() != (object) o.GetType())
         return false;
       NumberFormatProperty formatProperty2 = (NumberFormatProperty) o;
       int num = this.value;
@@ -96,7 +96,7 @@ namespace net.obteren.document.element.word
       java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer();
       // Computed before the loop, because the loop counts num down and would lose the letter
       // choice.
-      int letter = (int) (ushort) (97 + (num - 1) % 26);
+      int letter = (ushort) (97 + (num - 1) % 26);
       while (num > 0)
       {
         stringBuffer.insert(0, (char) letter);
@@ -122,7 +122,7 @@ namespace net.obteren.document.element.word
       int place = 0;
       while (remaining > 0)
       {
-        int digit = (int) (short) (remaining % 10);
+        int digit = (short) (remaining % 10);
         // A 9 becomes the next ones letter followed by one current ones letter. Writing right to
         // left, 9 at place 0 gives "x" then "i", so "ix".
         if (digit == 9)
@@ -184,28 +184,28 @@ namespace net.obteren.document.element.word
     public NumberFormatProperty(string type)
       : base()
     {
-      if (java.lang.String.instancehelper_equals(type, (object) "decimal"))
+      if (java.lang.String.instancehelper_equals(type, "decimal"))
         this.value = 2;
-      else if (java.lang.String.instancehelper_equals(type, (object) "decimalZero"))
+      else if (java.lang.String.instancehelper_equals(type, "decimalZero"))
         this.value = 3;
-      else if (java.lang.String.instancehelper_equals(type, (object) "bullet"))
+      else if (java.lang.String.instancehelper_equals(type, "bullet"))
         this.value = 1;
-      else if (java.lang.String.instancehelper_equals(type, (object) "lowerLetter"))
+      else if (java.lang.String.instancehelper_equals(type, "lowerLetter"))
         this.value = 4;
-      else if (java.lang.String.instancehelper_equals(type, (object) "lowerRoman"))
+      else if (java.lang.String.instancehelper_equals(type, "lowerRoman"))
         this.value = 5;
-      else if (java.lang.String.instancehelper_equals(type, (object) "none"))
+      else if (java.lang.String.instancehelper_equals(type, "none"))
         this.value = 6;
-      else if (java.lang.String.instancehelper_equals(type, (object) "upperLetter"))
+      else if (java.lang.String.instancehelper_equals(type, "upperLetter"))
         this.value = 7;
-      else if (java.lang.String.instancehelper_equals(type, (object) "upperRoman"))
+      else if (java.lang.String.instancehelper_equals(type, "upperRoman"))
       {
         this.value = 8;
       }
       else
       {
         // This branch returns early. The trap below must run only when no name matched.
-        if (java.lang.String.instancehelper_equals(type, (object) "arabicAbjad"))
+        if (java.lang.String.instancehelper_equals(type, "arabicAbjad"))
         {
           this.value = 9;
           return;
@@ -329,7 +329,7 @@ namespace net.obteren.document.element.word
         case 5:
           return 2;
         case 6:
-          return (int) byte.MaxValue;
+          return byte.MaxValue;
         case 7:
           return 3;
         case 8:
@@ -356,14 +356,14 @@ namespace net.obteren.document.element.word
     {
       // Serialization goes through the IKVM Java serialization bridge, so the field layout must
       // stay compatible with it.
-      ikvm.@internal.Serialization.writeObject((object) this, info);
+      ikvm.@internal.Serialization.writeObject(this, info);
     }
 
     [HideFromJava]
     protected NumberFormatProperty(SerializationInfo info, StreamingContext context)
       : base()
     {
-      ikvm.@internal.Serialization.readObject((object) this, info);
+      ikvm.@internal.Serialization.readObject(this, info);
     }
 
     [Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final)]

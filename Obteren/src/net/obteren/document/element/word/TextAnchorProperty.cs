@@ -24,7 +24,7 @@ namespace net.obteren.document.element.word
     {
       // The sbyte round trip keeps the bit pattern unchanged, so any byte value is stored as
       // given.
-      int num = (int) (sbyte) value;
+      int num = (sbyte) value;
       this.value = (byte) (sbyte) num;
     }
 
@@ -49,25 +49,25 @@ namespace net.obteren.document.element.word
     public TextAnchorProperty(string val)
       : base()
     {
-      if (String.instancehelper_equals(val, (object) "top"))
+      if (String.instancehelper_equals(val, "top"))
       {
-        this.value = (byte) 0;
+        this.value = 0;
       }
       else
       {
         // These branches return early, so the trap below runs only when nothing matched.
-        if (String.instancehelper_equals(val, (object) "middle"))
+        if (String.instancehelper_equals(val, "middle"))
         {
-          this.value = (byte) 1;
+          this.value = 1;
           return;
         }
-        if (String.instancehelper_equals(val, (object) "bottom"))
+        if (String.instancehelper_equals(val, "bottom"))
         {
-          this.value = (byte) 2;
+          this.value = 2;
           return;
         }
         net.obteren.env.TRAP.trap();
-        this.value = (byte) 0;
+        this.value = 0;
       }
     }
 
@@ -99,16 +99,16 @@ namespace net.obteren.document.element.word
     [LineNumberTable(new byte[] {122, 109, 98, 109, 98, 109, 99, 109, 130, 102})]
     public static byte parsePptxTextAlign(string anchor)
     {
-      if (String.instancehelper_equals("b", (object) anchor))
-        return (byte) 2;
-      if (String.instancehelper_equals("ctr", (object) anchor))
-        return (byte) 1;
-      if (String.instancehelper_equals("just", (object) anchor))
-        return (byte) 10;
-      if (String.instancehelper_equals("t", (object) anchor))
-        return (byte) 0;
+      if (String.instancehelper_equals("b", anchor))
+        return 2;
+      if (String.instancehelper_equals("ctr", anchor))
+        return 1;
+      if (String.instancehelper_equals("just", anchor))
+        return 10;
+      if (String.instancehelper_equals("t", anchor))
+        return 0;
       net.obteren.util.AssertException._assert(false);
-      return (byte) 0;
+      return 0;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
