@@ -94,7 +94,7 @@ namespace net.obteren.env
             }
             catch (UnsupportedEncodingException ex)
             {
-              throw new ObterenRuntimeException("Couldn't encode SVG file", (System.Exception) ex);
+              throw new ObterenRuntimeException("Couldn't encode SVG file", ex);
             }
             break;
           case 11:
@@ -112,7 +112,7 @@ namespace net.obteren.env
             }
             catch (java.io.IOException ex)
             {
-              log.warn("Could not rescale PNG for chart.", (System.Exception) ex);
+              log.warn("Could not rescale PNG for chart.", ex);
               break;
             }
         }
@@ -126,8 +126,8 @@ namespace net.obteren.env
 
     public static int imageToIntArray(byte[] barr, BaseChart bc)
     {
-      Bitmap bitmap1 = (Bitmap) Image.FromStream((Stream) new MemoryStream(barr));
-      Bitmap bitmap2 = ChartDirectorWrapper.CreateNonIndexedImage((Image) bitmap1);
+      Bitmap bitmap1 = (Bitmap) Image.FromStream(new MemoryStream(barr));
+      Bitmap bitmap2 = ChartDirectorWrapper.CreateNonIndexedImage(bitmap1);
       // The pixels are stored row-major: index = x + y * width, so for a 4×3 image pixel (1,2)
       // lands at 9.
       int[] numArray = new int[checked (bitmap2.Width * bitmap2.Height)];
@@ -156,7 +156,7 @@ namespace net.obteren.env
     public static Bitmap CreateNonIndexedImage(Image i)
     {
       Bitmap bitmap = new Bitmap(i.Width, i.Height);
-      Graphics graphics = Graphics.FromImage((Image) bitmap);
+      Graphics graphics = Graphics.FromImage(bitmap);
       graphics.DrawImage(i, 0, 0);
       return bitmap;
     }
@@ -164,11 +164,11 @@ namespace net.obteren.env
     public static byte[] rescalePNG(byte[] barr, int i)
     {
       MemoryStream memoryStream1 = new MemoryStream(barr);
-      Bitmap bitmap = new Bitmap((Stream) memoryStream1);
+      Bitmap bitmap = new Bitmap(memoryStream1);
       // Only the stored DPI changes; the pixel data and size stay as they are.
-      bitmap.SetResolution((float) i, (float) i);
+      bitmap.SetResolution(i, i);
       MemoryStream memoryStream2 = new MemoryStream();
-      ((Image) bitmap).Save((Stream) memoryStream2, ImageFormat.Png);
+      bitmap.Save(memoryStream2, ImageFormat.Png);
       return memoryStream2.ToArray();
     }
 
@@ -187,19 +187,19 @@ namespace net.obteren.env
     public static void setScatterLayerSymbol(LineLayer ll, int i1, byte[] barr, int i2, double d)
     {
       MemoryStream memoryStream1 = new MemoryStream(barr);
-      Bitmap bitmap = new Bitmap((Stream) memoryStream1);
+      Bitmap bitmap = new Bitmap(memoryStream1);
       // d scales both sides; for example, 0.5 on a 40×20 bitmap gives 20×10, and the casts
       // truncate fractions.
       int num1 = (int) (bitmap.Width * d);
       int num2 = (int) (bitmap.Height * d);
-      bitmap = new Bitmap((Image) bitmap, num1, num2);
+      bitmap = new Bitmap(bitmap, num1, num2);
       MemoryStream memoryStream2 = new MemoryStream();
-      ((Image) bitmap).Save((Stream) memoryStream2, ImageFormat.Png);
+      bitmap.Save(memoryStream2, ImageFormat.Png);
       memoryStream2.Position = 0L;
       DrawArea drawArea = new DrawArea();
       // i1 selects the data set inside the layer that gets this bitmap as its point symbol.
-      drawArea.loadPNG((Stream) memoryStream2);
-      ((Layer)ll).getDataSet(i1).setDataSymbol(drawArea);
+      drawArea.loadPNG(memoryStream2);
+      ll.getDataSet(i1).setDataSymbol(drawArea);
     }
   }
 }

@@ -74,12 +74,12 @@ namespace net.obteren.env
       {
         string message_1 = "Internal error: null data in cached chart results.";
         RuntimeException runtimeException = new RuntimeException(message_1);
-        ChartResults.log.fatal(message_1, (System.Exception) runtimeException);
+        ChartResults.log.fatal(message_1, runtimeException);
         throw runtimeException;
       }
       // Each call replaces the previous rendered chart, so the axis values always match the last
       // render.
-      this.renderedChart = this.provider.buildChart(chartml, this.data, width, height, locale, theme, dpi, bitmapFormat, (DocHeader) null);
+      this.renderedChart = this.provider.buildChart(chartml, this.data, width, height, locale, theme, dpi, bitmapFormat, null);
       return this.renderedChart.getStream();
     }
 
@@ -90,10 +90,10 @@ namespace net.obteren.env
       {
         string message_1 = "Internal error: null data in cached chart results.";
         RuntimeException runtimeException = new RuntimeException(message_1);
-        ChartResults.log.fatal(message_1, (System.Exception) runtimeException);
+        ChartResults.log.fatal(message_1, runtimeException);
         throw runtimeException;
       }
-      this.renderedChart = this.provider.buildChart(chartml, this.data, width, height, locale, theme, bitmapFormat, (DocHeader) null);
+      this.renderedChart = this.provider.buildChart(chartml, this.data, width, height, locale, theme, bitmapFormat, null);
       return this.renderedChart.getStream();
     }
 

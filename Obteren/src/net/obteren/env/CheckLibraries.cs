@@ -45,13 +45,13 @@ namespace net.obteren.env
       {
         string s = ObriTro.getResource("error.chartDirector", java.lang.System.getProperty("java.class.path"));
         CheckLibraries.log.warn(s);
-        arrayList.add((object) s);
+        arrayList.add(s);
       }
       catch (System.Exception ex) when (!(ex is Error))
       {
         string s = ObriTro.getResource("error.chartDirector.headless", Throwable.instancehelper_getMessage(ex));
         CheckLibraries.log.warn(s);
-        arrayList.add((object) s);
+        arrayList.add(s);
       }
       if (arrayList.size() == 0)
         return new string[0];
@@ -112,7 +112,7 @@ namespace net.obteren.env
       // the library's version.
       System.Type type = assembly.GetType("ChartDirector.Chart");
       MethodInfo method = type.GetMethod("getVersion");
-      return CIL.unbox_int(method.Invoke((object) null, (object[]) null));
+      return CIL.unbox_int(method.Invoke(null, null));
     }
 
     private static string makeVersionString(int a)

@@ -36,7 +36,7 @@ namespace net.obteren.env
 			}
 			catch (org.apache.commons.codec.DecoderException e)
 			{
-				throw new ObterenException("Error decoding hex encoded string", (System.Exception)e);
+				throw new ObterenException("Error decoding hex encoded string", e);
 			}
 		}
 

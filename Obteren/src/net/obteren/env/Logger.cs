@@ -19,7 +19,7 @@ namespace net.obteren.env {
         public static net.obteren.env.Logger getLogger(java.lang.Class c) {
             // The logger is named by the class's full name, so loggers can be configured per class
             // or per package prefix.
-            return new net.obteren.env.Logger(((object)(net.obteren.morph.Log4NetBridge.GetLogger(c.getName()))));
+            return new net.obteren.env.Logger(net.obteren.morph.Log4NetBridge.GetLogger(c.getName()));
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute((ushort)94)]
@@ -46,17 +46,17 @@ namespace net.obteren.env {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 32, 111 })]
         public virtual void error(string str, System.Exception t) {
-            net.obteren.morph.Log4NetBridge.Error(logger, str, ((object)(t)));
+            net.obteren.morph.Log4NetBridge.Error(logger, str, t);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 40, 111 })]
         public virtual void fatal(string str, System.Exception t) {
-            net.obteren.morph.Log4NetBridge.Fatal(logger, str, ((object)(t)));
+            net.obteren.morph.Log4NetBridge.Fatal(logger, str, t);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 20, 111 })]
         public virtual void warn(string str, System.Exception t) {
-            net.obteren.morph.Log4NetBridge.Warn(logger, str, ((object)(t)));
+            net.obteren.morph.Log4NetBridge.Warn(logger, str, t);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 4, 110 })]
@@ -79,14 +79,14 @@ namespace net.obteren.env {
             // Configure's int result indexes values() directly, so the order DEFAULT, OFF, ON,
             // CONFIGURED must match the codes it returns; an out-of-range code throws an index
             // exception.
-            return net.obteren.env.Logger.Configuration.values()[((int)(net.obteren.morph.Log4NetBridge.Configure(str)))];
+            return net.obteren.env.Logger.Configuration.values()[net.obteren.morph.Log4NetBridge.Configure(str)];
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 28, 116 })]
         public virtual void error(System.Exception t) {
             // The message logged is the exception's own message, which can be null when the
             // exception carries none.
-            net.obteren.morph.Log4NetBridge.Error(logger, java.lang.Throwable.instancehelper_getMessage(t), ((object)(t)));
+            net.obteren.morph.Log4NetBridge.Error(logger, java.lang.Throwable.instancehelper_getMessage(t), t);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 24, 110 })]
@@ -101,19 +101,19 @@ namespace net.obteren.env {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 8, 111 })]
         public virtual void info(string str, System.Exception t) {
-            net.obteren.morph.Log4NetBridge.Info(logger, str, ((object)(t)));
+            net.obteren.morph.Log4NetBridge.Info(logger, str, t);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 16, 116 })]
         public virtual void warn(System.Exception t) {
             // As with error(Exception), the exception's message is used as the text and may be
             // null.
-            net.obteren.morph.Log4NetBridge.Warn(logger, java.lang.Throwable.instancehelper_getMessage(t), ((object)(t)));
+            net.obteren.morph.Log4NetBridge.Warn(logger, java.lang.Throwable.instancehelper_getMessage(t), t);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 52, 111 })]
         public virtual void debug(string str, System.Exception t) {
-            net.obteren.morph.Log4NetBridge.Debug(logger, str, ((object)(t)));
+            net.obteren.morph.Log4NetBridge.Debug(logger, str, t);
         }
         [System.Serializable()]
         [IKVM.Attributes.InnerClassAttribute((string)null, (IKVM.Attributes.Modifiers)16409)]

@@ -436,10 +436,10 @@ namespace net.obteren.env
 				for (int j = num3; j > 0; j--)
 				{
 					array2[j] <<= 8;
-					array2[j] |= (int)((array2[j - 1] & -16777216) >> 24 & 255);
+					array2[j] |= (array2[j - 1] & -16777216) >> 24 & 255;
 				}
 				array2[0] <<= 8;
-				array2[0] |= (int)array[i];
+				array2[0] |= array[i];
 			}
 			array2[3] = 0;
 			array2[3] |= (scale & 255) << 16;

@@ -37,7 +37,7 @@ namespace net.obteren.env
 		private void convert(global::java.io.File source, global::java.io.File target)
 		{
 			pdftron.PDF.PDFDoc pdfDoc = new global::pdftron.PDF.PDFDoc();
-			global::pdftron.PDF.Convert.OfficeToPDF(pdfDoc, source.getAbsolutePath(), (global::pdftron.PDF.ConversionOptions)null);
+			global::pdftron.PDF.Convert.OfficeToPDF(pdfDoc, source.getAbsolutePath(), null);
 			// Saved linearized so the PDF streamed back can be displayed page by page before it is
 			// fully received.
 			pdfDoc.Save(target.getAbsolutePath(), global::pdftron.SDF.SDFDoc.SaveOptions.e_linearized);

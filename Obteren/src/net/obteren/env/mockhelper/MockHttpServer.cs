@@ -17,7 +17,7 @@ namespace net.obteren.env.mockhelper {
         public virtual string getMockResponseData() {
             java.util.Iterator i = this.requestMatchEntries.iterator();
             while (i.hasNext()) {
-                net.obteren.env.mockhelper.MockHttpServer.RequestMatchEntry requestMatchEntry = ((net.obteren.env.mockhelper.MockHttpServer.RequestMatchEntry)(object)(i.next()));
+                net.obteren.env.mockhelper.MockHttpServer.RequestMatchEntry requestMatchEntry = ((net.obteren.env.mockhelper.MockHttpServer.RequestMatchEntry)i.next());
                 // The first entry whose matcher appears in the body wins, so the order of the
                 // playback file decides which entry answers overlapping requests.
                 if (requestMatchEntry.matchesRequest(this.requestBody)) {
@@ -38,12 +38,12 @@ namespace net.obteren.env.mockhelper {
                 })]
         public static java.util.List readPlaybackFile(string str) {
             java.util.List list = java.nio.file.Files.readAllLines(java.nio.file.Paths.get(str, new string[0]), java.nio.charset.StandardCharsets.UTF_8);
-            java.util.List arrayList = (java.util.List)new java.util.ArrayList();
+            java.util.List arrayList = new java.util.ArrayList();
             net.obteren.env.mockhelper.MockHttpServer.RequestMatchEntry requestMatchEntry = new net.obteren.env.mockhelper.MockHttpServer.RequestMatchEntry();
             bool readingResponse = false;
             java.util.Iterator i = list.iterator();
             while (i.hasNext()) {
-                string line = ((string)(object)(i.next()));
+                string line = ((string)i.next());
                 // ENDREQUEST is checked before anything else so that it ends a multi-line response
                 // even while a response is being read.
                 if (java.lang.String.instancehelper_startsWith(line, END_REQUEST_CODE)) {
@@ -97,7 +97,7 @@ namespace net.obteren.env.mockhelper {
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 57, 231, 76 })]
         public virtual org.eclipse.jetty.server.Handler getMockHandler() {
             global::net.obteren.env.mockhelper.MockHttpServer.MockHandler abstractHandler = new global::net.obteren.env.mockhelper.MockHttpServer.MockHandler(this);
-            return (org.eclipse.jetty.server.Handler)abstractHandler;
+            return abstractHandler;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute((ushort)41)]
@@ -112,7 +112,7 @@ namespace net.obteren.env.mockhelper {
             // This default must match the port that appears in the recorded response files, unless
             // it is changed through setRecordingPlaceHolderPort.
             this.recordingPlaceHolderPort = 1337;
-            this.requestMatchEntries = (java.util.List)new java.util.ArrayList();
+            this.requestMatchEntries = new java.util.ArrayList();
         }
         public virtual void setRecordingPlaceHolderPort(int i) {
             this.recordingPlaceHolderPort = i;
@@ -179,14 +179,14 @@ namespace net.obteren.env.mockhelper {
             public override void handle(string target, org.eclipse.jetty.server.Request baseRequest, javax.servlet.http.HttpServletRequest httpRequest, javax.servlet.http.HttpServletResponse httpResponse) {
                 // A baseRequest that is not a Jetty Request is replaced by the request of the
                 // current connection.
-                org.eclipse.jetty.server.Request request = (!((object)(baseRequest) is org.eclipse.jetty.server.Request)) ? global::org.eclipse.jetty.server.HttpConnection.getCurrentConnection().getHttpChannel().getRequest() : baseRequest;
+                org.eclipse.jetty.server.Request request = (!(baseRequest is org.eclipse.jetty.server.Request)) ? global::org.eclipse.jetty.server.HttpConnection.getCurrentConnection().getHttpChannel().getRequest() : baseRequest;
                 // The body is stored on the shared owner, so concurrent requests can overwrite
                 // each other's body and response.
-                this.owner.requestBody = global::org.apache.commons.io.IOUtils.toString((java.io.InputStream)request.getInputStream(), "utf-8");
+                this.owner.requestBody = global::org.apache.commons.io.IOUtils.toString(request.getInputStream(), "utf-8");
                 this.owner.responseBody = this.owner.getMockResponseData();
                 httpResponse.setStatus(200);
                 httpResponse.setContentType("text/xml;charset=utf-8");
-                global::org.apache.commons.io.IOUtils.write(this.owner.responseBody, (java.io.OutputStream)httpResponse.getOutputStream());
+                global::org.apache.commons.io.IOUtils.write(this.owner.responseBody, httpResponse.getOutputStream());
                 request.setHandled(true);
             }
         }
@@ -207,7 +207,7 @@ namespace net.obteren.env.mockhelper {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [IKVM.Attributes.LineNumberTableAttribute(new byte[] { 100, 100, 130, 104, 130, 103 })]
             public override bool equals(object obj) {
-                if (obj == (object)this) {
+                if (obj == this) {
                     return true;
                 }
                 if (!(obj is net.obteren.env.mockhelper.MockHttpServer.RequestMatchEntry)) {

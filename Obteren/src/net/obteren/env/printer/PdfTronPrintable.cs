@@ -20,13 +20,13 @@ namespace net.obteren.env.printer {
         public virtual int print(java.awt.Graphics g, java.awt.print.PageFormat format, int page_num) {
             int numn = 0;
             try {
-                numn = ((int)((PDFDoc)doc).getPageCount());
-                if ((!((-1 < page_num) && (page_num < ((int)((PDFDoc)doc).getPageCount()))))) {
+                numn = ((PDFDoc)doc).getPageCount();
+                if ((!((-1 < page_num) && (page_num < ((PDFDoc)doc).getPageCount())))) {
                     return java.awt.print.Printable.__Fields.NO_SUCH_PAGE;
                 }
-                com.pdftron.pdf.Page page = ((com.pdftron.pdf.Page)((PDFDoc)doc).getPage((page_num + 1)));
-                int x = ((int)0);
-                int y = ((int)0);
+                com.pdftron.pdf.Page page = ((PDFDoc)doc).getPage((page_num + 1));
+                int x = 0;
+                int y = 0;
                 int width = ((int)format.getWidth());
                 int height = ((int)format.getHeight());
                 ((PDFDraw)draw).drawInRect(g, page, x, y, width, height);

@@ -68,8 +68,8 @@ namespace net.obteren.env.printer
 			SolidBrush sb = new SolidBrush(Color.FromArgb(foreClr.getRed(), foreClr.getGreen(), foreClr.getBlue()));
 			System.Drawing.Font font = getFont();
 
-			float emHeight = (float)font.FontFamily.GetEmHeight(font.Style);
-			float cellAscent = (float)font.FontFamily.GetCellAscent(font.Style);
+			float emHeight = font.FontFamily.GetEmHeight(font.Style);
+			float cellAscent = font.FontFamily.GetCellAscent(font.Style);
 			float fontSize = (float)font.Size;
 			// Ascent is rounded to whole points before the times 20 for twips, so the baseline may
 			// be off by up to 19 twips.
@@ -96,7 +96,7 @@ namespace net.obteren.env.printer
 				SolidBrush brush = new SolidBrush(color);
 				// The background spans the full line height, ascent plus descent, over the given
 				// length.
-				a.FillRectangle(brush, xpos, (float)(this.ypos - line.getLineAscent()), (float)length, (float)(line.getLineAscent() + line.getDescent()));
+				a.FillRectangle(brush, xpos, (float)(this.ypos - line.getLineAscent()), length, line.getLineAscent() + line.getDescent());
 			}
 		}
 

@@ -66,7 +66,7 @@ namespace net.obteren.env.xml
 			// The prefix is the text before the first ':' (char 58) and is looked up in m. A name
 			// with no colon makes indexOf return -1 and substring throw. A prefix missing from m
 			// gives a null URI.
-			string uri = (string)m.get((object)String.instancehelper_substring(str, 0, String.instancehelper_indexOf(str, 58)));
+			string uri = (string)m.get(String.instancehelper_substring(str, 0, String.instancehelper_indexOf(str, 58)));
 			XmlElement element = ((XmlElement)xmlNode).OwnerDocument.CreateElement(str, uri);
 			XmlNode added = ((XmlElement)xmlNode).AppendChild(element);
 			return new TinyElement((XmlElement)added);
@@ -74,7 +74,7 @@ namespace net.obteren.env.xml
 
 		public virtual TinyElement addAttribute(Map m, string str1, string str2)
 		{
-			string uri = (string)m.get((object)String.instancehelper_substring(str1, 0, String.instancehelper_indexOf(str1, 58)));
+			string uri = (string)m.get(String.instancehelper_substring(str1, 0, String.instancehelper_indexOf(str1, 58)));
 			((XmlElement)xmlNode).SetAttribute(stripPrefix(str1), uri, str2);
 			return this;
 		}
@@ -268,7 +268,7 @@ namespace net.obteren.env.xml
 				// prefix and is skipped.
 				if (string.Equals(attribute.Prefix, "xmlns"))
 				{
-					namespaces.put((string)attribute.LocalName, (string)attribute.Value);
+					namespaces.put(attribute.LocalName, attribute.Value);
 				}
 			}
 			TRAP.trap();
@@ -303,7 +303,7 @@ namespace net.obteren.env.xml
 					break;
 				}
 				Map.Entry entry = (Map.Entry)iterator.next();
-				if (String.instancehelper_equals((string)entry.getKey(), (object)str))
+				if (String.instancehelper_equals((string)entry.getKey(), str))
 				{
 					TRAP.trap();
 					return (string)entry.getValue();
@@ -342,12 +342,12 @@ namespace net.obteren.env.xml
 				// name is "xmlns".
 				string prefix = attribute.GetPrefixOfNamespace(attribute.NamespaceURI);
 				string localName = attribute.LocalName;
-				if (!String.instancehelper_equals("xmlns", (object)prefix) && !String.instancehelper_equals("xmlns", (object)localName))
+				if (!String.instancehelper_equals("xmlns", prefix) && !String.instancehelper_equals("xmlns", localName))
 				{
 					list.add(new TinyAttribute(attribute.NamespaceURI, prefix, localName, attribute.Value));
 				}
 			}
-			return (TinyAttribute[])list.toArray((object[])new TinyAttribute[list.size()]);
+			return (TinyAttribute[])list.toArray(new TinyAttribute[list.size()]);
 		}
 
 		public virtual TinyElement insertBeforeElement(TinyElement te1, TinyElement te2)

@@ -27,7 +27,7 @@ namespace net.obteren.env.xml
 			// str must contain a colon. Its prefix selects a URI from the PPTX namespace table,
 			// and the default template is an empty element declaring that namespace.
 			string prefix = String.instancehelper_substring(str, 0, String.instancehelper_indexOf(str, ":"));
-			string uri = (string)PptxControl.pptxNamespaces.get((object)prefix);
+			string uri = (string)PptxControl.pptxNamespaces.get(prefix);
 			value = TinyElement.fromTagName(str, new java.lang.StringBuilder().append("xmlns:").append(prefix).toString(), uri);
 			set = false;
 		}
@@ -94,7 +94,7 @@ namespace net.obteren.env.xml
 			// not be null and its name must be prefixed.
 			string qualifiedName = value.getQualifiedName();
 			string prefix = String.instancehelper_substring(qualifiedName, 0, String.instancehelper_indexOf(qualifiedName, ":"));
-			string uri = (string)PptxControl.pptxNamespaces.get((object)prefix);
+			string uri = (string)PptxControl.pptxNamespaces.get(prefix);
 			value = TinyElement.fromTagName(qualifiedName, new java.lang.StringBuilder().append("xmlns:").append(prefix).toString(), uri);
 			set = false;
 		}
