@@ -373,7 +373,7 @@ namespace net.obteren.format
             {
                 sb.Append("tag stack {");
                 foreach (TagPosition tag in this.tagStack.ToArray())
-                    sb.Append(((TagPosition)tag).getTagOn().safeToText()).Append(", ");
+                    sb.Append(tag.getTagOn().safeToText()).Append(", ");
                 sb.Remove(sb.Length - 2, 2);
                 sb.Append("}; ");
             }
@@ -407,7 +407,7 @@ namespace net.obteren.format
             {
                 sb.Append("import stack {");
                 foreach (ImportPosition ip in this.importStack.ToArray())
-                    sb.Append(((ImportPosition)ip).getFilename()).Append(", ");
+                    sb.Append(ip.getFilename()).Append(", ");
                 sb.Remove(sb.Length - 2, 2);
                 sb.Append("}; ");
             }

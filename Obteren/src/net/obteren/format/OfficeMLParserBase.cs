@@ -124,9 +124,9 @@ namespace net.obteren.format
 			for (int index = 1; index < this.nodeStack.size() - 1; ++index)
 			{
 				OfficeMLParserBase.StackVars stackVars = (OfficeMLParserBase.StackVars)this.nodeStack.get(index);
-				arrayList.add((object)stackVars.name);
+				arrayList.add(stackVars.name);
 			}
-			return (List)arrayList;
+			return arrayList;
 		}
 
 		/// <param name="uri">uri</param>
@@ -140,7 +140,7 @@ namespace net.obteren.format
 				TRAP.trap();
 				return lName;
 			}
-			string prefix = (string)OfficeMLParserBase.uriToPrefix.get((object)uri);
+			string prefix = (string)OfficeMLParserBase.uriToPrefix.get(uri);
 			if (prefix == null)
 				return lName;
 			return new StringBuilder().append(prefix).append(':').append(lName).toString();
@@ -198,7 +198,7 @@ namespace net.obteren.format
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual string getValue(string qName)
 			{
-				return (string)this.normalizedAttributes.get((object)qName);
+				return (string)this.normalizedAttributes.get(qName);
 			}
 			/// <summary>Construct a new persistent set of attributes based on an existing
 			/// set of attributes.
@@ -210,11 +210,11 @@ namespace net.obteren.format
 			})]
 			public OfficeMLAttributes(TinyReadAttributes attrs)
 			{
-				this.normalizedAttributes = (Map)new HashMap();
+				this.normalizedAttributes = new HashMap();
 				for (int index = 0; index < attrs.getLength(); ++index)
 				{
 					string qName = attrs.getQName(index);
-					string prefix = (string)OfficeMLParserBase.uriToPrefix.get((object)attrs.getUriForQname(qName));
+					string prefix = (string)OfficeMLParserBase.uriToPrefix.get(attrs.getUriForQname(qName));
 					if (prefix == null)
 					{
 						if (StringUtils.isNullOrEmpty(qName))
@@ -222,7 +222,7 @@ namespace net.obteren.format
 							TRAP.trap();
 							qName = attrs.getLocalName(index);
 						}
-						this.normalizedAttributes.put((object)qName, (object)attrs.getValue(index));
+						this.normalizedAttributes.put(qName, attrs.getValue(index));
 					}
 					else
 					{
@@ -232,7 +232,7 @@ namespace net.obteren.format
 							localName = attrs.getQName(index);
 							localName = String.instancehelper_substring(localName, String.instancehelper_indexOf(localName, 58) + 1);
 						}
-						this.normalizedAttributes.put((object)new StringBuilder().append(prefix).append(':').append(localName).toString(), (object)attrs.getValue(index));
+						this.normalizedAttributes.put(new StringBuilder().append(prefix).append(':').append(localName).toString(), attrs.getValue(index));
 					}
 				}
 			}
@@ -248,7 +248,7 @@ namespace net.obteren.format
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public virtual bool contains(string qName)
 			{
-				return this.normalizedAttributes.containsKey((object)qName);
+				return this.normalizedAttributes.containsKey(qName);
 			}
 
 			[LineNumberTable(new byte[] {160, 121, 104, 127, 7})]
@@ -257,7 +257,7 @@ namespace net.obteren.format
 			{
 				if (this.arrAttributes != null)
 					return;
-				this.arrAttributes = (Map.Entry[])(object)this.normalizedAttributes.entrySet().toArray((object[])new Map.Entry[this.getCount()]);
+				this.arrAttributes = (Map.Entry[])(object)this.normalizedAttributes.entrySet().toArray(new Map.Entry[this.getCount()]);
 			}
 
 			[LineNumberTable(new byte[] {160, 105, 102})]
@@ -289,7 +289,7 @@ namespace net.obteren.format
 			public StackVars(string name)
 			{
 				this.name = name;
-				this.map = (Map)null;
+				this.map = null;
 			}
 		}
 		/// <summary>Log of errors and warnings.</summary>
@@ -308,52 +308,52 @@ namespace net.obteren.format
 		static OfficeMLParserBase()
 		{
 			log = net.obteren.env.Logger.getLogger(ClassLiteral<OfficeMLParserBase>.Value);
-			uriToPrefix = (Map)new HashMap();
-			uriToPrefix.put((object)"http://schemas.openxmlformats.org/drawingml/2006/main", (object)"a");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/aml/2001/core", (object)"aml");
-			uriToPrefix.put((object)"http://schemas.openxmlformats.org/drawingml/2006/chart", (object)"c");
-			uriToPrefix.put((object)"http://schemas.openxmlformats.org/package/2006/metadata/core-properties", (object)"cp");
-			uriToPrefix.put((object)"http://purl.org/dc/elements/1.1/", (object)"dc");
-			uriToPrefix.put((object)"http://www.w3.org/TR/REC-html40", (object)"html");
-			uriToPrefix.put((object)"urn:schemas-microsoft-com:office:office", (object)"o");
-			uriToPrefix.put((object)"http://schemas.openxmlformats.org/presentationml/2006/main", (object)"p");
-			uriToPrefix.put((object)"http://schemas.openxmlformats.org/drawingml/2006/picture", (object)"pic");
-			uriToPrefix.put((object)"http://schemas.openxmlformats.org/officeDocument/2006/relationships", (object)"r");
-			uriToPrefix.put((object)"urn:schemas-microsoft-com:vml", (object)"v");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/word/2003/wordml", (object)"w");
-			uriToPrefix.put((object)"http://schemas.openxmlformats.org/wordprocessingml/2006/main", (object)"w");
-			uriToPrefix.put((object)"http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing", (object)"wp");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/drawing/2017/decorative", (object)"adec");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/drawing/2016/SVG/main", (object)"asvg");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/word/2003/auxHint", (object)"wx");
-			uriToPrefix.put((object)"urn:schemas-microsoft-com:office:word", (object)"w10");
-			uriToPrefix.put((object)"http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", (object)"xdr");
-			uriToPrefix.put((object)"http://schemas.openxmlformats.org/drawingml/2006/diagram", (object)"dgm");
-			uriToPrefix.put((object)"http://schemas.openxmlformats.org/officeDocument/2006/extended-properties", (object)"prop");
-			uriToPrefix.put((object)"http://schemas.openxmlformats.org/spreadsheetml/2006/main", (object)"x");
-			uriToPrefix.put((object)"http://schemas.openxmlformats.org/markup-compatibility/2006", (object)"mc");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/word/2010/wordprocessingCanvas", (object)"wpc");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/word/2010/wordml", (object)"wp14");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/word/2010/wordprocessingGroup", (object)"wpg");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/word/2010/wordprocessingInk", (object)"wpi");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/word/2006/wordml", (object)"wne");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/word/2010/wordprocessingShape", (object)"wps");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/spreadsheetml/2009/9/ac", (object)"x14ac");
-			uriToPrefix.put((object)"uuid:C2F41010-65B3-11d1-A29F-00AA00C14882", (object)"dt");
-			uriToPrefix.put((object)"urn:schemas-microsoft-com:office:spreadsheet", (object)"ss");
-			uriToPrefix.put((object)"urn:schemas-microsoft-com:office:excel", (object)"x");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/excel/2003/xml", (object)"x2");
-			uriToPrefix.put((object)"urn:schemas-microsoft-com:rowset", (object)"rs");
-			uriToPrefix.put((object)"uuid:BDC6E3F0-6DA3-11d1-A2A3-00AA00C14882", (object)"s");
-			uriToPrefix.put((object)"#RowsetSchema", (object)"z");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/data/udc", (object)"udc");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/data/udc/soap", (object)"udcs");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/data/udc/xmlfile", (object)"udcxf");
-			uriToPrefix.put((object)"urn:schemas-microsoft-com:office:component:spreadsheet", (object)"c");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/drawing/2010/main", (object)"a14");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/powerpoint/2010/main", (object)"p14");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/webextensions/webextension/2010/11", (object)"we");
-			uriToPrefix.put((object)"http://schemas.microsoft.com/office/powerpoint/2013/contentapp", (object)"pca");
+			uriToPrefix = new HashMap();
+			uriToPrefix.put("http://schemas.openxmlformats.org/drawingml/2006/main", "a");
+			uriToPrefix.put("http://schemas.microsoft.com/aml/2001/core", "aml");
+			uriToPrefix.put("http://schemas.openxmlformats.org/drawingml/2006/chart", "c");
+			uriToPrefix.put("http://schemas.openxmlformats.org/package/2006/metadata/core-properties", "cp");
+			uriToPrefix.put("http://purl.org/dc/elements/1.1/", "dc");
+			uriToPrefix.put("http://www.w3.org/TR/REC-html40", "html");
+			uriToPrefix.put("urn:schemas-microsoft-com:office:office", "o");
+			uriToPrefix.put("http://schemas.openxmlformats.org/presentationml/2006/main", "p");
+			uriToPrefix.put("http://schemas.openxmlformats.org/drawingml/2006/picture", "pic");
+			uriToPrefix.put("http://schemas.openxmlformats.org/officeDocument/2006/relationships", "r");
+			uriToPrefix.put("urn:schemas-microsoft-com:vml", "v");
+			uriToPrefix.put("http://schemas.microsoft.com/office/word/2003/wordml", "w");
+			uriToPrefix.put("http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w");
+			uriToPrefix.put("http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing", "wp");
+			uriToPrefix.put("http://schemas.microsoft.com/office/drawing/2017/decorative", "adec");
+			uriToPrefix.put("http://schemas.microsoft.com/office/drawing/2016/SVG/main", "asvg");
+			uriToPrefix.put("http://schemas.microsoft.com/office/word/2003/auxHint", "wx");
+			uriToPrefix.put("urn:schemas-microsoft-com:office:word", "w10");
+			uriToPrefix.put("http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "xdr");
+			uriToPrefix.put("http://schemas.openxmlformats.org/drawingml/2006/diagram", "dgm");
+			uriToPrefix.put("http://schemas.openxmlformats.org/officeDocument/2006/extended-properties", "prop");
+			uriToPrefix.put("http://schemas.openxmlformats.org/spreadsheetml/2006/main", "x");
+			uriToPrefix.put("http://schemas.openxmlformats.org/markup-compatibility/2006", "mc");
+			uriToPrefix.put("http://schemas.microsoft.com/office/word/2010/wordprocessingCanvas", "wpc");
+			uriToPrefix.put("http://schemas.microsoft.com/office/word/2010/wordml", "wp14");
+			uriToPrefix.put("http://schemas.microsoft.com/office/word/2010/wordprocessingGroup", "wpg");
+			uriToPrefix.put("http://schemas.microsoft.com/office/word/2010/wordprocessingInk", "wpi");
+			uriToPrefix.put("http://schemas.microsoft.com/office/word/2006/wordml", "wne");
+			uriToPrefix.put("http://schemas.microsoft.com/office/word/2010/wordprocessingShape", "wps");
+			uriToPrefix.put("http://schemas.microsoft.com/office/spreadsheetml/2009/9/ac", "x14ac");
+			uriToPrefix.put("uuid:C2F41010-65B3-11d1-A29F-00AA00C14882", "dt");
+			uriToPrefix.put("urn:schemas-microsoft-com:office:spreadsheet", "ss");
+			uriToPrefix.put("urn:schemas-microsoft-com:office:excel", "x");
+			uriToPrefix.put("http://schemas.microsoft.com/office/excel/2003/xml", "x2");
+			uriToPrefix.put("urn:schemas-microsoft-com:rowset", "rs");
+			uriToPrefix.put("uuid:BDC6E3F0-6DA3-11d1-A2A3-00AA00C14882", "s");
+			uriToPrefix.put("#RowsetSchema", "z");
+			uriToPrefix.put("http://schemas.microsoft.com/data/udc", "udc");
+			uriToPrefix.put("http://schemas.microsoft.com/data/udc/soap", "udcs");
+			uriToPrefix.put("http://schemas.microsoft.com/data/udc/xmlfile", "udcxf");
+			uriToPrefix.put("urn:schemas-microsoft-com:office:component:spreadsheet", "c");
+			uriToPrefix.put("http://schemas.microsoft.com/office/drawing/2010/main", "a14");
+			uriToPrefix.put("http://schemas.microsoft.com/office/powerpoint/2010/main", "p14");
+			uriToPrefix.put("http://schemas.microsoft.com/office/webextensions/webextension/2010/11", "we");
+			uriToPrefix.put("http://schemas.microsoft.com/office/powerpoint/2013/contentapp", "pca");
 		}
 	}
 }

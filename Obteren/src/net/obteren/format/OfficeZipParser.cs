@@ -688,7 +688,7 @@ namespace net.obteren.format
 			parseParts("application/vnd.openxmlformats-officedocument.spreadsheetml.comments+xml", hdlr, null);
 			parseParts("application/vnd.ms-excel.threadedcomments+xml", hdlr, null);
 			netobterennetElementworkbook workbook = hdlr.getDocument().getHeader().getWorkbook();
-			Relationship rel = (net.obteren.format.Relationship)mainPartRelationships.getRelationshipByType("http://schemas.openxmlformats.org/officeDocument/2006/relationships/connections");
+			Relationship rel = mainPartRelationships.getRelationshipByType("http://schemas.openxmlformats.org/officeDocument/2006/relationships/connections");
 			if (rel != null)
 			{
 				// The connections target is relative to "xl/".
@@ -1164,10 +1164,10 @@ namespace net.obteren.format
 			net.obteren.env.xml.TinyAttribute[] attrs = nd.getAllAttributes();
 			for (int i = 0; i < attrs.Length; i++)
 			{
-				net.obteren.env.xml.TinyAttribute attr = (net.obteren.env.xml.TinyAttribute) attrs[i];
+				net.obteren.env.xml.TinyAttribute attr = attrs[i];
 				((javautilMap)map).put(attr.getQualifiedName(), attr.getValue());
 			}
-            net.obteren.xmlreport.errorhandling.officefeature.OfficeFeatureSupportHandler.checkUnsupportedFeature(nd.getQualifiedName(), (javautilMap) map,
+            net.obteren.xmlreport.errorhandling.officefeature.OfficeFeatureSupportHandler.checkUnsupportedFeature(nd.getQualifiedName(), map,
 					java.util.Collections.singletonList("Relationships"), locator.getDocument(), locator.getProc());
 		}
 

@@ -161,12 +161,12 @@ namespace net.obteren.format {
                     101})]
         protected internal virtual void updateChartRelationships(global::net.obteren.format.OpenXmlOutputBuilder.IReferenceId refId) {
             #line 351
-            global::java.util.Iterator it = ((global::java.util.Iterator)this.arrCharts.iterator());
+            global::java.util.Iterator it = this.arrCharts.iterator();
             
             #line 351
-            for (; ((global::java.util.Iterator)it).hasNext(); ) {
+            for (; it.hasNext(); ) {
                 #line 353
-                global::net.obteren.document.element.ElementChartBase chart = (global::net.obteren.document.element.ElementChartBase)((global::net.obteren.document.element.ElementChartBase)it.next());
+                global::net.obteren.document.element.ElementChartBase chart = (global::net.obteren.document.element.ElementChartBase)it.next();
                 #line 356
                 // chartFileNumber is passed before it is incremented at the end of the loop. Each
                 // chart therefore gets its own number, starting at 1 from the constructor and
@@ -186,12 +186,12 @@ namespace net.obteren.format {
                 chart.updateReferencedPicRels(this.docHdr);
                 #line 362
                 global::java.util.Map referencedPics = chart.getReferencedPics();
-                global::java.util.Iterator picIt = ((global::java.util.Iterator)referencedPics.entrySet().iterator());
+                global::java.util.Iterator picIt = referencedPics.entrySet().iterator();
                 #line 362
                 #line 362
                 for (; picIt.hasNext(); ) {
                     #line 364
-                    global::java.util.Map.Entry entry = (global::java.util.Map.Entry)((global::java.util.Map.Entry)picIt.next());
+                    global::java.util.Map.Entry entry = (global::java.util.Map.Entry)picIt.next();
                     #line 365
                     // Map values are picture indexes into docHdr, boxed as Integer.
                     global::net.obteren.document.DocHeader.PictData pict = this.docHdr.getPicture(((global::java.lang.Integer)entry.getValue()).intValue());
@@ -221,13 +221,13 @@ namespace net.obteren.format {
                     105, 127, 13, 148, 101})]
         protected internal virtual void writeCharts() {
             #line 381
-            global::java.util.Iterator it = ((global::java.util.Iterator)this.arrCharts.iterator());
+            global::java.util.Iterator it = this.arrCharts.iterator();
             
             #line 381
-            for (; ((global::java.util.Iterator)it).hasNext(); ) {
+            for (; it.hasNext(); ) {
                 #line 383
                 #line 383
-                global::net.obteren.document.element.ElementChartBase chart = (global::net.obteren.document.element.ElementChartBase)((global::net.obteren.document.element.ElementChartBase)it.next());
+                global::net.obteren.document.element.ElementChartBase chart = (global::net.obteren.document.element.ElementChartBase)it.next();
                 #line 385
                 // The %WR_NEW_LINE% placeholder in the chart XML is turned into a real newline
                 // before the text is encoded as UTF-8.
@@ -261,13 +261,13 @@ namespace net.obteren.format {
                     115, 127, 1, 104, 44, 130})]
         protected internal virtual void createChartExcelDataFile() {
             #line 408
-            global::java.util.Iterator it = ((global::java.util.Iterator)this.arrCharts.iterator());
+            global::java.util.Iterator it = this.arrCharts.iterator();
             
             #line 408
-            for (; ((global::java.util.Iterator)it).hasNext(); ) {
+            for (; it.hasNext(); ) {
                 #line 410
                 #line 410
-                global::net.obteren.document.element.ElementChartBase chart = (global::net.obteren.document.element.ElementChartBase)((global::net.obteren.document.element.ElementChartBase)it.next());
+                global::net.obteren.document.element.ElementChartBase chart = (global::net.obteren.document.element.ElementChartBase)it.next();
                 #line 412
                 // Excel data is built only for populated charts; empty charts get none.
                 if (chart.isPopulated()) {
@@ -289,15 +289,15 @@ namespace net.obteren.format {
                     98, 116, 105, 130, 101})]
         protected internal virtual void writeChartEmbededFiles() {
             #line 424
-            global::java.util.Iterator chartIt = ((global::java.util.Iterator)this.arrCharts.iterator());
+            global::java.util.Iterator chartIt = this.arrCharts.iterator();
             global::net.obteren.document.element.ElementChartBase chart;
             #line 424
             
             #line 424
-            for (; ((global::java.util.Iterator)chartIt).hasNext(); ) {
+            for (; chartIt.hasNext(); ) {
                 #line 426
                 #line 426
-                chart = (global::net.obteren.document.element.ElementChartBase)((global::net.obteren.document.element.ElementChartBase)chartIt.next());
+                chart = (global::net.obteren.document.element.ElementChartBase)chartIt.next();
                 #line 428
                 if (chart.isExcelWorkbookIsEmbeded()) {
                     #line 429
@@ -312,27 +312,27 @@ namespace net.obteren.format {
             global::java.util.ArrayList writtenParts = new global::java.util.ArrayList();
             
             #line 438
-            global::java.util.Iterator refChartIt = ((global::java.util.Iterator)this.arrCharts.iterator());
+            global::java.util.Iterator refChartIt = this.arrCharts.iterator();
             global::java.util.Iterator partIt;
             #line 438
             
             #line 438
-            for (; ((global::java.util.Iterator)refChartIt).hasNext(); ) {
+            for (; refChartIt.hasNext(); ) {
                 #line 440
                 #line 440
-                global::net.obteren.document.element.ElementChartBase refChart = (global::net.obteren.document.element.ElementChartBase)((global::net.obteren.document.element.ElementChartBase)refChartIt.next());
+                global::net.obteren.document.element.ElementChartBase refChart = (global::net.obteren.document.element.ElementChartBase)refChartIt.next();
                 #line 441
                 // A chart with no referenced files (null) is skipped.
                 if (refChart.getReferencedFiles() != null) {
                     #line 442
                     #line 442
-                    partIt = ((global::java.util.Iterator)refChart.getReferencedFiles().iterator());
+                    partIt = refChart.getReferencedFiles().iterator();
                     #line 442
                     #line 442
                     for (; partIt.hasNext(); ) {
                         #line 444
                         #line 444
-                        global::net.obteren.format.ContentTypeAndFileContents p = (global::net.obteren.format.ContentTypeAndFileContents)((global::net.obteren.format.ContentTypeAndFileContents)partIt.next());
+                        global::net.obteren.format.ContentTypeAndFileContents p = (global::net.obteren.format.ContentTypeAndFileContents)partIt.next();
                         #line 446
                         // Parts with null contents are skipped, yet saveChartContentTypes still
                         // declares them if they have a content type.
@@ -368,13 +368,13 @@ namespace net.obteren.format {
             global::java.util.ArrayList savedParts = new global::java.util.ArrayList();
             
             #line 466
-            global::java.util.Iterator it = ((global::java.util.Iterator)this.arrCharts.iterator());
+            global::java.util.Iterator it = this.arrCharts.iterator();
             
             #line 466
-            for (; ((global::java.util.Iterator)it).hasNext(); ) {
+            for (; it.hasNext(); ) {
                 #line 468
                 #line 468
-                global::net.obteren.document.element.ElementChartBase chart = (global::net.obteren.document.element.ElementChartBase)((global::net.obteren.document.element.ElementChartBase)it.next());
+                global::net.obteren.document.element.ElementChartBase chart = (global::net.obteren.document.element.ElementChartBase)it.next();
                 #line 469
                 // Every chart gets an Override, so it must be listed in arrCharts before this runs
                 // and its file name must match the one used in writeCharts.
@@ -383,13 +383,13 @@ namespace net.obteren.format {
                 if (chart.getReferencedFiles() != null) {
                     #line 472
                     #line 472
-                    global::java.util.Iterator partIt = ((global::java.util.Iterator)chart.getReferencedFiles().iterator());
+                    global::java.util.Iterator partIt = chart.getReferencedFiles().iterator();
                     #line 472
                     #line 472
                     for (; partIt.hasNext(); ) {
                         #line 474
                         #line 474
-                        global::net.obteren.format.ContentTypeAndFileContents p = (global::net.obteren.format.ContentTypeAndFileContents)((global::net.obteren.format.ContentTypeAndFileContents)partIt.next());
+                        global::net.obteren.format.ContentTypeAndFileContents p = (global::net.obteren.format.ContentTypeAndFileContents)partIt.next();
                         #line 475
                         // A part with no content type is left out of the overrides, whether or not
                         // its contents were written.
@@ -454,13 +454,13 @@ namespace net.obteren.format {
             #line 591
             // Only the keys of imageExt matter in this loop. The constructor puts the picture file
             // name as the value and updateChartRelationships puts null, and neither is read here.
-            global::java.util.Iterator it = ((global::java.util.Iterator)this.imageExt.entrySet().iterator());
+            global::java.util.Iterator it = this.imageExt.entrySet().iterator();
             
             #line 591
-            for (; ((global::java.util.Iterator)it).hasNext(); ) {
+            for (; it.hasNext(); ) {
                 #line 593
                 #line 593
-                global::java.util.Map.Entry kv = (global::java.util.Map.Entry)((global::java.util.Map.Entry)it.next());
+                global::java.util.Map.Entry kv = (global::java.util.Map.Entry)it.next();
                 #line 594
                 #line 594
                 string type = ((string)kv.getKey());
@@ -550,15 +550,15 @@ namespace net.obteren.format {
                     165, 144, 191, 21, 2, 98, 178})]
         protected internal virtual void writeBinaryFiles() {
             #line 653
-            global::java.util.Iterator it = ((global::java.util.Iterator)this.mapPicturesUsed.entrySet().iterator());
+            global::java.util.Iterator it = this.mapPicturesUsed.entrySet().iterator();
             
             #line 653
-            for (; ((global::java.util.Iterator)it).hasNext(); ) {
+            for (; it.hasNext(); ) {
                 #line 655
                 #line 655
-                global::java.util.Map.Entry kv = (global::java.util.Map.Entry)((global::java.util.Map.Entry)it.next());
+                global::java.util.Map.Entry kv = (global::java.util.Map.Entry)it.next();
                 #line 657
-                global::net.obteren.document.DocHeader.PictData pict = (global::net.obteren.document.DocHeader.PictData)((global::net.obteren.document.DocHeader.PictData)kv.getValue());
+                global::net.obteren.document.DocHeader.PictData pict = (global::net.obteren.document.DocHeader.PictData)kv.getValue();
                 #line 658
                 // Linked pictures live outside the package, so nothing is written to the archive
                 // for them.

@@ -198,7 +198,7 @@ namespace net.obteren.format
 			// Pushes the current table stack whole and starts an empty one, so tables opened after
 			// this are tracked apart from the enclosing ones. Each call must be matched by one
 			// restoreState(); getDepth() and isTable() see only the new stack until then.
-			_state.add((Object)tableStack);
+			_state.add(tableStack);
 			tableStack = new LinkedList();
 		}
 

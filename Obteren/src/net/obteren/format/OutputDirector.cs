@@ -97,7 +97,7 @@ namespace net.obteren.format
                 processElem(element);
                 // Reference comparison on purpose: output stops right after the chosen element has
                 // been processed. When lastElem is null or never met, the walk runs to the end.
-                if ((object) element == (object) lastElem)
+                if (element == lastElem)
                 {
                     // This early return skips close and leaves the builder holding this director's
                     // iterator, so more output can follow from the same builder.

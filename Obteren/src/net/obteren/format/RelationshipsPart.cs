@@ -218,7 +218,7 @@ namespace net.obteren.format
 			{
 				return true;
 			}
-			if (o == null || (object)this.GetType() != (object)o.GetType())
+			if (o == null || this.GetType() != (object)o.GetType())
 			{
 				return false;
 			}

@@ -53,7 +53,7 @@ namespace net.obteren.format
 		[LineNumberTable(new byte[] { 53, 255, 21, 159, 191, 231, 160, 66, 103 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public TemplateParseException(Exception cause, int typ, string path, int num) : base(
-			((StringBuilder) new StringBuilder().append("path:")).append(path).append(", element:").append(num).toString(), cause)
+			new StringBuilder().append("path:").append(path).append(", element:").append(num).toString(), cause)
 		{
 			type = 0;
 			type = typ;
@@ -75,7 +75,7 @@ namespace net.obteren.format
 		[LineNumberTable(new byte[] { 39, 255, 19, 13, 231, 116, 103 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public TemplateParseException(int typ, string path, int num) : base(
-			((StringBuilder) new StringBuilder().append("path:")).append(path).append(", element:").append(num).toString())
+			new StringBuilder().append("path:").append(path).append(", element:").append(num).toString())
 		{
 			type = 0;
 			type = typ;
@@ -91,7 +91,7 @@ namespace net.obteren.format
 		public override string getMessage()
 		{
 			// Appends the category to every message, so a parse error reads like "...; type=2".
-			return ((StringBuilder) new StringBuilder().append(base.getMessage())).append("; type=").append(type).toString();
+			return new StringBuilder().append(base.getMessage()).append("; type=").append(type).toString();
 		}
 
 

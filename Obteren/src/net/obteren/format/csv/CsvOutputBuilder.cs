@@ -65,8 +65,8 @@ namespace net.obteren.format.csv
 			// Both characters are the quote character, giving a one-char and a doubled string used
 			// to escape quotes inside a cell.
 			char[] c = new char[2];
-			c[0] = (char)process.getQuoteChar();
-			c[1] = (char)process.getQuoteChar();
+			c[0] = process.getQuoteChar();
+			c[1] = process.getQuoteChar();
 			singleQuote = new string(c, 0, 1);
 			doubleQuote = new string(c);
 		}

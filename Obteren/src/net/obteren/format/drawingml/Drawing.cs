@@ -38,7 +38,7 @@ namespace net.obteren.format.drawingml
 					{
 						// Only dsp:sp children become shapes. Each one is parsed eagerly when the
 						// tree is built.
-						arrayList.add(new Shape((TinyElement)(object)iterator.next()));
+						arrayList.add(new Shape((TinyElement)iterator.next()));
 					}
 				}
 				return arrayList;
@@ -542,7 +542,7 @@ namespace net.obteren.format.drawingml
 				global::java.util.Iterator iterator = tinyList.iterator();
 				while (iterator.hasNext())
 				{
-					TinyElement element2 = (TinyElement)(object)iterator.next();
+					TinyElement element2 = (TinyElement)iterator.next();
 					// Each paragraph is stored as its own list of TextRun objects, so
 					// getParagraphs returns a list of lists, in document order.
 					global::java.util.ArrayList obj = findTextRuns(element2);
@@ -560,7 +560,7 @@ namespace net.obteren.format.drawingml
 				global::java.util.Iterator iterator = tinyList.iterator();
 				while (iterator.hasNext())
 				{
-					TinyElement tinyElement = (TinyElement)(object)iterator.next();
+					TinyElement tinyElement = (TinyElement)iterator.next();
 					// A run without an a:t child still gives a TextRun, with empty text, so the
 					// run count always matches the a:r elements.
 					string text = "";
@@ -594,7 +594,7 @@ namespace net.obteren.format.drawingml
 				global::java.util.Iterator iterator = tinyList.iterator();
 				while (iterator.hasNext())
 				{
-					TinyElement tinyElement = (TinyElement)(object)iterator.next();
+					TinyElement tinyElement = (TinyElement)iterator.next();
 					TinyNode tinyNode = tinyElement.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:t");
 					if (tinyNode != null)
 					{

@@ -7,7 +7,7 @@ namespace net.obteren.format.drawingml {
         public Picture(string xml, global::net.obteren.document.DocHeader docHeader) {
             
             this.docHeader = docHeader;
-            new global::net.obteren.format.drawingml.Parser().parse(xml, (global::net.obteren.format.drawingml.Parsable)this);
+            new global::net.obteren.format.drawingml.Parser().parse(xml, this);
         }
         
         public virtual global::net.obteren.format.drawingml.Picture.Shape getShape() {
@@ -15,15 +15,15 @@ namespace net.obteren.format.drawingml {
         }
         
         public virtual global::net.obteren.format.drawingml.Picture.ShapeType getShapeType() {
-            if (((object)shape) == null) {
+            if (shape == null) {
                 return null;
             }
             else {
                 string name = shape.getType();
                 // A type reference is stored without its leading '#', so it matches the shapetype
                 // id directly.
-                if (name != null && global::java.lang.String.instancehelper_length(name) > (short)0) {
-                    return (global::net.obteren.format.drawingml.Picture.ShapeType)docHeader.getShapeTypes().get((object)name);
+                if (name != null && global::java.lang.String.instancehelper_length(name) > 0) {
+                    return (global::net.obteren.format.drawingml.Picture.ShapeType)docHeader.getShapeTypes().get(name);
                 }
                 return null;
             }
@@ -43,16 +43,16 @@ namespace net.obteren.format.drawingml {
                 shape.setFillColor(element.getAttribute("fillcolor"));
             }
             if (element.containsAttribute("filled")) {
-                shape.setNoFill(global::java.lang.String.instancehelper_equals(element.getAttribute("filled"), (object)"f"));
+                shape.setNoFill(global::java.lang.String.instancehelper_equals(element.getAttribute("filled"), "f"));
             }
             if (element.containsAttribute("stroked")) {
-                shape.setNoStroke(global::java.lang.String.instancehelper_equals(element.getAttribute("stroked"), (object)"f"));
+                shape.setNoStroke(global::java.lang.String.instancehelper_equals(element.getAttribute("stroked"), "f"));
             }
         }
         
         public virtual bool hasPath() {
             global::net.obteren.format.drawingml.Picture.ShapeType st = getShapeType();
-            return st != null && st.getPath().size() > (short)0;
+            return st != null && st.getPath().size() > 0;
         }
         
         /// <summary>
@@ -61,24 +61,24 @@ namespace net.obteren.format.drawingml {
         /// only the last one survives.
         /// </summary>
         public virtual global::net.obteren.format.drawingml.Parsable handle(global::net.obteren.format.drawingml.Parser parser, global::net.obteren.env.xml.TinyElement elem, global::net.obteren.format.drawingml.QualifiedName name) {
-            if (global::java.lang.String.instancehelper_equals(name.uri, (object)"http://schemas.openxmlformats.org/wordprocessingml/2006/main")) {
-                if (global::java.lang.String.instancehelper_equals(name.localName, (object)"pict")) {
+            if (global::java.lang.String.instancehelper_equals(name.uri, "http://schemas.openxmlformats.org/wordprocessingml/2006/main")) {
+                if (global::java.lang.String.instancehelper_equals(name.localName, "pict")) {
                     return (global::net.obteren.format.drawingml.Parsable)(object)this;
                 }
                 return null;
             }
-            if (global::java.lang.String.instancehelper_equals(name.uri, (object)"urn:schemas-microsoft-com:vml")) {
-                if (global::java.lang.String.instancehelper_equals(name.localName, (object)"shape")) {
+            if (global::java.lang.String.instancehelper_equals(name.uri, "urn:schemas-microsoft-com:vml")) {
+                if (global::java.lang.String.instancehelper_equals(name.localName, "shape")) {
                     shape = new global::net.obteren.format.drawingml.Picture.Shape();
-                    readCommonShapeAttrs((global::net.obteren.format.drawingml.Picture.Shape)shape, elem);
+                    readCommonShapeAttrs(shape, elem);
                     if (elem.containsAttribute("type")) {
                         shape.setType(elem.getAttribute("type"));
                     }
                     // Only a plain shape receives its children, which means only it can pick up
                     // stroke arrows.
-                    return (global::net.obteren.format.drawingml.Parsable)shape;
+                    return shape;
                 }
-                if (global::java.lang.String.instancehelper_equals(name.localName, (object)"shapetype")) {
+                if (global::java.lang.String.instancehelper_equals(name.localName, "shapetype")) {
                     string id = elem.getAttribute("id");
                     global::net.obteren.format.drawingml.Picture.ShapeType st = new global::net.obteren.format.drawingml.Picture.ShapeType();
                     if (elem.containsAttribute("path")) {
@@ -91,7 +91,7 @@ namespace net.obteren.format.drawingml {
                         st.setCoordSize(elem.getAttribute("coordsize"));
                     }
                     if (elem.containsAttribute("filled")) {
-                        st.setNoFill(global::java.lang.String.instancehelper_equals(elem.getAttribute("filled"), (object)"f"));
+                        st.setNoFill(global::java.lang.String.instancehelper_equals(elem.getAttribute("filled"), "f"));
                     }
                     if (elem.containsAttribute(""
                         + "fillcolor")) {
@@ -100,7 +100,7 @@ namespace net.obteren.format.drawingml {
                     }
                     if (elem.containsAttribute("stroked")) {
                         global::net.obteren.env.TRAP.trap();
-                        st.setNoStroke(global::java.lang.String.instancehelper_equals(elem.getAttribute("stroked"), (object)"f"));
+                        st.setNoStroke(global::java.lang.String.instancehelper_equals(elem.getAttribute("stroked"), "f"));
                     }
                     if (elem.containsAttribute("strokecolor")) {
                         global::net.obteren.env.TRAP.trap();
@@ -113,28 +113,28 @@ namespace net.obteren.format.drawingml {
                     // The template is registered under its id in the document header, where
                     // getShapeType finds it through the shape's type attribute; a later shapetype
                     // with the same id replaces an earlier one.
-                    docHeader.getShapeTypes().put((object)id, (object)st);
-                    return (global::net.obteren.format.drawingml.Parsable)st;
+                    docHeader.getShapeTypes().put(id, st);
+                    return st;
                 }
-                if (global::java.lang.String.instancehelper_equals(name.localName, (object)"roundrect")) {
+                if (global::java.lang.String.instancehelper_equals(name.localName, "roundrect")) {
                     shape = new global::net.obteren.format.drawingml.Picture.RoundRectangle();
-                    readCommonShapeAttrs((global::net.obteren.format.drawingml.Picture.Shape)shape, elem);
+                    readCommonShapeAttrs(shape, elem);
                     if (elem.containsAttribute("arcsize")) {
                         ((global::net.obteren.format.drawingml.Picture.RoundRectangle)shape).setArcSize(elem.getAttribute("arcsize"));
                     }
                 }
-                else if (global::java.lang.String.instancehelper_equals(name.localName, (object)"rect")) {
+                else if (global::java.lang.String.instancehelper_equals(name.localName, "rect")) {
                     shape = new global::net.obteren.format.drawingml.Picture.Rectangle();
-                    readCommonShapeAttrs((global::net.obteren.format.drawingml.Picture.Shape)shape, elem);
+                    readCommonShapeAttrs(shape, elem);
                 }
-                else if (global::java.lang.String.instancehelper_equals(name.localName, (object)"oval")) {
+                else if (global::java.lang.String.instancehelper_equals(name.localName, "oval")) {
                     shape = new global::net.obteren.format.drawingml.Picture.Oval();
-                    readCommonShapeAttrs((global::net.obteren.format.drawingml.Picture.Shape)shape, elem);
+                    readCommonShapeAttrs(shape, elem);
                 }
                 else if (global::java.lang.String.instancehelper_equals(name.localName, (object)"li"
                     + "ne")) {
                     shape = new global::net.obteren.format.drawingml.Picture.Line();
-                    readCommonShapeAttrs((global::net.obteren.format.drawingml.Picture.Shape)shape, elem);
+                    readCommonShapeAttrs(shape, elem);
                     if (elem.containsAttribute("from")) {
                         ((global::net.obteren.format.drawingml.Picture.Line)shape).setFrom(elem.getAttribute("from"));
                     }
@@ -150,7 +150,7 @@ namespace net.obteren.format.drawingml {
         }
         
         public virtual int getWidth() {
-            if (((object)shape) == null) {
+            if (shape == null) {
                 return (int)(global::System.Int64)(0);
             }
             // Width and height are truncated toward zero to whole pixels. f2i maps NaN to 0 and
@@ -159,7 +159,7 @@ namespace net.obteren.format.drawingml {
         }
         
         public virtual int getHeight() {
-            if (((object)shape) == null) {
+            if (shape == null) {
                 return (int)(global::System.Int64)(0);
             }
             return global::IKVM.Runtime.ByteCodeHelper.f2i(shape.getHeight());
@@ -180,10 +180,10 @@ namespace net.obteren.format.drawingml {
                     // This recursion is what the evaluating flag on each formula guards against.
                     return st.getFormula(formulaIndex).evaluate();
                 }
-                else if (global::java.lang.String.instancehelper_equals(s, (object)"height")) {
+                else if (global::java.lang.String.instancehelper_equals(s, "height")) {
                     return global::java.lang.String.valueOf((int)(global::System.Int64)(st.getCoordSizeY()));
                 }
-                else if (global::java.lang.String.instancehelper_equals(s, (object)"width")) {
+                else if (global::java.lang.String.instancehelper_equals(s, "width")) {
                     return global::java.lang.String.valueOf((int)(global::System.Int64)(st.getCoordSizeX()));
                 }
                 else {
@@ -207,12 +207,12 @@ namespace net.obteren.format.drawingml {
                     string rest = global::java.lang.String.instancehelper_substring(equation, (int)(global::System.Int64)(sindex + 1));
                     global::java.util.ArrayList tokens = new global::java.util.ArrayList();
                     global::net.obteren.format.drawingml.Picture.ShapeType.split(rest, ' ', tokens);
-                    double v = (double)0;
-                    if (global::java.lang.String.instancehelper_equals(func, (object)"val")) {
+                    double v = 0;
+                    if (global::java.lang.String.instancehelper_equals(func, "val")) {
                         string param = (string)tokens.get((int)(global::System.Int64)(0));
                         v = (double)global::java.lang.Double.parseDouble(evaluateParam(param));
                     }
-                    else if (global::java.lang.String.instancehelper_equals(func, (object)"sum")) {
+                    else if (global::java.lang.String.instancehelper_equals(func, "sum")) {
                         string p1 = (string)tokens.get((int)(global::System.Int64)(0));
                         string p2 = (string)tokens.get((int)(global::System.Int64)(1));
                         string p3 = (string)tokens.get((int)(global::System.Int64)(2));
@@ -220,7 +220,7 @@ namespace net.obteren.format.drawingml {
                         // gives -5400.
                         v = (double)(global::java.lang.Double.parseDouble(evaluateParam(p1)) + global::java.lang.Double.parseDouble(evaluateParam(p2)) - global::java.lang.Double.parseDouble(evaluateParam(p3)));
                     }
-                    else if (global::java.lang.String.instancehelper_equals(func, (object)"prod")) {
+                    else if (global::java.lang.String.instancehelper_equals(func, "prod")) {
                         string p1 = (string)tokens.get((int)(global::System.Int64)(0));
                         string p2 = (string)tokens.get((int)(global::System.Int64)(1));
                         string p3 = (string)tokens.get((int)(global::System.Int64)(2));
@@ -270,7 +270,7 @@ namespace net.obteren.format.drawingml {
             private float readXValue(string point) {
                 int commaIndex = global::java.lang.String.instancehelper_indexOf(point, (int)(global::System.Int64)(44));
                 if (commaIndex == -(int)(global::System.Int64)(1)) {
-                    return (float)(global::System.Int64)(0);
+                    return 0;
                 }
                 return (float)net.obteren.format.drawingml.Length.parse(global::java.lang.String.instancehelper_substring(point, (int)(global::System.Int64)(0), commaIndex)).toPixels();
             }
@@ -278,7 +278,7 @@ namespace net.obteren.format.drawingml {
             private float readYValue(string point) {
                 int commaIndex = global::java.lang.String.instancehelper_indexOf(point, (int)(global::System.Int64)(44));
                 if (commaIndex == -(int)(global::System.Int64)(1)) {
-                    return (float)(global::System.Int64)(0);
+                    return 0;
                 }
                 return (float)net.obteren.format.drawingml.Length.parse(global::java.lang.String.instancehelper_substring(point, commaIndex + (int)(global::System.Int64)(1))).toPixels();
             }
@@ -382,7 +382,7 @@ namespace net.obteren.format.drawingml {
             }
             
             public virtual void addParam(string p) {
-                @params.add((object)p);
+                @params.add(p);
             }
             
             private string command;
@@ -417,7 +417,7 @@ namespace net.obteren.format.drawingml {
                 arcSize = global::java.lang.Float.parseFloat(global::java.lang.String.instancehelper_substring(value, (int)(global::System.Int64)(0), global::java.lang.String.instancehelper_length(value) - (int)(global::System.Int64)(1)));
                 if (global::java.lang.String.instancehelper_endsWith(value, "f"
                     )) {
-                    arcSize = (float)(arcSize / 655.36f);
+                    arcSize = arcSize / 655.36f;
                 }
             }
             
@@ -507,13 +507,13 @@ namespace net.obteren.format.drawingml {
             /// Style.getValue returns "" rather than null.
             /// </summary>
             private float readCoordinate(string attr) {
-                if (((object)this.style) == null) {
-                    return (float)(global::System.Int64)(0);
+                if (style == null) {
+                    return 0;
                 }
                 else {
                     string st = this.style.getValue(attr);
-                    if (global::java.lang.String.instancehelper_length(st) == (short)0) {
-                        return (float)(global::System.Int64)(0);
+                    if (global::java.lang.String.instancehelper_length(st) == 0) {
+                        return 0;
                     }
                     return (float)net.obteren.format.drawingml.Length.parse(st).toPixels();
                 }
@@ -525,7 +525,7 @@ namespace net.obteren.format.drawingml {
             /// unknown falls back to defcolor. Example: "#ff0000 [2]" gives red.
             /// </summary>
             public static global::java.awt.Color makeColor(string s, global::java.awt.Color defcolor) {
-                if (s == null || global::java.lang.String.instancehelper_length(s) == (short)0) {
+                if (s == null || global::java.lang.String.instancehelper_length(s) == 0) {
                     return defcolor;
                 }
                 int startIndex = 0;
@@ -533,15 +533,15 @@ namespace net.obteren.format.drawingml {
                 if (endIndex == -(int)(global::System.Int64)(1)) {
                     endIndex = global::java.lang.String.instancehelper_length(s);
                 }
-                if (((int)((short)global::java.lang.String.instancehelper_charAt(s, (int)(global::System.Int64)(0)))) == '#') {
+                if ((short)global::java.lang.String.instancehelper_charAt(s, (int)(global::System.Int64)(0)) == '#') {
                     startIndex++;
                     // Color.decode throws on text that is not hex, such as "#zz".
                     return global::java.awt.Color.decode("0x" + global::java.lang.String.instancehelper_substring(s, startIndex, endIndex));
                 }
                 else if (global::java.lang.Character.isLetter((int)global::java.lang.String.instancehelper_charAt(s, (int)(global::System.Int64)(0)))) {
                     string cName = global::java.lang.String.instancehelper_toLowerCase(global::java.lang.String.instancehelper_substring(s, startIndex, endIndex));
-                    if (namedColors.containsKey((object)cName)) {
-                        return (global::java.awt.Color)namedColors.get((object)cName);
+                    if (namedColors.containsKey(cName)) {
+                        return (global::java.awt.Color)namedColors.get(cName);
                     }
                     return defcolor;
                 }
@@ -558,7 +558,7 @@ namespace net.obteren.format.drawingml {
             /// True when either arrowhead attribute holds a non-empty value.
             /// </summary>
             public virtual bool hasArrows() {
-                return ((this.startArrow == null || global::java.lang.String.instancehelper_length(this.startArrow) <= (short)0) && (this.endArrow == null || global::java.lang.String.instancehelper_length(this.endArrow) <= (short)0) ? 0 : 1) != 0;
+                return ((this.startArrow == null || global::java.lang.String.instancehelper_length(this.startArrow) <= 0) && (this.endArrow == null || global::java.lang.String.instancehelper_length(this.endArrow) <= 0) ? 0 : 1) != 0;
             }
             
             public virtual string getEndArrow() {
@@ -566,7 +566,7 @@ namespace net.obteren.format.drawingml {
             }
             
             public virtual global::net.obteren.format.drawingml.Parsable handle(global::net.obteren.format.drawingml.Parser parser, global::net.obteren.env.xml.TinyElement elem, global::net.obteren.format.drawingml.QualifiedName name) {
-                if (global::java.lang.String.instancehelper_equals(name.uri, (object)"urn:schemas-microsoft-com:vml") && global::java.lang.String.instancehelper_equals(name.localName, (object)"stroke")) {
+                if (global::java.lang.String.instancehelper_equals(name.uri, "urn:schemas-microsoft-com:vml") && global::java.lang.String.instancehelper_equals(name.localName, "stroke")) {
                     if (elem.containsAttribute("startarrow")) {
                         this.startArrow = elem.getAttribute("startarrow");
                     }
@@ -582,8 +582,8 @@ namespace net.obteren.format.drawingml {
             /// converted to pixels.
             /// </summary>
             public virtual float getStrokeWeight() {
-                if (this.strokeweight == null || global::java.lang.String.instancehelper_length(this.strokeweight) == (short)0) {
-                    return (float)(global::System.Int64)(1);
+                if (this.strokeweight == null || global::java.lang.String.instancehelper_length(this.strokeweight) == 0) {
+                    return 1;
                 }
                 else {
                     return (float)net.obteren.format.drawingml.Length.parse(this.strokeweight).toPixels();
@@ -610,7 +610,7 @@ namespace net.obteren.format.drawingml {
             /// Spaces are removed so that values such as "x y" compare as "xy".
             /// </summary>
             public virtual string getFlip() {
-                if (((object)this.style) == null) {
+                if (style == null) {
                     return "";
                 }
                 string flip = this.style.getValue("flip");
@@ -635,22 +635,22 @@ namespace net.obteren.format.drawingml {
             
             static Shape() {
                 namedColors = new global::java.util.HashMap();
-                namedColors.put((object)"black", (object)global::java.awt.Color.decode("0x000000"));
-                namedColors.put((object)"silver", (object)global::java.awt.Color.decode("0xC0C0C0"));
-                namedColors.put((object)"gray", (object)global::java.awt.Color.decode("0x808080"));
-                namedColors.put((object)"white", (object)global::java.awt.Color.decode("0xFFFFFF"));
-                namedColors.put((object)"maroon", (object)global::java.awt.Color.decode("0x800000"));
-                namedColors.put((object)"red", (object)global::java.awt.Color.decode("0xFF0000"));
-                namedColors.put((object)"purple", (object)global::java.awt.Color.decode("0x800080"));
-                namedColors.put((object)"fuchsia", (object)global::java.awt.Color.decode("0xFF00FF"));
-                namedColors.put((object)"green", (object)global::java.awt.Color.decode("0x008000"));
-                namedColors.put((object)"lime", (object)global::java.awt.Color.decode("0x00FF00"));
-                namedColors.put((object)"olive", (object)global::java.awt.Color.decode("0x808000"));
-                namedColors.put((object)"yellow", (object)global::java.awt.Color.decode("0xFFFF00"));
-                namedColors.put((object)"navy", (object)global::java.awt.Color.decode("0x000080"));
-                namedColors.put((object)"blue", (object)global::java.awt.Color.decode("0x0000FF"));
-                namedColors.put((object)"teal", (object)global::java.awt.Color.decode("0x008080"));
-                namedColors.put((object)"aqua", (object)global::java.awt.Color.decode("0x00FFFF"));
+                namedColors.put("black", global::java.awt.Color.decode("0x000000"));
+                namedColors.put("silver", global::java.awt.Color.decode("0xC0C0C0"));
+                namedColors.put("gray", global::java.awt.Color.decode("0x808080"));
+                namedColors.put("white", global::java.awt.Color.decode("0xFFFFFF"));
+                namedColors.put("maroon", global::java.awt.Color.decode("0x800000"));
+                namedColors.put("red", global::java.awt.Color.decode("0xFF0000"));
+                namedColors.put("purple", global::java.awt.Color.decode("0x800080"));
+                namedColors.put("fuchsia", global::java.awt.Color.decode("0xFF00FF"));
+                namedColors.put("green", global::java.awt.Color.decode("0x008000"));
+                namedColors.put("lime", global::java.awt.Color.decode("0x00FF00"));
+                namedColors.put("olive", global::java.awt.Color.decode("0x808000"));
+                namedColors.put("yellow", global::java.awt.Color.decode("0xFFFF00"));
+                namedColors.put("navy", global::java.awt.Color.decode("0x000080"));
+                namedColors.put("blue", global::java.awt.Color.decode("0x0000FF"));
+                namedColors.put("teal", global::java.awt.Color.decode("0x008080"));
+                namedColors.put("aqua", global::java.awt.Color.decode("0x00FFFF"));
             }
         }
         
@@ -756,7 +756,7 @@ namespace net.obteren.format.drawingml {
                             // A parameter typed right before the letter is flushed first, so it
                             // goes to the previous command, not to this one.
                             pc = new net.obteren.format.drawingml.Picture.PathCommand(global::java.lang.String.valueOf(currChar), this);
-                            this.path.add((object)pc);
+                            this.path.add(pc);
                             paramSet = false;
                             break;
                         default:
@@ -802,25 +802,25 @@ namespace net.obteren.format.drawingml {
             /// "", but an empty tail is dropped. Example: "a,,b," adds "a", "", "b".
             /// </summary>
             internal static void split(string toBeParsed, char separator, global::java.util.ArrayList result) {
-                int iSeparator = (int)separator;
+                int iSeparator = separator;
                 while (true) {
                     int index = global::java.lang.String.instancehelper_indexOf(toBeParsed, iSeparator);
                     if (index == -(int)(global::System.Int64)(1)) {
-                        if (global::java.lang.String.instancehelper_length(toBeParsed) <= (short)0) {
+                        if (global::java.lang.String.instancehelper_length(toBeParsed) <= 0) {
                             break;
                         }
                         else {
-                            result.add((object)toBeParsed);
+                            result.add(toBeParsed);
                         }
                         break;
                     }
-                    result.add((object)global::java.lang.String.instancehelper_substring(toBeParsed, (int)(global::System.Int64)(0), index));
+                    result.add(global::java.lang.String.instancehelper_substring(toBeParsed, (int)(global::System.Int64)(0), index));
                     toBeParsed = global::java.lang.String.instancehelper_substring(toBeParsed, index + (int)(global::System.Int64)(1));
                 }
             }
             
             public virtual global::net.obteren.format.drawingml.Parsable handle(global::net.obteren.format.drawingml.Parser parser, global::net.obteren.env.xml.TinyElement elem, global::net.obteren.format.drawingml.QualifiedName name) {
-                if (global::java.lang.String.instancehelper_equals(name.uri, (object)"urn:schemas-microsoft-com:vml")) {
+                if (global::java.lang.String.instancehelper_equals(name.uri, "urn:schemas-microsoft-com:vml")) {
                     // The formulas element returns this, so each child f element with an eqn
                     // attribute is appended in document order. An "@n" reference relies on that
                     // order.
@@ -828,16 +828,16 @@ namespace net.obteren.format.drawingml {
                          + "as")) {
                         return (global::net.obteren.format.drawingml.Parsable)(object)this;
                     }
-                    else if (global::java.lang.String.instancehelper_equals(name.localName, (object)"f") && elem.containsAttribute("eqn")) {
-                        this.formulas.add((object)new net.obteren.format.drawingml.Picture.Formula(elem.getAttribute("eqn"), this));
+                    else if (global::java.lang.String.instancehelper_equals(name.localName, "f") && elem.containsAttribute("eqn")) {
+                        this.formulas.add(new net.obteren.format.drawingml.Picture.Formula(elem.getAttribute("eqn"), this));
                     }
                 }
                 return null;
             }
             
             public virtual float getStrokeWeight() {
-                if (this.strokeweight == null || global::java.lang.String.instancehelper_length(this.strokeweight) == (short)0) {
-                    return (float)(global::System.Int64)(1);
+                if (this.strokeweight == null || global::java.lang.String.instancehelper_length(this.strokeweight) == 0) {
+                    return 1;
                 }
                 else {
                     return (float)net.obteren.format.drawingml.Length.parse(this.strokeweight).toPixels();
@@ -880,8 +880,8 @@ namespace net.obteren.format.drawingml {
             }
             
             public virtual string getValue(string style) {
-                if (this.pairs.containsKey((object)style)) {
-                    return (string)this.pairs.get((object)style);
+                if (this.pairs.containsKey(style)) {
+                    return (string)this.pairs.get(style);
                 }
                 else {
                     return "";
@@ -903,7 +903,7 @@ namespace net.obteren.format.drawingml {
             }
             
             private void splitPair(string s) {
-                if (s == null || global::java.lang.String.instancehelper_length(s) == (short)0) {
+                if (s == null || global::java.lang.String.instancehelper_length(s) == 0) {
                     return;
                 }
                 // Only the first ':' splits the pair, so the value may itself contain colons. No
@@ -916,8 +916,8 @@ namespace net.obteren.format.drawingml {
                 string fieldValue= global::java.lang.String.instancehelper_substring(s, index + (int)(global::System.Int64)(1));
                 // Pairs with an empty name or value are dropped. A repeated name keeps its last
                 // value.
-                if (global::java.lang.String.instancehelper_length(fieldName) > (short)0 && global::java.lang.String.instancehelper_length(fieldValue) > (short)0) {
-                this.pairs.put((object)fieldName, (object)
+                if (global::java.lang.String.instancehelper_length(fieldName) > 0 && global::java.lang.String.instancehelper_length(fieldValue) > 0) {
+                this.pairs.put(fieldName,
       fieldValue);
                 }
             }

@@ -167,7 +167,7 @@ namespace net.obteren.format.excel
 			public virtual net.obteren.format.excel.CellFormatResult formatDateTime(global::net.obteren.util.datetime.IxriZa dateTime) 
 			{
 				global::java.time.format.DateTimeFormatter formatter = global::java.time.format.DateTimeFormatter.ofPattern(this.formatSpec);
-				string s = formatter.format((global::java.time.temporal.TemporalAccessor)dateTime.getLocalDateTime());
+				string s = formatter.format(dateTime.getLocalDateTime());
 				global::net.obteren.format.excel.CellFormatResult r = new global::net.obteren.format.excel.CellFormatResult();
 				if (this.color != null)
 				{
@@ -184,7 +184,7 @@ namespace net.obteren.format.excel
 				// The double is taken as an Excel serial date and turned into a IxriZa,
 				// which is then formatted through the java.time path.
 				global::net.obteren.util.datetime.IxriZa dateTime = global::net.obteren.util.datetime.IxriZa.fromExcelDatetime(global::java.lang.Double.valueOf(value).doubleValue(), true);
-				return this.format((object)dateTime);
+				return this.format(dateTime);
 			}
 
 			public override bool hasCondition() 

@@ -193,7 +193,7 @@ namespace net.obteren.format.excel
 					exp = (int)ten;
 				}
 
-				double x = (double)((double)value / global::java.lang.Math.pow(10.0d, (double)exp));
+				double x = (double)((double)value / global::java.lang.Math.pow(10.0d, exp));
 				// x is now the base part.
 				x = (double)net.obteren.format.excel.ExcelNumberFormatCodeParser.RoundUpDecimalFormat.round(x , places);
 				// Rounding can carry to 10, as in 9.999 to 2 places becoming 10.00, so the base is
@@ -206,7 +206,7 @@ namespace net.obteren.format.excel
 				}
 
 				string m = minus ? "-" : "";
-				return "" + m + baseFormat.format((double)x) + "E" + exponentFormat.format((long)exp);
+				return "" + m + baseFormat.format((double)x) + "E" + exponentFormat.format(exp);
 			}
 		}
 	}

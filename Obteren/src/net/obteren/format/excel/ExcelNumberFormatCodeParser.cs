@@ -205,13 +205,13 @@ namespace net.obteren.format.excel
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual net.obteren.format.excel.CellFormatResult format(double v) 
 		{
-			return this.format((object)new global::java.lang.Double(v));
+			return this.format(new global::java.lang.Double(v));
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private static bool isStringChar(char ch) 
 		{
-			int c = (int)ch;
+			int c = ch;
 			return strChars.contains("" + (char)c);
 		}
 

@@ -11,13 +11,13 @@ namespace net.obteren.format.graphics2D
 
 		private net.obteren.document.Document wrDoc;
 
-		private float lineWidthOnTwips = (float)(0.0f);
+		private float lineWidthOnTwips = 0.0f;
 
-		private bool isLineDashed = (bool)(false);
+		private bool isLineDashed = false;
 
-		private float lineDashUnitsOn = (float)(0.0f);
+		private float lineDashUnitsOn = 0.0f;
 
-		private float lineDashUnitsOff = (float)(0.0f);
+		private float lineDashUnitsOff = 0.0f;
 
 		private global::java.awt.Color lineColorOn = global::java.awt.Color.black;
 
@@ -32,7 +32,7 @@ namespace net.obteren.format.graphics2D
 		/// </summary>
 		protected internal net.obteren.document.element.ElementSection sectCreatedGraphics;
 
-		protected internal int renderExtent = (int)(0);
+		protected internal int renderExtent = 0;
 
 		public abstract void closeDocument();
 
@@ -158,7 +158,7 @@ namespace net.obteren.format.graphics2D
 					}
 					alltext.append(t);
 					minX = global::java.lang.Math.min(minX, disp.getXPos());
-					maxX = global::java.lang.Math.max(maxX, disp.getXPos() + (int)(disp.getWidth()));
+					maxX = global::java.lang.Math.max(maxX, disp.getXPos() + disp.getWidth());
 					maxR = global::java.lang.Math.max(maxR, disp.getRightEdge());
 				}
 			}
@@ -169,8 +169,8 @@ namespace net.obteren.format.graphics2D
 			}
 
 			global::java.text.AttributedString attrText = new global::java.text.AttributedString(alltext.toString());
-			int sp = (int)(0);
-			int sl = (int)(0);
+			int sp = 0;
+			int sl = 0;
 			chr = chrStart;
 			net.obteren.document.element.ElementTab tabTag = null;
 			for (global::java.util.Iterator it = elements.iterator(); it.hasNext(); )
@@ -180,7 +180,7 @@ namespace net.obteren.format.graphics2D
 				{
 					// Lengths are taken from the unaltered text. The caps and symbol changes above
 					// must keep the length of each run the same, or the attribute ranges drift.
-					sl += (int)(global::java.lang.String.instancehelper_length(((net.obteren.document.element.ElementDisplay)el).getText()));
+					sl += global::java.lang.String.instancehelper_length(((net.obteren.document.element.ElementDisplay)el).getText());
 				}
 				else if (el is net.obteren.document.element.ElementTab)
 				{
@@ -321,7 +321,7 @@ namespace net.obteren.format.graphics2D
 		/// </summary>
 		public virtual bool hasForms()
 		{
-			return (bool)(false);
+			return false;
 		}
 
 		public virtual void writeTextBox(net.obteren.document.RectangleInt extent, net.obteren.document.element.ElementParaProps paraProps, net.obteren.document.element.ElementChar charProps, string name, string text, bool multiLine, bool enabled)
@@ -367,20 +367,20 @@ namespace net.obteren.format.graphics2D
 			// image dimension gives an infinite scale.
 			if (picheight < picwidth)
 			{
-				float scale = (float)((float)sectOn.getPaperHeight().getValue() / (float)picheight);
-				scaledWidth = (int)((int)(picwidth * scale));
-				scaledHeight = (int)((int)(picheight * scale));
+				float scale = (float)(sectOn.getPaperHeight().getValue() / (float)picheight);
+				scaledWidth = (int)(picwidth * scale);
+				scaledHeight = (int)(picheight * scale);
 			}
 			else
 			{
-				float scale = (float)((float)sectOn.getPaperWidth().getValue() / (float)picwidth);
-				scaledWidth = (int)((int)(picwidth * scale));
-				scaledHeight = (int)((int)(picheight * scale));
+				float scale = (float)(sectOn.getPaperWidth().getValue() / (float)picwidth);
+				scaledWidth = (int)(picwidth * scale);
+				scaledHeight = (int)(picheight * scale);
 			}
 			float excessWidth = scaledWidth - sectOn.getPaperWidth().getValue();
-			int offsetX = (int)((int)(0.0f - (float)(excessWidth / 2.0f)));
+			int offsetX = (int)(0.0f - (float)(excessWidth / 2.0f));
 			float excessHeight = scaledHeight - sectOn.getPaperHeight().getValue();
-			int offsetY = (int)((int)(0.0f - (float)(excessHeight / 2.0f)));
+			int offsetY = (int)(0.0f - (float)(excessHeight / 2.0f));
 			ImageForGraphics2D img2 = new ImageForGraphics2D(picInfo.getData(), picInfo.getBitmapType(), offsetX, offsetY, scaledHeight, scaledWidth, dpi);
 			ImageGraphics2DRenderer renderer = new ImageGraphics2DRenderer(img2);
 			global::net.obteren.env.TRAP.trap();
@@ -447,7 +447,7 @@ namespace net.obteren.format.graphics2D
 		/// </summary>
 		public virtual void setLineDashOff()
 		{
-			isLineDashed = (bool)(false);
+			isLineDashed = false;
 		}
 
 		public virtual void setRGBColorFill(int red, int green, int blue)
@@ -479,7 +479,7 @@ namespace net.obteren.format.graphics2D
 
 		public virtual bool isPdfUA()
 		{
-			return (bool)(false);
+			return false;
 		}
 
 		public virtual void addRemainingPagePara()
@@ -513,21 +513,21 @@ namespace net.obteren.format.graphics2D
 			// Foreground color is always set. Background, strike, super/subscript and underline
 			// are added only when the calculated values ask for them.
 			alltext.addAttribute(global::java.awt.font.TextAttribute.FOREGROUND, c.getJavaColor(), pos, pos + len);
-			if (chr.getCalculatedStrikeThrough() != (int)(0))
+			if (chr.getCalculatedStrikeThrough() != 0)
 			{
 				alltext.addAttribute(global::java.awt.font.TextAttribute.STRIKETHROUGH, global::java.awt.font.TextAttribute.STRIKETHROUGH_ON, pos, pos + len);
 			}
 			if (chr.getCalculatedVertAlign() == 1)
 			{
-				alltext.addAttribute((global::java.text.AttributedCharacterIterator.Attribute)global::java.awt.font.TextAttribute.SUPERSCRIPT, global::java.awt.font.TextAttribute.SUPERSCRIPT_SUPER, pos, pos + len);
+				alltext.addAttribute(java.awt.font.TextAttribute.SUPERSCRIPT, global::java.awt.font.TextAttribute.SUPERSCRIPT_SUPER, pos, pos + len);
 			}
 			else if (chr.getCalculatedVertAlign() == 2)
 			{
-				alltext.addAttribute((global::java.text.AttributedCharacterIterator.Attribute)global::java.awt.font.TextAttribute.SUPERSCRIPT, global::java.awt.font.TextAttribute.SUPERSCRIPT_SUB, pos, pos + len);
+				alltext.addAttribute(java.awt.font.TextAttribute.SUPERSCRIPT, global::java.awt.font.TextAttribute.SUPERSCRIPT_SUB, pos, pos + len);
 			}
 			if (chr.getCalculatedUnderline().getType() != 0)
 			{
-				alltext.addAttribute((global::java.text.AttributedCharacterIterator.Attribute)global::java.awt.font.TextAttribute.UNDERLINE, global::java.awt.font.TextAttribute.UNDERLINE_ON, pos, pos + len);
+				alltext.addAttribute(java.awt.font.TextAttribute.UNDERLINE, global::java.awt.font.TextAttribute.UNDERLINE_ON, pos, pos + len);
 			}
 			global::java.util.HashMap attrs = new global::java.util.HashMap();
 			if (chr.isBoldByCharset())
@@ -542,7 +542,7 @@ namespace net.obteren.format.graphics2D
 			// The size is the displayed size times ten, cut to an int. A font name missing from
 			// the header falls back to the Dialog font.
 			global::java.awt.Font j2d = new global::java.awt.Font((font != null) ? font.getName() : global::java.awt.Font.DIALOG, global::java.awt.Font.PLAIN, (int)(chr.getDisplayedFontSize() * 10.0d));
-			j2d = j2d.deriveFont((global::java.util.Map)attrs);
+			j2d = j2d.deriveFont(attrs);
 			alltext.addAttribute(global::java.awt.font.TextAttribute.FONT, j2d, pos, pos + len);
 		}
 

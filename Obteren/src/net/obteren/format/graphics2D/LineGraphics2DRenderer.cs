@@ -48,16 +48,16 @@ namespace net.obteren.format.graphics2D
 		})]
 		public LineGraphics2DRenderer(float x1, float y1, float x2, float y2, float width, Color color, bool dashed, float unitsOn, float unitsOff)
 		{
-			this.x1 = (float)x1;
-			this.y1 = (float)y1;
-			this.x2 = (float)x2;
-			this.y2 = (float)y2;
-			this.width = (float)width;
+			this.x1 = x1;
+			this.y1 = y1;
+			this.x2 = x2;
+			this.y2 = y2;
+			this.width = width;
 			this.color = color;
 			// Normalizes the flag through an int round-trip; the value is unchanged.
 			this.dashed = (dashed ? 1 : 0)!=0;
-			this.unitsOn = (float)unitsOn;
-			this.unitsOff = (float)unitsOff;
+			this.unitsOn = unitsOn;
+			this.unitsOff = unitsOff;
 		}
 		
 		public virtual float getWidth()
@@ -72,7 +72,7 @@ namespace net.obteren.format.graphics2D
 		
 		public virtual void setX1(float x)
 		{
-			x1 = (float)x;
+			x1 = x;
 		}
 		
 		public virtual float getY1()
@@ -82,7 +82,7 @@ namespace net.obteren.format.graphics2D
 		
 		public virtual void setY1(float y)
 		{
-			y1 = (float)y;
+			y1 = y;
 		}
 		
 		public virtual float getX2()
@@ -92,7 +92,7 @@ namespace net.obteren.format.graphics2D
 		
 		public virtual void setX2(float x)
 		{
-			x2 = (float)x;
+			x2 = x;
 		}
 		
 		public virtual float getY2()
@@ -102,7 +102,7 @@ namespace net.obteren.format.graphics2D
 		
 		public virtual void setY2(float y)
 		{
-			y2 = (float)y;
+			y2 = y;
 		}
 		
 		[LineNumberTable(new byte[]

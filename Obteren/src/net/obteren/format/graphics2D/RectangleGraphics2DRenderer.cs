@@ -39,13 +39,13 @@ namespace net.obteren.format.graphics2D
 		})]
 		public RectangleGraphics2DRenderer(float x, float y, float width, float height, Color fillColor, Color lineColor, float lineWidth)
 		{
-			this.x = (float)x;
-			this.y = (float)y;
-			this.width = (float)width;
-			this.height = (float)height;
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
 			this.fillColor = fillColor;
 			this.lineColor = lineColor;
-			this.lineWidth = (float)lineWidth;
+			this.lineWidth = lineWidth;
 		}
 		
 		[LineNumberTable(new byte[]
@@ -66,7 +66,7 @@ namespace net.obteren.format.graphics2D
 			// A null fillColor skips the fill, leaving only the outline.
 			if (fillColor != null)
 			{
-				((java.awt.Graphics)g2d).setColor(fillColor);
+				g2d.setColor(fillColor);
 				g2d.fillRect(ByteCodeHelper.f2i(x), ByteCodeHelper.f2i(y), ByteCodeHelper.f2i(width), ByteCodeHelper.f2i(height));
 			}
 			// Drawn after the fill so the outline stays on top of it. A null lineColor skips the
@@ -75,8 +75,8 @@ namespace net.obteren.format.graphics2D
 			{
 				// The stroke set here stays on g2d after return.
 				g2d.setStroke(new BasicStroke(lineWidth));
-				((java.awt.Graphics)g2d).setColor(lineColor);
-				((java.awt.Graphics)g2d).drawRect(ByteCodeHelper.f2i(x), ByteCodeHelper.f2i(y), ByteCodeHelper.f2i(width), ByteCodeHelper.f2i(height));
+				g2d.setColor(lineColor);
+				g2d.drawRect(ByteCodeHelper.f2i(x), ByteCodeHelper.f2i(y), ByteCodeHelper.f2i(width), ByteCodeHelper.f2i(height));
 			}
 			return 0;
 		}
@@ -90,8 +90,8 @@ namespace net.obteren.format.graphics2D
 		})]
 		public override string toString()
 		{
-			string text = new java.lang.StringBuilder().append("[(").append((float)x).append(",").append((float)y).append("), w:").append((float)width).append(", h:")
-				.append((float)height).append("]").toString();
+			string text = new java.lang.StringBuilder().append("[(").append(x).append(",").append(y).append("), w:").append(width).append(", h:")
+				.append(height).append("]").toString();
 			return text;
 		}
 	}

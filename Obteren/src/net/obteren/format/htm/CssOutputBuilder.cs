@@ -376,7 +376,7 @@ namespace net.obteren.format.htm
 				}
 				bu.setLength(0);
 			}
-			writeBorders(props as IBorderProps, compare as IBorderProps, styleBuf, lineBreaks);
+			writeBorders(props, compare, styleBuf, lineBreaks);
 
 			// Background
 			if ((compare != null && !props.getCalculatedBackground().getColorBackground().equals(compare.getCalculatedBackground().getColorBackground())) || (compare == null && props.getBackground() != null))

@@ -31,7 +31,7 @@ namespace net.obteren.format.htm {
                 return;
             }
             PageHeader header = this.doc.getHeader().getSection().getHeader(0);
-            new OutputDirector(header.getBody(), (OutputBuilder) this, (ElementSection) null).buildNoEof(true);
+            new OutputDirector(header.getBody(), this, null).buildNoEof(true);
         }
 
         [LineNumberTable(new byte[] {32, 136, 114, 127, 43, 172})]
@@ -96,7 +96,7 @@ namespace net.obteren.format.htm {
             }
             this.mainOut = this.@out;
             this.cellOut = new StringWriter();
-            this.@out = new BufferedWriter((Writer) this.cellOut);
+            this.@out = new BufferedWriter(cellOut);
         }
 
         [LineNumberTable(new byte[] {115, 167, 127, 31, 159, 9, 104, 139, 98, 127, 23, 63, 15, 133, 104, 159, 50, 112, 107, 99, 103, 199, 105})]
@@ -105,11 +105,11 @@ namespace net.obteren.format.htm {
             // A new font tag opens only when the run's ASCII face, size, foreground or background
             // differs from the current state, or when no font tag is open yet. Colors are compared
             // by reference, not by value.
-            if (this.noFont || !elem.getFullyPopulatedFont().getAscii().Equals(this.charState.getFullyPopulatedFont().getAscii()) || elem.getCalculatedFontSize() != this.charState.getCalculatedFontSize() || (object) elem.getForeColor() != (object) this.charState.getForeColor() || (object) elem.getBackground() != (object) this.charState.getBackground()) {
+            if (this.noFont || !elem.getFullyPopulatedFont().getAscii().Equals(this.charState.getFullyPopulatedFont().getAscii()) || elem.getCalculatedFontSize() != this.charState.getCalculatedFontSize() || elem.getForeColor() != this.charState.getForeColor() || elem.getBackground() != this.charState.getBackground()) {
                 // The open font tag (stack kind 5) is popped before the new one is written, so
                 // font tags never nest. A wrapper returned by the pop is pushed back after the new
                 // font tag.
-                ListWrapper listWrapper = !this.noFont ? this.popStack(5, false) : (ListWrapper) null;
+                ListWrapper listWrapper = !this.noFont ? this.popStack(5, false) : null;
                 this.@out.write("<font size=\"" + this.getHtmlFontSize(elem.getCalculatedFontSize()) + "\" face=\"" + this.doc.getHeader().getFont(elem.getFullyPopulatedFont().getAscii()).getName() + "\" color=\"");
                 if (elem.getForeColor() != null) {
                     this.@out.write("#" + elem.getForeColor().getRgbColor(this.doc.getHeader().getTheme(), null).getValue() + "\">");

@@ -20,10 +20,10 @@ public class HtmlFontSizeConverters : java.lang.Object {
 
     [LineNumberTable(new byte[] {159, 181, 127, 24, 112, 102, 116, 134, 98, 106})]
     public static string TwipsToPts(int twips) {
-        double num1 = (double) (twips / 20);
+        double num1 = twips / 20;
         double num2 = 0.1;
         int num5 = twips % 20;
-        double num7 = num1 + num2 * (double) (num5 / 2) + 0.1 * (double) ((twips & 1) == 0 ? 0 : 5);
+        double num7 = num1 + num2 * (num5 / 2) + 0.1 * ((twips & 1) == 0 ? 0 : 5);
         if (num7 < 1.0 && num7 > 0.0) {
             return "1pt";
         }

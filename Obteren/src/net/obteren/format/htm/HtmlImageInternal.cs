@@ -13,7 +13,7 @@ public class HtmlImageInternal : java.lang.Object {
     private string base64Data;
 
     public virtual string getEmbeddedData() {
-        return this.base64Data != null ? this.base64Data : (string) null;
+        return this.base64Data != null ? this.base64Data : null;
     }
 
     public virtual void setBitmapType(int typ) {
@@ -49,7 +49,7 @@ public class HtmlImageInternal : java.lang.Object {
     public HtmlImageInternal() {
         this.dataWritten = false;
         this.name = "";
-        this.stream = (OutputStream) new ByteArrayOutputStream();
+        this.stream = new ByteArrayOutputStream();
     }
 
     
@@ -67,7 +67,7 @@ public class HtmlImageInternal : java.lang.Object {
         this.dataWritten = false;
         this.name = fileName != null ? fileName : "";
         // Without a stream, writeData only records that a write happened.
-        this.stream = (OutputStream) null;
+        this.stream = null;
     }
 
     
@@ -75,11 +75,11 @@ public class HtmlImageInternal : java.lang.Object {
     public HtmlImageInternal(bool embedded) {
         this.dataWritten = false;
         if (embedded) {
-            this.name = (string) null;
-            this.stream = (OutputStream) new ByteArrayOutputStream();
+            this.name = null;
+            this.stream = new ByteArrayOutputStream();
         } else {
             this.name = "";
-            this.stream = (OutputStream) new ByteArrayOutputStream();
+            this.stream = new ByteArrayOutputStream();
         }
     }
 

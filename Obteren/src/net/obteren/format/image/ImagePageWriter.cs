@@ -154,7 +154,7 @@ public class ImagePageWriter
         // Only bitmaps are cleared to white; the EPS stream is left without a painted background.
         if (imageOutputBuilder.getFormat() != 12)
         {
-            ((Graphics2D)this.graphics).setBackground(Color.white);
+            graphics.setBackground(Color.white);
             // Runs after the twip scale is set, so the clear rectangle is given in twips rather
             // than pixels.
             this.graphics.clearRect(0, 0, value, value1);

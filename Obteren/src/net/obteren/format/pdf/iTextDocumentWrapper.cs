@@ -444,7 +444,7 @@ namespace net.obteren.format.pdf
 					string fullname = baseName + ", " + baseFontEncoding;
 					if (!notFoundFonts.containsKey(fullname))
 					{
-						notFoundFonts.put(fullname, (object)fullname);
+						notFoundFonts.put(fullname, fullname);
 						log.warn("font (" + fullname + ") not found, will substitute font (" + substituteFont + ", " + baseFontEncoding + ")");
 					}
 					// Substitution is not accepted when embedding is required, so PDF/A and PDF/UA
@@ -516,7 +516,7 @@ namespace net.obteren.format.pdf
 		
 		private float getSubStringLength(net.obteren.document.element.ElementChar format, com.itextpdf.text.pdf.BaseFont baseFont, java.lang.StringBuffer substring)
 		{
-			float fontsize = (float)format.getCalculatedFontSize() / 2f;
+			float fontsize = format.getCalculatedFontSize() / 2f;
 			string substr = substring.toString();
 			float length = baseFont.getWidthPoint(substr, fontsize);
 			// Clears the buffer as a side effect, and callers rely on this.
@@ -755,7 +755,7 @@ namespace net.obteren.format.pdf
 		{
 			net.obteren.format.drawingml.shape.ShapeDrawer drawer = net.obteren.format.drawingml.shape.ShapeDrawer.select(elem, theme);
 			int lineWidth = elem.getLineWidth();
-			int lineTwips = net.obteren.util.Convert.emuToTwips((float)lineWidth);
+			int lineTwips = net.obteren.util.Convert.emuToTwips(lineWidth);
 			// Adds the stroke width so that lines on the outer edge are not cut off. Arrowheads
 			// add their largest height and width.
 			int width = elem.getWidth() + lineTwips;
@@ -763,8 +763,8 @@ namespace net.obteren.format.pdf
 			int arrowHeight = 0;
 			if (elem.hasLineArrow())
 			{
-				arrowHeight = net.obteren.util.Convert.emuToTwips((float)Math.Max(elem.getHeadArrow().getContainingHeight(), elem.getTailArrow().getContainingHeight()));
-				int arrowWidth = net.obteren.util.Convert.emuToTwips((float)Math.Max(elem.getHeadArrow().getWidth(), elem.getTailArrow().getWidth()));
+				arrowHeight = net.obteren.util.Convert.emuToTwips(Math.Max(elem.getHeadArrow().getContainingHeight(), elem.getTailArrow().getContainingHeight()));
+				int arrowWidth = net.obteren.util.Convert.emuToTwips(Math.Max(elem.getHeadArrow().getWidth(), elem.getTailArrow().getWidth()));
 				height += arrowHeight;
 				width += arrowWidth;
 			}
@@ -924,7 +924,7 @@ namespace net.obteren.format.pdf
 			// indexSelected is used only when it is in range.
 			if (defaultText != null && defaultText.Length != 0)
 			{
-				tf.setChoices((string[])(object)org.apache.commons.lang3.ArrayUtils.add((object[])choices, 0, defaultText));
+				tf.setChoices((string[])(object)org.apache.commons.lang3.ArrayUtils.add(choices, 0, defaultText));
 				tf.setChoiceSelection(0);
 			}
 			else if (0 <= indexSelected && indexSelected < choices.Length)

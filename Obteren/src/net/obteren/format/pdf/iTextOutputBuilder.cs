@@ -635,7 +635,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 									// name after its first two characters. That remainder must
 									// parse as an integer, or java.lang.Integer.parseInt throws
 									// NumberFormatException and the whole line fails.
-									int depth = java.lang.Integer.parseInt(((PdfObject)headingName).toString().Substring(2)); // Skip the name's two leading characters to get the heading level
+									int depth = java.lang.Integer.parseInt(headingName.toString().Substring(2)); // Skip the name's two leading characters to get the heading level
 									itextDocument.writeHeadingBookmark(depth, documentContent, x, y);
 								}
 							}
@@ -888,7 +888,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 					// justification is not applied.
 					if (someSpacing != 0 && para.getProps().getCalculatedAlignment().isAlignmentJustified() && !warnedNoSpacingAndJustify)
 					{
-						String msg = "The feature [Justified Alignment] is not supported for the " + ((System.String)process.getReportTypeString()).ToUpper() + " output format when using [Character Spacing (condensed or expanded)]. Alignment will be converted to [Left Alignment].";
+						String msg = "The feature [Justified Alignment] is not supported for the " + process.getReportTypeString().ToUpper() + " output format when using [Character Spacing (condensed or expanded)]. Alignment will be converted to [Left Alignment].";
 						process.getErrorHandler().addUnsupportedFeature(msg);
 						log.warn("PDF output converts justify align to left align if character spacing (condensed or expanded) is set.");
 						warnedNoSpacingAndJustify = true;
@@ -2128,7 +2128,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 						// bottom when the parent's height differs from the paper height, so
 						// footers stay at the same distance from the bottom.
 						int paraHeight = parent.getHeight();
-						float screenScale = (float)paraHeight / (float)sect.getPaperHeight().getValue();
+						float screenScale = paraHeight / (float)sect.getPaperHeight().getValue();
 						if (inFooter)
 						{
 							if (screenScale != 1.0f)

@@ -51,7 +51,7 @@ namespace net.obteren.format.pptx
                 case "a:tcPr":
                     // Only the fill colour is overridden on the cell's calculated background;
                     // every null argument leaves that part of the computed background as it was.
-                    xmlIn.posOn().cellOn.getProps().setBackground(xmlIn.posOn().cellOn.getProps().getCalculatedBackground().dupWithOverrides((net.obteren.document.ColorProperty)null, xmlIn.colorOn, (string)null, (java.lang.Integer)null, (java.lang.Integer)null, (java.lang.Integer)null));
+                    xmlIn.posOn().cellOn.getProps().setBackground(xmlIn.posOn().cellOn.getProps().getCalculatedBackground().dupWithOverrides(null, xmlIn.colorOn, null, null, null, null));
                     break;
                 case "a:bgFillStyleLst":
                     // A solid fill in the theme's background fill list adds an empty entry, so the
@@ -73,12 +73,12 @@ namespace net.obteren.format.pptx
                         {
                             xmlIn.doc.getHeader().background = new net.obteren.document.Background();
                         }
-                        xmlIn.sectOn.background = xmlIn.sectOn.background.dupWithOverrides((net.obteren.document.ColorProperty)null, xmlIn.colorOn, (string)null, (java.lang.Integer)null, (java.lang.Integer)null, (java.lang.Integer)null);
+                        xmlIn.sectOn.background = xmlIn.sectOn.background.dupWithOverrides(null, xmlIn.colorOn, null, null, null, null);
                         // The header background copies the fill of the first slide only, so later
                         // slides with their own background fill do not change it.
                         if (xmlIn.slideCount == 1)
                         {
-                            xmlIn.doc.getHeader().background = xmlIn.doc.getHeader().background.dupWithOverrides((net.obteren.document.ColorProperty)null, xmlIn.colorOn, (string)null, (java.lang.Integer)null, (java.lang.Integer)null, (java.lang.Integer)null);
+                            xmlIn.doc.getHeader().background = xmlIn.doc.getHeader().background.dupWithOverrides(null, xmlIn.colorOn, null, null, null, null);
                         }
                     }
                     break;
@@ -339,7 +339,7 @@ namespace net.obteren.format.pptx
         {
             // Each new row starts empty, and later cells go to whichever row is last, so rows must
             // be added before their cells.
-            rows.@add((object)new TableRow());
+            rows.@add(new TableRow());
         }
 
         public virtual net.obteren.env.xml.TinyDocument generatePresentationML()
@@ -445,7 +445,7 @@ namespace net.obteren.format.pptx
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void addGridCol(net.obteren.util.xml.XmlElement ndGridCol)
         {
-            ndlsGridCol.@add((object)ndGridCol);
+            ndlsGridCol.@add(ndGridCol);
         }
 
         public virtual net.obteren.env.xml.TinyDocument generatePresentationML()
@@ -491,7 +491,7 @@ namespace net.obteren.format.pptx
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual void addCell()
         {
-            cells.@add((object)new TableCell());
+            cells.@add(new TableCell());
         }
 
         [LineNumberTable(48)]

@@ -999,8 +999,8 @@ namespace net.obteren.format.pptx
 				{
 					net.obteren.document.element.drawing.ExtentProperty ext = pic.getExtent();
 					net.obteren.document.element.drawing.EdgeProperty prop = pic.getCrop();
-					float picWidth = (float)((float)((float)prop.getLeft() + (float) ext.getWidth()) + prop.getRight());
-					float picHeight = (float)((float)((float)prop.getTop() + (float) ext.getHeight()) + prop.getBottom());
+					float picWidth = (float)((float)(prop.getLeft() + (float) ext.getWidth()) + prop.getRight());
+					float picHeight = (float)((float)(prop.getTop() + (float) ext.getHeight()) + prop.getBottom());
 
 					TinyElement ndExistingSrcRect = (TinyElement) ndBlipFill.selectSingleNode(PptxControl.pptxNamespaces, "./a:srcRect");
 					if (ndExistingSrcRect != null)
@@ -1182,7 +1182,7 @@ namespace net.obteren.format.pptx
 				{
 					doc.addComment(comment);
 				}
-				((net.obteren.util.xml.ITinyWriteElement) doc).addElement(rootNode);
+				doc.addElement(rootNode);
 				try
 				{
 					doc.complete();
@@ -1212,7 +1212,7 @@ namespace net.obteren.format.pptx
 		{
 			zipWriter.createEntry("[Content_Types].xml");
 			net.obteren.util.xml.ITinyWriteDocument doc = net.obteren.env.xml.TinyWriteDocument.createDocument(zipWriter, false);
-			net.obteren.util.xml.ITinyWriteElement root = ((net.obteren.util.xml.ITinyWriteElement) doc).addElement("Types", "http://schemas.openxmlformats.org/package/2006/content-types");
+			net.obteren.util.xml.ITinyWriteElement root = doc.addElement("Types", "http://schemas.openxmlformats.org/package/2006/content-types");
 			//have to handle wmf/emf (might have already been done by PptxChart)
 			addAllImageContentTypes();
 			populateContentTypes(root);
@@ -1824,7 +1824,7 @@ namespace net.obteren.format.pptx
 			{
 				zipWriter.createEntry("docProps\\app.xml");
 				net.obteren.util.xml.ITinyWriteDocument doc = net.obteren.env.xml.TinyWriteDocument.createDocument(zipWriter, false);
-				net.obteren.util.xml.ITinyWriteElement cp = ((net.obteren.util.xml.ITinyWriteElement) doc).addElement("Properties", "http://schemas.openxmlformats.org/officeDocument/2006/extended-properties");
+				net.obteren.util.xml.ITinyWriteElement cp = doc.addElement("Properties", "http://schemas.openxmlformats.org/officeDocument/2006/extended-properties");
 				cp.addNamespace("vt", "http://schemas.openxmlformats.org/officeDocument/2006/docPropsVTypes");
 				cp.addElement("Slides").setText(java.lang.Integer.toString(numPages));
 				cp.addElement("Application").setText("Microsoft Office PowerPoint");
@@ -1857,7 +1857,7 @@ namespace net.obteren.format.pptx
 			{
 				zipWriter.createEntry("docProps\\core.xml");
 				net.obteren.util.xml.ITinyWriteDocument doc = net.obteren.env.xml.TinyWriteDocument.createDocument(zipWriter, false);
-				net.obteren.util.xml.ITinyWriteElement cp = ((net.obteren.util.xml.ITinyWriteElement) doc).addElement("cp:coreProperties", "http://schemas.openxmlformats.org/package/2006/metadata/core-properties");
+				net.obteren.util.xml.ITinyWriteElement cp = doc.addElement("cp:coreProperties", "http://schemas.openxmlformats.org/package/2006/metadata/core-properties");
 				cp.addNamespace("dc", "http://purl.org/dc/elements/1.1/");
 				cp.addNamespace("dcterms", "http://purl.org/dc/terms/");
 				cp.addNamespace("dcmitype", "http://purl.org/dc/dcmitype/");
@@ -1907,7 +1907,7 @@ namespace net.obteren.format.pptx
 			{
 				zipWriter.createEntry("ppt\\tags\\tag1.xml");
 				net.obteren.util.xml.ITinyWriteDocument doc = net.obteren.env.xml.TinyWriteDocument.createDocument(zipWriter, false);
-				net.obteren.util.xml.ITinyWriteElement tagLst = ((net.obteren.util.xml.ITinyWriteElement) doc).addElement("p:tagLst", "http://schemas.openxmlformats.org/presentationml/2006/main");
+				net.obteren.util.xml.ITinyWriteElement tagLst = doc.addElement("p:tagLst", "http://schemas.openxmlformats.org/presentationml/2006/main");
 				tagLst.addNamespace("a", "http://schemas.openxmlformats.org/drawingml/2006/main");
 				tagLst.addNamespace("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
 

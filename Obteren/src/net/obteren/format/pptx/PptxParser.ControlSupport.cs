@@ -227,11 +227,11 @@ namespace net.obteren.format.pptx
 				return;
 			ColorProperty color = rgb == null ? null : new ColorProperty(rgb);
 			Background background = sectOn.background == null ? new Background() : sectOn.background;
-			sectOn.background = background.dupWithOverrides((ColorProperty)null, color, (string)null, (java.lang.Integer)null, (java.lang.Integer)null, picInd);
+			sectOn.background = background.dupWithOverrides(null, color, null, null, null, picInd);
 			if (slideCount == 1)
 			{
 				Background hdr = doc.getHeader().background == null ? new Background() : doc.getHeader().background;
-				doc.getHeader().background = hdr.dupWithOverrides((ColorProperty)null, color, (string)null, (java.lang.Integer)null, (java.lang.Integer)null, picInd);
+				doc.getHeader().background = hdr.dupWithOverrides(null, color, null, null, null, picInd);
 			}
 		}
 
@@ -569,7 +569,7 @@ namespace net.obteren.format.pptx
 			java.lang.Integer left = java.lang.Integer.valueOf(marL == null ? 0 : Convert.emuToTwips(marL));
 			java.lang.Integer right = marR == null ? null : java.lang.Integer.valueOf(Convert.emuToTwips(marR));
 			java.lang.Integer first = java.lang.Integer.valueOf(indent == null ? 0 : Convert.emuToTwips(indent));
-			para.getProps().setIndent(new IndentProperty(left, right, first, (java.lang.Integer)null));
+			para.getProps().setIndent(new IndentProperty(left, right, first, null));
 		}
 
 		/// <summary>

@@ -30,7 +30,7 @@ namespace net.obteren.format.pptx
 			// The result is a fresh document loaded from themeDoc, so adding namespaces and the
 			// name attribute here leaves the cached theme untouched.
 			TinyDocument newThemeDoc = TinyDocument.load(themeDoc);
-			TinyElement newRootElement = (TinyElement) newThemeDoc.getRootElement();
+			TinyElement newRootElement = newThemeDoc.getRootElement();
 			PptxOutputBuilder.addCommonNamespaces(newRootElement);
 			// Only fills in the name when absent; an existing name attribute is kept as is.
 			if (! newRootElement.containsAttribute("name"))
@@ -96,7 +96,7 @@ namespace net.obteren.format.pptx
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public override string ToString()
 		{
-			return (string) themeDoc.asXML();
+			return themeDoc.asXML();
 		}
 	}	
 }

@@ -105,15 +105,15 @@ namespace net.obteren.format.pptx
 			{
 				// val is in hundredths of a point; the cast to int drops the fraction before
 				// scaling, so 1250 becomes 12 pt, giving 240 rather than 250.
-				float pt = (float)java.lang.Integer.parseInt(space_pts.getAttribute("val"));
+				float pt = java.lang.Integer.parseInt(space_pts.getAttribute("val"));
 				return (int)(pt / 100) * 20;
 			}
 			else if (space_pct != null)
 			{
-				float pt = (float)java.lang.Integer.parseInt(space_pct.getAttribute("val"));
+				float pt = java.lang.Integer.parseInt(space_pct.getAttribute("val"));
 				// val is in thousandths of a percent, so 150000 with largestFontSzInPara 2400
 				// gives 3600, then 3600 / 100 * 20 = 720 twips.
-				float pct = (float)((float)largestFontSzInPara * (pt / 100000));
+				float pct = (float)(largestFontSzInPara * (pt / 100000));
 				return (int)((pct / 100) * 20);
 			}
 			return 0;

@@ -705,7 +705,7 @@ namespace net.obteren.format.pptx
             TinyElement formattingElement = getFormattingElement(tagName, levelName, withLevel != 0);
             if (formattingElement == null || !formattingElement.containsAttribute(attrName))
             {
-                return new TinyAttribute(attrName, (string)null);
+                return new TinyAttribute(attrName, null);
             }
             return new TinyAttribute(attrName, formattingElement.getAttribute(attrName));
         }

@@ -55,7 +55,7 @@ namespace net.obteren.format.pptx
 			}
 			// Always returns an attribute object; a missing element or attribute yields a null
 			// value rather than a null result.
-			return new TinyAttribute(attrName, (string)null);
+			return new TinyAttribute(attrName, null);
 		}
 
 		public ShapeNonTable()

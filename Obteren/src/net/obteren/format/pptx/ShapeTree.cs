@@ -111,7 +111,7 @@ namespace net.obteren.format.pptx
 			// Writes an empty p:spTree bound to the p namespace URI, then adds the group
 			// properties in order: nvGrpSpPr first, grpSpPr second. This keeps them ahead of any
 			// shapes appended later.
-			TinyDocument tinyDocument = TinyDocument.loadFromUtf8String(new java.lang.StringBuilder().append("<p:spTree xmlns:p=\"").append((string)(object)PptxControl.pptxNamespaces.get("p")).append("\"/>").toString());
+			TinyDocument tinyDocument = TinyDocument.loadFromUtf8String(new java.lang.StringBuilder().append("<p:spTree xmlns:p=\"").append((string)PptxControl.pptxNamespaces.get("p")).append("\"/>").toString());
 			TinyElement rootElement = tinyDocument.getRootElement();
 			rootElement.addElement(getNvGrpSpPr());
 			rootElement.addElement(getGrpSpPr());

@@ -26,7 +26,7 @@ namespace net.obteren.format.pptx
 		 private net.obteren.env.xml.TinyElement lstStyle;
 
 		 [LineNumberTable(new byte[] {159, 168, 105, 124}), MethodImpl(MethodImplOptions.NoInlining)]
-		 public TextBox(TextBox src) : base((ShapeNonTable)src)
+		 public TextBox(TextBox src) : base(src)
 		 {
 			 // Deep copy so that editing the duplicate's text body leaves the source shape
 			 // untouched; a null body stays null.

@@ -74,7 +74,7 @@ namespace net.obteren.format.pptx
 			}
 			else
 			{
-				PptxParser_Renamed.colorOn = PptxParser_Renamed.colorOn.dupWithOverrides(new RgbProperty(rgbColor), (string)null, (java.lang.Integer)null, (java.lang.Integer)null);
+				PptxParser_Renamed.colorOn = PptxParser_Renamed.colorOn.dupWithOverrides(new RgbProperty(rgbColor), null, null, null);
 			}
 			// The parent element decides where the colour is stored.
 			string tagName = PptxParser_Renamed.pptxElemStack.getSecondLast().getTagName();

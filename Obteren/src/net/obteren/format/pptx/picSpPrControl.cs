@@ -94,8 +94,8 @@ internal class picSpPrControl : PptxControl
 			int x = java.lang.Integer.parseInt(offsetNode.getAttribute("x"));
 			int y = java.lang.Integer.parseInt(offsetNode.getAttribute("y"));
 			
-			parser.pictOn.left = java.lang.Integer.valueOf(((int) net.obteren.util.Convert.emuToTwips((float) x)));
-			parser.pictOn.top = java.lang.Integer.valueOf(((int) net.obteren.util.Convert.emuToTwips((float) y)));
+			parser.pictOn.left = java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(x));
+			parser.pictOn.top = java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(y));
 		}
 		
 		TinyElement extNode = ndShapeProps == null ? null : (TinyElement) ndShapeProps.selectSingleNode(pptxNamespaces, "/a:xfrm/a:ext");
@@ -105,7 +105,7 @@ internal class picSpPrControl : PptxControl
 			int y = java.lang.Integer.parseInt(extNode.getAttribute("cy"));
 			// The extent is clamped to at least 1 twip on each axis, so later divisions by width
 			// or height never see zero.
-			parser.pictOn.setExtent(new ExtentProperty(java.lang.Integer.valueOf(System.Math.Max(((int) net.obteren.util.Convert.emuToTwips((float) x)), 1)) , java.lang.Integer.valueOf(System.Math.Max(((int) net.obteren.util.Convert.emuToTwips((float) y)), 1))));
+			parser.pictOn.setExtent(new ExtentProperty(java.lang.Integer.valueOf(System.Math.Max(net.obteren.util.Convert.emuToTwips(x), 1)) , java.lang.Integer.valueOf(System.Math.Max(net.obteren.util.Convert.emuToTwips(y), 1))));
 		}
 		parser.pictOn.msoWrap = new WrapProperty(110);
 		parser.pictOn.positionHorizontalRelative = new HorzPositionRelativeProperty(2);
@@ -137,8 +137,8 @@ internal class picSpPrControl : PptxControl
 			// skipped for them.
 			if ((pict.getBitmapType() == 9) || pict.getBitmapType() == 7 || pict.getBitmapType() == 10)
 			{
-				parser.pictOn.setPixelWidth((int) ((parser.pictOn.getWidth() * parser.defaultDPI + 720) / 1440));
-				parser.pictOn.setPixelHeight((int) ((parser.pictOn.getHeight() * parser.defaultDPI + 720) / 1440));
+				parser.pictOn.setPixelWidth((parser.pictOn.getWidth() * parser.defaultDPI + 720) / 1440);
+				parser.pictOn.setPixelHeight((parser.pictOn.getHeight() * parser.defaultDPI + 720) / 1440);
 				return;
 			}
 			info = ImageHandler.readBitmapHeader(parser.doc.getHeader().getPicture(parser.pictOn.getImageIndex()).getData(), pict.getBitmapType(), parser.defaultDPI, parser.defaultDPI);
@@ -153,11 +153,11 @@ internal class picSpPrControl : PptxControl
 			int tw = parser.pictOn.getWidth() + parser.pictOn.getCrop().getLeft() + parser.pictOn.getCrop().getRight();
 			// The scale is the uncropped size in inches times the image dpi (defaultDPI when the
 			// header gives -1) over the pixel count: 1440 twips at 96 dpi over 192 px gives 0.5.
-			float scale_x = (float) ((tw / 1440.0f) * (info.getDpiX() != -1 ? (int) info.getDpiX() : parser.defaultDPI) / info.getSizeX() );
+			float scale_x = (float) ((tw / 1440.0f) * (info.getDpiX() != -1 ? info.getDpiX() : parser.defaultDPI) / info.getSizeX() );
 			parser.pictOn.setxScale(scale_x);
 			
 			int th = parser.pictOn.getHeight() + parser.pictOn.getCrop().getTop() + parser.pictOn.getCrop().getBottom();
-			float scale_y = (float) ((th / 1440.0f) * (info.getDpiY() != -1 ? (int) info.getDpiY() : parser.defaultDPI) / info.getSizeY());
+			float scale_y = (float) ((th / 1440.0f) * (info.getDpiY() != -1 ? info.getDpiY() : parser.defaultDPI) / info.getSizeY());
 			parser.pictOn.setyScale(scale_y);
 		}
 		catch (java.io.IOException e)

@@ -41,7 +41,7 @@ internal class ppt_gf_pControl : PptxControl {
         double startDate = Environment.TickCount;
         try {
             // A bare a:p node with its namespace declared is set up before the children are read.
-            pptxParser.ndP = (TinyElement)TinyElement.fromTagName("a:p", "xmlns:a", (string)PptxControl.pptxNamespaces.get("a"));
+            pptxParser.ndP = TinyElement.fromTagName("a:p", "xmlns:a", (string)PptxControl.pptxNamespaces.get("a"));
         }
         catch (TinyException ex) {
             throw;

@@ -64,10 +64,10 @@ internal class ppt_gf_rControl : PptxControl {
             string attribute2 = tinyElement.getAttribute("indent");
             // The left margin falls back to the presentation's default level-1 margin, and indent
             // falls back to 0; the right margin stays null when missing.
-            int num2 = (attribute1 == null ? net.obteren.util.Convert.emuToTwips((float)pptxParser.presentationOn.get_defaultTextStyle_lvl1pPr_marL()) : net.obteren.util.Convert.emuToTwips(attribute1));
+            int num2 = (attribute1 == null ? net.obteren.util.Convert.emuToTwips(pptxParser.presentationOn.get_defaultTextStyle_lvl1pPr_marL()) : net.obteren.util.Convert.emuToTwips(attribute1));
             int num3 = (attribute2 == null ? net.obteren.util.Convert.emuToTwips(0f) : net.obteren.util.Convert.emuToTwips(attribute2));
             net.obteren.document.element.ElementParaProps props = pptxParser.posOn().paraOn.getProps();
-            props.setIndent(new net.obteren.document.IndentProperty(java.lang.Integer.valueOf(num2), num1, java.lang.Integer.valueOf(num3), (java.lang.Integer)null));
+            props.setIndent(new net.obteren.document.IndentProperty(java.lang.Integer.valueOf(num2), num1, java.lang.Integer.valueOf(num3), null));
         }
         pptxParser.setProcessControl(PptxParser.ppt_gf_pMap);
     }

@@ -93,7 +93,7 @@ namespace net.obteren.format.pptx
             parser.borderOn = Border.fromEmus(num2, num, ColorProperty.BLACK);
             // The cell border keeps its other values and overrides only the style, the width in
             // twips and the current colour.
-            parser.tableStyleOn.getCellProps().setBorder(parser.tableStyleOn.getCellProps().getCalculatedBorder().dupWithOverrides((System.String)null, java.lang.Integer.valueOf(num2), java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips((float)num)), parser.colorOn));
+            parser.tableStyleOn.getCellProps().setBorder(parser.tableStyleOn.getCellProps().getCalculatedBorder().dupWithOverrides(null, java.lang.Integer.valueOf(num2), java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(num)), parser.colorOn));
             parser.onLn = false;
         }
     }

@@ -53,7 +53,7 @@ namespace net.obteren.format.pptx
             {
                 // Only the tint changes; the other nulls leave the rgb and the remaining values as
                 // they were.
-                parser.colorOn = parser.colorOn.dupWithOverrides((RgbProperty)null, (System.String)null, net.obteren.document.ColorProperty.convertDrawingMLThemeTint(value), (java.lang.Integer)null);
+                parser.colorOn = parser.colorOn.dupWithOverrides(null, null, net.obteren.document.ColorProperty.convertDrawingMLThemeTint(value), null);
             }
         }
     }

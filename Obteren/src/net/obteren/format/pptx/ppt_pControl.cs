@@ -98,7 +98,7 @@ namespace net.obteren.format.pptx{
 					net.obteren.document.SpacingProperty.bbfm();
 					// Only space before is set. The other three spacing values stay null, which
 					// leaves them unset.
-					props.setSpacing(new net.obteren.document.SpacingProperty(java.lang.Integer.valueOf(spaceTwips), (java.lang.Integer)null, (java.lang.Integer)null, (java.lang.Integer)null));
+					props.setSpacing(new net.obteren.document.SpacingProperty(java.lang.Integer.valueOf(spaceTwips), null, null, null));
 				}
 				if(pptxParser.doSectBreak)
 				{

@@ -46,7 +46,7 @@ namespace net.obteren.format.pptx{
 			// ndP must be set, which ppt_pControl does when the paragraph starts. The properties
 			// are added to the paragraph markup for every kind of slide.
 			pptxParser.ndP.addElement(rootElement);
-			XmlElement xmlElement = (XmlElement)(object)pptxParser.pptxElemStack.getLast();
+			XmlElement xmlElement = (XmlElement)pptxParser.pptxElemStack.getLast();
 			// The stack's last entry is taken as this element's parent. Properties are applied to
 			// the output paragraph only when that parent is a:p.
 			if("a:p".Equals(xmlElement.getTagName()))

@@ -52,7 +52,7 @@ namespace net.obteren.format.pptx
 			}
 			// ndR holds the run element so that ppt_rPrControl can attach the run properties to
 			// it.
-			paramPptxParser.ndR = ((net.obteren.env.xml.TinyElement) ((net.obteren.util.xml.XmlElement) paramPptxParser.pptxElemStack.getLast()).toTiny());
+			paramPptxParser.ndR = ((net.obteren.util.xml.XmlElement) paramPptxParser.pptxElemStack.getLast()).toTiny();
 			paramPptxParser.setProcessControl(PptxParser.ppt_rMap);
 		}
 		

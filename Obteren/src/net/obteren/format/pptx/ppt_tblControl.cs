@@ -80,7 +80,7 @@ internal class ppt_tblControl : PptxControl
                     cWidth += ((Integer)element.getProps().getGridCols().get(colNum++)).intValue();
                 cell.getProps().setWidthTwips(cWidth);
                 // do not know what width is, so just set it to the default width
-                if ((object)cell.getProps().width.getType() == null)
+                if (cell.getProps().width.getType() == null)
                     cell.getProps().setWidth(Character.valueOf('d'), null);
                 // A default width type is replaced by the computed twips, so later code sees a
                 // concrete width.
@@ -162,9 +162,9 @@ internal class ppt_tblControl : PptxControl
         parser.posOn().tableOn.left = Integer.valueOf(Convert.emuToTwips(x));
         parser.posOn().tableOn.top = Integer.valueOf(Convert.emuToTwips(y));
         parser.posOn().tableOn.getProps().setLeftMargin(Integer.valueOf(0));
-        parser.posOn().tableOn.msoWrap = new WrapProperty((byte) 110);
-        parser.posOn().tableOn.positionHorizontalRelative = new HorzPositionRelativeProperty((byte) 2);
-        parser.posOn().tableOn.positionVerticalRelative = new VertPositionRelativeProperty((byte) 2);
+        parser.posOn().tableOn.msoWrap = new WrapProperty(110);
+        parser.posOn().tableOn.positionHorizontalRelative = new HorzPositionRelativeProperty(2);
+        parser.posOn().tableOn.positionVerticalRelative = new VertPositionRelativeProperty(2);
 
         // do not know why, but bounding box is slightly wider than PP shows.
         parser.posOn().tableOn.getProps().setPadding(Integer.valueOf(0), Integer.valueOf(0), Integer.valueOf(0), Integer.valueOf(0));

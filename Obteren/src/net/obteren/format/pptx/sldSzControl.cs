@@ -34,8 +34,8 @@ namespace net.obteren.format.pptx
 			int num2 = java.lang.Integer.parseInt(rootElement.getAttribute("cy"));
 			// Width and height are turned from EMU into twips before they go to the section paper
 			// size.
-			@object.doc.getHeader().getSection().getPaperWidth().setValue(net.obteren.util.Convert.emuToTwips((float)num));
-			@object.doc.getHeader().getSection().getPaperHeight().setValue(net.obteren.util.Convert.emuToTwips((float)num2));
+			@object.doc.getHeader().getSection().getPaperWidth().setValue(net.obteren.util.Convert.emuToTwips(num));
+			@object.doc.getHeader().getSection().getPaperHeight().setValue(net.obteren.util.Convert.emuToTwips(num2));
 		}
 
 		internal sldSzControl()

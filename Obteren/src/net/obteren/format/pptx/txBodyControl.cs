@@ -32,7 +32,7 @@ namespace net.obteren.format.pptx
 			// Starts capturing the raw txBody XML, which endElement reads back as the text body.
 			startFragment(PptxParser_Renamed);
 			PptxParser_Renamed.textboxOn = new ElementTextbox();
-			PptxParser_Renamed.textboxOn.border = new Border(0, 0, (ColorProperty)null);
+			PptxParser_Renamed.textboxOn.border = new Border(0, 0, null);
 			// Saves the current position so that endElement's popPos restores the outer body after
 			// the textbox body was made current.
 			PptxParser_Renamed.pushPos(PptxParser_Renamed.posOn());
@@ -165,8 +165,8 @@ namespace net.obteren.format.pptx
 				num = PptxParser_Renamed.borderTypeFromST_CompoundLine(val4);
 				// Width, converted from EMU to twips, and compound type are applied in two steps,
 				// each keeping the other border fields.
-				PptxParser_Renamed.textboxOn.border = PptxParser_Renamed.textboxOn.border.dupWithOverrides((java.lang.Integer)null, java.lang.Integer.valueOf(Convert.emuToTwips(num2)), (ColorProperty)null);
-				PptxParser_Renamed.textboxOn.border = PptxParser_Renamed.textboxOn.border.dupWithOverrides(java.lang.Integer.valueOf(num), (java.lang.Integer)null, (ColorProperty)null);
+				PptxParser_Renamed.textboxOn.border = PptxParser_Renamed.textboxOn.border.dupWithOverrides(null, java.lang.Integer.valueOf(Convert.emuToTwips(num2)), null);
+				PptxParser_Renamed.textboxOn.border = PptxParser_Renamed.textboxOn.border.dupWithOverrides(java.lang.Integer.valueOf(num), null, null);
 			}
 			if (tinyelement2 != null)
 			{
@@ -180,7 +180,7 @@ namespace net.obteren.format.pptx
 					{
 						background = PptxParser_Renamed.sectOn.background;
 					}
-					PptxParser_Renamed.textboxOn.background = background.dupWithOverrides((ColorProperty)null, new ColorProperty(rgbColor), (string)null, (java.lang.Integer)null, java.lang.Integer.valueOf(0), (java.lang.Integer)null);
+					PptxParser_Renamed.textboxOn.background = background.dupWithOverrides(null, new ColorProperty(rgbColor), null, null, java.lang.Integer.valueOf(0), null);
 				}
 			}
 			PptxParser_Renamed.textboxOn.setSpTree(PptxParser_Renamed.shapeTreeOn);

@@ -128,7 +128,7 @@ namespace net.obteren.format.printer
                     // the whole report.
                     log.error("Failed to print first page with printer \"" + printerProcess.getFirstPagePrinter() + "\"",
                         ex);
-                    throw new ObterenRuntimeException(ex.getMessage(), (System.Exception) ex);
+                    throw new ObterenRuntimeException(ex.getMessage(), ex);
                 }
                 printerDoc = new PrinterDocument(printerProcess.getPrinter(), printerProcess.getPrinterConfiguration());
             }
@@ -342,7 +342,7 @@ namespace net.obteren.format.printer
             }
             catch (PrinterException ex)
             {
-                throw new ObterenRuntimeException("An error occured while printing the report.", (System.Exception) ex);
+                throw new ObterenRuntimeException("An error occured while printing the report.", ex);
             }
         }
 

@@ -1837,8 +1837,8 @@ namespace net.obteren.format.rtf
 				if (cnt > 0 && cnt % wlen == 0)
 					outStream.write("\r\n");
 				// Each byte is written as two lowercase hex digits, high nibble first.
-				outStream.write((int)sbuf[(data[i] >> 4) & 0xF]);
-				outStream.write((int)sbuf[data[i] & 0xF]);
+				outStream.write(sbuf[(data[i] >> 4) & 0xF]);
+				outStream.write(sbuf[data[i] & 0xF]);
 			}
 		}
 

@@ -97,11 +97,11 @@ namespace net.obteren.format.txt
 					break;
 				
 			}
-			this.@out = new java.io.BufferedWriter((java.io.Writer) net.obteren.env.ObjectFactory.createOutputStreamWriter(file, charset));
+			this.@out = new java.io.BufferedWriter(net.obteren.env.ObjectFactory.createOutputStreamWriter(file, charset));
 			
 			this.doc = document;
 			// dummy character to get us started
-			this.charState = new net.obteren.document.element.ElementChar((net.obteren.document.IPropParent) document.getHeader());
+			this.charState = new net.obteren.document.element.ElementChar(document.getHeader());
 			
 			// calculate how long each line is and save it
 			net.obteren.xmlreport.TextFormatter gen = new net.obteren.xmlreport.TextFormatter(0, null);
@@ -356,7 +356,7 @@ namespace net.obteren.format.txt
 				return ;
 			
 			TextLine[] lineAry = (TextLine[]) pages.get(pageOn);
-			TextLine line = (TextLine) lineAry[y];
+			TextLine line = lineAry[y];
 			java.lang.StringBuffer sb = line.line;
 			
 			// compare what we have to what it ought to be
@@ -436,7 +436,7 @@ namespace net.obteren.format.txt
 		override public void buildSection(net.obteren.document.element.ElementSection elem)
 		{
 			sectOn = elem;
-			fieldData.sectionBreak((net.obteren.document.element.ElementSection) elem, - 1);
+			fieldData.sectionBreak(elem, - 1);
 			if (elem.getPageBreak() != 0)
 				processPageBreak();
 		}

@@ -362,7 +362,7 @@ public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
 		// doc properties
 		zipWriter.createEntry("docProps\\app.xml");
 		ITinyWriteDocument doc = TinyWriteDocument.createDocument(zipWriter, false);
-		ITinyWriteElement elemTop = ((ITinyWriteElement) doc).addElement("Properties", "http://schemas.openxmlformats.org/officeDocument/2006/extended-properties");
+		ITinyWriteElement elemTop = doc.addElement("Properties", "http://schemas.openxmlformats.org/officeDocument/2006/extended-properties");
 		elemTop.addNamespace("vt", "http://schemas.openxmlformats.org/officeDocument/2006/docPropsVTypes");
 		// The page count comes from the process, not from the sheet count.
 		elemTop.addElement("Pages").setText(Integer.toString(process.getNumPages()));
@@ -374,7 +374,7 @@ public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
 
 		zipWriter.createEntry("docProps\\core.xml");
 		doc = TinyWriteDocument.createDocument(zipWriter, false);
-		elemTop = ((ITinyWriteElement) doc).addElement("cp:coreProperties", "http://schemas.openxmlformats.org/package/2006/metadata/core-properties");
+		elemTop = doc.addElement("cp:coreProperties", "http://schemas.openxmlformats.org/package/2006/metadata/core-properties");
 		elemTop.addNamespace("dc", "http://purl.org/dc/elements/1.1/");
 		elemTop.addNamespace("dcterms", "http://purl.org/dc/terms/");
 		elemTop.addNamespace("dcmitype", "http://purl.org/dc/dcmitype/");

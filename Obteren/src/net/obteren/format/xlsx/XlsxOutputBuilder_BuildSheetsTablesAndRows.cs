@@ -58,7 +58,7 @@ namespace net.obteren.format.xlsx
 		{
 			// Only cell types 0 and 7 with a non-empty body can qualify. A null cell counts as an
 			// implied empty cell.
-			if (cell == null || ((sbyte) cell.getCellType() != (sbyte) 0 && (sbyte) cell.getCellType() != (sbyte) 7 || cell.getBody().isEmpty()))
+			if (cell == null || ((sbyte) cell.getCellType() != 0 && (sbyte) cell.getCellType() != 7 || cell.getBody().isEmpty()))
 				return false;
 			
 			net.obteren.document.element.Element ele = cell.getBody().getFirst();
@@ -317,7 +317,7 @@ namespace net.obteren.format.xlsx
 			
 			this.zipWriter.createEntry("xl\\worksheets\\" + sheetFileName);
 			this.docSheet = TinyWriteDocument.createDocument(zipWriter, false);
-			this.elemWorksheet = ((ITinyWriteElement) this.docSheet).addElement("worksheet", "http://schemas.openxmlformats.org/spreadsheetml/2006/main");
+			this.elemWorksheet = docSheet.addElement("worksheet", "http://schemas.openxmlformats.org/spreadsheetml/2006/main");
 			this.elemWorksheet.addNamespace("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
 			this.elemWorksheet.addNamespace("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing");
 			this.elemWorksheet.addNamespace("x14", "http://schemas.microsoft.com/office/spreadsheetml/2009/9/main");

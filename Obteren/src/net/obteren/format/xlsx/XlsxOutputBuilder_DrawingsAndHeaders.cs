@@ -158,8 +158,8 @@ namespace net.obteren.format.xlsx
 				// extent plus both crop edges. For example, left 100, width 800 and right 100 give
 				// 1000, so a left crop of 100 becomes 100*100000/1000 = 10000, or 10% in
 				// thousandths of a percent.
-				float num3 = (float)((float)((float)crop.getLeft() + (float)extent.getWidth()) + crop.getRight());
-				float num4 = (float)((float)((float)crop.getTop() + (float)extent.getHeight()) + crop.getBottom());
+				float num3 = (float)((float)(crop.getLeft() + (float)extent.getWidth()) + crop.getRight());
+				float num4 = (float)((float)(crop.getTop() + (float)extent.getHeight()) + crop.getBottom());
 				tinyWriteElement2 = element4.addElement("a:srcRect");
 				if (crop.isLeftSet())
 				{
@@ -352,7 +352,7 @@ namespace net.obteren.format.xlsx
 			// cleared afterwards, so each table's list must be filled just before this call.
 			zipWriter.createEntry(new StringBuilder().append("xl\\pivotTables\\_rels\\").append(pTbl.getFilename()).append(".rels").ToString());
 			ITinyWriteDocument tinyWriteDocument = env.xml.TinyWriteDocument.createDocument(zipWriter, false);
-			ITinyWriteElement tinyWriteElement = ((ITinyWriteElement)tinyWriteDocument).addElement("Relationships", "http://schemas.openxmlformats.org/package/2006/relationships");
+			ITinyWriteElement tinyWriteElement = tinyWriteDocument.addElement("Relationships", "http://schemas.openxmlformats.org/package/2006/relationships");
 			for (int i = 0; i < arrPivotTableRelInfo.size(); i++)
 			{
 				Relationship relationship = (Relationship)arrPivotTableRelInfo.get(i);

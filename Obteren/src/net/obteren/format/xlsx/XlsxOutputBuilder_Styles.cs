@@ -135,7 +135,7 @@ namespace net.obteren.format.xlsx
 			// its count is zero.
 			zipWriter.createEntry("xl\\styles.xml");
 			ITinyWriteDocument w = net.obteren.env.xml.TinyWriteDocument.createDocument(zipWriter, false);
-			ITinyWriteElement root = ((ITinyWriteElement)w).addElement("styleSheet", "http://schemas.openxmlformats.org/spreadsheetml/2006/main");
+			ITinyWriteElement root = w.addElement("styleSheet", "http://schemas.openxmlformats.org/spreadsheetml/2006/main");
 			ElementWorkbook wb = doc.getHeader().getWorkbook();
 
 			// write all the number formats
@@ -644,7 +644,7 @@ namespace net.obteren.format.xlsx
 			}
 			if (align.getIndent() != null)
 			{
-				align2.addAttribute("indent", java.lang.String.valueOf((object)align.getIndent()));
+				align2.addAttribute("indent", java.lang.String.valueOf(align.getIndent()));
 			}
 			if (align.getJustifyLastLine() != null)
 			{
@@ -652,11 +652,11 @@ namespace net.obteren.format.xlsx
 			}
 			if (align.getReadingOrder() != null)
 			{
-				align2.addAttribute("readingOrder", java.lang.String.valueOf((object)align.getReadingOrder()));
+				align2.addAttribute("readingOrder", java.lang.String.valueOf(align.getReadingOrder()));
 			}
 			if (align.getRelativeIndent() != null)
 			{
-				align2.addAttribute("relativeIndent", java.lang.String.valueOf((object)align.getRelativeIndent()));
+				align2.addAttribute("relativeIndent", java.lang.String.valueOf(align.getRelativeIndent()));
 			}
 			if (align.getShrinkToFit() != null)
 			{
@@ -664,7 +664,7 @@ namespace net.obteren.format.xlsx
 			}
 			if (align.getTextRotation() != null)
 			{
-				align2.addAttribute("textRotation", java.lang.String.valueOf((object)align.getTextRotation()));
+				align2.addAttribute("textRotation", java.lang.String.valueOf(align.getTextRotation()));
 			}
 			if (align.getVertical() != null)
 			{
@@ -678,7 +678,7 @@ namespace net.obteren.format.xlsx
 
 		private static string makeColor(RgbColor color, string alpha)
 		{
-			java.lang.StringBuilder color2 = new java.lang.StringBuilder(java.lang.Long.toHexString((long)color.getColor()));
+			java.lang.StringBuilder color2 = new java.lang.StringBuilder(java.lang.Long.toHexString(color.getColor()));
 			// Pads the hex value to six digits so low values keep their leading zeros; for example
 			// 0xFF becomes "0000FF".
 			while(color2.length() < 6)

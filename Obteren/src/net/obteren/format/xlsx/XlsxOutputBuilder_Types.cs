@@ -373,7 +373,7 @@ public partial class XlsxOutputBuilder {
 
 		if (!wrSrcDoc.getHeader().isExcelTemplate())
 		{
-			buildPict((ElementPict) elem);
+			buildPict(elem);
 			return;
 		}
 

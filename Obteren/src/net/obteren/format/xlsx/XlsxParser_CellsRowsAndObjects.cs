@@ -153,7 +153,7 @@ namespace net.obteren.format.xlsx
         private ElementCell addEmptyCell()
         {
             // Placeholder cells use cell type 7.
-            return _addCell(new ElementCell(), (sbyte)7);
+            return _addCell(new ElementCell(), 7);
         }
 
         /**

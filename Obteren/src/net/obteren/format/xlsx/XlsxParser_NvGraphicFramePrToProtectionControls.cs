@@ -19,7 +19,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private pivotCacheControl(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}
@@ -45,7 +45,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private palette_rgbColorControl(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}
@@ -95,7 +95,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private objectPrControl(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}
@@ -119,7 +119,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private oneCellAnchorControl(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}
@@ -211,7 +211,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private protectedRangesControl(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}
@@ -232,7 +232,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private nvGraphicFramePrControl(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}
@@ -253,7 +253,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private oleObject_anchorControl(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}
@@ -274,7 +274,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private oddHeaderControl(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}
@@ -320,7 +320,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private oleObject2007Control(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}
@@ -353,7 +353,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private oleObjects_AlternateContent_ChoiceControl(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}
@@ -374,7 +374,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private oleObjectControl(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}
@@ -400,7 +400,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private oleObjectsControl(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}
@@ -421,7 +421,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private oleObjects_AlternateContentControl(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}
@@ -475,7 +475,7 @@ namespace net.obteren.format.xlsx
 			}
 
 			private oddFooterControl(XlsxParser parser)
-				: base(parser, (XlsxParser.AccessMarker)null)
+				: base(parser, null)
 			{
 				outer = parser;
 			}

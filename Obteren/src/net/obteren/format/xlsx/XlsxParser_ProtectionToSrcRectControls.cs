@@ -13,7 +13,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(3613)]
 			private protectionControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
+					base(parser, null)
 			{
 				this.outer = parser;
 			}
@@ -76,7 +76,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(1860)]
 			private rControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
+					base(parser, null)
 			{
 				this.outer = parser;
 			}
@@ -115,7 +115,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(5635)]
 			private RichValueStructureControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
+					base(parser, null)
 			{
 				this.outer = parser;
 			}
@@ -158,7 +158,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(5071)]
 			private rowControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
+					base(parser, null)
 			{
 				this.outer = parser;
 			}
@@ -174,7 +174,7 @@ namespace net.obteren.format.xlsx
 				})]
 			private bool isCustomHeight(net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				if (attributes.contains("customHeight") && global::java.lang.String.instancehelper_equals(attributes.getValue("customHeight"), (object) "1"))
+				if (attributes.contains("customHeight") && global::java.lang.String.instancehelper_equals(attributes.getValue("customHeight"), "1"))
 				{
 					return true;
 				}
@@ -230,7 +230,7 @@ namespace net.obteren.format.xlsx
 				// is absent or has any other value, "s" is ignored.
 				if (customFormat != null)
 				{
-					if (global::java.lang.String.instancehelper_equals(customFormat, (object) "1") || global::java.lang.String.instancehelper_equals(customFormat, (object) "on"))
+					if (global::java.lang.String.instancehelper_equals(customFormat, "1") || global::java.lang.String.instancehelper_equals(customFormat, "on"))
 					{
 						value = attributes.getValue("s");
 						if (value != null && global::java.lang.String.instancehelper_length(value) > 0)
@@ -283,7 +283,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(4556)]
 			private row_brkControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
+					base(parser, null)
 			{
 				this.outer = parser;
 			}
@@ -332,7 +332,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(1686)]
 			private rPrControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
+					base(parser, null)
 			{
 				this.outer = parser;
 			}
@@ -421,7 +421,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(5542)]
 			private sControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
+					base(parser, null)
 			{
 				this.outer = parser;
 			}
@@ -463,7 +463,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(5587)]
 			private SharedStringTableControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
+					base(parser, null)
 			{
 				this.outer = parser;
 			}
@@ -528,7 +528,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(2206)]
 			private sheetControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
+					base(parser, null)
 			{
 				this.outer = parser;
 			}
@@ -545,7 +545,7 @@ namespace net.obteren.format.xlsx
 				// The "WR_DATA" name is matched exactly and is case-sensitive. The separate
 				// handling is skipped when bit 1 of the parse flags is set, and the sheet is then
 				// registered like any other.
-				if (global::java.lang.String.instancehelper_equals(sheetName, (object) "WR_DATA") && (parser.parseFlags & 1) == 0)
+				if (global::java.lang.String.instancehelper_equals(sheetName, "WR_DATA") && (parser.parseFlags & 1) == 0)
 				{
 					net.obteren.format.xlsx.XlsxParser.setSheetWrData(parser, net.obteren.format.xlsx.XlsxParser.getSheetNumber(parser));
 					if (net.obteren.format.xlsx.XlsxParser.getFirstSheet(parser) >= net.obteren.format.xlsx.XlsxParser.getSheetWrData(parser))
@@ -561,7 +561,7 @@ namespace net.obteren.format.xlsx
 				{
 					// Only the exact state "hidden" marks a sheet as hidden. Any other state, such
 					// as "veryHidden", is registered as visible.
-					int hidden = (attributes.getValue("state") != null && global::java.lang.String.instancehelper_equals(attributes.getValue("state"), (object) "hidden")) ? 1 : 0;
+					int hidden = (attributes.getValue("state") != null && global::java.lang.String.instancehelper_equals(attributes.getValue("state"), "hidden")) ? 1 : 0;
 					// A missing or non-numeric sheetId makes parseInt throw.
 					net.obteren.format.xlsx.XlsxParser.getWorkbookOn(parser).addSheet(sheetName, global::java.lang.Integer.parseInt(attributes.getValue("sheetId")), attributes.getValue("r:id"), hidden != 0);
 				}
@@ -585,7 +585,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(4884)]
 			private sheetProtectionControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
+					base(parser, null)
 			{
 				this.outer = parser;
 			}
@@ -656,7 +656,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(2192)]
 			private sheetsControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
+					base(parser, null)
 			{
 				this.outer = parser;
 			}
@@ -704,7 +704,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(3756)]
 			private siControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
+					base(parser, null)
 			{
 				this.outer = parser;
 			}
@@ -756,7 +756,7 @@ namespace net.obteren.format.xlsx
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(2660)]
 			private spPrControl(net.obteren.format.xlsx.XlsxParser parser) : 
-					base(parser, (net.obteren.format.xlsx.XlsxParser.AccessMarker) null)
+					base(parser, null)
 			{
 				this.outer = parser;
 			}

@@ -14,7 +14,7 @@ namespace net.obteren.format.xlsx
     {
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(2652)]
-      private srcRectControl(XlsxParser thisf) : base(thisf, (XlsxParser.AccessMarker) null)
+      private srcRectControl(XlsxParser thisf) : base(thisf, null)
       {
         this.outer = thisf;
       }
@@ -44,7 +44,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(2703)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private stretchControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.AccessMarker) null)
+        : base(thisf, null)
       {
         this.outer = thisf;
       }
@@ -86,7 +86,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(5560)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private StylesControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.AccessMarker) null)
+        : base(thisf, null)
       {
         this.outer = thisf;
       }
@@ -130,7 +130,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(1608)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private SubjectControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.AccessMarker) null)
+        : base(thisf, null)
       {
         this.outer = thisf;
       }
@@ -162,7 +162,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(1809)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private szControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.AccessMarker) null)
+        : base(thisf, null)
       {
         this.outer = thisf;
       }
@@ -198,7 +198,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(2078)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private tableControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.AccessMarker) null)
+        : base(thisf, null)
       {
         this.outer = thisf;
       }
@@ -244,7 +244,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(5605)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private TableDefinitionControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.AccessMarker) null)
+        : base(thisf, null)
       {
         this.outer = thisf;
       }
@@ -261,8 +261,8 @@ namespace net.obteren.format.xlsx
         string rangeEnd = java.lang.String.instancehelper_substring(cellRange, java.lang.String.instancehelper_indexOf(cellRange, ":") + 1, java.lang.String.instancehelper_length(cellRange));
         string rangeStart = java.lang.String.instancehelper_substring(cellRange, 0, java.lang.String.instancehelper_indexOf(cellRange, ":"));
         string str1 = attrs.getValue("headerRowCount");
-        java.lang.Boolean headerRow = (java.lang.Boolean) null;
-        java.lang.Boolean totalsRow = (java.lang.Boolean) null;
+        java.lang.Boolean headerRow = null;
+        java.lang.Boolean totalsRow = null;
         // Only a missing headerRowCount sets the header flag to true. Any present value, including
         // "0", leaves it null, which means unspecified.
         if (str1 == null)
@@ -296,7 +296,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(2071)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private tablePartControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.AccessMarker) null)
+        : base(thisf, null)
       {
         this.outer = thisf;
       }
@@ -328,7 +328,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(2065)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private tablePartsControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.AccessMarker) null)
+        : base(thisf, null)
       {
         this.outer = thisf;
       }
@@ -358,7 +358,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(2116)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private tableStyleInfoControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.AccessMarker) null)
+        : base(thisf, null)
       {
         this.outer = thisf;
       }
@@ -370,10 +370,10 @@ namespace net.obteren.format.xlsx
         // The style name is recorded even when it is null, so the names list stays parallel to the
         // props list added below.
         XlsxParser.getSheetTable(parser).getProps().addToTblStylesList(new StringProperty(attrs.getValue("name")));
-        java.lang.Boolean showFirstColumn = (java.lang.Boolean) null;
-        java.lang.Boolean showLastColumn = (java.lang.Boolean) null;
-        java.lang.Boolean showRowStripes = (java.lang.Boolean) null;
-        java.lang.Boolean showColumnStripes = (java.lang.Boolean) null;
+        java.lang.Boolean showFirstColumn = null;
+        java.lang.Boolean showLastColumn = null;
+        java.lang.Boolean showRowStripes = null;
+        java.lang.Boolean showColumnStripes = null;
         // Each flag stays null when its attribute is missing, so "not stated" can be told apart
         // from false when overrides are merged.
         string str1 = attrs.getValue("showFirstColumn");
@@ -394,11 +394,11 @@ namespace net.obteren.format.xlsx
         if (XlsxParser.getTableStylePropsOn(parser) == null)
           XlsxParser.setTableStylePropsOn(parser, new TableStyleProps(showFirstColumn, showLastColumn, showRowStripes, showColumnStripes, styleName));
         else
-          XlsxParser.setTableStylePropsOn(parser, XlsxParser.getTableStylePropsOn(parser).dupWithOverrides(showFirstColumn, (java.lang.Boolean) null, showLastColumn, (java.lang.Boolean) null, showRowStripes, showColumnStripes, styleName));
+          XlsxParser.setTableStylePropsOn(parser, XlsxParser.getTableStylePropsOn(parser).dupWithOverrides(showFirstColumn, null, showLastColumn, null, showRowStripes, showColumnStripes, styleName));
         // The finished props are stored and then cleared, so the next table starts without stale
         // state.
         XlsxParser.getSheetTable(parser).getProps().addToTblStylesPropsList(XlsxParser.getTableStylePropsOn(parser));
-        XlsxParser.setTableStylePropsOn(parser, (TableStyleProps) null);
+        XlsxParser.setTableStylePropsOn(parser, null);
       }
     }
 
@@ -419,7 +419,7 @@ namespace net.obteren.format.xlsx
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(3689)]
       private tabStyleElement_Control(XlsxParser thisf)
-        : base(thisf, (XlsxParser.AccessMarker) null)
+        : base(thisf, null)
       {
         this.outer = thisf;
       }
@@ -459,7 +459,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(3661)]
       [MethodImpl(MethodImplOptions.NoInlining)]
       private tabStyles_Control(XlsxParser thisf)
-        : base(thisf, (XlsxParser.AccessMarker) null)
+        : base(thisf, null)
       {
         this.outer = thisf;
       }
@@ -490,7 +490,7 @@ namespace net.obteren.format.xlsx
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(1869)]
       private tControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.AccessMarker) null)
+        : base(thisf, null)
       {
         this.outer = thisf;
       }
@@ -541,7 +541,7 @@ namespace net.obteren.format.xlsx
           Element byCell = XlsxParser.getLastElementOn(parser);
           // A type-3 element from the cell is reused by copying the new formatting into it,
           // instead of adding a second char element to the body.
-          if (byCell != null && byCell.getType() == (ushort) 3)
+          if (byCell != null && byCell.getType() == 3)
           {
             ((ElementChar) byCell).assign(XlsxParser.getPosOn(parser).charOn);
             XlsxParser.getPosOn(parser).charOn = XlsxParser.getPosOn(parser).charLast = (ElementChar) byCell;
@@ -555,7 +555,7 @@ namespace net.obteren.format.xlsx
         ElementText elementText;
         // When the current cell element is a type-9 element, the new text is appended to it. The
         // whole combined text is then used for font-region detection and line splitting.
-        if (element != null && element.getType() == (ushort) 9)
+        if (element != null && element.getType() == 9)
         {
           elementText = (ElementText) element;
           elementText.append(val);
@@ -637,7 +637,7 @@ namespace net.obteren.format.xlsx
       [MethodImpl(MethodImplOptions.NoInlining)]
       [LineNumberTable(5654)]
       private ThreadedCommentControl(XlsxParser thisf)
-        : base(thisf, (XlsxParser.AccessMarker) null)
+        : base(thisf, null)
       {
         this.outer = thisf;
       }

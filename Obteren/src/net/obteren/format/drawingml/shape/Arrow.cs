@@ -80,7 +80,7 @@ namespace net.obteren.format.drawingml.shape
         private static void renderTriangleArrow(Graphics2DObject g, LineArrow arrow, double px, double py, double qx, double qy, double q, double m, double n)
         {
             ArrowPoints points = calcArrowPoints(px, py, qx, qy, q, arrow.getHeight() / 2d);
-            g.setStroke(new BasicStroke((float)arrow.getLineWidth(), BasicStroke.CAP_ROUND, BasicStroke.JOIN_MITER));
+            g.setStroke(new BasicStroke(arrow.getLineWidth(), BasicStroke.CAP_ROUND, BasicStroke.JOIN_MITER));
             g.setPaint(arrow.getColor());
             Path2D.Double path = new Path2D.Double();
             path.moveTo(points.p1x, points.p1y);
@@ -93,7 +93,7 @@ namespace net.obteren.format.drawingml.shape
         private static void renderOpenArrow(Graphics2DObject g, LineArrow arrow, double px, double py, double qx, double qy, double q, double m, double n)
         {
             ArrowPoints points = calcArrowPoints(px, py, qx, qy, q, arrow.getHeight() / 2d);
-            g.setStroke(new BasicStroke((float)arrow.getLineWidth(), BasicStroke.CAP_ROUND, BasicStroke.JOIN_MITER));
+            g.setStroke(new BasicStroke(arrow.getLineWidth(), BasicStroke.CAP_ROUND, BasicStroke.JOIN_MITER));
             g.setPaint(arrow.getColor());
             g.draw(new Line2D.Double(points.p1x, points.p1y, m, n));
             g.draw(new Line2D.Double(m, n, points.p2x, points.p2y));
@@ -102,7 +102,7 @@ namespace net.obteren.format.drawingml.shape
         private static void renderStealthArrow(Graphics2DObject g, LineArrow arrow, double px, double py, double qx, double qy, double q, double m, double n)
         {
             ArrowPoints points = calcArrowPoints(px, py, qx, qy, q, arrow.getHeight() / 2d);
-            g.setStroke(new BasicStroke((float)arrow.getLineWidth(), BasicStroke.CAP_ROUND, BasicStroke.JOIN_MITER));
+            g.setStroke(new BasicStroke(arrow.getLineWidth(), BasicStroke.CAP_ROUND, BasicStroke.JOIN_MITER));
             g.setPaint(arrow.getColor());
             Path2D.Double path = new Path2D.Double();
             path.moveTo(points.p1x, points.p1y);

@@ -14,8 +14,8 @@ namespace net.obteren.format.drawingml.shape
 		{
 			// Throws if the "w" element was absent, because getWidthPercent dereferences w without
 			// a null check.
-			double scaledWidth = getWidthPercent() * (double) width;
-			double scaledHeight = getHeightPercent() * (double) height;
+			double scaledWidth = getWidthPercent() * width;
+			double scaledHeight = getHeightPercent() * height;
 			return new global::java.awt.Dimension(
 				(global::System.Int32) scaledWidth, 
 				(global::System.Int32) scaledHeight);
@@ -57,8 +57,8 @@ namespace net.obteren.format.drawingml.shape
 			global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual global::java.awt.Point getPositionForShapeSize(int width, int height)
 		{
-			double scaledLeft = getLeftPercent() * (double) width;
-			double scaledTop = getTopPercent() * (double) height;
+			double scaledLeft = getLeftPercent() * width;
+			double scaledTop = getTopPercent() * height;
 			return new global::java.awt.Point(
 				(global::System.Int32) scaledLeft, 
 				(global::System.Int32) scaledTop);
@@ -89,7 +89,7 @@ namespace net.obteren.format.drawingml.shape
 		public virtual global::net.obteren.format.drawingml.shape.LayoutOverrides.LayoutMode getXMode()
 		{
 			// Only xMode is read here; yMode is bound from XML but no getter is shown for it.
-			return LayoutOverrides.LayoutMode.fromValue((global::System.String)xMode.getValue());
+			return LayoutOverrides.LayoutMode.fromValue(xMode.getValue());
 		}
 
 		[global::javax.xml.bind.annotation.XmlElementAttribute(

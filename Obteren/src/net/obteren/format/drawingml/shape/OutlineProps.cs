@@ -12,7 +12,7 @@ namespace net.obteren.format.drawingml.shape
 			global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public virtual global::System.Int32 getWidthTwips()
 		{
-			return global::net.obteren.util.Convert.emuToTwips((float)width);
+			return global::net.obteren.util.Convert.emuToTwips(width);
 		}
 
 		[global::System.Runtime.CompilerServices.MethodImpl(

@@ -35,19 +35,19 @@ namespace net.obteren.format.drawingml.shape
 
         static ShapeDrawer()
         {
-            ShapeDrawer.KNOWN_GEOMETRIES.put((object)"line", (object)ClassLiteral<LineDrawer>.Value);
-            ShapeDrawer.KNOWN_GEOMETRIES.put((object)"straightConnector1", (object)ClassLiteral<LineDrawer>.Value);
-            ShapeDrawer.KNOWN_GEOMETRIES.put((object)"bentConnector3", (object)ClassLiteral<LineDrawer>.Value);
-            ShapeDrawer.KNOWN_GEOMETRIES.put((object)"rect", (object)ClassLiteral<RectangleDrawer>.Value);
-            ShapeDrawer.KNOWN_GEOMETRIES.put((object)"roundRect", (object)ClassLiteral<RoundRectangleDrawer>.Value);
-            ShapeDrawer.KNOWN_GEOMETRIES.put((object)"round1Rect", (object)ClassLiteral<RectangleDrawer>.Value);
-            ShapeDrawer.KNOWN_GEOMETRIES.put((object)"ellipse", (object)ClassLiteral<EllipseDrawer>.Value);
-            ShapeDrawer.KNOWN_GEOMETRIES.put((object)"triangle", (object)ClassLiteral<TriangleDrawer>.Value);
-            ShapeDrawer.KNOWN_GEOMETRIES.put((object)"rtTriangle", (object)ClassLiteral<RightTriangleDrawer>.Value);
-            ShapeDrawer.KNOWN_GEOMETRIES.put((object)"rightArrow", (object)ClassLiteral<RightArrowDrawer>.Value);
-            ShapeDrawer.KNOWN_GEOMETRIES.put((object)"leftArrow", (object)ClassLiteral<LeftArrowDrawer>.Value);
-            ShapeDrawer.KNOWN_GEOMETRIES.put((object)"downArrow", (object)ClassLiteral<DownArrowDrawer>.Value);
-            ShapeDrawer.KNOWN_GEOMETRIES.put((object)"upArrow", (object)ClassLiteral<UpArrowDrawer>.Value);
+            ShapeDrawer.KNOWN_GEOMETRIES.put("line", ClassLiteral<LineDrawer>.Value);
+            ShapeDrawer.KNOWN_GEOMETRIES.put("straightConnector1", ClassLiteral<LineDrawer>.Value);
+            ShapeDrawer.KNOWN_GEOMETRIES.put("bentConnector3", ClassLiteral<LineDrawer>.Value);
+            ShapeDrawer.KNOWN_GEOMETRIES.put("rect", ClassLiteral<RectangleDrawer>.Value);
+            ShapeDrawer.KNOWN_GEOMETRIES.put("roundRect", ClassLiteral<RoundRectangleDrawer>.Value);
+            ShapeDrawer.KNOWN_GEOMETRIES.put("round1Rect", ClassLiteral<RectangleDrawer>.Value);
+            ShapeDrawer.KNOWN_GEOMETRIES.put("ellipse", ClassLiteral<EllipseDrawer>.Value);
+            ShapeDrawer.KNOWN_GEOMETRIES.put("triangle", ClassLiteral<TriangleDrawer>.Value);
+            ShapeDrawer.KNOWN_GEOMETRIES.put("rtTriangle", ClassLiteral<RightTriangleDrawer>.Value);
+            ShapeDrawer.KNOWN_GEOMETRIES.put("rightArrow", ClassLiteral<RightArrowDrawer>.Value);
+            ShapeDrawer.KNOWN_GEOMETRIES.put("leftArrow", ClassLiteral<LeftArrowDrawer>.Value);
+            ShapeDrawer.KNOWN_GEOMETRIES.put("downArrow", ClassLiteral<DownArrowDrawer>.Value);
+            ShapeDrawer.KNOWN_GEOMETRIES.put("upArrow", ClassLiteral<UpArrowDrawer>.Value);
         }
 
         public virtual void setShape(ElementShape shape)
@@ -64,13 +64,13 @@ namespace net.obteren.format.drawingml.shape
         {
             ShapeDrawer shapeDrawer = ShapeDrawer.DEFAULT_DRAWER;
             string text = shape.getGeometry();
-            if (ShapeDrawer.KNOWN_GEOMETRIES.containsKey((object)text))
+            if (ShapeDrawer.KNOWN_GEOMETRIES.containsKey(text))
             {
                 try
                 {
                     // A new drawer is created for each call. The caller id is passed for
                     // reflective instantiation under IKVM.
-                    shapeDrawer = (ShapeDrawer)(object)((Class)(object)ShapeDrawer.KNOWN_GEOMETRIES.get(text)).newInstance(ShapeDrawer.getCallerId());
+                    shapeDrawer = (ShapeDrawer)((Class)ShapeDrawer.KNOWN_GEOMETRIES.get(text)).newInstance(ShapeDrawer.getCallerId());
                 }
                 catch (InstantiationException)
                 {
@@ -138,14 +138,14 @@ namespace net.obteren.format.drawingml.shape
             Stroke result;
             if (dash == LineElements.Dash.solid)
             {
-                result = new BasicStroke((float)width, this.createLineCap(), this.createLineMiter());
+                result = new BasicStroke(width, this.createLineCap(), this.createLineMiter());
             }
             else if (dash == LineElements.Dash.dash)
             {
                 float[] dashes = new float[] { 4 * width, 3 * width };
                 // The arguments are width, cap, join, a miter limit of 1, the dash array and a
                 // phase of 0.
-                result = new BasicStroke((float)width, this.createLineCap(), this.createLineMiter(), 1f, dashes, 0f);
+                result = new BasicStroke(width, this.createLineCap(), this.createLineMiter(), 1f, dashes, 0f);
             }
             else if (dash == LineElements.Dash.dashDot)
             {
@@ -156,7 +156,7 @@ namespace net.obteren.format.drawingml.shape
                     width,
                     3 * width
                 };
-                result = new BasicStroke((float)width, this.createLineCap(), this.createLineMiter(), 1f, dashes2, 0f);
+                result = new BasicStroke(width, this.createLineCap(), this.createLineMiter(), 1f, dashes2, 0f);
             }
             else if (dash == LineElements.Dash.lgDash)
             {
@@ -165,7 +165,7 @@ namespace net.obteren.format.drawingml.shape
                     8 * width,
                     3 * width
                 };
-                result = new BasicStroke((float)width, this.createLineCap(), this.createLineMiter(), 1f, dashes3, 0f);
+                result = new BasicStroke(width, this.createLineCap(), this.createLineMiter(), 1f, dashes3, 0f);
             }
             else if (dash == LineElements.Dash.lgDashDot)
             {
@@ -176,7 +176,7 @@ namespace net.obteren.format.drawingml.shape
                     width,
                     3 * width
                 };
-                result = new BasicStroke((float)width, this.createLineCap(), this.createLineMiter(), 1f, dashes4, 0f);
+                result = new BasicStroke(width, this.createLineCap(), this.createLineMiter(), 1f, dashes4, 0f);
             }
             else if (dash == LineElements.Dash.lgDashDotDot)
             {
@@ -189,7 +189,7 @@ namespace net.obteren.format.drawingml.shape
                     width,
                     3 * width
                 };
-                result = new BasicStroke((float)width, this.createLineCap(), this.createLineMiter(), 1f, dashes5, 0f);
+                result = new BasicStroke(width, this.createLineCap(), this.createLineMiter(), 1f, dashes5, 0f);
             }
             else if (dash == LineElements.Dash.sysDash)
             {
@@ -198,7 +198,7 @@ namespace net.obteren.format.drawingml.shape
                     3 * width,
                     width
                 };
-                result = new BasicStroke((float)width, this.createLineCap(), this.createLineMiter(), 1f, dashes6, 0f);
+                result = new BasicStroke(width, this.createLineCap(), this.createLineMiter(), 1f, dashes6, 0f);
             }
             else if (dash == LineElements.Dash.sysDot)
             {
@@ -207,11 +207,11 @@ namespace net.obteren.format.drawingml.shape
                     width,
                     width
                 };
-                result = new BasicStroke((float)width, this.createLineCap(), this.createLineMiter(), 1f, dashes7, 0f);
+                result = new BasicStroke(width, this.createLineCap(), this.createLineMiter(), 1f, dashes7, 0f);
             }
             else
             {
-                result = new BasicStroke((float)width, this.createLineCap(), this.createLineMiter());
+                result = new BasicStroke(width, this.createLineCap(), this.createLineMiter());
             }
             return result;
         }
@@ -283,7 +283,7 @@ namespace net.obteren.format.drawingml.shape
         
         internal virtual double wd(int divisor)
         {
-            return this.w() / (double)divisor;
+            return this.w() / divisor;
         }
 
         /** returns the width divided by 2. */
@@ -361,14 +361,14 @@ namespace net.obteren.format.drawingml.shape
             {
                 return;
             }
-            g.setPaint((Paint)fillColor);
+            g.setPaint(fillColor);
             g.fill(p);
         }
 
         
         protected internal virtual void stroke(Graphics2DObject g, Shape p)
         {
-            float lineWidth = (float)this.shape.getLineWidth();
+            float lineWidth = this.shape.getLineWidth();
             Color color = this.shape.getColor();
             // A zero width or a null colour means no outline is drawn.
             if (lineWidth == 0f || color == null)
@@ -376,7 +376,7 @@ namespace net.obteren.format.drawingml.shape
                 return;
             }
             g.setStroke(this.createStroke());
-            g.setPaint((Paint)color);
+            g.setPaint(color);
             g.draw(p);
         }
 
@@ -455,12 +455,12 @@ namespace net.obteren.format.drawingml.shape
                 return;
             }
             // In AWT, cap 1 is CAP_ROUND and join 0 is JOIN_MITER.
-            graphics.setStroke((Stroke)new BasicStroke((float)lineWidth, 1, 0));
-            graphics.setPaint((Paint)color);
-            graphics.draw((Shape)path);
+            graphics.setStroke(new BasicStroke(lineWidth, 1, 0));
+            graphics.setPaint(color);
+            graphics.draw(path);
             if (filled)
             {
-                graphics.fill((Shape)path);
+                graphics.fill(path);
             }
         }
 
@@ -532,7 +532,7 @@ namespace net.obteren.format.drawingml.shape
                 path.lineTo(right, top + this.arrowH() / 2.0);
                 path.lineTo(left, bottom);
             }
-            return (Path2D)path;
+            return path;
         }
 
         
@@ -574,8 +574,8 @@ namespace net.obteren.format.drawingml.shape
                 path.lineTo(halfWidth + left, bottom);
                 path.lineTo(left, halfHeight + top);
             }
-            ((Path2D)path).closePath();
-            return (Path2D)path;
+            path.closePath();
+            return path;
         }
 
         
@@ -584,9 +584,9 @@ namespace net.obteren.format.drawingml.shape
             Path2D.Double path = new Path2D.Double();
             double x = point.getX();
             double y = point.getY();
-            ((Path2D)path).append((Shape)new Ellipse2D.Double(x, y, this.arrowW(), this.arrowH()), false);
-            ((Path2D)path).closePath();
-            return (Path2D)path;
+            path.append(new Ellipse2D.Double(x, y, this.arrowW(), this.arrowH()), false);
+            path.closePath();
+            return path;
         }
 
         
@@ -621,8 +621,8 @@ namespace net.obteren.format.drawingml.shape
                 path.lineTo(left, bottom);
                 path.lineTo(left + this.arrowW() / 3.0, top + this.arrowH() / 2.0);
             }
-            ((Path2D)path).closePath();
-            return (Path2D)path;
+            path.closePath();
+            return path;
         }
 
         
@@ -655,8 +655,8 @@ namespace net.obteren.format.drawingml.shape
                 path.lineTo(right, top + this.arrowH() / 2.0);
                 path.lineTo(left, bottom);
             }
-            ((Path2D)path).closePath();
-            return (Path2D)path;
+            path.closePath();
+            return path;
         }
 
         /// <summary>

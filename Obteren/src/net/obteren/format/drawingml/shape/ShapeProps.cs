@@ -63,7 +63,7 @@ namespace net.obteren.format.drawingml.shape
         {
             // The override array is rebuilt as a list so each call appends one entry at the end; a
             // null array starts an empty list, so the first call yields a one-element array.
-            java.util.ArrayList overrides = this.pieChartOverride != null ? new java.util.ArrayList(java.util.Arrays.asList((object[])this.pieChartOverride)) : new java.util.ArrayList();
+            java.util.ArrayList overrides = this.pieChartOverride != null ? new java.util.ArrayList(java.util.Arrays.asList(pieChartOverride)) : new java.util.ArrayList();
             // The element is parsed from its XML text into a separate ShapeProps, so the override
             // has its own instance, not a view of the source element.
             overrides.add(BaseXmlProperty.createFromXml(spPr.getXmlString(), ikvm.@internal.ClassLiteral<ShapeProps>.Value));

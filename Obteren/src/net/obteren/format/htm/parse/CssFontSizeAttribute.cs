@@ -24,13 +24,13 @@ namespace net.obteren.format.htm.parse
 				val = val.Trim().ToLower();
 			try
 			{
-				this.sizeHalfPts = (double)HtmlSize.getSizeInHalfPts(val);
+				this.sizeHalfPts = HtmlSize.getSizeInHalfPts(val);
 			}
 			catch (TemplateParseException)
 			{
 				try
 				{
-					this.sizeHalfPts = (double)HtmlSize.getStandardHtmlFontSizeHalfPts("3");
+					this.sizeHalfPts = HtmlSize.getStandardHtmlFontSizeHalfPts("3");
 				}
 				catch (TemplateParseException)
 				{

@@ -303,7 +303,7 @@ namespace net.obteren.format.htm.parse
 		/// <summary>
 		/// A close tag carries no style, so it is built with a null style.
 		/// </summary>
-		protected internal HtmlCloseTag(string tag) : base(tag, (string)null)
+		protected internal HtmlCloseTag(string tag) : base(tag, null)
 		{
 		}
 

@@ -235,7 +235,7 @@ namespace net.obteren.format.htm.parse
 				// index moves on.
 				if (lowLevelTags.Length < 2)
 				{
-					HtmlTag textTag = new HtmlTag("text", (HtmlTag) null);
+					HtmlTag textTag = new HtmlTag("text", null);
 					textTag.setText(lowLevelTags.Length != 0 ? lowLevelTags[0] : source);
 					result.add(textTag);
 					listIndex++;
@@ -277,7 +277,7 @@ namespace net.obteren.format.htm.parse
 						// the markup and the parsed index stays put.
 						if (!hTag.isClosing() || !java.lang.String.instancehelper_equals(java.lang.String.instancehelper_substring(tagType, 1), hTag.getName()))
 						{
-							HtmlTag closingTag = new HtmlTag(java.lang.String.instancehelper_substring(tagType, 1), (HtmlTag) null, true);
+							HtmlTag closingTag = new HtmlTag(java.lang.String.instancehelper_substring(tagType, 1), null, true);
 							result.add(closingTag);
 							listIndex++;
 							continue;
@@ -498,7 +498,7 @@ namespace net.obteren.format.htm.parse
 				else
 				{
 					bool ltr = net.obteren.util.CharsetTranslate.getDirection(textData.toString());
-					int charset = net.obteren.util.CharsetTranslate.getRegion(textData.toString(), ltr, (java.lang.Integer) null, "", "");
+					int charset = net.obteren.util.CharsetTranslate.getRegion(textData.toString(), ltr, null, "", "");
 					java.util.Iterator charIterator = secquence.iterator();
 					while (true)
 					{
@@ -523,7 +523,7 @@ namespace net.obteren.format.htm.parse
 			if (textData.length() > 0 && secquence.size() > 0)
 			{
 				bool ltr = net.obteren.util.CharsetTranslate.getDirection(textData.toString());
-				int charset = net.obteren.util.CharsetTranslate.getRegion(textData.toString(), ltr, (java.lang.Integer) null, "", "");
+				int charset = net.obteren.util.CharsetTranslate.getRegion(textData.toString(), ltr, null, "", "");
 				java.util.Iterator charIterator = secquence.iterator();
 				while (true)
 				{
@@ -582,7 +582,7 @@ namespace net.obteren.format.htm.parse
 					{
 						globalCSSAttributes.put(java.lang.String.instancehelper_trim(keys[num2]), hashMap2);
 					}
-					System.String key2 = org.apache.commons.lang3.StringUtils.join((object[]) keys, ",");
+					System.String key2 = org.apache.commons.lang3.StringUtils.join(keys, ",");
 					hashMap.put(key2, hashMap2);
 				}
 			}
@@ -750,7 +750,7 @@ namespace net.obteren.format.htm.parse
 			// "</name>", so empty or void elements written as "<br/>" get none here.
 			if (htmlTag != null && java.lang.String.instancehelper_endsWith(node.toString(), java.lang.String.format("</%s>", new object[] { htmlTag.getName() })))
 			{
-				this.tags.add(new HtmlTag(htmlTag.getName(), (HtmlTag) null, true));
+				this.tags.add(new HtmlTag(htmlTag.getName(), null, true));
 			}
 			return htmlTag;
 		}
@@ -930,7 +930,7 @@ namespace net.obteren.format.htm.parse
 		static HtmlParser()
 		{
 			log = net.obteren.env.Logger.getLogger(ikvm.@internal.ClassLiteral<HtmlParser>.Value);
-			invalidTextNodeParents = new java.util.HashSet(java.util.Arrays.asList((object[]) new string[] { "table", "thead", "tr", "title" }));
+			invalidTextNodeParents = new java.util.HashSet(java.util.Arrays.asList(new string[] { "table", "thead", "tr", "title" }));
 		}
 	}
 }

@@ -166,7 +166,7 @@ namespace net.obteren.format.htm.parse {
             global::java.util.ArrayList ret = new global::java.util.ArrayList();
             global::java.util.Iterator it = this.attributes.iterator();
             for (; it.hasNext(); ) {
-                global::net.obteren.format.htm.parse.TagAttribute attr = ((global::net.obteren.format.htm.parse.TagAttribute)(global::net.obteren.format.htm.parse.TagAttribute)it.next());
+                global::net.obteren.format.htm.parse.TagAttribute attr = (global::net.obteren.format.htm.parse.TagAttribute)it.next();
                 // Repeated names on this same tag keep only the first one.
                 if (attr.isCss() && !this.listContainsCssAttribute(ret, attr)) {
                     ret.add(attr);
@@ -177,7 +177,7 @@ namespace net.obteren.format.htm.parse {
                 for (; myp != null; myp = myp.getParent()) {
                     global::java.util.Iterator i = myp.getAttributes().iterator();
                     for (; i.hasNext(); ) {
-                        global::net.obteren.format.htm.parse.TagAttribute attr = ((global::net.obteren.format.htm.parse.TagAttribute)(global::net.obteren.format.htm.parse.TagAttribute)i.next());
+                        global::net.obteren.format.htm.parse.TagAttribute attr = (global::net.obteren.format.htm.parse.TagAttribute)i.next();
                         // The tagAlreadyContainsAttribute check also checks non-CSS attributes. A
                         // plain attribute on this tag with the same name therefore hides an
                         // inherited CSS value.
@@ -202,7 +202,7 @@ namespace net.obteren.format.htm.parse {
         public virtual bool hasAttribute(string attr) {
             global::java.util.Iterator it = this.attributes.iterator();
             for (; it.hasNext(); ) {
-                global::net.obteren.format.htm.parse.TagAttribute tagAttr = ((global::net.obteren.format.htm.parse.TagAttribute)(global::net.obteren.format.htm.parse.TagAttribute)it.next());
+                global::net.obteren.format.htm.parse.TagAttribute tagAttr = (global::net.obteren.format.htm.parse.TagAttribute)it.next();
                 if (global::java.lang.String.instancehelper_equals(tagAttr.getName(), attr)) {
                     return true;
                 }
@@ -234,7 +234,7 @@ namespace net.obteren.format.htm.parse {
             string @out = new global::java.lang.StringBuilder().append("<").append(this.name).toString();
             global::java.util.Iterator it = this.attributes.iterator();
             for (; it.hasNext(); ) {
-                global::net.obteren.format.htm.parse.TagAttribute attr = ((global::net.obteren.format.htm.parse.TagAttribute)(global::net.obteren.format.htm.parse.TagAttribute)it.next());
+                global::net.obteren.format.htm.parse.TagAttribute attr = (global::net.obteren.format.htm.parse.TagAttribute)it.next();
                 if (!attr.isCss()) {
                     @out = new global::java.lang.StringBuilder().append(@out).append("  ").append(attr.getName()).append("=").append(attr.getValue()).toString();
                 }
@@ -298,7 +298,7 @@ namespace net.obteren.format.htm.parse {
         private global::net.obteren.format.htm.parse.TagAttribute getAttribute(string attrName) {
             global::java.util.Iterator it = this.attributes.iterator();
             for (; it.hasNext(); ) {
-                global::net.obteren.format.htm.parse.TagAttribute attr = ((global::net.obteren.format.htm.parse.TagAttribute)(global::net.obteren.format.htm.parse.TagAttribute)it.next());
+                global::net.obteren.format.htm.parse.TagAttribute attr = (global::net.obteren.format.htm.parse.TagAttribute)it.next();
                 if (global::java.lang.String.instancehelper_equals(attr.getName(), attrName)) {
                     return attr;
                 }
@@ -319,7 +319,7 @@ namespace net.obteren.format.htm.parse {
         private bool listContainsCssAttribute(global::java.util.List l, global::net.obteren.format.htm.parse.TagAttribute cssAttr) {
             global::java.util.Iterator it = l.iterator();
             for (; it.hasNext(); ) {
-                global::net.obteren.format.htm.parse.TagAttribute t = ((global::net.obteren.format.htm.parse.TagAttribute)(global::net.obteren.format.htm.parse.TagAttribute)it.next());
+                global::net.obteren.format.htm.parse.TagAttribute t = (global::net.obteren.format.htm.parse.TagAttribute)it.next();
                 // Matching is by name only. The value and the CSS flag are ignored.
                 if (global::java.lang.String.instancehelper_equals(cssAttr.getName(), t.getName())) {
                     return true;
@@ -346,7 +346,7 @@ namespace net.obteren.format.htm.parse {
         private bool tagAlreadyContainsAttribute(global::java.util.List l, global::net.obteren.format.htm.parse.TagAttribute attribute) {
             global::java.util.Iterator it = l.iterator();
             for (; it.hasNext(); ) {
-                global::net.obteren.format.htm.parse.TagAttribute t = ((global::net.obteren.format.htm.parse.TagAttribute)(global::net.obteren.format.htm.parse.TagAttribute)it.next());
+                global::net.obteren.format.htm.parse.TagAttribute t = (global::net.obteren.format.htm.parse.TagAttribute)it.next();
                 if (global::java.lang.String.instancehelper_equals(t.getName(), attribute.getName())) {
                     return true;
                 }
@@ -428,7 +428,7 @@ namespace net.obteren.format.htm.parse {
             global::java.util.ArrayList ret = new global::java.util.ArrayList();
             global::java.util.Iterator it = this.attributes.iterator();
             for (; it.hasNext(); ) {
-                global::net.obteren.format.htm.parse.TagAttribute a = ((global::net.obteren.format.htm.parse.TagAttribute)(global::net.obteren.format.htm.parse.TagAttribute)it.next());
+                global::net.obteren.format.htm.parse.TagAttribute a = (global::net.obteren.format.htm.parse.TagAttribute)it.next();
                 if (global::java.lang.String.instancehelper_contains(a.getName(), global::java.lang.CharSequence.Cast(attr))) {
                     ret.add(a);
                 }
@@ -449,7 +449,7 @@ namespace net.obteren.format.htm.parse {
         public virtual global::net.obteren.format.htm.parse.TagAttribute getCssAttribute(string attr, bool searchParents) {
             global::java.util.Iterator it = this.getCssAttributes(searchParents).iterator();
             for (; it.hasNext(); ) {
-                global::net.obteren.format.htm.parse.TagAttribute tagAttr = ((global::net.obteren.format.htm.parse.TagAttribute)(global::net.obteren.format.htm.parse.TagAttribute)it.next());
+                global::net.obteren.format.htm.parse.TagAttribute tagAttr = (global::net.obteren.format.htm.parse.TagAttribute)it.next();
                 if (global::java.lang.String.instancehelper_equals(tagAttr.getName(), attr)) {
                     return tagAttr;
                 }
@@ -502,7 +502,7 @@ namespace net.obteren.format.htm.parse {
         public virtual bool hasAttribute(string attr, bool searchParents) {
             global::java.util.Iterator it = this.attributes.iterator();
             for (; it.hasNext(); ) {
-                global::net.obteren.format.htm.parse.TagAttribute tagAttr = ((global::net.obteren.format.htm.parse.TagAttribute)(global::net.obteren.format.htm.parse.TagAttribute)it.next());
+                global::net.obteren.format.htm.parse.TagAttribute tagAttr = (global::net.obteren.format.htm.parse.TagAttribute)it.next();
                 if (global::java.lang.String.instancehelper_equals(tagAttr.getName(), attr)) {
                     return true;
                 }
@@ -532,7 +532,7 @@ namespace net.obteren.format.htm.parse {
         public virtual bool hasAttribute(string attr, string side) {
             global::java.util.Iterator it = this.attributes.iterator();
             for (; it.hasNext(); ) {
-                global::net.obteren.format.htm.parse.TagAttribute tagAttr = ((global::net.obteren.format.htm.parse.TagAttribute)(global::net.obteren.format.htm.parse.TagAttribute)it.next());
+                global::net.obteren.format.htm.parse.TagAttribute tagAttr = (global::net.obteren.format.htm.parse.TagAttribute)it.next();
                 if (global::java.lang.String.instancehelper_contains(tagAttr.getName(), global::java.lang.CharSequence.Cast(new global::java.lang.StringBuilder().append(attr).append("-").append(side).toString()))) {
                     return true;
                 }
@@ -553,7 +553,7 @@ namespace net.obteren.format.htm.parse {
         public virtual bool hasAttribute(string attr, string side, string specifier) {
             global::java.util.Iterator it = this.attributes.iterator();
             for (; it.hasNext(); ) {
-                global::net.obteren.format.htm.parse.TagAttribute tagAttr = ((global::net.obteren.format.htm.parse.TagAttribute)(global::net.obteren.format.htm.parse.TagAttribute)it.next());
+                global::net.obteren.format.htm.parse.TagAttribute tagAttr = (global::net.obteren.format.htm.parse.TagAttribute)it.next();
                 if (global::java.lang.String.instancehelper_equals(tagAttr.getName(), new global::java.lang.StringBuilder().append(attr).append("-").append(side).append("-").append(specifier).toString())) {
                     return true;
                 }

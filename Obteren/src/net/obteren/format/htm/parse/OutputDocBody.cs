@@ -85,7 +85,7 @@ namespace net.obteren.format.htm.parse
             // paragraph levels are closed first; the bottom level is never popped.
             if (theElem is net.obteren.document.element.ElementPara || theElem is net.obteren.document.element.table.ElementTable)
 {
-                while (((global::java.util.Vector)this.stackBody).size() > 1 && ((BodyElements)this.stackBody.peek()).isInPara())
+                while (stackBody.size() > 1 && ((BodyElements)this.stackBody.peek()).isInPara())
 {
                     this.stackBody.pop();
                 }
@@ -272,7 +272,7 @@ namespace net.obteren.format.htm.parse
             // the push, pop and empty checks below throw on a null lookup.
             for (var ndx = 0; ndx < HtmlTagNames.CharAlteringTags.size(); ndx++)
 {
-                this.preFormatTagCharStacks.put((object)HtmlTagNames.CharAlteringTags.get(ndx), (object)new PreFormatTagCharStack());
+                this.preFormatTagCharStacks.put(HtmlTagNames.CharAlteringTags.get(ndx), new PreFormatTagCharStack());
             }
         }
 
@@ -313,7 +313,7 @@ namespace net.obteren.format.htm.parse
         [LineNumberTable(new byte[] { 173, 162, 121 })]
         public virtual void pushPreFormatTagChar(string tag, net.obteren.document.element.ElementChar ele)
 {
-            ((PreFormatTagCharStack)preFormatTagCharStacks.get((object)tag)).pushPreFormatTagChar(ele);
+            ((PreFormatTagCharStack)preFormatTagCharStacks.get(tag)).pushPreFormatTagChar(ele);
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -322,14 +322,14 @@ namespace net.obteren.format.htm.parse
 {
             // Throws EmptyStackException when nothing was pushed for this tag; callers can check
             // isPreFormatTagCharStackEmpty first.
-            return ((PreFormatTagCharStack)preFormatTagCharStacks.get((object)tag)).popPreFormatTagChar();
+            return ((PreFormatTagCharStack)preFormatTagCharStacks.get(tag)).popPreFormatTagChar();
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [LineNumberTable((ushort)3626)]
         public virtual bool isPreFormatTagCharStackEmpty(string tag)
 {
-            return ((PreFormatTagCharStack)preFormatTagCharStacks.get((object)tag)).isPreFormatTagCharStackEmpty();
+            return ((PreFormatTagCharStack)preFormatTagCharStacks.get(tag)).isPreFormatTagCharStackEmpty();
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -337,7 +337,7 @@ namespace net.obteren.format.htm.parse
         public virtual int getLevelFromMaster()
         {
             // The bottom level counts as 0, so one open paragraph inside the root gives 1.
-            return ((global::java.util.Vector)stackBody).size() - 1;
+            return stackBody.size() - 1;
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -39,7 +39,7 @@ namespace net.obteren.format.htm.parse
 				name = global::java.lang.String.instancehelper_substring(tag, 1);
 			}
 			name = global::java.lang.String.instancehelper_toLowerCase(name);
-			return excludedTags.contains((object)name);
+			return excludedTags.contains(name);
 		}
 
 		/// <summary>
@@ -56,7 +56,7 @@ namespace net.obteren.format.htm.parse
 			bool selfClosing = false;
 			// Only the first space separates the name from its attributes. For "td colspan=2" the
 			// name is "td" and the attribute text is "colspan=2".
-			int spaceIndex = global::java.lang.String.instancehelper_indexOf(tagText, (int)' ');
+			int spaceIndex = global::java.lang.String.instancehelper_indexOf(tagText, ' ');
 			if (spaceIndex != -1)
 			{
 				name = global::java.lang.String.instancehelper_substring(tagText, 0, spaceIndex);
@@ -75,16 +75,16 @@ namespace net.obteren.format.htm.parse
 					// Attribute text shorter than three characters, or without '=', is dropped.
 					// The shortest text kept is like "a=b" (length 3). Text like "nowrap" or "x"
 					// is discarded, so the tag is built with null attribute text.
-					if (global::java.lang.String.instancehelper_length(attributeText) < 3 || global::java.lang.String.instancehelper_indexOf(attributeText, (int)'=') == -1)
+					if (global::java.lang.String.instancehelper_length(attributeText) < 3 || global::java.lang.String.instancehelper_indexOf(attributeText, '=') == -1)
 					{
 						attributeText = null;
 					}
 				}
 			}
-			else if (global::java.lang.String.instancehelper_indexOf(tagText, (int)'/') > 0)
+			else if (global::java.lang.String.instancehelper_indexOf(tagText, '/') > 0)
 			{
 				selfClosing = true;
-				name = global::java.lang.String.instancehelper_substring(tagText, 0, global::java.lang.String.instancehelper_indexOf(tagText, (int)'/'));
+				name = global::java.lang.String.instancehelper_substring(tagText, 0, global::java.lang.String.instancehelper_indexOf(tagText, '/'));
 			}
 
 			// These prefix checks run before the exact-name matches, so the name's first
@@ -828,24 +828,24 @@ namespace net.obteren.format.htm.parse
 		/// </summary>
 		static ParseModelHtmlTag()
 		{
-			ParseModelHtmlTag.excludedTags = (global::java.util.List)new global::java.util.ArrayList();
-			ParseModelHtmlTag.excludedTags.add((object)"applet");
-			ParseModelHtmlTag.excludedTags.add((object)"button");
-			ParseModelHtmlTag.excludedTags.add((object)"fieldset");
-			ParseModelHtmlTag.excludedTags.add((object)"form");
-			ParseModelHtmlTag.excludedTags.add((object)"frameset");
-			ParseModelHtmlTag.excludedTags.add((object)"head");
-			ParseModelHtmlTag.excludedTags.add((object)"iframe");
-			ParseModelHtmlTag.excludedTags.add((object)"label");
-			ParseModelHtmlTag.excludedTags.add((object)"legend");
-			ParseModelHtmlTag.excludedTags.add((object)"object");
-			ParseModelHtmlTag.excludedTags.add((object)"optgroup");
-			ParseModelHtmlTag.excludedTags.add((object)"option");
-			ParseModelHtmlTag.excludedTags.add((object)"select");
-			ParseModelHtmlTag.excludedTags.add((object)"script");
-			ParseModelHtmlTag.excludedTags.add((object)"style");
-			ParseModelHtmlTag.excludedTags.add((object)"textarea");
-			ParseModelHtmlTag.excludedTags.add((object)"var");
+			ParseModelHtmlTag.excludedTags = new global::java.util.ArrayList();
+			ParseModelHtmlTag.excludedTags.add("applet");
+			ParseModelHtmlTag.excludedTags.add("button");
+			ParseModelHtmlTag.excludedTags.add("fieldset");
+			ParseModelHtmlTag.excludedTags.add("form");
+			ParseModelHtmlTag.excludedTags.add("frameset");
+			ParseModelHtmlTag.excludedTags.add("head");
+			ParseModelHtmlTag.excludedTags.add("iframe");
+			ParseModelHtmlTag.excludedTags.add("label");
+			ParseModelHtmlTag.excludedTags.add("legend");
+			ParseModelHtmlTag.excludedTags.add("object");
+			ParseModelHtmlTag.excludedTags.add("optgroup");
+			ParseModelHtmlTag.excludedTags.add("option");
+			ParseModelHtmlTag.excludedTags.add("select");
+			ParseModelHtmlTag.excludedTags.add("script");
+			ParseModelHtmlTag.excludedTags.add("style");
+			ParseModelHtmlTag.excludedTags.add("textarea");
+			ParseModelHtmlTag.excludedTags.add("var");
 		}
 
 		// Class initialisation (the IKVM static-init hook callers trigger).

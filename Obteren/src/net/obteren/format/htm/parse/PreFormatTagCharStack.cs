@@ -45,7 +45,7 @@ namespace net.obteren.format.htm.parse
 {
             // Callers use this to avoid the exception that popPreFormatTagChar raises when nothing
             // is stacked.
-            return ((global::java.util.Vector)preFormatTagChars).isEmpty();
+            return preFormatTagChars.isEmpty();
         }
     }
 }

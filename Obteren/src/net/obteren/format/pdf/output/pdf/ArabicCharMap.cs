@@ -106,7 +106,7 @@ public class ArabicCharMap : java.lang.Object
 		// A lone letter, or one between two spaces, matches no branch and leaves returnChar at
 		// zero, so it is returned unchanged rather than in its isolated form.
 		if (returnChar == 0)
-			return (char)ch;
+			return ch;
 		else
 			return (char)returnChar;
 	}
