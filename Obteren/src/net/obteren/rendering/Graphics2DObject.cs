@@ -154,7 +154,7 @@ namespace net.obteren.rendering
             // Computed in double so that size * dpi does not overflow int. At 600 dpi, int
             // arithmetic would overflow once size passes about 3.5 million EMUs, under four
             // inches.
-            double sizeInPixels = (double)size * (double)dpi / emusPerInch;
+            double sizeInPixels = size * (double)dpi / emusPerInch;
             // Rounds up and never returns less than 1, so any nonzero size covers at least one
             // whole pixel. With 600 dpi, 914400 EMUs (one inch) gives 600 pixels, 12700 EMUs (one
             // point) gives 600/72 = 8.33, rounded up to 9, and 0 or a negative size gives 1.

@@ -17,7 +17,7 @@ namespace net.obteren.rendering
 			// cleared.
 			if (graphics != null)
 			{
-				((java.awt.Graphics)graphics).dispose();
+				graphics.dispose();
 			}
 		}
 
