@@ -477,7 +477,7 @@ namespace net.obteren.report.data
 				if (elem is net.obteren.document.element.table.ElementCell)
 				{
 					net.obteren.document.element.table.ElementCell cell = (net.obteren.document.element.table.ElementCell)elem;
-					if ((object)group.getEndForEachTag().getParentOfType(2) == (object)cell)
+					if (group.getEndForEachTag().getParentOfType(2) == cell)
 					{
 						break;
 					}

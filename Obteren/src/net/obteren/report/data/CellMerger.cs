@@ -52,7 +52,7 @@ namespace net.obteren.report.data
             }
 
             // This needs at least one level pushed with push().
-            ElementCell elementCell = (ElementCell)((Map)srcParentMaps.peek()).get((object)Integer.valueOf(srcCell.getReferenceId()));
+            ElementCell elementCell = (ElementCell)((Map)srcParentMaps.peek()).get(Integer.valueOf(srcCell.getReferenceId()));
 
             if (elementCell != null)
             {
@@ -62,7 +62,7 @@ namespace net.obteren.report.data
                 if (context == null || continueMergeWithThisCell(dstCell, context))
                 {
                     update(dstCell, elementCell);
-                    if (context != null && ((Map)srcParentMaps.peek()).containsKey((object)Integer.valueOf(srcCell.getReferenceId())))
+                    if (context != null && ((Map)srcParentMaps.peek()).containsKey(Integer.valueOf(srcCell.getReferenceId())))
                     {
                         context.setSkipCell(srcCell);
                     }
@@ -70,7 +70,7 @@ namespace net.obteren.report.data
                 }
                 else
                 {
-                    ((Map)srcParentMaps.peek()).remove((object)Integer.valueOf(srcCell.getReferenceId()));
+                    ((Map)srcParentMaps.peek()).remove(Integer.valueOf(srcCell.getReferenceId()));
                 }
             }
 
@@ -95,18 +95,18 @@ namespace net.obteren.report.data
 
         public virtual bool isVertMergeParentSkipped(ElementCell srcCell)
         {
-            return skippedFirstMergeCells.containsKey((object)srcCell.getVertMergeParent());
+            return skippedFirstMergeCells.containsKey(srcCell.getVertMergeParent());
         }
 
         public virtual bool isVertMergeReplacementAssigned(ElementCell srcCell)
         {
-            return skippedFirstMergeCells.get((object)srcCell.getVertMergeParent()) != null;
+            return skippedFirstMergeCells.get(srcCell.getVertMergeParent()) != null;
         }
 
         public virtual void transferVertMergeParentToNext(ElementCell srcCell, ElementCell dstCell)
         {
             ElementCell vertMergeParent = srcCell.getVertMergeParent();
-            srcCell.setVertMergeParent((ElementCell)null);
+            srcCell.setVertMergeParent(null);
             // The promoted cell takes over the skipped parent's span count, so the merge keeps its
             // length.
             srcCell.setNumVertMerged(vertMergeParent.getNumVertMerged());
@@ -114,12 +114,12 @@ namespace net.obteren.report.data
             // Storing the promoted cell makes isVertMergeReplacementAssigned true. Later children
             // of the same skipped parent then go through assignNewVertMergeParentToCell instead of
             // being promoted again.
-            skippedFirstMergeCells.put((object)vertMergeParent, (object)dstCell);
+            skippedFirstMergeCells.put(vertMergeParent, dstCell);
         }
 
         public virtual void assignNewVertMergeParentToCell(ElementCell srcCell, ElementCell dstCell)
         {
-            ElementCell elementCell = (ElementCell)skippedFirstMergeCells.get((object)srcCell.getVertMergeParent());
+            ElementCell elementCell = (ElementCell)skippedFirstMergeCells.get(srcCell.getVertMergeParent());
 
             // Reached only if this method runs before transferVertMergeParentToNext has set a
             // replacement for this parent.
@@ -266,7 +266,7 @@ namespace net.obteren.report.data
             // A new parent starts at span 1 and is registered in the top level under the source
             // cell's reference id.
             elementCell2.setNumVertMerged(1);
-            ((Map)srcParentMaps.peek()).put((object)Integer.valueOf(elementCell.getReferenceId()), (object)elementCell2);
+            ((Map)srcParentMaps.peek()).put(Integer.valueOf(elementCell.getReferenceId()), elementCell2);
         }
 
         internal virtual List getMergeCellsForGroup(ForEachGroup group)
@@ -277,19 +277,19 @@ namespace net.obteren.report.data
                 return new ArrayList();
             }
 
-            if (!forEachGroupMergeMap.containsKey((object)group))
+            if (!forEachGroupMergeMap.containsKey(group))
             {
                 return new ArrayList();
             }
 
-            return (List)forEachGroupMergeMap.get((object)group);
+            return (List)forEachGroupMergeMap.get(group);
         }
 
         internal virtual void addMergeCellToForEachGroup(ForEachGroup group, ElementCell srcCell)
         {
-            if (!forEachGroupMergeMap.containsKey((object)group))
+            if (!forEachGroupMergeMap.containsKey(group))
             {
-                forEachGroupMergeMap.put((object)group, (object)new ArrayList());
+                forEachGroupMergeMap.put(group, new ArrayList());
             }
 
             // The group entry is created even when the cell is null, which registers the group
@@ -299,7 +299,7 @@ namespace net.obteren.report.data
                 return;
             }
 
-            ((List)forEachGroupMergeMap.get((object)group)).add((object)srcCell);
+            ((List)forEachGroupMergeMap.get(group)).add(srcCell);
         }
 
         /// <summary>
@@ -312,16 +312,16 @@ namespace net.obteren.report.data
 
             while (true)
             {
-                if (!((Iterator)iterator).hasNext())
+                if (!iterator.hasNext())
                 {
                     return null;
                 }
 
-                Map map = (Map)((Iterator)iterator).next();
+                Map map = (Map)iterator.next();
 
-                if (map.containsKey((object)Integer.valueOf(id)))
+                if (map.containsKey(Integer.valueOf(id)))
                 {
-                    return (ElementCell)map.get((object)Integer.valueOf(id));
+                    return (ElementCell)map.get(Integer.valueOf(id));
                 }
             }
         }
@@ -332,12 +332,12 @@ namespace net.obteren.report.data
 
             while (true)
             {
-                if (!((Iterator)iterator).hasNext())
+                if (!iterator.hasNext())
                 {
                     return;
                 }
 
-                ElementCell elementCell = (ElementCell)((Iterator)iterator).next();
+                ElementCell elementCell = (ElementCell)iterator.next();
 
                 // A parent still spanning a single row never gained children, so its merge flag is
                 // cleared.
@@ -352,19 +352,19 @@ namespace net.obteren.report.data
         {
             Iterator iterator = srcParentMaps.iterator();
 
-            while (((Iterator)iterator).hasNext())
+            while (iterator.hasNext())
             {
-                Map map = (Map)((Iterator)iterator).next();
+                Map map = (Map)iterator.next();
 
-                if (map.containsKey((object)Integer.valueOf(cell.getReferenceId())))
+                if (map.containsKey(Integer.valueOf(cell.getReferenceId())))
                 {
-                    map.remove((object)Integer.valueOf(cell.getReferenceId()));
+                    map.remove(Integer.valueOf(cell.getReferenceId()));
 
                     break;
                 }
             }
 
-            destMergeMap.remove((object)Integer.valueOf(cell.getReferenceId()));
+            destMergeMap.remove(Integer.valueOf(cell.getReferenceId()));
         }
 
         /// <summary>
@@ -375,37 +375,37 @@ namespace net.obteren.report.data
         {
             dstCell.setLastVertMerged(true);
 
-            if (destMergeMap.containsKey((object)Integer.valueOf(srcCellId)))
+            if (destMergeMap.containsKey(Integer.valueOf(srcCellId)))
             {
-                ((ElementCell)((Deque)destMergeMap.get((object)Integer.valueOf(srcCellId))).peek()).setLastVertMerged(false);
-                ((Deque)destMergeMap.get((object)Integer.valueOf(srcCellId))).push((object)dstCell);
+                ((ElementCell)((Deque)destMergeMap.get(Integer.valueOf(srcCellId))).peek()).setLastVertMerged(false);
+                ((Deque)destMergeMap.get(Integer.valueOf(srcCellId))).push(dstCell);
             }
             else
             {
                 LinkedList linkedList = new LinkedList();
-                linkedList.push((object)dstCell);
+                linkedList.push(dstCell);
 
-                destMergeMap.put((object)Integer.valueOf(srcCellId), (object)linkedList);
+                destMergeMap.put(Integer.valueOf(srcCellId), linkedList);
             }
         }
 
         private void removeDestMergeEntry(ElementCell cell)
         {
-            destMergeMap.remove((object)Integer.valueOf(cell.getReferenceId()));
+            destMergeMap.remove(Integer.valueOf(cell.getReferenceId()));
         }
 
         public CellMerger()
         {
-            srcParentMaps = (Deque)new LinkedList();
-            destMergeMap = (Map)new HashMap();
-            skippedFirstMergeCells = (Map)new HashMap();
-            forEachGroupMergeMap = (Map)new HashMap();
-            pendingRemovals = (Map)new HashMap();
+            srcParentMaps = new LinkedList();
+            destMergeMap = new HashMap();
+            skippedFirstMergeCells = new HashMap();
+            forEachGroupMergeMap = new HashMap();
+            pendingRemovals = new HashMap();
         }
 
         internal virtual void resetGroupMergeMap(ForEachGroup group)
         {
-            forEachGroupMergeMap.put((object)group, (object)new ArrayList());
+            forEachGroupMergeMap.put(group, new ArrayList());
         }
 
         /// <summary>
@@ -413,7 +413,7 @@ namespace net.obteren.report.data
         /// </summary>
         internal virtual void push()
         {
-            srcParentMaps.push((object)new HashMap());
+            srcParentMaps.push(new HashMap());
         }
 
         internal virtual void pop()
@@ -444,14 +444,14 @@ namespace net.obteren.report.data
 
             while (true)
             {
-                if (!((Iterator)iterator).hasNext())
+                if (!iterator.hasNext())
                 {
                     break;
                 }
 
-                HashMap hashMap2 = (HashMap)((Map)((Iterator)iterator).next());
+                HashMap hashMap2 = (HashMap)((Map)iterator.next());
 
-                if (!hashMap2.isEmpty() && hashMap2.containsKey((object)Integer.valueOf(srcCell.getReferenceId())))
+                if (!hashMap2.isEmpty() && hashMap2.containsKey(Integer.valueOf(srcCell.getReferenceId())))
                 {
                     hashMap = hashMap2;
                     break;
@@ -463,14 +463,14 @@ namespace net.obteren.report.data
                 return;
             }
 
-            ElementCell elementCell = (ElementCell)((Map)hashMap).get((object)Integer.valueOf(srcCell.getReferenceId()));
+            ElementCell elementCell = (ElementCell)((Map)hashMap).get(Integer.valueOf(srcCell.getReferenceId()));
 
             // The cell is attached only if the parent already has output children recorded. Using
             // add appends at the tail, so the head that updateLastVertMerged treats as newest is
             // not replaced.
-            if (destMergeMap.containsKey((object)Integer.valueOf(elementCell.getReferenceId())))
+            if (destMergeMap.containsKey(Integer.valueOf(elementCell.getReferenceId())))
             {
-                ((Deque)destMergeMap.get((object)Integer.valueOf(elementCell.getReferenceId()))).add((object)destCell);
+                ((Deque)destMergeMap.get(Integer.valueOf(elementCell.getReferenceId()))).add(destCell);
 
                 destCell.setVertMergeParent(elementCell);
                 elementCell.setNumVertMerged(elementCell.getNumVertMerged() + 1);
@@ -481,14 +481,14 @@ namespace net.obteren.report.data
         {
             Iterator iterator = srcParentMaps.iterator();
 
-            while (((Iterator)iterator).hasNext())
+            while (iterator.hasNext())
             {
-                Map map = (Map)((Iterator)iterator).next();
+                Map map = (Map)iterator.next();
 
                 cleanupLevel(map);
             }
 
-            ((Collection)srcParentMaps).clear();
+            srcParentMaps.clear();
             // Each level is cleaned before the stack is cleared, so single-row parents lose their
             // merge flag first.
             skippedFirstMergeCells.clear();
@@ -499,11 +499,11 @@ namespace net.obteren.report.data
         {
             Iterator iterator = srcParentMaps.iterator();
 
-            while (((Iterator)iterator).hasNext())
+            while (iterator.hasNext())
             {
-                Map map = (Map)((Iterator)iterator).next();
+                Map map = (Map)iterator.next();
                 ArrayList arrayList = new ArrayList();
-                Iterator iterator2 = ((Set)map.entrySet()).iterator();
+                Iterator iterator2 = map.entrySet().iterator();
 
                 while (true)
                 {
@@ -517,9 +517,9 @@ namespace net.obteren.report.data
                     // Entries are matched by identity. The keys are gathered first and removed
                     // afterwards, because removing from the map while iterating its entry set
                     // would fail.
-                    if (entry.getValue() == (object)srcCell)
+                    if (entry.getValue() == srcCell)
                     {
-                        ((List)arrayList).add((object)entry.getKey());
+                        ((List)arrayList).add(entry.getKey());
                     }
                 }
 
@@ -533,11 +533,11 @@ namespace net.obteren.report.data
                     }
 
                     Integer key = (Integer)iterator2.next();
-                    map.remove((object)key);
+                    map.remove(key);
                 }
             }
 
-            destMergeMap.remove((object)Integer.valueOf(srcCell.getReferenceId()));
+            destMergeMap.remove(Integer.valueOf(srcCell.getReferenceId()));
         }
 
         /// <summary>
@@ -546,38 +546,38 @@ namespace net.obteren.report.data
         /// </summary>
         internal virtual void markCellAsPendingRemoval(ElementCell srcCell, int forEachGroupId)
         {
-            if (pendingRemovals.containsKey((object)Integer.valueOf(forEachGroupId))) 
+            if (pendingRemovals.containsKey(Integer.valueOf(forEachGroupId))) 
             {
-                ((List)pendingRemovals.get((object)Integer.valueOf(forEachGroupId))).add((object)srcCell);
+                ((List)pendingRemovals.get(Integer.valueOf(forEachGroupId))).add(srcCell);
             }
             else
             {
                 ArrayList arrayList = new ArrayList();
-                ((List)arrayList).add((object)srcCell);
+                ((List)arrayList).add(srcCell);
 
-                pendingRemovals.put((object)Integer.valueOf(forEachGroupId), (object)arrayList);
+                pendingRemovals.put(Integer.valueOf(forEachGroupId), arrayList);
             }
         }
 
         internal virtual void removePendingCells(int forEachGroupId)
         {
-            if (!pendingRemovals.containsKey((object)Integer.valueOf(forEachGroupId)))
+            if (!pendingRemovals.containsKey(Integer.valueOf(forEachGroupId)))
             {
                 return;
             }
 
-            List list = (List)pendingRemovals.get((object)Integer.valueOf(forEachGroupId));
+            List list = (List)pendingRemovals.get(Integer.valueOf(forEachGroupId));
             Iterator iterator = list.iterator();
 
-            while (((Iterator)iterator).hasNext())
+            while (iterator.hasNext())
             {
-                ElementCell cell = (ElementCell)((Iterator)iterator).next();
+                ElementCell cell = (ElementCell)iterator.next();
 
                 removeCellFromMergeMaps(cell);
             }
 
             // The list is dropped after use, so a second call for the same id does nothing.
-            pendingRemovals.remove((object)Integer.valueOf(forEachGroupId));
+            pendingRemovals.remove(Integer.valueOf(forEachGroupId));
         }
 
         internal virtual void cleanupLevel()
@@ -587,12 +587,12 @@ namespace net.obteren.report.data
 
         internal virtual bool srcParentMapEmpty()
         {
-            return ((Collection)srcParentMaps).isEmpty();
+            return srcParentMaps.isEmpty();
         }
 
         public virtual void removeTopSrcMergeParent()
         {
-            srcParentMaps.remove((object)srcParentMaps.peek());
+            srcParentMaps.remove(srcParentMaps.peek());
         }
 
         public virtual void addSkippedFirstVertMergeCell(ElementCell srcCell)
@@ -600,7 +600,7 @@ namespace net.obteren.report.data
             // A null value means the parent was skipped and no replacement exists yet.
             // isVertMergeParentSkipped uses containsKey, so the null entry still counts as
             // skipped.
-            skippedFirstMergeCells.put((object)srcCell, (object)null);
+            skippedFirstMergeCells.put(srcCell, null);
         }
     }
 }

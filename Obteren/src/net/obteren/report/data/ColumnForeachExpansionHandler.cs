@@ -122,7 +122,7 @@ namespace net.obteren.report.data
 			while (iterator.hasNext())
 			{
 				ColumnExpansionNode columnExpansionNode = (ColumnExpansionNode)iterator.next();
-				int numExpanded = ((Integer)((Map)columnExpansionMap).get(columnExpansionNode)).intValue();
+				int numExpanded = ((Integer)columnExpansionMap.get(columnExpansionNode)).intValue();
 				// Only expansions from this row or an earlier one that start strictly left of col
 				// can push col, so an expansion at col itself never shifts it.
 				if (row >= columnExpansionNode.srcStartRow && col > columnExpansionNode.srcStartCol)
@@ -167,7 +167,7 @@ namespace net.obteren.report.data
 			// Clamped at 0 so a small srcCol with a zero offset never gives a negative column.
 			// Example: srcCol 3 with colOffset 2 gives 4, while srcCol 0 with colOffset 0 gives 0.
 			int adjustedCol = java.lang.Math.max(srcCol + colOffset - 1, 0);
-			((Map)columnExpansionMap).put(new ColumnExpansionNode(srcRow, srcCol, adjustedCol), Integer.valueOf(numExpanded));
+			columnExpansionMap.put(new ColumnExpansionNode(srcRow, srcCol, adjustedCol), Integer.valueOf(numExpanded));
 		}
 
 		[LineNumberTable(new byte[] { 55, 104, 162, 110, 153, 169, 147 })]

@@ -135,10 +135,10 @@ namespace net.obteren.report.data {
             int throttle = 1000;
             // The handler may return a different iterator, or null, to continue from; a null
             // iterator ends the walk instead of throwing.
-            while ((object) iterator != null && iterator.hasNext()) {
+            while (iterator != null && iterator.hasNext()) {
                 // The throttle counter is passed in and returned each pass so the timeout check
                 // only does its full work periodically rather than on every element.
-                throttle = net.obteren.xmlreport.ProcessReport.checkTimeoutThrottled((net.obteren.xmlreport.ProcessReportAPI)this.report, throttle);
+                throttle = net.obteren.xmlreport.ProcessReport.checkTimeoutThrottled(report, throttle);
                 net.obteren.document.element.Element elem = iterator.next();
                 // Each element can consume further elements (for example a loop body) and hands
                 // back the iterator positioned where the walk should resume.
@@ -286,12 +286,12 @@ namespace net.obteren.report.data {
             // Locale falls back in order: report setting, then the Latin language of the output
             // header character properties, then the JVM default.
             java.util.Locale selected = this.report.getLocale();
-            if ((object)selected == null)
+            if (selected == null)
                 selected = this.destDoc.getHeader().getCharProps().getCalculatedLang().getLatin();
-            if ((object)selected == null)
+            if (selected == null)
                 selected = java.util.Locale.getDefault();
             if (log.isDebugEnabled())
-                log.debug(new java.lang.StringBuilder().append("Using locale ").append((object)selected).toString());
+                log.debug(new java.lang.StringBuilder().append("Using locale ").append(selected).toString());
             return selected;
         }
         
@@ -306,7 +306,7 @@ namespace net.obteren.report.data {
                 "net.obteren.env.DataSourceException"})]
         [IKVM.Attributes.LineNumberTableAttribute(((ushort)(288)))]
         private NodeHandler createTagHandler(net.obteren.xmlreport.errorhandling.ErrorHandler errorHandler) {
-            return new TagHandler((Context)this, this.nodeStack, errorHandler);
+            return new TagHandler(this, this.nodeStack, errorHandler);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -317,7 +317,7 @@ namespace net.obteren.report.data {
             // The stack starts with one root scope; pushScope copies the current top and pop
             // operations refuse to remove this last one.
             java.util.ArrayDeque stack = new java.util.ArrayDeque();
-            stack.push((object)new Scope());
+            stack.push(new Scope());
             return stack;
         }
         
@@ -374,7 +374,7 @@ namespace net.obteren.report.data {
             // alone.
             while ((this.scopes.size() > 1)) {
                 Scope scope = this.popScope();
-                if ((object)scope.foreachGroup != null)
+                if (scope.foreachGroup != null)
                     scope.foreachGroup.closeDataSourceIterator();
             }
         }
@@ -386,7 +386,7 @@ namespace net.obteren.report.data {
             // With assertions enabled, popping the last scope fails here; the bottom scope pushed
             // by createScopeStack must always remain so peek and pushScope have a parent to copy.
             if (!DataNodeVisitor.assertionsDisabled && this.scopes.size() <= 1)
-                throw new java.lang.AssertionError((object)"at least single scope must remain");
+                throw new java.lang.AssertionError("at least single scope must remain");
             return (Scope)this.scopes.pop();
         }
         
@@ -406,7 +406,7 @@ namespace net.obteren.report.data {
             this.tagOn = tag;
             // Elements carrying a tag go to the tag handler, everything else to the element
             // handler; tagOn is set first so handlers can read the tag being processed.
-            NodeHandler handler = ((object)tag == null) ? this.elementHandler : this.tagHandler;
+            NodeHandler handler = (tag == null) ? this.elementHandler : this.tagHandler;
             return handler.handle(elem, si);
         }
         
@@ -604,15 +604,15 @@ namespace net.obteren.report.data {
             // An active skip cell or skip-till-foreach overrides everything; otherwise the
             // innermost logic handler decides, and skipFlag is used only when no logic handler is
             // active.
-            if (((object)this.skipCell != null) || ((object)this.skipTillForeach != null))
+            if ((skipCell != null) || (skipTillForeach != null))
                 return true;
-            if (((object)this.getCurrentLogicHandler() == null))
+            if ((this.getCurrentLogicHandler() == null))
                 return this.skipFlag;
             return this.getCurrentLogicHandler().isSkipElement(elem);
         }
         
         public virtual bool isSkipTillForeach() {
-            return (object)this.skipTillForeach != null;
+            return skipTillForeach != null;
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -622,8 +622,8 @@ namespace net.obteren.report.data {
             // With assertions enabled, pushing requires an existing scope; the new scope is
             // constructed from the current top so it starts from its parent's state.
             if (!DataNodeVisitor.assertionsDisabled && this.scopes.size() <= 0)
-                throw new java.lang.AssertionError((object)"at least single scope must exist");
-            this.scopes.push((object)new Scope((Scope)this.scopes.peek()));
+                throw new java.lang.AssertionError("at least single scope must exist");
+            this.scopes.push(new Scope((Scope)this.scopes.peek()));
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -689,8 +689,8 @@ namespace net.obteren.report.data {
             // With assertions enabled, removal requires more than one scope; the scope to remove
             // is matched by equals and may be anywhere in the deque, not only on top.
             if (!DataNodeVisitor.assertionsDisabled && this.scopes.size() <= 1)
-                throw new java.lang.AssertionError((object)"at least single scope must remain");
-            return this.scopes.remove((object)scope);
+                throw new java.lang.AssertionError("at least single scope must remain");
+            return this.scopes.remove(scope);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -711,15 +711,15 @@ namespace net.obteren.report.data {
             // Adding the same block twice stores it twice, and one remove call then drops only one
             // copy, so isDelayEndLogicBlockTillRowEnd stays true.
             if (delay)
-                this.delayEndLogicBlockTillRowEnd.add((object)block);
+                this.delayEndLogicBlockTillRowEnd.add(block);
             else
-                this.delayEndLogicBlockTillRowEnd.remove((object)block);
+                this.delayEndLogicBlockTillRowEnd.remove(block);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(((ushort)(623)))]
         public virtual bool isDelayEndLogicBlockTillRowEnd(net.obteren.report.data.logic.LogicBlock block) {
-            return this.delayEndLogicBlockTillRowEnd.contains((object)block);
+            return this.delayEndLogicBlockTillRowEnd.contains(block);
         }
         
         [IKVM.Attributes.LineNumberTableAttribute(((ushort)(628)))]
@@ -733,7 +733,7 @@ namespace net.obteren.report.data {
         public virtual Scope getScopeForLogicGroup(net.obteren.report.data.logic.LogicGroup group) {
             for (java.util.Iterator iterator = this.scopes.iterator(); iterator.hasNext();) {
                 Scope scope = (Scope)iterator.next();
-                if ((object)scope.logicGroup == (object)group) {
+                if (scope.logicGroup == group) {
                     return scope;
                 }
             }
@@ -766,7 +766,7 @@ namespace net.obteren.report.data {
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {
                 162, 36, 114})]
         public virtual void addRemovedRow(int rowIndex) {
-            this.removedRowsInTable.add((object)java.lang.Integer.valueOf(rowIndex));
+            this.removedRowsInTable.add(java.lang.Integer.valueOf(rowIndex));
         }
         
         [IKVM.Attributes.SignatureAttribute("()Ljava/util/Set<Ljava/lang/Integer;>;")]
@@ -857,9 +857,9 @@ namespace net.obteren.report.data {
                 return value;
             }
             java.util.HashMap attributes = new java.util.HashMap();
-            attributes.put("value", (object)value);
+            attributes.put("value", value);
             if (!net.obteren.util.StringUtils.isNullOrEmpty(datasource)) {
-                attributes.put("datasource", (object)datasource);
+                attributes.put("datasource", datasource);
             }
             // A temporary out tag is built from the value and optional datasource, so a single
             // value is evaluated and formatted the same way as an out tag in the template.
@@ -885,7 +885,7 @@ namespace net.obteren.report.data {
         public virtual void restoreCellMerger(net.obteren.document.element.table.ElementTable table, CellMerger merger) {
             // A null merger is ignored, so restoring after a table that had none leaves the map
             // unchanged.
-            if ((object)merger != null)
+            if (merger != null)
                 this.cellMergers.put(table, merger);
         }
         
@@ -902,7 +902,7 @@ namespace net.obteren.report.data {
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {
                 162, 179, 109})]
         public virtual void pushTableForEachExpansionHandler(net.obteren.report.data.expansion.TableForEachExpansionHandler handler) {
-            this.tableForEachExpansionHandlers.push((object)handler);
+            this.tableForEachExpansionHandlers.push(handler);
         }
         
         [IKVM.Attributes.SignatureAttribute("()Ljava/util/Stack<Lnet/obteren/report/data/logic/LogicHandler;>;")]
@@ -914,20 +914,20 @@ namespace net.obteren.report.data {
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {
                 162, 206, 109})]
         public virtual void pushLogicHandler(net.obteren.report.data.logic.LogicHandler handler) {
-            this.logicHandlers.push((object)handler);
+            this.logicHandlers.push(handler);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {
                 162, 228, 115})]
         public virtual void setCurrentRowIt(net.obteren.document.DocIterator rowIt, int rowIndex) {
-            this.currentRowIteratorMap.put((object)java.lang.Integer.valueOf(rowIndex), (object)rowIt);
+            this.currentRowIteratorMap.put(java.lang.Integer.valueOf(rowIndex), rowIt);
         }
         
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(((ushort)(859)))]
         public virtual net.obteren.document.DocIterator getCurrentRowIt(int rowIndex) {
-            return (net.obteren.document.DocIterator)this.currentRowIteratorMap.get((object)java.lang.Integer.valueOf(rowIndex));
+            return (net.obteren.document.DocIterator)this.currentRowIteratorMap.get(java.lang.Integer.valueOf(rowIndex));
         }
         
         public virtual void setEndForEachRowExpandRowGroup(net.obteren.report.data.expansion.ForEachGroup endRowGroup) {
@@ -964,7 +964,7 @@ namespace net.obteren.report.data {
         public virtual net.obteren.report.data.expansion.ForEachGroup currentColumnExpansion(int row, int col, net.obteren.document.element.table.ElementCell destCell) {
             net.obteren.report.data.expansion.TableForEachExpansionHandler handler = this.getCurrentTableForEachExpansionHandler();
             // Outside any table expansion there is no column expansion, so null is returned.
-            if (((object)handler == null)) {
+            if ((handler == null)) {
                 return null;
             }
             // Only groups that have started are considered, finished ones included, matched
@@ -977,7 +977,7 @@ namespace net.obteren.report.data {
                             .setDestCell(destCell)
                             .build();
             net.obteren.report.data.expansion.ForEachGroup group = handler.determineForEachGroup(criteria);
-            if (((object)group != null)) {
+            if ((group != null)) {
                 return handler.determineIfInColumnExpansionAndReturnGroup(group);
             }
             return null;
@@ -1007,7 +1007,7 @@ namespace net.obteren.report.data {
             this.popLogicHandler();
             // The merger's full cleanup runs only when the table has no ancestor of element type
             // 15; otherwise only its current level is cleaned and popped.
-            if (((object)srcTable.getParentOfType(15) == null)) {
+            if ((srcTable.getParentOfType(15) == null)) {
                 merger.cleanup();
             }
         }

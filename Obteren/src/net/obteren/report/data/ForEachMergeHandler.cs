@@ -45,7 +45,7 @@ namespace net.obteren.report.data {
             // Groups outside a table have no merge map, so registration is skipped; a null cell is
             // registered when the left cell does not start a vertical merge.
             if (!group.isOutsideOfTable())
-                cellMerger.addMergeCellToForEachGroup(group, !leftCellSrc.isFirstVertMerged() ? (ElementCell)null : leftCellSrc);
+                cellMerger.addMergeCellToForEachGroup(group, !leftCellSrc.isFirstVertMerged() ? null : leftCellSrc);
             // push() runs before merge() so the merge is recorded in the new iteration's state.
             cellMerger.push();
             // A cell that already starts a vertical merge is not merged again with mergeSrc.

@@ -41,7 +41,7 @@ namespace net.obteren.report.data
 			global::java.util.Locale specifiedLocaleForDataRetrieval = LocaleUtils.getSpecifiedLocaleForDataRetrieval(ctx.getReport(), ctx.getLocale());
 			// wms is cast to IMacroState here; getImport needs macro state rather than the general
 			// type.
-			return top.getImport((ImportTag)tag, nodes, specifiedLocaleForDataRetrieval, (IMacroState)wms);
+			return top.getImport((ImportTag)tag, nodes, specifiedLocaleForDataRetrieval, wms);
 		}
 	}
 }

@@ -46,7 +46,7 @@ namespace net.obteren.report.data
 				ReportProperties properties = ctx.getReport().getProperties();
 				// No variable evaluator is supplied; report properties are passed so the macro can
 				// read them.
-				return MacroEvaluator.evaluate((IMacroState)wms, attribute, (MacroEvaluator.VariableEval)null, top, nodes, specifiedLocaleForDataRetrieval, properties);
+				return MacroEvaluator.evaluate(wms, attribute, null, top, nodes, specifiedLocaleForDataRetrieval, properties);
 			}
 			// Only the lookup path scrubs character codes; the equation path leaves the tag
 			// untouched.

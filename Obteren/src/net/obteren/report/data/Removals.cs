@@ -38,7 +38,7 @@ namespace net.obteren.report.data
             // row, and removed rows can leave a table whose rows are all marked.
             do {
                 // Snapshot the keys so newly marked elements can be detected after the pass.
-                java.util.HashSet keysBefore = new java.util.HashSet((java.util.Collection)this.items.keySet());
+                java.util.HashSet keysBefore = new java.util.HashSet(this.items.keySet());
                 // Iterate over a copy of the values, since consider() and remove() change the map
                 // during the pass.
                 java.util.Iterator iterator = new java.util.ArrayList(this.items.values()).iterator();
@@ -125,7 +125,7 @@ namespace net.obteren.report.data
                     // A paragraph followed by an element of type 20 is kept even when empty.
                     if (e.getNext() != null && e.getNext().getType() == 20)
                         break;
-                    this.remove(((IElementBody)parent).getElementBody(), (net.obteren.document.element.Element)e);
+                    this.remove(((IElementBody)parent).getElementBody(), e);
                     break;
                 case 2:
                     ElementCell cell = (ElementCell)parent;
@@ -133,7 +133,7 @@ namespace net.obteren.report.data
                     // is never removed.
                     if (cell.getBody().size() <= 1)
                         break;
-                    this.remove(cell.getBody(), (net.obteren.document.element.Element)e);
+                    this.remove(cell.getBody(), e);
                     break;
             }
         }
@@ -147,7 +147,7 @@ namespace net.obteren.report.data
                 return;
             // Only reached when the body is empty; assumes the parent implements IElementBody,
             // otherwise the cast throws.
-            this.remove(((IElementBody)e.getParent()).getElementBody(), (net.obteren.document.element.Element)e);
+            this.remove(((IElementBody)e.getParent()).getElementBody(), e);
         }
 
         /// <summary>
@@ -167,14 +167,14 @@ namespace net.obteren.report.data
             if (!flag)
                 return;
             if (e.getParent() is IElementBody)
-                this.remove(((IElementBody)e.getParent()).getElementBody(), (net.obteren.document.element.Element)e);
+                this.remove(((IElementBody)e.getParent()).getElementBody(), e);
             else {
                 // A table whose parent is neither a body nor a cell stays marked and is left in
                 // place.
                 if (!(e.getParent() is ElementCell))
                     return;
                 ElementCell parent = (ElementCell)e.getParent();
-                this.remove(parent.getBody(), (net.obteren.document.element.Element)e);
+                this.remove(parent.getBody(), e);
             }
         }
 
@@ -311,7 +311,7 @@ namespace net.obteren.report.data
             // it.
             if (row.getNumCells() == 0 && !this.items.containsKey(java.lang.Integer.valueOf(row.getReferenceId()))) {
                 row.setForceDelete(true);
-                this.add((net.obteren.document.element.Element)row);
+                this.add(row);
             }
             if (!Removals.log.isDebugEnabled())
                 return;

@@ -60,13 +60,13 @@ namespace net.obteren.report.data
 
 
         internal Scope() {
-            this.foreachGroup = (ForEachGroup)null;
+            this.foreachGroup = null;
             this.logicGroup = null;
             this.blockLevel = 0;
             this.onSkipRow = false;
             this.columnsAdjusted = false;
             this.scopeType = ScopeType.defaultScope;
-            this.listIndexMap = (java.util.Map)new java.util.HashMap();
+            this.listIndexMap = new java.util.HashMap();
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace net.obteren.report.data
         internal virtual void beginExpansionScope(BaseTag startTag, ForEachGroup foreachGroup) {
             // Clearing logicGroup keeps a scope from being a logic scope and an expansion scope at
             // once.
-            this.logicGroup = (LogicGroup)null;
+            this.logicGroup = null;
             this.startTag = startTag;
             this.foreachGroup = foreachGroup;
             this.scopeType = ScopeType.expansionScope;

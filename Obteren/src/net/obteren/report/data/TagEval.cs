@@ -40,10 +40,10 @@ namespace net.obteren.report.data
         protected internal virtual OutTag makeOutTag() {
             // Builds an out tag that selects the same node from the same data source as this tag.
             java.util.HashMap hashMap = new java.util.HashMap();
-            ((java.util.Map)hashMap).put((object)"select", (object)((BaseTag)this.tag).getNode());
-            ((java.util.Map)hashMap).put((object)"datasource", (object)((BaseTag)this.tag).getDataSourceName());
+            ((java.util.Map)hashMap).put("select", tag.getNode());
+            ((java.util.Map)hashMap).put("datasource", tag.getDataSourceName());
             // Type 12 is created with empty-position and flag arguments 0 and false.
-            return (OutTag)BaseTag.factory(12, (java.util.Map)hashMap, 0, false);
+            return (OutTag)BaseTag.factory(12, hashMap, 0, false);
         }
 
 

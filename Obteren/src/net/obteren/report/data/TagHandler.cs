@@ -2702,7 +2702,7 @@ namespace net.obteren.report.data
 				ChartProvider provider = scopeManager.getReport().getChartProvider();
 				if (provider == null)
 				{
-					throw new TagException(28, "ChartProvider is not loaded. Check for mismatched assembly versions.", (BaseTag)null);
+					throw new TagException(28, "ChartProvider is not loaded. Check for mismatched assembly versions.", null);
 				}
 
 				int renderType = scopeManager.getReport().getChartRenderType();

@@ -72,7 +72,7 @@ public class ForEachBreakHandler : java.lang.Object
         ListIterator listIterator = doc.bodyListIterator();
         while (listIterator.hasNext())
         {
-            Element element = (Element)(object)listIterator.next();
+            Element element = (Element)listIterator.next();
             if (element.getType() != 6) // not a paragraph
                 return true;
 
@@ -348,7 +348,7 @@ public class ForEachBreakHandler : java.lang.Object
         ListIterator listIterator = body.listIterator(body.size());
         while (listIterator.hasPrevious())
         {
-            Element element = (Element)(object)listIterator.previous();
+            Element element = (Element)listIterator.previous();
             if (element.getType() == 6)
                 return (ElementPara)(object)element;
         }
@@ -371,7 +371,7 @@ public class ForEachBreakHandler : java.lang.Object
         ListIterator listIterator = elementBody.listIterator(elementBody.size());
         while (listIterator.hasPrevious())
         {
-            Element element = (Element)(object)listIterator.previous();
+            Element element = (Element)listIterator.previous();
             if (element.getType() == 3)
                 return (ElementChar)(object)element;
         }

@@ -1472,7 +1472,7 @@ namespace net.obteren.report.data.expansion {
                     rowAbove.addCell(newCell);
 
                     if (newCell.isFirstVertMerged()) {
-                        ((ElementCell)newCell).setNumVertMerged(1);
+                        newCell.setNumVertMerged(1);
                         vertMergeCell[num] = newCell;
                     }
                     else if (newCell.isChildVertMerged()) {
@@ -1482,12 +1482,12 @@ namespace net.obteren.report.data.expansion {
                         // new chain.
                         if (parent == null) {
                             // fix it as not vertically merged
-                            ((ElementCell)newCell).unVerticallyMerge();
-                            ((ElementCell)newCell).setNumVertMerged(1);
+                            newCell.unVerticallyMerge();
+                            newCell.setNumVertMerged(1);
                             vertMergeCell[num] = newCell;
                         }
                         else {
-                            ((ElementCell)newCell).setVertMergeParent(parent);
+                            newCell.setVertMergeParent(parent);
                             parent.setNumVertMerged(parent.getNumVertMerged() + 1);
                         }
                     }
@@ -2462,7 +2462,7 @@ namespace net.obteren.report.data.expansion {
                 ForEachGroup group = (ForEachGroup)node.getValue();
                 // A match on either the start tag or the end tag returns the group, so one lookup
                 // serves both callbacks.
-                if (group.getForEachTag().Equals(tag) || ((BaseTag)group.getEndForEachTag()).Equals(tag)) {
+                if (group.getForEachTag().Equals(tag) || group.getEndForEachTag().Equals(tag)) {
                     return group;
                 }
             }
@@ -2606,7 +2606,7 @@ namespace net.obteren.report.data.expansion {
             // now try to find the appropriate ending tag
             EndTagPosition tagPosition = findEndForEachTag(group, tag, type, rowInd, colInd, visited,
                     takenEndFetTags, foreachGroups);
-            group.setEndForEachTag((EndForEachTag)tagPosition.endTag);
+            group.setEndForEachTag(tagPosition.endTag);
             group.setInitialIterationBounds(rowInd, colInd, tagPosition.row, tagPosition.col);
 
             // Only LEGACY groups that span more than one cell must start in a valid column. A
@@ -2906,7 +2906,7 @@ namespace net.obteren.report.data.expansion {
                 EndForEachTag currForeachTag = getTakenEndFetTagWithLevel(srcTag.getLevel(), foreachRow,
                         foreachCol, takenEndFetTags);
                 if (currForeachTag != null) {
-                    ForEachTag takenEndTag = (ForEachTag)takenEndFetTags[currForeachTag];
+                    ForEachTag takenEndTag = takenEndFetTags[currForeachTag];
 
                     string id = takenEndTag.getAttribute("id");
                     string tagType = takenEndTag.getTagName();
@@ -2914,7 +2914,7 @@ namespace net.obteren.report.data.expansion {
                     throw new ForeachTagException("ForEachGroup invalid nesting. Cannot group child " +
                                                   "foreach tag id: " + id + " type: " + tagType +
                                                   " inside parent foreach tag [id: " +
-                                                  srcTag.getAttribute("id") + ", type: " + ((BaseTag)srcTag).getType()
+                                                  srcTag.getAttribute("id") + ", type: " + srcTag.getType()
                                                   + "]. This is unsupported behavior.", 104, takenEndTag);
                 }
             }
@@ -3034,7 +3034,7 @@ namespace net.obteren.report.data.expansion {
         /// <returns> true if the tag is equal to a tag in one of the foreach groups, otherwise returns false.</returns>
         private bool foreachGroupsAlreadyContainsEndForeach(EndForEachTag tag, List<ForEachGroup> foreachGroups) {
             foreach (ForEachGroup group in foreachGroups) {
-                if (((BaseTag)group.getEndForEachTag()).Equals(tag)) return true;
+                if (group.getEndForEachTag().Equals(tag)) return true;
             }
             return false;
         }

@@ -316,8 +316,8 @@ namespace net.obteren.report.data.logic {
             evaluationResult = logicBlock.evaluationResult;
             contentBeforeStart = logicBlock.contentBeforeStart;
             contentAfterEnd = logicBlock.contentAfterEnd;
-            childLogicGroups = new ArrayList((Collection)logicBlock.childLogicGroups);
-            childForEachGroups = new ArrayList((Collection)logicBlock.childForEachGroups);
+            childLogicGroups = new ArrayList(logicBlock.childLogicGroups);
+            childForEachGroups = new ArrayList(logicBlock.childForEachGroups);
         }
 
         [LineNumberTable(new byte[] { 159, 169, 143, 125, 157 })]

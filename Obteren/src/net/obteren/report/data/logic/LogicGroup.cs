@@ -318,7 +318,7 @@ namespace net.obteren.report.data.logic
 				LogicBlock logicBlock = (LogicBlock)itr.next();
 				// Collects the repeating sections of every block in block order; the result is a
 				// new list, so adding to it leaves the blocks untouched.
-				childrenFEGroups.addAll((java.util.Collection)logicBlock.getChildForEachGroups());
+				childrenFEGroups.addAll(logicBlock.getChildForEachGroups());
 			}
 			return childrenFEGroups;
 		}

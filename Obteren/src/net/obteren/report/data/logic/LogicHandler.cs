@@ -47,7 +47,7 @@ namespace net.obteren.report.data.logic
 			}
 			// The table's own end element is never skipped, even inside an unprocessed block, so
 			// the destination table still gets closed.
-			if (element is ElementTableEnd && ctx.getCurrentLogicHandler().getSrcTable() == (ElementTable)((ElementTableEnd)element).getTable())
+			if (element is ElementTableEnd && ctx.getCurrentLogicHandler().getSrcTable() == ((ElementTableEnd)element).getTable())
 			{
 				return false;
 			}
@@ -122,7 +122,7 @@ namespace net.obteren.report.data.logic
 			// table.
 			if (delayedLogicBlockEnd)
 			{
-				while (ctx.getDestBody().isInsideTable() && (object)ctx.getDestBody().getTable() == null)
+				while (ctx.getDestBody().isInsideTable() && ctx.getDestBody().getTable() == null)
 				{
 					ctx.getDestBody().pop();
 				}
@@ -194,7 +194,7 @@ namespace net.obteren.report.data.logic
 			if (block.isFinalBlock() && !block.shouldProcess())
 			{
 				LogicBlock startBlock = block.getLogicGroup().getStartLogicBlock();
-				bool containsForEachGroup = ((java.util.Collection)startBlock.getChildForEachGroups()).stream().anyMatch(new FinishedColumnExpandPredicate());
+				bool containsForEachGroup = startBlock.getChildForEachGroups().stream().anyMatch(new FinishedColumnExpandPredicate());
 				if (containsForEachGroup)
 				{
 					return LogicAction.SKIP_TENTATIVE;
@@ -507,7 +507,7 @@ namespace net.obteren.report.data.logic
 				{
 					return true;
 				}
-				bool isFirstPara = cell != null && (object)cell.getBodyFirst() == (object)para;
+				bool isFirstPara = cell != null && cell.getBodyFirst() == para;
 				bool isEndRow = cell != null && cell.getRow().getRowIndex() == block.getInitialBounds().endRow;
 				bool isStartCell = !isStart && cell != null && cell.getColumnIndex() == block.getInitialBounds().startCol && cell.getRow().getRowIndex() == block.getInitialBounds().startRow;
 				// cell is dereferenced here without a null check, so this call relies on
@@ -555,7 +555,7 @@ namespace net.obteren.report.data.logic
 			LogicGroupType type = determineType(thisTag);
 			// A start tag that already has a group returns null, so the same group is never built
 			// twice.
-			if (((java.util.Collection)logicGroups).stream().anyMatch(new GroupStartTagPredicate(thisTag)))
+			if (logicGroups.stream().anyMatch(new GroupStartTagPredicate(thisTag)))
 			{
 				return null;
 			}
@@ -723,7 +723,7 @@ namespace net.obteren.report.data.logic
 									}
 									endTagPos = tagPositionReturn.getEndTagPos();
 									nestedCounter--;
-									long startTagCount = ((java.util.Collection)currentStartLogicTags.entrySet()).stream()
+									long startTagCount = currentStartLogicTags.entrySet().stream()
 															.filter(new UnfinishedStartTagPredicate())
 															.count();
 									// An end tag closes this group immediately when other start
@@ -816,7 +816,7 @@ namespace net.obteren.report.data.logic
 		/// </summary>
 		private int findGroupEndTagHandleStartOfLogicBlock(ElementCell srcCell, BaseTag tag, LogicGroup group, LogicBlock block, int i, int j, int minRow, int minCol, java.util.Set takenEndLogicTags, java.util.Map currentStartLogicTags, bool[][] visited, java.util.List logicGroups, int nestedCounter)
 		{
-			if ((object)tag != group.getGroupStartTag() && !((java.util.Collection)logicGroups).stream().anyMatch(new GroupStartTagPredicate(tag)))
+			if (tag != group.getGroupStartTag() && !logicGroups.stream().anyMatch(new GroupStartTagPredicate(tag)))
 			{
 				LogicGroup newNestedGroup;
 				if (nestedCounter != 0)
@@ -1058,7 +1058,7 @@ namespace net.obteren.report.data.logic
 				Element parentElement = ((ElementPara)element).getElementBody().getFirst();
 				while (parentElement != null)
 				{
-					if ((object)parentElement == startTag)
+					if (parentElement == startTag)
 					{
 						return true;
 					}
@@ -1066,7 +1066,7 @@ namespace net.obteren.report.data.logic
 					{
 						return validateTagOrderInElementBody(parentElement, startTag, endTag);
 					}
-					if ((object)parentElement == endTag)
+					if (parentElement == endTag)
 					{
 						return false;
 					}
@@ -1632,7 +1632,7 @@ namespace net.obteren.report.data.logic
 			if (GroupBounds.bothGroupsOutsideOfTable(outer, inner))
 			{
 				Element element = table.getNext();
-				while (element != null && (object)element != forEachGroup.getEndForEachTag() && (object)element != block.getBlockEndTag())
+				while (element != null && element != forEachGroup.getEndForEachTag() && element != block.getBlockEndTag())
 				{
 					if (element is IElementBody && validateTagOrderInElementBody(element, innerEndTag, outerEndTag))
 					{
@@ -1906,7 +1906,7 @@ namespace net.obteren.report.data.logic
 
 		private bool isContentBeforeTagHelper(Element element, BaseTag tag)
 		{
-			while (element != null && (object)element != tag)
+			while (element != null && element != tag)
 			{
 				if (element is ElementCellEnd)
 				{
