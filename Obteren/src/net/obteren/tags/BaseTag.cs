@@ -812,7 +812,7 @@ namespace net.obteren.tags
 		// in t are compared after trimming.
 		public override bool equals(object tag)
 		{
-			if ((object)this == tag)
+			if (this == tag)
 			{
 				return true;
 			}

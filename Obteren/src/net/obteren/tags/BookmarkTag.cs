@@ -32,7 +32,7 @@ namespace net.obteren.tags
 			if (!selfContained && !ignoreErrors)
 			{
 				// Error code 12 reports a tag that must be self-contained but is not.
-				throw new TagException(12, (BaseTag)this);
+				throw new TagException(12, this);
 			}
 		}
 

@@ -94,7 +94,7 @@ namespace net.obteren.tags
 		[LineNumberTable(704)]
 		public static bool isOfPie(string baseType, string subtype)
 		{
-			return global::java.lang.String.instancehelper_equals(baseType, (object)global::net.obteren.tags.ChartTag.TYPE_CHART_PIE) && (global::java.lang.String.instancehelper_equals("bar", subtype) || global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.SUBTYPE_PIE_PIE, (object)subtype)) ? true : false;
+			return global::java.lang.String.instancehelper_equals(baseType, TYPE_CHART_PIE) && (global::java.lang.String.instancehelper_equals("bar", subtype) || global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.SUBTYPE_PIE_PIE, subtype)) ? true : false;
 		}
 		
 		[LineNumberTable(new byte[] { 163, 101, 109 })]
@@ -108,22 +108,22 @@ namespace net.obteren.tags
 		[LineNumberTable(713)]
 		public static bool isExploded(string type)
 		{
-			return (global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.FULLTYPE_PIE_EXPLODED, (object)type) || global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.FULLTYPE_PIE_3D_EXPLODED, (object)type) || global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.FULLTYPE_DOUGHNUT_EXPLODED, (object)type)) ? true : false;
+			return (global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.FULLTYPE_PIE_EXPLODED, type) || global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.FULLTYPE_PIE_3D_EXPLODED, type) || global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.FULLTYPE_DOUGHNUT_EXPLODED, type)) ? true : false;
 		}
 		
 		[LineNumberTable(new byte[] { 162, 97, 109, 127, 13, 109, 127, 0 })]
 		public static bool isMarkersOffType(string baseType, string subtype)
 		{
-			if (global::java.lang.String.instancehelper_equals("line", (object)baseType))
+			if (global::java.lang.String.instancehelper_equals("line", baseType))
 			{
-				if (!global::java.lang.String.instancehelper_equals("standard", (object)subtype) && !global::java.lang.String.instancehelper_equals("stacked", (object)subtype) && !global::java.lang.String.instancehelper_equals("100-stacked", (object)subtype))
+				if (!global::java.lang.String.instancehelper_equals("standard", subtype) && !global::java.lang.String.instancehelper_equals("stacked", subtype) && !global::java.lang.String.instancehelper_equals("100-stacked", subtype))
 				{
 					return false;
 				}
 			}
-			else if (global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.TYPE_CHART_XY, (object)baseType))
+			else if (global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.TYPE_CHART_XY, baseType))
 			{
-				if (!global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.SUBTYPE_XY_SMOOTH, (object)subtype) && !global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.SUBTYPE_XY_STRAIGHT, (object)subtype))
+				if (!global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.SUBTYPE_XY_SMOOTH, subtype) && !global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.SUBTYPE_XY_STRAIGHT, subtype))
 				{
 					return false;
 				}
@@ -138,7 +138,7 @@ namespace net.obteren.tags
 		[LineNumberTable(737)]
 		public static bool isSmoothScatter(string baseType, string subtype)
 		{
-			return global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.TYPE_CHART_XY, (object)baseType) && (global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.SUBTYPE_XY_SMOOTH, (object)subtype) || global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.SUBTYPE_XY_MARKERS_SMOOTH, (object)subtype)) ? true : false;
+			return global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.TYPE_CHART_XY, baseType) && (global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.SUBTYPE_XY_SMOOTH, subtype) || global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.SUBTYPE_XY_MARKERS_SMOOTH, subtype)) ? true : false;
 		}
 		
 		[LineNumberTable(new byte[]
@@ -150,11 +150,11 @@ namespace net.obteren.tags
 		{
 			// A line with markers and a standard line count as the same subtype, so they can share
 			// a plot.
-			if (global::java.lang.String.instancehelper_equals(subtype0, (object)global::net.obteren.tags.ChartTag.SUBTYPE_LINE_MARKERS) && global::java.lang.String.instancehelper_equals(subtype1, (object)"standard") || global::java.lang.String.instancehelper_equals(subtype1, (object)global::net.obteren.tags.ChartTag.SUBTYPE_LINE_MARKERS) && global::java.lang.String.instancehelper_equals(subtype0, (object)"standard"))
+			if (global::java.lang.String.instancehelper_equals(subtype0, SUBTYPE_LINE_MARKERS) && global::java.lang.String.instancehelper_equals(subtype1, "standard") || global::java.lang.String.instancehelper_equals(subtype1, SUBTYPE_LINE_MARKERS) && global::java.lang.String.instancehelper_equals(subtype0, "standard"))
 			{
 				subtype0 = subtype1;
 			}
-			int num = ((!global::java.lang.String.instancehelper_equals(baseType0, (object)baseType1) || !global::java.lang.String.instancehelper_equals(subtype0, (object)subtype1)) ? 0 : 1);
+			int num = ((!global::java.lang.String.instancehelper_equals(baseType0, baseType1) || !global::java.lang.String.instancehelper_equals(subtype0, subtype1)) ? 0 : 1);
 			// A missing axis is treated as the left y-axis or the bottom x-axis, the same defaults
 			// that getAxisSide and getXAxisSide use.
 			if (yAx0 == null)

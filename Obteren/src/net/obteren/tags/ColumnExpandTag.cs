@@ -27,7 +27,7 @@ namespace net.obteren.tags
 		105
 	   })]
 		public ColumnExpandTag(ColumnExpandTag src)
-			: base((ForEachTag)src)
+			: base(src)
 		{
 		}
 
@@ -107,7 +107,7 @@ namespace net.obteren.tags
 		[Modifiers(Modifiers.Public | Modifiers.Volatile | Modifiers.Synthetic), LineNumberTable(19)]
 		public virtual net.obteren.document.element.Element duplicateElement(int i1, int i2)
 		{
-			return (net.obteren.document.element.Element)this.duplicate(i1, i2);
+			return this.duplicate(i1, i2);
 		}
 
 		[HideFromJava()]

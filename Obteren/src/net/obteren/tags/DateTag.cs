@@ -26,7 +26,7 @@ namespace net.obteren.tags
 		105
 	   })]
 		internal DateTag(DateTag a)
-			: base((OutTag)a)
+			: base(a)
 		{
 		}
 
@@ -79,7 +79,7 @@ namespace net.obteren.tags
 		[EditorBrowsable(EditorBrowsableState.Never), Modifiers(Modifiers.Public | Modifiers.Volatile | Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(16)]
 		public virtual net.obteren.document.element.Element duplicateElement(int i1, int i2)
 		{
-			return (net.obteren.document.element.Element)this.duplicate(i1, i2);
+			return this.duplicate(i1, i2);
 		}
 
 		[HideFromJava()]

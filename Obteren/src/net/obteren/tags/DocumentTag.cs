@@ -30,7 +30,7 @@ namespace net.obteren.tags
 		{
 			// A missing reference attribute counts as direct, so only a reference with some other
 			// value gives 39.
-			if (!this.containsAttribute(BaseTag.PROP_REFERENCE) || java.lang.String.instancehelper_equals(this.getAttribute(BaseTag.PROP_REFERENCE), (object)DIRECT))
+			if (!this.containsAttribute(BaseTag.PROP_REFERENCE) || java.lang.String.instancehelper_equals(this.getAttribute(BaseTag.PROP_REFERENCE), DIRECT))
 				return 38;
 			return 39;
 		}
@@ -47,7 +47,7 @@ namespace net.obteren.tags
 		105
 	   })]
 		internal DocumentTag(DocumentTag a)
-			: base((OutTag)a)
+			: base(a)
 		{
 		}
 
@@ -94,7 +94,7 @@ namespace net.obteren.tags
 		[EditorBrowsable(EditorBrowsableState.Never), Modifiers(Modifiers.Public | Modifiers.Volatile | Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(18)]
 		public virtual net.obteren.document.element.Element duplicateElement(int i1, int i2)
 		{
-			return (net.obteren.document.element.Element)this.duplicate(i1, i2);
+			return this.duplicate(i1, i2);
 		}
 
 		[HideFromJava()]

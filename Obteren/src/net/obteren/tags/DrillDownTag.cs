@@ -42,7 +42,7 @@ namespace net.obteren.tags
 				{
 					int num = 11;
 					DrillDownTag obj = this;
-					throw new TagException(num, (BaseTag)obj);
+					throw new TagException(num, obj);
 				}
 			}
 		}
@@ -54,7 +54,7 @@ namespace net.obteren.tags
 		105
 	   })]
 		internal DrillDownTag(DrillDownTag a)
-			: base((BaseTag)a)
+			: base(a)
 		{
 		}
 
@@ -99,10 +99,10 @@ namespace net.obteren.tags
 		{
 			// A non-empty title wins and is cut down by checkLength; an empty title falls through
 			// to the node name.
-			if (this.attributes.containsKey((object)BaseTag.PROP_TITLE))
+			if (this.attributes.containsKey(PROP_TITLE))
 			{
-				if (java.lang.String.instancehelper_length((string)this.attributes.@get((object)BaseTag.PROP_TITLE)) > 0)
-					return this.checkLength((string)this.attributes.@get((object)BaseTag.PROP_TITLE));
+				if (java.lang.String.instancehelper_length((string)this.attributes.@get(PROP_TITLE)) > 0)
+					return this.checkLength((string)this.attributes.@get(PROP_TITLE));
 			}
 			string str = this.getNode();
 			if (str != null && java.lang.String.instancehelper_length(str) > 0)
@@ -139,7 +139,7 @@ namespace net.obteren.tags
 		[EditorBrowsable(EditorBrowsableState.Never), Modifiers(Modifiers.Public | Modifiers.Volatile | Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(31)]
 		public virtual net.obteren.document.element.Element duplicateElement(int i1, int i2)
 		{
-			return (net.obteren.document.element.Element)this.duplicate(i1, i2);
+			return this.duplicate(i1, i2);
 		}
 
 		[HideFromJava()]

@@ -46,7 +46,7 @@ namespace net.obteren.tags
 				{
 					int num = 12;
 					ElseTag obj = this;
-					throw new TagException(num, (BaseTag)obj);
+					throw new TagException(num, obj);
 				}
 			}
 		}
@@ -58,7 +58,7 @@ namespace net.obteren.tags
 		105
 	   })]
 		internal ElseTag(ElseTag a)
-			: base((BaseTag)a)
+			: base(a)
 		{
 		}
 
@@ -109,7 +109,7 @@ namespace net.obteren.tags
 		public virtual net.obteren.document.element.Element duplicateElement(int i1, int i2)
 		{
 			// Forwards to duplicate so callers typed as Element get an ElseTag.
-			return (net.obteren.document.element.Element)this.duplicate(i1, i2);
+			return this.duplicate(i1, i2);
 		}
 
 		[HideFromJava()]

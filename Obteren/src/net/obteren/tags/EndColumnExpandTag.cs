@@ -26,7 +26,7 @@ namespace net.obteren.tags
 		105
 	   })]
 		internal EndColumnExpandTag(EndColumnExpandTag a)
-			: base((EndForEachTag)a)
+			: base(a)
 		{
 		}
 
@@ -49,7 +49,7 @@ namespace net.obteren.tags
 		106
 	   })]
 		public EndColumnExpandTag(EndColumnExpandTag src, int level)
-			: base((EndForEachTag)src, level)
+			: base(src, level)
 		{
 		}
 
@@ -101,7 +101,7 @@ namespace net.obteren.tags
 		[EditorBrowsable(EditorBrowsableState.Never), Modifiers(Modifiers.Public | Modifiers.Volatile | Modifiers.Synthetic), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(19)]
 		public virtual net.obteren.document.element.Element duplicateElement(int i1, int i2)
 		{
-			return (net.obteren.document.element.Element)this.duplicate(i1, i2);
+			return this.duplicate(i1, i2);
 		}
 
 		[HideFromJava()]

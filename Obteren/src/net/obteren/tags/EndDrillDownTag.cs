@@ -43,7 +43,7 @@ namespace net.obteren.tags
 			{
 				int num = 12;
 				EndDrillDownTag obj = this;
-				throw new TagException(num, (BaseTag)obj);
+				throw new TagException(num, obj);
 			}
 		}
 
@@ -53,7 +53,7 @@ namespace net.obteren.tags
 		105
 	   })]
 		internal EndDrillDownTag(EndDrillDownTag a)
-			: base((BaseTag)a)
+			: base(a)
 		{
 		}
 
@@ -72,7 +72,7 @@ namespace net.obteren.tags
 		103
 	   })]
 		public EndDrillDownTag(EndDrillDownTag src, int level)
-			: base((BaseTag)src)
+			: base(src)
 		{
 			// The trap call runs whenever this constructor is used; the level is then set over the
 			// copied one.
@@ -119,7 +119,7 @@ namespace net.obteren.tags
 		public virtual net.obteren.document.element.Element duplicateElement(int i1, int i2)
 		{
 			// Forwards to duplicate so callers typed as Element get an EndDrillDownTag.
-			return (net.obteren.document.element.Element)this.duplicate(i1, i2);
+			return this.duplicate(i1, i2);
 		}
 
 		[HideFromJava()]

@@ -73,7 +73,7 @@ namespace net.obteren.tags
             4, 
             105})]
         internal EndForEachTag(global::net.obteren.tags.EndForEachTag a) : 
-                base(((global::net.obteren.tags.BaseTag)(a)))
+                base(a)
         {
         }
         
@@ -94,7 +94,7 @@ namespace net.obteren.tags
             101, 
             103})]
         public EndForEachTag(global::net.obteren.tags.EndForEachTag src, int level) : 
-                base(((global::net.obteren.tags.BaseTag)(src)))
+                base(src)
         {
             EndForEachTag _this = this;
 

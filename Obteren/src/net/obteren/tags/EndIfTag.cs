@@ -71,7 +71,7 @@ namespace net.obteren.tags
             3, 
             105})]
         internal EndIfTag(global::net.obteren.tags.EndIfTag a) : 
-                base(((global::net.obteren.tags.BaseTag)(a)))
+                base(a)
         {
         }
         
@@ -91,7 +91,7 @@ namespace net.obteren.tags
             101, 
             103})]
         public EndIfTag(global::net.obteren.tags.EndIfTag src, int level) : 
-                base(((global::net.obteren.tags.BaseTag)(src)))
+                base(src)
         {
             EndIfTag _this = this;
 

@@ -54,7 +54,7 @@ namespace net.obteren.tags
             2, 
             105})]
         internal EndLinkTag(global::net.obteren.tags.EndLinkTag a) : 
-                base(((global::net.obteren.tags.BaseTag)(a)))
+                base(a)
         {
         }
         
@@ -74,7 +74,7 @@ namespace net.obteren.tags
             101, 
             103})]
         public EndLinkTag(global::net.obteren.tags.EndLinkTag src, int level) : 
-                base(((global::net.obteren.tags.BaseTag)(src)))
+                base(src)
         {
             EndLinkTag _this = this;
 

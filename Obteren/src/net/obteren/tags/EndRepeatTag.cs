@@ -25,7 +25,7 @@ namespace net.obteren.tags
             172, 
             105})]
         internal EndRepeatTag(global::net.obteren.tags.EndRepeatTag a) : 
-                base(((global::net.obteren.tags.EndForEachTag)(a)))
+                base(a)
         {
         }
         
@@ -48,7 +48,7 @@ namespace net.obteren.tags
             168, 
             106})]
         public EndRepeatTag(global::net.obteren.tags.EndRepeatTag src, int level) : 
-                base(((global::net.obteren.tags.EndForEachTag)(src)), level)
+                base(src, level)
         {
         }
         

@@ -25,7 +25,7 @@ namespace net.obteren.tags
             169, 
             105})]
         internal EndRowExpandTag(global::net.obteren.tags.EndRowExpandTag a) : 
-                base(((global::net.obteren.tags.EndForEachTag)(a)))
+                base(a)
         {
         }
         
@@ -46,7 +46,7 @@ namespace net.obteren.tags
             165, 
             106})]
         public EndRowExpandTag(global::net.obteren.tags.EndRowExpandTag src, int level) : 
-                base(((global::net.obteren.tags.EndForEachTag)(src)), level)
+                base(src, level)
         {
         }
         

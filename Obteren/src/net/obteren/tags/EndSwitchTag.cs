@@ -58,7 +58,7 @@ namespace net.obteren.tags
             2, 
             105})]
         internal EndSwitchTag(global::net.obteren.tags.EndSwitchTag a) : 
-                base(((global::net.obteren.tags.BaseTag)(a)))
+                base(a)
         {
         }
         
@@ -78,7 +78,7 @@ namespace net.obteren.tags
             101, 
             103})]
         public EndSwitchTag(global::net.obteren.tags.EndIfTag src, int level) : 
-                base(((global::net.obteren.tags.BaseTag)(src)))
+                base(src)
         {
             EndSwitchTag _this = this;
 

@@ -35,19 +35,19 @@ namespace net.obteren.tags
       if (this.containsAttribute("url"))
       {
         // The url is copied unchanged; unlike the import tag, no "!" prefix is added.
-        this.attributes.put((object) LinkTag.PROP_SELECT, (object) this.getAttribute("url"));
-        this.attributes.remove((object) "url");
+        this.attributes.put(PROP_SELECT, this.getAttribute("url"));
+        this.attributes.remove("url");
       }
       // A self-contained link throws error 11 unless errors are ignored.
       if (num1 == 0 || num2 != 0)
         return;
-      throw new TagException(11, (BaseTag) this);
+      throw new TagException(11, this);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     [LineNumberTable(new byte[] {159, 187, 105})]
     internal LinkTag(LinkTag src)
-      : base((BaseTag) src)
+      : base(src)
     {
     }
 

@@ -261,7 +261,7 @@ namespace net.obteren.tags
 
         /// <summary>Constructor.</summary>
         /// <remarks>Constructor.</remarks>
-        public TagException(int type, int level, System.String txt, net.obteren.tags.BaseTag tag, System.Exception cause) : base(formatMessage(txt, type, level, cause), (System.Exception)null)
+        public TagException(int type, int level, System.String txt, net.obteren.tags.BaseTag tag, System.Exception cause) : base(formatMessage(txt, type, level, cause), null)
         {
             this.type = 0;
             this.level = 0;
@@ -283,7 +283,7 @@ namespace net.obteren.tags
 
         /// <summary>Constructor.</summary>
         /// <remarks>Constructor.</remarks>
-        public TagException(int type, int level, net.obteren.tags.BaseTag tag) : base(formatMessage(null, type, level, null), (System.Exception)null)
+        public TagException(int type, int level, net.obteren.tags.BaseTag tag) : base(formatMessage(null, type, level, null), null)
         {
             this.type = 0;
             this.level = 0;
