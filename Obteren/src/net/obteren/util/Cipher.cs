@@ -86,7 +86,7 @@ namespace net.obteren.util
 			int numBlocks = (a.Length + blkLength - 1) / blkLength;
 
 			byte[] b = new byte[numBlocks * blkLength];
-			java.util.Arrays.fill(b, 0, b.Length, (byte)0);
+			java.util.Arrays.fill(b, 0, b.Length, 0);
 			int j = -blkLength;
 
 			for (int i = 0; i < a.Length; i++)
@@ -133,7 +133,7 @@ namespace net.obteren.util
 				}
 			}
 			var c = new byte[len];
-			java.util.Arrays.fill(c, 0, c.Length, (byte)0);
+			java.util.Arrays.fill(c, 0, c.Length, 0);
 			int j = -blkLength;
 
 			for (int i = 0; i < c.Length; i++)

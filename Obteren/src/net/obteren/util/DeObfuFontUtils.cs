@@ -38,7 +38,7 @@ namespace net.obteren.util
                 num1 <<= 8;
                 // Masking with 0xFF is needed because the right shift below is arithmetic and
                 // would otherwise carry sign bits into the result.
-                num1 |= b & (long) byte.MaxValue;
+                num1 |= b & byte.MaxValue;
                 b >>= 8;
             }
             return num1;
@@ -57,8 +57,8 @@ namespace net.obteren.util
             byte[] numArray = new byte[16];
             for (int index = 0; index < 8; ++index)
             {
-                numArray[index] = (byte) (mostSignificantBits >> 8 * (7 - index) & (long) byte.MaxValue);
-                numArray[index + 8] = (byte) (leastSignificantBits >> 8 * (7 - index) & (long) byte.MaxValue);
+                numArray[index] = (byte) (mostSignificantBits >> 8 * (7 - index) & byte.MaxValue);
+                numArray[index + 8] = (byte) (leastSignificantBits >> 8 * (7 - index) & byte.MaxValue);
             }
             return numArray;
         }
@@ -109,8 +109,8 @@ namespace net.obteren.util
         {
             // Identity-H encoding with embedding on lets the font carry any glyph. The supplied
             // bytes are read instead of a file named fontName.
-            return BaseFont.createFont(fontName, (string) BaseFont.IDENTITY_H, true, true, bytes,
-                (byte[]) null);
+            return BaseFont.createFont(fontName, BaseFont.IDENTITY_H, true, true, bytes,
+                null);
         }
 
         [LineNumberTable((ushort) 21)]

@@ -586,7 +586,7 @@ namespace net.obteren.util
 					{
 						stringBuffer.append(".");
 					}
-					else if (java.lang.String.instancehelper_indexOf("+()^$.{}[]|\\", (int)array[i]) != -1)
+					else if (java.lang.String.instancehelper_indexOf("+()^$.{}[]|\\", array[i]) != -1)
 					{
 						stringBuffer.append('\\').append(array[i]);
 					}

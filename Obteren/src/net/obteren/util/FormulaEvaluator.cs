@@ -205,7 +205,7 @@ namespace net.obteren.util
 										text4 = display.getText();
 										if (display.getColor() != null && elementCell.getBody().size() > 0)
 										{
-											net.obteren.document.element.Element element2 = (net.obteren.document.element.Element)elementPara.getElementBody().getFirst();
+											net.obteren.document.element.Element element2 = elementPara.getElementBody().getFirst();
 											if (element2 is net.obteren.document.element.ElementChar)
 											{
 												net.obteren.document.element.ElementChar elementChar = (net.obteren.document.element.ElementChar)element2;
@@ -802,7 +802,7 @@ namespace net.obteren.util
 			{
 				return null;
 			}
-			int num = (int)java.lang.String.instancehelper_charAt(text2, 0);
+			int num = java.lang.String.instancehelper_charAt(text2, 0);
 			if (num != 36 && !java.lang.Character.isLetter((char)num))
 			{
 				return null;

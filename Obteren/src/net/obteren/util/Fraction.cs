@@ -98,7 +98,7 @@ namespace net.obteren.util
 			int denominator1 = 0;
 			int wholePart = (int)value;
 			double dividend = 1.0;
-			double divisor = value - (double)wholePart;
+			double divisor = value - wholePart;
 			double delta = double.MaxValue;
 			int iteration = 1;
 			double prevDelta;
@@ -118,7 +118,7 @@ namespace net.obteren.util
 				nextDivisor = dividend - (double)(nextWhole * divisor);
 				numerator2 = wholePart * numerator1 + numerator0;
 				denominator2 = wholePart * denominator1 + denominator0;
-				approx = (double)numerator2 / (double)denominator2;
+				approx = numerator2 / (double)denominator2;
 				delta = java.lang.Math.abs(value - approx);
 				wholePart = nextWhole;
 				dividend = nextDividend;

@@ -11,7 +11,7 @@ namespace net.obteren.util {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTable(new byte[] { 159, 154, 104 })]
         public Stack() {
-            this.stack = (java.util.Deque) new java.util.ArrayDeque();
+            this.stack = new java.util.ArrayDeque();
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace net.obteren.util {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::IKVM.Attributes.LineNumberTable(28)]
         public virtual bool isEmpty() {
-            return ((java.util.Collection)stack).isEmpty();
+            return stack.isEmpty();
         }
 
         /// <summary>

@@ -294,7 +294,7 @@ namespace net.obteren.util
             // The parse position starts at 0. A result counts only if the parse returned a date
             // and mpos.isError reports no error for the whole string.
             net.obteren.env.MyParsePosition mpos = new net.obteren.env.MyParsePosition(0);
-            java.util.Date date = formatter.parse(dateString, ((java.text.ParsePosition)mpos));
+            java.util.Date date = formatter.parse(dateString, mpos);
             if (((date != null) && !mpos.isError(dateString)))
             {
                 net.obteren.util.datetime.IxriZa value = new net.obteren.util.datetime.IxriZa(date);

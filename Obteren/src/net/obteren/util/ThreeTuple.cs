@@ -51,7 +51,7 @@ namespace net.obteren.util
 			[IKVM.Attributes.HideFromJava]
 			private set
 			{
-				item3 = (System.Object) value;
+				item3 = value;
 			}
 			
 		}

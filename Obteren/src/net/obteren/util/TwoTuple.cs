@@ -50,7 +50,7 @@ namespace net.obteren.util
 			[IKVM.Attributes.HideFromJava]
 			private set
 			{
-				item1 = (System.Object) value;
+				item1 = value;
 			}
 			
 		}
@@ -68,7 +68,7 @@ namespace net.obteren.util
 			[IKVM.Attributes.HideFromJava]
 			private set
 			{
-				item2 = (System.Object) value;
+				item2 = value;
 			}
 			
 		}

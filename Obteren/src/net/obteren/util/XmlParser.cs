@@ -30,7 +30,7 @@ namespace net.obteren.util
 			
 			for (int ii = 0; ii < src.Length; ii++)
 			{
-				int cc = (int) src[ii];
+				int cc = src[ii];
 				if ((compress != 0) && Character.isWhitespace((char) cc))
 				{
 					sb.append(' ');

@@ -74,7 +74,7 @@ namespace net.obteren.util.datetime
 				// number and free-form attempts.
 				if (!StringUtils.isNullOrEmpty(pattern) && !"General".Equals(pattern))
 				{
-					IxriZa ixriZa = IxriZa.tryParse(strDate, pattern, (Locale)null);
+					IxriZa ixriZa = IxriZa.tryParse(strDate, pattern, null);
 					if (ixriZa != null)
 					{
 						return ixriZa;

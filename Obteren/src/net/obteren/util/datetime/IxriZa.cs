@@ -77,7 +77,7 @@ namespace net.obteren.util.datetime
 			LocalDateTime localDateTime = LocalDateTime.of(1900, 1, 1, 0, 0);
 			long num = ByteCodeHelper.d2l(excelDateTime);
 			localDateTime = localDateTime.plusDays(num - ((countsFeb29 && num >= 60L) ? 2 : 1));
-			long num2 = ByteCodeHelper.d2l((excelDateTime - (double)num) * 24.0 * 60.0 * 60.0);
+			long num2 = ByteCodeHelper.d2l((excelDateTime - num) * 24.0 * 60.0 * 60.0);
 			localDateTime = localDateTime.plusSeconds(num2);
 			return new IxriZa(localDateTime);
 		}
@@ -167,13 +167,13 @@ namespace net.obteren.util.datetime
 			LocalDateTime localDateTime = this.getLocalDateTime();
 			LocalDate localDate = localDateTime.toLocalDate();
 			long num2 = ChronoUnit.DAYS.between(IxriZa.jan01_1900, localDate);
-			double num3 = (double)(num2 + 1L);
+			double num3 = num2 + 1L;
 			if (countsFeb29 && localDate.isAfter(IxriZa.mar01_1900))
 			{
 				num3 += 1.0;
 			}
 			Duration duration = Duration.between(LocalTime.MIDNIGHT, localDateTime.toLocalTime());
-			return num3 + (double)duration.getSeconds() / 86400.0;
+			return num3 + duration.getSeconds() / 86400.0;
 		}
 
 		[Throws(new string[] { "java.text.ParseException" })]
@@ -701,7 +701,7 @@ namespace net.obteren.util.datetime
 
 		public override bool equals(object o)
 		{
-			if ((object)this == o)
+			if (this == o)
 			{
 				return true;
 			}

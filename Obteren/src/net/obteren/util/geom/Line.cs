@@ -45,7 +45,7 @@ namespace net.obteren.util.geom
 		public virtual Line translate(double x, double y)
 		{
 			Line line = new Line();
-			((Line2D)line).setLine((Line2D)this);
+			line.setLine(this);
 			line.x1 = line.x1 + x;
 			line.x2 = line.x2 + x;
 			line.y1 = line.y1 + y;

@@ -183,7 +183,7 @@ namespace net.obteren.util.image
                 // one. When neither is set, nothing is drawn.
                 if (fill != null) {
                     ImageGraphics.setFill(fill, graphic2D);
-                    graphic2D.fill((global::java.awt.Shape)rectangle2D);
+                    graphic2D.fill(rectangle2D);
                 }
                 else if (outline != null) {
                     // The outline width is in EMU and is converted with the image DPI, the same as
@@ -194,7 +194,7 @@ namespace net.obteren.util.image
                     fill = outline.getFill();
                     // A null outline fill leaves the colour at the black set above.
                     ImageGraphics.setFill(fill, graphic2D);
-                    graphic2D.draw((global::java.awt.Shape)rectangle2D);
+                    graphic2D.draw(rectangle2D);
                 }
             }
         }
@@ -214,13 +214,13 @@ namespace net.obteren.util.image
                 float single2 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCx(), imgDPI);
                 float single3 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCy(), imgDPI);
                 global::java.awt.geom.Rectangle2D.Float single4 = new global::java.awt.geom.Rectangle2D.Float(single, single1, single2, single3);
-                float[] singleArray = new float[] { (float)5, (float)5 };
+                float[] singleArray = new float[] { 5, 5 };
                 // This is a 1-unit stroke with butt caps, miter joins and a 5-on, 5-off dash. It
                 // is not reset afterwards, so later draws inherit it.
-                global::java.awt.BasicStroke basicStroke = new global::java.awt.BasicStroke((float)1, 0, 0, (float)10, singleArray, (float)0);
+                global::java.awt.BasicStroke basicStroke = new global::java.awt.BasicStroke(1, 0, 0, 10, singleArray, 0);
                 graphic2D.setStroke(basicStroke);
                 graphic2D.setColor(global::java.awt.Color.gray);
-                graphic2D.draw((global::java.awt.Shape)single4);
+                graphic2D.draw(single4);
             }
         }
 
@@ -241,9 +241,9 @@ namespace net.obteren.util.image
             global::net.obteren.format.drawingml.Drawing.Transform2D transform2D = shape.getTextTransform2D();
             global::net.obteren.format.drawingml.Drawing.Transform2D.Offset offset;
             if (transform2D != null)
-                offset = (global::net.obteren.format.drawingml.Drawing.Transform2D.Offset)transform2D.getOffset();
+                offset = transform2D.getOffset();
             else
-                offset = (global::net.obteren.format.drawingml.Drawing.Transform2D.Offset)shape.getOffset();
+                offset = shape.getOffset();
             float single = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getX(), imgDPI);
             float single1 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getY(), imgDPI);
             int num = 0;
@@ -270,7 +270,7 @@ namespace net.obteren.util.image
                 // Baselines are evenly spaced by the largest font size. For example, with a top of
                 // 10 and a maximum size of 12, paragraph k = 0 sits at 22 and k = 1 at 34,
                 // whatever the smaller runs in it are.
-                float single4 = (float)((double)single1 + (double)num * (double)(k + 1));
+                float single4 = (float)((double)single1 + num * (double)(k + 1));
                 for (int l = 0; l < arrayLists2.size(); l++) {
                     global::net.obteren.format.drawingml.Drawing.TextRun textRun1 = (global::net.obteren.format.drawingml.Drawing.TextRun)arrayLists2.get(l);
                     int size2 = textRun1.getSize() / 100;
@@ -285,7 +285,7 @@ namespace net.obteren.util.image
                     // Each run advances by its ink-bounds width plus a 3-unit gap. Leading and
                     // trailing spaces add nothing to the bounds, so the gap is what keeps runs
                     // apart.
-                    single3 = (float)((double)single3 + (((global::java.awt.geom.RectangularShape)bounds).getWidth() + (double)single2));
+                    single3 = (float)((double)single3 + (bounds.getWidth() + (double)single2));
                 }
             }
         }
@@ -312,7 +312,7 @@ namespace net.obteren.util.image
             for (int i = 0; i < path.size(); i++) {
                 global::net.obteren.format.drawingml.Picture.PathCommand pathCommand = (global::net.obteren.format.drawingml.Picture.PathCommand)path.get(i);
                 string command = pathCommand.getCommand();
-                if ((string)command == "m") {
+                if (command == "m") {
                     // Param values are fractions of the shape box; for example, 0.5 with width 200
                     // gives x = 100. The last move point (single, single1) is kept so that "x" can
                     // close back to it.
@@ -323,7 +323,7 @@ namespace net.obteren.util.image
                     single3 = single1;
                 }
                 else {
-                    if ((string)command == "l" || (string)command == "r") {
+                    if (command == "l" || command == "r") {
                         // Params are read in x,y pairs. An odd count would read one index past the
                         // last param.
                         for (int j = 0; j < pathCommand.getParamCount(); j = j + 2) {
@@ -331,7 +331,7 @@ namespace net.obteren.util.image
                             float single5 = single3;
                             float single6 = (float)(pathCommand.getParam(j, true) * width);
                             float single7 = (float)(pathCommand.getParam(j + 1, false) * height);
-                            if ((string)command == "l") {
+                            if (command == "l") {
                                 single2 = single6;
                                 single3 = single7;
                             }
@@ -376,8 +376,8 @@ namespace net.obteren.util.image
             160, 114, 122, 110})]
         private static void drawArrow(global::java.awt.Graphics2D graphic2D, ImageGraphics.Arrow arrow) {
             global::java.awt.geom.AffineTransform affineTransform = graphic2D.getTransform();
-            graphic2D.rotate(arrow.angle, (double)arrow.x, (double)arrow.y);
-            graphic2D.draw((global::java.awt.Shape)arrow.path);
+            graphic2D.rotate(arrow.angle, arrow.x, arrow.y);
+            graphic2D.draw(arrow.path);
             graphic2D.setTransform(affineTransform);
         }
         
@@ -415,17 +415,17 @@ namespace net.obteren.util.image
             if (flip.Length == 0) {
                 return img;
             }
-            if ((string)flip == "x") {
+            if (flip == "x") {
                 img = ImageGraphics.flipGraphicsAlongYAxis(img);
             }
-            else if ((string)flip == "y") {
+            else if (flip == "y") {
                 img = ImageGraphics.flipGraphicsAlongXAxis(img);
             }
-            else if ((string)flip == "xy") {
+            else if (flip == "xy") {
                 img = ImageGraphics.flipGraphicsAlongYAxis(img);
                 img = ImageGraphics.flipGraphicsAlongXAxis(img);
             }
-            else if ((string)flip == "yx") {
+            else if (flip == "yx") {
                 img = ImageGraphics.flipGraphicsAlongXAxis(img);
                 img = ImageGraphics.flipGraphicsAlongYAxis(img);
             }
@@ -440,11 +440,11 @@ namespace net.obteren.util.image
             // Mirrors across the vertical centre line: x goes to width - x. The translate is
             // applied before the scale, so the result stays in the positive range.
             global::java.awt.geom.AffineTransform instanceX = global::java.awt.geom.AffineTransform.getScaleInstance(-1, 1);
-            instanceX.translate((double)(-img.getWidth((global::java.awt.image.ImageObserver)null)), (double)0f);
+            instanceX.translate(-img.getWidth(null), (double)0f);
             // Type 1 is nearest-neighbour, so pixels are moved and not resampled. A null
             // destination lets the op create a new image.
             global::java.awt.image.AffineTransformOp affineTransformOp = new global::java.awt.image.AffineTransformOp(instanceX, 1);
-            return affineTransformOp.filter(img, (global::java.awt.image.BufferedImage)null);
+            return affineTransformOp.filter(img, null);
         }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -454,9 +454,9 @@ namespace net.obteren.util.image
         private static global::java.awt.image.BufferedImage flipGraphicsAlongXAxis(global::java.awt.image.BufferedImage img) {
             // Mirrors across the horizontal centre line: y goes to height - y.
             global::java.awt.geom.AffineTransform instanceX = global::java.awt.geom.AffineTransform.getScaleInstance(1, -1);
-            instanceX.translate((double)0f, (double)(-img.getHeight((global::java.awt.image.ImageObserver)null)));
+            instanceX.translate((double)0f, -img.getHeight(null));
             global::java.awt.image.AffineTransformOp affineTransformOp = new global::java.awt.image.AffineTransformOp(instanceX, 1);
-            return affineTransformOp.filter(img, (global::java.awt.image.BufferedImage)null);
+            return affineTransformOp.filter(img, null);
         }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -41,13 +41,13 @@ namespace net.obteren.util.number
 			if (operation == 1)
 			{
 				this.longTotal = 1;
-				this.doubleTotal = (float) 1;
+				this.doubleTotal = 1;
 				this.decimalTotal = null;
 			}
 			else
 			{
 				this.longTotal = 0;
-				this.doubleTotal = (float) 0;
+				this.doubleTotal = 0;
 				this.decimalTotal = null;
             }
 		}

@@ -261,8 +261,8 @@ namespace net.obteren.util.number
 
             // For other Number types, operands with no fraction at float precision are added as
             // longs.
-            if ((n1.floatValue() - (float)n1.longValue()) == 0f &&
-                (n2.floatValue() - (float)n2.longValue()) == 0f)
+            if ((n1.floatValue() - n1.longValue()) == 0f &&
+                (n2.floatValue() - n2.longValue()) == 0f)
             {
                 TRAP.trap();
                 return java.lang.Long.valueOf(n1.longValue() + n2.longValue());

@@ -61,7 +61,7 @@ namespace net.obteren.util.number
 					cached.applyPattern(pattern);
 					string cachedText = cached.format(num);
 					cachedText = correctRoundingIfNeeded(cachedText, num);
-					return new DataFormatter.Display(cachedText, (global::net.obteren.document.RgbColor)null);
+					return new DataFormatter.Display(cachedText, null);
 				}
 				tryDirect = false;
 			}
@@ -76,7 +76,7 @@ namespace net.obteren.util.number
 					direct.applyPattern(fmt);
 					string directText = direct.format(num);
 					directText = correctRoundingIfNeeded(directText, num);
-					return new DataFormatter.Display(directText, (global::net.obteren.document.RgbColor)null);
+					return new DataFormatter.Display(directText, null);
 				} catch (Exception) {
 					global::net.obteren.env.TRAP.trap();
 				}
@@ -180,7 +180,7 @@ namespace net.obteren.util.number
 						result.Insert(0, ch);
 					}
 				}
-				return new DataFormatter.Display(result.ToString(), (global::net.obteren.document.RgbColor)null);
+				return new DataFormatter.Display(result.ToString(), null);
 			}
 
 			global::net.obteren.document.RgbColor color = null;

@@ -164,19 +164,19 @@ namespace net.obteren.util.number
 		{
 			// Returns null for empty input rather than throwing; callers have to check for null.
 			if (global::net.obteren.util.StringUtils.isNullOrEmpty(num))
-				return (global::java.lang.Number)null;
+				return null;
 			if (locale == null)
 				locale = global::net.obteren.util.LocaleUtils.DEFAULT_LOCALE;
 			// DecimalFormatSymbols is costly to build, so one instance per locale is kept in the
 			// bounded cache; the map is not synchronized.
 			global::java.text.DecimalFormatSymbols decimalFormatSymbols =
 				(global::java.text.DecimalFormatSymbols)net.obteren.util.number.NumberUtils.mapDecimalFormatSymbols
-					.get((object)locale);
+					.get(locale);
 			if (decimalFormatSymbols == null)
 			{
 				decimalFormatSymbols = new global::java.text.DecimalFormatSymbols(locale);
-				net.obteren.util.number.NumberUtils.mapDecimalFormatSymbols.put((object)locale,
-					(object)decimalFormatSymbols);
+				net.obteren.util.number.NumberUtils.mapDecimalFormatSymbols.put(locale,
+					decimalFormatSymbols);
 			}
 
 			char decimalSeparator = decimalFormatSymbols.getDecimalSeparator();
@@ -187,7 +187,7 @@ namespace net.obteren.util.number
 			// Fast path: in the default locale, text matching the plain-number pattern is parsed
 			// directly; an overflowing long throws NumberFormatException and falls through to the
 			// format parsers.
-			if (locale.equals((object)global::java.util.Locale.getDefault()) && probablyNumber)
+			if (locale.equals(global::java.util.Locale.getDefault()) && probablyNumber)
 				try
 				{
 					if (noDecimal)
@@ -205,7 +205,7 @@ namespace net.obteren.util.number
 					// "1.000" in German gives 1000.
 					global::java.text.NumberFormat integerInstance = global::java.text.NumberFormat.getIntegerInstance(locale);
 					global::net.obteren.env.MyParsePosition myParsePosition = new global::net.obteren.env.MyParsePosition(0);
-					global::java.lang.Number number = integerInstance.parse(num, (global::java.text.ParsePosition)myParsePosition);
+					global::java.lang.Number number = integerInstance.parse(num, myParsePosition);
 					// The parse is kept only when the position shows no error, so trailing
 					// characters such as "12abc" do not return 12.
 					if (!myParsePosition.isError(num))
@@ -221,7 +221,7 @@ namespace net.obteren.util.number
 				// it returns a Long or Double as NumberFormat chooses.
 				global::java.text.NumberFormat numberInstance = global::java.text.NumberFormat.getNumberInstance(locale);
 				global::net.obteren.env.MyParsePosition numberPosition = new global::net.obteren.env.MyParsePosition(0);
-				global::java.lang.Number parsedNumber = numberInstance.parse(num, (global::java.text.ParsePosition)numberPosition);
+				global::java.lang.Number parsedNumber = numberInstance.parse(num, numberPosition);
 				if (!numberPosition.isError(num))
 					return parsedNumber;
 			}
@@ -232,7 +232,7 @@ namespace net.obteren.util.number
 			// The final fallbacks are tried only for text in the plain pattern form, so "," as a
 			// decimal mark in a foreign locale is not reparsed here.
 			if (!probablyNumber)
-				return (global::java.lang.Number)null;
+				return null;
 			// Also checks for '.', since a locale whose separator is ',' would otherwise send
 			// "1.5" to Long.valueOf.
 			noDecimal = noDecimal && global::java.lang.String.instancehelper_indexOf(num, '.') == -1;
@@ -249,7 +249,7 @@ namespace net.obteren.util.number
 			// A value with a decimal point already failed Double.valueOf, so a second try would
 			// fail again.
 			if (!noDecimal)
-				return (global::java.lang.Number)null;
+				return null;
 			// An integer too large for a long is retried as a double, for example
 			// "99999999999999999999" gives 1.0E20.
 			try
@@ -259,7 +259,7 @@ namespace net.obteren.util.number
 			catch (global::java.lang.NumberFormatException)
 			{
 			}
-			return (global::java.lang.Number)null;
+			return null;
 		}
 
 		/// <summary>

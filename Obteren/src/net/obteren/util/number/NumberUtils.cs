@@ -143,7 +143,7 @@ namespace net.obteren.util.number
 			// Mixing a whole number with a float promotes the whole number to Double; a long
 			// beyond 2^53 can lose its low digits.
 			if (isWhole(number) && isFloat(match))
-				return global::java.lang.Double.valueOf((double)number.longValue());
+				return global::java.lang.Double.valueOf(number.longValue());
 			return number;
 		}
 

@@ -593,7 +593,7 @@ namespace net.obteren.util.AccessProviders.protocols
 					org.apache.http.ssl.SSLContextBuilder sslContextBuilder = new org.apache.http.ssl.SSLContextBuilder();
 					try
 					{
-						sslContextBuilder.loadTrustMaterial((java.security.KeyStore)null, new TrustAllStrategy(this));
+						sslContextBuilder.loadTrustMaterial(null, new TrustAllStrategy(this));
 						SSLConnectionSocketFactory sslConnectionSocketFactory = new SSLConnectionSocketFactory(sslContextBuilder.build());
 						httpClientBuilder.setSSLSocketFactory(sslConnectionSocketFactory);
 					}

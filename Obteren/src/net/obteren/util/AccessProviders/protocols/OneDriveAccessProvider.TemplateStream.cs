@@ -31,7 +31,7 @@ namespace net.obteren.util.AccessProviders.protocols
 					finally
 					{
 						if (response != null)
-							((Closeable)response).close();
+							response.close();
 					}
 				}
 				finally

@@ -61,9 +61,9 @@ namespace net.obteren.util.AccessProviders.protocols
       JsonObject jsonObject = new JsonParser().parse(response).getAsJsonObject();
       JsonElement drives = jsonObject.get("value");
       if (drives == null || drives.getAsJsonArray().size() == 0)
-        return (string) null;
+        return null;
       JsonElement id = drives.getAsJsonArray().get(0).getAsJsonObject().get("id");
-      return id == null ? (string) null : id.toString();
+      return id == null ? null : id.toString();
     }
 
     // The id of the item of a folder listing whose name is the given one; null when none has it.
@@ -71,7 +71,7 @@ namespace net.obteren.util.AccessProviders.protocols
     {
       JsonElement items = new JsonParser().parse(response).getAsJsonObject().get("value");
       if (items == null)
-        return (string) null;
+        return null;
       JsonArray array = items.getAsJsonArray();
       for (int index = 0; index < array.size(); ++index)
       {
@@ -80,7 +80,7 @@ namespace net.obteren.util.AccessProviders.protocols
         if (itemName != null && name.Equals(itemName.getAsString()))
           return item.get("id").getAsString();
       }
-      return (string) null;
+      return null;
     }
 
     // A connection reads the file its Url names (a path under the drive root) with the token.
@@ -186,7 +186,7 @@ namespace net.obteren.util.AccessProviders.protocols
       // A null pair means the address could not be split into drive and file IDs, and callers
       // receive null instead of a link.
       if (driveandFileId == null)
-        return (string) null;
+        return null;
       return new StringBuilder().append(OneDriveAccessProvider.GRAPH_BASE_URI).append(OneDriveAccessProvider.DRIVE_RESOURCE).append((string) driveandFileId.getKey()).append(OneDriveAccessProvider.ITEMS_RESOURCE).append((string) driveandFileId.getValue()).append(OneDriveAccessProvider.CONTENT_ENDPOINT).toString();
     }
   }

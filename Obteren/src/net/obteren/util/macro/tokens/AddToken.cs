@@ -39,7 +39,7 @@ namespace net.obteren.util.macro.tokens
 				for (int i = 0; i < vec.Length; i++)
                     vec[i] = NumberUtils.add((java.lang.Number) par.@params[0].get(Math.Min(i, leftCount - 1)), (java.lang.Number) par.@params[1].get(Math.Min(i, rightCount - 1)), reportProperties.getBoolean("use.decimal"));
 				// A length of one is unwrapped to a scalar so plain formulas get a plain value.
-				return vec.Length == 1 ? (object) vec[0] : vec;
+				return vec.Length == 1 ? vec[0] : vec;
 			}
 			// if both are STRING, concatenate.
 			else if (left is string && right is string)
@@ -47,7 +47,7 @@ namespace net.obteren.util.macro.tokens
 				string[] vec = new string[Math.Max(leftCount, rightCount)];
 				for (int i = 0; i < vec.Length; i++)
 					vec[i] = (string) par.@params[0].get(Math.Min(i, leftCount - 1)) + (string) par.@params[1].get(Math.Min(i, rightCount - 1));
-				return vec.Length == 1 ? (object) vec[0] : vec;
+				return vec.Length == 1 ? vec[0] : vec;
 			}
 			// else we are a date
 			else
@@ -82,7 +82,7 @@ namespace net.obteren.util.macro.tokens
 					}
 					vec[i] = dt;
 				}
-				return vec.Length == 1 ? (object) vec[0] : vec;
+				return vec.Length == 1 ? vec[0] : vec;
 			}
 		}
 

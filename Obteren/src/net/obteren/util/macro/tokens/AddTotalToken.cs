@@ -62,7 +62,7 @@ namespace net.obteren.util.macro.tokens
 			string key = vals.get(1).ToString();
 
 			// A key with no numeric value yet starts from zero.
-			java.lang.Number ret = NumberUtils.valueOf((java.lang.Number) java.lang.Integer.valueOf(0), reportProperties.getBoolean("use.decimal"));
+			java.lang.Number ret = NumberUtils.valueOf(java.lang.Integer.valueOf(0), reportProperties.getBoolean("use.decimal"));
 
 			// Without a macro state or event handler nothing is stored, and the result is that
 			// zero.

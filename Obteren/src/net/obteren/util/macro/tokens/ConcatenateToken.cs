@@ -59,7 +59,7 @@ public class ConcatenateToken : FuncToken {
             else {
                 // Non-literal arguments are evaluated as arrays, so a range argument appends every
                 // value in order with no separator.
-                object[] tmp= (object[]) getToken(ix).evalArray(currentData, repeatData, locale, props);
+                object[] tmp= getToken(ix).evalArray(currentData, repeatData, locale, props);
                 // An argument with no values or a null first value makes the whole result "#N/A",
                 // discarding text already joined.
                 if (tmp == null || tmp.Length == 0 || tmp[0] == null)

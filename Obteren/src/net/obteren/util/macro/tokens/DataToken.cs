@@ -45,7 +45,7 @@ public class DataToken : FuncToken {
 			object[] queried;
             //if the query is just a single variable, process it as if it was a repeat section.
 			if (getToken(0) is VariableToken)
-				queried = (object[]) getToken(0).evalArray(currentData, repeatData, locale, props);
+				queried = getToken(0).evalArray(currentData, repeatData, locale, props);
 			else {
 				query = getToken(0).evalScalar(currentData, repeatData, locale, props);
 				if(query == null)
@@ -60,7 +60,7 @@ public class DataToken : FuncToken {
 
             //if we got a single value back that is a string or number, that indicates something that it would be better to reference as a bookmark,
             // so try evaluating it. Ex: DATA("Data1") - "Data1" will be returned as data if it exists, but it should be the data this references.
-            Object[] queryAry = queried as Object[];
+            Object[] queryAry = queried;
             // A single string or Integer result is treated as a reference and evaluated as a
             // formula, so DATA("Data1") returns what Data1 points to.
             if (queryAry != null && queryAry.Length == 1 && (queryAry[0] is String || queryAry[0] is java.lang.Integer)) {
@@ -72,7 +72,7 @@ public class DataToken : FuncToken {
 			if (queried == null)
 				return null;
 			if (queried is Object[]) {
-                Object[] queryArray = (Object[])queried;
+                Object[] queryArray = queried;
                 // A single value is returned unwrapped; an empty array is returned as an array.
                 if (queryArray.Length == 1)
 					return queryArray[0]; //only one function (usually) so just return it.

@@ -87,7 +87,7 @@ public class DateDataToken : FuncToken {
                 }
             }
             // A single result is returned unwrapped, otherwise the whole array.
-            return queried.Length == 1 ? (Object) queried[0] : (Object) queried;
+            return queried.Length == 1 ? queried[0] : queried;
         }
         catch (DataSourceException ex) {
             throw new EquationException("Problem evaluating DATEDATA function for query: " + qobj, ex);

@@ -70,7 +70,7 @@ namespace net.obteren.util.macro.tokens
 			
 			// The time fields are fixed at 0 because DATESPAN only takes date parts.
 			DateTimeSpan ret = new DateTimeSpan(year, month, day, java.lang.Integer.valueOf(0), java.lang.Integer.valueOf(0), java.lang.Integer.valueOf(0));
-			return (System.Object) ret;
+			return ret;
 		}
 	}
 }

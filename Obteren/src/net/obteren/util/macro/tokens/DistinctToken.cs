@@ -40,7 +40,7 @@ namespace net.obteren.util.macro.tokens
         	if (Object.instancehelper_getClass(vals).isArray())
         	{
             	ArrayList outList = new ArrayList();
- 				object[] inVals = (object[]) (object[]) vals;
+ 				object[] inVals = (object[]) vals;
         		// a bit ugly (O^2)
  				for (int i = 0; i < inVals.Length; i++)
         		{
@@ -61,7 +61,7 @@ namespace net.obteren.util.macro.tokens
 					if (!found)
             			outList.add(inVal);
         		}
-            	return (object[]) outList.toArray();
+            	return outList.toArray();
         	}
         	TRAP.trap();
         	if (vals is object[])

@@ -39,8 +39,8 @@ namespace net.obteren.util.macro.tokens
             }
             // A one-element result is unwrapped to a plain Number so scalar division stays scalar.
             if (output.Length == 1)
-                return (object) output[0];
-            return (object) output;
+                return output[0];
+            return output;
         }
 
         public override string toString()

@@ -41,14 +41,14 @@ namespace net.obteren.util.macro.tokens
 		{
 			DecimalFormat decimalFormat = new DecimalFormat();
 			DecimalFormatSymbols decimalFormatSymbols = new DecimalFormatSymbols();
-			Character decimalSeparator = (Character) null;
-			Character groupingSeparator = (Character) null;
+			Character decimalSeparator = null;
+			Character groupingSeparator = null;
 			char[] chArray = java.lang.String.instancehelper_toCharArray(inputFormat);
 			int length = chArray.Length;
 			int index1 = 0;
 			while (index1 < length)
 			{
-				int nonDigit = (int) chArray[index1];
+				int nonDigit = chArray[index1];
 				if (!Character.isDigit((char) nonDigit) && nonDigit != 35)
 				{
 					if (decimalSeparator == null)
@@ -76,7 +76,7 @@ namespace net.obteren.util.macro.tokens
 			{
 				// parse stops at the first character it cannot use and does not fail on trailing
 				// text, so trailing junk is dropped without notice.
-				return ((NumberFormat) decimalFormat).parse(val).doubleValue();
+				return decimalFormat.parse(val).doubleValue();
 			}
 			catch (System.Exception ex)
 			{

@@ -34,14 +34,14 @@ namespace net.obteren.util.macro.tokens
             object obj1 = ((Token)this.tokens.get(0)).evalScalar(topNode, nodeStack, locale, properties);
             // A null value for either argument gives "#N/A" rather than false.
             if (obj1 == null)
-                return (object)"#N/A";
+                return "#N/A";
             string str1 = obj1.ToString();
             object obj2 = ((Token)this.tokens.get(1)).evalScalar(topNode, nodeStack, locale, properties);
             if (obj2 == null)
-                return (object)"#N/A";
+                return "#N/A";
             string str2 = obj2.ToString();
             // An empty final_text always matches, so the result is TRUE.
-            return !java.lang.String.instancehelper_endsWith(str1, str2) ? (object)Boolean.FALSE : (object)Boolean.TRUE;
+            return !java.lang.String.instancehelper_endsWith(str1, str2) ? Boolean.FALSE : Boolean.TRUE;
         }
 
         public override bool isUnary()

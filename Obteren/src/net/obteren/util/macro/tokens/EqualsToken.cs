@@ -38,44 +38,44 @@ namespace net.obteren.util.macro.tokens
 			object obj1 = tok.getToken(0).evalScalar(topNode, nodeStack, locale, properties);
 			object obj2 = tok.getToken(1).evalScalar(topNode, nodeStack, locale, properties);
             if (obj1 == null && obj2 == null)
-                return (object) Boolean.TRUE;
+                return Boolean.TRUE;
             if (obj1 == null || obj2 == null)
-                return (object) Boolean.FALSE;
+                return Boolean.FALSE;
             // A one-element array counts as its scalar value; a longer array never equals
             // anything, even an identical array.
             if (obj1 is object[])
             {
-                object[] objArray = (object[]) (object[]) obj1;
+                object[] objArray = (object[]) obj1;
                 if (objArray.Length != 1)
-                    return (object) Boolean.FALSE;
+                    return Boolean.FALSE;
                 obj1 = objArray[0];
             }
             if (obj2 is object[])
             {
-                object[] objArray = (object[]) (object[]) obj2;
+                object[] objArray = (object[]) obj2;
                 if (objArray.Length != 1)
-                    return (object) Boolean.FALSE;
+                    return Boolean.FALSE;
                 obj2 = objArray[0];
             }
 			// Error markers are checked only after unwrapping, so a marker held in a one-element
 			// array is still caught.
 			string errorParams = tok.isErrorParams(obj1, obj2);
             if (errorParams != null)
-                return (object) errorParams;
+                return errorParams;
             if (obj1 is Boolean && obj2 is Boolean)
-                return ((Boolean) obj1).booleanValue() == ((Boolean) obj2).booleanValue() ? (object) Boolean.TRUE : (object) Boolean.FALSE;
+                return ((Boolean) obj1).booleanValue() == ((Boolean) obj2).booleanValue() ? Boolean.TRUE : Boolean.FALSE;
             // Numbers compare by value through NumberUtils, so Integer 2 equals Double 2.0.
             if (obj1 is Number && obj2 is Number)
-                return net.obteren.util.number.NumberUtils.compare((Number) obj1, (Number) obj2, properties.getBoolean("use.decimal")) == 0 ? (object) Boolean.TRUE : (object) Boolean.FALSE;
+                return net.obteren.util.number.NumberUtils.compare((Number) obj1, (Number) obj2, properties.getBoolean("use.decimal")) == 0 ? Boolean.TRUE : Boolean.FALSE;
             // Values that are not both numbers or both booleans are tried as dates, so two texts
             // naming the same instant can compare equal.
-            obj1 = (object) IxriZa.tryParse(obj1);
-            obj2 = (object) IxriZa.tryParse(obj2);
+            obj1 = IxriZa.tryParse(obj1);
+            obj2 = IxriZa.tryParse(obj2);
             if (obj1 is IxriZa && obj2 is IxriZa)
                 return Boolean.valueOf(java.lang.Object.instancehelper_equals(obj1, obj2));
             // Last resort is exact, case-sensitive text comparison, so TRUE against the text
             // "true" is false.
-            return obj1.ToString().Equals(obj2.ToString()) ? (object) Boolean.TRUE : (object) Boolean.FALSE;
+            return obj1.ToString().Equals(obj2.ToString()) ? Boolean.TRUE : Boolean.FALSE;
         }
     }
 }

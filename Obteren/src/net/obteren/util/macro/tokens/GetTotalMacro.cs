@@ -62,7 +62,7 @@ namespace net.obteren.util.macro.tokens
 				}
 				values.add(i, val);
 			}
-			string key2 = ((object)values.get(0)).ToString();
+			string key2 = values.get(0).ToString();
 			// The result stays 0 when there is no macro state, no event handler, or no data under
 			// the key.
 			java.lang.Number value = java.lang.Integer.valueOf(0);

@@ -51,7 +51,7 @@ namespace net.obteren.util.macro.tokens
 				return "#N/A";
 			string findString = o.ToString();
 			
-			return java.lang.Long.valueOf((long)(findString.Length == 0 ? searchIn.Length : searchIn.LastIndexOf(findString, StringComparison.Ordinal)));
+			return java.lang.Long.valueOf(findString.Length == 0 ? searchIn.Length : searchIn.LastIndexOf(findString, StringComparison.Ordinal));
 		}
 	}
 }

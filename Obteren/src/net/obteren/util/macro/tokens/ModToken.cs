@@ -45,7 +45,7 @@ namespace net.obteren.util.macro.tokens
 		}
 	    // A single pair returns a scalar, and otherwise the result is an array of the same length
 	    // as the longer operand.
-	    return (nums.Length == 1) ? (object) nums[0] : nums;
+	    return (nums.Length == 1) ? nums[0] : nums;
       }
 
 	  public override string toString()

@@ -216,7 +216,7 @@ namespace net.obteren.util.macro.tokens
 			try
 			{
 				double x = Double.parseDouble(text);
-				double y = Math.pow(100.0, (double)occunrenceOf3.size());
+				double y = Math.pow(100.0, occunrenceOf3.size());
 				num4 = (double)(x / y);
 			}
 			catch (System.Exception)

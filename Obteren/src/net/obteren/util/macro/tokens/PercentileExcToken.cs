@@ -107,7 +107,7 @@ namespace net.obteren.util.macro.tokens
             {
                 return ((Double)array[array.Length - 1]).doubleValue();
             }
-            double num3 = (double)(num - (double)num2);
+            double num3 = (double)(num - num2);
             double result = (double)(((Double)array[num2]).doubleValue() + num3 * (((Double)array[num2 + 1]).doubleValue() - ((Double)array[num2]).doubleValue()));
             return result;
         }

@@ -86,14 +86,14 @@ namespace net.obteren.util.macro.tokens
             {
                 return "#NUM!";
             }
-            double num4 = num3 * (double)(((object[])arrayList.toArray()).Length - 1) + 1.0;
+            double num4 = num3 * (arrayList.toArray().Length - 1) + 1.0;
             return Double.valueOf(num4);
         }
 
         internal virtual double excelPercentile(object[] array, double x)
         {
             Arrays.sort(array);
-            double num = (double)(x * (double)(array.Length - 1) + 1.0);
+            double num = (double)(x * (array.Length - 1) + 1.0);
             java.lang.System.@out.println(num);
             int num2 = ByteCodeHelper.d2i(Math.floor(num));
             if (num2 < 0)
@@ -104,7 +104,7 @@ namespace net.obteren.util.macro.tokens
             {
                 return ((Double)array[array.Length - 1]).doubleValue();
             }
-            double num3 = (double)(num - (double)num2);
+            double num3 = (double)(num - num2);
             double result = (double)(((Double)array[num2]).doubleValue() + num3 * (((Double)array[num2 + 1]).doubleValue() - ((Double)array[num2]).doubleValue()));
             return result;
         }

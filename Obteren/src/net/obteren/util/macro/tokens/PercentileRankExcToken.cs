@@ -64,7 +64,7 @@ namespace net.obteren.util.macro.tokens
 					// error value stops evaluation.
 					if (o is java.lang.Number)
 					{
-						valuesPrec.add((object)new java.lang.Double(((java.lang.Number)o).doubleValue()));
+						valuesPrec.add(new java.lang.Double(((java.lang.Number)o).doubleValue()));
 						numTerms++;
 					}
 				}

@@ -26,7 +26,7 @@ namespace net.obteren.util.macro.tokens
 				else if (((java.lang.Double)valuesPrec.get(i)).doubleValue() < x)
 					numLess++;
 			}
-			return ((double)numLess / (double)(numLess + numGreater));
+			return (numLess / (double)(numLess + numGreater));
 		}
 
 		public override bool isUnary()
@@ -61,7 +61,7 @@ namespace net.obteren.util.macro.tokens
 					}
 					if (o is java.lang.Number)
 					{
-						valuesPrec.add((object)new java.lang.Double(((java.lang.Number)o).doubleValue()));
+						valuesPrec.add(new java.lang.Double(((java.lang.Number)o).doubleValue()));
 						numTerms++;
 					}
 				}

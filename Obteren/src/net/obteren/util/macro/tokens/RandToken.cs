@@ -40,7 +40,7 @@ public class RandToken : FuncToken
                 throw new EquationException("Missing parameter for Rand()", 1);
             // Math.random() yields a value in [0, 1); the "use.decimal" report property decides
             // the numeric type the value is wrapped in.
-            return (object) NumberUtils.valueOf((java.lang.Number) java.lang.Double.valueOf(java.lang.Math.random()), reportProperties.getBoolean("use.decimal"));
+            return NumberUtils.valueOf(java.lang.Double.valueOf(java.lang.Math.random()), reportProperties.getBoolean("use.decimal"));
     }
 }
 

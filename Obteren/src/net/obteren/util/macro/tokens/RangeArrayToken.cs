@@ -117,23 +117,23 @@ public class RangeArrayToken : FuncToken
             ZonedDateTime last = end.getZonedDateTime();
             // The step is truncated to int for dates, so 1.5 days means 1 day.
             int amount = step.intValue();
-            if (amount <= 0 && current.compareTo((ChronoZonedDateTime) last) <= 0)
+            if (amount <= 0 && current.compareTo(last) <= 0)
                 throw new EquationException("the step parameter must be greater than zero.", 2);
             // Both ends are inclusive. An unknown unit is detected only after the first element
             // has been added; if start > end it is never detected.
-            while (current.compareTo((ChronoZonedDateTime) last) <= 0)
+            while (current.compareTo(last) <= 0)
             {
                 arrayList.add(new IxriZa(current));
                 if ("days".Equals(str))
-                            current = current.plusDays((long) amount);
+                            current = current.plusDays(amount);
                         else if ("weeks".Equals(str))
-                            current = current.plusDays((long) (amount * 7));
+                            current = current.plusDays(amount * 7);
                 else if ("months".Equals(str))
-                    current = current.plusMonths((long) amount);
+                    current = current.plusMonths(amount);
                 else if ("quarters".Equals(str))
-                    current = current.plusMonths((long) (amount * 3));
+                    current = current.plusMonths(amount * 3);
                 else if ("years".Equals(str))
-                    current = current.plusYears((long) amount);
+                    current = current.plusYears(amount);
                 else
                     throw new EquationException(
                               "the units parameter must be the value days, weeks, months, quarters, or years.", 2);

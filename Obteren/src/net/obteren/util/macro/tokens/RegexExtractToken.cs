@@ -44,11 +44,11 @@ public class RegexExtractToken : FuncToken
             object obj = getToken(0).evalScalar(n, context, locale, reportProperties);
             // A null text or pattern yields "#N/A" rather than an exception.
             if (obj == null)
-                return (object) "#N/A";
+                return "#N/A";
             string text = java.lang.Object.instancehelper_toString(obj);
             obj = getToken(1).evalScalar(n, context, locale, reportProperties);
             if (obj == null)
-                return (object) "#N/A";
+                return "#N/A";
             string pattern = java.lang.Object.instancehelper_toString(obj);
             // The pattern is compiled on every call; invalid syntax throws PatternSyntaxException.
             Pattern compiledPattern = Pattern.compile(pattern);
@@ -60,10 +60,10 @@ public class RegexExtractToken : FuncToken
             // The result type depends on the count: no match gives an empty string, one match
             // gives that string, and several give an Object array.
             if (((java.util.List) arrayList).size() == 0)
-                return (object) "";
+                return "";
             if (((java.util.List) arrayList).size() == 1)
                 return ((java.util.List) arrayList).get(0);
-            return (object) ((java.util.List) arrayList).toArray();
+            return ((java.util.List) arrayList).toArray();
         }
 }
 }

@@ -44,11 +44,11 @@ public class RegexMatchToken : FuncToken
             object scalar = getToken(0).evalScalar(n, context, locale, reportProperties);
             // A null argument yields the "#N/A" text instead of a Boolean.
             if (scalar == null)
-                return (object) "#N/A";
+                return "#N/A";
             string text = java.lang.Object.instancehelper_toString(scalar);
             scalar = getToken(1).evalScalar(n, context, locale, reportProperties);
             if (scalar == null)
-                return (object) "#N/A";
+                return "#N/A";
             string pattern = java.lang.Object.instancehelper_toString(scalar);
             // An invalid pattern throws PatternSyntaxException.
             Pattern compiledPattern = Pattern.compile(pattern);
@@ -56,9 +56,9 @@ public class RegexMatchToken : FuncToken
             // find() matches anywhere in the text, so "b" matches "abc"; anchors are needed to
             // match the whole text.
             if (matcher.find())
-                return (object) java.lang.Boolean.TRUE;
+                return java.lang.Boolean.TRUE;
 
-            return (object) java.lang.Boolean.FALSE;
+            return java.lang.Boolean.FALSE;
 
         }
 }

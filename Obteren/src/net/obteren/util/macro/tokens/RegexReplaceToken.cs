@@ -45,23 +45,23 @@ public class RegexReplaceToken : FuncToken
             object obj = getToken(0).evalScalar(n, context, locale, reportProperties);
             // Any null argument yields "#N/A" before the pattern is compiled.
             if (obj == null)
-                return (object) "#N/A";
+                return "#N/A";
             string text1 = java.lang.Object.instancehelper_toString(obj);
             obj = getToken(1).evalScalar(n, context, locale, reportProperties);
             if (obj == null)
-                return (object) "#N/A";
+                return "#N/A";
             string pattern = java.lang.Object.instancehelper_toString(obj);
             obj = getToken(2).evalScalar(n, context, locale, reportProperties);
             if (obj == null)
-                return (object) "#N/A";
+                return "#N/A";
             string text2 = java.lang.Object.instancehelper_toString(obj);
             // An invalid pattern throws PatternSyntaxException.
             Pattern compiledPattern = Pattern.compile(pattern);
             Matcher matcher = compiledPattern.matcher(java.lang.CharSequence.Cast(text1));
             if (matcher.find())
-                return (object) matcher.replaceAll(text2);
+                return matcher.replaceAll(text2);
             // With no match the input text is returned as-is.
-            return (object) text1;
+            return text1;
         }
 }
 }

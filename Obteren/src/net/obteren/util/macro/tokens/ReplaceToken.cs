@@ -48,7 +48,7 @@ public class ReplaceToken : FuncToken
                 object scalar = token.evalScalar(n, context, locale, reportProperties);
                 // A null argument yields "#N/A", and any arguments after it are not evaluated.
                 if (scalar == null)
-                    return (object) "#N/A";
+                    return "#N/A";
                 arrayList.add(index, scalar);
             }
             string text = java.lang.Object.instancehelper_toString(arrayList.get(0));
@@ -62,7 +62,7 @@ public class ReplaceToken : FuncToken
             Pattern regex = Pattern.compile(pattern, flags);
             // quoteReplacement keeps $ and backslash in the replacement literal.
             string transformedString = regex.matcher(java.lang.CharSequence.Cast(text)).replaceAll(Matcher.quoteReplacement(replacement));
-            return (object) transformedString;
+            return transformedString;
         }
 }
 }

@@ -46,7 +46,7 @@ public class RightToken : FuncToken
             token.setUseStringVal(true);
             object obj1 = token.evalScalar(n, context, locale, reportProperties);
             if (obj1 == null)
-                return (object) "#N/A";
+                return "#N/A";
             string s = java.lang.Object.instancehelper_toString(obj1);
             int num = 1;
             // A third argument is ignored, and num_chars is read only when exactly two arguments
@@ -58,7 +58,7 @@ public class RightToken : FuncToken
                 object obj2 = token.evalScalar(n, context, locale, reportProperties);
                 // A non-numeric count, including a numeric-looking string, gives "#N/A".
                 if (obj2 == null || !(obj2 is java.lang.Number))
-                    return (object) "#N/A";
+                    return "#N/A";
                 java.lang.Number number = (java.lang.Number) obj2;
                 // The count is truncated to int, so 2.9 takes 2 characters.
                 num = number.intValue();
@@ -67,9 +67,9 @@ public class RightToken : FuncToken
             if (num > java.lang.String.instancehelper_length(s))
                 num = java.lang.String.instancehelper_length(s);
             else if (num < 0)
-                return (object) "#N/A";
+                return "#N/A";
             // Example: "hello" with a count of 3 gives the substring from index 2, "llo".
-            return (object) java.lang.String.instancehelper_substring(s, java.lang.String.instancehelper_length(s) - num);
+            return java.lang.String.instancehelper_substring(s, java.lang.String.instancehelper_length(s) - num);
         }
 }
 }

@@ -52,11 +52,11 @@ namespace net.obteren.util.macro.tokens
             object obj2 = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties);
             // Error values from the arguments are passed through before any type checks.
             if ((errs1 = isErrorParams(obj1, obj2)) != null)
-                return (object) errs1;
+                return errs1;
             // The digit count must be a whole number. A fractional count gives #VALUE! rather than
             // being truncated.
             if (!(obj1 is java.lang.Number) || !(obj2 is java.lang.Number) || !net.obteren.util.number.NumberUtils.isWhole((java.lang.Number) obj2))
-                return (object) "#VALUE!";
+                return "#VALUE!";
             // The BigDecimal is built from the text form of the value, so 2.345 stays exactly
             // 2.345 instead of its binary double expansion.
             java.math.BigDecimal bigDecimal = new java.math.BigDecimal(java.lang.Object.instancehelper_toString(obj1));
@@ -66,10 +66,10 @@ namespace net.obteren.util.macro.tokens
             if (reportProperties.getBoolean("use.decimal"))
             {
                 net.obteren.env.TRAP.trap();
-                return (object) bigDecimal;
+                return bigDecimal;
             }
             // Whole results come back as Long (3.0 becomes 3) and all others as Double.
-            return net.obteren.util.number.NumberUtils.isIntegerValue(bigDecimal) ? (object) java.lang.Long.valueOf(bigDecimal.longValue()) : (object) java.lang.Double.valueOf(bigDecimal.doubleValue());
+            return net.obteren.util.number.NumberUtils.isIntegerValue(bigDecimal) ? java.lang.Long.valueOf(bigDecimal.longValue()) : java.lang.Double.valueOf(bigDecimal.doubleValue());
         }
     }
 }

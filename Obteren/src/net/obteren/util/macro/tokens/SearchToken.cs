@@ -73,14 +73,14 @@ namespace net.obteren.util.macro.tokens
             obj1.setUseStringVal(true);
             string obj2 = getStringToken(obj1, topNode, nodeStack, locale);
             if (obj2 == null)
-                return (object) "#N/A";
+                return "#N/A";
             // Both strings are lower-cased so that the match ignores case.
             string lower1 = java.lang.String.instancehelper_toLowerCase(obj2);
             obj1 = getToken(1);
             obj1.setUseStringVal(true);
             string str;
             if ((str = getStringToken(obj1, topNode, nodeStack, locale)) == null)
-                return (object) "#N/A";
+                return "#N/A";
             string lower2 = java.lang.String.instancehelper_toLowerCase(str);
             // This offset turns the 0-based match index into a 1-based position. It is 1 when no
             // start is given.
@@ -91,12 +91,12 @@ namespace net.obteren.util.macro.tokens
                 obj3.setUseStringVal(true);
                 object obj4;
                 if (!((obj4 = obj3.evalScalar(topNode, nodeStack, locale, reportProperties)) is java.lang.Number))
-                    return (object) "#N/A";
+                    return "#N/A";
                 java.lang.Number obj5 = (java.lang.Number) obj4;
                 // The start must lie between 1 and the text length, otherwise #N/A is
                 // returned.
                 if (obj5.intValue() <= 0 || obj5.intValue() > lower2.Length)
-                    return (object) "#N/A";
+                    return "#N/A";
                 // This skips `start`-1 characters. After the increment the offset is start, so a
                 // match at index k of the remainder reports k+start. With start 2 and a match at
                 // 0, the result is 2.
@@ -105,7 +105,7 @@ namespace net.obteren.util.macro.tokens
             }
             // The lower-cased search text is compiled as a regular expression pattern.
             java.util.regex.Matcher matcher = java.util.regex.Pattern.compile(lower1).matcher(java.lang.CharSequence.Cast(lower2));
-            return !matcher.find() ? (object) "#N/A" : (object) java.lang.Integer.valueOf(matcher.start() + num1);
+            return !matcher.find() ? "#N/A" : java.lang.Integer.valueOf(matcher.start() + num1);
         }
     }
 }

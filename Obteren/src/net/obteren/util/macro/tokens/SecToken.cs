@@ -49,11 +49,11 @@ namespace net.obteren.util.macro.tokens
             object obj1;
             // Any argument that is not a Number gives #VALUE!.
             if (!((obj1 = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties)) is java.lang.Number))
-                return (object) "#VALUE!";
+                return "#VALUE!";
             java.lang.Double @double = java.lang.Double.valueOf(((java.lang.Number) obj1).doubleValue());
             // For example, cos(0)=1 gives 1, and cos(π/3)=0.5 gives 2. The "use.decimal" property
             // decides the numeric type returned.
-            return (object) net.obteren.util.number.NumberUtils.valueOf((java.lang.Number) java.lang.Double.valueOf(1.0 / java.lang.Math.cos(@double.doubleValue())), reportProperties.getBoolean("use.decimal"));
+            return net.obteren.util.number.NumberUtils.valueOf(java.lang.Double.valueOf(1.0 / java.lang.Math.cos(@double.doubleValue())), reportProperties.getBoolean("use.decimal"));
         }
     }
 }

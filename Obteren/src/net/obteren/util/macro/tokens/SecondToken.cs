@@ -58,7 +58,7 @@ namespace net.obteren.util.macro.tokens
             }
             IxriZa str = (IxriZa) obj1;
             // The seconds are read from the offset date/time, so 10:15:42 gives 42.
-            return (object) java.lang.Integer.valueOf(str.getOffsetDateTime().getSecond());
+            return java.lang.Integer.valueOf(str.getOffsetDateTime().getSecond());
         }
     }
 }

@@ -102,7 +102,7 @@ namespace net.obteren.util.macro.tokens
                         throw new net.obteren.env.EquationException(obj5, num);
                     }
                 }
-                return (object) arrayList.toArray(new string[0]);
+                return arrayList.toArray(new string[0]);
             }
             object obj6;
             string str1;
@@ -122,7 +122,7 @@ namespace net.obteren.util.macro.tokens
             string str2 = (string) obj6;
             // Empty split characters return the whole input as a one-element array.
             if (java.lang.String.instancehelper_length(str2) == 0)
-                return (object) new string[1] { str1 };
+                return new string[1] { str1 };
             java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
             for (int index = 0; index < java.lang.String.instancehelper_length(str2); ++index)
             {
@@ -135,7 +135,7 @@ namespace net.obteren.util.macro.tokens
             // A limit of -1 keeps trailing empty pieces: "a,b," split on "," gives ["a","b",""].
             string[] strArray = java.lang.String.instancehelper_split(str1, stringBuilder.toString(), -1);
             if (flags == 0)
-                return (object) strArray;
+                return strArray;
             java.util.ArrayList arrayList1 = new java.util.ArrayList();
             string[] strArray1 = strArray;
             int length = strArray1.Length;
@@ -145,9 +145,9 @@ namespace net.obteren.util.macro.tokens
                 // example, "a, ,b" gives ["a","b"].
                 string str3 = java.lang.String.instancehelper_trim(strArray1[index]);
                 if (java.lang.String.instancehelper_length(str3) != 0)
-                    ((java.util.List) arrayList1).add((object) str3);
+                    ((java.util.List) arrayList1).add(str3);
             }
-            return (object) ((java.util.List) arrayList1).toArray(new string[0]);
+            return ((java.util.List) arrayList1).toArray(new string[0]);
         }
     }
 }

@@ -50,12 +50,12 @@ namespace net.obteren.util.macro.tokens
             string errs;
             // Error values from the argument are passed through unchanged.
             if ((errs = isErrorParams(obj1 = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties))) != null)
-                return (object) errs;
+                return errs;
             if (!(obj1 is java.lang.Number))
-                return (object) "#VALUE!";
+                return "#VALUE!";
             // Negative input gives #NUM! before any computation.
             if (((java.lang.Number) obj1).doubleValue() < 0.0)
-                return (object) "#NUM!";
+                return "#NUM!";
             // The "use.decimal" property decides the numeric type of the result.
             return net.obteren.util.number.NumberUtils.sqrt((java.lang.Number) obj1, reportProperties.getBoolean("use.decimal"));
         }

@@ -56,16 +56,16 @@ namespace net.obteren.util.macro.tokens
             // Error values are checked for all three arguments, with the first two checked before
             // the third.
             if ((errs1 = isErrorParams(obj1, obj2)) != null)
-                return (object) errs1;
+                return errs1;
             string errs2;
             if ((errs2 = isErrorParams(obj3)) != null)
-                return (object) errs2;
+                return errs2;
             // Every argument must be a Number, otherwise #VALUE! is returned.
             if (!(obj1 is java.lang.Number) || !(obj2 is java.lang.Number) || !(obj3 is java.lang.Number))
-                return (object) "#VALUE!";
+                return "#VALUE!";
             // A standard deviation of zero gives #DIV/0!. Otherwise, for example, (10-4)/2 = 3.0.
             // The result is always a Double, whatever "use.decimal" is set to.
-            return ((java.lang.Number) obj3).doubleValue() == 0.0 ? (object) "#DIV/0!" : (object) java.lang.Double.valueOf((((java.lang.Number) obj1).doubleValue() - ((java.lang.Number) obj2).doubleValue()) / ((java.lang.Number) obj3).doubleValue());
+            return ((java.lang.Number) obj3).doubleValue() == 0.0 ? "#DIV/0!" : java.lang.Double.valueOf((((java.lang.Number) obj1).doubleValue() - ((java.lang.Number) obj2).doubleValue()) / ((java.lang.Number) obj3).doubleValue());
         }
     }
 }

@@ -49,15 +49,15 @@ namespace net.obteren.util.macro.tokens
             object obj1 = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);
             // A null argument gives #N/A.
             if (obj1 == null)
-                return (object) "#N/A";
+                return "#N/A";
             // Both values are compared as their text forms, so numbers are matched as strings.
             string str1 = java.lang.Object.instancehelper_toString(obj1);
             object obj2 = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties);
             if (obj2 == null)
-                return (object) "#N/A";
+                return "#N/A";
             string str2 = java.lang.Object.instancehelper_toString(obj2);
             // The comparison is case-sensitive, unlike SEARCH. An empty prefix always gives TRUE.
-            return !java.lang.String.instancehelper_startsWith(str1, str2) ? (object) java.lang.Boolean.FALSE : (object) java.lang.Boolean.TRUE;
+            return !java.lang.String.instancehelper_startsWith(str1, str2) ? java.lang.Boolean.FALSE : java.lang.Boolean.TRUE;
         }
     }
 }

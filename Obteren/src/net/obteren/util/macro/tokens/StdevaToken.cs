@@ -52,7 +52,7 @@ namespace net.obteren.util.macro.tokens
                 num1 += ((java.lang.Number) list.get(index)).doubleValue();
             }
             // This is the mean. For example, for 2, 4 and 6 it is 4.
-            double num2 = num1 / (double) list.size();
+            double num2 = num1 / list.size();
             double num3 = 0.0;
             for (int index = 0; index < list.size(); ++index)
             {
@@ -60,8 +60,8 @@ namespace net.obteren.util.macro.tokens
             }
             // The sample variance divides by n-1. For 2, 4 and 6 the squared deviations total 8,
             // giving a variance of 4 and a result of 2. A single value gives 0/0, which is NaN.
-            double d = num3 / (double) (list.size() - 1);
-            return (object) java.lang.Double.valueOf(java.lang.Math.sqrt(d));
+            double d = num3 / (list.size() - 1);
+            return java.lang.Double.valueOf(java.lang.Math.sqrt(d));
         }
     }
 }

@@ -37,7 +37,7 @@ namespace net.obteren.util.macro.tokens
 				for (int i = 0; i < ret.Length; i++)
 					ret[i] = NumberUtils.subtract((java.lang.Number) parm.@params[0].get(System.Math.Min(i, num1 - 1)), (java.lang.Number) parm.@params[1].get(System.Math.Min(i, num2 - 1)), rp.getBoolean("use.decimal"));
 				// A single result is returned as a scalar rather than a one-element array.
-				return (ret.Length == 1 ? (System.Object) ret[0] : (System.Object) ret);
+				return (ret.Length == 1 ? ret[0] : ret);
 			}
 			///match up the number of operands on each side (use the one that is extended)
 			IxriZa[] ret2 = new IxriZa[System.Math.Max(num1, num2)];
@@ -69,7 +69,7 @@ namespace net.obteren.util.macro.tokens
 					tmp = tmp.plus(aDuration);
 				ret2[i] = tmp;
 			}
-			return (ret2.Length == 1 ? (System.Object) ret2[0] : (System.Object) ret2);
+			return (ret2.Length == 1 ? ret2[0] : ret2);
 		}
 
 		public override System.String ToString()

@@ -37,7 +37,7 @@ public class SumProductToken : FuncToken
 			}
 			Object val = parameter.evalArray(xmlNode, allRecords, locale, props);
 			if (val is Object[]) {
-				Object[] vals = (Object[]) (Object[]) val;
+				Object[] vals = (Object[]) val;
 				java.lang.Number[] nums = new java.lang.Number[vals.Length];
 				if (vals.Length == 0) {
 					return "#N/A";

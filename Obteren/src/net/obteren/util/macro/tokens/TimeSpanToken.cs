@@ -28,18 +28,18 @@ public class TimeSpanToken : FuncToken
 			throw new net.obteren.env.EquationException("Invalid number of parameters for "
 					 + "TIMESPAN() (need 3; found " + tokens.size() + ")", 1);
 		}
-		Object pa0 = ((Token) getToken(0)).evalScalar(xmlNode, allRecords, locale, props);
+		Object pa0 = getToken(0).evalScalar(xmlNode, allRecords, locale, props);
 		// Each argument must already evaluate to a Number; text is not parsed, and yields "#N/A".
 		if (!(pa0 is java.lang.Number)) {
 			return "#N/A";
 		}
 		java.lang.Number num0 = (java.lang.Number) pa0;
-		Object pa1 = ((Token) getToken(1)).evalScalar(xmlNode, allRecords, locale, props);
+		Object pa1 = getToken(1).evalScalar(xmlNode, allRecords, locale, props);
 		if (!(pa1 is java.lang.Number)) {
 			return "#N/A";
 		}
 		java.lang.Number num1 = (java.lang.Number) pa1;
-		Object pa2 = ((Token) getToken(2)).evalScalar(xmlNode, allRecords, locale, props);
+		Object pa2 = getToken(2).evalScalar(xmlNode, allRecords, locale, props);
 		if (!(pa2 is java.lang.Number)) {
 			return "#N/A";
 		}

@@ -47,7 +47,7 @@ namespace net.obteren.util.macro.tokens
 			{
 				return obj;
 			}
-			object[] array = (object[])(object[])obj;
+			object[] array = (object[])obj;
 			if (array.Length == 0)
 			{
 				TRAP.trap();
@@ -98,7 +98,7 @@ namespace net.obteren.util.macro.tokens
 			{
 				tok.setParent(this);
 				ArrayList arrayList = tokens;
-				arrayList.add((object)tok);
+				arrayList.add(tok);
 			}
 		}
 
@@ -119,11 +119,11 @@ namespace net.obteren.util.macro.tokens
 			ArrayList arrayList2 = tokens;
 			if (arrayList.size() <= index)
 			{
-				arrayList.add(index, (object)tok);
+				arrayList.add(index, tok);
 			}
 			else
 			{
-				arrayList.set(index, (object)tok);
+				arrayList.set(index, tok);
 			}
 			tok.setParent(this);
 		}
@@ -220,7 +220,7 @@ namespace net.obteren.util.macro.tokens
 			object obj = evalIn(topNode, nodeStack, locale, properties);
 			if (obj is object[])
 			{
-				return (object[])(object[])obj;
+				return (object[])obj;
 			}
 			if (obj == null)
 			{

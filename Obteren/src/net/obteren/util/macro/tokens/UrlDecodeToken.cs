@@ -65,23 +65,23 @@ namespace net.obteren.util.macro.tokens
 				URL.__n3f1040d18b54b1c2cd1e4b5e();
 				return new URL(url.getProtocol(), url.getHost(), url.getPort(), text2).toString();
 			}
-			catch (MalformedURLException ex) when ((ex = global::IKVM.Runtime.ByteCodeHelper.MapException<MalformedURLException>((global::System.Exception)ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
+			catch (MalformedURLException ex) when ((ex = global::IKVM.Runtime.ByteCodeHelper.MapException<MalformedURLException>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
 			{
 				MalformedURLException ex2 = ex;
-				string text3 = ((Throwable)ex2).getMessage();
+				string text3 = ex2.getMessage();
 				MalformedURLException ex3 = ex2;
 				int num = 0;
 				Throwable.__n350b49d78442d68bfb57f494();
-				throw new EquationException(text3, (global::System.Exception)ex3, num);
+				throw new EquationException(text3, ex3, num);
 			}
-			catch (UnsupportedEncodingException ex4) when ((ex4 = global::IKVM.Runtime.ByteCodeHelper.MapException<UnsupportedEncodingException>((global::System.Exception)ex4, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
+			catch (UnsupportedEncodingException ex4) when ((ex4 = global::IKVM.Runtime.ByteCodeHelper.MapException<UnsupportedEncodingException>(ex4, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
 			{
 				UnsupportedEncodingException ex5 = ex4;
-				string text4 = ((Throwable)ex5).getMessage();
+				string text4 = ex5.getMessage();
 				UnsupportedEncodingException ex6 = ex5;
 				int num2 = 0;
 				Throwable.__n350b49d78442d68bfb57f494();
-				throw new EquationException(text4, (global::System.Exception)ex6, num2);
+				throw new EquationException(text4, ex6, num2);
 			}
 		}
 

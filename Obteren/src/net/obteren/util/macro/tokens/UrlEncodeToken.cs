@@ -54,16 +54,16 @@ namespace net.obteren.util.macro.tokens
 			{
 				return NetUtils.encodeUri(text);
 			}
-			catch (URISyntaxException ex) when ((ex = global::IKVM.Runtime.ByteCodeHelper.MapException<URISyntaxException>((global::System.Exception)ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
+			catch (URISyntaxException ex) when ((ex = global::IKVM.Runtime.ByteCodeHelper.MapException<URISyntaxException>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
 			{
 				global::java.lang.Exception ex2 = ex;
-				log.warn(new StringBuilder().append("url = ").append(text).toString(), (global::System.Exception)ex2);
+				log.warn(new StringBuilder().append("url = ").append(text).toString(), ex2);
 				return new object[] { "#NUM!" };
 			}
-			catch (MalformedURLException ex3) when ((ex3 = global::IKVM.Runtime.ByteCodeHelper.MapException<MalformedURLException>((global::System.Exception)ex3, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
+			catch (MalformedURLException ex3) when ((ex3 = global::IKVM.Runtime.ByteCodeHelper.MapException<MalformedURLException>(ex3, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
 			{
 				global::java.lang.Exception ex4 = ex3;
-				log.warn(new StringBuilder().append("url = ").append(text).toString(), (global::System.Exception)ex4);
+				log.warn(new StringBuilder().append("url = ").append(text).toString(), ex4);
 				return new object[] { "#NUM!" };
 			}
 		}

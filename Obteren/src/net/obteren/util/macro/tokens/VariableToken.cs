@@ -71,15 +71,15 @@ namespace net.obteren.util.macro.tokens
                     if (objArray[index] is string || objArray[index] is Integer || objArray[index] is BigDecimal)
                     {
                         Token token;
-                        object input = macroState.getAttributes().get((object)"input");
+                        object input = macroState.getAttributes().get("input");
                         // An "input" attribute string takes precedence and is passed to the nested
                         // parse with no macro state.
                         if (input is string)
-                            token = MacroEvaluator.createToken((object)objArray[index].ToString(), true, false, properties, (string)input, (IMacroState)null);
+                            token = MacroEvaluator.createToken(objArray[index].ToString(), true, false, properties, (string)input, null);
                         else if (objArray[index] is string && ((string)objArray[index]).Contains("${"))
-                            token = MacroEvaluator.createToken((object)objArray[index].ToString(), true, false, properties, macroState);
+                            token = MacroEvaluator.createToken(objArray[index].ToString(), true, false, properties, macroState);
                         else
-                            token = MacroEvaluator.createToken((object)objArray[index].ToString(), true, false, properties);
+                            token = MacroEvaluator.createToken(objArray[index].ToString(), true, false, properties);
                         var obj = token.evalScalar(topNode, nodeStack, locale, properties);
                         // Each element is overwritten in the array returned by getVariableValue,
                         // so the result holds evaluated values, not source text.
@@ -91,7 +91,7 @@ namespace net.obteren.util.macro.tokens
             {
                 // Data source failures are rethrown as equation errors with code 5, keeping the
                 // variable name in the message.
-                throw new EquationException("Problem evaluating variable: " + val, (Runtime_Exception)ex, 5);
+                throw new EquationException("Problem evaluating variable: " + val, ex, 5);
             }
             return objArray;
         }

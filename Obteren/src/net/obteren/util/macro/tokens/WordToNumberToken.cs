@@ -101,7 +101,7 @@ namespace net.obteren.util.macro.tokens
 			{
 				// Only Java runtime exceptions are swallowed here. Any other exception is
 				// rethrown.
-				if ((object)global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.RuntimeException>(ex, ByteCodeHelper.MapFlags.Unused) == null)
+				if (global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.RuntimeException>(ex, ByteCodeHelper.MapFlags.Unused) == null)
 				{
 					throw;
 				}
@@ -172,7 +172,7 @@ namespace net.obteren.util.macro.tokens
 			}
 			catch (global::System.Exception ex)
 			{
-				if ((object)global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.RuntimeException>(ex, ByteCodeHelper.MapFlags.Unused) == null)
+				if (global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.RuntimeException>(ex, ByteCodeHelper.MapFlags.Unused) == null)
 				{
 					throw;
 				}
@@ -199,7 +199,7 @@ namespace net.obteren.util.macro.tokens
 			}
 			catch (global::System.Exception ex)
 			{
-				if ((object)global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.RuntimeException>(ex, ByteCodeHelper.MapFlags.Unused) == null)
+				if (global::IKVM.Runtime.ByteCodeHelper.MapException<global::java.lang.RuntimeException>(ex, ByteCodeHelper.MapFlags.Unused) == null)
 				{
 					throw;
 				}

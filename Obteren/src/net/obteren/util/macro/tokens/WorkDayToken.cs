@@ -237,7 +237,7 @@ namespace net.obteren.util.macro.tokens
 				localDate2.plusDays(num5);
 			}
 			// The result is the date at midnight UTC.
-			return new IxriZa(localDate2.atStartOfDay().atZone((java.time.ZoneId)java.time.ZoneOffset.UTC));
+			return new IxriZa(localDate2.atStartOfDay().atZone(java.time.ZoneOffset.UTC));
 		}
 
 		[LineNumberTable(34)]
