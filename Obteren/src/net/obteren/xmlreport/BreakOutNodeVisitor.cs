@@ -440,7 +440,7 @@ namespace net.obteren.xmlreport
 							{
 								if (tag.StartsWith("<wr:"))
 								{
-									throw new TagException(TagException.UNKNOWN_TAG, "not a obteren tag: " + tag, (BaseTag) null);
+									throw new TagException(TagException.UNKNOWN_TAG, "not a obteren tag: " + tag, null);
 								}
 								// Not a tag, so the rewritten quotes and entities are undone.
 								// startInd has already moved past this text through the finally
@@ -457,7 +457,7 @@ namespace net.obteren.xmlreport
 					}
 					catch (java.util.NoSuchElementException ex)
 					{
-						throw new TagException(TagException.WRONG_ATTRIBUTES, "NoSuchElementException " + ex.Message + ", tag = " + tag, (BaseTag) null);
+						throw new TagException(TagException.WRONG_ATTRIBUTES, "NoSuchElementException " + ex.Message + ", tag = " + tag, null);
 					}
 					catch (java.io.UnsupportedEncodingException ex)
 					{
@@ -550,7 +550,7 @@ namespace net.obteren.xmlreport
 				{
 					// some template bug (since they put in bad tags)
 					TRAP.trap();
-					throw new TagException(TagException.MISSING_END_FOREACH, this.nestLevel, (BaseTag) null);
+					throw new TagException(TagException.MISSING_END_FOREACH, this.nestLevel, null);
 				}
 
 			    // The error code follows the kind of open tag; any kind that is not if, link or
@@ -834,7 +834,7 @@ namespace net.obteren.xmlreport
 		{
 			foreach (ElementPict pictOn in allChartsAndPictures)
 			{
-				BaseTag tagOn = (BaseTag) pictOn.getTag();
+				BaseTag tagOn = pictOn.getTag();
 				if (tagOn == null)
 				{
 					TRAP.trap();
@@ -1047,13 +1047,13 @@ namespace net.obteren.xmlreport
 			if (func == null)
 			{
 			    String s = "function tag is missing required 'function' attribute. Tag: " + text;
-				throw new TagException(TagException.WRONG_ATTRIBUTES, s, (BaseTag) null);
+				throw new TagException(TagException.WRONG_ATTRIBUTES, s, null);
 			}
 			func = func.ToUpper();
 			if (!this.functionTypes.contains(func))
 			{
 			    String s = "function tag has invalid function '" + func + "'. Allowed values: " + functionTypes;
-				throw new TagException(TagException.WRONG_ATTRIBUTES, s, (BaseTag) null);
+				throw new TagException(TagException.WRONG_ATTRIBUTES, s, null);
 			}
 			String sel = (String) attribs.get("select");
 			if (sel == null)
@@ -1066,7 +1066,7 @@ namespace net.obteren.xmlreport
 			attribs.put("select", newSel);
 			// display="false", in any case, makes a set tag that stores the value without showing
 			// it; otherwise an out tag shows it.
-			return (display != null && display.Equals("false", StringComparison.OrdinalIgnoreCase)) ? new SetTag(attribs, isEnd != 0, false) : (BaseTag) new OutTag(attribs, isEnd != 0, false);
+			return (display != null && display.Equals("false", StringComparison.OrdinalIgnoreCase)) ? new SetTag(attribs, isEnd != 0, false) : new OutTag(attribs, isEnd != 0, false);
 		}
 
 		

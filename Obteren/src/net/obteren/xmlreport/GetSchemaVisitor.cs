@@ -41,7 +41,7 @@ namespace net.obteren.xmlreport
 
 				// The root element of the schema the tag palette loads; every tag, table and
 				// folder goes beneath it.
-				var reportSetup = ((ITinyWriteElement)xml).addElement("obteren-user-tags");
+				var reportSetup = xml.addElement("obteren-user-tags");
 				reportSetup.addComment(
 					"These tag elements become the tree nodes in the UDT window.\nYou may also place a <folder> node in the list (see end of file).");
 

@@ -27,13 +27,13 @@ namespace net.obteren.xmlreport
 			this.type = type;
 			this.tag = tag;
 			this.filename = filename;
-			this.children = (List) new ArrayList();
+			this.children = new ArrayList();
 		}
 		
 		[LineNumberTable(new byte[]{13, 109})]
 		public virtual void  addChildren(List children)
 		{
-			this.children.addAll((Collection) children);
+			this.children.addAll(children);
 		}
 		
 		public virtual int getType()
@@ -54,7 +54,7 @@ namespace net.obteren.xmlreport
 		[LineNumberTable(95)]
 		public virtual ImportInfo[] getChildren()
 		{
-			return (ImportInfo[]) ((ImportInfo[]) this.children.toArray((object[]) new ImportInfo[this.children.size()]));
+			return (ImportInfo[]) this.children.toArray(new ImportInfo[this.children.size()]);
 		}
 	}
 }

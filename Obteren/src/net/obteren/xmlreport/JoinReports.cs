@@ -25,22 +25,22 @@ namespace net.obteren.xmlreport
 			{
 				if (!(documents[i] is ProcessPdf))
 				{
-					string msg = new java.lang.StringBuilder().append("All documents must be of type ProcessPdf. document[").append(i).append("] is of type ").append(java.lang.Object.instancehelper_getClass((object) documents[i]).getName()).toString();
+					string msg = new java.lang.StringBuilder().append("All documents must be of type ProcessPdf. document[").append(i).append("] is of type ").append(java.lang.Object.instancehelper_getClass(documents[i]).getName()).toString();
 					throw new IllegalArgumentException(msg);
 				}
 				OutputStream baos = documents[i].getReport();
 				if (!(baos is ByteArrayOutputStream))
 				{
-					string msg = new java.lang.StringBuilder().append("All output streams must be of type ByteArrayOutputStream. document[").append(i).append("] is of type ").append(java.lang.Object.instancehelper_getClass((object) baos).getName()).toString();
+					string msg = new java.lang.StringBuilder().append("All output streams must be of type ByteArrayOutputStream. document[").append(i).append("] is of type ").append(java.lang.Object.instancehelper_getClass(baos).getName()).toString();
 					throw new IllegalArgumentException(msg);
 				}
 			}
 			ProcessPdf.behr();
-			ProcessPdf repPdf = new ProcessPdf((InputStream) new ByteArrayInputStream(new byte[0]), (OutputStream) report);
+			ProcessPdf repPdf = new ProcessPdf(new ByteArrayInputStream(new byte[0]), report);
 			// Its own report (the empty template's blank page) goes to a buffer, so only the join below is written to report.
 			repPdf.noOutput = true;
-			((ProcessReport)repPdf).processSetup();
-			((ProcessReport)repPdf).processComplete();
+			repPdf.processSetup();
+			repPdf.processComplete();
 			if (0 < documents.Length && documents[0].docToken.getElementBody().size() > 0)
 				JoinReports.marryUpPageOrientation(documents[0].docToken.getHeader().getSection(), JoinReports.makeElementPdf(documents[0]));
 			PdfOutputBuilder.bbwx();
@@ -55,15 +55,15 @@ namespace net.obteren.xmlreport
 		        elementSection.setNumPageBreaksOutput(pageBreaks);
 		        if (doc > 0) {
 		            JoinReports.marryUpPageOrientation(section, pdf);
-		            (pdfOutputBuilder).preProcess((net.obteren.document.element.Element)section);
+		            (pdfOutputBuilder).preProcess(section);
 		            (pdfOutputBuilder).buildSection(section);
-		            (pdfOutputBuilder).postProcess((net.obteren.document.element.Element)section);
+		            (pdfOutputBuilder).postProcess(section);
 		        }
 
 		        numPages = numPages + pdf.getNumPages();
-		        pdfOutputBuilder.preProcess((net.obteren.document.element.Element)pdf);
+		        pdfOutputBuilder.preProcess(pdf);
 		        pdfOutputBuilder.buildPdf(pdf);
-		        pdfOutputBuilder.postProcess((net.obteren.document.element.Element)pdf);
+		        pdfOutputBuilder.postProcess(pdf);
 		    }
 
 		    pdfOutputBuilder.close();
@@ -79,7 +79,7 @@ namespace net.obteren.xmlreport
 		    }
 
 		    ByteArrayOutputStream baos = (ByteArrayOutputStream)rep.getReport();
-		    return new ElementPdf((BaseTag)null, new ByteArrayInputStream(baos.toByteArray()));
+		    return new ElementPdf(null, new ByteArrayInputStream(baos.toByteArray()));
 		}
 
 		private static void marryUpPageOrientation(ElementSection s, ElementPdf pdf)
@@ -138,14 +138,14 @@ namespace net.obteren.xmlreport
 				{
 					Console.Out.WriteLine(new java.lang.StringBuilder().append("Processing template ").append(args[i]).toString());
                     ProcessPdf.behr();
-					ProcessPdf rep = new ProcessPdf((InputStream) new java.io.FileInputStream(args[i]));
+					ProcessPdf rep = new ProcessPdf(new java.io.FileInputStream(args[i]));
 					rep.processSetup();
 					rep.processComplete();
-					((ArrayList) docs).add((object) rep);
+					docs.add(rep);
 				}
 				Console.Out.WriteLine(new java.lang.StringBuilder().append("Creating report ").append(args[args.Length - 1]).toString());
-				ProcessReport[] documents = (ProcessReport[]) ((ProcessReport[]) ((ArrayList) docs).toArray((object[]) new ProcessReport[((ArrayList) docs).size()]));
-				int pages = JoinReports.joinPdf(documents, (OutputStream) new java.io.FileOutputStream(args[args.Length - 1]));
+				ProcessReport[] documents = (ProcessReport[]) docs.toArray(new ProcessReport[docs.size()]);
+				int pages = JoinReports.joinPdf(documents, new java.io.FileOutputStream(args[args.Length - 1]));
 				Console.Out.WriteLine(new java.lang.StringBuilder().append("Report created, ").append(pages).append(" pages long").toString());
 			}
 		}

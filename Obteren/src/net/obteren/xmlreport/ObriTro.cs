@@ -234,7 +234,7 @@ namespace net.obteren.xmlreport
             else
             {
                 ObriTro.localeDefault = ObriTro.loadLocale(text);
-                if (ObriTro.localeDefault == (Locale)null)
+                if (ObriTro.localeDefault == null)
                 {
                     ObriTro.localeDefault = Locale.getDefault();
                     ObriTro.log.warn(new StringBuilder().append("Cannot create locale for ").append(text).append(", setting to ").append(ObriTro.localeDefault.getLanguage()).append('_').append(ObriTro.localeDefault.getCountry()).toString());
@@ -248,7 +248,7 @@ namespace net.obteren.xmlreport
             else
             {
                 ObriTro.localeAsianDefault = ObriTro.loadLocale(text);
-                if (ObriTro.localeAsianDefault == (Locale)null)
+                if (ObriTro.localeAsianDefault == null)
                 {
                     ObriTro.localeAsianDefault = Locale.getDefault();
                     ObriTro.log.warn(new StringBuilder().append("Cannot create locale for ").append(text).append(", setting to ").append(ObriTro.localeAsianDefault.getLanguage()).append('_').append(ObriTro.localeAsianDefault.getCountry()).toString());
@@ -264,7 +264,7 @@ namespace net.obteren.xmlreport
             else
             {
                 ObriTro.localeBidiDefault = ObriTro.loadLocale(text);
-                if (ObriTro.localeBidiDefault == (Locale)null)
+                if (ObriTro.localeBidiDefault == null)
                 {
                     ObriTro.localeBidiDefault = new Locale("AR", "sa");
                     ObriTro.log.warn(new StringBuilder().append("Cannot create locale for ").append(text).append(", setting to ").append(ObriTro.localeBidiDefault.getLanguage()).append('_').append(ObriTro.localeBidiDefault.getCountry()).toString());

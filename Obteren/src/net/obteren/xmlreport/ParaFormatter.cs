@@ -98,7 +98,7 @@ namespace net.obteren.xmlreport
 					hyphenWidth = this.applyFormattingChange(layout, format);
 				}
 				advance += this.charWidths[this.currentPosition];
-				int ch = (int)java.lang.String.instancehelper_charAt(this.textForMeasurer, this.currentPosition);
+				int ch = java.lang.String.instancehelper_charAt(this.textForMeasurer, this.currentPosition);
 				// Never breaks on a space, so trailing spaces may overflow the width. The first
 				// character of a block is kept even if too wide unless noCharOk allows an empty
 				// block.

@@ -21,7 +21,7 @@ namespace net.obteren.xmlreport
 
 		// Copy constructor used by duplicate to write the same report to another stream.
 		[Throws(new string[] { "net.obteren.xmlreport.AlreadyProcessedException", "net.obteren.util.LicenseException", "net.obteren.xmlreport.SetupException" })]
-		private ProcessCsv(ProcessCsv src, java.io.OutputStream @out) : base((ProcessReport)src, @out)
+		private ProcessCsv(ProcessCsv src, java.io.OutputStream @out) : base(src, @out)
 		{
 		}
 

@@ -32,7 +32,7 @@ namespace net.obteren.xmlreport
 		}
 
 		[Throws(new string[] { "net.obteren.xmlreport.AlreadyProcessedException", "net.obteren.util.LicenseException", "net.obteren.xmlreport.SetupException" })]
-		private ProcessDocx(ProcessDocx src, java.io.OutputStream @out) : base((ProcessOpenXml)src, @out)
+		private ProcessDocx(ProcessDocx src, java.io.OutputStream @out) : base(src, @out)
 		{
 		}
 

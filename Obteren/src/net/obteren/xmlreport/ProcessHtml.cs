@@ -32,12 +32,12 @@ namespace net.obteren.xmlreport {
             net.obteren.env.TRAP.trap(copyFrom.images.size() > 0);
             // The image and page lists are copied shallowly into new lists, so adding to one
             // copy's list does not change the other's, while the entries themselves are shared.
-            this.images = new java.util.ArrayList((java.util.Collection)copyFrom.images);
+            this.images = new java.util.ArrayList(copyFrom.images);
             // The pages list is copied only when the source has one, so a source built without
             // split pages gives a copy with no pages list.
             if (copyFrom.pages != null)
             {
-                this.pages = new java.util.ArrayList((java.util.Collection)copyFrom.pages);
+                this.pages = new java.util.ArrayList(copyFrom.pages);
             }
         }
 
@@ -141,7 +141,7 @@ namespace net.obteren.xmlreport {
 
         [Obsolete]
         public ProcessHtml(java.io.InputStream xmlData, java.io.InputStream template, java.util.ArrayList reportPages
-            ) : base(xmlData, template, (java.io.OutputStream)null)
+            ) : base(xmlData, template, null)
         {
             this.css = null;
             this.filePath = null;
@@ -155,7 +155,7 @@ namespace net.obteren.xmlreport {
 
         public override net.obteren.xmlreport.ProcessReportAPIBase duplicate(java.io.OutputStream @out)
         {
-            return duplicate(@out, (java.io.OutputStream)null);
+            return duplicate(@out, null);
         }
 
         public virtual net.obteren.xmlreport.ProcessHtmlAPI duplicate(java.io.OutputStream @out, java.io.OutputStream cssStream)
@@ -284,7 +284,7 @@ namespace net.obteren.xmlreport {
                     }
                     catch (java.lang.Exception ex)
                     {
-                        net.obteren.xmlreport.ProcessHtml.log.warn("getPagesByteArrays()", (global::System.Exception)ex);
+                        net.obteren.xmlreport.ProcessHtml.log.warn("getPagesByteArrays()", ex);
                     }
 
                     array[i] = ((global::java.io.ByteArrayOutputStream)pages.get(i)).toByteArray();
@@ -373,7 +373,7 @@ namespace net.obteren.xmlreport {
                 throw ex;
             }
 
-            images.add((object)img);
+            images.add(img);
         }
 
         [Obsolete]
@@ -385,7 +385,7 @@ namespace net.obteren.xmlreport {
                 throw ex;
             }
 
-            images.addAll((java.util.Collection)imgs);
+            images.addAll(imgs);
         }
 
         /// <summary>
@@ -466,7 +466,7 @@ namespace net.obteren.xmlreport {
         public virtual int getCssType()
         {
             net.obteren.xmlreport.ReportProperties reportProperties = getProperties();
-            return (int)reportProperties.getApiInt("html.css-type");
+            return reportProperties.getApiInt("html.css-type");
         }
 
         public virtual string getCssFilename()

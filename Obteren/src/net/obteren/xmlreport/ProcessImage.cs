@@ -81,13 +81,13 @@ namespace net.obteren.xmlreport {
         public virtual int getDpi()
         {
             net.obteren.xmlreport.ReportProperties reportProperties = getProperties();
-            return (int)reportProperties.getInt("image.dpi");
+            return reportProperties.getInt("image.dpi");
         }
 
         public virtual int getImageFormat()
         {
             net.obteren.xmlreport.ReportProperties reportProperties = getProperties();
-            return (int)reportProperties.getApiInt("image.format");
+            return reportProperties.getApiInt("image.format");
         }
 
         public virtual java.util.List getPages()

@@ -309,7 +309,7 @@ public abstract partial class ProcessReport
         processTxt.setLayoutDocument(false);
         processTxt.processSetup();
         ITinyWriteDocument tinyWriteDocument = TinyWriteDocument.createDocument(tagTree, false);
-        ITinyWriteElement rootElement = ((ITinyWriteElement)tinyWriteDocument).addElement("windward-tag-tree");
+        ITinyWriteElement rootElement = tinyWriteDocument.addElement("windward-tag-tree");
         rootElement.addAttribute("version", getVersion());
         ITinyWriteElement parentElement = rootElement;
         global::java.util.Stack stack = new global::java.util.Stack();
@@ -353,7 +353,7 @@ public abstract partial class ProcessReport
                 }
                 // Spaces are removed because XML element names cannot contain them.
                 tagElement = parentElement.addElement(baseTag.tagNodeName().Replace(" ", ""));
-                Iterator iterator = ((Iterable)baseTag.getAttributes().entrySet()).iterator();
+                Iterator iterator = baseTag.getAttributes().entrySet().iterator();
                 while (iterator.hasNext()) {
                     global::java.util.Map.Entry entry = (global::java.util.Map.Entry)iterator.next();
                     tagElement.addAttribute((string)entry.getKey(), (string)entry.getValue());

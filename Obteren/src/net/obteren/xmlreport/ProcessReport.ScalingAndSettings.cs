@@ -127,7 +127,7 @@ namespace net.obteren.xmlreport
             { // problem is that the layout calculations are to work out the height so we add a blank line in.
                 // well it messes up the calc's so lets 'back off' by one of the hard blanks by deleting it.
                 // ugly fix, but since the watermark doesn't count for user tags, it shouldn't be a problem.
-                Element eo = !pageHeader.getBody().isEmpty() ? (Element)pageHeader.getBody().getLast() : null;
+                Element eo = !pageHeader.getBody().isEmpty() ? pageHeader.getBody().getLast() : null;
                 if (eo is ElementPara && ((ElementPara)eo).isEmpty())
                 {
                     pageHeader.getBody().removeLast();

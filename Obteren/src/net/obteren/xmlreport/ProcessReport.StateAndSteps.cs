@@ -664,7 +664,7 @@ namespace net.obteren.xmlreport
 
 		public static TemplateInfo getTemplateMetrics(InputStream file, bool quiet)
 		{
-			return getTemplateMetrics(file, quiet, (string)null);
+			return getTemplateMetrics(file, quiet, null);
 		}
 
 		/// <summary>

@@ -150,7 +150,7 @@ namespace net.obteren.xmlreport
 			this.processSetupCalled = true;
 			java.util.GregorianCalendar now = new java.util.GregorianCalendar();
 			if (global::net.obteren.xmlreport.ProcessReport.log.isDebugEnabled()) {
-				global::net.obteren.xmlreport.ProcessReport.log.debug(new java.lang.StringBuilder().append("process: locale = ").append((object) this.getLocale()).append(", type = ").append(this.getReportType()).append(", debugMode = ").append(this.isDebugMode()).toString());
+				global::net.obteren.xmlreport.ProcessReport.log.debug(new java.lang.StringBuilder().append("process: locale = ").append(this.getLocale()).append(", type = ").append(this.getReportType()).append(", debugMode = ").append(this.isDebugMode()).toString());
 				switch (this.getReportType()) {
 					case 3:
 						global::net.obteren.xmlreport.ProcessReport.log.debug(new java.lang.StringBuilder().append("css type = ").append(((global::net.obteren.xmlreport.ProcessHtmlAPI) this).getCssType()).append(", spec = ").append(((global::net.obteren.xmlreport.ProcessHtmlAPI) this).getSpec()).append(", full = ").append(((global::net.obteren.xmlreport.ProcessHtmlAPI) this).isFullFile()).toString());
@@ -396,9 +396,9 @@ namespace net.obteren.xmlreport
 				if (numChars > 0) {
 					int k;
 					while ((k = numChars--) > 0) {
-						line2.append((char) ' ');
+						line2.append(' ');
 					}
-					line2.append((char) '*');
+					line2.append('*');
 				}
 				line1 = line2.toString();
 				global::java.lang.System.@out.println(line1);

@@ -332,7 +332,7 @@ namespace net.obteren.xmlreport
                         // getNumVal() returns it, so "4" gives START_OF_MONTH. Any other integer
                         // leaves calOffset at FIXED, and a non-numeric value makes parseInt throw
                         // out of this method, because nothing here catches it.
-                        switch((int) java.lang.Integer.parseInt(@string))
+                        switch(java.lang.Integer.parseInt(@string))
                         {
                             case 1:
                                 calOffset = CAL_OFFSET.FIXED;

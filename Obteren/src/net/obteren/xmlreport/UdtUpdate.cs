@@ -70,7 +70,7 @@ namespace net.obteren.xmlreport
 				doclet.name = attribute2;
 				((java.util.List)arrayList).add(doclet);
 			}
-			return (UdtUpdate.Doclet[])((object[])((java.util.List)arrayList).toArray(new UdtUpdate.Doclet[((java.util.List)arrayList).size()]));
+			return (UdtUpdate.Doclet[])((java.util.List)arrayList).toArray(new UdtUpdate.Doclet[((java.util.List)arrayList).size()]);
 		}
 
 		public class Datasource : UdtUpdate

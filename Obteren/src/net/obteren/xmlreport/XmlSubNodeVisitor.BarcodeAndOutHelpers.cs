@@ -55,7 +55,7 @@ namespace net.obteren.xmlreport
 							throw;
 						// if they're using xpath nodes, that would be correct, so just in case we missed something there, fall back to
 						// the text version.
-						log.warn("processOut", (System.Exception)mapped);
+						log.warn("processOut", mapped);
 						TRAP.trap();
 						// A failed equation does not abort the tag: the value is re-read through
 						// the node's getOut path with the same macro state.
@@ -73,7 +73,7 @@ namespace net.obteren.xmlreport
 				writeDataXml(tag, str);
 				// A non-null iterator from handleDisplay means the tag is suppressed, so no
 				// barcode is built.
-				DocIterator out2 = this.handleDisplay(tag.getAttribute("display"), (string) str, i, tag.getDatasource());
+				DocIterator out2 = this.handleDisplay(tag.getAttribute("display"), str, i, tag.getDatasource());
 				if (out2 != null)
 					return out2;
 				// A null value is reported as inline text only in debug mode; otherwise the tag
@@ -90,7 +90,7 @@ namespace net.obteren.xmlreport
 					ElementPict data = (ElementPict) tag.getData();
 					byteArrayInputStream = new ByteArrayInputStream(this.destHdr.getPicture(data.getImageIndex()).getData());
 					ElementPict.baxt();
-					ElementPict elementPict = new ElementPict(this.destHdr, (InputStream) byteArrayInputStream, (BaseTag) tag, 0);
+					ElementPict elementPict = new ElementPict(this.destHdr, byteArrayInputStream, tag, 0);
 					cx = elementPict.getExtent().getWidth();
 					cy = elementPict.getExtent().getHeight();
 				}
@@ -111,10 +111,10 @@ namespace net.obteren.xmlreport
 					byte[] buffer = createBarcode(this.dpiImages, tag.getAttribute("barcode-format"), str, cx, cy);
 					byteArrayInputStream = new ByteArrayInputStream(buffer);
 					ElementPict.baxt();
-					elementPict1 = new ElementPict(this.destHdr, (InputStream) byteArrayInputStream, (BaseTag) tag, 0);
+					elementPict1 = new ElementPict(this.destHdr, byteArrayInputStream, tag, 0);
 					byteArrayInputStream.close();
 					elementPict1.setPopulated(true);
-					elementPict1.setDescription((string) str);
+					elementPict1.setDescription(str);
 				}
 				catch (System.Exception ex)
 				{
@@ -123,8 +123,8 @@ namespace net.obteren.xmlreport
 						throw;
 					// Any generation failure is rewrapped as a DataSourceException with the tag's
 					// properties, so the outer handler applies the tag's error handling to it.
-					DataSourceException barcodeException = new DataSourceException("Barcode generation exception", (string) str, (System.Exception) mapped, 1);
-					barcodeException.setProperties((BaseTag) tag);
+					DataSourceException barcodeException = new DataSourceException("Barcode generation exception", str, mapped, 1);
+					barcodeException.setProperties(tag);
 					throw barcodeException;
 				}
 			}
@@ -132,7 +132,7 @@ namespace net.obteren.xmlreport
 			{
 				if (!tag.getErrorHandling().ignoreType())
 				{
-					log.warn("processBarcode", (System.Exception) ex);
+					log.warn("processBarcode", ex);
 					throw;
 				}
 				string message = "invalid barcode";
@@ -215,7 +215,7 @@ namespace net.obteren.xmlreport
 			{
 				releaseMacroState(macroState);
 				this.removePara = XmlSubNodeVisitor.RemoveParaSetting.None;
-				return (DocIterator)null;
+				return null;
 			}
 			releaseMacroState(macroState);
 			if (this.removePara != XmlSubNodeVisitor.RemoveParaSetting.None)
@@ -237,13 +237,13 @@ namespace net.obteren.xmlreport
 			string str = tag.getAttribute("nickname");
 			// A nickname in square brackets has them stripped, e.g. "[Total]" becomes "Total"; a
 			// one-character nickname is left as is.
-			if (((string) str).Length > 1 && str[0] == '[' && str[str.Length - 1] == ']')
-				str = (string) ((string) str).Substring(1, (int) ((string) str).Length - 2);
-			string name = net.obteren.util.StringUtils.makeSafeElementName((string) str);
+			if (str.Length > 1 && str[0] == '[' && str[str.Length - 1] == ']')
+				str = str.Substring(1, str.Length - 2);
+			string name = net.obteren.util.StringUtils.makeSafeElementName(str);
 			// An empty or unusable nickname falls back to the tag's node name.
-			if (name == null || ((string) name).Length == 0)
+			if (name == null || name.Length == 0)
 				name = tag.tagNodeName();
-			ITinyWriteElement tinyWriteElement = ((ITinyWriteElement) this.listDataXmlElements.getLast()).addElement((string) name);
+			ITinyWriteElement tinyWriteElement = ((ITinyWriteElement) this.listDataXmlElements.getLast()).addElement(name);
 			if ((procReport.getDataMode() & 4) != 0)
 			{
 				java.util.Iterator iterator = tag.getAttributes().entrySet().iterator();
@@ -251,7 +251,7 @@ namespace net.obteren.xmlreport
 				{
 					object obj = iterator.next();
 					java.util.Map.Entry entry = (java.util.Map.Entry)obj;
-					tinyWriteElement.addAttribute((string)(object) entry.getKey(), (string)(object) entry.getValue());
+					tinyWriteElement.addAttribute((string) entry.getKey(), (string) entry.getValue());
 				}
 			}
 			else if ((procReport.getDataMode() & 2) != 0)
@@ -260,7 +260,7 @@ namespace net.obteren.xmlreport
 				tinyWriteElement.addAttribute("select", tag.getNode());
 			}
 			if ((procReport.getDataMode() & 1) != 0 && text != null)
-				tinyWriteElement.setText((string) text);
+				tinyWriteElement.setText(text);
 			return tinyWriteElement;
 		}
 
@@ -313,7 +313,7 @@ namespace net.obteren.xmlreport
 							strCondition = "=" + strCondition;
 						}
 						ObterenMacroState macroStateCondition = getMacroState();
-						bool bResult = MacroEvaluator.evaluateBoolean((string) strCondition, null, this.nodeStack.getTopNode(tag.getDatasource()), this.nodeStack.getArray(), this.locale, (IMacroState) macroStateCondition, properties);
+						bool bResult = MacroEvaluator.evaluateBoolean(strCondition, null, this.nodeStack.getTopNode(tag.getDatasource()), this.nodeStack.getArray(), this.locale, macroStateCondition, properties);
 						releaseMacroState(macroStateCondition);
 						if (bResult)
 						{
@@ -339,11 +339,11 @@ namespace net.obteren.xmlreport
 					}
 				}
 				// The changed formatting is written only when a rule altered it.
-				if (!elementChar1.equals((object) elementChar2))
+				if (!elementChar1.equals(elementChar2))
 					i = this.processElement(i, elementChar1, true);
 				i = this.processText(i, txtResult);
 				// For imports the original formatting is not written back after the text.
-				if ((object)elementChar2 != null && suppressElementWrite == 0)
+				if (elementChar2 != null && suppressElementWrite == 0)
 					i = this.processElement(i, elementChar2, true);
 				return i;
 			}
@@ -352,7 +352,7 @@ namespace net.obteren.xmlreport
 				Exception mapped = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
 				if (mapped == null)
 					throw;
-				log.warn("applyConditionalFormatting(" + strCondString + ")", (System.Exception)mapped);
+				log.warn("applyConditionalFormatting(" + strCondString + ")", mapped);
 				// Any failure in parsing or evaluation falls back to the plain text without
 				// conditional formatting.
 				return this.processText(i, txtResult);
@@ -375,7 +375,7 @@ namespace net.obteren.xmlreport
 			DataSourceIterator dataSourceIterator = node.iterator(tag, stack.getArray());
 			// The iterator is tracked in openDataIterators so it stays reachable after this method
 			// returns.
-			this.openDataIterators.add((object) dataSourceIterator);
+			this.openDataIterators.add(dataSourceIterator);
 			return dataSourceIterator;
 		}
 	}

@@ -24,37 +24,37 @@ namespace net.obteren.xmlreport {
             global::java.util.ArrayList arrayList = new global::java.util.ArrayList();
             global::java.util.HashMap varNameToImport = new global::java.util.HashMap();
             for (global::java.util.Iterator enumerator = pendingImports.keySet().iterator(); enumerator.hasNext(); ) {
-                string varName = ((string)(string)enumerator.next());
-                global::net.obteren.util.TwoTuple twoTuple = ((global::net.obteren.util.TwoTuple)((global::net.obteren.util.TwoTuple)pendingImports.get((object)varName)));
-                global::net.obteren.tags.ImportTag importTag = ((global::net.obteren.tags.ImportTag)((global::net.obteren.tags.ImportTag)twoTuple.first));
-                global::net.obteren.document.element.ElementSection sectionImport = ((global::net.obteren.document.element.ElementSection)((global::net.obteren.document.element.ElementSection)twoTuple.second));
-                if (((object)sectionImport == (object)section)) {
+                string varName = (string)enumerator.next();
+                global::net.obteren.util.TwoTuple twoTuple = (global::net.obteren.util.TwoTuple)pendingImports.get(varName);
+                global::net.obteren.tags.ImportTag importTag = (global::net.obteren.tags.ImportTag)twoTuple.first;
+                global::net.obteren.document.element.ElementSection sectionImport = (global::net.obteren.document.element.ElementSection)twoTuple.second;
+                if ((sectionImport == section)) {
                     // Only imports whose pending section is this exact section object are run
                     // here; others stay pending for their own section.
-                    global::net.obteren.tags.ImportTag dupeImportTag = ((global::net.obteren.tags.ImportTag)((global::net.obteren.tags.ImportTag)importTag.duplicate(3, 3)));
-                    dupeImportTag.setAttribute("select", ((string)(string)createNewSelectForImport(dupeImportTag, varName)));
+                    global::net.obteren.tags.ImportTag dupeImportTag = importTag.duplicate(3, 3);
+                    dupeImportTag.setAttribute("select", createNewSelectForImport(dupeImportTag, varName));
                     // Imports are collected first and run in a second loop, because processing and
                     // removing entries while iterating the pending map's key set would break that
                     // iteration.
-                    arrayList.add((object)dupeImportTag);
+                    arrayList.add(dupeImportTag);
                     // Each duplicated tag maps back to its variable name so the right pending
                     // entry can be removed once that import has run.
-                    varNameToImport.put((object)dupeImportTag, (object)varName);
-                    int inline = ((((global::net.obteren.tags.BaseTag)dupeImportTag).containsAttribute("inline")) && (global::java.lang.String.instancehelper_equals(((string)(string)((global::net.obteren.tags.BaseTag)dupeImportTag).getAttribute("inline")), "true")) ? 1 : 0);
+                    varNameToImport.put(dupeImportTag, varName);
+                    int inline = ((dupeImportTag.containsAttribute("inline")) && (global::java.lang.String.instancehelper_equals(dupeImportTag.getAttribute("inline"), "true")) ? 1 : 0);
                     // An inline import is only remembered when its target is a worksheet; those
                     // sheets are hidden once all imports for this section have run.
-                    if (((object)sectionImport is global::net.obteren.document.element.excel.ElementWorksheet) && (inline != 0)) {
-                        inlineImportSheets.add((object)((global::net.obteren.document.element.excel.ElementWorksheet)(global::net.obteren.document.element.excel.ElementWorksheet)sectionImport));
+                    if ((sectionImport is global::net.obteren.document.element.excel.ElementWorksheet) && (inline != 0)) {
+                        inlineImportSheets.add((global::net.obteren.document.element.excel.ElementWorksheet)sectionImport);
                     }
                 }
             }
             for (global::java.util.Iterator enumerator = arrayList.iterator(); enumerator.hasNext(); ) {
-                global::net.obteren.tags.ImportTag importTag = ((global::net.obteren.tags.ImportTag)((global::net.obteren.tags.ImportTag)enumerator.next()));
+                global::net.obteren.tags.ImportTag importTag = (global::net.obteren.tags.ImportTag)enumerator.next();
                 processImport(docIterator, importTag, true);
-                pendingImports.remove((object)((string)(string)varNameToImport.get((object)importTag)));
+                pendingImports.remove((string)varNameToImport.get(importTag));
             }
             for (global::java.util.Iterator enumerator = inlineImportSheets.iterator(); enumerator.hasNext(); ) {
-                global::net.obteren.document.element.excel.ElementWorksheet worksheet = ((global::net.obteren.document.element.excel.ElementWorksheet)((global::net.obteren.document.element.excel.ElementWorksheet)enumerator.next()));
+                global::net.obteren.document.element.excel.ElementWorksheet worksheet = (global::net.obteren.document.element.excel.ElementWorksheet)enumerator.next();
                 worksheet.setHidden(true);
             }
             // The hidden sheets are cleared so a later call does not hide them again or keep stale
@@ -64,15 +64,15 @@ namespace net.obteren.xmlreport {
         
         private void removeEmptySectionsFromSwitch() {
             // The sections recorded for the switch that just ended are the only ones checked here.
-            global::java.util.ArrayList sectionsThisSwitch = ((global::java.util.ArrayList)((global::java.util.ArrayList)this.switchSections.get((object)this.previouslyEndedSwitch)));
+            global::java.util.ArrayList sectionsThisSwitch = (global::java.util.ArrayList)this.switchSections.get(previouslyEndedSwitch);
             global::java.util.LinkedHashMap sectionsToRemove = new global::java.util.LinkedHashMap();
             for (global::java.util.Iterator enumerator = sectionsThisSwitch.iterator(); enumerator.hasNext(); ) {
-                global::net.obteren.document.element.ElementSection section = ((global::net.obteren.document.element.ElementSection)((global::net.obteren.document.element.ElementSection)enumerator.next()));
-                sectionsToRemove.put((object)section, (object)new global::java.util.ArrayList());
+                global::net.obteren.document.element.ElementSection section = (global::net.obteren.document.element.ElementSection)enumerator.next();
+                sectionsToRemove.put(section, new global::java.util.ArrayList());
                 global::net.obteren.document.element.Element child = section.getNext();
                 // Only paragraphs and textboxes can count as empty; any other child type leaves
                 // empty at zero and keeps the section.
-                while (((((object)child == (object)null) || ((object)child is global::net.obteren.document.element.ElementSectionEnd))) == false) {
+                while ((((child == null) || (child is global::net.obteren.document.element.ElementSectionEnd))) == false) {
                     int empty = 0;
                     switch (child.getType()) {
                         case 6:
@@ -85,22 +85,22 @@ namespace net.obteren.xmlreport {
                     if (empty == 0) {
                         // One non-empty child is enough to keep the section, so the scan stops at
                         // the first such child.
-                        sectionsToRemove.remove((object)section);
+                        sectionsToRemove.remove(section);
                         break;
                     }
                     child = child.getNext();
                 }
             }
-            global::java.util.ArrayList newOrder = new global::java.util.ArrayList(((global::java.util.Collection)sectionsToRemove.keySet()));
+            global::java.util.ArrayList newOrder = new global::java.util.ArrayList(sectionsToRemove.keySet());
             // Sections are removed last-first so that removing one does not shift the body index
             // of sections still waiting to be removed.
-            global::java.util.Collections.reverse((global::java.util.List)newOrder);
+            global::java.util.Collections.reverse(newOrder);
             for (global::java.util.Iterator enumerator = newOrder.iterator(); enumerator.hasNext(); ) {
-                global::net.obteren.document.element.ElementSection current = ((global::net.obteren.document.element.ElementSection)((global::net.obteren.document.element.ElementSection)enumerator.next()));
+                global::net.obteren.document.element.ElementSection current = (global::net.obteren.document.element.ElementSection)enumerator.next();
                 int start = this.destDoc.bodyGetIndex(current);
                 // Each list stays empty, so end equals start and only the section element itself
                 // at its body index is removed.
-                int end = start + ((global::java.util.ArrayList)((global::java.util.ArrayList)sectionsToRemove.get((object)current))).size();
+                int end = start + ((global::java.util.ArrayList)sectionsToRemove.get(current)).size();
                 // Removal walks from end down to start so earlier indexes stay valid while later
                 // ones are deleted.
                 for (int j = end; (j >= start); j += -1) {
@@ -117,19 +117,19 @@ namespace net.obteren.xmlreport {
             if (!para.getProps().isList()) {
                 return ;
             }
-            global::net.obteren.xmlreport.xsnv.TagState tagsstate = ((global::net.obteren.xmlreport.xsnv.TagState)((global::net.obteren.xmlreport.xsnv.TagState)this.documentStack.getTopTagState()));
-            global::net.obteren.document.ListIndexProperty newListIndexProp = ((global::net.obteren.document.ListIndexProperty)((global::net.obteren.document.ListIndexProperty)this.documentStack.getTopRunStack().getPrevPara().getProps().getCalculatedListIndex()));
+            global::net.obteren.xmlreport.xsnv.TagState tagsstate = this.documentStack.getTopTagState();
+            global::net.obteren.document.ListIndexProperty newListIndexProp = this.documentStack.getTopRunStack().getPrevPara().getProps().getCalculatedListIndex();
             // Paragraphs tied to an outline list keep their numbering and are never restarted.
-            if ((((newListIndexProp != (global::net.obteren.document.ListIndexProperty)null) && (newListIndexProp.isOff() == false))) && (((this.destHdr.getListByIndex(newListIndexProp.getIndex()) != (global::net.obteren.document.ParaList)null) && (this.destHdr.getListByIndex(newListIndexProp.getIndex()).getOutline())))) {
+            if ((((newListIndexProp != null) && (newListIndexProp.isOff() == false))) && (((this.destHdr.getListByIndex(newListIndexProp.getIndex()) != null) && (this.destHdr.getListByIndex(newListIndexProp.getIndex()).getOutline())))) {
                 return ;
             }
             // Numbering restarts only when the top tag asks for list reset and a new foreach
             // iteration has started for this list.
-            if ((((tagsstate != (global::net.obteren.xmlreport.xsnv.TagState)null) && (tagsstate.isResetLists())) && (this.checkForEachListIteration(newListIndexProp)))) {
+            if ((((tagsstate != null) && (tagsstate.isResetLists())) && (this.checkForEachListIteration(newListIndexProp)))) {
                 this.prevListIndex = newListIndexProp.getIndex();
                 // Only numbered lists get a fresh list index; the prior list index is still
                 // recorded for lists that are not numbered.
-                if ((((newListIndexProp != (global::net.obteren.document.ListIndexProperty)null) && (newListIndexProp.isOff() == false))) && (this.destHdr.getListByIndex(newListIndexProp.getIndex()).isNumbered())) {
+                if ((((newListIndexProp != null) && (newListIndexProp.isOff() == false))) && (this.destHdr.getListByIndex(newListIndexProp.getIndex()).isNumbered())) {
                     int newList = tagsstate.getNewListIndex(this.destHdr, newListIndexProp.getIndex());
                     global::net.obteren.document.ListIndexProperty newLip = new global::net.obteren.document.ListIndexProperty(newList);
                     this.documentStack.getTopRunStack().getPrevPara().getProps().setListIndex(newLip);
@@ -145,13 +145,13 @@ namespace net.obteren.xmlreport {
         }
         
         private void removeMarkedRows(global::net.obteren.document.element.table.ElementTable table) {
-            if ((this.hasSomeEmptyRows == false) || ((object)table == (object)null)) {
+            if ((this.hasSomeEmptyRows == false) || (table == null)) {
                 return ;
             }
             // Rows are removed through the iterator so the table can be changed while it is
             // walked.
             for (global::java.util.Iterator enumerator = table.iterator(); enumerator.hasNext(); ) {
-                global::net.obteren.document.element.table.ElementRow row = ((global::net.obteren.document.element.table.ElementRow)((global::net.obteren.document.element.table.ElementRow)enumerator.next()));
+                global::net.obteren.document.element.table.ElementRow row = (global::net.obteren.document.element.table.ElementRow)enumerator.next();
                 if (row.isRemovePending()) {
                     enumerator.remove();
                 }
@@ -165,14 +165,14 @@ namespace net.obteren.xmlreport {
         private void markRowForRemovalIfEmpty(global::net.obteren.document.element.table.ElementRow rowOn) {
             // The true argument is passed on to the row's own emptiness test; rows are only marked
             // here, and removal waits for removeMarkedRows.
-            if (((rowOn != (global::net.obteren.document.element.table.ElementRow)null) && (rowOn.isEmpty(true)))) {
+            if (((rowOn != null) && (rowOn.isEmpty(true)))) {
                 rowOn.markForRemoval();
                 this.hasSomeEmptyRows = true;
             }
         }
         
         private string createNewSelectForImport(global::net.obteren.tags.ImportTag importTag, string nextVarName) {
-            string origSelect = ((string)(string)((global::net.obteren.tags.BaseTag)importTag).getAttribute("select"));
+            string origSelect = importTag.getAttribute("select");
             if (global::java.lang.String.instancehelper_contains(origSelect, "${")) {
                 // The substring runs from the first "${" through the first "}" in the whole
                 // string, so a "}" earlier than "${" yields a wrong span; only the first
@@ -186,15 +186,15 @@ namespace net.obteren.xmlreport {
         }
         
         private bool checkForEachListIteration(global::net.obteren.document.ListIndexProperty lip) {
-            global::net.obteren.datasource.DataSourceNode[] nodes = ((global::net.obteren.datasource.DataSourceNode[])this.nodeStack.getArray());
+            global::net.obteren.datasource.DataSourceNode[] nodes = this.nodeStack.getArray();
             int num = nodes.Length;
             for (int i = 0; (i < num); ++i) {
-                global::net.obteren.datasource.DataSourceNode node = ((global::net.obteren.datasource.DataSourceNode)nodes[i]);
+                global::net.obteren.datasource.DataSourceNode node = nodes[i];
 				if (node.getIterator() != null) {
                 for (int j = docPosBody.getTagStack().Length - 1; (j >= 0); j -= 1) {
-                    if ((object)docPosBody.getTagStack()[j].getTagOn() is global::net.obteren.tags.ForEachTag) {
-                        global::net.obteren.tags.ForEachTag feTag = ((global::net.obteren.tags.ForEachTag)(global::net.obteren.tags.ForEachTag)(docPosBody.getTagStack()[j].getTagOn()));
-                        if (((object)node.getIterator().getTag() == (object)feTag)) {
+                    if (docPosBody.getTagStack()[j].getTagOn() is global::net.obteren.tags.ForEachTag) {
+                        global::net.obteren.tags.ForEachTag feTag = (global::net.obteren.tags.ForEachTag)(docPosBody.getTagStack()[j].getTagOn());
+                        if ((node.getIterator().getTag() == feTag)) {
                             // A new iteration is reported when none was seen yet, the iterator
                             // index changed, or the list index differs from the last one.
                             if (((this.listForEachIterationOn == -1) || (this.listForEachIterationOn != node.getIterator().getIndex()) || (lip.getIndex() != this.prevListIndex))) {
@@ -223,7 +223,7 @@ namespace net.obteren.xmlreport {
         private global::net.obteren.document.DocIterator processChartUsingOpenXmlRendering(global::net.obteren.document.element.ElementChart element, global::net.obteren.chart.datasource.IChartDataSet data, global::net.obteren.document.DocIterator docIterator) {
             this.procReport.checkTimeout();
             // The template chart is duplicated so filling it does not change the template element.
-            element = ((global::net.obteren.document.element.ElementChart)((global::net.obteren.document.element.ElementChart)element.duplicate(1, 0)));
+            element = element.duplicate(1, 0);
             element.setChartData(data);
             this.pcx.populate(element);
             this.procReport.checkTimeout();
@@ -233,18 +233,18 @@ namespace net.obteren.xmlreport {
         private global::net.obteren.document.DocIterator processChartUsingClassicRendering(global::net.obteren.document.element.ElementChart element, global::net.obteren.tags.ChartTag tag, global::net.obteren.chart.datasource.IChartDataSet data, global::net.obteren.document.DocIterator docIterator, global::java.util.Locale locale) {
             ChartProvider p = null;
             this.procReport.checkTimeout();
-            global::net.obteren.util.TwoTuple dimensions = ((global::net.obteren.util.TwoTuple)((global::net.obteren.util.TwoTuple)calculateChartDimensions(element)));
-            global::net.obteren.chart.chartml.IChartMLCarrier mlCarrier = ((global::net.obteren.chart.chartml.IChartMLCarrier)((global::net.obteren.chart.chartml.IChartMLCarrier)generateChartMl(tag, data, ((global::java.lang.Integer)dimensions.first).intValue(), ((global::java.lang.Integer)dimensions.second).intValue())));
+            global::net.obteren.util.TwoTuple dimensions = calculateChartDimensions(element);
+            global::net.obteren.chart.chartml.IChartMLCarrier mlCarrier = generateChartMl(tag, data, ((global::java.lang.Integer)dimensions.first).intValue(), ((global::java.lang.Integer)dimensions.second).intValue());
             this.procReport.checkTimeout();
-            element = ((global::net.obteren.document.element.ElementChart)((global::net.obteren.document.element.ElementChart)element.duplicate(1, 0)));
+            element = element.duplicate(1, 0);
             try {
                 // Charts within limits are updated in place as native charts; charts over the
                 // limits fall through to the picture rendering below.
                 if (!this.exceedsChartLimits(tag, data)) {
                     this.procReport.checkTimeout();
-                    string updatedChartXml = ((string)(string)net.obteren.chart.ChartUtils.updateChart(((string)(string)element.getChartXml()), ((net.obteren.tags.ChartTag)((net.obteren.tags.ChartTag)element.getTag())), data, this.destHdr.getTemplateOfficeVersion()));
+                    string updatedChartXml = net.obteren.chart.ChartUtils.updateChart(element.getChartXml(), (net.obteren.tags.ChartTag)element.getTag(), data, this.destHdr.getTemplateOfficeVersion());
                     element.updateChartXml(updatedChartXml);
-                    string drawingElement = ((string)(string)net.obteren.chart.ChartUtils.updateTag(((string)(string)element.getOoxmlDrawingElement()), null));
+                    string drawingElement = net.obteren.chart.ChartUtils.updateTag(element.getOoxmlDrawingElement(), null);
                     element.setOoxmlDrawingElement(drawingElement);
                     element.setPopulated(true);
                     element.setChartData(data);
@@ -268,14 +268,14 @@ namespace net.obteren.xmlreport {
             }
             try {
                 p = this.procReport.getChartProvider();
-                if ((p == (ChartProvider)null)) {
+                if ((p == null)) {
                     // Without a chart provider no picture can be built, so the tag fails with
                     // error code 28.
-                    throw new TagException(28, "ChartProvider is not loaded. Check for mismatched assembly versions.", ((net.obteren.tags.BaseTag)null));
+                    throw new TagException(28, "ChartProvider is not loaded. Check for mismatched assembly versions.", null);
                 }
                 int renderType = this.procReport.getChartRenderType();
                 this.procReport.checkTimeout();
-                global::net.obteren.document.element.ElementPict replace = ((global::net.obteren.document.element.ElementPict)new global::net.obteren.document.element.ElementPict(this.destHdr, p.buildChart(mlCarrier, data, ((global::java.lang.Integer)dimensions.first).intValue(), ((global::java.lang.Integer)dimensions.second).intValue(), locale, this.destHdr.getTheme(), renderType, this.destHdr).getStream(), ((global::net.obteren.tags.BaseTag)((net.obteren.tags.ChartTag)tag)), renderType));
+                global::net.obteren.document.element.ElementPict replace = new global::net.obteren.document.element.ElementPict(this.destHdr, p.buildChart(mlCarrier, data, ((global::java.lang.Integer)dimensions.first).intValue(), ((global::java.lang.Integer)dimensions.second).intValue(), locale, this.destHdr.getTheme(), renderType, this.destHdr).getStream(), tag, renderType);
                 this.procReport.checkTimeout();
                 replace.setExtent(new global::net.obteren.document.element.drawing.ExtentProperty(((global::java.lang.Integer)dimensions.first), ((global::java.lang.Integer)dimensions.second)));
                 // In spreadsheet templates the picture gets wrap value 110 and z-index 1;
@@ -285,7 +285,7 @@ namespace net.obteren.xmlreport {
                     replace.setZIndex(1L);
                 }
                 else {
-                    replace.setZIndex(((object)element != (object)null ? element.getZIndex() : 0L));
+                    replace.setZIndex((element != null ? element.getZIndex() : 0L));
                 }
                 replace.setPopulated(true);
                 return this.processElement(docIterator, replace, true);
@@ -299,15 +299,15 @@ namespace net.obteren.xmlreport {
         private global::net.obteren.util.TwoTuple calculateChartDimensions(global::net.obteren.document.element.ElementChart element) {
             // Width and height come straight from the template chart's extent, so the picture has
             // the same size as the placeholder.
-            return new global::net.obteren.util.TwoTuple(((global::java.lang.Integer)(global::java.lang.Integer)global::java.lang.Integer.valueOf(((int)(global::System.Int32)element.getExtent().getWidth())))
-			, ((global::java.lang.Integer)(global::java.lang.Integer)global::java.lang.Integer.valueOf(((int)(global::System.Int32)element.getExtent().getHeight()))))
+            return new global::net.obteren.util.TwoTuple(global::java.lang.Integer.valueOf(element.getExtent().getWidth())
+			, global::java.lang.Integer.valueOf(element.getExtent().getHeight()))
 			;
         }
         
         private global::net.obteren.chart.chartml.IChartMLCarrier generateChartMl(global::net.obteren.tags.ChartTag tag, global::net.obteren.chart.datasource.IChartDataSet data, int width, int height) {
             try {
                 this.procReport.checkTimeout();
-                global::net.obteren.chart.chartml.IChartMLCarrier mlCarrier = ((global::net.obteren.chart.chartml.IChartMLCarrier)((global::net.obteren.chart.chartml.IChartMLCarrier)net.obteren.chart.ChartUtils.toChartML(tag, data, this.destHdr.getTemplateOfficeVersion())));
+                global::net.obteren.chart.chartml.IChartMLCarrier mlCarrier = net.obteren.chart.ChartUtils.toChartML(tag, data, this.destHdr.getTemplateOfficeVersion());
                 ((global::net.obteren.format.ChartMLCarrier)mlCarrier).setWidth(width);
                 ((global::net.obteren.format.ChartMLCarrier)mlCarrier).setHeight(height);
                 data.applyChartML(mlCarrier, this.destHdr);
@@ -336,8 +336,8 @@ namespace net.obteren.xmlreport {
                 for (int i = 0; ((i >= data.graphs().size()) == false); i += 1) {
                     bool is3D = tag.is3D(i);
                     int plots = 0;
-                    for (global::java.util.Iterator enumerator = ((global::net.obteren.chart.datasource.IGraphDataSet)((global::net.obteren.chart.datasource.IGraphDataSet)data.graphs().get(i))).getSeries().iterator(); enumerator.hasNext(); ) {
-                        global::net.obteren.chart.IChartSeries series = ((global::net.obteren.chart.IChartSeries)((global::net.obteren.chart.IChartSeries)enumerator.next()));
+                    for (global::java.util.Iterator enumerator = ((global::net.obteren.chart.datasource.IGraphDataSet)data.graphs().get(i)).getSeries().iterator(); enumerator.hasNext(); ) {
+                        global::net.obteren.chart.IChartSeries series = (global::net.obteren.chart.IChartSeries)enumerator.next();
                         plots += series.getPlotPoints().Length;
                     }
                     // Each graph may hold at most 4000 points when 3D and 32000 otherwise; all
@@ -362,27 +362,27 @@ namespace net.obteren.xmlreport {
             if (global::java.lang.String.instancehelper_length(text) == 0) {
                 return docIterator;
             }
-            if ((object)this.expandOutSetting == (object)global::net.obteren.util.enums.TextModeSetting.TRIM) {
-                text = ((string)(string)global::java.lang.String.instancehelper_trim(text));
+            if (expandOutSetting == util.enums.TextModeSetting.TRIM) {
+                text = global::java.lang.String.instancehelper_trim(text);
             }
             try {
-                global::net.obteren.document.element.ElementChar charOn = ((global::net.obteren.document.element.ElementChar)((global::net.obteren.document.element.ElementChar)this.documentStack.getTopRunStack().getPrevChar()));
-                if ((object)charOn == (object)null) {
+                global::net.obteren.document.element.ElementChar charOn = this.documentStack.getTopRunStack().getPrevChar();
+                if (charOn == null) {
                     TRAP.trap();
-                    charOn = new global::net.obteren.document.element.ElementChar(((global::net.obteren.document.IPropParent)this.getDestHeader()));
+                    charOn = new global::net.obteren.document.element.ElementChar(this.getDestHeader());
                 }
                 // Text without complex script needs no splitting; a changed character format, if
                 // any, is emitted before the text.
                 if (!net.obteren.xmlreport.layout.TextRegionUtil.needsComplexScriptHandling(text)) {
-                    global::net.obteren.document.element.ElementChar updatedChar = ((global::net.obteren.document.element.ElementChar)((global::net.obteren.document.element.ElementChar)net.obteren.xmlreport.layout.TextRegionUtil.getUpdatedCharForUniformText(text, charOn)));
+                    global::net.obteren.document.element.ElementChar updatedChar = net.obteren.xmlreport.layout.TextRegionUtil.getUpdatedCharForUniformText(text, charOn);
                     if (updatedChar != null) {
                         charOn = updatedChar;
                         docIterator = this.processElement(docIterator, charOn, false);
                     }
                     return this.processElement(docIterator, new global::net.obteren.document.element.ElementText(text), true);
                 }
-                global::java.util.List chunkList = ((global::java.util.List)(global::java.util.List)net.obteren.xmlreport.layout.TextRegionUtil.splitByRegion(text, charOn.getCharset(), charOn.getLocale()));
-                global::net.obteren.util.enums.TextModeSetting expandOutSetting = ((global::net.obteren.util.enums.TextModeSetting)(global::net.obteren.util.enums.TextModeSetting)this.expandOutSetting);
+                global::java.util.List chunkList = net.obteren.xmlreport.layout.TextRegionUtil.splitByRegion(text, charOn.getCharset(), charOn.getLocale());
+                global::net.obteren.util.enums.TextModeSetting expandOutSetting = this.expandOutSetting;
                 // Inside a sheet the trim setting is not passed on to the chunks, so each chunk is
                 // processed with the default mode.
                 if (this.sheetOn != null) {
@@ -410,19 +410,19 @@ namespace net.obteren.xmlreport {
         private bool isPreviousElemAForeach(global::net.obteren.tags.IfTag ifTag) {
             global::net.obteren.document.element.Element prev;
             // Character-format elements between the if tag and what precedes it are skipped.
-            for (prev = ((global::net.obteren.document.element.Element)ifTag.getPrev()); ((object)prev is global::net.obteren.document.element.ElementChar); prev = prev.getPrev()) {
+            for (prev = ifTag.getPrev(); (prev is global::net.obteren.document.element.ElementChar); prev = prev.getPrev()) {
             }
-            return (object)prev is global::net.obteren.tags.ForEachTag;
+            return prev is global::net.obteren.tags.ForEachTag;
         }
 
         private void processFieldIndexEntryIfAny(global::net.obteren.document.DocBody docBody, global::net.obteren.document.DocIterator docIterator) {
             // An index entry is only rebuilt when it comes right after text just written to the
             // body.
-            if ((object)docIterator.peek() is global::net.obteren.document.element.field.ElementFieldIndexEntry && (object)docBody.getLast() is global::net.obteren.document.element.ElementText) {
-                global::net.obteren.document.element.field.ElementFieldIndexEntry entry = (global::net.obteren.document.element.field.ElementFieldIndexEntry)(global::net.obteren.document.element.field.ElementFieldIndexEntry)docIterator.next();
+            if (docIterator.peek() is global::net.obteren.document.element.field.ElementFieldIndexEntry && docBody.getLast() is global::net.obteren.document.element.ElementText) {
+                global::net.obteren.document.element.field.ElementFieldIndexEntry entry = (global::net.obteren.document.element.field.ElementFieldIndexEntry)docIterator.next();
                 // The copy gets a new body, as a field copied to the output does (the walk adds its children).
                 entry = new global::net.obteren.document.element.field.ElementFieldIndexEntry(entry, global::net.obteren.document.element.Element.COPY_MODE_NEW);
-                global::net.obteren.document.element.ElementText elementText = (global::net.obteren.document.element.ElementText)(global::net.obteren.document.element.ElementText)docBody.getLast();
+                global::net.obteren.document.element.ElementText elementText = (global::net.obteren.document.element.ElementText)docBody.getLast();
                 // The entry carries the expanded text written just before it, so the index shows
                 // output text and not the template tag.
                 entry.setTextAfterTagExpansion(elementText.getText());

@@ -179,7 +179,7 @@ namespace net.obteren.xmlreport
         {
             if (this.bookmarkOn != null)
             {
-                this.processElement((DocIterator) null, new ElementMarkEnd(this.bookmarkOn), true);
+                this.processElement(null, new ElementMarkEnd(this.bookmarkOn), true);
                 this.bookmarkOn = null;
             }
             this.documentStack.popStackRun();
@@ -301,7 +301,7 @@ namespace net.obteren.xmlreport
                         this.docPosOn.pushTableStack();
                     // Each table start attaches fresh VertMergeInfo to the iterator. Types 17 and
                     // 18 later read it back through getVertMergInfo.
-                    i.setObject(new XmlSubNodeVisitor.VertMergeInfo((XmlSubNodeVisitor.AccessMarker)null));
+                    i.setObject(new XmlSubNodeVisitor.VertMergeInfo(null));
                     break;
                 case 16:
                     if (this.docPosOn.getTableDepth() < i.getTableDepth())

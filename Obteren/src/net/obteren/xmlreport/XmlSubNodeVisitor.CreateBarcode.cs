@@ -115,7 +115,7 @@ namespace net.obteren.xmlreport
 				// Nearest neighbour keeps module edges sharp; smoothing would blur bars and can
 				// make the code unreadable.
 				graphics2D.setRenderingHint(global::java.awt.RenderingHints.KEY_INTERPOLATION, global::java.awt.RenderingHints.VALUE_INTERPOLATION_NEAREST_NEIGHBOR);
-				graphics2D.drawImage(bufferedImage, 0, 0, width, height, (global::java.awt.image.ImageObserver)null);
+				graphics2D.drawImage(bufferedImage, 0, 0, width, height, null);
 				graphics2D.dispose();
 				bufferedImage = scaledImage;
 			}

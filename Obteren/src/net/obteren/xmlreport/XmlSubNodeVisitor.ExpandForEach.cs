@@ -798,7 +798,7 @@ public partial class XmlSubNodeVisitor
 
                         while (itemCnt3.hasNext())
                         {
-                            Element element = (Element) itemCnt3.next();
+                            Element element = itemCnt3.next();
 
                             // once we found the skip, the next end if is the one that terminates it no matter what the
                             // next is.

@@ -552,7 +552,7 @@ namespace net.obteren.xmlreport
 							TRAP.trap(!(vertMergeInfo1 is VertMergeInfo));
 							var vertMergeInfo = (VertMergeInfo)vertMergeInfo1;
 							var table6d = (ElementTable)destBody.getLast();
-							if (tableStack.size() == 0 || ((TwoTuple)tableStack.peek()).second != (object)table6d)
+							if (tableStack.size() == 0 || ((TwoTuple)tableStack.peek()).second != table6d)
 							{
 								tableStack.push(new TwoTuple(vertMergeInfo, table6d));
 							}

@@ -651,7 +651,7 @@ namespace net.obteren.xmlreport
 
 			// The section must be the one on top of the replacement stack, compared by reference,
 			// and must break the page.
-			return e is ElementSectionEnd && ((ElementSectionEnd) e).getSection().getPageBreak() == 1 && (object) ((ElementSectionEnd) e).getSection() == pptxSectionToReplace.peek();
+			return e is ElementSectionEnd && ((ElementSectionEnd) e).getSection().getPageBreak() == 1 && ((ElementSectionEnd) e).getSection() == pptxSectionToReplace.peek();
 		}
 
 		/// <param name="oldSection">
@@ -994,7 +994,7 @@ namespace net.obteren.xmlreport
 					{
 						// Each table gets fresh merge info, and each row resets the cells-added
 						// flag.
-						reader.setObject(new VertMergeInfo((AccessMarker)null));
+						reader.setObject(new VertMergeInfo(null));
 						break;
 					}
 

@@ -283,13 +283,13 @@ namespace net.obteren.xmlreport
 										// after accepting the tag tells whether the switch
 										// recorded a value that case tags in later cells must
 										// match.
-										int size = ((global::java.util.Vector)switchResultOn).size();
+										int size = switchResultOn.size();
 										bool processSwitch = !skipCaseBlock && !skipIfBlock && !tableData.isIgnored(row, column) && !skipSwitchCells;
 										if (processSwitch)
 										{
 											docIterator = element.accept(this, docIterator, 0);
 										}
-										bool switchPushed = ((global::java.util.Vector)switchResultOn).size() > size;
+										bool switchPushed = switchResultOn.size() > size;
 										if (switchPushed)
 										{
 											continueData.switchTagWithCells = true;
@@ -833,7 +833,7 @@ namespace net.obteren.xmlreport
 		[global::IKVM.Attributes.LineNumberTable(8597)]
 		private bool isCaseTagTrue(global::net.obteren.tags.CaseTag caseTag, object switchValue)
 		{
-			return isCaseTagTrue(caseTag, switchValue, (global::net.obteren.tags.SwitchTag)null);
+			return isCaseTagTrue(caseTag, switchValue, null);
 		}
 	}
 }

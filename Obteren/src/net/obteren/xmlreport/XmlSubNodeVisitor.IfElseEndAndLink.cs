@@ -39,8 +39,8 @@ namespace net.obteren.xmlreport
                 this.destBody.pop();
                 if (this.destBody.getElementBody() == null)
                 {
-                    this.destBody.add((Element)prevPara.duplicate(1, 0));
-                    this.destBody.add((Element)prevChar.duplicate(1, 0));
+                    this.destBody.add(prevPara.duplicate(1, 0));
+                    this.destBody.add(prevChar.duplicate(1, 0));
                 }
             }
 
@@ -93,7 +93,7 @@ namespace net.obteren.xmlreport
                             // Cells are always duplicated even when skipped, otherwise rows would
                             // lose columns; vertical merge tracking is kept in step for the same
                             // reason.
-                            bodySnapshot.add((Element)this.dupCell(iter, elem, true));
+                            bodySnapshot.add(this.dupCell(iter, elem, true));
                             if (cell.isVertMerged())
                                 (getVertMergInfo(iter)).addCell(cell);
                             (getVertMergInfo(iter)).lastCellWasRegular(true);
@@ -101,14 +101,14 @@ namespace net.obteren.xmlreport
                         else if (this.destHdr.isPowerPointTemplate() && elem is ElementSectionEnd && ((ElementSectionEnd)elem).getSection().getPageBreak() == 1 && slideSection == null && !sectionFollowsTextbox)
                         {
                             slideSection = ((ElementSectionEnd)elem).getSection();
-                            bodySnapshot.add((Element)slideSection.duplicate(1, 0));
+                            bodySnapshot.add(slideSection.duplicate(1, 0));
                         }
                         else if (elem is ElementSection && ((ElementSection)elem).getPageBreak() == 1 && !sectionFollowsTextbox)
                         {
                             if (this.destHdr.isDocxTemplate())
                                 bodySnapshot.add(elem.duplicate(1, 0));
                             else if (this.destHdr.isPowerPointTemplate() && lastSection != null)
-                                bodySnapshot.add((Element)lastSection.duplicate(1, 0));
+                                bodySnapshot.add(lastSection.duplicate(1, 0));
                             lastSection = (ElementSection)elem;
                         }
                         else
@@ -192,7 +192,7 @@ namespace net.obteren.xmlreport
                             if (this.destBody.getElementBody() != null && this.destBody.getElementBody() is ElementPara && prevPara != null)
                             {
                                 ElementPara bodyPara = (ElementPara)this.destBody.getElementBody();
-                                if (bodyPara.isEmpty() && !prevPara.getProps().equals((object)bodyPara.getProps()))
+                                if (bodyPara.isEmpty() && !prevPara.getProps().equals(bodyPara.getProps()))
                                     bodyPara.getProps().assign(prevPara.getProps());
                             }
 
@@ -230,8 +230,8 @@ namespace net.obteren.xmlreport
                                     this.destBody.setSkipNextPsuedoEnd(true);
                                 else
                                 {
-                                    this.destBody.add((Element)prevPara.duplicate(1, 0));
-                                    this.destBody.add((Element)prevChar.duplicate(1, 0));
+                                    this.destBody.add(prevPara.duplicate(1, 0));
+                                    this.destBody.add(prevChar.duplicate(1, 0));
                                 }
                             }
 
@@ -301,7 +301,7 @@ namespace net.obteren.xmlreport
             if (dataXml != null)
             {
                 dataXml.addAttribute("value", !isTrue ? "false" : "true");
-                this.listDataXmlElements.add((object)dataXml);
+                this.listDataXmlElements.add(dataXml);
             }
 
             if (isTrue)
@@ -505,7 +505,7 @@ namespace net.obteren.xmlreport
                 dataXml.addAttribute("value", url);
             // Links cannot nest; a new link while one is open or empty is a tag error.
             if (this.documentStack.getTopRunStack().getLinkState() != LinkType.NONE)
-                throw new TagException(9, (string)null, tag);
+                throw new TagException(9, null, tag);
             if (url == null)
                 url = "";
             string linkType = tag.getAttribute("type");

@@ -120,8 +120,8 @@ namespace net.obteren.xmlreport
                     // content follows, so that this content has a paragraph to land in.
                     if ((element2 != null) && !(element2 is ElementPara))
                     {
-                        body.add(index, (net.obteren.document.element.Element) ts.topPara.duplicate(3, 0));
-                        ((ElementPara) body.get(index)).getElementBody().add((net.obteren.document.element.Element) ts.topChar.duplicate(3, 0));
+                        body.add(index, ts.topPara.duplicate(3, 0));
+                        ((ElementPara) body.get(index)).getElementBody().add(ts.topChar.duplicate(3, 0));
                     }
                 }
             }
@@ -138,7 +138,7 @@ namespace net.obteren.xmlreport
                 }
                 else
                 {
-                    this.destBody.add((net.obteren.document.element.Element) ts.topPara.duplicate(3, 0));
+                    this.destBody.add(ts.topPara.duplicate(3, 0));
                     ElementChar element = (ts.topChar == null) ? new ElementChar(this.getDestHeader().getStyle(ts.topPara.getProps().getStyle())) : ts.topChar.duplicate(3, 0);
                     this.destBody.add(element);
                 }
@@ -371,7 +371,7 @@ namespace net.obteren.xmlreport
                         }
                         else if (!((o is ElementParaEnd) && dec && (body.getDepth() == 1)))
                         {
-                            body.add((net.obteren.document.element.Element) o.duplicate(1, 0));
+                            body.add(o.duplicate(1, 0));
                         }
                         continue;
                     }

@@ -73,7 +73,7 @@ namespace net.obteren.xmlreport
 						{
 							string sp = outTag.getAttribute("equation");
 
-							data = MacroEvaluator.evaluate(state, sp, (MacroEvaluator.VariableEval)null, nodeStack.getTopNode(outTag.getDatasource()), nodeStack.getArray(), locale, properties);
+							data = MacroEvaluator.evaluate(state, sp, null, nodeStack.getTopNode(outTag.getDatasource()), nodeStack.getArray(), locale, properties);
 						}
 						catch (Exception ex)
 						{

@@ -138,7 +138,7 @@ namespace net.obteren.xmlreport
                         var parentPara = (ElementPara) elementBody;
                         var arrayList = parentPara.getElementBody();
                         var checkLastEle = true;
-                        var arrayListIterator = (ListIterator) arrayList.listIterator(arrayList.size());
+                        var arrayListIterator = arrayList.listIterator(arrayList.size());
                         while (checkLastEle && arrayListIterator.hasPrevious())
                         {
                             var lastElementInPara = (Element) arrayListIterator.previous();
@@ -342,7 +342,7 @@ namespace net.obteren.xmlreport
                                 cell.setFormula(text.getText());
                                 try
                                 {
-                                    text.setText(Object.instancehelper_toString(MacroEvaluator.evaluate(buffer.toString(), (MacroEvaluator.VariableEval) null, (IMacroState) null, this.properties)));
+                                    text.setText(Object.instancehelper_toString(MacroEvaluator.evaluate(buffer.toString(), null, null, this.properties)));
                                 }
                                 catch (DataSourceException)
                                 {

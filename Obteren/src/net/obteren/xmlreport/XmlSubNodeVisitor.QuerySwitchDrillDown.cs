@@ -140,8 +140,8 @@ namespace net.obteren.xmlreport
             {
                 if (sectOn && !destBody.isParagraph())
                 {
-                    destBody.add((Element)start.topPara.duplicate(1, 0));
-                    destBody.add((Element)start.topChar.duplicate(1, 0));
+                    destBody.add(start.topPara.duplicate(1, 0));
+                    destBody.add(start.topChar.duplicate(1, 0));
                 }
 
                 TRAP.trap(destBody.getDepth() < 2);
@@ -280,7 +280,7 @@ namespace net.obteren.xmlreport
             java.lang.StringBuilder cellText = documentStack.getTopRunStack().getCellText();
             if (cellText != null && cellText.length() > 0)
             {
-                destBody.add((Element)new ElementText(cellText));
+                destBody.add(new ElementText(cellText));
                 documentStack.getTopRunStack().clearCellText();
             }
         }
@@ -378,27 +378,27 @@ namespace net.obteren.xmlreport
             // An embed with no entry or no data is returned untouched, and so is an object type
             // that is not a spreadsheet, slide or word-processing document.
             if (embed == null || embed.getData() == null)
-                return (Element)element;
+                return element;
             ProcessOpenXml openXml;
             try
             {
                 if (element.isExcelObject())
                 {
-                    openXml = new ProcessXlsx((InputStream)new ByteArrayInputStream(embed.getData()));
+                    openXml = new ProcessXlsx(new ByteArrayInputStream(embed.getData()));
                 }
                 else if (element.isPowerPointObject())
                 {
-                    openXml = new ProcessPptx((InputStream)new ByteArrayInputStream(embed.getData()));
+                    openXml = new ProcessPptx(new ByteArrayInputStream(embed.getData()));
                 }
                 else if (element.isWordObject())
                 {
-                    openXml = new ProcessDocx((InputStream)new ByteArrayInputStream(embed.getData()));
+                    openXml = new ProcessDocx(new ByteArrayInputStream(embed.getData()));
                 }
                 else
                 {
                     if (log.isInfoEnabled())
                         log.info(new java.lang.StringBuilder().append("Don't know how to process embedded objects of type ").append(element.getName()).toString());
-                    return (Element)element;
+                    return element;
                 }
             }
             catch (SetupException e)
@@ -425,7 +425,7 @@ namespace net.obteren.xmlreport
                     int copiedEmbed = destHdr.addCopiedEmbed(embed.getFilename(), embed.getData(), embed.getRelationship());
                     ElementObject elementObject = new ElementObject(element);
                     elementObject.setEmbedIndex(copiedEmbed);
-                    return (Element)elementObject;
+                    return elementObject;
                 }
                 openXml.docToken = processed;
                 openXml.processComplete();
@@ -436,14 +436,14 @@ namespace net.obteren.xmlreport
                 if (proc.getModeProcessEmbedded() != 4)
                 {
                     int resolution = DrawingMLGraphics.getDPI();
-                    ProcessImage processImage = new ProcessImage((InputStream)new ByteArrayInputStream(array), 1, resolution);
+                    ProcessImage processImage = new ProcessImage(new ByteArrayInputStream(array), 1, resolution);
                     processImage.setRenderPages("0");
                     processImage.setRenderExtent(7);
                     processImage.processSetup();
                     processImage.processComplete();
                     java.awt.image.BufferedImage image = ImageHandler.bitmapToImage((byte[])processImage.getPages().get(0), 1);
                     byte[] bitmap = ImageHandler.imageToBitmap(image, resolution, 1);
-                    imageIndex = destHdr.addPicture((string)null, 1, bitmap, false);
+                    imageIndex = destHdr.addPicture(null, 1, bitmap, false);
                 }
             }
             catch (Exception e) when (e is AlreadyProcessedException || e is TemplateParseException || e is IOException || e is OutputLimitationException || e is SetupException)
@@ -460,7 +460,7 @@ namespace net.obteren.xmlreport
             elementObject2.setEmbedIndex(num2);
             if (imageIndex != -1)
                 elementObject2.setImageIndex(imageIndex);
-            return (Element)elementObject2;
+            return elementObject2;
         }
     }
 }

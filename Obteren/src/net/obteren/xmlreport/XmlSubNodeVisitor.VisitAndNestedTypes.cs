@@ -369,7 +369,7 @@ namespace net.obteren.xmlreport
         /// </summary>
         private bool textContainsArabic(char c)
         {
-            int ch = (int) c;
+            int ch = c;
             if (java.lang.Character.UnicodeBlock.of(ch) == Character.UnicodeBlock.ARABIC ||
                 java.lang.Character.UnicodeBlock.of(ch) == Character.UnicodeBlock.HEBREW ||
                 java.lang.Character.UnicodeBlock.of(ch) == Character.UnicodeBlock.DEVANAGARI)

@@ -220,11 +220,11 @@ namespace net.obteren.xmlreport
 			XmlSubNodeVisitor visitor;
 			if (caller != null)
 			{
-				visitor = new XmlSubNodeVisitor(caller, doc, (ProcessReportAPI)proc);
+				visitor = new XmlSubNodeVisitor(caller, doc, proc);
 			}
 			else
 			{
-				visitor = new XmlSubNodeVisitor(dataProviders, doc, (ProcessReportAPI)proc, phoneHomeStats, errorHandler);
+				visitor = new XmlSubNodeVisitor(dataProviders, doc, proc, phoneHomeStats, errorHandler);
 			}
 			try
 			{
@@ -262,7 +262,7 @@ namespace net.obteren.xmlreport
 						Element element = docIterator.next();
 						// Keeps a countdown between timeout checks and returns the updated count,
 						// so the check does not run on every element.
-						throttle = ProcessReport.checkTimeoutThrottled((ProcessReportAPI)proc, throttle);
+						throttle = ProcessReport.checkTimeoutThrottled(proc, throttle);
 						if (errorHandler.isVerifyOn())
 						{
 							errorHandler.verify(element);
@@ -325,7 +325,7 @@ namespace net.obteren.xmlreport
 								// b".
 								for (;;)
 								{
-									paramThrottle = ProcessReport.checkTimeoutThrottled((ProcessReportAPI)proc, paramThrottle);
+									paramThrottle = ProcessReport.checkTimeoutThrottled(proc, paramThrottle);
 									int varStart = sb.indexOf("${", start);
 									if (varStart == -1)
 									{
@@ -414,7 +414,7 @@ namespace net.obteren.xmlreport
 		{
 			int mergeStyles = useChildStyles ? 1 : 0;
 			Document dest = new Document(src.getHeader());
-			XmlSubNodeVisitor parentVisitor = new XmlSubNodeVisitor((ProcessReportAPI)processReport, dest, (UdtUpdate[])null);
+			XmlSubNodeVisitor parentVisitor = new XmlSubNodeVisitor(processReport, dest, null);
 			DocumentImporter documentImporter = new DocumentImporter(parentVisitor);
 			return documentImporter.mergePodDocument(src, podDocument, ImportTag.StripMode.bdrn, mergeStyles != 0, false);
 		}

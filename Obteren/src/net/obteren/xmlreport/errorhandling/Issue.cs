@@ -36,13 +36,13 @@ namespace net.obteren.xmlreport.errorhandling
 		{
 			// The cast to Tag lets a null tag through unchanged, but a non-null BaseTag that is
 			// not a Tag fails here.
-			return new Warning(type, (Tag) tag, formatMessage("warning", tag, message));
+			return new Warning(type, tag, formatMessage("warning", tag, message));
 		}
 
 		[LineNumberTable(48), MethodImpl(MethodImplOptions.NoInlining)]
 		private static Issue newError(Type issueType, BaseTag tag, string message)
 		{
-			return new Error(issueType, (Tag) tag, formatMessage("error", tag, message));
+			return new Error(issueType, tag, formatMessage("error", tag, message));
 		}
 
 		[LineNumberTable(new byte[]
@@ -109,7 +109,7 @@ namespace net.obteren.xmlreport.errorhandling
 		{
 			// This issue has no tag and skips formatMessage, so its message gets no "warning"
 			// prefix or tag text.
-			return new Warning(Issue.Type.UNSUPPORTED_FEATURE, (Tag) null, message);
+			return new Warning(Issue.Type.UNSUPPORTED_FEATURE, null, message);
 		}
 
 		[LineNumberTable(new byte[]

@@ -104,7 +104,7 @@ namespace net.obteren.xmlreport.layout
             // A block already marked off-page (status 1) is neither counted nor placed again.
             // Without this check a block pushed off on an earlier pass would be counted again and
             // change the pass-count comparison.
-            if ((sbyte) block.getStatus() == (sbyte) 1)
+            if ((sbyte) block.getStatus() == 1)
             {
                 return;
             }
@@ -660,7 +660,7 @@ namespace net.obteren.xmlreport.layout
                     storyOn.stateOn.xPos = storyOn.stateOn.leftEdge + storyOn.stateOn.paraOn.getProps().getCalculatedIndent().getLeft().intValue();
                     element.setXPos(storyOn.stateOn.xPos);
                     storyOn.stateOn.xPos += width;
-                    storyOn.stateOn.lineOn = new global::net.obteren.document.element.ElementEoln((byte) 2);
+                    storyOn.stateOn.lineOn = new global::net.obteren.document.element.ElementEoln(2);
                     ((global::net.obteren.document.element.ElementEoln) storyOn.stateOn.lineOn).setInsertedManually(true);
                     storyOn.stateOn.lineOn.setBlockAscent(height);
                     storyOn.stateOn.lineOn.setTextWidth(width);
@@ -719,8 +719,8 @@ namespace net.obteren.xmlreport.layout
             // scale 0.5 give an offset of 500 EMU.
             int ptsOffsetX = (int) (childX * scaleX - childTopLeftX * scaleX);
             int ptsOffsetY = (int) (childY * scaleY - childTopLeftY * scaleY);
-            child.left = global::java.lang.Integer.valueOf(parent.getLeft() + global::net.obteren.util.Convert.emuToTwips((float) ptsOffsetX));
-            child.top = global::java.lang.Integer.valueOf(parent.getTop() + global::net.obteren.util.Convert.emuToTwips((float) ptsOffsetY));
+            child.left = global::java.lang.Integer.valueOf(parent.getLeft() + global::net.obteren.util.Convert.emuToTwips(ptsOffsetX));
+            child.top = global::java.lang.Integer.valueOf(parent.getTop() + global::net.obteren.util.Convert.emuToTwips(ptsOffsetY));
             // Children take their parent's reference frame and wrap settings, so they are placed
             // the same way as the group.
             child.positionHorizontalRelative = new global::net.obteren.document.element.drawing.HorzPositionRelativeProperty(parent.getPositionHorizontalRelative());
@@ -882,8 +882,8 @@ namespace net.obteren.xmlreport.layout
             if (drawing.isPositionAbsolute())
             {
                 elmtPict.msoWrap = new global::net.obteren.document.element.drawing.WrapProperty(drawing.getWrap());
-                elmtPict.positionHorizontalRelative = new global::net.obteren.document.element.drawing.HorzPositionRelativeProperty((byte) 10);
-                elmtPict.positionVerticalRelative = new global::net.obteren.document.element.drawing.VertPositionRelativeProperty((byte) 20);
+                elmtPict.positionHorizontalRelative = new global::net.obteren.document.element.drawing.HorzPositionRelativeProperty(10);
+                elmtPict.positionVerticalRelative = new global::net.obteren.document.element.drawing.VertPositionRelativeProperty(20);
             }
             elmtPict.setZIndex(drawing.getZLevel());
             // A drawing position of -1 is not set, so the picture's stays unset (null).
@@ -928,7 +928,7 @@ namespace net.obteren.xmlreport.layout
             {
                 // The first child that did not fit is split: the parts before the break stay here
                 // and the rest go to the front of the linked box.
-                var breakResult = global::net.obteren.xmlreport.layout.PageBreakHandler.breakElement((global::net.obteren.document.element.Element) fieldsParentBody.get(nextEmptyIndex), (byte) 7, false, this.docState.getProc().isReportTypeOpenXml());
+                var breakResult = global::net.obteren.xmlreport.layout.PageBreakHandler.breakElement((global::net.obteren.document.element.Element) fieldsParentBody.get(nextEmptyIndex), 7, false, this.docState.getProc().isReportTypeOpenXml());
                 fieldsParentBody.remove(nextEmptyIndex);
                 var anotherBody = textboxOverflowing.getLinkNextTextbox().getElementBody();
                 // The linked box's content is replaced, not added to.
@@ -1475,8 +1475,8 @@ namespace net.obteren.xmlreport.layout
             {
                 textboxOn.left = global::java.lang.Integer.valueOf(0);
                 textboxOn.top = global::java.lang.Integer.valueOf(0);
-                textboxOn.positionHorizontalRelative = new global::net.obteren.document.element.drawing.HorzPositionRelativeProperty((byte) 10);
-                textboxOn.positionVerticalRelative = new global::net.obteren.document.element.drawing.VertPositionRelativeProperty((byte) 21);
+                textboxOn.positionHorizontalRelative = new global::net.obteren.document.element.drawing.HorzPositionRelativeProperty(10);
+                textboxOn.positionVerticalRelative = new global::net.obteren.document.element.drawing.VertPositionRelativeProperty(21);
             }
             // Vertical layout flow swaps width and height here, and they are swapped back in
             // applyVerticalRotation.

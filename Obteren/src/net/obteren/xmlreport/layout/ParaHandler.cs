@@ -1019,7 +1019,7 @@ namespace net.obteren.xmlreport.layout
                         if (storyOn.stateOn.prevPara.getProps().getStyle() == null && para.getProps().getStyle() == null
                             || (storyOn.stateOn.prevPara.getProps().getStyle() != null
                             && java.lang.String.instancehelper_length(storyOn.stateOn.prevPara.getProps().getStyle()) > 0
-                            && java.lang.String.instancehelper_equals(storyOn.stateOn.prevPara.getProps().getStyle(), (System.Object)para.getProps().getStyle())))
+                            && java.lang.String.instancehelper_equals(storyOn.stateOn.prevPara.getProps().getStyle(), para.getProps().getStyle())))
                         {
                             if (storyOn.stateOn.prevPara.getProps().getCalculatedContextualSpacing() || para.getProps().getCalculatedContextualSpacing())
                             {
@@ -1196,13 +1196,13 @@ namespace net.obteren.xmlreport.layout
                     if (absPos.getParent() is ElementPara)
                     {
                         ElementPara parent = (ElementPara)absPos.getParent();
-                        if (!((System.Object)parent.getParent()).Equals(paraOn.getParent()))
+                        if (!parent.getParent().Equals(paraOn.getParent()))
                         {
                             continue;
                         }
                     }
 
-                    if (!((System.Object)paraOn.getParent()).Equals(absPos.getParent().getParent()))
+                    if (!paraOn.getParent().Equals(absPos.getParent().getParent()))
                     {
                         continue;
                     }

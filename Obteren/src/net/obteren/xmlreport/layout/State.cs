@@ -288,7 +288,7 @@ namespace net.obteren.xmlreport.layout
 			prevParaLastLine = source.prevParaLastLine;
 			charOn = source.charOn;
 			containerStack.clear();
-			((Vector) containerStack).addAll(source.containerStack);
+			containerStack.addAll(source.containerStack);
 			hasHardColumnBreak = source.hasHardColumnBreak;
 			colOn = source.colOn;
 			emptyColumn = source.emptyColumn;

@@ -78,7 +78,7 @@ namespace net.obteren.xmlreport.layout
         int lineWidth;
         if (cell == null)
         {
-          lineWidth = story.stateOn.prevPara.getLineWidth(story.sectOn, story.isColumnable(), 0, (ElementTable) null, (ElementRow) null, (ElementCell) null, firstLine);
+          lineWidth = story.stateOn.prevPara.getLineWidth(story.sectOn, story.isColumnable(), 0, null, null, null, firstLine);
         }
         else
         {
@@ -145,7 +145,7 @@ namespace net.obteren.xmlreport.layout
             story.stateOn.yPos += story.stateOn.lineOn.getLineHeight();
             story.stateOn.xPos = story.stateOn.leftEdge + story.stateOn.paraOn.getProps().getCalculatedIndent().getLeft().intValue();
             story.stateOn.newLine(story.isOnPage(doc.getTrailingHeight()));
-            story.stateOn.elemTabOn = (ElementTab) null;
+            story.stateOn.elemTabOn = null;
             // Recurse with the overflow as the watermark. On this second pass spaceWatermark is
             // nonzero, so the branch above clamps the tab instead of wrapping it again.
             this.processTab(doc, story, elementTab, overflow);
@@ -213,7 +213,7 @@ namespace net.obteren.xmlreport.layout
       lineMetrics.yHeight = Math.max(charOn.calcFontSize(this.docState) * 1440 / 144, story.stateOn.lineOn.getTextHeight());
       ElementPara elementPara = story.stateOn.paraOn != null ? story.stateOn.paraOn : story.stateOn.prevPara;
       lineMetrics.xRightmost = story.stateOn.rightEdge - elementPara.getProps().getCalculatedIndent().getRight().intValue();
-      lineMetrics.elemInWay = (ElementAbsPosition) null;
+      lineMetrics.elemInWay = null;
       Iterator iterator = positions.iterator();
       while (iterator.hasNext())
       {
@@ -360,8 +360,8 @@ namespace net.obteren.xmlreport.layout
       // back to the stop.
       if (story.stateOn.tabOn.getTabStop() == 'r')
         return;
-      story.stateOn.tabOn = (TabAttributes) null;
-      story.stateOn.elemTabOn = (ElementTab) null;
+      story.stateOn.tabOn = null;
+      story.stateOn.elemTabOn = null;
     }
 
     private void emitLineSlice(
@@ -486,7 +486,7 @@ namespace net.obteren.xmlreport.layout
             state.prevTextElement = elementText;
             state.currentSpaceWidth = 0;
           }
-          body.add((Element) element);
+          body.add(element);
           story.stateOn.xPos += width;
           rangeOffset = sliceEnd;
         }
@@ -569,7 +569,7 @@ namespace net.obteren.xmlreport.layout
       // are.
       if (noDisplay)
         return;
-      TableIterator tableIterator = (TableIterator) null;
+      TableIterator tableIterator = null;
       int index = -1;
       int depth = doc.getDepth();
       Element firstEntity = (Element) entities.get(0);
@@ -629,7 +629,7 @@ namespace net.obteren.xmlreport.layout
       int sayStart = 0;
       int prevDescent = 0;
       int currentSpaceWidth = 0;
-      ElementText prevTextElement = (ElementText) null;
+      ElementText prevTextElement = null;
       while (paraFormatter.getPosition() < paraFormatter.getEndIndex())
       {
         TextHandler.LineMetrics lineMetrics = this.resolveLineObstructions(doc, story, positions, container, elementChar, noWrap);
@@ -642,7 +642,7 @@ namespace net.obteren.xmlreport.layout
         // Forces at least one twip so getBlock still places text on an empty line.
         if (!noTextThisLineOk && twips <= 0)
           twips = 1;
-        TextBlockLayout lineLayout = twips > 0 ? paraFormatter.getBlock(twips, noTextThisLineOk, this.docState.isHyphenateBreaks()) : (TextBlockLayout) null;
+        TextBlockLayout lineLayout = twips > 0 ? paraFormatter.getBlock(twips, noTextThisLineOk, this.docState.isHyphenateBreaks()) : null;
         int lineWidth = 0;
         int characterCount = 0;
         if (lineLayout != null)
@@ -726,7 +726,7 @@ namespace net.obteren.xmlreport.layout
             {
               story.stateOn.lineOn = new ElementEoln(2);
               story.stateOn.prevPara.setNumLines(story.stateOn.prevPara.getNumLines() + 1);
-              tableIterator.add((Element) story.stateOn.lineOn);
+              tableIterator.add(story.stateOn.lineOn);
               this.calculateXPosStart(story.stateOn);
               story.stateOn.setTextState(State.TEXT_STATE.EMPTY_LINE);
               story.stateOn.yPos += lineAscent;

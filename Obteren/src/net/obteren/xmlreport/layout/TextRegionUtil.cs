@@ -175,7 +175,7 @@ namespace net.obteren.xmlreport.layout
 			}
 			// Only the first character decides the region, so callers should pass text that needs
 			// no complex handling.
-			int firstChar = (int)text[0];
+			int firstChar = text[0];
 			int region;
 			if (firstChar < 128)
 			{
@@ -262,7 +262,7 @@ namespace net.obteren.xmlreport.layout
 				bool flag = chunk.controlCharValue && expandOutSetting != TextModeSetting.IGNORE;
 				if (flag)
 				{
-					int controlChar = (int)chunk.textValue[0];
+					int controlChar = chunk.textValue[0];
 					if (controlChar == 9)
 					{
 						docIterator = handler.writeElement(new ElementTab(), docIterator, true);
@@ -422,7 +422,7 @@ namespace net.obteren.xmlreport.layout
 				{
 					charRegion = 0;
 				}
-				bool neutral = TextRegionUtil.isNeutral((byte)java.lang.Character.getDirectionality(c));
+				bool neutral = TextRegionUtil.isNeutral(java.lang.Character.getDirectionality(c));
 				bool regionChanged = false;
 				if (!neutral)
 				{

@@ -88,10 +88,10 @@ namespace net.obteren.xmlreport.layout
                 } 
                 // The tuple keeps the section and paragraph current at the time, which buildBodies
                 // later passes to the field.
-                this.toc.add((global::net.obteren.xmlreport.layout.TocIndexHandler.TOCParaTuple)new global::net.obteren.xmlreport.layout.TocIndexHandler.TOCParaTuple(toc, this.sectOn, this.paraOn));
+                this.toc.add(new global::net.obteren.xmlreport.layout.TocIndexHandler.TOCParaTuple(toc, this.sectOn, this.paraOn));
             } 
             else if (ele is global::net.obteren.document.element.field.ElementFieldIndex) { 
-                this.index.add((global::net.obteren.xmlreport.layout.TocIndexHandler.IndexParaPair)new global::net.obteren.xmlreport.layout.TocIndexHandler.IndexParaPair((global::net.obteren.document.element.field.ElementFieldIndex)ele, this.paraOn));
+                this.index.add(new global::net.obteren.xmlreport.layout.TocIndexHandler.IndexParaPair((global::net.obteren.document.element.field.ElementFieldIndex)ele, this.paraOn));
             } 
             
             // index references are collected here in the order in which they appear in the document
@@ -118,7 +118,7 @@ namespace net.obteren.xmlreport.layout
         /// does.
         /// </summary>
         public virtual void addTupleToToc(global::net.obteren.document.element.field.ElementFieldTOC toc, global::net.obteren.document.element.ElementPara para, global::net.obteren.document.element.ElementSection sect) {
-            this.toc.add((global::net.obteren.xmlreport.layout.TocIndexHandler.TOCParaTuple)new global::net.obteren.xmlreport.layout.TocIndexHandler.TOCParaTuple(toc, sect, para));
+            this.toc.add(new global::net.obteren.xmlreport.layout.TocIndexHandler.TOCParaTuple(toc, sect, para));
         }
         
         /// <summary>
@@ -335,11 +335,11 @@ namespace net.obteren.xmlreport.layout
                     // Paragraphs with the same text share one list, so every mark behind the same
                     // heading text is kept.
                     if (this.markMap.containsKey(paraText)) { 
-                        ((global::java.util.List)this.markMap.get(paraText)).add((object)this.markOn);
+                        ((global::java.util.List)this.markMap.get(paraText)).add(markOn);
                     } 
                     else { 
                         global::java.util.ArrayList arr = new global::java.util.ArrayList(); 
-                        ((global::java.util.List)arr).add((object)this.markOn); 
+                        ((global::java.util.List)arr).add(markOn); 
                         this.markMap.put(paraText, arr); 
                     } 
                     if (toc.isSequenceTOC()) { 
@@ -349,7 +349,7 @@ namespace net.obteren.xmlreport.layout
                 } 
                 // When there is no markOn, there are no tabs to look up.
                 global::net.obteren.document.TabsProperty tabs = this.markOn == null ? null : (global::net.obteren.document.TabsProperty)(this.tabMapForToc.get(this.markOn.getOriginalName())); 
-                this.listTocParaPairs.add((global::net.obteren.document.element.field.ElementFieldTOC.ParaPair)new global::net.obteren.document.element.field.ElementFieldTOC.ParaPair(level, para, this.markOn, paraText.Trim(), toc, tabs, inLinkTagInToc));
+                this.listTocParaPairs.add(new global::net.obteren.document.element.field.ElementFieldTOC.ParaPair(level, para, this.markOn, paraText.Trim(), toc, tabs, inLinkTagInToc));
                 // The mark is used up and the loop stops, so a paragraph goes into at most the
                 // first TOC that accepts it.
                 this.markOn = null; 

@@ -62,15 +62,15 @@ namespace net.obteren.xmlreport.xsnv
             this.checkNode(node, dataName);
             // Invariant: nodeStack and dataSourceName are parallel lists, and index i in one
             // belongs to index i in the other.
-            this.nodeStack.add((object)node);
-            this.dataSourceName.add((object)dataName);
+            this.nodeStack.add(node);
+            this.dataSourceName.add(dataName);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable((ushort)114)]
         public virtual DataSourceNode[] getArray()
         {
             // Returns a copy, bottom first. Changing the array does not change the stack.
-            return (DataSourceNode[])(object[])this.nodeStack.toArray((object[])new DataSourceNode[this.nodeStack.size()]);
+            return (DataSourceNode[])this.nodeStack.toArray(new DataSourceNode[this.nodeStack.size()]);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(new byte[] { 159, 188, 114, 121, 18, 230, 69 })]
@@ -79,7 +79,7 @@ namespace net.obteren.xmlreport.xsnv
             for (int index = this.nodeStack.size() - 1; index >= 0; index--)
             {
                 // Same top-down rule as the tag overload, but literal sources are never skipped.
-                if (java.lang.String.instancehelper_equals((string)this.dataSourceName.get(index), (object)dataName))
+                if (java.lang.String.instancehelper_equals((string)this.dataSourceName.get(index), dataName))
                     return (DataSourceNode)this.nodeStack.get(index);
             }
             return null;
@@ -119,7 +119,7 @@ namespace net.obteren.xmlreport.xsnv
         public virtual bool containsNode(DataSourceNode node)
         {
             // Uses equals, so this checks for an equal node, not necessarily the same instance.
-            return this.nodeStack.contains((object)node);
+            return this.nodeStack.contains(node);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         [LineNumberTable(new byte[] { 51, 109, 100, 98, 114, 109 })]
@@ -127,10 +127,10 @@ namespace net.obteren.xmlreport.xsnv
         {
             // indexOf matches by equals and finds the lowest occurrence, so if a node was pushed
             // twice, only that lowest entry is removed.
-            int index = this.nodeStack.indexOf((object)node);
+            int index = this.nodeStack.indexOf(node);
             // A node that is not on the stack leaves both lists unchanged and returns null.
             if (index == -1)
-                return (DataSourceNode)null;
+                return null;
             DataSourceNode dataSourceNode = (DataSourceNode)this.nodeStack.remove(index);
             this.dataSourceName.remove(index);
             return dataSourceNode;
@@ -147,7 +147,7 @@ namespace net.obteren.xmlreport.xsnv
                 DataSourceNode dataSourceNode = (DataSourceNode)iterator.next();
                 // Matching is by reference to the tag instance, and the scan runs bottom up, so
                 // the lowest node pushed for startTag is removed, not the top one.
-                if ((object)dataSourceNode.getIterator().getTag() == (object)startTag)
+                if (dataSourceNode.getIterator().getTag() == startTag)
                     break;
                 ++index;
             }
@@ -192,8 +192,8 @@ namespace net.obteren.xmlreport.xsnv
             this.nodeStack = new java.util.ArrayList();
             this.dataSourceName = new java.util.ArrayList();
             this.checkNode(node, name);
-            this.nodeStack.add((object)node);
-            this.dataSourceName.add((object)name);
+            this.nodeStack.add(node);
+            this.dataSourceName.add(name);
         }
         [Signature("Ljava/util/ArrayList<Lnet/obteren/datasource/DataSourceNode;>;")]
         private ArrayList nodeStack;

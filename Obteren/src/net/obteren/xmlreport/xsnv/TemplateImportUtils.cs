@@ -463,7 +463,7 @@ namespace net.obteren.xmlreport.xsnv
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private Map deepCopyMap(Map originalMap)
 		{
-			return (Map)((Collection)originalMap.entrySet()).stream().collect(Collectors.toMap(new EntryKeyFunction(), new EntryValueFunction()));
+			return (Map)originalMap.entrySet().stream().collect(Collectors.toMap(new EntryKeyFunction(), new EntryValueFunction()));
 		}
 
 		[LineNumberTable(new byte[]

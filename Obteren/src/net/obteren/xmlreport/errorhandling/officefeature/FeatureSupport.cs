@@ -20,8 +20,8 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 		/// </summary>
 		private FeatureSupport.FeatureDetail getOrCreateDetail(String name, String attributeName, String description)
 		{
-			Map nameMap = (Map)this.features.computeIfAbsent((Object)name, (Function)new FeatureSupport.NewMapFunction());
-			return (FeatureSupport.FeatureDetail)nameMap.computeIfAbsent((Object)attributeName, (Function)new FeatureSupport.NewDetailFunction(description));
+			Map nameMap = (Map)this.features.computeIfAbsent(name, new FeatureSupport.NewMapFunction());
+			return (FeatureSupport.FeatureDetail)nameMap.computeIfAbsent(attributeName, new FeatureSupport.NewDetailFunction(description));
 		}
 
 		/// <summary>
@@ -35,10 +35,10 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < unsupportedFormats.Length; i++)
 			{
 				int format = unsupportedFormats[i];
-				unsupportedDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.UNSUPPORTED, (String)null));
+				unsupportedDetail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.UNSUPPORTED, null));
 			}
-			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
-			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, unsupportedDetail, (String)null, (String)null));
+			List contextChains = (List)this.parentContextChains.computeIfAbsent(key, new FeatureSupport.NewListFunction());
+			contextChains.add(new FeatureSupport.ParentContextChain(parentNodes, unsupportedDetail, null, null));
 		}
 
 		/// <summary>
@@ -66,8 +66,8 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 				int format = partiallySupportedFormats[i];
 				partialDetail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED, additionalInfo));
 			}
-			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
-			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, partialDetail, (String)null, (String)null));
+			List contextChains = (List)this.parentContextChains.computeIfAbsent(key, new FeatureSupport.NewListFunction());
+			contextChains.add(new FeatureSupport.ParentContextChain(parentNodes, partialDetail, null, null));
 		}
 
 		protected internal virtual void addContextPartiallySupportedAttributeFeature(List parentNodes, String node, String attribute, String attributeValue, String description, String additionalInfo, params int[] formats)
@@ -79,8 +79,8 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 				int format = formats[i];
 				partialDetail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED, additionalInfo));
 			}
-			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
-			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, partialDetail, attribute, attributeValue));
+			List contextChains = (List)this.parentContextChains.computeIfAbsent(key, new FeatureSupport.NewListFunction());
+			contextChains.add(new FeatureSupport.ParentContextChain(parentNodes, partialDetail, attribute, attributeValue));
 		}
 
 		protected internal virtual void addContextSupportedAttributeFeature(List parentNodes, String node, String attribute, String attributeValue, String description, String additionalInfo, params int[] formats)
@@ -92,16 +92,16 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 				int format = formats[i];
 				supportedDetail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.SUPPORTED, additionalInfo));
 			}
-			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
-			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, supportedDetail, attribute, attributeValue));
+			List contextChains = (List)this.parentContextChains.computeIfAbsent(key, new FeatureSupport.NewListFunction());
+			contextChains.add(new FeatureSupport.ParentContextChain(parentNodes, supportedDetail, attribute, attributeValue));
 		}
 
 		protected internal virtual void addContextCompositeFeatureTrigger(FeatureSupport.CompositeFeature compositeFeature, List parentNodes, String node)
 		{
 			String key = this.normalizeKey(node);
-			FeatureSupport.ParentContextChain chain = new FeatureSupport.ParentContextChain(parentNodes, compositeFeature.detail, (String)null, (String)null);
-			List chains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
-			chains.add((Object)chain);
+			FeatureSupport.ParentContextChain chain = new FeatureSupport.ParentContextChain(parentNodes, compositeFeature.detail, null, null);
+			List chains = (List)this.parentContextChains.computeIfAbsent(key, new FeatureSupport.NewListFunction());
+			chains.add(chain);
 		}
 
 		protected internal virtual void addContextUnsupportedAttributeFeature(List parentNodes, String node, String attribute, String attributeValue, String description, params int[] unsupportedFormats)
@@ -111,10 +111,10 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < unsupportedFormats.Length; i++)
 			{
 				int format = unsupportedFormats[i];
-				unsupportedDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.UNSUPPORTED, (String)null));
+				unsupportedDetail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.UNSUPPORTED, null));
 			}
-			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
-			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, unsupportedDetail, attribute, attributeValue));
+			List contextChains = (List)this.parentContextChains.computeIfAbsent(key, new FeatureSupport.NewListFunction());
+			contextChains.add(new FeatureSupport.ParentContextChain(parentNodes, unsupportedDetail, attribute, attributeValue));
 		}
 
 		private String buildAttributeKey(String parent, String element, String attr, String val)
@@ -132,7 +132,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			List results = Collections.emptyList();
 			if (attributes != null && !attributes.isEmpty())
 			{
-				List chains = (List)this.parentContextChains.get((Object)nodeKey);
+				List chains = (List)this.parentContextChains.get(nodeKey);
 				if (chains != null)
 				{
 					HashMap attrToBestMatch = null;
@@ -141,19 +141,19 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 					{
 						if (chain.attributeName != null)
 						{
-							String actualAttrValue = (String)attributes.get((Object)chain.attributeName);
+							String actualAttrValue = (String)attributes.get(chain.attributeName);
 							if (actualAttrValue != null)
 							{
 								bool valueMatches = this.attributeValueMatches(chain.attributeValue, actualAttrValue);
 								if (valueMatches)
 								{
-									if (chain.detail.formatDetails.containsKey((Object)Integer.valueOf(format)))
+									if (chain.detail.formatDetails.containsKey(Integer.valueOf(format)))
 									{
 										int matchPriority = this.getMatchPriority(parents, chain.parentNodes);
 										if (matchPriority != -1)
 										{
 											String key = chain.attributeName;
-											if (attrToBestMatch == (HashMap)null)
+											if (attrToBestMatch == null)
 											{
 												attrToBestMatch = new HashMap();
 												attrToBestPriority = new HashMap();
@@ -161,13 +161,13 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 											// Integer.MAX_VALUE is the default value; the first
 											// match for an attribute is always stored, so a chain
 											// with no parents can still win here.
-											int existingPriority = ((Integer)((Map)attrToBestPriority).getOrDefault((Object)key, (Object)Integer.valueOf(2147483647))).intValue();
+											int existingPriority = ((Integer)((Map)attrToBestPriority).getOrDefault(key, Integer.valueOf(2147483647))).intValue();
 											// The strict less-than keeps the earliest registered
 											// chain when priorities tie.
 											if (!((Map)attrToBestPriority).containsKey(key) || matchPriority < existingPriority)
 											{
-												((Map)attrToBestPriority).put((Object)key, (Object)Integer.valueOf(matchPriority));
-												((Map)attrToBestMatch).put((Object)key, (Object)chain.detail);
+												((Map)attrToBestPriority).put(key, Integer.valueOf(matchPriority));
+												((Map)attrToBestMatch).put(key, chain.detail);
 											}
 										}
 									}
@@ -179,38 +179,38 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 					{
 						foreach (FeatureSupport.FeatureDetail detail in ((Map)attrToBestMatch).values())
 						{
-							FeatureSupport.FormatSupport support = (FeatureSupport.FormatSupport)detail.formatDetails.get((Object)Integer.valueOf(format));
+							FeatureSupport.FormatSupport support = (FeatureSupport.FormatSupport)detail.formatDetails.get(Integer.valueOf(format));
 							if (results.isEmpty())
 							{
 								results = new ArrayList();
 							}
-							results.add((Object)new FeatureSupportResult(support.supportStatus, detail.description, support.additionalInfo));
+							results.add(new FeatureSupportResult(support.supportStatus, detail.description, support.additionalInfo));
 						}
 					}
 				}
-				if (this.attributeFeatureNodes.contains((Object)nodeKey))
+				if (this.attributeFeatureNodes.contains(nodeKey))
 				{
-					foreach (Map.Entry entry in ((Map)attributes).entrySet())
+					foreach (Map.Entry entry in attributes.entrySet())
 					{
 						String attrName = (String)entry.getKey();
 						String actualAttrValue = (String)entry.getValue();
 						// An exact value key is tried first and the "*" key only as a fallback, so
 						// a specific value rule overrides a wildcard rule for the same attribute.
 						String specificKey = this.buildAttributeKey(null, nodeKey, attrName, actualAttrValue);
-						FeatureSupport.FeatureDetail detail = (FeatureSupport.FeatureDetail)this.attributeFeatures.get((Object)specificKey);
-						if ((FeatureSupport.FeatureDetail)detail == (FeatureSupport.FeatureDetail)null)
+						FeatureSupport.FeatureDetail detail = (FeatureSupport.FeatureDetail)this.attributeFeatures.get(specificKey);
+						if (detail == null)
 						{
 							String wildcardKey = this.buildAttributeKey(null, nodeKey, attrName, "*");
-							detail = (FeatureSupport.FeatureDetail)this.attributeFeatures.get((Object)wildcardKey);
+							detail = (FeatureSupport.FeatureDetail)this.attributeFeatures.get(wildcardKey);
 						}
-						FeatureSupport.FormatSupport support = ((FeatureSupport.FeatureDetail)detail == (FeatureSupport.FeatureDetail)null) ? (FeatureSupport.FormatSupport)null : (FeatureSupport.FormatSupport)detail.formatDetails.get((Object)Integer.valueOf(format));
-						if (support != (FeatureSupport.FormatSupport)null)
+						FeatureSupport.FormatSupport support = (detail == null) ? null : (FeatureSupport.FormatSupport)detail.formatDetails.get(Integer.valueOf(format));
+						if (support != null)
 						{
 							if (results.isEmpty())
 							{
 								results = new ArrayList();
 							}
-							results.add((Object)new FeatureSupportResult(support.supportStatus, detail.description, support.additionalInfo));
+							results.add(new FeatureSupportResult(support.supportStatus, detail.description, support.additionalInfo));
 						}
 					}
 				}
@@ -226,7 +226,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 		private List checkNodeSupport(String nodeKey, List parents, int format)
 		{
 			FeatureSupport.FeatureDetail bestDetail = null;
-			List chains = (List)this.parentContextChains.get((Object)nodeKey);
+			List chains = (List)this.parentContextChains.get(nodeKey);
 			if (chains != null)
 			{
 				int bestPriority = 2147483647;
@@ -234,14 +234,14 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 				{
 					if (chain.attributeName == null)
 					{
-						if (chain.detail.formatDetails.containsKey((Object)Integer.valueOf(format)))
+						if (chain.detail.formatDetails.containsKey(Integer.valueOf(format)))
 						{
 							int matchPriority = this.getMatchPriority(parents, chain.parentNodes);
 							if (matchPriority != -1)
 							{
 								// Strict less-than, so the earliest registered chain wins a tie;
 								// the first match is always taken, even an empty-parent chain.
-								if ((FeatureSupport.FeatureDetail)bestDetail == (FeatureSupport.FeatureDetail)null || matchPriority < bestPriority)
+								if (bestDetail == null || matchPriority < bestPriority)
 								{
 									bestPriority = matchPriority;
 									bestDetail = chain.detail;
@@ -251,28 +251,28 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 					}
 				}
 			}
-			if ((FeatureSupport.FeatureDetail)bestDetail == (FeatureSupport.FeatureDetail)null || !bestDetail.formatDetails.containsKey((Object)Integer.valueOf(format)))
+			if (bestDetail == null || !bestDetail.formatDetails.containsKey(Integer.valueOf(format)))
 			{
 				// Safe to split on the first colon because normalizeKey always leaves at least one
 				// colon in nodeKey.
 				int colon = nodeKey.IndexOf(':');
 				bestDetail = this.findSimpleFeatureDetail(nodeKey.Substring(0, colon), nodeKey.Substring(colon + 1));
 			}
-			if ((FeatureSupport.FeatureDetail)bestDetail == (FeatureSupport.FeatureDetail)null || !bestDetail.formatDetails.containsKey((Object)Integer.valueOf(format)))
+			if (bestDetail == null || !bestDetail.formatDetails.containsKey(Integer.valueOf(format)))
 			{
-				FeatureSupport.CompositeFeature composite = (FeatureSupport.CompositeFeature)this.compositeFeatureTriggers.get((Object)nodeKey);
-				if (composite != (FeatureSupport.CompositeFeature)null)
+				FeatureSupport.CompositeFeature composite = (FeatureSupport.CompositeFeature)this.compositeFeatureTriggers.get(nodeKey);
+				if (composite != null)
 				{
 					bestDetail = composite.detail;
 				}
 			}
-			FeatureSupport.FormatSupport supportResult = ((FeatureSupport.FeatureDetail)bestDetail == (FeatureSupport.FeatureDetail)null) ? (FeatureSupport.FormatSupport)null : (FeatureSupport.FormatSupport)bestDetail.formatDetails.get((Object)Integer.valueOf(format));
-			if (supportResult != (FeatureSupport.FormatSupport)null)
+			FeatureSupport.FormatSupport supportResult = (bestDetail == null) ? null : (FeatureSupport.FormatSupport)bestDetail.formatDetails.get(Integer.valueOf(format));
+			if (supportResult != null)
 			{
 				FeatureSupportResult.SupportStatus supportStatus = supportResult.supportStatus;
 				String description = bestDetail.description;
 				String additionalInfo = supportResult.additionalInfo;
-				return Collections.singletonList((object)new FeatureSupportResult(supportStatus, description, additionalInfo));
+				return Collections.singletonList(new FeatureSupportResult(supportStatus, description, additionalInfo));
 			}
 			return Collections.emptyList();
 		}
@@ -360,13 +360,13 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 		/// </summary>
 		private FeatureSupport.FeatureDetail findSimpleFeatureDetail(String name, String attributeName)
 		{
-			Map nameMap = (Map)this.features.get((Object)name);
-			if (nameMap == (Map)null)
+			Map nameMap = (Map)this.features.get(name);
+			if (nameMap == null)
 			{
 				return null;
 			}
-			FeatureSupport.FeatureDetail detail = (FeatureSupport.FeatureDetail)nameMap.get((Object)"*");
-			return ((FeatureSupport.FeatureDetail)detail == (FeatureSupport.FeatureDetail)null) ? (FeatureSupport.FeatureDetail)nameMap.get((Object)attributeName) : detail;
+			FeatureSupport.FeatureDetail detail = (FeatureSupport.FeatureDetail)nameMap.get("*");
+			return (detail == null) ? (FeatureSupport.FeatureDetail)nameMap.get(attributeName) : detail;
 		}
 
 		/// <summary>
@@ -376,11 +376,11 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 		/// </summary>
 		protected internal FeatureSupport()
 		{
-			this.features = (Map)new HashMap();
-			this.compositeFeatureTriggers = (Map)new HashMap();
-			this.attributeFeatures = (Map)new HashMap();
-			this.attributeFeatureNodes = (Set)new HashSet();
-			this.parentContextChains = (Map)new HashMap();
+			this.features = new HashMap();
+			this.compositeFeatureTriggers = new HashMap();
+			this.attributeFeatures = new HashMap();
+			this.attributeFeatureNodes = new HashSet();
+			this.parentContextChains = new HashMap();
 			this.initializeFeatureSupportMap();
 		}
 
@@ -398,7 +398,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < unsupportedFormats.Length; i++)
 			{
 				int format = unsupportedFormats[i];
-				detail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.UNSUPPORTED, (String)null));
+				detail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.UNSUPPORTED, null));
 			}
 		}
 
@@ -417,19 +417,19 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 
 		protected internal virtual void addContextUnsupportedFeature(String parentNode, String node, String description, params int[] unsupportedFormats)
 		{
-			List parentNodes = Collections.singletonList((object)parentNode);
+			List parentNodes = Collections.singletonList(parentNode);
 			this.addContextUnsupportedFeature(parentNodes, node, description, unsupportedFormats);
 		}
 
 		protected internal virtual void addContextPartiallySupportedFeature(String parentNode, String node, String description, String additionalInfo, params int[] partiallySupportedFormats)
 		{
-			List parentNodes = Collections.singletonList((object)parentNode);
+			List parentNodes = Collections.singletonList(parentNode);
 			this.addContextPartiallySupportedFeature(parentNodes, node, description, additionalInfo, partiallySupportedFormats);
 		}
 
 		protected internal virtual void addContextPartiallySupportedAttributeFeature(String parentNode, String node, String attribute, String attributeValue, String description, String additionalInfo, params int[] formats)
 		{
-			List parentNodes = Collections.singletonList((object)parentNode);
+			List parentNodes = Collections.singletonList(parentNode);
 			this.addContextPartiallySupportedAttributeFeature(parentNodes, node, attribute, attributeValue, description, additionalInfo, formats);
 		}
 
@@ -444,16 +444,16 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < supportedFormats.Length; i++)
 			{
 				int format = supportedFormats[i];
-				supportedDetail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.SUPPORTED, (String)null));
+				supportedDetail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.SUPPORTED, null));
 			}
-			List contextChains = (List)this.parentContextChains.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewListFunction());
-			List parentNodes = Collections.singletonList((object)parentNode);
-			contextChains.add((Object)new FeatureSupport.ParentContextChain(parentNodes, supportedDetail, attribute, attributeValue));
+			List contextChains = (List)this.parentContextChains.computeIfAbsent(key, new FeatureSupport.NewListFunction());
+			List parentNodes = Collections.singletonList(parentNode);
+			contextChains.add(new FeatureSupport.ParentContextChain(parentNodes, supportedDetail, attribute, attributeValue));
 		}
 
 		protected internal virtual void addContextSupportedAttributeFeature(List parentNodes, String node, String attribute, String attributeValue, String description, params int[] formats)
 		{
-			this.addContextSupportedAttributeFeature(parentNodes, node, attribute, attributeValue, description, (String)null, formats);
+			this.addContextSupportedAttributeFeature(parentNodes, node, attribute, attributeValue, description, null, formats);
 		}
 
 		protected internal virtual FeatureSupport.CompositeFeature createCompositeFeature(String name, String description)
@@ -470,18 +470,18 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			String[] parts = java.lang.String.instancehelper_split(node, ":");
 			String name = parts[0];
 			String attributeName = parts.Length > 1 ? parts[1] : "";
-			this.compositeFeatureTriggers.put((Object)(name + ":" + attributeName), (Object)compositeFeature);
+			this.compositeFeatureTriggers.put(name + ":" + attributeName, compositeFeature);
 		}
 
 		protected internal virtual void addContextCompositeFeatureTrigger(FeatureSupport.CompositeFeature compositeFeature, String parentNode, String node)
 		{
-			List parentNodes = Collections.singletonList((object)parentNode);
+			List parentNodes = Collections.singletonList(parentNode);
 			this.addContextCompositeFeatureTrigger(compositeFeature, parentNodes, node);
 		}
 
 		protected internal virtual void addContextUnsupportedAttributeFeature(String parentNode, String node, String attribute, String attributeValue, String description, params int[] unsupportedFormats)
 		{
-			List parentNodes = Collections.singletonList((object)parentNode);
+			List parentNodes = Collections.singletonList(parentNode);
 			this.addContextUnsupportedAttributeFeature(parentNodes, node, attribute, attributeValue, description, unsupportedFormats);
 		}
 
@@ -493,14 +493,14 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 		{
 			String normalized = this.normalizeKey(node);
 			String key = this.buildAttributeKey(null, normalized, attribute, attributeValue);
-			this.attributeFeatureNodes.add((Object)normalized);
+			this.attributeFeatureNodes.add(normalized);
 			// The description is taken from the first registration of this node, attribute and
 			// value key; later calls only add formats.
-			FeatureSupport.FeatureDetail detail = (FeatureSupport.FeatureDetail)this.attributeFeatures.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewDetailFunction(description));
+			FeatureSupport.FeatureDetail detail = (FeatureSupport.FeatureDetail)this.attributeFeatures.computeIfAbsent(key, new FeatureSupport.NewDetailFunction(description));
 			for (int i = 0; i < unsupportedFormats.Length; i++)
 			{
 				int format = unsupportedFormats[i];
-				detail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.UNSUPPORTED, (String)null));
+				detail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.UNSUPPORTED, null));
 			}
 		}
 
@@ -508,12 +508,12 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 		{
 			String normalized = this.normalizeKey(node);
 			String key = this.buildAttributeKey(null, normalized, attribute, attributeValue);
-			this.attributeFeatureNodes.add((Object)normalized);
-			FeatureSupport.FeatureDetail detail = (FeatureSupport.FeatureDetail)this.attributeFeatures.computeIfAbsent((Object)key, (Function)new FeatureSupport.NewDetailFunction(description));
+			this.attributeFeatureNodes.add(normalized);
+			FeatureSupport.FeatureDetail detail = (FeatureSupport.FeatureDetail)this.attributeFeatures.computeIfAbsent(key, new FeatureSupport.NewDetailFunction(description));
 			for (int i = 0; i < supportedFormats.Length; i++)
 			{
 				int format = supportedFormats[i];
-				detail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.SUPPORTED, (String)null));
+				detail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(FeatureSupportResult.SupportStatus.SUPPORTED, null));
 			}
 		}
 
@@ -526,7 +526,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			for (int i = 0; i < formats.Length; i++)
 			{
 				int format = formats[i];
-				composite.detail.formatDetails.put((Object)Integer.valueOf(format), (Object)new FeatureSupport.FormatSupport(status, additionalInfo));
+				composite.detail.formatDetails.put(Integer.valueOf(format), new FeatureSupport.FormatSupport(status, additionalInfo));
 			}
 		}
 
@@ -552,8 +552,8 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			// non-empty list is returned as is, which may be an immutable singleton or an empty
 			// list.
 			List results = new ArrayList(attrResults.size() + nodeResults.size());
-			results.addAll((Collection)attrResults);
-			results.addAll((Collection)nodeResults);
+			results.addAll(attrResults);
+			results.addAll(nodeResults);
 			return results;
 		}
 
@@ -567,8 +567,8 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			int colon = nodeKey.IndexOf(':');
 			String name = nodeKey.Substring(0, colon);
 			String attributeName = nodeKey.Substring(colon + 1);
-			Map nameMap = (Map)this.features.get((Object)name);
-			return ((nameMap == (Map)null || !nameMap.containsKey((Object)attributeName) && !nameMap.containsKey((Object)"*")) && !this.attributeFeatureNodes.contains((Object)nodeKey) && !this.parentContextChains.containsKey((Object)nodeKey) && !this.compositeFeatureTriggers.containsKey((Object)nodeKey)) ? false : true;
+			Map nameMap = (Map)this.features.get(name);
+			return ((nameMap == null || !nameMap.containsKey(attributeName) && !nameMap.containsKey("*")) && !this.attributeFeatureNodes.contains(nodeKey) && !this.parentContextChains.containsKey(nodeKey) && !this.compositeFeatureTriggers.containsKey(nodeKey)) ? false : true;
 		}
 
 		public class CompositeFeature : Object
@@ -593,7 +593,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			internal FeatureDetail(String description)
 			{
 				this.description = description;
-				this.formatDetails = (Map)new HashMap();
+				this.formatDetails = new HashMap();
 			}
 		}
 
@@ -629,11 +629,11 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			{
 				// The parent list is copied, so later changes to the caller's list do not affect
 				// the chain.
-				this.parentNodes = (List)new ArrayList();
+				this.parentNodes = new ArrayList();
 				foreach (String parentNode in parentNodes)
 				{
 					String[] parts = java.lang.String.instancehelper_split(parentNode, ":");
-					this.parentNodes.add((Object)(parts[0] + ":" + (parts.Length > 1 ? parts[1] : "")));
+					this.parentNodes.add(parts[0] + ":" + (parts.Length > 1 ? parts[1] : ""));
 				}
 				this.detail = detail;
 				this.attributeName = attributeName;

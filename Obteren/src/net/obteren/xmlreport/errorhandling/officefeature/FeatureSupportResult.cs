@@ -148,8 +148,8 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
         {
             FeatureSupportResult a = this;
             this.status = status;
-            featureDescription = (string)null;
-            additionalInfo = (string)null;
+            featureDescription = null;
+            additionalInfo = null;
         }
 
         /// <summary>

@@ -53,11 +53,11 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
             List a = OfficeFeatureSupportHandler.isFeatureUnsupported(node, attributes, parentNodes, document, processReport);
             // The upper-cased report type is computed lazily and at most once per call, only when
             // a warning is actually written.
-            string b = (string)null;
-            Iterator c = ((Collection)a).iterator();
-            while (((Iterator)c).hasNext())
+            string b = null;
+            Iterator c = a.iterator();
+            while (c.hasNext())
             {
-                FeatureSupportResult d = (FeatureSupportResult)((Iterator)c).next();
+                FeatureSupportResult d = (FeatureSupportResult)c.next();
                 string e;
                 // SUPPORTED results, and any other status, produce no warning.
                 if (d.getStatus() == FeatureSupportResult.SupportStatus.UNSUPPORTED)
@@ -107,7 +107,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
             // Unknown formats are only logged and yield null, so the caller skips the check
             // instead of failing.
             OfficeFeatureSupportHandler.log.warn(new java.lang.StringBuilder().append("Feature support not implemented yet for template type: ").append(b).toString());
-            return (FeatureSupport)null;
+            return null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

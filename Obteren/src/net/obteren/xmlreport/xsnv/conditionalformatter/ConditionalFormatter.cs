@@ -169,7 +169,7 @@ namespace net.obteren.xmlreport.xsnv.conditionalformatter
                             conditionEval = new StringBuilder().append("=").append(conditionEval).toString();
                         }
 
-                        bool result = MacroEvaluator.evaluateBoolean(conditionEval, null, nodeStack.getTopNode(tag.getDataSourceName()), nodeStack.getArray(), ctx.getLocale(), (IMacroState)wms, ctx.getReport().getProperties());
+                        bool result = MacroEvaluator.evaluateBoolean(conditionEval, null, nodeStack.getTopNode(tag.getDataSourceName()), nodeStack.getArray(), ctx.getLocale(), wms, ctx.getReport().getProperties());
                         // Marking the cell lets later processing know a conditional format was
                         // applied to it.
                         if (result == true)

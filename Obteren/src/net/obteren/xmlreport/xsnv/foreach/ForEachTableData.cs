@@ -107,7 +107,7 @@ namespace net.obteren.xmlreport.xsnv.@foreach
                         // The copy, not the original, is stored and paired, so later work never
                         // touches the source table.
                         Element duplicate = element.duplicate(1, 0);
-                        if (element is ForEachTag && element.Equals((object)scopeTag))
+                        if (element is ForEachTag && element.Equals(scopeTag))
                         {
                             // The distance in rows from the last inner forEach start; when that
                             // start is in this same row, the row index itself is used.
@@ -176,7 +176,7 @@ namespace net.obteren.xmlreport.xsnv.@foreach
                             // the end tag.
                             isIgnoredCell = ((forEachTag.isColumnOrder() && endTag.isDeleteRow()) ? 1 : 0);
                             // Have we reached 'scope' tag?
-                            if (((ForEachTag)((IterPos)pos.first).tag).Equals((object)scopeTag))
+                            if (((ForEachTag)((IterPos)pos.first).tag).Equals(scopeTag))
                             {
                                 forEachCellEnd = j;
                                 forEachRowEnd = i;
@@ -400,10 +400,10 @@ namespace net.obteren.xmlreport.xsnv.@foreach
             for (int i = -1 + list.size(); i >= 0; i--)
             {
                 startPos = (IterPos)list.get(i);
-                ForEachTag forEachTag = ((IterPos)startPos).getForEachTag();
+                ForEachTag forEachTag = startPos.getForEachTag();
                 // ForEach tags were pushed onto the stack.
                 // Block tags can contain multiple end tags.
-                if (forEachTag.isBlock() && endPos.colOn >= ((IterPos)startPos).colOn)
+                if (forEachTag.isBlock() && endPos.colOn >= startPos.colOn)
                 {
                     break;
                 }

@@ -79,7 +79,7 @@ namespace net.obteren.xmlreport.xsnv.@foreach {
             net.obteren.xmlreport.xsnv.@foreach.StandardCellDataIterator standardCellDataIterator = new net.obteren.xmlreport.xsnv.@foreach.StandardCellDataIterator(cellData, rowStart, columnStart, rowEnd, columnEnd);
             standardCellDataIterator.row = row;
             standardCellDataIterator.column = column;
-            return (net.obteren.xmlreport.xsnv.@foreach.CellDataIterator)standardCellDataIterator;
+            return standardCellDataIterator;
         }
     }
 }

@@ -897,7 +897,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 
 					// This is a reference comparison: the parent's last paragraph must itself be
 					// its last list paragraph.
-					bool isMostRecentListPara = ((object)docDest.getMostRecentPara() == (object)docDest.getMostRecentListPara());
+					bool isMostRecentListPara = (docDest.getMostRecentPara() == docDest.getMostRecentListPara());
 
 					if (elemPara.getProps().isList())
 					{
@@ -1098,7 +1098,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 					{
 						net.obteren.document.element.word.ElementFootnote masterFootnote = (net.obteren.document.element.word.ElementFootnote) masterIt.next();
 						// Footnote types are compared by reference, not by value.
-						if ((object)masterFootnote.getFootnoteType() != (object)childFootnote.getFootnoteType())
+						if (masterFootnote.getFootnoteType() != childFootnote.getFootnoteType())
 						{
 							continue;
 						}
@@ -1706,7 +1706,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 			if (!hasContent)
 			{
 				Element removedElem = destDoc.bodyRemoveLast();
-				while ((object)removedElem != (object)currSection)
+				while (removedElem != currSection)
 				{ //remove TP-slides already imported to removed current slide
 					removedElem = destDoc.bodyRemoveLast();
 				}

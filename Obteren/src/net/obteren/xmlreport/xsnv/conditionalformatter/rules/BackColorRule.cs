@@ -16,7 +16,7 @@ namespace net.obteren.xmlreport.xsnv.conditionalformatter.rules
             ElementChar charOn = state.charOn;
             // The format value is the colour code; the background is a clear pattern using it as
             // fill.
-            charOn.setBackground(new Background("clear", (ColorProperty)null, new ColorProperty(getFormatCode())));
+            charOn.setBackground(new Background("clear", null, new ColorProperty(getFormatCode())));
         }
     }
 }

@@ -24,7 +24,7 @@ namespace net.obteren.xmlreport.xsnv.conditionalformatter.rules
             ColorProperty color = new ColorProperty(getFormatCode());
             // The same code is given as both colours, with 10000 and 0 as the last arguments, so
             // the fill is one solid colour.
-            props.setBackground(new Background(color, new ColorProperty(getFormatCode()), (string)null, Integer.valueOf(10000), Integer.valueOf(0)));
+            props.setBackground(new Background(color, new ColorProperty(getFormatCode()), null, Integer.valueOf(10000), Integer.valueOf(0)));
         }
     }
 }

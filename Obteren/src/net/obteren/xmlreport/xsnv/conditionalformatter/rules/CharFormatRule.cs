@@ -13,7 +13,7 @@ namespace net.obteren.xmlreport.xsnv.conditionalformatter.rules
         /// </summary>
         public sealed override void applyRule(ProcessFormatState state)
         {
-            if (((object)state.getCharOn() == null))
+            if ((state.getCharOn() == null))
                 return;
             applyCharRule(state);
         }
