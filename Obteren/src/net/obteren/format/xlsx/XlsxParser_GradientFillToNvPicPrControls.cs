@@ -39,7 +39,7 @@ namespace net.obteren.format.xlsx
                 } else
                     parser.fillOn = background;
 
-                XlsxParser.setControls(parser, parser.excel_gradientFillMap);
+                parser.setProcessControl(parser.excel_gradientFillMap);
             }
 
             /**
@@ -85,7 +85,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                XlsxParser.setControls(parser, outerParser.excel_a_graphic);
+                parser.setProcessControl(outerParser.excel_a_graphic);
             }
         }
 
@@ -103,7 +103,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                XlsxParser.setControls(parser, outerParser.excel_a_graphicData);
+                parser.setProcessControl(outerParser.excel_a_graphicData);
             }
         }
 
@@ -131,7 +131,7 @@ namespace net.obteren.format.xlsx
                     // the element path and line number.
                     throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
                 }
-                XlsxParser.setControls(parser, outerParser.excel_xdr_graphicFrame);
+                parser.setProcessControl(outerParser.excel_xdr_graphicFrame);
             }
 
             /**
@@ -185,7 +185,7 @@ namespace net.obteren.format.xlsx
                         parser.sheetOn.getTitlePage().setValue(true);
                 }
 
-                XlsxParser.setControls(parser, outerParser.excel_headerFooterMap);
+                parser.setProcessControl(outerParser.excel_headerFooterMap);
             }
         }
 
@@ -300,7 +300,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                XlsxParser.setControls(parser, outerParser.excel_hyperlinksMap);
+                parser.setProcessControl(outerParser.excel_hyperlinksMap);
             }
         }
 
@@ -384,7 +384,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                XlsxParser.setControls(parser, outerParser.excel_mergeCellsMap);
+                parser.setProcessControl(outerParser.excel_mergeCellsMap);
             }
         }
 
@@ -451,7 +451,7 @@ namespace net.obteren.format.xlsx
              */
             internal override void startElement(XlsxParser parser, string nodeName, OfficeMLParserBase.OfficeMLAttributes attributes)
             {
-                XlsxParser.setControls(parser, outerParser.excel_numFmtsMap);
+                parser.setProcessControl(outerParser.excel_numFmtsMap);
             }
         }
 

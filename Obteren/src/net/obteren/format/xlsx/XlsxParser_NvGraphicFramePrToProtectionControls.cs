@@ -30,7 +30,7 @@ namespace net.obteren.format.xlsx
 				// of registering the cache.
 				int cacheId = Integer.parseInt(attributes.getValue("cacheId"));
 				string relId = attributes.getValue("r:id");
-				ElementWorkbook elementworkbook = XlsxParser.getWorkbookOn(parser);
+				ElementWorkbook elementworkbook = parser.getWorkbook();
 				elementworkbook.addPivotCache(new PivotCache(cacheId, relId));
 			}
 		}
@@ -71,7 +71,7 @@ namespace net.obteren.format.xlsx
 				// Splits the 24-bit value into bytes: 0x1F497D gives red 31, green 73, blue 125.
 				// Palette entries are appended in document order, so their position is their
 				// index.
-				XlsxParser.getWorkbookOn(parser).addPalette(new RgbColor(((color >> 16) & 255), ((color >> 8) & 255), (color & 255)));
+				parser.getWorkbook().addPalette(new RgbColor(((color >> 16) & 255), ((color >> 8) & 255), (color & 255)));
 			}
 		}
 
@@ -104,8 +104,8 @@ namespace net.obteren.format.xlsx
 			{
 				// Records the relationship id of the object's properties on the OLE object
 				// currently being built.
-				XlsxParser.getOleObject(parser).setId(attributes.getValue("r:id"));
-				XlsxParser.setControls(parser, XlsxParser.getWorksheetObjectPrMap(outer));
+				parser.oleObject.setId(attributes.getValue("r:id"));
+				parser.setProcessControl(outer.worksheetObjectPrMap);
 			}
 		}
 
@@ -131,45 +131,45 @@ namespace net.obteren.format.xlsx
 					// Three outcomes at the end of an anchor: a picture was collected, some other
 					// drawing is usable, or nothing usable was found and the fragment is only
 					// completed.
-					if (XlsxParser.getChartOn(parser) != null)
+					if (parser.chartOn != null)
 					{
 						// The fragment is closed only at nesting depth zero, matching the
 						// startFragment call in startElement, which is also skipped when nested.
-						if (XlsxParser.getModeAlternateContent(parser) == 0)
+						if (parser.modeAlternateContent == 0)
 						{
-							XlsxParser.getReader(parser).closeFragment();
+							parser.reader.closeFragment();
 						}
 						// The picture is attached to the drawing before the drawing is added, so
 						// the stored drawing already carries it.
-						XlsxParser.getDrawingOn(parser).pict = XlsxParser.getChartOn(parser);
-						XlsxParser.getDrawings(parser).add(XlsxParser.getDrawingOn(parser));
+						parser.drawingOn.pict = parser.chartOn;
+						parser.drawings.add(parser.drawingOn);
 					}
-					else if (XlsxParser.getPictOn(parser).isLegit())
+					else if (parser.pictOn.isLegit())
 					{
-						if (XlsxParser.getModeAlternateContent(parser) == 0)
+						if (parser.modeAlternateContent == 0)
 						{
-							XlsxParser.getReader(parser).closeFragment();
+							parser.reader.closeFragment();
 						}
-						XlsxParser.getDrawings(parser).add(XlsxParser.getDrawingOn(parser));
+						parser.drawings.add(parser.drawingOn);
 					}
-					else if (XlsxParser.getModeAlternateContent(parser) == 0)
+					else if (parser.modeAlternateContent == 0)
 					{
-						XlsxParser.addRawDrawingXml(parser, XlsxParser.getReader(parser).completeFragment());
+						parser.addRawDrawing(parser.reader.completeFragment());
 					}
 					// Per-anchor state is cleared only at depth zero, so a nested anchor's end
 					// does not discard the state of the anchor still open around it.
-					if (XlsxParser.getModeAlternateContent(parser) == 0)
+					if (parser.modeAlternateContent == 0)
 					{
-						XlsxParser.setDrawingOn(parser, null);
-						XlsxParser.setBlockOn(parser, XlsxParser.setPictOn(parser, null));
-						XlsxParser.setChartOn(parser, null);
+						parser.drawingOn = null;
+						parser.blockOn = parser.pictOn = null;
+						parser.chartOn = null;
 					}
 				}
 				catch (IOException e)
 				{
 					// IOException from the fragment writer is rethrown as a template error
 					// carrying the current element path.
-					throw new TemplateParseException(e, 2, parser.getStackPath(), XlsxParser.getElementCount(parser));
+					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -177,26 +177,26 @@ namespace net.obteren.format.xlsx
 			{
 				// The drawing is created and its file name recorded before the fragment starts, so
 				// endElement can add it even when no fragment was opened.
-				XlsxParser.setControls(parser, XlsxParser.getOneCellAnchor(outer));
-				XlsxParser.setDrawingOn(parser, new XlsxParser.ExcelDrawing(outer));
-				XlsxParser.getDrawingOn(parser).drawingXml_FileName = XlsxParser.getXlsxFile(parser).getEntryFilename();
-				XlsxParser.setBlockOn(parser, XlsxParser.setPictOn(parser, XlsxParser.getDrawingOn(parser).pict));
+				parser.setProcessControl(outer.oneCellAnchor);
+				parser.drawingOn = new XlsxParser.ExcelDrawing(outer);
+				parser.drawingOn.drawingXml_FileName = parser.xlsxFile.getEntryFilename();
+				parser.blockOn = parser.pictOn = parser.drawingOn.pict;
 				// Each one-cell anchor starts with z-index 1 and a fixed wrap setting.
-				XlsxParser.getBlockOn(parser).setZIndex(1L);
-				XlsxParser.getBlockOn(parser).msoWrap = new WrapProperty(110);
+				parser.blockOn.setZIndex(1L);
+				parser.blockOn.msoWrap = new WrapProperty(110);
 				// Nested anchors share the fragment already opened by the outermost one.
-				if (XlsxParser.getModeAlternateContent(parser) != 0)
+				if (parser.modeAlternateContent != 0)
 				{
 					return;
 				}
 
 				try
 				{
-					XlsxParser.getReader(parser).startFragment();
+					parser.reader.startFragment();
 				}
 				catch (IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), XlsxParser.getElementCount(parser));
+					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}
@@ -239,7 +239,7 @@ namespace net.obteren.format.xlsx
 
 			internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				XlsxParser.setControls(parser, XlsxParser.getExcel_xdr_nvGraphicFrame(outer));
+				parser.setProcessControl(outer.excel_xdr_nvGraphicFrame);
 			}
 		}
 
@@ -260,7 +260,7 @@ namespace net.obteren.format.xlsx
 
 			internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				XlsxParser.setControls(parser, XlsxParser.getWorksheetOleObject_Anchor(outer));
+				parser.setProcessControl(outer.worksheetOleObject_Anchor);
 			}
 		}
 
@@ -285,13 +285,13 @@ namespace net.obteren.format.xlsx
 			/// </summary>
 			internal override void addText(XlsxParser parser, string name, string text)
 			{
-				string current = XlsxParser.getHeaderText(parser);
-				XlsxParser.setHeaderText(parser, new StringBuilder().append(current).append(text).toString());
+				string current = parser.headerText;
+				parser.headerText = new StringBuilder().append(current).append(text).toString();
 			}
 
 			internal override void endElement(XlsxParser parser, string name)
 			{
-				var sheet = XlsxParser.getWorksheetOn(parser);
+				var sheet = parser.sheetOn;
 				int index;
 				// With facing pages the odd header goes to slot 2; otherwise it goes to slot 0.
 				if (XlsxParser.getDocHeader(parser).isFacingPages())
@@ -302,11 +302,11 @@ namespace net.obteren.format.xlsx
 				{
 					index = 0;
 				}
-				PageHeader s = XlsxParser.convertHeader(parser, XlsxParser.getHeaderText(parser));
+				PageHeader s = parser.convertHeaderText(parser.headerText);
 				sheet.setHeader(index, s);
 				// The buffer is emptied after use so the next header or footer does not start with
 				// this text.
-				XlsxParser.setHeaderText(parser, "");
+				parser.headerText = "";
 			}
 		}
 
@@ -330,16 +330,16 @@ namespace net.obteren.format.xlsx
 				// An OLE object read outside an AlternateContent block is bracketed by the same
 				// start and end calls as one inside it, so both paths leave the parser in the same
 				// state.
-				XlsxParser.startOleObject(outer, parser);
-				XlsxParser.getOleObject(parser).setProgID(attributes.getValue("progId"));
-				XlsxParser.getOleObject(parser).setShapeId(attributes.getValue("shapeId"));
-				XlsxParser.getOleObject(parser).setOleId(attributes.getValue("r:id"));
-				XlsxParser.setControls(parser, XlsxParser.getWorksheetOleObjectMap(outer));
+				outer.oleObjectStart(parser);
+				parser.oleObject.setProgID(attributes.getValue("progId"));
+				parser.oleObject.setShapeId(attributes.getValue("shapeId"));
+				parser.oleObject.setOleId(attributes.getValue("r:id"));
+				parser.setProcessControl(outer.worksheetOleObjectMap);
 			}
 
 			internal override void endElement(XlsxParser parser, string name)
 			{
-				XlsxParser.endOleObject(outer, parser);
+				outer.oleObjectEnd(parser);
 			}
 		}
 
@@ -360,7 +360,7 @@ namespace net.obteren.format.xlsx
 
 			internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				XlsxParser.setControls(parser, XlsxParser.getWorksheetOleObjects_AlternateContent_ChoiceMap(outer));
+				parser.setProcessControl(outer.worksheetOleObjects_AlternateContent_ChoiceMap);
 			}
 		}
 
@@ -383,10 +383,10 @@ namespace net.obteren.format.xlsx
 			{
 				// Unlike the 2007 form, this element does not call the bracketing start step, so
 				// it relies on the enclosing AlternateContent control for it.
-				XlsxParser.getOleObject(parser).setProgID(attributes.getValue("progId"));
-				XlsxParser.getOleObject(parser).setShapeId(attributes.getValue("shapeId"));
-				XlsxParser.getOleObject(parser).setOleId(attributes.getValue("r:id"));
-				XlsxParser.setControls(parser, XlsxParser.getWorksheetOleObjectMap(outer));
+				parser.oleObject.setProgID(attributes.getValue("progId"));
+				parser.oleObject.setShapeId(attributes.getValue("shapeId"));
+				parser.oleObject.setOleId(attributes.getValue("r:id"));
+				parser.setProcessControl(outer.worksheetOleObjectMap);
 			}
 		}
 
@@ -407,7 +407,7 @@ namespace net.obteren.format.xlsx
 
 			internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				XlsxParser.setControls(parser, XlsxParser.getWorksheetOleObjectsMap(outer));
+				parser.setProcessControl(outer.worksheetOleObjectsMap);
 			}
 		}
 
@@ -430,13 +430,13 @@ namespace net.obteren.format.xlsx
 			{
 				// The start step runs before switching controls, and endElement runs the matching
 				// finish step once the whole block ends.
-				XlsxParser.startOleObject(outer, parser);
-				XlsxParser.setControls(parser, XlsxParser.getWorksheetOleObjects_AlternateContentMap(outer));
+				outer.oleObjectStart(parser);
+				parser.setProcessControl(outer.worksheetOleObjects_AlternateContentMap);
 			}
 
 			internal override void endElement(XlsxParser parser, string name)
 			{
-				XlsxParser.endOleObject(outer, parser);
+				outer.oleObjectEnd(parser);
 			}
 		}
 
@@ -485,13 +485,13 @@ namespace net.obteren.format.xlsx
 			/// </summary>
 			internal override void addText(XlsxParser parser, string name, string text)
 			{
-				string current = XlsxParser.getHeaderText(parser);
-				XlsxParser.setHeaderText(parser, new StringBuilder().append(current).append(text).toString());
+				string current = parser.headerText;
+				parser.headerText = new StringBuilder().append(current).append(text).toString();
 			}
 
 			internal override void endElement(XlsxParser parser, string name)
 			{
-				var sheet = XlsxParser.getWorksheetOn(parser);
+				var sheet = parser.sheetOn;
 				int num;
 				// Footers use slots 4 and 6 of the same header array, chosen by the facing-pages
 				// setting as for headers.
@@ -503,11 +503,11 @@ namespace net.obteren.format.xlsx
 				{
 					num = 4;
 				}
-				PageHeader s = XlsxParser.convertHeader(parser, XlsxParser.getHeaderText(parser));
+				PageHeader s = parser.convertHeaderText(parser.headerText);
 				sheet.setHeader(num, s);
 				// Clearing the shared buffer keeps this footer out of whatever header or footer is
 				// read next.
-				XlsxParser.setHeaderText(parser, "");
+				parser.headerText = "";
 			}
 		}
 	}

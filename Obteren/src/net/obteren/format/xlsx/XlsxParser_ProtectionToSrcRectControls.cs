@@ -30,13 +30,13 @@ namespace net.obteren.format.xlsx
 				// the most recent cell-style format is used; otherwise the most recent cell format
 				// is used. The matching format must already exist before this element is seen.
 				net.obteren.document.element.excel.CellProtectionProperty protection;
-				if (net.obteren.format.xlsx.XlsxParser.isInCellStyleXfs(parser))
+				if (parser.inCellStyleXfs)
 				{
-					protection = net.obteren.format.xlsx.XlsxParser.getWorkbookOn(parser).getLastCellStyleXfs().getProtection();
+					protection = parser.getWorkbook().getLastCellStyleXfs().getProtection();
 				}
 				else
 				{
-					protection = net.obteren.format.xlsx.XlsxParser.getWorkbookOn(parser).getLastCellXfs().getProtection();
+					protection = parser.getWorkbook().getLastCellXfs().getProtection();
 				}
 				// An absent attribute leaves the property as it was. Only an attribute that is
 				// present overwrites it, so a missing "hidden" is not read as false.
@@ -88,10 +88,10 @@ namespace net.obteren.format.xlsx
 				})]
 			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				net.obteren.format.xlsx.XlsxParser.setControls(parser, net.obteren.format.xlsx.XlsxParser.getExcel_rMap(this.outer));
+				parser.setProcessControl(this.outer.excel_rMap);
 				// Set on every run so that later run-property handling knows this string has
 				// explicit runs.
-				net.obteren.format.xlsx.XlsxParser.getPosOn(parser).haveRunChar = true;
+				parser.posOn().haveRunChar = true;
 			}
 		}
 		
@@ -133,7 +133,7 @@ namespace net.obteren.format.xlsx
 			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				base.startElement(parser, name, attributes);
-				net.obteren.format.xlsx.XlsxParser.setControls(parser, net.obteren.format.xlsx.XlsxParser.getExcel_richValueStructureMap(this.outer));
+				parser.setProcessControl(this.outer.excel_richValueStructureMap);
 			}
 		}
 		
@@ -193,12 +193,12 @@ namespace net.obteren.format.xlsx
 				// The "r" attribute is 1-based and is stored 0-based, so r="1" becomes 0. A
 				// missing or non-numeric value makes parseInt throw.
 				int rowIndex = global::java.lang.Integer.parseInt(attributes.getValue("r")) - 1;
-				net.obteren.format.xlsx.XlsxParser.buildRows(parser, rowIndex);
+				parser.buildRowsTo(rowIndex);
 				// The row is created with the table's current column count and is added to the
 				// table right away. Later steps in this method change the row after it is already
 				// in the table.
-				net.obteren.format.xlsx.XlsxParser.getPosOn(parser).rowOn = new net.obteren.document.element.table.ElementRow(net.obteren.format.xlsx.XlsxParser.getPosOn(parser).tableOn.getTrueNumColumns());
-				net.obteren.format.xlsx.XlsxParser.getPosOn(parser).tableOn.addRow(net.obteren.format.xlsx.XlsxParser.getPosOn(parser).rowOn);
+				parser.posOn().rowOn = new net.obteren.document.element.table.ElementRow(parser.posOn().tableOn.getTrueNumColumns());
+				parser.posOn().tableOn.addRow(parser.posOn().rowOn);
 				string heightText = attributes.getValue("ht");
 				int height;
 				// An empty "ht" is handled the same as a missing one and falls back to the sheet's
@@ -211,18 +211,18 @@ namespace net.obteren.format.xlsx
 				}
 				else
 				{
-					height = net.obteren.format.xlsx.XlsxParser.getWorksheetOn(parser).getHeight().getValue();
+					height = parser.sheetOn.getHeight().getValue();
 				}
 				// A custom height is stored as a negative number, for example -300. The sign
 				// records the custom flag, so code that reads the height must use the absolute
 				// value.
 				if (this.isCustomHeight(attributes))
 				{
-					net.obteren.format.xlsx.XlsxParser.getPosOn(parser).rowOn.getProps().setHeight(global::java.lang.Integer.valueOf(-height));
+					parser.posOn().rowOn.getProps().setHeight(global::java.lang.Integer.valueOf(-height));
 				}
 				else
 				{
-					net.obteren.format.xlsx.XlsxParser.getPosOn(parser).rowOn.getProps().setHeight(global::java.lang.Integer.valueOf(height));
+					parser.posOn().rowOn.getProps().setHeight(global::java.lang.Integer.valueOf(height));
 				}
 				string customFormat = attributes.getValue("customFormat");
 				string value;
@@ -237,7 +237,7 @@ namespace net.obteren.format.xlsx
 						{
 							// A non-numeric "s" throws here. An empty "s" is skipped.
 							int style = global::java.lang.Integer.parseInt(value);
-							net.obteren.format.xlsx.XlsxParser.getPosOn(parser).rowOn.getProps().setRowStyle(global::java.lang.Integer.valueOf(style));
+							parser.posOn().rowOn.getProps().setRowStyle(global::java.lang.Integer.valueOf(style));
 						}
 					}
 				}
@@ -245,9 +245,9 @@ namespace net.obteren.format.xlsx
 				// An empty "hidden" leaves the row's visibility as it was.
 				if (value != null && global::java.lang.String.instancehelper_length(value) > 0)
 				{
-					net.obteren.format.xlsx.XlsxParser.getPosOn(parser).rowOn.setHidden(net.obteren.format.OfficeMLParserBase.isTrueAttribute(value));
+					parser.posOn().rowOn.setHidden(net.obteren.format.OfficeMLParserBase.isTrueAttribute(value));
 				}
-				net.obteren.format.xlsx.XlsxParser.setControls(parser, net.obteren.format.xlsx.XlsxParser.getExcel_rowMap(this.outer));
+				parser.setProcessControl(this.outer.excel_rowMap);
 			}
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -259,7 +259,7 @@ namespace net.obteren.format.xlsx
 			{
 				// Clearing the current row after the row element ends means content outside a row
 				// cannot attach to this one.
-				net.obteren.format.xlsx.XlsxParser.getPosOn(parser).rowOn = null;
+				parser.posOn().rowOn = null;
 			}
 		}
 		
@@ -300,12 +300,12 @@ namespace net.obteren.format.xlsx
 				// throw.
 				int rowIndex = global::java.lang.Integer.parseInt(id);
 				rowIndex += -1;
-				int lastRow = net.obteren.format.xlsx.XlsxParser.getSheetTable(parser).getNumRows() - 1;
+				int lastRow = parser.sheetTable.getNumRows() - 1;
 				// A break that points past the last row built so far is ignored, so the breaks
 				// must come after the rows they refer to.
 				if (rowIndex <= lastRow)
 				{
-					net.obteren.document.element.table.ElementRow row = net.obteren.format.xlsx.XlsxParser.getSheetTable(parser).getRow(rowIndex);
+					net.obteren.document.element.table.ElementRow row = parser.sheetTable.getRow(rowIndex);
 					row.setBreakAfter(1);
 				}
 			}
@@ -344,18 +344,18 @@ namespace net.obteren.format.xlsx
 				})]
 			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				net.obteren.format.xlsx.XlsxParser.DocPos pos = net.obteren.format.xlsx.XlsxParser.getPosOn(parser);
+				net.obteren.format.xlsx.XlsxParser.DocPos pos = parser.posOn();
 				net.obteren.document.element.ElementChar.baua();
 				// Every run starts from a copy based on the paragraph-level character, so run
 				// formatting is layered over it.
-				pos.charOn = new net.obteren.document.element.ElementChar(net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charPara);
+				pos.charOn = new net.obteren.document.element.ElementChar(parser.posOn().charPara);
 				// Runs are always marked left-to-right here.
-				net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charOn.ltr = global::java.lang.Boolean.valueOf(true);
-				if (net.obteren.format.xlsx.XlsxParser.isProcessingSharedStrings(parser))
+				parser.posOn().charOn.ltr = global::java.lang.Boolean.valueOf(true);
+				if (parser.processingSharedStrings)
 				{
-					net.obteren.format.xlsx.XlsxParser.getPosOn(parser).haveRunChar = true;
+					parser.posOn().haveRunChar = true;
 				}
-				net.obteren.format.xlsx.XlsxParser.setControls(parser, net.obteren.format.xlsx.XlsxParser.getExcel_rPrMap(this.outer));
+				parser.setProcessControl(this.outer.excel_rPrMap);
 			}
 
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -368,37 +368,37 @@ namespace net.obteren.format.xlsx
 			{
 				// A pending font is applied only in these two parser states. It is then cleared so
 				// it cannot carry over into the next run.
-				if (net.obteren.format.xlsx.XlsxParser.getVersion(parser) == 9 || net.obteren.format.xlsx.XlsxParser.getVersion(parser) == 11)
+				if (parser.version == 9 || parser.version == 11)
 				{
-					if (net.obteren.format.xlsx.XlsxParser.getFontOn(parser) != null)
+					if (parser.fontOn != null)
 					{
-						net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charOn.setFont(new net.obteren.document.FontProperty(net.obteren.format.xlsx.XlsxParser.getFontOn(parser).getName()));
+						parser.posOn().charOn.setFont(new net.obteren.document.FontProperty(parser.fontOn.getName()));
 					}
-					net.obteren.format.xlsx.XlsxParser.setFontOn(parser, null);
+					parser.fontOn = null;
 				}
 				// When no run flag is set and the new run's formatting equals the previous run,
 				// the previous run object is reused. This keeps identical adjacent runs from being
 				// added twice.
-				if (!net.obteren.format.xlsx.XlsxParser.isProcessingSharedStrings(parser) && net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charOn.equals(net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charLast))
+				if (!parser.processingSharedStrings && parser.posOn().charOn.equals(parser.posOn().charLast))
 				{
-					net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charOn = net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charLast;
+					parser.posOn().charOn = parser.posOn().charLast;
 				}
 				else
 				{
-					net.obteren.document.element.Element lastElement = net.obteren.format.xlsx.XlsxParser.getLastElementOn(parser);
+					net.obteren.document.element.Element lastElement = parser.getLastElement();
 					// If the last element is of type 3, the previous run takes on the new
 					// formatting in place instead of a new run being added.
 					if (lastElement != null && lastElement.getType() == 3)
 					{
-						net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charLast.assign(net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charOn);
-						net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charOn = net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charLast;
+						parser.posOn().charLast.assign(parser.posOn().charOn);
+						parser.posOn().charOn = parser.posOn().charLast;
 					}
 					else
 					{
 						// Otherwise the run is added to the body and becomes the reference for the
 						// next comparison.
-						net.obteren.format.xlsx.XlsxParser.getPosOn(parser).bodyOn.add(net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charOn);
-						net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charLast = net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charOn;
+						parser.posOn().bodyOn.add(parser.posOn().charOn);
+						parser.posOn().charLast = parser.posOn().charOn;
 					}
 				}
 			}
@@ -481,11 +481,11 @@ namespace net.obteren.format.xlsx
 			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				base.startElement(parser, name, attributes);
-				net.obteren.format.xlsx.XlsxParser.setProcessingSharedStrings(parser, true);
+				parser.processingSharedStrings = true;
 				// Each table starts with a new, empty list, so entries from an earlier table are
 				// not kept.
-				net.obteren.format.xlsx.XlsxParser.setSharedStrings(parser, new global::java.util.ArrayList());
-				net.obteren.format.xlsx.XlsxParser.setControls(parser, net.obteren.format.xlsx.XlsxParser.getExcel_sstMap(this.outer));
+				parser.sharedStrings = new global::java.util.ArrayList();
+				parser.setProcessControl(this.outer.excel_sstMap);
 			}
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -503,7 +503,7 @@ namespace net.obteren.format.xlsx
 				base.endElement(parser, name);
 				// This is cleared after the base end handling runs, so that handling still sees
 				// the flag as set.
-				net.obteren.format.xlsx.XlsxParser.setProcessingSharedStrings(parser, false);
+				parser.processingSharedStrings = false;
 			}
 		}
 		
@@ -547,12 +547,12 @@ namespace net.obteren.format.xlsx
 				// registered like any other.
 				if (global::java.lang.String.instancehelper_equals(sheetName, (object) "WR_DATA") && (parser.parseFlags & 1) == 0)
 				{
-					net.obteren.format.xlsx.XlsxParser.setSheetWrData(parser, net.obteren.format.xlsx.XlsxParser.getSheetNumber(parser));
-					if (net.obteren.format.xlsx.XlsxParser.getFirstSheet(parser) >= net.obteren.format.xlsx.XlsxParser.getSheetWrData(parser))
+					parser.sheetWrData = parser.sheetNumber;
+					if (parser.firstSheet >= parser.sheetWrData)
 					{
 						net.obteren.format.xlsx.XlsxParser.decrementFirstSheet(parser);
 					}
-					if (net.obteren.format.xlsx.XlsxParser.getActiveTab(parser) >= net.obteren.format.xlsx.XlsxParser.getSheetWrData(parser))
+					if (parser.activeTab >= parser.sheetWrData)
 					{
 						net.obteren.format.xlsx.XlsxParser.decrementActiveTab(parser);
 					}
@@ -563,7 +563,7 @@ namespace net.obteren.format.xlsx
 					// as "veryHidden", is registered as visible.
 					int hidden = (attributes.getValue("state") != null && global::java.lang.String.instancehelper_equals(attributes.getValue("state"), (object) "hidden")) ? 1 : 0;
 					// A missing or non-numeric sheetId makes parseInt throw.
-					net.obteren.format.xlsx.XlsxParser.getWorkbookOn(parser).addSheet(sheetName, global::java.lang.Integer.parseInt(attributes.getValue("sheetId")), attributes.getValue("r:id"), hidden != 0);
+					parser.getWorkbook().addSheet(sheetName, global::java.lang.Integer.parseInt(attributes.getValue("sheetId")), attributes.getValue("r:id"), hidden != 0);
 				}
 			}
 		}
@@ -605,13 +605,13 @@ namespace net.obteren.format.xlsx
 				// completed in endElement.
 				try
 				{
-					net.obteren.format.xlsx.XlsxParser.getReader(parser).startFragment();
+					parser.reader.startFragment();
 				}
 				catch (global::java.io.IOException ex)
 				{
 					// I/O failures are rethrown as template parse errors that carry the element
 					// path.
-					throw new net.obteren.format.TemplateParseException(ex, 2, parser.getStackPath(), net.obteren.format.xlsx.XlsxParser.getElementCount(parser));
+					throw new net.obteren.format.TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 			
@@ -630,11 +630,11 @@ namespace net.obteren.format.xlsx
 				try
 				{
 					// The completed fragment is stored as the sheet's protection setting.
-					net.obteren.format.xlsx.XlsxParser.getWorksheetOn(parser).getSheetProtection().setValue(net.obteren.format.xlsx.XlsxParser.getReader(parser).completeFragment());
+					parser.sheetOn.getSheetProtection().setValue(parser.reader.completeFragment());
 				}
 				catch (global::java.io.IOException ex)
 				{
-					throw new net.obteren.format.TemplateParseException(ex, 2, parser.getStackPath(), net.obteren.format.xlsx.XlsxParser.getElementCount(parser));
+					throw new net.obteren.format.TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}
@@ -668,7 +668,7 @@ namespace net.obteren.format.xlsx
 				})]
 			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				net.obteren.format.xlsx.XlsxParser.setControls(parser, net.obteren.format.xlsx.XlsxParser.getExcel_sheetsMap(this.outer));
+				parser.setProcessControl(this.outer.excel_sheetsMap);
 			}
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -679,7 +679,7 @@ namespace net.obteren.format.xlsx
 			internal override void endElement(net.obteren.format.xlsx.XlsxParser parser, string name)
 			{
 				// Theme images are saved only after the whole sheet list has been read.
-				parser.saveThemeImages(net.obteren.format.xlsx.XlsxParser.getDoc(parser).getHeader().getTheme());
+				parser.saveThemeImages(parser.doc.getHeader().getTheme());
 			}
 		}
 		
@@ -717,25 +717,25 @@ namespace net.obteren.format.xlsx
 				})]
 			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				net.obteren.format.xlsx.XlsxParser.setControls(parser, net.obteren.format.xlsx.XlsxParser.getExcel_siMap(this.outer));
-				net.obteren.format.xlsx.XlsxParser.getPosOn(parser).paraOn = new net.obteren.document.element.ElementPara();
-				net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charPara = new net.obteren.document.element.ElementChar();
+				parser.setProcessControl(this.outer.excel_siMap);
+				parser.posOn().paraOn = new net.obteren.document.element.ElementPara();
+				parser.posOn().charPara = new net.obteren.document.element.ElementChar();
 				// The paragraph character is prepared before any run is copied from it, so every
 				// run inherits this setup.
-				net.obteren.format.xlsx.XlsxParser.applyFontIndex(parser, net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charPara, 0);
-				net.obteren.format.xlsx.XlsxParser.DocPos pos = net.obteren.format.xlsx.XlsxParser.getPosOn(parser);
+				parser.applyWorkbookFont(parser.posOn().charPara, 0);
+				net.obteren.format.xlsx.XlsxParser.DocPos pos = parser.posOn();
 				net.obteren.document.element.ElementChar.baua();
-				pos.charOn = new net.obteren.document.element.ElementChar(net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charPara);
+				pos.charOn = new net.obteren.document.element.ElementChar(parser.posOn().charPara);
 				// The first run is also the last run, so the first run-properties comparison has
 				// something to compare against.
-				net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charLast = net.obteren.format.xlsx.XlsxParser.getPosOn(parser).charOn;
-				net.obteren.format.xlsx.XlsxParser.getPosOn(parser).bodyOn = new net.obteren.document.ListBody();
+				parser.posOn().charLast = parser.posOn().charOn;
+				parser.posOn().bodyOn = new net.obteren.document.ListBody();
 				// The body is added to the list when the entry begins, so the list position
 				// matches the entry's order even before the body is filled.
-				net.obteren.format.xlsx.XlsxParser.getSharedStrings(parser).add(net.obteren.format.xlsx.XlsxParser.getPosOn(parser).bodyOn);
+				parser.sharedStrings.add(parser.posOn().bodyOn);
 				// Set at the start so the first run-properties element is not merged into the
 				// initial run.
-				net.obteren.format.xlsx.XlsxParser.getPosOn(parser).haveRunChar = true;
+				parser.posOn().haveRunChar = true;
 			}
 		}
 		
@@ -768,7 +768,7 @@ namespace net.obteren.format.xlsx
 				})]
 			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				net.obteren.format.xlsx.XlsxParser.setControls(parser, net.obteren.format.xlsx.XlsxParser.getSpPr(this.outer));
+				parser.setProcessControl(this.outer.spPr);
 			}
 		}
 		

@@ -623,96 +623,10 @@ namespace net.obteren.format.xlsx
 
 		// The package-access accessors the controls call (the synthetic accessors of the converted code).
 
-		internal static Document getDoc(XlsxParser p) { return p.doc; }
-		internal static FontAttributes setFontOn(XlsxParser p, FontAttributes v) { return p.fontOn = v; }
-		internal static void setControls(XlsxParser p, java.util.Map map) { p.setProcessControl(map); }
-		internal static int getVersion(XlsxParser p) { return p.version; }
-		internal static FontAttributes getFontOn(XlsxParser p) { return p.fontOn; }
-		internal static DocPos getPosOn(XlsxParser p) { return p.posOn(); }
-		internal static bool isProcessingSharedStrings(XlsxParser p) { return p.processingSharedStrings; }
-		internal static java.util.Map getExcel_rPrMap(XlsxParser p) { return p.excel_rPrMap; }
-		internal static Element getLastElementOn(XlsxParser p) { return p.getLastElement(); }
 		internal static DocHeader getDocHeader(XlsxParser p) { return p.doc.getHeader(); }
-		internal static ElementWorkbook getWorkbookOn(XlsxParser p) { return p.getWorkbook(); }
-		internal static java.util.Map getExcel_rMap(XlsxParser p) { return p.excel_rMap; }
-		internal static TinyReadDocument getReader(XlsxParser p) { return p.reader; }
-		internal static int getElementCount(XlsxParser p) { return p.numElements; }
-		internal static ElementWorksheet getWorksheetOn(XlsxParser p) { return p.sheetOn; }
-		internal static java.util.Map getExcel_TablePartsMap(XlsxParser p) { return p.excel_TablePartsMap; }
-		internal static ParaStyle getStyleOn(XlsxParser p) { return p.styleOn; }
-		internal static ParaStyle setStyleOn(XlsxParser p, ParaStyle v) { return p.styleOn = v; }
-		internal static TableStyleProps getTableStylePropsOn(XlsxParser p) { return p.tableStylePropsOn; }
-		internal static TableStyleProps setTableStylePropsOn(XlsxParser p, TableStyleProps v) { return p.tableStylePropsOn = v; }
-		internal static ElementTable getSheetTable(XlsxParser p) { return p.sheetTable; }
-		internal static int setWorkbookViewUsed(XlsxParser p, int v) { return p.workbookViewUsed = v; }
-		internal static int getWorkbookViewUsed(XlsxParser p) { return p.workbookViewUsed; }
 		internal static int countWorkbookViewRead(XlsxParser p) { return p.workbookViewsRead++; }
-		internal static int getWorkbookViewsRead(XlsxParser p) { return p.workbookViewsRead; }
-		internal static int setFirstSheet(XlsxParser p, int v) { return p.firstSheet = v; }
-		internal static int setActiveTab(XlsxParser p, int v) { return p.activeTab = v; }
-		internal static java.util.Map getExcel_sheetsMap(XlsxParser p) { return p.excel_sheetsMap; }
-		internal static int setSheetWrData(XlsxParser p, int v) { return p.sheetWrData = v; }
-		internal static int getSheetNumber(XlsxParser p) { return p.sheetNumber; }
-		internal static int getFirstSheet(XlsxParser p) { return p.firstSheet; }
-		internal static int getSheetWrData(XlsxParser p) { return p.sheetWrData; }
 		internal static int decrementFirstSheet(XlsxParser p) { return p.firstSheet--; }
-		internal static int getActiveTab(XlsxParser p) { return p.activeTab; }
 		internal static int decrementActiveTab(XlsxParser p) { return p.activeTab--; }
-		internal static java.util.Map getExcel_pivotCachesMap(XlsxParser p) { return p.excel_pivotCachesMap; }
-		internal static java.util.Map getXdr_wsDrAlternateContent(XlsxParser p) { return p.xdr_wsDrAlternateContent; }
-		internal static void addRawDrawingXml(XlsxParser p, string xml) { p.addRawDrawing(xml); }
-		internal static ExcelDrawing setDrawingOn(XlsxParser p, ExcelDrawing v) { return p.drawingOn = v; }
-		internal static ElementBlock setBlockOn(XlsxParser p, ElementBlock v) { return p.blockOn = v; }
-		internal static ElementPict setPictOn(XlsxParser p, ElementPict v) { return p.pictOn = v; }
-		internal static ElementChartBase setChartOn(XlsxParser p, ElementChartBase v) { return p.chartOn = v; }
-		internal static java.util.Map getOneCellAnchor(XlsxParser p) { return p.oneCellAnchor; }
-		internal static ExcelDrawing getDrawingOn(XlsxParser p) { return p.drawingOn; }
-		internal static OfficeZipParser getXlsxFile(XlsxParser p) { return p.xlsxFile; }
-		internal static ElementBlock getBlockOn(XlsxParser p) { return p.blockOn; }
-		internal static int getModeAlternateContent(XlsxParser p) { return p.modeAlternateContent; }
-		internal static ElementChartBase getChartOn(XlsxParser p) { return p.chartOn; }
-		internal static java.util.ArrayList getDrawings(XlsxParser p) { return p.drawings; }
-		internal static ElementPict getPictOn(XlsxParser p) { return p.pictOn; }
-		internal static EdgeProperty readSrcRectProps(XlsxParser p, ElementBlock block, OfficeMLParserBase.OfficeMLAttributes attrs) { return p.readSrcRect(block, attrs); }
-		internal static java.util.Map getSpPr(XlsxParser p) { return p.spPr; }
-		internal static java.util.Map getStretchMap(XlsxParser p) { return p.stretchMap; }
-		internal static java.util.Map getExcel_xdr_nvGraphicFrame(XlsxParser p) { return p.excel_xdr_nvGraphicFrame; }
-		internal static bool isInCellStyleXfs(XlsxParser p) { return p.inCellStyleXfs; }
-		internal static java.util.Map getExcel_TableStylesMap(XlsxParser p) { return p.excel_TableStylesMap; }
-		internal static TableStyles getTableStylesOn(XlsxParser p) { return p.tableStylesOn; }
-		internal static java.util.Map getExcel_siMap(XlsxParser p) { return p.excel_siMap; }
-		internal static void applyFontIndex(XlsxParser p, ElementChar ch, int fontIndex) { p.applyWorkbookFont(ch, fontIndex); }
-		internal static java.util.ArrayList getSharedStrings(XlsxParser p) { return p.sharedStrings; }
-		internal static string getHeaderText(XlsxParser p) { return p.headerText; }
-		internal static string setHeaderText(XlsxParser p, string v) { return p.headerText = v; }
-		internal static PageHeader convertHeader(XlsxParser p, string text) { return p.convertHeaderText(text); }
-		internal static java.util.Map getWorksheetOleObjectsMap(XlsxParser p) { return p.worksheetOleObjectsMap; }
-		internal static void startOleObject(XlsxParser p, XlsxParser parser) { p.oleObjectStart(parser); }
-		internal static ElementObject getOleObject(XlsxParser p) { return p.oleObject; }
-		internal static java.util.Map getWorksheetOleObjectMap(XlsxParser p) { return p.worksheetOleObjectMap; }
-		internal static void endOleObject(XlsxParser p, XlsxParser parser) { p.oleObjectEnd(parser); }
-		internal static java.util.Map getWorksheetOleObjects_AlternateContentMap(XlsxParser p) { return p.worksheetOleObjects_AlternateContentMap; }
-		internal static java.util.Map getWorksheetOleObjects_AlternateContent_ChoiceMap(XlsxParser p) { return p.worksheetOleObjects_AlternateContent_ChoiceMap; }
-		internal static java.util.Map getWorksheetObjectPrMap(XlsxParser p) { return p.worksheetObjectPrMap; }
-		internal static java.util.Map getWorksheetOleObject_Anchor(XlsxParser p) { return p.worksheetOleObject_Anchor; }
-		internal static void buildRows(XlsxParser p, int nrow) { p.buildRowsTo(nrow); }
-		internal static java.util.Map getExcel_rowMap(XlsxParser p) { return p.excel_rowMap; }
-		internal static PointInt getRefCellOn(XlsxParser p) { return p.refCellOn; }
-		internal static bool setOnStyles(XlsxParser p, bool v) { return p.onStyles = v; }
-		internal static java.util.Map getExcel_styleSheetMap(XlsxParser p) { return p.excel_styleSheetMap; }
-		internal static java.util.Map getExcel_workbookMap(XlsxParser p) { return p.excel_workbookMap; }
-		internal static bool setProcessingSharedStrings(XlsxParser p, bool v) { return p.processingSharedStrings = v; }
-		internal static java.util.ArrayList setSharedStrings(XlsxParser p, java.util.ArrayList v) { return p.sharedStrings = v; }
-		internal static java.util.Map getExcel_sstMap(XlsxParser p) { return p.excel_sstMap; }
-		internal static java.util.Map getTablepartMap(XlsxParser p) { return p.tablepartMap; }
-		internal static java.util.Map getExcel_richValueStructureMap(XlsxParser p) { return p.excel_richValueStructureMap; }
-		internal static java.util.Map getExcel_threadedCommentsMap(XlsxParser p) { return p.excel_threadedCommentsMap; }
-		internal static java.util.Map getExcel_threadedComments_commentMap(XlsxParser p) { return p.excel_threadedComments_commentMap; }
-		internal static bool isFirstTime(XlsxParser p) { return p.firstTime; }
-		internal static void completeHeaderNodes(XlsxParser p) { p.headerNodesComplete(); }
-		internal static bool setFirstTime(XlsxParser p, bool v) { return p.firstTime = v; }
-		internal static ElementWorksheet setSheetOn(XlsxParser p, ElementWorksheet v) { return p.sheetOn = v; }
-		internal static java.util.Map getExcel_worksheetMap(XlsxParser p) { return p.excel_worksheetMap; }
 
 		/// <summary>
 		/// The position in the document where parsed elements go.

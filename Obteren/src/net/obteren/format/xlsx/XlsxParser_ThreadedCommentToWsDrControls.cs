@@ -32,7 +32,7 @@ namespace net.obteren.format.xlsx
 				base.startElement(parser, name, attributes);
 				// The base handler runs first, and only then does the next control get installed
 				// for this comment's children.
-				XlsxParser.setControls(parser, XlsxParser.getExcel_threadedComments_commentMap(this.outer));
+				parser.setProcessControl(this.outer.excel_threadedComments_commentMap);
 			}
 		}
 
@@ -77,7 +77,7 @@ namespace net.obteren.format.xlsx
 				base.startElement(parser, name, attributes);
 				// The control for the children is installed after base processing, the same as for
 				// a single threaded comment.
-				XlsxParser.setControls(parser, XlsxParser.getExcel_threadedCommentsMap(this.owner));
+				parser.setProcessControl(this.owner.excel_threadedCommentsMap);
 			}
 		}
 
@@ -154,7 +154,7 @@ namespace net.obteren.format.xlsx
 				// The title is appended rather than replaced because the text of one title element
 				// can arrive in several addText calls; the existing title is read back and
 				// extended each time.
-				XlsxParser.getDoc(parser).getHeader().setTitle(new global::java.lang.StringBuilder().append(XlsxParser.getDoc(parser).getHeader().getTitle()).append(text).toString());
+				parser.doc.getHeader().setTitle(new global::java.lang.StringBuilder().append(parser.doc.getHeader().getTitle()).append(text).toString());
 			}
 		}
 
@@ -190,7 +190,7 @@ namespace net.obteren.format.xlsx
 			{
 				// Any underline element turns underline on for the current run with a fixed style;
 				// its attributes are not read.
-				XlsxParser.getPosOn(parser).charOn.setUnderline(new UnderlineProperty(12));
+				parser.posOn().charOn.setUnderline(new UnderlineProperty(12));
 			}
 		}
 
@@ -294,10 +294,10 @@ namespace net.obteren.format.xlsx
 				// Only the cell at X 2, Y 0 of the sheet named "WR_DATA" carries the tag processor
 				// version; its text must parse as an integer or parseInt throws
 				// NumberFormatException out of endElement.
-				if (global::java.lang.String.instancehelper_equals(XlsxParser.getWorksheetOn(parser).getName(), "WR_DATA") && XlsxParser.getRefCellOn(parser).getX() == 2 && XlsxParser.getRefCellOn(parser).getY() == 0)
+				if (global::java.lang.String.instancehelper_equals(parser.sheetOn.getName(), "WR_DATA") && parser.refCellOn.getX() == 2 && parser.refCellOn.getY() == 0)
 				{
 					int version = global::java.lang.Integer.parseInt(this.buf.toString());
-					XlsxParser.getDoc(parser).getHeader().setTagProcessorVersion(version);
+					parser.doc.getHeader().setTagProcessorVersion(version);
 					// An explicitly configured "data.processor" property always wins; the
 					// DataNodeVisitor default is applied only when none is configured and the
 					// version is exactly 2.
@@ -309,7 +309,7 @@ namespace net.obteren.format.xlsx
 				// The cell type decides how the collected text is read: type 0 treats it as an
 				// index into a list of bodies, type 1 as a number, and types 3 and 4 leave the
 				// cell unchanged.
-				switch (XlsxParser.getPosOn(parser).cellOn.getCellType())
+				switch (parser.posOn().cellOn.getCellType())
 				{
 				case 0:
 					try
@@ -318,8 +318,8 @@ namespace net.obteren.format.xlsx
 						// reaches TRAP.trap, so the cell gets no list body instead of failing the
 						// parse.
 						int index = global::java.lang.Integer.parseInt(this.buf.toString());
-						ListBody listBody = (ListBody)XlsxParser.getSharedStrings(parser).get(index);
-						XlsxParser.getPosOn(parser).cellOn.addToLastPara(listBody);
+						ListBody listBody = (ListBody)parser.sharedStrings.get(index);
+						parser.posOn().cellOn.addToLastPara(listBody);
 					}
 					catch (global::System.Exception ex)
 					{
@@ -340,12 +340,12 @@ namespace net.obteren.format.xlsx
 					global::java.lang.Number number = global::net.obteren.util.number.NumberUtils.tryParse(value, null);
 					if (number != null)
 					{
-						XlsxParser.getPosOn(parser).cellOn.setValue(number);
+						parser.posOn().cellOn.setValue(number);
 					}
 					else
 					{
-						XlsxParser.getPosOn(parser).cellOn.setCellType(0);
-						XlsxParser.getPosOn(parser).cellOn.setValue(value);
+						parser.posOn().cellOn.setCellType(0);
+						parser.posOn().cellOn.setValue(value);
 					}
 					break;
 				}
@@ -397,11 +397,11 @@ namespace net.obteren.format.xlsx
 				string value = attributes.getValue("val");
 				if (global::java.lang.String.instancehelper_equals("superscript", value))
 				{
-					XlsxParser.getPosOn(parser).charOn.setVertAlign(global::java.lang.Integer.valueOf(1));
+					parser.posOn().charOn.setVertAlign(global::java.lang.Integer.valueOf(1));
 				}
 				else if (global::java.lang.String.instancehelper_equals("subscript", value))
 				{
-					XlsxParser.getPosOn(parser).charOn.setVertAlign(global::java.lang.Integer.valueOf(2));
+					parser.posOn().charOn.setVertAlign(global::java.lang.Integer.valueOf(2));
 				}
 				else
 				{
@@ -448,8 +448,8 @@ namespace net.obteren.format.xlsx
 			{
 				// The maximum digit width is computed before the workbook's children are parsed,
 				// since column widths read later depend on it.
-				XlsxParser.getWorkbookOn(parser).calculateMaxDigitWidthTwips(XlsxParser.getDoc(this.owner));
-				XlsxParser.setControls(parser, XlsxParser.getExcel_workbookMap(this.owner));
+				parser.getWorkbook().calculateMaxDigitWidthTwips(this.owner.doc);
+				parser.setProcessControl(this.owner.excel_workbookMap);
 			}
 		}
 
@@ -483,7 +483,7 @@ namespace net.obteren.format.xlsx
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
-				XlsxParser.setControls(parser, XlsxParser.getExcel_pivotCachesMap(this.owner));
+				parser.setProcessControl(this.owner.excel_pivotCachesMap);
 			}
 		}
 
@@ -523,7 +523,7 @@ namespace net.obteren.format.xlsx
 				// An empty or missing code name leaves the existing code name untouched.
 				if (value != null && global::java.lang.String.instancehelper_length(value) > 0)
 				{
-					XlsxParser.getWorkbookOn(parser).getCodeName().setValue(value);
+					parser.getWorkbook().getCodeName().setValue(value);
 				}
 			}
 		}
@@ -569,13 +569,13 @@ namespace net.obteren.format.xlsx
 				{
 					// Protection is captured as a raw fragment from start to end, so startFragment
 					// here must pair with completeFragment in endElement.
-					XlsxParser.getReader(parser).startFragment();
+					parser.reader.startFragment();
 				}
 				catch (global::java.io.IOException ex)
 				{
 					// An IOException while capturing becomes a TemplateParseException that carries
 					// the current element path.
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), XlsxParser.getElementCount(parser));
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -600,11 +600,11 @@ namespace net.obteren.format.xlsx
 				try
 				{
 					// The completed fragment is stored verbatim as the workbook protection value.
-					XlsxParser.getWorkbookOn(parser).getWorkbookProtection().setValue(XlsxParser.getReader(parser).completeFragment());
+					parser.getWorkbook().getWorkbookProtection().setValue(parser.reader.completeFragment());
 				}
 				catch (global::java.io.IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), XlsxParser.getElementCount(parser));
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}
@@ -654,7 +654,7 @@ namespace net.obteren.format.xlsx
 				// Only the first visible workbook view is taken into account: once the stored
 				// index differs from -1, later views are ignored, and hidden views never set it.
 				XlsxParser.countWorkbookViewRead(parser);
-				if (XlsxParser.getWorkbookViewUsed(parser) != -1)
+				if (parser.workbookViewUsed != -1)
 				{
 					return;
 				}
@@ -665,18 +665,18 @@ namespace net.obteren.format.xlsx
 				}
 				// The stored view index is the running count minus one, so the first visible view
 				// counted records index 0.
-				XlsxParser.setWorkbookViewUsed(parser, XlsxParser.getWorkbookViewsRead(parser) - 1);
+				parser.workbookViewUsed = parser.workbookViewsRead - 1;
 				value = attributes.getValue("firstSheet");
 				// firstSheet and activeTab are optional; when they are present they must be
 				// integers, or parseInt throws.
 				if (value != null && global::java.lang.String.instancehelper_length(value) > 0)
 				{
-					XlsxParser.setFirstSheet(parser, global::java.lang.Integer.parseInt(value));
+					parser.firstSheet = global::java.lang.Integer.parseInt(value);
 				}
 				value = attributes.getValue("activeTab");
 				if (value != null && global::java.lang.String.instancehelper_length(value) > 0)
 				{
-					XlsxParser.setActiveTab(parser, global::java.lang.Integer.parseInt(value));
+					parser.activeTab = global::java.lang.Integer.parseInt(value);
 				}
 			}
 		}
@@ -729,23 +729,23 @@ namespace net.obteren.format.xlsx
 				base.startElement(parser, name, attributes);
 				// State left over from a previous sheet is flushed and its flag cleared before
 				// this sheet's element is created.
-				if (XlsxParser.isFirstTime(parser))
+				if (parser.firstTime)
 				{
-					XlsxParser.completeHeaderNodes(parser);
-					XlsxParser.setFirstTime(parser, false);
+					parser.headerNodesComplete();
+					parser.firstTime = false;
 				}
-				XlsxParser.getPosOn(parser).bodyOn = XlsxParser.getDoc(parser).getBody();
-				int index = XlsxParser.getSheetNumber(parser);
+				parser.posOn().bodyOn = parser.doc.getBody();
+				int index = parser.sheetNumber;
 				// The sheet is looked up by index in the workbook's sheet list, so its name and
 				// hidden flag come from the workbook part rather than from the worksheet part.
-				net.obteren.document.element.excel.ElementWorkbook.Sheet sheet = XlsxParser.getDoc(parser).getHeader().getWorkbook().getSheet(index);
-				XlsxParser.setSheetOn(parser, new ElementWorksheet(XlsxParser.getDoc(parser).getHeader(), sheet.getName()));
-				XlsxParser.getWorksheetOn(parser).setHidden(sheet.isHidden());
+				net.obteren.document.element.excel.ElementWorkbook.Sheet sheet = parser.doc.getHeader().getWorkbook().getSheet(index);
+				parser.sheetOn = new ElementWorksheet(parser.doc.getHeader(), sheet.getName());
+				parser.sheetOn.setHidden(sheet.isHidden());
 				// The worksheet is added both to the body and to the header's sheet list; removing
 				// either one would leave the two out of step.
-				XlsxParser.getPosOn(parser).bodyOn.add(XlsxParser.getWorksheetOn(parser));
-				XlsxParser.getDoc(parser).getHeader().addSheet(XlsxParser.getWorksheetOn(parser));
-				XlsxParser.setControls(parser, XlsxParser.getExcel_worksheetMap(this.owner));
+				parser.posOn().bodyOn.add(parser.sheetOn);
+				parser.doc.getHeader().addSheet(parser.sheetOn);
+				parser.setProcessControl(this.owner.excel_worksheetMap);
 			}
 
 			[LineNumberTableAttribute(new byte[]
@@ -764,7 +764,7 @@ namespace net.obteren.format.xlsx
 			{
 				// Conditional formatting rules are applied only at the end of the worksheet,
 				// because the rules can appear after the cells they target.
-				XlsxParser.getWorksheetOn(parser).applyParsedConditionalFormattingRulesToCells(XlsxParser.getSheetTable(parser));
+				parser.sheetOn.applyParsedConditionalFormattingRulesToCells(parser.sheetTable);
 			}
 		}
 
@@ -808,16 +808,16 @@ namespace net.obteren.format.xlsx
 			{
 				// The next control is set before the fragment starts, so the alternate content's
 				// children are handled by it while their markup is captured.
-				XlsxParser.setControls(parser, XlsxParser.getXdr_wsDrAlternateContent(this.owner));
+				parser.setProcessControl(this.owner.xdr_wsDrAlternateContent);
 				try
 				{
 					// The captured fragment keeps the alternate drawing content as raw markup
 					// instead of parsing it into elements.
-					XlsxParser.getReader(parser).startFragment();
+					parser.reader.startFragment();
 				}
 				catch (global::java.io.IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), XlsxParser.getElementCount(parser));
+					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}

@@ -13,7 +13,7 @@ namespace net.obteren.format.xlsx
 				{
 					// Completing the fragment yields the alternate content's XML (the floater); it
 					// is kept as a drawing when nothing in it was read into the model.
-					parser.pictureName = XlsxParser.getReader(parser).completeFragment();
+					parser.pictureName = parser.reader.completeFragment();
 					parser.addFloater(parser.pictureName);
 					// Reset so a later element cannot register the same floater twice.
 					parser.pictureName = null;
@@ -52,7 +52,7 @@ namespace net.obteren.format.xlsx
 				if (atts.contains("flipV"))
 					parser.pictOn.setFlipV(java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(atts.getValue("flipV"))));
 				// Child elements of the transform are handled by a dedicated parser from here on.
-				XlsxParser.setControls(parser, enclosingInstance.xfrm);
+				parser.setProcessControl(enclosingInstance.xfrm);
 			}
 		}
 
@@ -62,7 +62,7 @@ namespace net.obteren.format.xlsx
 			{
 				// Any choice element hands the following content to the graphic frame parser,
 				// whatever its attributes.
-				XlsxParser.setControls(parser, enclosingInstance.excel_xdr_wsDr);
+				parser.setProcessControl(enclosingInstance.excel_xdr_wsDr);
 			}
 			internal wsDr_ChoiceControl(XlsxParser enclosingInstance):base(enclosingInstance)
 			{

@@ -23,7 +23,7 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(new byte[] {169, 237, 127, 0})]
       internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
       {
-        XlsxParser.getPictOn(parser).setCrop(XlsxParser.readSrcRectProps(this.outer, XlsxParser.getBlockOn(parser), attrs));
+        parser.pictOn.setCrop(this.outer.readSrcRect(parser.blockOn, attrs));
       }
     }
 
@@ -53,7 +53,7 @@ namespace net.obteren.format.xlsx
       [MethodImpl(MethodImplOptions.NoInlining)]
       internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
       {
-        XlsxParser.setControls(parser, XlsxParser.getStretchMap(this.outer));
+        parser.setProcessControl(this.outer.stretchMap);
       }
 
       [LineNumberTable(new byte[] {170, 37, 109, 115})]
@@ -63,9 +63,9 @@ namespace net.obteren.format.xlsx
       {
         // A stretch is only created when none was set by a child element, so an explicit stretch
         // is never overwritten.
-        if (XlsxParser.getPictOn(parser).getStretch() != null)
+        if (parser.pictOn.getStretch() != null)
           return;
-        XlsxParser.getPictOn(parser).setStretch(new net.obteren.document.element.ElementPict.ElementStretch(null));
+        parser.pictOn.setStretch(new net.obteren.document.element.ElementPict.ElementStretch(null));
       }
     }
 
@@ -99,8 +99,8 @@ namespace net.obteren.format.xlsx
         // The flag is turned on after the base start handling and turned off after the base end
         // handling. This keeps it set for everything nested inside the style sheet.
         base.startElement(parser, name, attrs);
-        XlsxParser.setOnStyles(parser, true);
-        XlsxParser.setControls(parser, XlsxParser.getExcel_styleSheetMap(this.outer));
+        parser.onStyles = true;
+        parser.setProcessControl(this.outer.excel_styleSheetMap);
       }
 
       [Throws(new string[] {"net.windward.env.xml.TinyException", "net.windward.format.TemplateParseException"})]
@@ -109,7 +109,7 @@ namespace net.obteren.format.xlsx
       internal override void endElement(XlsxParser parser, string name)
       {
         base.endElement(parser, name);
-        XlsxParser.setOnStyles(parser, false);
+        parser.onStyles = false;
       }
     }
 
@@ -141,7 +141,7 @@ namespace net.obteren.format.xlsx
       {
         // Appends to the existing subject, because text may arrive in several chunks. The subject
         // is expected to start as non-null, or the StringBuilder appends "null".
-        XlsxParser.getDoc(parser).getHeader().setSubject(new java.lang.StringBuilder().append(XlsxParser.getDoc(parser).getHeader().getSubject()).append(value).toString());
+        parser.doc.getHeader().setSubject(new java.lang.StringBuilder().append(parser.doc.getHeader().getSubject()).append(value).toString());
       }
     }
 
@@ -174,10 +174,10 @@ namespace net.obteren.format.xlsx
         // The font size is parsed as a float, so fractional sizes are accepted.
         float num = java.lang.Float.parseFloat(attrs.getValue("val"));
         // For modes 9 and 11 the size is doubled before rounding.
-        if (XlsxParser.getVersion(parser) == 9 || XlsxParser.getVersion(parser) == 11)
+        if (parser.version == 9 || parser.version == 11)
           num = (float) ((double) num * 2.0);
         // Rounds half up to a whole size, for example 10.5 becomes 11, or 21 after doubling.
-        XlsxParser.getPosOn(parser).charOn.setFontSize(java.lang.Integer.valueOf(ByteCodeHelper.d2i((double) num + 0.5)));
+        parser.posOn().charOn.setFontSize(java.lang.Integer.valueOf(ByteCodeHelper.d2i((double) num + 0.5)));
       }
     }
 
@@ -209,8 +209,8 @@ namespace net.obteren.format.xlsx
       {
         // A table paragraph style is created only when none exists yet. TableDefinitionControl
         // always replaces it.
-        if (XlsxParser.getStyleOn(parser) == null)
-          XlsxParser.setStyleOn(parser, ParaStyle.createStyle(XlsxParser.getDocHeader(parser), 1));
+        if (parser.styleOn == null)
+          parser.styleOn = ParaStyle.createStyle(XlsxParser.getDocHeader(parser), 1);
         // The "ref" value must have the form "start:end". Without a colon, indexOf returns -1, so
         // the end becomes the whole string and the start substring call fails.
         string cellRange = attrs.getValue("ref");
@@ -220,10 +220,10 @@ namespace net.obteren.format.xlsx
         PointInt cellPosition = net.obteren.util.ExcelReference.Cell.ConvertToCellPosition(rangeEnd);
         // When table style props already exist, they are copied and only the cell range is
         // overridden. This keeps flags set earlier.
-        if (XlsxParser.getTableStylePropsOn(parser) == null)
-          XlsxParser.setTableStylePropsOn(parser, new TableStyleProps(cell, cellPosition));
+        if (parser.tableStylePropsOn == null)
+          parser.tableStylePropsOn = new TableStyleProps(cell, cellPosition);
         else
-          XlsxParser.setTableStylePropsOn(parser, XlsxParser.getTableStylePropsOn(parser).dupWithOverrides(cell, cellPosition));
+          parser.tableStylePropsOn = parser.tableStylePropsOn.dupWithOverrides(cell, cellPosition);
       }
     }
 
@@ -255,8 +255,8 @@ namespace net.obteren.format.xlsx
       internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
       {
         base.startElement(parser, name, attrs);
-        XlsxParser.setControls(parser, XlsxParser.getTablepartMap(this.outer));
-        XlsxParser.setStyleOn(parser, ParaStyle.createStyle(XlsxParser.getDocHeader(parser), 1));
+        parser.setProcessControl(this.outer.tablepartMap);
+        parser.styleOn = ParaStyle.createStyle(XlsxParser.getDocHeader(parser), 1);
         string cellRange = attrs.getValue("ref");
         string rangeEnd = java.lang.String.instancehelper_substring(cellRange, java.lang.String.instancehelper_indexOf(cellRange, ":") + 1, java.lang.String.instancehelper_length(cellRange));
         string rangeStart = java.lang.String.instancehelper_substring(cellRange, 0, java.lang.String.instancehelper_indexOf(cellRange, ":"));
@@ -275,7 +275,7 @@ namespace net.obteren.format.xlsx
         PointInt cell = net.obteren.util.ExcelReference.Cell.ConvertToCellPosition(rangeStart);
         PointInt cellPosition = net.obteren.util.ExcelReference.Cell.ConvertToCellPosition(rangeEnd);
         // Always starts a fresh TableStyleProps for this table, replacing any earlier one.
-        XlsxParser.setTableStylePropsOn(parser, new TableStyleProps(headerRow, totalsRow, cell, cellPosition));
+        parser.tableStylePropsOn = new TableStyleProps(headerRow, totalsRow, cell, cellPosition);
       }
     }
 
@@ -307,7 +307,7 @@ namespace net.obteren.format.xlsx
       {
         // Records the relationship id of each table part, so the table definitions can be found
         // and read later.
-        XlsxParser.getWorksheetOn(parser).addTbPart(attrs.getValue("r:id"));
+        parser.sheetOn.addTbPart(attrs.getValue("r:id"));
       }
     }
 
@@ -337,7 +337,7 @@ namespace net.obteren.format.xlsx
       [MethodImpl(MethodImplOptions.NoInlining)]
       internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
       {
-        XlsxParser.setControls(parser, XlsxParser.getExcel_TablePartsMap(this.outer));
+        parser.setProcessControl(this.outer.excel_TablePartsMap);
       }
     }
 
@@ -369,7 +369,7 @@ namespace net.obteren.format.xlsx
       {
         // The style name is recorded even when it is null, so the names list stays parallel to the
         // props list added below.
-        XlsxParser.getSheetTable(parser).getProps().addToTblStylesList(new StringProperty(attrs.getValue("name")));
+        parser.sheetTable.getProps().addToTblStylesList(new StringProperty(attrs.getValue("name")));
         java.lang.Boolean showFirstColumn = (java.lang.Boolean) null;
         java.lang.Boolean showLastColumn = (java.lang.Boolean) null;
         java.lang.Boolean showRowStripes = (java.lang.Boolean) null;
@@ -391,14 +391,14 @@ namespace net.obteren.format.xlsx
         string styleName = attrs.getValue("name");
         // When props already exist from the table range, the show flags and name are merged into a
         // copy of them. The two null arguments leave those settings unchanged.
-        if (XlsxParser.getTableStylePropsOn(parser) == null)
-          XlsxParser.setTableStylePropsOn(parser, new TableStyleProps(showFirstColumn, showLastColumn, showRowStripes, showColumnStripes, styleName));
+        if (parser.tableStylePropsOn == null)
+          parser.tableStylePropsOn = new TableStyleProps(showFirstColumn, showLastColumn, showRowStripes, showColumnStripes, styleName);
         else
-          XlsxParser.setTableStylePropsOn(parser, XlsxParser.getTableStylePropsOn(parser).dupWithOverrides(showFirstColumn, (java.lang.Boolean) null, showLastColumn, (java.lang.Boolean) null, showRowStripes, showColumnStripes, styleName));
+          parser.tableStylePropsOn = parser.tableStylePropsOn.dupWithOverrides(showFirstColumn, (java.lang.Boolean) null, showLastColumn, (java.lang.Boolean) null, showRowStripes, showColumnStripes, styleName);
         // The finished props are stored and then cleared, so the next table starts without stale
         // state.
-        XlsxParser.getSheetTable(parser).getProps().addToTblStylesPropsList(XlsxParser.getTableStylePropsOn(parser));
-        XlsxParser.setTableStylePropsOn(parser, (TableStyleProps) null);
+        parser.sheetTable.getProps().addToTblStylesPropsList(parser.tableStylePropsOn);
+        parser.tableStylePropsOn = (TableStyleProps) null;
       }
     }
 
@@ -434,7 +434,7 @@ namespace net.obteren.format.xlsx
         if (str == null)
           return;
         int index = java.lang.Integer.parseInt(attrs.getValue("dxfId"));
-        XlsxParser.getTableStylesOn(parser).setTableStyle(attrs.getValue("type"), (TableStyle) parser.dxfTbs.@get(index));
+        parser.tableStylesOn.setTableStyle(attrs.getValue("type"), (TableStyle) parser.dxfTbs.@get(index));
       }
 
       internal override void endElement(XlsxParser parser, string name)
@@ -468,7 +468,7 @@ namespace net.obteren.format.xlsx
       [MethodImpl(MethodImplOptions.NoInlining)]
       internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
       {
-        XlsxParser.setControls(parser, XlsxParser.getExcel_TableStylesMap(this.outer));
+        parser.setProcessControl(this.outer.excel_TableStylesMap);
       }
     }
 
@@ -528,30 +528,30 @@ namespace net.obteren.format.xlsx
       [LineNumberTable(new byte[] {166, 236, 118, 172, 127, 17, 127, 1, 182, 103, 108, 118, 159, 4, 124, 182, 135, 109, 109, 104, 104, 138, 104, 147, 149, 107, 129, 104, 99, 99, 105, 108, 101, 100, 142, 103, 108, 147, 161, 100, 108, 133, 103, 108, 179, 114, 119, 168, 102, 97, 100, 101})]
       internal override void endElement(XlsxParser parser, string name)
       {
-        AssertException._assert(XlsxParser.getPosOn(parser).mode != 2);
+        AssertException._assert(parser.posOn().mode != 2);
         string val = this.buf.toString();
         // A character element is only created when the run has no run-level formatting of its own
         // and the current format differs from the paragraph format. This avoids adding a redundant
         // char element for every run.
-        if (!XlsxParser.getPosOn(parser).haveRunChar && !XlsxParser.getPosOn(parser).charOn.equals(getPosOn(parser).charPara))
+        if (!parser.posOn().haveRunChar && !parser.posOn().charOn.equals(parser.posOn().charPara))
         {
           ElementChar.baua();
-          XlsxParser.getPosOn(parser).charOn = new net.obteren.document.element.ElementChar(XlsxParser.getPosOn(parser).charPara);
-          XlsxParser.getPosOn(parser).charOn.ltr = java.lang.Boolean.valueOf(true);
-          Element byCell = XlsxParser.getLastElementOn(parser);
+          parser.posOn().charOn = new net.obteren.document.element.ElementChar(parser.posOn().charPara);
+          parser.posOn().charOn.ltr = java.lang.Boolean.valueOf(true);
+          Element byCell = parser.getLastElement();
           // A type-3 element from the cell is reused by copying the new formatting into it,
           // instead of adding a second char element to the body.
           if (byCell != null && byCell.getType() == (ushort) 3)
           {
-            ((ElementChar) byCell).assign(XlsxParser.getPosOn(parser).charOn);
-            XlsxParser.getPosOn(parser).charOn = XlsxParser.getPosOn(parser).charLast = (ElementChar) byCell;
+            ((ElementChar) byCell).assign(parser.posOn().charOn);
+            parser.posOn().charOn = parser.posOn().charLast = (ElementChar) byCell;
           }
           else
-            XlsxParser.getPosOn(parser).bodyOn.add(getPosOn(parser).charOn);
-          XlsxParser.getPosOn(parser).charLast = XlsxParser.getPosOn(parser).charOn;
+            parser.posOn().bodyOn.add(parser.posOn().charOn);
+          parser.posOn().charLast = parser.posOn().charOn;
         }
-        Element element = XlsxParser.getLastElementOn(parser);
-        ElementChar charOn = XlsxParser.getPosOn(parser).charOn;
+        Element element = parser.getLastElement();
+        ElementChar charOn = parser.posOn().charOn;
         ElementText elementText;
         // When the current cell element is a type-9 element, the new text is appended to it. The
         // whole combined text is then used for font-region detection and line splitting.
@@ -566,7 +566,7 @@ namespace net.obteren.format.xlsx
         else
         {
           elementText = new ElementText(val);
-          XlsxParser.getPosOn(parser).bodyOn.add(elementText);
+          parser.posOn().bodyOn.add(elementText);
         }
         // The charset is chosen from the final text, so it reflects everything appended to the
         // cell so far.
@@ -590,7 +590,7 @@ namespace net.obteren.format.xlsx
             {
               elementText = new ElementText();
               elementText.setText(val, start, length);
-              XlsxParser.getPosOn(parser).bodyOn.add(elementText);
+              parser.posOn().bodyOn.add(elementText);
             }
             return;
           }
@@ -603,13 +603,13 @@ namespace net.obteren.format.xlsx
           {
             elementText = new ElementText();
             elementText.setText(val, start, pos);
-            XlsxParser.getPosOn(parser).bodyOn.add(elementText);
+            parser.posOn().bodyOn.add(elementText);
           }
           // Consecutive newlines each add a separate ElementEoln, so blank lines are kept. A
           // trailing newline ends the loop with no empty text element after it.
           while (pos < length && java.lang.String.instancehelper_charAt(val, pos) == '\n')
           {
-            XlsxParser.getPosOn(parser).bodyOn.add(new ElementEoln(1));
+            parser.posOn().bodyOn.add(new ElementEoln(1));
             ++pos;
           }
           // Stops once the string ends in newlines, so no zero-length ElementText is created.
