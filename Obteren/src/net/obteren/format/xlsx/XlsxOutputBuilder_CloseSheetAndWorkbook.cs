@@ -268,7 +268,7 @@ namespace net.obteren.format.xlsx
                 }
 
                 foreach (ExcelDrawing _drawing in arrDrawings) {
-                    foreach (ElementDrawing.DrawingFile _fileRelInfo in _drawing.wrDrawing.getDrawingFiles())
+                    foreach (ElementDrawing.DrawingFile _fileRelInfo in _drawing.Drawing.getDrawingFiles())
                         _eRels.addElement("Relationship").addAttribute("Id", _fileRelInfo.getId()).addAttribute("Type", _fileRelInfo.getType())
                               .addAttribute("Target", _fileRelInfo.getFilename());
                 }
@@ -306,7 +306,7 @@ namespace net.obteren.format.xlsx
                 foreach (ExcelDrawingBase _draw in allDrawings) {
                     TinyDocument _docDrawing = null;
                     if (_draw is ExcelDrawing)
-                        _docDrawing = TinyDocument.load(new ByteArrayInputStream(StringUtils.getUTF8Bytes(((ExcelDrawing)_draw).wrDrawing.getXmlDrawing())));
+                        _docDrawing = TinyDocument.load(new ByteArrayInputStream(StringUtils.getUTF8Bytes(((ExcelDrawing)_draw).Drawing.getXmlDrawing())));
                                                   
                     // Only ExcelDrawing items carry their own XML. Other items are skipped when
                     // scanning for existing ids.

@@ -244,7 +244,7 @@ namespace net.obteren.format.xlsx
 		})]
 		private void writeExcelDrawing(ExcelDrawing drawing, ITinyWriteElement parent, int docPropId)
 		{
-			string xml = adjustAnchorPosition(drawing.drawing.getXmlDrawing(), drawing.from, docPropId);
+			string xml = adjustAnchorPosition(drawing.Drawing.getXmlDrawing(), drawing.CellFrom, docPropId);
 			parent.addInnerXml(xml);
 		}
 

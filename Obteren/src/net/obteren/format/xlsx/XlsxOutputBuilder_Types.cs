@@ -415,21 +415,6 @@ public partial class XlsxOutputBuilder {
 			get { return _drawing; }
 		}
 
-		internal ElementDrawing drawing
-		{
-			get { return _drawing; }
-		}
-
-		internal ElementDrawing wrDrawing
-		{
-			get { return _drawing; }
-		}
-
-		internal PointInt from
-		{
-			get { return _cellFrom; }
-		}
-
 		internal PointInt CellFrom
 		{
 			get { return _cellFrom; }
