@@ -169,7 +169,7 @@ public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
 					XlsxParser.ExcelLegacyDrawing legacyDrawing = (XlsxParser.ExcelLegacyDrawing) itRel.next();
 					// Legacy drawings take their rIds first, in iteration order, before any other
 					// relationships found later in the same sheet.
-					string rid = rIdSheet.nextRId();
+					string rid = rIdSheet.nextSheet_rId();
 					legacyDrawing.setrId(rid);
 					allLegacyDrawings.add(legacyDrawing);
 					// loop through the rest of these groups of items
@@ -223,7 +223,7 @@ public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
 						// Only template sources keep picture ids; for other sources the id is
 						// cleared.
 						if (wrSrcDoc.getHeader().isExcelTemplate())
-							getSheetRidMap().mapPicIds.put(((ElementPict) elemX).getId(), null);
+							getSheetRidMap().rIdMapSheet.put(((ElementPict) elemX).getId(), null);
 						else
 							((ElementPict) elemX).setId(null);
 					}
@@ -256,11 +256,11 @@ public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
 					if (isUsedDrawingAndMark(elemDraw))
 						continue;
 
-					getSheetRidMap().arrDrawings.add(elemDraw);
+					getSheetRidMap().listDrawings.add(elemDraw);
 					for (Iterator res = elemDraw.getDrawingFiles().iterator(); res.hasNext(); )
 					{
 						ElementDrawing.DrawingFile drFile = (ElementDrawing.DrawingFile) res.next();
-						getSheetRidMap().mapPicIds.put(drFile.getId(), null);
+						getSheetRidMap().rIdMapSheet.put(drFile.getId(), null);
 					}
 				}
 				else
@@ -271,7 +271,7 @@ public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
 						// object.
 						if (((ElementObject) elemX).getImageIndex() == - 1)
 							continue;
-						getSheetRidMap().arrObjectsToCopy.add((ElementObject) elemX);
+						getSheetRidMap().listOleObjects.add((ElementObject) elemX);
 					}
 					else
 					{
@@ -283,7 +283,7 @@ public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
 							ElementPict ep = (ElementPict) elemX;
 							if (ep.getImageIndex() == - 1)
 								continue;	// used in oleobject, so skip it
-							getSheetRidMap().arrPictsToCopy.add(ep);
+							getSheetRidMap().listPictures.add(ep);
 						}
 						else
 							continue;
@@ -303,7 +303,7 @@ public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
 			Map.Entry deDel = (Map.Entry) it.next();
 			((SheetRidMaps) deDel.getValue()).normalize_rIdValues();
 			((SheetRidMaps) deDel.getValue()).mapObjectIds.clear();
-			((SheetRidMaps) deDel.getValue()).mapDrawingIds.clear();
+			((SheetRidMaps) deDel.getValue()).rIdMapDrawing.clear();
 		}
 		drawingFiles.clear();
 		// The picture and embed caches are normalized once every sheet has registered its
@@ -403,7 +403,7 @@ public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
 		for (Iterator itSheetRidPair = rIdSheets.entrySet().iterator(); itSheetRidPair.hasNext(); )
 		{
 			Map.Entry pair = (Map.Entry) itSheetRidPair.next();
-			for (Iterator itPictsAll = ((SheetRidMaps)pair.getValue()).arrPictsToCopy.iterator(); itPictsAll.hasNext(); )
+			for (Iterator itPictsAll = ((SheetRidMaps)pair.getValue()).listPictures.iterator(); itPictsAll.hasNext(); )
 			{
 				ElementPict epc = (ElementPict) itPictsAll.next();
 				DocHeader.PictData pd = wrSrcDoc.getHeader().getPicture(epc.getImageIndex());
@@ -444,7 +444,7 @@ public partial class XlsxOutputBuilder : OpenXmlOutputBuilder
 		for (Iterator itSheetRidPair = rIdSheets.entrySet().iterator(); itSheetRidPair.hasNext(); )
 		{
 			Map.Entry pair = (Map.Entry) itSheetRidPair.next();
-			for (Iterator itDraw = ((SheetRidMaps)pair.getValue()).arrDrawings.iterator(); itDraw.hasNext(); )
+			for (Iterator itDraw = ((SheetRidMaps)pair.getValue()).listDrawings.iterator(); itDraw.hasNext(); )
 			{
 				ElementDrawing elemDraw = (ElementDrawing) itDraw.next();
 				for (Iterator itFile = elemDraw.getDrawingFiles().iterator(); itFile.hasNext(); )

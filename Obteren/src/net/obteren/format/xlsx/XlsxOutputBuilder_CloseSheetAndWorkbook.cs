@@ -203,7 +203,7 @@ namespace net.obteren.format.xlsx
             int _nCurDrawFileNum = getNextDrawFileNum();
             if (arrPictures.size() > 0 || arrCharts.size() > 0 || arrDrawings.size() > 0)
             {
-                string _strDrawRID = getSheetRidMap().getNewId();
+                string _strDrawRID = getSheetRidMap().getRId();
                 elemWorksheet.addElement("drawing").addAttribute("r:id", _strDrawRID);
                 // This relationship is added before writeWorksheetRels runs below, so it lands in
                 // this sheet's rels part.
@@ -234,7 +234,7 @@ namespace net.obteren.format.xlsx
                 {
                     wrSrcDoc.getHeader().normalizePictureCache();
                     zipWriter.writeFileUncompressed("xl\\media\\" + correctJPGExtension(_pd.getFilename()), _pd.getData());
-                    _pict.wrPicrCntnr.setId(getSheetRidMap().nextRId());
+                    _pict.wrPicrCntnr.setId(getSheetRidMap().nextSheet_rId());
                     imageExt.put(net.obteren.format.htm.HtmlImage.typeToStr(_pd.getBitmapType()), _pd.getFilename());
                 }
             }

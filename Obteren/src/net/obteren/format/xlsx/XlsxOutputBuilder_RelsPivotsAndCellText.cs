@@ -80,7 +80,7 @@ namespace net.obteren.format.xlsx {
                     "ContentType", "application/vnd.openxmlformats-officedocument.spreadsheetml.externalLink+xml");
 
             foreach (Map.Entry entry in rIdSheets.entrySet()) {
-                foreach (ElementDrawing elemDraw in ((SheetRidMaps)entry.getValue()).getElementDrawings()) {
+                foreach (ElementDrawing elemDraw in ((SheetRidMaps)entry.getValue()).listDrawings) {
                     foreach (ElementDrawing.DrawingFile df in elemDraw.getDrawingFiles()) {
                         string fileName = FileUtils.combine("/xl/diagram/", df.getFilename());
                         if ((null != df.getContentType()) && (df.getContentType().Length > 0))
@@ -366,7 +366,7 @@ namespace net.obteren.format.xlsx {
             zipWriter.closeEntry();
 
             item.setFilename(fileName);
-            item.setRId(getSheetRidMap().nextId());
+            item.setRId(getSheetRidMap().nextSheet_rId());
 
             arrWorksheetRelInfo.add(new RelInfo(item.getRId(),
               "http://schemas.openxmlformats.org/officeDocument/2006/relationships/pivotTable",

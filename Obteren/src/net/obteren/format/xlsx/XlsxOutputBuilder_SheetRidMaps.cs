@@ -109,7 +109,7 @@ namespace net.obteren.format.xlsx
 			/// Same scheme as getRId, but with the sheet counter and map, so sheet and drawing ids
 			/// are numbered independently.
 			/// </summary>
-			private string nextSheet_rId()
+			internal string nextSheet_rId()
 			{
 				string text;
 				do

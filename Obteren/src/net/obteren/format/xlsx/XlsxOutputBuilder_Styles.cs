@@ -88,7 +88,7 @@ namespace net.obteren.format.xlsx
 				object obj = iterator.next();
 				java.util.Map.Entry pair = (java.util.Map.Entry)obj;
 				SheetRidMaps srm = (SheetRidMaps)pair.getValue();
-				for (java.util.Iterator it = srm.eObjects.iterator(); it.hasNext();)
+				for (java.util.Iterator it = srm.listOleObjects.iterator(); it.hasNext();)
 				{
 					object ob = it.next();
 					ElementObject eo = (ElementObject)ob;

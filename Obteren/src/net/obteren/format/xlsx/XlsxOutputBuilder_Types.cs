@@ -447,82 +447,22 @@ public partial class XlsxOutputBuilder {
 	{
 		private int rIdNumSheet;
 
-		private java.util.HashMap rIdMapSheet;
+		internal java.util.HashMap rIdMapSheet;
 
 		private int rIdNumDrawing;
 
-		private java.util.HashMap rIdMapDrawing;
+		internal java.util.HashMap rIdMapDrawing;
 
 		internal readonly java.util.HashMap mapObjectIds;
 
-		private readonly java.util.ArrayList listDrawings;
+		internal readonly java.util.ArrayList listDrawings;
 
-		private readonly java.util.ArrayList listPictures;
+		internal readonly java.util.ArrayList listPictures;
 
-		private readonly java.util.ArrayList listOleObjects;
+		internal readonly java.util.ArrayList listOleObjects;
 
 		/// <summary>The builder the sheet belongs to.</summary>
 		private XlsxOutputBuilder builder;
-
-		/// <summary>The relationship ids of the sheet's pictures (the sheet's ids in use).</summary>
-		internal java.util.HashMap mapPicIds
-		{
-			get { return rIdMapSheet; }
-		}
-
-		/// <summary>The relationship ids of the sheet's drawing part.</summary>
-		internal java.util.HashMap mapDrawingIds
-		{
-			get { return rIdMapDrawing; }
-		}
-
-		/// <summary>The drawings of the sheet (ElementDrawing).</summary>
-		internal java.util.ArrayList arrDrawings
-		{
-			get { return listDrawings; }
-		}
-
-		/// <summary>The pictures of the sheet that are copied into it (ElementPict).</summary>
-		internal java.util.ArrayList arrPictsToCopy
-		{
-			get { return listPictures; }
-		}
-
-		/// <summary>The embedded objects of the sheet that are copied into it (ElementObject).</summary>
-		internal java.util.ArrayList arrObjectsToCopy
-		{
-			get { return listOleObjects; }
-		}
-
-		/// <summary>The embedded objects of the sheet (ElementObject).</summary>
-		internal java.util.ArrayList eObjects
-		{
-			get { return listOleObjects; }
-		}
-
-		/// <returns> the drawings of the sheet (ElementDrawing). </returns>
-		internal java.util.List getElementDrawings()
-		{
-			return listDrawings;
-		}
-
-		/// <returns> a new relationship id of the sheet's drawing part. </returns>
-		internal string getNewId()
-		{
-			return getRId();
-		}
-
-		/// <returns> a new relationship id of the sheet. </returns>
-		internal string nextId()
-		{
-			return nextSheet_rId();
-		}
-
-		/// <returns> a new relationship id of the sheet. </returns>
-		internal string nextRId()
-		{
-			return nextSheet_rId();
-		}
 
 		internal static string nextSheetRid(SheetRidMaps maps)
 		{
