@@ -229,12 +229,12 @@ namespace net.obteren.format.xlsx
             // pictures were named, written, given their ids and content types: it is so now.
             foreach (ExcelPict _pict in arrPictures)
             {
-                DocHeader.PictData _pd = wrSrcDoc.getHeader().getPicture(_pict.wrPicrCntnr.getImageIndex());
+                DocHeader.PictData _pd = wrSrcDoc.getHeader().getPicture(_pict.pict.getImageIndex());
                 if (_pd.getFilename() == null)
                 {
                     wrSrcDoc.getHeader().normalizePictureCache();
                     zipWriter.writeFileUncompressed("xl\\media\\" + correctJPGExtension(_pd.getFilename()), _pd.getData());
-                    _pict.wrPicrCntnr.setId(getSheetRidMap().nextSheet_rId());
+                    _pict.pict.setId(getSheetRidMap().nextSheet_rId());
                     imageExt.put(net.obteren.format.htm.HtmlImage.typeToStr(_pd.getBitmapType()), _pd.getFilename());
                 }
             }
@@ -257,12 +257,12 @@ namespace net.obteren.format.xlsx
                     HashMap _map = new HashMap();
                     foreach (ExcelPict _pict in arrPictures)
                     {
-                        if (_map.containsKey(_pict.wrPicrCntnr.getId()))
+                        if (_map.containsKey(_pict.pict.getId()))
                             continue;
-                        _map.put(_pict.wrPicrCntnr.getId(), "");
-                        DocHeader.PictData _image = wrSrcDoc.getHeader().getPicture(_pict.wrPicrCntnr.getImageIndex());
+                        _map.put(_pict.pict.getId(), "");
+                        DocHeader.PictData _image = wrSrcDoc.getHeader().getPicture(_pict.pict.getImageIndex());
                         string _strImageFile = "../media/" + OpenXmlOutputBuilder.correctJPGExtension(_image.getFilename());
-                        _eRels.addElement("Relationship").addAttribute("Id", _pict.wrPicrCntnr.getId()).addAttribute("Type", "http://schemas.openxmlformats.org/officeDocument/2006/relationships/image")
+                        _eRels.addElement("Relationship").addAttribute("Id", _pict.pict.getId()).addAttribute("Type", "http://schemas.openxmlformats.org/officeDocument/2006/relationships/image")
                               .addAttribute("Target", _strImageFile);
                     }
                 }

@@ -21,12 +21,6 @@ namespace net.obteren.format.xlsx
 			/// <summary>The cell of the template the picture came from.</summary>
 			internal PointInt cellOrig;
 
-			/// <summary>The element holding the picture's relationship id and image (the picture itself).</summary>
-			internal ElementPict wrPicrCntnr
-			{
-				get { return pict; }
-			}
-
 			internal static ElementPict getPict(ExcelPict excelPict)
 			{
 				return excelPict.pict;
