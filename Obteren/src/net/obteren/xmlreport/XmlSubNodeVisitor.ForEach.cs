@@ -694,7 +694,7 @@ namespace net.obteren.xmlreport
 			while (tableStack.size() > 0)
 			{
 				var tuple = (TwoTuple)tableStack.pop();
-				VertMergeInfo.applyVertMerge((VertMergeInfo)tuple.first, (ElementTable)tuple.second);
+				VertMergeInfo.callProcessEndOfTable((VertMergeInfo)tuple.first, (ElementTable)tuple.second);
 			}
 			if (dataXml != null && listDataXmlElements != null)
 			{

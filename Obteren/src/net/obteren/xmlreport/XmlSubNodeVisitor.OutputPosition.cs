@@ -150,7 +150,7 @@ namespace net.obteren.xmlreport
 		/// The vertical merges of a table as its cells are copied: the copy of each merge's first
 		/// cell is kept under the template cell's reference id, so the copies of the cells below it
 		/// join it. A cell below a merge whose first cell was not copied (the copy started inside
-		/// the merge) is written unmerged. applyVertMerge sets the merge counts when the table is
+		/// the merge) is written unmerged. callProcessEndOfTable sets the merge counts when the table is
 		/// complete.
 		/// </summary>
 		internal partial class VertMergeInfo
@@ -200,12 +200,6 @@ namespace net.obteren.xmlreport
 			internal virtual void lastCellWasRegular(bool regular)
 			{
 				this.noVertMergeRowOn = !regular;
-			}
-
-			/// <summary>Sets the merges of a table once all its rows are written.</summary>
-			internal static void applyVertMerge(VertMergeInfo info, ElementTable table)
-			{
-				info.processEndOfTable(table);
 			}
 		}
 
