@@ -62,11 +62,6 @@ namespace net.obteren.report.data
 
 		private ErrorHandler errorHandler;
 
-		// The handler's code names the context and the body state handler of NodeHandler so.
-		private Context scopeManager => ctx;
-
-		private BodyStateHandler destNavigator => bodyStateHandler;
-
 		//------------------------------------------------------------------
 		/// <summary>
 		/// Create a node handler. </summary>
@@ -92,9 +87,9 @@ namespace net.obteren.report.data
 		internal TagHandler(Context context, NodeStack nodeStack, ErrorHandler errorHandler, TagEvaluatorGateway evaluatorGateway, TagDataWriterGateway dataWriterGateway, TagImportGateway importGateway, TagImageGateway imageGateway) : base(context)
 		{
 			this.nodeStack = nodeStack;
-			// This uses destNavigator from the base class, so it must come after the base
+			// This uses bodyStateHandler from the base class, so it must come after the base
 			// constructor.
-			this.forEachBreakHandler = new ForEachBreakHandler(context, destNavigator);
+			this.forEachBreakHandler = new ForEachBreakHandler(context, bodyStateHandler);
 			this.errorHandler = errorHandler;
 			this.evaluatorGateway = evaluatorGateway;
 			this.dataWriterGateway = dataWriterGateway;
@@ -115,7 +110,7 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> if there is a datasource error. </exception>
 		internal virtual DocIterator handleOut(OutTag tag, DocIterator docIt)
 		{
-			if (scopeManager.isSkip(tag))
+			if (ctx.isSkip(tag))
 			{
 				return docIt;
 			}
@@ -148,13 +143,13 @@ namespace net.obteren.report.data
 		{
 			// Reaching the foreach being skipped to ends that skip. The skip check below then
 			// applies normally.
-			if (scopeManager.getSkipTillForeachTag() != null && scopeManager.getSkipTillForeachTag() == tag)
+			if (ctx.getSkipTillForeachTag() != null && ctx.getSkipTillForeachTag() == tag)
 			{
-				scopeManager.setSkipTillForeach(null);
+				ctx.setSkipTillForeach(null);
 			}
 
-			TableForEachExpansionHandler tableForEachExpansionHandler = scopeManager.getCurrentTableForEachExpansionHandler();
-			if (scopeManager.isSkip(tag))
+			TableForEachExpansionHandler tableForEachExpansionHandler = ctx.getCurrentTableForEachExpansionHandler();
+			if (ctx.isSkip(tag))
 			{
 				if (tableForEachExpansionHandler != null)
 				{
@@ -166,7 +161,7 @@ namespace net.obteren.report.data
 			}
 
 			// if we already processed this tag, don't do it again just because of backtrack
-			Scope scope = scopeManager.getForeachScope(tag);
+			Scope scope = ctx.getForeachScope(tag);
 			if (scope != null)
 			{
 				return docIt;
@@ -174,7 +169,7 @@ namespace net.obteren.report.data
 
 			// The element holding the tag is marked for removal, so the tag text does not reach
 			// the output.
-			scopeManager.pendingRemoval(destNavigator.currentDestElementIn());
+			ctx.pendingRemoval(bodyStateHandler.currentDestElementIn());
 
 			try
 			{
@@ -245,15 +240,15 @@ namespace net.obteren.report.data
 				deleteCurrentRow();
 				if (groupType == ForEachGroupType.ROW || groupType == ForEachGroupType.ROW_BLOCK)
 				{
-					destNavigator.currentDestRow().setForceDelete(true);
+					bodyStateHandler.currentDestRow().setForceDelete(true);
 				}
 			}
 
-			scopeManager.pendingRemoval(destNavigator.currentDestElementIn());
+			ctx.pendingRemoval(bodyStateHandler.currentDestElementIn());
 
 			ElementCell cell = (ElementCell)foreachTag.getParentOfType(2);
 
-			TableForEachExpansionHandler tableForEachExpansionHandler = scopeManager.getCurrentTableForEachExpansionHandler();
+			TableForEachExpansionHandler tableForEachExpansionHandler = ctx.getCurrentTableForEachExpansionHandler();
 
 			if (tableForEachExpansionHandler != null)
 			{
@@ -261,9 +256,9 @@ namespace net.obteren.report.data
 
 				// The table is finished once table expansion has ended and all logic groups are
 				// done.
-				if (scopeManager.getCurrentTableForEachExpansionHandler() == null && scopeManager.getCurrentLogicHandler() != null && scopeManager.getCurrentLogicHandler().allGroupsFinished())
+				if (ctx.getCurrentTableForEachExpansionHandler() == null && ctx.getCurrentLogicHandler() != null && ctx.getCurrentLogicHandler().allGroupsFinished())
 				{
-					scopeManager.finishTable(scopeManager.getCurrentLogicHandler().getSrcTable());
+					ctx.finishTable(ctx.getCurrentLogicHandler().getSrcTable());
 				}
 
 				return docIt;
@@ -280,9 +275,9 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> if there is a datasource error. </exception>
 		internal virtual DocIterator handleIf(IfTag tag, DocIterator docIt)
 		{
-			LogicHandler logicHandler = scopeManager.getCurrentLogicHandler();
+			LogicHandler logicHandler = ctx.getCurrentLogicHandler();
 
-			if (scopeManager.isSkip(tag))
+			if (ctx.isSkip(tag))
 			{
 				return docIt;
 			}
@@ -297,7 +292,7 @@ namespace net.obteren.report.data
 			// Checkboxes are set before the removal marks and the evaluation below.
 			updateAffectedCheckboxes(tag);
 
-			scopeManager.pendingRemoval(destNavigator.currentDestElementIn());
+			ctx.pendingRemoval(bodyStateHandler.currentDestElementIn());
 
 			int isValue = 0;
 			try
@@ -325,7 +320,7 @@ namespace net.obteren.report.data
 			}
 
 			createScopeForIfTag(tag, logicHandler);
-			LogicGroup logicGroup = scopeManager.scope().logicGroup;
+			LogicGroup logicGroup = ctx.scope().logicGroup;
 
 			if (logicHandler != null)
 			{
@@ -338,7 +333,7 @@ namespace net.obteren.report.data
 				{
 					// Skipping by flag only happens outside tables. Inside, the logic handler
 					// decides, and cells are removed instead.
-					scopeManager.setSkip(true);
+					ctx.setSkip(true);
 				}
 
 				// With a logic handler, a false if removes the empty start cell, unless content
@@ -351,7 +346,7 @@ namespace net.obteren.report.data
 					// table, the whole destination row is marked for removal, not just the cell.
 					if (logicGroup.getInitialBounds().startCol == 0 && logicGroup.getInitialBounds().endRow == LogicBounds.OUTSIDE_OF_TABLE)
 					{
-						scopeManager.pendingRemoval(destNavigator.currentDestRow());
+						ctx.pendingRemoval(bodyStateHandler.currentDestRow());
 					}
 				}
 			}
@@ -366,44 +361,44 @@ namespace net.obteren.report.data
 		/// <param name="docIt"> current document position. </param>
 		internal virtual DocIterator handleElse(ElseTag tag, DocIterator docIt)
 		{
-			LogicHandler logicHandler = scopeManager.getCurrentLogicHandler();
+			LogicHandler logicHandler = ctx.getCurrentLogicHandler();
 
 			if (logicHandler != null)
 			{
 				logicHandler.onElse(tag);
 			}
-			else if (matchingTag(8, scopeManager.scope().startTag, tag))
+			else if (matchingTag(8, ctx.scope().startTag, tag))
 			{
 				// Without a logic handler, else just flips skipping. Output that was skipped under
 				// a false if is now written, and the reverse.
-				scopeManager.setSkip(!scopeManager.isSkip(tag));
+				ctx.setSkip(!ctx.isSkip(tag));
 				if (log.isDebugEnabled())
 				{
-					log.debug(java.lang.String.format("%s: %s", new object[] { tag.safeToText(), !scopeManager.isSkip(tag) ? "handle" : "skip" }));
+					log.debug(java.lang.String.format("%s: %s", new object[] { tag.safeToText(), !ctx.isSkip(tag) ? "handle" : "skip" }));
 				}
 			}
 
 			// The data element is popped at the else, so else output is not nested under the if's
 			// element.
-			dataWriterGateway.popElement(scopeManager.scope().startTag);
+			dataWriterGateway.popElement(ctx.scope().startTag);
 
 			// Under a logic handler, skipped else content removes the end block's empty cell.
-			if (logicHandler != null && scopeManager.isSkip(tag))
+			if (logicHandler != null && ctx.isSkip(tag))
 			{
-				removeCurrentCellIn(scopeManager.scope().logicGroup.getEndLogicBlock());
+				removeCurrentCellIn(ctx.scope().logicGroup.getEndLogicBlock());
 				return docIt;
 			}
 
-			if (logicHandler != null && destNavigator.isDestInTable())
+			if (logicHandler != null && bodyStateHandler.isDestInTable())
 			{
 				// The current cell is kept for the else branch, and the if cell's horizontal merge
 				// is applied if it is empty.
-				scopeManager.unmarkRemoval(destNavigator.currentDestCell());
+				ctx.unmarkRemoval(bodyStateHandler.currentDestCell());
 
 				checkIfHorzMergeNeedsToBeApplied(tag);
 			}
 
-			scopeManager.pendingRemoval(destNavigator.currentDestElementIn());
+			ctx.pendingRemoval(bodyStateHandler.currentDestElementIn());
 
 			return docIt;
 		}
@@ -416,14 +411,14 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> if there is a datasource error. </exception>
 		internal virtual DocIterator handleEndIf(EndIfTag tag, DocIterator docIt)
 		{
-			LogicHandler logicHandler = scopeManager.getCurrentLogicHandler();
+			LogicHandler logicHandler = ctx.getCurrentLogicHandler();
 
 			LogicGroup logicGroup = null;
 			if (logicHandler != null)
 			{
 				logicGroup = logicHandler.onEndIf(tag);
 			}
-			else if (!matchingTag(8, scopeManager.scope().startTag, tag))
+			else if (!matchingTag(8, ctx.scope().startTag, tag))
 			{
 				//Tag didn't match any open if or else tags
 				if (tag.getLevel() == 1)
@@ -431,7 +426,7 @@ namespace net.obteren.report.data
 					throw new TagException(31, "No matching If tag found for End-If tag", tag);
 				}
 
-				if (scopeManager.isSkip(tag))
+				if (ctx.isSkip(tag))
 				{
 					return docIt;
 				}
@@ -446,24 +441,24 @@ namespace net.obteren.report.data
 
 			if (tag.isDeleteRow())
 			{
-				destNavigator.currentDestRow().setForceDelete(true);
+				bodyStateHandler.currentDestRow().setForceDelete(true);
 				deleteCurrentRow();
 			}
 
-			scopeManager.setSkip(false);
+			ctx.setSkip(false);
 
 			//If the current table of the handler is null, that means it's a non-table scope, so the else clause will be entered
 			//If it is NOT null, we check if there are any unprocessed groups. If there isn't, we can continue and end the table. Otherwise we break out.
-			bool allTablesProcessed = scopeManager.getCurrentTableForEachExpansionHandler() != null && !scopeManager.getCurrentTableForEachExpansionHandler().allGroupsFinishedProcessing() ? false : true;
+			bool allTablesProcessed = ctx.getCurrentTableForEachExpansionHandler() != null && !ctx.getCurrentTableForEachExpansionHandler().allGroupsFinishedProcessing() ? false : true;
 			bool conditionalInitialBoundsOutsideTable = logicGroup == null || logicGroup.getInitialBounds().endRow != GroupBounds.OUTSIDE_OF_TABLE ? false : true;
 
 			//If we're in logic handler tracking mode, we need to have previously finished, because all logic groups have to finish first before we actually do a table.
-			if (logicHandler != null && logicHandler.allGroupsFinished() && allTablesProcessed && (conditionalInitialBoundsOutsideTable || destNavigator.currentDestTable() == null))
+			if (logicHandler != null && logicHandler.allGroupsFinished() && allTablesProcessed && (conditionalInitialBoundsOutsideTable || bodyStateHandler.currentDestTable() == null))
 			{
-				scopeManager.finishTable(scopeManager.getCurrentLogicHandler().getSrcTable());
+				ctx.finishTable(ctx.getCurrentLogicHandler().getSrcTable());
 			}
 
-			if (scopeManager.isSkip(tag))
+			if (ctx.isSkip(tag))
 			{
 				return docIt;
 			}
@@ -473,13 +468,13 @@ namespace net.obteren.report.data
 				log.debug(java.lang.String.format("%s:", new object[] { tag.safeToText() }));
 			}
 
-			Scope scope = scopeManager.getScopeForLogicGroup(logicGroup);
+			Scope scope = ctx.getScopeForLogicGroup(logicGroup);
 
 			//NOTE - Logic handler versions of the cell assignments are handled separately for row logic order at destination runtime - hence the logicGroup.bLogicBlockEvalFromTag check
-			if (scopeManager.getCurrentTableForEachExpansionHandler() != null && logicGroup != null && !logicGroup.getLogicBlockEvalFromTag(tag) && shouldCopyCellPropsOnEndIf(logicGroup))
+			if (ctx.getCurrentTableForEachExpansionHandler() != null && logicGroup != null && !logicGroup.getLogicBlockEvalFromTag(tag) && shouldCopyCellPropsOnEndIf(logicGroup))
 			{
 				ElementCell cell = (ElementCell)tag.getParentOfType(2);
-				ElementCell cd = destNavigator.currentDestCell();
+				ElementCell cd = bodyStateHandler.currentDestCell();
 				if (cell != null && cd != null)
 				{
 					// The column index is saved before the props are dropped and the source cell
@@ -495,7 +490,7 @@ namespace net.obteren.report.data
 
 			dataWriterGateway.popElement(scope.startTag);
 
-			scopeManager.pendingRemoval(destNavigator.currentDestElementIn());
+			ctx.pendingRemoval(bodyStateHandler.currentDestElementIn());
 
 			// This is true when the next element is the end of the last paragraph in its
 			// container.
@@ -504,16 +499,16 @@ namespace net.obteren.report.data
 			// The position is not moved before the if tags only for a cell or group-less if,
 			// outside a paragraph body, when at the last paragraph end. In that case no extra char
 			// is forced into a paragraph either.
-			bool updatePosBeforeIfTags = !((logicGroup == null || logicGroup.getType() == LogicGroupType.BLOCK) && !scopeManager.getDestBody().isParagraph() && isPrevPara);
-			destNavigator.adjustDestBodyIterator(docIt, updatePosBeforeIfTags);
+			bool updatePosBeforeIfTags = !((logicGroup == null || logicGroup.getType() == LogicGroupType.BLOCK) && !ctx.getDestBody().isParagraph() && isPrevPara);
+			bodyStateHandler.adjustDestBodyIterator(docIt, updatePosBeforeIfTags);
 			if (updatePosBeforeIfTags)
 			{
-				ensureCharInPara(scopeManager, docIt);
+				ensureCharInPara(ctx, docIt);
 			}
 
 			// The scope is removed last, because popElement and the removal marks above read from
 			// it.
-			scopeManager.removeScope(scope);
+			ctx.removeScope(scope);
 
 			return docIt;
 		}
@@ -526,12 +521,12 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> if there is a datasource error. </exception>
 		internal virtual DocIterator handleSwitch(SwitchTag tag, DocIterator docIt)
 		{
-			if (scopeManager.isSkip(tag))
+			if (ctx.isSkip(tag))
 			{
 				return docIt;
 			}
 
-			LogicHandler logicHandler = scopeManager.getCurrentLogicHandler();
+			LogicHandler logicHandler = ctx.getCurrentLogicHandler();
 
 			object switchResult;
 			try
@@ -568,9 +563,9 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> if there is a datasource error. </exception>
 		internal virtual DocIterator handleCase(CaseTag tag, DocIterator docIt)
 		{
-			LogicHandler logicHandler = scopeManager.getCurrentLogicHandler();
+			LogicHandler logicHandler = ctx.getCurrentLogicHandler();
 
-			if (!matchingTag(21, scopeManager.scope().startTag, tag))
+			if (!matchingTag(21, ctx.scope().startTag, tag))
 			{
 				return docIt;
 			}
@@ -581,30 +576,30 @@ namespace net.obteren.report.data
 			{
 				logicHandler.onCase(tag, value);
 				// Under a logic handler, skipping is reset at each case, then decided again below.
-				scopeManager.setSkip(false);
+				ctx.setSkip(false);
 			}
-			else if (matchingTag(21, scopeManager.scope().startTag, tag))
+			else if (matchingTag(21, ctx.scope().startTag, tag))
 			{
-				scopeManager.setSkip(false);
+				ctx.setSkip(false);
 			}
 
-			if (scopeManager.isSkip(tag))
+			if (ctx.isSkip(tag))
 			{
 				return docIt;
 			}
 
 			// The first case that passed set caseResult. Every later case in the same switch is
 			// skipped, so only the first match is output.
-			if (scopeManager.scope().caseResult)
+			if (ctx.scope().caseResult)
 			{
-				scopeManager.setSkip(true);
+				ctx.setSkip(true);
 				return docIt;
 			}
 
 			// caseResult only becomes true here, and stays true until the scope is removed at
 			// end-switch.
-			scopeManager.scope().caseResult = value;
-			scopeManager.setSkip(!value);
+			ctx.scope().caseResult = value;
+			ctx.setSkip(!value);
 
 			return docIt;
 		}
@@ -617,36 +612,36 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> if there is a datasource error. </exception>
 		internal virtual DocIterator handleEndSwitch(EndSwitchTag tag, DocIterator docIt)
 		{
-			LogicHandler logicHandler = scopeManager.getCurrentLogicHandler();
+			LogicHandler logicHandler = ctx.getCurrentLogicHandler();
 
 			LogicGroup logicGroup = null;
 			if (logicHandler != null)
 			{
 				logicGroup = logicHandler.onEndSwitch(tag);
-				scopeManager.setSkip(false);
+				ctx.setSkip(false);
 			}
-			else if (matchingTag(21, scopeManager.scope().startTag, tag))
+			else if (matchingTag(21, ctx.scope().startTag, tag))
 			{
-				scopeManager.setSkip(false);
+				ctx.setSkip(false);
 			}
 
-			Scope scope = scopeManager.getScopeForLogicGroup(logicGroup);
+			Scope scope = ctx.getScopeForLogicGroup(logicGroup);
 
 			// The table is finished only when all logic and expansion groups are done and no
 			// destination table is open.
-			bool allTablesProcessed = scopeManager.getCurrentTableForEachExpansionHandler() != null && !scopeManager.getCurrentTableForEachExpansionHandler().allGroupsFinishedProcessing() ? false : true;
-			if (logicHandler != null && logicHandler.allGroupsFinished() && allTablesProcessed && destNavigator.currentDestTable() == null)
+			bool allTablesProcessed = ctx.getCurrentTableForEachExpansionHandler() != null && !ctx.getCurrentTableForEachExpansionHandler().allGroupsFinishedProcessing() ? false : true;
+			if (logicHandler != null && logicHandler.allGroupsFinished() && allTablesProcessed && bodyStateHandler.currentDestTable() == null)
 			{
-				scopeManager.finishTable(scopeManager.getCurrentLogicHandler().getSrcTable());
+				ctx.finishTable(ctx.getCurrentLogicHandler().getSrcTable());
 			}
 
-			if (scopeManager.isSkip(tag))
+			if (ctx.isSkip(tag))
 			{
 				return docIt;
 			}
 
-			dataWriterGateway.popElement(scopeManager.scope().startTag);
-			scopeManager.removeScope(scope);
+			dataWriterGateway.popElement(ctx.scope().startTag);
+			ctx.removeScope(scope);
 
 			return docIt;
 		}
@@ -659,7 +654,7 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> if there is a datasource error. </exception>
 		internal virtual DocIterator handleSet(SetTag tag, DocIterator docIt)
 		{
-			if (scopeManager.isSkip(tag))
+			if (ctx.isSkip(tag))
 			{
 				return docIt;
 			}
@@ -670,7 +665,7 @@ namespace net.obteren.report.data
 				dataWriterGateway.writeData(tag, null);
 
 				//Remove any extra paras
-				scopeManager.getDestBody().removePrevPara(docIt);
+				ctx.getDestBody().removePrevPara(docIt);
 
 				return docIt;
 			}
@@ -689,7 +684,7 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> if there is a datasource error. </exception>
 		internal virtual DocIterator handleQuery(QueryTag tag, DocIterator docIt)
 		{
-			if (scopeManager.isSkip(tag))
+			if (ctx.isSkip(tag))
 			{
 				return docIt;
 			}
@@ -718,7 +713,7 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> if there is a datasource error. </exception>
 		internal virtual DocIterator handleImport(ImportTag tag, DocIterator docIt)
 		{
-			if (scopeManager.isSkip(tag))
+			if (ctx.isSkip(tag))
 			{
 				return docIt;
 			}
@@ -734,7 +729,7 @@ namespace net.obteren.report.data
 				return docIt;
 			}
 
-			if (!DisplayPropHandler.handleDisplay(tag, filename, scopeManager, nodeStack))
+			if (!DisplayPropHandler.handleDisplay(tag, filename, ctx, nodeStack))
 			{
 				return docIt;
 			}
@@ -782,7 +777,7 @@ namespace net.obteren.report.data
 				}
 			}
 
-			string basePath = scopeManager.getReport().getProperties().getString("base.directory");
+			string basePath = ctx.getReport().getProperties().getString("base.directory");
 			string connectionString = buildConnectionString(tag, filename, basePath);
 
 			net.obteren.xmlreport.LoadStream imageStream;
@@ -848,7 +843,7 @@ namespace net.obteren.report.data
 
 			if (extension == "pdf")
 			{
-				scopeManager.getDestBody().add(new ElementPdf(tag, imageStream.getStream()));
+				ctx.getDestBody().add(new ElementPdf(tag, imageStream.getStream()));
 				imageStream.close();
 				return docIt;
 			}
@@ -863,19 +858,19 @@ namespace net.obteren.report.data
 
 			if (net.obteren.env.image.ImageHandler.CanHandle(extension) || filenameType == "bitmap")
 			{
-				ElementPict pict = imageGateway.createImportedImage(tag, scopeManager.getDestHeader(), imageStream.getStream(), extension);
+				ElementPict pict = imageGateway.createImportedImage(tag, ctx.getDestHeader(), imageStream.getStream(), extension);
 				if (pict.isLinkedPicture())
 				{
 					// For a linked picture, the picture data records the filename, not the image
 					// bytes.
-					DocHeader.PictData picdat = scopeManager.getDestHeader().getPicture(pict.getImageIndex());
+					DocHeader.PictData picdat = ctx.getDestHeader().getPicture(pict.getImageIndex());
 					picdat.setLinked(filename);
 				}
 
 				string description = processAltText(tag);
 				pict.setDescription(description);
 
-				scopeManager.getDestBody().add(pict);
+				ctx.getDestBody().add(pict);
 
 				imageStream.close();
 				return docIt;
@@ -902,7 +897,7 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> if there is a datasource error. </exception>
 		internal virtual DocIterator handleLink(LinkTag tag, DocIterator docIt)
 		{
-			if (scopeManager.isSkip(tag))
+			if (ctx.isSkip(tag))
 			{
 				return docIt;
 			}
@@ -932,7 +927,7 @@ namespace net.obteren.report.data
 
 			// Bookmark links are passed 1, others 0.
 			ElementLink eh = new ElementLink(url, tag.isBookmark() ? 1 : 0);
-			scopeManager.getDestBody().add(eh);
+			ctx.getDestBody().add(eh);
 			return docIt;
 		}
 
@@ -943,13 +938,13 @@ namespace net.obteren.report.data
 		/// <param name="docIt"> current document position. </param>
 		internal virtual DocIterator handleEndLink(EndLinkTag tag, DocIterator docIt)
 		{
-			if (scopeManager.isSkip(tag))
+			if (ctx.isSkip(tag))
 			{
 				return docIt;
 			}
 
 			//End elements don't have URL fields.
-			scopeManager.getDestBody().add(new ElementLinkEnd());
+			ctx.getDestBody().add(new ElementLinkEnd());
 			return docIt;
 		}
 
@@ -961,7 +956,7 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> if there is a datasource error. </exception>
 		internal virtual DocIterator handleBookmark(BookmarkTag tag, DocIterator docIt)
 		{
-			if (scopeManager.isSkip(tag))
+			if (ctx.isSkip(tag))
 			{
 				return docIt;
 			}
@@ -986,8 +981,8 @@ namespace net.obteren.report.data
 			bm.setDisplayName(bookmark);
 
 			// The bookmark is recorded in the scope as well as added to the body.
-			scopeManager.setBookmark(bm);
-			scopeManager.getDestBody().add(bm);
+			ctx.setBookmark(bm);
+			ctx.getDestBody().add(bm);
 			return docIt;
 		}
 
@@ -1000,7 +995,7 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> if there is a datasource error. </exception>
 		internal virtual DocIterator handleChart(ChartTag tag, DocIterator docIt, ElementChart chartElement)
 		{
-			if (scopeManager.isSkip(tag))
+			if (ctx.isSkip(tag))
 			{
 				return docIt;
 			}
@@ -1011,7 +1006,7 @@ namespace net.obteren.report.data
 
 			net.obteren.chart.datasource.IChartDataSet chartData = evaluatorGateway.evaluateChart(tag);
 
-			if (scopeManager.getReport().isSameOpenXml())
+			if (ctx.getReport().isSameOpenXml())
 			{
 				return renderOpenXmlChart(chartElement, chartData, docIt);
 			}
@@ -1026,14 +1021,14 @@ namespace net.obteren.report.data
 		{
 			ElementText et = new ElementText(str);
 			et.setParent(tag.getParent());
-			scopeManager.handle(et, docIt);
+			ctx.handle(et, docIt);
 			// The element formatted conditionally is the body's last element after handle. It may
 			// differ from the one built here.
-			et = (ElementText)scopeManager.getDestBody().getLast();
+			et = (ElementText)ctx.getDestBody().getLast();
 
 			if (tag.containsAttribute("condition"))
 			{
-				ConditionalFormatter.handleOutTagConditionalFormatting(scopeManager, nodeStack, tag, et, new ObterenMacroState(tag, scopeManager.getReport().getEventHandler()), str);
+				ConditionalFormatter.handleOutTagConditionalFormatting(ctx, nodeStack, tag, et, new ObterenMacroState(tag, ctx.getReport().getEventHandler()), str);
 			}
 		}
 
@@ -1051,7 +1046,7 @@ namespace net.obteren.report.data
 				java.io.InputStream iis = evaluatorGateway.evaluateBitmap(tag);
 
 				//Check we should be handling 
-				if (!DisplayPropHandler.handleDisplay(tag, iis, scopeManager, nodeStack))
+				if (!DisplayPropHandler.handleDisplay(tag, iis, ctx, nodeStack))
 				{
 					return docIt;
 				}
@@ -1064,7 +1059,7 @@ namespace net.obteren.report.data
 				}
 
 				// if we need to run it thru the resizing or intermediate processor for XAML or SVG, do so now
-				pict = imageGateway.createOutImage(tag, scopeManager, iis);
+				pict = imageGateway.createOutImage(tag, ctx, iis);
 
 				/// <summary>
 				/// BUG 41561 : probably should not have called setStretch until this point. resulted in only top left of 
@@ -1084,7 +1079,7 @@ namespace net.obteren.report.data
 			ElementPict epTemp = (ElementPict)Element.dup(pict);
 			epTemp.setDescription(processAltText(tag));
 
-			scopeManager.getDestBody().add(epTemp);
+			ctx.getDestBody().add(epTemp);
 			return docIt;
 		}
 
@@ -1097,14 +1092,14 @@ namespace net.obteren.report.data
 			errorHandler.check(tag, found, nodeStack.getTopNode(tag.getDatasource()), nodeStack.getArray());
 
 			string str = found != null ? found.ToString() : "";
-			if (!DisplayPropHandler.handleDisplay(tag, str, scopeManager, nodeStack))
+			if (!DisplayPropHandler.handleDisplay(tag, str, ctx, nodeStack))
 			{
 				return docIt;
 			}
 
 			dataWriterGateway.writeData(tag, str);
 
-			DocHeader header = scopeManager.getDestHeader();
+			DocHeader header = ctx.getDestHeader();
 			// These are the default barcode width and height. A picture in the template overrides
 			// them with its own extent, and otherwise the width and height attributes do.
 			int width = 1440;
@@ -1133,7 +1128,7 @@ namespace net.obteren.report.data
 
 			try
 			{
-				PropertyValue dpiProperty = scopeManager.getReport().getProperties().get("default.image.dpi");
+				PropertyValue dpiProperty = ctx.getReport().getProperties().get("default.image.dpi");
 				// Without a default.image.dpi property, 96 is used.
 				int dpi = dpiProperty == null ? 96 : dpiProperty.intValue();
 
@@ -1143,7 +1138,7 @@ namespace net.obteren.report.data
 				ElementPict pict = new ElementPict(header, bais, tag, 0);
 				pict.setPopulated(true);
 				pict.setDescription(str);
-				scopeManager.getDestBody().add(pict);
+				ctx.getDestBody().add(pict);
 				return docIt;
 			}
 			catch (Exception ex)
@@ -1189,7 +1184,7 @@ namespace net.obteren.report.data
 			}
 
 			//check that we should be writing these results. (may have been inside foreach display="0" tag pair).
-			if (!DisplayPropHandler.handleDisplay(tag, iis, scopeManager, nodeStack))
+			if (!DisplayPropHandler.handleDisplay(tag, iis, ctx, nodeStack))
 			{
 				return docIt;
 			}
@@ -1201,7 +1196,7 @@ namespace net.obteren.report.data
 			string overwriteParentHeaders = TagPropUtil.getOverwriteParentHeaderValue(tag.getAttribute("overwrite-parent-headers"));
 			// Out templates are always in memory and use Footer strip mode. Child styles follow
 			// the tag and report properties.
-			return importTemplate(docIt, null, iis, ImportTag.StripMode.FULL, null, encoding, BaseTag.useChildStyles(tag, scopeManager.getReport().getProperties()), useParentFormating, true, inline, overwriteParentHeaders);
+			return importTemplate(docIt, null, iis, ImportTag.StripMode.FULL, null, encoding, BaseTag.useChildStyles(tag, ctx.getReport().getProperties()), useParentFormating, true, inline, overwriteParentHeaders);
 		}
 
 		//------------------------------------------------------------------
@@ -1216,7 +1211,7 @@ namespace net.obteren.report.data
 				log.debug(java.lang.String.format("%s: evaluated to '%s'", new object[] { tag.safeToText(), DataHelper.logValue(data) }));
 			}
 
-			if (!DisplayPropHandler.handleDisplay(tag, data, scopeManager, nodeStack))
+			if (!DisplayPropHandler.handleDisplay(tag, data, ctx, nodeStack))
 			{
 				return docIt;
 			}
@@ -1227,7 +1222,7 @@ namespace net.obteren.report.data
 			// added.
 			if (data is byte[])
 			{
-				scopeManager.getDestBody().add(new ElementPdf(tag, new java.io.ByteArrayInputStream((byte[])data)));
+				ctx.getDestBody().add(new ElementPdf(tag, new java.io.ByteArrayInputStream((byte[])data)));
 			}
 			else
 			{
@@ -1250,7 +1245,7 @@ namespace net.obteren.report.data
 					log.debug(java.lang.String.format("%s: evaluated to '%s'", new object[] { tag.safeToText(), DataHelper.logValue(found) }));
 				}
 
-				if (!DisplayPropHandler.handleDisplay(tag, found, scopeManager, nodeStack))
+				if (!DisplayPropHandler.handleDisplay(tag, found, ctx, nodeStack))
 				{
 					return docIt;
 				}
@@ -1259,7 +1254,7 @@ namespace net.obteren.report.data
 				found = ObterenWrapper.unbox(found);
 
 				// write the ACTUAL text value to debug report, not formatted text. If they use formats, can confuse/break query.
-				dataWriterGateway.writeData(tag, tag.formatText(found, null, scopeManager.getLocale(), false, false).getText());
+				dataWriterGateway.writeData(tag, tag.formatText(found, null, ctx.getLocale(), false, false).getText());
 
 				// if null, just output blank.
 				if (found == null)
@@ -1272,13 +1267,13 @@ namespace net.obteren.report.data
 				/// BUG 36400: need to set the datatype of the cell as soon as possible (here) as if we're in XLSX mode
 				/// we don't allow the ElementText to be populated in some instances (strings inside #value#). </summary>
 				string format = tag.getFormat();
-				bool excelTemplate = scopeManager.getDestHeader().isExcelTemplate();
-				int cellOn = scopeManager.getDestBody().getTableOnDepth();
+				bool excelTemplate = ctx.getDestHeader().isExcelTemplate();
+				int cellOn = ctx.getDestBody().getTableOnDepth();
 				// In an Excel template with no tag format, the cell's own number format is used.
 				// Failing that, TIME gets a 12-hour time format and everything else "General".
 				if (String.IsNullOrEmpty(format) && excelTemplate && cellOn != -1)
 				{
-					string retVal = scopeManager.getDestHeader().getWorkbook().findNumberFormat(scopeManager.getDestBody().getCell(cellOn).getProps().getCalculatedNumFormat());
+					string retVal = ctx.getDestHeader().getWorkbook().findNumberFormat(ctx.getDestBody().getCell(cellOn).getProps().getCalculatedNumFormat());
 					if (retVal != null && retVal.Length > 0)
 					{
 						format = retVal;
@@ -1310,7 +1305,7 @@ namespace net.obteren.report.data
 							break;
 					}
 				}
-				java.util.Locale locale = scopeManager.getLocale();
+				java.util.Locale locale = ctx.getLocale();
 				DataFormatter.Display textDisplay = tag.formatText(found, sFormat, locale, false, false);
 				if (log.isDebugEnabled())
 				{
@@ -1324,8 +1319,8 @@ namespace net.obteren.report.data
 				}
 
 				// NOTE - if we are doing an excel template we are not allowed by rules to generate text elements inside #value#.
-				DocBody body = scopeManager.getDestBody();
-				DocHeader header = scopeManager.getDestHeader();
+				DocBody body = ctx.getDestBody();
+				DocHeader header = ctx.getDestHeader();
 				if (cellOn != -1)
 				{
 					ElementCell cell = body.getCell(cellOn);
@@ -1478,7 +1473,7 @@ namespace net.obteren.report.data
 								if (!excelTemplate || !tagTypeNotNull)
 								{
 									string txt = textDisplay.getText();
-									docIt = scopeManager.handle(new ElementText(txt), docIt);
+									docIt = ctx.handle(new ElementText(txt), docIt);
 									return docIt;
 								}
 							}
@@ -1564,7 +1559,7 @@ namespace net.obteren.report.data
 			int inMemoryInt = inMemory ? 1 : 0;
 			int inlineInt = inline ? 1 : 0;
 
-			return importGateway.importTemplate(scopeManager, templateImportUtils, docIt, fileName, iis, strip, brk, encoding, useChildStylesInt != 0, useParentFormattingInt != 0, inMemoryInt != 0, inlineInt != 0, overwriteParentHeaders);
+			return importGateway.importTemplate(ctx, templateImportUtils, docIt, fileName, iis, strip, brk, encoding, useChildStylesInt != 0, useParentFormattingInt != 0, inMemoryInt != 0, inlineInt != 0, overwriteParentHeaders);
 		}
 
 		//------------------------------------------------------------------
@@ -1586,10 +1581,10 @@ namespace net.obteren.report.data
 		/// <exception cref="TableForEachExpansionHandlerException"> if there is a problem processing for each backtracking </exception>
 		private void handleOutText(string str, OutTag tag, DocIterator docIt)
 		{
-			TextModeSetting expCrLfTab = scopeManager.getExpandOutText();
+			TextModeSetting expCrLfTab = ctx.getExpandOutText();
 
-			ElementChar ec = scopeManager.getDestBody().getCharOn();
-			bool excelTemplate = scopeManager.getDestHeader().isExcelTemplate();
+			ElementChar ec = ctx.getDestBody().getCharOn();
+			bool excelTemplate = ctx.getDestHeader().isExcelTemplate();
 
 			// for templates, tabs and line breaks are not expanded.
 			if (excelTemplate)
@@ -1607,7 +1602,7 @@ namespace net.obteren.report.data
 				// from the current one.
 				if (updatedElementChar != null)
 				{
-					docIt = scopeManager.handle(updatedElementChar, docIt);
+					docIt = ctx.handle(updatedElementChar, docIt);
 				}
 
 				handleOutElementText(str, tag, docIt);
@@ -1643,7 +1638,7 @@ namespace net.obteren.report.data
 
 		   public virtual DocIterator writeElement(Element elem, DocIterator docIt, bool IsText)
 		   {
-			   return outerInstance.scopeManager.handle(elem, docIt);
+			   return outerInstance.ctx.handle(elem, docIt);
 		   }
 
 		   public virtual DocIterator writeText(string str, DocIterator docIt)
@@ -1789,7 +1784,7 @@ namespace net.obteren.report.data
 
 			if (cell != null)
 			{
-				ElementCell destCell = destNavigator.currentDestCell();
+				ElementCell destCell = bodyStateHandler.currentDestCell();
 				// The vertical merge count and merge parent are read before assign and written
 				// back after it. This keeps the merge state already built in the destination,
 				// whatever assign copies from the source cell.
@@ -1800,12 +1795,12 @@ namespace net.obteren.report.data
 				// The column index is set from the destination row, not copied from the source
 				// cell. It is the row's true cell count minus this cell's horizontal merge count.
 				// For example, 5 true cells and a merge of 2 give index 3.
-				destCell.setColumnIndex(destNavigator.currentDestRow().getTrueNumCells() - destCell.getNumHorzMerge());
+				destCell.setColumnIndex(bodyStateHandler.currentDestRow().getTrueNumCells() - destCell.getNumHorzMerge());
 
 				destCell.setNumVertMerged(numVertMerged);
 				destCell.setVertMergeParent(vertMergeParent);
 
-				scopeManager.getForEachMergeHandler().startForEachIteration(cell, destCell, scopeManager.getForeachScope(tag).foreachGroup);
+				ctx.getForEachMergeHandler().startForEachIteration(cell, destCell, ctx.getForeachScope(tag).foreachGroup);
 			}
 		}
 
@@ -1815,8 +1810,8 @@ namespace net.obteren.report.data
 		/// <param name="tag"> the tag </param>
 		private Scope initializeForeachScope(ForEachTag tag)
 		{
-			scopeManager.pushScope();
-			Scope scope = scopeManager.scope();
+			ctx.pushScope();
+			Scope scope = ctx.scope();
 			scope.beginExpansionScope(tag, null);
 			return scope;
 		}
@@ -1850,7 +1845,7 @@ namespace net.obteren.report.data
 				// the same group does not move the restart point.
 				if (curGroup.getDocIterator() == null)
 				{
-					curGroup.setDocIterator(scopeManager.getCurrentRowIt(destNavigator.currentDestRowIndex()).snapshot());
+					curGroup.setDocIterator(ctx.getCurrentRowIt(bodyStateHandler.currentDestRowIndex()).snapshot());
 				}
 			}
 			else
@@ -1867,7 +1862,7 @@ namespace net.obteren.report.data
 		/// <returns> the scope </returns>
 		private Scope getScopeForEndForeachTag(EndForEachTag tag)
 		{
-			Scope scope = scopeManager.getEndForeachScope(tag);
+			Scope scope = ctx.getEndForeachScope(tag);
 
 			return scope;
 		}
@@ -1877,10 +1872,10 @@ namespace net.obteren.report.data
 		/// Marks the row for pending deletion. </summary>
 		private void deleteCurrentRow()
 		{
-			ElementRow row = destNavigator.currentDestRow();
+			ElementRow row = bodyStateHandler.currentDestRow();
 			if (row != null)
 			{
-				scopeManager.pendingRemoval(row);
+				ctx.pendingRemoval(row);
 			}
 			else
 			{
@@ -1936,31 +1931,31 @@ namespace net.obteren.report.data
 			}
 			else if (group.getType() != ForEachGroupType.LEGACY)
 			{
-				System.Collections.Generic.List<ForEachGroup> groupsAdjacentForExpand = scopeManager.getCurrentTableForEachExpansionHandler().findAllAdjacentBlockForeachGroupsToLeft(destNavigator.currentDestRowIndex(), group.getCurrentIterationBounds().startCol, true);
+				System.Collections.Generic.List<ForEachGroup> groupsAdjacentForExpand = ctx.getCurrentTableForEachExpansionHandler().findAllAdjacentBlockForeachGroupsToLeft(bodyStateHandler.currentDestRowIndex(), group.getCurrentIterationBounds().startCol, true);
 				if (groupsAdjacentForExpand.Count != 0)
 				{
-					scopeManager.setEndForEachRowExpandRowGroup(groupsAdjacentForExpand[0]);
+					ctx.setEndForEachRowExpandRowGroup(groupsAdjacentForExpand[0]);
 				}
 			}
 
 			if (!group.isEmpty())
 			{
-				CellMerger cellMerger = scopeManager.getCellMerger(tableEEH.getSrcTable());
+				CellMerger cellMerger = ctx.getCellMerger(tableEEH.getSrcTable());
 				cellMerger.removeTopSrcMergeParent();
 			}
 
 			// If the foreach's bounds go outside the table and the destination table ended up
 			// empty, every row and then the table are marked for removal. No empty table shell is
 			// left.
-			if (group.getInitialExpansionBounds().endRow == GroupBounds.OUTSIDE_OF_TABLE && destNavigator.currentDestTable() != null && destNavigator.currentDestTable().isEmpty())
+			if (group.getInitialExpansionBounds().endRow == GroupBounds.OUTSIDE_OF_TABLE && bodyStateHandler.currentDestTable() != null && bodyStateHandler.currentDestTable().isEmpty())
 			{
-				for (int i = 0; i < destNavigator.currentDestTable().getNumRows(); i++)
+				for (int i = 0; i < bodyStateHandler.currentDestTable().getNumRows(); i++)
 				{
-					ElementRow row = destNavigator.currentDestTable().getRow(i);
-					scopeManager.pendingRemoval(row);
+					ElementRow row = bodyStateHandler.currentDestTable().getRow(i);
+					ctx.pendingRemoval(row);
 				}
 
-				scopeManager.pendingRemoval(destNavigator.currentDestTable());
+				ctx.pendingRemoval(bodyStateHandler.currentDestTable());
 			}
 
 			return finishForEachScope(docIt, scope);
@@ -1984,7 +1979,7 @@ namespace net.obteren.report.data
 		{
 			ForEachTag startTag = (ForEachTag)scope.startTag;
 
-			bool foreachDone = scope.foreachGroup.onForEachEnd(destNavigator, docIt, nodeStack);
+			bool foreachDone = scope.foreachGroup.onForEachEnd(bodyStateHandler, docIt, nodeStack);
 
 			if (foreachDone)
 			{
@@ -2001,26 +1996,26 @@ namespace net.obteren.report.data
 		/// <param name="group"> group for foreach expansion </param>
 		private DocIterator startRowForEachNextIteration(DocIterator docIt, ForEachGroup group)
 		{
-			scopeManager.getForEachMergeHandler().endForEachIteration(group, destNavigator.currentDestRowIndex());
+			ctx.getForEachMergeHandler().endForEachIteration(group, bodyStateHandler.currentDestRowIndex());
 
 			if (group.getType() == ForEachGroupType.ROW)
 			{
 				// A forward row group asks for its row to be expanded at once.
-				scopeManager.setEndForEachRowExpandRowGroup(group);
+				ctx.setEndForEachRowExpandRowGroup(group);
 				return docIt;
 			}
 
 			// If there are no other foreach groups to the right in the row, the row is expanded now.
-			System.Collections.Generic.List<ForEachGroup> activeGroups = scopeManager.getCurrentTableForEachExpansionHandler().findAllAdjacentBlockForeachGroupsToRight(destNavigator.currentDestRowIndex(), destNavigator.currentDestColumnIndex(), true);
+			System.Collections.Generic.List<ForEachGroup> activeGroups = ctx.getCurrentTableForEachExpansionHandler().findAllAdjacentBlockForeachGroupsToRight(bodyStateHandler.currentDestRowIndex(), bodyStateHandler.currentDestColumnIndex(), true);
 			// A reverse row group is expanded only when no active foreach group lies to its right
 			// in the row. Otherwise the rightmost group does it.
 			if (activeGroups.Count == 0)
 			{
-				scopeManager.setEndForEachRowExpandRowGroup(group);
+				ctx.setEndForEachRowExpandRowGroup(group);
 			}
 			if (group.getType() == ForEachGroupType.ROW_BLOCK)
 			{
-				destNavigator.adjustDestBodyIteratorToLastParaEndInCell(docIt);
+				bodyStateHandler.adjustDestBodyIteratorToLastParaEndInCell(docIt);
 			}
 
 			return docIt;
@@ -2049,7 +2044,7 @@ namespace net.obteren.report.data
 			DocIterator tempDocIt = scope.foreachGroup.getDocIterator().snapshot();
 			if (cell != null)
 			{
-				scopeManager.getForEachMergeHandler().endForEachIteration(scope.foreachGroup, destNavigator.currentDestRowIndex());
+				ctx.getForEachMergeHandler().endForEachIteration(scope.foreachGroup, bodyStateHandler.currentDestRowIndex());
 			}
 
 			forEachNextIteration(tempDocIt, tag, cell, scope.foreachGroup);
@@ -2066,20 +2061,20 @@ namespace net.obteren.report.data
 		{
 			// The scope is removed before the iterator is adjusted, so the adjustment sees the
 			// enclosing scope.
-			scopeManager.removeScope(scope);
+			ctx.removeScope(scope);
 			dataWriterGateway.popElement(scope.startTag);
-			destNavigator.adjustDestBodyIterator(docIt, scopeManager.getDestBody().isParagraph());
+			bodyStateHandler.adjustDestBodyIterator(docIt, ctx.getDestBody().isParagraph());
 
-			bool allTablesProcessed = scopeManager.getCurrentTableForEachExpansionHandler() == null || !scopeManager.getCurrentTableForEachExpansionHandler().allGroupsFinishedProcessing() ? false : true;
-			TwoTuple @out = scopeManager.getDelayTableExpansionHandlerPopTillRow();
+			bool allTablesProcessed = ctx.getCurrentTableForEachExpansionHandler() == null || !ctx.getCurrentTableForEachExpansionHandler().allGroupsFinishedProcessing() ? false : true;
+			TwoTuple @out = ctx.getDelayTableExpansionHandlerPopTillRow();
 			bool delayPop = ((java.lang.Boolean)@out.first).booleanValue();
 			bool foreachHasInitialBounds = scope.foreachGroup != null && scope.foreachGroup.getInitialExpansionBounds() != null && scope.foreachGroup.getInitialExpansionBounds().endRow != GroupBounds.OUTSIDE_OF_TABLE ? false : true;
-			bool checksLogicHandler = scopeManager.getCurrentLogicHandler() != null && (scopeManager.getCurrentLogicHandler() == null || !scopeManager.getCurrentLogicHandler().allGroupsFinished());
+			bool checksLogicHandler = ctx.getCurrentLogicHandler() != null && (ctx.getCurrentLogicHandler() == null || !ctx.getCurrentLogicHandler().allGroupsFinished());
 
 			//If we're in for each mode, we can end here, because it doesn't matter if we are breaking expansion or not. Initial bounds out of table means the foreach is a legacy foreach
 			if (((ForEachTag)scope.startTag).isLegacy() && allTablesProcessed && !delayPop && foreachHasInitialBounds && !checksLogicHandler)
 			{
-				scopeManager.finishTable(scopeManager.getCurrentTableForEachExpansionHandler().getSrcTable());
+				ctx.finishTable(ctx.getCurrentTableForEachExpansionHandler().getSrcTable());
 			}
 
 			return docIt;
@@ -2105,7 +2100,7 @@ namespace net.obteren.report.data
 
 			// Each iteration starts with a char in the paragraph, so inserted output takes the
 			// loop's char formatting.
-			ensureCharInPara(scopeManager, docIt);
+			ensureCharInPara(ctx, docIt);
 
 			vertMergePreviousCells(tag, cell);
 		}
@@ -2120,18 +2115,18 @@ namespace net.obteren.report.data
 
 			if (startingCell != null)
 			{
-				ElementCell destCell = destNavigator.currentDestCell();
+				ElementCell destCell = bodyStateHandler.currentDestCell();
 				// Each column iteration drops the top source merge parent before starting merge
 				// handling again.
-				scopeManager.getCellMerger(startingCell.getRow().getTable()).removeTopSrcMergeParent();
+				ctx.getCellMerger(startingCell.getRow().getTable()).removeTopSrcMergeParent();
 
-				scopeManager.getForEachMergeHandler().startForEachIteration(startingCell, destCell, scopeManager.getForeachScope(tag).foreachGroup);
+				ctx.getForEachMergeHandler().startForEachIteration(startingCell, destCell, ctx.getForeachScope(tag).foreachGroup);
 			}
 
 			ElementPara startingPara = (ElementPara)tag.getParentOfType(6);
 			if (startingPara != null)
 			{
-				ElementPara dupPara = (ElementPara) destNavigator.currentDestElementIn();
+				ElementPara dupPara = (ElementPara) bodyStateHandler.currentDestElementIn();
 				dupPara.assign(startingPara);
 			}
 		}
@@ -2151,7 +2146,7 @@ namespace net.obteren.report.data
 			ElementRow rowStart = (ElementRow)tag.getParentOfType(16);
 			if (rowStart != null)
 			{
-				ElementRow row = destNavigator.currentDestRow();
+				ElementRow row = bodyStateHandler.currentDestRow();
 				// The row index is saved and restored around assign, so the destination row keeps
 				// its own position.
 				int num = row.getRowIndex();
@@ -2162,7 +2157,7 @@ namespace net.obteren.report.data
 			ElementCell cellStart = (ElementCell)tag.getParentOfType(2);
 			if (cellStart != null)
 			{
-				ElementCell cell = destNavigator.currentDestCell();
+				ElementCell cell = bodyStateHandler.currentDestCell();
 
 				// Source cell properties are copied only when the end-foreach cell has no content
 				// before the end tag. Otherwise that content's cell would take the start cell's
@@ -2183,14 +2178,14 @@ namespace net.obteren.report.data
 
 				cell.setColumnIndex(cell.getRow().getTrueNumCells() - numToSubtract);
 
-				scopeManager.getForEachMergeHandler().startForEachIteration(cellStart, cell, scopeManager.getForeachScope(tag).foreachGroup);
+				ctx.getForEachMergeHandler().startForEachIteration(cellStart, cell, ctx.getForeachScope(tag).foreachGroup);
 			}
 
 			ElementPara paraStart = (ElementPara)tag.getParentOfType(6);
 
 			if (paraStart != null && endForEachTagCellHasBeforeElem == 0)
 			{
-				ElementPara currentPara = (ElementPara) destNavigator.currentDestElementIn();
+				ElementPara currentPara = (ElementPara) bodyStateHandler.currentDestElementIn();
 				currentPara.assign(paraStart);
 			}
 		}
@@ -2210,7 +2205,7 @@ namespace net.obteren.report.data
 		private void ensureCharInPara(Context context, DocIterator docIt)
 		{
 			// Then we ensure there is an ElementChar in the para.
-			ElementChar ec = destNavigator.findCharToLeft(docIt.peek());
+			ElementChar ec = bodyStateHandler.findCharToLeft(docIt.peek());
 			context.handle(ec, docIt);
 		}
 
@@ -2222,7 +2217,7 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> </exception>
 		private void vertMergePreviousCells(ForEachTag tag, ElementCell cell)
 		{
-			bool elemOnParaAndCellIndex = destNavigator.currentDestTable() != null && destNavigator.currentDestCellIndex() > 0 && destNavigator.currentDestRowIndex() > 0 ? true : false;
+			bool elemOnParaAndCellIndex = bodyStateHandler.currentDestTable() != null && bodyStateHandler.currentDestCellIndex() > 0 && bodyStateHandler.currentDestRowIndex() > 0 ? true : false;
 			// Cells are only merged for row order, and only when the destination is past the first
 			// cell and the first row of a table.
 			if (!tag.isRowOrder() || elemOnParaAndCellIndex == false)
@@ -2233,12 +2228,12 @@ namespace net.obteren.report.data
 			ElementRow row = cell.getRow();
 			// The count is capped by the source row's cell count, so getCell never goes past the
 			// source row when the destination has more cells.
-			int numCells = Math.Min(destNavigator.currentDestCellIndex(), row.getNumCells());
+			int numCells = Math.Min(bodyStateHandler.currentDestCellIndex(), row.getNumCells());
 			for (int i = 0; i < numCells; i++)
 			{
 				ElementCell srcCell = row.getCell(i);
 
-				scopeManager.getCellMerger(srcCell.getRow().getTable()).addCellToSrcMergeParent(srcCell, destNavigator.currentDestRow().getCell(i));
+				ctx.getCellMerger(srcCell.getRow().getTable()).addCellToSrcMergeParent(srcCell, bodyStateHandler.currentDestRow().getCell(i));
 			}
 		}
 
@@ -2249,7 +2244,7 @@ namespace net.obteren.report.data
 		/// <exception cref="DataSourceException"> </exception>
 		private void updateAffectedCheckboxes(IfTag tag)
 		{
-			ListBody body = scopeManager.getDestBody().getBody();
+			ListBody body = ctx.getDestBody().getBody();
 			if (body.containsElementType(31))
 			{
 				ElementContentControl control = (ElementContentControl)body.getElementOfType(31);
@@ -2263,7 +2258,7 @@ namespace net.obteren.report.data
 						// The checkbox value is evaluated separately through the node stack,
 						// before the gateway evaluates the if. The datasource is read twice for
 						// such tags.
-						bool result = nodeStack.getTopNode(tag.getDatasource()).isIf(tag, nodeStack.getArray(), new ObterenMacroState(tag, scopeManager.getReport().getEventHandler()));
+						bool result = nodeStack.getTopNode(tag.getDatasource()).isIf(tag, nodeStack.getArray(), new ObterenMacroState(tag, ctx.getReport().getEventHandler()));
 						checkBox.setChecked(result);
 					}
 				}
@@ -2272,19 +2267,19 @@ namespace net.obteren.report.data
 
 		//------------------------------------------------------------------
 		/// <summary>
-		/// Creates a new scope object and pushes it onto the scopeManager stack. </summary>
+		/// Creates a new scope object and pushes it onto the ctx scope stack. </summary>
 		/// <param name="tag"> the ifTag </param>
 		/// <param name="logicHandler"> the logic handler </param>
 		private void createScopeForIfTag(IfTag tag, LogicHandler logicHandler)
 		{
-			scopeManager.pushScope();
-			scopeManager.scope().startTag = tag;
-			scopeManager.scope().scopeType = ScopeType.LOGIC;
+			ctx.pushScope();
+			ctx.scope().startTag = tag;
+			ctx.scope().scopeType = ScopeType.LOGIC;
 
 			if (logicHandler != null)
 			{
-				scopeManager.scope().logicGroup = logicHandler.getLogicGroupWithStartTag(tag);
-				scopeManager.scope().logicGroup.setActive(true);
+				ctx.scope().logicGroup = logicHandler.getLogicGroupWithStartTag(tag);
+				ctx.scope().logicGroup.setActive(true);
 			}
 		}
 
@@ -2324,12 +2319,12 @@ namespace net.obteren.report.data
 		/// <param name="block"> LogicBlock current group </param>
 		private void removeCurrentCellIn(LogicBlock block)
 		{
-			if (!scopeManager.getDestBody().isInsideTable())
+			if (!ctx.getDestBody().isInsideTable())
 			{
 				return;
 			}
 
-			ElementCell cell = scopeManager.getDestBody().getInnerMostCell();
+			ElementCell cell = ctx.getDestBody().getInnerMostCell();
 			int groupTypeAndHasElemOnBeginOrEnd = block.getType() == LogicGroupType.BLOCK && block.hasContentBeforeOrAfterBlock() ? 1 : 0;
 
 			// Only cells that are empty, counting as isEmpty(true) sees it, are marked. A
@@ -2341,7 +2336,7 @@ namespace net.obteren.report.data
 					cell.setForceDelete(true);
 				}
 
-				scopeManager.pendingRemoval(cell);
+				ctx.pendingRemoval(cell);
 			}
 		}
 
@@ -2353,12 +2348,12 @@ namespace net.obteren.report.data
 		private bool isForceDeleteCell(LogicBlock block)
 		{
 			// Without table expansion there is no source table, so cells are never force deleted.
-			if (scopeManager.getCurrentTableForEachExpansionHandler() == null)
+			if (ctx.getCurrentTableForEachExpansionHandler() == null)
 			{
 				return false;
 			}
 
-			ElementTable srcTable = scopeManager.getCurrentTableForEachExpansionHandler().getSrcTable();
+			ElementTable srcTable = ctx.getCurrentTableForEachExpansionHandler().getSrcTable();
 			GroupBounds bounds = block.getInitialBounds();
 
 			int groupHasElemOnBeginOrEnd = block.getType() == LogicGroupType.BLOCK && !block.hasContentBeforeOrAfterBlock() ? 1 : 0;
@@ -2402,7 +2397,7 @@ namespace net.obteren.report.data
 			// cell being truly empty, and if so, copy the 'if' part
 			// cell characteristics (width, horizontal merge, etc).
 
-			ElementCell cellOut = destNavigator.currentDestCell();
+			ElementCell cellOut = bodyStateHandler.currentDestCell();
 
 			if (!cellOut.isEmpty(true))
 			{
@@ -2447,24 +2442,24 @@ namespace net.obteren.report.data
 
 		//------------------------------------------------------------------
 		/// <summary>
-		/// Creates a new scope object and pushes it onto the scopeManager stack. </summary>
+		/// Creates a new scope object and pushes it onto the ctx scope stack. </summary>
 		/// <param name="tag"> the switch tag </param>
 		/// <param name="switchResult"> the datasource result </param>
 		/// <param name="logicHandler"> the logic handler </param>
 		private void createScopeForSwitchTag(SwitchTag tag, object switchResult, LogicHandler logicHandler)
 		{
-			scopeManager.pushScope();
-			scopeManager.scope().switchResult = switchResult;
-			scopeManager.scope().startTag = tag;
-			scopeManager.scope().scopeType = ScopeType.LOGIC;
+			ctx.pushScope();
+			ctx.scope().switchResult = switchResult;
+			ctx.scope().startTag = tag;
+			ctx.scope().scopeType = ScopeType.LOGIC;
 			// Skipping starts at the switch, so content between the switch and its first case is
 			// never output.
-			scopeManager.setSkip(true);
+			ctx.setSkip(true);
 
 			if (logicHandler != null)
 			{
-				scopeManager.scope().logicGroup = logicHandler.getLogicGroupWithStartTag(tag);
-				scopeManager.scope().logicGroup.setActive(true);
+				ctx.scope().logicGroup = logicHandler.getLogicGroupWithStartTag(tag);
+				ctx.scope().logicGroup.setActive(true);
 			}
 		}
 
@@ -2490,7 +2485,7 @@ namespace net.obteren.report.data
 			// Boolean true passes. After that, any other value whose lowercased text is not
 			// "false" or "0" passes. So a result of "Yes" matches even when it differs from the
 			// switch value, and "0" never matches.
-			if (object.Equals(result, scopeManager.scope().switchResult))
+			if (object.Equals(result, ctx.scope().switchResult))
 			{
 				return true;
 			}
@@ -2576,7 +2571,7 @@ namespace net.obteren.report.data
 			// The bytes are decoded with the platform default encoding. A file in another encoding
 			// may show wrong characters.
 			string text = Encoding.Default.GetString(bytes);
-			ElementChar charOn = scopeManager.getDestBody().getCharOn();
+			ElementChar charOn = ctx.getDestBody().getCharOn();
 			ElementPara para = charOn.getPara();
 			TextModeSetting mode = getExpandOutText();
 
@@ -2584,7 +2579,7 @@ namespace net.obteren.report.data
 			// returned unchanged.
 			if (mode == TextModeSetting.IGNORE)
 			{
-				scopeManager.getDestBody().add(new ElementText(text));
+				ctx.getDestBody().add(new ElementText(text));
 				return docIt;
 			}
 
@@ -2597,22 +2592,22 @@ namespace net.obteren.report.data
 				char ch = text[i];
 				if (ch == '\t')
 				{
-					docIt = scopeManager.handle(new ElementText(text.Substring(start, i - start)), docIt);
-					docIt = scopeManager.handle(new ElementTab(), docIt);
+					docIt = ctx.handle(new ElementText(text.Substring(start, i - start)), docIt);
+					docIt = ctx.handle(new ElementTab(), docIt);
 					start = i + 1;
 				}
 				else if (ch == '\n')
 				{
-					docIt = scopeManager.handle(new ElementText(text.Substring(start, i - start)), docIt);
+					docIt = ctx.handle(new ElementText(text.Substring(start, i - start)), docIt);
 					if (mode == TextModeSetting.NEWLINE)
 					{
-						docIt = scopeManager.handle(new ElementEoln(1), docIt);
+						docIt = ctx.handle(new ElementEoln(1), docIt);
 					}
 					else
 					{
-						docIt = scopeManager.handle(new ElementParaEnd(para), docIt);
-						docIt = scopeManager.handle(para.duplicate(1, 0), docIt);
-						docIt = scopeManager.handle(charOn.duplicate(1, 0), docIt);
+						docIt = ctx.handle(new ElementParaEnd(para), docIt);
+						docIt = ctx.handle(para.duplicate(1, 0), docIt);
+						docIt = ctx.handle(charOn.duplicate(1, 0), docIt);
 					}
 					start = i + 1;
 				}
@@ -2622,7 +2617,7 @@ namespace net.obteren.report.data
 			// empty run.
 			if (start != text.Length)
 			{
-				docIt = scopeManager.handle(new ElementText(text.Substring(start)), docIt);
+				docIt = ctx.handle(new ElementText(text.Substring(start)), docIt);
 			}
 
 			return docIt;
@@ -2633,7 +2628,7 @@ namespace net.obteren.report.data
 		/// Gets how tabs and line breaks in imported text are expanded. </summary>
 		private TextModeSetting getExpandOutText()
 		{
-			switch (scopeManager.getReport().getProperties().getString("expand.out.text"))
+			switch (ctx.getReport().getProperties().getString("expand.out.text"))
 			{
 				case "newline":
 					return TextModeSetting.NEWLINE;
@@ -2657,7 +2652,7 @@ namespace net.obteren.report.data
 			chartElement = (ElementChart)Element.dup(chartElement);
 			chartElement.setChartData(chartData);
 			new PopulateChartXml().populate(chartElement);
-			scopeManager.getDestBody().add(chartElement);
+			ctx.getDestBody().add(chartElement);
 			return docIt;
 		}
 
@@ -2671,7 +2666,7 @@ namespace net.obteren.report.data
 			// The duplicate is made after the ChartML is built from the original's size. Changes
 			// to it do not affect the template element.
 			chartElement = (ElementChart)Element.dup(chartElement);
-			DocHeader header = scopeManager.getDestDoc().getHeader();
+			DocHeader header = ctx.getDestDoc().getHeader();
 
 			try
 			{
@@ -2685,7 +2680,7 @@ namespace net.obteren.report.data
 					chartElement.setOoxmlDrawingElement(drawingElement);
 					chartElement.setPopulated(true);
 					chartElement.setChartData(chartData);
-					scopeManager.getDestBody().add(chartElement);
+					ctx.getDestBody().add(chartElement);
 					return docIt;
 				}
 			}
@@ -2699,14 +2694,14 @@ namespace net.obteren.report.data
 
 			try
 			{
-				ChartProvider provider = scopeManager.getReport().getChartProvider();
+				ChartProvider provider = ctx.getReport().getChartProvider();
 				if (provider == null)
 				{
 					throw new TagException(28, "ChartProvider is not loaded. Check for mismatched assembly versions.", (BaseTag)null);
 				}
 
-				int renderType = scopeManager.getReport().getChartRenderType();
-				java.util.Locale locale = tag.getLocale(scopeManager.getLocale());
+				int renderType = ctx.getReport().getChartRenderType();
+				java.util.Locale locale = tag.getLocale(ctx.getLocale());
 				ElementPict pict = new ElementPict(header, provider.buildChart(chartMl, chartData, ((java.lang.Integer)dimensions.first).intValue(), ((java.lang.Integer)dimensions.second).intValue(), locale, header.getTheme(), renderType, header).getStream(), tag, renderType);
 				pict.setExtent(new ExtentProperty((java.lang.Integer)dimensions.first, (java.lang.Integer)dimensions.second));
 				if (header.isExcelTemplate())
@@ -2721,7 +2716,7 @@ namespace net.obteren.report.data
 					pict.setZIndex(chartElement != null ? chartElement.getZIndex() : 0L);
 				}
 				pict.setPopulated(true);
-				scopeManager.getDestBody().add(pict);
+				ctx.getDestBody().add(pict);
 				return docIt;
 			}
 			finally
@@ -2747,7 +2742,7 @@ namespace net.obteren.report.data
 		{
 			try
 			{
-				DocHeader header = scopeManager.getDestDoc().getHeader();
+				DocHeader header = ctx.getDestDoc().getHeader();
 				IChartMLCarrier chartMl = ChartUtils.toChartML(tag, chartData, header.getTemplateOfficeVersion());
 				((net.obteren.format.ChartMLCarrier)chartMl).setWidth(width);
 				((net.obteren.format.ChartMLCarrier)chartMl).setHeight(height);
@@ -2829,7 +2824,7 @@ namespace net.obteren.report.data
 		{
 			string dataSourceName = tag.getDataSourceName();
 
-			DataSourceProvider ds = (DataSourceProvider) scopeManager.getDataProviders().get(dataSourceName);
+			DataSourceProvider ds = (DataSourceProvider) ctx.getDataProviders().get(dataSourceName);
 
 			if (ds != null)
 			{
@@ -2840,7 +2835,7 @@ namespace net.obteren.report.data
 			// throws if none is registered.
 			if (string.IsNullOrEmpty(dataSourceName))
 			{
-				ds = (DataSourceProvider) scopeManager.getDataProviders().values().iterator().next();
+				ds = (DataSourceProvider) ctx.getDataProviders().values().iterator().next();
 				return ds;
 			}
 
@@ -3038,7 +3033,7 @@ namespace net.obteren.report.data
 			/// <summary>
 			/// Check this datasource was not filtered out with a -d.
 			///  Leave the tags untouched here, just handle the undefined ones. </summary>
-			if (missing.dataSource(baseTag, scopeManager.scope()))
+			if (missing.dataSource(baseTag, ctx.scope()))
 			{
 				log.warn(java.lang.String.format("%s: references unknown datasource '%s'", new object[] { baseTag.safeToText(), baseTag.getDataSourceName() }));
 				return handleAny(elem, docIt);
