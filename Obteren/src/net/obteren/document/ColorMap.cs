@@ -12,16 +12,6 @@ namespace net.obteren.document
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Final)]
 		[IKVM.Attributes.Signature("Ljava/util/Map<Ljava/lang/String;Lnet/windward/document/RgbColor;>;")]
 		internal static java.util.Map colors;
-		// The shared table under the hashed name the subclasses fill it by.
-		internal static java.util.Map baqs
-		{
-			get { return colors; }
-		}
-		// ... and under the name RgbPropertyColorMap fills it by.
-		internal static java.util.Map colorMap
-		{
-			get { return colors; }
-		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Abstract)]
 		internal abstract System.String use(System.String color);
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -17,22 +17,22 @@ namespace net.obteren.document
 		/// </summary>
 		static WordHighlightColorMap()
 		{
-            ColorMap.baqs.put("black", new RgbColor(0, 0, 0));
-            ColorMap.baqs.put("blue", new RgbColor(0, 0, 255));
-            ColorMap.baqs.put("cyan", new RgbColor(0, 255, 255));
-            ColorMap.baqs.put("darkBlue", new RgbColor(0, 0, 139));
-            ColorMap.baqs.put("darkCyan", new RgbColor(0, 139, 139));
-            ColorMap.baqs.put("darkGray", new RgbColor(169, 169, 169));
-            ColorMap.baqs.put("darkGreen", new RgbColor(0, 100, 0));
-            ColorMap.baqs.put("darkMagenta", new RgbColor(128, 0, 128));
-            ColorMap.baqs.put("darkRed", new RgbColor(139, 0, 0));
-            ColorMap.baqs.put("darkYellow", new RgbColor(128, 128, 0));
-            ColorMap.baqs.put("green", new RgbColor(0, 255, 0));
-            ColorMap.baqs.put("lightGray", new RgbColor(211, 211, 211));
-            ColorMap.baqs.put("magenta", new RgbColor(255, 0, 255));
-            ColorMap.baqs.put("red", new RgbColor(255, 0, 0));
-            ColorMap.baqs.put("white", new RgbColor(255, 255, 255));
-            ColorMap.baqs.put("yellow", new RgbColor(255, 255, 0));
+            ColorMap.colors.put("black", new RgbColor(0, 0, 0));
+            ColorMap.colors.put("blue", new RgbColor(0, 0, 255));
+            ColorMap.colors.put("cyan", new RgbColor(0, 255, 255));
+            ColorMap.colors.put("darkBlue", new RgbColor(0, 0, 139));
+            ColorMap.colors.put("darkCyan", new RgbColor(0, 139, 139));
+            ColorMap.colors.put("darkGray", new RgbColor(169, 169, 169));
+            ColorMap.colors.put("darkGreen", new RgbColor(0, 100, 0));
+            ColorMap.colors.put("darkMagenta", new RgbColor(128, 0, 128));
+            ColorMap.colors.put("darkRed", new RgbColor(139, 0, 0));
+            ColorMap.colors.put("darkYellow", new RgbColor(128, 128, 0));
+            ColorMap.colors.put("green", new RgbColor(0, 255, 0));
+            ColorMap.colors.put("lightGray", new RgbColor(211, 211, 211));
+            ColorMap.colors.put("magenta", new RgbColor(255, 0, 255));
+            ColorMap.colors.put("red", new RgbColor(255, 0, 0));
+            ColorMap.colors.put("white", new RgbColor(255, 255, 255));
+            ColorMap.colors.put("yellow", new RgbColor(255, 255, 0));
 		}
 
 	    [LineNumberTable((ushort) 17)]
