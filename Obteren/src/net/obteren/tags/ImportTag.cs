@@ -87,24 +87,6 @@ namespace net.obteren.tags
 					return full;
 				}
 			}
-
-			// The single-leading-paragraph and full modes under the hashed names the importers
-			// read (a single leading empty paragraph is stripped in the first, all in the second).
-			public static StripMode bdrm
-			{
-				get
-				{
-					return singleLeadingPara;
-				}
-			}
-
-			public static StripMode bdrn
-			{
-				get
-				{
-					return full;
-				}
-			}
 		}
 
 		/// <summary>

@@ -141,7 +141,7 @@ namespace net.obteren.xmlreport
 				if (str != null)
 					message = String.format("invalid barcode '%s'", new object[] { str });
 				this.errorHandler.getErrors().add((object)
-					Issue.newInstance(Issue.Type.befh, tag, message));
+					Issue.newInstance(Issue.Type.FORMATTING, tag, message));
 				return i;
 			}
 			return this.processElement(i, elementPict1, true);

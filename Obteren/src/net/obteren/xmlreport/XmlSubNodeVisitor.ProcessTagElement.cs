@@ -121,7 +121,7 @@ namespace net.obteren.xmlreport
 								useParent = true;
 							}
 							string overwriteMode = TagPropUtil.getOverwriteParentHeaderValue(baseTag.getAttribute("overwrite-parent-headers"));
-							return this.processRtfInclude(iter, null, inputStream, ImportTag.StripMode.bdrn, null, encoding,
+							return this.processRtfInclude(iter, null, inputStream, ImportTag.StripMode.FULL, null, encoding,
 									BaseTag.useChildStyles(baseTag, this.properties), useParent, true, inline, this.templateImportUtils, overwriteMode);
 						}
 					} catch (DataSourceException dse) {
@@ -263,7 +263,7 @@ namespace net.obteren.xmlreport
 				if (dse.getTag() == null)
 					dse.setProperties(baseTag);
 				if (this.errorHandler.isVerifyOn() && dse.getSubType() == 2)
-					this.errorHandler.getErrors().add(Issue.newWarning(Issue.Type.befm, baseTag, dse.getMessage()));
+					this.errorHandler.getErrors().add(Issue.newWarning(Issue.Type.SELECT, baseTag, dse.getMessage()));
 				else
 					throw;
 			}

@@ -416,7 +416,7 @@ namespace net.obteren.xmlreport
 			Document dest = new Document(src.getHeader());
 			XmlSubNodeVisitor parentVisitor = new XmlSubNodeVisitor((ProcessReportAPI)processReport, dest, (UdtUpdate[])null);
 			DocumentImporter documentImporter = new DocumentImporter(parentVisitor);
-			return documentImporter.mergePodDocument(src, podDocument, ImportTag.StripMode.bdrn, mergeStyles != 0, false);
+			return documentImporter.mergePodDocument(src, podDocument, ImportTag.StripMode.FULL, mergeStyles != 0, false);
 		}
 	}
 }

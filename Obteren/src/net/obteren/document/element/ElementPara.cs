@@ -705,7 +705,7 @@ namespace net.obteren.document.element
                     // The cell's own rect is used only for the first cell of a vertical merge that
                     // already has a rect. In every other case the rect is computed from the table
                     // using the row and cell indexes.
-                    global::net.obteren.document.RectangleInt cellRect = (!cell.isFirstVertMerged() || cell.getRect() == null) ? table.getCellRect(table.rowToInd(row), row.cellToInd(cell), global::net.obteren.document.element.table.ElementTable.RECT_AREA.bbce) : cell.getRect();
+                    global::net.obteren.document.RectangleInt cellRect = (!cell.isFirstVertMerged() || cell.getRect() == null) ? table.getCellRect(table.rowToInd(row), row.cellToInd(cell), global::net.obteren.document.element.table.ElementTable.RECT_AREA.TEXT) : cell.getRect();
                     width = cellRect.height;
                 }
             }

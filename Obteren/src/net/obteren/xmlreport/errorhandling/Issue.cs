@@ -227,16 +227,6 @@ namespace net.obteren.xmlreport.errorhandling
 
 			[Modifiers(Modifiers.Private | Modifiers.Static | Modifiers.Final | Modifiers.Synthetic)]
 			private static Type[] allValues;
-			/// <summary>FORMATTING under the name the visitor reads it by (a value that cannot be written, e.g. a barcode).</summary>
-			internal static Type befh
-			{
-				get { return formattingValue; }
-			}
-			/// <summary>SELECT under the name the visitor reads it by (a select that fails).</summary>
-			internal static Type befm
-			{
-				get { return selectValue; }
-			}
 
 			[Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
 			public static Type TYPE

@@ -3237,12 +3237,6 @@ namespace net.obteren.document.element.table
             public static readonly RECT_AREA PADDING = new RECT_AREA("PADDING", 2);
             public static readonly RECT_AREA TEXT = new RECT_AREA("TEXT", 3);
 
-            // TEXT under the hashed name callers use.
-            internal static RECT_AREA bbce
-            {
-                get { return TEXT; }
-            }
-
             private static readonly RECT_AREA[] allValues = new RECT_AREA[] { SPACING, BORDER, PADDING, TEXT };
 
             private RECT_AREA(string name, int ordinal)

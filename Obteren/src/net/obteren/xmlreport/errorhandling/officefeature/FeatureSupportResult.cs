@@ -103,17 +103,6 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
                 PARTIALLY_SUPPORTED
             }
 
-            /// <summary>UNSUPPORTED and PARTIALLY_SUPPORTED under the names the feature tables read them by.</summary>
-            internal static SupportStatus begc
-            {
-                get { return UNSUPPORTED_enum; }
-            }
-
-            internal static SupportStatus begd
-            {
-                get { return PARTIALLY_SUPPORTED_enum; }
-            }
-
             [Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]
             internal static SupportStatus SUPPORTED_enum;
             [Modifiers(Modifiers.Public | Modifiers.Static | Modifiers.Final | Modifiers.Enum)]

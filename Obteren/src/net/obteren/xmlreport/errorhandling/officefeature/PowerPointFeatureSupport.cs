@@ -168,15 +168,15 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
         private void initTransitionSupport()
         {
             // The same composite feature carries two support statuses, each with its own message
-            // and output types: the begd entry holds the softer "Some ... are not supported" text
-            // and applies only to PDF output, while the begc entry applies to general output. Keep
+            // and output types: the PARTIALLY_SUPPORTED entry holds the softer "Some ... are not supported" text
+            // and applies only to PDF output, while the UNSUPPORTED entry applies to general output. Keep
             // both entries on this one feature object, since the trigger registered below is
             // attached to it.
             CompositeFeature transitionFeature = createCompositeFeature("Slide Transitions", "Slide Transition Effects");
-            setCompositeFeatureSupport(transitionFeature, FeatureSupportResult.SupportStatus.begd,
+            setCompositeFeatureSupport(transitionFeature, FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED,
                 "Some Slide Transition Effects are not supported",
                 new int[] { ErrorInfo.DETECT_ERRORWARNTOPDF });
-            setCompositeFeatureSupport(transitionFeature, FeatureSupportResult.SupportStatus.begc,
+            setCompositeFeatureSupport(transitionFeature, FeatureSupportResult.SupportStatus.UNSUPPORTED,
                 "Slide Transition Effects are not supported",
                 new int[] { ErrorInfo.DETECT_ERRORWARN });
             // The trigger fires for a p:transition element found inside p:sld. Any transition on
@@ -189,13 +189,13 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
         /// </summary>
         private void initAnimationSupport()
         {
-            // This mirrors the transition feature: begd goes with the PDF message and begc with
+            // This mirrors the transition feature: PARTIALLY_SUPPORTED goes with the PDF message and UNSUPPORTED with
             // the general message.
             CompositeFeature animFeature = createCompositeFeature("Slide Animations", "Slide Animation Effects");
-            setCompositeFeatureSupport(animFeature, FeatureSupportResult.SupportStatus.begd,
+            setCompositeFeatureSupport(animFeature, FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED,
                 "Some Slide Animation Effects are not supported",
                 new int[] { ErrorInfo.DETECT_ERRORWARNTOPDF });
-            setCompositeFeatureSupport(animFeature, FeatureSupportResult.SupportStatus.begc,
+            setCompositeFeatureSupport(animFeature, FeatureSupportResult.SupportStatus.UNSUPPORTED,
                 "Slide Animation Effects are not supported",
                 new int[] { ErrorInfo.DETECT_ERRORWARN });
             // Animation timing is detected through p:timing under p:sld, so a slide with any
@@ -344,7 +344,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
             // A composite feature is used so that the outer and inner shadows both report under
             // one "Table Shadow" name. Bevel and reflection each stay a single rule.
             CompositeFeature tableShadowFeature = createCompositeFeature("Table Shadow", "Table Shadow Effect");
-            setCompositeFeatureSupport(tableShadowFeature, FeatureSupportResult.SupportStatus.begc,
+            setCompositeFeatureSupport(tableShadowFeature, FeatureSupportResult.SupportStatus.UNSUPPORTED,
                 "Table Shadow Effects are not supported",
                 new int[] { ErrorInfo.DETECT_ERRORWARN });
             // Both triggers must target the same feature object. Adding another shadow element
@@ -426,7 +426,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
             // Top and bottom bevels are merged into one composite feature, so a chart area with
             // both bevels reports a single named feature.
             CompositeFeature areaBevelFeature = createCompositeFeature("Chart Area Bevel Effect", "Chart Area Bevel Effect");
-            setCompositeFeatureSupport(areaBevelFeature, FeatureSupportResult.SupportStatus.begc,
+            setCompositeFeatureSupport(areaBevelFeature, FeatureSupportResult.SupportStatus.UNSUPPORTED,
                 "Chart Area Bevel Effect is not supported",
                 new int[] { ErrorInfo.DETECT_ERRORWARN, ErrorInfo.DETECT_ERRORWARNTOPNG });
             addContextCompositeFeatureTrigger(areaBevelFeature, "c:chartSpace", "a:bevelT");
@@ -448,7 +448,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
             // area bevels are reported under distinct names, each triggered within its own
             // context.
             CompositeFeature serBevelFeature = createCompositeFeature("Chart Series Bevel Effect", "Chart Series Bevel Effect");
-            setCompositeFeatureSupport(serBevelFeature, FeatureSupportResult.SupportStatus.begc,
+            setCompositeFeatureSupport(serBevelFeature, FeatureSupportResult.SupportStatus.UNSUPPORTED,
                 "Chart Series Bevel Effect is not supported",
                 new int[] { ErrorInfo.DETECT_ERRORWARN, ErrorInfo.DETECT_ERRORWARNTOPNG });
             addContextCompositeFeatureTrigger(serBevelFeature, "c:ser", "a:bevelT");

@@ -45,16 +45,16 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			// that matches more than one of them yields a single WordArt entry rather than one
 			// entry per trigger.
 			FeatureSupport.CompositeFeature compositeFeature = this.createCompositeFeature("WordArt", "WordArt Styles");
-			// Status begd is applied only for the format codes in this array. The same composite
-			// is given begc for a different set of codes just below, so each code receives exactly
+			// Status PARTIALLY_SUPPORTED is applied only for the format codes in this array. The same composite
+			// is given UNSUPPORTED for a different set of codes just below, so each code receives exactly
 			// one status.
-			this.setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.begd, "Some WordArt styles may not render correctly.", new int[]
+			this.setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.PARTIALLY_SUPPORTED, "Some WordArt styles may not render correctly.", new int[]
 			{
 				8
 			});
-			// Codes 2 and 3 take begc, while code 8 keeps begd from the previous call. Moving a
+			// Codes 2 and 3 take UNSUPPORTED, while code 8 keeps PARTIALLY_SUPPORTED from the previous call. Moving a
 			// code between these two arrays changes which message users see for that format.
-			this.setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.begc, "WordArt styles are not supported", new int[]
+			this.setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.UNSUPPORTED, "WordArt styles are not supported", new int[]
 			{
 				2,
 				3
@@ -236,7 +236,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			FeatureSupport.CompositeFeature compositeFeature = createCompositeFeature("Asian Typography", "Asian Typography Settings");
 			// The composite is unsupported for codes 8, 2 and 3 in a single call, unlike WordArt,
 			// where the statuses are split by code.
-			setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.begc, "Asian Typography settings are not supported", new int[]
+			setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.UNSUPPORTED, "Asian Typography settings are not supported", new int[]
 			{
 				8,
 				2,
@@ -410,7 +410,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			// Insertions and deletions feed one composite, so a document with many tracked edits
 			// reports Track Changes once.
 			FeatureSupport.CompositeFeature compositeFeature = createCompositeFeature("Track Changes", "Track Changes");
-			setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.begc, "Track Changes settings are not supported", new int[]
+			setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.UNSUPPORTED, "Track Changes settings are not supported", new int[]
 			{
 				8,
 				2,
@@ -743,7 +743,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			// Top and bottom bevels share one composite, so a chart area that uses both yields a
 			// single bevel entry.
 			FeatureSupport.CompositeFeature compositeFeature = createCompositeFeature("Chart Area Bevel Effect", "Chart Area Bevel Effect");
-			setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.begc, "Chart Area Bevel Effect is not supported", new int[]
+			setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.UNSUPPORTED, "Chart Area Bevel Effect is not supported", new int[]
 			{
 				2,
 				3
@@ -783,7 +783,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			// Series bevels use their own composite, separate from the chart-area bevel composite,
 			// so both can be reported for one chart.
 			FeatureSupport.CompositeFeature compositeFeature = createCompositeFeature("Chart Series Bevel Effect", "Chart Series Bevel Effect");
-			setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.begc, "Chart Series Bevel Effect is not supported", new int[]
+			setCompositeFeatureSupport(compositeFeature, FeatureSupportResult.SupportStatus.UNSUPPORTED, "Chart Series Bevel Effect is not supported", new int[]
 			{
 				2,
 				3

@@ -489,14 +489,14 @@ namespace net.obteren.xmlreport.xsnv.processor
 			ListBody body = doc.getBody();
 
 			// A leading empty paragraph is stripped only when the body has more than one element.
-			// In bdrm mode at most one is removed. Note that isInline is true only for bdrn, so
-			// this loop runs only in bdrn mode.
+			// In SINGLE_LEADING_PARA mode at most one is removed. Note that isInline is true only for FULL, so
+			// this loop runs only in FULL mode.
 			if (isInline(stripMode) && (body.size() > 1))
 			{
 				while ((body.size() > 0) && (body.getFirst() is ElementPara) && (((ElementPara) body.getFirst()).isEmpty()))
 				{
 					body.removeFirst();
-					if (stripMode == ImportTag.StripMode.bdrm)
+					if (stripMode == ImportTag.StripMode.SINGLE_LEADING_PARA)
 					{
 						break;
 					}
@@ -526,7 +526,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 
 		private static bool isInline(ImportTag.StripMode stripMode)
 		{
-			return (stripMode == ImportTag.StripMode.bdrn);
+			return (stripMode == ImportTag.StripMode.FULL);
 		}
 
 		private static bool isHtml(net.obteren.document.Document doc)
