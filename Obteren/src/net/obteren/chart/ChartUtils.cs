@@ -254,11 +254,6 @@ namespace net.obteren.chart {
 		get { return namespaces; }
 	}
 
-	internal static java.util.HashMap bals
-	{
-		get { return namespaces; }
-	}
-
 	//Check the in-dep
 	public static bool isIndDep(TinyElement ndChart)
 	{

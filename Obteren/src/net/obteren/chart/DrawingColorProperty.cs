@@ -491,11 +491,6 @@ namespace net.obteren.chart
         {
         }
 
-        internal static int bann
-        {
-            get { return transparentArgb; }
-        }
-
         /// <summary>
         /// The colour of what is not shown (an axis without labels, hidden labels): it draws
         /// nothing, as the fully transparent chart colour.

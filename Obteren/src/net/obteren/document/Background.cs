@@ -125,7 +125,7 @@ namespace net.obteren.document {
             }
             // Returns null when there is no background colour. Otherwise the colour is resolved
             // against the theme.
-            return colorBackground.getRgbColor(theme, RgbColor.bbek);
+            return colorBackground.getRgbColor(theme, RgbColor.black);
         }
         
         [LineNumberTable(new byte[] {
@@ -135,7 +135,7 @@ namespace net.obteren.document {
             if (colorPattern == null) {
                 return null;
             }
-            return colorPattern.getRgbColor(theme, RgbColor.bbec);
+            return colorPattern.getRgbColor(theme, RgbColor.white);
         }
         
         public java.lang.Integer getShadingPercent() {

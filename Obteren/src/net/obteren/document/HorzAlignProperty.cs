@@ -426,12 +426,6 @@ namespace net.obteren.document
 		{
 		}
 
-		// DEFAULT_HORZ_ALIG under the hashed name callers use, and the class initialisation.
-		internal static HorzAlignProperty bbdg
-		{
-			get { return defaultHorzAlign; }
-		}
-
 		/// <summary>
 		/// Shared instances for the most common codes. They are handed out as public static values,
 		/// so callers must not change them.

@@ -10,12 +10,6 @@ namespace net.obteren.document
     [System.Serializable(), IKVM.Attributes.Implements(new string[] { "java.io.Serializable" })]
     public sealed class IndentProperty : java.lang.Object, java.io.Serializable.__Interface, System.Runtime.Serialization.ISerializable
     {
-        // DEFAULT_INDENT under the hashed name callers use.
-        internal static net.obteren.document.IndentProperty bbdm
-        {
-            get { return DEFAULT_INDENT; }
-        }
-
         [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Private | IKVM.Attributes.Modifiers.Final)]
         private java.lang.Integer left;
 

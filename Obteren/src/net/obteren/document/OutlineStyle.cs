@@ -20,12 +20,6 @@ namespace net.obteren.document
 
 		public static readonly global::net.obteren.document.OutlineStyle NIL;
 
-		// DEFAULT_CAP under the hashed name callers use.
-		internal static LineElements.Cap bbdu
-		{
-			get { return DEFAULT_CAP; }
-		}
-
 		[Modifiers(Modifiers.Private | Modifiers.Final)]
 		private global::java.lang.Integer width;
 

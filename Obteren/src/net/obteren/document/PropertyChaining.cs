@@ -862,12 +862,6 @@ namespace net.obteren.document
         /// </summary>
         internal static PropertyChaining.ProcessObject processObjectInstance;
 
-        // The default processor under the hashed name callers use.
-        internal static PropertyChaining.ProcessProperty bbea
-        {
-            get { return processObjectInstance; }
-        }
-
         static PropertyChaining()
         {
             PropertyChaining.processObjectInstance = new PropertyChaining.ProcessObject();

@@ -69,20 +69,6 @@ namespace net.obteren.document
 		/// </summary>
 		public static readonly RgbColor DEFAULT = black;
 
-		// white, WHITE and black under the hashed names callers use.
-		internal static RgbColor bbec
-		{
-			get { return white; }
-		}
-		internal static RgbColor bbed
-		{
-			get { return WHITE; }
-		}
-		internal static RgbColor bbek
-		{
-			get { return black; }
-		}
-
 		/// <summary>Class initialisation (the IKVM static-init hooks callers trigger).</summary>
 		public static void bbfc()
 		{

@@ -15,11 +15,6 @@ namespace net.obteren.document
 		public static readonly ColorMap HIGHLIGHT_MAP = new WordHighlightColorMap();
 		private static readonly ColorMap INTERNAL_MAP = new RgbPropertyColorMap();
 		
-		// AUTO under the hashed name callers use.
-		internal static RgbProperty bbfe
-		{
-			get { return AUTO; }
-		}
 		/// <summary>
 		/// Even for auto and hidden this holds a color (a copy of WHITE for auto, BLACK for
 		/// hidden), so equals and hashCode can call it without a null check.

@@ -275,7 +275,7 @@ namespace net.obteren.document
 			})]
 		public UnderlineProperty()
 		{
-			color = new ColorProperty(RgbProperty.bbfe);
+			color = new ColorProperty(RgbProperty.AUTO);
 			type = 0;
 			val = null;
 		}

@@ -536,7 +536,7 @@ private void positionLegend()
 		}
 		else
 		{
-		  return RgbColor.bbed.getColor();
+		  return RgbColor.WHITE.getColor();
 		}
 	  }
 	}
@@ -1047,7 +1047,7 @@ private void applyShapeToCdBox(ShapeProps a, global::ChartDirector.Box b)
 	  }
 	  else
 	  {
-		b.setBackground(fillColor, DrawingColorProperty.bann);
+		b.setBackground(fillColor, DrawingColorProperty.TRANSPARENT);
 	  }
 	}
 

@@ -110,7 +110,7 @@ namespace net.obteren.chart.chartdirector
             // The outline width is converted from twips to pixels at the document DPI and then
             // halved when passed to setStyle.
             int lineWidth = (int)CDUtils.twipsToPx(outlineProps.getWidthTwips(), baseDriver.getDPI());
-            int colorVal = net.obteren.document.RgbColor.bbed.getColor();
+            int colorVal = net.obteren.document.RgbColor.WHITE.getColor();
             if (outlineProps.getFill() != null)
             {
                 colorVal = ((java.lang.Integer)getFillBrush().createFill(outlineProps.getFill())).intValue();

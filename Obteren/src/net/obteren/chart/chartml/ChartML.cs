@@ -398,7 +398,7 @@ if (ndView3d != null)
 }
 
 net.obteren.env.xml.TinyElement ndDoughnut =
-    (net.obteren.env.xml.TinyElement)doc.selectSingleNode(ChartUtils.bals, "/c:chartSpace/mc:AlternateContent/mc:Fallback/c:style");
+    (net.obteren.env.xml.TinyElement)doc.selectSingleNode(ChartUtils.namespaceMap, "/c:chartSpace/mc:AlternateContent/mc:Fallback/c:style");
 if (ndDoughnut != null)
 {
     if (ndDoughnut.containsAttribute("val"))

@@ -548,7 +548,7 @@ namespace net.obteren.document.element {
 
 			// processIndent merges the levels field by field. A level that sets any indent value
 			// overrides only the values it defines.
-			IndentProperty cur = (IndentProperty)getProperty(new IndentElement(this), IndentProperty.bbdm, processIndent, false);
+			IndentProperty cur = (IndentProperty)getProperty(new IndentElement(this), IndentProperty.DEFAULT_INDENT, processIndent, false);
 			cacheIndent = cur;
 			return cur;
 		}
@@ -596,7 +596,7 @@ namespace net.obteren.document.element {
 			if (this.cacheAlignment != null)	
 				return this.cacheAlignment;
 
-			HorzAlignProperty cur = (HorzAlignProperty)getObjectProperty(new AlignmentElement(this), HorzAlignProperty.bbdg);
+			HorzAlignProperty cur = (HorzAlignProperty)getObjectProperty(new AlignmentElement(this), HorzAlignProperty.DEFAULT_HORZ_ALIG);
 			this.cacheAlignment = cur;
 			return cur;
 		}
@@ -1702,7 +1702,7 @@ namespace net.obteren.document.element {
 		private object getObjectProperty(PropertyElement element, object defaultValue) {
 			// Single-object properties take the first defined value found, with no field-level
 			// merging.
-			return getProperty(element, defaultValue, (PropertyChaining.ProcessProperty)PropertyChaining.bbea, true);
+			return getProperty(element, defaultValue, (PropertyChaining.ProcessProperty)PropertyChaining.processObjectInstance, true);
 		}
 
 		[Serializable]

@@ -1038,7 +1038,7 @@ namespace net.obteren.document.element.drawing
             // The cap is taken from the shape's own line first, then from the theme outline named
             // by the style's lnRef idx. It is mapped to the codes 0, 1 or 2; any other value falls
             // through to 0.
-            LineElements.Cap cap = OutlineStyle.bbdu;
+            LineElements.Cap cap = OutlineStyle.DEFAULT_CAP;
             TinyElement tinyElement = selectElement(properties.getXml(), "/wps:spPr/a:ln");
             if (tinyElement != null && tinyElement.containsAttribute("cap"))
             {

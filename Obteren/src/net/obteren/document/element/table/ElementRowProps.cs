@@ -589,7 +589,7 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		private object getObjectProperty(net.obteren.document.PropertyElement propElement, object defaultValue)
 		{
-			PropertyChaining.ProcessProperty processProp = (PropertyChaining.ProcessProperty)PropertyChaining.bbea;
+			PropertyChaining.ProcessProperty processProp = (PropertyChaining.ProcessProperty)PropertyChaining.processObjectInstance;
 			return getProperty(propElement, defaultValue, processProp, true);
 		}
 
