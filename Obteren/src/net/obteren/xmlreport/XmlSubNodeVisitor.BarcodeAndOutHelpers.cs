@@ -179,20 +179,20 @@ namespace net.obteren.xmlreport
 		{
 			if (display.Equals("always") || display.Length == 0)
 			{
-				this.removePara = XmlSubNodeVisitor.RemoveParaSetting.None;
+				this.removePara = XmlSubNodeVisitor.RemoveParaSetting.REMOVE_NADA;
 				return null;
 			}
 			if (display.Equals("notNull"))
 			{
 				if (result != null)
 				{
-					this.removePara = XmlSubNodeVisitor.RemoveParaSetting.None;
+					this.removePara = XmlSubNodeVisitor.RemoveParaSetting.REMOVE_NADA;
 					return null;
 				}
 				// On suppression removePara moves to Had only when it was already something other
 				// than None; a None setting stays None.
-				if (this.removePara != XmlSubNodeVisitor.RemoveParaSetting.None)
-					this.removePara = XmlSubNodeVisitor.RemoveParaSetting.Had;
+				if (this.removePara != XmlSubNodeVisitor.RemoveParaSetting.REMOVE_NADA)
+					this.removePara = XmlSubNodeVisitor.RemoveParaSetting.REMOVE_YES;
 				if (log.isDebugEnabled())
 					log.debug("tag ignored - display=notNull");
 				return i;
@@ -201,11 +201,11 @@ namespace net.obteren.xmlreport
 			{
 				if (result != null && result.Length > 0)
 				{
-					this.removePara = XmlSubNodeVisitor.RemoveParaSetting.None;
+					this.removePara = XmlSubNodeVisitor.RemoveParaSetting.REMOVE_NADA;
 					return null;
 				}
-				if (this.removePara != XmlSubNodeVisitor.RemoveParaSetting.None)
-					this.removePara = XmlSubNodeVisitor.RemoveParaSetting.Had;
+				if (this.removePara != XmlSubNodeVisitor.RemoveParaSetting.REMOVE_NADA)
+					this.removePara = XmlSubNodeVisitor.RemoveParaSetting.REMOVE_YES;
 				if (log.isDebugEnabled())
 					log.debug("tag ignored - display=notEmpty");
 				return i;
@@ -214,12 +214,12 @@ namespace net.obteren.xmlreport
 			if (nodeStack.getTopNode(datasource).evaluate(display, nodeStack.getArray(), macroState))
 			{
 				releaseMacroState(macroState);
-				this.removePara = XmlSubNodeVisitor.RemoveParaSetting.None;
+				this.removePara = XmlSubNodeVisitor.RemoveParaSetting.REMOVE_NADA;
 				return (DocIterator)null;
 			}
 			releaseMacroState(macroState);
-			if (this.removePara != XmlSubNodeVisitor.RemoveParaSetting.None)
-				this.removePara = XmlSubNodeVisitor.RemoveParaSetting.Had;
+			if (this.removePara != XmlSubNodeVisitor.RemoveParaSetting.REMOVE_NADA)
+				this.removePara = XmlSubNodeVisitor.RemoveParaSetting.REMOVE_YES;
 			if (log.isDebugEnabled())
 				log.debug("tag ignored - display=false()");
 			return i;

@@ -90,7 +90,7 @@ namespace net.obteren.xmlreport
                 java.util.Map.Entry entry = (java.util.Map.Entry) entryIterator.next();
                 this.nodeStack.pushNodeStack(((DataSourceProvider) entry.getValue()).getRootNode(), (string) entry.getKey());
             }
-            this.removePara = XmlSubNodeVisitor.RemoveParaSetting.bekl;
+            this.removePara = XmlSubNodeVisitor.RemoveParaSetting.REMOVE_NO;
             this.destDoc = destDoc;
             this.destHdr = destDoc.getHeader();
             this.destBody = new DocBody(destDoc);
@@ -245,7 +245,7 @@ namespace net.obteren.xmlreport
             this.dataProviders = new java.util.HashMap();
             this.phoneHomeStats = new ProcessReport.PhoneHomeStats();
             this.udts = udts;
-            this.removePara = XmlSubNodeVisitor.RemoveParaSetting.bekl;
+            this.removePara = XmlSubNodeVisitor.RemoveParaSetting.REMOVE_NO;
             this.expandOutSetting = this.getExpandOutText();
             this.useParentFormat = this.isUseParentFormat();
             this.dpiImages = this.properties.getInt("default.image.dpi");
@@ -367,18 +367,18 @@ namespace net.obteren.xmlreport
             }
             if (elem is ElementPara)
             {
-                // A pending bekn setting drops the last body element before this paragraph is
+                // A pending REMOVE_YES setting drops the last body element before this paragraph is
                 // emitted, but only when that element is itself an empty paragraph. The run
                 // stack's previous paragraph is then cleared so it does not keep pointing at the
                 // removed element.
-                if (this.removePara == XmlSubNodeVisitor.RemoveParaSetting.bekn && !this.destBody.getBody().isEmpty() && this.destBody.getBody().getLast() is ElementPara && ((ElementPara) this.destBody.getBody().getLast()).isEmpty())
+                if (this.removePara == XmlSubNodeVisitor.RemoveParaSetting.REMOVE_YES && !this.destBody.getBody().isEmpty() && this.destBody.getBody().getLast() is ElementPara && ((ElementPara) this.destBody.getBody().getLast()).isEmpty())
                 {
                     this.destBody.getBody().removeLast();
                     this.documentStack.getTopRunStack().setPrevPara(null);
                 }
                 // The removal request covers only the next paragraph. It is reset here whether or
                 // not anything was removed.
-                this.removePara = XmlSubNodeVisitor.RemoveParaSetting.bekl;
+                this.removePara = XmlSubNodeVisitor.RemoveParaSetting.REMOVE_NO;
             }
             return this.processElement(i, elem, true);
         }

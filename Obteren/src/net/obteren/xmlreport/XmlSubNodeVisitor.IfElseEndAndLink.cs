@@ -404,10 +404,10 @@ namespace net.obteren.xmlreport
             // is reset.
             if ((this.documentStack.getTopTagState()).getTag().getXmlType() == 10 || (this.documentStack.getTopTagState()).getTag().getXmlType() == 24)
             {
-                if (this.documentStack.getTopRunStack().getLinkState() == LinkType.ACTIVE)
+                if (this.documentStack.getTopRunStack().getLinkState() == LinkType.LINK_GOOD)
                     this.processElement(iter, new ElementLinkEnd(), true);
                 this.documentStack.popTagStack();
-                this.documentStack.getTopRunStack().setLinkState(LinkType.NONE);
+                this.documentStack.getTopRunStack().setLinkState(LinkType.LINK_NONE);
                 return iter;
             }
 
@@ -504,7 +504,7 @@ namespace net.obteren.xmlreport
             if (dataXml != null)
                 dataXml.addAttribute("value", url);
             // Links cannot nest; a new link while one is open or empty is a tag error.
-            if (this.documentStack.getTopRunStack().getLinkState() != LinkType.NONE)
+            if (this.documentStack.getTopRunStack().getLinkState() != LinkType.LINK_NONE)
                 throw new TagException(9, (string)null, tag);
             if (url == null)
                 url = "";
@@ -516,7 +516,7 @@ namespace net.obteren.xmlreport
             // set to EMPTY so its end tag is matched and no link end is written.
             if (url.Length == 0)
             {
-                this.documentStack.getTopRunStack().setLinkState(LinkType.EMPTY);
+                this.documentStack.getTopRunStack().setLinkState(LinkType.LINK_EMPTY);
                 this.documentStack.pushTagStack(tag, false);
                 return iter;
             }
@@ -524,7 +524,7 @@ namespace net.obteren.xmlreport
             // The second argument is 1 for a bookmark and 0 for an external link.
             ElementLink link = new ElementLink(url, isBookmark ? 1 : 0);
             iter = this.processElement(iter, link, true);
-            this.documentStack.getTopRunStack().setLinkState(LinkType.ACTIVE);
+            this.documentStack.getTopRunStack().setLinkState(LinkType.LINK_GOOD);
             this.documentStack.pushTagStack(tag, false);
             return iter;
         }

@@ -664,7 +664,7 @@ namespace net.obteren.xmlreport
             nodeStack = parentAsXmlSubNodeVisitor.nodeStack;
             errorHandler = parentAsXmlSubNodeVisitor.errorHandler;
 
-            removePara = RemoveParaSetting.NO;
+            removePara = RemoveParaSetting.REMOVE_NO;
             initLocale(report, doc);
 
             // Import information is gathered only when imports are tracked or a debug handler is

@@ -268,7 +268,7 @@ namespace net.obteren.xmlreport
             docIt = processElement(docIt, element, true);
             // The drill-down tag stays on the stack with the link state set, so that the following
             // content becomes the link's body.
-            documentStack.getTopRunStack().setLinkState(LinkType.DRILL_DOWN);
+            documentStack.getTopRunStack().setLinkState(LinkType.LINK_GOOD);
             documentStack.pushTagStack(tag, false);
             return docIt;
         }

@@ -518,36 +518,8 @@ namespace net.obteren.xmlreport
                 }
             }
 
-            /// <summary>
-            /// The states under the names the visitor reads them by: no link open (NONE, and beke
-            /// for a new run), a link element open (ACTIVE, and DRILL_DOWN for a drill-down link,
-            /// both closed by a link end), a link with no target (EMPTY).
-            /// </summary>
-            internal static LinkType NONE
-            {
-                get { return linkNone; }
-            }
-
-            internal static LinkType beke
-            {
-                get { return linkNone; }
-            }
-
-            internal static LinkType ACTIVE
-            {
-                get { return linkGood; }
-            }
-
-            internal static LinkType DRILL_DOWN
-            {
-                get { return linkGood; }
-            }
-
-            internal static LinkType EMPTY
-            {
-                get { return linkEmpty; }
-            }
-
+            // No link open; a link element open (a drill-down link too), closed by a link end; a link
+            // with no target.
             internal static LinkType linkNone;
             internal static LinkType linkGood;
             internal static LinkType linkEmpty;
@@ -644,37 +616,8 @@ namespace net.obteren.xmlreport
                 }
             }
 
-            /// <summary>
-            /// The settings under the names the visitor reads them by: None (REMOVE_NADA, a tag of
-            /// the paragraph was written, so it stays), NO and bekl (REMOVE_NO, the state a
-            /// paragraph starts in), Had and bekn (REMOVE_YES, the paragraph only held suppressed
-            /// tags or an import, so an empty one is removed).
-            /// </summary>
-            internal static RemoveParaSetting None
-            {
-                get { return removeNada; }
-            }
-
-            internal static RemoveParaSetting NO
-            {
-                get { return removeNo; }
-            }
-
-            internal static RemoveParaSetting bekl
-            {
-                get { return removeNo; }
-            }
-
-            internal static RemoveParaSetting Had
-            {
-                get { return removeYes; }
-            }
-
-            internal static RemoveParaSetting bekn
-            {
-                get { return removeYes; }
-            }
-
+            // A tag of the paragraph was written, so it stays; the state a paragraph starts in; the
+            // paragraph only held suppressed tags or an import, so an empty one is removed.
             internal static RemoveParaSetting removeNada;
             internal static RemoveParaSetting removeNo;
             internal static RemoveParaSetting removeYes;

@@ -118,7 +118,7 @@ namespace net.obteren.xmlreport.xsnv
 			prevChar = null;
 			paraText = new java.lang.StringBuilder();
 			cellText = new java.lang.StringBuilder();
-			linkState = XmlSubNodeVisitor.LinkType.beke;
+			linkState = XmlSubNodeVisitor.LinkType.LINK_NONE;
 			stack = new java.util.ArrayList();
 		}
 

@@ -1759,7 +1759,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 			}
 
 			// The paragraph removal mode is set only after the master paragraph has been finished.
-			this.xsnv.setRemoveParaSetting(XmlSubNodeVisitor.RemoveParaSetting.bekn);
+			this.xsnv.setRemoveParaSetting(XmlSubNodeVisitor.RemoveParaSetting.REMOVE_YES);
 		}
 
 		//Move the next character to be added related to the item in progress to the correct place.
