@@ -2,15 +2,6 @@ namespace net.obteren.document.element {
     [System.Serializable]
     [IKVM.Attributes.ImplementsAttribute(new string[] { "java.io.Serializable" })]
     public sealed class ToggleProp : java.lang.Object, java.io.Serializable.__Interface, System.Runtime.Serialization.ISerializable {
-        // ON and OFF under the other names callers use.
-        public static ToggleProp TRUE {
-            get { return ToggleProp.onValue; }
-        }
-
-        public static ToggleProp FALSE {
-            get { return ToggleProp.offValue; }
-        }
-
         public const int STATE_OFF = 0;
         public const int STATE_ON = 1;
         public const int STATE_TOGGLE = 2;

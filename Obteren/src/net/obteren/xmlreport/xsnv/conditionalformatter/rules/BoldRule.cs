@@ -15,9 +15,9 @@ namespace net.obteren.xmlreport.xsnv.conditionalformatter.rules
             // Only "yes" or "no", in any case, change boldness; any other value leaves it as it
             // is.
             if (String.instancehelper_equalsIgnoreCase(getFormatCode(), "yes"))
-                state.charOn.setBold(net.obteren.document.element.ToggleProp.TRUE);
+                state.charOn.setBold(net.obteren.document.element.ToggleProp.ON);
             else if (String.instancehelper_equalsIgnoreCase(getFormatCode(), "no"))
-                state.charOn.setBold(net.obteren.document.element.ToggleProp.FALSE);
+                state.charOn.setBold(net.obteren.document.element.ToggleProp.OFF);
         }
     }
 }
