@@ -237,13 +237,7 @@ namespace net.obteren.format.pptx
 
 		// Slides
 
-		/// <returns> the file name of the layout of the slide ("slideLayout2.xml"). </returns>
-		internal virtual string getLayoutFilenameOn(SlideNormal slide)
-		{
-			return getRelLayoutOn(slide);
-		}
-
-		/// <returns> the file name of the layout the slide's relationships point at. </returns>
+		/// <returns> the file name of the layout the slide's relationships point at ("slideLayout2.xml"). </returns>
 		internal virtual string getRelLayoutOn(SlideNormal slide)
 		{
 			if (slide == null || slide.getRelationshipsPart() == null)

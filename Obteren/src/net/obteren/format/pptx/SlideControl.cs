@@ -94,7 +94,7 @@ namespace net.obteren.format.pptx
 			parseControl.slideCount++;
 			// The layout and master must already be parsed; a missing layout gives a null here and
 			// a failure on the next line.
-			SlideLayout layout = parseControl.presentationOn.getLayout(parseControl.getLayoutFilenameOn(parseControl.slideNormalOn));
+			SlideLayout layout = parseControl.presentationOn.getLayout(parseControl.getRelLayoutOn(parseControl.slideNormalOn));
 			SlideMaster master = parseControl.presentationOn.getMaster(layout.getMasterName());
 			// The layout's own background wins; the master's is used only when the layout has
 			// none.

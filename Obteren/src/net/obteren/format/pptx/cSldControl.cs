@@ -23,7 +23,7 @@ namespace net.obteren.format.pptx
                 posOn.bodyOn.add(new ElementPara());
                 posOn.bodyOn.add(new ElementChar());
 
-                var layoutOn = parser.presentationOn.getLayout(parser.getLayoutFilenameOn(parser.slideNormalOn));
+                var layoutOn = parser.presentationOn.getLayout(parser.getRelLayoutOn(parser.slideNormalOn));
                 var masterOn = parser.presentationOn.getMaster(layoutOn.getMasterName());
                 // Master and layout static content is copied only for PDF or printer output.
                 if ((parser.proc is ProcessPdf) || (parser.proc is ProcessPrinter))
