@@ -111,22 +111,10 @@ namespace net.obteren.document.element.excel
 			return builder.build();
 		}
 
-		/// <summary>The definition that covers the column index (from 0), or null.</summary>
-		public virtual Column tryGetColumn(int index)
-		{
-			return getColumn(index);
-		}
-
 		/// <summary>The number of the rightmost column a definition covers (counted from 1), 0 with none.</summary>
 		public virtual int getRightmostColumn()
 		{
 			return getMaxColumn() + 1;
-		}
-
-		/// <summary>The number of columns the definitions reach.</summary>
-		public virtual int size()
-		{
-			return getRightmostColumn();
 		}
 
 		/// <summary>

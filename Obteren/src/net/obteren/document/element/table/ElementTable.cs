@@ -2644,7 +2644,7 @@ namespace net.obteren.document.element.table
             {
                 for (int c = 0; c < colWidths.getRightmostColumn(); c++)
                 {
-                    Column column = colWidths.tryGetColumn(c);
+                    Column column = colWidths.getColumn(c);
                     if (column != null && column.isHidden())
                     {
                         for (int m = column.getMin(); m <= column.getMax(); m++)
@@ -2697,7 +2697,7 @@ namespace net.obteren.document.element.table
                     }
                 }
             }
-            for (int c = 0; colWidths != null && c < colWidths.size(); c++)
+            for (int c = 0; colWidths != null && c < colWidths.getRightmostColumn(); c++)
             {
                 if (hidden[c])
                 {
