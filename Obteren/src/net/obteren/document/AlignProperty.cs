@@ -17,12 +17,6 @@ namespace net.obteren.document
     })]
     public abstract class AlignProperty : java.lang.Object, java.io.Serializable.__Interface, ISerializable
     {
-        // The alignment code under the hashed name the subclasses read it by.
-        protected internal char baqc
-        {
-        	get { return value; }
-        }
-
         // Final, so an instance keeps one alignment value for its whole life.
         [Modifiers(Modifiers.Protected | Modifiers.Final)]
         protected internal char value;

@@ -89,7 +89,7 @@ namespace net.obteren.document
 		{
 			// Distribute and the three kashida variants count as justified here along with 'j'.
 			// Fill and thai distribute do not.
-			char c = this.baqc;
+			char c = this.value;
 			return c == 'd' || c == 'h' || c == 'j' || c == 'k' || c == 'm';
 		}
 
@@ -99,7 +99,7 @@ namespace net.obteren.document
 		{
 			// Besides general and left, '!' is also treated as left-or-default, although no
 			// constant in this class is defined for it.
-			char c = this.baqc;
+			char c = this.value;
 			return c == '*' || c == '!' || c == 'l';
 		}
 
@@ -214,7 +214,7 @@ namespace net.obteren.document
 
 		public string getDocxJustify()
 		{
-			switch (this.baqc)
+			switch (this.value)
 			{
 			case 'a':
 				return "absolute";
@@ -328,7 +328,7 @@ namespace net.obteren.document
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string getXlsxJustify()
 		{
-			char c = this.baqc;
+			char c = this.value;
 			if (c == '*')
 			{
 				return "general";
@@ -371,7 +371,7 @@ namespace net.obteren.document
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string getHtmlJustify()
 		{
-			char c = this.baqc;
+			char c = this.value;
 			if (c == 'c')
 			{
 				return "center";
@@ -394,7 +394,7 @@ namespace net.obteren.document
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string getDocxJustifyBasic()
 		{
-			char c = this.baqc;
+			char c = this.value;
 			if (c == 'c')
 			{
 				return "center";

@@ -84,7 +84,7 @@ namespace net.obteren.document
 		public string getDocxJustify()
 		{
 			// 'd' has no Word name and falls to the asserting default.
-			switch (baqc)
+			switch (value)
 			{
 				
 				case 'j':
@@ -201,7 +201,7 @@ namespace net.obteren.document
 		/// </summary>
 		public string getDocxJustifyBasic()
 		{
-			switch (baqc)
+			switch (value)
 			{
 				
 				case 'b':
