@@ -12,7 +12,7 @@ namespace net.obteren.document
 	internal class WordHighlightColorMap : ColorMap
 	{
 		/// <summary>
-		/// Entries go into the shared table baqs inherited from ColorMap, so they are added once
+		/// Entries go into the shared table colors inherited from ColorMap, so they are added once
 		/// per type load and a matching name already there would be replaced.
 		/// </summary>
 		static WordHighlightColorMap()
