@@ -15,11 +15,6 @@ namespace net.obteren.document
 		public static readonly ColorMap HIGHLIGHT_MAP = new WordHighlightColorMap();
 		private static readonly ColorMap INTERNAL_MAP = new RgbPropertyColorMap();
 		
-		// AUTO under the hashed name callers use.
-		internal static RgbProperty bbfe
-		{
-			get { return AUTO; }
-		}
 		/// <summary>
 		/// Even for auto and hidden this holds a color (a copy of WHITE for auto, BLACK for
 		/// hidden), so equals and hashCode can call it without a null check.
@@ -387,40 +382,40 @@ namespace net.obteren.document
 		
 		static RgbPropertyColorMap()
 		{
-			colorMap.put("black", new RgbColor(0, 0, 0));
-			colorMap.put("blue", new RgbColor(0, 0, 255));
-			colorMap.put("cyan", new RgbColor(0, 255, 255));
-			colorMap.put("green", new RgbColor(0, 255, 0));
-			colorMap.put("magenta", new RgbColor(255, 0, 255));
-			colorMap.put("red", new RgbColor(255, 0, 0));
-			colorMap.put("yellow", new RgbColor(255, 255, 0));
-			colorMap.put("white", new RgbColor(255, 255, 255));
-			colorMap.put("dark-blue", new RgbColor(0, 0, 128));
-			colorMap.put("darkblue", new RgbColor(0, 0, 128));
-			colorMap.put("dark-cyan", new RgbColor(0, 128, 128));
-			colorMap.put("darkcyan", new RgbColor(0, 128, 128));
-			colorMap.put("dark-green", new RgbColor(0, 128, 0));
-			colorMap.put("darkgreen", new RgbColor(0, 128, 0));
-			colorMap.put("dark-magenta", new RgbColor(128, 0, 128));
-			colorMap.put("darkmagenta", new RgbColor(128, 0, 128));
-			colorMap.put("dark-red", new RgbColor(128, 0, 0));
-			colorMap.put("darkred", new RgbColor(128, 0, 0));
-			colorMap.put("dark-yellow", new RgbColor(128, 128, 0));
-			colorMap.put("darkyellow", new RgbColor(128, 128, 0));
-			colorMap.put("dark-gray", new RgbColor(128, 128, 128));
-			colorMap.put("darkgray", new RgbColor(128, 128, 128));
-			colorMap.put("light-gray", new RgbColor(192, 192, 192));
-			colorMap.put("lightgray", new RgbColor(192, 192, 192));
-			colorMap.put("silver", new RgbColor(192, 192, 192));
-			colorMap.put("gray", new RgbColor(128, 128, 128));
-			colorMap.put("maroon", new RgbColor(128, 0, 0));
-			colorMap.put("purple", new RgbColor(128, 0, 128));
-			colorMap.put("fuchsia", new RgbColor(255, 0, 255));
-			colorMap.put("lime", new RgbColor(0, 255, 0));
-			colorMap.put("olive", new RgbColor(128, 128, 0));
-			colorMap.put("navy", new RgbColor(0, 0, 128));
-			colorMap.put("teal", new RgbColor(0, 128, 128));
-			colorMap.put("aqua", new RgbColor(0, 255, 255));
+			colors.put("black", new RgbColor(0, 0, 0));
+			colors.put("blue", new RgbColor(0, 0, 255));
+			colors.put("cyan", new RgbColor(0, 255, 255));
+			colors.put("green", new RgbColor(0, 255, 0));
+			colors.put("magenta", new RgbColor(255, 0, 255));
+			colors.put("red", new RgbColor(255, 0, 0));
+			colors.put("yellow", new RgbColor(255, 255, 0));
+			colors.put("white", new RgbColor(255, 255, 255));
+			colors.put("dark-blue", new RgbColor(0, 0, 128));
+			colors.put("darkblue", new RgbColor(0, 0, 128));
+			colors.put("dark-cyan", new RgbColor(0, 128, 128));
+			colors.put("darkcyan", new RgbColor(0, 128, 128));
+			colors.put("dark-green", new RgbColor(0, 128, 0));
+			colors.put("darkgreen", new RgbColor(0, 128, 0));
+			colors.put("dark-magenta", new RgbColor(128, 0, 128));
+			colors.put("darkmagenta", new RgbColor(128, 0, 128));
+			colors.put("dark-red", new RgbColor(128, 0, 0));
+			colors.put("darkred", new RgbColor(128, 0, 0));
+			colors.put("dark-yellow", new RgbColor(128, 128, 0));
+			colors.put("darkyellow", new RgbColor(128, 128, 0));
+			colors.put("dark-gray", new RgbColor(128, 128, 128));
+			colors.put("darkgray", new RgbColor(128, 128, 128));
+			colors.put("light-gray", new RgbColor(192, 192, 192));
+			colors.put("lightgray", new RgbColor(192, 192, 192));
+			colors.put("silver", new RgbColor(192, 192, 192));
+			colors.put("gray", new RgbColor(128, 128, 128));
+			colors.put("maroon", new RgbColor(128, 0, 0));
+			colors.put("purple", new RgbColor(128, 0, 128));
+			colors.put("fuchsia", new RgbColor(255, 0, 255));
+			colors.put("lime", new RgbColor(0, 255, 0));
+			colors.put("olive", new RgbColor(128, 128, 0));
+			colors.put("navy", new RgbColor(0, 0, 128));
+			colors.put("teal", new RgbColor(0, 128, 128));
+			colors.put("aqua", new RgbColor(0, 255, 255));
 		}
 		
 		/// <summary>

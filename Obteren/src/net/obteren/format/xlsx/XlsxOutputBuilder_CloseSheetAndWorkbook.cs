@@ -203,7 +203,7 @@ namespace net.obteren.format.xlsx
             int _nCurDrawFileNum = getNextDrawFileNum();
             if (arrPictures.size() > 0 || arrCharts.size() > 0 || arrDrawings.size() > 0)
             {
-                string _strDrawRID = getSheetRidMap().getNewId();
+                string _strDrawRID = getSheetRidMap().getRId();
                 elemWorksheet.addElement("drawing").addAttribute("r:id", _strDrawRID);
                 // This relationship is added before writeWorksheetRels runs below, so it lands in
                 // this sheet's rels part.
@@ -229,12 +229,12 @@ namespace net.obteren.format.xlsx
             // pictures were named, written, given their ids and content types: it is so now.
             foreach (ExcelPict _pict in arrPictures)
             {
-                DocHeader.PictData _pd = wrSrcDoc.getHeader().getPicture(_pict.wrPicrCntnr.getImageIndex());
+                DocHeader.PictData _pd = wrSrcDoc.getHeader().getPicture(_pict.pict.getImageIndex());
                 if (_pd.getFilename() == null)
                 {
                     wrSrcDoc.getHeader().normalizePictureCache();
                     zipWriter.writeFileUncompressed("xl\\media\\" + correctJPGExtension(_pd.getFilename()), _pd.getData());
-                    _pict.wrPicrCntnr.setId(getSheetRidMap().nextRId());
+                    _pict.pict.setId(getSheetRidMap().nextSheet_rId());
                     imageExt.put(net.obteren.format.htm.HtmlImage.typeToStr(_pd.getBitmapType()), _pd.getFilename());
                 }
             }
@@ -257,18 +257,18 @@ namespace net.obteren.format.xlsx
                     HashMap _map = new HashMap();
                     foreach (ExcelPict _pict in arrPictures)
                     {
-                        if (_map.containsKey(_pict.wrPicrCntnr.getId()))
+                        if (_map.containsKey(_pict.pict.getId()))
                             continue;
-                        _map.put(_pict.wrPicrCntnr.getId(), "");
-                        DocHeader.PictData _image = wrSrcDoc.getHeader().getPicture(_pict.wrPicrCntnr.getImageIndex());
+                        _map.put(_pict.pict.getId(), "");
+                        DocHeader.PictData _image = wrSrcDoc.getHeader().getPicture(_pict.pict.getImageIndex());
                         string _strImageFile = "../media/" + OpenXmlOutputBuilder.correctJPGExtension(_image.getFilename());
-                        _eRels.addElement("Relationship").addAttribute("Id", _pict.wrPicrCntnr.getId()).addAttribute("Type", "http://schemas.openxmlformats.org/officeDocument/2006/relationships/image")
+                        _eRels.addElement("Relationship").addAttribute("Id", _pict.pict.getId()).addAttribute("Type", "http://schemas.openxmlformats.org/officeDocument/2006/relationships/image")
                               .addAttribute("Target", _strImageFile);
                     }
                 }
 
                 foreach (ExcelDrawing _drawing in arrDrawings) {
-                    foreach (ElementDrawing.DrawingFile _fileRelInfo in _drawing.wrDrawing.getDrawingFiles())
+                    foreach (ElementDrawing.DrawingFile _fileRelInfo in _drawing.Drawing.getDrawingFiles())
                         _eRels.addElement("Relationship").addAttribute("Id", _fileRelInfo.getId()).addAttribute("Type", _fileRelInfo.getType())
                               .addAttribute("Target", _fileRelInfo.getFilename());
                 }
@@ -306,7 +306,7 @@ namespace net.obteren.format.xlsx
                 foreach (ExcelDrawingBase _draw in allDrawings) {
                     TinyDocument _docDrawing = null;
                     if (_draw is ExcelDrawing)
-                        _docDrawing = TinyDocument.load(new ByteArrayInputStream(StringUtils.getUTF8Bytes(((ExcelDrawing)_draw).wrDrawing.getXmlDrawing())));
+                        _docDrawing = TinyDocument.load(new ByteArrayInputStream(StringUtils.getUTF8Bytes(((ExcelDrawing)_draw).Drawing.getXmlDrawing())));
                                                   
                     // Only ExcelDrawing items carry their own XML. Other items are skipped when
                     // scanning for existing ids.

@@ -2644,7 +2644,7 @@ namespace net.obteren.document.element.table
             {
                 for (int c = 0; c < colWidths.getRightmostColumn(); c++)
                 {
-                    Column column = colWidths.tryGetColumn(c);
+                    Column column = colWidths.getColumn(c);
                     if (column != null && column.isHidden())
                     {
                         for (int m = column.getMin(); m <= column.getMax(); m++)
@@ -2697,7 +2697,7 @@ namespace net.obteren.document.element.table
                     }
                 }
             }
-            for (int c = 0; colWidths != null && c < colWidths.size(); c++)
+            for (int c = 0; colWidths != null && c < colWidths.getRightmostColumn(); c++)
             {
                 if (hidden[c])
                 {
@@ -3236,12 +3236,6 @@ namespace net.obteren.document.element.table
             public static readonly RECT_AREA BORDER = new RECT_AREA("BORDER", 1);
             public static readonly RECT_AREA PADDING = new RECT_AREA("PADDING", 2);
             public static readonly RECT_AREA TEXT = new RECT_AREA("TEXT", 3);
-
-            // TEXT under the hashed name callers use.
-            internal static RECT_AREA bbce
-            {
-                get { return TEXT; }
-            }
 
             private static readonly RECT_AREA[] allValues = new RECT_AREA[] { SPACING, BORDER, PADDING, TEXT };
 
