@@ -291,7 +291,7 @@ namespace net.obteren.format.wordml {
             // equals the report type.
             if (( proc.getModeProcessEmbedded() == 0 || !proc.isTemplateTypeEqualsReportType() )) return;
             if (( !docHdr.isDocxTemplate() )) {
-                buildPict((net.obteren.document.element.ElementPict)elem);
+                buildPict(elem);
                 return;
             }
             var embedData = docHdr.getEmbed(elem.getEmbedIndex());
@@ -304,7 +304,7 @@ namespace net.obteren.format.wordml {
                 var tinyWriteElement = paraElem.addElement("w:r");
                 tinyWriteElement.addInnerXml(elem.getXmlObject());
             } catch (net.obteren.env.xml.TinyException ex) {
-                throw new net.obteren.env.OutputLimitationException(0, "tag " + ( ( net.obteren.document.element.ElementPict )elem ).toString(), ex);
+                throw new net.obteren.env.OutputLimitationException(0, "tag " + elem.toString(), ex);
             }
         }
         public override void buildDrawing(net.obteren.document.element.drawing.ElementDrawing elem) {

@@ -30,7 +30,7 @@ namespace net.obteren.format.wordml
 			// entry would start inside this part.
 			zipWriter.createEntry("word\\numbering.xml");
 			ITinyWriteDocument writer = TinyWriteDocument.createDocument(zipWriter, false);
-			ITinyWriteElement root = (ITinyWriteElement) writer.addElement("w:numbering", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+			ITinyWriteElement root = writer.addElement("w:numbering", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 			root.addNamespace("ve", "http://schemas.openxmlformats.org/markup-compatibility/2006");
 			root.addNamespace("o", "urn:schemas-microsoft-com:office:office");
 			root.addNamespace("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
@@ -222,7 +222,7 @@ namespace net.obteren.format.wordml
 					// holding just w:startOverride, with no w:lvl.
 					if (i < lind.getNumSublist() && lind.getSublist(i) != null)
 					{
-						ParaSubList sub = (ParaSubList) lind.getSublist(i);
+						ParaSubList sub = lind.getSublist(i);
 						writeLevel(lvlOverride, i, sub);
 					}
 				}
@@ -308,7 +308,7 @@ namespace net.obteren.format.wordml
 				string relPath = string.Format("word\\_rels\\{0}.xml.rels", name);
 				zipWriter.createEntry(relPath);
 				ITinyWriteDocument relWriter = TinyWriteDocument.createDocument(zipWriter, false);
-				ITinyWriteElement relRoot = (ITinyWriteElement) relWriter.addElement("Relationships", "http://schemas.openxmlformats.org/package/2006/relationships");
+				ITinyWriteElement relRoot = relWriter.addElement("Relationships", "http://schemas.openxmlformats.org/package/2006/relationships");
 				createRels(storyInfoOn, relRoot);
 				relWriter.complete();
 				zipWriter.closeEntry();
@@ -322,7 +322,7 @@ namespace net.obteren.format.wordml
 			// Report info is embedded before the w:document root is added, so it comes ahead of
 			// the root element in the part.
 			embedReportInfo(wordMlDoc, proc);
-			ITinyWriteElement root = (ITinyWriteElement) wordMlDoc.addElement("w:document", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+			ITinyWriteElement root = wordMlDoc.addElement("w:document", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
 			addStoryNamespaces(root);
 
 			if (docHdr.getBackground() != null)

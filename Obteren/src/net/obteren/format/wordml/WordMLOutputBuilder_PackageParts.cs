@@ -85,10 +85,10 @@ namespace net.obteren.format.wordml
                 // Type and Target are added only when they are non-null and non-empty. Otherwise
                 // the Relationship keeps just its Id.
                 if (embed.getRelationship().getType() != null &&
-                    (int) embed.getRelationship().getType().Length > 0)
+                    embed.getRelationship().getType().Length > 0)
                     eleRelationship.addAttribute("Type", embed.getRelationship().getType());
                 if (embed.getRelationship().getTarget() != null &&
-                    (int) embed.getRelationship().getTarget().Length > 0)
+                    embed.getRelationship().getTarget().Length > 0)
                 {
                     // TRAP flags a target that has no ':' and is not "embeddings/" plus the embed
                     // filename. The Target attribute is written below either way.
@@ -289,7 +289,7 @@ namespace net.obteren.format.wordml
                             map2.put(str, " ");
                             // Files with a null or empty content type get no Override.
                             if (drawingFile.getContentType() != null &&
-                                (int) drawingFile.getContentType().Length > 0)
+                                drawingFile.getContentType().Length > 0)
                                 eleRoot.addElement("Override").addAttribute("PartName", str).addAttribute("ContentType", drawingFile.getContentType());
                         }
                     }
@@ -331,14 +331,14 @@ namespace net.obteren.format.wordml
             // Title, subject and keywords are written only when non-empty. The creator is always
             // written.
             if (docHdr.getTitle() != null &&
-                (int) docHdr.getTitle().Length > 0)
+                docHdr.getTitle().Length > 0)
                 eleRoot.addElement("dc:title").setText(docHdr.getTitle());
             if (docHdr.getSubject() != null &&
-                (int) docHdr.getSubject().Length > 0)
+                docHdr.getSubject().Length > 0)
                 eleRoot.addElement("dc:subject").setText(docHdr.getSubject());
             eleRoot.addElement("dc:creator").setText(buildFluentEngineGeneratedByValue());
             if (docHdr.getKeywords() != null &&
-                (int) docHdr.getKeywords().Length > 0)
+                docHdr.getKeywords().Length > 0)
                 eleRoot.addElement("cp:keywords").setText(docHdr.getKeywords());
             // Seconds are always written as "00" with a literal Z. The value is only precise to
             // the minute.

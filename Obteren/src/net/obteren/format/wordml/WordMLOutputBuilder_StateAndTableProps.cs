@@ -144,11 +144,11 @@ namespace net.obteren.format.wordml {
 			}
 
 			// allow overlap
-			if (styleType == 0 && (object)props.getOverlap() != null)
+			if (styleType == 0 && props.getOverlap() != null)
 				tblElem.addElement("w:tblOverlap").addAttribute("w:val", !props.getOverlap().booleanValue() ? "never" : "overlap");
 
 			// LTR
-			if (styleType == 0 && (object)props.ltr != null && !props.ltr.booleanValue())
+			if (styleType == 0 && props.ltr != null && !props.ltr.booleanValue())
 				tblElem.addElement("w:bidiVisual");
 
 			// table band sizes
@@ -161,7 +161,7 @@ namespace net.obteren.format.wordml {
 			}
 
 			// width
-			if (styleType == 0 && (object)props.getCalculatedWidth().getWidth() != null) {
+			if (styleType == 0 && props.getCalculatedWidth().getWidth() != null) {
 				el = tblElem.addElement("w:tblW");
 				// A null tbl means a style is being built, so the width always goes through
 				// convertWidth.
@@ -187,7 +187,7 @@ namespace net.obteren.format.wordml {
 			}
 
 			// cell spacing
-			if ((object)props.getCellSpacing() != null)
+			if (props.getCellSpacing() != null)
 				tblElem.addElement("w:tblCellSpacing").addAttribute("w:w", java.lang.Integer.toString(props.getCellSpacing().intValue())).addAttribute("w:type", "dxa");
 
 			// justification
@@ -206,36 +206,36 @@ namespace net.obteren.format.wordml {
 			}
 
 			// left indent
-			if ((object)props.getLeftMargin() != null)
+			if (props.getLeftMargin() != null)
 				tblElem.addElement("w:tblInd").addAttribute("w:w", java.lang.Integer.toString(props.getLeftMargin().intValue())).addAttribute("w:type", "dxa");
 
 			// border
-			if ((object)props.getBorder() != null) {
+			if (props.getBorder() != null) {
 				el = tblElem.addElement("w:tblBorders");
-				if ((object)props.getBorder().getTop() != null)
+				if (props.getBorder().getTop() != null)
 					attrBorder(el.addElement("w:top"), props.getBorder().getTop());
-				if ((object)props.getBorder().getLeft() != null)
+				if (props.getBorder().getLeft() != null)
 					attrBorder(el.addElement("w:left"), props.getBorder().getLeft());
-				if ((object)props.getBorder().getBottom() != null)
+				if (props.getBorder().getBottom() != null)
 					attrBorder(el.addElement("w:bottom"), props.getBorder().getBottom());
-				if ((object)props.getBorder().getRight() != null)
+				if (props.getBorder().getRight() != null)
 					attrBorder(el.addElement("w:right"), props.getBorder().getRight());
-				if ((object)props.getBorder().getHorizontal() != null)
+				if (props.getBorder().getHorizontal() != null)
 					attrBorder(el.addElement("w:insideH"), props.getBorder().getHorizontal());
-				if ((object)props.getBorder().getVertical() != null)
+				if (props.getBorder().getVertical() != null)
 					attrBorder(el.addElement("w:insideV"), props.getBorder().getVertical());
 			}
 
 			// background
-			if ((object)props.getBackground() != null)
+			if (props.getBackground() != null)
 				attrBackground(tblElem, props.getBackground());
 
 			// autofit
-			if (styleType == 0 && (object)props.getAutoFit() != null)
+			if (styleType == 0 && props.getAutoFit() != null)
 				tblElem.addElement("w:tblLayout").addAttribute("w:type", !props.getAutoFit().booleanValue() ? "fixed" : "autofit");
 
 			// padding
-			if ((object)props.getPadding() != null) {
+			if (props.getPadding() != null) {
 				// A padding object with no side set writes no tblCellMar at all, so no empty
 				// element is left in the output.
 				if (props.getPadding().isBottomSet() || props.getPadding().isLeftSet() || props.getPadding().isRightSet() || props.getPadding().isTopSet()) {
@@ -252,19 +252,19 @@ namespace net.obteren.format.wordml {
 			}
 
 			// "show" apply
-			if ((object)props.getTblStyleProps() != null && styleType != 3) {
+			if (props.getTblStyleProps() != null && styleType != 3) {
 				el = tblElem.addElement("w:tblLook");
-				if ((object)props.getTblStyleProps().getFirstRow() != null)
+				if (props.getTblStyleProps().getFirstRow() != null)
 					el.addAttribute("w:firstRow", attrOnOff(props.getTblStyleProps().getFirstRow().booleanValue()));
-				if ((object)props.getTblStyleProps().getLastRow() != null)
+				if (props.getTblStyleProps().getLastRow() != null)
 					el.addAttribute("w:lastRow", attrOnOff(props.getTblStyleProps().getLastRow().booleanValue()));
-				if ((object)props.getTblStyleProps().getFirstCol() != null)
+				if (props.getTblStyleProps().getFirstCol() != null)
 					el.addAttribute("w:firstColumn", attrOnOff(props.getTblStyleProps().getFirstCol().booleanValue()));
-				if ((object)props.getTblStyleProps().getLastCol() != null)
+				if (props.getTblStyleProps().getLastCol() != null)
 					el.addAttribute("w:lastColumn", attrOnOff(props.getTblStyleProps().getLastCol().booleanValue()));
-				if ((object)props.getTblStyleProps().getDontRowBand() != null)
+				if (props.getTblStyleProps().getDontRowBand() != null)
 					el.addAttribute("w:noHBand", attrOnOff(props.getTblStyleProps().getDontRowBand().booleanValue()));
-				if ((object)props.getTblStyleProps().getDontColBand() != null)
+				if (props.getTblStyleProps().getDontColBand() != null)
 					el.addAttribute("w:noVBand", attrOnOff(props.getTblStyleProps().getDontColBand().booleanValue()));
 			}
 		}
@@ -282,19 +282,19 @@ namespace net.obteren.format.wordml {
 				return true;
 			if (props.getCellsAfter() != 0)
 				return true;
-			if ((object)props.getKeepTogether() != null)
+			if (props.getKeepTogether() != null)
 				return true;
-			if ((object)props.getHeight() != null)
+			if (props.getHeight() != null)
 				return true;
-			if ((object)props.getHeader() != null)
+			if (props.getHeader() != null)
 				return true;
 			// A header flag that the old props had and the new props dropped still counts, so
 			// buildStyleRow can write an explicit "off".
-			if ((object)oldProps.getHeader() != null && (object)props.getHeader() == null)
+			if (oldProps.getHeader() != null && props.getHeader() == null)
 				return true;
-			if ((object)props.getCellSpacing() != null)
+			if (props.getCellSpacing() != null)
 				return true;
-			return (object)props.getAlign() != null;
+			return props.getAlign() != null;
 		}
 
 		/// <summary>
@@ -320,9 +320,9 @@ namespace net.obteren.format.wordml {
 				rowElem.addElement("w:wBefore").addAttribute("w:w", java.lang.Integer.toString(newProps.getTwipsBefore())).addAttribute("w:type", "dxa");
 			if (newProps.getCellsAfter() != 0 && newProps.getTwipsAfter() != 0)
 				rowElem.addElement("w:wAfter").addAttribute("w:w", java.lang.Integer.toString(newProps.getTwipsAfter())).addAttribute("w:type", "dxa");
-			if ((object)newProps.getKeepTogether() != null)
+			if (newProps.getKeepTogether() != null)
 				rowElem.addElement("w:cantSplit").addAttribute("w:val", !newProps.getKeepTogether().booleanValue() ? "off" : "on");
-			if ((object)newProps.getHeight() != null) {
+			if (newProps.getHeight() != null) {
 				string heightDef = "w:hRule";
 				string hTyp = "atLeast";
 				// The sign of the calculated height sets the rule. 300 gives atLeast 300, -300
@@ -334,15 +334,15 @@ namespace net.obteren.format.wordml {
 				else
 					rowElem.addElement("w:trHeight").addAttribute("w:val", "0").addAttribute(heightDef, "auto");
 			}
-			if ((object)newProps.getHeader() != null)
+			if (newProps.getHeader() != null)
 				rowElem.addElement("w:tblHeader").addAttribute("w:val", !newProps.getHeader().booleanValue() ? "off" : "on");
 			// This turns off a header that the old props set and the new props no longer set, so
 			// the setting is not inherited.
-			if ((object)tblProps.getHeader() != null && (object)newProps.getHeader() == null)
+			if (tblProps.getHeader() != null && newProps.getHeader() == null)
 				rowElem.addElement("w:tblHeader").addAttribute("w:val", "off");
-			if ((object)newProps.getCellSpacing() != null)
+			if (newProps.getCellSpacing() != null)
 				rowElem.addElement("w:tblCellSpacing").addAttribute("w:w", java.lang.Integer.toString(newProps.getCellSpacing().intValue())).addAttribute("w:type", "dxa");
-			if ((object)newProps.getAlign() != null)
+			if (newProps.getAlign() != null)
 				rowElem.addElement("w:jc").addAttribute("w:val", newProps.getAlign().getDocxJustify());
 		}
 
@@ -364,7 +364,7 @@ namespace net.obteren.format.wordml {
 			// A cell that is not a merge continuation always gets tcW. A continuation cell gets
 			// tcW only when its width type or width object differs from the old props. Both are
 			// compared by reference, not by value.
-			if (!mergeStop || oldProps.getCalculatedWidth().getType() != (object)newProps.getCalculatedWidth().getType() || oldProps.getCalculatedWidth().getWidth() != (object)newProps.getCalculatedWidth().getWidth()) {
+			if (!mergeStop || oldProps.getCalculatedWidth().getType() != newProps.getCalculatedWidth().getType() || oldProps.getCalculatedWidth().getWidth() != newProps.getCalculatedWidth().getWidth()) {
 				ITinyWriteElement el = cellElem.addElement("w:tcW");
 				// Type 'u' writes a width of 0 whatever the stored width is.
 				if (newProps.getCalculatedWidth().getType().charValue() == 'u')
@@ -385,20 +385,20 @@ namespace net.obteren.format.wordml {
 		/// <exception cref="TinyException"> </exception>
 		private void buildStyleCellBorders(ITinyWriteElement cellElem, ElementCellProps newProps) {
 			// With no border, no empty tcBorders element is written.
-			if ((object)newProps.getBorder() == null)
+			if (newProps.getBorder() == null)
 				return;
 			ITinyWriteElement el = cellElem.addElement("w:tcBorders");
-			if ((object)newProps.getBorder().getTop() != null)
+			if (newProps.getBorder().getTop() != null)
 				attrBorder(el.addElement("w:top"), newProps.getBorder().getTop());
-			if ((object)newProps.getBorder().getLeft() != null)
+			if (newProps.getBorder().getLeft() != null)
 				attrBorder(el.addElement("w:left"), newProps.getBorder().getLeft());
-			if ((object)newProps.getBorder().getBottom() != null)
+			if (newProps.getBorder().getBottom() != null)
 				attrBorder(el.addElement("w:bottom"), newProps.getBorder().getBottom());
-			if ((object)newProps.getBorder().getRight() != null)
+			if (newProps.getBorder().getRight() != null)
 				attrBorder(el.addElement("w:right"), newProps.getBorder().getRight());
-			if ((object)newProps.getBorder().getHorizontal() != null)
+			if (newProps.getBorder().getHorizontal() != null)
 				attrBorder(el.addElement("w:insideH"), newProps.getBorder().getHorizontal());
-			if ((object)newProps.getBorder().getVertical() != null)
+			if (newProps.getBorder().getVertical() != null)
 				attrBorder(el.addElement("w:insideV"), newProps.getBorder().getVertical());
 		}
 
@@ -411,11 +411,11 @@ namespace net.obteren.format.wordml {
 		/// <param name="newProps"> new table cell property set </param>
 		/// <exception cref="TinyException"> </exception>
 		private void buildStyleCellBkgndPadDir(ITinyWriteElement cellElem, ElementCellProps newProps) {
-			if ((object)newProps.getBackground() != null)
+			if (newProps.getBackground() != null)
 				attrBackground(cellElem, newProps.getBackground());
-			if ((object)newProps.getWrapText() != null)
+			if (newProps.getWrapText() != null)
 				cellElem.addElement("w:noWrap").addAttribute("w:val", attrOnOff(!newProps.getWrapText().booleanValue()));
-			if ((object)newProps.getPadding() != null) {
+			if (newProps.getPadding() != null) {
 				if (newProps.getPadding().isBottomSet() || newProps.getPadding().isLeftSet() || newProps.getPadding().isRightSet() || newProps.getPadding().isTopSet()) {
 					ITinyWriteElement tblElem = cellElem.addElement("w:tcMar");
 					if (newProps.getPadding().isTopSet())
@@ -428,14 +428,14 @@ namespace net.obteren.format.wordml {
 						tblElem.addElement("w:right").addAttribute("w:w", java.lang.Integer.toString(newProps.getPadding().getRight())).addAttribute("w:type", "dxa");
 				}
 			}
-			if ((object)newProps.getTextDirection() != null)
+			if (newProps.getTextDirection() != null)
 				cellElem.addElement("w:textDirection").addAttribute("w:val", newProps.getTextDirection().getDocxValue(reportType));
-			if ((object)newProps.getFitText() != null)
+			if (newProps.getFitText() != null)
 				cellElem.addElement("w:tcFitText").addAttribute("w:val", attrOnOff(newProps.getFitText().booleanValue()));
 			// With no vertical alignment of its own, the cell uses the calculated alignment only
 			// when the output is not from a DocX template. Otherwise it writes no vAlign and the
 			// template style applies.
-			if ((object)newProps.getVertAlignment() != null)
+			if (newProps.getVertAlignment() != null)
 				cellElem.addElement("w:vAlign").addAttribute("w:val", convertVertAlign(newProps.getVertAlignment().getValue()));
 			else if (!docHdr.isDocxTemplate())
 				cellElem.addElement("w:vAlign").addAttribute("w:val", convertVertAlign(newProps.getCalculatedVerticalAlignment().getValue()));
@@ -521,7 +521,7 @@ namespace net.obteren.format.wordml {
 				ITinyWriteElement el = parentElem.addElement("w:footnotePr");
 				if (footnotePr.getPos().isSet())
 					el.addElement("w:pos").addAttribute("w:val", footnotePr.getDocxPos());
-				if ((object)footnotePr.numFmt != null)
+				if (footnotePr.numFmt != null)
 					el.addElement("w:numFmt").addAttribute("w:val", footnotePr.getNumFmt().getDocxNumType());
 				if (footnotePr.getNumStart().isSet())
 					el.addElement("w:numStart").addAttribute("w:val", java.lang.Integer.toString(footnotePr.getNumStart().getValue()));

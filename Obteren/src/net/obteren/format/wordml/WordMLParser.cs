@@ -533,13 +533,13 @@ namespace net.obteren.format.wordml
 			defaultDPI = properties.getInt("default.image.dpi");
 			parseEmbeddedFonts = properties.getBoolean("use.embedded-fonts");
 			// The first paragraph state writes into the document body.
-			ParaStatus status = new ParaStatus((SyntheticAccess)null);
+			ParaStatus status = new ParaStatus(null);
 			ParaStatus.setBodyOn(status, doc.getBody());
 			paraStatusStack.add(status);
 			// The bottom field state is no field; each field pushes its own above it.
 			fieldStatusStack.add(new FieldStatus());
 			// Likewise the bottom content-control state is no content control.
-			sdtStatusStack.add(new SdtStatus((SyntheticAccess)null));
+			sdtStatusStack.add(new SdtStatus(null));
 			chartParser = new net.obteren.chart.chartml.parse.ChartParser(this);
 		}
 
@@ -953,15 +953,15 @@ namespace net.obteren.format.wordml
 		internal FieldStatus fieldStatus { get { return getFieldStatusOn(this); } }
 		internal virtual void pushFieldStatus(FieldStatus status) { fieldStatusStack.add(status == null ? new FieldStatus() : new FieldStatus(status)); }
 		internal static java.util.LinkedList getParaStatusStack(WordMLParser p) { return p.paraStatusStack; }
-		internal virtual void pushParaStatus(ParaStatus status) { paraStatusStack.add(new ParaStatus(status, (SyntheticAccess)null)); }
+		internal virtual void pushParaStatus(ParaStatus status) { paraStatusStack.add(new ParaStatus(status, null)); }
 		internal virtual void popParaStatus() { paraStatusStack.removeLast(); }
 		/// <returns> the content control being read (the top of the stack), or null. </returns>
 		internal static SdtStatus getSdtStatusOn(WordMLParser p) { return p.sdtStatusStack.size() == 0 ? null : (SdtStatus)p.sdtStatusStack.getLast(); }
 		internal SdtStatus sdtStatus { get { return getSdtStatusOn(this); } }
-		internal virtual void pushSdtStatus(SdtStatus status) { sdtStatusStack.add(status == null ? new SdtStatus((SyntheticAccess)null) : new SdtStatus(status, (SyntheticAccess)null)); }
+		internal virtual void pushSdtStatus(SdtStatus status) { sdtStatusStack.add(status == null ? new SdtStatus(null) : new SdtStatus(status, null)); }
 
 		/// <summary>A header, footer or footnote starts: the paragraph state is saved and a copy of it used.</summary>
-		internal static void saveParaStatus(WordMLParser p) { p.paraStatusStack.add(new ParaStatus(p.paraStatusOn(0), (SyntheticAccess)null)); }
+		internal static void saveParaStatus(WordMLParser p) { p.paraStatusStack.add(new ParaStatus(p.paraStatusOn(0), null)); }
 		/// <summary>The saved paragraph state is put back.</summary>
 		internal static void restoreParaStatus(WordMLParser p) { p.paraStatusStack.removeLast(); }
 		/// <summary>The table level is saved with the paragraph state; a story starts outside tables.</summary>
@@ -1056,7 +1056,7 @@ namespace net.obteren.format.wordml
 			ParaStatus outer = p.paraStatusOn(0);
 			net.obteren.document.element.ElementPara para = new net.obteren.document.element.ElementPara();
 			outer.bodyOn.add(para);
-			ParaStatus status = new ParaStatus(outer, (SyntheticAccess)null);
+			ParaStatus status = new ParaStatus(outer, null);
 			status.paraOn = para;
 			ParaStatus.setBodyOn(status, para.getElementBody());
 			ParaStatus.setCharPara(status, new net.obteren.document.element.ElementChar());
@@ -1395,7 +1395,7 @@ namespace net.obteren.format.wordml
 		/// <summary>A text box's content starts: the paragraphs read go into the text box until popParaStatus.</summary>
 		internal virtual void pushBlocks(net.obteren.document.element.word.ElementTextbox textbox)
 		{
-			ParaStatus status = new ParaStatus(paraStatusOn(0), (SyntheticAccess)null);
+			ParaStatus status = new ParaStatus(paraStatusOn(0), null);
 			ParaStatus.setBodyOn(status, textbox.getElementBody());
 			status.paraOn = null;
 			paraStatusStack.add(status);

@@ -12,7 +12,7 @@ public partial class WordMLParser
 		{
 		}
 
-		private bdrControl() : base((WordMLParser.SyntheticAccess)null)
+		private bdrControl() : base(null)
 		{
 		}
 
@@ -51,7 +51,7 @@ public partial class WordMLParser
 		{
 		}
 
-		private bdr_betweenControl() : base((WordMLParser.SyntheticAccess)null)
+		private bdr_betweenControl() : base(null)
 		{
 		}
 
@@ -78,7 +78,7 @@ public partial class WordMLParser
 		{
 		}
 
-		private bdr_bottomControl() : base((WordMLParser.SyntheticAccess)null)
+		private bdr_bottomControl() : base(null)
 		{
 		}
 
@@ -101,7 +101,7 @@ public partial class WordMLParser
 		{
 		}
 
-		private bdr_leftControl() : base((WordMLParser.SyntheticAccess)null)
+		private bdr_leftControl() : base(null)
 		{
 		}
 
@@ -124,7 +124,7 @@ public partial class WordMLParser
 		{
 		}
 
-		private bdr_rightControl() : base((WordMLParser.SyntheticAccess)null)
+		private bdr_rightControl() : base(null)
 		{
 		}
 
@@ -147,7 +147,7 @@ public partial class WordMLParser
 		{
 		}
 
-		private bdr_topControl() : base((WordMLParser.SyntheticAccess)null)
+		private bdr_topControl() : base(null)
 		{
 		}
 
@@ -170,7 +170,7 @@ public partial class WordMLParser
 		{
 		}
 
-		private bidiControl() : base((WordMLParser.SyntheticAccess)null)
+		private bidiControl() : base(null)
 		{
 		}
 
@@ -191,7 +191,7 @@ public partial class WordMLParser
 		{
 		}
 
-		private bidiVisualControl() : base((WordMLParser.SyntheticAccess)null)
+		private bidiVisualControl() : base(null)
 		{
 		}
 
@@ -209,7 +209,7 @@ public partial class WordMLParser
 		{
 		}
 
-		private binDataControl() : base((WordMLParser.SyntheticAccess)null)
+		private binDataControl() : base(null)
 		{
 		}
 
@@ -262,7 +262,7 @@ public partial class WordMLParser
 		{
 		}
 
-		private bitMapAExtControl() : base((WordMLParser.SyntheticAccess)null)
+		private bitMapAExtControl() : base(null)
 		{
 		}
 
@@ -278,7 +278,7 @@ public partial class WordMLParser
 		{
 		}
 
-		private bitMapAExtLstControl() : base((WordMLParser.SyntheticAccess)null)
+		private bitMapAExtLstControl() : base(null)
 		{
 		}
 
@@ -294,7 +294,7 @@ public partial class WordMLParser
 		{
 		}
 
-		private bitmap_docPrControl() : base((WordMLParser.SyntheticAccess)null)
+		private bitmap_docPrControl() : base(null)
 		{
 		}
 
@@ -341,7 +341,7 @@ public partial class WordMLParser
 		{
 		}
 
-		private blipControl() : base((WordMLParser.SyntheticAccess)null)
+		private blipControl() : base(null)
 		{
 		}
 

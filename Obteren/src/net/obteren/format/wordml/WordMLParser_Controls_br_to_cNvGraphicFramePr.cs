@@ -52,7 +52,7 @@ namespace net.obteren.format.wordml
 								break;
 						}
 					}
-					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)eoln);
+					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(eoln);
 					return;
 				}
 				if (type == "page")
@@ -69,12 +69,12 @@ namespace net.obteren.format.wordml
 						WordMLParser.setPendingPageBreak(parser, true);
 						return;
 					}
-					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)new ElementBreak(1));
+					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(new ElementBreak(1));
 					return;
 				}
 				if (type == "column")
 				{
-					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add((Element)new ElementBreak(6));
+					WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(parser)).add(new ElementBreak(6));
 					return;
 				}
 				TRAP.trap();
@@ -104,7 +104,7 @@ namespace net.obteren.format.wordml
 			[LineNumberTable((ushort)7851)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private cantSplitControl()
-				: base((WordMLParser.AccessMarker)null)
+				: base(null)
 			{
 			}
 		}
@@ -138,7 +138,7 @@ namespace net.obteren.format.wordml
 			[LineNumberTable((ushort)3845)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
             private capsControl()
-				: base((WordMLParser.AccessMarker)null)
+				: base(null)
 			{
 			}
 		}
@@ -196,7 +196,7 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable((ushort)7362)]
 			private cellStylePrControl()
-				: base((WordMLParser.AccessMarker)null)
+				: base(null)
 			{
 			}
 		}
@@ -223,7 +223,7 @@ namespace net.obteren.format.wordml
 			[LineNumberTable((ushort)2098)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private charsetControl()
-				: base((WordMLParser.AccessMarker)null)
+				: base(null)
 			{
 			}
 		}
@@ -253,7 +253,7 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable((ushort)5666)]
 			private chartControl()
-				: base((WordMLParser.AccessMarker)null)
+				: base(null)
 			{
 			}
 		}
@@ -285,7 +285,7 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable((ushort)5674)]
 			private chartDgmRelIdsControl()
-				: base((WordMLParser.AccessMarker)null)
+				: base(null)
 			{
 			}
 		}
@@ -310,7 +310,7 @@ namespace net.obteren.format.wordml
 			[LineNumberTable((ushort)4088)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private char_shdControl()
-				: base((WordMLParser.AccessMarker)null)
+				: base(null)
 			{
 			}
 		}
@@ -411,7 +411,7 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable((ushort)3435)]
 			private ChoiceControl()
-				: base((WordMLParser.AccessMarker)null)
+				: base(null)
 			{
 			}
 		}
@@ -437,7 +437,7 @@ namespace net.obteren.format.wordml
 			[LineNumberTable((ushort)9501)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private closeControl()
-				: base((WordMLParser.AccessMarker)null)
+				: base(null)
 			{
 			}
 		}
@@ -480,7 +480,7 @@ namespace net.obteren.format.wordml
 			[LineNumberTable((ushort)4378)]
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			private clrSchemeMappingControl()
-				: base((WordMLParser.AccessMarker)null)
+				: base(null)
 			{
 			}
 		}
@@ -514,7 +514,7 @@ namespace net.obteren.format.wordml
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			[LineNumberTable((ushort)9198)]
 			private cNvCnPrControl()
-				: base((WordMLParser.AccessMarker)null)
+				: base(null)
 			{
 			}
 		}

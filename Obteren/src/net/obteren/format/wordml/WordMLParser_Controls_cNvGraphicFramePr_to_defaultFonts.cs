@@ -86,7 +86,7 @@ public partial class WordMLParser {
 			string W = attrs.getValue("w:space");
 			// A missing w:space counts as 0, but w:w is required: parseInt throws when it is
 			// absent or not a number.
-			int space = (int)(W != null ? java.lang.Integer.parseInt(W) : 0);
+			int space = W != null ? java.lang.Integer.parseInt(W) : 0;
 			int w = java.lang.Integer.parseInt(attrs.getValue("w:w"));
 			outerInstance.columns.add(new ColumnsProperty.ColumnProps(w, space));
 		}
@@ -108,13 +108,13 @@ public partial class WordMLParser {
 	internal class colsControl : WordMLParser.WordMLControl {
 		internal override void startElement(WordMLParser outerInstance,  string CN, OfficeMLParserBase.OfficeMLAttributes attrs) {
 			string val = attrs.getValue("w:equalWidth");
-			java.lang.Boolean equalWidth = (val != null ? java.lang.Boolean.valueOf(WordMLParser.isOnValue(val)) : (java.lang.Boolean)null);
+			java.lang.Boolean equalWidth = (val != null ? java.lang.Boolean.valueOf(WordMLParser.isOnValue(val)) : null);
 			val = attrs.getValue("w:num");
-			java.lang.Integer num = (val != null ? java.lang.Integer.valueOf(val) : (java.lang.Integer)null);
+			java.lang.Integer num = (val != null ? java.lang.Integer.valueOf(val) : null);
 			val = attrs.getValue("w:sep");
-			java.lang.Boolean separator = (val != null ? java.lang.Boolean.valueOf(WordMLParser.isOnValue(val)) : (java.lang.Boolean)null);
+			java.lang.Boolean separator = (val != null ? java.lang.Boolean.valueOf(WordMLParser.isOnValue(val)) : null);
 			val = attrs.getValue("w:space");
-			java.lang.Integer space = (val != null ? java.lang.Integer.valueOf(val) : (java.lang.Integer)null);
+			java.lang.Integer space = (val != null ? java.lang.Integer.valueOf(val) : null);
 			outerInstance.currentSection.setColumns(new ColumnsProperty(equalWidth, num, separator, space, null));
 
 			// The column list is reused across sections, so it is cleared here; otherwise widths
@@ -131,7 +131,7 @@ public partial class WordMLParser {
 			// are kept; otherwise they are replaced by a copy that adds the per-column widths.
 			if (outerInstance.columns.size() > 0)
 				outerInstance.currentSection.setColumns(
-						outerInstance.currentSection.getColumns().dupWithOverrides((java.lang.Boolean)null, (java.lang.Integer)null, (java.lang.Boolean)null, (java.lang.Integer)null, outerInstance.columns));
+						outerInstance.currentSection.getColumns().dupWithOverrides(null, null, null, null, outerInstance.columns));
 		}
 	}
 

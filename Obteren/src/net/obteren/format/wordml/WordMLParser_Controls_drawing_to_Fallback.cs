@@ -364,8 +364,8 @@ namespace net.obteren.format.wordml
 				{
 					// cx and cy are parsed as integers before conversion. A non-numeric or missing
 					// value throws here.
-					int num = Convert.emuToTwips((float)Integer.valueOf(officeMLAttributes.getValue("cx")).intValue());
-					int num2 = Convert.emuToTwips((float)Integer.valueOf(officeMLAttributes.getValue("cy")).intValue());
+					int num = Convert.emuToTwips(Integer.valueOf(officeMLAttributes.getValue("cx")).intValue());
+					int num2 = Convert.emuToTwips(Integer.valueOf(officeMLAttributes.getValue("cy")).intValue());
 					elementBlock.setExtent(new ExtentProperty(Integer.valueOf(num), Integer.valueOf(num2)));
 				}
 			}

@@ -22,7 +22,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private footerReferenceControl() : base((AccessMarker)null)
+            private footerReferenceControl() : base(null)
             {
             }
 
@@ -88,7 +88,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private footnoteControl() : base((AccessMarker)null)
+            private footnoteControl() : base(null)
             {
             }
 
@@ -128,7 +128,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private footnotePrControl() : base((AccessMarker)null)
+            private footnotePrControl() : base(null)
             {
             }
 
@@ -144,7 +144,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private footnoteRefControl() : base((AccessMarker)null)
+            private footnoteRefControl() : base(null)
             {
             }
 
@@ -167,7 +167,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private footnoteReferenceControl() : base((AccessMarker)null)
+            private footnoteReferenceControl() : base(null)
             {
             }
 
@@ -194,7 +194,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private FootnotesControl() : base((AccessMarker)null)
+            private FootnotesControl() : base(null)
             {
             }
 
@@ -213,7 +213,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private footnote_footnoteControl() : base((AccessMarker)null)
+            private footnote_footnoteControl() : base(null)
             {
             }
 
@@ -240,7 +240,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private footnote_numFmtControl() : base((AccessMarker)null)
+            private footnote_numFmtControl() : base(null)
             {
             }
 
@@ -257,7 +257,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private footnote_numRestartControl() : base((AccessMarker)null)
+            private footnote_numRestartControl() : base(null)
             {
             }
 
@@ -275,7 +275,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private footnote_numStartControl() : base((AccessMarker)null)
+            private footnote_numStartControl() : base(null)
             {
             }
 
@@ -292,7 +292,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private footnote_posControl() : base((AccessMarker)null)
+            private footnote_posControl() : base(null)
             {
             }
 
@@ -308,7 +308,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private formProtControl() : base((AccessMarker)null)
+            private formProtControl() : base(null)
             {
             }
 
@@ -324,7 +324,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private ftrControl() : base((AccessMarker)null)
+            private ftrControl() : base(null)
             {
             }
 
@@ -368,7 +368,7 @@ namespace net.obteren.format.wordml
 
                 // The footer is built without a parent, and its section is set only when
                 // endElement stores it.
-                WordMLParser.ParaStatus.setHeader(WordMLParser.getParaStatus(a), new PageHeader((ElementSection)null));
+                WordMLParser.ParaStatus.setHeader(WordMLParser.getParaStatus(a), new PageHeader(null));
                 WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(a), WordMLParser.ParaStatus.getHeader(WordMLParser.getParaStatus(a)).getBody());
                 // Body type 1 marks the content as header or footer text.
                 WordMLParser.ParaStatus.setMode(WordMLParser.getParaStatus(a), 1);
@@ -392,7 +392,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private graphicControl() : base((AccessMarker)null)
+            private graphicControl() : base(null)
             {
             }
 
@@ -408,7 +408,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private graphicDataControl() : base((AccessMarker)null)
+            private graphicDataControl() : base(null)
             {
             }
 
@@ -424,7 +424,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private gridAfterControl() : base((AccessMarker)null)
+            private gridAfterControl() : base(null)
             {
             }
 
@@ -442,7 +442,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private gridBeforeControl() : base((AccessMarker)null)
+            private gridBeforeControl() : base(null)
             {
             }
 
@@ -459,7 +459,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private gridColControl() : base((AccessMarker)null)
+            private gridColControl() : base(null)
             {
             }
 
@@ -478,7 +478,7 @@ namespace net.obteren.format.wordml
             {
             }
 
-            private gridSpanControl() : base((AccessMarker)null)
+            private gridSpanControl() : base(null)
             {
             }
 

@@ -15,7 +15,7 @@ namespace net.obteren.format.wordml {
             }
 
             private grpSpPrControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
 
             /// <summary>
@@ -40,7 +40,7 @@ namespace net.obteren.format.wordml {
             }
 
             private hdrControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
 
             /// <summary>
@@ -67,7 +67,7 @@ namespace net.obteren.format.wordml {
                 } else {
                     WordMLParser.ParaStatus.setHdrType(WordMLParser.getParaStatus(parser), 0);
                 }
-                WordMLParser.ParaStatus.setHeader(WordMLParser.getParaStatus(parser), new PageHeader((ElementSection)null));
+                WordMLParser.ParaStatus.setHeader(WordMLParser.getParaStatus(parser), new PageHeader(null));
                 WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getHeader(WordMLParser.getParaStatus(parser)).getBody());
                 WordMLParser.ParaStatus.setMode(WordMLParser.getParaStatus(parser), 1);
                 WordMLParser.setChildControls(parser, WordMLParser.getHdrMap());
@@ -91,7 +91,7 @@ namespace net.obteren.format.wordml {
             }
 
             internal HeaderControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
 
             /// <summary>
@@ -104,7 +104,7 @@ namespace net.obteren.format.wordml {
                 WordMLParser.saveTableLevel(parser);
                 WordMLParser.saveMarks(parser);
                 parser.marksOn.clear();
-                WordMLParser.ParaStatus.setHeader(WordMLParser.getParaStatus(parser), new PageHeader((ElementSection)null));
+                WordMLParser.ParaStatus.setHeader(WordMLParser.getParaStatus(parser), new PageHeader(null));
                 WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(parser), WordMLParser.ParaStatus.getHeader(WordMLParser.getParaStatus(parser)).getBody());
                 WordMLParser.ParaStatus.setMode(WordMLParser.getParaStatus(parser), 1);
                 parser.docxFile.addHeader(WordMLParser.ParaStatus.getHeader(WordMLParser.getParaStatus(parser)));
@@ -127,7 +127,7 @@ namespace net.obteren.format.wordml {
             }
 
             private headerReferenceControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
 
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
@@ -170,7 +170,7 @@ namespace net.obteren.format.wordml {
             }
 
             private highlightControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
 
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
@@ -192,7 +192,7 @@ namespace net.obteren.format.wordml {
             }
 
             private hlinkControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
 
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
@@ -226,7 +226,7 @@ namespace net.obteren.format.wordml {
         internal class hslClrControl : WordMLParser.WordMLControl {
 
             private hslClrControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
         }
 
@@ -239,7 +239,7 @@ namespace net.obteren.format.wordml {
             }
 
             private hyperlinkControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
 
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
@@ -321,7 +321,7 @@ namespace net.obteren.format.wordml {
             }
 
             internal hyphenationZone()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
 
             /// <summary>
@@ -341,7 +341,7 @@ namespace net.obteren.format.wordml {
             }
 
             private iControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
 
             /// <summary>
@@ -367,7 +367,7 @@ namespace net.obteren.format.wordml {
             }
 
             private icsControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
 
             /// <summary>
@@ -392,7 +392,7 @@ namespace net.obteren.format.wordml {
             }
 
             private ilfoControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
 
             /// <summary>
@@ -425,7 +425,7 @@ namespace net.obteren.format.wordml {
             }
 
             private ilstControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
 
             /// <summary>
@@ -447,7 +447,7 @@ namespace net.obteren.format.wordml {
             }
 
             private ilvlControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
 
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
@@ -465,7 +465,7 @@ namespace net.obteren.format.wordml {
             }
 
             private imagedataControl()
-                : base((SyntheticAccess)null) {
+                : base(null) {
             }
         }
 

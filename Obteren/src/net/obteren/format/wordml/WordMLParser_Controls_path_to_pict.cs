@@ -45,7 +45,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(9455)]
 			private pathLstControl()
-				: base((WordMLParser.SyntheticAccess)null)
+				: base(null)
 			{
 
 			}
@@ -74,7 +74,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(3039)]
 			private pBdrControl()
-				: base((WordMLParser.SyntheticAccess)null)
+				: base(null)
 			{
 
 			}
@@ -122,7 +122,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(4665)]
 			private pControl()
-				: base((WordMLParser.SyntheticAccess)null)
+				: base(null)
 			{
 
 			}
@@ -200,7 +200,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(8436)]
 			private pgBordersControl()
-				: base((WordMLParser.SyntheticAccess)null)
+				: base(null)
 			{
 
 			}
@@ -251,7 +251,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(8399)]
 			private pgMarControl()
-				: base((WordMLParser.SyntheticAccess)null)
+				: base(null)
 			{
 
 			}
@@ -325,7 +325,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(8457)]
 			private pgNumTypeControl()
-				: base((WordMLParser.SyntheticAccess)null)
+				: base(null)
 			{
 
 			}
@@ -365,7 +365,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(8385)]
 			private pgSzControl()
-				: base((WordMLParser.SyntheticAccess)null)
+				: base(null)
 			{
 
 			}
@@ -409,7 +409,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(5689)]
 			private picControl()
-				: base((WordMLParser.SyntheticAccess)null)
+				: base(null)
 			{
 
 			}
@@ -437,7 +437,7 @@ namespace net.obteren.format.wordml
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.LineNumberTable(5974)]
 			private pictControl()
-				: base((WordMLParser.SyntheticAccess)null)
+				: base(null)
 			{
 				
 			}

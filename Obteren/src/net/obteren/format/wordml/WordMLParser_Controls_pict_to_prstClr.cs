@@ -192,7 +192,7 @@ namespace net.obteren.format.wordml
                 // The wrap is rebuilt with the new horizontal anchor, so the relative position
                 // must be set before the dup call reads it.
                 blockOn.positionHorizontalRelative = net.obteren.document.element.drawing.HorzPositionRelativeProperty.createDocxPositionH(attributes.getValue("relativeFrom"));
-                blockOn.w10Wrap = net.obteren.document.element.drawing.WrapProperty.dupWithAnchorX(blockOn.w10Wrap, (byte)blockOn.positionHorizontalRelative.getValue());
+                blockOn.w10Wrap = net.obteren.document.element.drawing.WrapProperty.dupWithAnchorX(blockOn.w10Wrap, blockOn.positionHorizontalRelative.getValue());
                 // Switches to the child controls so the nested align and offset text reach the
                 // horizontal handlers.
                 WordMLParser.setControls(parser, WordMLParser.getPositionHControls());
@@ -249,7 +249,7 @@ namespace net.obteren.format.wordml
                 blockOn.positionVerticalRelative = net.obteren.document.element.drawing.VertPositionRelativeProperty.createDocxPositionV(attributes.getValue("relativeFrom"));
                 // Mirrors the horizontal case: the vertical relative position is set first,
                 // because the anchor byte is read from it.
-                blockOn.w10Wrap = net.obteren.document.element.drawing.WrapProperty.dupWithAnchorY(blockOn.w10Wrap, (byte)blockOn.positionVerticalRelative.getValue());
+                blockOn.w10Wrap = net.obteren.document.element.drawing.WrapProperty.dupWithAnchorY(blockOn.w10Wrap, blockOn.positionVerticalRelative.getValue());
                 WordMLParser.setControls(parser, WordMLParser.getPositionVControls());
             }
         }

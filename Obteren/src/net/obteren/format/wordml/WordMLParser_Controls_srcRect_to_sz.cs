@@ -150,7 +150,7 @@ namespace net.obteren.format.wordml
 					TRAP.trap();
 					// The border is replaced with a modified copy rather than changed in place, so
 					// the color has to be written back into blockOn.
-					WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides((Integer)null, (Integer)null, new ColorProperty(value), (java.lang.Boolean)null, (java.lang.Boolean)null, (Integer)null);
+					WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(null, null, new ColorProperty(value), null, null, null);
 				}
 				value = officeMLAttributes.getValue("dashstyle");
 				bool flag2 = value != null && value.Length > 0;
@@ -164,21 +164,21 @@ namespace net.obteren.format.wordml
 					{
 						// Only the first argument changes; the null arguments leave the other
 						// border properties as they were in the copy.
-						WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(1), (Integer)null, (ColorProperty)null);
+						WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(1), null, null);
 					}
 					else
 					{
 						bool flag4 = value.Contains("dash");
 						if (flag4)
 						{
-							WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(5), (Integer)null, (ColorProperty)null);
+							WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(5), null, null);
 						}
 						else
 						{
 							bool flag5 = value.Contains("dot");
 							if (flag5)
 							{
-								WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(4), (Integer)null, (ColorProperty)null);
+								WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(4), null, null);
 							}
 						}
 					}

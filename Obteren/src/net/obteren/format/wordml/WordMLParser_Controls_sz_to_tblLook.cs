@@ -69,7 +69,7 @@ namespace net.obteren.format.wordml
 				text = c.getValue("w:leader");
 				int num2 = ((text == null) ? 32 : net.obteren.document.TabAttributes.parseDocxLeader(text));
 				int num3 = java.lang.Integer.parseInt(c.getValue("w:pos"));
-				a.tabsOn.add((object)new net.obteren.document.TabAttributes(num3, (char)num, (char)num2));
+				a.tabsOn.add(new net.obteren.document.TabAttributes(num3, (char)num, (char)num2));
 			}
 		}
 
@@ -215,7 +215,7 @@ namespace net.obteren.format.wordml
 				int num = 1;
 				if (!elementTable.isAbsPositioned() && a.paraStatusOn(1).bodyOn.size() > 0)
 				{
-					net.obteren.document.element.Element element = (net.obteren.document.element.Element)a.paraStatusOn(1).bodyOn.getLast();
+					net.obteren.document.element.Element element = a.paraStatusOn(1).bodyOn.getLast();
 					if (element is net.obteren.document.element.table.ElementTable)
 					{
 						net.obteren.document.element.table.ElementTable elementTable2 = (net.obteren.document.element.table.ElementTable)element;
@@ -243,7 +243,7 @@ namespace net.obteren.format.wordml
 							{
 								if (num3 == num4)
 								{
-									arrayList.add((object)java.lang.Integer.valueOf(num3));
+									arrayList.add(java.lang.Integer.valueOf(num3));
 									i++;
 									// Past the end this returns 0, but the loop condition stops on
 									// the same index, so the 0 is never compared.
@@ -254,7 +254,7 @@ namespace net.obteren.format.wordml
 								else if (num4 < num3)
 								{
 									net.obteren.env.TRAP.trap();
-									arrayList.add((object)java.lang.Integer.valueOf(num4));
+									arrayList.add(java.lang.Integer.valueOf(num4));
 									array2[i]++;
 									num3 -= num4;
 									num2++;
@@ -262,7 +262,7 @@ namespace net.obteren.format.wordml
 								}
 								else
 								{
-									arrayList.add((object)java.lang.Integer.valueOf(num3));
+									arrayList.add(java.lang.Integer.valueOf(num3));
 									array[num2]++;
 									num4 -= num3;
 									i++;
@@ -277,7 +277,7 @@ namespace net.obteren.format.wordml
 								net.obteren.env.TRAP.trap();
 								num3 = ((java.lang.Integer)elementTable.getProps().getGridCols().get(i)).intValue();
 								array[array.Length - 1]++;
-								arrayList.add((object)java.lang.Integer.valueOf(num3));
+								arrayList.add(java.lang.Integer.valueOf(num3));
 								i++;
 							}
 
@@ -288,7 +288,7 @@ namespace net.obteren.format.wordml
 								net.obteren.env.TRAP.trap();
 								num4 = ((java.lang.Integer)elementTable2.getProps().getGridCols().get(num2)).intValue();
 								array2[array2.Length - 1]++;
-								arrayList.add((object)java.lang.Integer.valueOf(num4));
+								arrayList.add(java.lang.Integer.valueOf(num4));
 								num2++;
 							}
 

@@ -157,7 +157,7 @@ namespace net.obteren.format.wordml
 				parser.ParaStyleName = PARA_STYLE_NORMAL_TABLE; 
 				parser.setProcessControl(WordMLParser.tblPrMap);
                 if (parser.TableStyleNormal != null)
-                    parser.getCurParaStatus().tablePropsOn = ((TableStyle)parser.TableStyleNormal).getTableProps();
+                    parser.getCurParaStatus().tablePropsOn = parser.TableStyleNormal.getTableProps();
                 else
                     parser.getCurParaStatus().tablePropsOn = parser.getCurParaStatus().tableOn.getProps();
                 // Pushes the current target so endElement can pop it. Start and end must stay
@@ -206,7 +206,7 @@ namespace net.obteren.format.wordml
                 if (parser.tableStylesOn == null)
                 {
                     parser.tableStylesOn = new TableStyles();
-                    ((TableStyle)parser.TableStyleNormal).setTblStyles(parser.tableStylesOn);
+                    parser.TableStyleNormal.setTblStyles(parser.tableStylesOn);
                 }
                 // Parsed as a decimal integer; a missing w:val throws.
                 parser.tableStylesOn.setVertBandSize(Integer.parseInt(attributes.getValue("w:val"), 10));
@@ -231,7 +231,7 @@ namespace net.obteren.format.wordml
                 if (parser.tableStylesOn == null)
                 {
                     parser.tableStylesOn = new TableStyles();
-                    ((TableStyle)parser.TableStyleNormal).setTblStyles(parser.tableStylesOn);
+                    parser.TableStyleNormal.setTblStyles(parser.tableStylesOn);
                 }
                 // Each tblStylePr gets a fresh style, keyed by its w:type when endElement stores
                 // it in tableStylesOn. A second entry with the same type goes through
@@ -259,7 +259,7 @@ namespace net.obteren.format.wordml
                 if (parser.tableStylesOn == null)
                 {
                     parser.tableStylesOn = new TableStyles();
-                    ((TableStyle)parser.TableStyleNormal).setTblStyles(parser.tableStylesOn);
+                    parser.TableStyleNormal.setTblStyles(parser.tableStylesOn);
                 }
                 parser.tableStylesOn.setHorzBandSize(Integer.parseInt(attributes.getValue("w:val"), 10));
 			}

@@ -20,7 +20,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tbl_permEndControl() : base((WordMLParser.SyntheticAccess)null)
+			private tbl_permEndControl() : base(null)
 			{
 			}
 
@@ -47,7 +47,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tbl_permStartControl() : base((WordMLParser.SyntheticAccess)null)
+			private tbl_permStartControl() : base(null)
 			{
 			}
 
@@ -65,7 +65,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tbl_rightControl() : base((WordMLParser.SyntheticAccess)null)
+			private tbl_rightControl() : base(null)
 			{
 			}
 
@@ -75,13 +75,13 @@ namespace net.obteren.format.wordml
 				if (width == null)
 				{
 					// A missing w:w means zero right padding, not an unset value.
-					WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).setPadding((Integer)null, (Integer)null, Integer.valueOf(0), (Integer)null);
+					WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).setPadding(null, null, Integer.valueOf(0), null);
 				}
 				else
 				{
 					// Float parsing accepts decimals and intValue truncates, so "108.7" gives 108.
 					// A non-numeric value throws NumberFormatException.
-					WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).setPadding((Integer)null, (Integer)null, Integer.valueOf(Float.valueOf(width).intValue()), (Integer)null);
+					WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).setPadding(null, null, Integer.valueOf(Float.valueOf(width).intValue()), null);
 				}
 			}
 		}
@@ -92,7 +92,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tbl_shdControl() : base((WordMLParser.SyntheticAccess)null)
+			private tbl_shdControl() : base(null)
 			{
 			}
 
@@ -109,7 +109,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tbl_topControl() : base((WordMLParser.SyntheticAccess)null)
+			private tbl_topControl() : base(null)
 			{
 			}
 
@@ -119,11 +119,11 @@ namespace net.obteren.format.wordml
 				if (width == null)
 				{
 					// A missing w:w means zero top padding, not an unset value.
-					WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).setPadding((Integer)null, Integer.valueOf(0), (Integer)null, (Integer)null);
+					WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).setPadding(null, Integer.valueOf(0), null, null);
 				}
 				else
 				{
-					WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).setPadding((Integer)null, Integer.valueOf(Float.valueOf(width).intValue()), (Integer)null, (Integer)null);
+					WordMLParser.ParaStatus.getTablePropsOn(WordMLParser.getParaStatus(parser)).setPadding(null, Integer.valueOf(Float.valueOf(width).intValue()), null, null);
 				}
 			}
 		}
@@ -134,7 +134,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tbstyle_tcprControl() : base((WordMLParser.SyntheticAccess)null)
+			private tbstyle_tcprControl() : base(null)
 			{
 			}
 
@@ -153,7 +153,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tcBordersControl() : base((WordMLParser.SyntheticAccess)null)
+			private tcBordersControl() : base(null)
 			{
 			}
 
@@ -188,7 +188,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tcControl() : base((WordMLParser.SyntheticAccess)null)
+			private tcControl() : base(null)
 			{
 			}
 
@@ -246,7 +246,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tcFitTextControl() : base((WordMLParser.SyntheticAccess)null)
+			private tcFitTextControl() : base(null)
 			{
 			}
 
@@ -262,7 +262,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tcMarControl() : base((WordMLParser.SyntheticAccess)null)
+			private tcMarControl() : base(null)
 			{
 			}
 
@@ -278,7 +278,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tControl() : base((WordMLParser.SyntheticAccess)null)
+			private tControl() : base(null)
 			{
 			}
 
@@ -350,7 +350,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tcPrControl() : base((WordMLParser.SyntheticAccess)null)
+			private tcPrControl() : base(null)
 			{
 			}
 
@@ -385,7 +385,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tcWControl() : base((WordMLParser.SyntheticAccess)null)
+			private tcWControl() : base(null)
 			{
 			}
 
@@ -409,7 +409,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tc_bottomControl() : base((WordMLParser.SyntheticAccess)null)
+			private tc_bottomControl() : base(null)
 			{
 			}
 
@@ -418,7 +418,7 @@ namespace net.obteren.format.wordml
 				string value = attribs.getValue("w:w");
 				// A missing w:w means zero; decimals are truncated, so "55.9" gives 55.
 				Integer integer = Integer.valueOf((value == null) ? 0 : Float.valueOf(value).intValue());
-				WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setPadding((Integer)null, (Integer)null, (Integer)null, integer);
+				WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setPadding(null, null, null, integer);
 			}
 		}
 
@@ -428,7 +428,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tc_leftControl() : base((WordMLParser.SyntheticAccess)null)
+			private tc_leftControl() : base(null)
 			{
 			}
 
@@ -436,7 +436,7 @@ namespace net.obteren.format.wordml
 			{
 				string value = attribs.getValue("w:w");
 				Integer integer = Integer.valueOf((value == null) ? 0 : Float.valueOf(value).intValue());
-				WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setPadding(integer, (Integer)null, (Integer)null, (Integer)null);
+				WordMLParser.ParaStatus.getCellPropsOn(WordMLParser.getParaStatus(parser)).setPadding(integer, null, null, null);
 			}
 		}
 
@@ -446,7 +446,7 @@ namespace net.obteren.format.wordml
 			{
 			}
 
-			private tc_permEndControl() : base((WordMLParser.SyntheticAccess)null)
+			private tc_permEndControl() : base(null)
 			{
 			}
 		}

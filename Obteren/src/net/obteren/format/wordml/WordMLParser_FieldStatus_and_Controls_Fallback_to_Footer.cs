@@ -261,7 +261,7 @@ namespace net.obteren.format.wordml
 			{
 				// Simple fields take the paragraph's current character formatting and pass no
 				// language or form data.
-				parser.readField(true, parser.getCurParaStatus().charFormatting, null, (string)null);
+				parser.readField(true, parser.getCurParaStatus().charFormatting, null, null);
 			}
 		}
 

@@ -31,7 +31,7 @@ namespace net.obteren.format.wordml
             }
 
             private mirrorIndentsControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -57,7 +57,7 @@ namespace net.obteren.format.wordml
             }
 
             private mirrorMarginsControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -83,7 +83,7 @@ namespace net.obteren.format.wordml
             }
 
             private moveToControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -108,7 +108,7 @@ namespace net.obteren.format.wordml
             }
 
             private nfcControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -134,7 +134,7 @@ namespace net.obteren.format.wordml
             }
 
             private noBreakHyphenControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -156,7 +156,7 @@ namespace net.obteren.format.wordml
             }
 
             private noColumnBalanceControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -172,7 +172,7 @@ namespace net.obteren.format.wordml
                     self.doc.getHeader().getNoColumnBalance().setValue(true);
                 else
                     self.doc.getHeader().getNoColumnBalance()
-                        .setValue(!java.lang.String.instancehelper_equals(str, (object)"off"));
+                        .setValue(!java.lang.String.instancehelper_equals(str, "off"));
             }
         }
 
@@ -184,7 +184,7 @@ namespace net.obteren.format.wordml
             }
 
             private noWrapControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -204,7 +204,7 @@ namespace net.obteren.format.wordml
             }
 
             private NumberingDefinitionsControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -227,7 +227,7 @@ namespace net.obteren.format.wordml
             }
 
             private numControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -249,7 +249,7 @@ namespace net.obteren.format.wordml
                 // Records which import list index the document numId was given, so later lookups
                 // by numId can find it; a repeated numId replaces the earlier entry in this map.
                 WordMLParser.getListIlfoMap(self)
-                    .put((object) Integer.valueOf(num), (object) Integer.valueOf(importListIndex));
+                    .put(Integer.valueOf(num), Integer.valueOf(importListIndex));
                 WordMLParser.setChildControls(self, WordMLParser.getNumMap());
             }
 
@@ -268,7 +268,7 @@ namespace net.obteren.format.wordml
             }
 
             private numFmtControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -292,7 +292,7 @@ namespace net.obteren.format.wordml
             }
 
             private numPrControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -320,7 +320,7 @@ namespace net.obteren.format.wordml
             }
 
             private nvPicPrControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -341,7 +341,7 @@ namespace net.obteren.format.wordml
             }
 
             private objectControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -426,7 +426,7 @@ namespace net.obteren.format.wordml
             }
 
             private offControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
         }
@@ -439,7 +439,7 @@ namespace net.obteren.format.wordml
             }
 
             private OLEObjectControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -479,7 +479,7 @@ namespace net.obteren.format.wordml
             }
 
             private outlineControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
@@ -495,7 +495,7 @@ namespace net.obteren.format.wordml
                     ElementChar elementChar = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(self));
                     elementChar.setOutline(
                         new ToggleProp(!java.lang.String.instancehelper_equals(s,
-                                           (object) "off") &&
+                                           "off") &&
                                        !java.lang.String.instancehelper_equals(s, "0") &&
                                        !java.lang.String.instancehelper_equals(s, "false")));
                 }
@@ -513,7 +513,7 @@ namespace net.obteren.format.wordml
             }
 
             private outlineLvlControl()
-                : base((WordMLParser.SyntheticAccess) null)
+                : base(null)
             {
             }
 
