@@ -120,7 +120,7 @@ namespace net.obteren.env
 					global::Microsoft.Win32.RegistryKey key = global::Microsoft.Win32.Registry.CurrentUser.OpenSubKey(regKey);
 					if (key != null)
 					{
-						xml = (global::System.String)key.GetValue("License", "");
+						xml = (global::System.String)key.GetValue("License", (object)"");
 						key.Close();
 					}
 					// The machine hive is read only when the user hive has no non-empty License
@@ -130,7 +130,7 @@ namespace net.obteren.env
 						key = global::Microsoft.Win32.Registry.LocalMachine.OpenSubKey(regKey);
 						if (key != null)
 						{
-							xml = (global::System.String)key.GetValue("License", "");
+							xml = (global::System.String)key.GetValue("License", (object)"");
 							key.Close();
 						}
 					}
