@@ -994,28 +994,6 @@ namespace net.obteren.format.wordml
 		internal static java.io.ByteArrayOutputStream getPictData(WordMLParser p) { return p.pictData; }
 		internal static java.util.Map getPictCacheNames(WordMLParser p) { return p.pictCacheNames; }
 
-		// The child-control maps, by the names the controls set them under (each one is the map of the
-		// element's children, put on the node stack by setProcessControl).
-		internal static java.util.Map emptyElements() { return listDefMap; }
-		internal static java.util.Map alternateContentElements() { return alternateContentMap; }
-		internal static java.util.Map getPic() { return anchorMap; }
-		internal static java.util.Map getDocDefaultsControls() { return docDefaultsMap; }
-		internal static java.util.Map getSettingsControls() { return docPrMap; }
-		internal static java.util.Map getDocVarsControls() { return docVarsMap; }
-		internal static java.util.Map getDrawingControls() { return drawingMap; }
-		internal static java.util.Map getFootnoteBodyControls() { return footnoteMap; }
-		internal static java.util.Map getFootnotePrControls() { return footnotePrMap; }
-		internal static java.util.Map getFootnotesControls() { return footnotesMap; }
-		internal static java.util.Map getGraphicControls() { return graphicMap; }
-		internal static java.util.Map getGraphicDataControls() { return graphicDataMap; }
-		internal static java.util.Map getPositionHControls() { return positionHMap; }
-		internal static java.util.Map getPositionVControls() { return positionVMap; }
-		internal static java.util.Map getPPrControls() { return pPrMap; }
-		internal static java.util.Map stretchControls() { return stretchMap; }
-		internal static java.util.Map styleControls() { return styleMap; }
-		internal static java.util.Map stylesControls() { return stylesMap; }
-		internal static java.util.Map getTextboxCursor() { return textboxMap; }
-		internal static java.util.Map getCellCursor() { return trMap; }
 		/// <summary>The children of rPrDefault and pPrDefault (their w:rPr and w:pPr).</summary>
 		private static java.util.Map defaultPrMap;
 

@@ -46,7 +46,7 @@ namespace net.obteren.format.wordml{
             {
                 // Resets the element set to the one used inside a list definition before any of
                 // its children are read.
-                parser.setProcessControl(emptyElements());
+                parser.setProcessControl(listDefMap);
                 parser.setParaList(new net.obteren.document.ParaList(parser.doc.getHeader()));
                 // The id is set on the list before it is registered, so the header receives a list
                 // that already carries its file id.
@@ -208,7 +208,7 @@ namespace net.obteren.format.wordml{
                 // A new holder is started for each mc:AlternateContent, and the element set is
                 // switched so its Choice and Fallback children are read into it.
                 parser.alternateContentOn = new ElementAlternateContent();
-                parser.setProcessControl(alternateContentElements());
+                parser.setProcessControl(alternateContentMap);
             }
 
             /// <summary>
@@ -337,7 +337,7 @@ namespace net.obteren.format.wordml{
                 }
                 
                 // Switches to the element set for the picture content nested in the anchor.
-                parser.setProcessControl(getPic());
+                parser.setProcessControl(anchorMap);
             }
         }
         

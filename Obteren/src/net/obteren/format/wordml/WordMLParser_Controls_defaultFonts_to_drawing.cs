@@ -106,7 +106,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				WordMLParser.setInDocDefaults(parser, true);
-				WordMLParser.setControls(parser, WordMLParser.getDocDefaultsControls());
+				WordMLParser.setControls(parser, WordMLParser.docDefaultsMap);
 			}
 
 			internal override void endElement(WordMLParser parser, string name)
@@ -150,7 +150,7 @@ namespace net.obteren.format.wordml
 			{
 				base.startElement(parser, name, attrs);
 				WordMLParser.setGlobalFootnotes(parser, parser.doc.getHeader().getGlobalFootnotes());
-				WordMLParser.setControls(parser, WordMLParser.getSettingsControls());
+				WordMLParser.setControls(parser, WordMLParser.docPrMap);
 			}
 		}
 
@@ -210,7 +210,7 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
-				WordMLParser.setControls(parser, WordMLParser.getDocVarsControls());
+				WordMLParser.setControls(parser, WordMLParser.docVarsMap);
 			}
 		}
 
@@ -290,7 +290,7 @@ namespace net.obteren.format.wordml
 					ElementPict pict = new ElementPict();
 					item.pictOn = pict;
 					item.blockOn = pict;
-					WordMLParser.setControls(parser, WordMLParser.getDrawingControls());
+					WordMLParser.setControls(parser, WordMLParser.drawingMap);
 				}
 				catch (IOException e)
 				{

@@ -111,7 +111,7 @@ namespace net.obteren.format.wordml
                 WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(a), d.getElementBody());
                 // Body type 4 tags paragraphs parsed from here on as footnote content.
                 WordMLParser.ParaStatus.setMode(WordMLParser.getParaStatus(a), 4);
-                WordMLParser.setControls(a, WordMLParser.getFootnoteBodyControls());
+                WordMLParser.setControls(a, WordMLParser.footnoteMap);
             }
 
             internal override void endElement(WordMLParser a, string b)
@@ -134,7 +134,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
             {
-                WordMLParser.setControls(a, WordMLParser.getFootnotePrControls());
+                WordMLParser.setControls(a, WordMLParser.footnotePrMap);
             }
         }
 
@@ -203,7 +203,7 @@ namespace net.obteren.format.wordml
                 // The base handling runs first, then the control set switches to the children of
                 // footnotes.
                 base.startElement(a, b, c);
-                WordMLParser.setControls(a, WordMLParser.getFootnotesControls());
+                WordMLParser.setControls(a, WordMLParser.footnotesMap);
             }
         }
 
@@ -398,7 +398,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
             {
-                WordMLParser.setControls(a, WordMLParser.getGraphicControls());
+                WordMLParser.setControls(a, WordMLParser.graphicMap);
             }
         }
 
@@ -414,7 +414,7 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser a, string b, OfficeMLAttributes c)
             {
-                WordMLParser.setControls(a, WordMLParser.getGraphicDataControls());
+                WordMLParser.setControls(a, WordMLParser.graphicDataMap);
             }
         }
 

@@ -195,7 +195,7 @@ namespace net.obteren.format.wordml
                 blockOn.w10Wrap = net.obteren.document.element.drawing.WrapProperty.dupWithAnchorX(blockOn.w10Wrap, blockOn.positionHorizontalRelative.getValue());
                 // Switches to the child controls so the nested align and offset text reach the
                 // horizontal handlers.
-                WordMLParser.setControls(parser, WordMLParser.getPositionHControls());
+                WordMLParser.setControls(parser, WordMLParser.positionHMap);
             }
         }
 
@@ -250,7 +250,7 @@ namespace net.obteren.format.wordml
                 // Mirrors the horizontal case: the vertical relative position is set first,
                 // because the anchor byte is read from it.
                 blockOn.w10Wrap = net.obteren.document.element.drawing.WrapProperty.dupWithAnchorY(blockOn.w10Wrap, blockOn.positionVerticalRelative.getValue());
-                WordMLParser.setControls(parser, WordMLParser.getPositionVControls());
+                WordMLParser.setControls(parser, WordMLParser.positionVMap);
             }
         }
 
@@ -306,7 +306,7 @@ namespace net.obteren.format.wordml
                 {
                     WordMLParser.ParaStatus.setParaOn(WordMLParser.getParaStatus(parser), new net.obteren.document.element.ElementPara());
                 }
-                WordMLParser.setControls(parser, WordMLParser.getPPrControls());
+                WordMLParser.setControls(parser, WordMLParser.pPrMap);
                 WordMLParser.ParaStatus.setInParaProps(WordMLParser.getParaStatus(parser), true);
                 // Run properties are saved and redirected to the bullet run properties so run
                 // settings inside this block apply to the list bullet; endElement restores the

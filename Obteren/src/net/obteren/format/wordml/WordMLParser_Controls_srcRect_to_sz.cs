@@ -270,7 +270,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
 			{
 				// Child elements of stretch are handled by a separate control set selected here.
-				WordMLParser.setControls(wordMLParser, WordMLParser.stretchControls());
+				WordMLParser.setControls(wordMLParser, WordMLParser.stretchMap);
 			}
 
 			[Throws(new string[]
@@ -558,7 +558,7 @@ namespace net.obteren.format.wordml
 					// as "0", clears it.
 					WordMLParser.getCurrentStyle(wordMLParser).setCustom(value2.Equals("1") || value2.Equals("true"));
 				}
-				WordMLParser.setControls(wordMLParser, WordMLParser.styleControls());
+				WordMLParser.setControls(wordMLParser, WordMLParser.styleMap);
 				// The style's paragraph properties are pushed onto the front of the stack here and
 				// popped in endElement, so each style element must be balanced by exactly one end.
 				WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(wordMLParser)).addFirst(WordMLParser.getCurrentStyle(wordMLParser).getParaProps());
@@ -710,7 +710,7 @@ namespace net.obteren.format.wordml
 			})]
 			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
 			{
-				WordMLParser.setControls(wordMLParser, WordMLParser.stylesControls());
+				WordMLParser.setControls(wordMLParser, WordMLParser.stylesMap);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -307,7 +307,7 @@ namespace net.obteren.format.wordml
                 // The textbox cursor is pushed last, after every attribute has been applied, so
                 // nested content is parsed in textbox context. A missing textboxOn returns early
                 // and pushes nothing.
-                WordMLParser.setControls(parser, WordMLParser.getTextboxCursor());
+                WordMLParser.setControls(parser, WordMLParser.textboxMap);
             }
         }
 
@@ -455,7 +455,7 @@ namespace net.obteren.format.wordml
             {
                 // The cell cursor is pushed before the row is created, so the cell elements that
                 // follow are handled inside this row.
-                WordMLParser.setControls(parser, WordMLParser.getCellCursor());
+                WordMLParser.setControls(parser, WordMLParser.trMap);
                 // The row is sized from the table's true column count at the time it opens. It is
                 // added to the table at once, so it is part of the table even before its cells are
                 // filled.
