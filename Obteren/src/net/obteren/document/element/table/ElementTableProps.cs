@@ -162,13 +162,11 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public virtual void deleteColumn(int indCol)
 		{
-			bool flag = gridCols.size() > indCol;
-			if (flag)
+			if (gridCols.size() > indCol)
 			{
 				gridCols.remove(indCol);
 			}
-			bool flag2 = columnBreaks.size() > indCol;
-			if (flag2)
+			if (columnBreaks.size() > indCol)
 			{
 				columnBreaks.remove(indCol);
 			}
@@ -195,30 +193,25 @@ namespace net.obteren.document.element.table
 		public override void saveCacheValues()
 		{
 			base.saveCacheValues();
-			bool flag = leftMargin == null;
-			if (flag)
+			if (leftMargin == null)
 			{
 				leftMargin = ((cacheLeftMargin != null) ? cacheLeftMargin.getValue() : null);
 			}
-			bool flag2 = autoFit == null;
-			if (flag2)
+			if (autoFit == null)
 			{
 				autoFit = ((cacheAutoFit != null) ? cacheAutoFit.getValue() : null);
 			}
-			bool flag3 = cellSpacing == null;
-			if (flag3)
+			if (cellSpacing == null)
 			{
 				cellSpacing = ((cacheCellSpacing != null) ? cacheCellSpacing.getValue() : null);
 			}
-			bool flag4 = textSpacing == null;
-			if (flag4)
+			if (textSpacing == null)
 			{
 				// Text spacing is cached as the EdgeProperty itself, not wrapped, so it is copied
 				// directly.
 				textSpacing = cacheTextSpacing;
 			}
-			bool flag5 = overlap == null;
-			if (flag5)
+			if (overlap == null)
 			{
 				overlap = ((cacheOverlap != null) ? cacheOverlap.getValue() : null);
 			}
@@ -239,149 +232,124 @@ namespace net.obteren.document.element.table
 			}
 			else
 			{
-				bool flag = o == null || elementTableProps.GetType() != o.GetType();
-				if (flag)
+				if (o == null || elementTableProps.GetType() != o.GetType())
 				{
 					result = false;
 				}
 				else
 				{
-					bool flag2 = !base.equals(o);
-					if (flag2)
+					if (!base.equals(o))
 					{
 						result = false;
 					}
 					else
 					{
 						ElementTableProps elementTableProps2 = (ElementTableProps)o;
-						bool flag3 = leftMargin != null;
-						if (flag3)
+						if (leftMargin != null)
 						{
-							bool flag4 = !leftMargin.equals(elementTableProps2.leftMargin);
-							if (flag4)
+							if (!leftMargin.equals(elementTableProps2.leftMargin))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							bool flag5 = elementTableProps2.leftMargin != null;
-							if (flag5)
+							if (elementTableProps2.leftMargin != null)
 							{
 								return false;
 							}
 						}
-						bool flag6 = autoFit != null;
-						if (flag6)
+						if (autoFit != null)
 						{
-							bool flag7 = !autoFit.equals(elementTableProps2.autoFit);
-							if (flag7)
+							if (!autoFit.equals(elementTableProps2.autoFit))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							bool flag8 = elementTableProps2.autoFit != null;
-							if (flag8)
+							if (elementTableProps2.autoFit != null)
 							{
 								return false;
 							}
 						}
-						bool flag9 = textSpacing != null;
-						if (flag9)
+						if (textSpacing != null)
 						{
-							bool flag10 = !textSpacing.equals(elementTableProps2.textSpacing);
-							if (flag10)
+							if (!textSpacing.equals(elementTableProps2.textSpacing))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							bool flag11 = elementTableProps2.textSpacing != null;
-							if (flag11)
+							if (elementTableProps2.textSpacing != null)
 							{
 								return false;
 							}
 						}
-						bool flag12 = cellSpacing != null;
-						if (flag12)
+						if (cellSpacing != null)
 						{
-							bool flag13 = !cellSpacing.equals(elementTableProps2.cellSpacing);
-							if (flag13)
+							if (!cellSpacing.equals(elementTableProps2.cellSpacing))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							bool flag14 = elementTableProps2.cellSpacing != null;
-							if (flag14)
+							if (elementTableProps2.cellSpacing != null)
 							{
 								return false;
 							}
 						}
-						bool flag15 = style != null;
-						if (flag15)
+						if (style != null)
 						{
-							bool flag16 = !style.Equals(elementTableProps2.style);
-							if (flag16)
+							if (!style.Equals(elementTableProps2.style))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							bool flag17 = elementTableProps2.style != null;
-							if (flag17)
+							if (elementTableProps2.style != null)
 							{
 								return false;
 							}
 						}
-						bool flag18 = ltr != null;
-						if (flag18)
+						if (ltr != null)
 						{
-							bool flag19 = !ltr.equals(elementTableProps2.ltr);
-							if (flag19)
+							if (!ltr.equals(elementTableProps2.ltr))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							bool flag20 = elementTableProps2.ltr != null;
-							if (flag20)
+							if (elementTableProps2.ltr != null)
 							{
 								return false;
 							}
 						}
-						bool flag21 = overlap != null;
-						if (flag21)
+						if (overlap != null)
 						{
-							bool flag22 = !overlap.equals(elementTableProps2.overlap);
-							if (flag22)
+							if (!overlap.equals(elementTableProps2.overlap))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							bool flag23 = elementTableProps2.overlap != null;
-							if (flag23)
+							if (elementTableProps2.overlap != null)
 							{
 								return false;
 							}
 						}
-						bool flag24 = !gridCols.equals(elementTableProps2.gridCols);
-						if (flag24)
+						if (!gridCols.equals(elementTableProps2.gridCols))
 						{
 							result = false;
 						}
 						else
 						{
-							bool flag25 = !columnBreaks.equals(elementTableProps2.columnBreaks);
-							if (flag25)
+							if (!columnBreaks.equals(elementTableProps2.columnBreaks))
 							{
 								result = false;
 							}
@@ -421,28 +389,23 @@ namespace net.obteren.document.element.table
 		public virtual void setDiffAsExplicit(ElementTableProps desiredProperties)
 		{
 			base.setDiffAsExplicit(desiredProperties);
-			bool flag = autoFit == null && isCalculatedAutoFit() != desiredProperties.isCalculatedAutoFit();
-			if (flag)
+			if (autoFit == null && isCalculatedAutoFit() != desiredProperties.isCalculatedAutoFit())
 			{
 				autoFit = Boolean.valueOf(desiredProperties.isCalculatedAutoFit());
 			}
-			bool flag2 = textSpacing == null && !getCalculatedTextSpacing().equals(desiredProperties.getCalculatedTextSpacing());
-			if (flag2)
+			if (textSpacing == null && !getCalculatedTextSpacing().equals(desiredProperties.getCalculatedTextSpacing()))
 			{
 				textSpacing = desiredProperties.getCalculatedTextSpacing();
 			}
-			bool flag3 = cellSpacing == null && getCalculatedCellSpacing() != desiredProperties.getCalculatedCellSpacing();
-			if (flag3)
+			if (cellSpacing == null && getCalculatedCellSpacing() != desiredProperties.getCalculatedCellSpacing())
 			{
 				cellSpacing = Integer.valueOf(desiredProperties.getCalculatedCellSpacing());
 			}
-			bool flag4 = leftMargin == null && getCalculatedLeftMargin() != desiredProperties.getCalculatedLeftMargin();
-			if (flag4)
+			if (leftMargin == null && getCalculatedLeftMargin() != desiredProperties.getCalculatedLeftMargin())
 			{
 				leftMargin = Integer.valueOf(desiredProperties.getCalculatedLeftMargin());
 			}
-			bool flag5 = overlap == null && isCalculatedOverlap() != desiredProperties.isCalculatedOverlap();
-			if (flag5)
+			if (overlap == null && isCalculatedOverlap() != desiredProperties.isCalculatedOverlap())
 			{
 				overlap = Boolean.valueOf(desiredProperties.isCalculatedOverlap());
 			}
@@ -636,8 +599,7 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public virtual void setTextSpacing(Integer left, Integer top, Integer right, Integer bottom)
 		{
-			bool flag = textSpacing == null;
-			if (flag)
+			if (textSpacing == null)
 			{
 				textSpacing = new EdgeProperty(left, top, right, bottom);
 			}
@@ -654,18 +616,15 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public override DocHeader getDocHeader()
 		{
-			bool flag = parent != null;
-			if (flag)
+			if (parent != null)
 			{
 				Document document = (Document)parent.getParentOfType(0);
-				bool flag2 = document != null;
-				if (flag2)
+				if (document != null)
 				{
 					return document.getHeader();
 				}
 				ElementSection elementSection = (ElementSection)parent.getParentOfType(20);
-				bool flag3 = elementSection != null;
-				if (flag3)
+				if (elementSection != null)
 				{
 					return elementSection.findDocHeader();
 				}
