@@ -76,38 +76,34 @@ namespace net.obteren.document
 					}
 					else
 					{
-						bool flag = (this.numStyleLink == null) ? true : false;
-						bool flag2 = (paraList.numStyleLink == null) ? true : false;
-						bool result5 = flag != flag2;
+						bool numStyleLinkNull = (this.numStyleLink == null) ? true : false;
+						bool otherNumStyleLinkNull = (paraList.numStyleLink == null) ? true : false;
+						bool result5 = numStyleLinkNull != otherNumStyleLinkNull;
 						if (result5)
 						{
 							result2 = false;
 						}
 						else
 						{
-							bool flag3 = this.numStyleLink != null;
-							if (flag3)
+							if (this.numStyleLink != null)
 							{
-								bool flag4 = !java.lang.String.instancehelper_equals(this.numStyleLink, paraList.numStyleLink);
-								if (flag4)
+								if (!java.lang.String.instancehelper_equals(this.numStyleLink, paraList.numStyleLink))
 								{
 									return false;
 								}
 							}
-							bool flag5 = (this.styleLink == null) ? true : false;
-							bool flag6 = (paraList.styleLink == null) ? true : false;
-							bool result6 = flag5 != flag6;
+							bool styleLinkNull = (this.styleLink == null) ? true : false;
+							bool otherStyleLinkNull = (paraList.styleLink == null) ? true : false;
+							bool result6 = styleLinkNull != otherStyleLinkNull;
 							if (result6)
 							{
 								result2 = false;
 							}
 							else
 							{
-								bool flag7 = this.styleLink != null;
-								if (flag7)
+								if (this.styleLink != null)
 								{
-									bool flag8 = !java.lang.String.instancehelper_equals(this.styleLink, paraList.styleLink);
-									if (flag8)
+									if (!java.lang.String.instancehelper_equals(this.styleLink, paraList.styleLink))
 									{
 										return false;
 									}
@@ -151,13 +147,11 @@ namespace net.obteren.document
 		// as equal.
 		public virtual int compareTo(object obj2)
 		{
-			bool flag = obj2 == null;
-			if (flag)
+			if (obj2 == null)
 			{
 				throw new NullPointerException();
 			}
-			bool flag2 = !(obj2 is ParaList);
-			if (flag2)
+			if (!(obj2 is ParaList))
 			{
 				throw new ClassCastException();
 			}
@@ -165,16 +159,15 @@ namespace net.obteren.document
 			// Subtracting ids can overflow when they lie far apart, e.g. int.MinValue minus 1,
 			// which flips the sign.
 			int num = this.id - paraList.id;
-			bool flag3 = num != 0;
+			bool idsDiffer = num != 0;
 			int result;
-			if (flag3)
+			if (idsDiffer)
 			{
 				result = num;
 			}
 			else
 			{
-				bool flag4 = this.name == null || paraList.name == null;
-				if (flag4)
+				if (this.name == null || paraList.name == null)
 				{
 					result = 0;
 				}
@@ -221,8 +214,7 @@ namespace net.obteren.document
 			string text = Integer.toHexString(this.templateId);
 			while (text.Length < 8)
 			{
-				bool flag = text.Length > 0 && text[0] == -1;
-				if (flag)
+				if (text.Length > 0 && text[0] == -1)
 				{
 					text = new StringBuilder().append("-0").append(text.Substring(1)).toString();
 				}
