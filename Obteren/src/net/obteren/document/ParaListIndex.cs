@@ -61,12 +61,10 @@ namespace net.obteren.document
 			}
 			else
 			{
-				bool flag2 = ind < this.getMergedNumSublist(list) && this.getMergedSublist(ind, list) != null;
-				if (flag2)
+				if (ind < this.getMergedNumSublist(list) && this.getMergedSublist(ind, list) != null)
 				{
 					ParaSubList paraSubList = this.getMergedSublist(ind, list);
-					bool flag3 = !paraSubList.getStartAt().isSet() && ind < list.getNumSublist() && list.getSublist(ind) != null && list.getSublist(ind).getStartAt().isSet();
-					if (flag3)
+					if (!paraSubList.getStartAt().isSet() && ind < list.getNumSublist() && list.getSublist(ind) != null && list.getSublist(ind).getStartAt().isSet())
 					{
 						result = list.getSublist(ind).getStartAt().getValue();
 					}
@@ -157,8 +155,7 @@ namespace net.obteren.document
 			{
 				this.startOverride.add(null);
 			}
-			bool flag = this.startOverride.size() == level;
-			if (flag)
+			if (this.startOverride.size() == level)
 			{
 				this.startOverride.add(Integer.valueOf(number));
 			}
