@@ -189,7 +189,6 @@ namespace net.obteren.document
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public TextDirection(TextDirection src)
 		{
-			TextDirection textDirection = this;
 			// Copies all three fields; src must not be null.
 			this.angle = src.angle;
 			this.bottomUp = src.bottomUp;
@@ -208,12 +207,9 @@ namespace net.obteren.document
 		})]
 		public TextDirection(int angle, bool charsRotated, bool bottomUp)
 		{
-			bool flag = charsRotated;
-			TextDirection textDirection = this;
-			bool flag2 = bottomUp;
 			this.angle = angle;
-			this.charsRotated = flag;
-			this.bottomUp = flag2;
+			this.charsRotated = charsRotated;
+			this.bottomUp = bottomUp;
 		}
 		[LineNumberTable(new byte[]
 		{
@@ -251,7 +247,6 @@ namespace net.obteren.document
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public TextDirection(int direction)
 		{
-			TextDirection textDirection = this;
 			// Each case sets all three fields so that getWordMLDirection on the result returns the
 			// same code passed in.
 			switch (direction)
