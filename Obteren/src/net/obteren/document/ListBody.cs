@@ -317,7 +317,6 @@ namespace net.obteren.document
         /// </summary>
         public virtual RectangleInt calcRectangle(ElementLine lineOn, int breakIndex, bool ignoreLeading)
         {
-            int num1 = ignoreLeading ? 1 : 0;
             RectangleInt rectangleInt = null;
             ElementChar elementChar = null;
             var listIterator = this.listIterator(breakIndex);
@@ -338,10 +337,10 @@ namespace net.obteren.document
                         if (rectangleInt == null)
                         {
                             rectangleInt = new RectangleInt(elementPara.getRect());
-                            if (num1 != 0)
+                            if (ignoreLeading)
                                 rectangleInt.height -= elementPara.getLeading();
                         }
-                        else if (num1 == 0)
+                        else if (!ignoreLeading)
                         {
                             rectangleInt.applyUnionIgnoreNull(elementPara.getRect());
                         }
@@ -379,7 +378,7 @@ namespace net.obteren.document
                             elementText.getYPos() - lineOn.getLineAscent());
                         rectangleInt.setBottom(Math.max(rectangleInt.getBottom(),
                             elementText.getYPos() + lineOn.getDescent() +
-                            (num1 == 0 ? lineOn.getLeading() : 0)));
+                            (!ignoreLeading ? lineOn.getLeading() : 0)));
                         break;
                     case 15:
                         ElementTable elementTable = (ElementTable)element;
@@ -400,7 +399,7 @@ namespace net.obteren.document
                 {
                     var elementBody = ((IElementBody)element).getElementBody();
                     RectangleInt r =
-                        elementBody.calcRectangle(lineOn, 0, num1 != 0);
+                        elementBody.calcRectangle(lineOn, 0, ignoreLeading);
                     if (rectangleInt == null)
                         rectangleInt = r;
                     else
@@ -781,7 +780,7 @@ namespace net.obteren.document
                         // If the last row broke inside itself, the first real row on the next page
                         // is the rest of that same row. It is skipped rather than added a second
                         // time.
-                        bool flag2 = elementTable1.getLastRow().isBreakWithin();
+                        bool lastRowBreaksWithin = elementTable1.getLastRow().isBreakWithin();
                         while (table.getNextPage() != null)
                         {
                             table = table.getNextPage();
@@ -794,19 +793,19 @@ namespace net.obteren.document
                             }
                             if (index < table.getNumRows())
                             {
-                                if (flag2)
+                                if (lastRowBreaksWithin)
                                 {
-                                    flag2 = table.getRow(index).isBreakWithin();
+                                    lastRowBreaksWithin = table.getRow(index).isBreakWithin();
                                     // The flag is read from the skipped row, so a row that spans
                                     // three pages is handled the same way.
                                     ++index;
                                 }
                                 else
-                                    flag2 = table.getRow(index).isBreakWithin();
+                                    lastRowBreaksWithin = table.getRow(index).isBreakWithin();
                                 for (; index < table.getNumRows(); ++index)
                                 {
                                     ElementRow row = table.getRow(index);
-                                    flag2 = row.isBreakWithin();
+                                    lastRowBreaksWithin = row.isBreakWithin();
                                     elementTable1.addRow(row);
                                 }
                             }
@@ -962,10 +961,10 @@ namespace net.obteren.document
             // The break cleanup covers from two before the starting index up to one past the later
             // of the start and end positions. For example, with a start of 5 and an end of 9, it
             // covers index 3 up to but not including 10.
-            var num4 = Math.max(nextIndex2, tableIterator.nextIndex()) + 1;
-            var tableLevel = Math.max(0, nextIndex2 - 2);
-            var listIterator = tableIterator.getBody().listIterator(tableLevel);
-            while (listIterator.hasNext() && listIterator.nextIndex() < num4)
+            var endIndex = Math.max(nextIndex2, tableIterator.nextIndex()) + 1;
+            var startIndex = Math.max(0, nextIndex2 - 2);
+            var listIterator = tableIterator.getBody().listIterator(startIndex);
+            while (listIterator.hasNext() && listIterator.nextIndex() < endIndex)
             {
                 Element element = (Element)listIterator.next();
                 if (latestElem == null || !(latestElem is ElementBreak) || !(element is ElementBreak))
