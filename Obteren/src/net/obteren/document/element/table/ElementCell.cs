@@ -332,13 +332,10 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public ElementCell(ElementCell src, bool copyBody, bool copyProps, bool applyConditionalFormatting) : base(src)
 		{
-			bool flag = copyBody;
-			bool flag2 = copyProps;
-			bool flag3 = applyConditionalFormatting;
 			isConditionalFormatApplied = false;
 			cfRules = new ArrayList();
-			assign(src, flag, flag2, flag3);
-			if (!flag)
+			assign(src, copyBody, copyProps, applyConditionalFormatting);
+			if (!copyBody)
 			{
 				body = new ListBody(src.getBody().size(), this);
 			}
@@ -352,10 +349,7 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public virtual void assign(ElementCell src, bool copyBody, bool copyProps, bool applyConditionalFormatting)
 		{
-			bool flag = copyProps;
-			bool flag2 = applyConditionalFormatting;
-			bool flag3 = copyBody;
-			if (flag)
+			if (copyProps)
 			{
 				if (props == null)
 				{
@@ -407,11 +401,11 @@ namespace net.obteren.document.element.table
 			cfRules = src.cfRules;
 			// Registers this cell with each of src's conditional-formatting rules, in addition to
 			// sharing the rule list.
-			if (flag2)
+			if (applyConditionalFormatting)
 			{
 				assignCfRules(src);
 			}
-			if (flag3)
+			if (copyBody)
 			{
 				body = src.body.duplicate(this);
 			}
@@ -1202,14 +1196,13 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public virtual void addToLastPara(Collection list)
 		{
-			Collection list2 = list;
 			ListIterator lit = body.listIterator(body.size());
 			while (lit.hasPrevious())
 			{
 				Element elem = (Element)lit.previous();
 				if (elem is ElementPara)
 				{
-					((ElementPara)elem).getElementBody().addAll(list2);
+					((ElementPara)elem).getElementBody().addAll(list);
 					return;
 				}
 			}
