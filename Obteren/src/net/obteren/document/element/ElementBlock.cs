@@ -93,14 +93,14 @@ namespace net.obteren.document.element
             int y = this.getYPos();
             // Only the bare extent is used, without effectExtent, unlike getWidth and getHeight.
             // getTakenPosition adds the effect edges afterwards.
-            int num = this.extent.getWidth();
-            int num2 = this.extent.getHeight();
+            int extentWidth = this.extent.getWidth();
+            int extentHeight = this.extent.getHeight();
             int calculatedRotation = this.getCalculatedRotation();
             bool flag = calculatedRotation == 0;
             RectangleInt result;
             if (flag)
             {
-                result = new RectangleInt(x, y, num, num2);
+                result = new RectangleInt(x, y, extentWidth, extentHeight);
             }
             else
             {
@@ -110,13 +110,13 @@ namespace net.obteren.document.element
                 double radians = (double)java.lang.Math.toRadians(calculatedRotation / (double)ROTATION_MULT_DEGREES);
                 // Absolute values keep the covered width and height positive for every quadrant,
                 // so 135 degrees gives the same box as 45 degrees.
-                double num3 = (double)java.lang.Math.abs(java.lang.Math.sin(radians));
-                double num4 = (double)java.lang.Math.abs(java.lang.Math.cos(radians));
+                double absSin = (double)java.lang.Math.abs(java.lang.Math.sin(radians));
+                double absCos = (double)java.lang.Math.abs(java.lang.Math.cos(radians));
                 // This is the axis-aligned box around the rotated extent. A 100 x 50 block at 45
                 // degrees gives floor(100*0.7071 + 50*0.7071) = 106 for both width and height. At
                 // 90 degrees it gives 50 x 100. Flooring can drop up to one unit.
-                int width = ByteCodeHelper.d2i(java.lang.Math.floor(num * num4 + num2 * num3));
-                int height = ByteCodeHelper.d2i(java.lang.Math.floor(num2 * num4 + num * num3));
+                int width = ByteCodeHelper.d2i(java.lang.Math.floor(extentWidth * absCos + extentHeight * absSin));
+                int height = ByteCodeHelper.d2i(java.lang.Math.floor(extentHeight * absCos + extentWidth * absSin));
                 result = new RectangleInt(x, y, width, height);
             }
             return result;
@@ -221,11 +221,9 @@ namespace net.obteren.document.element
             this.topPercent = new IntProperty(src.topPercent);
             this.border = src.border;
             this.background = src.background;
-            bool flag = deepCopy;
-            if (flag)
+            if (deepCopy)
             {
-                bool flag2 = src.prstGeom != null;
-                if (flag2)
+                if (src.prstGeom != null)
                 {
                     this.prstGeom = new TinyElement(src.prstGeom);
                 }
@@ -233,8 +231,7 @@ namespace net.obteren.document.element
                 {
                     this.prstGeom = null;
                 }
-                bool flag3 = src.shapeOrPic != null;
-                if (flag3)
+                if (src.shapeOrPic != null)
                 {
                     this.shapeOrPic = src.shapeOrPic.duplicate();
                 }
@@ -441,8 +438,7 @@ namespace net.obteren.document.element
             // With no margin yet, a new edge set is built from the four values. Otherwise,
             // dupWithOverrides derives a replacement from the existing margin, so the old
             // EdgeProperty object is not changed in place.
-            bool flag = this.margin == null;
-            if (flag)
+            if (this.margin == null)
             {
                 this.margin = new EdgeProperty(left, top, right, bottom);
             }
@@ -562,8 +558,7 @@ namespace net.obteren.document.element
             }
             else
             {
-                bool flag2 = o == null;
-                if (flag2)
+                if (o == null)
                 {
                     result = false;
                 }
@@ -571,8 +566,7 @@ namespace net.obteren.document.element
                 {
                     // The runtime types must match exactly, so two blocks of different subclasses
                     // are never equal, even with identical fields.
-                    bool flag3 = base.GetType() != o.GetType();
-                    if (flag3)
+                    if (base.GetType() != o.GetType())
                     {
                         result = false;
                     }
@@ -661,13 +655,11 @@ namespace net.obteren.document.element
             // their values.
             Integer width = Integer.valueOf(this.extent.getWidth());
             Integer height = Integer.valueOf(this.extent.getHeight());
-            bool flag = width != null;
-            if (flag)
+            if (width != null)
             {
                 width = Integer.valueOf(Element.scaleWidth(width.intValue(), pct));
             }
-            bool flag2 = height != null;
-            if (flag2)
+            if (height != null)
             {
                 height = Integer.valueOf(Element.scaleWidth(height.intValue(), pct));
             }
