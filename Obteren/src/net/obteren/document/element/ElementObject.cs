@@ -244,23 +244,19 @@ namespace net.obteren.document.element
 				// The OLEObject node is assumed present; without it the casts yield null and the
 				// next attribute write throws.
 				TinyElement tinyElement = (TinyElement)tinyDocument.selectSingleNode(ElementObject.docxNamespaces, "/w:object/o:OLEObject");
-				bool flag = !StringUtils.isNullOrEmpty(this.getTypeObject());
-				if (flag)
+				if (!StringUtils.isNullOrEmpty(this.getTypeObject()))
 				{
 					tinyElement.addAttribute("Type", this.getTypeObject());
 				}
-				bool flag2 = !StringUtils.isNullOrEmpty(this.getProgID());
-				if (flag2)
+				if (!StringUtils.isNullOrEmpty(this.getProgID()))
 				{
 					tinyElement.addAttribute("ProgID", this.getProgID());
 				}
-				bool flag3 = !StringUtils.isNullOrEmpty(this.getShapeId());
-				if (flag3)
+				if (!StringUtils.isNullOrEmpty(this.getShapeId()))
 				{
 					tinyElement.addAttribute("ShapeID", this.getShapeId());
 				}
-				bool flag4 = !StringUtils.isNullOrEmpty(this.getObjectID());
-				if (flag4)
+				if (!StringUtils.isNullOrEmpty(this.getObjectID()))
 				{
 					tinyElement.addAttribute("ObjectID", this.getObjectID());
 				}
@@ -270,17 +266,14 @@ namespace net.obteren.document.element
 				// The shape and its image data are optional, so each is null-checked before it is
 				// written.
 				TinyElement tinyElement2 = (TinyElement)tinyDocument.selectSingleNode(ElementObject.docxNamespaces, "/w:object/v:shape");
-				bool flag5 = tinyElement2 != null;
-				if (flag5)
+				if (tinyElement2 != null)
 				{
-					bool flag6 = !StringUtils.isNullOrEmpty(this.getShapeId());
-					if (flag6)
+					if (!StringUtils.isNullOrEmpty(this.getShapeId()))
 					{
 						tinyElement2.addAttribute("id", this.getShapeId());
 					}
 					TinyElement tinyElement3 = (TinyElement)tinyDocument.selectSingleNode(ElementObject.docxNamespaces, "/w:object/v:shape/v:imagedata");
-					bool flag7 = tinyElement3 != null && !StringUtils.isNullOrEmpty(this.getId());
-					if (flag7)
+					if (tinyElement3 != null && !StringUtils.isNullOrEmpty(this.getId()))
 					{
 						tinyElement3.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getId());
 					}
@@ -360,19 +353,18 @@ namespace net.obteren.document.element
 				stringBuilder.insert(0, id[num]);
 				num--;
 			}
-			bool flag = stringBuilder.length() == 0;
-			if (flag)
+			if (stringBuilder.length() == 0)
 			{
 				stringBuilder.append('1');
 			}
-			long num2 = Long.parseLong(stringBuilder.toString()) + 1L;
+			long nextNumber = Long.parseLong(stringBuilder.toString()) + 1L;
 			// Keeps only the prefix before the digits. For an all-digit id the prefix is empty.
 			id = id.Substring(0, num + 1);
-			while (mapIds.containsKey(id + num2))
+			while (mapIds.containsKey(id + nextNumber))
 			{
-				num2 += 1L;
+				nextNumber += 1L;
 			}
-			return id + num2;
+			return id + nextNumber;
 		}
 
 		[LineNumberTable(22)]
