@@ -117,9 +117,9 @@ namespace net.obteren.document.element.drawing
             {
                 log.warn("selectElement(" + content + ", " + xpath + ")", ex);
             }
-            catch (TinyException ex2)
+            catch (TinyException ex)
             {
-                log.warn("selectElement(" + content + ", " + xpath + ")", ex2);
+                log.warn("selectElement(" + content + ", " + xpath + ")", ex);
             }
             return tinyElement;
         }
@@ -134,26 +134,26 @@ namespace net.obteren.document.element.drawing
         [HideFromJava]
         public virtual double getScaleX(ElementGroupShape group)
         {
-            int num = 0;
+            int extWidth = 0;
             string xml = group.getProperties().getXml();
             string xpath = "/wpg:grpSpPr/a:xfrm/a:ext";
             TinyElement tinyElement = selectElement(xml, xpath);
             if (tinyElement != null)
             {
-                num = Integer.parseInt(tinyElement.getAttribute("cx"));
+                extWidth = Integer.parseInt(tinyElement.getAttribute("cx"));
             }
-            int num2 = 0;
+            int childExtWidth = 0;
             xpath = "/wpg:grpSpPr/a:xfrm/a:chExt";
             tinyElement = selectElement(xml, xpath);
             if (tinyElement != null)
             {
-                num2 = Integer.parseInt(tinyElement.getAttribute("cx"));
+                childExtWidth = Integer.parseInt(tinyElement.getAttribute("cx"));
             }
             // Group scale is the group's outer extent divided by its child extent. Example: ext cx
             // 2000000 over chExt cx 1000000 gives 2.0, so a child 500000 wide draws 1000000 wide.
             // If chExt is missing the divisor stays 0, and the floating division yields infinity
             // or NaN rather than throwing.
-            return num / (double)num2;
+            return extWidth / (double)childExtWidth;
         }
 
         [Modifiers(Modifiers.Public | Modifiers.Super)]
@@ -166,25 +166,25 @@ namespace net.obteren.document.element.drawing
         [HideFromJava]
         public virtual double getScaleY(ElementGroupShape group)
         {
-            int num = 0;
+            int extHeight = 0;
             string xml = group.getProperties().getXml();
             string xpath = "/wpg:grpSpPr/a:xfrm/a:ext";
             TinyElement tinyElement = selectElement(xml, xpath);
             if (tinyElement != null)
             {
-                num = Integer.parseInt(tinyElement.getAttribute("cy"));
+                extHeight = Integer.parseInt(tinyElement.getAttribute("cy"));
             }
-            int num2 = 0;
+            int childExtHeight = 0;
             xpath = "/wpg:grpSpPr/a:xfrm/a:chExt";
             tinyElement = selectElement(xml, xpath);
             if (tinyElement != null)
             {
-                num2 = Integer.parseInt(tinyElement.getAttribute("cy"));
+                childExtHeight = Integer.parseInt(tinyElement.getAttribute("cy"));
             }
             // Same ratio as getScaleX but on the cy attributes. Example: ext cy 900000 over chExt
             // cy 300000 gives 3.0; a missing chExt leaves the divisor 0 and the result is infinity
             // or NaN.
-            return num / (double)num2;
+            return extHeight / (double)childExtHeight;
         }
 
 
@@ -477,9 +477,9 @@ namespace net.obteren.document.element.drawing
             {
                 log.warn("selectElement(" + content + ", " + xpath + ")", ex);
             }
-            catch (java.io.UnsupportedEncodingException ex2)
+            catch (java.io.UnsupportedEncodingException ex)
             {
-                log.warn("selectElement(" + content + ", " + xpath + ")", ex2);
+                log.warn("selectElement(" + content + ", " + xpath + ")", ex);
             }
             return tinyList;
         }
@@ -760,11 +760,11 @@ namespace net.obteren.document.element.drawing
             if (getParent() is ElementGroupShape)
             {
                 ElementGroupShape group = (ElementGroupShape)getParent();
-                double num2 = getScaleX(group);
+                double groupScale = getScaleX(group);
                 // Child extents are in the group's child coordinate space, so they are multiplied
                 // by the group scale to get the drawn width. d2i truncates toward zero, so 333.9
                 // becomes 333.
-                num = ByteCodeHelper.d2i(num * num2);
+                num = ByteCodeHelper.d2i(num * groupScale);
             }
             return num;
         }
@@ -781,10 +781,10 @@ namespace net.obteren.document.element.drawing
             int num = getExtent().getHeight();
             if (getParent() is ElementGroupShape group)
             {
-                double num2 = getScaleY(group);
+                double groupScale = getScaleY(group);
                 // Scales the child-space height into the group's outer space; d2i truncates toward
                 // zero, so a NaN scale gives 0.
-                num = ByteCodeHelper.d2i(num * num2);
+                num = ByteCodeHelper.d2i(num * groupScale);
             }
             return num;
         }
@@ -913,16 +913,16 @@ namespace net.obteren.document.element.drawing
                 tinyElement = selectElement(properties.getXml(), text + "a:alpha");
                 if (tinyElement != null)
                 {
-                    string text2 = tinyElement.getAttribute("val");
-                    float num;
-                    if (text2.EndsWith("%"))
+                    string alphaValue = tinyElement.getAttribute("val");
+                    float alphaPercent;
+                    if (alphaValue.EndsWith("%"))
                     {
-                        text2 = text2.Substring(0, text2.Length - 1);
-                        num = Float.parseFloat(text2);
+                        alphaValue = alphaValue.Substring(0, alphaValue.Length - 1);
+                        alphaPercent = Float.parseFloat(alphaValue);
                     }
                     else
                     {
-                        num = Float.parseFloat(text2) / 1000f;
+                        alphaPercent = Float.parseFloat(alphaValue) / 1000f;
                     }
                     // Alpha is read either as a percentage with "%" or in thousandths of a
                     // percent, then mapped onto 0..255. Example: "50%" gives 50, and "50000" gives
@@ -946,21 +946,21 @@ namespace net.obteren.document.element.drawing
                     if (tinyElement != null)
                     {
                         TRAP.trap();
-                        string text3 = tinyElement.getAttribute("val");
-                        float num2;
-                        if (text3.EndsWith("%"))
+                        string alphaValue = tinyElement.getAttribute("val");
+                        float alphaPercent;
+                        if (alphaValue.EndsWith("%"))
                         {
-                            text3 = text3.Substring(0, text3.Length - 1);
-                            num2 = Float.parseFloat(text3);
+                            alphaValue = alphaValue.Substring(0, alphaValue.Length - 1);
+                            alphaPercent = Float.parseFloat(alphaValue);
                         }
                         else
                         {
-                            num2 = Float.parseFloat(text3) / 1000f;
+                            alphaPercent = Float.parseFloat(alphaValue) / 1000f;
                         }
-                        TRAP.trap(num2 != 0f);
+                        TRAP.trap(alphaPercent != 0f);
                         // Same percentage-to-byte mapping as for the direct fill: 100000 gives
                         // 100, which becomes 255.
-                        drawingColorProperty = drawingColorProperty.dupSetAlpha(java.lang.Math.round(num2 * 255f / 100f));
+                        drawingColorProperty = drawingColorProperty.dupSetAlpha(java.lang.Math.round(alphaPercent * 255f / 100f));
                     }
                     return drawingColorProperty.getRgbColor(getTheme(), null).getJavaColor();
                 }
