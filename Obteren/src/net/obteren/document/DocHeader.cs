@@ -462,9 +462,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 159, 21, 68, 134, 112, 102, 107, 103, 103, 103, 141, 107, 102, 107, 103, 103, 103, 141, 102, 107, 103, 103, 103, 237, 69, 109, 102, 107, 103, 107, 136, 109, 102, 107, 103, 107, 136, 109, 102, 107, 103, 107, 136, 109, 102, 107, 103, 107, 168, 112, 104, 107, 103, 103, 113, 99, 114, 114, 231, 69, 127, 3, 117, 103, 117, 104, 238, 60, 232, 74, 118, 110, 170, 100, 112, 110, 135, 226, 69, 111 })]
 		public virtual void headerComplete(bool knowIsComplete, int defFontSize, bool isChildDoc)
 		{
-			int num = knowIsComplete ? 1 : 0;
-			int num2 = isChildDoc ? 1 : 0;
-			if (num != 0)
+			if (knowIsComplete)
 			{
 				// Font number 0 is reserved for Times New Roman so that getFont(-1) and
 				// getDefaultFont resolve to it. Docx templates also get Calibri as 1 and Arial as
@@ -539,9 +537,8 @@ namespace net.obteren.document
 					paraStyle.setNum(0);
 					paraStyle.setDefaultStyle(true);
 					paraStyle.getParaProps().setStyle(paraStyle.getId());
-					int num3 = defFontSize;
-					paraStyle.getRunProps().setFontSize(global::java.lang.Integer.valueOf(num3));
-					paraStyle.getRunProps().setFontSizeCs(global::java.lang.Integer.valueOf(num3));
+					paraStyle.getRunProps().setFontSize(global::java.lang.Integer.valueOf(defFontSize));
+					paraStyle.getRunProps().setFontSizeCs(global::java.lang.Integer.valueOf(defFontSize));
 					addStyle(paraStyle);
 				}
 			}
@@ -549,7 +546,7 @@ namespace net.obteren.document
 			// matches the theme array. They have no number (0 unless FontAttributes says
 			// otherwise) and no charset. The merge loop below can then fold them into existing
 			// entries.
-			if (num2 != 0 && this.theme.getFontMajor() != null && this.theme.getFontMajor().Length > 0)
+			if (isChildDoc && this.theme.getFontMajor() != null && this.theme.getFontMajor().Length > 0)
 			{
 				for (int i = this.theme.getFontMajor().Length - 1; i >= 0; i += -1)
 				{
@@ -580,7 +577,7 @@ namespace net.obteren.document
 			}
 			// This must run after the font list is final. It checks each script region of the base
 			// run properties against the list that is actually present.
-			this.checkFont(charProps, num2 != 0);
+			this.checkFont(charProps, isChildDoc);
 		}
 
 		// Copies the font, so the caller's object is never stored. A number the font already
@@ -904,12 +901,11 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 157, 23, 99, 99, 140, 98, 119, 108, 99, 124, 130, 118, 99, 226, 69, 110, 162, 100, 133, 117 })]
 		public virtual int addPicture(string filename, int bitmapType, byte[] data, bool isLink)
 		{
-			int num = isLink ? 1 : 0;
 			if (filename != null)
 			{
 				filename = global::java.lang.String.instancehelper_replace(filename, '\\', '/');
 			}
-			int num2 = 0;
+			int pictIndex = 0;
 			global::java.util.Iterator iterator = pictCache.iterator();
 			while (iterator.hasNext())
 			{
@@ -918,7 +914,7 @@ namespace net.obteren.document
 				{
 					if (global::java.lang.String.instancehelper_equals(filename, pictData.getTargetName()) && global::java.util.Arrays.equals(data, global::net.obteren.document.DocHeader.PictData.accessData(pictData)))
 					{
-						return num2;
+						return pictIndex;
 					}
 					// Another picture already uses this short file name but has different bytes.
 					// The name is dropped so the new entry is added unnamed, and
@@ -932,12 +928,12 @@ namespace net.obteren.document
 				}
 				else if (global::java.util.Arrays.equals(data, global::net.obteren.document.DocHeader.PictData.accessData(pictData)))
 				{
-					return num2;
+					return pictIndex;
 				}
-				num2++;
+				pictIndex++;
 				continue;
 			}
-			pictCache.add(new global::net.obteren.document.DocHeader.PictData(filename, bitmapType, data, num != 0));
+			pictCache.add(new global::net.obteren.document.DocHeader.PictData(filename, bitmapType, data, isLink));
 			// The new picture is always appended at the end, so its index is size - 1. Indexes
 			// already handed out never shift.
 			return pictCache.size() - 1;
@@ -1043,12 +1039,9 @@ namespace net.obteren.document
 		[LineNumberTable(190)]
 		public virtual int nextPictNum()
 		{
-			global::net.obteren.document.DocHeader docHeader = this;
-			int num = docHeader.picNum;
-			global::net.obteren.document.DocHeader docHeader2 = docHeader;
-			int num2 = num;
-			docHeader2.picNum = num + 1;
-			return num2;
+			int pictNum = this.picNum;
+			this.picNum = pictNum + 1;
+			return pictNum;
 		}
 
 		[LineNumberTable(new byte[] { 160, 90, 115 })]
@@ -1359,27 +1352,27 @@ namespace net.obteren.document
 		public virtual int dupListIndex(int index)
 		{
 			global::net.obteren.document.ParaListIndex listIndex = this.getListIndex(index);
-			int num = 1;
-			int num2 = 1;
+			int newId = 1;
+			int newIndex = 1;
 			global::java.util.Iterator iterator = listIndexMap.values().iterator();
 			while (iterator.hasNext())
 			{
 				global::net.obteren.document.ParaListIndex paraListIndex = (global::net.obteren.document.ParaListIndex)iterator.next();
-				num = global::java.lang.Math.max(num, paraListIndex.getId() + 1);
-				num2 = global::java.lang.Math.max(num2, paraListIndex.getIndex() + 1);
+				newId = global::java.lang.Math.max(newId, paraListIndex.getId() + 1);
+				newIndex = global::java.lang.Math.max(newIndex, paraListIndex.getIndex() + 1);
 				continue;
 			}
 			global::net.obteren.document.ParaListIndex paraListIndex2 = new net.obteren.document.ParaListIndex(listIndex);
-			paraListIndex2.setId(num);
-			paraListIndex2.setIndex(num2);
+			paraListIndex2.setId(newId);
+			paraListIndex2.setIndex(newIndex);
 			listIndexMap.put(java.lang.Integer.valueOf(paraListIndex2.getIndex()), paraListIndex2);
 			maxListIndexInUse = global::java.lang.Math.max(maxListIndexInUse, paraListIndex2.getIndex());
 			global::net.obteren.document.ParaList listByIndex = this.getListByIndex(index);
 			global::net.obteren.document.ParaList paraList = new net.obteren.document.ParaList(this, listByIndex);
-			paraList.setId(num);
+			paraList.setId(newId);
 			listMap.put(java.lang.Integer.valueOf(paraList.getId()), paraList);
 			maxListIdInUse = global::java.lang.Math.max(maxListIdInUse, paraList.getId());
-			return num2;
+			return newIndex;
 		}
 
 		// With reuseDups, an entry with the same id and index is reused. Otherwise the caller's
@@ -1828,46 +1821,46 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 166, 251, 123, 155, 98, 98, 126, 110, 110, 110, 127, 9, 131, 127, 16, 119, 101, 99, 163, 127, 16, 119, 101, 99, 163, 133, 111, 109, 105, 127, 25, 127, 2, 127, 2, 117, 122, 163 })]
 		public virtual global::net.obteren.document.ParaStyle getStyleTOC(int level)
 		{
-			string str = new java.lang.StringBuilder().append("toc").append(level).toString();
-			string str2 = new java.lang.StringBuilder().append("toc ").append(level).toString();
+			string tocName = new java.lang.StringBuilder().append("toc").append(level).toString();
+			string tocSpacedName = new java.lang.StringBuilder().append("toc ").append(level).toString();
 			global::net.obteren.document.ParaStyle paraStyle = null;
-			int num = 0;
+			int deepestLevel = 0;
 			global::java.util.Iterator iterator = styleMap.values().iterator();
 			while (iterator.hasNext())
 			{
 				global::net.obteren.document.ParaStyle paraStyle2 = (global::net.obteren.document.ParaStyle)iterator.next();
-				string text = global::java.lang.String.instancehelper_toLowerCase(paraStyle2.getId());
-				string text2 = global::java.lang.String.instancehelper_toLowerCase(paraStyle2.getName());
-				if (global::java.lang.String.instancehelper_equals(text, str) || global::java.lang.String.instancehelper_equals(text, str2) || global::java.lang.String.instancehelper_equals(text2, str) || global::java.lang.String.instancehelper_equals(text2, str2))
+				string lowerId = global::java.lang.String.instancehelper_toLowerCase(paraStyle2.getId());
+				string lowerName = global::java.lang.String.instancehelper_toLowerCase(paraStyle2.getName());
+				if (global::java.lang.String.instancehelper_equals(lowerId, tocName) || global::java.lang.String.instancehelper_equals(lowerId, tocSpacedName) || global::java.lang.String.instancehelper_equals(lowerName, tocName) || global::java.lang.String.instancehelper_equals(lowerName, tocSpacedName))
 				{
 					return paraStyle2;
 				}
 				// Only a single trailing digit is parsed, so "toc 10" counts as level 0, and the
 				// length check caps ids at 5 characters.
-				if (global::java.lang.String.instancehelper_startsWith(text, "toc") && global::java.lang.String.instancehelper_length(text) <= 5 && global::java.lang.Character.isDigit(global::java.lang.String.instancehelper_charAt(text, global::java.lang.String.instancehelper_length(text) - 1)))
+				if (global::java.lang.String.instancehelper_startsWith(lowerId, "toc") && global::java.lang.String.instancehelper_length(lowerId) <= 5 && global::java.lang.Character.isDigit(global::java.lang.String.instancehelper_charAt(lowerId, global::java.lang.String.instancehelper_length(lowerId) - 1)))
 				{
-					int num2 = global::java.lang.Integer.parseInt(global::java.lang.String.instancehelper_substring(text, global::java.lang.String.instancehelper_length(text) - 1));
-					if (num2 > num)
+					int styleLevel = global::java.lang.Integer.parseInt(global::java.lang.String.instancehelper_substring(lowerId, global::java.lang.String.instancehelper_length(lowerId) - 1));
+					if (styleLevel > deepestLevel)
 					{
-						num = num2;
+						deepestLevel = styleLevel;
 						paraStyle = paraStyle2;
 					}
 				}
-				if (!global::java.lang.String.instancehelper_startsWith(text2, "toc"))
+				if (!global::java.lang.String.instancehelper_startsWith(lowerName, "toc"))
 				{
 					continue;
 				}
-				if (global::java.lang.String.instancehelper_length(text2) <= 5 && global::java.lang.Character.isDigit(global::java.lang.String.instancehelper_charAt(text2, global::java.lang.String.instancehelper_length(text2) - 1)))
+				if (global::java.lang.String.instancehelper_length(lowerName) <= 5 && global::java.lang.Character.isDigit(global::java.lang.String.instancehelper_charAt(lowerName, global::java.lang.String.instancehelper_length(lowerName) - 1)))
 				{
-					int num2 = global::java.lang.Integer.parseInt(global::java.lang.String.instancehelper_substring(text2, global::java.lang.String.instancehelper_length(text2) - 1));
-					if (num2 > num)
+					int styleLevel = global::java.lang.Integer.parseInt(global::java.lang.String.instancehelper_substring(lowerName, global::java.lang.String.instancehelper_length(lowerName) - 1));
+					if (styleLevel > deepestLevel)
 					{
-						num = num2;
+						deepestLevel = styleLevel;
 						paraStyle = paraStyle2;
 					}
 				}
 			}
-			if (level == num + 1 && paraStyle != null)
+			if (level == deepestLevel + 1 && paraStyle != null)
 			{
 				global::net.obteren.document.IndentProperty calculatedIndent = paraStyle.getParaProps().getCalculatedIndent();
 				global::net.obteren.document.ParaStyle paraStyle3 = new net.obteren.document.ParaStyle(this, paraStyle);
@@ -1888,25 +1881,25 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 167, 45, 123, 155, 98, 98, 126, 110, 110, 116, 131, 127, 16, 119, 101, 99, 163, 101, 99, 106 })]
 		public virtual global::net.obteren.document.ParaStyle getStyleIndex(int level)
 		{
-			string str = new java.lang.StringBuilder().append("index").append(level).toString();
-			string str2 = new java.lang.StringBuilder().append("index ").append(level).toString();
+			string indexName = new java.lang.StringBuilder().append("index").append(level).toString();
+			string indexSpacedName = new java.lang.StringBuilder().append("index ").append(level).toString();
 			global::net.obteren.document.ParaStyle paraStyle = null;
-			int num = 0;
+			int deepestLevel = 0;
 			global::java.util.Iterator iterator = styleMap.values().iterator();
 			while (iterator.hasNext())
 			{
 				global::net.obteren.document.ParaStyle paraStyle2 = (global::net.obteren.document.ParaStyle)iterator.next();
-				string text = global::java.lang.String.instancehelper_toLowerCase(paraStyle2.getId());
-				if (global::java.lang.String.instancehelper_equals(text, str) || global::java.lang.String.instancehelper_equals(text, str2))
+				string lowerId = global::java.lang.String.instancehelper_toLowerCase(paraStyle2.getId());
+				if (global::java.lang.String.instancehelper_equals(lowerId, indexName) || global::java.lang.String.instancehelper_equals(lowerId, indexSpacedName))
 				{
 					return paraStyle2;
 				}
-				if (global::java.lang.String.instancehelper_startsWith(text, "index") && global::java.lang.String.instancehelper_length(text) <= 7 && global::java.lang.Character.isDigit(global::java.lang.String.instancehelper_charAt(text, global::java.lang.String.instancehelper_length(text) - 1)))
+				if (global::java.lang.String.instancehelper_startsWith(lowerId, "index") && global::java.lang.String.instancehelper_length(lowerId) <= 7 && global::java.lang.Character.isDigit(global::java.lang.String.instancehelper_charAt(lowerId, global::java.lang.String.instancehelper_length(lowerId) - 1)))
 				{
-					int num2 = global::java.lang.Integer.parseInt(global::java.lang.String.instancehelper_substring(text, global::java.lang.String.instancehelper_length(text) - 1));
-					if (num2 > num)
+					int styleLevel = global::java.lang.Integer.parseInt(global::java.lang.String.instancehelper_substring(lowerId, global::java.lang.String.instancehelper_length(lowerId) - 1));
+					if (styleLevel > deepestLevel)
 					{
-						num = num2;
+						deepestLevel = styleLevel;
 						paraStyle = paraStyle2;
 					}
 				}
@@ -2251,28 +2244,28 @@ namespace net.obteren.document
 		{
 			// This assumes existingFilename contains a '.'. With lastIndexOf returning -1, the
 			// substring calls would throw.
-			int num = global::java.lang.String.instancehelper_lastIndexOf(existingFilename, 46);
-			string text = global::java.lang.String.instancehelper_substring(existingFilename, num);
-			string text2 = global::java.lang.String.instancehelper_substring(existingFilename, 0, num);
-			int num2 = 0;
-			string text3;
+			int dotIndex = global::java.lang.String.instancehelper_lastIndexOf(existingFilename, 46);
+			string extension = global::java.lang.String.instancehelper_substring(existingFilename, dotIndex);
+			string baseName = global::java.lang.String.instancehelper_substring(existingFilename, 0, dotIndex);
+			int copyNum = 0;
+			string newFilename;
 			do
 			{
-				text3 = new java.lang.StringBuilder().append(text2).append(num2++).append(text).toString();
+				newFilename = new java.lang.StringBuilder().append(baseName).append(copyNum++).append(extension).toString();
 			}
-			while (this.getEmbed(text3) != null);
+			while (this.getEmbed(newFilename) != null);
 			// The relationship target may be the file name with a different leading path. The part
-			// at the end that matches existingFilename is swapped for the new name. num4 is how
+			// at the end that matches existingFilename is swapped for the new name. extraLength is how
 			// much longer the file name is than the target, and that many leading characters of
 			// the new name are dropped. For example, target "embeddings/obj.bin" and file
-			// "word/embeddings/obj.bin" give num4 = 5, so the target becomes
+			// "word/embeddings/obj.bin" give extraLength = 5, so the target becomes
 			// "embeddings/obj0.bin".
-			int num3 = global::net.obteren.util.StringUtils.matchFromEndLength(relationship.getTarget(), existingFilename);
-			int num4 = global::java.lang.Math.max(0, global::java.lang.String.instancehelper_length(existingFilename) - global::java.lang.String.instancehelper_length(relationship.getTarget()));
+			int matchLength = global::net.obteren.util.StringUtils.matchFromEndLength(relationship.getTarget(), existingFilename);
+			int extraLength = global::java.lang.Math.max(0, global::java.lang.String.instancehelper_length(existingFilename) - global::java.lang.String.instancehelper_length(relationship.getTarget()));
 			relationship = new net.obteren.format.Relationship(relationship);
-			string target = global::java.lang.String.instancehelper_substring(relationship.getTarget(), 0, global::java.lang.String.instancehelper_length(relationship.getTarget()) - num3);
-			relationship.setTarget(new java.lang.StringBuilder().append(target).append(global::java.lang.String.instancehelper_substring(text3, num4)).toString());
-			return this.addEmbed(text3, data, relationship);
+			string target = global::java.lang.String.instancehelper_substring(relationship.getTarget(), 0, global::java.lang.String.instancehelper_length(relationship.getTarget()) - matchLength);
+			relationship.setTarget(new java.lang.StringBuilder().append(target).append(global::java.lang.String.instancehelper_substring(newFilename, extraLength)).toString());
+			return this.addEmbed(newFilename, data, relationship);
 		}
 
 		[LineNumberTable(2747)]
