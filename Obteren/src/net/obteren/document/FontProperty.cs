@@ -155,10 +155,9 @@ namespace net.obteren.document
 				return false;
 			}
 			FontProperty fontProperty = (FontProperty)o;
-			string text = this.ascii;
-			if (text != null)
+			if (this.ascii != null)
 			{
-				if (!global::java.lang.String.instancehelper_equals(text, fontProperty.ascii))
+				if (!global::java.lang.String.instancehelper_equals(this.ascii, fontProperty.ascii))
 				{
 					return false;
 				}
@@ -167,10 +166,9 @@ namespace net.obteren.document
 			{
 				return false;
 			}
-			string text2 = this.hAnsi;
-			if (text2 != null)
+			if (this.hAnsi != null)
 			{
-				if (!global::java.lang.String.instancehelper_equals(text2, fontProperty.hAnsi))
+				if (!global::java.lang.String.instancehelper_equals(this.hAnsi, fontProperty.hAnsi))
 				{
 					return false;
 				}
@@ -179,10 +177,9 @@ namespace net.obteren.document
 			{
 				return false;
 			}
-			string text3 = this.cs;
-			if (text3 != null)
+			if (this.cs != null)
 			{
-				if (!global::java.lang.String.instancehelper_equals(text3, fontProperty.cs))
+				if (!global::java.lang.String.instancehelper_equals(this.cs, fontProperty.cs))
 				{
 					return false;
 				}
@@ -191,10 +188,9 @@ namespace net.obteren.document
 			{
 				return false;
 			}
-			string text4 = this.eastAsia;
-			if (text4 != null)
+			if (this.eastAsia != null)
 			{
-				if (!global::java.lang.String.instancehelper_equals(text4, fontProperty.eastAsia))
+				if (!global::java.lang.String.instancehelper_equals(this.eastAsia, fontProperty.eastAsia))
 				{
 					return false;
 				}
@@ -203,10 +199,9 @@ namespace net.obteren.document
 			{
 				return false;
 			}
-			string text5 = this.asciiTheme;
-			if (text5 != null)
+			if (this.asciiTheme != null)
 			{
-				if (!global::java.lang.String.instancehelper_equals(text5, fontProperty.asciiTheme))
+				if (!global::java.lang.String.instancehelper_equals(this.asciiTheme, fontProperty.asciiTheme))
 				{
 					return false;
 				}
@@ -215,10 +210,9 @@ namespace net.obteren.document
 			{
 				return false;
 			}
-			string text6 = this.hAnsiTheme;
-			if (text6 != null)
+			if (this.hAnsiTheme != null)
 			{
-				if (!global::java.lang.String.instancehelper_equals(text6, fontProperty.hAnsiTheme))
+				if (!global::java.lang.String.instancehelper_equals(this.hAnsiTheme, fontProperty.hAnsiTheme))
 				{
 					return false;
 				}
@@ -227,10 +221,9 @@ namespace net.obteren.document
 			{
 				return false;
 			}
-			string text7 = this.csTheme;
-			if (text7 != null)
+			if (this.csTheme != null)
 			{
-				if (!global::java.lang.String.instancehelper_equals(text7, fontProperty.csTheme))
+				if (!global::java.lang.String.instancehelper_equals(this.csTheme, fontProperty.csTheme))
 				{
 					return false;
 				}
@@ -239,10 +232,9 @@ namespace net.obteren.document
 			{
 				return false;
 			}
-			string text8 = this.eastAsiaTheme;
-			if (text8 != null)
+			if (this.eastAsiaTheme != null)
 			{
-				if (!global::java.lang.String.instancehelper_equals(text8, fontProperty.eastAsiaTheme))
+				if (!global::java.lang.String.instancehelper_equals(this.eastAsiaTheme, fontProperty.eastAsiaTheme))
 				{
 					return false;
 				}
@@ -253,10 +245,9 @@ namespace net.obteren.document
 			}
 			// hint is the last field, so its result decides the outcome once every string field
 			// has matched.
-			global::java.lang.Integer integer = this.hint;
-			if (integer != null)
+			if (this.hint != null)
 			{
-				return integer.equals(fontProperty.hint);
+				return this.hint.equals(fontProperty.hint);
 			}
 			return fontProperty.hint == null;
 		}
@@ -424,24 +415,15 @@ namespace net.obteren.document
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override int hashCode()
 		{
-			string text = this.ascii;
-			int num = ((text == null) ? 0 : global::java.lang.String.instancehelper_hashCode(text));
-			string text2 = this.hAnsi;
-			int num2 = 31 * num + ((text2 == null) ? 0 : global::java.lang.String.instancehelper_hashCode(text2));
-			string text3 = this.cs;
-			int num3 = 31 * num2 + ((text3 == null) ? 0 : global::java.lang.String.instancehelper_hashCode(text3));
-			string text4 = this.eastAsia;
-			int num4 = 31 * num3 + ((text4 == null) ? 0 : global::java.lang.String.instancehelper_hashCode(text4));
-			string text5 = this.asciiTheme;
-			int num5 = 31 * num4 + ((text5 == null) ? 0 : global::java.lang.String.instancehelper_hashCode(text5));
-			string text6 = this.hAnsiTheme;
-			int num6 = 31 * num5 + ((text6 == null) ? 0 : global::java.lang.String.instancehelper_hashCode(text6));
-			string text7 = this.csTheme;
-			int num7 = 31 * num6 + ((text7 == null) ? 0 : global::java.lang.String.instancehelper_hashCode(text7));
-			string text8 = this.eastAsiaTheme;
-			int num8 = 31 * num7 + ((text8 == null) ? 0 : global::java.lang.String.instancehelper_hashCode(text8));
-			global::java.lang.Integer integer = this.hint;
-			return 31 * num8 + ((integer == null) ? 0 : integer.hashCode());
+			int hash = ((this.ascii == null) ? 0 : global::java.lang.String.instancehelper_hashCode(this.ascii));
+			hash = 31 * hash + ((this.hAnsi == null) ? 0 : global::java.lang.String.instancehelper_hashCode(this.hAnsi));
+			hash = 31 * hash + ((this.cs == null) ? 0 : global::java.lang.String.instancehelper_hashCode(this.cs));
+			hash = 31 * hash + ((this.eastAsia == null) ? 0 : global::java.lang.String.instancehelper_hashCode(this.eastAsia));
+			hash = 31 * hash + ((this.asciiTheme == null) ? 0 : global::java.lang.String.instancehelper_hashCode(this.asciiTheme));
+			hash = 31 * hash + ((this.hAnsiTheme == null) ? 0 : global::java.lang.String.instancehelper_hashCode(this.hAnsiTheme));
+			hash = 31 * hash + ((this.csTheme == null) ? 0 : global::java.lang.String.instancehelper_hashCode(this.csTheme));
+			hash = 31 * hash + ((this.eastAsiaTheme == null) ? 0 : global::java.lang.String.instancehelper_hashCode(this.eastAsiaTheme));
+			return 31 * hash + ((this.hint == null) ? 0 : this.hint.hashCode());
 		}
 
 		// Gives all four regions the same explicit name and clears every theme and the hint. A
