@@ -45,18 +45,18 @@ namespace net.obteren.document.element.excel
             cells = new ArrayList();
             TinyDocument tinyDocument = TinyDocument.loadFromUtf8String(ruleXml);
             TinyElement rootElement = tinyDocument.getRootElement();
-            string[] array = java.lang.String.instancehelper_split(rootElement.getAttribute("sqref"), " ");
-            string text = array[index];
-            string[] array2 = java.lang.String.instancehelper_split(text, ":");
+            string[] sqrefRanges = java.lang.String.instancehelper_split(rootElement.getAttribute("sqref"), " ");
+            string rangeRef = sqrefRanges[index];
+            string[] cellRefs = java.lang.String.instancehelper_split(rangeRef, ":");
             // A single reference such as "B3" becomes a one-cell range whose start and end are
             // both that cell.
-            if (((array2 != null) ? array2.Length : 0) == 1)
+            if (((cellRefs != null) ? cellRefs.Length : 0) == 1)
             {
-                sqref = new ElementWorksheet.CellRange(array2[0], array2[0]);
+                sqref = new ElementWorksheet.CellRange(cellRefs[0], cellRefs[0]);
             }
             else
             {
-                sqref = new ElementWorksheet.CellRange(array2[0], array2[1]);
+                sqref = new ElementWorksheet.CellRange(cellRefs[0], cellRefs[1]);
             }
 
             cfRule = (TinyElement)rootElement
@@ -75,16 +75,16 @@ namespace net.obteren.document.element.excel
         {
             // The minimums start at int.MaxValue and the maximums at -1 so the first counted cell
             // sets all four bounds.
-            int num = int.MaxValue;
-            int num2 = int.MaxValue;
-            int num3 = -1;
-            int num4 = -1;
+            int minCol = int.MaxValue;
+            int minRow = int.MaxValue;
+            int maxCol = -1;
+            int maxRow = -1;
             if (cells.size() == 0)
             {
-                num = sqref.getStart().getX();
-                num2 = sqref.getStart().getY();
-                num3 = sqref.getEnd().getX();
-                num4 = sqref.getEnd().getY();
+                minCol = sqref.getStart().getX();
+                minRow = sqref.getStart().getY();
+                maxCol = sqref.getEnd().getX();
+                maxRow = sqref.getEnd().getY();
             }
             else
             {
@@ -97,48 +97,48 @@ namespace net.obteren.document.element.excel
                     {
                         int calculatedRowIndex = elementCell.getRow().getCalculatedRowIndex();
                         int columnIndex = elementCell.getColumnIndex();
-                        num = java.lang.Math.min(num, columnIndex);
-                        num2 = java.lang.Math.min(num2, calculatedRowIndex);
+                        minCol = java.lang.Math.min(minCol, columnIndex);
+                        minRow = java.lang.Math.min(minRow, calculatedRowIndex);
                         if (table != null)
                         {
                             // With a table, the right and bottom edges are capped to the last cell
                             // of that row and the last row of the table. Only the row of the
                             // current cell sets the column cap.
-                            num3 = java.lang.Math.min(java.lang.Math.max(num3, columnIndex),
+                            maxCol = java.lang.Math.min(java.lang.Math.max(maxCol, columnIndex),
                                 table.getRow(calculatedRowIndex).getTrueNumCells() - 1);
-                            num4 = java.lang.Math.min(java.lang.Math.max(num4, calculatedRowIndex),
+                            maxRow = java.lang.Math.min(java.lang.Math.max(maxRow, calculatedRowIndex),
                                 table.getNumRows() - 1);
                         }
                         else
                         {
-                            num3 = java.lang.Math.max(num3, columnIndex);
-                            num4 = java.lang.Math.max(num4, calculatedRowIndex);
+                            maxCol = java.lang.Math.max(maxCol, columnIndex);
+                            maxRow = java.lang.Math.max(maxRow, calculatedRowIndex);
                         }
                     }
                 }
             }
 
             // No cell was counted, so the range comes from sqref.
-            if (num == int.MaxValue)
+            if (minCol == int.MaxValue)
             {
-                num = sqref.getStart().getX();
-                num2 = sqref.getStart().getY();
-                num3 = sqref.getEnd().getX();
-                num4 = sqref.getEnd().getY();
+                minCol = sqref.getStart().getX();
+                minRow = sqref.getStart().getY();
+                maxCol = sqref.getEnd().getX();
+                maxRow = sqref.getEnd().getY();
             }
 
             // Column and row numbers here are 0-based; the row gets 1 added for the 1-based A1
             // reference.
-            string text = new StringBuilder().append(net.obteren.util.ExcelReference.Cell.createRefCol(num)).append(num2 + 1).toString();
-            string text2 = new StringBuilder().append(net.obteren.util.ExcelReference.Cell.createRefCol(num3)).append(num4 + 1).toString();
+            string startRef = new StringBuilder().append(net.obteren.util.ExcelReference.Cell.createRefCol(minCol)).append(minRow + 1).toString();
+            string endRef = new StringBuilder().append(net.obteren.util.ExcelReference.Cell.createRefCol(maxCol)).append(maxRow + 1).toString();
             // When both corners are the same cell the result is a single reference such as "C5",
             // not "C5:C5".
-            if (java.lang.String.instancehelper_equals(text, text2))
+            if (java.lang.String.instancehelper_equals(startRef, endRef))
             {
-                return text;
+                return startRef;
             }
 
-            return new StringBuilder().append(text).append(":").append(text2).toString();
+            return new StringBuilder().append(startRef).append(":").append(endRef).toString();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
