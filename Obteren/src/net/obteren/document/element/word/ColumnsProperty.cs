@@ -81,12 +81,12 @@ namespace net.obteren.document.element.word {
         private java.util.List calculateColumns(int totalWidth) {
             // An absent w:space means Word's default of 720 twips between columns.
             int space = this.space != null ? this.space.intValue() : 720;
-            int num1 = totalWidth - (this.num.intValue() - 1) * space;
-            int num2 = this.num.intValue();
-            int num3 = num2 != -1 ? num1 / num2 : -num1;
+            int textWidth = totalWidth - (this.num.intValue() - 1) * space;
+            int columnCount = this.num.intValue();
+            int columnWidth = columnCount != -1 ? textWidth / columnCount : -textWidth;
             java.util.ArrayList arrayList = new java.util.ArrayList();
             for (int index = 0; index < this.num.intValue(); ++index)
-                ((java.util.List) arrayList).add(new ColumnsProperty.ColumnProps(num3, space));
+                ((java.util.List) arrayList).add(new ColumnsProperty.ColumnProps(columnWidth, space));
             return arrayList;
         }
 
@@ -96,16 +96,15 @@ namespace net.obteren.document.element.word {
         ";)V")]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 123, 102, 104, 103, 103, 103, 104, 103, 118, 102, 127, 0})]
         private ColumnsProperty(java.lang.Boolean equalWidths, java.lang.Integer num, java.lang.Boolean sep, java.lang.Integer space, bool useCalc, java.util.List columns) {
-            java.util.List list1 = columns;
-            int num1 = useCalc ? 1 : 0;
+            java.util.List columnList = columns;
             this.equalWidths = equalWidths;
             this.num = num;
             this.sep = sep;
             this.space = space;
-            this.calculatedColumns = num1 != 0;
-            if (list1 != null && list1.size() == 1)
-                list1 = new java.util.ArrayList();
-            this.columns = java.util.Collections.unmodifiableList(list1);
+            this.calculatedColumns = useCalc;
+            if (columnList != null && columnList.size() == 1)
+                columnList = new java.util.ArrayList();
+            this.columns = java.util.Collections.unmodifiableList(columnList);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -208,14 +207,10 @@ namespace net.obteren.document.element.word {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {160, 126, 108, 113, 113, 113})]
         public override int hashCode() {
-            int num1 = this.equalWidths == null ? 0 : this.equalWidths.hashCode();
-            int num2 = 31 * num1 + (this.num == null ? 0 : this.num.hashCode());
-            java.lang.Boolean boolean1 = this.sep;
-            int num3 = boolean1 == null ? 0 : boolean1.hashCode();
-            int num4 = 31 * num2 + num3;
-            java.lang.Integer integer = this.space;
-            int num5 = integer == null ? 0 : integer.hashCode();
-            return 31 * num4 + num5;
+            int hash = this.equalWidths == null ? 0 : this.equalWidths.hashCode();
+            hash = 31 * hash + (this.num == null ? 0 : this.num.hashCode());
+            hash = 31 * hash + (this.sep == null ? 0 : this.sep.hashCode());
+            return 31 * hash + (this.space == null ? 0 : this.space.hashCode());
         }
 
         [IKVM.Attributes.HideFromJavaAttribute]
