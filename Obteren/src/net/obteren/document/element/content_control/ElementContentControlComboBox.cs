@@ -32,7 +32,7 @@ namespace net.obteren.document.element.content_control
                 if (tinyList != null)
                 {
                     this.items = new string[tinyList.size()];
-                    int num = 0;
+                    int itemIndex = 0;
                     java.util.Iterator iterator = tinyList.iterator();
                     while (iterator.hasNext())
                     {
@@ -44,10 +44,7 @@ namespace net.obteren.document.element.content_control
                         {
                             attribute = tinyElement.getAttribute("w:value", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
                         }
-                        string[] array = this.items;
-                        int num2 = num;
-                        num = num2 + 1;
-                        array[num2] = attribute;
+                        this.items[itemIndex++] = attribute;
                     }
                 }
                 else
@@ -69,11 +66,11 @@ namespace net.obteren.document.element.content_control
                 }
                 // The first equal choice wins when choices repeat; -1 stays when nothing matches,
                 // including for empty content.
-                for (int num3 = 0; num3 < this.items.Length; num3++)
+                for (int i = 0; i < this.items.Length; i++)
                 {
-                    if (java.lang.String.instancehelper_equals(this.items[num3], text))
+                    if (java.lang.String.instancehelper_equals(this.items[i], text))
                     {
-                        this.indexResult = num3;
+                        this.indexResult = i;
                         break;
                     }
                 }
@@ -82,8 +79,8 @@ namespace net.obteren.document.element.content_control
             {
                 // Exceptions that do not map to a Java exception are rethrown; mapped ones only
                 // empty the choice list, so indexResult may keep its earlier value.
-                java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
-                if (ex2 == null)
+                java.lang.Exception mapped = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
+                if (mapped == null)
                 {
                     throw;
                 }
@@ -206,8 +203,8 @@ namespace net.obteren.document.element.content_control
             }
             catch (global::System.Exception ex)
             {
-                java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
-                if (ex2 == null)
+                java.lang.Exception mapped = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
+                if (mapped == null)
                 {
                     throw;
                 }
@@ -268,44 +265,44 @@ namespace net.obteren.document.element.content_control
                     }
                 }
             }
-            // num is the longest length in characters, taken over the widest run's buffer and
+            // maxChars is the longest length in characters, taken over the widest run's buffer and
             // every choice. A null choice would fail here.
-            int num = (elementText != null) ? elementText.getBuffer().length() : 0;
+            int maxChars = (elementText != null) ? elementText.getBuffer().length() : 0;
             for (int i = 0; i < this.items.Length; i++)
             {
-                num = java.lang.Math.max(num, java.lang.String.instancehelper_length(this.items[i]));
+                maxChars = java.lang.Math.max(maxChars, java.lang.String.instancehelper_length(this.items[i]));
             }
             if (elementText == null)
             {
                 net.obteren.env.TRAP.trap();
                 // With no text run, 80 units per character are allowed, plus 360; for example 10
                 // characters give at least 800 + 360 = 1160.
-                extent.width = java.lang.Math.max(extent.width, num * 80);
+                extent.width = java.lang.Math.max(extent.width, maxChars * 80);
                 extent.width = extent.width + 360;
             }
             else
             {
-                float num2;
+                float charWidth;
                 if (elementText.getWidth() > 0 && elementText.getBuffer().length() > 0)
                 {
                     // The average width of one character in the widest run, e.g. 600 wide over 5
                     // characters gives 120.
-                    num2 = elementText.getWidth() / (float)elementText.getBuffer().length();
+                    charWidth = elementText.getWidth() / (float)elementText.getBuffer().length();
                 }
                 else if (elementChar == null)
                 {
                     net.obteren.env.TRAP.trap();
-                    num2 = 144f;
+                    charWidth = 144f;
                 }
                 else
                 {
                     // Width per character is taken from the font size, e.g. size 22 gives about
                     // 107.
-                    num2 = elementChar.getCalculatedFontSize() * 4.8636365f;
+                    charWidth = elementChar.getCalculatedFontSize() * 4.8636365f;
                 }
                 // The three constants add 432 to the text width; for example 8 characters at 120
                 // each give 960 + 432 = 1392.
-                extent.width = global::IKVM.Runtime.ByteCodeHelper.f2i(num * num2) + 36 + 360 + 36;
+                extent.width = global::IKVM.Runtime.ByteCodeHelper.f2i(maxChars * charWidth) + 36 + 360 + 36;
             }
             return extent;
         }

@@ -75,8 +75,8 @@ namespace net.obteren.document.element.content_control
             }
             catch (global::System.Exception ex)
             {
-                java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
-                if (ex2 == null)
+                java.lang.Exception mapped = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
+                if (mapped == null)
                 {
                     throw;
                 }
