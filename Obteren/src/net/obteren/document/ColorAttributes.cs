@@ -394,17 +394,15 @@ namespace net.obteren.document
                 float num = (float)((float)((float)(0.3f * backClr.red) + (float)(0.59f * backClr.green)) + (float)(0.11f * backClr.blue));
                 if (num < 63.75f)
                 {
-                    int num2 = 255;
-                    this.blue = num2;
-                    this.green = num2;
-                    this.red = num2;
+                    this.blue = 255;
+                    this.green = 255;
+                    this.red = 255;
                 }
                 else
                 {
-                    int num1 = 0;
-                    this.blue = num1;
-                    this.green = num1;
-                    this.red = num1;
+                    this.blue = 0;
+                    this.green = 0;
+                    this.red = 0;
                 }
             }
         }
@@ -504,10 +502,10 @@ namespace net.obteren.document
         public virtual void setShadeHex(string _themeShade) { 
             // Hex shade is scaled to 0..1. For example, "80" = 128 gives about 0.502, stored as
             // 50.2.
-            float num = (float)(global::java.lang.Integer.parseInt(_themeShade, 16) / 255f);
-            float num1 = (float)(num * 100f);
-            this.shade = num1;
-            global::net.obteren.document.ColorAttributes colorAttribute = ShadeColor(this, (float)(num1 / 100f));
+            float shadeFraction = (float)(global::java.lang.Integer.parseInt(_themeShade, 16) / 255f);
+            float shadePercent = (float)(shadeFraction * 100f);
+            this.shade = shadePercent;
+            global::net.obteren.document.ColorAttributes colorAttribute = ShadeColor(this, (float)(shadePercent / 100f));
             this.red = colorAttribute.red;
             this.green = colorAttribute.green;
             this.blue = colorAttribute.blue;
@@ -636,8 +634,7 @@ namespace net.obteren.document
             ColorAttributes.WHITE = new ColorAttributes(255, 255, 255, false);
             // Order of the theme colour names. The position in this array is the index used by
             // colorNameForIndex and colorIndexForName.
-            string[] strArray = new string[] { "background1", "text1", "background2", "text2", "accent1", "accent2", "accent3", "accent4", "accent5", "accent6", "hlink", "folHlink" };
-            ColorAttributes.clrOrder = strArray;
+            ColorAttributes.clrOrder = new string[] { "background1", "text1", "background2", "text2", "accent1", "accent2", "accent3", "accent4", "accent5", "accent6", "hlink", "folHlink" };
         }
 
         [HideFromJavaAttribute]
