@@ -408,32 +408,32 @@ namespace net
 					{
 						return;
 					}
-					bool flag = false;
+					bool slotAdded = false;
 					global::java.util.Iterator iterator = newNodes.keySet().iterator();
 					while (iterator.hasNext())
 					{
-						string text = (string) iterator.next();
+						string key = (string) iterator.next();
 						// A key is accepted with or without the "a:" prefix. Only the bare name is
 						// checked against the scheme slots, while the value is still read with the
 						// original key.
-						string text2 = !global::java.lang.String.instancehelper_startsWith(text, "a:") ? text : global::java.lang.String.instancehelper_substring(text, 2);
-						if (global::net.obteren.document.Theme.isClrSchemeSlot(text2))
+						string slotName = !global::java.lang.String.instancehelper_startsWith(key, "a:") ? key : global::java.lang.String.instancehelper_substring(key, 2);
+						if (global::net.obteren.document.Theme.isClrSchemeSlot(slotName))
 						{
-							string text3 = new global::java.lang.StringBuilder().append("a:").append(text2).toString();
+							string slotTag = new global::java.lang.StringBuilder().append("a:").append(slotName).toString();
 							// Only missing slots are added. A slot that already exists keeps its
 							// current value, even if newNodes has a different one.
-							if (tinyElement.selectSingleNode("a", global::net.obteren.document.Theme.THEME_NAMESPACE, text3) == null)
+							if (tinyElement.selectSingleNode("a", global::net.obteren.document.Theme.THEME_NAMESPACE, slotTag) == null)
 							{
-								global::net.obteren.env.xml.TinyElement tinyElement2 = tinyElement.addElement(text3);
+								global::net.obteren.env.xml.TinyElement tinyElement2 = tinyElement.addElement(slotTag);
 								global::net.obteren.env.xml.TinyElement tinyElement3 = tinyElement2.addElement("a:srgbClr");
-								tinyElement3.addAttribute("val", (string) newNodes.get(text));
-								flag = true;
+								tinyElement3.addAttribute("val", (string) newNodes.get(key));
+								slotAdded = true;
 							}
 						}
 					}
 					// fileContents is serialised again only when an element was added, so an
 					// unchanged theme keeps its original text.
-					if (flag)
+					if (slotAdded)
 					{
 						this.fileContents = this.themeDoc.asXML();
 					}
