@@ -624,28 +624,28 @@ namespace net.obteren.document {
             RgbColor rgbColor = getRgbBackground(theme);
             // When shading is null the weight is 1 out of 10000, so the background is kept almost
             // whole and the pattern contributes almost nothing.
-            int num = (shadingPercent == null) ? 1 : shadingPercent.intValue();
+            int shading = (shadingPercent == null) ? 1 : shadingPercent.intValue();
             // Shading is in hundredths of a percent (10000 = 100%). The background keeps (10000 -
-            // num)/10000 of each channel; for example red 200 at 2500 keeps 200 - 50 = 150.
-            int num2 = rgbColor.getRed() - ((rgbColor.getRed() * num) / 10000);
-            int num3 = rgbColor.getGreen() - ((rgbColor.getGreen() * num) / 10000);
-            int num4 = rgbColor.getBlue() - ((rgbColor.getBlue() * num) / 10000);
+            // shading)/10000 of each channel; for example red 200 at 2500 keeps 200 - 50 = 150.
+            int red = rgbColor.getRed() - ((rgbColor.getRed() * shading) / 10000);
+            int green = rgbColor.getGreen() - ((rgbColor.getGreen() * shading) / 10000);
+            int blue = rgbColor.getBlue() - ((rgbColor.getBlue() * shading) / 10000);
             // The pattern is blended in only when both the pattern colour and its toString result
             // are present; otherwise the result is the background share alone.
             if ((colorPattern != null) && (colorPattern.toString() != null)) {
                 rgbColor = getRgbPattern(theme);
-                // The pattern keeps num/10000 of each channel, so the two shares add to one whole;
+                // The pattern keeps shading/10000 of each channel, so the two shares add to one whole;
                 // for example at 2500, pattern red 100 adds 100 - 75 = 25 to the background's
                 // share.
-                num2 += rgbColor.getRed() - ((rgbColor.getRed() * (10000 - num)) / 10000);
-                num3 += rgbColor.getGreen() - ((rgbColor.getGreen() * (10000 - num)) / 10000);
-                num4 += rgbColor.getBlue() - ((rgbColor.getBlue() * (10000 - num)) / 10000);
+                red += rgbColor.getRed() - ((rgbColor.getRed() * (10000 - shading)) / 10000);
+                green += rgbColor.getGreen() - ((rgbColor.getGreen() * (10000 - shading)) / 10000);
+                blue += rgbColor.getBlue() - ((rgbColor.getBlue() * (10000 - shading)) / 10000);
             }
             RgbColor.bbfc();
             
             // Each channel is capped at 255. Integer division truncates each share, so the sum of
             // the two shares can fall just short of a full blend.
-            return new RgbColor(java.lang.Math.min(255, num2), java.lang.Math.min(255, num3), java.lang.Math.min(255, num4));
+            return new RgbColor(java.lang.Math.min(255, red), java.lang.Math.min(255, green), java.lang.Math.min(255, blue));
         }
         
         public string getVal() {
