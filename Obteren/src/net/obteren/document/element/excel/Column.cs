@@ -191,15 +191,15 @@ namespace net.obteren.document.element.excel
         })]
         private static double twipsToWidth(int twips, double maxDigitWidthTwips)
         {
-            double num = (double)(twips / 1440.0 * 96.0);
-            double num2 = (double)(maxDigitWidthTwips / 1440.0 * 96.0);
+            double widthPixels = (double)(twips / 1440.0 * 96.0);
+            double digitPixels = (double)(maxDigitWidthTwips / 1440.0 * 96.0);
             // Rounds the character count to two decimals. For 1200 twips with a 120-twip digit (8
             // px): (80 - 5) / 8 = 9.375, which becomes 9.38.
-            double num3 = (double)(((num - 5.0) / num2 * 100.0 + 0.5) / 100.0);
+            double charCount = (double)(((widthPixels - 5.0) / digitPixels * 100.0 + 0.5) / 100.0);
             // Scales back to pixels, then to 1/256 character steps, dropping the fraction. With
             // the numbers above: (9.38 * 8 + 5) / 8 * 256 = 2561.28, which truncates to 2561, so
             // the result is 2561 / 256.
-            return truncate((num3 * num2 + 5.0) / num2 * 256.0) / 256.0;
+            return truncate((charCount * digitPixels + 5.0) / digitPixels * 256.0) / 256.0;
         }
 
         /**
@@ -257,13 +257,13 @@ namespace net.obteren.document.element.excel
         })]
         public static int widthToTwips(double width, double maxDigitWidthTwips)
         {
-            double num = maxDigitWidthTwips / 1440.0 * 96.0;
+            double digitPixels = maxDigitWidthTwips / 1440.0 * 96.0;
             // Example with width 10 and an 8 px digit: truncate(128 / 8) = 16, so (16 + 2560) /
             // 256 * 8 = 80.5, which truncates to 80 px.
-            double num2 = truncate((truncate(128.0 / num) + 256.0 * width) / 256.0 * num);
+            double widthPixels = truncate((truncate(128.0 / digitPixels) + 256.0 * width) / 256.0 * digitPixels);
             // 80 px * 1440 / 96 gives 1200 twips. The last division can also drop a fraction, so
             // results are whole twips only.
-            return IKVM.Runtime.ByteCodeHelper.d2i(num2 * 1440.0 / 96.0);
+            return IKVM.Runtime.ByteCodeHelper.d2i(widthPixels * 1440.0 / 96.0);
         }
 
         /**
