@@ -253,24 +253,22 @@ namespace net.obteren.document
     [LineNumberTable(new byte[] {158, 149, 130, byte.MaxValue, 24, 71, 130, 110, 194, 127, 0, 226, 70, 127, 14, 173, 116, 104, 111, 104, 101, 130, 119, 113, 194, 130, 101, 226, 71, 107, 103, 104, 105, 127, 11, 226, 69, 103, 135, 104, 167})]
     private bool loopRemovePrevPara(DocIterator li, Element p, bool checkKeepWithNext)
     {
-      // Parameter flags are kept as 0/1 ints throughout.
-      int num1 = checkKeepWithNext ? 1 : 0;
       int type = p.getType();
-      int num2;
+      int endLikeType;
       switch (type)
       {
         default:
           // Only end-like positions (types 2, 6, 15, 16, 19, 35) allow the empty paragraph before
           // them to be removed; any other type leaves the paragraph alone.
-          num2 = type == 16 ? 1 : (type == 19 ? 1 : (type == 35 ? 1 : 0));
+          endLikeType = type == 16 ? 1 : (type == 19 ? 1 : (type == 35 ? 1 : 0));
           break;
         case 2:
         case 6:
         case 15:
-          num2 = 1;
+          endLikeType = 1;
           break;
       }
-      if (num2 == 0)
+      if (endLikeType == 0)
       {
         TRAP.trap(p is ElementPsuedoEnd);
         return false;
@@ -302,7 +300,7 @@ namespace net.obteren.document
       }
       // When keep-with-next is checked, a paragraph without keep-with-next that is followed by a
       // keep-together paragraph is not removed.
-      if (num1 != 0 && p is ElementParaEnd)
+      if (checkKeepWithNext && p is ElementParaEnd)
       {
         ElementPara para = ((ElementParaEnd) p).getPara();
         Element next = para.getNext();
@@ -816,8 +814,7 @@ namespace net.obteren.document
     [LineNumberTable(new byte[] {158, 152, 162, 104, 162})]
     public virtual bool removePrevPara(DocIterator li, bool checkKeepWithNext)
     {
-      int num = checkKeepWithNext ? 1 : 0;
-      return li.hasNext() && this.loopRemovePrevPara(li, li.peek(), num != 0);
+      return li.hasNext() && this.loopRemovePrevPara(li, li.peek(), checkKeepWithNext);
     }
 
     [LineNumberTable(45)]
