@@ -60,11 +60,8 @@ namespace net.obteren.document.element.table {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {122, 119, 124})]
         public override int hashCode() {
-            int num1 = this.type == null ? 0 : this.type.hashCode();
-            int num2 = num1;
-            java.lang.Integer integer = this.width;
-            int num3 = integer == null ? 0 : integer.hashCode();
-            return 31 * num2 + num3;
+            int hash = this.type == null ? 0 : this.type.hashCode();
+            return 31 * hash + (this.width == null ? 0 : this.width.hashCode());
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(179)]
