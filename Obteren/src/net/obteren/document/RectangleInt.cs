@@ -390,11 +390,11 @@ namespace net.obteren.document
 				return;
 			}
 
-			long num = r.width;
-			long num2 = r.height;
+			long otherRight = r.width;
+			long otherBottom = r.height;
 			// An empty r calls TRAP.trap and leaves this unchanged, unlike union, which returns a
 			// copy of this.
-			if ((num | num2) < 0L)
+			if ((otherRight | otherBottom) < 0L)
 			{
 				global::net.obteren.env.TRAP.trap();
 				return;
@@ -406,8 +406,8 @@ namespace net.obteren.document
 			long value3 = height + (long)y;
 			int x2 = r.x;
 			int y2 = r.y;
-			num += x2;
-			num2 += y2;
+			otherRight += x2;
+			otherBottom += y2;
 			if (x > x2)
 			{
 				x = x2;
@@ -416,13 +416,13 @@ namespace net.obteren.document
 			{
 				y = y2;
 			}
-			if (value2 < num)
+			if (value2 < otherRight)
 			{
-				value2 = num;
+				value2 = otherRight;
 			}
-			if (value3 < num2)
+			if (value3 < otherBottom)
 			{
-				value3 = num2;
+				value3 = otherBottom;
 			}
 			value2 -= x;
 			value3 -= y;

@@ -57,19 +57,19 @@ namespace net.obteren.document
 			// Without a parent or document header, the default interval is 720 twips, which is
 			// half an inch. A defTab of 0 means no interval, and the tab is put at the requested
 			// position itself.
-			int num = (docHeader == null) ? 720 : docHeader.getDefTab();
-			if (num == 0)
+			int interval = (docHeader == null) ? 720 : docHeader.getDefTab();
+			if (interval == 0)
 			{
 				return new TabAttributes(twips);
 			}
-			// Moves to the next multiple of the interval strictly after twips. With num 720 and
-			// twips 1000: 1000 - 280 + 720 = 1440. With num -1 the remainder is skipped and the
+			// Moves to the next multiple of the interval strictly after twips. With interval 720 and
+			// twips 1000: 1000 - 280 + 720 = 1440. With interval -1 the remainder is skipped and the
 			// result is twips - 1.
-			int num2 = twips - ((num == -1) ? 0 : twips % num) + num;
+			int tabPos = twips - ((interval == -1) ? 0 : twips % interval) + interval;
 			// Flags a result before the start, which a negative interval or int overflow could
 			// produce.
-			TRAP.trap(num2 < twips);
-			return new TabAttributes(num2);
+			TRAP.trap(tabPos < twips);
+			return new TabAttributes(tabPos);
 		}
 
 		[LineNumberTable(new byte[]
