@@ -36,8 +36,7 @@ namespace net.obteren.document {
                 java.util.Iterator it = dataProviders.entrySet().iterator();
                 while (it.hasNext())
                 {
-                object obj2 = it.next();
-                java.util.Map.Entry entry = (java.util.Map.Entry) obj2;
+                java.util.Map.Entry entry = (java.util.Map.Entry) it.next();
                 string elementName = net.obteren.util.StringUtils.makeSafeElementName((string) entry.getKey());
                 // A key that cleans to an empty name still gets a section, named "datasource".
                 if (java.lang.String.instancehelper_isEmpty(elementName))
