@@ -234,13 +234,13 @@ namespace net.obteren.env
 			return result;
 		}
 
-		private static string getPropertyFromSection(string str1, string str2)
+		private static string getPropertyFromSection(string key, string section)
 		{
-			NameValueCollection nameValueCollection = (NameValueCollection)ConfigurationManager.GetSection(str2);
+			NameValueCollection nameValueCollection = (NameValueCollection)ConfigurationManager.GetSection(section);
 			string result;
 			if (nameValueCollection != null)
 			{
-				string text = nameValueCollection[str1];
+				string text = nameValueCollection[key];
 				if (text != null)
 				{
 					result = text;
@@ -296,8 +296,7 @@ namespace net.obteren.env
 
 		private static void loadDriversAssembly()
 		{
-			bool flag = null == assDrivers;
-			if (flag)
+			if (null == assDrivers)
 			{
 				try
 				{
@@ -316,8 +315,7 @@ namespace net.obteren.env
 
 		private static void loadODataAssembly()
 		{
-			bool flag = null == assOData;
-			if (flag)
+			if (null == assOData)
 			{
 				try
 				{
@@ -336,8 +334,7 @@ namespace net.obteren.env
 
 		private static void loadIxberiaAssembly()
 		{
-			bool flag = null == assIxberia;
-			if (flag)
+			if (null == assIxberia)
 			{
 				try
 				{
@@ -356,8 +353,7 @@ namespace net.obteren.env
 
 		private static void loadSqlDriverAssembly()
 		{
-			bool flag = null == assSql;
-			if (flag)
+			if (null == assSql)
 			{
 				try
 				{
@@ -379,13 +375,13 @@ namespace net.obteren.env
 			int num = ((bits[3] & -2147483648) == 0) ? 1 : -1;
 			int scale = bits[3] >> 16 & 127;
 			byte[] array = new byte[12];
-			int num2 = 0;
+			int pos = 0;
 			for (int i = 2; i >= 0; i--)
 			{
-				array[num2++] = (byte)((bits[i] & -16777216) >> 24);
-				array[num2++] = (byte)((bits[i] & 16711680) >> 16);
-				array[num2++] = (byte)((bits[i] & 65280) >> 8);
-				array[num2++] = (byte)(bits[i] & 255);
+				array[pos++] = (byte)((bits[i] & -16777216) >> 24);
+				array[pos++] = (byte)((bits[i] & 16711680) >> 16);
+				array[pos++] = (byte)((bits[i] & 65280) >> 8);
+				array[pos++] = (byte)(bits[i] & 255);
 			}
 			return new BigDecimal(new BigInteger(num, array), scale);
 		}
@@ -399,56 +395,50 @@ namespace net.obteren.env
 			int scale = bd.scale();
 			int num = bd.signum();
 			BigInteger bigInteger = bd.unscaledValue();
-			bool flag = num < 0;
-			if (flag)
+			if (num < 0)
 			{
 				bigInteger = bigInteger.negate();
 			}
 			byte[] array = bigInteger.toByteArray();
-			int num2 = array.Length;
-			int[] array2 = new int[4];
-			array2[2] = (array2[1] = (array2[0] = 0));
-			bool flag2 = num2 > 12;
-			if (flag2)
+			int byteCount = array.Length;
+			int[] decimalBits = new int[4];
+			decimalBits[2] = (decimalBits[1] = (decimalBits[0] = 0));
+			if (byteCount > 12)
 			{
-				bool flag3 = scale > 0;
-				if (flag3)
+				if (scale > 0)
 				{
 					bd = bd.round(MathContext.DECIMAL64);
 					scale = bd.scale();
 					bigInteger = bd.abs().unscaledValue();
 					array = bigInteger.toByteArray();
-					num2 = array.Length;
+					byteCount = array.Length;
 				}
 				else
 				{
-					bool flag4 = bd.compareTo(ObterenWrapper.MAX_DECIMAL) == 1 || bd.compareTo(ObterenWrapper.MIN_DECIMAL) == -1;
-					if (flag4)
+					if (bd.compareTo(ObterenWrapper.MAX_DECIMAL) == 1 || bd.compareTo(ObterenWrapper.MIN_DECIMAL) == -1)
 					{
 						string message = "BigDecimal does not fit into Decimal (" + bd + ")";
 						throw new java.lang.IllegalArgumentException(message);
 					}
 				}
 			}
-			for (int i = 0; i < num2; i++)
+			for (int i = 0; i < byteCount; i++)
 			{
-				int num3 = i / 4;
-				for (int j = num3; j > 0; j--)
+				for (int j = i / 4; j > 0; j--)
 				{
-					array2[j] <<= 8;
-					array2[j] |= (array2[j - 1] & -16777216) >> 24 & 255;
+					decimalBits[j] <<= 8;
+					decimalBits[j] |= (decimalBits[j - 1] & -16777216) >> 24 & 255;
 				}
-				array2[0] <<= 8;
-				array2[0] |= array[i];
+				decimalBits[0] <<= 8;
+				decimalBits[0] |= array[i];
 			}
-			array2[3] = 0;
-			array2[3] |= (scale & 255) << 16;
-			bool flag5 = num == -1;
-			if (flag5)
+			decimalBits[3] = 0;
+			decimalBits[3] |= (scale & 255) << 16;
+			if (num == -1)
 			{
-				array2[3] |= -2147483648;
+				decimalBits[3] |= -2147483648;
 			}
-			return new decimal(array2);
+			return new decimal(decimalBits);
 		}
 
 		public ObterenWrapper()
