@@ -85,12 +85,12 @@ namespace net.obteren.env
             try
             {
               bytes = bc.makeChart2(5);
-              string str1 = java.lang.String.newhelper(bytes, "UTF-8");
+              string svg = java.lang.String.newhelper(bytes, "UTF-8");
               // The end of the DOCTYPE declaration is found by searching for the first '>' after
               // "<!DOCTYPE", so the trimmed rest starts at the root element.
-              int end = java.lang.String.instancehelper_indexOf(str1, ">", java.lang.String.instancehelper_indexOf(str1, "<!DOCTYPE"));
-              string str2 = java.lang.String.instancehelper_trim(java.lang.String.instancehelper_substring(str1, checked (end + 1)));
-              bytes = java.lang.String.instancehelper_getBytes(str2, "UTF-8");
+              int end = java.lang.String.instancehelper_indexOf(svg, ">", java.lang.String.instancehelper_indexOf(svg, "<!DOCTYPE"));
+              string svgBody = java.lang.String.instancehelper_trim(java.lang.String.instancehelper_substring(svg, checked (end + 1)));
+              bytes = java.lang.String.instancehelper_getBytes(svgBody, "UTF-8");
             }
             catch (UnsupportedEncodingException ex)
             {
@@ -131,20 +131,20 @@ namespace net.obteren.env
       // The pixels are stored row-major: index = x + y * width, so for a 4×3 image pixel (1,2)
       // lands at 9.
       int[] numArray = new int[checked (bitmap2.Width * bitmap2.Height)];
-      int num1 = 0;
-      while (num1 < bitmap2.Width)
+      int x = 0;
+      while (x < bitmap2.Width)
       {
-        int num2 = 0;
-        while (num2 < bitmap2.Height)
+        int y = 0;
+        while (y < bitmap2.Height)
         {
-          Color pixel = bitmap2.GetPixel(num1, num2);
+          Color pixel = bitmap2.GetPixel(x, y);
           string html = ColorTranslator.ToHtml(pixel);
           // The HTML form is parsed back as hex, so this yields 0xRRGGBB without alpha.
-          int num3 = System.Convert.ToInt32(html.Replace("#", ""), 16);
-          numArray[checked (num1 + num2 * bitmap2.Width)] = num3;
-          checked { ++num2;}
+          int rgb = System.Convert.ToInt32(html.Replace("#", ""), 16);
+          numArray[checked (x + y * bitmap2.Width)] = rgb;
+          checked { ++y;}
         }
-        checked { ++num1;}
+        checked { ++x;}
       }
       return bc.patternColor(numArray, bitmap2.Height);
     }
@@ -190,9 +190,9 @@ namespace net.obteren.env
       Bitmap bitmap = new Bitmap(memoryStream1);
       // d scales both sides; for example, 0.5 on a 40×20 bitmap gives 20×10, and the casts
       // truncate fractions.
-      int num1 = (int) (bitmap.Width * d);
-      int num2 = (int) (bitmap.Height * d);
-      bitmap = new Bitmap(bitmap, num1, num2);
+      int width = (int) (bitmap.Width * d);
+      int height = (int) (bitmap.Height * d);
+      bitmap = new Bitmap(bitmap, width, height);
       MemoryStream memoryStream2 = new MemoryStream();
       bitmap.Save(memoryStream2, ImageFormat.Png);
       memoryStream2.Position = 0L;
