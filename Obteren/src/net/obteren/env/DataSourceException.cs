@@ -82,8 +82,7 @@ namespace net.obteren.env
 		public override string getMessage()
 		{
 			StringBuilder stringBuilder = new StringBuilder(base.getMessage());
-			bool flag2 = StringUtils.isNullOrEmpty(this.finalSelect);
-			if (!flag2)
+			if (!StringUtils.isNullOrEmpty(this.finalSelect))
 			{
 				stringBuilder.append("; select=").append(this.finalSelect);
 			}
@@ -238,8 +237,7 @@ namespace net.obteren.env
 		/// </summary>
 		public virtual void setProperties(BaseTag tag)
 		{
-			bool flag = tag != null && this.tag == null;
-			if (flag)
+			if (tag != null && this.tag == null)
 			{
 				this.tag = tag;
 			}
