@@ -36,9 +36,9 @@ namespace net.obteren.env.xml
                     {
                         break;
                     }
-                    string text = (string) iterator.next();
-                    string text2 = (string) nsMap.get(text);
-                    xmlNamespaceManager.AddNamespace(text, text2);
+                    string prefix = (string) iterator.next();
+                    string uri = (string) nsMap.get(prefix);
+                    xmlNamespaceManager.AddNamespace(prefix, uri);
                 }
                 // Returns null when nothing matches rather than throwing; a malformed XPath or an
                 // unbound prefix surfaces as TinyException with the query appended.
@@ -60,9 +60,7 @@ namespace net.obteren.env.xml
             }
             catch (XPathException ex)
             {
-                XPathException ex2 = ex;
-                TinyException ex3 = new TinyException(ex2.Message + " - selectSingleNode(namespaceMap," + xpath + ")", ex2);
-                throw ex3;
+                throw new TinyException(ex.Message + " - selectSingleNode(namespaceMap," + xpath + ")", ex);
             }
         }
 
@@ -97,10 +95,9 @@ namespace net.obteren.env.xml
             }
             catch (XPathException ex)
             {
-                XPathException ex2 = ex;
-                TinyException ex3 = new TinyException(string.Concat(new string[]
+                throw new TinyException(string.Concat(new string[]
                 {
-                    ex2.Message,
+                    ex.Message,
                     " - selectSingleNode(",
                     ns,
                     ",",
@@ -108,8 +105,7 @@ namespace net.obteren.env.xml
                     ",",
                     xpath,
                     ")"
-                }), ex2);
-                throw ex3;
+                }), ex);
             }
         }
 
@@ -157,9 +153,7 @@ namespace net.obteren.env.xml
             }
             catch (XPathException ex)
             {
-                XPathException ex2 = ex;
-                TinyException ex3 = new TinyException(ex2.Message + " - selectNodes(namespaceMap," + xpath + ")", ex2);
-                throw ex3;
+                throw new TinyException(ex.Message + " - selectNodes(namespaceMap," + xpath + ")", ex);
             }
             return result;
         }
@@ -229,9 +223,7 @@ namespace net.obteren.env.xml
             }
             catch (XPathException ex)
             {
-                XPathException ex2 = ex;
-                TinyException ex3 = new TinyException(ex2.Message + " - selectNodes(" + xpath + ")", ex2);
-                throw ex3;
+                throw new TinyException(ex.Message + " - selectNodes(" + xpath + ")", ex);
             }
             return result;
         }
@@ -291,9 +283,7 @@ namespace net.obteren.env.xml
             }
             catch (XPathException ex)
             {
-                XPathException ex2 = ex;
-                TinyException ex3 = new TinyException(ex2.Message + " - selectSingleNode(" + xpath + ")", ex2);
-                throw ex3;
+                throw new TinyException(ex.Message + " - selectSingleNode(" + xpath + ")", ex);
             }
             return result;
         }
@@ -357,10 +347,9 @@ namespace net.obteren.env.xml
             }
             catch (XPathException ex)
             {
-                XPathException ex2 = ex;
-                TinyException ex3 = new TinyException(string.Concat(new string[]
+                throw new TinyException(string.Concat(new string[]
                 {
-                    ex2.Message,
+                    ex.Message,
                     " - selectNodes(",
                     ns,
                     ",",
@@ -368,8 +357,7 @@ namespace net.obteren.env.xml
                     ",",
                     xpath,
                     ")"
-                }), ex2);
-                throw ex3;
+                }), ex);
             }
             return result;
         }
