@@ -135,10 +135,7 @@ namespace net.obteren.debug
                     if (!iterator.hasNext())
                         break;
                     var entry = (Map.Entry) iterator.next();
-                    var array2 = array;
-                    var num2 = num;
-                    num = num2 + 1;
-                    array2[num2] = new Variable((string) entry.getKey(), entry.getValue());
+                    array[num++] = new Variable((string) entry.getKey(), entry.getValue());
                 }
 
                 return array;

@@ -443,7 +443,6 @@ public class ObterenDocument : java.lang.Object, IHasBody
         public Text(ObterenDocument document, string text)
         {
             owner = document;
-            var text2 = this;
             this.text = text;
         }
 
