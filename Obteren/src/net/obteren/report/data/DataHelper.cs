@@ -192,15 +192,15 @@ namespace net.obteren.report.data
 			try
 			{
 				// The whole stream is read into memory before decoding.
-				byte[] array5 = IOUtils.toByteArray(inputStream3);
+				byte[] templateBytes = IOUtils.toByteArray(inputStream3);
 				byte[] array = null;
 				switch (encodingType)
 				{
 				case "BASE64_TEMPLATE":
-					array = Base64Encoder.decode(array5);
+					array = Base64Encoder.decode(templateBytes);
 					break;
 				case "HEX_TEMPLATE":
-					array = HexEncoder.decode(array5);
+					array = HexEncoder.decode(templateBytes);
 					break;
 				}
 				if (array != null)
@@ -208,14 +208,14 @@ namespace net.obteren.report.data
 					return new ByteArrayInputStream(array);
 				}
 				inputStream3.close();
-				return new ByteArrayInputStream(array5);
+				return new ByteArrayInputStream(templateBytes);
 			}
 			catch (System.Exception ex)
 			{
 				// Only errors that map to a Java exception are wrapped as template parse errors
 				// naming the tag and encoding; others are rethrown as they are.
-				Exception ex2 = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				Exception mapped = ByteCodeHelper.MapException<Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (mapped == null)
 				{
 					throw;
 				}
@@ -224,7 +224,7 @@ namespace net.obteren.report.data
 					tag.safeToText(),
 					encodingType
 				});
-				throw new TemplateParseException(message, ex2, 4);
+				throw new TemplateParseException(message, mapped, 4);
 			}
 		}
 

@@ -230,9 +230,9 @@ namespace net.obteren.report.data
             // to a search by reference id.
             if (index < 0 || index >= table.getNumRows() || table.getRow(index).getReferenceId() != e.getReferenceId()) {
                 index = -1;
-                for (int index1 = 0; index1 < table.getNumRows(); ++index1) {
-                    if (table.getRow(index1).getReferenceId() == e.getReferenceId()) {
-                        index = index1;
+                for (int i = 0; i < table.getNumRows(); ++i) {
+                    if (table.getRow(i).getReferenceId() == e.getReferenceId()) {
+                        index = i;
                         break;
                     }
                 }
@@ -242,8 +242,8 @@ namespace net.obteren.report.data
                     return;
                 }
             }
-            for (int index1 = 0; index1 < e.getNumCells(); ++index1) {
-                ElementCell cell1 = e.getCell(index1);
+            for (int i = 0; i < e.getNumCells(); ++i) {
+                ElementCell cell1 = e.getCell(i);
                 // Only continuation cells of a vertical merge are handled; the first cell of a
                 // merge is left as is.
                 if (cell1.isVertMerged() && !cell1.isFirstVertMerged()) {
@@ -256,12 +256,12 @@ namespace net.obteren.report.data
                     if (index > 0) {
                         ElementRow row = table.getRow(index - 1);
                         if (cell1.isFirstVertMerged())
-                            row.getCell(index1).setFirstVertMerged();
+                            row.getCell(i).setFirstVertMerged();
                         if (cell1.isLastVertMerged()) {
-                            row.getCell(index1).setLastVertMerged(true);
-                            row.getCell(index1).setVertMergeParent(vertMergeParent);
-                        } else if (row.getCell(index1) != vertMergeParent)
-                            row.getCell(index1).setVertMergeParent(vertMergeParent);
+                            row.getCell(i).setLastVertMerged(true);
+                            row.getCell(i).setVertMergeParent(vertMergeParent);
+                        } else if (row.getCell(i) != vertMergeParent)
+                            row.getCell(i).setVertMergeParent(vertMergeParent);
                     }
                     // A merge reduced to one cell is no longer a merge.
                     if (vertMergeParent.getNumVertMerged() == 1)
@@ -288,9 +288,9 @@ namespace net.obteren.report.data
             // Same stale-index check as for rows, using the column index within the row.
             if (index < 0 || index >= row.getNumCells() || row.getCell(index).getReferenceId() != e.getReferenceId()) {
                 index = -1;
-                for (int index1 = 0; index1 < row.getNumCells(); ++index1) {
-                    if (row.getCell(index1).getReferenceId() == e.getReferenceId()) {
-                        index = index1;
+                for (int i = 0; i < row.getNumCells(); ++i) {
+                    if (row.getCell(i).getReferenceId() == e.getReferenceId()) {
+                        index = i;
                         break;
                     }
                 }
@@ -301,8 +301,8 @@ namespace net.obteren.report.data
             }
             // Cells to the right shift left by one, so their column indexes are reduced before the
             // delete.
-            for (int index1 = index + 1; index1 < row.getNumCells(); ++index1) {
-                ElementCell cell = row.getCell(index1);
+            for (int i = index + 1; i < row.getNumCells(); ++i) {
+                ElementCell cell = row.getCell(i);
                 cell.setColumnIndex(cell.getColumnIndex() - 1);
             }
             row.deleteCells(index, 1);
