@@ -1533,18 +1533,18 @@ namespace net.obteren.tags
 			}
 			if (this.attributes.containsKey("test"))
 			{
-				string text2 = (string)attributes.get("test");
-				text2 = makeDataSafe(text2);
-				this.attributes.put("select", text2);
+				string testExpr = (string)attributes.get("test");
+				testExpr = makeDataSafe(testExpr);
+				this.attributes.put("select", testExpr);
 				this.attributes.remove("test");
 			}
 			if (this.attributes.containsKey("value"))
 			{
-				string text3 = (string)attributes.get("value");
-				this.attributes.put("select", "'" + text3);
-				if (net.obteren.tags.BaseTag.tagValueIsSelect && (text3.IndexOf("${", StringComparison.Ordinal) != -1 || text3.IndexOf('/') != -1 || text3.IndexOf('@') != -1))
+				string valueExpr = (string)attributes.get("value");
+				this.attributes.put("select", "'" + valueExpr);
+				if (net.obteren.tags.BaseTag.tagValueIsSelect && (valueExpr.IndexOf("${", StringComparison.Ordinal) != -1 || valueExpr.IndexOf('/') != -1 || valueExpr.IndexOf('@') != -1))
 				{
-					this.attributes.put("select", text3);
+					this.attributes.put("select", valueExpr);
 				}
 				this.attributes.remove("value");
 			}
@@ -1598,14 +1598,14 @@ namespace net.obteren.tags
 				}
 				for (int j = 0; j < tagItems.Length; j++)
 				{
-					string text2 = (string)hashMap.get(tagItems[j].getName());
-					if (!StringUtils.isNullOrEmpty(text2))
+					string itemValue = (string)hashMap.get(tagItems[j].getName());
+					if (!StringUtils.isNullOrEmpty(itemValue))
 					{
 						if (obfuscatePasswords)
 						{
-							text2 = StringUtils.scrubPassword(text2);
+							itemValue = StringUtils.scrubPassword(itemValue);
 						}
-						stringBuffer.append(" " + tagItems[j].getName() + "='" + XmlParser.encode(java.lang.String.instancehelper_trim(text2), false) + "'");
+						stringBuffer.append(" " + tagItems[j].getName() + "='" + XmlParser.encode(java.lang.String.instancehelper_trim(itemValue), false) + "'");
 						hashMap.remove(tagItems[j].getName());
 					}
 				}
@@ -1615,14 +1615,14 @@ namespace net.obteren.tags
 				{
 					java.util.Map.Entry entry = (java.util.Map.Entry)iterator.next();
 					string key = (string)entry.getKey();
-					string text3 = (string)entry.getValue();
-					if (!StringUtils.isNullOrEmpty(text3))
+					string otherValue = (string)entry.getValue();
+					if (!StringUtils.isNullOrEmpty(otherValue))
 					{
 						if (obfuscatePasswords)
 						{
-							text3 = StringUtils.scrubPassword(text3);
+							otherValue = StringUtils.scrubPassword(otherValue);
 						}
-						arrayList.add(key + "='" + XmlParser.encode(java.lang.String.instancehelper_trim(text3), false) + "'");
+						arrayList.add(key + "='" + XmlParser.encode(java.lang.String.instancehelper_trim(otherValue), false) + "'");
 					}
 				}
 				if (arrayList.size() > 0)
