@@ -71,24 +71,24 @@ namespace net.obteren.tags
 			// stay in the subtype.
 			int num = global::java.lang.String.instancehelper_indexOf(typeSpec, 58);
 			string text = ((num != -1) ? global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(typeSpec, 0, num)) : global::java.lang.String.instancehelper_trim(typeSpec));
-			string text2 = ((num != -1) ? global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(typeSpec, num + 1)) : null);
-			string text3 = text;
+			string givenSubtype = ((num != -1) ? global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(typeSpec, num + 1)) : null);
+			string baseType = text;
 			if (global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.TYPE_CHART_SCATTER, text))
 			{
-				text3 = global::net.obteren.tags.ChartTag.TYPE_CHART_XY;
+				baseType = global::net.obteren.tags.ChartTag.TYPE_CHART_XY;
 			}
-			string text4;
-			if (text2 == null)
+			string subtype;
+			if (givenSubtype == null)
 			{
 				// With no subtype given, the default for the base type is used. A base type that
 				// is not in the map gives a null subtype.
-				text4 = (string)global::net.obteren.tags.ChartTag.defaultSubtypeMap.get(text3);
+				subtype = (string)global::net.obteren.tags.ChartTag.defaultSubtypeMap.get(baseType);
 			}
 			else
 			{
-				text4 = global::net.obteren.tags.ChartTag.convertSubtypeAlias(text3, text2);
+				subtype = global::net.obteren.tags.ChartTag.convertSubtypeAlias(baseType, givenSubtype);
 			}
-			return new string[] { text3, text4 };
+			return new string[] { baseType, subtype };
 		}
 		
 		[LineNumberTable(704)]
@@ -154,7 +154,7 @@ namespace net.obteren.tags
 			{
 				subtype0 = subtype1;
 			}
-			int num = ((!global::java.lang.String.instancehelper_equals(baseType0, baseType1) || !global::java.lang.String.instancehelper_equals(subtype0, subtype1)) ? 0 : 1);
+			int sameType = ((!global::java.lang.String.instancehelper_equals(baseType0, baseType1) || !global::java.lang.String.instancehelper_equals(subtype0, subtype1)) ? 0 : 1);
 			// A missing axis is treated as the left y-axis or the bottom x-axis, the same defaults
 			// that getAxisSide and getXAxisSide use.
 			if (yAx0 == null)
@@ -175,8 +175,8 @@ namespace net.obteren.tags
 			}
 			// Axis names are compared without regard to case, but the base type and subtype must
 			// match exactly.
-			int num2 = ((!global::java.lang.String.instancehelper_equalsIgnoreCase(yAx0, yAx1) || !global::java.lang.String.instancehelper_equalsIgnoreCase(xAx0, xAx1)) ? 0 : 1);
-			return ((uint)num & (uint)num2) != 0;
+			int sameAxes = ((!global::java.lang.String.instancehelper_equalsIgnoreCase(yAx0, yAx1) || !global::java.lang.String.instancehelper_equalsIgnoreCase(xAx0, xAx1)) ? 0 : 1);
+			return ((uint)sameType & (uint)sameAxes) != 0;
 		}
 		
 		[LineNumberTable(new byte[] { 163, 111, 114 })]
@@ -280,8 +280,6 @@ namespace net.obteren.tags
 			// variable names, and the select value is copied to every graph. The new map replaces
 			// this.attributes only after the loop has finished, so the loop never changes the map
 			// it is iterating.
-			int num = (selfContained ? 1 : 0);
-			int num2 = (ignoreError ? 1 : 0);
 			global::java.util.HashMap hashMap = new global::java.util.HashMap();
 			string @string = null;
 			global::java.util.Iterator iterator = this.attributes.entrySet().iterator();
@@ -295,14 +293,14 @@ namespace net.obteren.tags
 				// brace, is kept.
 				while (global::java.lang.String.instancehelper_indexOf(string3, "${row") != -1)
 				{
-					int num3 = global::java.lang.String.instancehelper_indexOf(string3, "${row");
-					string3 = new global::java.lang.StringBuilder().append(global::java.lang.String.instancehelper_substring(string3, 0, num3)).append("${").append(global::net.obteren.tags.ChartTag.ROW_VAR).append(global::java.lang.String.instancehelper_substring(string3, num3 + 5)).toString();
+					int rowPos = global::java.lang.String.instancehelper_indexOf(string3, "${row");
+					string3 = new global::java.lang.StringBuilder().append(global::java.lang.String.instancehelper_substring(string3, 0, rowPos)).append("${").append(global::net.obteren.tags.ChartTag.ROW_VAR).append(global::java.lang.String.instancehelper_substring(string3, rowPos + 5)).toString();
 				}
 				// The same rewrite for "${column"; the 8 skips "${column" and keeps the rest.
 				while (global::java.lang.String.instancehelper_indexOf(string3, "${column") != -1)
 				{
-					int num4 = global::java.lang.String.instancehelper_indexOf(string3, "${column");
-					string3 = new global::java.lang.StringBuilder().append(global::java.lang.String.instancehelper_substring(string3, 0, num4)).append("${").append(global::net.obteren.tags.ChartTag.COLUMN_VAR).append(global::java.lang.String.instancehelper_substring(string3, num4 + 8)).toString();
+					int columnPos = global::java.lang.String.instancehelper_indexOf(string3, "${column");
+					string3 = new global::java.lang.StringBuilder().append(global::java.lang.String.instancehelper_substring(string3, 0, columnPos)).append("${").append(global::net.obteren.tags.ChartTag.COLUMN_VAR).append(global::java.lang.String.instancehelper_substring(string3, columnPos + 8)).toString();
 				}
 				// The orientation key is dropped here. It is only read when the "type" key is
 				// converted, and it is looked up in this.attributes, so the order in which the
@@ -426,10 +424,9 @@ namespace net.obteren.tags
 			// The tag is rejected unless it is self-contained or errors are ignored. The exception
 			// is thrown after conversion, so the tag it carries already holds the converted
 			// attributes.
-			if (num == 0 && num2 == 0)
+			if (!selfContained && !ignoreError)
 			{
-				int num5 = 12;
-				throw new global::net.obteren.tags.TagException(num5, this);
+				throw new global::net.obteren.tags.TagException(global::net.obteren.tags.TagException.NOT_SELF_CONTAINED, this);
 			}
 		}
 		
@@ -456,13 +453,13 @@ namespace net.obteren.tags
 		})]
 		public static bool isGraphCompatible(global::net.obteren.tags.ChartTag tag0, int graphInd0, global::net.obteren.tags.ChartTag tag1, int graphInd1)
 		{
-			string[] array = tag0.chartFullType(graphInd0);
-			string[] array2 = tag1.chartFullType(graphInd1);
+			string[] fullType0 = tag0.chartFullType(graphInd0);
+			string[] fullType1 = tag1.chartFullType(graphInd1);
 			string attribute = tag0.getAttribute(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_AXIS, graphInd0));
 			string attribute2 = tag1.getAttribute(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_AXIS, graphInd1));
 			string attribute3 = tag0.getAttribute(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_XAXIS, graphInd0));
 			string attribute4 = tag1.getAttribute(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_XAXIS, graphInd1));
-			return global::net.obteren.tags.ChartTag.isGraphCompatible(array[0], array[1], attribute, attribute3, array2[0], array2[1], attribute2, attribute4);
+			return global::net.obteren.tags.ChartTag.isGraphCompatible(fullType0[0], fullType0[1], attribute, attribute3, fullType1[0], fullType1[1], attribute2, attribute4);
 		}
 		
 		[LineNumberTable(new byte[] { 162, 40, 127, 2, 109, 113 })]
