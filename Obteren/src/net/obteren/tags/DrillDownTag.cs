@@ -32,17 +32,13 @@ namespace net.obteren.tags
 		public DrillDownTag(Map map, bool selfContained, int nestLevel, bool ignoreErrors)
 			: base(map, 24, nestLevel)
 		{
-			bool flag1 = selfContained;
-			bool flag2 = ignoreErrors;
 			// The tag must have a body: a self-contained form raises error 11 unless errors are
 			// ignored, and then it is kept as it is.
-			if (flag1)
+			if (selfContained)
 			{
-				if (!flag2)
+				if (!ignoreErrors)
 				{
-					int num = 11;
-					DrillDownTag obj = this;
-					throw new TagException(num, obj);
+					throw new TagException(TagException.SELF_CONTAINED, this);
 				}
 			}
 		}

@@ -35,18 +35,14 @@ namespace net.obteren.tags
 		{
 			// The base gets nesting level 0 and the real level is set afterwards, so the value
 			// kept is nestLevel.
-			bool flag1 = selfContained;
-			bool flag2 = ignoreErrors;
 			this.level = nestLevel;
 			// Unlike DrillDownTag, here the non-self-contained form is the error (12), and it is
 			// skipped when errors are ignored.
-			if (!flag1)
+			if (!selfContained)
 			{
-				if (!flag2)
+				if (!ignoreErrors)
 				{
-					int num = 12;
-					ElseTag obj = this;
-					throw new TagException(num, obj);
+					throw new TagException(TagException.NOT_SELF_CONTAINED, this);
 				}
 			}
 		}

@@ -30,8 +30,6 @@ namespace net.obteren.tags
     public LinkTag(Map map, bool selfContained, int nestLevel, bool ignoreErrors)
       : base(map, 10, nestLevel)
     {
-      int num1 = selfContained ? 1 : 0;
-      int num2 = ignoreErrors ? 1 : 0;
       if (this.containsAttribute("url"))
       {
         // The url is copied unchanged; unlike the import tag, no "!" prefix is added.
@@ -39,9 +37,9 @@ namespace net.obteren.tags
         this.attributes.remove("url");
       }
       // A self-contained link throws error 11 unless errors are ignored.
-      if (num1 == 0 || num2 != 0)
+      if (!selfContained || ignoreErrors)
         return;
-      throw new TagException(11, this);
+      throw new TagException(TagException.SELF_CONTAINED, this);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
