@@ -163,16 +163,16 @@ namespace net.obteren.chart.chartdirector
 			// set. Bold and italic are added to the font name, e.g. "Arial Bold Italic".
 			if (isLabelAttribute && (trp.getTypeface().isSet() || trp.isBold().isSet() || trp.isItalic().isSet()))
 			{
-				string str2 = trp.getTypefaceCDFormat(str).getValue();
+				string fontName = trp.getTypefaceCDFormat(str).getValue();
 				if (trp.isBold().getValue())
 				{
-					str2 = new java.lang.StringBuilder().append(str2).append(" Bold").toString();
+					fontName = new java.lang.StringBuilder().append(fontName).append(" Bold").toString();
 				}
 				if (trp.isItalic().getValue())
 				{
-					str2 = new java.lang.StringBuilder().append(str2).append(" Italic").toString();
+					fontName = new java.lang.StringBuilder().append(fontName).append(" Italic").toString();
 				}
-				cdmlBlock.addAttribute("font", str2);
+				cdmlBlock.addAttribute("font", fontName);
 			}
 			if (trp.isSubScript().booleanValue())
 			{
@@ -199,8 +199,8 @@ namespace net.obteren.chart.chartdirector
 			{
 				// The fill factory is expected to return an ARGB Integer, which is written as hex.
 				java.lang.Integer integer = (java.lang.Integer)fillBrush.createFill(trp.getFill());
-				string str3 = DrawingColorProperty.argbIntToHex(integer.intValue());
-				cdmlBlock.addAttribute("color", str3);
+				string colorHex = DrawingColorProperty.argbIntToHex(integer.intValue());
+				cdmlBlock.addAttribute("color", colorHex);
 			}
 			return cdmlBlock.writeOut();
 		}

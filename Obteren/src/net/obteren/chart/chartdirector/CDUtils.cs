@@ -404,22 +404,22 @@ namespace net.obteren.chart.chartdirector
                // one at a time below.
                if (i != (int) SimpleDateRegex.FULL_TIME)
                {
-                   string str1 = (string)matchvector.get(i);
+                   string matched = (string)matchvector.get(i);
                    if (i == (int) SimpleDateRegex.SEPARATOR)
                    {
                        // When there is no separator, the time fields are never emitted, even if
                        // the regex captured them.
-                       if (str1 == null)
+                       if (matched == null)
                            break;
-                       stringBuilder.append(str1);
+                       stringBuilder.append(matched);
                    }
                    else
                    {
                        // The optional day group still holds the trailing slash, so it is skipped
                        // and the inner day group is used instead.
-                       if (str1 == null || i == (int) SimpleDateRegex.DAYS_OPTIONAL)
+                       if (matched == null || i == (int) SimpleDateRegex.DAYS_OPTIONAL)
                            continue;
-                       char[] carr = new char[java.lang.String.instancehelper_length(str1)];
+                       char[] carr = new char[java.lang.String.instancehelper_length(matched)];
                        java.util.Arrays.fill(carr, ararr[i - 1]);
                        stringBuilder.append(carr);
                        if (i == (int) SimpleDateRegex.MONTHS || i == (int) SimpleDateRegex.DAYS)
@@ -434,20 +434,19 @@ namespace net.obteren.chart.chartdirector
 
         public static string officeToCDDateFormat(string str)
         {
-            string str1 = str;
             // If there is no closing bracket, IndexOf returns -1 and Substring(0) leaves the
             // string unchanged.
-            if (str1.StartsWith("["))
+            if (str.StartsWith("["))
             {
-                int i = str1.IndexOf("]");
-                str1 = str1.Substring(i + 1);
+                int i = str.IndexOf("]");
+                str = str.Substring(i + 1);
             }
             // Every "@" and ";" is removed, not just the first occurrence.
-            if (str1.Contains("@"))
-                str1 = str1.Replace("@", "");
-            if (str1.Contains(";"))
-                str1 = str1.Replace(";", "");
-            return str1;
+            if (str.Contains("@"))
+                str = str.Replace("@", "");
+            if (str.Contains(";"))
+                str = str.Replace(";", "");
+            return str;
         }
     }
 }

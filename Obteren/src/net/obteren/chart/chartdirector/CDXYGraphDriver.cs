@@ -165,10 +165,7 @@ namespace net.obteren.chart.chartdirector
             }
             catch (java.io.IOException e)
             {
-                string obj = "Could not copy chart marker to disk.";
-                java.io.IOException obj2 = e;
-                int i = 3;
-                throw new TemplateParseException(obj, obj2, i);
+                throw new TemplateParseException("Could not copy chart marker to disk.", e, TemplateParseException.TYPE_FILE_NOT_FOUND);
             }
         }
 

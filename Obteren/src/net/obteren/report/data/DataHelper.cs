@@ -224,7 +224,7 @@ namespace net.obteren.report.data
 					tag.safeToText(),
 					encodingType
 				});
-				throw new TemplateParseException(message, mapped, 4);
+				throw new TemplateParseException(message, mapped, TemplateParseException.TYPE_DECODE_ERROR);
 			}
 		}
 
