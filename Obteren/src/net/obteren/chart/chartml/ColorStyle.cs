@@ -85,25 +85,23 @@ namespace net.obteren.chart.chartml
             // Spreads shades and tints evenly over b points: step c = 168000 / (b + 2), result
             // 170000 - (a + 1) * c. For b = 3, c = 33600, a = 0 gives 136400 (shade 63600) and a =
             // 2 gives 69200 (tint 69200). b = -2 divides by zero and throws.
-            int num = 168000;
-            int num2 = b + 2;
-            int num3;
+            int range = 168000;
+            int divisor = b + 2;
+            int c;
             // Division by -1 is done by negation so that the int minimum value cannot overflow in
             // the division.
             if (b + 2 == -1)
             {
-                num3 = -num;
+                c = -range;
             }
             else
             {
-                num3 = num / num2;
+                c = range / divisor;
             }
-            int c = num3;
             // Together with the next line this gives 170000 - (a + 1) * c, so index 0 already sits
             // one step below 170000.
-            int num4 = 70000 - c;
-            int num5 = 100000 + num4 - a * c;
-            return createLinearColorTransform(num5);
+            int firstOffset = 70000 - c;
+            return createLinearColorTransform(100000 + firstOffset - a * c);
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -122,22 +120,19 @@ namespace net.obteren.chart.chartml
         })]
         private global::net.obteren.format.drawingml.color.ColorTransformation getAcrossLinearVariation(int a, int b)
         {
-            int num = 168000;
-            int num2 = b;
-            int num3;
+            int range = 168000;
+            int c;
             // Division by -1 is done by negation so that the int minimum value cannot overflow in
             // the division.
             if (b == -1)
             {
-                num3 = -num;
+                c = -range;
             }
             else
             {
-                num3 = num / num2;
+                c = range / b;
             }
-            int c = num3;
-            int num4 = 170000 - a * c;
-            return createLinearColorTransform(num4);
+            return createLinearColorTransform(170000 - a * c);
         }
 
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -170,32 +165,29 @@ namespace net.obteren.chart.chartml
             // by zero and throws.
             if (a != 0)
             {
-                int num2 = a;
-                int num3 = themeColors.size();
-                int num4;
-                if (num3 == -1)
+                int colorCount = themeColors.size();
+                if (colorCount == -1)
                 {
-                    num4 = -num2;
+                    num = -a;
                 }
                 else
                 {
-                    num4 = num2 / num3;
+                    num = a / colorCount;
                 }
-                num = num4;
             }
             global::java.util.List variations = colorVariations;
             int variationIndex = num;
-            int num5 = colorVariations.size();
+            int variationCount = colorVariations.size();
             int index;
             // A size is never -1, so the modulo always runs. It keeps the variation index inside
             // the list.
-            if (num5 == -1)
+            if (variationCount == -1)
             {
                 index = 0;
             }
             else
             {
-                index = variationIndex % num5;
+                index = variationIndex % variationCount;
             }
             return (global::net.obteren.format.drawingml.color.ColorTransformation)variations.get(index);
         }
