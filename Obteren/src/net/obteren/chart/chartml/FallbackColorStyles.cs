@@ -40,22 +40,14 @@ namespace net.obteren.chart.chartml
 		static FallbackColorStyles()
 		{
 			embeddedStyles = new java.util.HashMap();
-			string text = "<cs:colorStyle id=\"1\" meth=\"cycle\"><a:schemeClr val=\"dk1\"/><cs:variation><a:tint val=\"88500\"/></cs:variation><cs:variation><a:tint val=\"55000\"/></cs:variation><cs:variation><a:tint val=\"78000\"/></cs:variation><cs:variation><a:tint val=\"92500\"/></cs:variation><cs:variation><a:tint val=\"70000\"/></cs:variation><cs:variation><a:tint val=\"30000\"/></cs:variation></cs:colorStyle>";
-			embeddedStyles.put(1, text);
-			string text2 = "<cs:colorStyle id=\"2\" meth=\"cycle\"><a:schemeClr val=\"accent1\"/><a:schemeClr val=\"accent2\"/><a:schemeClr val=\"accent3\"/><a:schemeClr val=\"accent4\"/><a:schemeClr val=\"accent5\"/><a:schemeClr val=\"accent6\"/></cs:colorStyle>";
-			embeddedStyles.put(2, text2);
-			string text3 = "<cs:colorStyle id=\"3\" meth=\"cycle\"><a:schemeClr val=\"accent1\"/><a:schemeClr val=\"accent2\"/><a:schemeClr val=\"accent3\"/><a:schemeClr val=\"accent4\"/><a:schemeClr val=\"accent5\"/><a:schemeClr val=\"accent6\"/><cs:variation><a:shade val=\"50000\"/></cs:variation><cs:variation><a:shade val=\"50000\"/></cs:variation><cs:variation><a:shade val=\"50000\"/></cs:variation><cs:variation><a:shade val=\"50000\"/></cs:variation><cs:variation><a:shade val=\"50000\"/></cs:variation><cs:variation><a:shade val=\"50000\"/></cs:variation></cs:colorStyle>";
-			embeddedStyles.put(3, text3);
-			string text4 = "<cs:colorStyle id=\"1\" meth=\"cycle\"><a:schemeClr val=\"dk1\"/><cs:variation><a:tint val=\"5000\"/></cs:variation><cs:variation><a:tint val=\"55000\"/></cs:variation><cs:variation><a:tint val=\"78000\"/></cs:variation><cs:variation><a:tint val=\"15000\"/></cs:variation><cs:variation><a:tint val=\"70000\"/></cs:variation><cs:variation><a:tint val=\"30000\"/></cs:variation></cs:colorStyle>";
-			embeddedStyles.put(4, text4);
-			string value = "<cs:colorStyle id=\"5\" meth=\"withinLinear\"><a:schemeClr val=\"accent3\"/></cs:colorStyle>";
-			embeddedStyles.put(5, value);
-			string value2 = "<cs:colorStyle id=\"6\" meth=\"withinLinear\"><a:schemeClr val=\"accent4\"/></cs:colorStyle>";
-			embeddedStyles.put(6, value2);
-			string value3 = "<cs:colorStyle id=\"7\" meth=\"withinLinear\"><a:schemeClr val=\"accent5\"/></cs:colorStyle>";
-			embeddedStyles.put(7, value3);
-			string value4 = "<cs:colorStyle id=\"8\" meth=\"withinLinear\"><a:schemeClr val=\"accent6\"/></cs:colorStyle>";
-			embeddedStyles.put(8, value4);
+			embeddedStyles.put(1, "<cs:colorStyle id=\"1\" meth=\"cycle\"><a:schemeClr val=\"dk1\"/><cs:variation><a:tint val=\"88500\"/></cs:variation><cs:variation><a:tint val=\"55000\"/></cs:variation><cs:variation><a:tint val=\"78000\"/></cs:variation><cs:variation><a:tint val=\"92500\"/></cs:variation><cs:variation><a:tint val=\"70000\"/></cs:variation><cs:variation><a:tint val=\"30000\"/></cs:variation></cs:colorStyle>");
+			embeddedStyles.put(2, "<cs:colorStyle id=\"2\" meth=\"cycle\"><a:schemeClr val=\"accent1\"/><a:schemeClr val=\"accent2\"/><a:schemeClr val=\"accent3\"/><a:schemeClr val=\"accent4\"/><a:schemeClr val=\"accent5\"/><a:schemeClr val=\"accent6\"/></cs:colorStyle>");
+			embeddedStyles.put(3, "<cs:colorStyle id=\"3\" meth=\"cycle\"><a:schemeClr val=\"accent1\"/><a:schemeClr val=\"accent2\"/><a:schemeClr val=\"accent3\"/><a:schemeClr val=\"accent4\"/><a:schemeClr val=\"accent5\"/><a:schemeClr val=\"accent6\"/><cs:variation><a:shade val=\"50000\"/></cs:variation><cs:variation><a:shade val=\"50000\"/></cs:variation><cs:variation><a:shade val=\"50000\"/></cs:variation><cs:variation><a:shade val=\"50000\"/></cs:variation><cs:variation><a:shade val=\"50000\"/></cs:variation><cs:variation><a:shade val=\"50000\"/></cs:variation></cs:colorStyle>");
+			embeddedStyles.put(4, "<cs:colorStyle id=\"1\" meth=\"cycle\"><a:schemeClr val=\"dk1\"/><cs:variation><a:tint val=\"5000\"/></cs:variation><cs:variation><a:tint val=\"55000\"/></cs:variation><cs:variation><a:tint val=\"78000\"/></cs:variation><cs:variation><a:tint val=\"15000\"/></cs:variation><cs:variation><a:tint val=\"70000\"/></cs:variation><cs:variation><a:tint val=\"30000\"/></cs:variation></cs:colorStyle>");
+			embeddedStyles.put(5, "<cs:colorStyle id=\"5\" meth=\"withinLinear\"><a:schemeClr val=\"accent3\"/></cs:colorStyle>");
+			embeddedStyles.put(6, "<cs:colorStyle id=\"6\" meth=\"withinLinear\"><a:schemeClr val=\"accent4\"/></cs:colorStyle>");
+			embeddedStyles.put(7, "<cs:colorStyle id=\"7\" meth=\"withinLinear\"><a:schemeClr val=\"accent5\"/></cs:colorStyle>");
+			embeddedStyles.put(8, "<cs:colorStyle id=\"8\" meth=\"withinLinear\"><a:schemeClr val=\"accent6\"/></cs:colorStyle>");
 		}
 	}
 }
