@@ -104,9 +104,9 @@ namespace net.obteren.chart.chartml.graph
 					ShapeProps shapeProps = (ShapeProps)BaseXmlProperty.createFromXml(tinyElement8.getXmlString(), typeof(ShapeProps));
 					string value = shapeProps.getFill().getColor().getRgbProperty().getValue();
 					// The fill is read as a hex RGB string, so "FF0000" becomes 16711680.
-					int num2 = (int)java.lang.Long.parseLong(value, 16);
+					int rgb = (int)java.lang.Long.parseLong(value, 16);
 					invertIfNegativeBySeries.put(num, true);
-					invertSolidFill.put(num, num2);
+					invertSolidFill.put(num, rgb);
 				}
 			}
 		}

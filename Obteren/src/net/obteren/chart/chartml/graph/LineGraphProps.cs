@@ -111,21 +111,21 @@ namespace net.obteren.chart.chartml.graph
 					num++;
 				}
 				TinyElement tinyElement2 = (TinyElement)startNode.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:order");
-				int num2 = -1;
+				int seriesOrder = -1;
 				if (tinyElement2 != null && tinyElement2.containsAttribute("c:order", "http://schemas.openxmlformats.org/drawingml/2006/chart"))
 				{
-					num2 = Convert.ToInt32(tinyElement2.getAttribute("c:order", "http://schemas.openxmlformats.org/drawingml/2006/chart"));
+					seriesOrder = Convert.ToInt32(tinyElement2.getAttribute("c:order", "http://schemas.openxmlformats.org/drawingml/2006/chart"));
 				}
 				// A valid order pads the list with nulls up to that position and then places the
 				// marker there. For example, order 3 in an empty list adds four slots. Orders that
 				// are missing or out of range are appended at the end instead.
-				if (num2 >= 0 && num2 < seriesCount)
+				if (seriesOrder >= 0 && seriesOrder < seriesCount)
 				{
-					while (num2 >= markers.size())
+					while (seriesOrder >= markers.size())
 					{
 						markers.add(null);
 					}
-					this.markers.set(num2, markerProps);
+					this.markers.set(seriesOrder, markerProps);
 				}
 				else
 				{

@@ -326,16 +326,16 @@ namespace net.obteren.chart.chartml.parse
 				}
 				
 				net.obteren.env.xml.TinyElement tinyElement = (net.obteren.env.xml.TinyElement) iterator.next();
-				int num = java.lang.String.instancehelper_indexOf(xml, tag, fromIndex);
-				int num2 = java.lang.String.instancehelper_indexOf(xml, "</c:separator>", num + 1);
-				fromIndex = num + 1;
+				int tagPos = java.lang.String.instancehelper_indexOf(xml, tag, fromIndex);
+				int separatorEnd = java.lang.String.instancehelper_indexOf(xml, "</c:separator>", tagPos + 1);
+				fromIndex = tagPos + 1;
 				
-				if (num2 - num > java.lang.String.instancehelper_length(tag) + 5)
+				if (separatorEnd - tagPos > java.lang.String.instancehelper_length(tag) + 5)
 				{
 					continue;
 				}
 				
-				if (java.lang.String.instancehelper_charAt(xml, num2 - 1) == '\n')
+				if (java.lang.String.instancehelper_charAt(xml, separatorEnd - 1) == '\n')
 				{
 					tinyElement.setText("%WR_NEW_LINE%");
 				}
@@ -475,13 +475,13 @@ namespace net.obteren.chart.chartml.parse
 				                   .append(str).toString(),
 				org.apache.commons.io.IOUtils.toByteArray(loadStream.getStream()), true);
 			loadStream.close();
-			string text3 = a.getTag().getAttribute(net.obteren.tags.BaseTag.indexProperty("graph{0}-data{1}-type", 0, 0));
-			if (net.obteren.util.StringUtils.isNullOrEmpty(text3))
+			string dataType = a.getTag().getAttribute(net.obteren.tags.BaseTag.indexProperty("graph{0}-data{1}-type", 0, 0));
+			if (net.obteren.util.StringUtils.isNullOrEmpty(dataType))
 			{
-				text3 = "cat";
+				dataType = "cat";
 			}
 
-			net.obteren.chart.datasource.thumbnail.ThumbnailDataSet dataSet = new net.obteren.chart.datasource.thumbnail.ThumbnailDataSet(a.getTag().getAttribute(net.obteren.tags.BaseTag.indexProperty("graph{0}-type", 0)), text3);
+			net.obteren.chart.datasource.thumbnail.ThumbnailDataSet dataSet = new net.obteren.chart.datasource.thumbnail.ThumbnailDataSet(a.getTag().getAttribute(net.obteren.tags.BaseTag.indexProperty("graph{0}-type", 0)), dataType);
 			a.setChartData(dataSet);
 			PopulateChartXml populateChartXml = new PopulateChartXml();
 			net.obteren.env.xml.TinyDocument tinyDocument = net.obteren.env.xml.TinyDocument.loadFromUtf8String(a.getChartXml());

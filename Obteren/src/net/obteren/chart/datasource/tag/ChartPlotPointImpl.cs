@@ -200,12 +200,12 @@ namespace net.obteren.chart.datasource.tag
 					return 0;
 				}
 				// Difference in doubles gives only the sign; e.g. 2.5 vs 4 gives -1.5 and so -1.
-				double num2 = (double)(((Number)data[i]).doubleValue() - ((Number)chartPlotPointImpl.data[i]).doubleValue());
-				if (num2 < 0.0)
+				double diff = (double)(((Number)data[i]).doubleValue() - ((Number)chartPlotPointImpl.data[i]).doubleValue());
+				if (diff < 0.0)
 				{
 					return -1;
 				}
-				if (num2 > 0.0)
+				if (diff > 0.0)
 				{
 					return 1;
 				}

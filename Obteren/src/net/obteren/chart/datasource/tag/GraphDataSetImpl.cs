@@ -19,11 +19,11 @@ namespace net.obteren.chart.datasource.tag
         [LineNumberTable(new byte[] { 160, 163, 104, 100, 100, 104, 137 })]
         public virtual bool isGraphCompatible(net.obteren.tags.ChartTag a, int b)
         {
-            var text = a.chartFullType(b);
-            string text2 = text[0];
-            string text3 = text[1];
-            return net.obteren.tags.ChartTag.isGraphCompatible(graphBaseType, graphSubtype, graphYAxSide, graphXAxSide, text2,
-                text3, a.getAxisSide(b), a.getXAxisSide(b));
+            var fullType = a.chartFullType(b);
+            string baseType = fullType[0];
+            string subtype = fullType[1];
+            return net.obteren.tags.ChartTag.isGraphCompatible(graphBaseType, graphSubtype, graphYAxSide, graphXAxSide, baseType,
+                subtype, a.getAxisSide(b), a.getXAxisSide(b));
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace net.obteren.chart.datasource.tag
                 // -1 means no point has been seen yet. The first point's type is taken; 2 or 0
                 // stops the scan at once, any later point that differs drops the column to 0, and
                 // a column with no points at all keeps -1.
-                int num2 = -1;
+                int columnType = -1;
                 for (java.util.Iterator iterator3 = seriesArray.iterator(); iterator3.hasNext();)
                 {
                     IChartSeries series = (IChartSeries)iterator3.next();
@@ -113,45 +113,45 @@ namespace net.obteren.chart.datasource.tag
                     {
                         // Column 0 is the series column, so data column i is read from point slot
                         // i - 1.
-                        int obj = chartPlotPointImpl.getType(i - 1);
-                        if (num2 == -1)
+                        int pointType = chartPlotPointImpl.getType(i - 1);
+                        if (columnType == -1)
                         {
-                            num2 = obj;
-                            if (num2 == 2)
+                            columnType = pointType;
+                            if (columnType == 2)
                             {
                                 break;
                             }
 
-                            if (num2 == 0)
+                            if (columnType == 0)
                             {
                                 break;
                             }
 
                             continue;
                         }
-                        else if (num2 == obj)
+                        else if (columnType == pointType)
                         {
                             continue;
                         }
 
-                        num2 = 0;
+                        columnType = 0;
                         break;
                     }
 
                     // Only the inner loop was broken, so the same stop is repeated here to end the
                     // walk over the remaining series.
-                    if (num2 == 2)
+                    if (columnType == 2)
                     {
                         break;
                     }
 
-                    if (num2 == 0)
+                    if (columnType == 0)
                     {
                         break;
                     }
                 }
 
-                colMetaData[i].setDataType(num2);
+                colMetaData[i].setDataType(columnType);
             }
         }
 
@@ -233,10 +233,10 @@ namespace net.obteren.chart.datasource.tag
                         return;
                     }
 
-                    object obj2;
+                    object converted;
                     try
                     {
-                        obj2 = GraphSelectProcessor.inferObjectType(obj, a);
+                        converted = GraphSelectProcessor.inferObjectType(obj, a);
                     }
                     catch (UnsupportedOperationException)
                     {
@@ -245,19 +245,19 @@ namespace net.obteren.chart.datasource.tag
 
                     // Anything the conversion returns that is not a Number is treated as a date
                     // (3).
-                    int num2 = obj2 is Number ? 1 : 3;
+                    int convertedType = converted is Number ? 1 : 3;
 
                     if (num == -1)
                     {
-                        num = num2;
+                        num = convertedType;
                     }
-                    else if (num != num2)
+                    else if (num != convertedType)
                     {
                         return;
                     }
 
                     arrayList.add((ChartPlotPointImpl)chartPlotPointImpl);
-                    arrayList2.add(obj2);
+                    arrayList2.add(converted);
                 }
             }
 
@@ -308,9 +308,9 @@ namespace net.obteren.chart.datasource.tag
         [LineNumberTable(new byte[] { 160, 212, 117, 127, 9 })]
         private static bool isSeriesTitlesMatch(IChartSeries a, IChartSeries b)
         {
-            bool flag = (b.getTitle() == null) && (a.getTitle() == null);
-            bool flag2 = (b.getTitle() != null) && (a.getTitle() != null) && java.lang.String.instancehelper_equals(b.getTitle(), a.getTitle());
-            return (flag || flag2);
+            bool bothUntitled = (b.getTitle() == null) && (a.getTitle() == null);
+            bool sameTitle = (b.getTitle() != null) && (a.getTitle() != null) && java.lang.String.instancehelper_equals(b.getTitle(), a.getTitle());
+            return (bothUntitled || sameTitle);
         }
 
         [Signature("()Ljava/util/List<Lnet/obteren/chart/IChartSeries;>;")]
