@@ -100,35 +100,35 @@ namespace net.obteren.datasource.abstract_datasource
 				if (bracket > 0 && var[bracket - 1] == '.')
 					bracket = -1;
 				int closeBracket = var.IndexOf(']');
-				int index1 = -1;
-				int index2 = -1;
+				int firstIndex = -1;
+				int secondIndex = -1;
 				if (bracket != -1)
 				{
-					// The first [n] gives index1. A second [m] directly after it, as in "x[1][3]",
-					// gives index2. A non-numeric index throws and is reported as a failed
+					// The first [n] gives firstIndex. A second [m] directly after it, as in "x[1][3]",
+					// gives secondIndex. A non-numeric index throws and is reported as a failed
 					// evaluation by the outer catch.
-					index1 = java.lang.Integer.parseInt(var.Substring(bracket + 1, closeBracket - bracket - 1));
+					firstIndex = java.lang.Integer.parseInt(var.Substring(bracket + 1, closeBracket - bracket - 1));
 					int second = var.IndexOf('[', closeBracket);
 					if (second == closeBracket + 1)
 					{
 						int secondClose = var.IndexOf(']', second);
 						if (secondClose != -1)
-							index2 = java.lang.Integer.parseInt(var.Substring(second + 1, secondClose - second - 1));
+							secondIndex = java.lang.Integer.parseInt(var.Substring(second + 1, secondClose - second - 1));
 					}
 				}
 				if (dot != -1)
 					fieldName = var.Substring(dot + 1);
 				// The variable name ends at whichever comes first of the dot and the bracket. For
-				// "rows[2].total" the name is "rows", index1 is 2 and fieldName is "total".
+				// "rows[2].total" the name is "rows", firstIndex is 2 and fieldName is "total".
 				int nameEnd = dot != -1 ? (bracket != -1 ? (dot >= bracket ? bracket : dot) : dot) : bracket;
 				System.String name = nameEnd != -1 ? var.Substring(0, nameEnd) : var;
 
 				// For the sql data source, a single index with no field means a column and not a
 				// row, so "${q[3]}" is read as column 3 of the current row.
-				if (abstractDataSource.getDatasourceName() == "sql" && fieldName == null && index1 != -1 && index2 == -1)
+				if (abstractDataSource.getDatasourceName() == "sql" && fieldName == null && firstIndex != -1 && secondIndex == -1)
 				{
-					index2 = index1;
-					index1 = -1;
+					secondIndex = firstIndex;
+					firstIndex = -1;
 				}
 
 				// Lookup order matters: parameters of this data source come first, then parameters
@@ -164,10 +164,10 @@ namespace net.obteren.datasource.abstract_datasource
 					object value = pair.queryRow;
 					if (fieldName != null && !fieldName.StartsWith("columnNames", StringComparison.Ordinal))
 						value = pair.queryRow.getFieldEx(fieldName, defaultMode, tagType).getValue();
-					else if (fieldName != null && fieldName.StartsWith("columnName", StringComparison.Ordinal) && index1 > 0)
-						value = pair.queryRow.getFieldNames()[index1];
-					else if (index2 >= 0)
-						value = pair.queryRow.getFieldEx(index2, defaultMode, tagType).getValue();
+					else if (fieldName != null && fieldName.StartsWith("columnName", StringComparison.Ordinal) && firstIndex > 0)
+						value = pair.queryRow.getFieldNames()[firstIndex];
+					else if (secondIndex >= 0)
+						value = pair.queryRow.getFieldEx(secondIndex, defaultMode, tagType).getValue();
 
 					// The result is treated as a select when the surrounding text is a select, or
 					// when a standalone string value is itself a select. It is also a select when
@@ -197,9 +197,9 @@ namespace net.obteren.datasource.abstract_datasource
 					if (name != forEach.getAttribute("var") && name != forEach.getAttribute("varStatus"))
 						continue;
 
-					// Native-object peeks use index2 as the loop node to read from; all other
+					// Native-object peeks use secondIndex as the loop node to read from; all other
 					// lookups read the current node at 0.
-					int nodeIndex = peekForNativeOjbects ? Math.Max(index2, 0) : 0;
+					int nodeIndex = peekForNativeOjbects ? Math.Max(secondIndex, 0) : 0;
 					DataSourceNode node = iter.getNode(nodeIndex);
 
 					System.String varStatus = forEach.getAttribute("varStatus");
@@ -232,9 +232,9 @@ namespace net.obteren.datasource.abstract_datasource
 
 					object cursor = null;
 					bool haveCursor = false;
-					if (index1 != -1 && dot == -1)
+					if (firstIndex != -1 && dot == -1)
 					{
-						DataSourceNode indexed = abstractDataSource.dataSourceNodeWithIndex(index1, iter, forEach);
+						DataSourceNode indexed = abstractDataSource.dataSourceNodeWithIndex(firstIndex, iter, forEach);
 						cursor = indexed != null ? indexed.getCursor() : null;
 						haveCursor = true;
 					}
@@ -243,7 +243,7 @@ namespace net.obteren.datasource.abstract_datasource
 						cursor = node.getCursor();
 						haveCursor = true;
 					}
-					else if (index1 == -1 && dot != -1 || abstractDataSource is JsonDataSource && index1 != -1 && dot != -1 && bracket > dot)
+					else if (firstIndex == -1 && dot != -1 || abstractDataSource is JsonDataSource && firstIndex != -1 && dot != -1 && bracket > dot)
 					{
 						if (node == null)
 							throw new DataSourceException("Failed to evaluate variable ${" + var + "}", txt, 8);
@@ -252,11 +252,11 @@ namespace net.obteren.datasource.abstract_datasource
 					}
 					else
 					{
-						if (index1 != -1 && dot != -1 && fieldName == "columnNames[" + index1 + "]")
-							return new VarResults(abstractDataSource, VarResults.VarResultsMode.VALUE, ((IDataSourceResultRow) node.getCursor()).getFieldName(index1), this, tagType, "");
-						if (index1 != -1 && dot != -1)
+						if (firstIndex != -1 && dot != -1 && fieldName == "columnNames[" + firstIndex + "]")
+							return new VarResults(abstractDataSource, VarResults.VarResultsMode.VALUE, ((IDataSourceResultRow) node.getCursor()).getFieldName(firstIndex), this, tagType, "");
+						if (firstIndex != -1 && dot != -1)
 						{
-							DataSourceNode indexed = abstractDataSource.dataSourceNodeWithIndex(index1, iter, forEach);
+							DataSourceNode indexed = abstractDataSource.dataSourceNodeWithIndex(firstIndex, iter, forEach);
 							cursor = indexed != null ? indexed.getCursor() : null;
 							haveCursor = true;
 						}
@@ -268,15 +268,15 @@ namespace net.obteren.datasource.abstract_datasource
 						{
 							// A missing indexed row (index above 0) yields EMPTY, while a missing
 							// current row yields NULL. Callers treat these two differently.
-							if (index1 > 0)
+							if (firstIndex > 0)
 								return new VarResults(abstractDataSource, VarResults.VarResultsMode.INDEX_PAST_END, null, this, tagType, "");
 							return new VarResults(abstractDataSource, VarResults.VarResultsMode.NODE_NOT_EXISTS, null, this, tagType, "");
 						}
-						if (index2 != -1)
+						if (secondIndex != -1)
 						{
 							if (cursor is DataSourceResultRow)
 							{
-								FieldResult field = ((IDataSourceResultRow) cursor).getFieldEx(peekForNativeOjbects ? 0 : index2, defaultMode, tagType);
+								FieldResult field = ((IDataSourceResultRow) cursor).getFieldEx(peekForNativeOjbects ? 0 : secondIndex, defaultMode, tagType);
 								TRAP.trap(defaultMode != field.getMode());
 								cursor = field.getValue();
 								defaultMode = field.getMode();
