@@ -266,18 +266,16 @@ namespace net.obteren.datasource.xml
 			stringBuilder.append(dataSetName);
 			stringBuilder.append("]");
 			string text = stringBuilder.toString();
-			string text2 = new StringBuilder().append("/").append(text).toString();
-			string text3 = query;
+			string slashedPlaceholder = new StringBuilder().append("/").append(text).toString();
 			// Only the first "/$[name]" loses its slash. Every remaining placeholder is then
 			// replaced.
-			if (text3.Contains(text2))
+			if (query.Contains(slashedPlaceholder))
 			{
-				int num = query.IndexOf(text2, StringComparison.Ordinal);
+				int num = query.IndexOf(slashedPlaceholder, StringComparison.Ordinal);
 				query = new StringBuilder().append(query.Substring(0, num)).append(query.Substring(num + 1)).toString();
 			}
-			string text4 = query;
-			string text5 = new StringBuilder().append("$[").append(dataSetName).append("]").toString();
-			return text4.Replace(text5, dataSetQuery);
+			string placeholder = new StringBuilder().append("$[").append(dataSetName).append("]").toString();
+			return query.Replace(placeholder, dataSetQuery);
 		}
 
 		[LineNumberTable(104)]
@@ -610,7 +608,7 @@ namespace net.obteren.datasource.xml
 					{
 						continue;
 					}
-					string text2 = xdmNode.getStringValue();
+					string uri = xdmNode.getStringValue();
 					// An empty local name is the default (unprefixed) namespace. XPath cannot
 					// match unprefixed names in it, so it is also declared under defaultPrefix
 					// ("def" unless overridden). For example, xmlns="urn:a" makes def:item select
@@ -621,18 +619,18 @@ namespace net.obteren.datasource.xml
 						// very first namespace node found.
 						if (i == 0)
 						{
-							xPath_compiler.declareNamespace(text, text2);
-							prefixToUriMap.put(text, text2);
-							uriToPrefixMap.put(text2, text);
+							xPath_compiler.declareNamespace(text, uri);
+							prefixToUriMap.put(text, uri);
+							uriToPrefixMap.put(uri, text);
 						}
 						text = defaultPrefix;
 					}
 					// An empty URI, from xmlns="", is never declared under defaultPrefix.
-					if (!string.IsNullOrEmpty(text2))
+					if (!string.IsNullOrEmpty(uri))
 					{
-						xPath_compiler.declareNamespace(text, text2);
-						prefixToUriMap.put(text, text2);
-						uriToPrefixMap.put(text2, text);
+						xPath_compiler.declareNamespace(text, uri);
+						prefixToUriMap.put(text, uri);
+						uriToPrefixMap.put(uri, text);
 					}
 				}
 			}
