@@ -405,14 +405,14 @@ namespace net.obteren.xmlreport
                     // gives 'abc. The attribute is then removed so it is not read twice.
                     if (tag.containsAttribute("value") && !XmlSubNodeVisitor.selectTestClassic)
                     {
-                        string str1 = tag.getAttribute("value");
-                        if (!str1.StartsWith("'", StringComparison.Ordinal))
-                            str1 = new java.lang.StringBuilder().append("'").append(str1).toString();
+                        string literal = tag.getAttribute("value");
+                        if (!literal.StartsWith("'", StringComparison.Ordinal))
+                            literal = new java.lang.StringBuilder().append("'").append(literal).toString();
                         tag.getAttributes().remove("value");
-                        tag.setNode(str1);
+                        tag.setNode(literal);
                         return tag;
                     }
-                    string str2;
+                    string expression;
                     if (tag.containsAttribute("evaluate") || tag.containsAttribute("test"))
                     {
                         if (!XmlSubNodeVisitor.selectTestClassic)
@@ -421,33 +421,33 @@ namespace net.obteren.xmlreport
                             // expression gets a leading '=' if it lacks one, so test=x>1 becomes
                             // =x>1.
                             string key = !tag.containsAttribute("evaluate") ? "test" : "evaluate";
-                            str2 = tag.getAttribute(key);
-                            if (!str2.StartsWith("=", StringComparison.Ordinal))
-                                str2 = new java.lang.StringBuilder().append("=").append(str2).toString();
+                            expression = tag.getAttribute(key);
+                            if (!expression.StartsWith("=", StringComparison.Ordinal))
+                                expression = new java.lang.StringBuilder().append("=").append(expression).toString();
                             else
                                 TRAP.trap();
                             tag.getAttributes().remove(key);
-                            tag.setNode(str2);
+                            tag.setNode(expression);
                             return tag;
                         }
                     }
                     if (tag.containsAttribute("select") || tag.containsAttribute("url"))
                     {
                         string key = !tag.containsAttribute("select") ? "url" : "select";
-                        str2 = tag.getAttribute(key);
+                        expression = tag.getAttribute(key);
                         // A select or url that already starts with ' or = is left untouched as a
                         // literal or expression.
-                        if (str2.StartsWith("'", StringComparison.Ordinal) || str2.StartsWith("=", StringComparison.Ordinal))
+                        if (expression.StartsWith("'", StringComparison.Ordinal) || expression.StartsWith("=", StringComparison.Ordinal))
                             return tag;
                         if (XmlSubNodeVisitor.selectTestClassic)
                         {
                             // In classic mode a select with a non-zero query mode from its data
                             // source is prefixed with '!'. Only the "select" attribute is removed,
                             // even when the key used was "url".
-                            if (this.getDataSourceProviderWithName(tag.getDatasource()).getQueryMode(str2, tag) != 0)
-                                str2 = new java.lang.StringBuilder().append("!").append(str2).toString();
+                            if (this.getDataSourceProviderWithName(tag.getDatasource()).getQueryMode(expression, tag) != 0)
+                                expression = new java.lang.StringBuilder().append("!").append(expression).toString();
                             tag.getAttributes().remove("select");
-                            tag.setNode(str2);
+                            tag.setNode(expression);
                             return tag;
                         }
                         return tag;

@@ -317,8 +317,7 @@ namespace net.obteren.xmlreport
 													global::java.util.Iterator enumerator2 = openDataIterators.iterator();
 													while (enumerator2.hasNext())
 													{
-														object obj2 = enumerator2.next();
-														global::net.obteren.datasource.DataSourceIterator dataIterator = (global::net.obteren.datasource.DataSourceIterator)obj2;
+														global::net.obteren.datasource.DataSourceIterator dataIterator = (global::net.obteren.datasource.DataSourceIterator)enumerator2.next();
 														bool finished = dataIterator.getTag().equals(outsideTag) && !dataIterator.hasNext();
 														if (finished)
 														{

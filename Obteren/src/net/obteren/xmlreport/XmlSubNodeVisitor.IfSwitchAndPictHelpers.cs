@@ -246,11 +246,11 @@ namespace net.obteren.xmlreport
             {
                 OutTag outTag = new OutTag(map, true, false);
                 ObterenMacroState state = this.getMacroState();
-                object obj2 = this.nodeStack.getTopNode(datasource).getOut(outTag, this.nodeStack.getArray(), this.locale, state);
+                object outValue = this.nodeStack.getTopNode(datasource).getOut(outTag, this.nodeStack.getArray(), this.locale, state);
                 this.releaseMacroState(state);
                 // Dates go through the visitor's date format. Every other value uses ToString and
                 // then the out tag's own text formatting.
-                string text = (obj2 is Date) ? this.format.format((Date) obj2) : ((obj2 != null) ? obj2.ToString() : null);
+                string text = (outValue is Date) ? this.format.format((Date) outValue) : ((outValue != null) ? outValue.ToString() : null);
                 if (text != null)
                 {
                     text = outTag.formatText(text, null, this.locale, false, false).getText();
@@ -277,9 +277,9 @@ namespace net.obteren.xmlreport
             string cachDir = net.obteren.xmlreport.ProcessReport.cacheHandler.getCachDir();
             string paths = path.Substring("file://resources/".Length) + ".resourceCache";
             string fileExtension = net.obteren.xmlreport.ProcessReport.cacheHandler.getFileExtension(paths);
-            string str3 = global::java.nio.@file.Paths.get(cachDir, new string[] { paths }).ToString();
-            XmlSubNodeVisitor.log.info("processImport() - CACHE PATH: " + str3);
-            return new TwoTuple(str3, fileExtension);
+            string cachePath = global::java.nio.@file.Paths.get(cachDir, new string[] { paths }).ToString();
+            XmlSubNodeVisitor.log.info("processImport() - CACHE PATH: " + cachePath);
+            return new TwoTuple(cachePath, fileExtension);
         }
 
         private ElementPict addToOrCreateElementPict(net.obteren.tags.BaseTag tag, InputStream inp, string imgType, NodeStack topNode, ObterenMacroState state)
@@ -315,8 +315,8 @@ namespace net.obteren.xmlreport
                 map.put("select", tag.getAttribute("image-alt-text"));
                 map.put("datasource", tag.getAttribute("datasource"));
                 OutTag tag2 = new OutTag(map, true, false);
-                object obj2 = topNode.getTopNode(tag.getDatasource()).getOut(tag2, topNode.getArray(), this.locale, state);
-                altText = (obj2 != null) ? obj2.ToString() : tag.getAttribute("image-alt-text");
+                object altValue = topNode.getTopNode(tag.getDatasource()).getOut(tag2, topNode.getArray(), this.locale, state);
+                altText = (altValue != null) ? altValue.ToString() : tag.getAttribute("image-alt-text");
             }
             pict.setDescription(altText);
             return pict;
@@ -430,13 +430,13 @@ namespace net.obteren.xmlreport
                     return true;
                 }
             }
-            object obj2;
+            object caseValue;
             try
             {
                 ObterenMacroState macroState = this.getMacroState();
                 // The switch's data source takes precedence over the case's own when a switch tag
                 // is given.
-                obj2 = this.nodeStack.getTopNode((swTag == null) ? ct.getDatasource() : swTag.getDatasource()).getCase(ct, this.nodeStack.getArray(), this.locale, macroState);
+                caseValue = this.nodeStack.getTopNode((swTag == null) ? ct.getDatasource() : swTag.getDatasource()).getCase(ct, this.nodeStack.getArray(), this.locale, macroState);
                 this.releaseMacroState(macroState);
             }
             catch (net.obteren.env.DataSourceException exception)
@@ -452,21 +452,21 @@ namespace net.obteren.xmlreport
             // Values of the same runtime type are compared with Equals. Otherwise the case value
             // alone decides by truthiness: true, a nonzero int value, or any text other than
             // "false" or "0" matches. A null value never matches.
-            if ((theValue != null) && (obj2 != null) && (theValue.GetType() == obj2.GetType()))
+            if ((theValue != null) && (caseValue != null) && (theValue.GetType() == caseValue.GetType()))
             {
-                return theValue.Equals(obj2);
+                return theValue.Equals(caseValue);
             }
-            if (obj2 != null)
+            if (caseValue != null)
             {
-                if ((obj2 is java.lang.Boolean) && ((java.lang.Boolean) obj2).booleanValue())
+                if ((caseValue is java.lang.Boolean) && ((java.lang.Boolean) caseValue).booleanValue())
                 {
                     return true;
                 }
-                if ((obj2 is Number) && (((Number) obj2).intValue() != 0))
+                if ((caseValue is Number) && (((Number) caseValue).intValue() != 0))
                 {
                     return true;
                 }
-                if (!obj2.ToString().ToLower().Equals("false") && !obj2.ToString().ToLower().Equals("0"))
+                if (!caseValue.ToString().ToLower().Equals("false") && !caseValue.ToString().ToLower().Equals("0"))
                 {
                     return true;
                 }

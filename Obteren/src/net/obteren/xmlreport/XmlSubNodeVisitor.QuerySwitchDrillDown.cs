@@ -252,9 +252,9 @@ namespace net.obteren.xmlreport
                     // Try to process. If error render as is
                     try
                     {
-                        string text2 = psuedoOut(text.Substring(num + 1), tag.getDatasource(), false);
-                        text2 = StringUtils.escapeString(text2, "=:;");
-                        stringBuilder.append(StringEscapeUtils.urlEncode(text2));
+                        string paramValue = psuedoOut(text.Substring(num + 1), tag.getDatasource(), false);
+                        paramValue = StringUtils.escapeString(paramValue, "=:;");
+                        stringBuilder.append(StringEscapeUtils.urlEncode(paramValue));
                     }
                     catch (Exception)
                     {
@@ -455,9 +455,9 @@ namespace net.obteren.xmlreport
             }
             // The processed bytes always go in as a new copied embed. The object keeps its old
             // picture unless a preview was made, since imageIndex stays -1 otherwise.
-            int num2 = destHdr.addCopiedEmbed(embed.getFilename(), array, embed.getRelationship());
+            int embedIndex = destHdr.addCopiedEmbed(embed.getFilename(), array, embed.getRelationship());
             ElementObject elementObject2 = new ElementObject(element);
-            elementObject2.setEmbedIndex(num2);
+            elementObject2.setEmbedIndex(embedIndex);
             if (imageIndex != -1)
                 elementObject2.setImageIndex(imageIndex);
             return elementObject2;

@@ -389,14 +389,14 @@ namespace net.obteren.xmlreport
         {
             private readonly BaseTag tag;
 
-            internal StateOfTagPredicate(BaseTag obj0)
+            internal StateOfTagPredicate(BaseTag targetTag)
             {
-                this.tag = obj0;
+                this.tag = targetTag;
             }
 
-            public bool test(object obj0)
+            public bool test(object tagState)
             {
-                return XmlSubNodeVisitor.isStateOfTag(this.tag, (TagState)obj0);
+                return XmlSubNodeVisitor.isStateOfTag(this.tag, (TagState)tagState);
             }
 
             [SpecialName]
@@ -422,14 +422,14 @@ namespace net.obteren.xmlreport
         {
             private readonly Element element;
 
-            internal TagOfElementPredicate(Element obj0)
+            internal TagOfElementPredicate(Element targetElement)
             {
-                this.element = obj0;
+                this.element = targetElement;
             }
 
-            public bool test(object obj0)
+            public bool test(object candidateTag)
             {
-                return XmlSubNodeVisitor.isTagOfElement(this.element, (BaseTag)obj0);
+                return XmlSubNodeVisitor.isTagOfElement(this.element, (BaseTag)candidateTag);
             }
 
             [SpecialName]
