@@ -11,8 +11,6 @@ namespace net.obteren.xmlreport.layout
 
         internal static PageBreakHandler.BreakResult breakElement(global::net.obteren.document.element.Element el, int reason, bool isReportTypeXml, bool isOpenXmlReport)
         {
-            var num = isReportTypeXml ? 1 : 0;
-            var num2 = isOpenXmlReport ? 1 : 0;
             if (el is global::net.obteren.document.element.ElementBreak && ((global::net.obteren.document.element.ElementBreak)el).getBreakType() == 1)
             {
                 global::net.obteren.env.TRAP.trap();
@@ -24,10 +22,10 @@ namespace net.obteren.xmlreport.layout
 
             if (el is global::net.obteren.document.element.table.ElementTable)
             {
-                return PageBreakHandler.breakTable((global::net.obteren.document.element.table.ElementTable)el, reason, num != 0, num2 != 0);
+                return PageBreakHandler.breakTable((global::net.obteren.document.element.table.ElementTable)el, reason, isReportTypeXml, isOpenXmlReport);
             }
 
-            return PageBreakHandler.breakParaOrControl(el, reason, num != 0, num2 != 0);
+            return PageBreakHandler.breakParaOrControl(el, reason, isReportTypeXml, isOpenXmlReport);
         }
 
         public static global::net.obteren.document.element.table.ElementTable splitTable(global::net.obteren.document.element.table.ElementTable table, int rowIndex, bool isOpenXmlReport)
@@ -68,9 +66,8 @@ namespace net.obteren.xmlreport.layout
         public static void splitVerticalMerges(global::net.obteren.document.element.table.ElementTable tableSecond, global::net.obteren.document.element.table.ElementRow lastRowInFirstTable, bool rowSplit, bool isReportTypeOpenXml)
         {
             var num = isReportTypeOpenXml ? 1 : 0;
-            var num2 = rowSplit ? 1 : 0;
             var row = tableSecond.getRow(0);
-            var num3 = 1;
+            var splitBody = 1;
             var k = 0;
             while (k < row.getNumCells())
             {
@@ -80,7 +77,7 @@ namespace net.obteren.xmlreport.layout
                     var vertMergeParent = cell.getVertMergeParent();
                     vertMergeParent.setVertMergeNextPage(cell);
                     cell.setVertMergePrevPage(vertMergeParent);
-                    if (num3 != 0)
+                    if (splitBody != 0)
                     {
                         var array = PageBreakHandler.breakBody(vertMergeParent.getBody(), 3, false, num != 0);
                         vertMergeParent.getBody().clear();
@@ -88,7 +85,7 @@ namespace net.obteren.xmlreport.layout
                         cell.getBody().addAll(array[1]);
                     }
 
-                    if (num2 != 0)
+                    if (rowSplit)
                     {
                         vertMergeParent.setNumVertMerged(vertMergeParent.getNumVertMerged() - 1);
                     }
@@ -180,39 +177,39 @@ namespace net.obteren.xmlreport.layout
 
             if (status == 3 || status == 2)
             {
-                var num2 = 0;
-                while (num2 < global::java.lang.Math.min(table.getNumRows(), table.getNumHeaderRows()))
+                var headerRow = 0;
+                while (headerRow < global::java.lang.Math.min(table.getNumRows(), table.getNumHeaderRows()))
                 {
-                    var row3 = table.getRow(num2);
+                    var row3 = table.getRow(headerRow);
                     if (row3.getProps().isCalculatedHeader() && row3.getStatus() == 4)
                     {
                         row3.setStatus(3);
                     }
 
-                    num2++;
+                    headerRow++;
                 }
             }
 
             var breakResult = new PageBreakHandler.BreakResult();
             var row4 = default(global::net.obteren.document.element.table.ElementRow);
-            var num3 = ((global::java.lang.Integer)global::net.obteren.xmlreport.layout.PageBreakHandler.tableBreakIndices.getOrDefault(global::java.lang.Integer.valueOf(table.getReferenceId()), global::java.lang.Integer.valueOf(0))).intValue();
-            while (num3 < table.getNumRows())
+            var breakRow = ((global::java.lang.Integer)global::net.obteren.xmlreport.layout.PageBreakHandler.tableBreakIndices.getOrDefault(global::java.lang.Integer.valueOf(table.getReferenceId()), global::java.lang.Integer.valueOf(0))).intValue();
+            while (breakRow < table.getNumRows())
             {
-                row4 = table.getRow(num3);
+                row4 = table.getRow(breakRow);
                 if (row4.getStatus() != 3)
                 {
                     break;
                 }
 
-                num3++;
+                breakRow++;
             }
 
             if (breakReason != 5 && breakReason != 6)
             {
-                global::net.obteren.xmlreport.layout.PageBreakHandler.tableBreakIndices.put(global::java.lang.Integer.valueOf(table.getReferenceId()), global::java.lang.Integer.valueOf(num3));
+                global::net.obteren.xmlreport.layout.PageBreakHandler.tableBreakIndices.put(global::java.lang.Integer.valueOf(table.getReferenceId()), global::java.lang.Integer.valueOf(breakRow));
             }
 
-            if (num3 >= table.getNumRows())
+            if (breakRow >= table.getNumRows())
             {
                 breakResult.elements.add(table);
                 var elementBreak = new global::net.obteren.document.element.ElementBreak(breakReason);
@@ -223,7 +220,7 @@ namespace net.obteren.xmlreport.layout
 
             if (row4.getStatus() != 1 && row4.getStatus() != 4)
             {
-                var secondElementTable = global::net.obteren.xmlreport.layout.PageBreakHandler.splitTable(table, num3 + 1, breakReason2 != 0);
+                var secondElementTable = global::net.obteren.xmlreport.layout.PageBreakHandler.splitTable(table, breakRow + 1, breakReason2 != 0);
                 var row5 = row4.duplicate(3, 0);
                 row4.setNextPage(row5);
                 row5.setPreviousPage(row4);
@@ -243,7 +240,7 @@ namespace net.obteren.xmlreport.layout
                     i++;
                 }
 
-                if (global::net.obteren.xmlreport.layout.PageBreakHandler.shouldInsertHeaderAfterRowSplit(table, num3))
+                if (global::net.obteren.xmlreport.layout.PageBreakHandler.shouldInsertHeaderAfterRowSplit(table, breakRow))
                 {
                     global::net.obteren.xmlreport.layout.PageBreakHandler.insertHeaderRows(secondElementTable);
                 }
@@ -271,15 +268,15 @@ namespace net.obteren.xmlreport.layout
                 return breakResult;
             }
 
-            var num4 = (!(table.getPrev() is global::net.obteren.document.element.ElementBreak) || !((global::net.obteren.document.element.ElementBreak)table.getPrev()).isPageBreak()) ? 0 : 1;
-            if (breakResult.elements.isEmpty() && breakReason == 2 && num4 == 0)
+            var afterPageBreak = (!(table.getPrev() is global::net.obteren.document.element.ElementBreak) || !((global::net.obteren.document.element.ElementBreak)table.getPrev()).isPageBreak()) ? 0 : 1;
+            if (breakResult.elements.isEmpty() && breakReason == 2 && afterPageBreak == 0)
             {
                 breakResult.breakFirstElem = true;
             }
 
-            if (num3 != 0)
+            if (breakRow != 0)
             {
-                var secondElementTable2 = global::net.obteren.xmlreport.layout.PageBreakHandler.splitTable(table, num3, breakReason2 != 0);
+                var secondElementTable2 = global::net.obteren.xmlreport.layout.PageBreakHandler.splitTable(table, breakRow, breakReason2 != 0);
                 var lastRow = table.getLastRow();
                 var rowIndex = lastRow.getRowIndex();
                 global::net.obteren.xmlreport.layout.PageBreakHandler.splitVerticalMerges(secondElementTable2, lastRow, true, breakReason2 != 0);
@@ -302,7 +299,7 @@ namespace net.obteren.xmlreport.layout
                 }
 
                 global::net.obteren.xmlreport.layout.TableHandler.calculateVertMergeCellHeights(table, lastRow, lastRow.getRect().getHeight(), rowIndex == 0, true);
-                if ((table.getNumHeaderRows() > 0 && num3 > table.getNumHeaderRows()) || table.getProps().getHeaderRowIndices() != null)
+                if ((table.getNumHeaderRows() > 0 && breakRow > table.getNumHeaderRows()) || table.getProps().getHeaderRowIndices() != null)
                 {
                     var flag = true;
                     var j = 0;
@@ -372,7 +369,7 @@ namespace net.obteren.xmlreport.layout
             var arrayList = new global::java.util.ArrayList();
             var elementBody = ((global::net.obteren.document.IElementBody)element).getElementBody();
             var flag = false;
-            var flag2 = true;
+            var atStart = true;
             var wst = default(global::net.obteren.document.element.ElementChar);
             var enumerator = ((global::net.obteren.document.IElementBody)el).getElementBody().iterator();
             while (enumerator.hasNext())
@@ -390,13 +387,13 @@ namespace net.obteren.xmlreport.layout
                         ch = (global::net.obteren.document.element.ElementChar)element2;
                     }
 
-                    flag2 = false;
+                    atStart = false;
                 }
                 else if (element2 is global::net.obteren.document.element.ElementChar && element2.getStatus() == 1 && element2.Equals(((global::net.obteren.document.IElementBody)el).getElementBody().getFirst()))
                 {
                     element2.setStatus(3);
                     ch = (global::net.obteren.document.element.ElementChar)element2;
-                    flag2 = false;
+                    atStart = false;
                 }
                 else
                 {
@@ -419,7 +416,7 @@ namespace net.obteren.xmlreport.layout
 
                     if (element2.getStatus() != 2)
                     {
-                        if (flag2)
+                        if (atStart)
                         {
                             if (element2 is global::net.obteren.document.element.ElementChar)
                             {
@@ -427,7 +424,7 @@ namespace net.obteren.xmlreport.layout
                             }
 
                             arrayList.add(element2);
-                            flag2 = false;
+                            atStart = false;
                         }
                         else
                         {
@@ -443,11 +440,11 @@ namespace net.obteren.xmlreport.layout
                     else
                     {
                         var breakResult2 = global::net.obteren.xmlreport.layout.PageBreakHandler.breakElement(element2, 7, isReportTypeXml, isOpenXmlReport);
-                        if (flag2 && breakResult2.offsetNextPage == 0)
+                        if (atStart && breakResult2.offsetNextPage == 0)
                         {
                             global::net.obteren.env.TRAP.trap();
                             breakResult2.offsetNextPage = 1;
-                            flag2 = false;
+                            atStart = false;
                         }
 
                         if (breakResult2.offsetNextPage > 0)
