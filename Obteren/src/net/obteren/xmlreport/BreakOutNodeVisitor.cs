@@ -1000,8 +1000,8 @@ namespace net.obteren.xmlreport
 			StringBuilder buf = new StringBuilder();
 			int inQuote = 0;
 			char[] chars = text.ToCharArray();
-			int num2 = chars.Length;
-			for (int index = 0; index < num2; ++index)
+			int charCount = chars.Length;
+			for (int index = 0; index < charCount; ++index)
 			{
 				int ch = chars[index];
 				// Single quotes switch quoting on and off, so '+' inside a quoted value is kept.

@@ -138,8 +138,8 @@ namespace net.obteren.xmlreport
 								// Each cell has its own one-entry parent stack, so cell contents
 								// cannot reach the outer stack. Tags in a cell are passed as
 								// unmatched, so they never push or pop.
-								var list2 = new ArrayList();
-								list2.add(cellElem);
+								var cellStack = new ArrayList();
+								cellStack.add(cellElem);
 
 								var liX = cell.getBody().iterator();
 								while (liX.hasNext())
@@ -149,7 +149,7 @@ namespace net.obteren.xmlreport
 									if (elemX is ElementText)
 										cellElem.addElement("text").setText(((ElementText)elemX).getText());
 									else if (elemX is BaseTag)
-										processTag(elemX, list2, true);
+										processTag(elemX, cellStack, true);
 								}
 							}
 						}

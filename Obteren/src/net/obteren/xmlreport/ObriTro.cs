@@ -319,9 +319,9 @@ namespace net.obteren.xmlreport
             {
                 throw new IOException("createBarcode() error " + ex.getMessage(), ex);
             }
-            catch (DataSourceException ex2)
+            catch (DataSourceException ex)
             {
-                throw new IOException("createBarcode() error " + ex2.getMessage(), ex2);
+                throw new IOException("createBarcode() error " + ex.getMessage(), ex);
             }
             return array;
         }

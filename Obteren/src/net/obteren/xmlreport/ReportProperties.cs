@@ -112,11 +112,11 @@ namespace net.obteren.xmlreport
 			StringTokenizer st = new StringTokenizer(value, ";");
 			while (st.hasMoreTokens())
 			{
-				string text2 = st.nextToken();
+				string token = st.nextToken();
 				bool flag = false;
 				for (int j = 0; j < pv.getAllowedValues().Length; j++)
 				{
-					if (pv.getAllowedValues()[j].Equals(text2))
+					if (pv.getAllowedValues()[j].Equals(token))
 					{
 						flag = true;
 						// Only bits 0 to 31 fit in an int; the flag lists here have at most nine
@@ -129,7 +129,7 @@ namespace net.obteren.xmlreport
 				// ignored.
 				if (!flag)
 				{
-					string text = new StringBuilder().append("property ").append(name).append(", value ").append(text2).append(" does not map to a known old API integer value").toString();
+					string text = new StringBuilder().append("property ").append(name).append(", value ").append(token).append(" does not map to a known old API integer value").toString();
 					throw new IllegalArgumentException(text);
 				}
 			}
@@ -186,17 +186,17 @@ namespace net.obteren.xmlreport
 				StringBuilder stringBuilder = new StringBuilder();
 				// Bit i selects allowed value i; bits at or above the list length are silently
 				// ignored, e.g. 0x3 on pdf.security gives "none;assembly;".
-				int num2 = 1;
+				int bit = 1;
 				for (int i = 0; i < pv.getAllowedValues().Length; i++)
 				{
-					if ((num & num2) != 0)
+					if ((num & bit) != 0)
 					{
 						// Each chosen value is followed by ';', so the stored string keeps a
 						// trailing separator, which getApiInt tolerates; a mask of 0 stores an
 						// empty string.
 						stringBuilder.append(pv.getAllowedValues()[i]).append(';');
 					}
-					num2 <<= 1;
+					bit <<= 1;
 				}
 				// Goes through set(string, string), so the built value is still validated against
 				// the defaults entry.

@@ -419,9 +419,9 @@ namespace net.obteren.xmlreport.errorhandling
 				string text = ((ElementText)element).getText();
 				// Text titles keep at most 27 characters; for example, a 40-character text shows
 				// its first 27 followed by " ...".
-				string text3 = java.lang.String.instancehelper_substring(text, 0, java.lang.Math.min(java.lang.String.instancehelper_length(text), 27));
-				string text4 = 27 >= java.lang.String.instancehelper_length(text) ? "" : " ...";
-				return java.lang.String.format("Text '%s%s'", new object[] { text3, text4 });
+				string shown = java.lang.String.instancehelper_substring(text, 0, java.lang.Math.min(java.lang.String.instancehelper_length(text), 27));
+				string ellipsis = 27 >= java.lang.String.instancehelper_length(text) ? "" : " ...";
+				return java.lang.String.format("Text '%s%s'", new object[] { shown, ellipsis });
 			}
 			return (!(element is ElementPict)) ? java.lang.Object.instancehelper_getClass(element).getSimpleName() : java.lang.String.format("Picture '%s'", new object[] { ((ElementPict)element).getName() });
 		}

@@ -288,8 +288,7 @@ namespace net.obteren.xmlreport.layout
 				{
 					// A character element is written only when the region changes, and charOn is
 					// replaced by a copy, so later chunks compare against the latest formatting.
-					bool flag2 = chunk.regionValue != charOn.getCharset();
-					if (flag2)
+					if (chunk.regionValue != charOn.getCharset())
 					{
 						charOn = new ElementChar(charOn);
 						charOn.setCharset(chunk.regionValue);

@@ -175,8 +175,8 @@ namespace net.obteren.xmlreport.xsnv
 			else
 			{
 				ElementCell elementCell = (ElementCell)map.get(Integer.valueOf(srcCell.getReferenceId()));
-				int num2 = ((elementCell != null) ? 1 : 0);
-				if (num2 == 0)
+				int foundOwn = ((elementCell != null) ? 1 : 0);
+				if (foundOwn == 0)
 				{
 					if (srcCell.getVertMergeParent() == null)
 					{
@@ -199,7 +199,7 @@ namespace net.obteren.xmlreport.xsnv
 				// A known head is only extended in row order or when it was found through the
 				// parent. Extending moves the "last" flag from the head to this cell, which then
 				// counts as 0.
-				if (elementCell != null && (num != 0 || num2 == 0))
+				if (elementCell != null && (num != 0 || foundOwn == 0))
 				{
 					elementCell.setNumVertMerged(elementCell.getNumVertMerged() + 1);
 					elementCell.setLastVertMerged(false);
