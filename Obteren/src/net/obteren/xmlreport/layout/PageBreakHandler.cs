@@ -30,7 +30,6 @@ namespace net.obteren.xmlreport.layout
 
         public static global::net.obteren.document.element.table.ElementTable splitTable(global::net.obteren.document.element.table.ElementTable table, int rowIndex, bool isOpenXmlReport)
         {
-            var num = isOpenXmlReport ? 1 : 0;
             var secondElementTable = table.duplicate(3, 0);
             table.setNextPage(secondElementTable);
             secondElementTable.setPreviousPage(table);
@@ -55,7 +54,7 @@ namespace net.obteren.xmlreport.layout
                 }
             }
 
-            if (num != 0 && table.getProps().ltr != null && !table.getProps().ltr.booleanValue() && table.isRowsReversed())
+            if (isOpenXmlReport && table.getProps().ltr != null && !table.getProps().ltr.booleanValue() && table.isRowsReversed())
             {
                 table.reverseCells();
             }
@@ -65,7 +64,6 @@ namespace net.obteren.xmlreport.layout
 
         public static void splitVerticalMerges(global::net.obteren.document.element.table.ElementTable tableSecond, global::net.obteren.document.element.table.ElementRow lastRowInFirstTable, bool rowSplit, bool isReportTypeOpenXml)
         {
-            var num = isReportTypeOpenXml ? 1 : 0;
             var row = tableSecond.getRow(0);
             var splitBody = 1;
             var k = 0;
@@ -79,7 +77,7 @@ namespace net.obteren.xmlreport.layout
                     cell.setVertMergePrevPage(vertMergeParent);
                     if (splitBody != 0)
                     {
-                        var array = PageBreakHandler.breakBody(vertMergeParent.getBody(), 3, false, num != 0);
+                        var array = PageBreakHandler.breakBody(vertMergeParent.getBody(), 3, false, isReportTypeOpenXml);
                         vertMergeParent.getBody().clear();
                         vertMergeParent.getBody().addAll(array[0]);
                         cell.getBody().addAll(array[1]);
@@ -140,9 +138,7 @@ namespace net.obteren.xmlreport.layout
 
         private static global::net.obteren.xmlreport.layout.PageBreakHandler.BreakResult breakTable(global::net.obteren.document.element.table.ElementTable table, int breakReason, bool isReportTypeXml, bool isOpenXmlReport)
         {
-            var num = isReportTypeXml ? 1 : 0;
-            var breakReason2 = isOpenXmlReport ? 1 : 0;
-            if (num != 0)
+            if (isReportTypeXml)
             {
                 for (var i = 0; i < table.getNumRows(); i++)
                 {
@@ -165,10 +161,10 @@ namespace net.obteren.xmlreport.layout
             var rowIdx = 0;
             while (rowIdx < table.getNumRows())
             {
-                var row2 = table.getRow(rowIdx);
-                if (!row2.getProps().isCalculatedHeader())
+                var firstBodyRow = table.getRow(rowIdx);
+                if (!firstBodyRow.getProps().isCalculatedHeader())
                 {
-                    status = row2.getStatus();
+                    status = firstBodyRow.getStatus();
                     break;
                 }
 
@@ -180,10 +176,10 @@ namespace net.obteren.xmlreport.layout
                 var headerRow = 0;
                 while (headerRow < global::java.lang.Math.min(table.getNumRows(), table.getNumHeaderRows()))
                 {
-                    var row3 = table.getRow(headerRow);
-                    if (row3.getProps().isCalculatedHeader() && row3.getStatus() == 4)
+                    var calcHeaderRow = table.getRow(headerRow);
+                    if (calcHeaderRow.getProps().isCalculatedHeader() && calcHeaderRow.getStatus() == 4)
                     {
-                        row3.setStatus(3);
+                        calcHeaderRow.setStatus(3);
                     }
 
                     headerRow++;
@@ -191,12 +187,12 @@ namespace net.obteren.xmlreport.layout
             }
 
             var breakResult = new PageBreakHandler.BreakResult();
-            var row4 = default(global::net.obteren.document.element.table.ElementRow);
+            var rowAtBreak = default(global::net.obteren.document.element.table.ElementRow);
             var breakRow = ((global::java.lang.Integer)global::net.obteren.xmlreport.layout.PageBreakHandler.tableBreakIndices.getOrDefault(global::java.lang.Integer.valueOf(table.getReferenceId()), global::java.lang.Integer.valueOf(0))).intValue();
             while (breakRow < table.getNumRows())
             {
-                row4 = table.getRow(breakRow);
-                if (row4.getStatus() != 3)
+                rowAtBreak = table.getRow(breakRow);
+                if (rowAtBreak.getStatus() != 3)
                 {
                     break;
                 }
@@ -218,20 +214,20 @@ namespace net.obteren.xmlreport.layout
                 return breakResult;
             }
 
-            if (row4.getStatus() != 1 && row4.getStatus() != 4)
+            if (rowAtBreak.getStatus() != 1 && rowAtBreak.getStatus() != 4)
             {
-                var secondElementTable = global::net.obteren.xmlreport.layout.PageBreakHandler.splitTable(table, breakRow + 1, breakReason2 != 0);
-                var row5 = row4.duplicate(3, 0);
-                row4.setNextPage(row5);
-                row5.setPreviousPage(row4);
-                secondElementTable.addRow(0, row5);
-                row4.setBreakWithin(true);
-                global::net.obteren.xmlreport.layout.PageBreakHandler.splitRow(row4, row5, breakReason2 != 0);
-                global::net.obteren.xmlreport.layout.PageBreakHandler.splitVerticalMerges(secondElementTable, table.getLastRow(), false, breakReason2 != 0);
+                var secondElementTable = global::net.obteren.xmlreport.layout.PageBreakHandler.splitTable(table, breakRow + 1, isOpenXmlReport);
+                var rowContinued = rowAtBreak.duplicate(3, 0);
+                rowAtBreak.setNextPage(rowContinued);
+                rowContinued.setPreviousPage(rowAtBreak);
+                secondElementTable.addRow(0, rowContinued);
+                rowAtBreak.setBreakWithin(true);
+                global::net.obteren.xmlreport.layout.PageBreakHandler.splitRow(rowAtBreak, rowContinued, isOpenXmlReport);
+                global::net.obteren.xmlreport.layout.PageBreakHandler.splitVerticalMerges(secondElementTable, table.getLastRow(), false, isOpenXmlReport);
                 var i = 0;
-                while (i < row4.getNumCells())
+                while (i < rowAtBreak.getNumCells())
                 {
-                    var cell = row4.getCell(i);
+                    var cell = rowAtBreak.getCell(i);
                     if (cell.isChildVertMerged())
                     {
                         cell.setLastVertMerged(true);
@@ -247,18 +243,18 @@ namespace net.obteren.xmlreport.layout
 
                 secondElementTable.updateRowIndexes();
                 secondElementTable.updateFirstNonHeaderRowIndex();
-                var top = row4.getRect().y;
-                row4.calcRect(table, true, true, false);
-                if (row4.getRect().y > top)
+                var top = rowAtBreak.getRect().y;
+                rowAtBreak.calcRect(table, true, true, false);
+                if (rowAtBreak.getRect().y > top)
                 {
-                    row4.getRect().setTop(top);
+                    rowAtBreak.getRect().setTop(top);
                 }
                 else
                 {
-                    row4.getRect().y = top;
+                    rowAtBreak.getRect().y = top;
                 }
 
-                row5.calcRect(secondElementTable, false, false, false);
+                rowContinued.calcRect(secondElementTable, false, false, false);
                 table.calcNumColumns();
                 secondElementTable.calcNumColumns();
                 breakResult.elements.add(table);
@@ -276,10 +272,10 @@ namespace net.obteren.xmlreport.layout
 
             if (breakRow != 0)
             {
-                var secondElementTable2 = global::net.obteren.xmlreport.layout.PageBreakHandler.splitTable(table, breakRow, breakReason2 != 0);
+                var secondElementTable = global::net.obteren.xmlreport.layout.PageBreakHandler.splitTable(table, breakRow, isOpenXmlReport);
                 var lastRow = table.getLastRow();
                 var rowIndex = lastRow.getRowIndex();
-                global::net.obteren.xmlreport.layout.PageBreakHandler.splitVerticalMerges(secondElementTable2, lastRow, true, breakReason2 != 0);
+                global::net.obteren.xmlreport.layout.PageBreakHandler.splitVerticalMerges(secondElementTable, lastRow, true, isOpenXmlReport);
                 if (table.getLastRow().getBreakAfter() != 1)
                 {
                     table.getLastRow().setBreakAfter(2);
@@ -303,9 +299,9 @@ namespace net.obteren.xmlreport.layout
                 {
                     var flag = true;
                     var j = 0;
-                    while (j < secondElementTable2.getNumRows())
+                    while (j < secondElementTable.getNumRows())
                     {
-                        if (!secondElementTable2.getRow(j).isEmpty(true))
+                        if (!secondElementTable.getRow(j).isEmpty(true))
                         {
                             flag = false;
                         }
@@ -315,14 +311,14 @@ namespace net.obteren.xmlreport.layout
 
                     if (!flag)
                     {
-                        global::net.obteren.xmlreport.layout.PageBreakHandler.insertHeaderRows(secondElementTable2);
+                        global::net.obteren.xmlreport.layout.PageBreakHandler.insertHeaderRows(secondElementTable);
                     }
                 }
 
-                secondElementTable2.updateFirstNonHeaderRowIndex();
+                secondElementTable.updateFirstNonHeaderRowIndex();
                 breakResult.elements.add(table);
                 breakResult.elements.add(new global::net.obteren.document.element.ElementBreak(breakReason));
-                breakResult.elements.add(secondElementTable2);
+                breakResult.elements.add(secondElementTable);
                 breakResult.offsetNextPage = 2;
                 return breakResult;
             }
@@ -374,25 +370,25 @@ namespace net.obteren.xmlreport.layout
             var enumerator = ((global::net.obteren.document.IElementBody)el).getElementBody().iterator();
             while (enumerator.hasNext())
             {
-                var element2 = (global::net.obteren.document.element.Element)enumerator.next();
-                if (element2 is global::net.obteren.document.element.table.ElementTable && element2.getStatus() == 0)
+                var child = (global::net.obteren.document.element.Element)enumerator.next();
+                if (child is global::net.obteren.document.element.table.ElementTable && child.getStatus() == 0)
                 {
-                    element2.setStatus(2);
+                    child.setStatus(2);
                 }
 
-                if (element2.getStatus() == 3 && !flag)
+                if (child.getStatus() == 3 && !flag)
                 {
-                    if (element2 is global::net.obteren.document.element.ElementChar)
+                    if (child is global::net.obteren.document.element.ElementChar)
                     {
-                        ch = (global::net.obteren.document.element.ElementChar)element2;
+                        ch = (global::net.obteren.document.element.ElementChar)child;
                     }
 
                     atStart = false;
                 }
-                else if (element2 is global::net.obteren.document.element.ElementChar && element2.getStatus() == 1 && element2.Equals(((global::net.obteren.document.IElementBody)el).getElementBody().getFirst()))
+                else if (child is global::net.obteren.document.element.ElementChar && child.getStatus() == 1 && child.Equals(((global::net.obteren.document.IElementBody)el).getElementBody().getFirst()))
                 {
-                    element2.setStatus(3);
-                    ch = (global::net.obteren.document.element.ElementChar)element2;
+                    child.setStatus(3);
+                    ch = (global::net.obteren.document.element.ElementChar)child;
                     atStart = false;
                 }
                 else
@@ -401,11 +397,11 @@ namespace net.obteren.xmlreport.layout
                     flag = true;
                     if (ch != null)
                     {
-                        if (element2 is global::net.obteren.document.element.ElementChar)
+                        if (child is global::net.obteren.document.element.ElementChar)
                         {
                             ch = null;
                         }
-                        else if (!(element2 is global::net.obteren.document.element.ElementEoln))
+                        else if (!(child is global::net.obteren.document.element.ElementEoln))
                         {
                             ch = ch.duplicate(3, 1);
                             ch.setStatus(1);
@@ -414,53 +410,53 @@ namespace net.obteren.xmlreport.layout
                         }
                     }
 
-                    if (element2.getStatus() != 2)
+                    if (child.getStatus() != 2)
                     {
                         if (atStart)
                         {
-                            if (element2 is global::net.obteren.document.element.ElementChar)
+                            if (child is global::net.obteren.document.element.ElementChar)
                             {
-                                wst = (global::net.obteren.document.element.ElementChar)element2;
+                                wst = (global::net.obteren.document.element.ElementChar)child;
                             }
 
-                            arrayList.add(element2);
+                            arrayList.add(child);
                             atStart = false;
                         }
                         else
                         {
-                            if (!(element2 is global::net.obteren.document.element.ElementChar) && wst != null && (elementBody.size() == 0 || !(elementBody.getFirst() is global::net.obteren.document.element.ElementChar)))
+                            if (!(child is global::net.obteren.document.element.ElementChar) && wst != null && (elementBody.size() == 0 || !(elementBody.getFirst() is global::net.obteren.document.element.ElementChar)))
                             {
                                 elementBody.add(new global::net.obteren.document.element.ElementChar(wst));
                                 wst = null;
                             }
 
-                            elementBody.add(element2);
+                            elementBody.add(child);
                         }
                     }
                     else
                     {
-                        var breakResult2 = global::net.obteren.xmlreport.layout.PageBreakHandler.breakElement(element2, 7, isReportTypeXml, isOpenXmlReport);
-                        if (atStart && breakResult2.offsetNextPage == 0)
+                        var childResult = global::net.obteren.xmlreport.layout.PageBreakHandler.breakElement(child, 7, isReportTypeXml, isOpenXmlReport);
+                        if (atStart && childResult.offsetNextPage == 0)
                         {
                             global::net.obteren.env.TRAP.trap();
-                            breakResult2.offsetNextPage = 1;
+                            childResult.offsetNextPage = 1;
                             atStart = false;
                         }
 
-                        if (breakResult2.offsetNextPage > 0)
+                        if (childResult.offsetNextPage > 0)
                         {
-                            arrayList.addAll(breakResult2.elements.subList(0, breakResult2.offsetNextPage));
+                            arrayList.addAll(childResult.elements.subList(0, childResult.offsetNextPage));
                         }
 
-                        if (breakResult2.elements.size() > breakResult2.offsetNextPage)
+                        if (childResult.elements.size() > childResult.offsetNextPage)
                         {
-                            if (!(breakResult2.elements.get(breakResult2.offsetNextPage) is global::net.obteren.document.element.ElementChar) && wst != null && (elementBody.size() == 0 || !(elementBody.getFirst() is global::net.obteren.document.element.ElementChar)))
+                            if (!(childResult.elements.get(childResult.offsetNextPage) is global::net.obteren.document.element.ElementChar) && wst != null && (elementBody.size() == 0 || !(elementBody.getFirst() is global::net.obteren.document.element.ElementChar)))
                             {
                                 elementBody.add(new global::net.obteren.document.element.ElementChar(wst));
                                 wst = null;
                             }
 
-                            elementBody.addAll(breakResult2.elements.subList(breakResult2.offsetNextPage, breakResult2.elements.size()));
+                            elementBody.addAll(childResult.elements.subList(childResult.offsetNextPage, childResult.elements.size()));
                         }
                     }
                 }
@@ -572,7 +568,6 @@ namespace net.obteren.xmlreport.layout
 
         private static void splitRow(global::net.obteren.document.element.table.ElementRow row, global::net.obteren.document.element.table.ElementRow newRow, bool isReportTypeOpenXml)
         {
-            var num = isReportTypeOpenXml ? 1 : 0;
             var i = 0;
             while (i < row.getNumCells())
             {
@@ -588,7 +583,7 @@ namespace net.obteren.xmlreport.layout
 
                 if (!cell.isFirstVertMerged())
                 {
-                    var array = PageBreakHandler.breakBody(cell.getBody(), 3, false, num != 0);
+                    var array = PageBreakHandler.breakBody(cell.getBody(), 3, false, isReportTypeOpenXml);
                     cell.getBody().clear();
                     cell.getBody().addAll(array[0]);
                     if (array[0].size() == 0 || !(array[0].getLast() is global::net.obteren.document.element.ElementBreak))
@@ -620,8 +615,6 @@ namespace net.obteren.xmlreport.layout
 
         private static global::net.obteren.document.ListBody[] breakBody(global::net.obteren.document.ListBody lb, int reason, bool isReportTypeXml, bool isOpenXmlReport)
         {
-            var num = isReportTypeXml ? 1 : 0;
-            var isReportTypeOpenXml = isOpenXmlReport ? 1 : 0;
             var array = new global::net.obteren.document.ListBody[2]
             {
                 new global::net.obteren.document.ListBody(), new global::net.obteren.document.ListBody()
@@ -640,7 +633,7 @@ namespace net.obteren.xmlreport.layout
                 }
                 else
                 {
-                    var breakResult = PageBreakHandler.breakElement(element, reason, num != 0, isReportTypeOpenXml != 0);
+                    var breakResult = PageBreakHandler.breakElement(element, reason, isReportTypeXml, isOpenXmlReport);
                     if (breakResult.offsetNextPage > 0)
                     {
                         array[0].addAll(breakResult.elements.subList(0, breakResult.offsetNextPage));
