@@ -281,90 +281,90 @@ namespace net.obteren.tags
 			// this.attributes only after the loop has finished, so the loop never changes the map
 			// it is iterating.
 			global::java.util.HashMap hashMap = new global::java.util.HashMap();
-			string @string = null;
+			string selectValue = null;
 			global::java.util.Iterator iterator = this.attributes.entrySet().iterator();
 			while (iterator.hasNext())
 			{
 				global::java.util.Map.Entry entry = (global::java.util.Map.Entry)iterator.next();
-				string string2 = (string)entry.getKey();
-				string string3 = (string)entry.getValue();
+				string attrName = (string)entry.getKey();
+				string attrValue = (string)entry.getValue();
 				// The loop runs until no "${row" remains, so every occurrence is rewritten. The 5
 				// below is the length of "row" plus "${", so any text after it, such as a closing
 				// brace, is kept.
-				while (global::java.lang.String.instancehelper_indexOf(string3, "${row") != -1)
+				while (global::java.lang.String.instancehelper_indexOf(attrValue, "${row") != -1)
 				{
-					int rowPos = global::java.lang.String.instancehelper_indexOf(string3, "${row");
-					string3 = new global::java.lang.StringBuilder().append(global::java.lang.String.instancehelper_substring(string3, 0, rowPos)).append("${").append(global::net.obteren.tags.ChartTag.ROW_VAR).append(global::java.lang.String.instancehelper_substring(string3, rowPos + 5)).toString();
+					int rowPos = global::java.lang.String.instancehelper_indexOf(attrValue, "${row");
+					attrValue = new global::java.lang.StringBuilder().append(global::java.lang.String.instancehelper_substring(attrValue, 0, rowPos)).append("${").append(global::net.obteren.tags.ChartTag.ROW_VAR).append(global::java.lang.String.instancehelper_substring(attrValue, rowPos + 5)).toString();
 				}
 				// The same rewrite for "${column"; the 8 skips "${column" and keeps the rest.
-				while (global::java.lang.String.instancehelper_indexOf(string3, "${column") != -1)
+				while (global::java.lang.String.instancehelper_indexOf(attrValue, "${column") != -1)
 				{
-					int columnPos = global::java.lang.String.instancehelper_indexOf(string3, "${column");
-					string3 = new global::java.lang.StringBuilder().append(global::java.lang.String.instancehelper_substring(string3, 0, columnPos)).append("${").append(global::net.obteren.tags.ChartTag.COLUMN_VAR).append(global::java.lang.String.instancehelper_substring(string3, columnPos + 8)).toString();
+					int columnPos = global::java.lang.String.instancehelper_indexOf(attrValue, "${column");
+					attrValue = new global::java.lang.StringBuilder().append(global::java.lang.String.instancehelper_substring(attrValue, 0, columnPos)).append("${").append(global::net.obteren.tags.ChartTag.COLUMN_VAR).append(global::java.lang.String.instancehelper_substring(attrValue, columnPos + 8)).toString();
 				}
 				// The orientation key is dropped here. It is only read when the "type" key is
 				// converted, and it is looked up in this.attributes, so the order in which the
 				// keys are visited does not matter.
-				if (global::java.lang.String.instancehelper_equals(string2, global::net.obteren.tags.ChartTag.V4PROP_ORIENT))
+				if (global::java.lang.String.instancehelper_equals(attrName, global::net.obteren.tags.ChartTag.V4PROP_ORIENT))
 				{
 					continue;
 				}
-				if (global::java.lang.String.instancehelper_equals(string2, "layout"))
+				if (global::java.lang.String.instancehelper_equals(attrName, "layout"))
 				{
 					continue;
 				}
 				// The select value is held back and written to each graph's select key after the
 				// loop.
-				if (global::java.lang.String.instancehelper_equals(string2, global::net.obteren.tags.ChartTag.PROP_SELECT))
+				if (global::java.lang.String.instancehelper_equals(attrName, global::net.obteren.tags.ChartTag.PROP_SELECT))
 				{
-					@string = string3;
+					selectValue = attrValue;
 				}
-				else if (global::java.lang.String.instancehelper_equals(string2, "type"))
+				else if (global::java.lang.String.instancehelper_equals(attrName, "type"))
 				{
 					// convertV4Type returns null for an unknown older type, so graph 0 can end up
 					// with a null type value.
-					string string4 = (this.attributes.containsKey(global::net.obteren.tags.ChartTag.V4PROP_ORIENT) ? ((string)this.attributes.get(global::net.obteren.tags.ChartTag.V4PROP_ORIENT)) : null);
-					hashMap.put(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_TYPE, 0), global::net.obteren.tags.ChartTag.convertV4Type(string3, string4));
+					string orient = (this.attributes.containsKey(global::net.obteren.tags.ChartTag.V4PROP_ORIENT) ? ((string)this.attributes.get(global::net.obteren.tags.ChartTag.V4PROP_ORIENT)) : null);
+					hashMap.put(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_TYPE, 0), global::net.obteren.tags.ChartTag.convertV4Type(attrValue, orient));
 					// An older pie type gets a numeric first data column, which no other key sets.
-					if (global::java.lang.String.instancehelper_equals(string3, global::net.obteren.tags.ChartTag.TYPEV4_PIE) || global::java.lang.String.instancehelper_equals(string3, global::net.obteren.tags.ChartTag.TYPEV4_PIE3D))
+					if (global::java.lang.String.instancehelper_equals(attrValue, global::net.obteren.tags.ChartTag.TYPEV4_PIE) || global::java.lang.String.instancehelper_equals(attrValue, global::net.obteren.tags.ChartTag.TYPEV4_PIE3D))
 					{
 						hashMap.put("graph0-data0-type", "number");
 					}
 				}
-				else if (global::java.lang.String.instancehelper_equals(string2, "data-type"))
+				else if (global::java.lang.String.instancehelper_equals(attrName, "data-type"))
 				{
 					// Values not listed here, such as an unknown data-type, add nothing to the new
 					// map.
-					if (global::java.lang.String.instancehelper_equals(string3, "CATEGORY"))
+					if (global::java.lang.String.instancehelper_equals(attrValue, "CATEGORY"))
 					{
 						hashMap.put("graph0-data1-type", "number");
 					}
-					else if (global::java.lang.String.instancehelper_equals(string3, "XY"))
+					else if (global::java.lang.String.instancehelper_equals(attrValue, "XY"))
 					{
 						hashMap.put("graph0-data0-type", "number");
 						hashMap.put("graph0-data1-type", "number");
 					}
-					else if (global::java.lang.String.instancehelper_equals(string3, global::net.obteren.tags.ChartTag.TYPE_DATE))
+					else if (global::java.lang.String.instancehelper_equals(attrValue, global::net.obteren.tags.ChartTag.TYPE_DATE))
 					{
 						hashMap.put("graph0-data0-type", "date");
 						hashMap.put("graph0-data1-type", "number");
 					}
 				}
-				else if (global::java.lang.String.instancehelper_equals(string2, "date"))
+				else if (global::java.lang.String.instancehelper_equals(attrName, "date"))
 				{
-					hashMap.put("graph0-data0-date", global::java.lang.String.instancehelper_toLowerCase(string3));
+					hashMap.put("graph0-data0-date", global::java.lang.String.instancehelper_toLowerCase(attrValue));
 				}
-				else if (global::java.lang.String.instancehelper_equals(string2, "row-title"))
+				else if (global::java.lang.String.instancehelper_equals(attrName, "row-title"))
 				{
-					hashMap.put("graph0-series-select", string3);
+					hashMap.put("graph0-series-select", attrValue);
 				}
-				else if (global::java.lang.String.instancehelper_equals(string2, "column-select"))
+				else if (global::java.lang.String.instancehelper_equals(attrName, "column-select"))
 				{
-					hashMap.put("graph0-rows-select", string3);
+					hashMap.put("graph0-rows-select", attrValue);
 				}
-				else if (global::java.lang.String.instancehelper_equals(string2, "x-value"))
+				else if (global::java.lang.String.instancehelper_equals(attrName, "x-value"))
 				{
-					hashMap.put("graph0-data0-select", string3);
+					hashMap.put("graph0-data0-select", attrValue);
 					// The first data column defaults to number only when nothing has set its type
 					// yet and there is no y-value. This check depends on the visit order: a
 					// "data-type" key seen later can still overwrite it.
@@ -373,24 +373,24 @@ namespace net.obteren.tags
 						hashMap.put("graph0-data0-type", "number");
 					}
 				}
-				else if (global::java.lang.String.instancehelper_equals(string2, "x-format"))
+				else if (global::java.lang.String.instancehelper_equals(attrName, "x-format"))
 				{
-					hashMap.put("graph0-data0-format", string3);
+					hashMap.put("graph0-data0-format", attrValue);
 				}
-				else if (global::java.lang.String.instancehelper_equals(string2, "y-value"))
+				else if (global::java.lang.String.instancehelper_equals(attrName, "y-value"))
 				{
-					hashMap.put("graph0-data1-select", string3);
+					hashMap.put("graph0-data1-select", attrValue);
 					hashMap.put("graph0-data1-type", "number");
 				}
-				else if (global::java.lang.String.instancehelper_equals(string2, "y-format"))
+				else if (global::java.lang.String.instancehelper_equals(attrName, "y-format"))
 				{
-					hashMap.put("graph0-data1-format", string3);
+					hashMap.put("graph0-data1-format", attrValue);
 				}
 				else
 				{
 					// Any key not listed above is copied unchanged, including keys that are
 					// already in the current form.
-					hashMap.put(string2, string3);
+					hashMap.put(attrName, attrValue);
 				}
 			}
 			int numGraphs;
@@ -402,23 +402,23 @@ namespace net.obteren.tags
 			}
 			for (int i = 0; i < numGraphs; i++)
 			{
-				string string5 = BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_TYPE, i);
-				string string3 = (string)this.attributes.get(string5);
+				string typeKey = BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_TYPE, i);
+				string graphType = (string)this.attributes.get(typeKey);
 				// "scatter:sub" becomes "xy:sub"; the 8 skips "scatter:". A bare "scatter" with no
 				// colon is left as it is here and is mapped later by effectiveType.
-				if (string3 != null && global::java.lang.String.instancehelper_startsWith(string3, "scatter:"))
+				if (graphType != null && global::java.lang.String.instancehelper_startsWith(graphType, "scatter:"))
 				{
-					hashMap.put(string5, new global::java.lang.StringBuilder().append("xy:").append(global::java.lang.String.instancehelper_substring(string3, 8)).toString());
+					hashMap.put(typeKey, new global::java.lang.StringBuilder().append("xy:").append(global::java.lang.String.instancehelper_substring(graphType, 8)).toString());
 				}
 			}
 			this.attributes = hashMap;
-			if (@string != null)
+			if (selectValue != null)
 			{
 				// Runs at least once, so a chart in the older form with no graphN-type keys still
 				// gets graph0-select.
 				for (int i = 0; i < global::java.lang.Math.max(1, numGraphs); i++)
 				{
-					this.attributes.put(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_SELECT, i), @string);
+					this.attributes.put(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_SELECT, i), selectValue);
 				}
 			}
 			// The tag is rejected unless it is self-contained or errors are ignored. The exception
