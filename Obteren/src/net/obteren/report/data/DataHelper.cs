@@ -180,9 +180,9 @@ namespace net.obteren.report.data
 			return false;
 		}
 
-		internal static InputStream decodeTemplate(InputStream inputStream3, BaseTag tag)
+		internal static InputStream decodeTemplate(InputStream templateStream, BaseTag tag)
 		{
-			if (inputStream3 == null)
+			if (templateStream == null)
 			{
 				return null;
 			}
@@ -192,7 +192,7 @@ namespace net.obteren.report.data
 			try
 			{
 				// The whole stream is read into memory before decoding.
-				byte[] templateBytes = IOUtils.toByteArray(inputStream3);
+				byte[] templateBytes = IOUtils.toByteArray(templateStream);
 				byte[] array = null;
 				switch (encodingType)
 				{
@@ -207,7 +207,7 @@ namespace net.obteren.report.data
 				{
 					return new ByteArrayInputStream(array);
 				}
-				inputStream3.close();
+				templateStream.close();
 				return new ByteArrayInputStream(templateBytes);
 			}
 			catch (System.Exception ex)

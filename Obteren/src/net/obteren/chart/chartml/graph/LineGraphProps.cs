@@ -110,11 +110,11 @@ namespace net.obteren.chart.chartml.graph
 					markerProps.setAutoMarkerSymbol(num);
 					num++;
 				}
-				TinyElement tinyElement2 = (TinyElement)startNode.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:order");
+				TinyElement orderElement = (TinyElement)startNode.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:order");
 				int seriesOrder = -1;
-				if (tinyElement2 != null && tinyElement2.containsAttribute("c:order", "http://schemas.openxmlformats.org/drawingml/2006/chart"))
+				if (orderElement != null && orderElement.containsAttribute("c:order", "http://schemas.openxmlformats.org/drawingml/2006/chart"))
 				{
-					seriesOrder = Convert.ToInt32(tinyElement2.getAttribute("c:order", "http://schemas.openxmlformats.org/drawingml/2006/chart"));
+					seriesOrder = Convert.ToInt32(orderElement.getAttribute("c:order", "http://schemas.openxmlformats.org/drawingml/2006/chart"));
 				}
 				// A valid order pads the list with nulls up to that position and then places the
 				// marker there. For example, order 3 in an empty list adds four slots. Orders that
