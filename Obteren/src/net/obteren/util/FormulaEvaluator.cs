@@ -38,7 +38,6 @@ namespace net.obteren.util
 
 		public virtual void update(java.util.Locale locale, bool xlsxReport)
 		{
-			int num = xlsxReport ? 1 : 0;
 			for (int i = 0; i < table.getNumRows(); i++)
 			{
 				net.obteren.document.element.table.ElementRow row = table.getRow(i);
@@ -93,12 +92,11 @@ namespace net.obteren.util
 						{
 							int xDiff = row.getColumn(j) - elementCell.getSourceCell().getX();
 							int yDiff = i - elementCell.getSourceCell().getY();
-							FormulaEvaluator.FormulaItem[] array = updateFormula(i, j, formula, xDiff, yDiff, elementCell.getSourceCell().getY());
+							FormulaEvaluator.FormulaItem[] formulaItems = updateFormula(i, j, formula, xDiff, yDiff, elementCell.getSourceCell().getY());
 							java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
-							FormulaEvaluator.FormulaItem[] array2 = array;
-							for (int k = 0; k < array2.Length; k++)
+							for (int k = 0; k < formulaItems.Length; k++)
 							{
-								FormulaEvaluator.FormulaItem formulaItem = array2[k];
+								FormulaEvaluator.FormulaItem formulaItem = formulaItems[k];
 								stringBuilder.append(formulaItem.getValue());
 							}
 							elementCell.setFormula(stringBuilder.toString());
@@ -132,8 +130,8 @@ namespace net.obteren.util
 				{
 					net.obteren.env.xml.TinyElement tinyElement = (net.obteren.env.xml.TinyElement)iterator2.next();
 					string text = tinyElement.getText();
-					int num2 = java.lang.String.instancehelper_contains(text, "$") ? 1 : 0;
-					if (num2 != 0)
+					int wasAbsolute = java.lang.String.instancehelper_contains(text, "$") ? 1 : 0;
+					if (wasAbsolute != 0)
 					{
 						text = ExcelReference.makeRelative(text);
 					}
@@ -147,29 +145,28 @@ namespace net.obteren.util
 							string str = start.equals(end) ? start.toExcelString() : ExcelReference.Range.convert(start, end);
 							net.obteren.document.element.table.ElementRow row = table.getRow(start.getY().getDimen());
 							net.obteren.document.element.table.ElementCell elementCell = row.getCell(start.getX().getDimen());
-							int num3 = row.getColumn(start.getX().getDimen()) - elementCell.getSourceCell().getX();
-							int num4 = start.getY().getDimen() - elementCell.getSourceCell().getY();
-							if (num3 != 0 || num4 != 0)
+							int colDiff = row.getColumn(start.getX().getDimen()) - elementCell.getSourceCell().getX();
+							int rowDiff = start.getY().getDimen() - elementCell.getSourceCell().getY();
+							if (colDiff != 0 || rowDiff != 0)
 							{
-								string text2 = updateRef(elementChartNative.getTopLeft().getY(), elementChartNative.getTopLeft().getX(), num3, num4, str, elementCell.getSourceCell().getY(), elementCell.hasFormula() && java.lang.String.instancehelper_contains(elementCell.getFormula(), ":"), false).toString();
-								if (num2 != 0)
+								string newRef = updateRef(elementChartNative.getTopLeft().getY(), elementChartNative.getTopLeft().getX(), colDiff, rowDiff, str, elementCell.getSourceCell().getY(), elementCell.hasFormula() && java.lang.String.instancehelper_contains(elementCell.getFormula(), ":"), false).toString();
+								if (wasAbsolute != 0)
 								{
-									text2 = ExcelReference.makeAbsolute(text2);
+									newRef = ExcelReference.makeAbsolute(newRef);
 								}
 								ExcelReference.Cell cell;
 								ExcelReference.Cell cell2;
-								if (java.lang.String.instancehelper_indexOf(text2, ':') == -1)
+								if (java.lang.String.instancehelper_indexOf(newRef, ':') == -1)
 								{
-									cell = (cell2 = new ExcelReference.Cell(text2));
+									cell = (cell2 = new ExcelReference.Cell(newRef));
 								}
 								else
 								{
-									ExcelReference.Range range = new ExcelReference.Range(text2);
+									ExcelReference.Range range = new ExcelReference.Range(newRef);
 									cell = range.getStart();
 									cell2 = range.getEnd();
 								}
-								string str2 = ExcelReference.makeFormula(cell, cell2);
-								tinyElement.setText(str2);
+								tinyElement.setText(ExcelReference.makeFormula(cell, cell2));
 							}
 						}
 					}
@@ -189,20 +186,20 @@ namespace net.obteren.util
 						{
 							evalCell(elementCell);
 						}
-						string text3 = docHdr.getWorkbook().findNumberFormat(elementCell.getProps().getCalculatedNumFormat());
-						if (((elementCell.getCellType() == 2 || elementCell.getCellType() == 1 || elementCell.getCellType() == 6) && elementCell.getValue() != null) || text3 == null || java.lang.String.instancehelper_indexOf(text3, '@') == -1)
+						string numFormat = docHdr.getWorkbook().findNumberFormat(elementCell.getProps().getCalculatedNumFormat());
+						if (((elementCell.getCellType() == 2 || elementCell.getCellType() == 1 || elementCell.getCellType() == 6) && elementCell.getValue() != null) || numFormat == null || java.lang.String.instancehelper_indexOf(numFormat, '@') == -1)
 						{
-							if (num == 0 && elementCell.getValue() != null && java.lang.String.instancehelper_length(elementCell.getValueAsString()) > 0)
+							if (!xlsxReport && elementCell.getValue() != null && java.lang.String.instancehelper_length(elementCell.getValueAsString()) > 0)
 							{
 								if (elementCell.getBody().size() == 1 && elementCell.isEmpty(true) && elementCell.getBodyLast() is net.obteren.document.element.ElementPara)
 								{
-									string text4 = elementCell.getValueAsString();
+									string displayText = elementCell.getValueAsString();
 									net.obteren.document.element.ElementPara elementPara = (net.obteren.document.element.ElementPara)elementCell.getBodyLast();
-									if (text3 != null && java.lang.String.instancehelper_length(text3) > 0)
+									if (numFormat != null && java.lang.String.instancehelper_length(numFormat) > 0)
 									{
 										object value = elementCell.getValue();
-										DataFormatter.Display display = DataFormatter.format(text3, value, locale);
-										text4 = display.getText();
+										DataFormatter.Display display = DataFormatter.format(numFormat, value, locale);
+										displayText = display.getText();
 										if (display.getColor() != null && elementCell.getBody().size() > 0)
 										{
 											net.obteren.document.element.Element element2 = elementPara.getElementBody().getFirst();
@@ -217,30 +214,29 @@ namespace net.obteren.util
 											}
 										}
 									}
-									int num5 = java.lang.String.instancehelper_lastIndexOf(text4, '\t');
-									if (num5 == -1)
+									int tabPos = java.lang.String.instancehelper_lastIndexOf(displayText, '\t');
+									if (tabPos == -1)
 									{
-										elementPara.getElementBody().add(new net.obteren.document.element.ElementText(text4));
+										elementPara.getElementBody().add(new net.obteren.document.element.ElementText(displayText));
 									}
 									else
 									{
-										int value = (num5 > 0) ? java.lang.String.instancehelper_charAt(text4, num5 - 1) : 0;
-										int num6 = value;
-										if (num6 == 0)
+										int tabLeader = (tabPos > 0) ? java.lang.String.instancehelper_charAt(displayText, tabPos - 1) : 0;
+										if (tabLeader == 0)
 										{
 											net.obteren.env.TRAP.trap();
-											elementPara.getElementBody().add(new net.obteren.document.element.ElementText(text4));
+											elementPara.getElementBody().add(new net.obteren.document.element.ElementText(displayText));
 										}
 										else
 										{
-											net.obteren.document.TabAttributes atts = new net.obteren.document.TabAttributes(0, 'r', (char)num6);
+											net.obteren.document.TabAttributes atts = new net.obteren.document.TabAttributes(0, 'r', (char)tabLeader);
 											net.obteren.document.element.ElementTab elementTab = new net.obteren.document.element.ElementTab(atts);
 											elementTab.setAbsolute(true);
-											string text5 = java.lang.String.instancehelper_substring(text4, 0, num5 - 1);
-											string text6 = java.lang.String.instancehelper_substring(text4, num5 + 1);
-											elementPara.getElementBody().add(new net.obteren.document.element.ElementText(text5));
+											string beforeTab = java.lang.String.instancehelper_substring(displayText, 0, tabPos - 1);
+											string afterTab = java.lang.String.instancehelper_substring(displayText, tabPos + 1);
+											elementPara.getElementBody().add(new net.obteren.document.element.ElementText(beforeTab));
 											elementPara.getElementBody().add(elementTab);
-											elementPara.getElementBody().add(new net.obteren.document.element.ElementText(text6));
+											elementPara.getElementBody().add(new net.obteren.document.element.ElementText(afterTab));
 										}
 									}
 								}
@@ -269,18 +265,18 @@ namespace net.obteren.util
 		private FormulaEvaluator.FormulaItem[] updateFormula(int row, int cell, string formula, int xDiff, int yDiff, int maxRow)
 		{
 			FormulaEvaluator.FormulaComponents formulaComponents = (FormulaEvaluator.FormulaComponents)mapFormulaComponents.get(formula);
-			FormulaEvaluator.FormulaItem[] array;
+			FormulaEvaluator.FormulaItem[] formulaItems;
 			FormulaEvaluator.ReferenceTokenizer refTok;
 			if (formulaComponents != null)
 			{
-				array = FormulaEvaluator.FormulaItem.factory(formulaComponents.items);
+				formulaItems = FormulaEvaluator.FormulaItem.factory(formulaComponents.items);
 				refTok = new FormulaEvaluator.ReferenceTokenizer(formulaComponents.refTok);
 			}
 			else
 			{
-				array = FormulaEvaluator.FormulaItem.getAllElements(formula, false);
+				formulaItems = FormulaEvaluator.FormulaItem.getAllElements(formula, false);
 				refTok = new FormulaEvaluator.ReferenceTokenizer(formula);
-				formulaComponents = new FormulaEvaluator.FormulaComponents(array, refTok);
+				formulaComponents = new FormulaEvaluator.FormulaComponents(formulaItems, refTok);
 				mapFormulaComponents.put(formula, formulaComponents);
 			}
 			if (!componentsUsedCounter.containsKey(formulaComponents))
@@ -301,17 +297,17 @@ namespace net.obteren.util
 			{
 				string text = refTok.nextElement();
 				java.lang.StringBuilder stringBuilder = null;
-				string[] array2 = java.lang.String.instancehelper_split(text, "\\$");
-				int num = -1;
-				if (array2.Length == 2)
+				string[] dollarParts = java.lang.String.instancehelper_split(text, "\\$");
+				int refType = -1;
+				if (dollarParts.Length == 2)
 				{
-					num = (!java.lang.String.instancehelper_isEmpty(array2[0]) ? 4 : 3);
+					refType = (!java.lang.String.instancehelper_isEmpty(dollarParts[0]) ? 4 : 3);
 				}
-				if (num == 3)
+				if (refType == 3)
 				{
 					stringBuilder = updateRef(row, cell, 0, yDiff, text, maxRow, java.lang.String.instancehelper_contains(formula, ":"), true);
 				}
-				else if (num == 4)
+				else if (refType == 4)
 				{
 					stringBuilder = updateRef(row, cell, xDiff, 0, text, maxRow, java.lang.String.instancehelper_contains(formula, ":"), true);
 				}
@@ -319,46 +315,44 @@ namespace net.obteren.util
 				{
 					stringBuilder = updateRef(row, cell, xDiff, yDiff, text, maxRow, java.lang.String.instancehelper_contains(formula, ":"), false);
 				}
-				string[] array3 = java.lang.String.instancehelper_split(text, ":");
-				int num2 = (array3.Length == 2 && java.lang.String.instancehelper_equals(array3[0], array3[1])) ? 1 : 0;
-				string text2 = stringBuilder.toString();
-				if (num2 == 0 && java.lang.String.instancehelper_contains(text2, ","))
+				string[] rangeParts = java.lang.String.instancehelper_split(text, ":");
+				int sameEnds = (rangeParts.Length == 2 && java.lang.String.instancehelper_equals(rangeParts[0], rangeParts[1])) ? 1 : 0;
+				string adjustedRef = stringBuilder.toString();
+				if (sameEnds == 0 && java.lang.String.instancehelper_contains(adjustedRef, ","))
 				{
-					java.util.List list;
-					if (!passCountMap.containsKey(text2))
+					java.util.List passGrid;
+					if (!passCountMap.containsKey(adjustedRef))
 					{
-						list = createPassCountGrid(text2);
+						passGrid = createPassCountGrid(adjustedRef);
 					}
 					else
 					{
-						list = (java.util.List)passCountMap.get(text2);
+						passGrid = (java.util.List)passCountMap.get(adjustedRef);
 					}
-					int index = (componentCounter.yPassCt < list.size()) ? componentCounter.yPassCt : (list.size() - 1);
-					int index2 = (componentCounter.xPassCt < ((java.util.List)list.get(index)).size()) ? componentCounter.xPassCt : (((java.util.List)list.get(index)).size() - 1);
-					text2 = (string)((java.util.List)list.get(index)).get(index2);
+					int passRow = (componentCounter.yPassCt < passGrid.size()) ? componentCounter.yPassCt : (passGrid.size() - 1);
+					int passCol = (componentCounter.xPassCt < ((java.util.List)passGrid.get(passRow)).size()) ? componentCounter.xPassCt : (((java.util.List)passGrid.get(passRow)).size() - 1);
+					adjustedRef = (string)((java.util.List)passGrid.get(passRow)).get(passCol);
 				}
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < formulaItems.Length; i++)
 				{
-					if (!array[i].isSet() && array[i].getType() != 1 && java.lang.String.instancehelper_equals(array[i].getValue(), text))
+					if (!formulaItems[i].isSet() && formulaItems[i].getType() != 1 && java.lang.String.instancehelper_equals(formulaItems[i].getValue(), text))
 					{
-						array[i].setAdjusted(text2);
+						formulaItems[i].setAdjusted(adjustedRef);
 					}
 				}
 			}
 			componentCounter.prevXDiff = xDiff;
 			componentCounter.prevYDiff = yDiff;
 			componentsUsedCounter.put(formulaComponents, componentCounter);
-			return array;
+			return formulaItems;
 		}
 
 		private java.lang.StringBuilder updateRef(int row, int cell, int xDiff, int yDiff, string refStr, int maxRow, bool isRange, bool toSharedRow)
 		{
-			int num = toSharedRow ? 1 : 0;
-			bool flag = isRange;
-			bool flag2 = false;
-			bool flag3 = table.getForeachTag() != null && table.getForeachTag().isFormulaExpansionRow();
+			bool singleColumn = false;
+			bool expansionRow = table.getForeachTag() != null && table.getForeachTag().isFormulaExpansionRow();
 			ExcelReference.Cell[] array;
-			bool flag4;
+			bool horzExpansion;
 			if (java.lang.String.instancehelper_indexOf(refStr, ':') == -1)
 			{
 				array = new ExcelReference.Cell[]
@@ -367,79 +361,79 @@ namespace net.obteren.util
 					null
 				};
 				array[1] = new ExcelReference.Cell(array[0]);
-				flag4 = flag3;
+				horzExpansion = expansionRow;
 			}
 			else
 			{
 				array = ExcelReference.parseFormula(refStr);
-				flag4 = (flag3 && array[0].getY().getDimen() == array[1].getY().getDimen() && array[0].getX().getDimen() != array[1].getX().getDimen());
-				flag2 = (array[0].getX().getDimen() == array[1].getX().getDimen() && array[0].getY().getDimen() != array[1].getY().getDimen());
+				horzExpansion = (expansionRow && array[0].getY().getDimen() == array[1].getY().getDimen() && array[0].getX().getDimen() != array[1].getX().getDimen());
+				singleColumn = (array[0].getX().getDimen() == array[1].getX().getDimen() && array[0].getY().getDimen() != array[1].getY().getDimen());
 			}
 			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
 			net.obteren.document.element.excel.ElementWorksheet.CellRange cellRange = sheet.getForEach(row, cell);
-			int[] array2 = null;
+			int[] sourceRows = null;
 			if (cellRange == null)
 			{
-				if (num == 0)
+				if (!toSharedRow)
 				{
 					cellRange = new net.obteren.document.element.excel.ElementWorksheet.CellRange(0, 0);
 					cellRange.setEnd(table.getNumRows() - 1, 2147483647);
 				}
 				else
 				{
-					array2 = table.getMinMaxSourceRows(array[0].getY().getDimen(), array[1].getY().getDimen());
-					cellRange = new net.obteren.document.element.excel.ElementWorksheet.CellRange(array2[0], 0);
-					cellRange.setEnd(array2[1], 2147483647);
+					sourceRows = table.getMinMaxSourceRows(array[0].getY().getDimen(), array[1].getY().getDimen());
+					cellRange = new net.obteren.document.element.excel.ElementWorksheet.CellRange(sourceRows[0], 0);
+					cellRange.setEnd(sourceRows[1], 2147483647);
 				}
 			}
 			ExcelReference.Cell cell2 = null;
 			ExcelReference.Cell cell3 = null;
-			int num2 = 0;
+			int runToRowEnd = 0;
 			int end = java.lang.Math.min(cellRange.getEnd().getY(), table.getNumRows() - 1);
-			if (flag2 && table.containedColumnExpansion())
+			if (singleColumn && table.containedColumnExpansion())
 			{
 				end = 0;
 			}
 			for (int i = cellRange.getStart().getY(); i <= end; i++)
 			{
 				net.obteren.document.element.table.ElementRow row2 = table.getRow(i);
-				int num3 = -1;
-				int num4 = (i >= cellRange.getEnd().getY()) ? java.lang.Math.min(row2.getNumCells() - 1, cellRange.getEnd().getX()) : (row2.getNumCells() - 1);
-				int num5 = -1;
-				if (num4 >= 0)
+				int runStartCol = -1;
+				int lastCellIndex = (i >= cellRange.getEnd().getY()) ? java.lang.Math.min(row2.getNumCells() - 1, cellRange.getEnd().getX()) : (row2.getNumCells() - 1);
+				int lastCol = -1;
+				if (lastCellIndex >= 0)
 				{
-					num5 = row2.getColumn(num4);
+					lastCol = row2.getColumn(lastCellIndex);
 				}
-				int num6 = (i == cellRange.getStart().getY()) ? cellRange.getStart().getX() : 0;
-				while (num6 <= num4)
+				int cellIndex = (i == cellRange.getStart().getY()) ? cellRange.getStart().getX() : 0;
+				while (cellIndex <= lastCellIndex)
 				{
-					net.obteren.document.element.table.ElementCell rowCell = row2.getCell(num6);
+					net.obteren.document.element.table.ElementCell rowCell = row2.getCell(cellIndex);
 					net.obteren.document.PointInt sourceCell = rowCell.getSourceCell();
 					if (sourceCell != null)
 					{
-						int num7 = (array[0].getX().getDimen() <= sourceCell.getX() && sourceCell.getX() <= array[1].getX().getDimen() && array[0].getY().getDimen() <= sourceCell.getY() && sourceCell.getY() <= array[1].getY().getDimen()) ? 1 : 0;
-						if (num7 != 0 && num3 == -1)
+						int inReference = (array[0].getX().getDimen() <= sourceCell.getX() && sourceCell.getX() <= array[1].getX().getDimen() && array[0].getY().getDimen() <= sourceCell.getY() && sourceCell.getY() <= array[1].getY().getDimen()) ? 1 : 0;
+						if (inReference != 0 && runStartCol == -1)
 						{
-							num3 = row2.getColumn(num6);
+							runStartCol = row2.getColumn(cellIndex);
 						}
-						else if (num7 == 0 && num3 != -1)
+						else if (inReference == 0 && runStartCol != -1)
 						{
-							int num8 = row2.getColumn(num6 - 1);
-							net.obteren.document.element.table.ElementCell prevCell = row2.getCell(num6 - 1);
+							int runEndCol = row2.getColumn(cellIndex - 1);
+							net.obteren.document.element.table.ElementCell prevCell = row2.getCell(cellIndex - 1);
 							if (prevCell.getNumHorzMerge() != 1)
 							{
-								num8 += array[1].getX().getDimen() - prevCell.getSourceCell().getX();
+								runEndCol += array[1].getX().getDimen() - prevCell.getSourceCell().getX();
 							}
 							if (cell2 == null)
 							{
-								cell2 = array[0].factory(num3, i);
-								cell3 = array[1].factory(num8, i);
+								cell2 = array[0].factory(runStartCol, i);
+								cell3 = array[1].factory(runEndCol, i);
 							}
-							else if (num3 == cell2.getX().getDimen() && num8 == cell3.getX().getDimen() && !flag4)
+							else if (runStartCol == cell2.getX().getDimen() && runEndCol == cell3.getX().getDimen() && !horzExpansion)
 							{
 								cell3.getY().setDimen(i);
 							}
-							else if (flag4 && flag)
+							else if (horzExpansion && isRange)
 							{
 								cell2.getY().setDimen(row);
 								cell3.getY().setDimen(row);
@@ -458,16 +452,16 @@ namespace net.obteren.util
 								{
 									stringBuilder.append(ExcelReference.Range.convert(cell2, cell3));
 								}
-								cell2 = array[0].factory(num3, i);
-								cell3 = array[1].factory(num8, i);
+								cell2 = array[0].factory(runStartCol, i);
+								cell3 = array[1].factory(runEndCol, i);
 							}
-							num3 = -1;
-							num2 = 0;
+							runStartCol = -1;
+							runToRowEnd = 0;
 						}
 					}
-					num6++;
+					cellIndex++;
 				}
-				if (num3 == -1 && cell2 != null && cell3.getY().getDimen() != i)
+				if (runStartCol == -1 && cell2 != null && cell3.getY().getDimen() != i)
 				{
 					if (stringBuilder.length() > 0)
 					{
@@ -484,22 +478,22 @@ namespace net.obteren.util
 					cell3 = null;
 					cell2 = null;
 				}
-				else if (num3 != -1)
+				else if (runStartCol != -1)
 				{
 					if (cell2 == null)
 					{
-						if (array[0].equals(array[1]) && !flag)
+						if (array[0].equals(array[1]) && !isRange)
 						{
-							cell3 = array[0].factory(num5, i);
+							cell3 = array[0].factory(lastCol, i);
 						}
 						else
 						{
-							cell2 = array[0].factory(num3, i);
-							cell3 = array[1].factory(num5, i);
+							cell2 = array[0].factory(runStartCol, i);
+							cell3 = array[1].factory(lastCol, i);
 						}
-						num2 = 1;
+						runToRowEnd = 1;
 					}
-					else if (num3 == cell2.getX().getDimen() && (num2 != 0 || num5 == cell3.getX().getDimen()) && flag)
+					else if (runStartCol == cell2.getX().getDimen() && (runToRowEnd != 0 || lastCol == cell3.getX().getDimen()) && isRange)
 					{
 						if (cell3.isXAbsolute())
 						{
@@ -507,7 +501,7 @@ namespace net.obteren.util
 						}
 						else
 						{
-							cell3.getX().setDimen((num2 == 0) ? cell3.getX().getDimen() : java.lang.Math.max(cell3.getX().getDimen(), row2.getColumn(row2.getNumCells() - 1)));
+							cell3.getX().setDimen((runToRowEnd == 0) ? cell3.getX().getDimen() : java.lang.Math.max(cell3.getX().getDimen(), row2.getColumn(row2.getNumCells() - 1)));
 						}
 						if (cell3.isYAbsolute())
 						{
@@ -532,9 +526,9 @@ namespace net.obteren.util
 						{
 							stringBuilder.append(ExcelReference.Range.convert(cell2, cell3));
 						}
-						cell2 = array[0].factory(num3, i);
-						cell3 = array[1].factory(num5, i);
-						num2 = 1;
+						cell2 = array[0].factory(runStartCol, i);
+						cell3 = array[1].factory(lastCol, i);
+						runToRowEnd = 1;
 					}
 				}
 			}
@@ -555,13 +549,13 @@ namespace net.obteren.util
 			}
 			if (stringBuilder.length() == 0)
 			{
-				bool flag5 = false;
-				bool flag6 = false;
-				if (array2 == null)
+				bool foundStart = false;
+				bool foundEnd = false;
+				if (sourceRows == null)
 				{
-					array2 = table.getMinMaxSourceRows(array[0].getY().getDimen(), array[1].getY().getDimen());
+					sourceRows = table.getMinMaxSourceRows(array[0].getY().getDimen(), array[1].getY().getDimen());
 				}
-				for (int j = array2[0]; j < array2[1]; j++)
+				for (int j = sourceRows[0]; j < sourceRows[1]; j++)
 				{
 					net.obteren.document.element.table.ElementRow row2 = table.getRow(j);
 					for (int k = 0; k < row2.getNumCells(); k++)
@@ -570,45 +564,45 @@ namespace net.obteren.util
 						net.obteren.document.PointInt sourceCell = rowCell.getSourceCell();
 						if (sourceCell != null)
 						{
-							if (!flag5 && sourceCell.equals(array[0].getPoint()))
+							if (!foundStart && sourceCell.equals(array[0].getPoint()))
 							{
-								flag5 = true;
-								int num9 = j;
-								int dimen = row2.getColumn(k);
+								foundStart = true;
+								int targetRow = j;
+								int targetCol = row2.getColumn(k);
 								if (maxRow != -1 && sheet.getForEach(j, k) != null)
 								{
-									num9 = j + yDiff - maxRow + 1;
+									targetRow = j + yDiff - maxRow + 1;
 								}
-								array[0].setDimens(dimen, num9);
+								array[0].setDimens(targetCol, targetRow);
 							}
-							if (!flag6 && sourceCell.equals(array[1].getPoint()))
+							if (!foundEnd && sourceCell.equals(array[1].getPoint()))
 							{
-								flag6 = true;
-								int num9 = j;
-								int dimen = row2.getColumn(k);
+								foundEnd = true;
+								int targetRow = j;
+								int targetCol = row2.getColumn(k);
 								if (maxRow != -1 && sheet.getForEach(j, k) != null)
 								{
-									num9 = j + yDiff - maxRow + 1;
+									targetRow = j + yDiff - maxRow + 1;
 								}
-								array[1].setDimens(dimen, num9);
+								array[1].setDimens(targetCol, targetRow);
 							}
-							if (flag5 && flag6)
+							if (foundStart && foundEnd)
 							{
 								break;
 							}
 						}
 					}
-					if (flag5 && flag6)
+					if (foundStart && foundEnd)
 					{
 						break;
 					}
 				}
-				if (!flag5)
+				if (!foundStart)
 				{
 					array[0].getX().addDimension(xDiff);
 					array[0].getY().addDimension(yDiff);
 				}
-				if (!flag6)
+				if (!foundEnd)
 				{
 					array[1].getX().addDimension(xDiff);
 					array[1].getY().addDimension(yDiff);
@@ -659,7 +653,7 @@ namespace net.obteren.util
 				{
 					text = java.lang.String.instancehelper_substring(text, 1);
 				}
-				object obj = SimpleEvaluator.evaluate(text, this);
+				object result = SimpleEvaluator.evaluate(text, this);
 				if (cell.getRange() != null)
 				{
 					ExcelReference.Cell start = cell.getRange().getStart();
@@ -670,44 +664,44 @@ namespace net.obteren.util
 						for (int j = start.getX().getDimen(); j <= end.getX().getDimen(); j++)
 						{
 							net.obteren.document.element.table.ElementCell trueCell = row.getTrueCell(j);
-							if (obj == null)
+							if (result == null)
 							{
 								trueCell.setValue("#N/A");
 							}
 							else
 							{
-								trueCell.setValue(obj);
+								trueCell.setValue(result);
 							}
 						}
 					}
 				}
-				else if (obj == null)
+				else if (result == null)
 				{
 					cell.setValue("#N/A");
 				}
 				else
 				{
-					cell.setValue(obj);
+					cell.setValue(result);
 				}
 			}
 			catch (System.Exception ex)
 			{
-				object obj2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.ArithmeticException>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
-				if (obj2 != null)
+				object arithmetic = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.ArithmeticException>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
+				if (arithmetic != null)
 				{
 					cell.setValue("#DIV/0!");
 				}
 				else
 				{
-					object obj3 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.IllegalArgumentException>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
-					if (obj3 != null)
+					object illegalArgument = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.IllegalArgumentException>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
+					if (illegalArgument != null)
 					{
 						cell.setValue("#NAME?");
 					}
 					else
 					{
-						object obj4 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
-						if (obj4 != null)
+						object exception = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
+						if (exception != null)
 						{
 							cell.setValue("#VALUE!");
 						}
@@ -784,86 +778,85 @@ namespace net.obteren.util
 			}
 			if (java.lang.String.instancehelper_contains(cellRef, " "))
 			{
-				string[] array = java.lang.String.instancehelper_split(cellRef, " ");
+				string[] refs = java.lang.String.instancehelper_split(cellRef, " ");
 				java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < refs.Length; i++)
 				{
-					string text = updateDataValidationCellRef(array[i]);
+					string updatedPart = updateDataValidationCellRef(refs[i]);
 					if (i > 0)
 					{
 						stringBuilder.append(' ');
 					}
-					stringBuilder.append((text != null) ? text : array[i]);
+					stringBuilder.append((updatedPart != null) ? updatedPart : refs[i]);
 				}
 				return stringBuilder.toString();
 			}
-			string text2 = java.lang.String.instancehelper_trim(cellRef);
-			if (java.lang.String.instancehelper_isEmpty(text2))
+			string trimmed = java.lang.String.instancehelper_trim(cellRef);
+			if (java.lang.String.instancehelper_isEmpty(trimmed))
 			{
 				return null;
 			}
-			int num = java.lang.String.instancehelper_charAt(text2, 0);
-			if (num != 36 && !java.lang.Character.isLetter((char)num))
+			int firstChar = java.lang.String.instancehelper_charAt(trimmed, 0);
+			if (firstChar != 36 && !java.lang.Character.isLetter((char)firstChar))
 			{
 				return null;
 			}
-			bool flag = false;
-			char[] array2 = java.lang.String.instancehelper_toCharArray(text2);
-			int num2 = array2.Length;
+			bool hasDigit = false;
+			char[] chars = java.lang.String.instancehelper_toCharArray(trimmed);
+			int charCount = chars.Length;
 			int j = 0;
-			while (j < num2)
+			while (j < charCount)
 			{
-				int num3 = array2[j];
-				if (java.lang.Character.isDigit((char)num3))
+				int ch = chars[j];
+				if (java.lang.Character.isDigit((char)ch))
 				{
-					flag = true;
+					hasDigit = true;
 					break;
 				}
 				j++;
 			}
-			if (!flag)
+			if (!hasDigit)
 			{
 				return null;
 			}
 			try
 			{
-				string text3 = null;
-				string text4 = text2;
-				int num4 = java.lang.String.instancehelper_indexOf(text2, '!');
-				if (num4 != -1)
+				string sheetPrefix = null;
+				string refPart = trimmed;
+				int bangPos = java.lang.String.instancehelper_indexOf(trimmed, '!');
+				if (bangPos != -1)
 				{
-					text3 = java.lang.String.instancehelper_substring(text2, 0, num4 + 1);
-					text4 = java.lang.String.instancehelper_substring(text2, num4 + 1);
+					sheetPrefix = java.lang.String.instancehelper_substring(trimmed, 0, bangPos + 1);
+					refPart = java.lang.String.instancehelper_substring(trimmed, bangPos + 1);
 				}
-				ExcelReference.Cell[] array3 = ExcelReference.parseFormula(text4);
-				ExcelReference.Cell cell = array3[0];
-				ExcelReference.Cell cell2 = (array3.Length > 1) ? array3[1] : array3[0];
+				ExcelReference.Cell[] refCells = ExcelReference.parseFormula(refPart);
+				ExcelReference.Cell cell = refCells[0];
+				ExcelReference.Cell cell2 = (refCells.Length > 1) ? refCells[1] : refCells[0];
 				if (cell.isAllAbsolute() && cell2.isAllAbsolute())
 				{
 					return null;
 				}
-				string text5 = (text3 == null) ? null : java.lang.String.instancehelper_substring(text3, 0, java.lang.String.instancehelper_length(text3) - 1);
-				if (text5 != null && java.lang.String.instancehelper_startsWith(text5, "'") && java.lang.String.instancehelper_endsWith(text5, "'"))
+				string sheetName = (sheetPrefix == null) ? null : java.lang.String.instancehelper_substring(sheetPrefix, 0, java.lang.String.instancehelper_length(sheetPrefix) - 1);
+				if (sheetName != null && java.lang.String.instancehelper_startsWith(sheetName, "'") && java.lang.String.instancehelper_endsWith(sheetName, "'"))
 				{
-					text5 = java.lang.String.instancehelper_substring(text5, 1, java.lang.String.instancehelper_length(text5) - 1);
+					sheetName = java.lang.String.instancehelper_substring(sheetName, 1, java.lang.String.instancehelper_length(sheetName) - 1);
 				}
 				net.obteren.document.element.excel.ElementWorksheet savedSheet = null;
 				net.obteren.document.element.table.ElementTable savedTable = null;
-				if (text5 != null && !java.lang.String.instancehelper_equals(text5, sheet.getName()) && allTables.containsKey(text5))
+				if (sheetName != null && !java.lang.String.instancehelper_equals(sheetName, sheet.getName()) && allTables.containsKey(sheetName))
 				{
 					savedSheet = sheet;
 					savedTable = table;
-					sheet = (net.obteren.document.element.excel.ElementWorksheet)allSheets.get(text5);
-					table = (net.obteren.document.element.table.ElementTable)allTables.get(text5);
+					sheet = (net.obteren.document.element.excel.ElementWorksheet)allSheets.get(sheetName);
+					table = (net.obteren.document.element.table.ElementTable)allTables.get(sheetName);
 				}
 				try
 				{
-					java.lang.StringBuilder stringBuilder2 = updateRef(0, 0, 0, 0, text4, -1, java.lang.String.instancehelper_contains(text4, ":"), false);
-					string text6 = stringBuilder2.toString();
-					if (!java.lang.String.instancehelper_isEmpty(text6) && !java.lang.String.instancehelper_equals(text6, text4))
+					string updatedRef = updateRef(0, 0, 0, 0, refPart, -1, java.lang.String.instancehelper_contains(refPart, ":"), false).toString();
+					if (!java.lang.String.instancehelper_isEmpty(updatedRef) && !java.lang.String.instancehelper_equals(updatedRef, refPart))
 					{
-						text6 = trimTrailingEmptyRows(text6);
-						return (text3 == null) ? text6 : (text3 + text6);
+						updatedRef = trimTrailingEmptyRows(updatedRef);
+						return (sheetPrefix == null) ? updatedRef : (sheetPrefix + updatedRef);
 					}
 				}
 				finally
@@ -875,9 +868,9 @@ namespace net.obteren.util
 					}
 				}
 			}
-			catch (System.Exception ex3)
+			catch (System.Exception ex)
 			{
-				object obj = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex3, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
+				object obj = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
 				if (obj == null)
 				{
 					throw;
@@ -899,10 +892,10 @@ namespace net.obteren.util
 					string text = tinyElement.getText();
 					if (text != null && !java.lang.String.instancehelper_isEmpty(text))
 					{
-						string text2 = updateDataValidationCellRef(text);
-						if (text2 != null)
+						string updatedRef = updateDataValidationCellRef(text);
+						if (updatedRef != null)
 						{
-							tinyElement.setText(text2);
+							tinyElement.setText(updatedRef);
 						}
 					}
 				}
@@ -938,10 +931,10 @@ namespace net.obteren.util
 			{
 				return;
 			}
-			string text2 = updateDataValidationCellRef(text);
-			if (text2 != null)
+			string updatedRef = updateDataValidationCellRef(text);
+			if (updatedRef != null)
 			{
-				element.setText(text2);
+				element.setText(updatedRef);
 			}
 		}
 
@@ -974,25 +967,25 @@ namespace net.obteren.util
 				ExcelReference.Cell[] array = ExcelReference.parseFormula(refStr);
 				ExcelReference.Cell cell = array[0];
 				ExcelReference.Cell cell2 = array[1];
-				int dimen = cell2.getX().getDimen();
-				int dimen2 = cell2.getY().getDimen();
-				int dimen3 = cell.getY().getDimen();
-				while (dimen2 > dimen3 && dimen2 < table.getNumRows())
+				int endCol = cell2.getX().getDimen();
+				int endRow = cell2.getY().getDimen();
+				int startRow = cell.getY().getDimen();
+				while (endRow > startRow && endRow < table.getNumRows())
 				{
-					net.obteren.document.element.table.ElementRow row = table.getRow(dimen2);
-					if (dimen < row.getNumCells())
+					net.obteren.document.element.table.ElementRow row = table.getRow(endRow);
+					if (endCol < row.getNumCells())
 					{
-						net.obteren.document.element.table.ElementCell elementCell = row.getCell(dimen);
+						net.obteren.document.element.table.ElementCell elementCell = row.getCell(endCol);
 						if (!elementCell.isEmpty(true) && elementCell.getCellType() != 5)
 						{
 							break;
 						}
 					}
-					dimen2--;
+					endRow--;
 				}
-				if (dimen2 != cell2.getY().getDimen())
+				if (endRow != cell2.getY().getDimen())
 				{
-					cell2.getY().setDimen(dimen2);
+					cell2.getY().setDimen(endRow);
 					if (cell.equals(cell2))
 					{
 						return cell.toExcelString();
@@ -1014,24 +1007,24 @@ namespace net.obteren.util
 		private java.util.List createPassCountGrid(string str)
 		{
 			string[] array = java.lang.String.instancehelper_split(str, ",");
-			java.util.ArrayList arrayList = new java.util.ArrayList();
-			java.util.ArrayList arrayList2 = new java.util.ArrayList();
-			int num = 0;
+			java.util.ArrayList grid = new java.util.ArrayList();
+			java.util.ArrayList rowRefs = new java.util.ArrayList();
+			int prevRow = 0;
 			for (int i = 0; i < array.Length; i++)
 			{
-				string text = array[i];
-				string text2 = java.lang.String.instancehelper_replaceAll(text, "[^0-9.]", "");
-				int num2 = java.lang.Integer.parseInt(text2);
-				if (i > 0 && num != num2)
+				string cellRef = array[i];
+				string rowDigits = java.lang.String.instancehelper_replaceAll(cellRef, "[^0-9.]", "");
+				int rowNum = java.lang.Integer.parseInt(rowDigits);
+				if (i > 0 && prevRow != rowNum)
 				{
-					arrayList.add(arrayList2);
-					arrayList2 = new java.util.ArrayList();
+					grid.add(rowRefs);
+					rowRefs = new java.util.ArrayList();
 				}
-				num = num2;
-				arrayList2.add(text);
+				prevRow = rowNum;
+				rowRefs.add(cellRef);
 			}
-			arrayList.add(arrayList2);
-			return arrayList;
+			grid.add(rowRefs);
+			return grid;
 		}
 
 		public virtual object[] getValue(string name)
@@ -1097,12 +1090,12 @@ namespace net.obteren.util
 				{
 					return null;
 				}
-				int num = java.lang.Math.max(array[0].getX().getDimen(), array[1].getX().getDimen());
+				int maxDimen = java.lang.Math.max(array[0].getX().getDimen(), array[1].getX().getDimen());
 				array[0].getX().setDimen(java.lang.Math.min(array[0].getX().getDimen(), array[1].getX().getDimen()));
-				array[1].getX().setDimen(num);
-				num = java.lang.Math.max(array[0].getY().getDimen(), array[1].getY().getDimen());
+				array[1].getX().setDimen(maxDimen);
+				maxDimen = java.lang.Math.max(array[0].getY().getDimen(), array[1].getY().getDimen());
 				array[0].getY().setDimen(java.lang.Math.min(array[0].getY().getDimen(), array[1].getY().getDimen()));
-				array[1].getY().setDimen(num);
+				array[1].getY().setDimen(maxDimen);
 				if (array[1].getY().getDimen() >= table.getNumRows())
 				{
 					return new object[]
@@ -1114,12 +1107,12 @@ namespace net.obteren.util
 				for (int i = array[0].getY().getDimen(); i <= array[1].getY().getDimen(); i++)
 				{
 					net.obteren.document.element.table.ElementRow row = table.getRow(i);
-					int num2 = row.getIndex(array[0].getX().getDimen());
-					if (row.getColumn(num2) != array[0].getX().getDimen())
+					int firstIndex = row.getIndex(array[0].getX().getDimen());
+					if (row.getColumn(firstIndex) != array[0].getX().getDimen())
 					{
-						num2++;
+						firstIndex++;
 					}
-					for (int j = num2; j <= row.getIndex(array[1].getX().getDimen()); j++)
+					for (int j = firstIndex; j <= row.getIndex(array[1].getX().getDimen()); j++)
 					{
 						if (j >= row.getNumCells())
 						{
