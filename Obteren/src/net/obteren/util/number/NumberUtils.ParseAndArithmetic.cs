@@ -285,14 +285,14 @@ namespace net.obteren.util.number
 				// rejected.
 				if (global::java.lang.String.instancehelper_indexOf(str, '.') == -1)
 				{
-					long num = global::java.lang.Long.parseLong(str);
-					return global::System.String.Equals(global::java.lang.Long.toString(num), str);
+					long parsedLong = global::java.lang.Long.parseLong(str);
+					return global::System.String.Equals(global::java.lang.Long.toString(parsedLong), str);
 				}
 
-				double num2 = global::java.lang.Double.parseDouble(str);
+				double parsedDouble = global::java.lang.Double.parseDouble(str);
 				// Double.toString always adds a fraction and may use exponent form, so "1.50" and
 				// "1e3" give false.
-				return global::System.String.Equals(global::java.lang.Double.toString(num2), str);
+				return global::System.String.Equals(global::java.lang.Double.toString(parsedDouble), str);
 			}
 			catch (global::java.lang.Exception)
 			{
@@ -408,29 +408,29 @@ namespace net.obteren.util.number
 			denominator = net.obteren.util.number.NumberUtils.convertToMatch(denominator, numerator, true, useBigDecimal);
 			if (net.obteren.util.number.NumberUtils.isWhole(numerator))
 			{
-				long num = numerator.longValue();
-				long num2 = denominator.longValue();
-				long num3;
-				if (num2 == -1L)
-					num3 = 0L;
+				long dividend = numerator.longValue();
+				long divisor = denominator.longValue();
+				long remainder;
+				if (divisor == -1L)
+					remainder = 0L;
 				else
-					num3 = num % num2;
+					remainder = dividend % divisor;
 
 				// An exact whole division stays a Long, otherwise the result becomes a Double, for
 				// example 6/3 gives 2 and 7/2 gives 3.5.
-				if (num3 == 0L)
+				if (remainder == 0L)
 				{
-					long num4 = numerator.longValue();
-					long num5 = denominator.longValue();
-					long num6;
+					long wholeNumerator = numerator.longValue();
+					long wholeDenominator = denominator.longValue();
+					long quotient;
 					// Negating directly for -1; Long.MIN_VALUE stays Long.MIN_VALUE because
 					// negation wraps.
-					if (num5 == -1L)
-						num6 = -num4;
+					if (wholeDenominator == -1L)
+						quotient = -wholeNumerator;
 					else
-						num6 = num4 / num5;
+						quotient = wholeNumerator / wholeDenominator;
 
-					return global::java.lang.Long.valueOf(num6);
+					return global::java.lang.Long.valueOf(quotient);
 				}
 
 				return global::java.lang.Double.valueOf(numerator.doubleValue() / denominator.doubleValue());

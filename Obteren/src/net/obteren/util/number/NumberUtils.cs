@@ -52,15 +52,15 @@ namespace net.obteren.util.number
 			denominator = convertToMatch(denominator, numerator, true, useBigDecimal);
 			if (isWhole(numerator))
 			{
-				long num = numerator.longValue();
-				long num2 = denominator.longValue();
+				long dividend = numerator.longValue();
+				long divisor = denominator.longValue();
 				long remainder;
 				// A divisor of -1 is special-cased so that Long.MIN_VALUE % -1 yields 0 directly;
 				// a divisor of 0 still reaches the % operator.
-				if (num2 == -1L)
+				if (divisor == -1L)
 					remainder = 0L;
 				else
-					remainder = num % num2;
+					remainder = dividend % divisor;
 				return global::java.lang.Long.valueOf(remainder);
 			}
 			// Double remainder keeps the sign of the numerator, for example -7.5 % 2 gives -1.5.
