@@ -223,9 +223,7 @@ namespace net.obteren.util.datetime
 			{
 				return ixriZa;
 			}
-			string message = new StringBuilder().append("Could not convert the data '").append(strDate).append("' to a date using the pattern ").append(pattern).append(".").append(locale != null ? new StringBuilder().append(" Locale: ").append(locale).toString() : "").toString();
-			int code = 1;
-			throw new DataSourceException(message, code);
+			throw new DataSourceException(new StringBuilder().append("Could not convert the data '").append(strDate).append("' to a date using the pattern ").append(pattern).append(".").append(locale != null ? new StringBuilder().append(" Locale: ").append(locale).toString() : "").toString(), 1);
 		}
 
 		static DateFormatter()
