@@ -34,9 +34,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (this.tokens.size() == 0)
 			{
-				string str = "Missing parameter for ABS()";
-				int line = 1;
-				throw new EquationException(str, line);
+				throw new EquationException("Missing parameter for ABS()", 1);
 			}
 			// An error value from the argument is passed straight through before the type check.
 			object value = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);

@@ -36,9 +36,7 @@ namespace net.obteren.util.macro.tokens
 			// Both the number and the key must be given; any other count throws.
 			if (size != numberOfArguments.intValue())
 			{
-				string str = "Missing parameter for " + functionName + "()";
-				int line = 1;
-				throw new EquationException(str, line);
+				throw new EquationException("Missing parameter for " + functionName + "()", 1);
 			}
 
 			java.util.ArrayList vals= new java.util.ArrayList();

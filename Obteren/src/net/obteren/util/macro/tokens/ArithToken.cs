@@ -39,9 +39,7 @@ namespace net.obteren.util.macro.tokens
 			if (this.tokens.size() != 2)
 			{
 				// Exactly two operands are required; any other count throws.
-				string str = "You must pass exactly 2 arguments. You passed " + this.tokens.size();
-				int line = 2;
-				throw new EquationException(str, line);
+				throw new EquationException("You must pass exactly 2 arguments. You passed " + this.tokens.size(), 2);
 			}
 
 			Parameters par = new Parameters(this);

@@ -43,12 +43,12 @@ namespace net.obteren.util.macro.tokens
 			DecimalFormatSymbols decimalFormatSymbols = new DecimalFormatSymbols();
 			Character decimalSeparator = null;
 			Character groupingSeparator = null;
-			char[] chArray = java.lang.String.instancehelper_toCharArray(inputFormat);
-			int length = chArray.Length;
-			int index1 = 0;
-			while (index1 < length)
+			char[] formatChars = java.lang.String.instancehelper_toCharArray(inputFormat);
+			int length = formatChars.Length;
+			int index = 0;
+			while (index < length)
 			{
-				int nonDigit = chArray[index1];
+				int nonDigit = formatChars[index];
 				if (!Character.isDigit((char) nonDigit) && nonDigit != 35)
 				{
 					if (decimalSeparator == null)
@@ -56,7 +56,7 @@ namespace net.obteren.util.macro.tokens
 					else if (groupingSeparator == null)
 						groupingSeparator = Character.valueOf((char) nonDigit);
 				}
-				++index1;
+				++index;
 			}
 			// One separator in the format means it is the decimal point, so "#,##" reads "3,5" as
 			// 3.5.

@@ -31,17 +31,17 @@ namespace net.obteren.util.macro.tokens
             // called.
             if (this.tokens.size() == 0)
                 throw new EquationException("Missing parameter for contains()", 1);
-            object obj1 = ((Token)this.tokens.get(0)).evalScalar(topNode, nodeStack, locale, properties);
+            object withinValue = ((Token)this.tokens.get(0)).evalScalar(topNode, nodeStack, locale, properties);
             // A null value for either argument gives "#N/A" rather than false.
-            if (obj1 == null)
+            if (withinValue == null)
                 return "#N/A";
-            string str1 = obj1.ToString();
-            object obj2 = ((Token)this.tokens.get(1)).evalScalar(topNode, nodeStack, locale, properties);
-            if (obj2 == null)
+            string withinText = withinValue.ToString();
+            object finalValue = ((Token)this.tokens.get(1)).evalScalar(topNode, nodeStack, locale, properties);
+            if (finalValue == null)
                 return "#N/A";
-            string str2 = obj2.ToString();
+            string finalText = finalValue.ToString();
             // An empty final_text always matches, so the result is TRUE.
-            return !java.lang.String.instancehelper_endsWith(str1, str2) ? Boolean.FALSE : Boolean.TRUE;
+            return !java.lang.String.instancehelper_endsWith(withinText, finalText) ? Boolean.FALSE : Boolean.TRUE;
         }
 
         public override bool isUnary()

@@ -50,9 +50,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() < 1)
 			{
-				string msg = "Missing parameter for Fact()";
-				int posn = 1;
-				throw new EquationException(msg, posn);
+				throw new EquationException("Missing parameter for Fact()", 1);
 			}
 			object parameter = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
 			string error;

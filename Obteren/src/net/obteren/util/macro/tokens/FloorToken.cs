@@ -52,9 +52,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() < 1)
 			{
-				string msg = "Missing parameter for FLOOR()";
-				int posn = 1;
-				throw new EquationException(msg, posn);
+				throw new EquationException("Missing parameter for FLOOR()", 1);
 			}
 			object parameter = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
 			string error;

@@ -123,9 +123,7 @@ namespace net.obteren.util.macro.tokens
 			// error.
 			if (getTokenCount() != numberOfArguments.intValue())
 			{
-				string msg = new java.lang.StringBuilder().append("Missing parameter for ").append(functionName).append("()").toString();
-				int posn = 1;
-				throw new EquationException(msg, posn);
+				throw new EquationException(new java.lang.StringBuilder().append("Missing parameter for ").append(functionName).append("()").toString(), 1);
 			}
 		}
 
@@ -179,9 +177,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() < 1)
 			{
-				string msg = "Missing parameter for STDEVA()";
-				int posn = 1;
-				throw new EquationException(msg, posn);
+				throw new EquationException("Missing parameter for STDEVA()", 1);
 			}
 			ArrayList args = new ArrayList();
 			for (int n = 0; n < tokens.size(); n++)

@@ -50,9 +50,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() != 1)
 			{
-				string msg = new java.lang.StringBuilder().append("Invalid number of parameters for Hour() (need 1; found ").append(tokens.size()).append(")").toString();
-				int posn = 1;
-				throw new EquationException(msg, posn);
+				throw new EquationException(new java.lang.StringBuilder().append("Invalid number of parameters for Hour() (need 1; found ").append(tokens.size()).append(")").toString(), 1);
 			}
 			// The value is not parsed, so only a value that is already a IxriZa is
 			// accepted; text or numbers raise an equation error instead of returning #VALUE!.
@@ -60,9 +58,7 @@ namespace net.obteren.util.macro.tokens
 			if (!(parameter is IxriZa))
 			{
 				// A null value has no class to name here, so the message names it as null.
-				string msg2 = new java.lang.StringBuilder().append("The passed in parameter needs to be a Date. Passed in value is a ").append(parameter == null ? "null" : java.lang.Object.instancehelper_getClass(parameter).getName()).toString();
-				int posn2 = 1;
-				throw new EquationException(msg2, posn2);
+				throw new EquationException(new java.lang.StringBuilder().append("The passed in parameter needs to be a Date. Passed in value is a ").append(parameter == null ? "null" : java.lang.Object.instancehelper_getClass(parameter).getName()).toString(), 1);
 			}
 			IxriZa date = (IxriZa)parameter;
 			return java.lang.Integer.valueOf(date.getOffsetDateTime().getHour());

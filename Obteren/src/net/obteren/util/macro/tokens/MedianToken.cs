@@ -90,11 +90,11 @@ namespace net.obteren.util.macro.tokens
 			}
 			else
 			{ //we need (pos-1&pos)/2
-				java.lang.Number num1 = (java.lang.Number) vars.get(pos);
-				java.lang.Number num2 = (java.lang.Number) vars.get((numTerms / 2 - 1));
+				java.lang.Number upperMiddle = (java.lang.Number) vars.get(pos);
+				java.lang.Number lowerMiddle = (java.lang.Number) vars.get((numTerms / 2 - 1));
 				// The sum is divided under the "use.decimal" setting, so an integer-mode median of
 				// 3 and 4 depends on how NumberUtils.divide rounds.
-				return NumberUtils.divide(NumberUtils.add(num1, num2, props.getBoolean("use.decimal")), java.lang.Integer.valueOf(2), props.getBoolean("use.decimal"));
+				return NumberUtils.divide(NumberUtils.add(upperMiddle, lowerMiddle, props.getBoolean("use.decimal")), java.lang.Integer.valueOf(2), props.getBoolean("use.decimal"));
 			}
         }
     }

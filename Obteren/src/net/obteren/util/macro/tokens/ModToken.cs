@@ -29,19 +29,19 @@ namespace net.obteren.util.macro.tokens
 		{
 			return p.errors;
 		}
-		int num1 = p.@params[0].size();
-		int num2 = p.@params[1].size();
-		java.lang.Number[] nums = new java.lang.Number[java.lang.Math.max(num1, num2)];
+		int dividendCount = p.@params[0].size();
+		int divisorCount = p.@params[1].size();
+		java.lang.Number[] nums = new java.lang.Number[java.lang.Math.max(dividendCount, divisorCount)];
 		for (int i = 0; i < nums.Length; i++)
 		{
-		  java.lang.Number numMod = (java.lang.Number) p.@params[1].get(java.lang.Math.min(i, num2 - 1));
+		  java.lang.Number numMod = (java.lang.Number) p.@params[1].get(java.lang.Math.min(i, divisorCount - 1));
 		  // Any zero divisor, including 0.0, makes the whole call return "#DIV/0!", even if other
 		  // pairs are valid.
 		  if (numMod.doubleValue() == 0)
 		  {
 			  return "#DIV/0!";
 		  }
-		  nums[i] = NumberUtils.modulus((java.lang.Number) p.@params[0].get(java.lang.Math.min(i, num1 - 1)), numMod, props.getBoolean("use.decimal"));
+		  nums[i] = NumberUtils.modulus((java.lang.Number) p.@params[0].get(java.lang.Math.min(i, dividendCount - 1)), numMod, props.getBoolean("use.decimal"));
 		}
 	    // A single pair returns a scalar, and otherwise the result is an array of the same length
 	    // as the longer operand.

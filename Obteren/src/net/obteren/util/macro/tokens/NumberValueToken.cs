@@ -62,9 +62,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (this.tokens.size() < 1)
 			{
-				string m = "Missing parameter for NUMBERVALUE()";
-				int num = 1;
-				throw new EquationException(m, num);
+				throw new EquationException("Missing parameter for NUMBERVALUE()", 1);
 			}
 			Token token = this.getToken(0);
 			object obj;
@@ -98,8 +96,8 @@ namespace net.obteren.util.macro.tokens
 			{
 				return Double.valueOf((double)0f);
 			}
-			string text2 = ".";
-			string text3 = ",";
+			string decimalSeparator = ".";
+			string groupSeparator = ",";
 			if (this.tokens.size() > 1)
 			{
 				token = this.getToken(1);
@@ -127,12 +125,12 @@ namespace net.obteren.util.macro.tokens
 				{
 					obj = obj.ToString();
 				}
-				text2 = (string)obj;
-				if (text2.Length == 0)
+				decimalSeparator = (string)obj;
+				if (decimalSeparator.Length == 0)
 				{
 					return "#VALUE!";
 				}
-				text2 = text2.Substring(0, 1);
+				decimalSeparator = decimalSeparator.Substring(0, 1);
 			}
 			if (this.tokens.size() > 2)
 			{
@@ -161,69 +159,69 @@ namespace net.obteren.util.macro.tokens
 				{
 					obj = obj.ToString();
 				}
-				text3 = (string)obj;
-				if (text3.Length == 0)
+				groupSeparator = (string)obj;
+				if (groupSeparator.Length == 0)
 				{
 					return "#VALUE!";
 				}
-				text3 = text3.Substring(0, 1);
+				groupSeparator = groupSeparator.Substring(0, 1);
 			}
-			if (text2.Equals(text3) || text2.Equals(" ") || text3.Equals(" "))
+			if (decimalSeparator.Equals(groupSeparator) || decimalSeparator.Equals(" ") || groupSeparator.Equals(" "))
 			{
 				return "#VALUE!";
 			}
-			ArrayList occunrenceOf = this.getOccunrenceOf(text, text2[0]);
-			ArrayList occunrenceOf2 = this.getOccunrenceOf(text, text3[0]);
-			if (occunrenceOf.size() > 1)
+			ArrayList decimalPositions = this.getOccunrenceOf(text, decimalSeparator[0]);
+			ArrayList groupPositions = this.getOccunrenceOf(text, groupSeparator[0]);
+			if (decimalPositions.size() > 1)
 			{
 				return "#VALUE!";
 			}
-			for (int i = 0; i < occunrenceOf2.size(); i++)
+			for (int i = 0; i < groupPositions.size(); i++)
 			{
-				if (occunrenceOf.size() > 0 && ((Integer)occunrenceOf.get(0)).intValue() < ((Integer)occunrenceOf2.get(i)).intValue())
+				if (decimalPositions.size() > 0 && ((Integer)decimalPositions.get(0)).intValue() < ((Integer)groupPositions.get(i)).intValue())
 				{
 					return "#VALUE!";
 				}
 			}
-			if (text.Contains(text3))
+			if (text.Contains(groupSeparator))
 			{
-				text = text.Replace(text3, "");
+				text = text.Replace(groupSeparator, "");
 			}
-			ArrayList occunrenceOf3 = this.getOccunrenceOf(text, '%');
-			if (occunrenceOf3.size() > 0)
+			ArrayList percentPositions = this.getOccunrenceOf(text, '%');
+			if (percentPositions.size() > 0)
 			{
-				int num2 = ((Integer)occunrenceOf3.get(0)).intValue();
-				num2++;
-				for (int j = 1; j < occunrenceOf3.size(); j++)
+				int expectedPercentPos = ((Integer)percentPositions.get(0)).intValue();
+				expectedPercentPos++;
+				for (int j = 1; j < percentPositions.size(); j++)
 				{
-					if (num2 != ((Integer)occunrenceOf3.get(j)).intValue())
+					if (expectedPercentPos != ((Integer)percentPositions.get(j)).intValue())
 					{
 						return "#VALUE!";
 					}
-					num2++;
+					expectedPercentPos++;
 				}
-				if (num2 != text.Length)
+				if (expectedPercentPos != text.Length)
 				{
 					return "#VALUE!";
 				}
 				text = text.Replace("%", "");
 			}
-			if (!text2.Equals("."))
+			if (!decimalSeparator.Equals("."))
 			{
-				text = text.Replace(text2, ".");
+				text = text.Replace(decimalSeparator, ".");
 			}
-			double num4;
+			double value;
 			try
 			{
 				double x = Double.parseDouble(text);
-				double y = Math.pow(100.0, occunrenceOf3.size());
-				num4 = (double)(x / y);
+				double y = Math.pow(100.0, percentPositions.size());
+				value = (double)(x / y);
 			}
 			catch (System.Exception)
 			{
 				return "#VALUE!";
 			}
-			return Double.valueOf(num4);
+			return Double.valueOf(value);
 		}
 	}
 }

@@ -43,9 +43,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (this.tokens.size() < 1)
 			{
-				string m = "Missing parameter for ODD()";
-				int num = 1;
-				throw new EquationException(m, num);
+				throw new EquationException("Missing parameter for ODD()", 1);
 			}
 			object obj = this.getToken(0).evalScalar(node, aux, local, rprops);
 			string text;
@@ -67,9 +65,7 @@ namespace net.obteren.util.macro.tokens
 			{
 				number = NumberUtils.floor(x, rprops.getBoolean("use.decimal"));
 			}
-			long num2 = number.longValue();
-			long num4 = num2 % 2L;
-			if (num4 == 0L)
+			if (number.longValue() % 2L == 0L)
 			{
 				if (number.longValue() >= 0L)
 				{

@@ -44,9 +44,7 @@ namespace net.obteren.util.macro.tokens
         {
             if (this.tokens.size() != 1)
             {
-                string message = new StringBuilder().append("Invalid number of parameters for OffsetTotalMinutes() (need 1; found ").append(this.tokens.size()).append(")").toString();
-                int num = 1;
-                throw new EquationException(message, num);
+                throw new EquationException(new StringBuilder().append("Invalid number of parameters for OffsetTotalMinutes() (need 1; found ").append(this.tokens.size()).append(")").toString(), 1);
             }
             object dateParam = this.getDateParam(node, aux, local, 0, rprops);
             if (!(dateParam is IxriZa))

@@ -18,9 +18,7 @@ namespace net.obteren.util.macro.tokens
 
 		internal override object evalIn(DataSourceNode node, DataSourceNode[] aux, Locale local, ReportProperties rprops)
 		{
-			string m = "ObterenMacroEvaluatoruator:OpenParenToken - Illegal paranthesis usage";
-			int num = 1;
-			throw new EquationException(m, num);
+			throw new EquationException("ObterenMacroEvaluatoruator:OpenParenToken - Illegal paranthesis usage", 1);
 		}
 
 		public override string toString()

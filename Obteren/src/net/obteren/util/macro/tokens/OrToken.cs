@@ -19,32 +19,32 @@ namespace net.obteren.util.macro.tokens
 
 		internal override object evalIn(DataSourceNode node, DataSourceNode[] aux, Locale local, ReportProperties rprops)
 		{
-			object obj = this.getToken(0).evalScalar(node, aux, local, rprops);
-			string text;
-			if ((text = isErrorParams(obj)) != null)
+			object left = this.getToken(0).evalScalar(node, aux, local, rprops);
+			string errors;
+			if ((errors = isErrorParams(left)) != null)
 			{
-				return text;
+				return errors;
 			}
-			obj = LogicToken.convert(obj);
-			if (!(obj is Boolean))
+			left = LogicToken.convert(left);
+			if (!(left is Boolean))
 			{
 				return "#VALUE!";
 			}
-			if (((Boolean)obj).booleanValue())
+			if (((Boolean)left).booleanValue())
 			{
 				return Boolean.TRUE;
 			}
-			object obj2 = this.getToken(1).evalScalar(node, aux, local, rprops);
-			if ((text = isErrorParams(obj2)) != null)
+			object right = this.getToken(1).evalScalar(node, aux, local, rprops);
+			if ((errors = isErrorParams(right)) != null)
 			{
-				return text;
+				return errors;
 			}
-			obj2 = LogicToken.convert(obj2);
-			if (!(obj2 is Boolean))
+			right = LogicToken.convert(right);
+			if (!(right is Boolean))
 			{
 				return "#VALUE!";
 			}
-			if (!((Boolean)obj2).booleanValue())
+			if (!((Boolean)right).booleanValue())
 			{
 				return Boolean.FALSE;
 			}

@@ -49,9 +49,7 @@ namespace net.obteren.util.macro.tokens
         {
             if (this.tokens.size() < 2)
             {
-                string m = "Missing parameter for PERCENTILE.EXC()";
-                int num = 1;
-                throw new EquationException(m, num);
+                throw new EquationException("Missing parameter for PERCENTILE.EXC()", 1);
             }
             ArrayList arrayList = new ArrayList();
             for (int i = 0; i < this.tokens.size() - 1; i++)
@@ -76,13 +74,13 @@ namespace net.obteren.util.macro.tokens
                 }
             }
             Collections.sort(arrayList);
-            object obj2 = ((Token)this.tokens.get(this.tokens.size() - 1)).evalScalar(node, aux, local, rprops);
-            if (!(obj2 is Number))
+            object kValue = ((Token)this.tokens.get(this.tokens.size() - 1)).evalScalar(node, aux, local, rprops);
+            if (!(kValue is Number))
             {
                 return "#VALUE!";
             }
-            double num3 = (double)((Number)obj2).doubleValue();
-            if (num3 <= 0.0 || num3 >= 1.0)
+            double k = (double)((Number)kValue).doubleValue();
+            if (k <= 0.0 || k >= 1.0)
             {
                 return "#NUM!";
             }
@@ -90,25 +88,25 @@ namespace net.obteren.util.macro.tokens
             {
                 return "#NUM!";
             }
-            double num4 = this.excelPercentile(arrayList.toArray(), num3);
-            return Double.valueOf(num4);
+            double percentile = this.excelPercentile(arrayList.toArray(), k);
+            return Double.valueOf(percentile);
         }
 
         internal virtual double excelPercentile(object[] array, double x)
         {
             Arrays.sort(array);
-            double num = (double)(x * (array.Length + 1) - 1.0);
-            int num2 = ByteCodeHelper.d2i(Math.floor(num));
-            if (num2 < 0)
+            double rank = (double)(x * (array.Length + 1) - 1.0);
+            int lowerIndex = ByteCodeHelper.d2i(Math.floor(rank));
+            if (lowerIndex < 0)
             {
                 return ((Double)array[0]).doubleValue();
             }
-            if (num2 >= array.Length - 1)
+            if (lowerIndex >= array.Length - 1)
             {
                 return ((Double)array[array.Length - 1]).doubleValue();
             }
-            double num3 = (double)(num - num2);
-            double result = (double)(((Double)array[num2]).doubleValue() + num3 * (((Double)array[num2 + 1]).doubleValue() - ((Double)array[num2]).doubleValue()));
+            double fraction = (double)(rank - lowerIndex);
+            double result = (double)(((Double)array[lowerIndex]).doubleValue() + fraction * (((Double)array[lowerIndex + 1]).doubleValue() - ((Double)array[lowerIndex]).doubleValue()));
             return result;
         }
     }

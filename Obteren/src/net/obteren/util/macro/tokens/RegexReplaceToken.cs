@@ -46,7 +46,7 @@ public class RegexReplaceToken : FuncToken
             // Any null argument yields "#N/A" before the pattern is compiled.
             if (obj == null)
                 return "#N/A";
-            string text1 = java.lang.Object.instancehelper_toString(obj);
+            string input = java.lang.Object.instancehelper_toString(obj);
             obj = getToken(1).evalScalar(n, context, locale, reportProperties);
             if (obj == null)
                 return "#N/A";
@@ -54,14 +54,14 @@ public class RegexReplaceToken : FuncToken
             obj = getToken(2).evalScalar(n, context, locale, reportProperties);
             if (obj == null)
                 return "#N/A";
-            string text2 = java.lang.Object.instancehelper_toString(obj);
+            string replacement = java.lang.Object.instancehelper_toString(obj);
             // An invalid pattern throws PatternSyntaxException.
             Pattern compiledPattern = Pattern.compile(pattern);
-            Matcher matcher = compiledPattern.matcher(java.lang.CharSequence.Cast(text1));
+            Matcher matcher = compiledPattern.matcher(java.lang.CharSequence.Cast(input));
             if (matcher.find())
-                return matcher.replaceAll(text2);
+                return matcher.replaceAll(replacement);
             // With no match the input text is returned as-is.
-            return text1;
+            return input;
         }
 }
 }

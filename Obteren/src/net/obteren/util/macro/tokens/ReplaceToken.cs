@@ -35,12 +35,12 @@ public class ReplaceToken : FuncToken
         internal override object evalIn(DataSourceNode n, DataSourceNode[] context, Locale locale,
                                     ReportProperties reportProperties)
     {
-        int num1 = getTokenCount();
+        int argCount = getTokenCount();
         // Exactly four arguments are required, including ignoreCase.
-        if (num1 != this.numberOfArguments.intValue())
+        if (argCount != this.numberOfArguments.intValue())
                 throw new EquationException("Missing parameter for " + this.functionName + "()", 1);
-            ArrayList arrayList = new ArrayList(num1);
-            for (int index = 0; index < num1; ++index)
+            ArrayList arrayList = new ArrayList(argCount);
+            for (int index = 0; index < argCount; ++index)
             {
                 Token token = getToken(index);
                 // Arguments are read as their string values, so numbers are matched by their text.

@@ -44,32 +44,32 @@ public class RightToken : FuncToken
                 throw new EquationException("Missing parameter for RIGHT()", 1);
             Token token = getToken(0);
             token.setUseStringVal(true);
-            object obj1 = token.evalScalar(n, context, locale, reportProperties);
-            if (obj1 == null)
+            object value = token.evalScalar(n, context, locale, reportProperties);
+            if (value == null)
                 return "#N/A";
-            string s = java.lang.Object.instancehelper_toString(obj1);
-            int num = 1;
+            string s = java.lang.Object.instancehelper_toString(value);
+            int count = 1;
             // A third argument is ignored, and num_chars is read only when exactly two arguments
             // are given.
             if (this.tokens.size() == 2)
             {
                 token = getToken(1);
                 token.setUseStringVal(true);
-                object obj2 = token.evalScalar(n, context, locale, reportProperties);
+                object countValue = token.evalScalar(n, context, locale, reportProperties);
                 // A non-numeric count, including a numeric-looking string, gives "#N/A".
-                if (obj2 == null || !(obj2 is java.lang.Number))
+                if (countValue == null || !(countValue is java.lang.Number))
                     return "#N/A";
-                java.lang.Number number = (java.lang.Number) obj2;
+                java.lang.Number number = (java.lang.Number) countValue;
                 // The count is truncated to int, so 2.9 takes 2 characters.
-                num = number.intValue();
+                count = number.intValue();
             }
             // Clamped to the text length, so RIGHT("ab", 5) returns "ab".
-            if (num > java.lang.String.instancehelper_length(s))
-                num = java.lang.String.instancehelper_length(s);
-            else if (num < 0)
+            if (count > java.lang.String.instancehelper_length(s))
+                count = java.lang.String.instancehelper_length(s);
+            else if (count < 0)
                 return "#N/A";
             // Example: "hello" with a count of 3 gives the substring from index 2, "llo".
-            return java.lang.String.instancehelper_substring(s, java.lang.String.instancehelper_length(s) - num);
+            return java.lang.String.instancehelper_substring(s, java.lang.String.instancehelper_length(s) - count);
         }
 }
 }

@@ -39,30 +39,28 @@ namespace net.obteren.util.macro.tokens
         [Throws(new string[] { "net.obteren.env.EquationException" })]
         internal override object evalIn(net.obteren.datasource.DataSourceNode topNode, net.obteren.datasource.DataSourceNode[] nodeStack, java.util.Locale locale, net.obteren.xmlreport.ReportProperties reportProperties)
         {
-            string errs1;
+            string errors;
             // Both the value and the digit count are required, so a missing argument throws
             // instead of returning an error string.
             if (tokens.size() < 2)
             {
-                string obj = "Missing parameter for ROUND()";
-                int num = 1;
-                throw new net.obteren.env.EquationException(obj, num);
+                throw new net.obteren.env.EquationException("Missing parameter for ROUND()", 1);
             }
-            object obj1 = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);
-            object obj2 = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties);
+            object value = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);
+            object digits = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties);
             // Error values from the arguments are passed through before any type checks.
-            if ((errs1 = isErrorParams(obj1, obj2)) != null)
-                return errs1;
+            if ((errors = isErrorParams(value, digits)) != null)
+                return errors;
             // The digit count must be a whole number. A fractional count gives #VALUE! rather than
             // being truncated.
-            if (!(obj1 is java.lang.Number) || !(obj2 is java.lang.Number) || !net.obteren.util.number.NumberUtils.isWhole((java.lang.Number) obj2))
+            if (!(value is java.lang.Number) || !(digits is java.lang.Number) || !net.obteren.util.number.NumberUtils.isWhole((java.lang.Number) digits))
                 return "#VALUE!";
             // The BigDecimal is built from the text form of the value, so 2.345 stays exactly
             // 2.345 instead of its binary double expansion.
-            java.math.BigDecimal bigDecimal = new java.math.BigDecimal(java.lang.Object.instancehelper_toString(obj1));
+            java.math.BigDecimal bigDecimal = new java.math.BigDecimal(java.lang.Object.instancehelper_toString(value));
             // Rounding mode 4 is HALF_UP: 2.345 with 2 digits gives 2.35, and -2.345 gives -2.35.
             // A negative digit count rounds left of the point, so 1234 with -1 gives 1230.
-            bigDecimal = bigDecimal.setScale(((java.lang.Number) obj2).intValue(), 4);
+            bigDecimal = bigDecimal.setScale(((java.lang.Number) digits).intValue(), 4);
             if (reportProperties.getBoolean("use.decimal"))
             {
                 net.obteren.env.TRAP.trap();

@@ -64,48 +64,46 @@ namespace net.obteren.util.macro.tokens
         {
             if (tokens.size() < 2)
             {
-                string obj = "Missing parameter for SEARCH()";
-                int num = 1;
-                throw new net.obteren.env.EquationException(obj, num);
+                throw new net.obteren.env.EquationException("Missing parameter for SEARCH()", 1);
             }
-            net.obteren.util.macro.tokens.Token obj1 = getToken(0);
+            net.obteren.util.macro.tokens.Token token = getToken(0);
             // Asks the token for its text form so numeric literals keep their original spelling.
-            obj1.setUseStringVal(true);
-            string obj2 = getStringToken(obj1, topNode, nodeStack, locale);
-            if (obj2 == null)
+            token.setUseStringVal(true);
+            string findText = getStringToken(token, topNode, nodeStack, locale);
+            if (findText == null)
                 return "#N/A";
             // Both strings are lower-cased so that the match ignores case.
-            string lower1 = java.lang.String.instancehelper_toLowerCase(obj2);
-            obj1 = getToken(1);
-            obj1.setUseStringVal(true);
-            string str;
-            if ((str = getStringToken(obj1, topNode, nodeStack, locale)) == null)
+            string findLower = java.lang.String.instancehelper_toLowerCase(findText);
+            token = getToken(1);
+            token.setUseStringVal(true);
+            string withinText;
+            if ((withinText = getStringToken(token, topNode, nodeStack, locale)) == null)
                 return "#N/A";
-            string lower2 = java.lang.String.instancehelper_toLowerCase(str);
+            string withinLower = java.lang.String.instancehelper_toLowerCase(withinText);
             // This offset turns the 0-based match index into a 1-based position. It is 1 when no
             // start is given.
-            int num1 = 1;
+            int offset = 1;
             if (tokens.size() > 2)
             {
-                net.obteren.util.macro.tokens.Token obj3 = getToken(2);
-                obj3.setUseStringVal(true);
-                object obj4;
-                if (!((obj4 = obj3.evalScalar(topNode, nodeStack, locale, reportProperties)) is java.lang.Number))
+                net.obteren.util.macro.tokens.Token startToken = getToken(2);
+                startToken.setUseStringVal(true);
+                object startArg;
+                if (!((startArg = startToken.evalScalar(topNode, nodeStack, locale, reportProperties)) is java.lang.Number))
                     return "#N/A";
-                java.lang.Number obj5 = (java.lang.Number) obj4;
+                java.lang.Number start = (java.lang.Number) startArg;
                 // The start must lie between 1 and the text length, otherwise #N/A is
                 // returned.
-                if (obj5.intValue() <= 0 || obj5.intValue() > lower2.Length)
+                if (start.intValue() <= 0 || start.intValue() > withinLower.Length)
                     return "#N/A";
                 // This skips `start`-1 characters. After the increment the offset is start, so a
                 // match at index k of the remainder reports k+start. With start 2 and a match at
                 // 0, the result is 2.
-                lower2 = lower2.Substring(num1 = obj5.intValue() - 1);
-                ++num1;
+                withinLower = withinLower.Substring(offset = start.intValue() - 1);
+                ++offset;
             }
             // The lower-cased search text is compiled as a regular expression pattern.
-            java.util.regex.Matcher matcher = java.util.regex.Pattern.compile(lower1).matcher(java.lang.CharSequence.Cast(lower2));
-            return !matcher.find() ? "#N/A" : java.lang.Integer.valueOf(matcher.start() + num1);
+            java.util.regex.Matcher matcher = java.util.regex.Pattern.compile(findLower).matcher(java.lang.CharSequence.Cast(withinLower));
+            return !matcher.find() ? "#N/A" : java.lang.Integer.valueOf(matcher.start() + offset);
         }
     }
 }

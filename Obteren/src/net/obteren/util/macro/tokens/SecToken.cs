@@ -42,15 +42,13 @@ namespace net.obteren.util.macro.tokens
         {
             if (tokens.size() < 1)
             {
-                string obj = "Missing parameter for SEC()";
-                int num = 1;
-                throw new net.obteren.env.EquationException(obj, num);
+                throw new net.obteren.env.EquationException("Missing parameter for SEC()", 1);
             }
-            object obj1;
+            object value;
             // Any argument that is not a Number gives #VALUE!.
-            if (!((obj1 = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties)) is java.lang.Number))
+            if (!((value = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties)) is java.lang.Number))
                 return "#VALUE!";
-            java.lang.Double @double = java.lang.Double.valueOf(((java.lang.Number) obj1).doubleValue());
+            java.lang.Double @double = java.lang.Double.valueOf(((java.lang.Number) value).doubleValue());
             // For example, cos(0)=1 gives 1, and cos(π/3)=0.5 gives 2. The "use.decimal" property
             // decides the numeric type returned.
             return net.obteren.util.number.NumberUtils.valueOf(java.lang.Double.valueOf(1.0 / java.lang.Math.cos(@double.doubleValue())), reportProperties.getBoolean("use.decimal"));

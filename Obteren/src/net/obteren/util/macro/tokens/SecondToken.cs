@@ -44,21 +44,17 @@ namespace net.obteren.util.macro.tokens
             // missing-argument checks in sibling functions.
             if (tokens.size() != 1)
             {
-                string obj = "Invalid number of parameters for Second() (need 1; found " + tokens.size() + ")";
-                int num = 1;
-                throw new net.obteren.env.EquationException(obj, num);
+                throw new net.obteren.env.EquationException("Invalid number of parameters for Second() (need 1; found " + tokens.size() + ")", 1);
             }
-            object obj1 = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);
+            object value = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);
             // A non-date argument throws an exception instead of returning #VALUE!.
-            if (!(obj1 is IxriZa))
+            if (!(value is IxriZa))
             {
-                string msg = "The passed in parameter needs to be a Date. Passed in value is a " + (obj1 == null ? "null" : java.lang.Object.instancehelper_getClass(obj1).getName());
-                int num = 1;
-                throw new net.obteren.env.EquationException(msg, num);
+                throw new net.obteren.env.EquationException("The passed in parameter needs to be a Date. Passed in value is a " + (value == null ? "null" : java.lang.Object.instancehelper_getClass(value).getName()), 1);
             }
-            IxriZa str = (IxriZa) obj1;
+            IxriZa date = (IxriZa) value;
             // The seconds are read from the offset date/time, so 10:15:42 gives 42.
-            return java.lang.Integer.valueOf(str.getOffsetDateTime().getSecond());
+            return java.lang.Integer.valueOf(date.getOffsetDateTime().getSecond());
         }
     }
 }

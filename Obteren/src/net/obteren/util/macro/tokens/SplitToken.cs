@@ -47,21 +47,19 @@ namespace net.obteren.util.macro.tokens
             // Fewer than two or more than three arguments throw.
             if (tokens.size() < 2 || 3 < tokens.size())
             {
-                string obj = "Missing parameter for Split()";
-                int num = 1;
-                throw new net.obteren.env.EquationException(obj, num);
+                throw new net.obteren.env.EquationException("Missing parameter for Split()", 1);
             }
             // Set to 1 when the trim option is on, and left at 0 otherwise.
             int flags = 0;
-            object obj1;
+            object trimArg;
             if (tokens.size() > 2)
             {
-                obj1 = getToken(2).evalScalar(topNode, nodeStack, locale, reportProperties);
-                if (obj1 is string)
+                trimArg = getToken(2).evalScalar(topNode, nodeStack, locale, reportProperties);
+                if (trimArg is string)
                 {
                     // The text option ignores case and surrounding spaces, so " TRUE " enables
                     // trimming. Any value other than true or false throws.
-                    switch (java.lang.String.instancehelper_trim(java.lang.String.instancehelper_toLowerCase((string) obj1)))
+                    switch (java.lang.String.instancehelper_trim(java.lang.String.instancehelper_toLowerCase((string) trimArg)))
                     {
                         case "true":
                             flags = 1;
@@ -69,85 +67,74 @@ namespace net.obteren.util.macro.tokens
                         case "false":
                             break;
                         default:
-                            string obj2 = "the trim parameter must be \"true\" or \"false\".";
-                            int num = 2;
-                            throw new net.obteren.env.EquationException(obj2, num);
+                            throw new net.obteren.env.EquationException("the trim parameter must be \"true\" or \"false\".", 2);
                     }
                 }
-                else if (obj1 is java.lang.Boolean)
+                else if (trimArg is java.lang.Boolean)
                 {
-                    flags = ((java.lang.Boolean) obj1).booleanValue() ? 1 : 0;
+                    flags = ((java.lang.Boolean) trimArg).booleanValue() ? 1 : 0;
                 }
                 else
                 {
-                    string obj3 = "the trim parameter (type: " + java.lang.Object.instancehelper_getClass(obj1).getName() + ") must be a boolean or the string \"true\" or \"false\".";
-                    int num = 2;
-                    throw new net.obteren.env.EquationException(obj3, num);
+                    throw new net.obteren.env.EquationException("the trim parameter (type: " + java.lang.Object.instancehelper_getClass(trimArg).getName() + ") must be a boolean or the string \"true\" or \"false\".", 2);
                 }
             }
-            object obj4;
+            object toSplit;
             // An array input is returned as a string array without splitting or trimming, but only
             // when every element is a string.
-            if ((obj4 = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties)) is java.util.ArrayList)
+            if ((toSplit = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties)) is java.util.ArrayList)
             {
-                java.util.ArrayList arrayList = (java.util.ArrayList) obj4;
+                java.util.ArrayList arrayList = (java.util.ArrayList) toSplit;
                 java.util.Iterator iterator = arrayList.iterator();
                 while (iterator.hasNext())
                 {
                     object current = iterator.next();
                     if (!(current is string))
                     {
-                        string obj5 = "the StringToSplit parameter must be an array of strings.";
-                        int num = 2;
-                        throw new net.obteren.env.EquationException(obj5, num);
+                        throw new net.obteren.env.EquationException("the StringToSplit parameter must be an array of strings.", 2);
                     }
                 }
                 return arrayList.toArray(new string[0]);
             }
-            object obj6;
-            string str1;
-            if (!(obj4 is string))
+            object splitCharsArg;
+            string textToSplit;
+            if (!(toSplit is string))
             {
-                string obj5 = "the StringToSplit parameter (type: " + java.lang.Object.instancehelper_getClass(obj4).getName() + ") must be of type string.";
-                int num = 2;
-                throw new net.obteren.env.EquationException(obj5, num);
+                throw new net.obteren.env.EquationException("the StringToSplit parameter (type: " + java.lang.Object.instancehelper_getClass(toSplit).getName() + ") must be of type string.", 2);
             }
-            str1 = (string) obj4;
-            if (!((obj6 = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties)) is string))
+            textToSplit = (string) toSplit;
+            if (!((splitCharsArg = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties)) is string))
             {
-                string obj5 = "the SplitCharacters parameter (type: " + java.lang.Object.instancehelper_getClass(obj6).getName() + ") must be of type string.";
-                int num = 2;
-                throw new net.obteren.env.EquationException(obj5, num);
+                throw new net.obteren.env.EquationException("the SplitCharacters parameter (type: " + java.lang.Object.instancehelper_getClass(splitCharsArg).getName() + ") must be of type string.", 2);
             }
-            string str2 = (string) obj6;
+            string splitChars = (string) splitCharsArg;
             // Empty split characters return the whole input as a one-element array.
-            if (java.lang.String.instancehelper_length(str2) == 0)
-                return new string[1] { str1 };
+            if (java.lang.String.instancehelper_length(splitChars) == 0)
+                return new string[1] { textToSplit };
             java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
-            for (int index = 0; index < java.lang.String.instancehelper_length(str2); ++index)
+            for (int index = 0; index < java.lang.String.instancehelper_length(splitChars); ++index)
             {
                 // Each character is escaped and joined with '|', so ",;" becomes an alternation
                 // matching either character.
-                stringBuilder.append(StringUtils.escapeRegEx(java.lang.String.instancehelper_charAt(str2, index))).append('|');
+                stringBuilder.append(StringUtils.escapeRegEx(java.lang.String.instancehelper_charAt(splitChars, index))).append('|');
             }
             // Removes the trailing '|' so the pattern has no empty alternative.
             stringBuilder.deleteCharAt(stringBuilder.length() - 1);
             // A limit of -1 keeps trailing empty pieces: "a,b," split on "," gives ["a","b",""].
-            string[] strArray = java.lang.String.instancehelper_split(str1, stringBuilder.toString(), -1);
+            string[] pieces = java.lang.String.instancehelper_split(textToSplit, stringBuilder.toString(), -1);
             if (flags == 0)
-                return strArray;
-            java.util.ArrayList arrayList1 = new java.util.ArrayList();
-            string[] strArray1 = strArray;
-            int length = strArray1.Length;
+                return pieces;
+            java.util.ArrayList trimmedPieces = new java.util.ArrayList();
+            int length = pieces.Length;
             for (int index = 0; index < length; ++index)
             {
                 // When trimming is on, each piece is trimmed and empty pieces are dropped. For
                 // example, "a, ,b" gives ["a","b"].
-                string str3 = java.lang.String.instancehelper_trim(strArray1[index]);
-                if (java.lang.String.instancehelper_length(str3) != 0)
-                    ((java.util.List) arrayList1).add(str3);
+                string piece = java.lang.String.instancehelper_trim(pieces[index]);
+                if (java.lang.String.instancehelper_length(piece) != 0)
+                    ((java.util.List) trimmedPieces).add(piece);
             }
-            return ((java.util.List) arrayList1).toArray(new string[0]);
+            return ((java.util.List) trimmedPieces).toArray(new string[0]);
         }
     }
 }

@@ -42,22 +42,20 @@ namespace net.obteren.util.macro.tokens
         {
             if (tokens.size() < 1)
             {
-                string obj = "Missing parameter for SQRT()";
-                int num = 1;
-                throw new net.obteren.env.EquationException(obj, num);
+                throw new net.obteren.env.EquationException("Missing parameter for SQRT()", 1);
             }
-            object obj1;
+            object value;
             string errs;
             // Error values from the argument are passed through unchanged.
-            if ((errs = isErrorParams(obj1 = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties))) != null)
+            if ((errs = isErrorParams(value = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties))) != null)
                 return errs;
-            if (!(obj1 is java.lang.Number))
+            if (!(value is java.lang.Number))
                 return "#VALUE!";
             // Negative input gives #NUM! before any computation.
-            if (((java.lang.Number) obj1).doubleValue() < 0.0)
+            if (((java.lang.Number) value).doubleValue() < 0.0)
                 return "#NUM!";
             // The "use.decimal" property decides the numeric type of the result.
-            return net.obteren.util.number.NumberUtils.sqrt((java.lang.Number) obj1, reportProperties.getBoolean("use.decimal"));
+            return net.obteren.util.number.NumberUtils.sqrt((java.lang.Number) value, reportProperties.getBoolean("use.decimal"));
         }
     }
 }

@@ -41,31 +41,29 @@ namespace net.obteren.util.macro.tokens
         [Throws(new string[] { "net.obteren.env.EquationException" })]
         internal override object evalIn(net.obteren.datasource.DataSourceNode topNode, net.obteren.datasource.DataSourceNode[] nodeStack, java.util.Locale locale, net.obteren.xmlreport.ReportProperties reportProperties)
         {
-            string errs1;
+            string errors;
             // All three arguments are required. A missing one throws instead of returning an error
             // string.
             if (tokens.size() < 3)
             {
-                string obj = "Missing parameter for STANDARDIZE()";
-                int num = 1;
-                throw new net.obteren.env.EquationException(obj, num);
+                throw new net.obteren.env.EquationException("Missing parameter for STANDARDIZE()", 1);
             }
-            object obj1 = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);
-            object obj2 = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties);
-            object obj3 = getToken(2).evalScalar(topNode, nodeStack, locale, reportProperties);
+            object x = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);
+            object mean = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties);
+            object standardDev = getToken(2).evalScalar(topNode, nodeStack, locale, reportProperties);
             // Error values are checked for all three arguments, with the first two checked before
             // the third.
-            if ((errs1 = isErrorParams(obj1, obj2)) != null)
-                return errs1;
-            string errs2;
-            if ((errs2 = isErrorParams(obj3)) != null)
-                return errs2;
+            if ((errors = isErrorParams(x, mean)) != null)
+                return errors;
+            string devErrors;
+            if ((devErrors = isErrorParams(standardDev)) != null)
+                return devErrors;
             // Every argument must be a Number, otherwise #VALUE! is returned.
-            if (!(obj1 is java.lang.Number) || !(obj2 is java.lang.Number) || !(obj3 is java.lang.Number))
+            if (!(x is java.lang.Number) || !(mean is java.lang.Number) || !(standardDev is java.lang.Number))
                 return "#VALUE!";
             // A standard deviation of zero gives #DIV/0!. Otherwise, for example, (10-4)/2 = 3.0.
             // The result is always a Double, whatever "use.decimal" is set to.
-            return ((java.lang.Number) obj3).doubleValue() == 0.0 ? "#DIV/0!" : java.lang.Double.valueOf((((java.lang.Number) obj1).doubleValue() - ((java.lang.Number) obj2).doubleValue()) / ((java.lang.Number) obj3).doubleValue());
+            return ((java.lang.Number) standardDev).doubleValue() == 0.0 ? "#DIV/0!" : java.lang.Double.valueOf((((java.lang.Number) x).doubleValue() - ((java.lang.Number) mean).doubleValue()) / ((java.lang.Number) standardDev).doubleValue());
         }
     }
 }

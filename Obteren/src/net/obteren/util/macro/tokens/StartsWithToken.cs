@@ -42,22 +42,20 @@ namespace net.obteren.util.macro.tokens
         {
             if (tokens.size() < 2)
             {
-                string obj = "Missing parameter for StartsWith()";
-                int num = 1;
-                throw new net.obteren.env.EquationException(obj, num);
+                throw new net.obteren.env.EquationException("Missing parameter for StartsWith()", 1);
             }
-            object obj1 = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);
+            object withinValue = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);
             // A null argument gives #N/A.
-            if (obj1 == null)
+            if (withinValue == null)
                 return "#N/A";
             // Both values are compared as their text forms, so numbers are matched as strings.
-            string str1 = java.lang.Object.instancehelper_toString(obj1);
-            object obj2 = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties);
-            if (obj2 == null)
+            string withinText = java.lang.Object.instancehelper_toString(withinValue);
+            object startValue = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties);
+            if (startValue == null)
                 return "#N/A";
-            string str2 = java.lang.Object.instancehelper_toString(obj2);
+            string startText = java.lang.Object.instancehelper_toString(startValue);
             // The comparison is case-sensitive, unlike SEARCH. An empty prefix always gives TRUE.
-            return !java.lang.String.instancehelper_startsWith(str1, str2) ? java.lang.Boolean.FALSE : java.lang.Boolean.TRUE;
+            return !java.lang.String.instancehelper_startsWith(withinText, startText) ? java.lang.Boolean.FALSE : java.lang.Boolean.TRUE;
         }
     }
 }

@@ -46,22 +46,22 @@ namespace net.obteren.util.macro.tokens
             if (!((obj = getStdDevArray(topNode, nodeStack, locale, reportProperties)) is java.util.List))
                 return obj;
             java.util.List list = (java.util.List) obj;
-            double num1 = 0.0;
+            double sum = 0.0;
             for (int index = 0; index < list.size(); ++index)
             {
-                num1 += ((java.lang.Number) list.get(index)).doubleValue();
+                sum += ((java.lang.Number) list.get(index)).doubleValue();
             }
             // This is the mean. For example, for 2, 4 and 6 it is 4.
-            double num2 = num1 / list.size();
-            double num3 = 0.0;
+            double mean = sum / list.size();
+            double sumSquares = 0.0;
             for (int index = 0; index < list.size(); ++index)
             {
-                num3 += java.lang.Math.pow(((java.lang.Number) list.get(index)).doubleValue() - num2, 2.0);
+                sumSquares += java.lang.Math.pow(((java.lang.Number) list.get(index)).doubleValue() - mean, 2.0);
             }
             // The sample variance divides by n-1. For 2, 4 and 6 the squared deviations total 8,
             // giving a variance of 4 and a result of 2. A single value gives 0/0, which is NaN.
-            double d = num3 / (list.size() - 1);
-            return java.lang.Double.valueOf(java.lang.Math.sqrt(d));
+            double variance = sumSquares / (list.size() - 1);
+            return java.lang.Double.valueOf(java.lang.Math.sqrt(variance));
         }
     }
 }

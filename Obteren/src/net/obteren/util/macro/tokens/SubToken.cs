@@ -27,23 +27,23 @@ namespace net.obteren.util.macro.tokens
 			if (parm.errors != null)
 				return parm.errors;
 
-			int num1 = parm.@params[0].size();
-			int num2 = parm.@params[1].size();
+			int leftCount = parm.@params[0].size();
+			int rightCount = parm.@params[1].size();
 			//if both sides are Numbers, subtract them as Numbers
 			System.Object val1 = parm.@params[0].get(0);
 			System.Object val2 = parm.@params[1].get(0);
 			if(val1 is java.lang.Number && val2 is java.lang.Number) {
-				java.lang.Number[] ret = new java.lang.Number[System.Math.Max(num1, num2)];
+				java.lang.Number[] ret = new java.lang.Number[System.Math.Max(leftCount, rightCount)];
 				for (int i = 0; i < ret.Length; i++)
-					ret[i] = NumberUtils.subtract((java.lang.Number) parm.@params[0].get(System.Math.Min(i, num1 - 1)), (java.lang.Number) parm.@params[1].get(System.Math.Min(i, num2 - 1)), rp.getBoolean("use.decimal"));
+					ret[i] = NumberUtils.subtract((java.lang.Number) parm.@params[0].get(System.Math.Min(i, leftCount - 1)), (java.lang.Number) parm.@params[1].get(System.Math.Min(i, rightCount - 1)), rp.getBoolean("use.decimal"));
 				// A single result is returned as a scalar rather than a one-element array.
 				return (ret.Length == 1 ? ret[0] : ret);
 			}
 			///match up the number of operands on each side (use the one that is extended)
-			IxriZa[] ret2 = new IxriZa[System.Math.Max(num1, num2)];
+			IxriZa[] ret2 = new IxriZa[System.Math.Max(leftCount, rightCount)];
 			for (int i = 0; i < ret2.Length; i++) {
-				IxriZa tmp = (IxriZa) IxriZa.tryParse(parm.@params[0].get(System.Math.Min(i, num1 - 1)));
-				System.Object period = parm.@params[1].get(System.Math.Min(i, num2 - 1));
+				IxriZa tmp = (IxriZa) IxriZa.tryParse(parm.@params[0].get(System.Math.Min(i, leftCount - 1)));
+				System.Object period = parm.@params[1].get(System.Math.Min(i, rightCount - 1));
 				java.time.Period aPeriod;
 				java.time.Duration aDuration;
 				if (period is java.lang.Number) {

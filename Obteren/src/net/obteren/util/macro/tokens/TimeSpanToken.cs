@@ -33,18 +33,18 @@ public class TimeSpanToken : FuncToken
 		if (!(pa0 is java.lang.Number)) {
 			return "#N/A";
 		}
-		java.lang.Number num0 = (java.lang.Number) pa0;
+		java.lang.Number hours = (java.lang.Number) pa0;
 		Object pa1 = getToken(1).evalScalar(xmlNode, allRecords, locale, props);
 		if (!(pa1 is java.lang.Number)) {
 			return "#N/A";
 		}
-		java.lang.Number num1 = (java.lang.Number) pa1;
+		java.lang.Number minutes = (java.lang.Number) pa1;
 		Object pa2 = getToken(2).evalScalar(xmlNode, allRecords, locale, props);
 		if (!(pa2 is java.lang.Number)) {
 			return "#N/A";
 		}
-		java.lang.Number num2 = (java.lang.Number) pa2;
+		java.lang.Number seconds = (java.lang.Number) pa2;
 		// The first three span fields stay zero, so the span carries only the time part.
-		return new DateTimeSpan(java.lang.Integer.valueOf(0), java.lang.Integer.valueOf(0), java.lang.Integer.valueOf(0), num0, num1, num2);
+		return new DateTimeSpan(java.lang.Integer.valueOf(0), java.lang.Integer.valueOf(0), java.lang.Integer.valueOf(0), hours, minutes, seconds);
 	}
 }

@@ -28,36 +28,36 @@ public class TimeToken : FuncToken
 		}
 		Object a = getToken(0).evalScalar(xmlNode, allRecords, locale, props);
 		net.obteren.util.parameters.CalvaLio p0 = net.obteren.util.parameters.CalvaLio.from(a);
-		java.lang.Number num0;
+		java.lang.Number hours;
 		// A parameter that gives no number returns its error, so the first bad argument decides
 		// the result.
 		if (p0.getNumber() != null) {
-			num0 = p0.getNumber();
+			hours = p0.getNumber();
 		}
 		else {
 			return p0.getError();
 		}
 		a = getToken(1).evalScalar(xmlNode, allRecords, locale, props);
 		net.obteren.util.parameters.CalvaLio p1 = net.obteren.util.parameters.CalvaLio.from(a);
-		java.lang.Number num1;
+		java.lang.Number minutes;
 		if (p1.getNumber() != null) {
-			num1 = p1.getNumber();
+			minutes = p1.getNumber();
 		}
 		else {
 			return p1.getError();
 		}
 		a = getToken(2).evalScalar(xmlNode, allRecords, locale, props);
 		net.obteren.util.parameters.CalvaLio p2 = net.obteren.util.parameters.CalvaLio.from(a);
-		java.lang.Number num2;
+		java.lang.Number seconds;
 		if (p2.getNumber() != null) {
-			num2 = p2.getNumber();
+			seconds = p2.getNumber();
 		}
 		else {
 			return p2.getError();
 		}
 		// Numbers are truncated to int, and LocalTime.of throws for values outside 0-23, 0-59 and
 		// 0-59, so overflowing minutes or seconds do not roll over.
-		java.time.LocalTime localTime = java.time.LocalTime.of(num0.intValue(), num1.intValue(), num2.intValue());
+		java.time.LocalTime localTime = java.time.LocalTime.of(hours.intValue(), minutes.intValue(), seconds.intValue());
 		// The date part is today's date in UTC, so the result depends on when the report is
 		// evaluated.
 		java.time.OffsetDateTime odt = java.time.OffsetDateTime.of(java.time.LocalDate.now(java.time.ZoneOffset.UTC), localTime, java.time.ZoneOffset.UTC);

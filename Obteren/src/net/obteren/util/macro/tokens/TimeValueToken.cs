@@ -30,20 +30,20 @@ public class TimeValueToken : FuncToken
 		if (!(pa0 is java.lang.Number)) {
 			return "#N/A";
 		}
-		java.lang.Number num0 = (java.lang.Number) pa0;
+		java.lang.Number hours = (java.lang.Number) pa0;
 		Object pa1 = getToken(1).evalScalar(xmlNode, allRecords, locale, props);
 		if (!(pa1 is java.lang.Number)) {
 			return "#N/A";
 		}
-		java.lang.Number num1 = (java.lang.Number) pa1;
+		java.lang.Number minutes = (java.lang.Number) pa1;
 		Object pa2 = getToken(2).evalScalar(xmlNode, allRecords, locale, props);
 		if (!(pa2 is java.lang.Number)) {
 			return "#N/A";
 		}
-		java.lang.Number num2 = (java.lang.Number) pa2;
+		java.lang.Number seconds = (java.lang.Number) pa2;
 		// Values are truncated to whole numbers first. For example 6,30,0 gives 23400 seconds, and
 		// 23400/86400 = 0.2708.
-		double numSecs = ((((num0.longValue()) * 60) * 60) + ((num1.longValue()) * 60) + num2.longValue()) * (1.0);
+		double numSecs = ((((hours.longValue()) * 60) * 60) + ((minutes.longValue()) * 60) + seconds.longValue()) * (1.0);
 		// No range check is applied, so totals past a day give values above 1.
 		double secsInDay = 24 * 60 * 60;
 		return new java.lang.Double((double) (numSecs / secsInDay));

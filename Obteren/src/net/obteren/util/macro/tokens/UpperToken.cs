@@ -59,19 +59,19 @@ namespace net.obteren.util.macro.tokens
 			{
 				return "";
 			}
-			string text2 = obj.ToString();
+			string valueText = obj.ToString();
 			if (obj is ArrayList)
 			{
-				if (java.lang.String.instancehelper_startsWith(text2, "["))
+				if (java.lang.String.instancehelper_startsWith(valueText, "["))
 				{
-					text2 = java.lang.String.instancehelper_substring(text2, 1);
+					valueText = java.lang.String.instancehelper_substring(valueText, 1);
 				}
-				if (java.lang.String.instancehelper_endsWith(text2, "]"))
+				if (java.lang.String.instancehelper_endsWith(valueText, "]"))
 				{
-					text2 = java.lang.String.instancehelper_substring(text2, 0, java.lang.String.instancehelper_length(text2) - 1);
+					valueText = java.lang.String.instancehelper_substring(valueText, 0, java.lang.String.instancehelper_length(valueText) - 1);
 				}
 			}
-			return java.lang.String.instancehelper_toUpperCase(text2);
+			return java.lang.String.instancehelper_toUpperCase(valueText);
 		}
 
 		[HideFromJava]

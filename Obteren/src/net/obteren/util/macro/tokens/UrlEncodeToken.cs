@@ -56,14 +56,12 @@ namespace net.obteren.util.macro.tokens
 			}
 			catch (URISyntaxException ex) when ((ex = global::IKVM.Runtime.ByteCodeHelper.MapException<URISyntaxException>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
 			{
-				global::java.lang.Exception ex2 = ex;
-				log.warn(new StringBuilder().append("url = ").append(text).toString(), ex2);
+				log.warn(new StringBuilder().append("url = ").append(text).toString(), ex);
 				return new object[] { "#NUM!" };
 			}
-			catch (MalformedURLException ex3) when ((ex3 = global::IKVM.Runtime.ByteCodeHelper.MapException<MalformedURLException>(ex3, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
+			catch (MalformedURLException ex) when ((ex = global::IKVM.Runtime.ByteCodeHelper.MapException<MalformedURLException>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
 			{
-				global::java.lang.Exception ex4 = ex3;
-				log.warn(new StringBuilder().append("url = ").append(text).toString(), ex4);
+				log.warn(new StringBuilder().append("url = ").append(text).toString(), ex);
 				return new object[] { "#NUM!" };
 			}
 		}

@@ -218,19 +218,19 @@ namespace net.obteren.util.macro.tokens
 			110
 		})]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static object toLongOrDouble(global::java.lang.Number value1)
+		private static object toLongOrDouble(global::java.lang.Number number)
 		{
 			// Integer results are widened to Long. A double with a whole value inside the long
 			// range also becomes a Long, e.g. 123.0 gives 123L. Values such as 1.5, NaN, infinity
 			// or 1e19 stay Double.
-			if (value1 is global::java.lang.Long || value1 is global::java.lang.Integer)
+			if (number is global::java.lang.Long || number is global::java.lang.Integer)
 			{
-				return global::java.lang.Long.valueOf(value1.longValue());
+				return global::java.lang.Long.valueOf(number.longValue());
 			}
-			double num = value1.doubleValue();
+			double asDouble = number.doubleValue();
 			// The upper bound is exclusive because 2^63 cannot be held in a long.
-			bool num2 = !global::java.lang.Double.isInfinite(num) && !global::java.lang.Double.isNaN(num) && num == global::java.lang.Math.rint(num) && num >= -9.223372036854776E+18 && num < 9.223372036854776E+18;
-			return (!num2) ? global::java.lang.Double.valueOf(num) : global::java.lang.Long.valueOf(ByteCodeHelper.d2l(num));
+			bool fitsLong = !global::java.lang.Double.isInfinite(asDouble) && !global::java.lang.Double.isNaN(asDouble) && asDouble == global::java.lang.Math.rint(asDouble) && asDouble >= -9.223372036854776E+18 && asDouble < 9.223372036854776E+18;
+			return (!fitsLong) ? global::java.lang.Double.valueOf(asDouble) : global::java.lang.Long.valueOf(ByteCodeHelper.d2l(asDouble));
 		}
 
 		[Signature("(Ljava/util/Locale;)Ljava/lang/String;")]
@@ -375,8 +375,8 @@ namespace net.obteren.util.macro.tokens
 			{
 				throw new net.obteren.env.EquationException(new global::java.lang.StringBuilder().append("Missing parameter for ").append(this.functionName).append("()").toString(), 1);
 			}
-			object obj = this.getToken(0).evalScalar(node, nodes, locale, properties);
-			global::net.obteren.util.parameters.CalvaLio calvaLio = net.obteren.util.parameters.CalvaLio.from(obj);
+			object textArg = this.getToken(0).evalScalar(node, nodes, locale, properties);
+			global::net.obteren.util.parameters.CalvaLio calvaLio = net.obteren.util.parameters.CalvaLio.from(textArg);
 			global::System.String @string = calvaLio.getString();
 			if (@string == null)
 			{
@@ -389,31 +389,31 @@ namespace net.obteren.util.macro.tokens
 				// Blank or whitespace-only text is rejected.
 				return "#VALUE!";
 			}
-			global::java.util.Locale locale2 = null;
+			global::java.util.Locale wordLocale = null;
 			// The locale argument is read only when exactly two tokens are present. A null or
 			// unusable value falls back to the default.
 			if (tokenCount == 2)
 			{
-				object obj2 = this.getToken(1).evalScalar(node, nodes, locale, properties);
-				if (obj2 != null)
+				object localeArg = this.getToken(1).evalScalar(node, nodes, locale, properties);
+				if (localeArg != null)
 				{
-					global::net.obteren.util.parameters.CalvaLio calvaLio2 = net.obteren.util.parameters.CalvaLio.from(obj2);
-					global::System.String string2 = calvaLio2.getString();
-					if (string2 != null)
+					global::net.obteren.util.parameters.CalvaLio localeParam = net.obteren.util.parameters.CalvaLio.from(localeArg);
+					global::System.String localeName = localeParam.getString();
+					if (localeName != null)
 					{
-						locale2 = WordToNumberToken.parseLocale(string2);
+						wordLocale = WordToNumberToken.parseLocale(localeName);
 					}
 				}
 			}
-			if (locale2 == null)
+			if (wordLocale == null)
 			{
-				locale2 = WordToNumberToken.defaultLocale(locale, properties);
+				wordLocale = WordToNumberToken.defaultLocale(locale, properties);
 			}
 			// Words are tried first and digits second, so "12" still parses.
-			global::java.lang.Number number = WordToNumberToken.parseSpelledOutNumberToNumber(@string, locale2);
+			global::java.lang.Number number = WordToNumberToken.parseSpelledOutNumberToNumber(@string, wordLocale);
 			if (number == null)
 			{
-				number = WordToNumberToken.parseDigits(@string, locale2);
+				number = WordToNumberToken.parseDigits(@string, wordLocale);
 			}
 			if (number == null)
 			{

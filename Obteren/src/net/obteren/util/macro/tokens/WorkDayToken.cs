@@ -148,96 +148,92 @@ namespace net.obteren.util.macro.tokens
 				throw new net.obteren.env.EquationException(new global::java.lang.StringBuilder().append("Invalid number of parameters for WORKDAY.INTL() (need 3; found ").append(this.tokens.size()).append(")")
 					.toString(), 1);
 			}
-			global::net.obteren.util.parameters.CalvaLio calvaLio = CalvaLio.from(this.getToken(0).evalScalar(node, nodes, locale, properties));
-			global::java.lang.Number number;
-			if (calvaLio.getNumber() != null)
+			global::net.obteren.util.parameters.CalvaLio yearParam = CalvaLio.from(this.getToken(0).evalScalar(node, nodes, locale, properties));
+			global::java.lang.Number year;
+			if (yearParam.getNumber() != null)
 			{
-				number = calvaLio.getNumber();
+				year = yearParam.getNumber();
 			}
 			else
 			{
-				global::System.Object error = calvaLio.getError();
-				return error;
+				return yearParam.getError();
 			}
-			global::net.obteren.util.parameters.CalvaLio calvaLio2 = CalvaLio.from(this.getToken(1).evalScalar(node, nodes, locale, properties));
-			global::java.lang.Number number2;
-			if (calvaLio2.getNumber() != null)
+			global::net.obteren.util.parameters.CalvaLio monthParam = CalvaLio.from(this.getToken(1).evalScalar(node, nodes, locale, properties));
+			global::java.lang.Number month;
+			if (monthParam.getNumber() != null)
 			{
-				number2 = calvaLio2.getNumber();
+				month = monthParam.getNumber();
 			}
 			else
 			{
-				global::System.Object error2 = calvaLio2.getError();
-				return error2;
+				return monthParam.getError();
 			}
-			global::net.obteren.util.parameters.CalvaLio calvaLio3 = CalvaLio.from(this.getToken(2).evalScalar(node, nodes, locale, properties));
-			global::java.lang.Number number3;
-			if (calvaLio3.getNumber() != null)
+			global::net.obteren.util.parameters.CalvaLio dayParam = CalvaLio.from(this.getToken(2).evalScalar(node, nodes, locale, properties));
+			global::java.lang.Number day;
+			if (dayParam.getNumber() != null)
 			{
-				number3 = calvaLio3.getNumber();
+				day = dayParam.getNumber();
 			}
 			else
 			{
-				global::System.Object error3 = calvaLio3.getError();
-				return error3;
+				return dayParam.getError();
 			}
-			global::net.obteren.util.parameters.CalvaLio calvaLio4 = CalvaLio.from(this.getToken(3).evalScalar(node, nodes, locale, properties));
-			int num;
-			if (calvaLio4.getNumber() != null)
+			global::net.obteren.util.parameters.CalvaLio daysParam = CalvaLio.from(this.getToken(3).evalScalar(node, nodes, locale, properties));
+			int workDays;
+			if (daysParam.getNumber() != null)
 			{
-				num = calvaLio4.getNumber().intValue();
+				workDays = daysParam.getNumber().intValue();
 			}
 			else
 			{
-				global::System.Object error4 = calvaLio4.getError();
-				return error4;
+				return daysParam.getError();
 			}
-			global::java.util.ArrayList arrayList = new global::java.util.ArrayList();
+			global::java.util.ArrayList holidays = new global::java.util.ArrayList();
 			// Extra arguments add one LocalDate to the list. A non-number in the first two
 			// positions returns a one-element array; in the third it returns a plain string.
 			if (this.tokens.size() > 4)
 			{
-				object obj = this.getToken(0).evalScalar(node, nodes, locale, properties);
-				if (!(obj is global::java.lang.Number))
+				object holidayYearArg = this.getToken(0).evalScalar(node, nodes, locale, properties);
+				if (!(holidayYearArg is global::java.lang.Number))
 				{
 					return new object[1] { "#N/A" };
 				}
-				int num2 = ((global::java.lang.Number)obj).intValue();
-				object obj3 = this.getToken(1).evalScalar(node, nodes, locale, properties);
-				if (!(obj3 is global::java.lang.Number))
+				int holidayYear = ((global::java.lang.Number)holidayYearArg).intValue();
+				object holidayMonthArg = this.getToken(1).evalScalar(node, nodes, locale, properties);
+				if (!(holidayMonthArg is global::java.lang.Number))
 				{
 					return new object[1] { "#N/A" };
 				}
-				int num3 = ((global::java.lang.Number)obj3).intValue();
-				object obj5 = this.getToken(2).evalScalar(node, nodes, locale, properties);
-				if (!(obj5 is global::java.lang.Number))
+				int holidayMonth = ((global::java.lang.Number)holidayMonthArg).intValue();
+				object holidayDayArg = this.getToken(2).evalScalar(node, nodes, locale, properties);
+				if (!(holidayDayArg is global::java.lang.Number))
 				{
 					return "#N/A";
 				}
-				int num4 = ((global::java.lang.Number)obj5).intValue();
-				global::java.time.LocalDate localDate = global::java.time.LocalDate.of(num2, num3, num4);
-				arrayList.add(localDate);
+				int holidayDay = ((global::java.lang.Number)holidayDayArg).intValue();
+				global::java.time.LocalDate holiday = global::java.time.LocalDate.of(holidayYear, holidayMonth, holidayDay);
+				holidays.add(holiday);
 			}
-			global::java.time.LocalDate localDate2 = global::java.time.LocalDate.of(number.intValue(), number2.intValue(), number3.intValue());
-			int num5 = 1;
-			for (int i = 0; i < num; i++)
+			global::java.time.LocalDate date = global::java.time.LocalDate.of(year.intValue(), month.intValue(), day.intValue());
+			int skipDays = 1;
+			for (int i = 0; i < workDays; i++)
 			{
-				localDate2.plusDays(1L);
-				for (int j = 0; j < arrayList.size(); j++)
+				date.plusDays(1L);
+				for (int j = 0; j < holidays.size(); j++)
 				{
-					object obj7 = arrayList.get(j);
-					if (localDate2.isEqual((java.time.chrono.ChronoLocalDate)obj7))
+					object listed = holidays.get(j);
+					if (date.isEqual((java.time.chrono.ChronoLocalDate)listed))
 					{
-						num5++;
+						skipDays++;
 					}
 				}
 			}
-			if (num5 > 0)
+			if (skipDays > 0)
 			{
-				localDate2.plusDays(num5);
+				date.plusDays(skipDays);
 			}
 			// The result is the date at midnight UTC.
-			return new IxriZa(localDate2.atStartOfDay().atZone(java.time.ZoneOffset.UTC));
+			return new IxriZa(date.atStartOfDay().atZone(java.time.ZoneOffset.UTC));
 		}
 
 		[LineNumberTable(34)]

@@ -141,93 +141,89 @@ namespace net.obteren.util.macro.tokens
 				throw new net.obteren.env.EquationException(new global::java.lang.StringBuilder().append("Invalid number of parameters for WORKDAY.INTL() (need 4; found ").append(this.tokens.size()).append(")")
 					.toString(), 1);
 			}
-			global::net.obteren.util.parameters.CalvaLio calvaLio = CalvaLio.from(this.getToken(0).evalScalar(node, nodes, locale, properties));
-			global::java.lang.Number number;
-			if (calvaLio.getNumber() != null)
+			global::net.obteren.util.parameters.CalvaLio yearParam = CalvaLio.from(this.getToken(0).evalScalar(node, nodes, locale, properties));
+			global::java.lang.Number year;
+			if (yearParam.getNumber() != null)
 			{
-				number = calvaLio.getNumber();
+				year = yearParam.getNumber();
 			}
 			else
 			{
-				global::System.Object error = calvaLio.getError();
-				return error;
+				return yearParam.getError();
 			}
-			global::net.obteren.util.parameters.CalvaLio calvaLio2 = CalvaLio.from(this.getToken(1).evalScalar(node, nodes, locale, properties));
-			global::java.lang.Number number2;
-			if (calvaLio2.getNumber() != null)
+			global::net.obteren.util.parameters.CalvaLio monthParam = CalvaLio.from(this.getToken(1).evalScalar(node, nodes, locale, properties));
+			global::java.lang.Number month;
+			if (monthParam.getNumber() != null)
 			{
-				number2 = calvaLio2.getNumber();
+				month = monthParam.getNumber();
 			}
 			else
 			{
-				global::System.Object error2 = calvaLio2.getError();
-				return error2;
+				return monthParam.getError();
 			}
-			global::net.obteren.util.parameters.CalvaLio calvaLio3 = CalvaLio.from(this.getToken(2).evalScalar(node, nodes, locale, properties));
-			global::java.lang.Number number3;
-			if (calvaLio3.getNumber() != null)
+			global::net.obteren.util.parameters.CalvaLio dayParam = CalvaLio.from(this.getToken(2).evalScalar(node, nodes, locale, properties));
+			global::java.lang.Number day;
+			if (dayParam.getNumber() != null)
 			{
-				number3 = calvaLio3.getNumber();
+				day = dayParam.getNumber();
 			}
 			else
 			{
-				global::System.Object error3 = calvaLio3.getError();
-				return error3;
+				return dayParam.getError();
 			}
-			global::net.obteren.util.parameters.CalvaLio calvaLio4 = CalvaLio.from(this.getToken(3).evalScalar(node, nodes, locale, properties));
-			int num;
-			if (calvaLio4.getNumber() != null)
+			global::net.obteren.util.parameters.CalvaLio daysParam = CalvaLio.from(this.getToken(3).evalScalar(node, nodes, locale, properties));
+			int workDays;
+			if (daysParam.getNumber() != null)
 			{
 				// intValue truncates, so 2.9 workdays counts as 2.
-				num = calvaLio4.getNumber().intValue();
+				workDays = daysParam.getNumber().intValue();
 			}
 			else
 			{
-				global::System.Object error4 = calvaLio4.getError();
-				return error4;
+				return daysParam.getError();
 			}
-			global::java.util.HashSet hashSet = new global::java.util.HashSet();
+			global::java.util.HashSet weekend = new global::java.util.HashSet();
 			if (this.tokens.size() > 4)
 			{
-				object obj = this.getToken(4).evalScalar(node, nodes, locale, properties);
+				object weekendArg = this.getToken(4).evalScalar(node, nodes, locale, properties);
 				// A weekend code that is not a Number, such as text, gives "#N/A".
-				if (!(obj is global::java.lang.Number))
+				if (!(weekendArg is global::java.lang.Number))
 				{
 					return "#N/A";
 				}
-				int num2 = ((global::java.lang.Number)obj).intValue();
-				if (num2 < 0 || num2 >= WorkdayIntlToken.weekEndIndex.Length || WorkdayIntlToken.weekEndIndex[num2].Length == 0)
+				int weekendCode = ((global::java.lang.Number)weekendArg).intValue();
+				if (weekendCode < 0 || weekendCode >= WorkdayIntlToken.weekEndIndex.Length || WorkdayIntlToken.weekEndIndex[weekendCode].Length == 0)
 				{
 					return "#NUM!";
 				}
-				int[] array = WorkdayIntlToken.weekEndIndex[num2];
-				for (int i = 0; i < array.Length; i++)
+				int[] codeDays = WorkdayIntlToken.weekEndIndex[weekendCode];
+				for (int i = 0; i < codeDays.Length; i++)
 				{
-					hashSet.add(global::java.lang.Integer.valueOf(array[i]));
+					weekend.add(global::java.lang.Integer.valueOf(codeDays[i]));
 				}
 			}
 			else
 			{
 				// With no weekend code, Saturday and Sunday are the weekend, the same as code 1.
-				hashSet.add(global::java.lang.Integer.valueOf(6));
-				hashSet.add(global::java.lang.Integer.valueOf(7));
+				weekend.add(global::java.lang.Integer.valueOf(6));
+				weekend.add(global::java.lang.Integer.valueOf(7));
 			}
 			// LocalDate.of throws DateTimeException for a date that does not exist, such as month
 			// 13.
-			global::java.time.LocalDate localDate = global::java.time.LocalDate.of(number.intValue(), number2.intValue(), number3.intValue());
+			global::java.time.LocalDate date = global::java.time.LocalDate.of(year.intValue(), month.intValue(), day.intValue());
 			// The start day is never counted. Zero or negative days leaves the start date as it
 			// is. Example: starting on a Friday with 5 days and the default weekend ends on the
 			// next Friday.
-			for (int j = 0; j < num; j++)
+			for (int j = 0; j < workDays; j++)
 			{
-				localDate = localDate.plusDays(1L);
+				date = date.plusDays(1L);
 				// This loop always ends, because no weekend code covers more than two days.
-				while (hashSet.contains(global::java.lang.Integer.valueOf(localDate.getDayOfWeek().getValue())))
+				while (weekend.contains(global::java.lang.Integer.valueOf(date.getDayOfWeek().getValue())))
 				{
-					localDate = localDate.plusDays(1L);
+					date = date.plusDays(1L);
 				}
 			}
-			return global::java.lang.Long.valueOf(DaysToken.daysFrom1900(global::java.lang.Integer.valueOf(localDate.getYear()), global::java.lang.Integer.valueOf(localDate.getMonth().getValue()), global::java.lang.Integer.valueOf(localDate.getDayOfMonth())));
+			return global::java.lang.Long.valueOf(DaysToken.daysFrom1900(global::java.lang.Integer.valueOf(date.getYear()), global::java.lang.Integer.valueOf(date.getMonth().getValue()), global::java.lang.Integer.valueOf(date.getDayOfMonth())));
 		}
 
 		[LineNumberTable(33)]

@@ -45,21 +45,21 @@ namespace net.obteren.util.macro.tokens
 		[Throws(new string[] { "net.windward.env.EquationException" })]
 		internal override object evalIn(global::net.obteren.datasource.DataSourceNode node, global::net.obteren.datasource.DataSourceNode[] nodes, global::java.util.Locale locale, global::net.obteren.xmlreport.ReportProperties properties)
 		{
-			object obj = this.getToken(0).evalScalar(node, nodes, locale, properties);
-			object obj2 = this.getToken(1).evalScalar(node, nodes, locale, properties);
+			object left = this.getToken(0).evalScalar(node, nodes, locale, properties);
+			object right = this.getToken(1).evalScalar(node, nodes, locale, properties);
 			// An error in either operand is returned before any conversion.
-			global::System.String text = base.isErrorParams(obj, obj2);
-			if (text != null)
+			global::System.String errors = base.isErrorParams(left, right);
+			if (errors != null)
 			{
-				return text;
+				return errors;
 			}
-			obj = LogicToken.convert(obj);
-			obj2 = LogicToken.convert(obj2);
+			left = LogicToken.convert(left);
+			right = LogicToken.convert(right);
 			// Both operands must convert to Boolean, or the result is "#VALUE!". For example, TRUE
 			// with FALSE gives TRUE, and TRUE with TRUE gives FALSE.
-			if (obj is global::java.lang.Boolean && obj2 is global::java.lang.Boolean)
+			if (left is global::java.lang.Boolean && right is global::java.lang.Boolean)
 			{
-				return (!(((global::java.lang.Boolean)obj).booleanValue() ^ ((global::java.lang.Boolean)obj2).booleanValue())) ? global::java.lang.Boolean.FALSE : global::java.lang.Boolean.TRUE;
+				return (!(((global::java.lang.Boolean)left).booleanValue() ^ ((global::java.lang.Boolean)right).booleanValue())) ? global::java.lang.Boolean.FALSE : global::java.lang.Boolean.TRUE;
 			}
 			return "#VALUE!";
 		}
