@@ -60,14 +60,14 @@ namespace net.obteren.util
 			java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer(path);
 			// Add exactly one separator at the join: drop one when both sides supply it, keep the
 			// only one when one side does, and insert the platform separator when neither does.
-			int num = (!java.lang.String.instancehelper_endsWith(path, "/") && !java.lang.String.instancehelper_endsWith(path, "\\")) ? 0 : 1;
-			int num2 = (!java.lang.String.instancehelper_startsWith(file, "/") && !java.lang.String.instancehelper_startsWith(file, "\\")) ? 0 : 1;
-			TRAP.trap(num != 0 && num2 != 0);
-			if (num != 0 && num2 != 0)
+			int pathHasSep = (!java.lang.String.instancehelper_endsWith(path, "/") && !java.lang.String.instancehelper_endsWith(path, "\\")) ? 0 : 1;
+			int fileHasSep = (!java.lang.String.instancehelper_startsWith(file, "/") && !java.lang.String.instancehelper_startsWith(file, "\\")) ? 0 : 1;
+			TRAP.trap(pathHasSep != 0 && fileHasSep != 0);
+			if (pathHasSep != 0 && fileHasSep != 0)
 			{
 				stringBuffer.append(java.lang.String.instancehelper_substring(file, 1));
 			}
-			else if (num != 0 || num2 != 0)
+			else if (pathHasSep != 0 || fileHasSep != 0)
 			{
 				stringBuffer.append(file);
 			}
@@ -77,21 +77,21 @@ namespace net.obteren.util
 			}
 			while (true)
 			{
-				// Search from index 2 so that num3 - 1 and num3 - 2 stay inside the buffer, and so
+				// Search from index 2 so that dotsPos - 1 and dotsPos - 2 stay inside the buffer, and so
 				// a leading ".." or a UNC "\\" prefix is left alone.
-				int num3 = java.lang.String.instancehelper_indexOf(stringBuffer.toString(), "..", 2);
-				if (num3 == -1)
+				int dotsPos = java.lang.String.instancehelper_indexOf(stringBuffer.toString(), "..", 2);
+				if (dotsPos == -1)
 				{
 					break;
 				}
 				// A trailing ".." with nothing after it is left in place.
-				if (num3 + 2 >= stringBuffer.length())
+				if (dotsPos + 2 >= stringBuffer.length())
 				{
 					break;
 				}
 				// Collapse only a ".." that stands as a whole segment between separators; anything
 				// else, such as "a..b", stops the loop.
-				if ((stringBuffer.charAt(num3 - 1) != '/' && stringBuffer.charAt(num3 - 1) != '\\') || (stringBuffer.charAt(num3 + 2) != '/' && stringBuffer.charAt(num3 + 2) != '\\'))
+				if ((stringBuffer.charAt(dotsPos - 1) != '/' && stringBuffer.charAt(dotsPos - 1) != '\\') || (stringBuffer.charAt(dotsPos + 2) != '/' && stringBuffer.charAt(dotsPos + 2) != '\\'))
 				{
 					TRAP.trap();
 					break;
@@ -99,10 +99,10 @@ namespace net.obteren.util
 				// Find the separator before the previous segment and delete from just after it
 				// through the separator after "..". Example: "c:\a\b\..\d" has ".." at 7, the cut
 				// starts at 5 and ends before 10, giving "c:\a\d".
-				int num4 = java.lang.String.instancehelper_lastIndexOf(stringBuffer.toString(), java.lang.String.instancehelper_charAt("/", 0), num3 - 2);
-				int num5 = java.lang.String.instancehelper_lastIndexOf(stringBuffer.toString(), java.lang.String.instancehelper_charAt("\\", 0), num3 - 2);
-				int num6 = global::java.lang.Math.max(num4, num5) + 1;
-				stringBuffer.delete(num6, num3 + 3);
+				int slashPos = java.lang.String.instancehelper_lastIndexOf(stringBuffer.toString(), java.lang.String.instancehelper_charAt("/", 0), dotsPos - 2);
+				int backslashPos = java.lang.String.instancehelper_lastIndexOf(stringBuffer.toString(), java.lang.String.instancehelper_charAt("\\", 0), dotsPos - 2);
+				int cutStart = global::java.lang.Math.max(slashPos, backslashPos) + 1;
+				stringBuffer.delete(cutStart, dotsPos + 3);
 			}
 			return stringBuffer.toString();
 		}
@@ -234,16 +234,16 @@ namespace net.obteren.util
 			{
 				return path;
 			}
-			int num = java.lang.String.instancehelper_charAt(global::java.lang.System.getProperty("file.separator"), 0);
+			int nativeSep = java.lang.String.instancehelper_charAt(global::java.lang.System.getProperty("file.separator"), 0);
 			// Replace the separator that is not native with the native one; URLs always get "\"
 			// turned into "/", whatever the platform.
-			int num2 = (num != 47) ? 47 : 92;
+			int otherSep = (nativeSep != 47) ? 47 : 92;
 			if (FileUtils.isURL(path))
 			{
-				num2 = 92;
-				num = 47;
+				otherSep = 92;
+				nativeSep = 47;
 			}
-			return java.lang.String.instancehelper_replace(path, (char)num2, (char)num);
+			return java.lang.String.instancehelper_replace(path, (char)otherSep, (char)nativeSep);
 		}
 
 		[LineNumberTable(new byte[]
@@ -434,15 +434,15 @@ namespace net.obteren.util
 					return new java.io.File(fileSpec).list();
 				}
 			}
-			int num = java.lang.String.instancehelper_lastIndexOf(fileSpec, 47);
-			int num2 = java.lang.String.instancehelper_lastIndexOf(fileSpec, 92);
-			int num3 = (num != -1) ? ((num2 != -1) ? global::java.lang.Math.max(num, num2) : num) : num2;
-			if (num3 == -1)
+			int slashPos = java.lang.String.instancehelper_lastIndexOf(fileSpec, 47);
+			int backslashPos = java.lang.String.instancehelper_lastIndexOf(fileSpec, 92);
+			int sepPos = (slashPos != -1) ? ((backslashPos != -1) ? global::java.lang.Math.max(slashPos, backslashPos) : slashPos) : backslashPos;
+			if (sepPos == -1)
 			{
 				return new java.io.File(".").list(new FileUtils.DosFilenameFilter(fileSpec));
 			}
 			TRAP.trap();
-			return new java.io.File(java.lang.String.instancehelper_substring(fileSpec, 0, num3)).list(new FileUtils.DosFilenameFilter(java.lang.String.instancehelper_substring(fileSpec, num3 + 1)));
+			return new java.io.File(java.lang.String.instancehelper_substring(fileSpec, 0, sepPos)).list(new FileUtils.DosFilenameFilter(java.lang.String.instancehelper_substring(fileSpec, sepPos + 1)));
 		}
 
 		[LineNumberTable(new byte[] { 160, 222, 112, 162, 109, 109, 127, 6, 97, 101 })]
