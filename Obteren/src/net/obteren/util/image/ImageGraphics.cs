@@ -15,12 +15,12 @@ namespace net.obteren.util.image
             4, 100, 109, 169, 99, 100, 108, 175, 104, 103, 121, 169, 103, 159, 4, 100, 109, 
             188, 100, 109, 188, 131, 108, 187, 108, 181, 175, 135})]
         public static byte[] render(global::net.obteren.format.drawingml.Picture picture, int imgType) {
-            int num = global::net.obteren.format.drawingml.DrawingMLGraphics.getDPI();
-            int num1 = picture.getWidth();
+            int dpi = global::net.obteren.format.drawingml.DrawingMLGraphics.getDPI();
+            int imgWidth = picture.getWidth();
             int height = picture.getHeight();
             // Returning null marks an empty picture; callers get no bitmap for a zero width or
             // height.
-            if (num1 == 0 || height == 0) {
+            if (imgWidth == 0 || height == 0) {
                 return null;
             }
             global::net.obteren.format.drawingml.Picture.Shape shape = picture.getShape();
@@ -28,10 +28,10 @@ namespace net.obteren.util.image
                 // Arrowheads reach up to 8 units past the path ends. The canvas grows by 16 here,
                 // and the drawing moves by (8,8) further down, so an arrowhead at any edge still
                 // fits. The value 16 must stay at twice the translation.
-                num1 = (int)(num1 + 16f);
+                imgWidth = (int)(imgWidth + 16f);
                 height = (int)(height + 16f);
             }
-            global::java.awt.image.BufferedImage bufferedImage = new global::java.awt.image.BufferedImage(num1, height, 2);
+            global::java.awt.image.BufferedImage bufferedImage = new global::java.awt.image.BufferedImage(imgWidth, height, 2);
             global::java.awt.Graphics2D graphics2D = bufferedImage.createGraphics();
             graphics2D.setRenderingHint(global::java.awt.RenderingHints.KEY_ANTIALIASING, global::java.awt.RenderingHints.VALUE_ANTIALIAS_ON);
             if (shape != null) {
@@ -63,8 +63,8 @@ namespace net.obteren.util.image
                 else {
                     rectangle = null;
                 }
-                int num2 = (picture.getShapeType() != null && picture.getShapeType().isNoStroke() || shape.isNoStroke() ? 1 : 0);
-                if (num2 == 0) {
+                int noStroke = (picture.getShapeType() != null && picture.getShapeType().isNoStroke() || shape.isNoStroke() ? 1 : 0);
+                if (noStroke == 0) {
                     global::java.awt.BasicStroke basicStroke = new global::java.awt.BasicStroke(shape.getStrokeWeight());
                     graphics2D.setStroke(basicStroke);
                 }
@@ -82,12 +82,12 @@ namespace net.obteren.util.image
                     graphics2D.transform(affineTransform);
                 }
                 if (rectangle != null) {
-                    int num3 = (picture.getShapeType() != null && picture.getShapeType().isNoFill() || shape.isNoFill() ? 1 : 0);
-                    if (num3 == 0) {
+                    int noFill = (picture.getShapeType() != null && picture.getShapeType().isNoFill() || shape.isNoFill() ? 1 : 0);
+                    if (noFill == 0) {
                         graphics2D.setPaint(shape.getFillColor());
                         graphics2D.fill((global::java.awt.Shape)rectangle);
                     }
-                    if (num2 == 0) {
+                    if (noStroke == 0) {
                         graphics2D.setPaint(shape.getStrokeColor());
                     }
                     // The outline is drawn even when there is no stroke. In that case it keeps the
@@ -98,12 +98,12 @@ namespace net.obteren.util.image
                 // Index 0 of the list from makePath is always the GeneralPath. Arrows follow it,
                 // with the start arrow first when there is one. The end arrow of the last command
                 // is the last entry in the list.
-                int num4 = 1;
+                int arrowIndex = 1;
                 // These arrows exist only for custom paths. The built-in rectangle, oval and line
                 // shapes leave arrayLists null, and so they get no arrowheads even when arrows are
                 // set.
                 if (shape.getStartArrow() != null && arrayLists != null) {
-                    ImageGraphics.drawArrow(graphics2D, (ImageGraphics.Arrow)arrayLists.get(num4++));
+                    ImageGraphics.drawArrow(graphics2D, (ImageGraphics.Arrow)arrayLists.get(arrowIndex++));
                 }
                 if (shape.getEndArrow() != null && arrayLists != null) {
                     ImageGraphics.drawArrow(graphics2D, (ImageGraphics.Arrow)arrayLists.get(arrayLists.size() - 1));
@@ -114,7 +114,7 @@ namespace net.obteren.util.image
                 bufferedImage = ImageGraphics.flipImage(bufferedImage, shape.getFlip());
             }
             graphics2D.dispose();
-            return global::net.obteren.env.image.ImageHandler.imageToBitmap(bufferedImage, num, imgType);
+            return global::net.obteren.env.image.ImageHandler.imageToBitmap(bufferedImage, dpi, imgType);
         }
 
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -126,13 +126,13 @@ namespace net.obteren.util.image
             159, 177, 166, 103, 114, 178, 110, 105, 177, 104, 106, 172, 105, 140, 170, 234, 
             54, 232, 77, 135})]
         public static byte[] render(global::net.obteren.format.drawingml.Drawing drawing, int imgType) {
-            int num = global::net.obteren.format.drawingml.DrawingMLGraphics.getDPI();
+            int dpi = global::net.obteren.format.drawingml.DrawingMLGraphics.getDPI();
             global::net.obteren.format.drawingml.Drawing.Transform2D.Extents extents = drawing.getExtents();
-            int num1 = (int)global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extents.getCx(), num);
-            int num2 = (int)global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extents.getCy(), num);
+            int widthPx = (int)global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extents.getCx(), dpi);
+            int heightPx = (int)global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extents.getCy(), dpi);
             // Two extra pixels on each axis leave room for outline and dashed strokes that sit on
             // the right and bottom edges of the extents.
-            global::java.awt.image.BufferedImage bufferedImage = new global::java.awt.image.BufferedImage(num1 + 2, num2 + 2, 2);
+            global::java.awt.image.BufferedImage bufferedImage = new global::java.awt.image.BufferedImage(widthPx + 2, heightPx + 2, 2);
             global::java.awt.Graphics2D graphics2D = bufferedImage.createGraphics();
             graphics2D.setRenderingHint(global::java.awt.RenderingHints.KEY_ANTIALIASING, global::java.awt.RenderingHints.VALUE_ANTIALIAS_ON);
             object[] shapes = drawing.getShapes();
@@ -141,15 +141,15 @@ namespace net.obteren.util.image
                 // Shapes without a preset become dashed placeholders. Text is drawn over every
                 // shape either way, after its geometry, so text stays on top.
                 if (shape.getPresetShape() == null) {
-                    ImageGraphics.drawDummyShape(shape, graphics2D, num);
+                    ImageGraphics.drawDummyShape(shape, graphics2D, dpi);
                 }
                 else {
-                    ImageGraphics.drawPresetShape(shape, graphics2D, num);
+                    ImageGraphics.drawPresetShape(shape, graphics2D, dpi);
                 }
-                ImageGraphics.drawText(shape, graphics2D, num);
+                ImageGraphics.drawText(shape, graphics2D, dpi);
             }
             graphics2D.dispose();
-            return global::net.obteren.env.image.ImageHandler.imageToBitmap(bufferedImage, num, imgType);
+            return global::net.obteren.env.image.ImageHandler.imageToBitmap(bufferedImage, dpi, imgType);
         }
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -246,18 +246,18 @@ namespace net.obteren.util.image
                 offset = shape.getOffset();
             float single = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getX(), imgDPI);
             float single1 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getY(), imgDPI);
-            int num = 0;
+            int maxSize = 0;
             for (int i = 0; i < arrayLists.size(); i++) {
                 global::java.util.ArrayList arrayLists1 = (global::java.util.ArrayList)arrayLists.get(i);
                 for (int j = 0; j < arrayLists1.size(); j++) {
                     global::net.obteren.format.drawingml.Drawing.TextRun textRun = (global::net.obteren.format.drawingml.Drawing.TextRun)arrayLists1.get(j);
                     int size1 = textRun.getSize() / 100;
-                    global::java.lang.Integer num1 = global::java.lang.Integer.valueOf(size1);
-                    if (!size.containsKey(num1)) {
+                    global::java.lang.Integer sizeKey = global::java.lang.Integer.valueOf(size1);
+                    if (!size.containsKey(sizeKey)) {
                         global::java.awt.Font font = new global::java.awt.Font("Helvetica", 0, size1);
-                        size.put(num1, font);
-                        if (num < size1) {
-                            num = size1;
+                        size.put(sizeKey, font);
+                        if (maxSize < size1) {
+                            maxSize = size1;
                         }
                     }
                 }
@@ -270,12 +270,12 @@ namespace net.obteren.util.image
                 // Baselines are evenly spaced by the largest font size. For example, with a top of
                 // 10 and a maximum size of 12, paragraph k = 0 sits at 22 and k = 1 at 34,
                 // whatever the smaller runs in it are.
-                float single4 = (float)((double)single1 + num * (double)(k + 1));
+                float single4 = (float)((double)single1 + maxSize * (double)(k + 1));
                 for (int l = 0; l < arrayLists2.size(); l++) {
                     global::net.obteren.format.drawingml.Drawing.TextRun textRun1 = (global::net.obteren.format.drawingml.Drawing.TextRun)arrayLists2.get(l);
                     int size2 = textRun1.getSize() / 100;
-                    global::java.lang.Integer num2 = global::java.lang.Integer.valueOf(size2);
-                    graphic2D.setFont((global::java.awt.Font)size.get(num2));
+                    global::java.lang.Integer sizeKey = global::java.lang.Integer.valueOf(size2);
+                    graphic2D.setFont((global::java.awt.Font)size.get(sizeKey));
                     string text = textRun1.getText();
                     global::java.awt.font.FontRenderContext fontRenderContext = graphic2D.getFontRenderContext();
                     global::java.awt.Font font1 = graphic2D.getFont();
