@@ -232,8 +232,7 @@ namespace net.obteren.util.AccessProviders.protocols
 					closeableHttpResponse = httpClient.execute(httpHost, httpGet, localContext);
 					if (closeableHttpResponse.getStatusLine().getStatusCode() != 200)
 					{
-						string text9 = "Error: " + closeableHttpResponse.getStatusLine() + ". Reading url " + url;
-						throw new IOException(text9);
+						throw new IOException("Error: " + closeableHttpResponse.getStatusLine() + ". Reading url " + url);
 					}
 					entity = closeableHttpResponse.getEntity();
 					return new HttpResponse(outer, closeableHttpResponse, entity.getContent(), url);
@@ -247,9 +246,9 @@ namespace net.obteren.util.AccessProviders.protocols
 					}
 					throw;
 				}
-				catch (UnsupportedOperationException ex2)
+				catch (UnsupportedOperationException ex)
 				{
-					HttpAccessProvider.getLog().warn("request(" + StringUtils.scrubPassword(url) + ", " + StringUtils.scrubPassword(requestParams) + ")", ex2);
+					HttpAccessProvider.getLog().warn("request(" + StringUtils.scrubPassword(url) + ", " + StringUtils.scrubPassword(requestParams) + ")", ex);
 					if (closeableHttpResponse != null)
 					{
 						closeableHttpResponse.close();
@@ -442,41 +441,41 @@ namespace net.obteren.util.AccessProviders.protocols
 			// url testing avoids erroring
 			if (url != null)
 			{
-				var num = url.LastIndexOf('.');
-				var num2 = Math.max(url.LastIndexOf('\\'), url.LastIndexOf('/'));
-				if (num != -1 && num > num2)
+				var dotPos = url.LastIndexOf('.');
+				var sepPos = Math.max(url.LastIndexOf('\\'), url.LastIndexOf('/'));
+				if (dotPos != -1 && dotPos > sepPos)
 				{
-					fileName = url.Substring(num + 1);
+					fileName = url.Substring(dotPos + 1);
 				}
 			}
 
-            var text3 = FileUtils.toMimeType(null, fileName);
-            if (!StringUtils.isNullOrEmpty(text3))
+            var mimeType = FileUtils.toMimeType(null, fileName);
+            if (!StringUtils.isNullOrEmpty(mimeType))
             {
-                httpGet.addHeader("Accept", text3);
-                httpGet.addHeader("Content-Type", text3);
+                httpGet.addHeader("Accept", mimeType);
+                httpGet.addHeader("Content-Type", mimeType);
             }
             var stringTokenizer = new StringTokenizer(connectionString, ";");
             while (stringTokenizer.hasMoreTokens())
             {
-                var text5 = stringTokenizer.nextToken();
-                if (!text5.StartsWith(HTTP_HEADER_MARKER))
+                var token = stringTokenizer.nextToken();
+                if (!token.StartsWith(HTTP_HEADER_MARKER))
                 {
                     continue;
                 }
-                var num3 = text5.IndexOf("=");
-                if (num3 == -1)
+                var eqPos = token.IndexOf("=");
+                if (eqPos == -1)
                 {
                     continue;
                 }
-                var text7 = text5.Substring(HTTP_HEADER_MARKER.Length, num3 - HTTP_HEADER_MARKER.Length);
-                var text8 = text5.Substring(num3 + 1);
-                if (text7.Equals("Accept") || text7.Equals("Content-Type"))
+                var headerName = token.Substring(HTTP_HEADER_MARKER.Length, eqPos - HTTP_HEADER_MARKER.Length);
+                var headerValue = token.Substring(eqPos + 1);
+                if (headerName.Equals("Accept") || headerName.Equals("Content-Type"))
                 {
-	                text8 = FileUtils.toMimeType(text8, fileName);
+	                headerValue = FileUtils.toMimeType(headerValue, fileName);
                 }
 
-				httpGet.addHeader(text7, text8);
+				httpGet.addHeader(headerName, headerValue);
             }
             if (customHeaders != null)
             {
@@ -605,9 +604,9 @@ namespace net.obteren.util.AccessProviders.protocols
 				}
 				return httpClientBuilder;
 			}
-			catch (RuntimeException ex2)
+			catch (RuntimeException ex)
 			{
-				log.warn("getHttpClientBuilder(" + StringUtils.scrubPassword(connectionString) + ")", ex2);
+				log.warn("getHttpClientBuilder(" + StringUtils.scrubPassword(connectionString) + ")", ex);
 				throw;
 			}
 		}
@@ -674,8 +673,7 @@ namespace net.obteren.util.AccessProviders.protocols
 			}
 			else
 			{
-				bool flag2 = FileUtils.isURL(baseDirectory);
-				if (flag2)
+				if (FileUtils.isURL(baseDirectory))
 				{
 					uRL = new URL(baseDirectory);
 				}

@@ -47,9 +47,9 @@ namespace net.obteren.util.AccessProviders.protocols
             {
                 log.error(ex);
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                log.error(ex2);
+                log.error(ex);
             }
             return null;
         }
