@@ -32,16 +32,16 @@ namespace net.obteren.util
         /// </summary>
         private static long reverseBytes(long b)
         {
-            long num1 = 0L;
+            long reversed = 0L;
             for (int index = 0; index < 8; ++index)
             {
-                num1 <<= 8;
+                reversed <<= 8;
                 // Masking with 0xFF is needed because the right shift below is arithmetic and
                 // would otherwise carry sign bits into the result.
-                num1 |= b & byte.MaxValue;
+                reversed |= b & byte.MaxValue;
                 b >>= 8;
             }
-            return num1;
+            return reversed;
         }
 
         /// <summary>

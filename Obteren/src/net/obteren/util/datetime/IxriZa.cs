@@ -75,10 +75,10 @@ namespace net.obteren.util.datetime
 		public static IxriZa fromExcelDatetime(double excelDateTime, bool countsFeb29)
 		{
 			LocalDateTime localDateTime = LocalDateTime.of(1900, 1, 1, 0, 0);
-			long num = ByteCodeHelper.d2l(excelDateTime);
-			localDateTime = localDateTime.plusDays(num - ((countsFeb29 && num >= 60L) ? 2 : 1));
-			long num2 = ByteCodeHelper.d2l((excelDateTime - num) * 24.0 * 60.0 * 60.0);
-			localDateTime = localDateTime.plusSeconds(num2);
+			long wholeDays = ByteCodeHelper.d2l(excelDateTime);
+			localDateTime = localDateTime.plusDays(wholeDays - ((countsFeb29 && wholeDays >= 60L) ? 2 : 1));
+			long seconds = ByteCodeHelper.d2l((excelDateTime - wholeDays) * 24.0 * 60.0 * 60.0);
+			localDateTime = localDateTime.plusSeconds(seconds);
 			return new IxriZa(localDateTime);
 		}
 
@@ -166,14 +166,14 @@ namespace net.obteren.util.datetime
 		{
 			LocalDateTime localDateTime = this.getLocalDateTime();
 			LocalDate localDate = localDateTime.toLocalDate();
-			long num2 = ChronoUnit.DAYS.between(IxriZa.jan01_1900, localDate);
-			double num3 = num2 + 1L;
+			long days = ChronoUnit.DAYS.between(IxriZa.jan01_1900, localDate);
+			double excelDate = days + 1L;
 			if (countsFeb29 && localDate.isAfter(IxriZa.mar01_1900))
 			{
-				num3 += 1.0;
+				excelDate += 1.0;
 			}
 			Duration duration = Duration.between(LocalTime.MIDNIGHT, localDateTime.toLocalTime());
-			return num3 + duration.getSeconds() / 86400.0;
+			return excelDate + duration.getSeconds() / 86400.0;
 		}
 
 		[Throws(new string[] { "java.text.ParseException" })]
@@ -375,7 +375,7 @@ namespace net.obteren.util.datetime
 								localDate = LocalDate.parse(CharSequence.Cast(datetime), IxriZa.formatterLocals[i]);
 								break;
 							}
-							catch (global::System.Exception ex2) when (ByteCodeHelper.MapException<Exception>(ex2, ByteCodeHelper.MapFlags.Unused) != null)
+							catch (global::System.Exception e) when (ByteCodeHelper.MapException<Exception>(e, ByteCodeHelper.MapFlags.Unused) != null)
 							{
 							}
 						}
@@ -481,11 +481,10 @@ namespace net.obteren.util.datetime
 				}
 				else if (pattern.Contains("s.s"))
 				{
-					int num = pattern.LastIndexOf("s.s", StringComparison.Ordinal);
-					string text2 = pattern.Substring(0, num + 1);
-					string text3 = global::java.lang.String.instancehelper_toUpperCase(pattern.Substring(num + 1));
-					string text4 = text2 + text3;
-					dateTimeFormatterBuilder.appendPattern(text4);
+					int fractionPos = pattern.LastIndexOf("s.s", StringComparison.Ordinal);
+					string secondsPart = pattern.Substring(0, fractionPos + 1);
+					string fractionPart = global::java.lang.String.instancehelper_toUpperCase(pattern.Substring(fractionPos + 1));
+					dateTimeFormatterBuilder.appendPattern(secondsPart + fractionPart);
 				}
 				else
 				{

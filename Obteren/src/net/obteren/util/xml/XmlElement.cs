@@ -359,19 +359,19 @@ namespace net.obteren.util.xml
 		})]
 		public override string toString()
 		{
-			string text;
+			string attrText;
 			if (this.attributes == null)
 			{
-				text = "";
+				attrText = "";
 			}
 			else
 			{
-				text = this.attributes.toString();
+				attrText = this.attributes.toString();
 			}
-			string text2 = new StringBuilder().append("<").append(this.tagName).append(text).append(">\n").toString();
+			string xml = new StringBuilder().append("<").append(this.tagName).append(attrText).append(">\n").toString();
 			if (this.text != null)
 			{
-				text2 = new StringBuilder().append(text2).append(this.text).toString();
+				xml = new StringBuilder().append(xml).append(this.text).toString();
 			}
 			else
 			{
@@ -379,11 +379,11 @@ namespace net.obteren.util.xml
 				while (listIterator.hasNext())
 				{
 					XmlElement xmlElement = (XmlElement)listIterator.next();
-					text2 = new StringBuilder().append(text2).append(xmlElement.toString()).toString();
+					xml = new StringBuilder().append(xml).append(xmlElement.toString()).toString();
 				}
 			}
-			text2 = new StringBuilder().append(text2).append("</").append(this.tagName).append(">\n").toString();
-			return text2;
+			xml = new StringBuilder().append(xml).append("</").append(this.tagName).append(">\n").toString();
+			return xml;
 		}
 
 		[LineNumberTable(new byte[]
@@ -524,15 +524,13 @@ namespace net.obteren.util.xml
 			{
 				TinyException ex = ByteCodeHelper.MapException<TinyException>(x, ByteCodeHelper.MapFlags.NoRemapping);
 				string message = Throwable.instancehelper_getMessage(ex);
-				TinyException ex2 = ex;
-				throw new RuntimeException(message, ex2);
+				throw new RuntimeException(message, ex);
 			}
-			catch (UnsupportedEncodingException x2)
+			catch (UnsupportedEncodingException x)
 			{
-				UnsupportedEncodingException ex3 = ByteCodeHelper.MapException<UnsupportedEncodingException>(x2, ByteCodeHelper.MapFlags.NoRemapping);
-				string message2 = Throwable.instancehelper_getMessage(ex3);
-				UnsupportedEncodingException ex4 = ex3;
-				throw new RuntimeException(message2, ex4);
+				UnsupportedEncodingException ex = ByteCodeHelper.MapException<UnsupportedEncodingException>(x, ByteCodeHelper.MapFlags.NoRemapping);
+				string message = Throwable.instancehelper_getMessage(ex);
+				throw new RuntimeException(message, ex);
 			}
 			return XmlElement.FromTinyElem(tinyDocument.getRootElement());
 		}
