@@ -125,10 +125,10 @@ namespace net.obteren.util
 			{
 				net.obteren.document.element.ElementChartNative elementChartNative = (net.obteren.document.element.ElementChartNative)iterator.next();
 				net.obteren.document.element.ElementChartBase.ChartFormulaUpdater chartFormulaUpdater = new net.obteren.document.element.ElementChartBase.ChartFormulaUpdater(elementChartNative.getChartXml());
-				java.util.Iterator iterator2 = chartFormulaUpdater.getFormulas().iterator();
-				while (iterator2.hasNext())
+				java.util.Iterator formulaIterator = chartFormulaUpdater.getFormulas().iterator();
+				while (formulaIterator.hasNext())
 				{
-					net.obteren.env.xml.TinyElement tinyElement = (net.obteren.env.xml.TinyElement)iterator2.next();
+					net.obteren.env.xml.TinyElement tinyElement = (net.obteren.env.xml.TinyElement)formulaIterator.next();
 					string text = tinyElement.getText();
 					int wasAbsolute = java.lang.String.instancehelper_contains(text, "$") ? 1 : 0;
 					if (wasAbsolute != 0)
@@ -154,19 +154,19 @@ namespace net.obteren.util
 								{
 									newRef = ExcelReference.makeAbsolute(newRef);
 								}
-								ExcelReference.Cell cell;
-								ExcelReference.Cell cell2;
+								ExcelReference.Cell startCell;
+								ExcelReference.Cell endCell;
 								if (java.lang.String.instancehelper_indexOf(newRef, ':') == -1)
 								{
-									cell = (cell2 = new ExcelReference.Cell(newRef));
+									startCell = (endCell = new ExcelReference.Cell(newRef));
 								}
 								else
 								{
 									ExcelReference.Range range = new ExcelReference.Range(newRef);
-									cell = range.getStart();
-									cell2 = range.getEnd();
+									startCell = range.getStart();
+									endCell = range.getEnd();
 								}
-								tinyElement.setText(ExcelReference.makeFormula(cell, cell2));
+								tinyElement.setText(ExcelReference.makeFormula(startCell, endCell));
 							}
 						}
 					}
@@ -202,10 +202,10 @@ namespace net.obteren.util
 										displayText = display.getText();
 										if (display.getColor() != null && elementCell.getBody().size() > 0)
 										{
-											net.obteren.document.element.Element element2 = elementPara.getElementBody().getFirst();
-											if (element2 is net.obteren.document.element.ElementChar)
+											net.obteren.document.element.Element firstChild = elementPara.getElementBody().getFirst();
+											if (firstChild is net.obteren.document.element.ElementChar)
 											{
-												net.obteren.document.element.ElementChar elementChar = (net.obteren.document.element.ElementChar)element2;
+												net.obteren.document.element.ElementChar elementChar = (net.obteren.document.element.ElementChar)firstChild;
 												if (elementChar.getForeColor().getRgbColor(docHdr.getTheme(), null).getColor() != display.getColor().getColor())
 												{
 													net.obteren.document.ColorProperty.baqu();
@@ -242,17 +242,17 @@ namespace net.obteren.util
 								}
 								if (elementCell.getProps().getCalculatedAlignment().getValue() == '*' && elementCell.getBody().size() > 0 && elementCell.getBody().getFirst() is net.obteren.document.element.ElementPara)
 								{
-									net.obteren.document.element.ElementPara elementPara2 = (net.obteren.document.element.ElementPara)elementCell.getBody().getFirst();
+									net.obteren.document.element.ElementPara firstPara = (net.obteren.document.element.ElementPara)elementCell.getBody().getFirst();
 									if (elementCell.getValue() is java.lang.Number || elementCell.getValue() is java.util.Date)
 									{
-										if (elementPara2.getProps().getCalculatedAlignment().getValue() != 'r')
+										if (firstPara.getProps().getCalculatedAlignment().getValue() != 'r')
 										{
-											elementPara2.getProps().setAlignment(new net.obteren.document.HorzAlignProperty('r'));
+											firstPara.getProps().setAlignment(new net.obteren.document.HorzAlignProperty('r'));
 										}
 									}
-									else if (elementPara2.getProps().getCalculatedAlignment().getValue() != 'l')
+									else if (firstPara.getProps().getCalculatedAlignment().getValue() != 'l')
 									{
-										elementPara2.getProps().setAlignment(new net.obteren.document.HorzAlignProperty('l'));
+										firstPara.getProps().setAlignment(new net.obteren.document.HorzAlignProperty('l'));
 									}
 								}
 							}
@@ -386,8 +386,8 @@ namespace net.obteren.util
 					cellRange.setEnd(sourceRows[1], 2147483647);
 				}
 			}
-			ExcelReference.Cell cell2 = null;
-			ExcelReference.Cell cell3 = null;
+			ExcelReference.Cell rangeStart = null;
+			ExcelReference.Cell rangeEnd = null;
 			int runToRowEnd = 0;
 			int end = java.lang.Math.min(cellRange.getEnd().getY(), table.getNumRows() - 1);
 			if (singleColumn && table.containedColumnExpansion())
@@ -396,47 +396,47 @@ namespace net.obteren.util
 			}
 			for (int i = cellRange.getStart().getY(); i <= end; i++)
 			{
-				net.obteren.document.element.table.ElementRow row2 = table.getRow(i);
+				net.obteren.document.element.table.ElementRow tableRow = table.getRow(i);
 				int runStartCol = -1;
-				int lastCellIndex = (i >= cellRange.getEnd().getY()) ? java.lang.Math.min(row2.getNumCells() - 1, cellRange.getEnd().getX()) : (row2.getNumCells() - 1);
+				int lastCellIndex = (i >= cellRange.getEnd().getY()) ? java.lang.Math.min(tableRow.getNumCells() - 1, cellRange.getEnd().getX()) : (tableRow.getNumCells() - 1);
 				int lastCol = -1;
 				if (lastCellIndex >= 0)
 				{
-					lastCol = row2.getColumn(lastCellIndex);
+					lastCol = tableRow.getColumn(lastCellIndex);
 				}
 				int cellIndex = (i == cellRange.getStart().getY()) ? cellRange.getStart().getX() : 0;
 				while (cellIndex <= lastCellIndex)
 				{
-					net.obteren.document.element.table.ElementCell rowCell = row2.getCell(cellIndex);
+					net.obteren.document.element.table.ElementCell rowCell = tableRow.getCell(cellIndex);
 					net.obteren.document.PointInt sourceCell = rowCell.getSourceCell();
 					if (sourceCell != null)
 					{
 						int inReference = (array[0].getX().getDimen() <= sourceCell.getX() && sourceCell.getX() <= array[1].getX().getDimen() && array[0].getY().getDimen() <= sourceCell.getY() && sourceCell.getY() <= array[1].getY().getDimen()) ? 1 : 0;
 						if (inReference != 0 && runStartCol == -1)
 						{
-							runStartCol = row2.getColumn(cellIndex);
+							runStartCol = tableRow.getColumn(cellIndex);
 						}
 						else if (inReference == 0 && runStartCol != -1)
 						{
-							int runEndCol = row2.getColumn(cellIndex - 1);
-							net.obteren.document.element.table.ElementCell prevCell = row2.getCell(cellIndex - 1);
+							int runEndCol = tableRow.getColumn(cellIndex - 1);
+							net.obteren.document.element.table.ElementCell prevCell = tableRow.getCell(cellIndex - 1);
 							if (prevCell.getNumHorzMerge() != 1)
 							{
 								runEndCol += array[1].getX().getDimen() - prevCell.getSourceCell().getX();
 							}
-							if (cell2 == null)
+							if (rangeStart == null)
 							{
-								cell2 = array[0].factory(runStartCol, i);
-								cell3 = array[1].factory(runEndCol, i);
+								rangeStart = array[0].factory(runStartCol, i);
+								rangeEnd = array[1].factory(runEndCol, i);
 							}
-							else if (runStartCol == cell2.getX().getDimen() && runEndCol == cell3.getX().getDimen() && !horzExpansion)
+							else if (runStartCol == rangeStart.getX().getDimen() && runEndCol == rangeEnd.getX().getDimen() && !horzExpansion)
 							{
-								cell3.getY().setDimen(i);
+								rangeEnd.getY().setDimen(i);
 							}
 							else if (horzExpansion && isRange)
 							{
-								cell2.getY().setDimen(row);
-								cell3.getY().setDimen(row);
+								rangeStart.getY().setDimen(row);
+								rangeEnd.getY().setDimen(row);
 							}
 							else
 							{
@@ -444,16 +444,16 @@ namespace net.obteren.util
 								{
 									stringBuilder.append(',');
 								}
-								if (cell2.equals(cell3))
+								if (rangeStart.equals(rangeEnd))
 								{
-									stringBuilder.append(cell2.toExcelString());
+									stringBuilder.append(rangeStart.toExcelString());
 								}
 								else
 								{
-									stringBuilder.append(ExcelReference.Range.convert(cell2, cell3));
+									stringBuilder.append(ExcelReference.Range.convert(rangeStart, rangeEnd));
 								}
-								cell2 = array[0].factory(runStartCol, i);
-								cell3 = array[1].factory(runEndCol, i);
+								rangeStart = array[0].factory(runStartCol, i);
+								rangeEnd = array[1].factory(runEndCol, i);
 							}
 							runStartCol = -1;
 							runToRowEnd = 0;
@@ -461,55 +461,55 @@ namespace net.obteren.util
 					}
 					cellIndex++;
 				}
-				if (runStartCol == -1 && cell2 != null && cell3.getY().getDimen() != i)
+				if (runStartCol == -1 && rangeStart != null && rangeEnd.getY().getDimen() != i)
 				{
 					if (stringBuilder.length() > 0)
 					{
 						stringBuilder.append(',');
 					}
-					if (cell2.equals(cell3))
+					if (rangeStart.equals(rangeEnd))
 					{
-						stringBuilder.append(cell2.toExcelString());
+						stringBuilder.append(rangeStart.toExcelString());
 					}
 					else
 					{
-						stringBuilder.append(ExcelReference.Range.convert(cell2, cell3));
+						stringBuilder.append(ExcelReference.Range.convert(rangeStart, rangeEnd));
 					}
-					cell3 = null;
-					cell2 = null;
+					rangeEnd = null;
+					rangeStart = null;
 				}
 				else if (runStartCol != -1)
 				{
-					if (cell2 == null)
+					if (rangeStart == null)
 					{
 						if (array[0].equals(array[1]) && !isRange)
 						{
-							cell3 = array[0].factory(lastCol, i);
+							rangeEnd = array[0].factory(lastCol, i);
 						}
 						else
 						{
-							cell2 = array[0].factory(runStartCol, i);
-							cell3 = array[1].factory(lastCol, i);
+							rangeStart = array[0].factory(runStartCol, i);
+							rangeEnd = array[1].factory(lastCol, i);
 						}
 						runToRowEnd = 1;
 					}
-					else if (runStartCol == cell2.getX().getDimen() && (runToRowEnd != 0 || lastCol == cell3.getX().getDimen()) && isRange)
+					else if (runStartCol == rangeStart.getX().getDimen() && (runToRowEnd != 0 || lastCol == rangeEnd.getX().getDimen()) && isRange)
 					{
-						if (cell3.isXAbsolute())
+						if (rangeEnd.isXAbsolute())
 						{
-							cell3.getX().setDimen(array[1].getX().getDimen());
+							rangeEnd.getX().setDimen(array[1].getX().getDimen());
 						}
 						else
 						{
-							cell3.getX().setDimen((runToRowEnd == 0) ? cell3.getX().getDimen() : java.lang.Math.max(cell3.getX().getDimen(), row2.getColumn(row2.getNumCells() - 1)));
+							rangeEnd.getX().setDimen((runToRowEnd == 0) ? rangeEnd.getX().getDimen() : java.lang.Math.max(rangeEnd.getX().getDimen(), tableRow.getColumn(tableRow.getNumCells() - 1)));
 						}
-						if (cell3.isYAbsolute())
+						if (rangeEnd.isYAbsolute())
 						{
-							cell3.getY().setDimen(maxRow - 1);
+							rangeEnd.getY().setDimen(maxRow - 1);
 						}
 						else
 						{
-							cell3.getY().setDimen(i);
+							rangeEnd.getY().setDimen(i);
 						}
 					}
 					else
@@ -518,33 +518,33 @@ namespace net.obteren.util
 						{
 							stringBuilder.append(',');
 						}
-						if (cell2.equals(cell3))
+						if (rangeStart.equals(rangeEnd))
 						{
-							stringBuilder.append(cell2.toExcelString());
+							stringBuilder.append(rangeStart.toExcelString());
 						}
 						else
 						{
-							stringBuilder.append(ExcelReference.Range.convert(cell2, cell3));
+							stringBuilder.append(ExcelReference.Range.convert(rangeStart, rangeEnd));
 						}
-						cell2 = array[0].factory(runStartCol, i);
-						cell3 = array[1].factory(lastCol, i);
+						rangeStart = array[0].factory(runStartCol, i);
+						rangeEnd = array[1].factory(lastCol, i);
 						runToRowEnd = 1;
 					}
 				}
 			}
-			if (cell2 != null)
+			if (rangeStart != null)
 			{
 				if (stringBuilder.length() > 0)
 				{
 					stringBuilder.append(',');
 				}
-				if (cell2.equals(cell3))
+				if (rangeStart.equals(rangeEnd))
 				{
-					stringBuilder.append(cell2.toExcelString());
+					stringBuilder.append(rangeStart.toExcelString());
 				}
 				else
 				{
-					stringBuilder.append(ExcelReference.Range.convert(cell2, cell3));
+					stringBuilder.append(ExcelReference.Range.convert(rangeStart, rangeEnd));
 				}
 			}
 			if (stringBuilder.length() == 0)
@@ -557,10 +557,10 @@ namespace net.obteren.util
 				}
 				for (int j = sourceRows[0]; j < sourceRows[1]; j++)
 				{
-					net.obteren.document.element.table.ElementRow row2 = table.getRow(j);
-					for (int k = 0; k < row2.getNumCells(); k++)
+					net.obteren.document.element.table.ElementRow tableRow = table.getRow(j);
+					for (int k = 0; k < tableRow.getNumCells(); k++)
 					{
-						net.obteren.document.element.table.ElementCell rowCell = row2.getCell(k);
+						net.obteren.document.element.table.ElementCell rowCell = tableRow.getCell(k);
 						net.obteren.document.PointInt sourceCell = rowCell.getSourceCell();
 						if (sourceCell != null)
 						{
@@ -568,7 +568,7 @@ namespace net.obteren.util
 							{
 								foundStart = true;
 								int targetRow = j;
-								int targetCol = row2.getColumn(k);
+								int targetCol = tableRow.getColumn(k);
 								if (maxRow != -1 && sheet.getForEach(j, k) != null)
 								{
 									targetRow = j + yDiff - maxRow + 1;
@@ -579,7 +579,7 @@ namespace net.obteren.util
 							{
 								foundEnd = true;
 								int targetRow = j;
-								int targetCol = row2.getColumn(k);
+								int targetCol = tableRow.getColumn(k);
 								if (maxRow != -1 && sheet.getForEach(j, k) != null)
 								{
 									targetRow = j + yDiff - maxRow + 1;
@@ -752,19 +752,19 @@ namespace net.obteren.util
 			java.util.Iterator iterator = findDescendantsByName(extLst, "dataValidation").iterator();
 			while (iterator.hasNext())
 			{
-				net.obteren.env.xml.TinyElement tinyElement = (net.obteren.env.xml.TinyElement)iterator.next();
-				java.util.Iterator iterator2 = tinyElement.children().iterator();
-				while (iterator2.hasNext())
+				net.obteren.env.xml.TinyElement validation = (net.obteren.env.xml.TinyElement)iterator.next();
+				java.util.Iterator childIterator = validation.children().iterator();
+				while (childIterator.hasNext())
 				{
-					net.obteren.env.xml.TinyElement tinyElement2 = (net.obteren.env.xml.TinyElement)iterator2.next();
-					string localName = tinyElement2.getLocalName();
+					net.obteren.env.xml.TinyElement child = (net.obteren.env.xml.TinyElement)childIterator.next();
+					string localName = child.getLocalName();
 					if (java.lang.String.instancehelper_equals("formula1", localName) || java.lang.String.instancehelper_equals("formula2", localName))
 					{
-						updateElementTextByName(tinyElement2, "f");
+						updateElementTextByName(child, "f");
 					}
 					else if (java.lang.String.instancehelper_equals("sqref", localName))
 					{
-						updateElementText(tinyElement2);
+						updateElementText(child);
 					}
 				}
 			}
@@ -830,9 +830,9 @@ namespace net.obteren.util
 					refPart = java.lang.String.instancehelper_substring(trimmed, bangPos + 1);
 				}
 				ExcelReference.Cell[] refCells = ExcelReference.parseFormula(refPart);
-				ExcelReference.Cell cell = refCells[0];
-				ExcelReference.Cell cell2 = (refCells.Length > 1) ? refCells[1] : refCells[0];
-				if (cell.isAllAbsolute() && cell2.isAllAbsolute())
+				ExcelReference.Cell startCell = refCells[0];
+				ExcelReference.Cell endCell = (refCells.Length > 1) ? refCells[1] : refCells[0];
+				if (startCell.isAllAbsolute() && endCell.isAllAbsolute())
 				{
 					return null;
 				}
@@ -965,11 +965,11 @@ namespace net.obteren.util
 			try
 			{
 				ExcelReference.Cell[] array = ExcelReference.parseFormula(refStr);
-				ExcelReference.Cell cell = array[0];
-				ExcelReference.Cell cell2 = array[1];
-				int endCol = cell2.getX().getDimen();
-				int endRow = cell2.getY().getDimen();
-				int startRow = cell.getY().getDimen();
+				ExcelReference.Cell startCell = array[0];
+				ExcelReference.Cell endCell = array[1];
+				int endCol = endCell.getX().getDimen();
+				int endRow = endCell.getY().getDimen();
+				int startRow = startCell.getY().getDimen();
 				while (endRow > startRow && endRow < table.getNumRows())
 				{
 					net.obteren.document.element.table.ElementRow row = table.getRow(endRow);
@@ -983,14 +983,14 @@ namespace net.obteren.util
 					}
 					endRow--;
 				}
-				if (endRow != cell2.getY().getDimen())
+				if (endRow != endCell.getY().getDimen())
 				{
-					cell2.getY().setDimen(endRow);
-					if (cell.equals(cell2))
+					endCell.getY().setDimen(endRow);
+					if (startCell.equals(endCell))
 					{
-						return cell.toExcelString();
+						return startCell.toExcelString();
 					}
-					return ExcelReference.Range.convert(cell, cell2);
+					return ExcelReference.Range.convert(startCell, endCell);
 				}
 			}
 			catch (System.Exception ex)
@@ -1243,10 +1243,10 @@ namespace net.obteren.util
 						{
 							end++;
 						}
-						FormulaEvaluator.FormulaItem.PosPair reference2 = FormulaEvaluator.FormulaItem.getReference(formula, end, isSharedFormula);
-						if (reference2 != null && reference2.start == end)
+						FormulaEvaluator.FormulaItem.PosPair endReference = FormulaEvaluator.FormulaItem.getReference(formula, end, isSharedFormula);
+						if (endReference != null && endReference.start == end)
 						{
-							reference.end = reference2.end;
+							reference.end = endReference.end;
 						}
 						else
 						{
