@@ -104,19 +104,11 @@ public class OfficeMLParser
             // count to report, so empty values are used instead.
             if (this.parser == null)
             {
-                TinyException tinyException1 = tinyException;
-                int num1 = 2;
-                string str = "";
-                int num2 = 0;
-                throw new TemplateParseException(tinyException1, num1, str, num2);
+                throw new TemplateParseException(tinyException, TemplateParseException.TYPE_PARSE_ERROR, "", 0);
             }
-            TinyException tinyException2 = tinyException;
-            int num3 = 2;
             // The reader's current element path and element count show where in the template
             // parsing stopped.
-            string str1 = this.parser.getStackPath();
-            int numElements = this.parser.getNumElements();
-            throw new TemplateParseException(tinyException2, num3, str1, numElements);
+            throw new TemplateParseException(tinyException, TemplateParseException.TYPE_PARSE_ERROR, this.parser.getStackPath(), this.parser.getNumElements());
         }
     }
 

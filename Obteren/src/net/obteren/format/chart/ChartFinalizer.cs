@@ -306,8 +306,7 @@ namespace net.obteren.format.chart
             {
                 text = java.lang.String.instancehelper_substring(text, 1);
             }
-            string text2 = java.lang.String.instancehelper_substring(refstr, i);
-            return text + text2;
+            return text + java.lang.String.instancehelper_substring(refstr, i);
         }
 
         /// <summary>
@@ -337,8 +336,7 @@ namespace net.obteren.format.chart
             java.util.Iterator iterator = cachedValues.iterator();
             while (iterator.hasNext())
             {
-                string text2 = ((net.obteren.env.xml.TinyElement)iterator.next()).getText();
-                net.obteren.document.element.table.ElementCell cell = new net.obteren.document.element.table.ElementCell(text2);
+                net.obteren.document.element.table.ElementCell cell = new net.obteren.document.element.table.ElementCell(((net.obteren.env.xml.TinyElement)iterator.next()).getText());
                 text = ChartFinalizer.processCellValue(values, cell);
             }
             return text;
