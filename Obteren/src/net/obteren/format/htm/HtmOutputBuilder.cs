@@ -143,11 +143,11 @@ namespace net.obteren.format.htm {
                     // -1 closes every list level of the previous paragraph. When the new paragraph
                     // continues the same list, only the levels deeper than its own are closed,
                     // e.g. going from level 2 to level 0 closes levels 2 and 1.
-                    int num1 = -1;
+                    int keptLevel = -1;
                     if (elem.getProps().isList() && this.prevPara.getProps().getCalculatedListIndex() != null && this.prevPara.getProps().getCalculatedListIndex().getIndex() == elem.getProps().getCalculatedListIndex().getIndex()) {
-                        num1 = elem.getProps().getCalculatedListLevel();
+                        keptLevel = elem.getProps().getCalculatedListLevel();
                     }
-                    for (int index = this.prevPara.getProps().getCalculatedListLevel(); index > num1; --index) {
+                    for (int index = this.prevPara.getProps().getCalculatedListLevel(); index > keptLevel; --index) {
                         // Each level is closed as ol or ul according to that level's own
                         // numbering, so the closing tags match the ones that opened it.
                         if (this.doc.getHeader().getSubListByIndex(this.prevPara.getProps().getCalculatedListIndex().getIndex(), index).isNumbers()) {

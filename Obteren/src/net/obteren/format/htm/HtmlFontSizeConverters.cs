@@ -20,25 +20,24 @@ public class HtmlFontSizeConverters : java.lang.Object {
 
     [LineNumberTable(new byte[] {159, 181, 127, 24, 112, 102, 116, 134, 98, 106})]
     public static string TwipsToPts(int twips) {
-        double num1 = twips / 20;
-        double num2 = 0.1;
-        int num5 = twips % 20;
-        double num7 = num1 + num2 * (num5 / 2) + 0.1 * ((twips & 1) == 0 ? 0 : 5);
-        if (num7 < 1.0 && num7 > 0.0) {
+        double wholePoints = twips / 20;
+        int remainder = twips % 20;
+        double points = wholePoints + 0.1 * (remainder / 2) + 0.1 * ((twips & 1) == 0 ? 0 : 5);
+        if (points < 1.0 && points > 0.0) {
             return "1pt";
         }
-        if (num7 > -1.0 && num7 < 0.0) {
+        if (points > -1.0 && points < 0.0) {
             return "-1pt";
         }
-        int num8 = 1;
-        if (num7 < 0.0) {
-            num8 = -1;
+        int sign = 1;
+        if (points < 0.0) {
+            sign = -1;
         }
-        string str1 = j.lang.Integer.toString(twips / 20) + '.';
-        int num9 = num8 * twips;
-        int num11 = num9 % 20;
-        string str2 = j.lang.Integer.toString(num11 / 2) + ((twips & 1) == 0 ? "" : "5") + "pt";
-        return str1 + str2;
+        string wholePart = j.lang.Integer.toString(twips / 20) + '.';
+        int absTwips = sign * twips;
+        int absRemainder = absTwips % 20;
+        string fractionPart = j.lang.Integer.toString(absRemainder / 2) + ((twips & 1) == 0 ? "" : "5") + "pt";
+        return wholePart + fractionPart;
     }
 
     

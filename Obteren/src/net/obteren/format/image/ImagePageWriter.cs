@@ -112,26 +112,26 @@ public class ImagePageWriter
     {
         ImageOutputBuilder imageOutputBuilder = (ImageOutputBuilder)parentBuilder;
         this.sectCreatedGraphics = imageOutputBuilder.getPageSection();
-        int value = this.sectCreatedGraphics.getPaperWidth().getValue();
-        int value1 = this.sectCreatedGraphics.getPaperHeight().getValue();
+        int pageWidth = this.sectCreatedGraphics.getPaperWidth().getValue();
+        int pageHeight = this.sectCreatedGraphics.getPaperHeight().getValue();
         // Bit 1 of renderExtent drops the margins, so the image covers only the printable area;
         // the translate after the clear shifts drawing back by the left and top margins to match.
         if ((this.renderExtent & 1) != 0)
         {
-            value = value - (this.sectCreatedGraphics.getMarginLeft() + this.sectCreatedGraphics.getMarginRight());
-            value1 = value1 - (this.sectCreatedGraphics.getMarginTop() + this.sectCreatedGraphics.getMarginBottom());
+            pageWidth = pageWidth - (this.sectCreatedGraphics.getMarginLeft() + this.sectCreatedGraphics.getMarginRight());
+            pageHeight = pageHeight - (this.sectCreatedGraphics.getMarginTop() + this.sectCreatedGraphics.getMarginBottom());
         }
         if (imageOutputBuilder.getFormat() == 12)
         {
             EPSDocumentGraphics2D ePSDocumentGraphics2D = new EPSDocumentGraphics2D(false);
             ePSDocumentGraphics2D.setGraphicContext(new GraphicContext());
             // EPS works in points, and 1 point is 20 twips, so scaling by 0.05 maps twip
-            // coordinates to points, matching the value / 20 page size passed to setupDocument.
+            // coordinates to points, matching the pageWidth / 20 page size passed to setupDocument.
             float single = 0.05f;
             java.awt.geom.AffineTransform scaleInstance = java.awt.geom.AffineTransform.getScaleInstance((double)single, (double)single);
             ePSDocumentGraphics2D.transform(scaleInstance);
             this.outStream = new ByteArrayOutputStream();
-            ePSDocumentGraphics2D.setupDocument(this.outStream, value / 20, value1 / 20);
+            ePSDocumentGraphics2D.setupDocument(this.outStream, pageWidth / 20, pageHeight / 20);
             this.graphics = ePSDocumentGraphics2D;
         }
         else
@@ -140,9 +140,9 @@ public class ImagePageWriter
             // Page sizes are in twips (1440 per inch), so at 96 dpi a 12240-twip-wide page becomes
             // 12240 * 96 / 1440 = 816 pixels; the Max keeps a tiny page from producing a
             // zero-sized image, which BufferedImage rejects.
-            int num = System.Math.Max(1, value * dpi / 1440);
-            int num1 = System.Math.Max(1, value1 * dpi / 1440);
-            this.image = new BufferedImage(num, num1, 2);
+            int widthPixels = System.Math.Max(1, pageWidth * dpi / 1440);
+            int heightPixels = System.Math.Max(1, pageHeight * dpi / 1440);
+            this.image = new BufferedImage(widthPixels, heightPixels, 2);
             this.graphics = this.image.createGraphics();
             // Scale drawing from twips to pixels so the rest of the renderer can keep working in
             // twips; at 96 dpi the factor is 96 / 1440 ≈ 0.0667.
@@ -157,7 +157,7 @@ public class ImagePageWriter
             graphics.setBackground(Color.white);
             // Runs after the twip scale is set, so the clear rectangle is given in twips rather
             // than pixels.
-            this.graphics.clearRect(0, 0, value, value1);
+            this.graphics.clearRect(0, 0, pageWidth, pageHeight);
         }
         if ((this.renderExtent & 1) != 0)
         {

@@ -560,30 +560,30 @@ namespace net.obteren.format.htm.parse
 			for (int num = 0; num < array.Length; num++)
 			{
 				System.String value = array[num];
-				java.util.HashMap hashMap2 = new java.util.HashMap();
-				System.String[] array3 = java.lang.String.instancehelper_split(value, "\\{");
-				if (array3.Length >= 2)
+				java.util.HashMap properties = new java.util.HashMap();
+				System.String[] ruleParts = java.lang.String.instancehelper_split(value, "\\{");
+				if (ruleParts.Length >= 2)
 				{
-					System.String s = java.lang.String.instancehelper_trim(array3[0]);
+					System.String s = java.lang.String.instancehelper_trim(ruleParts[0]);
 					System.String[] keys = java.lang.String.instancehelper_split(s, ",");
-					System.String[] array4 = java.lang.String.instancehelper_split(java.lang.String.instancehelper_trim(array3[1]), ";");
-					for (int num2 = 0; num2 < array4.Length; num2++)
+					System.String[] declarations = java.lang.String.instancehelper_split(java.lang.String.instancehelper_trim(ruleParts[1]), ";");
+					for (int i = 0; i < declarations.Length; i++)
 					{
-						System.String key = array4[num2];
-						System.String[] array6 = java.lang.String.instancehelper_split(key, ":");
+						System.String key = declarations[i];
+						System.String[] nameAndValue = java.lang.String.instancehelper_split(key, ":");
 						// A declaration needs a ':'; only the text between the first and second
 						// colon is kept as the value.
-						if (array6.Length >= 2)
+						if (nameAndValue.Length >= 2)
 						{
-							hashMap2.put(java.lang.String.instancehelper_trim(array6[0]), java.lang.String.instancehelper_trim(array6[1]));
+							properties.put(java.lang.String.instancehelper_trim(nameAndValue[0]), java.lang.String.instancehelper_trim(nameAndValue[1]));
 						}
 					}
-					for (int num2 = 0; num2 < keys.Length; num2++)
+					for (int i = 0; i < keys.Length; i++)
 					{
-						globalCSSAttributes.put(java.lang.String.instancehelper_trim(keys[num2]), hashMap2);
+						globalCSSAttributes.put(java.lang.String.instancehelper_trim(keys[i]), properties);
 					}
 					System.String key2 = org.apache.commons.lang3.StringUtils.join(keys, ",");
-					hashMap.put(key2, hashMap2);
+					hashMap.put(key2, properties);
 				}
 			}
 			return hashMap;
@@ -875,8 +875,8 @@ namespace net.obteren.format.htm.parse
 						}
 						else if (java.lang.String.instancehelper_equals(childTag.getName(), "text"))
 						{
-							System.String str2 = java.lang.String.instancehelper_replace(childTag.getText(), java.lang.CharSequence.Cast(" "), java.lang.CharSequence.Cast(""));
-							if (java.lang.String.instancehelper_equals(str2, ""))
+							System.String textWithoutSpaces = java.lang.String.instancehelper_replace(childTag.getText(), java.lang.CharSequence.Cast(" "), java.lang.CharSequence.Cast(""));
+							if (java.lang.String.instancehelper_equals(textWithoutSpaces, ""))
 							{
 								childIterator.remove();
 							}

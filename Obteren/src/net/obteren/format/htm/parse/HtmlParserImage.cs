@@ -162,13 +162,13 @@ namespace net.obteren.format.htm.parse
 				return null;
 			}
 
-			string text3 = ";base64,";
-			if (!global::java.lang.String.instancehelper_substring(dataUri, pos, pos + text3.Length).Equals(text3))
+			string base64Marker = ";base64,";
+			if (!global::java.lang.String.instancehelper_substring(dataUri, pos, pos + base64Marker.Length).Equals(base64Marker))
 			{
 				return null;
 			}
 
-			pos += text3.Length;
+			pos += base64Marker.Length;
 			return global::net.obteren.env.Base64Encoder.decode(global::java.lang.String.instancehelper_substring(dataUri, pos));
 		}
 

@@ -42,12 +42,12 @@ namespace net.obteren.format.htm.parse
 			// Starts in text mode, so anything before the first '<' becomes a text element.
 			int num = 0;
 			global::java.lang.StringBuffer stringBuffer = new global::java.lang.StringBuffer();
-			int num2;
+			int c;
 			do
 			{
 				// Reads one UTF-16 unit at a time; -1 marks end of stream and ends the loop.
-				num2 = reader.read();
-				if (num2 == -1)
+				c = reader.read();
+				if (c == -1)
 				{
 					// Flushes whatever is buffered at end of stream with the current kind, so an
 					// unclosed "<b" still reaches CreateTag as a tag.
@@ -58,11 +58,11 @@ namespace net.obteren.format.htm.parse
 				}
 				else
 				{
-					int num3 = (ushort)num2;
+					int ch = (ushort)c;
 					// 60 is '<' and 62 is '>'. Both end the current piece; '<' switches to tag
 					// mode and '>' back to text mode, so "a<b>c" gives text "a", tag "b", text
 					// "c".
-					if (num3 == 60 || num3 == 62)
+					if (ch == 60 || ch == 62)
 					{
 						// Empty pieces are skipped, so "<b><i>" yields no empty text element
 						// between the tags.
@@ -71,7 +71,7 @@ namespace net.obteren.format.htm.parse
 							generateHtmlElement(stringBuffer.toString(), num);
 							stringBuffer = new global::java.lang.StringBuffer();
 						}
-						if (num3 == 60)
+						if (ch == 60)
 						{
 							num = 1;
 						}
@@ -82,11 +82,11 @@ namespace net.obteren.format.htm.parse
 					}
 					else
 					{
-						stringBuffer.append((char)num3);
+						stringBuffer.append((char)ch);
 					}
 				}
 			}
-			while (num2 != -1);
+			while (c != -1);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
