@@ -43,7 +43,7 @@ namespace net.obteren.format.pptx
 			parseControl.usePicZLevel = true;
 			parseControl.zLevel = 0;
 			String text = parseControl.pptxFile.getEntryFilename();
-			String text2 = OfficeMLParserBase.makeFullRelsFilename(text);
+			String relsFilename = OfficeMLParserBase.makeFullRelsFilename(text);
 			PptxParser parseControl2 = parseControl;
 			PptxParser parseControl3 = parseControl;
 			SlideNormal slideNormal = parseControl.presentationOn.newTemplateSlide();
@@ -89,7 +89,7 @@ namespace net.obteren.format.pptx
 			// Pictures found later are inserted at this index, which is just after the section
 			// just added to the body.
 			parseControl.pictInsertInd = parseControl.posOn().bodyOn.size();
-			parseControl.slideBaseOn.setRelationshipsPart(parseControl.pptxFile.getAllRelationships(text2));
+			parseControl.slideBaseOn.setRelationshipsPart(parseControl.pptxFile.getAllRelationships(relsFilename));
 			parseControl.doSectBreak = false;
 			parseControl.slideCount++;
 			// The layout and master must already be parsed; a missing layout gives a null here and

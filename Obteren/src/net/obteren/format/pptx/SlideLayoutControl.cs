@@ -33,7 +33,7 @@ namespace net.obteren.format.pptx
 			SlideLayout slideLayout = (parseControl3.slideLayoutOn = parseControl.presentationOn.newLayout());
 			parseControl2.slideBaseOn = slideLayout;
 			String text = parseControl.pptxFile.getEntryFilename();
-			String text2 = OfficeMLParserBase.makeFullRelsFilename(text);
+			String relsFilename = OfficeMLParserBase.makeFullRelsFilename(text);
 			text = OfficeMLParserBase.sanitizeFilename(text);
 			parseControl.slideBaseOn.setFilename(text);
 			// Throws if the layout has no slideMaster relationship.
@@ -49,7 +49,7 @@ namespace net.obteren.format.pptx
 			// This name must match the key that presentationOn.getMaster uses when SlideControl
 			// looks up the master.
 			parseControl.slideLayoutOn.setMasterName(target);
-			parseControl.slideBaseOn.setRelationshipsPart(parseControl.pptxFile.getAllRelationships(text2));
+			parseControl.slideBaseOn.setRelationshipsPart(parseControl.pptxFile.getAllRelationships(relsFilename));
 			// Pictures found while the layout is being parsed are inserted at the current end of
 			// the body.
 			parseControl.pictInsertInd = parseControl.posOn().bodyOn.size();

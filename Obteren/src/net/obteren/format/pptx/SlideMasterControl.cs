@@ -28,7 +28,7 @@ namespace net.obteren.format.pptx
 			base.startElement(parseControl, name, attributes);
 			startFragment(parseControl);
 			String text = parseControl.pptxFile.getEntryFilename();
-			String text2 = OfficeMLParserBase.makeFullRelsFilename(text);
+			String relsFilename = OfficeMLParserBase.makeFullRelsFilename(text);
 			parseControl.doc.getHeader().getSection().getLandscape().setValue(true);
 			PptxParser parseControl2 = parseControl;
 			PptxParser parseControl3 = parseControl;
@@ -40,14 +40,14 @@ namespace net.obteren.format.pptx
 			text = parseControl.pptxFile.getEntryFilename();
 			text = OfficeMLParserBase.sanitizeFilename(text);
 			parseControl.slideBaseOn.setFilename(text);
-			parseControl.slideBaseOn.setRelationshipsPart(parseControl.pptxFile.getAllRelationships(text2));
+			parseControl.slideBaseOn.setRelationshipsPart(parseControl.pptxFile.getAllRelationships(relsFilename));
 			// Throws if the master has no theme relationship; the theme must already be loaded,
 			// because the lookup uses the sanitized target name.
 			String target = parseControl.slideBaseOn.getRelationshipsPart().getRelationshipByType("http://schemas.openxmlformats.org/officeDocument/2006/relationships/theme").getTarget();
-			String text3 = OfficeMLParserBase.sanitizeFilename(target);
-			parseControl.slideMasterOn.setThemeFileName(text3);
+			String themeFileName = OfficeMLParserBase.sanitizeFilename(target);
+			parseControl.slideMasterOn.setThemeFileName(themeFileName);
 			// Sets the current theme so that colours in this master's elements resolve against it.
-			parseControl.setThemeOn(parseControl.presentationOn.getTheme(text3));
+			parseControl.setThemeOn(parseControl.presentationOn.getTheme(themeFileName));
 			parseControl.setProcessControl(PptxParser.ppt_SlideMasterMap);
 		}
 

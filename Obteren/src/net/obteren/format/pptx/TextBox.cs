@@ -63,14 +63,14 @@ namespace net.obteren.format.pptx
 			 // Output order is the tag, then non-visual props, then shape props, then the optional
 			 // text body, then the closing tag.
 			 string text = (new java.lang.StringBuilder()).append("<").append(getPresentationMLTag()).append(">\n").toString();
-			 string text2 = getNdNvSpPr().toString();
-			 text = (new java.lang.StringBuilder()).append(text).append(text2).toString();
-			 text2 = getNdSpPr().toString();
-			 text = (new java.lang.StringBuilder()).append(text).append(text2).toString();
+			 string partXml = getNdNvSpPr().toString();
+			 text = (new java.lang.StringBuilder()).append(text).append(partXml).toString();
+			 partXml = getNdSpPr().toString();
+			 text = (new java.lang.StringBuilder()).append(text).append(partXml).toString();
 			 if (ndTxBody != null)
 			 {
-				 text2 = ndTxBody.toString();
-				 text = (new java.lang.StringBuilder()).append(text).append(text2).toString();
+				 partXml = ndTxBody.toString();
+				 text = (new java.lang.StringBuilder()).append(text).append(partXml).toString();
 			 }
 			 text = (new java.lang.StringBuilder()).append(text).append("</").append(getPresentationMLTag()).append(">\n").toString();
 			 return text;

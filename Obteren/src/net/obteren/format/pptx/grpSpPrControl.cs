@@ -34,7 +34,7 @@ namespace net.obteren.format.pptx
 		
 		[IKVM.Attributes.Throws(new System.String[]{"net.obteren.env.xml.TinyException", "net.obteren.format.TemplateParseException"}), System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[LineNumberTable(new byte[]{169, 71, 136, 104, 147})]
-		internal  override void  endElement(PptxParser pptxParser, string str2)
+		internal  override void  endElement(PptxParser pptxParser, string name)
 		{
 			// Ends the capture started in startElement and returns it as its own document.
 			net.obteren.env.xml.TinyDocument xmlDocument = base.endFragment(pptxParser);

@@ -54,20 +54,20 @@ internal class ppt_gf_rControl : PptxControl {
             }
             int num = java.lang.String.instancehelper_charAt(algn, 0);
             pptxParser.posOn().paraOn.getProps().setAlignment(new net.obteren.document.HorzAlignProperty((char)num));
-            java.lang.Integer num1 = null;
+            java.lang.Integer right = null;
             string attribute = tinyElement.getAttribute("marR");
             if (attribute != null) {
                 // EMU values are converted to twips for the document model.
-                num1 = java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(attribute));
+                right = java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(attribute));
             }
             string attribute1 = tinyElement.getAttribute("marL");
             string attribute2 = tinyElement.getAttribute("indent");
             // The left margin falls back to the presentation's default level-1 margin, and indent
             // falls back to 0; the right margin stays null when missing.
-            int num2 = (attribute1 == null ? net.obteren.util.Convert.emuToTwips(pptxParser.presentationOn.get_defaultTextStyle_lvl1pPr_marL()) : net.obteren.util.Convert.emuToTwips(attribute1));
-            int num3 = (attribute2 == null ? net.obteren.util.Convert.emuToTwips(0f) : net.obteren.util.Convert.emuToTwips(attribute2));
+            int left = (attribute1 == null ? net.obteren.util.Convert.emuToTwips(pptxParser.presentationOn.get_defaultTextStyle_lvl1pPr_marL()) : net.obteren.util.Convert.emuToTwips(attribute1));
+            int firstLine = (attribute2 == null ? net.obteren.util.Convert.emuToTwips(0f) : net.obteren.util.Convert.emuToTwips(attribute2));
             net.obteren.document.element.ElementParaProps props = pptxParser.posOn().paraOn.getProps();
-            props.setIndent(new net.obteren.document.IndentProperty(java.lang.Integer.valueOf(num2), num1, java.lang.Integer.valueOf(num3), null));
+            props.setIndent(new net.obteren.document.IndentProperty(java.lang.Integer.valueOf(left), right, java.lang.Integer.valueOf(firstLine), null));
         }
         pptxParser.setProcessControl(PptxParser.ppt_gf_pMap);
     }

@@ -55,12 +55,12 @@ internal class ppt_gf_rPrControl : PptxControl {
             if (rootElement.containsAttribute("sz")) {
                 // sz is passed unchanged to setCharOnFontSize; a non-numeric value throws
                 // NumberFormatException.
-                int num1 = java.lang.Integer.parseInt(rootElement.getAttribute("sz"));
-                pptxParser.posOn().setCharOnFontSize(java.lang.Integer.valueOf(num1));
+                int fontSize = java.lang.Integer.parseInt(rootElement.getAttribute("sz"));
+                pptxParser.posOn().setCharOnFontSize(java.lang.Integer.valueOf(fontSize));
             }
             else {
-                java.lang.Integer num2 = java.lang.Integer.valueOf(pptxParser.presentationOn.get_defaultTextStyle_lvl1pPr_defaultFontSize());
-                pptxParser.posOn().setCharOnFontSize(num2);
+                java.lang.Integer defaultFontSize = java.lang.Integer.valueOf(pptxParser.presentationOn.get_defaultTextStyle_lvl1pPr_defaultFontSize());
+                pptxParser.posOn().setCharOnFontSize(defaultFontSize);
             }
         }
         string attribute1 = rootElement.getAttribute("err");

@@ -25,13 +25,13 @@ internal class ppt_gf_tControl : PptxControl {
             // Without a:latin in the run, the presentation's default latin font is used.
             tinyElement1 = pptxParser.presentationOn.get_defaultTextStyle_lvl1pPr_font("latin");
         }
-        string text1 = pptxParser.getOrCreateFont(tinyElement1);
+        string fontName = pptxParser.getOrCreateFont(tinyElement1);
         // The same font is set for all four region slots.
         for (int i = 0; i < 4; i++) {
             if (pptxParser.posOn().charOn.getFont() == null) {
                 pptxParser.posOn().charOn.setFont(new FontProperty());
             }
-            pptxParser.posOn().charOn.setFont(pptxParser.posOn().charOn.getFont().dupUpdateFontByRegion(i, text1));
+            pptxParser.posOn().charOn.setFont(pptxParser.posOn().charOn.getFont().dupUpdateFontByRegion(i, fontName));
         }
         pptxParser.solidfillProcessing();
         if (java.lang.String.instancehelper_startsWith(text, "[") && pptxParser.onLinkTag) {

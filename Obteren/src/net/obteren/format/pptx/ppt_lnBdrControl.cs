@@ -61,39 +61,39 @@ namespace net.obteren.format.pptx
             System.String value_;
             // When w is missing, the width defaults to the EMU value of one twip; when w is
             // present, it is taken as EMU and a value that is not a number throws.
-            int num = (value_ = rootElement.getAttribute("w")) == null ? net.obteren.util.Convert.twipsToEmu(1) : java.lang.Integer.parseInt(value_);
+            int width = (value_ = rootElement.getAttribute("w")) == null ? net.obteren.util.Convert.twipsToEmu(1) : java.lang.Integer.parseInt(value_);
             // An unknown or missing cmpd leaves the style at 0; dbl, thickThin and thinThick all
             // map to 3, sng to 1 and tri to 8.
             System.String value = rootElement.getAttribute("cmpd");
-            int num2 = 0;
+            int style = 0;
             if (value != null)
             {
                 if (java.lang.String.instancehelper_equals(value, "dbl"))
                 {
-                    num2 = 3;
+                    style = 3;
                 }
                 else if (java.lang.String.instancehelper_equals(value, "sng"))
                 {
-                    num2 = 1;
+                    style = 1;
                 }
                 else if (java.lang.String.instancehelper_equals(value, "thickThin"))
                 {
-                    num2 = 3;
+                    style = 3;
                 }
                 else if (java.lang.String.instancehelper_equals(value, "thinThick"))
                 {
-                    num2 = 3;
+                    style = 3;
                 }
                 else if (java.lang.String.instancehelper_equals(value, "tri"))
                 {
-                    num2 = 8;
+                    style = 8;
                 }
             }
             // The border kept on the parser is always black, whatever colour the line has.
-            parser.borderOn = Border.fromEmus(num2, num, ColorProperty.BLACK);
+            parser.borderOn = Border.fromEmus(style, width, ColorProperty.BLACK);
             // The cell border keeps its other values and overrides only the style, the width in
             // twips and the current colour.
-            parser.tableStyleOn.getCellProps().setBorder(parser.tableStyleOn.getCellProps().getCalculatedBorder().dupWithOverrides(null, java.lang.Integer.valueOf(num2), java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(num)), parser.colorOn));
+            parser.tableStyleOn.getCellProps().setBorder(parser.tableStyleOn.getCellProps().getCalculatedBorder().dupWithOverrides(null, java.lang.Integer.valueOf(style), java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(width)), parser.colorOn));
             parser.onLn = false;
         }
     }

@@ -41,15 +41,15 @@ namespace net.obteren.format.pptx
             System.String secondLast;
             // The second-last stack entry is the parent element; needs at least two entries on the
             // stack.
-            bool flag = net.obteren.format.pptx.PptxUtils.is_ClrTag(secondLast = parser.pptxElemStack.getSecondLast().getTagName());
-            if (!flag)
+            bool parentIsColour = net.obteren.format.pptx.PptxUtils.is_ClrTag(secondLast = parser.pptxElemStack.getSecondLast().getTagName());
+            if (!parentIsColour)
             {
                 return;
             }
             System.String value;
             // Does nothing when val is missing or no colour has been set yet.
-            bool flag2 = (value = attributes.getValue("val")) == null || parser.colorOn == null;
-            if (!flag2)
+            bool noTint = (value = attributes.getValue("val")) == null || parser.colorOn == null;
+            if (!noTint)
             {
                 // Only the tint changes; the other nulls leave the rgb and the remaining values as
                 // they were.

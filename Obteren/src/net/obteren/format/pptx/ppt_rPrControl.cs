@@ -62,10 +62,10 @@ namespace net.obteren.format.pptx
 			// The properties are attached to the run XML kept in ndR whatever the parent, so a run
 			// from a layout or master still carries its rPr.
 			paramPptxParser.ndR.addElement(localTinyElement1);
-			System.String str1 = ((net.obteren.util.xml.XmlElement) paramPptxParser.pptxElemStack.getLast()).getTagName();
+			System.String parentTag = ((net.obteren.util.xml.XmlElement) paramPptxParser.pptxElemStack.getLast()).getTagName();
 			// Character formatting is set only when the parent element is a run; other rPr parents
 			// reach only the spelling check below.
-			if ("a:r".Equals(str1))
+			if ("a:r".Equals(parentTag))
 			{
 				if (paramPptxParser.posOn().charOn != null)
 					paramPptxParser.posOn().charOn.setRPr(localTinyElement1);
@@ -79,24 +79,24 @@ namespace net.obteren.format.pptx
 						paramPptxParser.posOn().charOn.setItalic(!localTinyElement1.getAttribute("i").Equals("1")?net.obteren.document.element.ToggleProp.OFF:net.obteren.document.element.ToggleProp.ON);
 					if ((paramPptxParser.posOn().charOn != null) && (localTinyElement1.containsAttribute("strike")))
 					{
-						System.String str3 = localTinyElement1.getAttribute("strike");
+						System.String strike = localTinyElement1.getAttribute("strike");
 						// Strike maps sngStrike to 1 and dblStrike to 2; any other value sets 0,
 						// which clears strike-through.
 						int j = 0;
-                        if ("sngStrike".Equals(str3))
+                        if ("sngStrike".Equals(strike))
 							j = 1;
-                        else if ("dblStrike".Equals(str3))
+                        else if ("dblStrike".Equals(strike))
 							j = 2;
 						paramPptxParser.posOn().charOn.setStrikeThrough(java.lang.Integer.valueOf(j));
 					}
 					if ((paramPptxParser.isParagraphOnAListItem()) && (paramPptxParser.getSubListOn() != null))
 					{
-						System.String str4 = localTinyElement1.getAttribute("sz");
-						if (str4 != null)
+						System.String size = localTinyElement1.getAttribute("sz");
+						if (size != null)
 						{
 							// sz is in hundredths of a point, so 2400 becomes 24 for the sub-list
 							// character; integer division drops the rest, so 1050 gives 10.
-							int k = java.lang.Integer.parseInt(str4) / 100;
+							int k = java.lang.Integer.parseInt(size) / 100;
 							paramPptxParser.getSubListOn().getChar().setFontSize(java.lang.Integer.valueOf(k));
 						}
 					}
@@ -124,8 +124,8 @@ namespace net.obteren.format.pptx
 				}
 			}
 			// The spell flag is checked for every rPr, whatever its parent or slide type.
-			System.String str2 = localTinyElement1.getAttribute("err");
-			if ((str2 != null) && (str2.Equals("1")))
+			System.String err = localTinyElement1.getAttribute("err");
+			if ((err != null) && (err.Equals("1")))
 				paramPptxParser.onSpellErr = - 1;
 		}
 	}

@@ -30,12 +30,12 @@ namespace net.obteren.format.pptx
 			@object.presentationOn.setSldSz(rootElement);
 			// cx and cy are EMU values; parseInt throws if either attribute is missing or is not
 			// an integer.
-			int num = java.lang.Integer.parseInt(rootElement.getAttribute("cx"));
-			int num2 = java.lang.Integer.parseInt(rootElement.getAttribute("cy"));
+			int width = java.lang.Integer.parseInt(rootElement.getAttribute("cx"));
+			int height = java.lang.Integer.parseInt(rootElement.getAttribute("cy"));
 			// Width and height are turned from EMU into twips before they go to the section paper
 			// size.
-			@object.doc.getHeader().getSection().getPaperWidth().setValue(net.obteren.util.Convert.emuToTwips(num));
-			@object.doc.getHeader().getSection().getPaperHeight().setValue(net.obteren.util.Convert.emuToTwips(num2));
+			@object.doc.getHeader().getSection().getPaperWidth().setValue(net.obteren.util.Convert.emuToTwips(width));
+			@object.doc.getHeader().getSection().getPaperHeight().setValue(net.obteren.util.Convert.emuToTwips(height));
 		}
 
 		internal sldSzControl()

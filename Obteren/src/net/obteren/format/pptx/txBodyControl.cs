@@ -118,24 +118,24 @@ namespace net.obteren.format.pptx
 				}
 			}
 			// With no transform anywhere, the textbox gets position 0,0, size 0 and rotation "0".
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
-			int num4 = 0;
+			int x = 0;
+			int y = 0;
+			int width = 0;
+			int height = 0;
 			string val = "0";
 			if (tinyelement2 != null)
 			{
 				// This assumes an xfrm always has a:off and a:ext children; parseInt throws if x,
 				// y, cx or cy is missing.
 				TinyElement tinyelement3 = (TinyElement)tinyelement2.selectSingleNode(PptxControl.pptxNamespaces, "./a:off");
-				num = java.lang.Integer.parseInt(tinyelement3.getAttribute("x"));
-				num2 = java.lang.Integer.parseInt(tinyelement3.getAttribute("y"));
+				x = java.lang.Integer.parseInt(tinyelement3.getAttribute("x"));
+				y = java.lang.Integer.parseInt(tinyelement3.getAttribute("y"));
 				TinyElement tinyelement4 = (TinyElement)tinyelement2.selectSingleNode(PptxControl.pptxNamespaces, "./a:ext");
-				num3 = java.lang.Integer.parseInt(tinyelement4.getAttribute("cx"));
-				num4 = java.lang.Integer.parseInt(tinyelement4.getAttribute("cy"));
+				width = java.lang.Integer.parseInt(tinyelement4.getAttribute("cx"));
+				height = java.lang.Integer.parseInt(tinyelement4.getAttribute("cy"));
 				val = tinyelement2.getAttribute("rot");
 			}
-			PptxParser_Renamed.setTextboxPosition(num, num2, num3, num4);
+			PptxParser_Renamed.setTextboxPosition(x, y, width, height);
 			PptxParser_Renamed.setTBoxRotation(val);
 			string val2 = ((TinyElement)tinyelement.selectSingleNode(PptxControl.pptxNamespaces, "./a:bodyPr")).getAttribute("anchor");
 			PptxParser_Renamed.setTBoxJustification(val2);
@@ -153,20 +153,21 @@ namespace net.obteren.format.pptx
 			if (tinyelement5 != null)
 			{
 				// A line without a w attribute gets a width of 0.
+				int lineWidth;
 				if (tinyelement5.containsAttribute("w"))
 				{
-					num2 = java.lang.Integer.parseInt(tinyelement5.getAttribute("w"));
+					lineWidth = java.lang.Integer.parseInt(tinyelement5.getAttribute("w"));
 				}
 				else
 				{
-					num2 = 0;
+					lineWidth = 0;
 				}
 				val4 = tinyelement5.containsAttribute("cmpd") ? tinyelement5.getAttribute("cmpd") : "";
-				num = PptxParser_Renamed.borderTypeFromST_CompoundLine(val4);
+				int compoundType = PptxParser_Renamed.borderTypeFromST_CompoundLine(val4);
 				// Width, converted from EMU to twips, and compound type are applied in two steps,
 				// each keeping the other border fields.
-				PptxParser_Renamed.textboxOn.border = PptxParser_Renamed.textboxOn.border.dupWithOverrides(null, java.lang.Integer.valueOf(Convert.emuToTwips(num2)), null);
-				PptxParser_Renamed.textboxOn.border = PptxParser_Renamed.textboxOn.border.dupWithOverrides(java.lang.Integer.valueOf(num), null, null);
+				PptxParser_Renamed.textboxOn.border = PptxParser_Renamed.textboxOn.border.dupWithOverrides(null, java.lang.Integer.valueOf(Convert.emuToTwips(lineWidth)), null);
+				PptxParser_Renamed.textboxOn.border = PptxParser_Renamed.textboxOn.border.dupWithOverrides(java.lang.Integer.valueOf(compoundType), null, null);
 			}
 			if (tinyelement2 != null)
 			{
@@ -185,12 +186,8 @@ namespace net.obteren.format.pptx
 			}
 			PptxParser_Renamed.textboxOn.setSpTree(PptxParser_Renamed.shapeTreeOn);
 			// Each textbox takes the current z level, and the parser's level then goes up by one.
-			int num5 = PptxParser_Renamed.zLevel;
-			PptxParser parser = PptxParser_Renamed;
-			int num6 = num5;
-			PptxParser parser2 = parser;
-			int zIndex = num5;
-			parser2.zLevel = num6 + 1;
+			int zIndex = PptxParser_Renamed.zLevel;
+			PptxParser_Renamed.zLevel = zIndex + 1;
 			PptxParser_Renamed.textboxOn.setZIndex(zIndex);
 			PptxParser_Renamed.popPos();
 			// Normal slides put the textbox in the restored body; layouts and masters put it in
