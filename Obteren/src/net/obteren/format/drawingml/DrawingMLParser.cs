@@ -95,11 +95,11 @@ namespace net.obteren.format.drawingml
 			for (java.util.Iterator enumerator = zipParser.getAllFilenames().iterator(); enumerator.hasNext(); )
 			{
 				string text = (string)enumerator.next();
-				string text2 = getRelsFilename(filename);
+				string relsFilename = getRelsFilename(filename);
 				// Package filenames are listed with backslashes, so the forward slashes in the
 				// rels path are swapped before comparing.
-				text2 = Regex.Replace(text2, "/", "\\");
-				if (text.Equals(text2))
+				relsFilename = Regex.Replace(relsFilename, "/", "\\");
+				if (text.Equals(relsFilename))
 				{
 					return true;
 				}
@@ -138,10 +138,10 @@ namespace net.obteren.format.drawingml
 					Relationship relationship = allRelationships.getRelationship(text);
 					// Each embedded image is registered with the document header, and its picture
 					// index is tied to the embed id.
-					string text2 = getImageFilename(relationship.getTarget());
-					byte[] file = zipParser.getFile(text2);
-					text2 = net.obteren.env.image.ImageHandler.ensureCorrectExtension(text2, file);
-					int num = docHeader.addPicture(text2, net.obteren.format.htm.HtmlImage.stringToTypeNoError(text2), file, false);
+					string imageFilename = getImageFilename(relationship.getTarget());
+					byte[] file = zipParser.getFile(imageFilename);
+					imageFilename = net.obteren.env.image.ImageHandler.ensureCorrectExtension(imageFilename, file);
+					int num = docHeader.addPicture(imageFilename, net.obteren.format.htm.HtmlImage.stringToTypeNoError(imageFilename), file, false);
 					drawing.addMedia(new ElementDrawing.DrawingImage(text, num));
 				}
 			}

@@ -377,24 +377,24 @@ public class PdfWrapperBase : java.lang.Object
 			StringTokenizer stringTokenizer = new StringTokenizer(text, ";");
 			while (stringTokenizer.hasMoreElements())
 			{
-				String text2 = stringTokenizer.nextToken();
+				String pair = stringTokenizer.nextToken();
 				// Pairs without '=' are skipped; the value is everything after the first '=', so
 				// it may itself contain '='.
-				int num = java.lang.String.instancehelper_indexOf(text2, 61);
+				int num = java.lang.String.instancehelper_indexOf(pair, 61);
 				if (-1 == num)
 				{
 					continue;
 				}
-				String text3 = java.lang.String.instancehelper_substring(text2, 0, num);
-				String text4 = java.lang.String.instancehelper_substring(text2, num + 1);
+				String fromName = java.lang.String.instancehelper_substring(pair, 0, num);
+				String toName = java.lang.String.instancehelper_substring(pair, num + 1);
 				// Empty sides are ignored, and for a repeated source name the first pair wins.
-				if (java.lang.String.instancehelper_length(text3) > 0 && java.lang.String.instancehelper_length(text4) > 0 && !fontRenameMap.containsKey(text3))
+				if (java.lang.String.instancehelper_length(fromName) > 0 && java.lang.String.instancehelper_length(toName) > 0 && !fontRenameMap.containsKey(fromName))
 				{
 					if (log.isInfoEnabled())
 					{
-						log.info(new StringBuilder().append(text3).append(" -> ").append(text4).toString());
+						log.info(new StringBuilder().append(fromName).append(" -> ").append(toName).toString());
 					}
-					fontRenameMap.put(text3, text4);
+					fontRenameMap.put(fromName, toName);
 				}
 			}
 			// If no valid pair was found, renaming stays off.

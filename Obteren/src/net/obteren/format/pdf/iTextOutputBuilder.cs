@@ -794,14 +794,14 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 
 					ElementText text = (ElementText)eleOn;
 					x1 = java.lang.Math.min(x1, text.getXPos());
-					int ex2 = text.getXPos() + text.getWidth();
+					int textEndX = text.getXPos() + text.getWidth();
 					// Justified lines without tabs extend to the text's right edge, so the column
 					// is wide enough for the spread-out words.
 					if (hasTab == 0 && para.getProps().getCalculatedAlignment().isAlignmentJustified())
 					{
-						ex2 = java.lang.Math.max(ex2, text.getRightEdge());
+						textEndX = java.lang.Math.max(textEndX, text.getRightEdge());
 					}
-					x2 = java.lang.Math.max(x2, ex2);
+					x2 = java.lang.Math.max(x2, textEndX);
 
 					// For this alignment the extent is widened by one space on each side so the
 					// text does not fall outside the column.
@@ -2155,8 +2155,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 						Iterator chunkIterator = phrase.getChunks().iterator();
 						while (chunkIterator.hasNext())
 						{
-							Object obj1 = chunkIterator.next(); //get chunk
-							Chunk chunk = (Chunk)obj1;
+							Chunk chunk = (Chunk)chunkIterator.next(); //get chunk
 
 							int isLink = (pdfUA && links.contains(java.lang.Integer.valueOf(indexInPhrase))) ? 1 : 0;
 
