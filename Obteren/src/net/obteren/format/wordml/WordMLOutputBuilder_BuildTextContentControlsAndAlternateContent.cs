@@ -141,13 +141,11 @@ namespace net.obteren.format.wordml {
                     stringBuffer.append('▫');
                 } else if (( net.obteren.util.StringUtils.isSurrogateHigh(( char )num) )) {
                     stringBuffer.append(( char )num);
-                    var text2 = text;
-                    int num2 = i;
-                    i = num2 + 1;
+                    i++;
                     // A high surrogate is copied together with the next char and i skips past it,
                     // so the pair is never split; a high surrogate as the last char makes charAt
                     // read past the end and throw.
-                    stringBuffer.append(java.lang.String.instancehelper_charAt(text2, num2 + 1));
+                    stringBuffer.append(java.lang.String.instancehelper_charAt(text, i));
                 } else {
                     stringBuffer.append(( char )num);
                 }

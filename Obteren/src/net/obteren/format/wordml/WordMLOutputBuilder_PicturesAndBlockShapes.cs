@@ -235,9 +235,9 @@ namespace net.obteren.format.wordml
                     // the same element by hand.
                     graphicElem.addInnerXml(xmldoc.asXML());
                 }
-                catch (TinyException ex2)
+                catch (TinyException ex)
                 {
-                    throw new OutputLimitationException(0, "write pic:spPr", ex2);
+                    throw new OutputLimitationException(0, "write pic:spPr", ex);
                 }
             }
             else

@@ -285,10 +285,10 @@ namespace net.obteren.format.wordml
 				if ((value = c.getValue("w:line")) != null)
 				{
 					line = Integer.valueOf(value);
-					string value2;
-					if ((value2 = c.getValue("w:line-rule")) != null)
+					string ruleValue;
+					if ((ruleValue = c.getValue("w:line-rule")) != null)
 					{
-						switch (value2)
+						switch (ruleValue)
 						{
 							case "exact":
 								lineRule = Integer.valueOf(-1);
@@ -301,9 +301,9 @@ namespace net.obteren.format.wordml
 								break;
 						}
 					}
-					else if ((value2 = c.getValue("w:lineRule")) != null)
+					else if ((ruleValue = c.getValue("w:lineRule")) != null)
 					{
-						switch (value2)
+						switch (ruleValue)
 						{
 							case "exact":
 								lineRule = Integer.valueOf(-1);
@@ -317,22 +317,22 @@ namespace net.obteren.format.wordml
 						}
 					}
 				}
-				string text2 = c.getValue("w:beforeAutospacing");
-				string text3 = c.getValue("w:afterAutospacing");
+				string beforeAutospacingValue = c.getValue("w:beforeAutospacing");
+				string afterAutospacingValue = c.getValue("w:afterAutospacing");
 				Boolean beforeAutospacing = null;
 				Boolean afterAutospacing = null;
-				if (text2 != null)
+				if (beforeAutospacingValue != null)
 				{
 					// Only "1" turns autospacing on; any other present value gives false, and an
 					// absent attribute leaves it null.
-					if (text2 == "1")
+					if (beforeAutospacingValue == "1")
 						beforeAutospacing = Boolean.valueOf(true);
 					else
 						beforeAutospacing = Boolean.valueOf(false);
 				}
-				if (text3 != null)
+				if (afterAutospacingValue != null)
 				{
-					if (text3 == "1")
+					if (afterAutospacingValue == "1")
 						afterAutospacing = Boolean.valueOf(true);
 					else
 						afterAutospacing = Boolean.valueOf(false);
