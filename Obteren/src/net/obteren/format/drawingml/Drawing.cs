@@ -343,12 +343,12 @@ namespace net.obteren.format.drawingml
 							// The theme value is read as six hex digits, two per channel: "FF8000"
 							// gives R 255, G 128, B 0. Any theme value shorter than six characters
 							// throws here.
-							int num = global::java.lang.Integer.decode("0x" + global::java.lang.String.instancehelper_substring(value, 0, 2)).intValue();
-							int num2 = global::java.lang.Integer.decode("0x" + global::java.lang.String.instancehelper_substring(value, 2, 4)).intValue();
-							int num3 = global::java.lang.Integer.decode("0x" + global::java.lang.String.instancehelper_substring(value, 4, 6)).intValue();
-							color.setR(num);
-							color.setG(num2);
-							color.setB(num3);
+							int red = global::java.lang.Integer.decode("0x" + global::java.lang.String.instancehelper_substring(value, 0, 2)).intValue();
+							int green = global::java.lang.Integer.decode("0x" + global::java.lang.String.instancehelper_substring(value, 2, 4)).intValue();
+							int blue = global::java.lang.Integer.decode("0x" + global::java.lang.String.instancehelper_substring(value, 4, 6)).intValue();
+							color.setR(red);
+							color.setG(green);
+							color.setB(blue);
 						}
 					}
 					// Alpha is read even when no scheme colour was resolved, so a fill can end up
@@ -855,10 +855,10 @@ namespace net.obteren.format.drawingml
 		{
 			// The minimum trackers start at the largest long and the maximum trackers at the
 			// smallest, so the first shape with both an offset and extents sets all four.
-			long num = long.MaxValue;
-			long num2 = long.MaxValue;
-			long num3 = long.MinValue;
-			long num4 = long.MinValue;
+			long minX = long.MaxValue;
+			long minY = long.MaxValue;
+			long maxX = long.MinValue;
+			long maxY = long.MinValue;
 			// getShapes returns null when the root was not dsp:drawing or had no dsp:spTree, so
 			// this loop needs a shape tree to be present.
 			object[] shapes = getShapes();
@@ -866,11 +866,9 @@ namespace net.obteren.format.drawingml
 			{
 				return null;
 			}
-			object[] array = shapes;
-			object[] array2 = array;
-			for (int i = 0; i < array2.Length; i++)
+			for (int i = 0; i < shapes.Length; i++)
 			{
-				Shape shape = (Shape)array[i];
+				Shape shape = (Shape)shapes[i];
 				Transform2D.Offset offset = shape.getOffset();
 				Transform2D.Extents extents = shape.getExtents();
 				// Shapes missing either an offset or extents take no part in the bounds.
@@ -879,29 +877,29 @@ namespace net.obteren.format.drawingml
 					long x = offset.getX();
 					// The right edge is the offset plus the width, in the drawing's own units. For
 					// example, x 100 with cx 50 gives 150.
-					long num5 = x + extents.getCx();
-					if (num > x)
+					long right = x + extents.getCx();
+					if (minX > x)
 					{
-						num = x;
+						minX = x;
 					}
-					if (num3 < num5)
+					if (maxX < right)
 					{
-						num3 = num5;
+						maxX = right;
 					}
 					long y = offset.getY();
-					long num6 = y + extents.getCy();
-					if (num2 > y)
+					long bottom = y + extents.getCy();
+					if (minY > y)
 					{
-						num2 = y;
+						minY = y;
 					}
-					if (num4 < num6)
+					if (maxY < bottom)
 					{
-						num4 = num6;
+						maxY = bottom;
 					}
 				}
 			}
-			long cx = num + num3;
-			long cy = num2 + num4;
+			long cx = minX + maxX;
+			long cy = minY + maxY;
 			return new Transform2D.Extents(cx, cy);
 		}
 	}
