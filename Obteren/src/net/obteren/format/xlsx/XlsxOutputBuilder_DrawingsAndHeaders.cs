@@ -87,16 +87,16 @@ namespace net.obteren.format.xlsx
 			ElementPict pict2 = pict.pict;
 			// Pictures sized by a specified height or width keep their own extent. For them, and
 			// for pictures without an end cell, a one-cell anchor with an explicit ext is used.
-			int num = pict2.getTag() != null && pict2.getTag().containsAttribute("image-size") && (object.Equals(pict2.getTag().getAttribute("image-size"), "specified-height") || object.Equals(pict2.getTag().getAttribute("image-size"), "specified-width")) ? 1 : 0;
-			int num2 = pict2.cellTo != null && num == 0 ? 0 : 1;
-			ITinyWriteElement tinyWriteElement = (num2 != 0) ? parent.addElement("xdr:oneCellAnchor") : parent.addElement("xdr:twoCellAnchor");
+			int sizeSpecified = pict2.getTag() != null && pict2.getTag().containsAttribute("image-size") && (object.Equals(pict2.getTag().getAttribute("image-size"), "specified-height") || object.Equals(pict2.getTag().getAttribute("image-size"), "specified-width")) ? 1 : 0;
+			int useOneCellAnchor = pict2.cellTo != null && sizeSpecified == 0 ? 0 : 1;
+			ITinyWriteElement tinyWriteElement = (useOneCellAnchor != 0) ? parent.addElement("xdr:oneCellAnchor") : parent.addElement("xdr:twoCellAnchor");
 			ITinyWriteElement element = tinyWriteElement.addElement("xdr:from");
 			element.addElement("xdr:col").setText(new StringBuilder().append("").append(pict.cellFrom.getX()).ToString());
 			element.addElement("xdr:colOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(pict2.getLeft())).ToString());
 			element.addElement("xdr:row").setText(new StringBuilder().append("").append(pict.cellFrom.getY()).ToString());
 			element.addElement("xdr:rowOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(pict2.getTop())).ToString());
 			ITinyWriteElement tinyWriteElement2;
-			if (num2 == 0)
+			if (useOneCellAnchor == 0)
 			{
 				tinyWriteElement2 = tinyWriteElement.addElement("xdr:to");
 				// The end cell is the start cell plus the picture's original span in cells. For
@@ -106,7 +106,7 @@ namespace net.obteren.format.xlsx
 				tinyWriteElement2.addElement("xdr:row").setText(new StringBuilder().append("").append(pict.cellFrom.getY() + (pict2.cellTo.getY() - pict2.cellFrom.getY())).ToString());
 				tinyWriteElement2.addElement("xdr:rowOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(pict2.offsetTo.getY())).ToString());
 			}
-			if (num2 != 0)
+			if (useOneCellAnchor != 0)
 			{
 				tinyWriteElement.addElement("xdr:ext").addAttribute("cx", new StringBuilder().append("").append(Convert.twipsToEmu(pict2.getWidth())).ToString()).addAttribute("cy", new StringBuilder().append("").append(Convert.twipsToEmu(pict2.getHeight())).ToString());
 			}
@@ -158,24 +158,24 @@ namespace net.obteren.format.xlsx
 				// extent plus both crop edges. For example, left 100, width 800 and right 100 give
 				// 1000, so a left crop of 100 becomes 100*100000/1000 = 10000, or 10% in
 				// thousandths of a percent.
-				float num3 = (float)((float)(crop.getLeft() + (float)extent.getWidth()) + crop.getRight());
-				float num4 = (float)((float)(crop.getTop() + (float)extent.getHeight()) + crop.getBottom());
+				float uncroppedWidth = (float)((float)(crop.getLeft() + (float)extent.getWidth()) + crop.getRight());
+				float uncroppedHeight = (float)((float)(crop.getTop() + (float)extent.getHeight()) + crop.getBottom());
 				tinyWriteElement2 = element4.addElement("a:srcRect");
 				if (crop.isLeftSet())
 				{
-					tinyWriteElement2.addAttribute("l", new StringBuilder().append("").append((int)((float)(crop.getLeft() * 100000f) / num3)).ToString());
+					tinyWriteElement2.addAttribute("l", new StringBuilder().append("").append((int)((float)(crop.getLeft() * 100000f) / uncroppedWidth)).ToString());
 				}
 				if (crop.isTopSet())
 				{
-					tinyWriteElement2.addAttribute("t", new StringBuilder().append("").append((int)((float)(crop.getTop() * 100000f) / num4)).ToString());
+					tinyWriteElement2.addAttribute("t", new StringBuilder().append("").append((int)((float)(crop.getTop() * 100000f) / uncroppedHeight)).ToString());
 				}
 				if (crop.isRightSet())
 				{
-					tinyWriteElement2.addAttribute("r", new StringBuilder().append("").append((int)((float)(crop.getRight() * 100000f) / num3)).ToString());
+					tinyWriteElement2.addAttribute("r", new StringBuilder().append("").append((int)((float)(crop.getRight() * 100000f) / uncroppedWidth)).ToString());
 				}
 				if (crop.isBottomSet())
 				{
-					tinyWriteElement2.addAttribute("b", new StringBuilder().append("").append((int)((float)(crop.getBottom() * 100000f) / num4)).ToString());
+					tinyWriteElement2.addAttribute("b", new StringBuilder().append("").append((int)((float)(crop.getBottom() * 100000f) / uncroppedHeight)).ToString());
 				}
 			}
 			if (pict2.getStretch() != null)
@@ -190,24 +190,24 @@ namespace net.obteren.format.xlsx
 						// The fill rectangle uses the same uncropped base as the crop. This reads
 						// getCrop() without a null check, so it expects a crop to be present
 						// whenever a fill rectangle is set.
-						float num5 = pict2.getWidth() + pict2.getCrop().getLeft() + pict2.getCrop().getRight();
-						float num6 = pict2.getHeight() + pict2.getCrop().getTop() + pict2.getCrop().getBottom();
+						float fillBaseWidth = pict2.getWidth() + pict2.getCrop().getLeft() + pict2.getCrop().getRight();
+						float fillBaseHeight = pict2.getHeight() + pict2.getCrop().getTop() + pict2.getCrop().getBottom();
 						ITinyWriteElement tinyWriteElement9 = tinyWriteElement2.addElement("a:fillRect");
 						if (fillRect.isLeftSet())
 						{
-							tinyWriteElement9.addAttribute("l", new StringBuilder().append("").append((int)((float)(fillRect.getLeft() * 100000f) / num5)).ToString());
+							tinyWriteElement9.addAttribute("l", new StringBuilder().append("").append((int)((float)(fillRect.getLeft() * 100000f) / fillBaseWidth)).ToString());
 						}
 						if (fillRect.isTopSet())
 						{
-							tinyWriteElement9.addAttribute("t", new StringBuilder().append("").append((int)((float)(fillRect.getTop() * 100000f) / num6)).ToString());
+							tinyWriteElement9.addAttribute("t", new StringBuilder().append("").append((int)((float)(fillRect.getTop() * 100000f) / fillBaseHeight)).ToString());
 						}
 						if (fillRect.isRightSet())
 						{
-							tinyWriteElement9.addAttribute("r", new StringBuilder().append("").append((int)((float)(fillRect.getRight() * 100000f) / num5)).ToString());
+							tinyWriteElement9.addAttribute("r", new StringBuilder().append("").append((int)((float)(fillRect.getRight() * 100000f) / fillBaseWidth)).ToString());
 						}
 						if (fillRect.isBottomSet())
 						{
-							tinyWriteElement9.addAttribute("b", new StringBuilder().append("").append((int)((float)(fillRect.getBottom() * 100000f) / num6)).ToString());
+							tinyWriteElement9.addAttribute("b", new StringBuilder().append("").append((int)((float)(fillRect.getBottom() * 100000f) / fillBaseHeight)).ToString());
 						}
 					}
 					else
@@ -270,19 +270,19 @@ namespace net.obteren.format.xlsx
 				// The difference between the new and the stored start row is kept so the "to"
 				// corner can be moved by the same amount. This keeps the drawing's size in cells
 				// unchanged.
-				int num = position.getY() - Integer.parseInt(tinyElement.getText());
+				int rowShift = position.getY() - Integer.parseInt(tinyElement.getText());
 				tinyElement.setText(Integer.toString(position.getY()));
 				tinyElement = (env.xml.TinyElement)tinyDocument.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "//xdr:from/xdr:col");
-				int num2 = position.getX() - Integer.parseInt(tinyElement.getText());
+				int colShift = position.getX() - Integer.parseInt(tinyElement.getText());
 				tinyElement.setText(Integer.toString(position.getX()));
 				tinyElement = (env.xml.TinyElement)tinyDocument.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "//xdr:to/xdr:row");
 				// One-cell anchors have no "to" element, so only the start is moved. When a "to"
 				// row exists, a "to" column is expected alongside it.
 				if (tinyElement != null)
 				{
-					tinyElement.setText(Integer.toString(Integer.parseInt(tinyElement.getText()) + num));
+					tinyElement.setText(Integer.toString(Integer.parseInt(tinyElement.getText()) + rowShift));
 					tinyElement = (env.xml.TinyElement)tinyDocument.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "//xdr:to/xdr:col");
-					tinyElement.setText(Integer.toString(Integer.parseInt(tinyElement.getText()) + num2));
+					tinyElement.setText(Integer.toString(Integer.parseInt(tinyElement.getText()) + colShift));
 				}
 				return tinyDocument.buildString(false);
 			}
@@ -307,16 +307,16 @@ namespace net.obteren.format.xlsx
 				// This works like adjustAnchorPosition, but the start and end are read from x:from
 				// and x:to in the spreadsheet namespace. Both corners must be present here,
 				// because a missing one fails on null.
-				int num = pict.cellFrom.getY() - Integer.parseInt(tinyElement2.getText());
+				int rowShift = pict.cellFrom.getY() - Integer.parseInt(tinyElement2.getText());
 				tinyElement2.setText(Integer.toString(pict.cellFrom.getY()));
 				tinyElement2 = (env.xml.TinyElement)tinyElement.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "xdr:col");
-				int num2 = pict.cellFrom.getX() - Integer.parseInt(tinyElement2.getText());
+				int colShift = pict.cellFrom.getX() - Integer.parseInt(tinyElement2.getText());
 				tinyElement2.setText(Integer.toString(pict.cellFrom.getX()));
 				env.xml.TinyElement tinyElement3 = (env.xml.TinyElement)tinyDocument.selectSingleNode("x", "http://schemas.openxmlformats.org/spreadsheetml/2006/main", "//x:to");
 				tinyElement2 = (env.xml.TinyElement)tinyElement3.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "xdr:row");
-				tinyElement2.setText(Integer.toString(Integer.parseInt(tinyElement2.getText()) + num));
+				tinyElement2.setText(Integer.toString(Integer.parseInt(tinyElement2.getText()) + rowShift));
 				tinyElement2 = (env.xml.TinyElement)tinyElement3.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "xdr:col");
-				tinyElement2.setText(Integer.toString(Integer.parseInt(tinyElement2.getText()) + num2));
+				tinyElement2.setText(Integer.toString(Integer.parseInt(tinyElement2.getText()) + colShift));
 				parent.addInnerXml(tinyDocument.buildString(false));
 			}
 			catch (env.xml.TinyException ex)

@@ -260,17 +260,17 @@ namespace net.obteren.format.xlsx
         string cellRange = attrs.getValue("ref");
         string rangeEnd = java.lang.String.instancehelper_substring(cellRange, java.lang.String.instancehelper_indexOf(cellRange, ":") + 1, java.lang.String.instancehelper_length(cellRange));
         string rangeStart = java.lang.String.instancehelper_substring(cellRange, 0, java.lang.String.instancehelper_indexOf(cellRange, ":"));
-        string str1 = attrs.getValue("headerRowCount");
+        string headerRowCount = attrs.getValue("headerRowCount");
         java.lang.Boolean headerRow = null;
         java.lang.Boolean totalsRow = null;
         // Only a missing headerRowCount sets the header flag to true. Any present value, including
         // "0", leaves it null, which means unspecified.
-        if (str1 == null)
+        if (headerRowCount == null)
           headerRow = java.lang.Boolean.valueOf(true);
-        string str2 = attrs.getValue("totalsRowCount");
+        string totalsRowCount = attrs.getValue("totalsRowCount");
         // A totalsRowCount greater than zero marks a totals row. Zero or a missing value leaves it
         // null.
-        if (str2 != null && java.lang.Integer.parseInt(str2) > 0)
+        if (totalsRowCount != null && java.lang.Integer.parseInt(totalsRowCount) > 0)
           totalsRow = java.lang.Boolean.valueOf(true);
         PointInt cell = net.obteren.util.ExcelReference.Cell.ConvertToCellPosition(rangeStart);
         PointInt cellPosition = net.obteren.util.ExcelReference.Cell.ConvertToCellPosition(rangeEnd);
@@ -376,18 +376,18 @@ namespace net.obteren.format.xlsx
         java.lang.Boolean showColumnStripes = null;
         // Each flag stays null when its attribute is missing, so "not stated" can be told apart
         // from false when overrides are merged.
-        string str1 = attrs.getValue("showFirstColumn");
-        if (str1 != null)
-          showFirstColumn = java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(str1));
-        string str2 = attrs.getValue("showLastColumn");
-        if (str2 != null)
-          showLastColumn = java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(str2));
-        string str3 = attrs.getValue("showRowStripes");
-        if (str3 != null)
-          showRowStripes = java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(str3));
-        string str4 = attrs.getValue("showColumnStripes");
-        if (str4 != null)
-          showColumnStripes = java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(str4));
+        string firstColumnValue = attrs.getValue("showFirstColumn");
+        if (firstColumnValue != null)
+          showFirstColumn = java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(firstColumnValue));
+        string lastColumnValue = attrs.getValue("showLastColumn");
+        if (lastColumnValue != null)
+          showLastColumn = java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(lastColumnValue));
+        string rowStripesValue = attrs.getValue("showRowStripes");
+        if (rowStripesValue != null)
+          showRowStripes = java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(rowStripesValue));
+        string columnStripesValue = attrs.getValue("showColumnStripes");
+        if (columnStripesValue != null)
+          showColumnStripes = java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(columnStripesValue));
         string styleName = attrs.getValue("name");
         // When props already exist from the table range, the show flags and name are merged into a
         // copy of them. The two null arguments leave those settings unchanged.
