@@ -30,41 +30,41 @@ namespace net.obteren.format.drawingml
 				TinyElement tinyElement = (TinyElement)tinyDocument.selectSingleNode(prefix, @namespace, xpath);
 				if (tinyElement != null)
 				{
-					string text = tinyElement.getAttribute("id");
+					string oldId = tinyElement.getAttribute("id");
 					// With no id attribute, numbering starts at 1.
-					int num = 1;
-					if (!StringUtils.isNullOrEmpty(text))
+					int idNumber = 1;
+					if (!StringUtils.isNullOrEmpty(oldId))
 					{
-						num = java.lang.Integer.parseInt(text);
+						idNumber = java.lang.Integer.parseInt(oldId);
 					}
 
 					// The new id is one above the highest id already in use, or the element's own
 					// id when that is higher.
 					for (java.util.Iterator enumerator = mapObjectId.keySet().iterator(); enumerator.hasNext(); )
 					{
-						java.lang.Integer num2 = (java.lang.Integer)enumerator.next();
-						num = Math.Max(num, num2.intValue() + 1);
+						java.lang.Integer usedId = (java.lang.Integer)enumerator.next();
+						idNumber = Math.Max(idNumber, usedId.intValue() + 1);
 					}
 
 					// Maps the new id to the original one; an absent or empty original id makes
 					// Integer.valueOf throw.
-					mapObjectId.put(java.lang.Integer.valueOf(num), java.lang.Integer.valueOf(text));
-					string text2 = java.lang.Integer.toString(num);
-					tinyElement.addAttribute("id", text2);
-					int num3 = 1;
-					string prefix2 = "Diagram ";
+					mapObjectId.put(java.lang.Integer.valueOf(idNumber), java.lang.Integer.valueOf(oldId));
+					string newId = java.lang.Integer.toString(idNumber);
+					tinyElement.addAttribute("id", newId);
+					int nameNumber = 1;
+					string namePrefix = "Diagram ";
 					string attribute = tinyElement.getAttribute("name");
 					if (!StringUtils.isNullOrEmpty(attribute))
 					{
 						// A name such as "Diagram 3" is split into its prefix "Diagram " and the
 						// number 3; a name whose last word is not a number keeps the defaults.
-						int num4 = attribute.LastIndexOf(' ');
-						if (num4 != -1)
+						int lastSpace = attribute.LastIndexOf(' ');
+						if (lastSpace != -1)
 						{
 							try
 							{
-								num3 = java.lang.Integer.parseInt(attribute.Substring(num4 + 1));
-								prefix2 = attribute.Substring(0, num4).Trim() + " ";
+								nameNumber = java.lang.Integer.parseInt(attribute.Substring(lastSpace + 1));
+								namePrefix = attribute.Substring(0, lastSpace).Trim() + " ";
 							}
 							catch (java.lang.NumberFormatException)
 							{
@@ -75,23 +75,23 @@ namespace net.obteren.format.drawingml
 
 					for (java.util.Iterator enumerator2 = idName.iterator(); enumerator2.hasNext(); )
 					{
-						java.lang.Integer num5 = (java.lang.Integer)enumerator2.next();
-						num3 = Math.Max(num3, num5.intValue() + 1);
+						java.lang.Integer usedNumber = (java.lang.Integer)enumerator2.next();
+						nameNumber = Math.Max(nameNumber, usedNumber.intValue() + 1);
 					}
 
-					idName.add(java.lang.Integer.valueOf(num3));
-					tinyElement.addAttribute("name", prefix2 + num3);
+					idName.add(java.lang.Integer.valueOf(nameNumber));
+					tinyElement.addAttribute("name", namePrefix + nameNumber);
 					// When the id changed, the shape references that end with the old id are
 					// rewritten to the new one, and the creation id gets a fresh GUID.
-					if (!text.Equals(text2))
+					if (!oldId.Equals(newId))
 					{
 						tinyElement = (TinyElement)tinyDocument.selectSingleNode("a14", "http://schemas.microsoft.com/office/drawing/2010/main", "//a14:compatExt");
 						if (tinyElement != null)
 						{
 							string attribute2 = tinyElement.getAttribute("spid");
-							if (attribute2 != null && attribute2.EndsWith(text))
+							if (attribute2 != null && attribute2.EndsWith(oldId))
 							{
-								tinyElement.addAttribute("spid", attribute2.Substring(0, attribute2.Length - text.Length) + text2);
+								tinyElement.addAttribute("spid", attribute2.Substring(0, attribute2.Length - oldId.Length) + newId);
 							}
 						}
 						tinyElement = (TinyElement)tinyDocument.selectSingleNode("a16", "http://schemas.microsoft.com/office/drawing/2014/main", "//a16:creationId");
@@ -107,38 +107,38 @@ namespace net.obteren.format.drawingml
 					// dgm:relIds must exist once drawing files are present, because the attribute
 					// writes below assume a non-null element.
 					tinyElement = (TinyElement)tinyDocument.selectSingleNode("dgm", "http://schemas.openxmlformats.org/drawingml/2006/diagram", "//dgm:relIds");
-					int num6 = -1;
+					int fileIndex = -1;
 					while (drawingFiles.hasNext())
 					{
-						num6++;
-						net.obteren.env.TRAP.trap(num6 > 0);
+						fileIndex++;
+						net.obteren.env.TRAP.trap(fileIndex > 0);
 						ElementDrawing.DrawingFile drawingFile = (ElementDrawing.DrawingFile)drawingFiles.next();
 						string filename = drawingFile.getFilename();
-						string text3 = (string)rIdList.get(num6);
-						int num7 = filename.LastIndexOf('.');
-						int num8 = filename.LastIndexOf('/');
+						string relId = (string)rIdList.get(fileIndex);
+						int extStart = filename.LastIndexOf('.');
+						int lastSlash = filename.LastIndexOf('/');
 						string st = "";
 						// Each part type records its relationship id on the matching relIds
 						// attribute; the drawing part has no attribute there.
 						if (drawingFile.getType().EndsWith("diagramData"))
 						{
 							st = "data";
-							tinyElement.addAttribute("r:dm", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", text3);
+							tinyElement.addAttribute("r:dm", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", relId);
 						}
 						else if (drawingFile.getType().EndsWith("diagramLayout"))
 						{
 							st = "layout";
-							tinyElement.addAttribute("r:lo", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", text3);
+							tinyElement.addAttribute("r:lo", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", relId);
 						}
 						else if (drawingFile.getType().EndsWith("diagramQuickStyle"))
 						{
 							st = "quickStyle";
-							tinyElement.addAttribute("r:qs", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", text3);
+							tinyElement.addAttribute("r:qs", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", relId);
 						}
 						else if (drawingFile.getType().EndsWith("diagramColors"))
 						{
 							st = "colors";
-							tinyElement.addAttribute("r:cs", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", text3);
+							tinyElement.addAttribute("r:cs", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", relId);
 						}
 						else if (drawingFile.getType().EndsWith("diagramDrawing"))
 						{
@@ -148,22 +148,22 @@ namespace net.obteren.format.drawingml
 						// folder and extension: "diagrams/data1.xml" with number 4 becomes
 						// "diagrams/data4.xml". The filename needs an extension, otherwise the
 						// substring call throws.
-						filename = filename.Substring(0, num8 + 1) + st + num3 + filename.Substring(num7);
+						filename = filename.Substring(0, lastSlash + 1) + st + nameNumber + filename.Substring(extStart);
 						drawingFile.setFilename(filename);
-						drawingFile.setId(text3);
+						drawingFile.setId(relId);
 					}
 					element.setXmlDrawing(tinyDocument.buildString(false));
 				}
 			}
-			catch (TinyException ex3)
+			catch (TinyException ex)
 			{
 				net.obteren.env.TRAP.trap();
-				throw new java.lang.RuntimeException(ex3.getMessage());
+				throw new java.lang.RuntimeException(ex.getMessage());
 			}
-			catch (java.io.UnsupportedEncodingException ex4)
+			catch (java.io.UnsupportedEncodingException ex)
 			{
 				net.obteren.env.TRAP.trap();
-				throw new java.lang.RuntimeException(ex4.getMessage());
+				throw new java.lang.RuntimeException(ex.getMessage());
 			}
 		}
 	}
