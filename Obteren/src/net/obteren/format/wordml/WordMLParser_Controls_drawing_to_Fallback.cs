@@ -52,22 +52,19 @@ namespace net.obteren.format.wordml
 				}
 				try
 				{
-					bool flag2 = blockItem.isChart();
-					if (flag2)
+					if (blockItem.isChart())
 					{
 						this.endChart(wordMLParser, blockItem.chartOn);
 					}
 					else
 					{
-						bool flag3 = blockItem.isDrawing();
-						if (flag3)
+						if (blockItem.isDrawing())
 						{
 							this.endDrawing(wordMLParser, blockItem.drawingOn);
 						}
 						else
 						{
-							bool flag4 = blockItem.shapeOn != null;
-							if (flag4)
+							if (blockItem.shapeOn != null)
 							{
 								// The open fragment is closed before the shape is added to the
 								// paragraph.
@@ -79,8 +76,7 @@ namespace net.obteren.format.wordml
 								WordMLParser.getFragment(wordMLParser).closeFragment();
 								// Only a picture that passes isLegit is added. Otherwise the
 								// picture is dropped, but line 81 still runs.
-								bool flag5 = blockItem.pictOn.isLegit();
-								if (flag5)
+								if (blockItem.pictOn.isLegit())
 								{
 									WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(wordMLParser)).add(blockItem.pictOn);
 								}
@@ -90,17 +86,17 @@ namespace net.obteren.format.wordml
 					// This runs after every branch above has finished adding its content.
 					WordMLParser.popBlock(wordMLParser);
 				}
-				catch (IOException ex3)
+				catch (IOException ex)
 				{
 					string stackPath = wordMLParser.getStackPath();
 					int paraAt = WordMLParser.getLineNumber(wordMLParser);
-					throw new TemplateParseException(ex3, 2, stackPath, paraAt);
+					throw new TemplateParseException(ex, 2, stackPath, paraAt);
 				}
-				catch (TagException ex3)
+				catch (TagException ex)
 				{
 					string stackPath = wordMLParser.getStackPath();
 					int paraAt = WordMLParser.getLineNumber(wordMLParser);
-					throw new TemplateParseException(ex3, 2, stackPath, paraAt);
+					throw new TemplateParseException(ex, 2, stackPath, paraAt);
 				}
 			}
 		}
@@ -130,8 +126,7 @@ namespace net.obteren.format.wordml
 				{
 					// Turning double strike off clears the value only when it is currently 2. This
 					// way a strike-through of another kind set by another element is kept.
-					bool flag2 = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).getStrikeThrough() != null && WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).getStrikeThrough().intValue() == 2;
-					if (flag2)
+					if (WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).getStrikeThrough() != null && WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).getStrikeThrough().intValue() == 2)
 					{
 						WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setStrikeThrough(Integer.valueOf(0));
 					}
@@ -266,13 +261,13 @@ namespace net.obteren.format.wordml
 					EmbeddedFont embedFont = wordMLParser.getEmbedFont(value);
 					embedFont.setFontKey(value2);
 					byte[] data = embedFont.getData();
-					string text2 = WordMLParser.getFontOn(wordMLParser).getName();
+					string fontName = WordMLParser.getFontOn(wordMLParser).getName();
 					try
 					{
-						BaseFont fontFromObfuBytes = DeObfuFontUtils.getFontFromObfuBytes(data, value2, text2 + ".ttf");
+						BaseFont fontFromObfuBytes = DeObfuFontUtils.getFontFromObfuBytes(data, value2, fontName + ".ttf");
 						// Fonts are registered in the header under "name:style", so each style of
 						// one family gets its own entry.
-						wordMLParser.doc.getHeader().addEmbedFont(text2 + ":" + this.getFontStyle(), fontFromObfuBytes);
+						wordMLParser.doc.getHeader().addEmbedFont(fontName + ":" + this.getFontStyle(), fontFromObfuBytes);
 						// The font is marked as embedded only after it loads and registers.
 						this.setFontEmbedded(wordMLParser, embedFont);
 					}
@@ -282,7 +277,7 @@ namespace net.obteren.format.wordml
 						// That variant is not marked as embedded.
 						WordMLParser.getLogger().error(string.Format("Error parsing embedded font [{0}].", new object[]
 						{
-							text2
+							fontName
 						}));
 					}
 				}
@@ -306,8 +301,8 @@ namespace net.obteren.format.wordml
 				if (flag)
 				{
 					// Any w:val other than "off", "0" or "false" turns emboss on.
-					bool flag2 = (value.Equals("off") || value.Equals("0") || value.Equals("false")) ? false : true;
-					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setEmboss(new ToggleProp(flag2));
+					bool on = (value.Equals("off") || value.Equals("0") || value.Equals("false")) ? false : true;
+					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setEmboss(new ToggleProp(on));
 				}
 				else
 				{
@@ -364,9 +359,9 @@ namespace net.obteren.format.wordml
 				{
 					// cx and cy are parsed as integers before conversion. A non-numeric or missing
 					// value throws here.
-					int num = Convert.emuToTwips(Integer.valueOf(officeMLAttributes.getValue("cx")).intValue());
-					int num2 = Convert.emuToTwips(Integer.valueOf(officeMLAttributes.getValue("cy")).intValue());
-					elementBlock.setExtent(new ExtentProperty(Integer.valueOf(num), Integer.valueOf(num2)));
+					int width = Convert.emuToTwips(Integer.valueOf(officeMLAttributes.getValue("cx")).intValue());
+					int height = Convert.emuToTwips(Integer.valueOf(officeMLAttributes.getValue("cy")).intValue());
+					elementBlock.setExtent(new ExtentProperty(Integer.valueOf(width), Integer.valueOf(height)));
 				}
 			}
 		}

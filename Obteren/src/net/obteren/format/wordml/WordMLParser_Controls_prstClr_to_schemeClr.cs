@@ -61,8 +61,7 @@ namespace net.obteren.format.wordml
 			{
 				string value = attrs.getValue("w:val");
 				ParaStyle style = parser.doc.getHeader().getStyle(value);
-				bool flag = style == null;
-				if (flag)
+				if (style == null)
 				{
 					// An unknown style name is only logged; the paragraph keeps whatever style it
 					// had and no exception is raised, so a document referencing a missing style
@@ -71,17 +70,14 @@ namespace net.obteren.format.wordml
 				}
 				else
 				{
-					bool flag2 = WordMLParser.getCurrentStyle(parser) != null;
-					if (flag2)
+					if (WordMLParser.getCurrentStyle(parser) != null)
 					{
 						WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setStyle(style.getId());
-						bool flag3 = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)) != null;
-						if (flag3)
+						if (WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)) != null)
 						{
 							WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).assign(style.getRunProps());
 						}
-						bool flag4 = WordMLParser.getCurrentStyle(parser) == null;
-						if (flag4)
+						if (WordMLParser.getCurrentStyle(parser) == null)
 						{
 							WordMLParser.ParaStatus.getCharSave(WordMLParser.getParaStatus(parser)).assign(style.getRunProps());
 							WordMLParser.ParaStatus.getCharLast(WordMLParser.getParaStatus(parser)).assign(style.getRunProps());
@@ -125,15 +121,13 @@ namespace net.obteren.format.wordml
 				string value3 = attrs.getValue("w:relativeTo");
 				// Only "margin" and "indent" set a relative origin ('m' or 'i'); any other value,
 				// including a missing one, leaves the element's default.
-				bool flag = String.instancehelper_equals(value3, "margin");
-				if (flag)
+				if (String.instancehelper_equals(value3, "margin"))
 				{
 					elementTab.setRelativeTo('m');
 				}
 				else
 				{
-					bool flag2 = String.instancehelper_equals(value3, "indent");
-					if (flag2)
+					if (String.instancehelper_equals(value3, "indent"))
 					{
 						elementTab.setRelativeTo('i');
 					}
@@ -284,8 +278,7 @@ namespace net.obteren.format.wordml
 				bool flag = parser.onLinkTag;
 				if (!flag)
 				{
-					bool flag2 = !WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).isStyleApplied();
-					if (flag2)
+					if (!WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).isStyleApplied())
 					{
 						WordMLParser.applyParaStyle(parser);
 					}
@@ -374,8 +367,7 @@ namespace net.obteren.format.wordml
 				string value = attrs.getValue("w:type");
 				// Cell spacing is only read for type "dxa"; any other type traps. The width is
 				// parsed as a float and truncated toward zero, so "10.9" becomes 10.
-				bool flag = !String.instancehelper_equals("dxa", value);
-				if (flag)
+				if (!String.instancehelper_equals("dxa", value))
 				{
 					TRAP.trap();
 				}
@@ -415,14 +407,12 @@ namespace net.obteren.format.wordml
 				bool flag = parser.onLinkTag;
 				if (!flag)
 				{
-					bool flag2 = WordMLParser.getCurrentStyle(parser) != null;
-					if (flag2)
+					if (WordMLParser.getCurrentStyle(parser) != null)
 					{
 						// Inside a style definition the run-prop target depends on the first entry
 						// of getBorderStack: a TableStyle routes run props to getTableStyleOn's run props, any other
 						// style to getStyleOn's own.
-						bool flag3 = WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst() is TableStyle;
-						if (flag3)
+						if (WordMLParser.ParaStatus.getBorderStack(WordMLParser.getParaStatus(parser)).getFirst() is TableStyle)
 						{
 							WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), WordMLParser.getTableStyleOn(parser).getRunProps());
 						}
@@ -433,15 +423,13 @@ namespace net.obteren.format.wordml
 					}
 					else
 					{
-						bool flag4 = WordMLParser.getSubListOn(parser) != null;
-						if (flag4)
+						if (WordMLParser.getSubListOn(parser) != null)
 						{
 							WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), WordMLParser.getSubListOn(parser).getChar());
 						}
 						else
 						{
-							bool flag5 = WordMLParser.isInDocDefaults(parser);
-							if (flag5)
+							if (WordMLParser.isInDocDefaults(parser))
 							{
 								WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), parser.getDocument().getHeader().getCharProps());
 							}
@@ -450,8 +438,7 @@ namespace net.obteren.format.wordml
 								// Outside any style, a fresh ElementChar is only created when getInParaProps
 								// reports false; otherwise the existing run-prop target is kept,
 								// and the flag set next marks that run props were seen.
-								bool flag6 = !WordMLParser.ParaStatus.getInParaProps(WordMLParser.getParaStatus(parser));
-								if (flag6)
+								if (!WordMLParser.ParaStatus.getInParaProps(WordMLParser.getParaStatus(parser)))
 								{
 									WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), new ElementChar());
 								}
@@ -473,39 +460,33 @@ namespace net.obteren.format.wordml
 			})]
 			internal override void endElement(WordMLParser parser, string name)
 			{
-				bool flag = parser.onLinkTag;
-				if (!flag)
+				if (!parser.onLinkTag)
 				{
 					// rPr end: pending font attributes stored by rFontsControl are applied first
 					// and then cleared, so they are applied once and do not leak into the next
 					// run.
-					bool flag2 = WordMLParser.ParaStatus.getFontThemeAttrs(WordMLParser.getParaStatus(parser)) != null;
-					if (flag2)
+					if (WordMLParser.ParaStatus.getFontThemeAttrs(WordMLParser.getParaStatus(parser)) != null)
 					{
 						WordMLParser.readRunFonts(parser, WordMLParser.ParaStatus.getFontThemeAttrs(WordMLParser.getParaStatus(parser)));
 						WordMLParser.ParaStatus.setFontThemeAttrs(WordMLParser.getParaStatus(parser), null);
 					}
 					// Inside a style or getSubListOn context the run-prop target is dropped, so later run
 					// elements do not write into the style's run props.
-					bool flag3 = WordMLParser.getCurrentStyle(parser) != null || WordMLParser.getSubListOn(parser) != null;
-					if (flag3)
+					if (WordMLParser.getCurrentStyle(parser) != null || WordMLParser.getSubListOn(parser) != null)
 					{
 						WordMLParser.ParaStatus.setCharOn(WordMLParser.getParaStatus(parser), null);
 					}
 					else
 					{
-						bool flag4 = WordMLParser.isInDocDefaults(parser);
-						if (!flag4)
+						if (!WordMLParser.isInDocDefaults(parser))
 						{
-							bool flag5 = !WordMLParser.ParaStatus.getInParaProps(WordMLParser.getParaStatus(parser));
-							if (flag5)
+							if (!WordMLParser.ParaStatus.getInParaProps(WordMLParser.getParaStatus(parser)))
 							{
 								WordMLParser.setInText(parser, false);
 							}
 							// When a field is open, its run props take a copy of the run props
 							// just closed, so field results keep the run's formatting.
-							bool flag6 = WordMLParser.FieldStatus.getFieldCharFormatting(WordMLParser.getFieldStatusOn(parser)) != null;
-							if (flag6)
+							if (WordMLParser.FieldStatus.getFieldCharFormatting(WordMLParser.getFieldStatusOn(parser)) != null)
 							{
 								WordMLParser.FieldStatus.getFieldCharFormatting(WordMLParser.getFieldStatusOn(parser)).assign(WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)));
 							}
@@ -549,8 +530,7 @@ namespace net.obteren.format.wordml
 				// rPrDefault end: when the document defaults give no size, both font size and
 				// complex-script size fall back to 20, applied together so they never differ by
 				// default.
-				bool flag = charProps.getFontSize() == null;
-				if (flag)
+				if (charProps.getFontSize() == null)
 				{
 					charProps.setFontSize(Integer.valueOf(20));
 					charProps.setFontSizeCs(Integer.valueOf(20));
@@ -584,8 +564,7 @@ namespace net.obteren.format.wordml
 				string value = attrs.getValue("w:val");
 				// Character spacing is set only for a non-empty val; an empty value leaves spacing
 				// unchanged, while a non-integer one throws from parseInt.
-				bool flag = value != null && String.instancehelper_length(value) > 0;
-				if (flag)
+				if (value != null && String.instancehelper_length(value) > 0)
 				{
 					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setSpacing(Integer.valueOf(Integer.parseInt(value)));
 				}
@@ -616,8 +595,7 @@ namespace net.obteren.format.wordml
 				ParaStyle style = parser.doc.getHeader().getStyle(value);
 				// An unknown character style name is ignored silently, unlike paragraph styles,
 				// which log a warning.
-				bool flag = style != null;
-				if (flag)
+				if (style != null)
 				{
 					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setStyle(style.getId());
 				}
@@ -646,8 +624,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
 			{
 				string value = attrs.getValue("w:val");
-				bool flag = value != null;
-				if (flag)
+				if (value != null)
 				{
 					// rtl is a toggle and ltr its inverse: an off value ("off", "0", "false") sets ltr
 					// to true, any other val sets it to false, and so does a missing val.

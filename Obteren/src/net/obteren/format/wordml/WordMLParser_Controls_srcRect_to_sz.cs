@@ -144,8 +144,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
 			{
 				string value = officeMLAttributes.getValue("color");
-				bool flag = value != null && value.Length > 0;
-				if (flag)
+				if (value != null && value.Length > 0)
 				{
 					TRAP.trap();
 					// The border is replaced with a modified copy rather than changed in place, so
@@ -153,14 +152,12 @@ namespace net.obteren.format.wordml
 					WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(null, null, new ColorProperty(value), null, null, null);
 				}
 				value = officeMLAttributes.getValue("dashstyle");
-				bool flag2 = value != null && value.Length > 0;
-				if (flag2)
+				if (value != null && value.Length > 0)
 				{
 					// "solid" is tested before the substring checks; otherwise a dashed or dotted
 					// style is classified by whether its name contains "dash", which is tested
 					// before "dot".
-					bool flag3 = value.Equals("solid");
-					if (flag3)
+					if (value.Equals("solid"))
 					{
 						// Only the first argument changes; the null arguments leave the other
 						// border properties as they were in the copy.
@@ -168,15 +165,13 @@ namespace net.obteren.format.wordml
 					}
 					else
 					{
-						bool flag4 = value.Contains("dash");
-						if (flag4)
+						if (value.Contains("dash"))
 						{
 							WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(5), null, null);
 						}
 						else
 						{
-							bool flag5 = value.Contains("dot");
-							if (flag5)
+							if (value.Contains("dot"))
 							{
 								WordMLParser.getBlockItem(wordMLParser).blockOn.border = WordMLParser.getBlockItem(wordMLParser).blockOn.border.dupWithOverrides(Integer.valueOf(4), null, null);
 							}
@@ -394,8 +389,7 @@ namespace net.obteren.format.wordml
 				// The font is looked up in the document header first and only created when it is
 				// not already registered, so repeated symbols in one font reuse one entry.
 				FontAttributes fontAttributes = wordMLParser.doc.getHeader().getFont(value);
-				bool flag = fontAttributes == null;
-				if (flag)
+				if (fontAttributes == null)
 				{
 					fontAttributes = WordMLParser.createFont(wordMLParser, value);
 				}
@@ -406,11 +400,11 @@ namespace net.obteren.format.wordml
 				int value2 = Integer.parseInt(officeMLAttributes.getValue("w:char"), 16);
 				// The code point is cast straight to a single UTF-16 char, so a value above 0xFFFF
 				// is truncated to its low 16 bits rather than becoming a surrogate pair.
-				string text2 = ((char)value2).ToString();
-				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(wordMLParser)).add(new ElementText(text2));
+				string symbol = ((char)value2).ToString();
+				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(wordMLParser)).add(new ElementText(symbol));
 				// The charset is worked out from the inserted character itself, after the text
 				// element is added, so the region matches the symbol rather than earlier run text.
-				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setCharset(WordMLParser.calculateFontRegion(text2, WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser))));
+				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setCharset(WordMLParser.calculateFontRegion(symbol, WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser))));
 			}
 
 			[LineNumberTable(5269)]
@@ -498,38 +492,37 @@ namespace net.obteren.format.wordml
 				bool flag = value2 != null;
 				if (flag)
 				{
-					int num3;
+					int styleType;
 					switch (value2)
 					{
 					case "paragraph":
-						num3 = 1;
+						styleType = 1;
 						break;
 					case "character":
-						num3 = 2;
+						styleType = 2;
 						break;
 					case "table":
-						num3 = 3;
+						styleType = 3;
 						break;
 					case "list":
 					// "list" and "numbering" are treated as the same style type.
 					case "numbering":
-						num3 = 4;
+						styleType = 4;
 						break;
 					default:
 						// Any unrecognised style type is imported as a paragraph style (type 1).
 						TRAP.trap();
-						num3 = 1;
+						styleType = 1;
 						break;
 					}
 					// addImportStyle may return an id different from w:styleId, so the returned
 					// value replaces the raw one before the style is looked up again.
-					value = wordMLParser.doc.getHeader().addImportStyle(ParaStyle.createStyle(wordMLParser.doc, value, num3));
+					value = wordMLParser.doc.getHeader().addImportStyle(ParaStyle.createStyle(wordMLParser.doc, value, styleType));
 					WordMLParser.setCurrentStyle(wordMLParser, wordMLParser.doc.getHeader().getStyle(value));
 					value2 = officeMLAttributes.getValue("w:default");
 					// The default flag is only honoured when present, non-empty and on; a missing
 					// attribute leaves the style's default setting untouched.
-					bool flag12 = value2 != null && value2.Length > 0 && WordMLParser.isOnValue(value2);
-					if (flag12)
+					if (value2 != null && value2.Length > 0 && WordMLParser.isOnValue(value2))
 					{
 						WordMLParser.getCurrentStyle(wordMLParser).setDefaultStyle(true);
 					}
@@ -539,8 +532,7 @@ namespace net.obteren.format.wordml
 					// Without a w:type a paragraph style is created, the type's default, unless a
 					// style is already current; then the id is applied to it.
 					TRAP.trap();
-					bool flag14 = WordMLParser.getCurrentStyle(wordMLParser) == null;
-					if (flag14)
+					if (WordMLParser.getCurrentStyle(wordMLParser) == null)
 					{
 						value = wordMLParser.doc.getHeader().addImportStyle(ParaStyle.createStyle(wordMLParser.doc, value, 1));
 						WordMLParser.setCurrentStyle(wordMLParser, wordMLParser.doc.getHeader().getStyle(value));
@@ -551,8 +543,7 @@ namespace net.obteren.format.wordml
 					}
 				}
 				value2 = officeMLAttributes.getValue("w:customStyle");
-				bool flag13 = value2 != null;
-				if (flag13)
+				if (value2 != null)
 				{
 					// Only "1" or "true" mark the style as custom; any other value present, such
 					// as "0", clears it.
@@ -747,15 +738,13 @@ namespace net.obteren.format.wordml
 					if (!flag)
 					{
 						((ParaSubList)entry.getValue()).setStyle(style.getId());
-						bool flag2 = style.getParaProps().getListIndex() != null;
-						if (flag2)
+						if (style.getParaProps().getListIndex() != null)
 						{
 							// When the linked style itself carries a list index, that list is
 							// marked as an outline; a style with no list index, or an index with
 							// no list, changes nothing further.
 							ParaList listByIndex = wordMLParser.doc.getHeader().getListByIndex(style.getParaProps().getListIndex().getIndex());
-							bool flag3 = listByIndex != null;
-							if (flag3)
+							if (listByIndex != null)
 							{
 								listByIndex.setOutline(true);
 							}
@@ -843,11 +832,11 @@ namespace net.obteren.format.wordml
 				159,
 				24
 			})]
-			internal override void addText(WordMLParser wordMLParser, string text, string text2)
+			internal override void addText(WordMLParser wordMLParser, string name, string text)
 			{
 				// Text may arrive in several pieces, so each piece is appended to the subject
 				// already stored instead of replacing it.
-				wordMLParser.doc.getHeader().setSubject(new java.lang.StringBuilder().append(wordMLParser.doc.getHeader().getSubject()).append(text2).toString());
+				wordMLParser.doc.getHeader().setSubject(new java.lang.StringBuilder().append(wordMLParser.doc.getHeader().getSubject()).append(text).toString());
 			}
 
 			[LineNumberTable(1982)]
