@@ -65,11 +65,11 @@ namespace net.obteren.format.wordml
 			{
 				string text = c.getValue("w:val");
 				// These defaults are used when the attribute is absent.
-				int num = ((text == null) ? 108 : net.obteren.document.TabAttributes.parseDocxTabStop(text));
+				int tabStop = ((text == null) ? 108 : net.obteren.document.TabAttributes.parseDocxTabStop(text));
 				text = c.getValue("w:leader");
-				int num2 = ((text == null) ? 32 : net.obteren.document.TabAttributes.parseDocxLeader(text));
-				int num3 = java.lang.Integer.parseInt(c.getValue("w:pos"));
-				a.tabsOn.add(new net.obteren.document.TabAttributes(num3, (char)num, (char)num2));
+				int leader = ((text == null) ? 32 : net.obteren.document.TabAttributes.parseDocxLeader(text));
+				int position = java.lang.Integer.parseInt(c.getValue("w:pos"));
+				a.tabsOn.add(new net.obteren.document.TabAttributes(position, (char)tabStop, (char)leader));
 			}
 		}
 
@@ -88,10 +88,10 @@ namespace net.obteren.format.wordml
 				}
 
 				text = text.Trim();
-				string text2 = (string)a.tagValues.get(text);
+				string tagText = (string)a.tagValues.get(text);
 				// Only a value that starts with "<wr:" or "</wr:" and ends with ">" becomes a tag;
 				// any other value, or a missing one, is ignored.
-				int num = ((text2 == null || (!text2.StartsWith("<wr:", System.StringComparison.Ordinal) && !text2.StartsWith("</wr:", System.StringComparison.Ordinal)) || !text2.EndsWith(">", System.StringComparison.Ordinal)) ? 1 : 0);
+				int num = ((tagText == null || (!tagText.StartsWith("<wr:", System.StringComparison.Ordinal) && !tagText.StartsWith("</wr:", System.StringComparison.Ordinal)) || !tagText.EndsWith(">", System.StringComparison.Ordinal)) ? 1 : 0);
 				if (num != 0 || a.isIgnoreTags())
 				{
 					return;
@@ -99,7 +99,7 @@ namespace net.obteren.format.wordml
 
 				try
 				{
-					a.sdtTagOn = net.obteren.tags.BaseTag.factory(text2, 0, false);
+					a.sdtTagOn = net.obteren.tags.BaseTag.factory(tagText, 0, false);
 				}
 				catch (net.obteren.tags.TagException ex)
 				{
@@ -161,9 +161,9 @@ namespace net.obteren.format.wordml
 					return;
 				}
 
-				string text2 = c.getValue("w:w");
+				string width = c.getValue("w:w");
 				// The value is parsed as a float and truncated, so "12.7" gives 12.
-				a.getCurParaStatus().tablePropsOn.setCellSpacing(java.lang.Integer.valueOf(java.lang.Float.valueOf(text2).intValue()));
+				a.getCurParaStatus().tablePropsOn.setCellSpacing(java.lang.Integer.valueOf(java.lang.Float.valueOf(width).intValue()));
 			}
 		}
 
@@ -227,46 +227,46 @@ namespace net.obteren.format.wordml
 							// These arrays count, per original grid column, how many extra columns
 							// the merged grid splits it into; the first belongs to the previous
 							// table, the second to the new one.
-							int[] array = new int[elementTable2.getProps().getGridCols().size()];
-							int[] array2 = new int[elementTable.getProps().getGridCols().size()];
+							int[] prevSplits = new int[elementTable2.getProps().getGridCols().size()];
+							int[] newSplits = new int[elementTable.getProps().getGridCols().size()];
 							java.util.ArrayList arrayList = new java.util.ArrayList();
 							int i = 0;
-							int num2 = 0;
-							int num3 = ((java.lang.Integer)elementTable.getProps().getGridCols().get(0)).intValue();
-							int num4 = ((java.lang.Integer)elementTable2.getProps().getGridCols().get(0)).intValue();
+							int prevCol = 0;
+							int newColWidth = ((java.lang.Integer)elementTable.getProps().getGridCols().get(0)).intValue();
+							int prevColWidth = ((java.lang.Integer)elementTable2.getProps().getGridCols().get(0)).intValue();
 							// This walks both grids at once, splitting whichever current column is
 							// wider so that each column edge of either grid becomes an edge of the
 							// merged grid. For example, a previous grid [100, 200] and a new grid
 							// [300] give a merged grid [100, 200], with the new table's single
-							// column counted as split once (array2 = [1]).
-							while (i < elementTable.getProps().getGridCols().size() && num2 < elementTable2.getProps().getGridCols().size())
+							// column counted as split once (newSplits = [1]).
+							while (i < elementTable.getProps().getGridCols().size() && prevCol < elementTable2.getProps().getGridCols().size())
 							{
-								if (num3 == num4)
+								if (newColWidth == prevColWidth)
 								{
-									arrayList.add(java.lang.Integer.valueOf(num3));
+									arrayList.add(java.lang.Integer.valueOf(newColWidth));
 									i++;
 									// Past the end this returns 0, but the loop condition stops on
 									// the same index, so the 0 is never compared.
-									num3 = getNextColWidth(elementTable, i);
-									num2++;
-									num4 = getNextColWidth(elementTable2, num2);
+									newColWidth = getNextColWidth(elementTable, i);
+									prevCol++;
+									prevColWidth = getNextColWidth(elementTable2, prevCol);
 								}
-								else if (num4 < num3)
+								else if (prevColWidth < newColWidth)
 								{
 									net.obteren.env.TRAP.trap();
-									arrayList.add(java.lang.Integer.valueOf(num4));
-									array2[i]++;
-									num3 -= num4;
-									num2++;
-									num4 = getNextColWidth(elementTable2, num2);
+									arrayList.add(java.lang.Integer.valueOf(prevColWidth));
+									newSplits[i]++;
+									newColWidth -= prevColWidth;
+									prevCol++;
+									prevColWidth = getNextColWidth(elementTable2, prevCol);
 								}
 								else
 								{
-									arrayList.add(java.lang.Integer.valueOf(num3));
-									array[num2]++;
-									num4 -= num3;
+									arrayList.add(java.lang.Integer.valueOf(newColWidth));
+									prevSplits[prevCol]++;
+									prevColWidth -= newColWidth;
 									i++;
-									num3 = getNextColWidth(elementTable, i);
+									newColWidth = getNextColWidth(elementTable, i);
 								}
 							}
 
@@ -275,21 +275,21 @@ namespace net.obteren.format.wordml
 							while (i < elementTable.getProps().getGridCols().size())
 							{
 								net.obteren.env.TRAP.trap();
-								num3 = ((java.lang.Integer)elementTable.getProps().getGridCols().get(i)).intValue();
-								array[array.Length - 1]++;
-								arrayList.add(java.lang.Integer.valueOf(num3));
+								newColWidth = ((java.lang.Integer)elementTable.getProps().getGridCols().get(i)).intValue();
+								prevSplits[prevSplits.Length - 1]++;
+								arrayList.add(java.lang.Integer.valueOf(newColWidth));
 								i++;
 							}
 
 							// Leftover previous-table columns are counted against the new table's
 							// last column.
-							while (num2 < elementTable2.getProps().getGridCols().size())
+							while (prevCol < elementTable2.getProps().getGridCols().size())
 							{
 								net.obteren.env.TRAP.trap();
-								num4 = ((java.lang.Integer)elementTable2.getProps().getGridCols().get(num2)).intValue();
-								array2[array2.Length - 1]++;
-								arrayList.add(java.lang.Integer.valueOf(num4));
-								num2++;
+								prevColWidth = ((java.lang.Integer)elementTable2.getProps().getGridCols().get(prevCol)).intValue();
+								newSplits[newSplits.Length - 1]++;
+								arrayList.add(java.lang.Integer.valueOf(prevColWidth));
+								prevCol++;
 							}
 
 							// The previous table's rows are adjusted before the new rows are
@@ -297,13 +297,13 @@ namespace net.obteren.format.wordml
 							for (int j = 0; j < elementTable2.getNumRows(); j++)
 							{
 								net.obteren.document.element.table.ElementRow row = elementTable2.getRow(j);
-								row.adjustHorizMerge(array);
+								row.adjustHorizMerge(prevSplits);
 							}
 
 							for (int j = 0; j < elementTable.getNumRows(); j++)
 							{
 								net.obteren.document.element.table.ElementRow row2 = elementTable.getRow(j);
-								row2.adjustHorizMerge(array2);
+								row2.adjustHorizMerge(newSplits);
 								elementTable2.addRow(row2);
 							}
 
@@ -373,11 +373,11 @@ namespace net.obteren.format.wordml
 					return;
 				}
 
-				string text2 = c.getValue("w:w");
-				if (text2 != null)
+				string width = c.getValue("w:w");
+				if (width != null)
 				{
 					// Truncated like cell spacing: "12.7" gives 12.
-					a.getCurParaStatus().tablePropsOn.setLeftMargin(java.lang.Integer.valueOf(java.lang.Float.valueOf(text2).intValue()));
+					a.getCurParaStatus().tablePropsOn.setLeftMargin(java.lang.Integer.valueOf(java.lang.Float.valueOf(width).intValue()));
 				}
 			}
 		}

@@ -139,8 +139,8 @@ namespace net.obteren.format.wordml
 			{
 				try
 				{
-					String text1 = paramWordMLParser.reader.completeFragment();
-					paramWordMLParser.currentSection.getLnNumType().setValue(text1);
+					String fragment = paramWordMLParser.reader.completeFragment();
+					paramWordMLParser.currentSection.getLnNumType().setValue(fragment);
 				}
 				catch (java.io.IOException ioexception)
 				{
@@ -184,31 +184,31 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				String text1 = paramOfficeMLAttributes.getValue("w:name");
+				String name = paramOfficeMLAttributes.getValue("w:name");
 				// w:locked and w:semiHidden stay null when absent, keeping "not given" distinct
 				// from false. The other three attributes are stored as raw strings.
-				java.lang.Boolean flag1 = null;
-				String text2 = paramOfficeMLAttributes.getValue("w:locked");
-				if (text2 != null)
+				java.lang.Boolean locked = null;
+				String lockedValue = paramOfficeMLAttributes.getValue("w:locked");
+				if (lockedValue != null)
 				{
-					flag1 = java.lang.Boolean.valueOf(isOnValue(text2));
+					locked = java.lang.Boolean.valueOf(isOnValue(lockedValue));
 				}
-				java.lang.Boolean flag2 = null;
-				String text3 = paramOfficeMLAttributes.getValue("w:semiHidden");
-				if (text3 != null)
+				java.lang.Boolean semiHidden = null;
+				String semiHiddenValue = paramOfficeMLAttributes.getValue("w:semiHidden");
+				if (semiHiddenValue != null)
 				{
-					flag2 = java.lang.Boolean.valueOf(isOnValue(text3));
+					semiHidden = java.lang.Boolean.valueOf(isOnValue(semiHiddenValue));
 				}
-				String text4 = paramOfficeMLAttributes.getValue("w:uiPriority");
-				String text5 = paramOfficeMLAttributes.getValue("w:unhideWhenUsed");
-				String text6 = paramOfficeMLAttributes.getValue("w:qFormat");
+				String uiPriority = paramOfficeMLAttributes.getValue("w:uiPriority");
+				String unhideWhenUsed = paramOfficeMLAttributes.getValue("w:unhideWhenUsed");
+				String qFormat = paramOfficeMLAttributes.getValue("w:qFormat");
 				LsdException lsdException = new LsdException();
-				lsdException.setName(text1);
-				lsdException.setLocked(flag1);
-                lsdException.setSemiHidden(flag2);
-				lsdException.setUiPriority(text4);
-				lsdException.setUnhideWhenUsed(text5);
-				lsdException.setqFormat(text6);
+				lsdException.setName(name);
+				lsdException.setLocked(locked);
+                lsdException.setSemiHidden(semiHidden);
+				lsdException.setUiPriority(uiPriority);
+				lsdException.setUnhideWhenUsed(unhideWhenUsed);
+				lsdException.setqFormat(qFormat);
 				paramWordMLParser.doc.getHeader().getLatentStyles().addLsdExceptions(lsdException);
 			}
 
@@ -273,10 +273,10 @@ namespace net.obteren.format.wordml
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
 				paramWordMLParser.setProcessControl(lvlOverrideMap);
-                String text1 = paramOfficeMLAttributes.getValue("w:ilvl");
+                String level = paramOfficeMLAttributes.getValue("w:ilvl");
                 // Stays the active override level until the element ends. -1 means no override is
                 // open.
-                paramWordMLParser.listOverideOn = java.lang.Integer.parseInt(text1);
+                paramWordMLParser.listOverideOn = java.lang.Integer.parseInt(level);
 			}
 
             internal override void endElement(WordMLParser paramWordMLParser, String paramString)
@@ -293,9 +293,9 @@ namespace net.obteren.format.wordml
 
             internal override void startElement(WordMLParser paramWordMLParser, String paramString, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes paramOfficeMLAttributes)
 			{
-				String text1 = paramOfficeMLAttributes.getValue("w:val");
+				String styleName = paramOfficeMLAttributes.getValue("w:val");
 				// Records the style name against the level now being read.
-				paramWordMLParser.listStyle.put(text1, paramWordMLParser.subListOn);
+				paramWordMLParser.listStyle.put(styleName, paramWordMLParser.subListOn);
 			}
 		}
 
@@ -327,39 +327,39 @@ namespace net.obteren.format.wordml
 					text = "";
 				}
 
-				var stringBuilder1 = new StringBuilder();
+				var bullet = new StringBuilder();
 				var arrayList = new ArrayList();
 
 				// A '%' that is the last character is kept literally. Otherwise '%' and the next
 				// character are consumed together.
-				for (int index1 = 0; index1 < text.Length; index1++)
+				for (int i = 0; i < text.Length; i++)
 				{
-                    if ((text[index1] != '%') || (index1 == text.Length - 1))
+                    if ((text[i] != '%') || (i == text.Length - 1))
 					{
-						stringBuilder1.Append(text[index1]);
+						bullet.Append(text[i]);
 					}
 					else
 					{
-						index1++;
-                        int num1 = text[index1];
+						i++;
+                        int ch = text[i];
 
-						if (!char.IsDigit((char)num1))
+						if (!char.IsDigit((char)ch))
 						{
 							// A non-digit after '%' is kept as both characters, so "%%" stays
 							// "%%".
-							stringBuilder1.Append('%').Append((char)num1);
+							bullet.Append('%').Append((char)ch);
 						}
 						else
 						{
 							// Subtracting 49 (the code of '1') maps the placeholder digit to a
 							// zero-based level: '%1' is level 0, '%2' is level 1.
-							int num3 = num1 - 49;
+							int level = ch - 49;
 
 							// Grows the list with -1 up to the referenced level, so levels with no
 							// placeholder keep -1. "%3." alone gives positions [-1, -1, 0].
 							while (true)
 							{
-								if (arrayList.Count > num3)
+								if (arrayList.Count > level)
 								{
 									break;
 								}
@@ -369,21 +369,21 @@ namespace net.obteren.format.wordml
 
 							// Records where the level's digit sits in the output string. For
 							// "%1.%2." the bullet becomes "1.2." and the numbers become [0, 2].
-							arrayList[num3] = stringBuilder1.Length;
-							stringBuilder1.Append((char)num1);
+							arrayList[level] = bullet.Length;
+							bullet.Append((char)ch);
 						}
 					}
 				}
 
-				int[] array1 = new int[arrayList.Count];
+				int[] numbers = new int[arrayList.Count];
 
-                for (int index1 = 0; index1 < array1.Length; index1++)
+                for (int i = 0; i < numbers.Length; i++)
 				{
-                    array1[index1] = (int)arrayList[index1];
+                    numbers[i] = (int)arrayList[i];
 				}
 
-				paramWordMLParser.subListOn.setBullet(stringBuilder1.ToString());
-				paramWordMLParser.subListOn.setNumbers(array1);
+				paramWordMLParser.subListOn.setBullet(bullet.ToString());
+				paramWordMLParser.subListOn.setNumbers(numbers);
 			}
 		}
 
