@@ -73,7 +73,7 @@ namespace net.obteren.format
                 // Series index shared across every graph in the chart and never reset. It gives
                 // c:idx and c:order values that are unique across all chart types. Example: two
                 // graphs with 3 and 2 series get 0-2 and 3-4.
-                int num = 0;
+                int seriesIndex = 0;
                 for (int graphIndex = 0; graphIndex < array.Length; graphIndex++)
                 {
                     ChartUtils.DataGraph dataGraph = array[graphIndex];
@@ -83,7 +83,7 @@ namespace net.obteren.format
                     TinyElement tinyElement2 = ChartUtils.ChartInfo.getElementChart(chartInfo);
                     ChartUtils.ChartType chartType = (ChartUtils.ChartType)ChartUtils.getGraphTypeToChartType().get(tinyElement2.getLocalName());
                     // An unmapped chart element is skipped entirely: its graph adds no series, and
-                    // neither num nor the template series cursor moves.
+                    // neither seriesIndex nor the template series cursor moves.
                     if (chartType == null)
                     {
                         continue;
@@ -92,7 +92,7 @@ namespace net.obteren.format
                     TRAP.trap(java.lang.String.instancehelper_equals(tinyElement2.getLocalName(), ChartUtils.CHARTML_TYPE_STOCK));
                     TRAP.trap(java.lang.String.instancehelper_equals(tinyElement2.getLocalName(), ChartUtils.CHARTML_TYPE_SURFACE3D));
                     TRAP.trap(java.lang.String.instancehelper_equals(tinyElement2.getLocalName(), ChartUtils.CHARTML_TYPE_SURFACE));
-                    int num2 = 0;
+                    int insertAt = 0;
                     // Counts the leading children of the chart-type element that are either c:ser
                     // or listed in prevDataElements, stopping at the first other child. New series
                     // are inserted at that position, so they follow the existing series and the
@@ -120,17 +120,17 @@ namespace net.obteren.format
                                 break;
                             }
                         }
-                        num2++;
+                        insertAt++;
                     }
                     Iterator iterator3 = ChartUtils.DataGraph.getSeries(dataGraph).iterator();
                     while ((iterator3.hasNext()))
                     {
                         ChartUtils.DataSeries dataSeries = (ChartUtils.DataSeries)iterator3.next();
-                        // Inserted at num2 rather than appended, to keep the required child order
+                        // Inserted at insertAt rather than appended, to keep the required child order
                         // of the chart-type element.
-                        TinyElement tinyElement4 = tinyElement2.insertElement(num2, ChartUtils.CHART_NAMESPACE, "c:ser");
-                        tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:idx").addAttribute("val", java.lang.Integer.toString(num));
-                        tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:order").addAttribute("val", java.lang.Integer.toString(num));
+                        TinyElement tinyElement4 = tinyElement2.insertElement(insertAt, ChartUtils.CHART_NAMESPACE, "c:ser");
+                        tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:idx").addAttribute("val", java.lang.Integer.toString(seriesIndex));
+                        tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:order").addAttribute("val", java.lang.Integer.toString(seriesIndex));
                         // A missing series name is written as empty text, so c:tx/c:v is always
                         // present.
                         tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:tx").addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText((ChartUtils.DataSeries.getSeriesName(dataSeries) != null) ? ChartUtils.DataSeries.getSeriesName(dataSeries) : "");
@@ -231,29 +231,29 @@ namespace net.obteren.format
                             tinyElement11.addElement(ChartUtils.CHART_NAMESPACE, "c:noEndCap").addAttribute("val", "0");
                             TinyElement tinyElement12 = tinyElement11.addElement(ChartUtils.CHART_NAMESPACE, "c:plus").addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
                             tinyElement12.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
-                            double[] array2 = dataSeries.getErrUps();
-                            tinyElement12.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.String.instancehelper_concat("", "" + array2.Length));
-                            int num4 = 0;
-                            while (num4 < array2.Length)
+                            double[] errUps = dataSeries.getErrUps();
+                            tinyElement12.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.String.instancehelper_concat("", "" + errUps.Length));
+                            int upIndex = 0;
+                            while (upIndex < errUps.Length)
                             {
                                 TinyElement tinyElement13 = tinyElement12.addElement(ChartUtils.CHART_NAMESPACE, "c:pt");
-                                tinyElement13.addAttribute("idx", java.lang.String.instancehelper_concat("", "" + num4));
+                                tinyElement13.addAttribute("idx", java.lang.String.instancehelper_concat("", "" + upIndex));
                                 // Uses Java's double-to-text form. Example: {1.5, 2} gives ptCount
                                 // 2, pt idx 0 "1.5" and pt idx 1 "2.0".
-                                tinyElement13.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(new java.lang.StringBuilder().append("").append(array2[num4]).toString());
-                                num4++;
+                                tinyElement13.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(new java.lang.StringBuilder().append("").append(errUps[upIndex]).toString());
+                                upIndex++;
                             }
                             TinyElement tinyElement14 = tinyElement11.addElement(ChartUtils.CHART_NAMESPACE, "c:minus").addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
                             tinyElement14.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
-                            double[] array3 = dataSeries.getErrDowns();
-                            tinyElement14.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.String.instancehelper_concat("", "" + array3.Length));
-                            int num5 = 0;
-                            while (num5 < array3.Length)
+                            double[] errDowns = dataSeries.getErrDowns();
+                            tinyElement14.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.String.instancehelper_concat("", "" + errDowns.Length));
+                            int downIndex = 0;
+                            while (downIndex < errDowns.Length)
                             {
                                 TinyElement tinyElement15 = tinyElement14.addElement(ChartUtils.CHART_NAMESPACE, "c:pt");
-                                tinyElement15.addAttribute("idx", java.lang.String.instancehelper_concat("", "" + num5));
-                                tinyElement15.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(new java.lang.StringBuilder().append("").append(array3[num5]).toString());
-                                num5++;
+                                tinyElement15.addAttribute("idx", java.lang.String.instancehelper_concat("", "" + downIndex));
+                                tinyElement15.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(new java.lang.StringBuilder().append("").append(errDowns[downIndex]).toString());
+                                downIndex++;
                             }
                         }
                         // One data element per non-null metadata column, named by axisData[j].
@@ -288,23 +288,23 @@ namespace net.obteren.format
                                         string s = new java.lang.StringBuilder().append("unknown data type ").append(chartColumnMetaData.getDataType()).toString();
                                         throw new RuntimeException(s);
                                 }
-                                int num6 = dataSeries.getNumAllRows();
-                                tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.Integer.toString(num6));
-                                for (int num5 = 0; num5 < dataSeries.getNumAllRows(); num5++)
+                                int rowCount = dataSeries.getNumAllRows();
+                                tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.Integer.toString(rowCount));
+                                for (int row = 0; row < dataSeries.getNumAllRows(); row++)
                                 {
-                                    ChartUtils.DataRow dataRow = dataSeries.getRow(num5);
+                                    ChartUtils.DataRow dataRow = dataSeries.getRow(row);
                                     string text = ChartUtils.DataRow.getColumnValues(dataRow)[j];
                                     // A null cell still gets a point, written as "#N/A". Every
                                     // index from 0 to ptCount-1 is therefore present and the count
                                     // always matches the rows written.
                                     if (text != null)
                                     {
-                                        TinyElement tinyElement18 = tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:pt").addAttribute("idx", java.lang.Integer.toString(num5));
+                                        TinyElement tinyElement18 = tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:pt").addAttribute("idx", java.lang.Integer.toString(row));
                                         tinyElement18.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(text);
                                     }
                                     else
                                     {
-                                        TinyElement tinyElement19 = tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:pt").addAttribute("idx", java.lang.Integer.toString(num5));
+                                        TinyElement tinyElement19 = tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:pt").addAttribute("idx", java.lang.Integer.toString(row));
                                         tinyElement19.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText("#N/A");
                                     }
                                 }
@@ -321,8 +321,8 @@ namespace net.obteren.format
                             }
                             else
                             {
-                                string text2 = dataGraph.getGraphBaseType();
-                                if ((java.lang.String.instancehelper_equals("line", text2) || java.lang.String.instancehelper_equals("xy", text2)))
+                                string graphType = dataGraph.getGraphBaseType();
+                                if ((java.lang.String.instancehelper_equals("line", graphType) || java.lang.String.instancehelper_equals("xy", graphType)))
                                 {
                                     tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:smooth").addAttribute("val", "0");
                                 }
@@ -367,8 +367,8 @@ namespace net.obteren.format
                         }
                         // Advancing the insert position keeps the added series in data order, each
                         // one directly after the previous one.
-                        num2++;
-                        num++;
+                        insertAt++;
+                        seriesIndex++;
                         // Moves this chart type's cursor to the next template series, so series
                         // past the template count take the fallback branch.
                         ChartUtils.ChartInfo.incrementSeriesOn(chartInfo);
@@ -403,7 +403,7 @@ namespace net.obteren.format
             {
                 Stack stack = new Stack();
                 HashMap hashMap = new HashMap();
-                int num = 0;
+                int pointCount = 0;
                 ((Vector)stack).add(chartXml.getRootElement());
                 TinyNode tinyNode = null;
                 // Stack-based depth-first walk. A popped c:ser becomes the current owner, and each
@@ -434,7 +434,7 @@ namespace net.obteren.format
                             }
 							arrayList.add(tinyNode3);
 									
-                            num++;
+                            pointCount++;
                         }
                         else
                         {
@@ -446,8 +446,8 @@ namespace net.obteren.format
                 // 50 and 40 points give 150, so the excess is 50. Removing the 60-point series
                 // first brings it to -10 and stops, leaving 90 points; totals gain 1 series and 60
                 // points.
-                int num2 = num - maxPointLimit;
-                if ((num2 <= 0))
+                int excess = pointCount - maxPointLimit;
+                if ((excess <= 0))
                 {
                     return;
                 }
@@ -461,12 +461,12 @@ namespace net.obteren.format
                     TinyNode tinyNode4 = (TinyNode)arrayList2.get(i);
                     List arrayList3 = (List)hashMap.get(tinyNode4);
                     tinyNode4.remove();
-                    num2 -= arrayList3.size();
+                    excess -= arrayList3.size();
                     // These totals are only ever added to here, so they also carry whatever the
                     // fields held before this call.
                     totalSeriesRemoved++;
                     totalPointsRemoved += arrayList3.size();
-                    if ((num2 <= 0))
+                    if ((excess <= 0))
                     {
                         break;
                     }

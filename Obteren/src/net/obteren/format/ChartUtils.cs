@@ -47,9 +47,9 @@ namespace net.obteren.format {
 
                 node = (global::net.obteren.env.xml.TinyElement)node.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "./c:rich");
                 if (node != null) {
-                    string text2 = getTextProperties(hdr, node);
-                    if (text2 != null && text2.Length > 0)
-                        tag.getAttributes().put("format-title", text2);
+                    string textFormat = getTextProperties(hdr, node);
+                    if (textFormat != null && textFormat.Length > 0)
+                        tag.getAttributes().put("format-title", textFormat);
                 }
             } else if (doc.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "/c:chartSpace/c:chart/c:title") != null) {
                 // A title with no text takes the series name when exactly one series has one, and
@@ -91,9 +91,9 @@ namespace net.obteren.format {
                     stringBuffer.append("legend:").append(allLegendPos.get(val2)).append(';');
                 node = (global::net.obteren.env.xml.TinyElement)doc.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "/c:chartSpace/c:chart/c:legend/c:txPr");
                 if (node != null) {
-                    string text2 = getTextProperties(hdr, node);
-                    if (text2 != null && text2.Length > 0)
-                        tag.getAttributes().put("format-legend", text2);
+                    string textFormat = getTextProperties(hdr, node);
+                    if (textFormat != null && textFormat.Length > 0)
+                        tag.getAttributes().put("format-legend", textFormat);
                 }
             }
             else
@@ -101,9 +101,9 @@ namespace net.obteren.format {
 
             node = (global::net.obteren.env.xml.TinyElement)doc.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "/c:chartSpace/c:spPr");
             if (node != null) {
-                string text2 = getAreaProperties(hdr, node);
-                if (text2 != null && text2.Length > 0)
-                    tag.getAttributes().put("format-background", text2);
+                string areaFormat = getAreaProperties(hdr, node);
+                if (areaFormat != null && areaFormat.Length > 0)
+                    tag.getAttributes().put("format-background", areaFormat);
             } else
                 tag.getAttributes().put("format-background", "line-color:0x000000;line-width:15;");
 
@@ -113,9 +113,9 @@ namespace net.obteren.format {
                 // copied.
                 if (node.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "./a:noFill") != null)
                     stringBuffer.append("plot-area:hide;");
-                string text2 = getAreaProperties(hdr, node);
-                if (text2 != null && text2.Length > 0)
-                    tag.getAttributes().put("format-plot", text2);
+                string areaFormat = getAreaProperties(hdr, node);
+                if (areaFormat != null && areaFormat.Length > 0)
+                    tag.getAttributes().put("format-plot", areaFormat);
             }
 
             node = (global::net.obteren.env.xml.TinyElement)doc.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "/c:chartSpace/c:chart/c:floor/c:spPr");
@@ -124,9 +124,9 @@ namespace net.obteren.format {
                 if (node.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "./a:noFill") != null)
                     stringBuffer.append("chart-floor:hide;");
                 else {
-                    string text2 = getAreaProperties(hdr, node);
-                    if (text2 != null && text2.Length > 0)
-                        tag.getAttributes().put("format-floor", text2);
+                    string areaFormat = getAreaProperties(hdr, node);
+                    if (areaFormat != null && areaFormat.Length > 0)
+                        tag.getAttributes().put("format-floor", areaFormat);
                 }
             }
 
@@ -137,9 +137,9 @@ namespace net.obteren.format {
                 if (node.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "./a:noFill") != null)
                     stringBuffer.append("chart-wall:hide;");
                 else {
-                    string text2 = getAreaProperties(hdr, node);
-                    if (text2 != null && text2.Length > 0)
-                        tag.getAttributes().put("format-wall", text2);
+                    string areaFormat = getAreaProperties(hdr, node);
+                    if (areaFormat != null && areaFormat.Length > 0)
+                        tag.getAttributes().put("format-wall", areaFormat);
                 }
             }
 
