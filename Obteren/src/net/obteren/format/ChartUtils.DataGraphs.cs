@@ -18,33 +18,33 @@ namespace net.obteren.format
 		{
 			int num = isDate1904 ? 1 : 0;
 			DataGraph[] array = new DataGraph[chartData.graphs().Length];
-			for (int num2 = 0; num2 < chartData.graphs().Length; num2++)
+			for (int graph = 0; graph < chartData.graphs().Length; graph++)
 			{
-				GraphDataSet graphDataSet = chartData.graphs()[num2];
+				GraphDataSet graphDataSet = chartData.graphs()[graph];
 				int numColumns = graphDataSet.getNumColumns();
-				array[num2] = new DataGraph(graphDataSet, null);
+				array[graph] = new DataGraph(graphDataSet, null);
 				Iterator series = graphDataSet.getSeries();
 				while (series.hasNext())
 				{
 					ChartSeries chartSeries = (ChartSeries)series.next();
 					DataSeries dataSeries = new DataSeries(chartSeries.getTitle(), chartSeries.getOHLCV(), null);
-					array[num2].addSeries(dataSeries);
-					for (int num3 = 0; num3 < chartSeries.getPlotPoints().Length; num3++)
+					array[graph].addSeries(dataSeries);
+					for (int point = 0; point < chartSeries.getPlotPoints().Length; point++)
 					{
-						ChartPlotPoint chartPlotPoint = chartSeries.getPlotPoints()[num3];
+						ChartPlotPoint chartPlotPoint = chartSeries.getPlotPoints()[point];
 						DataRow dataRow = new DataRow(numColumns - 1, null);
 						dataSeries.addRow(dataRow);
 						dataRow.setErrorBars(chartPlotPoint.getErrUp(), chartPlotPoint.getErrDown());
-						for (int num4 = 0; num4 < numColumns - 1; num4++)
+						for (int column = 0; column < numColumns - 1; column++)
 						{
-							// Column 0 of the data set is skipped, so data column num4 maps to
-							// metadata column num4 + 1.
-							ChartColumnMetaData chartColumnMetaData = graphDataSet.getColumnMetaData()[num4 + 1];
+							// Column 0 of the data set is skipped, so data column n maps to
+							// metadata column n + 1.
+							ChartColumnMetaData chartColumnMetaData = graphDataSet.getColumnMetaData()[column + 1];
 							// Column metadata is taken from the first plot point only, and an
 							// entry that is already set is never replaced.
-							if (num3 == 0 && (object)array[num2].meta[num4] == null)
+							if (point == 0 && (object)array[graph].meta[column] == null)
 							{
-								array[num2].meta[num4] = chartColumnMetaData;
+								array[graph].meta[column] = chartColumnMetaData;
 							}
 							string val;
 							switch (chartColumnMetaData.getDataType())
@@ -54,27 +54,27 @@ namespace net.obteren.format
 							case 0:
 							case 2:
 								TRAP.trap(chartColumnMetaData.getDataType() == 0);
-								object obj = chartPlotPoint.getObject(num4);
+								object obj = chartPlotPoint.getObject(column);
 								val = ((obj != null) ? java.lang.Object.instancehelper_toString(obj) : null);
 								break;
 							case 3:
 								try
 								{
-									IxriZa ixriZa = chartPlotPoint.getDate(num4);
+									IxriZa ixriZa = chartPlotPoint.getDate(column);
 									if ((object)ixriZa == null)
 									{
 										val = null;
 									}
 									else
 									{
-										double num5 = (double)ixriZa.getExcelDatetime(true);
+										double serial = (double)ixriZa.getExcelDatetime(true);
 										if (num != 0)
 										{
 											// The 1904 date system starts 1462 days later than the
 											// 1900 system, so a serial of 45000 becomes 43538.
-											num5 -= 1462.0;
+											serial -= 1462.0;
 										}
-										val = java.lang.Double.toString(num5);
+										val = java.lang.Double.toString(serial);
 									}
 								}
 								catch (IllegalOperationException ex)
@@ -85,7 +85,7 @@ namespace net.obteren.format
 							case 1:
 								try
 								{
-									java.lang.Number number = chartPlotPoint.getNumber(num4);
+									java.lang.Number number = chartPlotPoint.getNumber(column);
 									// Null, infinite and NaN numbers are all written as empty
 									// cells, so they can't appear as values in the markup.
 									if ((object)number == null || NumberUtils.isInfinite(number) || NumberUtils.isNaN(number))
@@ -97,18 +97,17 @@ namespace net.obteren.format
 										val = java.lang.Object.instancehelper_toString(number);
 									}
 								}
-								catch (IllegalOperationException ex2)
+								catch (IllegalOperationException ex)
 								{
-									throw new java.lang.RuntimeException("Unexpected non-number value. {0442716D-5314-4787-BE76-0D740E207CB1}", ex2);
+									throw new java.lang.RuntimeException("Unexpected non-number value. {0442716D-5314-4787-BE76-0D740E207CB1}", ex);
 								}
 								break;
 							default:
-								java.lang.RuntimeException ex3 = new java.lang.RuntimeException(new java.lang.StringBuilder().append("unknown data type ").append(chartColumnMetaData.getDataType()).toString());
-								throw ex3;
+								throw new java.lang.RuntimeException(new java.lang.StringBuilder().append("unknown data type ").append(chartColumnMetaData.getDataType()).toString());
 							}
 							// Both the formatted string and the raw object are stored, so later
 							// matching by string still has the original value.
-							dataRow.setColumnValue(num4, val, chartPlotPoint.getObject(num4));
+							dataRow.setColumnValue(column, val, chartPlotPoint.getObject(column));
 						}
 					}
 				}
@@ -128,42 +127,42 @@ namespace net.obteren.format
 				"bottom",
 				"top"
 			};
-			for (int num = 0; num != array.Length; num++)
+			for (int side = 0; side != array.Length; side++)
 			{
-				DataRow[] allXVals = getAllXVals(dataGraphs, array[num]);
-				for (int num2 = 0; num2 != dataGraphs.Length; num2++)
+				DataRow[] allXVals = getAllXVals(dataGraphs, array[side]);
+				for (int graph = 0; graph != dataGraphs.Length; graph++)
 				{
-					DataGraph dataGraph = dataGraphs[num2];
-					if (dataGraph.meta.Length != 0 && (object)dataGraph.meta[0] != null && java.lang.String.instancehelper_equals(array[num], (object)dataGraph.getGraphXAxSide()) && (dataGraph.meta[0].getDataType() == 2 || dataGraph.meta[0].getDataType() == 3))
+					DataGraph dataGraph = dataGraphs[graph];
+					if (dataGraph.meta.Length != 0 && (object)dataGraph.meta[0] != null && java.lang.String.instancehelper_equals(array[side], (object)dataGraph.getGraphXAxSide()) && (dataGraph.meta[0].getDataType() == 2 || dataGraph.meta[0].getDataType() == 3))
 					{
-						for (int num3 = 0; num3 != dataGraph.getNumSeries(); num3++)
+						for (int seriesIndex = 0; seriesIndex != dataGraph.getNumSeries(); seriesIndex++)
 						{
-							DataSeries series = dataGraph.getSeries(num3);
+							DataSeries series = dataGraph.getSeries(seriesIndex);
 							DataSeries dataSeries = new DataSeries(DataSeries.titleOf(series), DataSeries.ohlcvOf(series), null);
-							for (int num4 = 0; num4 != allXVals.Length; num4++)
+							for (int xRow = 0; xRow != allXVals.Length; xRow++)
 							{
-								DataRow dataRow = allXVals[num4];
+								DataRow dataRow = allXVals[xRow];
 								string columnStringVal = dataRow.getColumnStringVal(0);
-								int num5 = series.indexOf(columnStringVal);
+								int rowIndex = series.indexOf(columnStringVal);
 								// A category missing from this series is filled with a null row at
 								// the same position, so that every series lines up row for row.
-								if (num5 == -1)
+								if (rowIndex == -1)
 								{
-									series.insertNullData(num4, columnStringVal, dataRow.getColumnActualVal(0));
+									series.insertNullData(xRow, columnStringVal, dataRow.getColumnActualVal(0));
 									// The column count comes from row 0, so the series must
 									// already hold at least one row here; the insert just before
 									// it ensures this.
-									dataSeries.insertNullData(num4, columnStringVal, dataRow.getColumnActualVal(0), series.getRow(0).getNumColumns());
+									dataSeries.insertNullData(xRow, columnStringVal, dataRow.getColumnActualVal(0), series.getRow(0).getNumColumns());
 								}
 								else
 								{
-									DataRow row = series.getRow(num5);
+									DataRow row = series.getRow(rowIndex);
 									dataSeries.addRow(row);
 								}
 							}
 							// The rebuilt series replaces the old one in place, keeping the series
 							// order of the graph.
-							DataGraph.seriesListOf(dataGraph).set(num3, dataSeries);
+							DataGraph.seriesListOf(dataGraph).set(seriesIndex, dataSeries);
 						}
 					}
 				}
