@@ -16,9 +16,9 @@ namespace net.obteren.format
 		/// </summary>
 		private static string tagTypeFromChartMLType(TinyElement chartElement)
 		{
-			string str1 = null;
-			var str2 = chartElement.getLocalName();
-			switch (str2)
+			string tagType = null;
+			var localName = chartElement.getLocalName();
+			switch (localName)
 			{
 			case CHARTML_TYPE_AREA:
 			case CHARTML_TYPE_BAR:
@@ -30,7 +30,7 @@ namespace net.obteren.format
 				// a programming error and rethrown unchecked.
 				try
 				{
-					str1 = ChartTypeConverter.tagGraphTypeStr(chartElement);
+					tagType = ChartTypeConverter.tagGraphTypeStr(chartElement);
 				}
 				catch (ChartTypeConverter.ChartTypeConversionException exception)
 				{
@@ -41,16 +41,16 @@ namespace net.obteren.format
 			case CHARTML_TYPE_AREA3D:
 				// A missing or unrecognised grouping becomes "standard", so this never yields a
 				// bare "area:3d-".
-				str1 = new StringBuilder().append("area:3d-").append(getGrouping(chartElement)).toString();
+				tagType = new StringBuilder().append("area:3d-").append(getGrouping(chartElement)).toString();
 				break;
 			case CHARTML_TYPE_BAR3D:
 				// A recognised shape replaces the "3d" part. With barDir "col", no shape and no
 				// grouping, the result is "column:3d-standard".
-				string str3 = getShape(chartElement);
-				str1 = new StringBuilder()
+				string shape = getShape(chartElement);
+				tagType = new StringBuilder()
 					.append(!isColumn(chartElement) ? "bar" : "column").append(':')
-					.append(str3 != null
-						? str3
+					.append(shape != null
+						? shape
 						: "3d").append('-').append(getGrouping(chartElement)).toString();
 				break;
 			case CHARTML_TYPE_BUBBLE:
@@ -58,38 +58,38 @@ namespace net.obteren.format
 				TRAP.trap(subAttr != null);
 				// Only the exact value "1" counts as 3D. A missing element or any other value
 				// gives "bubble:standard".
-				str1 = new StringBuilder().append("bubble:").append(subAttr == null || !subAttr.Equals("1")
+				tagType = new StringBuilder().append("bubble:").append(subAttr == null || !subAttr.Equals("1")
 					? "standard"
 					: "3d-standard").toString();
 				break;
 			case CHARTML_TYPE_LINE3D:
-				str1 = new StringBuilder().append("line:3d-").append(getGrouping(chartElement)).toString();
+				tagType = new StringBuilder().append("line:3d-").append(getGrouping(chartElement)).toString();
 				break;
 			case CHARTML_TYPE_OFPIE:
 				string subAttr1 = getSubAttr(chartElement, "./c:ofPieType", "val");
 				if (subAttr1 != null && subAttr1.Equals("bar"))
 				{
-					str1 = "pie:bar";
+					tagType = "pie:bar";
 					break;
 				}
 
-				str1 = "pie:pie-pie";
+				tagType = "pie:pie-pie";
 				break;
 			case CHARTML_TYPE_PIE3D:
 				if (getSubAttr(chartElement, "./c:ser/c:explosion", "val") != null)
 				{
-					str1 = "pie:3d-exploded";
+					tagType = "pie:3d-exploded";
 					break;
 				}
 
-				str1 = "pie:3d-standard";
+				tagType = "pie:3d-standard";
 				break;
 			case CHARTML_TYPE_RADAR:
 				string subAttr2 = getSubAttr(chartElement, "./c:radarStyle", "val");
 				// The raw radarStyle is translated through the lookup table. Unknown or missing
 				// styles fall back to "standard".
 				subAttr2 = (string) radarStyles.get(subAttr2);
-				str1 = new StringBuilder()
+				tagType = new StringBuilder()
 					.append("radar:").append(subAttr2 != null
 						? subAttr2
 						: "standard").toString();
@@ -99,51 +99,51 @@ namespace net.obteren.format
 				if (chartElement.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart",
 					    "./c:upDownBars") == null)
 				{
-					str1 = "stock:hlc";
+					tagType = "stock:hlc";
 					break;
 				}
 
-				str1 = "stock:ohlc";
+				tagType = "stock:ohlc";
 				break;
 			case CHARTML_TYPE_SURFACE:
 				// The wireframe element counts only when its value is on.
 				string subAttr3 = getSubAttr(chartElement, "./c:wireframe", "val");
 				if (subAttr3 != null && onOffAttribute(subAttr3, true))
 				{
-					str1 = "surface:wireframe-contour";
+					tagType = "surface:wireframe-contour";
 					break;
 				}
 
 				if (chartElement.selectSingleNode("./c:bandFmts") != null)
 				{
-					str1 = "surface:contour";
+					tagType = "surface:contour";
 					break;
 				}
 
 				// With neither wireframe nor band formats, the plain contour form is still chosen.
 				TRAP.trap();
-				str1 = "surface:contour";
+				tagType = "surface:contour";
 				break;
 			case CHARTML_TYPE_SURFACE3D:
 				string subAttr4 = getSubAttr(chartElement, "./c:wireframe", "val");
 				if (subAttr4 != null && onOffAttribute(subAttr4, true))
 				{
-					str1 = "surface:wireframe-standard";
+					tagType = "surface:wireframe-standard";
 					break;
 				}
 
 				if (chartElement.selectSingleNode("./c:bandFmts") != null)
 				{
-					str1 = "surface:standard";
+					tagType = "surface:standard";
 					break;
 				}
 
 				TRAP.trap();
-				str1 = "surface:standard";
+				tagType = "surface:standard";
 				break;
 			}
 
-			return str1;
+			return tagType;
 		}
 
 		/// <summary>
@@ -158,10 +158,10 @@ namespace net.obteren.format
 				return "standard";
 			}
 
-			string str1 = (string) barLineTypes.get(subAttr);
-			if (str1 != null && str1.Length >= 0)
+			string grouping = (string) barLineTypes.get(subAttr);
+			if (grouping != null && grouping.Length >= 0)
 			{
-				return str1;
+				return grouping;
 			}
 
 			TRAP.trap();
@@ -409,30 +409,30 @@ namespace net.obteren.format
 			if (tag.containsAttribute(numberKey))
 			{
 				var attribute = tag.getAttribute(numberKey);
-				var str1 = "General";
-				var num1 = attribute.IndexOf("format:");
-				if (num1
+				var formatCode = "General";
+				var formatStart = attribute.IndexOf("format:");
+				if (formatStart
 				    != -1)
 				{
-					var num2 = attribute
+					var formatEnd = attribute
 						.IndexOf(';',
-							num1);
-					if (num2 == -1)
+							formatStart);
+					if (formatEnd == -1)
 					{
-						num2 = attribute.Length;
+						formatEnd = attribute.Length;
 					}
 					// The format code follows "format:" (7 characters) and runs to the next ';'.
 					// Because ';' and ':' are separators in tag values, the code stores them as
 					// '~' and '^'. For example, "format:0.00~(0.00);" becomes "0.00;(0.00)".
-					str1 = attribute
-						.Substring(num1 + 7, num2 - (num1 + 7));
-					str1 = str1.Replace('~',
+					formatCode = attribute
+						.Substring(formatStart + 7, formatEnd - (formatStart + 7));
+					formatCode = formatCode.Replace('~',
 						';');
-					str1 = str1.Replace('^',
+					formatCode = formatCode.Replace('^',
 						':');
 				}
 
-				chart.setAxisFormatCode(chartAxis, str1);
+				chart.setAxisFormatCode(chartAxis, formatCode);
 			}
 
 			// Set from "title:none" in the options. The options are parsed before the label, so
@@ -454,23 +454,23 @@ namespace net.obteren.format
 					}
 					else
 					{
-						var str1 = token.Substring(0, num);
-						var str2 = token.Substring(num + 1);
+						var optionName = token.Substring(0, num);
+						var optionValue = token.Substring(num + 1);
 						// Every option value is tried as a number of seconds. min and max use it
 						// only on number axes, and major and minor use it only when it parsed.
 						var seconds = net.obteren.chart.chartdirector.CDXYGraphDriver.
-							convertUnitsToSeconds(str2);
-						if ("grid".Equals(str1))
+							convertUnitsToSeconds(optionValue);
+						if ("grid".Equals(optionName))
 						{
-							var flag1 = "both".Equals(str2) || "major".Equals(str2);
-							var minorGridLinesOn = "both".Equals(str2) || "minor".Equals(str2);
-							chart.setGridLinesOnOff(chartAxis, flag1, minorGridLinesOn);
+							var majorGridLinesOn = "both".Equals(optionValue) || "major".Equals(optionValue);
+							var minorGridLinesOn = "both".Equals(optionValue) || "minor".Equals(optionValue);
+							chart.setGridLinesOnOff(chartAxis, majorGridLinesOn, minorGridLinesOn);
 						}
-						else if ("title".Equals(str1))
+						else if ("title".Equals(optionName))
 						{
-							flag = !"none".Equals(str2);
+							flag = !"none".Equals(optionValue);
 						}
-						else if ("min".Equals(str1))
+						else if ("min".Equals(optionName))
 						{
 							// Scale settings are created only when a scale option appears, so an
 							// axis with no scale options keeps the template's own scale.
@@ -485,7 +485,7 @@ namespace net.obteren.format
 								try
 								{
 									TRAP.trap();
-									scaleSettings.setMinDate(net.obteren.util.datetime.IxriZa.parse(str2));
+									scaleSettings.setMinDate(net.obteren.util.datetime.IxriZa.parse(optionValue));
 								}
 								catch (java.text.ParseException ex)
 								{
@@ -497,7 +497,7 @@ namespace net.obteren.format
 								scaleSettings.setMinNum(seconds.doubleValue());
 							}
 						}
-						else if ("max".Equals(str1))
+						else if ("max".Equals(optionName))
 						{
 							if (scaleSettings == null)
 							{
@@ -509,7 +509,7 @@ namespace net.obteren.format
 							{
 								try
 								{
-									scaleSettings.setMaxDate(net.obteren.util.datetime.IxriZa.parse(str2));
+									scaleSettings.setMaxDate(net.obteren.util.datetime.IxriZa.parse(optionValue));
 								}
 								catch (java.text.ParseException ex)
 								{
@@ -521,7 +521,7 @@ namespace net.obteren.format
 								scaleSettings.setMaxNum(seconds.doubleValue());
 							}
 						}
-						else if ("major".Equals(str1))
+						else if ("major".Equals(optionName))
 						{
 							if (seconds != null)
 							{
@@ -533,7 +533,7 @@ namespace net.obteren.format
 								scaleSettings.setMajorInc(seconds.doubleValue());
 							}
 						}
-						else if ("minor".Equals(str1))
+						else if ("minor".Equals(optionName))
 						{
 							if (seconds != null)
 							{
@@ -545,19 +545,19 @@ namespace net.obteren.format
 								scaleSettings.setMinorInc(seconds.doubleValue());
 							}
 						}
-						else if ("majorUnits".Equals(str1))
+						else if ("majorUnits".Equals(optionName))
 						{
 							if (scaleSettings == null)
 							{
 								scaleSettings = new TinyChartML.ScaleSettings();
 							}
 
-							scaleSettings.setMajorIncDateUnit(str2);
+							scaleSettings.setMajorIncDateUnit(optionValue);
 						}
 						else
 						{
 							// Unknown option keys are ignored.
-							if (!"minorUnits".Equals(str1))
+							if (!"minorUnits".Equals(optionName))
 							{
 								continue;
 							}
@@ -567,7 +567,7 @@ namespace net.obteren.format
 								scaleSettings = new TinyChartML.ScaleSettings();
 							}
 
-							scaleSettings.setMinorIncDateUnit(str2);
+							scaleSettings.setMinorIncDateUnit(optionValue);
 						}
 					}
 				}
@@ -593,21 +593,21 @@ namespace net.obteren.format
 					}
 					else
 					{
-						var str1 = token.Substring(0, num);
-						var str2 = token.Substring(num + 1);
-						if ("font".Equals(str1))
+						var optionName = token.Substring(0, num);
+						var optionValue = token.Substring(num + 1);
+						if ("font".Equals(optionName))
 						{
-							chart.setAxisFontFace(chartAxis, str2);
+							chart.setAxisFontFace(chartAxis, optionValue);
 						}
-						else if ("font-color".Equals(str1))
+						else if ("font-color".Equals(optionName))
 						{
 							// Tag colours carry the "0x" prefix, which the chart markup does not
 							// use.
-							chart.setAxisFontColor(chartAxis, str2.Substring(2));
+							chart.setAxisFontColor(chartAxis, optionValue.Substring(2));
 						}
-						else if ("font-size".Equals(str1))
+						else if ("font-size".Equals(optionName))
 						{
-							chart.setAxisFontSize(chartAxis, java.lang.Float.parseFloat(str2));
+							chart.setAxisFontSize(chartAxis, java.lang.Float.parseFloat(optionValue));
 						}
 					}
 				}
@@ -637,15 +637,15 @@ namespace net.obteren.format
 					}
 					else
 					{
-						var str1 = token.Substring(0, num);
-						var str2 = token.Substring(num + 1);
-						if ("font".Equals(str1))
+						var optionName = token.Substring(0, num);
+						var optionValue = token.Substring(num + 1);
+						if ("font".Equals(optionName))
 						{
-							chart.setAxisTitleFontFace(chartAxis, str2);
+							chart.setAxisTitleFontFace(chartAxis, optionValue);
 						}
-						else if ("font-size".Equals(str1))
+						else if ("font-size".Equals(optionName))
 						{
-							chart.setAxisTitleFontSize(chartAxis, java.lang.Float.parseFloat(str2));
+							chart.setAxisTitleFontSize(chartAxis, java.lang.Float.parseFloat(optionValue));
 						}
 					}
 				}
