@@ -44,13 +44,9 @@ namespace net.obteren.format.pptx
 			parseControl.zLevel = 0;
 			String text = parseControl.pptxFile.getEntryFilename();
 			String relsFilename = OfficeMLParserBase.makeFullRelsFilename(text);
-			PptxParser parseControl2 = parseControl;
-			PptxParser parseControl3 = parseControl;
 			SlideNormal slideNormal = parseControl.presentationOn.newTemplateSlide();
-			PptxParser obj = parseControl3;
-			SlideNormal slideNormalOn = slideNormal;
-			obj.slideNormalOn = slideNormal;
-			parseControl2.slideBaseOn = slideNormalOn;
+			parseControl.slideNormalOn = slideNormal;
+			parseControl.slideBaseOn = slideNormal;
 			// The show flag defaults to true: only an explicit "0" hides the slide, and an absent
 			// attribute keeps it shown.
 			parseControl.slideNormalOn.setShow(java.lang.String.instancehelper_equals("0", attributes.getValue("show")) ? false : true);
@@ -145,12 +141,10 @@ namespace net.obteren.format.pptx
 			TinyElement tinyElement = (TinyElement)document.selectSingleNode(PptxControl.pptxNamespaces, "/p:sld/p:cSld/p:spTree");
 			tinyElement.remove();
 			parseControl.slideNormalOn.setSlideContent(document);
-			PptxParser parseControl2 = parseControl;
-			PptxParser parseControl3 = parseControl;
 			// Clearing both references ends the current slide, so later elements cannot attach to
 			// it.
-			parseControl3.slideNormalOn = null;
-			parseControl2.slideBaseOn = null;
+			parseControl.slideNormalOn = null;
+			parseControl.slideBaseOn = null;
 		}
 	}
 }

@@ -28,10 +28,8 @@ namespace net.obteren.format.pptx
 			base.startElement(parseControl, name, attributes);
 			startFragment(parseControl);
 			parseControl.doc.getHeader().getSection().getLandscape().setValue(true);
-			PptxParser parseControl2 = parseControl;
-			PptxParser parseControl3 = parseControl;
-			SlideLayout slideLayout = (parseControl3.slideLayoutOn = parseControl.presentationOn.newLayout());
-			parseControl2.slideBaseOn = slideLayout;
+			SlideLayout slideLayout = (parseControl.slideLayoutOn = parseControl.presentationOn.newLayout());
+			parseControl.slideBaseOn = slideLayout;
 			String text = parseControl.pptxFile.getEntryFilename();
 			String relsFilename = OfficeMLParserBase.makeFullRelsFilename(text);
 			text = OfficeMLParserBase.sanitizeFilename(text);

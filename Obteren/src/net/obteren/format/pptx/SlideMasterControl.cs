@@ -30,13 +30,9 @@ namespace net.obteren.format.pptx
 			String text = parseControl.pptxFile.getEntryFilename();
 			String relsFilename = OfficeMLParserBase.makeFullRelsFilename(text);
 			parseControl.doc.getHeader().getSection().getLandscape().setValue(true);
-			PptxParser parseControl2 = parseControl;
-			PptxParser parseControl3 = parseControl;
 			SlideMaster slideMaster = parseControl.presentationOn.newMaster();
-			PptxParser obj = parseControl3;
-			SlideMaster slideMasterOn = slideMaster;
-			obj.slideMasterOn = slideMaster;
-			parseControl2.slideBaseOn = slideMasterOn;
+			parseControl.slideMasterOn = slideMaster;
+			parseControl.slideBaseOn = slideMaster;
 			text = parseControl.pptxFile.getEntryFilename();
 			text = OfficeMLParserBase.sanitizeFilename(text);
 			parseControl.slideBaseOn.setFilename(text);
