@@ -5,7 +5,7 @@ namespace net.obteren.format.wordml {
         public override void buildContentControlTag(net.obteren.document.element.content_control.ElementContentControlTag elem) {
             try {
                 var name = elem.getTag().toText();
-                var name2 = elem.getTag().toDisplay(1);
+                var displayText = elem.getTag().toDisplay(1);
                 var tinyWriteElement = ( paraElem == null ) ? bodyElem.addElement("w:sdt") : paraElem.addElement("w:sdt");
                 var tinyWriteElement2 = tinyWriteElement.addElement("w:sdtPr");
                 // Names of 64 chars or more are cut to their first 60 chars plus "...", so a
@@ -22,7 +22,7 @@ namespace net.obteren.format.wordml {
                 // run.
                 if (( paraElem == null )) tinyWriteElement3 = tinyWriteElement3.addElement("w:p");
                 var tinyWriteElement4 = tinyWriteElement3.addElement("w:r");
-                tinyWriteElement4.addElement("w:t").setText(name2);
+                tinyWriteElement4.addElement("w:t").setText(displayText);
             } catch (net.obteren.tags.TagException ex) {
                 throw new net.obteren.env.OutputLimitationException(0, "tag " + elem.toString(), ex);
             }

@@ -253,18 +253,18 @@ namespace net.obteren.format.wordml
 				// r:id selects the embedded font data. w:fontKey is passed with the bytes to
 				// DeObfuFontUtils.getFontFromObfuBytes.
 				string value = officeMLAttributes.getValue("r:id");
-				string value2 = officeMLAttributes.getValue("w:fontKey");
+				string fontKey = officeMLAttributes.getValue("w:fontKey");
 				bool flag = WordMLParser.isParseEmbeddedFonts(wordMLParser);
 				// The font is loaded only when this flag is set. Otherwise the element is ignored.
 				if (flag)
 				{
 					EmbeddedFont embedFont = wordMLParser.getEmbedFont(value);
-					embedFont.setFontKey(value2);
+					embedFont.setFontKey(fontKey);
 					byte[] data = embedFont.getData();
 					string fontName = WordMLParser.getFontOn(wordMLParser).getName();
 					try
 					{
-						BaseFont fontFromObfuBytes = DeObfuFontUtils.getFontFromObfuBytes(data, value2, fontName + ".ttf");
+						BaseFont fontFromObfuBytes = DeObfuFontUtils.getFontFromObfuBytes(data, fontKey, fontName + ".ttf");
 						// Fonts are registered in the header under "name:style", so each style of
 						// one family gets its own entry.
 						wordMLParser.doc.getHeader().addEmbedFont(fontName + ":" + this.getFontStyle(), fontFromObfuBytes);

@@ -111,23 +111,23 @@ namespace net.obteren.format.wordml
 				// ptab: addRunProps is called before the tab is built, as in r_tabControl, so pending
 				// state is handled before the tab joins the body.
 				WordMLParser.addRunProps(parser);
-				string value = attrs.getValue("w:leader");
-				string value2 = attrs.getValue("w:alignment");
+				string leader = attrs.getValue("w:leader");
+				string alignment = attrs.getValue("w:alignment");
 				// The tab stop position is fixed at 720; only alignment and leader come from the
 				// attributes. Absolute positioning is set on every ptab.
-				TabAttributes tabAttributes = new TabAttributes(720, TabAttributes.parseDocxTabStop(value2), TabAttributes.parseDocxLeader(value));
+				TabAttributes tabAttributes = new TabAttributes(720, TabAttributes.parseDocxTabStop(alignment), TabAttributes.parseDocxLeader(leader));
 				ElementTab elementTab = new ElementTab(tabAttributes);
 				elementTab.setAbsolute(true);
-				string value3 = attrs.getValue("w:relativeTo");
-				// Only "margin" and "indent" set a relative origin ('m' or 'i'); any other value,
+				string relativeTo = attrs.getValue("w:relativeTo");
+				// Only "margin" and "indent" set a relative origin ('m' or 'i'); any other leader,
 				// including a missing one, leaves the element's default.
-				if (String.instancehelper_equals(value3, "margin"))
+				if (String.instancehelper_equals(relativeTo, "margin"))
 				{
 					elementTab.setRelativeTo('m');
 				}
 				else
 				{
-					if (String.instancehelper_equals(value3, "indent"))
+					if (String.instancehelper_equals(relativeTo, "indent"))
 					{
 						elementTab.setRelativeTo('i');
 					}
@@ -373,8 +373,8 @@ namespace net.obteren.format.wordml
 				}
 				else
 				{
-					string value2 = attrs.getValue("w:w");
-					WordMLParser.ParaStatus.getRowPropsOn(WordMLParser.getParaStatus(parser)).setCellSpacing(Integer.valueOf(Float.valueOf(value2).intValue()));
+					string width = attrs.getValue("w:w");
+					WordMLParser.ParaStatus.getRowPropsOn(WordMLParser.getParaStatus(parser)).setCellSpacing(Integer.valueOf(Float.valueOf(width).intValue()));
 				}
 			}
 

@@ -94,36 +94,36 @@ namespace net.obteren.format.wordml
 				}
 				if (a.getTopBlock().textboxOn != null)
 				{
-					string value2 = c.getValue("id");
-					if (value2 != null)
-						a.getTopBlock().textboxOn.getId().setValue(value2);
+					string shapeId = c.getValue("id");
+					if (shapeId != null)
+						a.getTopBlock().textboxOn.getId().setValue(shapeId);
 				}
-				string value3 = c.getValue("stroked");
+				string stroked = c.getValue("stroked");
 				// stroked="f" switches the border style to 26, while the weight and colour are
 				// still applied.
-				if (value3 != null && value3 == "f")
+				if (stroked != null && stroked == "f")
 					horz = 26;
-				string value4;
-				if ((value4 = c.getValue("filled")) != null && value4 == "f")
+				string filled;
+				if ((filled = c.getValue("filled")) != null && filled == "f")
 					a.getTopBlock().blockOn.background = new Background("none", null, null);
-				string value5;
-				if ((value5 = c.getValue("strokecolor")) != null && value5.Length > 0)
-					rgbProperty = new RgbProperty(value5);
-				string value6;
-				if ((value6 = c.getValue("strokeweight")) != null && value6.Length > 0)
-					num = WordMLParser.twipsFromPoints(value6);
+				string strokeColor;
+				if ((strokeColor = c.getValue("strokecolor")) != null && strokeColor.Length > 0)
+					rgbProperty = new RgbProperty(strokeColor);
+				string strokeWeight;
+				if ((strokeWeight = c.getValue("strokeweight")) != null && strokeWeight.Length > 0)
+					num = WordMLParser.twipsFromPoints(strokeWeight);
 				// Border is built after every stroke attribute has been read, so its order
 				// matters.
 				a.getTopBlock().blockOn.border = Border.fromTwips(horz, num, new ColorProperty(rgbProperty));
-				string value7;
-				if ((value7 = c.getValue("fillcolor")) != null && value7.Length > 0)
+				string fillColor;
+				if ((fillColor = c.getValue("fillcolor")) != null && fillColor.Length > 0)
 				{
 					ColorProperty colorProperty;
 					// A fill colour that fails to parse leaves any earlier background in place,
 					// including the none set by filled="f".
 					try
 					{
-						colorProperty = new ColorProperty(new RgbProperty(value7));
+						colorProperty = new ColorProperty(new RgbProperty(fillColor));
 					}
 					catch (NumberFormatException)
 					{
@@ -135,9 +135,9 @@ namespace net.obteren.format.wordml
 				// The style is applied after border and background, so values it sets take
 				// precedence.
 				a.vmlStyle(a.getTopBlock().blockOn, c.getValue("style"));
-				string value8;
-				if ((value8 = c.getValue("o:gfxdata")) != null && value8.Length > 0)
-					a.getTopBlock().blockOn.getGfxdata().setValue(value8);
+				string gfxdata;
+				if ((gfxdata = c.getValue("o:gfxdata")) != null && gfxdata.Length > 0)
+					a.getTopBlock().blockOn.getGfxdata().setValue(gfxdata);
 			}
 
 			internal override void endElement(WordMLParser a, string b)

@@ -397,10 +397,10 @@ namespace net.obteren.format.wordml
 				WordMLParser.setInText(wordMLParser, false);
 				// w:char is read as hexadecimal, so "F0B7" gives 61623; a missing or non-hex value
 				// makes parseInt throw and stops this element.
-				int value2 = Integer.parseInt(officeMLAttributes.getValue("w:char"), 16);
+				int charCode = Integer.parseInt(officeMLAttributes.getValue("w:char"), 16);
 				// The code point is cast straight to a single UTF-16 char, so a value above 0xFFFF
 				// is truncated to its low 16 bits rather than becoming a surrogate pair.
-				string symbol = ((char)value2).ToString();
+				string symbol = ((char)charCode).ToString();
 				WordMLParser.ParaStatus.getBodyOn(WordMLParser.getParaStatus(wordMLParser)).add(new ElementText(symbol));
 				// The charset is worked out from the inserted character itself, after the text
 				// element is added, so the region matches the symbol rather than earlier run text.
