@@ -205,25 +205,25 @@ namespace net.obteren.format
 			}
 			if (java.lang.String.instancehelper_indexOf(chartTypeMap.getChartmlElement(), "line") != -1 || java.lang.String.instancehelper_indexOf(chartTypeMap.getChartmlElement(), "scatter") != -1)
 			{
-				string value2 = "0";
-				string value3 = "0";
+				string marker = "0";
+				string smooth = "0";
 				// Markers and smoothing default to off and are turned on only when the properties
 				// string contains the matching keyword.
 				if (props != null)
 				{
 					if (java.lang.String.instancehelper_indexOf(props, "markers") != -1)
 					{
-						value2 = "1";
+						marker = "1";
 					}
 					if (java.lang.String.instancehelper_indexOf(props, "smooth") != -1)
 					{
-						value3 = "1";
+						smooth = "1";
 					}
 				}
 				TinyElement tinyElement5 = tinyElement.addElement("http://schemas.openxmlformats.org/drawingml/2006/chart", "c:marker");
-				tinyElement5.addAttribute("val", value2);
+				tinyElement5.addAttribute("val", marker);
 				TinyElement tinyElement6 = tinyElement.addElement("http://schemas.openxmlformats.org/drawingml/2006/chart", "c:smooth");
-				tinyElement6.addAttribute("val", value3);
+				tinyElement6.addAttribute("val", smooth);
 			}
 			return tinyElement;
 		}

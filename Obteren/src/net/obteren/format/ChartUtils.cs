@@ -84,11 +84,11 @@ namespace net.obteren.format {
 
             node = (global::net.obteren.env.xml.TinyElement)doc.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "/c:chartSpace/c:chart/c:legend/c:legendPos");
             if (node != null && node.containsAttribute("val")) {
-                string val2 = node.getAttribute("val");
+                string legendPos = node.getAttribute("val");
                 // Legend positions missing from allLegendPos add no legend entry, but the legend
                 // text format is still read.
-                if (allLegendPos.containsKey(val2))
-                    stringBuffer.append("legend:").append(allLegendPos.get(val2)).append(';');
+                if (allLegendPos.containsKey(legendPos))
+                    stringBuffer.append("legend:").append(allLegendPos.get(legendPos)).append(';');
                 node = (global::net.obteren.env.xml.TinyElement)doc.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "/c:chartSpace/c:chart/c:legend/c:txPr");
                 if (node != null) {
                     string textFormat = getTextProperties(hdr, node);

@@ -88,17 +88,17 @@ namespace net.obteren.format.drawingml
 						tinyElement = (TinyElement)tinyDocument.selectSingleNode("a14", "http://schemas.microsoft.com/office/drawing/2010/main", "//a14:compatExt");
 						if (tinyElement != null)
 						{
-							string attribute2 = tinyElement.getAttribute("spid");
-							if (attribute2 != null && attribute2.EndsWith(oldId))
+							string spid = tinyElement.getAttribute("spid");
+							if (spid != null && spid.EndsWith(oldId))
 							{
-								tinyElement.addAttribute("spid", attribute2.Substring(0, attribute2.Length - oldId.Length) + newId);
+								tinyElement.addAttribute("spid", spid.Substring(0, spid.Length - oldId.Length) + newId);
 							}
 						}
 						tinyElement = (TinyElement)tinyDocument.selectSingleNode("a16", "http://schemas.microsoft.com/office/drawing/2014/main", "//a16:creationId");
 						if (tinyElement != null)
 						{
-							string attribute3 = tinyElement.getAttribute("id");
-							if (!StringUtils.isNullOrEmpty(attribute3))
+							string creationId = tinyElement.getAttribute("id");
+							if (!StringUtils.isNullOrEmpty(creationId))
 							{
 								tinyElement.addAttribute("id", "{" + Guid.NewGuid().ToString() + "}");
 							}

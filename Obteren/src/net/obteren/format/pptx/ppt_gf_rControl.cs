@@ -60,12 +60,12 @@ internal class ppt_gf_rControl : PptxControl {
                 // EMU values are converted to twips for the document model.
                 right = java.lang.Integer.valueOf(net.obteren.util.Convert.emuToTwips(attribute));
             }
-            string attribute1 = tinyElement.getAttribute("marL");
-            string attribute2 = tinyElement.getAttribute("indent");
+            string marL = tinyElement.getAttribute("marL");
+            string indent = tinyElement.getAttribute("indent");
             // The left margin falls back to the presentation's default level-1 margin, and indent
             // falls back to 0; the right margin stays null when missing.
-            int left = (attribute1 == null ? net.obteren.util.Convert.emuToTwips(pptxParser.presentationOn.get_defaultTextStyle_lvl1pPr_marL()) : net.obteren.util.Convert.emuToTwips(attribute1));
-            int firstLine = (attribute2 == null ? net.obteren.util.Convert.emuToTwips(0f) : net.obteren.util.Convert.emuToTwips(attribute2));
+            int left = (marL == null ? net.obteren.util.Convert.emuToTwips(pptxParser.presentationOn.get_defaultTextStyle_lvl1pPr_marL()) : net.obteren.util.Convert.emuToTwips(marL));
+            int firstLine = (indent == null ? net.obteren.util.Convert.emuToTwips(0f) : net.obteren.util.Convert.emuToTwips(indent));
             net.obteren.document.element.ElementParaProps props = pptxParser.posOn().paraOn.getProps();
             props.setIndent(new net.obteren.document.IndentProperty(java.lang.Integer.valueOf(left), right, java.lang.Integer.valueOf(firstLine), null));
         }

@@ -63,8 +63,8 @@ internal class ppt_gf_rPrControl : PptxControl {
                 pptxParser.posOn().setCharOnFontSize(defaultFontSize);
             }
         }
-        string attribute1 = rootElement.getAttribute("err");
-        if (attribute1 != null && java.lang.String.instancehelper_equals(attribute1, "1")) {
+        string err = rootElement.getAttribute("err");
+        if (err != null && java.lang.String.instancehelper_equals(err, "1")) {
             // A negative value marks a run flagged as a spelling error, which later link-tag text
             // checks.
             pptxParser.onSpellErr = -1;

@@ -582,8 +582,8 @@ namespace net.obteren.format.htm.parse
 					{
 						globalCSSAttributes.put(java.lang.String.instancehelper_trim(keys[i]), properties);
 					}
-					System.String key2 = org.apache.commons.lang3.StringUtils.join(keys, ",");
-					hashMap.put(key2, properties);
+					System.String selectors = org.apache.commons.lang3.StringUtils.join(keys, ",");
+					hashMap.put(selectors, properties);
 				}
 			}
 			return hashMap;
