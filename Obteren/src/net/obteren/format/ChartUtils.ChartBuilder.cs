@@ -80,35 +80,35 @@ namespace net.obteren.format
                     // The list is read in step with the data graphs, so it must hold at least one
                     // ChartInfo per graph.
                     ChartUtils.ChartInfo chartInfo = (ChartUtils.ChartInfo)list.get(graphIndex);
-                    TinyElement tinyElement2 = ChartUtils.ChartInfo.getElementChart(chartInfo);
-                    ChartUtils.ChartType chartType = (ChartUtils.ChartType)ChartUtils.getGraphTypeToChartType().get(tinyElement2.getLocalName());
+                    TinyElement chartTypeElem = ChartUtils.ChartInfo.getElementChart(chartInfo);
+                    ChartUtils.ChartType chartType = (ChartUtils.ChartType)ChartUtils.getGraphTypeToChartType().get(chartTypeElem.getLocalName());
                     // An unmapped chart element is skipped entirely: its graph adds no series, and
                     // neither seriesIndex nor the template series cursor moves.
                     if (chartType == null)
                     {
                         continue;
                     }
-                    TRAP.trap(java.lang.String.instancehelper_equals(tinyElement2.getLocalName(), ChartUtils.CHARTML_TYPE_AREA3D));
-                    TRAP.trap(java.lang.String.instancehelper_equals(tinyElement2.getLocalName(), ChartUtils.CHARTML_TYPE_STOCK));
-                    TRAP.trap(java.lang.String.instancehelper_equals(tinyElement2.getLocalName(), ChartUtils.CHARTML_TYPE_SURFACE3D));
-                    TRAP.trap(java.lang.String.instancehelper_equals(tinyElement2.getLocalName(), ChartUtils.CHARTML_TYPE_SURFACE));
+                    TRAP.trap(java.lang.String.instancehelper_equals(chartTypeElem.getLocalName(), ChartUtils.CHARTML_TYPE_AREA3D));
+                    TRAP.trap(java.lang.String.instancehelper_equals(chartTypeElem.getLocalName(), ChartUtils.CHARTML_TYPE_STOCK));
+                    TRAP.trap(java.lang.String.instancehelper_equals(chartTypeElem.getLocalName(), ChartUtils.CHARTML_TYPE_SURFACE3D));
+                    TRAP.trap(java.lang.String.instancehelper_equals(chartTypeElem.getLocalName(), ChartUtils.CHARTML_TYPE_SURFACE));
                     int insertAt = 0;
                     // Counts the leading children of the chart-type element that are either c:ser
                     // or listed in prevDataElements, stopping at the first other child. New series
                     // are inserted at that position, so they follow the existing series and the
                     // elements that must precede them, and stay ahead of everything after.
-                    TinyList tinyList2 = tinyElement2.selectNodes("c", ChartUtils.CHART_NAMESPACE, "./*");
-                    Iterator iterator2 = tinyList2.iterator();
+                    TinyList children = chartTypeElem.selectNodes("c", ChartUtils.CHART_NAMESPACE, "./*");
+                    Iterator iterator2 = children.iterator();
                     while ((iterator2.hasNext()))
                     {
-                        TinyElement tinyElement3 = (TinyElement)iterator2.next();
-                        if (!java.lang.String.instancehelper_equals(tinyElement3.getLocalName(), "ser"))
+                        TinyElement child = (TinyElement)iterator2.next();
+                        if (!java.lang.String.instancehelper_equals(child.getLocalName(), "ser"))
                         {
                             int flag = 0;
                             int index = 0;
                             while ((index < chartType.prevDataElements.Length))
                             {
-                                if ((java.lang.String.instancehelper_equals(chartType.prevDataElements[index], tinyElement3.getLocalName())))
+                                if ((java.lang.String.instancehelper_equals(chartType.prevDataElements[index], child.getLocalName())))
                                 {
                                     flag = 1;
                                     break;
@@ -128,16 +128,16 @@ namespace net.obteren.format
                         ChartUtils.DataSeries dataSeries = (ChartUtils.DataSeries)iterator3.next();
                         // Inserted at insertAt rather than appended, to keep the required child order
                         // of the chart-type element.
-                        TinyElement tinyElement4 = tinyElement2.insertElement(insertAt, ChartUtils.CHART_NAMESPACE, "c:ser");
-                        tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:idx").addAttribute("val", java.lang.Integer.toString(seriesIndex));
-                        tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:order").addAttribute("val", java.lang.Integer.toString(seriesIndex));
+                        TinyElement ser = chartTypeElem.insertElement(insertAt, ChartUtils.CHART_NAMESPACE, "c:ser");
+                        ser.addElement(ChartUtils.CHART_NAMESPACE, "c:idx").addAttribute("val", java.lang.Integer.toString(seriesIndex));
+                        ser.addElement(ChartUtils.CHART_NAMESPACE, "c:order").addAttribute("val", java.lang.Integer.toString(seriesIndex));
                         // A missing series name is written as empty text, so c:tx/c:v is always
                         // present.
-                        tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:tx").addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText((ChartUtils.DataSeries.getSeriesName(dataSeries) != null) ? ChartUtils.DataSeries.getSeriesName(dataSeries) : "");
+                        ser.addElement(ChartUtils.CHART_NAMESPACE, "c:tx").addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText((ChartUtils.DataSeries.getSeriesName(dataSeries) != null) ? ChartUtils.DataSeries.getSeriesName(dataSeries) : "");
                         // Exploded types get an explosion value of 25 on every series.
                         if (ChartTag.isExploded(dataGraph.getGraphFullType()))
                         {
-                            tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:explosion").addAttribute("val", "25");
+                            ser.addElement(ChartUtils.CHART_NAMESPACE, "c:explosion").addAttribute("val", "25");
                         }
                         // Copies styling from the template series at the same position in this
                         // chart type. Once the data has more series than the template, only
@@ -148,40 +148,40 @@ namespace net.obteren.format
                             ChartUtils.SeriesInfo seriesInfo = (ChartUtils.SeriesInfo)ChartUtils.ChartInfo.getSerInfoList(chartInfo).get(ChartUtils.ChartInfo.getSeriesOn(chartInfo));
                             if (seriesInfo.xmlProps != null)
                             {
-                                tinyElement4.addElement(seriesInfo.xmlProps);
+                                ser.addElement(seriesInfo.xmlProps);
                             }
                             if (seriesInfo.xmlMarker != null)
                             {
-                                tinyElement4.addElement(seriesInfo.xmlMarker);
+                                ser.addElement(seriesInfo.xmlMarker);
                             }
                             if (seriesInfo.xmlInvert != null)
                             {
-                                tinyElement4.addElement(seriesInfo.xmlInvert);
+                                ser.addElement(seriesInfo.xmlInvert);
                             }
                             if (seriesInfo.xmlPoint != null)
                             {
                                 Iterator iterator4 = seriesInfo.xmlPoint.iterator();
                                 while (iterator4.hasNext())
                                 {
-                                    TinyElement tinyElement5 = (TinyElement)iterator4.next();
-                                    tinyElement4.addElement(tinyElement5);
+                                    TinyElement dPt = (TinyElement)iterator4.next();
+                                    ser.addElement(dPt);
                                 }
                             }
                             if (seriesInfo.xmlLabel != null)
                             {
-                                tinyElement4.addElement(seriesInfo.xmlLabel);
+                                ser.addElement(seriesInfo.xmlLabel);
                             }
                             if (seriesInfo.extLst != null)
                             {
-                                tinyElement4.addElement(seriesInfo.extLst);
+                                ser.addElement(seriesInfo.extLst);
                             }
                         }
                         else
                         {
                             if ((java.lang.String.instancehelper_equals("line:standard", dataGraph.getGraphFullType())))
                             {
-                                TinyElement tinyElement6 = tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:marker");
-                                tinyElement6.addElement(ChartUtils.CHART_NAMESPACE, "c:symbol").addAttribute("val", "none");
+                                TinyElement marker = ser.addElement(ChartUtils.CHART_NAMESPACE, "c:marker");
+                                marker.addElement(ChartUtils.CHART_NAMESPACE, "c:symbol").addAttribute("val", "none");
                             }
                         }
                         // For xy:markers, makes sure spPr/a:ln holds a:noFill, so the connecting
@@ -189,34 +189,34 @@ namespace net.obteren.format
                         // are reused rather than duplicated.
                         if ((java.lang.String.instancehelper_equals("xy:markers", dataGraph.getGraphFullType())))
                         {
-                            TinyElement tinyElement7 = (TinyElement)tinyElement4.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:spPr");
-                            if (tinyElement7 == null)
+                            TinyElement spPr = (TinyElement)ser.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:spPr");
+                            if (spPr == null)
                             {
-                                tinyElement7 = tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:spPr");
+                                spPr = ser.addElement(ChartUtils.CHART_NAMESPACE, "c:spPr");
                             }
-                            TinyElement tinyElement8 = (TinyElement)tinyElement7.selectSingleNode("a", ChartUtils.DRAWING_MAIN_NAMESPACE, "a:ln");
-                            if (tinyElement8 == null)
+                            TinyElement ln = (TinyElement)spPr.selectSingleNode("a", ChartUtils.DRAWING_MAIN_NAMESPACE, "a:ln");
+                            if (ln == null)
                             {
-                                tinyElement8 = tinyElement7.addElement(ChartUtils.DRAWING_MAIN_NAMESPACE, "a:ln");
+                                ln = spPr.addElement(ChartUtils.DRAWING_MAIN_NAMESPACE, "a:ln");
                             }
-                            TinyElement tinyElement9 = (TinyElement)tinyElement8.selectSingleNode("a", ChartUtils.DRAWING_MAIN_NAMESPACE, "a:noFill");
-                            if (tinyElement9 == null)
+                            TinyElement noFill = (TinyElement)ln.selectSingleNode("a", ChartUtils.DRAWING_MAIN_NAMESPACE, "a:noFill");
+                            if (noFill == null)
                             {
-                                tinyElement8.addElement(ChartUtils.DRAWING_MAIN_NAMESPACE, "a:noFill");
+                                ln.addElement(ChartUtils.DRAWING_MAIN_NAMESPACE, "a:noFill");
                             }
                         }
                         // A marker-off type gets symbol none only when the series has no marker of
                         // its own and the chart-type element carries c:marker with val "0".
                         if ((ChartTag.isMarkersOffType(dataGraph.getGraphBaseType(), dataGraph.getGraphSubtype())))
                         {
-                            TinyElement tinyElement6 = (TinyElement)tinyElement4.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:marker");
-                            if (tinyElement6 == null)
+                            TinyElement marker = (TinyElement)ser.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:marker");
+                            if (marker == null)
                             {
-                                TinyElement tinyElement10 = (TinyElement)tinyElement2.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:marker");
-                                if ((tinyElement10 != null && (java.lang.String.instancehelper_equals(tinyElement10.getAttribute("val"), "0"))))
+                                TinyElement typeMarker = (TinyElement)chartTypeElem.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:marker");
+                                if ((typeMarker != null && (java.lang.String.instancehelper_equals(typeMarker.getAttribute("val"), "0"))))
                                 {
-                                    tinyElement6 = tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:marker");
-                                    tinyElement6.addElement(ChartUtils.CHART_NAMESPACE, "c:symbol").addAttribute("val", "none");
+                                    marker = ser.addElement(ChartUtils.CHART_NAMESPACE, "c:marker");
+                                    marker.addElement(ChartUtils.CHART_NAMESPACE, "c:symbol").addAttribute("val", "none");
                                 }
                             }
                         }
@@ -225,34 +225,34 @@ namespace net.obteren.format
                         // ptCount is its own array's length.
                         if (dataSeries.hasErrorBars())
                         {
-                            TinyElement tinyElement11 = tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:errBars");
-                            tinyElement11.addElement(ChartUtils.CHART_NAMESPACE, "c:errBarType").addAttribute("val", "both");
-                            tinyElement11.addElement(ChartUtils.CHART_NAMESPACE, "c:errValType").addAttribute("val", "cust");
-                            tinyElement11.addElement(ChartUtils.CHART_NAMESPACE, "c:noEndCap").addAttribute("val", "0");
-                            TinyElement tinyElement12 = tinyElement11.addElement(ChartUtils.CHART_NAMESPACE, "c:plus").addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
-                            tinyElement12.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
+                            TinyElement errBars = ser.addElement(ChartUtils.CHART_NAMESPACE, "c:errBars");
+                            errBars.addElement(ChartUtils.CHART_NAMESPACE, "c:errBarType").addAttribute("val", "both");
+                            errBars.addElement(ChartUtils.CHART_NAMESPACE, "c:errValType").addAttribute("val", "cust");
+                            errBars.addElement(ChartUtils.CHART_NAMESPACE, "c:noEndCap").addAttribute("val", "0");
+                            TinyElement plusLit = errBars.addElement(ChartUtils.CHART_NAMESPACE, "c:plus").addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
+                            plusLit.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
                             double[] errUps = dataSeries.getErrUps();
-                            tinyElement12.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.String.instancehelper_concat("", "" + errUps.Length));
+                            plusLit.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.String.instancehelper_concat("", "" + errUps.Length));
                             int upIndex = 0;
                             while (upIndex < errUps.Length)
                             {
-                                TinyElement tinyElement13 = tinyElement12.addElement(ChartUtils.CHART_NAMESPACE, "c:pt");
-                                tinyElement13.addAttribute("idx", java.lang.String.instancehelper_concat("", "" + upIndex));
+                                TinyElement plusPt = plusLit.addElement(ChartUtils.CHART_NAMESPACE, "c:pt");
+                                plusPt.addAttribute("idx", java.lang.String.instancehelper_concat("", "" + upIndex));
                                 // Uses Java's double-to-text form. Example: {1.5, 2} gives ptCount
                                 // 2, pt idx 0 "1.5" and pt idx 1 "2.0".
-                                tinyElement13.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(new java.lang.StringBuilder().append("").append(errUps[upIndex]).toString());
+                                plusPt.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(new java.lang.StringBuilder().append("").append(errUps[upIndex]).toString());
                                 upIndex++;
                             }
-                            TinyElement tinyElement14 = tinyElement11.addElement(ChartUtils.CHART_NAMESPACE, "c:minus").addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
-                            tinyElement14.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
+                            TinyElement minusLit = errBars.addElement(ChartUtils.CHART_NAMESPACE, "c:minus").addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
+                            minusLit.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
                             double[] errDowns = dataSeries.getErrDowns();
-                            tinyElement14.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.String.instancehelper_concat("", "" + errDowns.Length));
+                            minusLit.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.String.instancehelper_concat("", "" + errDowns.Length));
                             int downIndex = 0;
                             while (downIndex < errDowns.Length)
                             {
-                                TinyElement tinyElement15 = tinyElement14.addElement(ChartUtils.CHART_NAMESPACE, "c:pt");
-                                tinyElement15.addAttribute("idx", java.lang.String.instancehelper_concat("", "" + downIndex));
-                                tinyElement15.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(new java.lang.StringBuilder().append("").append(errDowns[downIndex]).toString());
+                                TinyElement minusPt = minusLit.addElement(ChartUtils.CHART_NAMESPACE, "c:pt");
+                                minusPt.addAttribute("idx", java.lang.String.instancehelper_concat("", "" + downIndex));
+                                minusPt.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(new java.lang.StringBuilder().append("").append(errDowns[downIndex]).toString());
                                 downIndex++;
                             }
                         }
@@ -264,8 +264,8 @@ namespace net.obteren.format
                             ChartColumnMetaData chartColumnMetaData = dataGraph.meta[j];
                             if (chartColumnMetaData != null)
                             {
-                                TinyElement tinyElement16 = tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, chartType.axisData[j]);
-                                TinyElement tinyElement17;
+                                TinyElement axisElem = ser.addElement(ChartUtils.CHART_NAMESPACE, chartType.axisData[j]);
+                                TinyElement lit;
                                 switch (chartColumnMetaData.getDataType())
                                 {
                                     // Types 0 and 2 become string literals. Type 3 becomes numbers
@@ -274,22 +274,22 @@ namespace net.obteren.format
                                     case 0:
                                     case 2:
                                         TRAP.trap(chartColumnMetaData.getDataType() == 0);
-                                        tinyElement17 = tinyElement16.addElement(ChartUtils.CHART_NAMESPACE, "c:strLit");
+                                        lit = axisElem.addElement(ChartUtils.CHART_NAMESPACE, "c:strLit");
                                         break;
                                     case 3:
-                                        tinyElement17 = tinyElement16.addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
-                                        tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("m/d/yyyy");
+                                        lit = axisElem.addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
+                                        lit.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("m/d/yyyy");
                                         break;
                                     case 1:
-                                        tinyElement17 = tinyElement16.addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
-                                        tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
+                                        lit = axisElem.addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
+                                        lit.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
                                         break;
                                     default:
                                         string s = new java.lang.StringBuilder().append("unknown data type ").append(chartColumnMetaData.getDataType()).toString();
                                         throw new RuntimeException(s);
                                 }
                                 int rowCount = dataSeries.getNumAllRows();
-                                tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.Integer.toString(rowCount));
+                                lit.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.Integer.toString(rowCount));
                                 for (int row = 0; row < dataSeries.getNumAllRows(); row++)
                                 {
                                     ChartUtils.DataRow dataRow = dataSeries.getRow(row);
@@ -299,13 +299,13 @@ namespace net.obteren.format
                                     // always matches the rows written.
                                     if (text != null)
                                     {
-                                        TinyElement tinyElement18 = tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:pt").addAttribute("idx", java.lang.Integer.toString(row));
-                                        tinyElement18.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(text);
+                                        TinyElement pt = lit.addElement(ChartUtils.CHART_NAMESPACE, "c:pt").addAttribute("idx", java.lang.Integer.toString(row));
+                                        pt.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(text);
                                     }
                                     else
                                     {
-                                        TinyElement tinyElement19 = tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:pt").addAttribute("idx", java.lang.Integer.toString(row));
-                                        tinyElement19.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText("#N/A");
+                                        TinyElement pt = lit.addElement(ChartUtils.CHART_NAMESPACE, "c:pt").addAttribute("idx", java.lang.Integer.toString(row));
+                                        pt.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText("#N/A");
                                     }
                                 }
                             }
@@ -317,14 +317,14 @@ namespace net.obteren.format
                             ChartUtils.SeriesInfo seriesInfo = (ChartUtils.SeriesInfo)ChartUtils.ChartInfo.getSerInfoList(chartInfo).get(ChartUtils.ChartInfo.getSeriesOn(chartInfo));
                             if (seriesInfo.xmlSmooth != null)
                             {
-                                tinyElement4.addElement(seriesInfo.xmlSmooth);
+                                ser.addElement(seriesInfo.xmlSmooth);
                             }
                             else
                             {
                                 string graphType = dataGraph.getGraphBaseType();
                                 if ((java.lang.String.instancehelper_equals("line", graphType) || java.lang.String.instancehelper_equals("xy", graphType)))
                                 {
-                                    tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:smooth").addAttribute("val", "0");
+                                    ser.addElement(ChartUtils.CHART_NAMESPACE, "c:smooth").addAttribute("val", "0");
                                 }
                             }
                         }
@@ -332,13 +332,13 @@ namespace net.obteren.format
                         // chart-type element has c:smooth with val "0".
                         if ((java.lang.String.instancehelper_equals("line", dataGraph.getGraphBaseType()) || java.lang.String.instancehelper_equals("xy", dataGraph.getGraphBaseType())))
                         {
-                            TinyElement tinyElement20 = (TinyElement)tinyElement4.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:smooth");
-                            if (tinyElement20 == null)
+                            TinyElement smooth = (TinyElement)ser.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:smooth");
+                            if (smooth == null)
                             {
-                                TinyElement tinyElement10 = (TinyElement)tinyElement2.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:smooth");
-                                if ((tinyElement10 != null && (java.lang.String.instancehelper_equals(tinyElement10.getAttribute("val"), "0"))))
+                                TinyElement typeSmooth = (TinyElement)chartTypeElem.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:smooth");
+                                if ((typeSmooth != null && (java.lang.String.instancehelper_equals(typeSmooth.getAttribute("val"), "0"))))
                                 {
-                                    tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:smooth").addAttribute("val", "0");
+                                    ser.addElement(ChartUtils.CHART_NAMESPACE, "c:smooth").addAttribute("val", "0");
                                 }
                             }
                         }
@@ -347,22 +347,22 @@ namespace net.obteren.format
                         // series never holds two.
                         if ((java.lang.String.instancehelper_equals("xy", dataGraph.getGraphBaseType())))
                         {
-                            TinyElement tinyElement20 = (TinyElement)tinyElement4.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:smooth");
-                            if (tinyElement20 == null)
+                            TinyElement smooth = (TinyElement)ser.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:smooth");
+                            if (smooth == null)
                             {
-                                tinyElement20 = tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:smooth");
+                                smooth = ser.addElement(ChartUtils.CHART_NAMESPACE, "c:smooth");
                             }
-                            if (tinyElement20.containsAttribute("val"))
+                            if (smooth.containsAttribute("val"))
                             {
-                                tinyElement20.removeAttribute("val");
+                                smooth.removeAttribute("val");
                             }
                             if (ChartTag.isSmoothScatter(dataGraph.getGraphBaseType(), dataGraph.getGraphSubtype()))
                             {
-                                tinyElement20.addAttribute("val", "1");
+                                smooth.addAttribute("val", "1");
                             }
                             else
                             {
-                                tinyElement20.addAttribute("val", "0");
+                                smooth.addAttribute("val", "0");
                             }
                         }
                         // Advancing the insert position keeps the added series in data order, each
@@ -405,7 +405,7 @@ namespace net.obteren.format
                 HashMap hashMap = new HashMap();
                 int pointCount = 0;
                 ((Vector)stack).add(chartXml.getRootElement());
-                TinyNode tinyNode = null;
+                TinyNode currentSer = null;
                 // Stack-based depth-first walk. A popped c:ser becomes the current owner, and each
                 // c:pt child found afterwards is filed under it. A pt element's own children are
                 // never pushed. Since a series' whole subtree is drained before an earlier-pushed
@@ -414,31 +414,31 @@ namespace net.obteren.format
                 // counts 20.
                 while ((!((Vector)stack).isEmpty()))
                 {
-                    TinyNode tinyNode2 = (TinyNode)stack.pop();
-                    if ((java.lang.String.instancehelper_equals(tinyNode2.getLocalName(), "ser")))
+                    TinyNode node = (TinyNode)stack.pop();
+                    if ((java.lang.String.instancehelper_equals(node.getLocalName(), "ser")))
                     {
-                        tinyNode = tinyNode2;
+                        currentSer = node;
                     }
-                    Iterator iterator = tinyNode2.children().iterator();
+                    Iterator iterator = node.children().iterator();
                     while ((iterator.hasNext()))
                     {
-                        TinyNode tinyNode3 = (TinyNode)iterator.next();
-                        if ((java.lang.String.instancehelper_equals(tinyNode3.getLocalName(), "pt")))
+                        TinyNode child = (TinyNode)iterator.next();
+                        if ((java.lang.String.instancehelper_equals(child.getLocalName(), "pt")))
                         {
-                            List arrayList = (List)hashMap.get(tinyNode);
+                            List points = (List)hashMap.get(currentSer);
 							
-							if ((arrayList == null))
+							if ((points == null))
                             {
-                                arrayList = new ArrayList();
-                                hashMap.put(tinyNode, arrayList);
+                                points = new ArrayList();
+                                hashMap.put(currentSer, points);
                             }
-							arrayList.add(tinyNode3);
+							points.add(child);
 									
                             pointCount++;
                         }
                         else
                         {
-                            stack.add(tinyNode3);
+                            stack.add(child);
                         }
                     }
                 }
@@ -454,18 +454,18 @@ namespace net.obteren.format
                 // Series are taken in HashMap key order, not in document order, and each one is
                 // removed whole. The excess can therefore overshoot, and no series is ever partly
                 // trimmed.
-                ArrayList arrayList2 = new ArrayList((Collection)hashMap.keySet());
+                ArrayList seriesNodes = new ArrayList((Collection)hashMap.keySet());
                 int i = 0;
-                while (i < arrayList2.size())
+                while (i < seriesNodes.size())
                 {
-                    TinyNode tinyNode4 = (TinyNode)arrayList2.get(i);
-                    List arrayList3 = (List)hashMap.get(tinyNode4);
-                    tinyNode4.remove();
-                    excess -= arrayList3.size();
+                    TinyNode ser = (TinyNode)seriesNodes.get(i);
+                    List points = (List)hashMap.get(ser);
+                    ser.remove();
+                    excess -= points.size();
                     // These totals are only ever added to here, so they also carry whatever the
                     // fields held before this call.
                     totalSeriesRemoved++;
-                    totalPointsRemoved += arrayList3.size();
+                    totalPointsRemoved += points.size();
                     if ((excess <= 0))
                     {
                         break;
