@@ -53,35 +53,35 @@ namespace net.obteren.document
 		// and the base levels; name, template id, used and header are left out.
 		public override bool equals(object obj)
 		{
-			bool result = obj == null || !(obj is ParaList);
-			bool result2;
-			if (result)
+			bool notParaList = obj == null || !(obj is ParaList);
+			bool equal;
+			if (notParaList)
 			{
-				result2 = false;
+				equal = false;
 			}
 			else
 			{
 				ParaList paraList = (ParaList)obj;
-				bool result3 = paraList.outline != this.outline;
-				if (result3)
+				bool outlineDiffers = paraList.outline != this.outline;
+				if (outlineDiffers)
 				{
-					result2 = false;
+					equal = false;
 				}
 				else
 				{
-					bool result4 = paraList.listType != this.listType;
-					if (result4)
+					bool listTypeDiffers = paraList.listType != this.listType;
+					if (listTypeDiffers)
 					{
-						result2 = false;
+						equal = false;
 					}
 					else
 					{
 						bool numStyleLinkNull = (this.numStyleLink == null) ? true : false;
 						bool otherNumStyleLinkNull = (paraList.numStyleLink == null) ? true : false;
-						bool result5 = numStyleLinkNull != otherNumStyleLinkNull;
-						if (result5)
+						bool numStyleLinkNullDiffers = numStyleLinkNull != otherNumStyleLinkNull;
+						if (numStyleLinkNullDiffers)
 						{
-							result2 = false;
+							equal = false;
 						}
 						else
 						{
@@ -94,10 +94,10 @@ namespace net.obteren.document
 							}
 							bool styleLinkNull = (this.styleLink == null) ? true : false;
 							bool otherStyleLinkNull = (paraList.styleLink == null) ? true : false;
-							bool result6 = styleLinkNull != otherStyleLinkNull;
-							if (result6)
+							bool styleLinkNullDiffers = styleLinkNull != otherStyleLinkNull;
+							if (styleLinkNullDiffers)
 							{
-								result2 = false;
+								equal = false;
 							}
 							else
 							{
@@ -108,21 +108,21 @@ namespace net.obteren.document
 										return false;
 									}
 								}
-								bool result7 = paraList.id != this.id;
-								if (result7)
+								bool idDiffers = paraList.id != this.id;
+								if (idDiffers)
 								{
-									result2 = false;
+									equal = false;
 								}
 								else
 								{
-									bool result8 = this.isNumbered() != paraList.isNumbered();
-									if (result8)
+									bool numberedDiffers = this.isNumbered() != paraList.isNumbered();
+									if (numberedDiffers)
 									{
-										result2 = false;
+										equal = false;
 									}
 									else
 									{
-										result2 = base.equals(obj);
+										equal = base.equals(obj);
 									}
 								}
 							}
@@ -130,7 +130,7 @@ namespace net.obteren.document
 					}
 				}
 			}
-			return result2;
+			return equal;
 		}
 
 		public virtual string getNumStyleLink()
