@@ -565,12 +565,12 @@ namespace net.obteren.document
 			while (iterator.hasNext())
 			{
 				value = (global::net.obteren.document.FontAttributes)iterator.next();
-				global::net.obteren.document.FontAttributes fontAttributes2 = this.findMatchingFont(value);
-				if (fontAttributes2 != null)
+				global::net.obteren.document.FontAttributes matchingFont = this.findMatchingFont(value);
+				if (matchingFont != null)
 				{
-					if (value.getNum() < fontAttributes2.getNum())
+					if (value.getNum() < matchingFont.getNum())
 					{
-						fontAttributes2.setNum(value.getNum());
+						matchingFont.setNum(value.getNum());
 					}
 					iterator.remove();
 				}
@@ -737,7 +737,7 @@ namespace net.obteren.document
 					return charFont;
 				}
 			}
-			global::net.obteren.document.FontAttributes fontAttributes2 = null;
+			global::net.obteren.document.FontAttributes lowestFont = null;
 			global::java.util.Iterator iterator = fontList.iterator();
 			global::net.obteren.document.FontAttributes fontAttributes;
 			while (iterator.hasNext())
@@ -747,9 +747,9 @@ namespace net.obteren.document
 				{
 					return fontAttributes;
 				}
-				if (fontAttributes2 == null || fontAttributes.getNum() < fontAttributes2.getNum())
+				if (lowestFont == null || fontAttributes.getNum() < lowestFont.getNum())
 				{
-					fontAttributes2 = fontAttributes;
+					lowestFont = fontAttributes;
 				}
 				continue;
 			}
@@ -768,7 +768,7 @@ namespace net.obteren.document
 			{
 				return fontAttributes;
 			}
-			return fontAttributes2;
+			return lowestFont;
 		}
 
 		[LineNumberTable(1268)]
@@ -847,51 +847,51 @@ namespace net.obteren.document
 			{
 				return paraStyle;
 			}
-			global::net.obteren.document.ParaStyle paraStyle2 = (global::net.obteren.document.ParaStyle)styleMap.get("Normal");
-			if (paraStyle2 != null && paraStyle2.isDefaultStyle())
+			global::net.obteren.document.ParaStyle defStyle = (global::net.obteren.document.ParaStyle)styleMap.get("Normal");
+			if (defStyle != null && defStyle.isDefaultStyle())
 			{
-				return paraStyle2;
+				return defStyle;
 			}
 			global::java.util.Iterator iterator = styleMap.values().iterator();
 			while (iterator.hasNext())
 			{
-				global::net.obteren.document.ParaStyle paraStyle3 = (global::net.obteren.document.ParaStyle)iterator.next();
-				if (paraStyle3.isDefaultStyle() && paraStyle3.getStyleType() == type)
+				global::net.obteren.document.ParaStyle style = (global::net.obteren.document.ParaStyle)iterator.next();
+				if (style.isDefaultStyle() && style.getStyleType() == type)
 				{
-					cacheDefaultStyle.put(java.lang.Integer.valueOf(type), paraStyle3);
-					return paraStyle3;
+					cacheDefaultStyle.put(java.lang.Integer.valueOf(type), style);
+					return style;
 				}
 				// Fallbacks are not cached, so a default style added later is still found.
 				// clearCache must be called after styles change so a stale cached default is
 				// dropped.
-				if (paraStyle2 == null && paraStyle3.getStyleType() == type)
+				if (defStyle == null && style.getStyleType() == type)
 				{
-					paraStyle2 = paraStyle3;
+					defStyle = style;
 				}
-				else if (paraStyle3.getNum() == 0)
+				else if (style.getNum() == 0)
 				{
-					if (paraStyle2 == null || !global::java.lang.String.instancehelper_equals(paraStyle2.getName(), "Normal"))
+					if (defStyle == null || !global::java.lang.String.instancehelper_equals(defStyle.getName(), "Normal"))
 					{
-						paraStyle2 = paraStyle3;
+						defStyle = style;
 					}
 				}
 				continue;
 			}
 			// The made-up style is not added to styleMap. Each call creates a new instance.
-			if (paraStyle2 == null)
+			if (defStyle == null)
 			{
 				if (type == 3)
 				{
-					paraStyle2 = new net.obteren.document.TableStyle(this);
+					defStyle = new net.obteren.document.TableStyle(this);
 				}
 				else
 				{
-					paraStyle2 = new net.obteren.document.ParaStyle(this, type);
+					defStyle = new net.obteren.document.ParaStyle(this, type);
 				}
-				paraStyle2.setDefaultStyle(true);
-				paraStyle2.setName("Normal");
+				defStyle.setDefaultStyle(true);
+				defStyle.setName("Normal");
 			}
-			return paraStyle2;
+			return defStyle;
 		}
 
 		// Adds a picture and returns its cache index, or reuses an existing entry. Backslashes
@@ -1362,11 +1362,11 @@ namespace net.obteren.document
 				newIndex = global::java.lang.Math.max(newIndex, paraListIndex.getIndex() + 1);
 				continue;
 			}
-			global::net.obteren.document.ParaListIndex paraListIndex2 = new net.obteren.document.ParaListIndex(listIndex);
-			paraListIndex2.setId(newId);
-			paraListIndex2.setIndex(newIndex);
-			listIndexMap.put(java.lang.Integer.valueOf(paraListIndex2.getIndex()), paraListIndex2);
-			maxListIndexInUse = global::java.lang.Math.max(maxListIndexInUse, paraListIndex2.getIndex());
+			global::net.obteren.document.ParaListIndex newListIndex = new net.obteren.document.ParaListIndex(listIndex);
+			newListIndex.setId(newId);
+			newListIndex.setIndex(newIndex);
+			listIndexMap.put(java.lang.Integer.valueOf(newListIndex.getIndex()), newListIndex);
+			maxListIndexInUse = global::java.lang.Math.max(maxListIndexInUse, newListIndex.getIndex());
 			global::net.obteren.document.ParaList listByIndex = this.getListByIndex(index);
 			global::net.obteren.document.ParaList paraList = new net.obteren.document.ParaList(this, listByIndex);
 			paraList.setId(newId);
@@ -1454,10 +1454,10 @@ namespace net.obteren.document
 				{
 					continue;
 				}
-				global::java.lang.Integer integer2 = (global::java.lang.Integer)listMap.get(java.lang.Integer.valueOf(paraStyle.getParaProps().getCalculatedListIndex().getIndex()));
-				if (integer2 != null)
+				global::java.lang.Integer newIndex = (global::java.lang.Integer)listMap.get(java.lang.Integer.valueOf(paraStyle.getParaProps().getCalculatedListIndex().getIndex()));
+				if (newIndex != null)
 				{
-					paraStyle.getParaProps().setListIndex(new net.obteren.document.ListIndexProperty(integer2.intValue()));
+					paraStyle.getParaProps().setListIndex(new net.obteren.document.ListIndexProperty(newIndex.intValue()));
 				}
 			}
 		}
@@ -1828,12 +1828,12 @@ namespace net.obteren.document
 			global::java.util.Iterator iterator = styleMap.values().iterator();
 			while (iterator.hasNext())
 			{
-				global::net.obteren.document.ParaStyle paraStyle2 = (global::net.obteren.document.ParaStyle)iterator.next();
-				string lowerId = global::java.lang.String.instancehelper_toLowerCase(paraStyle2.getId());
-				string lowerName = global::java.lang.String.instancehelper_toLowerCase(paraStyle2.getName());
+				global::net.obteren.document.ParaStyle style = (global::net.obteren.document.ParaStyle)iterator.next();
+				string lowerId = global::java.lang.String.instancehelper_toLowerCase(style.getId());
+				string lowerName = global::java.lang.String.instancehelper_toLowerCase(style.getName());
 				if (global::java.lang.String.instancehelper_equals(lowerId, tocName) || global::java.lang.String.instancehelper_equals(lowerId, tocSpacedName) || global::java.lang.String.instancehelper_equals(lowerName, tocName) || global::java.lang.String.instancehelper_equals(lowerName, tocSpacedName))
 				{
-					return paraStyle2;
+					return style;
 				}
 				// Only a single trailing digit is parsed, so "toc 10" counts as level 0, and the
 				// length check caps ids at 5 characters.
@@ -1843,7 +1843,7 @@ namespace net.obteren.document
 					if (styleLevel > deepestLevel)
 					{
 						deepestLevel = styleLevel;
-						paraStyle = paraStyle2;
+						paraStyle = style;
 					}
 				}
 				if (!global::java.lang.String.instancehelper_startsWith(lowerName, "toc"))
@@ -1856,22 +1856,22 @@ namespace net.obteren.document
 					if (styleLevel > deepestLevel)
 					{
 						deepestLevel = styleLevel;
-						paraStyle = paraStyle2;
+						paraStyle = style;
 					}
 				}
 			}
 			if (level == deepestLevel + 1 && paraStyle != null)
 			{
 				global::net.obteren.document.IndentProperty calculatedIndent = paraStyle.getParaProps().getCalculatedIndent();
-				global::net.obteren.document.ParaStyle paraStyle3 = new net.obteren.document.ParaStyle(this, paraStyle);
-				paraStyle3.getParaProps().setIndent(java.lang.Integer.valueOf(calculatedIndent.getLeft().intValue() + 220), calculatedIndent.getRight(), calculatedIndent.getFirstLine(), calculatedIndent.getHanging());
-				paraStyle3.setName(new java.lang.StringBuilder().append("toc ").append(level).toString());
-				paraStyle3.setId(new java.lang.StringBuilder().append("TOC").append(level).toString());
-				styleMap.put(paraStyle3.getId(), paraStyle3);
+				global::net.obteren.document.ParaStyle tocStyle = new net.obteren.document.ParaStyle(this, paraStyle);
+				tocStyle.getParaProps().setIndent(java.lang.Integer.valueOf(calculatedIndent.getLeft().intValue() + 220), calculatedIndent.getRight(), calculatedIndent.getFirstLine(), calculatedIndent.getHanging());
+				tocStyle.setName(new java.lang.StringBuilder().append("toc ").append(level).toString());
+				tocStyle.setId(new java.lang.StringBuilder().append("TOC").append(level).toString());
+				styleMap.put(tocStyle.getId(), tocStyle);
 				// The copy keeps its source's number, so this entry in styleIndexMap replaces the
 				// source there while the source stays in styleMap under its own id.
-				styleIndexMap.put(java.lang.Integer.valueOf(paraStyle3.getNum()), paraStyle3);
-				return paraStyle3;
+				styleIndexMap.put(java.lang.Integer.valueOf(tocStyle.getNum()), tocStyle);
+				return tocStyle;
 			}
 			return paraStyle;
 		}
@@ -1888,11 +1888,11 @@ namespace net.obteren.document
 			global::java.util.Iterator iterator = styleMap.values().iterator();
 			while (iterator.hasNext())
 			{
-				global::net.obteren.document.ParaStyle paraStyle2 = (global::net.obteren.document.ParaStyle)iterator.next();
-				string lowerId = global::java.lang.String.instancehelper_toLowerCase(paraStyle2.getId());
+				global::net.obteren.document.ParaStyle style = (global::net.obteren.document.ParaStyle)iterator.next();
+				string lowerId = global::java.lang.String.instancehelper_toLowerCase(style.getId());
 				if (global::java.lang.String.instancehelper_equals(lowerId, indexName) || global::java.lang.String.instancehelper_equals(lowerId, indexSpacedName))
 				{
-					return paraStyle2;
+					return style;
 				}
 				if (global::java.lang.String.instancehelper_startsWith(lowerId, "index") && global::java.lang.String.instancehelper_length(lowerId) <= 7 && global::java.lang.Character.isDigit(global::java.lang.String.instancehelper_charAt(lowerId, global::java.lang.String.instancehelper_length(lowerId) - 1)))
 				{
@@ -1900,7 +1900,7 @@ namespace net.obteren.document
 					if (styleLevel > deepestLevel)
 					{
 						deepestLevel = styleLevel;
-						paraStyle = paraStyle2;
+						paraStyle = style;
 					}
 				}
 			}
@@ -2471,20 +2471,20 @@ namespace net.obteren.document
 			if (!styleMap.isEmpty())
 			{
 				stringBuffer.append("styles:\r\n   ");
-				global::java.util.Iterator iterator2 = styleMap.values().iterator();
-				while (iterator2.hasNext())
+				global::java.util.Iterator styleIterator = styleMap.values().iterator();
+				while (styleIterator.hasNext())
 				{
-					global::net.obteren.document.ParaStyle paraStyle = (global::net.obteren.document.ParaStyle)iterator2.next();
+					global::net.obteren.document.ParaStyle paraStyle = (global::net.obteren.document.ParaStyle)styleIterator.next();
 					stringBuffer.append("     ").append(paraStyle.toString()).append("\r\n");
 				}
 			}
 			if (!listMap.isEmpty())
 			{
 				stringBuffer.append("lists: ").append(listMap.size()).append(" [");
-				global::java.util.Iterator iterator3 = listMap.values().iterator();
-				while (iterator3.hasNext())
+				global::java.util.Iterator listIterator = listMap.values().iterator();
+				while (listIterator.hasNext())
 				{
-					global::net.obteren.document.ParaList paraList = (global::net.obteren.document.ParaList)iterator3.next();
+					global::net.obteren.document.ParaList paraList = (global::net.obteren.document.ParaList)listIterator.next();
 					stringBuffer.append("\r\n     ").append(paraList.toString());
 				}
 				stringBuffer.append("]\r\n");
