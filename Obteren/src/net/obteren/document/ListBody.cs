@@ -99,13 +99,13 @@ namespace net.obteren.document
         {
             // The new element takes the old one's neighbours, and the neighbours are pointed at
             // the new element.
-            Element element2 = (Element)get(index);
-            element._setPrev(element2.getPrev());
-            element._setNext(element2.getNext());
-            if (element2.getPrev() != null)
-                element2.getPrev()._setNext(element);
-            if (element2.getNext() != null)
-                element2.getNext()._setPrev(element);
+            Element oldElement = (Element)get(index);
+            element._setPrev(oldElement.getPrev());
+            element._setNext(oldElement.getNext());
+            if (oldElement.getPrev() != null)
+                oldElement.getPrev()._setNext(element);
+            if (oldElement.getNext() != null)
+                oldElement.getNext()._setPrev(element);
             element.setParent(parent);
             element.setHdr(docHeader);
             return (Element)base.set(index, element);
@@ -145,16 +145,16 @@ namespace net.obteren.document
                     // Only sections get a non-zero second argument to duplicate; every other
                     // non-table element gets zero. Tables go through the ElementTable copy
                     // constructor instead.
-                    var element2 =
+                    var copy =
                         element.duplicate(3, element is ElementSection ? 3 : 0);
                     // The copied body is filled from the original's body, duplicated with the new
                     // element as parent, so nested content gets fresh prev/next, parent and header
                     // links.
-                    if (element2 is IElementBody)
-                        ((IElementBody)element2).getElementBody().addAll(
+                    if (copy is IElementBody)
+                        ((IElementBody)copy).getElementBody().addAll(
                             (Collection)
-                            ((IElementBody)element).getElementBody().duplicate(element2));
-                    replacement.addLast(element2);
+                            ((IElementBody)element).getElementBody().duplicate(copy));
+                    replacement.addLast(copy);
                 }
             }
             return replacement;
@@ -225,14 +225,14 @@ namespace net.obteren.document
                 addElement(element);
                 return;
             }
-            Element element2 = (Element)get(index);
-            Element prev = element2.getPrev();
+            Element following = (Element)get(index);
+            Element prev = following.getPrev();
             element._setPrev(prev);
-            element._setNext(element2);
+            element._setNext(following);
             if (prev != null)
                 prev._setNext(element);
-            if (element2 != null)
-                element2._setPrev(element);
+            if (following != null)
+                following._setPrev(element);
         }
         
         private void addElement(Element element)
@@ -244,9 +244,9 @@ namespace net.obteren.document
                 element._setPrev(null);
             else
             {
-                Element element2 = getLast();
-                element2._setNext(element);
-                element._setPrev(element2);
+                Element lastElement = getLast();
+                lastElement._setNext(element);
+                element._setPrev(lastElement);
             }
         }
         
@@ -597,22 +597,22 @@ namespace net.obteren.document
             AssertDocBody.verify(this);
             // Vertical merge info keyed by cell reference id, gathered during the walk and used at
             // the end to renumber merged cells.
-            HashMap map1 = new HashMap();
+            HashMap vertMerges = new HashMap();
             // Index just past the current position in the outermost body. An element counts as top
             // level (flag) while the outermost iterator has not moved beyond this, which decides
             // whether continuation pieces from earlier pages are dropped.
-            int nextIndex1 = docIterator.getTableIterator(0).nextIndex() + 1;
+            int topNextIndex = docIterator.getTableIterator(0).nextIndex() + 1;
             // Position in the innermost body when the pass starts, kept to bound the break cleanup
             // at the end.
-            int nextIndex2 = docIterator.getTableIterator().nextIndex();
+            int innerStartIndex = docIterator.getTableIterator().nextIndex();
             // Linked text boxes that are not the first in their chain. Their bodies are cleared
             // after the walk, but only if the chain's head was visited here.
             ArrayList arrayList = new ArrayList();
             // Heads of text box chains seen in this pass, keyed by reference id.
-            HashMap map2 = new HashMap();
+            HashMap textboxHeads = new HashMap();
             // Continuation elements (next page pieces of paras, tables and cells) whose content
             // was moved into the first piece. They are removed when reached, or after the walk.
-            HashMap map3 = new HashMap();
+            HashMap continuations = new HashMap();
             while (docIterator.hasNext())
             {
                 Element latest = docIterator.next();
@@ -620,7 +620,7 @@ namespace net.obteren.document
                 if (latest is ElementSectionEnd)
                     continue;
                 bool flag =
-                    docIterator.getTableIterator(0).nextIndex() <= nextIndex1;
+                    docIterator.getTableIterator(0).nextIndex() <= topNextIndex;
                 // Soft breaks, soft end of lines and footnote blocks are rebuilt by the next
                 // layout, so they are dropped here and not merged.
                 if (isSoftElement(latest))
@@ -632,44 +632,44 @@ namespace net.obteren.document
                 // A piece already merged into its first page copy, or a continuation piece below
                 // the top level, is removed. Its map entry is cleared so the cleanup after the
                 // walk does not try it again.
-                if (map3.containsKey(Integer.valueOf(latest.getReferenceId())) ||
+                if (continuations.containsKey(Integer.valueOf(latest.getReferenceId())) ||
                     (!flag && breakElement != null && breakElement.getPreviousPage() != null))
                 {
                     docIterator.remove();
-                    map3.remove(Integer.valueOf(latest.getReferenceId()));
+                    continuations.remove(Integer.valueOf(latest.getReferenceId()));
                     continue;
                 }
 
                 if (latest is ElementTextbox)
                 {
-                    ElementTextbox elementTextbox1 = (ElementTextbox)latest;
+                    ElementTextbox textbox = (ElementTextbox)latest;
                     // A box with a previous link is a follower. Its content is either pulled into
                     // the head here or cleared later.
-                    if (elementTextbox1.getLinkPrevTextbox() != null)
-                        arrayList.add(elementTextbox1);
+                    if (textbox.getLinkPrevTextbox() != null)
+                        arrayList.add(textbox);
                     else
                     {
-                        map2.put(Integer.valueOf(elementTextbox1.getReferenceId()), elementTextbox1);
-                        if (elementTextbox1.getLinkNextTextbox() != null)
+                        textboxHeads.put(Integer.valueOf(textbox.getReferenceId()), textbox);
+                        if (textbox.getLinkNextTextbox() != null)
                         {
                             // The position is saved because moving content between bodies can
                             // change what the iterator sees.
                             docIterator.savePosition();
-                            ElementTextbox elementTextbox2 = elementTextbox1.getLinkNextTextbox();
-                            while (elementTextbox2 != null)
+                            ElementTextbox followerTextbox = textbox.getLinkNextTextbox();
+                            while (followerTextbox != null)
                             {
-                                Iterator iterator2 = elementTextbox2.getElementBody().iterator();
-                                while (iterator2.hasNext())
+                                Iterator bodyIterator = followerTextbox.getElementBody().iterator();
+                                while (bodyIterator.hasNext())
                                 {
-                                    var element = (Element)iterator2.next();
+                                    var element = (Element)bodyIterator.next();
                                     // Adding to a ListBody sets the parent, header and prev/next
                                     // links of each moved element for its new body.
-                                    elementTextbox1.getElementBody().add(element);
+                                    textbox.getElementBody().add(element);
                                 }
                                 // The follower's body is cleared after the copy, so content exists
                                 // only in the head box.
-                                elementTextbox2.getElementBody().clear();
-                                elementTextbox2 = elementTextbox2.getLinkNextTextbox();
+                                followerTextbox.getElementBody().clear();
+                                followerTextbox = followerTextbox.getLinkNextTextbox();
                             }
                             docIterator.restorePosition();
                         }
@@ -689,23 +689,23 @@ namespace net.obteren.document
                     (elementCell1.getVertMergePrevPage() == null || flag))
                 {
                     docIterator.savePosition();
-                    map1.put(Integer.valueOf(elementCell1.getReferenceId()),
+                    vertMerges.put(Integer.valueOf(elementCell1.getReferenceId()),
                              new VertMergeInfo(elementCell1));
-                    ElementCell cell2 = elementCell1.getVertMergeNextPage();
-                    while (cell2 != null)
+                    ElementCell mergePiece = elementCell1.getVertMergeNextPage();
+                    while (mergePiece != null)
                     {
-                        map1.put(Integer.valueOf(cell2.getReferenceId()),
-                                 new VertMergeInfo(cell2, elementCell1));
+                        vertMerges.put(Integer.valueOf(mergePiece.getReferenceId()),
+                                 new VertMergeInfo(mergePiece, elementCell1));
                         // A piece with no ordinary previous page starts a new merge column, so it
                         // is recorded under the chain head found by walking back.
-                        if (cell2.getPreviousPage() == null)
-                            addToVertMergeChildren(map1, cell2, false);
-                        Iterator iterator2 =
-                            cell2.getBody().iterator();
-                        while (iterator2.hasNext())
+                        if (mergePiece.getPreviousPage() == null)
+                            addToVertMergeChildren(vertMerges, mergePiece, false);
+                        Iterator bodyIterator =
+                            mergePiece.getBody().iterator();
+                        while (bodyIterator.hasNext())
                         {
                             Element element =
-                                (Element)iterator2.next();
+                                (Element)bodyIterator.next();
                             if (element is IElementPageBreak &&
                                 ((IElementPageBreak)element).getPreviousPage() != null)
                                 continue;
@@ -714,16 +714,16 @@ namespace net.obteren.document
                         }
                         // Once its content has moved, the piece is reset and all its merge links
                         // are cleared, so it ends up as a plain cell.
-                        cell2.resetBody();
-                        ElementCell vertMergeNextPage = cell2.getVertMergeNextPage();
-                        cell2.setNotVertMerged();
-                        cell2.setVertMergePrevPage(null);
-                        cell2.setVertMergeNextPage(null);
+                        mergePiece.resetBody();
+                        ElementCell vertMergeNextPage = mergePiece.getVertMergeNextPage();
+                        mergePiece.setNotVertMerged();
+                        mergePiece.setVertMergePrevPage(null);
+                        mergePiece.setVertMergeNextPage(null);
                         // When the vertical merge chain ends, the walk carries on along the
                         // ordinary page chain.
                         if (vertMergeNextPage == null)
-                            vertMergeNextPage = cell2.getNextPage();
-                        cell2 = vertMergeNextPage;
+                            vertMergeNextPage = mergePiece.getNextPage();
+                        mergePiece = vertMergeNextPage;
                     }
                     elementCell1.setVertMergeNextPage(null);
                     docIterator.restorePosition();
@@ -739,10 +739,10 @@ namespace net.obteren.document
                         if (elementCell1.getVertMergePrevPage() != null && !flag)
                             TRAP.trap();
                         else if (elementCell1.isFirstVertMerged())
-                            map1.put(Integer.valueOf(elementCell1.getReferenceId()),
+                            vertMerges.put(Integer.valueOf(elementCell1.getReferenceId()),
                                      new VertMergeInfo(elementCell1));
                         else if (elementCell1.isChildVertMerged())
-                            addToVertMergeChildren(map1, elementCell1, true);
+                            addToVertMergeChildren(vertMerges, elementCell1, true);
                     }
                 }
                 else
@@ -754,22 +754,22 @@ namespace net.obteren.document
                     if (elementBody1 != null)
                     {
                         docIterator.savePosition();
-                        IElementPageBreak breakElement2 = breakElement;
-                        var elementBody2 = elementBody1.getElementBody();
+                        IElementPageBreak firstPiece = breakElement;
+                        var firstBody = elementBody1.getElementBody();
                         // Every following page piece's body is appended to the first piece. Each
-                        // piece is then queued in map3 to be deleted.
+                        // piece is then queued in continuations to be deleted.
                         while (breakElement.getNextPage() != null)
                         {
                             breakElement =
                                 (IElementPageBreak)breakElement.getNextPage();
-                            elementBody2.addAll(
+                            firstBody.addAll(
                                 (Collection)
                                 ((IElementBody)breakElement).getElementBody());
-                            map3.put(Integer.valueOf(((Element)breakElement).getReferenceId()),
+                            continuations.put(Integer.valueOf(((Element)breakElement).getReferenceId()),
                                      breakElement);
                         }
                         // The first piece becomes the only copy, so its forward link is cut.
-                        breakElement2.setNextPage(null);
+                        firstPiece.setNextPage(null);
                         docIterator.restorePosition();
                     }
                     else if (latest is ElementTable)
@@ -809,7 +809,7 @@ namespace net.obteren.document
                                     elementTable1.addRow(row);
                                 }
                             }
-                            map3.put(Integer.valueOf(table.getReferenceId()), table);
+                            continuations.put(Integer.valueOf(table.getReferenceId()), table);
                         }
                         elementTable1.setNextPage(null);
                         // Row and cell indexes are rebuilt after rows from later pages are
@@ -823,12 +823,12 @@ namespace net.obteren.document
                     }
                     else if (elementCell1.isChildVertMerged())
                     {
-                        addToVertMergeChildren(map1, elementCell1, true);
+                        addToVertMergeChildren(vertMerges, elementCell1, true);
                     }
                     else if (elementCell1.getVertMergePrevPage() != null)
                     {
                         TRAP.trap();
-                        addToVertMergeChildren(map1, elementCell1,
+                        addToVertMergeChildren(vertMerges, elementCell1,
                                                false);
                     }
                     else
@@ -836,23 +836,23 @@ namespace net.obteren.document
                         if (elementCell1.isFirstVertMerged())
                         {
                             TRAP.trap();
-                            map1.put(
+                            vertMerges.put(
                                 Integer.valueOf(elementCell1.getReferenceId()),
                                 new VertMergeInfo(elementCell1));
                         }
-                        VertMergeInfo map4 =
+                        VertMergeInfo mergeInfo =
                             (VertMergeInfo)
-                            map1.get(Integer.valueOf(elementCell1.getReferenceId()));
+                            vertMerges.get(Integer.valueOf(elementCell1.getReferenceId()));
                         // A cell that is not the top of its merge is added to the children of its
                         // top cell.
-                        if (map4 != null && !map4.isTopCell())
+                        if (mergeInfo != null && !mergeInfo.isTopCell())
                         {
-                            map4 =
+                            mergeInfo =
                                 (VertMergeInfo)
-                                map1.get(
+                                vertMerges.get(
                                     Integer.valueOf(
-                                        map4.getTopFirstCell().getReferenceId()));
-                            map4.getChildren().add(elementCell1);
+                                        mergeInfo.getTopFirstCell().getReferenceId()));
+                            mergeInfo.getChildren().add(elementCell1);
                         }
                         // If the cell has no continuation, it needs no merging.
                         if (elementCell1.getNextPage() == null)
@@ -865,12 +865,12 @@ namespace net.obteren.document
                         {
                             elementCell =
                                 elementCell.getNextPage();
-                            Iterator iterator1 =
+                            Iterator bodyIterator =
                                 elementCell.getBody().iterator();
-                            while (iterator1.hasNext())
+                            while (bodyIterator.hasNext())
                             {
                                 Element element =
-                                    (Element)iterator1.next();
+                                    (Element)bodyIterator.next();
                                 // Pieces of paras or tables from earlier pages are skipped,
                                 // because their content reaches the first piece by another path.
                                 if (element is IElementPageBreak &&
@@ -879,7 +879,7 @@ namespace net.obteren.document
                                 elementCell1.getBody().add(
                                     element);
                             }
-                            map3.put(
+                            continuations.put(
                                 Integer.valueOf(elementCell.getReferenceId()),
                                 elementCell);
                         }
@@ -890,36 +890,36 @@ namespace net.obteren.document
             }
             // Queued continuations at this level are removed by reference id. Any found are taken
             // out of the map.
-            Iterator iterator5 = map3.entrySet().iterator();
-            while (iterator5.hasNext())
+            Iterator continuationIterator = continuations.entrySet().iterator();
+            while (continuationIterator.hasNext())
             {
-                Map.Entry keyValuePair = (Map.Entry)iterator5.next();
+                Map.Entry keyValuePair = (Map.Entry)continuationIterator.next();
                 if (remove(keyValuePair.getValue()))
-                    iterator5.remove();
+                    continuationIterator.remove();
             }
             // Any continuations left over are nested deeper. A new iterator continuing from the
             // current one walks through them and removes them.
-            if (map3.size() > 0)
+            if (continuations.size() > 0)
             {
                 TRAP.trap();
                 DocIterator docIterator1 = new DocIterator(docIterator, false);
                 while (docIterator1.hasNext())
                 {
                     Element element = docIterator1.next();
-                    if (map3.containsKey(Integer.valueOf(element.getReferenceId())))
+                    if (continuations.containsKey(Integer.valueOf(element.getReferenceId())))
                     {
                         TRAP.trap();
                         docIterator1.remove();
-                        map3.remove(Integer.valueOf(element.getReferenceId()));
-                        if (map3.size() == 0)
+                        continuations.remove(Integer.valueOf(element.getReferenceId()));
+                        if (continuations.size() == 0)
                             break;
                     }
                 }
             }
-            Iterator iterator3 = map1.values().iterator();
-            while (iterator3.hasNext())
+            Iterator mergeIterator = vertMerges.values().iterator();
+            while (mergeIterator.hasNext())
             {
-                VertMergeInfo vertMergeInfo = (VertMergeInfo)iterator3.next();
+                VertMergeInfo vertMergeInfo = (VertMergeInfo)mergeIterator.next();
                 // A top cell with N children covers N+1 rows. Children get a count of zero, point
                 // to the top cell, and only the last child is marked last. For example, two
                 // children give the top cell 3.
@@ -927,11 +927,11 @@ namespace net.obteren.document
                 {
                     vertMergeInfo.getFirstCell().setNumVertMerged(vertMergeInfo.getChildren().size() +
                                                                   1);
-                    Iterator iterator2 = vertMergeInfo.getChildren().iterator();
-                    while (iterator2.hasNext())
+                    Iterator childIterator = vertMergeInfo.getChildren().iterator();
+                    while (childIterator.hasNext())
                     {
                         ElementCell elementCell =
-                            (ElementCell)iterator2.next();
+                            (ElementCell)childIterator.next();
                         elementCell.setVertMergeParent(vertMergeInfo.getFirstCell());
                         elementCell.setNumVertMerged(0);
                         elementCell.setLastVertMerged(false);
@@ -939,10 +939,10 @@ namespace net.obteren.document
                     ((ElementCell)vertMergeInfo.getChildren().get(vertMergeInfo.getChildren().size() - 1)).setLastVertMerged(true);
                 }
             }
-            Iterator iterator4 = arrayList.iterator();
-            while (iterator4.hasNext())
+            Iterator followerIterator = arrayList.iterator();
+            while (followerIterator.hasNext())
             {
-                ElementTextbox elementTextbox = (ElementTextbox) iterator4.next();
+                ElementTextbox elementTextbox = (ElementTextbox) followerIterator.next();
                 ElementTextbox linkPrevTextbox;
                 // This walks back to the head of the text box chain. The loop body is empty
                 // because all the work is in the update step.
@@ -953,7 +953,7 @@ namespace net.obteren.document
                 }
                 // The follower is cleared only when its head was merged in this pass, which
                 // already moved the follower's content.
-                if (map2.containsKey(Integer.valueOf(linkPrevTextbox.getReferenceId())))
+                if (textboxHeads.containsKey(Integer.valueOf(linkPrevTextbox.getReferenceId())))
                     elementTextbox.getElementBody().clear();
             }
             TableIterator tableIterator = docIterator.getTableIterator(0);
@@ -961,8 +961,8 @@ namespace net.obteren.document
             // The break cleanup covers from two before the starting index up to one past the later
             // of the start and end positions. For example, with a start of 5 and an end of 9, it
             // covers index 3 up to but not including 10.
-            var endIndex = Math.max(nextIndex2, tableIterator.nextIndex()) + 1;
-            var startIndex = Math.max(0, nextIndex2 - 2);
+            var endIndex = Math.max(innerStartIndex, tableIterator.nextIndex()) + 1;
+            var startIndex = Math.max(0, innerStartIndex - 2);
             var listIterator = tableIterator.getBody().listIterator(startIndex);
             while (listIterator.hasNext() && listIterator.nextIndex() < endIndex)
             {
