@@ -211,16 +211,16 @@ namespace net.obteren.document
       // them.
       if (level <= 0 || this.stack.size() <= level)
         return 0;
-      TableBody tableBody1 = this.getTableBody(level);
-      TableBody tableBody2 = this.getTableBody(level - 1);
+      TableBody tableBody = this.getTableBody(level);
+      TableBody parentTableBody = this.getTableBody(level - 1);
       // The element is looked up through the body at the given level; when that is null, the
       // table at the given level is used instead.
-      IElementBody elementBody = tableBody1.getElementBody();
-      Element element = elementBody == null ? tableBody1.getTable() : (Element) elementBody;
-      int num = tableBody2.getBody().size() - 1;
+      IElementBody elementBody = tableBody.getElementBody();
+      Element element = elementBody == null ? tableBody.getTable() : (Element) elementBody;
+      int num = parentTableBody.getBody().size() - 1;
       // Searches from the end because the open element is normally last in its parent body. The
       // match compares references, not equals.
-      ListIterator listIterator = tableBody2.getBody().listIterator(tableBody2.getBody().size());
+      ListIterator listIterator = parentTableBody.getBody().listIterator(parentTableBody.getBody().size());
       while (listIterator.hasPrevious())
       {
         if (((Element) listIterator.previous()) == element)
@@ -228,7 +228,7 @@ namespace net.obteren.document
         --num;
       }
       AssertException._assert(false);
-      return tableBody2.getBody().size() - 1;
+      return parentTableBody.getBody().size() - 1;
     }
 
     [LineNumberTable(new byte[] {28, 232, 53, 236, 69, 231, 71})]
