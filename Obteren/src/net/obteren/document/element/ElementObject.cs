@@ -265,17 +265,17 @@ namespace net.obteren.document.element
 				tinyElement.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getOleId());
 				// The shape and its image data are optional, so each is null-checked before it is
 				// written.
-				TinyElement tinyElement2 = (TinyElement)tinyDocument.selectSingleNode(ElementObject.docxNamespaces, "/w:object/v:shape");
-				if (tinyElement2 != null)
+				TinyElement shape = (TinyElement)tinyDocument.selectSingleNode(ElementObject.docxNamespaces, "/w:object/v:shape");
+				if (shape != null)
 				{
 					if (!StringUtils.isNullOrEmpty(this.getShapeId()))
 					{
-						tinyElement2.addAttribute("id", this.getShapeId());
+						shape.addAttribute("id", this.getShapeId());
 					}
-					TinyElement tinyElement3 = (TinyElement)tinyDocument.selectSingleNode(ElementObject.docxNamespaces, "/w:object/v:shape/v:imagedata");
-					if (tinyElement3 != null && !StringUtils.isNullOrEmpty(this.getId()))
+					TinyElement imageData = (TinyElement)tinyDocument.selectSingleNode(ElementObject.docxNamespaces, "/w:object/v:shape/v:imagedata");
+					if (imageData != null && !StringUtils.isNullOrEmpty(this.getId()))
 					{
-						tinyElement3.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getId());
+						imageData.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getId());
 					}
 				}
 				string result = tinyDocument.buildString(true);
@@ -285,20 +285,20 @@ namespace net.obteren.document.element
 			case 9:
 			case 11:
 			{
-				TinyDocument tinyDocument2 = TinyDocument.load(new ByteArrayInputStream(StringUtils.getUTF8Bytes(this.xmlObject)));
+				TinyDocument tinyDocument = TinyDocument.load(new ByteArrayInputStream(StringUtils.getUTF8Bytes(this.xmlObject)));
 				// Unlike the word-processing path, every node here is assumed present and every
 				// attribute is written without an emptiness check. The Choice and Fallback
 				// branches must carry the same ole id and shape id, so both are set.
-				TinyElement tinyElement3 = (TinyElement)tinyDocument2.selectSingleNode(ElementObject.xlsxNamespaces, "/mc:AlternateContent/mc:Choice/def:oleObject");
-				tinyElement3.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getOleId());
-				tinyElement3.addAttribute("shapeId", this.getShapeId());
-				tinyElement3 = (TinyElement)tinyDocument2.selectSingleNode(ElementObject.xlsxNamespaces, "/mc:AlternateContent/mc:Choice/def:oleObject/def:objectPr");
+				TinyElement node = (TinyElement)tinyDocument.selectSingleNode(ElementObject.xlsxNamespaces, "/mc:AlternateContent/mc:Choice/def:oleObject");
+				node.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getOleId());
+				node.addAttribute("shapeId", this.getShapeId());
+				node = (TinyElement)tinyDocument.selectSingleNode(ElementObject.xlsxNamespaces, "/mc:AlternateContent/mc:Choice/def:oleObject/def:objectPr");
 				// The object properties take this element's own id, not the ole id.
-				tinyElement3.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getId());
-				tinyElement3 = (TinyElement)tinyDocument2.selectSingleNode(ElementObject.xlsxNamespaces, "/mc:AlternateContent/mc:Fallback/def:oleObject");
-				tinyElement3.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getOleId());
-				tinyElement3.addAttribute("shapeId", this.getShapeId());
-				string result = tinyDocument2.buildString(true);
+				node.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getId());
+				node = (TinyElement)tinyDocument.selectSingleNode(ElementObject.xlsxNamespaces, "/mc:AlternateContent/mc:Fallback/def:oleObject");
+				node.addAttribute("r:id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", this.getOleId());
+				node.addAttribute("shapeId", this.getShapeId());
+				string result = tinyDocument.buildString(true);
 				this.xmlObject = result;
 				return result;
 			}
@@ -395,19 +395,19 @@ namespace net.obteren.document.element
 			ElementPict.awzx();
 			// The spreadsheet markup uses a default namespace. Giving it the prefix def lets the
 			// XPath queries address its elements.
-			Map map = new HashMap();
-			map.put("def", "http://schemas.openxmlformats.org/spreadsheetml/2006/main");
-			map.put("mc", "http://schemas.openxmlformats.org/markup-compatibility/2006");
-			map.put("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
-			ElementObject.xlsxNamespaces = map;
+			Map xlsxPrefixes = new HashMap();
+			xlsxPrefixes.put("def", "http://schemas.openxmlformats.org/spreadsheetml/2006/main");
+			xlsxPrefixes.put("mc", "http://schemas.openxmlformats.org/markup-compatibility/2006");
+			xlsxPrefixes.put("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
+			ElementObject.xlsxNamespaces = xlsxPrefixes;
 			// The prefixes here must match those used in the word-processing XPath queries in
 			// getXmlObject.
-			Map map2 = new HashMap();
-			map2.put("o", "urn:schemas-microsoft-com:office:office");
-			map2.put("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
-			map2.put("v", "urn:schemas-microsoft-com:vml");
-			map2.put("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-			ElementObject.docxNamespaces = map2;
+			Map docxPrefixes = new HashMap();
+			docxPrefixes.put("o", "urn:schemas-microsoft-com:office:office");
+			docxPrefixes.put("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
+			docxPrefixes.put("v", "urn:schemas-microsoft-com:vml");
+			docxPrefixes.put("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+			ElementObject.docxNamespaces = docxPrefixes;
 		}
 
 		[HideFromJava]
