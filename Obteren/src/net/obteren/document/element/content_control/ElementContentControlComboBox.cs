@@ -174,13 +174,13 @@ namespace net.obteren.document.element.content_control
                 // When sdtPr has no such element, one is created so the new items have a
                 // parent.
                 string listName = this.isListOnly() ? "w:dropDownList" : "w:comboBox";
-                net.obteren.env.xml.TinyElement tinyElement2 = (net.obteren.env.xml.TinyElement)tinyElement.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", listName);
-                if (tinyElement2 == null)
+                net.obteren.env.xml.TinyElement listElement = (net.obteren.env.xml.TinyElement)tinyElement.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", listName);
+                if (listElement == null)
                 {
                     net.obteren.env.TRAP.trap();
-                    tinyElement2 = tinyElement.addElement("http://schemas.openxmlformats.org/wordprocessingml/2006/main", listName);
+                    listElement = tinyElement.addElement("http://schemas.openxmlformats.org/wordprocessingml/2006/main", listName);
                 }
-                net.obteren.env.xml.TinyList tinyList = tinyElement2.children();
+                net.obteren.env.xml.TinyList tinyList = listElement.children();
                 java.util.Iterator iterator = tinyList.iterator();
                 // Only listItem children are removed; other children of the list element are kept.
                 while (iterator.hasNext())
@@ -193,9 +193,9 @@ namespace net.obteren.document.element.content_control
                 }
                 for (int i = 0; i < entries.Length; i++)
                 {
-                    net.obteren.env.xml.TinyElement tinyElement3 = tinyElement2.addElement("http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w:listItem");
-                    tinyElement3.addAttribute("w:displayText", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", entries[i]);
-                    tinyElement3.addAttribute("w:value", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", entries[i]);
+                    net.obteren.env.xml.TinyElement listItem = listElement.addElement("http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w:listItem");
+                    listItem.addAttribute("w:displayText", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", entries[i]);
+                    listItem.addAttribute("w:value", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", entries[i]);
                 }
                 // sdtPr is replaced only after every item is written, so a failure part way leaves
                 // the old string.
@@ -256,11 +256,11 @@ namespace net.obteren.document.element.content_control
                     }
                     else
                     {
-                        net.obteren.document.element.ElementText elementText2 = (net.obteren.document.element.ElementText)element;
+                        net.obteren.document.element.ElementText textRun = (net.obteren.document.element.ElementText)element;
                         // The widest text run is the one used to measure average character width.
-                        if (elementText2.getWidth() > elementText.getWidth())
+                        if (textRun.getWidth() > elementText.getWidth())
                         {
-                            elementText = elementText2;
+                            elementText = textRun;
                         }
                     }
                 }
