@@ -244,112 +244,112 @@ namespace net.obteren.document.element.table
 					}
 					else
 					{
-						ElementTableProps elementTableProps2 = (ElementTableProps)o;
+						ElementTableProps other = (ElementTableProps)o;
 						if (leftMargin != null)
 						{
-							if (!leftMargin.equals(elementTableProps2.leftMargin))
+							if (!leftMargin.equals(other.leftMargin))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							if (elementTableProps2.leftMargin != null)
+							if (other.leftMargin != null)
 							{
 								return false;
 							}
 						}
 						if (autoFit != null)
 						{
-							if (!autoFit.equals(elementTableProps2.autoFit))
+							if (!autoFit.equals(other.autoFit))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							if (elementTableProps2.autoFit != null)
+							if (other.autoFit != null)
 							{
 								return false;
 							}
 						}
 						if (textSpacing != null)
 						{
-							if (!textSpacing.equals(elementTableProps2.textSpacing))
+							if (!textSpacing.equals(other.textSpacing))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							if (elementTableProps2.textSpacing != null)
+							if (other.textSpacing != null)
 							{
 								return false;
 							}
 						}
 						if (cellSpacing != null)
 						{
-							if (!cellSpacing.equals(elementTableProps2.cellSpacing))
+							if (!cellSpacing.equals(other.cellSpacing))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							if (elementTableProps2.cellSpacing != null)
+							if (other.cellSpacing != null)
 							{
 								return false;
 							}
 						}
 						if (style != null)
 						{
-							if (!style.Equals(elementTableProps2.style))
+							if (!style.Equals(other.style))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							if (elementTableProps2.style != null)
+							if (other.style != null)
 							{
 								return false;
 							}
 						}
 						if (ltr != null)
 						{
-							if (!ltr.equals(elementTableProps2.ltr))
+							if (!ltr.equals(other.ltr))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							if (elementTableProps2.ltr != null)
+							if (other.ltr != null)
 							{
 								return false;
 							}
 						}
 						if (overlap != null)
 						{
-							if (!overlap.equals(elementTableProps2.overlap))
+							if (!overlap.equals(other.overlap))
 							{
 								return false;
 							}
 						}
 						else
 						{
-							if (elementTableProps2.overlap != null)
+							if (other.overlap != null)
 							{
 								return false;
 							}
 						}
-						if (!gridCols.equals(elementTableProps2.gridCols))
+						if (!gridCols.equals(other.gridCols))
 						{
 							result = false;
 						}
 						else
 						{
-							if (!columnBreaks.equals(elementTableProps2.columnBreaks))
+							if (!columnBreaks.equals(other.columnBreaks))
 							{
 								result = false;
 							}
