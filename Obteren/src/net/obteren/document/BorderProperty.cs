@@ -326,125 +326,125 @@ namespace net.obteren.document
 			{
 				sides = "left;top;right;bottom;horizontal;vertical;between";
 			}
-			Border border;
+			Border newLeft;
 			// Sides are matched by substring, so a list such as "left;top" selects those two sides
 			// and leaves the others unchanged.
 			if (sides.Contains("left"))
 			{
 				if (this.left != null)
 				{
-					border = this.left.dupWithOverrides(type, width, color, makeVisible);
+					newLeft = this.left.dupWithOverrides(type, width, color, makeVisible);
 				}
 				else
 				{
 					// A missing border is created from the given type and width, which then must
 					// be non-null or intValue fails. makeVisible is not used on this path.
-					border = new Border(type.intValue(), width.intValue(), color);
+					newLeft = new Border(type.intValue(), width.intValue(), color);
 				}
 			}
 			else
 			{
-				border = this.left;
+				newLeft = this.left;
 			}
-			Border border2;
+			Border newTop;
 			if (sides.Contains("top"))
 			{
 				if (this.top != null)
 				{
-					border2 = this.top.dupWithOverrides(type, width, color, makeVisible);
+					newTop = this.top.dupWithOverrides(type, width, color, makeVisible);
 				}
 				else
 				{
-					border2 = new Border(type.intValue(), width.intValue(), color);
+					newTop = new Border(type.intValue(), width.intValue(), color);
 				}
 			}
 			else
 			{
-				border2 = this.top;
+				newTop = this.top;
 			}
-			Border border3;
+			Border newRight;
 			if (sides.Contains("right"))
 			{
 				if (this.right != null)
 				{
-					border3 = this.right.dupWithOverrides(type, width, color, makeVisible);
+					newRight = this.right.dupWithOverrides(type, width, color, makeVisible);
 				}
 				else
 				{
-					border3 = new Border(type.intValue(), width.intValue(), color);
+					newRight = new Border(type.intValue(), width.intValue(), color);
 				}
 			}
 			else
 			{
-				border3 = this.right;
+				newRight = this.right;
 			}
-			Border border4;
+			Border newBottom;
 			if (sides.Contains("bottom"))
 			{
 				if (this.bottom != null)
 				{
-					border4 = this.bottom.dupWithOverrides(type, width, color, makeVisible);
+					newBottom = this.bottom.dupWithOverrides(type, width, color, makeVisible);
 				}
 				else
 				{
-					border4 = new Border(type.intValue(), width.intValue(), color);
+					newBottom = new Border(type.intValue(), width.intValue(), color);
 				}
 			}
 			else
 			{
-				border4 = this.bottom;
+				newBottom = this.bottom;
 			}
-			Border border5;
+			Border newHorizontal;
 			if (sides.Contains("horizontal"))
 			{
 				if (this.horizontal != null)
 				{
-					border5 = this.horizontal.dupWithOverrides(type, width, color, makeVisible);
+					newHorizontal = this.horizontal.dupWithOverrides(type, width, color, makeVisible);
 				}
 				else
 				{
-					border5 = new Border(type.intValue(), width.intValue(), color);
+					newHorizontal = new Border(type.intValue(), width.intValue(), color);
 				}
 			}
 			else
 			{
-				border5 = this.horizontal;
+				newHorizontal = this.horizontal;
 			}
-			Border border6;
+			Border newVertical;
 			if (sides.Contains("vertical"))
 			{
 				if (this.vertical != null)
 				{
-					border6 = this.vertical.dupWithOverrides(type, width, color, makeVisible);
+					newVertical = this.vertical.dupWithOverrides(type, width, color, makeVisible);
 				}
 				else
 				{
-					border6 = new Border(type.intValue(), width.intValue(), color);
+					newVertical = new Border(type.intValue(), width.intValue(), color);
 				}
 			}
 			else
 			{
-				border6 = this.vertical;
+				newVertical = this.vertical;
 			}
-			Border border7;
+			Border newBetween;
 			if (sides.Contains("between"))
 			{
 				if (this.between != null)
 				{
-					border7 = this.between.dupWithOverrides(type, width, color, makeVisible);
+					newBetween = this.between.dupWithOverrides(type, width, color, makeVisible);
 				}
 				else
 				{
-					border7 = new Border(type.intValue(), width.intValue(), color);
+					newBetween = new Border(type.intValue(), width.intValue(), color);
 				}
 			}
 			else
 			{
-				border7 = this.between;
+				newBetween = this.between;
 			}
 			// The result uses the seven-border constructor, so display and offset are not carried
 			// into the copy.
-			return new BorderProperty(border, border2, border3, border4, border5, border6, border7);
+			return new BorderProperty(newLeft, newTop, newRight, newBottom, newHorizontal, newVertical, newBetween);
 		}
 		[global::IKVM.Attributes.LineNumberTable(410)]
 		private Border createNewBorder(Border border)
@@ -663,16 +663,16 @@ namespace net.obteren.document
 		})]
 		public BorderProperty setNullBordersToNone()
 		{
-			Border border = this.createNewBorder(this.top);
-			Border border2 = this.createNewBorder(this.left);
-			Border border3 = this.createNewBorder(this.right);
-			Border border4 = this.createNewBorder(this.bottom);
-			Border border5 = this.createNewBorder(this.horizontal);
-			Border border6 = this.createNewBorder(this.vertical);
-			Border border7 = this.createNewBorder(this.between);
-			// The constructor takes left first, so border2 (left) and border (top) are passed in
+			Border newTop = this.createNewBorder(this.top);
+			Border newLeft = this.createNewBorder(this.left);
+			Border newRight = this.createNewBorder(this.right);
+			Border newBottom = this.createNewBorder(this.bottom);
+			Border newHorizontal = this.createNewBorder(this.horizontal);
+			Border newVertical = this.createNewBorder(this.vertical);
+			Border newBetween = this.createNewBorder(this.between);
+			// The constructor takes left first, so newLeft and newTop are passed in
 			// swapped order. This keeps each value on its own side.
-			return new BorderProperty(border2, border, border3, border4, border5, border6, border7);
+			return new BorderProperty(newLeft, newTop, newRight, newBottom, newHorizontal, newVertical, newBetween);
 		}
 		[global::IKVM.Attributes.LineNumberTable(new byte[]
 		{
@@ -780,14 +780,14 @@ namespace net.obteren.document
 		public BorderProperty scale(double pct)
 		{
 			// Null sides stay null. Display and offset are dropped in the scaled copy.
-			Border border = (this.left != null) ? this.left.scale(@pct) : null;
-			Border border2 = (this.top != null) ? this.top.scale(@pct) : null;
-			Border border3 = (this.right != null) ? this.right.scale(@pct) : null;
-			Border border4 = (this.bottom != null) ? this.bottom.scale(@pct) : null;
-			Border border5 = (this.horizontal != null) ? this.horizontal.scale(@pct) : null;
-			Border border6 = (this.vertical != null) ? this.vertical.scale(@pct) : null;
-			Border border7 = (this.between != null) ? this.between.scale(@pct) : null;
-			return new BorderProperty(border, border2, border3, border4, border5, border6, border7);
+			Border scaledLeft = (this.left != null) ? this.left.scale(@pct) : null;
+			Border scaledTop = (this.top != null) ? this.top.scale(@pct) : null;
+			Border scaledRight = (this.right != null) ? this.right.scale(@pct) : null;
+			Border scaledBottom = (this.bottom != null) ? this.bottom.scale(@pct) : null;
+			Border scaledHorizontal = (this.horizontal != null) ? this.horizontal.scale(@pct) : null;
+			Border scaledVertical = (this.vertical != null) ? this.vertical.scale(@pct) : null;
+			Border scaledBetween = (this.between != null) ? this.between.scale(@pct) : null;
+			return new BorderProperty(scaledLeft, scaledTop, scaledRight, scaledBottom, scaledHorizontal, scaledVertical, scaledBetween);
 		}
 		[global::IKVM.Attributes.LineNumberTable(new byte[]
 		{
@@ -810,24 +810,24 @@ namespace net.obteren.document
 			{
 				return BorderProperty.DEFAULT_NONE;
 			}
-			Border border = borderProperty.getLeft();
-			Border border2 = borderProperty.getRight();
-			Border border3 = borderProperty.getTop();
-			Border border4 = borderProperty.getBottom();
-			Border border5 = borderProperty.getHorizontal();
-			Border border6 = borderProperty.getVertical();
-			Border border7 = borderProperty.getBetween();
+			Border srcLeft = borderProperty.getLeft();
+			Border srcRight = borderProperty.getRight();
+			Border srcTop = borderProperty.getTop();
+			Border srcBottom = borderProperty.getBottom();
+			Border srcHorizontal = borderProperty.getHorizontal();
+			Border srcVertical = borderProperty.getVertical();
+			Border srcBetween = borderProperty.getBetween();
 			// Missing display becomes "allPages" and missing offset becomes "page". Missing
 			// borders become Border.DEFAULT_NONE, so the result has no null fields.
 			string display = (borderProperty.display != null) ? borderProperty.display : "allPages";
 			string offsetFrom = (borderProperty.offsetFrom != null) ? borderProperty.offsetFrom : "page";
-			Border left = (border != null) ? border : Border.DEFAULT_NONE;
-			Border top = (border3 != null) ? border3 : Border.DEFAULT_NONE;
-			Border right = (border2 != null) ? border2 : Border.DEFAULT_NONE;
-			Border bottom = (border4 != null) ? border4 : Border.DEFAULT_NONE;
-			Border horizontal = (border5 != null) ? border5 : Border.DEFAULT_NONE;
-			Border vertical = (border6 != null) ? border6 : Border.DEFAULT_NONE;
-			Border between = (border7 != null) ? border7 : Border.DEFAULT_NONE;
+			Border left = (srcLeft != null) ? srcLeft : Border.DEFAULT_NONE;
+			Border top = (srcTop != null) ? srcTop : Border.DEFAULT_NONE;
+			Border right = (srcRight != null) ? srcRight : Border.DEFAULT_NONE;
+			Border bottom = (srcBottom != null) ? srcBottom : Border.DEFAULT_NONE;
+			Border horizontal = (srcHorizontal != null) ? srcHorizontal : Border.DEFAULT_NONE;
+			Border vertical = (srcVertical != null) ? srcVertical : Border.DEFAULT_NONE;
+			Border between = (srcBetween != null) ? srcBetween : Border.DEFAULT_NONE;
 			return new BorderProperty(display, offsetFrom, left, top, right, bottom, horizontal, vertical, between);
 		}
 		[global::IKVM.Attributes.HideFromJava]
