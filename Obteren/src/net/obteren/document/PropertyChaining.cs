@@ -332,8 +332,8 @@ namespace net.obteren.document
                         }
                     }
                 }
-                ConditionalStyleProps conditionalStyleProps = null;
-                ConditionalStyleProps conditionalStyleProps2 = null;
+                ConditionalStyleProps rowConditionalProps = null;
+                ConditionalStyleProps cellConditionalProps = null;
                 TableStyle borderTableStyle = null;
                 // Conditional props are gathered only to resolve cell borders, and only when the
                 // named table style has conditional regions. Otherwise both stay null and
@@ -346,8 +346,8 @@ namespace net.obteren.document
                         borderTableStyle = (TableStyle)docHeader.getStyle(tableStyleName);
                         if (borderTableStyle != null && borderTableStyle.getTblStyles() != null)
                         {
-                            conditionalStyleProps = ((elementRow == null) ? null : elementRow.getProps().getConditionalStyleProps());
-                            conditionalStyleProps2 = ((elementCell == null) ? null : elementCell.getProps().getConditionalStyleProps());
+                            rowConditionalProps = ((elementRow == null) ? null : elementRow.getProps().getConditionalStyleProps());
+                            cellConditionalProps = ((elementCell == null) ? null : elementCell.getProps().getConditionalStyleProps());
                         }
                     }
                 }
@@ -362,11 +362,11 @@ namespace net.obteren.document
                     // The direct table border is applied unless a conditional region with its own
                     // border covers this cell. The table-level check gets the row's conditional
                     // props, and the row-level check gets the cell's.
-                    if (table != null && PropertyChaining.allowBorderOverridden(processProp, borderTableStyle, conditionalStyleProps, table, elementCell, rowIndex, columnIndex, 9))
+                    if (table != null && PropertyChaining.allowBorderOverridden(processProp, borderTableStyle, rowConditionalProps, table, elementCell, rowIndex, columnIndex, 9))
                     {
                         defaultValue = PropertyChaining.readPropField(table.getProps(), propElement, defaultValue, processProp, 8, 0, propertyType).combinedResult;
                     }
-                    if (elementRow != null && PropertyChaining.allowBorderOverridden(processProp, borderTableStyle, conditionalStyleProps2, table, elementCell, rowIndex, columnIndex, 10))
+                    if (elementRow != null && PropertyChaining.allowBorderOverridden(processProp, borderTableStyle, cellConditionalProps, table, elementCell, rowIndex, columnIndex, 10))
                     {
                         defaultValue = PropertyChaining.readPropField(elementRow.getProps(), propElement, defaultValue, processProp, 9, 0, propertyType).combinedResult;
                     }
@@ -548,13 +548,13 @@ namespace net.obteren.document
             {
                 // The base chain is applied before this style's own props, so this style overrides
                 // what it inherits.
-                PropertyChaining.ProcessStatus processStatus2 = PropertyChaining.getPropertyAtLevel(docHeader, stype, propertyType, propElement, combinedResult, processObject, level, false);
-                if (processStatus2.allDone)
+                PropertyChaining.ProcessStatus baseStatus = PropertyChaining.getPropertyAtLevel(docHeader, stype, propertyType, propElement, combinedResult, processObject, level, false);
+                if (baseStatus.allDone)
                 {
                     TRAP.trap();
-                    return processStatus2;
+                    return baseStatus;
                 }
-                combinedResult = processStatus2.combinedResult;
+                combinedResult = baseStatus.combinedResult;
             }
             return PropertyChaining.readPropField(PropertyChaining.getStylePropertyByType(propertyType, style), propElement, combinedResult, processObject, level, 0, propertyType);
         }
@@ -569,7 +569,7 @@ namespace net.obteren.document
             PropertyChaining.ProcessProperty processObject, int propTypeField, int tableStyleFieldType,
             bool alwaysSearchTop)
         {
-            ParaStyle style2;
+            ParaStyle style;
             TableStyle tableStyle;
             if (alwaysSearchTop)
             {
@@ -579,35 +579,35 @@ namespace net.obteren.document
                     {
                         break;
                     }
-                    style2 = docHeader.getStyle(tableStyleName);
+                    style = docHeader.getStyle(tableStyleName);
                     // The walk stops at the first style that is not a table style.
-                    if (!(style2 is TableStyle))
+                    if (!(style is TableStyle))
                     {
                         break;
                     }
-                    tableStyle = (TableStyle)style2;
+                    tableStyle = (TableStyle)style;
                     // A table style without regions, or without this region, contributes nothing,
                     // but the walk still continues to its base style.
                     if (tableStyle.getTblStyles() == null)
                     {
-                        tableStyleName = PropertyChaining.getBasedOnSkipIgnored(style2);
+                        tableStyleName = PropertyChaining.getBasedOnSkipIgnored(style);
                     }
                     else
                     {
-                        TableStyle tableStyle2 = tableStyle.getTblStyles().getTableStyle(tableStyleType);
-                        if (tableStyle2 == null)
+                        TableStyle region = tableStyle.getTblStyles().getTableStyle(tableStyleType);
+                        if (region == null)
                         {
-                            tableStyleName = PropertyChaining.getBasedOnSkipIgnored(style2);
+                            tableStyleName = PropertyChaining.getBasedOnSkipIgnored(style);
                         }
                         else
                         {
-                            PropertyChaining.ProcessStatus processStatus = PropertyChaining.readPropField(PropertyChaining.getStylePropertyByType(propertyType, tableStyle2), propElement, combinedResult, processObject, propTypeField, tableStyleFieldType, propertyType);
+                            PropertyChaining.ProcessStatus processStatus = PropertyChaining.readPropField(PropertyChaining.getStylePropertyByType(propertyType, region), propElement, combinedResult, processObject, propTypeField, tableStyleFieldType, propertyType);
                             combinedResult = processStatus.combinedResult;
                             if (processStatus.allDone)
                             {
                                 return processStatus;
                             }
-                            tableStyleName = PropertyChaining.getBasedOnSkipIgnored(style2);
+                            tableStyleName = PropertyChaining.getBasedOnSkipIgnored(style);
                         }
                     }
                 }
@@ -617,34 +617,34 @@ namespace net.obteren.document
             {
                 return new PropertyChaining.ProcessStatus(combinedResult, false);
             }
-            style2 = docHeader.getStyle(tableStyleName);
-            if (!(style2 is TableStyle))
+            style = docHeader.getStyle(tableStyleName);
+            if (!(style is TableStyle))
             {
                 return new PropertyChaining.ProcessStatus(combinedResult, false);
             }
-            tableStyle = (TableStyle)style2;
+            tableStyle = (TableStyle)style;
             // Base styles' regions are applied first, so this style's region overrides them.
-            if (PropertyChaining.getBasedOnSkipIgnored(style2) != null)
+            if (PropertyChaining.getBasedOnSkipIgnored(style) != null)
             {
-                PropertyChaining.ProcessStatus processStatus2 = PropertyChaining.getPropertyFromTableOverride(docHeader, PropertyChaining.getBasedOnSkipIgnored(style2), tableStyleType, propertyType, propElement, combinedResult, processObject, propTypeField, tableStyleFieldType, false);
-                if (processStatus2.allDone)
+                PropertyChaining.ProcessStatus baseStatus = PropertyChaining.getPropertyFromTableOverride(docHeader, PropertyChaining.getBasedOnSkipIgnored(style), tableStyleType, propertyType, propElement, combinedResult, processObject, propTypeField, tableStyleFieldType, false);
+                if (baseStatus.allDone)
                 {
                     TRAP.trap();
-                    return processStatus2;
+                    return baseStatus;
                 }
-                combinedResult = processStatus2.combinedResult;
+                combinedResult = baseStatus.combinedResult;
             }
             if (tableStyle.getTblStyles() == null)
             {
                 return new PropertyChaining.ProcessStatus(combinedResult, false);
             }
 
-            TableStyle tableStyle3 = tableStyle.getTblStyles().getTableStyle(tableStyleType);
-            if (tableStyle3 == null)
+            TableStyle regionStyle = tableStyle.getTblStyles().getTableStyle(tableStyleType);
+            if (regionStyle == null)
             {
                 return new PropertyChaining.ProcessStatus(combinedResult, false);
             }
-            return PropertyChaining.readPropField(PropertyChaining.getStylePropertyByType(propertyType, tableStyle3), propElement, combinedResult, processObject, propTypeField, tableStyleFieldType, propertyType);
+            return PropertyChaining.readPropField(PropertyChaining.getStylePropertyByType(propertyType, regionStyle), propElement, combinedResult, processObject, propTypeField, tableStyleFieldType, propertyType);
         }
 
         /// <summary>
@@ -752,21 +752,21 @@ namespace net.obteren.document
                         {
                             obj = subList.getParaProps();
                         }
-                        IPropParent property2;
+                        IPropParent subListParent;
                         if (obj != null)
                         {
-                            property2 = (obj as IPropParent);
-                            if (property2 == null)
+                            subListParent = (obj as IPropParent);
+                            if (subListParent == null)
                             {
                                 throw new IncompatibleClassChangeError();
                             }
                         }
                         else
                         {
-                            property2 = null;
+                            subListParent = null;
                         }
 
-                        combinedResult = PropertyChaining.readPropField(property2, propElement, combinedResult, processProp, 3, 0, propertyType).combinedResult;
+                        combinedResult = PropertyChaining.readPropField(subListParent, propElement, combinedResult, processProp, 3, 0, propertyType).combinedResult;
                     }
                 }
             }
