@@ -420,9 +420,7 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public virtual ElementCell duplicate(int copyProps, int copyBody, bool applyConditionalFormatting)
 		{
-			int copyBody2 = copyBody;
-			bool applyConditionalFormatting2 = applyConditionalFormatting;
-			ElementCell ret = new ElementCell(this, false, false, applyConditionalFormatting2);
+			ElementCell ret = new ElementCell(this, false, false, applyConditionalFormatting);
 			switch (copyProps)
 			{
 			case 0:
@@ -435,7 +433,7 @@ namespace net.obteren.document.element.table
 				ret.props = new ElementCellProps(ret, props);
 				break;
 			}
-			ret.body = Element.copyBody(ret, body, copyBody2);
+			ret.body = Element.copyBody(ret, body, copyBody);
 			return ret;
 		}
 
@@ -488,7 +486,6 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		private bool _isJustText(bool inclEmptyElemChar)
 		{
-			bool inclEmptyElemChar2 = inclEmptyElemChar;
 			if (body.size() != 1 || !(body.getFirst() is ElementPara))
 			{
 				return false;
@@ -509,7 +506,7 @@ namespace net.obteren.document.element.table
 				{
 					return false;
 				}
-				if (inclEmptyElemChar2 && !((ElementChar)pbody.getFirst()).isNull())
+				if (inclEmptyElemChar && !((ElementChar)pbody.getFirst()).isNull())
 				{
 					return false;
 				}
@@ -522,7 +519,7 @@ namespace net.obteren.document.element.table
 				// In the three-element shape this removes the trailing type-3 element from the
 				// paragraph before returning, so calling this check changes the body.
 				pbody.remove(2);
-				if (inclEmptyElemChar2 && !((ElementChar)pbody.getFirst()).isNull())
+				if (inclEmptyElemChar && !((ElementChar)pbody.getFirst()).isNull())
 				{
 					return false;
 				}
@@ -576,13 +573,12 @@ namespace net.obteren.document.element.table
 		private void adjustVertMergeBelow(ElementTable tbl, int rowIndex, int above)
 		{
 			int index = rowIndex;
-			int above2 = above;
-			if (above2 <= 0)
+			if (above <= 0)
 			{
 				return;
 			}
 			ElementCell parent = isFirstVertMerged() ? this : getVertMergeParent();
-			if (above2 == 1)
+			if (above == 1)
 			{
 				ElementRow rowAbove = tbl.getRow(index);
 				for (int a = 0; a < rowAbove.getNumCells(); a++)
@@ -608,7 +604,7 @@ namespace net.obteren.document.element.table
 				{
 					firstVertMerge = cell;
 					cell.firstVertMerge = null;
-					cell.numVertMerge = unchecked((short)above2);
+					cell.numVertMerge = unchecked((short)above);
 					break;
 				}
 			}
@@ -618,15 +614,15 @@ namespace net.obteren.document.element.table
 				// none is found here, the merge links are inconsistent.
 				throw new IllegalArgumentException("Can't find vert merge child cell");
 			}
-			for (int j = index + 1; j <= index + above2 - 1; j++)
+			for (int j = index + 1; j <= index + above - 1; j++)
 			{
 				row = tbl.getRow(j);
 				for (int k = 0; k < row.getNumCells(); k++)
 				{
-					ElementCell cell2 = row.getCell(k);
-					if (cell2.isChildVertMerged() && cell2.getVertMergeParent().getReferenceId() == parent.getReferenceId())
+					ElementCell cell = row.getCell(k);
+					if (cell.isChildVertMerged() && cell.getVertMergeParent().getReferenceId() == parent.getReferenceId())
 					{
-						cell2.firstVertMerge = firstVertMerge;
+						cell.firstVertMerge = firstVertMerge;
 						break;
 					}
 				}
@@ -884,9 +880,7 @@ namespace net.obteren.document.element.table
 
 		public virtual void assign(ElementCell src, bool copyBody, bool copyProps)
 		{
-			bool copyBody2 = copyBody;
-			bool copyProps2 = copyProps;
-			assign(src, copyBody2, copyProps2, true);
+			assign(src, copyBody, copyProps, true);
 		}
 
 		public virtual void setTxBody(TinyElement txBody)
@@ -1030,12 +1024,11 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public virtual bool isEmpty(bool blankIsEmpty)
 		{
-			bool blankIsEmpty2 = blankIsEmpty;
 			if (body.size() == 0)
 			{
 				return true;
 			}
-			if (!blankIsEmpty2)
+			if (!blankIsEmpty)
 			{
 				return false;
 			}
@@ -1211,14 +1204,13 @@ namespace net.obteren.document.element.table
 
 		public virtual void addToLastPara(Element e)
 		{
-			Element e2 = e;
 			ListIterator lit = body.listIterator(body.size());
 			while (lit.hasPrevious())
 			{
 				Element elem = (Element)lit.previous();
 				if (elem is ElementPara)
 				{
-					((ElementPara)elem).getElementBody().add(e2);
+					((ElementPara)elem).getElementBody().add(e);
 					return;
 				}
 			}
@@ -1391,8 +1383,7 @@ namespace net.obteren.document.element.table
 
 		public virtual void setCellType(byte cellType)
 		{
-			int cellType2 = cellType;
-			this.cellType = unchecked((byte)cellType2);
+			this.cellType = cellType;
 		}
 
 		public virtual void setIsConditionalFormatApplied(bool isConditionalFormatApplied)
