@@ -424,9 +424,9 @@ namespace net
 							// current value, even if newNodes has a different one.
 							if (tinyElement.selectSingleNode("a", global::net.obteren.document.Theme.THEME_NAMESPACE, slotTag) == null)
 							{
-								global::net.obteren.env.xml.TinyElement tinyElement2 = tinyElement.addElement(slotTag);
-								global::net.obteren.env.xml.TinyElement tinyElement3 = tinyElement2.addElement("a:srgbClr");
-								tinyElement3.addAttribute("val", (string) newNodes.get(key));
+								global::net.obteren.env.xml.TinyElement slotElement = tinyElement.addElement(slotTag);
+								global::net.obteren.env.xml.TinyElement colorElement = slotElement.addElement("a:srgbClr");
+								colorElement.addAttribute("val", (string) newNodes.get(key));
 								slotAdded = true;
 							}
 						}
