@@ -1357,12 +1357,12 @@ namespace net.obteren.document.element.drawing
                 TinyNode tinyNode = (TinyNode)iterator.next();
                 if (tinyNode is TinyElement tinyElement)
                 {
-                    string attribute = tinyElement.getAttribute("name");
-                    string attribute2 = tinyElement.getAttribute("fmla");
-                    Guide value = new Guide(attribute, attribute2);
+                    string guideName = tinyElement.getAttribute("name");
+                    string formula = tinyElement.getAttribute("fmla");
+                    Guide value = new Guide(guideName, formula);
                     // Guides are keyed by name; when two have the same name, the later one
                     // replaces the earlier.
-                    hashMap.put(attribute, value);
+                    hashMap.put(guideName, value);
                 }
             }
             return hashMap;
