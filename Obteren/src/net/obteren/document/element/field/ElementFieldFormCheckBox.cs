@@ -178,25 +178,25 @@ namespace net.obteren.document.element.field
                 // old value while the in-memory state has already changed.
                 TinyDocument xml = TinyDocument.load(new java.io.ByteArrayInputStream(System.Text.Encoding.UTF8.GetBytes(this.ffData)));
                 TinyElement el = (TinyElement)xml.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "/w:ffData");
-                TinyElement el2 = (TinyElement)el.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w:checkBox");
-                if (el2 == null)
+                TinyElement checkBoxElement = (TinyElement)el.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w:checkBox");
+                if (checkBoxElement == null)
                 {
                     TRAP.trap();
                     // Missing checkBox and default elements are created so the new state can be
                     // stored.
-                    el2 = el.addElement("http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w:checkBox");
+                    checkBoxElement = el.addElement("http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w:checkBox");
                 }
-                TinyElement el3 = (TinyElement)el2.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w:default");
-                if (el3 == null)
+                TinyElement defaultElement = (TinyElement)checkBoxElement.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w:default");
+                if (defaultElement == null)
                 {
                     TRAP.trap();
-                    el3 = el2.addElement("http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w:default");
+                    defaultElement = checkBoxElement.addElement("http://schemas.openxmlformats.org/wordprocessingml/2006/main", "w:default");
                 }
-                else if (el3.containsAttribute("w:val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"))
+                else if (defaultElement.containsAttribute("w:val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"))
                 {
-                    el3.removeAttribute("w:val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+                    defaultElement.removeAttribute("w:val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
                 }
-                el3.addAttribute("w:val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", (newChecked == 0 ? "0" : "1"));
+                defaultElement.addAttribute("w:val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", (newChecked == 0 ? "0" : "1"));
                 this.ffData = xml.buildString(false);
             }
             catch (System.Exception ex)
