@@ -194,14 +194,14 @@ namespace net.obteren.document.element.word {
                 return true;
             if (o == null || this.GetType() != o.GetType())
                 return false;
-            ColumnsProperty columnsProperty2 = (ColumnsProperty) o;
-            if (this.equalWidths != null ? !this.equalWidths.equals(columnsProperty2.equalWidths) : columnsProperty2.equalWidths != null)
+            ColumnsProperty other = (ColumnsProperty) o;
+            if (this.equalWidths != null ? !this.equalWidths.equals(other.equalWidths) : other.equalWidths != null)
                 return false;
-            if (this.num != null ? !this.num.equals(columnsProperty2.num) : columnsProperty2.num != null)
+            if (this.num != null ? !this.num.equals(other.num) : other.num != null)
                 return false;
-            if (this.sep != null ? !this.sep.equals(columnsProperty2.sep) : columnsProperty2.sep != null)
+            if (this.sep != null ? !this.sep.equals(other.sep) : other.sep != null)
                 return false;
-            return this.space != null ? this.space.equals(columnsProperty2.space) : columnsProperty2.space == null;
+            return this.space != null ? this.space.equals(other.space) : other.space == null;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -264,10 +264,10 @@ namespace net.obteren.document.element.word {
                     return true;
                 if (o == null || this.GetType() != o.GetType())
                     return false;
-                ColumnsProperty.ColumnProps columnProps2 = (ColumnsProperty.ColumnProps) o;
-                if (this.space != columnProps2.space)
+                ColumnsProperty.ColumnProps other = (ColumnsProperty.ColumnProps) o;
+                if (this.space != other.space)
                     return false;
-                return this.width == columnProps2.width;
+                return this.width == other.width;
             }
 
             public override int hashCode() {
