@@ -34,9 +34,7 @@ namespace net.obteren.document
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected internal AlignProperty(char value)
         {
-            var value2 = value;
-            var alignProperty = this;
-            this.value = value2;
+            this.value = value;
         }
 
         [LineNumberTable(new byte[]
@@ -75,8 +73,8 @@ namespace net.obteren.document
                 return false;
             }
 
-            var alignProperty2 = (AlignProperty) o;
-            if (value != alignProperty2.value)
+            var other = (AlignProperty) o;
+            if (value != other.value)
             {
                 return false;
             }
