@@ -73,16 +73,16 @@ namespace net.obteren.document
 			{
 				return false;
 			}
-			LangProperty langProperty2 = (LangProperty)o;
-			if (this.latin != null ? !this.latin.equals(langProperty2.latin) : langProperty2.latin != null)
+			LangProperty other = (LangProperty)o;
+			if (this.latin != null ? !this.latin.equals(other.latin) : other.latin != null)
 			{
 				return false;
 			}
-			if (this.bidi != null ? !this.bidi.equals(langProperty2.bidi) : langProperty2.bidi != null)
+			if (this.bidi != null ? !this.bidi.equals(other.bidi) : other.bidi != null)
 			{
 				return false;
 			}
-			if (this.eastAsia != null ? !this.eastAsia.equals(langProperty2.eastAsia) : langProperty2.eastAsia != null)
+			if (this.eastAsia != null ? !this.eastAsia.equals(other.eastAsia) : other.eastAsia != null)
 			{
 				return false;
 			}
