@@ -90,8 +90,8 @@ namespace net.obteren.document
 				result.body = new ListBody(result);
 				for (Iterator iterator = oldBody.iterator(); iterator.hasNext(); )
 				{
-					Element element2 = (Element)iterator.next();
-					result.body.add(element2.duplicate(3, 3));
+					Element element = (Element)iterator.next();
+					result.body.add(element.duplicate(3, 3));
 				}
 				return result;
 			}
