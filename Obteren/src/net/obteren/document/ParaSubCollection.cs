@@ -156,8 +156,8 @@ namespace net.obteren.document
             var index = 0;
             while (index < src.sublist.size())
             {
-                var src2 = (ParaSubList) src.sublist.@get(index);
-                var psl = new ParaSubList(list, src2);
+                var srcSubList = (ParaSubList) src.sublist.@get(index);
+                var psl = new ParaSubList(list, srcSubList);
                 // Traps when a tenth or later level is about to be added, but the add still
                 // happens.
                 TRAP.trap(sublist.size() >= 9);
