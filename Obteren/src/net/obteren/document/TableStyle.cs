@@ -203,25 +203,25 @@ namespace net.obteren.document
             if(!base.equals(o))
                 return false;
 
-            var tableStyle2 = (TableStyle)o;
+            var other = (TableStyle)o;
 
-            if((!tableProps.equals(tableStyle2.tableProps)) || (!rowProps.equals(tableStyle2.rowProps))
-                || (!cellProps.equals(tableStyle2.cellProps)))
+            if((!tableProps.equals(other.tableProps)) || (!rowProps.equals(other.rowProps))
+                || (!cellProps.equals(other.cellProps)))
                 return false;
 
             // The shared table style collection takes part in equality, so two styles with equal
             // local settings but different collections are unequal. hashCode mixes the same
             // fields, keeping the two consistent.
-            if(tblStyles != null ? !tblStyles.equals(tableStyle2.tblStyles) : tableStyle2.tblStyles != null)
+            if(tblStyles != null ? !tblStyles.equals(other.tblStyles) : other.tblStyles != null)
                 return false;
 
-            if(numberFormat != null ? !numberFormat.equals(tableStyle2.numberFormat) : tableStyle2.numberFormat != null)
+            if(numberFormat != null ? !numberFormat.equals(other.numberFormat) : other.numberFormat != null)
                 return false;
 
-            if(font != null ? !font.equals(tableStyle2.font) : tableStyle2.font != null)
+            if(font != null ? !font.equals(other.font) : other.font != null)
                 return false;
 
-            if(alignment != null ? !alignment.equals(tableStyle2.alignment) : tableStyle2.alignment != null)
+            if(alignment != null ? !alignment.equals(other.alignment) : other.alignment != null)
                 return false;
 
             return true;
