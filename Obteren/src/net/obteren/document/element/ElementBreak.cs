@@ -88,16 +88,16 @@ namespace net.obteren.document.element
 			{
 				return false;
 			}
-			ElementBreak elementBreak2 = (ElementBreak)o;
-			if (breakType != elementBreak2.breakType)
+			ElementBreak other = (ElementBreak)o;
+			if (breakType != other.breakType)
 			{
 				return false;
 			}
-			if (inNextPara != elementBreak2.inNextPara)
+			if (inNextPara != other.inNextPara)
 			{
 				return false;
 			}
-			if (inPrevPara != elementBreak2.inPrevPara)
+			if (inPrevPara != other.inPrevPara)
 			{
 				return false;
 			}
