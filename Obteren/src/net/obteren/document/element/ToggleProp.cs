@@ -53,8 +53,8 @@ namespace net.obteren.document.element {
                 return true;
             if (o == null || this.GetType() != o.GetType())
                 return false;
-            ToggleProp toggleProp2 = (ToggleProp) o;
-            return this.state == toggleProp2.state;
+            ToggleProp other = (ToggleProp) o;
+            return this.state == other.state;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
