@@ -54,10 +54,10 @@ namespace net.obteren.document.element.content_control
                 string text = "";
                 // Only the top-level elements of the body are scanned, while the combo box uses a
                 // DocIterator over the body.
-                java.util.Iterator iterator2 = body.iterator();
-                while (iterator2.hasNext())
+                java.util.Iterator bodyIterator = body.iterator();
+                while (bodyIterator.hasNext())
                 {
-                    net.obteren.document.element.Element element = (net.obteren.document.element.Element)iterator2.next();
+                    net.obteren.document.element.Element element = (net.obteren.document.element.Element)bodyIterator.next();
                     if (element is net.obteren.document.element.ElementText)
                     {
                         text = text + ((net.obteren.document.element.ElementText)element).getText();
