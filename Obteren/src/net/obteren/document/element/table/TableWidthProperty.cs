@@ -50,10 +50,10 @@ namespace net.obteren.document.element.table {
                 return true;
             if (o == null || this.GetType() != o.GetType())
                 return false;
-            TableWidthProperty table2 = (TableWidthProperty) o;
-            if (this.type != null ? !this.type.equals(table2.type) : table2.type != null)
+            TableWidthProperty other = (TableWidthProperty) o;
+            if (this.type != null ? !this.type.equals(other.type) : other.type != null)
                 return false;
-            if (this.width != null ? !this.width.equals(table2.width) : table2.width != null)
+            if (this.width != null ? !this.width.equals(other.width) : other.width != null)
                 return false;
             return true;
         }
