@@ -66,9 +66,9 @@ namespace net.obteren.document.element.word
         return true;
       if (o == null || formatProperty.GetType() != (object) o.GetType())
         return false;
-      NumberFormatProperty formatProperty2 = (NumberFormatProperty) o;
+      NumberFormatProperty other = (NumberFormatProperty) o;
       int num = this.value;
-      int valueParam = formatProperty2.value;
+      int valueParam = other.value;
       return num == valueParam;
     }
 
