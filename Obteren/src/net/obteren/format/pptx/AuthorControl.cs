@@ -5,7 +5,7 @@ namespace net.obteren.format.pptx
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void bbxm()
+		public static void __clinit()
 		{
 		}
 
@@ -26,7 +26,7 @@ namespace net.obteren.format.pptx
 		[IKVM.Attributes.HideFromJava]
 		static AuthorControl()
 		{
-			net.obteren.format.pptx.PptxControl.bbzg();
+			net.obteren.format.pptx.PptxControl.__clinit();
 		}
 	}
 }

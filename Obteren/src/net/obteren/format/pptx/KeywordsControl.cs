@@ -26,7 +26,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static KeywordsControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -37,7 +37,7 @@ namespace net.obteren.format.pptx
 		static ModernCommentsControl()
 		{
 			// Runs the shared setup in the base class before this control is used.
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

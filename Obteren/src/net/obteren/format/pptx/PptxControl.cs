@@ -49,14 +49,7 @@ public class PptxControl : java.lang.Object
 	/// (the namespace table) runs first.
 	/// </summary>
 	[System.Runtime.CompilerServices.SpecialName]
-	public static void bbzg()
-	{
-	}
-
-	/// <summary>
-	/// The same trigger, under the name some of the controls call it by.
-	/// </summary>
-	internal static void preinit()
+	public static void __clinit()
 	{
 	}
 

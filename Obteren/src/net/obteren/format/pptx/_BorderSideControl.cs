@@ -22,7 +22,7 @@ namespace net.obteren.format.pptx
 		/// base classes runs first.
 		/// </summary>
 		[SpecialName]
-		public static void bchy()
+		public static void __clinit()
 		{
 		}
 

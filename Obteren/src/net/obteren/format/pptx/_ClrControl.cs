@@ -21,7 +21,7 @@ namespace net.obteren.format.pptx
 		/// base classes runs first.
 		/// </summary>
 		[SpecialName]
-		public static void bchz()
+		public static void __clinit()
 		{
 		}
 

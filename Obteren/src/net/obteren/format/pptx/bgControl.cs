@@ -5,7 +5,7 @@ namespace net.obteren.format.pptx
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void bbxn()
+		public static void __clinit()
 		{
 		}
 
@@ -30,7 +30,7 @@ namespace net.obteren.format.pptx
 		[IKVM.Attributes.HideFromJava]
 		static bgControl()
 		{
-			net.obteren.format.pptx.PptxControl.bbzg();
+			net.obteren.format.pptx.PptxControl.__clinit();
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace net.obteren.format.pptx
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void bbxo()
+		public static void __clinit()
 		{
 		}
 
@@ -32,7 +32,7 @@ namespace net.obteren.format.pptx
 		[IKVM.Attributes.HideFromJava]
 		static bgPrControl()
 		{
-			net.obteren.format.pptx.PptxControl.bbzg();
+			net.obteren.format.pptx.PptxControl.__clinit();
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace net.obteren.format.pptx
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void bbxp()
+		public static void __clinit()
 		{
 		}
 
@@ -87,7 +87,7 @@ namespace net.obteren.format.pptx
 		[IKVM.Attributes.HideFromJava]
 		static bgRefControl()
 		{
-			net.obteren.format.pptx.PptxControl.bbzg();
+			net.obteren.format.pptx.PptxControl.__clinit();
 		}
 	}
 }

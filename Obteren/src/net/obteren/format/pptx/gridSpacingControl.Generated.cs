@@ -30,7 +30,7 @@ namespace net.obteren.format.pptx
 		static gridSpacingControl()
 		{
 			// Runs the shared setup in the base class before this control is used.
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -50,7 +50,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static grpSpPrControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -25,7 +25,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static guideControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

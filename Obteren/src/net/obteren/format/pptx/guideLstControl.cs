@@ -25,7 +25,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static guideLstControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

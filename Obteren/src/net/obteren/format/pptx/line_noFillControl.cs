@@ -25,7 +25,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static line_noFillControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static masterClrMappingControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

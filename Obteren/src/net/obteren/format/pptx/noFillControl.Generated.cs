@@ -51,7 +51,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static noFillControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

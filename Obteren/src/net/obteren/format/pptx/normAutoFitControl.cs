@@ -31,7 +31,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static normAutoFitControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -41,7 +41,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static notesTextViewPrControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -41,7 +41,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static notesText_cViewPrControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -49,7 +49,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static nvGrpSpPrControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

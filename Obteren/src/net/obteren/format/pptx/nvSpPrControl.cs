@@ -33,7 +33,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static nvSpPrControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

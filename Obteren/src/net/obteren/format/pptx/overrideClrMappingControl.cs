@@ -29,7 +29,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static overrideClrMappingControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

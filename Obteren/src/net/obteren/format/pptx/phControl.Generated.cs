@@ -46,7 +46,7 @@ namespace net.obteren.format.pptx
 		[HideFromJava]
 		static phControl()
 		{
-			PptxControl.preinit();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace net.obteren.format.pptx
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
-        public static void bccz()
+        public static void __clinit()
         {
         }
 
@@ -23,7 +23,7 @@ namespace net.obteren.format.pptx
         static ppt_hueModControl()
         {
             // Runs the base class's static setup before this handler is first used.
-            PptxControl.bbzg();
+            PptxControl.__clinit();
         }
 
         [LineNumberTable(3715)]

@@ -16,7 +16,7 @@ namespace net.obteren.format.pptx
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
-        public static void bcdf()
+        public static void __clinit()
         {
         }
 
@@ -24,7 +24,7 @@ namespace net.obteren.format.pptx
         static ppt_lastColControl()
         {
             // Runs the base class's static setup before this handler is first used.
-            PptxControl.bbzg();
+            PptxControl.__clinit();
         }
 
         [LineNumberTable(1655)]

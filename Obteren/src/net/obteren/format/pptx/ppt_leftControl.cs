@@ -16,7 +16,7 @@ namespace net.obteren.format.pptx
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
-        public static void bcdi()
+        public static void __clinit()
         {
         }
 
@@ -24,7 +24,7 @@ namespace net.obteren.format.pptx
         static ppt_leftControl()
         {
             // Runs the base class's static setup before this handler is first used.
-            _BorderSideControl.bchy();
+            _BorderSideControl.__clinit();
         }
 
         [LineNumberTable(1763)]

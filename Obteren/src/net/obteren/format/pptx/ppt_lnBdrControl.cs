@@ -19,7 +19,7 @@ namespace net.obteren.format.pptx
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
-        public static void bcdl()
+        public static void __clinit()
         {
         }
 
@@ -27,7 +27,7 @@ namespace net.obteren.format.pptx
         static ppt_lnBdrControl()
         {
             // Runs the base class's static setup before this handler is first used.
-            PptxControl.bbzg();
+            PptxControl.__clinit();
         }
 
         [LineNumberTable(1805)]

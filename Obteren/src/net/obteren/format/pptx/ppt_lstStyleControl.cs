@@ -18,7 +18,7 @@ namespace net.obteren.format.pptx
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
-        public static void bcdr()
+        public static void __clinit()
         {
         }
 
@@ -26,7 +26,7 @@ namespace net.obteren.format.pptx
         static ppt_lstStyleControl()
         {
             // Runs the base class's static setup before this handler is first used.
-            PptxControl.bbzg();
+            PptxControl.__clinit();
         }
 
         [LineNumberTable(2684)]

@@ -17,7 +17,7 @@ namespace net.obteren.format.pptx
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
-        public static void bcdt()
+        public static void __clinit()
         {
         }
 
@@ -25,7 +25,7 @@ namespace net.obteren.format.pptx
         static ppt_lumModControl()
         {
             // Runs the base class's static setup before this handler is first used.
-            PptxControl.bbzg();
+            PptxControl.__clinit();
         }
 
         [LineNumberTable(3740)]

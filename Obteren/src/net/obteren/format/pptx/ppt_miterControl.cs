@@ -13,7 +13,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_miterControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bcdw()
+		public static void __clinit()
 		{
 		}
 
@@ -31,7 +31,7 @@ namespace net.obteren.format.pptx{
 		/// </summary>
 		static ppt_miterControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

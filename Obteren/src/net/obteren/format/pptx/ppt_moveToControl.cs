@@ -13,7 +13,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_moveToControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bcdx()
+		public static void __clinit()
 		{
 		}
 
@@ -40,7 +40,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_moveToControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_nvCxnSpPrControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bcdy()
+		public static void __clinit()
 		{
 		}
 
@@ -31,7 +31,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_nvCxnSpPrControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_nvGraphicFramePrControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bcdz()
+		public static void __clinit()
 		{
 		}
 
@@ -49,7 +49,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_nvGraphicFramePrControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_nvPicPrControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bcea()
+		public static void __clinit()
 		{
 		}
 
@@ -30,7 +30,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_nvPicPrControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

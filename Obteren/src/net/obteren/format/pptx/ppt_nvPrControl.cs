@@ -12,7 +12,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_nvPrControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bceb()
+		public static void __clinit()
 		{
 		}
 
@@ -30,7 +30,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_nvPrControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_otherStyleControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bcec()
+		public static void __clinit()
 		{
 		}
 
@@ -33,7 +33,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_otherStyleControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_outerShdwControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bced()
+		public static void __clinit()
 		{
 		}
 
@@ -30,7 +30,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_outerShdwControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

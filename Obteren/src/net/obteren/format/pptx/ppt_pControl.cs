@@ -17,7 +17,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_pControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bceh()
+		public static void __clinit()
 		{
 		}
 
@@ -134,7 +134,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_pControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

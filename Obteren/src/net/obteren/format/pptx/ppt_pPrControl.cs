@@ -15,7 +15,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_pPrControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bcem()
+		public static void __clinit()
 		{
 		}
 
@@ -63,7 +63,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_pPrControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_pPrbuCharControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bcek()
+		public static void __clinit()
 		{
 		}
 
@@ -27,7 +27,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_pPrbuCharControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_pPrbuFontControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bcel()
+		public static void __clinit()
 		{
 		}
 
@@ -27,7 +27,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_pPrbuFontControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_pathControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bcee()
+		public static void __clinit()
 		{
 		}
 
@@ -38,7 +38,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_pathControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_pathLstControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bcef()
+		public static void __clinit()
 		{
 		}
 
@@ -30,7 +30,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_pathLstControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_pattFillControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bceg()
+		public static void __clinit()
 		{
 		}
 
@@ -27,7 +27,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_pattFillControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

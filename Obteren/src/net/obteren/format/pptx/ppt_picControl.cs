@@ -14,7 +14,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_picControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bcei()
+		public static void __clinit()
 		{
 		}
 
@@ -92,7 +92,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_picControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

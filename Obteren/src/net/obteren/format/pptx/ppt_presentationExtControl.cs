@@ -13,7 +13,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_presentationExtControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bcen()
+		public static void __clinit()
 		{
 		}
 
@@ -44,7 +44,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_presentationExtControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

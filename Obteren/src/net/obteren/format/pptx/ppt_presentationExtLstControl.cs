@@ -13,7 +13,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_presentationExtLstControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bceo()
+		public static void __clinit()
 		{
 		}
 
@@ -44,7 +44,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_presentationExtLstControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

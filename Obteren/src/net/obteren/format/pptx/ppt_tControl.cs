@@ -18,7 +18,7 @@ namespace net.obteren.format.pptx
     /// </summary>
     internal class ppt_tControl : PptxControl
     {
-        public static void bcgk()
+        public static void __clinit()
         {
         }
 
@@ -180,6 +180,6 @@ namespace net.obteren.format.pptx
         }
 
         [HideFromJava]
-        static ppt_tControl() => global::net.obteren.format.pptx.PptxControl.bbzg();
+        static ppt_tControl() => global::net.obteren.format.pptx.PptxControl.__clinit();
     }
 }

@@ -17,7 +17,7 @@ namespace net.obteren.format.pptx
     /// </summary>
     internal class ppt_tcPrControl : PptxControl
     {
-        public static void bcgl()
+        public static void __clinit()
 		{
 		}
 
@@ -113,6 +113,6 @@ namespace net.obteren.format.pptx
         }
 
         [HideFromJava]
-        static ppt_tcPrControl() => global::net.obteren.format.pptx.PptxControl.bbzg();
+        static ppt_tcPrControl() => global::net.obteren.format.pptx.PptxControl.__clinit();
     }
 }

@@ -13,7 +13,7 @@ namespace net.obteren.format.pptx
     /// </summary>
     internal class ppt_tcStyleControl : PptxControl
     {
-        public static void bcgm()
+        public static void __clinit()
         {
         }
 
@@ -34,6 +34,6 @@ namespace net.obteren.format.pptx
         }
 
         [HideFromJava]
-        static ppt_tcStyleControl() => global::net.obteren.format.pptx.PptxControl.bbzg();
+        static ppt_tcStyleControl() => global::net.obteren.format.pptx.PptxControl.__clinit();
     }
 }

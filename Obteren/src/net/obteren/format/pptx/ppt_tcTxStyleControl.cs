@@ -13,7 +13,7 @@ namespace net.obteren.format.pptx
     /// </summary>
     internal class ppt_tcTxStyleControl : PptxControl
     {
-        public static void bcgn()
+        public static void __clinit()
         {
         }
 
@@ -34,6 +34,6 @@ namespace net.obteren.format.pptx
         }
 
         [HideFromJava]
-        static ppt_tcTxStyleControl() => global::net.obteren.format.pptx.PptxControl.bbzg();
+        static ppt_tcTxStyleControl() => global::net.obteren.format.pptx.PptxControl.__clinit();
     }
 }

@@ -13,7 +13,7 @@ namespace net.obteren.format.pptx
     /// </summary>
     internal class ppt_tileRectControl : PptxControl
     {
-        public static void bcgo()
+        public static void __clinit()
         {
         }
 
@@ -40,6 +40,6 @@ namespace net.obteren.format.pptx
         }
 
         [HideFromJava]
-        static ppt_tileRectControl() => global::net.obteren.format.pptx.PptxControl.bbzg();
+        static ppt_tileRectControl() => global::net.obteren.format.pptx.PptxControl.__clinit();
     }
 }

@@ -14,7 +14,7 @@ namespace net.obteren.format.pptx
     /// </summary>
     internal class ppt_tintControl : PptxControl
     {
-        public static void bcgp()
+        public static void __clinit()
         {
         }
 
@@ -45,6 +45,6 @@ namespace net.obteren.format.pptx
         }
 
         [HideFromJava]
-        static ppt_tintControl() => global::net.obteren.format.pptx.PptxControl.bbzg();
+        static ppt_tintControl() => global::net.obteren.format.pptx.PptxControl.__clinit();
     }
 }

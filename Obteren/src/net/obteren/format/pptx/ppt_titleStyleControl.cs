@@ -14,7 +14,7 @@ namespace net.obteren.format.pptx
     /// </summary>
     internal class ppt_titleStyleControl : PptxControl
     {
-        public static void bcgq()
+        public static void __clinit()
         {
         }
 
@@ -39,6 +39,6 @@ namespace net.obteren.format.pptx
         }
 
         [HideFromJava]
-        static ppt_titleStyleControl() => global::net.obteren.format.pptx.PptxControl.bbzg();
+        static ppt_titleStyleControl() => global::net.obteren.format.pptx.PptxControl.__clinit();
     }
 }

@@ -11,7 +11,7 @@ namespace net.obteren.format.pptx
     /// </summary>
     internal class ppt_topControl : _BorderSideControl
     {
-        public static void bcgr()
+        public static void __clinit()
         {
         }
 
@@ -29,6 +29,6 @@ namespace net.obteren.format.pptx
         protected internal override Border getBorder(PptxParser pp) => pp.tableStyleOn.getCalculatedBorder().getTop();
 
         [HideFromJava]
-        static ppt_topControl() => global::net.obteren.format.pptx._BorderSideControl.bchy();
+        static ppt_topControl() => global::net.obteren.format.pptx._BorderSideControl.__clinit();
     }
 }

@@ -21,7 +21,7 @@ namespace net.obteren.format.pptx
     /// </summary>
     internal class ppt_trControl : PptxControl
     {
-        public static void bcgs()
+        public static void __clinit()
         {
         }
 
@@ -74,6 +74,6 @@ namespace net.obteren.format.pptx
         }
 
         [HideFromJava]
-        static ppt_trControl() => global::net.obteren.format.pptx.PptxControl.bbzg();
+        static ppt_trControl() => global::net.obteren.format.pptx.PptxControl.__clinit();
     }
 }

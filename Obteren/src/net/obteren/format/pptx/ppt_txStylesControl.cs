@@ -14,7 +14,7 @@ namespace net.obteren.format.pptx
     /// </summary>
     internal class ppt_txStylesControl : PptxControl
     {
-        public static void bcgt()
+        public static void __clinit()
         {
         }
 
@@ -40,6 +40,6 @@ namespace net.obteren.format.pptx
         }
 
         [HideFromJava]
-        static ppt_txStylesControl() => global::net.obteren.format.pptx.PptxControl.bbzg();
+        static ppt_txStylesControl() => global::net.obteren.format.pptx.PptxControl.__clinit();
     }
 }

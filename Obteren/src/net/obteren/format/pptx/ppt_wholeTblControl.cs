@@ -11,7 +11,7 @@ namespace net.obteren.format.pptx
 
     internal class ppt_wholeTblControl : PptxControl
     {
-        public static void bcgu()
+        public static void __clinit()
         {
         }
 
@@ -56,6 +56,6 @@ namespace net.obteren.format.pptx
         }
 
         [HideFromJava]
-        static ppt_wholeTblControl() => global::net.obteren.format.pptx.PptxControl.bbzg();
+        static ppt_wholeTblControl() => global::net.obteren.format.pptx.PptxControl.__clinit();
     }
 }
