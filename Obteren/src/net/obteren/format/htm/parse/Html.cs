@@ -309,7 +309,7 @@ namespace net.obteren.format.htm.parse
 
 		// Class initialisation (the IKVM static-init hook callers trigger).
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Protected | IKVM.Attributes.Modifiers.Static)]
-		protected internal static void bbor()
+		protected internal static void __clinit()
 		{
 		}
 

@@ -21,14 +21,14 @@ namespace net.obteren.format.htm.parse
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void bbqr()
+		public static void __clinit()
 		{
 		}
 
 		[HideFromJava]
 		static HtmlPreCloseTag()
 		{
-			global::net.obteren.format.htm.parse.HtmlCloseTag.bbor();
+			global::net.obteren.format.htm.parse.HtmlCloseTag.__clinit();
 		}
 
 		[HideFromJava]

@@ -21,14 +21,14 @@ namespace net.obteren.format.htm.parse
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void bbqs()
+		public static void __clinit()
 		{
 		}
 
 		[HideFromJava]
 		static HtmlPreOpenTag()
 		{
-			global::net.obteren.format.htm.parse.HtmlOpenTag.bbql();
+			global::net.obteren.format.htm.parse.HtmlOpenTag.__clinit();
 		}
 
 		[HideFromJava]

@@ -21,14 +21,14 @@ namespace net.obteren.format.htm.parse
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void bbqt()
+		public static void __clinit()
 		{
 		}
 
 		[HideFromJava]
 		static HtmlQuoteCloseTag()
 		{
-			global::net.obteren.format.htm.parse.HtmlCloseTag.bbor();
+			global::net.obteren.format.htm.parse.HtmlCloseTag.__clinit();
 		}
 
 		[HideFromJava]

@@ -21,14 +21,14 @@ namespace net.obteren.format.htm.parse
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void bbqu()
+		public static void __clinit()
 		{
 		}
 
 		[HideFromJava]
 		static HtmlQuoteOpenTag()
 		{
-			global::net.obteren.format.htm.parse.HtmlOpenTag.bbql();
+			global::net.obteren.format.htm.parse.HtmlOpenTag.__clinit();
 		}
 
 		[HideFromJava]

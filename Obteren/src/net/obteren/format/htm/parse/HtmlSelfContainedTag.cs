@@ -21,14 +21,14 @@ namespace net.obteren.format.htm.parse
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		protected internal static void bbqy()
+		protected internal static void __clinit()
 		{
 		}
 
 		[HideFromJava]
 		static HtmlSelfContainedTag()
 		{
-			global::net.obteren.format.htm.parse.ParseModelHtmlTag.bbte();
+			global::net.obteren.format.htm.parse.ParseModelHtmlTag.__clinit();
 		}
 
 		[HideFromJava]

@@ -33,7 +33,7 @@ namespace net.obteren.format.htm.parse
 
         // Class initialisation (the IKVM static-init hook callers trigger).
         [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Static)]
-        public static void bbrm()
+        public static void __clinit()
         {
         }
 

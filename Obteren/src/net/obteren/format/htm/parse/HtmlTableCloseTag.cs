@@ -11,7 +11,7 @@ namespace net.obteren.format.htm.parse {
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::System.Runtime.CompilerServices.SpecialName()]
-        public static void bbro() {
+        public static void __clinit() {
         }
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -27,7 +27,7 @@ namespace net.obteren.format.htm.parse {
         static HtmlTableCloseTag() {
             // Runs the base close tag's static hook before this type is first used, so base static
             // setup always comes first.
-            net.obteren.format.htm.parse.HtmlCloseTag.bbor();
+            net.obteren.format.htm.parse.HtmlCloseTag.__clinit();
         }
         
         [global::IKVM.Attributes.HideFromJavaAttribute()]

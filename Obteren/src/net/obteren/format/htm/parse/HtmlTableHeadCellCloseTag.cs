@@ -8,7 +8,7 @@ namespace net.obteren.format.htm.parse {
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::System.Runtime.CompilerServices.SpecialName()]
-        public static void bbrp() {
+        public static void __clinit() {
         }
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -21,7 +21,7 @@ namespace net.obteren.format.htm.parse {
         static HtmlTableHeadCellCloseTag() {
             // Runs the cell close tag's static hook first, so base static setup always comes
             // before this type's.
-            net.obteren.format.htm.parse.HtmlTableCellCloseTag.bbrm();
+            net.obteren.format.htm.parse.HtmlTableCellCloseTag.__clinit();
         }
         
         [global::IKVM.Attributes.HideFromJavaAttribute()]

@@ -8,7 +8,7 @@ namespace net.obteren.format.htm.parse {
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::System.Runtime.CompilerServices.SpecialName()]
-        public static void bbrs() {
+        public static void __clinit() {
         }
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -24,7 +24,7 @@ namespace net.obteren.format.htm.parse {
         static HtmlTableRowCloseTag() {
             // Runs the base close tag's static hook first, so base static setup always comes
             // before this type's.
-            net.obteren.format.htm.parse.HtmlCloseTag.bbor();
+            net.obteren.format.htm.parse.HtmlCloseTag.__clinit();
         }
         
         [global::IKVM.Attributes.HideFromJavaAttribute()]

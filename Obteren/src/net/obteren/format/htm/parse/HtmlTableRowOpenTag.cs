@@ -8,7 +8,7 @@ namespace net.obteren.format.htm.parse {
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::System.Runtime.CompilerServices.SpecialName()]
-        public static void bbrt() {
+        public static void __clinit() {
         }
         
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -38,7 +38,7 @@ namespace net.obteren.format.htm.parse {
         static HtmlTableRowOpenTag() {
             // Runs the base open tag's static hook first, so base static setup always comes before
             // this type's.
-            net.obteren.format.htm.parse.HtmlOpenTag.bbql();
+            net.obteren.format.htm.parse.HtmlOpenTag.__clinit();
         }
         
         [global::IKVM.Attributes.HideFromJavaAttribute()]

@@ -850,7 +850,7 @@ namespace net.obteren.format.htm.parse
 
 		// Class initialisation (the IKVM static-init hook callers trigger).
 		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Protected | global::IKVM.Attributes.Modifiers.Static)]
-		protected internal static void bbte()
+		protected internal static void __clinit()
 		{
 		}
 
