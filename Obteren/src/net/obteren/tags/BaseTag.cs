@@ -18,7 +18,7 @@ namespace net.obteren.tags
 	{
 		// Class initialisation (the IKVM static-init hook callers trigger).
 		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Static)]
-		public static void bdqp()
+		public static void __clinit()
 		{
 		}
 

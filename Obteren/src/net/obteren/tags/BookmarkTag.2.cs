@@ -27,7 +27,7 @@ namespace net.obteren.tags
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
-        public static void azrv()
+        public static void __clinit()
         {
         }
 
@@ -102,7 +102,7 @@ namespace net.obteren.tags
         [HideFromJava]
         static BookmarkTag()
         {
-            BaseTag.azrt();
+            BaseTag.__clinit();
         }
 
         [HideFromJava]

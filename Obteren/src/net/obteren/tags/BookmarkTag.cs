@@ -15,7 +15,7 @@ namespace net.obteren.tags
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void bdqr()
+		public static void __clinit()
 		{
 		}
 
@@ -99,7 +99,7 @@ namespace net.obteren.tags
 		[HideFromJava]
 		static BookmarkTag()
 		{
-			BaseTag.bdqp();
+			BaseTag.__clinit();
 		}
 
 		[HideFromJava]

@@ -27,7 +27,7 @@ namespace net.obteren.tags
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
-        public static void azrw()
+        public static void __clinit()
         {
         }
 
@@ -107,7 +107,7 @@ namespace net.obteren.tags
         [HideFromJava]
         static CaseTag()
         {
-            BaseTag.azrt();
+            BaseTag.__clinit();
         }
 
         [HideFromJava]

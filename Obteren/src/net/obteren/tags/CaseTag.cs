@@ -15,7 +15,7 @@ namespace net.obteren.tags
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void bdqs()
+		public static void __clinit()
 		{
 		}
 
@@ -105,7 +105,7 @@ namespace net.obteren.tags
 		[HideFromJava]
 		static CaseTag()
 		{
-			BaseTag.bdqp();
+			BaseTag.__clinit();
 		}
 
 		[HideFromJava]

@@ -10,7 +10,7 @@ namespace net.obteren.tags
 	[Implements(new string[] { "java.io.Serializable" })]
 	public partial class ChartTag : BaseTag
 	{
-		public static void bdqt()
+		public static void __clinit()
 		{
 		}
 		
@@ -744,7 +744,7 @@ namespace net.obteren.tags
 		})]
 		static ChartTag()
 		{
-			BaseTag.bdqp();
+			BaseTag.__clinit();
 			global::net.obteren.tags.ChartTag.subtypeAliasMap = new global::java.util.HashMap();
 			global::net.obteren.tags.ChartTag.defaultSubtypeMap = new global::java.util.HashMap();
 			global::net.obteren.tags.ChartTag.v4Types = new global::java.util.ArrayList();

@@ -11,7 +11,7 @@ namespace net.obteren.tags
         /// </summary>
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public static void bdrb()
+        public static void __clinit()
         {
         }
         
@@ -176,7 +176,7 @@ namespace net.obteren.tags
         [global::IKVM.Attributes.LineNumberTableAttribute(133)]
         static EndForEachTag()
         {
-            BaseTag.bdqp();
+            BaseTag.__clinit();
             // Holds the same values that isEndForEachTag tests. Change both together.
             global::net.obteren.tags.EndForEachTag.END_FOREACH_TAG_TYPES = new int[] {
                     2, 

@@ -11,7 +11,7 @@ namespace net.obteren.tags
     {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public static void bdrc()
+        public static void __clinit()
         {
         }
         
@@ -158,7 +158,7 @@ namespace net.obteren.tags
         [global::IKVM.Attributes.HideFromJavaAttribute()]
         static EndIfTag()
         {
-            BaseTag.bdqp();
+            BaseTag.__clinit();
         }
         
         [global::IKVM.Attributes.HideFromJavaAttribute()]

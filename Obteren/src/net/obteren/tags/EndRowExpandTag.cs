@@ -12,7 +12,7 @@ namespace net.obteren.tags
     {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public static void bdrf()
+        public static void __clinit()
         {
         }
         
@@ -108,7 +108,7 @@ namespace net.obteren.tags
         static EndRowExpandTag()
         {
             // Calls the parent's static hook before this class is used.
-            EndForEachTag.bdrb();
+            EndForEachTag.__clinit();
         }
         
         [global::IKVM.Attributes.HideFromJavaAttribute()]

@@ -18,7 +18,7 @@ namespace net.obteren.util.macro.tokens
 		/// <summary>
 		/// Empty static hook: calling it runs the static initializer (the function tokens call it).
 		/// </summary>
-		public static void bdzc()
+		public static void __clinit()
 		{
 		}
 

@@ -15,7 +15,7 @@ namespace net.obteren.util.macro.tokens
 {
 	public class ToLocalTimeToken : FuncToken
 	{
-		public static void bech()
+		public static void __clinit()
 		{
 		}
 
@@ -89,7 +89,7 @@ namespace net.obteren.util.macro.tokens
 		[HideFromJava]
 		static ToLocalTimeToken()
 		{
-			FuncToken.bdzc();
+			FuncToken.__clinit();
 		}
 	}
 }

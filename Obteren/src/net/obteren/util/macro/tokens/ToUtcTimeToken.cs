@@ -15,7 +15,7 @@ namespace net.obteren.util.macro.tokens
 {
 	public class ToUtcTimeToken : FuncToken
 	{
-		public static void beci()
+		public static void __clinit()
 		{
 		}
 
@@ -90,7 +90,7 @@ namespace net.obteren.util.macro.tokens
 		[HideFromJava]
 		static ToUtcTimeToken()
 		{
-			FuncToken.bdzc();
+			FuncToken.__clinit();
 		}
 	}
 }

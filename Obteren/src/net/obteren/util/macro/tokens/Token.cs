@@ -15,7 +15,7 @@ namespace net.obteren.util.macro.tokens
 {
 	public abstract class Token : java.lang.Object
 	{
-		protected internal static void becg()
+		protected internal static void __clinit()
 		{
 		}
 

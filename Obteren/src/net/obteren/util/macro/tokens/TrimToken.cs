@@ -13,7 +13,7 @@ namespace net.obteren.util.macro.tokens
 {
 	public class TrimToken : FuncToken
 	{
-		public static void becj()
+		public static void __clinit()
 		{
 		}
 
@@ -64,7 +64,7 @@ namespace net.obteren.util.macro.tokens
 		[HideFromJava]
 		static TrimToken()
 		{
-			FuncToken.bdzc();
+			FuncToken.__clinit();
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace net.obteren.util.macro.tokens
 {
 	public class TrueToken : FuncToken
 	{
-		public static void beck()
+		public static void __clinit()
 		{
 		}
 
@@ -49,7 +49,7 @@ namespace net.obteren.util.macro.tokens
 		[HideFromJava]
 		static TrueToken()
 		{
-			FuncToken.bdzc();
+			FuncToken.__clinit();
 		}
 	}
 }

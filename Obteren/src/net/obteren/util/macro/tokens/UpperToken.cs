@@ -13,7 +13,7 @@ namespace net.obteren.util.macro.tokens
 {
 	public class UpperToken : FuncToken
 	{
-		public static void becl()
+		public static void __clinit()
 		{
 		}
 
@@ -77,7 +77,7 @@ namespace net.obteren.util.macro.tokens
 		[HideFromJava]
 		static UpperToken()
 		{
-			FuncToken.bdzc();
+			FuncToken.__clinit();
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace net.obteren.util.macro.tokens
 {
 	public class UrlDecodeToken : FuncToken
 	{
-		public static void becm()
+		public static void __clinit()
 		{
 		}
 
@@ -88,7 +88,7 @@ namespace net.obteren.util.macro.tokens
 		[HideFromJava]
 		static UrlDecodeToken()
 		{
-			FuncToken.bdzc();
+			FuncToken.__clinit();
 		}
 	}
 }

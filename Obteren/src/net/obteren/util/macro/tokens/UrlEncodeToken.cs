@@ -14,7 +14,7 @@ namespace net.obteren.util.macro.tokens
 {
 	public class UrlEncodeToken : FuncToken
 	{
-		public static void becn()
+		public static void __clinit()
 		{
 		}
 
@@ -71,7 +71,7 @@ namespace net.obteren.util.macro.tokens
 		[LineNumberTable(20)]
 		static UrlEncodeToken()
 		{
-			FuncToken.bdzc();
+			FuncToken.__clinit();
 			log = Logger.getLogger(ClassLiteral<UrlEncodeToken>.Value);
 		}
 
