@@ -487,7 +487,7 @@ namespace net.obteren.chart
         /// Class-init hook the colour classes of the drawing model call from their static
         /// constructors, so that this class's static state (the transparent colour) is set first.
         /// </summary>
-        public static void bano()
+        public static void __clinit()
         {
         }
 

@@ -7,7 +7,7 @@ namespace net.obteren.document {
             "java.io.Serializable"})]
     public sealed class Background : java.lang.Object, java.io.Serializable.__Interface, System.Runtime.Serialization.ISerializable {
         [Modifiers(Modifiers.Public | Modifiers.Static)]
-        public static void baqd() {
+        public static void __clinit() {
         }
         [Modifiers(Modifiers.Public | Modifiers.Static)]
         public static Background DEFAULT_NONE;
@@ -641,7 +641,7 @@ namespace net.obteren.document {
                 num3 += rgbColor.getGreen() - ((rgbColor.getGreen() * (10000 - num)) / 10000);
                 num4 += rgbColor.getBlue() - ((rgbColor.getBlue() * (10000 - num)) / 10000);
             }
-            RgbColor.bbfc();
+            RgbColor.__clinit();
             
             // Each channel is capped at 255. Integer division truncates each share, so the sum of
             // the two shares can fall just short of a full blend.

@@ -8,7 +8,7 @@ namespace net.obteren.document
     [Obsolete, SerializableAttribute, ImplementsAttribute(new string[] { "java.io.Serializable", "java.lang.Comparable" })]
     public class ColorAttributes : global::java.lang.Object, global::java.io.Serializable.__Interface, global::java.lang.Comparable, ISerializable
     {
-        public static void acjy() { 
+        public static void __clinit() { 
         }
 
         [LineNumberTableAttribute(new byte[] { 7, 232, 42, 231, 87, 108, 108, 108, 103, 103 })]
@@ -111,7 +111,7 @@ namespace net.obteren.document
         public ColorAttributes(string num)
             : base() { 
             this.index = -1;
-            RgbColor.acxu();
+            RgbColor.__clinit();
             java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
             // The hex digits are prefixed with "0x" so RgbColor can parse them. For example,
             // "FF8000" becomes "0xFF8000".
@@ -306,7 +306,7 @@ namespace net.obteren.document
 
         [LineNumberTableAttribute((ushort)283)]
         public virtual global::net.obteren.document.RgbColor getRgbColor() { 
-            RgbColor.acxu();
+            RgbColor.__clinit();
             return new global::net.obteren.document.RgbColor(this.red, this.green, this.blue);
         }
 

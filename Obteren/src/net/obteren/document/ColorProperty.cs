@@ -23,7 +23,7 @@ namespace net.obteren.document{
 	public class ColorProperty:java.lang.Object, java.io.Serializable.__Interface, System.Runtime.Serialization.ISerializable
 	{
 		/// <summary>Class initialisation (the static-init hook callers trigger).</summary>
-		public static void baqu()
+		public static void __clinit()
 		{
 		}
 

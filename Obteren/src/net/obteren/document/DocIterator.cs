@@ -81,7 +81,7 @@ namespace net.obteren.document
 		private net.obteren.document.element.ElementSection sectNext;
 
 		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-		public static void barg()
+		public static void __clinit()
 		{
 		}
 

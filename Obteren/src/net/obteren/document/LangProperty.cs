@@ -205,7 +205,7 @@ namespace net.obteren.document
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void bbdo()
+		public static void __clinit()
 		{
 		}
 	}

@@ -21,7 +21,7 @@ namespace net.obteren.document
     public partial class ListBody:ArrayList
     {
         /// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-        public static void bbdp()
+        public static void __clinit()
         {
         }
 

@@ -15,7 +15,7 @@ namespace net.obteren.document
 	public class ListIndexProperty : global::java.lang.Object, global::java.io.Serializable.__Interface, ISerializable
 	{
 		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-		public static void bbds()
+		public static void __clinit()
 		{
 		}
 

@@ -69,11 +69,8 @@ namespace net.obteren.document
 		/// </summary>
 		public static readonly RgbColor DEFAULT = black;
 
-		/// <summary>Class initialisation (the IKVM static-init hooks callers trigger).</summary>
-		public static void bbfc()
-		{
-		}
-		public static void acxu()
+		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
+		public static void __clinit()
 		{
 		}
 

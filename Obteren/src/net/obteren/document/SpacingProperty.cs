@@ -12,7 +12,7 @@ namespace net.obteren.document
 	public sealed class SpacingProperty : java.lang.Object
 	{
 		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-		public static void bbfm()
+		public static void __clinit()
 		{
 		}
 

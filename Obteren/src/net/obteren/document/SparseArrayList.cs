@@ -205,7 +205,7 @@ namespace net.obteren.document
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        protected internal static void  bbfn()
+        protected internal static void  __clinit()
         {
         }
 		

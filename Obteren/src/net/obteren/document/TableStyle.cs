@@ -63,14 +63,14 @@ namespace net.obteren.document
             : base(header, src)
         {
             // Each property type's static setup runs before its copy constructor is used.
-            ElementTableProps.bbci();
+            ElementTableProps.__clinit();
             tableProps = new ElementTableProps(this,
                 src.tableProps);
 
-            ElementRowProps.bbbk();
+            ElementRowProps.__clinit();
             rowProps = new ElementRowProps(this, src.rowProps);
 
-            ElementCellProps.bban();
+            ElementCellProps.__clinit();
             cellProps = new ElementCellProps(this, src.cellProps);
 
             // The table style collection is shared with the source, while the property sets,

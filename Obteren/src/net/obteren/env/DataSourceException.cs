@@ -20,7 +20,7 @@ namespace net.obteren.env
 		/// <summary>
 		/// Empty static hook: calling it runs the static initializer.
 		/// </summary>
-		public static void bbgm()
+		public static void __clinit()
 		{
 		}
 

@@ -46,7 +46,7 @@ namespace net.obteren.env
 
 		private static readonly BigDecimal MIN_DECIMAL = decimalToBigDecimal(decimal.MinValue);
 
-		public static void bbis()
+		public static void __clinit()
 		{
 		}
 

@@ -9,7 +9,7 @@ namespace net.obteren.env
 		private int pageCount;
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[global::System.Runtime.CompilerServices.SpecialName]
-		public static void bbhq()
+		public static void __clinit()
 		{
 		}
 		

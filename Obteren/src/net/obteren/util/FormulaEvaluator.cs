@@ -112,7 +112,7 @@ namespace net.obteren.util
 				}
 			}
 			java.util.ArrayList arrayList = new java.util.ArrayList();
-			net.obteren.document.DocIterator.barg();
+			net.obteren.document.DocIterator.__clinit();
 			net.obteren.document.DocIterator docIterator = new net.obteren.document.DocIterator(table, null, 0);
 			while (docIterator.hasNext())
 			{
@@ -211,7 +211,7 @@ namespace net.obteren.util
 												net.obteren.document.element.ElementChar elementChar = (net.obteren.document.element.ElementChar)element2;
 												if (elementChar.getForeColor().getRgbColor(docHdr.getTheme(), null).getColor() != display.getColor().getColor())
 												{
-													net.obteren.document.ColorProperty.baqu();
+													net.obteren.document.ColorProperty.__clinit();
 													elementChar.setForeColor(new net.obteren.document.ColorProperty(display.getColor()));
 												}
 											}

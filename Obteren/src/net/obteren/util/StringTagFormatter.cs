@@ -14,7 +14,7 @@ namespace net.obteren.util
         
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName()]
-        public static void bedw()
+        public static void __clinit()
         {
         }
         
@@ -143,7 +143,7 @@ namespace net.obteren.util
                         }
                         // Reached only when none of the four styles parsed the text, so the error
                         // names the caller's pattern and locale.
-                        net.obteren.env.DataSourceException.bbgm();
+                        net.obteren.env.DataSourceException.__clinit();
                         throw new net.obteren.env.DataSourceException((("Could not convert the data '" + nodeText) + ("' to a date using the pattern " + inPattern) + ". Locale: "
                                         + locale), 1);
                     }
@@ -160,7 +160,7 @@ namespace net.obteren.util
                     throw;
                 }
                 java.lang.Exception e = e5;
-                net.obteren.env.DataSourceException.bbgm();
+                net.obteren.env.DataSourceException.__clinit();
                 throw new net.obteren.env.DataSourceException((((("Could not convert the data '" + nodeText) + ("' to a " + textType) + " using the pattern ") + inPattern) + ". Locale: "
                                 + locale), e, 1);
             }
@@ -202,7 +202,7 @@ namespace net.obteren.util
                     throw;
                 }
                 java.lang.Exception e = e7;
-                net.obteren.env.DataSourceException.bbgm();
+                net.obteren.env.DataSourceException.__clinit();
                 throw new net.obteren.env.DataSourceException((((("Could not convert the data '" + nodeText) + ("' to a " + textType) + " using the pattern ") + inPattern) + ". Locale: "
                                 + locale), e, 1);
             }

@@ -35,7 +35,7 @@ namespace net.obteren.xmlreport
 					throw new IllegalArgumentException(msg);
 				}
 			}
-			ProcessPdf.behr();
+			ProcessPdf.__clinit();
 			ProcessPdf repPdf = new ProcessPdf(new ByteArrayInputStream(new byte[0]), report);
 			// Its own report (the empty template's blank page) goes to a buffer, so only the join below is written to report.
 			repPdf.noOutput = true;
@@ -43,7 +43,7 @@ namespace net.obteren.xmlreport
 			repPdf.processComplete();
 			if (0 < documents.Length && documents[0].docToken.getElementBody().size() > 0)
 				JoinReports.marryUpPageOrientation(documents[0].docToken.getHeader().getSection(), JoinReports.makeElementPdf(documents[0]));
-			PdfOutputBuilder.bbwx();
+			PdfOutputBuilder.__clinit();
 			PdfOutputBuilder pdfOutputBuilder = new PdfOutputBuilder(documents[0].docToken, report, repPdf);
 			int numPages = 0;
 			for (int doc = 0; doc < documents.Length; doc++)
@@ -137,7 +137,7 @@ namespace net.obteren.xmlreport
 				for (int i = 1; i < args.Length - 1; i++)
 				{
 					Console.Out.WriteLine(new java.lang.StringBuilder().append("Processing template ").append(args[i]).toString());
-                    ProcessPdf.behr();
+                    ProcessPdf.__clinit();
 					ProcessPdf rep = new ProcessPdf(new java.io.FileInputStream(args[i]));
 					rep.processSetup();
 					rep.processComplete();

@@ -11,7 +11,7 @@ namespace net.obteren.xmlreport
 	public abstract class ProcessGraphics2D : ProcessReport
 	{
 		/// <summary>Runs the class initialiser before a subclass uses this class.</summary>
-		public static void behn()
+		public static void __clinit()
 		{
 		}
 

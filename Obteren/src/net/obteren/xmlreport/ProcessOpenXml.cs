@@ -9,7 +9,7 @@ namespace net.obteren.xmlreport
 	public abstract class ProcessOpenXml : ProcessReport, ProcessOpenXmlAPI
 	{
 		/// <summary>Runs the class initialiser before a subclass uses this class.</summary>
-		public static void behq()
+		public static void __clinit()
 		{
 		}
 

@@ -19,11 +19,11 @@ namespace net.obteren.xmlreport
 		static ProcessPDFA()
 		{
 			// Runs the base class static setup before anything in this class is used.
-			ProcessPdf.behr();
+			ProcessPdf.__clinit();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static void behs()
+		public static void __clinit()
 		{
 		}
 

@@ -14,7 +14,7 @@ namespace net.obteren.xmlreport
 	public class ProcessPdf : ProcessReport, ProcessPdfAPI
 	{
 		/// <summary>Runs the class initialiser before a subclass uses this class.</summary>
-		public static void behr()
+		public static void __clinit()
 		{
 		}
 

@@ -17,11 +17,11 @@ namespace net.obteren.xmlreport
 		static ProcessPostScript()
 		{
 			// Runs the base class static setup before anything in this class is used.
-			ProcessGraphics2D.behn();
+			ProcessGraphics2D.__clinit();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static void behu()
+		public static void __clinit()
 		{
 		}
 

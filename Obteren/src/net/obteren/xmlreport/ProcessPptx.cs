@@ -20,7 +20,7 @@ namespace net.obteren.xmlreport
 	public class ProcessPptx : ProcessOpenXml, ProcessPptxAPI, ProcessOpenXmlAPI, ProcessReportAPI, ProcessReportAPIBase
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static void behv()
+		public static void __clinit()
 		{
 		}
 
@@ -111,7 +111,7 @@ namespace net.obteren.xmlreport
 		static ProcessPptx()
 		{
 			// Runs the base class static setup before anything in this class is used.
-			ProcessOpenXml.behq();
+			ProcessOpenXml.__clinit();
 		}
 
 		[LineNumberTable(new byte[]

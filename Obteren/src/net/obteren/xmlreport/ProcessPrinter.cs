@@ -40,7 +40,7 @@ namespace net.obteren.xmlreport
 		private const string NONE_PRN = "none-specified";
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static void behw()
+		public static void __clinit()
 		{
 		}
 
@@ -435,7 +435,7 @@ namespace net.obteren.xmlreport
 		[HideFromJava]
 		static ProcessPrinter()
 		{
-			ProcessReport.behz();
+			ProcessReport.__clinit();
 		}
 	}
 }

@@ -223,7 +223,7 @@ namespace net.obteren.xmlreport
 		private Map batchParameters;
 
 		/// <summary>Runs the class initialiser before a subclass uses the engine state.</summary>
-		public static void behz()
+		public static void __clinit()
 		{
 		}
 

@@ -41,7 +41,7 @@ namespace net.obteren.xmlreport {
 		
 		[System.Runtime.CompilerServices.SpecialName]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static void beiv() {
+		public static void __clinit() {
 		}
 
 		[Signature("()Ljava/util/List<Lnet/windward/xmlreport/TemplateInfo$DataSourceProfile;>;")]

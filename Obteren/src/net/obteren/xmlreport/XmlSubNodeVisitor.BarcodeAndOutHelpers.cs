@@ -89,7 +89,7 @@ namespace net.obteren.xmlreport
 				{
 					ElementPict data = (ElementPict) tag.getData();
 					byteArrayInputStream = new ByteArrayInputStream(this.destHdr.getPicture(data.getImageIndex()).getData());
-					ElementPict.baxt();
+					ElementPict.__clinit();
 					ElementPict elementPict = new ElementPict(this.destHdr, byteArrayInputStream, tag, 0);
 					cx = elementPict.getExtent().getWidth();
 					cy = elementPict.getExtent().getHeight();
@@ -110,7 +110,7 @@ namespace net.obteren.xmlreport
 				{
 					byte[] buffer = createBarcode(this.dpiImages, tag.getAttribute("barcode-format"), str, cx, cy);
 					byteArrayInputStream = new ByteArrayInputStream(buffer);
-					ElementPict.baxt();
+					ElementPict.__clinit();
 					elementPict1 = new ElementPict(this.destHdr, byteArrayInputStream, tag, 0);
 					byteArrayInputStream.close();
 					elementPict1.setPopulated(true);
@@ -281,12 +281,12 @@ namespace net.obteren.xmlreport
 				string[] conditionArray = org.apache.commons.lang3.StringUtils.splitByWholeSeparatorPreserveAllTokens(String.instancehelper_trim(strCondString), ";;");
 				if (conditionArray.Length == 0)
 					return processText(i, txtResult);
-				ElementChar.baua();
+				ElementChar.__clinit();
 				// Two copies of the previous run formatting: elementChar1 receives the conditional
 				// formats and elementChar2 keeps the original so it can be restored after the
 				// text.
 				ElementChar elementChar1 = new ElementChar(this.documentStack.getTopRunStack().getPrevChar());
-				ElementChar.baua();
+				ElementChar.__clinit();
 				ElementChar elementChar2 = new ElementChar(this.documentStack.getTopRunStack().getPrevChar());
 				ElementCell elementCell = null;
 				if (this.destBody.isInsideTable())

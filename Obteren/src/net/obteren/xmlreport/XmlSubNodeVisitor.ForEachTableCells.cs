@@ -96,7 +96,7 @@ namespace net.obteren.xmlreport
 					appendElementCell(tableData.cellData, tableData, srcIterator, row, column, continueData.destRow, continueData.destColumn, false, false, false, false);
 				}
 			}
-			global::net.obteren.document.DocIterator.barg();
+			global::net.obteren.document.DocIterator.__clinit();
 			global::net.obteren.document.DocIterator docIterator = new global::net.obteren.document.DocIterator(tableData.cellData[row][column].body);
 			while (true)
 			{
@@ -144,7 +144,7 @@ namespace net.obteren.xmlreport
 						}
 						else
 						{
-							global::net.obteren.document.DocIterator.barg();
+							global::net.obteren.document.DocIterator.__clinit();
 							// A second pass over the same cell body looks for an endif before any
 							// forEach. If the block closes inside this cell the tag is handled
 							// directly; otherwise it spans cells and is pushed on the tag stack
@@ -617,7 +617,7 @@ namespace net.obteren.xmlreport
 						// from the right table; the flag is cleared as soon as that tag's accept
 						// returns.
 						int leftOfForEach = (leftColumn < tableData.forEachCellStart) ? 1 : 0;
-						global::net.obteren.document.DocIterator.barg();
+						global::net.obteren.document.DocIterator.__clinit();
 						global::net.obteren.document.DocIterator docIterator = new global::net.obteren.document.DocIterator(cells[srcRow][leftColumn].body);
 						while (docIterator.hasNext())
 						{
@@ -695,7 +695,7 @@ namespace net.obteren.xmlreport
 				// A source row shorter than srcColumn gets a new empty cell in place of a copy.
 				if (cells[srcRow].Length > srcColumn)
 				{
-					global::net.obteren.document.element.table.ElementCell.bbam();
+					global::net.obteren.document.element.table.ElementCell.__clinit();
 					elementCell = new global::net.obteren.document.element.table.ElementCell(cells[srcRow][srcColumn].cell, false, true);
 					cell = cells[srcRow][srcColumn].cell;
 				}
@@ -716,7 +716,7 @@ namespace net.obteren.xmlreport
 				if (fillBody)
 				{
 					cells[srcRow][srcColumn].alreadyProcessed = true;
-					global::net.obteren.document.DocIterator.barg();
+					global::net.obteren.document.DocIterator.__clinit();
 					global::net.obteren.document.DocIterator docIterator2 = new global::net.obteren.document.DocIterator(cells[srcRow][srcColumn].body);
 					while (docIterator2.hasNext())
 					{

@@ -34,7 +34,7 @@ namespace net.obteren.chart.chartdirector
 		protected internal abstract void renderPostlayout();
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public static void baia()
+		public static void __clinit()
 		{
 		}
 
@@ -163,7 +163,7 @@ namespace net.obteren.chart.chartdirector
 		public virtual CDFillBrushFactory getFillBrush()
 		{
 			// A new factory is built on every call, so fills use the current document theme.
-			CDFillBrushFactory.baim();
+			CDFillBrushFactory.__clinit();
 			return new CDFillBrushFactory(this, baseDriver.getDocHeader().getTheme());
 		}
 
@@ -334,7 +334,7 @@ namespace net.obteren.chart.chartdirector
 		[IKVM.Attributes.LineNumberTable(320)]
 		public virtual CDFillBrushFactory getTextFillBrush()
 		{
-			CDFillBrushFactory.CDTextFillBrush.bain();
+			CDFillBrushFactory.CDTextFillBrush.__clinit();
 			return new CDFillBrushFactory.CDTextFillBrush(this, baseDriver.getDocHeader().getTheme());
 		}
 

@@ -22,7 +22,7 @@ namespace net.obteren.chart.chartdirector
 		private ChartDirector.BaseChart chart;
 		private CDChartDriver driver;
 
-		public static void baim()
+		public static void __clinit()
 		{
 		}
 
@@ -125,7 +125,7 @@ namespace net.obteren.chart.chartdirector
 			{
 			}
 
-			public static void bain()
+			public static void __clinit()
 			{
 			}
 

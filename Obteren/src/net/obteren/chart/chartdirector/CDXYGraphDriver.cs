@@ -47,7 +47,7 @@ namespace net.obteren.chart.chartdirector
         public abstract void addLayers();
         public abstract void setLegendKeyStyle();
         public abstract void adjustAfterPackPlotArea();
-        public static void bajh()
+        public static void __clinit()
         {
         }
 

@@ -19,7 +19,7 @@ namespace net.obteren.chart.chartdirector
     {
         private int defaultChartDPI;
         public static net.obteren.env.Logger log;
-        public static void baji()
+        public static void __clinit()
         {
         }
 

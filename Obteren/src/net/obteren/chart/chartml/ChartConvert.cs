@@ -30,7 +30,7 @@ namespace net.obteren.chart.chartml
         {
         }
 
-        public static void bajs()
+        public static void __clinit()
         {
         }
 

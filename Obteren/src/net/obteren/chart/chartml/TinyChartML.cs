@@ -4,7 +4,7 @@ namespace net.obteren.chart.chartml
 {
 	public class TinyChartML : global::java.lang.Object
 	{
-		public static void balm()
+		public static void __clinit()
 		{
 		}
 

@@ -345,7 +345,7 @@ namespace net.obteren.document.element
         }
 
         /// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-        public static void baty()
+        public static void __clinit()
         {
         }
  

@@ -680,7 +680,7 @@ namespace net.obteren.document.element
         static ElementBlock()
         {
             // This runs when the class is first used, before any block is built.
-            ElementAbsPosition.baty();
+            ElementAbsPosition.__clinit();
         }
         
         [IKVM.Attributes.HideFromJava]

@@ -22,7 +22,7 @@ namespace net.obteren.document.element
 	public class ElementChar : Element, IPropParent, ICachePropParent
 	{
 		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-		public static void baua()
+		public static void __clinit()
 		{
 		}
 

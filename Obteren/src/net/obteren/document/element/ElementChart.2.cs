@@ -7,7 +7,7 @@ namespace net.obteren.document.element
     [Serializable]
     public class ElementChart : ElementChartBase
     {
-        public static void bawa()
+        public static void __clinit()
         {
         }
         [LineNumberTable(41)]

@@ -12,7 +12,7 @@ namespace net.obteren.document.element
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
-        public static void adco()
+        public static void __clinit()
         {
         }
 
@@ -88,7 +88,7 @@ namespace net.obteren.document.element
         [HideFromJava]
         static ElementChart()
         {
-            adco();
+            __clinit();
         }
 
         [HideFromJava]

@@ -6,7 +6,7 @@ namespace net.obteren.document.element{
     public class ElementChart : net.obteren.document.element.ElementChartBase {
         
         [global::System.Runtime.CompilerServices.SpecialName]
-        public static void addf() {
+        public static void __clinit() {
         }
         
         [global::IKVM.Attributes.LineNumberTable(new byte[] {
@@ -72,8 +72,8 @@ namespace net.obteren.document.element{
 
         [global::IKVM.Attributes.HideFromJava]
         static ElementChart() {
-            // Runs ElementChartBase.addg once, before this class is first used.
-            net.obteren.document.element.ElementChartBase.addg();
+            // Runs ElementChartBase.__clinit once, before this class is first used.
+            net.obteren.document.element.ElementChartBase.__clinit();
         }
 
         [global::IKVM.Attributes.HideFromJava]

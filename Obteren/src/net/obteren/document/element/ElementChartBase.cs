@@ -43,7 +43,7 @@ namespace net.obteren.document.element
 		protected internal ArrayList filesToRemove;
 
 		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-		public static void addg()
+		public static void __clinit()
 		{
 		}
 

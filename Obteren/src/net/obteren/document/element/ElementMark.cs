@@ -16,7 +16,7 @@ namespace net.obteren.document.element {
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void bawd() {
+		public static void __clinit() {
 		}
 		
 		public virtual void setOriginalName(string name) {

@@ -11,7 +11,7 @@ namespace net.obteren.document.element {
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void bawe() {
+		public static void __clinit() {
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -260,7 +260,7 @@ namespace net.obteren.document.element {
 		})]
 		static ElementObject() {
 			// The base class's static setup runs before the namespace maps are built.
-			net.obteren.document.element.ElementPict.baxt();
+			net.obteren.document.element.ElementPict.__clinit();
 			xlsxNamespaces = new java.util.HashMap();
 			// The spreadsheet main namespace is bound to "def" because XPath needs a prefix for a
 			// default namespace.

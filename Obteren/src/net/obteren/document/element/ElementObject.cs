@@ -28,7 +28,7 @@ namespace net.obteren.document.element
 		internal string oleId;
 
 		[SpecialName]
-		public static void awyi()
+		public static void __clinit()
 		{
 		}
 
@@ -400,7 +400,7 @@ namespace net.obteren.document.element
 		})]
 		static ElementObject()
 		{
-			ElementPict.awzx();
+			ElementPict.__clinit();
 			// The spreadsheet markup uses a default namespace. Giving it the prefix def lets the
 			// XPath queries address its elements.
 			Map map = new HashMap();

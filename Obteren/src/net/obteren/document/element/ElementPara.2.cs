@@ -32,7 +32,7 @@ namespace net.obteren.document.element {
 		protected internal bool collapsed;
 		// true if paragraph has been text only style applied
 		protected internal bool styleApplied;
-		public static void  avzf() {
+		public static void  __clinit() {
 		}
 		
 		[LineNumberTable(new byte[] { 51, 232, 26, 236, 103, 104 })]

@@ -22,7 +22,7 @@ namespace net.obteren.document.element
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		new public static void akrk()
+		new public static void __clinit()
 		{
 		}
 		

@@ -17,7 +17,7 @@ namespace net.obteren.document.element {
 public partial class  ElementPara : ElementLine, IElementBody, IElementPageBreak
 {
 
-public static  void  acph()
+public static  void  __clinit()
 	{
 	}
 	public  ElementPara()

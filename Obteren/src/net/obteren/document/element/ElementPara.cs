@@ -16,7 +16,7 @@ namespace net.obteren.document.element
     {
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [global::System.Runtime.CompilerServices.SpecialName]
-        public static void bawf()
+        public static void __clinit()
         {
         }
 
@@ -120,7 +120,7 @@ namespace net.obteren.document.element
                 case 1: 
                 case 2: 
                 case 3: {
-                        global::net.obteren.document.element.ElementParaProps.bawh();
+                        global::net.obteren.document.element.ElementParaProps.__clinit();
                         // Modes 1, 2 and 3 copy the source's properties into a new ElementParaProps
                         // owned by this paragraph, so edits to either paragraph do not leak into
                         // the other.
@@ -176,7 +176,7 @@ namespace net.obteren.document.element
             // The text is built by walking the whole body with DocIterator, so text inside nested
             // elements is included in document order.
             global::java.lang.StringBuilder t = new global::java.lang.StringBuilder();
-            global::net.obteren.document.DocIterator.barg();
+            global::net.obteren.document.DocIterator.__clinit();
             for (var it = new global::net.obteren.document.DocIterator(body); it.hasNext(); )
             {
                 global::net.obteren.document.element.Element elem = it.next();
@@ -476,12 +476,12 @@ namespace net.obteren.document.element
             bullet = "*";
             numLines = 1;
             pageNum = 1;
-            global::net.obteren.document.ListBody.bbdp();
+            global::net.obteren.document.ListBody.__clinit();
             // The new body starts with room for as many elements as the source body has, and with
             // this paragraph as its parent. It is still empty after construction.
             body = new global::net.obteren.document.ListBody(src.body.size(), this);
             rect = new global::net.obteren.document.RectangleInt();
-            global::net.obteren.document.element.ElementParaProps.bawh();
+            global::net.obteren.document.element.ElementParaProps.__clinit();
             // Props are copied from the source here and then merged again by assign(); both steps
             // use this paragraph's own props object.
             props = new global::net.obteren.document.element.ElementParaProps(this, src.props);
@@ -1062,7 +1062,7 @@ namespace net.obteren.document.element
             // non-text, non-tag elements are dropped.
             var b = new global::java.lang.StringBuilder();
             b.append("<p>");
-            global::net.obteren.document.DocIterator.barg();
+            global::net.obteren.document.DocIterator.__clinit();
             for (var it = new global::net.obteren.document.DocIterator(body); it.hasNext(); )
             {
                 global::net.obteren.document.element.Element elem = it.next();
@@ -1144,7 +1144,7 @@ namespace net.obteren.document.element
             // An empty or missing body has no blocks.
             if (body == null || body.size() == 0)
                 return false;
-            global::net.obteren.document.DocIterator.barg();
+            global::net.obteren.document.DocIterator.__clinit();
             // DocIterator also reaches nested elements, so blocks inside other elements are found.
             for (var it = new global::net.obteren.document.DocIterator(body); it.hasNext(); )
             {
@@ -1169,7 +1169,7 @@ namespace net.obteren.document.element
         {
             if (body == null || body.size() == 0)
                 return false;
-            global::net.obteren.document.DocIterator.barg();
+            global::net.obteren.document.DocIterator.__clinit();
             for (var it = new global::net.obteren.document.DocIterator(body); it.hasNext(); )
             {
                 global::net.obteren.document.element.Element elem = it.next();
@@ -1203,7 +1203,7 @@ namespace net.obteren.document.element
             // When the paragraph has a parent of type 58, blocks with status 1 are skipped.
             bool noTBOnDynamicSect = getParentOfType(58) != null;
             global::net.obteren.document.element.ElementBlock block = null;
-            global::net.obteren.document.DocIterator.barg();
+            global::net.obteren.document.DocIterator.__clinit();
             for (var it = new global::net.obteren.document.DocIterator(body); it.hasNext(); )
             {
                 global::net.obteren.document.element.Element elem = it.next();
@@ -1620,7 +1620,7 @@ namespace net.obteren.document.element
         	this.body = new ListBody(this);
         	if (fields.props != null)
         	{
-        		ElementParaProps.bawh();
+        		ElementParaProps.__clinit();
         		this.props = new ElementParaProps(this, fields.props);
         	}
         	else

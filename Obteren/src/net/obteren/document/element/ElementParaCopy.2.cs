@@ -10,7 +10,7 @@ namespace net.obteren.document.element {
 	public class ElementParaCopy : ElementPara, IElementCopy {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void acpi() {
+		public static void __clinit() {
 		}
 		
 		// Passes 1 for both copy arguments, so properties and body are always taken from the
@@ -28,7 +28,7 @@ namespace net.obteren.document.element {
 		[IKVM.Attributes.HideFromJava]
 		static ElementParaCopy() {
 			// Runs the base type's static hook before this type is used.
-			ElementPara.acph();
+			ElementPara.__clinit();
 		}
 		
 		[IKVM.Attributes.HideFromJava]

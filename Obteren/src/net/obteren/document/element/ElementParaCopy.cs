@@ -23,7 +23,7 @@ namespace net.obteren.document.element
 		{
 		}
 
-		public static void bawg()
+		public static void __clinit()
 		{
 		}
 
@@ -31,7 +31,7 @@ namespace net.obteren.document.element
 		static ElementParaCopy()
 		{
 			// Runs the base paragraph class's static setup before this subclass is used.
-			ElementPara.bawf();
+			ElementPara.__clinit();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

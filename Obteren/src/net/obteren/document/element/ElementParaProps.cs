@@ -45,7 +45,7 @@ namespace net.obteren.document.element {
 	public partial class ElementParaProps : java.lang.Object, IPropParent, IBorderProps {
 		// Class initialisation (the IKVM static-init hook callers trigger).
 		[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Static)]
-		public static void bawh()
+		public static void __clinit()
 		{
 		}
 

@@ -28,7 +28,7 @@ namespace net.obteren.document.element
 			{
 				// Runs before the reader is created, so it is inside the try and its failures are
 				// wrapped too.
-				global::com.itextpdf.text.pdf.PdfReader.afqv();
+				global::com.itextpdf.text.pdf.PdfReader.__clinit();
 				reader = new global::com.itextpdf.text.pdf.PdfReader(data);
 				// Consolidates named destinations before the bookmarks are read from the same
 				// reader.

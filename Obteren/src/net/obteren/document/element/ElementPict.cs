@@ -62,12 +62,7 @@ namespace net.obteren.document.element
 		public PointInt offsetTo;
 
 		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-		public static void baxt()
-		{
-		}
-
-		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-		public static void awzx()
+		public static void __clinit()
 		{
 		}
 

@@ -63,7 +63,7 @@ namespace net.obteren.format.chart
 		private net.obteren.xmlreport.ReportProperties properties;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void adpn()
+        public static void __clinit()
         {
         }
 

@@ -4,7 +4,7 @@ namespace net.obteren.format.graphics2D
 	{
 		// Class initialisation (the IKVM static-init hook callers trigger).
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Static)]
-		public static void bbmf()
+		public static void __clinit()
 		{
 		}
 

@@ -33,7 +33,7 @@ namespace net.obteren.format.graphics2D
 		}
 		
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void bbmg()
+		public static void __clinit()
 		{
 		}
 		

@@ -4,7 +4,7 @@ namespace net.obteren.format.pdf
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void bbxa()
+		public static void __clinit()
 		{
 		}
 		
@@ -28,7 +28,7 @@ namespace net.obteren.format.pdf
 		[IKVM.Attributes.HideFromJava]
 		static ObterenBidiLine()
 		{
-			com.itextpdf.text.pdf.BidiLine.agmk();
+			com.itextpdf.text.pdf.BidiLine.__clinit();
 		}
 	}
 }

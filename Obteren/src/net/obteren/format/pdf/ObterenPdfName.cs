@@ -20,7 +20,7 @@ namespace net.obteren.format.pdf
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void bbxg()
+		public static void __clinit()
 		{
 		}
 
@@ -34,7 +34,7 @@ namespace net.obteren.format.pdf
 		[IKVM.Attributes.LineNumberTable(new byte[] { 159, 138, 101, 111, 111, 111 })]
 		static ObterenPdfName()
 		{
-			com.itextpdf.text.pdf.PdfName.aiag();
+			com.itextpdf.text.pdf.PdfName.__clinit();
 			placementName = new com.itextpdf.text.pdf.PdfName("Placement");
 			blockName = new com.itextpdf.text.pdf.PdfName("Block");
 			headerName = new com.itextpdf.text.pdf.PdfName("Header");

@@ -8,7 +8,7 @@ namespace net.obteren.format.pdf
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void bbxh()
+		public static void __clinit()
 		{
 		}
 
@@ -22,7 +22,7 @@ namespace net.obteren.format.pdf
 		[IKVM.Attributes.HideFromJava]
 		static ObterenPdfStructureElement()
 		{
-			com.itextpdf.text.pdf.PdfStructureElement.afum();
+			com.itextpdf.text.pdf.PdfStructureElement.__clinit();
 		}
 
 		[IKVM.Attributes.HideFromJava]

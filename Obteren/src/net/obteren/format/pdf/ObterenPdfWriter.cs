@@ -5,7 +5,7 @@ namespace net.obteren.format.pdf
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void bbxi()
+		public static void __clinit()
 		{
 		}
 
@@ -37,7 +37,7 @@ namespace net.obteren.format.pdf
 		[IKVM.Attributes.HideFromJava]
 		static ObterenPdfWriter()
 		{
-			com.itextpdf.text.pdf.PdfWriter.afpu();
+			com.itextpdf.text.pdf.PdfWriter.__clinit();
 		}
 	}
 }

@@ -30,7 +30,7 @@ public class PdfOutputBuilder : PageOutputBuilder
 {
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	[SpecialName]
-	public static void bbwx()
+	public static void __clinit()
 	{
 	}
 

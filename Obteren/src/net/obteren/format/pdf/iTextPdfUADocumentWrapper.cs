@@ -30,7 +30,7 @@ namespace net.obteren.format.pdf
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void alrm()
+		public static void __clinit()
 		{
 		}
 		

@@ -31,7 +31,7 @@ namespace net.obteren.format.pdf
         private int currentParaBaseline;
         private Paragraph currentItextPara;
 
-        public static void alrn()
+        public static void __clinit()
         {
         }
 

@@ -6,7 +6,7 @@ namespace net.obteren.format.postscript
 	{
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		[System.Runtime.CompilerServices.SpecialName]
-		public static void bbxj()
+		public static void __clinit()
 		{
 		}
 
@@ -55,7 +55,7 @@ namespace net.obteren.format.postscript
 		[IKVM.Attributes.HideFromJava]
 		static PostScriptOutputBuilder()
 		{
-			net.obteren.format.graphics2D.Graphics2DOutputBuilder.bbmf();
+			net.obteren.format.graphics2D.Graphics2DOutputBuilder.__clinit();
 		}
 	}
 }

@@ -86,7 +86,7 @@ namespace net.obteren.format.postscript
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[System.Runtime.CompilerServices.SpecialName]
-			public static void bbxl()
+			public static void __clinit()
 			{
 			}
 
@@ -115,7 +115,7 @@ namespace net.obteren.format.postscript
 			[IKVM.Attributes.HideFromJava]
 			static MyPSDocumentGraphics2D()
 			{
-				org.apache.xmlgraphics.java2d.ps.PSDocumentGraphics2D.aihn();
+				org.apache.xmlgraphics.java2d.ps.PSDocumentGraphics2D.__clinit();
 			}
 		}
 	}

@@ -95,7 +95,7 @@ namespace net.obteren.format.pptx{
 					// so the value can depend on run sizes.
 					int spaceTwips = PptxUtils.getSpaceTwips(tinyElement, pptxParser.posOn().getLargestFontSizeInPara());
 					net.obteren.document.element.ElementParaProps props = pptxParser.posOn().paraOn.getProps();
-					net.obteren.document.SpacingProperty.bbfm();
+					net.obteren.document.SpacingProperty.__clinit();
 					// Only space before is set. The other three spacing values stay null, which
 					// leaves them unset.
 					props.setSpacing(new net.obteren.document.SpacingProperty(java.lang.Integer.valueOf(spaceTwips), null, null, null));

@@ -370,7 +370,7 @@ namespace net.obteren.format.xlsx
 			bool flag = true;
 			java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer("&L");
 			document.element.ElementChar elementChar = null;
-			document.DocIterator.barg();
+			document.DocIterator.__clinit();
 			DocIterator docIterator = new DocIterator(hdr.getBody());
 			while (docIterator.hasNext())
 			{

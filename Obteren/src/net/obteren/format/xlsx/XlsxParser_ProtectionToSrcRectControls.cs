@@ -345,7 +345,7 @@ namespace net.obteren.format.xlsx
 			internal override void startElement(net.obteren.format.xlsx.XlsxParser parser, string name, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes attributes)
 			{
 				net.obteren.format.xlsx.XlsxParser.DocPos pos = parser.posOn();
-				net.obteren.document.element.ElementChar.baua();
+				net.obteren.document.element.ElementChar.__clinit();
 				// Every run starts from a copy based on the paragraph-level character, so run
 				// formatting is layered over it.
 				pos.charOn = new net.obteren.document.element.ElementChar(parser.posOn().charPara);
@@ -724,7 +724,7 @@ namespace net.obteren.format.xlsx
 				// run inherits this setup.
 				parser.applyWorkbookFont(parser.posOn().charPara, 0);
 				net.obteren.format.xlsx.XlsxParser.DocPos pos = parser.posOn();
-				net.obteren.document.element.ElementChar.baua();
+				net.obteren.document.element.ElementChar.__clinit();
 				pos.charOn = new net.obteren.document.element.ElementChar(parser.posOn().charPara);
 				// The first run is also the last run, so the first run-properties comparison has
 				// something to compare against.

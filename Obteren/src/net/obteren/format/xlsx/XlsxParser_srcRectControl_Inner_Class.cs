@@ -535,7 +535,7 @@ namespace net.obteren.format.xlsx
         // char element for every run.
         if (!parser.posOn().haveRunChar && !parser.posOn().charOn.equals(parser.posOn().charPara))
         {
-          ElementChar.baua();
+          ElementChar.__clinit();
           parser.posOn().charOn = new net.obteren.document.element.ElementChar(parser.posOn().charPara);
           parser.posOn().charOn.ltr = java.lang.Boolean.valueOf(true);
           Element byCell = parser.getLastElement();

@@ -201,7 +201,7 @@ namespace net.obteren.util.AccessProviders
         /// <summary>
         /// Empty static hook: calling it runs the static initializer (the HTTP provider calls it).
         /// </summary>
-        public static void bdsb()
+        public static void __clinit()
         {
         }
 

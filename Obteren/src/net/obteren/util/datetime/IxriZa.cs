@@ -51,7 +51,7 @@ namespace net.obteren.util.datetime
 		/// <summary>
 		/// Empty static hook: calling it runs the static initializer.
 		/// </summary>
-		public static void bduc()
+		public static void __clinit()
 		{
 		}
 

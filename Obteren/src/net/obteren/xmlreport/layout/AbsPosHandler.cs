@@ -65,7 +65,7 @@ namespace net.obteren.xmlreport.layout
         // shared document state
         private global::net.obteren.xmlreport.layout.DocState docState;
         
-        public static void begr()
+        public static void __clinit()
         {
         }
         
@@ -875,7 +875,7 @@ namespace net.obteren.xmlreport.layout
             {
                 return null;
             }
-            global::net.obteren.document.element.ElementPict.baxt();
+            global::net.obteren.document.element.ElementPict.__clinit();
             var elmtPict = new global::net.obteren.document.element.ElementPict(this.docState.getDocHeader(), pngInput, 1);
             // Absolutely positioned drawings are placed relative to reference values 10 and 20
             // with the drawing's own wrap.

@@ -162,7 +162,7 @@ namespace net.obteren.xmlreport.xsnv
 						if ((newListIndex != null) && (listIndexProperty != null) && (listIndexProperty.getIndex() != newListIndex.intValue()))
 						{
 							ElementParaProps paraProps = newStyle.getParaProps();
-							ListIndexProperty.bbds();
+							ListIndexProperty.__clinit();
 							paraProps.setListIndex(new ListIndexProperty(newListIndex.intValue()));
 						}
 					}

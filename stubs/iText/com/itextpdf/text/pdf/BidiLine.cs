@@ -10,7 +10,7 @@ namespace com.itextpdf.text.pdf
 		protected internal int totalTextLength;
 
 		/// <summary>Class initialization hook the converted subclasses call.</summary>
-		public static void agmk()
+		public static void __clinit()
 		{
 		}
 

@@ -9,7 +9,7 @@ namespace com.itextpdf.text.pdf
 		private readonly PdfAConformanceLevel conformanceLevel;
 
 		/// <summary>Class initialization hook the converted subclasses call.</summary>
-		public static void afjn()
+		public static void __clinit()
 		{
 		}
 

@@ -152,7 +152,7 @@ namespace com.itextpdf.text.pdf
 		}
 
 		/// <summary>Class initialization hook the converted subclasses call.</summary>
-		public static void aiag()
+		public static void __clinit()
 		{
 		}
 

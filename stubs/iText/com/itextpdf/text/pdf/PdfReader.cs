@@ -14,7 +14,7 @@ namespace com.itextpdf.text.pdf
 		internal readonly I.PdfReader reader;
 
 		/// <summary>Class initialization hooks the converted callers call.</summary>
-		public static void afqv()
+		public static void __clinit()
 		{
 		}
 

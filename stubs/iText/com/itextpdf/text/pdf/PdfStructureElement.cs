@@ -14,7 +14,7 @@ namespace com.itextpdf.text.pdf
 		private readonly AccessibleElementId elementId;
 
 		/// <summary>Class initialization hook the converted subclasses call.</summary>
-		public static void afum()
+		public static void __clinit()
 		{
 		}
 

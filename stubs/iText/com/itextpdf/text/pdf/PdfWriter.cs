@@ -31,7 +31,7 @@ namespace com.itextpdf.text.pdf
 		internal global::System.DateTime creationDate = global::System.DateTime.Now;
 
 		/// <summary>Class initialization hook the converted subclasses call.</summary>
-		public static void afpu()
+		public static void __clinit()
 		{
 		}
 

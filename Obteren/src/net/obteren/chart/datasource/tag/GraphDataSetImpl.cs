@@ -404,7 +404,7 @@ namespace net.obteren.chart.datasource.tag
 
         internal static string[] axisTitles;
 
-        public static void banj()
+        public static void __clinit()
         {
         }
     }

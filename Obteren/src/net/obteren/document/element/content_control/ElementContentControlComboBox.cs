@@ -236,7 +236,7 @@ namespace net.obteren.document.element.content_control
             extent.height = global::IKVM.Runtime.ByteCodeHelper.f2i((float)(extent.height * 1.25f));
             net.obteren.document.element.ElementText elementText = null;
             net.obteren.document.element.ElementChar elementChar = null;
-            net.obteren.document.DocIterator.barg();
+            net.obteren.document.DocIterator.__clinit();
             net.obteren.document.DocIterator docIterator = new net.obteren.document.DocIterator(this.body);
             while (docIterator.hasNext())
             {

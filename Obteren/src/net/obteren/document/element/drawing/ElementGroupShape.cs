@@ -206,14 +206,14 @@ namespace net.obteren.document.element.drawing
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void bart()
+		public static void __clinit()
 		{
 		}
 		
 		[HideFromJava]
 		static ElementGroupShape()
 		{
-			ElementPict.baxt();
+			ElementPict.__clinit();
 		}
 		
 		[HideFromJava]

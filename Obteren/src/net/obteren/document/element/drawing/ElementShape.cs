@@ -294,7 +294,7 @@ namespace net.obteren.document.element.drawing
             TinyElement tinyElement = selectElement(properties.getXml(), "/wps:spPr/a:ln/a:solidFill/a:srgbClr");
             if (tinyElement != null)
             {
-                RgbColor.bbfc();
+                RgbColor.__clinit();
                 // The hex value gets a "0x" prefix before RgbColor parses it.
                 return new RgbColor("0x" + tinyElement.getAttribute("val")).getJavaColor();
             }
@@ -364,7 +364,7 @@ namespace net.obteren.document.element.drawing
             TinyElement arrowElement = getArrowElement("/wps:spPr/a:ln/a:tailEnd");
             if (arrowElement != null)
             {
-                LineArrow.basb();
+                LineArrow.__clinit();
                 // A missing len or w falls back to the default size. The arrow also carries the
                 // line's width and colour, so both are read again for each call.
                 return new LineArrow((arrowElement.getAttribute("type") == null) ? null : LineArrow.Type.valueOf(arrowElement.getAttribute("type")), (arrowElement.getAttribute("len") == null) ? LineArrow.Size.basg : LineArrow.Size.valueOf(arrowElement.getAttribute("len")), (arrowElement.getAttribute("w") == null) ? LineArrow.Size.basg : LineArrow.Size.valueOf(arrowElement.getAttribute("w")), getLineWidth(), getColor());
@@ -385,7 +385,7 @@ namespace net.obteren.document.element.drawing
             TinyElement arrowElement = getArrowElement("/wps:spPr/a:ln/a:headEnd");
             if (arrowElement != null)
             {
-                LineArrow.basb();
+                LineArrow.__clinit();
                 return new LineArrow((arrowElement.getAttribute("type") == null) ? null : LineArrow.Type.valueOf(arrowElement.getAttribute("type")), (arrowElement.getAttribute("len") == null) ? LineArrow.Size.basg : LineArrow.Size.valueOf(arrowElement.getAttribute("len")), (arrowElement.getAttribute("w") == null) ? LineArrow.Size.basg : LineArrow.Size.valueOf(arrowElement.getAttribute("w")), getLineWidth(), getColor());
             }
             return LineArrow.basa;
@@ -1375,7 +1375,7 @@ namespace net.obteren.document.element.drawing
         })]
         static ElementShape()
         {
-            ElementPict.baxt();
+            ElementPict.__clinit();
             // The prefixes "a", "wps" and "wpg" used in every XPath here resolve through this map,
             // so every prefix used in an XPath must be registered here.
             expectedNamespaces = new HashMap();

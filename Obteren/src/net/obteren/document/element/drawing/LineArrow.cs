@@ -20,7 +20,7 @@ namespace net.obteren.document.element.drawing
             get { return noneArrow; }
         }
 
-        public static void basb()
+        public static void __clinit()
         {
         }
 

@@ -20,7 +20,7 @@ namespace net.obteren.document.element.drawing
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void bato()
+		public static void __clinit()
 		{
 		}
 

@@ -19,7 +19,7 @@ namespace net.obteren.document.element.drawing
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void batq()
+		public static void __clinit()
 		{
 		}
 
@@ -48,7 +48,7 @@ namespace net.obteren.document.element.drawing
 		[HideFromJava]
 		static RGBHexColor()
 		{
-			global::net.obteren.chart.DrawingColorProperty.bano();
+			global::net.obteren.chart.DrawingColorProperty.__clinit();
 		}
 
 		/// <summary>

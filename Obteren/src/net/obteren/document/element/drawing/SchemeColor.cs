@@ -19,7 +19,7 @@ namespace net.obteren.document.element.drawing
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void bats()
+		public static void __clinit()
 		{
 		}
 
@@ -50,7 +50,7 @@ namespace net.obteren.document.element.drawing
 		[HideFromJava]
 		static SchemeColor()
 		{
-			global::net.obteren.chart.DrawingColorProperty.bano();
+			global::net.obteren.chart.DrawingColorProperty.__clinit();
 		}
 
 		[HideFromJava]

@@ -30,7 +30,7 @@ namespace net.obteren.document.element.drawing
 		static SystemColor()
 		{
 			// Runs the base class setup before this type is first used.
-			net.obteren.chart.DrawingColorProperty.bano();
+			net.obteren.chart.DrawingColorProperty.__clinit();
 		}
 		[global::IKVM.Attributes.HideFromJava]
 		protected SystemColor(System.Runtime.Serialization.SerializationInfo a, System.Runtime.Serialization.StreamingContext b) : base(a, b)

@@ -137,7 +137,7 @@ namespace net.obteren.document.element.field
             RectangleInt rect = null;
             ElementChar charElement = null;
             {
-                DocIterator.barg();
+                DocIterator.__clinit();
                 DocIterator iter = new DocIterator(body);
                 while (iter.hasNext())
                 {

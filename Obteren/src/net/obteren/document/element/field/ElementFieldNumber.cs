@@ -26,7 +26,7 @@ namespace net.obteren.document.element.field
     {
         // Class initialisation (the IKVM static-init hook callers trigger).
         [global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Static)]
-        public static void bbag()
+        public static void __clinit()
         {
         }
 

@@ -28,7 +28,7 @@ namespace net.obteren.document.element.field
         /// Empty static method. Calling it has no effect beyond making sure the class is loaded.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-		public static void acti()
+		public static void __clinit()
 		{
 		}
 

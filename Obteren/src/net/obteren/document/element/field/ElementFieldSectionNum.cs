@@ -27,7 +27,7 @@ namespace net.obteren.document.element.field
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void bbaj()
+		public static void __clinit()
 		{
 		}
 
@@ -67,12 +67,12 @@ namespace net.obteren.document.element.field
 			return duplicate(i1, i2);
 		}
 		/// <summary>
-		/// Runs bbag() once when the type is first used, before any instance exists.
+		/// Runs ElementFieldNumber.__clinit() once when the type is first used, before any instance exists.
 		/// </summary>
 		[HideFromJava]
 		static ElementFieldSectionNum()
 		{
-			bbag();
+			ElementFieldNumber.__clinit();
 		}
 
 		[HideFromJava]

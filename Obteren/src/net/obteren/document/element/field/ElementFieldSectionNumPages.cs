@@ -27,7 +27,7 @@ namespace net.obteren.document.element.field
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		public static void bbak()
+		public static void __clinit()
 		{
 		}
 
@@ -63,12 +63,12 @@ namespace net.obteren.document.element.field
 			return duplicate(i1, i2);
 		}
 		/// <summary>
-		/// Runs bbag() once when the type is first used, before any instance exists.
+		/// Runs ElementFieldNumber.__clinit() once when the type is first used, before any instance exists.
 		/// </summary>
 		[HideFromJava]
 		static ElementFieldSectionNumPages()
 		{
-			bbag();
+			ElementFieldNumber.__clinit();
 		}
 
 		[HideFromJava]

@@ -52,7 +52,7 @@ namespace net.obteren.document.element.field
 				if (test_element is ElementPara)
 				{
 					string style = ((ElementPara) test_element).getProps().getStyle();
-					ElementPara.bawf();
+					ElementPara.__clinit();
 					// Works on a copy of the paragraph so removing a child below leaves the
 					// document itself untouched.
 					ElementPara para = new ElementPara((ElementPara) test_element, 1, 3);

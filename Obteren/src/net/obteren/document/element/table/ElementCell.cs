@@ -22,7 +22,7 @@ namespace net.obteren.document.element.table
 	public partial class ElementCell : Element, IElementPageBreak, ICachePropParent
 	{
 		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-		public static void bbam()
+		public static void __clinit()
 		{
 		}
 

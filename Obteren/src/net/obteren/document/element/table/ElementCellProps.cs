@@ -3,7 +3,7 @@ namespace net.obteren.document.element.table {
     [IKVM.Attributes.ImplementsAttribute(new string[] {"net.obteren.document.IBorderProps"})]
     public class ElementCellProps : ElementProps, IBorderProps {
         /// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-        public static void bban()
+        public static void __clinit()
         {
         }
 

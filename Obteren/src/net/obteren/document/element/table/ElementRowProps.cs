@@ -6,7 +6,7 @@ namespace net.obteren.document.element.table
 	public class ElementRowProps : net.obteren.document.element.table.ElementProps, net.obteren.document.IPropParent
 	{
 		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-		public static void bbbk()
+		public static void __clinit()
 		{
 		}
 

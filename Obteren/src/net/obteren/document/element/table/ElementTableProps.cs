@@ -19,7 +19,7 @@ namespace net.obteren.document.element.table
 	public class ElementTableProps : ElementCellProps
 	{
 		/// <summary>Class initialisation (the IKVM static-init hook callers trigger).</summary>
-		public static void bbci()
+		public static void __clinit()
 		{
 		}
 

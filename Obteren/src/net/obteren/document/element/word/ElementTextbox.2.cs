@@ -18,7 +18,7 @@ namespace net.obteren.document.element.word
   {
     [SpecialName]
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static void acxm()
+    public static void __clinit()
     {
     }
 

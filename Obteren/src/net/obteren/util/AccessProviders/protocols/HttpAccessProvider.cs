@@ -394,7 +394,7 @@ namespace net.obteren.util.AccessProviders.protocols
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
-		protected internal static void bdso()
+		protected internal static void __clinit()
 		{
 		}
 
@@ -696,7 +696,7 @@ namespace net.obteren.util.AccessProviders.protocols
 		[LineNumberTable(52)]
 		static HttpAccessProvider()
 		{
-			BaseAccessProvider.bdsb();
+			BaseAccessProvider.__clinit();
 			log = Logger.getLogger(ikvm.@internal.ClassLiteral<HttpAccessProvider>.Value);
 		}
 	}

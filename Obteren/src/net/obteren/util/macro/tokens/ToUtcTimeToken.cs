@@ -66,7 +66,7 @@ namespace net.obteren.util.macro.tokens
 				}
 				OffsetDateTime offsetDateTime = ((IxriZa)IxriZa.tryParse(obj)).getOffsetDateTime();
 				ZonedDateTime zonedDateTime = offsetDateTime.atZoneSameInstant(ZoneOffset.UTC);
-				IxriZa.bduc();
+				IxriZa.__clinit();
 				IxriZa ixriZa = new IxriZa(zonedDateTime.toOffsetDateTime());
 				return ixriZa;
 			}

@@ -29,7 +29,7 @@ namespace org.apache.xmlgraphics.java2d.ps
 		private bool finished;
 
 		/// <summary>The IKVM class-initialisation hook callers trigger.</summary>
-		public static void aihn()
+		public static void __clinit()
 		{
 		}
 
