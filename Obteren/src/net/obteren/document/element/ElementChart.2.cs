@@ -50,7 +50,7 @@ namespace net.obteren.document.element
         static ElementChart()
         {
             {
-                ElementChartBase.bawb();
+                ElementChartBase.__clinit();
             }
         }
 

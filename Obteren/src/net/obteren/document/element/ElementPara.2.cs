@@ -81,7 +81,7 @@ namespace net.obteren.document.element {
 				case 1:
 				case 2:
 				case 3:
-					ElementParaProps.avzh();
+					ElementParaProps.__clinit();
 					props = new ElementParaProps(this, src.props);
 					break;
 			}
@@ -100,7 +100,7 @@ namespace net.obteren.document.element {
 		[LineNumberTable(new byte[] { 163, 154, 102, 121, 103, 104, 116, 104, 152, 130 })]
 		public virtual string getAllText() {
 			global::java.lang.StringBuilder sb = new global::java.lang.StringBuilder();
-			DocIterator.avuj();
+			DocIterator.__clinit();
 			DocIterator di = new DocIterator(body);
 			while (di.hasNext()) {
 				Element elem = (Element)di.next();
@@ -242,10 +242,10 @@ namespace net.obteren.document.element {
 			bullet = "*";
 			numLines = 1;
 			pageNum = 1;
-			net.obteren.document.element.ListBody.awgp();
+			net.obteren.document.element.ListBody.__clinit();
 			body = new ListBody(src.body.size(), this);
 			rect = new RectangleInt();
-			global::net.obteren.document.element.ElementParaProps.avzh();
+			global::net.obteren.document.element.ElementParaProps.__clinit();
 			props = new ElementParaProps(this, src.props);
 			assign(src);
 		}
@@ -560,7 +560,7 @@ namespace net.obteren.document.element {
 		public virtual string simpleHTML() {
 			global::java.lang.StringBuilder builder = new global::java.lang.StringBuilder();
 			builder.append("<p>");
-			DocIterator.avuj();
+			DocIterator.__clinit();
 			DocIterator it = new DocIterator(body);
 			while (it.hasNext()) {
 				Element elem = (Element)it.next();
@@ -603,7 +603,7 @@ namespace net.obteren.document.element {
 		public virtual bool hasBlocks() {
 			if (body == null || body.size() == 0)
 				return false;
-			DocIterator.avuj();
+			DocIterator.__clinit();
 			DocIterator it = new DocIterator(body);
 			while (it.hasNext()) {
 				Element elem = it.next();
@@ -617,7 +617,7 @@ namespace net.obteren.document.element {
 		public virtual bool hasTextFlowBlocks() {
 			if (body == null || body.size() == 0)
 				return false;
-			DocIterator.avuj();
+			DocIterator.__clinit();
 			DocIterator it = new DocIterator(body);
 			while (it.hasNext()) {
 				Element elem = it.next();
@@ -636,7 +636,7 @@ namespace net.obteren.document.element {
 				return null;
 			bool isInsideGroup = (getParentOfType(58) != null);
 			ElementBlock highest = null;
-			DocIterator.avuj();
+			DocIterator.__clinit();
 			DocIterator it = new DocIterator(body);
 			while (it.hasNext()) {
 				Element elem = it.next();

@@ -101,7 +101,7 @@ namespace net.obteren.document.element
 									case 1:
 									case 2:
 									case 3:
-										ElementParaProps.akrm();
+										ElementParaProps.__clinit();
 										this.props = new ElementParaProps(this, src.props);
 										break;
 								}
@@ -128,7 +128,7 @@ namespace net.obteren.document.element
 		public virtual string getAllText()
 							{
 								java.lang.StringBuilder stringBuilder=new java.lang.StringBuilder();
-								DocIterator.akmq();
+								DocIterator.__clinit();
 								DocIterator docIterator=new DocIterator(this.body);
 								while (docIterator.hasNext())
 								{
@@ -325,12 +325,12 @@ namespace net.obteren.document.element
 								this.bullet = "*";
 								this.numLines = 1;
 								this.pageNum = 1;
-								ListBody.akyn();
+								ListBody.__clinit();
 								// The body is only pre-sized from the source; assign does not fill
 								// it, so the new paragraph starts with no content.
 								this.body = new ListBody(src.body.size(), this);
 								this.rect = new RectangleInt();
-								ElementParaProps.akrm();
+								ElementParaProps.__clinit();
 								this.props = new ElementParaProps(this, src.props);
 								// assign replaces props again and copies the layout fields over
 								// the defaults set above.
@@ -749,7 +749,7 @@ namespace net.obteren.document.element
 							{
 								java.lang.StringBuilder stringBuilder=new java.lang.StringBuilder();
 								stringBuilder.append("<p>");
-								DocIterator.akmq();
+								DocIterator.__clinit();
 								DocIterator docIterator=new DocIterator(this.body);
 								while (docIterator.hasNext())
 								{
@@ -800,7 +800,7 @@ namespace net.obteren.document.element
 								{
 									return false;
 								}
-								DocIterator.akmq();
+								DocIterator.__clinit();
 								DocIterator docIterator=new DocIterator(this.body);
 								while (docIterator.hasNext())
 								{
@@ -824,7 +824,7 @@ namespace net.obteren.document.element
 								{
 									return false;
 								}
-								DocIterator.akmq();
+								DocIterator.__clinit();
 								DocIterator docIterator=new DocIterator(this.body);
 								while (docIterator.hasNext())
 								{
@@ -856,7 +856,7 @@ namespace net.obteren.document.element
 									return null;
 								}
 								ElementBlock elementBlock=null;
-								DocIterator.akmq();
+								DocIterator.__clinit();
 								DocIterator docIterator=new DocIterator(this.body);
 								while (docIterator.hasNext())
 								{

@@ -78,7 +78,7 @@ public static  void  __clinit()
 		case 1: 
 		case 2: 
 		case 3: 
-			ElementParaProps.acpj();
+			ElementParaProps.__clinit();
 			this.props = new ElementParaProps(this, src.props);
 			break;
 
@@ -223,10 +223,10 @@ public static  void  __clinit()
 		bullet = "*";
 		numLines = 1;
 		pageNum = 1;
-		ListBody.acwh();
+		ListBody.__clinit();
 		body = new ListBody(src.body.size(), this);
 		rect = new RectangleInt();
-		ElementParaProps.acpj();
+		ElementParaProps.__clinit();
 		props = new ElementParaProps(this, src.props);
 		assign(src);
 	}
@@ -603,7 +603,7 @@ public static  void  __clinit()
 	{
 		System.Text.StringBuilder buf = new System.Text.StringBuilder();
 		buf.Append("<p>");
-		DocIterator.acko();
+		DocIterator.__clinit();
 		DocIterator iter = new DocIterator(body);
 		while (iter.hasNext())
 		{
@@ -629,7 +629,7 @@ public static  void  __clinit()
 
 		if (body == null || body.size() == 0)
 			return false;
-		DocIterator.acko();
+		DocIterator.__clinit();
 		DocIterator iter = new DocIterator(body);
 		while (iter.hasNext())
 		{
@@ -646,7 +646,7 @@ public static  void  __clinit()
 
 		if (body == null || body.size() == 0)
 			return false;
-		DocIterator.acko();
+		DocIterator.__clinit();
 		DocIterator iter = new DocIterator(body);
 		while (iter.hasNext())
 		{
@@ -668,7 +668,7 @@ public static  void  __clinit()
 		if (body == null || body.size() == 0)
 			return null;
 		ElementBlock best = null;
-		DocIterator.acko();
+		DocIterator.__clinit();
 		DocIterator iter = new DocIterator(body);
 		while (iter.hasNext())
 		{
@@ -780,7 +780,7 @@ public static  void  __clinit()
 	public virtual  System.String getAllText()
 	{
 		System.Text.StringBuilder buf = new System.Text.StringBuilder();
-		DocIterator.acko();
+		DocIterator.__clinit();
 		DocIterator iter = new DocIterator(body);
 		while (iter.hasNext())
 		{
@@ -824,7 +824,7 @@ public static  void  __clinit()
 		this.body = new ListBody(this);
 		if (fields.props != null)
 		{
-			ElementParaProps.acpj();
+			ElementParaProps.__clinit();
 			this.props = new ElementParaProps(this, fields.props);
 		}
 		else

@@ -13,7 +13,7 @@ namespace net.obteren.document.element {
 			this.tag = tag;
 			data = @is;
 			// Runs the reader's static hook before the first reader is built.
-			net.obteren.format.pdf.output.pdf.PdfReader.afbi();
+			net.obteren.format.pdf.output.pdf.PdfReader.__clinit();
 			reader = new net.obteren.format.pdf.output.pdf.PdfReader(data);
 			// Resolves named destinations before bookmarks are read, so the bookmark list sees
 			// them resolved.

@@ -153,7 +153,7 @@ namespace net.obteren.format.chart
 		private void parseEmbeddedXlsx(ElementChartBase chart)
 		{
 			OfficeZipParser par = new OfficeZipParser(9, new java.io.ByteArrayInputStream(chart.getExcelDataFileBytes()));
-			XlsxParser.agtv();
+			XlsxParser.__clinit();
 			XlsxParser xpar = new XlsxParser(par, 0, this.properties);
 			par.parse(xpar);
 			Document doc = xpar.getDocument();
@@ -196,7 +196,7 @@ namespace net.obteren.format.chart
 			{
 				chartType = "cat";
 			}
-			ThumbnailDataSet.acus();
+			ThumbnailDataSet.__clinit();
 			ThumbnailDataSet dataTh = new ThumbnailDataSet(chart.getTag().getAttribute(BaseTag.indexProperty("graph{0}-type", 0)), chartType);
 			chart.setChartData(dataTh);
 			PopulateChartXml pop = new PopulateChartXml();

@@ -207,7 +207,7 @@ namespace net.obteren.format.pdf
 		
 		static iTextPdfUADocumentWrapper()
 		{
-			iTextDocumentWrapper.alqv();
+			iTextDocumentWrapper.__clinit();
 			log = global::net.obteren.env.Logger.getLogger(ikvm.@internal.ClassLiteral<global::net.obteren.format.pdf.iTextPdfUADocumentWrapper>.Value);
 		}
 	}

@@ -546,7 +546,7 @@ namespace net.obteren.format.pdf
 
         static iTextPdfUAOutputBuilder()
         {
-            iTextOutputBuilder.alrb();
+            iTextOutputBuilder.__clinit();
             log = Logger.getLogger(ClassLiteral<iTextPdfUAOutputBuilder>.Value);
         }
     }

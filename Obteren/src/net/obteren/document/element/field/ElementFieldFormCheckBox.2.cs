@@ -160,7 +160,7 @@ namespace net.obteren.document.element.field
         {
             RectangleInt extent = null;
             ElementChar lastChar = null;
-            DocIterator.acko();
+            DocIterator.__clinit();
             DocIterator docIterator = new DocIterator(this.body);
             while (docIterator.hasNext())
             {

@@ -96,13 +96,13 @@ namespace net.obteren.document.element.field
 			return this.duplicate(i1, i2);
 		}
         /// <summary>
-        /// Calls ElementFieldNumber.actf whenever this class is initialised, so that class is
+        /// Calls ElementFieldNumber.__clinit whenever this class is initialised, so that class is
         /// always set up first.
         /// </summary>
         [HideFromJava]
 		static ElementFieldSectionNumPages()
 		{
-			ElementFieldNumber.actf();
+			ElementFieldNumber.__clinit();
 		}
 		[HideFromJava]
         protected ElementFieldSectionNumPages(SerializationInfo _param1, StreamingContext _param2)

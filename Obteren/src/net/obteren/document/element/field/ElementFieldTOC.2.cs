@@ -305,7 +305,7 @@ namespace net.obteren.document.element.@field
 			// The old body is read for its TOC styles before it is cleared and rebuilt from
 			// listParas.
 			this.body.clear();
-            DocBody.apba();
+            DocBody.__clinit();
             DocBody docBody = new DocBody(this.body, hdr);
             java.util.HashMap mapNumbers = new java.util.HashMap();
 			TabAttributes tab = null;
@@ -367,7 +367,7 @@ namespace net.obteren.document.element.@field
 							style = hdr.getDefStyle(1);
 							if (style != null) 
                             {
-                                ElementPara.apge();
+                                ElementPara.__clinit();
                                 paraOn = new ElementPara(style.getParaProps());
                             }
 							else
@@ -375,7 +375,7 @@ namespace net.obteren.document.element.@field
 						}
 						else 
                         {
-                            ElementPara.apge();
+                            ElementPara.__clinit();
                             paraOn = new ElementPara(style.getParaProps());
                             paraOn.getProps().setStyle(style.getId());
                         }
@@ -386,12 +386,12 @@ namespace net.obteren.document.element.@field
 						ElementChar charElem;
 						if ((style != null) && (style.getRunProps() != null))
                         {
-                            ElementChar.apea();
+                            ElementChar.__clinit();
                             charElem = new ElementChar(style.getRunProps());
                         }
 						else
                         {
-                            ElementChar.apea();
+                            ElementChar.__clinit();
                             charElem = new ElementChar(hdr.getStyle(paraOn.getProps().getStyle()).getRunProps());
                         }
                         charElem.assign(charElem);
@@ -413,17 +413,17 @@ namespace net.obteren.document.element.@field
 					ElementChar runChar;
 					if (styleName != null)
                     {
-                        ElementChar.apea();
+                        ElementChar.__clinit();
                         runChar = new ElementChar(hdr.getStyle(paraOn.getProps().getStyle()).getRunProps());
                     }
 					else
                     {
-                        ElementChar.apea();
+                        ElementChar.__clinit();
                         runChar = new ElementChar(paraOn.getInitialRunProps());
                     }
 					if ((levelProps != null) && (levelProps.getBulletRunProps() != null))
                     {
-                        ElementChar.apea();
+                        ElementChar.__clinit();
                         runChar.setDiffAsExplicit((Element)(new ElementChar(levelProps.getPropParent())));
                     }
 					else
@@ -484,7 +484,7 @@ namespace net.obteren.document.element.@field
             for (Element current = this; (current is ElementFieldTOC); current = ((ElementFieldTOC)current).getNextPage())
             {
                 ElementFieldTOC toc = (ElementFieldTOC)current;
-                DocIterator.apbk();
+                DocIterator.__clinit();
                 DocIterator iter = new DocIterator(toc.body);
                 while (iter.hasNext())
                 {

@@ -970,7 +970,7 @@ namespace net.obteren.document.element.table
                         else
                         {
                             global::net.obteren.env.TRAP.trap();
-                            ElementCell.arqu();
+                            ElementCell.__clinit();
                             prevVMerge = new net.obteren.document.element.table.ElementCell(newCell.getVertMergeParent(), false, true);
                         }
                         newCell.setVertMergeParent(prevVMerge);

@@ -406,7 +406,7 @@ namespace net.obteren.document.element.word
     static ElementTextbox()
     {
       // Runs the base class's static setup before the defaults below are built.
-      ElementBlock.acor();
+      ElementBlock.__clinit();
       ElementTextbox.WRAP_NONE = new WrapProperty((byte) 110);
       ElementTextbox.DEFAULT_TEXT_ANCHOR = new TextAnchorProperty((byte) 0);
       ElementTextbox.DEFAULT_LAYOUT_FLOW = new LayoutFlowProperty((byte) 0);
