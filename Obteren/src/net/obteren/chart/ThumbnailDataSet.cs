@@ -1144,7 +1144,7 @@ namespace net.obteren.chart
 			[HideFromJava]
 			public virtual bool useSeriesTitle()
 			{
-				return net.obteren.chart.GraphDataSet.acuj(this);
+				return net.obteren.chart.GraphDataSet.defaultUseSeriesTitle(this);
 			}
         }
     }

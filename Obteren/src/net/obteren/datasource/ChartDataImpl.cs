@@ -1197,7 +1197,7 @@ namespace net.obteren.datasource
             [HideFromJava]
             public virtual bool useSeriesTitle()
             {
-                return GraphDataSet.acuj((GraphDataSet) this);
+                return GraphDataSet.defaultUseSeriesTitle((GraphDataSet) this);
             }
         }
 

@@ -37,7 +37,7 @@ namespace net.obteren.chart.datasource {
         /// What useSeriesTitle gives when a data set keeps the interface's default: a pie or
         /// doughnut graph names its plot points in the legend, every other graph its series.
         /// </summary>
-        public static bool bamw(IGraphDataSet gds)
+        public static bool defaultUseSeriesTitle(IGraphDataSet gds)
         {
             string type = gds.getGraphBaseType();
             return type == null || !(java.lang.String.instancehelper_startsWith(type, "pie") || java.lang.String.instancehelper_startsWith(type, "doughnut"));

@@ -186,7 +186,7 @@ namespace net.obteren.chart.datasource.literal
         [HideFromJava(HideFromJavaFlags.Reflection | HideFromJavaFlags.StackWalk | HideFromJavaFlags.StackTrace)]
         public virtual bool useSeriesTitle()
         {
-            return IGraphDataSet.bamw(this);
+            return IGraphDataSet.defaultUseSeriesTitle(this);
         }
     }
 }

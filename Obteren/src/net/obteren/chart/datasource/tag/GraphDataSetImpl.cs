@@ -374,7 +374,7 @@ namespace net.obteren.chart.datasource.tag
 
         public virtual bool useSeriesTitle()
         {
-            return IGraphDataSet.bamw(this);
+            return IGraphDataSet.defaultUseSeriesTitle(this);
         }
 
         /// <summary>

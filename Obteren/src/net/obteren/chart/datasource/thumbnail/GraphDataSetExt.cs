@@ -344,7 +344,7 @@ namespace net.obteren.chart.datasource.thumbnail
 		[HideFromJava]
 		public virtual bool useSeriesTitle()
 		{
-			return IGraphDataSet.bamw(this);
+			return IGraphDataSet.defaultUseSeriesTitle(this);
 		}
 	}
 
