@@ -125,7 +125,7 @@ namespace net.obteren.xmlreport
 		/// <summary>
 		/// Forwards straight to processElement on the given visitor.
 		/// </summary>
-		internal static global::net.obteren.document.DocIterator beka(global::net.obteren.xmlreport.XmlSubNodeVisitor visitor, global::net.obteren.document.DocIterator iterator, global::net.obteren.document.element.Element element, bool flag)
+		internal static global::net.obteren.document.DocIterator processElementOf(global::net.obteren.xmlreport.XmlSubNodeVisitor visitor, global::net.obteren.document.DocIterator iterator, global::net.obteren.document.element.Element element, bool flag)
 		{
 			return visitor.processElement(iterator, element, flag);
 		}
