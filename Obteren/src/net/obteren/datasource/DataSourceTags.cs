@@ -18,8 +18,6 @@ namespace net.obteren.datasource
 		/// <summary>The same descriptions, as the tags and the report checks name them.</summary>
 		public static TagAttributes[] tagAttributes;
 
-		public static TagAttributes[] baog;
-
 		static DataSourceTags()
 		{
 			Item[] output = { item("nickname", C.DISPLAY_NAME), item("type", C.TYPE), item("format", C.FORMAT), item("pattern", C.FORMAT), item("input", C.INPUT_FORMAT), item("default", C.DEFAULT_TEXT), item("display", C.DISPLAY), item("condition", C.CONDITION), item("barcode-format", C.BARCODE_FORMAT), item("error-handling", C.DESCRIPTION), item("description", C.DESCRIPTION), item("enabled", C.ENABLED) };
@@ -67,7 +65,6 @@ namespace net.obteren.datasource
 				tag(BaseTag.DOCUMENT_INDIRECT, true, import, true)
 			};
 			tagAttributes = tagAttrs;
-			baog = tagAttrs;
 		}
 
 		private static Item item(string name, string description)

@@ -433,7 +433,7 @@ namespace net.obteren.tags
 		// left.
 		public virtual void setNode(string name)
 		{
-			TagAttributes tagAttr = DataSourceTags.getTagAttr(DataSourceTags.baog, getXmlType());
+			TagAttributes tagAttr = DataSourceTags.getTagAttr(DataSourceTags.tagAttributes, getXmlType());
 			if (tagAttr.getSelect() != null)
 			{
 				for (int i = 0; i < tagAttr.getSelect().getAllowed().Length; i++)
@@ -1574,7 +1574,7 @@ namespace net.obteren.tags
 		[Throws(new string[]{"net.obteren.tags.TagException"})]
 		protected internal virtual string toTagText(string tag, int tagType, bool selfContained, bool obfuscatePasswords)
 		{
-			TagAttributes tagAttr = DataSourceTags.getTagAttr(DataSourceTags.baog, tagType);
+			TagAttributes tagAttr = DataSourceTags.getTagAttr(DataSourceTags.tagAttributes, tagType);
 			string[] selectNames = (tagAttr.getSelect() != null) ? tagAttr.getSelect().getAllowed() : new string[0];
 			TagAttributes.TagItem[] tagItems = tagAttr.getAttributes();
 			java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer(tag);

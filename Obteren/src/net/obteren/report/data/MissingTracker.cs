@@ -113,7 +113,7 @@ namespace net.obteren.report.data
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private TagAttributes getTagAttrs(BaseTag baseTag)
 		{
-			return DataSourceTags.getTagAttr(DataSourceTags.baog, baseTag.getXmlType());
+			return DataSourceTags.getTagAttr(DataSourceTags.tagAttributes, baseTag.getXmlType());
 		}
 
 		[Signature("(Ljava/util/Map<Ljava/lang/String;Lnet/obteren/datasource/DataSourceProvider;>;)V")]
