@@ -28,7 +28,7 @@ namespace net.obteren.document.element
 		internal string oleId;
 
 		[SpecialName]
-		public static void awyi()
+		public static void __clinit()
 		{
 		}
 
@@ -392,7 +392,7 @@ namespace net.obteren.document.element
 		})]
 		static ElementObject()
 		{
-			ElementPict.awzx();
+			ElementPict.__clinit();
 			// The spreadsheet markup uses a default namespace. Giving it the prefix def lets the
 			// XPath queries address its elements.
 			Map xlsxPrefixes = new HashMap();

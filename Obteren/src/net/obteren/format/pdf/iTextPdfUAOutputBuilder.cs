@@ -31,7 +31,7 @@ namespace net.obteren.format.pdf
         private int currentParaBaseline;
         private Paragraph currentItextPara;
 
-        public static void alrn()
+        public static void __clinit()
         {
         }
 
@@ -546,7 +546,7 @@ namespace net.obteren.format.pdf
 
         static iTextPdfUAOutputBuilder()
         {
-            iTextOutputBuilder.alrb();
+            iTextOutputBuilder.__clinit();
             log = Logger.getLogger(ClassLiteral<iTextPdfUAOutputBuilder>.Value);
         }
     }

@@ -17,7 +17,7 @@ namespace net.obteren.format.pptx{
 	internal class ppt_pControl : PptxControl
 	{
 		[MethodImpl(MethodImplOptions.NoInlining), SpecialName]
-		public static void bceh()
+		public static void __clinit()
 		{
 		}
 
@@ -95,7 +95,7 @@ namespace net.obteren.format.pptx{
 					// so the value can depend on run sizes.
 					int spaceTwips = PptxUtils.getSpaceTwips(tinyElement, pptxParser.posOn().getLargestFontSizeInPara());
 					net.obteren.document.element.ElementParaProps props = pptxParser.posOn().paraOn.getProps();
-					net.obteren.document.SpacingProperty.bbfm();
+					net.obteren.document.SpacingProperty.__clinit();
 					// Only space before is set. The other three spacing values stay null, which
 					// leaves them unset.
 					props.setSpacing(new net.obteren.document.SpacingProperty(java.lang.Integer.valueOf(spaceTwips), null, null, null));
@@ -134,7 +134,7 @@ namespace net.obteren.format.pptx{
 
 		static ppt_pControl()
 		{
-			PptxControl.bbzg();
+			PptxControl.__clinit();
 		}
 	}
 }

@@ -374,7 +374,7 @@ namespace net.obteren.chart.datasource.tag
 
         public virtual bool useSeriesTitle()
         {
-            return IGraphDataSet.bamw(this);
+            return IGraphDataSet.defaultUseSeriesTitle(this);
         }
 
         /// <summary>
@@ -404,7 +404,7 @@ namespace net.obteren.chart.datasource.tag
 
         internal static string[] axisTitles;
 
-        public static void banj()
+        public static void __clinit()
         {
         }
     }

@@ -15,7 +15,7 @@ namespace net.obteren.util.macro.tokens
 {
 	public class ToUtcTimeToken : FuncToken
 	{
-		public static void beci()
+		public static void __clinit()
 		{
 		}
 
@@ -66,7 +66,7 @@ namespace net.obteren.util.macro.tokens
 				}
 				OffsetDateTime offsetDateTime = ((IxriZa)IxriZa.tryParse(obj)).getOffsetDateTime();
 				ZonedDateTime zonedDateTime = offsetDateTime.atZoneSameInstant(ZoneOffset.UTC);
-				IxriZa.bduc();
+				IxriZa.__clinit();
 				IxriZa ixriZa = new IxriZa(zonedDateTime.toOffsetDateTime());
 				return ixriZa;
 			}
@@ -90,7 +90,7 @@ namespace net.obteren.util.macro.tokens
 		[HideFromJava]
 		static ToUtcTimeToken()
 		{
-			FuncToken.bdzc();
+			FuncToken.__clinit();
 		}
 	}
 }
