@@ -36,9 +36,7 @@ namespace net.obteren.env
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public static void  trap(bool b)
 		{
-			// The flag passes through an int and back, so TrapImpl receives the same value as b.
-			int bbis = (b)?1:0;
-			TrapImpl.trap(bbis != 0);
+			TrapImpl.trap(b);
 		}
 		
 		/// <summary>
