@@ -343,12 +343,12 @@ namespace net.obteren.chart.chartml
             // is never null here. A c:txPr below replaces it.
             this.defTxProps = ((globalTxPr == null) ? new global::net.obteren.format.drawingml.text.TextProperties() : globalTxPr);
             this.chartStyle = chartStyle;
-            global::net.obteren.env.xml.TinyElement tinyElement = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:idx");
-            if (tinyElement != null)
+            global::net.obteren.env.xml.TinyElement idxElement = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:idx");
+            if (idxElement != null)
             {
                 // A non-numeric val makes Integer.valueOf throw NumberFormatException, and a null
                 // val fails the same way.
-                index = global::java.lang.Integer.valueOf(tinyElement.getAttribute("val")).intValue();
+                index = global::java.lang.Integer.valueOf(idxElement.getAttribute("val")).intValue();
             }
             else
             {
@@ -356,60 +356,60 @@ namespace net.obteren.chart.chartml
                 // down.
                 index = -1;
             }
-            global::net.obteren.env.xml.TinyElement tinyElement2 = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:numFmt");
-            if (tinyElement2 != null)
+            global::net.obteren.env.xml.TinyElement numFmtElement = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:numFmt");
+            if (numFmtElement != null)
             {
-                numFmt = new global::net.obteren.chart.chartml.ChartML.NumberFormat(tinyElement2);
+                numFmt = new global::net.obteren.chart.chartml.ChartML.NumberFormat(numFmtElement);
             }
-            global::net.obteren.env.xml.TinyElement tinyElement3 = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:showVal");
-            if (tinyElement3 != null)
+            global::net.obteren.env.xml.TinyElement showValElement = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:showVal");
+            if (showValElement != null)
             {
-                string attribute = tinyElement3.getAttribute("val");
+                string attribute = showValElement.getAttribute("val");
                 // Only "1", "on" and "true" read as true, matched case-sensitively. Any other
                 // text, "0" included, reads as false, and the flag still counts as present.
                 showVal = global::java.lang.Boolean.valueOf(global::java.lang.String.instancehelper_equals(attribute, "1") || global::java.lang.String.instancehelper_equals(attribute, "on") || global::java.lang.String.instancehelper_equals(attribute, "true"));
             }
-            global::net.obteren.env.xml.TinyElement tinyElement4 = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:showPercent");
-            if (tinyElement4 != null)
+            global::net.obteren.env.xml.TinyElement showPercentElement = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:showPercent");
+            if (showPercentElement != null)
             {
-                string attribute = tinyElement4.getAttribute("val");
+                string attribute = showPercentElement.getAttribute("val");
                 showPercent = global::java.lang.Boolean.valueOf(global::java.lang.String.instancehelper_equals(attribute, "1") || global::java.lang.String.instancehelper_equals(attribute, "on") || global::java.lang.String.instancehelper_equals(attribute, "true"));
             }
-            global::net.obteren.env.xml.TinyElement tinyElement5 = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:showCatName");
-            if (tinyElement5 != null)
+            global::net.obteren.env.xml.TinyElement showCatNameElement = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:showCatName");
+            if (showCatNameElement != null)
             {
-                string attribute = tinyElement5.getAttribute("val");
+                string attribute = showCatNameElement.getAttribute("val");
                 showCatName = global::java.lang.Boolean.valueOf(global::java.lang.String.instancehelper_equals(attribute, "1") || global::java.lang.String.instancehelper_equals(attribute, "on") || global::java.lang.String.instancehelper_equals(attribute, "true"));
             }
-            global::net.obteren.env.xml.TinyElement tinyElement6 = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:showSerName");
-            if (tinyElement6 != null)
+            global::net.obteren.env.xml.TinyElement showSerNameElement = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:showSerName");
+            if (showSerNameElement != null)
             {
-                string attribute = tinyElement6.getAttribute("val");
+                string attribute = showSerNameElement.getAttribute("val");
                 showSerName = global::java.lang.Boolean.valueOf(global::java.lang.String.instancehelper_equals(attribute, "1") || global::java.lang.String.instancehelper_equals(attribute, "on") || global::java.lang.String.instancehelper_equals(attribute, "true"));
             }
-            global::net.obteren.env.xml.TinyElement tinyElement7 = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:delete");
-            if (tinyElement7 != null)
+            global::net.obteren.env.xml.TinyElement deleteElement = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:delete");
+            if (deleteElement != null)
             {
-                string attribute = tinyElement7.getAttribute("val");
+                string attribute = deleteElement.getAttribute("val");
                 delete = global::java.lang.Boolean.valueOf(global::java.lang.String.instancehelper_equals(attribute, "1") || global::java.lang.String.instancehelper_equals(attribute, "on") || global::java.lang.String.instancehelper_equals(attribute, "true"));
             }
-            global::net.obteren.env.xml.TinyElement tinyElement8 = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:txPr");
-            if (tinyElement8 != null)
+            global::net.obteren.env.xml.TinyElement txPrElement = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:txPr");
+            if (txPrElement != null)
             {
                 // A local c:txPr replaces the global text properties entirely. Nothing is merged.
-                defTxProps = (global::net.obteren.format.drawingml.text.TextProperties)global::net.obteren.document.xml.BaseXmlProperty.createFromXml(tinyElement8.getXmlString(), global::ikvm.@internal.ClassLiteral<global::net.obteren.format.drawingml.text.TextProperties>.Value);
+                defTxProps = (global::net.obteren.format.drawingml.text.TextProperties)global::net.obteren.document.xml.BaseXmlProperty.createFromXml(txPrElement.getXmlString(), global::ikvm.@internal.ClassLiteral<global::net.obteren.format.drawingml.text.TextProperties>.Value);
             }
-            global::net.obteren.env.xml.TinyElement tinyElement9 = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:dLblPos");
-            if (tinyElement9 != null)
+            global::net.obteren.env.xml.TinyElement dLblPosElement = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:dLblPos");
+            if (dLblPosElement != null)
             {
-                dlblPos = tinyElement9.getAttribute("val");
+                dlblPos = dLblPosElement.getAttribute("val");
             }
-            global::net.obteren.env.xml.TinyElement tinyElement10 = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:separator");
-            if (tinyElement10 != null)
+            global::net.obteren.env.xml.TinyElement separatorElement = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:separator");
+            if (separatorElement != null)
             {
                 // The show flags must already be parsed at this point, because the empty-separator
                 // default depends on them.
-                separator = tinyElement10.getText();
+                separator = separatorElement.getText();
                 if (global::net.obteren.util.StringUtils.isNullOrEmpty(separator))
                 {
                     // An empty separator becomes a line break when only category name and percent
@@ -429,10 +429,10 @@ namespace net.obteren.chart.chartml
                     separator = "\n";
                 }
             }
-            global::net.obteren.env.xml.TinyElement tinyElement11 = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:spPr");
-            if (tinyElement11 != null)
+            global::net.obteren.env.xml.TinyElement spPrElement = (global::net.obteren.env.xml.TinyElement)ndDLbls.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:spPr");
+            if (spPrElement != null)
             {
-                shapeProps = (global::net.obteren.format.drawingml.shape.ShapeProps)global::net.obteren.document.xml.BaseXmlProperty.createFromXml(tinyElement11.getXmlString(), global::ikvm.@internal.ClassLiteral<global::net.obteren.format.drawingml.shape.ShapeProps>.Value);
+                shapeProps = (global::net.obteren.format.drawingml.shape.ShapeProps)global::net.obteren.document.xml.BaseXmlProperty.createFromXml(spPrElement.getXmlString(), global::ikvm.@internal.ClassLiteral<global::net.obteren.format.drawingml.shape.ShapeProps>.Value);
             }
             // Each c:dLbl child is parsed into its own per-point settings object.
             global::net.obteren.env.xml.TinyList tinyList = ndDLbls.selectNodes("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:dLbl");
