@@ -35,34 +35,34 @@ namespace net.obteren.chart.chartml.graph
 		{
 			invertIfNegativeBySeries = new HashMap();
 			invertSolidFill = new HashMap();
-			TinyElement tinyElement = (TinyElement)ndBarChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:grouping");
-			if (tinyElement == null)
+			TinyElement groupingElement = (TinyElement)ndBarChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:grouping");
+			if (groupingElement == null)
 			{
 				mode = "clustered";
 			}
 			else
 			{
-				mode = tinyElement.getAttribute("val");
+				mode = groupingElement.getAttribute("val");
 			}
-			TinyElement tinyElement2 = (TinyElement)ndBarChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:barDir");
-			barDir = tinyElement2.getAttribute("val");
-			TinyElement tinyElement3 = (TinyElement)ndBarChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:gapWidth");
-			if (tinyElement3 == null)
+			TinyElement barDirElement = (TinyElement)ndBarChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:barDir");
+			barDir = barDirElement.getAttribute("val");
+			TinyElement gapWidthElement = (TinyElement)ndBarChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:gapWidth");
+			if (gapWidthElement == null)
 			{
 				gapWidth = 150;
 			}
 			else
 			{
-				gapWidth = Convert.ToInt32(tinyElement3.getAttribute("val"));
+				gapWidth = Convert.ToInt32(gapWidthElement.getAttribute("val"));
 			}
-			TinyElement tinyElement4 = (TinyElement)ndBarChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:overlap");
-			if (tinyElement4 == null)
+			TinyElement overlapElement = (TinyElement)ndBarChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:overlap");
+			if (overlapElement == null)
 			{
 				overlap = 0;
 			}
 			else
 			{
-				overlap = Convert.ToInt32(tinyElement4.getAttribute("val"));
+				overlap = Convert.ToInt32(overlapElement.getAttribute("val"));
 			}
 			TinyList tinyList = ndBarChart.selectNodes("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:ser");
 			if (tinyList == null)
@@ -72,36 +72,36 @@ namespace net.obteren.chart.chartml.graph
 			Iterator iterator = tinyList.iterator();
 			while (iterator.hasNext())
 			{
-				TinyElement tinyElement5 = (TinyElement)iterator.next();
-				TinyElement tinyElement6 = (TinyElement)tinyElement5.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:invertIfNegative");
-				if (tinyElement6 == null)
+				TinyElement ser = (TinyElement)iterator.next();
+				TinyElement invertIfNegativeElement = (TinyElement)ser.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:invertIfNegative");
+				if (invertIfNegativeElement == null)
 				{
 					continue;
 				}
-				string attribute = tinyElement6.getAttribute("val");
+				string attribute = invertIfNegativeElement.getAttribute("val");
 				// Only the exact value "1" enables inversion. Any other value leaves the series
 				// without an entry.
 				if ("1" == attribute)
 				{
-					TinyElement tinyElement7 = (TinyElement)tinyElement5.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:idx");
-					int num = Convert.ToInt32(tinyElement7.getAttribute("val"));
-					TinyList tinyList2 = tinyElement5.selectNodes("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:extLst/c:ext");
-					TinyElement tinyElement8 = null;
-					Iterator iterator2 = tinyList2.iterator();
+					TinyElement idxElement = (TinyElement)ser.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:idx");
+					int num = Convert.ToInt32(idxElement.getAttribute("val"));
+					TinyList extList = ser.selectNodes("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:extLst/c:ext");
+					TinyElement invertSpPr = null;
+					Iterator extIterator = extList.iterator();
 					// Each extension of this series is checked until an inverted solid fill format
 					// is found.
-					while (tinyElement8 == null && iterator2.hasNext())
+					while (invertSpPr == null && extIterator.hasNext())
 					{
-						TinyElement tinyElement9 = (TinyElement)iterator2.next();
-						tinyElement8 = (TinyElement)tinyElement9.selectSingleNode("c14", "http://schemas.microsoft.com/office/drawing/2007/8/2/chart", "c14:invertSolidFillFmt/c14:spPr");
+						TinyElement ext = (TinyElement)extIterator.next();
+						invertSpPr = (TinyElement)ext.selectSingleNode("c14", "http://schemas.microsoft.com/office/drawing/2007/8/2/chart", "c14:invertSolidFillFmt/c14:spPr");
 					}
 					// A series that asks for inversion but gives no replacement fill gets no
 					// entry, so invertIfNegative reports false for it.
-					if (tinyElement8 == null)
+					if (invertSpPr == null)
 					{
 						continue;
 					}
-					ShapeProps shapeProps = (ShapeProps)BaseXmlProperty.createFromXml(tinyElement8.getXmlString(), typeof(ShapeProps));
+					ShapeProps shapeProps = (ShapeProps)BaseXmlProperty.createFromXml(invertSpPr.getXmlString(), typeof(ShapeProps));
 					string value = shapeProps.getFill().getColor().getRgbProperty().getValue();
 					// The fill is read as a hex RGB string, so "FF0000" becomes 16711680.
 					int rgb = (int)java.lang.Long.parseLong(value, 16);
