@@ -66,18 +66,18 @@ namespace net.obteren.chart.chartml.graph
 			{
 				bubbleProps = new BubbleGraphProps(ndChart);
 			}
-			TinyElement tinyElement = (TinyElement)ndChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:varyColors");
-			if (tinyElement != null)
+			TinyElement varyColorsElement = (TinyElement)ndChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:varyColors");
+			if (varyColorsElement != null)
 			{
-				string attribute = tinyElement.getAttribute("val");
+				string attribute = varyColorsElement.getAttribute("val");
 				// Only "1", "on" or "true" turn varyColors on. A missing element or any other
 				// value leaves it false.
 				varyColors = ("1".Equals(attribute) || "on".Equals(attribute) || "true".Equals(attribute));
 			}
-			TinyElement tinyElement2 = (TinyElement)ndChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:dLbls");
-			if (tinyElement2 != null)
+			TinyElement dLbls = (TinyElement)ndChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:dLbls");
+			if (dLbls != null)
 			{
-				dataLabelProps = new DataLabelProps(tinyElement2, style, globalTxPr);
+				dataLabelProps = new DataLabelProps(dLbls, style, globalTxPr);
 			}
 			// These are per-series label overrides, kept in document order. They are separate from
 			// the chart-level labels read just above.
@@ -109,14 +109,14 @@ namespace net.obteren.chart.chartml.graph
 			Iterator iterator = elements.iterator();
 			while (iterator.hasNext())
 			{
-				TinyElement tinyElement = (TinyElement)iterator.next();
-				TinyElement tinyElement2 = tinyElement.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:spPr") as TinyElement;
-				if (tinyElement2 == null)
+				TinyElement ser = (TinyElement)iterator.next();
+				TinyElement spPr = ser.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:spPr") as TinyElement;
+				if (spPr == null)
 				{
 					continue;
 				}
-				ShapeProps shapeProps = (ShapeProps)BaseXmlProperty.createFromXml(tinyElement2.getXmlString(), typeof(ShapeProps));
-				TinyElement tinyNode = (TinyElement)tinyElement.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:idx");
+				ShapeProps shapeProps = (ShapeProps)BaseXmlProperty.createFromXml(spPr.getXmlString(), typeof(ShapeProps));
+				TinyElement tinyNode = (TinyElement)ser.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:idx");
 				int num = Convert.ToInt32(tinyNode.getAttribute("val"));
 				if (shapeProps != null)
 				{
