@@ -29,16 +29,16 @@ namespace net.obteren.chart.chartml.graph
 		{
 			bubbleScale = 100;
 			sizeRepresents = "area";
-			TinyElement tinyElement = (TinyElement)ndBubbleChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:bubbleScale");
-			if (tinyElement != null)
+			TinyElement bubbleScaleElement = (TinyElement)ndBubbleChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:bubbleScale");
+			if (bubbleScaleElement != null)
 			{
-				string attribute = tinyElement.getAttribute("val");
+				string attribute = bubbleScaleElement.getAttribute("val");
 				bubbleScale = Convert.ToInt32(attribute);
 			}
-			TinyElement tinyElement2 = (TinyElement)ndBubbleChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:sizeRepresents");
-			if (tinyElement2 != null)
+			TinyElement sizeRepresentsElement = (TinyElement)ndBubbleChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:sizeRepresents");
+			if (sizeRepresentsElement != null)
 			{
-				sizeRepresents = tinyElement2.getAttribute("val");
+				sizeRepresents = sizeRepresentsElement.getAttribute("val");
 			}
 		}
 	}
