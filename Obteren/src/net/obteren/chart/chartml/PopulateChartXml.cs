@@ -198,16 +198,16 @@ namespace net.obteren.chart.chartml
                         if (null == plotPointObject)
                             continue;
 
-                        ArrayList arrayList1 = new ArrayList();
+                        ArrayList pointValues = new ArrayList();
                         for (int offset = 0; offset < plotPointObject.getLength(); ++offset)
                         {
                             object field = plotPointObject.getObject(offset);
                             // Element 0 of each boxed list is the X value and the elements after
                             // it are the Y fields. writeData depends on this layout.
-                            arrayList1.add(ObterenWrapper.box(field));
+                            pointValues.add(ObterenWrapper.box(field));
                         }
                         seriesData.plotPointData
-                            .set(i, new ChartConvert.PlotPointData(arrayList1, plotPointObject
+                            .set(i, new ChartConvert.PlotPointData(pointValues, plotPointObject
                                 .getErrUp(), plotPointObject.getErrDown()));
                     }
                     ++seriesIndex;
@@ -515,12 +515,12 @@ namespace net.obteren.chart.chartml
             // headerRow+1+k holds xValues[k].
             for (java.util.Iterator xIter = xValues.iterator(); xIter.hasNext();)
             {
-                object val2 = xIter.next();
+                object xValue = xIter.next();
 
                 ElementRow currentRow = new ElementRow();
                 sourceSpreadsheet.addRow(currentRow);
 
-                currentRow.addCell(new ElementCell(ObterenWrapper.unbox(val2)));
+                currentRow.addCell(new ElementCell(ObterenWrapper.unbox(xValue)));
             }
 
             // Series columns begin after the last column the header row already has. On the first
@@ -605,9 +605,9 @@ namespace net.obteren.chart.chartml
                     
                     // Pads every row of this block out to finalColumn, so the next series starts
                     // on aligned columns.
-                    for (int i5 = headerRow; i5 <= headerRow + unsortedXValues.size(); ++i5)
+                    for (int rowIndex = headerRow; rowIndex <= headerRow + unsortedXValues.size(); ++rowIndex)
                     {
-                        ElementRow row = sourceSpreadsheet.getRow(i5);
+                        ElementRow row = sourceSpreadsheet.getRow(rowIndex);
 
                         for (; row.getNumCells() <= finalColumn; row.addCell(new ElementCell(null)))
                         {
@@ -671,17 +671,17 @@ namespace net.obteren.chart.chartml
 
                     if (seriesData.hasRange())
                     {
-                        TinyElement element2 = (TinyElement) chartXMLSeries.selectSingleNode(ChartConvert.mapNamespaces,
+                        TinyElement errBars = (TinyElement) chartXMLSeries.selectSingleNode(ChartConvert.mapNamespaces,
                             ("c:errBars"));
 
-                        if (element2 != null)
+                        if (errBars != null)
                         {
                             // The error bar type is "both" only when the series has both plus and
                             // minus values. Otherwise it is "minus" or "plus".
                             bool isPlus = seriesData.hasPlus();
                             int localHasMinus = (seriesData.hasMinus()) ? 1 : 0;
                             TinyElement errBarType =
-                                (TinyElement) element2.selectSingleNode(ChartConvert.mapNamespaces,
+                                (TinyElement) errBars.selectSingleNode(ChartConvert.mapNamespaces,
                                     ("c:errBarType"));
 
                             if (null == errBarType)
@@ -690,20 +690,20 @@ namespace net.obteren.chart.chartml
                                 // Both are inserted at fixed child positions 0 and 1, because the
                                 // chart schema requires errBarType and errValType to come first in
                                 // errBars.
-                                errBarType = element2.insertElement(0, "http://schemas.openxmlformats.org/drawingml/2006/chart",
+                                errBarType = errBars.insertElement(0, "http://schemas.openxmlformats.org/drawingml/2006/chart",
                                     "c:errBarType");
                             }
                             TRAP.trap(!(isPlus && localHasMinus != 0));
                             errBarType.addAttribute("val",
                                 isPlus && localHasMinus != 0 ? "both" : (!isPlus ? "minus" : "plus"));
                             
-                            errBarType = (TinyElement) element2.selectSingleNode(ChartConvert.mapNamespaces,
+                            errBarType = (TinyElement) errBars.selectSingleNode(ChartConvert.mapNamespaces,
                                 ("c:errValType"));
                             
                             if (null == errBarType)
                             {
                                 TRAP.trap();
-                                errBarType = element2.insertElement(1,"http://schemas.openxmlformats.org/drawingml/2006/chart",
+                                errBarType = errBars.insertElement(1,"http://schemas.openxmlformats.org/drawingml/2006/chart",
                                     "c:errValType");
                             }
 
@@ -712,32 +712,32 @@ namespace net.obteren.chart.chartml
                             // columnStart 1 with 3 fields puts plus in column 3 and minus in
                             // column 4.
                             int numMarkers = columnStart + seriesData.numPlotPoints - 1;
-                            TinyElement spPr = (TinyElement) element2.selectSingleNode(ChartConvert.mapNamespaces,
+                            TinyElement spPr = (TinyElement) errBars.selectSingleNode(ChartConvert.mapNamespaces,
                                 ("c:spPr"));
 
                             if (isPlus)
                             {
-                                if (element2.selectSingleNode(ChartConvert.mapNamespaces,
+                                if (errBars.selectSingleNode(ChartConvert.mapNamespaces,
                                     ("c:plus")) == null)
                                 {
                                     if (null == spPr)
                                     {
                                         TRAP.trap();
-                                        element2.addElement(ChartConvert.mapNamespaces, ("c:plus"));
+                                        errBars.addElement(ChartConvert.mapNamespaces, ("c:plus"));
                                     }
                                     else
                                     {
                                         // plus and minus are inserted before spPr, to keep the
                                         // element order the schema requires.
-                                        element2.insertBeforeElement(spPr, "http://schemas.openxmlformats.org/drawingml/2006/chart",
+                                        errBars.insertBeforeElement(spPr, "http://schemas.openxmlformats.org/drawingml/2006/chart",
                                             "c:plus");
                                     }
                                 }
 
                                 // The old numRef is removed first, so the write below adds a fresh
                                 // numRef instead of updating the stale one.
-                                element2.removeChildren(ChartConvert.mapNamespaces, ("c:plus/c:numRef"));
-                                writeDataToChartReferenceNodes(excelSheetName, element2, null,
+                                errBars.removeChildren(ChartConvert.mapNamespaces, ("c:plus/c:numRef"));
+                                writeDataToChartReferenceNodes(excelSheetName, errBars, null,
                                     new PointInt(numMarkers, headerRow + 1),
                                     new ErrPlotData(seriesData.plotPointData, -1), ("plus"), true,
                                     false, mapObjectToRow);
@@ -745,23 +745,23 @@ namespace net.obteren.chart.chartml
 
                             if (localHasMinus != 0)
                             {
-                                if (element2.selectSingleNode(ChartConvert.mapNamespaces,
+                                if (errBars.selectSingleNode(ChartConvert.mapNamespaces,
                                     ("c:minus")) == null)
                                 {
                                     if (null == spPr)
                                     {
                                         TRAP.trap();
-                                        element2.addElement(ChartConvert.mapNamespaces, ("c:minus"));
+                                        errBars.addElement(ChartConvert.mapNamespaces, ("c:minus"));
                                     }
                                     else
                                     {
-                                        element2.insertBeforeElement(spPr, "http://schemas.openxmlformats.org/drawingml/2006/chart",
+                                        errBars.insertBeforeElement(spPr, "http://schemas.openxmlformats.org/drawingml/2006/chart",
                                             "c:minus");
                                     }
                                 }
 
-                                element2.removeChildren(ChartConvert.mapNamespaces, ("c:minus/c:numRef"));
-                                writeDataToChartReferenceNodes(excelSheetName, element2, null,
+                                errBars.removeChildren(ChartConvert.mapNamespaces, ("c:minus/c:numRef"));
+                                writeDataToChartReferenceNodes(excelSheetName, errBars, null,
                                     new PointInt(numMarkers + 1, headerRow + 1),
                                     new ErrPlotData(seriesData.plotPointData, -1), ("minus"), true,
                                     false, mapObjectToRow);
@@ -1111,19 +1111,19 @@ namespace net.obteren.chart.chartml
             }
             
             ArrayList coupleXYTupleList = new ArrayList();
-            int i2 = 0;
-            while (i2 < topXValues.size())
+            int topIndex = 0;
+            while (topIndex < topXValues.size())
             {
-                coupleXYTupleList.add(new TwoTuple(topXValues.get(i2), topPoints.get(i2)));
-                i2++;
+                coupleXYTupleList.add(new TwoTuple(topXValues.get(topIndex), topPoints.get(topIndex)));
+                topIndex++;
             }
 
             ArrayList bottomTupleList = new ArrayList();
-            int graphCount2 = 0;
-            while (graphCount2 < bottomXValues.size())
+            int bottomIndex = 0;
+            while (bottomIndex < bottomXValues.size())
             {
-                bottomTupleList.add(new TwoTuple(bottomXValues.get(graphCount2), bottomPoints.get(graphCount2)));
-                graphCount2++;
+                bottomTupleList.add(new TwoTuple(bottomXValues.get(bottomIndex), bottomPoints.get(bottomIndex)));
+                bottomIndex++;
             }
             
             // List.sort is stable, so points that compare equal, including those with nulls or
