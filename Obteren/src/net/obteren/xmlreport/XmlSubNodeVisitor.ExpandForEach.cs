@@ -210,26 +210,26 @@ public partial class XmlSubNodeVisitor
                     {
                         // we have to do this after loop above since we may be messing with destBody based on cell content for blocks
                         int tmpDestRow = curDestCellRow;
-                        net.obteren.xmlreport.xsnv.@foreach.BlockCellDataIterator block2 = new net.obteren.xmlreport.xsnv.@foreach.BlockCellDataIterator(
+                        net.obteren.xmlreport.xsnv.@foreach.BlockCellDataIterator rightCells = new net.obteren.xmlreport.xsnv.@foreach.BlockCellDataIterator(
                             forEachTableData.cellData, curRow, nextCellAfterForEach, blockEndRow, blockEndCol);
                         // The first cell after the block gets special handling. A foreach in it is
                         // expanded recursively as a block to the left of another block. The
                         // furthest destination row it reaches becomes the row this call reports.
-                        if (block2.hasNext())
+                        if (rightCells.hasNext())
                         {
-                            TableCellData cellData2 = block2.next();
-                            appendElementCell(forEachTableData.cellData, forEachTableData, lowerCellsDocIterator, block2.row,
-                                block2.column, tmpDestRow, destTable.getRow(tmpDestRow).getNumCells(), block1, rowOrder,
+                            TableCellData templateCell = rightCells.next();
+                            appendElementCell(forEachTableData.cellData, forEachTableData, lowerCellsDocIterator, rightCells.row,
+                                rightCells.column, tmpDestRow, destTable.getRow(tmpDestRow).getNumCells(), block1, rowOrder,
                                 false, true);
 
                             DocIterator cellDocIterator = new DocIterator(
-                                forEachTableData.cellData[block2.row][block2.column].body);
+                                forEachTableData.cellData[rightCells.row][rightCells.column].body);
                             while (cellDocIterator.hasNext())
                             {
                                 Element peek = cellDocIterator.peek();
                                 if (peek is ForEachTag)
                                 {
-                                    TableContinueData tableContinueData = expandForEach(lowerCellsDocIterator, block2, cellDocIterator, forEachTableData, true);
+                                    TableContinueData tableContinueData = expandForEach(lowerCellsDocIterator, rightCells, cellDocIterator, forEachTableData, true);
 
                                     if (tableContinueData.destRow > destRow)
                                     {
@@ -242,21 +242,21 @@ public partial class XmlSubNodeVisitor
                                 }
 
                                 cellDocIterator.next();
-                                if (!forEachTableData.isIgnored(block2.row, block2.column))
+                                if (!forEachTableData.isIgnored(rightCells.row, rightCells.column))
                                     cellDocIterator = peek.accept(this, cellDocIterator, 0);
                             }
 
-                            cellData2.alreadyProcessed = true;
+                            templateCell.alreadyProcessed = true;
                         }
 
                         // Walks the remaining block cells row by row. Moving to a new template row
                         // moves one row down in the destination. It stops at the last existing
                         // destination row instead of adding rows.
-                        while (block2.hasNext())
+                        while (rightCells.hasNext())
                         {
-                            int oldRow = block2.current().row;
-                            TableCellData cellData2 = block2.next();
-                            int newRow = cellData2.row;
+                            int oldRow = rightCells.current().row;
+                            TableCellData templateCell = rightCells.next();
+                            int newRow = templateCell.row;
                             if (oldRow != newRow)
                             {
                                 if (tmpDestRow >= destTable.getNumRows() - 1)
@@ -265,20 +265,20 @@ public partial class XmlSubNodeVisitor
                             }
                             // A cell already emitted is written again only when it falls on a
                             // different destination row than the starting row.
-                            if (!cellData2.alreadyProcessed || curRow != tmpDestRow)
+                            if (!templateCell.alreadyProcessed || curRow != tmpDestRow)
                             {
                                 appendElementCell(forEachTableData.cellData, forEachTableData, lowerCellsDocIterator,
-                                    block2.row, block2.column, tmpDestRow,
+                                    rightCells.row, rightCells.column, tmpDestRow,
                                     destTable.getRow(tmpDestRow).getNumCells(), true, rowOrder, false, false);
 
                                 DocIterator cellDocIterator = new DocIterator(
-                                    forEachTableData.cellData[block2.row][block2.column].body);
+                                    forEachTableData.cellData[rightCells.row][rightCells.column].body);
                                 while (cellDocIterator.hasNext())
                                 {
                                     Element peek = cellDocIterator.peek();
                                     if (peek is ForEachTag)
                                     {
-                                        TableContinueData tableContinueData = expandForEach(lowerCellsDocIterator, block2, cellDocIterator, forEachTableData, true);
+                                        TableContinueData tableContinueData = expandForEach(lowerCellsDocIterator, rightCells, cellDocIterator, forEachTableData, true);
 
                                         if (tableContinueData.destRow > destRow)
                                         {
@@ -292,7 +292,7 @@ public partial class XmlSubNodeVisitor
 
                                     cellDocIterator.next();
 
-                                    if (!forEachTableData.isIgnored(block2.row, block2.column))
+                                    if (!forEachTableData.isIgnored(rightCells.row, rightCells.column))
                                     {
                                         // Skip the </foreach> tag if the <foreach> it belongs is the one ending the sub table we're parsing
                                         if (forEachTag is ForEachTag && peek is EndForEachTag)
@@ -303,7 +303,7 @@ public partial class XmlSubNodeVisitor
                                 }
                             }
 
-                            cellData2.alreadyProcessed = true;
+                            templateCell.alreadyProcessed = true;
                         }
 
                         //Add the cell to curBlockEndRow
@@ -317,13 +317,13 @@ public partial class XmlSubNodeVisitor
                             {
                                 while (destTable.getRow(row).getTrueNumCells() < sizePreviousRow)
                                 {
-                                    if (!block2.hasNext())
-                                        block2.reset();
+                                    if (!rightCells.hasNext())
+                                        rightCells.reset();
 
-                                    block2.next();
+                                    rightCells.next();
 
                                     appendElementCell(forEachTableData.cellData, forEachTableData, lowerCellsDocIterator,
-                                        block2.row, block2.column, row, destTable.getRow(row).getNumCells(),
+                                        rightCells.row, rightCells.column, row, destTable.getRow(row).getNumCells(),
                                         false, rowOrder, false, false);
                                 }
                             }
@@ -658,9 +658,9 @@ public partial class XmlSubNodeVisitor
                 {
                     int oldRow = tmpCellDataIterator.current().row;
                     int oldCol = tmpCellDataIterator.current().column;
-                    TableCellData cellData2 = tmpCellDataIterator.next();
-                    int newRow = cellData2.row;
-                    int newCol = cellData2.column;
+                    TableCellData templateCell = tmpCellDataIterator.next();
+                    int newRow = templateCell.row;
+                    int newCol = templateCell.column;
 
                     // In a block in column order, a jump back to a column left of the start is
                     // skipped forward to the start column, so columns already emitted are not
@@ -670,11 +670,11 @@ public partial class XmlSubNodeVisitor
                         // find where we left off. Note that we can do some of the row, others if not, so find where we left off
                         while (tmpCellDataIterator.current().column != cellDataIterator.column)
                         {
-                            cellData2 = tmpCellDataIterator.next();
+                            templateCell = tmpCellDataIterator.next();
                         }
 
-                        newRow = cellData2.row;
-                        newCol = cellData2.column;
+                        newRow = templateCell.row;
+                        newCol = templateCell.column;
                     }
 
                     // While a false conditional is being skipped, the cells to the left on the new
@@ -700,7 +700,7 @@ public partial class XmlSubNodeVisitor
                         }
                     }
 
-                    cellData2.alreadyProcessed = true;
+                    templateCell.alreadyProcessed = true;
                     bool hasColOrder = false;
                     // True when any open data iterator expands by column. Together with the Excel
                     // checks below, this keeps template cells past the last data column in place.
@@ -793,12 +793,12 @@ public partial class XmlSubNodeVisitor
                         // do we need to dig thru xmlNodes that are not data, but are possible defining this cell
 
                         //do nested forloop, passing in new cell position to get started at.
-                        DocIterator itemCnt3 =
-                            new DocIterator(forEachTableData.cellData[cellData2.row][cellData2.column].body);
+                        DocIterator cellBodyIterator =
+                            new DocIterator(forEachTableData.cellData[templateCell.row][templateCell.column].body);
 
-                        while (itemCnt3.hasNext())
+                        while (cellBodyIterator.hasNext())
                         {
-                            Element element = itemCnt3.next();
+                            Element element = cellBodyIterator.next();
 
                             // once we found the skip, the next end if is the one that terminates it no matter what the
                             // next is.
@@ -818,7 +818,7 @@ public partial class XmlSubNodeVisitor
 
                             if (element is net.obteren.tags.EndForEachTag)
                             {
-                                oldAllDocIterator = itemCnt3.snapshot();
+                                oldAllDocIterator = cellBodyIterator.snapshot();
                                 oldAllCellDataIterator = tmpCellDataIterator.snapshot();
                                 foundEachTag = 1;
 
@@ -828,7 +828,7 @@ public partial class XmlSubNodeVisitor
                                     destTable.getRow(destRow).getCell(curLowerCellCol).isVertMerged())
                                 {
                                     determineCellVertMerges(destTable, curLowerCellRow, curLowerCellCol, destRow,
-                                        cellData2);
+                                        templateCell);
                                 }
 
                                 // If we added a cell which we are removing due to original empty cell, now is the time since we know EndForEach is empty
@@ -858,7 +858,7 @@ public partial class XmlSubNodeVisitor
                                 }
 
                                 if (skipped == false)
-                                    itemCnt3 = element.accept(this, itemCnt3, 0);
+                                    cellBodyIterator = element.accept(this, cellBodyIterator, 0);
                             }
                         }
                     }
@@ -869,15 +869,15 @@ public partial class XmlSubNodeVisitor
                         net.obteren.xmlreport.xsnv.@foreach.TableContinueData contData =
                             new net.obteren.xmlreport.xsnv.@foreach.TableContinueData(cellDataIterator, null, -1, -1);
 
-                        DocIterator itemCnt3 =
+                        DocIterator cellBodyIterator =
                             new DocIterator(forEachTableData.cellData[newRow][newCol].body);
 
-                        while (itemCnt3.hasNext())
+                        while (cellBodyIterator.hasNext())
                         {
-                            Element element = itemCnt3.peek();
+                            Element element = cellBodyIterator.peek();
                             if (skipThisIf != null)
                             {
-                                itemCnt3.next();
+                                cellBodyIterator.next();
                                 if (element is EndIfTag)
                                 {
                                     EndIfTag tag = (EndIfTag) element;
@@ -901,7 +901,7 @@ public partial class XmlSubNodeVisitor
                                 // The nested iterator is advanced once so that its current cell is
                                 // the nested tag's cell.
                                 nestedCellDataIterator.next();
-                                contData = expandForEach(lowerCellsDocIterator, nestedCellDataIterator, itemCnt3, forEachTableData, false);
+                                contData = expandForEach(lowerCellsDocIterator, nestedCellDataIterator, cellBodyIterator, forEachTableData, false);
                                 int newRow2 = contData.endForEachCellDataIterator.row;
                                 int newCol2 = contData.endForEachCellDataIterator.column;
 
@@ -915,12 +915,12 @@ public partial class XmlSubNodeVisitor
                                 break;
                             }
 
-                            element = itemCnt3.next();
+                            element = cellBodyIterator.next();
                             {
                                 bool skipped = forEachTableData.isIgnored(tmpCellDataIterator.row,
                                     tmpCellDataIterator.column);
                                 if (skipped == false)
-                                    itemCnt3 = element.accept(this, itemCnt3, 0);
+                                    cellBodyIterator = element.accept(this, cellBodyIterator, 0);
                             }
 
                             if (skipThisIf != null)
@@ -933,10 +933,10 @@ public partial class XmlSubNodeVisitor
                         // at end of these loops we don't know exactly where things ended. set to where we know it is
                         net.obteren.xmlreport.xsnv.@foreach.CellDataIterator endCellDataIterator =
                             contData.endForEachCellDataIterator;
-                        DocIterator itemCnt32 = contData.cellDocIterator;
+                        DocIterator continueIterator = contData.cellDocIterator;
 
                         // allows us to {forEach [[a,b,c] {forEach [[,d,e]
-                        if (itemCnt32 != null)
+                        if (continueIterator != null)
                         {
                             // When the nested expansion ended in a different cell, the walk and
                             // the destination position continue from where it stopped. The content
@@ -949,21 +949,21 @@ public partial class XmlSubNodeVisitor
                                 destLastColumn = contData.destColumn;
                             }
 
-                            DocIterator itemCnt2 = itemCnt32.snapshot();
-                            while (itemCnt2.hasNext())
+                            DocIterator restIterator = continueIterator.snapshot();
+                            while (restIterator.hasNext())
                             {
-                                Element element = itemCnt2.next();
+                                Element element = restIterator.next();
 
                                 if (element is net.obteren.tags.EndForEachTag)
                                 {
-                                    oldAllDocIterator = itemCnt2.snapshot();
+                                    oldAllDocIterator = restIterator.snapshot();
                                     oldAllCellDataIterator = tmpCellDataIterator.snapshot();
                                     foundEachTag = 1;
                                     break;
                                 }
 
                                 if (!forEachTableData.isIgnored(tmpCellDataIterator.row, tmpCellDataIterator.column))
-                                    itemCnt2 = element.accept(this, itemCnt2, 0);
+                                    restIterator = element.accept(this, restIterator, 0);
                             }
                         }
                     }
@@ -992,8 +992,8 @@ public partial class XmlSubNodeVisitor
                         BaseTag tag = state.getTag();
                         if (tag != null && tag is ForEachTag)
                         {
-                            ForEachTag forEachTag2 = (ForEachTag) tag;
-                            if (forEachTag2.isColumnOrder())
+                            ForEachTag enclosingForEach = (ForEachTag) tag;
+                            if (enclosingForEach.isColumnOrder())
                                 isLastCellExpansion = 1;
                         }
                     }
@@ -1027,19 +1027,19 @@ public partial class XmlSubNodeVisitor
             if (block1 && forEachTableData.blockNestLevel == 1)
             {
                 // fill in the rest of this last cell
-                net.obteren.xmlreport.xsnv.@foreach.BlockCellDataIterator block3 = new net.obteren.xmlreport.xsnv.@foreach.BlockCellDataIterator(
+                net.obteren.xmlreport.xsnv.@foreach.BlockCellDataIterator blockCells = new net.obteren.xmlreport.xsnv.@foreach.BlockCellDataIterator(
                     cellDataIterator.cells, cellDataIterator.row, cellDataIterator.column, originEndPos.rowOn, originEndPos.colOn);
                 int numCells = destTable.getRow(curDestCellRow).getNumCells();
                 for (int row = curDestCellRow; row < destTable.getNumRows(); ++row)
                 {
                     while (destTable.getRow(row).getNumCells() < numCells)
                     {
-                        if (!block3.hasNext())
-                            block3.reset();
+                        if (!blockCells.hasNext())
+                            blockCells.reset();
 
-                        block3.next();
-                        appendElementCell(forEachTableData.cellData, forEachTableData, lowerCellsDocIterator, block3.row,
-                            block3.column, row, curDestLastCol + block3.column - block3.columnStart, false, rowOrder, false,
+                        blockCells.next();
+                        appendElementCell(forEachTableData.cellData, forEachTableData, lowerCellsDocIterator, blockCells.row,
+                            blockCells.column, row, curDestLastCol + blockCells.column - blockCells.columnStart, false, rowOrder, false,
                             false);
                     }
                 }
@@ -1107,23 +1107,23 @@ public partial class XmlSubNodeVisitor
                 if (currentCol < numCol && blockToLeftOfAnotherBlockForeach == false)
                 {
                     int tmpDestRow = curDestCellRow;
-                    net.obteren.xmlreport.xsnv.@foreach.BlockCellDataIterator block3 = new net.obteren.xmlreport.xsnv.@foreach.BlockCellDataIterator(
+                    net.obteren.xmlreport.xsnv.@foreach.BlockCellDataIterator rightCells = new net.obteren.xmlreport.xsnv.@foreach.BlockCellDataIterator(
                         forEachTableData.cellData, curRow, currentCol, endRow, endCol);
-                    if (block3.hasNext())
+                    if (rightCells.hasNext())
                     {
-                        TableCellData cellData2 = block3.next();
-                        appendElementCell(forEachTableData.cellData, forEachTableData, lowerCellsDocIterator, block3.row,
-                            block3.column, tmpDestRow, destTable.getRow(tmpDestRow).getNumCells(), block1, rowOrder,
+                        TableCellData templateCell = rightCells.next();
+                        appendElementCell(forEachTableData.cellData, forEachTableData, lowerCellsDocIterator, rightCells.row,
+                            rightCells.column, tmpDestRow, destTable.getRow(tmpDestRow).getNumCells(), block1, rowOrder,
                             false, false);
 
                         DocIterator cellDocIterator = new DocIterator(
-                            forEachTableData.cellData[block3.row][block3.column].body);
+                            forEachTableData.cellData[rightCells.row][rightCells.column].body);
                         while (cellDocIterator.hasNext())
                         {
                             Element peek = cellDocIterator.peek();
                             if (peek is ForEachTag)
                             {
-                                TableContinueData tableContinueData = expandForEach(lowerCellsDocIterator, block3, cellDocIterator, forEachTableData, false);
+                                TableContinueData tableContinueData = expandForEach(lowerCellsDocIterator, rightCells, cellDocIterator, forEachTableData, false);
 
                                 if (tableContinueData.destRow > destRow)
                                 {
@@ -1136,38 +1136,38 @@ public partial class XmlSubNodeVisitor
 
                             cellDocIterator.next();
 
-                            if (!forEachTableData.isIgnored(block3.row, block3.column))
+                            if (!forEachTableData.isIgnored(rightCells.row, rightCells.column))
                                 cellDocIterator = peek.accept(this, cellDocIterator, 0);
                         }
 
-                        cellData2.alreadyProcessed = true;
+                        templateCell.alreadyProcessed = true;
                     }
 
-                    while (block3.hasNext())
+                    while (rightCells.hasNext())
                     {
-                        int oldRow = block3.current().row;
-                        TableCellData cellData2 = block3.next();
-                        int newRow = cellData2.row;
+                        int oldRow = rightCells.current().row;
+                        TableCellData templateCell = rightCells.next();
+                        int newRow = templateCell.row;
                         if (oldRow != newRow)
                         {
                             if (tmpDestRow >= destTable.getNumRows() - 1)
                                 break;
                             ++tmpDestRow;
                         }
-                        if (!cellData2.alreadyProcessed || curRow != tmpDestRow)
+                        if (!templateCell.alreadyProcessed || curRow != tmpDestRow)
                         {
                             appendElementCell(forEachTableData.cellData, forEachTableData, lowerCellsDocIterator,
-                                block3.row, block3.column, tmpDestRow, destTable.getRow(tmpDestRow).getNumCells(), true,
+                                rightCells.row, rightCells.column, tmpDestRow, destTable.getRow(tmpDestRow).getNumCells(), true,
                                 rowOrder, false, false);
 
                             DocIterator cellDocIterator = new DocIterator(
-                                forEachTableData.cellData[block3.row][block3.column].body);
+                                forEachTableData.cellData[rightCells.row][rightCells.column].body);
                             while (cellDocIterator.hasNext())
                             {
                                 Element peek = cellDocIterator.peek();
                                 if (peek is ForEachTag)
                                 {
-                                    TableContinueData tableContinueData = expandForEach(lowerCellsDocIterator, block3, cellDocIterator, forEachTableData, false);
+                                    TableContinueData tableContinueData = expandForEach(lowerCellsDocIterator, rightCells, cellDocIterator, forEachTableData, false);
 
                                     if (tableContinueData.destRow > destRow)
                                     {
@@ -1179,7 +1179,7 @@ public partial class XmlSubNodeVisitor
                                 }
 
                                 cellDocIterator.next();
-                                if (!forEachTableData.isIgnored(block3.row, block3.column))
+                                if (!forEachTableData.isIgnored(rightCells.row, rightCells.column))
                                 {
                                     // Skip the </foreach> tag if the <foreach> it belongs is the one ending the sub table we're parsing
                                     if (forEachTag is ForEachTag && peek is EndForEachTag)
@@ -1190,7 +1190,7 @@ public partial class XmlSubNodeVisitor
                             }
                         }
 
-                        cellData2.alreadyProcessed = true;
+                        templateCell.alreadyProcessed = true;
                     }
 
                     //Add the cell to curBlockEndRow
@@ -1201,13 +1201,13 @@ public partial class XmlSubNodeVisitor
                         {
                             while (destTable.getRow(row).getTrueNumCells() < sizePreviousRow)
                             {
-                                if (!block3.hasNext())
-                                    block3.reset();
+                                if (!rightCells.hasNext())
+                                    rightCells.reset();
 
-                                block3.next();
+                                rightCells.next();
 
                                 appendElementCell(forEachTableData.cellData, forEachTableData, lowerCellsDocIterator,
-                                    block3.row, block3.column, row, destTable.getRow(row).getNumCells(),
+                                    rightCells.row, rightCells.column, row, destTable.getRow(row).getNumCells(),
                                     false, rowOrder, false, false);
                             }
                         }
