@@ -95,16 +95,16 @@ namespace net.obteren.xmlreport.layout
                     var j = 1;
                     while (j < tableSecond.getNumRows())
                     {
-                        var row2 = tableSecond.getRow(j);
+                        var belowRow = tableSecond.getRow(j);
                         var flag = false;
-                        var cell2 = default(global::net.obteren.document.element.table.ElementCell);
+                        var belowCell = default(global::net.obteren.document.element.table.ElementCell);
                         var l = 0;
-                        while (l < row2.getNumCells())
+                        while (l < belowRow.getNumCells())
                         {
-                            cell2 = row2.getCell(l);
-                            if (cell2.getVertMergeParent() == vertMergeParent)
+                            belowCell = belowRow.getCell(l);
+                            if (belowCell.getVertMergeParent() == vertMergeParent)
                             {
-                                cell2.setVertMergeParent(cell);
+                                belowCell.setVertMergeParent(cell);
                                 cell.setNumVertMerged(cell.getNumVertMerged() + 1);
                                 vertMergeParent.setNumVertMerged(vertMergeParent.getNumVertMerged() - 1);
                                 flag = true;
@@ -285,10 +285,10 @@ namespace net.obteren.xmlreport.layout
                 var i = 0;
                 while (i < lastRow.getNumCells())
                 {
-                    var cell2 = lastRow.getCell(i);
-                    if (cell2.isChildVertMerged() && cell2.isVertMergeContinuesOnNextPage())
+                    var lastRowCell = lastRow.getCell(i);
+                    if (lastRowCell.isChildVertMerged() && lastRowCell.isVertMergeContinuesOnNextPage())
                     {
-                        global::net.obteren.xmlreport.layout.TableHandler.calculateFirstVertMergeCellRect(cell2, table, rowIndex);
+                        global::net.obteren.xmlreport.layout.TableHandler.calculateFirstVertMergeCellRect(lastRowCell, table, rowIndex);
                     }
 
                     i++;
@@ -490,13 +490,13 @@ namespace net.obteren.xmlreport.layout
 
         public static void insertHeaderRows(global::net.obteren.document.element.table.ElementTable table)
         {
-            var table2 = table.getPreviousPage();
-            while (table2.getPreviousPage() != null)
+            var firstPageTable = table.getPreviousPage();
+            while (firstPageTable.getPreviousPage() != null)
             {
-                table2 = table2.getPreviousPage();
+                firstPageTable = firstPageTable.getPreviousPage();
             }
 
-            if (table2.getNumRows() <= table2.getNumHeaderRows())
+            if (firstPageTable.getNumRows() <= firstPageTable.getNumHeaderRows())
             {
                 return;
             }
@@ -506,19 +506,19 @@ namespace net.obteren.xmlreport.layout
             if (table.getProps().getHeaderRowIndices() == null)
             {
                 firstheaderrow = 0;
-                global::net.obteren.env.TRAP.trap(table2.getNumRows() < table2.getNumHeaderRows());
-                lastheaderrow = global::java.lang.Math.min(table2.getNumRows() - 1, table2.getNumHeaderRows() - 1);
+                global::net.obteren.env.TRAP.trap(firstPageTable.getNumRows() < firstPageTable.getNumHeaderRows());
+                lastheaderrow = global::java.lang.Math.min(firstPageTable.getNumRows() - 1, firstPageTable.getNumHeaderRows() - 1);
             }
             else
             {
-                firstheaderrow = table2.getProps().getHeaderRowIndices()[0];
-                global::net.obteren.env.TRAP.trap(table2.getNumRows() < table2.getProps().getHeaderRowIndices()[1]);
-                lastheaderrow = global::java.lang.Math.min(table2.getNumRows() - 1, table2.getProps().getHeaderRowIndices()[1]);
+                firstheaderrow = firstPageTable.getProps().getHeaderRowIndices()[0];
+                global::net.obteren.env.TRAP.trap(firstPageTable.getNumRows() < firstPageTable.getProps().getHeaderRowIndices()[1]);
+                lastheaderrow = global::java.lang.Math.min(firstPageTable.getNumRows() - 1, firstPageTable.getProps().getHeaderRowIndices()[1]);
             }
 
             for (var i = firstheaderrow; i <= lastheaderrow; i++)
             {
-                var row = table2.getRow(i).duplicate(3, 3);
+                var row = firstPageTable.getRow(i).duplicate(3, 3);
                 row.setDuplicatedHeader(true);
                 table.addRow(i - firstheaderrow, row);
             }
@@ -526,10 +526,10 @@ namespace net.obteren.xmlreport.layout
             var num = global::java.lang.Math.min(lastheaderrow - firstheaderrow + 1, table.getNumRows() - 1);
             for (var j = 1; j <= num; j++)
             {
-                var row2 = table.getRow(j);
-                for (var k = 0; k < row2.getNumCells(); k++)
+                var pageRow = table.getRow(j);
+                for (var k = 0; k < pageRow.getNumCells(); k++)
                 {
-                    var cell = row2.getCell(k);
+                    var cell = pageRow.getCell(k);
                     if (!cell.isChildVertMerged())
                     {
                         continue;
@@ -539,17 +539,17 @@ namespace net.obteren.xmlreport.layout
                     var l = 0;
                     while (l < j)
                     {
-                        if (l >= table2.getNumRows())
+                        if (l >= firstPageTable.getNumRows())
                         {
                             global::net.obteren.env.TRAP.trap();
                         }
                         else
                         {
-                            var row3 = table2.getRow(l);
-                            for (var m = 0; m < row3.getNumCells(); m++)
+                            var firstPageRow = firstPageTable.getRow(l);
+                            for (var m = 0; m < firstPageRow.getNumCells(); m++)
                             {
-                                var cell2 = row3.getCell(m);
-                                if (cell2.getReferenceId() != cell.getVertMergeParent().getReferenceId())
+                                var firstPageCell = firstPageRow.getCell(m);
+                                if (firstPageCell.getReferenceId() != cell.getVertMergeParent().getReferenceId())
                                 {
                                     continue;
                                 }
@@ -572,13 +572,13 @@ namespace net.obteren.xmlreport.layout
             while (i < row.getNumCells())
             {
                 var cell = row.getCell(i);
-                var cell2 = cell.duplicate(3, 0);
-                cell.setNextPage(cell2);
-                cell2.setPreviousPage(cell);
+                var newCell = cell.duplicate(3, 0);
+                cell.setNextPage(newCell);
+                newCell.setPreviousPage(cell);
                 if (cell.isFirstVertMerged())
                 {
-                    cell2.setVertMergeParent(cell);
-                    cell2.setNumVertMerged(0);
+                    newCell.setVertMergeParent(cell);
+                    newCell.setNumVertMerged(0);
                 }
 
                 if (!cell.isFirstVertMerged())
@@ -594,10 +594,10 @@ namespace net.obteren.xmlreport.layout
                         }
                     }
 
-                    cell2.getBody().addAll(array[1]);
+                    newCell.getBody().addAll(array[1]);
                 }
 
-                newRow.addCell(cell2);
+                newRow.addCell(newCell);
                 i++;
             }
         }
