@@ -158,12 +158,12 @@ namespace net.obteren.report.data
         /// This makes the first cell a child of the second, with its own span set to 0, and grows
         /// the parent's span by one. For example, a parent spanning 2 rows now spans 3.
         /// </summary>
-        private void update(ElementCell elementCell, ElementCell elementCell2)
+        private void update(ElementCell child, ElementCell parent)
         {
-            elementCell.setVertMergeParent(elementCell2);
-            elementCell.setNumVertMerged(0);
-            elementCell2.setNumVertMerged(elementCell2.getNumVertMerged() + 1);
-            updateLastVertMerged(elementCell, elementCell2.getReferenceId());
+            child.setVertMergeParent(parent);
+            child.setNumVertMerged(0);
+            parent.setNumVertMerged(parent.getNumVertMerged() + 1);
+            updateLastVertMerged(child, parent.getReferenceId());
         }
 
         private void handleVertMergeParent(ElementCell srcElt, ElementCell dstCell, ForEachGroup group, Context context)
@@ -211,11 +211,10 @@ namespace net.obteren.report.data
 
         private void handleVertMergeChild(ElementCell elementCell, ElementCell dstCell, ForEachGroup group, bool parentAlreadyMerged, Context context)
         {
-            int parentAlreadyMerged2 = parentAlreadyMerged ? 1 : 0;
             // When the parent was already merged, the cell itself is the lookup key. Otherwise its
             // source parent is used.
-            ElementCell parent = ((parentAlreadyMerged2 != 0) ? elementCell : elementCell.getVertMergeParent());
-            ElementCell elementCell2 = findMergeParent(parent.getReferenceId());
+            ElementCell parent = (parentAlreadyMerged ? elementCell : elementCell.getVertMergeParent());
+            ElementCell destParent = findMergeParent(parent.getReferenceId());
             ElementTable table = context.getDestBody().getTable();
             int columnIndex = dstCell.getColumnIndex();
             int rowInd = context.getDestBody().getRowInd();
@@ -225,22 +224,22 @@ namespace net.obteren.report.data
             ElementRow row = table.getRow(index);
             int cellsBefore = elementCell.getRow().getProps().getCellsBefore();
             ElementCell trueCell = (((row.getTrueNumCells() <= columnIndex) ? null : row.getTrueCell(columnIndex + cellsBefore)));
-            ElementCell elementCell3 = null;
+            ElementCell aboveParent = null;
 
             if (trueCell != null && trueCell.isVertMerged())
             {
-                elementCell3 = (trueCell.isFirstVertMerged() ? trueCell : trueCell.getVertMergeParent());
+                aboveParent = (trueCell.isFirstVertMerged() ? trueCell : trueCell.getVertMergeParent());
             }
 
-            if (elementCell2 == null)
+            if (destParent == null)
             {
                 // No level holds a parent. The cell joins the merge in the row above only if that
                 // merge spans the same number of columns; otherwise it becomes a new parent with
                 // span 1.
                 if (rowInd > 0 && trueCell != null && trueCell.isVertMerged() && trueCell.getNumHorzMerge() == dstCell.getNumHorzMerge())
                 {
-                    ElementCell elementCell4 = (trueCell.isFirstVertMerged() ? trueCell : trueCell.getVertMergeParent());
-                    update(dstCell, elementCell4);
+                    ElementCell joinedParent = (trueCell.isFirstVertMerged() ? trueCell : trueCell.getVertMergeParent());
+                    update(dstCell, joinedParent);
                 }
                 else
                 {
@@ -249,7 +248,7 @@ namespace net.obteren.report.data
                     handleVertMergeParent(elementCell, dstCell, group, context);
                 }
             }
-            else if (elementCell3 != elementCell2)
+            else if (aboveParent != destParent)
             {
                 dstCell.setNotVertMerged();
                 dstCell.setNumVertMerged(1);
@@ -257,16 +256,16 @@ namespace net.obteren.report.data
             }
             else
             {
-                update(dstCell, elementCell2);
+                update(dstCell, destParent);
             }
         }
 
-        private void createVertMergeParent(ElementCell elementCell, ElementCell elementCell2)
+        private void createVertMergeParent(ElementCell srcCell, ElementCell dstCell)
         {
             // A new parent starts at span 1 and is registered in the top level under the source
             // cell's reference id.
-            elementCell2.setNumVertMerged(1);
-            ((Map)srcParentMaps.peek()).put(Integer.valueOf(elementCell.getReferenceId()), elementCell2);
+            dstCell.setNumVertMerged(1);
+            ((Map)srcParentMaps.peek()).put(Integer.valueOf(srcCell.getReferenceId()), dstCell);
         }
 
         internal virtual List getMergeCellsForGroup(ForEachGroup group)
@@ -449,11 +448,11 @@ namespace net.obteren.report.data
                     break;
                 }
 
-                HashMap hashMap2 = (HashMap)((Map)iterator.next());
+                HashMap levelMap = (HashMap)((Map)iterator.next());
 
-                if (!hashMap2.isEmpty() && hashMap2.containsKey(Integer.valueOf(srcCell.getReferenceId())))
+                if (!levelMap.isEmpty() && levelMap.containsKey(Integer.valueOf(srcCell.getReferenceId())))
                 {
-                    hashMap = hashMap2;
+                    hashMap = levelMap;
                     break;
                 }
             }
