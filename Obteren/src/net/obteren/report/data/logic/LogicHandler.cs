@@ -425,11 +425,11 @@ namespace net.obteren.report.data.logic
 						}
 						if (thisCell.containsTagOfType(LogicBlock.END_LOGIC_BLOCK_TAG_TYPES))
 						{
-							java.util.List all2 = thisCell.getAllTagsOfType(LogicBlock.END_LOGIC_BLOCK_TAG_TYPES);
-							java.util.Iterator iterator2 = all2.iterator();
-							while (iterator2.hasNext())
+							java.util.List endTags = thisCell.getAllTagsOfType(LogicBlock.END_LOGIC_BLOCK_TAG_TYPES);
+							java.util.Iterator endTagIterator = endTags.iterator();
+							while (endTagIterator.hasNext())
 							{
-								BaseTag endTag = (BaseTag)iterator2.next();
+								BaseTag endTag = (BaseTag)endTagIterator.next();
 								// An end tag that no group has claimed by this point had no start
 								// tag before it. A cell whose body contains the element type
 								// checked here is exempt from this error.
@@ -1603,10 +1603,10 @@ namespace net.obteren.report.data.logic
 			}
 			if (GroupBounds.isSameStartCell(outer, inner))
 			{
-				ElementCell cell2 = table.getRow(outer.startRow).getTrueCell(outer.startCol);
-				int outerStartIndex = cell2.getIndexOfTag(outerStartTag);
-				int innerStartIndex2 = cell2.getIndexOfTag(innerStartTag);
-				if (outerStartIndex > innerStartIndex2)
+				ElementCell startCell = table.getRow(outer.startRow).getTrueCell(outer.startCol);
+				int outerStartIndex = startCell.getIndexOfTag(outerStartTag);
+				int innerStartIndex = startCell.getIndexOfTag(innerStartTag);
+				if (outerStartIndex > innerStartIndex)
 				{
 					return false;
 				}
@@ -1619,10 +1619,10 @@ namespace net.obteren.report.data.logic
 				{
 					return true;
 				}
-				ElementCell cell3 = table.getRow(outer.endRow).getTrueCell(outer.endCol);
-				int outerEndIndex2 = cell3.getIndexOfTag(outerEndTag);
-				int innerEndIndex = cell3.getIndexOfTag(innerEndTag);
-				if (outerEndIndex2 < innerEndIndex)
+				ElementCell endCell = table.getRow(outer.endRow).getTrueCell(outer.endCol);
+				int outerEndIndex = endCell.getIndexOfTag(outerEndTag);
+				int innerEndIndex = endCell.getIndexOfTag(innerEndTag);
+				if (outerEndIndex < innerEndIndex)
 				{
 					return false;
 				}
