@@ -223,11 +223,11 @@ public class ForEachBreakHandler : java.lang.Object
         // Expansion and logic offsets must be reset before the duplicated table is handled;
         // otherwise rows on the new sheet keep counting from the old sheet.
         resetTableStateForNewSheet(tag);
-        ElementTable elementTable2 = (ElementTable)(object)Element.dup((Element)(object)elementTable);
+        ElementTable tableCopy = (ElementTable)(object)Element.dup((Element)(object)elementTable);
         // The copy is flagged as created from adjustment to tell it apart from a table taken from
         // the template.
-        elementTable2.setCreatedFromAdjustment(true);
-        ctx.handle((Element)(object)elementTable2, si);
+        tableCopy.setCreatedFromAdjustment(true);
+        ctx.handle((Element)(object)tableCopy, si);
         ctx.handle((Element)(object)Element.dup((Element)(object)elementRow), si);
         ctx.handle((Element)(object)Element.dup((Element)(object)elementCell), si);
         destBody.add((Element)(object)Element.dup((Element)(object)elementPara));
@@ -274,8 +274,8 @@ public class ForEachBreakHandler : java.lang.Object
 
             destBody.add((Element)(object)et);
             ctx.setSection(et);
-            ElementTextbox elementTextbox2 = elementTextbox.duplicate(1, 0);
-            ctx.handle((Element)(object)elementTextbox2, si);
+            ElementTextbox textboxCopy = elementTextbox.duplicate(1, 0);
+            ctx.handle((Element)(object)textboxCopy, si);
             ctx.handle((Element)(object)Element.dup((Element)(object)paraFormatting), si);
             ctx.handle((Element)(object)Element.dup((Element)(object)charFormatting), si);
         }
@@ -294,14 +294,14 @@ public class ForEachBreakHandler : java.lang.Object
             if (elementTable.getNumRows() == 0)
                 destBody.removeLast();
 
-            ElementTable elementTable2 = (ElementTable)(object)Element.dup((Element)(object)elementTable);
-            ctx.handle((Element)(object)elementTable2, si);
+            ElementTable tableCopy = (ElementTable)(object)Element.dup((Element)(object)elementTable);
+            ctx.handle((Element)(object)tableCopy, si);
             ctx.handle((Element)(object)Element.dup((Element)(object)elementRow), si);
             ctx.handle((Element)(object)Element.dup((Element)(object)elementCell), si);
             ctx.handle((Element)(object)Element.dup((Element)(object)paraFormatting), si);
             ctx.handle((Element)(object)Element.dup((Element)(object)charFormatting), si);
             // Row indexes are renumbered after the duplicated row is added to the copied table.
-            elementTable2.updateRowIndexes();
+            tableCopy.updateRowIndexes();
         }
         else
         {
