@@ -471,10 +471,10 @@ namespace net.obteren.xmlreport
             {
                 this.currentPosition = 0;
                 this.items = items;
-                // stringBuilder keeps the text as given. stringBuilder2 holds the form used for
+                // originalBuilder keeps the text as given. measuredBuilder holds the form used for
                 // measuring, with all-caps and F0xx mapping applied.
-                java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
-                java.lang.StringBuilder stringBuilder2 = new java.lang.StringBuilder();
+                java.lang.StringBuilder originalBuilder = new java.lang.StringBuilder();
+                java.lang.StringBuilder measuredBuilder = new java.lang.StringBuilder();
                 ParaFormatItems.Format format = null;
                 java.util.Iterator iterator = this.items.iterator();
                 while (iterator.hasNext())
@@ -490,7 +490,7 @@ namespace net.obteren.xmlreport
                         continue;
                     }
                     string text = ((ParaFormatItems.Text)item).getText();
-                    stringBuilder.append(text);
+                    originalBuilder.append(text);
                     if (format != null && format.isAllCaps())
                     {
                         string upper = java.lang.String.instancehelper_toUpperCase(text);
@@ -503,14 +503,14 @@ namespace net.obteren.xmlreport
                         }
                         else
                         {
-                            java.lang.StringBuilder stringBuilder3 = new java.lang.StringBuilder();
+                            java.lang.StringBuilder upperBuilder = new java.lang.StringBuilder();
                             int i = 0;
                             while (i < java.lang.String.instancehelper_length(text))
                             {
-                                stringBuilder3.append(java.lang.Character.toUpperCase(java.lang.String.instancehelper_charAt(text, i)));
+                                upperBuilder.append(java.lang.Character.toUpperCase(java.lang.String.instancehelper_charAt(text, i)));
                                 i++;
                             }
-                            text = stringBuilder3.toString();
+                            text = upperBuilder.toString();
                         }
                     }
                     int j = 0;
@@ -522,18 +522,18 @@ namespace net.obteren.xmlreport
                         // is preserved.
                         if ((ch & 65280) == 61440)
                         {
-                            stringBuilder2.append((char)(ch & 255));
+                            measuredBuilder.append((char)(ch & 255));
                         }
                         else
                         {
-                            stringBuilder2.append((char)ch);
+                            measuredBuilder.append((char)ch);
                         }
                         j++;
                     }
                 }
-                this.textOriginal = stringBuilder.toString();
-                this.textForMeasurer = stringBuilder2.toString();
-                this.strlen = stringBuilder2.length();
+                this.textOriginal = originalBuilder.toString();
+                this.textForMeasurer = measuredBuilder.toString();
+                this.strlen = measuredBuilder.length();
                 // Setting this to null forces buildCharWidths to recompute after each prepare.
                 this.charWidths = null;
             }
