@@ -62,9 +62,9 @@ namespace net.obteren.env
     public static void setDateScale(Axis a, IxriZa wdt1, IxriZa wdt2, double d1, double d2)
     {
       Axis axis = a;
-      DateTime dateTime1 = ObjectFactory.toDateTimeOffset(wdt1.getOffsetDateTime()).DateTime;
-      DateTime dateTime2 = ObjectFactory.toDateTimeOffset(wdt2.getOffsetDateTime()).DateTime;
-      axis.setDateScale(dateTime1, dateTime2, d1, d2);
+      DateTime lowerLimit = ObjectFactory.toDateTimeOffset(wdt1.getOffsetDateTime()).DateTime;
+      DateTime upperLimit = ObjectFactory.toDateTimeOffset(wdt2.getOffsetDateTime()).DateTime;
+      axis.setDateScale(lowerLimit, upperLimit, d1, d2);
     }
 
     /// <summary>
@@ -126,27 +126,27 @@ namespace net.obteren.env
 
     public static int imageToIntArray(byte[] barr, BaseChart bc)
     {
-      Bitmap bitmap1 = (Bitmap) Image.FromStream(new MemoryStream(barr));
-      Bitmap bitmap2 = ChartDirectorWrapper.CreateNonIndexedImage(bitmap1);
+      Bitmap decodedBitmap = (Bitmap) Image.FromStream(new MemoryStream(barr));
+      Bitmap nonIndexedBitmap = ChartDirectorWrapper.CreateNonIndexedImage(decodedBitmap);
       // The pixels are stored row-major: index = x + y * width, so for a 4×3 image pixel (1,2)
       // lands at 9.
-      int[] numArray = new int[checked (bitmap2.Width * bitmap2.Height)];
+      int[] numArray = new int[checked (nonIndexedBitmap.Width * nonIndexedBitmap.Height)];
       int x = 0;
-      while (x < bitmap2.Width)
+      while (x < nonIndexedBitmap.Width)
       {
         int y = 0;
-        while (y < bitmap2.Height)
+        while (y < nonIndexedBitmap.Height)
         {
-          Color pixel = bitmap2.GetPixel(x, y);
+          Color pixel = nonIndexedBitmap.GetPixel(x, y);
           string html = ColorTranslator.ToHtml(pixel);
           // The HTML form is parsed back as hex, so this yields 0xRRGGBB without alpha.
           int rgb = System.Convert.ToInt32(html.Replace("#", ""), 16);
-          numArray[checked (x + y * bitmap2.Width)] = rgb;
+          numArray[checked (x + y * nonIndexedBitmap.Width)] = rgb;
           checked { ++y;}
         }
         checked { ++x;}
       }
-      return bc.patternColor(numArray, bitmap2.Height);
+      return bc.patternColor(numArray, nonIndexedBitmap.Height);
     }
 
     /// <summary>
@@ -163,22 +163,22 @@ namespace net.obteren.env
 
     public static byte[] rescalePNG(byte[] barr, int i)
     {
-      MemoryStream memoryStream1 = new MemoryStream(barr);
-      Bitmap bitmap = new Bitmap(memoryStream1);
+      MemoryStream input = new MemoryStream(barr);
+      Bitmap bitmap = new Bitmap(input);
       // Only the stored DPI changes; the pixel data and size stay as they are.
       bitmap.SetResolution(i, i);
-      MemoryStream memoryStream2 = new MemoryStream();
-      bitmap.Save(memoryStream2, ImageFormat.Png);
-      return memoryStream2.ToArray();
+      MemoryStream output = new MemoryStream();
+      bitmap.Save(output, ImageFormat.Png);
+      return output.ToArray();
     }
 
     public static Date cdDateToJavaDate(double d)
     {
-      DateTime dateTime1 = Chart.NTime(d);
-      DateTime dateTime2 = dateTime1.ToUniversalTime();
+      DateTime localTime = Chart.NTime(d);
+      DateTime utcTime = localTime.ToUniversalTime();
       // 621355968000000000 is the tick count of 1970-01-01 UTC, and dividing by 10000 turns 100 ns
       // ticks into milliseconds for java.util.Date.
-      long ticks = (dateTime2.Ticks - 621355968000000000L) / 10000L;
+      long ticks = (utcTime.Ticks - 621355968000000000L) / 10000L;
       Date date = new Date(ticks);
       return date;
     }
@@ -186,19 +186,19 @@ namespace net.obteren.env
     [Throws(new string[] {"java.io.IOException"})]
     public static void setScatterLayerSymbol(LineLayer ll, int i1, byte[] barr, int i2, double d)
     {
-      MemoryStream memoryStream1 = new MemoryStream(barr);
-      Bitmap bitmap = new Bitmap(memoryStream1);
+      MemoryStream input = new MemoryStream(barr);
+      Bitmap bitmap = new Bitmap(input);
       // d scales both sides; for example, 0.5 on a 40×20 bitmap gives 20×10, and the casts
       // truncate fractions.
       int width = (int) (bitmap.Width * d);
       int height = (int) (bitmap.Height * d);
       bitmap = new Bitmap(bitmap, width, height);
-      MemoryStream memoryStream2 = new MemoryStream();
-      bitmap.Save(memoryStream2, ImageFormat.Png);
-      memoryStream2.Position = 0L;
+      MemoryStream pngStream = new MemoryStream();
+      bitmap.Save(pngStream, ImageFormat.Png);
+      pngStream.Position = 0L;
       DrawArea drawArea = new DrawArea();
       // i1 selects the data set inside the layer that gets this bitmap as its point symbol.
-      drawArea.loadPNG(memoryStream2);
+      drawArea.loadPNG(pngStream);
       ll.getDataSet(i1).setDataSymbol(drawArea);
     }
   }
