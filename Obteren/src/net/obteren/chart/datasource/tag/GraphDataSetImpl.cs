@@ -44,26 +44,26 @@ namespace net.obteren.chart.datasource.tag
             for (java.util.Iterator iterator = graphSelectProcessor.iterator(); iterator.hasNext();)
             {
                 IChartSeries chartSeriesImpl = (IChartSeries)iterator.next();
-                IChartSeries chartSeriesImpl2 = null;
-                for (java.util.Iterator iterator2 = seriesArray.iterator(); iterator2.hasNext();)
+                IChartSeries matchingSeries = null;
+                for (java.util.Iterator existingIterator = seriesArray.iterator(); existingIterator.hasNext();)
                 {
-                    IChartSeries chartSeriesImpl3 = (IChartSeries)iterator2.next();
+                    IChartSeries existingSeries = (IChartSeries)existingIterator.next();
                     // Two series match when both titles are null or both are equal strings, so
                     // untitled series all merge into one.
-                    if (isSeriesTitlesMatch(chartSeriesImpl, chartSeriesImpl3))
+                    if (isSeriesTitlesMatch(chartSeriesImpl, existingSeries))
                     {
-                        chartSeriesImpl2 = chartSeriesImpl3;
+                        matchingSeries = existingSeries;
                         break;
                     }
                 }
 
-                if (chartSeriesImpl2 == null)
+                if (matchingSeries == null)
                 {
                     seriesArray.add(chartSeriesImpl);
                 }
                 else if (chartSeriesImpl.getPlotPoints().Length > 0)
                 {
-                    chartSeriesImpl2.addPlotPoint(chartSeriesImpl.getPlotPoints(), num != 0);
+                    matchingSeries.addPlotPoint(chartSeriesImpl.getPlotPoints(), num != 0);
                     if (chartSeriesImpl.getTitle() == null)
                     {
                         // The folded series is removed from the caller's collections so it is not
@@ -106,9 +106,9 @@ namespace net.obteren.chart.datasource.tag
                 // stops the scan at once, any later point that differs drops the column to 0, and
                 // a column with no points at all keeps -1.
                 int columnType = -1;
-                for (java.util.Iterator iterator3 = seriesArray.iterator(); iterator3.hasNext();)
+                for (java.util.Iterator seriesIterator = seriesArray.iterator(); seriesIterator.hasNext();)
                 {
-                    IChartSeries series = (IChartSeries)iterator3.next();
+                    IChartSeries series = (IChartSeries)seriesIterator.next();
                     foreach (IChartPlotPoint chartPlotPointImpl in series.getPlotPoints())
                     {
                         // Column 0 is the series column, so data column i is read from point slot
@@ -212,8 +212,8 @@ namespace net.obteren.chart.datasource.tag
             {
                 return;
             }
-            ArrayList arrayList = new ArrayList();
-            ArrayList arrayList2 = new ArrayList();
+            ArrayList convertedPoints = new ArrayList();
+            ArrayList convertedValues = new ArrayList();
             int num = -1;
             for (java.util.Iterator iterator = seriesArray.iterator(); iterator.hasNext();)
             {
@@ -256,8 +256,8 @@ namespace net.obteren.chart.datasource.tag
                         return;
                     }
 
-                    arrayList.add((ChartPlotPointImpl)chartPlotPointImpl);
-                    arrayList2.add(converted);
+                    convertedPoints.add((ChartPlotPointImpl)chartPlotPointImpl);
+                    convertedValues.add(converted);
                 }
             }
 
@@ -267,9 +267,9 @@ namespace net.obteren.chart.datasource.tag
                 return;
             }
 
-            for (int j = 0; j < arrayList.size(); j++)
+            for (int j = 0; j < convertedPoints.size(); j++)
             {
-                ((ChartPlotPointImpl)arrayList.get(j)).data[0] = arrayList2.get(j);
+                ((ChartPlotPointImpl)convertedPoints.get(j)).data[0] = convertedValues.get(j);
             }
 
             // The category column is column 1, whose values sit in point slot 0.
