@@ -491,13 +491,13 @@ namespace net.obteren.chart {
 						// line with noFill. Any other scatter subtype matches only when that
 						// noFill is absent.
 						if (String.Equals("markers", graphSubtype)) {
-							TinyElement node2 = (TinyElement) test.getElement().selectSingleNode("c", CHART_NAMESPACE, "c:ser/c:spPr");
-							if (node2 != null)
-								matchSubType = (node2.selectSingleNode("a", DRAWING_MAIN_NAMESPACE, "a:ln/a:noFill") == null ? false : true);
+							TinyElement spPr = (TinyElement) test.getElement().selectSingleNode("c", CHART_NAMESPACE, "c:ser/c:spPr");
+							if (spPr != null)
+								matchSubType = (spPr.selectSingleNode("a", DRAWING_MAIN_NAMESPACE, "a:ln/a:noFill") == null ? false : true);
 						} else {
-							TinyElement node2 = (TinyElement) test.getElement().selectSingleNode("c", CHART_NAMESPACE, "c:ser/c:spPr");
-							if (node2 != null)
-								matchSubType = (node2.selectSingleNode("a", DRAWING_MAIN_NAMESPACE, "a:ln/a:noFill") != null ? false : true);
+							TinyElement spPr = (TinyElement) test.getElement().selectSingleNode("c", CHART_NAMESPACE, "c:ser/c:spPr");
+							if (spPr != null)
+								matchSubType = (spPr.selectSingleNode("a", DRAWING_MAIN_NAMESPACE, "a:ln/a:noFill") != null ? false : true);
 						}
 					}
 				}
@@ -2328,15 +2328,15 @@ internal abstract class AxisSet {
 				// xy:markers is a marker-only scatter, shown by a line with noFill. This mirrors
 				// the test prepareChartXml uses to match a template scatter to this subtype.
 				if (String.Equals("xy:markers", dataGraph.getGraphFullType())) {
-					TinyElement node = (TinyElement) ndSer.selectSingleNode("c", CHART_NAMESPACE, "c:spPr");
-					if (node == null)
-						node = ndSer.addElement(CHART_NAMESPACE, "c:spPr");
-					TinyElement node2 = (TinyElement) node.selectSingleNode("a", DRAWING_MAIN_NAMESPACE, "a:ln");
-					if (node2 == null)
-						node2 = node.addElement(DRAWING_MAIN_NAMESPACE, "a:ln");
-					TinyElement node3 = (TinyElement) node2.selectSingleNode("a", DRAWING_MAIN_NAMESPACE, "a:noFill");
-					if (node3 == null)
-						node2.addElement(DRAWING_MAIN_NAMESPACE, "a:noFill");
+					TinyElement spPr = (TinyElement) ndSer.selectSingleNode("c", CHART_NAMESPACE, "c:spPr");
+					if (spPr == null)
+						spPr = ndSer.addElement(CHART_NAMESPACE, "c:spPr");
+					TinyElement ln = (TinyElement) spPr.selectSingleNode("a", DRAWING_MAIN_NAMESPACE, "a:ln");
+					if (ln == null)
+						ln = spPr.addElement(DRAWING_MAIN_NAMESPACE, "a:ln");
+					TinyElement noFill = (TinyElement) ln.selectSingleNode("a", DRAWING_MAIN_NAMESPACE, "a:noFill");
+					if (noFill == null)
+						ln.addElement(DRAWING_MAIN_NAMESPACE, "a:noFill");
 				}
 
 				if (ChartTag.isMarkersOffType(dataGraph.getGraphBaseType(), dataGraph.getGraphSubtype())) {
