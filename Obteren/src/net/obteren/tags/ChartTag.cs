@@ -455,11 +455,11 @@ namespace net.obteren.tags
 		{
 			string[] fullType0 = tag0.chartFullType(graphInd0);
 			string[] fullType1 = tag1.chartFullType(graphInd1);
-			string attribute = tag0.getAttribute(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_AXIS, graphInd0));
-			string attribute2 = tag1.getAttribute(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_AXIS, graphInd1));
-			string attribute3 = tag0.getAttribute(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_XAXIS, graphInd0));
-			string attribute4 = tag1.getAttribute(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_XAXIS, graphInd1));
-			return global::net.obteren.tags.ChartTag.isGraphCompatible(fullType0[0], fullType0[1], attribute, attribute3, fullType1[0], fullType1[1], attribute2, attribute4);
+			string axis0 = tag0.getAttribute(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_AXIS, graphInd0));
+			string axis1 = tag1.getAttribute(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_AXIS, graphInd1));
+			string xAxis0 = tag0.getAttribute(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_XAXIS, graphInd0));
+			string xAxis1 = tag1.getAttribute(BaseTag.indexProperty(global::net.obteren.tags.ChartTag.PROP_GRAPH_XAXIS, graphInd1));
+			return global::net.obteren.tags.ChartTag.isGraphCompatible(fullType0[0], fullType0[1], axis0, xAxis0, fullType1[0], fullType1[1], axis1, xAxis1);
 		}
 		
 		[LineNumberTable(new byte[] { 162, 40, 127, 2, 109, 113 })]
@@ -572,26 +572,26 @@ namespace net.obteren.tags
 			// first graph, and a graph that was already taken can still be added to another group.
 			// For example, with three graphs where 0~2 and 1~2, the result is [[0,2],[1,2]].
 			int numGraphs = tag.getNumGraphs();
-			global::java.util.HashSet hashSet = new global::java.util.HashSet();
-			global::java.util.LinkedList linkedList = new global::java.util.LinkedList();
+			global::java.util.HashSet takenGraphs = new global::java.util.HashSet();
+			global::java.util.LinkedList graphGroups = new global::java.util.LinkedList();
 			for (int i = 0; i < numGraphs; i++)
 			{
-				if (!hashSet.contains(global::java.lang.Integer.valueOf(i)))
+				if (!takenGraphs.contains(global::java.lang.Integer.valueOf(i)))
 				{
-					global::java.util.LinkedList linkedList2 = new global::java.util.LinkedList();
-					linkedList2.add(global::java.lang.Integer.valueOf(i));
+					global::java.util.LinkedList graphGroup = new global::java.util.LinkedList();
+					graphGroup.add(global::java.lang.Integer.valueOf(i));
 					for (int j = i + 1; j < numGraphs; j++)
 					{
 						if (global::net.obteren.tags.ChartTag.isGraphCompatible(tag, i, tag, j))
 						{
-							linkedList2.add(global::java.lang.Integer.valueOf(j));
-							hashSet.add(global::java.lang.Integer.valueOf(j));
+							graphGroup.add(global::java.lang.Integer.valueOf(j));
+							takenGraphs.add(global::java.lang.Integer.valueOf(j));
 						}
 					}
-					linkedList.add(linkedList2);
+					graphGroups.add(graphGroup);
 				}
 			}
-			return linkedList;
+			return graphGroups;
 		}
 		
 		[LineNumberTable(new byte[] { 162, 29, 103 })]
