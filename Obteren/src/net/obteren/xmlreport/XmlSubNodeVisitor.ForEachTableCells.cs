@@ -430,8 +430,8 @@ namespace net.obteren.xmlreport
 			if (restorePara)
 			{
 				global::net.obteren.document.element.table.ElementRow lastRow = table.getRow(table.getNumRows() - 1);
-				global::net.obteren.document.element.ElementPara elementPara2 = (global::net.obteren.document.element.ElementPara)lastRow.getLastCell().getBody().getLast();
-				destBody.push(elementPara2);
+				global::net.obteren.document.element.ElementPara lastPara = (global::net.obteren.document.element.ElementPara)lastRow.getLastCell().getBody().getLast();
+				destBody.push(lastPara);
 			}
 		}
 
@@ -592,8 +592,8 @@ namespace net.obteren.xmlreport
 			{
 				int rowIndex = destRow;
 				int column = destColumn - 1;
-				global::net.obteren.document.element.table.ElementRow row2 = destBody.getInnermostTable().getRow(rowIndex);
-				bool shortLeft = column >= row2.getTrueNumCells();
+				global::net.obteren.document.element.table.ElementRow destTableRow = destBody.getInnermostTable().getRow(rowIndex);
+				bool shortLeft = column >= destTableRow.getTrueNumCells();
 				if (shortLeft)
 				{
 					// The left filler uses the source column to its left, or the same column when
@@ -674,11 +674,11 @@ namespace net.obteren.xmlreport
 				bool extendMerge = mergeFlag == 0 && filler != 0;
 				if (extendMerge)
 				{
-					global::net.obteren.document.element.table.ElementRow row3 = destBody.getTable().getRow(destRow);
-					bool hasCells = row3.getNumCells() > 0;
+					global::net.obteren.document.element.table.ElementRow destTableRow = destBody.getTable().getRow(destRow);
+					bool hasCells = destTableRow.getNumCells() > 0;
 					if (hasCells)
 					{
-						global::net.obteren.document.element.table.ElementCell lastCell = row3.getLastCell();
+						global::net.obteren.document.element.table.ElementCell lastCell = destTableRow.getLastCell();
 						int numHorzMerge = lastCell.getNumHorzMerge();
 						bool isMerged = numHorzMerge > 1;
 						if (isMerged)
@@ -716,11 +716,11 @@ namespace net.obteren.xmlreport
 				{
 					cells[srcRow][srcColumn].alreadyProcessed = true;
 					global::net.obteren.document.DocIterator.barg();
-					global::net.obteren.document.DocIterator docIterator2 = new global::net.obteren.document.DocIterator(cells[srcRow][srcColumn].body);
-					while (docIterator2.hasNext())
+					global::net.obteren.document.DocIterator bodyIterator = new global::net.obteren.document.DocIterator(cells[srcRow][srcColumn].body);
+					while (bodyIterator.hasNext())
 					{
-						global::net.obteren.document.element.Element element2 = docIterator2.next();
-						docIterator2 = element2.accept(this, docIterator2, 0);
+						global::net.obteren.document.element.Element bodyElement = bodyIterator.next();
+						bodyIterator = bodyElement.accept(this, bodyIterator, 0);
 					}
 				}
 			}
