@@ -93,8 +93,8 @@ namespace net.obteren.util
             {
                 byte[] target = fileBytes;
                 int index = position;
-                int num = target[position] ^ guidBytes[position % guidBytes.Length];
-                target[index] = (byte) num;
+                int xored = target[position] ^ guidBytes[position % guidBytes.Length];
+                target[index] = (byte) xored;
             }
             return fileBytes;
         }

@@ -11,17 +11,17 @@ namespace net.obteren.util
 		{
 			// Either separator counts, so this works for mixed Windows and URL style paths; with
 			// no separator the whole string is the name.
-			int num = global::java.lang.Math.max(java.lang.String.instancehelper_lastIndexOf(path, "/"), java.lang.String.instancehelper_lastIndexOf(path, "\\"));
-			object obj;
-			if (num >= 0)
+			int lastSep = global::java.lang.Math.max(java.lang.String.instancehelper_lastIndexOf(path, "/"), java.lang.String.instancehelper_lastIndexOf(path, "\\"));
+			string name;
+			if (lastSep >= 0)
 			{
-				obj = java.lang.String.instancehelper_substring(path, num + 1);
+				name = java.lang.String.instancehelper_substring(path, lastSep + 1);
 			}
 			else
 			{
-				obj = path;
+				name = path;
 			}
-			return (string)obj;
+			return name;
 		}
 
 		[LineNumberTable(new byte[] { 161, 0, 107, 130, 98, 127, 0, 130, 103, 105, 107, 9, 198 })]
@@ -29,15 +29,15 @@ namespace net.obteren.util
 		{
 			if (filename != null && java.lang.String.instancehelper_length(filename) != 0)
 			{
-				int num = 0;
+				int start = 0;
 				// Keep a leading "\\" of a UNC name and convert every later "/" to "\". Null and
 				// empty input are returned unchanged.
 				if (java.lang.String.instancehelper_length(filename) >= 2 && java.lang.String.instancehelper_charAt(filename, 0) == '\\' && java.lang.String.instancehelper_charAt(filename, 1) == '\\')
 				{
-					num = 2;
+					start = 2;
 				}
 				java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer(filename);
-				for (int i = num; i < stringBuffer.length(); i++)
+				for (int i = start; i < stringBuffer.length(); i++)
 				{
 					if (stringBuffer.charAt(i) == '/')
 					{
@@ -126,8 +126,8 @@ namespace net.obteren.util
 			// A colon at index 1 is a drive letter such as "c:"; a colon anywhere else marks a URL
 			// scheme. A name with no colon that starts with "\" is UNC, and everything else counts
 			// as a drive path.
-			int num = java.lang.String.instancehelper_indexOf(filename, 58);
-			if (num != -1 && num != 1)
+			int colonIndex = java.lang.String.instancehelper_indexOf(filename, 58);
+			if (colonIndex != -1 && colonIndex != 1)
 			{
 				return 4;
 			}
@@ -162,12 +162,12 @@ namespace net.obteren.util
 			byte[] array = new byte[4096];
 			while (true)
 			{
-				int num = stream.read(array);
-				if (num == -1)
+				int bytesRead = stream.read(array);
+				if (bytesRead == -1)
 				{
 					break;
 				}
-				byteArrayOutputStream.write(array, 0, num);
+				byteArrayOutputStream.write(array, 0, bytesRead);
 			}
 			stream.close();
 			return byteArrayOutputStream.toByteArray();
@@ -184,16 +184,16 @@ namespace net.obteren.util
 			// would overflow it.
 			java.io.PushbackInputStream pushbackInputStream = new java.io.PushbackInputStream(new java.io.BufferedInputStream(inputStream), 3);
 			byte[] array = new byte[3];
-			int num = pushbackInputStream.read(array);
-			if (num != -1)
+			int bytesRead = pushbackInputStream.read(array);
+			if (bytesRead != -1)
 			{
 				// Treat as a byte-order mark only when all three bytes were read and match EF BB
-				// BF; otherwise push back exactly the num bytes read so the caller still sees the
+				// BF; otherwise push back exactly the bytes read so the caller still sees the
 				// stream from its start. A stream shorter than three bytes is passed through
 				// unchanged.
-				if (num < 3 || (sbyte)array[0] != -17 || (sbyte)array[1] != -69 || (sbyte)array[2] != -65)
+				if (bytesRead < 3 || (sbyte)array[0] != -17 || (sbyte)array[1] != -69 || (sbyte)array[2] != -65)
 				{
-					pushbackInputStream.unread(array, 0, num);
+					pushbackInputStream.unread(array, 0, bytesRead);
 				}
 			}
 			return pushbackInputStream;
@@ -220,8 +220,8 @@ namespace net.obteren.util
 		public static string getExtension(string filename)
 		{
 			// With no dot, lastIndexOf gives -1 and the whole name is returned as the extension.
-			int num = java.lang.String.instancehelper_lastIndexOf(filename, 46);
-			return java.lang.String.instancehelper_substring(filename, num + 1);
+			int dotIndex = java.lang.String.instancehelper_lastIndexOf(filename, 46);
+			return java.lang.String.instancehelper_substring(filename, dotIndex + 1);
 		}
 
 		[LineNumberTable(new byte[]

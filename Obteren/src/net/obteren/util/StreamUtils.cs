@@ -21,12 +21,12 @@ namespace net.obteren.util
 			int len = 0;
 			while (len < max)
 			{
-				int num = stream.read(buf, len, max - len);
-				if (num <= 0)
+				int bytesRead = stream.read(buf, len, max - len);
+				if (bytesRead <= 0)
 				{
 					break;
 				}
-				len += num;
+				len += bytesRead;
 			}
 			byte[] result = new byte[len];
 			java.lang.System.arraycopy(buf, 0, result, 0, len);

@@ -88,11 +88,11 @@ namespace net.obteren.util.AccessProviders.protocols
 				{
 					return false;
 				}
-				long num = (long)(this.initialExpiry * Math.pow(this.backOffRate, i));
+				long delay = (long)(this.initialExpiry * Math.pow(this.backOffRate, i));
 				try
 				{
-					HttpAccessProvider.getLog().info("Retrying connection after " + num + " milliseconds.");
-					Thread.sleep(num);
+					HttpAccessProvider.getLog().info("Retrying connection after " + delay + " milliseconds.");
+					Thread.sleep(delay);
 				}
 				catch (InterruptedException ex)
 				{
@@ -379,8 +379,7 @@ namespace net.obteren.util.AccessProviders.protocols
 			[Throws(new string[] { "org.apache.http.HttpException", "java.io.IOException" })]
 			public virtual void process(org.apache.http.HttpResponse httpResponse, HttpContext httpContext)
 			{
-				int num = httpResponse.getStatusLine().getStatusCode() / 100;
-				if (num != 5)
+				if (httpResponse.getStatusLine().getStatusCode() / 100 != 5)
 				{
 					return;
 				}
@@ -531,12 +530,12 @@ namespace net.obteren.util.AccessProviders.protocols
 				{
 					continue;
 				}
-				int num = String.instancehelper_indexOf(item, 61);
-				if (num == -1)
+				int equalsIndex = String.instancehelper_indexOf(item, 61);
+				if (equalsIndex == -1)
 				{
 					continue;
 				}
-				((Map)hashMap).put(String.instancehelper_substring(item, 0, num), String.instancehelper_substring(item, num + 1));
+				((Map)hashMap).put(String.instancehelper_substring(item, 0, equalsIndex), String.instancehelper_substring(item, equalsIndex + 1));
 			}
 			return hashMap;
 		}
@@ -585,9 +584,9 @@ namespace net.obteren.util.AccessProviders.protocols
 			try
 			{
 				string trustAll = StringUtils.getConnectionStringProperty(connectionString, CONNECTION_TRUST_ALL);
-				bool flag = trustAll != null && java.lang.Boolean.valueOf(String.instancehelper_toLowerCase(trustAll)).booleanValue();
+				bool trustAllCerts = trustAll != null && java.lang.Boolean.valueOf(String.instancehelper_toLowerCase(trustAll)).booleanValue();
 				HttpClientBuilder httpClientBuilder = HttpClients.custom();
-				if (flag)
+				if (trustAllCerts)
 				{
 					org.apache.http.ssl.SSLContextBuilder sslContextBuilder = new org.apache.http.ssl.SSLContextBuilder();
 					try
@@ -627,8 +626,7 @@ namespace net.obteren.util.AccessProviders.protocols
 		[Throws(new string[] { "java.io.IOException" })]
 		protected internal static HttpHost getHttpHost(string url, string baseDirectory)
 		{
-			bool flag = url != null && url.Length != 0;
-			if (!flag)
+			if (url == null || url.Length == 0)
 			{
 				const string text = "You must provide a Url";
 				throw new IOException(text);
@@ -665,9 +663,8 @@ namespace net.obteren.util.AccessProviders.protocols
 		[Throws(new string[] { "java.io.IOException" })]
 		protected internal static URL getUrl(string url, string baseDirectory)
 		{
-			bool flag = baseDirectory == null || String.instancehelper_length(baseDirectory) == 0;
 			URL uRL;
-			if (flag)
+			if (baseDirectory == null || String.instancehelper_length(baseDirectory) == 0)
 			{
 				uRL = new URL(url);
 			}
