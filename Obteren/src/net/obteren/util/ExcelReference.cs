@@ -299,8 +299,7 @@ namespace net.obteren.util
 
 			public override int hashCode()
 			{
-				int num = X.hashCode();
-				return 31 * num + Y.hashCode();
+				return 31 * X.hashCode() + Y.hashCode();
 			}
 
 			public override string toString()
@@ -373,8 +372,7 @@ namespace net.obteren.util
 
 			public override int hashCode()
 			{
-				int num = dimen;
-				return 31 * num + (absolute ? 1 : 0);
+				return 31 * dimen + (absolute ? 1 : 0);
 			}
 
 			internal Dimension(int dimen)
@@ -458,8 +456,7 @@ namespace net.obteren.util
 
 			public override int hashCode()
 			{
-				int num = start.hashCode();
-				return 31 * num + end.hashCode();
+				return 31 * start.hashCode() + end.hashCode();
 			}
 
 			[Obsolete]

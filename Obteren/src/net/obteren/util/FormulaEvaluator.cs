@@ -870,8 +870,7 @@ namespace net.obteren.util
 			}
 			catch (System.Exception ex)
 			{
-				object obj = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
-				if (obj == null)
+				if (global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused) == null)
 				{
 					throw;
 				}
@@ -995,8 +994,7 @@ namespace net.obteren.util
 			}
 			catch (System.Exception ex)
 			{
-				object obj = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused);
-				if (obj == null)
+				if (global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.Unused) == null)
 				{
 					throw;
 				}
