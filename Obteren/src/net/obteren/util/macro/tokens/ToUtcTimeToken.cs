@@ -51,20 +51,20 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() != 1)
 			{
-				string text = new StringBuilder().append("Invalid number of parameters for ToUtcTime() (need 1; found ").append(tokens.size()).append(")")
+				string message = new StringBuilder().append("Invalid number of parameters for ToUtcTime() (need 1; found ").append(tokens.size()).append(")")
 					.toString();
-				int num = 1;
+				int subType = 1;
 				Throwable.__n350b49d78442d68bfb57f494();
-				throw new EquationException(text, num);
+				throw new EquationException(message, subType);
 			}
 			try
 			{
-				object obj = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
-				if (obj == null)
+				object parameter = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
+				if (parameter == null)
 				{
 					return "#N/A";
 				}
-				OffsetDateTime offsetDateTime = ((IxriZa)IxriZa.tryParse(obj)).getOffsetDateTime();
+				OffsetDateTime offsetDateTime = ((IxriZa)IxriZa.tryParse(parameter)).getOffsetDateTime();
 				ZonedDateTime zonedDateTime = offsetDateTime.atZoneSameInstant(ZoneOffset.UTC);
 				IxriZa.bduc();
 				IxriZa ixriZa = new IxriZa(zonedDateTime.toOffsetDateTime());
@@ -72,18 +72,18 @@ namespace net.obteren.util.macro.tokens
 			}
 			catch (global::System.Exception ex)
 			{
-				global::java.lang.Exception ex2 = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
-				if (ex2 == null)
+				global::java.lang.Exception javaException = ByteCodeHelper.MapException<global::java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+				if (javaException == null)
 				{
 					throw;
 				}
-				string text2 = new StringBuilder().append("Problem evaluating ToUtcTime function for expression: ")
+				string message = new StringBuilder().append("Problem evaluating ToUtcTime function for expression: ")
 					.append(tokens.get(0))
 					.toString();
-				global::java.lang.Exception ex3 = ex2;
-				int num2 = 0;
+				global::java.lang.Exception cause = javaException;
+				int subType = 0;
 				Throwable.__n350b49d78442d68bfb57f494();
-				throw new EquationException(text2, ex3, num2);
+				throw new EquationException(message, cause, subType);
 			}
 		}
 

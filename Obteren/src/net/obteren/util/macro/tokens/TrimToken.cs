@@ -48,17 +48,17 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() == 0)
 			{
-				string text = "Missing parameter for TRIM()";
-				int num = 1;
+				string message = "Missing parameter for TRIM()";
+				int subType = 1;
 				Throwable.__n350b49d78442d68bfb57f494();
-				throw new EquationException(text, num);
+				throw new EquationException(message, subType);
 			}
-			object obj = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
-			if (obj == null)
+			object parameter = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
+			if (parameter == null)
 			{
 				return "#N/A";
 			}
-			return java.lang.String.instancehelper_trim(obj.ToString());
+			return java.lang.String.instancehelper_trim(parameter.ToString());
 		}
 
 		[HideFromJava]

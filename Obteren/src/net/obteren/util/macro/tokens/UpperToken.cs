@@ -49,18 +49,18 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() == 0)
 			{
-				string text = "Missing parameter for UPPER()";
-				int num = 1;
+				string message = "Missing parameter for UPPER()";
+				int subType = 1;
 				Throwable.__n350b49d78442d68bfb57f494();
-				throw new EquationException(text, num);
+				throw new EquationException(message, subType);
 			}
-			object obj = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
-			if (obj == null)
+			object parameter = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
+			if (parameter == null)
 			{
 				return "";
 			}
-			string valueText = obj.ToString();
-			if (obj is ArrayList)
+			string valueText = parameter.ToString();
+			if (parameter is ArrayList)
 			{
 				if (java.lang.String.instancehelper_startsWith(valueText, "["))
 				{

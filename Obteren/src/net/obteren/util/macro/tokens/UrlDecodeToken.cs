@@ -55,33 +55,31 @@ namespace net.obteren.util.macro.tokens
 			try
 			{
 				URL url = new URL(text);
-				string text2 = URLDecoder.decode(url.getFile(), "UTF-8");
+				string decodedPath = URLDecoder.decode(url.getFile(), "UTF-8");
 				string @ref = url.getRef();
 				if (@ref != null)
 				{
-					text2 = new StringBuilder().append(text2).append("#").append(URLDecoder.decode(@ref, "UTF-8"))
+					decodedPath = new StringBuilder().append(decodedPath).append("#").append(URLDecoder.decode(@ref, "UTF-8"))
 						.toString();
 				}
 				URL.__n3f1040d18b54b1c2cd1e4b5e();
-				return new URL(url.getProtocol(), url.getHost(), url.getPort(), text2).toString();
+				return new URL(url.getProtocol(), url.getHost(), url.getPort(), decodedPath).toString();
 			}
 			catch (MalformedURLException ex) when ((ex = global::IKVM.Runtime.ByteCodeHelper.MapException<MalformedURLException>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
 			{
-				MalformedURLException ex2 = ex;
-				string text3 = ex2.getMessage();
-				MalformedURLException ex3 = ex2;
-				int num = 0;
+				string message = ex.getMessage();
+				MalformedURLException cause = ex;
+				int subType = 0;
 				Throwable.__n350b49d78442d68bfb57f494();
-				throw new EquationException(text3, ex3, num);
+				throw new EquationException(message, cause, subType);
 			}
-			catch (UnsupportedEncodingException ex4) when ((ex4 = global::IKVM.Runtime.ByteCodeHelper.MapException<UnsupportedEncodingException>(ex4, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
+			catch (UnsupportedEncodingException ex) when ((ex = global::IKVM.Runtime.ByteCodeHelper.MapException<UnsupportedEncodingException>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.NoRemapping)) != null)
 			{
-				UnsupportedEncodingException ex5 = ex4;
-				string text4 = ex5.getMessage();
-				UnsupportedEncodingException ex6 = ex5;
-				int num2 = 0;
+				string message = ex.getMessage();
+				UnsupportedEncodingException cause = ex;
+				int subType = 0;
 				Throwable.__n350b49d78442d68bfb57f494();
-				throw new EquationException(text4, ex6, num2);
+				throw new EquationException(message, cause, subType);
 			}
 		}
 
