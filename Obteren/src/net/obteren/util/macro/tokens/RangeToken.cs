@@ -50,8 +50,7 @@ public class RangeToken : FuncToken
         {
             // The value's text becomes a new expression. Example: a string "1+2" evaluates to 3.
             Token token = MacroEvaluator.createToken(java.lang.Object.instancehelper_toString(values[i]), true, false, reportProperties);
-            object obj = token.evalScalar(n, context, locale, reportProperties);
-            values[i] = obj;
+            values[i] = token.evalScalar(n, context, locale, reportProperties);
         }
         return values;
     }

@@ -42,12 +42,12 @@ namespace net.obteren.util.macro.tokens
 		[LineNumberTable(new byte[] { 90, 108, 104, 130, 108, 100, 101, 162 })]
 		public virtual object evalScalar(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
 		{
-			object obj = evalIn(topNode, nodeStack, locale, properties);
-			if (!(obj is object[]))
+			object value = evalIn(topNode, nodeStack, locale, properties);
+			if (!(value is object[]))
 			{
-				return obj;
+				return value;
 			}
-			object[] array = (object[])obj;
+			object[] array = (object[])value;
 			if (array.Length == 0)
 			{
 				TRAP.trap();
@@ -175,8 +175,7 @@ namespace net.obteren.util.macro.tokens
 
 		public virtual void setUseStringVal(bool useStringVal)
 		{
-			int num = useStringVal ? 1 : 0;
-			this.useStringVal = num != 0;
+			this.useStringVal = useStringVal;
 		}
 
 		[LineNumberTable(new byte[] { 29, 127, 6, 98 })]
@@ -217,17 +216,17 @@ namespace net.obteren.util.macro.tokens
 		})]
 		public virtual object[] evalArray(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
 		{
-			object obj = evalIn(topNode, nodeStack, locale, properties);
-			if (obj is object[])
+			object value = evalIn(topNode, nodeStack, locale, properties);
+			if (value is object[])
 			{
-				return (object[])obj;
+				return (object[])value;
 			}
-			if (obj == null)
+			if (value == null)
 			{
 				return null;
 			}
-			object[] array = (object[])java.lang.reflect.Array.newInstance(java.lang.Object.instancehelper_getClass(obj), 1);
-			array[0] = obj;
+			object[] array = (object[])java.lang.reflect.Array.newInstance(java.lang.Object.instancehelper_getClass(value), 1);
+			array[0] = value;
 			return array;
 		}
 
