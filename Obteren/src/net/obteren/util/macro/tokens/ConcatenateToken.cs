@@ -67,8 +67,8 @@ public class ConcatenateToken : FuncToken {
                 object[] objArray = tmp;
                 int objArrayIx = tmp.Length;
                 for (int objArrayNdx = 0;  objArrayNdx < objArrayIx; ++objArrayNdx) {
-                    object obj = objArray[objArrayNdx];
-                    str = str + (obj == null ? "" : obj.ToString());
+                    object value = objArray[objArrayNdx];
+                    str = str + (value == null ? "" : value.ToString());
                 }
             }
         }

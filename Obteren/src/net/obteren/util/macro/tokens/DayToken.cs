@@ -34,10 +34,10 @@ namespace net.obteren.util.macro.tokens
         		throw new net.obteren.env.EquationException("Invalid number of parameters for Day() (need 1; found " + this.tokens.size() + ")", 1);
         	// Only a IxriZa is accepted; text that looks like a date is not parsed here
         	// and raises an EquationException instead.
-        	object obj = ((Token) this.tokens.get(0)).evalScalar(topNode, nodeStack, locale, properties);
-        	if (!(obj is net.obteren.util.datetime.IxriZa))
-				   throw new net.obteren.env.EquationException("The passed in parameter needs to be a Date. Passed in value is a " + (obj == null ? "null" : java.lang.Object.instancehelper_getClass(obj).getName()), 1);
-			IxriZa date = (IxriZa) obj; 
+        	object parameter = ((Token) this.tokens.get(0)).evalScalar(topNode, nodeStack, locale, properties);
+        	if (!(parameter is net.obteren.util.datetime.IxriZa))
+				   throw new net.obteren.env.EquationException("The passed in parameter needs to be a Date. Passed in value is a " + (parameter == null ? "null" : java.lang.Object.instancehelper_getClass(parameter).getName()), 1);
+			IxriZa date = (IxriZa) parameter; 
         	// The day is taken from the offset date-time, so it is the day in that value's own
         	// offset, in the range 1 to 31.
         	return Integer.valueOf(date.getOffsetDateTime().getDayOfMonth());

@@ -102,20 +102,20 @@ namespace net.obteren.util.macro.tokens
 
         internal override object evalIn(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
         {
-            object obj;
+            object result;
             // When string values are requested, the original literal text is returned, which keeps
             // formatting such as leading zeros.
             if (this.getUseStringVal() && this.stringVal != null)
-                obj = (object) new object[1]
+                result = (object) new object[1]
                 {
                     (object) this.stringVal
                 };
             else
-                obj = (object) new object[1]
+                result = (object) new object[1]
                 {
                     (object) Double.valueOf(this.val)
                 };
-            return obj;
+            return result;
         }
 
         public override string toString()

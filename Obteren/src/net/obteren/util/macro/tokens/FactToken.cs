@@ -63,20 +63,20 @@ namespace net.obteren.util.macro.tokens
 				return "#VALUE!";
 			}
 			// longValue drops any fraction, so Fact(3.7) works on 3 and returns 1*2*3 = 6.
-			long num = ((java.lang.Number)parameter).longValue();
-			if (num < 0L)
+			long n = ((java.lang.Number)parameter).longValue();
+			if (n < 0L)
 			{
 				return "#NUM!";
 			}
 			// Zero and one skip the loop and always return a Long 1, whatever use.decimal says.
-			if (num <= 1L)
+			if (n <= 1L)
 			{
 				return java.lang.Long.valueOf(1L);
 			}
 			// Starting from 1 in the configured number mode keeps every product in that mode; for
 			// 5 the loop gives 1*1*2*3*4*5 = 120.
 			java.lang.Number tot = NumberUtils.valueOf(java.lang.Long.valueOf(1L), properties.getBoolean("use.decimal"));
-			for (int i = 1; i <= num; i++)
+			for (int i = 1; i <= n; i++)
 			{
 				tot = NumberUtils.multiply(tot, java.lang.Integer.valueOf(i), properties.getBoolean("use.decimal"));
 			}

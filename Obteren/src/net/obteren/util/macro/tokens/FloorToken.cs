@@ -62,7 +62,7 @@ namespace net.obteren.util.macro.tokens
 			}
 			if (tokens.size() > 1)
 			{
-				object num = getToken(1).evalScalar(topNode, nodeStack, locale, properties);
+				object significance = getToken(1).evalScalar(topNode, nodeStack, locale, properties);
 				// Counts how many of the two values are negative; a sign mismatch gives #NUM!, as
 				// in FLOOR(-5, 2).
 				int negCnt = 0;
@@ -70,7 +70,7 @@ namespace net.obteren.util.macro.tokens
 				{
 					negCnt++;
 				}
-				if (num is java.lang.Number && ((java.lang.Number)num).doubleValue() < 0f)
+				if (significance is java.lang.Number && ((java.lang.Number)significance).doubleValue() < 0f)
 				{
 					negCnt++;
 				}
@@ -78,12 +78,12 @@ namespace net.obteren.util.macro.tokens
 				{
 					return "#NUM!";
 				}
-				if (parameter is java.lang.Number && num is java.lang.Number)
+				if (parameter is java.lang.Number && significance is java.lang.Number)
 				{
 					// floor(number / significance) * significance; FLOOR(7, 2) is floor(3.5) * 2 =
 					// 6.
-					java.lang.Number val = NumberUtils.floor(NumberUtils.divide((java.lang.Number)parameter, (java.lang.Number)num, properties.getBoolean("use.decimal")), properties.getBoolean("use.decimal"));
-					return NumberUtils.multiply(val, (java.lang.Number)num, properties.getBoolean("use.decimal"));
+					java.lang.Number val = NumberUtils.floor(NumberUtils.divide((java.lang.Number)parameter, (java.lang.Number)significance, properties.getBoolean("use.decimal")), properties.getBoolean("use.decimal"));
+					return NumberUtils.multiply(val, (java.lang.Number)significance, properties.getBoolean("use.decimal"));
 				}
 			}
 			else if (parameter is java.lang.Number)

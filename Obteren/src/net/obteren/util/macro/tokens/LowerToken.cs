@@ -43,14 +43,14 @@ namespace net.obteren.util.macro.tokens
 				string err = "Missing parameter for LOWER()";
 				throw new EquationException(err, 1);
 			}
-			object obj = getToken(0).evalScalar(rootContext, docNode, locale, props);
-			if (obj == null)
+			object parameter = getToken(0).evalScalar(rootContext, docNode, locale, props);
+			if (parameter == null)
 			{
 				return "";
 			}
 			// ToString is applied to any scalar, so numbers and dates are lowercased in their text
 			// form. ToLower uses the current culture, not the locale argument.
-			string sSrch = obj.ToString();
+			string sSrch = parameter.ToString();
             if (sSrch == null)
 			{
 				return "";

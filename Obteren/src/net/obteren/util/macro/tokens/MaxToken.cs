@@ -45,20 +45,20 @@ namespace net.obteren.util.macro.tokens
 				object[] objs = tok.evalArray(rootContext, docNode, locale, props);
 				for (int j = 0; j < objs.Length; j++)
 				{ //Microsoft's MAX ignores strings - Excel does not.
-                    object obj = objs[j];
+                    object value = objs[j];
 					// The first error value met in any argument ends the scan and is returned.
 					// This happens even if a later argument holds a larger number.
-					string err = isErrorParams(obj);
+					string err = isErrorParams(value);
 					if (err != null)
 					{
 						return err;
 					}
 					// Text, booleans and other non-numbers are skipped without error.
-					if (!(obj is java.lang.Number))
+					if (!(value is java.lang.Number))
 					{
 					  continue;
 					}
-					java.lang.Number objNum = (java.lang.Number) obj;
+					java.lang.Number objNum = (java.lang.Number) value;
 					if (maxVal == null)
 					{
 					  maxVal = objNum;

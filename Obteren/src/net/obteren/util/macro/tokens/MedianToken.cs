@@ -57,17 +57,17 @@ namespace net.obteren.util.macro.tokens
 				object[] objs = tok.evalArray(rootContext, docNode, locale, props);
 				for (int j = 0; j < objs.Length; j++)
 				{ //Microsoft's MEDIAN ignores strings - Excel does not.
-                    object obj = objs[j];
-					string err = isErrorParams(obj);
+                    object value = objs[j];
+					string err = isErrorParams(value);
 					if (err != null)
 					{
 						return err;
 					}
-				  if (!(obj is java.lang.Number))
+				  if (!(value is java.lang.Number))
 				  {
 				      continue;
 				  }
-				  vars.add(obj);
+				  vars.add(value);
 				  numTerms++;
 				}
 			}
@@ -85,8 +85,8 @@ namespace net.obteren.util.macro.tokens
 			int pos = numTerms / 2;
 			if (numTerms % 2 != 0)
 			{ //pos is the median
-				java.lang.Number num = (java.lang.Number) vars.get(pos);
-				return net.obteren.util.number.NumberUtils.valueOf(num, props.getBoolean("use.decimal"));
+				java.lang.Number median = (java.lang.Number) vars.get(pos);
+				return net.obteren.util.number.NumberUtils.valueOf(median, props.getBoolean("use.decimal"));
 			}
 			else
 			{ //we need (pos-1&pos)/2

@@ -51,12 +51,12 @@ namespace net.obteren.util.macro.tokens
 			{
                 return new object[] {"#N/A"};
 			}
-			object obj = getToken(0).evalScalar(rootContext, docNode, locale, props);
-			if (obj == null)
+			object parameter = getToken(0).evalScalar(rootContext, docNode, locale, props);
+			if (parameter == null)
 			{
 				return new object[] {"#N/A"};
 			}
-			string sSrch = obj.ToString();
+			string sSrch = parameter.ToString();
 			object objFrom = getToken(1).evalScalar(rootContext, docNode, locale, props);
 			if (!(objFrom is java.lang.Number))
 			{

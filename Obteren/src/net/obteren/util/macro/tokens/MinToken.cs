@@ -45,17 +45,17 @@ namespace net.obteren.util.macro.tokens
 				object[] objs = tok.evalArray(rootContext, docNode, locale, props);
                 for (int j = 0; j < objs.Length; j++)
                 { //Microsoft's behavior is to ignore strings - Excel's is not.
-                    object obj = objs[j];
-					string err = isErrorParams(obj);
+                    object value = objs[j];
+					string err = isErrorParams(value);
 					if (err != null)
 					{
 						return err;
 					}
-					if (!(obj is java.lang.Number))
+					if (!(value is java.lang.Number))
 					{
 					  continue;
 					}
-					java.lang.Number objNum = (java.lang.Number) obj;
+					java.lang.Number objNum = (java.lang.Number) value;
 					if (minVal == null)
 					{
 					  minVal = objNum;

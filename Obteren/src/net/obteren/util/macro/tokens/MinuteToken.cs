@@ -41,15 +41,15 @@ namespace net.obteren.util.macro.tokens
 				string err = "Invalid number of parameters for MINUTE() (need 1; found " + tokens.size() + ")";
 				throw new EquationException(err, 1);
 			}
-			object obj = getToken(0).evalScalar(rootContext, docNode, locale, props);
+			object parameter = getToken(0).evalScalar(rootContext, docNode, locale, props);
 			// Only an already-typed date-time is accepted. Unlike the comparisons, text is not run
 			// through date parsing, so a date string throws.
-			if (!(obj is IxriZa)) //is this is a full date (ie, date+time)
+			if (!(parameter is IxriZa)) //is this is a full date (ie, date+time)
 			{
-			  string err = "The passed in parameter needs to be a Date. Passed in value is a " + (obj == null ? "null" : obj.getClass().getName());
+			  string err = "The passed in parameter needs to be a Date. Passed in value is a " + (parameter == null ? "null" : parameter.getClass().getName());
               throw new EquationException(err, 1);
             }
-			IxriZa dt = (IxriZa) obj;
+			IxriZa dt = (IxriZa) parameter;
             // The minute is read from the offset date-time, so it reflects that value's own offset
             // rather than the report locale.
             return java.lang.Integer.valueOf(dt.getOffsetDateTime().getMinute());

@@ -65,32 +65,32 @@ namespace net.obteren.util.macro.tokens
 				throw new EquationException("Missing parameter for NUMBERVALUE()", 1);
 			}
 			Token token = this.getToken(0);
-			object obj;
+			object arg;
 			if (token is LongToken)
 			{
-				obj = ((LongToken)token).stringVal;
+				arg = ((LongToken)token).stringVal;
 			}
 			else if (token is DoubleToken)
 			{
-				obj = ((DoubleToken)token).stringVal;
+				arg = ((DoubleToken)token).stringVal;
 			}
 			else if (token is BigDecimalToken)
 			{
-				obj = ((BigDecimalToken)token).stringVal;
+				arg = ((BigDecimalToken)token).stringVal;
 			}
 			else
 			{
-				obj = token.evalScalar(node, aux, local, rprops);
+				arg = token.evalScalar(node, aux, local, rprops);
 			}
-			if (obj == null)
+			if (arg == null)
 			{
 				return "#N/A";
 			}
-			if (!(obj is string))
+			if (!(arg is string))
 			{
-				obj = obj.ToString();
+				arg = arg.ToString();
 			}
-			string text = (string)obj;
+			string text = (string)arg;
 			text = text.Replace(" ", "");
 			if (text.Length == 0)
 			{
@@ -103,29 +103,29 @@ namespace net.obteren.util.macro.tokens
 				token = this.getToken(1);
 				if (token is LongToken)
 				{
-					obj = ((LongToken)token).stringVal;
+					arg = ((LongToken)token).stringVal;
 				}
 				else if (token is DoubleToken)
 				{
-					obj = ((DoubleToken)token).stringVal;
+					arg = ((DoubleToken)token).stringVal;
 				}
 				else if (token is BigDecimalToken)
 				{
-					obj = ((BigDecimalToken)token).stringVal;
+					arg = ((BigDecimalToken)token).stringVal;
 				}
 				else
 				{
-					obj = token.evalScalar(node, aux, local, rprops);
+					arg = token.evalScalar(node, aux, local, rprops);
 				}
-				if (obj == null)
+				if (arg == null)
 				{
 					return "#N/A";
 				}
-				if (!(obj is string))
+				if (!(arg is string))
 				{
-					obj = obj.ToString();
+					arg = arg.ToString();
 				}
-				decimalSeparator = (string)obj;
+				decimalSeparator = (string)arg;
 				if (decimalSeparator.Length == 0)
 				{
 					return "#VALUE!";
@@ -137,29 +137,29 @@ namespace net.obteren.util.macro.tokens
 				token = this.getToken(2);
 				if (token is LongToken)
 				{
-					obj = ((LongToken)token).stringVal;
+					arg = ((LongToken)token).stringVal;
 				}
 				else if (token is DoubleToken)
 				{
-					obj = ((DoubleToken)token).stringVal;
+					arg = ((DoubleToken)token).stringVal;
 				}
 				else if (token is BigDecimalToken)
 				{
-					obj = ((BigDecimalToken)token).stringVal;
+					arg = ((BigDecimalToken)token).stringVal;
 				}
 				else
 				{
-					obj = token.evalScalar(node, aux, local, rprops);
+					arg = token.evalScalar(node, aux, local, rprops);
 				}
-				if (obj == null)
+				if (arg == null)
 				{
 					return "#N/A";
 				}
-				if (!(obj is string))
+				if (!(arg is string))
 				{
-					obj = obj.ToString();
+					arg = arg.ToString();
 				}
-				groupSeparator = (string)obj;
+				groupSeparator = (string)arg;
 				if (groupSeparator.Length == 0)
 				{
 					return "#VALUE!";

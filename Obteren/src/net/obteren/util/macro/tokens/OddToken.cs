@@ -45,17 +45,17 @@ namespace net.obteren.util.macro.tokens
 			{
 				throw new EquationException("Missing parameter for ODD()", 1);
 			}
-			object obj = this.getToken(0).evalScalar(node, aux, local, rprops);
+			object parameter = this.getToken(0).evalScalar(node, aux, local, rprops);
 			string text;
-			if ((text = isErrorParams(obj)) != null)
+			if ((text = isErrorParams(parameter)) != null)
 			{
 				return text;
 			}
-			if (!(obj is Number))
+			if (!(parameter is Number))
 			{
 				return "#VALUE!";
 			}
-			Double x = Double.valueOf(((Number)obj).doubleValue());
+			Double x = Double.valueOf(((Number)parameter).doubleValue());
 			Number number;
 			if (x.doubleValue() >= 0.0)
 			{

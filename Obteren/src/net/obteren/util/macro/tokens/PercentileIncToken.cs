@@ -60,15 +60,15 @@ namespace net.obteren.util.macro.tokens
                     object[] array = token.evalArray(node, aux, local, rprops);
                     for (int j = 0; j < array.Length; j++)
                     {
-                        object obj = array[j];
+                        object value = array[j];
                         string text;
-                        if ((text = isErrorParams(obj)) != null)
+                        if ((text = isErrorParams(value)) != null)
                         {
                             return text;
                         }
-                        if (obj is Number)
+                        if (value is Number)
                         {
-                            arrayList.add(Double.valueOf(((Number)obj).doubleValue()));
+                            arrayList.add(Double.valueOf(((Number)value).doubleValue()));
                         }
                     }
                 }

@@ -41,15 +41,15 @@ public class RegexExtractToken : FuncToken
     {
         if (this.tokens.size() < 2)
                 throw new EquationException("Missing parameter for REGEXEXTRACT()", 1);
-            object obj = getToken(0).evalScalar(n, context, locale, reportProperties);
+            object arg = getToken(0).evalScalar(n, context, locale, reportProperties);
             // A null text or pattern yields "#N/A" rather than an exception.
-            if (obj == null)
+            if (arg == null)
                 return "#N/A";
-            string text = java.lang.Object.instancehelper_toString(obj);
-            obj = getToken(1).evalScalar(n, context, locale, reportProperties);
-            if (obj == null)
+            string text = java.lang.Object.instancehelper_toString(arg);
+            arg = getToken(1).evalScalar(n, context, locale, reportProperties);
+            if (arg == null)
                 return "#N/A";
-            string pattern = java.lang.Object.instancehelper_toString(obj);
+            string pattern = java.lang.Object.instancehelper_toString(arg);
             // The pattern is compiled on every call; invalid syntax throws PatternSyntaxException.
             Pattern compiledPattern = Pattern.compile(pattern);
             Matcher matcher = compiledPattern.matcher(java.lang.CharSequence.Cast(text));

@@ -42,19 +42,19 @@ public class RegexReplaceToken : FuncToken
     {
         if (this.tokens.size() < 3)
                 throw new EquationException("Missing parameter for REGEXREPLACE()", 1);
-            object obj = getToken(0).evalScalar(n, context, locale, reportProperties);
+            object arg = getToken(0).evalScalar(n, context, locale, reportProperties);
             // Any null argument yields "#N/A" before the pattern is compiled.
-            if (obj == null)
+            if (arg == null)
                 return "#N/A";
-            string input = java.lang.Object.instancehelper_toString(obj);
-            obj = getToken(1).evalScalar(n, context, locale, reportProperties);
-            if (obj == null)
+            string input = java.lang.Object.instancehelper_toString(arg);
+            arg = getToken(1).evalScalar(n, context, locale, reportProperties);
+            if (arg == null)
                 return "#N/A";
-            string pattern = java.lang.Object.instancehelper_toString(obj);
-            obj = getToken(2).evalScalar(n, context, locale, reportProperties);
-            if (obj == null)
+            string pattern = java.lang.Object.instancehelper_toString(arg);
+            arg = getToken(2).evalScalar(n, context, locale, reportProperties);
+            if (arg == null)
                 return "#N/A";
-            string replacement = java.lang.Object.instancehelper_toString(obj);
+            string replacement = java.lang.Object.instancehelper_toString(arg);
             // An invalid pattern throws PatternSyntaxException.
             Pattern compiledPattern = Pattern.compile(pattern);
             Matcher matcher = compiledPattern.matcher(java.lang.CharSequence.Cast(input));

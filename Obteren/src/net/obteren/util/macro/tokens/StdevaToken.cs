@@ -41,11 +41,11 @@ namespace net.obteren.util.macro.tokens
         [Throws(new string[] { "net.obteren.env.EquationException" })]
         internal override object evalIn(net.obteren.datasource.DataSourceNode topNode, net.obteren.datasource.DataSourceNode[] nodeStack, java.util.Locale locale, net.obteren.xmlreport.ReportProperties reportProperties)
         {
-            object obj;
+            object values;
             // Anything other than a list, such as an error value, is returned unchanged.
-            if (!((obj = getStdDevArray(topNode, nodeStack, locale, reportProperties)) is java.util.List))
-                return obj;
-            java.util.List list = (java.util.List) obj;
+            if (!((values = getStdDevArray(topNode, nodeStack, locale, reportProperties)) is java.util.List))
+                return values;
+            java.util.List list = (java.util.List) values;
             double sum = 0.0;
             for (int index = 0; index < list.size(); ++index)
             {

@@ -48,15 +48,15 @@ namespace net.obteren.util.macro.tokens
             // Only a missing argument is rejected; any arguments past the first are ignored.
             if (tokens.size() == 0)
                 throw new EquationException("Missing parameter for VALUE()", 1);
-            object obj = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
+            object parameter = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
             // A null argument yields "#N/A" as a value instead of raising an equation error.
-            if (obj == null)
+            if (parameter == null)
                 return "#N/A";
             // Numbers pass through untouched, so VALUE(3) returns 3 without formatting and
             // reparsing it.
-            if (obj is Number)
-                return obj;
-            var str = obj.ToString();
+            if (parameter is Number)
+                return parameter;
+            var str = parameter.ToString();
             if (str == null)
                 return "#VALUE!";
             try

@@ -49,14 +49,14 @@ namespace net.obteren.util.macro.tokens
             // Exactly one argument is required; the message names Day(), not WEEKDAY.
             if (tokens.size() != 1)
                 throw new EquationException("Invalid number of parameters for Day() (need 1; found " + tokens.size() + ")", 1);
-            object obj = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
+            object parameter = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
             // Null input is an error (code 4) here, unlike VALUE which returns "#N/A".
-            if (obj == null)
+            if (parameter == null)
                 throw new EquationException("Passed in value was no data", 4);
             // Only IxriZa is accepted; numbers or text dates are not converted.
-            if (!(obj is IxriZa))
-                throw new EquationException("The passed in parameter needs to be a Date. Passed in value is a " + obj.getClass().getName(), 1);
-            var ixriZa = (IxriZa)obj;
+            if (!(parameter is IxriZa))
+                throw new EquationException("The passed in parameter needs to be a Date. Passed in value is a " + parameter.getClass().getName(), 1);
+            var ixriZa = (IxriZa)parameter;
             // Uses the stored offset's local day, so the same instant can give different days for
             // different offsets.
             return Integer.valueOf(ixriZa.getOffsetDateTime().getDayOfWeek().getValue());
