@@ -198,10 +198,10 @@ namespace net.obteren.util.xml
 		})]
 		public virtual TinyElement toTiny()
 		{
-			string text = this.toString();
-			int num = java.lang.String.instancehelper_indexOf(text, ">");
-			text = new StringBuilder().append(java.lang.String.instancehelper_substring(text, 0, num)).append(" ").append(XmlElement.namespaces).append(java.lang.String.instancehelper_substring(text, num)).toString();
-			TinyDocument tinyDocument = TinyDocument.loadFromUtf8String(text);
+			string xml = this.toString();
+			int tagEnd = java.lang.String.instancehelper_indexOf(xml, ">");
+			xml = new StringBuilder().append(java.lang.String.instancehelper_substring(xml, 0, tagEnd)).append(" ").append(XmlElement.namespaces).append(java.lang.String.instancehelper_substring(xml, tagEnd)).toString();
+			TinyDocument tinyDocument = TinyDocument.loadFromUtf8String(xml);
 			return tinyDocument.getRootElement();
 		}
 
@@ -256,7 +256,6 @@ namespace net.obteren.util.xml
 		})]
 		private XmlElement(XmlElement src, bool deep)
 		{
-			int num = deep ? 1 : 0;
 			this.tagName = src.tagName;
 			this.text = src.text;
 			if (src.children != null)
@@ -266,7 +265,7 @@ namespace net.obteren.util.xml
 				while (iterator.hasNext())
 				{
 					XmlElement child = (XmlElement)iterator.next();
-					this.children.add(new XmlElement(child, num != 0));
+					this.children.add(new XmlElement(child, deep));
 				}
 			}
 			else
