@@ -67,28 +67,24 @@ namespace net.obteren.util.macro.tokens
 			}
 			else
 			{
-				ArrayList arrayList2 = tokens;
-				result = (arrayList2.size() == 0);
+				result = (tokens.size() == 0);
 			}
 			if (arrayList == null || result)
 			{
 				return 0;
 			}
-			ArrayList arrayList3 = tokens;
-			return arrayList3.size();
+			return tokens.size();
 		}
 
 		[LineNumberTable(new byte[] { 159, 172, 110, 98 })]
 		public virtual Token getToken(int index)
 		{
 			ArrayList arrayList = tokens;
-			ArrayList arrayList2 = tokens;
 			if (arrayList.size() <= index)
 			{
 				return null;
 			}
-			ArrayList arrayList3 = tokens;
-			return (Token)arrayList3.get(index);
+			return (Token)tokens.get(index);
 		}
 
 		[LineNumberTable(new byte[] { 160, 84, 99, 103, 141 })]
@@ -116,7 +112,6 @@ namespace net.obteren.util.macro.tokens
 		public virtual void setToken(int index, Token tok)
 		{
 			ArrayList arrayList = tokens;
-			ArrayList arrayList2 = tokens;
 			if (arrayList.size() <= index)
 			{
 				arrayList.add(index, tok);
