@@ -68,18 +68,18 @@ namespace net.obteren.util.AccessProviders.protocols
                 {
                     log.error("An error occured trying to retrieve the drive", baseException);
                 }
-                catch (java.io.IOException baseException2)
+                catch (java.io.IOException baseException)
                 {
-                    log.error("An error occured trying to retrieve the drive", baseException2);
+                    log.error("An error occured trying to retrieve the drive", baseException);
                 }
-                catch (java.lang.Exception baseException3)
+                catch (java.lang.Exception baseException)
                 {
-                    log.error("An error occured trying to retrieve the drive", baseException3);
+                    log.error("An error occured trying to retrieve the drive", baseException);
                 }
             }
-            catch (java.net.URISyntaxException baseException4)
+            catch (java.net.URISyntaxException baseException)
             {
-                log.error("An error occured trying to retrieve the drive", baseException4);
+                log.error("An error occured trying to retrieve the drive", baseException);
             }
             return null;
         }

@@ -42,8 +42,7 @@ namespace net.obteren.util.AccessProviders.protocols
 								// Only the last segment is matched against the listing, e.g.
 								// "a/b/c.txt" becomes "c.txt".
 								@name = @name.Substring(@name.LastIndexOf('/') + 1);
-								String result2 = parseResponseForFileID(@name, EntityUtils.toString(closeableHttpResponse.getEntity()));
-								return result2;
+								return parseResponseForFileID(@name, EntityUtils.toString(closeableHttpResponse.getEntity()));
 							}
 						}
 						finally
@@ -67,13 +66,13 @@ namespace net.obteren.util.AccessProviders.protocols
 				{
 					log.error(new StringBuilder().append("An error occured trying to retrieve the file: ").append(@name).toString(), e);
 				}
-				catch (IOException e2)
+				catch (IOException e)
 				{
-					log.error(new StringBuilder().append("An error occured trying to retrieve the file: ").append(@name).toString(), e2);
+					log.error(new StringBuilder().append("An error occured trying to retrieve the file: ").append(@name).toString(), e);
 				}
-				catch (java.lang.Exception e3)
+				catch (java.lang.Exception e)
 				{
-					log.error(new StringBuilder().append("An error occured trying to retrieve the file: ").append(@name).toString(), e3);
+					log.error(new StringBuilder().append("An error occured trying to retrieve the file: ").append(@name).toString(), e);
 				}
 			}
 			catch (URISyntaxException ex)
