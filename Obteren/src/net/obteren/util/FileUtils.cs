@@ -374,8 +374,8 @@ namespace net.obteren.util
 						// against the full path and not only the host.
 						filename = FileUtils.urlCombine(uRL.getPath(), filename);
 					}
-					java.net.URL uRL2 = new java.net.URL(new java.net.URL(path), filename);
-					return uRL2.toExternalForm();
+					java.net.URL resolved = new java.net.URL(new java.net.URL(path), filename);
+					return resolved.toExternalForm();
 				}
 				catch (java.net.MalformedURLException)
 				{
@@ -454,9 +454,9 @@ namespace net.obteren.util
 			}
 			try
 			{
-				java.nio.file.Path path = java.nio.file.Paths.get(root, new string[0]);
-				java.nio.file.Path path2 = java.nio.file.Paths.get(filename, new string[0]);
-				return path.relativize(path2).toString();
+				java.nio.file.Path rootPath = java.nio.file.Paths.get(root, new string[0]);
+				java.nio.file.Path filePath = java.nio.file.Paths.get(filename, new string[0]);
+				return rootPath.relativize(filePath).toString();
 			}
 			catch (global::System.Exception ex)
 			{

@@ -95,7 +95,7 @@ namespace net.obteren.util
                     }
                 }
                 // hack to fat finger the world
-                java.util.Locale locale2 = (!StringUtils.isNullOrEmpty(inPattern) ? locale : null);
+                java.util.Locale parseLocale = (!StringUtils.isNullOrEmpty(inPattern) ? locale : null);
                 // NOTE that if locale is null, we don't even try to parse A LOT - this because you can have a number 1234 and that parses as a 
                 // date using the default US locale (ymd), resulting in the exception "Could not parsei the data "1234" to a date with the pattern yyyyMMddHHmmss. Locale: English (United States)"
                 // We don't need the pattern as this actually has NO effect whatsoever on the final resulting date for some reason.
@@ -103,20 +103,19 @@ namespace net.obteren.util
                 {
                     // NUMBER, CURRENCY and PERCENT all go to the same number parser; the type name
                     // itself does not change how it parses.
-                    return net.obteren.util.number.NumberFormatter.parse(nodeText, inPattern, locale2);
+                    return net.obteren.util.number.NumberFormatter.parse(nodeText, inPattern, parseLocale);
                 }
                 if (((java.lang.String.instancehelper_equals(textType, "DATE") || java.lang.String.instancehelper_equals(textType, "TIME")) || java.lang.String.instancehelper_equals(textType, "BOTH")))
                 {
                     try
                     {
-                        return net.obteren.util.datetime.DateFormatter.parse(nodeText, inPattern, locale2);
+                        return net.obteren.util.datetime.DateFormatter.parse(nodeText, inPattern, parseLocale);
                     }
                     catch (System.Exception e)
                     {
                         // Only Java exceptions fall back to the older styles; any other exception
                         // is rethrown unchanged.
-                        java.lang.Exception e2 = ByteCodeHelper.MapException<java.lang.Exception>(e, ByteCodeHelper.MapFlags.Unused);
-                        if ((e2 == null))
+                        if ((ByteCodeHelper.MapException<java.lang.Exception>(e, ByteCodeHelper.MapFlags.Unused) == null))
                         {
                             throw;
                         }

@@ -97,10 +97,10 @@ namespace net.obteren.util.datetime
 					return new IxriZa(new Date(number.longValue()));
 				}
 			}
-			IxriZa ixriZa2 = IxriZa.tryParse(strDate);
-			if (ixriZa2 != null)
+			IxriZa parsed = IxriZa.tryParse(strDate);
+			if (parsed != null)
 			{
-				return ixriZa2;
+				return parsed;
 			}
 			return null;
 		}

@@ -119,8 +119,8 @@ namespace net.obteren.util.datetime
 			}
 			catch (System.Exception ex)
 			{
-				string message2 = "Cannot parse string " + text;
-				throw new IllegalArgumentException(message2, ex);
+				string message = "Cannot parse string " + text;
+				throw new IllegalArgumentException(message, ex);
 			}
 		}
 

@@ -282,14 +282,14 @@ namespace net.obteren.util.datetime
 			}
 			else if (date is global::java.sql.Date)
 			{
-				global::java.sql.Date date2 = (global::java.sql.Date)date;
-				LocalDate localDate = date2.toLocalDate();
+				global::java.sql.Date sqlDate = (global::java.sql.Date)date;
+				LocalDate localDate = sqlDate.toLocalDate();
 				odt = localDate.atStartOfDay().atOffset(ZoneOffset.UTC);
 			}
 			else
 			{
-				LocalDateTime localDateTime2 = Instant.ofEpochMilli(date.getTime()).atZone(ZoneId.systemDefault()).toLocalDateTime();
-				odt = localDateTime2.atOffset(ZoneOffset.UTC);
+				LocalDateTime localDateTime = Instant.ofEpochMilli(date.getTime()).atZone(ZoneId.systemDefault()).toLocalDateTime();
+				odt = localDateTime.atOffset(ZoneOffset.UTC);
 			}
 			checkDateTimeFormat();
 		}
