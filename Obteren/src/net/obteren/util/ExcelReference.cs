@@ -285,12 +285,12 @@ namespace net.obteren.util
 				{
 					return false;
 				}
-				Cell cell2 = (Cell)o;
-				if (!X.equals(cell2.X))
+				Cell other = (Cell)o;
+				if (!X.equals(other.X))
 				{
 					return false;
 				}
-				if (!Y.equals(cell2.Y))
+				if (!Y.equals(other.Y))
 				{
 					return false;
 				}
@@ -358,12 +358,12 @@ namespace net.obteren.util
 				{
 					return false;
 				}
-				Dimension dimension2 = (Dimension)o;
-				if (dimen != dimension2.dimen)
+				Dimension other = (Dimension)o;
+				if (dimen != other.dimen)
 				{
 					return false;
 				}
-				if (absolute != dimension2.absolute)
+				if (absolute != other.absolute)
 				{
 					return false;
 				}
@@ -442,12 +442,12 @@ namespace net.obteren.util
 				{
 					return false;
 				}
-				Range range2 = (Range)o;
-				if (!end.equals(range2.end))
+				Range other = (Range)o;
+				if (!end.equals(other.end))
 				{
 					return false;
 				}
-				if (!start.equals(range2.start))
+				if (!start.equals(other.start))
 				{
 					return false;
 				}

@@ -124,15 +124,15 @@ namespace net.obteren.util.xml
 								}
 								else
 								{
-									ListIterator listIterator = this.children.listIterator();
-									ListIterator listIterator2 = xmlElement.children.listIterator();
-									XmlElement other;
-									XmlElement currentElement;
-									while (listIterator.hasNext() && listIterator2.hasNext())
+									ListIterator ownChildren = this.children.listIterator();
+									ListIterator otherChildren = xmlElement.children.listIterator();
+									XmlElement ownChild;
+									XmlElement otherChild;
+									while (ownChildren.hasNext() && otherChildren.hasNext())
 									{
-										other = (XmlElement)listIterator.next();
-										currentElement = (XmlElement)listIterator2.next();
-										if (!other.equals(currentElement))
+										ownChild = (XmlElement)ownChildren.next();
+										otherChild = (XmlElement)otherChildren.next();
+										if (!ownChild.equals(otherChild))
 										{
 											return false;
 										}
@@ -327,8 +327,8 @@ namespace net.obteren.util.xml
 			iterator = rootElem.children().iterator();
 			while (iterator.hasNext())
 			{
-				TinyElement rootElem2 = (TinyElement)iterator.next();
-				xmlElement.addChild(XmlElement.FromTinyElem(rootElem2));
+				TinyElement childElem = (TinyElement)iterator.next();
+				xmlElement.addChild(XmlElement.FromTinyElem(childElem));
 			}
 			return xmlElement;
 		}
