@@ -69,16 +69,16 @@ namespace net.obteren.util.number
 			{
 				// With double comparison any NaN falls through to 1, so NaN sorts after every
 				// value and compares greater than itself.
-				double value3 = num1.doubleValue();
-				double value4 = num2.doubleValue();
-				int result2;
-				if (value3 < value4)
-					result2 = -1;
-				else if (value3 == value4)
-					result2 = 0;
+				double value1 = num1.doubleValue();
+				double value2 = num2.doubleValue();
+				int result;
+				if (value1 < value2)
+					result = -1;
+				else if (value1 == value2)
+					result = 0;
 				else
-					result2 = 1;
-				return result2;
+					result = 1;
+				return result;
 			}
 			// compareTo ignores scale, so 2.0 and 2.00 compare as equal.
 			return ((global::java.math.BigDecimal)num1).compareTo((global::java.math.BigDecimal)num2);
