@@ -70,13 +70,13 @@ namespace net.obteren.util.macro.tokens
             // one-element Object array.
             if (val is string)
             {
-                byte[] ret2 = org.apache.commons.codec.binary.Base64.decodeBase64((String)val);
-                return new Object[] { ret2 };
+                byte[] decoded = org.apache.commons.codec.binary.Base64.decodeBase64((String)val);
+                return new Object[] { decoded };
             }
             else if (val is byte[])
             {
-                byte[] ret2 = org.apache.commons.codec.binary.Base64.decodeBase64((byte[])val);
-                return new Object[] { ret2 };
+                byte[] decoded = org.apache.commons.codec.binary.Base64.decodeBase64((byte[])val);
+                return new Object[] { decoded };
             }
             else if (val is java.io.InputStream)
             {
@@ -85,9 +85,9 @@ namespace net.obteren.util.macro.tokens
                     TRAP.trap();
                     // A stream is read fully into memory before decoding; a read failure becomes
                     // an EquationException with code 4.
-                    byte[] val2 = org.apache.commons.io.IOUtils.toByteArray((java.io.InputStream)val);
-                    byte[] ret2 = org.apache.commons.codec.binary.Base64.decodeBase64(val2);
-                    return new Object[] { ret2 };
+                    byte[] bytes = org.apache.commons.io.IOUtils.toByteArray((java.io.InputStream)val);
+                    byte[] decoded = org.apache.commons.codec.binary.Base64.decodeBase64(bytes);
+                    return new Object[] { decoded };
                 }
                 catch (java.io.IOException ioe)
                 {

@@ -94,13 +94,13 @@ namespace net.obteren.util.macro.tokens
                 if (min_length < 0)
                     return "#NUM!";
 
-                string ret2 = java.lang.Long.toString(num, (int)radix);
+                string digits = java.lang.Long.toString(num, (int)radix);
                 // Left-pads with zeros to the minimum length, e.g. 5 in radix 2 with length 6
                 // gives "000101"; longer results are never truncated.
-                min_length -= ret2.Length;
+                min_length -= digits.Length;
                 while (min_length-- > 0)
-                    ret2 = "0" + ret2;
-                return ret2;
+                    digits = "0" + digits;
+                return digits;
             }
             else
                 return "#VALUE!";

@@ -59,11 +59,11 @@ public class CustomToken : FuncToken {
                 // For a scalar parameter, an empty array becomes null and a one-element array its
                 // element; longer arrays are rejected.
                 if (parm is object[]) {
-                    object[] o2 = (object[]) parm;
-                    if (o2.Length == 0)
+                    object[] values = (object[]) parm;
+                    if (values.Length == 0)
                         parm = null;
-                    else if (o2.Length == 1)
-                        parm = o2[0];
+                    else if (values.Length == 1)
+                        parm = values[0];
                     else
                         throw new EquationException("Custom function " + method.getName() + " returned an array, expected a scalar");
                 }

@@ -60,7 +60,7 @@ namespace net.obteren.util.macro.tokens
 				}
 				values.add(i, val);
 			}
-			string key2 = values.get(0).ToString();
+			string key = values.get(0).ToString();
 			// The result stays 0 when there is no macro state, no event handler, or no data under
 			// the key.
 			java.lang.Number value = java.lang.Integer.valueOf(0);
@@ -69,7 +69,7 @@ namespace net.obteren.util.macro.tokens
 				ObterenEventHandler eventHandler = macroState.getEventHandler();
 				if (eventHandler != null)
 				{
-					object data = eventHandler.getData(key2);
+					object data = eventHandler.getData(key);
 					if (data != null)
 					{
 						// Whatever the handler stores under the key must be a Number, or this cast

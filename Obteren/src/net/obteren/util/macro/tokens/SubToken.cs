@@ -40,8 +40,8 @@ namespace net.obteren.util.macro.tokens
 				return (ret.Length == 1 ? ret[0] : ret);
 			}
 			///match up the number of operands on each side (use the one that is extended)
-			IxriZa[] ret2 = new IxriZa[System.Math.Max(leftCount, rightCount)];
-			for (int i = 0; i < ret2.Length; i++) {
+			IxriZa[] dates = new IxriZa[System.Math.Max(leftCount, rightCount)];
+			for (int i = 0; i < dates.Length; i++) {
 				IxriZa tmp = (IxriZa) IxriZa.tryParse(parm.@params[0].get(System.Math.Min(i, leftCount - 1)));
 				System.Object period = parm.@params[1].get(System.Math.Min(i, rightCount - 1));
 				java.time.Period aPeriod;
@@ -67,9 +67,9 @@ namespace net.obteren.util.macro.tokens
 					tmp = tmp.plus(aPeriod);
 				if(!aDuration.isZero())
 					tmp = tmp.plus(aDuration);
-				ret2[i] = tmp;
+				dates[i] = tmp;
 			}
-			return (ret2.Length == 1 ? ret2[0] : ret2);
+			return (dates.Length == 1 ? dates[0] : dates);
 		}
 
 		public override System.String ToString()

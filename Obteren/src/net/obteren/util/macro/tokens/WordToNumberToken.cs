@@ -167,8 +167,8 @@ namespace net.obteren.util.macro.tokens
 					return number;
 				}
 				// English only: "negative five" is tried again as "minus five".
-				global::System.String input2 = WordToNumberToken.negativeAlias(input, locale);
-				return (input2 != null) ? WordToNumberToken.tryFullParse(ruleBasedNumberFormat, input2) : null;
+				global::System.String alias = WordToNumberToken.negativeAlias(input, locale);
+				return (alias != null) ? WordToNumberToken.tryFullParse(ruleBasedNumberFormat, alias) : null;
 			}
 			catch (global::System.Exception ex)
 			{
