@@ -161,16 +161,16 @@ namespace net.obteren.util.image
             global::net.obteren.format.drawingml.Drawing.PresetGeometry.PresetShape presetShape = shape.getPresetShape();
             global::net.obteren.format.drawingml.Drawing.Transform2D.Offset offset = shape.getOffset();
             global::net.obteren.format.drawingml.Drawing.Transform2D.Extents extent = shape.getExtents();
-            float single = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getX(), imgDPI);
-            float single1 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getY(), imgDPI);
-            float single2 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCx(), imgDPI);
-            float single3 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCy(), imgDPI);
+            float x = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getX(), imgDPI);
+            float y = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getY(), imgDPI);
+            float width = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCx(), imgDPI);
+            float height = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCy(), imgDPI);
             global::java.awt.geom.RectangularShape rectangle2D = null;
             if (presetShape is global::net.obteren.format.drawingml.Drawing.PresetGeometry.RectangleShape) {
-                rectangle2D = new global::java.awt.geom.Rectangle2D.Float(single, single1, single2, single3);
+                rectangle2D = new global::java.awt.geom.Rectangle2D.Float(x, y, width, height);
             }
             else if (presetShape is global::net.obteren.format.drawingml.Drawing.PresetGeometry.EllipseShape) {
-                rectangle2D = new global::java.awt.geom.Ellipse2D.Float(single, single1, single2, single3);
+                rectangle2D = new global::java.awt.geom.Ellipse2D.Float(x, y, width, height);
             }
             else {
                 ImageGraphics.drawDummyShape(shape, graphic2D, imgDPI);
@@ -188,8 +188,8 @@ namespace net.obteren.util.image
                 else if (outline != null) {
                     // The outline width is in EMU and is converted with the image DPI, the same as
                     // the geometry.
-                    float single4 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(outline.getLineWidth(), imgDPI);
-                    global::java.awt.BasicStroke basicStroke = new global::java.awt.BasicStroke(single4);
+                    float lineWidth = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(outline.getLineWidth(), imgDPI);
+                    global::java.awt.BasicStroke basicStroke = new global::java.awt.BasicStroke(lineWidth);
                     graphic2D.setStroke(basicStroke);
                     fill = outline.getFill();
                     // A null outline fill leaves the colour at the black set above.
@@ -209,18 +209,18 @@ namespace net.obteren.util.image
             global::net.obteren.format.drawingml.Drawing.Transform2D.Extents extent = shape.getExtents();
             // Shapes with no position or size are skipped without drawing anything.
             if (offset != null && extent != null) {
-                float single = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getX(), imgDPI);
-                float single1 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getY(), imgDPI);
-                float single2 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCx(), imgDPI);
-                float single3 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCy(), imgDPI);
-                global::java.awt.geom.Rectangle2D.Float single4 = new global::java.awt.geom.Rectangle2D.Float(single, single1, single2, single3);
+                float x = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getX(), imgDPI);
+                float y = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getY(), imgDPI);
+                float width = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCx(), imgDPI);
+                float height = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(extent.getCy(), imgDPI);
+                global::java.awt.geom.Rectangle2D.Float rect = new global::java.awt.geom.Rectangle2D.Float(x, y, width, height);
                 float[] singleArray = new float[] { 5, 5 };
                 // This is a 1-unit stroke with butt caps, miter joins and a 5-on, 5-off dash. It
                 // is not reset afterwards, so later draws inherit it.
                 global::java.awt.BasicStroke basicStroke = new global::java.awt.BasicStroke(1, 0, 0, 10, singleArray, 0);
                 graphic2D.setStroke(basicStroke);
                 graphic2D.setColor(global::java.awt.Color.gray);
-                graphic2D.draw(single4);
+                graphic2D.draw(rect);
             }
         }
 
@@ -244,8 +244,8 @@ namespace net.obteren.util.image
                 offset = transform2D.getOffset();
             else
                 offset = shape.getOffset();
-            float single = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getX(), imgDPI);
-            float single1 = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getY(), imgDPI);
+            float left = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getX(), imgDPI);
+            float top = global::net.obteren.format.drawingml.DrawingMLGraphics.emuToPx(offset.getY(), imgDPI);
             int maxSize = 0;
             for (int i = 0; i < arrayLists.size(); i++) {
                 global::java.util.ArrayList arrayLists1 = (global::java.util.ArrayList)arrayLists.get(i);
@@ -265,12 +265,12 @@ namespace net.obteren.util.image
             graphic2D.setColor(global::java.awt.Color.black);
             for (int k = 0; k < arrayLists.size(); k++) {
                 global::java.util.ArrayList arrayLists2 = (global::java.util.ArrayList)arrayLists.get(k);
-                float single2 = 3f;
-                float single3 = (float)((double)single + (double)single2);
+                float gap = 3f;
+                float penX = (float)((double)left + (double)gap);
                 // Baselines are evenly spaced by the largest font size. For example, with a top of
                 // 10 and a maximum size of 12, paragraph k = 0 sits at 22 and k = 1 at 34,
                 // whatever the smaller runs in it are.
-                float single4 = (float)((double)single1 + maxSize * (double)(k + 1));
+                float baseline = (float)((double)top + maxSize * (double)(k + 1));
                 for (int l = 0; l < arrayLists2.size(); l++) {
                     global::net.obteren.format.drawingml.Drawing.TextRun textRun1 = (global::net.obteren.format.drawingml.Drawing.TextRun)arrayLists2.get(l);
                     int size2 = textRun1.getSize() / 100;
@@ -281,11 +281,11 @@ namespace net.obteren.util.image
                     global::java.awt.Font font1 = graphic2D.getFont();
                     global::java.awt.font.TextLayout textLayout = new global::java.awt.font.TextLayout(text, font1, fontRenderContext);
                     global::java.awt.geom.Rectangle2D bounds = textLayout.getBounds();
-                    textLayout.draw(graphic2D, single3, single4);
+                    textLayout.draw(graphic2D, penX, baseline);
                     // Each run advances by its ink-bounds width plus a 3-unit gap. Leading and
                     // trailing spaces add nothing to the bounds, so the gap is what keeps runs
                     // apart.
-                    single3 = (float)((double)single3 + (bounds.getWidth() + (double)single2));
+                    penX = (float)((double)penX + (bounds.getWidth() + (double)gap));
                 }
             }
         }
@@ -304,62 +304,62 @@ namespace net.obteren.util.image
             global::net.obteren.format.drawingml.Picture.Shape shape = picture.getShape();
             global::java.awt.geom.GeneralPath generalPath = new global::java.awt.geom.GeneralPath();
             arrayLists.add(generalPath);
-            float single = 0f;
-            float single1 = 0f;
-            float single2 = 0f;
-            float single3 = 0f;
+            float moveX = 0f;
+            float moveY = 0f;
+            float penX = 0f;
+            float penY = 0f;
             global::java.util.ArrayList path = shapeType.getPath();
             for (int i = 0; i < path.size(); i++) {
                 global::net.obteren.format.drawingml.Picture.PathCommand pathCommand = (global::net.obteren.format.drawingml.Picture.PathCommand)path.get(i);
                 string command = pathCommand.getCommand();
                 if (command == "m") {
                     // Param values are fractions of the shape box; for example, 0.5 with width 200
-                    // gives x = 100. The last move point (single, single1) is kept so that "x" can
+                    // gives x = 100. The last move point (moveX, moveY) is kept so that "x" can
                     // close back to it.
-                    single = (float)(pathCommand.getParam(0, true) * width);
-                    single1 = (float)(pathCommand.getParam(1, false) * height);
-                    generalPath.moveTo(single, single1);
-                    single2 = single;
-                    single3 = single1;
+                    moveX = (float)(pathCommand.getParam(0, true) * width);
+                    moveY = (float)(pathCommand.getParam(1, false) * height);
+                    generalPath.moveTo(moveX, moveY);
+                    penX = moveX;
+                    penY = moveY;
                 }
                 else {
                     if (command == "l" || command == "r") {
                         // Params are read in x,y pairs. An odd count would read one index past the
                         // last param.
                         for (int j = 0; j < pathCommand.getParamCount(); j = j + 2) {
-                            float single4 = single2;
-                            float single5 = single3;
-                            float single6 = (float)(pathCommand.getParam(j, true) * width);
-                            float single7 = (float)(pathCommand.getParam(j + 1, false) * height);
+                            float prevX = penX;
+                            float prevY = penY;
+                            float pointX = (float)(pathCommand.getParam(j, true) * width);
+                            float pointY = (float)(pathCommand.getParam(j + 1, false) * height);
                             if (command == "l") {
-                                single2 = single6;
-                                single3 = single7;
+                                penX = pointX;
+                                penY = pointY;
                             }
                             else {
                                 // For "r", each point is an offset from the current pen position
-                                // (single4, single5). The summed value is what carries into the
+                                // (prevX, prevY). The summed value is what carries into the
                                 // next pair.
-                                single2 = (float)(single4 + single6);
-                                single3 = (float)(single5 + single7);
+                                penX = (float)(prevX + pointX);
+                                penY = (float)(prevY + pointY);
                             }
-                            generalPath.lineTo(single2, single3);
+                            generalPath.lineTo(penX, penY);
                             // The start arrow points from the first line point back toward the
                             // last move point.
                             if (shape.getStartArrow() != null && j == 0) {
-                                arrayLists.add(ImageGraphics.createArrow(single2, single3, single, single1, true));
+                                arrayLists.add(ImageGraphics.createArrow(penX, penY, moveX, moveY, true));
                             }
                             // The end arrow is taken from the final pair of a command. An end
                             // arrow is therefore added for every l/r command that has one set, not
                             // only the last command in the path.
                             if (shape.getEndArrow() != null && j == pathCommand.getParamCount() - 2) {
-                                arrayLists.add(ImageGraphics.createArrow(single4, single5, single2, single3, false));
+                                arrayLists.add(ImageGraphics.createArrow(prevX, prevY, penX, penY, false));
                             }
                         }
                     }
                     else if (command == "x") {
-                        generalPath.lineTo(single, single1);
-                        single2 = single;
-                        single3 = single1;
+                        generalPath.lineTo(moveX, moveY);
+                        penX = moveX;
+                        penY = moveY;
                     }
                 }
             }
