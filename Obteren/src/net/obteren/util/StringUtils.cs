@@ -582,7 +582,7 @@ namespace net.obteren.util
 				return name;
 
 			// Take out the "standard" stuff not allowed.
-			var name2 = new java.lang.StringBuffer();
+			var safeName = new java.lang.StringBuffer();
 			for (var cnt = 0; cnt < name.Length; ++cnt)
 			{
 				var ch = name[cnt];
@@ -595,20 +595,20 @@ namespace net.obteren.util
 					case '\'':
 						break;
 					default:
-						name2.append(ch);
+						safeName.append(ch);
 						break;
 				}
 			}
 
 			// Now remove leading non-letters.
-			while (name2.length() > 0 && !char.IsLetter(name2.charAt(0)))
-				name2.delete(0, 1);
+			while (safeName.length() > 0 && !char.IsLetter(safeName.charAt(0)))
+				safeName.delete(0, 1);
 
 			// and no "xml: name are allowed at the front of any "part".
-			if (name2.ToString().ToLower().StartsWith("xml", StringComparison.Ordinal))
-				name2.delete(0, 3);
+			if (safeName.ToString().ToLower().StartsWith("xml", StringComparison.Ordinal))
+				safeName.delete(0, 3);
 
-			return name2.ToString();
+			return safeName.ToString();
 		}
 
 		/// <summary>
@@ -622,7 +622,7 @@ namespace net.obteren.util
 				return name;
 
 			// Take out the "standard" stuff not allowed.
-			var name2 = new java.lang.StringBuffer();
+			var safeName = new java.lang.StringBuffer();
 			for (var cnt = 0; cnt < name.Length; ++cnt)
 			{
 				var ch = name[cnt];
@@ -638,20 +638,20 @@ namespace net.obteren.util
 					case ')':
 						break;
 					default:
-						name2.append(ch);
+						safeName.append(ch);
 						break;
 				}
 			}
 
 			// Now remove leading non-letters.
-			while (name2.length() > 0 && !char.IsLetter(name2.charAt(0)))
-				name2.delete(0, 1);
+			while (safeName.length() > 0 && !char.IsLetter(safeName.charAt(0)))
+				safeName.delete(0, 1);
 
 			// and no "xml: name are allowed at the front of any "part".
-			if (name2.ToString().ToLower().StartsWith("xml", StringComparison.Ordinal))
-				name2.delete(0, 3);
+			if (safeName.ToString().ToLower().StartsWith("xml", StringComparison.Ordinal))
+				safeName.delete(0, 3);
 
-			return name2.ToString();
+			return safeName.ToString();
 		}
 
 		/// <summary>
@@ -715,10 +715,9 @@ namespace net.obteren.util
 		/// <returns> the index of the character, or -1 if not found. </returns>
 		public static int indexOf(java.lang.StringBuffer buf, char c)
 		{
-			char c2 = c;
 			for (var cnt = 0; cnt < buf.length(); ++cnt)
 			{
-				if (buf.charAt(cnt) == c2)
+				if (buf.charAt(cnt) == c)
 					return cnt;
 			}
 			return -1;
@@ -1139,15 +1138,13 @@ namespace net.obteren.util
 		/// <returns> the StringBuffer for caller convenience (call replace without having to create new variable) </returns>
 		public static java.lang.StringBuffer replace(java.lang.StringBuffer text, char chOld, char chNew)
 		{
-			var chOld2 = chOld;
-			var chNew2 = chNew;
 			net.obteren.env.TRAP.trap();
 
 			for (var cnt = 0; cnt < text.length(); ++cnt)
 			{
 				var ch = text.charAt(cnt);
-				if (ch == chOld2)
-					text.setCharAt(cnt, chNew2);
+				if (ch == chOld)
+					text.setCharAt(cnt, chNew);
 			}
 
 			return text;
