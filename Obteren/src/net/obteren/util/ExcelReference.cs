@@ -285,12 +285,12 @@ namespace net.obteren.util
 				{
 					return false;
 				}
-				Cell cell2 = (Cell)o;
-				if (!X.equals(cell2.X))
+				Cell other = (Cell)o;
+				if (!X.equals(other.X))
 				{
 					return false;
 				}
-				if (!Y.equals(cell2.Y))
+				if (!Y.equals(other.Y))
 				{
 					return false;
 				}
@@ -299,8 +299,7 @@ namespace net.obteren.util
 
 			public override int hashCode()
 			{
-				int num = X.hashCode();
-				return 31 * num + Y.hashCode();
+				return 31 * X.hashCode() + Y.hashCode();
 			}
 
 			public override string toString()
@@ -359,12 +358,12 @@ namespace net.obteren.util
 				{
 					return false;
 				}
-				Dimension dimension2 = (Dimension)o;
-				if (dimen != dimension2.dimen)
+				Dimension other = (Dimension)o;
+				if (dimen != other.dimen)
 				{
 					return false;
 				}
-				if (absolute != dimension2.absolute)
+				if (absolute != other.absolute)
 				{
 					return false;
 				}
@@ -373,8 +372,7 @@ namespace net.obteren.util
 
 			public override int hashCode()
 			{
-				int num = dimen;
-				return 31 * num + (absolute ? 1 : 0);
+				return 31 * dimen + (absolute ? 1 : 0);
 			}
 
 			internal Dimension(int dimen)
@@ -444,12 +442,12 @@ namespace net.obteren.util
 				{
 					return false;
 				}
-				Range range2 = (Range)o;
-				if (!end.equals(range2.end))
+				Range other = (Range)o;
+				if (!end.equals(other.end))
 				{
 					return false;
 				}
-				if (!start.equals(range2.start))
+				if (!start.equals(other.start))
 				{
 					return false;
 				}
@@ -458,8 +456,7 @@ namespace net.obteren.util
 
 			public override int hashCode()
 			{
-				int num = start.hashCode();
-				return 31 * num + end.hashCode();
+				return 31 * start.hashCode() + end.hashCode();
 			}
 
 			[Obsolete]

@@ -42,12 +42,12 @@ namespace net.obteren.util.macro.tokens
 		[LineNumberTable(new byte[] { 90, 108, 104, 130, 108, 100, 101, 162 })]
 		public virtual object evalScalar(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
 		{
-			object obj = evalIn(topNode, nodeStack, locale, properties);
-			if (!(obj is object[]))
+			object value = evalIn(topNode, nodeStack, locale, properties);
+			if (!(value is object[]))
 			{
-				return obj;
+				return value;
 			}
-			object[] array = (object[])obj;
+			object[] array = (object[])value;
 			if (array.Length == 0)
 			{
 				TRAP.trap();
@@ -67,28 +67,24 @@ namespace net.obteren.util.macro.tokens
 			}
 			else
 			{
-				ArrayList arrayList2 = tokens;
-				result = (arrayList2.size() == 0);
+				result = (tokens.size() == 0);
 			}
 			if (arrayList == null || result)
 			{
 				return 0;
 			}
-			ArrayList arrayList3 = tokens;
-			return arrayList3.size();
+			return tokens.size();
 		}
 
 		[LineNumberTable(new byte[] { 159, 172, 110, 98 })]
 		public virtual Token getToken(int index)
 		{
 			ArrayList arrayList = tokens;
-			ArrayList arrayList2 = tokens;
 			if (arrayList.size() <= index)
 			{
 				return null;
 			}
-			ArrayList arrayList3 = tokens;
-			return (Token)arrayList3.get(index);
+			return (Token)tokens.get(index);
 		}
 
 		[LineNumberTable(new byte[] { 160, 84, 99, 103, 141 })]
@@ -116,7 +112,6 @@ namespace net.obteren.util.macro.tokens
 		public virtual void setToken(int index, Token tok)
 		{
 			ArrayList arrayList = tokens;
-			ArrayList arrayList2 = tokens;
 			if (arrayList.size() <= index)
 			{
 				arrayList.add(index, tok);
@@ -175,8 +170,7 @@ namespace net.obteren.util.macro.tokens
 
 		public virtual void setUseStringVal(bool useStringVal)
 		{
-			int num = useStringVal ? 1 : 0;
-			this.useStringVal = num != 0;
+			this.useStringVal = useStringVal;
 		}
 
 		[LineNumberTable(new byte[] { 29, 127, 6, 98 })]
@@ -217,17 +211,17 @@ namespace net.obteren.util.macro.tokens
 		})]
 		public virtual object[] evalArray(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
 		{
-			object obj = evalIn(topNode, nodeStack, locale, properties);
-			if (obj is object[])
+			object value = evalIn(topNode, nodeStack, locale, properties);
+			if (value is object[])
 			{
-				return (object[])obj;
+				return (object[])value;
 			}
-			if (obj == null)
+			if (value == null)
 			{
 				return null;
 			}
-			object[] array = (object[])java.lang.reflect.Array.newInstance(java.lang.Object.instancehelper_getClass(obj), 1);
-			array[0] = obj;
+			object[] array = (object[])java.lang.reflect.Array.newInstance(java.lang.Object.instancehelper_getClass(value), 1);
+			array[0] = value;
 			return array;
 		}
 
