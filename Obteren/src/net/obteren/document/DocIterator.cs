@@ -202,24 +202,24 @@ namespace net.obteren.document
 					break;
 			}
 
-			int stackSize_Renamed = ind == 0 ? stack.Count : stack.Count - 1;
-			if (stackSize_Renamed == 0)
+			int stackSize = ind == 0 ? stack.Count : stack.Count - 1;
+			if (stackSize == 0)
 			{
 				return false;
 			}
-			if (stackSize_Renamed > 1)
+			if (stackSize > 1)
 			{
 				return true;
 			}
 
 			// This test can never pass, because the check just above already returned when the
 			// size was greater than 1.
-			if (!popStack && ti.getTable() != null && stackSize_Renamed > 1)
+			if (!popStack && ti.getTable() != null && stackSize > 1)
 			{
 				return true;
 			}
 
-			for (int i = stackSize_Renamed - 1; i >= 0; i--)
+			for (int i = stackSize - 1; i >= 0; i--)
 			{
 				TableIterator tableIt = (TableIterator) stack[i];
 				if (tableIt.hasNext())
@@ -513,8 +513,8 @@ namespace net.obteren.document
 			// peek() follows the same decisions as next(), without changing any state. It works
 			// from a stack that excludes a pending pop.
 			int ind = popStack ? 1 : 0;
-			int stackSize_Renamed = ind == 0 ? stack.Count : stack.Count - 1;
-			TableIterator tableIt = (TableIterator) stack[stackSize_Renamed - 1];
+			int stackSize = ind == 0 ? stack.Count : stack.Count - 1;
+			TableIterator tableIt = (TableIterator) stack[stackSize - 1];
 			switch (tableIt.getSectMode())
 			{
 				case MODE_FOOTNOTES_START:
@@ -589,14 +589,14 @@ namespace net.obteren.document
 				return sectNext;
 			}
 
-			stackSize_Renamed = ind == 0 ? stack.Count : stack.Count - 1;
-			if (stackSize_Renamed == 0)
+			stackSize = ind == 0 ? stack.Count : stack.Count - 1;
+			if (stackSize == 0)
 			{
 				throw new NoSuchElementException("empty stack");
 			}
-			if (stackSize_Renamed > 0)
+			if (stackSize > 0)
 			{
-				tableIt = (TableIterator) stack[stackSize_Renamed - 1];
+				tableIt = (TableIterator) stack[stackSize - 1];
 				if (tableIt.hasNext())
 				{
 					net.obteren.document.element.Element el = tableIt.peek();
@@ -625,9 +625,9 @@ namespace net.obteren.document
 						return returnElement(new net.obteren.document.element.word.ElementTextboxEnd((net.obteren.document.element.word.ElementTextbox) tableIt.getElemBody()));
 					}
 				}
-				if (stackSize_Renamed > 1)
+				if (stackSize > 1)
 				{
-					return new net.obteren.document.element.table.ElementTableEnd(((TableIterator) stack[stackSize_Renamed - 1]).getTable());
+					return new net.obteren.document.element.table.ElementTableEnd(((TableIterator) stack[stackSize - 1]).getTable());
 				}
 			}
 			if (sectOn != null)
@@ -1078,8 +1078,7 @@ namespace net.obteren.document
 		{
 			// Same depth as getDepth(), but it leaves out an iterator that is waiting to be
 			// popped.
-			int stackSize_Renamed = popStack ? stack.Count - 1 : stack.Count;
-			return stackSize_Renamed;
+			return popStack ? stack.Count - 1 : stack.Count;
 		}
 
 		public virtual bool isJustAdded()
