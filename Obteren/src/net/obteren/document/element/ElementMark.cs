@@ -94,7 +94,7 @@ namespace net.obteren.document.element {
 		public static string newName() {
 			// The bound is int.MaxValue, so the suffix is between 0 and 2147483646. Uniqueness is
 			// not checked against names already in the document.
-			return "_Toc" + random.nextInt(2147483647);
+			return "_Toc" + random.nextInt(int.MaxValue);
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
