@@ -378,7 +378,7 @@ namespace net.obteren.document {
                 this.val = "thinDiagCross";
             }
             else {
-                int num;
+                int percent;
                 // "pct-" must be tested before "pct", because every "pct-" value also starts with
                 // "pct" and would fall into the wrong branch.
                 if (java.lang.String.instancehelper_startsWith(val, "pct-")) {
@@ -390,8 +390,8 @@ namespace net.obteren.document {
                     // Word-processor "pct-" values hold a whole percent after the dash. It is
                     // stored times 100, so "pct-25" gives 2500. Like plain "pct", this branch sets
                     // the pattern to SOLID.
-                    num = java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(val, 4));
-                    shadingPercent = java.lang.Integer.valueOf(num * 100);
+                    percent = java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(val, 4));
+                    shadingPercent = java.lang.Integer.valueOf(percent * 100);
                 }
                 else if (java.lang.String.instancehelper_startsWith(val, "pct")) {
                     this.colorPattern = colorPattern;
@@ -402,8 +402,8 @@ namespace net.obteren.document {
                     // Plain "pct" values give the percent right after the prefix, so "pct15" gives
                     // 1500 and sets the pattern to SOLID. parseInt throws on a suffix that is not
                     // a number.
-                    num = java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(val, 3));
-                    shadingPercent = java.lang.Integer.valueOf(num * 100);
+                    percent = java.lang.Integer.parseInt(java.lang.String.instancehelper_substring(val, 3));
+                    shadingPercent = java.lang.Integer.valueOf(percent * 100);
                 }
                 else {
                     // Any value not matched above has to be "none"; the assertion checks this
@@ -668,41 +668,41 @@ namespace net.obteren.document {
             // Any other pattern, including NONE, SOLID, both trellis values, GRADIENT and CLEAR,
             // falls through to the shading checks, which unbox shadingPercent and so need it to be
             // non-null there.
-            int num = backPattern.intValue();
-            if (num == 1) {
+            int pattern = backPattern.intValue();
+            if (pattern == 1) {
                 return "thinHorzStripe";
             }
-            else if (num == 2) {
+            else if (pattern == 2) {
                 return "thinVertStripe";
             }
-            else if (num == 3) {
+            else if (pattern == 3) {
                 return "thinReverseDiagStripe";
             }
-            else if (num == 4) {
+            else if (pattern == 4) {
                 return "thinDiagStripe";
             }
-            else if (num == 5) {
+            else if (pattern == 5) {
                 return "thinHorzCross";
             }
-            else if (num == 6) {
+            else if (pattern == 6) {
                 return "thinDiagCross";
             }
-            else if (num == 7) {
+            else if (pattern == 7) {
                 return "horzStripe";
             }
-            else if (num == 8) {
+            else if (pattern == 8) {
                 return "vertStripe";
             }
-            else if (num == 9) {
+            else if (pattern == 9) {
                 return "reverseDiagStripe";
             }
-            else if (num == DK_BACK_DIAG) {
+            else if (pattern == DK_BACK_DIAG) {
                 return "diagStripe";
             }
-            else if (num == DK_CROSS) {
+            else if (pattern == DK_CROSS) {
                 return "horzCross";
             }
-            else if (num == DK_DIAG_CROSS) {
+            else if (pattern == DK_DIAG_CROSS) {
                 return "diagCross";
             }
             else if (getShadingPercent().intValue() == 0) {
@@ -781,9 +781,9 @@ namespace net.obteren.document {
         public GradientStop getLastGradientStop() {
 
             // Like getGradientStops, this needs a non-null stops list. An empty list gives null.
-            int num = gradientStops.size();
-            if (num > 0) {
-                return (GradientStop)gradientStops.get(num - 1);
+            int stopCount = gradientStops.size();
+            if (stopCount > 0) {
+                return (GradientStop)gradientStops.get(stopCount - 1);
             }
             return null;
     }
