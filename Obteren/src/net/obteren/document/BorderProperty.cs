@@ -556,24 +556,24 @@ namespace net.obteren.document
 		{
 			// Counts only the four outer sides, so horizontal, vertical and between never add to
 			// the total. Example: non-nil left and top with a nil right gives 2.
-			int num = 0;
+			int lineCount = 0;
 			if (this.left != null && !this.left.isNil())
 			{
-				num++;
+				lineCount++;
 			}
 			if (this.top != null && !this.top.isNil())
 			{
-				num++;
+				lineCount++;
 			}
 			if (this.right != null && !this.right.isNil())
 			{
-				num++;
+				lineCount++;
 			}
 			if (this.bottom != null && !this.bottom.isNil())
 			{
-				num++;
+				lineCount++;
 			}
-			return num;
+			return lineCount;
 		}
 		[global::IKVM.Attributes.LineNumberTable(new byte[]
 		{
@@ -750,13 +750,13 @@ namespace net.obteren.document
 		{
 			// Hashes the sides in the same order equals compares them, combining each with factor
 			// 31 in int arithmetic, which may wrap on overflow.
-			int num = (this.top == null) ? 0 : this.top.hashCode();
-			num = 31 * num + ((this.left == null) ? 0 : this.left.hashCode());
-			num = 31 * num + ((this.bottom == null) ? 0 : this.bottom.hashCode());
-			num = 31 * num + ((this.right == null) ? 0 : this.right.hashCode());
-			num = 31 * num + ((this.horizontal == null) ? 0 : this.horizontal.hashCode());
-			num = 31 * num + ((this.vertical == null) ? 0 : this.vertical.hashCode());
-			return 31 * num + ((this.between == null) ? 0 : this.between.hashCode());
+			int hash = (this.top == null) ? 0 : this.top.hashCode();
+			hash = 31 * hash + ((this.left == null) ? 0 : this.left.hashCode());
+			hash = 31 * hash + ((this.bottom == null) ? 0 : this.bottom.hashCode());
+			hash = 31 * hash + ((this.right == null) ? 0 : this.right.hashCode());
+			hash = 31 * hash + ((this.horizontal == null) ? 0 : this.horizontal.hashCode());
+			hash = 31 * hash + ((this.vertical == null) ? 0 : this.vertical.hashCode());
+			return 31 * hash + ((this.between == null) ? 0 : this.between.hashCode());
 		}
 		[global::IKVM.Attributes.LineNumberTable(551)]
 		public override string toString()
