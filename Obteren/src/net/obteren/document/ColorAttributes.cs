@@ -133,10 +133,9 @@ namespace net.obteren.document
         public ColorAttributes()
             : base() { 
             this.index = -1;
-            int num = 0;
-            this.green = num;
-            this.blue = num;
-            this.red = num;
+            this.green = 0;
+            this.blue = 0;
+            this.red = 0;
             this.useColor = false;
             this.auto = false;
         }
@@ -181,83 +180,82 @@ namespace net.obteren.document
             this.red = color.getRed();
             this.green = color.getGreen();
             this.blue = color.getBlue();
-            bool flag = true;
             this.auto = false;
-            this.useColor = flag;
+            this.useColor = true;
         }
 
         [LineNumberTableAttribute(new byte[] { 115, 107, 130, 103, 104, 103, 104, 130 })]
         public override bool equals(object obj) { 
-            bool flag;
+            bool equal;
             // A null obj already fails the type test, so the null check adds nothing.
             if (!(obj is global::net.obteren.document.ColorAttributes) || obj == null)
             {
-                flag = false;
-                return flag;
+                equal = false;
+                return equal;
             }
             global::net.obteren.document.ColorAttributes colorAttribute = (global::net.obteren.document.ColorAttributes)obj;
             // Auto colours equal only other auto colours, regardless of RGB. Non-auto colours
             // compare by RGB alone, ignoring index, tint, shade and theme values.
             if (this.auto)
             {
-                flag = colorAttribute.auto;
+                equal = colorAttribute.auto;
             }
             else if (colorAttribute.auto)
             {
-                flag = false;
+                equal = false;
             }
             else
             {
-                flag = (this.red != colorAttribute.red || this.green != colorAttribute.green ? false : !(this.blue != colorAttribute.blue));
+                equal = (this.red != colorAttribute.red || this.green != colorAttribute.green ? false : !(this.blue != colorAttribute.blue));
             }
-            return flag;
+            return equal;
         }
 
         [LineNumberTableAttribute(new byte[] { 160, 72, 104, 130, 103 })]
         public virtual bool equalsIgnoreAuto(object obj) { 
-            bool flag;
+            bool equal;
             if (!(obj is global::net.obteren.document.ColorAttributes))
             {
-                flag = false;
+                equal = false;
             }
             else
             {
                 global::net.obteren.document.ColorAttributes colorAttribute = (global::net.obteren.document.ColorAttributes)obj;
-                flag = (this.red != colorAttribute.red || this.green != colorAttribute.green ? false : !(this.blue != colorAttribute.blue));
+                equal = (this.red != colorAttribute.red || this.green != colorAttribute.green ? false : !(this.blue != colorAttribute.blue));
             }
-            return flag;
+            return equal;
         }
 
         [LineNumberTableAttribute(new byte[] { 160, 80, 98, 104, 123, 104, 123, 104, 123, 104, 123, 104, 123, 104, 123 })]
         public virtual bool isThemeStuffEqual(global::net.obteren.document.ColorAttributes src) { 
             // Only checks the theme fields that are set on this object, so the relation is
             // one-sided. A non-null field here with src null throws NullPointerException.
-            bool flag = true;
+            bool equal = true;
             if (this.themeColor != null)
             {
-                flag = (!flag ? false : java.lang.String.instancehelper_equals(this.themeColor, src.themeColor));
+                equal = (!equal ? false : java.lang.String.instancehelper_equals(this.themeColor, src.themeColor));
             }
             if (this.themeTint != null)
             {
-                flag = (!flag ? false : java.lang.String.instancehelper_equals(this.themeTint, src.themeTint));
+                equal = (!equal ? false : java.lang.String.instancehelper_equals(this.themeTint, src.themeTint));
             }
             if (this.themeShade != null)
             {
-                flag = (!flag ? false : java.lang.String.instancehelper_equals(this.themeShade, src.themeShade));
+                equal = (!equal ? false : java.lang.String.instancehelper_equals(this.themeShade, src.themeShade));
             }
             if (this.themeFill != null)
             {
-                flag = (!flag ? false : java.lang.String.instancehelper_equals(this.themeFill, src.themeFill));
+                equal = (!equal ? false : java.lang.String.instancehelper_equals(this.themeFill, src.themeFill));
             }
             if (this.themeFillTint != null)
             {
-                flag = (!flag ? false : java.lang.String.instancehelper_equals(this.themeFillTint, src.themeFillTint));
+                equal = (!equal ? false : java.lang.String.instancehelper_equals(this.themeFillTint, src.themeFillTint));
             }
             if (this.themeFillShade != null)
             {
-                flag = (!flag ? false : java.lang.String.instancehelper_equals(this.themeFillShade, src.themeFillShade));
+                equal = (!equal ? false : java.lang.String.instancehelper_equals(this.themeFillShade, src.themeFillShade));
             }
-            return flag;
+            return equal;
         }
 
         // Hash uses RGB only, while equals also looks at auto. Two auto colours with different RGB
@@ -391,8 +389,8 @@ namespace net.obteren.document
                 // 0..255. Anything under 63.75, a quarter of full scale, counts as dark and gets
                 // white. Pure blue (0,0,255) gives 28.05, so it gets white, and mid grey 128 gets
                 // black.
-                float num = (float)((float)((float)(0.3f * backClr.red) + (float)(0.59f * backClr.green)) + (float)(0.11f * backClr.blue));
-                if (num < 63.75f)
+                float luminance = (float)((float)((float)(0.3f * backClr.red) + (float)(0.59f * backClr.green)) + (float)(0.11f * backClr.blue));
+                if (luminance < 63.75f)
                 {
                     this.blue = 255;
                     this.green = 255;
@@ -422,11 +420,11 @@ namespace net.obteren.document
         [LineNumberTableAttribute(new byte[] { 161, 46, 103, 134, 103, 210, 226, 61, 129, 225, 69, 104, 147, 103 })]
         public virtual void setThemeTintDecimal(string themeTint) { 
             this.themeTint = themeTint;
-            float num;
+            float tintFraction;
             try
             {
                 global::java.lang.Double d = global::java.lang.Double.valueOf(themeTint);
-                num = d.floatValue();
+                tintFraction = d.floatValue();
             }
             catch (global::java.lang.NumberFormatException)
             {
@@ -434,11 +432,11 @@ namespace net.obteren.document
             }
             // A negative tint is also recorded as a theme shade of value plus one. For example,
             // "-0.25" stores "0.75".
-            if (num < 0f)
+            if (tintFraction < 0f)
             {
-                this.themeShade = global::java.lang.Float.toString((float)(num + 1f));
+                this.themeShade = global::java.lang.Float.toString((float)(tintFraction + 1f));
             }
-            this.setTintColor(num);
+            this.setTintColor(tintFraction);
         }
 
         public virtual string getThemeTint() { 
@@ -457,9 +455,9 @@ namespace net.obteren.document
         public virtual void setTintPercentage(string _tint) { 
             // The input is in thousandths of a percent, so "40000" gives 0.4 as the amount and 40
             // as the stored tint. Non-numeric text throws NumberFormatException.
-            float num = (float)(global::java.lang.Integer.parseInt(_tint) / 100000f);
-            this.tint = num * 100f;
-            global::net.obteren.document.ColorAttributes colorAttribute = TintColor(this, num);
+            float tintFraction = (float)(global::java.lang.Integer.parseInt(_tint) / 100000f);
+            this.tint = tintFraction * 100f;
+            global::net.obteren.document.ColorAttributes colorAttribute = TintColor(this, tintFraction);
             this.red = colorAttribute.red;
             this.green = colorAttribute.green;
             this.blue = colorAttribute.blue;
@@ -470,8 +468,8 @@ namespace net.obteren.document
             // The input is a two-digit hex fraction of 255. For example, "BF" = 191 gives a tint
             // of about 74.9, and TintColor is then given 0.749. This path only tints, never
             // shades.
-            float num = global::java.lang.Integer.parseInt(_themeTint, 16);
-            this.tint = (float)(num / 255f) * 100f;
+            float hexValue = global::java.lang.Integer.parseInt(_themeTint, 16);
+            this.tint = (float)(hexValue / 255f) * 100f;
             global::net.obteren.document.ColorAttributes colorAttribute = TintColor(this, (float)(this.tint / 100f));
             this.red = colorAttribute.red;
             this.green = colorAttribute.green;
@@ -482,17 +480,17 @@ namespace net.obteren.document
         public virtual void setTintDecimal(string _decimal) { 
             // Unlike setThemeTintDecimal, a parse failure here propagates to the caller, and the
             // stored tint is percent, so 0.5 stores 50.
-            float num = global::java.lang.Double.valueOf(_decimal).floatValue();
-            this.tint = num * 100f;
-            this.setTintColor(num);
+            float tintFraction = global::java.lang.Double.valueOf(_decimal).floatValue();
+            this.tint = tintFraction * 100f;
+            this.setTintColor(tintFraction);
         }
 
         [LineNumberTableAttribute(new byte[] { 161, 130, 103, 106, 110, 104, 108, 108, 108 })]
         public virtual void setShadePercentage(string _shade) { 
             // Same scale as setTintPercentage: "25000" gives a shade of 25 and an amount of 0.25.
-            float num = (float)(global::java.lang.Integer.parseInt(_shade) / 100000f);
-            this.shade = num * 100f;
-            global::net.obteren.document.ColorAttributes colorAttribute = ShadeColor(this, num);
+            float shadeFraction = (float)(global::java.lang.Integer.parseInt(_shade) / 100000f);
+            this.shade = shadeFraction * 100f;
+            global::net.obteren.document.ColorAttributes colorAttribute = ShadeColor(this, shadeFraction);
             this.red = colorAttribute.red;
             this.green = colorAttribute.green;
             this.blue = colorAttribute.blue;
@@ -513,10 +511,10 @@ namespace net.obteren.document
 
         [LineNumberTableAttribute(new byte[] { 161, 161, 103, 168, 134, 115, 105, 125 })]
         public static string convertDecimalToHex(string @decimal) { 
-            float num = global::java.lang.Float.parseFloat(@decimal);
+            float fraction = global::java.lang.Float.parseFloat(@decimal);
             // Negative input maps to "00". Otherwise the value is scaled by 255 and truncated, so
             // 0.5 gives 127 = "7f". Values above 1 give more than two hex digits.
-            string hexString = (!((float)num < 0f) ? global::java.lang.Integer.toHexString(ByteCodeHelper.f2i((float)(num * 255f))) : "00");
+            string hexString = (!((float)fraction < 0f) ? global::java.lang.Integer.toHexString(ByteCodeHelper.f2i((float)(fraction * 255f))) : "00");
             // Pads single-digit results, so 0.02 gives 5 and becomes "05".
             if (global::java.lang.String.instancehelper_length(hexString) == 1)
             {
@@ -531,8 +529,7 @@ namespace net.obteren.document
             // Inverse of convertDecimalToHex, apart from truncation: "7f" gives 127/255, about
             // 0.498, not 0.5.
             float value = global::java.lang.Integer.parseInt(hex, 16);
-            float num = (float)(value / 255f);
-            return num;
+            return (float)(value / 255f);
         }
 
         [LineNumberTableAttribute((ushort)561)]
