@@ -98,8 +98,7 @@ namespace net.obteren.document {
                 java.util.Iterator it = entset.iterator();
                 while (it.hasNext())
                 {
-                object obj = it.next();
-                    java.util.Map.Entry entry = (java.util.Map.Entry) obj;
+                    java.util.Map.Entry entry = (java.util.Map.Entry) it.next();
                     writeElement.addAttribute((string) entry.getKey(), (string) entry.getValue());
                 }
             }
