@@ -217,15 +217,15 @@ namespace net.obteren.document
       // table at the given level is used instead.
       IElementBody elementBody = tableBody.getElementBody();
       Element element = elementBody == null ? tableBody.getTable() : (Element) elementBody;
-      int num = parentTableBody.getBody().size() - 1;
+      int index = parentTableBody.getBody().size() - 1;
       // Searches from the end because the open element is normally last in its parent body. The
       // match compares references, not equals.
       ListIterator listIterator = parentTableBody.getBody().listIterator(parentTableBody.getBody().size());
       while (listIterator.hasPrevious())
       {
         if (((Element) listIterator.previous()) == element)
-          return num;
-        --num;
+          return index;
+        --index;
       }
       AssertException._assert(false);
       return parentTableBody.getBody().size() - 1;
@@ -331,8 +331,7 @@ namespace net.obteren.document
 
     public virtual void setSkipNextPsuedoEnd(bool skipNextPsuedoEnd)
     {
-      int num = skipNextPsuedoEnd ? 1 : 0;
-      this.skipNextPsuedoEnd = num != 0;
+      this.skipNextPsuedoEnd = skipNextPsuedoEnd;
     }
 
     [LineNumberTable(new byte[] {39, 232, 42, 236, 69, 231, 83, 114})]
@@ -472,14 +471,14 @@ namespace net.obteren.document
     public virtual int add(ElementEoln elem, int type)
     {
       ListBody body = ((TableBody) this.stack.get(this.stack.size() - 1)).getBody();
-      int num = body.size() - 1;
+      int index = body.size() - 1;
       // Steps back over trailing elements of the given type so that the line end goes in front of
       // them. Index 0 is never tested, so the insert is at 1 or later whenever the body is not
       // empty. Example: a body of [A, T, T] with type T gives index 1.
-      while (num > 0 && ((Element) body.get(num)).getType() == type)
-        --num;
-      body.add(num + 1, elem);
-      return num + 1;
+      while (index > 0 && ((Element) body.get(index)).getType() == type)
+        --index;
+      body.add(index + 1, elem);
+      return index + 1;
     }
 
     [LineNumberTable(new byte[] {161, 2, 110, 130, 109, 142})]
@@ -643,13 +642,13 @@ namespace net.obteren.document
     [LineNumberTable(new byte[] {162, 107, 98, 112, 105, 4, 166})]
     public virtual int getTableDepth()
     {
-      int num = 0;
+      int tableCount = 0;
       for (int index = 0; index < this.stack.size(); ++index)
       {
         if (this.getTable(index) != null)
-          ++num;
+          ++tableCount;
       }
-      return num;
+      return tableCount;
     }
 
     [LineNumberTable(new byte[] {162, 124, 150, 98, 112, 105, 100, 99, 226, 60, 230, 70})]
@@ -658,13 +657,13 @@ namespace net.obteren.document
       // depth is 1-based: 1 means the outermost table.
       if (!DocBody.assertionsDisabled && depth <= 0)
         throw new AssertionError();
-      int num = depth;
+      int tablesLeft = depth;
       for (int index = 0; index < this.stack.size(); ++index)
       {
         if (this.getTable(index) != null)
         {
-          --num;
-          if (num == 0)
+          --tablesLeft;
+          if (tablesLeft == 0)
             return index;
         }
       }
