@@ -190,7 +190,6 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 159, 55, 162, 108, 118, 108, 119, 108, 113, 140, 108, 108, 108, 108, 108, 108, 108, 108, 108, 108, 108, 108, 108, 108, 108, 113, 113, 113, 113, 113, 113, 113, 113, 108, 108, 108, 108, 108, 108, 113, 177, 107, 113, 107, 113, 119, 107, 113, 119, 107, 114, 107, 113, 108, 107, 107, 121, 114, 115, 120, 98, 104, 145, 107, 114, 107, 114, 107, 114, 107, 114, 108, 108, 140, 108, 146, 104, 150, 104, 169, 104, 107, 177, 108, 140, 140, 118, 107, 146, 107, 146, 145, 113, 148, 108 })]
 		public virtual void assign(global::net.obteren.document.DocHeader src, bool doHdrs)
 		{
-			int num = doHdrs ? 1 : 0;
 			now = src.now;
 			charProps = new net.obteren.document.element.ElementChar(src.charProps);
 			charProps.setParentDocHeader(this);
@@ -272,7 +271,7 @@ namespace net.obteren.document
 			tagProcessorVersion = src.tagProcessorVersion;
 			zLevelCache = src.zLevelCache;
 			section = new net.obteren.document.element.ElementSection(this);
-			section.assign(src.section, num != 0);
+			section.assign(src.section, doHdrs);
 			if (src.workbook != null)
 			{
 				workbook = new net.obteren.document.element.excel.ElementWorkbook(src.workbook);
@@ -300,7 +299,7 @@ namespace net.obteren.document
 			blindCopy = new java.util.ArrayList();
 			blindCopy.addAll(src.blindCopy);
 			shapeTypes = new java.util.HashMap(src.shapeTypes);
-			if (num != 0 && src.footnotes.size() > 0)
+			if (doHdrs && src.footnotes.size() > 0)
 			{
 				footnotes = src.footnotes.duplicate(this);
 			}
@@ -330,8 +329,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 159, 25, 162, 107 })]
 		public virtual void headerComplete(bool knowIsComplete, int defFontSize)
 		{
-			int num = knowIsComplete ? 1 : 0;
-			this.headerComplete(num != 0, defFontSize, false);
+			this.headerComplete(knowIsComplete, defFontSize, false);
 		}
 
 		public virtual void setTitle(string title)
@@ -627,8 +625,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 158, 249, 98, 107, 109, 109, 109, 175, 109, 109, 109, 143 })]
 		private void checkFont(global::net.obteren.document.element.ElementChar element, bool isChildDoc)
 		{
-			int num = isChildDoc ? 1 : 0;
-			if (isDocxTemplate() || num != 0)
+			if (isDocxTemplate() || isChildDoc)
 			{
 				checkFont(element, 0, "Calibri");
 				checkFont(element, 3, "MS Mincho");
@@ -651,10 +648,9 @@ namespace net.obteren.document
 		private DocHeader(global::net.obteren.document.DocHeader s, bool doHdrs)
 			: base()
 		{
-			int num = doHdrs ? 1 : 0;
 			picNum = 0;
 			this.cacheDefaultStyle = new global::java.util.HashMap();
-			this.assign(s, num != 0);
+			this.assign(s, doHdrs);
 		}
 
 		// Empties every table except colours, blind copies, named lists and the Java-side objects,
@@ -954,10 +950,10 @@ namespace net.obteren.document
 					global::net.obteren.document.DocHeader.EmbedData embedData = (global::net.obteren.document.DocHeader.EmbedData)iterator.next();
 					if (embedData.getFilename() != null && global::java.lang.String.instancehelper_equals(embedData.getFilename(), filename))
 					{
-						int num = global::java.lang.String.instancehelper_lastIndexOf(filename, 46);
-						if (num != -1)
+						int dotIndex = global::java.lang.String.instancehelper_lastIndexOf(filename, 46);
+						if (dotIndex != -1)
 						{
-							filename = global::java.lang.String.instancehelper_substring(filename, num);
+							filename = global::java.lang.String.instancehelper_substring(filename, dotIndex);
 							break;
 						}
 						filename = null;
@@ -1006,27 +1002,27 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 171, 35, 98, 116, 108, 111, 98, 167, 121, 104, 105, 109, 130, 130, 103 })]
 		private int addFootnoteSetId(global::net.obteren.document.element.word.ElementFootnote footnote)
 		{
-			int num = 1;
+			int nextId = 1;
 			global::java.util.Iterator iterator = footnotes.iterator();
 			while (iterator.hasNext())
 			{
 				global::net.obteren.document.element.word.ElementFootnote elementFootnote = (global::net.obteren.document.element.word.ElementFootnote)iterator.next();
-				num = global::java.lang.Math.max(num, elementFootnote.getId() + 1);
+				nextId = global::java.lang.Math.max(nextId, elementFootnote.getId() + 1);
 				continue;
 			}
-			footnote.setId(num);
+			footnote.setId(nextId);
 			global::net.obteren.document.DocIterator docIterator = new global::net.obteren.document.DocIterator(footnote.getElementBody());
 			while (docIterator.hasNext())
 			{
 				global::net.obteren.document.element.Element element = docIterator.next();
 				if (element is global::net.obteren.document.element.word.ElementFootnoteRef)
 				{
-					((global::net.obteren.document.element.word.ElementFootnoteRef)element).setId(num);
+					((global::net.obteren.document.element.word.ElementFootnoteRef)element).setId(nextId);
 					break;
 				}
 			}
 			addFootnote(footnote);
-			return num;
+			return nextId;
 		}
 
 		[LineNumberTable(new byte[] { 171, 60, 109 })]
@@ -1147,8 +1143,7 @@ namespace net.obteren.document
 
 		public virtual void setSomeRtlContent(bool someRtlContent)
 		{
-			int num = someRtlContent ? 1 : 0;
-			this.someRtlContent = num != 0;
+			this.someRtlContent = someRtlContent;
 		}
 
 		// Bidirectional when the base paragraph properties say so or when the codepage is 1255 or
@@ -1180,14 +1175,12 @@ namespace net.obteren.document
 
 		public virtual void setProcessedTags(bool processedTags)
 		{
-			int num = processedTags ? 1 : 0;
-			this.processedTags = num != 0;
+			this.processedTags = processedTags;
 		}
 
 		public virtual void setFacingPages(bool facingOn)
 		{
-			int num = facingOn ? 1 : 0;
-			facingPages = num != 0;
+			facingPages = facingOn;
 		}
 
 		public virtual bool isFacingPages()
@@ -1197,8 +1190,7 @@ namespace net.obteren.document
 
 		public virtual void setMirrorMargins(bool mirror)
 		{
-			int num = mirror ? 1 : 0;
-			mirrorMargins = num != 0;
+			mirrorMargins = mirror;
 		}
 
 		public virtual bool isMirrorMargins()
@@ -1208,8 +1200,7 @@ namespace net.obteren.document
 
 		public virtual void setWidows(bool widow)
 		{
-			int num = widow ? 1 : 0;
-			widowsOn = num != 0;
+			widowsOn = widow;
 		}
 
 		public virtual bool getWidows()
@@ -1224,8 +1215,7 @@ namespace net.obteren.document
 
 		public virtual void setFormshade(bool formshade)
 		{
-			int num = formshade ? 1 : 0;
-			this.formshade = num != 0;
+			this.formshade = formshade;
 		}
 
 		public virtual bool isBreakWrappedTables()
@@ -1235,8 +1225,7 @@ namespace net.obteren.document
 
 		public virtual void setBreakWrappedTables(bool breakWrappedTables)
 		{
-			int num = breakWrappedTables ? 1 : 0;
-			this.breakWrappedTables = num != 0;
+			this.breakWrappedTables = breakWrappedTables;
 		}
 
 		public virtual bool isTrackRevisions()
@@ -1246,8 +1235,7 @@ namespace net.obteren.document
 
 		public virtual void setTrackRevisions(bool trackRevisions)
 		{
-			int num = trackRevisions ? 1 : 0;
-			this.trackRevisions = num != 0;
+			this.trackRevisions = trackRevisions;
 		}
 
 		public virtual global::net.obteren.document.BoolProperty getUseIndentAsNumberingTabStop()
@@ -1381,8 +1369,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 158, 87, 130, 99, 121, 118, 124, 105, 130, 110, 120, 119 })]
 		public virtual int addImportListIndex(global::net.obteren.document.ParaListIndex list, bool reuseDups)
 		{
-			int num = reuseDups ? 1 : 0;
-			if (num != 0)
+			if (reuseDups)
 			{
 				global::java.util.Iterator iterator = listIndexMap.entrySet().iterator();
 				// Matches on both id and index, so only an entry imported before with the same
@@ -1517,8 +1504,7 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 158, 52, 130, 99, 121, 118, 105, 105, 130, 169, 110, 172, 120 })]
 		public virtual int addImportList(global::net.obteren.document.ParaList list, bool reuseDups)
 		{
-			int num = reuseDups ? 1 : 0;
-			if (num != 0)
+			if (reuseDups)
 			{
 				global::java.util.Iterator iterator = listMap.entrySet().iterator();
 				while (iterator.hasNext())
@@ -1769,10 +1755,10 @@ namespace net.obteren.document
 		public virtual string addImportStyle(global::net.obteren.document.ParaStyle style)
 		{
 			style = net.obteren.document.ParaStyle.createStyle(this, style);
-			int num = styleIndexMap.isEmpty() ? 1 : ((global::java.lang.Integer)styleIndexMap.lastKey()).intValue() + 1;
+			int startNum = styleIndexMap.isEmpty() ? 1 : ((global::java.lang.Integer)styleIndexMap.lastKey()).intValue() + 1;
 			// The loop stops just short of int.MaxValue, so i + 1 cannot overflow. If every number
 			// is taken, the style keeps the number ParaStyle.createStyle gave it.
-			for (int i = num; i < 2147483642; i++)
+			for (int i = startNum; i < 2147483642; i++)
 			{
 				if (!styleIndexMap.containsKey(java.lang.Integer.valueOf(i)))
 				{
@@ -1931,14 +1917,13 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 157, 141, 66, 127, 6, 104, 44, 130 })]
 		public virtual void setIgnoreTableStyles(bool ignoreTableStyles)
 		{
-			int num = ignoreTableStyles ? 1 : 0;
 			global::java.util.Iterator iterator = styleMap.values().iterator();
 			while (iterator.hasNext())
 			{
 				global::net.obteren.document.ParaStyle paraStyle = (global::net.obteren.document.ParaStyle)iterator.next();
 				if (paraStyle is global::net.obteren.document.TableStyle)
 				{
-					((global::net.obteren.document.TableStyle)paraStyle).setIgnoreTableStyles(num != 0);
+					((global::net.obteren.document.TableStyle)paraStyle).setIgnoreTableStyles(ignoreTableStyles);
 				}
 			}
 		}
@@ -1990,10 +1975,9 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 157, 119, 98, 99, 99, 102, 134 })]
 		public virtual global::net.obteren.document.RgbColor getColor(int index, bool defIsBlack)
 		{
-			int num = defIsBlack ? 1 : 0;
 			if (index == 0)
 			{
-				if (num != 0)
+				if (defIsBlack)
 				{
 					return global::net.obteren.document.RgbColor.BLACK;
 				}
@@ -2104,10 +2088,10 @@ namespace net.obteren.document
 			global::net.obteren.env.TRAP.trap(zOrder < -1L);
 			// The product is computed in int. numLevels stays small enough that numLevels * 1024
 			// does not overflow.
-			int num = this.numLevels * 1024;
+			int levelsLimit = this.numLevels * 1024;
 			if (format == 8)
 			{
-				if (zOrder > num)
+				if (zOrder > levelsLimit)
 				{
 					for (int i = 0; i < zLevelCache.size(); i++)
 					{
@@ -2167,16 +2151,16 @@ namespace net.obteren.document
 		[LineNumberTable(new byte[] { 169, 201, 98, 116, 108, 110, 226, 61, 230, 69 })]
 		public virtual int getPictureIndex(string filename)
 		{
-			int num = 0;
+			int index = 0;
 			global::java.util.Iterator iterator = pictCache.iterator();
 			while (iterator.hasNext())
 			{
 				global::net.obteren.document.DocHeader.PictData pictData = (global::net.obteren.document.DocHeader.PictData)iterator.next();
 				if (global::java.lang.String.instancehelper_equals(pictData.getFilename(), filename))
 				{
-					return num;
+					return index;
 				}
-				num++;
+				index++;
 				continue;
 			}
 			return -1;
@@ -2797,13 +2781,13 @@ namespace net.obteren.document
 				{
 					return bitmapType;
 				}
-				int num = global::java.lang.String.instancehelper_lastIndexOf(filename, 46);
-				if (num == -1)
+				int dotIndex = global::java.lang.String.instancehelper_lastIndexOf(filename, 46);
+				if (dotIndex == -1)
 				{
 					return bitmapType;
 				}
 				global::net.obteren.env.TRAP.trap();
-				return global::net.obteren.format.htm.HtmlImage.stringToTypeNoError(global::java.lang.String.instancehelper_substring(filename, num + 1));
+				return global::net.obteren.format.htm.HtmlImage.stringToTypeNoError(global::java.lang.String.instancehelper_substring(filename, dotIndex + 1));
 			}
 
 			public virtual string getTargetName()
