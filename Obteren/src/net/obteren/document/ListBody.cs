@@ -478,9 +478,8 @@ namespace net.obteren.document
         /// </summary>
         private void addToVertMergeChildren(Map map, ElementCell element, bool lookForward)
         {
-            int num = lookForward ? 1 : 0;
             ElementCell elementCell;
-            if (num != 0)
+            if (lookForward)
             {
                 elementCell = element.getVertMergeParent();
             }
@@ -526,7 +525,6 @@ namespace net.obteren.document
         
         public virtual void adjustY(int adjust, bool adjustAbsPos)
         {
-            int num = adjustAbsPos ? 1 : 0;
             // Shifts every element's y value up by adjust, and does so through all nested bodies.
             DocIterator docIterator = new DocIterator(this);
             while (docIterator.hasNext())
@@ -534,7 +532,7 @@ namespace net.obteren.document
                 Element element = docIterator.next();
                 // Absolutely positioned elements and their content are skipped unless adjustAbsPos
                 // is set.
-                if (num == 0 &&
+                if (!adjustAbsPos &&
                     (element.isAbsolutelyPositioned() || docIterator.isOnOrWithinAbsPositionedContainer()))
                     continue;
                 switch (element.getType())
@@ -591,7 +589,6 @@ namespace net.obteren.document
         
         public virtual void _removePaging(DocIterator docIterator, bool resetElements)
         {
-            int num = resetElements ? 1 : 0;
             // The body is checked before and after, because this method rewrites links, moves
             // content and removes elements in place.
             AssertDocBody.verify(this);
@@ -599,7 +596,7 @@ namespace net.obteren.document
             // the end to renumber merged cells.
             HashMap vertMerges = new HashMap();
             // Index just past the current position in the outermost body. An element counts as top
-            // level (flag) while the outermost iterator has not moved beyond this, which decides
+            // level (topLevel) while the outermost iterator has not moved beyond this, which decides
             // whether continuation pieces from earlier pages are dropped.
             int topNextIndex = docIterator.getTableIterator(0).nextIndex() + 1;
             // Position in the innermost body when the pass starts, kept to bound the break cleanup
@@ -619,7 +616,7 @@ namespace net.obteren.document
                 // Section ends are never removed or merged.
                 if (latest is ElementSectionEnd)
                     continue;
-                bool flag =
+                bool topLevel =
                     docIterator.getTableIterator(0).nextIndex() <= topNextIndex;
                 // Soft breaks, soft end of lines and footnote blocks are rebuilt by the next
                 // layout, so they are dropped here and not merged.
@@ -633,7 +630,7 @@ namespace net.obteren.document
                 // the top level, is removed. Its map entry is cleared so the cleanup after the
                 // walk does not try it again.
                 if (continuations.containsKey(Integer.valueOf(latest.getReferenceId())) ||
-                    (!flag && breakElement != null && breakElement.getPreviousPage() != null))
+                    (!topLevel && breakElement != null && breakElement.getPreviousPage() != null))
                 {
                     docIterator.remove();
                     continuations.remove(Integer.valueOf(latest.getReferenceId()));
@@ -678,7 +675,7 @@ namespace net.obteren.document
 
                 // The layout is reset only for resetLayoutRange. A plain removePaging keeps layout
                 // values.
-                if (num != 0)
+                if (resetElements)
                     latest.resetLayout();
                 ElementCell elementCell1 =
                     latest is ElementCell ? (ElementCell)latest : null;
@@ -686,7 +683,7 @@ namespace net.obteren.document
                 // the first piece or at top level. Each later piece is recorded as a child of this
                 // cell, and its body, apart from continuation elements, is moved into this cell.
                 if (elementCell1 != null && elementCell1.getVertMergeNextPage() != null &&
-                    (elementCell1.getVertMergePrevPage() == null || flag))
+                    (elementCell1.getVertMergePrevPage() == null || topLevel))
                 {
                     docIterator.savePosition();
                     vertMerges.put(Integer.valueOf(elementCell1.getReferenceId()),
@@ -736,7 +733,7 @@ namespace net.obteren.document
                 {
                     if (latest is ElementCell)
                     {
-                        if (elementCell1.getVertMergePrevPage() != null && !flag)
+                        if (elementCell1.getVertMergePrevPage() != null && !topLevel)
                             TRAP.trap();
                         else if (elementCell1.isFirstVertMerged())
                             vertMerges.put(Integer.valueOf(elementCell1.getReferenceId()),
