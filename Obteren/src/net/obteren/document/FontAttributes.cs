@@ -279,12 +279,12 @@ namespace net.obteren.document
 			// This mirrors the equals fields exactly, with panose, num and the used/embedded flags
 			// left out, so equal fonts hash alike. Null strings hash as 0 to match equals treating
 			// null names as equal.
-			int num = this.charset;
-			num = 31 * num + this.pitch;
-			num = 31 * num + this.family;
-			num = 31 * num + ((this.name != null) ? java.lang.String.instancehelper_hashCode(this.name) : 0);
-			num = 31 * num + ((this.altName != null) ? java.lang.String.instancehelper_hashCode(this.altName) : 0);
-			return 31 * num + this.codepage;
+			int hash = this.charset;
+			hash = 31 * hash + this.pitch;
+			hash = 31 * hash + this.family;
+			hash = 31 * hash + ((this.name != null) ? java.lang.String.instancehelper_hashCode(this.name) : 0);
+			hash = 31 * hash + ((this.altName != null) ? java.lang.String.instancehelper_hashCode(this.altName) : 0);
+			return 31 * hash + this.codepage;
 		}
 		public virtual void setCodepage(int cp)
 		{
@@ -508,17 +508,17 @@ namespace net.obteren.document
 			// family, codepage, name and altName. Two fonts can therefore compare as 0 yet not be
 			// equal, and the reverse, so sorted sets and hashed sets may disagree. A null name in
 			// either font makes CompareOrdinal sort it first instead of throwing.
-			int num = string.CompareOrdinal(this.name, fontAttributes.name);
-			if (num != 0)
+			int result = string.CompareOrdinal(this.name, fontAttributes.name);
+			if (result != 0)
 			{
-				return num;
+				return result;
 			}
 			// Subtraction is safe from overflow only while codepage and num stay well inside int
 			// range. Codepages here reach at most 1258.
-			num = this.codepage - fontAttributes.codepage;
-			if (num != 0)
+			result = this.codepage - fontAttributes.codepage;
+			if (result != 0)
 			{
-				return num;
+				return result;
 			}
 			return this.num - fontAttributes.num;
 		}
