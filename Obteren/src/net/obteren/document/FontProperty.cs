@@ -56,22 +56,21 @@ namespace net.obteren.document
 			// Region indices follow the same order as getExplicitNameByRegion: 0 is ascii, 1 is
 			// hAnsi, 2 is cs and 3 is eastAsia. Any other region returns this instance unchanged
 			// instead of throwing, unlike the two getters.
-			int num = region;
-			if (num == 0)
+			if (region == 0)
 			{
 				// Going through dupWithOverrides also drops the region's theme, so the given name
 				// takes effect. A null fontname changes nothing and returns an equal copy.
 				return this.dupWithOverrides(fontname, null, null, null, null, null, null, null, null);
 			}
-			if (num == 1)
+			if (region == 1)
 			{
 				return this.dupWithOverrides(null, fontname, null, null, null, null, null, null, null);
 			}
-			if (num == 2)
+			if (region == 2)
 			{
 				return this.dupWithOverrides(null, null, fontname, null, null, null, null, null, null);
 			}
-			if (num != 3)
+			if (region != 3)
 			{
 				return this;
 			}
