@@ -165,10 +165,10 @@ namespace net.obteren.document
 		{
 			// Combines the three hashes with multiplier 31 in latin, bidi, eastAsia order so it
 			// agrees with equals; a null locale contributes 0.
-			int num = (latin != null) ? latin.hashCode() : 0;
-			num = num * 31 + ((bidi != null) ? bidi.hashCode() : 0);
-			num = num * 31 + ((eastAsia != null) ? eastAsia.hashCode() : 0);
-			return num;
+			int hash = (latin != null) ? latin.hashCode() : 0;
+			hash = hash * 31 + ((bidi != null) ? bidi.hashCode() : 0);
+			hash = hash * 31 + ((eastAsia != null) ? eastAsia.hashCode() : 0);
+			return hash;
 		}
 
 		[LineNumberTable(129)]
