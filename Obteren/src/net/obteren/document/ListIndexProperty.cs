@@ -75,14 +75,13 @@ namespace net.obteren.document
 
 		public ListIndexProperty(bool off)
 		{
-			int num = (off ? 1 : 0);
-			if (num == 0)
+			if (!off)
 			{
 				string message = "Only use this constructor with a parameter of true";
 				throw new IllegalArgumentException(message);
 			}
 			index = -1;
-			this.off = num != 0;
+			this.off = off;
 		}
 
 		public ListIndexProperty(global::net.obteren.document.ListIndexProperty src)
