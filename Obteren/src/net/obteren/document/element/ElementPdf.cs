@@ -46,11 +46,10 @@ namespace net.obteren.document.element
 					throw;
 				}
 
-				int num = 1;
 				string message = global::java.lang.Throwable.instancehelper_getMessage(exception);
 				// Any Java exception while opening or reading the PDF becomes an import error with
 				// code 1 and the original message.
-				throw new net.obteren.env.InvalidImportException(num, message);
+				throw new net.obteren.env.InvalidImportException(net.obteren.env.InvalidImportException.PDF_IMPORT, message);
 			}
 		}
 
@@ -101,8 +100,7 @@ namespace net.obteren.document.element
 
 		public virtual void setInPrevPara(bool inPrevPara)
 		{
-			int num = inPrevPara ? 1 : 0;
-			this.inPrevPara = (num != 0);
+			this.inPrevPara = inPrevPara;
 		}
 
 		public virtual bool isInNextPara()
@@ -112,8 +110,7 @@ namespace net.obteren.document.element
 
 		public virtual void setInNextPara(bool inNextPara)
 		{
-			int num = inNextPara ? 1 : 0;
-			this.inNextPara = (num != 0);
+			this.inNextPara = inNextPara;
 		}
 
 		[Throws(new[] { "java.io.IOException" })]
