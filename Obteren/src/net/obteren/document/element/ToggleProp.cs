@@ -14,9 +14,8 @@ namespace net.obteren.document.element {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {159, 128, 98, 104, 109})]
         public ToggleProp(bool on) {
-            int num = on ? 1 : 0;
             ToggleProp toggleProp = this;
-            this.state = num == 0 ? 0 : 1;
+            this.state = on ? 1 : 0;
         }
 
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {34, 112, 98, 99, 98})]
