@@ -28,10 +28,9 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public override ElementTable getTable()
 		{
-			object obj = parent;
-			if (obj is ElementTable)
+			if (parent is ElementTable)
 			{
-				return (ElementTable)obj;
+				return (ElementTable)parent;
 			}
 			return null;
 		}
@@ -124,10 +123,10 @@ namespace net.obteren.document.element.table
 			ElementTableProps elementTableProps = new ElementTableProps(parent, this);
 			// Clamped to the list size so a request past the end moves only the columns that
 			// exist; if startColumn is at or past the end nothing is moved.
-			int num = Math.min(gridCols.size(), startColumn + numColumns);
-			TRAP.trap(num > 0 && startColumn < num);
-			TRAP.trap(num > 0 && startColumn >= num);
-			for (int i = startColumn; i < num; i++)
+			int endColumn = Math.min(gridCols.size(), startColumn + numColumns);
+			TRAP.trap(endColumn > 0 && startColumn < endColumn);
+			TRAP.trap(endColumn > 0 && startColumn >= endColumn);
+			for (int i = startColumn; i < endColumn; i++)
 			{
 				// Always removes at startColumn because each removal shifts the following column
 				// down; e.g. start 2, count 3, size 6 removes indices 2,3,4 in turn by taking
@@ -136,10 +135,10 @@ namespace net.obteren.document.element.table
 			}
 			// Column breaks are clamped separately because their list can be shorter or longer
 			// than gridCols.
-			num = Math.min(columnBreaks.size(), startColumn + numColumns);
-			TRAP.trap(num > 0 && startColumn < num);
-			TRAP.trap(num > 0 && startColumn >= num);
-			for (int j = startColumn; j < num; j++)
+			endColumn = Math.min(columnBreaks.size(), startColumn + numColumns);
+			TRAP.trap(endColumn > 0 && startColumn < endColumn);
+			TRAP.trap(endColumn > 0 && startColumn >= endColumn);
+			for (int j = startColumn; j < endColumn; j++)
 			{
 				elementTableProps.columnBreaks.add(columnBreaks.remove(startColumn));
 			}
@@ -369,16 +368,16 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public override int hashCode()
 		{
-			int num = base.hashCode();
-			num = 31 * num + ((leftMargin != null) ? leftMargin.hashCode() : 0);
-			num = 31 * num + ((autoFit != null) ? autoFit.hashCode() : 0);
-			num = 31 * num + ((textSpacing != null) ? textSpacing.hashCode() : 0);
-			num = 31 * num + ((cellSpacing != null) ? cellSpacing.hashCode() : 0);
-			num = 31 * num + ((style != null) ? java.lang.String.instancehelper_hashCode(style) : 0);
-			num = 31 * num + ((ltr != null) ? ltr.hashCode() : 0);
-			num = 31 * num + ((overlap != null) ? overlap.hashCode() : 0);
-			num = 31 * num + gridCols.hashCode();
-			return 31 * num + columnBreaks.hashCode();
+			int hash = base.hashCode();
+			hash = 31 * hash + ((leftMargin != null) ? leftMargin.hashCode() : 0);
+			hash = 31 * hash + ((autoFit != null) ? autoFit.hashCode() : 0);
+			hash = 31 * hash + ((textSpacing != null) ? textSpacing.hashCode() : 0);
+			hash = 31 * hash + ((cellSpacing != null) ? cellSpacing.hashCode() : 0);
+			hash = 31 * hash + ((style != null) ? java.lang.String.instancehelper_hashCode(style) : 0);
+			hash = 31 * hash + ((ltr != null) ? ltr.hashCode() : 0);
+			hash = 31 * hash + ((overlap != null) ? overlap.hashCode() : 0);
+			hash = 31 * hash + gridCols.hashCode();
+			return 31 * hash + columnBreaks.hashCode();
 		}
 		
 		/// <summary>
@@ -443,8 +442,7 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public override object getProperty(PropertyElement propElement, object defaultValue, PropertyChaining.ProcessProperty processProp, bool outerIn)
 		{
-			int num = outerIn ? 1 : 0;
-			return PropertyChaining.getProperty(this, 3, propElement, defaultValue, processProp, num != 0);
+			return PropertyChaining.getProperty(this, 3, propElement, defaultValue, processProp, outerIn);
 		}
 		
 		public virtual void addGridCol(int twips)
@@ -552,9 +550,8 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public virtual StringProperty getFromTblStylesList(int i)
 		{
-			bool flag = i < styles.size();
 			StringProperty result;
-			if (flag)
+			if (i < styles.size())
 			{
 				result = (StringProperty)styles.get(i);
 			}
@@ -572,9 +569,8 @@ namespace net.obteren.document.element.table
 		
 		public virtual TableStyleProps getFromTblStylesPropsList(int i)
 		{
-			bool flag = i < tblstylePropsList.size();
 			TableStyleProps result;
-			if (flag)
+			if (i < tblstylePropsList.size())
 			{
 				result = (TableStyleProps)tblstylePropsList.get(i);
 			}
