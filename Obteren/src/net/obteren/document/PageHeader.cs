@@ -167,7 +167,7 @@ namespace net.obteren.document
 			{
 				return true;
 			}
-			int num = 0;
+			int paraCount = 0;
 			Iterator iterator = body.iterator();
 			while (iterator.hasNext())
 			{
@@ -184,8 +184,8 @@ namespace net.obteren.document
 				{
 					return false;
 				}
-				num++;
-				if (num > 1)
+				paraCount++;
+				if (paraCount > 1)
 				{
 					return false;
 				}
