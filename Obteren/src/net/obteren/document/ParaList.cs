@@ -158,12 +158,12 @@ namespace net.obteren.document
 			ParaList paraList = (ParaList)obj2;
 			// Subtracting ids can overflow when they lie far apart, e.g. int.MinValue minus 1,
 			// which flips the sign.
-			int num = this.id - paraList.id;
-			bool idsDiffer = num != 0;
+			int idDiff = this.id - paraList.id;
+			bool idsDiffer = idDiff != 0;
 			int result;
 			if (idsDiffer)
 			{
-				result = num;
+				result = idDiff;
 			}
 			else
 			{
