@@ -53,9 +53,8 @@ namespace net.obteren.document
 		// both.
 		public virtual int getStartAtForLevel(ParaList list, int ind)
 		{
-			bool flag = this.hasStartOverride(ind);
 			int result;
-			if (flag)
+			if (this.hasStartOverride(ind))
 			{
 				result = this.getStartOverride(ind);
 			}
@@ -104,9 +103,8 @@ namespace net.obteren.document
 		// list lacks it too.
 		public virtual ParaSubList getMergedSublist(int ind, ParaList list)
 		{
-			bool flag = ind < this.getNumSublist() && this.getSublist(ind) != null;
 			ParaSubList result;
-			if (flag)
+			if (ind < this.getNumSublist() && this.getSublist(ind) != null)
 			{
 				result = this.getSublist(ind);
 			}
