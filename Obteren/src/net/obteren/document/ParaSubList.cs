@@ -481,10 +481,9 @@ namespace net.obteren.document
 			{
 				return numFmt;
 			}
-			object obj = ((List)sublist).get(level);
 			// Only the number format of the other level is used. Its bullet text and positions are
 			// ignored.
-			return ((ParaSubList)obj).numFmt;
+			return ((ParaSubList)((List)sublist).get(level)).numFmt;
 		}
 		
 		/// <summary>Gets the parent for this sub-list - null if this list is top-level.</summary>
