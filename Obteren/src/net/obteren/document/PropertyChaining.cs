@@ -484,12 +484,11 @@ namespace net.obteren.document
         /// </summary>
         private static IPropParent getHeaderPropertyByType(int propertyType, DocHeader docHeader)
         {
-            int num = propertyType;
-            if (num == 1)
+            if (propertyType == 1)
             {
                 return docHeader.getCharProps();
             }
-            if (num == 2)
+            if (propertyType == 2)
             {
                 return docHeader.getParaProps();
             }
@@ -743,19 +742,19 @@ namespace net.obteren.document
                     ParaSubList subList = property.getSubList();
                     if (subList != null)
                     {
-                        object obj;
+                        object subListProps;
                         if (propertyType == 1)
                         {
-                            obj = subList.getChar();
+                            subListProps = subList.getChar();
                         }
                         else
                         {
-                            obj = subList.getParaProps();
+                            subListProps = subList.getParaProps();
                         }
                         IPropParent subListParent;
-                        if (obj != null)
+                        if (subListProps != null)
                         {
-                            subListParent = (obj as IPropParent);
+                            subListParent = (subListProps as IPropParent);
                             if (subListParent == null)
                             {
                                 throw new IncompatibleClassChangeError();
