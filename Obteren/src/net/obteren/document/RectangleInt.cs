@@ -313,10 +313,10 @@ namespace net.obteren.document
 
 		public override int hashCode()
 		{
-			int num = this.x;
-			num = 31 * num + this.y;
-			num = 31 * num + this.width;
-			return 31 * num + this.height;
+			int hash = this.x;
+			hash = 31 * hash + this.y;
+			hash = 31 * hash + this.width;
+			return 31 * hash + this.height;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
