@@ -234,19 +234,19 @@ namespace net.obteren.document
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override int hashCode()
         {
-            int num = base.hashCode();
+            int hash = base.hashCode();
 
             // Each field is folded in with the usual multiply-by-31 pattern; null optional fields
             // contribute 0, matching the null checks in equals.
-            num = 31*num + tableProps.hashCode();
-            num = 31*num + rowProps.hashCode();
-            num = 31*num + cellProps.hashCode();
-            num = 31*num + (tblStyles == null ? 0 : tblStyles.hashCode());
-            num = 31*num + (numberFormat == null ? 0 : numberFormat.hashCode());
-            num = 31*num + (font == null ? 0 : font.hashCode());
-            num = 31*num + (alignment == null ? 0 : alignment.hashCode());
+            hash = 31*hash + tableProps.hashCode();
+            hash = 31*hash + rowProps.hashCode();
+            hash = 31*hash + cellProps.hashCode();
+            hash = 31*hash + (tblStyles == null ? 0 : tblStyles.hashCode());
+            hash = 31*hash + (numberFormat == null ? 0 : numberFormat.hashCode());
+            hash = 31*hash + (font == null ? 0 : font.hashCode());
+            hash = 31*hash + (alignment == null ? 0 : alignment.hashCode());
 
-            return num;
+            return hash;
         }
 
         // Lets the style be passed where the Java serializable interface is expected.

@@ -224,24 +224,24 @@ namespace net.obteren.document
 			// Uses the same fields as equals, so equal objects hash alike. The int arithmetic
 			// wraps silently on overflow, which is harmless for a hash. x and y are left out here
 			// as in equals.
-			int num = (this.styleElements == null) ? 0 : this.styleElements.hashCode();
-			num = num * 31 + ((this.style == null) ? 0 : this.style.hashCode());
-			num = num * 31 + ((this.styleId == null) ? 0 : java.lang.String.instancehelper_hashCode(this.styleId));
-			num = num * 31 + ((this.band1Horz == null) ? 0 : this.band1Horz.hashCode());
-			num = num * 31 + ((this.band1Vert == null) ? 0 : this.band1Vert.hashCode());
-			num = num * 31 + ((this.band2Horz == null) ? 0 : this.band2Horz.hashCode());
-			num = num * 31 + ((this.band2Vert == null) ? 0 : this.band2Vert.hashCode());
-			num = num * 31 + ((this.firstCol == null) ? 0 : this.firstCol.hashCode());
-			num = num * 31 + ((this.firstRow == null) ? 0 : this.firstRow.hashCode());
-			num = num * 31 + ((this.lastCol == null) ? 0 : this.lastCol.hashCode());
-			num = num * 31 + ((this.lastRow == null) ? 0 : this.lastRow.hashCode());
-			num = num * 31 + ((this.neCell == null) ? 0 : this.neCell.hashCode());
-			num = num * 31 + ((this.nwCell == null) ? 0 : this.nwCell.hashCode());
-			num = num * 31 + ((this.seCell == null) ? 0 : this.seCell.hashCode());
-			num = num * 31 + ((this.swCell == null) ? 0 : this.swCell.hashCode());
-			num = num * 31 + ((this.wholeTable == null) ? 0 : this.wholeTable.hashCode());
-			num = num * 31 + this.horzBandSize;
-			return num * 31 + this.vertBandSize;
+			int hash = (this.styleElements == null) ? 0 : this.styleElements.hashCode();
+			hash = hash * 31 + ((this.style == null) ? 0 : this.style.hashCode());
+			hash = hash * 31 + ((this.styleId == null) ? 0 : java.lang.String.instancehelper_hashCode(this.styleId));
+			hash = hash * 31 + ((this.band1Horz == null) ? 0 : this.band1Horz.hashCode());
+			hash = hash * 31 + ((this.band1Vert == null) ? 0 : this.band1Vert.hashCode());
+			hash = hash * 31 + ((this.band2Horz == null) ? 0 : this.band2Horz.hashCode());
+			hash = hash * 31 + ((this.band2Vert == null) ? 0 : this.band2Vert.hashCode());
+			hash = hash * 31 + ((this.firstCol == null) ? 0 : this.firstCol.hashCode());
+			hash = hash * 31 + ((this.firstRow == null) ? 0 : this.firstRow.hashCode());
+			hash = hash * 31 + ((this.lastCol == null) ? 0 : this.lastCol.hashCode());
+			hash = hash * 31 + ((this.lastRow == null) ? 0 : this.lastRow.hashCode());
+			hash = hash * 31 + ((this.neCell == null) ? 0 : this.neCell.hashCode());
+			hash = hash * 31 + ((this.nwCell == null) ? 0 : this.nwCell.hashCode());
+			hash = hash * 31 + ((this.seCell == null) ? 0 : this.seCell.hashCode());
+			hash = hash * 31 + ((this.swCell == null) ? 0 : this.swCell.hashCode());
+			hash = hash * 31 + ((this.wholeTable == null) ? 0 : this.wholeTable.hashCode());
+			hash = hash * 31 + this.horzBandSize;
+			return hash * 31 + this.vertBandSize;
 		}
 
 		[LineNumberTable(new byte[]

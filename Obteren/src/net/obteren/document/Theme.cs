@@ -681,13 +681,13 @@ namespace net
 				{
 					// This uses the same fields as equals, combined with factor 31, so equal
 					// themes give equal hash codes.
-					int num = global::java.util.Arrays.hashCode(fontMajor);
-					num = 31 * num + global::java.util.Arrays.hashCode(fontMinor);
-					num = 31 * num + this.themeMajorFontScripts.hashCode();
-					num = 31 * num + this.themeMinorFontScripts.hashCode();
-					num = 31 * num + this.themeClrOverrides.hashCode();
-					num = 31 * num + this.themeClrMap.hashCode();
-					return 31 * num + this.relationshipsPart.hashCode();
+					int hash = global::java.util.Arrays.hashCode(fontMajor);
+					hash = 31 * hash + global::java.util.Arrays.hashCode(fontMinor);
+					hash = 31 * hash + this.themeMajorFontScripts.hashCode();
+					hash = 31 * hash + this.themeMinorFontScripts.hashCode();
+					hash = 31 * hash + this.themeClrOverrides.hashCode();
+					hash = 31 * hash + this.themeClrMap.hashCode();
+					return 31 * hash + this.relationshipsPart.hashCode();
 				}
 
 				[LineNumberTable(new byte[] { 11, 106, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 245, 161, 78 })]

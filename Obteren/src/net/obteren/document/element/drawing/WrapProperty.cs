@@ -139,10 +139,10 @@ namespace net.obteren.document.element.drawing
 		{
 			// The hash is built from the same four values as equals, in the order anchorX,
 			// anchorY, side, type, using the factor 31. Two equal instances therefore hash alike.
-			int num = ((anchorX == null) ? 0 : anchorX.hashCode());
-			num = 31 * num + ((anchorY == null) ? 0 : anchorY.hashCode());
-			num = 31 * num + ((side == null) ? 0 : side.hashCode());
-			return 31 * num + ((type == null) ? 0 : type.hashCode());
+			int hash = ((anchorX == null) ? 0 : anchorX.hashCode());
+			hash = 31 * hash + ((anchorY == null) ? 0 : anchorY.hashCode());
+			hash = 31 * hash + ((side == null) ? 0 : side.hashCode());
+			return 31 * hash + ((type == null) ? 0 : type.hashCode());
 		}
 
 		[LineNumberTable(new byte[]

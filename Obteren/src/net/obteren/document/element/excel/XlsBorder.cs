@@ -217,11 +217,11 @@ namespace net.obteren.document.element.excel
         })]
         public override int hashCode()
         {
-            int num = (this.left == null) ? 0 : this.left.hashCode();
-            num = 31 * num + ((this.top == null) ? 0 : this.top.hashCode());
-            num = 31 * num + ((this.right == null) ? 0 : this.right.hashCode());
-            num = 31 * num + ((this.bottom == null) ? 0 : this.bottom.hashCode());
-            return 31 * num + ((this.diagonal == null) ? 0 : this.diagonal.hashCode());
+            int hash = (this.left == null) ? 0 : this.left.hashCode();
+            hash = 31 * hash + ((this.top == null) ? 0 : this.top.hashCode());
+            hash = 31 * hash + ((this.right == null) ? 0 : this.right.hashCode());
+            hash = 31 * hash + ((this.bottom == null) ? 0 : this.bottom.hashCode());
+            return 31 * hash + ((this.diagonal == null) ? 0 : this.diagonal.hashCode());
         }
 
         [HideFromJava]

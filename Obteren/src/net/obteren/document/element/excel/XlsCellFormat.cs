@@ -274,16 +274,16 @@ namespace net.obteren.document.element.excel
         })]
         public override int hashCode()
         {
-            int num = this.fill.hashCode();
-            num = 7 * num + this.font.hashCode();
-            num = 7 * num + this.border.hashCode();
-            num = 7 * num + this.numFormat.hashCode();
-            num = 7 * num + this.styleId.hashCode();
-            num = 7 * num + this.applyProtection.hashCode();
-            num = 7 * num + this.quotePrefix.hashCode();
-            num = 7 * num + this.protection.hashCode();
-            num = 7 * num + this.applyAlignment.hashCode();
-            return 7 * num + this.alignment.hashCode();
+            int hash = this.fill.hashCode();
+            hash = 7 * hash + this.font.hashCode();
+            hash = 7 * hash + this.border.hashCode();
+            hash = 7 * hash + this.numFormat.hashCode();
+            hash = 7 * hash + this.styleId.hashCode();
+            hash = 7 * hash + this.applyProtection.hashCode();
+            hash = 7 * hash + this.quotePrefix.hashCode();
+            hash = 7 * hash + this.protection.hashCode();
+            hash = 7 * hash + this.applyAlignment.hashCode();
+            return 7 * hash + this.alignment.hashCode();
         }
 
         [HideFromJava]

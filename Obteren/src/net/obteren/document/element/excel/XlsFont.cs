@@ -451,14 +451,14 @@ namespace net.obteren.document.element.excel
         })]
         public override int hashCode()
         {
-            int num = (this.fontValue == null) ? 0 : this.fontValue.hashCode();
-            num = 31 * num + ((this.sizeValue == null) ? 0 : this.sizeValue.hashCode());
-            num = 31 * num + ((this.colorValue == null) ? 0 : this.colorValue.hashCode());
-            num = 31 * num + ((this.boldValue == null) ? 0 : this.boldValue.hashCode());
-            num = 31 * num + ((this.italicValue == null) ? 0 : this.italicValue.hashCode());
-            num = 31 * num + ((this.strikeValue == null) ? 0 : this.strikeValue.hashCode());
-            num = 31 * num + ((this.underlineValue == null) ? 0 : this.underlineValue.hashCode());
-            return 31 * num + ((this.vertAlignValue == null) ? 0 : this.vertAlignValue.hashCode());
+            int hash = (this.fontValue == null) ? 0 : this.fontValue.hashCode();
+            hash = 31 * hash + ((this.sizeValue == null) ? 0 : this.sizeValue.hashCode());
+            hash = 31 * hash + ((this.colorValue == null) ? 0 : this.colorValue.hashCode());
+            hash = 31 * hash + ((this.boldValue == null) ? 0 : this.boldValue.hashCode());
+            hash = 31 * hash + ((this.italicValue == null) ? 0 : this.italicValue.hashCode());
+            hash = 31 * hash + ((this.strikeValue == null) ? 0 : this.strikeValue.hashCode());
+            hash = 31 * hash + ((this.underlineValue == null) ? 0 : this.underlineValue.hashCode());
+            return 31 * hash + ((this.vertAlignValue == null) ? 0 : this.vertAlignValue.hashCode());
         }
 
         [HideFromJava]

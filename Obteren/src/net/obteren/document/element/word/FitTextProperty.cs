@@ -49,9 +49,9 @@ namespace net.obteren.document.element.word
 		{
 			// A null id hashes as 0, which keeps hashCode consistent with equals treating two null
 			// ids as equal. Example: id null, val 5 gives 31*0+5 = 5.
-			int num = id != null ? java.lang.String.instancehelper_hashCode(id) : 0;
-			num = 31 * num + val;
-			return num;
+			int hash = id != null ? java.lang.String.instancehelper_hashCode(id) : 0;
+			hash = 31 * hash + val;
+			return hash;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -437,10 +437,10 @@ namespace net.obteren.document.element.word
 		})]
 		public override int hashCode()
 		{
-			int num = numFmt != null ? numFmt.hashCode() : 0;
-			num = 31 * num + numRestart.hashCode();
-			num = 31 * num + numStart.hashCode();
-			return 31 * num + pos.hashCode();
+			int hash = numFmt != null ? numFmt.hashCode() : 0;
+			hash = 31 * hash + numRestart.hashCode();
+			hash = 31 * hash + numStart.hashCode();
+			return 31 * hash + pos.hashCode();
 		}
 
 		[LineNumberTable(52)]
