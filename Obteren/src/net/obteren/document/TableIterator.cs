@@ -636,8 +636,8 @@ namespace net.obteren.document
 					// Sets the limit to the distance from the current position to just past the
 					// matching element, so iteration stops right after it. The distance is
 					// negative if that element lies before the current position.
-					int num = liF.nextIndex() - li.nextIndex();
-					numElements = global::java.lang.Math.max(num, num);
+					int distance = liF.nextIndex() - li.nextIndex();
+					numElements = global::java.lang.Math.max(distance, distance);
 					return true;
 				}
 			}
