@@ -299,7 +299,7 @@ namespace net.obteren.document
 		public TabAttributes getNextTab(int twips)
 		{
 			TabAttributes result = null;
-			int num = int.MaxValue;
+			int nearestPosition = int.MaxValue;
 			java.util.Iterator iterator = this.tabList.iterator();
 			while (iterator.hasNext())
 			{
@@ -311,9 +311,9 @@ namespace net.obteren.document
 					{
 						// Keeps the smallest position found. Because the test is <=, a later tab
 						// at the same position wins over an earlier one.
-						if (tabAttributes.getPosition() <= num)
+						if (tabAttributes.getPosition() <= nearestPosition)
 						{
-							num = (result = tabAttributes).getPosition();
+							nearestPosition = (result = tabAttributes).getPosition();
 						}
 					}
 				}
