@@ -42,9 +42,8 @@ namespace net.obteren.document
 		public TextDirection()
 		{
 			TextDirection textDirection = this;
-			int num;
-			this.charsRotated = (num = 0) != 0;
-			textDirection.bottomUp = (num != 0);
+			this.charsRotated = false;
+			textDirection.bottomUp = false;
 			this.angle = 0;
 		}
 		public virtual int getAngle()
@@ -118,26 +117,26 @@ namespace net.obteren.document
 		}
 		public virtual int getWordMLDirection()
 		{
-			int num;
+			int snappedAngle;
 			// Angles within 45 degrees of 0 count as horizontal, so 30 and 330 both map to 0; 46
 			// to 180 becomes 90 and 181 to 314 becomes 270.
 			if (this.angle <= 45 || 315 <= this.angle)
 			{
-				num = 0;
+				snappedAngle = 0;
 			}
 			else
 			{
 				if (this.angle <= 180)
 				{
-					num = 90;
+					snappedAngle = 90;
 				}
 				else
 				{
-					num = 270;
+					snappedAngle = 270;
 				}
 			}
 			int result;
-			if (num == 0)
+			if (snappedAngle == 0)
 			{
 				if (this.charsRotated)
 				{
@@ -151,7 +150,7 @@ namespace net.obteren.document
 			else
 			{
 				// Every 270 result maps to code 1, whatever the two flags hold.
-				if (num == 270)
+				if (snappedAngle == 270)
 				{
 					result = 1;
 				}
