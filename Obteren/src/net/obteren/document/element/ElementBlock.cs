@@ -96,9 +96,8 @@ namespace net.obteren.document.element
             int extentWidth = this.extent.getWidth();
             int extentHeight = this.extent.getHeight();
             int calculatedRotation = this.getCalculatedRotation();
-            bool flag = calculatedRotation == 0;
             RectangleInt result;
-            if (flag)
+            if (calculatedRotation == 0)
             {
                 result = new RectangleInt(x, y, extentWidth, extentHeight);
             }
@@ -331,9 +330,8 @@ namespace net.obteren.document.element
         public virtual int adjustXoffsetForRotation(int x)
         {
             int calculatedRotation = this.getCalculatedRotation();
-            bool flag = calculatedRotation == 0;
             int result;
-            if (flag)
+            if (calculatedRotation == 0)
             {
                 result = x;
             }
@@ -355,9 +353,8 @@ namespace net.obteren.document.element
         public virtual int adjustYoffsetForRotation(int y)
         {
             int calculatedRotation = this.getCalculatedRotation();
-            bool flag = calculatedRotation == 0;
             int result;
-            if (flag)
+            if (calculatedRotation == 0)
             {
                 result = y;
             }
@@ -381,9 +378,8 @@ namespace net.obteren.document.element
         {
             RectangleInt blockPosition = this.getBlockPosition();
             EdgeProperty effectExtent = this.getEffectExtent();
-            bool flag = effectExtent == null;
             RectangleInt result;
-            if (flag)
+            if (effectExtent == null)
             {
                 // A missing effect extent falls back to the bare block box after the trap call.
                 TRAP.trap();
@@ -550,9 +546,8 @@ namespace net.obteren.document.element
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool equals(object o)
         {
-            bool flag = this == o;
             bool result;
-            if (flag)
+            if (this == o)
             {
                 result = true;
             }
