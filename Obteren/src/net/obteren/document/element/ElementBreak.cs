@@ -106,11 +106,11 @@ namespace net.obteren.document.element
 
 		public override int hashCode()
 		{
-			int num = breakType;
+			int hash = breakType;
 			// Multiplies by 31 before adding each flag so that the same flags in a different order
 			// give different hashes, e.g. type 1, prev only gives 31*(31*1+1)+0 = 992.
-			num = 31 * num + (inPrevPara ? 1 : 0);
-			return 31 * num + (inNextPara ? 1 : 0);
+			hash = 31 * hash + (inPrevPara ? 1 : 0);
+			return 31 * hash + (inNextPara ? 1 : 0);
 		}
 
 		public override int getType()
