@@ -106,8 +106,7 @@ namespace net.obteren.document.element
 		public ElementObject(int templateType)
 		{
 			this.templateType = templateType;
-			int num = -1;
-			this.embedIndex = num;
+			this.embedIndex = -1;
 		}
 
 		public override int getType()
@@ -347,11 +346,11 @@ namespace net.obteren.document.element
 			// assumed, so "img" gives "img2". Leading zeros are lost, so "rId007" gives "rId8". A
 			// digit run too long for a long makes parseLong throw.
 			StringBuilder stringBuilder = new StringBuilder();
-			int num = id.Length - 1;
-			while (num >= 0 && Character.isDigit(id[num]))
+			int index = id.Length - 1;
+			while (index >= 0 && Character.isDigit(id[index]))
 			{
-				stringBuilder.insert(0, id[num]);
-				num--;
+				stringBuilder.insert(0, id[index]);
+				index--;
 			}
 			if (stringBuilder.length() == 0)
 			{
@@ -359,7 +358,7 @@ namespace net.obteren.document.element
 			}
 			long nextNumber = Long.parseLong(stringBuilder.toString()) + 1L;
 			// Keeps only the prefix before the digits. For an all-digit id the prefix is empty.
-			id = id.Substring(0, num + 1);
+			id = id.Substring(0, index + 1);
 			while (mapIds.containsKey(id + nextNumber))
 			{
 				nextNumber += 1L;
