@@ -31,19 +31,19 @@ namespace net.obteren.document.element.content_control
                 if (tinyList != null)
                 {
                     this.items = new string[tinyList.size()];
-                    int num = 0;
+                    int index = 0;
                     java.util.Iterator iterator = tinyList.iterator();
                     while (iterator.hasNext())
                     {
                         net.obteren.env.xml.TinyElement tinyElement = (net.obteren.env.xml.TinyElement)iterator.next();
                         // Only w:displayText is read, with no fall back to w:value; a missing
                         // attribute becomes "", so a choice is never null here.
-                        this.items[num] = tinyElement.getAttribute("w:displayText", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-                        if (this.items[num] == null)
+                        this.items[index] = tinyElement.getAttribute("w:displayText", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+                        if (this.items[index] == null)
                         {
-                            this.items[num] = "";
+                            this.items[index] = "";
                         }
-                        num++;
+                        index++;
                     }
                 }
                 else

@@ -20,10 +20,8 @@ namespace net.obteren.document.element.content_control
         })]
         public ElementContentControlPlainText(int mode, bool multiLine, string sdtPr, string sdtEndPr, global::net.obteren.document.ListBody body) : base(mode, sdtPr, sdtEndPr, body)
         {
-            bool flag = multiLine;
-
             this.text = "";
-            this.multiLine = flag;
+            this.multiLine = multiLine;
             java.util.Iterator iterator = body.iterator();
             while (iterator.hasNext())
             {
@@ -83,7 +81,7 @@ namespace net.obteren.document.element.content_control
             try
             {
 
-                bool flag = false;
+                bool textFound = false;
                 java.util.ListIterator listIterator = this.body.listIterator();
                 while (listIterator.hasNext())
                 {
@@ -91,21 +89,21 @@ namespace net.obteren.document.element.content_control
                     if (element is net.obteren.document.element.ElementText)
                     {
                         ((net.obteren.document.element.ElementText)element).setText(text);
-                        // nextIndex() already points past the text run, so num = index of the run
-                        // + 1. Everything from there on is removed.
-                        int num = listIterator.nextIndex();
-                        net.obteren.env.TRAP.trap((this.body.size() >= num));
+                        // nextIndex() already points past the text run, so tailStart = index of the
+                        // run + 1. Everything from there on is removed.
+                        int tailStart = listIterator.nextIndex();
+                        net.obteren.env.TRAP.trap((this.body.size() >= tailStart));
                         // Removing at the same index each time shortens the list until its size
-                        // equals num.
-                        while (this.body.size() > num)
+                        // equals tailStart.
+                        while (this.body.size() > tailStart)
                         {
-                            this.body.remove(num);
+                            this.body.remove(tailStart);
                         }
-                        flag = true;
+                        textFound = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!textFound)
                 {
                     net.obteren.env.TRAP.trap();
                     // A body with no text run gets one at its end.
