@@ -266,10 +266,10 @@ namespace net.obteren.document.element.drawing
                 tinyElement = selectElement(style.getXml(), "/wps:style/a:lnRef");
                 if (tinyElement != null && tinyElement.containsAttribute("idx"))
                 {
-                    int num = Integer.valueOf(tinyElement.getAttribute("idx")).intValue();
+                    int outlineIndex = Integer.valueOf(tinyElement.getAttribute("idx")).intValue();
                     // getTheme returns whatever setTheme stored, so a shape that has a style with
                     // an lnRef must have a theme set before this call.
-                    return getTheme().getOutline(num).getLineWidth();
+                    return getTheme().getOutline(outlineIndex).getLineWidth();
                 }
             }
             return 0;
@@ -720,14 +720,14 @@ namespace net.obteren.document.element.drawing
         [HideFromJava]
         public virtual int getX()
         {
-            int num = 0;
+            int offsetX = 0;
             // The offset defaults to 0 when the xfrm off element or its attribute is missing.
             TinyElement tinyElement = selectElement(properties.getXml(), "/wps:spPr/a:xfrm/a:off");
             if (tinyElement != null && tinyElement.containsAttribute("x"))
             {
-                num += Integer.valueOf(tinyElement.getAttribute("x")).intValue();
+                offsetX += Integer.valueOf(tinyElement.getAttribute("x")).intValue();
             }
-            return num;
+            return offsetX;
         }
 
         [Modifiers(Modifiers.Public | Modifiers.Super)]
@@ -738,13 +738,13 @@ namespace net.obteren.document.element.drawing
         [HideFromJava]
         public virtual int getY()
         {
-            int num = 0;
+            int offsetY = 0;
             TinyElement tinyElement = selectElement(properties.getXml(), "/wps:spPr/a:xfrm/a:off");
             if (tinyElement != null && tinyElement.containsAttribute("y"))
             {
-                num += Integer.valueOf(tinyElement.getAttribute("y")).intValue();
+                offsetY += Integer.valueOf(tinyElement.getAttribute("y")).intValue();
             }
-            return num;
+            return offsetY;
         }
 
         [Modifiers(Modifiers.Public | Modifiers.Super)]
@@ -756,7 +756,7 @@ namespace net.obteren.document.element.drawing
         [HideFromJava]
         public override int getWidth()
         {
-            int num = getExtent().getWidth();
+            int drawnWidth = getExtent().getWidth();
             if (getParent() is ElementGroupShape)
             {
                 ElementGroupShape group = (ElementGroupShape)getParent();
@@ -764,9 +764,9 @@ namespace net.obteren.document.element.drawing
                 // Child extents are in the group's child coordinate space, so they are multiplied
                 // by the group scale to get the drawn width. d2i truncates toward zero, so 333.9
                 // becomes 333.
-                num = ByteCodeHelper.d2i(num * groupScale);
+                drawnWidth = ByteCodeHelper.d2i(drawnWidth * groupScale);
             }
-            return num;
+            return drawnWidth;
         }
 
         [Modifiers(Modifiers.Public | Modifiers.Super)]
@@ -778,15 +778,15 @@ namespace net.obteren.document.element.drawing
         [HideFromJava]
         public override int getHeight()
         {
-            int num = getExtent().getHeight();
+            int drawnHeight = getExtent().getHeight();
             if (getParent() is ElementGroupShape group)
             {
                 double groupScale = getScaleY(group);
                 // Scales the child-space height into the group's outer space; d2i truncates toward
                 // zero, so a NaN scale gives 0.
-                num = ByteCodeHelper.d2i(num * groupScale);
+                drawnHeight = ByteCodeHelper.d2i(drawnHeight * groupScale);
             }
-            return num;
+            return drawnHeight;
         }
 
         [Modifiers(Modifiers.Public | Modifiers.Super)]
@@ -798,16 +798,16 @@ namespace net.obteren.document.element.drawing
         [HideFromJava]
         public virtual int getChildX(ElementGroupShape group)
         {
-            int num = 0;
+            int childX = 0;
             string xml = group.getProperties().getXml();
             string xpath = "/wpg:grpSpPr/a:xfrm/a:chOff";
             TinyElement tinyElement = selectElement(xml, xpath);
             if (tinyElement != null)
             {
                 // A chOff element without an x attribute makes parsing fail and throw.
-                num = Integer.valueOf(tinyElement.getAttribute("x")).intValue();
+                childX = Integer.valueOf(tinyElement.getAttribute("x")).intValue();
             }
-            return num;
+            return childX;
         }
 
         [Modifiers(Modifiers.Public | Modifiers.Super)]
@@ -819,15 +819,15 @@ namespace net.obteren.document.element.drawing
         [HideFromJava]
         public virtual int getChildY(ElementGroupShape group)
         {
-            int num = 0;
+            int childY = 0;
             string xml = group.getProperties().getXml();
             string xpath = "/wpg:grpSpPr/a:xfrm/a:chOff";
             TinyElement tinyElement = selectElement(xml, xpath);
             if (tinyElement != null)
             {
-                num = Integer.valueOf(tinyElement.getAttribute("y")).intValue();
+                childY = Integer.valueOf(tinyElement.getAttribute("y")).intValue();
             }
-            return num;
+            return childY;
         }
 
         [Modifiers(Modifiers.Public | Modifiers.Super)]
@@ -1049,9 +1049,9 @@ namespace net.obteren.document.element.drawing
                 tinyElement = selectElement(style.getXml(), "/wps:style/a:lnRef");
                 if (tinyElement != null && tinyElement.containsAttribute("idx"))
                 {
-                    int num = Integer.valueOf(tinyElement.getAttribute("idx")).intValue();
+                    int outlineIndex = Integer.valueOf(tinyElement.getAttribute("idx")).intValue();
                     // As in getLineWidth, a theme must already be set on the shape.
-                    cap = getTheme().getOutline(num).getCap();
+                    cap = getTheme().getOutline(outlineIndex).getCap();
                 }
             }
             if (cap == LineElements.Cap.bass)
@@ -1321,19 +1321,19 @@ namespace net.obteren.document.element.drawing
         [HideFromJava]
         public override int hashCode()
         {
-            int num = 1;
+            int hash = 1;
             // 1231 and 1237 are the values Java's Boolean.hashCode uses for true and false. The
             // fields follow the same order as in equals, so equal shapes hash the same.
-            num = 31 * num + (getNormalEastAsianFlow() ? 1231 : 1237);
-            num = 31 * num + ((body != null) ? body.hashCode() : 0);
-            num = 31 * num + ((nvProperties != null) ? nvProperties.hashCode() : 0);
-            num = 31 * num + ((nvShapeProperties != null) ? nvShapeProperties.hashCode() : 0);
-            num = 31 * num + ((nvConnectorProperties != null) ? nvConnectorProperties.hashCode() : 0);
-            num = 31 * num + ((style != null) ? style.hashCode() : 0);
-            num = 31 * num + ((properties != null) ? properties.hashCode() : 0);
-            num = 31 * num + ((extensionList != null) ? extensionList.hashCode() : 0);
+            hash = 31 * hash + (getNormalEastAsianFlow() ? 1231 : 1237);
+            hash = 31 * hash + ((body != null) ? body.hashCode() : 0);
+            hash = 31 * hash + ((nvProperties != null) ? nvProperties.hashCode() : 0);
+            hash = 31 * hash + ((nvShapeProperties != null) ? nvShapeProperties.hashCode() : 0);
+            hash = 31 * hash + ((nvConnectorProperties != null) ? nvConnectorProperties.hashCode() : 0);
+            hash = 31 * hash + ((style != null) ? style.hashCode() : 0);
+            hash = 31 * hash + ((properties != null) ? properties.hashCode() : 0);
+            hash = 31 * hash + ((extensionList != null) ? extensionList.hashCode() : 0);
             // int arithmetic wraps silently on overflow, which is expected when building a hash.
-            return 31 * num + ((bodyProperties != null) ? bodyProperties.hashCode() : 0);
+            return 31 * hash + ((bodyProperties != null) ? bodyProperties.hashCode() : 0);
         }
 
         [Modifiers(Modifiers.Public | Modifiers.Super)]
