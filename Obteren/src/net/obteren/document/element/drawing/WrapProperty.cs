@@ -529,12 +529,12 @@ namespace net.obteren.document.element.drawing
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static WrapProperty dupWithAnchorX(WrapProperty src, byte pos)
 		{
-			int num = (sbyte)pos;
+			int posCode = (sbyte)pos;
 			// The copy starts from all four values of src, or from four unset values when src is
 			// null. A pos other than 1, 2, 10 or 11 therefore returns a copy with anchorX
 			// unchanged.
 			WrapProperty.TupleOfFour tupleOfFour = initValues(src);
-			switch (num)
+			switch (posCode)
 			{
 			// The pos codes map to horizontal anchors: 1 to margin, 2 to page, 10 to text and 11
 			// to char.
@@ -562,11 +562,11 @@ namespace net.obteren.document.element.drawing
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static WrapProperty dupWithAnchorY(WrapProperty src, byte pos)
 		{
-			int num = (sbyte)pos;
+			int posCode = (sbyte)pos;
 			// Same copy rule as dupWithAnchorX. A pos other than 1, 2, 20 or 21 leaves anchorY as
 			// it was in src.
 			WrapProperty.TupleOfFour tupleOfFour = initValues(src);
-			switch (num)
+			switch (posCode)
 			{
 			// The pos codes map to vertical anchors: 1 to margin, 2 to page, 20 to text and 21 to
 			// line.
