@@ -135,23 +135,23 @@ namespace net.obteren.document.element.excel
         {
             // Packs the three flags into the bit layout setFlags reads back: best fit 1, custom
             // width 2, hidden 4. A null flag counts as false, so it contributes no bit.
-            int num = 0;
+            int flags = 0;
             if (isBestFit())
             {
-                num = (num | COLUMN_FLAG_BEST_FIT);
+                flags = (flags | COLUMN_FLAG_BEST_FIT);
             }
 
             if (isCustomWidth())
             {
-                num = (num | COLUMN_FLAG_CUSTOM_WIDTH);
+                flags = (flags | COLUMN_FLAG_CUSTOM_WIDTH);
             }
 
             if (isHidden())
             {
-                num = (num | COLUMN_FLAG_HIDDEN);
+                flags = (flags | COLUMN_FLAG_HIDDEN);
             }
 
-            return num;
+            return flags;
         }
 
         /// <summary>
