@@ -105,10 +105,9 @@ namespace net.obteren.document.element.excel
 		[LineNumberTable(49)]
 		public override int hashCode()
 		{
-			int num = id;
 			// Must stay consistent with equals: id and pattern are the only inputs. For example,
 			// id 3 with a pattern whose hash is 5 gives 3 ^ 5 = 6.
-			return num ^ java.lang.String.instancehelper_hashCode(format);
+			return id ^ java.lang.String.instancehelper_hashCode(format);
 		}
 		
 		[HideFromJava]
