@@ -183,10 +183,10 @@ namespace net.obteren.document.element.field
 			{
 				return;
 			}
-			int num;
+			int tocLevel;
 			try
 			{
-				num = java.lang.Integer.parseInt(java.lang.String.instancehelper_trim(java.lang.String.instancehelper_substring(props.getStyle(), 3)));
+				tocLevel = java.lang.Integer.parseInt(java.lang.String.instancehelper_trim(java.lang.String.instancehelper_substring(props.getStyle(), 3)));
 			}
 			catch (java.lang.NumberFormatException)
 			{
@@ -194,15 +194,15 @@ namespace net.obteren.document.element.field
 			}
 			while (true)
 			{
-				if (parasTocStyles.size() > num)
+				if (parasTocStyles.size() > tocLevel)
 				{
 					break;
 				}
 				parasTocStyles.add(null);
 			}
-			if (parasTocStyles.get(num) == null)
+			if (parasTocStyles.get(tocLevel) == null)
 			{
-				parasTocStyles.set(num, props);
+				parasTocStyles.set(tocLevel, props);
 			}
 		}
 
