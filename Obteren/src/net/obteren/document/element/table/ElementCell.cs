@@ -1677,15 +1677,15 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public virtual void adjustHorizMerge(int[] adjust, int start)
 		{
-			int num = getNumHorzMerge();
+			int mergeCount = getNumHorzMerge();
 			int totalAdjust = 0;
 			int a = 0;
-			while (a < num)
+			while (a < mergeCount)
 			{
 				totalAdjust += adjust[start + a];
 				a++;
 			}
-			setNumHorzMerge(num + totalAdjust);
+			setNumHorzMerge(mergeCount + totalAdjust);
 		}
 
 		public virtual bool isForceDelete()
