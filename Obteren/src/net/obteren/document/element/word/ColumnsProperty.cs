@@ -180,10 +180,10 @@ namespace net.obteren.document.element.word {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.LineNumberTableAttribute(new byte[] {160, 105, 98, 102, 60, 134})]
         public int getColumnLeft(int col) {
-            int num = 0;
+            int columnLeft = 0;
             for (int index = 0; index < col; ++index)
-                num += this.getColumn(index).getWidth() + this.getColumn(index).getSpace();
-            return num;
+                columnLeft += this.getColumn(index).getWidth() + this.getColumn(index).getSpace();
+            return columnLeft;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -271,8 +271,7 @@ namespace net.obteren.document.element.word {
             }
 
             public override int hashCode() {
-                int num = this.width;
-                return 31 * num + this.space;
+                return 31 * this.width + this.space;
             }
 
             [IKVM.Attributes.HideFromJavaAttribute]
