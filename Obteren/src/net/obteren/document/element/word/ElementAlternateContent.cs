@@ -229,10 +229,10 @@ namespace net.obteren.document.element.word
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override int hashCode()
 		{
-			int num = 1;
+			int hash = 1;
 			// The usual 31-multiplier combine; for example, a body hash of 5 gives 36.
-			num = 31 * num + body.hashCode();
-			return num;
+			hash = 31 * hash + body.hashCode();
+			return hash;
 		}
 
 		[LineNumberTable(35)]

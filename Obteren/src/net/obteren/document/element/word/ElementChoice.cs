@@ -137,8 +137,7 @@ namespace net.obteren.document.element.word
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual bool isRecognizedChoice()
 		{
-			int num = ((!java.lang.String.instancehelper_equals("wpg", choiceRequires)) && (!java.lang.String.instancehelper_equals("wps", choiceRequires)) ? 0 : 1);
-			return (byte)num != 0;
+			return java.lang.String.instancehelper_equals("wpg", choiceRequires) || java.lang.String.instancehelper_equals("wps", choiceRequires);
 		}
 
 		public override int getType()
@@ -236,13 +235,13 @@ namespace net.obteren.document.element.word
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override int hashCode()
 		{
-			int num = 1;
-			num = 31 * num + body.hashCode();
+			int hash = 1;
+			hash = 31 * hash + body.hashCode();
 			// This hash uses the same fields, in the same order, as equals.
-			num = 31 * num + java.lang.String.instancehelper_hashCode(choiceRequires);
-			num = 31 * num + java.lang.String.instancehelper_hashCode(xml);
-			num = 31 * num + mapIds.hashCode();
-			return num;
+			hash = 31 * hash + java.lang.String.instancehelper_hashCode(choiceRequires);
+			hash = 31 * hash + java.lang.String.instancehelper_hashCode(xml);
+			hash = 31 * hash + mapIds.hashCode();
+			return hash;
 		}
 
 		[LineNumberTable(26)]
