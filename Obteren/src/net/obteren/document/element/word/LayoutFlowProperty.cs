@@ -39,8 +39,7 @@ namespace net.obteren.document.element.word
 		})]
 		public LayoutFlowProperty(byte value) : base()
 		{
-			int num = value;
-			this.value = (byte)num;
+			this.value = value;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -120,21 +119,21 @@ namespace net.obteren.document.element.word
 		{
 			// Codes outside 0–3 can only come from the byte constructor. They trap and are written
 			// as "horizontal".
-			int num = value;
+			int flowCode = value;
 			string result;
-			if (num == 0)
+			if (flowCode == 0)
 			{
 				result = "horizontal";
 			}
-			else if (num == 1)
+			else if (flowCode == 1)
 			{
 				result = "vertical";
 			}
-			else if (num == 2)
+			else if (flowCode == 2)
 			{
 				result = "horizontal-ideographic";
 			}
-			else if (num == 3)
+			else if (flowCode == 3)
 			{
 				result = "vertical-ideographic";
 			}

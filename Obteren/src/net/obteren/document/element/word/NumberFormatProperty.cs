@@ -67,9 +67,7 @@ namespace net.obteren.document.element.word
       if (o == null || formatProperty.GetType() != (object) o.GetType())
         return false;
       NumberFormatProperty other = (NumberFormatProperty) o;
-      int num = this.value;
-      int valueParam = other.value;
-      return num == valueParam;
+      return this.value == other.value;
     }
 
     public override int hashCode()

@@ -22,10 +22,7 @@ namespace net.obteren.document.element.word
     public TextAnchorProperty(byte value)
       : base()
     {
-      // The sbyte round trip keeps the bit pattern unchanged, so any byte value is stored as
-      // given.
-      int num = (sbyte) value;
-      this.value = (byte) (sbyte) num;
+      this.value = value;
     }
 
     public byte getValue()
