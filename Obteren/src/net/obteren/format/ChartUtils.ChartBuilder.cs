@@ -45,15 +45,15 @@ namespace net.obteren.format
                     {
                         TRAP.trap();
                         TinyList tinyList = tinyElement.selectNodes("a", ChartUtils.DRAWING_MAIN_NAMESPACE, "//a:r");
-                        int flag = 1;
+                        int isFirst = 1;
                         Iterator iterator = tinyList.iterator();
                         while ((true))
                         {
-                            if ((!iterator.hasNext() || flag == 0))
+                            if ((!iterator.hasNext() || isFirst == 0))
                             {
                                 break;
                             }
-                            flag = 0;
+                            isFirst = 0;
                             iterator.next();
                         }
 
@@ -104,18 +104,18 @@ namespace net.obteren.format
                         TinyElement child = (TinyElement)iterator2.next();
                         if (!java.lang.String.instancehelper_equals(child.getLocalName(), "ser"))
                         {
-                            int flag = 0;
+                            int isPrevElement = 0;
                             int index = 0;
                             while ((index < chartType.prevDataElements.Length))
                             {
                                 if ((java.lang.String.instancehelper_equals(chartType.prevDataElements[index], child.getLocalName())))
                                 {
-                                    flag = 1;
+                                    isPrevElement = 1;
                                     break;
                                 }
                                 index++;
                             }
-                            if (flag == 0)
+                            if (isPrevElement == 0)
                             {
                                 break;
                             }

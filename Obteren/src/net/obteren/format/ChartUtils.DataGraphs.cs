@@ -16,7 +16,6 @@ namespace net.obteren.format
 	{
 		public static DataGraph[] buildDataGraphs(ChartDataSet chartData, bool isDate1904)
 		{
-			int num = isDate1904 ? 1 : 0;
 			DataGraph[] array = new DataGraph[chartData.graphs().Length];
 			for (int graph = 0; graph < chartData.graphs().Length; graph++)
 			{
@@ -54,8 +53,8 @@ namespace net.obteren.format
 							case 0:
 							case 2:
 								TRAP.trap(chartColumnMetaData.getDataType() == 0);
-								object obj = chartPlotPoint.getObject(column);
-								val = ((obj != null) ? java.lang.Object.instancehelper_toString(obj) : null);
+								object pointObject = chartPlotPoint.getObject(column);
+								val = ((pointObject != null) ? java.lang.Object.instancehelper_toString(pointObject) : null);
 								break;
 							case 3:
 								try
@@ -68,7 +67,7 @@ namespace net.obteren.format
 									else
 									{
 										double serial = (double)ixriZa.getExcelDatetime(true);
-										if (num != 0)
+										if (isDate1904)
 										{
 											// The 1904 date system starts 1462 days later than the
 											// 1900 system, so a serial of 45000 becomes 43538.

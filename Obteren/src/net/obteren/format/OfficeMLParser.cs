@@ -82,8 +82,7 @@ public class OfficeMLParser
                 default:
                 {
                     TRAP.trap();
-                    int num = 1;
-                    throw new TemplateParseException(num);
+                    throw new TemplateParseException(TemplateParseException.TYPE_NOT_OPENXML_FILE);
                 }
             }
             // After parsing, version holds the detected file type rather than the value given to

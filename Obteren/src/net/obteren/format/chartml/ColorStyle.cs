@@ -202,8 +202,7 @@ namespace net.obteren.format.chartml
             {
                 int c = pointIndex;
                 int size = this.themeColors.size();
-                int num = (size == -1) ? -c : (c / size);
-                index = num;
+                index = (size == -1) ? -c : (c / size);
             }
             return (ColorTransformation)this.colorVariations.get(index % this.colorVariations.size());
         }

@@ -162,8 +162,7 @@ namespace net.obteren.format.chartml
 			// default) when the outline is missing or reports zero twips.
 			this.applyGridlineColor(axisGridlines, props);
 			OutlineProps outline = axisGridlines.getOutline();
-			bool flag = outline != null && outline.getWidthTwips() != 0;
-			if (flag)
+			if (outline != null && outline.getWidthTwips() != 0)
 			{
 				props.width = outline.getWidthTwips();
 			}
@@ -192,11 +191,11 @@ namespace net.obteren.format.chartml
 			if (visible)
 			{
 				// The minor default is lighter than the major one set just below.
-				string color = "B7B7B7";
+				string color = DEFAULT_MINOR_HEX_COLOR;
 				bool major = axisGridlines.isMajor();
 				if (major)
 				{
-					color = "868686";
+					color = DEFAULT_MAJOR_COLOR;
 				}
 				props.fill = new SolidFill(color);
 			}
@@ -231,8 +230,7 @@ namespace net.obteren.format.chartml
 			public LineProperties(GridlineProperties outer)
 			{
 				this.outer = outer;
-				// Same value as DEFAULT_LINE_WIDTH_TWIPS.
-				this.width = 15;
+				this.width = DEFAULT_LINE_WIDTH_TWIPS;
 			}
 		}
 	}

@@ -128,8 +128,7 @@ namespace net.obteren.format.chartml
 				LabelLayoutProperties.PositionType result;
 				// A null or empty value falls back to bestFit, the same default used when the
 				// element is missing.
-				bool flag = v == null || java.lang.String.instancehelper_isEmpty(v);
-				if (flag)
+				if (v == null || java.lang.String.instancehelper_isEmpty(v))
 				{
 					result = LabelLayoutProperties.PositionType.bestFit;
 				}
@@ -354,8 +353,7 @@ namespace net.obteren.format.chartml
 			LabelLayoutProperties.PositionType result;
 			// A missing dLblPos element means best fit. A present element with empty text reaches
 			// the same result through fromValue.
-			bool flag = this.dLblPos == null;
-			if (flag)
+			if (this.dLblPos == null)
 			{
 				result = LabelLayoutProperties.PositionType.bestFit;
 			}

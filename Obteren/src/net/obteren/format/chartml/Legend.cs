@@ -100,9 +100,8 @@ namespace net.obteren.format.chartml
 			// A manual layout that is actually set takes priority over legendPos, and is reported
 			// with the marker string "OVERRIDDEN" instead of a position value.
 			LayoutOverrides layoutOverrides = this.getLayoutOverrides();
-			bool flag = layoutOverrides != null && layoutOverrides.isSet();
 			string result;
-			if (flag)
+			if (layoutOverrides != null && layoutOverrides.isSet())
 			{
 				result = "OVERRIDDEN";
 			}
@@ -124,8 +123,7 @@ namespace net.obteren.format.chartml
 		public virtual LayoutOverrides getLayoutOverrides()
 		{
 			LayoutOverrides result;
-			bool flag = this.layout == null;
-			if (flag)
+			if (this.layout == null)
 			{
 				result = null;
 			}
@@ -151,8 +149,7 @@ namespace net.obteren.format.chartml
 			// texts "on", "1" and "true" count as true.
 			if (this.overlay != null)
 			{
-				bool flag = !this.overlay.isSet();
-				if (!flag)
+				if (this.overlay.isSet())
 				{
 					if (java.lang.String.instancehelper_equals("on", this.overlay.getValue()))
 					{
