@@ -358,8 +358,8 @@ namespace net.obteren.format.drawingml
 					{
 						// DrawingML gives alpha in thousandths of a percent. Dividing by 1000
 						// gives whole percent, so 50000 becomes 50, which setA turns into 127.
-						int num = global::java.lang.Integer.parseInt(text) / 1000;
-						color.setA(num);
+						int alphaPercent = global::java.lang.Integer.parseInt(text) / 1000;
+						color.setA(alphaPercent);
 					}
 				}
 			}
@@ -566,21 +566,21 @@ namespace net.obteren.format.drawingml
 					string text = "";
 					// The default size is 1200 hundredths of a point, which is 12 pt. It applies
 					// when a run has no a:rPr or its a:rPr lacks sz.
-					int num = 1200;
+					int fontSize = 1200;
 					TinyNode tinyNode = tinyElement.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:t");
 					if (tinyNode != null)
 					{
-						TinyElement tinyElement2 = (TinyElement)(object)tinyNode;
-						text = tinyElement2.getText();
+						TinyElement textElement = (TinyElement)(object)tinyNode;
+						text = textElement.getText();
 					}
 					tinyNode = tinyElement.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:rPr");
 					if (tinyNode != null && ((TinyElement)(object)tinyNode).containsAttribute("sz"))
 					{
 						// A sz attribute that is not an integer throws here and aborts building
 						// the whole shape.
-						num = global::java.lang.Integer.parseInt(((TinyElement)(object)tinyNode).getAttribute("sz"));
+						fontSize = global::java.lang.Integer.parseInt(((TinyElement)(object)tinyNode).getAttribute("sz"));
 					}
-					arrayList.add(new TextRun(num, text));
+					arrayList.add(new TextRun(fontSize, text));
 				}
 				return arrayList;
 			}

@@ -114,8 +114,8 @@ namespace net.obteren.format.drawingml
 		/// </summary>
 		private string getRelsFilename(string filename)
 		{
-			int num = filename.LastIndexOf('/');
-			return filename.Substring(0, num) + "/_rels/" + filename.Substring(num + 1) + ".rels";
+			int lastSlash = filename.LastIndexOf('/');
+			return filename.Substring(0, lastSlash) + "/_rels/" + filename.Substring(lastSlash + 1) + ".rels";
 		}
 
 		private void processEmbeddedResources(TinyDocument document, DrawingMLParser.DrawingFile drawingFile, net.obteren.document.DocHeader docHeader, string prefix, string @namespace, string xpath)
@@ -141,8 +141,8 @@ namespace net.obteren.format.drawingml
 					string imageFilename = getImageFilename(relationship.getTarget());
 					byte[] file = zipParser.getFile(imageFilename);
 					imageFilename = net.obteren.env.image.ImageHandler.ensureCorrectExtension(imageFilename, file);
-					int num = docHeader.addPicture(imageFilename, net.obteren.format.htm.HtmlImage.stringToTypeNoError(imageFilename), file, false);
-					drawing.addMedia(new ElementDrawing.DrawingImage(text, num));
+					int pictureIndex = docHeader.addPicture(imageFilename, net.obteren.format.htm.HtmlImage.stringToTypeNoError(imageFilename), file, false);
+					drawing.addMedia(new ElementDrawing.DrawingImage(text, pictureIndex));
 				}
 			}
 		}
@@ -151,8 +151,8 @@ namespace net.obteren.format.drawingml
 		{
 			// Everything up to and including the first slash is dropped, then the rest is joined
 			// to the root: "../media/image1.png" under "word/" becomes "word/media/image1.png".
-			int num = target.IndexOf('/');
-			return this.getRoot() + target.Substring(num + 1);
+			int firstSlash = target.IndexOf('/');
+			return this.getRoot() + target.Substring(firstSlash + 1);
 		}
 
 		public DrawingMLParser(OfficeZipParser zipParser)

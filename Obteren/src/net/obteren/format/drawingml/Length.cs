@@ -22,23 +22,23 @@ namespace net.obteren.format.drawingml
 
 			// Units are tried in this order, and the first one found marks where the number ends.
 			string[] array = new string[] { "pt", "px", "in" };
-			int num = -1;
+			int unitsIndex = -1;
 			for (int i = 0; i < array.Length; i++)
 			{
-				num = @string.IndexOf(array[i]);
-				if (num != -1)
+				unitsIndex = @string.IndexOf(array[i]);
+				if (unitsIndex != -1)
 				{
 					break;
 				}
 			}
 
-			return num;
+			return unitsIndex;
 		}
 
 		public static Length parse(string @string)
 		{
-			int num = Length.findUnitsIndex(@string);
-			if (num == -1)
+			int unitsIndex = Length.findUnitsIndex(@string);
+			if (unitsIndex == -1)
 			{
 				return Length.DEFAULT_LENGTH;
 			}
@@ -46,7 +46,7 @@ namespace net.obteren.format.drawingml
 			{
 				// "12pt" splits into 12 and "pt"; any text after the unit stays in the units
 				// string, so toPixels treats "12ptx" as pixels.
-				return new Length(java.lang.Double.parseDouble(@string.Substring(0, num)), @string.Substring(num));
+				return new Length(java.lang.Double.parseDouble(@string.Substring(0, unitsIndex)), @string.Substring(unitsIndex));
 			}
 			catch (java.lang.NumberFormatException)
 			{
@@ -79,8 +79,8 @@ namespace net.obteren.format.drawingml
 
 			if (this.units.Equals("in"))
 			{
-				double num = 96.0;
-				return this.value * num;
+				double pixelsPerInch = 96.0;
+				return this.value * pixelsPerInch;
 			}
 
 			return this.value;

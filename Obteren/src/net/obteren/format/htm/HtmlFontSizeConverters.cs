@@ -10,11 +10,11 @@ public class HtmlFontSizeConverters : java.lang.Object {
         if (twips == 0) {
             return 0;
         } else {
-            int num = (twips * screenDPI + 720) / 1440;
-            if (num < 1) {
-                num = 1;
+            int pixels = (twips * screenDPI + 720) / 1440;
+            if (pixels < 1) {
+                pixels = 1;
             }
-            return num;
+            return pixels;
         }
     }
 

@@ -28,29 +28,29 @@ public class HtmlImage : java.lang.Object {
     [LineNumberTable(new byte[] {160, 163, 159, 27, 134, 134, 134, 134, 134, 134, 134, 134, 134, 134, 134, 134})]
     public static string typeToStr(int type) {
         switch (type) {
-            case 1:
+            case BITMAP_PNG:
                 return "png";
-            case 2:
+            case BITMAP_JPG:
                 return "jpg";
-            case 3:
+            case BITMAP_TIF:
                 return "tif";
-            case 4:
+            case BITMAP_BMP:
                 return "bmp";
-            case 5:
+            case BITMAP_GIF:
                 return "gif";
-            case 6:
+            case BITMAP_WMF:
                 return "wmf";
-            case 7:
+            case BITMAP_WMZ:
                 return "wmz";
-            case 8:
+            case BITMAP_EMF:
                 return "emf";
-            case 9:
+            case BITMAP_EMZ:
                 return "emz";
-            case 10:
+            case RENDER_SVG:
                 return "svg";
-            case 11:
+            case RENDER_PDF:
                 return "pdf";
-            case 12:
+            case RENDER_EPS:
                 return "eps";
             default:
                 string message = "Unknown file type: " + type;
@@ -60,62 +60,62 @@ public class HtmlImage : java.lang.Object {
 
     [LineNumberTable(new byte[] {160, 122, 105, 100, 107, 136, 122, 98, 109, 98, 109, 99, 109, 98, 122, 98, 109, 98, 122, 98, 109, 98, 109, 98, 109, 99, 109, 99, 109, 131})]
     public static int stringToTypeNoError(string ext) {
-        int num = ext.LastIndexOf('.');
-        if (num != -1) {
-            ext = ext.Substring(num + 1);
+        int lastDot = ext.LastIndexOf('.');
+        if (lastDot != -1) {
+            ext = ext.Substring(lastDot + 1);
         }
         string lowerCase = ext.ToLower();
         if (lowerCase == "bmp" || lowerCase == "dib") {
-            return 4;
+            return BITMAP_BMP;
         }
         if (lowerCase == "emf") {
-            return 8;
+            return BITMAP_EMF;
         }
         if (lowerCase == "emz") {
-            return 9;
+            return BITMAP_EMZ;
         }
         if (lowerCase == "gif") {
-            return 5;
+            return BITMAP_GIF;
         }
         if (lowerCase == "jpg" || lowerCase == "jpeg") {
-            return 2;
+            return BITMAP_JPG;
         }
         if (lowerCase == "png") {
-            return 1;
+            return BITMAP_PNG;
         }
         if (lowerCase == "tif" || lowerCase == "tiff") {
-            return 3;
+            return BITMAP_TIF;
         }
         if (lowerCase == "wmf") {
-            return 6;
+            return BITMAP_WMF;
         }
         if (lowerCase == "wmz") {
-            return 7;
+            return BITMAP_WMZ;
         }
         if (lowerCase == "svg") {
-            return 10;
+            return RENDER_SVG;
         }
         if (lowerCase == "pdf") {
-            return 11;
+            return RENDER_PDF;
         }
-        return lowerCase == "eps" ? 12 : 0;
+        return lowerCase == "eps" ? RENDER_EPS : BITMAP_UNKNOWN;
     }
 
     /// <summary>
     /// Only the WMF, WMZ, EMF and EMZ types count as metafiles.
     /// </summary>
     public static bool isMetafile(int bitmapType) {
-        return bitmapType == 6 || bitmapType == 7 || bitmapType == 8 || bitmapType == 9;
+        return bitmapType == BITMAP_WMF || bitmapType == BITMAP_WMZ || bitmapType == BITMAP_EMF || bitmapType == BITMAP_EMZ;
     }
 
     [LineNumberTable(new byte[] {160, 109, 103, 99, 127, 6})]
     public static int stringToType(string ext) {
-        int num = HtmlImage.stringToTypeNoError(ext);
-        if (num == 0) {
+        int type = HtmlImage.stringToTypeNoError(ext);
+        if (type == BITMAP_UNKNOWN) {
             string message = "unknown bitmap type " + ext;
             throw new java.lang.IllegalArgumentException(message);
         }
-        return num;
+        return type;
     }
 
     

@@ -176,17 +176,17 @@ public class ImagePageWriter
     {
         // The standard image metadata format wants pixel size in millimetres, and this value is
         // dots per millimetre, e.g. 96 dpi gives 3.78.
-        double num = (double)(dpi / 25.4);
-        IIOMetadataNode iIOMetadataNode = new IIOMetadataNode("HorizontalPixelSize");
-        iIOMetadataNode.setAttribute("value", java.lang.Double.toString(num));
-        IIOMetadataNode iIOMetadataNode1 = new IIOMetadataNode("VerticalPixelSize");
-        iIOMetadataNode1.setAttribute("value", java.lang.Double.toString(num));
-        IIOMetadataNode iIOMetadataNode2 = new IIOMetadataNode("Dimension");
-        iIOMetadataNode2.appendChild(iIOMetadataNode);
-        iIOMetadataNode2.appendChild(iIOMetadataNode1);
-        IIOMetadataNode iIOMetadataNode3 = new IIOMetadataNode("javax_imageio_1.0");
-        iIOMetadataNode3.appendChild(iIOMetadataNode2);
-        metadata.mergeTree("javax_imageio_1.0", iIOMetadataNode3);
+        double dotsPerMm = (double)(dpi / 25.4);
+        IIOMetadataNode horizontalPixelSize = new IIOMetadataNode("HorizontalPixelSize");
+        horizontalPixelSize.setAttribute("value", java.lang.Double.toString(dotsPerMm));
+        IIOMetadataNode verticalPixelSize = new IIOMetadataNode("VerticalPixelSize");
+        verticalPixelSize.setAttribute("value", java.lang.Double.toString(dotsPerMm));
+        IIOMetadataNode dimension = new IIOMetadataNode("Dimension");
+        dimension.appendChild(horizontalPixelSize);
+        dimension.appendChild(verticalPixelSize);
+        IIOMetadataNode rootNode = new IIOMetadataNode("javax_imageio_1.0");
+        rootNode.appendChild(dimension);
+        metadata.mergeTree("javax_imageio_1.0", rootNode);
     }
 
     /// <summary>

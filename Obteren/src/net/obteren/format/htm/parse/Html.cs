@@ -466,7 +466,7 @@ namespace net.obteren.format.htm.parse
 			name = name.Trim().ToLower();
 			if (!isHtmlColor(name))
 			{
-				throw new TemplateParseException("An undefined color was requested. " + name + ".", 2);
+				throw new TemplateParseException("An undefined color was requested. " + name + ".", TemplateParseException.TYPE_PARSE_ERROR);
 			}
 			return StringUtils.getColorFromHtmlHexColorString(get(name));
 		}

@@ -84,7 +84,7 @@ namespace net.obteren.format.htm.parse
 
 			// Reached for null, blank, percentage or unrecognised text, since every test above
 			// returns false for those.
-			throw new TemplateParseException(EX_INVAL_SZ, 2);
+			throw new TemplateParseException(EX_INVAL_SZ, TemplateParseException.TYPE_PARSE_ERROR);
 		}
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace net.obteren.format.htm.parse
 		{
 			if (!isStandardHtmlFontSize(value))
 			{
-				throw new TemplateParseException(EX_INVAL_SZ, 2);
+				throw new TemplateParseException(EX_INVAL_SZ, TemplateParseException.TYPE_PARSE_ERROR);
 			}
 
 			// Keys are plain digits, so lowering the case changes nothing. Trimming is what lets "
@@ -150,16 +150,16 @@ namespace net.obteren.format.htm.parse
 		{
 			if (!isPxSize(value))
 			{
-				throw new TemplateParseException(EX_INVAL_SZ, 2);
+				throw new TemplateParseException(EX_INVAL_SZ, TemplateParseException.TYPE_PARSE_ERROR);
 			}
 
 			value = value.Trim().ToLower();
 			int index = value.LastIndexOf("px");
 			string numberPortion = value.Substring(0, index).Trim();
-			double num = new java.lang.Double(numberPortion).doubleValue();
+			double pixels = new java.lang.Double(numberPortion).doubleValue();
 			// Converts pixels to points at 0.75 pt per pixel, then doubles to get half-points.
 			// Example: "16px" is 16 × 0.75 = 12 pt, which is 24 half-points.
-			return 2.0 * (num * 0.75);
+			return 2.0 * (pixels * 0.75);
 		}
 
 		/// <summary>
@@ -202,7 +202,7 @@ namespace net.obteren.format.htm.parse
 		{
 			if (!isPercent(value))
 			{
-				throw new TemplateParseException(EX_INVAL_SZ, 2);
+				throw new TemplateParseException(EX_INVAL_SZ, TemplateParseException.TYPE_PARSE_ERROR);
 			}
 
 			// The value is not trimmed here. isPercent has already confirmed a number precedes the
@@ -220,7 +220,7 @@ namespace net.obteren.format.htm.parse
 
 			// Reached only when the number check passed but Double parsing still failed. It
 			// reports the same invalid-size error.
-			throw new TemplateParseException(EX_INVAL_SZ, 2);
+			throw new TemplateParseException(EX_INVAL_SZ, TemplateParseException.TYPE_PARSE_ERROR);
 		}
 
 
@@ -285,15 +285,15 @@ namespace net.obteren.format.htm.parse
 		{
 			if (!isPtSize(value))
 			{
-				throw new TemplateParseException(EX_INVAL_SZ, 2);
+				throw new TemplateParseException(EX_INVAL_SZ, TemplateParseException.TYPE_PARSE_ERROR);
 			}
 
 			value = value.Trim().ToLower();
 			int index = value.LastIndexOf("pt");
 			string numberPortion = value.Substring(0, index).Trim();
-			double num = new java.lang.Double(numberPortion).doubleValue();
+			double points = new java.lang.Double(numberPortion).doubleValue();
 			// Points are doubled to give half-points. Example: "10.5pt" gives 21.
-			return num * 2.0;
+			return points * 2.0;
 		}
 
 		/// <summary>
@@ -306,13 +306,13 @@ namespace net.obteren.format.htm.parse
 		{
 			if (!NumberUtils.isProbablyANumber(value))
 			{
-				throw new TemplateParseException(EX_INVAL_SZ, 2);
+				throw new TemplateParseException(EX_INVAL_SZ, TemplateParseException.TYPE_PARSE_ERROR);
 			}
 
 			// intValue drops the fractional part before doubling. Example: "12.7" gives 12 pt,
 			// which is 24 half-points, while "12.7pt" gives 25.4.
-			double num = new java.lang.Double(value).intValue();
-			return num * 2.0;
+			double points = new java.lang.Double(value).intValue();
+			return points * 2.0;
 		}
 	}
 }

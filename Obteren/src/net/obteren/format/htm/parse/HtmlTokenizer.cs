@@ -40,7 +40,7 @@ namespace net.obteren.format.htm.parse
 		private void tokenize()
 		{
 			// Starts in text mode, so anything before the first '<' becomes a text element.
-			int num = 0;
+			int elemType = 0;
 			global::java.lang.StringBuffer stringBuffer = new global::java.lang.StringBuffer();
 			int c;
 			do
@@ -53,7 +53,7 @@ namespace net.obteren.format.htm.parse
 					// unclosed "<b" still reaches CreateTag as a tag.
 					if (stringBuffer.length() > 0)
 					{
-						generateHtmlElement(stringBuffer.toString(), num);
+						generateHtmlElement(stringBuffer.toString(), elemType);
 					}
 				}
 				else
@@ -68,16 +68,16 @@ namespace net.obteren.format.htm.parse
 						// between the tags.
 						if (stringBuffer.length() > 0)
 						{
-							generateHtmlElement(stringBuffer.toString(), num);
+							generateHtmlElement(stringBuffer.toString(), elemType);
 							stringBuffer = new global::java.lang.StringBuffer();
 						}
 						if (ch == 60)
 						{
-							num = 1;
+							elemType = 1;
 						}
 						else
 						{
-							num = 0;
+							elemType = 0;
 						}
 					}
 					else
@@ -156,14 +156,14 @@ namespace net.obteren.format.htm.parse
 		{
 			global::java.lang.StringBuffer stringBuffer = new global::java.lang.StringBuffer();
 			stringBuffer.append("{");
-			int num = 0;
+			int index = 0;
 			while (true)
 			{
-				if (num >= htmlElements.size())
+				if (index >= htmlElements.size())
 				{
 					break;
 				}
-				HtmlElement htmlElement = (HtmlElement)htmlElements.get(num);
+				HtmlElement htmlElement = (HtmlElement)htmlElements.get(index);
 				string text;
 				if (htmlElement is ParseModelHtmlTag)
 				{
@@ -175,7 +175,7 @@ namespace net.obteren.format.htm.parse
 				}
 				stringBuffer.append(text);
 				stringBuffer.append(", ");
-				num++;
+				index++;
 			}
 			stringBuffer.append("}");
 			string result = stringBuffer.toString();

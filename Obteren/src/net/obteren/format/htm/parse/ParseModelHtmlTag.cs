@@ -792,8 +792,7 @@ namespace net.obteren.format.htm.parse
 		/// </summary>
 		public virtual void setCssAttributes(CssAttributeCollection value)
 		{
-			bool flag = value == null;
-			if (flag)
+			if (value == null)
 			{
 				this.cssAttributes = new CssAttributeCollection();
 			}
@@ -814,8 +813,7 @@ namespace net.obteren.format.htm.parse
 			this.attributes = new HtmlTagAttributeCollection(attributeText, this);
 			// At this point nothing has assigned cssAttributes, so this branch always runs during
 			// construction.
-			bool flag = this.cssAttributes == null;
-			if (flag)
+			if (this.cssAttributes == null)
 			{
 				this.cssAttributes = new CssAttributeCollection();
 			}
