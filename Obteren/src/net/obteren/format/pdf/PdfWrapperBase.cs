@@ -213,8 +213,7 @@ public class PdfWrapperBase : java.lang.Object
 		// bold or italic by name.
 		if (asianSupport)
 		{
-			int num = fntAttr.getCodepage();
-			switch (num)
+			switch (fntAttr.getCodepage())
 			{
 			case 932:
 				text = "HeiseiKakuGo-W5";
@@ -244,8 +243,7 @@ public class PdfWrapperBase : java.lang.Object
 	{
 		// Code pages 0 and 2 and Asian code pages without Asian support fall back to Cp1252; any
 		// other number n gives "Cp" followed by n, e.g. 1251 gives "Cp1251".
-		int num = intCodePage;
-		switch (num)
+		switch (intCodePage)
 		{
 		case 0:
 		case 2:
@@ -281,8 +279,7 @@ public class PdfWrapperBase : java.lang.Object
 
 	protected internal virtual void setAsianSupport(bool value)
 	{
-		int num = (value ? 1 : 0);
-		asianSupport = num != 0;
+		asianSupport = value;
 	}
 
 	[LineNumberTable(new byte[]
@@ -380,13 +377,13 @@ public class PdfWrapperBase : java.lang.Object
 				String pair = stringTokenizer.nextToken();
 				// Pairs without '=' are skipped; the value is everything after the first '=', so
 				// it may itself contain '='.
-				int num = java.lang.String.instancehelper_indexOf(pair, 61);
-				if (-1 == num)
+				int equalsIndex = java.lang.String.instancehelper_indexOf(pair, 61);
+				if (-1 == equalsIndex)
 				{
 					continue;
 				}
-				String fromName = java.lang.String.instancehelper_substring(pair, 0, num);
-				String toName = java.lang.String.instancehelper_substring(pair, num + 1);
+				String fromName = java.lang.String.instancehelper_substring(pair, 0, equalsIndex);
+				String toName = java.lang.String.instancehelper_substring(pair, equalsIndex + 1);
 				// Empty sides are ignored, and for a repeated source name the first pair wins.
 				if (java.lang.String.instancehelper_length(fromName) > 0 && java.lang.String.instancehelper_length(toName) > 0 && !fontRenameMap.containsKey(fromName))
 				{

@@ -26,7 +26,6 @@ namespace net.obteren.format.pptx
 
 		public virtual net.obteren.env.xml.TinyElement getFormattingElement(string tagName, string levelName, bool useLevel)
 		{
-			int num = (useLevel ? 1 : 0);
 			net.obteren.env.xml.TinyDocument contentDoc = getContentDoc();
 			if (contentDoc == null)
 			{
@@ -35,7 +34,7 @@ namespace net.obteren.format.pptx
 			// Builds a descendant path. For example, tag a:rPr with level a:lvl1pPr gives
 			// ".//a:lvl1pPr//a:rPr", and without a level it gives ".//a:rPr".
 			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(".");
-			if (num != 0)
+			if (useLevel)
 			{
 				stringBuilder.append("//");
 				stringBuilder.append(levelName);
@@ -47,8 +46,7 @@ namespace net.obteren.format.pptx
 
 		public virtual net.obteren.env.xml.TinyAttribute getFormattingAttribute(string tagName, string attrName, string levelName, bool useLevel)
 		{
-			int num = (useLevel ? 1 : 0);
-			TinyElement formattingElement = getFormattingElement(tagName, levelName, num != 0);
+			TinyElement formattingElement = getFormattingElement(tagName, levelName, useLevel);
 			if (formattingElement != null && formattingElement.containsAttribute(attrName))
 			{
 				return new TinyAttribute(attrName, formattingElement.getAttribute(attrName));

@@ -39,10 +39,10 @@ namespace net.obteren.format.pptx
 			// Cuts the target down to the part from "slideMaster" onwards, so a
 			// "../slideMasters/slideMaster1.xml" target becomes "slideMaster1.xml"; the target is
 			// kept whole if that word is absent.
-			int num = java.lang.String.instancehelper_lastIndexOf(target, "slideMaster");
-			if (num != -1)
+			int masterStart = java.lang.String.instancehelper_lastIndexOf(target, "slideMaster");
+			if (masterStart != -1)
 			{
-				target = java.lang.String.instancehelper_substring(target, num);
+				target = java.lang.String.instancehelper_substring(target, masterStart);
 			}
 			// This name must match the key that presentationOn.getMaster uses when SlideControl
 			// looks up the master.

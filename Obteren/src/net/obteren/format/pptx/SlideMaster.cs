@@ -41,7 +41,6 @@ namespace net.obteren.format.pptx
 		{
 			// When useLevel is false, levelName is ignored and the first match at any depth is
 			// taken.
-			int num = (useLevel ? 1 : 0);
 			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(".");
 			if (java.lang.String.instancehelper_equals("title", phType) || java.lang.String.instancehelper_equals("ctrTitle", phType))
 			{
@@ -51,7 +50,7 @@ namespace net.obteren.format.pptx
 			{
 				stringBuilder.append("//p:bodyStyle");
 			}
-			if (num != 0)
+			if (useLevel)
 			{
 				stringBuilder.append("//");
 				stringBuilder.append(levelName);
@@ -82,7 +81,6 @@ namespace net.obteren.format.pptx
 		})]
 		public virtual TinyAttribute getFormattingAttribute(String tagName, String attrName, String phType, String levelName, bool useLevel)
 		{
-			int num = (useLevel ? 1 : 0);
 			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder(".");
 			if (java.lang.String.instancehelper_equals("title", phType) || java.lang.String.instancehelper_equals("ctrTitle", phType))
 			{
@@ -92,7 +90,7 @@ namespace net.obteren.format.pptx
 			{
 				stringBuilder.append("//p:bodyStyle");
 			}
-			if (num != 0)
+			if (useLevel)
 			{
 				stringBuilder.append("//");
 				stringBuilder.append(levelName);

@@ -37,14 +37,12 @@ namespace net.obteren.format.pptx
 
 		public virtual void setShow(bool b)
 		{
-			int num = (b ? 1 : 0);
-			show = num != 0;
+			show = b;
 		}
 
 		public virtual void setHideBackgroundGraphics(bool b)
 		{
-			int num = (b ? 1 : 0);
-			hideBackgroundGraphics = num != 0;
+			hideBackgroundGraphics = b;
 		}
 
 		public virtual bool isShow()

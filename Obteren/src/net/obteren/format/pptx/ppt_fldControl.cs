@@ -32,8 +32,8 @@ internal class ppt_fldControl : PptxControl {
                 }
             }
             pptxParser.handleListStuff();
-            int num = pptxParser.getTextSizeForShape();
-            pptxParser.posOn().updateLargestFontSizeInPara(num);
+            int textSize = pptxParser.getTextSizeForShape();
+            pptxParser.posOn().updateLargestFontSizeInPara(textSize);
             pptxParser.setShapeMarginsAndIndents();
             pptxParser.setShapeAlignment();
             pptxParser.textboxOn.getPHIdx().setValue(pptxParser.shapeOn.getPHidx());

@@ -52,8 +52,8 @@ internal class ppt_gf_rControl : PptxControl {
                 // alignment property.
                 algn = "left";
             }
-            int num = java.lang.String.instancehelper_charAt(algn, 0);
-            pptxParser.posOn().paraOn.getProps().setAlignment(new net.obteren.document.HorzAlignProperty((char)num));
+            int firstLetter = java.lang.String.instancehelper_charAt(algn, 0);
+            pptxParser.posOn().paraOn.getProps().setAlignment(new net.obteren.document.HorzAlignProperty((char)firstLetter));
             java.lang.Integer right = null;
             string attribute = tinyElement.getAttribute("marR");
             if (attribute != null) {

@@ -43,14 +43,14 @@ internal class ppt_gf_rPrControl : PptxControl {
                 string attribute = rootElement.getAttribute("strike");
                 // The strike value maps as sngStrike to 1 and dblStrike to 2; any other value
                 // gives 0, meaning no strike.
-                int num = 0;
+                int strikeType = 0;
                 if (java.lang.String.instancehelper_equals(attribute, "sngStrike")) {
-                    num = 1;
+                    strikeType = 1;
                 }
                 else if (java.lang.String.instancehelper_equals(attribute, "dblStrike")) {
-                    num = 2;
+                    strikeType = 2;
                 }
-                pptxParser.posOn().charOn.setStrikeThrough(java.lang.Integer.valueOf(num));
+                pptxParser.posOn().charOn.setStrikeThrough(java.lang.Integer.valueOf(strikeType));
             }
             if (rootElement.containsAttribute("sz")) {
                 // sz is passed unchanged to setCharOnFontSize; a non-numeric value throws

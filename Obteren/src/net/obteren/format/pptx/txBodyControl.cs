@@ -42,14 +42,14 @@ namespace net.obteren.format.pptx
 			if (PptxParser_Renamed.proc == null || !PptxParser_Renamed.proc.isReportTypePpt())
 			{
 				ShapeTree shapetree = PptxParser_Renamed.slideBaseOn.getRootShapeTree();
-				java.util.Iterator iterator1 = shapetree.getShapes().iterator();
-				while (iterator1.hasNext())
+				java.util.Iterator shapeIterator = shapetree.getShapes().iterator();
+				while (shapeIterator.hasNext())
 				{
-					object obj = iterator1.next();
-					if (obj is Picture)
+					object shape = shapeIterator.next();
+					if (shape is Picture)
 					{
-						ElementPict elementpict = ((Picture)obj).getContainerPict();
-						elementpict.setShapeTreeElement((Picture)obj);
+						ElementPict elementpict = ((Picture)shape).getContainerPict();
+						elementpict.setShapeTreeElement((Picture)shape);
 						ListBody _ListBody = PptxParser_Renamed.rootBody();
 						// A picture already in the root body after the current slide's section, from
 						// an earlier text body or as the slide's own picture, is not inserted again.
@@ -127,12 +127,12 @@ namespace net.obteren.format.pptx
 			{
 				// This assumes an xfrm always has a:off and a:ext children; parseInt throws if x,
 				// y, cx or cy is missing.
-				TinyElement tinyelement3 = (TinyElement)tinyelement2.selectSingleNode(PptxControl.pptxNamespaces, "./a:off");
-				x = java.lang.Integer.parseInt(tinyelement3.getAttribute("x"));
-				y = java.lang.Integer.parseInt(tinyelement3.getAttribute("y"));
-				TinyElement tinyelement4 = (TinyElement)tinyelement2.selectSingleNode(PptxControl.pptxNamespaces, "./a:ext");
-				width = java.lang.Integer.parseInt(tinyelement4.getAttribute("cx"));
-				height = java.lang.Integer.parseInt(tinyelement4.getAttribute("cy"));
+				TinyElement offElement = (TinyElement)tinyelement2.selectSingleNode(PptxControl.pptxNamespaces, "./a:off");
+				x = java.lang.Integer.parseInt(offElement.getAttribute("x"));
+				y = java.lang.Integer.parseInt(offElement.getAttribute("y"));
+				TinyElement extElement = (TinyElement)tinyelement2.selectSingleNode(PptxControl.pptxNamespaces, "./a:ext");
+				width = java.lang.Integer.parseInt(extElement.getAttribute("cx"));
+				height = java.lang.Integer.parseInt(extElement.getAttribute("cy"));
 				val = tinyelement2.getAttribute("rot");
 			}
 			PptxParser_Renamed.setTextboxPosition(x, y, width, height);
@@ -140,29 +140,29 @@ namespace net.obteren.format.pptx
 			string val2 = ((TinyElement)tinyelement.selectSingleNode(PptxControl.pptxNamespaces, "./a:bodyPr")).getAttribute("anchor");
 			PptxParser_Renamed.setTBoxJustification(val2);
 			val2 = ((TinyElement)tinyelement.selectSingleNode(PptxControl.pptxNamespaces, "./a:bodyPr")).getAttribute("bIns");
-			string val3 = ((TinyElement)tinyelement.selectSingleNode(PptxControl.pptxNamespaces, "./a:bodyPr")).getAttribute("rIns");
+			string rightInset = ((TinyElement)tinyelement.selectSingleNode(PptxControl.pptxNamespaces, "./a:bodyPr")).getAttribute("rIns");
 			string val4 = ((TinyElement)tinyelement.selectSingleNode(PptxControl.pptxNamespaces, "./a:bodyPr")).getAttribute("lIns");
-			string val5 = ((TinyElement)tinyelement.selectSingleNode(PptxControl.pptxNamespaces, "./a:bodyPr")).getAttribute("tIns");
-			PptxParser_Renamed.setTBoxInset(val2, val3, val4, val5);
+			string topInset = ((TinyElement)tinyelement.selectSingleNode(PptxControl.pptxNamespaces, "./a:bodyPr")).getAttribute("tIns");
+			PptxParser_Renamed.setTBoxInset(val2, rightInset, val4, topInset);
 			tinyelement2 = PptxParser_Renamed.shapeOn.getNdSpPr();
-			TinyElement tinyelement5 = null;
+			TinyElement lineElement = null;
 			if (tinyelement2 != null)
 			{
-				tinyelement5 = (TinyElement)tinyelement2.selectSingleNode(PptxControl.pptxNamespaces, "./a:ln");
+				lineElement = (TinyElement)tinyelement2.selectSingleNode(PptxControl.pptxNamespaces, "./a:ln");
 			}
-			if (tinyelement5 != null)
+			if (lineElement != null)
 			{
 				// A line without a w attribute gets a width of 0.
 				int lineWidth;
-				if (tinyelement5.containsAttribute("w"))
+				if (lineElement.containsAttribute("w"))
 				{
-					lineWidth = java.lang.Integer.parseInt(tinyelement5.getAttribute("w"));
+					lineWidth = java.lang.Integer.parseInt(lineElement.getAttribute("w"));
 				}
 				else
 				{
 					lineWidth = 0;
 				}
-				val4 = tinyelement5.containsAttribute("cmpd") ? tinyelement5.getAttribute("cmpd") : "";
+				val4 = lineElement.containsAttribute("cmpd") ? lineElement.getAttribute("cmpd") : "";
 				int compoundType = PptxParser_Renamed.borderTypeFromST_CompoundLine(val4);
 				// Width, converted from EMU to twips, and compound type are applied in two steps,
 				// each keeping the other border fields.

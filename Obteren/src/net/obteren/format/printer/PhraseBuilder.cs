@@ -178,8 +178,7 @@ namespace net.obteren.format.printer
             })]
             internal Block(bool a)
             {
-                int num = a ? 1 : 0;
-                isLtr = (num != 0);
+                isLtr = a;
                 elements = new ArrayList();
             }
 

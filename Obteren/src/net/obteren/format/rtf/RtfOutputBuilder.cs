@@ -479,16 +479,16 @@ namespace net.obteren.format.rtf
 					outStream.write(chr);
 				else
 				{
-					int num = CharsetTranslate.charToInt(chr, doc.getHeader().getCodepage());
-					if (num == 0)
+					int charCode = CharsetTranslate.charToInt(chr, doc.getHeader().getCodepage());
+					if (charCode == 0)
 						outStream.write("\\u" + ((short)chr) + ' ');
-					else if (num < 128)
-						outStream.write(num);
+					else if (charCode < 128)
+						outStream.write(charCode);
 					else
 					{
-						if (num > 255)
-							outStream.write("\\'" + (num >> 8).ToString("x"));
-						outStream.write("\\'" + (num & 255).ToString("x"));
+						if (charCode > 255)
+							outStream.write("\\'" + (charCode >> 8).ToString("x"));
+						outStream.write("\\'" + (charCode & 255).ToString("x"));
 					}
 				}
 			}
@@ -1597,15 +1597,15 @@ namespace net.obteren.format.rtf
 							}
 							else
 							{
-								int num = CharsetTranslate.charToInt(str[i], codepage);
-								if ((num == 0) || (num == 63))
+								int charCode = CharsetTranslate.charToInt(str[i], codepage);
+								if ((charCode == 0) || (charCode == 63))
 								{
 									// Masks to 0..65535 so the value is the unsigned code unit
 									// regardless of char-to-int conversion.
-									num = str[i] & 65535;
-									if (num <= 255)
+									charCode = str[i] & 65535;
+									if (charCode <= 255)
 									{
-										s.Append(@"\'" + num.ToString("x"));
+										s.Append(@"\'" + charCode.ToString("x"));
 									}
 									else
 									{
@@ -1618,14 +1618,14 @@ namespace net.obteren.format.rtf
 										s.Append(uni).Append(' ');
 									}
 								}
-								else if (num <= 255)
+								else if (charCode <= 255)
 								{
-									s.Append(@"\uc1" + uni + @"\'" + num.ToString("x"));
+									s.Append(@"\uc1" + uni + @"\'" + charCode.ToString("x"));
 									needsSpace = true;
 								}
 								else
 								{
-									s.Append(@"\uc2" + uni + @"\'" + (num >> 8).ToString("x") + @"\'" + (num & 255).ToString("x"));
+									s.Append(@"\uc2" + uni + @"\'" + (charCode >> 8).ToString("x") + @"\'" + (charCode & 255).ToString("x"));
 									needsSpace = true;
 								}
 							}

@@ -148,9 +148,9 @@ namespace net.obteren.format.txt
 			// Rounds the paper height up to whole lines and adds one spare line. For example,
 			// 15840 twips at 313 twips per line gives 51 lines plus 1, so 52. This lets y step one
 			// past the last full line without going out of bounds.
-			int num = (doc.getHeader().getSection().getPaperHeight().getValue() + TWIPS_LINE_HT - 1) / TWIPS_LINE_HT + 1;
-			TextLine[] lines = new TextLine[num];
-			for (int i = 0; i < num; i++)
+			int lineCount = (doc.getHeader().getSection().getPaperHeight().getValue() + TWIPS_LINE_HT - 1) / TWIPS_LINE_HT + 1;
+			TextLine[] lines = new TextLine[lineCount];
+			for (int i = 0; i < lineCount; i++)
 				lines[i] = new TextLine();
 			return lines;
 		}
