@@ -499,7 +499,7 @@ namespace net.obteren.format.wordml
 			// never shorter.
 			for (int i = 0; i < bullet.Length; i++)
 			{
-				int num = -1;
+				int levelIndex = -1;
 				for (int j = 0; j < nums.Length; j++)
 				{
 					if (nums[j] == i)
@@ -508,12 +508,12 @@ namespace net.obteren.format.wordml
 						// sub-list's own level. Example: level 2 with nums.Length 3 gives j=0,1,2
 						// -> 0,1,2, written as %1,%2,%3; level 4 with nums.Length 2 gives j=0,1 ->
 						// 3,4, written as %4,%5.
-						num = j + sub.getLevel() + 1 - nums.Length;
+						levelIndex = j + sub.getLevel() + 1 - nums.Length;
 						break;
 					}
 				}
-				if (num != -1)   // if this is a delimiter location, append %n
-					newBullet.append('%').append(Integer.toString(num + 1));
+				if (levelIndex != -1)   // if this is a delimiter location, append %n
+					newBullet.append('%').append(Integer.toString(levelIndex + 1));
 				else
 					newBullet.append(bullet[i]);
 			}

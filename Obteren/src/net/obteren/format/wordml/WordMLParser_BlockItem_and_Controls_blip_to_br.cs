@@ -129,16 +129,12 @@ namespace net.obteren.format.wordml
 
             public virtual bool isChart()
             {
-                bool flag;
-                flag = (this.chartOn != null ? true : false);
-                return flag;
+                return this.chartOn != null;
             }
 
             public virtual bool isDrawing()
             {
-                bool flag;
-                flag = (this.drawingOn != null ? true : false);
-                return flag;
+                return this.drawingOn != null;
             }
         }
 
@@ -319,13 +315,13 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                int num = Integer.parseInt(attrs.getValue("w:id"));
+                int markId = Integer.parseInt(attrs.getValue("w:id"));
                 // Only the first open mark with a matching id is closed and taken off marksOn; an
                 // id with no open mark is ignored.
                 for (int i = 0; i < parser.marksOn.size(); i++)
                 {
                     WordMLParser.MarkPair markPair = (WordMLParser.MarkPair)parser.marksOn.get(i);
-                    if (markPair.id != num)
+                    if (markPair.id != markId)
                     {
                         continue;
                     }
@@ -400,8 +396,8 @@ namespace net.obteren.format.wordml
                 {
                     return;
                 }
-                int num = Integer.parseInt(attrs.getValue("w:id"));
-                parser.marksOn.add(new WordMLParser.MarkPair(elementMark, num));
+                int markId = Integer.parseInt(attrs.getValue("w:id"));
+                parser.marksOn.add(new WordMLParser.MarkPair(elementMark, markId));
                 listBodyOn.add(elementMark);
             }
         }

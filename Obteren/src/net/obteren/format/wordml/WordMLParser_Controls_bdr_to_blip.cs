@@ -178,10 +178,10 @@ public partial class WordMLParser
 		{
 			// When w:val marks the paragraph right-to-left, it is also aligned right; otherwise it
 			// is aligned left, so this replaces any alignment set earlier for the paragraph.
-			int num = WordMLParser.isOnValue(attributes.getValue("w:val")) ? 1 : 0;
-			WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setBidi(java.lang.Boolean.valueOf(num != 0));
+			bool rightToLeft = WordMLParser.isOnValue(attributes.getValue("w:val"));
+			WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setBidi(java.lang.Boolean.valueOf(rightToLeft));
 			net.obteren.document.element.ElementParaProps props = WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps();
-			props.setAlignment(new net.obteren.document.HorzAlignProperty(num == 0 ? 'l' : 'r'));
+			props.setAlignment(new net.obteren.document.HorzAlignProperty(!rightToLeft ? 'l' : 'r'));
 		}
 	}
 

@@ -26,8 +26,7 @@ namespace net.obteren.format.wordml
 				try
 				{
 					blockItem = WordMLParser.getBlockItem(wordMLParser);
-					bool flag = blockItem == null;
-					if (flag)
+					if (blockItem == null)
 					{
 						// With no open block item, this returns before line 81, so nothing later
 						// in this method runs.
@@ -115,9 +114,8 @@ namespace net.obteren.format.wordml
 			{
 				string value = officeMLAttributes.getValue("w:val");
 				// A missing w:val counts as on. Only "off", "0" or "false" turns it off.
-				bool flag = value != null && (value.Equals("off") || value.Equals("0") || value.Equals("false"));
-				int num = flag ? 0 : 1;
-				if (num != 0)
+				bool turnedOff = value != null && (value.Equals("off") || value.Equals("0") || value.Equals("false"));
+				if (!turnedOff)
 				{
 					// Strike-through value 2 is used for the double line.
 					WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).setStrikeThrough(Integer.valueOf(2));
@@ -254,9 +252,8 @@ namespace net.obteren.format.wordml
 				// DeObfuFontUtils.getFontFromObfuBytes.
 				string value = officeMLAttributes.getValue("r:id");
 				string fontKey = officeMLAttributes.getValue("w:fontKey");
-				bool flag = WordMLParser.isParseEmbeddedFonts(wordMLParser);
 				// The font is loaded only when this flag is set. Otherwise the element is ignored.
-				if (flag)
+				if (WordMLParser.isParseEmbeddedFonts(wordMLParser))
 				{
 					EmbeddedFont embedFont = wordMLParser.getEmbedFont(value);
 					embedFont.setFontKey(fontKey);
@@ -297,8 +294,7 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
 			{
 				string value = officeMLAttributes.getValue("w:val");
-				bool flag = value != null;
-				if (flag)
+				if (value != null)
 				{
 					// Any w:val other than "off", "0" or "false" turns emboss on.
 					bool on = (value.Equals("off") || value.Equals("0") || value.Equals("false")) ? false : true;
@@ -326,9 +322,8 @@ namespace net.obteren.format.wordml
 			internal override void startElement(WordMLParser wordMLParser, string text, OfficeMLParserBase.OfficeMLAttributes officeMLAttributes)
 			{
 				string value = officeMLAttributes.getValue("w:val");
-				bool flag = value == null;
 				// A bare element with no w:val turns facing pages on.
-				if (flag)
+				if (value == null)
 				{
 					wordMLParser.doc.getHeader().setFacingPages(true);
 				}
@@ -354,8 +349,7 @@ namespace net.obteren.format.wordml
 				ElementBlock elementBlock = WordMLParser.getElementBlockOn(wordMLParser);
 				// An extent that is already set is kept, so the first extent found wins. A later
 				// ext element does not overwrite it.
-				bool flag = elementBlock != null && (elementBlock.getExtent() == null || !elementBlock.getExtent().isSet());
-				if (flag)
+				if (elementBlock != null && (elementBlock.getExtent() == null || !elementBlock.getExtent().isSet()))
 				{
 					// cx and cy are parsed as integers before conversion. A non-numeric or missing
 					// value throws here.
@@ -399,8 +393,7 @@ namespace net.obteren.format.wordml
 			{
 				// Start and end must choose the same target. The getShape check is repeated in
 				// endElement, so its result must not change while the list is open.
-				bool flag = WordMLParser.getShape(wordMLParser) != null;
-				if (flag)
+				if (WordMLParser.getShape(wordMLParser) != null)
 				{
 					WordMLParser.getShape(wordMLParser).setExtensionList(new ExtensionList());
 				}
@@ -415,8 +408,7 @@ namespace net.obteren.format.wordml
 
 			internal override void endElement(WordMLParser wordMLParser, string text)
 			{
-				bool flag = WordMLParser.getShape(wordMLParser) != null;
-				if (flag)
+				if (WordMLParser.getShape(wordMLParser) != null)
 				{
 					WordMLParser.getShape(wordMLParser).getExtensionList().setXml(this.completeFragment(wordMLParser));
 				}
@@ -468,8 +460,7 @@ namespace net.obteren.format.wordml
 					// When the preceding choice is not recognized, the paragraph body is
 					// redirected to the fallback's body, so its content is parsed in place of the
 					// choice.
-					bool flag = !choice.isRecognizedChoice();
-					if (flag)
+					if (!choice.isRecognizedChoice())
 					{
 						WordMLParser.pushParaStatus(wordMLParser, WordMLParser.getParaStatus(wordMLParser));
 						WordMLParser.ParaStatus.setBodyOn(WordMLParser.getParaStatus(wordMLParser), fallback.getElementBody());

@@ -275,12 +275,12 @@ namespace net.obteren.format.wordml {
                     // An anchor of four or more characters whose first four characters are in the
                     // getTocRelatedBookmarkIndicators set gets its full value recorded in getTocHyperLinksInUse. Shorter anchors are never
                     // recorded.
-                    int num = 0;
+                    int isTocLink = 0;
                     if (value.Length >= 4) {
                         string key = value.Substring(0, 4);
-                        num = ((!WordMLParser.getTocRelatedBookmarkIndicators(parser).contains(key)) ? 0 : 1);
+                        isTocLink = ((!WordMLParser.getTocRelatedBookmarkIndicators(parser).contains(key)) ? 0 : 1);
                     }
-                    if (num != 0) {
+                    if (isTocLink != 0) {
                         WordMLParser.getTocHyperLinksInUse(parser).add(value);
                     }
                 } else {
@@ -401,11 +401,11 @@ namespace net.obteren.format.wordml {
             /// getListIlfoMap map leaves the list index unchanged.
             /// </summary>
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
-                int num = int.Parse(attrs.getValue("w:val"));
-                if (0 == num) {
+                int ilfo = int.Parse(attrs.getValue("w:val"));
+                if (0 == ilfo) {
                     WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps().setListIndex(new ListIndexProperty(true));
                 } else {
-                    Integer listIndex = (Integer)WordMLParser.getListIlfoMap(parser).get(Integer.valueOf(num));
+                    Integer listIndex = (Integer)WordMLParser.getListIlfoMap(parser).get(Integer.valueOf(ilfo));
                     if (listIndex != null) {
                         ElementParaProps props = WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).getProps();
                         props.setListIndex(new ListIndexProperty(listIndex.intValue()));
@@ -433,8 +433,8 @@ namespace net.obteren.format.wordml {
             /// intValue then throws.
             /// </summary>
             internal override void startElement(WordMLParser parser, string qName, OfficeMLParserBase.OfficeMLAttributes attrs) {
-                int num = int.Parse(attrs.getValue("w:val"));
-                Integer listId = (Integer)WordMLParser.getListIdMap(parser).get(Integer.valueOf(num));
+                int ilst = int.Parse(attrs.getValue("w:val"));
+                Integer listId = (Integer)WordMLParser.getListIdMap(parser).get(Integer.valueOf(ilst));
                 WordMLParser.getListIndexOn(parser).setId(listId.intValue());
             }
         }

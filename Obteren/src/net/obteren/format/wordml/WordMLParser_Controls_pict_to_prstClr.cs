@@ -171,8 +171,8 @@ namespace net.obteren.format.wordml
             {
                 // parseInt throws on a missing or non-numeric value, and the position is stored on
                 // the current run properties as a boxed integer.
-                int num = global::java.lang.Integer.parseInt(attributes.getValue("w:val"));
-                WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setPosition(global::java.lang.Integer.valueOf(num));
+                int position = global::java.lang.Integer.parseInt(attributes.getValue("w:val"));
+                WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(parser)).setPosition(global::java.lang.Integer.valueOf(position));
             }
         }
 

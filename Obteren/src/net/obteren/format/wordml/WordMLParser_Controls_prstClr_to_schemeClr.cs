@@ -275,8 +275,7 @@ namespace net.obteren.format.wordml
 				// rControl: runs inside a link tag skip all setup; otherwise the paragraph style
 				// is applied lazily on the first run when not yet applied, before startRun and the
 				// control switch.
-				bool flag = parser.onLinkTag;
-				if (!flag)
+				if (!parser.onLinkTag)
 				{
 					if (!WordMLParser.ParaStatus.getParaOn(WordMLParser.getParaStatus(parser)).isStyleApplied())
 					{
@@ -404,8 +403,7 @@ namespace net.obteren.format.wordml
 				// rPr start: while onLinkTag is set, run properties are ignored entirely, matching
 				// rControl, so start and end must keep the same guard or the run-prop target set
 				// here and cleared in endElement get out of step.
-				bool flag = parser.onLinkTag;
-				if (!flag)
+				if (!parser.onLinkTag)
 				{
 					if (WordMLParser.getCurrentStyle(parser) != null)
 					{

@@ -70,7 +70,7 @@ namespace net.obteren.format.wordml
 						// alt text that is not a valid tag leaves the picture untagged
 					}
 				}
-				int num = 0;
+				int borderWidth = 0;
 				int horz = 1;
 				RgbProperty rgbProperty = null;
 				string value = c.getValue("type");
@@ -88,7 +88,7 @@ namespace net.obteren.format.wordml
 						a.getTopBlock().pictOn = null;
 						// Text boxes default to a border of 20 with black, which strokeweight and
 						// strokecolor below can override.
-						num = 20;
+						borderWidth = 20;
 						rgbProperty = RgbProperty.BLACK;
 					}
 				}
@@ -111,10 +111,10 @@ namespace net.obteren.format.wordml
 					rgbProperty = new RgbProperty(strokeColor);
 				string strokeWeight;
 				if ((strokeWeight = c.getValue("strokeweight")) != null && strokeWeight.Length > 0)
-					num = WordMLParser.twipsFromPoints(strokeWeight);
+					borderWidth = WordMLParser.twipsFromPoints(strokeWeight);
 				// Border is built after every stroke attribute has been read, so its order
 				// matters.
-				a.getTopBlock().blockOn.border = Border.fromTwips(horz, num, new ColorProperty(rgbProperty));
+				a.getTopBlock().blockOn.border = Border.fromTwips(horz, borderWidth, new ColorProperty(rgbProperty));
 				string fillColor;
 				if ((fillColor = c.getValue("fillcolor")) != null && fillColor.Length > 0)
 				{
@@ -193,20 +193,20 @@ namespace net.obteren.format.wordml
 						// Scale compares the uncropped extent (shown size plus both crop margins)
 						// with the bitmap's pixel count at its own DPI, falling back to
 						// defaultDPI when the header reports -1.
-						int num = pictOn.getWidth() + pictOn.getCrop().getLeft() +
+						int uncroppedSize = pictOn.getWidth() + pictOn.getCrop().getLeft() +
 						          pictOn.getCrop().getRight();
 						// Example: width 1440, no crop, 96 dpi, 192 px gives 1440/1440*96/192 =
 						// 0.5.
-						float xScale = num / 1440f *
+						float xScale = uncroppedSize / 1440f *
 						               ((imageInfo.getDpiX() != -1)
 							                ? imageInfo.getDpiX()
 							                : a.defaultDPI) / imageInfo.getSizeX();
 						pictOn.setxScale(xScale);
 						// Height is read from blockOn while width is read from pictOn; both refer
 						// to the same picture in this branch.
-						num = a.getTopBlock().blockOn.getHeight() + pictOn.getCrop().getTop() +
+						uncroppedSize = a.getTopBlock().blockOn.getHeight() + pictOn.getCrop().getTop() +
 						      pictOn.getCrop().getBottom();
-						xScale = num / 1440f *
+						xScale = uncroppedSize / 1440f *
 						         ((imageInfo.getDpiY() != -1)
 							          ? imageInfo.getDpiY()
 							          : a.defaultDPI) / imageInfo.getSizeY();

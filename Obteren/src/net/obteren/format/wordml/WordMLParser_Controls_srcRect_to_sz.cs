@@ -285,8 +285,7 @@ namespace net.obteren.format.wordml
 			{
 				// A stretch element with no child that sets a stretch still gets a default
 				// stretch, so its presence alone marks the picture as stretched.
-				bool flag = WordMLParser.getBlockItem(wordMLParser).pictOn.getStretch() == null;
-				if (flag)
+				if (WordMLParser.getBlockItem(wordMLParser).pictOn.getStretch() == null)
 				{
 					WordMLParser.getBlockItem(wordMLParser).pictOn.setStretch(new ElementPict.ElementStretch(null));
 				}
@@ -378,12 +377,12 @@ namespace net.obteren.format.wordml
 			{
 				// The run direction is captured before the current character format is replaced,
 				// because the copy made below gets its ltr flag reset from this saved value.
-				int num = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).ltr.booleanValue() ? 1 : 0;
+				bool leftToRight = WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).ltr.booleanValue();
 				WordMLParser.ParaStatus status = WordMLParser.getParaStatus(wordMLParser);
 				// A symbol gets its own copy of the current character format so that setting its
 				// font and charset below does not alter the format shared by the surrounding run.
 				WordMLParser.ParaStatus.setCharOn(status, new ElementChar(WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser))));
-				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).ltr = java.lang.Boolean.valueOf(num != 0);
+				WordMLParser.ParaStatus.getCharOn(WordMLParser.getParaStatus(wordMLParser)).ltr = java.lang.Boolean.valueOf(leftToRight);
 				WordMLParser.ParaStatus.setHaveRunChar(WordMLParser.getParaStatus(wordMLParser), true);
 				string value = officeMLAttributes.getValue("w:font");
 				// The font is looked up in the document header first and only created when it is
@@ -489,8 +488,7 @@ namespace net.obteren.format.wordml
 				WordMLParser.setBasedOnStyle(wordMLParser, null);
 				string value = officeMLAttributes.getValue("w:styleId");
 				string value2 = officeMLAttributes.getValue("w:type");
-				bool flag = value2 != null;
-				if (flag)
+				if (value2 != null)
 				{
 					int styleType;
 					switch (value2)
@@ -732,10 +730,9 @@ namespace net.obteren.format.wordml
 				{
 					Map.Entry entry = (Map.Entry)iterator.next();
 					ParaStyle style = wordMLParser.doc.getHeader().getStyle((string)entry.getKey());
-					bool flag = style == null;
 					// A link naming a style that was never defined is skipped and leaves its
 					// sub-list unchanged.
-					if (!flag)
+					if (style != null)
 					{
 						((ParaSubList)entry.getValue()).setStyle(style.getId());
 						if (style.getParaProps().getListIndex() != null)

@@ -6,9 +6,9 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
-				float num = java.lang.Float.parseFloat(c.getValue("w:val"));
+				float halfPoints = java.lang.Float.parseFloat(c.getValue("w:val"));
 				// Half-up rounding: 23.5 becomes 24, and 23.4 becomes 23.
-				a.getCurParaStatus().charOn.setFontSize(java.lang.Integer.valueOf((int)(num + 0.5)));
+				a.getCurParaStatus().charOn.setFontSize(java.lang.Integer.valueOf((int)(halfPoints + 0.5)));
 			}
 		}
 
@@ -20,9 +20,9 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
-				float num = java.lang.Float.parseFloat(c.getValue("w:val"));
+				float halfPoints = java.lang.Float.parseFloat(c.getValue("w:val"));
 				// Same rounding as the main font size: 23.5 becomes 24.
-				a.getCurParaStatus().charOn.setFontSizeCs(java.lang.Integer.valueOf((int)(num + 0.5)));
+				a.getCurParaStatus().charOn.setFontSizeCs(java.lang.Integer.valueOf((int)(halfPoints + 0.5)));
 			}
 		}
 
@@ -91,8 +91,7 @@ namespace net.obteren.format.wordml
 				string tagText = (string)a.tagValues.get(text);
 				// Only a value that starts with "<wr:" or "</wr:" and ends with ">" becomes a tag;
 				// any other value, or a missing one, is ignored.
-				int num = ((tagText == null || (!tagText.StartsWith("<wr:", System.StringComparison.Ordinal) && !tagText.StartsWith("</wr:", System.StringComparison.Ordinal)) || !tagText.EndsWith(">", System.StringComparison.Ordinal)) ? 1 : 0);
-				if (num != 0 || a.isIgnoreTags())
+				if (tagText == null || (!tagText.StartsWith("<wr:", System.StringComparison.Ordinal) && !tagText.StartsWith("</wr:", System.StringComparison.Ordinal)) || !tagText.EndsWith(">", System.StringComparison.Ordinal) || a.isIgnoreTags())
 				{
 					return;
 				}
@@ -212,7 +211,7 @@ namespace net.obteren.format.wordml
 					return;
 				}
 
-				int num = 1;
+				int addTable = 1;
 				if (!elementTable.isAbsPositioned() && a.paraStatusOn(1).bodyOn.size() > 0)
 				{
 					net.obteren.document.element.Element element = a.paraStatusOn(1).bodyOn.getLast();
@@ -311,7 +310,7 @@ namespace net.obteren.format.wordml
 							// From here on the merged table is the current one; it is already in
 							// the parent's element list, so it is not added again.
 							elementTable = a.getCurParaStatus().tableOn = elementTable2;
-							num = 0;
+							addTable = 0;
 						}
 					}
 				}
@@ -321,7 +320,7 @@ namespace net.obteren.format.wordml
 				// The status is popped first so that the table is added to the enclosing paragraph
 				// status, not to the one pushed for this table.
 				a.popParaStatus();
-				if (num != 0)
+				if (addTable != 0)
 				{
 					a.getCurParaStatus().bodyOn.add(elementTable);
 				}

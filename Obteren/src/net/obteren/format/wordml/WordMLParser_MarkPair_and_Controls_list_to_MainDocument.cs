@@ -18,10 +18,10 @@ namespace net.obteren.format.wordml
 				// Each w:ilfo number is mapped to the index the header assigned, so later
 				// references in the WordML numbering can be resolved.
 				paramWordMLParser.listIndexOn = new ParaListIndex();
-				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:ilfo"));
-				paramWordMLParser.listIndexOn.setIndex(num);
+				int ilfo = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:ilfo"));
+				paramWordMLParser.listIndexOn.setIndex(ilfo);
 				int index = paramWordMLParser.doc.getHeader().addImportListIndex(paramWordMLParser.listIndexOn, false);
-				WordMLParser.getListIlfoMap(paramWordMLParser).put(java.lang.Integer.valueOf(num), java.lang.Integer.valueOf(index));
+				WordMLParser.getListIlfoMap(paramWordMLParser).put(java.lang.Integer.valueOf(ilfo), java.lang.Integer.valueOf(index));
 			}
 
             internal override void endElement(WordMLParser paramWordMLParser, String paramString)
@@ -42,10 +42,10 @@ namespace net.obteren.format.wordml
 				paramWordMLParser.setProcessControl(listDefMap);
                 // The new list is created against the document header that it is then added to.
                 paramWordMLParser.listOn = new ParaList(paramWordMLParser.doc.getHeader());
-				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:listDefId"));
-				paramWordMLParser.listOn.setId(num);
+				int listDefId = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:listDefId"));
+				paramWordMLParser.listOn.setId(listDefId);
 				int index = paramWordMLParser.doc.getHeader().addImportList(paramWordMLParser.listOn, false);
-                WordMLParser.getListIdMap(paramWordMLParser).put(java.lang.Integer.valueOf(num), java.lang.Integer.valueOf(index)); //could be a conflict but we don't care we store the wordml number and when we need to match it we use that
+                WordMLParser.getListIdMap(paramWordMLParser).put(java.lang.Integer.valueOf(listDefId), java.lang.Integer.valueOf(index)); //could be a conflict but we don't care we store the wordml number and when we need to match it we use that
 				// Re-reads the list from the header by its returned index, so child elements write
 				// into whatever the header holds at that slot. That need not be the object created
 				// above.
@@ -227,8 +227,8 @@ namespace net.obteren.format.wordml
 			{
 				// Integer.parseInt throws NumberFormatException when w:ilvl is absent or not
 				// numeric.
-				int num = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:ilvl"));
-				paramWordMLParser.setCurrentLevel(num);
+				int ilvl = java.lang.Integer.parseInt(paramOfficeMLAttributes.getValue("w:ilvl"));
+				paramWordMLParser.setCurrentLevel(ilvl);
 				paramWordMLParser.setProcessControl(lvlMap);
 				// subListOn must already be set when a level starts. The number format is
 				// reset here before any child element may replace it.

@@ -240,8 +240,8 @@ namespace net.obteren.format.wordml
                 WordMLParser.setListIndexOn(self, new ParaListIndex());
                 // Integer.parseInt throws NumberFormatException when w:numId is missing or not a
                 // decimal integer.
-                int num = Integer.parseInt(attrs.getValue("w:numId"));
-                WordMLParser.getListIndexOn(self).setIndex(num);
+                int numId = Integer.parseInt(attrs.getValue("w:numId"));
+                WordMLParser.getListIndexOn(self).setIndex(numId);
                 int importListIndex =
                     self.doc.getHeader()
                         .addImportListIndex(
@@ -249,7 +249,7 @@ namespace net.obteren.format.wordml
                 // Records which import list index the document numId was given, so later lookups
                 // by numId can find it; a repeated numId replaces the earlier entry in this map.
                 WordMLParser.getListIlfoMap(self)
-                    .put(Integer.valueOf(num), Integer.valueOf(importListIndex));
+                    .put(Integer.valueOf(numId), Integer.valueOf(importListIndex));
                 WordMLParser.setChildControls(self, WordMLParser.getNumMap());
             }
 

@@ -33,11 +33,11 @@ namespace net.obteren.format.wordml
 				ElementPara elementPara = parser.getCurParaStatus().paraOn;
 				// 1 when a paragraph is open and this body is that paragraph's own body, meaning
 				// the control sits inside a run.
-				int num = ((elementPara == null || parser.getCurParaStatus().bodyOn != elementPara.getElementBody()) ? 0 : 1);
+				int inRun = ((elementPara == null || parser.getCurParaStatus().bodyOn != elementPara.getElementBody()) ? 0 : 1);
 				parser.pushSdtStatus(parser.sdtStatus);
 				parser.pushParaStatus(parser.getCurParaStatus());
 				parser.getCurParaStatus().bodyOn = new ListBody();
-				if (num != 0)
+				if (inRun != 0)
 				{
 					// Run-level control.
 					parser.sdtStatus.mode = 1;
