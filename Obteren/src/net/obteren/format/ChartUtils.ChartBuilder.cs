@@ -45,15 +45,15 @@ namespace net.obteren.format
                     {
                         TRAP.trap();
                         TinyList tinyList = tinyElement.selectNodes("a", ChartUtils.DRAWING_MAIN_NAMESPACE, "//a:r");
-                        int isFirst = 1;
+                        int flag = 1;
                         Iterator iterator = tinyList.iterator();
                         while ((true))
                         {
-                            if ((!iterator.hasNext() || isFirst == 0))
+                            if ((!iterator.hasNext() || flag == 0))
                             {
                                 break;
                             }
-                            isFirst = 0;
+                            flag = 0;
                             iterator.next();
                         }
 
@@ -104,18 +104,18 @@ namespace net.obteren.format
                         TinyElement child = (TinyElement)iterator2.next();
                         if (!java.lang.String.instancehelper_equals(child.getLocalName(), "ser"))
                         {
-                            int isPrevElement = 0;
+                            int flag = 0;
                             int index = 0;
                             while ((index < chartType.prevDataElements.Length))
                             {
                                 if ((java.lang.String.instancehelper_equals(chartType.prevDataElements[index], child.getLocalName())))
                                 {
-                                    isPrevElement = 1;
+                                    flag = 1;
                                     break;
                                 }
                                 index++;
                             }
-                            if (isPrevElement == 0)
+                            if (flag == 0)
                             {
                                 break;
                             }

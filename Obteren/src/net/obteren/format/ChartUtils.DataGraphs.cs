@@ -16,6 +16,7 @@ namespace net.obteren.format
 	{
 		public static DataGraph[] buildDataGraphs(ChartDataSet chartData, bool isDate1904)
 		{
+			int num = isDate1904 ? 1 : 0;
 			DataGraph[] array = new DataGraph[chartData.graphs().Length];
 			for (int graph = 0; graph < chartData.graphs().Length; graph++)
 			{
@@ -53,8 +54,8 @@ namespace net.obteren.format
 							case 0:
 							case 2:
 								TRAP.trap(chartColumnMetaData.getDataType() == 0);
-								object pointObject = chartPlotPoint.getObject(column);
-								val = ((pointObject != null) ? java.lang.Object.instancehelper_toString(pointObject) : null);
+								object obj = chartPlotPoint.getObject(column);
+								val = ((obj != null) ? java.lang.Object.instancehelper_toString(obj) : null);
 								break;
 							case 3:
 								try
@@ -67,7 +68,7 @@ namespace net.obteren.format
 									else
 									{
 										double serial = (double)ixriZa.getExcelDatetime(true);
-										if (isDate1904)
+										if (num != 0)
 										{
 											// The 1904 date system starts 1462 days later than the
 											// 1900 system, so a serial of 45000 becomes 43538.

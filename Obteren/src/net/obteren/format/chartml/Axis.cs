@@ -232,8 +232,8 @@ namespace net.obteren.format.chartml
 			// Maps the label text rotation into the chart library's angle convention. Only
 			// multiples of 90 degrees (0, ±90, ±180) allow wrapping; any other angle, such as 45,
 			// returns false.
-			double angle = CDUtils.openXmlToCdAngle(getTextProperties().getBodyProperties().getRotation(), false);
-			return (angle == 0.0) || (angle == -90.0) || (angle == 90.0) || (angle == -180.0) || (angle == 180.0);
+			double num = CDUtils.openXmlToCdAngle(getTextProperties().getBodyProperties().getRotation(), false);
+			return (num == 0.0) || (num == -90.0) || (num == 90.0) || (num == -180.0) || (num == 180.0);
 		}
 		public virtual string getMajorTickMark()
 		{

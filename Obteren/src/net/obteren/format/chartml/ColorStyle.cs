@@ -202,7 +202,8 @@ namespace net.obteren.format.chartml
             {
                 int c = pointIndex;
                 int size = this.themeColors.size();
-                index = (size == -1) ? -c : (c / size);
+                int num = (size == -1) ? -c : (c / size);
+                index = num;
             }
             return (ColorTransformation)this.colorVariations.get(index % this.colorVariations.size());
         }

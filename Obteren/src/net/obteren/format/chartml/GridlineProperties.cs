@@ -162,7 +162,8 @@ namespace net.obteren.format.chartml
 			// default) when the outline is missing or reports zero twips.
 			this.applyGridlineColor(axisGridlines, props);
 			OutlineProps outline = axisGridlines.getOutline();
-			if (outline != null && outline.getWidthTwips() != 0)
+			bool flag = outline != null && outline.getWidthTwips() != 0;
+			if (flag)
 			{
 				props.width = outline.getWidthTwips();
 			}
@@ -191,11 +192,11 @@ namespace net.obteren.format.chartml
 			if (visible)
 			{
 				// The minor default is lighter than the major one set just below.
-				string color = DEFAULT_MINOR_HEX_COLOR;
+				string color = "B7B7B7";
 				bool major = axisGridlines.isMajor();
 				if (major)
 				{
-					color = DEFAULT_MAJOR_COLOR;
+					color = "868686";
 				}
 				props.fill = new SolidFill(color);
 			}
@@ -230,7 +231,8 @@ namespace net.obteren.format.chartml
 			public LineProperties(GridlineProperties outer)
 			{
 				this.outer = outer;
-				this.width = DEFAULT_LINE_WIDTH_TWIPS;
+				// Same value as DEFAULT_LINE_WIDTH_TWIPS.
+				this.width = 15;
 			}
 		}
 	}

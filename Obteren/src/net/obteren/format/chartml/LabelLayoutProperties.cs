@@ -128,7 +128,8 @@ namespace net.obteren.format.chartml
 				LabelLayoutProperties.PositionType result;
 				// A null or empty value falls back to bestFit, the same default used when the
 				// element is missing.
-				if (v == null || java.lang.String.instancehelper_isEmpty(v))
+				bool flag = v == null || java.lang.String.instancehelper_isEmpty(v);
+				if (flag)
 				{
 					result = LabelLayoutProperties.PositionType.bestFit;
 				}
@@ -353,7 +354,8 @@ namespace net.obteren.format.chartml
 			LabelLayoutProperties.PositionType result;
 			// A missing dLblPos element means best fit. A present element with empty text reaches
 			// the same result through fromValue.
-			if (this.dLblPos == null)
+			bool flag = this.dLblPos == null;
+			if (flag)
 			{
 				result = LabelLayoutProperties.PositionType.bestFit;
 			}

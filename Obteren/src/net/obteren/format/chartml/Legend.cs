@@ -100,8 +100,9 @@ namespace net.obteren.format.chartml
 			// A manual layout that is actually set takes priority over legendPos, and is reported
 			// with the marker string "OVERRIDDEN" instead of a position value.
 			LayoutOverrides layoutOverrides = this.getLayoutOverrides();
+			bool flag = layoutOverrides != null && layoutOverrides.isSet();
 			string result;
-			if (layoutOverrides != null && layoutOverrides.isSet())
+			if (flag)
 			{
 				result = "OVERRIDDEN";
 			}
@@ -123,7 +124,8 @@ namespace net.obteren.format.chartml
 		public virtual LayoutOverrides getLayoutOverrides()
 		{
 			LayoutOverrides result;
-			if (this.layout == null)
+			bool flag = this.layout == null;
+			if (flag)
 			{
 				result = null;
 			}
@@ -149,7 +151,8 @@ namespace net.obteren.format.chartml
 			// texts "on", "1" and "true" count as true.
 			if (this.overlay != null)
 			{
-				if (this.overlay.isSet())
+				bool flag = !this.overlay.isSet();
+				if (!flag)
 				{
 					if (java.lang.String.instancehelper_equals("on", this.overlay.getValue()))
 					{

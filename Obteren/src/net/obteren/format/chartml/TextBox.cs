@@ -52,7 +52,8 @@ namespace net.obteren.format.chartml
 			this.toY = java.lang.Double.parseDouble(ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:to/cdr:y").getText());
 			TinyElement txBody = (TinyElement)ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:sp/cdr:txBody");
 			// Text is optional, so getNdTxBody returns null when the shape has no txBody.
-			if (txBody != null)
+			bool flag = txBody != null;
+			if (flag)
 			{
 				this.textBody = (TextBody)BaseXmlProperty.createFromXml(txBody.getXmlString(), ClassLiteral<TextBody>.Value);
 			}
