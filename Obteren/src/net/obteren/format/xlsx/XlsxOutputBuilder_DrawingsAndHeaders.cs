@@ -367,7 +367,7 @@ namespace net.obteren.format.xlsx
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual string MakeExcelHeader(document.PageHeader hdr)
 		{
-			bool flag = true;
+			bool outsideField = true;
 			java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer("&L");
 			document.element.ElementChar elementChar = null;
 			document.DocIterator.barg();
@@ -377,7 +377,7 @@ namespace net.obteren.format.xlsx
 				document.element.Element element = docIterator.next();
 				// While a field is open, its result text is skipped because the field itself is
 				// written as a code. Text appears again after the field end.
-				if (element is document.element.ElementText && flag)
+				if (element is document.element.ElementText && outsideField)
 				{
 					stringBuffer.append(((document.element.ElementText)element).getText());
 				}
@@ -401,12 +401,12 @@ namespace net.obteren.format.xlsx
 				else if (element is document.element.@field.ElementFieldPage)
 				{
 					stringBuffer.append("&P");
-					flag = false;
+					outsideField = false;
 				}
 				else if (element is document.element.@field.ElementFieldNumPages)
 				{
 					stringBuffer.append("&N");
-					flag = false;
+					outsideField = false;
 				}
 				else if (element is document.element.@field.ElementFieldPrintDate)
 				{
@@ -420,11 +420,11 @@ namespace net.obteren.format.xlsx
 					{
 						stringBuffer.append("&D");
 					}
-					flag = false;
+					outsideField = false;
 				}
 				else if (element is document.element.@field.ElementFieldEnd)
 				{
-					flag = true;
+					outsideField = true;
 				}
 				else if (element is document.element.ElementChar)
 				{

@@ -17,12 +17,12 @@ namespace net.obteren.format.xlsx
 			// Writes one dxf per workbook dxf style, in index order; the position of each is the
 			// dxfId that table style elements refer to, so the order must match findDxfIndex.
 			ElementWorkbook wb = wrSrcDoc.getHeader().getWorkbook();
-			int num = wb.getNumDxfStyles();
+			int dxfCount = wb.getNumDxfStyles();
 			// An empty dxfs element is not written when there are no styles.
-			if (num <= 0)
+			if (dxfCount <= 0)
 				return;
-			ITinyWriteElement xmlDxfs = xmlExcel.addElement("dxfs").addAttribute("count", "" + num);
-			for (int ind = 0; ind < num; ind++)
+			ITinyWriteElement xmlDxfs = xmlExcel.addElement("dxfs").addAttribute("count", "" + dxfCount);
+			for (int ind = 0; ind < dxfCount; ind++)
 			{
 				TableStyle dxfStyle = wb.getDxfStyle(ind);
 				ITinyWriteElement xmlDxf = xmlDxfs.addElement("dxf");
@@ -79,12 +79,12 @@ namespace net.obteren.format.xlsx
 					all.Add(tbls);
 			}
 
-			int num = all.Count;
+			int styleCount = all.Count;
 			// No tableStyles element is written when no style qualifies.
-			if (num <= 0)
+			if (styleCount <= 0)
 				return;
 
-			ITinyWriteElement xmlTableStyles = xmlExcel.addElement("tableStyles").addAttribute("count", "" + num);
+			ITinyWriteElement xmlTableStyles = xmlExcel.addElement("tableStyles").addAttribute("count", "" + styleCount);
 			foreach (TableStyles tblS in all)
 				writeTableStyle(tblS, xmlTableStyles);
 		}
@@ -211,12 +211,12 @@ namespace net.obteren.format.xlsx
 			}
 			foreach (string key in unused)
 				elements.Remove(key);
-			int num = elements.Count;
-			if (num <= 0)
+			int elementCount = elements.Count;
+			if (elementCount <= 0)
 				return;
 
 			ITinyWriteElement xmlEntry = xmlTblS.addElement("tableStyle").addAttribute("name", ps.getName()).
-					addAttribute("count", "" + num);
+					addAttribute("count", "" + elementCount);
 			rs = elements.GetEnumerator();
 			while (rs.MoveNext())
 			{
@@ -229,8 +229,8 @@ namespace net.obteren.format.xlsx
 		{
 			// Matches by reference, not by value, so an equal but separate TableStyle is not found
 			// and returns -1.
-			int num = wb.getNumDxfStyles();
-			for (int ind = 0; ind < num; ind++)
+			int dxfCount = wb.getNumDxfStyles();
+			for (int ind = 0; ind < dxfCount; ind++)
 			{
 				if (ts == wb.getDxfStyle(ind))
 					return ind;

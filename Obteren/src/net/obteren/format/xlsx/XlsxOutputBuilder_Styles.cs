@@ -85,8 +85,7 @@ namespace net.obteren.format.xlsx
 			}
 			for (java.util.Iterator iterator = rIdSheets.entrySet().iterator(); iterator.hasNext();)
 			{
-				object obj = iterator.next();
-				java.util.Map.Entry pair = (java.util.Map.Entry)obj;
+				java.util.Map.Entry pair = (java.util.Map.Entry)iterator.next();
 				SheetRidMaps srm = (SheetRidMaps)pair.getValue();
 				for (java.util.Iterator it = srm.listOleObjects.iterator(); it.hasNext();)
 				{

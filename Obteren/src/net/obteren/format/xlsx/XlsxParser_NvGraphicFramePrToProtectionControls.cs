@@ -492,19 +492,19 @@ namespace net.obteren.format.xlsx
 			internal override void endElement(XlsxParser parser, string name)
 			{
 				var sheet = parser.sheetOn;
-				int num;
+				int footerSlot;
 				// Footers use slots 4 and 6 of the same header array, chosen by the facing-pages
 				// setting as for headers.
 				if (XlsxParser.getDocHeader(parser).isFacingPages())
 				{
-					num = 6;
+					footerSlot = 6;
 				}
 				else
 				{
-					num = 4;
+					footerSlot = 4;
 				}
 				PageHeader s = parser.convertHeaderText(parser.headerText);
-				sheet.setHeader(num, s);
+				sheet.setHeader(footerSlot, s);
 				// Clearing the shared buffer keeps this footer out of whatever header or footer is
 				// read next.
 				parser.headerText = "";

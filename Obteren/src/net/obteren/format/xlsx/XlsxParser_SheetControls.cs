@@ -800,8 +800,8 @@ namespace net.obteren.format.xlsx
 				string sqref = TinyDocument.loadFromUtf8String(xml).getRootElement().getAttribute("sqref");
 				if (sqref == null || sqref.Trim().Length == 0)
 					return;
-				int num = sqref.Trim().Split(' ').Length;
-				for (int i = 0; i < num; i++)
+				int rangeCount = sqref.Trim().Split(' ').Length;
+				for (int i = 0; i < rangeCount; i++)
 					parser.sheetOn.addConditionalFormattingRule(new ConditionalFormattingRule(xml, i));
 				parser.hasNativeCondForm = true;
 			}

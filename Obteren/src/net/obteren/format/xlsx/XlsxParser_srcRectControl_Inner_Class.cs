@@ -172,12 +172,12 @@ namespace net.obteren.format.xlsx
       internal override void startElement(XlsxParser parser, string name, OfficeMLParserBase.OfficeMLAttributes attrs)
       {
         // The font size is parsed as a float, so fractional sizes are accepted.
-        float num = java.lang.Float.parseFloat(attrs.getValue("val"));
+        float size = java.lang.Float.parseFloat(attrs.getValue("val"));
         // For modes 9 and 11 the size is doubled before rounding.
         if (parser.version == 9 || parser.version == 11)
-          num = (float) ((double) num * 2.0);
+          size = (float) ((double) size * 2.0);
         // Rounds half up to a whole size, for example 10.5 becomes 11, or 21 after doubling.
-        parser.posOn().charOn.setFontSize(java.lang.Integer.valueOf(ByteCodeHelper.d2i((double) num + 0.5)));
+        parser.posOn().charOn.setFontSize(java.lang.Integer.valueOf(ByteCodeHelper.d2i((double) size + 0.5)));
       }
     }
 
