@@ -21,13 +21,13 @@ namespace net.obteren.format.xlsx
 		})]
 		private void writeExcelChart(ElementChartBase chart, ITinyWriteElement parent, int docPropId)
 		{
-			ITinyWriteElement element = parent.addElement("xdr:oneCellAnchor");
-			ITinyWriteElement element2 = element.addElement("xdr:from");
-			element2.addElement("xdr:col").setText(Integer.toString(chart.getTopLeft().getX()));
-			element2.addElement("xdr:colOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(chart.getLeft())).ToString());
-			element2.addElement("xdr:row").setText(Integer.toString(chart.getTopLeft().getY()));
-			element2.addElement("xdr:rowOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(chart.getTop())).ToString());
-			element.addElement("xdr:ext").addAttribute("cx", new StringBuilder().append("").append(Convert.twipsToEmu(chart.getWidth())).ToString()).addAttribute("cy", new StringBuilder().append("").append(Convert.twipsToEmu(chart.getHeight())).ToString());
+			ITinyWriteElement anchor = parent.addElement("xdr:oneCellAnchor");
+			ITinyWriteElement xdrFrom = anchor.addElement("xdr:from");
+			xdrFrom.addElement("xdr:col").setText(Integer.toString(chart.getTopLeft().getX()));
+			xdrFrom.addElement("xdr:colOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(chart.getLeft())).ToString());
+			xdrFrom.addElement("xdr:row").setText(Integer.toString(chart.getTopLeft().getY()));
+			xdrFrom.addElement("xdr:rowOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(chart.getTop())).ToString());
+			anchor.addElement("xdr:ext").addAttribute("cx", new StringBuilder().append("").append(Convert.twipsToEmu(chart.getWidth())).ToString()).addAttribute("cy", new StringBuilder().append("").append(Convert.twipsToEmu(chart.getHeight())).ToString());
 			if (chart.getOoxmlDrawingElement() != null)
 			{
 				env.xml.TinyDocument tinyDocument = env.xml.TinyDocument.load(new ByteArrayInputStream(util.StringUtils.getUTF8Bytes(chart.getOoxmlDrawingElement())));
@@ -51,30 +51,30 @@ namespace net.obteren.format.xlsx
 				}
 				// The edited drawing XML is inserted inside the anchor, and then xdr:clientData
 				// closes it, as the anchor requires.
-				element.addInnerXml(tinyDocument.buildString(true));
-				element.addElement("xdr:clientData");
+				anchor.addInnerXml(tinyDocument.buildString(true));
+				anchor.addElement("xdr:clientData");
 			}
 			else
 			{
 				TRAP.trap();
-				ITinyWriteElement element3 = element.addElement("xdr:graphicFrame");
-				ITinyWriteElement element4 = element3.addElement("xdr:nvGraphicFramePr");
-				ITinyWriteElement element5 = element4.addElement("xdr:cNvPr").addAttribute("id", Integer.toString(docPropId)).addAttribute("name", new StringBuilder().append("Fabrikam Chart ").append(chart.getChartId()).ToString());
+				ITinyWriteElement graphicFrame = anchor.addElement("xdr:graphicFrame");
+				ITinyWriteElement nvGraphicFramePr = graphicFrame.addElement("xdr:nvGraphicFramePr");
+				ITinyWriteElement cNvPr = nvGraphicFramePr.addElement("xdr:cNvPr").addAttribute("id", Integer.toString(docPropId)).addAttribute("name", new StringBuilder().append("Fabrikam Chart ").append(chart.getChartId()).ToString());
 				if (!chart.isPopulated() && chart.getTag() != null)
 				{
 					TRAP.trap();
-					element5.addAttribute("descr", chart.getTag().getFullTag());
+					cNvPr.addAttribute("descr", chart.getTag().getFullTag());
 				}
 				else
 				{
 					TRAP.trap();
 				}
-				element4.addElement("xdr:cNvGraphicFramePr");
-				element3.addElement("xdr:xfrm");
-				ITinyWriteElement element6 = element3.addElement("a:graphic").addElement("a:graphicData").addAttribute("uri", "http://schemas.openxmlformats.org/drawingml/2006/chart").addElement("c:chart", "http://schemas.openxmlformats.org/drawingml/2006/chart");
-				element6.addNamespace("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
-				element6.addAttribute("r:id", chart.getOoxmlChartRelID());
-				element.addElement("xdr:clientData");
+				nvGraphicFramePr.addElement("xdr:cNvGraphicFramePr");
+				graphicFrame.addElement("xdr:xfrm");
+				ITinyWriteElement chartElement = graphicFrame.addElement("a:graphic").addElement("a:graphicData").addAttribute("uri", "http://schemas.openxmlformats.org/drawingml/2006/chart").addElement("c:chart", "http://schemas.openxmlformats.org/drawingml/2006/chart");
+				chartElement.addNamespace("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
+				chartElement.addAttribute("r:id", chart.getOoxmlChartRelID());
+				anchor.addElement("xdr:clientData");
 			}
 		}
 
@@ -84,83 +84,83 @@ namespace net.obteren.format.xlsx
 		})]
 		private void writeExcelPicture(ExcelPict pict, ITinyWriteElement parent, int docPropId)
 		{
-			ElementPict pict2 = pict.pict;
+			ElementPict elementPict = pict.pict;
 			// Pictures sized by a specified height or width keep their own extent. For them, and
 			// for pictures without an end cell, a one-cell anchor with an explicit ext is used.
-			int sizeSpecified = pict2.getTag() != null && pict2.getTag().containsAttribute("image-size") && (object.Equals(pict2.getTag().getAttribute("image-size"), "specified-height") || object.Equals(pict2.getTag().getAttribute("image-size"), "specified-width")) ? 1 : 0;
-			int useOneCellAnchor = pict2.cellTo != null && sizeSpecified == 0 ? 0 : 1;
-			ITinyWriteElement tinyWriteElement = (useOneCellAnchor != 0) ? parent.addElement("xdr:oneCellAnchor") : parent.addElement("xdr:twoCellAnchor");
-			ITinyWriteElement element = tinyWriteElement.addElement("xdr:from");
-			element.addElement("xdr:col").setText(new StringBuilder().append("").append(pict.cellFrom.getX()).ToString());
-			element.addElement("xdr:colOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(pict2.getLeft())).ToString());
-			element.addElement("xdr:row").setText(new StringBuilder().append("").append(pict.cellFrom.getY()).ToString());
-			element.addElement("xdr:rowOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(pict2.getTop())).ToString());
+			int sizeSpecified = elementPict.getTag() != null && elementPict.getTag().containsAttribute("image-size") && (object.Equals(elementPict.getTag().getAttribute("image-size"), "specified-height") || object.Equals(elementPict.getTag().getAttribute("image-size"), "specified-width")) ? 1 : 0;
+			int useOneCellAnchor = elementPict.cellTo != null && sizeSpecified == 0 ? 0 : 1;
+			ITinyWriteElement anchor = (useOneCellAnchor != 0) ? parent.addElement("xdr:oneCellAnchor") : parent.addElement("xdr:twoCellAnchor");
+			ITinyWriteElement xdrFrom = anchor.addElement("xdr:from");
+			xdrFrom.addElement("xdr:col").setText(new StringBuilder().append("").append(pict.cellFrom.getX()).ToString());
+			xdrFrom.addElement("xdr:colOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(elementPict.getLeft())).ToString());
+			xdrFrom.addElement("xdr:row").setText(new StringBuilder().append("").append(pict.cellFrom.getY()).ToString());
+			xdrFrom.addElement("xdr:rowOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(elementPict.getTop())).ToString());
 			ITinyWriteElement tinyWriteElement2;
 			if (useOneCellAnchor == 0)
 			{
-				tinyWriteElement2 = tinyWriteElement.addElement("xdr:to");
+				tinyWriteElement2 = anchor.addElement("xdr:to");
 				// The end cell is the start cell plus the picture's original span in cells. For
 				// example, a picture spanning 2 to 5 and placed at 10 ends at 13.
-				tinyWriteElement2.addElement("xdr:col").setText(new StringBuilder().append("").append(pict.cellFrom.getX() + (pict2.cellTo.getX() - pict2.cellFrom.getX())).ToString());
-				tinyWriteElement2.addElement("xdr:colOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(pict2.offsetTo.getX())).ToString());
-				tinyWriteElement2.addElement("xdr:row").setText(new StringBuilder().append("").append(pict.cellFrom.getY() + (pict2.cellTo.getY() - pict2.cellFrom.getY())).ToString());
-				tinyWriteElement2.addElement("xdr:rowOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(pict2.offsetTo.getY())).ToString());
+				tinyWriteElement2.addElement("xdr:col").setText(new StringBuilder().append("").append(pict.cellFrom.getX() + (elementPict.cellTo.getX() - elementPict.cellFrom.getX())).ToString());
+				tinyWriteElement2.addElement("xdr:colOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(elementPict.offsetTo.getX())).ToString());
+				tinyWriteElement2.addElement("xdr:row").setText(new StringBuilder().append("").append(pict.cellFrom.getY() + (elementPict.cellTo.getY() - elementPict.cellFrom.getY())).ToString());
+				tinyWriteElement2.addElement("xdr:rowOff").setText(new StringBuilder().append("").append(Convert.twipsToEmu(elementPict.offsetTo.getY())).ToString());
 			}
 			if (useOneCellAnchor != 0)
 			{
-				tinyWriteElement.addElement("xdr:ext").addAttribute("cx", new StringBuilder().append("").append(Convert.twipsToEmu(pict2.getWidth())).ToString()).addAttribute("cy", new StringBuilder().append("").append(Convert.twipsToEmu(pict2.getHeight())).ToString());
+				anchor.addElement("xdr:ext").addAttribute("cx", new StringBuilder().append("").append(Convert.twipsToEmu(elementPict.getWidth())).ToString()).addAttribute("cy", new StringBuilder().append("").append(Convert.twipsToEmu(elementPict.getHeight())).ToString());
 			}
-			ITinyWriteElement tinyWriteElement3 = tinyWriteElement.addElement("xdr:pic");
-			ITinyWriteElement element2 = tinyWriteElement3.addElement("xdr:nvPicPr");
-			ITinyWriteElement tinyWriteElement4 = element2.addElement("xdr:cNvPr").addAttribute("id", Integer.toString(docPropId)).addAttribute("name", pict2.getName());
+			ITinyWriteElement xdrPic = anchor.addElement("xdr:pic");
+			ITinyWriteElement nvPicPr = xdrPic.addElement("xdr:nvPicPr");
+			ITinyWriteElement cNvPr = nvPicPr.addElement("xdr:cNvPr").addAttribute("id", Integer.toString(docPropId)).addAttribute("name", elementPict.getName());
 			string text = null;
 			// The description holds the tag text only while the tag is unpopulated. Untagged
 			// pictures use their own description. A populated tagged picture gets no descr.
-			if (pict2.getTag() != null && !pict2.isPopulated())
+			if (elementPict.getTag() != null && !elementPict.isPopulated())
 			{
 				TRAP.trap();
-				text = pict2.getTag().getFullTag();
+				text = elementPict.getTag().getFullTag();
 			}
-			else if (pict2.getTag() == null)
+			else if (elementPict.getTag() == null)
 			{
-				text = pict2.getDescription();
+				text = elementPict.getDescription();
 			}
 			if (text != null)
 			{
-				tinyWriteElement4.addAttribute("descr", text);
+				cNvPr.addAttribute("descr", text);
 			}
-			ITinyWriteElement element3 = element2.addElement("xdr:cNvPicPr");
-			ITinyWriteElement element4 = tinyWriteElement3.addElement("xdr:blipFill");
-			ITinyWriteElement element5 = element4.addElement("a:blip");
-			element5.addNamespace("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
-			element5.addAttribute("r:embed", pict2.getId());
+			ITinyWriteElement cNvPicPr = nvPicPr.addElement("xdr:cNvPicPr");
+			ITinyWriteElement blipFill = xdrPic.addElement("xdr:blipFill");
+			ITinyWriteElement blip = blipFill.addElement("a:blip");
+			blip.addNamespace("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
+			blip.addAttribute("r:embed", elementPict.getId());
 			// SVG images are written with the same relationship id in both a:blip and the svgBlip
 			// extension. Readers without SVG support fall back to the blip.
-			if (pict2.getSvg() != null)
+			if (elementPict.getSvg() != null)
 			{
-				tinyWriteElement2 = element5.addElement("a:extLst");
-				ITinyWriteElement tinyWriteElement5 = tinyWriteElement2.addElement("a:ext");
-				tinyWriteElement5.addAttribute("uri", "{28A0092B-C50C-407E-A947-70E740481C1C}");
-				ITinyWriteElement tinyWriteElement6 = tinyWriteElement5.addElement("a14:useLocalDpi");
-				tinyWriteElement6.addAttribute("xmlns:a14", "http://schemas.microsoft.com/office/drawing/2010/main");
-				tinyWriteElement6.addAttribute("val", "0");
-				ITinyWriteElement tinyWriteElement7 = tinyWriteElement2.addElement("a:ext");
-				tinyWriteElement7.addAttribute("uri", "{96DAC541-7B7A-43D3-8B79-37D633B846F1}");
-				ITinyWriteElement tinyWriteElement8 = tinyWriteElement7.addElement("asvg:svgBlip");
-				tinyWriteElement8.addAttribute("xmlns:asvg", "http://schemas.microsoft.com/office/drawing/2016/SVG/main");
-				tinyWriteElement8.addAttribute("r:embed", pict2.getId());
+				tinyWriteElement2 = blip.addElement("a:extLst");
+				ITinyWriteElement useLocalDpiExt = tinyWriteElement2.addElement("a:ext");
+				useLocalDpiExt.addAttribute("uri", "{28A0092B-C50C-407E-A947-70E740481C1C}");
+				ITinyWriteElement useLocalDpi = useLocalDpiExt.addElement("a14:useLocalDpi");
+				useLocalDpi.addAttribute("xmlns:a14", "http://schemas.microsoft.com/office/drawing/2010/main");
+				useLocalDpi.addAttribute("val", "0");
+				ITinyWriteElement svgBlipExt = tinyWriteElement2.addElement("a:ext");
+				svgBlipExt.addAttribute("uri", "{96DAC541-7B7A-43D3-8B79-37D633B846F1}");
+				ITinyWriteElement svgBlip = svgBlipExt.addElement("asvg:svgBlip");
+				svgBlip.addAttribute("xmlns:asvg", "http://schemas.microsoft.com/office/drawing/2016/SVG/main");
+				svgBlip.addAttribute("r:embed", elementPict.getId());
 			}
-			if (pict2.getCrop() != null && pict2.getCrop().isSet())
+			if (elementPict.getCrop() != null && elementPict.getCrop().isSet())
 			{
-				ExtentProperty extent = pict2.getExtent();
-				EdgeProperty crop = pict2.getCrop();
+				ExtentProperty extent = elementPict.getExtent();
+				EdgeProperty crop = elementPict.getCrop();
 				// Crop percentages are measured against the uncropped size, which is the visible
 				// extent plus both crop edges. For example, left 100, width 800 and right 100 give
 				// 1000, so a left crop of 100 becomes 100*100000/1000 = 10000, or 10% in
 				// thousandths of a percent.
 				float uncroppedWidth = (float)((float)(crop.getLeft() + (float)extent.getWidth()) + crop.getRight());
 				float uncroppedHeight = (float)((float)(crop.getTop() + (float)extent.getHeight()) + crop.getBottom());
-				tinyWriteElement2 = element4.addElement("a:srcRect");
+				tinyWriteElement2 = blipFill.addElement("a:srcRect");
 				if (crop.isLeftSet())
 				{
 					tinyWriteElement2.addAttribute("l", new StringBuilder().append("").append((int)((float)(crop.getLeft() * 100000f) / uncroppedWidth)).ToString());
@@ -178,36 +178,36 @@ namespace net.obteren.format.xlsx
 					tinyWriteElement2.addAttribute("b", new StringBuilder().append("").append((int)((float)(crop.getBottom() * 100000f) / uncroppedHeight)).ToString());
 				}
 			}
-			if (pict2.getStretch() != null)
+			if (elementPict.getStretch() != null)
 			{
-				tinyWriteElement2 = element4.addElement("a:stretch");
-				if (pict2.getStretch().getFillRect() != null)
+				tinyWriteElement2 = blipFill.addElement("a:stretch");
+				if (elementPict.getStretch().getFillRect() != null)
 				{
-					EdgeProperty fillRect = pict2.getStretch().getFillRect();
+					EdgeProperty fillRect = elementPict.getStretch().getFillRect();
 					if (fillRect.isSet())
 					{
 						TRAP.trap();
 						// The fill rectangle uses the same uncropped base as the crop. This reads
 						// getCrop() without a null check, so it expects a crop to be present
 						// whenever a fill rectangle is set.
-						float fillBaseWidth = pict2.getWidth() + pict2.getCrop().getLeft() + pict2.getCrop().getRight();
-						float fillBaseHeight = pict2.getHeight() + pict2.getCrop().getTop() + pict2.getCrop().getBottom();
-						ITinyWriteElement tinyWriteElement9 = tinyWriteElement2.addElement("a:fillRect");
+						float fillBaseWidth = elementPict.getWidth() + elementPict.getCrop().getLeft() + elementPict.getCrop().getRight();
+						float fillBaseHeight = elementPict.getHeight() + elementPict.getCrop().getTop() + elementPict.getCrop().getBottom();
+						ITinyWriteElement fillRectElement = tinyWriteElement2.addElement("a:fillRect");
 						if (fillRect.isLeftSet())
 						{
-							tinyWriteElement9.addAttribute("l", new StringBuilder().append("").append((int)((float)(fillRect.getLeft() * 100000f) / fillBaseWidth)).ToString());
+							fillRectElement.addAttribute("l", new StringBuilder().append("").append((int)((float)(fillRect.getLeft() * 100000f) / fillBaseWidth)).ToString());
 						}
 						if (fillRect.isTopSet())
 						{
-							tinyWriteElement9.addAttribute("t", new StringBuilder().append("").append((int)((float)(fillRect.getTop() * 100000f) / fillBaseHeight)).ToString());
+							fillRectElement.addAttribute("t", new StringBuilder().append("").append((int)((float)(fillRect.getTop() * 100000f) / fillBaseHeight)).ToString());
 						}
 						if (fillRect.isRightSet())
 						{
-							tinyWriteElement9.addAttribute("r", new StringBuilder().append("").append((int)((float)(fillRect.getRight() * 100000f) / fillBaseWidth)).ToString());
+							fillRectElement.addAttribute("r", new StringBuilder().append("").append((int)((float)(fillRect.getRight() * 100000f) / fillBaseWidth)).ToString());
 						}
 						if (fillRect.isBottomSet())
 						{
-							tinyWriteElement9.addAttribute("b", new StringBuilder().append("").append((int)((float)(fillRect.getBottom() * 100000f) / fillBaseHeight)).ToString());
+							fillRectElement.addAttribute("b", new StringBuilder().append("").append((int)((float)(fillRect.getBottom() * 100000f) / fillBaseHeight)).ToString());
 						}
 					}
 					else
@@ -216,25 +216,25 @@ namespace net.obteren.format.xlsx
 					}
 				}
 			}
-			ITinyWriteElement element6 = tinyWriteElement3.addElement("xdr:spPr");
-			if (pict2.getRotation() != null || pict2.getFlipH() != null || pict2.getFlipV() != null)
+			ITinyWriteElement spPr = xdrPic.addElement("xdr:spPr");
+			if (elementPict.getRotation() != null || elementPict.getFlipH() != null || elementPict.getFlipV() != null)
 			{
-				ITinyWriteElement tinyWriteElement6 = element6.addElement("a:xfrm");
-				if (pict2.getRotation() != null)
+				ITinyWriteElement xfrm = spPr.addElement("a:xfrm");
+				if (elementPict.getRotation() != null)
 				{
-					tinyWriteElement6.addAttribute("rot", Integer.toString(pict2.getRotation().intValue()));
+					xfrm.addAttribute("rot", Integer.toString(elementPict.getRotation().intValue()));
 				}
-				if (pict2.getFlipH() != null)
+				if (elementPict.getFlipH() != null)
 				{
-					tinyWriteElement6.addAttribute("flipH", (!pict2.getFlipH().booleanValue()) ? "0" : "1");
+					xfrm.addAttribute("flipH", (!elementPict.getFlipH().booleanValue()) ? "0" : "1");
 				}
-				if (pict2.getFlipV() != null)
+				if (elementPict.getFlipV() != null)
 				{
-					tinyWriteElement6.addAttribute("flipV", (!pict2.getFlipV().booleanValue()) ? "0" : "1");
+					xfrm.addAttribute("flipV", (!elementPict.getFlipV().booleanValue()) ? "0" : "1");
 				}
 			}
-			element6.addElement("a:prstGeom").addAttribute("prst", "rect");
-			ITinyWriteElement element7 = tinyWriteElement.addElement("xdr:clientData");
+			spPr.addElement("a:prstGeom").addAttribute("prst", "rect");
+			ITinyWriteElement clientData = anchor.addElement("xdr:clientData");
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -302,21 +302,21 @@ namespace net.obteren.format.xlsx
 			try
 			{
 				env.xml.TinyDocument tinyDocument = env.xml.TinyDocument.load(new ByteArrayInputStream(util.StringUtils.getUTF8Bytes(xml)));
-				env.xml.TinyElement tinyElement = (env.xml.TinyElement)tinyDocument.selectSingleNode("x", "http://schemas.openxmlformats.org/spreadsheetml/2006/main", "//x:from");
-				env.xml.TinyElement tinyElement2 = (env.xml.TinyElement)tinyElement.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "xdr:row");
+				env.xml.TinyElement fromElement = (env.xml.TinyElement)tinyDocument.selectSingleNode("x", "http://schemas.openxmlformats.org/spreadsheetml/2006/main", "//x:from");
+				env.xml.TinyElement cellElement = (env.xml.TinyElement)fromElement.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "xdr:row");
 				// This works like adjustAnchorPosition, but the start and end are read from x:from
 				// and x:to in the spreadsheet namespace. Both corners must be present here,
 				// because a missing one fails on null.
-				int rowShift = pict.cellFrom.getY() - Integer.parseInt(tinyElement2.getText());
-				tinyElement2.setText(Integer.toString(pict.cellFrom.getY()));
-				tinyElement2 = (env.xml.TinyElement)tinyElement.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "xdr:col");
-				int colShift = pict.cellFrom.getX() - Integer.parseInt(tinyElement2.getText());
-				tinyElement2.setText(Integer.toString(pict.cellFrom.getX()));
-				env.xml.TinyElement tinyElement3 = (env.xml.TinyElement)tinyDocument.selectSingleNode("x", "http://schemas.openxmlformats.org/spreadsheetml/2006/main", "//x:to");
-				tinyElement2 = (env.xml.TinyElement)tinyElement3.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "xdr:row");
-				tinyElement2.setText(Integer.toString(Integer.parseInt(tinyElement2.getText()) + rowShift));
-				tinyElement2 = (env.xml.TinyElement)tinyElement3.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "xdr:col");
-				tinyElement2.setText(Integer.toString(Integer.parseInt(tinyElement2.getText()) + colShift));
+				int rowShift = pict.cellFrom.getY() - Integer.parseInt(cellElement.getText());
+				cellElement.setText(Integer.toString(pict.cellFrom.getY()));
+				cellElement = (env.xml.TinyElement)fromElement.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "xdr:col");
+				int colShift = pict.cellFrom.getX() - Integer.parseInt(cellElement.getText());
+				cellElement.setText(Integer.toString(pict.cellFrom.getX()));
+				env.xml.TinyElement toElement = (env.xml.TinyElement)tinyDocument.selectSingleNode("x", "http://schemas.openxmlformats.org/spreadsheetml/2006/main", "//x:to");
+				cellElement = (env.xml.TinyElement)toElement.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "xdr:row");
+				cellElement.setText(Integer.toString(Integer.parseInt(cellElement.getText()) + rowShift));
+				cellElement = (env.xml.TinyElement)toElement.selectSingleNode("xdr", "http://schemas.openxmlformats.org/drawingml/2006/spreadsheetDrawing", "xdr:col");
+				cellElement.setText(Integer.toString(Integer.parseInt(cellElement.getText()) + colShift));
 				parent.addInnerXml(tinyDocument.buildString(false));
 			}
 			catch (env.xml.TinyException ex)
