@@ -1322,10 +1322,10 @@ namespace net.obteren.format
             partRelationships = readRelationships(relsFilename, locator);
             if(partRelationships != null)
             {
-                javautilIterator iterator2 = partRelationships.iterator();
-                while(iterator2.hasNext())
+                javautilIterator relationshipIterator = partRelationships.iterator();
+                while(relationshipIterator.hasNext())
                 {
-                    Relationship relationship = (Relationship)iterator2.next();
+                    Relationship relationship = (Relationship)relationshipIterator.next();
                     string typ = relationship.getType();
                     if(typ.Equals("http://schemas.openxmlformats.org/officeDocument/2006/relationships/drawing"))
                         handleDrawingRelationship(relationship, handler);

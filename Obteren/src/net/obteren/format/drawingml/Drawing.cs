@@ -598,8 +598,8 @@ namespace net.obteren.format.drawingml
 					TinyNode tinyNode = tinyElement.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "a:t");
 					if (tinyNode != null)
 					{
-						TinyElement tinyElement2 = (TinyElement)(object)tinyNode;
-						string text = tinyElement2.getText();
+						TinyElement textElement = (TinyElement)(object)tinyNode;
+						string text = textElement.getText();
 						stringBuffer.append(text);
 					}
 				}

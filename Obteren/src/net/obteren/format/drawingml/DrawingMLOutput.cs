@@ -73,9 +73,9 @@ namespace net.obteren.format.drawingml
 						}
 					}
 
-					for (java.util.Iterator enumerator2 = idName.iterator(); enumerator2.hasNext(); )
+					for (java.util.Iterator usedIterator = idName.iterator(); usedIterator.hasNext(); )
 					{
-						java.lang.Integer usedNumber = (java.lang.Integer)enumerator2.next();
+						java.lang.Integer usedNumber = (java.lang.Integer)usedIterator.next();
 						nameNumber = Math.Max(nameNumber, usedNumber.intValue() + 1);
 					}
 

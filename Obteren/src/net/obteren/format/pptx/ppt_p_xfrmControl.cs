@@ -40,22 +40,22 @@ namespace net.obteren.format.pptx
 			// The shape gets the whole xfrm element while the picture gets converted numbers, so
 			// both are fed from the same fragment.
 			net.obteren.env.xml.TinyDocument localTinyDocument = endFragment(paramPptxParser);
-			net.obteren.env.xml.TinyElement localTinyElement1 = localTinyDocument.getRootElement();
+			net.obteren.env.xml.TinyElement xfrmElement = localTinyDocument.getRootElement();
 			if (paramPptxParser.shapeOn != null)
 				paramPptxParser.shapeOn.setXfrm(localTinyDocument.getRootElement());
 			// A missing ext or off child, or a missing or non-numeric attribute, fails here and is
 			// not defaulted.
-			if (localTinyElement1 != null)
+			if (xfrmElement != null)
 			{
-				net.obteren.env.xml.TinyElement localTinyElement2 = (net.obteren.env.xml.TinyElement) localTinyElement1.selectSingleNode(pptxNamespaces, "./a:ext");
-				int i = java.lang.Integer.parseInt(localTinyElement2.getAttribute("cx"));
-				int j = java.lang.Integer.parseInt(localTinyElement2.getAttribute("cy"));
+				net.obteren.env.xml.TinyElement extElement = (net.obteren.env.xml.TinyElement) xfrmElement.selectSingleNode(pptxNamespaces, "./a:ext");
+				int i = java.lang.Integer.parseInt(extElement.getAttribute("cx"));
+				int j = java.lang.Integer.parseInt(extElement.getAttribute("cy"));
 				// Each dimension is clamped to at least 1 twip, so a zero-size transform still
 				// gives a positive extent; the offset is not clamped and may be zero or negative.
 				paramPptxParser.pictOn.setExtent(new ExtentProperty(java.lang.Integer.valueOf(System.Math.Max(Convert.emuToTwips(i), 1)), java.lang.Integer.valueOf(System.Math.Max(Convert.emuToTwips(j), 1))));
-				net.obteren.env.xml.TinyElement localTinyElement3 = (net.obteren.env.xml.TinyElement) localTinyElement1.selectSingleNode(pptxNamespaces, "./a:off");
-				int k = java.lang.Integer.parseInt(localTinyElement3.getAttribute("x"));
-				int m = java.lang.Integer.parseInt(localTinyElement3.getAttribute("y"));
+				net.obteren.env.xml.TinyElement offElement = (net.obteren.env.xml.TinyElement) xfrmElement.selectSingleNode(pptxNamespaces, "./a:off");
+				int k = java.lang.Integer.parseInt(offElement.getAttribute("x"));
+				int m = java.lang.Integer.parseInt(offElement.getAttribute("y"));
 				paramPptxParser.pictOn.left = java.lang.Integer.valueOf(Convert.emuToTwips(k));
 				paramPptxParser.pictOn.top = java.lang.Integer.valueOf(Convert.emuToTwips(m));
 			}

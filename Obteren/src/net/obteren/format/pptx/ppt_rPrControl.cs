@@ -31,18 +31,18 @@ namespace net.obteren.format.pptx
 		[LineNumberTable(new byte[]{167, 186, 98, 109, 177, 98, 107, 108, 127, 12, 99, 214})]
 		private net.obteren.env.xml.TinyElement  getListStyleOverrides(PptxParser paramPptxParser)
 		{
-			net.obteren.env.xml.TinyElement localTinyElement1 = null;
+			net.obteren.env.xml.TinyElement listStyle = null;
 			if (paramPptxParser.shapeOn is TextBox)
-				localTinyElement1 = ((TextBox) paramPptxParser.shapeOn).getLstStyle();
-			net.obteren.env.xml.TinyElement localTinyElement2 = null;
-			if ((localTinyElement1 != null) && (paramPptxParser.ndP != null))
+				listStyle = ((TextBox) paramPptxParser.shapeOn).getLstStyle();
+			net.obteren.env.xml.TinyElement levelDefRPr = null;
+			if ((listStyle != null) && (paramPptxParser.ndP != null))
 			{
 				System.String str = PptxUtils.getLvlPPrTag(paramPptxParser.ndP);
-				net.obteren.env.xml.TinyElement localTinyElement3 = (net.obteren.env.xml.TinyElement) localTinyElement1.selectSingleNode(pptxNamespaces, "./" + str);
-				if (localTinyElement3 != null)
-					localTinyElement2 = (net.obteren.env.xml.TinyElement) localTinyElement3.selectSingleNode(pptxNamespaces, "./a:defRPr");
+				net.obteren.env.xml.TinyElement levelPPr = (net.obteren.env.xml.TinyElement) listStyle.selectSingleNode(pptxNamespaces, "./" + str);
+				if (levelPPr != null)
+					levelDefRPr = (net.obteren.env.xml.TinyElement) levelPPr.selectSingleNode(pptxNamespaces, "./a:defRPr");
 			}
-			return localTinyElement2;
+			return levelDefRPr;
 		}
 		
 		[LineNumberTable(new byte[]{167, 120, 135, 109})]
@@ -100,11 +100,11 @@ namespace net.obteren.format.pptx
 							paramPptxParser.getSubListOn().getChar().setFontSize(java.lang.Integer.valueOf(k));
 						}
 					}
-					net.obteren.env.xml.TinyElement localTinyElement2 = getListStyleOverrides(paramPptxParser);
+					net.obteren.env.xml.TinyElement listStyleDefRPr = getListStyleOverrides(paramPptxParser);
 					// Font size priority is the run's own sz, then the list style level's defRPr
 					// sz, then the presentation's default level-1 size; the raw hundredths value
 					// is passed on.
-					int i = (localTinyElement2 != null) && (localTinyElement2.containsAttribute("sz")) ? 1 : 0;
+					int i = (listStyleDefRPr != null) && (listStyleDefRPr.containsAttribute("sz")) ? 1 : 0;
 					int m;
 					if (localTinyElement1.containsAttribute("sz"))
 					{
@@ -113,7 +113,7 @@ namespace net.obteren.format.pptx
 					}
 					else if (i != 0)
 					{
-						m = java.lang.Integer.parseInt(localTinyElement2.getAttribute("sz"));
+						m = java.lang.Integer.parseInt(listStyleDefRPr.getAttribute("sz"));
 						paramPptxParser.posOn().setCharOnFontSize(m);
 					}
 					else

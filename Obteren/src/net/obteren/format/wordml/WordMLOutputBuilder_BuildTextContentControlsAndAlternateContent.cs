@@ -6,23 +6,23 @@ namespace net.obteren.format.wordml {
             try {
                 var name = elem.getTag().toText();
                 var displayText = elem.getTag().toDisplay(1);
-                var tinyWriteElement = ( paraElem == null ) ? bodyElem.addElement("w:sdt") : paraElem.addElement("w:sdt");
-                var tinyWriteElement2 = tinyWriteElement.addElement("w:sdtPr");
+                var sdt = ( paraElem == null ) ? bodyElem.addElement("w:sdt") : paraElem.addElement("w:sdt");
+                var sdtPr = sdt.addElement("w:sdtPr");
                 // Names of 64 chars or more are cut to their first 60 chars plus "...", so a
                 // 70-char name becomes 63 chars.
-                tinyWriteElement2.addElement("w:alias").addAttribute("w:val", ( java.lang.String.instancehelper_length(name) >= 64 ) ? ( java.lang.String.instancehelper_substring(name, 0, 60) + "..." ) : name);
+                sdtPr.addElement("w:alias").addAttribute("w:val", ( java.lang.String.instancehelper_length(name) >= 64 ) ? ( java.lang.String.instancehelper_substring(name, 0, 60) + "..." ) : name);
                 // The tag value is the number of the tag, and tagContentControl maps it back to
                 // the full tag text (written as the document variable WR_TAGS<number>, which the
                 // parser reads), since the alias may be cut short.
                 var text = java.lang.Integer.toString(tagContentControl.size());
                 tagContentControl.put(text, name);
-                tinyWriteElement2.addElement("w:tag").addAttribute("w:val", text);
-                var tinyWriteElement3 = tinyWriteElement.addElement("w:sdtContent");
+                sdtPr.addElement("w:tag").addAttribute("w:val", text);
+                var runParent = sdt.addElement("w:sdtContent");
                 // Outside a paragraph, w:sdtContent is at block level and needs a w:p to hold the
                 // run.
-                if (( paraElem == null )) tinyWriteElement3 = tinyWriteElement3.addElement("w:p");
-                var tinyWriteElement4 = tinyWriteElement3.addElement("w:r");
-                tinyWriteElement4.addElement("w:t").setText(displayText);
+                if (( paraElem == null )) runParent = runParent.addElement("w:p");
+                var run = runParent.addElement("w:r");
+                run.addElement("w:t").setText(displayText);
             } catch (net.obteren.tags.TagException ex) {
                 throw new net.obteren.env.OutputLimitationException(0, "tag " + elem.toString(), ex);
             }
@@ -34,31 +34,31 @@ namespace net.obteren.format.wordml {
                 return;
             }
             try {
-                var tinyWriteElement = ( paraElem == null ) ? getParaParent() : paraElem;
+                var sdtParent = ( paraElem == null ) ? getParaParent() : paraElem;
                 if (( proc.isPreservePodFraming() || !elem.isUdtFrame() )) {
                     if (( isTable() )) (( WordMLOutputBuilder.TablePosition )getObject()).setHasParaInCell(true);
                     // Mode 3 places the control at block level: it is written under the paragraph
                     // parent and the current paragraph is dropped.
                     if (( elem.getMode() == 3 )) {
-                        tinyWriteElement = getParaParent();
+                        sdtParent = getParaParent();
                         paraElem = null;
                     }
-                    var tinyWriteElement2 = tinyWriteElement.addElement("w:sdt");
+                    var sdt = sdtParent.addElement("w:sdt");
                     if (( elem.getSdtPr() != null )) {
                         var tinyDocument = net.obteren.env.xml.TinyDocument.load(new java.io.ByteArrayInputStream(net.obteren.util.StringUtils.getUTF8Bytes(elem.getSdtPr())));
                         var tinyElement = ( net.obteren.env.xml.TinyElement )tinyDocument.selectSingleNode("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", "//w:sdtPr/w:id");
                         // The w:id is given a fresh random value so copies of the same control get
                         // different ids.
                         if (( tinyElement != null )) tinyElement.addAttribute("w:val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", java.lang.Integer.toString(rnd.nextInt()));
-                        tinyWriteElement2.addInnerXml(tinyDocument.buildString(false));
+                        sdt.addInnerXml(tinyDocument.buildString(false));
                     }
-                    if (( elem.getSdtEndPr() != null )) tinyWriteElement2.addInnerXml(elem.getSdtEndPr());
+                    if (( elem.getSdtEndPr() != null )) sdt.addInnerXml(elem.getSdtEndPr());
                     // Must mirror buildContentControlEnd: the outer paragraph is pushed and state
                     // saved here, then popped and restored there in reverse order, and the framing
                     // test must match on both sides.
                     paraStack.add(paraElem);
                     saveState();
-                    paraElem = tinyWriteElement2.addElement("w:sdtContent");
+                    paraElem = sdt.addElement("w:sdtContent");
                     blockElem.add(paraElem);
                     paraElemIsSdtContent = true;
                 }
@@ -229,20 +229,20 @@ namespace net.obteren.format.wordml {
                 var pictData = docHdr.getPicture(relationship.getImageIndex());
                 mapPicturesUsed.put(pictData.getFilename(), pictData);
             }
-            var tinyWriteElement = ( net.obteren.util.xml.ITinyWriteElement )altContElem.getLast();
+            var alternateContent = ( net.obteren.util.xml.ITinyWriteElement )altContElem.getLast();
             // A choice with no body elements is copied from its stored XML, and no mc:Choice is
             // pushed, which is why the end handler pops only when the body is not empty.
             if (( elem.getElementBody().size() == 0 )) {
                 try {
                     var text = ensureUniqueDocPrId(elem.getXml());
-                    tinyWriteElement.addInnerXml(text);
+                    alternateContent.addInnerXml(text);
                     return;
                 } catch (net.obteren.env.xml.TinyException ex) {
                     throw new net.obteren.env.OutputLimitationException(0, "tag " + java.lang.Object.instancehelper_toString(elem), ex);
                 }
             }
-            var tinyWriteElement2 = tinyWriteElement.addElement("mc:Choice").addAttribute("Requires", elem.getChoiceRequires());
-            runElem.add(tinyWriteElement2);
+            var choice = alternateContent.addElement("mc:Choice").addAttribute("Requires", elem.getChoiceRequires());
+            runElem.add(choice);
         }
         public override void buildChoiceEnd(net.obteren.document.element.word.ElementChoiceEnd elem) {
             if (( !hasAlternateContent() )) {
@@ -263,18 +263,18 @@ namespace net.obteren.format.wordml {
                 mapPicturesUsed.put(pictData.getFilename(), pictData);
             }
             if (( !hasAlternateContent() )) return;
-            var tinyWriteElement = ( net.obteren.util.xml.ITinyWriteElement )altContElem.getLast();
+            var alternateContent = ( net.obteren.util.xml.ITinyWriteElement )altContElem.getLast();
             if (( elem.getElementBody().size() == 0 )) {
                 try {
                     var text = ensureUniqueDocPrId(elem.getXml());
-                    tinyWriteElement.addInnerXml(text);
+                    alternateContent.addInnerXml(text);
                     return;
                 } catch (net.obteren.env.xml.TinyException ex) {
                     throw new net.obteren.env.OutputLimitationException(0, "tag " + java.lang.Object.instancehelper_toString(elem), ex);
                 }
             }
-            var tinyWriteElement2 = tinyWriteElement.addElement("mc:Fallback");
-            runElem.add(tinyWriteElement2);
+            var fallback = alternateContent.addElement("mc:Fallback");
+            runElem.add(fallback);
         }
         public override void buildFallbackEnd(net.obteren.document.element.word.ElementFallbackEnd elem) {
             if (( !hasAlternateContent() )) return;

@@ -45,14 +45,14 @@ namespace net.obteren.format.wordml
 							continue;
 						choice.addId(id, new net.obteren.document.element.word.ElementChoice.Relationship(relationship.getType(), target));
 					}
-					java.util.Iterator iterator2 = parser.parseDrawings(xml).iterator();
-					while (iterator2.hasNext())
+					java.util.Iterator imageIterator = parser.parseDrawings(xml).iterator();
+					while (imageIterator.hasNext())
 					{
-						net.obteren.document.element.drawing.ElementDrawing.DrawingImage drawingImage = (net.obteren.document.element.drawing.ElementDrawing.DrawingImage)iterator2.next();
-						Relationship relationship2 = parser.docxFile.getPartRelationship(drawingImage.get_rId());
+						net.obteren.document.element.drawing.ElementDrawing.DrawingImage drawingImage = (net.obteren.document.element.drawing.ElementDrawing.DrawingImage)imageIterator.next();
+						Relationship imageRelationship = parser.docxFile.getPartRelationship(drawingImage.get_rId());
 						// Image relationships go on the fallback, not on the choice, and carry the
 						// drawing's image index so each image can be matched to its part.
-						elementFallback.addId(drawingImage.get_rId(), new net.obteren.document.element.word.ElementChoice.Relationship(relationship2.getType(), relationship2.getTarget(), drawingImage.getImageIndex()));
+						elementFallback.addId(drawingImage.get_rId(), new net.obteren.document.element.word.ElementChoice.Relationship(imageRelationship.getType(), imageRelationship.getTarget(), drawingImage.getImageIndex()));
 					}
 				}
 				catch (java.io.IOException ioe)
