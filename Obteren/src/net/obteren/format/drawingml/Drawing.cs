@@ -542,11 +542,11 @@ namespace net.obteren.format.drawingml
 				global::java.util.Iterator iterator = tinyList.iterator();
 				while (iterator.hasNext())
 				{
-					TinyElement element2 = (TinyElement)iterator.next();
+					TinyElement paragraph = (TinyElement)iterator.next();
 					// Each paragraph is stored as its own list of TextRun objects, so
 					// getParagraphs returns a list of lists, in document order.
-					global::java.util.ArrayList obj = findTextRuns(element2);
-					arrayList.add(obj);
+					global::java.util.ArrayList textRuns = findTextRuns(paragraph);
+					arrayList.add(textRuns);
 				}
 				return arrayList;
 			}

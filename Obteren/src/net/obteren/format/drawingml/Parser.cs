@@ -60,8 +60,8 @@ namespace net.obteren.format.drawingml
             java.util.Iterator children = element.children().iterator();
             while (children.hasNext())
             {
-                net.obteren.env.xml.TinyElement element2 = (net.obteren.env.xml.TinyElement)children.next();
-                this.traverse(element2, parsable);
+                net.obteren.env.xml.TinyElement child = (net.obteren.env.xml.TinyElement)children.next();
+                this.traverse(child, parsable);
             }
         }
 

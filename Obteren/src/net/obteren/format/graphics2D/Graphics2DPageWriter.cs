@@ -381,8 +381,8 @@ namespace net.obteren.format.graphics2D
 			int offsetX = (int)(0.0f - (float)(excessWidth / 2.0f));
 			float excessHeight = scaledHeight - sectOn.getPaperHeight().getValue();
 			int offsetY = (int)(0.0f - (float)(excessHeight / 2.0f));
-			ImageForGraphics2D img2 = new ImageForGraphics2D(picInfo.getData(), picInfo.getBitmapType(), offsetX, offsetY, scaledHeight, scaledWidth, dpi);
-			ImageGraphics2DRenderer renderer = new ImageGraphics2DRenderer(img2);
+			ImageForGraphics2D scaledImage = new ImageForGraphics2D(picInfo.getData(), picInfo.getBitmapType(), offsetX, offsetY, scaledHeight, scaledWidth, dpi);
+			ImageGraphics2DRenderer renderer = new ImageGraphics2DRenderer(scaledImage);
 			global::net.obteren.env.TRAP.trap();
 			renderer.draw(graphics);
 		}

@@ -244,9 +244,9 @@ namespace net.obteren.format.pptx
 			while (itLayout2.hasNext())
 			{
 				SlideLayout layout = (SlideLayout)itLayout2.next();
-				TinyDocument doc2 = layout.generatePresentationML();
-				ndlsLayouts.add(doc2);
-				createEntry(doc2.getRootElement(), "ppt/slideLayouts/" + layout.getFilename(), "application/vnd.openxmlformats-officedocument.presentationml.slideLayout+xml");
+				TinyDocument layoutDoc = layout.generatePresentationML();
+				ndlsLayouts.add(layoutDoc);
+				createEntry(layoutDoc.getRootElement(), "ppt/slideLayouts/" + layout.getFilename(), "application/vnd.openxmlformats-officedocument.presentationml.slideLayout+xml");
 				createEntry(layout.getRelationshipsPart().generateOpenXML().getRootElement(), "ppt/slideLayouts/_rels/" + layout.getFilename() + ".rels");
 			}
 
@@ -268,8 +268,8 @@ namespace net.obteren.format.pptx
 			while (it2.hasNext())
 			{
 				SlideMaster master = (SlideMaster)it2.next();
-				TinyDocument doc2 = master.generatePresentationML();
-				createEntry(doc2.getRootElement(), "ppt/slideMasters/" + master.getFilename(), "application/vnd.openxmlformats-officedocument.presentationml.slideMaster+xml");
+				TinyDocument masterDoc = master.generatePresentationML();
+				createEntry(masterDoc.getRootElement(), "ppt/slideMasters/" + master.getFilename(), "application/vnd.openxmlformats-officedocument.presentationml.slideMaster+xml");
 				createEntry(master.getRelationshipsPart().generateOpenXML().getRootElement(), "ppt/slideMasters/_rels/" + master.getFilename() + ".rels");
 			}
 

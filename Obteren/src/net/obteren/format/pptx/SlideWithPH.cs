@@ -59,14 +59,14 @@ namespace net.obteren.format.pptx
 				{
 					continue;
 				}
-				ShapeNonTable shapeNonTable2 = (ShapeNonTable)obj;
-				if (java.lang.String.instancehelper_equals(idx, shapeNonTable2.getPHidx()) || java.lang.String.instancehelper_equals(type, shapeNonTable2.getPHtype()))
+				ShapeNonTable shape = (ShapeNonTable)obj;
+				if (java.lang.String.instancehelper_equals(idx, shape.getPHidx()) || java.lang.String.instancehelper_equals(type, shape.getPHtype()))
 				{
-					if (java.lang.String.instancehelper_equals(idx, shapeNonTable2.getPHidx()) && java.lang.String.instancehelper_equals(type, shapeNonTable2.getPHtype()))
+					if (java.lang.String.instancehelper_equals(idx, shape.getPHidx()) && java.lang.String.instancehelper_equals(type, shape.getPHtype()))
 					{
-						return shapeNonTable2;
+						return shape;
 					}
-					shapeNonTable = shapeNonTable2;
+					shapeNonTable = shape;
 				}
 			}
 			return shapeNonTable;

@@ -50,29 +50,29 @@ namespace net.obteren.format.pptx
 					{
 						fillStyle.duotone.applyPhColor(parser.bgRefOn.phColor);
 						net.obteren.document.DocHeader.PictData pData = parser.doc.getHeader().getPicture(fillStyle.picInd.intValue());
-						java.awt.image.BufferedImage img2;
+						java.awt.image.BufferedImage bgImage;
 						try
 						{
-							img2 = net.obteren.env.image.ImageHandler.bitmapToImage(pData.getData(), 2);
+							bgImage = net.obteren.env.image.ImageHandler.bitmapToImage(pData.getData(), 2);
 							int y = 0;
-							while (y < img2.getHeight())
+							while (y < bgImage.getHeight())
 							{
 								int x = 0;
-								while (x < img2.getWidth())
+								while (x < bgImage.getWidth())
 								{
-									java.awt.Color color = new java.awt.Color(img2.getRGB(x, y));
+									java.awt.Color color = new java.awt.Color(bgImage.getRGB(x, y));
 									net.obteren.document.RgbColor temp = new net.obteren.document.RgbColor(color.getRed(), color.getGreen(), color.getBlue());
 									net.obteren.document.HSLColor hsl = new net.obteren.document.HSLColor(temp);
 									int r = (int)(fillStyle.duotone.getColor1().getRed() + hsl.getLuminance() * (fillStyle.duotone.getColor2().getRed() - fillStyle.duotone.getColor1().getRed()));
 									int g = (int)(fillStyle.duotone.getColor1().getGreen() + hsl.getLuminance() * (fillStyle.duotone.getColor2().getGreen() - fillStyle.duotone.getColor1().getGreen()));
 									int b = (int)(fillStyle.duotone.getColor1().getBlue() + hsl.getLuminance() * (fillStyle.duotone.getColor2().getBlue() - fillStyle.duotone.getColor1().getBlue()));
 									java.awt.Color newClr = new java.awt.Color(r, g, b);
-									img2.setRGB(x, y, newClr.getRGB());
+									bgImage.setRGB(x, y, newClr.getRGB());
 									x++;
 								}
 								y++;
 							}
-							pData.setData(net.obteren.env.image.ImageHandler.imageToBitmap(img2, parser.defaultDPI, 2));
+							pData.setData(net.obteren.env.image.ImageHandler.imageToBitmap(bgImage, parser.defaultDPI, 2));
 						}
 						catch (java.io.IOException e)
 						{

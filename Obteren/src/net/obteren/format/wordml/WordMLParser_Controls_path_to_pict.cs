@@ -162,7 +162,7 @@ namespace net.obteren.format.wordml
 				}
 				// Capture this from the last entry of the paragraph list before anything below
 				// changes it. It is restored later only if the current status has none of its own.
-				global::net.obteren.document.element.ElementChar elementChar2 = WordMLParser.ParaStatus.getCharPara((global::net.obteren.format.wordml.WordMLParser.ParaStatus)WordMLParser.getParaStatusStack(parser).getLast());
+				global::net.obteren.document.element.ElementChar savedCharPara = WordMLParser.ParaStatus.getCharPara((global::net.obteren.format.wordml.WordMLParser.ParaStatus)WordMLParser.getParaStatusStack(parser).getLast());
 				// The front of the props stack is removed only on this branch, so the stack stays
 				// pushed when the value checked here is non-null.
 				if (WordMLParser.ParaStatus.getFieldStatus(WordMLParser.getParaStatus(parser)) == null)
@@ -171,7 +171,7 @@ namespace net.obteren.format.wordml
 					WordMLParser.restoreParaStatus(parser);
 					if (WordMLParser.ParaStatus.getCharPara(WordMLParser.getParaStatus(parser)) == null)
 					{
-						WordMLParser.ParaStatus.setCharPara(WordMLParser.getParaStatus(parser), elementChar2);
+						WordMLParser.ParaStatus.setCharPara(WordMLParser.getParaStatus(parser), savedCharPara);
 					}
 				}
 				WordMLParser.finishPara(parser);

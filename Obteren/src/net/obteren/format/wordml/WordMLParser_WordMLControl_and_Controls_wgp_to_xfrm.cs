@@ -236,11 +236,10 @@ namespace net.obteren.format.wordml
 				BlockItem item = parser.getTopBlock();
 				// A shape started inside a picture is built from that picture.
 				item.shapeOn = (item.pictOn != null ? new ElementShape(item.pictOn, asiaFlow) : new ElementShape(asiaFlow));
-				BlockItem item2 = item;
 				// The picture and block are cleared after the shape takes them over, so later
 				// children do not attach to them.
 				item.pictOn = null;
-				item2.blockOn = null;
+				item.blockOn = null;
 			}
 
 			void addShapeToGroup(WordMLParser parser)

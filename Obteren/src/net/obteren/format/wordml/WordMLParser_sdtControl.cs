@@ -155,13 +155,13 @@ namespace net.obteren.format.wordml
 					}
 					if (elementContentControlBase is IElementBody)
 					{
-						ListBody elementBody2 = ((IElementBody) elementContentControlBase).getElementBody();
+						ListBody controlBody = ((IElementBody) elementContentControlBase).getElementBody();
 						// A single paragraph inside the control is flattened to its contents so it
 						// sits inline.
-						if (elementBody2.size() == 1 && elementBody2.getFirst() is ElementPara)
+						if (controlBody.size() == 1 && controlBody.getFirst() is ElementPara)
 						{
-							ElementPara elementPara = (ElementPara) elementBody2.removeFirst();
-							elementBody2.addAll(elementPara.getElementBody());
+							ElementPara elementPara = (ElementPara) controlBody.removeFirst();
+							controlBody.addAll(elementPara.getElementBody());
 						}
 					}
 					elementBody.add(elementContentControlBase);

@@ -428,9 +428,9 @@ namespace net.obteren.format.xlsx
 				}
 				else if (element is document.element.ElementChar)
 				{
-					document.element.ElementChar elementChar2 = (document.element.ElementChar)element;
-					writeRunProps(stringBuffer, elementChar, elementChar2);
-					elementChar = elementChar2;
+					document.element.ElementChar currentChar = (document.element.ElementChar)element;
+					writeRunProps(stringBuffer, elementChar, currentChar);
+					elementChar = currentChar;
 				}
 				else if (element is document.element.ElementEoln)
 				{
