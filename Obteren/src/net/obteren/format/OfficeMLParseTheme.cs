@@ -496,7 +496,7 @@ namespace net.obteren.format
           e = OfficeMLParserBase.sanitizeFilename(e);
           a.getTheme().setFilename(e);
         } catch(java.io.IOException ioEx) {
-          throw new TemplateParseException(ioEx, 2, OfficeMLParseTheme.stackPathOf(a), OfficeMLParseTheme.elementCountOf(a));
+          throw new TemplateParseException(ioEx, TemplateParseException.TYPE_PARSE_ERROR, OfficeMLParseTheme.stackPathOf(a), OfficeMLParseTheme.elementCountOf(a));
         }
         OfficeMLParseTheme.setControl(a, OfficeMLParseTheme.getThemeMap());
       }
@@ -505,7 +505,7 @@ namespace net.obteren.format
           string afV = OfficeMLParseTheme.handlerOf(a).completeFragment();
           a.getTheme().setFileContents(afV);
         } catch(java.io.IOException ioEx) {
-          throw new TemplateParseException(ioEx, 2, OfficeMLParseTheme.stackPathOf(a), OfficeMLParseTheme.elementCountOf(a));
+          throw new TemplateParseException(ioEx, TemplateParseException.TYPE_PARSE_ERROR, OfficeMLParseTheme.stackPathOf(a), OfficeMLParseTheme.elementCountOf(a));
         }
       }
     }
@@ -738,7 +738,7 @@ namespace net.obteren.format
           // Each fill captures its own fragment, which is closed in endElement.
           OfficeMLParseTheme.handlerOf(a).startFragment();
         } catch(java.io.IOException ioEx) {
-          throw new TemplateParseException(ioEx, 2, OfficeMLParseTheme.stackPathOf(a), OfficeMLParseTheme.elementCountOf(a));
+          throw new TemplateParseException(ioEx, TemplateParseException.TYPE_PARSE_ERROR, OfficeMLParseTheme.stackPathOf(a), OfficeMLParseTheme.elementCountOf(a));
         }
       }
       internal override void endElement(OfficeMLParseTheme a, string b) {
@@ -751,7 +751,7 @@ namespace net.obteren.format
             a.getTheme().getLastBgFillStyle().ndBlipFill = TinyDocument.loadFromUtf8String(s).getRootElement();
           }
         } catch(java.io.IOException ioEx) {
-          throw new TemplateParseException(ioEx, 2, OfficeMLParseTheme.stackPathOf(a), OfficeMLParseTheme.elementCountOf(a));
+          throw new TemplateParseException(ioEx, TemplateParseException.TYPE_PARSE_ERROR, OfficeMLParseTheme.stackPathOf(a), OfficeMLParseTheme.elementCountOf(a));
         }
       }
     }

@@ -36,7 +36,7 @@ namespace net.obteren.format.docx
 				// causes are wrapped with the element path and count reached so far.
 				if (te.getCause() is TemplateParseException)
 					throw (TemplateParseException) te.getCause();
-				throw new TemplateParseException(te, 2, getStackPath(), getNumElements());
+				throw new TemplateParseException(te, TemplateParseException.TYPE_PARSE_ERROR, getStackPath(), getNumElements());
 			}
 			finally
 			{

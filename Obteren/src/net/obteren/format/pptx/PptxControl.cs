@@ -109,7 +109,7 @@ public class PptxControl : java.lang.Object
 		{
 			// Reader IO failures are rethrown with the parser's element path and element count to
 			// locate the spot in the template.
-			throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+			throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 		}
 	}
 
@@ -140,7 +140,7 @@ public class PptxControl : java.lang.Object
 		}
 		catch (java.io.IOException e)
 		{
-			throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+			throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 		}
 	}
 }

@@ -57,7 +57,7 @@ namespace net.obteren.format.pptx
 				}
 				catch (TagException ex)
 				{
-					throw new TemplateParseException(ex, 2, getStackPath(), numElements);
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, getStackPath(), numElements);
 				}
 			}
 		}

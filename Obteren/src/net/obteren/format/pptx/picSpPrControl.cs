@@ -164,7 +164,7 @@ internal class picSpPrControl : PptxControl
 		{
             // Read failures of the image header surface as a template parse error that carries the
             // element path.
-            throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+            throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
         }
 	}
 }

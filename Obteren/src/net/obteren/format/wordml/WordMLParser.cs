@@ -642,7 +642,7 @@ namespace net.obteren.format.wordml
 			{
 				if (te.getCause() is TemplateParseException)
 					throw (TemplateParseException)te.getCause();
-				throw new TemplateParseException(te, 2, getStackPath(), numElements);
+				throw new TemplateParseException(te, TemplateParseException.TYPE_PARSE_ERROR, getStackPath(), numElements);
 			}
 			finally
 			{

@@ -89,7 +89,7 @@ namespace net.obteren.format.wordml
                 {
                     // An IOException from reading the picture is rethrown with the element stack
                     // path and line number so the failing XML can be found.
-                    TemplateParseException templateParseException = new TemplateParseException(ioexception, 2, parser.getStackPath(), parser.numElements);
+                    TemplateParseException templateParseException = new TemplateParseException(ioexception, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
                     throw templateParseException;
                 }
             }

@@ -237,7 +237,7 @@ public partial class WordMLParser
 			}
 			catch(java.io.IOException ex)
 			{
-				throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
+				throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 			}
 		}
 
@@ -251,7 +251,7 @@ public partial class WordMLParser
 			}
 			catch(java.io.IOException ex)
 			{
-				throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
+				throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 			}
 		}
 	}
@@ -328,7 +328,7 @@ public partial class WordMLParser
 					}
 					catch(TagException ex)
 					{
-						throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
+						throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 					}
 				}
 			}

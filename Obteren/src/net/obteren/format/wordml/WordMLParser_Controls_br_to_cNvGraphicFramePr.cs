@@ -344,7 +344,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 				}
 			}
 
@@ -396,7 +396,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 				}
 			}
 

@@ -127,7 +127,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 				}
 			}
 
@@ -139,7 +139,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 				}
 			}
 		}
@@ -294,7 +294,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 				}
 			}
 		}

@@ -41,13 +41,13 @@ namespace net.obteren.format.wordml
 					// I/O and tag failures are rethrown as TemplateParseException with code 2, the
 					// element stack path and the paragraph position, so the caller can locate the
 					// bad element.
-					throw new TemplateParseException(ex, 2, stackPath, paraAt);
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, stackPath, paraAt);
 				}
 				catch (TagException ex)
 				{
 					string stackPath = wordMLParser.getStackPath();
 					int paraAt = WordMLParser.getLineNumber(wordMLParser);
-					throw new TemplateParseException(ex, 2, stackPath, paraAt);
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, stackPath, paraAt);
 				}
 				try
 				{
@@ -89,13 +89,13 @@ namespace net.obteren.format.wordml
 				{
 					string stackPath = wordMLParser.getStackPath();
 					int paraAt = WordMLParser.getLineNumber(wordMLParser);
-					throw new TemplateParseException(ex, 2, stackPath, paraAt);
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, stackPath, paraAt);
 				}
 				catch (TagException ex)
 				{
 					string stackPath = wordMLParser.getStackPath();
 					int paraAt = WordMLParser.getLineNumber(wordMLParser);
-					throw new TemplateParseException(ex, 2, stackPath, paraAt);
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, stackPath, paraAt);
 				}
 			}
 		}
@@ -474,7 +474,7 @@ namespace net.obteren.format.wordml
 				{
 					string stackPath = wordMLParser.getStackPath();
 					int paraAt = WordMLParser.getLineNumber(wordMLParser);
-					throw new TemplateParseException(ex, 2, stackPath, paraAt);
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, stackPath, paraAt);
 				}
 			}
 		}

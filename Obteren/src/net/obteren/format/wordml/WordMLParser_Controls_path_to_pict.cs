@@ -466,7 +466,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (global::java.io.IOException ex)
 				{
-					throw new global::net.obteren.format.TemplateParseException(ex, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
+					throw new global::net.obteren.format.TemplateParseException(ex, global::net.obteren.format.TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), WordMLParser.getLineNumber(parser));
 				}
 			}
 		}

@@ -56,11 +56,11 @@ namespace net.obteren.format.wordml
                             // XML and IO failures while building the drawing are both rethrown as
                             // template parse errors carrying the current stack path and line
                             // number.
-                            throw new TemplateParseException(tinye, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
+                            throw new TemplateParseException(tinye, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), WordMLParser.getLineNumber(parser));
                         }
                         catch (global::java.io.IOException io)
                         {
-                            throw new TemplateParseException(io, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
+                            throw new TemplateParseException(io, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), WordMLParser.getLineNumber(parser));
                         }
                     }
                     // Runs after any element is added so the state swap does not drop the element;
@@ -79,7 +79,7 @@ namespace net.obteren.format.wordml
                     }
                     catch (global::java.io.IOException io)
                     {
-                        throw new TemplateParseException(io, 2, parser.getStackPath(), WordMLParser.getLineNumber(parser));
+                        throw new TemplateParseException(io, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), WordMLParser.getLineNumber(parser));
                     }
                 }
             }

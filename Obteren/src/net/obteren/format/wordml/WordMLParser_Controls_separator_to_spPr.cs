@@ -217,7 +217,7 @@ namespace net.obteren.format.wordml
 					}
 					catch (IOException ex)
 					{
-						throw new TemplateParseException(ex, 2, a.getStackPath(), a.getNumElements());
+						throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, a.getStackPath(), a.getNumElements());
 					}
 				}
 			}
@@ -367,7 +367,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, a.getStackPath(), a.getNumElements());
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, a.getStackPath(), a.getNumElements());
 				}
 			}
 
@@ -379,7 +379,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, a.getStackPath(), a.getNumElements());
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, a.getStackPath(), a.getNumElements());
 				}
 			}
 		}

@@ -104,7 +104,7 @@ namespace net.obteren.format.wordml
 				{
 					// The tag error is rethrown with the element path and line number so that
 					// template errors point to their source.
-					throw new TemplateParseException(ex, 2, a.getStackPath(), a.getNumElements());
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, a.getStackPath(), a.getNumElements());
 				}
 			}
 		}
@@ -217,28 +217,28 @@ namespace net.obteren.format.wordml
 					net.obteren.document.element.Element element = a.paraStatusOn(1).bodyOn.getLast();
 					if (element is net.obteren.document.element.table.ElementTable)
 					{
-						net.obteren.document.element.table.ElementTable elementTable2 = (net.obteren.document.element.table.ElementTable)element;
+						net.obteren.document.element.table.ElementTable prevTable = (net.obteren.document.element.table.ElementTable)element;
 						// Merge only when neither table is absolutely positioned, both have a
 						// column grid, widths are equal and non-null, and styles match (both null
 						// or equal); otherwise the new table stays separate.
-						if (!elementTable2.isAbsPositioned() && elementTable.getProps().getGridCols().size() > 0 && elementTable2.getProps().getGridCols().size() > 0 && elementTable.getProps().width != null && elementTable.getProps().width.equals(elementTable2.getProps().width) && ((elementTable.getProps().getStyleOrDefault() == null && elementTable2.getProps().getStyleOrDefault() == null) || (elementTable.getProps().getStyleOrDefault() != null && elementTable.getProps().getStyleOrDefault().Equals(elementTable2.getProps().getStyleOrDefault()))))
+						if (!prevTable.isAbsPositioned() && elementTable.getProps().getGridCols().size() > 0 && prevTable.getProps().getGridCols().size() > 0 && elementTable.getProps().width != null && elementTable.getProps().width.equals(prevTable.getProps().width) && ((elementTable.getProps().getStyleOrDefault() == null && prevTable.getProps().getStyleOrDefault() == null) || (elementTable.getProps().getStyleOrDefault() != null && elementTable.getProps().getStyleOrDefault().Equals(prevTable.getProps().getStyleOrDefault()))))
 						{
 							// These arrays count, per original grid column, how many extra columns
 							// the merged grid splits it into; the first belongs to the previous
 							// table, the second to the new one.
-							int[] prevSplits = new int[elementTable2.getProps().getGridCols().size()];
+							int[] prevSplits = new int[prevTable.getProps().getGridCols().size()];
 							int[] newSplits = new int[elementTable.getProps().getGridCols().size()];
 							java.util.ArrayList arrayList = new java.util.ArrayList();
 							int i = 0;
 							int prevCol = 0;
 							int newColWidth = ((java.lang.Integer)elementTable.getProps().getGridCols().get(0)).intValue();
-							int prevColWidth = ((java.lang.Integer)elementTable2.getProps().getGridCols().get(0)).intValue();
+							int prevColWidth = ((java.lang.Integer)prevTable.getProps().getGridCols().get(0)).intValue();
 							// This walks both grids at once, splitting whichever current column is
 							// wider so that each column edge of either grid becomes an edge of the
 							// merged grid. For example, a previous grid [100, 200] and a new grid
 							// [300] give a merged grid [100, 200], with the new table's single
 							// column counted as split once (newSplits = [1]).
-							while (i < elementTable.getProps().getGridCols().size() && prevCol < elementTable2.getProps().getGridCols().size())
+							while (i < elementTable.getProps().getGridCols().size() && prevCol < prevTable.getProps().getGridCols().size())
 							{
 								if (newColWidth == prevColWidth)
 								{
@@ -248,7 +248,7 @@ namespace net.obteren.format.wordml
 									// the same index, so the 0 is never compared.
 									newColWidth = getNextColWidth(elementTable, i);
 									prevCol++;
-									prevColWidth = getNextColWidth(elementTable2, prevCol);
+									prevColWidth = getNextColWidth(prevTable, prevCol);
 								}
 								else if (prevColWidth < newColWidth)
 								{
@@ -257,7 +257,7 @@ namespace net.obteren.format.wordml
 									newSplits[i]++;
 									newColWidth -= prevColWidth;
 									prevCol++;
-									prevColWidth = getNextColWidth(elementTable2, prevCol);
+									prevColWidth = getNextColWidth(prevTable, prevCol);
 								}
 								else
 								{
@@ -282,10 +282,10 @@ namespace net.obteren.format.wordml
 
 							// Leftover previous-table columns are counted against the new table's
 							// last column.
-							while (prevCol < elementTable2.getProps().getGridCols().size())
+							while (prevCol < prevTable.getProps().getGridCols().size())
 							{
 								net.obteren.env.TRAP.trap();
-								prevColWidth = ((java.lang.Integer)elementTable2.getProps().getGridCols().get(prevCol)).intValue();
+								prevColWidth = ((java.lang.Integer)prevTable.getProps().getGridCols().get(prevCol)).intValue();
 								newSplits[newSplits.Length - 1]++;
 								arrayList.add(java.lang.Integer.valueOf(prevColWidth));
 								prevCol++;
@@ -293,9 +293,9 @@ namespace net.obteren.format.wordml
 
 							// The previous table's rows are adjusted before the new rows are
 							// appended, so each row is widened only by the counts of its own grid.
-							for (int j = 0; j < elementTable2.getNumRows(); j++)
+							for (int j = 0; j < prevTable.getNumRows(); j++)
 							{
-								net.obteren.document.element.table.ElementRow row = elementTable2.getRow(j);
+								net.obteren.document.element.table.ElementRow row = prevTable.getRow(j);
 								row.adjustHorizMerge(prevSplits);
 							}
 
@@ -303,13 +303,13 @@ namespace net.obteren.format.wordml
 							{
 								net.obteren.document.element.table.ElementRow row2 = elementTable.getRow(j);
 								row2.adjustHorizMerge(newSplits);
-								elementTable2.addRow(row2);
+								prevTable.addRow(row2);
 							}
 
-							elementTable2.getProps().setGridCols(arrayList);
+							prevTable.getProps().setGridCols(arrayList);
 							// From here on the merged table is the current one; it is already in
 							// the parent's element list, so it is not added again.
-							elementTable = a.getCurParaStatus().tableOn = elementTable2;
+							elementTable = a.getCurParaStatus().tableOn = prevTable;
 							addTable = 0;
 						}
 					}

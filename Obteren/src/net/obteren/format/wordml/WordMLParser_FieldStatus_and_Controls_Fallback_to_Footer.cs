@@ -57,7 +57,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (java.io.IOException ioe)
 				{
-					throw new TemplateParseException(ioe, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(ioe, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}
@@ -115,7 +115,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (java.io.IOException iOException)
 				{
-					throw new TemplateParseException(iOException, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(iOException, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -127,7 +127,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (java.io.IOException iOException)
 				{
-					throw new TemplateParseException(iOException, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(iOException, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}

@@ -131,7 +131,7 @@ namespace net.obteren.format.wordml
 				{
 					// I/O failures are rethrown with the element path and line number to locate
 					// the fault in the template.
-					throw new TemplateParseException(ioexception, 2, paramWordMLParser.getStackPath(), paramWordMLParser.numElements);
+					throw new TemplateParseException(ioexception, TemplateParseException.TYPE_PARSE_ERROR, paramWordMLParser.getStackPath(), paramWordMLParser.numElements);
 				}
 			}
 
@@ -144,7 +144,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (java.io.IOException ioexception)
 				{
-					throw new TemplateParseException(ioexception, 2, paramWordMLParser.getStackPath(), paramWordMLParser.numElements);
+					throw new TemplateParseException(ioexception, TemplateParseException.TYPE_PARSE_ERROR, paramWordMLParser.getStackPath(), paramWordMLParser.numElements);
 				}
 			}
 		}

@@ -370,7 +370,7 @@ namespace net.obteren.format.wordml
                 {
                     // The same error code and stack path are used as in endElement, so open and
                     // close failures are reported alike.
-                    throw new TemplateParseException(ex, 2, self.getStackPath(), WordMLParser.getLineNumber(self));
+                    throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, self.getStackPath(), WordMLParser.getLineNumber(self));
                 }
             }
 
@@ -407,7 +407,7 @@ namespace net.obteren.format.wordml
                 {
                     // An I/O failure while ending the fragment is rethrown as a template parse
                     // error with code 2, carrying the current stack path.
-                    throw new TemplateParseException(ex, 2, self.getStackPath(), WordMLParser.getLineNumber(self));
+                    throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, self.getStackPath(), WordMLParser.getLineNumber(self));
                 }
                 finally
                 {

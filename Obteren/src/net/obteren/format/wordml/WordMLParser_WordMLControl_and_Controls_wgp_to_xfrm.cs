@@ -46,7 +46,7 @@ namespace net.obteren.format.wordml
 				{
 					// IO failures in the fragment buffer surface as template parse errors carrying
 					// the current element path and count.
-					throw new TemplateParseException(ioe, 2, parser.getStackPath(), parser.getNumElements());
+					throw new TemplateParseException(ioe, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.getNumElements());
 				}
 			}
 
@@ -58,7 +58,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (java.io.IOException ioe)
 				{
-					throw new TemplateParseException(ioe, 2, parser.getStackPath(), parser.getNumElements());
+					throw new TemplateParseException(ioe, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.getNumElements());
 				}
 			}
 		}

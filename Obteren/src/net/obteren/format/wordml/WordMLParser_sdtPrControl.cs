@@ -28,7 +28,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -41,7 +41,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}

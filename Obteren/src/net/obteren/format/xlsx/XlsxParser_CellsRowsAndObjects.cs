@@ -250,7 +250,7 @@ namespace net.obteren.format.xlsx
                 }
                 catch (java.io.IOException e)
                 {
-                    throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+                    throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
                 }
 
                 // The OLE id points to the embedded file and the other id to its preview image.
@@ -298,7 +298,7 @@ namespace net.obteren.format.xlsx
             }
             catch (java.io.IOException e)
             {
-                throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+                throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
             }
         }
 

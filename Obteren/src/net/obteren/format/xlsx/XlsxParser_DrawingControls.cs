@@ -71,7 +71,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (java.io.IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -98,7 +98,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (java.io.IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}

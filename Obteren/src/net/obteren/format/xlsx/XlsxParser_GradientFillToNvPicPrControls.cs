@@ -129,7 +129,7 @@ namespace net.obteren.format.xlsx
                 } catch (java.io.IOException e) {
                     // I/O failures while buffering are reported as template parse errors carrying
                     // the element path and line number.
-                    throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+                    throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
                 }
                 parser.setProcessControl(outerParser.excel_xdr_graphicFrame);
             }
@@ -150,7 +150,7 @@ namespace net.obteren.format.xlsx
                         parser.chartOn.setOoxmlDrawingElement(mlXml);
                     }
                 } catch (java.io.IOException e) {
-                    throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+                    throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
                 }
             }
         }

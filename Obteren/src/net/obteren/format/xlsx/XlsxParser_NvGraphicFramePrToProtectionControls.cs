@@ -169,7 +169,7 @@ namespace net.obteren.format.xlsx
 				{
 					// IOException from the fragment writer is rethrown as a template error
 					// carrying the current element path.
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -196,7 +196,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}

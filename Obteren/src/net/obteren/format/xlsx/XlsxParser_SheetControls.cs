@@ -782,7 +782,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (java.io.IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -795,7 +795,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (java.io.IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 				string sqref = TinyDocument.loadFromUtf8String(xml).getRootElement().getAttribute("sqref");
 				if (sqref == null || sqref.Trim().Length == 0)
@@ -822,7 +822,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (java.io.IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -834,7 +834,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (java.io.IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 

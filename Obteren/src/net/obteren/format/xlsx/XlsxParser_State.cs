@@ -191,7 +191,7 @@ namespace net.obteren.format.xlsx
 			{
 				if (te.getCause() is TemplateParseException)
 					throw (TemplateParseException)te.getCause();
-				throw new TemplateParseException(te, 2, getStackPath(), numElements);
+				throw new TemplateParseException(te, TemplateParseException.TYPE_PARSE_ERROR, getStackPath(), numElements);
 			}
 			finally
 			{

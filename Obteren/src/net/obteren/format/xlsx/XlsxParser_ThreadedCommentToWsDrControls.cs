@@ -575,7 +575,7 @@ namespace net.obteren.format.xlsx
 				{
 					// An IOException while capturing becomes a TemplateParseException that carries
 					// the current element path.
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -604,7 +604,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (global::java.io.IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}
@@ -817,7 +817,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (global::java.io.IOException ex)
 				{
-					throw new TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}

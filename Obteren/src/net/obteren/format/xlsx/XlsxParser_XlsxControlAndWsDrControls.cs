@@ -23,7 +23,7 @@ namespace net.obteren.format.xlsx
 					// Parse failures are rethrown with the element stack path and last element
 					// line so the template location can be reported.
 					String path = parser.getStackPath();
-					throw new TemplateParseException(ioe, 2, path, parser.numElements);
+					throw new TemplateParseException(ioe, TemplateParseException.TYPE_PARSE_ERROR, path, parser.numElements);
 				}
 			}
 		}
