@@ -580,7 +580,7 @@ namespace net.obteren.format {
                 // Bitmap types 9 and 7 are the only ones whose data is decompressed before
                 // writing. Every other type is written as stored and only has its extension
                 // normalised.
-                if (pict.getBitmapType() == 9 || pict.getBitmapType() == 7) {
+                if (pict.getBitmapType() == global::net.obteren.format.htm.HtmlImage.BITMAP_EMZ || pict.getBitmapType() == global::net.obteren.format.htm.HtmlImage.BITMAP_WMZ) {
                     #line 669
                     bufToWrite = global::net.obteren.env.image.ImageHandler.decompressWmf(pict.getData());
                     #line 670

@@ -967,7 +967,7 @@ namespace net.obteren.format.pptx
 				Relationship relationship = slideRels.addRelationship("http://schemas.openxmlformats.org/officeDocument/2006/relationships/image", "../media/" + correctedExtension);
 				ndBlip.addAttribute("r:embed", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", relationship.getId());
 
-				if (pictData.getBitmapType() == 10)
+				if (pictData.getBitmapType() == net.obteren.format.htm.HtmlImage.RENDER_SVG)
 				{
 					addSvgBlip(ndBlip, relationship);
 					isSvg = 1;
@@ -1116,7 +1116,7 @@ namespace net.obteren.format.pptx
 				Relationship relationship = slideRels.addRelationship("http://schemas.openxmlformats.org/officeDocument/2006/relationships/image", "../media/" + correctedExtension);
 				ndBlip.addAttribute("r:embed", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", relationship.getId());
 
-				if (pictData.getBitmapType() == 10)
+				if (pictData.getBitmapType() == net.obteren.format.htm.HtmlImage.RENDER_SVG)
 				{
 					addSvgBlip(ndBlip, relationship);
 					isSvg = 1;

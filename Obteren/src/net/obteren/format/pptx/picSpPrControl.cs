@@ -135,7 +135,7 @@ internal class picSpPrControl : PptxControl
 			// Bitmap types 7, 9 and 10 take their pixel size from the twip size at defaultDPI,
 			// rounded to nearest: 1440 twips at 96 dpi gives 96 px. Scale and crop defaults are
 			// skipped for them.
-			if ((pict.getBitmapType() == 9) || pict.getBitmapType() == 7 || pict.getBitmapType() == 10)
+			if ((pict.getBitmapType() == net.obteren.format.htm.HtmlImage.BITMAP_EMZ) || pict.getBitmapType() == net.obteren.format.htm.HtmlImage.BITMAP_WMZ || pict.getBitmapType() == net.obteren.format.htm.HtmlImage.RENDER_SVG)
 			{
 				parser.pictOn.setPixelWidth((parser.pictOn.getWidth() * parser.defaultDPI + 720) / 1440);
 				parser.pictOn.setPixelHeight((parser.pictOn.getHeight() * parser.defaultDPI + 720) / 1440);

@@ -754,7 +754,7 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
         if (str == null || str.Length == 0)
             str = "." + HtmlImage.typeToStr(pd.getBitmapType());
         // For bitmap types 9 and 7 the last character of the name is replaced with "f".
-        if (pd.getBitmapType() == 9 || pd.getBitmapType() == 7)
+        if (pd.getBitmapType() == HtmlImage.BITMAP_EMZ || pd.getBitmapType() == HtmlImage.BITMAP_WMZ)
             str = str.Substring(0, str.Length - 1) + "f";
         str = correctJPGExtension(str);
         int x = str.LastIndexOf('.');

@@ -390,7 +390,7 @@ namespace net.obteren.format.wordml
 				string name = pict.getFilename();
 				// DIB and metafile pictures have the last character of the file name replaced with
 				// 'f'. This assumes the stored name ends in a one-character slot to replace.
-				if (pict.getBitmapType() == 9 || pict.getBitmapType() == 7)
+				if (pict.getBitmapType() == net.obteren.format.htm.HtmlImage.BITMAP_EMZ || pict.getBitmapType() == net.obteren.format.htm.HtmlImage.BITMAP_WMZ)
 					// make sure it has the correct extension
 					name = name.Substring(0, name.Length - 1) + 'f';
 				StringBuilder buf = new StringBuilder();

@@ -98,7 +98,7 @@ namespace net.obteren.format.wordml
             ITinyWriteElement rectElem;
             // Bitmap type 10 receives an extension list that references the same relationship id
             // through an SVG blip. useLocalDpi is also set to 0.
-            if (pictData.getBitmapType() == 10)
+            if (pictData.getBitmapType() == net.obteren.format.htm.HtmlImage.RENDER_SVG)
             {
                 containerElem = blipElem.addElement("a:extLst");
                 childElem = containerElem.addElement("a:ext");

@@ -42,7 +42,7 @@ namespace net.obteren.format.wordml
                 try
                 {
                     pictData = parser.doc.getHeader().getPicture(parser.getTopBlock().pictOn.getImageIndex());
-                    if (pictData.getBitmapType() == 9 || pictData.getBitmapType() == 7)
+                    if (pictData.getBitmapType() == net.obteren.format.htm.HtmlImage.BITMAP_EMZ || pictData.getBitmapType() == net.obteren.format.htm.HtmlImage.BITMAP_WMZ)
                     {
                         // Bitmap types 9 and 7 get no header read here; pixel size comes from the
                         // block size in twips, rounded to nearest by adding half of 1440 before

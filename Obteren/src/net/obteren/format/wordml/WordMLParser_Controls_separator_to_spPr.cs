@@ -174,7 +174,7 @@ namespace net.obteren.format.wordml
 					try
 					{
 						DocHeader.PictData picture = a.doc.getHeader().getPicture(pictOn.getImageIndex());
-						if (picture.getBitmapType() == 9 || picture.getBitmapType() == 7)
+						if (picture.getBitmapType() == net.obteren.format.htm.HtmlImage.BITMAP_EMZ || picture.getBitmapType() == net.obteren.format.htm.HtmlImage.BITMAP_WMZ)
 						{
 							// Bitmap types 9 and 7 skip header decoding: pixel size comes from the
 							// block size in twips, scaled by defaultDPI and rounded to nearest
