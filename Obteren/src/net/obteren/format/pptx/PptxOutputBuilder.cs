@@ -244,9 +244,9 @@ namespace net.obteren.format.pptx
 			while (itLayout2.hasNext())
 			{
 				SlideLayout layout = (SlideLayout)itLayout2.next();
-				TinyDocument doc2 = layout.generatePresentationML();
-				ndlsLayouts.add(doc2);
-				createEntry(doc2.getRootElement(), "ppt/slideLayouts/" + layout.getFilename(), "application/vnd.openxmlformats-officedocument.presentationml.slideLayout+xml");
+				TinyDocument layoutDoc = layout.generatePresentationML();
+				ndlsLayouts.add(layoutDoc);
+				createEntry(layoutDoc.getRootElement(), "ppt/slideLayouts/" + layout.getFilename(), "application/vnd.openxmlformats-officedocument.presentationml.slideLayout+xml");
 				createEntry(layout.getRelationshipsPart().generateOpenXML().getRootElement(), "ppt/slideLayouts/_rels/" + layout.getFilename() + ".rels");
 			}
 
@@ -268,8 +268,8 @@ namespace net.obteren.format.pptx
 			while (it2.hasNext())
 			{
 				SlideMaster master = (SlideMaster)it2.next();
-				TinyDocument doc2 = master.generatePresentationML();
-				createEntry(doc2.getRootElement(), "ppt/slideMasters/" + master.getFilename(), "application/vnd.openxmlformats-officedocument.presentationml.slideMaster+xml");
+				TinyDocument masterDoc = master.generatePresentationML();
+				createEntry(masterDoc.getRootElement(), "ppt/slideMasters/" + master.getFilename(), "application/vnd.openxmlformats-officedocument.presentationml.slideMaster+xml");
 				createEntry(master.getRelationshipsPart().generateOpenXML().getRootElement(), "ppt/slideMasters/_rels/" + master.getFilename() + ".rels");
 			}
 
@@ -967,7 +967,7 @@ namespace net.obteren.format.pptx
 				Relationship relationship = slideRels.addRelationship("http://schemas.openxmlformats.org/officeDocument/2006/relationships/image", "../media/" + correctedExtension);
 				ndBlip.addAttribute("r:embed", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", relationship.getId());
 
-				if (pictData.getBitmapType() == 10)
+				if (pictData.getBitmapType() == net.obteren.format.htm.HtmlImage.RENDER_SVG)
 				{
 					addSvgBlip(ndBlip, relationship);
 					isSvg = 1;
@@ -1116,7 +1116,7 @@ namespace net.obteren.format.pptx
 				Relationship relationship = slideRels.addRelationship("http://schemas.openxmlformats.org/officeDocument/2006/relationships/image", "../media/" + correctedExtension);
 				ndBlip.addAttribute("r:embed", "http://schemas.openxmlformats.org/officeDocument/2006/relationships", relationship.getId());
 
-				if (pictData.getBitmapType() == 10)
+				if (pictData.getBitmapType() == net.obteren.format.htm.HtmlImage.RENDER_SVG)
 				{
 					addSvgBlip(ndBlip, relationship);
 					isSvg = 1;

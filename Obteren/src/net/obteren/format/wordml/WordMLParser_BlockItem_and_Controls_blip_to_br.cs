@@ -42,7 +42,7 @@ namespace net.obteren.format.wordml
                 try
                 {
                     pictData = parser.doc.getHeader().getPicture(parser.getTopBlock().pictOn.getImageIndex());
-                    if (pictData.getBitmapType() == 9 || pictData.getBitmapType() == 7)
+                    if (pictData.getBitmapType() == net.obteren.format.htm.HtmlImage.BITMAP_EMZ || pictData.getBitmapType() == net.obteren.format.htm.HtmlImage.BITMAP_WMZ)
                     {
                         // Bitmap types 9 and 7 get no header read here; pixel size comes from the
                         // block size in twips, rounded to nearest by adding half of 1440 before
@@ -89,7 +89,7 @@ namespace net.obteren.format.wordml
                 {
                     // An IOException from reading the picture is rethrown with the element stack
                     // path and line number so the failing XML can be found.
-                    TemplateParseException templateParseException = new TemplateParseException(ioexception, 2, parser.getStackPath(), parser.numElements);
+                    TemplateParseException templateParseException = new TemplateParseException(ioexception, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
                     throw templateParseException;
                 }
             }
@@ -129,16 +129,12 @@ namespace net.obteren.format.wordml
 
             public virtual bool isChart()
             {
-                bool flag;
-                flag = (this.chartOn != null ? true : false);
-                return flag;
+                return this.chartOn != null;
             }
 
             public virtual bool isDrawing()
             {
-                bool flag;
-                flag = (this.drawingOn != null ? true : false);
-                return flag;
+                return this.drawingOn != null;
             }
         }
 
@@ -319,13 +315,13 @@ namespace net.obteren.format.wordml
         {
             internal override void startElement(WordMLParser parser, string elementName, OfficeMLParserBase.OfficeMLAttributes attrs)
             {
-                int num = Integer.parseInt(attrs.getValue("w:id"));
+                int markId = Integer.parseInt(attrs.getValue("w:id"));
                 // Only the first open mark with a matching id is closed and taken off marksOn; an
                 // id with no open mark is ignored.
                 for (int i = 0; i < parser.marksOn.size(); i++)
                 {
                     WordMLParser.MarkPair markPair = (WordMLParser.MarkPair)parser.marksOn.get(i);
-                    if (markPair.id != num)
+                    if (markPair.id != markId)
                     {
                         continue;
                     }
@@ -400,8 +396,8 @@ namespace net.obteren.format.wordml
                 {
                     return;
                 }
-                int num = Integer.parseInt(attrs.getValue("w:id"));
-                parser.marksOn.add(new WordMLParser.MarkPair(elementMark, num));
+                int markId = Integer.parseInt(attrs.getValue("w:id"));
+                parser.marksOn.add(new WordMLParser.MarkPair(elementMark, markId));
                 listBodyOn.add(elementMark);
             }
         }

@@ -6,9 +6,9 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
-				float num = java.lang.Float.parseFloat(c.getValue("w:val"));
+				float halfPoints = java.lang.Float.parseFloat(c.getValue("w:val"));
 				// Half-up rounding: 23.5 becomes 24, and 23.4 becomes 23.
-				a.getCurParaStatus().charOn.setFontSize(java.lang.Integer.valueOf((int)(num + 0.5)));
+				a.getCurParaStatus().charOn.setFontSize(java.lang.Integer.valueOf((int)(halfPoints + 0.5)));
 			}
 		}
 
@@ -20,9 +20,9 @@ namespace net.obteren.format.wordml
 
 			internal override void startElement(net.obteren.format.wordml.WordMLParser a, string b, net.obteren.format.OfficeMLParserBase.OfficeMLAttributes c)
 			{
-				float num = java.lang.Float.parseFloat(c.getValue("w:val"));
+				float halfPoints = java.lang.Float.parseFloat(c.getValue("w:val"));
 				// Same rounding as the main font size: 23.5 becomes 24.
-				a.getCurParaStatus().charOn.setFontSizeCs(java.lang.Integer.valueOf((int)(num + 0.5)));
+				a.getCurParaStatus().charOn.setFontSizeCs(java.lang.Integer.valueOf((int)(halfPoints + 0.5)));
 			}
 		}
 
@@ -91,8 +91,7 @@ namespace net.obteren.format.wordml
 				string tagText = (string)a.tagValues.get(text);
 				// Only a value that starts with "<wr:" or "</wr:" and ends with ">" becomes a tag;
 				// any other value, or a missing one, is ignored.
-				int num = ((tagText == null || (!tagText.StartsWith("<wr:", System.StringComparison.Ordinal) && !tagText.StartsWith("</wr:", System.StringComparison.Ordinal)) || !tagText.EndsWith(">", System.StringComparison.Ordinal)) ? 1 : 0);
-				if (num != 0 || a.isIgnoreTags())
+				if (tagText == null || (!tagText.StartsWith("<wr:", System.StringComparison.Ordinal) && !tagText.StartsWith("</wr:", System.StringComparison.Ordinal)) || !tagText.EndsWith(">", System.StringComparison.Ordinal) || a.isIgnoreTags())
 				{
 					return;
 				}
@@ -105,7 +104,7 @@ namespace net.obteren.format.wordml
 				{
 					// The tag error is rethrown with the element path and line number so that
 					// template errors point to their source.
-					throw new TemplateParseException(ex, 2, a.getStackPath(), a.getNumElements());
+					throw new TemplateParseException(ex, TemplateParseException.TYPE_PARSE_ERROR, a.getStackPath(), a.getNumElements());
 				}
 			}
 		}
@@ -212,34 +211,34 @@ namespace net.obteren.format.wordml
 					return;
 				}
 
-				int num = 1;
+				int addTable = 1;
 				if (!elementTable.isAbsPositioned() && a.paraStatusOn(1).bodyOn.size() > 0)
 				{
 					net.obteren.document.element.Element element = a.paraStatusOn(1).bodyOn.getLast();
 					if (element is net.obteren.document.element.table.ElementTable)
 					{
-						net.obteren.document.element.table.ElementTable elementTable2 = (net.obteren.document.element.table.ElementTable)element;
+						net.obteren.document.element.table.ElementTable prevTable = (net.obteren.document.element.table.ElementTable)element;
 						// Merge only when neither table is absolutely positioned, both have a
 						// column grid, widths are equal and non-null, and styles match (both null
 						// or equal); otherwise the new table stays separate.
-						if (!elementTable2.isAbsPositioned() && elementTable.getProps().getGridCols().size() > 0 && elementTable2.getProps().getGridCols().size() > 0 && elementTable.getProps().width != null && elementTable.getProps().width.equals(elementTable2.getProps().width) && ((elementTable.getProps().getStyleOrDefault() == null && elementTable2.getProps().getStyleOrDefault() == null) || (elementTable.getProps().getStyleOrDefault() != null && elementTable.getProps().getStyleOrDefault().Equals(elementTable2.getProps().getStyleOrDefault()))))
+						if (!prevTable.isAbsPositioned() && elementTable.getProps().getGridCols().size() > 0 && prevTable.getProps().getGridCols().size() > 0 && elementTable.getProps().width != null && elementTable.getProps().width.equals(prevTable.getProps().width) && ((elementTable.getProps().getStyleOrDefault() == null && prevTable.getProps().getStyleOrDefault() == null) || (elementTable.getProps().getStyleOrDefault() != null && elementTable.getProps().getStyleOrDefault().Equals(prevTable.getProps().getStyleOrDefault()))))
 						{
 							// These arrays count, per original grid column, how many extra columns
 							// the merged grid splits it into; the first belongs to the previous
 							// table, the second to the new one.
-							int[] prevSplits = new int[elementTable2.getProps().getGridCols().size()];
+							int[] prevSplits = new int[prevTable.getProps().getGridCols().size()];
 							int[] newSplits = new int[elementTable.getProps().getGridCols().size()];
 							java.util.ArrayList arrayList = new java.util.ArrayList();
 							int i = 0;
 							int prevCol = 0;
 							int newColWidth = ((java.lang.Integer)elementTable.getProps().getGridCols().get(0)).intValue();
-							int prevColWidth = ((java.lang.Integer)elementTable2.getProps().getGridCols().get(0)).intValue();
+							int prevColWidth = ((java.lang.Integer)prevTable.getProps().getGridCols().get(0)).intValue();
 							// This walks both grids at once, splitting whichever current column is
 							// wider so that each column edge of either grid becomes an edge of the
 							// merged grid. For example, a previous grid [100, 200] and a new grid
 							// [300] give a merged grid [100, 200], with the new table's single
 							// column counted as split once (newSplits = [1]).
-							while (i < elementTable.getProps().getGridCols().size() && prevCol < elementTable2.getProps().getGridCols().size())
+							while (i < elementTable.getProps().getGridCols().size() && prevCol < prevTable.getProps().getGridCols().size())
 							{
 								if (newColWidth == prevColWidth)
 								{
@@ -249,7 +248,7 @@ namespace net.obteren.format.wordml
 									// the same index, so the 0 is never compared.
 									newColWidth = getNextColWidth(elementTable, i);
 									prevCol++;
-									prevColWidth = getNextColWidth(elementTable2, prevCol);
+									prevColWidth = getNextColWidth(prevTable, prevCol);
 								}
 								else if (prevColWidth < newColWidth)
 								{
@@ -258,7 +257,7 @@ namespace net.obteren.format.wordml
 									newSplits[i]++;
 									newColWidth -= prevColWidth;
 									prevCol++;
-									prevColWidth = getNextColWidth(elementTable2, prevCol);
+									prevColWidth = getNextColWidth(prevTable, prevCol);
 								}
 								else
 								{
@@ -283,10 +282,10 @@ namespace net.obteren.format.wordml
 
 							// Leftover previous-table columns are counted against the new table's
 							// last column.
-							while (prevCol < elementTable2.getProps().getGridCols().size())
+							while (prevCol < prevTable.getProps().getGridCols().size())
 							{
 								net.obteren.env.TRAP.trap();
-								prevColWidth = ((java.lang.Integer)elementTable2.getProps().getGridCols().get(prevCol)).intValue();
+								prevColWidth = ((java.lang.Integer)prevTable.getProps().getGridCols().get(prevCol)).intValue();
 								newSplits[newSplits.Length - 1]++;
 								arrayList.add(java.lang.Integer.valueOf(prevColWidth));
 								prevCol++;
@@ -294,9 +293,9 @@ namespace net.obteren.format.wordml
 
 							// The previous table's rows are adjusted before the new rows are
 							// appended, so each row is widened only by the counts of its own grid.
-							for (int j = 0; j < elementTable2.getNumRows(); j++)
+							for (int j = 0; j < prevTable.getNumRows(); j++)
 							{
-								net.obteren.document.element.table.ElementRow row = elementTable2.getRow(j);
+								net.obteren.document.element.table.ElementRow row = prevTable.getRow(j);
 								row.adjustHorizMerge(prevSplits);
 							}
 
@@ -304,14 +303,14 @@ namespace net.obteren.format.wordml
 							{
 								net.obteren.document.element.table.ElementRow row2 = elementTable.getRow(j);
 								row2.adjustHorizMerge(newSplits);
-								elementTable2.addRow(row2);
+								prevTable.addRow(row2);
 							}
 
-							elementTable2.getProps().setGridCols(arrayList);
+							prevTable.getProps().setGridCols(arrayList);
 							// From here on the merged table is the current one; it is already in
 							// the parent's element list, so it is not added again.
-							elementTable = a.getCurParaStatus().tableOn = elementTable2;
-							num = 0;
+							elementTable = a.getCurParaStatus().tableOn = prevTable;
+							addTable = 0;
 						}
 					}
 				}
@@ -321,7 +320,7 @@ namespace net.obteren.format.wordml
 				// The status is popped first so that the table is added to the enclosing paragraph
 				// status, not to the one pushed for this table.
 				a.popParaStatus();
-				if (num != 0)
+				if (addTable != 0)
 				{
 					a.getCurParaStatus().bodyOn.add(elementTable);
 				}

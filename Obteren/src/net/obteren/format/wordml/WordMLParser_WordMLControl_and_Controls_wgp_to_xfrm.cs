@@ -46,7 +46,7 @@ namespace net.obteren.format.wordml
 				{
 					// IO failures in the fragment buffer surface as template parse errors carrying
 					// the current element path and count.
-					throw new TemplateParseException(ioe, 2, parser.getStackPath(), parser.getNumElements());
+					throw new TemplateParseException(ioe, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.getNumElements());
 				}
 			}
 
@@ -58,7 +58,7 @@ namespace net.obteren.format.wordml
 				}
 				catch (java.io.IOException ioe)
 				{
-					throw new TemplateParseException(ioe, 2, parser.getStackPath(), parser.getNumElements());
+					throw new TemplateParseException(ioe, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.getNumElements());
 				}
 			}
 		}
@@ -236,11 +236,10 @@ namespace net.obteren.format.wordml
 				BlockItem item = parser.getTopBlock();
 				// A shape started inside a picture is built from that picture.
 				item.shapeOn = (item.pictOn != null ? new ElementShape(item.pictOn, asiaFlow) : new ElementShape(asiaFlow));
-				BlockItem item2 = item;
 				// The picture and block are cleared after the shape takes them over, so later
 				// children do not attach to them.
 				item.pictOn = null;
-				item2.blockOn = null;
+				item.blockOn = null;
 			}
 
 			void addShapeToGroup(WordMLParser parser)

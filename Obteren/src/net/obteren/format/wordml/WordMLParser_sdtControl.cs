@@ -33,11 +33,11 @@ namespace net.obteren.format.wordml
 				ElementPara elementPara = parser.getCurParaStatus().paraOn;
 				// 1 when a paragraph is open and this body is that paragraph's own body, meaning
 				// the control sits inside a run.
-				int num = ((elementPara == null || parser.getCurParaStatus().bodyOn != elementPara.getElementBody()) ? 0 : 1);
+				int inRun = ((elementPara == null || parser.getCurParaStatus().bodyOn != elementPara.getElementBody()) ? 0 : 1);
 				parser.pushSdtStatus(parser.sdtStatus);
 				parser.pushParaStatus(parser.getCurParaStatus());
 				parser.getCurParaStatus().bodyOn = new ListBody();
-				if (num != 0)
+				if (inRun != 0)
 				{
 					// Run-level control.
 					parser.sdtStatus.mode = 1;
@@ -155,13 +155,13 @@ namespace net.obteren.format.wordml
 					}
 					if (elementContentControlBase is IElementBody)
 					{
-						ListBody elementBody2 = ((IElementBody) elementContentControlBase).getElementBody();
+						ListBody controlBody = ((IElementBody) elementContentControlBase).getElementBody();
 						// A single paragraph inside the control is flattened to its contents so it
 						// sits inline.
-						if (elementBody2.size() == 1 && elementBody2.getFirst() is ElementPara)
+						if (controlBody.size() == 1 && controlBody.getFirst() is ElementPara)
 						{
-							ElementPara elementPara = (ElementPara) elementBody2.removeFirst();
-							elementBody2.addAll(elementPara.getElementBody());
+							ElementPara elementPara = (ElementPara) controlBody.removeFirst();
+							controlBody.addAll(elementPara.getElementBody());
 						}
 					}
 					elementBody.add(elementContentControlBase);

@@ -169,7 +169,7 @@ namespace net.obteren.format.xlsx
 				{
 					// IOException from the fragment writer is rethrown as a template error
 					// carrying the current element path.
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -196,7 +196,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}
@@ -492,19 +492,19 @@ namespace net.obteren.format.xlsx
 			internal override void endElement(XlsxParser parser, string name)
 			{
 				var sheet = parser.sheetOn;
-				int num;
+				int footerSlot;
 				// Footers use slots 4 and 6 of the same header array, chosen by the facing-pages
 				// setting as for headers.
 				if (XlsxParser.getDocHeader(parser).isFacingPages())
 				{
-					num = 6;
+					footerSlot = 6;
 				}
 				else
 				{
-					num = 4;
+					footerSlot = 4;
 				}
 				PageHeader s = parser.convertHeaderText(parser.headerText);
-				sheet.setHeader(num, s);
+				sheet.setHeader(footerSlot, s);
 				// Clearing the shared buffer keeps this footer out of whatever header or footer is
 				// read next.
 				parser.headerText = "";

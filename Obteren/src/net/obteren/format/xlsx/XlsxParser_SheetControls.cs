@@ -782,7 +782,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (java.io.IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -795,13 +795,13 @@ namespace net.obteren.format.xlsx
 				}
 				catch (java.io.IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 				string sqref = TinyDocument.loadFromUtf8String(xml).getRootElement().getAttribute("sqref");
 				if (sqref == null || sqref.Trim().Length == 0)
 					return;
-				int num = sqref.Trim().Split(' ').Length;
-				for (int i = 0; i < num; i++)
+				int rangeCount = sqref.Trim().Split(' ').Length;
+				for (int i = 0; i < rangeCount; i++)
 					parser.sheetOn.addConditionalFormattingRule(new ConditionalFormattingRule(xml, i));
 				parser.hasNativeCondForm = true;
 			}
@@ -822,7 +822,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (java.io.IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 
@@ -834,7 +834,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (java.io.IOException e)
 				{
-					throw new TemplateParseException(e, 2, parser.getStackPath(), parser.numElements);
+					throw new TemplateParseException(e, TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 
