@@ -73,42 +73,42 @@ namespace net.obteren.format
                 // Series index shared across every graph in the chart and never reset. It gives
                 // c:idx and c:order values that are unique across all chart types. Example: two
                 // graphs with 3 and 2 series get 0-2 and 3-4.
-                int seriesIndex = 0;
+                int num = 0;
                 for (int graphIndex = 0; graphIndex < array.Length; graphIndex++)
                 {
                     ChartUtils.DataGraph dataGraph = array[graphIndex];
                     // The list is read in step with the data graphs, so it must hold at least one
                     // ChartInfo per graph.
                     ChartUtils.ChartInfo chartInfo = (ChartUtils.ChartInfo)list.get(graphIndex);
-                    TinyElement chartTypeElem = ChartUtils.ChartInfo.getElementChart(chartInfo);
-                    ChartUtils.ChartType chartType = (ChartUtils.ChartType)ChartUtils.getGraphTypeToChartType().get(chartTypeElem.getLocalName());
+                    TinyElement tinyElement2 = ChartUtils.ChartInfo.getElementChart(chartInfo);
+                    ChartUtils.ChartType chartType = (ChartUtils.ChartType)ChartUtils.getGraphTypeToChartType().get(tinyElement2.getLocalName());
                     // An unmapped chart element is skipped entirely: its graph adds no series, and
-                    // neither seriesIndex nor the template series cursor moves.
+                    // neither num nor the template series cursor moves.
                     if (chartType == null)
                     {
                         continue;
                     }
-                    TRAP.trap(java.lang.String.instancehelper_equals(chartTypeElem.getLocalName(), ChartUtils.CHARTML_TYPE_AREA3D));
-                    TRAP.trap(java.lang.String.instancehelper_equals(chartTypeElem.getLocalName(), ChartUtils.CHARTML_TYPE_STOCK));
-                    TRAP.trap(java.lang.String.instancehelper_equals(chartTypeElem.getLocalName(), ChartUtils.CHARTML_TYPE_SURFACE3D));
-                    TRAP.trap(java.lang.String.instancehelper_equals(chartTypeElem.getLocalName(), ChartUtils.CHARTML_TYPE_SURFACE));
-                    int insertAt = 0;
+                    TRAP.trap(java.lang.String.instancehelper_equals(tinyElement2.getLocalName(), ChartUtils.CHARTML_TYPE_AREA3D));
+                    TRAP.trap(java.lang.String.instancehelper_equals(tinyElement2.getLocalName(), ChartUtils.CHARTML_TYPE_STOCK));
+                    TRAP.trap(java.lang.String.instancehelper_equals(tinyElement2.getLocalName(), ChartUtils.CHARTML_TYPE_SURFACE3D));
+                    TRAP.trap(java.lang.String.instancehelper_equals(tinyElement2.getLocalName(), ChartUtils.CHARTML_TYPE_SURFACE));
+                    int num2 = 0;
                     // Counts the leading children of the chart-type element that are either c:ser
                     // or listed in prevDataElements, stopping at the first other child. New series
                     // are inserted at that position, so they follow the existing series and the
                     // elements that must precede them, and stay ahead of everything after.
-                    TinyList children = chartTypeElem.selectNodes("c", ChartUtils.CHART_NAMESPACE, "./*");
-                    Iterator iterator2 = children.iterator();
+                    TinyList tinyList2 = tinyElement2.selectNodes("c", ChartUtils.CHART_NAMESPACE, "./*");
+                    Iterator iterator2 = tinyList2.iterator();
                     while ((iterator2.hasNext()))
                     {
-                        TinyElement child = (TinyElement)iterator2.next();
-                        if (!java.lang.String.instancehelper_equals(child.getLocalName(), "ser"))
+                        TinyElement tinyElement3 = (TinyElement)iterator2.next();
+                        if (!java.lang.String.instancehelper_equals(tinyElement3.getLocalName(), "ser"))
                         {
                             int flag = 0;
                             int index = 0;
                             while ((index < chartType.prevDataElements.Length))
                             {
-                                if ((java.lang.String.instancehelper_equals(chartType.prevDataElements[index], child.getLocalName())))
+                                if ((java.lang.String.instancehelper_equals(chartType.prevDataElements[index], tinyElement3.getLocalName())))
                                 {
                                     flag = 1;
                                     break;
@@ -120,24 +120,24 @@ namespace net.obteren.format
                                 break;
                             }
                         }
-                        insertAt++;
+                        num2++;
                     }
                     Iterator iterator3 = ChartUtils.DataGraph.getSeries(dataGraph).iterator();
                     while ((iterator3.hasNext()))
                     {
                         ChartUtils.DataSeries dataSeries = (ChartUtils.DataSeries)iterator3.next();
-                        // Inserted at insertAt rather than appended, to keep the required child order
+                        // Inserted at num2 rather than appended, to keep the required child order
                         // of the chart-type element.
-                        TinyElement ser = chartTypeElem.insertElement(insertAt, ChartUtils.CHART_NAMESPACE, "c:ser");
-                        ser.addElement(ChartUtils.CHART_NAMESPACE, "c:idx").addAttribute("val", java.lang.Integer.toString(seriesIndex));
-                        ser.addElement(ChartUtils.CHART_NAMESPACE, "c:order").addAttribute("val", java.lang.Integer.toString(seriesIndex));
+                        TinyElement tinyElement4 = tinyElement2.insertElement(num2, ChartUtils.CHART_NAMESPACE, "c:ser");
+                        tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:idx").addAttribute("val", java.lang.Integer.toString(num));
+                        tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:order").addAttribute("val", java.lang.Integer.toString(num));
                         // A missing series name is written as empty text, so c:tx/c:v is always
                         // present.
-                        ser.addElement(ChartUtils.CHART_NAMESPACE, "c:tx").addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText((ChartUtils.DataSeries.getSeriesName(dataSeries) != null) ? ChartUtils.DataSeries.getSeriesName(dataSeries) : "");
+                        tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:tx").addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText((ChartUtils.DataSeries.getSeriesName(dataSeries) != null) ? ChartUtils.DataSeries.getSeriesName(dataSeries) : "");
                         // Exploded types get an explosion value of 25 on every series.
                         if (ChartTag.isExploded(dataGraph.getGraphFullType()))
                         {
-                            ser.addElement(ChartUtils.CHART_NAMESPACE, "c:explosion").addAttribute("val", "25");
+                            tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:explosion").addAttribute("val", "25");
                         }
                         // Copies styling from the template series at the same position in this
                         // chart type. Once the data has more series than the template, only
@@ -148,40 +148,40 @@ namespace net.obteren.format
                             ChartUtils.SeriesInfo seriesInfo = (ChartUtils.SeriesInfo)ChartUtils.ChartInfo.getSerInfoList(chartInfo).get(ChartUtils.ChartInfo.getSeriesOn(chartInfo));
                             if (seriesInfo.xmlProps != null)
                             {
-                                ser.addElement(seriesInfo.xmlProps);
+                                tinyElement4.addElement(seriesInfo.xmlProps);
                             }
                             if (seriesInfo.xmlMarker != null)
                             {
-                                ser.addElement(seriesInfo.xmlMarker);
+                                tinyElement4.addElement(seriesInfo.xmlMarker);
                             }
                             if (seriesInfo.xmlInvert != null)
                             {
-                                ser.addElement(seriesInfo.xmlInvert);
+                                tinyElement4.addElement(seriesInfo.xmlInvert);
                             }
                             if (seriesInfo.xmlPoint != null)
                             {
                                 Iterator iterator4 = seriesInfo.xmlPoint.iterator();
                                 while (iterator4.hasNext())
                                 {
-                                    TinyElement dPt = (TinyElement)iterator4.next();
-                                    ser.addElement(dPt);
+                                    TinyElement tinyElement5 = (TinyElement)iterator4.next();
+                                    tinyElement4.addElement(tinyElement5);
                                 }
                             }
                             if (seriesInfo.xmlLabel != null)
                             {
-                                ser.addElement(seriesInfo.xmlLabel);
+                                tinyElement4.addElement(seriesInfo.xmlLabel);
                             }
                             if (seriesInfo.extLst != null)
                             {
-                                ser.addElement(seriesInfo.extLst);
+                                tinyElement4.addElement(seriesInfo.extLst);
                             }
                         }
                         else
                         {
                             if ((java.lang.String.instancehelper_equals("line:standard", dataGraph.getGraphFullType())))
                             {
-                                TinyElement marker = ser.addElement(ChartUtils.CHART_NAMESPACE, "c:marker");
-                                marker.addElement(ChartUtils.CHART_NAMESPACE, "c:symbol").addAttribute("val", "none");
+                                TinyElement tinyElement6 = tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:marker");
+                                tinyElement6.addElement(ChartUtils.CHART_NAMESPACE, "c:symbol").addAttribute("val", "none");
                             }
                         }
                         // For xy:markers, makes sure spPr/a:ln holds a:noFill, so the connecting
@@ -189,34 +189,34 @@ namespace net.obteren.format
                         // are reused rather than duplicated.
                         if ((java.lang.String.instancehelper_equals("xy:markers", dataGraph.getGraphFullType())))
                         {
-                            TinyElement spPr = (TinyElement)ser.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:spPr");
-                            if (spPr == null)
+                            TinyElement tinyElement7 = (TinyElement)tinyElement4.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:spPr");
+                            if (tinyElement7 == null)
                             {
-                                spPr = ser.addElement(ChartUtils.CHART_NAMESPACE, "c:spPr");
+                                tinyElement7 = tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:spPr");
                             }
-                            TinyElement ln = (TinyElement)spPr.selectSingleNode("a", ChartUtils.DRAWING_MAIN_NAMESPACE, "a:ln");
-                            if (ln == null)
+                            TinyElement tinyElement8 = (TinyElement)tinyElement7.selectSingleNode("a", ChartUtils.DRAWING_MAIN_NAMESPACE, "a:ln");
+                            if (tinyElement8 == null)
                             {
-                                ln = spPr.addElement(ChartUtils.DRAWING_MAIN_NAMESPACE, "a:ln");
+                                tinyElement8 = tinyElement7.addElement(ChartUtils.DRAWING_MAIN_NAMESPACE, "a:ln");
                             }
-                            TinyElement noFill = (TinyElement)ln.selectSingleNode("a", ChartUtils.DRAWING_MAIN_NAMESPACE, "a:noFill");
-                            if (noFill == null)
+                            TinyElement tinyElement9 = (TinyElement)tinyElement8.selectSingleNode("a", ChartUtils.DRAWING_MAIN_NAMESPACE, "a:noFill");
+                            if (tinyElement9 == null)
                             {
-                                ln.addElement(ChartUtils.DRAWING_MAIN_NAMESPACE, "a:noFill");
+                                tinyElement8.addElement(ChartUtils.DRAWING_MAIN_NAMESPACE, "a:noFill");
                             }
                         }
                         // A marker-off type gets symbol none only when the series has no marker of
                         // its own and the chart-type element carries c:marker with val "0".
                         if ((ChartTag.isMarkersOffType(dataGraph.getGraphBaseType(), dataGraph.getGraphSubtype())))
                         {
-                            TinyElement marker = (TinyElement)ser.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:marker");
-                            if (marker == null)
+                            TinyElement tinyElement6 = (TinyElement)tinyElement4.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:marker");
+                            if (tinyElement6 == null)
                             {
-                                TinyElement typeMarker = (TinyElement)chartTypeElem.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:marker");
-                                if ((typeMarker != null && (java.lang.String.instancehelper_equals(typeMarker.getAttribute("val"), "0"))))
+                                TinyElement tinyElement10 = (TinyElement)tinyElement2.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:marker");
+                                if ((tinyElement10 != null && (java.lang.String.instancehelper_equals(tinyElement10.getAttribute("val"), "0"))))
                                 {
-                                    marker = ser.addElement(ChartUtils.CHART_NAMESPACE, "c:marker");
-                                    marker.addElement(ChartUtils.CHART_NAMESPACE, "c:symbol").addAttribute("val", "none");
+                                    tinyElement6 = tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:marker");
+                                    tinyElement6.addElement(ChartUtils.CHART_NAMESPACE, "c:symbol").addAttribute("val", "none");
                                 }
                             }
                         }
@@ -225,35 +225,35 @@ namespace net.obteren.format
                         // ptCount is its own array's length.
                         if (dataSeries.hasErrorBars())
                         {
-                            TinyElement errBars = ser.addElement(ChartUtils.CHART_NAMESPACE, "c:errBars");
-                            errBars.addElement(ChartUtils.CHART_NAMESPACE, "c:errBarType").addAttribute("val", "both");
-                            errBars.addElement(ChartUtils.CHART_NAMESPACE, "c:errValType").addAttribute("val", "cust");
-                            errBars.addElement(ChartUtils.CHART_NAMESPACE, "c:noEndCap").addAttribute("val", "0");
-                            TinyElement plusLit = errBars.addElement(ChartUtils.CHART_NAMESPACE, "c:plus").addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
-                            plusLit.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
-                            double[] errUps = dataSeries.getErrUps();
-                            plusLit.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.String.instancehelper_concat("", "" + errUps.Length));
-                            int upIndex = 0;
-                            while (upIndex < errUps.Length)
+                            TinyElement tinyElement11 = tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:errBars");
+                            tinyElement11.addElement(ChartUtils.CHART_NAMESPACE, "c:errBarType").addAttribute("val", "both");
+                            tinyElement11.addElement(ChartUtils.CHART_NAMESPACE, "c:errValType").addAttribute("val", "cust");
+                            tinyElement11.addElement(ChartUtils.CHART_NAMESPACE, "c:noEndCap").addAttribute("val", "0");
+                            TinyElement tinyElement12 = tinyElement11.addElement(ChartUtils.CHART_NAMESPACE, "c:plus").addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
+                            tinyElement12.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
+                            double[] array2 = dataSeries.getErrUps();
+                            tinyElement12.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.String.instancehelper_concat("", "" + array2.Length));
+                            int num4 = 0;
+                            while (num4 < array2.Length)
                             {
-                                TinyElement plusPt = plusLit.addElement(ChartUtils.CHART_NAMESPACE, "c:pt");
-                                plusPt.addAttribute("idx", java.lang.String.instancehelper_concat("", "" + upIndex));
+                                TinyElement tinyElement13 = tinyElement12.addElement(ChartUtils.CHART_NAMESPACE, "c:pt");
+                                tinyElement13.addAttribute("idx", java.lang.String.instancehelper_concat("", "" + num4));
                                 // Uses Java's double-to-text form. Example: {1.5, 2} gives ptCount
                                 // 2, pt idx 0 "1.5" and pt idx 1 "2.0".
-                                plusPt.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(new java.lang.StringBuilder().append("").append(errUps[upIndex]).toString());
-                                upIndex++;
+                                tinyElement13.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(new java.lang.StringBuilder().append("").append(array2[num4]).toString());
+                                num4++;
                             }
-                            TinyElement minusLit = errBars.addElement(ChartUtils.CHART_NAMESPACE, "c:minus").addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
-                            minusLit.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
-                            double[] errDowns = dataSeries.getErrDowns();
-                            minusLit.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.String.instancehelper_concat("", "" + errDowns.Length));
-                            int downIndex = 0;
-                            while (downIndex < errDowns.Length)
+                            TinyElement tinyElement14 = tinyElement11.addElement(ChartUtils.CHART_NAMESPACE, "c:minus").addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
+                            tinyElement14.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
+                            double[] array3 = dataSeries.getErrDowns();
+                            tinyElement14.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.String.instancehelper_concat("", "" + array3.Length));
+                            int num5 = 0;
+                            while (num5 < array3.Length)
                             {
-                                TinyElement minusPt = minusLit.addElement(ChartUtils.CHART_NAMESPACE, "c:pt");
-                                minusPt.addAttribute("idx", java.lang.String.instancehelper_concat("", "" + downIndex));
-                                minusPt.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(new java.lang.StringBuilder().append("").append(errDowns[downIndex]).toString());
-                                downIndex++;
+                                TinyElement tinyElement15 = tinyElement14.addElement(ChartUtils.CHART_NAMESPACE, "c:pt");
+                                tinyElement15.addAttribute("idx", java.lang.String.instancehelper_concat("", "" + num5));
+                                tinyElement15.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(new java.lang.StringBuilder().append("").append(array3[num5]).toString());
+                                num5++;
                             }
                         }
                         // One data element per non-null metadata column, named by axisData[j].
@@ -264,8 +264,8 @@ namespace net.obteren.format
                             ChartColumnMetaData chartColumnMetaData = dataGraph.meta[j];
                             if (chartColumnMetaData != null)
                             {
-                                TinyElement axisElem = ser.addElement(ChartUtils.CHART_NAMESPACE, chartType.axisData[j]);
-                                TinyElement lit;
+                                TinyElement tinyElement16 = tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, chartType.axisData[j]);
+                                TinyElement tinyElement17;
                                 switch (chartColumnMetaData.getDataType())
                                 {
                                     // Types 0 and 2 become string literals. Type 3 becomes numbers
@@ -274,38 +274,38 @@ namespace net.obteren.format
                                     case 0:
                                     case 2:
                                         TRAP.trap(chartColumnMetaData.getDataType() == 0);
-                                        lit = axisElem.addElement(ChartUtils.CHART_NAMESPACE, "c:strLit");
+                                        tinyElement17 = tinyElement16.addElement(ChartUtils.CHART_NAMESPACE, "c:strLit");
                                         break;
                                     case 3:
-                                        lit = axisElem.addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
-                                        lit.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("m/d/yyyy");
+                                        tinyElement17 = tinyElement16.addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
+                                        tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("m/d/yyyy");
                                         break;
                                     case 1:
-                                        lit = axisElem.addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
-                                        lit.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
+                                        tinyElement17 = tinyElement16.addElement(ChartUtils.CHART_NAMESPACE, "c:numLit");
+                                        tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:formatCode").setText("General");
                                         break;
                                     default:
                                         string s = new java.lang.StringBuilder().append("unknown data type ").append(chartColumnMetaData.getDataType()).toString();
                                         throw new RuntimeException(s);
                                 }
-                                int rowCount = dataSeries.getNumAllRows();
-                                lit.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.Integer.toString(rowCount));
-                                for (int row = 0; row < dataSeries.getNumAllRows(); row++)
+                                int num6 = dataSeries.getNumAllRows();
+                                tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:ptCount").addAttribute("val", java.lang.Integer.toString(num6));
+                                for (int num5 = 0; num5 < dataSeries.getNumAllRows(); num5++)
                                 {
-                                    ChartUtils.DataRow dataRow = dataSeries.getRow(row);
+                                    ChartUtils.DataRow dataRow = dataSeries.getRow(num5);
                                     string text = ChartUtils.DataRow.getColumnValues(dataRow)[j];
                                     // A null cell still gets a point, written as "#N/A". Every
                                     // index from 0 to ptCount-1 is therefore present and the count
                                     // always matches the rows written.
                                     if (text != null)
                                     {
-                                        TinyElement pt = lit.addElement(ChartUtils.CHART_NAMESPACE, "c:pt").addAttribute("idx", java.lang.Integer.toString(row));
-                                        pt.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(text);
+                                        TinyElement tinyElement18 = tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:pt").addAttribute("idx", java.lang.Integer.toString(num5));
+                                        tinyElement18.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText(text);
                                     }
                                     else
                                     {
-                                        TinyElement pt = lit.addElement(ChartUtils.CHART_NAMESPACE, "c:pt").addAttribute("idx", java.lang.Integer.toString(row));
-                                        pt.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText("#N/A");
+                                        TinyElement tinyElement19 = tinyElement17.addElement(ChartUtils.CHART_NAMESPACE, "c:pt").addAttribute("idx", java.lang.Integer.toString(num5));
+                                        tinyElement19.addElement(ChartUtils.CHART_NAMESPACE, "c:v").setText("#N/A");
                                     }
                                 }
                             }
@@ -317,14 +317,14 @@ namespace net.obteren.format
                             ChartUtils.SeriesInfo seriesInfo = (ChartUtils.SeriesInfo)ChartUtils.ChartInfo.getSerInfoList(chartInfo).get(ChartUtils.ChartInfo.getSeriesOn(chartInfo));
                             if (seriesInfo.xmlSmooth != null)
                             {
-                                ser.addElement(seriesInfo.xmlSmooth);
+                                tinyElement4.addElement(seriesInfo.xmlSmooth);
                             }
                             else
                             {
-                                string graphType = dataGraph.getGraphBaseType();
-                                if ((java.lang.String.instancehelper_equals("line", graphType) || java.lang.String.instancehelper_equals("xy", graphType)))
+                                string text2 = dataGraph.getGraphBaseType();
+                                if ((java.lang.String.instancehelper_equals("line", text2) || java.lang.String.instancehelper_equals("xy", text2)))
                                 {
-                                    ser.addElement(ChartUtils.CHART_NAMESPACE, "c:smooth").addAttribute("val", "0");
+                                    tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:smooth").addAttribute("val", "0");
                                 }
                             }
                         }
@@ -332,13 +332,13 @@ namespace net.obteren.format
                         // chart-type element has c:smooth with val "0".
                         if ((java.lang.String.instancehelper_equals("line", dataGraph.getGraphBaseType()) || java.lang.String.instancehelper_equals("xy", dataGraph.getGraphBaseType())))
                         {
-                            TinyElement smooth = (TinyElement)ser.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:smooth");
-                            if (smooth == null)
+                            TinyElement tinyElement20 = (TinyElement)tinyElement4.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:smooth");
+                            if (tinyElement20 == null)
                             {
-                                TinyElement typeSmooth = (TinyElement)chartTypeElem.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:smooth");
-                                if ((typeSmooth != null && (java.lang.String.instancehelper_equals(typeSmooth.getAttribute("val"), "0"))))
+                                TinyElement tinyElement10 = (TinyElement)tinyElement2.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:smooth");
+                                if ((tinyElement10 != null && (java.lang.String.instancehelper_equals(tinyElement10.getAttribute("val"), "0"))))
                                 {
-                                    ser.addElement(ChartUtils.CHART_NAMESPACE, "c:smooth").addAttribute("val", "0");
+                                    tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:smooth").addAttribute("val", "0");
                                 }
                             }
                         }
@@ -347,28 +347,28 @@ namespace net.obteren.format
                         // series never holds two.
                         if ((java.lang.String.instancehelper_equals("xy", dataGraph.getGraphBaseType())))
                         {
-                            TinyElement smooth = (TinyElement)ser.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:smooth");
-                            if (smooth == null)
+                            TinyElement tinyElement20 = (TinyElement)tinyElement4.selectSingleNode("c", ChartUtils.CHART_NAMESPACE, "c:smooth");
+                            if (tinyElement20 == null)
                             {
-                                smooth = ser.addElement(ChartUtils.CHART_NAMESPACE, "c:smooth");
+                                tinyElement20 = tinyElement4.addElement(ChartUtils.CHART_NAMESPACE, "c:smooth");
                             }
-                            if (smooth.containsAttribute("val"))
+                            if (tinyElement20.containsAttribute("val"))
                             {
-                                smooth.removeAttribute("val");
+                                tinyElement20.removeAttribute("val");
                             }
                             if (ChartTag.isSmoothScatter(dataGraph.getGraphBaseType(), dataGraph.getGraphSubtype()))
                             {
-                                smooth.addAttribute("val", "1");
+                                tinyElement20.addAttribute("val", "1");
                             }
                             else
                             {
-                                smooth.addAttribute("val", "0");
+                                tinyElement20.addAttribute("val", "0");
                             }
                         }
                         // Advancing the insert position keeps the added series in data order, each
                         // one directly after the previous one.
-                        insertAt++;
-                        seriesIndex++;
+                        num2++;
+                        num++;
                         // Moves this chart type's cursor to the next template series, so series
                         // past the template count take the fallback branch.
                         ChartUtils.ChartInfo.incrementSeriesOn(chartInfo);
@@ -403,9 +403,9 @@ namespace net.obteren.format
             {
                 Stack stack = new Stack();
                 HashMap hashMap = new HashMap();
-                int pointCount = 0;
+                int num = 0;
                 ((Vector)stack).add(chartXml.getRootElement());
-                TinyNode currentSer = null;
+                TinyNode tinyNode = null;
                 // Stack-based depth-first walk. A popped c:ser becomes the current owner, and each
                 // c:pt child found afterwards is filed under it. A pt element's own children are
                 // never pushed. Since a series' whole subtree is drained before an earlier-pushed
@@ -414,31 +414,31 @@ namespace net.obteren.format
                 // counts 20.
                 while ((!((Vector)stack).isEmpty()))
                 {
-                    TinyNode node = (TinyNode)stack.pop();
-                    if ((java.lang.String.instancehelper_equals(node.getLocalName(), "ser")))
+                    TinyNode tinyNode2 = (TinyNode)stack.pop();
+                    if ((java.lang.String.instancehelper_equals(tinyNode2.getLocalName(), "ser")))
                     {
-                        currentSer = node;
+                        tinyNode = tinyNode2;
                     }
-                    Iterator iterator = node.children().iterator();
+                    Iterator iterator = tinyNode2.children().iterator();
                     while ((iterator.hasNext()))
                     {
-                        TinyNode child = (TinyNode)iterator.next();
-                        if ((java.lang.String.instancehelper_equals(child.getLocalName(), "pt")))
+                        TinyNode tinyNode3 = (TinyNode)iterator.next();
+                        if ((java.lang.String.instancehelper_equals(tinyNode3.getLocalName(), "pt")))
                         {
-                            List points = (List)hashMap.get(currentSer);
+                            List arrayList = (List)hashMap.get(tinyNode);
 							
-							if ((points == null))
+							if ((arrayList == null))
                             {
-                                points = new ArrayList();
-                                hashMap.put(currentSer, points);
+                                arrayList = new ArrayList();
+                                hashMap.put(tinyNode, arrayList);
                             }
-							points.add(child);
+							arrayList.add(tinyNode3);
 									
-                            pointCount++;
+                            num++;
                         }
                         else
                         {
-                            stack.add(child);
+                            stack.add(tinyNode3);
                         }
                     }
                 }
@@ -446,27 +446,27 @@ namespace net.obteren.format
                 // 50 and 40 points give 150, so the excess is 50. Removing the 60-point series
                 // first brings it to -10 and stops, leaving 90 points; totals gain 1 series and 60
                 // points.
-                int excess = pointCount - maxPointLimit;
-                if ((excess <= 0))
+                int num2 = num - maxPointLimit;
+                if ((num2 <= 0))
                 {
                     return;
                 }
                 // Series are taken in HashMap key order, not in document order, and each one is
                 // removed whole. The excess can therefore overshoot, and no series is ever partly
                 // trimmed.
-                ArrayList seriesNodes = new ArrayList((Collection)hashMap.keySet());
+                ArrayList arrayList2 = new ArrayList((Collection)hashMap.keySet());
                 int i = 0;
-                while (i < seriesNodes.size())
+                while (i < arrayList2.size())
                 {
-                    TinyNode ser = (TinyNode)seriesNodes.get(i);
-                    List points = (List)hashMap.get(ser);
-                    ser.remove();
-                    excess -= points.size();
+                    TinyNode tinyNode4 = (TinyNode)arrayList2.get(i);
+                    List arrayList3 = (List)hashMap.get(tinyNode4);
+                    tinyNode4.remove();
+                    num2 -= arrayList3.size();
                     // These totals are only ever added to here, so they also carry whatever the
                     // fields held before this call.
                     totalSeriesRemoved++;
-                    totalPointsRemoved += points.size();
-                    if ((excess <= 0))
+                    totalPointsRemoved += arrayList3.size();
+                    if ((num2 <= 0))
                     {
                         break;
                     }

@@ -18,33 +18,33 @@ namespace net.obteren.format
 		{
 			int num = isDate1904 ? 1 : 0;
 			DataGraph[] array = new DataGraph[chartData.graphs().Length];
-			for (int graph = 0; graph < chartData.graphs().Length; graph++)
+			for (int num2 = 0; num2 < chartData.graphs().Length; num2++)
 			{
-				GraphDataSet graphDataSet = chartData.graphs()[graph];
+				GraphDataSet graphDataSet = chartData.graphs()[num2];
 				int numColumns = graphDataSet.getNumColumns();
-				array[graph] = new DataGraph(graphDataSet, null);
+				array[num2] = new DataGraph(graphDataSet, null);
 				Iterator series = graphDataSet.getSeries();
 				while (series.hasNext())
 				{
 					ChartSeries chartSeries = (ChartSeries)series.next();
 					DataSeries dataSeries = new DataSeries(chartSeries.getTitle(), chartSeries.getOHLCV(), null);
-					array[graph].addSeries(dataSeries);
-					for (int point = 0; point < chartSeries.getPlotPoints().Length; point++)
+					array[num2].addSeries(dataSeries);
+					for (int num3 = 0; num3 < chartSeries.getPlotPoints().Length; num3++)
 					{
-						ChartPlotPoint chartPlotPoint = chartSeries.getPlotPoints()[point];
+						ChartPlotPoint chartPlotPoint = chartSeries.getPlotPoints()[num3];
 						DataRow dataRow = new DataRow(numColumns - 1, null);
 						dataSeries.addRow(dataRow);
 						dataRow.setErrorBars(chartPlotPoint.getErrUp(), chartPlotPoint.getErrDown());
-						for (int column = 0; column < numColumns - 1; column++)
+						for (int num4 = 0; num4 < numColumns - 1; num4++)
 						{
-							// Column 0 of the data set is skipped, so data column n maps to
-							// metadata column n + 1.
-							ChartColumnMetaData chartColumnMetaData = graphDataSet.getColumnMetaData()[column + 1];
+							// Column 0 of the data set is skipped, so data column num4 maps to
+							// metadata column num4 + 1.
+							ChartColumnMetaData chartColumnMetaData = graphDataSet.getColumnMetaData()[num4 + 1];
 							// Column metadata is taken from the first plot point only, and an
 							// entry that is already set is never replaced.
-							if (point == 0 && (object)array[graph].meta[column] == null)
+							if (num3 == 0 && (object)array[num2].meta[num4] == null)
 							{
-								array[graph].meta[column] = chartColumnMetaData;
+								array[num2].meta[num4] = chartColumnMetaData;
 							}
 							string val;
 							switch (chartColumnMetaData.getDataType())
@@ -54,27 +54,27 @@ namespace net.obteren.format
 							case 0:
 							case 2:
 								TRAP.trap(chartColumnMetaData.getDataType() == 0);
-								object obj = chartPlotPoint.getObject(column);
+								object obj = chartPlotPoint.getObject(num4);
 								val = ((obj != null) ? java.lang.Object.instancehelper_toString(obj) : null);
 								break;
 							case 3:
 								try
 								{
-									IxriZa ixriZa = chartPlotPoint.getDate(column);
+									IxriZa ixriZa = chartPlotPoint.getDate(num4);
 									if ((object)ixriZa == null)
 									{
 										val = null;
 									}
 									else
 									{
-										double serial = (double)ixriZa.getExcelDatetime(true);
+										double num5 = (double)ixriZa.getExcelDatetime(true);
 										if (num != 0)
 										{
 											// The 1904 date system starts 1462 days later than the
 											// 1900 system, so a serial of 45000 becomes 43538.
-											serial -= 1462.0;
+											num5 -= 1462.0;
 										}
-										val = java.lang.Double.toString(serial);
+										val = java.lang.Double.toString(num5);
 									}
 								}
 								catch (IllegalOperationException ex)
@@ -85,7 +85,7 @@ namespace net.obteren.format
 							case 1:
 								try
 								{
-									java.lang.Number number = chartPlotPoint.getNumber(column);
+									java.lang.Number number = chartPlotPoint.getNumber(num4);
 									// Null, infinite and NaN numbers are all written as empty
 									// cells, so they can't appear as values in the markup.
 									if ((object)number == null || NumberUtils.isInfinite(number) || NumberUtils.isNaN(number))
@@ -97,17 +97,18 @@ namespace net.obteren.format
 										val = java.lang.Object.instancehelper_toString(number);
 									}
 								}
-								catch (IllegalOperationException ex)
+								catch (IllegalOperationException ex2)
 								{
-									throw new java.lang.RuntimeException("Unexpected non-number value. {0442716D-5314-4787-BE76-0D740E207CB1}", ex);
+									throw new java.lang.RuntimeException("Unexpected non-number value. {0442716D-5314-4787-BE76-0D740E207CB1}", ex2);
 								}
 								break;
 							default:
-								throw new java.lang.RuntimeException(new java.lang.StringBuilder().append("unknown data type ").append(chartColumnMetaData.getDataType()).toString());
+								java.lang.RuntimeException ex3 = new java.lang.RuntimeException(new java.lang.StringBuilder().append("unknown data type ").append(chartColumnMetaData.getDataType()).toString());
+								throw ex3;
 							}
 							// Both the formatted string and the raw object are stored, so later
 							// matching by string still has the original value.
-							dataRow.setColumnValue(column, val, chartPlotPoint.getObject(column));
+							dataRow.setColumnValue(num4, val, chartPlotPoint.getObject(num4));
 						}
 					}
 				}
@@ -127,42 +128,42 @@ namespace net.obteren.format
 				"bottom",
 				"top"
 			};
-			for (int side = 0; side != array.Length; side++)
+			for (int num = 0; num != array.Length; num++)
 			{
-				DataRow[] allXVals = getAllXVals(dataGraphs, array[side]);
-				for (int graph = 0; graph != dataGraphs.Length; graph++)
+				DataRow[] allXVals = getAllXVals(dataGraphs, array[num]);
+				for (int num2 = 0; num2 != dataGraphs.Length; num2++)
 				{
-					DataGraph dataGraph = dataGraphs[graph];
-					if (dataGraph.meta.Length != 0 && (object)dataGraph.meta[0] != null && java.lang.String.instancehelper_equals(array[side], (object)dataGraph.getGraphXAxSide()) && (dataGraph.meta[0].getDataType() == 2 || dataGraph.meta[0].getDataType() == 3))
+					DataGraph dataGraph = dataGraphs[num2];
+					if (dataGraph.meta.Length != 0 && (object)dataGraph.meta[0] != null && java.lang.String.instancehelper_equals(array[num], (object)dataGraph.getGraphXAxSide()) && (dataGraph.meta[0].getDataType() == 2 || dataGraph.meta[0].getDataType() == 3))
 					{
-						for (int seriesIndex = 0; seriesIndex != dataGraph.getNumSeries(); seriesIndex++)
+						for (int num3 = 0; num3 != dataGraph.getNumSeries(); num3++)
 						{
-							DataSeries series = dataGraph.getSeries(seriesIndex);
+							DataSeries series = dataGraph.getSeries(num3);
 							DataSeries dataSeries = new DataSeries(DataSeries.titleOf(series), DataSeries.ohlcvOf(series), null);
-							for (int xRow = 0; xRow != allXVals.Length; xRow++)
+							for (int num4 = 0; num4 != allXVals.Length; num4++)
 							{
-								DataRow dataRow = allXVals[xRow];
+								DataRow dataRow = allXVals[num4];
 								string columnStringVal = dataRow.getColumnStringVal(0);
-								int rowIndex = series.indexOf(columnStringVal);
+								int num5 = series.indexOf(columnStringVal);
 								// A category missing from this series is filled with a null row at
 								// the same position, so that every series lines up row for row.
-								if (rowIndex == -1)
+								if (num5 == -1)
 								{
-									series.insertNullData(xRow, columnStringVal, dataRow.getColumnActualVal(0));
+									series.insertNullData(num4, columnStringVal, dataRow.getColumnActualVal(0));
 									// The column count comes from row 0, so the series must
 									// already hold at least one row here; the insert just before
 									// it ensures this.
-									dataSeries.insertNullData(xRow, columnStringVal, dataRow.getColumnActualVal(0), series.getRow(0).getNumColumns());
+									dataSeries.insertNullData(num4, columnStringVal, dataRow.getColumnActualVal(0), series.getRow(0).getNumColumns());
 								}
 								else
 								{
-									DataRow row = series.getRow(rowIndex);
+									DataRow row = series.getRow(num5);
 									dataSeries.addRow(row);
 								}
 							}
 							// The rebuilt series replaces the old one in place, keeping the series
 							// order of the graph.
-							DataGraph.seriesListOf(dataGraph).set(seriesIndex, dataSeries);
+							DataGraph.seriesListOf(dataGraph).set(num3, dataSeries);
 						}
 					}
 				}
@@ -205,25 +206,25 @@ namespace net.obteren.format
 			}
 			if (java.lang.String.instancehelper_indexOf(chartTypeMap.getChartmlElement(), "line") != -1 || java.lang.String.instancehelper_indexOf(chartTypeMap.getChartmlElement(), "scatter") != -1)
 			{
-				string marker = "0";
-				string smooth = "0";
+				string value2 = "0";
+				string value3 = "0";
 				// Markers and smoothing default to off and are turned on only when the properties
 				// string contains the matching keyword.
 				if (props != null)
 				{
 					if (java.lang.String.instancehelper_indexOf(props, "markers") != -1)
 					{
-						marker = "1";
+						value2 = "1";
 					}
 					if (java.lang.String.instancehelper_indexOf(props, "smooth") != -1)
 					{
-						smooth = "1";
+						value3 = "1";
 					}
 				}
 				TinyElement tinyElement5 = tinyElement.addElement("http://schemas.openxmlformats.org/drawingml/2006/chart", "c:marker");
-				tinyElement5.addAttribute("val", marker);
+				tinyElement5.addAttribute("val", value2);
 				TinyElement tinyElement6 = tinyElement.addElement("http://schemas.openxmlformats.org/drawingml/2006/chart", "c:smooth");
-				tinyElement6.addAttribute("val", smooth);
+				tinyElement6.addAttribute("val", value3);
 			}
 			return tinyElement;
 		}

@@ -16,9 +16,9 @@ namespace net.obteren.format
 		/// </summary>
 		private static string tagTypeFromChartMLType(TinyElement chartElement)
 		{
-			string tagType = null;
-			var localName = chartElement.getLocalName();
-			switch (localName)
+			string str1 = null;
+			var str2 = chartElement.getLocalName();
+			switch (str2)
 			{
 			case CHARTML_TYPE_AREA:
 			case CHARTML_TYPE_BAR:
@@ -30,7 +30,7 @@ namespace net.obteren.format
 				// a programming error and rethrown unchecked.
 				try
 				{
-					tagType = ChartTypeConverter.tagGraphTypeStr(chartElement);
+					str1 = ChartTypeConverter.tagGraphTypeStr(chartElement);
 				}
 				catch (ChartTypeConverter.ChartTypeConversionException exception)
 				{
@@ -41,16 +41,16 @@ namespace net.obteren.format
 			case CHARTML_TYPE_AREA3D:
 				// A missing or unrecognised grouping becomes "standard", so this never yields a
 				// bare "area:3d-".
-				tagType = new StringBuilder().append("area:3d-").append(getGrouping(chartElement)).toString();
+				str1 = new StringBuilder().append("area:3d-").append(getGrouping(chartElement)).toString();
 				break;
 			case CHARTML_TYPE_BAR3D:
 				// A recognised shape replaces the "3d" part. With barDir "col", no shape and no
 				// grouping, the result is "column:3d-standard".
-				string shape = getShape(chartElement);
-				tagType = new StringBuilder()
+				string str3 = getShape(chartElement);
+				str1 = new StringBuilder()
 					.append(!isColumn(chartElement) ? "bar" : "column").append(':')
-					.append(shape != null
-						? shape
+					.append(str3 != null
+						? str3
 						: "3d").append('-').append(getGrouping(chartElement)).toString();
 				break;
 			case CHARTML_TYPE_BUBBLE:
@@ -58,38 +58,38 @@ namespace net.obteren.format
 				TRAP.trap(subAttr != null);
 				// Only the exact value "1" counts as 3D. A missing element or any other value
 				// gives "bubble:standard".
-				tagType = new StringBuilder().append("bubble:").append(subAttr == null || !subAttr.Equals("1")
+				str1 = new StringBuilder().append("bubble:").append(subAttr == null || !subAttr.Equals("1")
 					? "standard"
 					: "3d-standard").toString();
 				break;
 			case CHARTML_TYPE_LINE3D:
-				tagType = new StringBuilder().append("line:3d-").append(getGrouping(chartElement)).toString();
+				str1 = new StringBuilder().append("line:3d-").append(getGrouping(chartElement)).toString();
 				break;
 			case CHARTML_TYPE_OFPIE:
 				string subAttr1 = getSubAttr(chartElement, "./c:ofPieType", "val");
 				if (subAttr1 != null && subAttr1.Equals("bar"))
 				{
-					tagType = "pie:bar";
+					str1 = "pie:bar";
 					break;
 				}
 
-				tagType = "pie:pie-pie";
+				str1 = "pie:pie-pie";
 				break;
 			case CHARTML_TYPE_PIE3D:
 				if (getSubAttr(chartElement, "./c:ser/c:explosion", "val") != null)
 				{
-					tagType = "pie:3d-exploded";
+					str1 = "pie:3d-exploded";
 					break;
 				}
 
-				tagType = "pie:3d-standard";
+				str1 = "pie:3d-standard";
 				break;
 			case CHARTML_TYPE_RADAR:
 				string subAttr2 = getSubAttr(chartElement, "./c:radarStyle", "val");
 				// The raw radarStyle is translated through the lookup table. Unknown or missing
 				// styles fall back to "standard".
 				subAttr2 = (string) radarStyles.get(subAttr2);
-				tagType = new StringBuilder()
+				str1 = new StringBuilder()
 					.append("radar:").append(subAttr2 != null
 						? subAttr2
 						: "standard").toString();
@@ -99,51 +99,51 @@ namespace net.obteren.format
 				if (chartElement.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart",
 					    "./c:upDownBars") == null)
 				{
-					tagType = "stock:hlc";
+					str1 = "stock:hlc";
 					break;
 				}
 
-				tagType = "stock:ohlc";
+				str1 = "stock:ohlc";
 				break;
 			case CHARTML_TYPE_SURFACE:
 				// The wireframe element counts only when its value is on.
 				string subAttr3 = getSubAttr(chartElement, "./c:wireframe", "val");
 				if (subAttr3 != null && onOffAttribute(subAttr3, true))
 				{
-					tagType = "surface:wireframe-contour";
+					str1 = "surface:wireframe-contour";
 					break;
 				}
 
 				if (chartElement.selectSingleNode("./c:bandFmts") != null)
 				{
-					tagType = "surface:contour";
+					str1 = "surface:contour";
 					break;
 				}
 
 				// With neither wireframe nor band formats, the plain contour form is still chosen.
 				TRAP.trap();
-				tagType = "surface:contour";
+				str1 = "surface:contour";
 				break;
 			case CHARTML_TYPE_SURFACE3D:
 				string subAttr4 = getSubAttr(chartElement, "./c:wireframe", "val");
 				if (subAttr4 != null && onOffAttribute(subAttr4, true))
 				{
-					tagType = "surface:wireframe-standard";
+					str1 = "surface:wireframe-standard";
 					break;
 				}
 
 				if (chartElement.selectSingleNode("./c:bandFmts") != null)
 				{
-					tagType = "surface:standard";
+					str1 = "surface:standard";
 					break;
 				}
 
 				TRAP.trap();
-				tagType = "surface:standard";
+				str1 = "surface:standard";
 				break;
 			}
 
-			return tagType;
+			return str1;
 		}
 
 		/// <summary>
@@ -158,10 +158,10 @@ namespace net.obteren.format
 				return "standard";
 			}
 
-			string grouping = (string) barLineTypes.get(subAttr);
-			if (grouping != null && grouping.Length >= 0)
+			string str1 = (string) barLineTypes.get(subAttr);
+			if (str1 != null && str1.Length >= 0)
 			{
-				return grouping;
+				return str1;
 			}
 
 			TRAP.trap();
@@ -409,30 +409,30 @@ namespace net.obteren.format
 			if (tag.containsAttribute(numberKey))
 			{
 				var attribute = tag.getAttribute(numberKey);
-				var formatCode = "General";
-				var formatStart = attribute.IndexOf("format:");
-				if (formatStart
+				var str1 = "General";
+				var num1 = attribute.IndexOf("format:");
+				if (num1
 				    != -1)
 				{
-					var formatEnd = attribute
+					var num2 = attribute
 						.IndexOf(';',
-							formatStart);
-					if (formatEnd == -1)
+							num1);
+					if (num2 == -1)
 					{
-						formatEnd = attribute.Length;
+						num2 = attribute.Length;
 					}
 					// The format code follows "format:" (7 characters) and runs to the next ';'.
 					// Because ';' and ':' are separators in tag values, the code stores them as
 					// '~' and '^'. For example, "format:0.00~(0.00);" becomes "0.00;(0.00)".
-					formatCode = attribute
-						.Substring(formatStart + 7, formatEnd - (formatStart + 7));
-					formatCode = formatCode.Replace('~',
+					str1 = attribute
+						.Substring(num1 + 7, num2 - (num1 + 7));
+					str1 = str1.Replace('~',
 						';');
-					formatCode = formatCode.Replace('^',
+					str1 = str1.Replace('^',
 						':');
 				}
 
-				chart.setAxisFormatCode(chartAxis, formatCode);
+				chart.setAxisFormatCode(chartAxis, str1);
 			}
 
 			// Set from "title:none" in the options. The options are parsed before the label, so
@@ -454,23 +454,23 @@ namespace net.obteren.format
 					}
 					else
 					{
-						var optionName = token.Substring(0, num);
-						var optionValue = token.Substring(num + 1);
+						var str1 = token.Substring(0, num);
+						var str2 = token.Substring(num + 1);
 						// Every option value is tried as a number of seconds. min and max use it
 						// only on number axes, and major and minor use it only when it parsed.
 						var seconds = net.obteren.chart.chartdirector.CDXYGraphDriver.
-							convertUnitsToSeconds(optionValue);
-						if ("grid".Equals(optionName))
+							convertUnitsToSeconds(str2);
+						if ("grid".Equals(str1))
 						{
-							var majorGridLinesOn = "both".Equals(optionValue) || "major".Equals(optionValue);
-							var minorGridLinesOn = "both".Equals(optionValue) || "minor".Equals(optionValue);
-							chart.setGridLinesOnOff(chartAxis, majorGridLinesOn, minorGridLinesOn);
+							var flag1 = "both".Equals(str2) || "major".Equals(str2);
+							var minorGridLinesOn = "both".Equals(str2) || "minor".Equals(str2);
+							chart.setGridLinesOnOff(chartAxis, flag1, minorGridLinesOn);
 						}
-						else if ("title".Equals(optionName))
+						else if ("title".Equals(str1))
 						{
-							flag = !"none".Equals(optionValue);
+							flag = !"none".Equals(str2);
 						}
-						else if ("min".Equals(optionName))
+						else if ("min".Equals(str1))
 						{
 							// Scale settings are created only when a scale option appears, so an
 							// axis with no scale options keeps the template's own scale.
@@ -485,7 +485,7 @@ namespace net.obteren.format
 								try
 								{
 									TRAP.trap();
-									scaleSettings.setMinDate(net.obteren.util.datetime.IxriZa.parse(optionValue));
+									scaleSettings.setMinDate(net.obteren.util.datetime.IxriZa.parse(str2));
 								}
 								catch (java.text.ParseException ex)
 								{
@@ -497,7 +497,7 @@ namespace net.obteren.format
 								scaleSettings.setMinNum(seconds.doubleValue());
 							}
 						}
-						else if ("max".Equals(optionName))
+						else if ("max".Equals(str1))
 						{
 							if (scaleSettings == null)
 							{
@@ -509,7 +509,7 @@ namespace net.obteren.format
 							{
 								try
 								{
-									scaleSettings.setMaxDate(net.obteren.util.datetime.IxriZa.parse(optionValue));
+									scaleSettings.setMaxDate(net.obteren.util.datetime.IxriZa.parse(str2));
 								}
 								catch (java.text.ParseException ex)
 								{
@@ -521,7 +521,7 @@ namespace net.obteren.format
 								scaleSettings.setMaxNum(seconds.doubleValue());
 							}
 						}
-						else if ("major".Equals(optionName))
+						else if ("major".Equals(str1))
 						{
 							if (seconds != null)
 							{
@@ -533,7 +533,7 @@ namespace net.obteren.format
 								scaleSettings.setMajorInc(seconds.doubleValue());
 							}
 						}
-						else if ("minor".Equals(optionName))
+						else if ("minor".Equals(str1))
 						{
 							if (seconds != null)
 							{
@@ -545,19 +545,19 @@ namespace net.obteren.format
 								scaleSettings.setMinorInc(seconds.doubleValue());
 							}
 						}
-						else if ("majorUnits".Equals(optionName))
+						else if ("majorUnits".Equals(str1))
 						{
 							if (scaleSettings == null)
 							{
 								scaleSettings = new TinyChartML.ScaleSettings();
 							}
 
-							scaleSettings.setMajorIncDateUnit(optionValue);
+							scaleSettings.setMajorIncDateUnit(str2);
 						}
 						else
 						{
 							// Unknown option keys are ignored.
-							if (!"minorUnits".Equals(optionName))
+							if (!"minorUnits".Equals(str1))
 							{
 								continue;
 							}
@@ -567,7 +567,7 @@ namespace net.obteren.format
 								scaleSettings = new TinyChartML.ScaleSettings();
 							}
 
-							scaleSettings.setMinorIncDateUnit(optionValue);
+							scaleSettings.setMinorIncDateUnit(str2);
 						}
 					}
 				}
@@ -593,21 +593,21 @@ namespace net.obteren.format
 					}
 					else
 					{
-						var optionName = token.Substring(0, num);
-						var optionValue = token.Substring(num + 1);
-						if ("font".Equals(optionName))
+						var str1 = token.Substring(0, num);
+						var str2 = token.Substring(num + 1);
+						if ("font".Equals(str1))
 						{
-							chart.setAxisFontFace(chartAxis, optionValue);
+							chart.setAxisFontFace(chartAxis, str2);
 						}
-						else if ("font-color".Equals(optionName))
+						else if ("font-color".Equals(str1))
 						{
 							// Tag colours carry the "0x" prefix, which the chart markup does not
 							// use.
-							chart.setAxisFontColor(chartAxis, optionValue.Substring(2));
+							chart.setAxisFontColor(chartAxis, str2.Substring(2));
 						}
-						else if ("font-size".Equals(optionName))
+						else if ("font-size".Equals(str1))
 						{
-							chart.setAxisFontSize(chartAxis, java.lang.Float.parseFloat(optionValue));
+							chart.setAxisFontSize(chartAxis, java.lang.Float.parseFloat(str2));
 						}
 					}
 				}
@@ -637,15 +637,15 @@ namespace net.obteren.format
 					}
 					else
 					{
-						var optionName = token.Substring(0, num);
-						var optionValue = token.Substring(num + 1);
-						if ("font".Equals(optionName))
+						var str1 = token.Substring(0, num);
+						var str2 = token.Substring(num + 1);
+						if ("font".Equals(str1))
 						{
-							chart.setAxisTitleFontFace(chartAxis, optionValue);
+							chart.setAxisTitleFontFace(chartAxis, str2);
 						}
-						else if ("font-size".Equals(optionName))
+						else if ("font-size".Equals(str1))
 						{
-							chart.setAxisTitleFontSize(chartAxis, java.lang.Float.parseFloat(optionValue));
+							chart.setAxisTitleFontSize(chartAxis, java.lang.Float.parseFloat(str2));
 						}
 					}
 				}

@@ -47,9 +47,9 @@ namespace net.obteren.format {
 
                 node = (global::net.obteren.env.xml.TinyElement)node.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "./c:rich");
                 if (node != null) {
-                    string textFormat = getTextProperties(hdr, node);
-                    if (textFormat != null && textFormat.Length > 0)
-                        tag.getAttributes().put("format-title", textFormat);
+                    string text2 = getTextProperties(hdr, node);
+                    if (text2 != null && text2.Length > 0)
+                        tag.getAttributes().put("format-title", text2);
                 }
             } else if (doc.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "/c:chartSpace/c:chart/c:title") != null) {
                 // A title with no text takes the series name when exactly one series has one, and
@@ -84,16 +84,16 @@ namespace net.obteren.format {
 
             node = (global::net.obteren.env.xml.TinyElement)doc.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "/c:chartSpace/c:chart/c:legend/c:legendPos");
             if (node != null && node.containsAttribute("val")) {
-                string legendPos = node.getAttribute("val");
+                string val2 = node.getAttribute("val");
                 // Legend positions missing from allLegendPos add no legend entry, but the legend
                 // text format is still read.
-                if (allLegendPos.containsKey(legendPos))
-                    stringBuffer.append("legend:").append(allLegendPos.get(legendPos)).append(';');
+                if (allLegendPos.containsKey(val2))
+                    stringBuffer.append("legend:").append(allLegendPos.get(val2)).append(';');
                 node = (global::net.obteren.env.xml.TinyElement)doc.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "/c:chartSpace/c:chart/c:legend/c:txPr");
                 if (node != null) {
-                    string textFormat = getTextProperties(hdr, node);
-                    if (textFormat != null && textFormat.Length > 0)
-                        tag.getAttributes().put("format-legend", textFormat);
+                    string text2 = getTextProperties(hdr, node);
+                    if (text2 != null && text2.Length > 0)
+                        tag.getAttributes().put("format-legend", text2);
                 }
             }
             else
@@ -101,9 +101,9 @@ namespace net.obteren.format {
 
             node = (global::net.obteren.env.xml.TinyElement)doc.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "/c:chartSpace/c:spPr");
             if (node != null) {
-                string areaFormat = getAreaProperties(hdr, node);
-                if (areaFormat != null && areaFormat.Length > 0)
-                    tag.getAttributes().put("format-background", areaFormat);
+                string text2 = getAreaProperties(hdr, node);
+                if (text2 != null && text2.Length > 0)
+                    tag.getAttributes().put("format-background", text2);
             } else
                 tag.getAttributes().put("format-background", "line-color:0x000000;line-width:15;");
 
@@ -113,9 +113,9 @@ namespace net.obteren.format {
                 // copied.
                 if (node.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "./a:noFill") != null)
                     stringBuffer.append("plot-area:hide;");
-                string areaFormat = getAreaProperties(hdr, node);
-                if (areaFormat != null && areaFormat.Length > 0)
-                    tag.getAttributes().put("format-plot", areaFormat);
+                string text2 = getAreaProperties(hdr, node);
+                if (text2 != null && text2.Length > 0)
+                    tag.getAttributes().put("format-plot", text2);
             }
 
             node = (global::net.obteren.env.xml.TinyElement)doc.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "/c:chartSpace/c:chart/c:floor/c:spPr");
@@ -124,9 +124,9 @@ namespace net.obteren.format {
                 if (node.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "./a:noFill") != null)
                     stringBuffer.append("chart-floor:hide;");
                 else {
-                    string areaFormat = getAreaProperties(hdr, node);
-                    if (areaFormat != null && areaFormat.Length > 0)
-                        tag.getAttributes().put("format-floor", areaFormat);
+                    string text2 = getAreaProperties(hdr, node);
+                    if (text2 != null && text2.Length > 0)
+                        tag.getAttributes().put("format-floor", text2);
                 }
             }
 
@@ -137,9 +137,9 @@ namespace net.obteren.format {
                 if (node.selectSingleNode("a", "http://schemas.openxmlformats.org/drawingml/2006/main", "./a:noFill") != null)
                     stringBuffer.append("chart-wall:hide;");
                 else {
-                    string areaFormat = getAreaProperties(hdr, node);
-                    if (areaFormat != null && areaFormat.Length > 0)
-                        tag.getAttributes().put("format-wall", areaFormat);
+                    string text2 = getAreaProperties(hdr, node);
+                    if (text2 != null && text2.Length > 0)
+                        tag.getAttributes().put("format-wall", text2);
                 }
             }
 

@@ -306,7 +306,8 @@ namespace net.obteren.format.chart
             {
                 text = java.lang.String.instancehelper_substring(text, 1);
             }
-            return text + java.lang.String.instancehelper_substring(refstr, i);
+            string text2 = java.lang.String.instancehelper_substring(refstr, i);
+            return text + text2;
         }
 
         /// <summary>
@@ -336,7 +337,8 @@ namespace net.obteren.format.chart
             java.util.Iterator iterator = cachedValues.iterator();
             while (iterator.hasNext())
             {
-                net.obteren.document.element.table.ElementCell cell = new net.obteren.document.element.table.ElementCell(((net.obteren.env.xml.TinyElement)iterator.next()).getText());
+                string text2 = ((net.obteren.env.xml.TinyElement)iterator.next()).getText();
+                net.obteren.document.element.table.ElementCell cell = new net.obteren.document.element.table.ElementCell(text2);
                 text = ChartFinalizer.processCellValue(values, cell);
             }
             return text;
