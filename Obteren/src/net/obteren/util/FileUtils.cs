@@ -116,12 +116,12 @@ namespace net.obteren.util
 		{
 			if (filename == null)
 			{
-				return 16;
+				return FileUtils.NONE;
 			}
 			filename = java.lang.String.instancehelper_trim(filename);
 			if (java.lang.String.instancehelper_length(filename) == 0)
 			{
-				return 16;
+				return FileUtils.NONE;
 			}
 			// A colon at index 1 is a drive letter such as "c:"; a colon anywhere else marks a URL
 			// scheme. A name with no colon that starts with "\" is UNC, and everything else counts
@@ -129,20 +129,20 @@ namespace net.obteren.util
 			int colonIndex = java.lang.String.instancehelper_indexOf(filename, 58);
 			if (colonIndex != -1 && colonIndex != 1)
 			{
-				return 4;
+				return FileUtils.URL;
 			}
 			if (java.lang.String.instancehelper_startsWith(filename, "\\"))
 			{
-				return 2;
+				return FileUtils.UNC;
 			}
-			return 1;
+			return FileUtils.DRIVE;
 		}
 
 		[LineNumberTable(new byte[] { 160, 98, 105, 110 })]
 		[Throws(new string[] { "java.io.IOException" })]
 		public static java.io.InputStream openInputStream(string filename)
 		{
-			if (FileUtils.getFileType(filename) == 4)
+			if (FileUtils.getFileType(filename) == FileUtils.URL)
 			{
 				return new java.net.URL(filename).openStream();
 			}
@@ -475,7 +475,7 @@ namespace net.obteren.util
 		public static string fullName(string filename)
 		{
 			// Only drive paths are made canonical; UNC, URL and empty names are returned as given.
-			if (FileUtils.getFileType(filename) != 1)
+			if (FileUtils.getFileType(filename) != FileUtils.DRIVE)
 			{
 				return filename;
 			}
