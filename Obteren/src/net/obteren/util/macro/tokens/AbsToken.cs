@@ -34,7 +34,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (this.tokens.size() == 0)
 			{
-				throw new EquationException("Missing parameter for ABS()", 1);
+				throw new EquationException("Missing parameter for ABS()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			// An error value from the argument is passed straight through before the type check.
 			object value = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);

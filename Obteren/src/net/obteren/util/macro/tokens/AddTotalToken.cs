@@ -36,7 +36,7 @@ namespace net.obteren.util.macro.tokens
 			// Both the number and the key must be given; any other count throws.
 			if (size != numberOfArguments.intValue())
 			{
-				throw new EquationException("Missing parameter for " + functionName + "()", 1);
+				throw new EquationException("Missing parameter for " + functionName + "()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 
 			java.util.ArrayList vals= new java.util.ArrayList();

@@ -57,7 +57,7 @@ namespace net.obteren.util.macro.tokens
             // Exactly one argument is declared, so an absent one is a parse-level error rather
             // than a cell error.
             if (tokens.size() == 0)
-                throw new EquationException("Missing parameter for BASE64DECODE()", 1);
+                throw new EquationException("Missing parameter for BASE64DECODE()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             Object val = getToken(0).evalScalar(n, attrs, locale, prop);
             // A null input yields the spreadsheet not-available error, not an empty image.
             if (val == null)
@@ -97,7 +97,7 @@ namespace net.obteren.util.macro.tokens
             else
             {
                 String err = "BASE64DECODE() can only decode a String or byte[]. Was passed a parameter of type " + val.GetType().FullName;
-                throw new EquationException(err, 2);
+                throw new EquationException(err, EquationException.INVALID_PARAMETER_TYPE);
             }
         }   // evalIn()
     }   // class

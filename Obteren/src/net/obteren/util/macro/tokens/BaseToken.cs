@@ -59,7 +59,7 @@ namespace net.obteren.util.macro.tokens
         {
             // Number and radix are both required; the minimum length is optional.
             if (tokens.size() < 2)
-                throw new EquationException("Missing parameter for BASE()", 1);
+                throw new EquationException("Missing parameter for BASE()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             Object val1 = getToken(0).evalScalar(n, attrs, locale, prop);
             Object val2 = getToken(1).evalScalar(n, attrs, locale, prop);
             string ret = isErrorParams(val1, val2);

@@ -55,7 +55,7 @@ namespace net.obteren.util.macro.tokens
         internal override Object evalIn(DataSourceNode n, DataSourceNode[] attrs, java.util.Locale locale, ReportProperties prop)
         {
             if (tokens.size() < 1)
-                throw new EquationException("Missing parameter for CEILING()", 1);
+                throw new EquationException("Missing parameter for CEILING()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             Object val = getToken(0).evalScalar(n, attrs, locale, prop);
             string ret = isErrorParams(val);
             if (ret != null)

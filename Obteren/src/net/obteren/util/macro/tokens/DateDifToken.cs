@@ -35,7 +35,7 @@ namespace net.obteren.util.macro.tokens
 		internal override System.Object evalIn(net.obteren.datasource.DataSourceNode contextXml, net.obteren.datasource.DataSourceNode[] groupData, java.util.Locale locale, net.obteren.xmlreport.ReportProperties reportProperties)
 		{
 			if (tokens.size() != 3)
-				throw new net.obteren.env.EquationException("Invalid number of parameters for DATEDIF() (need 3; found " + tokens.size() + ")", 1);
+				throw new net.obteren.env.EquationException("Invalid number of parameters for DATEDIF() (need 3; found " + tokens.size() + ")", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			
 			// A non-date first argument is passed back wrapped in a one-element array rather than
 			// raising an error.

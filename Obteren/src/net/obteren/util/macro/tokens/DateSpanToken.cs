@@ -41,7 +41,7 @@ namespace net.obteren.util.macro.tokens
 		internal override System.Object evalIn(net.obteren.datasource.DataSourceNode contextXml, net.obteren.datasource.DataSourceNode[] groupData, java.util.Locale locale, net.obteren.xmlreport.ReportProperties reportProperties)
 		{
 			if (tokens.size() != 3)
-				throw new net.obteren.env.EquationException("Invalid number of parameters for DATESPAN() (need 3; found " + tokens.size() + ")", 1);
+				throw new net.obteren.env.EquationException("Invalid number of parameters for DATESPAN() (need 3; found " + tokens.size() + ")", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			// Each argument is converted through CalvaLio. If it yields no number, its error object
 			// is returned at once, so later arguments are never evaluated.
 			System.Object v = getToken(0).evalScalar(contextXml, groupData, locale, reportProperties);

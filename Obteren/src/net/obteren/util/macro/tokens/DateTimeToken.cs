@@ -41,7 +41,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			// Six arguments are required here even though numberOfArguments says 3.
 			if (tokens.size() != 6)
-				throw new net.obteren.env.EquationException("Invalid number of parameters for Date() (need 6; found " + tokens.size() + ")", 1);
+				throw new net.obteren.env.EquationException("Invalid number of parameters for Date() (need 6; found " + tokens.size() + ")", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			// Arguments are evaluated in order, and the first one that is not a number returns its
 			// error, so the remaining ones are skipped.
 			System.Object v = getToken(0).evalScalar(contextXml, groupData, locale, reportProperties);

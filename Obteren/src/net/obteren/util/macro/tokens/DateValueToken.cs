@@ -44,7 +44,7 @@ namespace net.obteren.util.macro.tokens
 		internal override System.Object evalIn(net.obteren.datasource.DataSourceNode contextXml, net.obteren.datasource.DataSourceNode[] groupData, java.util.Locale locale, net.obteren.xmlreport.ReportProperties reportProperties)
 		{
 			if (tokens.size() != 3)
-				throw new net.obteren.env.EquationException("Invalid number of parameters for DateValue() (need 3; found " + tokens.size() + ")", 1);
+				throw new net.obteren.env.EquationException("Invalid number of parameters for DateValue() (need 3; found " + tokens.size() + ")", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			// A non-Number argument is returned as a one-element array holding "#N/A". No
 			// text-to-number conversion is tried here.
 			System.Object uu = getToken(0).evalScalar(contextXml, groupData, locale, reportProperties);

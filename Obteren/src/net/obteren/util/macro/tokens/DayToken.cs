@@ -31,7 +31,7 @@ namespace net.obteren.util.macro.tokens
         internal override object evalIn(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
         {
         	if (this.tokens.size() != 1)
-        		throw new net.obteren.env.EquationException("Invalid number of parameters for Day() (need 1; found " + this.tokens.size() + ")", 1);
+        		throw new net.obteren.env.EquationException("Invalid number of parameters for Day() (need 1; found " + this.tokens.size() + ")", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
         	// Only a IxriZa is accepted; text that looks like a date is not parsed here
         	// and raises an EquationException instead.
         	object parameter = ((Token) this.tokens.get(0)).evalScalar(topNode, nodeStack, locale, properties);

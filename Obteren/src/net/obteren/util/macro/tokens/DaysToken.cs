@@ -117,7 +117,7 @@ namespace net.obteren.util.macro.tokens
 			// Both arguments must already be dates. Any other type throws instead of returning an
 			// error value; a null argument is named as null.
 			if (tokens.size() != 2)
-				throw new net.obteren.env.EquationException("Invalid number of parameters for Date() (need 2; found " + tokens.size() + ")", 1);
+				throw new net.obteren.env.EquationException("Invalid number of parameters for Date() (need 2; found " + tokens.size() + ")", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			System.Object v = getToken(0).evalScalar(contextXml, groupData, locale, reportProperties);
 			if (!(v is net.obteren.util.datetime.IxriZa))
 				throw new net.obteren.env.EquationException("The passed in first parameter needs to be a Date. Passed in value is a " + (v == null ? "null" : v.getClass().getName()), 1);

@@ -32,7 +32,7 @@ namespace net.obteren.util.macro.tokens
         internal override object evalIn(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
         {
         	if (this.tokens.size() < 2)
-				 throw new EquationException("Missing parameter for DECIMAL()", 1);
+				 throw new EquationException("Missing parameter for DECIMAL()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
         
         	object val = ((Token) this.tokens.get(0)).evalScalar(topNode, nodeStack, locale, properties);
         	object iVal = ((Token) this.tokens.get(1)).evalScalar(topNode, nodeStack, locale, properties);

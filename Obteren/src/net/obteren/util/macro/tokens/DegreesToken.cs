@@ -32,7 +32,7 @@ namespace net.obteren.util.macro.tokens
         {
         
         	if (this.tokens.size() < 1)
-				 throw new EquationException("Missing parameter for DEGREES()", 1);
+				 throw new EquationException("Missing parameter for DEGREES()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
         
         	object val = ((Token) this.tokens.get(0)).evalScalar(topNode, nodeStack, locale, properties);
         	string sError = this.isErrorParams(val);

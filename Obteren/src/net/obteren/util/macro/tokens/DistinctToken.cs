@@ -33,7 +33,7 @@ namespace net.obteren.util.macro.tokens
         internal override object evalIn(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
         {
         	if (this.tokens.size() != 1)
-        		throw new net.obteren.env.EquationException("Missing parameter for Distinct()", 1);
+        		throw new net.obteren.env.EquationException("Missing parameter for Distinct()", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
         	object vals = ((Token) this.tokens.get(0)).evalArray(topNode, nodeStack, locale, properties);
         	// evalArray normally gives an array, so this branch is the usual path; the code after
         	// it is only a fallback for non-array results.

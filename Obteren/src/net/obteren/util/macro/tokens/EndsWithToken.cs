@@ -30,7 +30,7 @@ namespace net.obteren.util.macro.tokens
             // Only zero arguments is checked, so a call with one argument fails when get(1) is
             // called.
             if (this.tokens.size() == 0)
-                throw new EquationException("Missing parameter for contains()", 1);
+                throw new EquationException("Missing parameter for contains()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             object withinValue = ((Token)this.tokens.get(0)).evalScalar(topNode, nodeStack, locale, properties);
             // A null value for either argument gives "#N/A" rather than false.
             if (withinValue == null)

@@ -31,7 +31,7 @@ namespace net.obteren.util.macro.tokens
         internal override object evalIn(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
         {
         	if (this.tokens.size() < 1)
-				 throw new EquationException("Missing parameter for EVEN()", 1);
+				 throw new EquationException("Missing parameter for EVEN()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 				 
         	object val = ((Token) this.tokens.get(0)).evalScalar(topNode, nodeStack, locale, properties);
         	string sError = this.isErrorParams(val);

@@ -52,7 +52,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() < 1)
 			{
-				throw new EquationException("Missing parameter for FLOOR()", 1);
+				throw new EquationException("Missing parameter for FLOOR()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			object parameter = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
 			string error;

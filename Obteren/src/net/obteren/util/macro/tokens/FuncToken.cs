@@ -123,7 +123,7 @@ namespace net.obteren.util.macro.tokens
 			// error.
 			if (getTokenCount() != numberOfArguments.intValue())
 			{
-				throw new EquationException(new java.lang.StringBuilder().append("Missing parameter for ").append(functionName).append("()").toString(), 1);
+				throw new EquationException(new java.lang.StringBuilder().append("Missing parameter for ").append(functionName).append("()").toString(), EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 		}
 
@@ -177,7 +177,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() < 1)
 			{
-				throw new EquationException("Missing parameter for STDEVA()", 1);
+				throw new EquationException("Missing parameter for STDEVA()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			ArrayList args = new ArrayList();
 			for (int n = 0; n < tokens.size(); n++)

@@ -41,7 +41,7 @@ namespace net.obteren.util.macro.tokens
 			int cnt = getTokenCount();
 			if (cnt != numberOfArguments.intValue())
 			{
-				throw new EquationException(new java.lang.StringBuilder().append("Missing parameter for ").append(functionName).append("()").toString(), 1);
+				throw new EquationException(new java.lang.StringBuilder().append("Missing parameter for ").append(functionName).append("()").toString(), EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			// Each argument is checked before it is stored, so a null value returns #N/A and an
 			// error code is passed on before the key is built.

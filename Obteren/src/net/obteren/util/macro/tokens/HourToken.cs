@@ -50,7 +50,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() != 1)
 			{
-				throw new EquationException(new java.lang.StringBuilder().append("Invalid number of parameters for Hour() (need 1; found ").append(tokens.size()).append(")").toString(), 1);
+				throw new EquationException(new java.lang.StringBuilder().append("Invalid number of parameters for Hour() (need 1; found ").append(tokens.size()).append(")").toString(), EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			// The value is not parsed, so only a value that is already a IxriZa is
 			// accepted; text or numbers raise an equation error instead of returning #VALUE!.

@@ -39,7 +39,7 @@ namespace net.obteren.util.macro.tokens
 		internal override object evalIn(DataSourceNode n, DataSourceNode[] parms, Locale l, ReportProperties rep) // throws EquationException
 		{
 			if (tokens.size() == 0)
-				throw new EquationException("Missing parameter for if()", 1);
+				throw new EquationException("Missing parameter for if()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 
 			object o = getToken(0).evalScalar(n, parms, l, rep);
 			if (!(o is java.lang.Boolean))
@@ -48,7 +48,7 @@ namespace net.obteren.util.macro.tokens
 			if (b.booleanValue())
 			{
 				if (tokens.size() < 2)
-					throw new EquationException("Missing parameter for if()", 1);
+					throw new EquationException("Missing parameter for if()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 				o = getToken(1).evalScalar(n, parms, l, rep);
 				if (o == null)
 					return "#N/A";
@@ -56,7 +56,7 @@ namespace net.obteren.util.macro.tokens
 			else
 			{
 				if (tokens.size() < 3)
-					throw new EquationException("Missing parameter for if()", 1);
+					throw new EquationException("Missing parameter for if()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 				o = getToken(2).evalScalar(n, parms, l, rep);
 				if (o == null)
 					return "#N/A";

@@ -39,7 +39,7 @@ namespace net.obteren.util.macro.tokens
 		internal override object evalIn(DataSourceNode n, DataSourceNode[] parms, Locale l, ReportProperties rep) // throws EquationException
 		{
 			if (tokens.size() == 0)
-				throw new EquationException("Missing parameter for indexof()", 1);
+				throw new EquationException("Missing parameter for indexof()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 
 			Token t = getToken(0);
 			t.setUseStringVal(true);

@@ -39,7 +39,7 @@ namespace net.obteren.util.macro.tokens
 		internal override object evalIn(DataSourceNode n, DataSourceNode[] parms, Locale l, ReportProperties rep) // throws EquationException
 		{
 			if (tokens.size() < 1)
-				throw new EquationException("Missing parameter for ISODD()", 1);
+				throw new EquationException("Missing parameter for ISODD()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 
 			object o = getToken(0).evalScalar(n, parms, l, rep);
 			string p = isErrorParams(o);

@@ -38,7 +38,7 @@ namespace net.obteren.util.macro.tokens
 		internal override object evalIn(DataSourceNode n, DataSourceNode[] parms, Locale l, ReportProperties rep) // throws EquationException
 		{
 			if (tokens.size() == 0)
-				throw new EquationException("Missing parameter for LEFT()", 1);
+				throw new EquationException("Missing parameter for LEFT()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 
 			Token t = getToken(0);
 			t.setUseStringVal(true);

@@ -41,7 +41,7 @@ namespace net.obteren.util.macro.tokens
 			if (tokens.size() == 0)
 			{
 				string err = "Missing parameter for LOWER()";
-				throw new EquationException(err, 1);
+				throw new EquationException(err, EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			object parameter = getToken(0).evalScalar(rootContext, docNode, locale, props);
 			if (parameter == null)

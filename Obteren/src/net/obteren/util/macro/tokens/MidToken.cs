@@ -43,7 +43,7 @@ namespace net.obteren.util.macro.tokens
 			if (tokens.size() == 0)
 			{
 				string err = "Missing parameter for substring()";
-				throw new EquationException(err, 1);
+				throw new EquationException(err, EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			// A wrong argument count does not throw. It returns a one-element array holding
 			// "#N/A", unlike the plain "#N/A" string returned further down.

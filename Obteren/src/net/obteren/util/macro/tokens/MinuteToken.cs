@@ -39,7 +39,7 @@ namespace net.obteren.util.macro.tokens
 			if (tokens.size() != 1)
 			{
 				string err = "Invalid number of parameters for MINUTE() (need 1; found " + tokens.size() + ")";
-				throw new EquationException(err, 1);
+				throw new EquationException(err, EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			object parameter = getToken(0).evalScalar(rootContext, docNode, locale, props);
 			// Only an already-typed date-time is accepted. Unlike the comparisons, text is not run

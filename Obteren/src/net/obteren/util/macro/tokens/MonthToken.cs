@@ -41,7 +41,7 @@ namespace net.obteren.util.macro.tokens
             // Exactly one argument is accepted; both extra and missing arguments are rejected
             // before anything is evaluated.
             if (tokens.size() != 1)
-                throw new EquationException("Invalid number of parameters for Month() (need 1; found " + tokens.size() + ")", 1);
+                throw new EquationException("Invalid number of parameters for Month() (need 1; found " + tokens.size() + ")", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 
             object parm = getToken(0).evalScalar(dataNode, context, locale, context2);
 

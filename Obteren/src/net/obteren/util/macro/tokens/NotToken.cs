@@ -28,7 +28,7 @@ namespace net.obteren.util.macro.tokens
 			// A second operand means the expression was parsed as binary, which negation does not
 			// allow.
 			if (getToken(1) != null)
-				throw new EquationException("ObterenMacroEvaluatoruator:NotToken - Can only have 1 operand for not", 1);
+				throw new EquationException("ObterenMacroEvaluatoruator:NotToken - Can only have 1 operand for not", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 
             object left = getToken(0).evalScalar(dataNode, context, locale, context2);
             String err = isErrorParams(left);
@@ -43,7 +43,7 @@ namespace net.obteren.util.macro.tokens
             left = LogicToken.convert(left);
 
             if (!(left is java.lang.Boolean))
-				throw new EquationException("ObterenMacroEvaluatoruator:NotToken - Can only perform boolean operation on boolean values", 2);
+				throw new EquationException("ObterenMacroEvaluatoruator:NotToken - Can only perform boolean operation on boolean values", EquationException.INVALID_PARAMETER_TYPE);
 
             return ((java.lang.Boolean)left).booleanValue() ? java.lang.Boolean.FALSE : java.lang.Boolean.TRUE;
 		}

@@ -133,7 +133,7 @@ namespace net.obteren.util.macro.tokens
             int size = getTokenCount();
             // Only the locale may be left out, so one argument is the minimum.
             if (size < numberOfArguments.intValue() - 1) // locale argument is optional
-                throw new EquationException("Missing parameter for " + functionName + "()", 1);
+                throw new EquationException("Missing parameter for " + functionName + "()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 
             // optional locale argument (defaults to the report locale)
             java.util.Locale wordLocale = null;
@@ -158,7 +158,7 @@ namespace net.obteren.util.macro.tokens
             object first = getToken(0).evalScalar(dataNode, context, locale, context2);
             java.lang.Number number = parseNumber(first, wordLocale);
             if (number == null)
-                throw new EquationException("Failed to parse parameter " + (first ?? "null") + " as a number.", 2);
+                throw new EquationException("Failed to parse parameter " + (first ?? "null") + " as a number.", EquationException.INVALID_PARAMETER_TYPE);
 
             java.math.BigDecimal value = NumberUtils.ensureBigDecimal(number);
             // Fractions such as 1.5 are shown as digits, while 2.00 strips down to 2 and is

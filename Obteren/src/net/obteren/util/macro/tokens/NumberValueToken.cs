@@ -62,7 +62,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (this.tokens.size() < 1)
 			{
-				throw new EquationException("Missing parameter for NUMBERVALUE()", 1);
+				throw new EquationException("Missing parameter for NUMBERVALUE()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			Token token = this.getToken(0);
 			object arg;

@@ -43,7 +43,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (this.tokens.size() < 1)
 			{
-				throw new EquationException("Missing parameter for ODD()", 1);
+				throw new EquationException("Missing parameter for ODD()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			object parameter = this.getToken(0).evalScalar(node, aux, local, rprops);
 			string text;

@@ -44,7 +44,7 @@ namespace net.obteren.util.macro.tokens
         {
             if (this.tokens.size() != 1)
             {
-                throw new EquationException(new StringBuilder().append("Invalid number of parameters for OffsetTotalMinutes() (need 1; found ").append(this.tokens.size()).append(")").toString(), 1);
+                throw new EquationException(new StringBuilder().append("Invalid number of parameters for OffsetTotalMinutes() (need 1; found ").append(this.tokens.size()).append(")").toString(), EquationException.WRONG_NUMBER_OF_PARAMETERS);
             }
             object dateParam = this.getDateParam(node, aux, local, 0, rprops);
             if (!(dateParam is IxriZa))

@@ -49,7 +49,7 @@ namespace net.obteren.util.macro.tokens
         {
             if (this.tokens.size() < 2)
             {
-                throw new EquationException("Missing parameter for PERCENTILE.INC()", 1);
+                throw new EquationException("Missing parameter for PERCENTILE.INC()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             }
             ArrayList arrayList = new ArrayList();
             for (int i = 0; i < this.tokens.size() - 1; i++)

@@ -39,7 +39,7 @@ namespace net.obteren.util.macro.tokens
 			// At least one data argument plus x is needed.
 			if (tokens.size() < 2)
 			{
-				throw new EquationException("Missing parameter for PERCENTILE.EXC()", 1);
+				throw new EquationException("Missing parameter for PERCENTILE.EXC()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			ArrayList valuesPrec = new ArrayList();
 			int numTerms = 0;

@@ -38,7 +38,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() < 2)
 			{
-				throw new EquationException("Missing parameter for PERCENTILE.INC()", 1);
+				throw new EquationException("Missing parameter for PERCENTILE.INC()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			ArrayList valuesPrec = new ArrayList();
 			int numTerms = 0;

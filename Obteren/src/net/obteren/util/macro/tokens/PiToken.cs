@@ -21,7 +21,7 @@ namespace net.obteren.util.macro.tokens
 			// PI takes no arguments; any argument raises an error.
 			if (tokens.size() != 0)
 			{
-				throw new EquationException("Missing parameter for POWER()", 1);
+				throw new EquationException("Missing parameter for POWER()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			// Returned through NumberUtils so the type follows the use.decimal report property.
 			return NumberUtils.valueOf(new java.lang.Double(3.1415926535897931), props.getBoolean("use.decimal"));

@@ -20,7 +20,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() < 2)
 			{
-				throw new EquationException("Missing parameter for POWER()", 1);
+				throw new EquationException("Missing parameter for POWER()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			// Both operands are evaluated before error checking, so an error value in either one
 			// is returned as is.

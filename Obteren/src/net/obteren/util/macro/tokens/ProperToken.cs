@@ -67,7 +67,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() == 0)
 			{
-				throw new EquationException("Missing parameter for PROPER()", 1);
+				throw new EquationException("Missing parameter for PROPER()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			object o = getToken(0).evalScalar(ctx, locs, locale, props);
 			// A null argument yields #N/A; any other value is converted to its string form first.

@@ -21,7 +21,7 @@ namespace net.obteren.util.macro.tokens
 			
 			if (tokens.size() < 2)
 			{
-				throw new EquationException("Missing parameter for QUOTIENT()", 1);
+				throw new EquationException("Missing parameter for QUOTIENT()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			object numb = getToken(0).evalScalar(ctx, locs, locale, props);
 			object denom = getToken(1).evalScalar(ctx, locs, locale, props);
@@ -32,7 +32,7 @@ namespace net.obteren.util.macro.tokens
 			}
 			else if (numb is java.lang.Number == false || denom is java.lang.Number == false)
 			{
-				throw new EquationException("ObterenMacroEvaluatoruator:DivToken - Can only perform arithmetic on numbers", 2);
+				throw new EquationException("ObterenMacroEvaluatoruator:DivToken - Can only perform arithmetic on numbers", EquationException.INVALID_PARAMETER_TYPE);
 			}
 			try
 			{

@@ -24,7 +24,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			if (tokens.size() < 2)
 			{
-				throw new EquationException("Missing parameter for RandBetween()", 1);
+				throw new EquationException("Missing parameter for RandBetween()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			object botto = getToken(0).evalScalar(ctx, locs, locale, props);
 			object topp = getToken(1).evalScalar(ctx, locs, locale, props);

@@ -37,7 +37,7 @@ public class RandToken : FuncToken
         // Any argument at all is rejected, even though the message says "Missing"; RAND takes
         // none.
         if (this.tokens.size() != 0)
-                throw new EquationException("Missing parameter for Rand()", 1);
+                throw new EquationException("Missing parameter for Rand()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             // Math.random() yields a value in [0, 1); the "use.decimal" report property decides
             // the numeric type the value is wrapped in.
             return NumberUtils.valueOf(java.lang.Double.valueOf(java.lang.Math.random()), reportProperties.getBoolean("use.decimal"));

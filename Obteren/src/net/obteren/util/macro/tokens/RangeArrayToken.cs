@@ -49,14 +49,14 @@ public class RangeArrayToken : FuncToken
     {
         // Accepts two to four arguments: start, end, optional step, optional unit.
         if (this.tokens.size() < 2 || 4 < this.tokens.size())
-                throw new EquationException("Missing parameter for RangeArray()", 1);
+                throw new EquationException("Missing parameter for RangeArray()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
         // Step defaults to 1 when omitted; it must evaluate to a number, dates included.
         java.lang.Number step = java.lang.Integer.valueOf(1);
         if (this.tokens.size() > 2)
         {
             object stepValue = getToken(2).evalScalar(n, context, locale, reportProperties);
             if (!(stepValue is java.lang.Number))
-                    throw new EquationException("the step parameter must be a number.", 2);
+                    throw new EquationException("the step parameter must be a number.", EquationException.INVALID_PARAMETER_TYPE);
             step = (java.lang.Number) stepValue;
         }
 
@@ -109,7 +109,7 @@ public class RangeArrayToken : FuncToken
             {
                 object units = getToken(3).evalScalar(n, context, locale, reportProperties);
                 if (!(units is string))
-                            throw new EquationException("the units parameter must be a string.", 2);
+                            throw new EquationException("the units parameter must be a string.", EquationException.INVALID_PARAMETER_TYPE);
                         str = (string) units;
             }
             ArrayList arrayList = new ArrayList();
@@ -141,7 +141,7 @@ public class RangeArrayToken : FuncToken
                     return arrayList.toArray(new IxriZa[arrayList.size()]);
         }
         // Mixed types, such as a number and a date, or unsupported types end here.
-        throw new EquationException("start & end parameters must both be numbers or both be dates.", 2);
+        throw new EquationException("start & end parameters must both be numbers or both be dates.", EquationException.INVALID_PARAMETER_TYPE);
     }
 }
 }

@@ -40,7 +40,7 @@ public class RegexExtractToken : FuncToken
                                     ReportProperties reportProperties)
     {
         if (this.tokens.size() < 2)
-                throw new EquationException("Missing parameter for REGEXEXTRACT()", 1);
+                throw new EquationException("Missing parameter for REGEXEXTRACT()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             object arg = getToken(0).evalScalar(n, context, locale, reportProperties);
             // A null text or pattern yields "#N/A" rather than an exception.
             if (arg == null)

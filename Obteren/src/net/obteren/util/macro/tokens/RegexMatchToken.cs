@@ -40,7 +40,7 @@ public class RegexMatchToken : FuncToken
                                     ReportProperties reportProperties)
     {
         if (tokens.size() < 2)
-                throw new EquationException("Missing parameter for REGEXMATCH()", 1);
+                throw new EquationException("Missing parameter for REGEXMATCH()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             object scalar = getToken(0).evalScalar(n, context, locale, reportProperties);
             // A null argument yields the "#N/A" text instead of a Boolean.
             if (scalar == null)

@@ -41,7 +41,7 @@ public class RegexReplaceToken : FuncToken
                                     ReportProperties reportProperties)
     {
         if (this.tokens.size() < 3)
-                throw new EquationException("Missing parameter for REGEXREPLACE()", 1);
+                throw new EquationException("Missing parameter for REGEXREPLACE()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             object arg = getToken(0).evalScalar(n, context, locale, reportProperties);
             // Any null argument yields "#N/A" before the pattern is compiled.
             if (arg == null)

@@ -38,7 +38,7 @@ public class ReplaceToken : FuncToken
         int argCount = getTokenCount();
         // Exactly four arguments are required, including ignoreCase.
         if (argCount != this.numberOfArguments.intValue())
-                throw new EquationException("Missing parameter for " + this.functionName + "()", 1);
+                throw new EquationException("Missing parameter for " + this.functionName + "()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             ArrayList arrayList = new ArrayList(argCount);
             for (int index = 0; index < argCount; ++index)
             {

@@ -41,7 +41,7 @@ public class RightToken : FuncToken
         // Only an empty argument list is rejected; a missing num_chars defaults to 1, as in
         // spreadsheet RIGHT.
         if (this.tokens.size() == 0)
-                throw new EquationException("Missing parameter for RIGHT()", 1);
+                throw new EquationException("Missing parameter for RIGHT()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             Token token = getToken(0);
             token.setUseStringVal(true);
             object value = token.evalScalar(n, context, locale, reportProperties);

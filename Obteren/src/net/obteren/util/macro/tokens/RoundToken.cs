@@ -44,7 +44,7 @@ namespace net.obteren.util.macro.tokens
             // instead of returning an error string.
             if (tokens.size() < 2)
             {
-                throw new net.obteren.env.EquationException("Missing parameter for ROUND()", 1);
+                throw new net.obteren.env.EquationException("Missing parameter for ROUND()", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
             }
             object value = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);
             object digits = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties);

@@ -64,7 +64,7 @@ namespace net.obteren.util.macro.tokens
         {
             if (tokens.size() < 2)
             {
-                throw new net.obteren.env.EquationException("Missing parameter for SEARCH()", 1);
+                throw new net.obteren.env.EquationException("Missing parameter for SEARCH()", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
             }
             net.obteren.util.macro.tokens.Token token = getToken(0);
             // Asks the token for its text form so numeric literals keep their original spelling.

@@ -44,7 +44,7 @@ namespace net.obteren.util.macro.tokens
             // missing-argument checks in sibling functions.
             if (tokens.size() != 1)
             {
-                throw new net.obteren.env.EquationException("Invalid number of parameters for Second() (need 1; found " + tokens.size() + ")", 1);
+                throw new net.obteren.env.EquationException("Invalid number of parameters for Second() (need 1; found " + tokens.size() + ")", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
             }
             object value = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);
             // A non-date argument throws an exception instead of returning #VALUE!.

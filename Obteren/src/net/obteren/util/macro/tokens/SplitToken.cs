@@ -47,7 +47,7 @@ namespace net.obteren.util.macro.tokens
             // Fewer than two or more than three arguments throw.
             if (tokens.size() < 2 || 3 < tokens.size())
             {
-                throw new net.obteren.env.EquationException("Missing parameter for Split()", 1);
+                throw new net.obteren.env.EquationException("Missing parameter for Split()", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
             }
             // Set to 1 when the trim option is on, and left at 0 otherwise.
             int flags = 0;
@@ -76,7 +76,7 @@ namespace net.obteren.util.macro.tokens
                 }
                 else
                 {
-                    throw new net.obteren.env.EquationException("the trim parameter (type: " + java.lang.Object.instancehelper_getClass(trimArg).getName() + ") must be a boolean or the string \"true\" or \"false\".", 2);
+                    throw new net.obteren.env.EquationException("the trim parameter (type: " + java.lang.Object.instancehelper_getClass(trimArg).getName() + ") must be a boolean or the string \"true\" or \"false\".", net.obteren.env.EquationException.INVALID_PARAMETER_TYPE);
                 }
             }
             object toSplit;
@@ -91,7 +91,7 @@ namespace net.obteren.util.macro.tokens
                     object current = iterator.next();
                     if (!(current is string))
                     {
-                        throw new net.obteren.env.EquationException("the StringToSplit parameter must be an array of strings.", 2);
+                        throw new net.obteren.env.EquationException("the StringToSplit parameter must be an array of strings.", net.obteren.env.EquationException.INVALID_PARAMETER_TYPE);
                     }
                 }
                 return arrayList.toArray(new string[0]);
@@ -100,12 +100,12 @@ namespace net.obteren.util.macro.tokens
             string textToSplit;
             if (!(toSplit is string))
             {
-                throw new net.obteren.env.EquationException("the StringToSplit parameter (type: " + java.lang.Object.instancehelper_getClass(toSplit).getName() + ") must be of type string.", 2);
+                throw new net.obteren.env.EquationException("the StringToSplit parameter (type: " + java.lang.Object.instancehelper_getClass(toSplit).getName() + ") must be of type string.", net.obteren.env.EquationException.INVALID_PARAMETER_TYPE);
             }
             textToSplit = (string) toSplit;
             if (!((splitCharsArg = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties)) is string))
             {
-                throw new net.obteren.env.EquationException("the SplitCharacters parameter (type: " + java.lang.Object.instancehelper_getClass(splitCharsArg).getName() + ") must be of type string.", 2);
+                throw new net.obteren.env.EquationException("the SplitCharacters parameter (type: " + java.lang.Object.instancehelper_getClass(splitCharsArg).getName() + ") must be of type string.", net.obteren.env.EquationException.INVALID_PARAMETER_TYPE);
             }
             string splitChars = (string) splitCharsArg;
             // Empty split characters return the whole input as a one-element array.

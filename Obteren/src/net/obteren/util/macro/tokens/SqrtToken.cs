@@ -42,7 +42,7 @@ namespace net.obteren.util.macro.tokens
         {
             if (tokens.size() < 1)
             {
-                throw new net.obteren.env.EquationException("Missing parameter for SQRT()", 1);
+                throw new net.obteren.env.EquationException("Missing parameter for SQRT()", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
             }
             object value;
             string errs;

@@ -46,7 +46,7 @@ namespace net.obteren.util.macro.tokens
             // string.
             if (tokens.size() < 3)
             {
-                throw new net.obteren.env.EquationException("Missing parameter for STANDARDIZE()", 1);
+                throw new net.obteren.env.EquationException("Missing parameter for STANDARDIZE()", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
             }
             object x = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);
             object mean = getToken(1).evalScalar(topNode, nodeStack, locale, reportProperties);

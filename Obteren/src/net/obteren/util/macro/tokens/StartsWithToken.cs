@@ -42,7 +42,7 @@ namespace net.obteren.util.macro.tokens
         {
             if (tokens.size() < 2)
             {
-                throw new net.obteren.env.EquationException("Missing parameter for StartsWith()", 1);
+                throw new net.obteren.env.EquationException("Missing parameter for StartsWith()", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
             }
             object withinValue = getToken(0).evalScalar(topNode, nodeStack, locale, reportProperties);
             // A null argument gives #N/A.

@@ -64,7 +64,7 @@ namespace net.obteren.util.macro.tokens
 			// Only the fourth argument, instance_num, may be left out. Fewer than three arguments
 			// is an error.
 			if (numTokens < numberOfArguments.intValue() - 1)
-				throw new net.obteren.env.EquationException("Missing parameter for " + functionName + "()", 1);
+				throw new net.obteren.env.EquationException("Missing parameter for " + functionName + "()", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
 
 			System.Collections.IList vals = new System.Collections.ArrayList(numTokens);
 			for (int i = 0; i < numTokens; i++)

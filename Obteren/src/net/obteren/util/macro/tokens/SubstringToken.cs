@@ -34,7 +34,7 @@ namespace net.obteren.util.macro.tokens
 		internal override System.Object evalIn(DataSourceNode curNode, DataSourceNode[] varCurNodes, java.util.Locale locale, ReportProperties rp)
 		{
 			if (this.tokens.size() == 0)
-				throw new net.obteren.env.EquationException("Missing parameter for substring()", 1);
+				throw new net.obteren.env.EquationException("Missing parameter for substring()", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
 
 			///if this is a constant, use the string version (not the value)
 			Token t = getToken(0);
@@ -79,7 +79,7 @@ namespace net.obteren.util.macro.tokens
 				}
 				catch (System.Exception e)
 				{
-					throw new net.obteren.env.EquationException(e.Message, e, 0);
+					throw new net.obteren.env.EquationException(e.Message, e, net.obteren.env.EquationException.UNKNOWN);
 				}
 			}
 			try
@@ -88,7 +88,7 @@ namespace net.obteren.util.macro.tokens
 			}
 			catch (System.Exception e)
 			{
-				throw new net.obteren.env.EquationException(e.Message, e, 0);
+				throw new net.obteren.env.EquationException(e.Message, e, net.obteren.env.EquationException.UNKNOWN);
 			}
 		}
 	}

@@ -30,7 +30,7 @@ public class TextToken : FuncToken
 		// Fewer arguments than the declared value and format are rejected here, so a call with just
 		// the value does not get past this check.
 		if (toks < numberOfArguments.intValue()) {
-			throw new net.obteren.env.EquationException("Missing parameter for " + functionName + "()", 1);
+			throw new net.obteren.env.EquationException("Missing parameter for " + functionName + "()", net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
 		}
 		Object a = getToken(0).evalScalar(xmlNode, allRecords, locale, props);
 		net.obteren.util.parameters.CalvaLio obj = net.obteren.util.parameters.CalvaLio.from(a);

@@ -47,7 +47,7 @@ namespace net.obteren.util.macro.tokens
         {
             // Only a missing argument is rejected; any arguments past the first are ignored.
             if (tokens.size() == 0)
-                throw new EquationException("Missing parameter for VALUE()", 1);
+                throw new EquationException("Missing parameter for VALUE()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             object parameter = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
             // A null argument yields "#N/A" as a value instead of raising an equation error.
             if (parameter == null)

@@ -91,7 +91,7 @@ namespace net.obteren.util.macro.tokens
             {
                 // Data source failures are rethrown as equation errors with code 5, keeping the
                 // variable name in the message.
-                throw new EquationException("Problem evaluating variable: " + val, ex, 5);
+                throw new EquationException("Problem evaluating variable: " + val, ex, EquationException.VARIABLE_SUBSTITUTION_ERROR);
             }
             return objArray;
         }

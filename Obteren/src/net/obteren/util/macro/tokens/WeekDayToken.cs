@@ -48,7 +48,7 @@ namespace net.obteren.util.macro.tokens
         {
             // Exactly one argument is required; the message names Day(), not WEEKDAY.
             if (tokens.size() != 1)
-                throw new EquationException("Invalid number of parameters for Day() (need 1; found " + tokens.size() + ")", 1);
+                throw new EquationException("Invalid number of parameters for Day() (need 1; found " + tokens.size() + ")", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             object parameter = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
             // Null input is an error (code 4) here, unlike VALUE which returns "#N/A".
             if (parameter == null)

@@ -48,7 +48,7 @@ namespace net.obteren.util.macro.tokens
         {
             // Count is checked against numberOfArguments, which the constructor sets to 1.
             if (tokens.size() != numberOfArguments.intValue())
-                throw new EquationException("Invalid number of parameters for WeekNum() (need 1; found " + tokens.size() + ")", 1);
+                throw new EquationException("Invalid number of parameters for WeekNum() (need 1; found " + tokens.size() + ")", EquationException.WRONG_NUMBER_OF_PARAMETERS);
             object date = getToken(0).evalScalar(topNode, nodeStack, locale, properties);
             // Null input raises code 4, matching WEEKDAY.
             if (date == null)

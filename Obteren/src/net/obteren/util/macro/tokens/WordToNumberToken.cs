@@ -373,7 +373,7 @@ namespace net.obteren.util.macro.tokens
 			// Fewer than one token throws. The text is required and the locale is optional.
 			if (tokenCount < this.numberOfArguments.intValue() - 1)
 			{
-				throw new net.obteren.env.EquationException(new global::java.lang.StringBuilder().append("Missing parameter for ").append(this.functionName).append("()").toString(), 1);
+				throw new net.obteren.env.EquationException(new global::java.lang.StringBuilder().append("Missing parameter for ").append(this.functionName).append("()").toString(), net.obteren.env.EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			object textArg = this.getToken(0).evalScalar(node, nodes, locale, properties);
 			global::net.obteren.util.parameters.CalvaLio calvaLio = net.obteren.util.parameters.CalvaLio.from(textArg);
