@@ -73,16 +73,16 @@ namespace net.obteren.util.macro
 			}
 			catch (EquationException ex)
 			{
-				throw new DataSourceException("Error in equation " + equation + ": " + ex.getMessage(), new EquationException(ex, equation), 9);
+				throw new DataSourceException("Error in equation " + equation + ": " + ex.getMessage(), new EquationException(ex, equation), DataSourceException.EQUATION_ERROR);
 			}
 			catch (java.lang.IllegalArgumentException ex)
 			{
-				throw new DataSourceException("Error in equation " + equation + ": " + ex.getMessage(), ex, 9);
+				throw new DataSourceException("Error in equation " + equation + ": " + ex.getMessage(), ex, DataSourceException.EQUATION_ERROR);
 			}
 			catch (java.time.DateTimeException ex)
 			{
 				// a date function given a day that does not exist (DATE(2024, 2, 30))
-				throw new DataSourceException("Error in equation " + equation + ": " + ex.getMessage(), ex, 9);
+				throw new DataSourceException("Error in equation " + equation + ": " + ex.getMessage(), ex, DataSourceException.EQUATION_ERROR);
 			}
 		}
 
