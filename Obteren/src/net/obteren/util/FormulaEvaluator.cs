@@ -377,13 +377,13 @@ namespace net.obteren.util
 				if (!toSharedRow)
 				{
 					cellRange = new net.obteren.document.element.excel.ElementWorksheet.CellRange(0, 0);
-					cellRange.setEnd(table.getNumRows() - 1, 2147483647);
+					cellRange.setEnd(table.getNumRows() - 1, int.MaxValue);
 				}
 				else
 				{
 					sourceRows = table.getMinMaxSourceRows(array[0].getY().getDimen(), array[1].getY().getDimen());
 					cellRange = new net.obteren.document.element.excel.ElementWorksheet.CellRange(sourceRows[0], 0);
-					cellRange.setEnd(sourceRows[1], 2147483647);
+					cellRange.setEnd(sourceRows[1], int.MaxValue);
 				}
 			}
 			ExcelReference.Cell rangeStart = null;

@@ -16,7 +16,7 @@ namespace net.obteren.util.number
 		/// <summary>
 		/// Range limits used to decide whether a big-integer sum can be narrowed to a smaller type.
 		/// </summary>
-		private static BigInteger bi_MAX_INTEGER = BigInteger.valueOf(2147483647);
+		private static BigInteger bi_MAX_INTEGER = BigInteger.valueOf(System.Int32.MaxValue);
 
 		private static BigInteger bi_MIN_INTEGER = BigInteger.valueOf(System.Int32.MinValue);
 		private static BigInteger bi_MAX_LONG = BigInteger.valueOf(System.Int64.MaxValue);

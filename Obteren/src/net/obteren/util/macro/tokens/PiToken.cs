@@ -24,7 +24,7 @@ namespace net.obteren.util.macro.tokens
 				throw new EquationException("Missing parameter for POWER()", EquationException.WRONG_NUMBER_OF_PARAMETERS);
 			}
 			// Returned through NumberUtils so the type follows the use.decimal report property.
-			return NumberUtils.valueOf(new java.lang.Double(3.1415926535897931), props.getBoolean("use.decimal"));
+			return NumberUtils.valueOf(new java.lang.Double(java.lang.Math.PI), props.getBoolean("use.decimal"));
 		}
 
 		public PiToken() : base(1)
