@@ -148,20 +148,19 @@ namespace net.obteren.util
                     }
                 }
             }
-            catch (System.Exception e4)
+            catch (System.Exception ex)
             {
                 // A Java exception thrown anywhere in the typed branches, including the date
                 // failure above, is wrapped here so callers only see DataSourceException. Non-Java
                 // exceptions pass through unchanged.
-                java.lang.Exception e5 = ByteCodeHelper.MapException<java.lang.Exception>(e4, ByteCodeHelper.MapFlags.None);
-                if ((e5 == null))
+                java.lang.Exception javaException = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+                if ((javaException == null))
                 {
                     throw;
                 }
-                java.lang.Exception e = e5;
                 net.obteren.env.DataSourceException.__clinit();
                 throw new net.obteren.env.DataSourceException((((("Could not convert the data '" + nodeText) + ("' to a " + textType) + " using the pattern ") + inPattern) + ". Locale: "
-                                + locale), e, 1);
+                                + locale), javaException, 1);
             }
             // nope, no idea what it is - leave it as a string (this isn't in the above just so we don't have a useless log entry for dates)
             try
@@ -194,16 +193,15 @@ namespace net.obteren.util
                 // unchanged.
                 return nodeText;
             }
-            catch (System.Exception e6) {
-                java.lang.Exception e7 = ByteCodeHelper.MapException<java.lang.Exception>(e6, ByteCodeHelper.MapFlags.None);
-                if ((e7 == null))
+            catch (System.Exception ex) {
+                java.lang.Exception javaException = ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.None);
+                if ((javaException == null))
                 {
                     throw;
                 }
-                java.lang.Exception e = e7;
                 net.obteren.env.DataSourceException.__clinit();
                 throw new net.obteren.env.DataSourceException((((("Could not convert the data '" + nodeText) + ("' to a " + textType) + " using the pattern ") + inPattern) + ". Locale: "
-                                + locale), e, 1);
+                                + locale), javaException, 1);
             }
         }
         
