@@ -55,15 +55,15 @@ namespace net.obteren.util.macro.tokens
         }
 
         /// <summary>Locale passed to us, else the report's report.locale property, else the default locale.</summary>
-        private static java.util.Locale defaultLocale(java.util.Locale passed, ReportProperties context2)
+        private static java.util.Locale defaultLocale(java.util.Locale passed, ReportProperties props)
         {
             if (passed != null)
                 return passed;
-            if (context2 != null)
+            if (props != null)
             {
                 // The report.locale property is consulted only when the evaluator passed no
                 // locale.
-                java.util.Locale fromReport = ObriTro.loadLocale(context2.get("report.locale").stringValue());
+                java.util.Locale fromReport = ObriTro.loadLocale(props.get("report.locale").stringValue());
                 if (fromReport != null)
                     return fromReport;
             }
