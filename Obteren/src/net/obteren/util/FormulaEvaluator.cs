@@ -335,7 +335,7 @@ namespace net.obteren.util
 				}
 				for (int i = 0; i < formulaItems.Length; i++)
 				{
-					if (!formulaItems[i].isSet() && formulaItems[i].getType() != 1 && java.lang.String.instancehelper_equals(formulaItems[i].getValue(), text))
+					if (!formulaItems[i].isSet() && formulaItems[i].getType() != FormulaEvaluator.FormulaItem.TYPE_TEXT && java.lang.String.instancehelper_equals(formulaItems[i].getValue(), text))
 					{
 						formulaItems[i].setAdjusted(adjustedRef);
 					}
@@ -1224,7 +1224,7 @@ namespace net.obteren.util
 					{
 						if (pos < java.lang.String.instancehelper_length(formula))
 						{
-							arrayList.add(new FormulaEvaluator.FormulaItem(1, java.lang.String.instancehelper_substring(formula, pos)));
+							arrayList.add(new FormulaEvaluator.FormulaItem(FormulaEvaluator.FormulaItem.TYPE_TEXT, java.lang.String.instancehelper_substring(formula, pos)));
 						}
 						break;
 					}
@@ -1253,24 +1253,24 @@ namespace net.obteren.util
 					}
 					if (pos < reference.start)
 					{
-						arrayList.add(new FormulaEvaluator.FormulaItem(1, java.lang.String.instancehelper_substring(formula, pos, reference.start)));
+						arrayList.add(new FormulaEvaluator.FormulaItem(FormulaEvaluator.FormulaItem.TYPE_TEXT, java.lang.String.instancehelper_substring(formula, pos, reference.start)));
 					}
 					string text = java.lang.String.instancehelper_trim(java.lang.String.instancehelper_toUpperCase(java.lang.String.instancehelper_substring(formula, reference.start, reference.end)));
 					string[] array = java.lang.String.instancehelper_split(text, "\\$");
 					int type;
 					if (array.Length == 1)
 					{
-						type = 5;
+						type = FormulaEvaluator.FormulaItem.TYPE_SINGLE_DYNAMIC;
 					}
 					else if (array.Length == 2)
 					{
-						type = (!java.lang.String.instancehelper_isEmpty(array[0]) ? 4 : 3);
+						type = (!java.lang.String.instancehelper_isEmpty(array[0]) ? FormulaEvaluator.FormulaItem.TYPE_SINGLE_DYNAMIC_COL : FormulaEvaluator.FormulaItem.TYPE_SINGLE_DYNAMIC_ROW);
 					}
 					else
 					{
-						type = 2;
+						type = FormulaEvaluator.FormulaItem.TYPE_SINGLE_STATIC;
 					}
-					arrayList.add(new FormulaEvaluator.FormulaItem((java.lang.String.instancehelper_indexOf(text, ':') == -1) ? type : 6, text));
+					arrayList.add(new FormulaEvaluator.FormulaItem((java.lang.String.instancehelper_indexOf(text, ':') == -1) ? type : FormulaEvaluator.FormulaItem.TYPE_RANGE, text));
 					pos = reference.end;
 				}
 				return (FormulaEvaluator.FormulaItem[])arrayList.toArray(new FormulaEvaluator.FormulaItem[arrayList.size()]);
@@ -1448,7 +1448,7 @@ namespace net.obteren.util
 				java.util.ArrayList arrayList = new java.util.ArrayList();
 				for (int i = 0; i < allElements.Length; i++)
 				{
-					if (allElements[i].getType() != 1 && !arrayList.contains(allElements[i].getValue()))
+					if (allElements[i].getType() != FormulaEvaluator.FormulaItem.TYPE_TEXT && !arrayList.contains(allElements[i].getValue()))
 					{
 						arrayList.add(allElements[i].getValue());
 					}
