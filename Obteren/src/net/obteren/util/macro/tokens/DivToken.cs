@@ -22,7 +22,7 @@ namespace net.obteren.util.macro.tokens
         /// </summary>
         internal override object evalIn(DataSourceNode topNode, DataSourceNode[] nodeStack, Locale locale, ReportProperties properties)
         {
-            ArithToken.Parameters opStack = this.getParameters(topNode, nodeStack, locale, 1, properties);
+            ArithToken.Parameters opStack = this.getParameters(topNode, nodeStack, locale, NUMBER_OK, properties);
 				if (opStack.errors != null)
             		return opStack.errors;
             int iLen1 = opStack.@params[0].size();

@@ -24,7 +24,7 @@ namespace net.obteren.util.macro.tokens
       {
         // Operands are gathered as lists. A list shorter than the other reuses its last element,
         // so a scalar applies to every element of an array.
-        ArithToken.Parameters p = getParameters(rootContext, docNode, locale, 1, props);
+        ArithToken.Parameters p = getParameters(rootContext, docNode, locale, NUMBER_OK, props);
 		if (p.errors != null)
 		{
 			return p.errors;

@@ -20,7 +20,7 @@ namespace net.obteren.util.macro.tokens
 
 		internal override object evalIn(DataSourceNode dataNode, DataSourceNode[] context, java.util.Locale locale, ReportProperties context2) 
 		{
-            Parameters p = getParameters(dataNode, context, locale, 1, context2);
+            Parameters p = getParameters(dataNode, context, locale, NUMBER_OK, context2);
             // Parameter errors are returned as the result rather than thrown, so they propagate as
             // values.
             if (p.errors != null)

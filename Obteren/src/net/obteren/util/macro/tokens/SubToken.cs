@@ -23,7 +23,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			// Each side is evaluated into a list of operands; any errors found during evaluation
 			// are returned instead of a result.
-			ArithToken.Parameters parm = getParameters(curNode, varCurNodes, locale, 5, rp);
+			ArithToken.Parameters parm = getParameters(curNode, varCurNodes, locale, NUMBER_OK | DATE_OK, rp);
 			if (parm.errors != null)
 				return parm.errors;
 
