@@ -60,7 +60,7 @@ namespace net.obteren.util
 
             while (element != null)
             {
-                if (element is ElementBreak && ((ElementBreak) element).getBreakType() == 1)
+                if (element is ElementBreak && ((ElementBreak) element).getBreakType() == ElementBreak.PAGE_BREAK)
                     return true;
                 if (!(element is ElementPara))
                     return false;

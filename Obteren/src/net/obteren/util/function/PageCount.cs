@@ -41,7 +41,7 @@ namespace net.obteren.util.function
 		[LineNumberTable(46)]
 		private bool isHardPage(Element el)
 		{
-			return ((el is ElementBreak && ((ElementBreak)el).getBreakType() == 1) ? true : false) != false;
+			return ((el is ElementBreak && ((ElementBreak)el).getBreakType() == ElementBreak.PAGE_BREAK) ? true : false) != false;
 		}
 
 		[LineNumberTable(50)]
