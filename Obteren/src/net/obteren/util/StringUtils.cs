@@ -257,7 +257,7 @@ namespace net.obteren.util
 				case SELECT_SYNTAX_XPATH:
 					// For tag types 14 and 26 the text is not read as a node name, so a bare word
 					// is not taken as XPath.
-					if (isXPathSelect(query, tag == null || tag.getXmlType() != 14 && tag.getXmlType() != 26))
+					if (isXPathSelect(query, tag == null || tag.getXmlType() != net.obteren.tags.BaseTag.SET && tag.getXmlType() != net.obteren.tags.BaseTag.BOOKMARK))
 						return SELECT_SYNTAX_UNKNOWN;
 					break;
 				case SELECT_SYNTAX_SQL:
