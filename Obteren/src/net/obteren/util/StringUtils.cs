@@ -242,11 +242,11 @@ namespace net.obteren.util
 				// For these tag types the query is never given a syntax, whatever the mode.
 				switch (tag.getXmlType())
 				{
-					case 6:
-					case 11:
-					case 27:
-					case 29:
-					case 31:
+					case net.obteren.tags.BaseTag.FOREACH:
+					case net.obteren.tags.BaseTag.QUERY:
+					case net.obteren.tags.BaseTag.REPEAT:
+					case net.obteren.tags.BaseTag.ROWEXPAND:
+					case net.obteren.tags.BaseTag.COLUMNEXPAND:
 						return SELECT_SYNTAX_UNKNOWN;
 				}
 			}
@@ -285,8 +285,8 @@ namespace net.obteren.util
 			{
 				switch (tag.getXmlType())
 				{
-					case 8:
-					case 23:
+					case net.obteren.tags.BaseTag.IF:
+					case net.obteren.tags.BaseTag.CASE:
 						// A query that is one single "${...]}" variable, whose only '}' is the
 						// last character, gets no syntax.
 						if (query.StartsWith("${", StringComparison.Ordinal) && query.EndsWith("]}", StringComparison.Ordinal) && query.IndexOf('}') == query.Length - 1)
