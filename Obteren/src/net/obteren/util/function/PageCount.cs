@@ -48,7 +48,7 @@ namespace net.obteren.util.function
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool isSectionBreak(Element el)
 		{
-			return ((el is ElementSection && ((ElementSection)el).getPageBreak() != 0) ? true : false) != false;
+			return ((el is ElementSection && ((ElementSection)el).getPageBreak() != ElementSection.PAGEBREAK_NONE) ? true : false) != false;
 		}
 
 		[LineNumberTable(new byte[] { 4, 168, 142, 110 })]
