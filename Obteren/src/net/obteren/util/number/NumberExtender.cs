@@ -38,7 +38,7 @@ namespace net.obteren.util.number
 				
 			// Any value other than 1 means sum. Totals start at the identity of the operation, and
 			// the decimal total stays null until a decimal value arrives.
-			if (operation == 1)
+			if (operation == NumberExtender.OP_PRODUCT)
 			{
 				this.longTotal = 1;
 				this.doubleTotal = 1;

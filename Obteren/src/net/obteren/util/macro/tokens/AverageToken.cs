@@ -53,7 +53,7 @@ namespace net.obteren.util.macro.tokens {
             numTerms = 0;
             // NumberExtender accumulates the mixed Number types under the report's number
             // settings.
-            NumberExtender tot = new NumberExtender(0, prop);
+            NumberExtender tot = new NumberExtender(NumberExtender.OP_SUM, prop);
          
             for (int i = 0; i < tokens.size(); i++) {
 	            Token token = (Token)tokens.get(i);

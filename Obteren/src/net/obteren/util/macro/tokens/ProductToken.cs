@@ -18,7 +18,7 @@ namespace net.obteren.util.macro.tokens
 		{
 			// Multiplication starts from 1, so skipped and non-numeric entries leave the product
 			// unchanged.
-			NumberExtender e = new NumberExtender(1, props);
+			NumberExtender e = new NumberExtender(NumberExtender.OP_PRODUCT, props);
 			int numTerms = 0;
 			for (int i = 0; i < tokens.size(); i++)
 			{

@@ -85,11 +85,11 @@ public class SumProductToken : FuncToken
 		if (filled == 0) {
 			return "#N/A";
 		}
-		net.obteren.util.number.NumberExtender retVal = new net.obteren.util.number.NumberExtender(0, props);
+		net.obteren.util.number.NumberExtender retVal = new net.obteren.util.number.NumberExtender(net.obteren.util.number.NumberExtender.OP_SUM, props);
 		// The loop runs over the length of the first argument's values. For example {1,2} and
 		// {3,4} give 1*3 + 2*4 = 11.
 		for (int c = 0; c < values[0].Length; c++) {
-			net.obteren.util.number.NumberExtender product = new net.obteren.util.number.NumberExtender(1, props);
+			net.obteren.util.number.NumberExtender product = new net.obteren.util.number.NumberExtender(net.obteren.util.number.NumberExtender.OP_PRODUCT, props);
 			for (int i = 0; i < filled; i++) {
 				java.lang.Number num = values[i][c];
 				product.multiply(num);

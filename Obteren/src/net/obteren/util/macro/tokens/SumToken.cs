@@ -21,7 +21,7 @@ public class SumToken : FuncToken
 		return true;
 	}
 	internal override Object evalIn(DataSourceNode xmlNode, DataSourceNode[] allRecords, java.util.Locale locale, ReportProperties props) {
-		net.obteren.util.number.NumberExtender retVal = new net.obteren.util.number.NumberExtender(0, props);
+		net.obteren.util.number.NumberExtender retVal = new net.obteren.util.number.NumberExtender(net.obteren.util.number.NumberExtender.OP_SUM, props);
 		for (int i = 0; i != tokens.size(); i++) {
 			Token parameter = (Token) tokens.get(i);
 			if (isNull(parameter)) {
