@@ -41,14 +41,14 @@ namespace net.obteren.util.function
 		[LineNumberTable(46)]
 		private bool isHardPage(Element el)
 		{
-			return ((el is ElementBreak && ((ElementBreak)el).getBreakType() == 1) ? true : false) != false;
+			return ((el is ElementBreak && ((ElementBreak)el).getBreakType() == ElementBreak.PAGE_BREAK) ? true : false) != false;
 		}
 
 		[LineNumberTable(50)]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool isSectionBreak(Element el)
 		{
-			return ((el is ElementSection && ((ElementSection)el).getPageBreak() != 0) ? true : false) != false;
+			return ((el is ElementSection && ((ElementSection)el).getPageBreak() != ElementSection.PAGEBREAK_NONE) ? true : false) != false;
 		}
 
 		[LineNumberTable(new byte[] { 4, 168, 142, 110 })]
