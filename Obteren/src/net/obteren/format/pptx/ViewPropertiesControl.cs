@@ -22,22 +22,22 @@ namespace net.obteren.format.pptx
 		}
 
 		[LineNumberTable(new byte[] {160, 80, 137, 135, 109}), MethodImpl(MethodImplOptions.NoInlining)]
-		internal override void startElement(PptxParser PptxParser_Renamed, string elemName, OfficeMLParserBase.OfficeMLAttributes attrs)
+		internal override void startElement(PptxParser parser, string elemName, OfficeMLParserBase.OfficeMLAttributes attrs)
 		{
 			// The base handler runs before capture starts, then child elements are sent to the
 			// viewPr map.
-			base.startElement(PptxParser_Renamed, elemName, attrs);
-			startFragment(PptxParser_Renamed);
-			PptxParser_Renamed.setProcessControl(PptxParser.ppt_viewPrMap);
+			base.startElement(parser, elemName, attrs);
+			startFragment(parser);
+			parser.setProcessControl(PptxParser.ppt_viewPrMap);
 		}
 
 		[LineNumberTable(new byte[] {160, 88, 104, 135, 110}), MethodImpl(MethodImplOptions.NoInlining)]
-		internal override void endElement(PptxParser PptxParser_Renamed, string elemName)
+		internal override void endElement(PptxParser parser, string elemName)
 		{
 			// The whole captured p:viewPr fragment is stored on the presentation as it stands.
-			TinyDocument tinydocument = endFragment(PptxParser_Renamed);
+			TinyDocument tinydocument = endFragment(parser);
 			TinyElement tinyelement = tinydocument.getRootElement();
-			PptxParser_Renamed.presentationOn.setViewPr(tinyelement);
+			parser.presentationOn.setViewPr(tinyelement);
 		}
 	}
 

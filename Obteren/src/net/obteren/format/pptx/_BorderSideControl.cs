@@ -47,10 +47,10 @@ namespace net.obteren.format.pptx
 		/// they target.
 		/// </summary>
 		[LineNumberTable(new byte[] {166, 103, 109}), MethodImpl(MethodImplOptions.NoInlining)]
-		internal override void startElement(PptxParser PptxParser_Renamed, string elemName, OfficeMLParserBase.OfficeMLAttributes attrs)
+		internal override void startElement(PptxParser parser, string elemName, OfficeMLParserBase.OfficeMLAttributes attrs)
 		{
-			PptxParser_Renamed.borderOn = getBorder(PptxParser_Renamed);
-			PptxParser_Renamed.setProcessControl(PptxParser.ppt_bdrSideMap);
+			parser.borderOn = getBorder(parser);
+			parser.setProcessControl(PptxParser.ppt_bdrSideMap);
 		}
 
 		/// <summary>
@@ -58,9 +58,9 @@ namespace net.obteren.format.pptx
 		/// border.
 		/// </summary>
 		[LineNumberTable(new byte[] {166, 107, 103})]
-		internal override void endElement(PptxParser PptxParser_Renamed, string elemName)
+		internal override void endElement(PptxParser parser, string elemName)
 		{
-			PptxParser_Renamed.borderOn = null;
+			parser.borderOn = null;
 		}
 	}
 

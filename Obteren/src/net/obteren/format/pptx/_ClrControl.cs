@@ -36,16 +36,16 @@ namespace net.obteren.format.pptx
 		/// Captures the colour element so endElement can read its type and attributes.
 		/// </summary>
 		[LineNumberTable(new byte[] {173, 94, 135, 109}), MethodImpl(MethodImplOptions.NoInlining)]
-		internal override void startElement(PptxParser PptxParser_Renamed, string elemName, OfficeMLParserBase.OfficeMLAttributes attrs)
+		internal override void startElement(PptxParser parser, string elemName, OfficeMLParserBase.OfficeMLAttributes attrs)
 		{
-			startFragment(PptxParser_Renamed);
-			PptxParser_Renamed.setProcessControl(PptxParser.ppt_colorFamilyMap);
+			startFragment(parser);
+			parser.setProcessControl(PptxParser.ppt_colorFamilyMap);
 		}
 
 		[LineNumberTable(new byte[] {173, 100, 104, 135, 102, 191, 160, 147, 113, 130, 104, 130, 113, 226, 72, 104, 142, 186, 113, 159, 97, 118, 133, 117, 109, 110, 109, 143, 109, 141, 162, 114, 172}), MethodImpl(MethodImplOptions.NoInlining)]
-		internal override void endElement(PptxParser PptxParser_Renamed, string elemName)
+		internal override void endElement(PptxParser parser, string elemName)
 		{
-			TinyDocument tinydocument = endFragment(PptxParser_Renamed);
+			TinyDocument tinydocument = endFragment(parser);
 			TinyElement tinyelement = tinydocument.getRootElement();
 			// The default colour stays for scrgbClr, prstClr, hslClr and any other tag, since
 			// those are not turned into RGB.
@@ -57,7 +57,7 @@ namespace net.obteren.format.pptx
 				rgbColor = RgbColor.fromHexCode(tinyelement.getAttribute("lastClr"));
 				break;
 			case "a:schemeClr":
-				rgbColor = PptxParser_Renamed.getThemeColor(tinyelement);
+				rgbColor = parser.getThemeColor(tinyelement);
 				break;
 			case "a:srgbClr":
 				rgbColor = RgbColor.fromHexCode(tinyelement.getAttribute("val"));
@@ -68,25 +68,25 @@ namespace net.obteren.format.pptx
 				break;
 			}
 			// An existing colour keeps its other properties and only its RGB value is replaced.
-			if (PptxParser_Renamed.colorOn == null)
+			if (parser.colorOn == null)
 			{
-				PptxParser_Renamed.colorOn = new ColorProperty(rgbColor);
+				parser.colorOn = new ColorProperty(rgbColor);
 			}
 			else
 			{
-				PptxParser_Renamed.colorOn = PptxParser_Renamed.colorOn.dupWithOverrides(new RgbProperty(rgbColor), null, null, null);
+				parser.colorOn = parser.colorOn.dupWithOverrides(new RgbProperty(rgbColor), null, null, null);
 			}
 			// The parent element decides where the colour is stored.
-			string tagName = PptxParser_Renamed.pptxElemStack.getSecondLast().getTagName();
+			string tagName = parser.pptxElemStack.getSecondLast().getTagName();
 			switch (tagName)
 			{
 			case "a:tcTxStyle":
-				PptxParser_Renamed.tableStyleOn.getRunProps().setForeColor(new ColorProperty(rgbColor));
+				parser.tableStyleOn.getRunProps().setForeColor(new ColorProperty(rgbColor));
 				break;
 			case "a:duotone":
-				if (PptxParser_Renamed.pptxElemStack.containsD("a:bgFillStyleLst"))
+				if (parser.pptxElemStack.containsD("a:bgFillStyleLst"))
 				{
-					BgFillStyle bgFillStyleLast = PptxParser_Renamed.themeOn.getBgFillStyleLast();
+					BgFillStyle bgFillStyleLast = parser.themeOn.getBgFillStyleLast();
 					// The first colour inside a background duotone fills slot 1 and any later one
 					// fills slot 2, so a third overwrites slot 2.
 					if (bgFillStyleLast.duotone.ndColor1 == null)
@@ -104,8 +104,8 @@ namespace net.obteren.format.pptx
 			case "p:bgRef":
 				// The raw colour element is kept on the background reference along with its
 				// resolved RGB.
-				PptxParser_Renamed.bgRefOn.ndBgRef.addElement(tinyelement);
-				PptxParser_Renamed.bgRefOn.phColor = rgbColor;
+				parser.bgRefOn.ndBgRef.addElement(tinyelement);
+				parser.bgRefOn.phColor = rgbColor;
 				break;
 			}
 		}

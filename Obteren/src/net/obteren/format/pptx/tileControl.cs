@@ -23,7 +23,7 @@ namespace net.obteren.format.pptx
 		/// <summary>
 		/// Empty on purpose: a tile element needs no handling here beyond being recognised.
 		/// </summary>
-		internal override void startElement(PptxParser PptxParser_Renamed, string elemName, OfficeMLParserBase.OfficeMLAttributes attrs)
+		internal override void startElement(PptxParser parser, string elemName, OfficeMLParserBase.OfficeMLAttributes attrs)
 		{
 		}
 	}

@@ -25,36 +25,36 @@ namespace net.obteren.format.pptx
 		/// Captures the xfrm so it can be stored on the current shape when the element closes.
 		/// </summary>
 		[LineNumberTable(new byte[] {169, 215, 135, 109}), MethodImpl(MethodImplOptions.NoInlining)]
-		internal override void startElement(PptxParser PptxParser_Renamed, string elemName, OfficeMLParserBase.OfficeMLAttributes attrs)
+		internal override void startElement(PptxParser parser, string elemName, OfficeMLParserBase.OfficeMLAttributes attrs)
 		{
-			startFragment(PptxParser_Renamed);
-			PptxParser_Renamed.setProcessControl(PptxParser.ppt_xfrmMap);
+			startFragment(parser);
+			parser.setProcessControl(PptxParser.ppt_xfrmMap);
 		}
 
 		[LineNumberTable(new byte[] {169, 222, 104, 135, 107, 108, 139, 109, 123, 109, 127, 1, 109, 191, 3}), MethodImpl(MethodImplOptions.NoInlining)]
-		internal override void endElement(PptxParser PptxParser_Renamed, string elemName)
+		internal override void endElement(PptxParser parser, string elemName)
 		{
-			TinyDocument tinydocument = endFragment(PptxParser_Renamed);
+			TinyDocument tinydocument = endFragment(parser);
 			TinyElement tinyelement = tinydocument.getRootElement();
 			// With no current shape the captured transform is thrown away.
-			if (PptxParser_Renamed.shapeOn != null)
+			if (parser.shapeOn != null)
 			{
-				PptxParser_Renamed.shapeOn.setXfrm(tinyelement);
-				if (PptxParser_Renamed.pictOn != null)
+				parser.shapeOn.setXfrm(tinyelement);
+				if (parser.pictOn != null)
 				{
 					// Rotation and flips are copied to the picture only when present, so missing
 					// attributes leave earlier values as they were.
 					if (tinyelement.containsAttribute("rot"))
 					{
-						PptxParser_Renamed.pictOn.setRotation(java.lang.Integer.valueOf(tinyelement.getAttribute("rot")));
+						parser.pictOn.setRotation(java.lang.Integer.valueOf(tinyelement.getAttribute("rot")));
 					}
 					if (tinyelement.containsAttribute("flipH"))
 					{
-						PptxParser_Renamed.pictOn.setFlipH(java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(tinyelement.getAttribute("flipH"))));
+						parser.pictOn.setFlipH(java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(tinyelement.getAttribute("flipH"))));
 					}
 					if (tinyelement.containsAttribute("flipV"))
 					{
-						PptxParser_Renamed.pictOn.setFlipV(java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(tinyelement.getAttribute("flipV"))));
+						parser.pictOn.setFlipV(java.lang.Boolean.valueOf(OfficeMLParserBase.isTrueAttribute(tinyelement.getAttribute("flipV"))));
 					}
 				}
 			}
