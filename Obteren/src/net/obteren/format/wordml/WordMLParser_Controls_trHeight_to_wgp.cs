@@ -20,14 +20,14 @@ namespace net.obteren.format.wordml
 			{
 				// A missing w:val stores a height of 0, the same as the auto rule below, so the
 				// row sizes to its content.
-				string val_Renamed = attrs.getValue("w:val");
-				if (val_Renamed == null)
+				string val = attrs.getValue("w:val");
+				if (val == null)
 				{
 					// no value - treat as auto
                     ParaStatus.getStatus(parser).setHeight(new int?(0));
 					return ;
 				}
-				int h = Int32.Parse(val_Renamed);
+				int h = Int32.Parse(val);
 				// WordML 2003 writes w:h-rule and docx writes w:hRule. The docx name is read only
 				// when the 2003 one is missing or empty.
 				string rule = attrs.getValue("w:h-rule");
@@ -180,11 +180,11 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
-				string val_Renamed = attrs.getValue("w:val");
+				string val = attrs.getValue("w:val");
 				// WordML 2003 uses hyphenated names and docx uses camelCase. Both map to the same
 				// code: 0 continuous, 1 next page, 2 even page, 3 odd page, 4 next column. A
 				// missing w:val falls to the assert.
-				switch (val_Renamed)
+				switch (val)
 				{
 					case "next-page":  // wordml definitions
 					case "nextPage":
@@ -223,10 +223,10 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
-				string val_Renamed = attrs.getValue("w:val");
+				string val = attrs.getValue("w:val");
 				// An explicit 0 overrides any underline inherited from a style, which leaving the
 				// property unset would not.
-				if (val_Renamed == null)
+				if (val == null)
 				{
 					// remove old underline
 					ParaStatus.getStatus(parser).getChar().setUnderline(new UnderlineProperty(0));
@@ -236,7 +236,7 @@ namespace net.obteren.format.wordml
 				// With no color, the theme, tint and shade attributes are ignored.
 				if (color == null || color.Length == 0)
 				{
-					ParaStatus.getStatus(parser).getChar().setUnderline(new UnderlineProperty(val_Renamed, null));
+					ParaStatus.getStatus(parser).getChar().setUnderline(new UnderlineProperty(val, null));
 					return ;
 				}
 
@@ -246,7 +246,7 @@ namespace net.obteren.format.wordml
 				// Tint and shade are converted only when present. A null theme name is passed
 				// through as is.
 				ColorProperty col = new ColorProperty(color, theme, tint != null?ColorProperty.convertDocxThemeTint(tint):null, shade != null?ColorProperty.convertDocxThemeShade(shade):null);
-				ParaStatus.getStatus(parser).getChar().setUnderline(new UnderlineProperty(val_Renamed, col));
+				ParaStatus.getStatus(parser).getChar().setUnderline(new UnderlineProperty(val, col));
 			}
 		}
 
@@ -284,18 +284,18 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
-				string val_Renamed = attrs.getValue("w:val");
+				string val = attrs.getValue("w:val");
                 // A missing w:val resets to baseline. Unknown values leave the previous setting
                 // unchanged.
-                if (val_Renamed == null || val_Renamed.Equals("baseline"))
+                if (val == null || val.Equals("baseline"))
 				{
 					ParaStatus.getStatus(parser).getChar().setVertAlign(java.lang.Integer.valueOf(0));
 				}
-				else if (val_Renamed.Equals("superscript"))
+				else if (val.Equals("superscript"))
 				{
 					ParaStatus.getStatus(parser).getChar().setVertAlign(java.lang.Integer.valueOf(1));
 				}
-				else if (val_Renamed.Equals("subscript"))
+				else if (val.Equals("subscript"))
 				{
 					ParaStatus.getStatus(parser).getChar().setVertAlign(java.lang.Integer.valueOf(2));
 				}
@@ -308,10 +308,10 @@ namespace net.obteren.format.wordml
 		{
 			internal override void startElement( WordMLParser parser,  string uri,  OfficeMLAttributes attrs )
 			{
-				string val_Renamed = attrs.getValue("w:val");
+				string val = attrs.getValue("w:val");
                 // Only "restart" marks the first cell of a vertical merge (1). "continue" and a
                 // missing w:val both store -1.
-                int mergedNum = val_Renamed != null && val_Renamed.Equals("restart") ? 1 : -1;
+                int mergedNum = val != null && val.Equals("restart") ? 1 : -1;
                 ParaStatus.getStatus(parser).getColumn().setNumVertMerged(mergedNum);
 			}
 		}
