@@ -73,8 +73,8 @@ namespace net.obteren.util.image
 			reverse[1] = values[2];
 			reverse[2] = values[1];
 			reverse[3] = values[0];
-			java.io.InputStream is_Renamed = new java.io.ByteArrayInputStream(reverse);
-			java.io.DataInputStream dataIn = new java.io.DataInputStream(is_Renamed);
+			java.io.InputStream reversedIn = new java.io.ByteArrayInputStream(reverse);
+			java.io.DataInputStream dataIn = new java.io.DataInputStream(reversedIn);
 			float ret = dataIn.readFloat();
 			return ret;
 		}
