@@ -47,13 +47,13 @@ namespace net.obteren.xmlreport
                     if (element is ElementPara)
                     {
                         start.topPara = (ElementPara) element;
-                        java.util.Iterator iterator2 = start.topPara.getElementBody().iterator();
-                        while (iterator2.hasNext())
+                        java.util.Iterator paraIterator = start.topPara.getElementBody().iterator();
+                        while (paraIterator.hasNext())
                         {
-                            net.obteren.document.element.Element element2 = (net.obteren.document.element.Element) iterator2.next();
-                            if (element2 is ElementChar)
+                            net.obteren.document.element.Element paraChild = (net.obteren.document.element.Element) paraIterator.next();
+                            if (paraChild is ElementChar)
                             {
-                                start.topChar = (ElementChar) element2;
+                                start.topChar = (ElementChar) paraChild;
                                 break;
                             }
                         }
@@ -115,10 +115,10 @@ namespace net.obteren.xmlreport
                 }
                 if (index >= 0)
                 {
-                    net.obteren.document.element.Element element2 = it.peek();
+                    net.obteren.document.element.Element nextElement = it.peek();
                     // The duplicated paragraph and run are added only when more non-paragraph
                     // content follows, so that this content has a paragraph to land in.
-                    if ((element2 != null) && !(element2 is ElementPara))
+                    if ((nextElement != null) && !(nextElement is ElementPara))
                     {
                         body.add(index, ts.topPara.duplicate(3, 0));
                         ((ElementPara) body.get(index)).getElementBody().add(ts.topChar.duplicate(3, 0));
@@ -130,8 +130,7 @@ namespace net.obteren.xmlreport
                 // If the last element can hold children it is reopened. Otherwise a fresh
                 // paragraph copied from the if's start is added. When no run was captured, a new
                 // run with the paragraph's style is built.
-                bool flag = this.destBody.getLast() is IElementBody;
-                if (flag)
+                if (this.destBody.getLast() is IElementBody)
                 {
                     this.destBody.push(this.destBody.getLast());
                     this.destBody.setSkipNextPsuedoEnd(false);
@@ -314,8 +313,8 @@ namespace net.obteren.xmlreport
                 HashMap map = new HashMap();
                 map.put("select", tag.getAttribute("image-alt-text"));
                 map.put("datasource", tag.getAttribute("datasource"));
-                OutTag tag2 = new OutTag(map, true, false);
-                object altValue = topNode.getTopNode(tag.getDatasource()).getOut(tag2, topNode.getArray(), this.locale, state);
+                OutTag altTextTag = new OutTag(map, true, false);
+                object altValue = topNode.getTopNode(tag.getDatasource()).getOut(altTextTag, topNode.getArray(), this.locale, state);
                 altText = (altValue != null) ? altValue.ToString() : tag.getAttribute("image-alt-text");
             }
             pict.setDescription(altText);
@@ -324,7 +323,7 @@ namespace net.obteren.xmlreport
 
         private net.obteren.tags.BaseTag skipBlockSwitch(net.obteren.tags.BaseTag tag, DocIterator b, bool dec)
         {
-            SwitchTag tag2;
+            SwitchTag switchTag;
             int level = tag.getLevel();
             ElementPara prevPara = this.documentStack.getTopRunStack().getPrevPara();
             ElementChar prevChar = this.documentStack.getTopRunStack().getPrevChar();
@@ -333,28 +332,28 @@ namespace net.obteren.xmlreport
             DocBody body = this.destBody.snapshot();
             if (tag is SwitchTag)
             {
-                tag2 = (SwitchTag) tag;
+                switchTag = (SwitchTag) tag;
             }
             else
             {
-                tag2 = (SwitchTag) this.documentStack.getTopRunStack().getTopTagState().getTag();
+                switchTag = (SwitchTag) this.documentStack.getTopRunStack().getTopTagState().getTag();
             }
-            bool flag = this.destBody.isInsideTable();
+            bool insideTable = this.destBody.isInsideTable();
             try
             {
                 while (b.hasNext())
                 {
                     net.obteren.document.element.Element o = b.next();
-                    net.obteren.tags.BaseTag tag3 = (o is net.obteren.tags.BaseTag) ? ((net.obteren.tags.BaseTag) o) : null;
+                    net.obteren.tags.BaseTag elementTag = (o is net.obteren.tags.BaseTag) ? ((net.obteren.tags.BaseTag) o) : null;
                     if (o is IElementWithTag)
                     {
-                        tag3 = ((IElementWithTag) o).getTag();
+                        elementTag = ((IElementWithTag) o).getTag();
                     }
                     if (o is ElementCell)
                     {
-                        flag = false;
+                        insideTable = false;
                     }
-                    if (tag3 == null)
+                    if (elementTag == null)
                     {
                         int type = o.getType();
                         if (type == 3)
@@ -375,27 +374,27 @@ namespace net.obteren.xmlreport
                         }
                         continue;
                     }
-                    switch (tag3.getXmlType())
+                    switch (elementTag.getXmlType())
                     {
                         case 0x16:
                             // Only an end or case tag at the switch's own nesting level ends the
                             // skip. Nested switches at other levels are copied through.
-                            if (tag3.getLevel() == level)
+                            if (elementTag.getLevel() == level)
                             {
                                 TagState tagStateOfType = this.documentStack.getTagStateOfType(0x15, level);
                                 if (tagStateOfType != null)
                                 {
                                     this.previouslyEndedSwitch = (SwitchTag) tagStateOfType.getTag();
                                 }
-                                this.adjustEnd(body, b, prevPara, prevChar, dec, flag);
-                                return tag3;
+                                this.adjustEnd(body, b, prevPara, prevChar, dec, insideTable);
+                                return elementTag;
                             }
                             break;
                         case 0x17:
-                            if (tag3.getLevel() == level)
+                            if (elementTag.getLevel() == level)
                             {
-                                this.adjustEnd(body, b, prevPara, prevChar, dec, flag);
-                                return tag3;
+                                this.adjustEnd(body, b, prevPara, prevChar, dec, insideTable);
+                                return elementTag;
                             }
                             break;
                     }
@@ -485,7 +484,7 @@ namespace net.obteren.xmlreport
         private void purgeTagState(DocIterator body)
         {
             java.util.ArrayList tagStack = this.documentStack.getTopRunStack().getTagStack();
-            int num = 0;
+            bool hasLegacyForEach = false;
             java.util.Iterator iterator = tagStack.iterator();
             while (iterator.hasNext())
             {
@@ -493,28 +492,28 @@ namespace net.obteren.xmlreport
                 net.obteren.tags.BaseTag tag = state.getTag();
                 if (net.obteren.tags.ForEachTag.isForEachTag(tag.getXmlType()) && ((net.obteren.tags.ForEachTag) tag).isLegacy())
                 {
-                    num = 1;
+                    hasLegacyForEach = true;
                     break;
                 }
             }
             // Unwinding happens only when a legacy forEach is on the run stack. It pops tag states
             // that belong to the innermost table, stopping at a forEach or at a tag outside that
             // table.
-            if (num != 0)
+            if (hasLegacyForEach)
             {
                 while (true)
                 {
-                    TagState state2 = this.documentStack.getTopTagState();
-                    if (state2 == null)
+                    TagState topState = this.documentStack.getTopTagState();
+                    if (topState == null)
                     {
                         break;
                     }
-                    net.obteren.tags.BaseTag tag2 = state2.getTag();
-                    if (net.obteren.tags.ForEachTag.isForEachTag(tag2.getXmlType()))
+                    net.obteren.tags.BaseTag topTag = topState.getTag();
+                    if (net.obteren.tags.ForEachTag.isForEachTag(topTag.getXmlType()))
                     {
                         break;
                     }
-                    ElementTable parentOfType = (ElementTable) tag2.getParentOfType(15);
+                    ElementTable parentOfType = (ElementTable) topTag.getParentOfType(15);
                     if (parentOfType == null)
                     {
                         break;

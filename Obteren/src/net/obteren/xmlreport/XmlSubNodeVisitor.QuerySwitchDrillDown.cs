@@ -125,8 +125,7 @@ namespace net.obteren.xmlreport
                     if (tag.hasNode() && !tag.getDatasource().Equals(inTag.getDatasource()))
                     {
                         string message = "Case tag must have same datasource as switch tag";
-                        BaseTag tag2 = inTag;
-                        throw new TagException(10, message, tag2);
+                        throw new TagException(10, message, inTag);
                     }
                     found = isCaseTagTrue((CaseTag)inTag, result, tag);
                     if (found) break;
@@ -200,8 +199,7 @@ namespace net.obteren.xmlreport
                 if (!procReport.isDebugMode())
                 {
                     string message = new java.lang.StringBuilder().append("Nonexistent node: ").append(tag.safeToText()).toString();
-                    int num = 1;
-                    throw new net.obteren.env.DataSourceException(message, num);
+                    throw new net.obteren.env.DataSourceException(message, net.obteren.env.DataSourceException.INVALID_SELECT);
                 }
                 processElement(docIt, new ElementText(new java.lang.StringBuilder().append("Nonexistent node: ").append(tag.toText()).toString()), true);
                 link = tag.getNode();
@@ -210,8 +208,7 @@ namespace net.obteren.xmlreport
             if (drillDownInfo == null)
             {
                 string message = "DrillDownTemplate not set, cannot populate drill-down";
-                int num = 0;
-                throw new net.obteren.env.DataSourceException(message, num);
+                throw new net.obteren.env.DataSourceException(message, net.obteren.env.DataSourceException.UNKNOWN);
             }
             // A link with no ':' is a bare name, resolved against the drill-down template
             // directory.
@@ -241,24 +238,24 @@ namespace net.obteren.xmlreport
                     string text = escapeStringTokenizer.nextToken();
 
                     // Find the separator and split on it
-                    int num = text.IndexOf(':');
-                    if (num == -1)
+                    int separatorIndex = text.IndexOf(':');
+                    if (separatorIndex == -1)
                     {
                         TRAP.trap();
                         continue;
                     }
-                    stringBuilder.append(StringEscapeUtils.urlEncode(text.Substring(0, num))).append(':');
+                    stringBuilder.append(StringEscapeUtils.urlEncode(text.Substring(0, separatorIndex))).append(':');
 
                     // Try to process. If error render as is
                     try
                     {
-                        string paramValue = psuedoOut(text.Substring(num + 1), tag.getDatasource(), false);
+                        string paramValue = psuedoOut(text.Substring(separatorIndex + 1), tag.getDatasource(), false);
                         paramValue = StringUtils.escapeString(paramValue, "=:;");
                         stringBuilder.append(StringEscapeUtils.urlEncode(paramValue));
                     }
                     catch (Exception)
                     {
-                        stringBuilder.append(text.Substring(num + 1));
+                        stringBuilder.append(text.Substring(separatorIndex + 1));
                     }
                     stringBuilder.append(';');
                 }
@@ -290,14 +287,14 @@ namespace net.obteren.xmlreport
         /// </summary>
         private bool paraContainsMultipleChars(ElementPara para)
         {
-            int num = 0;
+            int charCount = 0;
             Iterator iterator = para.getElementBody().iterator();
             while (iterator.hasNext())
             {
                 Element element = (Element)iterator.next();
                 if (element is ElementChar)
-                    num++;
-                if (num > 1)
+                    charCount++;
+                if (charCount > 1)
                     return true;
             }
             return false;
@@ -305,8 +302,7 @@ namespace net.obteren.xmlreport
 
         private ElementCell dupCell(DocIterator docIt, Element element, bool forTable)
         {
-            int num = forTable ? 1 : 0;
-            ElementCell elementCell = new ElementCell((ElementCell)element, false, num != 0);
+            ElementCell elementCell = new ElementCell((ElementCell)element, false, forTable);
             VertMergeInfo vertMergInfo = getVertMergInfo(docIt);
             // The first cell of a vertical merge is stored under the source cell's reference id.
             // Cells further down the merge look up their parent there, so the first cell must be
@@ -315,13 +311,13 @@ namespace net.obteren.xmlreport
                 XmlSubNodeVisitor.VertMergeInfo.getVertCellParents(vertMergInfo).put(java.lang.Integer.valueOf(element.getReferenceId()), elementCell);
             if (elementCell.isChildVertMerged())
             {
-                ElementCell elementCell2 = (ElementCell)XmlSubNodeVisitor.VertMergeInfo.getVertCellParents(vertMergInfo).get(java.lang.Integer.valueOf(((ElementCell)element).getVertMergeParent().getReferenceId()));
-                elementCell.setVertMergeParent(elementCell2);
+                ElementCell mergeParent = (ElementCell)XmlSubNodeVisitor.VertMergeInfo.getVertCellParents(vertMergInfo).get(java.lang.Integer.valueOf(((ElementCell)element).getVertMergeParent().getReferenceId()));
+                elementCell.setVertMergeParent(mergeParent);
             }
             return elementCell;
         }
 
-        private string buildConnectionString(BaseTag importTag, string url, string base_Renamed)
+        private string buildConnectionString(BaseTag importTag, string url, string baseDirectory)
         {
             string text;
             // A value with a ';' that does not start with "http" is taken as a complete connection
@@ -338,9 +334,9 @@ namespace net.obteren.xmlreport
             if (importTag.containsAttribute("connection-string"))
             {
                 attribute = importTag.getAttribute("connection-string");
-                BaseAccessProvider accessProvider = getAccessProvider(attribute, base_Renamed);
+                BaseAccessProvider accessProvider = getAccessProvider(attribute, baseDirectory);
                 if (accessProvider == null)
-                    accessProvider = getAccessProvider(text, base_Renamed);
+                    accessProvider = getAccessProvider(text, baseDirectory);
                 if (accessProvider == null)
                 {
                     TRAP.trap();
@@ -359,7 +355,7 @@ namespace net.obteren.xmlreport
             attribute = StringUtils.getConnectionStringProperty(text, "AccessProvider");
             if (attribute == null || attribute.Length == 0)
             {
-                text = new java.lang.StringBuilder().append(text).append(";AccessProvider=").append((!FileUtils.isURL(url) && !FileUtils.isURL(base_Renamed)) ? "FileSystem;" : "AllHttp").toString();
+                text = new java.lang.StringBuilder().append(text).append(";AccessProvider=").append((!FileUtils.isURL(url) && !FileUtils.isURL(baseDirectory)) ? "FileSystem;" : "AllHttp").toString();
             }
             return text;
         }
@@ -405,8 +401,7 @@ namespace net.obteren.xmlreport
             {
                 string message = new java.lang.StringBuilder().append("Error opening embedded object ").append(embed.getFilename()).toString();
                 Exception cause = e;
-                int num = 0;
-                throw new net.obteren.env.DataSourceException(message, cause, num);
+                throw new net.obteren.env.DataSourceException(message, cause, net.obteren.env.DataSourceException.UNKNOWN);
             }
             int imageIndex = -1;
             byte[] array;
@@ -450,17 +445,16 @@ namespace net.obteren.xmlreport
             {
                 string message = new java.lang.StringBuilder().append("Error parsing embedded object ").append(embed.getFilename()).toString();
                 Exception cause = e;
-                int num = 0;
-                throw new net.obteren.env.DataSourceException(message, cause, num);
+                throw new net.obteren.env.DataSourceException(message, cause, net.obteren.env.DataSourceException.UNKNOWN);
             }
             // The processed bytes always go in as a new copied embed. The object keeps its old
             // picture unless a preview was made, since imageIndex stays -1 otherwise.
             int embedIndex = destHdr.addCopiedEmbed(embed.getFilename(), array, embed.getRelationship());
-            ElementObject elementObject2 = new ElementObject(element);
-            elementObject2.setEmbedIndex(embedIndex);
+            ElementObject processedObject = new ElementObject(element);
+            processedObject.setEmbedIndex(embedIndex);
             if (imageIndex != -1)
-                elementObject2.setImageIndex(imageIndex);
-            return elementObject2;
+                processedObject.setImageIndex(imageIndex);
+            return processedObject;
         }
     }
 }
