@@ -38,13 +38,13 @@ namespace net.obteren.xmlreport
 			try
 			{
 				ObterenMacroState macroState = getMacroState();
-				object obj;
+				object value;
 				if (tag.getAttribute("equation") != null && tag.getAttribute("equation").Length > 0)
 				{
 					try
 					{
 						var eq = tag.getAttribute("equation");
-						obj = net.obteren.util.macro.MacroEvaluator.evaluate(macroState, eq, null, nodeStack.getTopNode(tag.getDatasource()), nodeStack.getArray(), net.obteren.util.LocaleUtils.getSpecifiedLocaleForDataRetrieval(procReport, locale), properties);
+						value = net.obteren.util.macro.MacroEvaluator.evaluate(macroState, eq, null, nodeStack.getTopNode(tag.getDatasource()), nodeStack.getArray(), net.obteren.util.LocaleUtils.getSpecifiedLocaleForDataRetrieval(procReport, locale), properties);
 					}
 					catch (System.Exception ex)
 					{
@@ -59,26 +59,26 @@ namespace net.obteren.xmlreport
 						TRAP.trap();
 						// A failed equation does not abort the tag: the value is re-read through
 						// the node's getOut path with the same macro state.
-						obj = nodeStack.getTopNode(tag.getDatasource()).getOut(tag, nodeStack.getArray(), net.obteren.util.LocaleUtils.getSpecifiedLocaleForDataRetrieval(procReport, locale), macroState);
+						value = nodeStack.getTopNode(tag.getDatasource()).getOut(tag, nodeStack.getArray(), net.obteren.util.LocaleUtils.getSpecifiedLocaleForDataRetrieval(procReport, locale), macroState);
 					}
 				}
 				else
-					obj = nodeStack.getTopNode(tag.getDatasource()).getOut(tag, nodeStack.getArray(), net.obteren.util.LocaleUtils.getSpecifiedLocaleForDataRetrieval(procReport, locale), macroState);
+					value = nodeStack.getTopNode(tag.getDatasource()).getOut(tag, nodeStack.getArray(), net.obteren.util.LocaleUtils.getSpecifiedLocaleForDataRetrieval(procReport, locale), macroState);
 				// The macro state goes back to the pool only on the normal path; an exception
 				// thrown before this line leaves it out of the pool.
 				releaseMacroState(macroState);
 				// A null value becomes an empty string, so the data XML and the display check see
 				// "" rather than null.
-				str = obj != null ? obj.ToString() : "";
+				str = value != null ? value.ToString() : "";
 				writeDataXml(tag, str);
 				// A non-null iterator from handleDisplay means the tag is suppressed, so no
 				// barcode is built.
-				DocIterator out2 = this.handleDisplay(tag.getAttribute("display"), str, i, tag.getDatasource());
-				if (out2 != null)
-					return out2;
+				DocIterator suppressedIt = this.handleDisplay(tag.getAttribute("display"), str, i, tag.getDatasource());
+				if (suppressedIt != null)
+					return suppressedIt;
 				// A null value is reported as inline text only in debug mode; otherwise the tag
 				// produces nothing.
-				if (obj == null)
+				if (value == null)
 					return procReport.isDebugMode() ? this.processElement(i, new ElementText(new StringBuilder().append("Nonexistent node: ").append(tag.toText()).toString()), true) : i;
 				ByteArrayInputStream byteArrayInputStream;
 				int cx;
@@ -249,8 +249,7 @@ namespace net.obteren.xmlreport
 				java.util.Iterator iterator = tag.getAttributes().entrySet().iterator();
 				while (iterator.hasNext())
 				{
-					object obj = iterator.next();
-					java.util.Map.Entry entry = (java.util.Map.Entry)obj;
+					java.util.Map.Entry entry = (java.util.Map.Entry)iterator.next();
 					tinyWriteElement.addAttribute((string) entry.getKey(), (string) entry.getValue());
 				}
 			}
@@ -282,12 +281,12 @@ namespace net.obteren.xmlreport
 				if (conditionArray.Length == 0)
 					return processText(i, txtResult);
 				ElementChar.__clinit();
-				// Two copies of the previous run formatting: elementChar1 receives the conditional
-				// formats and elementChar2 keeps the original so it can be restored after the
+				// Two copies of the previous run formatting: formattedChar receives the conditional
+				// formats and originalChar keeps the original so it can be restored after the
 				// text.
-				ElementChar elementChar1 = new ElementChar(this.documentStack.getTopRunStack().getPrevChar());
+				ElementChar formattedChar = new ElementChar(this.documentStack.getTopRunStack().getPrevChar());
 				ElementChar.__clinit();
-				ElementChar elementChar2 = new ElementChar(this.documentStack.getTopRunStack().getPrevChar());
+				ElementChar originalChar = new ElementChar(this.documentStack.getTopRunStack().getPrevChar());
 				ElementCell elementCell = null;
 				if (this.destBody.isInsideTable())
 				{
@@ -324,7 +323,7 @@ namespace net.obteren.xmlreport
 							{
 								string sConditionFormatElement = String.instancehelper_trim(s);
 								ProcessConditionalFormat procCondFormat = new ProcessConditionalFormat();
-								var state = createXsnvState(elementChar1, elementCell);
+								var state = createXsnvState(formattedChar, elementCell);
 								procCondFormat.applyFormatConditionCodeToElement(sConditionFormatElement, tag, state, res);
 
 								var formatText = state.formattedText;
@@ -339,12 +338,12 @@ namespace net.obteren.xmlreport
 					}
 				}
 				// The changed formatting is written only when a rule altered it.
-				if (!elementChar1.equals(elementChar2))
-					i = this.processElement(i, elementChar1, true);
+				if (!formattedChar.equals(originalChar))
+					i = this.processElement(i, formattedChar, true);
 				i = this.processText(i, txtResult);
 				// For imports the original formatting is not written back after the text.
-				if (elementChar2 != null && suppressElementWrite == 0)
-					i = this.processElement(i, elementChar2, true);
+				if (originalChar != null && suppressElementWrite == 0)
+					i = this.processElement(i, originalChar, true);
 				return i;
 			}
 			catch (System.Exception ex)

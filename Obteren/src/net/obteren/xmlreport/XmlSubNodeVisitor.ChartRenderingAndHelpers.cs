@@ -187,8 +187,8 @@ namespace net.obteren.xmlreport {
         
         private bool checkForEachListIteration(global::net.obteren.document.ListIndexProperty lip) {
             global::net.obteren.datasource.DataSourceNode[] nodes = this.nodeStack.getArray();
-            int num = nodes.Length;
-            for (int i = 0; (i < num); ++i) {
+            int nodeCount = nodes.Length;
+            for (int i = 0; (i < nodeCount); ++i) {
                 global::net.obteren.datasource.DataSourceNode node = nodes[i];
 				if (node.getIterator() != null) {
                 for (int j = docPosBody.getTagStack().Length - 1; (j >= 0); j -= 1) {

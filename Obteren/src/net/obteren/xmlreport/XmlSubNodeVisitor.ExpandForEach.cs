@@ -401,7 +401,7 @@ public partial class XmlSubNodeVisitor
             ElementChar lastChar = null;
             ElementPara lastPara = null;
             ElementRow lastRow = null;
-            TableContinueData cellDocIteratorCopy = null;
+            TableContinueData lastContinueData = null;
 
             // One pass per data record. The record node stays on the node stack while the cell
             // content is visited and is popped and closed at the end of the pass.
@@ -529,8 +529,8 @@ public partial class XmlSubNodeVisitor
 
                         // if we are in a multi-row destBody cell, then things like {left align} end up in second or greater
                         // row in destBody, so we need to include that row when we measure how far cache ran
-                        if (cellDocIteratorCopy != null)
-                            destRow = cellDocIteratorCopy.destRow + 1;
+                        if (lastContinueData != null)
+                            destRow = lastContinueData.destRow + 1;
                         else
                             ++destRow;
                         destLastColumn = curDestLastCol;    // must reset this since it prior for loop has it out of day
@@ -1006,7 +1006,7 @@ public partial class XmlSubNodeVisitor
                         expCell.setNumHorzMerge(curForEach);
                 }
 
-                cellDocIteratorCopy = forEachContinueData;
+                lastContinueData = forEachContinueData;
             }
 
             // Pops the record entries and the extra map pushed before the loop, so curForEach + 1
@@ -1225,8 +1225,8 @@ public partial class XmlSubNodeVisitor
 
             // The destination row returned is the one reached by the last nested expansion, when
             // there was one.
-            if (cellDocIteratorCopy != null)
-                destRow = cellDocIteratorCopy.destRow;
+            if (lastContinueData != null)
+                destRow = lastContinueData.destRow;
 
             return new net.obteren.xmlreport.xsnv.@foreach.TableContinueData(oldAllCellDataIterator, oldAllDocIterator, destRow, destLastColumn);
         }

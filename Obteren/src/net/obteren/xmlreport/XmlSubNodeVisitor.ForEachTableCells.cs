@@ -183,8 +183,7 @@ namespace net.obteren.xmlreport
 								global::java.util.Iterator enumerator = tagStack.iterator();
 								while (enumerator.hasNext())
 								{
-									object obj = enumerator.next();
-									global::net.obteren.xmlreport.xsnv.TagState tagState = (global::net.obteren.xmlreport.xsnv.TagState)obj;
+									global::net.obteren.xmlreport.xsnv.TagState tagState = (global::net.obteren.xmlreport.xsnv.TagState)enumerator.next();
 									// Equality with the pushed tag prevents the same spanning if
 									// from being pushed again each time its cell is revisited.
 									bool sameTag = tagState.getTag().equals(element);

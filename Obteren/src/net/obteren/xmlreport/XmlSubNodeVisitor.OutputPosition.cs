@@ -64,9 +64,9 @@ namespace net.obteren.xmlreport
 		/// <summary>The vertical merge state kept on the iterator at a table level (created on first use).</summary>
 		private XmlSubNodeVisitor.VertMergeInfo getVertMergInfo(DocIterator ds, int level)
 		{
-			object obj = ds.getObject(level);
-			if (obj is XmlSubNodeVisitor.VertMergeInfo)
-				return (XmlSubNodeVisitor.VertMergeInfo)obj;
+			object storedObject = ds.getObject(level);
+			if (storedObject is XmlSubNodeVisitor.VertMergeInfo)
+				return (XmlSubNodeVisitor.VertMergeInfo)storedObject;
 			XmlSubNodeVisitor.VertMergeInfo vertMergeInfo = new XmlSubNodeVisitor.VertMergeInfo(null);
 			ds.setObject(level, vertMergeInfo);
 			return vertMergeInfo;

@@ -119,9 +119,9 @@ namespace net.obteren.xmlreport
 				buf.insert(8, '-');
 				name2 = buf.toString();
 				UdtUpdate[] array = udts;
-				int num = array.Length;
+				int arrayLength = array.Length;
 				int i = 0;
-				while (i < num)
+				while (i < arrayLength)
 				{
 					UdtUpdate u = array[i];
 					// The GUID match ignores case, and the first match wins.
@@ -142,9 +142,9 @@ namespace net.obteren.xmlreport
 					foundPodsList.add(guid);
 				}
 				UdtUpdate[] array = udts;
-				int num = array.Length;
+				int arrayLength = array.Length;
 				int i = 0;
-				while (i < num)
+				while (i < arrayLength)
 				{
 					UdtUpdate u2 = array[i];
 					if (java.lang.String.instancehelper_compareToIgnoreCase(u2.getGuid(), guid) == 0)
@@ -221,10 +221,10 @@ namespace net.obteren.xmlreport
 		{
 			// The merge info is created once per iterator and cached on it; later calls return the
 			// same instance.
-			object obj = ds.getObject();
-			if (obj is XmlSubNodeVisitor.VertMergeInfo)
+			object storedObject = ds.getObject();
+			if (storedObject is XmlSubNodeVisitor.VertMergeInfo)
 			{
-				return (XmlSubNodeVisitor.VertMergeInfo)obj;
+				return (XmlSubNodeVisitor.VertMergeInfo)storedObject;
 			}
 			XmlSubNodeVisitor.VertMergeInfo vertMergeInfo = new XmlSubNodeVisitor.VertMergeInfo(null);
 			ds.setObject(vertMergeInfo);

@@ -305,15 +305,15 @@ namespace net.obteren.xmlreport
 					// Column position starts after the row's leading cells and advances by each
 					// cell's horizontal span, so a cell spanning 2 at column 3 occupies slots 3
 					// and 4.
-					int num = row.getProps().getCellsBefore();
+					int column = row.getProps().getCellsBefore();
 					for (int j = 0; j < row.getNumCells(); j++)
 					{
 						ElementCell cell = row.getCell(j);
-						for (int size = list.size(); size < num + cell.getNumHorzMerge(); size++)
+						for (int size = list.size(); size < column + cell.getNumHorzMerge(); size++)
 						{
 							list.add(new VertMergeCellInfo(null, 0));
 						}
-						VertMergeCellInfo vertMergeCellInfo = (VertMergeCellInfo)list.get(num);
+						VertMergeCellInfo vertMergeCellInfo = (VertMergeCellInfo)list.get(column);
 						if (cell.isChildVertMerged())
 						{
 							// A continuation only joins the merge above when its horizontal span
@@ -330,7 +330,7 @@ namespace net.obteren.xmlreport
 								cell.setFirstVertMerged();
 								// The previous head in this column is closed before being
 								// replaced, so a head left with fewer than 2 rows is unmarked.
-								list.set(num, new VertMergeCellInfo(cell, i));
+								list.set(column, new VertMergeCellInfo(cell, i));
 							}
 						}
 						else if (cell.isFirstVertMerged())
@@ -339,7 +339,7 @@ namespace net.obteren.xmlreport
 							// A new head counts itself as one merged row; continuations below add
 							// to this count.
 							cell.setNumVertMerged(1);
-							list.set(num, new VertMergeCellInfo(cell, i));
+							list.set(column, new VertMergeCellInfo(cell, i));
 						}
 						else
 						{
@@ -349,9 +349,9 @@ namespace net.obteren.xmlreport
 						// vertical merge from above, so their slots are closed.
 						for (int k = 1; k < cell.getNumHorzMerge(); k++)
 						{
-							((VertMergeCellInfo)list.get(num + k)).endMerge();
+							((VertMergeCellInfo)list.get(column + k)).endMerge();
 						}
-						num += cell.getNumHorzMerge();
+						column += cell.getNumHorzMerge();
 					}
 				}
 				// Merges still open at the last row are closed here, which unmarks any head that
