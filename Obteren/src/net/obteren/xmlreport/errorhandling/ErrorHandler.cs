@@ -54,10 +54,10 @@ namespace net.obteren.xmlreport.errorhandling
 			verifyTagsWithoutDataSource();
 			verifyHiddenTags(allTags);
 			ElementSection elementSection = doc.getHeader().getSection();
-			ElementSection elementSection2 = elementSection;
+			ElementSection latestSection = elementSection;
 			// Page numbers start at 1. A worksheet section met while still on page 1 resets the
 			// count to 0 before its breaks are added.
-			int num = 1;
+			int pageNumber = 1;
 			DocIterator docIterator = new DocIterator(doc);
 			while (docIterator.hasNext())
 			{
@@ -73,26 +73,26 @@ namespace net.obteren.xmlreport.errorhandling
 				{
 					// The element is measured against the section that was current when the page
 					// started, not one declared later on the same page.
-					verifyOffPage(element, elementSection, num);
+					verifyOffPage(element, elementSection, pageNumber);
 					if (element is ElementBreak && ((ElementBreak)element).isPageBreak())
 					{
-						num++;
+						pageNumber++;
 						// A page break switches to the most recently seen section.
-						elementSection = elementSection2;
+						elementSection = latestSection;
 					}
 					if (element is ElementSection)
 					{
-						if (element is ElementWorksheet && num == 1)
+						if (element is ElementWorksheet && pageNumber == 1)
 						{
-							num = 0;
+							pageNumber = 0;
 						}
-						elementSection2 = (ElementSection)element;
+						latestSection = (ElementSection)element;
 						// A section whose getNumPageBreaks is above zero starts a new page using
 						// its own paper size.
-						if (elementSection2.getNumPageBreaks(num, elementSection2) > 0)
+						if (latestSection.getNumPageBreaks(pageNumber, latestSection) > 0)
 						{
-							num++;
-							elementSection = elementSection2;
+							pageNumber++;
+							elementSection = latestSection;
 						}
 					}
 				}
@@ -298,10 +298,10 @@ namespace net.obteren.xmlreport.errorhandling
 			// verifyTagsWithoutDataSource.
 			if (dsUsageInfo.containsKey(dataSource))
 			{
-				int num = ((java.lang.Integer)dsUsageInfo.get(dataSource)).intValue();
+				int useCount = ((java.lang.Integer)dsUsageInfo.get(dataSource)).intValue();
 				java.util.Map map = dsUsageInfo;
 				string key = dataSource;
-				int value = ++num;
+				int value = ++useCount;
 				map.put(key, java.lang.Integer.valueOf(value));
 			}
 		}

@@ -76,7 +76,6 @@ namespace net.obteren.xmlreport.xsnv
 		})]
 		public virtual void push(ElementCell srcCell, ElementCell dstCell, bool pushFlag)
 		{
-			int num = (pushFlag ? 1 : 0);
 			HashMap hashMap = new HashMap();
 			// The new level starts as a copy of the current one, so merges begun outside stay
 			// visible inside. When pushFlag is set for a merged source, the last head is dropped
@@ -84,13 +83,13 @@ namespace net.obteren.xmlreport.xsnv
 			Map map = (Map)vMergeStack.peek();
 			if (map != null)
 			{
-				if (num != 0 && srcCell.isVertMerged())
+				if (pushFlag && srcCell.isVertMerged())
 				{
 					map.remove(Integer.valueOf(vMergeLast));
 				}
 				hashMap.putAll(map);
 			}
-			if (num != 0 && srcCell.isVertMerged())
+			if (pushFlag && srcCell.isVertMerged())
 			{
 				if (!VMergeHandler.assertionsDisabled && !srcCell.isFirstVertMerged())
 				{
@@ -153,7 +152,6 @@ namespace net.obteren.xmlreport.xsnv
 		})]
 		public virtual void handle(ElementCell srcCell, ElementCell cell, ElementTable destTable, int destRow, int destCellIndex, bool isRowOrder)
 		{
-			int num = (isRowOrder ? 1 : 0);
 			// Nothing is tracked when both the stack and the saved map are absent.
 			Map map = ((vMergeStack.peek() == null) ? vMergeLastMap : ((Map)vMergeStack.peek()));
 			if (map == null)
@@ -199,7 +197,7 @@ namespace net.obteren.xmlreport.xsnv
 				// A known head is only extended in row order or when it was found through the
 				// parent. Extending moves the "last" flag from the head to this cell, which then
 				// counts as 0.
-				if (elementCell != null && (num != 0 || foundOwn == 0))
+				if (elementCell != null && (isRowOrder || foundOwn == 0))
 				{
 					elementCell.setNumVertMerged(elementCell.getNumVertMerged() + 1);
 					elementCell.setLastVertMerged(false);
@@ -215,10 +213,10 @@ namespace net.obteren.xmlreport.xsnv
 					int index = row.getIndex(column);
 					if (index >= 0 && index < row.getNumCells())
 					{
-						ElementCell cell2 = row.getCell(index);
-						if (cell2 != null)
+						ElementCell aboveCell = row.getCell(index);
+						if (aboveCell != null)
 						{
-							cell2.setLastVertMerged(false);
+							aboveCell.setLastVertMerged(false);
 						}
 					}
 				}
@@ -243,9 +241,9 @@ namespace net.obteren.xmlreport.xsnv
 			int column = destTable.getRow(destRow).getColumn(destCellIndex);
 			// Scans upward for a head with the same source cell. Rows whose column lookup falls
 			// outside their cells are skipped, and a null source cell never matches.
-			for (int num = destRow - 1; num >= 0; num--)
+			for (int rowIndex = destRow - 1; rowIndex >= 0; rowIndex--)
 			{
-				ElementRow row = destTable.getRow(num);
+				ElementRow row = destTable.getRow(rowIndex);
 				int index = row.getIndex(column);
 				if (index < 0)
 				{
@@ -255,8 +253,8 @@ namespace net.obteren.xmlreport.xsnv
 				{
 					continue;
 				}
-				ElementCell cell2 = row.getCell(index);
-				ElementCell elementCell = ((!cell2.isChildVertMerged()) ? cell2 : cell2.getVertMergeParent());
+				ElementCell rowCell = row.getCell(index);
+				ElementCell elementCell = ((!rowCell.isChildVertMerged()) ? rowCell : rowCell.getVertMergeParent());
 				if (elementCell == null)
 				{
 					continue;
