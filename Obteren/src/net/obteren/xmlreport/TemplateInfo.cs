@@ -121,12 +121,12 @@ namespace net.obteren.xmlreport {
 			try {
 				this.setDatasourcesAndBatch(tinyDocument, rootPath);
 				this.setVariables(tinyDocument, rootPath);
-			} catch (System.Exception exception3) {
-				java.lang.Exception exception4 = ByteCodeHelper.MapException<java.lang.Exception>(exception3, ByteCodeHelper.MapFlags.None);
-				if (exception4 == null) {
+			} catch (System.Exception exception) {
+				java.lang.Exception mapped = ByteCodeHelper.MapException<java.lang.Exception>(exception, ByteCodeHelper.MapFlags.None);
+				if (mapped == null) {
 					throw;
 				}
-				log.warn("templateType()", exception4);
+				log.warn("templateType()", mapped);
 			}
 		}
 		

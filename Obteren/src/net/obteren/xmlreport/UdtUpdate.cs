@@ -61,13 +61,13 @@ namespace net.obteren.xmlreport
 			while (iterator.hasNext())
 			{
 				net.obteren.env.xml.TinyElement tinyElement = (net.obteren.env.xml.TinyElement)iterator.next();
-				string attribute = tinyElement.getAttribute("guid");
-				string text = tinyElement.valueOf("./body");
-				string attribute2 = tinyElement.getAttribute("name");
+				string itemGuid = tinyElement.getAttribute("guid");
+				string bodyText = tinyElement.valueOf("./body");
+				string itemName = tinyElement.getAttribute("name");
 				// The body text is converted to bytes with the platform default charset before
 				// decoding. This works because Base64 text is ASCII.
-				UdtUpdate.Doclet doclet = new UdtUpdate.Doclet(attribute, net.obteren.env.Base64Encoder.decode(java.lang.String.instancehelper_getBytes(text)));
-				doclet.name = attribute2;
+				UdtUpdate.Doclet doclet = new UdtUpdate.Doclet(itemGuid, net.obteren.env.Base64Encoder.decode(java.lang.String.instancehelper_getBytes(bodyText)));
+				doclet.name = itemName;
 				((java.util.List)arrayList).add(doclet);
 			}
 			return (UdtUpdate.Doclet[])((java.util.List)arrayList).toArray(new UdtUpdate.Doclet[((java.util.List)arrayList).size()]);

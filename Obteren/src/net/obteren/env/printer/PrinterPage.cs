@@ -65,10 +65,10 @@ namespace net.obteren.env.printer
 			{
 				java.util.Map.Entry entry = (java.util.Map.Entry)iterator.next();
 
-				java.util.Iterator iterator2 = ((java.util.LinkedList)entry.getValue()).iterator();
-				while (iterator2.hasNext())
+				java.util.Iterator drawerIterator = ((java.util.LinkedList)entry.getValue()).iterator();
+				while (drawerIterator.hasNext())
 				{
-					IPrintElementDrawer printElementDrawer = (IPrintElementDrawer)iterator2.next();
+					IPrintElementDrawer printElementDrawer = (IPrintElementDrawer)drawerIterator.next();
 					printElementDrawer.draw(g);
 				}
 			}
@@ -170,10 +170,10 @@ namespace net.obteren.env.printer
 		/// </summary>
 		public void appendDrawer(IPrintElementDrawer iped, int i)
 		{
-			Integer i2 = new Integer(i);
-			if (!layers.containsKey(i2))
-				layers.put(i2, new LinkedList());
-            ((java.util.LinkedList)layers.get(i2)).addLast(iped);
+			Integer layerKey = new Integer(i);
+			if (!layers.containsKey(layerKey))
+				layers.put(layerKey, new LinkedList());
+            ((java.util.LinkedList)layers.get(layerKey)).addLast(iped);
 		}
 
 		/// <summary>

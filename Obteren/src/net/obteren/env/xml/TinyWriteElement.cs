@@ -71,8 +71,8 @@ namespace net.obteren.env.xml
         {
             if (str1.Contains(":"))
             {
-                int num = str1.IndexOf(':');
-                parent.getDoc().WriteStartElement(str1.Substring(0, num), str1.Substring(num + 1), str2);
+                int colonIndex = str1.IndexOf(':');
+                parent.getDoc().WriteStartElement(str1.Substring(0, colonIndex), str1.Substring(colonIndex + 1), str2);
                 TinyWriteElement result = new TinyWriteElement(parent);
                 // The new child is pushed on the open-element stack so later writes through it or
                 // through this element can be matched by adjustStack.
@@ -81,9 +81,9 @@ namespace net.obteren.env.xml
             }
 
             parent.getDoc().WriteStartElement(str1, str2);
-            TinyWriteElement result2 = new TinyWriteElement(parent);
-            parent.addStack(result2);
-            return result2;
+            TinyWriteElement child = new TinyWriteElement(parent);
+            parent.addStack(child);
+            return child;
         }
 
         public virtual ITinyWriteElement addElement(TinyElement te)
@@ -104,14 +104,14 @@ namespace net.obteren.env.xml
                 // brought back to this element first; writing after a child or text has been
                 // written fails in the writer.
                 parent.adjustStack(this);
-                int num = str1.IndexOf(':');
-                if (num == -1)
+                int colonIndex = str1.IndexOf(':');
+                if (colonIndex == -1)
                 {
                     parent.getDoc().WriteAttributeString(str1, str2, str3);
                 }
                 else
                 {
-                    parent.getDoc().WriteAttributeString(str1.Substring(0, num), str1.Substring(num + 1), str2, str3);
+                    parent.getDoc().WriteAttributeString(str1.Substring(0, colonIndex), str1.Substring(colonIndex + 1), str2, str3);
                 }
 
                 return this;
@@ -135,10 +135,10 @@ namespace net.obteren.env.xml
         /// </summary>
         public virtual TinyWriteElement addAttribute(string str1, string str2)
         {
-            int num = str1.IndexOf(':');
-            if (num != -1)
+            int colonIndex = str1.IndexOf(':');
+            if (colonIndex != -1)
             {
-                string namespaceURI = getNamespaceURI(str1.Substring(0, num));
+                string namespaceURI = getNamespaceURI(str1.Substring(0, colonIndex));
                 return addAttribute(str1, namespaceURI, str2);
             }
 
@@ -174,10 +174,10 @@ namespace net.obteren.env.xml
 
         public virtual TinyWriteElement addElement(string str)
         {
-            int num = str.IndexOf(':');
-            if (num != -1)
+            int colonIndex = str.IndexOf(':');
+            if (colonIndex != -1)
             {
-                string namespaceURI = getNamespaceURI(str.Substring(0, num));
+                string namespaceURI = getNamespaceURI(str.Substring(0, colonIndex));
                 return addElement(str, namespaceURI);
             }
 

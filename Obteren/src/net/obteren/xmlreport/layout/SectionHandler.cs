@@ -128,16 +128,16 @@ namespace net.obteren.xmlreport.layout
                     }
                     else if (element.getType() == 6)
                     {
-                        RectangleInt rect2 = ((ElementPara)element).getRect();
-                        minTop = Math.min(minTop, rect2.y);
+                        RectangleInt paraRect = ((ElementPara)element).getRect();
+                        minTop = Math.min(minTop, paraRect.y);
                         int additionalHeight = this.calculateAdditionalHeight((ElementPara)element);
-                        maxBottom = Math.max(maxBottom, rect2.y + rect2.height + additionalHeight);
+                        maxBottom = Math.max(maxBottom, paraRect.y + paraRect.height + additionalHeight);
                     }
                     else if (element is ElementRow && !docIterator.getTable().isAbsPositioned())
                     {
-                        RectangleInt rect3 = ((ElementRow)element).getRect();
-                        minTop = Math.min(minTop, rect3.y);
-                        maxBottom = Math.max(maxBottom, rect3.y + rect3.height);
+                        RectangleInt rowRect = ((ElementRow)element).getRect();
+                        minTop = Math.min(minTop, rowRect.y);
+                        maxBottom = Math.max(maxBottom, rowRect.y + rowRect.height);
                     }
                 }
             }
@@ -154,15 +154,15 @@ namespace net.obteren.xmlreport.layout
             // its start line.
             if (headerOn >= 4 && reservedHeight > 0)
             {
-                DocIterator docIterator2 = new DocIterator(header.getBody());
-                while (docIterator2.hasNext())
+                DocIterator footerIterator = new DocIterator(header.getBody());
+                while (footerIterator.hasNext())
                 {
-                    Element element = docIterator2.next();
-                    if (!docIterator2.isAbsolutelyPositioned())
+                    Element element = footerIterator.next();
+                    if (!footerIterator.isAbsolutelyPositioned())
                     {
                         // Tables placed absolutely, and everything nested in them, keep their
                         // position.
-                        if (!docIterator2.isWithinTable() || !docIterator2.getTable(docIterator2.getOuterTableInd()).isAbsPositioned())
+                        if (!footerIterator.isWithinTable() || !footerIterator.getTable(footerIterator.getOuterTableInd()).isAbsPositioned())
                         {
                             switch (element.getType())
                             {
@@ -179,19 +179,19 @@ namespace net.obteren.xmlreport.layout
                                 case 6:
                                     {
                                         ElementPara elementPara = (ElementPara)element;
-                                        RectangleInt rect4 = elementPara.getRect();
-                                        rect4.y -= reservedHeight;
+                                        RectangleInt paraRect = elementPara.getRect();
+                                        paraRect.y -= reservedHeight;
                                         continue;
                                     }
                                 case 7:
                                 case 45:
                                     {
-                                        ElementBlock elementBlock2 = (ElementBlock)element;
-                                        if (elementBlock2.getPositionVerticalRelative().isAbsolute() && !docIterator2.isWithinTable())
+                                        ElementBlock elementBlock = (ElementBlock)element;
+                                        if (elementBlock.getPositionVerticalRelative().isAbsolute() && !footerIterator.isWithinTable())
                                         {
                                             continue;
                                         }
-                                        elementBlock2.setYPos(elementBlock2.getYPos() - reservedHeight);
+                                        elementBlock.setYPos(elementBlock.getYPos() - reservedHeight);
                                         continue;
                                     }
                                 case 9:
@@ -212,9 +212,9 @@ namespace net.obteren.xmlreport.layout
                                         // depth counter follows nested tables until the matching
                                         // table end takes it below zero.
                                         int nestLevel = 0;
-                                        while (docIterator2.hasNext())
+                                        while (footerIterator.hasNext())
                                         {
-                                            element = docIterator2.next();
+                                            element = footerIterator.next();
                                             if (element is ElementTable)
                                             {
                                                 nestLevel++;
@@ -233,8 +233,8 @@ namespace net.obteren.xmlreport.layout
                                 case 16:
                                     {
                                         ElementRow row = (ElementRow)element;
-                                        RectangleInt rect5 = row.getRect();
-                                        rect5.y -= reservedHeight;
+                                        RectangleInt rowRect = row.getRect();
+                                        rowRect.y -= reservedHeight;
                                         continue;
                                     }
                                 case 29:
