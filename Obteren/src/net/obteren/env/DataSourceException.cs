@@ -25,28 +25,27 @@ namespace net.obteren.env
 		}
 
 		/// <summary>
-		/// Copies the entries of map1 into map2. A null map1 copies nothing. Entries with a null
+		/// Copies the entries of source into target. A null source copies nothing. Entries with a null
 		/// key are skipped, and null values are kept. Only references are copied: values are
 		/// shared, not cloned.
 		/// </summary>
 		[LineNumberTable(new byte[] { 160, 210, 99, 116, 108, 104, 98, 115, 98 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private static void copyFields(Map map1, Map map2)
+		private static void copyFields(Map source, Map target)
 		{
-			if (map1 != null)
+			if (source != null)
 			{
-				Iterator iterator = map1.entrySet().iterator();
+				Iterator iterator = source.entrySet().iterator();
 				while (true)
 				{
-					bool flag = iterator.hasNext();
-					if (!flag)
+					if (!iterator.hasNext())
 					{
 						break;
 					}
 					Map.Entry entry = (Map.Entry)iterator.next();
 					if (entry.getKey() != null)
 					{
-						map2.put(entry.getKey(), entry.getValue());
+						target.put(entry.getKey(), entry.getValue());
 					}
 				}
 			}
@@ -61,10 +60,9 @@ namespace net.obteren.env
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string makeMessage(string message, int subType)
 		{
-			bool flag = subType >= 0 && subType < strSubType.Length && String.instancehelper_length(strSubType[subType]) > 0;
 			string result;
 			
-			if (flag)
+			if (subType >= 0 && subType < strSubType.Length && String.instancehelper_length(strSubType[subType]) > 0)
 			{
 				result = message + "; subtype=" + strSubType[subType];
 				return result;
@@ -135,8 +133,8 @@ namespace net.obteren.env
 					stringBuffer.append("queries[");
 					for (int i = 0; i < this.queryTags.size(); i++)
 					{
-						object obj = this.queryTags.get(i);
-						flag = (obj != null);
+						object queryEntry = this.queryTags.get(i);
+						flag = (queryEntry != null);
 						if (flag)
 						{
 							// Null list entries are skipped above, so getTag here never sees a
@@ -156,8 +154,8 @@ namespace net.obteren.env
 					stringBuffer.append("foreaches[");
 					for (int i = 0; i < this.forEachTags.size(); i++)
 					{
-						object obj = this.forEachTags.get(i);
-						flag = (obj != null);
+						object forEachEntry = this.forEachTags.get(i);
+						flag = (forEachEntry != null);
 						if (flag)
 						{
 							stringBuffer.append(new StringBuilder().append(((DataSourceException.ForEachInfo)this.forEachTags.get(i)).getTag().safeToText()).append(";").toString());
@@ -280,22 +278,22 @@ namespace net.obteren.env
 		/// </summary>
 		public virtual bool isSelectType()
 		{
-			int num = this.subType;
+			int type = this.subType;
 			bool result;
 			
-			if (num != 1)
+			if (type != 1)
 			{
-				if (num != 2)
+				if (type != 2)
 				{
-					if (num != 6)
+					if (type != 6)
 					{
-						if (num != 8)
+						if (type != 8)
 						{
-							if (num != 9)
+							if (type != 9)
 							{
-								if (num != 10)
+								if (type != 10)
 								{
-									if (num != 27)
+									if (type != 27)
 									{
 										result = false;
 									}

@@ -70,8 +70,8 @@ namespace net.obteren.datasource.xml
 					// exactly step slots of the nodes array.
 					setCount(getCount() + 1);
 					setIndex(getIndex() + getStep());
-					int num = 0;
-					while ((num < getStep()))
+					int slot = 0;
+					while ((slot < getStep()))
 					{
 						// A row is taken from the full result iterator on every pass, even when
 						// the nodes iterator is exhausted, so both iterators move in step.
@@ -80,13 +80,13 @@ namespace net.obteren.datasource.xml
 						// partial group has trailing nulls.
 						if ((!getItNodes().hasNext() || dataSourceResultRow == null))
 						{
-							getNodes()[num] = null;
+							getNodes()[slot] = null;
 						}
 						else
 						{
-							getNodes()[num] = this_1.this_0.makeDataSourceNode(dataSourceResultRow);
+							getNodes()[slot] = this_1.this_0.makeDataSourceNode(dataSourceResultRow);
 						}
-						num++;
+						slot++;
 					}
 					// Slot 0 is returned as the current node, and the other slots remain readable
 					// through getNodes().
@@ -271,8 +271,8 @@ namespace net.obteren.datasource.xml
 			// replaced.
 			if (query.Contains(slashedPlaceholder))
 			{
-				int num = query.IndexOf(slashedPlaceholder, StringComparison.Ordinal);
-				query = new StringBuilder().append(query.Substring(0, num)).append(query.Substring(num + 1)).toString();
+				int slashIndex = query.IndexOf(slashedPlaceholder, StringComparison.Ordinal);
+				query = new StringBuilder().append(query.Substring(0, slashIndex)).append(query.Substring(slashIndex + 1)).toString();
 			}
 			string placeholder = new StringBuilder().append("$[").append(dataSetName).append("]").toString();
 			return query.Replace(placeholder, dataSetQuery);
@@ -446,20 +446,17 @@ namespace net.obteren.datasource.xml
 		})]
 		protected internal virtual void ctor(java.io.InputStream xmlData, java.io.InputStream schemaFile, bool preserveWhiteSpace)
 		{
-			// The flag is copied to an int and tested as nonzero or zero throughout the method.
-			// Nonzero means whitespace is kept.
-			int preserveWhiteSpace2 = preserveWhiteSpace ? 1 : 0;
 			if (log.isDebugEnabled())
 			{
-				log.debug(new StringBuilder().append("SaxonDataSource(InputStream xmlData, ").append(schemaFile != null ? "schemaFile" : " null").append(", ").append(preserveWhiteSpace2 != 0).append(")").toString());
+				log.debug(new StringBuilder().append("SaxonDataSource(InputStream xmlData, ").append(schemaFile != null ? "schemaFile" : " null").append(", ").append(preserveWhiteSpace).append(")").toString());
 			}
 			// This must run before declareNameSpaces, which reads defaultPrefix.
 			ctorSettings();
-			int num = (schemaFile != null) ? 1 : 0;
+			bool hasSchema = schemaFile != null;
 			rootNode = makeDataSourceNode(null);
 			EnterpriseConfiguration enterpriseConfiguration = createEnterpriseConfiguration();
 			// The schema is added to the configuration before the Processor is built from it.
-			if (num != 0)
+			if (hasSchema)
 			{
 				StreamSource streamSource = new StreamSource(schemaFile);
 				enterpriseConfiguration.addSchemaSource(streamSource);
@@ -468,14 +465,14 @@ namespace net.obteren.datasource.xml
 			DocumentBuilder documentBuilder = processor.newDocumentBuilder();
 			// When whitespace is not preserved, all whitespace-only text nodes are stripped, which
 			// changes node positions seen by XPath.
-			if (preserveWhiteSpace2 == 0)
+			if (!preserveWhiteSpace)
 			{
 				documentBuilder.setWhitespaceStrippingPolicy(WhitespaceStrippingPolicy.ALL);
 			}
 			XMLReader xMLReader = XmlUtils.createXMLReader();
 			InputSource input = new InputSource(xmlData);
 			SAXSource sAXSource = new SAXSource(xMLReader, input);
-			if (num != 0)
+			if (hasSchema)
 			{
 				SchemaValidatorImpl schemaValidator = new SchemaValidatorImpl(processor);
 				documentBuilder.setSchemaValidator(schemaValidator);
@@ -485,7 +482,7 @@ namespace net.obteren.datasource.xml
 			// Undeclared variables are allowed so that queries can reference variables bound
 			// later, such as merged dataset queries.
 			xPathCompiler.setAllowUndeclaredVariables(true);
-			if (num != 0)
+			if (hasSchema)
 			{
 				xPathCompiler.setSchemaAware(true);
 			}
@@ -494,11 +491,11 @@ namespace net.obteren.datasource.xml
 			xPath = xPathCompiler;
 			// The backwards-compatible compiler is created only without a schema. In that case
 			// xPathBackwardsCompatible stays null and is not passed to the query helper.
-			if (num == 0)
+			if (!hasSchema)
 			{
-				XPathCompiler xPathCompiler2 = processor.newXPathCompiler();
-				xPathCompiler2.setAllowUndeclaredVariables(true);
-				xPathCompiler2.setBackwardsCompatible(true);
+				XPathCompiler compatibleCompiler = processor.newXPathCompiler();
+				compatibleCompiler.setAllowUndeclaredVariables(true);
+				compatibleCompiler.setBackwardsCompatible(true);
 				java.util.Iterator iterator = prefixToUriMap.entrySet().iterator();
 				while (iterator.hasNext())
 				{
@@ -507,10 +504,10 @@ namespace net.obteren.datasource.xml
 					// empty-prefix binding made in declareNameSpaces is left out here.
 					if (entry.getValue() != null && ((string)entry.getValue()).Length > 0)
 					{
-						xPathCompiler2.declareNamespace((string)entry.getKey(), (string)entry.getValue());
+						compatibleCompiler.declareNamespace((string)entry.getKey(), (string)entry.getValue());
 					}
 				}
-				xPathBackwardsCompatible = xPathCompiler2;
+				xPathBackwardsCompatible = compatibleCompiler;
 			}
 			// makeQueryHelper is virtual, so subclasses can supply their own helper built from the
 			// same root node and compiler.
@@ -801,10 +798,10 @@ namespace net.obteren.datasource.xml
 					java.io.ByteArrayOutputStream byteArrayOutputStream = new java.io.ByteArrayOutputStream();
 					org.apache.commons.io.IOUtils.copy(response.getStream(), byteArrayOutputStream);
 					response.close();
-					BaseAccessProvider accessProvider2 = AccessProviderFactory.getAccessProvider(schemaConnectionString);
-					BaseAccessProvider.Response response2 = accessProvider2.readImport(schemaConnectionString, null);
-					ctor(new java.io.ByteArrayInputStream(byteArrayOutputStream.toByteArray()), response2.getStream(), preserveWhiteSpace);
-					response2.close();
+					BaseAccessProvider schemaProvider = AccessProviderFactory.getAccessProvider(schemaConnectionString);
+					BaseAccessProvider.Response schemaResponse = schemaProvider.readImport(schemaConnectionString, null);
+					ctor(new java.io.ByteArrayInputStream(byteArrayOutputStream.toByteArray()), schemaResponse.getStream(), preserveWhiteSpace);
+					schemaResponse.close();
 				}
 			}
 			catch (System.Exception e) { java.lang.Exception ex = ikvm.runtime.Util.mapException(e) as java.lang.Exception;
