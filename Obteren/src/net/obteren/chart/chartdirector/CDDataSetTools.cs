@@ -259,10 +259,10 @@ namespace net.obteren.chart.chartdirector{
 				// The replacement values all reuse the colour of the first old point, so per-point
 				// colours are lost. An empty old array throws here.
 				java.lang.Integer color = valArr[0].color;
-				CDDataSetTools.ValWithColor[] valArr2 = new CDDataSetTools.ValWithColor[darr.Length];
+				CDDataSetTools.ValWithColor[] newVals = new CDDataSetTools.ValWithColor[darr.Length];
 				for (int k = 0; k < darr.Length; k++)
 				{
-					valArr2[k] = new CDDataSetTools.ValWithColor(java.lang.Double.valueOf(darr[k]), color);
+					newVals[k] = new CDDataSetTools.ValWithColor(java.lang.Double.valueOf(darr[k]), color);
 					// The no-value marker is kept out of the running min and max. Both must
 					// already be non-null, or unboxing fails.
 					if (darr[k] != 1.7e+308)
@@ -271,7 +271,7 @@ namespace net.obteren.chart.chartdirector{
 						minVal = java.lang.Double.valueOf(System.Math.Min(darr[k], minVal.doubleValue()));
 					}
 				}
-				seriesYVals.set(i, valArr2);
+				seriesYVals.set(i, newVals);
 			}
 			virtual public double getMaxVal()
 			{
@@ -1135,8 +1135,8 @@ namespace net.obteren.chart.chartdirector{
 				while (iter.hasNext())
 				{
 					System.Object element = iter.next();
-					double element2 = ((java.lang.Double) element).doubleValue();
-					if (element2 != 0)
+					double number = ((java.lang.Double) element).doubleValue();
+					if (number != 0)
 					{
 						return false;
 					}
@@ -1383,8 +1383,7 @@ namespace net.obteren.chart.chartdirector{
 					System.String msg = "Category cannot be null.";
 					throw new java.lang.RuntimeException(msg);
 				}
-				System.String msg2 = "Invalid category data type: " + ikvm.extensions.ExtensionMethods.getClass(ca) + ".";
-				throw new java.lang.RuntimeException(msg2);
+				throw new java.lang.RuntimeException("Invalid category data type: " + ikvm.extensions.ExtensionMethods.getClass(ca) + ".");
 			}
 			bool java.util.Comparator.equals(object obj)
 			{

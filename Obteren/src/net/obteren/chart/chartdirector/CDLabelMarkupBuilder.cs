@@ -53,9 +53,9 @@ namespace net.obteren.chart.chartdirector
 			{
 				java.lang.StringBuffer stringBuffer = new java.lang.StringBuffer();
 				stringBuffer.append("<*");
-				// Set to 1 until the first attribute is written, so commas go only between
+				// True until the first attribute is written, so commas go only between
 				// attributes.
-				int num = 1;
+				bool isFirst = true;
 				java.util.Iterator iterator = attributes.entrySet().iterator();
 				while (true)
 				{
@@ -70,13 +70,13 @@ namespace net.obteren.chart.chartdirector
 								continue;
 							}
 						}
-						if (num == 0)
+						if (!isFirst)
 						{
 							stringBuffer.append(",");
 						}
 						stringBuffer.append((string)entry.getKey()).append("=");
 						stringBuffer.append((string)entry.getValue());
-						num = 0;
+						isFirst = false;
 						continue;
 					}
 					break;
@@ -107,8 +107,8 @@ namespace net.obteren.chart.chartdirector
 				stringBuffer.append("<*block,angle=");
 				// Rotation is set once on the outer block and applies to every paragraph inside
 				// it.
-				int num = CDUtils.openXmlToCdAngle(rtb.getBodyProperties().getRotation(), isPlotAreaElement);
-				stringBuffer.append(java.lang.String.valueOf(num));
+				int angle = CDUtils.openXmlToCdAngle(rtb.getBodyProperties().getRotation(), isPlotAreaElement);
+				stringBuffer.append(java.lang.String.valueOf(angle));
 				stringBuffer.append("*>");
 				java.util.Iterator iterator = rtb.getParagraphs().iterator();
 				while (iterator.hasNext())
@@ -131,12 +131,12 @@ namespace net.obteren.chart.chartdirector
 					// block, which can override them.
 					java.lang.StringBuffer value = processRunProperties(textRunProperties, (double)def, str);
 					stringBuffer.append(value);
-					java.util.Iterator iterator2 = richParagraph.getRuns().iterator();
-					while (iterator2.hasNext())
+					java.util.Iterator runIterator = richParagraph.getRuns().iterator();
+					while (runIterator.hasNext())
 					{
-						RichTextBody.RichRun richRun = (RichTextBody.RichRun)iterator2.next();
-						java.lang.StringBuffer value2 = processTextRun(richRun, str);
-						stringBuffer.append(value2);
+						RichTextBody.RichRun richRun = (RichTextBody.RichRun)runIterator.next();
+						java.lang.StringBuffer runMarkup = processTextRun(richRun, str);
+						stringBuffer.append(runMarkup);
 					}
 					// Closes the paragraph block. The final close after the loop ends the outer
 					// angle block.
@@ -184,16 +184,16 @@ namespace net.obteren.chart.chartdirector
 			}
 			// An explicit run size takes precedence over the default. A result of 0 writes no size
 			// attribute, so the enclosing block's size applies.
-			double num = def;
+			double fontSize = def;
 			if (trp.getFontSize() != null)
 			{
-				num = (double)trp.getFontSizePts();
+				fontSize = (double)trp.getFontSizePts();
 			}
-			if (num != 0)
+			if (fontSize != 0)
 			{
 				// The size is scaled by the DPI factor. For example, an 11 pt default with a
 				// factor of 2 gives size=22.0.
-				cdmlBlock.addAttribute("size", java.lang.String.valueOf(num * dpiScaleFactor));
+				cdmlBlock.addAttribute("size", java.lang.String.valueOf(fontSize * dpiScaleFactor));
 			}
 			if (trp.getFill() != null)
 			{
