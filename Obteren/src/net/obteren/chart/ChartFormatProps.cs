@@ -184,7 +184,7 @@ namespace net.obteren.chart
 				// The key parameter is reused here for each segment's key; the attribute name it
 				// carried has already been read.
 				key = tok.Substring(0, (i) - (0)).Trim().ToLower();
-				System.String value_Renamed = tok.Substring(i + 1).Trim();
+				System.String value = tok.Substring(i + 1).Trim();
 				
 				// The bold/italic checks match the raw segment exactly, so "bold: on" or "Bold:on"
 				// is not recognised, and its key "bold" matches no later branch, so it is ignored.
@@ -214,60 +214,60 @@ namespace net.obteren.chart
                 {
                     // Values are matched case-sensitively; any other value leaves the alignment
                     // unchanged.
-                    if (value_Renamed.Equals("left"))
+                    if (value.Equals("left"))
                         fileProps.align = ChartFormatProps.ALIGN_LEFT;
-                    else if (value_Renamed.Equals("center"))
+                    else if (value.Equals("center"))
                         fileProps.align = ChartFormatProps.ALIGN_CENTER;
-                    else if (value_Renamed.Equals("right"))
+                    else if (value.Equals("right"))
                         fileProps.align = ChartFormatProps.ALIGN_RIGHT;
                 }
 				else if (key.Equals("font"))
 				{
-					newFont = value_Renamed;
+					newFont = value;
 					changeStyle = 1;
 				}
 				else if (key.Equals("font-size"))
 				{
 					// A value that is not a float throws NumberFormatException out of the whole
 					// call; a size of zero or below counts as unset further on.
-					newSize = java.lang.Float.parseFloat(value_Renamed);
+					newSize = java.lang.Float.parseFloat(value);
 					changeStyle = 1;
 				}
 				else if (key.Equals("font-color"))
 				{
 					// Color.decode takes forms such as "#ff0040"; a value it cannot decode throws
 					// NumberFormatException.
-					fileProps.fontColor = Color.decode(value_Renamed);
+					fileProps.fontColor = Color.decode(value);
 				}
 				else if (key.Equals("number-format"))
 				{
 					// Later segments override earlier ones, so with two number-format entries the
 					// last valid one wins.
-					if (value_Renamed.Equals("currency"))
+					if (value.Equals("currency"))
 						fileProps.numFormat = ChartFormatProps.NUM_FORMAT_CURRENCY;
-					else if (value_Renamed.Equals("integer"))
+					else if (value.Equals("integer"))
 						fileProps.numFormat = ChartFormatProps.NUM_FORMAT_INTEGER;
-					else if (value_Renamed.Equals("number"))
+					else if (value.Equals("number"))
 						fileProps.numFormat = ChartFormatProps.NUM_FORMAT_NUMBER;
-					else if (value_Renamed.Equals("percentage"))
+					else if (value.Equals("percentage"))
 						fileProps.numFormat = ChartFormatProps.NUM_FORMAT_PERCENTAGE;
-					else if (value_Renamed.Equals("date-short"))
+					else if (value.Equals("date-short"))
 						fileProps.numFormat = ChartFormatProps.NUM_FORMAT_DATE_SHORT;
-					else if (value_Renamed.Equals("date-medium"))
+					else if (value.Equals("date-medium"))
 						fileProps.numFormat = ChartFormatProps.NUM_FORMAT_DATE_MEDIUM;
-					else if (value_Renamed.Equals("date-long"))
+					else if (value.Equals("date-long"))
 						fileProps.numFormat = ChartFormatProps.NUM_FORMAT_DATE_LONG;
-					else if (value_Renamed.Equals("time-short"))
+					else if (value.Equals("time-short"))
 						fileProps.numFormat = ChartFormatProps.NUM_FORMAT_TIME_SHORT;
-					else if (value_Renamed.Equals("time-medium"))
+					else if (value.Equals("time-medium"))
 						fileProps.numFormat = ChartFormatProps.NUM_FORMAT_TIME_MEDIUM;
-					else if (value_Renamed.Equals("time-long"))
+					else if (value.Equals("time-long"))
 						fileProps.numFormat = ChartFormatProps.NUM_FORMAT_TIME_LONG;
-					else if (value_Renamed.Equals("datetime-short"))
+					else if (value.Equals("datetime-short"))
 						fileProps.numFormat = ChartFormatProps.NUM_FORMAT_DATETIME_SHORT;
-					else if (value_Renamed.Equals("datetime-medium"))
+					else if (value.Equals("datetime-medium"))
 						fileProps.numFormat = ChartFormatProps.NUM_FORMAT_DATETIME_MEDIUM;
-					else if (value_Renamed.Equals("datetime-long"))
+					else if (value.Equals("datetime-long"))
 						fileProps.numFormat = ChartFormatProps.NUM_FORMAT_DATETIME_LONG;
 					else
 						net.obteren.env.TRAP.trap();
@@ -277,15 +277,15 @@ namespace net.obteren.chart
 				{
 					// An unknown value leaves any earlier gradient in place after the trap call
 					// returns.
-					if (value_Renamed.Equals("solid"))
+					if (value.Equals("solid"))
                         fileProps.graphGradient = ChartFormatProps.GRADIENT_SOLID;
-					else if (value_Renamed.Equals("horizontal"))
+					else if (value.Equals("horizontal"))
                         fileProps.graphGradient = ChartFormatProps.GRADIENT_HORIZONTAL;
-					else if (value_Renamed.Equals("vertical"))
+					else if (value.Equals("vertical"))
                         fileProps.graphGradient = ChartFormatProps.GRADIENT_VERTICAL;
-					else if (value_Renamed.Equals("centered-horizontal"))
+					else if (value.Equals("centered-horizontal"))
                         fileProps.graphGradient = ChartFormatProps.GRADIENT_CENTERED_HORIZONTAL;
-					else if (value_Renamed.Equals("centered-vertical"))
+					else if (value.Equals("centered-vertical"))
                         fileProps.graphGradient = ChartFormatProps.GRADIENT_CENTERED_VERTICAL;
 					else
 						net.obteren.env.TRAP.trap();
@@ -293,37 +293,37 @@ namespace net.obteren.chart
 				}
 				else if (key.Equals("graph-color-start"))
 				{
-					fileProps.graphColorStart = Color.decode(value_Renamed);
+					fileProps.graphColorStart = Color.decode(value);
 				}
 				else if (key.Equals("graph-color-end"))
 				{
-					fileProps.graphColorEnd = Color.decode(value_Renamed);
+					fileProps.graphColorEnd = Color.decode(value);
 				}
 				else if (key.Equals("line-width"))
 				{
 					// Int32.Parse throws FormatException on a value such as "2px"; the same holds
 					// for the bar settings below.
-					fileProps.lineWidth = System.Int32.Parse(value_Renamed);
+					fileProps.lineWidth = System.Int32.Parse(value);
 				}
 				else if (key.Equals("line-color"))
 				{
-					fileProps.lineColor = Color.decode(value_Renamed);
+					fileProps.lineColor = Color.decode(value);
 				}
 				else if (key.Equals("bar-width"))
 				{
-					fileProps.barWidth = System.Int32.Parse(value_Renamed);
+					fileProps.barWidth = System.Int32.Parse(value);
 				}
 				else if (key.Equals("bar-spacing"))
 				{
-					fileProps.barSpacing = System.Int32.Parse(value_Renamed);
+					fileProps.barSpacing = System.Int32.Parse(value);
 				}
 				else if (key.Equals("series-overlap"))
 				{
-					fileProps.seriesOverlap = System.Int32.Parse(value_Renamed);
+					fileProps.seriesOverlap = System.Int32.Parse(value);
 				}
 				else if (key.Equals("gap-width"))
 				{
-					fileProps.gapWidth = System.Int32.Parse(value_Renamed);
+					fileProps.gapWidth = System.Int32.Parse(value);
 				}
 			}
 

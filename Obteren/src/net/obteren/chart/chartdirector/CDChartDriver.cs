@@ -95,12 +95,12 @@ namespace net.obteren.chart.chartdirector
 		[IKVM.Attributes.LineNumberTable(new byte[] {98, 103, 98, 112, 98, 104, 135, 107, 130, 105, 120, 105, 120, 98, 169})]
 		internal static string resolveFontForText(java.util.Locale loc, string declared, string mixedContent, net.obteren.xmlreport.TextFormatter fmt)
 		{
-			string default_Renamed = CDUtils.getDefaultFontName(loc);
+			string defaultFont = CDUtils.getDefaultFontName(loc);
 			string primary = declared;
 			if (primary == null || java.lang.String.instancehelper_isEmpty(java.lang.String.instancehelper_trim(primary)))
-				primary = default_Renamed;
+				primary = defaultFont;
 			if (!isFontAvailable(primary))
-				primary = chooseAvailableFallback(default_Renamed);
+				primary = chooseAvailableFallback(defaultFont);
 			if (mixedContent == null || java.lang.String.instancehelper_isEmpty(mixedContent))
 				return primary;
 			string refined = fmt.getFontWithGlyphs(primary, mixedContent);
@@ -108,10 +108,10 @@ namespace net.obteren.chart.chartdirector
 			// knows but the system lacks never reaches the chart.
 			if (refined == null || java.lang.String.instancehelper_isEmpty(java.lang.String.instancehelper_trim(refined)) || !isFontAvailable(refined))
 			{
-				string fromDefault = fmt.getFontWithGlyphs(default_Renamed, mixedContent);
+				string fromDefault = fmt.getFontWithGlyphs(defaultFont, mixedContent);
 				if (fromDefault != null && !java.lang.String.instancehelper_isEmpty(java.lang.String.instancehelper_trim(fromDefault)) && isFontAvailable(fromDefault))
 					return fromDefault;
-				return chooseAvailableFallback(default_Renamed);
+				return chooseAvailableFallback(defaultFont);
 			}
 			return refined;
 		}
@@ -239,10 +239,10 @@ namespace net.obteren.chart.chartdirector
 					graphData = new java.lang.StringBuilder().append(graphData).append(s.getTitle()).toString();
 				}
 			}
-			string default_Renamed = CDUtils.getDefaultFontName(baseDriver.getLocale());
+			string defaultFont = CDUtils.getDefaultFontName(baseDriver.getLocale());
 			// Unlike resolveFontForText, this result is neither checked as installed nor
 			// blank-checked.
-			string fn = formatter.getFontWithGlyphs(default_Renamed, graphData);
+			string fn = formatter.getFontWithGlyphs(defaultFont, graphData);
 			return fn;
 		}
 

@@ -300,18 +300,18 @@ namespace net.obteren.datasource.json
 					{
 						return null;
 					}
-					object object_Renamed = array.get(0);
-					if (object_Renamed is java.lang.Number)
+					object firstItem = array.get(0);
+					if (firstItem is java.lang.Number)
 					{
 						return numberArrayToByteArray(array);
 					}
-					else if (object_Renamed is net.minidev.json.JSONArray)
+					else if (firstItem is net.minidev.json.JSONArray)
 					{
-						return numberArrayToByteArray((net.minidev.json.JSONArray)object_Renamed);
+						return numberArrayToByteArray((net.minidev.json.JSONArray)firstItem);
 					}
-					else if (object_Renamed is string)
+					else if (firstItem is string)
 					{
-						return new java.io.ByteArrayInputStream(org.apache.commons.codec.binary.Base64.decodeBase64(((string)object_Renamed).getBytes("UTF-8")));
+						return new java.io.ByteArrayInputStream(org.apache.commons.codec.binary.Base64.decodeBase64(((string)firstItem).getBytes("UTF-8")));
 					}
 				}
 				else
