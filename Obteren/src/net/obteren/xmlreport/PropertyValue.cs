@@ -85,7 +85,7 @@ namespace net.obteren.xmlreport
 			117
 		})]
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public PropertyValue(string value) : this(value, false, null, -2147483648, 2147483647)
+		public PropertyValue(string value) : this(value, false, null, int.MinValue, int.MaxValue)
 		{
 		}
 
@@ -133,7 +133,7 @@ namespace net.obteren.xmlreport
 		/// A value from a list; with allowedAreFlags the value is a ';' separated set of entries of
 		/// the list (a bit mask for getApiInt).
 		/// </summary>
-		public PropertyValue(string value, bool allowedAreFlags, string[] allowedValues) : this(value, allowedAreFlags, allowedValues, -2147483648, 2147483647)
+		public PropertyValue(string value, bool allowedAreFlags, string[] allowedValues) : this(value, allowedAreFlags, allowedValues, int.MinValue, int.MaxValue)
 		{
 		}
 
@@ -143,7 +143,7 @@ namespace net.obteren.xmlreport
 			117
 		})]
 		[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public PropertyValue(string value, string[] allowedValues) : this(value, false, allowedValues, -2147483648, 2147483647)
+		public PropertyValue(string value, string[] allowedValues) : this(value, false, allowedValues, int.MinValue, int.MaxValue)
 		{
 		}
 
@@ -259,16 +259,16 @@ namespace net.obteren.xmlreport
 					while (stringTokenizer.hasMoreTokens())
 					{
 						string text = stringTokenizer.nextToken();
-						bool flag = false;
+						bool found = false;
 						for (int j = 0; j < this.allowedValues.Length; j++)
 						{
 							if (global::java.lang.String.instancehelper_equals(this.allowedValues[j], text))
 							{
-								flag = true;
+								found = true;
 								break;
 							}
 						}
-						if (!flag)
+						if (!found)
 						{
 							return false;
 						}
@@ -278,10 +278,10 @@ namespace net.obteren.xmlreport
 			// Any min or max other than the int extremes turns on the range check, which parses
 			// the value as a plain decimal; a "0x" value, or an empty one, throws
 			// NumberFormatException here instead of returning false.
-			if (this.min != -2147483648 || this.max != 2147483647)
+			if (this.min != int.MinValue || this.max != int.MaxValue)
 			{
-				int num = global::java.lang.Integer.valueOf(value).intValue();
-				return this.min <= num && num <= this.max;
+				int number = global::java.lang.Integer.valueOf(value).intValue();
+				return this.min <= number && number <= this.max;
 			}
 			return true;
 		}

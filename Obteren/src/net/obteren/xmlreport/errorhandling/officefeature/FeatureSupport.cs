@@ -161,7 +161,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 											// Integer.MAX_VALUE is the default value; the first
 											// match for an attribute is always stored, so a chain
 											// with no parents can still win here.
-											int existingPriority = ((Integer)((Map)attrToBestPriority).getOrDefault(key, Integer.valueOf(2147483647))).intValue();
+											int existingPriority = ((Integer)((Map)attrToBestPriority).getOrDefault(key, Integer.valueOf(int.MaxValue))).intValue();
 											// The strict less-than keeps the earliest registered
 											// chain when priorities tie.
 											if (!((Map)attrToBestPriority).containsKey(key) || matchPriority < existingPriority)
@@ -229,7 +229,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 			List chains = (List)this.parentContextChains.get(nodeKey);
 			if (chains != null)
 			{
-				int bestPriority = 2147483647;
+				int bestPriority = int.MaxValue;
 				foreach (FeatureSupport.ParentContextChain chain in chains)
 				{
 					if (chain.attributeName == null)
@@ -312,7 +312,7 @@ namespace net.obteren.xmlreport.errorhandling.officefeature
 		{
 			if (chainParents.isEmpty())
 			{
-				return 2147483647;
+				return int.MaxValue;
 			}
 			if (actualParents.isEmpty())
 			{
