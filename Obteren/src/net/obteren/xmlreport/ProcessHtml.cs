@@ -185,8 +185,7 @@ namespace net.obteren.xmlreport {
         [Obsolete]
         public virtual bool isHeaders()
         {
-            bool flag = headers;
-            return flag;
+            return headers;
         }
 
         [Obsolete]
@@ -197,8 +196,7 @@ namespace net.obteren.xmlreport {
 
         public override bool isPageBasedReport()
         {
-            bool flag = isSplitPages();
-            return flag;
+            return isSplitPages();
         }
 
         public override int getReportType()
@@ -234,8 +232,7 @@ namespace net.obteren.xmlreport {
         {
             int result;
             net.obteren.xmlreport.ReportProperties reportProperties = getProperties();
-            bool flag = reportProperties.getBoolean("html.set-xhtml");
-            if (flag)
+            if (reportProperties.getBoolean("html.set-xhtml"))
             {
                 result = 6;
             }
@@ -252,8 +249,7 @@ namespace net.obteren.xmlreport {
         {
             int spec = getSpec();
             // Always false, because getSpec only ever returns 2 or 6.
-            bool flag = spec == 3 || spec == 4 || spec == 5;
-            return flag;
+            return spec == 3 || spec == 4 || spec == 5;
         }
 
         /// <summary>
@@ -299,30 +295,26 @@ namespace net.obteren.xmlreport {
         [Obsolete]
         public virtual void setHeadersFooters(bool headerOn)
         {
-            int num = headerOn ? 1 : 0;
-            headers = (num != 0);
+            headers = headerOn;
         }
 
         [Obsolete]
         public virtual void setUseTemplatePageWidth(bool setUsePageWidth)
         {
-            int num = setUsePageWidth ? 1 : 0;
-            this.setUsePageWidth = (num != 0);
+            this.setUsePageWidth = setUsePageWidth;
         }
 
         [Obsolete]
         public virtual bool getUseTemplatePageWidth()
         {
-            int flag = setUsePageWidth ? 1 : 0;
-            return flag != 0;
+            return setUsePageWidth;
         }
 
         public virtual bool isEmbedImages()
         {
             bool result;
             net.obteren.xmlreport.ReportProperties reportProperties = getProperties();
-            bool flag = reportProperties.getBoolean("html.embed_images");
-            if (flag)
+            if (reportProperties.getBoolean("html.embed_images"))
             {
                 result = true;
             }
@@ -336,9 +328,8 @@ namespace net.obteren.xmlreport {
 
         public virtual void setEmbedImages(bool setEmbedImages)
         {
-            int num = setEmbedImages ? 1 : 0;
             net.obteren.xmlreport.ReportProperties reportProperties = getProperties();
-            reportProperties.set("html.embed_images", num != 0);
+            reportProperties.set("html.embed_images", setEmbedImages);
         }
 
         public virtual bool isSplitPages()
@@ -348,8 +339,7 @@ namespace net.obteren.xmlreport {
 
         public virtual void setSplitPages(bool setSplitPages)
         {
-            int num = setSplitPages ? 1 : 0;
-            getProperties().set("html.split_pages", num != 0);
+            getProperties().set("html.split_pages", setSplitPages);
         }
 
         /// <summary>
@@ -477,17 +467,15 @@ namespace net.obteren.xmlreport {
 
         public virtual void setFullFile(bool fullDoc)
         {
-            int num = fullDoc ? 1 : 0;
             net.obteren.xmlreport.ReportProperties reportProperties = getProperties();
-            reportProperties.set("html.full_file", num != 0);
+            reportProperties.set("html.full_file", fullDoc);
         }
 
         public virtual bool isFullFile()
         {
             bool result;
             net.obteren.xmlreport.ReportProperties reportProperties = getProperties();
-            bool flag = reportProperties.getBoolean("html.full_file");
-            if (flag)
+            if (reportProperties.getBoolean("html.full_file"))
             {
                 result = true;
             }

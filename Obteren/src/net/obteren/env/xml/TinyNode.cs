@@ -31,8 +31,7 @@ namespace net.obteren.env.xml
                 java.util.Iterator iterator = nsMap.keySet().iterator();
                 for (;;)
                 {
-                    bool flag = iterator.hasNext();
-                    if (!flag)
+                    if (!iterator.hasNext())
                     {
                         break;
                     }
@@ -141,8 +140,7 @@ namespace net.obteren.env.xml
                 java.util.Iterator iterator = nsMap.entrySet().iterator();
                 for (;;)
                 {
-                    bool flag = iterator.hasNext();
-                    if (!flag)
+                    if (!iterator.hasNext())
                     {
                         break;
                     }
@@ -160,18 +158,17 @@ namespace net.obteren.env.xml
 
         public virtual int removeChildren(java.util.Map nsMap, string xpath)
         {
-            int num = 0;
+            int removedCount = 0;
             // selectNodes never returns null, so the null check only guards; the count is taken
             // before removal and equals the number of elements removed.
             TinyList tinyList = this.selectNodes(nsMap, xpath);
             if (tinyList != null)
             {
-                num = tinyList.size();
+                removedCount = tinyList.size();
                 java.util.Iterator iterator = tinyList.iterator();
                 for (;;)
                 {
-                    bool flag = iterator.hasNext();
-                    if (!flag)
+                    if (!iterator.hasNext())
                     {
                         break;
                     }
@@ -181,7 +178,7 @@ namespace net.obteren.env.xml
                     tinyNode.remove();
                 }
             }
-            return num;
+            return removedCount;
         }
 
         public virtual TinyList children()
@@ -244,20 +241,19 @@ namespace net.obteren.env.xml
         {
             TinyList tinyList = this.children();
             java.util.Iterator iterator = tinyList.iterator();
-            int num = 0;
+            int index = 0;
             for (;;)
             {
-                bool flag = iterator.hasNext();
-                if (!flag)
+                if (!iterator.hasNext())
                 {
                     break;
                 }
-                var tinyNode2 = (TinyNode) iterator.next();
-                if (tinyNode.xmlNode == tinyNode2.xmlNode)
+                var child = (TinyNode) iterator.next();
+                if (tinyNode.xmlNode == child.xmlNode)
                 {
-                    return num;
+                    return index;
                 }
-                num++;
+                index++;
             }
             return -1;
         }
@@ -290,15 +286,15 @@ namespace net.obteren.env.xml
 
         protected internal virtual string stripPrefix(string qname)
         {
-            int num = qname.IndexOf(':');
+            int colonIndex = qname.IndexOf(':');
             string result;
-            if (num == -1)
+            if (colonIndex == -1)
             {
                 result = qname;
             }
             else
             {
-                result = qname.Substring(num + 1);
+                result = qname.Substring(colonIndex + 1);
             }
             return result;
         }
