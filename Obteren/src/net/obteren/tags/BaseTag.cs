@@ -1650,13 +1650,13 @@ namespace net.obteren.tags
 		// included.
 		public override int hashCode()
 		{
-			int num = base.hashCode() ^ getXmlType();
+			int hash = base.hashCode() ^ getXmlType();
 			for (java.util.Iterator iterator = attributes.entrySet().iterator(); iterator.hasNext(); )
 			{
 				java.util.Map.Entry entry = (java.util.Map.Entry)iterator.next();
-				num ^= java.lang.Object.instancehelper_hashCode(entry.getValue());
+				hash ^= java.lang.Object.instancehelper_hashCode(entry.getValue());
 			}
-			return num;
+			return hash;
 		}
 
 		// Copy constructor chosen by type code. The cast throws when src is not the class that
@@ -1742,17 +1742,17 @@ namespace net.obteren.tags
 		// missing key gives an empty string.
 		protected internal static string getAttribute(java.util.Map map, string key)
 		{
-			object obj = map.get(key);
-			if (obj != null)
+			object value = map.get(key);
+			if (value != null)
 			{
 				try
 				{
-					return net.obteren.util.XmlParser.decode((string)obj);
+					return net.obteren.util.XmlParser.decode((string)value);
 				}
 				catch (java.io.UnsupportedEncodingException)
 				{
 				}
-				return (string)obj;
+				return (string)value;
 			}
 			return "";
 		}

@@ -69,9 +69,9 @@ namespace net.obteren.tags
 			}
 			// 58 is the character ':'. Only the first colon splits the spec, so any later colons
 			// stay in the subtype.
-			int num = global::java.lang.String.instancehelper_indexOf(typeSpec, 58);
-			string text = ((num != -1) ? global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(typeSpec, 0, num)) : global::java.lang.String.instancehelper_trim(typeSpec));
-			string givenSubtype = ((num != -1) ? global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(typeSpec, num + 1)) : null);
+			int colonIndex = global::java.lang.String.instancehelper_indexOf(typeSpec, 58);
+			string text = ((colonIndex != -1) ? global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(typeSpec, 0, colonIndex)) : global::java.lang.String.instancehelper_trim(typeSpec));
+			string givenSubtype = ((colonIndex != -1) ? global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(typeSpec, colonIndex + 1)) : null);
 			string baseType = text;
 			if (global::java.lang.String.instancehelper_equals(global::net.obteren.tags.ChartTag.TYPE_CHART_SCATTER, text))
 			{
@@ -624,8 +624,7 @@ namespace net.obteren.tags
 		[LineNumberTable(912)]
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			int num = (obfuscatePasswords ? 1 : 0);
-			return this.toTagText("<wr:chart", 15, true, num != 0);
+			return this.toTagText("<wr:chart", 15, true, obfuscatePasswords);
 		}
 		
 		public override string tagNodeName()
@@ -690,7 +689,7 @@ namespace net.obteren.tags
 			// The axis index is 0 for bottom, 1 for left and 2 for right; any other value throws.
 			// The bottom axis reads data column 0, and the y-axes read data column 1.
 			string axisSide = (new string[] { "bottom", "left", "right" })[axis];
-			int num = (new int[] { 0, 1, 1 })[axis];
+			int dataColumn = (new int[] { 0, 1, 1 })[axis];
 			int i;
 			// The first graph that uses this side on either axis is chosen. If no graph matches, i
 			// equals the graph count, and the data type of that nonexistent graph falls back to
@@ -706,7 +705,7 @@ namespace net.obteren.tags
 					break;
 				}
 			}
-			return this.getDataType(i, num);
+			return this.getDataType(i, dataColumn);
 		}
 		
 		[LineNumberTable(new byte[]
@@ -722,11 +721,11 @@ namespace net.obteren.tags
 			while (stringTokenizer.hasMoreElements())
 			{
 				string @string = stringTokenizer.nextToken();
-				int num = global::java.lang.String.instancehelper_indexOf(@string, 58);
+				int colonIndex = global::java.lang.String.instancehelper_indexOf(@string, 58);
 				arrayList.add(new string[]
 				{
-					global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(@string, 0, num)),
-					global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(@string, num + 1))
+					global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(@string, 0, colonIndex)),
+					global::java.lang.String.instancehelper_trim(global::java.lang.String.instancehelper_substring(@string, colonIndex + 1))
 				});
 			}
 			return (string[][])arrayList.toArray(new string[0][]);

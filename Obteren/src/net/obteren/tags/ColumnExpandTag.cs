@@ -47,10 +47,9 @@ namespace net.obteren.tags
 		[Throws(new string[] {"net.obteren.tags.TagException"}), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(51)]
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			int num = obfuscatePasswords ? 1 : 0;
 			// 31 must match getXmlType; false is passed where DateTag and DocumentTag pass true,
 			// so this tag is not written as self-contained.
-			return this.toTagText("<wr:columnExpand", 31, false, num != 0);
+			return this.toTagText("<wr:columnExpand", 31, false, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(55)]

@@ -46,10 +46,9 @@ namespace net.obteren.tags
 		[MethodImpl(MethodImplOptions.NoInlining), Throws(new string[] {"net.obteren.tags.TagException"}), LineNumberTable(39)]
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			int num = obfuscatePasswords ? 1 : 0;
 			// 35 must stay equal to getXmlType; true writes the tag as self-contained, matching
 			// "<wr:date ... />".
-			return this.toTagText("<wr:date", 35, true, num != 0);
+			return this.toTagText("<wr:date", 35, true, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(43)]

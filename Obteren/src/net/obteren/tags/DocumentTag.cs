@@ -66,10 +66,9 @@ namespace net.obteren.tags
 		[Throws(new string[] {"net.obteren.tags.TagException"}), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(44)]
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			int num = obfuscatePasswords ? 1 : 0;
 			// The type code is computed, not fixed, so the written tag follows the current
 			// reference attribute; it has to stay in step with getXmlType.
-			return this.toTagText("<wr:document", this.getXmlType(), true, num != 0);
+			return this.toTagText("<wr:document", this.getXmlType(), true, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(48)]

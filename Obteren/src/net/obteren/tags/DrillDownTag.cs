@@ -68,10 +68,9 @@ namespace net.obteren.tags
 		[LineNumberTable(83), MethodImpl(MethodImplOptions.NoInlining), Throws(new string[] {"net.obteren.tags.TagException"})]
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			int num = obfuscatePasswords ? 1 : 0;
 			// 24 equals getXmlType and the code passed to the base constructor; false means it is
 			// not written as self-contained.
-			return this.toTagText("<wr:drillDown", 24, false, num != 0);
+			return this.toTagText("<wr:drillDown", 24, false, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[]
@@ -105,9 +104,9 @@ namespace net.obteren.tags
 			{
 				// The extension is removed before the path, so a dot inside a folder name can also
 				// cut the string; for example "reports/q1.sales.xml" gives "q1.sales".
-				int num = java.lang.String.instancehelper_lastIndexOf(str, '.');
-				if (num != -1)
-					str = java.lang.String.instancehelper_substring(str, 0, num);
+				int dotIndex = java.lang.String.instancehelper_lastIndexOf(str, '.');
+				if (dotIndex != -1)
+					str = java.lang.String.instancehelper_substring(str, 0, dotIndex);
 				// Both slash kinds are handled one after the other, so Unix and Windows paths give
 				// the bare file name.
 				str = java.lang.String.instancehelper_substring(str, java.lang.String.instancehelper_lastIndexOf(str, '/') + 1);

@@ -78,9 +78,8 @@ namespace net.obteren.tags
 		[LineNumberTable(83), Throws(new string[] {"net.obteren.tags.TagException"}), MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			int num = obfuscatePasswords ? 1 : 0;
 			// 1 is both this tag's type code and the code used when writing EndDrillDownTag.
-			return this.toTagText("<wr:else", 1, true, num != 0);
+			return this.toTagText("<wr:else", 1, true, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(94)]

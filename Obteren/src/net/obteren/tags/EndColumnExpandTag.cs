@@ -67,9 +67,8 @@ namespace net.obteren.tags
 		[Throws(new string[] {"net.obteren.tags.TagException"}), MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(45)]
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			int num = obfuscatePasswords ? 1 : 0;
 			// 32 is the opening tag's code 31 plus one and must match getXmlType.
-			return this.toTagText("</wr:columnExpand", 32, false, num != 0);
+			return this.toTagText("</wr:columnExpand", 32, false, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(49)]

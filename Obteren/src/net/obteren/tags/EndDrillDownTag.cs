@@ -35,15 +35,12 @@ namespace net.obteren.tags
 		{
 			// The level is stored before the check, so it is already set on the instance that goes
 			// into the exception.
-			bool flag = selfContained;
 			this.level = nestLevel;
 			// A self-contained end tag always raises error 12; ignoreErrors is not looked at here,
 			// unlike in the other constructors.
-			if (flag)
+			if (selfContained)
 			{
-				int num = 12;
-				EndDrillDownTag obj = this;
-				throw new TagException(num, obj);
+				throw new TagException(12, this);
 			}
 		}
 
@@ -93,9 +90,8 @@ namespace net.obteren.tags
 		[LineNumberTable(90), Throws(new string[] {"net.obteren.tags.TagException"}), MethodImpl(MethodImplOptions.NoInlining)]
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			int num = obfuscatePasswords ? 1 : 0;
 			// Writes type code 25, the same value getXmlType returns.
-			return this.toTagText("</wr:drillDown", 25, false, num != 0);
+			return this.toTagText("</wr:drillDown", 25, false, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(100)]

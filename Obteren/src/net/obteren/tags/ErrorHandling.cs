@@ -13,8 +13,8 @@ namespace net.obteren.tags
         {
             this.flags = new java.util.HashMap();
             string k = a;
-            object obj = ";";
-            java.lang.CharSequence charSequence = java.lang.CharSequence.Cast(obj);
+            object semicolon = ";";
+            java.lang.CharSequence charSequence = java.lang.CharSequence.Cast(semicolon);
             // A single semicolon anywhere makes ";" the only separator, so commas in such a list
             // stay inside an entry. For example, "a;b,c" gives "a" and "b,c".
             string regex = (!java.lang.String.instancehelper_contains(k, charSequence) ? "," : ";");

@@ -69,8 +69,7 @@ namespace net.obteren.tags
     [LineNumberTable((ushort) 98)]
     protected internal override string toText(bool obfuscatePasswords)
     {
-      int num = obfuscatePasswords ? 1 : 0;
-      return this.toTagText("<wr:link", 10, false, num != 0);
+      return this.toTagText("<wr:link", 10, false, obfuscatePasswords);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

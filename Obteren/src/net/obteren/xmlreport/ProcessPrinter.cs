@@ -238,9 +238,8 @@ namespace net.obteren.xmlreport
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ProcessPrinter(DataSourceProvider data, InputStream template, string printer, int copies, bool useLegacyPrinterMode) : base(data, template, null)
 		{
-			int num = useLegacyPrinterMode ? 1 : 0;
 			// The caller's flag takes the place of the printer.mode property.
-			ctor(printer, copies, num != 0);
+			ctor(printer, copies, useLegacyPrinterMode);
 		}
 
 		[LineNumberTable(new byte[]

@@ -686,8 +686,7 @@ namespace net.obteren.xmlreport
         /// </summary>
         public virtual void setUseExternalOutputBuilder(bool useExternalOutputBuilder)
         {
-            int flag = useExternalOutputBuilder ? 1 : 0;
-            getProperties().set("use.external.output.builder", flag != 0);
+            getProperties().set("use.external.output.builder", useExternalOutputBuilder);
         }
 
         /// <returns> the outputBuilderData </returns>

@@ -686,7 +686,6 @@ namespace net.obteren.chart.chartml
 		{
 			// When dateCanBeContiguous is set, date axes are treated as continuous like value
 			// axes. Otherwise only valAx is continuous.
-			int num = dateCanBeContiguous ? 1 : 0;
 			this.ndTxPr = null;
 			this.majorGridlines = null;
 			this.minorGridlines = null;
@@ -702,7 +701,7 @@ namespace net.obteren.chart.chartml
 			// The text properties default first to the chart-wide ones, then to an empty set. A
 			// c:txPr on the axis replaces them completely below.
 			this.defTxProps = globalTxPr==null ? new global::net.obteren.format.drawingml.text.TextProperties() : globalTxPr;
-			if (num != 0)
+			if (dateCanBeContiguous)
 			{
 				this.continuous = "dateAx".Equals(ndAxis.getLocalName()) || "valAx".Equals(ndAxis.getLocalName());
 			}

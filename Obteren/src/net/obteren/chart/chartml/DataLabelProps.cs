@@ -101,10 +101,9 @@ namespace net.obteren.chart.chartml
         })]
         public virtual string getSeparator(bool isPieChart)
         {
-            int num = isPieChart ? 1 : 0;
             if (separator == null)
             {
-                if (num != 0 && isShowCatName() && isShowPercent() && !isShowSerName() && !isShowVal())
+                if (isPieChart && isShowCatName() && isShowPercent() && !isShowSerName() && !isShowVal())
                 {
                     return "\n";
                 }
