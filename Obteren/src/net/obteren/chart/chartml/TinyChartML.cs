@@ -1623,9 +1623,7 @@ namespace net.obteren.chart.chartml
 
 			public virtual void setShowVal(bool showVal)
 			{
-				// Passes the argument through unchanged; the int step does not alter it.
-				int flag = (!showVal) ? 0 : 1;
-				this.showVal = (flag != 0);
+				this.showVal = showVal;
 			}
 
 			public virtual bool isShowCategory()
@@ -1635,8 +1633,7 @@ namespace net.obteren.chart.chartml
 
 			public virtual void setShowCategory(bool showCategory)
 			{
-				int flag = (!showCategory) ? 0 : 1;
-				this.showCategory = (flag != 0);
+				this.showCategory = showCategory;
 			}
 
 			public virtual bool isShowPercent()
@@ -1646,8 +1643,7 @@ namespace net.obteren.chart.chartml
 
 			public virtual void setShowPercent(bool showPercent)
 			{
-				int flag = (!showPercent) ? 0 : 1;
-				this.showPercent = (flag != 0);
+				this.showPercent = showPercent;
 			}
 
 			public virtual bool isShowSeries()
@@ -1657,8 +1653,7 @@ namespace net.obteren.chart.chartml
 
 			public virtual void setShowSeries(bool showSeries)
 			{
-				int flag = (!showSeries) ? 0 : 1;
-				this.showSeries = (flag != 0);
+				this.showSeries = showSeries;
 			}
 
 			public virtual string getSeparator()

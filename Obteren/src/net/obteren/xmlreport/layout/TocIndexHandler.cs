@@ -280,10 +280,10 @@ namespace net.obteren.xmlreport.layout
         
         private void addPara(global::net.obteren.document.element.ElementPara para, string styleName, global::java.lang.StringBuffer text) { 
             // look for first toc matching and add it if found
-            int flag = para.containsElementOfType(5) && para.getElementOfType(5) is global::net.obteren.document.element.field.ElementFieldUnknown ? 1 : 0;
+            bool hasUnknownField = para.containsElementOfType(5) && para.getElementOfType(5) is global::net.obteren.document.element.field.ElementFieldUnknown;
 
             // The buffer is already empty here, so returning early leaves nothing stale behind.
-            if (text.length() == 0 && flag == 0) { 
+            if (text.length() == 0 && !hasUnknownField) { 
                 // empty para - skip
                 return; 
             } 
@@ -298,7 +298,7 @@ namespace net.obteren.xmlreport.layout
                 global::net.obteren.xmlreport.layout.TocIndexHandler.TOCParaTuple tuple = (global::net.obteren.xmlreport.layout.TocIndexHandler.TOCParaTuple)iter.next(); 
                 global::net.obteren.document.element.field.ElementFieldTOC toc = (global::net.obteren.document.element.field.ElementFieldTOC)tuple.toc; 
                 int level = toc.getLevel(docState.getDocHeader(), styleName);
-                string paraText = flag == 0 ? text.toString() : this.getUnknownFieldText((global::net.obteren.document.element.field.ElementFieldUnknown)para.getElementOfType(5));
+                string paraText = !hasUnknownField ? text.toString() : this.getUnknownFieldText((global::net.obteren.document.element.field.ElementFieldUnknown)para.getElementOfType(5));
                 // A _Toc or FTOC mark that the TOC itself links to becomes a level-1 entry even
                 // when the style has no level. This applies only when the paragraph also holds a
                 // type-23 element.

@@ -34,13 +34,13 @@ namespace net.obteren.chart.datasource.tag
         [LineNumberTable(new byte[] { 52, 173, 106, 107, 190, 114, 173, 99, 118, 110, 107, 100, 130, 162, 100, 110, 197, 118, 111, 105, 140, 117, 170, 165, 177, 2, 225, 69, 113, 107, 101, 106, 99, 127, 8, 158, 109, 101, 100, 105, 162, 102, 130, 99, 226, 51, 232, 79, 105, 98, 101, 240, 40, 235, 90 })]
         public virtual void processSelect(net.obteren.datasource.DataSourceIterator a, int b, net.obteren.datasource.DataSourceNode[] c, ArrayList d, HashMap e, Locale f)
         {
-            int num = tag.isCategoryType(b) ? 1 : 0;
+            bool categoryType = tag.isCategoryType(b);
             // The copy is one slot longer than c; the last slot starts out null and is handed to
             // the processor together with the original array.
             net.obteren.datasource.DataSourceNode[] myArray = new net.obteren.datasource.DataSourceNode[c.Length + 1];
             System.Array.Copy(c, 0, myArray, 0, c.Length);
             GraphSelectProcessor graphSelectProcessor = new GraphSelectProcessor(a, b, tag, myArray, f, c, d, e, colMetaData.Length,
-                num != 0);
+                categoryType);
             for (java.util.Iterator iterator = graphSelectProcessor.iterator(); iterator.hasNext();)
             {
                 IChartSeries chartSeriesImpl = (IChartSeries)iterator.next();
@@ -63,7 +63,7 @@ namespace net.obteren.chart.datasource.tag
                 }
                 else if (chartSeriesImpl.getPlotPoints().Length > 0)
                 {
-                    matchingSeries.addPlotPoint(chartSeriesImpl.getPlotPoints(), num != 0);
+                    matchingSeries.addPlotPoint(chartSeriesImpl.getPlotPoints(), categoryType);
                     if (chartSeriesImpl.getTitle() == null)
                     {
                         // The folded series is removed from the caller's collections so it is not
@@ -214,21 +214,21 @@ namespace net.obteren.chart.datasource.tag
             }
             ArrayList convertedPoints = new ArrayList();
             ArrayList convertedValues = new ArrayList();
-            int num = -1;
+            int commonType = -1;
             for (java.util.Iterator iterator = seriesArray.iterator(); iterator.hasNext();)
             {
                 IChartSeries chartSeriesImpl = (IChartSeries)iterator.next();
                 foreach (IChartPlotPoint chartPlotPointImpl in chartSeriesImpl.getPlotPoints())
                 {
-                    object obj = chartPlotPointImpl.getObject(0);
-                    if (obj == null)
+                    object rawValue = chartPlotPointImpl.getObject(0);
+                    if (rawValue == null)
                     {
                         continue;
                     }
 
                     // A single value that is not text leaves every point untouched, because values
                     // are only written back after the scan.
-                    if (!(obj is string))
+                    if (!(rawValue is string))
                     {
                         return;
                     }
@@ -236,7 +236,7 @@ namespace net.obteren.chart.datasource.tag
                     object converted;
                     try
                     {
-                        converted = GraphSelectProcessor.inferObjectType(obj, a);
+                        converted = GraphSelectProcessor.inferObjectType(rawValue, a);
                     }
                     catch (UnsupportedOperationException)
                     {
@@ -247,11 +247,11 @@ namespace net.obteren.chart.datasource.tag
                     // (3).
                     int convertedType = converted is Number ? 1 : 3;
 
-                    if (num == -1)
+                    if (commonType == -1)
                     {
-                        num = convertedType;
+                        commonType = convertedType;
                     }
-                    else if (num != convertedType)
+                    else if (commonType != convertedType)
                     {
                         return;
                     }
@@ -262,7 +262,7 @@ namespace net.obteren.chart.datasource.tag
             }
 
             // With no non-null category values there is nothing to convert.
-            if (num == -1)
+            if (commonType == -1)
             {
                 return;
             }
@@ -275,7 +275,7 @@ namespace net.obteren.chart.datasource.tag
             // The category column is column 1, whose values sit in point slot 0.
             if (colMetaData.Length > 1)
             {
-                colMetaData[1].setDataType(num);
+                colMetaData[1].setDataType(commonType);
             }
         }
 
@@ -297,12 +297,12 @@ namespace net.obteren.chart.datasource.tag
         [LineNumberTable(new byte[] { 160, 205, 98, 116, 102 })]
         private static int getNumColumns(net.obteren.tags.ChartTag a, int b)
         {
-            int num = 0;
-            while (a.containsAttribute(net.obteren.tags.BaseTag.indexProperty("graph{0}-data{1}-select", b, num)))
+            int dataIndex = 0;
+            while (a.containsAttribute(net.obteren.tags.BaseTag.indexProperty("graph{0}-data{1}-select", b, dataIndex)))
             {
-                num++;
+                dataIndex++;
             }
-            return num + 1;
+            return dataIndex + 1;
         }
 
         [LineNumberTable(new byte[] { 160, 212, 117, 127, 9 })]
