@@ -126,8 +126,8 @@ namespace net.obteren.chart.chartdirector
 			// Queries all system fonts on every call; a name matches either the face name or the
 			// family name, case-sensitively.
 			java.awt.Font[] all = java.awt.GraphicsEnvironment.getLocalGraphicsEnvironment().getAllFonts();
-			int num = all.Length;
-			for (int i = 0; i < num; i++)
+			int fontCount = all.Length;
+			for (int i = 0; i < fontCount; i++)
 			{
 				java.awt.Font f = all[i];
 				if (java.lang.String.instancehelper_equals(name, f.getFontName()) || java.lang.String.instancehelper_equals(name, f.getFamily()))

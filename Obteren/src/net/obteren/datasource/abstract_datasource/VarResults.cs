@@ -110,10 +110,10 @@ namespace net.obteren.datasource.abstract_datasource
                 return ((DataSourceResultRow)result).getValue(1, "");
             if (mode == VarResultsMode.EVAL)
             {
-                object obj = MacroEvaluator.evaluate(null, result.ToString(), null, node, null, Locale.getDefault(), abstractDataSource.getProperties());
-                if (obj is object[])
-                    return ((object[])obj)[0].ToString();
-                return obj;
+                object evaluated = MacroEvaluator.evaluate(null, result.ToString(), null, node, null, Locale.getDefault(), abstractDataSource.getProperties());
+                if (evaluated is object[])
+                    return ((object[])evaluated)[0].ToString();
+                return evaluated;
             }
             if (mode != VarResultsMode.VALUE && result is String)
             {

@@ -21,8 +21,7 @@ namespace net.obteren.env.xml
             java.util.Iterator iterator = l.iterator();
             while (true)
             {
-                bool flag = iterator.hasNext();
-                if (!flag)
+                if (!iterator.hasNext())
                 {
                     break;
                 }

@@ -84,11 +84,11 @@ namespace net.obteren.env.xml
         /// </summary>
         public virtual string getUriForQname(string qname)
         {
-            int num = qname.IndexOf(":");
+            int colonIndex = qname.IndexOf(":");
             string result;
-            if (num != -1)
+            if (colonIndex != -1)
             {
-                string prefix = qname.Substring(0, num);
+                string prefix = qname.Substring(0, colonIndex);
                 if (prefix.Equals("xmlns"))
                 {
                     result = "";

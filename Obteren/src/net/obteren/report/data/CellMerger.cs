@@ -135,15 +135,15 @@ namespace net.obteren.report.data
 
         private bool continueMergeWithThisCell(ElementCell elementCell, Context context)
         {
-            int num = context.getCurrentTableForEachExpansionHandler().getBodyStateHandler().currentDestRowIndex();
+            int destRowIndex = context.getCurrentTableForEachExpansionHandler().getBodyStateHandler().currentDestRowIndex();
 
             // The first output row has no row above it, so it can never continue a merge.
-            if (num == 0)
+            if (destRowIndex == 0)
             {
                 return false;
             }
 
-            ElementRow row = context.getDestBody().getTable().getRow(num - 1);
+            ElementRow row = context.getDestBody().getTable().getRow(destRowIndex - 1);
 
             if (row.getNumCells() <= elementCell.getColumnIndex())
             {

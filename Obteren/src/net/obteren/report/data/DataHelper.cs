@@ -168,8 +168,8 @@ namespace net.obteren.report.data
 			}
 			str = str.ToLower();
 			string[] array = extDocs;
-			int num = array.Length;
-			for (int i = 0; i < num; i++)
+			int extCount = array.Length;
+			for (int i = 0; i < extCount; i++)
 			{
 				string text = array[i];
 				if (text.Equals(str))

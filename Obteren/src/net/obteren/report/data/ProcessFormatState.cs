@@ -67,9 +67,9 @@ namespace net.obteren.report.data
 		{
 			// The top node is looked up by the tag's data source, so tag must not be null; no
 			// variable evaluator is passed.
-			object obj = MacroEvaluator.evaluate(this.getMacroState(), macro, null, this.getNodeStack().getTopNode(tag.getDatasource()), this.getNodeStack().getArray(), this.locale, this.getProperties());
+			object evaluated = MacroEvaluator.evaluate(this.getMacroState(), macro, null, this.getNodeStack().getTopNode(tag.getDatasource()), this.getNodeStack().getArray(), this.locale, this.getProperties());
 			// Converts the macro result through Java toString.
-			return java.lang.Object.instancehelper_toString(obj);
+			return java.lang.Object.instancehelper_toString(evaluated);
 		}
 
 		protected internal virtual ObterenMacroState getMacroState()

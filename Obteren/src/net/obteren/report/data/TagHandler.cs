@@ -2149,9 +2149,9 @@ namespace net.obteren.report.data
 				ElementRow row = bodyStateHandler.currentDestRow();
 				// The row index is saved and restored around assign, so the destination row keeps
 				// its own position.
-				int num = row.getRowIndex();
+				int savedRowIndex = row.getRowIndex();
 				row.assign(rowStart, false, true);
-				row.setRowIndex(num);
+				row.setRowIndex(savedRowIndex);
 			}
 
 			ElementCell cellStart = (ElementCell)tag.getParentOfType(2);

@@ -259,8 +259,8 @@ namespace net.obteren.xmlreport.layout
 				var chunk = (TextRegionUtil.TextChunk)iterator.next();
 				// Under IGNORE (not expanded), tab and line-break chunks fall to the else branch and
 				// are written out as text.
-				bool flag = chunk.controlCharValue && expandOutSetting != TextModeSetting.IGNORE;
-				if (flag)
+				bool writeAsElement = chunk.controlCharValue && expandOutSetting != TextModeSetting.IGNORE;
+				if (writeAsElement)
 				{
 					int controlChar = chunk.textValue[0];
 					if (controlChar == 9)

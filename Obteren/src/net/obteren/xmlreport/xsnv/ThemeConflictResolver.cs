@@ -170,17 +170,16 @@ namespace net.obteren.xmlreport.xsnv
 			// Keys only in the import theme, or with equal colors, are left out and keep their
 			// names.
 			resolvedColors = new HashMap();
-			Map themeClrMap = masterTheme.getThemeClrMap();
-			Map themeClrMap2 = importTheme.getThemeClrMap();
-			java.util.Set set = themeClrMap2.entrySet();
+			Map masterClrMap = masterTheme.getThemeClrMap();
+			Map importClrMap = importTheme.getThemeClrMap();
+			java.util.Set set = importClrMap.entrySet();
 			java.util.Iterator iterator = set.iterator();
 			while (iterator.hasNext())
 			{
-				object obj = iterator.next();
-				Map.Entry entry = (Map.Entry)obj;
-				RgbColor rgbColor = (RgbColor)themeClrMap.get(entry.getKey());
-				RgbColor rgbColor2 = (RgbColor)entry.getValue();
-				if (rgbColor != null && rgbColor.getColor() != rgbColor2.getColor())
+				Map.Entry entry = (Map.Entry)iterator.next();
+				RgbColor masterColor = (RgbColor)masterClrMap.get(entry.getKey());
+				RgbColor importColor = (RgbColor)entry.getValue();
+				if (masterColor != null && masterColor.getColor() != importColor.getColor())
 				{
 					string text = renameConflictingColor((string)entry.getKey());
 					resolvedColors.put(text, entry.getValue());
@@ -237,7 +236,7 @@ namespace net.obteren.xmlreport.xsnv
 		private string renameConflictingColor(string colorName)
 		{
 			string text = colorName;
-			int num = 0;
+			int suffix = 0;
 			// Appends -0, -1, ... to the original name, not to the previous try, until the name is
 			// free in the master theme. Example: if accent1 and accent1-0 both exist, the result
 			// is accent1-1.
@@ -246,9 +245,9 @@ namespace net.obteren.xmlreport.xsnv
 				text = String.format("%s-%d", new object[2]
 				{
 					colorName,
-					Integer.valueOf(num)
+					Integer.valueOf(suffix)
 				});
-				num++;
+				suffix++;
 			}
 			return text;
 		}
