@@ -26,10 +26,10 @@ namespace net.obteren.chart.chartdirector
 			TextRunProperties runProperties = tp.getRunProperties();
 			// The point size is scaled by the driver's DPI factor so the box is measured at the
 			// resolution it will be drawn.
-			double num = (double)(runProperties.getFontSizePts() * driver.baseDriver.getDpiScaleFactor());
+			double fontSize = (double)(runProperties.getFontSizePts() * driver.baseDriver.getDpiScaleFactor());
 			// Adds the text at a fixed position only to read its size back. Each call adds another
 			// text box to the driver's chart.
-			ChartDirector.TextBox textBox = driver.chart.addText(-9999, -9999, str, runProperties.getTypeface().getValue(), num);
+			ChartDirector.TextBox textBox = driver.chart.addText(-9999, -9999, str, runProperties.getTypeface().getValue(), fontSize);
 			textBox.setBackground(-16777216, 0);
 			// The rotation changes the box's extent, so it is applied before width and height are
 			// read.

@@ -481,11 +481,11 @@ namespace net.obteren.chart.chartml
 		{
 			// The axis text properties are never null, since the constructor falls back to the
 			// global or a new TextProperties. Their body properties must still supply a rotation.
-			double num = global::net.obteren.chart.chartdirector.CDUtils.openXmlToCdAngle(this.getTextProperties().getBodyProperties().getRotation(), false);
+			double angle = global::net.obteren.chart.chartdirector.CDUtils.openXmlToCdAngle(this.getTextProperties().getBodyProperties().getRotation(), false);
 			// Only a converted angle that is an exact multiple of 90 between -180 and 180 allows
 			// wrapping. For example, 45 returns false. The comparisons are exact, so a value like
 			// 89.999 also returns false.
-			return num==0.0 || num==(-90.0) || num==90.0 || num==(-180.0) || num==180.0;
+			return angle==0.0 || angle==(-90.0) || angle==90.0 || angle==(-180.0) || angle==180.0;
 		}
 
 		/**
@@ -787,7 +787,7 @@ namespace net.obteren.chart.chartml
 			}
 			// Only value axes may borrow scaling from another value axis. Category and date axes
 			// keep exactly what their own element says.
-			bool flag = "valAx".Equals(ndAxis.getLocalName());
+			bool isValueAxis = "valAx".Equals(ndAxis.getLocalName());
 			global::net.obteren.env.xml.TinyElement ndMin;
 			if ((ndMin = (global::net.obteren.env.xml.TinyElement) ndAxis.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:scaling/c:min")) != null)
 			{
@@ -795,7 +795,7 @@ namespace net.obteren.chart.chartml
 			}
 			else
 			{
-				if (flag)
+				if (isValueAxis)
 				{
 					// This takes the first c:valAx under the same parent, which may be this axis
 					// itself. In that case it finds nothing new, since its own min was already
@@ -814,7 +814,7 @@ namespace net.obteren.chart.chartml
 			}
 			else
 			{
-				if (flag)
+				if (isValueAxis)
 				{
 					// The fallback works like min: the first sibling value axis supplies max only
 					// when this axis has none of its own.
@@ -832,7 +832,7 @@ namespace net.obteren.chart.chartml
 			}
 			else
 			{
-				if (flag)
+				if (isValueAxis)
 				{
 					// The major unit is borrowed the same way, so value axes without their own
 					// unit share the first value axis's unit.
@@ -850,7 +850,7 @@ namespace net.obteren.chart.chartml
 			}
 			else
 			{
-				if (flag)
+				if (isValueAxis)
 				{
 					// The minor unit follows the same fallback as the major unit.
 					ndMinorUnit = (global::net.obteren.env.xml.TinyElement) ndAxis.getParent().selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:valAx/c:minorUnit");

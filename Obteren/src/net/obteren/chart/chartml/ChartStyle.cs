@@ -221,16 +221,16 @@ namespace net.obteren.chart.chartml
 
 			// Without a tint suffix the amount is 100, which is passed to TintColor as a full tint
 			// of 1.0.
-			float num = 100f;
+			float tintAmount = 100f;
 			if (tokens.hasMoreTokens())
 			{
 				colorType = tokens.nextToken();
 				// A suffix that is not numeric makes parseFloat throw; an empty suffix is never a
 				// token, because StringTokenizer skips empty fields.
-				num = java.lang.Float.parseFloat(colorType);
+				tintAmount = java.lang.Float.parseFloat(colorType);
 			}
 
-			return TintColor(rgbColor, num);
+			return TintColor(rgbColor, tintAmount);
 		}
 
 		/// <summary>

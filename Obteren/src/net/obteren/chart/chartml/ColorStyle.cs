@@ -154,7 +154,7 @@ namespace net.obteren.chart.chartml
         })]
         private global::net.obteren.format.drawingml.color.ColorTransformation getCycleVariation(int a)
         {
-            int num = 0;
+            int cycleNumber = 0;
             // With no variations an empty transform is returned, and this happens before the
             // division, so an empty themeColors list does no harm here.
             if (colorVariations.size() == 0)
@@ -168,15 +168,15 @@ namespace net.obteren.chart.chartml
                 int colorCount = themeColors.size();
                 if (colorCount == -1)
                 {
-                    num = -a;
+                    cycleNumber = -a;
                 }
                 else
                 {
-                    num = a / colorCount;
+                    cycleNumber = a / colorCount;
                 }
             }
             global::java.util.List variations = colorVariations;
-            int variationIndex = num;
+            int variationIndex = cycleNumber;
             int variationCount = colorVariations.size();
             int index;
             // A size is never -1, so the modulo always runs. It keeps the variation index inside

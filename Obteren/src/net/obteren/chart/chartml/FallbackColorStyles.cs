@@ -16,8 +16,8 @@ namespace net.obteren.chart.chartml
 		{
 			// Ids wrap modulo 8 onto the keys 1 to 8, so 9 maps to 1 and 10 maps to 2. An id of 0
 			// gives key 0, which has no entry, so the result is null.
-			int num = (fallBackStyleId - 1) % 8;
-			string text = (string)embeddedStyles.get(Convert.ToInt32(num + 1));
+			int styleIndex = (fallBackStyleId - 1) % 8;
+			string text = (string)embeddedStyles.get(Convert.ToInt32(styleIndex + 1));
 			if (text == null)
 			{
 				return null;

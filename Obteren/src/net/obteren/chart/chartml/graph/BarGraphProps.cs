@@ -84,7 +84,7 @@ namespace net.obteren.chart.chartml.graph
 				if ("1" == attribute)
 				{
 					TinyElement idxElement = (TinyElement)ser.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:idx");
-					int num = Convert.ToInt32(idxElement.getAttribute("val"));
+					int seriesIndex = Convert.ToInt32(idxElement.getAttribute("val"));
 					TinyList extList = ser.selectNodes("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:extLst/c:ext");
 					TinyElement invertSpPr = null;
 					Iterator extIterator = extList.iterator();
@@ -105,8 +105,8 @@ namespace net.obteren.chart.chartml.graph
 					string value = shapeProps.getFill().getColor().getRgbProperty().getValue();
 					// The fill is read as a hex RGB string, so "FF0000" becomes 16711680.
 					int rgb = (int)java.lang.Long.parseLong(value, 16);
-					invertIfNegativeBySeries.put(num, true);
-					invertSolidFill.put(num, rgb);
+					invertIfNegativeBySeries.put(seriesIndex, true);
+					invertSolidFill.put(seriesIndex, rgb);
 				}
 			}
 		}

@@ -117,10 +117,10 @@ namespace net.obteren.chart.chartml.graph
 				}
 				ShapeProps shapeProps = (ShapeProps)BaseXmlProperty.createFromXml(spPr.getXmlString(), typeof(ShapeProps));
 				TinyElement tinyNode = (TinyElement)ser.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:idx");
-				int num = Convert.ToInt32(tinyNode.getAttribute("val"));
+				int seriesIndex = Convert.ToInt32(tinyNode.getAttribute("val"));
 				if (shapeProps != null)
 				{
-					seriesShapeOverrides.put(num, shapeProps);
+					seriesShapeOverrides.put(seriesIndex, shapeProps);
 				}
 			}
 		}

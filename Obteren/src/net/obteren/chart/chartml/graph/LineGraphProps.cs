@@ -84,7 +84,7 @@ namespace net.obteren.chart.chartml.graph
 			TinyList tinyList = ndLineChart.selectNodes("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:ser");
 			// The counter advances only for series whose marker symbol is "auto". With three
 			// series where the middle one is explicit, the auto ones get 0 and 1.
-			int num = 0;
+			int autoMarkerIndex = 0;
 			int seriesCount = 0;
 			// Counts every c:ser below this node. The count bounds which c:order values can be
 			// used as list positions.
@@ -107,8 +107,8 @@ namespace net.obteren.chart.chartml.graph
 				lineStyle = getLineShapeProps(startNode);
 				if ("auto".Equals(markerProps.getMarkerSymbol()))
 				{
-					markerProps.setAutoMarkerSymbol(num);
-					num++;
+					markerProps.setAutoMarkerSymbol(autoMarkerIndex);
+					autoMarkerIndex++;
 				}
 				TinyElement orderElement = (TinyElement)startNode.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:order");
 				int seriesOrder = -1;
