@@ -59,15 +59,15 @@ namespace net.obteren.env
                     java.io.ByteArrayOutputStream byteArrayOutputStream = new java.io.ByteArrayOutputStream();
                     while (true)
                     {
-                        int num;
+                        int bytesRead;
                         // read returns -1 at the end of the current entry, not of the archive, so
                         // each entry ends its own loop.
-                        if ((num = zipInputStream.read(array, 0, BUFFER_SIZE)) == -1)
+                        if ((bytesRead = zipInputStream.read(array, 0, BUFFER_SIZE)) == -1)
                         {
                             break;
                         }
 
-                        byteArrayOutputStream.write(array, 0, num);
+                        byteArrayOutputStream.write(array, 0, bytesRead);
                     }
 
                     byteArrayOutputStream.flush();

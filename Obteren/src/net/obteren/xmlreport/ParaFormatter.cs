@@ -204,12 +204,12 @@ namespace net.obteren.xmlreport
 				return 0;
 			}
 			this.buildCharWidths();
-			float num = 0f;
+			float totalWidth = 0f;
 			for (int i = start; i < end; i++)
 			{
-				num += this.charWidths[i];
+				totalWidth += this.charWidths[i];
 			}
-			return (int)(num * 20.0);
+			return (int)(totalWidth * 20.0);
 		}
 
 		[LineNumberTable(new byte[] { 161, 162, 104, 103, 104, 114 }), MethodImpl(MethodImplOptions.NoInlining)]

@@ -133,19 +133,19 @@ namespace net.obteren.xmlreport
 			// A non-empty lineBrk of exactly "internal" or "external" overrides this; any other
 			// string keeps the default. Example: isInternal("external") returns false, and
 			// isInternal("foo") returns the platform default.
-			bool flag = net.obteren.env.SystemWrapper.isAndroid() || !net.obteren.env.SystemWrapper.isJSharp();
+			bool internalBreaks = net.obteren.env.SystemWrapper.isAndroid() || !net.obteren.env.SystemWrapper.isJSharp();
 			if (lineBrk != null && java.lang.String.instancehelper_length(lineBrk) > 0)
 			{
 				if (java.lang.String.instancehelper_equals(lineBrk, "internal"))
 				{
-					flag = true;
+					internalBreaks = true;
 				}
 				else if (java.lang.String.instancehelper_equals(lineBrk, "external"))
 				{
-					flag = false;
+					internalBreaks = false;
 				}
 			}
-			return flag;
+			return internalBreaks;
 		}
 
 		[LineNumberTable(new byte[]

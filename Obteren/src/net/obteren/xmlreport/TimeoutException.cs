@@ -38,12 +38,11 @@ namespace net.obteren.xmlreport
 
 		private static string calculateMessage(int modeArg0)
 		{
-			int num = modeArg0;
 			if (modeArg0 == 0)
 			{
 				return "TimeoutException - TIMEOUT";
 			}
-			if (num == 1)
+			if (modeArg0 == 1)
 			{
 				return "TimeoutException - ABORT";
 			}

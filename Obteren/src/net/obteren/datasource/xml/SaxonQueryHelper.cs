@@ -465,9 +465,9 @@ public virtual object resultSetToString(string query)
 // Puts each value straight into the query text for "$p1", "$p2", and so on. The highest placeholder
 // is replaced first, so "$p1" is never matched inside "$p10".
 for (int i = @params.size() - 1; i >= 0; i--) {
-object obj = @params.get(i);
+object paramValue = @params.get(i);
 string varName = "$p" + (i + 1);
-if (obj == null) {
+if (paramValue == null) {
 // Looks up the variable name by the parameter's position. If there is no name at that position,
 // "null" is shown, and the error text shows the query with "${name}" in place of the placeholder.
 string nullVarName = nullParams.size() <= i ? "null" : (string) nullParams.get(i);
@@ -477,10 +477,10 @@ query.Replace(varName, varNameBrace), null, 8);
 }
 // A Boolean is written as a function call, so true becomes "true()", which XPath reads as the
 // boolean and not as a child element.
-if (obj is Boolean) {
-obj = obj.ToString() + "()";
+if (paramValue is Boolean) {
+paramValue = paramValue.ToString() + "()";
 }
-query = query.Replace(varName, obj.ToString());
+query = query.Replace(varName, paramValue.ToString());
 }
 return query;
 }

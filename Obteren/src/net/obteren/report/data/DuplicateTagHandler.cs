@@ -70,10 +70,8 @@ namespace net.obteren.report.data
             // same ID is rejected.
             if (this.existingTagIds.containsKey(attribute) && this.existingTagIds.get(attribute) != tag)
             {
-                int num = 32;
                 string text = "Duplicate tag ID detected: " + attribute + ". Run CleanTemplate to populate each tag with a unique ID.";
-                net.obteren.tags.BaseTag offendingTag = tag;
-                throw new net.obteren.tags.TagException(num, text, offendingTag);
+                throw new net.obteren.tags.TagException(32, text, tag);
             }
             // The first tag seen with an ID stays recorded, and re-validating the same tag just
             // stores it again.

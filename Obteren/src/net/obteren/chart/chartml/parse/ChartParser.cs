@@ -410,25 +410,25 @@ namespace net.obteren.chart.chartml.parse
 		                 })]
 		private void copyEmbeddedXlsx(string target, net.obteren.document.element.ElementChartBase chart)
 		{
-			bool flag;
+			bool inOpenXmlZipFile;
 			byte[] stream;
 
 			if (net.obteren.util.FileUtils.getFileType(target) == 1 && !new java.io.File(target).exists())
 			{
-				flag = true;
+				inOpenXmlZipFile = true;
 				target = net.obteren.util.FileUtils.combine(new java.lang.StringBuilder().append(rootFolder).append("/charts/").toString(), target);
 				stream = parser.getZipParser().getFile(target);
 			}
 			else
 			{
 				net.obteren.env.TRAP.trap((java.lang.String.instancehelper_startsWith(target, "file") ? 0 : 1) != 0);
-				flag = false;
+				inOpenXmlZipFile = false;
 				java.io.InputStream inputStream = net.obteren.util.FileUtils.openInputStream(target);
 				stream = net.obteren.util.FileUtils.readStream(inputStream);
 				inputStream.close();
 			}
 
-			chart.setExcelDataFile(target, stream, flag);
+			chart.setExcelDataFile(target, stream, inOpenXmlZipFile);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -188,9 +188,9 @@ namespace net.obteren.chart.datasource.tag
 			ChartPlotPointImpl chartPlotPointImpl = (ChartPlotPointImpl)obj;
 			// Only shared positions are compared, so a point with extra values ranks equal to its
 			// shorter prefix. Position 0 is never compared; ordering starts at position 1.
-			int num = Math.min(data.Length, chartPlotPointImpl.data.Length);
+			int sharedLength = Math.min(data.Length, chartPlotPointImpl.data.Length);
 			int i = 1;
-			while (i < num)
+			while (i < sharedLength)
 			{
 				// Any non-number at a compared position makes the pair compare as equal, which
 				// stops the comparison at that point.

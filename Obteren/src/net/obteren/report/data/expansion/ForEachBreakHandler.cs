@@ -155,16 +155,16 @@ public class ForEachBreakHandler : java.lang.Object
     {
         // At depth 1 the section sits at the top of the body, so no container needs closing and no
         // formatting needs reopening.
-        bool flag = si.getDepth() == 1;
+        bool atTopLevel = si.getDepth() == 1;
         DocBody destBody = ctx.getDestBody();
         // A nested break first closes the open body element so that the new section is added
         // beside it rather than inside it.
-        if (!flag && destBody.getElementBody() != null)
+        if (!atTopLevel && destBody.getElementBody() != null)
             destBody.pop();
 
         destBody.add((Element)(object)et);
         ctx.setSection(et);
-        if (!flag)
+        if (!atTopLevel)
         {
             Document destDoc = ctx.getDestDoc();
             // The para and char formatting in effect at the end of the body are read before the

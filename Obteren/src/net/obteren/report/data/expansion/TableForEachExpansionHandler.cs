@@ -1456,15 +1456,15 @@ namespace net.obteren.report.data.expansion {
                 if (rowAbove.isForceJaggedRowBehavior()) continue;
 
                 ElementCell cell = rowAbove.getLastCell();
-                int num = rowAbove.getTrueNumCells();
-                while (num < startColIndex) {
+                int cellCount = rowAbove.getTrueNumCells();
+                while (cellCount < startColIndex) {
                     // An existing horizontal merge at the row end is widened instead of adding a
                     // cell. The count is re-read after each change, so the loop always moves
                     // forward.
                     if (cell.isHorzMerged()) {
                         // add to it.
                         cell.setNumHorzMerge(cell.getNumHorzMerge() + 1);
-                        num = rowAbove.getTrueNumCells();
+                        cellCount = rowAbove.getTrueNumCells();
                         continue;
                     }
 
@@ -1473,25 +1473,25 @@ namespace net.obteren.report.data.expansion {
 
                     if (newCell.isFirstVertMerged()) {
                         newCell.setNumVertMerged(1);
-                        vertMergeCell[num] = newCell;
+                        vertMergeCell[cellCount] = newCell;
                     }
                     else if (newCell.isChildVertMerged()) {
                         ElementCell parent;
-                        vertMergeCell.TryGetValue(num, out parent);
+                        vertMergeCell.TryGetValue(cellCount, out parent);
                         // A merge child with no parent earlier in this pass becomes the start of a
                         // new chain.
                         if (parent == null) {
                             // fix it as not vertically merged
                             newCell.unVerticallyMerge();
                             newCell.setNumVertMerged(1);
-                            vertMergeCell[num] = newCell;
+                            vertMergeCell[cellCount] = newCell;
                         }
                         else {
                             newCell.setVertMergeParent(parent);
                             parent.setNumVertMerged(parent.getNumVertMerged() + 1);
                         }
                     }
-                    num = rowAbove.getTrueNumCells();
+                    cellCount = rowAbove.getTrueNumCells();
                 }
             }
         }
