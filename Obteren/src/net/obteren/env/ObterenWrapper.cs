@@ -372,7 +372,7 @@ namespace net.obteren.env
 		private static BigDecimal decimalToBigDecimal(decimal d)
 		{
 			int[] bits = decimal.GetBits(d);
-			int num = ((bits[3] & -2147483648) == 0) ? 1 : -1;
+			int sign = ((bits[3] & -2147483648) == 0) ? 1 : -1;
 			int scale = bits[3] >> 16 & 127;
 			byte[] array = new byte[12];
 			int pos = 0;
@@ -383,7 +383,7 @@ namespace net.obteren.env
 				array[pos++] = (byte)((bits[i] & 65280) >> 8);
 				array[pos++] = (byte)(bits[i] & 255);
 			}
-			return new BigDecimal(new BigInteger(num, array), scale);
+			return new BigDecimal(new BigInteger(sign, array), scale);
 		}
 
 		private static decimal bigDecimalToDecimal(BigDecimal bd)
@@ -393,9 +393,9 @@ namespace net.obteren.env
 				bd = bd.setScale(0, RoundingMode.UNNECESSARY);
 			}
 			int scale = bd.scale();
-			int num = bd.signum();
+			int sign = bd.signum();
 			BigInteger bigInteger = bd.unscaledValue();
-			if (num < 0)
+			if (sign < 0)
 			{
 				bigInteger = bigInteger.negate();
 			}
@@ -434,7 +434,7 @@ namespace net.obteren.env
 			}
 			decimalBits[3] = 0;
 			decimalBits[3] |= (scale & 255) << 16;
-			if (num == -1)
+			if (sign == -1)
 			{
 				decimalBits[3] |= -2147483648;
 			}

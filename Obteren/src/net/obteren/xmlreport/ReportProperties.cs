@@ -106,34 +106,34 @@ namespace net.obteren.xmlreport
 			}
 			// Flag properties hold a semicolon-separated list and map to a bitmask with bit j for
 			// allowed value j, e.g. pdf.security "copy;printing" gives (1<<2)|(1<<7) = 132.
-			int num = 0;
+			int mask = 0;
 			// StringTokenizer skips empty tokens, so an empty value or a trailing ';' adds no
 			// bits; an empty flag value returns 0.
 			StringTokenizer st = new StringTokenizer(value, ";");
 			while (st.hasMoreTokens())
 			{
 				string token = st.nextToken();
-				bool flag = false;
+				bool found = false;
 				for (int j = 0; j < pv.getAllowedValues().Length; j++)
 				{
 					if (pv.getAllowedValues()[j].Equals(token))
 					{
-						flag = true;
+						found = true;
 						// Only bits 0 to 31 fit in an int; the flag lists here have at most nine
 						// entries.
-						num |= 1 << j;
+						mask |= 1 << j;
 						break;
 					}
 				}
 				// Any token not in the allowed list fails the whole call rather than being
 				// ignored.
-				if (!flag)
+				if (!found)
 				{
 					string text = new StringBuilder().append("property ").append(name).append(", value ").append(token).append(" does not map to a known old API integer value").toString();
 					throw new IllegalArgumentException(text);
 				}
 			}
-			return num;
+			return mask;
 		}
 
 		[LineNumberTable(new byte[]

@@ -33,7 +33,7 @@ namespace net.obteren.report.data
         /// Do all removals. 
         /// </summary>
         public virtual void remove() {
-            bool flag;
+            bool newKeysMarked;
             // Repeat until a pass adds no new keys, because removing cells can mark their emptied
             // row, and removed rows can leave a table whose rows are all marked.
             do {
@@ -74,16 +74,16 @@ namespace net.obteren.report.data
                     }
                 }
                 // Only keys that are new count; keys dropped by removals never cause another pass.
-                flag = false;
+                newKeysMarked = false;
                 iterator = this.items.keySet().iterator();
                 while (iterator.hasNext()) {
                     java.lang.Integer key = (java.lang.Integer)iterator.next();
                     if (!keysBefore.contains(key)) {
-                        flag = true;
+                        newKeysMarked = true;
                         break;
                     }
                 }
-            } while (flag);
+            } while (newKeysMarked);
         }
 
         /// <summary>
@@ -155,16 +155,16 @@ namespace net.obteren.report.data
         /// </summary>
         /// <param name="e">table to consider deleting</param>
         private void consider(ElementTable e) {
-            bool flag = true;
+            bool allRowsMarked = true;
             // A table is removed only when every one of its rows is marked; a table with zero rows
             // passes this check.
             for (int index = 0; index < e.getNumRows(); ++index) {
                 if (!this.items.containsKey(java.lang.Integer.valueOf(e.getRow(index).getReferenceId()))) {
-                    flag = false;
+                    allRowsMarked = false;
                     break;
                 }
             }
-            if (!flag)
+            if (!allRowsMarked)
                 return;
             if (e.getParent() is IElementBody)
                 this.remove(((IElementBody)e.getParent()).getElementBody(), e);
