@@ -59,11 +59,10 @@ namespace net.obteren.xmlreport
 			// Shared setup for the public constructors. It must run after the base constructor,
 			// because the configuration has to exist before the job name and copies are written
 			// into it.
-			int num = useLegacyPrinterMode ? 1 : 0;
 			// A null or empty printer name becomes the placeholder, so mainPrinter is never null
 			// right after construction.
 			mainPrinter = (StringUtils.isNullOrEmpty(printer) ? "none-specified" : printer);
-			this.useLegacyPrinterMode = (num != 0);
+			this.useLegacyPrinterMode = useLegacyPrinterMode;
 			// A fresh configuration for each job; the default job name and copy count are stored
 			// into it below.
 			this.setPrinterConfiguration(new PrinterConfiguration());
@@ -424,11 +423,10 @@ namespace net.obteren.xmlreport
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void setUseLegacyPrinterMode(bool useLegacyPrinterMode)
 		{
-			int num = useLegacyPrinterMode ? 1 : 0;
 			// The field and the printer.mode property are kept in step, so constructors and later
 			// copies see the same mode.
-			this.useLegacyPrinterMode = (num != 0);
-			getProperties().set("printer.mode", (num != 0) ? "legacy" : "default");
+			this.useLegacyPrinterMode = useLegacyPrinterMode;
+			getProperties().set("printer.mode", useLegacyPrinterMode ? "legacy" : "default");
 		}
 
 		[HideFromJava]
