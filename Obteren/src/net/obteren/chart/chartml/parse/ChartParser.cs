@@ -413,7 +413,7 @@ namespace net.obteren.chart.chartml.parse
 			bool inOpenXmlZipFile;
 			byte[] stream;
 
-			if (net.obteren.util.FileUtils.getFileType(target) == 1 && !new java.io.File(target).exists())
+			if (net.obteren.util.FileUtils.getFileType(target) == net.obteren.util.FileUtils.DRIVE && !new java.io.File(target).exists())
 			{
 				inOpenXmlZipFile = true;
 				target = net.obteren.util.FileUtils.combine(new java.lang.StringBuilder().append(rootFolder).append("/charts/").toString(), target);
