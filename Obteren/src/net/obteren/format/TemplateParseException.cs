@@ -65,7 +65,7 @@ namespace net.obteren.format
 		/// </summary>
 		[LineNumberTable(new byte[] { 159, 189, 248, 55, 231, 74, 103 })]
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public TemplateParseException(int type) : base((type != 1) ? "" : "This is not a supported template format. Obteren only supports DOCX, PPTX, & XLSX")
+		public TemplateParseException(int type) : base((type != TYPE_NOT_OPENXML_FILE) ? "" : "This is not a supported template format. Obteren only supports DOCX, PPTX, & XLSX")
 				
 		{
 			this.type = 0;

@@ -1125,7 +1125,7 @@ public virtual ByteArrayInputStream render(int i)
 	  // TemplateParseException that carries the raw chart XML.
 	  if (chartml.getChartNodes().size() == 0)
 	  {
-		throw new global::net.obteren.format.TemplateParseException("No chart nodes in chartml.\n\n" + chartXmlData.getChartXml(), 2);
+		throw new global::net.obteren.format.TemplateParseException("No chart nodes in chartml.\n\n" + chartXmlData.getChartXml(), global::net.obteren.format.TemplateParseException.TYPE_PARSE_ERROR);
 	  }
 
 	  // Only the first node picks the chart type, and it must be a Graph or the cast throws.
@@ -1142,7 +1142,7 @@ public virtual ByteArrayInputStream render(int i)
 	  catch (CDChartDriver.UnsupportedChartDirectorChartTypeException u)
 	  {
 		CDChartDriver.UnsupportedChartDirectorChartTypeException e = u;
-		throw new global::net.obteren.format.TemplateParseException("Charts of type " + baseChartType + " are not yet supported in this version of ObriTro.", e, 2);
+		throw new global::net.obteren.format.TemplateParseException("Charts of type " + baseChartType + " are not yet supported in this version of ObriTro.", e, global::net.obteren.format.TemplateParseException.TYPE_PARSE_ERROR);
 	  }
 
 	  chart = chartDriver.startChart(chartWidthPx, chartHeightPx);

@@ -196,7 +196,7 @@ namespace net.obteren.chart.chartdirector
 		// Stacked grouping always ends here on the first series, so the stack branches for the
 		// scale further down are never reached by this driver when any series exists.
 		if (mode == ChartDirector.Chart.Stack) {
-			throw new net.obteren.format.TemplateParseException("Stacked line graph not supported.", 5);
+			throw new net.obteren.format.TemplateParseException("Stacked line graph not supported.", net.obteren.format.TemplateParseException.TYPE_LIMITATION);
 		}
 
 		//AxisX y-values:

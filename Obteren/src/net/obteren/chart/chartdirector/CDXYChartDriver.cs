@@ -1012,14 +1012,14 @@ namespace net.obteren.chart.chartdirector
 				// Checks the swapped roles, so the error text names the axis as it appears in the
 				// ChartML.
 				if (isSwapGridOrientation(cml))
-					throw new TemplateParseException("Missing left vertical axis on bar chart. Note: having only a right axis is not supported at this time.", 5);
-				throw new TemplateParseException("Missing bottom horizontal axis. Note: having only a top axis is not supported at this time.", 5);
+					throw new TemplateParseException("Missing left vertical axis on bar chart. Note: having only a right axis is not supported at this time.", TemplateParseException.TYPE_LIMITATION);
+				throw new TemplateParseException("Missing bottom horizontal axis. Note: having only a top axis is not supported at this time.", TemplateParseException.TYPE_LIMITATION);
 			}
 			if (leftVertAxis == null)
 			{
 				if (isSwapGridOrientation(cml))
-					throw new TemplateParseException("Missing bottom horizontal axis on bar chart. Note: having only a top axis is not supported at this time.", 5);
-				throw new TemplateParseException("Missing left vertical axis. Note: having only a right axis is not supported at this time.", 5);
+					throw new TemplateParseException("Missing bottom horizontal axis on bar chart. Note: having only a top axis is not supported at this time.", TemplateParseException.TYPE_LIMITATION);
+				throw new TemplateParseException("Missing left vertical axis. Note: having only a right axis is not supported at this time.", TemplateParseException.TYPE_LIMITATION);
 			}
 
 			// gridlines come from the right axis if it has any.

@@ -71,7 +71,7 @@ namespace net.obteren.format.pptx
 			{
 				java.lang.Exception cause = ex;
 				// Code 2 marks a failure while completing auto tag data.
-				int code = 2;
+				int code = TemplateParseException.TYPE_PARSE_ERROR;
 				string stackPath = parser.getStackPath();
 				int numElements = parser.numElements;
 				// Carries the element path and count so the failing place in the template can be

@@ -611,7 +611,7 @@ namespace net.obteren.format.xlsx
 				{
 					// I/O failures are rethrown as template parse errors that carry the element
 					// path.
-					throw new net.obteren.format.TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
+					throw new net.obteren.format.TemplateParseException(ex, net.obteren.format.TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 			
@@ -634,7 +634,7 @@ namespace net.obteren.format.xlsx
 				}
 				catch (global::java.io.IOException ex)
 				{
-					throw new net.obteren.format.TemplateParseException(ex, 2, parser.getStackPath(), parser.numElements);
+					throw new net.obteren.format.TemplateParseException(ex, net.obteren.format.TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.numElements);
 				}
 			}
 		}

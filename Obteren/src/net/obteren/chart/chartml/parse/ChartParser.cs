@@ -250,7 +250,7 @@ namespace net.obteren.chart.chartml.parse
 						|| ex is net.obteren.tags.TagException
 						|| ex is java.lang.IllegalArgumentException)
 					{
-						throw new net.obteren.format.TemplateParseException(ex, 2, java.lang.Throwable.instancehelper_getMessage(ex), 0);
+						throw new net.obteren.format.TemplateParseException(ex, net.obteren.format.TemplateParseException.TYPE_PARSE_ERROR, java.lang.Throwable.instancehelper_getMessage(ex), 0);
 					}
 				}
 			}
@@ -259,10 +259,10 @@ namespace net.obteren.chart.chartml.parse
 				if (ex is java.io.FileNotFoundException && !net.obteren.util.StringUtils.isNullOrEmpty(linkedFile))
 				{
 					string message = new java.lang.StringBuilder().append("Linked file: ").append(linkedFile).append(" not found").toString();
-					throw new net.obteren.format.TemplateParseException(message, ex, 3);
+					throw new net.obteren.format.TemplateParseException(message, ex, net.obteren.format.TemplateParseException.TYPE_FILE_NOT_FOUND);
 				}
 				
-				throw new net.obteren.format.TemplateParseException(ex, 2, parser.getStackPath(), parser.getNumElements());
+				throw new net.obteren.format.TemplateParseException(ex, net.obteren.format.TemplateParseException.TYPE_PARSE_ERROR, parser.getStackPath(), parser.getNumElements());
 			}
 			
 			return chart;

@@ -551,7 +551,7 @@ namespace net.obteren.chart.datasource.literal
                     }
                     catch (ChartTypeConverter.ChartTypeConversionException bte)
                     {
-                        throw new TemplateParseException("Could not get chart-tag graph type of chartml chart while updating native chart.", bte, 2);
+                        throw new TemplateParseException("Could not get chart-tag graph type of chartml chart while updating native chart.", bte, TemplateParseException.TYPE_PARSE_ERROR);
                     }
                     StandardGraphDataSet ourGraph = new StandardGraphDataSet(graphInfo[0], graphInfo[1], yAxSide, xAxSide, ourSeries, plotAxisIds);
                     setList.add(ourGraph);
