@@ -154,7 +154,7 @@ namespace net.obteren.chart.chartdirector
 				switch (dstDataSet.getCategoryType())
 				{
 					
-					case 2:  {
+					case ChartColumnMetaData.DATA_TYPE_STRING:  {
 							 {
 								 try
 								 {
@@ -183,7 +183,7 @@ namespace net.obteren.chart.chartdirector
 						 }
 					
 					
-					case 3:  {
+					case ChartColumnMetaData.DATA_TYPE_DATE:  {
 							 {
 								 xValsDateArr = applyDateLabels(this, a, areaLayer, b, i1);
 								 break;
@@ -191,7 +191,7 @@ namespace net.obteren.chart.chartdirector
 						 }
 					
 					
-					case 1:  {
+					case ChartColumnMetaData.DATA_TYPE_NUMBER:  {
 							 {
 								 xValsDblArr = new double[i1.size()];
 								 for (int j = 0; j < xValsDblArr.Length; j++)

@@ -246,8 +246,8 @@ namespace net.obteren.chart.chartdirector
                     baseDriver.setNumClusters(alCategories.size());
                     switch (dstDataSet.getCategoryType())
                     {
-                        case 0:
-                        case 2:
+                        case ChartColumnMetaData.DATA_TYPE_OBJECT:
+                        case ChartColumnMetaData.DATA_TYPE_STRING:
                             try
                             {
                                 xValsStrArr = (string[])alCategories.toArray(new string[alCategories.size()]);
@@ -265,10 +265,10 @@ namespace net.obteren.chart.chartdirector
                             }
                             xAxis.setLabels(xValsStrArr);  //this function will *throw an error if we attempt to set the labels to an empty array
                             break;
-                        case 3:
+                        case ChartColumnMetaData.DATA_TYPE_DATE:
                             xValsDateArr = CDXYGraphDriver.applyDateLabels(this, chart, (ChartDirector.Layer)barLayers.get(0), chartML, alCategories);
                             break;
-                        case 1:
+                        case ChartColumnMetaData.DATA_TYPE_NUMBER:
                             xValsDblArr = new double[alCategories.size()];
                             for (int didx = 0; didx < xValsDblArr.Length; ++didx)
                                 xValsDblArr[didx] = ((java.lang.Number)ObterenWrapper.unbox(alCategories.get(didx))).doubleValue();
@@ -764,7 +764,7 @@ namespace net.obteren.chart.chartdirector
                 }
 
                 // Category type 2 gets a minor tick halfway between majors.
-                if (dstDataSet.getCategoryType() == 2)
+                if (dstDataSet.getCategoryType() == ChartColumnMetaData.DATA_TYPE_STRING)
                     forceMinorTicks(2.0D);
 
                 // Now that our series are positioned we can apply the fills

@@ -151,7 +151,7 @@ namespace net.obteren.chart.chartdirector{
 			{
 				// Without a three-column metadata layout there is no category type, and 2 is
 				// reported in that case. isDateBased depends on this value being 3.
-				return this.categoryType != null?this.categoryType.intValue():2;
+				return this.categoryType != null?this.categoryType.intValue():net.obteren.chart.datasource.ChartColumnMetaData.DATA_TYPE_STRING;
 			}
 			virtual public double[] getSeriesYValsP(int i)
 			{
@@ -279,7 +279,7 @@ namespace net.obteren.chart.chartdirector{
 			}
 			override public bool isDateBased()
 			{
-				return getCategoryType() == 3;
+				return getCategoryType() == net.obteren.chart.datasource.ChartColumnMetaData.DATA_TYPE_DATE;
 			}
 			public virtual java.util.ArrayList getSeriesBorderColors()
 			{

@@ -432,9 +432,9 @@ namespace net.obteren.chart.datasource.literal
                         ArrayList xValues = new ArrayList();
                         ArrayList yValues = new ArrayList();
                         ArrayList size = new ArrayList();
-                        int xDataType = -1;
-                        int yDataType = -1;
-                        int sizeDataType = -1;
+                        int xDataType = ChartColumnMetaData.DATA_TYPE_UNINITIALIZED;
+                        int yDataType = ChartColumnMetaData.DATA_TYPE_UNINITIALIZED;
+                        int sizeDataType = ChartColumnMetaData.DATA_TYPE_UNINITIALIZED;
                         int idx = 0;
                         Iterator childIter = children.iterator();
                         while (childIter.hasNext())

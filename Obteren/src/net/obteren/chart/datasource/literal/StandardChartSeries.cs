@@ -189,7 +189,7 @@ namespace net.obteren.chart.datasource.literal
             // Walks the points until one reports a type other than -1, skipping null entries;
             // returns -1 if none does. The first point is read before any size check, so an empty
             // list fails.
-            int colType = -1;
+            int colType = ChartColumnMetaData.DATA_TYPE_UNINITIALIZED;
             int index = 0;
             do
             {
@@ -198,7 +198,7 @@ namespace net.obteren.chart.datasource.literal
                     colType = point.getType(col);
                 }
                 index++;
-            } while (colType == -1 && index < plotPoints.size());
+            } while (colType == ChartColumnMetaData.DATA_TYPE_UNINITIALIZED && index < plotPoints.size());
             return colType;
         }
 

@@ -141,7 +141,7 @@ namespace net.obteren.chart.datasource.literal
             }
             // Column 0 is always the series column; data columns start at 1 and map to coordinate
             // col-1.
-            metaData[0] = new ChartColumnMetaData(2, "series");
+            metaData[0] = new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_STRING, "series");
             for (int col = 1; col < numColumns; col++)
             {
                 StandardChartSeries firstSeries = (StandardChartSeries)seriesList.get(0);

@@ -67,18 +67,18 @@ namespace net.obteren.chart.datasource.tag
 			object @object = getObject(pos);
 			if (@object is string)
 			{
-				return 2;
+				return ChartColumnMetaData.DATA_TYPE_STRING;
 			}
 			if (@object is Number)
 			{
-				return 1;
+				return ChartColumnMetaData.DATA_TYPE_NUMBER;
 			}
 			// Dates and every other type, including null, report 3.
 			if (!(@object is Date))
 			{
-				return 3;
+				return ChartColumnMetaData.DATA_TYPE_DATE;
 			}
-			return 3;
+			return ChartColumnMetaData.DATA_TYPE_DATE;
 		}
 
 		[LineNumberTable(new byte[]

@@ -174,7 +174,7 @@ namespace net.obteren.chart.datasource.tag
             metaDataIsGood = new bool[colMetaData.Length];
             // Column 0 always holds the series and is fixed as type 2 (text), so it is never
             // inferred.
-            colMetaData[0] = new ChartColumnMetaData(2, "series");
+            colMetaData[0] = new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_STRING, "series");
             metaDataIsGood[0] = true;
             for (int i = 1; i < colMetaData.Length; i++)
             {

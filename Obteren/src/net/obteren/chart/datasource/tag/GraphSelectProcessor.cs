@@ -489,7 +489,7 @@ namespace net.obteren.chart.datasource.tag
 						object value = chartPlotPoint.getObject(i);
 						if (!isCategory || i != 0)
 						{
-							if (chartPlotPoint.getType(i) == 2)
+							if (chartPlotPoint.getType(i) == ChartColumnMetaData.DATA_TYPE_STRING)
 							{
 								value = GraphSelectProcessor.inferObjectType(value, locale);
 								inferred++;

@@ -49,7 +49,7 @@ namespace net.obteren.chart.datasource.thumbnail
 		{
 			// -1 means no column type is recorded; inferPointType only converts columns of type 2,
 			// so these points are never converted.
-			return -1;
+			return ChartColumnMetaData.DATA_TYPE_UNINITIALIZED;
 		}
 
 		[LineNumberTable(54)]
@@ -206,7 +206,7 @@ namespace net.obteren.chart.datasource.thumbnail
 
 		public virtual int getColType(int col)
 		{
-			return -1;
+			return ChartColumnMetaData.DATA_TYPE_UNINITIALIZED;
 		}
 
 		public virtual void setOrder(int o)

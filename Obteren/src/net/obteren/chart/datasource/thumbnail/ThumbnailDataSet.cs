@@ -188,13 +188,13 @@ namespace net.obteren.chart.datasource.thumbnail
 
             // Every metadata array starts with the "series" column, followed by one entry per
             // value in a plot point of that family.
-            catMeta = new ChartColumnMetaData[] { new ChartColumnMetaData(2, "series"), new ChartColumnMetaData(2, "X"), new ChartColumnMetaData(1, "Y") };
-            lineMeta = new ChartColumnMetaData[] { new ChartColumnMetaData(2, "series"), new ChartColumnMetaData(1, "X"), new ChartColumnMetaData(1, "Y") };
-            pieMeta = new ChartColumnMetaData[] { new ChartColumnMetaData(2, "series"), new ChartColumnMetaData(2, "Item"), new ChartColumnMetaData(1, "Value") };
-            xyzMeta = new ChartColumnMetaData[] { new ChartColumnMetaData(2, "series"), new ChartColumnMetaData(1, "X"), new ChartColumnMetaData(1, "Y"), new ChartColumnMetaData(1, "Z") };
+            catMeta = new ChartColumnMetaData[] { new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_STRING, "series"), new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_STRING, "X"), new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_NUMBER, "Y") };
+            lineMeta = new ChartColumnMetaData[] { new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_STRING, "series"), new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_NUMBER, "X"), new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_NUMBER, "Y") };
+            pieMeta = new ChartColumnMetaData[] { new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_STRING, "series"), new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_STRING, "Item"), new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_NUMBER, "Value") };
+            xyzMeta = new ChartColumnMetaData[] { new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_STRING, "series"), new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_NUMBER, "X"), new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_NUMBER, "Y"), new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_NUMBER, "Z") };
             // Only the X column differs from catMeta, matching the date X values of the date
             // points.
-            dateMeta = new ChartColumnMetaData[] { new ChartColumnMetaData(2, "series"), new ChartColumnMetaData(3, "X"), new ChartColumnMetaData(1, "Y") };
+            dateMeta = new ChartColumnMetaData[] { new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_STRING, "series"), new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_DATE, "X"), new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_NUMBER, "Y") };
 
             // Five days of stock values, read by index 0 to 4 in the stock branches, so each array
             // needs at least five entries. Each closing value equals the next day's open (21, 29,
@@ -285,9 +285,9 @@ namespace net.obteren.chart.datasource.thumbnail
                 // The metadata width must match the data width of each point: the first column is
                 // the day, then one column per subType character.
                 ChartColumnMetaData[] meta = new ChartColumnMetaData[subType.Length + 1];
-                meta[0] = new ChartColumnMetaData(3, "day");
+                meta[0] = new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_DATE, "day");
                 for (int jj = 1; jj < meta.Length; jj++)
-                    meta[jj] = new ChartColumnMetaData(1, "" + subType[jj - 1]);
+                    meta[jj] = new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_NUMBER, "" + subType[jj - 1]);
                 g = new FrameworkGraphDataSet(type, subType, ser, meta);
             }
             else
@@ -349,9 +349,9 @@ namespace net.obteren.chart.datasource.thumbnail
                 }
                 IChartSeries[] ser = new IChartSeries[] { new FrameworkChartSeries(subType, "all", 0, pnt) };
                 ChartColumnMetaData[] meta = new ChartColumnMetaData[subType.Length + 1];
-                meta[0] = new ChartColumnMetaData(3, "day");
+                meta[0] = new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_DATE, "day");
                 for (int jj = 1; jj < meta.Length; jj++)
-                    meta[jj] = new ChartColumnMetaData(1, "" + subType[jj - 1]);
+                    meta[jj] = new ChartColumnMetaData(ChartColumnMetaData.DATA_TYPE_NUMBER, "" + subType[jj - 1]);
                 g = new FrameworkGraphDataSet(type, subType, ser, meta);
             }
             else if ("date".Equals(dataType))
