@@ -153,7 +153,7 @@ namespace net.obteren.format
             // header reaches the builder.
             if (inHeaderSkipIt)
             {
-                if (elem.getType() == 22)
+                if (elem.getType() == Element.TYPE_HEADER_END)
                 {
                     inHeaderSkipIt = false;
                 }
@@ -163,7 +163,7 @@ namespace net.obteren.format
                 // Bit 2 of the render extent selects header skipping; only then is a type-21
                 // element swallowed, and the flag it sets stays on until a type-22 element
                 // arrives.
-                if (elem.getType() == 21 && ((bldr.proc.getRenderExtent() & 2) != 0))
+                if (elem.getType() == Element.TYPE_HEADER && ((bldr.proc.getRenderExtent() & 2) != 0))
                 {
                     inHeaderSkipIt = true;
                     return;
@@ -181,46 +181,46 @@ namespace net.obteren.format
 
                     switch (elem.getType())
                     {
-                        case 20:
+                        case Element.TYPE_SECTION:
                             bldr.buildSection(((ElementSection) elem));
                             break;
-                        case 63:
+                        case Element.TYPE_SECTION_END:
                             bldr.buildSectionEnd(((ElementSectionEnd) elem));
                             break;
-                        case 21:
+                        case Element.TYPE_HEADER:
                             bldr.buildHeader(((ElementHeader) elem));
                             break;
-                        case 22:
+                        case Element.TYPE_HEADER_END:
                             bldr.buildHeaderEnd(((ElementHeaderEnd) elem));
                             break;
-                        case 15:
+                        case Element.TYPE_TABLE:
                             bldr.buildTable(((ElementTable) elem));
                             break;
-                        case 17:
+                        case Element.TYPE_TABLE_END:
                             bldr.buildTableEnd(((ElementTableEnd) elem));
                             break;
-                        case 16:
+                        case Element.TYPE_ROW:
                             bldr.buildRow(((ElementRow) elem));
                             break;
-                        case 18:
+                        case Element.TYPE_ROW_END:
                             bldr.buildRowEnd(((ElementRowEnd) elem));
                             break;
-                        case 2:
+                        case Element.TYPE_CELL:
                             bldr.buildCell(((ElementCell) elem));
                             break;
-                        case 19:
+                        case Element.TYPE_CELL_END:
                             bldr.buildCellEnd(((ElementCellEnd) elem));
                             break;
-                        case 1:
+                        case Element.TYPE_BREAK:
                             bldr.buildBreak(((ElementBreak) elem));
                             break;
-                        case 3:
+                        case Element.TYPE_CHAR:
                             bldr.buildChar(((ElementChar) elem));
                             break;
-                        case 4:
+                        case Element.TYPE_EOLN:
                             bldr.buildEoln(((ElementEoln) elem));
                             break;
-                        case 5:
+                        case Element.TYPE_FIELD:
                             // The builder may move the shared iterator while building a field, so
                             // the position is saved and put back; without the restore the main
                             // loop would resume wherever the builder left it and could skip or
@@ -229,16 +229,16 @@ namespace net.obteren.format
                             bldr.buildField(((ElementField) elem));
                             docIterator.restorePosition();
                             break;
-                        case 25:
+                        case Element.TYPE_FIELD_END:
                             bldr.buildFieldEnd(((ElementFieldEnd) elem));
                             break;
-                        case 23:
+                        case Element.TYPE_MARK:
                             bldr.buildMark(((ElementMark) elem));
                             break;
-                        case 24:
+                        case Element.TYPE_MARK_END:
                             bldr.buildMarkEnd(((ElementMarkEnd) elem));
                             break;
-                        case 6:
+                        case Element.TYPE_PARA:
                         {
                             // The first ElementChar found directly in the paragraph body goes to
                             // buildPara; it stays null when the body is empty or holds no such
@@ -259,126 +259,126 @@ namespace net.obteren.format
                             bldr.buildPara(elementPara, firstChar);
                             break;
                         }
-                        case 35:
+                        case Element.TYPE_PARA_END:
                             bldr.buildParaEnd(((ElementParaEnd) elem));
                             break;
-                        case 7:
+                        case Element.TYPE_PICT:
                             bldr.buildPict(((ElementPict) elem));
                             break;
-                        case 59:
+                        case Element.TYPE_SHAPE:
                             bldr.buildShape(((ElementShape) elem));
                             break;
-                        case 60:
+                        case Element.TYPE_SHAPE_END:
                             bldr.buildShapeEnd(((ElementShapeEnd) elem));
                             break;
-                        case 61:
+                        case Element.TYPE_GROUP_SHAPE:
                             bldr.buildGroupShape(((ElementGroupShape) elem));
                             break;
-                        case 62:
+                        case Element.TYPE_GROUP_SHAPE_END:
                             bldr.buildGroupShapeEnd(((ElementGroupShapeEnd) elem));
                             break;
-                        case 29:
+                        case Element.TYPE_TEXTBOX:
                             bldr.buildTextbox(((ElementTextbox) elem));
                             break;
-                        case 30:
+                        case Element.TYPE_TEXTBOX_END:
                             bldr.buildTextboxEnd(((ElementTextboxEnd) elem));
                             break;
-                        case 8:
+                        case Element.TYPE_TAB:
                             bldr.buildTab(((ElementTab) elem));
                             break;
-                        case 9:
+                        case Element.TYPE_TEXT:
                             bldr.buildText(((ElementText) elem));
                             break;
-                        case 12:
+                        case Element.TYPE_LINK:
                             bldr.buildLink(((ElementLink) elem));
                             break;
-                        case 13:
+                        case Element.TYPE_LINK_END:
                             bldr.buildLinkEnd(((ElementLinkEnd) elem));
                             break;
-                        case 26:
+                        case Element.TYPE_PDF:
                             bldr.buildPdf(((ElementPdf) elem));
                             break;
-                        case 28:
+                        case Element.TYPE_WORKSHEET:
                             bldr.buildWorksheet(((ElementWorksheet) elem));
                             break;
-                        case 34:
+                        case Element.TYPE_CONTENT_CONTROL_TAG:
                             bldr.buildContentControlTag(((ElementContentControlTag) elem));
                             break;
-                        case 31:
+                        case Element.TYPE_CONTENT_CONTROL:
                             bldr.buildContentControl(((ElementContentControl) elem));
                             break;
-                        case 33:
+                        case Element.TYPE_CONTENT_CONTROL_END:
                             bldr.buildContentControlEnd(((ElementContentControlEnd) elem));
                             break;
-                        case 32:
+                        case Element.TYPE_CHART:
                             bldr.buildChart(((ElementChart) elem));
                             break;
                         // Types 36 and 37 are accepted and deliberately produce no output, unlike
                         // an unknown type, which throws.
-                        case 36:
-                        case 37:
+                        case Element.TYPE_IMPORT_START:
+                        case Element.TYPE_IMPORT_END:
                             break;
-                        case 38:
+                        case Element.TYPE_CHART_NATIVE:
                             bldr.buildChartNative(((ElementChartNative) elem));
                             break;
-                        case 39:
+                        case Element.TYPE_ALTERNATE_CONTENT:
                             bldr.buildAlternateContent(((ElementAlternateContent) elem));
                             break;
-                        case 41:
+                        case Element.TYPE_CHOICE:
                             bldr.buildChoice(((ElementChoice) elem));
                             break;
-                        case 42:
+                        case Element.TYPE_CHOICE_END:
                             bldr.buildChoiceEnd(((ElementChoiceEnd) elem));
                             break;
-                        case 43:
+                        case Element.TYPE_FALLBACK:
                             bldr.buildFallback(((ElementFallback) elem));
                             break;
-                        case 44:
+                        case Element.TYPE_FALLBACK_END:
                             bldr.buildFallbackEnd(((ElementFallbackEnd) elem));
                             break;
-                        case 40:
+                        case Element.TYPE_ALTERNATE_CONTENT_END:
                             bldr.buildAlternateContentEnd(((ElementAlternateContentEnd) elem));
                             break;
-                        case 45:
+                        case Element.TYPE_OBJECT:
                             bldr.buildObject(((ElementObject) elem));
                             break;
-                        case 46:
+                        case Element.TYPE_DRAWING:
                             bldr.buildDrawing(((ElementDrawing) elem));
                             break;
-                        case 47:
+                        case Element.TYPE_FOOTNOTE_REFERENCE:
                             bldr.buildFootnoteReference(((ElementFootnoteReference) elem));
                             break;
-                        case 49:
+                        case Element.TYPE_FOOTNOTE_REF:
                             bldr.buildFootnoteRef(((ElementFootnoteRef) elem));
                             break;
-                        case 48:
+                        case Element.TYPE_FOOTNOTE:
                             bldr.buildFootnote(((ElementFootnote) elem));
                             break;
-                        case 50:
+                        case Element.TYPE_FOOTNOTE_END:
                             bldr.buildFootnoteEnd(((ElementFootnoteEnd) elem));
                             break;
-                        case 51:
+                        case Element.TYPE_FOOTNOTES_DOC:
                             bldr.buildFootnotesDoc(((ElementFootnotesDoc) elem));
                             break;
-                        case 52:
+                        case Element.TYPE_FOOTNOTES_DOC_END:
                             bldr.buildFootnotesDocEnd(((ElementFootnotesDocEnd) elem));
                             break;
-                        case 56:
+                        case Element.TYPE_FOOTNOTES_BLOCK:
                             bldr.buildFootnotesBlock(((ElementFootnoteBlock) elem));
                             break;
-                        case 57:
+                        case Element.TYPE_FOOTNOTES_BLOCK_END:
                             bldr.buildFootnotesBlockEnd(((ElementFootnoteBlockEnd) elem));
                             break;
-                        case 53:
+                        case Element.TYPE_PERM_START:
                             bldr.buildPermStart(((ElementPermStart) elem));
                             break;
-                        case 54:
+                        case Element.TYPE_PERM_END:
                             bldr.buildPermEnd(((ElementPermEnd) elem));
                             break;
-                        case 55:
+                        case Element.TYPE_SYMBOL:
                             bldr.buildSymbol(((ElementSymbol) elem));
                             break;
-                        case 64:
+                        case Element.TYPE_PPTX_CONNECTOR_SHAPE:
                             bldr.buildPptConnector(((ElementPptxConnectorShape) elem));
                             break;
                         default:
