@@ -653,7 +653,7 @@ namespace net.obteren.format.htm
 				}
 				newPage();
 			}
-			else if (elem.getBreakType() == 1 || elem.getBreakType() == 2)
+			else if (elem.getBreakType() == ElementBreak.PAGE_BREAK || elem.getBreakType() == 2)
 			{
 				@out.write("<br style=\"page-break-before:always\"/>\r\n");
 			}

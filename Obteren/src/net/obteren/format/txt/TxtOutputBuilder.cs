@@ -540,7 +540,7 @@ namespace net.obteren.format.txt
 				if (pages.size() <= pageOn)
 					pages.add(makePage());
 			}
-			else if ((elem.getBreakType() == 1) || (elem.getBreakType() == 2))
+			else if ((elem.getBreakType() == net.obteren.document.element.ElementBreak.PAGE_BREAK) || (elem.getBreakType() == 2))
 			{
 				processPageBreak();
 			}

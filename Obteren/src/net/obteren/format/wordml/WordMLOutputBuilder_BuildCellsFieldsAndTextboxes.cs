@@ -548,7 +548,7 @@ namespace net.obteren.format.wordml
         {
             // Type 1 is a page break and type 6 is a column break. Every break type marks a page
             // break in fieldData, including types that write nothing.
-            if (elem.getBreakType() == 1 || (elem.getBreakType() == 6))
+            if (elem.getBreakType() == ElementBreak.PAGE_BREAK || (elem.getBreakType() == 6))
             {		// page or column breaks
                 if (paraElem == null)			// if no para built yet, make a default one (this should never really occur)
                     buildPara(paraState, charState);
@@ -558,7 +558,7 @@ namespace net.obteren.format.wordml
                 // Clearing paraChar records that the paragraph now has a run, so the break is not
                 // left as the paragraph's only mark.
                 paraChar = false;
-                relem.addElement("w:br").addAttribute("w:type", (elem.getBreakType() == 1) ? "page" : "column");
+                relem.addElement("w:br").addAttribute("w:type", (elem.getBreakType() == ElementBreak.PAGE_BREAK) ? "page" : "column");
             }
             fieldData.pageBreak(true);
         }
