@@ -389,11 +389,11 @@ namespace net.obteren.format
 			// getCellInd() stay correct.
 			int type = elem.getType();
 			// get easy/common ones out of the way
-			if (type == 2)
+			if (type == Element.TYPE_CELL)
 				((TablePos) tableStack.getLast()).cell = (ElementCell) elem;
-			else if (type == 15)
+			else if (type == Element.TYPE_TABLE)
 				tableStack.add(new TablePos((ElementTable) elem));
-			else if (type == 16)
+			else if (type == Element.TYPE_ROW)
 			{
 				TablePos tp = (TablePos) tableStack.getLast();
 				// Setting a new row resets the cell index to 0 but keeps rowInd, which only
@@ -415,18 +415,18 @@ namespace net.obteren.format
 			// table or throw on an empty stack.
 			switch (elem.getType())
 			{
-			case 17:
+			case Element.TYPE_TABLE_END:
 				// After this the enclosing table, if any, is the current one again, with the row,
 				// cell and indexes it had before the nested table began.
 				tableStack.removeLast();
 				break;
-			case 18:
+			case Element.TYPE_ROW_END:
 				TablePos tp = (TablePos) tableStack.getLast();
 				// rowInd counts finished rows, so while a row is being built it is its 0-based
 				// index; for example the third row sees 2.
 				tp.rowInd++;
 				break;
-			case 19:
+			case Element.TYPE_CELL_END:
 				TablePos tp2 = (TablePos) tableStack.getLast();
 				// cellInd counts finished cells in the current row and is reset to 0 by the next
 				// row in preProcess.

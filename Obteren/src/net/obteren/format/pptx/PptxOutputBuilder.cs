@@ -723,12 +723,12 @@ namespace net.obteren.format.pptx
 					addTextIfNotEmpty(((ElementText) elem).getBuffer().ToString());
 					runPending = false;
 				}
-				else if (elem.getType() == 8)
+				else if (elem.getType() == Element.TYPE_TAB)
 				{
 					addText("\t");
 					runPending = false;
 				}
-				else if (elem.getType() == 5 && ndP != null)
+				else if (elem.getType() == Element.TYPE_FIELD && ndP != null)
 				{
 					TinyElement ndFld = ndP.addElement((string)PptxControl.pptxNamespaces.get("a"), "a:fld");
 					string uuid = java.util.UUID.randomUUID().ToString();

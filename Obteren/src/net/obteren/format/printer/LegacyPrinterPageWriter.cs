@@ -208,10 +208,10 @@ namespace net.obteren.format.printer
                 {
                     // Type 3 is a format element; it sets the font and background for the text
                     // runs that follow it.
-                    case 3:
+                    case Element.TYPE_CHAR:
                         chrOn = (ElementChar) element;
                         break;
-                    case 9:
+                    case Element.TYPE_TEXT:
                     {
                         var eText = (ElementText) element;
                         // With no format element seen yet, the font is looked up by a null name.

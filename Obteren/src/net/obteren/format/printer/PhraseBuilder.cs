@@ -47,7 +47,7 @@ namespace net.obteren.format.printer
                     block = new Block();
                     blocks.add(block);
                 }
-                if (element.getType() == 3)
+                if (element.getType() == Element.TYPE_CHAR)
                 {
                     var formatElement = (ElementChar) element;
                     // A change of direction between format elements starts a new block holding the
@@ -116,12 +116,12 @@ namespace net.obteren.format.printer
                 var element = (Element) itr.next();
                 // Format elements are always kept, in order. Text after the first format element
                 // is held back for merging; other elements after it are dropped.
-                if (element.getType() == 3)
+                if (element.getType() == Element.TYPE_CHAR)
                 {
                     previousFormatElement = (ElementChar) element;
                     elements.add(element);
                 }
-                else if (previousFormatElement != null && element.getType() == 9)
+                else if (previousFormatElement != null && element.getType() == Element.TYPE_TEXT)
                 {
                     textElements.add((ElementText) element);
                 }

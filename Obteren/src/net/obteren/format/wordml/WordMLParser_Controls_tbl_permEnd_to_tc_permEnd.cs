@@ -295,7 +295,7 @@ namespace net.obteren.format.wordml
 				int charSet = WordMLParser.calculateFontRegion(text, cp);
 				// Type 9 is treated as ElementText. Text joins the previous text only while the
 				// script region stays the same.
-				if (element != null && element.getType() == 9)
+				if (element != null && element.getType() == Element.TYPE_TEXT)
 				{
 					if (charSet == cp.getCharset())
 					{

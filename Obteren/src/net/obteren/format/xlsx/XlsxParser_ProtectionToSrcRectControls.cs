@@ -388,7 +388,7 @@ namespace net.obteren.format.xlsx
 					net.obteren.document.element.Element lastElement = parser.getLastElement();
 					// If the last element is of type 3, the previous run takes on the new
 					// formatting in place instead of a new run being added.
-					if (lastElement != null && lastElement.getType() == 3)
+					if (lastElement != null && lastElement.getType() == net.obteren.document.element.Element.TYPE_CHAR)
 					{
 						parser.posOn().charLast.assign(parser.posOn().charOn);
 						parser.posOn().charOn = parser.posOn().charLast;

@@ -541,7 +541,7 @@ namespace net.obteren.format.xlsx
           Element byCell = parser.getLastElement();
           // A type-3 element from the cell is reused by copying the new formatting into it,
           // instead of adding a second char element to the body.
-          if (byCell != null && byCell.getType() == 3)
+          if (byCell != null && byCell.getType() == Element.TYPE_CHAR)
           {
             ((ElementChar) byCell).assign(parser.posOn().charOn);
             parser.posOn().charOn = parser.posOn().charLast = (ElementChar) byCell;
@@ -555,7 +555,7 @@ namespace net.obteren.format.xlsx
         ElementText elementText;
         // When the current cell element is a type-9 element, the new text is appended to it. The
         // whole combined text is then used for font-region detection and line splitting.
-        if (element != null && element.getType() == 9)
+        if (element != null && element.getType() == Element.TYPE_TEXT)
         {
           elementText = (ElementText) element;
           elementText.append(val);
