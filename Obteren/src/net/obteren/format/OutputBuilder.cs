@@ -61,37 +61,37 @@ namespace net.obteren.format
 			{
 				switch (options.getReportType())
 				{
-				case 1:
+				case ProcessReportAPI.TYP_RTF:
 					return new net.obteren.format.rtf.RtfOutputBuilder(doc, @out, (ProcessRtf) options);
-				case 2:
+				case ProcessReportAPI.TYP_PDF:
 					return new net.obteren.format.pdf.PdfOutputBuilder(doc, @out, (ProcessPdf) options);
-				case 3:
+				case ProcessReportAPI.TYP_HTML:
 					// HTML output uses one writer when the CSS type is 0 and the other one for
 					// every other value.
-					if (((ProcessHtmlAPI) options).getCssType() == 0)
+					if (((ProcessHtmlAPI) options).getCssType() == ProcessHtmlAPI.CSS_NO)
 						return new net.obteren.format.htm.HtmOutputBuilder(doc, @out, (ProcessHtml) options);
 					else
 						return new net.obteren.format.htm.CssOutputBuilder(doc, @out, (ProcessHtml) options);
-				case 4:
+				case ProcessReportAPI.TYP_TXT:
 					return new net.obteren.format.txt.TxtOutputBuilder(doc, @out, (ProcessTxt) options);
-				case 8:
+				case ProcessReportAPI.TYP_DOCX:
 					return new net.obteren.format.wordml.WordMLOutputBuilder(doc, @out, (ProcessDocx) options);
-				case 9:
+				case ProcessReportAPI.TYP_XLSX:
 					return new net.obteren.format.xlsx.XlsxOutputBuilder(doc, @out, (ProcessXlsx) options);
-				case 10:
+				case ProcessReportAPI.TYP_PPTX:
 					return new net.obteren.format.pptx.PptxOutputBuilder(doc, @out, (ProcessPptx) options);
-				case 11:
+				case ProcessReportAPI.TYP_PRINTER:
 					// The printer writer is built without the output stream, so out is not used
 					// for this type.
 					return new net.obteren.format.printer.PrinterOutputBuilder(doc, (ProcessPrinter) options);
-				case 12:
+				case ProcessReportAPI.TYP_CSV:
 					return new net.obteren.format.csv.CsvOutputBuilder(doc, @out, (ProcessCsv) options);
-				case 13:
+				case ProcessReportAPI.TYP_IMAGE:
 					ProcessImage processI = (ProcessImage) options;
 					// The image writer is also built without the output stream; format and
 					// resolution are taken from the image options.
 					return new net.obteren.format.image.ImageOutputBuilder(doc, processI, processI.getImageFormat(), processI.getDpi());
-				case 14:
+				case ProcessReportAPI.TYP_PS:
 					return new net.obteren.format.postscript.PostScriptOutputBuilder(doc, @out, (ProcessPostScript) options);
 				}
 			}

@@ -137,7 +137,7 @@ namespace net.obteren.format.htm
 			pages = process.getPages();
 			outStream = pages == null ? file : newPageStream();
 			@out = new BufferedWriter(new OutputStreamWriter(outStream, "UTF-8"));
-			paraTag = process.getCssType() == 0 ? new HtmTag(TAG_PARA, "<p>", "") : new HtmTag(TAG_PARA, "<p>", "</p>");
+			paraTag = process.getCssType() == ProcessHtmlAPI.CSS_NO ? new HtmTag(TAG_PARA, "<p>", "") : new HtmTag(TAG_PARA, "<p>", "</p>");
 			charState = new ElementChar();
 			emptyPara = true;
 			elementsContainedMask = findElements(document);

@@ -71,7 +71,7 @@ namespace net.obteren.format.htm
 		/// <exception cref="TemplateParseException">  if there is a problem parsing the input file. </exception>
 		public CssOutputBuilder(Document document, java.io.OutputStream file, ProcessHtml process) : base(document, file, process)
 		{
-			AssertException._assert(process.getCssType() != 0);
+			AssertException._assert(process.getCssType() != net.obteren.xmlreport.ProcessHtmlAPI.CSS_NO);
 			special = new ParaType[] {new ParaType(null, paraTag, "p"), new ParaType(null, h1Tag, "h1"), new ParaType(null, h2Tag, "h2"), new ParaType(null, h3Tag, "h3"), new ParaType(null, h4Tag, "h4"), new ParaType(null, h5Tag, "h5"), new ParaType(null, h6Tag, "h6"), new ParaType(null, h7Tag, "h7"), new ParaType(null, h8Tag, "h8"), new ParaType(null, h9Tag, "h9")};
 		}
 

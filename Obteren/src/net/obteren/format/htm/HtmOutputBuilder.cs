@@ -19,7 +19,7 @@ namespace net.obteren.format.htm {
             // assertion requires a CSS type of 0, meaning this builder emits only legacy font
             // markup.
             this.noFont = true;
-            net.obteren.util.AssertException._assert(process.getCssType() == 0);
+            net.obteren.util.AssertException._assert(process.getCssType() == ProcessHtmlAPI.CSS_NO);
         }
 
         [LineNumberTable(new byte[] {18, 103, 168, 109, 119, 115, 169})]

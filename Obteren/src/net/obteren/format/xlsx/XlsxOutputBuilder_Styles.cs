@@ -587,7 +587,7 @@ namespace net.obteren.format.xlsx
 			{
 				return;
 			}
-			if (docHdr.isExcelTemplate() && proc.getReportType() == 9)
+			if (docHdr.isExcelTemplate() && proc.getReportType() == net.obteren.xmlreport.ProcessReportAPI.TYP_XLSX)
 			{
 				// Excel (being consistent) yet another way to write out the same information in the .XLSX
 				string val = border.getVal();
