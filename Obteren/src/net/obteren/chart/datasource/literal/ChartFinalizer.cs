@@ -432,9 +432,9 @@ namespace net.obteren.chart.datasource.literal
                         ArrayList xValues = new ArrayList();
                         ArrayList yValues = new ArrayList();
                         ArrayList size = new ArrayList();
-                        int xDataType = -1;
-                        int yDataType = -1;
-                        int sizeDataType = -1;
+                        int xDataType = ChartColumnMetaData.DATA_TYPE_UNINITIALIZED;
+                        int yDataType = ChartColumnMetaData.DATA_TYPE_UNINITIALIZED;
+                        int sizeDataType = ChartColumnMetaData.DATA_TYPE_UNINITIALIZED;
                         int idx = 0;
                         Iterator childIter = children.iterator();
                         while (childIter.hasNext())
@@ -551,7 +551,7 @@ namespace net.obteren.chart.datasource.literal
                     }
                     catch (ChartTypeConverter.ChartTypeConversionException bte)
                     {
-                        throw new TemplateParseException("Could not get chart-tag graph type of chartml chart while updating native chart.", bte, 2);
+                        throw new TemplateParseException("Could not get chart-tag graph type of chartml chart while updating native chart.", bte, TemplateParseException.TYPE_PARSE_ERROR);
                     }
                     StandardGraphDataSet ourGraph = new StandardGraphDataSet(graphInfo[0], graphInfo[1], yAxSide, xAxSide, ourSeries, plotAxisIds);
                     setList.add(ourGraph);
