@@ -39,7 +39,7 @@ namespace net.obteren.document
       ListBody body = this.getBody();
       // Only a body that ends in two adjacent tables (type 15) can be joined; with fewer than two
       // elements, or any other last pair, nothing is merged.
-      if (body.size() < 2 || body.getLast().getType() != 15 || ((Element) body.get(body.size() - 2)).getType() != 15)
+      if (body.size() < 2 || body.getLast().getType() != Element.TYPE_TABLE || ((Element) body.get(body.size() - 2)).getType() != Element.TYPE_TABLE)
         return false;
       ElementTable elementTable1 = (ElementTable) body.get(body.size() - 2);
       ElementTable elementTable2 = (ElementTable) body.getLast();
@@ -100,26 +100,26 @@ namespace net.obteren.document
         {
           // A table is both added to the current body and pushed as the new current body. When it
           // is later popped, pop may join it to an identical table that comes just before it.
-          case 15:
+          case Element.TYPE_TABLE:
             ((TableBody) this.stack.get(this.stack.size() - 1)).add(elem);
             this.stack.add(new TableBody((ElementTable) elem));
             return;
           // Both of these types close the current level, which may join split tables.
-          case 17:
-          case 50:
+          case Element.TYPE_TABLE_END:
+          case Element.TYPE_FOOTNOTE_END:
             this.pop();
             return;
           // These types are dropped and never added to any body.
-          case 18:
-          case 19:
+          case Element.TYPE_ROW_END:
+          case Element.TYPE_CELL_END:
             return;
-          case 20:
-          case 28:
+          case Element.TYPE_SECTION:
+          case Element.TYPE_WORKSHEET:
             // The section is recorded and the element then falls through to be added to the
             // current body.
             this.sectionOn = (ElementSection) elem;
             break;
-          case 21:
+          case Element.TYPE_HEADER:
             // headerDepth counts the open header bodies; getBodyType reports a header body while
             // it is above zero.
             ++this.headerDepth;
@@ -127,16 +127,16 @@ namespace net.obteren.document
             // needs a section, set either by a constructor or by an earlier section element.
             this.stack.add(new TableBody(this.sectionOn.getHeader(((ElementHeader) elem).getHeaderInd()).getBody()));
             return;
-          case 22:
+          case Element.TYPE_HEADER_END:
             this.pop();
             --this.headerDepth;
             return;
-          case 51:
+          case Element.TYPE_FOOTNOTES_DOC:
             // Footnotes go to the footnote list of the document header until type 52 closes that
             // body.
             this.stack.add(new TableBody(this.listFootnotes));
             return;
-          case 52:
+          case Element.TYPE_FOOTNOTES_DOC_END:
             this.pop();
             return;
         }
@@ -260,11 +260,11 @@ namespace net.obteren.document
         default:
           // Only end-like positions (types 2, 6, 15, 16, 19, 35) allow the empty paragraph before
           // them to be removed; any other type leaves the paragraph alone.
-          endLikeType = type == 16 ? 1 : (type == 19 ? 1 : (type == 35 ? 1 : 0));
+          endLikeType = type == Element.TYPE_ROW ? 1 : (type == Element.TYPE_CELL_END ? 1 : (type == Element.TYPE_PARA_END ? 1 : 0));
           break;
-        case 2:
-        case 6:
-        case 15:
+        case Element.TYPE_CELL:
+        case Element.TYPE_PARA:
+        case Element.TYPE_TABLE:
           endLikeType = 1;
           break;
       }
@@ -278,9 +278,9 @@ namespace net.obteren.document
         return false;
       // Deeper than two levels, only type 6, or type 35 with a non-empty enclosing body, lets the
       // paragraph go. This keeps the removal from emptying a cell.
-      if (li.getDepth() > 2 && ((ElementPara) this.getElementBody()).isEmpty() && p.getType() != 6)
+      if (li.getDepth() > 2 && ((ElementPara) this.getElementBody()).isEmpty() && p.getType() != Element.TYPE_PARA)
       {
-        if (p.getType() != 35)
+        if (p.getType() != Element.TYPE_PARA_END)
         {
           TRAP.trap();
           return false;
@@ -394,17 +394,17 @@ namespace net.obteren.document
         throw new java.lang.IllegalArgumentException("Cannot insert Element of type " + java.lang.Object.instancehelper_getClass(elem) + " to the front of the body");
       switch (elem.getType())
       {
-        case 15:
-        case 17:
-        case 18:
-        case 19:
-        case 20:
-        case 21:
-        case 22:
-        case 28:
-        case 50:
-        case 51:
-        case 52:
+        case Element.TYPE_TABLE:
+        case Element.TYPE_TABLE_END:
+        case Element.TYPE_ROW_END:
+        case Element.TYPE_CELL_END:
+        case Element.TYPE_SECTION:
+        case Element.TYPE_HEADER:
+        case Element.TYPE_HEADER_END:
+        case Element.TYPE_WORKSHEET:
+        case Element.TYPE_FOOTNOTE_END:
+        case Element.TYPE_FOOTNOTES_DOC:
+        case Element.TYPE_FOOTNOTES_DOC_END:
           throw new java.lang.IllegalArgumentException("Cannot insert Element of type " + java.lang.Object.instancehelper_getClass(elem) + " to the front of the body");
         default:
           ((TableBody) this.stack.get(this.stack.size() - 1)).add(0, elem);
@@ -447,20 +447,20 @@ namespace net.obteren.document
         }
         switch (elem.getType())
         {
-          case 15:
+          case Element.TYPE_TABLE:
             this.stack.add(new TableBody((ElementTable) elem));
             return;
-          case 17:
-          case 22:
+          case Element.TYPE_TABLE_END:
+          case Element.TYPE_HEADER_END:
             this.pop();
             return;
-          case 20:
+          case Element.TYPE_SECTION:
             this.sectionOn = (ElementSection) elem;
             return;
-          case 21:
+          case Element.TYPE_HEADER:
             this.stack.add(new TableBody(this.sectionOn.getHeader(((ElementHeader) elem).getHeaderInd()).getBody()));
             return;
-          case 58:
+          case Element.TYPE_PAGE_HEADER:
             this.stack.add(new TableBody(((PageHeader) elem).getBody()));
             return;
         }
@@ -485,10 +485,10 @@ namespace net.obteren.document
     public virtual int getBodyType()
     {
       if (this.stack.size() <= 1)
-        return 0;
+        return BODY_BASE;
       // With one level the result is always BODY_BASE. Otherwise a table gives BODY_CELL, an open
       // header gives BODY_HEADER, and anything else gives BODY_BASE.
-      return this.getTableBody().getTable() != null ? 1 : (this.headerDepth <= 0 ? 0 : 2);
+      return this.getTableBody().getTable() != null ? BODY_CELL : (this.headerDepth <= 0 ? BODY_BASE : BODY_HEADER);
     }
 
     public virtual ElementSection getSectionOn()

@@ -130,7 +130,7 @@ namespace net.obteren.document
 		{
 			// A document body may not hold cells or type 16 elements directly; those belong inside
 			// tables.
-			AssertException._assert(!(elem.getType() == 16 || elem.getType() == Element.TYPE_CELL));
+			AssertException._assert(!(elem.getType() == Element.TYPE_ROW || elem.getType() == Element.TYPE_CELL));
 			body.addLast(elem);
 		} // addBody
 
@@ -828,7 +828,7 @@ namespace net.obteren.document
 
 		public override int getType()
 		{
-			return 0;
+			return TYPE_DOCUMENT;
 		}
 
 		public virtual void convertToParaBodies()
@@ -872,7 +872,7 @@ namespace net.obteren.document
 
 				// Break types 1 and 2 end the current paragraph, as does any element after a
 				// header end or section other than a header.
-				bool brk = prevElement is ElementBreak && (((ElementBreak)prevElement).getBreakType() == 1 ||
+				bool brk = prevElement is ElementBreak && (((ElementBreak)prevElement).getBreakType() == ElementBreak.PAGE_BREAK ||
                         ((ElementBreak)prevElement).getBreakType() == 2);
 				// Both of the following conditionals are needed to handle Quizzes properly.  Quizzes require a start tag
 				// in the middle of the para, not the end, so backup 1 start/end pair insuring the start is in the new
@@ -903,12 +903,12 @@ namespace net.obteren.document
 					bps.add(element);
 					continue;
 				}
-				bool brk2 = element is ElementBreak && (((ElementBreak)element).getBreakType() == 1 || ((ElementBreak)
+				bool brk2 = element is ElementBreak && (((ElementBreak)element).getBreakType() == ElementBreak.PAGE_BREAK || ((ElementBreak)
 					element).getBreakType() == 2);
 				if (bps.size() > 0)
 				{
 					if (element is ElementPara || element is ElementTable || element is ElementTextbox || element is ElementCellEnd || element is ElementFieldTOC || element is ElementFieldIndex || element 
-						is ElementHeaderEnd || element is ElementSection || element.getType() == 30 || brk2)
+						is ElementHeaderEnd || element is ElementSection || element.getType() == Element.TYPE_TEXTBOX_END || brk2)
 					{
 						// Only the innermost pending end is closed per element. Any others stay
 						// queued until the loop ends.
@@ -935,18 +935,18 @@ namespace net.obteren.document
 				        element = ec;
                         break;
 
-                    case 5:
+                    case Element.TYPE_FIELD:
                     case Element.TYPE_PARA:
                     case Element.TYPE_TABLE:
-                    case 16:
-                    case 20:
-                    case 21:
-                    case 29:
-                    case 31:
-                    case 39:
-                    case 41:
-                    case 43:
-                    case 48:
+                    case Element.TYPE_ROW:
+                    case Element.TYPE_SECTION:
+                    case Element.TYPE_HEADER:
+                    case Element.TYPE_TEXTBOX:
+                    case Element.TYPE_CONTENT_CONTROL:
+                    case Element.TYPE_ALTERNATE_CONTENT:
+                    case Element.TYPE_CHOICE:
+                    case Element.TYPE_FALLBACK:
+                    case Element.TYPE_FOOTNOTE:
                         // Element types that hold a body are copied without it, because DocBody
                         // fills the copy from the elements that follow.
                         element = element.duplicate(1, 0);

@@ -279,7 +279,7 @@ namespace net.obteren.document.element
 				int j;
 				switch (localElement.getType())
 				{
-					case 1: 
+					case TYPE_BREAK: 
 						j = ((ElementBreak) localElement).getBreakType();
 						// Breaks of type 2, 3 and 5 are removed rather than reset. Other break
 						// types end the current text run.
@@ -290,7 +290,7 @@ namespace net.obteren.document.element
 						}
 						localElementText = null;
 						break;
-					case 4: 
+					case TYPE_EOLN: 
 						if (((ElementEoln) localElement).getBreak() == 2)
 						{
 							localDocIterator.remove();
@@ -298,7 +298,7 @@ namespace net.obteren.document.element
 						}
 						localElementText = null;
 						break;
-					case 9: 
+					case TYPE_TEXT: 
 						ElementText localElementText1 = (ElementText) localElement;
 						// A volatile run is never merged, either into a previous run or as the
 						// target of a later one. For example, three plain runs "a", "b", "c"
@@ -461,11 +461,11 @@ namespace net.obteren.document.element
 		{
 			switch (copyMode)
 			{
-				case 0: 
+				case COPY_MODE_NEW: 
         			return new ListBody(parent);
-				case 1: 
+				case COPY_MODE_SHALLOW_ASSIGN: 
         			return new ListBody(src, parent);
-				case 3: 
+				case COPY_MODE_DEEP_DUPLICATE: 
         			return src.duplicate(parent);
 			}
 			string str = new StringBuilder().append("illegal copy mode ").append(copyMode).toString();
@@ -545,9 +545,9 @@ namespace net.obteren.document.element
 				{
 					switch (localDocIterator.next().getType())
 					{
-						case 1: 
+						case TYPE_BREAK: 
 							return true;
-						case 3: 
+						case TYPE_CHAR: 
 							break;
 						default: 
 							break;
