@@ -152,7 +152,7 @@ namespace net.obteren.document
 
 		public override int getType()
 		{
-			return 58;
+			return TYPE_PAGE_HEADER;
 		}
 
 		public virtual void assignMeta(PageHeader src)

@@ -115,7 +115,7 @@ namespace net.obteren.document.element
 
 		public override int getType()
 		{
-			return 1;
+			return TYPE_BREAK;
 		}
 
 		public virtual void setBreak(int breakType)

@@ -1339,7 +1339,7 @@ namespace net.obteren.document.element
 		/// <returns> what type of Element this is. </returns>
 		public override int getType()
 		{
-			return 3;
+			return TYPE_CHAR;
 		}
 
 		/// <summary>

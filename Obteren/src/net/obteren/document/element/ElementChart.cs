@@ -46,7 +46,7 @@ namespace net.obteren.document.element{
         
         public override int getType() {
             // Every ElementChart reports this same type code.
-            return 32;
+            return TYPE_CHART;
         }
         
         public override string queryableName() {

@@ -113,7 +113,7 @@ namespace net.obteren.document.element
 
 		public override int getType()
 		{
-			return 4;
+			return TYPE_EOLN;
 		}
 
 		public virtual int getClear()

@@ -79,7 +79,7 @@ namespace net.obteren.document.element
 
 		public override int getType()
 		{
-			return 21;
+			return TYPE_HEADER;
 		}
 
 		public override string toString()

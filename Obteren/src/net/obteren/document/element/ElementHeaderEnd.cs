@@ -50,7 +50,7 @@ namespace net.obteren.document.element
 
 		public override int getType()
 		{
-			return 22;
+			return TYPE_HEADER_END;
 		}
 
 		public override string toString()

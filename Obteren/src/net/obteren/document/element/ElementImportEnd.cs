@@ -55,7 +55,7 @@ namespace net.obteren.document.element
 
 		public override int getType()
 		{
-			return 37;
+			return TYPE_IMPORT_END;
 		}
 
 		public override string toString()

@@ -47,7 +47,7 @@ namespace net.obteren.document.element
 
 		public override int getType()
 		{
-			return 36;
+			return TYPE_IMPORT_START;
 		}
 
 		public virtual string getFilename()

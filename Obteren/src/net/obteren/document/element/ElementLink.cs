@@ -234,7 +234,7 @@ namespace net.obteren.document.element
 
 		public override int getType()
 		{
-			return 12;
+			return TYPE_LINK;
 		}
 
 		public virtual string getUrl()

@@ -57,7 +57,7 @@ namespace net.obteren.document.element
 
 		public override int getType()
 		{
-			return 13;
+			return TYPE_LINK_END;
 		}
 
 		public override string toString()

@@ -145,7 +145,7 @@ namespace net.obteren.document.element {
 		}
 		
 		public override int getType() {
-			return 23;
+			return TYPE_MARK;
 		}
 		
 		public virtual string getName() {

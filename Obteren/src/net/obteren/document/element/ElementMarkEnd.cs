@@ -63,7 +63,7 @@ namespace net.obteren.document.element {
 		}
 		
 		public override int getType() {
-			return 24;
+			return TYPE_MARK_END;
 		}
 		
 		public override string toString() {

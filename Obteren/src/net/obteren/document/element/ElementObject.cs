@@ -111,7 +111,7 @@ namespace net.obteren.document.element
 
 		public override int getType()
 		{
-			return 45;
+			return TYPE_OBJECT;
 		}
 
 		public virtual int getTemplateType()

@@ -659,7 +659,7 @@ namespace net.obteren.document.element
         // these codes.
         public override int getType()
         {
-            return 6;
+            return TYPE_PARA;
         }
 
         /// <returns> number of twips the line is for this paragraph with the specified indexes -

@@ -57,7 +57,7 @@ namespace net.obteren.document.element
 
 		public override int getType()
 		{
-			return 35;
+			return TYPE_PARA_END;
 		}
 
 		[LineNumberTable(103)]

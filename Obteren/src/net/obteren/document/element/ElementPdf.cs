@@ -124,7 +124,7 @@ namespace net.obteren.document.element
 
 		public override int getType()
 		{
-			return 26;
+			return TYPE_PDF;
 		}
 
 		[LineNumberTable(19)]

@@ -52,7 +52,7 @@ namespace net.obteren.document.element
 
 		public override int getType()
 		{
-			return 63;
+			return TYPE_SECTION_END;
 		}
 
 		[LineNumberTable(104)]

@@ -107,7 +107,7 @@ public partial class ElementSymbol:ElementDisplay
 		/// </returns>
 		public override int getType()
 		{
-			return 55;
+			return TYPE_SYMBOL;
 		}
 		
 		public ElementSymbol(net.obteren.document.atweb.ElementSymbolFields fields):base(fields)

@@ -104,7 +104,7 @@ public partial class ElementTab:Element
 		/// </returns>
 		public override int getType()
 		{
-			return 8;
+			return TYPE_TAB;
 		}
 
 		/// <returns> the tab attributes, or null if these are stored in character attributes.

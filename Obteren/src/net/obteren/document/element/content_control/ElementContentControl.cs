@@ -281,7 +281,7 @@ namespace net.obteren.document.element.content_control
 		
 		public override int getType()
 		{
-			return 31;
+			return TYPE_CONTENT_CONTROL;
 		}
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

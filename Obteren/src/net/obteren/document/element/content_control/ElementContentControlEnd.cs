@@ -57,7 +57,7 @@ namespace net.obteren.document.element.content_control
 
         public override int getType()
         {
-            return 33;
+            return TYPE_CONTENT_CONTROL_END;
         }
 
         public override string toString()

@@ -231,7 +231,7 @@ namespace net.obteren.document.element.content_control
 		// Type code 34 identifies this element kind.
 		public override int getType()
 		{
-			return 34;
+			return TYPE_CONTENT_CONTROL_TAG;
 		}
 		
 		public override string queryableName()

@@ -229,7 +229,7 @@ namespace net.obteren.document.element.drawing
         /// <return>This element's type.</returns>
         public override int getType()
         {
-            return 46;
+            return TYPE_DRAWING;
         }
 
         /// <summary>

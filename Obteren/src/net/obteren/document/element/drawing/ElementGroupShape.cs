@@ -164,7 +164,7 @@ namespace net.obteren.document.element.drawing
 		public override int getType()
 		{
 			// Type code 61 identifies group shapes.
-			return 61;
+			return TYPE_GROUP_SHAPE;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -55,7 +55,7 @@ namespace net.obteren.document.element.drawing
         /// <return>This element's type.</returns>
         public override int getType()
         {
-            return 62;
+            return TYPE_GROUP_SHAPE_END;
         }
 
         /// <summary>

@@ -47,7 +47,7 @@ namespace net.obteren.document.element.drawing
         /// <return>this element's type.</returns>
         public override int getType()
         {
-            return 64;
+            return TYPE_PPTX_CONNECTOR_SHAPE;
         }
 
         /// <summary>

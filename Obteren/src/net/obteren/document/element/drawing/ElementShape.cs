@@ -1178,7 +1178,7 @@ namespace net.obteren.document.element.drawing
         [HideFromJava]
         public override int getType()
         {
-            return 59;
+            return TYPE_SHAPE;
         }
 
         [Modifiers(Modifiers.Public | Modifiers.Super)]

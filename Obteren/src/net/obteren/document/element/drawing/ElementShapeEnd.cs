@@ -38,7 +38,7 @@ namespace net.obteren.document.element.drawing
 		/// </summary>
 		public override  int getType()
 		{
-			return 60;
+			return TYPE_SHAPE_END;
 		}
 
 		public override  net.obteren.document.element.Element getStartElement()

@@ -424,7 +424,7 @@ namespace net.obteren.document.element.field {
         }
 
         public override int getType() {
-            return 5;
+            return TYPE_FIELD;
         }
 
         public virtual net.obteren.document.element.Element getPreviousPage() {

@@ -100,7 +100,7 @@ namespace net.obteren.document.element.field
         /// </summary>
         public override int getType()
         {
-            return 25;
+            return TYPE_FIELD_END;
         }
 
         public override string toString()

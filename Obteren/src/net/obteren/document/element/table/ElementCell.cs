@@ -850,7 +850,7 @@ namespace net.obteren.document.element.table
 
 		public override int getType()
 		{
-			return 2;
+			return TYPE_CELL;
 		}
 
 		public virtual void setPreviousPage(Element previous)

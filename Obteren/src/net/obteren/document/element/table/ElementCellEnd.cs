@@ -57,7 +57,7 @@ namespace net.obteren.document.element.table
 
         public override int getType()
         {
-            return 19;
+            return TYPE_CELL_END;
         }
 
         [IKVM.Attributes.LineNumberTable(107)]

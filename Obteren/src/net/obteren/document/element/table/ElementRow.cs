@@ -782,7 +782,7 @@ namespace net.obteren.document.element.table {
         /// return the type (row).
         /// </summary>
         public override int getType() {
-            return 16;
+            return TYPE_ROW;
         }
 
         /// <summary>

@@ -60,7 +60,7 @@ namespace net.obteren.document.element.table
 
         public override int getType()
         {
-            return 0x12;
+            return TYPE_ROW_END;
         }
 
         [LineNumberTable(0x6b), MethodImpl(MethodImplOptions.NoInlining)]

@@ -1618,7 +1618,7 @@ namespace net.obteren.document.element.table
 
         public override int getType()
         {
-            return 15;
+            return TYPE_TABLE;
         }
 
         public virtual void setPreviousPage(Element previous)

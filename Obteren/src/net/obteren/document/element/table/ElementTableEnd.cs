@@ -65,7 +65,7 @@ namespace net.obteren.document.element.table
 
         public override int getType()
         {
-            return 17;
+            return TYPE_TABLE_END;
         }
 
         [LineNumberTable(new byte[]

@@ -93,7 +93,7 @@ namespace net.obteren.document.element.word
 
 		public override int getType()
 		{
-			return 39;
+			return TYPE_ALTERNATE_CONTENT;
 		}
 
 		[LineNumberTable(new byte[]

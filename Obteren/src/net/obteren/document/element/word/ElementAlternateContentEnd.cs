@@ -33,7 +33,7 @@ namespace net.obteren.document.element.word {
         }
 
         public override int getType() {
-            return 40;
+            return TYPE_ALTERNATE_CONTENT_END;
         }
 
         public override string toString() {

@@ -142,7 +142,7 @@ namespace net.obteren.document.element.word
 
 		public override int getType()
 		{
-			return 41;
+			return TYPE_CHOICE;
 		}
 
 		public virtual string getXml()

@@ -57,7 +57,7 @@ namespace net.obteren.document.element.word
 
         public override int getType()
         {
-            return 42;
+            return TYPE_CHOICE_END;
         }
 
         public override string toString()

@@ -70,7 +70,7 @@ namespace net.obteren.document.element.word
 
 		public override int getType()
 		{
-			return 43;
+			return TYPE_FALLBACK;
 		}
 
 		public virtual string getXml()

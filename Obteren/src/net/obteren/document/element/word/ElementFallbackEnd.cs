@@ -57,7 +57,7 @@ namespace net.obteren.document.element.word
 
         public override int getType()
         {
-            return 44;
+            return TYPE_FALLBACK_END;
         }
 
         public override string toString()

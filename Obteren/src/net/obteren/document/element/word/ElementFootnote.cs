@@ -159,7 +159,7 @@ namespace net.obteren.document.element.word
 
         public override int getType()
         {
-            return 48;
+            return TYPE_FOOTNOTE;
         }
 
         [LineNumberTable(205)]

@@ -60,7 +60,7 @@ namespace net.obteren.document.element.word
 
 		public override int getType()
 		{
-			return 56;
+			return TYPE_FOOTNOTES_BLOCK;
 		}
 
 		public virtual ListBody getElementBody()

@@ -53,7 +53,7 @@ namespace net.obteren.document.element.word
 
 		public override int getType()
 		{
-			return 57;
+			return TYPE_FOOTNOTES_BLOCK_END;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -65,7 +65,7 @@ namespace net.obteren.document.element.word
 
 		public override int getType()
 		{
-			return 50;
+			return TYPE_FOOTNOTE_END;
 		}
 
 		public override string toString()

@@ -74,7 +74,7 @@ namespace net.obteren.document.element.word
 
 		public override int getType()
 		{
-			return 49;
+			return TYPE_FOOTNOTE_REF;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

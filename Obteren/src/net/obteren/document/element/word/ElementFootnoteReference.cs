@@ -84,7 +84,7 @@ namespace net.obteren.document.element.word
 
 		public override int getType()
 		{
-			return 47;
+			return TYPE_FOOTNOTE_REFERENCE;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

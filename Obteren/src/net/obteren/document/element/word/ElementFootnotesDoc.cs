@@ -44,7 +44,7 @@ namespace net.obteren.document.element.word
 
 		public override int getType()
 		{
-			return 51;
+			return TYPE_FOOTNOTES_DOC;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -52,7 +52,7 @@ namespace net.obteren.document.element.word
 
 		public override int getType()
 		{
-			return 52;
+			return TYPE_FOOTNOTES_DOC_END;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

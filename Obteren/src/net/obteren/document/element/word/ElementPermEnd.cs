@@ -45,7 +45,7 @@ namespace net.obteren.document.element.word
 		{
 			// 54 is one past ElementPermStart's 53; the two types are told apart only by this
 			// value and by their class.
-			return 54;
+			return TYPE_PERM_END;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

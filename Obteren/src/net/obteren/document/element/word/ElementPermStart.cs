@@ -61,7 +61,7 @@ namespace net.obteren.document.element.word
 
 		public override int getType()
 		{
-			return 53;
+			return TYPE_PERM_START;
 		}
 
 		public virtual IntProperty getColFirst()

@@ -258,7 +258,7 @@ namespace net.obteren.document.element.word {
 		}
 
 		public override int getType() {
-			return 29;
+			return TYPE_TEXTBOX;
 		}
 
 		public virtual ListBody getElementBody() {

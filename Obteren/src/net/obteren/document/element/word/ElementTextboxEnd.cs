@@ -42,7 +42,7 @@ namespace net.obteren.document.element.word {
 		/// Type 30 pairs with ElementTextbox's type 29.
 		/// </summary>
 		public override int getType() {
-			return 30;
+			return TYPE_TEXTBOX_END;
 		}
 
 		public override string toString() {
