@@ -1433,7 +1433,7 @@ namespace net.obteren.document
 			while (iterator.hasNext())
 			{
 				global::net.obteren.document.ParaStyle paraStyle = (global::net.obteren.document.ParaStyle)iterator.next();
-				if (paraStyle.getStyleType() != 4)
+				if (paraStyle.getStyleType() != global::net.obteren.document.ParaStyle.LIST)
 				{
 					continue;
 				}
@@ -2835,7 +2835,7 @@ namespace net.obteren.document
 			[LineNumberTable(2460)]
 			public virtual bool isLink()
 			{
-				return ((!linked || getBitmapType() == 10) ? 0 : 1) != 0;
+				return ((!linked || getBitmapType() == global::net.obteren.format.htm.HtmlImage.RENDER_SVG) ? 0 : 1) != 0;
 			}
 
 			[LineNumberTable(2370)]
@@ -2874,7 +2874,7 @@ namespace net.obteren.document
 			[LineNumberTable(new byte[] { 169, 31, 107, 44 })]
 			public virtual bool isCompressedMetafile()
 			{
-				return ((getBitmapType() != 9 && getBitmapType() != 7) ? 0 : 1) != 0;
+				return ((getBitmapType() != global::net.obteren.format.htm.HtmlImage.BITMAP_EMZ && getBitmapType() != global::net.obteren.format.htm.HtmlImage.BITMAP_WMZ) ? 0 : 1) != 0;
 			}
 
 			public virtual void setData(byte[] data)

@@ -325,13 +325,13 @@ namespace net.obteren.document
                 Element element = (Element)listIterator.next();
                 switch (element.getType())
                 {
-                    case 3:
+                    case Element.TYPE_CHAR:
                         elementChar = (ElementChar)element;
                         break;
-                    case 4:
+                    case Element.TYPE_EOLN:
                         lineOn = (ElementLine)element;
                         break;
-                    case 6:
+                    case Element.TYPE_PARA:
                         ElementPara elementPara = (ElementPara)element;
                         lineOn = elementPara;
                         if (rectangleInt == null)
@@ -354,7 +354,7 @@ namespace net.obteren.document
                                 rectangleInt.getBottom() - elementPara.getLeading()));
                         }
                         break;
-                    case 9:
+                    case Element.TYPE_TEXT:
                         ElementText elementText = (ElementText)element;
                         if (rectangleInt == null)
                             rectangleInt = new RectangleInt(elementText.getXPos(),
@@ -380,7 +380,7 @@ namespace net.obteren.document
                             elementText.getYPos() + lineOn.getDescent() +
                             (!ignoreLeading ? lineOn.getLeading() : 0)));
                         break;
-                    case 15:
+                    case Element.TYPE_TABLE:
                         ElementTable elementTable = (ElementTable)element;
                         // A table with no rows adds nothing. Otherwise only the first and last
                         // rows are used.
@@ -537,7 +537,7 @@ namespace net.obteren.document
                     continue;
                 switch (element.getType())
                 {
-                    case 2:
+                    case Element.TYPE_CELL:
                         ElementCell elementCell = (ElementCell)element;
                         if (elementCell.getRect() != null)
                             elementCell.getRect().y -= adjust;
@@ -545,31 +545,31 @@ namespace net.obteren.document
                             elementCell.getCrop().y -= adjust;
                         elementCell.setyMaxLineOn(elementCell.getyMaxLineOn() - adjust);
                         break;
-                    case 6:
+                    case Element.TYPE_PARA:
                        ((ElementPara)element).getRect().y -= adjust;
                        break;
-                    case 7:
-                    case 45:
+                    case Element.TYPE_PICT:
+                    case Element.TYPE_OBJECT:
                         ElementPict elementPict = (ElementPict)element;
                         // Pictures whose horizontal relative position has this value are left
                         // where they are.
-                        if ((sbyte)elementPict.getPositionHorizontalRelative().getValue() == 51)
+                        if ((sbyte)elementPict.getPositionHorizontalRelative().getValue() == net.obteren.document.element.drawing.PositionRelativeProperty.POSITION_CELL)
                             break;
                         elementPict.setYPos(elementPict.getYPos() - adjust);
                         break;
-                    case 9:
-                    case 47:
-                    case 49:
+                    case Element.TYPE_TEXT:
+                    case Element.TYPE_FOOTNOTE_REFERENCE:
+                    case Element.TYPE_FOOTNOTE_REF:
                         ((ElementPosition)element).setYPos(((ElementPosition)element).getYPos() - adjust);
                         break;
-                    case 15:
+                    case Element.TYPE_TABLE:
                         ElementTable elementTable = (ElementTable)element;
                         elementTable.setYPos(elementTable.getYPos() - adjust);
                         break;
-                    case 16:
+                    case Element.TYPE_ROW:
                         ((ElementRow)element).getRect().y -= adjust;
                         break;
-                    case 29:
+                    case Element.TYPE_TEXTBOX:
                         TRAP.trap();
                         ((ElementTextbox)element).setYPos(((ElementTextbox)element).getYPos() - adjust);
                         break;

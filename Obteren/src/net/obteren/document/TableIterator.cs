@@ -519,7 +519,7 @@ namespace net.obteren.document
 			// A textbox counts as absolutely positioned when its wrap type is not 105. TRAP is
 			// signalled when it is not absolute.
 			int abs = ((sbyte)((net.obteren.document.element.word.ElementTextbox)elemBody).getWrap
-				().getType() != 105) ? 1 : 0;
+				().getType() != net.obteren.document.element.drawing.WrapProperty.TYPE_INLINE) ? 1 : 0;
 			net.obteren.env.TRAP.trap(abs == 0);
 			return abs != 0;
 		}

@@ -422,7 +422,7 @@ namespace net.obteren.document.element.drawing
 		{
 			// True only for TYPE_INLINE and TYPE_TOP_AND_BOTTOM. The code reads the type through
 			// getType, so an unset type counts as TYPE_NONE.
-			return (sbyte)getType() == 105 || (sbyte)getType() == 98;
+			return (sbyte)getType() == TYPE_INLINE || (sbyte)getType() == TYPE_TOP_AND_BOTTOM;
 		}
 
 		public bool hasAnchorX()
@@ -538,17 +538,17 @@ namespace net.obteren.document.element.drawing
 			{
 			// The pos codes map to horizontal anchors: 1 to margin, 2 to page, 10 to text and 11
 			// to char.
-			case 1:
-				tupleOfFour.n1 = java.lang.Byte.valueOf(109);
+			case PositionRelativeProperty.POSITION_MARGIN:
+				tupleOfFour.n1 = java.lang.Byte.valueOf(ANCHOR_MARGIN);
 				break;
-			case 2:
-				tupleOfFour.n1 = java.lang.Byte.valueOf(112);
+			case PositionRelativeProperty.POSITION_PAGE:
+				tupleOfFour.n1 = java.lang.Byte.valueOf(ANCHOR_PAGE);
 				break;
-			case 10:
-				tupleOfFour.n1 = java.lang.Byte.valueOf(116);
+			case HorzPositionRelativeProperty.POSITION_HORZ_COLUMN:
+				tupleOfFour.n1 = java.lang.Byte.valueOf(ANCHOR_TEXT);
 				break;
-			case 11:
-				tupleOfFour.n1 = java.lang.Byte.valueOf(99);
+			case HorzPositionRelativeProperty.POSITION_HORZ_CHAR:
+				tupleOfFour.n1 = java.lang.Byte.valueOf(ANCHOR_HORZ_CHAR);
 				break;
 			}
 			return new WrapProperty(tupleOfFour.n1, tupleOfFour.n2, tupleOfFour.n3, tupleOfFour.n4);
@@ -570,17 +570,17 @@ namespace net.obteren.document.element.drawing
 			{
 			// The pos codes map to vertical anchors: 1 to margin, 2 to page, 20 to text and 21 to
 			// line.
-			case 1:
-				tupleOfFour.n2 = java.lang.Byte.valueOf(109);
+			case PositionRelativeProperty.POSITION_MARGIN:
+				tupleOfFour.n2 = java.lang.Byte.valueOf(ANCHOR_MARGIN);
 				break;
-			case 2:
-				tupleOfFour.n2 = java.lang.Byte.valueOf(112);
+			case PositionRelativeProperty.POSITION_PAGE:
+				tupleOfFour.n2 = java.lang.Byte.valueOf(ANCHOR_PAGE);
 				break;
-			case 20:
-				tupleOfFour.n2 = java.lang.Byte.valueOf(116);
+			case VertPositionRelativeProperty.POSITION_VERT_PARAGRAPH:
+				tupleOfFour.n2 = java.lang.Byte.valueOf(ANCHOR_TEXT);
 				break;
-			case 21:
-				tupleOfFour.n2 = java.lang.Byte.valueOf(108);
+			case VertPositionRelativeProperty.POSITION_VERT_LINE:
+				tupleOfFour.n2 = java.lang.Byte.valueOf(ANCHOR_VERT_LINE);
 				break;
 			}
 			return new WrapProperty(tupleOfFour.n1, tupleOfFour.n2, tupleOfFour.n3, tupleOfFour.n4);
