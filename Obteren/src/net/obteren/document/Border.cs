@@ -227,7 +227,7 @@ public class Border : java.lang.Object, java.io.Serializable.__Interface
     
     public virtual string getWidthXlsx()
         {
-        if (getType() == 3) return "double";
+        if (getType() == type_double) return "double";
         
         if (getWidthTwips() <= type_doubleWave) return "thin";
         if (getWidthTwips() >= 57) return "thick";

@@ -519,7 +519,7 @@ namespace net.obteren.document.element
         {
             // Type 105 is the code held by WRAP_INLINE, the default wrap, so an element with
             // neither w10Wrap nor msoWrap set counts as inline.
-            return getWrap().getType() == 105;
+            return getWrap().getType() == WrapProperty.TYPE_INLINE;
         }
 
         /// <summary>
@@ -576,7 +576,7 @@ namespace net.obteren.document.element
             // Only pictures are treated as absolutely positioned by their wrap alone; any wrap
             // other than inline (type 105) makes a picture positioned even when absPositioned was
             // never set.
-            return !(wrap == null || wrap.getType() == 105);
+            return !(wrap == null || wrap.getType() == WrapProperty.TYPE_INLINE);
         }
 
         /// <summary>

@@ -631,7 +631,7 @@ namespace net.obteren.document.element
         public override bool isAbsolutelyPositioned()
         {
             // Any wrap type other than this one makes the block absolutely positioned.
-            return (sbyte)this.getWrap().getType() != 105;
+            return (sbyte)this.getWrap().getType() != WrapProperty.TYPE_INLINE;
         }
         public virtual void setTopLeft(PointInt topLeft)
         {

@@ -721,18 +721,18 @@ namespace net.obteren.document.element
 					// allow para to disable (and reenable) character property
 					switch (thisLevelProp.getState())
 					{
-						case 0: // force false
+						case ToggleProp.STATE_OFF: // force false
 							return new PropertyChaining.ProcessStatus(Boolean.FALSE, true);
-						case 1: // force true
+						case ToggleProp.STATE_ON: // force true
 							return new PropertyChaining.ProcessStatus(Boolean.TRUE, true);
-						case 2: // flip on repeated use
+						case ToggleProp.STATE_TOGGLE: // flip on repeated use
 							if (hierarchy == 3)
 								// a flip at the document default level turns the property on
 								return new PropertyChaining.ProcessStatus(Boolean.TRUE, true);
 							return new PropertyChaining.ProcessStatus(Boolean.valueOf(result.booleanValue() != true),true);
 					}
 				}
-				if (thisLevelProp.getState() == 0)
+				if (thisLevelProp.getState() == ToggleProp.STATE_OFF)
 					return new PropertyChaining.ProcessStatus(result, true);
 				return new PropertyChaining.ProcessStatus(Boolean.valueOf(result.booleanValue() ^ Boolean.TRUE.booleanValue()),true);
 			}

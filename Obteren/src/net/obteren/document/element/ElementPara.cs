@@ -1209,7 +1209,7 @@ namespace net.obteren.document.element
                 global::net.obteren.document.element.Element elem = it.next();
                 if (elem is global::net.obteren.document.element.ElementBlock)
                 {
-                    if (noTBOnDynamicSect && elem.getStatus() == 1)
+                    if (noTBOnDynamicSect && elem.getStatus() == FF_STATUS_NEXT_PAGE)
                         continue;
                     global::net.obteren.document.element.ElementBlock blk = (global::net.obteren.document.element.ElementBlock)elem;
                     global::net.obteren.document.element.drawing.WrapProperty wrap = blk.getWrap();

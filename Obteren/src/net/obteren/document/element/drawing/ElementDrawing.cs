@@ -220,7 +220,7 @@ namespace net.obteren.document.element.drawing
             String wrap = findPropertyValue(this.xmlDrawing, "mso-wrap-style");
             // With no wrap style found, the wrap is built from a fixed byte code instead of from
             // text.
-            return wrap == null ? new WrapProperty(110) : new WrapProperty(wrap);
+            return wrap == null ? new WrapProperty(WrapProperty.TYPE_NONE) : new WrapProperty(wrap);
         }
 
         /// <summary>

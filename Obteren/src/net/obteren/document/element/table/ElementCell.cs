@@ -474,7 +474,7 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public virtual void addBody(Element elem)
 		{
-			AssertException._assert(elem.getType() != 16 && elem.getType() != 2);
+			AssertException._assert(elem.getType() != TYPE_ROW && elem.getType() != TYPE_CELL);
 			body.add(elem);
 		}
 
@@ -496,13 +496,13 @@ namespace net.obteren.document.element.table
 			case 0:
 				return false;
 			case 1:
-				if (pbody.getFirst().getType() == 9)
+				if (pbody.getFirst().getType() == TYPE_TEXT)
 				{
 					return true;
 				}
 				return false;
 			case 2:
-				if (pbody.getFirst().getType() != 3 || ((Element)pbody.get(1)).getType() != 9)
+				if (pbody.getFirst().getType() != TYPE_CHAR || ((Element)pbody.get(1)).getType() != TYPE_TEXT)
 				{
 					return false;
 				}
@@ -512,7 +512,7 @@ namespace net.obteren.document.element.table
 				}
 				return true;
 			case 3:
-				if (pbody.getFirst().getType() != 3 || ((Element)pbody.get(1)).getType() != 9 || ((Element)pbody.get(2)).getType() != 3)
+				if (pbody.getFirst().getType() != TYPE_CHAR || ((Element)pbody.get(1)).getType() != TYPE_TEXT || ((Element)pbody.get(2)).getType() != TYPE_CHAR)
 				{
 					return false;
 				}
@@ -1369,7 +1369,7 @@ namespace net.obteren.document.element.table
 						}
 						ElementPict epict = (ElementPict)elem;
 						// Pictures with wrap type 110 are skipped and do not widen the cell.
-						if (epict.getWrap().getType() == 110)
+						if (epict.getWrap().getType() == net.obteren.document.element.drawing.WrapProperty.TYPE_NONE)
 						{
 							continue;
 						}
@@ -1451,13 +1451,13 @@ namespace net.obteren.document.element.table
 		{
 			BorderProperty compareBorderProp = compareCell.getProps().getCalculatedBorder();
 			Border compareBorder = compareBorderProp.getBorder(compareSide);
-			if (compareBorder.getType() == 0)
+			if (compareBorder.getType() == Border.NONE)
 			{
 				return true;
 			}
 			BorderProperty borderProp = getProps().getCalculatedBorder();
 			Border border = borderProp.getBorder(side);
-			if (border.getType() == 0 || border.getType() == 26)
+			if (border.getType() == Border.NONE || border.getType() == Border.NIL)
 			{
 				return false;
 			}

@@ -411,7 +411,7 @@ namespace net.obteren.document.element.table {
                 java.util.ListIterator it = getCell(col).getBody().listIterator();
                 while (it.hasNext()) {
                     Element element = (Element)it.next();
-                    if (element.getType() == 15 && isOrignalRow == 0) {
+                    if (element.getType() == TYPE_TABLE && isOrignalRow == 0) {
                         for (int row = 0; row < ((ElementTable)element).getNumRows(); ++row)
                             ((ElementTable)element).getRow(row).calcRect((ElementTable)element, isOrignalRow != 0, isLastOnPageBrk != 0, true);
                     }
@@ -440,12 +440,12 @@ namespace net.obteren.document.element.table {
                     // Measurement stops at a break whose type is not 5, or after a nested table
                     // row with a break after it. Content past that point belongs to a later page.
                     switch (element.getType()) {
-                        case 1:
+                        case TYPE_BREAK:
                             ElementBreak elBreak = (ElementBreak)element;
                             if (elBreak.getBreakType() != 5)
                                 vertContinue = 0;
                             break;
-                        case 15:
+                        case TYPE_TABLE:
                             ElementTable elTable = (ElementTable)element;
                             for (int rowOn = 0; rowOn < elTable.getNumRows(); ++rowOn) {
                                 ElementRow elRow = elTable.getRow(rowOn);
@@ -457,7 +457,7 @@ namespace net.obteren.document.element.table {
                                     vertContinue = 0;
                             }
                             break;
-                        case 6:
+                        case TYPE_PARA:
                             ElementPara elPara = (ElementPara)element;
                             RectangleInt elPorp = elPara.getRect();
                             int pbottom = elPara.getProps().getCalculatedSpacing().getBefore().intValue() + elPorp.y + elPorp.height;

@@ -262,10 +262,10 @@ namespace net.obteren.document.element.table
                         ElementChar ch = null;
                         // The element type codes are matched as they stand. A missing or
                         // non-matching first element falls back to new default elements.
-                        if (!p.getBody().isEmpty() && p.getBody().getFirst().getType() == 6)
+                        if (!p.getBody().isEmpty() && p.getBody().getFirst().getType() == TYPE_PARA)
                         {
                             para = (ElementPara)p.getBody().getFirst();
-                            if (para.getElementBody().getFirst().getType() == 3)
+                            if (para.getElementBody().getFirst().getType() == TYPE_CHAR)
                             {
                                 ch = (ElementChar)para.getElementBody().getFirst();
                             }

@@ -304,10 +304,10 @@ namespace net.obteren.document.element.word {
 				Element rec = (Element)it.next();
 				RectangleInt rct2 = null;
 				switch (rec.getType()) {
-				case 6:
+				case TYPE_PARA:
 					rct2 = ((ElementPara)rec).getRect();
 					break;
-				case 15:
+				case TYPE_TABLE:
 					net.obteren.env.TRAP.trap();
 					rct2 = ((net.obteren.document.element.table.ElementTable)rec).getRect();
 					break;
@@ -346,7 +346,7 @@ namespace net.obteren.document.element.word {
 			java.util.Iterator it = body.iterator();
 			while (it.hasNext()) {
 				Element el = (Element)it.next();
-				if (el.getType() != 6)
+				if (el.getType() != TYPE_PARA)
 					continue;
 				ElementPara para = (ElementPara)el;
 				// We never had the relative right computed correctly, so at this point all we know is an estimate. We do know the left. So take the distance the para is away from the 
