@@ -52,7 +52,7 @@ namespace net.obteren.document
 			{
 				// Property type 2 never counts a border as none, so at that type a lower level
 				// never overrides.
-				return propertyType != 2 && border.isNone();
+				return propertyType != PropertyChaining.PROPERTY_PARA && border.isNone();
 			}
 			[global::IKVM.Attributes.LineNumberTable(new byte[]
 			{
@@ -622,7 +622,7 @@ namespace net.obteren.document
 		public bool isNilExclusive()
 		{
 			// Like isNil, but it tests the raw type code 26 instead of calling Border.isNil.
-			return (this.top == null || this.top.type == 26) && (this.left == null || this.left.type == 26) && (this.bottom == null || this.bottom.type == 26) && (this.right == null || this.right.type == 26) && (this.horizontal == null || this.horizontal.type == 26) && (this.vertical == null || this.vertical.type == 26) && (this.between == null || this.between.type == 26);
+			return (this.top == null || this.top.type == Border.NIL) && (this.left == null || this.left.type == Border.NIL) && (this.bottom == null || this.bottom.type == Border.NIL) && (this.right == null || this.right.type == Border.NIL) && (this.horizontal == null || this.horizontal.type == Border.NIL) && (this.vertical == null || this.vertical.type == Border.NIL) && (this.between == null || this.between.type == Border.NIL);
 		}
 		[global::IKVM.Attributes.LineNumberTable(new byte[]
 		{

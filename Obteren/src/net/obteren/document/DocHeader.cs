@@ -876,7 +876,7 @@ namespace net.obteren.document
 			// The made-up style is not added to styleMap. Each call creates a new instance.
 			if (defStyle == null)
 			{
-				if (type == 3)
+				if (type == global::net.obteren.document.ParaStyle.TABLE)
 				{
 					defStyle = new net.obteren.document.TableStyle(this);
 				}

@@ -51,9 +51,9 @@ namespace net.obteren.document
                         PropertyChaining.ProcessStatus overrideStatus;
                         // For row and cell types, the override style is read with table-level
                         // props.
-                        if (propertyType == 4 || propertyType == 5)
+                        if (propertyType == PROPERTY_ROW || propertyType == PROPERTY_CELL)
                         {
-                            overrideStatus = PropertyChaining.getPropertyAtLevel(docHeader, elementRow.getProps().getOverride().getStyleOrDefault(), 3, propElement, defaultValue, processProp, 1, outerIn);
+                            overrideStatus = PropertyChaining.getPropertyAtLevel(docHeader, elementRow.getProps().getOverride().getStyleOrDefault(), PROPERTY_TABLE, propElement, defaultValue, processProp, 1, outerIn);
                         }
                         else
                         {
@@ -73,9 +73,9 @@ namespace net.obteren.document
                     {
                         // For row and cell types, the table style's table-level props are applied
                         // first, so its row or cell props then win over them.
-                        if (propertyType == 4 || propertyType == 5)
+                        if (propertyType == PROPERTY_ROW || propertyType == PROPERTY_CELL)
                         {
-                            defaultValue = PropertyChaining.getPropertyAtLevel(docHeader, table.getProps().getStyleOrDefault(), 3, propElement, defaultValue, processProp, 1, outerIn).combinedResult;
+                            defaultValue = PropertyChaining.getPropertyAtLevel(docHeader, table.getProps().getStyleOrDefault(), PROPERTY_TABLE, propElement, defaultValue, processProp, 1, outerIn).combinedResult;
                         }
                         defaultValue = PropertyChaining.getPropertyAtLevel(docHeader, table.getProps().getStyleOrDefault(), propertyType, propElement, defaultValue, processProp, 1, outerIn).combinedResult;
                         if (table.getProps().getTblStyleProps() != null)
@@ -338,7 +338,7 @@ namespace net.obteren.document
                 // Conditional props are gathered only to resolve cell borders, and only when the
                 // named table style has conditional regions. Otherwise both stay null and
                 // allowBorderOverridden lets every direct border through.
-                if (processProp is BorderProperty.ProcessBorder && propertyType == 5 && elementCell != null)
+                if (processProp is BorderProperty.ProcessBorder && propertyType == PROPERTY_CELL && elementCell != null)
                 {
                     string tableStyleName = table.getProps().getStyle();
                     if (tableStyleName != null)
@@ -357,7 +357,7 @@ namespace net.obteren.document
                 int columnIndex = (elementCell == null) ? -1 : elementCell.getColumnIndex();
                 // Direct table, row and cell props never apply to character or paragraph
                 // properties.
-                if (propertyType != 1 && propertyType != 2)
+                if (propertyType != PROPERTY_CHAR && propertyType != PROPERTY_PARA)
                 {
                     // The direct table border is applied unless a conditional region with its own
                     // border covers this cell. The table-level check gets the row's conditional
@@ -379,7 +379,7 @@ namespace net.obteren.document
                 // applied before the style, so the style wins. Otherwise numbering is applied
                 // after and wins over the style.
                 bool numberingFirst = false;
-                if (propertyType == 2)
+                if (propertyType == PROPERTY_PARA)
                 {
                     net.obteren.document.element.ElementPara para = property.getPara();
                     if (para != null)
@@ -392,7 +392,7 @@ namespace net.obteren.document
                     }
                 }
                 bool useSubListProps = false;
-                if (propertyType == 1 || propertyType == 2)
+                if (propertyType == PROPERTY_CHAR || propertyType == PROPERTY_PARA)
                 {
                     if (!propElement.isListIndex() && property.isSubList())
                     {
@@ -420,7 +420,7 @@ namespace net.obteren.document
                 if (useSubListProps)
                 {
                     object subListProps;
-                    if (propertyType == 1)
+                    if (propertyType == PROPERTY_CHAR)
                     {
                         subListProps = property.getSubList().getChar();
                     }
@@ -484,11 +484,11 @@ namespace net.obteren.document
         /// </summary>
         private static IPropParent getHeaderPropertyByType(int propertyType, DocHeader docHeader)
         {
-            if (propertyType == 1)
+            if (propertyType == PROPERTY_CHAR)
             {
                 return docHeader.getCharProps();
             }
-            if (propertyType == 2)
+            if (propertyType == PROPERTY_PARA)
             {
                 return docHeader.getParaProps();
             }
@@ -735,7 +735,7 @@ namespace net.obteren.document
         private static object applyNumberingProperties(int propertyType, IPropParent property, object combinedResult,
             PropertyElement propElement, PropertyChaining.ProcessProperty processProp, bool alwaysSearchTop)
         {
-            if (propertyType == 1 || propertyType == 2)
+            if (propertyType == PROPERTY_CHAR || propertyType == PROPERTY_PARA)
             {
                 if (!propElement.isListIndex() && property.isSubList() && !alwaysSearchTop)
                 {
@@ -743,7 +743,7 @@ namespace net.obteren.document
                     if (subList != null)
                     {
                         object subListProps;
-                        if (propertyType == 1)
+                        if (propertyType == PROPERTY_CHAR)
                         {
                             subListProps = subList.getChar();
                         }
@@ -781,14 +781,14 @@ namespace net.obteren.document
             object combinedResult, PropertyElement propElement, PropertyChaining.ProcessProperty processProp,
             bool alwaysSearchTop)
         {
-            if (propertyType == 1 || propertyType == 2)
+            if (propertyType == PROPERTY_CHAR || propertyType == PROPERTY_PARA)
             {
                 net.obteren.document.element.ElementPara para = property.getPara();
                 if (para != null)
                 {
                     combinedResult = PropertyChaining.getPropertyAtLevel(docHeader, para.getProps().getStyleOrDefault(), propertyType, propElement, combinedResult, processProp, 5, alwaysSearchTop).combinedResult;
                 }
-                combinedResult = PropertyChaining.getPropertyAtLevel(docHeader, property.getStyleOrDefault(), propertyType, propElement, combinedResult, processProp, (propertyType != 1) ? 5 : 6, alwaysSearchTop).combinedResult;
+                combinedResult = PropertyChaining.getPropertyAtLevel(docHeader, property.getStyleOrDefault(), propertyType, propElement, combinedResult, processProp, (propertyType != PROPERTY_CHAR) ? 5 : 6, alwaysSearchTop).combinedResult;
             }
             return combinedResult;
         }
@@ -801,19 +801,19 @@ namespace net.obteren.document
         {
             switch (propertyType)
             {
-                case 1:
+                case PROPERTY_CHAR:
                     return style.getRunProps();
-                case 2:
+                case PROPERTY_PARA:
                     return style.getParaProps();
-                case 3:
+                case PROPERTY_TABLE:
                     {
                         return ((TableStyle)style).getTableProps();
                     }
-                case 4:
+                case PROPERTY_ROW:
                     {
                         return ((TableStyle)style).getRowProps();
                     }
-                case 5:
+                case PROPERTY_CELL:
                     {
                         return ((TableStyle)style).getCellProps();
                     }

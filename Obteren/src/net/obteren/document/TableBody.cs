@@ -216,7 +216,7 @@ namespace net.obteren.document
 			int type = data.getType();
 			// Rows, cells and type 15 cannot go into a body by position, so they are rejected
 			// before inserting.
-			if (type == 2 || type == 15 || type == 16)
+			if (type == Element.TYPE_CELL || type == Element.TYPE_TABLE || type == Element.TYPE_ROW)
 				throw new java.lang.IllegalArgumentException("Cannot insert Element of type " + data.getClass() + " to the front of the body");
 			
 			body.add(position, data);

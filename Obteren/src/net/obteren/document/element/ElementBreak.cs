@@ -147,7 +147,7 @@ namespace net.obteren.document.element
 		{
 			// Types 2 and 8 count as both page breaks and soft breaks, so a soft page break
 			// answers true to both checks.
-			return breakType == 1 || breakType == 2 || breakType == 8;
+			return breakType == PAGE_BREAK || breakType == 2 || breakType == 8;
 		}
 
 		public virtual bool isSoftBreak()
@@ -160,7 +160,7 @@ namespace net.obteren.document.element
 		public virtual bool isHardBreak()
 		{
 			// Only type 1 is hard here, even though type 6 is labelled a hard column break.
-			return breakType == 1;
+			return breakType == PAGE_BREAK;
 		}
 
 		public virtual bool isColumnBreak()

@@ -1088,7 +1088,7 @@ namespace net.obteren.document.element
 		/// <returns> the desired property. </returns>
 		public virtual object getProperty(PropertyElement propElement, object defaultValue, PropertyChaining.ProcessProperty processProp, bool outerIn)
 		{
-			return PropertyChaining.getProperty(this, 1, propElement, defaultValue, processProp, outerIn);
+			return PropertyChaining.getProperty(this, PropertyChaining.PROPERTY_CHAR, propElement, defaultValue, processProp, outerIn);
 		}
 
 		/// <summary>

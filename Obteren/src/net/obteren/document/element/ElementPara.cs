@@ -920,13 +920,13 @@ namespace net.obteren.document.element
                 global::net.obteren.document.element.Element elem = (global::net.obteren.document.element.Element)it.next();
                 switch (elem.getType())
                 {
-                    case 3: 
-                    case 4: 
-                    case 8: 
-                    case 9: 
-                    case 12: 
-                    case 13: 
-                    case 55: 
+                    case TYPE_CHAR: 
+                    case TYPE_EOLN: 
+                    case TYPE_TAB: 
+                    case TYPE_TEXT: 
+                    case TYPE_LINK: 
+                    case TYPE_LINK_END: 
+                    case TYPE_SYMBOL: 
                         break;
                     default: 
                         {
@@ -954,12 +954,12 @@ namespace net.obteren.document.element
                 global::net.obteren.document.element.Element elem = (global::net.obteren.document.element.Element)it.next();
                 switch (elem.getType())
                 {
-                    case 3: 
-                    case 8: 
-                    case 9: 
-                    case 12: 
-                    case 13: 
-                    case 55: 
+                    case TYPE_CHAR: 
+                    case TYPE_TAB: 
+                    case TYPE_TEXT: 
+                    case TYPE_LINK: 
+                    case TYPE_LINK_END: 
+                    case TYPE_SYMBOL: 
                         break;
                     default: 
                         {

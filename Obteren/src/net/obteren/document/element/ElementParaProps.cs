@@ -1695,7 +1695,7 @@ namespace net.obteren.document.element {
 		private object getProperty(PropertyElement element, object defaultValue, PropertyChaining.ProcessProperty processor, bool isObject) {
 			// Every property lookup goes through PropertyChaining with this object as the start of
 			// the chain.
-			return PropertyChaining.getProperty(this, 2, element, defaultValue, processor, isObject);
+			return PropertyChaining.getProperty(this, PropertyChaining.PROPERTY_PARA, element, defaultValue, processor, isObject);
 		}
 
 		/** Resolves a property that is a single object through the inheritance chain. */

@@ -445,7 +445,7 @@ namespace net.obteren.document.element.table {
         public virtual object getProperty(PropertyElement propElement, object defaultValue, PropertyChaining.ProcessProperty processProp, bool outerIn) {
             // Delegates chaining to PropertyChaining, passing this object and the fixed level 5 as
             // the starting point.
-            return PropertyChaining.getProperty(this, 5, propElement, defaultValue, processProp, outerIn);
+            return PropertyChaining.getProperty(this, PropertyChaining.PROPERTY_CELL, propElement, defaultValue, processProp, outerIn);
         }
 
         // Returns a bit mask in the range 0..15; the bit order must match the order of flags

@@ -595,7 +595,7 @@ namespace net.obteren.document.element.table
 
 		public virtual object getProperty(net.obteren.document.PropertyElement propElement, object defaultValue, PropertyChaining.ProcessProperty processProp, bool outerIn)
 		{
-			return PropertyChaining.getProperty(this, 4, propElement, defaultValue, processProp, outerIn);
+			return PropertyChaining.getProperty(this, PropertyChaining.PROPERTY_ROW, propElement, defaultValue, processProp, outerIn);
 		}
 
 		/// <summary>

@@ -442,7 +442,7 @@ namespace net.obteren.document.element.table
 		/// </summary>
 		public override object getProperty(PropertyElement propElement, object defaultValue, PropertyChaining.ProcessProperty processProp, bool outerIn)
 		{
-			return PropertyChaining.getProperty(this, 3, propElement, defaultValue, processProp, outerIn);
+			return PropertyChaining.getProperty(this, PropertyChaining.PROPERTY_TABLE, propElement, defaultValue, processProp, outerIn);
 		}
 		
 		public virtual void addGridCol(int twips)
