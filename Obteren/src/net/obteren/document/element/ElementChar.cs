@@ -721,18 +721,18 @@ namespace net.obteren.document.element
 					// allow para to disable (and reenable) character property
 					switch (thisLevelProp.getState())
 					{
-						case 0: // force false
+						case ToggleProp.STATE_OFF: // force false
 							return new PropertyChaining.ProcessStatus(Boolean.FALSE, true);
-						case 1: // force true
+						case ToggleProp.STATE_ON: // force true
 							return new PropertyChaining.ProcessStatus(Boolean.TRUE, true);
-						case 2: // flip on repeated use
+						case ToggleProp.STATE_TOGGLE: // flip on repeated use
 							if (hierarchy == 3)
 								// a flip at the document default level turns the property on
 								return new PropertyChaining.ProcessStatus(Boolean.TRUE, true);
 							return new PropertyChaining.ProcessStatus(Boolean.valueOf(result.booleanValue() != true),true);
 					}
 				}
-				if (thisLevelProp.getState() == 0)
+				if (thisLevelProp.getState() == ToggleProp.STATE_OFF)
 					return new PropertyChaining.ProcessStatus(result, true);
 				return new PropertyChaining.ProcessStatus(Boolean.valueOf(result.booleanValue() ^ Boolean.TRUE.booleanValue()),true);
 			}
@@ -1088,7 +1088,7 @@ namespace net.obteren.document.element
 		/// <returns> the desired property. </returns>
 		public virtual object getProperty(PropertyElement propElement, object defaultValue, PropertyChaining.ProcessProperty processProp, bool outerIn)
 		{
-			return PropertyChaining.getProperty(this, 1, propElement, defaultValue, processProp, outerIn);
+			return PropertyChaining.getProperty(this, PropertyChaining.PROPERTY_CHAR, propElement, defaultValue, processProp, outerIn);
 		}
 
 		/// <summary>
@@ -1339,7 +1339,7 @@ namespace net.obteren.document.element
 		/// <returns> what type of Element this is. </returns>
 		public override int getType()
 		{
-			return 3;
+			return TYPE_CHAR;
 		}
 
 		/// <summary>
