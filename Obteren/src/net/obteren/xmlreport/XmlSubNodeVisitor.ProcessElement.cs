@@ -42,7 +42,7 @@ namespace net.obteren.xmlreport
         /// <summary>
         /// Copies one template element into the output body and returns the iterator to continue
         /// from; a few branches return early, leaving the element out of the output. Types are
-        /// identified only by the numeric codes tested below.
+        /// identified by the Element type constants tested below.
         /// </summary>
         private DocIterator processElement(DocIterator I, Element o, bool inTable)
         {
@@ -54,7 +54,7 @@ namespace net.obteren.xmlreport
             if (documentStack.getTopTagState() != null && documentStack.getTopTagState().isStartLoop())
             {
                 documentStack.getTopTagState().setStartLoop(false);
-                if (o.getType() == 15)
+                if (o.getType() == Element.TYPE_TABLE)
                 {
                     lastE = destBody.getLast();
                     if (lastE is ElementTable && Object.instancehelper_equals(o, lastE))
@@ -72,7 +72,7 @@ namespace net.obteren.xmlreport
 
             switch (o.getType())
             {
-                case 6:
+                case Element.TYPE_PARA:
                     if (log.isDebugEnabled())
                     {
                         log.debug("Completed paragraph " + documentStack.getTopRunStack().getParaText());
@@ -84,10 +84,10 @@ namespace net.obteren.xmlreport
                     o = o.duplicate(1, 0);
                     documentStack.getTopRunStack().setPrevPara((ElementPara) o);
 
-                    // Trailing type-3 elements left in the body are dropped before the new
+                    // Trailing char elements left in the body are dropped before the new
                     // paragraph starts, but the first element is never removed.
                     ListBody body = destBody.getBody();
-                    while (body.size() > 1 && body.getLast().getType() == 3)
+                    while (body.size() > 1 && body.getLast().getType() == Element.TYPE_CHAR)
                         body.removeLast();
 
                     ElementPara para = (ElementPara) o;
@@ -95,7 +95,7 @@ namespace net.obteren.xmlreport
                         destDoc.setMostRecentListPara(para);
                     destDoc.setMostRecentPara(para);
                     break;
-                case 9:
+                case Element.TYPE_TEXT:
                     if (log.isDebugEnabled())
                     {
                         this.documentStack.getTopRunStack().appendParaText(((ElementText) o).getText());
@@ -128,9 +128,9 @@ namespace net.obteren.xmlreport
                     o = o.duplicate(1, 0);
                     break;
 
-                case 3:
-                    // This scans back through the current paragraph, skipping type-26 elements. If
-                    // it finds an equal type-3 element before any other type, that element is
+                case Element.TYPE_CHAR:
+                    // This scans back through the current paragraph, skipping PDF elements. If
+                    // it finds an equal char element before any other type, that element is
                     // already in place and is skipped.
                     var elementBody = destBody.getElementBody();
                     if (elementBody is ElementPara)
@@ -144,14 +144,14 @@ namespace net.obteren.xmlreport
                             var lastElementInPara = (Element) arrayListIterator.previous();
                             var lasteType = lastElementInPara.getType();
 
-                            if (lasteType == 3)
+                            if (lasteType == Element.TYPE_CHAR)
                             {
                                 if (Object.instancehelper_equals(lastElementInPara, o))
                                 {
                                     return I;
                                 }
                             }
-                            else if (lasteType != 26)
+                            else if (lasteType != Element.TYPE_PDF)
                             {
                                 checkLastEle = false;
                             }
@@ -165,7 +165,7 @@ namespace net.obteren.xmlreport
                         return I;
                     }
 
-                    // An equal type-3 element at the end of the body is a duplicate and is
+                    // An equal char element at the end of the body is a duplicate and is
                     // skipped. A different one is removed and replaced by this one, so the body
                     // never ends with two in a row.
                     lastE = destBody.getLast();
@@ -189,12 +189,12 @@ namespace net.obteren.xmlreport
                     o = o.duplicate(1, 0);
                     documentStack.getTopRunStack().setPrevChar((ElementChar) o);
                     break;
-                case 23:
+                case Element.TYPE_MARK:
                     o = o.duplicate(1, 0);
                     var mark = (ElementMark) o;
                     // "_Toc" bookmarks get a fresh name so repeated copies do not clash. When the
                     // mark has no original name, its end marker is built now and kept for the
-                    // matching type-24 element.
+                    // matching mark-end element.
                     if (mark.getName().StartsWith("_Toc"))
                     {
                         mark.setName(ElementMark.newName());
@@ -202,7 +202,7 @@ namespace net.obteren.xmlreport
                             this.tocMarkEnd = new ElementMarkEnd(mark);
                     }
                     break;
-                case 24:
+                case Element.TYPE_MARK_END:
                     // The end of a renamed "_Toc" bookmark must use the end marker built with its
                     // start, so it points at the new name. The stored marker is consumed once and
                     // then cleared.
@@ -216,7 +216,7 @@ namespace net.obteren.xmlreport
                         o = o.duplicate(1, 0);
                     }
                     break;
-                case 15:
+                case Element.TYPE_TABLE:
                     // For spreadsheet and presentation templates, the table's last row can be
                     // deleted later if it only closes a for-each loop. That is either a row with
                     // no cells, or a first cell whose body ends with the loop end as its third
@@ -255,10 +255,10 @@ namespace net.obteren.xmlreport
                     }
                     o = o.duplicate(1, 0);
                     break;
-                case 5:
-                case 16:
-                case 29:
-                case 31:
+                case Element.TYPE_FIELD:
+                case Element.TYPE_ROW:
+                case Element.TYPE_TEXTBOX:
+                case Element.TYPE_CONTENT_CONTROL:
                     o = o.duplicate(1, 0);
                     if (o is IElementForm)
                     {
@@ -270,10 +270,10 @@ namespace net.obteren.xmlreport
                         }
                     }
                     break;
-                case 46:
+                case Element.TYPE_DRAWING:
                     o = o.duplicate(1, 0);
                     break;
-                case 2:
+                case Element.TYPE_CELL:
                     // With a worksheet active, any cell index other than the row's cell count is
                     // treated as not the last column. Only such cells have their width recomputed
                     // from the merged columns.
@@ -325,7 +325,7 @@ namespace net.obteren.xmlreport
                     }
                     this.documentStack.getTopRunStack().clearCellText();
                     break;
-                case 19:
+                case Element.TYPE_CELL_END:
                     if (this.destHdr.isExcelTemplate())
                     {
                         var cell = this.destBody.getCell();
@@ -353,7 +353,7 @@ namespace net.obteren.xmlreport
                     }
                     this.documentStack.getTopRunStack().clearCellText();
                     break;
-                case 45:
+                case Element.TYPE_OBJECT:
                     // Embedded-object mode 0 skips the object entirely, and mode 1 copies the
                     // embedded data into the output. Any other mode handles objects through
                     // processObject. In that mode, a linked Word object in a docx template whose
@@ -425,12 +425,12 @@ namespace net.obteren.xmlreport
                         o = o.duplicate(1, 0);
                     }
                     break;
-                case 28:
+                case Element.TYPE_WORKSHEET:
                     // A worksheet becomes both the current section and the current sheet.
                     o = new net.obteren.document.element.excel.ElementWorksheet((net.obteren.document.element.excel.ElementWorksheet) o, false);
                     this.sectOn = this.sheetOn = (net.obteren.document.element.excel.ElementWorksheet) o;
                     break;
-                case 20:
+                case Element.TYPE_SECTION:
                     o = new ElementSection((ElementSection) o, false);
                     this.sectOn = (ElementSection) o;
 
@@ -438,7 +438,7 @@ namespace net.obteren.xmlreport
                     // restored for that section.
                     this.sectionSnapshot = I.snapshot();
                     break;
-                case 63:
+                case Element.TYPE_SECTION_END:
                     // The end-of-section element is never added to the output. Pending imports for
                     // the current section are handled first. For presentations, empty sections are
                     // then pruned from an open switch.
@@ -455,26 +455,26 @@ namespace net.obteren.xmlreport
                     }
 
                     return I;
-                case 21:
+                case Element.TYPE_HEADER:
                     var header = (ElementHeader) o;
                     // A header element is not copied as an element. Its metadata is assigned to
                     // the matching header of the current section.
                     this.sectOn.getHeader(header.getHeaderInd()).assignMeta(header.getHeader());
                     break;
-                case 41:
-                case 39:
-                case 43:
-                case 48:
-                case 59:
-                case 61:
+                case Element.TYPE_CHOICE:
+                case Element.TYPE_ALTERNATE_CONTENT:
+                case Element.TYPE_FALLBACK:
+                case Element.TYPE_FOOTNOTE:
+                case Element.TYPE_SHAPE:
+                case Element.TYPE_GROUP_SHAPE:
                     o = o.duplicate(1, 0);
                     break;
-                case 32:
-                case 38:
-                case 7:
+                case Element.TYPE_CHART:
+                case Element.TYPE_CHART_NATIVE:
+                case Element.TYPE_PICT:
                     o = o.duplicate(1, 0);
                     break;
-                case 47:
+                case Element.TYPE_FOOTNOTE_REFERENCE:
                     // The footnote reference is duplicated and re-pointed at the id returned by
                     // useOrCloneFooter, so each copy refers to a footnote that exists in the
                     // output.
@@ -482,7 +482,7 @@ namespace net.obteren.xmlreport
                     o = o.duplicate(1, 0);
                     ((ElementFootnoteReference) o).setId(footnoteId);
                     break;
-                case 17:
+                case Element.TYPE_TABLE_END:
                     // At the end of a table, the output body is popped back to the table before
                     // the pending last-row deletion is tested.
                     if (I.getTable() != null && this.destBody.getInnermostTable() != null)
@@ -511,14 +511,14 @@ namespace net.obteren.xmlreport
                         }
                     }
                     break;
-                case 30:
+                case Element.TYPE_TEXTBOX_END:
                     var textbox = ((ElementTextboxEnd) o).getTextbox();
                     if (textbox.isProcessedEndElementEarly())
                     {
                         return I;
                     }
                     break;
-                case 4:
+                case Element.TYPE_EOLN:
                     // This element is duplicated only while nodes are on the node stack. The
                     // default case duplicates only when nested deeper than level 1. Otherwise the
                     // template instance itself is added.
@@ -576,10 +576,10 @@ namespace net.obteren.xmlreport
             this.destBody.add(o);
             switch (o.getType())
             {
-                case 6:
+                case Element.TYPE_PARA:
                     restartNumbering((ElementPara) o);
                     break;
-                case 17:
+                case Element.TYPE_TABLE_END:
                     if (this.destBody.getLast() == null)
                         break;
                     // When the table is followed by an import end marker, the ended table is the
@@ -604,7 +604,7 @@ namespace net.obteren.xmlreport
                         }
                     }
                     break;
-                case 18:
+                case Element.TYPE_ROW_END:
                     if (this.ifRemoveEmptyRow)
                     {
                         this.markRowForRemovalIfEmpty(this.destBody.getInnermostTable().getLastRow());
