@@ -702,65 +702,65 @@ namespace net.obteren.tags
 		{
 			switch (typ)
 			{
-			case 15:
+			case CHART:
 				return new net.obteren.tags.ChartTag(map, true, ignoreErrors);
-			case 1:
+			case ELSE:
 				return new net.obteren.tags.ElseTag(map, true, nestLevel, ignoreErrors);
-			case 2:
-			case 28:
-			case 30:
-			case 32:
+			case END_FOREACH:
+			case END_REPEAT:
+			case END_ROWEXPAND:
+			case END_COLUMNEXPAND:
 				return new net.obteren.tags.EndForEachTag(map, false, nestLevel, ignoreErrors);
-			case 3:
+			case END_IF:
 				return new net.obteren.tags.EndIfTag(map, false, nestLevel, ignoreErrors);
-			case 4:
+			case END_LINK:
 				return new net.obteren.tags.EndLinkTag(map, false, nestLevel, ignoreErrors);
-			case 6:
+			case FOREACH:
 				return new net.obteren.tags.ForEachTag(map, false, nestLevel, ignoreErrors);
-			case 7:
+			case HTML:
 				map.put("type", "HTML");
 				return new net.obteren.tags.OutTag(map, true, ignoreErrors);
-			case 8:
+			case IF:
 				return new net.obteren.tags.IfTag(map, false, nestLevel, ignoreErrors);
-			case 9:
+			case IMPORT:
 				return new net.obteren.tags.ImportTag(map, true, ignoreErrors);
-			case 10:
+			case LINK:
 				return new net.obteren.tags.LinkTag(map, false, nestLevel, ignoreErrors);
-			case 12:
+			case OUT:
 				return new net.obteren.tags.OutTag(map, true, ignoreErrors);
-			case 11:
+			case QUERY:
 				return new net.obteren.tags.QueryTag(map, true, ignoreErrors);
-			case 14:
+			case SET:
 				return new net.obteren.tags.SetTag(map, true, ignoreErrors);
-			case 21:
+			case SWITCH:
 				return new net.obteren.tags.SwitchTag(map, false, nestLevel, ignoreErrors);
-			case 22:
+			case END_SWITCH:
 				return new net.obteren.tags.EndSwitchTag(map, false, nestLevel, ignoreErrors);
-			case 23:
+			case CASE:
 				return new net.obteren.tags.CaseTag(map, true, nestLevel, ignoreErrors);
-			case 24:
+			case DRILL_DOWN:
 				return new net.obteren.tags.DrillDownTag(map, true, nestLevel, ignoreErrors);
-			case 25:
+			case END_DRILL_DOWN:
 				return new net.obteren.tags.EndDrillDownTag(map, false, nestLevel, ignoreErrors);
-			case 26:
+			case BOOKMARK:
 				return new net.obteren.tags.BookmarkTag(map, true, ignoreErrors);
-			case 27:
+			case REPEAT:
 				return net.obteren.tags.BaseTag.createRepeatTag(map, nestLevel, ignoreErrors);
-			case 29:
+			case ROWEXPAND:
 				return net.obteren.tags.BaseTag.createRowExpandTag(map, nestLevel, ignoreErrors);
-			case 33:
+			case TEXT:
 				return net.obteren.tags.BaseTag.createTextTag(map, ignoreErrors);
-			case 34:
+			case NUMBER:
 				return net.obteren.tags.BaseTag.createNumberTag(map, ignoreErrors);
-			case 35:
+			case DATE:
 				return net.obteren.tags.BaseTag.createDateTag(map, ignoreErrors);
-			case 31:
+			case COLUMNEXPAND:
 				return net.obteren.tags.BaseTag.createColumnExpandTag(map, nestLevel, ignoreErrors);
-			case 36:
-			case 37:
+			case IMAGE_DIRECT:
+			case IMAGE_INDIRECT:
 				return new net.obteren.tags.ImageTag(map, true, ignoreErrors);
-			case 38:
-			case 39:
+			case DOCUMENT_DIRECT:
+			case DOCUMENT_INDIRECT:
 				return new net.obteren.tags.DocumentTag(map, true, ignoreErrors);
 			default:
 				throw new net.obteren.tags.TagException(13, "type = " + typ, null);
@@ -782,7 +782,7 @@ namespace net.obteren.tags
 		public static bool isEndTag(net.obteren.tags.BaseTag tag)
 		{
 			int xmlType = tag.getXmlType();
-			return xmlType == 3 || xmlType == 2 || xmlType == 22 || xmlType == 25 || xmlType == 28 || xmlType == 30 || xmlType == 32 || xmlType == 4;
+			return xmlType == END_IF || xmlType == END_FOREACH || xmlType == END_SWITCH || xmlType == END_DRILL_DOWN || xmlType == END_REPEAT || xmlType == END_ROWEXPAND || xmlType == END_COLUMNEXPAND || xmlType == END_LINK;
 		}
 
 		public virtual string getFullTag()
@@ -859,16 +859,16 @@ namespace net.obteren.tags
 		{
 			switch (getXmlType())
 			{
-			case 7:
-			case 9:
-			case 10:
-			case 12:
-			case 15:
-			case 33:
-			case 34:
-			case 35:
-			case 36:
-			case 38:
+			case HTML:
+			case IMPORT:
+			case LINK:
+			case OUT:
+			case CHART:
+			case TEXT:
+			case NUMBER:
+			case DATE:
+			case IMAGE_DIRECT:
+			case DOCUMENT_DIRECT:
 				return true;
 			default:
 				return false;
@@ -934,59 +934,59 @@ namespace net.obteren.tags
 			}
 			switch (typ)
 			{
-			case 15:
+			case CHART:
 				return new net.obteren.tags.ChartTag(attributes, true, true);
-			case 1:
+			case ELSE:
 				return new net.obteren.tags.ElseTag(attributes, true, level, true);
-			case 2:
-			case 28:
-			case 30:
-			case 32:
+			case END_FOREACH:
+			case END_REPEAT:
+			case END_ROWEXPAND:
+			case END_COLUMNEXPAND:
 				return new net.obteren.tags.EndForEachTag(attributes, false, level, true);
-			case 3:
+			case END_IF:
 				return new net.obteren.tags.EndIfTag(attributes, false, level, true);
-			case 4:
+			case END_LINK:
 				return new net.obteren.tags.EndLinkTag(attributes, false, level, true);
-			case 6:
+			case FOREACH:
 				return new net.obteren.tags.ForEachTag(attributes, false, level, true);
-			case 7:
+			case HTML:
 				attributes.put("type", "HTML");
 				return new net.obteren.tags.OutTag(attributes, true, true);
-			case 8:
+			case IF:
 				return new net.obteren.tags.IfTag(attributes, false, level, true);
-			case 9:
+			case IMPORT:
 				return new net.obteren.tags.ImportTag(attributes, true, true);
-			case 10:
+			case LINK:
 				return new net.obteren.tags.LinkTag(attributes, false, level, true);
-			case 12:
+			case OUT:
 				return new net.obteren.tags.OutTag(attributes, true, true);
-			case 11:
+			case QUERY:
 				return new net.obteren.tags.QueryTag(attributes, true, true);
-			case 14:
+			case SET:
 				return new net.obteren.tags.SetTag(attributes, true, true);
-			case 24:
+			case DRILL_DOWN:
 				return new net.obteren.tags.DrillDownTag(attributes, false, level, true);
-			case 25:
+			case END_DRILL_DOWN:
 				return new net.obteren.tags.EndDrillDownTag(attributes, false, level, true);
-			case 26:
+			case BOOKMARK:
 				return new net.obteren.tags.BookmarkTag(attributes, true, true);
-			case 27:
+			case REPEAT:
 				return net.obteren.tags.BaseTag.createRepeatTag(attributes, level, true);
-			case 29:
+			case ROWEXPAND:
 				return net.obteren.tags.BaseTag.createRowExpandTag(attributes, level, true);
-			case 31:
+			case COLUMNEXPAND:
 				return net.obteren.tags.BaseTag.createColumnExpandTag(attributes, level, true);
-			case 33:
+			case TEXT:
 				return net.obteren.tags.BaseTag.createTextTag(attributes, true);
-			case 34:
+			case NUMBER:
 				return net.obteren.tags.BaseTag.createNumberTag(attributes, true);
-			case 35:
+			case DATE:
 				return net.obteren.tags.BaseTag.createDateTag(attributes, true);
-			case 36:
-			case 37:
+			case IMAGE_DIRECT:
+			case IMAGE_INDIRECT:
 				return new net.obteren.tags.ImageTag(attributes, true, true);
-			case 38:
-			case 39:
+			case DOCUMENT_DIRECT:
+			case DOCUMENT_INDIRECT:
 				return new net.obteren.tags.DocumentTag(attributes, true, true);
 			default:
 				throw new net.obteren.tags.TagException(13, "type = " + typ, this);
@@ -1370,65 +1370,65 @@ namespace net.obteren.tags
 			{
 				switch (type)
 				{
-				case 15:
+				case CHART:
 					return new net.obteren.tags.ChartTag(hashMap, selfContained, ignoreErrors);
-				case 1:
+				case ELSE:
 					return new net.obteren.tags.ElseTag(hashMap, selfContained, nestLevel, ignoreErrors);
-				case 2:
-				case 28:
-				case 30:
-				case 32:
+				case END_FOREACH:
+				case END_REPEAT:
+				case END_ROWEXPAND:
+				case END_COLUMNEXPAND:
 					return new net.obteren.tags.EndForEachTag(hashMap, selfContained, nestLevel, ignoreErrors);
-				case 3:
+				case END_IF:
 					return new net.obteren.tags.EndIfTag(hashMap, selfContained, nestLevel, ignoreErrors);
-				case 4:
+				case END_LINK:
 					return new net.obteren.tags.EndLinkTag(hashMap, selfContained, nestLevel, ignoreErrors);
-				case 6:
+				case FOREACH:
 					return new net.obteren.tags.ForEachTag(hashMap, selfContained, nestLevel, ignoreErrors);
-				case 7:
+				case HTML:
 					hashMap.put("type", "HTML");
 					return new net.obteren.tags.OutTag(hashMap, selfContained, ignoreErrors);
-				case 8:
+				case IF:
 					return new net.obteren.tags.IfTag(hashMap, selfContained, nestLevel, ignoreErrors);
-				case 9:
+				case IMPORT:
 					return new net.obteren.tags.ImportTag(hashMap, selfContained, ignoreErrors);
-				case 10:
+				case LINK:
 					return new net.obteren.tags.LinkTag(hashMap, selfContained, nestLevel, ignoreErrors);
-				case 12:
+				case OUT:
 					return new net.obteren.tags.OutTag(hashMap, selfContained, ignoreErrors);
-				case 11:
+				case QUERY:
 					return new net.obteren.tags.QueryTag(hashMap, selfContained, ignoreErrors);
-				case 14:
+				case SET:
 					return new net.obteren.tags.SetTag(hashMap, selfContained, ignoreErrors);
-				case 21:
+				case SWITCH:
 					return new net.obteren.tags.SwitchTag(hashMap, selfContained, nestLevel, ignoreErrors);
-				case 22:
+				case END_SWITCH:
 					return new net.obteren.tags.EndSwitchTag(hashMap, selfContained, nestLevel, ignoreErrors);
-				case 23:
+				case CASE:
 					return new net.obteren.tags.CaseTag(hashMap, selfContained, nestLevel, ignoreErrors);
-				case 24:
+				case DRILL_DOWN:
 					return new net.obteren.tags.DrillDownTag(hashMap, selfContained, nestLevel, ignoreErrors);
-				case 25:
+				case END_DRILL_DOWN:
 					return new net.obteren.tags.EndDrillDownTag(hashMap, selfContained, nestLevel, ignoreErrors);
-				case 26:
+				case BOOKMARK:
 					return new net.obteren.tags.BookmarkTag(hashMap, selfContained, ignoreErrors);
-				case 27:
+				case REPEAT:
 					return net.obteren.tags.BaseTag.createRepeatTag(hashMap, nestLevel, ignoreErrors);
-				case 29:
+				case ROWEXPAND:
 					return net.obteren.tags.BaseTag.createRowExpandTag(hashMap, nestLevel, ignoreErrors);
-				case 31:
+				case COLUMNEXPAND:
 					return net.obteren.tags.BaseTag.createColumnExpandTag(hashMap, nestLevel, ignoreErrors);
-				case 33:
+				case TEXT:
 					return net.obteren.tags.BaseTag.createTextTag(hashMap, ignoreErrors);
-				case 34:
+				case NUMBER:
 					return net.obteren.tags.BaseTag.createNumberTag(hashMap, ignoreErrors);
-				case 35:
+				case DATE:
 					return net.obteren.tags.BaseTag.createDateTag(hashMap, ignoreErrors);
-				case 36:
-				case 37:
+				case IMAGE_DIRECT:
+				case IMAGE_INDIRECT:
 					return new net.obteren.tags.ImageTag(hashMap, selfContained, ignoreErrors);
-				case 38:
-				case 39:
+				case DOCUMENT_DIRECT:
+				case DOCUMENT_INDIRECT:
 					return new net.obteren.tags.DocumentTag(hashMap, selfContained, ignoreErrors);
 				}
 			}
@@ -1666,65 +1666,65 @@ namespace net.obteren.tags
 		{
 			switch (src.getXmlType())
 			{
-			case 15:
+			case CHART:
 				return new net.obteren.tags.ChartTag((net.obteren.tags.ChartTag)src);
-			case 1:
+			case ELSE:
 				return new net.obteren.tags.ElseTag((net.obteren.tags.ElseTag)src);
-			case 2:
+			case END_FOREACH:
 				return new net.obteren.tags.EndForEachTag((net.obteren.tags.EndForEachTag)src);
-			case 3:
+			case END_IF:
 				return new net.obteren.tags.EndIfTag((net.obteren.tags.EndIfTag)src);
-			case 4:
+			case END_LINK:
 				return new net.obteren.tags.EndLinkTag((net.obteren.tags.EndLinkTag)src);
-			case 6:
+			case FOREACH:
 				return new net.obteren.tags.ForEachTag((net.obteren.tags.ForEachTag)src);
-			case 8:
+			case IF:
 				return new net.obteren.tags.IfTag((net.obteren.tags.IfTag)src);
-			case 9:
+			case IMPORT:
 				return new net.obteren.tags.ImportTag((net.obteren.tags.ImportTag)src);
-			case 10:
+			case LINK:
 				return new net.obteren.tags.LinkTag((net.obteren.tags.LinkTag)src);
-			case 12:
+			case OUT:
 				return new net.obteren.tags.OutTag((net.obteren.tags.OutTag)src);
-			case 33:
+			case TEXT:
 				return new net.obteren.tags.TextTag((net.obteren.tags.TextTag)src);
-			case 35:
+			case DATE:
 				return new net.obteren.tags.DateTag((net.obteren.tags.DateTag)src);
-			case 11:
+			case QUERY:
 				return new net.obteren.tags.QueryTag((net.obteren.tags.QueryTag)src);
-			case 14:
+			case SET:
 				return new net.obteren.tags.SetTag((net.obteren.tags.SetTag)src);
-			case 21:
+			case SWITCH:
 				return new net.obteren.tags.SwitchTag((net.obteren.tags.SwitchTag)src);
-			case 22:
+			case END_SWITCH:
 				return new net.obteren.tags.EndSwitchTag((net.obteren.tags.EndSwitchTag)src);
-			case 23:
+			case CASE:
 				return new net.obteren.tags.CaseTag((net.obteren.tags.CaseTag)src);
-			case 24:
+			case DRILL_DOWN:
 				return new net.obteren.tags.DrillDownTag((net.obteren.tags.DrillDownTag)src);
-			case 25:
+			case END_DRILL_DOWN:
 				return new net.obteren.tags.EndDrillDownTag((net.obteren.tags.EndDrillDownTag)src);
-			case 26:
+			case BOOKMARK:
 				return new net.obteren.tags.BookmarkTag((net.obteren.tags.BookmarkTag)src);
-			case 27:
+			case REPEAT:
 				return new net.obteren.tags.RepeatTag((net.obteren.tags.RepeatTag)src);
-			case 28:
+			case END_REPEAT:
 				return new net.obteren.tags.EndRepeatTag((net.obteren.tags.EndRepeatTag)src);
-			case 29:
+			case ROWEXPAND:
 				return new net.obteren.tags.RowExpandTag((net.obteren.tags.RowExpandTag)src);
-			case 30:
+			case END_ROWEXPAND:
 				return new net.obteren.tags.EndRowExpandTag((net.obteren.tags.EndRowExpandTag)src);
-			case 31:
+			case COLUMNEXPAND:
 				return new net.obteren.tags.ColumnExpandTag((net.obteren.tags.ColumnExpandTag)src);
-			case 32:
+			case END_COLUMNEXPAND:
 				return new net.obteren.tags.EndColumnExpandTag((net.obteren.tags.EndColumnExpandTag)src);
-			case 34:
+			case NUMBER:
 				return new net.obteren.tags.NumberTag((net.obteren.tags.NumberTag)src);
-			case 36:
-			case 37:
+			case IMAGE_DIRECT:
+			case IMAGE_INDIRECT:
 				return new net.obteren.tags.ImageTag((net.obteren.tags.ImageTag)src);
-			case 38:
-			case 39:
+			case DOCUMENT_DIRECT:
+			case DOCUMENT_INDIRECT:
 				return new net.obteren.tags.DocumentTag((net.obteren.tags.DocumentTag)src);
 			default:
 				throw new net.obteren.tags.TagException(13, "type = " + src.getXmlType(), src);

@@ -142,7 +142,7 @@ namespace net.obteren.tags
 		{
 
 			// All four codes must stay in step with FOREACH_TAG_TYPES below.
-			bool result = (xmlTagType == 6 || xmlTagType == 27 || xmlTagType == 29 || xmlTagType == 31);
+			bool result = (xmlTagType == BaseTag.FOREACH || xmlTagType == BaseTag.REPEAT || xmlTagType == BaseTag.ROWEXPAND || xmlTagType == BaseTag.COLUMNEXPAND);
 			
 			return result;
 		}

@@ -362,25 +362,25 @@ public abstract partial class ProcessReport
                 // element until a type from the second group pops back to the previous parent. A
                 // closing tag is still added as an element at the level it closes.
                 switch (baseTag.getXmlType()) {
-                    case 6:
-                    case 8:
-                    case 10:
-                    case 21:
-                    case 24:
-                    case 27:
-                    case 29:
-                    case 31:
+                    case BaseTag.FOREACH:
+                    case BaseTag.IF:
+                    case BaseTag.LINK:
+                    case BaseTag.SWITCH:
+                    case BaseTag.DRILL_DOWN:
+                    case BaseTag.REPEAT:
+                    case BaseTag.ROWEXPAND:
+                    case BaseTag.COLUMNEXPAND:
                         stack.push(parentElement);
                         parentElement = tagElement;
                         break;
-                    case 2:
-                    case 3:
-                    case 4:
-                    case 22:
-                    case 25:
-                    case 28:
-                    case 30:
-                    case 32:
+                    case BaseTag.END_FOREACH:
+                    case BaseTag.END_IF:
+                    case BaseTag.END_LINK:
+                    case BaseTag.END_SWITCH:
+                    case BaseTag.END_DRILL_DOWN:
+                    case BaseTag.END_REPEAT:
+                    case BaseTag.END_ROWEXPAND:
+                    case BaseTag.END_COLUMNEXPAND:
                         parentElement = (ITinyWriteElement)stack.pop();
                         break;
                 }

@@ -388,18 +388,18 @@ namespace net.obteren.xmlreport
         {
             switch (tag.getXmlType())
             {
-                case 8:
-                case 9:
-                case 10:
-                case 12:
-                case 14:
-                case 33:
-                case 34:
-                case 35:
-                case 36:
-                case 37:
-                case 38:
-                case 39:
+                case BaseTag.IF:
+                case BaseTag.IMPORT:
+                case BaseTag.LINK:
+                case BaseTag.OUT:
+                case BaseTag.SET:
+                case BaseTag.TEXT:
+                case BaseTag.NUMBER:
+                case BaseTag.DATE:
+                case BaseTag.IMAGE_DIRECT:
+                case BaseTag.IMAGE_INDIRECT:
+                case BaseTag.DOCUMENT_DIRECT:
+                case BaseTag.DOCUMENT_INDIRECT:
                     // Unless classic select/test mode is set, a "value" attribute becomes the
                     // tag's node as a literal marked by a leading quote. For example, value=abc
                     // gives 'abc. The attribute is then removed so it is not read twice.

@@ -23,7 +23,7 @@ namespace net.obteren.xmlreport
         {
             // Type 8 start tags are remembered in skipThisIf; the field is cleared again when a
             // close or alternate tag at the same level is reached.
-            if (startTag.getXmlType() == 8)
+            if (startTag.getXmlType() == BaseTag.IF)
                 this.skipThisIf = startTag;
             int level = startTag.getLevel();
             // The last paragraph and run properties seen so far; they are updated while skipping
@@ -81,9 +81,9 @@ namespace net.obteren.xmlreport
                     if (tag == null)
                     {
                         int elemType = elem.getType();
-                        if (elemType == 3)
+                        if (elemType == Element.TYPE_CHAR)
                             prevChar = (ElementChar)elem;
-                        else if (elemType == 6)
+                        else if (elemType == Element.TYPE_PARA)
                             prevPara = (ElementPara)elem;
 
                         this.adjustForVertMerge(elem, iter);
@@ -176,7 +176,7 @@ namespace net.obteren.xmlreport
                     {
                         // Type 1 tags close the skipped branch and open the taken alternative, so
                         // the tag is pushed as live and skipping ends.
-                        case 1:
+                        case BaseTag.ELSE:
                             // Tags at a different level belong to nested blocks and are passed
                             // over.
                             if (tag.getLevel() != level)
@@ -197,16 +197,16 @@ namespace net.obteren.xmlreport
                             }
 
                             return iter;
-                        case 2:
-                        case 3:
-                        case 28:
-                        case 30:
-                        case 32:
+                        case BaseTag.END_FOREACH:
+                        case BaseTag.END_IF:
+                        case BaseTag.END_REPEAT:
+                        case BaseTag.END_ROWEXPAND:
+                        case BaseTag.END_COLUMNEXPAND:
                             if (tag.getLevel() != level)
                                 continue;
                             // Type 3 also ends the whole construct, so the tag state for this
                             // level is popped if still on top.
-                            if (tag.getXmlType() == 3)
+                            if (tag.getXmlType() == BaseTag.END_IF)
                             {
                                 this.skipThisIf = null;
                                 this.skipThisIfCellInd = -1;
@@ -402,7 +402,7 @@ namespace net.obteren.xmlreport
         {
             // Types 10 and 24 end a link: an active link gets its end element, then the link state
             // is reset.
-            if ((this.documentStack.getTopTagState()).getTag().getXmlType() == 10 || (this.documentStack.getTopTagState()).getTag().getXmlType() == 24)
+            if ((this.documentStack.getTopTagState()).getTag().getXmlType() == BaseTag.LINK || (this.documentStack.getTopTagState()).getTag().getXmlType() == BaseTag.DRILL_DOWN)
             {
                 if (this.documentStack.getTopRunStack().getLinkState() == LinkType.LINK_GOOD)
                     this.processElement(iter, new ElementLinkEnd(), true);
@@ -412,9 +412,9 @@ namespace net.obteren.xmlreport
             }
 
             int topType;
-            // Apart from foreach and type 21 blocks, the paragraph holding the end tag is removed,
+            // Apart from foreach and switch blocks, the paragraph holding the end tag is removed,
             // except inside a cell when only paragraph ends remain before the cell end.
-            if (!ForEachTag.isForEachTag((this.documentStack.getTopTagState()).getTag().getXmlType()) && (this.documentStack.getTopTagState()).getTag().getXmlType() != 21)
+            if (!ForEachTag.isForEachTag((this.documentStack.getTopTagState()).getTag().getXmlType()) && (this.documentStack.getTopTagState()).getTag().getXmlType() != BaseTag.SWITCH)
             {
                 bool removePara = true;
                 if (this.destBody.isInsideTable())
@@ -439,7 +439,7 @@ namespace net.obteren.xmlreport
             }
 
             topType = (this.documentStack.getTopTagState()).getTag().getXmlType();
-            if (topType == 8 || topType == 1 || topType == 21)
+            if (topType == BaseTag.IF || topType == BaseTag.ELSE || topType == BaseTag.SWITCH)
             {
                 if (tag.getLevel() <= (this.documentStack.getTopTagState()).getTag().getLevel())
                 {
@@ -454,7 +454,7 @@ namespace net.obteren.xmlreport
                     }
 
                     TagState topState = (this.documentStack.getTopTagState());
-                    if (topState != null && tag.getXmlType() == 3 && topType == 8)
+                    if (topState != null && tag.getXmlType() == BaseTag.END_IF && topType == BaseTag.IF)
                         this.skipIfBlock = topState.isKeepNull();
                     if (this.listDataXmlElements != null && this.listDataXmlElements.size() > 1)
                         this.listDataXmlElements.removeLast();

@@ -356,11 +356,11 @@ namespace net.obteren.xmlreport
                     if (elementTag == null)
                     {
                         int type = o.getType();
-                        if (type == 3)
+                        if (type == Element.TYPE_CHAR)
                         {
                             prevChar = (ElementChar) o;
                         }
-                        else if (type == 6)
+                        else if (type == Element.TYPE_PARA)
                         {
                             prevPara = (ElementPara) o;
                         }

@@ -19,18 +19,18 @@ namespace net.obteren.xmlreport
 			// when verification is on and the subtype is 2, otherwise they are rethrown.
 			try {
 				switch (baseTag.getXmlType()) {
-				case 26:
+				case BaseTag.BOOKMARK:
 					return this.processBookmark(iter, (BookmarkTag)baseTag);
-				case 14:
+				case BaseTag.SET:
 					return this.processSet(iter, (SetTag)baseTag);
-				case 15:
+				case BaseTag.CHART:
 					return this.processChart(iter, (ChartTag)baseTag, tag is ElementChart ? (ElementChart)tag : null);
-				case 12:
-				case 33:
-				case 34:
-				case 35:
-				case 36:
-				case 38:
+				case BaseTag.OUT:
+				case BaseTag.TEXT:
+				case BaseTag.NUMBER:
+				case BaseTag.DATE:
+				case BaseTag.IMAGE_DIRECT:
+				case BaseTag.DOCUMENT_DIRECT:
 				{
 					// When an out tag follows a form text field with the same nickname, its value
 					// becomes the field's default text instead of document text.
@@ -133,21 +133,21 @@ namespace net.obteren.xmlreport
 					}
 					return iter;
 				}
-				case 1:
+				case BaseTag.ELSE:
 					return this.processElse(iter, baseTag);
-				case 2:
-				case 3:
-				case 4:
-				case 22:
-				case 25:
-				case 28:
-				case 30:
-				case 32:
+				case BaseTag.END_FOREACH:
+				case BaseTag.END_IF:
+				case BaseTag.END_LINK:
+				case BaseTag.END_SWITCH:
+				case BaseTag.END_DRILL_DOWN:
+				case BaseTag.END_REPEAT:
+				case BaseTag.END_ROWEXPAND:
+				case BaseTag.END_COLUMNEXPAND:
 					return this.processEnd(iter, baseTag, iterLevel);
-				case 6:
-				case 27:
-				case 29:
-				case 31:
+				case BaseTag.FOREACH:
+				case BaseTag.REPEAT:
+				case BaseTag.ROWEXPAND:
+				case BaseTag.COLUMNEXPAND:
 				{
 					ForEachTag forEachTag = (ForEachTag)baseTag;
 					// A for-each that follows a drop-down with the same nickname fills that
@@ -216,7 +216,7 @@ namespace net.obteren.xmlreport
 					}
 					return this.processForEach(iter, forEachTag);
 				}
-				case 8:
+				case BaseTag.IF:
 				{
 					if (this.prevForm is IElementFormCheckBox) {
 						IElementFormCheckBox checkBox = (IElementFormCheckBox)this.prevForm;
@@ -233,24 +233,24 @@ namespace net.obteren.xmlreport
 					}
 					return this.processIf(iter, (IfTag)baseTag);
 				}
-				case 9:
+				case BaseTag.IMPORT:
 					return this.processImport(iter, (ImportTag)baseTag, false);
-				case 10:
+				case BaseTag.LINK:
 					return this.processLink(iter, (LinkTag)baseTag);
-				case 11:
+				case BaseTag.QUERY:
 					return this.processQuery(iter, (QueryTag)baseTag);
-				case 21:
+				case BaseTag.SWITCH:
 					return this.processSwitch(iter, (SwitchTag)baseTag);
-				case 23:
+				case BaseTag.CASE:
 					return this.processCase(iter, (CaseTag)baseTag);
-				case 24:
+				case BaseTag.DRILL_DOWN:
 					return this.processDrillDown(iter, (DrillDownTag)baseTag);
-				case 37:
-				case 39:
+				case BaseTag.IMAGE_INDIRECT:
+				case BaseTag.DOCUMENT_INDIRECT:
 				{
-					// These tag types are handled as imports. The tag is converted to type 9 and
+					// These tag types are handled as imports. The tag is converted to an import tag and
 					// its data is copied across.
-					ImportTag importTag = (ImportTag)baseTag.convert(9);
+					ImportTag importTag = (ImportTag)baseTag.convert(BaseTag.IMPORT);
 					importTag.setData(baseTag.getData());
 					return this.processImport(iter, importTag, false);
 				}

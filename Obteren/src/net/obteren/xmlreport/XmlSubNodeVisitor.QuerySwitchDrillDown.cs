@@ -62,7 +62,7 @@ namespace net.obteren.xmlreport
                 attributes.put("datasource", tag.getDatasource());
                 // A synthetic out tag, built from the switch's select and datasource, gives the
                 // value the cases are compared against.
-                OutTag outtag = (OutTag)BaseTag.factory(12, attributes, 0, false);
+                OutTag outtag = (OutTag)BaseTag.factory(BaseTag.OUT, attributes, 0, false);
                 try
                 {
                     state = getMacroState();

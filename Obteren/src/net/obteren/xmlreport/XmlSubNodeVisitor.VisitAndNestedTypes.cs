@@ -86,23 +86,23 @@ namespace net.obteren.xmlreport
                 // Tag types listed here open a nested block, so the nesting level is the tag's own
                 // level; the closing or continuing types below sit one level deeper than the block
                 // they belong to, hence the minus one.
-                case 6:
-                case 8:
-                case 10:
-                case 21:
-                case 24:
-                case 27:
-                case 29:
-                case 31:
+                case BaseTag.FOREACH:
+                case BaseTag.IF:
+                case BaseTag.LINK:
+                case BaseTag.SWITCH:
+                case BaseTag.DRILL_DOWN:
+                case BaseTag.REPEAT:
+                case BaseTag.ROWEXPAND:
+                case BaseTag.COLUMNEXPAND:
                     nestLevel = tag.getLevel();
                     break;
-                case 2:
-                case 3:
-                case 4:
-                case 22:
-                case 25:
-                case 28:
-                case 30:
+                case BaseTag.END_FOREACH:
+                case BaseTag.END_IF:
+                case BaseTag.END_LINK:
+                case BaseTag.END_SWITCH:
+                case BaseTag.END_DRILL_DOWN:
+                case BaseTag.END_REPEAT:
+                case BaseTag.END_ROWEXPAND:
                     nestLevel = tag.getLevel() - 1;
                     break;
             }
@@ -111,19 +111,19 @@ namespace net.obteren.xmlreport
 
             switch (tag.getXmlType())
             {
-                case 1:
-                case 2:
-                case 3:
-                case 4:
-                case 22:
-                case 23:
-                case 25:
-                case 28:
-                case 30:
-                case 32:
-                    // A type 3 tag inside a nested block whose tag is not already on the run stack
+                case BaseTag.ELSE:
+                case BaseTag.END_FOREACH:
+                case BaseTag.END_IF:
+                case BaseTag.END_LINK:
+                case BaseTag.END_SWITCH:
+                case BaseTag.CASE:
+                case BaseTag.END_DRILL_DOWN:
+                case BaseTag.END_REPEAT:
+                case BaseTag.END_ROWEXPAND:
+                case BaseTag.END_COLUMNEXPAND:
+                    // An end-if tag inside a nested block whose tag is not already on the run stack
                     // drops out of this switch and is applied normally rather than skipped.
-                    if (tag.getXmlType() == 3 && nestLevel > 0 && !tagInProcess)
+                    if (tag.getXmlType() == BaseTag.END_IF && nestLevel > 0 && !tagInProcess)
                         break;
                     TagState tagState = documentStack.getTopTagState();
                     // When the enclosing block keeps nulls, or this same tag id is already being
@@ -133,7 +133,7 @@ namespace net.obteren.xmlreport
                     {
                         // Types 1 and 23 never pushed onto the document tag stack, so popping for
                         // them would unbalance it.
-                        if (tag.getXmlType() != 1 && tag.getXmlType() != 23)
+                        if (tag.getXmlType() != BaseTag.ELSE && tag.getXmlType() != BaseTag.CASE)
                             documentStack.popTagStack();
 
                         // Every early return must pop the tag pushed onto docPosOn above, or the
@@ -150,13 +150,13 @@ namespace net.obteren.xmlreport
                     {
                         switch (tag.getXmlType())
                         {
-                            case 6:
-                            case 8:
-                            case 10:
-                            case 21:
-                            case 24:
-                            case 27:
-                            case 29:
+                            case BaseTag.FOREACH:
+                            case BaseTag.IF:
+                            case BaseTag.LINK:
+                            case BaseTag.SWITCH:
+                            case BaseTag.DRILL_DOWN:
+                            case BaseTag.REPEAT:
+                            case BaseTag.ROWEXPAND:
                                 // Block-opening types are still pushed, marked with true, so that
                                 // their matching end tags find a stack entry and take the skip
                                 // branch above.

@@ -42,13 +42,13 @@ namespace net.obteren.report.data
 			// matched later.
 			switch (baseTag.getXmlType())
 			{
-			case 6:
-			case 8:
-			case 10:
-			case 21:
-			case 27:
-			case 29:
-			case 31:
+			case BaseTag.FOREACH:
+			case BaseTag.IF:
+			case BaseTag.LINK:
+			case BaseTag.SWITCH:
+			case BaseTag.REPEAT:
+			case BaseTag.ROWEXPAND:
+			case BaseTag.COLUMNEXPAND:
 				return true;
 			default:
 				return false;
@@ -69,13 +69,13 @@ namespace net.obteren.report.data
 			// Tag types that close a block; on a matching level they pop the tracked start tag.
 			switch (baseTag.getXmlType())
 			{
-			case 2:
-			case 3:
-			case 4:
-			case 22:
-			case 28:
-			case 30:
-			case 32:
+			case BaseTag.END_FOREACH:
+			case BaseTag.END_IF:
+			case BaseTag.END_LINK:
+			case BaseTag.END_SWITCH:
+			case BaseTag.END_REPEAT:
+			case BaseTag.END_ROWEXPAND:
+			case BaseTag.END_COLUMNEXPAND:
 				return true;
 			default:
 				return false;
@@ -94,7 +94,7 @@ namespace net.obteren.report.data
 			int xmlType = baseTag.getXmlType();
 			// Alternate branches are reported as skipped at the tracked level but do not pop the
 			// stack.
-			return xmlType == 1 || xmlType == 23;
+			return xmlType == BaseTag.ELSE || xmlType == BaseTag.CASE;
 		}
 
 		[LineNumberTable(124)]
@@ -163,9 +163,9 @@ namespace net.obteren.report.data
 					this.stack.push(baseTag);
 				}
 				BaseTag startTag = scope.startTag;
-				// A type 23 tag inside a type 21 scope takes the datasource attribute of its start
+				// A case tag inside a switch scope takes the datasource attribute of its start
 				// tag and is not reported as missing.
-				if (baseTag.getXmlType() == 23 && startTag != null && startTag.getXmlType() == 21)
+				if (baseTag.getXmlType() == BaseTag.CASE && startTag != null && startTag.getXmlType() == BaseTag.SWITCH)
 				{
 					baseTag.getAttributes().put("datasource", startTag.getAttribute("datasource"));
 					return false;

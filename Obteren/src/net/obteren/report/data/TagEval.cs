@@ -43,7 +43,7 @@ namespace net.obteren.report.data
             ((java.util.Map)hashMap).put("select", tag.getNode());
             ((java.util.Map)hashMap).put("datasource", tag.getDataSourceName());
             // Type 12 is created with empty-position and flag arguments 0 and false.
-            return (OutTag)BaseTag.factory(12, hashMap, 0, false);
+            return (OutTag)BaseTag.factory(BaseTag.OUT, hashMap, 0, false);
         }
 
 

@@ -2892,55 +2892,55 @@ namespace net.obteren.report.data
 		{
 			switch (tag.getXmlType())
 			{
-				case 12:
-				case 33:
-				case 34:
-				case 35:
-				case 36:
-				case 38:
+				case BaseTag.OUT:
+				case BaseTag.TEXT:
+				case BaseTag.NUMBER:
+				case BaseTag.DATE:
+				case BaseTag.IMAGE_DIRECT:
+				case BaseTag.DOCUMENT_DIRECT:
 					return routeOps.handleOut((OutTag)tag, docIt);
-				case 6:
-				case 27:
-				case 29:
-				case 31:
+				case BaseTag.FOREACH:
+				case BaseTag.REPEAT:
+				case BaseTag.ROWEXPAND:
+				case BaseTag.COLUMNEXPAND:
 					return routeOps.handleForEach((ForEachTag)tag, docIt);
-				case 2:
-				case 28:
-				case 30:
-				case 32:
+				case BaseTag.END_FOREACH:
+				case BaseTag.END_REPEAT:
+				case BaseTag.END_ROWEXPAND:
+				case BaseTag.END_COLUMNEXPAND:
 					return routeOps.handleEndForEach((EndForEachTag)tag, docIt);
-				case 8:
+				case BaseTag.IF:
 					return routeOps.handleIf((IfTag)tag, docIt);
-				case 1:
+				case BaseTag.ELSE:
 					return routeOps.handleElse((ElseTag)tag, docIt);
-				case 3:
+				case BaseTag.END_IF:
 					return routeOps.handleEndIf((EndIfTag)tag, docIt);
-				case 21:
+				case BaseTag.SWITCH:
 					return routeOps.handleSwitch((SwitchTag)tag, docIt);
-				case 23:
+				case BaseTag.CASE:
 					return routeOps.handleCase((CaseTag)tag, docIt);
-				case 22:
+				case BaseTag.END_SWITCH:
 					return routeOps.handleEndSwitch((EndSwitchTag)tag, docIt);
-				case 14:
+				case BaseTag.SET:
 					return routeOps.handleSet((SetTag)tag, docIt);
-				case 11:
+				case BaseTag.QUERY:
 					return routeOps.handleQuery((QueryTag)tag, docIt);
-				case 37:
-				case 39:
+				case BaseTag.IMAGE_INDIRECT:
+				case BaseTag.DOCUMENT_INDIRECT:
 					// These types are handled as an import tag. The converted tag is given the
 					// original's data element.
-					ImportTag conTag = (ImportTag)tag.convert(9);
+					ImportTag conTag = (ImportTag)tag.convert(BaseTag.IMPORT);
 					conTag.setData(tag.getData());
 					return routeOps.handleImport(conTag, docIt);
-				case 9:
+				case BaseTag.IMPORT:
 					return routeOps.handleImport((ImportTag)tag, docIt);
-				case 10:
+				case BaseTag.LINK:
 					return routeOps.handleLink((LinkTag)tag, docIt);
-				case 4:
+				case BaseTag.END_LINK:
 					return routeOps.handleEndLink((EndLinkTag)tag, docIt);
-				case 26:
+				case BaseTag.BOOKMARK:
 					return routeOps.handleBookmark((BookmarkTag)tag, docIt);
-				case 15:
+				case BaseTag.CHART:
 					return routeOps.handleChart((ChartTag)tag, docIt, elem);
 				default:
 					return docIt;

@@ -472,8 +472,8 @@ namespace net.obteren.xmlreport.errorhandling
 
 		private bool isHidden(BaseTag tag)
 		{
-			// Tags of XML type 15 are never reported as invisible.
-			if (tag.getXmlType() == 15)
+			// Chart tags are never reported as invisible.
+			if (tag.getXmlType() == BaseTag.CHART)
 			{
 				return false;
 			}

@@ -2130,7 +2130,7 @@ namespace net.obteren.report.data.logic
 		private bool isElementAlreadyChecked(Element element)
 		{
 			int type = element.getType();
-			return type == 2 || type == 6 || type == 16 || type == 18 || type == 19 || type == 35;
+			return type == Element.TYPE_CELL || type == Element.TYPE_PARA || type == Element.TYPE_ROW || type == Element.TYPE_ROW_END || type == Element.TYPE_CELL_END || type == Element.TYPE_PARA_END;
 		}
 
 		public virtual ElementTable getSrcTable()
