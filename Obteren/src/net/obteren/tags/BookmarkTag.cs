@@ -76,7 +76,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 26;
+			return BaseTag.BOOKMARK;
 		}
 
 		public override string toString()

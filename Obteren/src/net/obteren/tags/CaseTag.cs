@@ -76,7 +76,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 23;
+			return BaseTag.CASE;
 		}
 
 		[LineNumberTable(110)]

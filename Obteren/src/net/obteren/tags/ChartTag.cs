@@ -640,7 +640,7 @@ namespace net.obteren.tags
 		
 		public override int getXmlType()
 		{
-			return 15;
+			return BaseTag.CHART;
 		}
 		
 		public override string toString()

@@ -61,7 +61,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 31;
+			return BaseTag.COLUMNEXPAND;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(63)]

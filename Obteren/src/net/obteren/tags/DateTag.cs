@@ -60,7 +60,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 35;
+			return BaseTag.DATE;
 		}
 
 		public override string toString()

@@ -29,10 +29,10 @@ namespace net.obteren.tags
 		public override int getXmlType()
 		{
 			// A missing reference attribute counts as direct, so only a reference with some other
-			// value gives 39.
+			// value gives DOCUMENT_INDIRECT.
 			if (!this.containsAttribute(BaseTag.PROP_REFERENCE) || java.lang.String.instancehelper_equals(this.getAttribute(BaseTag.PROP_REFERENCE), DIRECT))
-				return 38;
-			return 39;
+				return BaseTag.DOCUMENT_DIRECT;
+			return BaseTag.DOCUMENT_INDIRECT;
 		}
 
 		public DocumentTag(java.util.Map map, bool selfContained, bool ignoreErrors)

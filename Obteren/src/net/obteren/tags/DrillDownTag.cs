@@ -123,7 +123,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 24;
+			return BaseTag.DRILL_DOWN;
 		}
 
 		public override string toString()

@@ -90,7 +90,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 1;
+			return BaseTag.ELSE;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(113)]

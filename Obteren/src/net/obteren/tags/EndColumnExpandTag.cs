@@ -80,7 +80,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 32;
+			return BaseTag.END_COLUMNEXPAND;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(57)]

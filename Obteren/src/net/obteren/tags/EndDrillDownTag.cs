@@ -103,7 +103,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 25;
+			return BaseTag.END_DRILL_DOWN;
 		}
 
 		public override string toString()

@@ -140,7 +140,7 @@ namespace net.obteren.tags
         {
             // Must match the type passed to the base constructor and one of the values accepted by
             // isEndForEachTag.
-            return 2;
+            return BaseTag.END_FOREACH;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -133,7 +133,7 @@ namespace net.obteren.tags
         public override int getXmlType()
         {
             // Must agree with the type 3 given to the base constructor.
-            return 3;
+            return BaseTag.END_IF;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -116,7 +116,7 @@ namespace net.obteren.tags
         public override int getXmlType()
         {
             // Must match the type 4 passed to the base constructor.
-            return 4;
+            return BaseTag.END_LINK;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

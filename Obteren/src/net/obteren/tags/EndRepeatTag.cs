@@ -83,7 +83,7 @@ namespace net.obteren.tags
         public override int getXmlType()
         {
             // 28 is one of the values listed in END_FOREACH_TAG_TYPES.
-            return 28;
+            return BaseTag.END_REPEAT;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

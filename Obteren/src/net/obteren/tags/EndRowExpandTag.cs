@@ -82,7 +82,7 @@ namespace net.obteren.tags
         {
             // 30 is listed in END_FOREACH_TAG_TYPES, so isEndForEachTag treats this tag as a
             // forEach end.
-            return 30;
+            return BaseTag.END_ROWEXPAND;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

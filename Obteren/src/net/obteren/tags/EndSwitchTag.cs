@@ -120,7 +120,7 @@ namespace net.obteren.tags
         public override int getXmlType()
         {
             // Must match the type 22 given to the base constructor.
-            return 22;
+            return BaseTag.END_SWITCH;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -106,7 +106,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 6;
+			return BaseTag.FOREACH;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -77,7 +77,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 8;
+			return BaseTag.IF;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

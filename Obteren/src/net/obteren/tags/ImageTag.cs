@@ -12,13 +12,13 @@ namespace net.obteren.tags
 		public override int getXmlType()
 		{
 
-			// A missing reference attribute is treated as a direct reference, giving type 36. Any
-			// other reference value gives 37.
+			// A missing reference attribute is treated as a direct reference, giving IMAGE_DIRECT. Any
+			// other reference value gives IMAGE_INDIRECT.
 			if (!containsAttribute(PROP_REFERENCE) || DIRECT.Equals(this.getAttribute(PROP_REFERENCE)))
 			{
-				return 36;
+				return BaseTag.IMAGE_DIRECT;
 			}
-			return 37;
+			return BaseTag.IMAGE_INDIRECT;
 		}
 
 		public ImageTag(java.util.Map map, bool selfContained, bool ignoreErrors) : base(map, selfContained, ignoreErrors)

@@ -227,7 +227,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 9;
+			return BaseTag.IMPORT;
 		}
 
 		public override string toString()

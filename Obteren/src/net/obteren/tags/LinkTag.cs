@@ -81,7 +81,7 @@ namespace net.obteren.tags
 
     public override int getXmlType()
     {
-      return 10;
+      return BaseTag.LINK;
     }
 
     public override string toString()

@@ -38,7 +38,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 34;
+			return BaseTag.NUMBER;
 		}
 
 		public override string toString()

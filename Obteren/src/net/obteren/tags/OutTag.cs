@@ -51,7 +51,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 12;
+			return BaseTag.OUT;
 		}
 
 		public override string toString()

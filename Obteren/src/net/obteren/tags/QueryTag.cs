@@ -45,7 +45,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 11;
+			return BaseTag.QUERY;
 		}
 
 		public override string toString()

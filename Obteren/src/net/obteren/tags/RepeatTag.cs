@@ -37,7 +37,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 27;
+			return BaseTag.REPEAT;
 		}
 
 		public override string toString()

@@ -37,7 +37,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 29;
+			return BaseTag.ROWEXPAND;
 		}
 
 		public override string toString()

@@ -45,7 +45,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 14;
+			return BaseTag.SET;
 		}
 
 		public override string toString()

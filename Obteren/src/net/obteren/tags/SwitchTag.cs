@@ -46,7 +46,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 21;
+			return BaseTag.SWITCH;
 		}
 
 		public override string toString()

@@ -38,7 +38,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 33;
+			return BaseTag.TEXT;
 		}
 
 		public override string toString()
