@@ -56,10 +56,10 @@ public class ObterenDocument : java.lang.Object, IHasBody
             var element = (Element) (object) docIterator.next();
             switch (element.getType())
             {
-                case 21:
+                case Element.TYPE_HEADER:
                     num++;
                     break;
-                case 22:
+                case Element.TYPE_HEADER_END:
                     num--;
                     break;
             }
@@ -74,8 +74,8 @@ public class ObterenDocument : java.lang.Object, IHasBody
                 // Before a new paragraph or table starts, the open paragraph is closed by popping
                 // back to its parent body. Nothing is popped unless the current body belongs to an
                 // open paragraph.
-                case 6:
-                case 15:
+                case Element.TYPE_PARA:
+                case Element.TYPE_TABLE:
                     if (wrapper.size() <= 0 || list == null || !isParagraphBody((List) wrapper.getLast(), list))
                     {
                         break;
@@ -86,7 +86,7 @@ public class ObterenDocument : java.lang.Object, IHasBody
                 // At the end of a cell, any paragraph still open inside the last cell of the
                 // innermost table is closed first, so the next step pops back to the cell's parent
                 // body. Only one level is popped even if several paragraphs are found.
-                case 19:
+                case Element.TYPE_CELL_END:
                 {
                     var rows = ((Table) wrapper2.getLast()).getBody();
                     var cells = ((Row) rows.get(rows.size() - 1)).getBody();
@@ -109,7 +109,7 @@ public class ObterenDocument : java.lang.Object, IHasBody
             {
                 // Paragraphs have no closing element; the parent body is pushed here and popped
                 // when the next paragraph, table or cell end arrives.
-                case 6:
+                case Element.TYPE_PARA:
                 {
                     var paragraph = new Paragraph(this);
                     list.add(paragraph);
@@ -117,23 +117,23 @@ public class ObterenDocument : java.lang.Object, IHasBody
                     list = paragraph.getBody();
                     break;
                 }
-                case 9:
+                case Element.TYPE_TEXT:
                     list.add(new Text(this, ((ElementText) (object) element).getText()));
                     break;
-                case 32:
+                case Element.TYPE_CHART:
                     list.add(new Chart(this));
                     break;
                 // Images are kept only as a placeholder, with no image data.
-                case 7:
+                case Element.TYPE_PICT:
                     TRAP.trap();
                     list.add(new Bitmap(this));
                     break;
-                case 11:
+                case Element.TYPE_EXT:
                     list.add(new Tag((BaseTag) (object) element));
                     break;
                 // A table's parent body is pushed, but list is left unchanged; rows and cells are
                 // reached through wrapper2, not through list.
-                case 15:
+                case Element.TYPE_TABLE:
                 {
                     var table = new Table(this);
                     list.add(table);
@@ -141,12 +141,12 @@ public class ObterenDocument : java.lang.Object, IHasBody
                     wrapper.add(list);
                     break;
                 }
-                case 16:
+                case Element.TYPE_ROW:
                     ((Table) wrapper2.getLast()).getBody().add(new Row(this));
                     break;
                 // Adds the cell to the last row of the innermost table, so a row element must come
                 // before any cell. The cell's body becomes the current list until element 19.
-                case 2:
+                case Element.TYPE_CELL:
                 {
                     var cell = new Cell(this);
                     var body = ((Table) wrapper2.getLast()).getBody();
@@ -155,15 +155,15 @@ public class ObterenDocument : java.lang.Object, IHasBody
                     list = cell.getBody();
                     break;
                 }
-                case 19:
+                case Element.TYPE_CELL_END:
                     list = (List) wrapper.removeLast();
                     break;
                 // Ends a table: drops the innermost table and restores the body that held it.
-                case 17:
+                case Element.TYPE_TABLE_END:
                     wrapper2.removeLast();
                     list = (List) wrapper.removeLast();
                     break;
-                case 29:
+                case Element.TYPE_TEXTBOX:
                 {
                     var textBox = new TextBox(this);
                     list.add(textBox);
@@ -171,7 +171,7 @@ public class ObterenDocument : java.lang.Object, IHasBody
                     list = textBox.getBody();
                     break;
                 }
-                case 30:
+                case Element.TYPE_TEXTBOX_END:
                     list = (List) wrapper.removeLast();
                     break;
             }

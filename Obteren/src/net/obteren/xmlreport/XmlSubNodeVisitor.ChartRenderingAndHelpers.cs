@@ -75,10 +75,10 @@ namespace net.obteren.xmlreport {
                 while ((((child == null) || (child is global::net.obteren.document.element.ElementSectionEnd))) == false) {
                     int empty = 0;
                     switch (child.getType()) {
-                        case 6:
+                        case Element.TYPE_PARA:
                             empty = (((global::net.obteren.document.element.ElementPara)child).isEmpty() ? 1 : 0);
                             break;
-                        case 29:
+                        case Element.TYPE_TEXTBOX:
                             empty = (((global::net.obteren.document.element.word.ElementTextbox)child).isEmpty() ? 1 : 0);
                             break;
                     }

@@ -267,32 +267,32 @@ namespace net.obteren.xmlreport
                 elem = this.updatePodElement(elem, i);
             // An open bookmark is closed before any element whose type is neither 3 nor 9. Those
             // two types let the bookmark stay open across them.
-            if (this.bookmarkOn != null && elem.getType() != 3 && elem.getType() != 9)
+            if (this.bookmarkOn != null && elem.getType() != Element.TYPE_CHAR && elem.getType() != Element.TYPE_TEXT)
             {
                 i = this.processElement(i, new ElementMarkEnd(this.bookmarkOn), true);
                 this.bookmarkOn = null;
             }
             switch (elem.getType())
             {
-                case 1:
-                    // Only break type 1 counts as a new paragraph in the position.
-                    if (((ElementBreak) elem).getBreakType() == 1)
+                case Element.TYPE_BREAK:
+                    // Only a page break counts as a new paragraph in the position.
+                    if (((ElementBreak) elem).getBreakType() == ElementBreak.PAGE_BREAK)
                     {
                         this.docPosOn.incrementParaNumber();
                         break;
                     }
                     break;
-                case 2:
+                case Element.TYPE_CELL:
                     // The position's table stack is deepened only when the iterator is deeper.
                     // This keeps repeated cells and rows at one level from pushing extra entries.
                     if (this.docPosOn.getTableDepth() < i.getTableDepth())
                         this.docPosOn.pushTableStack();
                     this.docPosOn.getTableOn().newCell();
                     break;
-                case 6:
+                case Element.TYPE_PARA:
                     this.docPosOn.incrementParaNumber();
                     break;
-                case 15:
+                case Element.TYPE_TABLE:
                     // Only top-level tables (depth 1) advance the table counter, so nested tables
                     // do not change table numbering.
                     if (i.getTableDepth() == 1)
@@ -303,12 +303,12 @@ namespace net.obteren.xmlreport
                     // 18 later read it back through getVertMergInfo.
                     i.setObject(new XmlSubNodeVisitor.VertMergeInfo(null));
                     break;
-                case 16:
+                case Element.TYPE_ROW:
                     if (this.docPosOn.getTableDepth() < i.getTableDepth())
                         this.docPosOn.pushTableStack();
                     this.docPosOn.getTableOn().newRow();
                     break;
-                case 17:
+                case Element.TYPE_TABLE_END:
                     // Leaving a table pops the position's table stack only when the position is at
                     // least as deep as the iterator. This mirrors the guarded pushes made on
                     // table, row and cell starts.
@@ -319,28 +319,28 @@ namespace net.obteren.xmlreport
                     if (this.documentStack.getTopTagState() == null || !ForEachTag.isForEachTag(this.documentStack.getTopTagState().getTag().getXmlType()))
                         XmlSubNodeVisitor.VertMergeInfo.callProcessEndOfTable(getVertMergInfo(i), this.destBody.getTable());
                     break;
-                case 18:
+                case Element.TYPE_ROW_END:
                     XmlSubNodeVisitor.VertMergeInfo.setNoVertMergeRowOn(getVertMergInfo(i), false);
                     break;
-                case 20:
+                case Element.TYPE_SECTION:
                     // A section change also clears prevForm, as the header start and end do.
                     this.docPosOn.incrementSectionNumber();
                     this.prevForm = null;
                     break;
                 // Header content is tracked with its own position, restarted each time. A separate
-                // run stack is pushed here and popped again at type 22 when the body resumes.
-                case 21:
+                // run stack is pushed here and popped again at the header end when the body resumes.
+                case Element.TYPE_HEADER:
                     this.docPosHeader.restartHeader();
                     this.docPosOn = this.docPosHeader;
                     this.documentStack.pushStackRun(false);
                     this.prevForm = null;
                     break;
-                case 22:
+                case Element.TYPE_HEADER_END:
                     this.docPosOn = this.docPosBody;
                     this.documentStack.popStackRun();
                     this.prevForm = null;
                     break;
-                case 36:
+                case Element.TYPE_IMPORT_START:
                     // Import start and end keep a stack in the current position, header or body,
                     // so the two must pair up.
                     this.docPosOn.pushImportStack((ElementImportStart) elem);
@@ -352,7 +352,7 @@ namespace net.obteren.xmlreport
                         this.importInfo = new java.util.ArrayList();
                     }
                     break;
-                case 37:
+                case Element.TYPE_IMPORT_END:
                     this.docPosOn.popImportStack();
                     if (this.importInfo != null)
                     {

@@ -803,7 +803,7 @@ public partial class XmlSubNodeVisitor
                             // once we found the skip, the next end if is the one that terminates it no matter what the
                             // next is.
                             if (skipThisIf != null &&
-                                (skipThisIfCellInd > -1 || (element.getType() != 6 && element.getType() != 3)))
+                                (skipThisIfCellInd > -1 || (element.getType() != Element.TYPE_PARA && element.getType() != Element.TYPE_CHAR)))
                             {
                                 if (element is EndIfTag)
                                 {

@@ -544,7 +544,7 @@ namespace net.obteren.xmlreport
 					}
 					// One entry per distinct table is kept; each table's vertical merges are
 					// applied after all records are written.
-					if (elem.getType() == 17)
+					if (elem.getType() == Element.TYPE_TABLE_END)
 					{
 						if (destBody.getLast() is ElementTable)
 						{

@@ -154,7 +154,7 @@ namespace net.obteren.report.data
 		{
 			// At a paragraph end the paragraph's last element is used directly when it is a
 			// character; otherwise the search continues leftward from there.
-			if (elem.getType() == 35)
+			if (elem.getType() == net.obteren.document.element.Element.TYPE_PARA_END)
 			{
 				net.obteren.document.element.ElementPara para = ((net.obteren.document.element.ElementParaEnd)elem).getPara();
 				elem = para.getElementBody().getLast();
@@ -163,11 +163,11 @@ namespace net.obteren.report.data
 					return (net.obteren.document.element.ElementChar)elem;
 				}
 			}
-			else if (elem.getType() == 33)
+			else if (elem.getType() == net.obteren.document.element.Element.TYPE_CONTENT_CONTROL_END)
 			{
 				elem = ((net.obteren.document.element.content_control.ElementContentControlEnd)elem).getControl().getElementBody().getLast();
 			}
-			elem = findElementToLeft(3, elem);
+			elem = findElementToLeft(net.obteren.document.element.Element.TYPE_CHAR, elem);
 			return (elem != null) ? ((net.obteren.document.element.ElementChar)elem) : null;
 		}
 

@@ -56,19 +56,19 @@ namespace net.obteren.report.data
                         continue;
                     // Types without a case here stay marked and are not removed.
                     switch (element.getType()) {
-                        case 6:
+                        case Element.TYPE_PARA:
                             this.consider((ElementPara)element);
                             break;
-                        case 15:
+                        case Element.TYPE_TABLE:
                             this.consider((ElementTable)element);
                             break;
-                        case 16:
+                        case Element.TYPE_ROW:
                             this.consider((ElementRow)element);
                             break;
-                        case 31:
+                        case Element.TYPE_CONTENT_CONTROL:
                             this.consider((ElementContentControl)element);
                             break;
-                        case 2:
+                        case Element.TYPE_CELL:
                             this.consider((ElementCell)element);
                             break;
                     }
@@ -121,13 +121,13 @@ namespace net.obteren.report.data
                 return;
             net.obteren.document.element.Element parent = e.getParent();
             switch (parent.getType()) {
-                case 0:
-                    // A paragraph followed by an element of type 20 is kept even when empty.
-                    if (e.getNext() != null && e.getNext().getType() == 20)
+                case Element.TYPE_DOCUMENT:
+                    // A paragraph followed by a section element is kept even when empty.
+                    if (e.getNext() != null && e.getNext().getType() == Element.TYPE_SECTION)
                         break;
                     this.remove(((IElementBody)parent).getElementBody(), e);
                     break;
-                case 2:
+                case Element.TYPE_CELL:
                     ElementCell cell = (ElementCell)parent;
                     // A cell always keeps at least one element in its body, so its only paragraph
                     // is never removed.

@@ -11,7 +11,7 @@ namespace net.obteren.xmlreport.layout
 
         internal static PageBreakHandler.BreakResult breakElement(global::net.obteren.document.element.Element el, int reason, bool isReportTypeXml, bool isOpenXmlReport)
         {
-            if (el is global::net.obteren.document.element.ElementBreak && ((global::net.obteren.document.element.ElementBreak)el).getBreakType() == 1)
+            if (el is global::net.obteren.document.element.ElementBreak && ((global::net.obteren.document.element.ElementBreak)el).getBreakType() == global::net.obteren.document.element.ElementBreak.PAGE_BREAK)
             {
                 global::net.obteren.env.TRAP.trap();
                 var breakResult = new PageBreakHandler.BreakResult();

@@ -88,7 +88,7 @@ namespace net.obteren.xmlreport.layout
                     {
                         // Continue
                     }
-                    else if (element.getType() == 15)
+                    else if (element.getType() == Element.TYPE_TABLE)
                     {
                         RectangleInt rect = ((ElementTable)element).getRect();
                         minTop = Math.min(minTop, rect.y);
@@ -126,7 +126,7 @@ namespace net.obteren.xmlreport.layout
                             }
                         }
                     }
-                    else if (element.getType() == 6)
+                    else if (element.getType() == Element.TYPE_PARA)
                     {
                         RectangleInt paraRect = ((ElementPara)element).getRect();
                         minTop = Math.min(minTop, paraRect.y);
@@ -166,7 +166,7 @@ namespace net.obteren.xmlreport.layout
                         {
                             switch (element.getType())
                             {
-                                case 2:
+                                case Element.TYPE_CELL:
                                     {
                                         ElementCell cell = (ElementCell)element;
                                         if (cell.getCrop() == null)
@@ -176,15 +176,15 @@ namespace net.obteren.xmlreport.layout
                                         cell.getCrop().y -= reservedHeight;
                                         continue;
                                     }
-                                case 6:
+                                case Element.TYPE_PARA:
                                     {
                                         ElementPara elementPara = (ElementPara)element;
                                         RectangleInt paraRect = elementPara.getRect();
                                         paraRect.y -= reservedHeight;
                                         continue;
                                     }
-                                case 7:
-                                case 45:
+                                case Element.TYPE_PICT:
+                                case Element.TYPE_OBJECT:
                                     {
                                         ElementBlock elementBlock = (ElementBlock)element;
                                         if (elementBlock.getPositionVerticalRelative().isAbsolute() && !footerIterator.isWithinTable())
@@ -194,13 +194,13 @@ namespace net.obteren.xmlreport.layout
                                         elementBlock.setYPos(elementBlock.getYPos() - reservedHeight);
                                         continue;
                                     }
-                                case 9:
+                                case Element.TYPE_TEXT:
                                     {
                                         ElementPosition elementPosition = (ElementPosition)element;
                                         elementPosition.setYPos(elementPosition.getYPos() - reservedHeight);
                                         continue;
                                     }
-                                case 15:
+                                case Element.TYPE_TABLE:
                                     {
                                         ElementTable elementTable = (ElementTable)element;
                                         if (!elementTable.getPositionVerticalRelative().isAbsolute())
@@ -230,14 +230,14 @@ namespace net.obteren.xmlreport.layout
                                         }
                                         continue;
                                     }
-                                case 16:
+                                case Element.TYPE_ROW:
                                     {
                                         ElementRow row = (ElementRow)element;
                                         RectangleInt rowRect = row.getRect();
                                         rowRect.y -= reservedHeight;
                                         continue;
                                     }
-                                case 29:
+                                case Element.TYPE_TEXTBOX:
                                     {
                                         ElementBlock textbox = (ElementBlock)element;
                                         if (!textbox.getPositionVerticalRelative().isAbsolute())
@@ -246,7 +246,7 @@ namespace net.obteren.xmlreport.layout
                                         }
                                         continue;
                                     }
-                                case 59:
+                                case Element.TYPE_SHAPE:
                                     {
                                         ElementAbsPosition elementAbsPosition = (ElementAbsPosition)element;
                                         elementAbsPosition.setYPos(elementAbsPosition.getYPos() - reservedHeight);
@@ -277,7 +277,7 @@ namespace net.obteren.xmlreport.layout
                 Element next = sect.getNext();
                 // One break is dropped when a page was just broken on an empty page, or when an
                 // explicit break of type 1 follows; the count is clamped at zero.
-                if ((stateOld.stateOn.emptyPage && stateOld.justBrokePage) || (next is ElementBreak && ((ElementBreak)next).getBreakType() == 1))
+                if ((stateOld.stateOn.emptyPage && stateOld.justBrokePage) || (next is ElementBreak && ((ElementBreak)next).getBreakType() == ElementBreak.PAGE_BREAK))
                 {
                     numBreaks = Math.max(0, numBreaks - 1);
                 }

@@ -226,7 +226,7 @@ namespace net.obteren.xmlreport.layout
           int y = takenPosition.getY();
           int width = takenPosition.getWidth();
           int height = takenPosition.getHeight();
-          if (current.getType() == 15 && current.isAbsPositioned())
+          if (current.getType() == Element.TYPE_TABLE && current.isAbsPositioned())
             padding = ((ElementTable) current).getProps().getCalculatedTextSpacing();
           int left = x - padding.getLeft();
           int top = y - padding.getTop();

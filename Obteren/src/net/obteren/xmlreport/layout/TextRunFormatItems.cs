@@ -119,7 +119,7 @@ namespace net.obteren.xmlreport.layout
 				Element element = (Element)iterator.next();
 				// Type 3 is treated as character formatting; every other element is cast to
 				// ElementDisplay and must supply text.
-				if (element.getType() == 3)
+				if (element.getType() == Element.TYPE_CHAR)
 				{
 					var elementChar = (ElementChar)element;
 					this.arrItems.add(new ParaFormatItems.Format(elementChar.isBoldByCharset(), elementChar.isItalicByCharset(), elementChar.isSmallCaps(), elementChar.isAllCaps(), elementChar.getCalculatedScaleChars(), elementChar.getCalculatedSpacing(), elementChar.calcFontName(docState), elementChar.calcFontSize(docState), elementChar.calcFontFamily(docState), elementChar.getLocale()));

@@ -73,7 +73,7 @@ public class ForEachBreakHandler : java.lang.Object
         while (listIterator.hasNext())
         {
             Element element = (Element)listIterator.next();
-            if (element.getType() != 6) // not a paragraph
+            if (element.getType() != Element.TYPE_PARA) // not a paragraph
                 return true;
 
             ElementPara elementPara = (ElementPara)(object)element;
@@ -349,7 +349,7 @@ public class ForEachBreakHandler : java.lang.Object
         while (listIterator.hasPrevious())
         {
             Element element = (Element)listIterator.previous();
-            if (element.getType() == 6)
+            if (element.getType() == Element.TYPE_PARA)
                 return (ElementPara)(object)element;
         }
 
@@ -372,7 +372,7 @@ public class ForEachBreakHandler : java.lang.Object
         while (listIterator.hasPrevious())
         {
             Element element = (Element)listIterator.previous();
-            if (element.getType() == 3)
+            if (element.getType() == Element.TYPE_CHAR)
                 return (ElementChar)(object)element;
         }
 

@@ -139,13 +139,13 @@ namespace net.obteren.xmlreport.xsnv.@foreach
                             vertMergedPairs.remove(java.lang.Integer.valueOf(parentId));
                         }
 
-                        // Tags found inside a type 15 … type 17 pair are skipped when pairing
+                        // Tags found inside a table … table-end pair are skipped when pairing
                         // forEach tags; the counter allows such pairs to nest.
-                        if (duplicate.getType() == 15)
+                        if (duplicate.getType() == Element.TYPE_TABLE)
                         {
                             insideResizeTag++;
                         }
-                        else if (duplicate.getType() == 17)
+                        else if (duplicate.getType() == Element.TYPE_TABLE_END)
                         {
                             insideResizeTag--;
                         }
@@ -292,11 +292,11 @@ namespace net.obteren.xmlreport.xsnv.@foreach
                             ((ElementCell)duplicate).setVertMergeParent(newParent);
                             vertMergedPairs.remove(java.lang.Integer.valueOf(parentId));
                         }
-                        if (duplicate.getType() == 15)
+                        if (duplicate.getType() == Element.TYPE_TABLE)
                         {
                             insideResizeTag++;
                         }
-                        else if (duplicate.getType() == 17)
+                        else if (duplicate.getType() == Element.TYPE_TABLE_END)
                         {
                             insideResizeTag--;
                         }

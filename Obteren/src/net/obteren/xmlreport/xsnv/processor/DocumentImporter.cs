@@ -102,7 +102,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 					if (doc.bodySize() == 1)
 					{
 						net.obteren.document.element.Element single = doc.getBody().getFirst();
-						if ((single.getType() == 6) && (((net.obteren.document.element.ElementPara) single).isEmpty() || ((net.obteren.document.element.ElementPara) single).isSingleLine()))
+						if ((single.getType() == Element.TYPE_PARA) && (((net.obteren.document.element.ElementPara) single).isEmpty() || ((net.obteren.document.element.ElementPara) single).isSingleLine()))
 						{
 							//for a single, empty or some HTML so the template author doesn't have to worry so much
 							net.obteren.document.AssertDocBody.verify(this.xsnv.getDestDoc());
@@ -426,7 +426,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 				}
 				// Type 3 elements are skipped while the pending format is active and one is
 				// already in scope, so a second run does not nest in the first.
-				bool skipElement = inDataSheet || (clearPendingCharElement && (elem.getType() == 3) && docDestBody.hasElementInScope(3));
+				bool skipElement = inDataSheet || (clearPendingCharElement && (elem.getType() == Element.TYPE_CHAR) && docDestBody.hasElementInScope(Element.TYPE_CHAR));
 				if (!skipElement && (pendingCharElement != null) && (elem is net.obteren.document.element.ElementChar))
 				{
 					// The character element is duplicated before the parent's pending format is
@@ -1460,7 +1460,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 
 			// The loop can remove everything down to an empty body. The stack top is then set to
 			// the new last element.
-			while (bodyLast != null && bodyLast.getType() == 6 && ((net.obteren.document.element.ElementPara) bodyLast).isEmpty())
+			while (bodyLast != null && bodyLast.getType() == Element.TYPE_PARA && ((net.obteren.document.element.ElementPara) bodyLast).isEmpty())
 			{
 				this.xsnv.getDestDoc().bodyRemoveLast();
 				bodyLast = body.getLast();
@@ -1478,14 +1478,14 @@ namespace net.obteren.xmlreport.xsnv.processor
 			}
 
 			net.obteren.document.element.Element prevElement = si.snapshot().previous();
-			if (prevElement.getType() == 6)
+			if (prevElement.getType() == Element.TYPE_PARA)
 			{
 				net.obteren.document.element.ElementPara nextPara = (net.obteren.document.element.ElementPara) prevElement;
 				Element nextElement = nextPara.getNext();
 
 				// The source iterator moves one paragraph forward for each trailing empty
 				// paragraph, so those paragraphs are never copied.
-				while (nextElement != null && nextElement.getType() == 6)
+				while (nextElement != null && nextElement.getType() == Element.TYPE_PARA)
 				{
 					net.obteren.document.element.ElementPara thisPara = (net.obteren.document.element.ElementPara) nextElement;
 					if (!thisPara.isEmpty())
@@ -1495,7 +1495,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 
 					nextElement = thisPara.getNext();
 					net.obteren.document.element.Element thisIt = si.next();
-					while ((thisIt != null) && (thisIt.getType() != 6))
+					while ((thisIt != null) && (thisIt.getType() != Element.TYPE_PARA))
 					{
 						thisIt = si.next();
 					}
