@@ -125,7 +125,7 @@ namespace net.obteren.xmlreport
 			// inside a table can be reopened after an iteration or after the end tag.
 			ElementPara origForPara = documentStack.getTopRunStack().getPrevPara();
 			ElementChar origForChar = documentStack.getTopRunStack().getPrevChar();
-			ElementTextbox elemBodyTextboxContainingForTag = (ElementTextbox)tag.getParentOfType(29);
+			ElementTextbox elemBodyTextboxContainingForTag = (ElementTextbox)tag.getParentOfType(Element.TYPE_TEXTBOX);
 			// Snapshot of the output body at loop start; adjustEnd restores to it between
 			// iterations, and it is closed once the loop ends.
 			DocBody destBodyAtStartOfDoc = destBody.snapshot();
@@ -246,14 +246,14 @@ namespace net.obteren.xmlreport
 							// A table inside the copied textbox is taken out of the old slide and
 							// restarted on the new slide from the saved table, row, cell and
 							// paragraph.
-							if (isInsideTableToReplace && prevTextBox.containsElementOfType(15))
+							if (isInsideTableToReplace && prevTextBox.containsElementOfType(Element.TYPE_TABLE))
 							{
 								while (destBody.getDepth() > 1)
 								{
 									destBody.pop();
 								}
 
-								prevTextBox.getElementBody().remove(prevTextBox.getLastElementOfType(15));
+								prevTextBox.getElementBody().remove(prevTextBox.getLastElementOfType(Element.TYPE_TABLE));
 
 								beginNewTableAfterSlideBreak(docIterator, tableToReplace, rowToReplace, cellToReplace, paraToReplace, oldTableRowCount);
 							}
@@ -745,7 +745,7 @@ namespace net.obteren.xmlreport
 							ElementTable tmpTbl = table.duplicate(1, 0);
 							destBody.removeLast();
 							destBody.add(tmpTbl);
-							endForRow = (ElementRow)tg.getParentOfType(16);
+							endForRow = (ElementRow)tg.getParentOfType(Element.TYPE_ROW);
 						}
 						else
 						{

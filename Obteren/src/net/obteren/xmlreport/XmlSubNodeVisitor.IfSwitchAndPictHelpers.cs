@@ -513,7 +513,7 @@ namespace net.obteren.xmlreport
                     {
                         break;
                     }
-                    ElementTable parentOfType = (ElementTable) topTag.getParentOfType(15);
+                    ElementTable parentOfType = (ElementTable) topTag.getParentOfType(Element.TYPE_TABLE);
                     if (parentOfType == null)
                     {
                         break;

@@ -446,7 +446,7 @@ namespace net.obteren.xmlreport
 
                     if (destDoc.getHeader().isPowerPointTemplate())
                     {
-                        documentStack.getTagStateOfType(21);
+                        documentStack.getTagStateOfType(BaseTag.SWITCH);
 
                         if (!switchSections.isEmpty() && previouslyEndedSwitch != null)
                         {
@@ -565,7 +565,7 @@ namespace net.obteren.xmlreport
             // empty ones can be removed later.
             if (o is ElementSection && destDoc.getHeader().isPowerPointTemplate())
             {
-                var pptxTagSectionState = documentStack.getTagStateOfType(21);
+                var pptxTagSectionState = documentStack.getTagStateOfType(BaseTag.SWITCH);
 
                 if (pptxTagSectionState != null)
                 {

@@ -78,7 +78,7 @@ namespace net.obteren.report.data
             {
                 // When no group was passed in, it is looked up from the parent cell's foreach tag.
                 // This path dereferences the context.
-                if (group == null && srcCell.containsTagOfType(6))
+                if (group == null && srcCell.containsTagOfType(BaseTag.FOREACH))
                 {
                     ForEachTag t = (ForEachTag)srcCell.getTagOfType(new int[] { 6 });
                     group = context.getCurrentTableForEachExpansionHandler().findGroupWithForeach(t);

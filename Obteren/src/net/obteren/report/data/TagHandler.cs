@@ -246,7 +246,7 @@ namespace net.obteren.report.data
 
 			ctx.pendingRemoval(bodyStateHandler.currentDestElementIn());
 
-			ElementCell cell = (ElementCell)foreachTag.getParentOfType(2);
+			ElementCell cell = (ElementCell)foreachTag.getParentOfType(Element.TYPE_CELL);
 
 			TableForEachExpansionHandler tableForEachExpansionHandler = ctx.getCurrentTableForEachExpansionHandler();
 
@@ -473,7 +473,7 @@ namespace net.obteren.report.data
 			//NOTE - Logic handler versions of the cell assignments are handled separately for row logic order at destination runtime - hence the logicGroup.bLogicBlockEvalFromTag check
 			if (ctx.getCurrentTableForEachExpansionHandler() != null && logicGroup != null && !logicGroup.getLogicBlockEvalFromTag(tag) && shouldCopyCellPropsOnEndIf(logicGroup))
 			{
-				ElementCell cell = (ElementCell)tag.getParentOfType(2);
+				ElementCell cell = (ElementCell)tag.getParentOfType(Element.TYPE_CELL);
 				ElementCell cd = bodyStateHandler.currentDestCell();
 				if (cell != null && cd != null)
 				{
@@ -1780,7 +1780,7 @@ namespace net.obteren.report.data
 		/// <param name="tag"> ForEachTag for the current group </param>
 		private void beginForEachMergeHandlerIteration(ForEachTag tag)
 		{
-			ElementCell cell = (ElementCell)tag.getParentOfType(2);
+			ElementCell cell = (ElementCell)tag.getParentOfType(Element.TYPE_CELL);
 
 			if (cell != null)
 			{
@@ -2111,7 +2111,7 @@ namespace net.obteren.report.data
 		/// <param name="tag"> the foreachtag tag giving start for iteration </param>
 		private void assignStartIterationPropertiesColumn(ForEachTag tag)
 		{
-			ElementCell startingCell = (ElementCell)tag.getParentOfType(2);
+			ElementCell startingCell = (ElementCell)tag.getParentOfType(Element.TYPE_CELL);
 
 			if (startingCell != null)
 			{
@@ -2123,7 +2123,7 @@ namespace net.obteren.report.data
 				ctx.getForEachMergeHandler().startForEachIteration(startingCell, destCell, ctx.getForeachScope(tag).foreachGroup);
 			}
 
-			ElementPara startingPara = (ElementPara)tag.getParentOfType(6);
+			ElementPara startingPara = (ElementPara)tag.getParentOfType(Element.TYPE_PARA);
 			if (startingPara != null)
 			{
 				ElementPara dupPara = (ElementPara) bodyStateHandler.currentDestElementIn();
@@ -2140,10 +2140,10 @@ namespace net.obteren.report.data
 		{
 			// This is read before any destination element is changed. The same flag also decides
 			// whether the paragraph properties are copied further down.
-			ElementCell endForEachTagCell = (ElementCell)group.getEndForEachTag().getParentOfType(2);
+			ElementCell endForEachTagCell = (ElementCell)group.getEndForEachTag().getParentOfType(Element.TYPE_CELL);
 			int endForEachTagCellHasBeforeElem = endForEachTagCell != null && endForEachTagCell.hasContentBeforeElem(group.getEndForEachTag()) ? 1 : 0;
 
-			ElementRow rowStart = (ElementRow)tag.getParentOfType(16);
+			ElementRow rowStart = (ElementRow)tag.getParentOfType(Element.TYPE_ROW);
 			if (rowStart != null)
 			{
 				ElementRow row = bodyStateHandler.currentDestRow();
@@ -2154,7 +2154,7 @@ namespace net.obteren.report.data
 				row.setRowIndex(savedRowIndex);
 			}
 
-			ElementCell cellStart = (ElementCell)tag.getParentOfType(2);
+			ElementCell cellStart = (ElementCell)tag.getParentOfType(Element.TYPE_CELL);
 			if (cellStart != null)
 			{
 				ElementCell cell = bodyStateHandler.currentDestCell();
@@ -2181,7 +2181,7 @@ namespace net.obteren.report.data
 				ctx.getForEachMergeHandler().startForEachIteration(cellStart, cell, ctx.getForeachScope(tag).foreachGroup);
 			}
 
-			ElementPara paraStart = (ElementPara)tag.getParentOfType(6);
+			ElementPara paraStart = (ElementPara)tag.getParentOfType(Element.TYPE_PARA);
 
 			if (paraStart != null && endForEachTagCellHasBeforeElem == 0)
 			{
@@ -2245,9 +2245,9 @@ namespace net.obteren.report.data
 		private void updateAffectedCheckboxes(IfTag tag)
 		{
 			ListBody body = ctx.getDestBody().getBody();
-			if (body.containsElementType(31))
+			if (body.containsElementType(Element.TYPE_CONTENT_CONTROL))
 			{
-				ElementContentControl control = (ElementContentControl)body.getElementOfType(31);
+				ElementContentControl control = (ElementContentControl)body.getElementOfType(Element.TYPE_CONTENT_CONTROL);
 
 				if (control is IElementFormCheckBox)
 				{
@@ -2404,7 +2404,7 @@ namespace net.obteren.report.data
 				return;
 			}
 
-			ElementCell startCell = (ElementCell)tag.getParentOfType(2);
+			ElementCell startCell = (ElementCell)tag.getParentOfType(Element.TYPE_CELL);
 
 			if (startCell != null)
 			{
@@ -2997,8 +2997,8 @@ namespace net.obteren.report.data
 		/// <param name="endIfTag"> the end if tag </param>
 		private bool isIfInPriorRowAsEndIf(IfTag ifTag, EndIfTag endIfTag)
 		{
-			ElementCell cell = (ElementCell)ifTag.getParentOfType(2);
-			ElementCell cellEnd = (ElementCell)endIfTag.getParentOfType(2);
+			ElementCell cell = (ElementCell)ifTag.getParentOfType(Element.TYPE_CELL);
+			ElementCell cellEnd = (ElementCell)endIfTag.getParentOfType(Element.TYPE_CELL);
 			if (cell == null || cellEnd == null)
 			{
 				return false;

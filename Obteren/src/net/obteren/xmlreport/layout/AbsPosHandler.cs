@@ -534,7 +534,7 @@ namespace net.obteren.xmlreport.layout
         private bool addAnchorLine(global::net.obteren.document.element.ElementPara paraOn, global::net.obteren.document.element.ElementBlock element, global::net.obteren.document.DocIterator docIterator)
         {
             // Parent types 21 and 58 exclude paragraphs nested in those containers.
-            return docIterator.isWithinTable() && (sbyte) element.getWrap().getType() != 105 && paraOn != null && paraOn.getLineHeight() == 0 && paraOn.getParentOfType(21) == null && paraOn.getParentOfType(58) == null;
+            return docIterator.isWithinTable() && (sbyte) element.getWrap().getType() != 105 && paraOn != null && paraOn.getLineHeight() == 0 && paraOn.getParentOfType(global::net.obteren.document.element.Element.TYPE_HEADER) == null && paraOn.getParentOfType(global::net.obteren.document.element.Element.TYPE_PAGE_HEADER) == null;
         }
         
         // Return true if the text is wrapped inline in a table cell with no text currently in it.
@@ -543,7 +543,7 @@ namespace net.obteren.xmlreport.layout
             bool isInline = (sbyte) wrap.getType() == 115;
             bool withinTable = docIterator.isWithinTable();
             // This assumes a cell parent (type 2) whenever the iterator is inside a table.
-            bool emptyCell = withinTable && ((global::net.obteren.document.element.table.ElementCell) element.getParentOfType(2)).getText().Length == 0;
+            bool emptyCell = withinTable && ((global::net.obteren.document.element.table.ElementCell) element.getParentOfType(global::net.obteren.document.element.Element.TYPE_CELL)).getText().Length == 0;
             return isInline && withinTable && emptyCell;
         }
         
@@ -594,7 +594,7 @@ namespace net.obteren.xmlreport.layout
             }
             bool emptyLine = storyOn.stateOn.textState == global::net.obteren.xmlreport.layout.State.TEXT_STATE.EMPTY_LINE;
             bool preParaEncountered = storyOn.stateOn.prevPara != null;
-            int columnIndex = storyOn.stateOn.rowOn == null ? -1 : ((global::net.obteren.document.element.table.ElementCell) element.getParentOfType(2)).getColumnIndex();
+            int columnIndex = storyOn.stateOn.rowOn == null ? -1 : ((global::net.obteren.document.element.table.ElementCell) element.getParentOfType(global::net.obteren.document.element.Element.TYPE_CELL)).getColumnIndex();
             // When a table column has a fixed width type (not 'a'), or the section has columns,
             // the fit test uses the current right edge. Otherwise it uses the page's right margin.
             bool notTabAlignment = (columnIndex > -1 && storyOn.stateOn.rowOn.getTable().getColumnAutoWidth(columnIndex).getWidthType() != 'a') || storyOn.sectOn.getColumns().isColumns();
@@ -813,9 +813,9 @@ namespace net.obteren.xmlreport.layout
             }
             // Removes the inset offsets of the parent text box that were already applied to this
             // picture: the top inset is taken from y and the left inset from x.
-            if (element is global::net.obteren.document.element.ElementPict && element.getParentOfType(29) != null && ((global::net.obteren.document.element.ElementPict) element).isUnshiftTextboxParent())
+            if (element is global::net.obteren.document.element.ElementPict && element.getParentOfType(global::net.obteren.document.element.Element.TYPE_TEXTBOX) != null && ((global::net.obteren.document.element.ElementPict) element).isUnshiftTextboxParent())
             {
-                var parentTextboxOfPict = (global::net.obteren.document.element.word.ElementTextbox) element.getParentOfType(29);
+                var parentTextboxOfPict = (global::net.obteren.document.element.word.ElementTextbox) element.getParentOfType(global::net.obteren.document.element.Element.TYPE_TEXTBOX);
                 int shiftDownAmount = parentTextboxOfPict.getInset().getTop();
                 int shiftRightAmount = parentTextboxOfPict.getInset().getLeft();
                 element.setYPos(element.getYPos() - shiftDownAmount);
@@ -844,7 +844,7 @@ namespace net.obteren.xmlreport.layout
             this.placeInlineBlock(docIterator, storyOn, element, takenRect, width1, height1, paragraph, lastPara);
             storyOn.stateOn.setTextState(global::net.obteren.xmlreport.layout.State.TEXT_STATE.CAN_BREAK);
             // yMaxLineOn is not raised for blocks inside an element of parent type 15.
-            if (element.getParentOfType(15) == null)
+            if (element.getParentOfType(global::net.obteren.document.element.Element.TYPE_TABLE) == null)
             {
                 storyOn.stateOn.yMaxLineOn = System.Math.Max(storyOn.stateOn.yPos + height1, storyOn.stateOn.yMaxLineOn);
             }

@@ -40,7 +40,7 @@ namespace net.obteren.xmlreport.layout
       story.stateOn.elemTabOn = elemTab;
       // Tabs inside a table-of-contents field resolve against the paragraph's own tab list, with
       // no section, so section defaults do not apply.
-      bool inToc = elemTab.getParentOfType(5) != null && elemTab.getParentOfType(5) is ElementFieldTOC;
+      bool inToc = elemTab.getParentOfType(Element.TYPE_FIELD) != null && elemTab.getParentOfType(Element.TYPE_FIELD) is ElementFieldTOC;
       if (!story.stateOn.elemTabOn.isAbsolute())
       {
         ElementSection elementSection = inToc ? null : story.sectOn;
@@ -74,7 +74,7 @@ namespace net.obteren.xmlreport.layout
         // relative to the margin ('m') use zero. The first line uses the first-line indent and
         // later lines use the left indent.
         int indent = story.stateOn.elemTabOn.getRelativeTo() != 'm' ? (firstLine ? story.stateOn.prevPara.getProps().getActualFirstIndent() : story.stateOn.prevPara.getProps().getActualLeftIndent()) - story.sectOn.getMarginLeft(story.getFieldData().getDocPageOn()) : 0;
-        ElementCell cell = (ElementCell) elemTab.getParentOfType(2);
+        ElementCell cell = (ElementCell) elemTab.getParentOfType(Element.TYPE_CELL);
         int lineWidth;
         if (cell == null)
         {
@@ -457,7 +457,7 @@ namespace net.obteren.xmlreport.layout
           }
           bool centered = false;
           int ascentOffset = story.stateOn.lineOn.getLineAscent();
-          ElementCell parentOfType = (ElementCell) element.getParentOfType(2);
+          ElementCell parentOfType = (ElementCell) element.getParentOfType(Element.TYPE_CELL);
           if (parentOfType != null)
           {
             centered = parentOfType.getProps().getCalculatedVerticalAlignment().getValue() == 'c' && state.charOn.getCalculatedVertAlign() == 0;

@@ -280,7 +280,7 @@ namespace net.obteren.xmlreport.layout
         
         private void addPara(global::net.obteren.document.element.ElementPara para, string styleName, global::java.lang.StringBuffer text) { 
             // look for first toc matching and add it if found
-            bool hasUnknownField = para.containsElementOfType(5) && para.getElementOfType(5) is global::net.obteren.document.element.field.ElementFieldUnknown;
+            bool hasUnknownField = para.containsElementOfType(global::net.obteren.document.element.Element.TYPE_FIELD) && para.getElementOfType(global::net.obteren.document.element.Element.TYPE_FIELD) is global::net.obteren.document.element.field.ElementFieldUnknown;
 
             // The buffer is already empty here, so returning early leaves nothing stale behind.
             if (text.length() == 0 && !hasUnknownField) { 
@@ -288,8 +288,8 @@ namespace net.obteren.xmlreport.layout
                 return; 
             } 
             // see if there is a \t
-            if (para.containsElementOfType(12) && para.getProps().getTabList() != null) { 
-                global::net.obteren.document.element.ElementLink link = (global::net.obteren.document.element.ElementLink)para.getElementOfType(12); 
+            if (para.containsElementOfType(global::net.obteren.document.element.Element.TYPE_LINK) && para.getProps().getTabList() != null) { 
+                global::net.obteren.document.element.ElementLink link = (global::net.obteren.document.element.ElementLink)para.getElementOfType(global::net.obteren.document.element.Element.TYPE_LINK); 
                 this.tabMapForToc.put(link.getUrl(), para.getProps().getTabList()); 
             } 
 
@@ -298,11 +298,11 @@ namespace net.obteren.xmlreport.layout
                 global::net.obteren.xmlreport.layout.TocIndexHandler.TOCParaTuple tuple = (global::net.obteren.xmlreport.layout.TocIndexHandler.TOCParaTuple)iter.next(); 
                 global::net.obteren.document.element.field.ElementFieldTOC toc = (global::net.obteren.document.element.field.ElementFieldTOC)tuple.toc; 
                 int level = toc.getLevel(docState.getDocHeader(), styleName);
-                string paraText = !hasUnknownField ? text.toString() : this.getUnknownFieldText((global::net.obteren.document.element.field.ElementFieldUnknown)para.getElementOfType(5));
+                string paraText = !hasUnknownField ? text.toString() : this.getUnknownFieldText((global::net.obteren.document.element.field.ElementFieldUnknown)para.getElementOfType(global::net.obteren.document.element.Element.TYPE_FIELD));
                 // A _Toc or FTOC mark that the TOC itself links to becomes a level-1 entry even
                 // when the style has no level. This applies only when the paragraph also holds a
                 // type-23 element.
-                if (level == -1 && this.markOn != null && this.isMarkLinkedInToc(toc, this.markOn) != false && para.containsElementOfType(23)) { 
+                if (level == -1 && this.markOn != null && this.isMarkLinkedInToc(toc, this.markOn) != false && para.containsElementOfType(global::net.obteren.document.element.Element.TYPE_MARK)) { 
                     // bookmark - add to level 1
                     if (paraText.Length == 0) { 
                         paraText = text.toString(); 
@@ -312,7 +312,7 @@ namespace net.obteren.xmlreport.layout
                 
                 // True when the TOC body is exactly this one paragraph and it holds no link. Such
                 // a paragraph skips the level and style checks below.
-                bool inLinkTagInToc = !para.containsElementOfType(12) && toc.getElementBody().size() == 1 && ((global::net.obteren.document.element.Element)toc.getElementBody().get(0)).Equals(para) != false; 
+                bool inLinkTagInToc = !para.containsElementOfType(global::net.obteren.document.element.Element.TYPE_LINK) && toc.getElementBody().size() == 1 && ((global::net.obteren.document.element.Element)toc.getElementBody().get(0)).Equals(para) != false; 
                 if (!inLinkTagInToc) {
                     if (level == -1) 
                         continue; // not in TOC
@@ -388,7 +388,7 @@ namespace net.obteren.xmlreport.layout
             strRange = strRange.Replace("\"", "");
             strRange = strRange.Replace(" ", "").ToLower();
             
-            global::net.obteren.document.element.field.ElementFieldUnknown seqField = para.getElementOfType(5) as global::net.obteren.document.element.field.ElementFieldUnknown;
+            global::net.obteren.document.element.field.ElementFieldUnknown seqField = para.getElementOfType(global::net.obteren.document.element.Element.TYPE_FIELD) as global::net.obteren.document.element.field.ElementFieldUnknown;
             if (seqField == null)
                 return false;
             
@@ -437,8 +437,8 @@ namespace net.obteren.xmlreport.layout
                 if (!(ele is global::net.obteren.document.element.ElementPara)) 
                     continue; 
                 global::net.obteren.document.element.ElementPara para = (global::net.obteren.document.element.ElementPara)ele; 
-                if (para.getElementBody().containsElementType(12)) { 
-                    global::net.obteren.document.element.ElementLink link = (global::net.obteren.document.element.ElementLink)para.getElementOfType(12); 
+                if (para.getElementBody().containsElementType(global::net.obteren.document.element.Element.TYPE_LINK)) { 
+                    global::net.obteren.document.element.ElementLink link = (global::net.obteren.document.element.ElementLink)para.getElementOfType(global::net.obteren.document.element.Element.TYPE_LINK); 
                     if (string.Equals(link.getUrl(), mark.getOriginalName())) { 
                         return true; 
                     } 

@@ -145,7 +145,7 @@ namespace net.obteren.xmlreport.xsnv.conditionalformatter
 
                     // The cast result may be null when the text is not inside a table cell; cell
                     // rules then skip themselves.
-                    cellOn = (ElementCell)textElem.getParentOfType(2);
+                    cellOn = (ElementCell)textElem.getParentOfType(net.obteren.document.element.Element.TYPE_CELL);
 
                     string[] conditions = org.apache.commons.lang3.StringUtils.splitByWholeSeparatorPreserveAllTokens(String.instancehelper_trim(condition), COND_TOKEN_INTERRULE);
                     foreach (string cond in conditions)

@@ -1647,7 +1647,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 			else if (siIter.getElemBody() is ElementPara)
 			{
 				// Type 29 is used here to find the enclosing textbox.
-				oldTextbox = (ElementTextbox) ((ElementPara) siIter.getElemBody()).getParentOfType(29);
+				oldTextbox = (ElementTextbox) ((ElementPara) siIter.getElemBody()).getParentOfType(Element.TYPE_TEXTBOX);
 			}
 			if (oldTextbox != null)
 			{
