@@ -763,7 +763,7 @@ namespace net.obteren.tags
 			case DOCUMENT_INDIRECT:
 				return new net.obteren.tags.DocumentTag(map, true, ignoreErrors);
 			default:
-				throw new net.obteren.tags.TagException(13, "type = " + typ, null);
+				throw new net.obteren.tags.TagException(net.obteren.tags.TagException.UNKNOWN_TAG, "type = " + typ, null);
 			}
 		}
 
@@ -989,7 +989,7 @@ namespace net.obteren.tags
 			case DOCUMENT_INDIRECT:
 				return new net.obteren.tags.DocumentTag(attributes, true, true);
 			default:
-				throw new net.obteren.tags.TagException(13, "type = " + typ, this);
+				throw new net.obteren.tags.TagException(net.obteren.tags.TagException.UNKNOWN_TAG, "type = " + typ, this);
 			}
 		}
 
@@ -1352,7 +1352,7 @@ namespace net.obteren.tags
 					// the tag is still built.
 					if (!ignoreErrors)
 					{
-						throw new net.obteren.tags.TagException(10, ex.getMessage(), null);
+						throw new net.obteren.tags.TagException(net.obteren.tags.TagException.WRONG_ATTRIBUTES, ex.getMessage(), null);
 					}
 				}
 			}
@@ -1438,7 +1438,7 @@ namespace net.obteren.tags
 				// failed.
 				throw new net.obteren.tags.TagException(ex, text);
 			}
-			throw new net.obteren.tags.TagException(13, "type = " + type, null);
+			throw new net.obteren.tags.TagException(net.obteren.tags.TagException.UNKNOWN_TAG, "type = " + type, null);
 		}
 
 		[Throws(new string[]{"net.obteren.tags.TagException"})]
@@ -1727,7 +1727,7 @@ namespace net.obteren.tags
 			case DOCUMENT_INDIRECT:
 				return new net.obteren.tags.DocumentTag((net.obteren.tags.DocumentTag)src);
 			default:
-				throw new net.obteren.tags.TagException(13, "type = " + src.getXmlType(), src);
+				throw new net.obteren.tags.TagException(net.obteren.tags.TagException.UNKNOWN_TAG, "type = " + src.getXmlType(), src);
 			}
 		}
 

@@ -27,12 +27,12 @@ namespace net.obteren.tags
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Throws(new string[] { "net.obteren.tags.TagException" })]
 		public BookmarkTag(global::java.util.Map map, bool selfContained, bool ignoreErrors)
-			: base(map, 26, 0)
+			: base(map, BaseTag.BOOKMARK, 0)
 		{
 			if (!selfContained && !ignoreErrors)
 			{
 				// Error code 12 reports a tag that must be self-contained but is not.
-				throw new TagException(12, this);
+				throw new TagException(TagException.NOT_SELF_CONTAINED, this);
 			}
 		}
 

@@ -26,12 +26,12 @@ namespace net.obteren.tags
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Throws(new string[] { "net.obteren.tags.TagException" })]
 		public CaseTag(global::java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors)
-			: base(map, 23, nestLevel)
+			: base(map, BaseTag.CASE, nestLevel)
 		{
 			if (!selfContained && !ignoreErrors)
 			{
 				// Error code 12 reports a tag that must be self-contained but is not.
-				throw new TagException(12, this);
+				throw new TagException(TagException.NOT_SELF_CONTAINED, this);
 			}
 		}
 

@@ -273,7 +273,7 @@ namespace net.obteren.tags
 			11, 60, 235, 71, 199, 100, 111, 58, 168, 102,
 			110
 		})]
-		public ChartTag(global::java.util.Map map, bool selfContained, bool ignoreError) : base(map, 15, 0)
+		public ChartTag(global::java.util.Map map, bool selfContained, bool ignoreError) : base(map, BaseTag.CHART, 0)
 		{
 			// Converts the incoming attribute map into the current form: older single-graph keys
 			// are rewritten under graph 0, "${row" and "${column" are renamed to the current

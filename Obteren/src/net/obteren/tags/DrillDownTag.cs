@@ -30,7 +30,7 @@ namespace net.obteren.tags
 		110
 	   }), Throws(new string[] {"net.obteren.tags.TagException"})]
 		public DrillDownTag(Map map, bool selfContained, int nestLevel, bool ignoreErrors)
-			: base(map, 24, nestLevel)
+			: base(map, BaseTag.DRILL_DOWN, nestLevel)
 		{
 			// The tag must have a body: a self-contained form raises error 11 unless errors are
 			// ignored, and then it is kept as it is.

@@ -31,7 +31,7 @@ namespace net.obteren.tags
 		110
 	   }), Throws(new string[] {"net.obteren.tags.TagException"})]
 		public ElseTag(Map map, bool selfContained, int nestLevel, bool ignoreErrors)
-			: base(map, 1, 0)
+			: base(map, BaseTag.ELSE, 0)
 		{
 			// The base gets nesting level 0 and the real level is set afterwards, so the value
 			// kept is nestLevel.

@@ -31,7 +31,7 @@ namespace net.obteren.tags
 		110
 	   })]
 		public EndDrillDownTag(Map map, bool selfContained, int nestLevel, bool ignoreErrors)
-			: base(map, 25, 0)
+			: base(map, BaseTag.END_DRILL_DOWN, 0)
 		{
 			// The level is stored before the check, so it is already set on the instance that goes
 			// into the exception.
@@ -40,7 +40,7 @@ namespace net.obteren.tags
 			// unlike in the other constructors.
 			if (selfContained)
 			{
-				throw new TagException(12, this);
+				throw new TagException(TagException.NOT_SELF_CONTAINED, this);
 			}
 		}
 

@@ -40,7 +40,7 @@ namespace net.obteren.tags
             99, 
             110})]
         public EndForEachTag(global::java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : 
-                base(map, 2, 0)
+                base(map, BaseTag.END_FOREACH, 0)
         {
             // An end marker has no body of its own, so a self-closed form is rejected.
             int dIdx = selfContained ? 1 : 0;

@@ -38,7 +38,7 @@ namespace net.obteren.tags
             102, 
             110})]
         public EndIfTag(global::java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : 
-                base(map, 3, 0)
+                base(map, BaseTag.END_IF, 0)
         {
             // Flags are copied to ints before testing; 0 means false.
             int dIdx = selfContained ? 1 : 0;

@@ -26,7 +26,7 @@ namespace net.obteren.tags
             99, 
             110})]
         public EndLinkTag(global::java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : 
-                base(map, 4, 0)
+                base(map, BaseTag.END_LINK, 0)
         {
             int dIdx = selfContained ? 1 : 0;
 

@@ -26,7 +26,7 @@ namespace net.obteren.tags
             102, 
             110})]
         public EndSwitchTag(global::java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : 
-                base(map, 22, 0)
+                base(map, BaseTag.END_SWITCH, 0)
         {
             // Flags are converted to ints; 0 means false.
             int dIdx = selfContained ? 1 : 0;

@@ -15,7 +15,7 @@ namespace net.obteren.tags
 		/// node expression and then dropped, so it never reaches the rendered markup.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public ForEachTag(java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : base(map, 6, nestLevel)
+		public ForEachTag(java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : base(map, BaseTag.FOREACH, nestLevel)
 		{
 			if (map.containsKey("sort"))
 			{

@@ -32,7 +32,7 @@ namespace net.obteren.tags
 		/// raises error type 11 unless errors are being ignored.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public IfTag(java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : base(map, 8, nestLevel)
+		public IfTag(java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : base(map, BaseTag.IF, nestLevel)
 		{
 			if (selfContained && !ignoreErrors)
 			{

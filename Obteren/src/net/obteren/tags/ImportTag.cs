@@ -95,7 +95,7 @@ namespace net.obteren.tags
 		/// types are tested.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public ImportTag(java.util.Map map, bool selfContained, bool ignoreErrors) : base(map, 9, 0)
+		public ImportTag(java.util.Map map, bool selfContained, bool ignoreErrors) : base(map, BaseTag.IMPORT, 0)
 		{
 			if (attributes.containsKey(PROP_BREAK))
 			{

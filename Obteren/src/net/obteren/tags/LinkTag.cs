@@ -28,7 +28,7 @@ namespace net.obteren.tags
     [Throws(new string[] { "net.obteren.tags.TagException" })]
     [LineNumberTable(new byte[] {159, 128, 133, 172, 109, 124, 177, 102, 110})]
     public LinkTag(Map map, bool selfContained, int nestLevel, bool ignoreErrors)
-      : base(map, 10, nestLevel)
+      : base(map, BaseTag.LINK, nestLevel)
     {
       if (this.containsAttribute("url"))
       {

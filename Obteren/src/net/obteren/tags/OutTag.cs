@@ -18,10 +18,10 @@ namespace net.obteren.tags
 
 		/// <exception cref="TagException">NOT_SELF_CONTAINED when the tag has a body, unless errors are ignored</exception>
 		public OutTag(java.util.Map map, bool selfContained, bool ignoreErrors)
-			: base(map, 12, 0)
+			: base(map, BaseTag.OUT, 0)
 		{
 			if (!selfContained && !ignoreErrors)
-				throw new TagException(12, this);
+				throw new TagException(TagException.NOT_SELF_CONTAINED, this);
 		}
 
 		public OutTag(OutTag src)

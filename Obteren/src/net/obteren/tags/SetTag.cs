@@ -12,10 +12,10 @@ namespace net.obteren.tags
 	{
 		/// <exception cref="TagException">NOT_SELF_CONTAINED when the tag has a body, unless errors are ignored</exception>
 		public SetTag(java.util.Map map, bool selfContained, bool ignoreErrors)
-			: base(map, 14, 0)
+			: base(map, BaseTag.SET, 0)
 		{
 			if (!selfContained && !ignoreErrors)
-				throw new TagException(12, this);
+				throw new TagException(TagException.NOT_SELF_CONTAINED, this);
 		}
 
 		public SetTag(SetTag src)

@@ -13,10 +13,10 @@ namespace net.obteren.tags
 	{
 		/// <exception cref="TagException">SELF_CONTAINED when the tag has no body, unless errors are ignored</exception>
 		public SwitchTag(java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors)
-			: base(map, 21, nestLevel)
+			: base(map, BaseTag.SWITCH, nestLevel)
 		{
 			if (selfContained && !ignoreErrors)
-				throw new TagException(11, this);
+				throw new TagException(TagException.SELF_CONTAINED, this);
 		}
 
 		public SwitchTag(SwitchTag src)

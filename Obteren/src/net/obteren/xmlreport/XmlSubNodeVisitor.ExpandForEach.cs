@@ -91,7 +91,7 @@ public partial class XmlSubNodeVisitor
             // With no matching pair, the end tag lies outside this table, and a non-legacy order
             // cannot be expanded.
             if (originEndPos == null) {
-                throw new TagException(19, 1,
+                throw new TagException(TagException.MISSING_END_FOREACH, 1,
                     "The table contains at least one [ForEach] tag with order other than 'legacy'. In this case, ensure that each [ForEach] tag defined within the Word table has its ending tag ([EndForEach]) inside the same table.",
                     forEachTag, null);
             }

@@ -304,7 +304,7 @@ namespace net.obteren.xmlreport
 					if (docIterator.getTableDepth() > 1)
 					{
 						TRAP.trap();
-						throw(new TagException(18, "Can not place break= in a forEach tag in a nested table", tag));
+						throw(new TagException(TagException.ILLEGAL_LOCATION, "Can not place break= in a forEach tag in a nested table", tag));
 					}
 					var doSplitDoc = true;
 					var bodyIsEmpty = destDoc.bodySize() != 0 ? 0 : 1;
@@ -437,7 +437,7 @@ namespace net.obteren.xmlreport
 										break;
 									default:
 										TRAP.trap();
-										throw(new TagException(10, "Unknown value break='" + breakType + "'", tag));
+										throw(new TagException(TagException.WRONG_ATTRIBUTES, "Unknown value break='" + breakType + "'", tag));
 								}
 								// All 8 header slots of the new section have their first flag
 								// cleared.
@@ -599,7 +599,7 @@ namespace net.obteren.xmlreport
 					}
 				}
 				if (foundSR && endTag != null)
-					throw(new TagException(18, "An End ForEach tag cannot be outside of the Start ForEach tag's Content Control.", endTag));
+					throw(new TagException(TagException.ILLEGAL_LOCATION, "An End ForEach tag cannot be outside of the Start ForEach tag's Content Control.", endTag));
 
 				// Before the next record, output is reset to the loop-start state. A paragraph
 				// that was empty at the start gets its saved properties back.

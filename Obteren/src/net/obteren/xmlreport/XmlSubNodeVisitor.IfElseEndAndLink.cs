@@ -505,7 +505,7 @@ namespace net.obteren.xmlreport
                 dataXml.addAttribute("value", url);
             // Links cannot nest; a new link while one is open or empty is a tag error.
             if (this.documentStack.getTopRunStack().getLinkState() != LinkType.LINK_NONE)
-                throw new TagException(9, null, tag);
+                throw new TagException(TagException.NESTED_LINK, null, tag);
             if (url == null)
                 url = "";
             string linkType = tag.getAttribute("type");

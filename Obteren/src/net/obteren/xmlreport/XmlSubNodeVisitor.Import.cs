@@ -251,7 +251,7 @@ namespace net.obteren.xmlreport
                         importInfo.add(new ImportInfo(0, tag.toText(), filename));
                     }
 
-                    throw new net.obteren.tags.TagException(6, filename, tag);
+                    throw new net.obteren.tags.TagException(net.obteren.tags.TagException.BAD_FILE, filename, tag);
                 }
 
                 var dataXmlElement = writeDataXml(tag, null);
@@ -398,10 +398,10 @@ namespace net.obteren.xmlreport
 
                     if (filename.Length == 0)
                     {
-                        throw new net.obteren.tags.TagException(16, "", tag);
+                        throw new net.obteren.tags.TagException(net.obteren.tags.TagException.NO_NODE_VALUE, "", tag);
                     }
 
-                    throw new net.obteren.tags.TagException(4, filename, tag);
+                    throw new net.obteren.tags.TagException(net.obteren.tags.TagException.ILLEGAL_FILE_TYPE, filename, tag);
                 }
 
                 var isLinked = false;
@@ -474,7 +474,7 @@ namespace net.obteren.xmlreport
 
                 if (!procReport.isDebugMode())
                 {
-                    throw new net.obteren.tags.TagException(5, filename, tag);
+                    throw new net.obteren.tags.TagException(net.obteren.tags.TagException.MISSING_FILE, filename, tag);
                 }
 
                 return processElement(iterator, new net.obteren.document.element.ElementText("File not found: " + filename),
@@ -512,7 +512,7 @@ namespace net.obteren.xmlreport
                 // debug mode, the message is inserted into the document as text.
                 if (procReport == null || !procReport.isDebugMode())
                 {
-                    throw new net.obteren.tags.TagException(6, message, tag, ex);
+                    throw new net.obteren.tags.TagException(net.obteren.tags.TagException.BAD_FILE, message, tag, ex);
                 }
 
                 return processElement(iterator, new net.obteren.document.element.ElementText("File IO error: " + message),

@@ -255,7 +255,7 @@ namespace net.obteren.xmlreport
 					return this.processImport(iter, importTag, false);
 				}
 				default:
-					throw new TagException(13, "tag type: " + baseTag.getXmlType(), baseTag);
+					throw new TagException(TagException.UNKNOWN_TAG, "tag type: " + baseTag.getXmlType(), baseTag);
 				}
 			} catch (DataSourceException dse) {
 				// Keep a tag already attached by a deeper call, so the error points at the

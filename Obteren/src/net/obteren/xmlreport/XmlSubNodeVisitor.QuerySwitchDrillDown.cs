@@ -125,7 +125,7 @@ namespace net.obteren.xmlreport
                     if (tag.hasNode() && !tag.getDatasource().Equals(inTag.getDatasource()))
                     {
                         string message = "Case tag must have same datasource as switch tag";
-                        throw new TagException(10, message, inTag);
+                        throw new TagException(TagException.WRONG_ATTRIBUTES, message, inTag);
                     }
                     found = isCaseTagTrue((CaseTag)inTag, result, tag);
                     if (found) break;

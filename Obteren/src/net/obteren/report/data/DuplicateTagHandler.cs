@@ -71,7 +71,7 @@ namespace net.obteren.report.data
             if (this.existingTagIds.containsKey(attribute) && this.existingTagIds.get(attribute) != tag)
             {
                 string text = "Duplicate tag ID detected: " + attribute + ". Run CleanTemplate to populate each tag with a unique ID.";
-                throw new net.obteren.tags.TagException(32, text, tag);
+                throw new net.obteren.tags.TagException(net.obteren.tags.TagException.DUPLICATE_TAG_IDS, text, tag);
             }
             // The first tag seen with an ID stays recorded, and re-validating the same tag just
             // stores it again.

@@ -286,7 +286,7 @@ namespace net.obteren.report.data
 			// outside a table fails here rather than being laid out wrongly.
 			if (logicHandler == null && !String.IsNullOrEmpty(tag.getAttribute("order")) && tag.getAttribute("order") != "content")
 			{
-				throw new TagException(10, "If tag with order of type " + tag.getAttribute("order") + " must be inside a table", tag);
+				throw new TagException(TagException.WRONG_ATTRIBUTES, "If tag with order of type " + tag.getAttribute("order") + " must be inside a table", tag);
 			}
 
 			// Checkboxes are set before the removal marks and the evaluation below.
@@ -423,7 +423,7 @@ namespace net.obteren.report.data
 				//Tag didn't match any open if or else tags
 				if (tag.getLevel() == 1)
 				{
-					throw new TagException(31, "No matching If tag found for End-If tag", tag);
+					throw new TagException(TagException.IF_NOT_FOUND, "No matching If tag found for End-If tag", tag);
 				}
 
 				if (ctx.isSkip(tag))
@@ -880,10 +880,10 @@ namespace net.obteren.report.data
 				//At this point we know that the filename does not contain an extension or it's unable to be handled
 				if (filename.Length == 0)
 				{
-					throw new TagException(16, "", tag);
+					throw new TagException(TagException.NO_NODE_VALUE, "", tag);
 				}
 
-				throw new TagException(4, filename, tag);
+				throw new TagException(TagException.ILLEGAL_FILE_TYPE, filename, tag);
 			}
 
 			return docIt;

@@ -991,7 +991,7 @@ namespace net.obteren.report.data.expansion {
             // reported.
             if (unmatchedEndTags.Count != 0) {
                 BaseTag tag = unmatchedEndTags.First();
-                throw new TagException(22,
+                throw new TagException(TagException.UNEXPECTED_END_FOREACH,
                         "End ForEach Tags may not exist in a table without their associated ForEach Tag. Tag ID: " +
                         tag.getAttribute("id"), tag);
             }

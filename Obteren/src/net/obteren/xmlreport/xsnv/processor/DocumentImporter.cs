@@ -221,7 +221,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 			}
 			catch (java.io.IOException ioe)
 			{
-				throw new net.obteren.tags.TagException(6, ioe.getMessage(), this.xsnv.getTagOn(), ioe);
+				throw new net.obteren.tags.TagException(net.obteren.tags.TagException.BAD_FILE, ioe.getMessage(), this.xsnv.getTagOn(), ioe);
 			}
 		}
 
@@ -538,7 +538,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 		{
 			if (!si.isSafeForSectionBreak())
 			{
-				throw new net.obteren.tags.TagException(10, "You can only place breaks before/after an import in the base paragraphs", tagOn);
+				throw new net.obteren.tags.TagException(net.obteren.tags.TagException.WRONG_ATTRIBUTES, "You can only place breaks before/after an import in the base paragraphs", tagOn);
 			}
 		}
 
