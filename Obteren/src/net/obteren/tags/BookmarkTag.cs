@@ -64,7 +64,7 @@ namespace net.obteren.tags
 		[Throws(new string[] { "net.obteren.tags.TagException" })]
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:bookmark", 26, true, obfuscatePasswords);
+			return toTagText("<wr:bookmark", BaseTag.BOOKMARK, true, obfuscatePasswords);
 		}
 
 		[LineNumberTable(86)]

@@ -64,7 +64,7 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			// Type 23 must agree with getXmlType so the written tag parses back as a case.
-			return toTagText("<wr:case", 23, true, obfuscatePasswords);
+			return toTagText("<wr:case", BaseTag.CASE, true, obfuscatePasswords);
 		}
 
 		[LineNumberTable(91)]

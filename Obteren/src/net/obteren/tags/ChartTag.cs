@@ -624,7 +624,7 @@ namespace net.obteren.tags
 		[LineNumberTable(912)]
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return this.toTagText("<wr:chart", 15, true, obfuscatePasswords);
+			return this.toTagText("<wr:chart", BaseTag.CHART, true, obfuscatePasswords);
 		}
 		
 		public override string tagNodeName()

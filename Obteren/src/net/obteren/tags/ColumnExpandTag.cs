@@ -49,7 +49,7 @@ namespace net.obteren.tags
 		{
 			// 31 must match getXmlType; false is passed where DateTag and DocumentTag pass true,
 			// so this tag is not written as self-contained.
-			return this.toTagText("<wr:columnExpand", 31, false, obfuscatePasswords);
+			return this.toTagText("<wr:columnExpand", BaseTag.COLUMNEXPAND, false, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(55)]

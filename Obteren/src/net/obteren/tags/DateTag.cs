@@ -48,7 +48,7 @@ namespace net.obteren.tags
 		{
 			// 35 must stay equal to getXmlType; true writes the tag as self-contained, matching
 			// "<wr:date ... />".
-			return this.toTagText("<wr:date", 35, true, obfuscatePasswords);
+			return this.toTagText("<wr:date", BaseTag.DATE, true, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(43)]

@@ -70,7 +70,7 @@ namespace net.obteren.tags
 		{
 			// 24 equals getXmlType and the code passed to the base constructor; false means it is
 			// not written as self-contained.
-			return this.toTagText("<wr:drillDown", 24, false, obfuscatePasswords);
+			return this.toTagText("<wr:drillDown", BaseTag.DRILL_DOWN, false, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[]

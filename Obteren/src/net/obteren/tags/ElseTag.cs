@@ -79,7 +79,7 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			// 1 is both this tag's type code and the code used when writing EndDrillDownTag.
-			return this.toTagText("<wr:else", 1, true, obfuscatePasswords);
+			return this.toTagText("<wr:else", BaseTag.ELSE, true, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(94)]

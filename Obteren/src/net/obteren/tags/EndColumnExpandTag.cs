@@ -68,7 +68,7 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			// 32 is the opening tag's code 31 plus one and must match getXmlType.
-			return this.toTagText("</wr:columnExpand", 32, false, obfuscatePasswords);
+			return this.toTagText("</wr:columnExpand", BaseTag.END_COLUMNEXPAND, false, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(49)]

@@ -91,7 +91,7 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			// Writes type code 25, the same value getXmlType returns.
-			return this.toTagText("</wr:drillDown", 25, false, obfuscatePasswords);
+			return this.toTagText("</wr:drillDown", BaseTag.END_DRILL_DOWN, false, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(100)]

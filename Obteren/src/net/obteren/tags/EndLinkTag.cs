@@ -103,7 +103,7 @@ namespace net.obteren.tags
             int dIdx = obfuscatePasswords ? 1 : 0;
 
             // Closing link text comes from toTagText with type 4.
-            return toTagText("</wr:link", 4, false, dIdx != 0);
+            return toTagText("</wr:link", BaseTag.END_LINK, false, dIdx != 0);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

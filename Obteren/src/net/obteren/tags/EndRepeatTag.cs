@@ -70,7 +70,7 @@ namespace net.obteren.tags
             int dIdx = obfuscatePasswords ? 1 : 0;
 
             // Passes 28 to toTagText, where the parent class passes 1.
-            return toTagText("</wr:repeat", 28, false, dIdx != 0);
+            return toTagText("</wr:repeat", BaseTag.END_REPEAT, false, dIdx != 0);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -68,7 +68,7 @@ namespace net.obteren.tags
             int dIdx = obfuscatePasswords ? 1 : 0;
 
             // Passes type 30 to toTagText.
-            return toTagText("</wr:rowExpand", 30, false, dIdx != 0);
+            return toTagText("</wr:rowExpand", BaseTag.END_ROWEXPAND, false, dIdx != 0);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

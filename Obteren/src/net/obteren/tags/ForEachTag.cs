@@ -94,7 +94,7 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			bool impl = obfuscatePasswords;
-			string result = toTagText("<wr:forEach", 6, false, impl);
+			string result = toTagText("<wr:forEach", BaseTag.FOREACH, false, impl);
 			return result;
 		}
 

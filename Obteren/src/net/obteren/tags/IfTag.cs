@@ -65,7 +65,7 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			bool impl = obfuscatePasswords;
-			string result = toTagText("<wr:if", 8, false, impl);
+			string result = toTagText("<wr:if", BaseTag.IF, false, impl);
 			return result;
 		}
 

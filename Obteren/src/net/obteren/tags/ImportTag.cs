@@ -197,7 +197,7 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			bool impl = obfuscatePasswords;
-			string result = toTagText("<wr:import", 9, true, impl);
+			string result = toTagText("<wr:import", BaseTag.IMPORT, true, impl);
 			return result;
 		}
 

@@ -69,7 +69,7 @@ namespace net.obteren.tags
     [LineNumberTable((ushort) 98)]
     protected internal override string toText(bool obfuscatePasswords)
     {
-      return this.toTagText("<wr:link", 10, false, obfuscatePasswords);
+      return this.toTagText("<wr:link", BaseTag.LINK, false, obfuscatePasswords);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

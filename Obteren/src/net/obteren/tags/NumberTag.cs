@@ -28,7 +28,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:number", 34, true, obfuscatePasswords);
+			return toTagText("<wr:number", BaseTag.NUMBER, true, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)

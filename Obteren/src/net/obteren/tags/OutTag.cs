@@ -41,7 +41,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:out", 12, true, obfuscatePasswords);
+			return toTagText("<wr:out", BaseTag.OUT, true, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)

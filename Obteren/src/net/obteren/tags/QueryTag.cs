@@ -35,7 +35,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:query", 11, true, obfuscatePasswords);
+			return toTagText("<wr:query", BaseTag.QUERY, true, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)

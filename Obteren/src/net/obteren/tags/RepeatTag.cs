@@ -27,7 +27,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:repeat", 27, false, obfuscatePasswords);
+			return toTagText("<wr:repeat", BaseTag.REPEAT, false, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)

@@ -27,7 +27,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:rowExpand", 29, false, obfuscatePasswords);
+			return toTagText("<wr:rowExpand", BaseTag.ROWEXPAND, false, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)

@@ -35,7 +35,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:set", 14, true, obfuscatePasswords);
+			return toTagText("<wr:set", BaseTag.SET, true, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)

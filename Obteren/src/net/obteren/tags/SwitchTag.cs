@@ -36,7 +36,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:switch", 21, false, obfuscatePasswords);
+			return toTagText("<wr:switch", BaseTag.SWITCH, false, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)

@@ -28,7 +28,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:text", 33, true, obfuscatePasswords);
+			return toTagText("<wr:text", BaseTag.TEXT, true, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)
