@@ -29,7 +29,7 @@ namespace net.obteren.tags
 		public override int getXmlType()
 		{
 			// A missing reference attribute counts as direct, so only a reference with some other
-			// value gives DOCUMENT_INDIRECT.
+			// value gives 39.
 			if (!this.containsAttribute(BaseTag.PROP_REFERENCE) || java.lang.String.instancehelper_equals(this.getAttribute(BaseTag.PROP_REFERENCE), DIRECT))
 				return BaseTag.DOCUMENT_DIRECT;
 			return BaseTag.DOCUMENT_INDIRECT;

@@ -154,7 +154,7 @@ namespace net.obteren.tags
         
         public static bool isEndForEachTag(int xmlTagType)
         {
-            // Accepts forEach, repeat, rowExpand and columnExpand ends. These values must
+            // Accepts forEach (2), repeat (28) and rowExpand (30) ends, plus 32. These values must
             // stay in sync with END_FOREACH_TAG_TYPES.
             return ((xmlTagType == BaseTag.END_FOREACH) || (xmlTagType == BaseTag.END_REPEAT) || (xmlTagType == BaseTag.END_ROWEXPAND) || (xmlTagType == BaseTag.END_COLUMNEXPAND));
         }

@@ -12,8 +12,8 @@ namespace net.obteren.tags
 		public override int getXmlType()
 		{
 
-			// A missing reference attribute is treated as a direct reference, giving IMAGE_DIRECT. Any
-			// other reference value gives IMAGE_INDIRECT.
+			// A missing reference attribute is treated as a direct reference, giving type 36. Any
+			// other reference value gives 37.
 			if (!containsAttribute(PROP_REFERENCE) || DIRECT.Equals(this.getAttribute(PROP_REFERENCE)))
 			{
 				return BaseTag.IMAGE_DIRECT;

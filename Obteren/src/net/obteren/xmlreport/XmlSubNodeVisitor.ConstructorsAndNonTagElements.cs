@@ -275,7 +275,7 @@ namespace net.obteren.xmlreport
             switch (elem.getType())
             {
                 case Element.TYPE_BREAK:
-                    // Only a page break counts as a new paragraph in the position.
+                    // Only break type 1 counts as a new paragraph in the position.
                     if (((ElementBreak) elem).getBreakType() == ElementBreak.PAGE_BREAK)
                     {
                         this.docPosOn.incrementParaNumber();
@@ -328,7 +328,7 @@ namespace net.obteren.xmlreport
                     this.prevForm = null;
                     break;
                 // Header content is tracked with its own position, restarted each time. A separate
-                // run stack is pushed here and popped again at the header end when the body resumes.
+                // run stack is pushed here and popped again at type 22 when the body resumes.
                 case Element.TYPE_HEADER:
                     this.docPosHeader.restartHeader();
                     this.docPosOn = this.docPosHeader;

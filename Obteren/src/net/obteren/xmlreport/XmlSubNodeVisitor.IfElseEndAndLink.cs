@@ -412,7 +412,7 @@ namespace net.obteren.xmlreport
             }
 
             int topType;
-            // Apart from foreach and switch blocks, the paragraph holding the end tag is removed,
+            // Apart from foreach and type 21 blocks, the paragraph holding the end tag is removed,
             // except inside a cell when only paragraph ends remain before the cell end.
             if (!ForEachTag.isForEachTag((this.documentStack.getTopTagState()).getTag().getXmlType()) && (this.documentStack.getTopTagState()).getTag().getXmlType() != BaseTag.SWITCH)
             {

@@ -84,7 +84,7 @@ namespace net.obteren.xmlreport
                     o = o.duplicate(1, 0);
                     documentStack.getTopRunStack().setPrevPara((ElementPara) o);
 
-                    // Trailing char elements left in the body are dropped before the new
+                    // Trailing type-3 elements left in the body are dropped before the new
                     // paragraph starts, but the first element is never removed.
                     ListBody body = destBody.getBody();
                     while (body.size() > 1 && body.getLast().getType() == Element.TYPE_CHAR)
@@ -129,8 +129,8 @@ namespace net.obteren.xmlreport
                     break;
 
                 case Element.TYPE_CHAR:
-                    // This scans back through the current paragraph, skipping PDF elements. If
-                    // it finds an equal char element before any other type, that element is
+                    // This scans back through the current paragraph, skipping type-26 elements. If
+                    // it finds an equal type-3 element before any other type, that element is
                     // already in place and is skipped.
                     var elementBody = destBody.getElementBody();
                     if (elementBody is ElementPara)
@@ -165,7 +165,7 @@ namespace net.obteren.xmlreport
                         return I;
                     }
 
-                    // An equal char element at the end of the body is a duplicate and is
+                    // An equal type-3 element at the end of the body is a duplicate and is
                     // skipped. A different one is removed and replaced by this one, so the body
                     // never ends with two in a row.
                     lastE = destBody.getLast();
@@ -194,7 +194,7 @@ namespace net.obteren.xmlreport
                     var mark = (ElementMark) o;
                     // "_Toc" bookmarks get a fresh name so repeated copies do not clash. When the
                     // mark has no original name, its end marker is built now and kept for the
-                    // matching mark-end element.
+                    // matching type-24 element.
                     if (mark.getName().StartsWith("_Toc"))
                     {
                         mark.setName(ElementMark.newName());

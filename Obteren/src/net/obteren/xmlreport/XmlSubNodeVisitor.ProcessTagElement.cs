@@ -248,7 +248,7 @@ namespace net.obteren.xmlreport
 				case BaseTag.IMAGE_INDIRECT:
 				case BaseTag.DOCUMENT_INDIRECT:
 				{
-					// These tag types are handled as imports. The tag is converted to an import tag and
+					// These tag types are handled as imports. The tag is converted to type 9 and
 					// its data is copied across.
 					ImportTag importTag = (ImportTag)baseTag.convert(BaseTag.IMPORT);
 					importTag.setData(baseTag.getData());

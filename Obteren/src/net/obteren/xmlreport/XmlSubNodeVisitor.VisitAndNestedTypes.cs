@@ -121,7 +121,7 @@ namespace net.obteren.xmlreport
                 case BaseTag.END_REPEAT:
                 case BaseTag.END_ROWEXPAND:
                 case BaseTag.END_COLUMNEXPAND:
-                    // An end-if tag inside a nested block whose tag is not already on the run stack
+                    // A type 3 tag inside a nested block whose tag is not already on the run stack
                     // drops out of this switch and is applied normally rather than skipped.
                     if (tag.getXmlType() == BaseTag.END_IF && nestLevel > 0 && !tagInProcess)
                         break;

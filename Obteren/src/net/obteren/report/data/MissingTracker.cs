@@ -163,7 +163,7 @@ namespace net.obteren.report.data
 					this.stack.push(baseTag);
 				}
 				BaseTag startTag = scope.startTag;
-				// A case tag inside a switch scope takes the datasource attribute of its start
+				// A type 23 tag inside a type 21 scope takes the datasource attribute of its start
 				// tag and is not reported as missing.
 				if (baseTag.getXmlType() == BaseTag.CASE && startTag != null && startTag.getXmlType() == BaseTag.SWITCH)
 				{

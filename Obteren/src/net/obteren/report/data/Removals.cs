@@ -122,7 +122,7 @@ namespace net.obteren.report.data
             net.obteren.document.element.Element parent = e.getParent();
             switch (parent.getType()) {
                 case Element.TYPE_DOCUMENT:
-                    // A paragraph followed by a section element is kept even when empty.
+                    // A paragraph followed by an element of type 20 is kept even when empty.
                     if (e.getNext() != null && e.getNext().getType() == Element.TYPE_SECTION)
                         break;
                     this.remove(((IElementBody)parent).getElementBody(), e);

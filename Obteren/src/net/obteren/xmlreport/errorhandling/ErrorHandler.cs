@@ -472,7 +472,7 @@ namespace net.obteren.xmlreport.errorhandling
 
 		private bool isHidden(BaseTag tag)
 		{
-			// Chart tags are never reported as invisible.
+			// Tags of XML type 15 are never reported as invisible.
 			if (tag.getXmlType() == BaseTag.CHART)
 			{
 				return false;

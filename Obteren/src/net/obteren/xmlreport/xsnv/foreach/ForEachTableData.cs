@@ -139,7 +139,7 @@ namespace net.obteren.xmlreport.xsnv.@foreach
                             vertMergedPairs.remove(java.lang.Integer.valueOf(parentId));
                         }
 
-                        // Tags found inside a table … table-end pair are skipped when pairing
+                        // Tags found inside a type 15 … type 17 pair are skipped when pairing
                         // forEach tags; the counter allows such pairs to nest.
                         if (duplicate.getType() == Element.TYPE_TABLE)
                         {
