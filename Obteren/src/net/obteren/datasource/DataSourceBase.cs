@@ -67,7 +67,7 @@ namespace net.obteren.datasource
                 }
     		}
     		// Any other type is an error with code 1 that names the runtime class.
-    		throw new DataSourceException(("Query must return an InputStream, String, or byte[]. It is returning a " + ikvm.runtime.Util.getClassFromObject(data).getName()), 1);
+    		throw new DataSourceException(("Query must return an InputStream, String, or byte[]. It is returning a " + ikvm.runtime.Util.getClassFromObject(data).getName()), DataSourceException.INVALID_SELECT);
 		}
 
         public static System.Object lookupVariable(DataSourceNode[] stack, System.String var)

@@ -281,19 +281,19 @@ namespace net.obteren.env
 			int type = this.subType;
 			bool result;
 			
-			if (type != 1)
+			if (type != INVALID_SELECT)
 			{
-				if (type != 2)
+				if (type != INVALID_INDEX)
 				{
-					if (type != 6)
+					if (type != IO_ERROR)
 					{
-						if (type != 8)
+						if (type != UNKNOWN_VAR)
 						{
-							if (type != 9)
+							if (type != EQUATION_ERROR)
 							{
-								if (type != 10)
+								if (type != SELECT_ON_A_VAR)
 								{
-									if (type != 27)
+									if (type != INVALID_FILENAME)
 									{
 										result = false;
 									}

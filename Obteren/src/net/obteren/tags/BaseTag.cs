@@ -545,7 +545,7 @@ namespace net.obteren.tags
 			}
 			if (query.StartsWith("${", StringComparison.Ordinal) && !query.Contains("}"))
 			{
-				throw new net.obteren.env.DataSourceException("Mis-matched ${...} in select: " + query, 26);
+				throw new net.obteren.env.DataSourceException("Mis-matched ${...} in select: " + query, net.obteren.env.DataSourceException.MISMATCHED_VARIABLE);
 			}
 			return query;
 		}

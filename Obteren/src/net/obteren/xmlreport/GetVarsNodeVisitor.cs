@@ -54,7 +54,7 @@ namespace net.obteren.xmlreport
             {
                 // Table expansion errors are rethrown as a DataSourceException, keeping the
                 // original as the cause.
-                throw new DataSourceException("TableForEachExpansionHandlerException: " + e.Message, e, 0);
+                throw new DataSourceException("TableForEachExpansionHandlerException: " + e.Message, e, DataSourceException.UNKNOWN);
             }
 
             // close must run before the maps are read, so variables still waiting on an anchor are

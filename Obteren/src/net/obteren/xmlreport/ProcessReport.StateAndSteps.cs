@@ -638,7 +638,7 @@ namespace net.obteren.xmlreport
 			}
 			catch (TableForEachExpansionHandlerException ex)
 			{
-				throw new DataSourceException(ex.getMessage(), ex, 0);
+				throw new DataSourceException(ex.getMessage(), ex, DataSourceException.UNKNOWN);
 			}
 			docToken.close();
 			docToken = document;

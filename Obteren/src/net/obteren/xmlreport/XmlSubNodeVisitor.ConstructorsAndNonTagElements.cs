@@ -127,7 +127,7 @@ namespace net.obteren.xmlreport
             }
             catch (TinyException ex)
             {
-                throw new DataSourceException(ex.getMessage(), ex, 0);
+                throw new DataSourceException(ex.getMessage(), ex, DataSourceException.UNKNOWN);
             }
             // A null errorHandler keeps the default ErrorHandler assigned at the top of the
             // constructor.
@@ -477,7 +477,7 @@ namespace net.obteren.xmlreport
             });
             // The exception carries the current tag's properties so the error can be attributed to
             // the tag.
-            DataSourceException dataSourceException = new DataSourceException(message, 0);
+            DataSourceException dataSourceException = new DataSourceException(message, DataSourceException.UNKNOWN);
             dataSourceException.setProperties(this.getTagOn());
             throw dataSourceException;
         }

@@ -41,7 +41,7 @@ public partial class XmlSubNodeVisitor
             // output.
             if (lowerCellsDocIterator == null || cellDataIterator == null || docIterator == null || forEachTableData.cellData == null ||
                 forEachTableData.tagPairs == null) {
-                throw new DataSourceException("Something terrible has happened and the attempt to process this <foreach> has failed. Apologies.", 0);
+                throw new DataSourceException("Something terrible has happened and the attempt to process this <foreach> has failed. Apologies.", DataSourceException.UNKNOWN);
             }
 
             // The iterator must be positioned on the foreach tag itself. The tag is consumed here,

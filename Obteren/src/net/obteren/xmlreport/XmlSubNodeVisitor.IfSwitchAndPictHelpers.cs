@@ -261,7 +261,7 @@ namespace net.obteren.xmlreport
                 log.warn("psuedoOut", exception);
                 // Tag errors are logged and rethrown as a DataSourceException, carrying the
                 // original as the cause.
-                throw new net.obteren.env.DataSourceException(exception.Message, exception, 0);
+                throw new net.obteren.env.DataSourceException(exception.Message, exception, net.obteren.env.DataSourceException.UNKNOWN);
             }
         }
 

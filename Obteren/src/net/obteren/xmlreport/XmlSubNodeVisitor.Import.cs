@@ -126,7 +126,7 @@ namespace net.obteren.xmlreport
                             .get(connectionAttribute.Substring(2, connectionAttribute.Length - 3));
                         if (parameter == null)
                         {
-                            throw new DataSourceException("Import tag has undefined connection string " + connectionAttribute, 12);
+                            throw new DataSourceException("Import tag has undefined connection string " + connectionAttribute, DataSourceException.UNSUPPORTED_TAG_PROPERTY);
                         }
 
                         tag.getAttributes().put("connection-string", parameter.ToString());

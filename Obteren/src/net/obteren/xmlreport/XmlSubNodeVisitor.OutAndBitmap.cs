@@ -419,7 +419,7 @@ namespace net.obteren.xmlreport
 				if (!errorHandler.ignore(outTag, ex))
 				{
 					log.warn("processOut", ex);
-					throw new DataSourceException("Error processing PDF read from tag select", ex, 1);
+					throw new DataSourceException("Error processing PDF read from tag select", ex, DataSourceException.INVALID_SELECT);
 				}
 				return iterIn;
 			}

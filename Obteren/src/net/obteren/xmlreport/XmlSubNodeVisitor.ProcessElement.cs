@@ -403,7 +403,7 @@ namespace net.obteren.xmlreport
                                             log.debug("read linked embedded file. connection string = " + StringUtils.scrubPassword(connStr));
                                         var provider = this.getAccessProvider(connStr, this.procReport.getBaseDirectory());
                                         if (provider == null)
-                                            throw new DataSourceException("Embedded file uses unsupported connection string " + StringUtils.scrubPassword(connStr), 12);
+                                            throw new DataSourceException("Embedded file uses unsupported connection string " + StringUtils.scrubPassword(connStr), DataSourceException.UNSUPPORTED_TAG_PROPERTY);
                                         response = provider.readImport(connStr, this.procReport.getBaseDirectory());
                                         data = IOUtils.toByteArray(response.getStream());
                                     }

@@ -262,7 +262,7 @@ namespace net.obteren.xmlreport
 				// innermost tag rather than this one.
 				if (dse.getTag() == null)
 					dse.setProperties(baseTag);
-				if (this.errorHandler.isVerifyOn() && dse.getSubType() == 2)
+				if (this.errorHandler.isVerifyOn() && dse.getSubType() == DataSourceException.INVALID_INDEX)
 					this.errorHandler.getErrors().add(Issue.newWarning(Issue.Type.SELECT, baseTag, dse.getMessage()));
 				else
 					throw;

@@ -255,7 +255,7 @@ namespace net.obteren.xmlreport
             }
             catch (net.obteren.env.xml.TinyException te)
             {
-                throw new DataSourceException(Throwable.instancehelper_getMessage(te), te, 0);
+                throw new DataSourceException(Throwable.instancehelper_getMessage(te), te, DataSourceException.UNKNOWN);
             }
             catch (DataSourceException te)
             {

@@ -401,7 +401,7 @@ namespace net.obteren.xmlreport
 				string message = Throwable.instancehelper_getMessage(ex);
 				// Table expansion errors are rethrown as a DataSourceException, so callers handle
 				// only that type.
-				throw new DataSourceException(message, ex, 0);
+				throw new DataSourceException(message, ex, DataSourceException.UNKNOWN);
 			}
 			return xmlSubNodeVisitor.foundPodsList;
 		}

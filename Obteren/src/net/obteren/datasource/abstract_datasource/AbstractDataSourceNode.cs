@@ -246,7 +246,7 @@ namespace net.obteren.datasource.abstract_datasource
 					else if (firstIndex == -1 && dot != -1 || abstractDataSource is JsonDataSource && firstIndex != -1 && dot != -1 && bracket > dot)
 					{
 						if (node == null)
-							throw new DataSourceException("Failed to evaluate variable ${" + var + "}", txt, 8);
+							throw new DataSourceException("Failed to evaluate variable ${" + var + "}", txt, DataSourceException.UNKNOWN_VAR);
 						cursor = node.getCursor();
 						haveCursor = true;
 					}
@@ -298,7 +298,7 @@ namespace net.obteren.datasource.abstract_datasource
 							}
 							else
 							{
-								throw new DataSourceException("Unexpected data type!", 0);
+								throw new DataSourceException("Unexpected data type!", DataSourceException.UNKNOWN);
 							}
 						}
 						else
@@ -348,10 +348,10 @@ namespace net.obteren.datasource.abstract_datasource
 			{
 				// Any non-DataSourceException becomes subtype 8 ("failed to evaluate"), which
 				// parse can choose to ignore.
-				throw new DataSourceException("Failed to evaluate variable ${" + var + "}", txt, ex, 8);
+				throw new DataSourceException("Failed to evaluate variable ${" + var + "}", txt, ex, DataSourceException.UNKNOWN_VAR);
 			}
 			// Reached only when no scope defines the name.
-			throw new DataSourceException("unknown variable ${" + var + "}", txt, 8);
+			throw new DataSourceException("unknown variable ${" + var + "}", txt, DataSourceException.UNKNOWN_VAR);
 		}
 		
 		/// <summary>
@@ -386,7 +386,7 @@ namespace net.obteren.datasource.abstract_datasource
 					{
 						VarResults vr = getVariableResult(stack, mode, query, token, 1, tagType);
 						if (vr == null)
-							throw new DataSourceException("parse returned null", query, 1);
+							throw new DataSourceException("parse returned null", query, DataSourceException.INVALID_SELECT);
 						object value;
 						try
 						{
@@ -415,7 +415,7 @@ namespace net.obteren.datasource.abstract_datasource
 						// When undefined parameters are ignored, the enclosing parenthesised
 						// condition is replaced with "1 = 1". For "(a = ${missing})" the text
 						// becomes "(1 = 1)". With no enclosing parentheses the error is rethrown.
-						if (ignoreUndefinedParams && ex.getSubType() == 8)
+						if (ignoreUndefinedParams && ex.getSubType() == DataSourceException.UNKNOWN_VAR)
 						{
 							int open = buf.lastIndexOf("(", start);
 							int close = buf.indexOf(")", end);
@@ -498,7 +498,7 @@ namespace net.obteren.datasource.abstract_datasource
 					if (!isSwitch)
 					{
 						TRAP.trap();
-						throw new DataSourceException("QueryTag (select=\"" + query + "\") is not returning a result row. It is returning a " + ikvm.runtime.Util.getClassFromObject(result).getName(), 1);
+						throw new DataSourceException("QueryTag (select=\"" + query + "\") is not returning a result row. It is returning a " + ikvm.runtime.Util.getClassFromObject(result).getName(), DataSourceException.INVALID_SELECT);
 					}
 					result = drillDownToVal(result, "set");
 					if (result is System.String)
@@ -887,7 +887,7 @@ namespace net.obteren.datasource.abstract_datasource
 				}
 				catch (Exception)
 				{
-					throw new DataSourceException("Could not evaluate the query: " + parsed.getText(), 1);
+					throw new DataSourceException("Could not evaluate the query: " + parsed.getText(), DataSourceException.INVALID_SELECT);
 				}
 				if (result == null)
 					return new object[0];
@@ -994,7 +994,7 @@ namespace net.obteren.datasource.abstract_datasource
 					System.String var2 = "${" + var + "}";
 					if (node.Contains(var2))
 					{
-						throw new DataSourceException("You cannot use " + var2 + " when creating the variable " + var2, 5);
+						throw new DataSourceException("You cannot use " + var2 + " when creating the variable " + var2, DataSourceException.ILLEGAL_VAR);
 					}
 				}
 				if (!net.obteren.util.StringUtils.isNullOrEmpty(node))

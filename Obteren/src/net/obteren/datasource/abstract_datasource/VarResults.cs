@@ -118,7 +118,7 @@ namespace net.obteren.datasource.abstract_datasource
             if (mode != VarResultsMode.VALUE && result is String)
             {
                 if (abstractDataSource.getQueryHelper() == null)
-                    throw new DataSourceException("No queryHelper has been created!", 0);
+                    throw new DataSourceException("No queryHelper has been created!", DataSourceException.UNKNOWN);
                 // The return value of substituteVariables is discarded; the original string is
                 // what fixQuery receives.
                 abstractDataSource.getQueryHelper().substituteVariables(new String[] { (String)result }, new String[0], (String)result, new ArrayList());

@@ -90,7 +90,7 @@ namespace net.obteren.datasource.json
 				catch (System.Exception e)
 				{
 					{
-						throw new net.obteren.env.DataSourceException("Invalid file!\n", e, 0);
+						throw new net.obteren.env.DataSourceException("Invalid file!\n", e, net.obteren.env.DataSourceException.UNKNOWN);
 					}
 				}
 				resultArray.add(value);
@@ -261,7 +261,7 @@ namespace net.obteren.datasource.json
 					}
 					catch (java.lang.ClassCastException nflce)
 					{
-						throw new net.obteren.env.DataSourceException("Error occured while sorting the list!", nflce, 0);
+						throw new net.obteren.env.DataSourceException("Error occured while sorting the list!", nflce, net.obteren.env.DataSourceException.UNKNOWN);
 					}
 					// Multiplying by the sign of order picks the smallest remaining key when order
 					// is positive and the largest when it is negative. On ties the earlier entry
@@ -445,7 +445,7 @@ namespace net.obteren.datasource.json
 				{
 					throw (net.obteren.env.DataSourceException)e;
 				}
-				throw new net.obteren.env.DataSourceException("Failed to evaluate jpath expression", query, e, 1);
+				throw new net.obteren.env.DataSourceException("Failed to evaluate jpath expression", query, e, net.obteren.env.DataSourceException.INVALID_SELECT);
 			}
 			java.util.ArrayList pathList = new java.util.ArrayList();
 			for (int i = 0; i < valueArray.size(); i++)

@@ -38,7 +38,7 @@ namespace net.obteren.datasource.literal
 		public virtual IDataSourceResultSet getQueryResults(string query, string tagType)
 		{
 			if (relay == null)
-				throw new DataSourceException("A literal value cannot run the query " + query, 1);
+				throw new DataSourceException("A literal value cannot run the query " + query, DataSourceException.INVALID_SELECT);
 			return relay.getQueryResults(query, tagType);
 		}
 
@@ -46,7 +46,7 @@ namespace net.obteren.datasource.literal
 		public virtual string substituteVariables(string[] queryParts, object[] toInsert, string query, java.util.List parameters)
 		{
 			if (relay == null)
-				throw new DataSourceException("A literal value cannot substitute variables in " + query, 5);
+				throw new DataSourceException("A literal value cannot substitute variables in " + query, DataSourceException.ILLEGAL_VAR);
 			return relay.substituteVariables(queryParts, toInsert, query, parameters);
 		}
 

@@ -219,14 +219,14 @@ SaxonResultSet testSet2 = tryBackwardsCompatibleQuery(query);
 if (testSet2 != null) {
 return testSet2;
 }
-throw new DataSourceException("Evaluating query returned error " + e2.getMessage(), query, e2, 1);
+throw new DataSourceException("Evaluating query returned error " + e2.getMessage(), query, e2, DataSourceException.INVALID_SELECT);
 }
 }
 SaxonResultSet testSet = tryBackwardsCompatibleQuery(query);
 if (testSet != null) {
 return testSet;
 }
-throw new DataSourceException("Evaluating query returned error " + se.getMessage(), query, se, 1);
+throw new DataSourceException("Evaluating query returned error " + se.getMessage(), query, se, DataSourceException.INVALID_SELECT);
 } catch (System.Exception e4) {
 java.lang.Exception e5 = ikvm.runtime.Util.mapException(e4) as java.lang.Exception;
 if (e5 == null) {
@@ -236,7 +236,7 @@ SaxonResultSet testSet = tryBackwardsCompatibleQuery(query);
 if (testSet != null) {
 return testSet;
 }
-throw new DataSourceException("Evaluating query returned error " + e5.getMessage(), query, e5, 1);
+throw new DataSourceException("Evaluating query returned error " + e5.getMessage(), query, e5, DataSourceException.INVALID_SELECT);
 }
 }
 

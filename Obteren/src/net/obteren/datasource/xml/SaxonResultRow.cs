@@ -117,7 +117,7 @@ namespace net.obteren.datasource.xml
 			catch (SaxonApiException ex)
 			{
 				log.error(ex);
-				throw new DataSourceException("Failed to evaluate query " + query + ".", 1);
+				throw new DataSourceException("Failed to evaluate query " + query + ".", DataSourceException.INVALID_SELECT);
 			}
 
 			// When no node matches, the trimmed query itself serves as the path.
@@ -315,7 +315,7 @@ namespace net.obteren.datasource.xml
 						}
 						catch (SaxonApiException exc)
 						{
-							throw new DataSourceException("Could not get field: " + fieldName, exc, 0);
+							throw new DataSourceException("Could not get field: " + fieldName, exc, DataSourceException.UNKNOWN);
 						}
 						nodeValue = convertToDateIfNeeded(nodeValue, valueName);
 						TRAP.trap();
@@ -471,7 +471,7 @@ namespace net.obteren.datasource.xml
 			{
 				return (getFieldEx(fieldNames[index], mode, tagType));
 			}
-			throw new DataSourceException("Could not find field at index " + index, 0);
+			throw new DataSourceException("Could not find field at index " + index, DataSourceException.UNKNOWN);
 		}
 
 		public override Map getAllFields()

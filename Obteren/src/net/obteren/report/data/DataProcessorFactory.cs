@@ -49,7 +49,7 @@ namespace net.obteren.report.data
                 {
                     // Table expansion failures are rewrapped as a DataSourceException with code 0
                     // so callers see the same exception type whichever engine ran.
-                    throw new net.obteren.env.DataSourceException("Error in TableForEachExpansionHandler", e, 0);
+                    throw new net.obteren.env.DataSourceException("Error in TableForEachExpansionHandler", e, net.obteren.env.DataSourceException.UNKNOWN);
                 }
             }
             try
@@ -59,7 +59,7 @@ namespace net.obteren.report.data
             }
             catch (TableForEachExpansionHandlerException e)
             {
-                throw new net.obteren.env.DataSourceException("Error in TableForEachExpansionHandler", e, 0);
+                throw new net.obteren.env.DataSourceException("Error in TableForEachExpansionHandler", e, net.obteren.env.DataSourceException.UNKNOWN);
             }
         }
 

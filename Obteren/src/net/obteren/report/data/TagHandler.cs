@@ -793,7 +793,7 @@ namespace net.obteren.report.data
 			}
 			catch (Exception ex)
 			{
-				DataSourceException dse = new DataSourceException("Could not load file: " + StringUtils.scrubPassword(connectionString), ex, 27);
+				DataSourceException dse = new DataSourceException("Could not load file: " + StringUtils.scrubPassword(connectionString), ex, DataSourceException.INVALID_FILENAME);
 				handleCollaboratorDataSourceFailure(tag, "handleImport", "Error handling import tag: ", dse);
 				return docIt;
 			}
@@ -3067,7 +3067,7 @@ namespace net.obteren.report.data
 
 				// In verify mode, subtype 2 datasource errors are recorded as warnings and
 				// processing continues. All others are rethrown with the tag attached.
-				if (errorHandler.isVerifyOn() && de.getSubType() == 2)
+				if (errorHandler.isVerifyOn() && de.getSubType() == DataSourceException.INVALID_INDEX)
 				{
 					errorHandler.getErrors().add(Issue.newWarning(Issue.Type.VERIFY, baseTag, de.Message));
 				}
