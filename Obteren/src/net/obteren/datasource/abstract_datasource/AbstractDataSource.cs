@@ -28,7 +28,7 @@ namespace net.obteren.datasource.abstract_datasource
 		{
 			queries = new java.util.HashMap();
 			parameters = new java.util.HashMap();
-			paramMode = -1;
+			paramMode = BaseTag.PARAM_MODE_UNKNOWN;
 		}
 
 		public abstract IDataSourceQueryHelper getQueryHelper();
@@ -64,7 +64,7 @@ namespace net.obteren.datasource.abstract_datasource
 		/// </summary>
 		public virtual int getParamMode()
 		{
-			if (paramMode != -1)
+			if (paramMode != BaseTag.PARAM_MODE_UNKNOWN)
 				return paramMode;
 			return getProperties().getApiInt("sql.parameters");
 		}

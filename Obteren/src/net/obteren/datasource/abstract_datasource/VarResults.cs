@@ -160,9 +160,9 @@ namespace net.obteren.datasource.abstract_datasource
         {
             // Param mode 2 never substitutes literally, mode 0 always does, and any other mode
             // substitutes literally only for names starting with an underscore.
-            if (abstractDataSource.getParamMode() == 2)
+            if (abstractDataSource.getParamMode() == net.obteren.tags.BaseTag.PARAM_MODE_ALWAYS_PARAM)
                 return false;
-            if (abstractDataSource.getParamMode() == 0)
+            if (abstractDataSource.getParamMode() == net.obteren.tags.BaseTag.PARAM_MODE_SUBSTITUTION)
                 return true;
             return varName != null && varName.StartsWith("_");
         }

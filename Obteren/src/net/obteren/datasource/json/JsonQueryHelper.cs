@@ -561,7 +561,7 @@ namespace net.obteren.datasource.json
 				// The placeholder is only a candidate for quoting when it is not directly after
 				// '.' or '[', that is, when it does not form part of a path step. It also has to
 				// be under parameter mode 1 or 2, or have no parameter entry at this index.
-				if (i >= parameters.size() || paramMode == 2 || paramMode == 1)
+				if (i >= parameters.size() || paramMode == net.obteren.tags.BaseTag.PARAM_MODE_ALWAYS_PARAM || paramMode == net.obteren.tags.BaseTag.PARAM_MODE_PARAMS)
 				{
 					if ((paren > 0 && java.lang.@String.instancehelper_charAt(query, paren - 1) != '.' && java.lang.@String.instancehelper_charAt(query, paren - 1) != '['))
 					{
