@@ -520,7 +520,7 @@ namespace net.obteren.xmlreport
 			}
 			else if (type == TemplateType.unknown || type == TemplateType.pdf)
 			{
-				throw new TemplateParseException(1);
+				throw new TemplateParseException(TemplateParseException.TYPE_NOT_OPENXML_FILE);
 			}
 			else
 			{

@@ -92,7 +92,7 @@ namespace net.obteren.xmlreport
 									byte[] decoded = Base64Encoder.decode(encoded);
 									inputStream = new java.io.ByteArrayInputStream(decoded);
 								} catch (Exception bex) {
-									throw new TemplateParseException("Error decoding BASE64_TEMPLATE (tag=" + ((OutTag)tag).toTextNoGuid() + ")", bex, 4);
+									throw new TemplateParseException("Error decoding BASE64_TEMPLATE (tag=" + ((OutTag)tag).toTextNoGuid() + ")", bex, TemplateParseException.TYPE_DECODE_ERROR);
 								}
 							} else if (baseTag.getAttribute("type").Equals("HEX_TEMPLATE")) {
 								try {
@@ -100,7 +100,7 @@ namespace net.obteren.xmlreport
 									byte[] decoded = HexEncoder.decode(encoded);
 									inputStream = new java.io.ByteArrayInputStream(decoded);
 								} catch (Exception bex) {
-									throw new TemplateParseException("Error decoding HEX_TEMPLATE (tag=" + ((OutTag)tag).toTextNoGuid() + ")", bex, 4);
+									throw new TemplateParseException("Error decoding HEX_TEMPLATE (tag=" + ((OutTag)tag).toTextNoGuid() + ")", bex, TemplateParseException.TYPE_DECODE_ERROR);
 								}
 							}
 						}
