@@ -34,7 +34,7 @@ namespace net.obteren.xmlreport
 		private DocIterator processBarcode(DocIterator i, OutTag tag)
 		{
 			string str = null;
-			ElementPict elementPict1;
+			ElementPict barcodePict;
 			try
 			{
 				ObterenMacroState macroState = getMacroState();
@@ -111,10 +111,10 @@ namespace net.obteren.xmlreport
 					byte[] buffer = createBarcode(this.dpiImages, tag.getAttribute("barcode-format"), str, cx, cy);
 					byteArrayInputStream = new ByteArrayInputStream(buffer);
 					ElementPict.__clinit();
-					elementPict1 = new ElementPict(this.destHdr, byteArrayInputStream, tag, 0);
+					barcodePict = new ElementPict(this.destHdr, byteArrayInputStream, tag, 0);
 					byteArrayInputStream.close();
-					elementPict1.setPopulated(true);
-					elementPict1.setDescription(str);
+					barcodePict.setPopulated(true);
+					barcodePict.setDescription(str);
 				}
 				catch (System.Exception ex)
 				{
@@ -144,7 +144,7 @@ namespace net.obteren.xmlreport
 					Issue.newInstance(Issue.Type.FORMATTING, tag, message));
 				return i;
 			}
-			return this.processElement(i, elementPict1, true);
+			return this.processElement(i, barcodePict, true);
 		}
 
 		/// <summary>
