@@ -80,7 +80,7 @@ namespace net.obteren.report.data
                 // This path dereferences the context.
                 if (group == null && srcCell.containsTagOfType(BaseTag.FOREACH))
                 {
-                    ForEachTag t = (ForEachTag)srcCell.getTagOfType(new int[] { 6 });
+                    ForEachTag t = (ForEachTag)srcCell.getTagOfType(new int[] { BaseTag.FOREACH });
                     group = context.getCurrentTableForEachExpansionHandler().findGroupWithForeach(t);
                 }
 

@@ -16,15 +16,15 @@ namespace net.obteren.report.data.logic
 	{
 		private static readonly Logger log = Logger.getLogger(ikvm.@internal.ClassLiteral<LogicHandler>.Value);
 
-		public static int[] START_LOGIC_GROUP_TAG_TYPES = new int[] { 8, 21 };
+		public static int[] START_LOGIC_GROUP_TAG_TYPES = new int[] { BaseTag.IF, BaseTag.SWITCH };
 
-		public static int[] MID_LOGIC_GROUP_TAG_TYPES = new int[] { 1, 23 };
+		public static int[] MID_LOGIC_GROUP_TAG_TYPES = new int[] { BaseTag.ELSE, BaseTag.CASE };
 
-		public static int[] END_LOGIC_GROUP_TAG_TYPES = new int[] { 3, 22 };
+		public static int[] END_LOGIC_GROUP_TAG_TYPES = new int[] { BaseTag.END_IF, BaseTag.END_SWITCH };
 
-		public static int[] LOGIC_GROUP_START_END_TAG_TYPES = new int[] { 8, 21, 3, 22 };
+		public static int[] LOGIC_GROUP_START_END_TAG_TYPES = new int[] { BaseTag.IF, BaseTag.SWITCH, BaseTag.END_IF, BaseTag.END_SWITCH };
 
-		public static int[] LOGIC_GROUP_ALL_TAG_TYPES = new int[] { 8, 21, 1, 23, 3, 22 };
+		public static int[] LOGIC_GROUP_ALL_TAG_TYPES = new int[] { BaseTag.IF, BaseTag.SWITCH, BaseTag.ELSE, BaseTag.CASE, BaseTag.END_IF, BaseTag.END_SWITCH };
 
 		private readonly Tree logicGroupTree;
 
