@@ -534,13 +534,13 @@ namespace net.obteren.xmlreport.layout
         private bool addAnchorLine(global::net.obteren.document.element.ElementPara paraOn, global::net.obteren.document.element.ElementBlock element, global::net.obteren.document.DocIterator docIterator)
         {
             // Parent types 21 and 58 exclude paragraphs nested in those containers.
-            return docIterator.isWithinTable() && (sbyte) element.getWrap().getType() != 105 && paraOn != null && paraOn.getLineHeight() == 0 && paraOn.getParentOfType(global::net.obteren.document.element.Element.TYPE_HEADER) == null && paraOn.getParentOfType(global::net.obteren.document.element.Element.TYPE_PAGE_HEADER) == null;
+            return docIterator.isWithinTable() && (sbyte) element.getWrap().getType() != global::net.obteren.document.element.drawing.WrapProperty.TYPE_INLINE && paraOn != null && paraOn.getLineHeight() == 0 && paraOn.getParentOfType(global::net.obteren.document.element.Element.TYPE_HEADER) == null && paraOn.getParentOfType(global::net.obteren.document.element.Element.TYPE_PAGE_HEADER) == null;
         }
         
         // Return true if the text is wrapped inline in a table cell with no text currently in it.
         private bool treatAsInline(global::net.obteren.document.element.ElementBlock element, global::net.obteren.document.element.drawing.WrapProperty wrap, global::net.obteren.document.DocIterator docIterator)
         {
-            bool isInline = (sbyte) wrap.getType() == 115;
+            bool isInline = (sbyte) wrap.getType() == global::net.obteren.document.element.drawing.WrapProperty.TYPE_SQUARE;
             bool withinTable = docIterator.isWithinTable();
             // This assumes a cell parent (type 2) whenever the iterator is inside a table.
             bool emptyCell = withinTable && ((global::net.obteren.document.element.table.ElementCell) element.getParentOfType(global::net.obteren.document.element.Element.TYPE_CELL)).getText().Length == 0;
@@ -599,7 +599,7 @@ namespace net.obteren.xmlreport.layout
             // the fit test uses the current right edge. Otherwise it uses the page's right margin.
             bool notTabAlignment = (columnIndex > -1 && storyOn.stateOn.rowOn.getTable().getColumnAutoWidth(columnIndex).getWidthType() != 'a') || storyOn.sectOn.getColumns().isColumns();
             bool fitsOnLine = preParaEncountered && checkIfBlockGoesOffRightSidePage(width, storyOn, notTabAlignment);
-            bool nextParaStartsWithText = paraOn != null && paraOn.getNext() != null && paraOn.getNext().getType() == 6 && ((global::net.obteren.document.element.ElementPara) paraOn.getNext()).startsWithText();
+            bool nextParaStartsWithText = paraOn != null && paraOn.getNext() != null && paraOn.getNext().getType() == global::net.obteren.document.element.Element.TYPE_PARA && ((global::net.obteren.document.element.ElementPara) paraOn.getNext()).startsWithText();
             // The block stays on the current line if the line is empty, or if there is a previous
             // paragraph and either the block fits or the next paragraph starts with text.
             // Otherwise it wraps to a new line.
@@ -738,7 +738,7 @@ namespace net.obteren.xmlreport.layout
             var wrap = element.getWrap();
             // Blocks with wrap type 105 are laid out inline, so none of the absolute positioning
             // below applies to them.
-            if ((sbyte) wrap.getType() != 105)
+            if ((sbyte) wrap.getType() != global::net.obteren.document.element.drawing.WrapProperty.TYPE_INLINE)
             {
                 // On later passes a block keeps the position it got on the first pass. Only its
                 // fit status is updated and it is recorded again. Wrap type 110 blocks are not
@@ -746,7 +746,7 @@ namespace net.obteren.xmlreport.layout
                 if (this.pagePass > 0)
                 {
                     element.setStatus(!storyOn.stateOn.emptyPage && !storyOn.isYonPage(takenRect.getBottom(), docIterator.getTrailingHeight()) ? (byte) 1 : (byte) 4);
-                    if ((sbyte) wrap.getType() != 110)
+                    if ((sbyte) wrap.getType() != global::net.obteren.document.element.drawing.WrapProperty.TYPE_NONE)
                     {
                         this.addAbsBlock(docIterator, storyOn, element);
                     }
@@ -823,7 +823,7 @@ namespace net.obteren.xmlreport.layout
             }
             // Wrap type 110 blocks take no room in the text flow: the state is only set so that a
             // break can follow.
-            if ((sbyte) wrap.getType() == 110)
+            if ((sbyte) wrap.getType() == global::net.obteren.document.element.drawing.WrapProperty.TYPE_NONE)
             {
                 storyOn.stateOn.setTextState(global::net.obteren.xmlreport.layout.State.TEXT_STATE.CAN_BREAK);
                 return;
@@ -832,7 +832,7 @@ namespace net.obteren.xmlreport.layout
             // Checks whether the block is the last element of its paragraph. Inside a table a
             // trailing floating block keeps the break state unchanged.
             bool lastPara = paragraph != null && global::java.lang.Object.instancehelper_equals(paragraph.getElementBody().getLast(), element);
-            if ((sbyte) wrap.getType() != 105 && !this.treatAsInline(element, wrap, docIterator))
+            if ((sbyte) wrap.getType() != global::net.obteren.document.element.drawing.WrapProperty.TYPE_INLINE && !this.treatAsInline(element, wrap, docIterator))
             {
                 this.addAbsBlock(docIterator, storyOn, element);
                 if (!docIterator.isWithinTable() || !lastPara)
@@ -1376,7 +1376,7 @@ namespace net.obteren.xmlreport.layout
         {
             // Only inline blocks (wrap 105) move x past themselves, and only while y is still
             // within the block's height.
-            if ((sbyte) element.getWrap().getType() != 105)
+            if ((sbyte) element.getWrap().getType() != global::net.obteren.document.element.drawing.WrapProperty.TYPE_INLINE)
             {
                 return;
             }
@@ -1414,13 +1414,13 @@ namespace net.obteren.xmlreport.layout
             if (textbox != null)
             {
                 shape.setExtent(new global::net.obteren.document.element.drawing.ExtentProperty(global::java.lang.Integer.valueOf(textbox.getExtent().getWidth()), global::java.lang.Integer.valueOf(textbox.getExtent().getHeight())));
-                if (!textbox.isInHeader() && textbox.getFitShapeToText().getValue() && (sbyte) textbox.getWrap().getType() != 110)
+                if (!textbox.isInHeader() && textbox.getFitShapeToText().getValue() && (sbyte) textbox.getWrap().getType() != global::net.obteren.document.element.drawing.WrapProperty.TYPE_NONE)
                 {
                     // lineOn must not be null here.
                     stateOn.lineOn.setBlockAscent(textbox.getExtent().getHeight());
                 }
             }
-            if ((sbyte) shape.getWrap().getType() == 105)
+            if ((sbyte) shape.getWrap().getType() == global::net.obteren.document.element.drawing.WrapProperty.TYPE_INLINE)
             {
                 stateOn.xPos = shape.getTakenPosition().getRight();
             }
@@ -1527,7 +1527,7 @@ namespace net.obteren.xmlreport.layout
                 }
             }
             // An inline box moves the text position to its right edge.
-            if ((sbyte) textboxOn.getWrap().getType() == 105)
+            if ((sbyte) textboxOn.getWrap().getType() == global::net.obteren.document.element.drawing.WrapProperty.TYPE_INLINE)
             {
                 stateOn.xPos = textboxOn.getTakenPosition().getRight();
             }
@@ -1555,7 +1555,7 @@ namespace net.obteren.xmlreport.layout
         public virtual void processGroupShapeEnd(global::net.obteren.xmlreport.layout.State stateOn, global::net.obteren.document.element.drawing.ElementGroupShapeEnd element)
         {
             var groupShape = (global::net.obteren.document.element.drawing.ElementGroupShape) element.getStartElement();
-            if ((sbyte) groupShape.getWrap().getType() == 105)
+            if ((sbyte) groupShape.getWrap().getType() == global::net.obteren.document.element.drawing.WrapProperty.TYPE_INLINE)
             {
                 stateOn.xPos = groupShape.getTakenPosition().getRight();
             }

@@ -238,7 +238,7 @@ namespace net.obteren.xmlreport.layout
           {
             // Wrap type 98 clears the object completely: the line drops below it instead of
             // flowing beside it.
-            if (current.getWrap().getType() == 98)
+            if (current.getWrap().getType() == WrapProperty.TYPE_TOP_AND_BOTTOM)
             {
               story.stateOn.yPos = takenPosition.getY() + paddedHeight;
             }
