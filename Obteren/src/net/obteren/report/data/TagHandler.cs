@@ -2955,35 +2955,35 @@ namespace net.obteren.report.data
 		{
 			switch (iTag)
 			{
-				case 1:
-				case 2:
-				case 3:
-				case 4:
-				case 6:
-				case 8:
-				case 9:
-				case 10:
-				case 11:
-				case 12:
-				case 14:
-				case 15:
-				case 21:
-				case 22:
-				case 23:
-				case 26:
-				case 27:
-				case 28:
-				case 29:
-				case 30:
-				case 31:
-				case 32:
-				case 33:
-				case 34:
-				case 35:
-				case 36:
-				case 37:
-				case 38:
-				case 39:
+				case BaseTag.ELSE:
+				case BaseTag.END_FOREACH:
+				case BaseTag.END_IF:
+				case BaseTag.END_LINK:
+				case BaseTag.FOREACH:
+				case BaseTag.IF:
+				case BaseTag.IMPORT:
+				case BaseTag.LINK:
+				case BaseTag.QUERY:
+				case BaseTag.OUT:
+				case BaseTag.SET:
+				case BaseTag.CHART:
+				case BaseTag.SWITCH:
+				case BaseTag.END_SWITCH:
+				case BaseTag.CASE:
+				case BaseTag.BOOKMARK:
+				case BaseTag.REPEAT:
+				case BaseTag.END_REPEAT:
+				case BaseTag.ROWEXPAND:
+				case BaseTag.END_ROWEXPAND:
+				case BaseTag.COLUMNEXPAND:
+				case BaseTag.END_COLUMNEXPAND:
+				case BaseTag.TEXT:
+				case BaseTag.NUMBER:
+				case BaseTag.DATE:
+				case BaseTag.IMAGE_DIRECT:
+				case BaseTag.IMAGE_INDIRECT:
+				case BaseTag.DOCUMENT_DIRECT:
+				case BaseTag.DOCUMENT_INDIRECT:
 					return true;
 				default:
 					return false;
