@@ -219,13 +219,13 @@ namespace net.obteren.xmlreport
             // Tags in a story other than 0, 1 or 2 are not added to any story list.
             switch (li.getStory())
             {
-                case 0:
+                case DocIterator.STORY_BODY:
                     ((java.util.List)masterTags.get(0)).add(tag);
                     break;
-                case 1:
+                case DocIterator.STORY_HEADER:
                     ((java.util.List)masterTags.get(1)).add(tag);
                     break;
-                case 2:
+                case DocIterator.STORY_FOOTNOTE:
                     ((java.util.List)masterTags.get(2)).add(tag);
                     break;
             }
