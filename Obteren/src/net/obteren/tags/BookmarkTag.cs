@@ -27,12 +27,12 @@ namespace net.obteren.tags
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Throws(new string[] { "net.obteren.tags.TagException" })]
 		public BookmarkTag(global::java.util.Map map, bool selfContained, bool ignoreErrors)
-			: base(map, 26, 0)
+			: base(map, BaseTag.BOOKMARK, 0)
 		{
 			if (!selfContained && !ignoreErrors)
 			{
 				// Error code 12 reports a tag that must be self-contained but is not.
-				throw new TagException(12, this);
+				throw new TagException(TagException.NOT_SELF_CONTAINED, this);
 			}
 		}
 
@@ -64,7 +64,7 @@ namespace net.obteren.tags
 		[Throws(new string[] { "net.obteren.tags.TagException" })]
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:bookmark", 26, true, obfuscatePasswords);
+			return toTagText("<wr:bookmark", BaseTag.BOOKMARK, true, obfuscatePasswords);
 		}
 
 		[LineNumberTable(86)]
@@ -76,7 +76,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 26;
+			return BaseTag.BOOKMARK;
 		}
 
 		public override string toString()

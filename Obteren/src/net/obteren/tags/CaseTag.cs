@@ -26,12 +26,12 @@ namespace net.obteren.tags
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[Throws(new string[] { "net.obteren.tags.TagException" })]
 		public CaseTag(global::java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors)
-			: base(map, 23, nestLevel)
+			: base(map, BaseTag.CASE, nestLevel)
 		{
 			if (!selfContained && !ignoreErrors)
 			{
 				// Error code 12 reports a tag that must be self-contained but is not.
-				throw new TagException(12, this);
+				throw new TagException(TagException.NOT_SELF_CONTAINED, this);
 			}
 		}
 
@@ -64,7 +64,7 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			// Type 23 must agree with getXmlType so the written tag parses back as a case.
-			return toTagText("<wr:case", 23, true, obfuscatePasswords);
+			return toTagText("<wr:case", BaseTag.CASE, true, obfuscatePasswords);
 		}
 
 		[LineNumberTable(91)]
@@ -76,7 +76,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 23;
+			return BaseTag.CASE;
 		}
 
 		[LineNumberTable(110)]

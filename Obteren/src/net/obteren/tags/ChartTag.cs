@@ -273,7 +273,7 @@ namespace net.obteren.tags
 			11, 60, 235, 71, 199, 100, 111, 58, 168, 102,
 			110
 		})]
-		public ChartTag(global::java.util.Map map, bool selfContained, bool ignoreError) : base(map, 15, 0)
+		public ChartTag(global::java.util.Map map, bool selfContained, bool ignoreError) : base(map, BaseTag.CHART, 0)
 		{
 			// Converts the incoming attribute map into the current form: older single-graph keys
 			// are rewritten under graph 0, "${row" and "${column" are renamed to the current
@@ -624,7 +624,7 @@ namespace net.obteren.tags
 		[LineNumberTable(912)]
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return this.toTagText("<wr:chart", 15, true, obfuscatePasswords);
+			return this.toTagText("<wr:chart", BaseTag.CHART, true, obfuscatePasswords);
 		}
 		
 		public override string tagNodeName()
@@ -640,7 +640,7 @@ namespace net.obteren.tags
 		
 		public override int getXmlType()
 		{
-			return 15;
+			return BaseTag.CHART;
 		}
 		
 		public override string toString()

@@ -30,7 +30,7 @@ namespace net.obteren.tags
 		110
 	   }), Throws(new string[] {"net.obteren.tags.TagException"})]
 		public DrillDownTag(Map map, bool selfContained, int nestLevel, bool ignoreErrors)
-			: base(map, 24, nestLevel)
+			: base(map, BaseTag.DRILL_DOWN, nestLevel)
 		{
 			// The tag must have a body: a self-contained form raises error 11 unless errors are
 			// ignored, and then it is kept as it is.
@@ -70,7 +70,7 @@ namespace net.obteren.tags
 		{
 			// 24 equals getXmlType and the code passed to the base constructor; false means it is
 			// not written as self-contained.
-			return this.toTagText("<wr:drillDown", 24, false, obfuscatePasswords);
+			return this.toTagText("<wr:drillDown", BaseTag.DRILL_DOWN, false, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(new byte[]
@@ -123,7 +123,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 24;
+			return BaseTag.DRILL_DOWN;
 		}
 
 		public override string toString()

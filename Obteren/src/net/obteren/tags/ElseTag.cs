@@ -31,7 +31,7 @@ namespace net.obteren.tags
 		110
 	   }), Throws(new string[] {"net.obteren.tags.TagException"})]
 		public ElseTag(Map map, bool selfContained, int nestLevel, bool ignoreErrors)
-			: base(map, 1, 0)
+			: base(map, BaseTag.ELSE, 0)
 		{
 			// The base gets nesting level 0 and the real level is set afterwards, so the value
 			// kept is nestLevel.
@@ -79,7 +79,7 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			// 1 is both this tag's type code and the code used when writing EndDrillDownTag.
-			return this.toTagText("<wr:else", 1, true, obfuscatePasswords);
+			return this.toTagText("<wr:else", BaseTag.ELSE, true, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(94)]
@@ -90,7 +90,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 1;
+			return BaseTag.ELSE;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(113)]

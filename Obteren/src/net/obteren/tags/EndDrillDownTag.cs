@@ -31,7 +31,7 @@ namespace net.obteren.tags
 		110
 	   })]
 		public EndDrillDownTag(Map map, bool selfContained, int nestLevel, bool ignoreErrors)
-			: base(map, 25, 0)
+			: base(map, BaseTag.END_DRILL_DOWN, 0)
 		{
 			// The level is stored before the check, so it is already set on the instance that goes
 			// into the exception.
@@ -40,7 +40,7 @@ namespace net.obteren.tags
 			// unlike in the other constructors.
 			if (selfContained)
 			{
-				throw new TagException(12, this);
+				throw new TagException(TagException.NOT_SELF_CONTAINED, this);
 			}
 		}
 
@@ -91,7 +91,7 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			// Writes type code 25, the same value getXmlType returns.
-			return this.toTagText("</wr:drillDown", 25, false, obfuscatePasswords);
+			return this.toTagText("</wr:drillDown", BaseTag.END_DRILL_DOWN, false, obfuscatePasswords);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining), LineNumberTable(100)]
@@ -103,7 +103,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 25;
+			return BaseTag.END_DRILL_DOWN;
 		}
 
 		public override string toString()

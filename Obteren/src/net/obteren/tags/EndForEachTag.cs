@@ -40,7 +40,7 @@ namespace net.obteren.tags
             99, 
             110})]
         public EndForEachTag(global::java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : 
-                base(map, 2, 0)
+                base(map, BaseTag.END_FOREACH, 0)
         {
             // An end marker has no body of its own, so a self-closed form is rejected.
             int dIdx = selfContained ? 1 : 0;
@@ -140,7 +140,7 @@ namespace net.obteren.tags
         {
             // Must match the type passed to the base constructor and one of the values accepted by
             // isEndForEachTag.
-            return 2;
+            return BaseTag.END_FOREACH;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -156,7 +156,7 @@ namespace net.obteren.tags
         {
             // Accepts forEach (2), repeat (28) and rowExpand (30) ends, plus 32. These values must
             // stay in sync with END_FOREACH_TAG_TYPES.
-            return ((xmlTagType == 2) || (xmlTagType == 28) || (xmlTagType == 30) || (xmlTagType == 32));
+            return ((xmlTagType == BaseTag.END_FOREACH) || (xmlTagType == BaseTag.END_REPEAT) || (xmlTagType == BaseTag.END_ROWEXPAND) || (xmlTagType == BaseTag.END_COLUMNEXPAND));
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -38,7 +38,7 @@ namespace net.obteren.tags
             102, 
             110})]
         public EndIfTag(global::java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : 
-                base(map, 3, 0)
+                base(map, BaseTag.END_IF, 0)
         {
             // Flags are copied to ints before testing; 0 means false.
             int dIdx = selfContained ? 1 : 0;
@@ -133,7 +133,7 @@ namespace net.obteren.tags
         public override int getXmlType()
         {
             // Must agree with the type 3 given to the base constructor.
-            return 3;
+            return BaseTag.END_IF;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -26,7 +26,7 @@ namespace net.obteren.tags
             99, 
             110})]
         public EndLinkTag(global::java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : 
-                base(map, 4, 0)
+                base(map, BaseTag.END_LINK, 0)
         {
             int dIdx = selfContained ? 1 : 0;
 
@@ -103,7 +103,7 @@ namespace net.obteren.tags
             int dIdx = obfuscatePasswords ? 1 : 0;
 
             // Closing link text comes from toTagText with type 4.
-            return toTagText("</wr:link", 4, false, dIdx != 0);
+            return toTagText("</wr:link", BaseTag.END_LINK, false, dIdx != 0);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -116,7 +116,7 @@ namespace net.obteren.tags
         public override int getXmlType()
         {
             // Must match the type 4 passed to the base constructor.
-            return 4;
+            return BaseTag.END_LINK;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

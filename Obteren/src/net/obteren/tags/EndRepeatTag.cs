@@ -70,7 +70,7 @@ namespace net.obteren.tags
             int dIdx = obfuscatePasswords ? 1 : 0;
 
             // Passes 28 to toTagText, where the parent class passes 1.
-            return toTagText("</wr:repeat", 28, false, dIdx != 0);
+            return toTagText("</wr:repeat", BaseTag.END_REPEAT, false, dIdx != 0);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -83,7 +83,7 @@ namespace net.obteren.tags
         public override int getXmlType()
         {
             // 28 is one of the values listed in END_FOREACH_TAG_TYPES.
-            return 28;
+            return BaseTag.END_REPEAT;
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

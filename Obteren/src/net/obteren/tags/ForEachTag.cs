@@ -15,7 +15,7 @@ namespace net.obteren.tags
 		/// node expression and then dropped, so it never reaches the rendered markup.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public ForEachTag(java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : base(map, 6, nestLevel)
+		public ForEachTag(java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : base(map, BaseTag.FOREACH, nestLevel)
 		{
 			if (map.containsKey("sort"))
 			{
@@ -94,7 +94,7 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			bool impl = obfuscatePasswords;
-			string result = toTagText("<wr:forEach", 6, false, impl);
+			string result = toTagText("<wr:forEach", BaseTag.FOREACH, false, impl);
 			return result;
 		}
 
@@ -106,7 +106,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 6;
+			return BaseTag.FOREACH;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -142,7 +142,7 @@ namespace net.obteren.tags
 		{
 
 			// All four codes must stay in step with FOREACH_TAG_TYPES below.
-			bool result = (xmlTagType == 6 || xmlTagType == 27 || xmlTagType == 29 || xmlTagType == 31);
+			bool result = (xmlTagType == BaseTag.FOREACH || xmlTagType == BaseTag.REPEAT || xmlTagType == BaseTag.ROWEXPAND || xmlTagType == BaseTag.COLUMNEXPAND);
 			
 			return result;
 		}

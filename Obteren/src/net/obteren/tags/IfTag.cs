@@ -32,7 +32,7 @@ namespace net.obteren.tags
 		/// raises error type 11 unless errors are being ignored.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public IfTag(java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : base(map, 8, nestLevel)
+		public IfTag(java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors) : base(map, BaseTag.IF, nestLevel)
 		{
 			if (selfContained && !ignoreErrors)
 			{
@@ -65,7 +65,7 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			bool impl = obfuscatePasswords;
-			string result = toTagText("<wr:if", 8, false, impl);
+			string result = toTagText("<wr:if", BaseTag.IF, false, impl);
 			return result;
 		}
 
@@ -77,7 +77,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 8;
+			return BaseTag.IF;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

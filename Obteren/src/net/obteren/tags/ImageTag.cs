@@ -16,9 +16,9 @@ namespace net.obteren.tags
 			// other reference value gives 37.
 			if (!containsAttribute(PROP_REFERENCE) || DIRECT.Equals(this.getAttribute(PROP_REFERENCE)))
 			{
-				return 36;
+				return BaseTag.IMAGE_DIRECT;
 			}
-			return 37;
+			return BaseTag.IMAGE_INDIRECT;
 		}
 
 		public ImageTag(java.util.Map map, bool selfContained, bool ignoreErrors) : base(map, selfContained, ignoreErrors)

@@ -95,7 +95,7 @@ namespace net.obteren.tags
 		/// types are tested.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public ImportTag(java.util.Map map, bool selfContained, bool ignoreErrors) : base(map, 9, 0)
+		public ImportTag(java.util.Map map, bool selfContained, bool ignoreErrors) : base(map, BaseTag.IMPORT, 0)
 		{
 			if (attributes.containsKey(PROP_BREAK))
 			{
@@ -197,7 +197,7 @@ namespace net.obteren.tags
 		protected internal override string toText(bool obfuscatePasswords)
 		{
 			bool impl = obfuscatePasswords;
-			string result = toTagText("<wr:import", 9, true, impl);
+			string result = toTagText("<wr:import", BaseTag.IMPORT, true, impl);
 			return result;
 		}
 
@@ -227,7 +227,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 9;
+			return BaseTag.IMPORT;
 		}
 
 		public override string toString()

@@ -28,7 +28,7 @@ namespace net.obteren.tags
     [Throws(new string[] { "net.obteren.tags.TagException" })]
     [LineNumberTable(new byte[] {159, 128, 133, 172, 109, 124, 177, 102, 110})]
     public LinkTag(Map map, bool selfContained, int nestLevel, bool ignoreErrors)
-      : base(map, 10, nestLevel)
+      : base(map, BaseTag.LINK, nestLevel)
     {
       if (this.containsAttribute("url"))
       {
@@ -69,7 +69,7 @@ namespace net.obteren.tags
     [LineNumberTable((ushort) 98)]
     protected internal override string toText(bool obfuscatePasswords)
     {
-      return this.toTagText("<wr:link", 10, false, obfuscatePasswords);
+      return this.toTagText("<wr:link", BaseTag.LINK, false, obfuscatePasswords);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -81,7 +81,7 @@ namespace net.obteren.tags
 
     public override int getXmlType()
     {
-      return 10;
+      return BaseTag.LINK;
     }
 
     public override string toString()

@@ -28,7 +28,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:number", 34, true, obfuscatePasswords);
+			return toTagText("<wr:number", BaseTag.NUMBER, true, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)
@@ -38,7 +38,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 34;
+			return BaseTag.NUMBER;
 		}
 
 		public override string toString()

@@ -18,10 +18,10 @@ namespace net.obteren.tags
 
 		/// <exception cref="TagException">NOT_SELF_CONTAINED when the tag has a body, unless errors are ignored</exception>
 		public OutTag(java.util.Map map, bool selfContained, bool ignoreErrors)
-			: base(map, 12, 0)
+			: base(map, BaseTag.OUT, 0)
 		{
 			if (!selfContained && !ignoreErrors)
-				throw new TagException(12, this);
+				throw new TagException(TagException.NOT_SELF_CONTAINED, this);
 		}
 
 		public OutTag(OutTag src)
@@ -41,7 +41,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:out", 12, true, obfuscatePasswords);
+			return toTagText("<wr:out", BaseTag.OUT, true, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)
@@ -51,7 +51,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 12;
+			return BaseTag.OUT;
 		}
 
 		public override string toString()

@@ -12,10 +12,10 @@ namespace net.obteren.tags
 	{
 		/// <exception cref="TagException">NOT_SELF_CONTAINED when the tag has a body, unless errors are ignored</exception>
 		public QueryTag(java.util.Map map, bool selfContained, bool ignoreErrors)
-			: base(map, 11, 0)
+			: base(map, BaseTag.QUERY, 0)
 		{
 			if (!selfContained && !ignoreErrors)
-				throw new TagException(12, this);
+				throw new TagException(TagException.NOT_SELF_CONTAINED, this);
 		}
 
 		public QueryTag(QueryTag src)
@@ -35,7 +35,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:query", 11, true, obfuscatePasswords);
+			return toTagText("<wr:query", BaseTag.QUERY, true, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)
@@ -45,7 +45,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 11;
+			return BaseTag.QUERY;
 		}
 
 		public override string toString()

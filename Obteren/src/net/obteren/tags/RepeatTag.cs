@@ -27,7 +27,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:repeat", 27, false, obfuscatePasswords);
+			return toTagText("<wr:repeat", BaseTag.REPEAT, false, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)
@@ -37,7 +37,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 27;
+			return BaseTag.REPEAT;
 		}
 
 		public override string toString()

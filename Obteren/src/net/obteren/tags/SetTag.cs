@@ -12,10 +12,10 @@ namespace net.obteren.tags
 	{
 		/// <exception cref="TagException">NOT_SELF_CONTAINED when the tag has a body, unless errors are ignored</exception>
 		public SetTag(java.util.Map map, bool selfContained, bool ignoreErrors)
-			: base(map, 14, 0)
+			: base(map, BaseTag.SET, 0)
 		{
 			if (!selfContained && !ignoreErrors)
-				throw new TagException(12, this);
+				throw new TagException(TagException.NOT_SELF_CONTAINED, this);
 		}
 
 		public SetTag(SetTag src)
@@ -35,7 +35,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:set", 14, true, obfuscatePasswords);
+			return toTagText("<wr:set", BaseTag.SET, true, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)
@@ -45,7 +45,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 14;
+			return BaseTag.SET;
 		}
 
 		public override string toString()

@@ -13,10 +13,10 @@ namespace net.obteren.tags
 	{
 		/// <exception cref="TagException">SELF_CONTAINED when the tag has no body, unless errors are ignored</exception>
 		public SwitchTag(java.util.Map map, bool selfContained, int nestLevel, bool ignoreErrors)
-			: base(map, 21, nestLevel)
+			: base(map, BaseTag.SWITCH, nestLevel)
 		{
 			if (selfContained && !ignoreErrors)
-				throw new TagException(11, this);
+				throw new TagException(TagException.SELF_CONTAINED, this);
 		}
 
 		public SwitchTag(SwitchTag src)
@@ -36,7 +36,7 @@ namespace net.obteren.tags
 
 		protected internal override string toText(bool obfuscatePasswords)
 		{
-			return toTagText("<wr:switch", 21, false, obfuscatePasswords);
+			return toTagText("<wr:switch", BaseTag.SWITCH, false, obfuscatePasswords);
 		}
 
 		public override string toDisplay(int type)
@@ -46,7 +46,7 @@ namespace net.obteren.tags
 
 		public override int getXmlType()
 		{
-			return 21;
+			return BaseTag.SWITCH;
 		}
 
 		public override string toString()

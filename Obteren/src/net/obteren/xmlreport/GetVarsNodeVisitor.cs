@@ -54,7 +54,7 @@ namespace net.obteren.xmlreport
             {
                 // Table expansion errors are rethrown as a DataSourceException, keeping the
                 // original as the cause.
-                throw new DataSourceException("TableForEachExpansionHandlerException: " + e.Message, e, 0);
+                throw new DataSourceException("TableForEachExpansionHandlerException: " + e.Message, e, DataSourceException.UNKNOWN);
             }
 
             // close must run before the maps are read, so variables still waiting on an anchor are
@@ -219,13 +219,13 @@ namespace net.obteren.xmlreport
             // Tags in a story other than 0, 1 or 2 are not added to any story list.
             switch (li.getStory())
             {
-                case 0:
+                case DocIterator.STORY_BODY:
                     ((java.util.List)masterTags.get(0)).add(tag);
                     break;
-                case 1:
+                case DocIterator.STORY_HEADER:
                     ((java.util.List)masterTags.get(1)).add(tag);
                     break;
-                case 2:
+                case DocIterator.STORY_FOOTNOTE:
                     ((java.util.List)masterTags.get(2)).add(tag);
                     break;
             }

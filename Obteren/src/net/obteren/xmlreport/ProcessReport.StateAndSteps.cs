@@ -520,7 +520,7 @@ namespace net.obteren.xmlreport
 			}
 			else if (type == TemplateType.unknown || type == TemplateType.pdf)
 			{
-				throw new TemplateParseException(1);
+				throw new TemplateParseException(TemplateParseException.TYPE_NOT_OPENXML_FILE);
 			}
 			else
 			{
@@ -638,7 +638,7 @@ namespace net.obteren.xmlreport
 			}
 			catch (TableForEachExpansionHandlerException ex)
 			{
-				throw new DataSourceException(ex.getMessage(), ex, 0);
+				throw new DataSourceException(ex.getMessage(), ex, DataSourceException.UNKNOWN);
 			}
 			docToken.close();
 			docToken = document;

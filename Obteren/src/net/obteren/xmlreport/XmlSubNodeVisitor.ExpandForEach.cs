@@ -41,7 +41,7 @@ public partial class XmlSubNodeVisitor
             // output.
             if (lowerCellsDocIterator == null || cellDataIterator == null || docIterator == null || forEachTableData.cellData == null ||
                 forEachTableData.tagPairs == null) {
-                throw new DataSourceException("Something terrible has happened and the attempt to process this <foreach> has failed. Apologies.", 0);
+                throw new DataSourceException("Something terrible has happened and the attempt to process this <foreach> has failed. Apologies.", DataSourceException.UNKNOWN);
             }
 
             // The iterator must be positioned on the foreach tag itself. The tag is consumed here,
@@ -91,7 +91,7 @@ public partial class XmlSubNodeVisitor
             // With no matching pair, the end tag lies outside this table, and a non-legacy order
             // cannot be expanded.
             if (originEndPos == null) {
-                throw new TagException(19, 1,
+                throw new TagException(TagException.MISSING_END_FOREACH, 1,
                     "The table contains at least one [ForEach] tag with order other than 'legacy'. In this case, ensure that each [ForEach] tag defined within the Word table has its ending tag ([EndForEach]) inside the same table.",
                     forEachTag, null);
             }
@@ -803,7 +803,7 @@ public partial class XmlSubNodeVisitor
                             // once we found the skip, the next end if is the one that terminates it no matter what the
                             // next is.
                             if (skipThisIf != null &&
-                                (skipThisIfCellInd > -1 || (element.getType() != 6 && element.getType() != 3)))
+                                (skipThisIfCellInd > -1 || (element.getType() != Element.TYPE_PARA && element.getType() != Element.TYPE_CHAR)))
                             {
                                 if (element is EndIfTag)
                                 {

@@ -125,7 +125,7 @@ namespace net.obteren.xmlreport
 			// inside a table can be reopened after an iteration or after the end tag.
 			ElementPara origForPara = documentStack.getTopRunStack().getPrevPara();
 			ElementChar origForChar = documentStack.getTopRunStack().getPrevChar();
-			ElementTextbox elemBodyTextboxContainingForTag = (ElementTextbox)tag.getParentOfType(29);
+			ElementTextbox elemBodyTextboxContainingForTag = (ElementTextbox)tag.getParentOfType(Element.TYPE_TEXTBOX);
 			// Snapshot of the output body at loop start; adjustEnd restores to it between
 			// iterations, and it is closed once the loop ends.
 			DocBody destBodyAtStartOfDoc = destBody.snapshot();
@@ -246,14 +246,14 @@ namespace net.obteren.xmlreport
 							// A table inside the copied textbox is taken out of the old slide and
 							// restarted on the new slide from the saved table, row, cell and
 							// paragraph.
-							if (isInsideTableToReplace && prevTextBox.containsElementOfType(15))
+							if (isInsideTableToReplace && prevTextBox.containsElementOfType(Element.TYPE_TABLE))
 							{
 								while (destBody.getDepth() > 1)
 								{
 									destBody.pop();
 								}
 
-								prevTextBox.getElementBody().remove(prevTextBox.getLastElementOfType(15));
+								prevTextBox.getElementBody().remove(prevTextBox.getLastElementOfType(Element.TYPE_TABLE));
 
 								beginNewTableAfterSlideBreak(docIterator, tableToReplace, rowToReplace, cellToReplace, paraToReplace, oldTableRowCount);
 							}
@@ -304,7 +304,7 @@ namespace net.obteren.xmlreport
 					if (docIterator.getTableDepth() > 1)
 					{
 						TRAP.trap();
-						throw(new TagException(18, "Can not place break= in a forEach tag in a nested table", tag));
+						throw(new TagException(TagException.ILLEGAL_LOCATION, "Can not place break= in a forEach tag in a nested table", tag));
 					}
 					var doSplitDoc = true;
 					var bodyIsEmpty = destDoc.bodySize() != 0 ? 0 : 1;
@@ -437,7 +437,7 @@ namespace net.obteren.xmlreport
 										break;
 									default:
 										TRAP.trap();
-										throw(new TagException(10, "Unknown value break='" + breakType + "'", tag));
+										throw(new TagException(TagException.WRONG_ATTRIBUTES, "Unknown value break='" + breakType + "'", tag));
 								}
 								// All 8 header slots of the new section have their first flag
 								// cleared.
@@ -544,7 +544,7 @@ namespace net.obteren.xmlreport
 					}
 					// One entry per distinct table is kept; each table's vertical merges are
 					// applied after all records are written.
-					if (elem.getType() == 17)
+					if (elem.getType() == Element.TYPE_TABLE_END)
 					{
 						if (destBody.getLast() is ElementTable)
 						{
@@ -599,7 +599,7 @@ namespace net.obteren.xmlreport
 					}
 				}
 				if (foundSR && endTag != null)
-					throw(new TagException(18, "An End ForEach tag cannot be outside of the Start ForEach tag's Content Control.", endTag));
+					throw(new TagException(TagException.ILLEGAL_LOCATION, "An End ForEach tag cannot be outside of the Start ForEach tag's Content Control.", endTag));
 
 				// Before the next record, output is reset to the loop-start state. A paragraph
 				// that was empty at the start gets its saved properties back.
@@ -745,7 +745,7 @@ namespace net.obteren.xmlreport
 							ElementTable tmpTbl = table.duplicate(1, 0);
 							destBody.removeLast();
 							destBody.add(tmpTbl);
-							endForRow = (ElementRow)tg.getParentOfType(16);
+							endForRow = (ElementRow)tg.getParentOfType(Element.TYPE_ROW);
 						}
 						else
 						{

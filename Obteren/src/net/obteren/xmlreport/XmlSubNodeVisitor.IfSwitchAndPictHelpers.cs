@@ -261,7 +261,7 @@ namespace net.obteren.xmlreport
                 log.warn("psuedoOut", exception);
                 // Tag errors are logged and rethrown as a DataSourceException, carrying the
                 // original as the cause.
-                throw new net.obteren.env.DataSourceException(exception.Message, exception, 0);
+                throw new net.obteren.env.DataSourceException(exception.Message, exception, net.obteren.env.DataSourceException.UNKNOWN);
             }
         }
 
@@ -356,11 +356,11 @@ namespace net.obteren.xmlreport
                     if (elementTag == null)
                     {
                         int type = o.getType();
-                        if (type == 3)
+                        if (type == Element.TYPE_CHAR)
                         {
                             prevChar = (ElementChar) o;
                         }
-                        else if (type == 6)
+                        else if (type == Element.TYPE_PARA)
                         {
                             prevPara = (ElementPara) o;
                         }
@@ -513,7 +513,7 @@ namespace net.obteren.xmlreport
                     {
                         break;
                     }
-                    ElementTable parentOfType = (ElementTable) topTag.getParentOfType(15);
+                    ElementTable parentOfType = (ElementTable) topTag.getParentOfType(Element.TYPE_TABLE);
                     if (parentOfType == null)
                     {
                         break;

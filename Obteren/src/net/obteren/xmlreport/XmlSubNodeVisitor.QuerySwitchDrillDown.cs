@@ -62,7 +62,7 @@ namespace net.obteren.xmlreport
                 attributes.put("datasource", tag.getDatasource());
                 // A synthetic out tag, built from the switch's select and datasource, gives the
                 // value the cases are compared against.
-                OutTag outtag = (OutTag)BaseTag.factory(12, attributes, 0, false);
+                OutTag outtag = (OutTag)BaseTag.factory(BaseTag.OUT, attributes, 0, false);
                 try
                 {
                     state = getMacroState();
@@ -125,7 +125,7 @@ namespace net.obteren.xmlreport
                     if (tag.hasNode() && !tag.getDatasource().Equals(inTag.getDatasource()))
                     {
                         string message = "Case tag must have same datasource as switch tag";
-                        throw new TagException(10, message, inTag);
+                        throw new TagException(TagException.WRONG_ATTRIBUTES, message, inTag);
                     }
                     found = isCaseTagTrue((CaseTag)inTag, result, tag);
                     if (found) break;

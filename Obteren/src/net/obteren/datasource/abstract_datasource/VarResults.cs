@@ -118,7 +118,7 @@ namespace net.obteren.datasource.abstract_datasource
             if (mode != VarResultsMode.VALUE && result is String)
             {
                 if (abstractDataSource.getQueryHelper() == null)
-                    throw new DataSourceException("No queryHelper has been created!", 0);
+                    throw new DataSourceException("No queryHelper has been created!", DataSourceException.UNKNOWN);
                 // The return value of substituteVariables is discarded; the original string is
                 // what fixQuery receives.
                 abstractDataSource.getQueryHelper().substituteVariables(new String[] { (String)result }, new String[0], (String)result, new ArrayList());
@@ -160,9 +160,9 @@ namespace net.obteren.datasource.abstract_datasource
         {
             // Param mode 2 never substitutes literally, mode 0 always does, and any other mode
             // substitutes literally only for names starting with an underscore.
-            if (abstractDataSource.getParamMode() == 2)
+            if (abstractDataSource.getParamMode() == net.obteren.tags.BaseTag.PARAM_MODE_ALWAYS_PARAM)
                 return false;
-            if (abstractDataSource.getParamMode() == 0)
+            if (abstractDataSource.getParamMode() == net.obteren.tags.BaseTag.PARAM_MODE_SUBSTITUTION)
                 return true;
             return varName != null && varName.StartsWith("_");
         }

@@ -246,7 +246,7 @@ namespace net.obteren.report.data
 
 			ctx.pendingRemoval(bodyStateHandler.currentDestElementIn());
 
-			ElementCell cell = (ElementCell)foreachTag.getParentOfType(2);
+			ElementCell cell = (ElementCell)foreachTag.getParentOfType(Element.TYPE_CELL);
 
 			TableForEachExpansionHandler tableForEachExpansionHandler = ctx.getCurrentTableForEachExpansionHandler();
 
@@ -286,7 +286,7 @@ namespace net.obteren.report.data
 			// outside a table fails here rather than being laid out wrongly.
 			if (logicHandler == null && !String.IsNullOrEmpty(tag.getAttribute("order")) && tag.getAttribute("order") != "content")
 			{
-				throw new TagException(10, "If tag with order of type " + tag.getAttribute("order") + " must be inside a table", tag);
+				throw new TagException(TagException.WRONG_ATTRIBUTES, "If tag with order of type " + tag.getAttribute("order") + " must be inside a table", tag);
 			}
 
 			// Checkboxes are set before the removal marks and the evaluation below.
@@ -423,7 +423,7 @@ namespace net.obteren.report.data
 				//Tag didn't match any open if or else tags
 				if (tag.getLevel() == 1)
 				{
-					throw new TagException(31, "No matching If tag found for End-If tag", tag);
+					throw new TagException(TagException.IF_NOT_FOUND, "No matching If tag found for End-If tag", tag);
 				}
 
 				if (ctx.isSkip(tag))
@@ -473,7 +473,7 @@ namespace net.obteren.report.data
 			//NOTE - Logic handler versions of the cell assignments are handled separately for row logic order at destination runtime - hence the logicGroup.bLogicBlockEvalFromTag check
 			if (ctx.getCurrentTableForEachExpansionHandler() != null && logicGroup != null && !logicGroup.getLogicBlockEvalFromTag(tag) && shouldCopyCellPropsOnEndIf(logicGroup))
 			{
-				ElementCell cell = (ElementCell)tag.getParentOfType(2);
+				ElementCell cell = (ElementCell)tag.getParentOfType(Element.TYPE_CELL);
 				ElementCell cd = bodyStateHandler.currentDestCell();
 				if (cell != null && cd != null)
 				{
@@ -793,7 +793,7 @@ namespace net.obteren.report.data
 			}
 			catch (Exception ex)
 			{
-				DataSourceException dse = new DataSourceException("Could not load file: " + StringUtils.scrubPassword(connectionString), ex, 27);
+				DataSourceException dse = new DataSourceException("Could not load file: " + StringUtils.scrubPassword(connectionString), ex, DataSourceException.INVALID_FILENAME);
 				handleCollaboratorDataSourceFailure(tag, "handleImport", "Error handling import tag: ", dse);
 				return docIt;
 			}
@@ -880,10 +880,10 @@ namespace net.obteren.report.data
 				//At this point we know that the filename does not contain an extension or it's unable to be handled
 				if (filename.Length == 0)
 				{
-					throw new TagException(16, "", tag);
+					throw new TagException(TagException.NO_NODE_VALUE, "", tag);
 				}
 
-				throw new TagException(4, filename, tag);
+				throw new TagException(TagException.ILLEGAL_FILE_TYPE, filename, tag);
 			}
 
 			return docIt;
@@ -1780,7 +1780,7 @@ namespace net.obteren.report.data
 		/// <param name="tag"> ForEachTag for the current group </param>
 		private void beginForEachMergeHandlerIteration(ForEachTag tag)
 		{
-			ElementCell cell = (ElementCell)tag.getParentOfType(2);
+			ElementCell cell = (ElementCell)tag.getParentOfType(Element.TYPE_CELL);
 
 			if (cell != null)
 			{
@@ -2111,7 +2111,7 @@ namespace net.obteren.report.data
 		/// <param name="tag"> the foreachtag tag giving start for iteration </param>
 		private void assignStartIterationPropertiesColumn(ForEachTag tag)
 		{
-			ElementCell startingCell = (ElementCell)tag.getParentOfType(2);
+			ElementCell startingCell = (ElementCell)tag.getParentOfType(Element.TYPE_CELL);
 
 			if (startingCell != null)
 			{
@@ -2123,7 +2123,7 @@ namespace net.obteren.report.data
 				ctx.getForEachMergeHandler().startForEachIteration(startingCell, destCell, ctx.getForeachScope(tag).foreachGroup);
 			}
 
-			ElementPara startingPara = (ElementPara)tag.getParentOfType(6);
+			ElementPara startingPara = (ElementPara)tag.getParentOfType(Element.TYPE_PARA);
 			if (startingPara != null)
 			{
 				ElementPara dupPara = (ElementPara) bodyStateHandler.currentDestElementIn();
@@ -2140,10 +2140,10 @@ namespace net.obteren.report.data
 		{
 			// This is read before any destination element is changed. The same flag also decides
 			// whether the paragraph properties are copied further down.
-			ElementCell endForEachTagCell = (ElementCell)group.getEndForEachTag().getParentOfType(2);
+			ElementCell endForEachTagCell = (ElementCell)group.getEndForEachTag().getParentOfType(Element.TYPE_CELL);
 			int endForEachTagCellHasBeforeElem = endForEachTagCell != null && endForEachTagCell.hasContentBeforeElem(group.getEndForEachTag()) ? 1 : 0;
 
-			ElementRow rowStart = (ElementRow)tag.getParentOfType(16);
+			ElementRow rowStart = (ElementRow)tag.getParentOfType(Element.TYPE_ROW);
 			if (rowStart != null)
 			{
 				ElementRow row = bodyStateHandler.currentDestRow();
@@ -2154,7 +2154,7 @@ namespace net.obteren.report.data
 				row.setRowIndex(savedRowIndex);
 			}
 
-			ElementCell cellStart = (ElementCell)tag.getParentOfType(2);
+			ElementCell cellStart = (ElementCell)tag.getParentOfType(Element.TYPE_CELL);
 			if (cellStart != null)
 			{
 				ElementCell cell = bodyStateHandler.currentDestCell();
@@ -2181,7 +2181,7 @@ namespace net.obteren.report.data
 				ctx.getForEachMergeHandler().startForEachIteration(cellStart, cell, ctx.getForeachScope(tag).foreachGroup);
 			}
 
-			ElementPara paraStart = (ElementPara)tag.getParentOfType(6);
+			ElementPara paraStart = (ElementPara)tag.getParentOfType(Element.TYPE_PARA);
 
 			if (paraStart != null && endForEachTagCellHasBeforeElem == 0)
 			{
@@ -2245,9 +2245,9 @@ namespace net.obteren.report.data
 		private void updateAffectedCheckboxes(IfTag tag)
 		{
 			ListBody body = ctx.getDestBody().getBody();
-			if (body.containsElementType(31))
+			if (body.containsElementType(Element.TYPE_CONTENT_CONTROL))
 			{
-				ElementContentControl control = (ElementContentControl)body.getElementOfType(31);
+				ElementContentControl control = (ElementContentControl)body.getElementOfType(Element.TYPE_CONTENT_CONTROL);
 
 				if (control is IElementFormCheckBox)
 				{
@@ -2404,7 +2404,7 @@ namespace net.obteren.report.data
 				return;
 			}
 
-			ElementCell startCell = (ElementCell)tag.getParentOfType(2);
+			ElementCell startCell = (ElementCell)tag.getParentOfType(Element.TYPE_CELL);
 
 			if (startCell != null)
 			{
@@ -2892,55 +2892,55 @@ namespace net.obteren.report.data
 		{
 			switch (tag.getXmlType())
 			{
-				case 12:
-				case 33:
-				case 34:
-				case 35:
-				case 36:
-				case 38:
+				case BaseTag.OUT:
+				case BaseTag.TEXT:
+				case BaseTag.NUMBER:
+				case BaseTag.DATE:
+				case BaseTag.IMAGE_DIRECT:
+				case BaseTag.DOCUMENT_DIRECT:
 					return routeOps.handleOut((OutTag)tag, docIt);
-				case 6:
-				case 27:
-				case 29:
-				case 31:
+				case BaseTag.FOREACH:
+				case BaseTag.REPEAT:
+				case BaseTag.ROWEXPAND:
+				case BaseTag.COLUMNEXPAND:
 					return routeOps.handleForEach((ForEachTag)tag, docIt);
-				case 2:
-				case 28:
-				case 30:
-				case 32:
+				case BaseTag.END_FOREACH:
+				case BaseTag.END_REPEAT:
+				case BaseTag.END_ROWEXPAND:
+				case BaseTag.END_COLUMNEXPAND:
 					return routeOps.handleEndForEach((EndForEachTag)tag, docIt);
-				case 8:
+				case BaseTag.IF:
 					return routeOps.handleIf((IfTag)tag, docIt);
-				case 1:
+				case BaseTag.ELSE:
 					return routeOps.handleElse((ElseTag)tag, docIt);
-				case 3:
+				case BaseTag.END_IF:
 					return routeOps.handleEndIf((EndIfTag)tag, docIt);
-				case 21:
+				case BaseTag.SWITCH:
 					return routeOps.handleSwitch((SwitchTag)tag, docIt);
-				case 23:
+				case BaseTag.CASE:
 					return routeOps.handleCase((CaseTag)tag, docIt);
-				case 22:
+				case BaseTag.END_SWITCH:
 					return routeOps.handleEndSwitch((EndSwitchTag)tag, docIt);
-				case 14:
+				case BaseTag.SET:
 					return routeOps.handleSet((SetTag)tag, docIt);
-				case 11:
+				case BaseTag.QUERY:
 					return routeOps.handleQuery((QueryTag)tag, docIt);
-				case 37:
-				case 39:
+				case BaseTag.IMAGE_INDIRECT:
+				case BaseTag.DOCUMENT_INDIRECT:
 					// These types are handled as an import tag. The converted tag is given the
 					// original's data element.
-					ImportTag conTag = (ImportTag)tag.convert(9);
+					ImportTag conTag = (ImportTag)tag.convert(BaseTag.IMPORT);
 					conTag.setData(tag.getData());
 					return routeOps.handleImport(conTag, docIt);
-				case 9:
+				case BaseTag.IMPORT:
 					return routeOps.handleImport((ImportTag)tag, docIt);
-				case 10:
+				case BaseTag.LINK:
 					return routeOps.handleLink((LinkTag)tag, docIt);
-				case 4:
+				case BaseTag.END_LINK:
 					return routeOps.handleEndLink((EndLinkTag)tag, docIt);
-				case 26:
+				case BaseTag.BOOKMARK:
 					return routeOps.handleBookmark((BookmarkTag)tag, docIt);
-				case 15:
+				case BaseTag.CHART:
 					return routeOps.handleChart((ChartTag)tag, docIt, elem);
 				default:
 					return docIt;
@@ -2955,35 +2955,35 @@ namespace net.obteren.report.data
 		{
 			switch (iTag)
 			{
-				case 1:
-				case 2:
-				case 3:
-				case 4:
-				case 6:
-				case 8:
-				case 9:
-				case 10:
-				case 11:
-				case 12:
-				case 14:
-				case 15:
-				case 21:
-				case 22:
-				case 23:
-				case 26:
-				case 27:
-				case 28:
-				case 29:
-				case 30:
-				case 31:
-				case 32:
-				case 33:
-				case 34:
-				case 35:
-				case 36:
-				case 37:
-				case 38:
-				case 39:
+				case BaseTag.ELSE:
+				case BaseTag.END_FOREACH:
+				case BaseTag.END_IF:
+				case BaseTag.END_LINK:
+				case BaseTag.FOREACH:
+				case BaseTag.IF:
+				case BaseTag.IMPORT:
+				case BaseTag.LINK:
+				case BaseTag.QUERY:
+				case BaseTag.OUT:
+				case BaseTag.SET:
+				case BaseTag.CHART:
+				case BaseTag.SWITCH:
+				case BaseTag.END_SWITCH:
+				case BaseTag.CASE:
+				case BaseTag.BOOKMARK:
+				case BaseTag.REPEAT:
+				case BaseTag.END_REPEAT:
+				case BaseTag.ROWEXPAND:
+				case BaseTag.END_ROWEXPAND:
+				case BaseTag.COLUMNEXPAND:
+				case BaseTag.END_COLUMNEXPAND:
+				case BaseTag.TEXT:
+				case BaseTag.NUMBER:
+				case BaseTag.DATE:
+				case BaseTag.IMAGE_DIRECT:
+				case BaseTag.IMAGE_INDIRECT:
+				case BaseTag.DOCUMENT_DIRECT:
+				case BaseTag.DOCUMENT_INDIRECT:
 					return true;
 				default:
 					return false;
@@ -2997,8 +2997,8 @@ namespace net.obteren.report.data
 		/// <param name="endIfTag"> the end if tag </param>
 		private bool isIfInPriorRowAsEndIf(IfTag ifTag, EndIfTag endIfTag)
 		{
-			ElementCell cell = (ElementCell)ifTag.getParentOfType(2);
-			ElementCell cellEnd = (ElementCell)endIfTag.getParentOfType(2);
+			ElementCell cell = (ElementCell)ifTag.getParentOfType(Element.TYPE_CELL);
+			ElementCell cellEnd = (ElementCell)endIfTag.getParentOfType(Element.TYPE_CELL);
 			if (cell == null || cellEnd == null)
 			{
 				return false;
@@ -3067,7 +3067,7 @@ namespace net.obteren.report.data
 
 				// In verify mode, subtype 2 datasource errors are recorded as warnings and
 				// processing continues. All others are rethrown with the tag attached.
-				if (errorHandler.isVerifyOn() && de.getSubType() == 2)
+				if (errorHandler.isVerifyOn() && de.getSubType() == DataSourceException.INVALID_INDEX)
 				{
 					errorHandler.getErrors().add(Issue.newWarning(Issue.Type.VERIFY, baseTag, de.Message));
 				}

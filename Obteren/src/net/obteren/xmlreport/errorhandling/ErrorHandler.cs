@@ -473,7 +473,7 @@ namespace net.obteren.xmlreport.errorhandling
 		private bool isHidden(BaseTag tag)
 		{
 			// Tags of XML type 15 are never reported as invisible.
-			if (tag.getXmlType() == 15)
+			if (tag.getXmlType() == BaseTag.CHART)
 			{
 				return false;
 			}
