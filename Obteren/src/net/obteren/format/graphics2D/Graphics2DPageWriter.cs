@@ -525,7 +525,7 @@ namespace net.obteren.format.graphics2D
 			{
 				alltext.addAttribute(java.awt.font.TextAttribute.SUPERSCRIPT, global::java.awt.font.TextAttribute.SUPERSCRIPT_SUB, pos, pos + len);
 			}
-			if (chr.getCalculatedUnderline().getType() != 0)
+			if (chr.getCalculatedUnderline().getType() != net.obteren.document.UnderlineProperty.UNDER_NONE)
 			{
 				alltext.addAttribute(java.awt.font.TextAttribute.UNDERLINE, global::java.awt.font.TextAttribute.UNDERLINE_ON, pos, pos + len);
 			}

@@ -463,7 +463,7 @@ namespace net.obteren.format.htm
 			{
 				openCharTag("<i>", "</i>");
 			}
-			if (elem.getUnderline() != null && elem.getUnderline().getType() != 0)
+			if (elem.getUnderline() != null && elem.getUnderline().getType() != UnderlineProperty.UNDER_NONE)
 			{
 				openCharTag("<u>", "</u>");
 			}

@@ -253,7 +253,7 @@ namespace net.obteren.format.htm
 			}
 
 			StringBuilder decorationBuf = new StringBuilder();
-			if (chr.getUnderline() != null && chr.getUnderline().getType() != 0)
+			if (chr.getUnderline() != null && chr.getUnderline().getType() != net.obteren.document.UnderlineProperty.UNDER_NONE)
 			{
 				decorationBuf.append("underline ");
 			}

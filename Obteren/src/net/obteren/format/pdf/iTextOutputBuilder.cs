@@ -1751,7 +1751,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 			{
 				UnderlineProperty und = chr.getCalculatedUnderline();
 
-				if (null != und && und.getType() != 0)
+				if (null != und && und.getType() != UnderlineProperty.UNDER_NONE)
 				{
 					BaseColor color;
 
@@ -1766,17 +1766,17 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 					float normal = 0.0f;
 					switch (und.getType())
 					{
-						case 11:
+						case UnderlineProperty.UNDER_DOUBLE:
 							chunk.setUnderline(color, (float)(singleLine / 20.0), normal, -2.75f, normal, PdfContentByte.LINE_CAP_BUTT);
 							chunk.setUnderline(color, (float)(singleLine / 20.0), normal, -1f, normal, PdfContentByte.LINE_CAP_BUTT);
 							break;
-						case 13:
+						case UnderlineProperty.UNDER_THICK:
 							chunk.setUnderline(color, (float)(twoLine / 20.0), normal, -1.25f, normal, PdfContentByte.LINE_CAP_BUTT);
 							break;
-						case 12:
+						case UnderlineProperty.UNDER_SINGLE:
 							chunk.setUnderline(color, (float)(thickLine / 20.0), normal, -1.75f, normal, PdfContentByte.LINE_CAP_BUTT);
 							break;
-						case 14:
+						case UnderlineProperty.UNDER_WORDS:
 							// This underline type splits the chunk into words and spaces, so only
 							// the words are underlined.
 							return this.underlineAllWords(chunk, thickLine, normal, color);
@@ -1900,7 +1900,7 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 			UnderlineProperty und = chr.getCalculatedUnderline();
 
 			// und is assumed not null here, unlike the null check in createTabChunk.
-			if (und.getType() != 0)
+			if (und.getType() != UnderlineProperty.UNDER_NONE)
 			{
 				BaseColor color = (und.getColor().getRgbColor(itextDocument.wrDoc.getHeader().getTheme(), null)).getITextColor();
 
@@ -1916,17 +1916,17 @@ public class iTextOutputBuilder : PdfWriterBase, IPageWriter
 
                 switch (und.getType())
 				{
-					case 11:
+					case UnderlineProperty.UNDER_DOUBLE:
 						chnk.setUnderline(color, (float)(singleLine / 20.0), normal, -2.75f, normal, PdfContentByte.LINE_CAP_BUTT);
 						chnk.setUnderline(color, (float)(singleLine / 20.0), normal, -1f, normal, PdfContentByte.LINE_CAP_BUTT);
 						break;
-					case 13:
+					case UnderlineProperty.UNDER_THICK:
 						chnk.setUnderline(color, (float)(twoLine / 20.0), normal, -1.25f, normal, PdfContentByte.LINE_CAP_BUTT);
 						break;
-					case 12:
+					case UnderlineProperty.UNDER_SINGLE:
 						chnk.setUnderline(color, (float)(thickLine / 20.0), normal, -1.75f, normal, PdfContentByte.LINE_CAP_BUTT);
 						break;
-					case 14:
+					case UnderlineProperty.UNDER_WORDS:
 						return this.underlineAllWords(chnk, thickLine, normal, color);
 				}
 			}

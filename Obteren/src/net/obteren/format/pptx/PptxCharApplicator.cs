@@ -98,7 +98,7 @@ public partial class PptxCharApplicator : System.Object
 				runProps.addAttribute("baseline", SUBSCRIPT_BASELINE);
 		}
 		
-		if (charProps.getCalculatedUnderline() != null && charProps.getCalculatedUnderline().getType() != 0)
+		if (charProps.getCalculatedUnderline() != null && charProps.getCalculatedUnderline().getType() != UnderlineProperty.UNDER_NONE)
 		{
 			string underlineType = charProps.getCalculatedUnderline().getPptxVal();
 			runProps.addAttribute("u", underlineType);

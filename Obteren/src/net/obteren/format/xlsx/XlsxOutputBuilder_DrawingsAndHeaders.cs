@@ -512,9 +512,9 @@ namespace net.obteren.format.xlsx
 			}
 			// Underline type 0 means none. Type 11 is written as the double underline code &E, and
 			// every other type as a single underline &U.
-			if (t.getUnderline() != null && t.getUnderline().getType() != 0)
+			if (t.getUnderline() != null && t.getUnderline().getType() != UnderlineProperty.UNDER_NONE)
 			{
-				if (t.getUnderline().getType() == 11)
+				if (t.getUnderline().getType() == UnderlineProperty.UNDER_DOUBLE)
 				{
 					rsb.append("&E");
 				}

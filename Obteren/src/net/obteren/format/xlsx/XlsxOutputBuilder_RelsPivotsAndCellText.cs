@@ -267,8 +267,8 @@ namespace net.obteren.format.xlsx {
                 if ((null != charOn.getStrikeThrough()) && (0 != charOn.getStrikeThrough().intValue()))
                     elemRPr.addElement("strike").addAttribute("val", "1");
                 elemRPr.addElement("sz").addAttribute("val", Float.toString(charOn.getFontSizeByRegion(fontRegion) / 2f));
-                if ((null != charOn.getUnderline()) && (0 != charOn.getUnderline().getType()))
-                    if (11 == charOn.getUnderline().getType())
+                if ((null != charOn.getUnderline()) && (UnderlineProperty.UNDER_NONE != charOn.getUnderline().getType()))
+                    if (UnderlineProperty.UNDER_DOUBLE == charOn.getUnderline().getType())
                         elemRPr.addElement("u").addAttribute("val", "double");
                     else
                         elemRPr.addElement("u").addAttribute("val", "single");
