@@ -523,7 +523,7 @@ namespace net.obteren.format.htm
 				Border compRight = compBorder == null ? null : compBorder.getRight();
 				Border compBottom = compBorder == null ? null : compBorder.getBottom();
 
-				if (left.getType() == 3 || right.getType() == 3 || top.getType() == 3 || bottom.getType() == 3)
+				if (left.getType() == Border.type_double || right.getType() == Border.type_double || top.getType() == Border.type_double || bottom.getType() == Border.type_double)
 				{
 					updateStylesBuf.append("border-collapse: separate;");
 					if (styleNeedUpdate(selector, updateStylesBuf))
@@ -848,27 +848,27 @@ namespace net.obteren.format.htm
 			tempBuf.append(HtmlFontSizeConverters.TwipsToPts(border.getWidthTwips())).append(" ");
 			switch (border.getType())
 			{
-				case 1:
-				case 2:
-				case 27:
-				case 33:
+				case Border.type_single:
+				case Border.type_thick:
+				case Border.type_medium:
+				case Border.type_thin:
 					tempBuf.append("solid ");
 					break;
-				case 3:
-				case 8:
+				case Border.type_double:
+				case Border.type_triple:
 					tempBuf.append("double ");
 					break;
-				case 25:
+				case Border.type_inset:
 					tempBuf.append("inset ");
 					break;
-				case 24:
+				case Border.type_outset:
 					tempBuf.append("outset ");
 					break;
-				case 4:
+				case Border.type_dotted:
 					tempBuf.append("dotted ");
 					break;
-				case 5:
-				case 20:
+				case Border.type_dashed:
+				case Border.type_dashSmallGap:
 					tempBuf.append("dashed ");
 					break;
 				default:

@@ -184,10 +184,10 @@ namespace net.obteren.format.pptx
 		internal virtual int borderTypeFromST_CompoundLine(string cmpd)
 		{
 			if ("dbl".Equals(cmpd) || "thickThin".Equals(cmpd) || "thinThick".Equals(cmpd))
-				return 3;
+				return Border.type_double;
 			if ("tri".Equals(cmpd))
-				return 8;
-			return 1;
+				return Border.type_triple;
+			return Border.type_single;
 		}
 
 		/// <summary>
@@ -197,7 +197,7 @@ namespace net.obteren.format.pptx
 		internal static Border processBorder(TinyElement ln, PptxParser parser)
 		{
 			if (ln.selectSingleNode(PptxControl.pptxNamespaces, "./a:noFill") != null)
-				return new Border(0, 0);
+				return new Border(Border.NONE, 0);
 			string w = ln.getAttribute("w");
 			int width = w == null ? 12700 : java.lang.Integer.parseInt(w);
 			int type = parser.borderTypeFromST_CompoundLine(ln.getAttribute("cmpd"));

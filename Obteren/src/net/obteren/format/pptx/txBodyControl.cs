@@ -32,7 +32,7 @@ namespace net.obteren.format.pptx
 			// Starts capturing the raw txBody XML, which endElement reads back as the text body.
 			startFragment(parser);
 			parser.textboxOn = new ElementTextbox();
-			parser.textboxOn.border = new Border(0, 0, null);
+			parser.textboxOn.border = new Border(Border.NONE, 0, null);
 			// Saves the current position so that endElement's popPos restores the outer body after
 			// the textbox body was made current.
 			parser.pushPos(parser.posOn());

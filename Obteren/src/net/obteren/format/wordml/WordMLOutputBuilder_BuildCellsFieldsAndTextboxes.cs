@@ -441,15 +441,15 @@ namespace net.obteren.format.wordml
 			{
                 switch (textBox.border.getType())
                 {
-                    case 1:
+                    case Border.type_single:
                         shapeElem.addElement("v:stroke").addAttribute("dashstyle", "solid");
                         break;
 
-                    case 5:
+                    case Border.type_dashed:
                         shapeElem.addElement("v:stroke").addAttribute("dashstyle", "dash");
                         break;
 
-                    case 4:
+                    case Border.type_dotted:
                         shapeElem.addElement("v:stroke").addAttribute("dashstyle", "dot");
                         break;
                 }
