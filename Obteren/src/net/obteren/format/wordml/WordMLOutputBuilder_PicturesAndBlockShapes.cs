@@ -272,7 +272,7 @@ namespace net.obteren.format.wordml
             // A wrap type of 105 produces an inline element. Every other type produces an anchor,
             // and the wrap switch below picks the anchor's wrap style. getWrap() is called here
             // without a null check, so the null check further down never sees null on this path.
-            if ((sbyte)block.getWrap().getType() == 105)
+            if ((sbyte)block.getWrap().getType() == WrapProperty.TYPE_INLINE)
             {
                 ITinyWriteElement elem = parentElem.addElement("wp:inline");
                 if (block.padding != null)
@@ -322,13 +322,13 @@ namespace net.obteren.format.wordml
                     sbyte wrapType = (sbyte)block.getWrap().getType();
                     switch (wrapType)
                     {
-                        case 98:
+                        case (sbyte)WrapProperty.TYPE_TOP_AND_BOTTOM:
                             elem.addElement("wp:wrapTopAndBottom");
                             break;
-                        case 110:
+                        case (sbyte)WrapProperty.TYPE_NONE:
                             elem.addElement("wp:wrapNone");
                             break;
-                        case 115:
+                        case (sbyte)WrapProperty.TYPE_SQUARE:
                         // Wrap type 115 and any unknown wrap type both fall back to square
                         // wrapping with text on both sides.
                         default:

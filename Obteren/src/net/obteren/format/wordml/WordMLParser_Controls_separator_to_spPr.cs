@@ -169,7 +169,7 @@ namespace net.obteren.format.wordml
 						return;
 					// Wrap type 110 zeroes the top and bottom padding only; left and right are
 					// passed as null.
-					if (a.getTopBlock().blockOn.getWrap().getType() == 110)
+					if (a.getTopBlock().blockOn.getWrap().getType() == WrapProperty.TYPE_NONE)
 						a.getTopBlock().blockOn.setPadding(Integer.valueOf(0), null, Integer.valueOf(0), null);
 					try
 					{
