@@ -648,7 +648,7 @@ namespace net.obteren.format.pdf
 		public virtual void writeAction(com.itextpdf.text.Chunk chnk, net.obteren.document.element.ElementLink link)
 		{
 			com.itextpdf.text.pdf.PdfAction pdfAct;
-			if (link.getLinkType() != 1)
+			if (link.getLinkType() != net.obteren.document.element.ElementLink.LINK_INTERNAL)
 				pdfAct = new com.itextpdf.text.pdf.PdfAction(link.getUrl().Trim());
 			else
 				pdfAct = com.itextpdf.text.pdf.PdfAction.gotoLocalPage(link.getUrl().Trim(), false);
@@ -720,7 +720,7 @@ namespace net.obteren.format.pdf
 			if (linkOn != null)
 			{
 				com.itextpdf.text.pdf.PdfAction linkAction;
-				if (linkOn.getLinkType() != 1)
+				if (linkOn.getLinkType() != net.obteren.document.element.ElementLink.LINK_INTERNAL)
 					linkAction = new com.itextpdf.text.pdf.PdfAction(linkOn.getUrl());
 				else
 					linkAction = com.itextpdf.text.pdf.PdfAction.gotoLocalPage(linkOn.getUrl(), false);

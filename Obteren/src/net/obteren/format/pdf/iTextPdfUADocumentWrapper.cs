@@ -73,7 +73,7 @@ namespace net.obteren.format.pdf
 			{
 				com.itextpdf.text.pdf.PdfAction action;
 				// is URL
-				if (linkOn.getLinkType() != 1)
+				if (linkOn.getLinkType() != ElementLink.LINK_INTERNAL)
 				{
 					com.itextpdf.text.pdf.PdfAction.wto();
 					action = new com.itextpdf.text.pdf.PdfAction(linkOn.getUrl());

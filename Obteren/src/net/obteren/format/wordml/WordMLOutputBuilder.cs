@@ -476,7 +476,7 @@ public partial class WordMLOutputBuilder : OpenXmlOutputBuilder
                     ElementLink link = (ElementLink)el;
                     // Links of type 1 take no relationship id and are not listed as hyperlinks of
                     // the story.
-                    if (link.getLinkType() == 1)
+                    if (link.getLinkType() == ElementLink.LINK_INTERNAL)
                         continue;
                     if (!(docHdr.isDocxTemplate()))
                         link.set_rId(null);
