@@ -233,7 +233,7 @@ namespace net.obteren.format.wordml
                 // That paragraph comes from the first ElementPara in the field body, if there is
                 // one.
                 if (paraElem == null || (paraElemIsSdtContent && elem.getParent() is ElementContentControl 
-                                        && ((ElementContentControl)elem.getParent()).getMode() != 2))
+                                        && ((ElementContentControl)elem.getParent()).getMode() != ElementContentControlBase.MODE_INLINE))
                 {			// if no para or first para in content control, we need to write out the para now
                     ElementPara para2 = paraState;			// we should use the para in control if present 
                     ElementChar char2 = charState;

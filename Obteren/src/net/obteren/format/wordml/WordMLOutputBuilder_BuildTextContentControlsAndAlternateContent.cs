@@ -39,7 +39,7 @@ namespace net.obteren.format.wordml {
                     if (( isTable() )) (( WordMLOutputBuilder.TablePosition )getObject()).setHasParaInCell(true);
                     // Mode 3 places the control at block level: it is written under the paragraph
                     // parent and the current paragraph is dropped.
-                    if (( elem.getMode() == 3 )) {
+                    if (( elem.getMode() == net.obteren.document.element.content_control.ElementContentControlBase.MODE_BLOCK )) {
                         sdtParent = getParaParent();
                         paraElem = null;
                     }
