@@ -24,7 +24,7 @@ namespace net.obteren.format.docx
 			OfficeZipParser oldDocxFile = this.docxFile;
 			try
 			{
-                OfficeZipParser docxParse = new OfficeZipParser(8, @in, getProperties());
+                OfficeZipParser docxParse = new OfficeZipParser(net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_DOCX, @in, getProperties());
 				this.docxFile = docxParse;
                 docxParse.parse(this);
                 docxParse.close();

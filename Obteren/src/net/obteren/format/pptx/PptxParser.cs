@@ -230,7 +230,7 @@ namespace net.obteren.format.pptx
 		{
 			this.pptxFile = pptxFile;
 			doc = new Document();
-			doc.getHeader().setTemplateFormat(pptxFile == null ? 10 : pptxFile.getFileType());
+			doc.getHeader().setTemplateFormat(pptxFile == null ? ProcessReport.TEMPLATE_TYPE_PPTX : pptxFile.getFileType());
 			presentationOn = new Presentation();
 			pptxElemStack = new XmlElement.XmlElementList();
 			posStack = new java.util.LinkedList();
@@ -307,7 +307,7 @@ namespace net.obteren.format.pptx
 			OfficeZipParser old = pptxFile;
 			try
 			{
-				OfficeZipParser zip = new OfficeZipParser(10, @in, getProperties());
+				OfficeZipParser zip = new OfficeZipParser(ProcessReport.TEMPLATE_TYPE_PPTX, @in, getProperties());
 				pptxFile = zip;
 				zip.parse(this);
 				zip.close();

@@ -334,7 +334,7 @@ namespace net.obteren.format.xlsx
             this.xlsxFile = zipFile;
             // Without a package, the version falls back to 9. The header's template format at 309
             // depends on this value, so it must be set before the document is created.
-            this.version = zipFile == null ? 9 : zipFile.getFileType();
+            this.version = zipFile == null ? net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSX : zipFile.getFileType();
             this.doc = new net.obteren.document.Document();
             // Setting widows and the template format right after the document is created means
             // both are already in place before any part is parsed.

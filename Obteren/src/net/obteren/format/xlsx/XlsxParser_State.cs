@@ -182,7 +182,7 @@ namespace net.obteren.format.xlsx
 			OfficeZipParser old = xlsxFile;
 			try
 			{
-				OfficeZipParser zip = new OfficeZipParser(9, @in, getProperties());
+				OfficeZipParser zip = new OfficeZipParser(ProcessReport.TEMPLATE_TYPE_XLSX, @in, getProperties());
 				xlsxFile = zip;
 				zip.parse(this);
 				zip.close();
