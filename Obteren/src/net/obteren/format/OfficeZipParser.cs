@@ -410,17 +410,17 @@ namespace net.obteren.format
 			// sets the type. Both Default and Override entries count. When none match, the assert
 			// fails.
 			if (contentTypes.selectSingleNode("ct", "http://schemas.openxmlformats.org/package/2006/content-types", "/ct:Types/ct:Default[@ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"]") != null || contentTypes.selectSingleNode("ct", "http://schemas.openxmlformats.org/package/2006/content-types", "/ct:Types/ct:Override[@ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"]") != null)
-				fileType = 9;
+				fileType = net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSX;
 			else if (contentTypes.selectSingleNode("ct", "http://schemas.openxmlformats.org/package/2006/content-types", "/ct:Types/ct:Default[@ContentType=\"application/vnd.ms-excel.sheet.macroEnabled.main+xml\"]") != null || contentTypes.selectSingleNode("ct", "http://schemas.openxmlformats.org/package/2006/content-types", "/ct:Types/ct:Override[@ContentType=\"application/vnd.ms-excel.sheet.macroEnabled.main+xml\"]") != null)
-				fileType = 11;
+				fileType = net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSM;
 			else if (contentTypes.selectSingleNode("ct", "http://schemas.openxmlformats.org/package/2006/content-types", "/ct:Types/ct:Default[@ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml\"]") != null || contentTypes.selectSingleNode("ct", "http://schemas.openxmlformats.org/package/2006/content-types", "/ct:Types/ct:Override[@ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml\"]") != null)
-				fileType = 8;
+				fileType = net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_DOCX;
 			else if (contentTypes.selectSingleNode("ct", "http://schemas.openxmlformats.org/package/2006/content-types", "/ct:Types/ct:Default[@ContentType=\"application/vnd.ms-word.document.macroEnabled.main+xml\"]") != null || contentTypes.selectSingleNode("ct", "http://schemas.openxmlformats.org/package/2006/content-types", "/ct:Types/ct:Override[@ContentType=\"application/vnd.ms-word.document.macroEnabled.main+xml\"]") != null)
-				fileType = 12;
+				fileType = net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_DOCM;
 			else if (contentTypes.selectSingleNode("ct", "http://schemas.openxmlformats.org/package/2006/content-types", "/ct:Types/ct:Default[@ContentType=\"application/vnd.openxmlformats-officedocument.presentationml.presentation.main+xml\"]") != null || contentTypes.selectSingleNode("ct", "http://schemas.openxmlformats.org/package/2006/content-types", "/ct:Types/ct:Override[@ContentType=\"application/vnd.openxmlformats-officedocument.presentationml.presentation.main+xml\"]") != null)
-				fileType = 10;
+				fileType = net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_PPTX;
 			else if (contentTypes.selectSingleNode("ct", "http://schemas.openxmlformats.org/package/2006/content-types", "/ct:Types/ct:Default[@ContentType=\"application/vnd.ms-powerpoint.presentation.macroEnabled.main+xml\"]") != null || contentTypes.selectSingleNode("ct", "http://schemas.openxmlformats.org/package/2006/content-types", "/ct:Types/ct:Override[@ContentType=\"application/vnd.ms-powerpoint.presentation.macroEnabled.main+xml\"]") != null)
-				fileType = 13;
+				fileType = net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_PPTM;
 			else
                 net.obteren.util.AssertException._assert(false);
 		}
@@ -477,7 +477,7 @@ namespace net.obteren.format
 			parseParts("application/vnd.openxmlformats-officedocument.wordprocessingml.header+xml", hdlr, null);
 			parseParts("application/vnd.openxmlformats-officedocument.wordprocessingml.footer+xml", hdlr, null);
 			AddMacros(hdlr, "word\\");
-			if (fileType == 12)
+			if (fileType == net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_DOCM)
 				parseParts("application/vnd.ms-word.document.macroEnabled.main+xml", hdlr, str);
 			else
 				parseParts("application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml", hdlr, str);
@@ -525,7 +525,7 @@ namespace net.obteren.format
 				((net.obteren.format.pptx.PptxParser)hdlr).getPresentationOn().addTheme(pptxTheme);
 			}
 
-			if (fileType == 13)
+			if (fileType == net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_PPTM)
 				parseParts("application/vnd.ms-powerpoint.presentation.macroEnabled.main+xml", hdlr, null);
 			else
 				parseParts("application/vnd.openxmlformats-officedocument.presentationml.presentation.main+xml", hdlr, null);
@@ -680,7 +680,7 @@ namespace net.obteren.format
 			parseParts("application/vnd.openxmlformats-officedocument.spreadsheetml.styles+xml", hdlr, null);
 			parseParts("application/vnd.openxmlformats-officedocument.spreadsheetml.sharedStrings+xml", hdlr, null);
 			parseParts("application/vnd.openxmlformats-officedocument.spreadsheetml.calcChain+xml", hdlr, null);
-			if (fileType == 11)
+			if (fileType == net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSM)
 				parseParts("application/vnd.ms-excel.sheet.macroEnabled.main+xml", hdlr, null);
 			else
 				parseParts("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml", hdlr, null);
@@ -1295,9 +1295,9 @@ namespace net.obteren.format
 				// Main-part relationship targets are relative to the main part's folder. The
 				// folder prefix ("xl/", "word/" or "ppt/") is chosen by file type so the target
 				// matches the part name, which has had its leading slash removed.
-				if (fileType == 9 || fileType == 11)
+				if (fileType == net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSX || fileType == net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSM)
 					target = "xl/" + relationship.getTarget();
-				else if (fileType == 8 || fileType == 12)
+				else if (fileType == net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_DOCX || fileType == net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_DOCM)
 					target = "word/" + relationship.getTarget();
 				else
 					target = "ppt/" + relationship.getTarget();

@@ -20,9 +20,9 @@ namespace net.obteren.format.drawingml
 		private Relationship getReletionship(string rId)
 		{
 			int fileType = zipParser.getFileType();
-			if (fileType != 8)
+			if (fileType != net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_DOCX)
 			{
-				if (fileType != 9)
+				if (fileType != net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSX)
 				{
 					return null;
 				}
@@ -77,9 +77,9 @@ namespace net.obteren.format.drawingml
 		private string getRoot()
 		{
 			int fileType = zipParser.getFileType();
-			if (fileType != 8)
+			if (fileType != net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_DOCX)
 			{
-				if (fileType != 9)
+				if (fileType != net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSX)
 				{
 					return null;
 				}

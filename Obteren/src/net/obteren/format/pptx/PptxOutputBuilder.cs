@@ -2304,7 +2304,7 @@ namespace net.obteren.format.pptx
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void close()
 		{
-			bool isMacroEnabled = wrSrcDoc.getHeader().getTemplateFormat() == 13;
+			bool isMacroEnabled = wrSrcDoc.getHeader().getTemplateFormat() == ProcessReport.TEMPLATE_TYPE_PPTM;
 			Presentation presentation = wrSrcDoc.getHeader().getPresentation();
 			writeFonts(presentation);
 			createEntryWithComment(presentation.generatePresentationML().getRootElement(), "ppt/presentation.xml", isMacroEnabled ? "application/vnd.ms-powerpoint.presentation.macroEnabled.main+xml" : "application/vnd.openxmlformats-officedocument.presentationml.presentation.main+xml", buildGeneratedByString(proc));

@@ -196,7 +196,7 @@ namespace net.obteren.format.wordml
             populateContentTypes(eleRoot);
             // Template format 12 switches the main part to the macro-enabled content type and maps
             // .bin to a VBA project. In that branch hasBinFiles is not consulted.
-            if (doc.getHeader().getTemplateFormat() == 12)
+            if (doc.getHeader().getTemplateFormat() == ProcessReport.TEMPLATE_TYPE_DOCM)
             {
                 eleRoot.addElement("Default").addAttribute("Extension", "bin").addAttribute("ContentType", "application/vnd.ms-office.vbaProject");
                 eleRoot.addElement("Override").addAttribute("PartName", "/word/document.xml").addAttribute("ContentType", "application/vnd.ms-word.document.macroEnabled.main+xml");

@@ -56,7 +56,7 @@ namespace net.obteren.format.xlsx {
                 eTypes.addElement("Override").addAttribute("PartName", "/xl/theme/theme1.xml").addAttribute("ContentType",
                     "application/vnd.openxmlformats-officedocument.theme+xml");
 
-            if (wrSrcDoc.getHeader().getTemplateFormat() == 11) {
+            if (wrSrcDoc.getHeader().getTemplateFormat() == net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSM) {
                 // .bin files are binary files (ie macros or OleObjects)
                 eTypes.addElement("Default").addAttribute("Extension", "bin").addAttribute("ContentType",
                         "application/vnd.ms-office.vbaProject");

@@ -368,7 +368,7 @@ namespace net.obteren.format.xlsx
 			{
 				// A pending font is applied only in these two parser states. It is then cleared so
 				// it cannot carry over into the next run.
-				if (parser.version == 9 || parser.version == 11)
+				if (parser.version == net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSX || parser.version == net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSM)
 				{
 					if (parser.fontOn != null)
 					{

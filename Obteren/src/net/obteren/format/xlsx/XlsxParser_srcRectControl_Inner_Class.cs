@@ -173,8 +173,8 @@ namespace net.obteren.format.xlsx
       {
         // The font size is parsed as a float, so fractional sizes are accepted.
         float size = java.lang.Float.parseFloat(attrs.getValue("val"));
-        // For modes 9 and 11 the size is doubled before rounding.
-        if (parser.version == 9 || parser.version == 11)
+        // For xlsx and xlsm packages the size is doubled before rounding.
+        if (parser.version == net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSX || parser.version == net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSM)
           size = (float) ((double) size * 2.0);
         // Rounds half up to a whole size, for example 10.5 becomes 11, or 21 after doubling.
         parser.posOn().charOn.setFontSize(java.lang.Integer.valueOf(ByteCodeHelper.d2i((double) size + 0.5)));
