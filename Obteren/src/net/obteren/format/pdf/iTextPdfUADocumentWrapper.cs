@@ -73,7 +73,7 @@ namespace net.obteren.format.pdf
 			{
 				com.itextpdf.text.pdf.PdfAction action;
 				// is URL
-				if (linkOn.getLinkType() != ElementLink.LINK_INTERNAL)
+				if (linkOn.getLinkType() != 1)
 				{
 					com.itextpdf.text.pdf.PdfAction.wto();
 					action = new com.itextpdf.text.pdf.PdfAction(linkOn.getUrl());

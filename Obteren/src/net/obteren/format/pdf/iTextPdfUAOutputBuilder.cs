@@ -125,7 +125,7 @@ namespace net.obteren.format.pdf
                 }
             }
             UnderlineProperty calculatedUnderline = chr.getCalculatedUnderline();
-            if (calculatedUnderline.getType() != UnderlineProperty.UNDER_NONE)
+            if (calculatedUnderline.getType() != 0)
             {
                 BaseColor iTextColor = calculatedUnderline.getColor().getRgbColor(itextDocument.wrDoc.getHeader().getTheme(), null).getITextColor();
                 float num4;
@@ -139,17 +139,17 @@ namespace net.obteren.format.pdf
                 float lineOffset2 = 0f;
                 switch (calculatedUnderline.getType())
                 {
-                    case UnderlineProperty.UNDER_DOUBLE:
+                    case 11:
                         chnk.setUnderline(iTextColor, (float)(num5 / 20f), lineOffset2, -2.75f, lineOffset2, 0);
                         chnk.setUnderline(iTextColor, (float)(num5 / 20f), lineOffset2, -1f, lineOffset2, 0);
                         break;
-                    case UnderlineProperty.UNDER_THICK:
+                    case 13:
                         chnk.setUnderline(iTextColor, (float)(num6 / 20f), lineOffset2, -1.25f, lineOffset2, 0);
                         break;
-                    case UnderlineProperty.UNDER_SINGLE:
+                    case 12:
                         chnk.setUnderline(iTextColor, (float)(num7 / 20f), lineOffset2, -1.75f, lineOffset2, 0);
                         break;
-                    case UnderlineProperty.UNDER_WORDS:
+                    case 14:
                         // This type returns a phrase built by underlineAllWords, so the steps
                         // after this switch are skipped. Other unlisted types draw no line.
                         return iTextOutputBuilder.underlineAllWords(chnk, num7, lineOffset2, iTextColor);
