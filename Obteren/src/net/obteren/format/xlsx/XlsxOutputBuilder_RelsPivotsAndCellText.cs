@@ -56,7 +56,7 @@ namespace net.obteren.format.xlsx {
                 eTypes.addElement("Override").addAttribute("PartName", "/xl/theme/theme1.xml").addAttribute("ContentType",
                     "application/vnd.openxmlformats-officedocument.theme+xml");
 
-            if (wrSrcDoc.getHeader().getTemplateFormat() == 11) {
+            if (wrSrcDoc.getHeader().getTemplateFormat() == net.obteren.xmlreport.ProcessReport.TEMPLATE_TYPE_XLSM) {
                 // .bin files are binary files (ie macros or OleObjects)
                 eTypes.addElement("Default").addAttribute("Extension", "bin").addAttribute("ContentType",
                         "application/vnd.ms-office.vbaProject");
@@ -267,8 +267,8 @@ namespace net.obteren.format.xlsx {
                 if ((null != charOn.getStrikeThrough()) && (0 != charOn.getStrikeThrough().intValue()))
                     elemRPr.addElement("strike").addAttribute("val", "1");
                 elemRPr.addElement("sz").addAttribute("val", Float.toString(charOn.getFontSizeByRegion(fontRegion) / 2f));
-                if ((null != charOn.getUnderline()) && (0 != charOn.getUnderline().getType()))
-                    if (11 == charOn.getUnderline().getType())
+                if ((null != charOn.getUnderline()) && (UnderlineProperty.UNDER_NONE != charOn.getUnderline().getType()))
+                    if (UnderlineProperty.UNDER_DOUBLE == charOn.getUnderline().getType())
                         elemRPr.addElement("u").addAttribute("val", "double");
                     else
                         elemRPr.addElement("u").addAttribute("val", "single");
