@@ -232,7 +232,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 		/// </summary>
 		private bool isXlsxTemplate(net.obteren.document.Document doc)
 		{
-			return ((doc.getHeader().getTemplateFormat() == 9) || (doc.getHeader().getTemplateFormat() == 11));
+			return ((doc.getHeader().getTemplateFormat() == ProcessReport.TEMPLATE_TYPE_XLSX) || (doc.getHeader().getTemplateFormat() == ProcessReport.TEMPLATE_TYPE_XLSM));
 		}
 
 		/// <param name="si">DocIterator that we are clipping from (and moving through)</param>
@@ -416,7 +416,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 					continue;
 				}
 
-				if ((docDestBody.getElementBody() is net.obteren.document.element.content_control.ElementContentControl) && (((ElementContentControl) docDestBody.getElementBody()).getMode() != 3))
+				if ((docDestBody.getElementBody() is net.obteren.document.element.content_control.ElementContentControl) && (((ElementContentControl) docDestBody.getElementBody()).getMode() != ElementContentControlBase.MODE_BLOCK))
 				{
 					destSafeChange = true;
 				}
@@ -531,7 +531,7 @@ namespace net.obteren.xmlreport.xsnv.processor
 
 		private static bool isHtml(net.obteren.document.Document doc)
 		{
-			return (doc.getHeader().getTemplateFormat() == 3);
+			return (doc.getHeader().getTemplateFormat() == ProcessReport.TEMPLATE_TYPE_HTML);
 		}
 
 		private static void checkBreakSafety(net.obteren.document.DocIterator si, net.obteren.tags.BaseTag tagOn)
