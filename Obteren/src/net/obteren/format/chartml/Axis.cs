@@ -233,7 +233,8 @@ namespace net.obteren.format.chartml
 			// multiples of 90 degrees (0, ±90, ±180) allow wrapping; any other angle, such as 45,
 			// returns false.
 			double num = CDUtils.openXmlToCdAngle(getTextProperties().getBodyProperties().getRotation(), false);
-			return (num == 0.0) || (num == -90.0) || (num == 90.0) || (num == -180.0) || (num == 180.0);
+			int num2 = (((num == 0.0) || (num == -90.0) || (num == 90.0) || (num == -180.0) || (num == 180.0)) ? 1 : 0);
+			return num2 != 0;
 		}
 		public virtual string getMajorTickMark()
 		{

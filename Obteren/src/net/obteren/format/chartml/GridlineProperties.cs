@@ -90,8 +90,8 @@ namespace net.obteren.format.chartml
 			{
 				ChartML.AxisGridlines minorGridlines = horzAxis.getMinorGridlines();
 				this.setGridlineFromAxis(minorGridlines, this.horzMinor);
-				bool horzMinorVisible = !minorGridlines.isNoFill();
-				if (horzMinorVisible)
+				bool flag = !minorGridlines.isNoFill();
+				if (flag)
 				{
 					// When minor lines are visible but major lines are absent or have no fill, the
 					// major entry takes the minor width and fill, so a chart showing only minor
@@ -114,8 +114,8 @@ namespace net.obteren.format.chartml
 			{
 				ChartML.AxisGridlines minorGridlines2 = verticalAxis.getMinorGridlines();
 				this.setGridlineFromAxis(minorGridlines2, this.verticalMinor);
-				bool verticalMinorVisible = !minorGridlines2.isNoFill();
-				if (verticalMinorVisible)
+				bool flag2 = !minorGridlines2.isNoFill();
+				if (flag2)
 				{
 					bool noVerticalMajor = !verticalAxis.hasMajorGridlines() || verticalAxis.getMajorGridlines().isNoFill();
 					if (noVerticalMajor)
@@ -188,25 +188,25 @@ namespace net.obteren.format.chartml
 			// Later steps override earlier ones: default grey, then the element's own fill, then
 			// the outline's fill. With noFill and no fill or outline, props.fill is left as it
 			// was, which may still be null.
-			bool visible = !axisGridlines.isNoFill();
-			if (visible)
+			bool flag = !axisGridlines.isNoFill();
+			if (flag)
 			{
 				// The minor default is lighter than the major one set just below.
 				string color = "B7B7B7";
-				bool major = axisGridlines.isMajor();
-				if (major)
+				bool flag2 = axisGridlines.isMajor();
+				if (flag2)
 				{
 					color = "868686";
 				}
 				props.fill = new SolidFill(color);
 			}
-			bool hasFill = axisGridlines.getFill() != null;
-			if (hasFill)
+			bool flag3 = axisGridlines.getFill() != null;
+			if (flag3)
 			{
 				props.fill = axisGridlines.getFill();
 			}
-			bool hasOutlineFill = axisGridlines.getOutline() != null && axisGridlines.getOutline().getFill() != null;
-			if (hasOutlineFill)
+			bool flag4 = axisGridlines.getOutline() != null && axisGridlines.getOutline().getFill() != null;
+			if (flag4)
 			{
 				// The outline's fill wins when it has one; an outline without a fill keeps the
 				// colour chosen above.

@@ -46,10 +46,14 @@ namespace net.obteren.format.chartml
 		{
 			// All four coordinates are required. A missing node fails on getText(), and
 			// non-numeric text makes parseDouble throw NumberFormatException.
-			this.fromX = java.lang.Double.parseDouble(ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:from/cdr:x").getText());
-			this.fromY = java.lang.Double.parseDouble(ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:from/cdr:y").getText());
-			this.toX = java.lang.Double.parseDouble(ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:to/cdr:x").getText());
-			this.toY = java.lang.Double.parseDouble(ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:to/cdr:y").getText());
+			string text = ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:from/cdr:x").getText();
+			this.fromX = java.lang.Double.parseDouble(text);
+			string text2 = ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:from/cdr:y").getText();
+			this.fromY = java.lang.Double.parseDouble(text2);
+			string text3 = ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:to/cdr:x").getText();
+			this.toX = java.lang.Double.parseDouble(text3);
+			string text4 = ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:to/cdr:y").getText();
+			this.toY = java.lang.Double.parseDouble(text4);
 			TinyElement txBody = (TinyElement)ndRelSizeAnchor.selectSingleNode("cdr", "http://schemas.openxmlformats.org/drawingml/2006/chartDrawing", "cdr:sp/cdr:txBody");
 			// Text is optional, so getNdTxBody returns null when the shape has no txBody.
 			bool flag = txBody != null;
