@@ -254,21 +254,21 @@ namespace net.obteren.document
     private bool loopRemovePrevPara(DocIterator li, Element p, bool checkKeepWithNext)
     {
       int type = p.getType();
-      int endLikeType;
+      int isEndLike;
       switch (type)
       {
         default:
           // Only end-like positions (types 2, 6, 15, 16, 19, 35) allow the empty paragraph before
           // them to be removed; any other type leaves the paragraph alone.
-          endLikeType = type == Element.TYPE_ROW ? 1 : (type == Element.TYPE_CELL_END ? 1 : (type == Element.TYPE_PARA_END ? 1 : 0));
+          isEndLike = type == Element.TYPE_ROW ? 1 : (type == Element.TYPE_CELL_END ? 1 : (type == Element.TYPE_PARA_END ? 1 : 0));
           break;
         case Element.TYPE_CELL:
         case Element.TYPE_PARA:
         case Element.TYPE_TABLE:
-          endLikeType = 1;
+          isEndLike = 1;
           break;
       }
-      if (endLikeType == 0)
+      if (isEndLike == 0)
       {
         TRAP.trap(p is ElementPsuedoEnd);
         return false;
