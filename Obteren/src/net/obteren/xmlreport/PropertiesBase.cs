@@ -44,7 +44,7 @@ namespace net.obteren.xmlreport
 		protected internal abstract Map getDefaultProps();
 
 		/// <summary>Runs the class initialiser (the shared defaults) before a subclass uses them.</summary>
-		public static void __clinit()
+		public static void beio()
 		{
 		}
 

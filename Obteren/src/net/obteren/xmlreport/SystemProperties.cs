@@ -62,7 +62,7 @@ namespace net.obteren.xmlreport {
 		
 		[LineNumberTable(new byte[] { 159, 101, 69, 138, 170, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 117, 122, 117, 124, 117, 117, 127, 33, 127, 25, 122, 117, 117, 117, 122 })]
 		static SystemProperties() {
-			PropertiesBase.__clinit();
+			PropertiesBase.beio();
 			net.obteren.xmlreport.SystemProperties systemProperty = new net.obteren.xmlreport.SystemProperties();
 			net.obteren.xmlreport.SystemProperties.props = systemProperty;
 			HashMap hashMap = new HashMap();
