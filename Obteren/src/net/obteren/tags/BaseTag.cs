@@ -1742,17 +1742,17 @@ namespace net.obteren.tags
 		// missing key gives an empty string.
 		protected internal static string getAttribute(java.util.Map map, string key)
 		{
-			object value = map.get(key);
-			if (value != null)
+			object raw = map.get(key);
+			if (raw != null)
 			{
 				try
 				{
-					return net.obteren.util.XmlParser.decode((string)value);
+					return net.obteren.util.XmlParser.decode((string)raw);
 				}
 				catch (java.io.UnsupportedEncodingException)
 				{
 				}
-				return (string)value;
+				return (string)raw;
 			}
 			return "";
 		}
