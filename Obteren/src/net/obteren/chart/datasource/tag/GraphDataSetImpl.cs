@@ -34,13 +34,13 @@ namespace net.obteren.chart.datasource.tag
         [LineNumberTable(new byte[] { 52, 173, 106, 107, 190, 114, 173, 99, 118, 110, 107, 100, 130, 162, 100, 110, 197, 118, 111, 105, 140, 117, 170, 165, 177, 2, 225, 69, 113, 107, 101, 106, 99, 127, 8, 158, 109, 101, 100, 105, 162, 102, 130, 99, 226, 51, 232, 79, 105, 98, 101, 240, 40, 235, 90 })]
         public virtual void processSelect(net.obteren.datasource.DataSourceIterator a, int b, net.obteren.datasource.DataSourceNode[] c, ArrayList d, HashMap e, Locale f)
         {
-            bool categoryType = tag.isCategoryType(b);
+            bool isCategory = tag.isCategoryType(b);
             // The copy is one slot longer than c; the last slot starts out null and is handed to
             // the processor together with the original array.
             net.obteren.datasource.DataSourceNode[] myArray = new net.obteren.datasource.DataSourceNode[c.Length + 1];
             System.Array.Copy(c, 0, myArray, 0, c.Length);
             GraphSelectProcessor graphSelectProcessor = new GraphSelectProcessor(a, b, tag, myArray, f, c, d, e, colMetaData.Length,
-                categoryType);
+                isCategory);
             for (java.util.Iterator iterator = graphSelectProcessor.iterator(); iterator.hasNext();)
             {
                 IChartSeries chartSeriesImpl = (IChartSeries)iterator.next();
@@ -63,7 +63,7 @@ namespace net.obteren.chart.datasource.tag
                 }
                 else if (chartSeriesImpl.getPlotPoints().Length > 0)
                 {
-                    matchingSeries.addPlotPoint(chartSeriesImpl.getPlotPoints(), categoryType);
+                    matchingSeries.addPlotPoint(chartSeriesImpl.getPlotPoints(), isCategory);
                     if (chartSeriesImpl.getTitle() == null)
                     {
                         // The folded series is removed from the caller's collections so it is not
