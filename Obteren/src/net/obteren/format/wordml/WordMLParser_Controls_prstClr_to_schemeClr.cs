@@ -119,7 +119,7 @@ namespace net.obteren.format.wordml
 				ElementTab elementTab = new ElementTab(tabAttributes);
 				elementTab.setAbsolute(true);
 				string relativeTo = attrs.getValue("w:relativeTo");
-				// Only "margin" and "indent" set a relative origin ('m' or 'i'); any other leader,
+				// Only "margin" and "indent" set a relative origin ('m' or 'i'); any other value,
 				// including a missing one, leaves the element's default.
 				if (String.instancehelper_equals(relativeTo, "margin"))
 				{
