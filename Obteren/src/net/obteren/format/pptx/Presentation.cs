@@ -1002,14 +1002,14 @@ namespace net.obteren.format.pptx
         {
             TinyElement rootElement = content.getRootElement();
             rootElement.selectSingleNode(PptxControl.pptxNamespaces, "./p:extLst");
-            TinyElement modifyVerifier = rootElement.addElement(PptxControl.pptxNamespaces, "p:modifyVerifier");
-            modifyVerifier.addAttribute("cryptProviderType", "rsaAES");
-            modifyVerifier.addAttribute("cryptAlgorithmClass", "hash");
-            modifyVerifier.addAttribute("cryptAlgorithmType", "typeAny");
-            modifyVerifier.addAttribute("cryptAlgorithmSid", "14");
-            modifyVerifier.addAttribute("spinCount", "100000");
-            modifyVerifier.addAttribute("saltData", "aIvb12S+dH9ujC/SIuo5Qg==");
-            modifyVerifier.addAttribute("hashData", "L7YqUbN/bZgKjaTOh+lCB/V7MkqM687DWdvmBo+W6hurqc4QQAPUpyks4p0xm6kxNsx6QX8lMN6ZY/jHt9Tt4w==");
+            TinyElement tinyElement2 = rootElement.addElement(PptxControl.pptxNamespaces, "p:modifyVerifier");
+            tinyElement2.addAttribute("cryptProviderType", "rsaAES");
+            tinyElement2.addAttribute("cryptAlgorithmClass", "hash");
+            tinyElement2.addAttribute("cryptAlgorithmType", "typeAny");
+            tinyElement2.addAttribute("cryptAlgorithmSid", "14");
+            tinyElement2.addAttribute("spinCount", "100000");
+            tinyElement2.addAttribute("saltData", "aIvb12S+dH9ujC/SIuo5Qg==");
+            tinyElement2.addAttribute("hashData", "L7YqUbN/bZgKjaTOh+lCB/V7MkqM687DWdvmBo+W6hurqc4QQAPUpyks4p0xm6kxNsx6QX8lMN6ZY/jHt9Tt4w==");
         }
 
         [LineNumberTable(new byte[]
