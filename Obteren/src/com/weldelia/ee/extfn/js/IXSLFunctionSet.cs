@@ -324,9 +324,9 @@ namespace com.weldelia.ee.extfn.js
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static void addConverted(java.util.List items, Item item)
 		{
-			// Recursion on a single item reaches the atomic branches above; a non-atomic item
-			// iterates as itself and yields one converted value.
-			items.add(convertToJavaScript(item));
+			// An atomic item is converted by the atomic branches above; a non-atomic item (node,
+			// map, function) iterates as itself, so it is passed on unconverted.
+			items.add(item is AtomicValue ? convertToJavaScript(item) : item);
 		}
 
 		/// <summary>Creates the extension function definitions.</summary>
