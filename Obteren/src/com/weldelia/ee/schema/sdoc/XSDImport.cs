@@ -247,9 +247,8 @@ namespace com.weldelia.ee.schema.sdoc
 				this.importedSchema = new SingleNamespaceSchema((EnterpriseConfiguration)this.getConfiguration(), attributeValue2);
 				return;
 			}
-			// The namespace's existing schema is removed before the checks below; the new one is
-			// added back only if every check passes.
-			enterpriseConfiguration.removeSchema(attributeValue2);
+			// The namespace's existing schema is replaced only once every check below passes; a
+			// failed check leaves it registered.
 			if (errorCount != 0)
 			{
 				throw new SchemaException("Imported schema is invalid");
@@ -267,6 +266,7 @@ namespace com.weldelia.ee.schema.sdoc
 				this.error("The namespace attribute in xs:import differs from the targetNamespace of the imported schema");
 				return;
 			}
+			enterpriseConfiguration.removeSchema(attributeValue2);
 			enterpriseConfiguration.addSchema(this.importedSchema);
 		}
 
