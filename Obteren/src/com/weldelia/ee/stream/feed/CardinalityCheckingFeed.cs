@@ -191,11 +191,9 @@ namespace com.weldelia.ee.stream.feed
 		{
 			if (!hasFailed())
 			{
-				// Unlike endElement, this depth increase is never undone. So after a top-level
-				// namespace or attribute, later siblings at that level stop being counted.
-				int num = level;
-				level = num + 1;
-				if (num == 0)
+				// A namespace or attribute has no end event, so it counts at top level without
+				// changing the depth.
+				if (level == 0)
 				{
 					checkCount();
 				}
@@ -209,9 +207,7 @@ namespace com.weldelia.ee.stream.feed
 		{
 			if (!hasFailed())
 			{
-				int num = level;
-				level = num + 1;
-				if (num == 0)
+				if (level == 0)
 				{
 					checkCount();
 				}
