@@ -71,12 +71,12 @@ namespace com.weldelia.ee.stream.om
 			net.sf.saxon.om.NodeInfo next;
 			while ((next = (net.sf.saxon.om.NodeInfo) it.next()) != null)
 			{
-				index++;
-
 				if (next.getLocalPart().Equals(prefix))
 				{
 					return index;
 				}
+
+				index++;
 			}
 			return -1;
 		}
