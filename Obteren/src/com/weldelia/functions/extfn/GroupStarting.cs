@@ -82,11 +82,12 @@ namespace com.weldelia.functions.extfn
             obj
           }));
           // Only the first item of the predicate's result is tested for effective boolean value.
-          if (ExpressionTool.effectiveBooleanValue(sequence.head()))
+          // A match splits only a non-empty group, so a matching first item just starts the first.
+          if (!((List) arrayList).isEmpty() && ExpressionTool.effectiveBooleanValue(sequence.head()))
           {
             this.pending = obj;
             // The current group is returned without the matching item, which is held back for the
-            // next call. If the very first item matches, this yields an empty leading array.
+            // next call.
             return (ArrayItem) this.makeSimpleArray((List) arrayList);
           }
           ((List) arrayList).add((object) obj);
