@@ -92,11 +92,11 @@ namespace com.weldelia.functions.extfn
           }
           ((List) arrayList).add((object) obj);
         }
-        // The remainder is returned as the final group, even when empty; an empty input therefore
-        // yields one empty array.
+        // The remainder is returned as the final group; it is empty only for an empty input, which
+        // yields no group at all (as the registration's EMPTY result for an empty first argument).
         this.pending = (Item) null;
         this.finished = true;
-        return (ArrayItem) this.makeSimpleArray((List) arrayList);
+        return ((List) arrayList).isEmpty() ? (ArrayItem) null : (ArrayItem) this.makeSimpleArray((List) arrayList);
       }
 
       [LineNumberTable(new byte[] {8, 232, 61, 103, 167, 103, 103, 103})]
