@@ -82,20 +82,21 @@ namespace com.weldelia.functions.extfn
             obj
           }));
           // Only the first item of the predicate's result is tested for effective boolean value.
-          if (ExpressionTool.effectiveBooleanValue(sequence.head()))
+          // A match splits only a non-empty group, so a matching first item just starts the first.
+          if (!((List) arrayList).isEmpty() && ExpressionTool.effectiveBooleanValue(sequence.head()))
           {
             this.pending = obj;
             // The current group is returned without the matching item, which is held back for the
-            // next call. If the very first item matches, this yields an empty leading array.
+            // next call.
             return (ArrayItem) this.makeSimpleArray((List) arrayList);
           }
           ((List) arrayList).add((object) obj);
         }
-        // The remainder is returned as the final group, even when empty; an empty input therefore
-        // yields one empty array.
+        // The remainder is returned as the final group; it is empty only for an empty input, which
+        // yields no group at all (as the registration's EMPTY result for an empty first argument).
         this.pending = (Item) null;
         this.finished = true;
-        return (ArrayItem) this.makeSimpleArray((List) arrayList);
+        return ((List) arrayList).isEmpty() ? (ArrayItem) null : (ArrayItem) this.makeSimpleArray((List) arrayList);
       }
 
       [LineNumberTable(new byte[] {8, 232, 61, 103, 167, 103, 103, 103})]
