@@ -69,6 +69,18 @@ namespace Tests.Engine
             Assert.Equal(expected, new global::net.obteren.format.excel.ExcelNumberFormatCodeParser(code).format(value).getText());
         }
 
+        // Fraction.getFraction: the value as a fraction, whole part included, its denominator of at most maxLen digits.
+        [Theory]
+        [InlineData(0.5, 1, 1, 2)]
+        [InlineData(2.75, 1, 11, 4)]
+        [InlineData(-1.5, 1, -3, 2)]
+        [InlineData(3.14159265, 3, 355, 113)]
+        public void FractionsOfValues(double value, int maxLen, int numerator, int denominator)
+        {
+            var fraction = global::net.obteren.util.Fraction.getFraction(value, maxLen);
+            Assert.Equal(numerator + "/" + denominator, fraction.getNumerator() + "/" + fraction.getDenominator());
+        }
+
         // The tag's format as a spreadsheet cell's number format.
         [Theory]
         [InlineData("#,##0.00", "#,##0.00")]

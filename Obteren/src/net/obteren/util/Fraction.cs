@@ -89,9 +89,7 @@ namespace net.obteren.util
 			maxLen = java.lang.Math.max(maxLen, 1);
 			int sign = ((value < 0.0) ? (-1) : 1);
 			value = java.lang.Math.abs(value);
-			// Only the fractional part is approximated, so 2.75 becomes 3/4 and the whole number
-			// is dropped.
-			value -= java.lang.Math.floor(value);
+			// The whole number is the first term of the continued fraction, so 2.75 becomes 11/4.
 			int numerator0 = 0;
 			int denominator0 = 1;
 			int numerator1 = 1;
