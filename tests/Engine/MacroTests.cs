@@ -104,6 +104,34 @@ namespace Tests.Engine
             Assert.Equal(expected, Eval(equation));
         }
 
+        // WEEKNUM and WEEKDAY read a date-time on its own offset's local day: Monday 2024-03-18 00:30 at +02:00 (still
+        // Sunday in UTC) is Monday, of ISO week 12.
+        [Theory]
+        [InlineData("=WEEKNUM(D)", "12")]
+        [InlineData("=WEEKDAY(D)", "1")]
+        public void DateTimesKeepTheirOffset(string equation, string expected)
+        {
+            var date = new global::net.obteren.util.datetime.IxriZa(java.time.OffsetDateTime.parse(java.lang.CharSequence.Cast("2024-03-18T00:30:00+02:00")));
+            Assert.Equal(expected, MacroEvaluator.evaluate(equation, new Values("D", date), null, new ReportProperties()).ToString());
+        }
+
+        private class Values : MacroEvaluator.VariableEval
+        {
+            private readonly string name;
+            private readonly object value;
+
+            public Values(string name, object value)
+            {
+                this.name = name;
+                this.value = value;
+            }
+
+            public object[] getValue(string name)
+            {
+                return name == this.name ? new object[] { value } : null;
+            }
+        }
+
         // The error values pass through operators and functions as text; IFERROR and IF take them.
         [Theory]
         [InlineData("=1/0", "#DIV/0!")]

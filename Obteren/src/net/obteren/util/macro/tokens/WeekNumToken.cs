@@ -56,10 +56,9 @@ namespace net.obteren.util.macro.tokens
             if (!(date is IxriZa))
                 throw new EquationException("The passed in parameter needs to be a Date. Passed in value is a " + date.getClass().getName(), 1);
             var date1 = (IxriZa)date;
-            // The instant is moved to UTC first, unlike WEEKDAY which keeps the value's offset;
-            // ISO weeks start Monday and week 1 holds the year's first Thursday, so 2021-01-01, a
-            // Friday, is week 53.
-            return Integer.valueOf(date1.getInstant().atZone(ZoneId.of("UTC")).get(IsoFields.WEEK_OF_WEEK_BASED_YEAR));
+            // Keeps the value's offset, as WEEKDAY does; ISO weeks start Monday and week 1 holds the
+            // year's first Thursday, so 2021-01-01, a Friday, is week 53.
+            return Integer.valueOf(date1.getZonedDateTime().get(IsoFields.WEEK_OF_WEEK_BASED_YEAR));
         }
     }
 }
