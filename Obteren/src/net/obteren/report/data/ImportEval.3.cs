@@ -37,9 +37,9 @@ namespace net.obteren.report.data
 		[Throws(new string[] { "net.obteren.env.DataSourceException" })]
 		protected internal override object get()
 		{
-			// The report locale is fetched per call, so imported content follows the report's
-			// locale at the moment of evaluation.
-			Locale locale = ctx.getReport().getLocale();
+			// The locale for data retrieval, from the report and the context, as the other data tags
+			// resolve it.
+			Locale locale = net.obteren.util.LocaleUtils.getSpecifiedLocaleForDataRetrieval(ctx.getReport(), ctx.getLocale());
 			// wms is cast to IMacroState because getImport needs the macro state to resolve macros
 			// inside the import.
 			return top.getImport((ImportTag)((BaseTag)tag), nodes, locale, (IMacroState)wms);
