@@ -90,7 +90,8 @@ namespace net.obteren.tags
       // Collects "Key=Value;" pairs and stores them as the connection string only if at least one
       // pair was added.
       java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
-      if (this.containsAttribute("credentials"))
+      bool hasCredentials = this.containsAttribute("credentials");
+      if (hasCredentials)
       {
         // The split is limited to two parts, so a password may itself contain ':'. For "u:p:q" the
         // user is "u" and the password is "p:q".
@@ -101,8 +102,8 @@ namespace net.obteren.tags
           stringBuilder.append(new java.lang.StringBuilder().append("Password=").append(strArray[1]).append(';').toString());
         // Basic access is added even when both parts are empty.
         stringBuilder.append("AccessProvider=Basic;");
-        // The credentials attribute is removed here, before the source check. So the source branch
-        // never sees it, and URL or REST always adds Anonymous as well.
+        // The attribute is removed here; the source check below reads hasCredentials, so URL or
+        // REST with credentials adds no Anonymous provider.
         this.attributes.remove((object) "credentials");
       }
       if (this.containsAttribute("source"))
@@ -110,7 +111,7 @@ namespace net.obteren.tags
         string attribute = (string) this.getAttribute("source");
         if (attribute.Equals((object) "FILE"))
           stringBuilder.append("AccessProvider=FileSystem;");
-        else if ((attribute.Equals((object) "URL") || attribute.Equals((object) "REST")) && !this.containsAttribute("credentials"))
+        else if ((attribute.Equals((object) "URL") || attribute.Equals((object) "REST")) && !hasCredentials)
           stringBuilder.append("AccessProvider=Anonymous;");
         else if (attribute.Equals((object) "APP-CLASS"))
           stringBuilder.append("AccessProvider=AllHttp;Resource=app-class;");
