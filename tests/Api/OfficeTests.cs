@@ -269,6 +269,21 @@ namespace Tests.Api
         }
 
         /// <summary>A slide whose part number is above the count of slide parts (slide2 the only one) is read and written.</summary>
+        /// <summary>A preset colour is the colour its name says, long or short (dk, lt, med) and spelt gray or grey.</summary>
+        [Theory]
+        [InlineData("red", 0xFF0000)]
+        [InlineData("cornflowerBlue", 0x6495ED)]
+        [InlineData("dkGreen", 0x006400)]
+        [InlineData("ltSlateGrey", 0x778899)]
+        [InlineData("medSeaGreen", 0x3CB371)]
+        [InlineData("mediumSeaGreen", 0x3CB371)]
+        public void PresetColorsByName(string name, int rgb)
+        {
+            var preset = new net.obteren.format.drawingml.color.BaseColor.PresetColor();
+            typeof(net.obteren.format.drawingml.color.BaseColor.PresetColor).GetField("presetColorName", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(preset, name);
+            Assert.Equal(rgb, preset.getColor().getRgbColor(null, null).getColor());
+        }
+
         [Fact]
         public void PptxSlidePartNumberedAboveTheCount()
         {

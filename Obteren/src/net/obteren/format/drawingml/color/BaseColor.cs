@@ -44,9 +44,18 @@ namespace net.obteren.format.drawingml.color
             public net.obteren.chart.DrawingColorProperty getColor()
             {
                 net.obteren.chart.DrawingColorProperty color = base.getColor();
-                // java.awt.Color.getColor looks the name up as a Java system property, not as a
-                // colour-name table. It returns null when no such property exists.
-                color = color.dupRgb(java.awt.Color.getColor(presetColorName));
+                // Preset names are the CSS colour names, some shortened to dk, lt or med (dkBlue
+                // is darkBlue) or spelt grey; System.Drawing knows the long gray forms in any case.
+                // A name it does not know gives black.
+                String name = presetColorName.Replace("Grey", "Gray").Replace("grey", "gray");
+                if (name.StartsWith("dk"))
+                    name = "dark" + name.Substring(2);
+                else if (name.StartsWith("lt"))
+                    name = "light" + name.Substring(2);
+                else if (name.StartsWith("med") && !name.StartsWith("medium"))
+                    name = "medium" + name.Substring(3);
+                System.Drawing.Color known = System.Drawing.Color.FromName(name);
+                color = color.dupRgb(new java.awt.Color(known.R, known.G, known.B));
                 return color;
             }
         }
