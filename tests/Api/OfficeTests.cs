@@ -284,6 +284,32 @@ namespace Tests.Api
             Assert.Equal(rgb, preset.getColor().getRgbColor(null, null).getColor());
         }
 
+        /// <summary>A right triangle's corners are its box's left bottom, left top and right bottom, as rtTriangle's path says.</summary>
+        [Fact]
+        public void RightTriangleFillsItsBox()
+        {
+            var shape = new net.obteren.document.element.drawing.ElementShape(java.lang.Boolean.FALSE);
+            var props = new net.obteren.document.element.drawing.ShapeProperties();
+            props.setXml("<wps:spPr xmlns:wps=\"http://schemas.microsoft.com/office/word/2010/wordprocessingShape\" xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\">"
+                + "<a:prstGeom prst=\"rtTriangle\"/><a:solidFill><a:srgbClr val=\"000000\"/></a:solidFill></wps:spPr>");
+            shape.setProperties(props);
+            shape.setExtent(new net.obteren.document.element.drawing.ExtentProperty(java.lang.Integer.valueOf(1200), java.lang.Integer.valueOf(2400)));
+            shape.setEffectExtent(new net.obteren.document.element.drawing.EdgeProperty());
+            var g = new FillRecorder();
+            net.obteren.format.drawingml.shape.ShapeDrawer.select(shape, null).draw(g);
+            var box = g.Filled.getBounds2D();
+            double w = net.obteren.util.Convert.twipsToEmu(1200), h = net.obteren.util.Convert.twipsToEmu(2400);
+            Assert.Equal(new[] { 0, 0, w, h }, new[] { box.getX(), box.getY(), box.getWidth(), box.getHeight() });
+        }
+
+        /// <summary>A drawing surface that keeps the last shape filled on it.</summary>
+        private class FillRecorder : net.obteren.rendering.Bitmap2DGraphicsObject
+        {
+            internal java.awt.Shape Filled;
+            public FillRecorder() : base(9144, 9144) { }
+            public override void fill(java.awt.Shape s) { Filled = s; }
+        }
+
         [Fact]
         public void PptxSlidePartNumberedAboveTheCount()
         {
