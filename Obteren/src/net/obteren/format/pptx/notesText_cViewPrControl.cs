@@ -26,7 +26,8 @@ namespace net.obteren.format.pptx
 		[LineNumberTable(new byte[]{170, 208, 109})]
 		internal override void  startElement(PptxParser pptxParser, string uri, OfficeMLParserBase.OfficeMLAttributes attributes)
 		{
-			// The cViewPr inside notesTextViewPr has its own map, separate from any other cViewPr.
+			// The cViewPr inside notesTextViewPr holds the same scale and origin children as any
+			// other cViewPr, so it shares their map.
 			pptxParser.setProcessControl(net.obteren.format.pptx.PptxParser.ppt_cViewPrMap);
 		}
 		
