@@ -268,7 +268,6 @@ namespace Tests.Api
             Assert.False(plain.charProperties.isBold().getValue());
         }
 
-        /// <summary>A slide whose part number is above the count of slide parts (slide2 the only one) is read and written.</summary>
         /// <summary>A preset colour is the colour its name says, long or short (dk, lt, med) and spelt gray or grey.</summary>
         [Theory]
         [InlineData("red", 0xFF0000)]
@@ -310,6 +309,7 @@ namespace Tests.Api
             public override void fill(java.awt.Shape s) { Filled = s; }
         }
 
+        /// <summary>A slide whose part number is above the count of slide parts (slide2 the only one) is read and written.</summary>
         [Fact]
         public void PptxSlidePartNumberedAboveTheCount()
         {
