@@ -268,6 +268,47 @@ namespace Tests.Api
             Assert.False(plain.charProperties.isBold().getValue());
         }
 
+        /// <summary>A preset colour is the colour its name says, long or short (dk, lt, med) and spelt gray or grey.</summary>
+        [Theory]
+        [InlineData("red", 0xFF0000)]
+        [InlineData("cornflowerBlue", 0x6495ED)]
+        [InlineData("dkGreen", 0x006400)]
+        [InlineData("ltSlateGrey", 0x778899)]
+        [InlineData("medSeaGreen", 0x3CB371)]
+        [InlineData("mediumSeaGreen", 0x3CB371)]
+        public void PresetColorsByName(string name, int rgb)
+        {
+            var preset = new net.obteren.format.drawingml.color.BaseColor.PresetColor();
+            typeof(net.obteren.format.drawingml.color.BaseColor.PresetColor).GetField("presetColorName", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(preset, name);
+            Assert.Equal(rgb, preset.getColor().getRgbColor(null, null).getColor());
+        }
+
+        /// <summary>A right triangle's corners are its box's left bottom, left top and right bottom, as rtTriangle's path says.</summary>
+        [Fact]
+        public void RightTriangleFillsItsBox()
+        {
+            var shape = new net.obteren.document.element.drawing.ElementShape(java.lang.Boolean.FALSE);
+            var props = new net.obteren.document.element.drawing.ShapeProperties();
+            props.setXml("<wps:spPr xmlns:wps=\"http://schemas.microsoft.com/office/word/2010/wordprocessingShape\" xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\">"
+                + "<a:prstGeom prst=\"rtTriangle\"/><a:solidFill><a:srgbClr val=\"000000\"/></a:solidFill></wps:spPr>");
+            shape.setProperties(props);
+            shape.setExtent(new net.obteren.document.element.drawing.ExtentProperty(java.lang.Integer.valueOf(1200), java.lang.Integer.valueOf(2400)));
+            shape.setEffectExtent(new net.obteren.document.element.drawing.EdgeProperty());
+            var g = new FillRecorder();
+            net.obteren.format.drawingml.shape.ShapeDrawer.select(shape, null).draw(g);
+            var box = g.Filled.getBounds2D();
+            double w = net.obteren.util.Convert.twipsToEmu(1200), h = net.obteren.util.Convert.twipsToEmu(2400);
+            Assert.Equal(new[] { 0, 0, w, h }, new[] { box.getX(), box.getY(), box.getWidth(), box.getHeight() });
+        }
+
+        /// <summary>A drawing surface that keeps the last shape filled on it.</summary>
+        private class FillRecorder : net.obteren.rendering.Bitmap2DGraphicsObject
+        {
+            internal java.awt.Shape Filled;
+            public FillRecorder() : base(9144, 9144) { }
+            public override void fill(java.awt.Shape s) { Filled = s; }
+        }
+
         /// <summary>A slide whose part number is above the count of slide parts (slide2 the only one) is read and written.</summary>
         [Fact]
         public void PptxSlidePartNumberedAboveTheCount()
