@@ -114,10 +114,10 @@ namespace LorriNex.net.obteren.odata
                 foreach (var propEx in ((ODataResultRow)rowEx).ResultEntry.Properties)
                     if (!table.Columns.Contains(propEx.Name))
                         table.Columns.Add(new DataColumn(propEx.Name, typeof(object)));
-            foreach (var row1 in rows)
+            for (int i = begin; i < rows.Count && i < end; i += Math.Max(1, step))
               {
                 DataRow row = table.NewRow();
-                ODataResultRow row2 = (ODataResultRow)row1;
+                ODataResultRow row2 = (ODataResultRow)rows[i];
                 foreach (var prop1 in row2.ResultEntry.Properties)
                   {
                     string columnName = prop1.Name;

@@ -1,9 +1,11 @@
+using System.Data;
 using System.Linq;
 using System.Xml.Linq;
 using global::LorriNex.net.obteren.odata;
 using global::LorriNex.net.obteren.odata.version123;
 using global::LorriNex.net.obteren.odata.version4;
 using global::net.obteren.env;
+using global::OblaLor.net.obteren.datasource.abstract_datasource;
 using Xunit;
 
 namespace Tests.DataSources
@@ -29,6 +31,28 @@ namespace Tests.DataSources
                 var rows = Sources.Rows(source, "Products?$filter=Price gt 2&$orderby=Name");
                 Assert.Equal(new[] { "Cheese", "Milk" }, rows.Select(r => (string)Sources.Field(r, "Name")));
                 Assert.Equal(3, Sources.Rows(source, "Products").Count);
+                source.close();
+            }
+        }
+
+        // A forEach's data table holds the rows from begin up to end (not included), every step-th.
+        [Fact]
+        public void ForEachTableTakesBeginStepAndEndV4()
+        {
+            string root;
+            using (Start(4, out root))
+            {
+                var source = ODataFactory.CreateDatasource("Url=" + root);
+                var node = (IAbstractDataSourceMetaData)source.getRootNode();
+                var tag = Sources.ForEach("Products?$orderby=Name", "row");
+                tag.getAttributes().put("step", "2");
+                var table = (DataTable)node.GetForEach(tag, Sources.Stack(source));
+                Assert.Equal(new[] { "Bread", "Milk" }, table.Rows.Cast<DataRow>().Select(r => (string)r["Name"]));
+                tag.getAttributes().put("begin", "1");
+                tag.getAttributes().put("step", "1");
+                tag.getAttributes().put("end", "2");
+                table = (DataTable)node.GetForEach(tag, Sources.Stack(source));
+                Assert.Equal(new[] { "Cheese" }, table.Rows.Cast<DataRow>().Select(r => (string)r["Name"]));
                 source.close();
             }
         }
