@@ -160,6 +160,28 @@ namespace Tests.Api
             Assert.Equal("months", net.obteren.chart.chartdirector.CDUtils.getBestUnit(new net.obteren.util.datetime.IxriZa(2024, 1, 1), new net.obteren.util.datetime.IxriZa(2024, 12, 1), 12));
         }
 
+        /// <summary>
+        /// Data labels, gap width and overlap set on a chart's XML (TinyChartML) go to the chart group of the type and axis side asked
+        /// for; a type or side that no group has leaves the chart as it was.
+        /// </summary>
+        [Fact]
+        public void ChartGroupSettingsForNoMatchingGroupLeaveTheChart()
+        {
+            var chartml = new net.obteren.chart.chartml.TinyChartML(Templates.ChartPart);
+            var labels = new net.obteren.chart.chartml.TinyChartML.DataLabelSettings();
+            labels.setLabelPos("outEnd");
+            labels.setSeparator(", ");
+            string before = chartml.buildString();
+            chartml.setDataLabels("line", "standard", "l", labels);
+            chartml.setDataLabels("column", "clustered", "r", labels);
+            chartml.setBarGapWidth("bar", "l", "50");
+            chartml.setBarOverlap("column", "r", "10");
+            Assert.Equal(before, chartml.buildString());
+            chartml.setDataLabels("column", "clustered", "l", labels);
+            XNamespace c = "http://schemas.openxmlformats.org/drawingml/2006/chart";
+            Assert.Equal("outEnd", (string)XDocument.Parse(chartml.buildString()).Descendants(c + "barChart").Single().Element(c + "dLbls").Element(c + "dLblPos").Attribute("val"));
+        }
+
         /// <summary>The DOCX report of the template and the data, from just behind the licence check (BehindLicence.Write with the builder below).</summary>
         private static byte[] Docx(byte[] template, string data)
         {

@@ -1257,7 +1257,7 @@ namespace net.obteren.chart.chartml
 		/// <summary>
 		/// Finds the chart group that matches the base type, bar direction and axis side, then
 		/// writes its data-label settings. The first match in document order wins. When nothing
-		/// matches, a trap is raised and a fatal message is logged before dLbls is looked up.
+		/// matches, a trap is raised, a fatal message is logged and nothing is written.
 		/// </summary>
 		public virtual void setDataLabels(string chartBaseType, string chartSubtype, string axSide, global::net.obteren.chart.chartml.TinyChartML.DataLabelSettings labelSettings)
 		{
@@ -1311,8 +1311,10 @@ namespace net.obteren.chart.chartml
 			// Fires whenever no chart group matched, and again just before the log call below.
 			global::net.obteren.env.TRAP.trap(((!object.ReferenceEquals(chartNode, null)) ? 0 : 1) != 0);
 			if (object.ReferenceEquals(chartNode, null))
+			{
 				global::net.obteren.chart.chartml.TinyChartML.log.fatal(new global::java.lang.StringBuilder().append("Found no matching chart type, subtype, side to set data labels. Looking for ").append(chartBaseType).append(", ").append(chartSubtype).append(", ").append(axSide).append(".").toString());
-			// chartNode is dereferenced here even when the search above found nothing.
+				return;
+			}
 			global::net.obteren.env.xml.TinyElement dLbls = (global::net.obteren.env.xml.TinyElement)chartNode.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:dLbls");
 			if (dLbls == null)
 			{
@@ -1452,6 +1454,8 @@ namespace net.obteren.chart.chartml
 					break;
 				}
 			}
+			if (object.ReferenceEquals(barChart, null))
+				return;
 			global::net.obteren.env.xml.TinyElement gapWidth = (global::net.obteren.env.xml.TinyElement)barChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:gapWidth");
 			if (gapWidth == null)
 			{
@@ -1502,6 +1506,8 @@ namespace net.obteren.chart.chartml
 					break;
 				}
 			}
+			if (object.ReferenceEquals(barChart, null))
+				return;
 			global::net.obteren.env.xml.TinyElement overlapNode = (global::net.obteren.env.xml.TinyElement)barChart.selectSingleNode("c", "http://schemas.openxmlformats.org/drawingml/2006/chart", "c:overlap");
 			if (overlapNode == null)
 			{
