@@ -49,7 +49,7 @@ namespace net.obteren.env.printer
 		private TreeMap layers;
 
 		/// <summary>
-		/// The page index (0, 1, ...) relative to start of PrintDocument. -1 if not known.
+		/// The page index (1, 2, ...) relative to start of PrintDocument, as appendPage sets it. -1 if not known.
 		/// </summary>
 		private int pageIndex;
 
