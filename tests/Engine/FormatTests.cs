@@ -87,5 +87,21 @@ namespace Tests.Engine
         {
             Assert.Equal(expected, global::net.obteren.document.element.word.NumberFormatProperty.formatNumber(global::net.obteren.document.element.word.NumberFormatProperty.FORMAT_DECIMAL_ZERO, num));
         }
+
+        // A cell's conditional style flags as Word's cnfStyle gives them: the first row's first column is the
+        // north-west corner, its last column the north-east; the last row's first column south-west, last column south-east.
+        [Fact]
+        public void ConditionalStyleCornersAreTheirCompassPoints()
+        {
+            java.lang.Boolean t = java.lang.Boolean.valueOf(true), f = java.lang.Boolean.valueOf(false);
+            var nw = new global::net.obteren.document.ConditionalStyleProps(f, f, f, f, f, f, f, f, t, f, f, f, null);
+            var ne = new global::net.obteren.document.ConditionalStyleProps(f, f, f, f, f, f, f, f, f, t, f, f, null);
+            var sw = new global::net.obteren.document.ConditionalStyleProps(f, f, f, f, f, f, f, f, f, f, t, f, null);
+            var se = new global::net.obteren.document.ConditionalStyleProps(f, f, f, f, f, f, f, f, f, f, f, t, null);
+            Assert.Equal("True False False False", string.Join(" ", nw.isNwCell(), nw.isNeCell(), nw.isSwCell(), nw.isSeCell()));
+            Assert.Equal("False True False False", string.Join(" ", ne.isNwCell(), ne.isNeCell(), ne.isSwCell(), ne.isSeCell()));
+            Assert.Equal("False False True False", string.Join(" ", sw.isNwCell(), sw.isNeCell(), sw.isSwCell(), sw.isSeCell()));
+            Assert.Equal("False False False True", string.Join(" ", se.isNwCell(), se.isNeCell(), se.isSwCell(), se.isSeCell()));
+        }
     }
 }

@@ -121,27 +121,27 @@ namespace net.obteren.document{
 		[LineNumberTable(102)]
 		public override bool isNeCell()
 		{
-			// The corner getters map onto compass names exactly as written here: first row + first
-			// column answers isNeCell. Don't reorder these mappings without checking the callers.
-			return this.firstRowFirstCol.booleanValue();
+			// The corners are compass points: north is the first row and west the first column, so
+			// first row + last column answers isNeCell.
+			return this.firstRowLastCol.booleanValue();
 		}
 		
 		[LineNumberTable(107)]
 		public override bool isNwCell()
 		{
-			return this.firstRowLastCol.booleanValue();
+			return this.firstRowFirstCol.booleanValue();
 		}
 		
 		[LineNumberTable(112)]
 		public override bool isSeCell()
 		{
-			return this.lastRowFirstCol.booleanValue();
+			return this.lastRowLastCol.booleanValue();
 		}
 		
 		[LineNumberTable(117)]
 		public override bool isSwCell()
 		{
-			return this.lastRowLastCol.booleanValue();
+			return this.lastRowFirstCol.booleanValue();
 		}
 		
 		// Corner cells are checked before single edges, so a cell in both the first row and first
