@@ -445,8 +445,8 @@ namespace net.obteren.document
                 src.styleType = type;
                 return new ParaStyle(src.hdr, src);
             }
-            // This path converts non-table to table. The copy's type comes from src, which is not
-            // updated here.
+            // This path converts non-table to table. The TableStyle constructor sets the copy's
+            // type to TABLE; src is left unchanged.
             return new TableStyle(src.hdr, src);
         }
 
