@@ -103,5 +103,22 @@ namespace Tests.Engine
             Assert.Equal("False False True False", string.Join(" ", sw.isNwCell(), sw.isNeCell(), sw.isSwCell(), sw.isSeCell()));
             Assert.Equal("False False False True", string.Join(" ", se.isNwCell(), se.isNeCell(), se.isSwCell(), se.isSeCell()));
         }
+
+        // A style's first row (or other edge) part applies to a cell on that edge only when the props switch it on.
+        [Fact]
+        public void StyleOfAnEdgeFollowsItsFlag()
+        {
+            java.lang.Boolean t = java.lang.Boolean.valueOf(true), f = java.lang.Boolean.valueOf(false);
+            var table = new global::net.obteren.document.TableStyleProps(t, f, t, f, t, t, null);
+            Assert.False(table.useStyle(true, false, false, false).booleanValue());
+            Assert.True(table.useStyle(false, true, false, false).booleanValue());
+            Assert.False(table.useStyle(false, false, true, false).booleanValue());
+            Assert.True(table.useStyle(false, false, false, true).booleanValue());
+            var cell = new global::net.obteren.document.ConditionalStyleProps(t, f, t, f, f, f, f, f, f, f, f, f, null);
+            Assert.False(cell.useStyle(true, false, false, false).booleanValue());
+            Assert.True(cell.useStyle(false, true, false, false).booleanValue());
+            Assert.False(cell.useStyle(false, false, true, false).booleanValue());
+            Assert.True(cell.useStyle(false, false, false, true).booleanValue());
+        }
     }
 }

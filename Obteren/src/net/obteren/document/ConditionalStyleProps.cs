@@ -145,9 +145,8 @@ namespace net.obteren.document{
 		}
 		
 		// Corner cells are checked before single edges, so a cell in both the first row and first
-		// column gets the corner flag, which may be null. The single-edge cases return true
-		// whenever that edge is set, without looking at any stored flag. A cell on no edge always
-		// returns false.
+		// column gets the corner flag, which may be null. The single-edge cases return that
+		// edge's flag. A cell on no edge always returns false.
 		[LineNumberTable(new byte[]{159, 112, 137, 102, 103, 102, 103, 102, 103, 102, 135, 99, 105, 99, 105, 99, 105, 99, 137})]
 		public override java.lang.Boolean useStyle(bool firstRow, bool firstCol, bool lastRow, bool lastCol)
 		{
@@ -164,16 +163,16 @@ namespace net.obteren.document{
 			if ((last_Row != 0) && (last_Col != 0))
 				return this.lastRowLastCol;
 			if (first_Row != 0)
-				return Boolean.valueOf(first_Row != 0);
+				return this.firstRow;
 			// lastRow is checked before firstCol, so a cell that is both in the last row and the
 			// first column never reaches this line; it was already answered by the lastRowFirstCol
 			// corner case above.
 			if (last_Row != 0)
-				return Boolean.valueOf(last_Row != 0);
+				return this.lastRow;
 			if (first_Col != 0)
-				return Boolean.valueOf(first_Col != 0);
+				return this.firstCol;
 			if (last_Col != 0)
-				return Boolean.valueOf(last_Col != 0);
+				return this.lastCol;
 			
 			return Boolean.valueOf(false);
 		}

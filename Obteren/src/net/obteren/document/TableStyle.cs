@@ -559,8 +559,8 @@ namespace net.obteren.document
             return endp;
         }
 
-        // Any edge position makes the style apply; a cell on no edge gets false, whatever the
-        // flags of this instance.
+        // A cell on an edge gets that edge's flag, an unspecified one counting as set as for the
+        // corners; a cell on no edge gets false.
         [LineNumberTable(new byte[]
         {
             159, 79, 137, 99, 105, 99, 105, 99, 105, 99,
@@ -570,16 +570,16 @@ namespace net.obteren.document
         public override global::java.lang.Boolean useStyle(bool firstRow, bool firstCol, bool lastRow, bool lastCol)
         {
             if(firstRow)
-                return global::java.lang.Boolean.valueOf(true);
+                return global::java.lang.Boolean.valueOf(nullOrTrue(baqf));
 
             if(firstCol)
-                return global::java.lang.Boolean.valueOf(true);
+                return global::java.lang.Boolean.valueOf(nullOrTrue(baqe));
 
             if(lastRow)
-                return global::java.lang.Boolean.valueOf(true);
+                return global::java.lang.Boolean.valueOf(nullOrTrue(baqh));
 
             if(lastCol)
-                return global::java.lang.Boolean.valueOf(true);
+                return global::java.lang.Boolean.valueOf(nullOrTrue(baqg));
 
             return global::java.lang.Boolean.valueOf(false);
         }
