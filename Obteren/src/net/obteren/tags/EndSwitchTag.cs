@@ -107,7 +107,7 @@ namespace net.obteren.tags
             int dIdx = obfuscatePasswords ? 1 : 0;
 
             // Produces the closing switch text through toTagText.
-            return toTagText("</wr:switch", 1, false, dIdx != 0);
+            return toTagText("</wr:switch", BaseTag.END_SWITCH, false, dIdx != 0);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
