@@ -120,5 +120,16 @@ namespace Tests.Engine
             Assert.False(cell.useStyle(false, false, true, false).booleanValue());
             Assert.True(cell.useStyle(false, false, false, true).booleanValue());
         }
+
+        // A chart tag may give its select as graph0-select alone, even where the data source requires a select.
+        [Fact]
+        public void ChartTagWithOnlyItsGraphSelectIsValid()
+        {
+            var map = new java.util.HashMap();
+            map.put("graph0-type", "column:clustered");
+            map.put("graph0-select", "/shop");
+            var select = new TagAttributes.TagItem(new[] { "select" }, new[] { BaseTag.MODE_SELECT }, TagAttributes.TagItem.TYPE_SELECT);
+            TagAttributes.validateTag(new ChartTag(map, true, false), new TagAttributes(BaseTag.CHART, null, select, new TagAttributes.TagItem[0], true), false);
+        }
     }
 }

@@ -91,8 +91,11 @@ namespace net.obteren.tags
                     // A chart tag is accepted without a select when it has the indexed graph
                     // select attribute built by indexProperty for index 0. When that key is
                     // present, no error is thrown.
-                    if (xmlTag is ChartTag && !atts.containsKey(BaseTag.indexProperty("graph{0}-select", 0)))
-                        throw new TagException(TagException.WRONG_ATTRIBUTES, "Must have a select attribute", xmlTag);
+                    if (xmlTag is ChartTag)
+                    {
+                        if (!atts.containsKey(BaseTag.indexProperty("graph{0}-select", 0)))
+                            throw new TagException(TagException.WRONG_ATTRIBUTES, "Must have a select attribute", xmlTag);
+                    }
                     else
                         if (xmlTag is CaseTag)
                         {
