@@ -99,5 +99,49 @@ namespace Tests.Engine
         {
             Assert.Equal(expected, global::net.obteren.document.element.word.NumberFormatProperty.formatNumber(global::net.obteren.document.element.word.NumberFormatProperty.FORMAT_DECIMAL_ZERO, num));
         }
+
+        // A cell's conditional style flags as Word's cnfStyle gives them: the first row's first column is the
+        // north-west corner, its last column the north-east; the last row's first column south-west, last column south-east.
+        [Fact]
+        public void ConditionalStyleCornersAreTheirCompassPoints()
+        {
+            java.lang.Boolean t = java.lang.Boolean.valueOf(true), f = java.lang.Boolean.valueOf(false);
+            var nw = new global::net.obteren.document.ConditionalStyleProps(f, f, f, f, f, f, f, f, t, f, f, f, null);
+            var ne = new global::net.obteren.document.ConditionalStyleProps(f, f, f, f, f, f, f, f, f, t, f, f, null);
+            var sw = new global::net.obteren.document.ConditionalStyleProps(f, f, f, f, f, f, f, f, f, f, t, f, null);
+            var se = new global::net.obteren.document.ConditionalStyleProps(f, f, f, f, f, f, f, f, f, f, f, t, null);
+            Assert.Equal("True False False False", string.Join(" ", nw.isNwCell(), nw.isNeCell(), nw.isSwCell(), nw.isSeCell()));
+            Assert.Equal("False True False False", string.Join(" ", ne.isNwCell(), ne.isNeCell(), ne.isSwCell(), ne.isSeCell()));
+            Assert.Equal("False False True False", string.Join(" ", sw.isNwCell(), sw.isNeCell(), sw.isSwCell(), sw.isSeCell()));
+            Assert.Equal("False False False True", string.Join(" ", se.isNwCell(), se.isNeCell(), se.isSwCell(), se.isSeCell()));
+        }
+
+        // A style's first row (or other edge) part applies to a cell on that edge only when the props switch it on.
+        [Fact]
+        public void StyleOfAnEdgeFollowsItsFlag()
+        {
+            java.lang.Boolean t = java.lang.Boolean.valueOf(true), f = java.lang.Boolean.valueOf(false);
+            var table = new global::net.obteren.document.TableStyleProps(t, f, t, f, t, t, null);
+            Assert.False(table.useStyle(true, false, false, false).booleanValue());
+            Assert.True(table.useStyle(false, true, false, false).booleanValue());
+            Assert.False(table.useStyle(false, false, true, false).booleanValue());
+            Assert.True(table.useStyle(false, false, false, true).booleanValue());
+            var cell = new global::net.obteren.document.ConditionalStyleProps(t, f, t, f, f, f, f, f, f, f, f, f, null);
+            Assert.False(cell.useStyle(true, false, false, false).booleanValue());
+            Assert.True(cell.useStyle(false, true, false, false).booleanValue());
+            Assert.False(cell.useStyle(false, false, true, false).booleanValue());
+            Assert.True(cell.useStyle(false, false, false, true).booleanValue());
+        }
+
+        // A chart tag may give its select as graph0-select alone, even where the data source requires a select.
+        [Fact]
+        public void ChartTagWithOnlyItsGraphSelectIsValid()
+        {
+            var map = new java.util.HashMap();
+            map.put("graph0-type", "column:clustered");
+            map.put("graph0-select", "/shop");
+            var select = new TagAttributes.TagItem(new[] { "select" }, new[] { BaseTag.MODE_SELECT }, TagAttributes.TagItem.TYPE_SELECT);
+            TagAttributes.validateTag(new ChartTag(map, true, false), new TagAttributes(BaseTag.CHART, null, select, new TagAttributes.TagItem[0], true), false);
+        }
     }
 }

@@ -121,33 +121,32 @@ namespace net.obteren.document{
 		[LineNumberTable(102)]
 		public override bool isNeCell()
 		{
-			// The corner getters map onto compass names exactly as written here: first row + first
-			// column answers isNeCell. Don't reorder these mappings without checking the callers.
-			return this.firstRowFirstCol.booleanValue();
+			// The corners are compass points: north is the first row and west the first column, so
+			// first row + last column answers isNeCell.
+			return this.firstRowLastCol.booleanValue();
 		}
 		
 		[LineNumberTable(107)]
 		public override bool isNwCell()
 		{
-			return this.firstRowLastCol.booleanValue();
+			return this.firstRowFirstCol.booleanValue();
 		}
 		
 		[LineNumberTable(112)]
 		public override bool isSeCell()
 		{
-			return this.lastRowFirstCol.booleanValue();
+			return this.lastRowLastCol.booleanValue();
 		}
 		
 		[LineNumberTable(117)]
 		public override bool isSwCell()
 		{
-			return this.lastRowLastCol.booleanValue();
+			return this.lastRowFirstCol.booleanValue();
 		}
 		
 		// Corner cells are checked before single edges, so a cell in both the first row and first
-		// column gets the corner flag, which may be null. The single-edge cases return true
-		// whenever that edge is set, without looking at any stored flag. A cell on no edge always
-		// returns false.
+		// column gets the corner flag, which may be null. The single-edge cases return that
+		// edge's flag. A cell on no edge always returns false.
 		[LineNumberTable(new byte[]{159, 112, 137, 102, 103, 102, 103, 102, 103, 102, 135, 99, 105, 99, 105, 99, 105, 99, 137})]
 		public override java.lang.Boolean useStyle(bool firstRow, bool firstCol, bool lastRow, bool lastCol)
 		{
@@ -164,16 +163,16 @@ namespace net.obteren.document{
 			if ((last_Row != 0) && (last_Col != 0))
 				return this.lastRowLastCol;
 			if (first_Row != 0)
-				return Boolean.valueOf(first_Row != 0);
+				return this.firstRow;
 			// lastRow is checked before firstCol, so a cell that is both in the last row and the
 			// first column never reaches this line; it was already answered by the lastRowFirstCol
 			// corner case above.
 			if (last_Row != 0)
-				return Boolean.valueOf(last_Row != 0);
+				return this.lastRow;
 			if (first_Col != 0)
-				return Boolean.valueOf(first_Col != 0);
+				return this.firstCol;
 			if (last_Col != 0)
-				return Boolean.valueOf(last_Col != 0);
+				return this.lastCol;
 			
 			return Boolean.valueOf(false);
 		}
