@@ -124,9 +124,9 @@ namespace net.obteren.tags
         {
             int dIdx = obfuscatePasswords ? 1 : 0;
 
-            // The closing form of the tag is produced by toTagText from the prefix and type 1. The
+            // The closing form of the tag is produced by toTagText from the prefix and END_FOREACH. The
             // flag is passed through unchanged.
-            return toTagText("</wr:forEach", 1, false, dIdx != 0);
+            return toTagText("</wr:forEach", BaseTag.END_FOREACH, false, dIdx != 0);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -120,7 +120,7 @@ namespace net.obteren.tags
             int dIdx = obfuscatePasswords ? 1 : 0;
 
             // Produces the closing if text. The flag is passed straight to toTagText.
-            return toTagText("</wr:if", 1, false, dIdx != 0);
+            return toTagText("</wr:if", BaseTag.END_IF, false, dIdx != 0);
         }
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
