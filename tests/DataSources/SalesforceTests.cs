@@ -1,6 +1,8 @@
+using System.Data;
 using System.Linq;
 using System.Xml.Linq;
 using global::net.obteren.env;
+using global::OblaLor.net.obteren.datasource.abstract_datasource;
 using global::TalbeRix.net.obteren.datasource.salesforce;
 using Tests.Ixberia;
 using Xunit;
@@ -32,6 +34,31 @@ namespace Tests.DataSources
                 });
                 Assert.Equal("Acme,Globex,Initech", names);
                 Assert.Equal(1, service.Logouts);
+            }
+        }
+
+        // A forEach's data table holds the rows from begin up to end (not included), every step-th.
+        [Fact]
+        public void ForEachTableTakesBeginStepAndEnd()
+        {
+            using (Start())
+            {
+                string names = OwnAppDomain.Run(args =>
+                {
+                    var source = new SFDataSourceProvider("ann@example.com", "secret", "TOK", true);
+                    var node = (IAbstractDataSourceMetaData)source.getRootNode();
+                    var tag = Sources.ForEach("SELECT Name FROM Account ORDER BY Name", "row");
+                    tag.getAttributes().put("step", "2");
+                    var table = (DataTable)node.GetForEach(tag, Sources.Stack(source));
+                    string stepped = string.Join(",", table.Rows.Cast<DataRow>().Select(r => r["Name"]));
+                    tag.getAttributes().put("begin", "1");
+                    tag.getAttributes().put("step", "1");
+                    tag.getAttributes().put("end", "2");
+                    table = (DataTable)node.GetForEach(tag, Sources.Stack(source));
+                    source.close();
+                    return stepped + "|" + string.Join(",", table.Rows.Cast<DataRow>().Select(r => r["Name"]));
+                });
+                Assert.Equal("Acme,Initech|Globex", names);
             }
         }
 

@@ -988,12 +988,11 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
         }
 
         /// <summary>
-        ///     Gets the data as a DataTable.
+        ///     Gets the rows from begin up to end (not included), every step-th, as a DataTable.
         /// </summary>
         /// <returns>The DataTable.</returns>
         public object GetDataTable(BaseTag tag, IList<DataSourceNode> stack, int begin = 0, int step = 1, int end = 1)
         {
-            // we have to walk the entire datasource no matter what - we don't know what the user is interested in
             DataTable dt = new DataTable();
 
             foreach (string str in this.GetColumnNames())
@@ -1003,8 +1002,9 @@ namespace TalbeRix.net.obteren.datasource.salesforce.SFQueryHelper
                 dt.Columns.Add(new DataColumn(str, typeof(object)));
             }
 
-            foreach (SalesforceResultRow row in this.records)
+            for (int i = begin; i < this.records.Count && i < end; i += Math.Max(1, step))
             {
+                SalesforceResultRow row = (SalesforceResultRow)this.records[i];
                 DataRow dr = dt.NewRow();
                 foreach (KeyValuePair<string, object> pair in row.GetRow())
                 {
