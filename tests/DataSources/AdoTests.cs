@@ -1,6 +1,8 @@
 using System;
+using System.Data;
 using System.Linq;
 using global::net.obteren.env;
+using global::OblaLor.net.obteren.datasource.abstract_datasource;
 using global::OblaLor.net.obteren.datasource.ado;
 using Npgsql;
 using Xunit;
@@ -60,6 +62,24 @@ namespace Tests.DataSources
             var source = new AdoDataSource("Npgsql", Connection);
             var rows = Sources.Rows(source, "SELECT o.id, o.customer, upper(o.customer) AS customer, o.total FROM ds_orders o ORDER BY o.id");
             Assert.Equal(new[] { 5.5m, 7m, 12.25m }, rows.Select(r => (decimal)ObterenWrapper.box(Sources.Field(r, "total"))));
+            source.close();
+        }
+
+        // A forEach's data table holds the rows from begin up to end (not included), every step-th.
+        [Fact]
+        public void ForEachTableTakesBeginStepAndEnd()
+        {
+            var source = new AdoDataSource("Npgsql", Connection);
+            var node = (IAbstractDataSourceMetaData)source.getRootNode();
+            var tag = Sources.ForEach("SELECT customer FROM ds_orders ORDER BY id", "row");
+            tag.getAttributes().put("step", "2");
+            var table = (DataTable)node.GetForEach(tag, Sources.Stack(source));
+            Assert.Equal(new[] { "Ann", "Cy" }, table.Rows.Cast<DataRow>().Select(r => (string)r["customer"]));
+            tag.getAttributes().put("begin", "1");
+            tag.getAttributes().put("step", "1");
+            tag.getAttributes().put("end", "2");
+            table = (DataTable)node.GetForEach(tag, Sources.Stack(source));
+            Assert.Equal(new[] { "Bob" }, table.Rows.Cast<DataRow>().Select(r => (string)r["customer"]));
             source.close();
         }
 

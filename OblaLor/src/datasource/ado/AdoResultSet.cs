@@ -291,7 +291,8 @@ namespace OblaLor.net.obteren.datasource.ado
 
         /// <summary>
         /// Closes the current reader and runs the command again, so the whole result is reloaded
-        /// from the start. The begin, step and end arguments are not applied here.
+        /// from the start; the table keeps the rows from begin up to end (not included), every
+        /// step-th.
         /// </summary>
         public object GetDataTable(
             global::net.obteren.tags.BaseTag tag,
@@ -302,6 +303,9 @@ namespace OblaLor.net.obteren.datasource.ado
             result.DataReader.Close();
             result.DataReader = result.Cmd.ExecuteReader();
             global::net.obteren.utils.ado.WrDataReader.LoadTable(result.DataReader, dt);
+            for (int i = dt.Rows.Count - 1; i >= 0; i--)
+                if (i < begin || i >= end || (i - begin) % System.Math.Max(1, step) != 0)
+                    dt.Rows.RemoveAt(i);
             return dt;
         }
 
