@@ -252,9 +252,9 @@ namespace com.weldelia.ee.domino
 				AttributeInfo attributeInfo = (AttributeInfo)iterator.next();
 				this.tree.nameCode[nodeNr] |= 33554432;
 				NodeName attName = attributeInfo.getNodeName();
-				// The value is registered as an ID when the properties flag 2048 is set, or when
+				// The value is registered as an ID when the attribute's properties flag 2048 is set, or when
 				// the attribute is xml:id.
-				if (ReceiverOption.contains(properties, 2048) || java.lang.String.instancehelper_equals(attName.getLocalPart(), "id") && attName.hasURI("http://www.w3.org/XML/1998/namespace"))
+				if (ReceiverOption.contains(attributeInfo.getProperties(), 2048) || java.lang.String.instancehelper_equals(attName.getLocalPart(), "id") && attName.hasURI("http://www.w3.org/XML/1998/namespace"))
 				{
 					this.tree.registerID(nodeNr, attributeInfo.getValue());
 				}
