@@ -102,9 +102,12 @@ namespace com.weldelia.ee.extfn.js
 					// shared engine, so globals defined by earlier eval or call invocations stay
 					// visible.
 					object result = engine.eval(arguments[0].head().getStringValue());
-					// The converter is chosen from the runtime class of the result, so result must
-					// not be null here; a script whose value is null or undefined fails at
-					// getClass.
+					// The converter is chosen from the runtime class of the result; a script whose
+					// value is null or undefined gives an empty sequence.
+					if (result == null)
+					{
+						return EmptySequence.getInstance();
+					}
 					return JPConverter.allocate(result.getClass(), null, context.getConfiguration()).convert(result, context);
 				}
 				catch (ScriptException e)
