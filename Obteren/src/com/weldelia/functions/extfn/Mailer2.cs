@@ -30,8 +30,9 @@ public class Mailer2 : java.lang.Object{
 		props.setProperty("mail.smtp.auth", "true");
 		props.setProperty("mail.debug", "false");
 		ByteCodeHelper.DynamicNewCheckOnly(authenticatorClass());
-		// Session.getDefaultInstance is passed an authenticator built around this instance.
-		this.session = getDefaultInstance(props, newAuthenticator(this, null));
+		// Session.getInstance is passed an authenticator built around this instance, so each Mailer2
+		// gets its own session with its own properties.
+		this.session = getInstance(props, newAuthenticator(this, null));
 		setDebug(this.session, false);
 		ByteCodeHelper.DynamicNewCheckOnly(mimeMessageClass());
 		// One message and one multipart are created per Mailer2, and every recipient and body part
@@ -56,7 +57,7 @@ public class Mailer2 : java.lang.Object{
 		props.setProperty("mail.smtp.auth", "true");
 		props.setProperty("mail.debug", "false");
 		ByteCodeHelper.DynamicNewCheckOnly(authenticatorClass());
-		this.session = getDefaultInstance(props, newAuthenticator(this, null));
+		this.session = getInstance(props, newAuthenticator(this, null));
 		setDebug(this.session, false);
 		ByteCodeHelper.DynamicNewCheckOnly(mimeMessageClass());
 		this.message = newMimeMessage(this.session);
@@ -226,13 +227,13 @@ public class Mailer2 : java.lang.Object{
 
 	internal static MH<Mailer2, AccessMarker, object> authenticatorConstructor;
 
-	internal static object getDefaultInstance(java.util.Properties props , object param_1 ){
-		if(getDefaultInstanceMethod == null)
-			Volatile.Write(ref getDefaultInstanceMethod, ByteCodeHelper.DynamicBinderMemberLookup<MH<java.util.Properties, object, object>>(6, "javax.mail.Session", "getDefaultInstance", "(Ljava.util.Properties;Ljavax.mail.Authenticator;)Ljavax.mail.Session;", getCallerID()));
-		return getDefaultInstanceMethod.Invoke(props , param_1 );
+	internal static object getInstance(java.util.Properties props , object param_1 ){
+		if(getInstanceMethod == null)
+			Volatile.Write(ref getInstanceMethod, ByteCodeHelper.DynamicBinderMemberLookup<MH<java.util.Properties, object, object>>(6, "javax.mail.Session", "getInstance", "(Ljava.util.Properties;Ljavax.mail.Authenticator;)Ljavax.mail.Session;", getCallerID()));
+		return getInstanceMethod.Invoke(props , param_1 );
 	}
 
-	internal static MH<java.util.Properties, object, object> getDefaultInstanceMethod;
+	internal static MH<java.util.Properties, object, object> getInstanceMethod;
 
 	internal static void setDebug(object me , bool boolVal ){
 		if(setDebugMethod == null)
