@@ -3,10 +3,11 @@ namespace net.obteren.util.AccessProviders.protocols
     public partial class OneDriveAccessProvider
     {
         /// <summary>
-        /// Returns the drive identifier, or null when the request fails, the status is neither 200
-        /// nor 401, or no identifier is found; errors are logged, never thrown.
+        /// Returns the drive identifier, or null when the request fails, the status is not 200 (a 401
+        /// is asked once more with a new token), or no identifier is found; errors are logged, never
+        /// thrown.
         /// </summary>
-        private string getDriveID()
+        private string getDriveID(bool tokenRefreshed = false)
         {
             try
             {
@@ -21,15 +22,15 @@ namespace net.obteren.util.AccessProviders.protocols
                         try
                         {
                             int statusCode = closeableHttpResponse.getStatusLine().getStatusCode();
-                            if (statusCode == 401)
+                            if (statusCode == 401 && !tokenRefreshed)
                             {
                                 getOneDriveToken(CLIENT_ID, TENANT_ID, CLIENT_SECRET);
-                                // Retries by recursion with no limit, so a service that keeps
-                                // answering 401 after each new token keeps recursing.
-                                return getDriveID();
+                                // Retries once with the new token; a 401 to that falls through to
+                                // the null return.
+                                return getDriveID(true);
                             }
-                            // Any status other than 200 or 401 falls through the finally blocks to
-                            // the null return.
+                            // Any other status than 200 falls through the finally blocks to the null
+                            // return.
                             if (statusCode == 200)
                             {
                                 string driveId = parseResponseForID(org.apache.http.util.EntityUtils.toString(closeableHttpResponse.getEntity()));

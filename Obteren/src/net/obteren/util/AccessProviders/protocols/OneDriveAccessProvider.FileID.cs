@@ -11,7 +11,7 @@ namespace net.obteren.util.AccessProviders.protocols
 {
 	public partial class OneDriveAccessProvider
 	{
-		private String getFileID(String @name, String driveID)
+		private String getFileID(String @name, String driveID, bool tokenRefreshed = false)
 		{
 			try
 			{
@@ -28,13 +28,13 @@ namespace net.obteren.util.AccessProviders.protocols
 						CloseableHttpResponse closeableHttpResponse = closeableHttpClient.execute(httpGet);
 						try
 						{
-							if (closeableHttpResponse.getStatusLine().getStatusCode() == 401)
+							if (closeableHttpResponse.getStatusLine().getStatusCode() == 401 && !tokenRefreshed)
 							{
 								// Refreshes the shared token and then repeats the whole lookup
-								// with the same arguments, so the new token goes into the new
-								// request's header.
+								// once with the same arguments, so the new token goes into the new
+								// request's header; a 401 to that ends in the null return.
 								getOneDriveToken(OneDriveAccessProvider.CLIENT_ID, OneDriveAccessProvider.TENANT_ID, OneDriveAccessProvider.CLIENT_SECRET);
-								String result = getFileID(@name, driveID);
+								String result = getFileID(@name, driveID, true);
 								return result;
 							}
 							if (closeableHttpResponse.getStatusLine().getStatusCode() == 200)
