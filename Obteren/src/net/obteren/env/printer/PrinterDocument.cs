@@ -109,14 +109,22 @@ public sealed partial class PrinterDocument : Object {
         printDocument.PrintController = new System.Drawing.Printing.StandardPrintController();
 
         // QueryPageSettings fires before each PrintPage for the same page, so both handlers read
-        // the same pageOn. Only the PrintPage handler advances it.
+        // the same pageOn. Only the PrintPage handler advances it; each print starts at the first
+        // page, and its handlers leave the shared PrintDocument when it ends.
+        pageOn = 0;
         QueryPageSettingsMethod qhandler = new QueryPageSettingsMethod(this);
         printDocument.QueryPageSettings += qhandler.Invoke;
 
         PrintPageMethod handler = new PrintPageMethod(this);
         printDocument.PrintPage += handler.Invoke;
 
-        printDocument.Print();
+        try {
+            printDocument.Print();
+        }
+        finally {
+            printDocument.QueryPageSettings -= qhandler.Invoke;
+            printDocument.PrintPage -= handler.Invoke;
+        }
     }
 
     /// <summary>
@@ -182,7 +190,12 @@ public sealed partial class PrinterDocument : Object {
             PrintPagePdfTronMethod printPagePdfTronMethod = new PrintPagePdfTronMethod(docoutput, pdfdraw, pgitr);
             printDocument.PrintPage += printPagePdfTronMethod.Invoke;
 
-            printDocument.Print();
+            try {
+                printDocument.Print();
+            }
+            finally {
+                printDocument.PrintPage -= printPagePdfTronMethod.Invoke;
+            }
         }
         catch (Exception) {
             if (docoutput != null) {
