@@ -189,9 +189,8 @@ namespace net.obteren.env.printer
 		/// </summary>
 		public int getHeightTwips()
 		{
-			// Bounds are in hundredths of an inch, so multiplying by 20 gives twips only if those
-			// units are taken as points.
-			return IKVM.Runtime.ByteCodeHelper.f2i(this.pageSettings.Bounds.Height * 20.0f);
+			// Bounds are in hundredths of an inch, and an inch is 1440 twips.
+			return this.pageSettings.Bounds.Height * 1440 / 100;
 		}
 
 		/// <summary>
