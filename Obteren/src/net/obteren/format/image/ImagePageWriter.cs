@@ -174,13 +174,13 @@ public class ImagePageWriter
     [Throws(new string[] {"javax.imageio.metadata.IIOInvalidTreeException"})]
     public static void setDpi(IIOMetadata metadata, int dpi)
     {
-        // The standard image metadata format wants pixel size in millimetres, and this value is
-        // dots per millimetre, e.g. 96 dpi gives 3.78.
-        double dotsPerMm = (double)(dpi / 25.4);
+        // The standard image metadata format wants pixel size in millimetres, e.g. 96 dpi gives
+        // 0.2646.
+        double mmPerPixel = (double)(25.4 / dpi);
         IIOMetadataNode horizontalPixelSize = new IIOMetadataNode("HorizontalPixelSize");
-        horizontalPixelSize.setAttribute("value", java.lang.Double.toString(dotsPerMm));
+        horizontalPixelSize.setAttribute("value", java.lang.Double.toString(mmPerPixel));
         IIOMetadataNode verticalPixelSize = new IIOMetadataNode("VerticalPixelSize");
-        verticalPixelSize.setAttribute("value", java.lang.Double.toString(dotsPerMm));
+        verticalPixelSize.setAttribute("value", java.lang.Double.toString(mmPerPixel));
         IIOMetadataNode dimension = new IIOMetadataNode("Dimension");
         dimension.appendChild(horizontalPixelSize);
         dimension.appendChild(verticalPixelSize);
