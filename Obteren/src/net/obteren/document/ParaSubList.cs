@@ -308,8 +308,8 @@ namespace net.obteren.document
 			bullet = src.bullet;
 			used = src.used;
 			level = src.level;
-			// align is shared with src, not copied, so a change made through getJustify on either
-			// object shows in both.
+			// align is shared with src, not copied: an alignment property keeps its value for its
+			// whole life, so sharing it is enough.
 			align = src.align;
 			// The paragraph and character properties are rebuilt with this object as their owner.
 			paraProps = new ElementParaProps(this, src.paraProps);
