@@ -240,14 +240,15 @@ namespace net.obteren.format {
                                 node = (global::net.obteren.env.xml.TinyElement)spListIter.next();
                                 string text = getAreaProperties(hdr, node);
                                 if (text != null && text.Length > 0)
-                                    tag.getAttributes().put(BaseTag.indexProperty("format-column{0}", serIdx++), text);
+                                    tag.getAttributes().put(BaseTag.indexProperty("format-column{0}", serIdx), text);
+                                serIdx++;
                             }
                         }
-                        // The index advances once more after each series even when its shapes were
-                        // written, so a series with two shape properties moves it by three. For
+                        // A series without shape properties still takes its own index. For
                         // example, series with 1, 0 and 2 shape properties write format-column0,
-                        // then format-column3, then format-column4 and format-column5.
-                        serIdx++;
+                        // then format-column2 and format-column3.
+                        else
+                            serIdx++;
                     }
 
                     StringBuffer graphFormat = new StringBuffer();
