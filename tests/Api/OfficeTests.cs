@@ -283,6 +283,14 @@ namespace Tests.Api
             Assert.Equal(rgb, preset.getColor().getRgbColor(null, null).getColor());
         }
 
+        /// <summary>A fill whose colour is a preset colour takes that colour.</summary>
+        [Fact]
+        public void FillOfAPresetColor()
+        {
+            var fill = ChartPart<net.obteren.format.drawingml.color.SolidFill>("<a:solidFill " + ChartNs + "><a:prstClr val=\"red\"/></a:solidFill>");
+            Assert.Equal(0xFF0000, fill.getColor().getRgbColor(null, null).getColor());
+        }
+
         /// <summary>A right triangle's corners are its box's left bottom, left top and right bottom, as rtTriangle's path says.</summary>
         [Fact]
         public void RightTriangleFillsItsBox()

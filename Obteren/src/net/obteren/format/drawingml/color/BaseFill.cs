@@ -16,7 +16,7 @@ namespace net.obteren.format.drawingml.color
 		protected internal BaseColor.SrgbColor srgbClr;
 		
 		[XmlElement(name = "prstClr")]
-		private BaseColor.SrgbColor prstClr;
+		private BaseColor.PresetColor prstClr;
 		
 		[XmlElement(name = "sysClr")]
 		private BaseColor.SystemColor sysClr;
@@ -42,9 +42,8 @@ namespace net.obteren.format.drawingml.color
 		})]
 		public virtual BaseColor getColorTransform()
 		{
-			// Precedence is scheme, then sRGB, then system colour; prstClr is never consulted
-			// here. With none set, an empty BaseColor is returned rather than null, so getColor
-			// never meets a null.
+			// Precedence is scheme, then sRGB, then system, then preset colour. With none set, an
+			// empty BaseColor is returned rather than null, so getColor never meets a null.
 			if (schemeClr != null)
 			{
 				return schemeClr;
@@ -56,6 +55,10 @@ namespace net.obteren.format.drawingml.color
 			if (sysClr != null)
 			{
 				return sysClr;
+			}
+			if (prstClr != null)
+			{
+				return prstClr;
 			}
 			return new BaseColor();
 		}
