@@ -64,6 +64,7 @@ namespace Tests.Engine
         [InlineData("0\\M", 5.0, "5M")]
         [InlineData("0,", 500.0, "1")]
         [InlineData("[Red][$-409]0.00", 1.5, "1.50")]
+        [InlineData("mm:ss", 45296.0 / 86400, "34:56")]
         public void FormatsWithASpreadsheetNumberFormat(string code, double value, string expected)
         {
             Assert.Equal(expected, new global::net.obteren.format.excel.ExcelNumberFormatCodeParser(code).format(value).getText());

@@ -83,9 +83,10 @@ namespace net.obteren.format.excel
 
 							continue;
 						}
-						else if (ch == 109 && hourSeen == 0)
+						else if (ch == 109 && hourSeen == 0 && !global::System.Text.RegularExpressions.Regex.IsMatch(this.formatSpec.Substring(n), "^m+[^a-z]*s"))
 						{
-							// Excel uses mm for minute and m for month. Only translate when m before any h
+							// Excel reads m as minute after an h or before an s, and as month otherwise.
+							// Only translate when m is before any h and not followed by an s
 							result.append('M');
 							continue;
 						}
