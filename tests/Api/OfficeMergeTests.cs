@@ -112,6 +112,20 @@ namespace Tests.Api
             }
         }
 
+        /// <summary>A cell's hyperlink to an address, through the sheet's relationship, is written as a link to that address.</summary>
+        [Fact]
+        public void XlsxHyperlinkToAnAddress()
+        {
+            var sheet = Xlsx(Row(1, Str("A1", "Site")), "<hyperlinks><hyperlink ref=\"A1\" r:id=\"rId1\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\"/></hyperlinks>");
+            sheet = Add(sheet, "xl/worksheets/_rels/sheet1.xml.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" "
+                + "Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/hyperlink\" Target=\"http://example.com/\" TargetMode=\"External\"/></Relationships>");
+            var xlsx = Run(sheet);
+            string id = XDocument.Parse(Templates.Part(xlsx, "xl/worksheets/sheet1.xml")).Descendants(S + "hyperlink").Single(h => h.Attribute("ref").Value == "A1")
+                .Attribute(XName.Get("id", "http://schemas.openxmlformats.org/officeDocument/2006/relationships")).Value;
+            var rel = XDocument.Parse(Templates.Part(xlsx, "xl/worksheets/_rels/sheet1.xml.rels")).Root.Elements().Single(e => e.Attribute("Id").Value == id);
+            Assert.Equal("http://example.com/", rel.Attribute("Target").Value);
+        }
+
         /// <summary>A workbook styled as the parent is imported: none of its fonts, fills, borders or formats is added to the parent's.</summary>
         [Fact]
         public void XlsxImportOfAWorkbookStyledAsTheParent()

@@ -277,7 +277,7 @@ namespace net.obteren.format.xlsx
                 // figure out the target file/url/location
                 string rid = attributes.getValue("r:id");
                 string target = parser.xlsxFile.getPartRelationship(rid).getTarget();
-                cell.setHyperlink(new net.obteren.document.Hyperlink(3, target, display, tooltip));
+                cell.setHyperlink(new net.obteren.document.Hyperlink(1, target, display, tooltip));
 
             }
         }
