@@ -93,6 +93,24 @@ namespace Tests.Ixberia.Ado
             Assert.Equal("select top 5 a from t", new WrSPListSyntax(null, null).ConvertSelect("select top 5 a from t"));
         }
 
+        // The CData connector gives no key: the insert is made once and 0 is returned.
+        [Fact]
+        public void CDataInsertReturnsWithoutAKey()
+        {
+            using (var conn = System.Data.SQLite.SQLiteFactory.Instance.CreateConnection())
+            {
+                conn.ConnectionString = "Data Source=:memory:";
+                conn.Open();
+                var create = conn.CreateCommand();
+                create.CommandText = "create table t (id integer primary key, a text)";
+                create.ExecuteNonQuery();
+                var cmd = new WrCDataCommand(System.Data.SQLite.SQLiteFactory.Instance) { Connection = conn, CommandText = "insert into t (a) values ('x')" };
+                Assert.Equal(0, cmd.ExecuteInsert("id"));
+                create.CommandText = "select count(*) from t";
+                Assert.Equal(1L, create.ExecuteScalar());
+            }
+        }
+
         [Fact]
         public void OdbcConnectionParamsOfAMySqlString()
         {

@@ -45,13 +45,13 @@ namespace Ixberia.net.obteren.utils.ado.CData {
         /// is not supported by this connector.
         /// </summary>
         /// <param name="pkName">(optional) The name of the primary key column to get the value of after the execute.</param>
-        /// <returns>Never returns; always throws NotSupportedException after executing the command.</returns>
+        /// <returns>0, as this connector does not return the new primary key.</returns>
         public override long ExecuteInsert(string pkName) {
             Trap.trap();
-            // The statement is executed before the exception, so the insert takes effect even
-            // though the caller gets an error.
+            // The insert is made and reported as done; the key cannot be read back, so 0 is
+            // returned in its place.
             cmd.ExecuteScalar();
-            throw new System.NotSupportedException();
+            return 0;
         }
 
         /// <summary>
