@@ -7,6 +7,7 @@ using global::net.obteren.utils.ado;
 using global::net.obteren.utils.ado.DB2;
 using global::net.obteren.utils.ado.MySql;
 using global::net.obteren.utils.ado.ODBC;
+using global::net.obteren.utils.ado.OleDb;
 using global::net.obteren.utils.ado.Oracle;
 using global::net.obteren.utils.ado.PostgreSql;
 using global::net.obteren.utils.ado.Redshift;
@@ -109,6 +110,17 @@ namespace Tests.Ixberia.Ado
                 create.CommandText = "select count(*) from t";
                 Assert.Equal(1L, create.ExecuteScalar());
             }
+        }
+
+        // With no syntax for the OLE DB provider, only a " top N" appended by the callers is dropped.
+        [Fact]
+        public void OleDbCommandWithoutSyntaxKeepsATopAfterSelect()
+        {
+            var cmd = new WrOleDbCommand(System.Data.SQLite.SQLiteFactory.Instance, "Other.Provider");
+            cmd.CommandText = "select top 5 a from t";
+            Assert.Equal("select top 5 a from t", cmd.CommandText);
+            cmd.CommandText = "select a from t top 5";
+            Assert.Equal("select a from t", cmd.CommandText);
         }
 
         [Fact]

@@ -76,10 +76,11 @@ namespace net.obteren.utils.ado.OleDb
 				}
 
                 // Only the last " top " in the text is found (case-insensitive, spaces required),
-                // and everything from there to the end is dropped. "select a from t top 5" becomes
-                // "select a from t".
+                // and it is dropped with its count when the count ends the text, as the callers
+                // append it. "select a from t top 5" becomes "select a from t"; a TOP written after
+                // the select keyword, "select top 5 a from t", is kept.
                 int toInd = value.ToLower().LastIndexOf(" top ");
-	            if (toInd == -1)
+	            if (toInd == -1 || value.Substring(toInd + 5).Trim().Contains(" "))
 	            {
 	                cmd.CommandText = value;
 	                return;
