@@ -183,6 +183,15 @@ namespace Tests.Ixberia.Ado
             }
         }
 
+        // A database that cannot be opened is not reported as loaded with no tables.
+        [Fact]
+        public void PostgreSqlMetadataOfAMissingDatabaseFails()
+        {
+            IWrDatabase db = new WrPostgreSqlVendor().CreateServer("127.0.0.1").CreateDatabase("no_such_db", login);
+            Assert.ThrowsAny<DbException>(() => db.LoadMetadata(login, WrVendor.ELEM_OWNER.USER, null));
+            Assert.False(((WrPostgreSqlDatabase)db).MetadataLoaded);
+        }
+
         [Fact]
         public void AWrongPasswordIsRefused()
         {

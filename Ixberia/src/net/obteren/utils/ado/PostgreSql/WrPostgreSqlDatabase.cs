@@ -203,8 +203,7 @@ namespace net.obteren.utils.ado.PostgreSql
             if (status != null)
                 status(WrDatabase.TYPE.TABLES, null);
             // Tables are read first, and each entry is then rebuilt with its columns. If GetTables
-            // fails it returns an empty array, so MetadataLoaded still becomes true with no
-            // tables.
+            // fails the error reaches the caller and MetadataLoaded stays false.
             tables = GetTables(connStr, owner, status);
 
             // and all the columns per table.
@@ -302,11 +301,10 @@ namespace net.obteren.utils.ado.PostgreSql
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e) when (e.Message.Contains("08P01"))
             { // catch bad protocol-state 08P01
-                // Any failure here, from the connection, the query or the reading, gives an empty
-                // array instead of an exception, so callers cannot tell a failure from a database
-                // with no tables.
+                // Only that error gives an empty array; any other failure, from the connection, the
+                // query or the reading, reaches the caller.
                 return new WrTable[0];
             }
         }
@@ -367,7 +365,7 @@ namespace net.obteren.utils.ado.PostgreSql
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e) when (e.Message.Contains("08P01"))
             { // catch bad protocol-state 08P01
                 return new WrView[0];
             }
@@ -463,10 +461,10 @@ namespace net.obteren.utils.ado.PostgreSql
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e) when (e.Message.Contains("08P01"))
             { // catch bad protocol-state 08P01
-                // Column failures return an empty array, and the table or view is still listed,
-                // just without columns.
+                // That error returns an empty array, and the table or view is still listed, just
+                // without columns; any other failure reaches the caller.
                 return new WrColumn[0];
             }
         }
