@@ -70,6 +70,21 @@ namespace Tests.Ixberia
             return runs.ToArray();
         }
 
+        // url: the titles read by a command made from its text alone, naming the list, before it has a connection.
+        private static string[] ReadNamedList(string[] args)
+        {
+            var conn = (SPListConnection)SPListProviderFactory.Instance.CreateConnection();
+            conn.ConnectionString = "URL=" + args[0] + ";LIST={00000000-0000-0000-0000-000000000000};USER=alice;PASSWORD=secret;";
+            conn.Open();
+            var cmd = new SPListCommand("<listq><Query/><list><guid>" + ListId + "</guid></list></listq>");
+            cmd.Connection = conn;
+            var titles = new List<string>();
+            using (IDataReader reader = cmd.ExecuteReader())
+                while (reader.Read())
+                    titles.Add((string)reader["Title"]);
+            return titles.ToArray();
+        }
+
         // The same arguments: how reading fails ("HTTP status" for an HTTP error, else the message).
         private static string Failure(string[] args)
         {
@@ -116,6 +131,13 @@ namespace Tests.Ixberia
         {
             using (StartSite(out var url))
                 Assert.Equal(new[] { "Write,Ship", "Test" }, OwnAppDomain.Run(ReadEach, url, "Open", "Done"));
+        }
+
+        [Fact]
+        public void ACommandMadeFromItsTextReadsTheListItNames()
+        {
+            using (StartSite(out var url))
+                Assert.Equal(new[] { "Write", "Test", "Ship" }, OwnAppDomain.Run(ReadNamedList, url));
         }
 
         [Fact]

@@ -27,6 +27,8 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom {
 
         XmlDocument viewFields = new XmlDocument();
 
+        string listGuid;
+
         public SPListCommand() {
             parameters = new SPListParameterCollection();
             loadCamlElements();
@@ -68,8 +70,8 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom {
                 return query.OuterXml;
             }
             // Expects a listq root holding a Query element and, if wanted, ViewFields and
-            // list/guid. A missing Query node throws a NullReferenceException, and a list guid
-            // needs Connection set first.
+            // list/guid. A missing Query node throws a NullReferenceException; a list guid is
+            // kept and put on the connection's adapter when the command runs.
             set {
                 XmlDocument camlblock = new XmlDocument();
                 camlblock.LoadXml(value);
@@ -87,7 +89,7 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom {
                 XmlNode listGuidNode = camlblock.SelectSingleNode("/listq/list/guid");
 
                 if (listGuidNode != null) {
-                    _conn.listServiceAdapter.sListGuid = listGuidNode.InnerText;
+                    listGuid = listGuidNode.InnerText;
                 }
 
 
@@ -352,8 +354,9 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom {
         }
 
         /// <summary>
-        /// Puts the query, view fields, a fixed row limit of 100 and query options onto the
-        /// connection's shared adapter, so every command on that connection overwrites them.
+        /// Puts the query, view fields, the list named in the command text (if any), a fixed row
+        /// limit of 100 and query options onto the connection's shared adapter, so every command
+        /// on that connection overwrites them.
         /// </summary>
         private SPListWebServiceAdapter prepListSvcQuery() {
             SPListWebServiceAdapter listSvcAdapter = (((SPListConnection)Connection).listServiceAdapter);
@@ -401,6 +404,8 @@ namespace Ixberia.net.obteren.utils.ado.SPList.custom {
             } else {
                 listSvcAdapter.viewFields = this.viewFields;
             }
+            if (listGuid != null)
+                listSvcAdapter.sListGuid = listGuid;
             listSvcAdapter.rowLimit = "100";
 
 
