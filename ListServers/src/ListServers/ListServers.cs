@@ -56,6 +56,10 @@ namespace ListServers
             }
             else
             {
+                // Binding to the group port on any address receives both the group traffic and
+                // direct replies; ReuseAddress lets other listeners share the port. The socket is
+                // bound before it joins the group, as some platforms require.
+                client.Client.Bind(new IPEndPoint(IPAddress.Any, groupPort));
                 try
                 {
                     client.JoinMulticastGroup(groupAddress);
@@ -74,9 +78,6 @@ namespace ListServers
 
                     client.JoinMulticastGroup(groupAddress);
                 }
-                // Binding to the group port on any address receives both the group traffic and
-                // direct replies; ReuseAddress lets other listeners share the port.
-                client.Client.Bind(new IPEndPoint(IPAddress.Any, groupPort));
                 // The query goes to the limited broadcast address, not the multicast group, on the
                 // same port.
                 target = new IPEndPoint(IPAddress.Broadcast, groupPort);
