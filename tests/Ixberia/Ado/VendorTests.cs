@@ -7,6 +7,7 @@ using global::net.obteren.utils.ado;
 using global::net.obteren.utils.ado.DB2;
 using global::net.obteren.utils.ado.MySql;
 using global::net.obteren.utils.ado.ODBC;
+using global::net.obteren.utils.ado.OleDb;
 using global::net.obteren.utils.ado.Oracle;
 using global::net.obteren.utils.ado.PostgreSql;
 using global::net.obteren.utils.ado.Redshift;
@@ -91,6 +92,35 @@ namespace Tests.Ixberia.Ado
         public void SharePointListSyntaxKeepsATopAfterSelect()
         {
             Assert.Equal("select top 5 a from t", new WrSPListSyntax(null, null).ConvertSelect("select top 5 a from t"));
+        }
+
+        // The CData connector gives no key: the insert is made once and 0 is returned.
+        [Fact]
+        public void CDataInsertReturnsWithoutAKey()
+        {
+            using (var conn = System.Data.SQLite.SQLiteFactory.Instance.CreateConnection())
+            {
+                conn.ConnectionString = "Data Source=:memory:";
+                conn.Open();
+                var create = conn.CreateCommand();
+                create.CommandText = "create table t (id integer primary key, a text)";
+                create.ExecuteNonQuery();
+                var cmd = new WrCDataCommand(System.Data.SQLite.SQLiteFactory.Instance) { Connection = conn, CommandText = "insert into t (a) values ('x')" };
+                Assert.Equal(0, cmd.ExecuteInsert("id"));
+                create.CommandText = "select count(*) from t";
+                Assert.Equal(1L, create.ExecuteScalar());
+            }
+        }
+
+        // With no syntax for the OLE DB provider, only a " top N" appended by the callers is dropped.
+        [Fact]
+        public void OleDbCommandWithoutSyntaxKeepsATopAfterSelect()
+        {
+            var cmd = new WrOleDbCommand(System.Data.SQLite.SQLiteFactory.Instance, "Other.Provider");
+            cmd.CommandText = "select top 5 a from t";
+            Assert.Equal("select top 5 a from t", cmd.CommandText);
+            cmd.CommandText = "select a from t top 5";
+            Assert.Equal("select a from t", cmd.CommandText);
         }
 
         [Fact]
