@@ -76,6 +76,7 @@ namespace Tests.Engine
         [InlineData("=DECIMAL(\"FG\", 16)", "#NUM!")]
         [InlineData("=ROUND(2.5, \"a\")", "#VALUE!")]
         [InlineData("=PERCENTILE.EXC(10, 20, 30, 40, 0.5)", "25.0")]
+        [InlineData("=PERCENTILE.INC(10, 20, 30, 40, 0.5)", "25.0")]
         [InlineData("=PERCENTILERANK.EXC(1, 2, 3, 3)", "0.75")]
         [InlineData("=SUM(RANGEARRAY(1, 2, 0.5))", "4.5")]
         public void MathFunctions(string equation, string expected)

@@ -84,15 +84,18 @@ namespace net.obteren.util.macro.tokens
             {
                 return "#NUM!";
             }
-            double rank = k * (arrayList.toArray().Length - 1) + 1.0;
-            return Double.valueOf(rank);
+            if (arrayList.size() == 0)
+            {
+                return "#NUM!";
+            }
+            double percentile = this.excelPercentile(arrayList.toArray(), k);
+            return Double.valueOf(percentile);
         }
 
         internal virtual double excelPercentile(object[] array, double x)
         {
             Arrays.sort(array);
-            double rank = (double)(x * (array.Length - 1) + 1.0);
-            java.lang.System.@out.println(rank);
+            double rank = (double)(x * (array.Length - 1));
             int lowerIndex = ByteCodeHelper.d2i(Math.floor(rank));
             if (lowerIndex < 0)
             {
