@@ -55,6 +55,7 @@ namespace Tests.Engine
         [InlineData("=CONCATENATE(-5, \"/\", -1.5, \"/\", -99999999999999999999)", "-5/-1.5/-99999999999999999999")]
         [InlineData("=SEARCH(\"a\", \"abc\", 1)", "1")]
         [InlineData("=SEARCH(\"a\", NULL())", "#N/A")]
+        [InlineData("=SEARCH(\".\", \"abc.d\")", "4")]
         public void TextFunctions(string equation, string expected)
         {
             Assert.Equal(expected, Eval(equation));

@@ -101,8 +101,8 @@ namespace net.obteren.util.macro.tokens
                 withinLower = withinLower.Substring(offset = start.intValue() - 1);
                 ++offset;
             }
-            // The lower-cased search text is compiled as a regular expression pattern.
-            java.util.regex.Matcher matcher = java.util.regex.Pattern.compile(findLower).matcher(java.lang.CharSequence.Cast(withinLower));
+            // The lower-cased search text is compiled as a literal pattern, so its characters match as written.
+            java.util.regex.Matcher matcher = java.util.regex.Pattern.compile(findLower, java.util.regex.Pattern.LITERAL).matcher(java.lang.CharSequence.Cast(withinLower));
             return !matcher.find() ? "#N/A" : java.lang.Integer.valueOf(matcher.start() + offset);
         }
     }
