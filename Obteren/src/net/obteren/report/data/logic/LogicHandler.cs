@@ -2325,7 +2325,7 @@ namespace net.obteren.report.data.logic
 			ElementRow row = (ElementRow)block.getBlockEndTag().getParentOfType(16);
 			int rowIndex = row.getRowIndex();
 			bool coversRowStart = !block.getInitialBounds().isSameRow() || (block.getInitialBounds().startCol == 0 && !block.hasContentBeforeStart());
-			bool coversRowEnd = rowIndex < block.getInitialBounds().endRow || (block.getInitialBounds().endCol == row.getNumCells() && !block.hasContentAfterEnd());
+			bool coversRowEnd = rowIndex < block.getInitialBounds().endRow || (row.getIndex(block.getInitialBounds().endCol) == row.getNumCells() - 1 && !block.hasContentAfterEnd());
 			if (coversRowStart)
 			{
 				if (coversRowEnd)
