@@ -376,8 +376,7 @@ namespace net.obteren.xmlreport
 
 		/// <summary>
 		/// Walks the template in find-pods mode and returns what the visitor collected, without
-		/// producing output. Here every accept result replaces the iterator, so a null return ends
-		/// the walk with an exception.
+		/// producing output. As in the report walk, a null accept result keeps the current iterator.
 		/// </summary>
 		public static List findPods(ProcessReportAPI proc, Document src)
 		{
@@ -392,7 +391,7 @@ namespace net.obteren.xmlreport
 				while (docIterator.hasNext())
 				{
 					Element element = docIterator.next();
-					docIterator = element.accept(xmlSubNodeVisitor, docIterator, 0);
+					docIterator = element.accept(xmlSubNodeVisitor, docIterator, 0) ?? docIterator;
 				}
 				xmlSubNodeVisitor.close();
 			}
