@@ -60,6 +60,8 @@ namespace net.obteren.report.data
 		{
 			Locale locale = net.obteren.util.LocaleUtils.getSpecifiedLocaleForDataRetrieval(ctx.getReport(), ctx.getLocale());
 			ChartTag tag = (ChartTag) this.tag;
+			// The chart tag may override the report's data-retrieval locale.
+			locale = tag.getLocale(locale);
 			// The same locale is used for both the data and the titles, so labels and values are
 			// formatted alike.
 			IChartDataSet cds = top.getData(tag, nodes, locale);
