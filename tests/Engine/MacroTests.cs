@@ -55,6 +55,7 @@ namespace Tests.Engine
         [InlineData("=CONCATENATE(-5, \"/\", -1.5, \"/\", -99999999999999999999)", "-5/-1.5/-99999999999999999999")]
         [InlineData("=SEARCH(\"a\", \"abc\", 1)", "1")]
         [InlineData("=SEARCH(\"a\", NULL())", "#N/A")]
+        [InlineData("=SEARCH(\".\", \"abc.d\")", "4")]
         public void TextFunctions(string equation, string expected)
         {
             Assert.Equal(expected, Eval(equation));
@@ -76,6 +77,7 @@ namespace Tests.Engine
         [InlineData("=DECIMAL(\"FG\", 16)", "#NUM!")]
         [InlineData("=ROUND(2.5, \"a\")", "#VALUE!")]
         [InlineData("=PERCENTILE.EXC(10, 20, 30, 40, 0.5)", "25.0")]
+        [InlineData("=PERCENTILE.INC(10, 20, 30, 40, 0.5)", "25.0")]
         [InlineData("=PERCENTILERANK.EXC(1, 2, 3, 3)", "0.75")]
         [InlineData("=SUM(RANGEARRAY(1, 2, 0.5))", "4.5")]
         public void MathFunctions(string equation, string expected)
