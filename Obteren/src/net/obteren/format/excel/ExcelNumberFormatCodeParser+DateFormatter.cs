@@ -83,10 +83,10 @@ namespace net.obteren.format.excel
 
 							continue;
 						}
-						else if (ch == 109 && hourSeen == 0 && !global::System.Text.RegularExpressions.Regex.IsMatch(this.formatSpec.Substring(n), "^m+[^a-z]*s"))
+						else if (ch == 109 && (hourSeen == 0 || !global::System.Text.RegularExpressions.Regex.IsMatch(this.formatSpec.Substring(0, n), "h[^a-z]*m*$")) && !global::System.Text.RegularExpressions.Regex.IsMatch(this.formatSpec.Substring(n), "^m+[^a-z]*s"))
 						{
-							// Excel reads m as minute after an h or before an s, and as month otherwise.
-							// Only translate when m is before any h and not followed by an s
+							// Excel reads m as minute right after an h or before an s, and as month otherwise.
+							// Only translate when m does not follow an h and is not followed by an s
 							result.append('M');
 							continue;
 						}
