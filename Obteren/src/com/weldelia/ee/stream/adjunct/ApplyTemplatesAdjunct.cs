@@ -57,7 +57,7 @@ namespace com.weldelia.ee.stream.adjunct
             PostureAndSweep selectPosSw = Streamability.getStreamability(@select, contextInfo, reasons);
             // A grounded select does not read the streamed input, so sorting, the mode and posture
             // do not matter here and only the general rules apply.
-            if (selectPosSw.getPosture() == Posture.GROUND)
+            if (selectPosSw.getPosture() == Posture.GROUNDED)
             {
                 return Streamability.generalStreamabilityRules(applyTemplates, applyTemplates.operands(),
                                                                contextInfo, reasons);
@@ -123,7 +123,7 @@ namespace com.weldelia.ee.stream.adjunct
             ApplyTemplates ap = (ApplyTemplates)getExpression();
             Expression @select = ap.getSelectExpression();
             // A grounded select is evaluated as an ordinary sequence, so no watch is needed.
-            if (Streamability.getPosture(@select) == Posture.GROUND)
+            if (Streamability.getPosture(@select) == Posture.GROUNDED)
             {
                 return null;
             }

@@ -60,7 +60,7 @@ namespace com.weldelia.ee.stream.adjunct
 				return PostureAndSweep.INAPPROPRIATE;
 			}
 			// A grounded call returns no streamed nodes, so the result is grounded and motionless.
-			if (psFunctionCall.getPosture() == Posture.GROUND)
+			if (psFunctionCall.getPosture() == Posture.GROUNDED)
 			{
 				return PostureAndSweep.GROUNDED_MOTIONLESS;
 			}
