@@ -13,13 +13,13 @@ namespace net.obteren.document.element {
 			this.tag = tag;
 			data = @is;
 			// Runs the reader's static hook before the first reader is built.
-			net.obteren.format.pdf.output.pdf.PdfReader.__clinit();
-			reader = new net.obteren.format.pdf.output.pdf.PdfReader(data);
+			com.itextpdf.text.pdf.PdfReader.__clinit();
+			reader = new com.itextpdf.text.pdf.PdfReader(data);
 			// Resolves named destinations before bookmarks are read, so the bookmark list sees
 			// them resolved.
 			reader.consolidateNamedDestinations();
 			numPages = reader.getNumberOfPages();
-			bookmarks = net.obteren.format.pdf.output.pdf.SimpleBookmark.getBookmark(reader);
+			bookmarks = com.itextpdf.text.pdf.SimpleBookmark.getBookmark(reader);
 		}
 		
 		// Shares the stream, reader and bookmark list with the source; closing either copy closes
@@ -44,7 +44,7 @@ namespace net.obteren.document.element {
 			return tag;
 		}
 		
-		public virtual net.obteren.format.pdf.output.pdf.PdfReader getReader() {
+		public virtual com.itextpdf.text.pdf.PdfReader getReader() {
 			return reader;
 		}
 		
