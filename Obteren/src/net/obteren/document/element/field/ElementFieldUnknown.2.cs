@@ -49,7 +49,7 @@ namespace net.obteren.document.element.@field
 		[Modifiers(Modifiers.Synthetic | Modifiers.Bridge | Modifiers.Public)]
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		[LineNumberTable(24)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			return duplicate(i1, i2);
 		}

@@ -41,7 +41,7 @@ public class ElementFieldUnknown : ElementField
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic)]
 	[LineNumberTable(24)]
-	public virtual Element duplicateElement(int i1, int i2)
+	public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 	{
 		// Lets callers that hold an Element get the typed duplicate.
 		return duplicate(i1, i2);
