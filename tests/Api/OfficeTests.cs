@@ -291,6 +291,15 @@ namespace Tests.Api
             Assert.Equal(0xFF0000, fill.getColor().getRgbColor(null, null).getColor());
         }
 
+        /// <summary>A picture fill refers to its image by the relationship id of its embed attribute.</summary>
+        [Fact]
+        public void PictureFillKeepsItsRelationshipId()
+        {
+            var props = ChartPart<net.obteren.format.drawingml.shape.ShapeProps>("<c:spPr " + ChartNs + " xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\">"
+                + "<a:blipFill><a:blip r:embed=\"rId3\"/><a:stretch><a:fillRect/></a:stretch></a:blipFill></c:spPr>");
+            Assert.Equal("rId3", ((net.obteren.format.drawingml.color.BlipFill)props.getFill()).getBlip().getEmbedId());
+        }
+
         /// <summary>A right triangle's corners are its box's left bottom, left top and right bottom, as rtTriangle's path says.</summary>
         [Fact]
         public void RightTriangleFillsItsBox()

@@ -35,17 +35,17 @@ namespace net.obteren.format.drawingml.color
 		public class Blip : java.lang.Object
 		{
 			/// <summary>
-			/// The embed attribute is held as an int, so the reference must parse as a number.
+			/// The embed attribute is the relationship id of the image, such as "rId3".
 			/// </summary>
 			[XmlAttribute(name = "embed")]
-			private int embedId;
+			private string embedId;
 			
 			[LineNumberTable(23)]
 			public Blip()
 			{
 			}
 
-			public virtual int getEmbedId()
+			public virtual string getEmbedId()
 			{
 				return embedId;
 			}
