@@ -64,6 +64,8 @@ namespace Tests.Engine
         [InlineData("0\\M", 5.0, "5M")]
         [InlineData("0,", 500.0, "1")]
         [InlineData("[Red][$-409]0.00", 1.5, "1.50")]
+        [InlineData("$#,##0.00", -1234.5, "-$1,234.50")]
+        [InlineData("0,", -5000.0, "-5")]
         [InlineData("mm:ss", 45296.0 / 86400, "34:56")]
         [InlineData("hh:mm dd/mm", 45292 + 45296.0 / 86400, "12:34 01/01")]
         public void FormatsWithASpreadsheetNumberFormat(string code, double value, string expected)

@@ -606,7 +606,8 @@ namespace net.obteren.format.excel
 						bool isThereZeroAfterDecimalPointSpec = !(zeroAfterDecimalPointPos == -1);
 						global::net.obteren.format.excel.ExcelNumberFormatCodeParser.RoundUpDecimalFormat formatter = net.obteren.format.excel.ExcelNumberFormatCodeParser.NumericFormatter.getDecimalFormatter(this.formatSpec , this.isScalePercent);
 						// The sign is removed because the section choice in the parser already
-						// stands for negatives. A single section therefore shows -5 as "5".
+						// stands for negatives. A single section gets the absolute value, and the
+						// parser puts the minus in front.
 						formatter.setNegativePrefix("");
 						// Without a '0' before the point, values below 1 lose the leading zero, so
 						// ".5" is shown instead of "0.5".

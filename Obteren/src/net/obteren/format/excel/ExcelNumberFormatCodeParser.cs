@@ -97,6 +97,20 @@ namespace net.obteren.format.excel
 					((net.obteren.format.excel.ExcelNumberFormatCodeParser.NumericFormatter)f1).treatAlignmentAsOptionDigits();
 				}
 
+				// A negative value is shown as a minus before the section's form of its absolute
+				// value, so -5 with "$0" gives "-$5".
+				if (f1 is net.obteren.format.excel.ExcelNumberFormatCodeParser.NumericFormatter && v is global::java.lang.Double && ((global::java.lang.Double)v).doubleValue() < 0.0d)
+				{
+					net.obteren.format.excel.CellFormatResult negative = f1.format(global::java.lang.Double.valueOf(-((global::java.lang.Double)v).doubleValue()));
+					negative.setText("-" + negative.getText());
+					if (f1.hasCondition())
+					{
+						negative.setSatisfiesCondition(f1.getCondition().isSatisfied(((global::java.lang.Double)v).doubleValue()));
+					}
+
+					return negative;
+				}
+
 				return f1.format(v);
 			}
 			else if (f3 == null)
