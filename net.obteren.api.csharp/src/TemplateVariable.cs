@@ -763,6 +763,13 @@ namespace net.obteren.api.csharp
                     TRAP.trap();
                     return null;
 
+                case "Boolean":
+                    bool bol;
+                    if (Boolean.TryParse(defString, out bol))
+                        return bol;
+                    TRAP.trap();
+                    return null;
+
                 case "String":
                     return defString;
 

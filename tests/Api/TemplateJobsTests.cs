@@ -126,6 +126,25 @@ namespace Tests.Api
         }
 
         [Fact]
+        public void ABooleanDefaultReadsBackAsABool()
+        {
+            var flag = new TemplateVariable("flag", null, false, TemplateVariable.VAR_TYPE.BOOLEAN, true, TemplateVariable.CAL_OFFSET.FIXED, null);
+            var xml = new StringBuilder();
+            using (var writer = XmlWriter.Create(xml, new XmlWriterSettings { OmitXmlDeclaration = true }))
+            {
+                writer.WriteStartElement("bear");
+                TemplateVariable.ToXml(writer, new[] { flag });
+                writer.WriteEndElement();
+            }
+            var doc = new XmlDocument();
+            doc.LoadXml(xml.ToString());
+            Assert.Equal(true, TemplateVariable.FromXml(doc.DocumentElement).Single().DefaultValues.Single().Value);
+            // The engine reads the same XML from a template's AutoTag data.
+            var engine = net.obteren.xmlreport.TemplateVariable.FromXml(net.obteren.env.xml.TinyDocument.loadFromUtf8String(xml.ToString()).getRootElement());
+            Assert.Equal(true, new TemplateVariable((net.obteren.xmlreport.TemplateVariable)engine.get(0)).DefaultValues.Single().Value);
+        }
+
+        [Fact]
         public void PodUpdatesFromAnRdlxFile()
         {
             var body = System.Convert.ToBase64String(Encoding.UTF8.GetBytes("<pod/>"));

@@ -503,6 +503,8 @@ namespace net.obteren.xmlreport
                 net.obteren.env.TRAP.trap();
                 return null;
             }
+            else if (type.Equals("Boolean"))
+                return java.lang.Boolean.valueOf(value);
             else if (type.Equals("String"))
                 return value;
 
