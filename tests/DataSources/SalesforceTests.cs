@@ -62,6 +62,23 @@ namespace Tests.DataSources
             }
         }
 
+        // A copy of a provider made from an access token (the session of an earlier login) queries in that session.
+        [Fact]
+        public void ACopyOfAnAccessTokenProviderQueries()
+        {
+            using (var service = Start())
+            {
+                string names = OwnAppDomain.Run(args =>
+                {
+                    var login = new SFDataSourceProvider("ann@example.com", "secret", "TOK", false);
+                    var token = new SFDataSourceProvider(args[0], login.binding_.SessionHeaderValue.sessionId);
+                    var rows = Sources.Rows(new SFDataSourceProvider(token, false), "SELECT Name FROM Account ORDER BY Name");
+                    return string.Join(",", rows.Select(r => Sources.Field(r, "Name")));
+                }, service.Endpoint);
+                Assert.Equal("Acme,Globex,Initech", names);
+            }
+        }
+
         [Fact]
         public void AWrongPasswordIsRefused()
         {

@@ -202,15 +202,15 @@ namespace TalbeRix.net.obteren.datasource.salesforce
         {
             if (!(toCopy is SFDataSourceProvider))
                 throw new DataSourceException("Cannot copy a data source which is not a sales force data source!", 0);
-            // The source must have its own loginResults; one built from an access token has none,
-            // and the line after this one then fails.
+            // A source built from an access token has no loginResults, so the server URL and
+            // session id are taken from the source's binding, which every constructor sets.
             loginResults = ((SFDataSourceProvider)toCopy).getLoginResults();
             logoutWhenDone = logoutWhendone;
             SforceService binding = new SforceService();
 
-            binding.Url = loginResults.serverUrl;
+            binding.Url = ((SFDataSourceProvider)toCopy).binding_.Url;
             binding.SessionHeaderValue = new SessionHeader();
-            binding.SessionHeaderValue.sessionId = loginResults.sessionId;
+            binding.SessionHeaderValue.sessionId = ((SFDataSourceProvider)toCopy).binding_.SessionHeaderValue.sessionId;
             binding_ = binding;
             rootNode = new SalesForceDataSourceNode(this);
             queryHelper = new SalesforceQueryHelper(binding);
@@ -228,9 +228,9 @@ namespace TalbeRix.net.obteren.datasource.salesforce
             logoutWhenDone = false;
             SforceService binding = new SforceService();
 
-            binding.Url = loginResults.serverUrl;
+            binding.Url = ((SFDataSourceProvider)toCopy).binding_.Url;
             binding.SessionHeaderValue = new SessionHeader();
-            binding.SessionHeaderValue.sessionId = loginResults.sessionId;
+            binding.SessionHeaderValue.sessionId = ((SFDataSourceProvider)toCopy).binding_.SessionHeaderValue.sessionId;
             binding_ = binding;
             rootNode = new SalesForceDataSourceNode(this);
             queryHelper = new SalesforceQueryHelper(binding);
