@@ -126,22 +126,24 @@ namespace Tests.Api
         }
 
         [Fact]
-        public void ABooleanDefaultReadsBackAsABool()
+        public void BooleanAndFloatDefaultsReadBackWithTheirTypes()
         {
             var flag = new TemplateVariable("flag", null, false, TemplateVariable.VAR_TYPE.BOOLEAN, true, TemplateVariable.CAL_OFFSET.FIXED, null);
+            var rate = new TemplateVariable("rate", null, false, TemplateVariable.VAR_TYPE.FLOAT, 1.5, TemplateVariable.CAL_OFFSET.FIXED, null);
             var xml = new StringBuilder();
             using (var writer = XmlWriter.Create(xml, new XmlWriterSettings { OmitXmlDeclaration = true }))
             {
                 writer.WriteStartElement("bear");
-                TemplateVariable.ToXml(writer, new[] { flag });
+                TemplateVariable.ToXml(writer, new[] { flag, rate });
                 writer.WriteEndElement();
             }
             var doc = new XmlDocument();
             doc.LoadXml(xml.ToString());
-            Assert.Equal(true, TemplateVariable.FromXml(doc.DocumentElement).Single().DefaultValues.Single().Value);
+            var back = TemplateVariable.FromXml(doc.DocumentElement);
+            Assert.Equal(new object[] { true, 1.5 }, back.Select(v => v.DefaultValues.Single().Value));
             // The engine reads the same XML from a template's AutoTag data.
             var engine = net.obteren.xmlreport.TemplateVariable.FromXml(net.obteren.env.xml.TinyDocument.loadFromUtf8String(xml.ToString()).getRootElement());
-            Assert.Equal(true, new TemplateVariable((net.obteren.xmlreport.TemplateVariable)engine.get(0)).DefaultValues.Single().Value);
+            Assert.Equal(new object[] { true, 1.5 }, Enumerable.Range(0, 2).Select(i => new TemplateVariable((net.obteren.xmlreport.TemplateVariable)engine.get(i)).DefaultValues.Single().Value));
         }
 
         [Fact]
