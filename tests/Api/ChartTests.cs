@@ -48,6 +48,28 @@ namespace Tests.Api
         }
 
         /// <summary>
+        /// The value label under a negative column, past the plot's foot, widens the chart's bottom margin while it is drawn
+        /// (DataLabelApplicator's margin maps); once the PDF is made, no drawn chart stays in those maps.
+        /// </summary>
+        [Fact]
+        public void DrawnChartsLeaveNoDataLabelMargins()
+        {
+            var template = new MemoryStream();
+            new MemoryStream(Templates.Docx("[chart " + Tag + "]")).CopyTo(template);
+            using (var zip = new ZipArchive(template, ZipArchiveMode.Update, true))
+            {
+                zip.GetEntry("word/charts/chart1.xml").Delete();
+                using (var writer = new StreamWriter(zip.CreateEntry("word/charts/chart1.xml").Open()))
+                    writer.Write(Templates.ChartPart.Replace("</c:ser>", "</c:ser><c:dLbls><c:showVal val=\"1\"/></c:dLbls>"));
+            }
+            var output = new MemoryStream();
+            PdfTests.Pdf(new ReportPdf(new MemoryStream(template.ToArray()), output), template.ToArray(), output, Data.Replace(">7<", ">-7<"));
+            foreach (string map in new[] { "leftMargin", "rightMargin", "topMargin", "bottomMargin" })
+                Assert.Equal(0, ((java.util.HashMap)typeof(net.obteren.chart.chartdirector.DataLabelApplicator)
+                    .GetField(map, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).size());
+        }
+
+        /// <summary>
         /// A tagged chart of two shops' orders whose dates come out of order: in the report's workbook each date (its serial number) stands
         /// beside its own order's total.
         /// </summary>

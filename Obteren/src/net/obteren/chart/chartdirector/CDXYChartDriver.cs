@@ -1310,6 +1310,8 @@ namespace net.obteren.chart.chartdirector
 			// Graph drivers adjust only after packPlotArea, when pixel positions are final.
 			for (int i = 0; i < graphDrivers.size(); i++)
 				graphDrivers.get(i).adjustAfterPackPlotArea();
+			// The data labels are all applied, so the margins they recorded for this chart go.
+			DataLabelApplicator.releaseChart(xyChart);
 
 			if ("low".Equals(bottomHorzAxis.getLabelPos()))
 			{

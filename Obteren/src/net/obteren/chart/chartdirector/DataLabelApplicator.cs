@@ -16,8 +16,8 @@ namespace net.obteren.chart.chartdirector
         }
 
         /// <summary>
-        /// The margin maps are keyed by chart object and live for the whole process, so margins
-        /// grown for one chart carry over between calls for that same chart.
+        /// The margin maps are keyed by chart object, so margins grown for one chart carry over
+        /// between calls for that same chart until releaseChart drops them.
         /// </summary>
         static DataLabelApplicator()
         {
@@ -35,6 +35,17 @@ namespace net.obteren.chart.chartdirector
         private static HashMap rightMargin;
         private static HashMap topMargin;
         private static HashMap bottomMargin;
+
+        /// <summary>
+        /// Drops the margins recorded for the chart, once all its labels are applied.
+        /// </summary>
+        public static void releaseChart(BaseChart chart)
+        {
+            leftMargin.remove(chart);
+            rightMargin.remove(chart);
+            topMargin.remove(chart);
+            bottomMargin.remove(chart);
+        }
 
         /// <summary>
         /// Returns without adding anything when labelProps is null or shows nothing. For vertical
