@@ -70,6 +70,23 @@ namespace Tests.Api
         }
 
         /// <summary>
+        /// A tagged chart drawn at 96 DPI: its legend is measured at that DPI (its box's size converted as a text's is), not at 300.
+        /// </summary>
+        [Fact]
+        public void LegendIsMeasuredAtTheChartsDpi()
+        {
+            var template = Templates.Docx("[chart " + Tag + "]");
+            var proc = new ProcessDocx(new JavaInputStream(new MemoryStream(template)), new JavaOutputStream(new MemoryStream()));
+            var doc = BehindLicence.ApplyData(proc, BehindLicence.Load(proc, template), Data);
+            var chart = ((ElementPara)doc.getBody().getFirst()).getElementBody().toArray().OfType<ElementChart>().Single();
+            var driver = new net.obteren.chart.chartdirector.ChartDirectorChartProvider(proc.getProperties()).buildChart(chart, chart.getChartData(),
+                java.util.Locale.US, new net.obteren.chart.ChartProvider.RenderOptions(7200, 4320, 96), 1, doc.getHeader()).getDriver();
+            var legend = driver.getChart().getLegendArea();
+            var size = new net.obteren.chart.chartdirector.CDElementMeasurer(driver.getChartDriver(), driver.getChartML()).measureLegend(null);
+            Assert.Equal(new[] { (int)(legend.width * 96 / 1440), (int)(legend.height * 96 / 1440) }, new[] { size.width, size.height });
+        }
+
+        /// <summary>
         /// A tagged chart of two shops' orders whose dates come out of order: in the report's workbook each date (its serial number) stands
         /// beside its own order's total.
         /// </summary>

@@ -98,8 +98,8 @@ namespace net.obteren.chart.chartdirector
 		{
 			int width = driver.chart.getLegend().getWidth();
 			int height = driver.chart.getLegend().getHeight();
-			// The legend size is converted at a fixed 300 DPI, not the driver's DPI.
-			return new java.awt.Dimension(ByteCodeHelper.d2i(CDUtils.twipsToPx(width, 300)), ByteCodeHelper.d2i(CDUtils.twipsToPx(height, 300)));
+			// The legend size is converted at the driver's DPI, as the text measurements are.
+			return new java.awt.Dimension(ByteCodeHelper.d2i(CDUtils.twipsToPx(width, driver.baseDriver.getDPI())), ByteCodeHelper.d2i(CDUtils.twipsToPx(height, driver.baseDriver.getDPI())));
 		}
 	}
 }
