@@ -48,6 +48,45 @@ namespace Tests.Api
         }
 
         /// <summary>
+        /// The value label under a negative column, past the plot's foot, widens the chart's bottom margin while it is drawn
+        /// (DataLabelApplicator's margin maps); once the PDF is made, no drawn chart stays in those maps.
+        /// </summary>
+        [Fact]
+        public void DrawnChartsLeaveNoDataLabelMargins()
+        {
+            var template = new MemoryStream();
+            new MemoryStream(Templates.Docx("[chart " + Tag + "]")).CopyTo(template);
+            using (var zip = new ZipArchive(template, ZipArchiveMode.Update, true))
+            {
+                zip.GetEntry("word/charts/chart1.xml").Delete();
+                using (var writer = new StreamWriter(zip.CreateEntry("word/charts/chart1.xml").Open()))
+                    writer.Write(Templates.ChartPart.Replace("</c:ser>", "</c:ser><c:dLbls><c:showVal val=\"1\"/></c:dLbls>"));
+            }
+            var output = new MemoryStream();
+            PdfTests.Pdf(new ReportPdf(new MemoryStream(template.ToArray()), output), template.ToArray(), output, Data.Replace(">7<", ">-7<"));
+            foreach (string map in new[] { "leftMargin", "rightMargin", "topMargin", "bottomMargin" })
+                Assert.Equal(0, ((java.util.HashMap)typeof(net.obteren.chart.chartdirector.DataLabelApplicator)
+                    .GetField(map, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).size());
+        }
+
+        /// <summary>
+        /// A tagged chart drawn at 96 DPI: its legend is measured at that DPI (its box's size converted as a text's is), not at 300.
+        /// </summary>
+        [Fact]
+        public void LegendIsMeasuredAtTheChartsDpi()
+        {
+            var template = Templates.Docx("[chart " + Tag + "]");
+            var proc = new ProcessDocx(new JavaInputStream(new MemoryStream(template)), new JavaOutputStream(new MemoryStream()));
+            var doc = BehindLicence.ApplyData(proc, BehindLicence.Load(proc, template), Data);
+            var chart = ((ElementPara)doc.getBody().getFirst()).getElementBody().toArray().OfType<ElementChart>().Single();
+            var driver = new net.obteren.chart.chartdirector.ChartDirectorChartProvider(proc.getProperties()).buildChart(chart, chart.getChartData(),
+                java.util.Locale.US, new net.obteren.chart.ChartProvider.RenderOptions(7200, 4320, 96), 1, doc.getHeader()).getDriver();
+            var legend = driver.getChart().getLegendArea();
+            var size = new net.obteren.chart.chartdirector.CDElementMeasurer(driver.getChartDriver(), driver.getChartML()).measureLegend(null);
+            Assert.Equal(new[] { (int)(legend.width * 96 / 1440), (int)(legend.height * 96 / 1440) }, new[] { size.width, size.height });
+        }
+
+        /// <summary>
         /// A tagged chart of two shops' orders whose dates come out of order: in the report's workbook each date (its serial number) stands
         /// beside its own order's total.
         /// </summary>
