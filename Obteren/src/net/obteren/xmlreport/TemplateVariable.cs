@@ -489,7 +489,7 @@ namespace net.obteren.xmlreport
                 net.obteren.env.TRAP.trap();
                 return null;
             }
-            else if (type.Equals("float") || type.Equals("Single") || type.Equals("Double"))
+            else if (type.Equals("float") || type.Equals("single") || type.Equals("double") || type.Equals("Single") || type.Equals("Double"))
             {
                 // TRAP.trap() is called here before any parsing, as well as on failure.
                 net.obteren.env.TRAP.trap();
