@@ -18,7 +18,7 @@ namespace net.obteren.document.element.word
         {
             TRAP.trap();
             // The copy constructor always copies the body with 0 as the copy flag.
-            base.body = copyBody(this, src.body, 0);
+            body = copyBody(this, src.body, 0);
         }
 
         [global::IKVM.Attributes.LineNumberTable(new byte[] { 3, 101, 103, 115 })]
@@ -39,7 +39,7 @@ namespace net.obteren.document.element.word
         {
             // A new block always starts with its own ListBody, so getElementBody does not return
             // null for blocks built here.
-            base.body = new ListBody(this);
+            body = new ListBody(this);
         }
 
 
