@@ -122,7 +122,7 @@ namespace net.obteren.document.element.word
         [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
         [global::IKVM.Attributes.LineNumberTable(23)]
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
         {
             return duplicate(i1, i2);
         }
