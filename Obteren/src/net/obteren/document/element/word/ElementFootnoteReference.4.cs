@@ -24,7 +24,7 @@ namespace net.obteren.document.element.word
         {
             // This is a separate BoolProperty instance, so the source and the copy never share one
             // property object.
-            customMarkFollow = new net.obteren.xmlreport.BoolProperty();
+            customMarkFollow = new net.obteren.document.BoolProperty();
             // 47 is the same value getType returns for this class.
             customMarkFollow.assign(src.customMarkFollow, 47);
             id = src.id;
@@ -44,7 +44,7 @@ namespace net.obteren.document.element.word
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ElementFootnoteReference(int refId)
         {
-            customMarkFollow = new net.obteren.xmlreport.BoolProperty();
+            customMarkFollow = new net.obteren.document.BoolProperty();
             id = refId;
         }
 
@@ -58,7 +58,7 @@ namespace net.obteren.document.element.word
         }
 
 
-        public virtual net.obteren.xmlreport.BoolProperty getCustomMarkFollow()
+        public virtual net.obteren.document.BoolProperty getCustomMarkFollow()
         {
             return this.customMarkFollow;
         }
