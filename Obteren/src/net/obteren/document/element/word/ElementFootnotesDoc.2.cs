@@ -44,7 +44,7 @@ namespace net.obteren.document.element.word
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		[LineNumberTable(18)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			// Routes the base-typed duplicate call to the typed duplicate.
 			return this.duplicate(i1, i2);

@@ -47,7 +47,7 @@ namespace net.obteren.document.element.word
         [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
         [global::IKVM.Attributes.LineNumberTable(18)]
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
         {
             // Forwards both arguments unchanged to duplicate.
             return duplicate(i1, i2);
