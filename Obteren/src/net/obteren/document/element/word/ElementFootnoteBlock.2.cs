@@ -18,7 +18,7 @@ namespace net.obteren.document.element.word
         {
             TRAP.trap();
             // The copy constructor always copies the body with 0 as the copy flag.
-            base.body = copyBody(this, src.body, 0);
+            body = copyBody(this, src.body, 0);
         }
 
         [global::IKVM.Attributes.LineNumberTable(new byte[] { 3, 101, 103, 115 })]
@@ -39,7 +39,7 @@ namespace net.obteren.document.element.word
         {
             // A new block always starts with its own ListBody, so getElementBody does not return
             // null for blocks built here.
-            base.body = new ListBody(this);
+            body = new ListBody(this);
         }
 
 
@@ -82,7 +82,7 @@ namespace net.obteren.document.element.word
         [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
         [global::IKVM.Attributes.LineNumberTable(21)]
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+        public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
         {
             // Forwards both arguments unchanged, so it returns the same object duplicate would,
             // typed as Element.
