@@ -47,7 +47,7 @@ namespace net.obteren.report.data
 		protected internal override object get()
 		{
 			string text = tag.getAttribute("equation");
-			Locale locale = ctx.getReport().getLocale();
+			Locale locale = LocaleUtils.getSpecifiedLocaleForDataRetrieval(ctx.getReport(), ctx.getLocale());
 			// A null or empty equation falls through to the node lookup below.
 			if (!StringUtils.isNullOrEmpty(text))
 			{
