@@ -62,6 +62,14 @@ namespace Tests.DataSources
             string root = Sources.FreePrefix("");
             using (new FileServer.FileServer(root, Path.GetDirectoryName(Sources.Data("orders.json")), "ann", "pw"))
                 Assert.Contains("Cy", Read("AccessProvider=Basic;Url=" + root + "orders.json;Username=ann;Password=pw"));
+            // An import tag's credentials become its connection string; the password may hold ':'.
+            var map = new java.util.HashMap();
+            map.put("url", "'orders.json'");
+            map.put("credentials", "ann:p:w");
+            map.put("source", "URL");
+            var tag = new global::net.obteren.tags.ImportTag(map, true, false);
+            using (new FileServer.FileServer(root, Path.GetDirectoryName(Sources.Data("orders.json")), "ann", "p:w"))
+                Assert.Contains("Cy", Read(tag.getAttribute("connection-string") + "Url=" + root + "orders.json"));
         }
 
         [Fact]

@@ -1834,15 +1834,15 @@ namespace net.obteren.tags
 
 		// Folds credentials and source into one connection-string attribute and removes both. For
 		// example credentials "u:p" with source "FILE" gives
-		// "Username=u;Password=p;AccessProvider=Basic;AccessProvider=FileSystem;". Only the first
-		// two ':' parts of credentials are used.
+		// "Username=u;Password=p;AccessProvider=Basic;AccessProvider=FileSystem;". Credentials are
+		// split at the first ':' only, so a password may itself hold ':'.
 		protected internal virtual void handleConnectionString()
 		{
 			java.lang.StringBuilder stringBuilder = new java.lang.StringBuilder();
 			bool hasCredentials = containsAttribute("credentials");
 			if (hasCredentials)
 			{
-				string[] array = java.lang.String.instancehelper_split(getAttribute("credentials"), ":");
+				string[] array = java.lang.String.instancehelper_split(getAttribute("credentials"), ":", 2);
 				if (array[0].Length > 0)
 				{
 					stringBuilder.append("Username=" + array[0] + ";");
