@@ -61,7 +61,7 @@ namespace net.obteren.document.element {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         [IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Bridge | IKVM.Attributes.Modifiers.Synthetic)]
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)][IKVM.Attributes.LineNumberTable(16)]
-        public virtual net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2) {
+        public override net.obteren.document.element.Element __nc300ce21ddeb9bdf232e1829(int i1, int i2) {
 			// Returns the same copy as duplicate, typed as Element, so callers holding the base
 			// type reach this class's copy.
 			return (net.obteren.document.element.Element) this.duplicate(i1, i2);
