@@ -118,7 +118,7 @@ namespace net.obteren.document.element {
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Public | IKVM.Attributes.Modifiers.Bridge | IKVM.Attributes.Modifiers.Synthetic)]
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		[IKVM.Attributes.LineNumberTable(19)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int copyProps, int copyBody) {
+		public override Element __nc300ce21ddeb9bdf232e1829(int copyProps, int copyBody) {
 			// Forwards to duplicate so callers typed as Element get the same copy.
 			return duplicate(copyProps, copyBody);
 		}
