@@ -53,7 +53,7 @@ namespace net.obteren.document.element.field
 		}
 
 		[Modifiers(Modifiers.Public | Modifiers.Bridge | Modifiers.Synthetic), EditorBrowsable(EditorBrowsableState.Never)]
-		public virtual Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
+		public override Element __nc300ce21ddeb9bdf232e1829(int i1, int i2)
 		{
 			return duplicate(i1, i2);
 		}
